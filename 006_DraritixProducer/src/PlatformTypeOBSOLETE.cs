@@ -1,0 +1,9 @@
+namespace Draritix.Producer;
+
+/// <summary>
+/// Has a single member.
+/// </summary>
+public enum PlatformTypeOBSOLETE
+{
+    Database
+}

@@ -1,0 +1,56 @@
+namespace Draritix.Producer;
+
+/// <summary>
+/// Members follow no alphabetical order, so code that stores or compares the numeric values depends
+/// on this declaration order. New commands should be appended at the end.
+/// </summary>
+public enum QueryToolCommand
+{
+    About,
+    Close,
+    Diagnostics,
+    Disconnect,
+    HelpSplitButton,
+    Help,
+    Keychain,
+    License,
+    LogOnSplitButton,
+    LogOn,
+    New,
+    OnlineAssistance,
+    VisitForums,
+    Open,
+    Partitions,
+    Preferences,
+    ReleaseNotes,
+    Run,
+    RunAll,
+    DataCache,
+    DataLoader,
+    CreateDataHubScript,
+    SaveAs,
+    Save,
+    Print,
+    Undo,
+    Redo,
+    Cut,
+    Copy,
+    Paste,
+    Find,
+    Replace,
+    SelectAll,
+    UpperCase,
+    LowerCase,
+    InitialCase,
+    Goto,
+    Describe,
+    InsertFromSql,
+    RemoveTrailingSpaces,
+    EditorWrapCharMode,
+    EditorWrapWordMode,
+    EditorWrapNoneMode,
+    LexerItemList,
+    SendFeedback,
+    Settings,
+    Website
+}

@@ -1,0 +1,12 @@
+namespace Draritix.Producer;
+
+/// <summary>
+/// Unspecified is the first and default value.
+/// </summary>
+public enum ScriptingLanguageNextStep
+{
+    Unspecified,
+    Continue,
+    Ignore,
+    Exit
+}

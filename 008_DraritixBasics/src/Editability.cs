@@ -1,0 +1,22 @@
+namespace Draritix.Basics;
+
+/// <summary>
+/// Editability.
+/// </summary>
+public enum Editability
+{
+    /// <summary>
+    /// Editability is determined by the parent.
+    /// </summary>
+    Auto,
+
+    /// <summary>
+    /// Element is never editable.
+    /// </summary>
+    ReadOnly,
+
+    /// <summary>
+    /// Element is not visible or accessible.
+    /// </summary>
+    Hidden
+}

@@ -1,0 +1,34 @@
+namespace Draritix.Basics
+{
+    public enum ProgressOperatorKind
+    {
+        Statement,
+        TableRead,
+        TableFunction,
+        Worker,
+        Join,
+        SemiJoin,
+        Filter,
+        Sort,
+        GroupBy,
+        Aggregate,
+        Distinct,
+        Top,
+        SetOperator,
+        Pivot,
+        ScalarSubquery,
+        Projection,
+        Render,
+        Write,
+        Synchronize,
+        Operator,
+        /// <summary>
+        /// ResultSet and the later members carry explicit values, and Platform is declared after
+        /// them but takes 20, the value Operator would otherwise get next.
+        /// </summary>
+        ResultSet = 21,
+        SelectPartitions = 22,
+        Platform = 20,
+        Folded = 23
+    }
+}

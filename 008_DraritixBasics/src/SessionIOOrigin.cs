@@ -1,0 +1,25 @@
+using System.ComponentModel;using Draritix.Basics;
+
+namespace Draritix.Basics;
+
+/// <summary>
+/// What caused a connection to a system outside the one the SQL statement was sent to.
+/// </summary>
+public enum SessionIOOrigin
+{
+    /// <summary>
+    /// Explicit values are what gets stored and exchanged; AvailableSince marks when each became
+    /// part of the documented output.
+    /// </summary>
+    [JsonDocumentation("For the user: a statement, action or request of the user needed the call.",
+        AvailableSince = "27.0")]
+    User = 0,
+
+    [JsonDocumentation("For the metadata: the platform needed to know what the other side holds.", 
+        AvailableSince = "27.0")]
+    Metadata = 1,
+
+
+    [JsonDocumentation("Ahead of a question expected shortly: pre-emptive loading, while the session was idle.", AvailableSince = "27.0")]
+    Preemptive = 2
+}

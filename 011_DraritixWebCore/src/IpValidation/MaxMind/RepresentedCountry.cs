@@ -1,0 +1,74 @@
+namespace Draritix.Web.Core.IpValidation.MaxMind;
+
+using Draritix.Basics;
+using Newtonsoft.Json;
+using System.Text.Json.Serialization;
+
+/// <summary>
+/// MaxMind Geolocation Insight represented country information.
+/// </summary>
+[JsonDocumentation(
+  "A JSON object containing details about the country which is represented by users of the IP address. For instance, the country represented by an overseas military base.",
+  AvailableSince = "25.0"
+)]
+public class RepresentedCountry
+{
+  /// <summary>
+  /// GeoNameId.
+  /// </summary>
+  [JsonDocumentation(
+    "A unique identifier for the country as specified by GeoNames.",
+    AvailableSince = "25.0"
+  )]
+  [JsonProperty("geoname_id")]
+  [JsonPropertyName("geoname_id")]
+  public int? GeoNameId { get; set; }
+
+
+  /// <summary>
+  /// IsInEuropeanUnion.
+  /// </summary>
+  [JsonDocumentation(
+    "This is true if the represented country is a member state of the European Union. Otherwise, the key is not included in the represented_country object.",
+    AvailableSince = "25.0"
+  )]
+  [JsonProperty("is_in_european_union")]
+  [JsonPropertyName("is_in_european_union")]
+  public bool IsInEuropeanUnion { get; set; }
+
+
+  /// <summary>
+  /// IsoCode.
+  /// </summary>
+  [JsonDocumentation(
+    "A two-character ISO 3166-1 country code for the represented country.",
+    AvailableSince = "25.0"
+  )]
+  [JsonProperty("iso_code")]
+  [JsonPropertyName("iso_code")]
+  public string IsoCode { get; set; }
+
+
+  /// <summary>
+  /// Names.
+  /// </summary>
+  [JsonDocumentation(
+    "A map from locale codes, such as en, to the localized names for the feature.",
+    AvailableSince = "25.0"
+  )]
+  [JsonProperty("names")]
+  [JsonPropertyName("names")]
+  public Names Names { get; set; }
+
+
+  /// <summary>
+  /// Type.
+  /// </summary>
+  [JsonDocumentation(
+    "The type of represented country. Currently limited to military but may include other types in the future.",
+    AvailableSince = "25.0"
+  )]
+  [JsonProperty("type")]
+  [JsonPropertyName("type")]
+  public string Type { get; set; }
+}

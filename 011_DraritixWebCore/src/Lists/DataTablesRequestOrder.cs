@@ -1,0 +1,16 @@
+namespace Draritix.Web.Core.Lists;
+
+public class DataTablesRequestOrder
+{
+    public int column
+    {
+        get;
+        set;
+    }
+
+    public string dir
+    {
+        get;
+        set;
+    }
+}

@@ -1,0 +1,44 @@
+using Draritix.Data;
+using Draritix.Basics;
+
+namespace Draritix.Business.Data
+{
+	/// <summary>Implements the relations factory for the entity: BusArticlesR. </summary>
+	public class BusArticlesRRelations: RelationCollection
+	{
+		private static readonly GlobalState owner = GlobalState.ForAuto("", "owner");
+        private readonly static ExecutionOptions executionOptions = null;
+        /// <summary>
+        /// This object exists only to be locked while the single instance is created.
+        /// </summary>
+        private static object currentDoubleCheckedLocker = new object();
+ 
+		/// <summary>CTor</summary>
+		private BusArticlesRRelations()
+		{
+		}
+        private static BusArticlesRRelations current;
+
+        /// <summary>Gets current instance</summary>
+        public static BusArticlesRRelations Current
+        {
+			get
+            {
+                // Skips the lock once the instance exists; the check under the lock stops two
+                // racing threads from each building one.
+                if (current == null)
+                {
+                    lock (currentDoubleCheckedLocker)
+                    {
+                        if (current == null)
+                        {
+                            current = new BusArticlesRRelations();
+                        }
+                    }
+                }
+
+                return current;
+            }
+		}
+	}
+}

@@ -1,0 +1,126 @@
+using System;
+using System.Xml.Serialization;
+using System.Collections.Generic;
+
+using Draritix.Basics;
+using Draritix.Data;
+
+namespace Draritix.Business.Data
+{
+	/// <summary>
+	/// Factory for cost units with fetch, update and delete calls keyed by id or code. Each call
+	/// applies one equality filter before calling the base operation.
+	/// </summary>
+	public class BusCostUnitsRFactory : FactoryBase<BusCostUnitsREntity, BusCostUnitsRCollection, BusCostUnitsRFields, BusCostUnitsRRelations>
+	{
+		/// <summary>Deletes an queried entity from the persistence storage.</summary>
+		/// <returns> Amount of entities deleted.</returns>
+		public long DeleteUsingPK(string id)
+		{
+			GlobalState owner = GlobalState.ForAuto("", "DeleteUsingPK");
+			
+			ExecutionOptions executionOptions = null;
+			
+			QueryObject qf = new QueryObject();
+			
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equal, id));
+			
+			return Delete(owner, executionOptions, qf, false);
+		}
+
+		/// <summary>Updates an existing entity queried with parameters and sets the new values using the db-columns as key-value pairs in the Entity.</summary>
+		/// <returns> Amount of entities updated.</returns>
+		public long UpdateUsingPK(string id, BusCostUnitsREntity newEntity)
+		{
+			GlobalState owner = GlobalState.ForAuto("", "UpdateUsingPK");
+			
+			ExecutionOptions executionOptions = null;
+			
+			QueryObject qf = new QueryObject();
+			
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equal, id));
+			
+			return Update(owner, executionOptions, qf, newEntity, false);
+		}
+
+		/// <summary>Retrieves an entity by its primary key.</summary>
+		/// <param name="id" >Business Suite ID</param>
+		public BusCostUnitsREntity FetchUsingPK(string id)
+		{
+			GlobalState owner = GlobalState.ForAuto("", "FetchUsingPK");
+			
+			ExecutionOptions executionOptions = null;
+			
+			QueryObject qf = new QueryObject();
+			
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equal, id));
+			
+			return FetchSingle(owner, executionOptions, qf, false);
+		}
+
+		/// <summary>Deletes an queried entity from the persistence storage.</summary>
+		/// <returns> Amount of entities deleted.</returns>
+		public long DeleteUsingNK(string code)
+		{
+			GlobalState owner = GlobalState.ForAuto("", "DeleteUsingNK");
+			
+			ExecutionOptions executionOptions = null;
+			
+			QueryObject qf = new QueryObject();
+			
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equal, code));
+			
+			return Delete(owner, executionOptions, qf, false);
+		}
+
+		/// <summary>Updates an existing entity queried with parameters and sets the new values using the db-columns as key-value pairs in the Entity.</summary>
+		/// <returns> Amount of entities updated.</returns>
+		public long UpdateUsingNK(string code, BusCostUnitsREntity newEntity)
+		{
+			GlobalState owner = GlobalState.ForAuto("", "UpdateUsingNK");
+			
+			ExecutionOptions executionOptions = null;
+			
+			QueryObject qf = new QueryObject();
+			
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equal, code));
+			
+			return Update(owner, executionOptions, qf, newEntity, false);
+		}
+
+		/// <summary>Retrieves an entity by its natural key.</summary>
+		/// <param name="code" >Code</param>
+		public BusCostUnitsREntity FetchUsingNK(string code)
+		{
+			GlobalState owner = GlobalState.ForAuto("", "FetchUsingNK");
+			
+			ExecutionOptions executionOptions = null;
+			
+			QueryObject qf = new QueryObject();
+			
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equal, code));
+			
+			return FetchSingle(owner, executionOptions, qf, false);
+		}
+
+		/// <summary>Creates a new entity of this factory implementing the BusCostUnitsREntity entity interface class.</summary>
+		public override BusCostUnitsREntity CreateEntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<object> values)
+		{
+			return new BusCostUnitsREntity(pointInTime, fields, values);
+		}
+
+		/// <summary>Reflects the structure of a BusCostUnitsREntity entity.</summary>
+		public override BusCostUnitsRFields EntityFields
+		{
+			// Uses the shared column singleton, so all filters here work on the same column
+			// metadata.
+			get { return BusCostUnitsRFields.Current; }
+		}
+		
+		/// <summary>Reflects the relations of a BusCostUnitsREntity entity.</summary>
+		public override BusCostUnitsRRelations Relations
+		{
+			get { return BusCostUnitsRRelations.Current; }
+		}
+	}
+}

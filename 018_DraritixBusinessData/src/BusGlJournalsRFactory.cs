@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using Draritix.Basics;
+using Draritix.Data;
+
+namespace Draritix.Business.Data
+{
+    /// <summary>
+    /// <summary>Ledger journals</summary>
+    /// </summary>
+	public class BusGlJournalsRFactory : FactoryBase<BusGlJournalsREntity, BusGlJournalsRCollection, BusGlJournalsRFields, BusGlJournalsRRelations>
+    {
+		/// <summary>
+		/// Delete using the primary key. Please check the parameters and entity model and database model for correctness.
+		/// </summary>
+		public long DeleteUsingPK(string id)
+		{
+			// The second argument is the method name, so each call carries a caller state tagged
+			// with the operation that created it.
+			GlobalState callerState = GlobalState.ForAuto(string.Empty, "DeleteUsingPK");
+			ExecutionOptions? options = null;
+
+			// The filter compares only the id field for equality. The long result of Delete is
+			// handed straight back to the caller.
+			return Delete(
+					callerState
+					, options
+					, new QueryObject().AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.id, CompareOperator.Equal, id))
+			);
+		}
+
+		/// <summary>
+		/// Update using the primary key. Please check the parameters and entity model and database model for correctness.
+		/// </summary>
+		public long UpdateUsingPK(string id, BusGlJournalsREntity newEntity)
+		{
+			GlobalState callerState = GlobalState.ForAuto(string.Empty, "UpdateUsingPK");
+			ExecutionOptions? options = null;
+
+			// newEntity is applied to whatever rows match the id filter. Nothing here checks that
+			// the id inside newEntity agrees with the id argument.
+			return Update(
+					callerState
+					, options
+					, new QueryObject().AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.id, Draritix.Data.CompareOperator.Equal, id))
+					, newEntity
+			);
+		}
+
+		/// <summary>
+		/// Fetch using the primary key. Please check the parameters and entity model and database model for correctness.
+		/// </summary>
+		public BusGlJournalsREntity FetchUsingPK(string id)
+		{
+			GlobalState callerState = GlobalState.ForAuto(string.Empty, "FetchUsingPK");
+			ExecutionOptions? options = null;
+
+			// FetchSingle gets one equality filter on id. The same callerState and null options
+			// are passed to the filter and to the fetch.
+			return FetchSingle(
+					callerState
+					, options
+					, new QueryObject().AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.id, CompareOperator.Equal, id))
+			);
+		}
+
+		/// <summary>
+		/// Delete using the natural key. Please check the parameters and entity model and database model for correctness.
+		/// </summary>
+		public long DeleteUsingNK(string code)
+		{
+			// Same pattern as the primary-key delete, but the match is on the code field instead
+			// of id.
+			GlobalState callerState = GlobalState.ForAuto(string.Empty, "DeleteUsingNK");
+			ExecutionOptions? options = null;
+
+			// If several rows share the code, all of them match this filter.
+			return Delete(
+					callerState
+					, options
+					, new QueryObject().AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.code, CompareOperator.Equal, code))
+			);
+		}
+
+		/// <summary>
+		/// Update using the natural key. Please check the parameters and entity model and database model for correctness.
+		/// </summary>
+		public long UpdateUsingNK(string code, BusGlJournalsREntity newEntity)
+		{
+			GlobalState callerState = GlobalState.ForAuto(string.Empty, "UpdateUsingNK");
+			ExecutionOptions? options = null;
+
+			// The update matches on code. newEntity is not checked against the code argument.
+			return Update(
+					callerState
+					, options
+					, new QueryObject().AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.code, Draritix.Data.CompareOperator.Equal, code))
+					, newEntity
+			);
+		}
+
+		/// <summary>
+		/// Fetch using the natural key. Please check the parameters and entity model and database model for correctness.
+		/// </summary>
+		public BusGlJournalsREntity FetchUsingNK(string code)
+		{
+			GlobalState callerState = GlobalState.ForAuto(string.Empty, "FetchUsingNK");
+			ExecutionOptions? options = null;
+
+			// The single-row fetch relies on code being unique. Nothing here enforces that.
+			return FetchSingle(
+					callerState
+					, options
+					, new QueryObject().AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.code, CompareOperator.Equal, code))
+			);
+		}
+
+
+
+
+            /// <summary>
+            /// pointInTime may be null. The fields and values are passed unchanged to the entity
+            /// constructor.
+            /// </summary>
+            public override BusGlJournalsREntity CreateEntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<object> values)
+            {
+                return new BusGlJournalsREntity(pointInTime, fields, values);
+            }
+
+
+            /// <summary>
+            /// This returns the shared Current instance. The id and code columns used in every
+            /// filter above come from it.
+            /// </summary>
+            public override BusGlJournalsRFields EntityFields
+            {
+                get { return BusGlJournalsRFields.Current; }
+            }
+
+            /// <summary>
+            /// This returns the shared Current relations instance, not a new object per call.
+            /// </summary>
+            public override BusGlJournalsRRelations Relations
+            {
+                get { return BusGlJournalsRRelations.Current; }
+            }
+    }
+}

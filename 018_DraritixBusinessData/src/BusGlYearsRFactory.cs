@@ -1,0 +1,136 @@
+using System;
+using Draritix.Basics;
+using Draritix.Data;
+using System.Collections.Generic;
+
+namespace Draritix.Business.Data
+{
+	/// <summary>
+	/// Factory class for BusGlYearsREntity instances.
+	/// </summary>
+	public class BusGlYearsRFactory : FactoryBase<BusGlYearsREntity, BusGlYearsRCollection, BusGlYearsRFields, BusGlYearsRRelations>
+	{
+		/// <summary>
+		///  Deletes BusGlYearsREntity objects from the database.
+		/// </summary>
+		/// <param name="id"> for filter field BusGlYearsREntity.id</param>
+		/// <returns>the amount of deleted rows</returns>
+		public long DeleteUsingPK(System.String id)
+		{
+    		// The second argument is this method's own name, so keep it in step if the method is
+    		// renamed.
+    		GlobalState gs = GlobalState.ForAuto("", "DeleteUsingPK");
+
+			QueryObject queryObject = new QueryObject();
+			// Exact match on the primary identifier; an unknown id matches nothing.
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equal, id));
+
+    		// A count of zero means no year row had this id.
+    		return Delete(gs, null, queryObject, false);
+    	}
+
+		/// <summary>
+		///  Updates BusGlYearsREntity objects in the database.
+		/// </summary>
+		/// <param name="id"> for filter field BusGlYearsREntity.id</param>
+		/// <param name="newEntity">new status of BusGlYearsREntity</param>
+		/// <returns>the amount of updated rows</returns>
+		public long UpdateUsingPK(System.String id, BusGlYearsREntity newEntity)
+		{
+			// Same state setup as the delete, labelled with this method's name.
+			GlobalState gs = GlobalState.ForAuto("", "UpdateUsingPK");
+
+			QueryObject queryObject = new QueryObject();
+			// Rows are matched by the id argument, not by any id held in newEntity.
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equal, id));
+
+			// Returns how many rows were changed; zero signals a stale or missing id.
+			return Update(gs, null, queryObject, newEntity, false);
+		}
+
+		/// <summary>
+		/// Fetches a BusGlYearsREntity instance from the database.
+		/// </summary>
+		/// <param name="id">The id to use.</param>
+		/// <returns>BusGlYearsREntity instance on succes, otherwise an empty instance.</returns>
+		public BusGlYearsREntity FetchUsingPK(System.String id)
+		{
+			// Labelled for the fetch so it can be told apart from the update and delete.
+			GlobalState gs = GlobalState.ForAuto("", "FetchUsingPK");
+
+			QueryObject queryObject = new QueryObject();
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equal, id));
+
+			// A miss gives an empty instance by the documented contract, not null.
+			return FetchSingle(gs, null, queryObject, false);
+		}
+
+		/// <summary>
+		///  Deletes BusGlYearsREntity objects from the database.
+		/// </summary>
+		/// <param name="code"> for filter field BusGlYearsREntity.code</param>
+		/// <returns>the amount of deleted rows</returns>
+		public long DeleteUsingNK(System.String code)
+		{
+    		// The natural-code variants mirror the primary-key ones on the code field.
+    		GlobalState gs = GlobalState.ForAuto("", "DeleteUsingNK");
+
+			QueryObject queryObject = new QueryObject();
+			// Equality on code; this filter does not guarantee a single match.
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equal, code));
+
+    		// The count may exceed one if several rows share the code.
+    		return Delete(gs, null, queryObject, false);
+    	}
+
+		/// <summary>
+		///  Updates BusGlYearsREntity objects in the database.
+		/// </summary>
+		/// <param name="code"> for filter field BusGlYearsREntity.code</param>
+		/// <param name="newEntity">new status of BusGlYearsREntity</param>
+		/// <returns>the amount of updated rows</returns>
+		public long UpdateUsingNK(System.String code, BusGlYearsREntity newEntity)
+		{
+			// State labelled with this method's name.
+			GlobalState gs = GlobalState.ForAuto("", "UpdateUsingNK");
+
+			QueryObject queryObject = new QueryObject();
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equal, code));
+
+			// Every row matching the code receives the values of newEntity.
+			return Update(gs, null, queryObject, newEntity, false);
+		}
+
+		/// <summary>
+		/// Fetches a BusGlYearsREntity instance from the database.
+		/// </summary>
+		/// <param name="code">The code to use.</param>
+		/// <returns>BusGlYearsREntity instance on succes, otherwise an empty instance.</returns>
+		public BusGlYearsREntity FetchUsingNK(System.String code)
+		{
+			GlobalState gs = GlobalState.ForAuto("", "FetchUsingNK");
+
+			QueryObject queryObject = new QueryObject();
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equal, code));
+
+			// The same code filter, read through FetchSingle.
+			return FetchSingle(gs, null, queryObject, false);
+		}
+		/// <summary>
+		/// Creates a new BusGlYearsREntity instance
+		/// </summary>
+		public override BusGlYearsREntity CreateEntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<object> values)
+		{
+			// Arguments are passed through unchanged and in the same order.
+			return new BusGlYearsREntity(pointInTime, fields, values);
+		}
+		/// <summary>
+		/// Gets the fields object for this type, containing the meta data / properties / etc. of the fields which can be used in the system.
+		/// </summary>
+		public override BusGlYearsRFields EntityFields { get { return BusGlYearsRFields.Current; } }
+		/// <summary>
+		/// Gets the relationobject for this type, containing the meta data / properties / etc. of the relations which can be used in the system.
+		/// </summary>
+		public override BusGlYearsRRelations Relations { get { return BusGlYearsRRelations.Current; } }
+	}
+}

@@ -1,0 +1,374 @@
+namespace Draritix.Business.Data {
+    //////////////////////////////////////////////////////////////////////
+    // <summary>
+    /// Base class for collecting <i>_r</i> fields.<p/>
+    ///
+    /// <p/>
+    /// 
+    ///
+    /// This class has been generated on 08/02/2008 21:00:35.
+    /// </summary>
+    //////////////////////////////////////////////////////////////////////
+
+using System.Collections.Generic;
+using System.Linq;
+using System.Collections.ObjectModel;
+using System;
+using Draritix.Basics;
+using Draritix.Data;
+
+/// <summary>
+/// Column metadata for the VAT codes table "bus_vat_codes_r", held as a single shared instance.
+/// Columns are registered once, in the static constructor.
+/// </summary>
+public class BusVatCodesRFields : EntityFieldCollection {
+    private DatabaseColumn pk;
+
+    private DatabaseColumnList _nk;
+
+    private DatabaseColumnList _freeFields;
+
+    // Singleton implementation with double locking.
+    private static readonly object currentDoubleCheckedLocker = new object();
+    private static BusVatCodesRFields current;
+
+    /// <summary>
+    /// Initialiseer het object.
+    /// </summary>
+    static BusVatCodesRFields()
+    {
+	    // Setup runs outside any user request, so column registration uses an automatic state with
+	    // no execution options.
+	    GlobalState owner = GlobalState.ForAuto("", ".cctor");
+		ExecutionOptions executionOptions = null;
+
+				bool AllFields = false;
+
+				List<string> fieldsToIncludeNormal = new List<string>();
+				
+				// The selection string is empty, so AllFields is always true and every column is
+				// included by default. A non-empty value would be split on spaces and commas, with
+				// empty pieces dropped.
+				string modificationType = "";
+				if (string.IsNullOrEmpty(modificationType))
+				{
+					AllFields = true;
+				}
+				else
+				{
+					fieldsToIncludeNormal.AddRange(modificationType.Split(new char[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries));
+				}
+				// Running column ordinal. Each Add takes the next value, so the ordinals follow
+				// the order of the calls (CODE is 0, VCE_SITE is 7). Reordering the calls
+				// renumbers the columns.
+				int ifc = 0;
+				
+		            // Inside the static constructor, Current builds the instance on first use, so
+		            // these Adds fill the same object that callers later get.
+		            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions
+		, ifc++
+		             , "CODE", "string", "varchar2", 240, AllFields || fieldsToIncludeNormal.Contains("CODE"), null, null, null, null, null, "{res:bus_code}", "{res:bus_codes}", null, null, null, null, false, true, false, false, null, 99999,  2,  1));
+		
+		            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions
+		, ifc++
+		             , "ID", "string", "varchar2", 30, AllFields || fieldsToIncludeNormal.Contains("ID"), null, null, null, null, null, "{res:bus_id}", "{res:bus_ids}", null, null, null, null, false, true, false, false, null, 99999));
+		
+		            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions
+		, ifc++
+		             , "VCE_CODE", "string", "varchar2", 240, AllFields || fieldsToIncludeNormal.Contains("VCE_CODE"), null, null, null, null, null, "{res:bus_code}", "{res:bus_codes}", null, null, null, null, false, false, true, true, null, 99999,  2,  1));
+		
+		            // This datetime column is the only audit column this table has;
+		            // AuditDateCreated returns it.
+		            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions
+		, ifc++
+		             , "VCE_DATE_CREATED", "datetime", "datetime", null, AllFields || fieldsToIncludeNormal.Contains("VCE_DATE_CREATED"), null, null, "datetime", null, null, "{res:bus_created_at}", null, null, null, null, null, true, true, false, false, null, 99999));
+		
+		            // Only this column passes the extra trailing flag arguments; every other
+		            // column uses the shorter constructor form.
+		            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions
+		, ifc++
+		             , "VCE_LABEL", "string", "varchar2", 240, AllFields || fieldsToIncludeNormal.Contains("VCE_LABEL"), null, null, "text", null, null, "{res:bus_vat_code}", "{res:bus_vat_codes}", null, null, null, null, true, true, false, false, null, 10,  17,  4, true, true, true, true, false))
+		;
+		            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions
+		, ifc++
+		             , "VCE_NAME", "string", "varchar2", 240, AllFields || fieldsToIncludeNormal.Contains("VCE_NAME"), null, null, "text", null, null, "{res:bus_name}", "{res:bus_names}", null, null, null, null, false, false, true, true, null, 99999,  12,  3));
+		
+		            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions
+		, ifc++
+		             , "VCE_PARTITION", "string", "varchar2", 240, AllFields || fieldsToIncludeNormal.Contains("VCE_PARTITION"), null, null, null, null, null, "{res:bus_partition}", "{res:bus_partitions}", null, null, null, null, false, false, true, false, null, 99999));
+		
+		            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions
+		, ifc++
+		             , "VCE_SITE", "string", "varchar2", 240, AllFields || fieldsToIncludeNormal.Contains("VCE_SITE"), null, null, null, null, null, "{res:bus_site}", "{res:bus_sites}", null, null, null, null, false, false, true, false, null, 99999));
+
+
+
+        // Key lookups must come after all the Adds, because the name lookup can only find columns
+        // already registered.
+        Current.pk = Current["id"];
+
+// The natural key list holds one column, CODE, the same column that GetNaturalKeyField returns.
+Current._nk = new DatabaseColumnList();
+        ((List<DatabaseColumn>)Current._nk).Add(Current["code"]);
+
+        // This table has no free columns, so the list stays empty even though FreeColumnPrefix is
+        // set.
+        Current._freeFields = new DatabaseColumnList();
+        // Default selection is built last, once all columns exist; with AllFields set, the name
+        // list passed here is empty.
+        Current.SetDefaultSelectFields(owner, executionOptions, fieldsToIncludeNormal);
+
+    }
+
+    /// <summary>
+    /// The constructor is private so the only instance is the one Current creates.
+    /// </summary>
+    private BusVatCodesRFields()
+    {
+    }
+
+    /// <summary>
+    /// Return the sole instance of this singleton class.
+    /// </summary>
+    public static BusVatCodesRFields Current
+    {
+      get
+      {
+        // The lock is taken only while no instance exists; the second check stops two threads that
+        // both saw null from each creating one.
+        if (current == null)
+        {
+          lock (currentDoubleCheckedLocker)
+          {
+              if (current == null)
+              {
+                  current = new BusVatCodesRFields();
+              }
+          }
+        }
+
+        return current;
+      }
+    }
+
+    public override string ApplicationPrefix
+    {
+        get { return "bus";
+        }
+    }
+
+    //FROM TABLEDEFINITION
+    public override bool CanInsert
+    {
+        get { return true; }
+    }
+
+    //FROM TABLEDEFINITION
+	public override bool CanUpdate
+    {
+        get { return true; }
+    }
+
+    //FROM TABLEDEFINITION
+	public override bool CanDelete
+    {
+        get { return true; }
+    }
+
+    /// <summary>
+    /// The primary key is the ID column, resolved once in the static constructor.
+    /// </summary>
+    public override DatabaseColumn GetPrimaryKeyField(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return Current.pk;
+    }
+
+    public override DatabaseColumn GetNaturalKeyField(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return Current.code;
+    }
+
+    public override DatabaseColumn LabelField
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn IconField
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumnList GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return Current._nk;
+    }
+
+    public override DatabaseColumnList FreeFields
+    {
+        get { return Current._freeFields; }
+    }
+
+    /// <summary>
+    /// This is the only audit column the table maps. Every other audit property returns null, and
+    /// callers must handle null.
+    /// </summary>
+    public override DatabaseColumn AuditDateCreated
+    {
+        get { return Current.vce_date_created; }
+    }
+
+    public override DatabaseColumn AuditCreatedIn
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn AuditCreatedBy
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn AuditTransactionCreated
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn AuditSessionCreated
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn AuditDateLastUpdated
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn AuditLastUpdatedIn
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn AuditLastUpdatedBy
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn AuditTransactionLastUpdated
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn AuditSessionLastUpdated
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn AuditDateInterfaceCreated
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn AuditDateInterfaceLastUpdated
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn FreeColumnType
+    {
+        get { return null; }
+    }
+
+    public override string FreeColumnPrefix
+    {
+        get { return "VCE_COLUMN"; }
+    }
+
+    public override DatabaseColumn AuditOrigSystemGroup
+    {
+        get { return null; }
+    }
+
+    public override DatabaseColumn AuditOrigSystemReference
+    {
+        get { return null; }
+    }
+
+    public override string FullQualifiedName
+    {
+        get { return "bus_vat_codes_r"; }
+    }
+
+    public override string TableShortKey
+    {
+        get { return "vce"; }
+    }
+
+    public override string FullQualifiedTimeTravelName
+    {
+        get { return "buspvat_codes_r"; }
+    }
+
+    /// <summary>
+    /// Assigned through the protected setter when SetDefaultSelectFields runs, and null before
+    /// that.
+    /// </summary>
+    private ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+
+    public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields {
+        get { return defaultSelectFields; }
+        protected set { defaultSelectFields = value; }
+    }
+
+    //FROM TABLEDEFINITION
+    public override string Documentation
+    {
+        get { return "VAT codes."; }
+    }
+
+    //FROM TABLEDEFINITION
+    public override string Example
+    {
+        get { return "None."; }
+    }
+
+    //FROM TABLEDEFINITION
+    public override string LabelSingular
+    {
+        get { return "{res:bus_vat_code}"; }
+    }
+
+    //FROM TABLEDEFINITION
+    public override string LabelPlural
+    {
+        get { return "{res:bus_vat_codes}"; }
+    }
+
+			/// <summary>
+			/// Each accessor looks its column up by name on every call, so a name here must match a
+			/// name registered in the static constructor.
+			/// </summary>
+			public DatabaseColumn code { get {
+                return Current["CODE"];
+            } }
+			public DatabaseColumn id { get {
+                return Current["ID"];
+            } }
+			public DatabaseColumn vce_code { get {
+                return Current["VCE_CODE"];
+            } }
+			public DatabaseColumn vce_date_created { get {
+                return Current["VCE_DATE_CREATED"];
+            } }
+			public DatabaseColumn vce_label { get {
+                return Current["VCE_LABEL"];
+            } }
+			public DatabaseColumn vce_name { get {
+                return Current["VCE_NAME"];
+            } }
+			public DatabaseColumn vce_partition { get {
+                return Current["VCE_PARTITION"];
+            } }
+			public DatabaseColumn vce_site { get {
+                return Current["VCE_SITE"];
+            } }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Draritix.Data.Embedded
+{
+    using System;
+
+    class AssemblyInfoAttribute : Attribute
+    {
+        public AssemblyInfoAttribute(String str)
+        {
+        }
+    }
+}

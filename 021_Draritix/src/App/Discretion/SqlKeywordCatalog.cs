@@ -1,0 +1,94 @@
+using ArgumentAccess;
+using System.Collections.Generic;
+
+namespace App.Discretion
+{
+    /// <summary>
+    /// Static sets of the words that SQL Server dialect queries recognise, each built once by
+    /// KeywordSetFactory.ToKeywordSet from strings of words separated by spaces and line breaks. A
+    /// word can be in more than one set: LOG is both a reserved word and a function. A membership
+    /// test on one set therefore does not rule out the others.
+    /// </summary>
+    internal static class SqlKeywordCatalog
+    {
+        #region SQL keywords
+
+        // SQL as interpreted by Draritix SQL, not per se Microsoft SQL Server.
+        internal static readonly HashSet<string> ReservedWords = KeywordSetFactory.ToKeywordSet(
+            new string[]
+            {
+            @"BACKUP BREAK BROWSE BULK CATCH CHECKPOINT CLUSTERED COLUMNSTORE COMPUTE
+                CONTAINSTABLE CONVERT DATABASE DBCC DENY DISK DISTRIBUTED DUMP ERRLVL FILE
+                FILEGROUP FILLFACTOR FREETEXT FREETEXTTABLE GO GOTO HOLDLOCK IDENTITY_INSERT
+                IDENTITYCOL INCLUDE INDEX KILL LINENO LOAD LOG MASKED MEMORY_OPTIMIZED NOCHECK
+                NONCLUSTERED OFF OFFSETS OPENDATASOURCE OPENJSON OPENQUERY OPENROWSET OPENXML
+                PERSISTED PIVOT PRINT PROC RAISERROR READTEXT RECONFIGURE REPLICATION RESTORE
+                REVERT ROWCOUNT ROWGUIDCOL RULE SECURITYAUDIT SELF SEMANTICKEYPHRASETABLE
+                SEMANTICSIMILARITYDETAILSTABLE SEMANTICSIMILARITYTABLE SEQUENCE SETUSER SHUTDOWN
+                SPARSE STATISTICS TEXTIMAGE_ON TEXTSIZE THROW TOP TRAN TRUNCATE TRY TSEQUAL
+                UNPIVOT UPDATETEXT USE WAITFOR WRITETEXT",
+            @"APPLY CROSS_APPLY OUTPUT PERCENTILE_CONT PERCENTILE_DISC STRING_AGG",
+            @"FAST FASTFIRSTROW FORCESCAN FORCESEEK IGNORE_NONCLUSTERED_COLUMNSTORE_INDEX
+                KEEPFIXED KEEPIDENTITY KEEPDEFAULTS KEEPPLAN MAXDOP MAXRECURSION NOEXPAND NOLOCK
+                NOWAIT OPTIMIZE PAGLOCK RECOMPILE READCOMMITTED READCOMMITTEDLOCK READPAST
+                READUNCOMMITTED REPEATABLEREAD ROBUST ROWLOCK SERIALIZABLE SNAPSHOT SPATIAL_WINDOW_MAX_CELLS
+                TABLOCK TABLOCKX UPDLOCK XLOCK"
+            });
+
+        /// <summary>
+        /// Grouped by kind: general and aggregate functions, date and time, metadata, JSON, then
+        /// the error functions. Put a new name in the group of its kind. The grouping only helps
+        /// reading, since all groups are passed as one array to a single set.
+        /// </summary>
+        internal static readonly HashSet<string> Functions = KeywordSetFactory.ToKeywordSet(
+            new string[]
+            {
+            @"ABS ACOS APPROX_COUNT_DISTINCT APP_NAME ASCII ASIN ATAN ATN2 AVG CEILING CHAR
+                CHARINDEX CHECKSUM CHECKSUM_AGG CHOOSE COALESCE COL_LENGTH COL_NAME COMPRESS
+                CONCAT CONCAT_WS COS COT COUNT COUNT_BIG CUME_DIST DATALENGTH DECOMPRESS DEGREES
+                DENSE_RANK DIFFERENCE EXP FLOOR FORMAT FORMATMESSAGE GENERATE_SERIES GETANSINULL
+                GREATEST GROUPING GROUPING_ID HAS_PERMS_BY_NAME HOST_ID HOST_NAME IDENT_CURRENT
+                IDENT_INCR IDENT_SEED IIF INDEX_COL ISJSON ISNULL ISNUMERIC LEAST LEFT LEN
+                LOG LOG10 LOWER LTRIM MAX MIN MIN_ACTIVE_ROWVERSION NCHAR NEWID NEWSEQUENTIALID
+                NTILE NULLIF ORIGINAL_LOGIN PARSE PARSENAME PATINDEX PERCENT_RANK PI POWER
+                PUBLISHINGSERVERNAME QUOTENAME RADIANS RAND RANK REPLACE REPLICATE REVERSE RIGHT
+                ROUND ROW_NUMBER ROWCOUNT_BIG RTRIM SIGN SIN SOUNDEX SPACE SQRT SQUARE STDEV
+                STDEVP STR STRING_ESCAPE STRING_SPLIT STUFF SUBSTRING SUM TAN TRANSLATE TRIM
+                TRY_CAST TRY_CONVERT TRY_PARSE UNICODE UPPER VAR VARP VECTOR_DISTANCE
+                VECTOR_NORM XACT_STATE",
+            @"CURRENT_TIMEZONE CURRENT_TIMEZONE_ID DATEADD DATEDIFF DATEDIFF_BIG DATEFROMPARTS
+                DATENAME DATEPART DATETIME2FROMPARTS DATETIMEFROMPARTS DATETIMEOFFSETFROMPARTS
+                DATETRUNC DAY EOMONTH GETDATE GETUTCDATE ISDATE MONTH SMALLDATETIMEFROMPARTS
+                SWITCHOFFSET SYSDATETIME SYSDATETIMEOFFSET SYSUTCDATETIME TIMEFROMPARTS
+                TODATETIMEOFFSET YEAR",
+            @"DB_ID DB_NAME FILE_ID FILE_IDEX FILE_NAME FILEGROUP_ID FILEGROUP_NAME
+                FULLTEXTCATALOGPROPERTY FULLTEXTSERVICEPROPERTY OBJECT_DEFINITION OBJECT_ID
+                OBJECT_NAME OBJECT_SCHEMA_NAME OBJECTPROPERTY OBJECTPROPERTYEX SCHEMA_ID
+                SCHEMA_NAME SCOPE_IDENTITY SERVERPROPERTY SESSION_CONTEXT SQL_VARIANT_PROPERTY
+                STATS_DATE SUSER_ID SUSER_NAME TYPE_ID TYPE_NAME TYPEPROPERTY USER_ID USER_NAME",
+            @"JSON_ARRAY JSON_ARRAYAGG JSON_MODIFY JSON_OBJECT JSON_OBJECTAGG JSON_PATH_EXISTS
+                JSON_QUERY JSON_VALUE",
+            @"ERROR_LINE ERROR_MESSAGE ERROR_NUMBER ERROR_PROCEDURE ERROR_SEVERITY ERROR_STATE"
+            });
+
+        internal static readonly HashSet<string> DataTypes = KeywordSetFactory.ToKeywordSet(
+            new string[]
+            {
+            @"BIT DATETIME DATETIME2 DATETIMEOFFSET GEOGRAPHY GEOMETRY HIERARCHYID IMAGE JSON
+                MONEY NTEXT NVARCHAR ROWVERSION SMALLDATETIME SMALLMONEY SQL_VARIANT SYSNAME TEXT
+                TIMESTAMP TINYINT UNIQUEIDENTIFIER VARIANT VECTOR"
+            });
+
+        /// <summary>
+        /// Values that describe the current request or transaction, kept in their own set apart
+        /// from Functions and ReservedWords.
+        /// </summary>
+        internal static readonly HashSet<string> SessionValues = KeywordSetFactory.ToKeywordSet(
+            new string[]
+            {
+            @"CURRENT_REQUEST_ID CURRENT_TRANSACTION_ID"
+            });
+
+        #endregion SQL keywords
+    }
+}

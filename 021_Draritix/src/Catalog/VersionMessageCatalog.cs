@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+
+using Draritix.Data;
+
+namespace Catalog
+{
+    internal static class VersionMessageCatalog
+    {
+        /// <summary>
+        /// Lookups ignore case, so a field name in any casing finds its entry, and keys differing
+        /// only in case collapse into one.
+        /// </summary>
+        internal static readonly IReadOnlyDictionary<string, DiscretionType> MessageDiscretions =
+            new Dictionary<string, DiscretionType>(System.StringComparer.OrdinalIgnoreCase)
+            {
+                ["homepage_version_message"] = DiscretionType.PERSONAL,
+                ["personalSpace_homepage_version_message"] = DiscretionType.PERSONAL,
+                ["sce_homepage_version_message"] = DiscretionType.PERSONAL,
+                ["SearchCql.content_version_message"] = DiscretionType.PERSONAL,
+                ["version_message"] = DiscretionType.PERSONAL
+            };
+    }
+}

@@ -1,0 +1,14 @@
+namespace Discretion;
+
+/// <summary>
+/// The values run from 0 to 5 without gaps. Value0 is the default.
+/// </summary>
+internal enum ApiScope
+{
+    Value0 = 0,
+    Value1 = 1,
+    Value2 = 2,
+    Value3 = 3,
+    Value4 = 4,
+    Value5 = 5,
+}

@@ -1,0 +1,18 @@
+namespace Discretion
+{
+    internal static class ColumnDiscretionMap
+    {
+        /// <summary>
+        /// Keys are "Table.column" and match case-insensitively; an entry differing only by case
+        /// replaces the earlier one, without an error.
+        /// </summary>
+        internal static readonly System.Collections.Generic.IReadOnlyDictionary<string, Draritix.Data.DiscretionType> ColumnDiscretionTypes =
+        new System.Collections.Generic.Dictionary<string, Draritix.Data.DiscretionType>(System.StringComparer.OrdinalIgnoreCase)
+        {
+            ["Announcements.body"] = Draritix.Data.DiscretionType.Text,
+            ["CannedResponses.content"] = Draritix.Data.DiscretionType.Text,
+            ["Contracts.cost"] = Draritix.Data.DiscretionType.Decimal,
+            ["PurchaseOrders.shipping_cost"] = Draritix.Data.DiscretionType.Decimal,
+        };
+    }
+}

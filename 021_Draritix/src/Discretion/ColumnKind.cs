@@ -1,0 +1,12 @@
+namespace Discretion;
+
+/// <summary>
+/// The values 0 to 3 are explicit. Value0 is the default when unset.
+/// </summary>
+internal enum ColumnKind
+{
+    Value0 = 0,
+    Value1 = 1,
+    Value2 = 2,
+    Value3 = 3,
+}

@@ -1,0 +1,34 @@
+namespace Discretion
+{
+    /// <summary>
+    /// Maps column keys to the discretion their values need. Keys match ignoring case, so
+    /// "AMOUNT_VALUE" finds the "amount_value" entry.
+    /// </summary>
+    internal static class DiscretionMap3
+    {
+        internal static readonly global::System.Collections.Generic.IReadOnlyDictionary<string, global::Draritix.Data.DiscretionType> Mappings = new global::System.Collections.Generic.Dictionary<string, global::Draritix.Data.DiscretionType>(global::System.StringComparer.OrdinalIgnoreCase)
+        {
+            // Some keys carry a table prefix such as "Balances." and others are bare column names.
+            // A lookup tries only the exact key given. Indexer initializers overwrite, so a
+            // repeated key, even one differing only in case, replaces the earlier entry instead of
+            // throwing.
+            ["amount_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["amountCanceled_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["amountRefunded_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["amountShipped_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["Balances.availableAmount_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["Balances.pendingAmount_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["BalanceTransactions.initialAmount_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["BalanceTransactions.resultAmount_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["discountAmount_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["Payments.amountRemaining_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["SalesOrders.amountCaptured_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["SalesOrders.billingAddress_region"] = global::Draritix.Data.DiscretionType.PostalAddress,
+            ["SalesOrders.shippingAddress_region"] = global::Draritix.Data.DiscretionType.ShippingAddress,
+            ["settlementAmount_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["Subscriptions.applicationFee_amount"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["totalAmount_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+            ["vatAmount_value"] = global::Draritix.Data.DiscretionType.CurrencyAmount,
+        };
+    }
+}

@@ -1,0 +1,11 @@
+namespace Discretion;
+
+/// <summary>
+/// The values 0 to 2 are explicit. Value0 is the default when unset.
+/// </summary>
+internal enum ValueKind
+{
+    Value0 = 0,
+    Value1 = 1,
+    Value2 = 2,
+}

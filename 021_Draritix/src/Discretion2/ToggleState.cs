@@ -1,0 +1,9 @@
+#nullable disable
+namespace Discretion2
+{
+    internal enum ToggleState
+    {
+        Off,
+        On
+    }
+}

@@ -1,0 +1,1803 @@
+using Draritix.Data.Interfaces;
+
+
+namespace Draritix.Data.Providers.Atlassian
+{
+  /// <summary>
+  /// Jira Core provider.
+  /// </summary>
+  public partial class JiraCoreProvider
+      : AtlassianBaseProvider
+  {
+    private const string ApplicationProperties = "ApplicationProperties";
+
+    /// <summary>
+    /// This adds the single "value" column of the group. The three groups that follow differ only
+    /// in their description text.
+    /// </summary>
+    private void ProcessApplicationFunctionalityGroup(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      // Every object field in this file passes null in the slot after the description. The
+      // one-column groups pass "::self" there instead, and the server version numbers pass an
+      // indexed path. Keep this argument as it is when copying the call for another group.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "value",
+        "string",
+        true,
+        basePath,
+        "Project key.",
+        "::self",
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This registers the single "value" column of a column group with "::self" as its source. The
+    /// layout is identical to the other one-column groups.
+    /// </summary>
+    private void ProcessColumnGroup(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "value",
+        "string",
+        true,
+        basePath,
+        "JQL query reserved word.",
+        "::self",
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This is a one-column group like the two above it; only the description text differs.
+    /// </summary>
+    private void ProcessVersionGroup(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "value",
+        "string",
+        true,
+        basePath,
+        "Label.",
+        "::self",
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This declares the issue type columns in call order: id, name, the subtask flag, the self URL
+    /// and statuses. All of them are scalar, and nothing nested is expanded.
+    /// </summary>
+    private void ProcessIssueTypeGroup(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "id",
+        "string",
+        true,
+        basePath,
+        "The ID of the issue type.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "name",
+        "string",
+        true,
+        basePath,
+        "The name of the issue type.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "subtask ",
+        "boolean",
+        true,
+        basePath,
+        "Indicates whether this issue type represents subtasks.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "self",
+        "string",
+        true,
+        basePath,
+        "The URL of the issue type's status details.",
+        null,
+        columnNamePrefix);
+      // The description calls this a list, yet it is declared as one string column rather than
+      // expanded through a further Process call. The whole list lands in that single column.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "statuses",
+        "string",
+        true,
+        basePath,
+        "List of status details for the issue type.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds two columns for a hierarchy group entry: a numeric project ID and the hierarchy
+    /// details held as one string.
+    /// </summary>
+    private void ProcessWorkgroupIssueTypeHierarchyGroup(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      // The type argument sets the column type, not the method name. Despite the _string suffix,
+      // this call declares projectId as int64, and the same method declares boolean, int32, double
+      // and datetime columns elsewhere in this file.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "projectId",
+        "int64",
+        true,
+        basePath,
+        "The ID of the project.",
+        null,
+        columnNamePrefix);
+      // The hierarchy details are kept in one string column rather than expanded into separate
+      // columns.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "hierarchy",
+        "string",
+        true,
+        basePath,
+        "Details of an issue type hierarchy level.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds four string columns for a project category. The category ID is a string here, not
+    /// a number.
+    /// </summary>
+    private void ProcessProjectCategory(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "id",
+        "string",
+        true,
+        basePath,
+        "The ID of the project category.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "name",
+        "string",
+        true,
+        basePath,
+        "The name of the project category.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "description",
+        "string",
+        true,
+        basePath,
+        "The description of the project category.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "self",
+        "string",
+        true,
+        basePath,
+        "The URL of the project category.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds five string columns describing a project type. Color and icon are kept as plain
+    /// text.
+    /// </summary>
+    private void ProcessProjectType(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "key",
+        "string",
+        true,
+        basePath,
+        "The key of the project type.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "formattedKey",
+        "string",
+        true,
+        basePath,
+        "The formatted key of the project type.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "descriptionI18nKey",
+        "string",
+        true,
+        basePath,
+        "The key of the project type's description.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "color",
+        "string",
+        true,
+        basePath,
+        "The color of the project type.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "icon",
+        "string",
+        true,
+        basePath,
+        "The icon of the project type.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds seven columns for a project role, mixing int64, string and boolean types.
+    /// </summary>
+    private void ProcessProjectRole(Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      // Role IDs are int64 here, while category, component, version and issue type IDs are
+      // strings. Keep each type as declared, since the type argument decides the column type.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "id",
+        "int64",
+        true,
+        basePath,
+        "The ID of the project role.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "name",
+        "string",
+        true,
+        basePath,
+        "The name of the project role.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "description",
+        "string",
+        true,
+        basePath,
+        "The description of the project role.",
+        null,
+        columnNamePrefix);
+      // The actor list is likewise kept in a single string column, not expanded into per-actor
+      // columns.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "actors",
+        "string",
+        true,
+        basePath,
+        "The list of users who act in this role.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "admin",
+        "boolean",
+        true,
+        basePath,
+        "Whether this role is the admin role for the project.",
+        null,
+        columnNamePrefix);
+      // "default" is a reserved word in SQL, so queries that name this column will generally need
+      // it quoted.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "default",
+        "boolean",
+        true,
+        basePath,
+        "Whether this role is the default role for the project.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "self",
+        "string",
+        true,
+        basePath,
+        "The URL the project role details.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds nine scalar columns and then two nested user expansions. The nested calls run
+    /// last, after all the scalar columns.
+    /// </summary>
+    private void ProcessComponent(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "id",
+        "string",
+        true,
+        basePath,
+        "The unique identifier for the component.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "name",
+        "string",
+        true,
+        basePath,
+        "The unique name for the component in the project.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "description",
+        "string",
+        true,
+        basePath,
+        "The description for the component.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "assigneeType",
+        "string",
+        true,
+        basePath,
+        "The nominal user type used to determine the assignee for issues created with this component.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "realAssigneeType",
+        "string",
+        true,
+        basePath,
+        "The type of the assignee that is assigned to issues created with this component, when an assignee cannot be set from the assigneeType.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "isAssigneeTypeValid",
+        "boolean",
+        true,
+        basePath,
+        "Indicates whether a user is associated with assigneeType. For example, if the assigneeType is set to COMPONENT_LEAD but the component lead is not set, then false is returned.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "project",
+        "string",
+        true,
+        basePath,
+        "The key of the project the component is assigned to.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "projectId",
+        "int64",
+        true,
+        basePath,
+        "The ID of the project the component is assigned to.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "self",
+        "string",
+        true,
+        basePath,
+        "The URL of the component.",
+        null,
+        columnNamePrefix);
+      // Path and prefix get the same segment, so the nested user columns are read from the lead
+      // object and named after it. Unlike the nested calls in ProcessWorkflow, this one carries
+      // the incoming columnNamePrefix into the nested prefix.
+      ProcessAppSchema_UserDto(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        this.JoinPath(basePath, "lead"),
+        this.JoinColumnNamePrefix(columnNamePrefix, "lead"));
+      // This call differs from the lead call above only in its segment. That segment is what keeps
+      // the two sets of user columns apart, so it must stay different from "lead".
+      ProcessAppSchema_UserDto(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        this.JoinPath(basePath, "realAssignee"),
+        this.JoinColumnNamePrefix(columnNamePrefix, "realAssignee"));
+    }
+
+    /// <summary>
+    /// This adds the version columns: strings, three booleans plus overdue, four datetime dates, an
+    /// int64 project ID and two URL strings.
+    /// </summary>
+    private void ProcessVersion(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "id",
+        "string",
+        true,
+        basePath,
+        "The ID of the version.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "description",
+        "string",
+        true,
+        basePath,
+        "The description of the version.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "name",
+        "string",
+        true,
+        basePath,
+        "The unique name of the version.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "archived",
+        "boolean",
+        true,
+        basePath,
+        "Indicates that the version is archived.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "released",
+        "boolean",
+        true,
+        basePath,
+        "Indicates that the version is released. If the version is released a request to release again is ignored",
+        null,
+        columnNamePrefix);
+      // The four date columns of a version are all declared datetime. Keep them alike if one is
+      // changed.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "startDate",
+        "datetime",
+        true,
+        basePath,
+        "The start date of the version.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "releaseDate",
+        "datetime",
+        true,
+        basePath,
+        "The release date of the version.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "overdue",
+        "boolean",
+        true,
+        basePath,
+        "Indicates that the version is overdue.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "userStartDate",
+        "datetime",
+        true,
+        basePath,
+        "The date on which work on this version is expected to start.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "userReleaseDate",
+        "datetime",
+        true,
+        basePath,
+        "The date on which work on this version is expected to finish.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "projectId",
+        "int64",
+        true,
+        basePath,
+        "The ID of the project to which this version is attached.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "moveUnfixedIssuesTo",
+        "string",
+        true,
+        basePath,
+        "The URL of the self link to the version to which all unfixed issues are moved when a version is released.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "self",
+        "string",
+        true,
+        basePath,
+        "The URL of the version.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds two columns, an int64 ID and a name.
+    /// </summary>
+    private void ProcessScreen(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "id",
+        "int64",
+        true,
+        basePath,
+        "The ID of the screen.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "name",
+        "string",
+        true,
+        basePath,
+        "The unique name of the screen.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds four columns. The event list is held in one string column, and the expiration date
+    /// is numeric.
+    /// </summary>
+    private void ProcessWebhook(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "id",
+        "int64",
+        true,
+        basePath,
+        "The ID of the webhook.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "jqlFilter",
+        "string",
+        true,
+        basePath,
+        "The JQL filter that specifies which issues the webhook is sent for.",
+        null,
+        columnNamePrefix);
+      // The accepted event names appear only in the description. The column is plain string, so
+      // this declaration does not restrict its content to those values.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "events",
+        "string",
+        true,
+        basePath,
+        "The Jira events that trigger the webhook. Valid values: jira:issue_created, jira: issue_updated, jira: issue_deleted, comment_created, comment_updated, comment_deleted, issue_property_set, issue_property_deleted.",
+        null,
+        columnNamePrefix);
+      // The other dates in this file are declared datetime, but the expiration date is declared
+      // int64, so its column carries a number. Switching the type to datetime would change the
+      // column type that queries see.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "expirationDate",
+        "int64",
+        true,
+        basePath,
+        "Expiration date.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds three scalar columns and then the workflow name, which is reached through the
+    /// nested id segment.
+    /// </summary>
+    private void ProcessWorkflow(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "description",
+        "string",
+        true,
+        basePath,
+        "The description of the workflow.",
+        null,
+        columnNamePrefix);
+      // The transitions are held in one string column, not expanded into their own columns.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "transitions",
+        "string",
+        true,
+        basePath,
+        "The transitions of the workflow.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "statuses",
+        "int64",
+        true,
+        basePath,
+        "The statuses of the workflow.",
+        null,
+        columnNamePrefix);
+      // The path for the nested call extends basePath, but its column prefix is built from null
+      // rather than from columnNamePrefix. The prefix this method received therefore does not
+      // reach the columns ProcessWorkflowId adds; they carry only the "id" segment.
+      ProcessWorkflowId(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        this.JoinPath(basePath, "id"),
+        this.JoinColumnNamePrefix(null, "id"));
+    }
+
+    /// <summary>
+    /// This adds eleven scalar columns followed by the user who last modified the scheme.
+    /// </summary>
+    private void ProcessWorkflowScheme(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      // The scheme ID is int64, matching the screen, webhook and role IDs rather than the string
+      // IDs.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "id",
+        "int64",
+        true,
+        basePath,
+        "The ID of the workflow scheme.",
+        null,
+        columnNamePrefix);
+      // No length is passed with the column, so this call does not apply the 255-character limit
+      // the description mentions.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "name",
+        "string",
+        true,
+        basePath,
+        "The name of the workflow scheme. The name must be unique. The maximum length is 255 characters.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "description",
+        "string",
+        true,
+        basePath,
+        "The description of the workflow scheme.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "defaultWorkflow",
+        "string",
+        true,
+        basePath,
+        "The name of the default workflow for the workflow scheme. The default workflow has All Unassigned Issue Types assigned to it in Jira. If defaultWorkflow is not specified when creating a workflow scheme, it is set to Jira Workflow (jira).",
+        null,
+        columnNamePrefix);
+      // The mappings are stored as one string column. The description says an issue type maps to
+      // one workflow, but nothing in this declaration enforces that.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "issueTypeMappings",
+        "string",
+        true,
+        basePath,
+        "The issue type to workflow mappings, where each mapping is an issue type ID and workflow name pair. Note that an issue type can only be mapped to one workflow in a workflow scheme.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "originalDefaultWorkflow",
+        "string",
+        true,
+        basePath,
+        "For draft workflow schemes, this property is the name of the default workflow for the original workflow scheme. The default workflow has All Unassigned Issue Types assigned to it in Jira.",
+        null,
+        columnNamePrefix);
+      // The draft's original mappings are held the same way as issueTypeMappings: a single string
+      // column.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "originalIssueTypeMappings",
+        "string",
+        true,
+        basePath,
+        "For draft workflow schemes, this property is the issue type to workflow mappings for the original workflow scheme, where each mapping is an issue type ID and workflow name pair. Note that an issue type can only be mapped to one workflow in a workflow scheme.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "draft",
+        "boolean",
+        true,
+        basePath,
+        "Indicates whether the workflow scheme is a draft or not.",
+        null,
+        columnNamePrefix);
+      // The date-time is declared string, not datetime, so it arrives as text and any comparison
+      // on this column is a text comparison.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "lastModified",
+        "string",
+        true,
+        basePath,
+        "The date-time that the draft workflow scheme was last modified. A modification is a change to the issue type-project mappings only. This property does not apply to non-draft workflows.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "updateDraftIfNeeded",
+        "boolean",
+        true,
+        basePath,
+        "ndicates whether to create or update a draft workflow scheme when updating an active workflow scheme. An active workflow scheme is a workflow scheme that is used by at least one project.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "issueTypes",
+        "string",
+        true,
+        basePath,
+        "The issue types available in Jira.",
+        null,
+        columnNamePrefix);
+      // As with the id columns in ProcessWorkflow, the user columns start their prefix from null
+      // and take only the "lastModifiedUser" segment, whatever columnNamePrefix was passed in. The
+      // path still builds on basePath.
+      ProcessAppSchema_UserDto(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        this.JoinPath(basePath, "lastModifiedUser"),
+        this.JoinColumnNamePrefix(null, "lastModifiedUser"));
+    }
+
+    /// <summary>
+    /// This adds only the name column. ProcessWorkflow calls it with the path already extended by
+    /// "id", so the name is read from inside that segment.
+    /// </summary>
+    private void ProcessWorkflowId(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "name",
+        "string",
+        true,
+        basePath,
+        "The name of the workflow.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds three scalar columns plus the four screen IDs that ProcessAppSchema_Screens
+    /// supplies.
+    /// </summary>
+    private void ProcessScreenScheme(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "id",
+        "int64",
+        true,
+        basePath,
+        "The ID of the screen scheme.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "name",
+        "string",
+        true,
+        basePath,
+        "The name of the screen scheme.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "description",
+        "string",
+        true,
+        basePath,
+        "The description of the screen scheme.",
+        null,
+        columnNamePrefix);
+      // This follows the same pattern: the path goes under basePath, and the prefix is null plus
+      // "screens". The four screen ID columns therefore sit under that one segment alone.
+      ProcessAppSchema_Screens(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        this.JoinPath(basePath, "screens"),
+        this.JoinColumnNamePrefix(null, "screens"));
+    }
+
+    /// <summary>
+    /// This adds the server information columns. The three version numbers are split out of one
+    /// array into separate int32 columns, and the build and server times are datetime.
+    /// </summary>
+    private void ProcessServerInfo(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "baseUrl",
+        "string",
+        true,
+        basePath,
+        "The base URL of the Jira instance.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "version",
+        "string",
+        true,
+        basePath,
+        "The version of Jira.",
+        null,
+        columnNamePrefix);
+      // Column names count from 1 and the source indices count from 0, so versionNumber1 reads
+      // versionNumbers[0] and versionNumber3 reads versionNumbers[2]. For a version of 9.12.3 the
+      // three columns would hold 9, 12 and 3. Only three elements are mapped, and a fourth entry
+      // would get no column unless another call with versionNumbers[3] is added.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "versionNumber1",
+        "int32",
+        true,
+        basePath,
+        "The major, minor, and revision version numbers of the Jira version.",
+        "versionNumbers[0]",
+        columnNamePrefix);
+      // This continues the same pairing one step on, so versionNumber2 takes index 1. When editing
+      // either value, keep the digit in the name one higher than the index.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "versionNumber2",
+        "int32",
+        true,
+        basePath,
+        "The major, minor, and revision version numbers of the Jira version.",
+        "versionNumbers[1]",
+        columnNamePrefix);
+      // This is the last mapped element. All three calls share one description, so only the name
+      // and the index tell these columns apart.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "versionNumber3",
+        "int32",
+        true,
+        basePath,
+        "The major, minor, and revision version numbers of the Jira version.",
+        "versionNumbers[2]",
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "deploymentType",
+        "string",
+        true,
+        basePath,
+        "The type of server deployment. This is always returned as Cloud.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "buildNumber",
+        "int32",
+        true,
+        basePath,
+        "The build number of the Jira version.",
+        null,
+        columnNamePrefix);
+      // The build date is declared datetime, like serverTime below it, so both columns carry typed
+      // timestamps rather than text.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "buildDate",
+        "datetime",
+        true,
+        basePath,
+        "The timestamp when the Jira version was built.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "serverTime",
+        "datetime",
+        true,
+        basePath,
+        "The time in Jira when this request was responded to.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "scmInfo",
+        "string",
+        true,
+        basePath,
+        "The unique identifier of the Jira version.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "serverTitle",
+        "string",
+        true,
+        basePath,
+        "The name of the Jira instance.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds three string columns for a time tracking provider.
+    /// </summary>
+    private void ProcessTimeTracking(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "key",
+        "string",
+        true,
+        basePath,
+        "The key for the time tracking provider.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "name",
+        "string",
+        true,
+        basePath,
+        "he name of the time tracking provider.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "url",
+        "string",
+        true,
+        basePath,
+        "The URL of the configuration page for the time tracking provider app. For example, /example/config/url. This property is only returned if the adminPageKey property is set in the module descriptor of the time tracking provider app.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds the time tracking settings: two double columns and two string columns whose
+    /// descriptions list their accepted values.
+    /// </summary>
+    private void ProcessConfiguration(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      // This is declared double so fractional values fit. For example, a 7.5-hour day over 5
+      // working days comes to 37.5 hours a week.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "workingHoursPerDay",
+        "double",
+        true,
+        basePath,
+        "The number of hours in a working day.",
+        null,
+        columnNamePrefix);
+      // This is also double, so a value such as 4.5 days fits without rounding.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "workingDaysPerWeek",
+        "double",
+        true,
+        basePath,
+        "The number of days in a working week.",
+        null,
+        columnNamePrefix);
+      // The accepted values (pretty, days, hours) are listed only in the description. The column
+      // is plain string, and nothing here limits it to them.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "timeFormat",
+        "string",
+        true,
+        basePath,
+        "The format that will appear on an issue's Time Spent field. Valid values: pretty, days, hours.",
+        null,
+        columnNamePrefix);
+      // As with timeFormat, the accepted units appear only in the description and are not enforced
+      // by the string column.
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "defaultUnit",
+        "string",
+        true,
+        basePath,
+        "The default unit of time applied to logged time. Valid values: minute, hour, day, week.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds four int64 screen IDs. Three of the column names (create, view and default) are
+    /// SQL reserved words, so queries that name them will usually need them quoted.
+    /// </summary>
+    private void ProcessAppSchema_Screens(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "edit",
+        "int64",
+        true,
+        basePath,
+        "The ID of the edit screen.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "create",
+        "int64",
+        true,
+        basePath,
+        "The ID of the create screen.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "view",
+        "int64",
+        true,
+        basePath,
+        "The ID of the view screen.",
+        null,
+        columnNamePrefix);
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "default",
+        "int64",
+        true,
+        basePath,
+        "The ID of the default screen.",
+        null,
+        columnNamePrefix);
+    }
+
+    /// <summary>
+    /// This adds one string column, locale.
+    /// </summary>
+    private void ProcessGuitarPlayer(
+        Draritix.Basics.GlobalState gs,
+        Draritix.Basics.ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        DataContainerMetadata requestDataContainerMetadata,
+        string databaseName,
+        string schemaName,
+        string tableName,
+        string basePath,
+        string columnNamePrefix)
+    {
+      ProcessOpenApiSchemaType_string(gs,
+        executionOptions,
+        sqlExecutionStep,
+        requestDataContainerMetadata,
+        databaseName,
+        schemaName,
+        tableName,
+        "locale",
+        "string",
+        true,
+        basePath,
+        "Locale.",
+        null,
+        columnNamePrefix);
+    }
+  }
+}

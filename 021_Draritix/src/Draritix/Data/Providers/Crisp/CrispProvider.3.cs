@@ -1,0 +1,58 @@
+using System.Net.Sockets;
+
+using Draritix.Basics;
+using Draritix.Infrastructure.Http;
+using Draritix.Proxies;
+using Draritix.Proxies.Infrastructure;
+
+using Draritix.Data.Providers.OData;
+using Draritix.Data.Providers.QueryPlanning.Odbc.SqlDom;
+using Draritix.Data.Providers.Rest.RestService;
+using Draritix.Data.Providers.Schematized.Metadata;
+using Draritix.Data.Providers.Utilities;
+using Draritix.Fabric.Framework.Connectivity;
+using Draritix.Infrastructure;
+using Draritix.Infrastructure.Singleton;
+using Draritix.Sql.Query;
+using Draritix.Sql.Query.SqlDom;
+using Draritix.Sql.Schema;
+using Draritix.Types.Exceptions;
+using Draritix.Util;
+
+using Newtonsoft.Json.Linq;
+using NSwag;
+using NSwag.CodeGeneration.CSharp;
+
+namespace Draritix.Data.Providers.Crisp;
+
+/// <summary>
+/// Data provider for the CRISP International API from <a href="https://demo.international.crisp.nl">international.crisp.nl</a>.
+/// 
+/// See <a href="https://docs.crisp.nl">docs.crisp.nl</a> for API documentation.
+/// </summary>
+public partial class CrispProvider : JsonProviderFromHttpBase
+{
+  /// <summary>
+  /// Built once from the first caller's owner and executionOptions; arguments passed on later calls
+  /// are ignored.
+  /// </summary>
+  public override PredefinedDomains GetPredefinedCodeValueTables(GlobalState    owner,
+                                                                 ExecutionOptions executionOptions)
+  {
+    // This unlocked check lets every call after the first skip the lock.
+    if (aiat == null)
+    {
+      lock (aiau)
+      {
+        // Checked again under the lock so that a thread which waited here does not build a second
+        // instance after another thread has already assigned aiat.
+        if (aiat == null)
+        {
+          aiat = new PredefinedDomains(owner, executionOptions, MainCatalog);
+        }
+      }
+    }
+
+    return aiat;
+  }
+}

@@ -1,0 +1,884 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using Draritix.Basics;
+using Draritix.Data.Expressions.Query;
+using Draritix.Data.QueryOptimization;
+using Draritix.Data.Replication;
+
+namespace Draritix.Data.Providers.DataCache;
+
+public partial class DataCacheProvider : GenericServiceDataProvider
+{
+  /// <summary>
+  /// Counts the distinct data container IDs within each provider and adds those counts together,
+  /// then throws if the total differs from expectedGroupCount. Example: messages (P1,A), (P1,A),
+  /// (P1,B) and (P2,A) give P1 = {A,B} and P2 = {A}, for a total of 3. A repeated pair counts once,
+  /// but the same container ID under two providers counts twice. An empty list gives 0, which
+  /// passes only when 0 is expected.
+  /// </summary>
+  private void VerifyMessageGroupCount(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, List<DataReplicatorMessage> messages, int expectedGroupCount, string context)
+  {
+    Dictionary<string, HashSet<string>> containerIdsByProvider = new Dictionary<string, HashSet<string>>();
+
+    foreach (var message in messages)
+    {
+      if (!containerIdsByProvider.TryGetValue(message.ProviderName, out HashSet<string> containerIds))
+      {
+        containerIds = new HashSet<string>();
+
+        containerIdsByProvider.AddSafe(globalState, executionOptions, message.ProviderName, containerIds);
+      }
+
+      containerIds.Add(message.DataContainerID);
+    }
+
+    // Summing the per-provider set sizes counts distinct (provider, container) pairs, not distinct
+    // container IDs overall.
+    int actualCount = containerIdsByProvider.Sum(i => i.Value.Count);
+
+    if (actualCount != expectedGroupCount)
+    {
+      // On a mismatch, every provider and its container IDs are traced before the exception, so
+      // the grouping can be compared with the expected count.
+      foreach (var providerEntry in containerIdsByProvider)
+      {
+        DraritixTrace.WriteLine(
+          globalState,
+          executionOptions,
+          $"Provider {providerEntry.Key}: {providerEntry.Value.Count} data container IDs.",
+          "itgendci073");
+
+        // The index restarts at 0 for each provider. HashSet enumeration order is not guaranteed,
+        // so the numbers only label trace lines and identify nothing.
+        int index = 0;
+
+        foreach (string containerId in providerEntry.Value)
+        {
+          DraritixTrace.WriteLine(
+            globalState,
+            executionOptions,
+            $"Data container ID #{index:N0}: {containerId}.",
+            "itgendci074");
+
+          index++;
+        }
+      }
+
+      throw new
+        DraritixSystemException(
+          globalState,
+          executionOptions,
+          "itgendch401",
+          $"Obfuscation error in context {context}. Obfuscated code found {expectedGroupCount:N0} message groups, but the actual number should have been {actualCount:N0} (unique providers: {containerIdsByProvider.Count}).",
+          null,
+          null,
+          context);
+    }
+  }
+
+  /// <summary>
+  /// Throws unless the number of distinct six-field keys equals expectedCount. Entries that repeat
+  /// all six fields count once. An empty list gives 0.
+  /// </summary>
+  private void VerifyDownloadGroupStatisticsCount(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, List<DownloadGroupStatistics> statisticsList, int expectedCount)
+  {
+    HashSet<string> uniqueKeys = new HashSet<string>();
+
+    foreach (var statistics in statisticsList)
+    {
+      // The key joins six fields, each behind its own marker character, so that values landing
+      // next to each other do not merge. Example: provider "P", container "C", partition 1, action
+      // "A", object "O" and a null sub-entity give "!P/@C/#1/$A/%O/^". A null field becomes an
+      // empty segment, so a null and an empty string produce the same key.
+      string key =
+        $"!{statistics.ProviderName}" +
+        $"/@{statistics.DataContainerID}" +
+        $"/#{statistics.ApplicationPartition}" +
+        $"/${statistics.Action}" +
+        $"/%{statistics.ObjectEntity}" +
+        $"/^{statistics.SubObjectEntity}";
+
+      uniqueKeys.Add(key);
+    }
+
+    int actualCount = uniqueKeys.Count;
+
+    if (actualCount != expectedCount)
+    {
+      throw
+        new DraritixSystemException(
+          globalState,
+          executionOptions,
+          "itgendch402",
+          $"Obfuscation error. Expected download group statistics count: {expectedCount:N0}, actual: {actualCount:N0}.");
+    }
+  }
+
+  /// <summary>
+  /// Adds fourteen replication audit and origin columns to tableSpecification, in this fixed order,
+  /// with default expressions chosen per backing database. Throws when the provider is null or its
+  /// name is not one of the listed databases.
+  /// </summary>
+  private void AddReplicationAuditColumns(
+    GlobalState globalState,
+    ExecutionOptions executionOptions,
+    SqlExecutionStep sqlExecutionStep,
+    AnsiSqlProviderBase provider,
+    TableSpecification tableSpecification)
+  {
+    // Fails early, because the switch below reads provider.Name.
+    if (provider is null)
+    {
+      throw
+        new DraritixSystemException(
+          globalState,
+          executionOptions,
+          "itgendch068",
+          "Missing provider.");
+    }
+
+    string nowSql, utcNowSql, clientHostSql, userSql;
+
+    // The provider name must match one of these strings exactly. A new backing database needs a
+    // case here and in AddAuditColumns, or it fails with itgendch329.
+    switch (provider.Name)
+    {
+      case "PostgreSql":
+        nowSql = "now()";
+        utcNowSql = "( now() at time zone 'utc' )";
+        clientHostSql = "inet_client_addr()";
+        userSql = "current_user";
+
+        break;
+      case "SqlServer":
+        nowSql = "getdate()";
+        utcNowSql = "getutcdate()";
+        clientHostSql = "host_name()";
+        userSql = "suser_sname()";
+
+        break;
+      case "Oracle":
+      // Both Oracle provider names share the same SQL expressions.
+      case "OracleManaged":
+        nowSql = "sysdate";
+        utcNowSql = "sys_extract_utc(systimestamp)";
+        clientHostSql = "sys_context('userenv','host')";
+        userSql = "sys_context('userenv','os_user')";
+
+        break;
+      case "MySql":
+        // MySql supplies no SQL expressions, so every expression argument passed below is null for
+        // it.
+        nowSql = null;
+        utcNowSql = null;
+        clientHostSql = null;
+        userSql = null;
+
+        break;
+      default:
+        throw
+          new DraritixSystemException(
+            globalState,
+            executionOptions,
+            "itgendch329",
+            "The backing database provider '" + provider.Name + "' is not supported.");
+    }
+
+    // Replication columns are always added with a null context, while AddAuditColumns passes its
+    // caller's context through.
+    string context = null;
+
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCopiedAtColumnName(), "datetime", null, null, null, false, nowSql, utcNowSql, context, null, "Date at which the record was originally copied from the original system (UTC).", null);
+    // The copy version is decimal(15,0) with the literal default 1.
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCopyVersionColumnName(), "decimal", null, 15, 0, false, null, "1", context, null, "Number of versions the record was copied across since originally copied from the original system (UTC).", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCreatedAtColumnName(), "datetime", null, null, null, false, nowSql, utcNowSql, context, null, "Date at which the record was created (UTC).", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCreatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that created the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCreatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that created the record.", null);
+    // The default is the quoted SQL literal '-'. Without the inner quotes the database would read
+    // a bare dash, not a string value.
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaSessionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that created the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaTransactionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that created the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaUpdatedAtColumnName(), "datetime", null, null, null, false, nowSql, utcNowSql, context, null, "Date at which the record was last modified (UTC).", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaUpdatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that last modified the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaUpdatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that last modified the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaSessionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that last modified the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaTransactionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that last modified the record.", null);
+    // Only the two origin-reference columns pass true for this flag, and both carry no default
+    // expressions.
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaOrigSystemGroupColumnName(), "string", 240, null, null, true, null, null, context, null, "Non-unique reference to an original system from which this record was copied.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaOrigSystemReferenceColumnName(), "string", 240, null, null, true, null, null, context, null, "Unique reference to an original system from which this record was copied.", null);
+  }
+
+  /// <summary>
+  /// Adds the twelve standard audit and origin columns under the caller's context. Every timestamp
+  /// expression here is UTC. It supports the same providers as AddReplicationAuditColumns, and the
+  /// two switches must stay in step.
+  /// </summary>
+  private void AddAuditColumns(
+    GlobalState globalState,
+    ExecutionOptions executionOptions,
+    SqlExecutionStep sqlExecutionStep,
+    AnsiSqlProviderBase provider,
+    TableSpecification tableSpecification,
+    string context)
+  {
+    // Fails early, because the switch below reads provider.Name.
+    if (provider is null)
+    {
+      throw
+        new DraritixSystemException(
+          globalState,
+          executionOptions,
+          "itgendch459",
+          "Missing provider.");
+    }
+
+    string utcNowSql, clientHostSql, userSql;
+
+    // Unknown provider names throw with the same message code as the replication variant.
+    switch (provider.Name)
+    {
+      case "PostgreSql":
+        utcNowSql = "( now() at time zone 'utc' )";
+        clientHostSql = "inet_client_addr()";
+        userSql = "current_user";
+
+        break;
+      case "SqlServer":
+        utcNowSql = "getutcdate()";
+        clientHostSql = "host_name()";
+        userSql = "suser_sname()";
+
+        break;
+      case "Oracle":
+      case "OracleManaged":
+        utcNowSql = "sys_extract_utc(systimestamp)";
+        clientHostSql = "sys_context('userenv','host')";
+        userSql = "sys_context('userenv','os_user')";
+
+        break;
+      case "MySql":
+        utcNowSql = null;
+        clientHostSql = null;
+        userSql = null;
+
+        break;
+      default:
+        throw
+          new DraritixSystemException(
+            globalState,
+            executionOptions,
+            "itgendch329",
+            "The backing database provider '" + provider.Name + "' is not supported.");
+    }
+
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedAtColumnName(), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was created (UTC).", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that created the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that created the record.", null);
+    // As in the replication columns, session and transaction references default to the SQL string
+    // literal '-'.
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetSessionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that created the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetTransactionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that created the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedAtColumnName(), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was last modified (UTC).", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that last modified the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that last modified the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetSessionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that last modified the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetTransactionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that last modified the record.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetOrigSystemGroupColumnName(), "string", 240, null, null, true, null, null, context, null, "Non-unique reference to an original system from which this record was copied.", null);
+    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetOrigSystemReferenceColumnName(), "string", 240, null, null, true, null, null, context, null, "Unique reference to an original system from which this record was copied.", null);
+  }
+
+  /// <summary>
+  /// Appends twelve audit column definitions whose names are the prefix followed by each audit
+  /// column name. They follow the same order and string lengths (60 and 240) as AddAuditColumns, so
+  /// a change there should be mirrored here. Each column takes the current position and advances it
+  /// through the ref parameter, so the caller continues numbering after them. Example: position 5
+  /// on entry yields columns 5 to 16 and leaves position at 17. A null prefix concatenates as
+  /// empty, leaving the names unprefixed.
+  /// </summary>
+  private void AddAuditColumnDefinitions(
+    GlobalState globalState,
+    ExecutionOptions executionOptions,
+    SqlExecutionStep sqlExecutionStep,
+    DatabaseColumnDefinitionCollection columns,
+    string prefix,
+    ref int position)
+  {
+    columns.Add(
+      globalState,
+      executionOptions,
+      new DatabaseColumn(
+        globalState,
+        executionOptions,
+        position++,
+        prefix + GetCreatedAtColumnName(),
+        "datetime",
+        "datetime",
+        null,
+        false,
+        "The system time in UTC at which the record was created. This value will never change after creation of the record.",
+        null,
+        null,
+        null,
+        null,
+        "{res:fenladex_created_at}",
+        null,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        false,
+        false,
+        0,
+        TextPadding.none,
+        null,
+        null,
+        null
+        ));
+
+    columns.Add(
+      globalState,
+      executionOptions,
+      new DatabaseColumn(
+        globalState,
+        executionOptions,
+        position++,
+        prefix + GetCreatedByColumnName(),
+        "string",
+        "varchar2",
+        60,
+        false,
+        "Who created the record.",
+        null,
+        null,
+        null,
+        null,
+        "{res:fenladex_created_by}",
+        null,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        false,
+        false,
+        0,
+        TextPadding.none,
+        null,
+        null,
+        null
+        ));
+
+    columns.Add(
+      globalState,
+      executionOptions,
+      new DatabaseColumn(
+        globalState,
+        executionOptions,
+        position++,
+        prefix + GetCreatedInColumnName(),
+        "string",
+        "varchar2",
+        60,
+        false,
+        "The code of the function in the modules table from within which the user created the record. This value will never change after creation of the record.",
+        null,
+        null,
+        null,
+        null,
+        "{res:fenladex_created_in}",
+        null,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        false,
+        false,
+        0,
+        TextPadding.none,
+        null,
+        null,
+        null
+        ));
+
+    columns.Add(
+      globalState,
+      executionOptions,
+      new DatabaseColumn(
+        globalState,
+        executionOptions,
+        position++,
+        prefix + GetSessionCreatedColumnName(),
+        "string",
+        "varchar2",
+        240,
+        false,
+        "The ID of the session which created the record. This value will not change after insert.",
+        null,
+        null,
+        null,
+        null,
+        "{res:fenladex_session_created}",
+        null,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        false,
+        false,
+        0,
+        TextPadding.none,
+        null,
+        null,
+        null
+        ));
+
+    columns.Add(
+      globalState,
+      executionOptions,
+      new DatabaseColumn(
+        globalState,
+        executionOptions,
+        position++,
+        prefix + GetTransactionCreatedColumnName(),
+        "string",
+        "varchar2",
+        240,
+        false,
+        "The ID of the transaction which created the record.",
+        null,
+        null,
+        null,
+        null,
+        "{res:fenladex_transaction_created}",
+        null,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        false,
+        false,
+        0,
+        TextPadding.none,
+        null,
+        null,
+        null
+        ));
+
+    columns.Add(
+      globalState,
+      executionOptions,
+      new DatabaseColumn(
+        globalState,
+        executionOptions,
+        position++,
+        prefix + GetUpdatedAtColumnName(),
+        "datetime",
+        "datetime",
+        null,
+        false,
+        "The system time in UTC at which the record was last updated. This value will change for every mutation of the record.",
+        null,
+        null,
+        null,
+        null,
+        "{res:fenladex_updated_at}",
+        null,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        false,
+        false,
+        0,
+        TextPadding.none,
+        null,
+        null,
+        null
+        ));
+
+    columns.Add(
+      globalState,
+      executionOptions,
+      new DatabaseColumn(
+        globalState,
+        executionOptions,
+        position++,
+        prefix + GetUpdatedByColumnName(),
+        "string",
+        "varchar2",
+        60,
+        false,
+        "The name of the user in the users table whom last updated the record. This value will change for every update of the record.",
+        null,
+        null,
+        null,
+        null,
+        "{res:fenladex_updated_by}",
+        null,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        false,
+        false,
+        0,
+        TextPadding.none,
+        null,
+        null,
+        null
+        ));
+
+    columns.Add(
+      globalState,
+      executionOptions,
+      new DatabaseColumn(
+        globalState,
+        executionOptions,
+        position++,
+        prefix + GetUpdatedInColumnName(),
+        "string",
+        "varchar2",
+        60,
+        false,
+        "The code of the function in the modules table from within which the user last updated the record. This value will change for every mutation of the record.",
+        null,
+        null,
+        null,
+        null,
+        "{res:fenladex_updated_in}",
+        null,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        false,
+        false,
+        0,
+        TextPadding.none,
+        null,
+        null,
+        null
+        ));
+
+    columns.Add(
+      globalState,
+      executionOptions,
+      new DatabaseColumn(
+        globalState,
+        executionOptions,
+        position++,
+        prefix + GetSessionUpdatedColumnName(),
+        "string",
+        "varchar2",
+        240,
+        false,
+        "The ID of the session which last updated the record.",
+        null,
+        null,
+        null,
+        null,
+        "{res:fenladex_session_updated}",
+        null,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        false,
+        false,
+        0,
+        TextPadding.none,
+        null,
+        null,
+        null
+        ));
+
+    columns.Add(
+      globalState,
+      executionOptions,
+      new DatabaseColumn(
+        globalState,
+        executionOptions,
+        position++,
+        prefix + GetTransactionUpdatedColumnName(),
+        "string",
+        "varchar2",
+        240,
+        false,
+        "The ID of the transaction which last updated the record.",
+        null,
+        null,
+        null,
+        null,
+        "{res:fenladex_transaction_updated}",
+        null,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        false,
+        false,
+        0,
+        TextPadding.none,
+        null,
+        null,
+        null
+        ));
+
+    // The two origin-reference definitions are the only ones that pass true in this flag slot.
+    columns.Add(
+      globalState,
+      executionOptions,
+      new DatabaseColumn(
+        globalState,
+        executionOptions,
+        position++,
+        prefix + GetOrigSystemGroupColumnName(),
+        "string",
+        "varchar2",
+        240,
+        false,
+        "Reference for identifying the group of records on the system from which it originated. It is commonly used to group records for later validation in an application control.",
+        null,
+        null,
+        null,
+        null,
+        "{res:fenladex_orig_system_group}",
+        null,
+        null,
+        null,
+        null,
+        null,
+        true,
+        false,
+        false,
+        false,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        false,
+        false,
+        0,
+        TextPadding.none,
+        null,
+        null,
+        null
+        ));
+
+    columns.Add(
+      globalState,
+      executionOptions,
+      new DatabaseColumn(
+        globalState,
+        executionOptions,
+        position++,
+        prefix + GetOrigSystemReferenceColumnName(),
+        "string",
+        "varchar2",
+        240,
+        false,
+        "Reference for identifying the record on the system from which it originated.",
+        null,
+        null,
+        null,
+        null,
+        "{res:fenladex_orig_system_reference}",
+        null,
+        null,
+        null,
+        null,
+        null,
+        true,
+        false,
+        false,
+        false,
+        null,
+        null,
+        null,
+        null,
+        false,
+        false,
+        false,
+        false,
+        false,
+        false,
+        0,
+        TextPadding.none,
+        null,
+        null,
+        null
+        ));
+  }
+
+  /// <summary>
+  /// Builds a table specification whose primary key is always decimal(15,0), which holds whole
+  /// numbers up to 999,999,999,999,999. The backing provider is always resolved, even when a key
+  /// name is given.
+  /// </summary>
+  private TableSpecification CreateTableSpecification(
+    GlobalState globalState,
+    ExecutionOptions executionOptions,
+    SqlExecutionStep sqlExecutionStep,
+    string schemaName,
+    string tableName,
+    string primaryKeyFieldName = null,
+    string context = null)
+  {
+    AnsiSqlProviderBase backingProvider = GetBackingDatabaseProvider(globalState, executionOptions, sqlExecutionStep);
+
+    string primaryKeyColumnType = "decimal";
+    short? primaryKeyColumnPrecision = 15;
+    short? primaryKeyColumnScale = 0;
+
+    // Only null or empty names fall back to the provider's key name. A whitespace-only name is
+    // kept as given.
+    if (string.IsNullOrEmpty(primaryKeyFieldName))
+    {
+      primaryKeyFieldName = backingProvider.PrimaryKeyFieldName;
+    }
+
+    // The table provider name comes from GetTableProviderName, not from the backing provider
+    // resolved above.
+    TableSpecification result =
+      new TableSpecification(
+        GetTableProviderName(),
+        schemaName,
+        tableName,
+        null,
+        null,
+        primaryKeyFieldName,
+        primaryKeyColumnType,
+        primaryKeyColumnPrecision,
+        primaryKeyColumnScale,
+        context
+        );
+
+    return result;
+  }
+}

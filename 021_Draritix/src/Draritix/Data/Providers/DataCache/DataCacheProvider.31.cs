@@ -1,0 +1,612 @@
+using Draritix.Basics.DataCache.DataModel;
+using Draritix.Basics.Providers;
+using Draritix.Data.Providers.InformationSchema;
+using Draritix.Data.Providers.Registries;
+using Microsoft.OData.Edm;
+using System.Data;
+using System.Linq.Expressions;
+using static Draritix.Basics.StringifyFormat;
+
+using static Draritix.Basics.DataCache.DataModel.Column;
+using static Draritix.Basics.DataCache.DataModel.DcDcr;
+using static Draritix.Basics.DataCache.DataModel.DcDefLd;
+using static Draritix.Basics.DataCache.DataModel.DcDefSt;
+using static Draritix.Basics.DataCache.DataModel.DcDx;
+using static Draritix.Basics.DataCache.DataModel.DcMe;
+using static Draritix.Basics.DataCache.DataModel.DcModifiedRow;
+using static Draritix.Basics.DataCache.DataModel.DcMtd;
+using static Draritix.Basics.DataCache.DataModel.DcParRow;
+using static Draritix.Basics.DataCache.DataModel.DcPurgeModifiedRows;
+using static Draritix.Basics.DataCache.DataModel.PtnDataSql;
+using static Draritix.Basics.DataCache.DataModel.PtnModifiedRowsSql;
+using static Draritix.Basics.DataCache.DataModel.PtnObSql;
+using static Draritix.Basics.DataCache.DataModel.PtnRecSql;
+using static Draritix.Basics.DataCache.DataModel.PtnSql;
+using static Draritix.Basics.DataCache.DataModel.PtnTrSql;
+using static Draritix.Basics.DataCache.DataModel.PtnUpdMdSql;
+using static Draritix.Basics.DataCache.DataModel.PtnUpdSql;
+using static Draritix.Basics.DataCache.DataModel.PtnViewCreateSql;
+using static Draritix.Basics.DataCache.DataModel.PtnViewDropSql;
+using static Draritix.Basics.DataCache.DataModel.T;
+using static Draritix.Basics.DataCache.DataModel.TableOrView;
+using static Draritix.Basics.DataCache.DataModel.TPar;
+using static Draritix.Basics.DataCache.DataModel.TPdlDat;
+using static Draritix.Basics.DataCache.DataModel.TPmdlDat;
+using static Draritix.Basics.DataCache.DataModel.TPmdlDel;
+using static Draritix.Basics.DataCache.DataModel.TPmdlDro;
+using static Draritix.Basics.DataCache.DataModel.TPmdlIns;
+using static Draritix.Basics.DataCache.DataModel.TPmdlUpd;
+using static Draritix.Basics.DataCache.DataModel.TRec;
+using static Draritix.Basics.DataCache.DataModel.TrFkDemand;
+using static Draritix.Basics.DataCache.DataModel.TrPkDemand;
+using static Draritix.Basics.DataCache.DataModel.TrRowChange;
+using static Draritix.Basics.DataCache.DataModel.TTap;
+using static Draritix.Basics.DataCache.DataModel.TTcrt;
+using static Draritix.Basics.DataCache.DataModel.TTtap;
+using static Draritix.Basics.DataCache.DataModel.TttMdlDat;
+using static Draritix.Basics.DataCache.DataModel.TUpds;
+using static Draritix.Basics.DataDefinition.ParquetDataDefinition;
+using static Draritix.Basics.Helpers;
+using static Draritix.Basics.DraritixTrace;
+using static Draritix.Data.Providers.PreShared.Hash;
+using static Draritix.Logic.Parquet.Exec;
+using static Draritix.Trace.Client.Exec;
+using DataColumn=System.Data.DataColumn;
+using MetadataTableFunctionRegistry=Draritix.Data.Providers.Registries.MetadataTableFunctionRegistry;
+
+// ReSharper disable All
+
+namespace Draritix.Data.Providers.DataCache;
+
+public partial class DataCacheProvider: GenericServiceDataProvider
+{
+    #region DmlTask
+
+    /// <summary>
+    /// Writes the partition's logical view name and fingerprint to the row that matches its id. The
+    /// update must affect exactly one row, otherwise it throws.
+    /// </summary>
+    private void UpdateTablePartitionView(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, string state, DcTablePartition tp)
+    {
+        // Checked before the backing provider is resolved, so a null partition never reaches the
+        // database.
+        if (tp == null)
+        {
+            throw new DraritixSystemException(pr, pv, "itgendch463", "Table partition missing.");
+        }
+
+        var ps = RequireBackingProvider(pr, pv, sqlExecutionStep);
+
+        var pt = CreateEntityFieldCollection(pr, pv, sqlExecutionStep, nq_);
+
+        var idColumn = pt.Add(pr, pv, c(pr, pv));
+        var viewNameColumn = pt.Add(pr, pv, new DatabaseColumn(pr, pv, "lv_ptn_view_name", "string"));
+        var viewMd5Column = pt.Add(pr, pv, new DatabaseColumn(pr, pv, "lv_ptn_view_md5", "string"));
+
+        var pu = new QueryObject();
+
+        pu.AddFilter(
+            pr,
+            pv,
+            idColumn,
+            CompareOperator.Equal,
+            tp.Id);
+
+        var pw = new ParameterList();
+
+        pw.Add(
+            pr,
+            pv,
+            viewNameColumn.Name,
+            "string",
+            tp.LogicalPartitionViewName);
+
+        pw.Add(
+            pr,
+            pv,
+            viewMd5Column.Name,
+            "string",
+            tp.LogicalPartitionViewMd5);
+
+        // The string column and the tracking columns are added to pt only here, after the view
+        // columns, so their ordinals come after them.
+        EnsureColumnsAndAddStringParameter(
+            pr,
+            pv,
+            sqlExecutionStep,
+            ps,
+            pt,
+            pw,
+            "itgendch740");
+
+        EnsureColumnsAndAddBoolParameter(
+            pr,
+            pv,
+            sqlExecutionStep,
+            ps,
+            pt,
+            pw,
+            true);
+
+        ResultSet un = null;
+
+        var (px, py) = ps
+            .Update(
+                pr,
+                pv,
+                sqlExecutionStep,
+                pt,
+                pu,
+                pw,
+                un);
+
+        if (!px.IsSuccessState())
+        {
+            throw new DraritixSystemException(
+                pr,
+                pv,
+                "itgendch464",
+                $"Invalid result status '{px}'."
+            );
+        }
+
+        // Zero rows means no row has this id. More than one means the id filter is not unique.
+        // Both are treated as failures.
+        if (py != 1)
+        {
+            throw new DraritixSystemException(
+                pr,
+                pv,
+                "itgendch721",
+                $"Exactly one row should have updated been instead instead of {py:N0}."
+            );
+        }
+
+        // Counted only once the single-row update has been confirmed.
+        TraceCount(
+            pr,
+            pv,
+            sqlExecutionStep,
+            "count-metadata-table-partitions-update-state",
+            1);
+    }
+
+    /// <summary>
+    /// Marks one partition version inactive ('N') in the database and on the object, then records
+    /// the change in the event log.
+    /// </summary>
+    private void InactivateTablePartitionVersion(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, DcTablePartitionVersion tpv)
+    {
+        if (tpv == null)
+        {
+            throw new DraritixSystemException(pr, pv, "itgendch270", "Table partition version missing.");
+        }
+
+        var ps = RequireBackingProvider(pr, pv, sqlExecutionStep);
+
+        // The version, its pr_ and its table are all validated before any update. The event log
+        // further down reads identifiers from all three.
+        tpv.Validate(pr, pv);
+
+        var qg = tpv
+            .pr_;
+
+        qg.Validate(pr, pv);
+        
+        var pt = qg
+            .Table;
+
+        pt.Validate(pr, pv);
+
+        DraritixTrace.WriteLine(
+            pr,
+            pv,
+            $"Inactivate version {tpv.Version} in state '{tpv.State}'.",
+            "itgendci092",
+            LoggingLevel.Debug
+        );
+
+        var pu = new QueryObject();
+
+        var pv_ = CreateEntityFieldCollection(pr, pv, sqlExecutionStep, np_);
+
+        var idColumn = pv_.Add(pr, pv, c(pr, pv));
+        var activeFlagColumn = pv_.Add(pr, pv, new DatabaseColumn(pr, pv, "active_flag", "char"));
+
+        var jf = new ParameterList(1);
+
+        jf.Add(
+            pr,
+            pv,
+            activeFlagColumn.Name,
+            "char",
+            'N'
+        );
+
+        // The in-memory flag changes before the database update runs. The exceptions below leave
+        // it at 'N' on the object.
+        tpv.ActiveFlag = 'N';
+        
+        EnsureColumnsAndAddStringParameter(
+            pr,
+            pv,
+            sqlExecutionStep,
+            ps,
+            pv_,
+            jf,
+            "itgendch741");
+
+        EnsureColumnsAndAddBoolParameter(
+            pr,
+            pv,
+            sqlExecutionStep,
+            ps,
+            pv_,
+            jf,
+            true);
+
+        // The filter is added after the parameters, but the update below is what uses both of them
+        // together.
+        pu.AddFilter(
+            pr,
+            pv,
+            idColumn,
+            CompareOperator.Equal,
+            tpv.Id);
+
+        ResultSet jg = null;
+
+        var (pw, px) = ps
+            .Update(
+                pr,
+                pv,
+                sqlExecutionStep,
+                pv_,
+                pu,
+                jf,
+                jg
+            );
+
+        // A zero or multi-row result is rejected only after the update has already been sent.
+        if (!pw.IsSuccessState())
+        {
+            throw new DraritixSystemException(
+                pr,
+                pv,
+                "itgendch225",
+                $"Invalid result status '{pw}'."
+            );
+        }
+
+        if (px != 1)
+        {
+            throw new DraritixSystemException(
+                pr,
+                pv,
+                "itgendch722",
+                $"Exactly one row should have updated been instead instead of {px:N0}."
+            );
+        }
+
+        TraceCount(
+            pr,
+            pv,
+            sqlExecutionStep,
+            "count-metadata-table-partition-versions-inactivate",
+            1);
+
+        // Written only after the update is confirmed to have hit exactly one row. The message
+        // comes from a translation key filled with the version label and state, and the event time
+        // is taken in UTC.
+        var qh = new DcEventLog(
+            pr,
+            pv,
+            "itgendch273",
+            StringifyFormat.FormatSafe(
+                ((ITranslator)Translations).GetTranslationOfKey(
+                    pr,
+                    pv,
+                    "fenladex_sql_dch273_user_message_par2"
+                ),
+                tpv.Label,
+                tpv.State
+            ),
+            tp: pt.DcrId,
+            t: pt.Id,
+            tptp: tpv.Id,
+            ptpt: qg.Id,
+            ptppt: qg.PtnId,
+            et: DateTime.UtcNow,
+            ele: $"{tpv.State}",
+            el: qg.Label
+        );
+
+        // The false argument is passed through to RegisterEventLog unchanged.
+        RegisterEventLog(
+            pr,
+            pv,
+            sqlExecutionStep,
+            qh,
+            false);
+    }
+
+    /// <summary>
+    /// Works out the three lifecycle dates of a version as a chain, stores them on the version and
+    /// adds them as datetime parameters named after obs, drp and a. Each date builds on the
+    /// previous one, so with non-negative settings obsolete &lt;= droppable &lt;= metadata
+    /// droppable always holds.
+    /// </summary>
+    private void ComputeVersionDates(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, DcTablePartitionVersion tpv, long? addMs, DatabaseColumn obs, DatabaseColumn drp, DatabaseColumn a, ParameterList jt, DateTime now)
+    {
+        tpv.Validate(pr, pv);
+        
+        var qg = tpv
+            .pr_;
+
+        qg.Validate(pr, pv);
+
+        var pt = qg
+            .Table;
+
+        DateTime at;
+        DateTime df;
+        DateTime km;
+
+        // An explicit addMs replaces only the obsolete offset and is in milliseconds, not seconds.
+        // The droppable and metadata offsets still chain from the result, so addMs = 0 makes the
+        // version obsolete at now but still waits the full droppable period.
+        if (addMs != null)
+        {
+            at = now.AddMilliseconds((double) addMs.Value);
+        }
+        else
+        {
+            // Each offset is looked up on the partition first, then on the table, then in the
+            // defaulted setting. Example: now = 12:00:00, partition obsolete 3600 s gives
+            // 13:00:00.
+            at = now.AddSeconds(
+                (double) (
+                    qg.SecondsBeforeObsolete
+                    ?? pt.SecondsBeforeObsolete
+                    ?? SettingsSecondsBeforeObsoleteDefaulted)
+            );
+        }
+
+        // Counted from the obsolete date, not from now. Example: table droppable 600 s on top of
+        // 13:00:00 gives 13:10:00.
+        df = at.AddSeconds(
+            (double) (
+                qg.SecondsBeforeDroppable
+                ?? pt.SecondsBeforeDroppable
+                ?? SecondsBeforeDroppableDefaulted)
+            );
+
+        // Counted from the droppable date. Example: a default of 86400 s on top of 13:10:00 gives
+        // 13:10:00 on the next day.
+        km = df.AddSeconds(
+            (double) (
+                qg.SecondsMetadataIsDroppable
+                ?? pt.SecondsMetadataIsDroppable
+                ?? SecondsMetadataIsDroppableDefaulted)
+        );
+
+        // The version object takes the dates here, while the database only gets them when the
+        // caller runs an update with jt.
+        tpv.DateAtWhichBecomesObsoleteUtc = at;
+        tpv.DateAtWhichBecomesDroppableUtc = df;
+        tpv.DateAtWhichMetadataIsDroppableUtc = km;
+
+        jt.Add(pr, pv, obs.Name, "datetime", at);
+        jt.Add(pr, pv, drp.Name, "datetime", df);
+        jt.Add(pr, pv, a.Name, "datetime", km);
+    }
+
+    /// <summary>
+    /// Ensures the string column exists in pt and adds value as its parameter. Both the column and
+    /// the parameter use the same name n.
+    /// </summary>
+    private void EnsureColumnsAndAddStringParameter(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, EntityFieldCollection pt, ParameterList pu, string value)
+    {
+        EnsureStringColumn(pr, pv, sqlExecutionStep, pt);
+
+        AddStringParameter(pr, pv, sqlExecutionStep, ps, pu, value);
+    }
+
+    private void EnsureStringColumn(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, EntityFieldCollection pt)
+    {
+        // The next free ordinal. It is taken once and then advanced locally, one step for each
+        // column this method adds.
+        int pw = pt.Count;
+
+        // This column is created with u: true, while the tracking columns in EnsureMetadataColumns
+        // use u: false.
+        if (!pt.ContainsField(pr, pv, n(pr, pv)))
+        {
+            pt.Add(pr,
+                pv,
+                new DatabaseColumn(
+                    pr,
+                    pv,
+                    pw++,
+                    n(pr, pv),
+                    "string",
+                    fw: 0,
+                    u: true));
+        }
+    }
+    
+    private void AddStringParameter(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, ParameterList pu, string value)
+    {
+        pu.Add(pr, pv, n(pr, pv), "string", value);
+    }
+    
+    private void EnsureColumnsAndAddBoolParameter(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, EntityFieldCollection pt, ParameterList pu, bool ignoreInsertErrors)
+    {
+        EnsureMetadataColumns(pr, pv, sqlExecutionStep, pt);
+
+        AddInsertionParameterss(pr, pv, sqlExecutionStep, ps, pu, ignoreInsertErrors);
+    }
+
+    /// <summary>
+    /// Same pattern as the bool variant, but pm is also passed on as a further insertion parameter.
+    /// </summary>
+    private void EnsureColumnsAndAddDecimalParameter(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, EntityFieldCollection pt, ParameterList pu, bool ignoreInsertErrors, decimal? pm)
+    {
+        AddMissingColumns(pr, pv, sqlExecutionStep, pt);
+
+        AddInsertionParameterss(pr, pv, sqlExecutionStep, ps, pu, ignoreInsertErrors, pm);
+    }
+
+    /// <summary>
+    /// Adds each tracking column only if the collection does not already hold it, so the method can
+    /// be called more than once without creating duplicates. Ordinals run on from the current count
+    /// and are used only by columns actually added. For example, with 5 fields and only two of
+    /// these missing, those two get ordinals 5 and 6.
+    /// </summary>
+    private void EnsureMetadataColumns(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, EntityFieldCollection pt)
+    {
+        int pw = pt.Count;
+
+        if (!pt.ContainsField(pr, pv, P(pr, pv)))
+        {
+            pt.Add(pr,
+                pv,
+                new DatabaseColumn(
+                    pr,
+                    pv,
+                    pw++,
+                    P(pr, pv),
+                    "datetime",
+                    fw: 0,
+                    u: false));
+        }
+
+        if (!pt.ContainsField(pr, pv, p(pr, pv)))
+        {
+            pt.Add(pr,
+                pv,
+                new DatabaseColumn(
+                    pr,
+                    pv,
+                    pw++,
+                    p(pr, pv),
+                    "string",
+                    fw: 0,
+                    u: false));
+        }
+
+        if (!pt.ContainsField(pr, pv, Q(pr, pv)))
+        {
+            pt.Add(pr,
+                pv,
+                new DatabaseColumn(
+                    pr,
+                    pv,
+                    pw++,
+                    Q(pr, pv),
+                    "string",
+                    fw: 0,
+                    u: false));
+        }
+
+        if (!pt.ContainsField(pr, pv, q(pr, pv)))
+        {
+            pt.Add(pr,
+                pv,
+                new DatabaseColumn(
+                    pr,
+                    pv,
+                    pw++,
+                    q(pr, pv),
+                    "string",
+                    fw: 0,
+                    u: false));
+        }
+
+        if (!pt.ContainsField(pr, pv, R(pr, pv)))
+        {
+            pt.Add(pr,
+                pv,
+                new DatabaseColumn(
+                    pr,
+                    pv,
+                    pw++,
+                    R(pr, pv),
+                    "string",
+                    fw: 0,
+                    u: false));
+        }
+
+        if (!pt.ContainsField(pr, pv, r(pr, pv)))
+        {
+            pt.Add(pr,
+                pv,
+                new DatabaseColumn(
+                    pr,
+                    pv,
+                    pw++,
+                    r(pr, pv),
+                    "datetime",
+                    fw: 0,
+                    u: false));
+        }
+
+        if (!pt.ContainsField(pr, pv, S(pr, pv)))
+        {
+            pt.Add(pr,
+                pv,
+                new DatabaseColumn(
+                    pr,
+                    pv,
+                    pw++,
+                    S(pr, pv),
+                    "string",
+                    fw: 0,
+                    u: false));
+        }
+
+        if (!pt.ContainsField(pr, pv, s(pr, pv)))
+        {
+            pt.Add(pr,
+                pv,
+                new DatabaseColumn(
+                    pr,
+                    pv,
+                    pw++,
+                    s(pr, pv),
+                    "string",
+                    fw: 0,
+                    u: false));
+        }
+
+        if (!pt.ContainsField(pr, pv, T(pr, pv)))
+        {
+            pt.Add(pr,
+                pv,
+                new DatabaseColumn(
+                    pr,
+                    pv,
+                    pw++,
+                    T(pr, pv),
+                    "string",
+                    fw: 0,
+                    u: false));
+        }
+
+        if (!pt.ContainsField(pr, pv, t(pr, pv)))
+        {
+            pt.Add(pr,
+                pv,
+                new DatabaseColumn(
+                    pr,
+                    pv,
+                    pw++,
+                    t(pr, pv),
+                    "string",
+                    fw: 0,
+                    u: false));
+        }
+    }
+
+    #endregion
+}

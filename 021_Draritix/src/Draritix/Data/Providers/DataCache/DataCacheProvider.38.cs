@@ -1,0 +1,437 @@
+using Draritix.Basics;
+
+using Npgsql;
+
+using NSwag;
+
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Data.Odbc;
+using System.Linq;
+using System.Net.Http;
+
+namespace Draritix.Data.Providers.DataCache;
+
+/// <summary>
+/// Provides data about Draritix DataCache objects.
+/// </summary>
+public partial class DataCacheProvider
+  : GenericServiceDataProvider
+{
+  [return: System.Diagnostics.CodeAnalysis.NotNullIfNotNull("yieldedResultSetSample")]
+  private ResultSet CreateSampleResultSet(
+    GlobalState  owner
+  , ExecutionOptions    executionOptions
+  , SqlExecutionStep    sqlExecutionStep
+  , YieldedResultSet    yieldedResultSetSample
+  )
+  {
+    if (yieldedResultSetSample != null)
+    {
+      DraritixTrace.WriteLine(
+        owner
+      , executionOptions
+      , $"Retrieve the at most first {10000:N0} rows of data to use as a sample set."
+      , relatedInformation:
+          "itgendci169"
+      , loggingLevel:
+          LoggingLevel.Information
+      , productionDuration:
+          10000L
+      );
+
+      var sw1 = DateTime.UtcNow;
+
+      // Rows from all chunks are flattened. Take stops reading after 10,000, so a larger source is
+      // not read in full.
+      var arrayedRows =
+        yieldedResultSetSample
+          .Data
+          .SelectMany(x => x.Data.ToEnumerable())
+          .Take(10000L)
+          .ToArray();
+
+      var sw2 = DateTime.UtcNow;
+
+      if (arrayedRows.Length == 0)
+      {
+        DraritixTrace.WriteLine(
+          owner
+        , executionOptions
+        , $"The sample result set has NO rows (took {(sw2 - sw1).TotalMilliseconds:N0} ms). Statistics can not be used."
+        , relatedInformation:
+            "itgendci170"
+        , loggingLevel:
+            LoggingLevel.Information
+        );
+      }
+      else
+      {
+        DraritixTrace.WriteLine(
+          owner
+        , executionOptions
+        , $"The sample result set has {arrayedRows.Length:N0} rows to base statistics-based indexes upon (took {(sw2 - sw1).TotalMilliseconds:N0} ms)."
+        , relatedInformation:
+            "itgendci171"
+        , loggingLevel:
+            LoggingLevel.Information
+        , productionDuration:
+            arrayedRows.Length
+        );
+
+      }
+
+      // An empty sample still yields a ResultSet with zero rows. Null is returned only when the
+      // input is null.
+      return
+        new ResultSet(
+          owner
+        , executionOptions
+        , Manager
+        , "itgendci363"
+        , QueryTreeType.Synthetic
+        , yieldedResultSetSample.Fields
+        , arrayedRows
+        );
+    }
+
+    return null;
+  }
+
+
+  private HashSet<string> GetFieldsInTable(
+    GlobalState owner
+  , ExecutionOptions    executionOptions
+  , SqlExecutionStep    sqlExecutionStep
+  , string              tableName
+  , bool                allowFromCache
+  )
+  {
+    // Null and empty names are rejected before any cache lookup.
+    if (string.IsNullOrEmpty(tableName))
+    {
+      throw
+        new DraritixSystemException(
+          owner
+        , executionOptions
+        , "itgendci452"
+        , "Table name missing."
+         );
+    }
+
+    try
+    {
+      HashSet<string> fieldNamesInTable = null;
+
+      // The backing provider is resolved before the cache check, so a missing provider fails even
+      // on a cache hit. Its exception is also wrapped by the catch below.
+      AnsiSqlProviderBase ansiSqlProviderBase =
+        RequireBackingProvider(
+          owner
+        , executionOptions
+        , sqlExecutionStep
+        );
+
+      if (
+        !allowFromCache
+        || !fieldNamesByTable.TryGetValue(tableName, out fieldNamesInTable)
+      )
+      {
+        // Double-checked lookup: the outer check skips the lock on a cache hit, and the inner
+        // check repeats it because another thread may have filled the entry while this one waited.
+        // With allowFromCache false both checks pass, so metadata is always fetched again under
+        // the lock.
+        lock (cacheLock2)
+        {
+          if (
+            !allowFromCache
+            || !fieldNamesByTable.TryGetValue(tableName, out fieldNamesInTable)
+          )
+          {
+            ObjectSpecification objectSpecification =
+              new ObjectSpecification(Database, Schema, tableName);
+
+            var (
+              actionResultStatus
+            , containerColumnMetadata
+            , _
+            , _
+            , _
+            ) =
+              ansiSqlProviderBase.GetObjectMetadata(
+                owner
+              , executionOptions
+              , sqlExecutionStep
+              , objectSpecification
+              , useCache: false // We have a local cache.
+              );
+
+            // Counts every metadata fetch, that is, every cache miss or cache bypass.
+            Add(
+              owner
+            , executionOptions
+            , sqlExecutionStep
+            , "count-backing-table-column-metadata"
+            , 1
+            );
+
+            if (
+              actionResultStatus.IsSuccessState()
+              && containerColumnMetadata != null
+            )
+            {
+              // Only the first metadata entry is used. If there are no entries, FirstOrDefault
+              // gives a default pair whose Value is null, which the null-conditional call below
+              // turns into null columns.
+              var objectDefinition =
+                containerColumnMetadata.FirstOrDefault().Value;
+
+              var columns = objectDefinition?.GetFields(owner, executionOptions, sqlExecutionStep);
+              if(columns != null)
+              {
+                fieldNamesInTable = new HashSet<string>(columns.Select(x => x.Name));
+                // The cache is written only when columns were found, so a failed or empty lookup
+                // is not cached and is tried again on the next call.
+                fieldNamesByTable[tableName] = fieldNamesInTable;
+              }
+            }
+          }
+        }
+      }
+
+      // Null is returned to the caller rather than thrown when no columns could be read.
+      if (fieldNamesInTable == null)
+      {
+        DraritixTrace.WriteLine(
+          owner
+        , executionOptions
+        , $"No metadata was returned, while the action was successful, when trying to determine the metadata on table '{tableName}'."
+        , relatedInformation:
+            "itgendci172"
+        , loggingLevel:
+            LoggingLevel.Warning
+        );
+      }
+
+      return fieldNamesInTable;
+    }
+    catch (Exception ex)
+    {
+      throw
+        new DraritixSystemException(
+          owner
+        , executionOptions
+        , "itgendch175"
+          , $"An exception was thrown when trying to determine the metadata on table '{tableName}': {ex}"
+        );
+    }
+  }
+
+
+  private void RemoveTableFromCache(
+    GlobalState owner
+  , ExecutionOptions    executionOptions
+  , SqlExecutionStep    sqlExecutionStep
+  , string              tableName
+  )
+  {
+    if (string.IsNullOrEmpty(tableName))
+    {
+      throw
+        new DraritixSystemException(
+          owner
+        , executionOptions
+        , "itgendch295"
+        , "Table name missing."
+        );
+    }
+
+    lock (cacheLock2)
+    {
+      fieldNamesByTable.Remove(tableName);
+    }
+  }
+
+
+  private void ObsoleteTablePartitionVersion(
+    GlobalState         owner
+  , ExecutionOptions          executionOptions
+  , SqlExecutionStep          sqlExecutionStep
+  , string                    eventCode
+  , DcTablePartitionVersion   tablePartitionVersion
+  )
+  {
+    if (tablePartitionVersion == null)
+    {
+      throw
+        new DraritixSystemException(
+          owner
+        , executionOptions
+        , "itgendch164"
+        , "Table partition version missing."
+        );
+    }
+
+    // 'O' marks the version obsolete without dropping it. No outcome message is passed.
+    SetTablePartitionVersionState(
+      owner
+    , executionOptions
+    , sqlExecutionStep
+    , eventCode
+    , null
+    , tablePartitionVersion
+    , 'O'
+    , null
+    );
+  }
+
+  private void DropObsoletePartitionVersion(
+    GlobalState          owner
+  , ExecutionOptions           executionOptions
+  , SqlExecutionStep           sqlExecutionStep
+  , DcTablePartitionVersion    tablePartitionVersion
+  , DateTime?                  droppableDateUtc
+  )
+  {
+    if (tablePartitionVersion == null)
+    {
+      throw
+        new DraritixSystemException(
+          owner
+        , executionOptions
+        , "itgendch165"
+        , "Table partition version missing."
+        );
+    }
+
+    // Each level is validated before its child is read: version, then partition, then table, then
+    // data container.
+    tablePartitionVersion.Validate(owner, executionOptions);
+
+    var partitionVersion =
+      tablePartitionVersion.TablePartition;
+
+    partitionVersion.Validate(owner, executionOptions);
+
+    var table =
+      partitionVersion.Table;
+
+    table.Validate(owner, executionOptions);
+
+    var dataContainer =
+      table.DataContainer;
+
+    dataContainer.Validate(owner, executionOptions);
+
+    // Drop only when no cutoff is given or the version became droppable strictly before the
+    // cutoff. A version whose droppable date equals the cutoff is kept and only traced.
+    if (
+      !droppableDateUtc.HasValue
+      || tablePartitionVersion.DateAtWhichBecomesDroppableUtc
+        < droppableDateUtc.GetValueOrDefault()
+    )
+    {
+      // An active version is left untouched and only an event is logged, so a later call can try
+      // the drop again.
+      if (tablePartitionVersion.ActiveFlag == 'Y')
+      {
+        DcEventLog eventLog =
+          new DcEventLog(
+            owner
+          , executionOptions
+          , "itgendch529"
+          , $"Postpone drop of table partition version '{tablePartitionVersion.Label}' since it is still in active use."
+          , dataContainer.Id
+          , table.Id
+          , tablePartitionVersion.Id
+          , partitionVersion.Id
+          , partitionVersion.Partition.Id
+          , outcome: tablePartitionVersion.Label
+        );
+
+        RegisterEventLog(
+          owner
+        , executionOptions
+        , sqlExecutionStep
+        , eventLog
+        , writeToDraritixTrace: false
+        );
+
+        return;
+      }
+
+      long numberOfDroppedRows;
+      string outcomeMessage;
+      string eventCode;
+
+      // An empty MD5 is taken to mean the facts table does not exist. The delete is skipped, but
+      // the version is still marked 'D' below.
+      if (!string.IsNullOrEmpty(table.TableDefinitionMd5))
+      {
+        numberOfDroppedRows =
+          DeleteFactsTablePartitionVersions(
+            owner
+          , executionOptions
+          , sqlExecutionStep
+          , table.FactsTableName
+          , new HashSet<DcTablePartitionVersion>() { tablePartitionVersion }
+          , table
+          , false
+          , false
+          , @"drop table partition version"
+          );
+
+        outcomeMessage =
+          $"Deleted {numberOfDroppedRows:N0} rows from facts table {table.FactsTableName} ({table.FullQualifiedName}).";
+        eventCode =
+          "itgendch221";
+      }
+      else
+      {
+        DraritixTrace.WriteLine(
+          owner
+        , executionOptions
+        , $"Do not try to remove data from facts table '{table.FactsTableName}' since the MD5 hash of the facts table is empty. This indicates that the facts table was never created or already deleted."
+        , relatedInformation:
+            "itgendci173"
+        , loggingLevel:
+            LoggingLevel.Information
+        );
+
+        outcomeMessage =
+          $"Deleted no rows from facts table {table.FactsTableName} since the MD5 hash is empty ({table.FullQualifiedName}).";
+        eventCode =
+          "itgendch726";
+      }
+
+      SetTablePartitionVersionState(
+        owner
+      , executionOptions
+      , sqlExecutionStep
+      , eventCode
+      , outcomeMessage
+      , tablePartitionVersion
+      , 'D'
+      , null
+      );
+
+      // Removed from the in-memory list only after its state has been set to 'D'.
+      partitionVersion.TablePartitionVersions.Remove(tablePartitionVersion);
+
+      return;
+    }
+
+    DraritixTrace.WriteLine(
+      owner
+    , executionOptions
+    , $"A droppable date before '{droppableDateUtc}' (UTC) does not raise the need to drop the table partition version '{tablePartitionVersion.Label}'."
+    , relatedInformation:
+        "itgendci174"
+    , loggingLevel:
+        LoggingLevel.Information
+    );
+  }
+}

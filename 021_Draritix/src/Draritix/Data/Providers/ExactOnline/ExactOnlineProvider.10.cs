@@ -1,0 +1,419 @@
+using Exact.Web.Api.Models.CustomerCooperation;
+
+using Draritix.Basics;
+using Draritix.Data.Interfaces;
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Draritix.Data.Providers.ExactOnline;
+
+
+/// <summary>
+/// Data provider for <a href="https://api.exactonline.nl/api/v1/playground/sdk/help/restapi">ExactOnline SDK REST API v1</a>.
+/// </summary>
+public partial class ExactOnlineProvider :
+  IConnectionDataProvider,
+  ISupportsOAuth,
+  IDocumentManagement,
+  IPreemptiveLoadSource,
+  IFileManagementProvider,
+  IFileManagementWebAddressProvider
+{
+  private List<Row> GetCustomerCooperations(
+
+    GlobalState                               owner,
+    ExecutionOptions                          executionOptions,
+    SqlExecutionStep                          sqlExecutionStep,
+    string                                    divisionCode)
+  {
+    // The lists are filled once per connection. Later calls return the first result whatever
+    // divisionCode they pass.
+    if (CustomerCooperationRows == null)
+    {
+      lock (lockObject)
+      {
+        // This is checked again under the lock because another thread may have filled the rows
+        // while this one waited.
+        if (CustomerCooperationRows == null)
+        {
+          var effort = 0L;
+          // The predefined settings are cloned before merging, and the public flag is forced to
+          // match this data source.
+          var cacheSettingsForPredefinidedUserEnabled = PredefinedCacheSettings.
+              AllUserEnabledMax30DaysSettings.ClonePredefinedAndMerge(
+                owner, executionOptions,
+                forcedOverruleIsPublic: IsPublicDataSource
+              );
+
+          var idToCustomerCooperationMap =
+              FetchCustomerCooperationPages(
+                owner, executionOptions, sqlExecutionStep, divisionCode,
+                cacheSettingsForPredefinidedUserEnabled, ref effort
+              );
+
+          // The rows come from a map keyed on Id, so each cooperation appears once.
+          CustomerCooperationRows = idToCustomerCooperationMap.Values.ToList();
+
+          var userInformation = GetUserInformation(owner, executionOptions);
+
+          DraritixTrace.WriteLine(
+            owner, executionOptions,
+            $"Found a total of {CustomerCooperationRows.Count:N0} customer cooperations.",
+            "itgeneor523",
+            LoggingLevel.Verbose1,
+            logOnCode:      userInformation?.LogOnCode,
+            divisionCode:   divisionCode,
+            effort:         CustomerCooperationRows.Count
+          );
+
+          var divisionIds = new HashSet<string>();
+          var resellerIds = new HashSet<string>();
+
+          var otherTypeCount       = 0;
+          var resellerTypeCount    = 0;
+          var customerTypeCount    = 0;
+
+          foreach (var customerCooperation in idToCustomerCooperationMap.Values)
+          {
+            // Only types 10407 and 10408 feed the code sets. All other types are only counted.
+            switch (customerCooperation.TypeHID)
+            {
+              case 10407:
+                customerTypeCount++;
+
+                // For type 10407 the whole description is taken as a subscription owner code.
+                var customerDi = customerCooperation.Description;
+
+                if (!string.IsNullOrEmpty(customerDi))
+                {
+                  resellerIds.AddOrKeep(owner, executionOptions, customerDi);
+                }
+
+                break;
+
+              case 10408:
+                resellerTypeCount++;
+
+                var di = customerCooperation.Description;
+
+                if (!string.IsNullOrEmpty(di))
+                {
+                  // A 10408 description is read as "division (owner)", split at the first " (".
+                  // For example, "Acme (Beta)" has " (" at index 4, so the owner starts at 6 and
+                  // runs for 11 - 1 - 6 = 4 characters, giving "Beta". The division is "Acme".
+                  var indexOfOwner = di.IndexOf(" (");
+
+                  if (indexOfOwner != -1)
+                  {
+                    var ownerStartExcl        = indexOfOwner + 2;
+                    // The -1 drops the last character, which is expected to be the closing
+                    // parenthesis.
+                    var ownerLengthIncl       = di.Length - 1 - ownerStartExcl;
+
+                    var div                   = di.Substring(ownerStartExcl, ownerLengthIncl);
+
+                    if (!string.IsNullOrEmpty(div))
+                    {
+                      resellerIds.AddOrKeep(owner, executionOptions, div);
+                    }
+
+                    var divisionLengthExcl    = indexOfOwner;
+
+                    var division              = di.Substring(0, divisionLengthExcl);
+
+                    if (!string.IsNullOrEmpty(division))
+                    {
+                      divisionIds.AddOrKeep(owner, executionOptions, division);
+                    }
+                  }
+                  else
+                  {
+                    DraritixTrace.WriteLine(
+                      owner, executionOptions,
+                      "There is no description on 10408 customer cooperation '" + customerCooperation.Description + "'.",
+                      "itgeneor856",
+                      LoggingLevel.Warning0
+                    );
+                  }
+                }
+
+                break;
+
+              default:
+                otherTypeCount++;
+                break;
+            }
+          }
+
+          DivisionCodes = divisionIds.ToList();
+
+          DraritixTrace.WriteLine(
+            owner, executionOptions,
+            $"Found {DivisionCodes.Count:N0} different divisions in customer cooperations ({customerTypeCount:N0}/{resellerTypeCount:N0}/{otherTypeCount:N0}) of {DataContainerId}.",
+            "itgeneor524",
+            LoggingLevel.Verbose1,
+            null,
+            userInformation?.LogOnCode,
+            null,
+            DivisionCodes.Count,
+            null,
+            null,
+            null,
+            divisionCode,
+            null,
+            null,
+            customerTypeCount,
+            resellerTypeCount,
+            otherTypeCount
+          );
+
+          CompanyCodes = resellerIds.ToList();
+
+          DraritixTrace.WriteLine(
+            owner, executionOptions,
+            $"Found {CompanyCodes.Count:N0} different subscription owners in customer cooperations of {DataContainerId}.",
+            "itgeneor525",
+            LoggingLevel.Verbose1,
+            logOnCode:      userInformation?.LogOnCode,
+            divisionCode:   divisionCode,
+            effort:         CompanyCodes.Count
+          );
+
+          // The union is used only for the logged count. An owner that is also a division is
+          // counted once.
+          var companies = CompanyCodes.Union(DivisionCodes).ToHashSet();
+
+          DraritixTrace.WriteLine(
+            owner, executionOptions,
+            $"Found {companies.Count:N0} different company names in customer cooperations of {DataContainerId}.",
+            "itgeneor857",
+            LoggingLevel.Verbose1,
+            logOnCode:      userInformation?.LogOnCode,
+            divisionCode:   divisionCode,
+            effort:         companies.Count
+          );
+        }
+      }
+    }
+
+    return CustomerCooperationRows;
+  }
+
+  private Dictionary<Guid, Row> FetchCustomerCooperationPages(
+
+    GlobalState                               userContext,
+    ExecutionOptions                          executionOptions,
+    SqlExecutionStep                          sqlExecutionStep,
+    string                                    divisionCode,
+    CacheSettings                             cacheSettings,
+    ref long                                  effort)
+  {
+    // This is the first page only. Later pages use the NextUrl returned by the service.
+    var downloadAddress = $"/api/v1/{divisionCode}/workflow/CustomerCooperations?$select=*";
+
+    var queryParameters = null as ParameterList;
+    var queryObject     = null as QueryObject;
+
+    var i = 0;
+    var notFromCacheCount = 0;
+    var fromCacheCount = 0;
+
+    var result = new Dictionary<Guid, Row>(capacity: 0);
+
+    // Only fresh calls count toward the limit of 30, so cached pages never stop the loop. When the
+    // limit ends the loop, downloadAddress is still set and the result is partial.
+    while (!string.IsNullOrEmpty(downloadAddress) && notFromCacheCount < 30)
+    {
+      DraritixTrace.WriteLine(
+        userContext, executionOptions,
+        $"Retrieve customer cooperations page #{i:N0} from '{downloadAddress}'.",
+        "itgeneor526",
+        LoggingLevel.Verbose1,
+        null,
+        GetUserInformation(userContext, executionOptions)?.LogOnCode,
+        null,
+        null,
+        null,
+        null,
+        null,
+        divisionCode,
+        null,
+        null,
+        i
+      );
+
+      var rootObject = RestProvider.GetAndDeserializeJson<RootObject>(
+        globalState:            userContext,
+        executionOptions:       executionOptions,
+        sqlExecutionStep:       sqlExecutionStep,
+        downloadAddress:        downloadAddress,
+        objectDefinition:       null,
+        queryObject:            queryObject,
+        divisionCode:           divisionCode,
+        cacheSettings:          cacheSettings,
+        useCacheWhenPossible:   true,
+        forceDownload:          false,
+        queryParameters:        queryParameters,
+        out var executionStatistics,
+        ownerName:              "ExactOnlineREST.Workflow.CustomerCooperations"
+      );
+
+      // Missing statistics count as a fresh call.
+      if (!(executionStatistics?.FromCache ?? false))
+      {
+        notFromCacheCount++;
+      }
+      else
+      {
+        fromCacheCount++;
+      }
+
+      if (rootObject != null)
+      {
+        if (rootObject.Data != null && rootObject.Data.Rows != null)
+        {
+          var nextUrlOnceDone = rootObject.Data.NextUrl;
+
+          // An unchanged next URL would fetch the same page again. If that page is served from
+          // cache, nothing would ever end the loop.
+          if (nextUrlOnceDone == downloadAddress)
+          {
+            throw new DraritixSystemException(
+              userContext,
+              executionOptions,
+              eventId: "itgeneor320",
+              systemMessage: $"Current download URL '{downloadAddress}' and next download URL '{nextUrlOnceDone}' can not be identical."
+            );
+          }
+
+          // An empty or null NextUrl marks the last page.
+          downloadAddress = nextUrlOnceDone;
+
+          var pageSize = rootObject.Data.Rows.Count;
+
+          var previousCount = result.Count;
+
+          DraritixTrace.WriteLine(
+            userContext, executionOptions,
+            $"Register {pageSize:N0} additional system divisions to the existing {previousCount:N0} cooperations.",
+            "itgeneor527",
+            LoggingLevel.Verbose1,
+            null,
+            GetUserInformation(userContext, executionOptions)?.LogOnCode,
+            null,
+            pageSize,
+            null,
+            null,
+            null,
+            divisionCode,
+            null,
+            null,
+            i
+          );
+
+          foreach (var cc in rootObject.Data.Rows)
+          {
+            try
+            {
+              // Rows are keyed by Id. When adding a row fails, its Account is attached to the
+              // exception data. The bare throw then keeps the original stack trace.
+              result.AddSafe(
+                userContext,
+                executionOptions,
+                cc.Id,
+                cc);
+            }
+            catch (Exception e)
+            {
+              e.Data.AddOrKeepUntyped(
+                userContext,
+                executionOptions,
+                key:      "draritix-exact-get-customer-cooperations-account",
+                value:    cc.Account,
+                huntForRootCauseInYourCode: false
+              );
+
+              throw;
+            }
+          }
+        }
+        else
+        {
+          DraritixTrace.WriteLine(
+            userContext, executionOptions,
+            "No customer cooperation data rows were found.",
+            "itgeneor528",
+            LoggingLevel.Verbose1,
+            null,
+            GetUserInformation(userContext, executionOptions)?.LogOnCode,
+            null,
+            null,
+            null,
+            null,
+            null,
+            divisionCode,
+            null,
+            null,
+            i
+          );
+
+          // Clearing the address ends the loop, and the final log reports the retrieval as
+          // complete.
+          downloadAddress = null;
+        }
+      }
+      else
+      {
+        DraritixTrace.WriteLine(
+          userContext, executionOptions,
+          "No customer cooperation data was found.",
+          "itgeneor529",
+          LoggingLevel.Verbose1,
+          null,
+          GetUserInformation(userContext, executionOptions)?.LogOnCode,
+          null,
+          null,
+          null,
+          null,
+          null,
+          divisionCode,
+          null,
+          null,
+          i
+        );
+
+        // A page that fails to deserialize also ends paging, so it is reported the same way as a
+        // complete retrieval.
+        downloadAddress = null;
+      }
+
+      i++;
+    }
+
+    // An empty address means paging ran to the end. Otherwise the fresh-call limit cut it short.
+    if (string.IsNullOrEmpty(downloadAddress))
+    {
+      DraritixTrace.WriteLine(
+        userContext, executionOptions,
+        $"Retrieved all {result.Count:N0} customer cooperations using {notFromCacheCount:N0} fresh API calls and {fromCacheCount:N0} cached API calls.",
+        "itgeneor788",
+        LoggingLevel.Verbose1,
+        effort:     result.Count
+      );
+    }
+    else
+    {
+      DraritixTrace.WriteLine(
+        userContext, executionOptions,
+        $"Retrieved only part of the customer cooperations: {result.Count:N0} using {notFromCacheCount:N0} fresh API calls and {fromCacheCount:N0} cached API calls due to the limit of {30} calls per effort.",
+        "itgeneor789",
+        LoggingLevel.Verbose1,
+        effort:     result.Count
+      );
+    }
+
+    return result;
+  }
+}

@@ -1,0 +1,1167 @@
+using Draritix.Basics;
+
+namespace Draritix.Data.Providers.ExactOnline
+{
+/**
+ * Retrieves data from an Xml resource via HTTP.
+ */
+public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
+{
+  #region Http error response simulation settings
+
+    /**
+     * Whether HTTP 500 ('internal server error') is simulated sometimes.
+     */
+    private bool GetSimulateHttp500Errors(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // The owner, options and step arguments are never read in any accessor of this class. Every
+      // setting lives on this provider instance, so executions that share the instance also share
+      // the settings.
+      return base.SimulateHttp500Errors;
+    }
+
+
+    private void SetSimulateHttp500Errors(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, bool value)
+    {
+      // Writing through base calls the base class member directly. If this class ever declared its
+      // own SimulateHttp500Errors, both this setter and the getter above would still skip it.
+      base.SimulateHttp500Errors = value;
+    }
+
+    /**
+     * Whether HTTP 502 ('bad gateway') is simulated sometimes.
+     */
+    private bool GetSimulateHttp502Errors(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp502Errors;
+    }
+    private void SetSimulateHttp502Errors(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, bool value)
+    {
+      base.SimulateHttp502Errors = value;
+    }
+    /**
+     * Whether HTTP 503 ('service unavailable') is simulated sometimes.
+     */
+    private bool GetSimulateHttp503Errors(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp503Errors;
+    }
+
+    private void SetSimulateHttp503Errors(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, bool value)
+    {
+      base.SimulateHttp503Errors = value;
+    }
+    /**
+     * Whether HTTP 504 ('gateway timeout') is simulated sometimes.
+     */
+    private bool GetSimulateHttp504Errors(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp504Errors;
+    }
+
+    private void SetSimulateHttp504Errors(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, bool value)
+    {
+      base.SimulateHttp504Errors = value;
+    }
+    /**
+     * Whether HTTP 522 ('connection timed out') is simulated sometimes.
+     */
+    private bool GetSimulateHttp522Errors(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp522Errors;
+    }
+
+
+    private void SetSimulateHttp522Errors(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, bool value)
+    {
+      base.SimulateHttp522Errors = value;
+    }
+
+    /**
+     * Whether HTTP 524 ('timed out') is simulated sometimes.
+     */
+    private bool GetSimulateHttp524Errors(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp524Errors;
+    }
+
+
+    private void SetSimulateHttp524Errors(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, bool value)
+    {
+      base.SimulateHttp524Errors = value;
+    }
+
+
+    private ushort GetSimulateHttp400Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp400Percentage;
+    }
+
+
+    private void SetSimulateHttp400Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
+    {
+      // The value is passed on unchanged. ushort rules out negative values, but nothing here caps
+      // it at 100, so anything from 0 to 65535 reaches the base property.
+      base.SimulateHttp400Percentage = value;
+    }
+
+
+    private ushort GetSimulateHttp401Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp401Percentage;
+    }
+
+    private void SetSimulateHttp401Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
+    {
+      base.SimulateHttp401Percentage = value;
+    }
+
+
+    private ushort GetSimulateHttp403Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp403Percentage;
+    }
+
+
+    private void SetSimulateHttp403Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
+    {
+      base.SimulateHttp403Percentage = value;
+    }
+
+
+    private ushort GetSimulateHttp408Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp408Percentage;
+    }
+
+    private void SetSimulateHttp408Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
+    {
+      base.SimulateHttp408Percentage = value;
+    }
+
+    /**
+     * Percentage of simulated HTTP 429 ('too many requests').
+     */
+    private ushort GetSimulateHttp429Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp429Percentage;
+    }
+
+
+    private void SetSimulateHttp429Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
+    {
+      base.SimulateHttp429Percentage = value;
+    }
+
+
+    /**
+     * Percentage of simulated HTTP 500 ('internal server error').
+     */
+    private ushort GetSimulateHttp500Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp500Percentage;
+    }
+
+
+    private void SetSimulateHttp500Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
+    {
+      // The percentage for HTTP 500 and the flag for HTTP 500 are separate base properties.
+      // Setting one here never changes the other.
+      base.SimulateHttp500Percentage = value;
+    }
+
+    /**
+     * Percentage of simulated HTTP 502 ('bad gateway').
+     */
+    private ushort GetSimulateHttp502Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp502Percentage;
+    }
+
+
+    private void SetSimulateHttp502Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
+    {
+      base.SimulateHttp502Percentage = value;
+    }
+
+
+    /**
+     * Percentage of simulated HTTP 503 ('service unavailable').
+     */
+    private ushort GetSimulateHttp503Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp503Percentage;
+    }
+
+
+    private void SetSimulateHttp503Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
+    {
+      base.SimulateHttp503Percentage = value;
+    }
+
+
+    /**
+     * Percentage of simulated HTTP 504 ('gateway timeout').
+     */
+    private ushort GetSimulateHttp504Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp504Percentage;
+    }
+
+
+    private void SetSimulateHttp504Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
+    {
+      base.SimulateHttp504Percentage = value;
+    }
+
+
+    /**
+     * Percentage of simulated HTTP 522 ('connection timed out').
+     */
+    private ushort GetSimulateHttp522Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp522Percentage;
+    }
+
+
+    private void SetSimulateHttp522Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
+    {
+      base.SimulateHttp522Percentage = value;
+    }
+
+
+    /**
+     * Percentage of simulated HTTP 524 ('timed out').
+     */
+    private ushort GetSimulateHttp524Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return base.SimulateHttp524Percentage;
+    }
+
+
+    private void SetSimulateHttp524Percentage(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
+    {
+      base.SimulateHttp524Percentage = value;
+    }
+
+  #endregion Http error response simulation settings
+
+  #region Internet failed connection settings
+
+    /**
+     * Default 'internet down' maximum tries.
+     */
+    private int GetDefaultInternetDownOnDownloadMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // This reads the default member, not internetDownOnDownloadMaxTries. The result is the same
+      // before and after SetInternetDownOnDownloadMaxTries runs.
+      return DefaultInternetDownOnDownloadMaxTries;
+    }
+
+    /**
+     * 'Internet down' maximum number of tries.
+     */
+    private int GetInternetDownOnDownloadMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // This returns whatever the setter last stored, including zero or a negative count, because
+      // no check runs on the way in.
+      return internetDownOnDownloadMaxTries;
+    }
+
+
+    /**
+     * 'Internet down' maximum number of tries.
+     */
+    private void SetInternetDownOnDownloadMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
+    {
+      // No bound is checked, so zero or a negative count is stored as given.
+      internetDownOnDownloadMaxTries = value;
+    }
+
+
+    /**
+     * Default 'internet down' initial sleeping time.
+     */
+    private long GetDefaultInternetDownOnDownloadSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // This reads the default member, not the current field, so
+      // SetInternetDownOnDownloadSleepInitialMs never affects it.
+      return DefaultInternetDownOnDownloadSleepInitialMs;
+    }
+
+    /**
+     * 'Internet down' initial sleeping time.
+     */
+    private long GetInternetDownOnDownloadSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return internetDownOnDownloadSleepInitialMs;
+    }
+
+
+    /**
+     * 'Internet down' initial sleeping time.
+     */
+    private void SetInternetDownOnDownloadSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // This value is not compared with internetDownOnDownloadSleepMaxMs. An initial sleep larger
+      // than the maximum is accepted here.
+      internetDownOnDownloadSleepInitialMs = value;
+    }
+
+    /**
+     * Default 'internet down' maximum sleeping time.
+     */
+    private long GetDefaultInternetDownOnDownloadSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // This reads the default member, so SetInternetDownOnDownloadSleepMaxMs never affects it.
+      return DefaultInternetDownOnDownloadSleepMaxMs;
+    }
+
+    /**
+     * 'Internet down' maximum sleeping time.
+     */
+    private long GetInternetDownOnDownloadSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return internetDownOnDownloadSleepMaxMs;
+    }
+
+    /**
+     * 'Internet down' maximum sleeping time.
+     */
+    private void SetInternetDownOnDownloadSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // This value is not compared with the initial sleep, and zero or a negative value is stored
+      // as given.
+      internetDownOnDownloadSleepMaxMs = value;
+    }
+
+    /**
+     * Default 'internet down' sleep multiplicator.
+     */
+    private double GetDefaultInternetDownOnDownloadSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // This reads the default member, so SetInternetDownOnDownloadSleepMultiplicator never
+      // affects it.
+      return DefaultInternetDownOnDownloadSleepMultiplicator;
+    }
+
+    /**
+     * 'Internet down' sleep multiplicator.
+     */
+    private double GetInternetDownOnDownloadSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return internetDownOnDownloadSleepMultiplicator;
+    }
+
+    /**
+     * 'Internet down' sleep multiplicator.
+     */
+    private void SetInternetDownOnDownloadSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
+    {
+      // A double setting accepts zero, negative values, NaN and infinity. None of these is
+      // rejected here.
+      internetDownOnDownloadSleepMultiplicator = value;
+    }
+
+  #endregion Internet failed connection settings
+
+  #region Socket exception settings
+
+    /**
+     * The default maximum socket connection error tries.
+     */
+    private int GetDefaultDownloadErrorSocketExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // Socket, IO, Web and Argument errors all take their default tries from
+      // DefaultErrorMaxTries. Changing that one member moves the default for all four error kinds
+      // at once.
+      return DefaultErrorMaxTries;
+    }
+
+    /**
+     * The maximum socket connection error tries.
+     */
+    private int GetDownloadErrorSocketExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorSocketExceptionMaxTries;
+    }
+
+    /**
+     * The maximum socket connection error tries.
+     */
+    private void SetDownloadErrorSocketExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
+    {
+      // Each error kind keeps its own field. Setting socket tries leaves the IO, Web, Json and
+      // Argument tries untouched.
+      downloadErrorSocketExceptionMaxTries = value;
+    }
+
+
+    /**
+     * The default initial socket connection error sleep time in milliseconds.
+     */
+    private long GetDefaultDownloadErrorSocketExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // Socket, IO, Web and Argument errors share DefaultErrorInitialSleepMs, so their default
+      // initial sleep is always identical.
+      return DefaultErrorInitialSleepMs;
+    }
+
+    /**
+     * The initial socket connection error sleep time in milliseconds.
+     */
+    private long GetDownloadErrorSocketExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorSocketExceptionSleepInitialMs;
+    }
+
+    /**
+     * The initial socket connection error sleep time in milliseconds.
+     */
+    private void SetDownloadErrorSocketExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // This value is not compared with downloadErrorSocketExceptionSleepMaxMs, so an initial
+      // sleep above the maximum is stored as given.
+      downloadErrorSocketExceptionSleepInitialMs = value;
+    }
+
+    /**
+     * The default maximum sleep time in milliseconds for socket connection errors.
+     */
+    private long GetDefaultDownloadErrorSocketExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // Socket, IO, Web and Argument errors share DefaultErrorMaximumSleepMs, so their default
+      // maximum sleep is always identical.
+      return DefaultErrorMaximumSleepMs;
+    }
+
+
+    /**
+     * The maximum sleep time in milliseconds for socket connection errors.
+     */
+    private long GetDownloadErrorSocketExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorSocketExceptionSleepMaxMs;
+    }
+
+    /**
+     * The maximum sleep time in milliseconds for socket connection errors.
+     */
+    private void SetDownloadErrorSocketExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // No check against the socket initial sleep happens here, and zero or a negative value is
+      // accepted.
+      downloadErrorSocketExceptionSleepMaxMs = value;
+    }
+
+
+    /**
+     * The default socket exception retry sleeping time multiplicator.
+     */
+    private double GetDefaultDownloadErrorSocketExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // Socket, IO, Web, Json and Argument errors share DefaultErrorMultiplicator as their default
+      // multiplicator.
+      return DefaultErrorMultiplicator;
+    }
+
+    /**
+     * The socket exception retry sleeping time multiplicator.
+     */
+    private double GetDownloadErrorSocketExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorSocketExceptionSleepMultiplicator;
+    }
+
+    /**
+     * The socket exception retry sleeping time multiplicator.
+     */
+    private void SetDownloadErrorSocketExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
+    {
+      // Any double is stored, including zero, negative values and NaN.
+      downloadErrorSocketExceptionSleepMultiplicator = value;
+    }
+
+  #endregion Socket exception settings
+
+  #region Input/output exception settings
+
+    /**
+     * The default maximum input/output (IO) error tries.
+     */
+    private int GetDefaultDownloadErrorIoExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // This is the same shared default as socket errors use, so the IO and socket defaults can
+      // never differ.
+      return DefaultErrorMaxTries;
+    }
+
+    /**
+     * The maximum input/output (IO) error tries.
+     */
+    private int GetDownloadErrorIoExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorIoExceptionMaxTries;
+    }
+
+    /**
+     * The maximum input/output (IO) error tries.
+     */
+    private void SetDownloadErrorIoExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
+    {
+      // No bound is checked, so zero or a negative count is stored as given.
+      downloadErrorIoExceptionMaxTries = value;
+    }
+
+
+    /**
+     * The default initial input/output (IO) error sleep time in milliseconds.
+     */
+    private long GetDefaultDownloadErrorIoExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return DefaultErrorInitialSleepMs;
+    }
+
+    /**
+     * The initial input/output (IO) error sleep time in milliseconds.
+     */
+    private long GetDownloadErrorIoExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorIoExceptionSleepInitialMs;
+    }
+
+    /**
+     * The initial input/output (IO) error sleep time in milliseconds.
+     */
+    private void SetDownloadErrorIoExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // This value is not compared with downloadErrorIoExceptionSleepMaxMs. An initial sleep above
+      // the maximum is accepted.
+      downloadErrorIoExceptionSleepInitialMs = value;
+    }
+
+    /**
+     * The default maximum sleep time in milliseconds for input/output (IO) errors.
+     */
+    private long GetDefaultDownloadErrorIoExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return DefaultErrorMaximumSleepMs;
+    }
+
+    /**
+     * The maximum sleep time in milliseconds for input/output (IO) errors.
+     */
+    private long GetDownloadErrorIoExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorIoExceptionSleepMaxMs;
+    }
+
+    /**
+     * The maximum sleep time in milliseconds for input/output (IO) errors.
+     */
+    private void SetDownloadErrorIoExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // No check against the IO initial sleep happens here.
+      downloadErrorIoExceptionSleepMaxMs = value;
+    }
+
+
+    /**
+     * The default input/output (IO) exception retry sleeping time multiplicator.
+     */
+    private double GetDefaultDownloadErrorIoExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return DefaultErrorMultiplicator;
+    }
+
+    /**
+     * The input/output (IO) exception retry sleeping time multiplicator.
+     */
+    private double GetDownloadErrorIoExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorIoExceptionSleepMultiplicator;
+    }
+
+    /**
+     * The input/output (IO) exception retry sleeping time multiplicator.
+     */
+    private void SetDownloadErrorIoExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
+    {
+      // Any double is stored, including zero, negative values and NaN.
+      downloadErrorIoExceptionSleepMultiplicator = value;
+    }
+
+  #endregion Input/output exception settings
+
+  #region Web exception settings
+
+    /**
+     * The default maximum (Web) connection error tries.
+     */
+    private int GetDefaultDownloadErrorWebExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // This is the same shared default as socket and IO errors use.
+      return DefaultErrorMaxTries;
+    }
+
+    /**
+     * The maximum (Web) connection error tries.
+     */
+    private int GetDownloadErrorWebExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorWebExceptionMaxTries;
+    }
+
+    /**
+     * The maximum (Web) connection error tries.
+     */
+    private void SetDownloadErrorWebExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
+    {
+      // No bound is checked, so zero or a negative count is stored as given.
+      downloadErrorWebExceptionMaxTries = value;
+    }
+
+
+    /**
+     * The default initial (Web) connection error sleep time in milliseconds.
+     */
+    private long GetDefaultDownloadErrorWebExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return DefaultErrorInitialSleepMs;
+    }
+
+    /**
+     * The initial (Web) connection error sleep time in milliseconds.
+     */
+    private long GetDownloadErrorWebExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorWebExceptionSleepInitialMs;
+    }
+
+    /**
+     * The initial (Web) connection error sleep time in milliseconds.
+     */
+    private void SetDownloadErrorWebExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // This value is not compared with downloadErrorWebExceptionSleepMaxMs. An initial sleep
+      // above the maximum is accepted.
+      downloadErrorWebExceptionSleepInitialMs = value;
+    }
+
+    /**
+     * The default maximum sleep time in milliseconds for (Web) connection errors.
+     */
+    private long GetDefaultDownloadErrorWebExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return DefaultErrorMaximumSleepMs;
+    }
+
+    /**
+     * The maximum sleep time in milliseconds for (Web) connection errors.
+     */
+    private long GetDownloadErrorWebExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorWebExceptionSleepMaxMs;
+    }
+
+    /**
+     * The maximum sleep time in milliseconds for (Web) connection errors.
+     */
+    private void SetDownloadErrorWebExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // No check against the Web initial sleep happens here.
+      downloadErrorWebExceptionSleepMaxMs = value;
+    }
+
+
+    /**
+     * The default (Web) exception retry sleeping time multiplicator.
+     */
+    private double GetDefaultDownloadErrorWebExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return DefaultErrorMultiplicator;
+    }
+
+    /**
+     * The (Web) exception retry sleeping time multiplicator.
+     */
+    private double GetDownloadErrorWebExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorWebExceptionSleepMultiplicator;
+    }
+
+    /**
+     * The (Web) connection exception retry sleeping time multiplicator.
+     */
+    private void SetDownloadErrorWebExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
+    {
+      // Any double is stored, including zero, negative values and NaN.
+      downloadErrorWebExceptionSleepMultiplicator = value;
+    }
+
+  #endregion Web exception settings
+
+  #region Json exception settings
+
+    /**
+     * The maximum Json error tries.
+     */
+    private int GetDownloadErrorJsonExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorJsonExceptionMaxTries;
+    }
+
+    /**
+     * The maximum Json error tries.
+     */
+    private void SetDownloadErrorJsonExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
+    {
+      // No bound is checked, so zero or a negative count is stored as given.
+      downloadErrorJsonExceptionMaxTries = value;
+    }
+
+    /**
+     * The initial Json error sleep time in milliseconds.
+     */
+    private long GetDownloadErrorJsonExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorJsonExceptionSleepInitialMs;
+    }
+
+    /**
+     * The initial Json error sleep time in milliseconds.
+     */
+    private void SetDownloadErrorJsonExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // This value is not compared with downloadErrorJsonExceptionSleepMaxMs.
+      downloadErrorJsonExceptionSleepInitialMs = value;
+    }
+
+    /**
+     * The maximum sleep time in milliseconds for Json errors.
+     */
+    private long GetDownloadErrorJsonExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorJsonExceptionSleepMaxMs;
+    }
+
+    /**
+     * The maximum sleep time in milliseconds for Json errors.
+     */
+    private void SetDownloadErrorJsonExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // No check against the Json initial sleep happens here.
+      downloadErrorJsonExceptionSleepMaxMs = value;
+    }
+
+    /**
+     * The default Json exception retry sleeping time multiplicator.
+     */
+    private double GetDefaultDownloadErrorJsonExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // Json shares DefaultErrorMultiplicator with the socket, IO, Web and Argument errors.
+      return DefaultErrorMultiplicator;
+    }
+
+    /**
+     * The Json exception retry sleeping time multiplicator.
+     */
+    private double GetDownloadErrorJsonExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorJsonExceptionSleepMultiplicator;
+    }
+
+    /**
+     * The Json exception retry sleeping time multiplicator.
+     */
+    private void SetDownloadErrorJsonExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
+    {
+      // Any double is stored, including zero, negative values and NaN.
+      downloadErrorJsonExceptionSleepMultiplicator = value;
+    }
+
+  #endregion Json exception settings
+
+  #region Argument exception settings
+
+    /**
+     * The default maximum argument error tries.
+     */
+    private int GetDefaultDownloadErrorArgumentExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // This is the same shared default as socket, IO and Web errors use.
+      return DefaultErrorMaxTries;
+    }
+
+    /**
+     * The maximum argument error tries.
+     */
+    private int GetDownloadErrorArgumentExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorArgumentExceptionMaxTries;
+    }
+
+    /**
+     * The maximum argument error tries.
+     */
+    private void SetDownloadErrorArgumentExceptionMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
+    {
+      // No bound is checked, so zero or a negative count is stored as given.
+      downloadErrorArgumentExceptionMaxTries = value;
+    }
+
+
+    /**
+     * The default initial argument error sleep time in milliseconds.
+     */
+    private long GetDefaultDownloadErrorArgumentExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return DefaultErrorInitialSleepMs;
+    }
+
+    /**
+     * The initial argument error sleep time in milliseconds.
+     */
+    private long GetDownloadErrorArgumentExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorArgumentExceptionSleepInitialMs;
+    }
+
+    /**
+     * The initial argument error sleep time in milliseconds.
+     */
+    private void SetDownloadErrorArgumentExceptionSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // This value is not compared with downloadErrorArgumentExceptionSleepMaxMs.
+      downloadErrorArgumentExceptionSleepInitialMs = value;
+    }
+
+
+    /**
+     * The default maximum sleep time in milliseconds for argument errors.
+     */
+    private long GetDefaultDownloadErrorArgumentExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return DefaultErrorMaximumSleepMs;
+    }
+
+    /**
+     * The maximum sleep time in milliseconds for argument errors.
+     */
+    private long GetDownloadErrorArgumentExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorArgumentExceptionSleepMaxMs;
+    }
+
+
+    /**
+     * The maximum sleep time in milliseconds for argument errors.
+     */
+    private void SetDownloadErrorArgumentExceptionSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // No check against the Argument initial sleep happens here.
+      downloadErrorArgumentExceptionSleepMaxMs = value;
+    }
+
+
+    /**
+     * The default (Argument) exception retry sleeping time multiplicator.
+     */
+    private double GetDefaultDownloadErrorArgumentExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return DefaultErrorMultiplicator;
+    }
+
+    /**
+     * The (Argument) exception retry sleeping time multiplicator.
+     */
+    private double GetDownloadErrorArgumentExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorArgumentExceptionSleepMultiplicator;
+    }
+
+    /**
+     * The (Argument) exception retry sleeping time multiplicator.
+     */
+    private void SetDownloadErrorArgumentExceptionSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
+    {
+      // Any double is stored, including zero, negative values and NaN.
+      downloadErrorArgumentExceptionSleepMultiplicator = value;
+    }
+
+  #endregion Argument exception settings
+
+  #region Http exception settings
+
+    /**
+     * The default maximum number of tries for internal server errors (HTTP 500).
+     */
+    private int GetDefaultDownloadErrorInternalServerErrorMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // HTTP 500 draws its tries from DefaultInternalServerErrorMaxTries rather than the shared
+      // DefaultErrorMaxTries. Its default can therefore differ from the socket, IO, Web and
+      // Argument defaults.
+      return DefaultInternalServerErrorMaxTries;
+    }
+
+    /**
+     * The maximum number of tries for internal server errors (HTTP 500).
+     */
+    private int GetDownloadErrorInternalServerErrorMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorInternalServerErrorMaxTries;
+    }
+
+    /**
+     * The maximum number of tries for internal server errors (HTTP 500).
+     */
+    private void SetDownloadErrorInternalServerErrorMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
+    {
+      // No bound is checked, so zero or a negative count is stored as given.
+      downloadErrorInternalServerErrorMaxTries = value;
+    }
+
+
+    /**
+     * The default initial internal server error sleep time in milliseconds.
+     */
+    private long GetDefaultDownloadErrorInternalServerErrorSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // The HTTP 500 initial sleep default comes from DefaultInternalErrorSleepInitialMs, not from
+      // the shared DefaultErrorInitialSleepMs.
+      return DefaultInternalErrorSleepInitialMs;
+    }
+
+    /**
+     * The initial internal server error sleep time in milliseconds.
+     */
+    private long GetDownloadErrorInternalServerErrorSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorInternalServerErrorSleepInitialMs;
+    }
+
+    /**
+     * The initial internal server error sleep time in milliseconds.
+     */
+    private void SetDownloadErrorInternalServerErrorSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // This value is not compared with downloadErrorInternalServerErrorSleepMaxMs.
+      downloadErrorInternalServerErrorSleepInitialMs = value;
+    }
+
+    /**
+     * The default maximum sleep time in milliseconds for internal server errors (HTTP 500).
+     */
+    private long GetDefaultDownloadErrorInternalServerErrorSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // The HTTP 500 maximum sleep default comes from DefaultInternalErrorSleepMaxMs, separate
+      // from the shared DefaultErrorMaximumSleepMs.
+      return DefaultInternalErrorSleepMaxMs;
+    }
+
+    /**
+     * The maximum sleep time in milliseconds for internal server errors (HTTP 500).
+     */
+    private long GetDownloadErrorInternalServerErrorSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorInternalServerErrorSleepMaxMs;
+    }
+
+    /**
+     * The maximum sleep time in milliseconds for internal server errors (HTTP 500).
+     */
+    private void SetDownloadErrorInternalServerErrorSleepMaxMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
+    {
+      // No check against the HTTP 500 initial sleep happens here.
+      downloadErrorInternalServerErrorSleepMaxMs = value;
+    }
+
+
+    /**
+     * The default internal server  (HTTP 500) error retry sleeping time multiplicator.
+     */
+    private double GetDefaultDownloadErrorInternalServerErrorSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // The HTTP 500 multiplicator default comes from DefaultInternalErrorSleepMultiplicator,
+      // separate from the shared DefaultErrorMultiplicator.
+      return DefaultInternalErrorSleepMultiplicator;
+    }
+
+    /**
+     * The internal server  (HTTP 500) error retry sleeping time multiplicator.
+     */
+    private double GetDownloadErrorInternalServerErrorSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorInternalServerErrorSleepMultiplicator;
+    }
+
+    /**
+     * The internal server  (HTTP 500) error retry sleeping time multiplicator.
+     */
+    private void SetDownloadErrorInternalServerErrorSleepMultiplicator(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
+    {
+      // Any double is stored, including zero, negative values and NaN.
+      downloadErrorInternalServerErrorSleepMultiplicator = value;
+    }
+
+
+    /**
+     * The default maximum number of tries for infrastructure/web server errors (HTTP 502).
+     */
+    private int GetDefaultDownloadErrorServerUnavailableMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // Server-unavailable tries use DefaultDownloadErrorServerUnavailableMaxTries. This is
+      // distinct from both the shared error defaults and the HTTP 500 defaults.
+      return DefaultDownloadErrorServerUnavailableMaxTries;
+    }
+
+    /**
+     * The maximum number of tries for infrastructure/web server errors (HTTP 502).
+     */
+    private int GetDownloadErrorServerUnavailableMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      return downloadErrorServerUnavailableMaxTries;
+    }
+
+    /**
+     * The maximum number of tries for infrastructure/web server errors (HTTP 502).
+     */
+    private void SetDownloadErrorServerUnavailableMaxTries(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
+    {
+      // No bound is checked, so zero or a negative count is stored as given.
+      downloadErrorServerUnavailableMaxTries = value;
+    }
+
+
+    /**
+     * The default initial infrastructure/web server error sleep time in milliseconds.
+     */
+    private long GetDefaultDownloadErrorServerUnavailableSleepInitialMs(
+      Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
+    {
+      // The server-unavailable initial sleep default is its own member,
+      // DefaultDownloadErrorServerUnavailableSleepInitialMs.
+      return DefaultDownloadErrorServerUnavailableSleepInitialMs;
+    }
+
+  #endregion Http exception settings
+  }
+}

@@ -1,0 +1,479 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json;
+using Draritix.Basics;
+using Draritix.Data.ADO;
+using Draritix.Data.Expression;
+using Draritix.Data.Interfaces;
+using Draritix.Data.Plan;
+using Draritix.Data.Providers.OData;
+using Draritix.Data.Querying;
+using Draritix.Data.SqlClient;
+
+namespace Draritix.Data.Providers.KoopNl;
+
+/// <summary>
+/// Provider for Koop.NL.
+/// </summary>
+public abstract partial class KoopNlBaseProvider
+  : JsonProviderFromHttpBase
+{
+  protected const string DEFAULT_SCHEMA_NAME = "KOOP";
+  protected const string VIEWS_CATALOG = "Views";
+
+  protected const string KOOP_ENTRIES_TABLE_NAME = "Entries";
+  protected const string KOOP_ENTRY_ENRICHMENTS_TABLE_NAME = "EntryEnrichments";
+
+  private static JsonCheckRules jsonCheckRules;
+
+  private const string SruDateFormat = "yyyy'-'MM'-'dd";
+
+  private PredefinedDomains predefinedDomains;
+
+  protected const string CQL_OPERATOR_ADJACENT_TERM = "adj";
+  protected const string CQL_OPERATOR_ALL_TERMS = "all";
+  protected const string CQL_OPERATOR_AND = "and";
+  protected const string CQL_OPERATOR_ANY_TERM = "any";
+  protected const string CQL_OPERATOR_CONTAINS_TEXT = "cql.textAndIndexes";
+  protected const string CQL_OPERATOR_CONTAINS_TERM = "=";
+  protected const string CQL_OPERATOR_EQUALS = "==";
+  protected const string CQL_OPERATOR_GE = ">=";
+  protected const string CQL_OPERATOR_GT = ">";
+  protected const string CQL_OPERATOR_LE = "<=";
+  protected const string CQL_OPERATOR_LT = "<";
+  protected const string CQL_OPERATOR_NOT = "not";
+  protected const string CQL_OPERATOR_OR = "or";
+
+  /// <summary>
+  /// Get the CQL compatible filter string.
+  /// </summary>
+  protected virtual string GetCqlQuery(
+    GlobalState owner,
+  ExecutionOptions executionOptions, 
+    SqlExecutionStep sqlExecutionStep,
+    ODataObjectDefinition objectDefinition,
+    JsonDatabaseColumnDefinitionCollection fields,
+    QueryObject? queryObject,
+    ParameterList? parameters)
+  {
+    // Stays null when no all-AND filter set and no table-function parameter is processed. An
+    // all-AND set that yields no clause leaves an empty string instead.
+    string? result = null;
+
+    // Exported filters.
+    if (queryObject?.FilterGroups != null && queryObject.AreAllFiltersAnd)
+    {
+      // Filters are exported only when all of them are AND-ed. Dropping an unsupported filter then
+      // only widens the match set. With an OR present, dropping one branch would narrow it, so
+      // nothing is exported.
+      StringBuilder filterBuilder = new(256);
+
+      foreach (var filterGroup in queryObject.GetAllFilters())
+      {
+        try
+        {
+          var
+            genericField
+              = filterGroup.Field;
+
+          // These filters are skipped without trace. SourceAdditionalInfo1 supplies the index name
+          // written into the query, so a field without it cannot be expressed.
+          if (genericField is not JsonDatabaseColumnDefinition field
+            || !field.CanFilterServerSide
+            || string.IsNullOrEmpty(field.SourceAdditionalInfo1))
+          {
+            continue;
+          }
+
+          var
+            sruName
+              = field.SourceAdditionalInfo1;
+
+          var
+            compareOperator
+              = filterGroup.CompareOperator;
+
+          switch (compareOperator) 
+          {
+            case CompareOperator.Equals:
+            {
+              var canFilter
+                = field.CanFilterServerSideEquals;
+              
+              // A null capability counts as unsupported.
+              if (canFilter.GetValueOrDefault())
+              {
+                string?
+                  sruValue
+                    = DataBasicUtility.ConvertToString(owner, executionOptions, filterGroup.Value);
+                
+                // A null or empty value is never sent as an equality test; the filter is dropped
+                // without trace.
+                if (string.IsNullOrEmpty(sruValue)) 
+                {
+                  continue;
+                }
+
+                AddAndWhenNeeded(filterBuilder); 
+                filterBuilder.Append(sruName);
+                filterBuilder.Append(CQL_OPERATOR_EQUALS);
+                
+                sruValue
+                  = GetEscapedFilterValue(owner, executionOptions, sruValue);
+                
+                filterBuilder.Append(sruValue);
+              }
+              else
+              {
+                DraritixTrace.WriteLine(
+                owner, executionOptions,
+                  $"The equals operator is not supported by '{sruName}' on '{objectDefinition.TableName}'",
+                  "itgenkop008");
+              }
+
+              break;
+            }
+
+            case CompareOperator.Contains:
+            {
+              var canFilter
+                = field.CanFilterServerSideContains;
+              
+              if (canFilter.GetValueOrDefault())
+              {
+                string?
+                  sruValue
+                    = DataBasicUtility.ConvertToString(owner, executionOptions, filterGroup.Value);
+                
+                if (!string.IsNullOrEmpty(sruValue)) 
+                {
+                  // Only one token is sent: the longest after trimming and splitting on
+                  // specialChars. For example, tokens "ab", "abcd" and "xy" give "abcd". OrderBy
+                  // is stable, so among equally long tokens the last one wins. The server-side
+                  // match is therefore broader than the full value.
+                  sruValue 
+                    = sruValue.Trim(specialChars);
+
+                  // Longest token makes most sense.
+                  sruValue 
+                    = sruValue
+                      .Split(specialChars, StringSplitOptions.RemoveEmptyEntries)
+                      .OrderBy(x=>x.Length)
+                      .LastOrDefault();
+                  
+                  // Reached when the value consists only of special characters.
+                  if (string.IsNullOrEmpty(sruValue)) 
+                  {
+                    DraritixTrace.WriteLine(
+                    owner, executionOptions,
+                      $"Like on null not supported by '{sruName}' on '{objectDefinition.TableName}'",
+                      "itgenkop012");
+
+                    continue;
+                  }
+                  
+                  AddAndWhenNeeded(filterBuilder); 
+                  
+                  // Searches text and indexes for the token; sruName is not written into this
+                  // clause.
+                  filterBuilder.Append(CQL_OPERATOR_CONTAINS_TEXT);
+                  filterBuilder.Append(" ");
+                  filterBuilder.Append("=");
+                  filterBuilder.Append(" ");
+                  
+                  sruValue = GetEscapedFilterValue(owner, executionOptions, sruValue);
+                  
+                  filterBuilder.Append(sruValue);
+                }
+                else
+                {
+                  DraritixTrace.WriteLine(
+                  owner, executionOptions,
+                    $"Like on like value not supported by '{sruName}' on '{objectDefinition.TableName}'",
+                    "itgenkop011");
+                }
+              }
+              else
+              {
+                DraritixTrace.WriteLine(
+                owner, executionOptions,
+                  $"The like operator is not supported by '{sruName}' on '{objectDefinition.TableName}'",
+                  "itgenkop010");
+              }
+
+              break;
+            }
+        
+            case CompareOperator.GreaterThan:
+            {
+              var canFilter
+                = field.CanFilterServerSideGreaterThan;
+              
+              if (canFilter.GetValueOrDefault())
+              {
+                // A strict "greater than" on a date becomes ">=" the following day. Any time on
+                // day D gives ">= D+1", so the rest of day D is excluded. Values that are not
+                // DateTime give null and are dropped without trace, here and in the other range
+                // cases.
+                string? theValue 
+                  = filterGroup.Value switch
+                  {  
+                    DateTime dateTimePar 
+                      => ToSruDateString(owner, executionOptions, dateTimePar.Date.AddDays(1)),
+                    _ => null,
+                  };
+
+                if (string.IsNullOrEmpty(theValue)) 
+                {
+                  continue;
+                }
+
+                AddAndWhenNeeded(filterBuilder); 
+                filterBuilder.Append(sruName);
+                filterBuilder.Append(CQL_OPERATOR_GE);
+                
+                theValue
+                  = GetEscapedFilterValue(owner, executionOptions, theValue);
+                
+                filterBuilder.Append($"{theValue}");
+              }
+              else
+              {
+                DraritixTrace.WriteLine(
+                owner, executionOptions,
+                  $"The greater than or equal operator is not supported by '{sruName}' on '{objectDefinition.TableName}'",
+                  "itgenkop017");
+              }
+
+              break;
+            }
+            
+            case CompareOperator.GreaterThanOrEqual:
+            {
+              var canFilter
+                = field.CanFilterServerSideGreaterThanOrEqual;
+              
+              if (canFilter.GetValueOrDefault())
+              {
+                // The time of day is discarded: any time on day D gives ">= D".
+                string? theValue 
+                  = filterGroup.Value switch
+                  {  
+                    DateTime dateTimePar 
+                      => ToSruDateString(owner, executionOptions, dateTimePar.Date),
+                    _ => null,
+                  };
+
+                if (string.IsNullOrEmpty(theValue)) 
+                {
+                  continue;
+                }
+
+                AddAndWhenNeeded(filterBuilder); 
+                filterBuilder.Append(sruName);
+                filterBuilder.Append(CQL_OPERATOR_GE);
+                
+                theValue
+                  = GetEscapedFilterValue(owner, executionOptions, theValue);
+                
+                filterBuilder.Append($"{theValue}");
+              }
+              else
+              {
+                DraritixTrace.WriteLine(
+                owner, executionOptions,
+                  $"The greater than operator is not supported by '{sruName}' on '{objectDefinition.TableName}'",
+                  "itgenkop018");
+              }
+
+              break;
+            }
+
+            case CompareOperator.LessThan:
+            {
+              var canFilter
+                = field.CanFilterServerSideLessThan;
+              
+              if (canFilter.GetValueOrDefault())
+              {
+                // Midnight on day D gives D-1; any later time on day D gives D.
+                string? theValue 
+                  = filterGroup.Value switch
+                  {  
+                    DateTime dateTimePar 
+                      => ToSruDateString(owner, executionOptions, (dateTimePar == dateTimePar.Date ? dateTimePar : dateTimePar.Date.AddDays(1)).AddDays(-1)),
+                    _ => null,
+                  };
+
+                if (string.IsNullOrEmpty(theValue)) 
+                {
+                  continue;
+                }
+
+                AddAndWhenNeeded(filterBuilder); 
+                filterBuilder.Append(sruName);
+                filterBuilder.Append(CQL_OPERATOR_LT); // Bug workaround; EQUALS is not recognized as one of the allowed symbols.
+
+                theValue
+                  = GetEscapedFilterValue(owner, executionOptions, theValue);
+                
+                filterBuilder.Append($"{theValue}");
+              }
+              else
+              {
+                DraritixTrace.WriteLine(
+                owner, executionOptions,
+                  $"The less than operator is not supported by '{sruName}' on '{objectDefinition.TableName}'",
+                  "itgenkop019");
+              }
+
+              break;
+            }
+
+            case CompareOperator.LessThanOrEqual:
+            {
+              var canFilter
+                = field.CanFilterServerSideLessThanOrEqual;
+              
+              if (canFilter.GetValueOrDefault())
+              {
+                // Midnight on day D gives D; any later time on day D gives D+1.
+                string? theValue 
+                  = filterGroup.Value switch
+                  {  
+                    DateTime dateTimePar 
+                      => ToSruDateString(owner, executionOptions, dateTimePar == dateTimePar.Date ? dateTimePar : dateTimePar.Date.AddDays(1)),
+                    _ => null,
+                  };
+
+                if (string.IsNullOrEmpty(theValue)) 
+                {
+                  continue;
+                }
+
+                AddAndWhenNeeded(filterBuilder); 
+                filterBuilder.Append(sruName);
+                filterBuilder.Append(CQL_OPERATOR_LT); // Bug workaround; EQUALS is not recognized as one of the allowed symbols.
+
+                theValue
+                  = GetEscapedFilterValue(owner, executionOptions, theValue);
+                
+                filterBuilder.Append($"{theValue}");
+              }
+              else
+              {
+                DraritixTrace.WriteLine(
+                owner, executionOptions,
+                  $"The less than operator is not supported by '{sruName}' on '{objectDefinition.TableName}'",
+                  "itgenkop020");
+              }
+
+              break;
+            }
+
+            default:
+            {
+              DraritixTrace.WriteLine(
+              owner, executionOptions,
+                $"The SRU filter '{filterGroup.CompareOperator}' is not supported yet on '{objectDefinition.TableName}.{sruName}'.",
+                "itgenkop007",
+                LoggingLevel.Error);
+              // Unlike the other unsupported cases this logs at Error level, but the filter is
+              // still dropped and the query proceeds.
+              break;
+            }
+          }
+        }
+        catch (Exception ex)
+        {
+          // Context is attached to the exception's data, and "throw;" then rethrows it with its
+          // original stack trace.
+          ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-koopnl-get-cql-table-name", objectDefinition?.TableName);
+          ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-koopnl-get-cql-field-count", fields.Count);
+          ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-koopnl-get-cql-query-object", queryObject?.ToString());
+          ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-koopnl-get-cql-parameters", parameters?.ToString(owner, executionOptions));
+          throw;
+        }
+      }
+
+      result = filterBuilder.ToString();
+    }
+
+    if (objectDefinition.TableFunctionParameters != null)
+    {
+      StringBuilder filterBuilder = new(256);
+
+      foreach (var tableFunctionParameter in objectDefinition.TableFunctionParameters)
+      {
+        var parameter
+          = parameters?.GetParameterOrDefault(owner, executionOptions, tableFunctionParameter.Name);
+
+        // Presence is checked before URL relevance, so a required parameter must be supplied even
+        // when it is never written into the query. A missing parameter, a null value and an empty
+        // string all count as absent. A null parameter list makes every required parameter absent.
+        if (tableFunctionParameter.IsPresenceRequired
+          && (parameter == null || parameter.Value == null || (parameter.Value is string parameterValue && string.IsNullOrEmpty(parameterValue))))
+        {
+          throw new ValidationException(
+          owner, executionOptions,
+            "itgenkop021",
+            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda223_user_message_par2")
+              .FormatSafe(objectDefinition.TableName,
+                tableFunctionParameter.Name));
+        }
+
+        // Absent optional parameters and parameters not relevant to the URL add nothing.
+        if (parameter == null 
+          || !TableFunctionParameterIsUrlRelevant(tableFunctionParameter))
+        {
+          continue;
+        }
+        
+        // SourceDefaulted gives the index name. Parameters use the plain "=" relation, not "==".
+        var sruName 
+          = tableFunctionParameter.SourceDefaulted;
+        
+        var sruValue 
+          = DataBasicUtility.ConvertToString(owner, executionOptions, parameter.Value);
+
+        // A value converting to an empty string is skipped without error, even for a required
+        // parameter.
+        if (string.IsNullOrEmpty(sruValue))
+        {
+          continue;
+        }
+
+        AddParameterAndWhenNeeded(filterBuilder);
+        filterBuilder.Append(sruName);
+        filterBuilder.Append("=");
+        
+        sruValue
+          = GetEscapedFilterValue(owner, executionOptions, sruValue);
+                
+        filterBuilder.Append(sruValue);
+      }
+
+      var tableFunctionResult = filterBuilder.ToString();
+      
+      // Parameter clauses come first, and the filter clauses are wrapped as one unit. For example,
+      // "a=1" and "b==2" give "(a=1 and (b==2))". An empty filter string counts as absent.
+      if (!string.IsNullOrEmpty(tableFunctionResult))
+      {
+        if (!string.IsNullOrEmpty(result))
+        {
+          result = $"({tableFunctionResult} {CQL_OPERATOR_AND} ({result}))";
+        }
+        else
+        {
+          result = tableFunctionResult;
+        }
+      }
+    }
+
+    return result;
+  }
+}

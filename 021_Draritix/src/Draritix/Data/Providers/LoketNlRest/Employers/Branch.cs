@@ -1,0 +1,62 @@
+namespace Draritix.Data.Providers.LoketNlRest.Employers {
+	using System.Diagnostics.CodeAnalysis;
+	using Newtonsoft.Json;
+	using System.Xml.Serialization;
+
+	using Newtonsoft.Json;
+	using System.Net.Http;
+	using System.Net.Http.Headers;
+	using Draritix.Data.Provider;
+
+	using System.Diagnostics;
+	using System.Data.Common;
+	using Draritix.Data.Factory;
+	using DRABEDEX.Dummy;
+	using DRABEDEX;
+	using DRABEDEX.BaseClasses;
+	using DRABEDEX.Expressions;
+	using DRABEDEX.Expressions.Leafs;
+	using DRABEDEX.Expressions.Leafs.Collections;
+	using DRABEDEX.Expressions.Leafs.Generic;
+	using DRABEDEX.Parser;
+	using Draritix.Data.ProviderBase;
+	using Draritix.Data.Provider.Cache;
+	using DRABEDEX.QueryRewriter;
+	using Draritix.Data.Common.Catalog;
+	using Draritix.Data.Common.Catalog.Exceptions;
+	using DRABEDEX.Server;
+	using Draritix.Data.Ado.Net.Server.Pipes;
+
+	#pragma warning disable 1591
+
+	/// <summary>Branche</summary>
+	[DRABEDEX.QVX(0)]
+	[DRABEDEX.HVX(1)]
+
+
+
+
+	public class Branch {
+		/// <summary>
+		/// Same key shape as LegalForm: 0 when missing, and an exception on a JSON null.
+		/// </summary>
+		[System.Diagnostics.DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int _key;
+
+		[System.Diagnostics.DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private string _value;
+		public Branch() {}
+
+		[JsonProperty("key")]
+		public int Key { get { return _key; } set { _key = value; } }
+
+		/// <summary>
+		/// Text for the branch key. It is null when the reply omits it.
+		/// </summary>
+		[JsonProperty("value")]
+		public string Value { get { return _value; } set { _value = value; } }
+	}
+
+	#pragma warning restore 1591
+}
+#pragma warning restore 1591

@@ -1,0 +1,7 @@
+using Draritix.Data.Providers.OData;
+
+namespace Draritix.Data.Providers.Matomo;
+
+public partial class MatomoProvider : JsonProviderFromHttpBase
+{
+}

@@ -1,0 +1,798 @@
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.Text;
+
+using Draritix.Basics;
+using Draritix.Data.Providers.Http;
+using Draritix.Data.Providers.OData;
+
+using ExecutionContext = Draritix.Basics.SqlExecutionStep;
+
+namespace Draritix.Data.Providers.Notubiz;
+
+public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagementProvider, IConnectionDataProvider, IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider, IFileManagementWebAddressProvider
+{
+  /// <summary>
+  /// Each provider instance owns its own worker configuration, which HttpWorkerConfig returns.
+  /// </summary>
+  private readonly HttpWorkerConfig workerConfig = new NotubizHttpWorkerConfig();
+
+  /// <summary>
+  /// Null means no end date is configured.
+  /// </summary>
+  private DateTime? WindowEnd;
+  /// <summary>
+  /// DefaultWindowStart is declared below this line but is static. It is set before any instance
+  /// exists, so this instance field always starts at 2010-01-01 and never at default(DateTime).
+  /// </summary>
+  private DateTime eventsFromDateValue = DefaultWindowStart;
+  private static readonly DateTime DefaultWindowStart = new DateTime(2010, 1, 1);
+
+  private readonly object partitionLock = new object();
+
+  /// <summary>
+  /// Keys are compared ordinally, and the dictionary may be read and written from several threads
+  /// at once.
+  /// </summary>
+  private readonly ConcurrentDictionary<String, Boolean> nonActiveLogged =
+    new ConcurrentDictionary<String, Boolean>(StringComparer.Ordinal);
+
+  public NotubizProvider(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext sqlExecutionStep)
+    : base(owner, executionOptions, sqlExecutionStep)
+  {
+  }
+
+  /// <summary>
+  /// The name of the provider.
+  /// </summary>
+  public override String Name => "Notubiz";
+
+  /// <summary>
+  /// The display name of the provider.
+  /// </summary>
+  public override String DisplayName => "Notubiz";
+
+  /// <summary>
+  /// Abbreviation for provider. Used in SQL and with -p argument for command line interface.
+  /// </summary>
+  public override string ShortName => "nbz";
+
+  /// <summary>
+  /// Abbreviation matches ShortName. Both are the "nbz" suffix used in SQL, as in "use 1550@nbz".
+  /// </summary>
+  public override String Abbreviation => "nbz";
+
+  protected override HttpWorkerConfig HttpWorkerConfig => workerConfig;
+
+  /// <summary>
+  /// The provider is listed in the public data group, together with IsPublicDataSource.
+  /// </summary>
+  public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupPublicDataDefaultId;
+
+  public override String DiscoveryGroupName => "{res:fenladex_public_data}";
+
+  public override int DiscoveryGroupSortingOrder => 8000;
+
+  public override String DiscoveryGroupIconResourceName16 => "open_data_16.png";
+
+  public override String DiscoveryGroupIconResourceName32 => "open_data_32.png";
+
+  public override int DiscoveryDatabaseSortingOrder => 2404;
+
+  protected override bool UseNewJsonPathSyntax => true;
+
+  public override bool UseSystemTextJson => true;
+
+  public override int PageSize => 200;
+
+  /// <summary>
+  /// The description of the provider.
+  /// </summary>
+  public override String Description => "{res:fenladex_nbz_provider_description}";
+
+  /// <summary>
+  /// The product/platform documentation URL.
+  /// </summary>
+  public override String Documentation => "https://www.notubiz.nl";
+
+  /// <summary>
+  /// The URL of the technical documentation.
+  /// </summary>
+  public override String PlatformTechnicalDocumentationURL => "https://api.notubiz.nl/docs";
+
+  /// <summary>
+  /// The email address for technical support on the platform.
+  /// </summary>
+  public override String PlatformTechnicalSupportEmailAddress => null;
+
+  /// <summary>
+  /// The URL for technical support on the platform.
+  /// </summary>
+  public override String PlatformTechnicalSupportUrl => "https://www.notubiz.nl/contact";
+
+  /// <summary>
+  /// The phone number for technical support on the platform.
+  /// </summary>
+  public override String PlatformTechnicalSupportPhoneNumber => null;
+
+  /// <summary>
+  /// The Discord community for technical support on the platform.
+  /// </summary>
+  public override String PlatformTechnicalSupportDiscordCommunity => null;
+
+  /// <summary>
+  /// The URL of the general documentation.
+  /// </summary>
+  public override String PlatformFunctionalDocumentationURL => "https://www.notubiz.nl";
+
+  /// <summary>
+  /// The email address for functional support on the platform.
+  /// </summary>
+  public override String PlatformFunctionalSupportEmailAddress => null;
+
+  /// <summary>
+  /// The URL for functional support on the platform; may only be specified once contract.
+  /// </summary>
+  public override String PlatformFunctionalSupportUrl => null;
+
+  /// <summary>
+  /// The phone number for funtional support on the platform; may only be specified when contracted.
+  /// </summary>
+  public override String PlatformFunctionalSupportPhoneNumber => null;
+
+  /// <summary>
+  /// The Discord community for functional support on the platform; may only be specified when contracted.
+  /// </summary>
+  public override String PlatformFunctionalSupportDiscordCommunity => null;
+
+  /// <summary>
+  /// The URL of the marketplace.
+  /// </summary>
+  public override string PlatformMarketplaceUrl => null;
+
+  /// <summary>
+  /// Default logon code of the user.
+  /// </summary>
+  public override String DefaultUserLogonCode => null;
+
+  /// <summary>
+  /// Default password of the user.
+  /// </summary>
+  public override String DefaultPassword => null;
+
+  /// <summary>
+  /// Mode for modifying the user logon code by the user on its connections.
+  /// </summary>
+  public override Editability UserLogonCodeMode => Editability.Hidden;
+
+  /// <summary>
+  /// Mode for modifying the password by the user on its connections.
+  /// </summary>
+  public override Editability PasswordMode => Editability.Hidden;
+
+  /// <summary>
+  /// The default connection ID for this provider which is fixed and hence does not need to be looked up.
+  /// </summary>
+  public override Guid DefaultConnectionId => new Guid("3E7B5C21-94D0-4A6F-B1C8-5D2E7F90A413");
+
+  public override String UserLogOnCodeLabel => null;
+
+  public override String PasswordLabel => null;
+
+  public override String PasswordHint => null;
+
+  public override String IconResourceName16 => "notubiz_16.png";
+
+  public override String IconResourceName32 => "notubiz_32.png";
+
+  public override String UserLogonCodeHint => null;
+
+  public override String DocumentationURL => null;
+
+  public override String DownloadImplementationURL => null;
+
+  public override bool IsProductionUseAllowed => true;
+
+  public override bool IsPublicDataSource => true;
+
+  public override bool IsCommunityEdition => false;
+
+  public override bool IsInfluencerMaximumNumberOfJoins => true;
+
+  public override int? SupportedEdmVersion => null;
+
+  public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions,
+    ObjectDefinition objectDefinition, QueryObject queryObject)
+  {
+    // Every object counts as licensed, in line with IsPublicDataSource being true.
+    return true;
+  }
+
+  /// <summary>
+  /// The rate limit allows 60 slots per window of 60,000 ms, on average one request per second. The
+  /// specification uses the same limit.
+  /// </summary>
+  public override int? DefaultSlotbasedRateLimitSlots => 60;
+  public override int? DefaultSlotbasedRateLimitSlotsSpecification => 60;
+
+  /// <summary>
+  /// The cast makes the product long, which matches the property type.
+  /// </summary>
+  public override long DefaultSlotbasedRateLimitLengthMs => (long)60 * 1000;
+  public override long DefaultSlotbasedRateLimitLengthSpecificationMs => (long)60 * 1000;
+
+  /// <summary>
+  /// The value is stored as given, with no range check. Parsing and validation of the text form
+  /// happen in ParseDateSetting.
+  /// </summary>
+  public DateTime EventsFromDate
+  {
+    get => eventsFromDateValue;
+    set => eventsFromDateValue = value;
+  }
+
+  /// <summary>
+  /// Null means no end has been set, and EffectiveEventsToDate then supplies one.
+  /// </summary>
+  public DateTime? EventsToDate
+  {
+    get => WindowEnd;
+    set => WindowEnd = value;
+  }
+
+  /// <summary>
+  /// Without a configured end, the window runs to 31 December of the year after the current UTC
+  /// year. In 2025, for example, the end is 2026-12-31, so meetings planned for next year still
+  /// fall inside it.
+  /// </summary>
+  internal DateTime EffectiveEventsToDate => EventsToDate ?? new DateTime(DateTime.UtcNow.Year + 1, 12, 31);
+
+  public override ProviderAttributes GetProviderAttributes(GlobalState owner, ExecutionOptions executionOptions,
+    ExecutionContext sqlExecutionStep)
+  {
+    ProviderAttributes attributes = base.GetProviderAttributes(owner, executionOptions, sqlExecutionStep);
+    // The default shown for the start is DefaultWindowStart as text, "2010-01-01", in the same
+    // yyyy-MM-dd form that ParseDateSetting accepts.
+    attributes.Add(owner, executionOptions,
+      new
+        ProviderAttribute<String>(owner, executionOptions, sqlExecutionStep, typeof(NotubizProvider), "events-from-date", null,
+          "{res:fenladex_nbz_events_from_date_desc}", null, (n, o, _sqlExecutionStep) =>
+            DefaultWindowStart.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), GetEventsFromDateText, SetEventsFromDateText, true, true,
+          true, false, ProviderAttributeValueDisplaySecurityLevel.Principal, null, null, null, true, false,
+          false, false, false, ProviderAttributeValueKind.None, null,
+          false));
+    // The default text is empty. ParseDateSetting reads empty as null, which is the state in which
+    // EffectiveEventsToDate supplies its own end.
+    attributes.Add(owner,
+      executionOptions,
+      new ProviderAttribute<String>(owner, executionOptions,
+        sqlExecutionStep, typeof(NotubizProvider), "events-to-date", null,
+        "{res:fenladex_nbz_events_to_date_desc}", null,
+        (n, o, _sqlExecutionStep) => String.Empty, GetEventsToDateText, SetEventsToDateText, true, true, true,
+        false, ProviderAttributeValueDisplaySecurityLevel.Principal, null, null, null, true, false, false, false,
+        false, ProviderAttributeValueKind.None, null,
+        false));
+
+    return attributes;
+  }
+
+  /// <summary>
+  /// Reads a day setting. Null, empty or whitespace-only text means "not set" and gives null. Any
+  /// other text must be exactly yyyy-MM-dd after trimming, or a ValidationException is thrown. The
+  /// parsed value has DateTimeKind.Unspecified and a time of midnight.
+  /// </summary>
+  static DateTime? ParseDateSetting(GlobalState n, ExecutionOptions o, string p, string value)
+  {
+    if (string.IsNullOrWhiteSpace(value))
+    {
+      return null;
+    }
+
+    // The format is exact and culture-invariant. " 2010-01-01 " is accepted because of the trim,
+    // but "2010-1-1" or "01-01-2010" is rejected.
+    if (DateTime.TryParseExact(value.Trim(), "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None,
+          out DateTime parsed))
+    {
+      return parsed;
+    }
+
+    // In the message, {0} is the setting name p and {1} is the rejected text.
+    throw new ValidationException(n, o, "itgennbz015",
+      StringifyFormat.FormatSafe(Translate(n, o, "fenladex_nbz_window_invalid_par2",
+        "The value '{1}' of '{0}' is no day; write it as 2010-01-01."),
+      p, value));
+  }
+
+  /// <summary>
+  /// Configure the URL for the connection.
+  /// </summary>
+  /// <param name="owner"></param>
+  /// <param name="executionOptions"></param>
+  /// <param name="sqlExecutionStep"></param>
+  protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext sqlExecutionStep)
+  {
+    DraritixTrace.WriteLine(owner, executionOptions,
+      "Configure URLs of Notubiz provider.", "itgennbz001",
+      Draritix.Basics.LoggingLevel.Debug);
+
+    // Only an empty base address is replaced, so a configured address wins. It is set before
+    // base.CheckUrls so the base check sees it.
+    if (String.IsNullOrEmpty(ApiBaseUrl))
+    {
+      SetApiBaseUrl(owner, executionOptions, "https://api.notubiz.nl");
+    }
+
+    base.CheckUrls(owner, executionOptions, sqlExecutionStep);
+  }
+
+  /// <summary>
+  /// Builds an absolute address from a path below the base address.
+  /// </summary>
+  /// <param name="path">A path below the base address.</param>
+  /// <returns>The absolute address.</returns>
+  internal String BuildApiUrl(String path)
+  {
+    return (ApiBaseUrl ?? "https://api.notubiz.nl").TrimEnd('/') + path;
+  }
+
+  /// <summary>
+  /// Builds the address of a GET operation, with the format and the version of the contract.
+  /// </summary>
+  /// <param name="path">A path below the base address.</param>
+  /// <param name="query">The parameters of the operation, in order.</param>
+  /// <returns>The address.</returns>
+  internal static String BuildQueryUrl(String path, params (String name, String value)[] query)
+  {
+    // The extra 64 characters are only an initial capacity for the fixed prefix and a few
+    // parameters. The builder grows when more is needed.
+    StringBuilder builder = new StringBuilder(path.Length + 64);
+    builder.Append(path);
+    // Format and contract version always come first, so every caller parameter is appended with
+    // '&'. Parameters reach the service in the order given.
+    builder.Append("?format=json&version=");
+    builder.Append("1.17.0");
+
+    foreach ((String name, String value) in query)
+    {
+      // A null value leaves the parameter out entirely, while an empty string is still sent as
+      // "name=". For example, ("page", "2"), ("q", null) on "/x" gives
+      // "/x?format=json&version=1.17.0&page=2".
+      if (value == null)
+      {
+        continue;
+      }
+
+      builder.Append('&');
+      // Only the value is escaped, so names must already be valid in a query string.
+      builder.Append(name);
+      builder.Append('=');
+      builder.Append(Uri.EscapeDataString(value));
+    }
+
+    return builder.ToString();
+  }
+
+  /// <summary>
+  /// Login, not required for public data.
+  /// </summary>
+  /// <param name="owner"></param>
+  /// <param name="executionOptions"></param>
+  /// <param name="sqlExecutionStep"></param>
+  /// <param name="credentials"></param>
+  /// <returns></returns>
+  protected override bool Login(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext sqlExecutionStep, Credentials credentials)
+  {
+    // No credentials are sent or checked; every login attempt succeeds without a request.
+    return true;
+  }
+
+  protected override void OnAfterOpenInternal(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext sqlExecutionStep, string context)
+  {
+    // The base open runs first, and the user and container details below are set after it.
+    base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep, context);
+
+    DraritixTrace.WriteLine(owner, executionOptions,
+      "Retrieve post login info on Notubiz provider.", "itgennbz002",
+      Draritix.Basics.LoggingLevel.Debug);
+
+    // The language is fixed to "nl" and must be set before SetUserInformation, which reads it back
+    // through GetUserLanguageCode.
+    SetUserLanguageCode(owner, executionOptions, "nl");
+
+    SetUserInformation(owner, executionOptions, new UserInformation(owner, executionOptions, null, null,
+      GetUserLanguageCode(owner, executionOptions)));
+
+    // The container id is a constant, so every connection of this provider shares one data
+    // container.
+    SetDataContainerId(owner, executionOptions, () => "notubiz.nl");
+
+    DraritixTrace.WriteLine(owner, executionOptions,
+      $"Notubiz data container ID is '{DataContainerId}'.", "itgennbz003",
+      Draritix.Basics.LoggingLevel.Debug);
+  }
+
+  /// <summary>
+  /// Call add the authentication to the request. Notubiz needs none, not even a key.
+  /// </summary>
+  /// <param name="owner"></param>
+  /// <param name="executionOptions"></param>
+  /// <param name="sqlExecutionStep"></param>
+  /// <param name="request"></param>
+  /// <returns></returns>
+  protected override void AddAuthenticationToRequest(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext sqlExecutionStep, IDraritixHttpRequest request)
+  {
+    // Only the user agent is set on each request. No key, token or header for authentication is
+    // added.
+    request.UserAgent = HttpHelper.GetDraritixProductUserAgent(owner, executionOptions) +
+                        " (+https://www.vendor.example/)";
+  }
+
+  internal CacheSettings GetCacheSettings(GlobalState n, ExecutionOptions o)
+  {
+    // Passing IsPublicDataSource, which is always true here, lets the worker apply the cache
+    // settings meant for public data.
+    return HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(n, o, new bool?(this.IsPublicDataSource));
+  }
+
+  internal CacheSettings GetPredefinedCacheSettings(GlobalState n, ExecutionOptions o)
+  {
+    // These predefined settings cache per result set, with the same public-data flag.
+    return PredefinedCacheSettings.AllUserInmutableSettings.ClonePredefinedAndMerge(n, o,
+      CacheType.PerResultSet, new bool?(this.IsPublicDataSource));
+  }
+
+  internal string GetResponseText(GlobalState n, ExecutionOptions o, ExecutionContext sqlExecutionStep, string p, string q,
+    CacheSettings r, ObjectDefinition objectDefinition, QueryObject queryObject,
+    ParameterList parameters, string s, out ExecutionStatistics t, String callSafeName = null)
+  {
+    // The path is made absolute here, so callers pass only the part below the base address.
+    return HttpWorker.GetInternal(n, o, sqlExecutionStep, this, BuildApiUrl(p), null, q, objectDefinition, queryObject, s, r, callSafeName, true,
+      false, parameters, null, null, true, out t, out var _, null, true);
+  }
+
+  internal System.Text.Json.Nodes.JsonNode GetJson(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext n, String path,
+    CacheSettings cacheSettings, ObjectDefinition o, QueryObject p, ParameterList q, string partitionCode, String r = null)
+  {
+    ExecutionStatistics t;
+    string s = GetResponseText(owner, executionOptions, n, path,
+      "application/json", cacheSettings, o, p, q, partitionCode, out t, r);
+    return NotubizJson.TryParse(s);
+  }
+
+  internal byte[] GetResponseBytes(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext n, String path,
+    CacheSettings cacheSettings, ObjectDefinition o, QueryObject p, ParameterList q, out ExecutionStatistics r)
+  {
+    // Paths are made absolute here, as in GetResponseText, and any content type is accepted.
+    return GetBytes(owner, executionOptions, n, BuildApiUrl(path), o, p, "*/*", "DEFAULT", cacheSettings, true, true, false, null,
+      q, false, null, out r, null);
+  }
+
+  #region Model
+
+  private void AddPeopleTables(GlobalState n, ExecutionOptions o, ExecutionContext sqlExecutionStep, DataContainerMetadata p)
+  {
+    // Speakers, Parties, PartyMembers, Folders and FolderAttributes pass true together with an
+    // {id} path. Their descriptions state one request per selected organisation.
+    ODataObjectDefinition q = RegisterTable(n, o, sqlExecutionStep,
+        p, "People",
+        "Speakers",
+        global::Discretion.ColumnKind2.Value39,
+        "/organisations/{id}/speakers", true, "id", null, null, 300 * 1000L,
+        "Everybody who spoke in a meeting of every selected organisation, " +
+           "inactive speakers included; a person who spoke in several roles has a row per role. " +
+           "Up to 950 KB per organisation. Holds names and addresses of public officials as Notubiz " +
+           "publishes them, which is personal data. One request per selected organisation; narrow it " +
+           "with use, for instance use 1550@nbz.");
+
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "id", "int64", false,
+      "The id of the speaker; SpeakerIndexationsByEventId names it as speaker_id.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "person_id", "int64", true,
+      "The person; the same in every role.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "organisation_id", "int64", false,
+      "The organisation.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "active", "boolean", true,
+      "Whether the speaker is active.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "initials", "string", true,
+      "The initials.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "first_name", "string", true,
+      "The first name.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "last_name", "string", true,
+      "The last name.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "sex", "string", true,
+      "m, v or n as Notubiz writes it; empty when not given.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "function", "string", true,
+      "The role, such as burgemeester or gespreksleider.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "party", "string", true,
+      "The party as text; empty in every row measured, see PartyMembers.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "email", "string", true,
+      "The e-mail address as published.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "photo_url", "string", true,
+      "Where the photo is published.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "url", "string", true,
+      "The public page of the speaker.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "last_modified", "datetime", true,
+      "When it last changed, UTC.");
+
+    // Parties passes no id column, because the group of members without a party has no id.
+    ODataObjectDefinition r = RegisterTable(n, o, sqlExecutionStep,
+        p, "People",
+        "Parties",
+        global::Discretion.ColumnKind2.Value40,
+        "/organisations/{id}/parties", true, null, null, null, 4 * 1000L,
+        "The parties of every selected organisation. The group of members without a party has " +
+           "no id. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      r,
+      "organisation_id", "int64", false,
+      "The organisation.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      r,
+      "id", "int64", true,
+      "The id of the party; empty for the members without a party.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      r,
+      "name", "string", true,
+      "The name of the party.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      r,
+      "active", "boolean", true,
+      "Whether the party is active.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      r,
+      "member_count", "int32", false,
+      "The number of members.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      r,
+      "last_modified", "datetime", true,
+      "When it last changed, UTC.");
+
+    // PartyMembers uses the same path as Parties, so both tables are read from the same
+    // per-organisation response.
+    ODataObjectDefinition s = RegisterTable(n, o, sqlExecutionStep,
+        p, "People",
+        "PartyMembers",
+        global::Discretion.ColumnKind2.Value41,
+        "/organisations/{id}/parties", true, null, null, null, 40 * 1000L,
+        "The members of the parties; a person can be a member of more than one party. " +
+           "Holds names and addresses of public officials as Notubiz publishes them, which is personal " +
+           "data. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      s,
+      "organisation_id", "int64", false,
+      "The organisation.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      s,
+      "party_id", "int64", true,
+      "The party; empty for the members without a party.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      s,
+      "party_name", "string", true,
+      "The name of the party.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      s,
+      "person_id", "int64", false,
+      "The person, the person_id of Speakers.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      s,
+      "initials", "string", true,
+      "The initials.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      s,
+      "full_name", "string", true,
+      "The full name.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      s,
+      "first_name", "string", true,
+      "The first name.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      s,
+      "last_name_prefix", "string", true,
+      "The prefix of the last name, such as van der.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      s,
+      "last_name", "string", true,
+      "The last name.");
+
+    // Unlike the organisation tables, this one passes false and requires the event_id parameter,
+    // so each call reads exactly one meeting.
+    ODataObjectDefinition t = RegisterTable(n, o, sqlExecutionStep,
+        p, "People",
+        "SpeakerIndexationsByEventId",
+        global::Discretion.ColumnKind2.Value42,
+        "/events/{id}", false, "id", null, CreateIdParameter(n, o, "event_id",
+            "The id of the meeting."), 100L,
+        "Who spoke when in one meeting, per agenda item, from the older XML layer of Notubiz: " +
+           "one row per moment a speaker starts. Only organisations that record speakers answer rows; " +
+           "see Organisations.speaker_indexations_enabled. About 300 KB for a council meeting. Holds names " +
+           "and addresses of public officials as Notubiz publishes them, which is personal data. " +
+           "One request per call; an id Notubiz does not know answers no rows.");
+
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      t,
+      "id", "int64", false,
+      "The id of the moment.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      t,
+      "event_id", "int64", false,
+      "The meeting.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      t,
+      "agenda_item_id", "int64", true,
+      "The agenda item discussed.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      t,
+      "speaker_id", "int64", true,
+      "The speaker, a row of Speakers.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      t,
+      "speaker_name", "string", true,
+      "The name of the speaker as the meeting names it.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      t,
+      "speaker_function", "string", true,
+      "The role of the speaker in the meeting.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      t,
+      "speaker_party", "string", true,
+      "The party of the speaker in the meeting.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      t,
+      "start_seconds", "int32", true,
+      "Where the speaker starts, in seconds from the start of the recording.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      t,
+      "url", "string", true,
+      "The public page of the moment.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      t,
+      "description", "string", true,
+      "A description of the moment, when given.");
+  }
+
+  #endregion
+
+  #region Model
+
+  private void AddFolderTables(GlobalState n, ExecutionOptions o, ExecutionContext sqlExecutionStep, DataContainerMetadata p)
+  {
+    // This table only lists top-level dossiers. Sub-folders and documents are not part of the
+    // response this table reads.
+    ODataObjectDefinition q = RegisterTable(n, o, sqlExecutionStep,
+        p, "Folders",
+        "Folders",
+        global::Discretion.ColumnKind2.Value43,
+        "/organisations/{id}/folders", true, "id",
+        null, null, 50 * 100L,
+        "The dossiers of every selected organisation, top level only: Notubiz does not answer the " +
+           "sub-folders and the documents of a dossier. Most organisations have none. A count is answered " +
+           "by Notubiz. One request per selected organisation; narrow it with use, for " +
+           "instance use 1550@nbz.");
+
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "id", "int64", false,
+      "The id of the dossier.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "organisation_id", "int64", false,
+      "The organisation.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "title", "string", true,
+      "The title, field 1.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "description", "string", true,
+      "The description, field 3.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "connection_type", "int32", true,
+      "1 at the top level.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "connection_id", "int64", true,
+      "At the top level the organisation.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "document_count", "int32", true,
+      "The number of documents in it.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "folder_count", "int32", true,
+      "The number of sub-folders.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "confidential", "int32", true,
+      "0 for public.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "folder_order", "int32", true,
+      "Its position.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "body", "string", true,
+      "council or college.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "permission_group", "string", true,
+      "Who may see it.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "last_modified", "datetime", true,
+      "When it last changed, UTC.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      q,
+      "last_modified_entity", "datetime", true,
+      "When anything in it last changed, UTC.");
+
+    // FolderAttributes uses the same path as Folders. The three columns together take the place of
+    // a single id column, because one numbered field of a dossier can hold several values,
+    // numbered from 1 by value_position.
+    ODataObjectDefinition r = RegisterTable(n, o, sqlExecutionStep,
+        p, "Folders",
+        "FolderAttributes",
+        global::Discretion.ColumnKind2.Value44,
+        "/organisations/{id}/folders", true, null, new string[] { "folder_id", "field_id", "value_position" }, null,
+        500 * 100L,
+        "Every value of every numbered field of the dossiers; the names are in FolderFieldDefinitions. " +
+           "One request per selected organisation; narrow it with use, for " +
+           "instance use 1550@nbz.");
+
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      r,
+      "folder_id", "int64", false,
+      "The dossier.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      r,
+      "organisation_id", "int64", false,
+      "The organisation.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      r,
+      "field_id", "int64", false,
+      "The number of the field.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      r,
+      "value_position", "int32", false,
+      "The position of the value, from 1.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      r,
+      "reference_model", "string", true,
+      "What the value points at, when it points at something.");
+    AddFieldWithDescription(n, o, sqlExecutionStep,
+      r,
+      "value", "string", true,
+      "The value as text.");
+  }
+
+  #endregion
+}

@@ -1,0 +1,348 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using Draritix.Basics;
+using Draritix.Data.Interfaces.MetadataModel.Collections;
+using static Draritix.Basics.Helpers;
+
+namespace Draritix.Data.Providers.UniversalSqlMsTds;
+
+/// <summary>
+/// Runtime access provider for Draritix UniversalSQL Server (MS-TDS).
+/// </summary>
+public class UniversalSqlMsTdsProvider
+    : Draritix.Data.Providers.SqlServer.SqlServerProvider
+{
+    /// <summary>
+    /// Instances shall return at to this method the instance holding all provider-specific syntax decisions.
+    /// </summary>
+    /// <param name="owner">
+    /// The program or layer requesting driver(-specific) configuration.
+    /// </param>
+    /// <param name="executionOptions">
+    /// Options for execution, e.g. during a call on the HTTP(S)-server.
+    /// </param>
+    /// <param name="sqlExecutionStep">
+    /// The parent execution step.
+    /// </param>
+    protected override SqlVocabulary? GetSqlVocabularyInternal(
+        GlobalState owner,
+        ExecutionOptions? executionOptions,
+        SqlExecutionStep sqlExecutionStep
+    )
+    {
+        // This provider supplies no vocabulary of its own. The nullable return type allows a null
+        // result.
+        return
+            null;
+    }
+
+    /// <summary>
+    /// Do the primary keys in the catalog for this provider have values?
+    /// If so, we can use them for discovery.
+    /// </summary>
+    protected override bool CatalogPrimaryKeysAreEnforced =>
+        false;
+
+    /// <summary>
+    /// May the provider be discovered?
+    /// </summary>
+    public override bool Discoverable =>
+        true;
+
+    /// <summary>
+    /// Discovery group identifer.
+    /// </summary>
+    public override Guid DiscoveryGroupId =>
+        SerializableDatabaseGroup.GroupDraritixUniversalSqlServerDefaultId;
+
+    /// <summary>
+    /// The name of the discovery group.
+    /// </summary>
+    public override string DiscoveryGroupName =>
+        "Draritix UniversalSQL Server";
+
+    /// <summary>
+    /// The sorting order for discovery.
+    /// </summary>
+    public override int DiscoveryGroupSortingOrder =>
+        500;
+
+    /// <summary>
+    /// Icon URL for the discovery group at 16 x 16 pixels.
+    /// </summary>
+    public override string DiscoveryGroupIconResourceName16 =>
+        "draritix_universalsql_server_16.png";
+
+    /// <summary>
+    /// Icon URL for the discovery group at 32 x 32 pixels.
+    /// </summary>
+    public override string DiscoveryGroupIconResourceName32 =>
+        "draritix_universalsql_server_32.png";
+
+    /// <summary>
+    /// Default unique identifier to use for identification of a connection in case not provided,
+    /// </summary>
+    public override Guid DefaultConnectionId =>
+        _connectionId;
+
+    /// <summary>
+    /// Icon URL for the provider at 16 x 16 pixels.
+    /// </summary>
+    public override string IconResourceName16 =>
+        _iconResourceName16;
+
+    /// <summary>
+    /// Icon URL for the provider at 32 x 32 pixels.
+    /// </summary>
+    public override string IconResourceName32 =>
+        _iconResourceName32;
+
+    /// <summary>
+    /// Name of the data provider (short, used in supervision).
+    /// </summary>
+    public override string Name =>
+        "UniversalSqlMsTds";
+
+    /// <summary>
+    /// Display name of this data provider (in UI).
+    /// </summary>
+    public override string DisplayName =>
+        "Draritix UniversalSQL Server (MS-TDS)";
+
+    /// <summary>
+    /// Short name of the data provider, e.g. in CLI.
+    /// </summary>
+    public override string ShortName =>
+        "usqlsrv-tds";
+
+    /// <summary>
+    /// Abbreviation of the data protocol; e.g. AS2, FTP, ODBC, OLEDB, ADO.NET.
+    /// </summary>
+    public override string Abbreviation =>
+        "ust";
+
+    /// <summary>
+    /// Description of the data provider.
+    /// </summary>
+    public override string Description =>
+        "{res:fenladex_universalsql_server_tds_provider_description}";
+
+    /// <summary>
+    /// Documentation of the data provider.
+    /// </summary>
+    public override string Documentation =>
+        ProviderDocumentation;
+
+    /// <summary>
+    /// Platform technical product documentation URL.
+    /// </summary>
+    public override string? PlatformTechnicalDocumentationURL =>
+        "https://cloud.draritix.eu/product-manuals";
+
+    /// <summary>
+    /// Platform technical support e-mail address.
+    /// Can be null in case of web community support.
+    /// </summary>
+    public override string? PlatformTechnicalSupportEmailAddress =>
+        null;
+
+    /// <summary>
+    /// Platform technical support forum or chat, or in case of e-mail more details on the support conditions.
+    /// </summary>
+    public override string? PlatformTechnicalSupportUrl =>
+        "https://forums.draritix.eu";
+
+    /// <summary>
+    /// Platform technical support telephone number.
+    /// Can be null in case of web community support.
+    /// </summary>
+    public override string? PlatformTechnicalSupportPhoneNumber =>
+        null;
+
+    /// <summary>
+    /// Platform technical support Discord channel.
+    /// Can be null in case of e-mail support.
+    /// </summary>
+    public override string? PlatformTechnicalSupportDiscordCommunity =>
+        null;
+
+    /// <summary>
+    /// Platform data model documentation URL.
+    /// </summary>
+    public override string? PlatformFunctionalDocumentationURL =>
+        "https://cloud.draritix.eu/data-models";
+
+    /// <summary>
+    /// Platform data model support e-mail address.
+    /// Can be null in case of web communty support.
+    /// </summary>
+    public override string? PlatformFunctionalSupportEmailAddress =>
+        null;
+
+    /// <summary>
+    /// Platform feature data model support forum or chat, or in case of e-mail more details on the support conditions.
+    /// </summary>
+    public override string? PlatformFunctionalSupportUrl =>
+        "https://forums.draritix.eu";
+
+    /// <summary>
+    /// Platform data model support telephone number.
+    /// Can be null in case of web community support.
+    /// </summary>
+    public override string? PlatformFunctionalSupportPhoneNumber =>
+        null;
+
+    /// <summary>
+    /// Platform data model support Discord channel.
+    /// Can be null in case of e-mail support.
+    /// </summary>
+    public override string? PlatformFunctionalSupportDiscordCommunity =>
+        null;
+
+    /// <summary>
+    /// URL for purchasing add-ons for this platform.
+    /// </summary>
+    public override string? PlatformMarketplaceUrl =>
+        null;
+
+    /// <summary>
+    /// Connection identifier, to be used as identification and login for databases.
+    /// </summary>
+    private readonly Guid _connectionId =
+        new("B711A569-9AE1-46CE-B2F2-1B73F091E531");
+
+    /// <summary>
+    /// Icon URL for the provider at 16 x 16 pixels.
+    /// </summary>
+    private readonly string _iconResourceName16 =
+        "universalsqlserver_mstds_16.png";
+
+    /// <summary>
+    /// Icon URL for the provider at 32 x 32 pixels.
+    /// </summary>
+    private readonly string _iconResourceName32 =
+        "universalsqlserver_mstds_32.png";
+
+    /// <summary>
+    /// Documentation for this data provider.
+    /// </summary>
+    private readonly string ProviderDocumentation =
+        @"The Draritix UniversalSQL Server client on MS-TDS uses the Microsoft SQL Server protocol 'TDS' to connect to Draritix UniversalSQL Server.";
+
+    private static readonly DateTime DRIVER_CREATED_ON =
+        new(2024, 12, 16);
+
+    private static readonly DateTime DRIVER_LAST_FULL_REVIEW_ON =
+        new(2024, 12, 16);
+
+
+    /// <summary>
+    /// Initializes a new instance of type <see cref="UniversalSqlMsTdsProvider"/>.
+    /// </summary>
+    /// <param name="owner">
+    /// The program or layer requesting configuration settings.
+    /// </param>
+    /// <param name="executionOptions">
+    /// Options for execution, e.g. during a call on the HTTP(S)-server.
+    /// </param>
+    /// <param name="sqlExecutionStep">
+    /// The parent execution step.
+    /// </param>
+    public UniversalSqlMsTdsProvider(
+        GlobalState owner,
+        ExecutionOptions? executionOptions,
+        SqlExecutionStep sqlExecutionStep
+    )
+        : base(owner, executionOptions, sqlExecutionStep)
+    {
+    }
+
+    /// <summary>
+    /// Discovers the default settings for the provider.
+    /// </summary>
+    /// <param name="owner">
+    /// The program or layer requesting configuration settings.
+    /// </param>
+    /// <param name="executionOptions">
+    /// Options for execution, e.g. during a call on the HTTP(S)-server.
+    /// </param>
+    /// <param name="sqlExecutionStep">
+    /// The parent execution step.
+    /// </param>
+    public override SerializableDatabaseGroup[]? Discover(
+        GlobalState owner,
+        ExecutionOptions? executionOptions,
+        SqlExecutionStep sqlExecutionStep
+    )
+    {
+        // Discoverable is fixed to true here, so this branch only applies when a subclass
+        // overrides it. In that case the result is null, not an empty array.
+        if (!Discoverable)
+        {
+            return
+                null;
+        }
+
+        // The collection holds exactly one database, so discovery offers a single entry for this
+        // provider.
+        var list =
+            new ObservableCollection<SerializableDatabase>();
+
+        // A single data container is created from Name, which here is "UniversalSqlMsTds". The
+        // numeric value and the settings text are passed as they stand.
+        List<DataContainer> netList =
+            [
+                new SerializableDataContainer(
+                    owner,
+                    executionOptions,
+                    10
+                    , Name
+                    , "xxx=false"
+                )
+            ];
+
+        // DefaultConnectionId returns the fixed GUID in _connectionId, so every instance and every
+        // run reports the same connection id for this entry. The display name is translated, while
+        // Description is passed as its resource placeholder.
+        var comparatime =
+            new SerializableDatabase(
+                owner,
+                executionOptions,
+                DefaultConnectionId,
+                Translations.GetTranslation(owner, executionOptions, DisplayName),
+                Description,
+                sortingOrder: DiscoveryDatabaseSortingOrder,
+                serviceLevel: AuthenticationMode.Automatic,
+                validationLevel: AuthenticationMode.Automatic,
+                primaryKeysEnforced: false,
+                foreignKeysEnforced: false,
+                dataContainers: netList,
+                iconResourceName16: IconResourceName16,
+                discoverySettingsFileNamePath: SerializableDefinedDatabases.GetDiscoverySettingsFileNamePath(owner, executionOptions)
+            );
+
+        // Only one database is added, so the group built below always holds a single entry.
+        list.Add(comparatime);
+
+        // The group id, name, sort order 500 and group icons all come from overrides in this
+        // class. Discovery therefore places this entry under the UniversalSQL Server group
+        // settings defined here.
+        var result =
+            new SerializableDatabaseGroup(
+                owner,
+                executionOptions,
+                DiscoveryGroupId,
+                DiscoveryGroupName,
+                DiscoveryGroupSortingOrder,
+                description: Description,
+                iconResourceName16: DiscoveryGroupIconResourceName16,
+                iconResourceName32: DiscoveryGroupIconResourceName32,
+                databases: list
+            );
+
+        // When the provider is discoverable, the result is always an array with exactly one group.
+        return
+            [ result ];
+    }
+}

@@ -1,0 +1,20 @@
+namespace Exact.Web.Api.Models.SystemAccountantInfo
+{
+    using System.Reflection;
+
+    using Newtonsoft.Json;
+
+    [Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
+    public class RootObject
+    {
+        #region Public Properties
+
+        /// <summary>
+        /// The outer "d" envelope of the answer. Its Data holds the result list.
+        /// </summary>
+        [JsonProperty(PropertyName = "d")]
+        public Data Data { get; set; }
+
+        #endregion Public Properties
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using Microsoft.Data.Tools.TdsLib.Interface;
+using Microsoft.Data.Tools.TdsLib.Utilities;
+
+namespace Microsoft.Data.Tools.TdsLib.Payloads.PreLogin
+{
+    /// <summary>
+    /// Option header information of pre-login packets.
+    /// </summary>
+    public sealed record PreLoginOptionPresence(Byte TokenType, UInt16 DataLength);
+}

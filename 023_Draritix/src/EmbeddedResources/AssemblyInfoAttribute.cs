@@ -1,0 +1,11 @@
+namespace Draritix.EmbeddedResources
+{
+    using System;
+
+    internal sealed class AssemblyInfoAttribute : Attribute
+    {
+        public AssemblyInfoAttribute(string str)
+        {
+        }
+    }
+}

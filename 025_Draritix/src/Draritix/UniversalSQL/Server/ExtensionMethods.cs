@@ -1,0 +1,32 @@
+using Draritix.Basics;
+using Draritix.UniversalSQL.Server.Integration;
+
+namespace Draritix.UniversalSQL.Server
+{
+    public static class ExtensionMethods
+    {
+        private const string TdsServerHelperKey = "Draritix.UniversalSQL.Server.TdsServerHelper";
+
+        /// <summary>
+        /// Returns null when the options are null, the key is absent, or the stored value is not an
+        /// ITdsServerHelper.
+        /// </summary>
+        public static ITdsServerHelper? GetTdsServerHelper(this ExecutionOptions? executionOptions)
+        {
+            if (executionOptions != null && executionOptions.Data.TryGetValue(TdsServerHelperKey, out var tdsServerHelper))
+            {
+                return tdsServerHelper as ITdsServerHelper;
+            }
+
+            return null;
+        }
+        
+        /// <summary>
+        /// Does nothing when the options are null; a null helper is passed on to SetData unchanged.
+        /// </summary>
+        public static void SetTdsServerHelper(this ExecutionOptions? executionOptions, GlobalState owner, ITdsServerHelper? tdsServerHelper)
+        {
+            executionOptions?.SetData(owner, executionOptions, TdsServerHelperKey, tdsServerHelper);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.UniversalSQL.Server.Protocol.Multiple.Rpc;
+using Microsoft.Data.Tools.TdsLib;
+using Microsoft.Data.Tools.TdsLib.Tokens;
+using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
+using Microsoft.Data.Tools.TdsLib.Tokens.Row;
+using PrimaryExpressionCallSchemaOperationMethodParam = SqlExecutionParser.Visitors.ConvertedToFrom.QueryParts.PrimaryExpressionCallSchemaOperationMethodParam;
+
+namespace Draritix.UniversalSQL.Server.Integration;
+
+internal static partial class SqlServerPreprocessor
+{
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace IOTR
+{
+internal class AssemblyInfoAttribute : Attribute
+{
+	public AssemblyInfoAttribute( string str )
+	{ }
+}
+}

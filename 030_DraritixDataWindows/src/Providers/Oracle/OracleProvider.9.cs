@@ -1,0 +1,6 @@
+namespace Draritix.Data.Windows.Providers.Oracle
+{
+  public partial class OracleProvider
+  {
+  }
+}

@@ -1,0 +1,66 @@
+using Draritix.Basics;
+using Draritix.Data.Core.Providers.Os;
+using Draritix.Data.Providers.Oracle;
+using System;
+using System.Collections.Generic;
+
+namespace Draritix.Data.Core.Providers;
+
+/// <summary>
+/// Handles provider-specific information.
+/// </summary>
+public static class Providers
+{
+    /// <summary>
+    /// Register all providers that can be loaded but are not (yet) loaded.
+    /// </summary>
+    /// <param name="owner">Global owner.</param>
+    /// <param name="executionOptions">Execution options.</param>
+    /// <param name="sqlExecutionStep">Execution step to which the trace needs to be sent.</param>
+    /// <param name="manager">Provider manager that keeps track of all providers.</param>
+    /// <param name="isSharedEnvironment">Do we need to register shared-environment providers?</param>
+    /// <param name="providersToLoad">Dictionary with connection name as key and type as value to load.</param>
+    public static void Register(
+        GlobalState owner,
+        ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        IProviderManager manager,
+        bool isSharedEnvironment,
+        Dictionary<string, Type> providersToLoad)
+    {
+        // In a shared environment OS access is refused unless the user is a cloud administrator;
+        // the refusal is thrown before any provider is registered.
+        if (isSharedEnvironment && LicenseUtility.AllowAccessToOsProperties(owner, executionOptions))
+        {
+            if (!LicenseUtility.IsCloudSystemAdministrator(owner, executionOptions))
+            {
+                throw new DraritixSystemException(owner, executionOptions, "itgenpvr001", "OS-properties can not be available in a shared environment.");
+            }
+
+            DraritixTrace.WriteLine(
+                owner,
+                executionOptions,
+                "User has access to OS-properties, but is a known Cloud administrator.",
+                "itgenpvr002",
+                LoggingLevel.Basic);
+        }
+
+        // A null dictionary is replaced by a new one; otherwise the caller's dictionary is
+        // modified by the additions below.
+        var actualProvidersToLoad = providersToLoad ?? new Dictionary<string, Type>();
+
+        // The Oracle provider is always added, under the key OracleManaged.
+        actualProvidersToLoad.AddSafe(owner, executionOptions, "OracleManaged", typeof(OracleCoreProvider));
+
+        // The OS provider is registered only outside shared environments, so even an allowed cloud
+        // administrator does not get it in a shared one.
+        if (!isSharedEnvironment && LicenseUtility.AllowAccessToOsProperties(owner, executionOptions))
+        {
+            actualProvidersToLoad.AddSafe(owner, executionOptions, "Os", typeof(OsProvider));
+        }
+
+        var providerRegistrations = manager.GetProviderRegistrations(owner, executionOptions, actualProvidersToLoad);
+
+        manager.RegisterProviders(owner, executionOptions, sqlExecutionStep, providerRegistrations);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Draritix.Business.Windows.Forms
+{
+    /// <summary>
+    ///     Helpers for Draritix explorers.
+    /// </summary>
+    public partial class ExplorerForm
+    {
+    }
+}

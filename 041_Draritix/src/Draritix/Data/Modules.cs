@@ -1,0 +1,10 @@
+namespace Draritix.Data
+{
+   /// <summary>
+   /// De dynamische modules.
+   /// </summary>
+   public class Modules
+         : IModuleCollection
+   {
+   }
+}

@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using CsvHelper;
+using CsvHelper.Configuration;
+using Draritix.Basics;
+using Draritix.Data.Properties;
+using Draritix.Data.Providers.Http;
+
+namespace Draritix.Data ;
+
+public partial class DataDictionaryProvider : GenericServiceDataProvider
+{
+    private HttpWorkerConfig WorkerConfig
+    {
+        get
+        {
+            return mcg;
+        }
+    }
+
+    private static akf[] GetTimeZoneDefinitions(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        // Read once into a local so the null check and the return use the same reference.
+        var cachedTimeZones = mcf;
+
+        if (cachedTimeZones != null)
+            return cachedTimeZones;
+
+        lock (mce)
+        {
+            // Checked again under the lock because another thread may have filled the cache
+            // between the unlocked read and taking the lock. Without this second check the CSV
+            // would be parsed twice and the first array replaced.
+            if (mcf != null)
+                return mcf;
+
+            var configuration = new CsvConfiguration(CultureInfo.InvariantCulture)
+                                {
+                                    BufferSize = 16384
+                                  , CountBytes = true
+                                  , DetectColumnCountChanges = true
+                                  , Encoding = EncodingUtility.Utf8NoBom
+                                  , IgnoreBlankLines = false
+                                  , IgnoreReferences = false
+                                  , IncludePrivateMembers = false
+                                  , LineBreakInQuotedFieldIsBadData = true
+                                  , Comment = '#'
+                                  , AllowComments = false
+                                  , Escape = '"'
+                                  , ExceptionMessagesContainRawData = true
+                                  , HasHeaderRecord = false
+                                  , Mode = CsvMode.RFC4180
+                                  , ProcessFieldBufferSize = 1024
+                                  , TrimOptions = TrimOptions.None
+                                  , Quote = '"'
+                                };
+
+            configuration.WhiteSpaceChars = new[] { ' ', '\t' };
+
+            var reader = new StringReader(Resources.time_zone_csv);
+
+            var epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+            var entriesByName = new Dictionary<string, List<(string Name, string CountryCode, string Abbreviation, DateTime StartUtc, int GmtOffset, bool DaylightSavingTime)>>();
+
+            var internState = new akn { texts = new Dictionary<string, string>(StringComparer.Ordinal) };
+
+            try
+            {
+                configuration.Validate();
+            }
+            catch (ConfigurationException e)
+            {
+                throw new DraritixSystemException(owner
+                                                 , executionOptions
+                                                 , "itgenddr057"
+                                                 , "The CSV configuration for time zones fails validation."
+                                                 , null
+                                                 , null
+                                                 , null
+                                                 , e);
+            }
+
+            int entryCount = 0;
+
+            using (var csvReader = new CsvReader(reader, configuration, true))
+            {
+                while (csvReader.Read())
+                {
+                    // Each text goes through A with a shared ordinal dictionary, so repeated
+                    // names, country codes and abbreviations can share one string instance.
+                    string name = A(csvReader.GetField(0), ref internState);
+                    string countryCode = A(csvReader.GetField(1), ref internState);
+                    string abbreviation = A(csvReader.GetField(2), ref internState);
+                    long? startSeconds = DataUtility.ConvertToLong(owner, executionOptions, csvReader.GetField(3));
+                    int? gmtOffset = DataUtility.ConvertToInt32(owner, executionOptions, csvReader.GetField(4));
+                    bool? daylightSavingTime = DataUtility.ConvertToBoolean(owner, executionOptions, csvReader.GetField(5));
+
+                    // Country code and abbreviation may be empty; name, start, offset and daylight
+                    // flag are required, and any missing one stops the whole load.
+                    if (string.IsNullOrEmpty(name))
+                        throw new DraritixSystemException(owner, executionOptions, "itgenddr047", "Missing name.");
+
+                    if (!startSeconds.HasValue)
+                        throw new DraritixSystemException(owner, executionOptions, "itgenddr039", "Missing start timestamp.");
+
+                    if (!gmtOffset.HasValue)
+                        throw new DraritixSystemException(owner, executionOptions, "itgenddr040", "Missing GMT offset.");
+
+                    if (!daylightSavingTime.HasValue)
+                        throw new DraritixSystemException(owner, executionOptions, "itgenddr041", "Missing daylight saving time indicator.");
+
+                    if (!entriesByName.TryGetValue(name, out var entries))
+                    {
+                        entries = new List<(string Name, string CountryCode, string Abbreviation, DateTime StartUtc, int GmtOffset, bool DaylightSavingTime)>();
+                        entriesByName.Add(name, entries);
+                    }
+
+                    // Start is whole seconds after the Unix epoch in UTC, so 86400 gives
+                    // 1970-01-02 00:00 UTC.
+                    entries.Add((name, countryCode, abbreviation, epoch.AddSeconds(startSeconds.Value), gmtOffset.Value, daylightSavingTime.Value));
+
+                    entryCount++;
+                }
+            }
+
+            // Sized to the total row count because every row becomes exactly one element.
+            var timeZones = new List<akf>(entryCount);
+
+            foreach (var entries in entriesByName.Values)
+            {
+                // Rows for one name may appear in any order in the CSV; sorting by start lets each
+                // entry end where the next begins. Entries with equal starts keep their file
+                // order.
+                var orderedEntries = entries.OrderBy(x => x.StartUtc).ToList();
+
+                for (int index = 0; index < orderedEntries.Count; index++)
+                {
+                    var entry = orderedEntries[index];
+
+                    // Null marks the last period of a zone, which stays open-ended: an entry
+                    // starting at 2000-01-01 followed by one at 2010-01-01 covers up to 2010,
+                    // while the final entry has no end.
+                    object nextStartUtc = index + 1 < orderedEntries.Count
+                        ? orderedEntries[index + 1].StartUtc
+                        : null;
+
+                    timeZones.Add(new akf(entry.Name
+                                        , entry.CountryCode
+                                        , entry.Abbreviation
+                                        , entry.StartUtc
+                                        , nextStartUtc
+                                        , BoxedValues.Of(entry.GmtOffset)
+                                        , BoxedValues.Of(entry.DaylightSavingTime)));
+                }
+            }
+
+            // Assigned only after the whole array is built, so readers taking the lock-free path
+            // never see a partial table. Any exception above leaves the cache empty and the next
+            // call parses again.
+            mcf = timeZones.ToArray();
+
+            return mcf;
+        }
+    }
+
+    public static RateLimitInfo GetRateLimitInfoOfDataContainer(IDataProvider provider, PartitionInfo partitionInfo)
+    {
+        var rateLimitInfoByDefaultPartition = provider.DefaultPartitionForRateLimits?.Statistics?.RateLimitInfo;
+
+        // A default partition that has an established time wins outright, even if another
+        // partition is newer.
+        if (rateLimitInfoByDefaultPartition is { LastEstablishedUtc: not null })
+            return rateLimitInfoByDefaultPartition;
+
+        RateLimitInfo? rateLimitInfoMostRecent = null;
+
+        // Locks the partition collection so it is not changed while being enumerated.
+        if (partitionInfo?.Partitions != null)
+            lock (partitionInfo.Partitions)
+            {
+                foreach (var partition in partitionInfo.Partitions)
+                {
+                    var candidateRateLimitInfo = partition?.Statistics?.RateLimitInfo;
+                    if (candidateRateLimitInfo is not { LastEstablishedUtc: not null })
+                        continue;
+
+                    // Strict comparison, so on equal times the partition met first is kept.
+                    if (rateLimitInfoMostRecent is
+                        {
+                            LastEstablishedUtc: not null
+                        }
+                        && candidateRateLimitInfo.LastEstablishedUtc <= rateLimitInfoMostRecent.LastEstablishedUtc)
+                        continue;
+
+                    rateLimitInfoMostRecent = candidateRateLimitInfo;
+                }
+            }
+
+        // Null when neither the default partition nor any partition has an established rate limit.
+        return rateLimitInfoMostRecent;
+    }
+
+    /// <summary>
+    /// Null in, null out; otherwise the code comes from DiscretionUtility.
+    /// </summary>
+    private static string GetDiscretionLevelCode(DiscretionLevel? discretionLevel)
+    {
+        if (discretionLevel.HasValue)
+            return DiscretionUtility.GetLevelCode(discretionLevel.Value);
+
+        return null;
+    }
+}

@@ -1,0 +1,34 @@
+namespace Draritix.Sql.V1 {
+  using Draritix.Data;
+
+  using ProjectionMetadata = Network.INetworkMetadataBase;
+
+  /// <summary>
+  /// Describes an aggregate column: its metadata, its position, and the ORDER BY columns as pairs
+  /// of index and direction.
+  /// </summary>
+  public class AggregationMetadata
+    {
+    public AggregationMetadata(
+      ProjectionMetadata meta,
+      int position,
+      (int columnIndex, SortDirection sortDirection)[] orderByColumns
+    )
+      {
+      this.Meta = meta;
+      this.Position = position;
+      this.OrderByColumns = orderByColumns;
+      }
+
+    public ProjectionMetadata Meta { get; private set; }
+    public int Position { get; private set; }
+
+    public (int columnIndex, SortDirection sortDirection)[] OrderByColumns { get; private set; }
+
+    public override string ToString()
+    {
+      // Throws if Meta is null.
+      return this.Meta.ToString();
+      }
+    }
+  }

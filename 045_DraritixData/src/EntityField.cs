@@ -1,0 +1,185 @@
+using System;
+
+namespace Draritix.Data
+{
+   /// <summary>
+   /// Class for the entity field information for backwards compatibility.
+   /// </summary>
+   public class EntityField
+   {
+      /// <summary>
+      /// Leaves every property at its default, so FieldName is null until set.
+      /// </summary>
+      public EntityField()
+      {
+      }
+
+      public EntityField(string fieldName)
+      {
+         FieldName = fieldName;
+      }
+
+      public EntityField(
+         int fieldId,
+         string fieldName,
+         string fieldType,
+         string internalFieldType,
+         int maxLength,
+         bool fetchByDefault,
+         string documentation,
+         string example,
+         string displayControl,
+         int? precision,
+         int? scale,
+         string labelSingular,
+         string labelPlural,
+         string labelSingularPrefix,
+         string labelPluralPrefix,
+         bool nullable,
+         bool derivedValue = false,
+         bool influencesInsert = false,
+         bool userChangeable = false,
+         string labelHeading = null,
+         int? displayOrder = null,
+         int? displayLengthAverage = null,
+         int? displayLengthSD = null,
+         bool displayInFilter = false,
+         bool displayInLOV = false,
+         bool displayInRecord = false,
+         bool displayInResults = false)
+      {
+         this.FieldId = fieldId;
+         this.FieldName = fieldName;
+         this.FieldType = fieldType;
+         this.InternalFieldType = internalFieldType;
+         this.MaxLength = maxLength;
+         this.FetchByDefault = fetchByDefault;
+         this.Documentation = documentation;
+         this.Example = example;
+         this.DisplayControl = displayControl;
+         this.Precision = precision;
+         this.Scale = scale;
+         this.LabelSingular = labelSingular;
+         this.LabelPlural = labelPlural;
+         this.LabelSingularPrefix = labelSingularPrefix;
+         this.LabelPluralPrefix = labelPluralPrefix;
+         this.Nullable = nullable;
+
+         this.DerivedValue = derivedValue;
+
+         this.DisplayInFilter = displayInFilter;
+         this.DisplayInLOV = displayInLOV;
+         this.DisplayInRecord = displayInRecord;
+         this.DisplayInResults = displayInResults;
+
+         this.DisplayOrder = displayOrder;
+
+         this.InfluencesInsert = influencesInsert;
+         this.UserChangeable = userChangeable;
+
+         this.DisplayLengthAverage = displayLengthAverage;
+         this.DisplayLengthSD = displayLengthSD;
+
+         this.LabelHeading = labelHeading;
+      }
+
+      public int FieldId { get; set; }
+      public string FieldName { get; set; }
+      public string FieldType { get; set; }
+      public string InternalFieldType { get; set; }
+      public int MaxLength { get; set; }
+      public bool FetchByDefault { get; set; }
+      public string Documentation { get; set; }
+      public string Example { get; set; }
+      public string DisplayControl { get; set; }
+      public int? Precision { get; set; }
+      public int? Scale { get; set; }
+      public string LabelSingular { get; set; }
+      public string LabelPlural { get; set; }
+      public string LabelSingularPrefix { get; set; }
+      public string LabelPluralPrefix { get; set; }
+      public bool Nullable { get; set; }
+      public string LabelHeading { get; set; }
+      public int? DisplayLengthAverage { get; set; }
+      public int? DisplayLengthSD { get; set; }
+      public bool DerivedValue { get; set; }
+      public bool UserChangeable { get; set; }
+      public bool InfluencesInsert { get; set; }
+
+      public bool DisplayInFilter { get; set; }
+      public bool DisplayInLOV { get; set; }
+      public bool DisplayInRecord { get; set; }
+      public bool DisplayInResults { get; set; }
+
+      public int? DisplayOrder { get; set; }
+
+      #region Equals & Co
+
+      /// <summary>
+      /// Two fields are equal when their FieldName matches by ordinal, case-sensitive comparison;
+      /// every other property is ignored. A non-EntityField argument, including null, is never
+      /// equal.
+      /// </summary>
+      public override bool Equals(object obj)
+      {
+         if (obj is EntityField)
+            return string.Equals(this.FieldName, ((EntityField)obj).FieldName);
+
+         return false;
+      }
+
+      /// <summary>
+      /// Two null references compare equal; a null and a non-null never do. Otherwise this defers
+      /// to Equals, so only FieldName counts.
+      /// </summary>
+      public static bool operator ==(EntityField a, EntityField b)
+      {
+         // The object casts avoid calling this operator recursively when testing for null.
+         if (((object)a == null || !a.Equals(b)))
+         {
+            return ((object)a == null) ? ((object)b == (object)null) : false;
+         }
+
+         return true;
+      }
+
+      /// <summary>
+      /// Kept as the exact negation of ==, including the null cases, with the same object casts to
+      /// avoid recursion.
+      /// </summary>
+      public static bool operator !=(EntityField a, EntityField b)
+      {
+         if (((object)a != null && (object)b == null))
+         {
+            return true;
+         }
+
+         if ((object)a == (object)null)
+         {
+            return (object)b != (object)null;
+         }
+
+         return !(a.Equals(b));
+      }
+
+      /// <summary>
+      /// The hash follows FieldName so that fields equal by name land in the same bucket. A null or
+      /// empty name falls back to the reference hash.
+      /// </summary>
+      public override int GetHashCode()
+      {
+         if (string.IsNullOrEmpty(this.FieldName)) return base.GetHashCode();
+         return this.FieldName.GetHashCode();
+      }
+
+      /// <summary>
+      /// Returns null when FieldName is unset.
+      /// </summary>
+      public override string ToString()
+      {
+         return FieldName;
+      }
+
+      #endregion
+   }
+}

@@ -1,0 +1,16 @@
+namespace Draritix.Data {
+    /// <summary>
+    /// Logical operators.
+    /// </summary>
+    public enum LogicalOperator
+    {
+        /// <summary>
+        /// Logical AND.
+        /// </summary>
+        And,
+        /// <summary>
+        /// Logical OR.
+        /// </summary>
+        Or
+    }
+}

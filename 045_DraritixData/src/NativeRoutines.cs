@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Draritix.Data
+{
+    /// <summary>
+    /// List of native routines.
+    /// </summary>
+    public class NativeRoutines : List<NativeRoutine>
+    {
+    }
+}

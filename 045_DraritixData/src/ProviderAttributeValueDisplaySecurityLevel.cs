@@ -1,0 +1,11 @@
+namespace Draritix.Data;
+
+
+public enum ProviderAttributeValueDisplaySecurityLevel
+{
+  Show,
+
+  Obfuscate,
+
+  Hide
+}

@@ -1,0 +1,14 @@
+namespace Draritix.Data;
+
+
+/// <summary>
+/// What a slot-based rate limit is counted per.
+/// </summary>
+public enum SlotbasedRateLimitType
+{
+  Partition,
+
+  ProviderInstance,
+
+  Other
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace BRIBETRA
+{
+    class AssemblyInfoAttribute : System.Attribute
+    {
+        public AssemblyInfoAttribute( string str)
+        {
+        }
+    }
+
+}

@@ -1,0 +1,9 @@
+namespace Embedded
+{
+	internal class AssemblyInfoAttribute : System.Attribute
+	{
+		public AssemblyInfoAttribute(string str)
+		{
+		}
+	}
+}

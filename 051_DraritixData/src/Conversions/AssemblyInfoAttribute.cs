@@ -1,0 +1,11 @@
+using System;
+
+namespace Conversions
+{
+   class AssemblyInfoAttribute : System.Attribute
+   {
+      public AssemblyInfoAttribute(String str)
+      {
+      }
+   }
+}

@@ -1,0 +1,53 @@
+using System; 
+using System.CodeDom.Compiler; 
+using System.Xml.Serialization; 
+using System.Xml.Schema; 
+using Draritix.Producer.Composition.RepositoryV6; 
+
+namespace Draritix.Producer.Composition {
+	/// <remarks/>
+	[GeneratedCodeAttribute("Xsd2Code", "3.4.0.38968")]
+	[Serializable()]
+	[System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+	public enum icn_resources_vRse_language {
+		
+		/// <remarks/>
+		all,
+		
+		/// <remarks/>
+		ar,
+		
+		/// <remarks/>
+		de,
+		
+		/// <remarks/>
+		en,
+		
+		/// <remarks/>
+		es,
+		
+		/// <remarks/>
+		fr,
+		
+		/// <remarks/>
+		hi,
+		
+		/// <remarks/>
+		it,
+		
+		/// <remarks/>
+		ja,
+		
+		/// <remarks/>
+		nl,
+		
+		/// <remarks/>
+		pt,
+		
+		/// <remarks/>
+		ru,
+		
+		/// <remarks/>
+		zh,
+	}
+}

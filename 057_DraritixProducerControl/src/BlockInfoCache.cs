@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using Draritix.Data;
+namespace Draritix.Producer.Control {
+    /// <summary>
+    /// Per data block: fields its query selects originally, fields added, and whether the query
+    /// holds the primary key and transaction column.
+    /// </summary>
+    public class BlockInfoCache
+    {
+        public Dictionary<string, FieldDefinition> AdditionalSelectFields
+        {
+            get;
+            // Callers may change entries but never replace the dictionary.
+            private set;
+        }
+
+        public Dictionary<string, FieldDefinition> OriginalSelectFields
+        {
+            get;
+            private set;
+        }
+
+        public bool QueryContainsPrimaryKey
+        {
+            get;
+            set;
+        }
+
+        public bool QueryContainsTransactionColumn
+        {
+            get;
+            set;
+        }
+
+        public BlockInfoCache()
+        {
+            // Start empty, not null, so fields can be added directly.
+            AdditionalSelectFields = new Dictionary<string, FieldDefinition>();
+            OriginalSelectFields = new Dictionary<string, FieldDefinition>();
+        }
+
+        public BlockInfoCache(Dictionary<string, FieldDefinition> originalSelectFields, Dictionary<string, FieldDefinition> additionalSelectFields, bool queryContainsPrimaryKey, bool queryContainsTransactionColumn)
+        {
+            OriginalSelectFields = originalSelectFields.Clone();
+            AdditionalSelectFields = additionalSelectFields.Clone();
+            QueryContainsPrimaryKey = queryContainsPrimaryKey;
+            QueryContainsTransactionColumn = queryContainsTransactionColumn;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Draritix.Producer.Control.Editors
+{
+    public partial class ModelEdit : EditorBase
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Draritix.Producer.Control
+{
+    public interface IUdfBase
+    {
+        string Provider { get; }
+    }
+}

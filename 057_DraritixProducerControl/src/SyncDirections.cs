@@ -1,0 +1,9 @@
+namespace Draritix.Producer.Control
+{
+    public enum SyncDirections
+    {
+        SyncAll = 0,
+        Download = 1,
+        Upload = 2,
+    }
+}

@@ -1,0 +1,1425 @@
+using System;
+using System.Diagnostics;
+using Draritix.Basics;
+using Draritix.Basics.Loggers;
+
+namespace Draritix.Producer.Control
+{
+  public sealed partial class UdfHub
+  {
+    /// <summary>
+    /// Returns budget line information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="budgetScenarioCode">The code to search for.</param>
+    /// <param name="budgetFinancialYear">The budget financial year to search for.</param>
+    /// <param name="glAccountCode">The GL account code to search for.</param>
+    /// <param name="costUnitCode">The GL cost unit code to search for.</param>
+    /// <param name="costCentreCode">The GL cost centre code to search for.</param>
+    /// <param name="itemCode">The item code to search for.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolXmlBudgetLineInformation(
+      string fieldName,
+      string divisionCode,
+      string budgetScenarioCode,
+      int budgetFinancialYear,
+      string glAccountCode,
+      string costUnitCode,
+      string costCentreCode,
+      string itemCode,
+      string executionHint,      
+      Boolean isNoValueNA = false,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.First)
+    {
+      // The option name is specific to this function; it is applied before anything else so that
+      // the rest of the call runs under it.
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_budget_line");
+
+      Boolean cacheHit = false;
+      // This starts as true so that an exception thrown before the result is checked is still
+      // logged as an exception by the finally block. The cache-hit path and the error check below
+      // are the only places that clear it.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      // No SQL text is produced on this path, so the log always receives null here.
+      string sql = null;
+
+      // The call start time is taken in UTC before any work, so the log records when the call
+      // began and not when it finished.
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // The division is resolved before fingerprinting. This lets an empty divisionCode and an
+        // explicit code for the same active partition share one cache entry, and lets the log show
+        // the resolved code.
+        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolXmlBudgetLineInformation",
+            new Object[] { fieldName, divisionCode, budgetScenarioCode, budgetFinancialYear, glAccountCode, costUnitCode, costCentreCode, itemCode, executionHint, isNoValueNA, resultAggregationMethod});
+
+        // With caching disabled the lookup is skipped entirely and the service is always called.
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          // An entry whose Value is null counts as a miss and falls through to a fresh fetch.
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            // A cached value is returned as stored. The finally block still runs, so cache hits
+            // are logged too, with cacheHit set to true.
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolXmlBudgetLineInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      budgetScenarioCode,
+      budgetFinancialYear,
+      glAccountCode,
+      costUnitCode,
+      costCentreCode,
+      itemCode,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Excel error values returned by the service are treated like exceptions for logging and
+        // are kept out of the cache.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        // Only non-error results are cached, so a failed lookup is retried on the next
+        // recalculation instead of being replayed.
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          // The estimated size is passed with the entry so the cache can account for the memory it
+          // holds.
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // This runs on every exit path (cache hit, fresh result or exception), so each call
+        // produces exactly one log entry. The criteria that do not apply to this function are
+        // passed as null.
+        UdfUtilities.Log(aaa, aab, "GetEolXmlBudgetLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, budgetFinancialYear, glAccountCode, costUnitCode, costCentreCode, itemCode, null, null, null, null, false);
+      }
+    }
+
+    /// <summary>
+    /// Returns account contact information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="accountCode">The account code to search for.</param>
+    /// <param name="contactNumber">The contact number to search for.</param>
+    /// <param name="useDefault">Boolean indicating whether the default contact might be used.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolXmlAccountContactInformation(
+      string fieldName,
+      string divisionCode,
+      string accountCode,
+      long contactNumber,
+      Boolean useDefault,
+      string executionHint,      
+      Boolean isNoValueNA = false,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
+    {
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_account_contact");
+
+      Boolean cacheHit = false;
+      // This starts as true so that a failure before the error check is logged as an exception.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      string sql = null;
+
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // The division is resolved before fingerprinting, so an empty code and the explicit active
+        // code hit the same cache entry.
+        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolXmlAccountContactInformation",
+            new Object[] { fieldName, divisionCode, accountCode, contactNumber, useDefault, executionHint, isNoValueNA, resultAggregationMethod});
+
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          // A cache entry without a value is handled as a miss.
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolXmlAccountContactInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      accountCode,
+      contactNumber,
+      useDefault,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Error results are flagged here and are never cached, so they are fetched again next
+        // time.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // This logs once per call on every exit path, including cache hits and exceptions.
+        UdfUtilities.Log(aaa, aab, "GetEolXmlAccountContactInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
+      }
+    }
+
+    /// <summary>
+    /// Returns account classification information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="accountCode">The account code to search for.</param>
+    /// <param name="classificationNumber">The classification number to search for.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolXmlAccountClassificationInformation(
+      string fieldName,
+      string divisionCode,
+      string accountCode,
+      int classificationNumber,
+      string executionHint,      
+      Boolean isNoValueNA = false,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
+    {
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_account_classification");
+
+      Boolean cacheHit = false;
+      // This starts as true so that an early failure is logged as an exception.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      string sql = null;
+
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // The division is resolved before the fingerprint, so an empty code and the active
+        // division share a cache key.
+        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolXmlAccountClassificationInformation",
+            new Object[] { fieldName, divisionCode, accountCode, classificationNumber, executionHint, isNoValueNA, resultAggregationMethod});
+
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolXmlAccountClassificationInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      accountCode,
+      classificationNumber,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Error results are flagged and are not cached.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // This logs once per call whatever the outcome.
+        UdfUtilities.Log(aaa, aab, "GetEolXmlAccountClassificationInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, classificationNumber, null, null, null, null, null, null, null, null, false);
+      }
+    }
+
+    /// <summary>
+    /// Returns invoice information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="invoiceNumber">The invoice number to search for.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolXmlInvoiceInformation(
+      string fieldName,
+      string divisionCode,
+      int invoiceNumber,
+      string executionHint,      
+      Boolean isNoValueNA = false,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
+    {
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_invoice");
+
+      Boolean cacheHit = false;
+      // This starts as true so that an early failure is logged as an exception.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      string sql = null;
+
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // The division is resolved before fingerprinting, for a consistent cache key.
+        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolXmlInvoiceInformation",
+            new Object[] { fieldName, divisionCode, invoiceNumber, executionHint, isNoValueNA, resultAggregationMethod});
+
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolXmlInvoiceInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      invoiceNumber,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Error results are not cached, so they are retried on the next call.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // This logs once per call whatever the outcome, including cache hits.
+        UdfUtilities.Log(aaa, aab, "GetEolXmlInvoiceInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, null, null, null, null, null, null, null, null, null, false);
+      }
+    }
+
+    /// <summary>
+    /// Returns invoice payment information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="invoiceNumber">The invoice number to search for.</param>
+    /// <param name="journalCode">The journal code to search for.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolXmlInvoicePaymentInformation(
+      string fieldName,
+      string divisionCode,
+      int invoiceNumber,
+      string journalCode,
+      string executionHint,      
+      Boolean isNoValueNA = false,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
+    {
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_invoice_payment");
+
+      Boolean cacheHit = false;
+      // This starts as true so that an early failure is logged as an exception.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      string sql = null;
+
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // The division is resolved before fingerprinting, for a consistent cache key.
+        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolXmlInvoicePaymentInformation",
+            new Object[] { fieldName, divisionCode, invoiceNumber, journalCode, executionHint, isNoValueNA, resultAggregationMethod});
+
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolXmlInvoicePaymentInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      invoiceNumber,
+      journalCode,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Error results are not cached.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // This logs once per call whatever the outcome.
+        UdfUtilities.Log(aaa, aab, "GetEolXmlInvoicePaymentInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, journalCode, null, null, null, null, null, null, null, null, false);
+      }
+    }
+
+    /// <summary>
+    /// Returns invoice line information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="invoiceNumber">The invoice number to search for.</param>
+    /// <param name="lineNumber">The line number to search for.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolXmlInvoiceLineInformation(
+      string fieldName,
+      string divisionCode,
+      int invoiceNumber,
+      int lineNumber,
+      string executionHint,      
+      Boolean isNoValueNA,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod)
+    {
+      // Unlike the other functions, isNoValueNA and resultAggregationMethod have no defaults here,
+      // so callers must pass both.
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_invoice_line");
+
+      Boolean cacheHit = false;
+      // This starts as true so that an early failure is logged as an exception.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      string sql = null;
+
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // The division is resolved before fingerprinting, for a consistent cache key.
+        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolXmlInvoiceLineInformation",
+            new Object[] { fieldName, divisionCode, invoiceNumber, lineNumber, executionHint, isNoValueNA, resultAggregationMethod});
+
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolXmlInvoiceLineInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      invoiceNumber,
+      lineNumber,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Error results are not cached.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // This logs once per call whatever the outcome.
+        UdfUtilities.Log(aaa, aab, "GetEolXmlInvoiceLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, lineNumber, null, null, null, null, null, null, null, null, false);
+      }
+    }
+
+    /// <summary>
+    /// Returns budget scenario information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="budgetScenarioCode">The budget scenario code to search for.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolXmlBudgetScenarioInformation(
+      string fieldName,
+      string divisionCode,
+      string budgetScenarioCode,
+      string executionHint,      
+      Boolean isNoValueNA = false,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
+    {
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_budget_scenario");
+
+      Boolean cacheHit = false;
+      // This starts as true so that an early failure is logged as an exception.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      string sql = null;
+
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // The division is resolved before fingerprinting, for a consistent cache key.
+        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolXmlBudgetScenarioInformation",
+            new Object[] { fieldName, divisionCode, budgetScenarioCode, executionHint, isNoValueNA, resultAggregationMethod});
+
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolXmlBudgetScenarioInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      budgetScenarioCode,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Error results are not cached.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // This logs once per call whatever the outcome.
+        UdfUtilities.Log(aaa, aab, "GetEolXmlBudgetScenarioInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, null, null, null, null, null, null, null, null, null, false);
+      }
+    }
+
+    /// <summary>
+    /// Returns account address information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="accountCode">The account code to search for.</param>
+    /// <param name="addressType">The address type to search for.</param>
+    /// <param name="useDefault">Boolean indicating whether the default address might be used.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolXmlAccountAddressInformation(
+      string fieldName,
+      string divisionCode,
+      string accountCode,
+      string addressType,
+      Boolean useDefault,
+      string executionHint,      
+      Boolean isNoValueNA = false,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
+    {
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_account_address");
+
+      Boolean cacheHit = false;
+      // This starts as true so that an early failure is logged as an exception.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      string sql = null;
+
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // The division is resolved before fingerprinting, for a consistent cache key.
+        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolXmlAccountAddressInformation",
+            new Object[] { fieldName, divisionCode, accountCode, addressType, useDefault, executionHint, isNoValueNA, resultAggregationMethod});
+
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolXmlAccountAddressInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      accountCode,
+      addressType,
+      useDefault,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Error results are not cached.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // This logs once per call whatever the outcome.
+        UdfUtilities.Log(aaa, aab, "GetEolXmlAccountAddressInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, addressType, null, null, null, null, null, null, null, null, false);
+      }
+    }
+
+    /// <summary>
+    /// Returns account bank account information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="accountCode">The account code to search for.</param>
+    /// <param name="useDefault">Boolean indicating whether the default bank account might be used.</param>
+    /// <param name="formatCode">The format code to search for.</param>
+    /// <param name="currencyCode">The currency code to search for.</param>
+    /// <param name="countryCode">The country to search for, if not already filtered.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolXmlAccountBankAccountInformation(
+      string fieldName,
+      string divisionCode,
+      string accountCode,
+      Boolean useDefault,
+      string formatCode,
+      string currencyCode,
+      string countryCode,
+      string executionHint,      
+      Boolean isNoValueNA = false,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
+    {
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_account_bank_account");
+
+      Boolean cacheHit = false;
+      // This starts as true so that an early failure is logged as an exception.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      string sql = null;
+
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // The division is resolved before fingerprinting, for a consistent cache key.
+        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolXmlAccountBankAccountInformation",
+            new Object[] { fieldName, divisionCode, accountCode, useDefault, formatCode, currencyCode, countryCode, executionHint, isNoValueNA, resultAggregationMethod});
+
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolXmlAccountBankAccountInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      accountCode,
+      useDefault,
+      formatCode,
+      currencyCode,
+      countryCode,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Error results are not cached.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // This logs once per call whatever the outcome.
+        UdfUtilities.Log(aaa, aab, "GetEolXmlAccountBankAccountInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
+      }
+    }
+
+    /// <summary>
+    /// Get payment condition information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="paymentConditionCode">The payment condition code to search for.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolXmlPaymentConditionInformation(
+      string fieldName,
+      string divisionCode,
+      string paymentConditionCode,
+      string executionHint,      
+      Boolean isNoValueNA = false,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
+    {
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_payment_condition");
+
+      Boolean cacheHit = false;
+      // This starts as true so that an early failure is logged as an exception.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      string sql = null;
+
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // The division is resolved before fingerprinting, for a consistent cache key.
+        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolXmlPaymentConditionInformation",
+            new Object[] { fieldName, divisionCode, paymentConditionCode, executionHint, isNoValueNA, resultAggregationMethod});
+
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolXmlPaymentConditionInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      paymentConditionCode,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Error results are not cached.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // This logs once per call whatever the outcome.
+        UdfUtilities.Log(aaa, aab, "GetEolXmlPaymentConditionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,paymentConditionCode, null, null, null, null, null, null, null, null, null, false);
+      }
+    }
+
+    /// <summary>
+    /// Returns division information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolXmlDivisionInformation(
+      string fieldName,
+      string divisionCode,
+      string executionHint,      
+      Boolean isNoValueNA = false,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
+    {
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_division");
+
+      Boolean cacheHit = false;
+      // This starts as true so that an early failure is logged as an exception.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      string sql = null;
+
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // Here the division is itself the record looked up. An empty code therefore returns the
+        // active partition's own data.
+        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolXmlDivisionInformation",
+            new Object[] { fieldName, divisionCode, executionHint, isNoValueNA, resultAggregationMethod});
+
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolXmlDivisionInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Error results are not cached.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // Apart from the hint, there are no search criteria to log, so all of those slots are
+        // null.
+        UdfUtilities.Log(aaa, aab, "GetEolXmlDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,null, null, null, null, null, null, null, null, null, null, false);
+      }
+    }
+
+    /// <summary>
+    /// Returns REST Division information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="hid">The hid to search for.</param>
+    /// <param name="chamberOfCommerceNumber">The chamber of commerce number to search for.</param>
+    /// <param name="vatNumber">The vat number to search for.</param>
+    /// <param name="email">The email to search for.</param>
+    /// <param name="customerCode">The customer code to search for.</param>
+    /// <param name="description">The division description search for.</param>
+    /// <param name="website">The website to search for.</param>
+    /// <param name="city">The city to search for.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolRestDivisionInformation(
+      string fieldName,
+      string divisionCode,
+      long hid,
+      string chamberOfCommerceNumber,
+      string vatNumber,
+      string email,
+      string customerCode,
+      string description,
+      string website,
+      string city,
+      string executionHint,      
+      Boolean isNoValueNA = false,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.MostRecent)
+    {
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_division");
+
+      Boolean cacheHit = false;
+      // This starts as true so that an early failure is logged as an exception.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      string sql = null;
+
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // Only when every search criterion is empty does this fall back to the active partition,
+        // so the call still resolves to one division. If any criterion is given, divisionCode
+        // stays as passed (possibly empty), and the search is not narrowed to the connection's
+        // division. That is why this method skips the unconditional partition lookup used by the
+        // other functions.
+        if (
+          String.IsNullOrEmpty(divisionCode) &&
+          hid == 0 &&
+          String.IsNullOrEmpty(chamberOfCommerceNumber) &&
+          String.IsNullOrEmpty(vatNumber) &&
+          String.IsNullOrEmpty(email) &&
+          String.IsNullOrEmpty(customerCode) &&
+          String.IsNullOrEmpty(description) &&
+          String.IsNullOrEmpty(website) &&
+          String.IsNullOrEmpty(city)
+          )
+        {
+          // With every criterion empty, an empty divisionCode becomes the active partition. This
+          // happens before fingerprinting, so the cache key holds the resolved division and not
+          // the empty input.
+          divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        }
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolRestDivisionInformation",
+            new Object[] { fieldName, divisionCode, hid, chamberOfCommerceNumber, vatNumber, email, customerCode, description, website, city, executionHint, isNoValueNA, resultAggregationMethod});
+
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolRestDivisionInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      hid,
+      chamberOfCommerceNumber,
+      vatNumber,
+      email,
+      customerCode,
+      description,
+      website,
+      city,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Error results are not cached.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // Unlike the other functions, all eight search criteria are logged here, along with the
+        // division code as it was after the conditional resolution.
+        UdfUtilities.Log(aaa, aab, "GetEolRestDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,hid, chamberOfCommerceNumber, vatNumber, email, customerCode, description, website, city, null, null, false);
+      }
+    }
+
+    /// <summary>
+    /// Returns project information.
+    /// </summary>
+    /// <param name="fieldName">The field to return. Specify an empty string for an array.</param>
+    /// <param name="divisionCode">The code of the division or an empty string to use the one specified in the connection string.</param>
+    /// <param name="projectCode">The project code to search for.</param>
+    /// <param name="executionHint">The execution hint.</param>
+    /// <param name="isNoValueNA">Boolean indicating whether no value of the required fields gets an <c>#N/A</c> Excel error.</param>
+    /// <param name="resultAggregationMethod">Which retrieved record should be returned if multiple rows match?</param>
+    public object GetEolXmlProjectInformation(
+      string fieldName,
+      string divisionCode,
+      string projectCode,
+      string executionHint,      
+      Boolean isNoValueNA = false,
+      Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
+    {
+      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_project");
+
+      Boolean cacheHit = false;
+      // This starts as true so that an early failure is logged as an exception.
+      Boolean isException = true;
+
+      dynamic excelReturnValue = null;
+
+      string sql = null;
+
+      DateTime now = DateTime.UtcNow;
+      Stopwatch sw = new Stopwatch();
+      sw.Start();
+
+      try
+      {
+        // The division is resolved before fingerprinting, for a consistent cache key.
+        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+
+        // Performance: avoid multiple reads.
+        var fingerprint = UdfUtilities.GetFingerprint(
+          aaa,
+          aab,
+          "GetEolXmlProjectInformation",
+            new Object[] { fieldName, divisionCode, projectCode, executionHint, isNoValueNA, resultAggregationMethod});
+
+        var functionCachedResult = EnableCache
+          ? UdfFunctionCache.Current.LookupEntry(
+              fingerprint)
+          : null;
+
+        if (functionCachedResult != null)
+        {
+          var cachedResult = functionCachedResult.Value;
+
+          if (cachedResult != null)
+          {
+            cacheHit = true;
+            isException = false;
+            return cachedResult.ReturnValue;
+          }
+        }
+
+        excelReturnValue =
+          UdfExactOnline
+            .Current
+            .GetEolXmlProjectInformation(
+              aaa,
+              aab,
+               fieldName,
+      divisionCode,
+      projectCode,
+      executionHint,      
+      isNoValueNA,
+      resultAggregationMethod);
+
+        // Error results are not cached.
+        isException = UdfUtilities.IsExcelError(excelReturnValue);
+
+        if (!isException)
+        {
+          UdfFunctionCacheEntryValue cachedResult = new UdfFunctionCacheEntryValue(fingerprint, excelReturnValue);
+
+          var storageEntry =
+            new StorageEntry<UdfFunctionCacheEntryValue>(
+              cachedResult,
+              null,
+              cachedResult.GetEstimatedSizeBytes());
+
+          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+        }
+
+        return UdfUtilities.GetExcelValue(excelReturnValue);
+      }
+      finally
+      {
+        sw.Stop();
+
+        // This logs once per call whatever the outcome.
+        UdfUtilities.Log(aaa, aab, "GetEolXmlProjectInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,projectCode, null, null, null, null, null, null, null, null, null, false);
+      }
+    }
+  }
+}

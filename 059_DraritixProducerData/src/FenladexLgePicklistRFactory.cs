@@ -1,0 +1,130 @@
+namespace Draritix.Producer.Data
+{
+	using System;
+	using System.Collections.Generic;
+	using Draritix.Data;
+
+	/// <summary>
+	/// Factory class for the creation of new entity objects.<br/><br/>
+	/// </summary>
+	public class FenladexLgePicklistRFactory : FactoryBase<FenladexLgePicklistREntity, FenladexLgePicklistRCollection, FenladexLgePicklistRFields, FenladexLgePicklistRRelations>
+	{
+		/// <summary>
+		/// Constructor
+		/// </summary>
+		public FenladexLgePicklistRFactory()
+		{
+		}
+		/// <summary>
+		/// Deletes an entity of type 'FenladexLgePicklistREntity' using the unique index primary key which is passed in. It will delete the entity which represents exactly this primary key.
+		/// </summary>
+		/// <param name="id">PARAM</param>
+		/// <returns>amount of rows affected, 0 if delete failed.</returns>
+		public int DeleteUsingPK(System.Nullable<System.Decimal> id)
+		{
+			FilterObject filter = new FilterObject();
+			// A single equality condition on id, so at most one picklist entry is matched.
+			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+			// Returns rows deleted; 0 means no picklist entry had this id.
+			return Delete(filter, true);
+		}
+
+		/// <summary>
+		/// Updates an entity in the database, using its primary key for a match. This method does not use a concurrency field in the where clause of the update statement. This method updates an by unique index primary key identified entity using the values in the passed entity.
+		/// </summary>
+		/// <param name="id">PARAM</param>
+		/// <param name="newEntity">Entity with the new values for the entity to update</param>
+		/// <returns>amount of rows affected, 0 if update failed.</returns>
+		public int UpdateUsingPK(System.Nullable<System.Decimal> id, FenladexLgePicklistREntity newEntity)
+		{
+			FilterObject filter = new FilterObject();
+			// No concurrency field is part of the match, so concurrent edits are overwritten; 0
+			// means not found.
+			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+			return Update(filter, newEntity, true);
+		}		
+		
+		/// <summary>
+		/// Fetches an entity using its primary key value as passed in as a parameter.
+		/// </summary>
+		/// <param name="id">PARAM</param>
+		/// <returns>Entity with the requested id. If the requested entity was not found, null will be returned.</returns>
+		public FenladexLgePicklistREntity FetchUsingPK(System.Nullable<System.Decimal> id)
+		{
+			FilterObject filter = new FilterObject();
+			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+			// Returns null when no picklist entry has this id.
+			return FetchSingle(filter);		
+		}
+		
+		/// <summary>
+		/// Deletes an entity of type 'FenladexLgePicklistREntity' using the unique index natural key which is passed in. It will delete the entity which represents exactly this natural key.
+		/// </summary>
+		/// <param name="code">PARAM</param>
+		/// <returns>amount of rows affected, 0 if delete failed.</returns>
+		public int DeleteUsingNK(System.String code)
+		{
+			FilterObject filter = new FilterObject();
+			// Matches on the entry's business code, expected to be unique.
+			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			return Delete(filter, true);
+		}
+
+		/// <summary>
+		/// Updates an entity in the database, using its natural key for a match. This method does not use a concurrency field in the where clause of the update statement. This method updates an by unique index natural key identified entity using the values in the passed entity.
+		/// </summary>
+		/// <param name="code">PARAM</param>
+		/// <param name="newEntity">Entity with the new values for the entity to update</param>
+		/// <returns>amount of rows affected, 0 if update failed.</returns>
+		public int UpdateUsingNK(System.String code, FenladexLgePicklistREntity newEntity)
+		{
+			FilterObject filter = new FilterObject();
+			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			// Updates by code without a concurrency check; 0 rows affected means the code was not
+			// found.
+			return Update(filter, newEntity, true);
+		}		
+		
+		/// <summary>
+		/// Fetches an entity using its natural key value as passed in as a parameter.
+		/// </summary>
+		/// <param name="code">PARAM</param>
+		/// <returns>Entity with the requested code. If the requested entity was not found, null will be returned.</returns>
+		public FenladexLgePicklistREntity FetchUsingNK(System.String code)
+		{
+			FilterObject filter = new FilterObject();
+			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			// Returns null when no picklist entry carries this code.
+			return FetchSingle(filter);		
+		}
+		
+
+		/// <summary>
+		/// Creates a new entity of the requested type 'FenladexLgePicklistREntity' from the passed fields and values.
+		/// </summary>
+		/// <returns>A new entity of the requested type.</returns>
+		public override FenladexLgePicklistREntity CreateEntity(System.Nullable<DateTime> pointInTime, List<FieldDefinition> fields, List<object> values)
+		{
+			// Called by the base class per row read; the fields and values lists are passed on in
+			// the same order.
+			return new FenladexLgePicklistREntity(pointInTime, fields, values);
+		}
+
+		/// <summary>
+		/// Gets the singleton object of the static field collection of this class with its properties set to be of use for a database query.
+		/// </summary>
+		public override FenladexLgePicklistRFields EntityFields
+		{
+			// All filters in this class take their column definitions from this shared field set.
+			get { return FenladexLgePicklistRFields.Current; }
+		}
+
+		/// <summary>
+		/// Gets the singleton object of the static collection of relations for this class.
+		/// </summary>
+		public override FenladexLgePicklistRRelations Relations
+		{
+			get { return FenladexLgePicklistRRelations.Current; }
+		}
+	}
+}

@@ -1,0 +1,27 @@
+namespace Draritix.Producer.Data;
+
+/// <summary>
+/// Label to export a specific kind of data in the repository.
+/// </summary>
+public enum RepositoryExportType
+{
+    /// <summary>
+    /// Metadata.
+    /// </summary>
+    Metadata,
+
+    /// <summary>
+    /// Seed data only.
+    /// </summary>
+    Seed,
+
+    /// <summary>
+    /// Translations only.
+    /// </summary>
+    Translations,
+
+    /// <summary>
+    /// Everything.
+    /// </summary>
+    All
+}

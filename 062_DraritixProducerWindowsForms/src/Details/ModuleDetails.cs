@@ -1,0 +1,113 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+using Draritix.Data;
+using Draritix.Producer.Data;
+using Draritix.Producer.Windows.Forms.Properties;
+
+namespace Draritix.Producer.Windows.Forms.Details
+{
+  public class ModuleDetails :
+    DetailsBase<FenladexModulesVCollection, FenladexModulesVEntity, FenladexModulesVFactory, FenladexModulesVFields, FenladexModulesVRelations>
+  {
+    private static DetailsCellDefinitionCollection cellDefinitions;
+
+    static ModuleDetails()
+    {
+      cellDefinitions = new DetailsCellDefinitionCollection();
+
+      DetailsColumnDefinition detailsColumnDefinition = cellDefinitions.DefaultGroup.Add();
+
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.apn_code, DetailsFieldOptions.Normal);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mle_code, DetailsFieldOptions.Normal);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_code, DetailsFieldOptions.Normal);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_description, DetailsFieldOptions.Normal);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_implementation_name, DetailsFieldOptions.Normal);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_legacy_name, DetailsFieldOptions.Normal);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_autocompleted_flag, DetailsFieldOptions.Normal);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_create_flag, DetailsFieldOptions.Normal);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_definition, DetailsFieldOptions.Normal);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_documentation, DetailsFieldOptions.Normal);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_source_code, DetailsFieldOptions.Normal);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_binary_code, DetailsFieldOptions.Normal);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_icon_url, DetailsFieldOptions.Normal);
+    }
+
+    /// <summary>
+    /// Create a instance of this class.
+    /// </summary>
+    public ModuleDetails()
+      : base(cellDefinitions, "imm")
+    { }
+
+    #region application context functions
+
+    /// <summary>
+    /// The help topic for this Details.
+    /// </summary>
+    public override string HelpTopic
+    {
+      get
+      {
+        return "Metadata data browser: View nodes including hierarchical relations.";
+      }
+    }
+
+    /// <summary>
+    /// Create a instance of the edit details document for the default edit action.
+    /// </summary>
+    /// <returns>Reference to a instance of the edit details document for the default details action
+    protected override IDetailsEditBaseForm CreateEditForm()
+    {
+      return new ModuleEditForm();
+    }
+
+    /// <summary>
+    /// Create a instance of the summary details document for initialization of the summary lists.
+    /// </summary>
+    /// <returns>Reference to a summary document for the default details action or reference to null to eleminate summary functionality.
+    protected override ISummaryBaseForm CreateSummaryForm()
+    {
+      return new ModuleSummaryForm();
+    }
+
+    /// <summary>
+    /// Initialize the details document.
+    /// </summary>
+    /// <exception cref="Exception" type="Already reported error to the user so should be handled as 'OperationCancelled">Something goes wrong.</exception>
+    protected override void InitializeDocument()
+    {
+      // verify access rights before showing this document
+      try
+      {
+        bool userHasRights = true;
+        bool userPrivileged = UtilityBase.Current.IsUserPrivileged(DetailsName, out userHasRights);
+      }
+      catch (Exception ex)
+      {
+        bool expectedException = UtilityBase.Current.HandleUnexpectedException(
+                                    ex,
+                                    // errormessage to user grid, this window
+                                    true,
+                                    null,
+                                    true,
+                                    Logging.LogDefaults.Categories.UiActions.DetailsDocumentInitialize);
+        throw new Exception((expectedException ? "ReportedError" : "OperationCancelled"));
+      }
+    }
+
+    #endregion application context functions
+
+    /// <summary>
+    /// Get the small icon for this document.
+    /// </summary>
+    public override Image IconSmall
+    {
+      get
+      {
+        return Resources.module_16;
+      }
+    }
+  }
+}

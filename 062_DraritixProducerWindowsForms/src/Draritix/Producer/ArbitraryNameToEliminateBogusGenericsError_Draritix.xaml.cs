@@ -1,0 +1,6 @@
+namespace Draritix.Producer
+{
+    public partial class ArbitraryNameToEliminateBogusGenericsError_Draritix
+    {
+    }
+}

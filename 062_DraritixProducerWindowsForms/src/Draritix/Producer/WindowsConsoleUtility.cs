@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+
+namespace Draritix.Producer
+{
+    public static class WindowsConsoleUtility
+    {
+        public static String ReadLine(String defaultText)
+        { 
+            if (! String.IsNullOrEmpty(defaultText))
+            { 
+                // SendWait types the default into the focused window before ReadLine starts, so
+                // the user sees it as editable input; Enter accepts it.
+                SendKeys.SendWait(defaultText);
+            }
+
+            return Console.ReadLine();
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+
+namespace Draritix.Producer.Windows.Forms
+{
+    /// <summary>
+    /// Holder of extra methods to framework classes.
+    /// </summary>
+    public static class Extensions
+    {
+        /// <summary>
+        /// Determins is is given type implements the given interface type.
+        /// </summary>
+        /// <param name="type">Type to check.</param>
+        /// <param name="interfaceType">Interface type.</param>
+        /// <returns>True when the type implements the interface.</returns>
+        public static bool ImplementsInterface(this System.Type type, System.Type interfaceType)
+        {
+            // Interfaces are matched by full name, so an interface of the same name loaded from
+            // another assembly also counts as implemented.
+            System.Type[] ifaces = type.FindInterfaces(new System.Reflection.TypeFilter(typeFilter), interfaceType);
+            return (ifaces != null && ifaces.Length > 0 ? true : false);
+        }
+
+        /// <summary>
+        /// Filter passed to FindInterfaces; the criteria object is always the interface type to
+        /// look for.
+        /// </summary>
+        private static bool typeFilter(System.Type m, object filterCriteria)
+        {
+            return m.FullName.Equals(((System.Type)filterCriteria).FullName);
+        }
+
+    }
+
+}

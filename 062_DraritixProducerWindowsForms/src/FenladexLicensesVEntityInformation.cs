@@ -1,0 +1,70 @@
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.Producer.Data;
+using System.Drawing;
+
+namespace Draritix.Producer.Windows.Forms
+{
+  /// <summary>
+  /// Describes how license records are shown: server functions, icons and edit and overview forms.
+  /// </summary>
+  public class
+    FenladexLicensesVEntityInformation : EntityInformation<FenladexLicensesVEntity>
+  {
+    public override string DetailsFunction
+    {
+      get
+      {
+        return "fenladex_license_details";
+      }
+    }
+
+    public override string ListFunction
+    {
+      get
+      {
+        return "fenladex_license_list";
+      }
+    }
+
+
+
+    /// <summary>
+    /// The icons come from the license resources in 16, 32 and 64 pixel sizes.
+    /// </summary>
+    public override Image GetIconSmallSingular( GlobalState      owner,
+                                                ExecutionOptions executionOptions)
+    {
+      return Properties.Resources.license_16;
+    }
+
+    public override Image GetIconMediumSingular( GlobalState      owner,
+                                                 ExecutionOptions executionOptions)
+    {
+      return Properties.Resources.license_32;
+    }
+
+    public override Image GetIconLargeSingular( GlobalState      owner,
+                                                ExecutionOptions executionOptions)
+    {
+      return Properties.Resources.license_64;
+    }
+
+    // Implementation.
+
+    public override IDetailsEditBaseForm
+      CreateEditForm( GlobalState owner,
+                      ExecutionOptions executionOptions )
+    {
+      // Each call returns a new edit form bound to the given state and options.
+      return new LicenseEditForm( owner, executionOptions );
+    }
+
+    public override ISummaryBaseForm
+      CreateSummaryForm( GlobalState owner,
+                         ExecutionOptions executionOptions )
+    {
+      return new LicenseSummaryForm( owner, executionOptions );
+    }
+  }
+}

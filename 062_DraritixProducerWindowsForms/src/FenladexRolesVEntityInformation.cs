@@ -1,0 +1,52 @@
+using System.Drawing;
+
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.Data.Procedural;
+using Draritix.Producer.Data;
+using Draritix.Producer.Query.Asynchronous;
+
+namespace Draritix.Producer.Windows.Forms;
+
+/// <summary>
+/// Descriptor for role records: list and detail functions, icons and edit and summary screens, with
+/// no defaults.
+/// </summary>
+public class FenladexRolesVEntityInformation
+    : EntityInformation<FenladexRolesVEntity>
+{
+    public override string DetailsFunction
+    {
+        get { return "fenladex_role_details"; }
+    }
+
+    public override string ListFunction
+    {
+        get { return "fenladex_role_list"; }
+    }
+
+    public override Image GetIconSmallSingular(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return global::Draritix.Producer.Windows.Forms.Properties.Resources.role_16;
+    }
+
+    public override Image GetIconMediumSingular(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return global::Draritix.Producer.Windows.Forms.Properties.Resources.role_32;
+    }
+
+    public override Image GetIconLargeSingular(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return global::Draritix.Producer.Windows.Forms.Properties.Resources.role_64;
+    }
+
+    public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return new RoleEditForm(owner, executionOptions);
+    }
+
+    public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return new RoleSummaryForm(owner, executionOptions);
+    }
+}

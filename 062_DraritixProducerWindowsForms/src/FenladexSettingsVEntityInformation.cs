@@ -1,0 +1,51 @@
+using System.Drawing;
+
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.Data.Procedural;
+using Draritix.Producer.Data;
+using Draritix.Producer.Query.Asynchronous;
+
+namespace Draritix.Producer.Windows.Forms;
+
+/// <summary>
+/// Descriptor for settings records: list and detail functions, icons and edit and summary screens.
+/// </summary>
+public class FenladexSettingsVEntityInformation
+    : EntityInformation<FenladexSettingsVEntity>
+{
+    public override string DetailsFunction
+    {
+        get { return "fenladex_settings_details"; }
+    }
+
+    public override string ListFunction
+    {
+        get { return "fenladex_settings_list"; }
+    }
+
+    public override Image GetIconSmallSingular(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return global::Draritix.Producer.Windows.Forms.Properties.Resources.settings_16;
+    }
+
+    public override Image GetIconMediumSingular(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return global::Draritix.Producer.Windows.Forms.Properties.Resources.settings_32;
+    }
+
+    public override Image GetIconLargeSingular(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return global::Draritix.Producer.Windows.Forms.Properties.Resources.settings_64;
+    }
+
+    public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return new SettingsEditForm(owner, executionOptions);
+    }
+
+    public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return new SettingsSummaryForm(owner, executionOptions);
+    }
+}

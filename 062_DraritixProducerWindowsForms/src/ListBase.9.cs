@@ -1,0 +1,653 @@
+namespace Draritix.Producer.Windows.Forms
+{
+   using System;
+   using System.Collections.Generic;
+   using System.Collections.ObjectModel;
+   using System.ComponentModel;
+   using System.Diagnostics;
+   using System.Drawing;
+   using System.Linq;
+   using System.Windows.Forms;
+
+   using Infragistics.Shared;
+   using Infragistics.Win;
+   using Infragistics.Win.UltraWinDataSource;
+   using Infragistics.Win.UltraWinGrid;
+
+   using Draritix.Basics;
+   using Draritix.Data;
+   using Draritix.Producer.Data;
+   using Draritix.Producer.Windows.Forms.Properties;
+
+   public abstract partial class ListBase<L, E, F, EF, R, EI> : AdvancedControl, IDataSourceCollection<L, E, F, EF, R>, IGenericUIComponent, IEventHandlerHelper, IDocument, IListBase, IChangeFunctionSource
+      where L :
+         EntityCollectionBase<E>, new()
+      where E :
+         EntityBase
+      where F :
+         FactoryBase<E, L, EF, R>, new()
+      where EF:
+         EntityFieldCollection
+      where R :
+         RelationCollection
+      where EI :
+         EntityInformation<E>, new()
+   {
+      /// <summary>
+      /// Returns true only when at least one handler ran and every handler that ran left
+      /// PreserveOriginalAction false; with no handlers the result is false. The second handler's
+      /// result is combined with AND, so either handler can veto.
+      /// </summary>
+      private bool OnItemSelected(E item)
+      {
+         bool? preserveOriginalAction = null;
+
+         if (dkq != null)
+         {
+            var args = new ItemSelectedEventArgs<E>(item);
+            dkq(this, args);
+            // The typed handler's answer is stored negated; a null here means this handler did not
+            // run.
+            preserveOriginalAction = !args.PreserveOriginalAction;
+         }
+
+         if (dmo != null)
+         {
+            var args = new ItemSelectedEventArgs((IEntity)item);
+            dmo(this, args);
+            // When the typed handler did not run, GetValueOrDefault(true) lets this handler alone
+            // decide.
+            preserveOriginalAction = preserveOriginalAction.GetValueOrDefault(true) && !args.PreserveOriginalAction;
+         }
+
+         return preserveOriginalAction.GetValueOrDefault();
+      }
+
+      private void RowActionToolStripMenuItem_Click(object sender, EventArgs e)
+      {
+         try
+         {
+            if (SelectedRow != null)
+               ProcessRow(SelectedRow);
+
+            // The row is committed after processing so its edits reach the data source.
+            UltraGrid.PerformAction(UltraGridAction.CommitRow);
+         }
+         catch (Exception x)
+         {
+            x.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
+            ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, x);
+         }
+      }
+
+      private void UltraGrid_MouseDown(object sender, MouseEventArgs e)
+      {
+         Trace.Assert(UltraGrid != null, "UltraGrid cannot be null!");
+
+         try
+         {
+            if (e.Button == MouseButtons.Right)
+            {
+               // Right-clicking a data row makes it active and selected, so the context menu and
+               // reports act on the clicked row.
+               UIElement element = UltraGrid.DisplayLayout.UIElement.ElementFromPoint(e.Location);
+
+               if (element != null)
+               {
+                  var row = element.GetContext(typeof(UltraGridRow)) as UltraGridRow;
+
+                  if (row != null && row.IsDataRow)
+                  {
+                     if (UltraGrid.ActiveRow != row || !row.Selected)
+                     {
+                        UltraGrid.ActiveRow = row;
+
+                        // The parent row is deselected so that a parent and its child are not
+                        // selected together.
+                        if (UltraGrid.ActiveRow.ParentRow != null && UltraGrid.ActiveRow.ParentRow.Selected)
+                           UltraGrid.ActiveRow.ParentRow.Selected = false;
+
+                        UltraGrid.Selected.Rows.Add(row);
+                     }
+                  }
+               }
+            }
+         }
+         catch (Exception x)
+         {
+            x.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
+            ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, x);
+         }
+      }
+
+      private void ContextMenuStrip_Opening(object sender, CancelEventArgs e)
+      {
+         try
+         {
+            var contextMenuStrip = sender as ContextMenuStrip;
+
+            if (contextMenuStrip != null)
+            {
+               // An empty menu or a click outside any grid element is not opened.
+               if (contextMenuStrip.Items.Count == 0)
+               {
+                  e.Cancel = true;
+               }
+               else
+               {
+                  Point point = UltraGrid.PointToClient(Cursor.Position);
+                  UIElement element = UltraGrid.DisplayLayout.UIElement.ElementFromPoint(point);
+
+                  if (element == null)
+                  {
+                     e.Cancel = true;
+                  }
+                  else
+                  {
+                     var cell = (UltraGridCell)element.GetContext(typeof(UltraGridCell));
+                     var row = (UltraGridRow)element.GetContext(typeof(UltraGridRow));
+
+                     // Outside a row the menu is cancelled, but PrepareContextMenu is still
+                     // called, with a cell that may be null.
+                     if (row == null)
+                        e.Cancel = true;
+                     else
+                        UltraGrid.ActiveRow = row;
+
+                     PrepareContextMenu(cell);
+                  }
+
+                  var selectedRow = SelectedRow;
+
+                  if (selectedRow != null)
+                  {
+                     QueryObject similarEntitiesQuery = EntityInformation.QueryObjectSimilarEntities(ownerClass, executionOptionsClass, selectedRow);
+
+                     // The version item is shown only when a query for similar entities exists for
+                     // the selected row.
+                     if (VersionToolStripMenuItem != null)
+                        VersionToolStripMenuItem.Visible = similarEntitiesQuery != null;
+                  }
+               }
+            }
+         }
+         catch (Exception x)
+         {
+            x.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
+            ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, x);
+         }
+      }
+
+      private void ReportToolStripMenuItem_Click(object sender, EventArgs e)
+      {
+         try
+         {
+            var menuItem = sender as ToolStripMenuItem;
+
+            if (menuItem != null)
+            {
+               var reportingMenuItem = menuItem.Tag as ReportingMenuItem;
+
+               // Reports open only for menu items whose Tag holds a ReportingMenuItem; the
+               // selected row may be null.
+               if (reportingMenuItem != null)
+                  UtilityBase.Current.OpenReport(ownerClass, executionOptionsClass, reportingMenuItem, (IEntity)SelectedRow);
+            }
+         }
+         catch (Exception x)
+         {
+            x.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
+            ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, x);
+         }
+      }
+
+      /// <summary>
+      /// The DataSourceChanged event handler should be called when a table is changed to impact referenced keys.
+      /// </summary>
+      protected void OnDataSourceChanged()
+      {
+         // A new empty dictionary replaces the old one before listeners are notified.
+         dmk = new Dictionary<long, Object>();
+
+         if (dkv != null)
+            dkv(this, EventArgs.Empty);
+      }
+
+      /// <inheritdoc />
+      public virtual bool Deactivate()
+      {
+         try
+         {
+            try
+            {
+               if (dle != null && !DisableAutoSave)
+                  foreach (var entity in dle.FetchedRows)
+                  {
+                     // Only new or dirty records are saved, and only when they have a primary key
+                     // or no natural key.
+                     if ((entity.IsNew || entity.IsDirty) &&
+                         (entity.GetPrimaryKeyValueNullable(ownerClass, executionOptionsClass) != null ||
+                          entity.GetNaturalKeyValue(ownerClass, executionOptionsClass) == null))
+                     {
+                        entity.Save(ownerClass, executionOptionsClass);
+                     }
+                  }
+            }
+            catch (Exception x)
+            {
+               x.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
+               // When the error handler is called with true and returns true, Deactivate returns
+               // false so the screen stays open instead of dropping the unsaved changes.
+               if (ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, x, true))
+                  return false;
+            }
+
+            // Saving comes first so that a failed save returns before the toolbar is removed and
+            // the timer stopped.
+            if (DocumentManager != null && DocumentManager.DefaultToolStripPanel != null && dlb != null)
+               DocumentManager.DefaultToolStripPanel.Controls.Remove(dlb);
+
+            // Stopping the timer here keeps a countdown from refreshing a screen that is no longer
+            // shown.
+            dmc?.Stop();
+            dkz = false;
+         }
+         catch (Exception x)
+         {
+            x.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
+            ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, x);
+         }
+
+         return true;
+      }
+
+      /// <inheritdoc />
+      public virtual void Initialize(IDocumentManager documentManager)
+      {
+         try
+         {
+            DocumentManager = documentManager;
+         }
+         catch (Exception x)
+         {
+            x.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
+            ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, x);
+         }
+      }
+
+      /// <summary>
+      /// The document manager of the user interface.
+      /// </summary>
+      protected IDocumentManager DocumentManager
+      {
+         get { return dmn; }
+         private set { dmn = value; }
+      }
+
+      /// <inheritdoc />
+      public void RefreshContent(GlobalState owner, ExecutionOptions executionOptions)
+      {
+         DraritixTrace.WriteLine(owner, executionOptions, "Refresh content of the list with function '{0}'.".FormatSafe(FunctionCode), "itgenlbe029");
+
+         try
+         {
+            this.SuspendLayout();
+
+            if (SelectedRow != null && SelectedRow.GetPrimaryKeyValueNullable(owner, executionOptions) != null)
+            {
+               if (SelectedRow.IsDirty ||
+                   (this.UltraGrid != null &&
+                    this.UltraGrid.ActiveCell != null))
+               {
+                  // Edit mode is left before reading the changed fields so the value still being
+                  // typed in the cell is counted and saved.
+                  if (UltraGrid != null && UltraGrid.ActiveCell != null && UltraGrid.ActiveCell.IsInEditMode)
+                     UltraGrid.PerformAction(UltraGridAction.ExitEditMode);
+
+                  var dictChanged = SelectedRow.GetChangedFields(owner, executionOptions);
+
+                  // Nothing is saved when no field changed, even if the row reports itself dirty.
+                  if (dictChanged != null && dictChanged.Count > 0)
+                     SelectedRow.Save(owner, executionOptions);
+               }
+            }
+
+            dkx = true;
+
+            OnDataSourceChanged();
+
+            // The selection is captured before the rows are reset, because SetCount(0) clears it;
+            // it is restored after the reload.
+            var selectedRows = SelectedRows;
+
+            if (dla != null)
+            {
+               UltraGrid?.BeginUpdate();
+               try
+               {
+                  // The row count is set to zero before the collection refreshes, so the grid does
+                  // not read rows that are being replaced.
+                  dla.Rows.SetCount(0);
+
+                  if (dle != null)
+                  {
+                     // Unsaved rows would be lost by a refresh, so in that case the existing rows
+                     // are only shown again.
+                     if (!HoldsUnsavedRows)
+                     {
+                        // Refresh Collection, which also refreshed rows in view.
+                        dle.Refresh(owner, executionOptions);
+                     }
+
+                     dla.Rows.SetCount(dle.Count);
+                  }
+               }
+               finally
+               {
+                  UltraGrid?.EndUpdate();
+               }
+            }
+
+            // This re-runs activation when the screen was active; Deactivate clears the flag.
+            if (dkz)
+               Activate();
+
+            if (selectedRows != null && selectedRows.Count > 0)
+            {
+               SelectedRows = selectedRows;
+            }
+         }
+         catch (Exception x)
+         {
+            x.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-gui-module", FunctionCode);
+            ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, x);
+         }
+         finally
+         {
+            // ResumeLayout runs in finally so a failed refresh does not leave layout suspended.
+            this.ResumeLayout(true);
+         }
+      }
+
+      #region IListBase Members
+
+      IEntityCollection IListBase.Collection
+      {
+         get { return Collection; }
+      }
+
+      IFactory IListBase.Factory
+      {
+         get { return Factory; }
+      }
+
+      IEntity IListBase.SelectedRow
+      {
+         get { return SelectedRow; }
+      }
+
+      IEntityCollection IListBase.SelectedRows
+      {
+         get { return SelectedRows; }
+      }
+
+      void IListBase.SetDataSource(IEntityCollection l, object dataItem2)
+      {
+         SetDataSource((L)l, dataItem2);
+      }
+
+      /// <summary>
+      /// Occurs when a new item is selected.
+      /// </summary>
+      event ItemSelectedEventHandler IListBase.ItemSelected
+      {
+         add { dmo += value; }
+         remove { dmo -= value; }
+      }
+
+      /// <summary>
+      /// Occurs when an item is activated.
+      /// </summary>
+      event ItemActivatedEventHandler IListBase.ItemActivated
+      {
+         add { dmp += value; }
+         remove { dmp -= value; }
+      }
+
+      #endregion
+
+      [Browsable(false)]
+      [Description("Whether the content is being refreshed.")]
+      public bool IsRefreshing
+      {
+         get { return dms; }
+         protected set { dms = value; }
+
+      }
+
+      public bool ShouldSerializeIsRefreshing()
+      {
+         // The value is only meaningful at run time, so the designer never serializes it.
+         return false;
+      }
+
+      [DefaultValue(typeof (int), "5")]
+      [Description("The time between refreshes in seconds.")]
+      public int RefreshInterval
+      {
+         get { return dmu; }
+         set
+         {
+            dmu = value;
+            // Resetting the deadline makes the next timer tick refresh immediately rather than
+            // waiting out the old interval.
+            dmt = DateTime.MinValue;
+
+            try
+            {
+               if (dlc != null)
+               {
+                  updateImages();
+
+                  // A running wait is cancelled instead of restarted; the cancelled completion
+                  // resets the deadline and applies the new interval.
+                  if (dmq.IsBusy)
+                  {
+                     dmq.CancelAsync();
+                  }
+                  else if (dmu > 0)
+                  {
+                     dmq.RunWorkerAsync();
+                  }
+                  else if (dmu == 0)
+                  {
+                     IsRefreshing = true;
+
+                     RefreshContent(ownerClass, executionOptionsClass);
+
+                     UpdateRefreshButton(
+                        DataContext.Current.Translations.fenladex_refresh_button);
+
+                     IsRefreshing = false;
+                  }
+               }
+            }
+            catch (Exception x)
+            {
+               x.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
+               ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, x);
+            }
+         }
+      }
+
+      public bool ShouldSerializeRefreshInterval()
+      {
+         // The designer never writes the interval, so it keeps its default of 5 until set in code.
+         return false;
+      }
+
+      private void updateImages()
+      {
+         var itemsCollection = dlc.DropDownItems;
+
+         foreach (ToolStripMenuItem item in itemsCollection)
+         {
+            // Every drop-down item must carry an int Tag; any other Tag throws here. The item
+            // whose Tag equals the interval gets the check image.
+            if ((int) item.Tag == RefreshInterval)
+               item.Image = Resources.green_16;
+            else
+               item.Image = null;
+         }
+      }
+
+      public void WaitForApplyRefresh()
+      {
+         try
+         {
+            // Execution after RefreshInterval seconds.
+            dmt = DateTime.UtcNow.AddSeconds(dmu);
+
+            // A worker can only be started with a created handle, because the refresh is later
+            // marshalled with Invoke.
+            if (!dmq.IsBusy
+                && IsHandleCreated)
+            {
+               dmq.RunWorkerAsync();
+            }
+            else
+            {
+               DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "{0}: already waiting. Update timer.".FormatSafe(this.Name), "itgenlbe030");
+            }
+         }
+         catch (Exception x)
+         {
+            x.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
+            ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, x);
+         }
+      }
+
+      private void ApplyRefreshFilter()
+      {
+         try
+         {
+            var canApply = !dmr.IsBusy &&
+                           IsHandleCreated;
+
+            if (canApply)
+            {
+               dmr.RunWorkerAsync();
+            }
+            else
+            {
+               DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Action skipped!"), "itgenlbe031");
+               // The skipped refresh is remembered so it can be performed later instead of being
+               // lost.
+               needsRefetch = true;
+            }
+         }
+         catch (Exception x)
+         {
+            x.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
+            ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, x);
+         }
+      }
+
+      private void _backgroundWorker_RunWorkerCompleted(
+         object sender, RunWorkerCompletedEventArgs e)
+      {
+         DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Worker completed..."), "itgenlbe032");
+
+         // With a positive interval each finished refresh starts the next wait, which makes the
+         // refresh repeat.
+         if (RefreshInterval > 0 &&
+             !dmq.IsBusy)
+            WaitForApplyRefresh();
+      }
+
+      private void _backgroundWorker_DoWork(
+         object sender, DoWorkEventArgs e)
+      {
+         try
+         {
+            // This runs on a worker thread; Invoke runs the refresh on the UI thread and blocks
+            // until it finishes.
+            if (IsHandleCreated &&
+                !IsDisposed
+                && !Disposing)
+            {
+               Invoke(new Action(PerformRefresh));
+            }
+            else
+            {
+               // Without a usable handle the refresh is remembered rather than performed.
+               needsRefetch = true;
+            }
+         }
+         catch (ObjectDisposedException)
+         {
+             // Disposed in between check and execution of invoke.
+         }
+         catch (Exception x)
+         {
+            x.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
+            ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, x);
+         }
+      }
+
+      private void _aTimer_Elapsed(object sender, RunWorkerCompletedEventArgs e)
+      {
+         // A cancelled wait resets the deadline so the refresh below is applied at once.
+         if (e.Cancelled)
+            dmt = DateTime.MinValue;
+
+         // The deadline is checked on every tick; the refresh runs only once it has passed.
+         if (DateTime.UtcNow > dmt)
+         {
+            DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Waiting done. Apply filter..."), "itgenlbe034");
+
+            ApplyRefreshFilter();
+
+            if (RefreshInterval == 0)
+               UpdateRefreshButton(
+                  DataContext.Current.Translations.fenladex_refresh_button);
+         }
+         else if (!IsDisposed
+                  && !Disposing)
+         {
+            DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Waiting done. Keep waiting..."), "itgenlbe035");
+
+            // The remaining time is shown as minutes and seconds, e.g. 90 seconds remaining gives
+            // "(01:30)" after the button label.
+            var remainingTime = dmt - DateTime.UtcNow;
+
+            UpdateRefreshButton(
+               StringifyFormat.FormatSafe(
+                     "{0} ({1:mm\\:ss})",
+                     DataContext.Current.Translations.fenladex_refresh_button,
+                     remainingTime));
+
+            // The wait continues in another worker run until the deadline passes; with an interval
+            // of zero no new run is started.
+            if (!dmq.IsBusy
+                && IsHandleCreated
+                && RefreshInterval > 0)
+            {
+               DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Waiting done. Keep still waiting..."), "itgenlbe036");
+               dmq.RunWorkerAsync();
+            }
+            else
+            {
+               DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Wait completed... Just update timer"), "itgenlbe037");
+               if (RefreshInterval == 0)
+                  UpdateRefreshButton(
+                     DataContext.Current.Translations.fenladex_refresh_button);
+            }
+         }
+         else
+         {
+            DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Disposed!"), "itgenlbe038");
+         }
+      }
+   }
+}

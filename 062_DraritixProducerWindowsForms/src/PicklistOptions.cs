@@ -1,0 +1,58 @@
+using System.Drawing;
+using Draritix.Data;
+
+namespace Draritix.Producer.Windows.Forms
+{
+  /// <summary>
+  /// These options are immutable after construction; every property has a private setter.
+  /// </summary>
+  public class
+    PicklistOptions : IGenericUIComponentOptions
+  {
+    /// <summary>
+    /// This overload binds by DatabaseColumn and leaves DisplayMember and ValueMember null.
+    /// </summary>
+    public PicklistOptions(IFactory factory, DatabaseColumn displayField, DatabaseColumn valueField, DatabaseColumn imageField = null, GetQueryObjectEventHandler getQueryObject = null, QueryObject queryObject = null, Image emptyImage = null, Image couldNotFindImage=null)
+    {
+      Factory = factory;
+      DisplayField = displayField;
+      ValueField = valueField;
+      ImageField = imageField;
+      QueryObject = queryObject;
+      GetQueryObject = getQueryObject;
+      DisplayMember = null;
+      ValueMember = null;
+      EmptyImage = emptyImage;
+      CouldNotFindImage = couldNotFindImage;
+    }
+
+    /// <summary>
+    /// This overload binds by member name and leaves DisplayField and ValueField null; only one of
+    /// the two pairs is set on any instance.
+    /// </summary>
+    public PicklistOptions(IFactory factory, string displayMember, string valueMember, DatabaseColumn imageField = null, GetQueryObjectEventHandler getQueryObject = null, QueryObject queryObject = null, Image emptyImage = null, Image couldNotFindImage = null)
+    {
+      Factory = factory;
+      DisplayField = null;
+      ValueField = null;
+      ImageField = imageField;
+      QueryObject = queryObject;
+      GetQueryObject = getQueryObject;
+      DisplayMember = displayMember;
+      ValueMember = valueMember;
+      EmptyImage = emptyImage;
+      CouldNotFindImage = couldNotFindImage;
+    }
+
+    public DatabaseColumn ImageField { get; private set; }
+    public Image EmptyImage { get; private set; }
+    public Image CouldNotFindImage { get; private set; }
+    public IFactory Factory { get; private set; }
+    public GetQueryObjectEventHandler GetQueryObject { get; private set; }
+    public DatabaseColumn DisplayField { get; private set; }
+    public DatabaseColumn ValueField { get; private set; }
+    public QueryObject QueryObject { get; private set; }
+    public string DisplayMember { get; private set; }
+    public string ValueMember { get; private set; }
+  }
+}

@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using Draritix.Data;
+using System.Drawing;
+
+namespace Draritix.Producer.Windows.Forms
+{
+  /// <summary>
+  /// Columns keyed by their Key; each Add hands out the next position so columns keep input order.
+  /// </summary>
+  public class ColumnDefinitionCollection
+    : Dictionary<string, ColumnDefinition>,
+      ICloneable
+  {
+    private int position;
+
+    public ColumnDefinitionCollection()
+    {
+    }
+
+    public ColumnDefinition Add(
+      EntityField entityField,
+      string key = null,
+      string name = null,
+      string displayControl = null,
+      Int32? width = null,
+      ColumnOptions options = ColumnOptions.None,
+      string format = null,
+      Boolean? mandatory = null,
+      Boolean showFilter = true,
+      Boolean showGroupBy = true,
+      Boolean showSummary = true,
+      CustomDataFilterEventHandler customDataFilter = null,
+      String groupedValueSortSeperator = null,
+      Type customDataType = null,
+      GetDataSourceEventHandler getDataSource = null,
+      IFactory pickListFactory = null,
+      String pickListDisplayMember = null,
+      String pickListValueMember = null,
+      EntityField pickListDisplayField = null,
+      EntityField pickListValueField = null,
+      GetListFilterObjectEventHandler getPickListFilterObject = null,
+      EntityField imageEntityField = null,
+      Image emptyImage = null,
+      Boolean? readOnly = null
+      )
+    {
+      // Position is taken before the add, so a rejected duplicate still uses up a number and
+      // leaves a gap.
+      var currentPosition = position;
+
+      position = position + 1;
+
+      var columnDefinition = new ColumnDefinition(
+        entityField,
+        key,
+        name,
+        displayControl,
+        width,
+        options,
+        currentPosition,
+        format,
+        mandatory,
+        showFilter,
+        showGroupBy,
+        showSummary,
+        customDataFilter,
+        groupedValueSortSeperator,
+        customDataType,
+        getDataSource,
+        pickListFactory,
+        pickListDisplayMember,
+        pickListValueMember,
+        pickListDisplayField,
+        pickListValueField,
+        getPickListFilterObject,
+        imageEntityField,
+        emptyImage,
+        readOnly);
+
+      try
+      {
+        this.AddSafe(
+          columnDefinition.Key,
+          columnDefinition);
+      }
+      catch (ArgumentException)
+      {
+        // Turns the dictionary's duplicate-key error into a message naming the column.
+        throw new Exception(
+          String.Format(
+            "Column {0} already defined.",
+            columnDefinition.Key));
+      }
+
+      return columnDefinition;
+    }
+
+    /// <summary>
+    /// Collects every bound field and image field; a field used by two columns appears twice.
+    /// </summary>
+    public List<EntityField> GetFields()
+    {
+      var result = new List<EntityField>();
+
+      foreach (var columnDefinition in Values)
+      {
+        if (columnDefinition.EntityField != null)
+        {
+          result.Add(columnDefinition.EntityField);
+        }
+
+        if (columnDefinition.ImageEntityField != null)
+        {
+          result.Add(columnDefinition.ImageEntityField);
+        }
+      }
+
+      return result;
+    }
+
+    /// <summary>
+    /// Matches by reference and returns the first hit in enumeration order; null input gives null.
+    /// </summary>
+    public ColumnDefinition GetByEntityField(EntityField entityField)
+    {
+      if (entityField != null)
+      {
+        foreach (
+          var columnDefinition in Values)
+        {
+          if (columnDefinition.EntityField ==
+              entityField)
+          {
+            return columnDefinition;
+          }
+        }
+      }
+
+      return null;
+    }
+
+    public ColumnDefinitionCollection Clone()
+    {
+      var newCollection = new ColumnDefinitionCollection();
+
+      // Copies the counter so columns added to the copy continue numbering after the existing
+      // ones.
+      newCollection.position = position;
+
+      foreach (var kvp in this)
+      {
+        // Each column is cloned, so edits to copied definitions do not reach the original.
+        newCollection.AddSafe(kvp.Key, kvp.Value.Clone());
+      }
+
+      return newCollection;
+    }
+
+
+    Object ICloneable.Clone()
+    {
+      return Clone();
+    }
+  }
+}
