@@ -162,7 +162,7 @@ public static class AcceptanceStartupOptions
                 executionOptions,
                 $"Translation of the description of command line option key '{key}' failed with: {ex}. Continue with the English source text.",
                 "itgenaso001",
-                Draritix.Basics.LoggingLevel.Prod_WARNING_T2,
+                Draritix.Basics.LoggingLevel.Warning,
                 loggingTags: Draritix.Basics.LoggingTags.ExceptionHandlingTags);
         }
 

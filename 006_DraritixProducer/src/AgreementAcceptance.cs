@@ -47,7 +47,7 @@ public static class AgreementAcceptance
                     $"and the environment variable {EnvironmentVariableName} asks for " +
                     $"'{fromEnvironment}'. The command line is used.",
                     "itgenlhr050",
-                    Draritix.Basics.LoggingLevel.Prod_WARNING_T2);
+                    Draritix.Basics.LoggingLevel.Warning);
             }
 
             return (
@@ -103,7 +103,7 @@ public static class AgreementAcceptance
                 $"and the license key is of variant '{variantCode}'. " +
                 $"Nothing is accepted.",
                 "itgenlhr048",
-                Draritix.Basics.LoggingLevel.Prod_WARNING_T2);
+                Draritix.Basics.LoggingLevel.Warning);
 
             GenericUIHelper.ReportMessage(
                 owner,
@@ -135,7 +135,7 @@ public static class AgreementAcceptance
             executionOptions,
             $"The agreement of license variant '{variantCode}' was accepted through the {channel}.",
             "itgenlhr049",
-            Draritix.Basics.LoggingLevel.Prod_INFO_T3);
+            Draritix.Basics.LoggingLevel.Info);
 
         return
             true;
@@ -292,7 +292,7 @@ public static class AgreementAcceptance
             null,
             licenceException,
             showErrorToUser: false,
-            level: Draritix.Basics.LoggingLevel.Prod_EXCEPTION);
+            level: Draritix.Basics.LoggingLevel.Error);
     }
 
     /// <summary>

@@ -30,10 +30,10 @@ public static class ApplicationErrorHelper
             // everything else that passed the check, which is only Error, to the T1 error level.
             Draritix.Basics.LoggingLevel logLevel =
                 messageType == Draritix.Basics.MessageType.Information
-                    ? Draritix.Basics.LoggingLevel.Prod_MESSAGE
+                    ? Draritix.Basics.LoggingLevel.Info
                     : messageType == Draritix.Basics.MessageType.Warning
-                        ? Draritix.Basics.LoggingLevel.Prod_WARNING_T2
-                        : Draritix.Basics.LoggingLevel.Prod_ERROR_T1;
+                        ? Draritix.Basics.LoggingLevel.Warning
+                        : Draritix.Basics.LoggingLevel.Error;
 
             Draritix.Basics.ValidationException validationException =
                 new Draritix.Basics.ValidationException(
@@ -80,7 +80,7 @@ public static class ApplicationErrorHelper
             owner,
             executionOptions,
             "draritix-exception-logging-level",
-            Draritix.Basics.LoggingLevel.Debug_T5);
+            Draritix.Basics.LoggingLevel.Debug);
 
         return exception;
     }
@@ -109,7 +109,7 @@ public static class ApplicationErrorHelper
             null,
             exception,
             showErrorToUser: false,
-            level: Draritix.Basics.LoggingLevel.Debug_T5);
+            level: Draritix.Basics.LoggingLevel.Debug);
     }
 
     /// <summary>
@@ -124,7 +124,7 @@ public static class ApplicationErrorHelper
         string customErrorMessage = null,
         bool showErrorToUser = true,
         string parameters = null,
-        Draritix.Basics.LoggingLevel level = Draritix.Basics.LoggingLevel.Prod_EXCEPTION,
+        Draritix.Basics.LoggingLevel level = Draritix.Basics.LoggingLevel.Error,
         System.Collections.Generic.Dictionary<string, object> metrics = null,
         Draritix.Basics.IBasicProviderInfo originatingProvider = null)
     {
@@ -171,7 +171,7 @@ public static class ApplicationErrorHelper
                 executionOptions,
                 $"Ignored internal failure to determine application system name version: {ex}",
                 "itgenaer001",
-                Draritix.Basics.LoggingLevel.Prod_WARNING_T2);
+                Draritix.Basics.LoggingLevel.Warning);
 
             applicationSystemName = "unknown";
             applicationName = "unknown";

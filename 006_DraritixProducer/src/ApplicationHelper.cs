@@ -525,7 +525,7 @@ public static class ApplicationHelper
                 executionOptions,
                 "Can not determine physical memory to check whether there is sufficient. Continue as if there is sufficient.",
                 eventCode: "itgenahr044",
-                LoggingLevel.FatalError);
+                LoggingLevel.Failure);
         }
 
         return true;

@@ -251,7 +251,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
           executionOptions,
           "Start file discovery via GetExistingConnectionsForDiscovery.",
           "itgenadl004",
-          LoggingLevel.DEBUG);
+          LoggingLevel.Debug);
 
         DateTime startedAt = DateTime.UtcNow;
 
@@ -264,7 +264,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
           executionOptions,
           $"Done file discovery via GetExistingConnectionsForDiscovery in {existingMs:N0} ms; found {existingGroups.Length:N0} group(s).",
           "itgenadl005",
-          LoggingLevel.DEBUG,
+          LoggingLevel.Debug,
           null,
           null,
           existingMs,
@@ -321,7 +321,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
               $"{allDiscoveryTasks.Count - waitingFor.Count:N0} of {allDiscoveryTasks.Count:N0} discovery task(s) did not complete within the {DiscoveryGateBudgetMs:N0} ms gate budget; " +
               $"continuing without them, their result is still applied to Platforms whenever each one finishes.",
               "itgenadl010",
-              LoggingLevel.DEBUG,
+              LoggingLevel.Debug,
               null, null, null, allDiscoveryTasks.Count - waitingFor.Count,
               null, null, null, null, null, null,
               null, null, null, null, null, null, null, null, null, null,
@@ -336,7 +336,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
           $"Registering Task.WhenAll continuation for {waitingFor.Count:N0} of {discoveryTasks.Count:N0} discovery task(s) " +
           $"({discoveryTasks.Count - waitingFor.Count:N0} excluded as background-only).",
           "itgenadl006",
-          LoggingLevel.DEBUG,
+          LoggingLevel.Debug,
           null,
           null,
           null,
@@ -368,7 +368,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
           executionOptions,
           "RunDiscovery's background task faulted before reaching Task.WhenAll registration: " + e.GetType().FullName + ": " + e.Message,
           "itgenadl012",
-          LoggingLevel.ERROR);
+          LoggingLevel.Error);
 
         // Unblock the user interface.
         PostBackground(() => WhenAllDiscoveriesReady(Task.CompletedTask));
@@ -602,7 +602,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
         executionOptions,
         $"WhenAllDiscoveriesReady invoked; task status {task.Status}.",
         "itgenadl007",
-        LoggingLevel.DEBUG);
+        LoggingLevel.Debug);
 
       // Cleared before the save, so the screen no longer reports that discovery is running.
       IsDiscovering = false;
@@ -644,7 +644,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
         executionOptions,
         $"UpdateDiscoveryWaitingFor: {tasksPending.Count:N0} of {discoveryTasks.Count:N0} discovery task(s) still pending.",
         "itgenadl011",
-        LoggingLevel.DEBUG,
+        LoggingLevel.Debug,
         null,
         null,
         null,
@@ -1547,7 +1547,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
         executionOptions,
         $"The state of the tile '{connectionItem.Name}' could not be determined: {e.Message}",
         "itgenadl017",
-        LoggingLevel.DEBUG,
+        LoggingLevel.Debug,
         exceptionCode: e.GetNoExecutionOptionsHandlerId());
     }
   }
@@ -1596,7 +1596,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
         executionOptions,
         $"The settings files could not be listed to refresh the tiles: {e.Message}",
         "itgenadl029",
-        LoggingLevel.DEBUG,
+        LoggingLevel.Debug,
         exceptionCode: e.GetNoExecutionOptionsHandlerId());
 
       // An empty list makes the refresh go on without location data. The next call tries to list
@@ -1839,7 +1839,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
   /// <returns>True when the drop changed an order, otherwise false.</returns>
   public bool DropOnGroupBar(GlobalState owner, ExecutionOptions executionOptions, object dragged, PlatformItem target, bool after)
   {
-    DraritixTrace.WriteLine(owner, executionOptions, $"Dropped on the bar of group '{target.Name}', after {after}.", "itgenadl021", LoggingLevel.DEBUG);
+    DraritixTrace.WriteLine(owner, executionOptions, $"Dropped on the bar of group '{target.Name}', after {after}.", "itgenadl021", LoggingLevel.Debug);
 
     return Drop(owner, executionOptions, dragged, target, after);
   }
@@ -1854,7 +1854,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
   /// <returns>True when the drop changed an order, otherwise false.</returns>
   public bool DropOnGroupBody(GlobalState owner, ExecutionOptions executionOptions, object dragged, PlatformItem target)
   {
-    DraritixTrace.WriteLine(owner, executionOptions, $"Dropped on the body of group '{target.Name}'.", "itgenadl022", LoggingLevel.DEBUG);
+    DraritixTrace.WriteLine(owner, executionOptions, $"Dropped on the body of group '{target.Name}'.", "itgenadl022", LoggingLevel.Debug);
 
     // A body drop passes after as true. For a group this places it after the target; for a tile,
     // Drop ignores the flag and appends.
@@ -1908,7 +1908,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
       return false;
     }
 
-    DraritixTrace.WriteLine(owner, executionOptions, $"Dropped on the tile of database '{target.Name}', after {after}.", "itgenadl025", LoggingLevel.DEBUG);
+    DraritixTrace.WriteLine(owner, executionOptions, $"Dropped on the tile of database '{target.Name}', after {after}.", "itgenadl025", LoggingLevel.Debug);
 
     MoveDatabaseTile(owner, executionOptions, connectionItem, target.Platform, target, after);
 
@@ -2146,7 +2146,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
                   executionOptions,
                   $"The order could not be written into '{settingsFile.FileNamePath}': {e.Message}",
                   "itgenadl019",
-                  LoggingLevel.WARNING,
+                  LoggingLevel.Warning,
                   exceptionCode: e.GetNoExecutionOptionsHandlerId());
               }
             }
@@ -2159,7 +2159,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
 
           double ms = (DateTime.UtcNow - startedAt).TotalMilliseconds;
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Wrote the order of a drag into {filesWritten:N0} settings file(s) in {ms:N0} ms.", "itgenadl020", LoggingLevel.INFO, null, null, ms, filesWritten);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Wrote the order of a drag into {filesWritten:N0} settings file(s) in {ms:N0} ms.", "itgenadl020", LoggingLevel.Info, null, null, ms, filesWritten);
         }
         catch (Exception e)
         {
@@ -2479,7 +2479,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
         executionOptions,
         "Start SaveDiscoveryOutcome.",
         "itgenadl008",
-        LoggingLevel.DEBUG);
+        LoggingLevel.Debug);
 
       DateTime startedAt = DateTime.UtcNow;
 
@@ -2493,7 +2493,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
         executionOptions,
         $"Done SaveDiscoveryOutcome in {ms:N0} ms.",
         "itgenadl009",
-        LoggingLevel.DEBUG,
+        LoggingLevel.Debug,
         null,
         null,
         ms);
@@ -2525,7 +2525,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
       executionOptions,
       $"Start SaveDiscoveryOutcome over {foundGroups.Count:N0} platform(s).",
       "itgenutz214" /* Start save groups & databases */,
-      LoggingLevel.DEBUG,
+      LoggingLevel.Debug,
       null,
       null,
       null,
@@ -2568,7 +2568,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
                   executionOptions,
                   $"Already existing database definition '{database.FullName}' from '{database.SourceFileNamePath}'.",
                   "itgenutz170" /* Already */,
-                  LoggingLevel.DEBUG);
+                  LoggingLevel.Debug);
               }
             }
             else
@@ -2578,7 +2578,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
                 executionOptions,
                 $"User unselected database '{database.FullName}'.",
                 "itgenutz171" /* User */,
-                LoggingLevel.DEBUG);
+                LoggingLevel.Debug);
             }
           }
         }
@@ -2596,7 +2596,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
           executionOptions,
           $"Platform '{foundGroup.Name}' has no databases.",
           "itgenutz172" /* Not found */,
-          LoggingLevel.DEBUG);
+          LoggingLevel.Debug);
       }
     }
 
@@ -2614,7 +2614,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
       executionOptions,
       $"Done SaveDiscoveryOutcome in {ms:N0} ms.",
       "itgenutz215",
-      LoggingLevel.DEBUG,
+      LoggingLevel.Debug,
       null,
       null,
       ms);

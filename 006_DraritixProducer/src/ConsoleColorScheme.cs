@@ -158,7 +158,7 @@ public static class ConsoleColorScheme
                 executionOptions,
                 $"Console background is '{decided.Value}' without asking the terminal.",
                 "itgencuy024",
-                LoggingLevel.VERBOSE);
+                LoggingLevel.Debug);
 
             return decided.Value;
         }
@@ -179,7 +179,7 @@ public static class ConsoleColorScheme
             executionOptions,
             $"Console background is '{result}' after asking the terminal for {queryTimer.ElapsedMilliseconds:N0} ms; answered: {answer != null}.",
             "itgencuy025",
-            LoggingLevel.VERBOSE,
+            LoggingLevel.Debug,
             elapsed: queryTimer.ElapsedMilliseconds);
 
         return result;

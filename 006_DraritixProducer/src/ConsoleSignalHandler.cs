@@ -290,7 +290,7 @@ public static class ConsoleSignalHandler
                 executionOptions,
                 "Received '" + signal + "' while already stopping; end the run now without finishing the clean-up.",
                 "itgensig003",
-                Basics.LoggingLevel.Notice,
+                Basics.LoggingLevel.Warning,
                 signalSequenceNumber: signalCount,
                 associatedHelp: signal);
 
@@ -313,7 +313,7 @@ public static class ConsoleSignalHandler
             executionOptions,
             $"Received '{signal}' more than {SECOND_SIGNAL_WINDOW_MS:N0} ms after the first signal; the run is already stopping and the signal is ignored.",
             "itgensig020",
-            Basics.LoggingLevel.Notice,
+            Basics.LoggingLevel.Warning,
             signalSequenceNumber: signalCount,
             millisecondsElapsed: SECOND_SIGNAL_WINDOW_MS,
             associatedHelp: signal);
@@ -326,7 +326,7 @@ public static class ConsoleSignalHandler
             executionOptions,
             $"Received '{signal}'; stop the run in an orderly fashion within {STOP_BUDGET_MS:N0} ms and end with exit code {exitCode:N0}.",
             reportingEventId,
-            Basics.LoggingLevel.Notice,
+            Basics.LoggingLevel.Warning,
             millisecondsDuration: STOP_BUDGET_MS,
             associatedHelp: signal,
             firstTokenInteger: exitCode);
@@ -396,7 +396,7 @@ public static class ConsoleSignalHandler
                     executionOptions,
                     $"Ended {killedFamilyCount:N0} child process trees started by the run.",
                     "itgensig009",
-                    Basics.LoggingLevel.Notice,
+                    Basics.LoggingLevel.Warning,
                     signalSequenceNumber: killedFamilyCount);
             }
         }
@@ -407,7 +407,7 @@ public static class ConsoleSignalHandler
                 executionOptions,
                 $"Ending the child processes of the run failed with: {exception}. Continue stopping without them.",
                 "itgensig016",
-                Basics.LoggingLevel.Notice,
+                Basics.LoggingLevel.Warning,
                 logEventIdTags: LoggingTags.ExceptionHandlingTags);
         }
     }
@@ -462,7 +462,7 @@ public static class ConsoleSignalHandler
             executionOptions,
             "The run has stopped after the signal; continue with the clean-up.",
             "itgensig007",
-            Basics.LoggingLevel.Notice);
+            Basics.LoggingLevel.Warning);
 
         // Once set, the event is never reset, so any later ForceExit takes the direct
         // Environment.Exit branch.
@@ -492,7 +492,7 @@ public static class ConsoleSignalHandler
                     executionOptions,
                     $"The run was already closing down; end the process now with exit code {exitCode:N0} without finishing the clean-up.",
                     "itgensig011",
-                    Basics.LoggingLevel.Notice,
+                    Basics.LoggingLevel.Warning,
                     firstTokenInteger: exitCode);
 
                 DraritixTrace.ForceFlush(owner, executionOptions, true);
@@ -531,7 +531,7 @@ public static class ConsoleSignalHandler
                 executionOptions,
                 $"End the run with exit code {exitCode:N0}.",
                 "itgensig022",
-                Basics.LoggingLevel.Notice,
+                Basics.LoggingLevel.Warning,
                 firstTokenInteger: exitCode);
         }
         catch (Exception)
@@ -590,7 +590,7 @@ public static class ConsoleSignalHandler
                     executionOptions,
                     $"Reporting the signal to the user failed with: {exception}. Continue stopping the run.",
                     "itgensig018",
-                    Basics.LoggingLevel.Notice,
+                    Basics.LoggingLevel.Warning,
                     logEventIdTags: LoggingTags.ExceptionHandlingTags);
             }
             catch (Exception)

@@ -184,7 +184,7 @@ namespace Draritix.Producer
       DraritixTrace.WriteLine(
         owner, executionOptions, messageTxt,
         messageCode,
-        LoggingLevel.INFO,
+        LoggingLevel.Info,
         naturalKey: naturalKey,
         messageId: messageId?.ToString());
 
@@ -341,7 +341,7 @@ namespace Draritix.Producer
       DraritixTrace.WriteLine(
         owner, executionOptions, messageText,
         messageCode,
-        LoggingLevel.INFO,
+        LoggingLevel.Info,
         naturalKey: naturalKey,
         messageId: messageId?.ToString());
 
@@ -416,7 +416,7 @@ namespace Draritix.Producer
       DraritixTrace.WriteLine(
         owner, executionOptions, messageTxt,
         messageCode,
-        LoggingLevel.INFO,
+        LoggingLevel.Info,
         naturalKey: naturalKey,
         messageId: messageId?.ToString());
 
@@ -533,7 +533,7 @@ namespace Draritix.Producer
         }
         else
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"Unknown reply '{answer}'.", "itgencun034", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Unknown reply '{answer}'.", "itgencun034", LoggingLevel.Warning);
 
           OnLogMessage(
             new LogMessageEventArgs(
@@ -583,7 +583,7 @@ namespace Draritix.Producer
       DraritixTrace.WriteLine(
         owner, executionOptions, messageTxt,
         messageCode,
-        LoggingLevel.INFO,
+        LoggingLevel.Info,
         naturalKey: naturalKey,
         messageId: messageId?.ToString());
 
@@ -718,7 +718,7 @@ namespace Draritix.Producer
         }
         else
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"Unknown reply '{answer}'.", "itgencun035", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Unknown reply '{answer}'.", "itgencun035", LoggingLevel.Warning);
 
           OnLogMessage(
             new LogMessageEventArgs(
@@ -764,7 +764,7 @@ namespace Draritix.Producer
       DraritixTrace.WriteLine(
         owner, executionOptions, messageTxt,
         messageCode,
-        LoggingLevel.INFO,
+        LoggingLevel.Info,
         naturalKey: naturalKey,
         messageId: messageId?.ToString());
 
@@ -890,7 +890,7 @@ namespace Draritix.Producer
         }
         else
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"Unknown reply '{answer}'.", "itgencun036", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Unknown reply '{answer}'.", "itgencun036", LoggingLevel.Warning);
 
           OnLogMessage(
             new LogMessageEventArgs(
@@ -1008,12 +1008,12 @@ namespace Draritix.Producer
             owner,
             executionOptions,
             true,
-            LoggingLevel.FATAL) ?? LoggingLevel.FATAL;
+            LoggingLevel.Failure) ?? LoggingLevel.Failure;
 
           // In headless mode, details are printed only for levels that are not NONE, INFO or ALL,
           // and never for user validation errors. Anything else only gets the one-line message
           // above.
-          if (level != LoggingLevel.NONE && level != LoggingLevel.INFO && level != LoggingLevel.ALL && !ConsoleUtility.GetIsUserValidationError(errorDialogInformation.ExceptionRaised))
+          if (level != LoggingLevel.Failure && level != LoggingLevel.Info && level != LoggingLevel.Debug && !ConsoleUtility.GetIsUserValidationError(errorDialogInformation.ExceptionRaised))
           {
             // Skips the 2-second pause when the previous error dialog finished no more than 6000
             // ms ago, so a burst of errors is not slowed down by one pause per error. lastTime is
@@ -1148,7 +1148,7 @@ namespace Draritix.Producer
       {
         // A failure while showing the dialog is only traced. Execution then reaches the final
         // return true.
-        DraritixTrace.WriteLine(owner, executionOptions, $"Could not show error dialog (some) due to {ex}", "itgencun037", LoggingLevel.WARNING);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Could not show error dialog (some) due to {ex}", "itgencun037", LoggingLevel.Warning);
       }
       finally
       {
@@ -1401,7 +1401,7 @@ namespace Draritix.Producer
       DraritixTrace.WriteLine(
         owner, executionOptions, title,
         messageCode,
-        LoggingLevel.INFO,
+        LoggingLevel.Info,
         messageId: messageId?.ToString());
 
       // The title is the only text shown. The kind of request and the natural key are passed as
@@ -1707,7 +1707,7 @@ namespace Draritix.Producer
         messageCode = "itgencun025";
       }
 
-      DraritixTrace.WriteLine(owner, executionOptions, $"{messageCode}: Hard exit to environment with code {exitCode:N0}: {txt}.", "itgencun039", exitCode == 0 ? LoggingLevel.INFO : LoggingLevel.ERROR);
+      DraritixTrace.WriteLine(owner, executionOptions, $"{messageCode}: Hard exit to environment with code {exitCode:N0}: {txt}.", "itgencun039", exitCode == 0 ? LoggingLevel.Info : LoggingLevel.Error);
 
       // Only a non-zero exit writes to standard error. A clean exit is traced and nothing else.
       if (exitCode != 0)
@@ -1739,7 +1739,7 @@ namespace Draritix.Producer
       }
       catch (Exception ex)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Failed registration OAuth background provider: {ex}", "itgencun041", LoggingLevel.ERROR);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Failed registration OAuth background provider: {ex}", "itgencun041", LoggingLevel.Error);
 
         // Rethrows after tracing, so a failed registration stops initialization.
         throw;

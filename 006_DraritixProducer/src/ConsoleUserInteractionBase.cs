@@ -483,18 +483,18 @@ namespace Draritix.Producer
         {
             switch (loggingLevel)
             {
-                case LoggingLevel.ERROR:
+                case LoggingLevel.Error:
                     return MessageType.ErrorMessage;
-                case LoggingLevel.INFO:
-                case LoggingLevel.WARN:
-                case LoggingLevel.FATAL:
-                case LoggingLevel.DEBUG:
+                case LoggingLevel.Info:
+                case LoggingLevel.Warning:
+                case LoggingLevel.Failure:
+                case LoggingLevel.Debug:
                     return MessageType.TextMessage;
-                case LoggingLevel.TRACE:
+                case LoggingLevel.Debug:
                     return MessageType.TraceMessage;
-                case LoggingLevel.REQUEST:
+                case LoggingLevel.Debug:
                     return MessageType.Request;
-                case LoggingLevel.OFF:
+                case LoggingLevel.Failure:
                 default:
                     return MessageType.Unknown;
             }

@@ -60,7 +60,7 @@ public static class DatabaseReferences
                     executionOptions,
                     $"The references to database '{previousFullName}' now point at '{currentFullName}'.",
                     "itgenfvd014",
-                    Draritix.Basics.LoggingLevel.Minimal);
+                    Draritix.Basics.LoggingLevel.Info);
             }
         }
         catch (System.Exception ex)

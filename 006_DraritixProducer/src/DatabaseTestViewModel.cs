@@ -513,7 +513,7 @@ public class DatabaseTestViewModel
                      ExecutionOptions,
                      $"Retrieving the tips on message code '{messageCode}' for the test failed: {ex.Message}",
                      "itgendbt015",
-                     LoggingLevel.Information,
+                     LoggingLevel.Info,
                      null,
                      messageCode,
                      exceptionHandlerId: ex.GetNoExecutionOptionsHandlerId());

@@ -192,7 +192,7 @@ public sealed class FailSafeConsoleWriter : TextWriter
       _executionOptions,
       $@"Standard output can not be written: {ex}. Continue, discarding what follows for standard output.",
       messageId: "itgencow001",
-      logLevel: LoggingLevel.WARNING,
+      logLevel: LoggingLevel.Warning,
       loggingTags: LoggingTags.ExceptionHandlingTags);
   }
 }

@@ -94,7 +94,7 @@ public class FavoriteDatabaseList : List<FavoriteDatabase>
             executionOptions,
             $"Database '{databaseFullName}' pinned as favorite: {pinned}.",
             "itgenfvd001",
-            LoggingLevel.Verbose);
+            LoggingLevel.Debug);
 
         // The trim happens after every pin change, so pinning a 26th database unpins the entry
         // nearest the front of the list.
@@ -130,7 +130,7 @@ public class FavoriteDatabaseList : List<FavoriteDatabase>
                 executionOptions,
                 $"Removed {removed:N0} favourite or recently used entries of database '{databaseFullName}'.",
                 "itgenfvd016",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 null,
                 null,
@@ -174,7 +174,7 @@ public class FavoriteDatabaseList : List<FavoriteDatabase>
             executionOptions,
             $"Registered use number {entry.UseCount:N0} of database '{databaseFullName}'.",
             "itgenfvd002",
-            LoggingLevel.Verbose);
+            LoggingLevel.Debug);
 
         // This purge may drop the oldest recent entry, but never the one just used, because its
         // LastUsedUtc is now the newest.
@@ -213,7 +213,7 @@ public class FavoriteDatabaseList : List<FavoriteDatabase>
                     executionOptions,
                     $"Unpinned favorite database '{a.FullName}', since at most {MAXIMUM_PINNED:N0} favorites are kept.",
                     "itgenfvd003",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     null,
                     null,
                     null,
@@ -247,7 +247,7 @@ public class FavoriteDatabaseList : List<FavoriteDatabase>
                 executionOptions,
                 $"Dropped {removed:N0} favorite database entries.",
                 "itgenfvd004",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 null,
                 null,

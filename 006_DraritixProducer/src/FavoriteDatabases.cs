@@ -690,7 +690,7 @@ public static class FavoriteDatabases
                 executionOptions,
                 $"Entry '{favoriteDatabase.FullName}' of the favorite databases points at no database, since its database ID is carried by {idMatchingDefinedDatabases.Count:N0} databases: {String.Join(", ", idMatchingDefinedDatabases.Select(definedDatabase => $"'{definedDatabase.FullName}'"))}.",
                 "itgenfvd011",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 null,
                 null,

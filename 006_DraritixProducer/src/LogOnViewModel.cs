@@ -85,7 +85,7 @@ namespace Draritix.Producer
             LicenseInfo licenseInfo = LicenseUtility.GetLicenseInfo(owner, executionOptions);
             double elapsedMilliseconds = (DateTime.UtcNow - startStamp).TotalMilliseconds;
             // The timing is traced so slow licence checks show up in verbose logs.
-            DraritixTrace.WriteLine(owner, executionOptions, $"Form function access check and license info retrieval took {elapsedMilliseconds:N0} ms.", "itgenlol059", LoggingLevel.Verbose, elapsedMilliseconds: elapsedMilliseconds);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Form function access check and license info retrieval took {elapsedMilliseconds:N0} ms.", "itgenlol059", LoggingLevel.Debug, elapsedMilliseconds: elapsedMilliseconds);
 
             ForumsUri = Product.GetCommunityForumsUrl(owner, executionOptions);
 
@@ -100,12 +100,12 @@ namespace Draritix.Producer
                 ApplicationHelper.IsAutoLogOnAvailable(owner, executionOptions)
                 && Utility.IsUserPrivileged(owner, executionOptions, "fenladex_connect_auto_logon");
             elapsedMilliseconds = (DateTime.UtcNow - startStamp).TotalMilliseconds;
-            DraritixTrace.WriteLine(owner, executionOptions, $"Privilege checks for logon dialog options took {elapsedMilliseconds:N0} ms.", "itgenlol060", LoggingLevel.Verbose, elapsedMilliseconds: elapsedMilliseconds);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Privilege checks for logon dialog options took {elapsedMilliseconds:N0} ms.", "itgenlol060", LoggingLevel.Debug, elapsedMilliseconds: elapsedMilliseconds);
 
             startStamp = DateTime.UtcNow;
             SetCurrentDatabase(preferredDatabaseName, executionOptions, preferredDatabaseId);
             elapsedMilliseconds = (DateTime.UtcNow - startStamp).TotalMilliseconds;
-            DraritixTrace.WriteLine(owner, executionOptions, $"Setting the current database on the logon dialog took {elapsedMilliseconds:N0} ms.", "itgenlol061", LoggingLevel.Verbose, elapsedMilliseconds: elapsedMilliseconds);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Setting the current database on the logon dialog took {elapsedMilliseconds:N0} ms.", "itgenlol061", LoggingLevel.Debug, elapsedMilliseconds: elapsedMilliseconds);
 
             SetCurrentDatabaseLabel();
 
@@ -745,7 +745,7 @@ namespace Draritix.Producer
                             // nothing matches.
                             if (hasSearch)
                             {
-                                DraritixTrace.WriteLine(owner, executionOptions, $"Searching the databases on '{searchText}' left {offeredDatabaseFullNames.Count:N0} of them.", "itgenlol057", LoggingLevel.Verbose, recordCount: offeredDatabaseFullNames.Count);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"Searching the databases on '{searchText}' left {offeredDatabaseFullNames.Count:N0} of them.", "itgenlol057", LoggingLevel.Debug, recordCount: offeredDatabaseFullNames.Count);
                             }
                             else if (result.Count == 0)
                             {
@@ -2000,7 +2000,7 @@ namespace Draritix.Producer
                             vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-producer-logon-set-current-chosen", CurrentDatabase?.FullName);
 
                             // Reported at information level as a notice, not as an error.
-                            ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, vex, false, null, true, null, LoggingLevel.Information);
+                            ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, vex, false, null, true, null, LoggingLevel.Info);
                         }
                     }
                 }

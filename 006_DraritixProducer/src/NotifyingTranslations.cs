@@ -119,7 +119,7 @@ public sealed class NotifyingTranslations : Translations, INotifyPropertyChanged
                     e.ExecutionOptions,
                     $"The windows bound to the translations follow the language from '{myCode}' to '{rootCode}'.",
                     "itgenthr020",
-                    LoggingLevel.TooMuchDetail,
+                    LoggingLevel.Debug,
                     arguments: rootCode
                     );
 

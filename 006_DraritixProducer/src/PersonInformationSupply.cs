@@ -143,7 +143,7 @@ public static class PersonInformationSupply
             executionOptions,
             $"The {label} was taken from the {source}.",
             "itgenpis040",
-            LoggingLevel.Information);
+            LoggingLevel.Info);
 
         return true;
     }

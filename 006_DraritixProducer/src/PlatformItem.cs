@@ -280,7 +280,7 @@ public class PlatformItem : AsyncNotifyObject
                     }
                     else
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, "The connection '{0}' was manually altered. Suggested changes from discovery ignored.".FormatSafe(name), "itgenpim008", loggingLevel: LoggingLevel.Off);
+                        DraritixTrace.WriteLine(owner, executionOptions, "The connection '{0}' was manually altered. Suggested changes from discovery ignored.".FormatSafe(name), "itgenpim008", loggingLevel: LoggingLevel.Failure);
                     }
                 }
             }
@@ -306,7 +306,7 @@ public class PlatformItem : AsyncNotifyObject
                         }
                         else
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, "User not privileged to add database definitions.", "itgenpim009", loggingLevel: LoggingLevel.Off);
+                            DraritixTrace.WriteLine(owner, executionOptions, "User not privileged to add database definitions.", "itgenpim009", loggingLevel: LoggingLevel.Failure);
                         }
                     }
                     else
@@ -317,7 +317,7 @@ public class PlatformItem : AsyncNotifyObject
                         }
                         else
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, "User not privileged to edit database definitions.", "itgenpim010", loggingLevel: LoggingLevel.Off);
+                            DraritixTrace.WriteLine(owner, executionOptions, "User not privileged to edit database definitions.", "itgenpim010", loggingLevel: LoggingLevel.Failure);
                         }
                     }
                 });

@@ -316,7 +316,7 @@ public class ProductUserSettings : ISerializableQueryable
                         executionOptions,
                         $"String value of product user setting '{property}' changed.",
                         "itgenpis030",
-                        LoggingLevel.Information
+                        LoggingLevel.Info
                     );
 
                 SettingsChanged = true;
@@ -329,7 +329,7 @@ public class ProductUserSettings : ISerializableQueryable
                     executionOptions,
                     $"Value of product user setting '{property}' changed.",
                     "itgenpis031",
-                    LoggingLevel.Information
+                    LoggingLevel.Info
                 );
 
             SettingsChanged = true;
@@ -426,7 +426,7 @@ public class ProductUserSettings : ISerializableQueryable
                     executionOptions,
                     "Loaded product user settings belonging to {0}.".FormatSafe(LastUsedUserSettingsFile),
                     "itgenpis033",
-                    LoggingLevel.Information
+                    LoggingLevel.Info
                 );
 
             // Setting the properties while reading marked the settings as changed. Clearing the
@@ -441,7 +441,7 @@ public class ProductUserSettings : ISerializableQueryable
                 executionOptions,
                 "There is no file '{0}' to load product user settings from.".FormatSafe(LastUsedUserSettingsFile),
                 "itgenpis034",
-                LoggingLevel.Information
+                LoggingLevel.Info
             );
 
         return new ProductUserSettings(

@@ -89,7 +89,7 @@ namespace Draritix.Producer
 			// are not used.
 			return new QueryToolTraceRecord(
 				DateTime.UtcNow,
-				LoggingLevel.WarningOption.ToString(),
+				LoggingLevel.Warning.ToString(),
 				StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_querytool_trace_dropped_par1, droppedCount));
 		}
 

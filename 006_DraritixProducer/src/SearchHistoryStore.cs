@@ -261,7 +261,7 @@ public class SearchHistoryStore
                         "Search history file '{0}' not found.",
                         filename),
                     "itgenshs003",
-                    Draritix.Basics.LoggingLevel.Quiet);
+                    Draritix.Basics.LoggingLevel.Failure);
 
                 return;
             }
@@ -273,7 +273,7 @@ public class SearchHistoryStore
                     "Loading search history from '{0}'.",
                     filename),
                 "itgenshs001",
-                Draritix.Basics.LoggingLevel.Quiet);
+                Draritix.Basics.LoggingLevel.Failure);
 
             var loaded = Draritix.Basics.FileBasicUtility.ReadAllTextFromFile(
                     owner,
@@ -303,7 +303,7 @@ public class SearchHistoryStore
                     "Loaded {0} search history entries.",
                     Items.Count),
                 "itgenshs002",
-                Draritix.Basics.LoggingLevel.Quiet);
+                Draritix.Basics.LoggingLevel.Failure);
         }
         catch (System.Exception ex)
         {
@@ -357,7 +357,7 @@ public class SearchHistoryStore
                     localList.Count,
                     filename),
                 "itgenshs004",
-                Draritix.Basics.LoggingLevel.Quiet);
+                Draritix.Basics.LoggingLevel.Failure);
 
             System.Exception? lastException = null;
             bool retry;

@@ -265,7 +265,7 @@ public class SqlHistoryStore
                     executionOptions,
                     $"Loading SQL History from '{SqlHistoryStoreFileLocation}'.",
                     "itgensht005",
-                    LoggingLevel.Information);
+                    LoggingLevel.Info);
 
                 string rawFileContent =
                     FileBasicUtility.ReadAllTextFromFile(
@@ -320,7 +320,7 @@ public class SqlHistoryStore
                     executionOptions,
                     $"Loaded {Items.Count} SQL history items.",
                     "itgensht006",
-                    LoggingLevel.Information);
+                    LoggingLevel.Info);
 
                 HandleChanged(owner, executionOptions);
             }
@@ -331,7 +331,7 @@ public class SqlHistoryStore
                     executionOptions,
                     $"SQL History file '{SqlHistoryStoreFileLocation}' not found.",
                     "itgensht007",
-                    LoggingLevel.Information);
+                    LoggingLevel.Info);
             }
         }
         catch (Exception ex)
@@ -368,7 +368,7 @@ public class SqlHistoryStore
                     executionOptions,
                     $"Saving {itemsSnapshot.Count:N0} SQL History items to '{SqlHistoryStoreFileLocation}'.",
                     "itgensht008",
-                    LoggingLevel.Information);
+                    LoggingLevel.Info);
 
                 Exception? exception = null;
 
@@ -651,7 +651,7 @@ public class SqlHistoryStore
                 executionOptions,
                 $"Telling the connection what was read before failed with: {e}.",
                 "itgenshe005",
-                LoggingLevel.Information);
+                LoggingLevel.Info);
 
             result = 0;
         }
@@ -776,7 +776,7 @@ public class SqlHistoryStore
                 executionOptions,
                 $"Recording what the statement read failed with: {e}.",
                 "itgenshe003",
-                LoggingLevel.Information);
+                LoggingLevel.Info);
         }
     }
 

@@ -178,7 +178,7 @@ namespace Draritix.Producer
 
             _apply(settings);
 
-            Draritix.Basics.DraritixTrace.WriteLine(_owner, _executionOptions, $"Trace settings applied: active {settings.Active}, to file {settings.ToFile}, folder '{settings.Folder ?? "default"}'.", "itgentsm002", Draritix.Basics.LoggingLevel.DETAIL, null, null, null, null, Draritix.Basics.LoggingTags.LoggerTags);
+            Draritix.Basics.DraritixTrace.WriteLine(_owner, _executionOptions, $"Trace settings applied: active {settings.Active}, to file {settings.ToFile}, folder '{settings.Folder ?? "default"}'.", "itgentsm002", Draritix.Basics.LoggingLevel.Debug, null, null, null, null, Draritix.Basics.LoggingTags.LoggerTags);
 
             // Returns a fresh read rather than the settings built here, so the caller sees what
             // actually took effect.

@@ -97,7 +97,7 @@ namespace Draritix.Producer
 
             // An empty DRARITIX_TRACE_FOLDER is logged as empty quotes rather than "default",
             // since only null falls through to "default".
-            Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Trace switched on by the command line: to file {toFile}, folder '{cleaned ?? folderByEnv ?? "default"}'.", "itgentsm010", Draritix.Basics.LoggingLevel.DETAIL, null, null, null, null, Draritix.Basics.LoggingTags.LoggerTags);
+            Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Trace switched on by the command line: to file {toFile}, folder '{cleaned ?? folderByEnv ?? "default"}'.", "itgentsm010", Draritix.Basics.LoggingLevel.Debug, null, null, null, null, Draritix.Basics.LoggingTags.LoggerTags);
         }
 
         private static string T(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string key, string fallback)
@@ -117,7 +117,7 @@ namespace Draritix.Producer
             }
             catch (System.Exception exc)
             {
-                Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Translation of the text of key '{key}' failed with: {exc}. Continue with the English source text.", "itgentsm011", Draritix.Basics.LoggingLevel.COMMUNICATION, null, null, null, null, Draritix.Basics.LoggingTags.ExceptionHandlingTags);
+                Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Translation of the text of key '{key}' failed with: {exc}. Continue with the English source text.", "itgentsm011", Draritix.Basics.LoggingLevel.Debug, null, null, null, null, Draritix.Basics.LoggingTags.ExceptionHandlingTags);
             }
 
             // A translator that returns the key itself counts as missing, so the English fallback

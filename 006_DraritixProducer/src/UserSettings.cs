@@ -222,7 +222,7 @@ namespace Draritix.Producer
                     _executionOptions,
                     $"Set number of log ons made to {value:N0}.",
                     "itgenusg001",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     null,
                     null,
                     null,
@@ -287,7 +287,7 @@ namespace Draritix.Producer
                             _executionOptions,
                             message,
                             "itgenusg030",
-                            LoggingLevel.Verbose);
+                            LoggingLevel.Debug);
 
                         // The licence exception is never thrown. It goes to the
                         // unexpected-exception handler at Debug level, so the setter returns
@@ -324,7 +324,7 @@ namespace Draritix.Producer
                             _executionOptions,
                             $"Established log on #{value:N0}. No major milestone reached.",
                             "itgenusg031",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             null,
                             null,
@@ -523,7 +523,7 @@ namespace Draritix.Producer
                                 null,
                                 false,
                                 null,
-                                LoggingLevel.Trace,
+                                LoggingLevel.Debug,
                                 null,
                                 null
                             );
@@ -728,7 +728,7 @@ namespace Draritix.Producer
                     null,
                     false,
                     null,
-                    LoggingLevel.Trace,
+                    LoggingLevel.Debug,
                     null,
                     null
                     // Hopeless to report this error, rarely fatal enough.
@@ -767,7 +767,7 @@ namespace Draritix.Producer
                     null,
                     false,
                     null,
-                    LoggingLevel.Trace,
+                    LoggingLevel.Debug,
                     null,
                     null
                     // Hopeless to report this error, rarely fatal enough.
@@ -809,7 +809,7 @@ namespace Draritix.Producer
                     null,
                     false,
                     null,
-                    LoggingLevel.Trace,
+                    LoggingLevel.Debug,
                     null,
                     null
                     // Hopeless to report this error, rarely fatal enough.
@@ -822,7 +822,7 @@ namespace Draritix.Producer
                 executionOptions,
                 "Core application settings have been saved.",
                 "itgenusg009",
-                LoggingLevel.Verbose);
+                LoggingLevel.Debug);
         }
         #region Auto log on
 
@@ -932,7 +932,7 @@ namespace Draritix.Producer
                 // again leaves no log entry.
                 if (_numberOfErrorsIgnored != value)
                 {
-                    DraritixTrace.WriteLine(_owner, _executionOptions, $"Change number of ignored errors from {_numberOfErrorsIgnored:N0} to {value:N0}.", "itgenusg010", LoggingLevel.Verbose, null, null, null, value);
+                    DraritixTrace.WriteLine(_owner, _executionOptions, $"Change number of ignored errors from {_numberOfErrorsIgnored:N0} to {value:N0}.", "itgenusg010", LoggingLevel.Debug, null, null, null, value);
                     _numberOfErrorsIgnored = value;
                 }
             }
@@ -951,7 +951,7 @@ namespace Draritix.Producer
             {
                 if (_numberOfErrorsDefaulted != value)
                 {
-                    DraritixTrace.WriteLine(_owner, _executionOptions, $"Change number of defaulted errors from {_numberOfErrorsDefaulted:N0} to {value:N0}.", "itgenusg011", LoggingLevel.Verbose, null, null, null, value);
+                    DraritixTrace.WriteLine(_owner, _executionOptions, $"Change number of defaulted errors from {_numberOfErrorsDefaulted:N0} to {value:N0}.", "itgenusg011", LoggingLevel.Debug, null, null, null, value);
                     _numberOfErrorsDefaulted = value;
                 }
             }
@@ -970,7 +970,7 @@ namespace Draritix.Producer
             {
                 if (_numberOfErrorsContinue != value)
                 {
-                    DraritixTrace.WriteLine(_owner, _executionOptions, $"Change number of continued errors from {_numberOfErrorsContinue:N0} to {value:N0}.", "itgenusg012", LoggingLevel.Verbose, null, null, null, value);
+                    DraritixTrace.WriteLine(_owner, _executionOptions, $"Change number of continued errors from {_numberOfErrorsContinue:N0} to {value:N0}.", "itgenusg012", LoggingLevel.Debug, null, null, null, value);
                     _numberOfErrorsContinue = value;
                 }
             }
@@ -989,7 +989,7 @@ namespace Draritix.Producer
             {
                 if (_numberOfStatementsExecuted != value)
                 {
-                    DraritixTrace.WriteLine(_owner, _executionOptions, $"Change number of executed statements from {_numberOfStatementsExecuted:N0} to {value:N0}.", "itgenusg013", LoggingLevel.Verbose, null, null, null, value);
+                    DraritixTrace.WriteLine(_owner, _executionOptions, $"Change number of executed statements from {_numberOfStatementsExecuted:N0} to {value:N0}.", "itgenusg013", LoggingLevel.Debug, null, null, null, value);
                     _numberOfStatementsExecuted = value;
                 }
             }
@@ -1043,7 +1043,7 @@ namespace Draritix.Producer
                 $"CryptoLicensing key length {encryptedLicenseKeyCryptoLength:N0} bytes (version {encryptedLicenseKeyVersion}, last stored {setting.DateTimeStorageCryptoLicensingLicenseKey}), " +
                 $"Draritix Licence Service key length {encryptedLicenseKeyDraritixLicenseServiceLength:N0} (last stored {setting.DateTimeStorageDraritixLicenseServiceLicenseKey}).",
                 "itgenusg023",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 null,
                 null,
@@ -1116,7 +1116,7 @@ namespace Draritix.Producer
                             executionOptions,
                             "Return empty CryptoLicensing license key.",
                             "itgenusg022",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             null,
                             null,
@@ -1130,7 +1130,7 @@ namespace Draritix.Producer
                             executionOptions,
                             "Return CryptoLicensing license key.",
                             "itgenusg018",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             null,
                             null,
@@ -1153,7 +1153,7 @@ namespace Draritix.Producer
                                 executionOptions,
                                 "Return empty Draritix Licence Service license key.",
                                 "itgenusg019",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 null,
                                 null,
@@ -1167,7 +1167,7 @@ namespace Draritix.Producer
                                 executionOptions,
                                 "Return Draritix Licence Service license key.",
                                 "itgenusg021",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 null,
                                 null,

@@ -28,7 +28,7 @@ public abstract partial class UtilityBaseCore
                 executionOptions,
                 "Discovery is required because it is the first discovery of the product installation.",
                 "itgenube288",
-                LoggingLevel.High);
+                LoggingLevel.Warning);
 
             discoveryRequired = true;
             askedForDiscovery = false;
@@ -59,7 +59,7 @@ public abstract partial class UtilityBaseCore
                     executionOptions,
                     discoveryRequiredReason,
                     "itgenube289",
-                    LoggingLevel.High);
+                    LoggingLevel.Warning);
 
                 discoveryRequired = true;
                 askedForDiscovery = false;
@@ -76,7 +76,7 @@ public abstract partial class UtilityBaseCore
                     executionOptions,
                     discoveryRequiredReason,
                     "itgenube290",
-                    LoggingLevel.High);
+                    LoggingLevel.Warning);
 
                 discoveryRequired = true;
                 askedForDiscovery = false;
@@ -90,7 +90,7 @@ public abstract partial class UtilityBaseCore
                     executionOptions,
                     discoveryRequiredReason,
                     "itgenube293",
-                    LoggingLevel.High);
+                    LoggingLevel.Warning);
 
                 discoveryRequired = true;
                 askedForDiscovery = false;
@@ -104,7 +104,7 @@ public abstract partial class UtilityBaseCore
                     executionOptions,
                     discoveryRequiredReason,
                     "itgenube294",
-                    LoggingLevel.High);
+                    LoggingLevel.Warning);
 
                 discoveryRequired = true;
                 askedForDiscovery = false;
@@ -142,7 +142,7 @@ public abstract partial class UtilityBaseCore
                         executionOptions,
                         "Discovery is required because there are no databases defined.",
                         "itgenube291",
-                        LoggingLevel.High);
+                        LoggingLevel.Warning);
 
                     discoveryRequired     = true;
                     askedForDiscovery     = false;
@@ -155,7 +155,7 @@ public abstract partial class UtilityBaseCore
                         executionOptions,
                         $"Discovery is required because the last discovery was run on {dateTimeLastDiscoveryUtc} (UTC), which is longer than {90:N0} days ago.",
                         "itgenube292",
-                        LoggingLevel.High);
+                        LoggingLevel.Warning);
 
                     discoveryRequired     = true;
                     askedForDiscovery     = true;
@@ -173,7 +173,7 @@ public abstract partial class UtilityBaseCore
                 executionOptions,
                 "Discovery requested by pressing Ctrl key.",
                 "itgenube295",
-                LoggingLevel.High);
+                LoggingLevel.Warning);
 
             // Ctrl forces discovery but leaves askedForDiscovery and the reason as set above, so a
             // Ctrl press after the 90-day check still asks first, and with no earlier reason the
@@ -194,7 +194,7 @@ public abstract partial class UtilityBaseCore
                     executionOptions,
                     "Discovery is required.",
                     "itgenube296",
-                    LoggingLevel.High);
+                    LoggingLevel.Warning);
 
                 // The yes/no question is shown only when askedForDiscovery is set, which happens
                 // only for the 90-day case; every other required case, including a Ctrl press
@@ -222,7 +222,7 @@ public abstract partial class UtilityBaseCore
                     executionOptions,
                     "Discovery is required, but not possible due to missing authorizations.",
                     "itgenube297",
-                    LoggingLevel.Low);
+                    LoggingLevel.Info);
 
                 // Without the right the method returns false quietly; the trace is logged at low
                 // level only.
@@ -235,7 +235,7 @@ public abstract partial class UtilityBaseCore
             executionOptions,
             "Discovery is not required.",
             "itgenube298",
-            LoggingLevel.High);
+            LoggingLevel.Warning);
 
         return false;
     }

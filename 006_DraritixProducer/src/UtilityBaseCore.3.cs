@@ -495,7 +495,7 @@ public abstract partial class UtilityBaseCore
         , executionOptions
         , "The user messages ended the log on. The rest of its handling is skipped."
         , "itgenutz333"
-        , LoggingLevel.Warn
+        , LoggingLevel.Warning
       );
 
       // Returning false tells the caller to skip the rest of its log on handling. It is not a
@@ -854,7 +854,7 @@ public abstract partial class UtilityBaseCore
             {
               // Errors are reported with the caller's options, not the cloned ones, so the report
               // is not cut short when the shutdown token is cancelled.
-              ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex, false, null, false, null, LoggingLevel.Trace);
+              ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex, false, null, false, null, LoggingLevel.Debug);
             }
           }
         );
@@ -880,7 +880,7 @@ public abstract partial class UtilityBaseCore
             }
             catch (Exception ex)
             {
-              ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex, false, null, false, null, LoggingLevel.Trace);
+              ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex, false, null, false, null, LoggingLevel.Debug);
             }
           }
         );

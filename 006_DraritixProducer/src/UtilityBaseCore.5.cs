@@ -29,7 +29,7 @@ public abstract partial class UtilityBaseCore
                     , executionOptions
                     , "Retrieve user privileges."
                     , "itgenube195"
-                    , LoggingLevel.VERBOSE
+                    , LoggingLevel.Debug
                 );
 
                 DatabaseColumnList columns =
@@ -80,7 +80,7 @@ public abstract partial class UtilityBaseCore
                                 , executionOptions
                                 , $"Register authorized Producer-function '{functionCode}'."
                                 , "itgenube196"
-                                , LoggingLevel.VERBOSE
+                                , LoggingLevel.Debug
                                 , OtherData1: functionCode
                             );
                         }
@@ -91,7 +91,7 @@ public abstract partial class UtilityBaseCore
                                 , executionOptions
                                 , $"Register authorized Producer-function '{functionCode}'. Rest will not be printed."
                                 , "itgenube197"
-                                , LoggingLevel.VERBOSE
+                                , LoggingLevel.Debug
                                 , OtherData1: functionCode
                             );
                         }
@@ -107,7 +107,7 @@ public abstract partial class UtilityBaseCore
                     , executionOptions
                     , $"Registered {teller:N0} authorized Producer-functions."
                     , "itgenube258"
-                    , LoggingLevel.VERBOSE
+                    , LoggingLevel.Debug
                     , SourceSize: teller
                 );
             }
@@ -389,7 +389,7 @@ public abstract partial class UtilityBaseCore
                 , executionOptions
                 , "Determining privileges on on-line assistance failed, return last value seen."
                 , "itgenube260"
-                , LoggingLevel.WARNING
+                , LoggingLevel.Warning
             );
 
             return bkf.GetValueOrDefault(true);
@@ -417,7 +417,7 @@ public abstract partial class UtilityBaseCore
                 , executionOptions
                 , "Determining privileges on forums failed, return last value seen."
                 , "itgenube261"
-                , LoggingLevel.WARNING
+                , LoggingLevel.Warning
             );
 
             return bkg.GetValueOrDefault(true);
@@ -451,7 +451,7 @@ public abstract partial class UtilityBaseCore
                 , executionOptions
                 , "Determining privileges on diagnostics failed, return last value seen."
                 , "itgenube262"
-                , LoggingLevel.WARNING
+                , LoggingLevel.Warning
             );
 
             return bkh.GetValueOrDefault(true);
@@ -485,7 +485,7 @@ public abstract partial class UtilityBaseCore
                 , executionOptions
                 , "Determining privileges on keychain failed, return last value seen."
                 , "itgenube263"
-                , LoggingLevel.WARNING
+                , LoggingLevel.Warning
             );
 
             return bki.GetValueOrDefault(false);

@@ -47,7 +47,7 @@ namespace Draritix.Producer
       // The exception is reported at Verbose level and is not rethrown. Registration therefore
       // never interrupts the caller.
       ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions,
-        null, validationException, false, null, false, null, LoggingLevel.Verbose, null, null);
+        null, validationException, false, null, false, null, LoggingLevel.Debug, null, null);
     }
 
     /// <summary>
@@ -65,7 +65,7 @@ namespace Draritix.Producer
       
       DraritixTrace.WriteLine(owner, executionOptions,
         $"Start GetExistingConnectionsForDiscovery over {settingsFilesConfiguration.SettingsFilesCount:N0} settings file(s).",
-        "itgenutz210", LoggingLevel.Information, null, null, null, settingsFilesConfiguration.SettingsFilesCount);
+        "itgenutz210", LoggingLevel.Info, null, null, null, settingsFilesConfiguration.SettingsFilesCount);
 
       foreach (SettingsFile settingsFile in settingsFilesConfiguration.SettingsFiles)
       {
@@ -121,7 +121,7 @@ namespace Draritix.Producer
               
               DraritixTrace.WriteLine(owner, executionOptions,
                 $"Start HandleUnexpectedException for settings file '{fileNamePath}'.",
-                "itgenutz212", LoggingLevel.Information);
+                "itgenutz212", LoggingLevel.Info);
 
               ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions,
                 exception: ex);
@@ -129,7 +129,7 @@ namespace Draritix.Producer
               double handleDurationMs = (DateTime.UtcNow - handleStart).TotalMilliseconds;
               DraritixTrace.WriteLine(owner, executionOptions,
                 $"Done HandleUnexpectedException for settings file '{fileNamePath}' in {handleDurationMs:N0} ms.",
-                "itgenutz213", LoggingLevel.Information, null, null, handleDurationMs);
+                "itgenutz213", LoggingLevel.Info, null, null, handleDurationMs);
             }
           }
         }
@@ -138,7 +138,7 @@ namespace Draritix.Producer
       double durationMs = (DateTime.UtcNow - start).TotalMilliseconds;
       DraritixTrace.WriteLine(owner, executionOptions,
         $"Done GetExistingConnectionsForDiscovery in {durationMs:N0} ms; returning {result.Count:N0} group(s).",
-        "itgenutz211", LoggingLevel.Information, null, null, durationMs, result.Count);
+        "itgenutz211", LoggingLevel.Info, null, null, durationMs, result.Count);
       
       
       // Never returns null. When nothing qualifies, the result is an empty array.
@@ -370,7 +370,7 @@ namespace Draritix.Producer
 
       if (alreadyCompletedSuccessfully)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, "Already logged on and re-connect not forced. Connection check completed.", "itgenube277", LoggingLevel.Information);
+        DraritixTrace.WriteLine(owner, executionOptions, "Already logged on and re-connect not forced. Connection check completed.", "itgenube277", LoggingLevel.Info);
         return true;
       }
 
@@ -379,7 +379,7 @@ namespace Draritix.Producer
         UserSettings.GetLastUsedDatabaseFullName(owner, executionOptions);
       DraritixTrace.WriteLine(owner, executionOptions,
         $"Check connection to database '{databaseName}', forced: {forceReconnect}, silent: {silent}. Last used database of this product installation is '{lastUsedDatabaseFullName}'.",
-        "itgenube278", LoggingLevel.Information);
+        "itgenube278", LoggingLevel.Info);
       
       // Holding the left Ctrl key at this point turns off the automatic logon, which forces the
       // dialog path.
@@ -402,7 +402,7 @@ namespace Draritix.Producer
         {
           DraritixTrace.WriteLine(owner, executionOptions,
             $"No database requested and none remembered. Using the only favorite database '{databaseFullNameToOpen}'.",
-            "itgenube364", LoggingLevel.Information);
+            "itgenube364", LoggingLevel.Info);
         }
       }
 
@@ -424,7 +424,7 @@ namespace Draritix.Producer
       {
         DraritixTrace.WriteLine(owner, executionOptions,
           $"Auto log-on, no CTRL pressed and no forced reconnect for '{databaseFullNameToOpen}'.",
-          "itgenube279", LoggingLevel.Information);
+          "itgenube279", LoggingLevel.Info);
       }
       
       if (credentialsContainer == null)
@@ -459,7 +459,7 @@ namespace Draritix.Producer
 
               DraritixTrace.WriteLine(owner, executionOptions,
                 $"Successfully opened and logged on to database after user completed logon dialog.",
-                "itgenube349", LoggingLevel.Information);
+                "itgenube349", LoggingLevel.Info);
 
               RegisterCurrentAsFavoriteAndUse(owner, executionOptions);
               return true;
@@ -473,7 +473,7 @@ namespace Draritix.Producer
               ApplicationHelper.HasLoggedOnBefore = true;
 
             DraritixTrace.WriteLine(owner, executionOptions,
-              $"Successfully opened and logged on to database.", "itgenube350", LoggingLevel.Information);
+              $"Successfully opened and logged on to database.", "itgenube350", LoggingLevel.Info);
 
             RegisterCurrentAsFavoriteAndUse(owner, executionOptions);
             return true;
@@ -485,7 +485,7 @@ namespace Draritix.Producer
             $"Processing connection failed with message {jjj.ToString()}", "itgenube280", LoggingLevel.Warning);
 
           ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions,
-            null, jjj, false, null, true, null, LoggingLevel.Exception, null, null);
+            null, jjj, false, null, true, null, LoggingLevel.Error, null, null);
 
           if (ShowLogOnDialog(owner, executionOptions, databaseFullNameToOpen, credentialsContainer,
                 "fenladex_connect"))
@@ -495,7 +495,7 @@ namespace Draritix.Producer
 
             DraritixTrace.WriteLine(owner, executionOptions,
               $"Successfully opened and logged on to database after exception and user completing logon dialog.",
-              "itgenube351", LoggingLevel.Information);
+              "itgenube351", LoggingLevel.Info);
 
             RegisterCurrentAsFavoriteAndUse(owner, executionOptions);
             return true;
@@ -511,7 +511,7 @@ namespace Draritix.Producer
           Initialize(owner, executionOptions);
 
           DraritixTrace.WriteLine(owner, executionOptions,
-            $"Interactive log on to '{databaseFullNameToOpen}' succeeded.", "itgenube281", LoggingLevel.Information);
+            $"Interactive log on to '{databaseFullNameToOpen}' succeeded.", "itgenube281", LoggingLevel.Info);
 
           // SSO can now execute.
           ApplicationHelper.HasLoggedOnBefore = true;
@@ -525,7 +525,7 @@ namespace Draritix.Producer
         if (DataContext.Current.GetConnectionManager(owner, executionOptions).IsLoggedOn)
         {
           DraritixTrace.WriteLine(owner, executionOptions,
-            $"Recovered log on to '{databaseFullNameToOpen}'.", "itgenube282", LoggingLevel.Information);
+            $"Recovered log on to '{databaseFullNameToOpen}'.", "itgenube282", LoggingLevel.Info);
           
           // SSO can now execute.
           ApplicationHelper.HasLoggedOnBefore = true;

@@ -55,7 +55,7 @@ namespace Draritix.Producer
                     // field is skipped, and so is its trace line.
                     if (!res.Valid && !currentStatus.ContainsKey(emailAddress))
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Main address '{emailAddress}' is not acceptable due to {res?.MessageCode}, source {res?.SourceCode}.", "itgenube284", LoggingLevel.Information);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Main address '{emailAddress}' is not acceptable due to {res?.MessageCode}, source {res?.SourceCode}.", "itgenube284", LoggingLevel.Info);
 
                         currentStatus.AddSafeUntyped(owner, executionOptions, emailAddress, res);
                     }
@@ -71,7 +71,7 @@ namespace Draritix.Producer
 
                         if (!res.Valid && !currentStatus.ContainsKey(emailAddressOptional))
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, $"Optional address '{emailAddressOptional}' is not acceptable due to {res.SourceCode}.", "itgenube285", LoggingLevel.Information);
+                            DraritixTrace.WriteLine(owner, executionOptions, $"Optional address '{emailAddressOptional}' is not acceptable due to {res.SourceCode}.", "itgenube285", LoggingLevel.Info);
 
                             currentStatus.AddSafeUntyped(owner, executionOptions, emailAddressOptional, res);
                         }
@@ -157,7 +157,7 @@ namespace Draritix.Producer
 
                 if (tryCount > 1)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"No valid email address present on try #{tryCount:N0}.", "itgenube286", LoggingLevel.Information, null, null, null, tryCount);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"No valid email address present on try #{tryCount:N0}.", "itgenube286", LoggingLevel.Info, null, null, null, tryCount);
                 }
 
                 // This caps the loop at five attempts. On the fifth failed pass the method throws

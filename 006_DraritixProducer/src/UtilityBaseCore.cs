@@ -137,7 +137,7 @@ namespace Draritix.Producer
             } catch (Exception ex) {
                 DraritixTrace.WriteLine(bootOwner, bootExecutionOptions,
                     $"Registration of the helpers on first use of the utility failed with: {ex}. Continue; the next registration raises it again.",
-                    "itgenube451", LoggingLevel.Verbose, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    "itgenube451", LoggingLevel.Debug, null, null, null, null, LoggingTags.ExceptionHandlingTags);
             }
         }
 
@@ -401,7 +401,7 @@ namespace Draritix.Producer
             // AggregateException under a translated heading, so one report lists them all.
             if (initializationExceptions.Count == 1) {
                 HandleUnexpectedExceptionStatic(globalState, executionOptions, null, initializationExceptions[index: 0], userInteraction, includeApplicationLog: false,
-                                                additionalDiagnosticsFileArchiveList: null, thisIsAStartUpError: true, operationMetricsAssemblyInfoList: default, LoggingLevel.Severe, null);
+                                                additionalDiagnosticsFileArchiveList: null, thisIsAStartUpError: true, operationMetricsAssemblyInfoList: default, LoggingLevel.Failure, null);
             } else if (initializationExceptions.Count > 0) {
                 // Translations are used only if the helper has already been resolved, so reporting
                 // a start-up error never triggers resolving it. Without it, the English default
@@ -418,7 +418,7 @@ namespace Draritix.Producer
 
                 HandleUnexpectedExceptionStatic(globalState, executionOptions, null,
                                                 new AggregateException(initializationError, initializationExceptions), userInteraction, includeApplicationLog: false,
-                                                additionalDiagnosticsFileArchiveList: null, thisIsAStartUpError: true, operationMetricsAssemblyInfoList: default, LoggingLevel.Severe, null);
+                                                additionalDiagnosticsFileArchiveList: null, thisIsAStartUpError: true, operationMetricsAssemblyInfoList: default, LoggingLevel.Failure, null);
             }
 
             // Connects the data context's error handling to central logging, to the user-facing

@@ -1,4 +1,3 @@
-using Draritix.Basics.Factories;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

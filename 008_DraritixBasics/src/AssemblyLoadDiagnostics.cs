@@ -7,6 +7,7 @@ using System.Runtime;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.Json;
+using Draritix.Data;
 
 namespace Draritix.Basics;
 
@@ -175,7 +176,7 @@ public static partial class AssemblyLoadDiagnostics
                 executionOptions,
                 $"The file name '{fileName}' of a load failure is no assembly name: {exception}.",
                 "itgenete036",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 null,
                 null,

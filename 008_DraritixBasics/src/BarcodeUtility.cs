@@ -123,7 +123,7 @@ namespace Draritix.Basics
                         QRCodeGenerator qrGenerator = new QRCodeGenerator();
                         QRCodeData      qrCodeData;
                         qrCodeData = qrGenerator.CreateQrCode(text, QRCodeGenerator.ECCLevel.Q);
-                        QRCode qrCode = new QRCode(qrCodeData);
+                        QRCoder.QRCode qrCode = new QRCoder.QRCode(qrCodeData);
                         // 20 is the pixel size of each module, so a 25-module symbol gives a
                         // 500-pixel-wide image.
                         return qrCode.GetGraphic(20);

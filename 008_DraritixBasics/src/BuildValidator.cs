@@ -72,7 +72,7 @@ public static class BuildValidator
     {
         if (assembly == null)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, "No assembly provided to validate.", "itgenbvr008", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, "No assembly provided to validate.", "itgenbvr008", LoggingLevel.Debug);
 
             return;
         }
@@ -91,7 +91,7 @@ public static class BuildValidator
 
         // The lock is per location, so different assemblies can be validated at the same time
         // while the same assembly is validated once.
-        var lck = LocationValidatedLock(owner, executionOptions).GetLock(owner, executionOptions, locationType: "Static", location: location);
+        var lck = LocationValidatedLock(owner, executionOptions).GetLock(owner, executionOptions, null, "Static", location, null, null, null, null, null, null);
 
         try
         {
@@ -202,7 +202,7 @@ public static class BuildValidator
                 // strictly in the past fails.
                 if (assemblyInfo.ExpirationDateUtc < DateTime.UtcNow)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, issueMessage, "itgenbvr002", LoggingLevel.Production);
+                    DraritixTrace.WriteLine(owner, executionOptions, issueMessage, "itgenbvr002", LoggingLevel.Info);
 
                     throw new DraritixLicenceException(
                         owner,
@@ -225,7 +225,7 @@ public static class BuildValidator
             // membership check below only runs when a domain is known.
             if (!string.IsNullOrEmpty(assemblyInfo.WindowsDomains) && string.IsNullOrEmpty(loggedInUserDomain))
             {
-                DraritixTrace.WriteLine(owner, executionOptions, issueMessage, "itgenbvr003", LoggingLevel.Production);
+                DraritixTrace.WriteLine(owner, executionOptions, issueMessage, "itgenbvr003", LoggingLevel.Info);
 
                 throw new DraritixLicenceException(
                     owner,
@@ -249,7 +249,7 @@ public static class BuildValidator
 
                 if (!string.IsNullOrEmpty(loggedInUserDomain) && !possibleDomains.Contains(loggedInUserDomain, StringComparer.InvariantCultureIgnoreCase))
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, issueMessage, "itgenbvr004", LoggingLevel.Production);
+                    DraritixTrace.WriteLine(owner, executionOptions, issueMessage, "itgenbvr004", LoggingLevel.Info);
 
                     throw new DraritixLicenceException(
                         owner,
@@ -275,7 +275,7 @@ public static class BuildValidator
                 // must carry the domain part to match.
                 if (!possibleUsers.Contains(DeviceInfoUtility.UserLogonCodeWithDomain, StringComparer.InvariantCultureIgnoreCase))
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, issueMessage, "itgenbvr005", LoggingLevel.Production);
+                    DraritixTrace.WriteLine(owner, executionOptions, issueMessage, "itgenbvr005", LoggingLevel.Info);
 
                     throw new DraritixLicenceException(
                         owner,
@@ -313,7 +313,7 @@ public static class BuildValidator
             // the current culture; no comma list applies here.
             if (!string.IsNullOrEmpty(assemblyInfo.HostName) && !string.Equals(assemblyInfo.HostName, DeviceInfoUtility.MachineNameFull, StringComparison.CurrentCultureIgnoreCase))
             {
-                DraritixTrace.WriteLine(owner, executionOptions, issueMessage, "itgenbvr006", LoggingLevel.Production);
+                DraritixTrace.WriteLine(owner, executionOptions, issueMessage, "itgenbvr006", LoggingLevel.Info);
 
                 throw new DraritixLicenceException(
                     owner,
@@ -330,7 +330,7 @@ public static class BuildValidator
                 );
             }
 
-            DraritixTrace.WriteLine(owner, executionOptions, "Successfully validated: " + issueMessage, "itgenbvr007", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, "Successfully validated: " + issueMessage, "itgenbvr007", LoggingLevel.Debug);
 
             // Recorded only after all checks passed, so the fast paths skip only successful
             // locations.

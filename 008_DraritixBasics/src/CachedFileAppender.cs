@@ -1222,9 +1222,12 @@ namespace Draritix.Basics
                                       .Delay(owner,
                                              executionOptions,
                                              TimeSpan.FromMilliseconds(delayMs),
-                                             messageCodeId: "itgencfr025",
-                                             operation: "flush file",
-                                             writeLineCounterLoadedAdded: ++writeLineCacheCounter)
+                                             CancellationToken.None,
+                                             messageCodeOrigin: "itgencfr025",
+                                             descriptionOrigin: "flush file",
+                                             partitionCode: null,
+                                             tableName: null,
+                                             consecutiveSleeps: ++writeLineCacheCounter)
                                       .ConfigureAwait(false);
 
                                 // The time-based flush may also switch parts. asyncDelayInProgress
@@ -1404,7 +1407,7 @@ namespace Draritix.Basics
                                                 ExecutionOptions executionOptions,
                                                 string msgCode,
                                                 string msg,
-                                                LoggingLevel loggingLevel = LoggingLevel.Information,
+                                                LoggingLevel loggingLevel = LoggingLevel.Info,
                                                 DateTime? occurredUtc = null,
                                                 string naturalKey = null,
                                                 double? durationMs = null,

@@ -156,14 +156,14 @@ public static class ClipboardGuard
 
         // This runs without the lock, the watchdog or the abandoned check, and only its answer is
         // logged.
-        var result = HardwareInfo.ClipboardContainsText();
+        var result = ClipboardStateUtility.IsClipboardTextAvailable();
 
         DraritixTrace.WriteLine(owner, executionOptions,
             "The clipboard " +
             (result ? "holds" : "holds no") +
             " text (answered from the formats of the clipboard, without asking its owner).",
             messageCode,
-            LoggingLevel.DEBUG,
+            LoggingLevel.Debug,
             null, null, null,
             result ? 1 : 0);
 
@@ -479,9 +479,9 @@ public static class ClipboardGuard
         }
 
         DraritixTrace.WriteLine(operation.Owner, operation.ExecutionOptions,
-            $"The clipboard {operation.KindName} of '{operation.MessageCode}' (operation {operation.Id:N0}) is refused: {count:N0} earlier clipboard operation(s) did not return and are abandoned, so the clipboard is not answering. The oldest is the {blocker.KindName} of '{blocker.MessageCode}' (operation {blocker.Id:N0}) on thread {blocker.Thread?.ManagedThreadId:N0}, stuck for {blocker.ElapsedMilliseconds:N0} ms. {HardwareInfo.GetMemoryInfo()}",
+            $"The clipboard {operation.KindName} of '{operation.MessageCode}' (operation {operation.Id:N0}) is refused: {count:N0} earlier clipboard operation(s) did not return and are abandoned, so the clipboard is not answering. The oldest is the {blocker.KindName} of '{blocker.MessageCode}' (operation {blocker.Id:N0}) on thread {blocker.Thread?.ManagedThreadId:N0}, stuck for {blocker.ElapsedMilliseconds:N0} ms. {ClipboardStateUtility.DescribeClipboardState()}",
             "itgencpb004",
-            LoggingLevel.ERROR,
+            LoggingLevel.Error,
             null, null, blocker.ElapsedMilliseconds,
             count,
             LoggingTags.ExceptionHandlingTags,
@@ -499,9 +499,9 @@ public static class ClipboardGuard
         var blocker = current;
 
         DraritixTrace.WriteLine(operation.Owner, operation.ExecutionOptions,
-            $"The clipboard {operation.KindName} of '{operation.MessageCode}' (operation {operation.Id:N0}) is refused: it waited {operation.AbandonAfter.TotalMilliseconds:N0} ms for the clipboard operation before it, which is the {blocker?.KindName} of '{blocker?.MessageCode}' (operation {blocker?.Id:N0}) and has been running for {blocker?.ElapsedMilliseconds:N0} ms. {HardwareInfo.GetMemoryInfo()}",
+            $"The clipboard {operation.KindName} of '{operation.MessageCode}' (operation {operation.Id:N0}) is refused: it waited {operation.AbandonAfter.TotalMilliseconds:N0} ms for the clipboard operation before it, which is the {blocker?.KindName} of '{blocker?.MessageCode}' (operation {blocker?.Id:N0}) and has been running for {blocker?.ElapsedMilliseconds:N0} ms. {ClipboardStateUtility.DescribeClipboardState()}",
             "itgencpb005",
-            LoggingLevel.ERROR,
+            LoggingLevel.Error,
             null, null, operation.ElapsedMilliseconds,
             null,
             LoggingTags.ExceptionHandlingTags,
@@ -524,7 +524,7 @@ public static class ClipboardGuard
             : $"Read from the clipboard requested (operation {operation.Id:N0}).";
 
         DraritixTrace.WriteLine(operation.Owner, operation.ExecutionOptions, message, operation.MessageCode,
-            LoggingLevel.INFO,
+            LoggingLevel.Info,
             null, null, null,
             operation.Characters,
             null,
@@ -546,7 +546,7 @@ public static class ClipboardGuard
         DraritixTrace.WriteLine(operation.Owner, operation.ExecutionOptions,
             $"The clipboard {operation.KindName} of '{operation.MessageCode}' (operation {operation.Id:N0}) waited {operation.ElapsedMilliseconds:N0} ms for the clipboard operation before it, the {blocker?.KindName} of '{blocker?.MessageCode}' (operation {blocker?.Id:N0}).",
             "itgencpb008",
-            LoggingLevel.WARN,
+            LoggingLevel.Warning,
             null, null, operation.ElapsedMilliseconds,
             null,
             null,
@@ -558,9 +558,9 @@ public static class ClipboardGuard
     private static void LogSlow(ClipboardOperation operation)
     {
         DraritixTrace.WriteLine(operation.Owner, operation.ExecutionOptions,
-            $"The clipboard has not answered for {operation.ElapsedMilliseconds:N0} ms to the {operation.KindName} of '{operation.MessageCode}' (operation {operation.Id:N0}, {operation.Characters:N0} characters); waiting up to {operation.AbandonAfter.TotalMilliseconds:N0} ms. {HardwareInfo.GetMemoryInfo()}",
+            $"The clipboard has not answered for {operation.ElapsedMilliseconds:N0} ms to the {operation.KindName} of '{operation.MessageCode}' (operation {operation.Id:N0}, {operation.Characters:N0} characters); waiting up to {operation.AbandonAfter.TotalMilliseconds:N0} ms. {ClipboardStateUtility.DescribeClipboardState()}",
             "itgencpb002",
-            LoggingLevel.WARN,
+            LoggingLevel.Warning,
             null, null, operation.ElapsedMilliseconds,
             operation.Characters,
             null,
@@ -580,9 +580,9 @@ public static class ClipboardGuard
         var holder = thread == null ? "a task" : $"thread {thread.ManagedThreadId:N0} ({thread.ThreadState})";
 
         DraritixTrace.WriteLine(operation.Owner, operation.ExecutionOptions,
-            $"The clipboard did not answer within {operation.AbandonAfter.TotalMilliseconds:N0} ms to the {operation.KindName} of '{operation.MessageCode}' (operation {operation.Id:N0}, {operation.Characters:N0} characters). It is abandoned so that the application does not freeze; {holder} stays blocked in the clipboard, which is held by another process or one of its viewers. {AbandonedCount:N0} abandoned operation(s) now. {HardwareInfo.GetMemoryInfo()}",
+            $"The clipboard did not answer within {operation.AbandonAfter.TotalMilliseconds:N0} ms to the {operation.KindName} of '{operation.MessageCode}' (operation {operation.Id:N0}, {operation.Characters:N0} characters). It is abandoned so that the application does not freeze; {holder} stays blocked in the clipboard, which is held by another process or one of its viewers. {AbandonedCount:N0} abandoned operation(s) now. {ClipboardStateUtility.DescribeClipboardState()}",
             "itgencpb003",
-            LoggingLevel.ERROR,
+            LoggingLevel.Error,
             null, null, operation.ElapsedMilliseconds,
             operation.Characters,
             LoggingTags.ExceptionHandlingTags,
@@ -612,7 +612,7 @@ public static class ClipboardGuard
         DraritixTrace.WriteLine(operation.Owner, operation.ExecutionOptions,
             $"The abandoned clipboard {operation.KindName} of '{operation.MessageCode}' (operation {operation.Id:N0}) returned {reason} after {operation.ElapsedMilliseconds:N0} ms, {operation.AbandonAfter.TotalMilliseconds:N0} ms being the limit.{suspicion} {AbandonedCount:N0} abandoned operation(s) remain.",
             "itgencpb007",
-            LoggingLevel.WARN,
+            LoggingLevel.Warning,
             null, null, operation.ElapsedMilliseconds,
             operation.Characters,
             LoggingTags.ExceptionHandlingTags,
@@ -630,7 +630,7 @@ public static class ClipboardGuard
         DraritixTrace.WriteLine(operation.Owner, operation.ExecutionOptions,
             $"The clipboard {operation.KindName} of '{operation.MessageCode}' (operation {operation.Id:N0}, {operation.Characters:N0} characters) failed after {operation.ElapsedMilliseconds:N0} ms with: {exception}",
             "itgencpb006",
-            LoggingLevel.WARN,
+            LoggingLevel.Warning,
             null, null, operation.ElapsedMilliseconds,
             operation.Characters,
             LoggingTags.ExceptionHandlingTags,
@@ -644,7 +644,7 @@ public static class ClipboardGuard
         DraritixTrace.WriteLine(operation.Owner, operation.ExecutionOptions,
             $"The clipboard {operation.KindName} of '{operation.MessageCode}' (operation {operation.Id:N0}) completed in {operation.ElapsedMilliseconds:N0} ms.",
             "itgencpb001",
-            LoggingLevel.DEBUG,
+            LoggingLevel.Debug,
             null, null, operation.ElapsedMilliseconds,
             quantity ?? operation.Characters,
             null,

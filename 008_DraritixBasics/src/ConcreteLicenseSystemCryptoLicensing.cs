@@ -15,7 +15,7 @@ namespace Draritix.Basics;
 /// <summary>
 /// License system based on CryptoLicensing.
 /// </summary>
-partial class ConcreteLicenseSystemCryptoLicensing
+partial class CryptoLicensingLicenceSystem
     : ILicenceSystem
 {
     /// <summary>
@@ -39,19 +39,19 @@ partial class ConcreteLicenseSystemCryptoLicensing
     {
         // No licence result is held before a key has been checked, or after Cleanup, so there is
         // no licence information to report.
-        if (fqr == null)
+        if (licenseValidationResult == null)
         {
             return null;
         }
 
         // An invalid check result yields null rather than partially filled licence information, so
         // callers treat it the same as no licence at all.
-        if (!fqr.IsValid)
+        if (!licenseValidationResult.IsValid)
         {
             return null;
         }
 
-        return fqr.License;
+        return licenseValidationResult.License;
     }
 
     /// <summary>
@@ -190,7 +190,7 @@ partial class ConcreteLicenseSystemCryptoLicensing
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"The current license has expired on '{date}' (UTC).", "itgenlic807", LoggingLevel.WARNING, tags: LoggingTags.License);
+                DraritixTrace.WriteLine(owner, executionOptions, $"The current license has expired on '{date}' (UTC).", "itgenlic807", LoggingLevel.Warning, tags: LoggingTags.License);
             }
         }
 
@@ -209,7 +209,7 @@ partial class ConcreteLicenseSystemCryptoLicensing
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"The current license has no remaining usage days on '{date}' (UTC).", "itgenlic808", LoggingLevel.WARNING, tags: LoggingTags.License);
+                DraritixTrace.WriteLine(owner, executionOptions, $"The current license has no remaining usage days on '{date}' (UTC).", "itgenlic808", LoggingLevel.Warning, tags: LoggingTags.License);
             }
         }
 
@@ -223,7 +223,7 @@ partial class ConcreteLicenseSystemCryptoLicensing
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"The current license has no remaining unique usage days on '{date}' (UTC).", "itgenlic809", LoggingLevel.WARNING, tags: LoggingTags.License);
+                DraritixTrace.WriteLine(owner, executionOptions, $"The current license has no remaining unique usage days on '{date}' (UTC).", "itgenlic809", LoggingLevel.Warning, tags: LoggingTags.License);
             }
         }
 
@@ -270,22 +270,22 @@ partial class ConcreteLicenseSystemCryptoLicensing
             result.ToArray(),
             license.GetUserDataFieldValue("LicenseDescription", "#") ?? assemblyInfo?.LicenseDescription,
             licenseOriginText,
-            isTrial: isTrial,
+            isTrialLicense: isTrial,
             isFreemium: isFreemium,
-            isPublicData: isPublicData,
+            isOpenData: isPublicData,
             isUnpaid: isUnpaid,
             licensor: licensor,
             licensee: licensee,
             supporter: supporter,
             dealer: dealer,
-            constraints: usageConstraints,
-            details: details,
-            licensedModules: licensedModules
+            usageConstraints: usageConstraints,
+            detailsEntries: details,
+            licensedModuleCodes: licensedModules
         );
 
         // This must run after construction; the entries it adds end up in the list the LicenseInfo
         // already holds.
-        AddDetails(owner, executionOptions, license, result2, details);
+        AddLicenseDetails(owner, executionOptions, license, result2, details);
 
         return result2;
     }
@@ -721,14 +721,14 @@ partial class ConcreteLicenseSystemCryptoLicensing
         {
             // The result is cleared before the disposal that may throw, so GetLicenseInfo returns
             // null even when disposal fails.
-            fqr = null;
-            fqd?.Dispose();
-            fqd = null;
+            licenseValidationResult = null;
+            cryptoLicensing?.Dispose();
+            cryptoLicensing = null;
         }
         catch (Exception e)
         {
             // Cleanup never throws; a failure during disposal is only logged as a warning.
-            DraritixTrace.WriteLine(owner, executionOptions, $"During license monitor dispose: {e}.", "itgensln086", LoggingLevel.WARNING, tags: LoggingTags.License);
+            DraritixTrace.WriteLine(owner, executionOptions, $"During license monitor dispose: {e}.", "itgensln086", LoggingLevel.Warning, tags: LoggingTags.License);
         }
     }
 
@@ -747,7 +747,7 @@ partial class ConcreteLicenseSystemCryptoLicensing
     public void AddLicensePropertiesToException(GlobalState owner, ExecutionOptions executionOptions, Exception ex)
     {
         // Without a licence object the exception is left untouched.
-        if (fqd is { } cl)
+        if (cryptoLicensing is { } cl)
         {
             ex.Data!.AddOrKeepUntyped(owner, executionOptions, "draritix-license-status-code", cl.Status, false);
         }
@@ -834,7 +834,7 @@ partial class ConcreteLicenseSystemCryptoLicensing
             return false;
         }
 
-        return HasLicFeatureHelper(GetLicense(owner, executionOptions), licFeature.Value);
+        return HasLicFeatureHelper(OwnCryptoLicense(owner, executionOptions), licFeature.Value);
     }
 
     /// <summary>
@@ -914,7 +914,7 @@ partial class ConcreteLicenseSystemCryptoLicensing
     /// </returns>
     public bool IsProviderAllowed(GlobalState owner, ExecutionOptions executionOptions, string providerLicenseModule)
     {
-        return IsProviderAllowed(owner, executionOptions, fqd, providerLicenseModule);
+        return IsProviderAllowed(owner, executionOptions, cryptoLicensing, providerLicenseModule);
     }
 
     /// <summary>
@@ -1039,7 +1039,7 @@ partial class ConcreteLicenseSystemCryptoLicensing
     /// </returns>
     public int GetLicenseKeyMaximumLength(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return fpl;
+        return 16384;
     }
 
     private static char[] KEY_PART_SEPARATOR = new char[] { '-' };

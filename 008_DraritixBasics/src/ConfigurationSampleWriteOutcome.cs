@@ -16,7 +16,7 @@ public sealed class ConfigurationSampleWriteOutcome
   /// Internal, so only this library can create an outcome; the path and exception are null when
   /// they do not apply.
   /// </summary>
-  internal ConfigurationSampleWriteOutcome(ConfigurationSampleWriteResult result, string? path, Exception? exception)
+  internal ConfigurationSampleWriteOutcome(ConfigurationSampleWriteResult result, string? path, Exception? exception = null)
   {
     m_result = result;
     m_path = path;

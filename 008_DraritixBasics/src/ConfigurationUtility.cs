@@ -188,7 +188,7 @@ public class ConfigurationUtility
       string secretsFolder = Environment.GetEnvironmentVariable("DRARITIX_SECRETS_FOLDER") ?? "/run/secrets";
 
       // Order sets precedence, later wins: appsettings.json, then the environment file, then
-      // environment variables, then secret files. Both JSON files are optional, so their absence
+      // environment variables, then the command line, then secret files. Both JSON files are optional, so their absence
       // is no error.
       IConfigurationBuilder configurationBuilder =
         ConfigurationSources.AddDraritixSecretFiles(
@@ -196,7 +196,8 @@ public class ConfigurationUtility
             .SetBasePath(configurationFolder)
             .AddJsonFile(appsettingsFile, optional: true, reloadOnChange: true)
             .AddJsonFile(appsettingsMyEnvironmentFile, optional: true, reloadOnChange: true)
-            .AddEnvironmentVariables(),
+            .AddEnvironmentVariables()
+            .AddCommandLine(args ?? Array.Empty<string>()),
           secretsFolder);
 
       // Defaults are added after all other sources, so the builder lists them last.
@@ -276,7 +277,7 @@ public class ConfigurationUtility
       ValidationException vex = new ValidationException(owner, executionOptions, "itgencuy002",
         $"The application configuration file in '{configurationFolder}', '{appsettingsMyEnvironmentFile}' or 'appsettings.json', cannot be read.",
         "Follow the instructions on https://forums.vendor.example/t/appsettings-production-json/4754 to create this file.",
-        inner: ex2);
+        innerException: ex2);
       // Environment, file name and folder are attached so the error report shows where the search
       // happened.
       vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-config-get-environment", environmentName);

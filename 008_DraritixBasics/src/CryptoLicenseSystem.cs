@@ -15,7 +15,7 @@ using System.Diagnostics.Metrics;
 
 namespace Draritix.Basics
 {
-    internal partial class CryptoLicenseSystem : ILicenceSystem
+    internal partial class CryptoLicensingLicenceSystem : ILicenceSystem
     {
         private static void CryptoLicense_OnInitWebRequest(
             object sender,
@@ -36,7 +36,7 @@ namespace Draritix.Basics
                     executionOptions,
                     "Crypto license engine prepare web request (with proxy).",
                     "itgensln097",
-                    LoggingLevel.DEBUG,
+                    LoggingLevel.Debug,
                     traceTypes: LoggingTags.License
                     );
 
@@ -52,7 +52,7 @@ namespace Draritix.Basics
                     executionOptions,
                     "Crypto license engine prepare web request (without proxy).",
                     "itgensln017",
-                    LoggingLevel.DEBUG,
+                    LoggingLevel.Debug,
                     traceTypes: LoggingTags.License
                     );
             }
@@ -63,8 +63,8 @@ namespace Draritix.Basics
 
             // Records the UTC time of this attempt and counts it in fqq, for every request, with
             // or without a proxy.
-            i = DateTime.UtcNow;
-            fqq++;
+            lastInitWebRequestUtc = DateTime.UtcNow;
+            countInitWebRequest++;
         }
 
         public LicenseValidationResult? GetLastValidationResult(
@@ -72,7 +72,7 @@ namespace Draritix.Basics
             ExecutionOptions? executionOptions
             ) {
             // Returns the stored fqr as is. The result can be null.
-            return fqr;
+            return licenseValidationResult;
         }
     }
 }

@@ -66,7 +66,7 @@ public static partial class CustomerServiceClientUtility
                 requestPayload,
                 request.Iuid,
                 request.DataContainerId,
-                CreateAccessDeniedHandler(owner, executionOptions),
+                Me(owner, executionOptions),
                 true,
                 false,
                 cancellationToken,
@@ -79,7 +79,7 @@ public static partial class CustomerServiceClientUtility
             // A null or empty response body yields a null result together with status 200.
             AiIssueReportResponseV1 deserialized = string.IsNullOrEmpty(responsePayload)
                 ? null
-                : Assert<AiIssueReportResponseV1>(
+                : _deserializeObjectWithErrorDetail<AiIssueReportResponseV1>(
                     owner,
                     executionOptions,
                     responsePayload,
@@ -158,7 +158,7 @@ public static partial class CustomerServiceClientUtility
             AiIssueReportResponseV1 deserializedResponse;
             try
             {
-                deserializedResponse = Assert<AiIssueReportResponseV1>(
+                deserializedResponse = _deserializeObjectWithErrorDetail<AiIssueReportResponseV1>(
                     owner,
                     executionOptions,
                     responseBody,
@@ -247,7 +247,7 @@ public static partial class CustomerServiceClientUtility
             envelope.AddresseeUrl = servicePath;
         }
 
-        return await SendPackagedMessageToCustomerServiceAsync<RetrieveDataReplicatorMessagesRequest, RetrieveDataReplicatorMessagesResponse>(
+        return await PostEnvelopeMessageToCustomerServiceManagerAsync<RetrieveDataReplicatorMessagesRequest, RetrieveDataReplicatorMessagesResponse>(
                 owner,
                 executionOptions,
                 manager,
@@ -505,8 +505,8 @@ public static partial class CustomerServiceClientUtility
                             owner,
                             executionOptions,
                             200,
-                            reportingMetricString: "itgencsy258",
-                            sleepCallingStack: "append local session I/O");
+                            messageCodeOrigin: "itgencsy258",
+                            descriptionOrigin: "append local session I/O", partitionCode: null, tableName: null, consecutiveSleeps: writeAttempts);
                 }
                 finally
                 {
@@ -564,7 +564,7 @@ public static partial class CustomerServiceClientUtility
         //
         if (delaySend == false)
         {
-            ActivatePackagedMessageCommunicationIfNeeded(
+            EnsureCustomerServiceThreadStarted(
                 owner,
                 executionOptions,
                 manager,

@@ -18,15 +18,15 @@ public static partial class CustomerServiceClientUtility
 
     private static Dictionary<string, DateTime> _lastJsonActionsLocalUtc = new Dictionary<string, DateTime>(512);
     
-    private static readonly object MyInfoLocker = new object();
+    private static readonly object apa = new object();
 
-    private static Dictionary<string, MyInfoResponse> _myInfo = new Dictionary<string, MyInfoResponse>(1);
+    private static Dictionary<string, MyInfoResponse> apb = new Dictionary<string, MyInfoResponse>(1);
     
     /// <summary>
     /// 256 separate lock objects so unrelated keys can be synchronized without sharing one lock; a
     /// caller must map each key to the same slot every time.
     /// </summary>
-    private static readonly object[] ObjectsSynchronize =
+    private static readonly object[] ape =
         Enumerable
             .Range(0, 256)
             .Select(n => new object())
@@ -35,7 +35,7 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// Keys compare ordinally, so two identifiers that differ only in case are cached separately.
     /// </summary>
-    private static readonly ConcurrentDictionary<string, CustomerServiceValidateResponse> ValidateResponses =
+    private static readonly ConcurrentDictionary<string, CustomerServiceValidateResponse> apf =
         new ConcurrentDictionary<string, CustomerServiceValidateResponse>(StringComparer.Ordinal);
 
 
@@ -58,9 +58,9 @@ public static partial class CustomerServiceClientUtility
     /// </summary>
     private static int _maxQueueSize = 250;
     private static string _previousLoginSession = null;
-    private static CookieContainer Cookies = new CookieContainer();
+    private static CookieContainer aqn = new CookieContainer();
 
-    private static ConcurrentQueue<ICustomerServiceEnvelope> _non_person_processed_queued_session_statistics =
+    private static ConcurrentQueue<ICustomerServiceEnvelope> queue =
         new ConcurrentQueue<ICustomerServiceEnvelope>();
 
 
@@ -72,7 +72,7 @@ public static partial class CustomerServiceClientUtility
     /// Fixed once when the class is first used and never updated, so it marks start time for the
     /// whole process.
     /// </summary>
-    private static readonly DateTime ApplicationHost = DateTime.UtcNow;
+    private static readonly DateTime aqv = DateTime.UtcNow;
 
 
 
@@ -91,7 +91,7 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// Initial and maximum count of one, so at most one sender holds it at a time.
     /// </summary>
-    private static readonly SemaphoreSlimInstrumented CustomerServiceSenderLocker =
+    private static readonly SemaphoreSlimInstrumented arb =
         new SemaphoreSlimInstrumented(
             CustomerServiceSenderTaskGlobalState,
             CustomerServiceSenderTaskExecutionOptions,
@@ -115,9 +115,9 @@ public static partial class CustomerServiceClientUtility
     /// Created once per process, so it differs on every start and cannot identify an installation
     /// across restarts.
     /// </summary>
-    private static readonly Guid _applicationGuid = Guid.NewGuid();
+    private static readonly Guid asd = Guid.NewGuid();
 
-    private static readonly string _defaultSessionIdentifier = $"BRIBETRA-{DefaultSessionUid}";
+    private static readonly string ase = $"BRIBETRA-{DefaultSessionUid}";
 
     private static NamedLock _customerServiceSenderLatch = null;
     private static readonly object SendBlocker = new object();
@@ -129,9 +129,9 @@ public static partial class CustomerServiceClientUtility
     private static ConcurrentBag<string> _transientPersonsSkipSending =
         new ConcurrentBag<string>();
 
-    private static ValidateResponse _lastValidateResponse = null;
+    private static ValidateResponse asj = null;
 
-    private static object _lastValidateResponseLocker = new object();
+    private static object ask = new object();
 
     /// <summary>
     /// Retrieves generic messages from the Cloud.
@@ -263,7 +263,7 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// Initial and maximum count of one, so queued messages are processed by one holder at a time.
     /// </summary>
-    private static readonly SemaphoreSlimInstrumented CustomerServiceMessagesProcessingLocker =
+    private static readonly SemaphoreSlimInstrumented sendSemaphore =
         new SemaphoreSlimInstrumented(
             CustomerServiceMessagesProcessingGlobalState,
             CustomerServiceMessagesProcessingExecutionOptions,
@@ -294,10 +294,10 @@ public static partial class CustomerServiceClientUtility
 
     private static object PersonsActionsLocker = new object();
 
-    private static ConcurrentBag<LoggedSessionIO> _pendingLoggedSessions =
+    private static ConcurrentBag<LoggedSessionIO> asv =
         new ConcurrentBag<LoggedSessionIO>();
 
-    private static ConcurrentBag<LoggedSessionIO> _processedLoggedSessions =
+    private static ConcurrentBag<LoggedSessionIO> asw =
         new ConcurrentBag<LoggedSessionIO>();
 
     /// <summary>
@@ -314,7 +314,7 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// Seconds between 'housekeeping'.
     /// </summary>
-    private static readonly TimeSpan HousekeepingTimerInterval = TimeSpan.FromSeconds(60);
+    private static readonly TimeSpan asy = TimeSpan.FromSeconds(60);
 
     /// <summary>
     /// Initial capacity of 80 KB, that is 81920 characters, to avoid regrowth for typical payloads.

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Draritix.Basics.CustomerService.Models.Errors;
-using Draritix.Basics.CustomerService.Models.Messages;
 
 using Microsoft.Net.Http.Headers;
 
@@ -171,7 +170,7 @@ public static partial class CustomerServiceClientUtility
     {
       DraritixTrace.WriteLine(owner, executionOptions,
         $"Web exception for async Customer Service: {webExceptionOriginal}", "itgencsy090",
-        LoggingLevel.Information, startedUtc: null, text3: null, duration: null, count3: null,
+        LoggingLevel.Info, startedUtc: null, text3: null, duration: null, count3: null,
         tags: LoggingTags.CustomerServiceLoggerTags, handlerId: webExceptionOriginal.GetNoExecutionOptionsHandlerId());
 
       var answeredMessageTranslated = HttpHelper.TryTranslateTransportFailure(owner, executionOptions, webExceptionOriginal);
@@ -214,7 +213,7 @@ public static partial class CustomerServiceClientUtility
           {
             // A body that is not valid JSON is logged as a warning and then handled as text
             // instead of replacing the HTTP error.
-            e = DeserializeObject<RootObject>(owner, executionOptions, body, BasicJsonUtility.DefaultJsonSerializerSettings);
+            e = _deserializeObjectWithErrorDetail<RootObject>(owner, executionOptions, body, BasicJsonUtility.DefaultJsonSerializerSettings);
           }
           catch (Exception)
           {
@@ -302,7 +301,7 @@ public static partial class CustomerServiceClientUtility
     catch (System.Net.Sockets.SocketException socketException)
     {
       DraritixTrace.WriteLine(owner, executionOptions,
-        $"Network socket exception for async Customer Service.", "itgencsy093", LoggingLevel.Information,
+        $"Network socket exception for async Customer Service.", "itgencsy093", LoggingLevel.Info,
         startedUtc: null, text3: null, duration: null, count3: null, tags: LoggingTags.CustomerServiceLoggerTags);
 
       socketException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-httphelper-post-socket-error-code",
@@ -329,7 +328,7 @@ public static partial class CustomerServiceClientUtility
     {
       // Runs for every outcome, including the missing user agent check only if it passed, since
       // that throw happens before the try.
-      RegisterTransferTime(wasSuccessful, (DateTime.UtcNow - started)
+      RegisterCallStatistics(wasSuccessful, (DateTime.UtcNow - started)
         .TotalMilliseconds);
 
       { var capture1 = (DateTime.UtcNow - started).TotalMilliseconds; DraritixTrace.WriteLine(owner, executionOptions, $"POST took {capture1:N0} ms on '{HttpHelper.AnonymizeUrlWhenExternal(owner, executionOptions, url)}'.", "itgencsy094", LoggingLevel.Debug, startedUtc: null, text3: null, duration: capture1, count3: null, tags: LoggingTags.CustomerServiceLoggerTags); };

@@ -7,11 +7,6 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using Draritix.Basics.Credits;
-using Draritix.MR;
-using Draritix.Types;
-using Draritix.Types.Serialization;
-using Draritix.Types.Validation;
 
 namespace Draritix.Basics
 {
@@ -20,13 +15,13 @@ namespace Draritix.Basics
         /// <summary>
         ///     Sends a batch of messages to Customer Service.
         /// </summary>
-        /// <param name="manager">The DbConnection which provides the context for the send.</param>
+        /// <param name="manager">The provider manager which provides the context for the send.</param>
         /// <param name="forceSend">Boolean whether or not the send is forced.</param>
         /// <param name="waitTillDone">Boolean whether or not to wait for de delivery is ready.</param>
         /// <param name="maxWaitMs">Maximum wait in ms if waiting till done.</param>
         /// <param name="context">Description of the context in which the send takes place.</param>
         /// <param name="cancellationToken">Cancellation token.</param>
-        public static async Task SendCustomerServiceMessagesAsync(GlobalState owner, ExecutionOptions executionOptions, DbConnection manager, bool forceSend,
+        public static async Task SendCustomerServiceMessagesAsync(GlobalState owner, ExecutionOptions executionOptions, IBasicProviderManager manager, bool forceSend,
             bool waitTillDone, long maxWaitMs, string context, CancellationToken cancellationToken)
         {
             // Counters for the closing trace: session I/Os completed from the cache, kept for a
@@ -42,7 +37,7 @@ namespace Draritix.Basics
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
                         "Prepare to process queued Customer Service messages. Waiting for other handlers to complete.", "itgencsy095",
-                        LoggingLevel.DEVELOP, null, null, null, null,
+                        LoggingLevel.Debug, null, null, null, null,
                         LoggingTags.CustomerServiceLoggerTags);
                     DraretroUtility.GetDraretro(owner, executionOptions);
 
@@ -57,7 +52,7 @@ namespace Draritix.Basics
                     lastSendStartedUtc = DateTime.UtcNow;
 
                     DraritixTrace.WriteLine(owner, executionOptions,
-                        "Processing queued Customer Service messages.", "itgencsy096", LoggingLevel.DEVELOP,
+                        "Processing queued Customer Service messages.", "itgencsy096", LoggingLevel.Debug,
                         null, null, null, null,
                         LoggingTags.CustomerServiceLoggerTags);
 
@@ -67,7 +62,7 @@ namespace Draritix.Basics
                         {
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"Start forced processing of message queue within context '{context}' with {queue.Count:N0} entries during at most {30000:N0} ms.",
-                                "itgencsy097", LoggingLevel.DEVELOP, null, null, null, null,
+                                "itgencsy097", LoggingLevel.Debug, null, null, null, null,
                                 LoggingTags.CustomerServiceLoggerTags,
                                 null, null, null, null, null,
                                 null, null, null, null, null, null, null, null, null, null,
@@ -178,13 +173,13 @@ namespace Draritix.Basics
 
                                                 DraritixTrace.WriteLine(owner, executionOptions,
                                                     $"Send envelope '{toSendEnvelope.Id}' with messages of type '{toSendEnvelope.Message?.GetType().Name}' created at {toSendEnvelope.CreatedUtc} (UTC), delay after earliest delivery moment is {delayAfterReadyMs:N0} ms. Context '{context}' ({estimatedSizeBytes:N0} bytes).", "itgencsy104",
-                                                    LoggingLevel.DEVELOP, null, null, delayAfterReadyMs, estimatedSizeBytes,
+                                                    LoggingLevel.Debug, null, null, delayAfterReadyMs, estimatedSizeBytes,
                                                     LoggingTags.CustomerServiceLoggerTags);
 
                                                 // This send is synchronous. An exception from it is
                                                 // caught by the per-envelope handler below, so one
                                                 // failing envelope does not stop the loop.
-                                                SendPackagedMessageToCustomerService(owner, executionOptions, manager, toSendEnvelope.AddresseeUrl, toSendEnvelope.Message, toSendEnvelope.Iuid, toSendEnvelope.DataContainerId, toSendEnvelope.IsChangingCustomerServiceState, toSendEnvelope.IsRestartable);
+                                                SendMessageToCustomerServiceUrl(owner, executionOptions, manager, toSendEnvelope.AddresseeUrl, toSendEnvelope.Message, toSendEnvelope.Iuid, toSendEnvelope.DataContainerId, toSendEnvelope.IsChangingCustomerServiceState, toSendEnvelope.IsRestartable);
 
                                                 pSendCount++;
                                                 pSendEnvelopeSizeTotal += estimatedSizeBytes;
@@ -201,22 +196,22 @@ namespace Draritix.Basics
                                     {
                                         DraritixTrace.WriteLine(owner, executionOptions,
                                             $"Severe error. Could not process customer service envelopes {pSendCount:N0} due to {eLoop}. Context '{context}'.", "itgencsy105",
-                                            LoggingLevel.WARNING, null, null, null, pSendCount,
+                                            LoggingLevel.Warning, null, null, null, pSendCount,
                                             LoggingTags.CustomerServiceLoggerTags);
 
                                         pSendErrorCount++;
                                         pSendErrorEnvelopeSizeTotal += estimatedSizeBytes;
 
-                                        // Retry either puts the envelope back into
+                                        // BackupBodyEnvelope either puts the envelope back into
                                         // pToRetryEnvelopes or refuses it. The trace says a
                                         // refusal means the 3 attempts are used up, and the
                                         // envelope is then dropped for good.
-                                        if (!Retry(toSendEnvelope, pToRetryEnvelopes))
+                                        if (!BackupBodyEnvelope(toSendEnvelope, pToRetryEnvelopes))
                                         {
                                             DraritixTrace.WriteLine(owner, executionOptions,
                                                 $"Removed envelope '{toSendEnvelope.Id}' for failing to be sent successfully within the maximum number of {3:N0} attempts ({estimatedSizeBytes:N0} bytes).",
                                                 "itgencsy106",
-                                                LoggingLevel.WARNING, null, null, null, estimatedSizeBytes,
+                                                LoggingLevel.Warning, null, null, null, estimatedSizeBytes,
                                                 LoggingTags.CustomerServiceLoggerTags);
                                         }
                                     }
@@ -231,7 +226,7 @@ namespace Draritix.Basics
                                     {
                                         DraritixTrace.WriteLine(owner, executionOptions,
                                             $"Breaking execution (1). Sending messages took {sinceSendStartedMs:N0} ms, which is longer than {30000:N0} ms ({estimatedSizeBytes:N0} bytes).", "itgencsy107",
-                                            LoggingLevel.WARNING, null, null, sinceSendStartedMs, null,
+                                            LoggingLevel.Warning, null, null, sinceSendStartedMs, null,
                                             LoggingTags.CustomerServiceLoggerTags);
 
                                         break;
@@ -242,7 +237,7 @@ namespace Draritix.Basics
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions,
                                     $"{queue.Count:N0} customer service envelopes left to process after processing {pSendCount:N0} simple envelopes in context '{context}'.", "itgencsy108",
-                                    LoggingLevel.DEVELOP, null, null, null, queue.Count,
+                                    LoggingLevel.Debug, null, null, null, queue.Count,
                                     LoggingTags.CustomerServiceLoggerTags);
                             }
 
@@ -272,11 +267,11 @@ namespace Draritix.Basics
                                         DraritixTrace.WriteLine(owner, executionOptions,
                                             $"Not sending aggregated logging messages. Threshold of {25:N0} logging messages is more than {pLoggingMessages.Count:N0} messages queued. Threshold of {30000:N0} ms buffering is more than {sinceSendStartedMs:N0} ms sofar. Threshold of {10000000:N0} bytes payload. Context '{context}'.",
                                             "itgencsy109",
-                                            LoggingLevel.DEVELOP, null, null, null, null,
+                                            LoggingLevel.Debug, null, null, null, null,
                                             LoggingTags.CustomerServiceLoggerTags);
 
                                         // These are put back for retry without going through
-                                        // Retry, so holding them back does not use up any of their
+                                        // BackupBodyEnvelope, so holding them back does not use up any of their
                                         // attempts.
                                         pToRetryEnvelopes.AddRange(pLoggingMessages.Select(i => i.Item1));
                                     }
@@ -293,7 +288,7 @@ namespace Draritix.Basics
                                             DraritixTrace
                                                 .WriteLine(owner, executionOptions,
                                                     $"Sending {pLoggingMessages.Count:N0} aggregated logging messages with approximately {sizeAggregatedLoggingMessagesBytes:N0} bytes. Context '{context}'.",
-                                                    "itgencsy110", LoggingLevel.DEVELOP, null, null, null, pLoggingMessages.Count,
+                                                    "itgencsy110", LoggingLevel.Debug, null, null, null, pLoggingMessages.Count,
                                                     LoggingTags.CustomerServiceLoggerTags);
 
                                             string addresseeUrlEvent =
@@ -326,10 +321,10 @@ namespace Draritix.Basics
                                                 bool isFirst = true;
                                                 string? hasReason = null;
                                                 // Read again for every batch. A failure lowers
-                                                // customerServiceLogBatchSize through
-                                                // LowerCustomerServiceLogBatchSize, and later
+                                                // aqb through
+                                                // AdjustmentOnHttpException, and later
                                                 // batches then use the smaller value.
-                                                int maximumBatchSize = customerServiceLogBatchSize;
+                                                int maximumBatchSize = aqb;
 
                                                 while (stayInLoop)
                                                 {
@@ -464,10 +459,10 @@ namespace Draritix.Basics
                                                             {
                                                                 reasons =
                                                                     $"the batch has {toSendLoggingMessages.Count:N0} messages, which reaches the maximum of {maximumBatchSize:N0}" +
-                                                                    (customerServiceLogBatchSizeLoweredReason ==
+                                                                    (aqc ==
                                                                      null
                                                                          ? String.Empty
-                                                                         : $", lowered from {250:N0} after {customerServiceLogBatchSizeLoweredReason}");
+                                                                         : $", lowered from {250:N0} after {aqc}");
                                                             }
                                                             else
                                                             {
@@ -491,7 +486,7 @@ namespace Draritix.Basics
                                                         DraritixTrace.WriteLine(owner, executionOptions,
                                                             $"Outbound batch closed at {toSendLoggingMessages.Count:N0} logging messages and approximately {toSendPayloadSizeBytes:N0} bytes since {hasReason}. {toSend.Count:N0} messages wait for the next batch. Context '{context}'.",
                                                             "itgencsy314",
-                                                            LoggingLevel.DEVELOP, null, null, null, toSendLoggingMessages.Count,
+                                                            LoggingLevel.Debug, null, null, null, toSendLoggingMessages.Count,
                                                             LoggingTags.CustomerServiceLoggerTags);
                                                     }
                                                 }
@@ -525,7 +520,7 @@ namespace Draritix.Basics
 
                                                         DateTime sentAtUtc = DateTime.UtcNow;
 
-                                                        var answer = SendPackagedMessageToCustomerService(
+                                                        var answer = SendMessageToCustomerServiceUrl(
                                                             owner, executionOptions, manager,
                                                             addresseeUrlEvent,
                                                             customerServiceLoggingMessagesRequest,
@@ -549,7 +544,7 @@ namespace Draritix.Basics
                                                         {
                                                             var response =
                                                                 CustomerServiceClientUtility
-                                                                    .DeserializeCustomerServiceType<
+                                                                    ._deserializeObjectWithErrorDetail<
                                                                         CustomerServiceLoggingMessagesResponse
                                                                     >(owner, executionOptions, answer,
                                                                         BasicJsonUtility.DefaultJsonSerializerSettings);
@@ -572,7 +567,7 @@ namespace Draritix.Basics
 
                                                                     DraritixTrace.WriteLine(owner, executionOptions,
                                                                         $"{response.MessageCode} {response.MessageText} ({customerServiceResponseTimeMs:N0} ms, local {responseTimeMs:N0} ms, {response.RowsSuccessful:N0} rows, {toSendPayloadSizeBytes:N0} bytes successful).", "itgencsy111",
-                                                                        LoggingLevel.DEVELOP,
+                                                                        LoggingLevel.Debug,
                                                                         null, null,
                                                                         customerServiceResponseTimeMs,
                                                                         response.RowsSuccessful,
@@ -583,7 +578,7 @@ namespace Draritix.Basics
                                                                         DraritixTrace.WriteLine(owner, executionOptions,
                                                                             $"Warning, {response.RowsFailed} rows failed.",
                                                                             "itgencsy112",
-                                                                            LoggingLevel.WARNING,
+                                                                            LoggingLevel.Warning,
                                                                             null, null, null,
                                                                             response.RowsFailed,
                                                                             LoggingTags.CustomerServiceLoggerTags);
@@ -593,7 +588,7 @@ namespace Draritix.Basics
                                                                 {
                                                                     DraritixTrace.WriteLine(owner, executionOptions,
                                                                         $"Warning, Unknown answer '{messageCodeAnswer}': '{messageTextAnswer}' (local {responseTimeMs:N0} ms, {toSendPayloadSizeBytes:N0} bytes).", "itgencsy113",
-                                                                        LoggingLevel.WARNING,
+                                                                        LoggingLevel.Warning,
                                                                         null, null,
                                                                         responseTimeMs, null,
                                                                         LoggingTags.CustomerServiceLoggerTags);
@@ -603,7 +598,7 @@ namespace Draritix.Basics
                                                             {
                                                                 DraritixTrace.WriteLine(owner, executionOptions,
                                                                     $"Warning, unexpected answer (local {responseTimeMs:N0} ms, {toSendPayloadSizeBytes:N0} bytes).", "itgencsy303",
-                                                                    LoggingLevel.WARNING,
+                                                                    LoggingLevel.Warning,
                                                                     null, null,
                                                                     responseTimeMs, null,
                                                                     LoggingTags.CustomerServiceLoggerTags);
@@ -612,7 +607,7 @@ namespace Draritix.Basics
 
                                                         // Reached whenever the send did not throw, even when
                                                         // the answer was empty or unrecognised.
-                                                        RememberSuccessfullySend();
+                                                        AdjustmentOnNoHttpException();
                                                     }
                                                     catch (Exception e)
                                                     {
@@ -631,7 +626,7 @@ namespace Draritix.Basics
                                                         foreach (ICustomerServiceEnvelope toRetryEnvelope in toRetryEnvelopes)
                                                         {
                                                             bool canRetryEnvelope =
-                                                                Retry(toRetryEnvelope, pToRetryEnvelopes);
+                                                                BackupBodyEnvelope(toRetryEnvelope, pToRetryEnvelopes);
 
                                                             if (canRetryEnvelope)
                                                             {
@@ -648,14 +643,14 @@ namespace Draritix.Basics
                                                             // A failed batch lowers the maximum batch size for
                                                             // later sends. The reason is kept for the "lowered
                                                             // from 250" text in the batch-closing trace.
-                                                            LowerCustomerServiceLogBatchSize(owner, executionOptions, toSendLoggingMessages.Count, e);
+                                                            AdjustmentOnHttpException(owner, executionOptions, toSendLoggingMessages.Count, e);
                                                         }
 
                                                         DraritixTrace
                                                             .WriteLine(owner, executionOptions,
                                                                 $"Could not send a batch of {toSendLoggingMessages.Count:N0} aggregated logging messages ({toSendPayloadSizeBytes:N0} bytes) due to {e}. {retriedCount:N0} envelopes are sent again after {60:N0} s, {removedCount:N0} envelopes are removed. Context '{context}'.",
                                                                 "itgencsy316",
-                                                                LoggingLevel.WARNING,
+                                                                LoggingLevel.Warning,
                                                                 null, null, null,
                                                                 toRetryEnvelopes.Count,
                                                                 LoggingTags.CustomerServiceLoggerTags);
@@ -665,7 +660,7 @@ namespace Draritix.Basics
                                                             DraritixTrace.WriteLine(owner, executionOptions,
                                                                 $"Removed {removedCount:N0} envelopes with aggregated logging messages for failing to be sent successfully within the maximum number of {3:N0} attempts. Context '{context}'.",
                                                                 "itgencsy115",
-                                                                LoggingLevel.ERROR, null, null, null, removedCount,
+                                                                LoggingLevel.Error, null, null, null, removedCount,
                                                                 LoggingTags.CustomerServiceLoggerTags);
                                                         }
 
@@ -703,7 +698,7 @@ namespace Draritix.Basics
                                     .WriteLine(owner, executionOptions,
                                         $"Severe error. Could not process {pLoggingMessages.Count:N0} aggregated customer service logging envelopes due to {eOuter}. Context '{context}'.",
                                         "itgencsy114",
-                                        LoggingLevel.ERROR, null, null, null, pLoggingMessages.Count,
+                                        LoggingLevel.Error, null, null, null, pLoggingMessages.Count,
                                         LoggingTags.CustomerServiceLoggerTags);
 
                                 int removeCount = 0;
@@ -717,7 +712,7 @@ namespace Draritix.Basics
 
                                 foreach (ICustomerServiceEnvelope toRetryEnvelope in toRetryEnvelopes.ToList())
                                 {
-                                    bool canRetryEnvelope = Retry(toRetryEnvelope, pToRetryEnvelopes);
+                                    bool canRetryEnvelope = BackupBodyEnvelope(toRetryEnvelope, pToRetryEnvelopes);
 
                                     if (!canRetryEnvelope)
                                     {
@@ -730,7 +725,7 @@ namespace Draritix.Basics
                                     DraritixTrace.WriteLine(owner, executionOptions,
                                         $"Removed {removeCount:N0} envelopes with aggregated logging messages for failing to be sent successfully within the maximum number of {3:N0} attempts. Context '{context}'.",
                                         "itgencsy317",
-                                        LoggingLevel.ERROR,
+                                        LoggingLevel.Error,
                                         null, null, null,
                                         removeCount, LoggingTags.CustomerServiceLoggerTags);
                                 }
@@ -748,7 +743,7 @@ namespace Draritix.Basics
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions,
                                     $"Breaking execution (2). Effort took deliver messages took {ms:N0} ms, which exceeds threshold of {30000:N0} ms. Context '{context}'.", "itgencsy116",
-                                    LoggingLevel.WARNING, null, null, ms, null,
+                                    LoggingLevel.Warning, null, null, ms, null,
                                     LoggingTags.CustomerServiceLoggerTags);
                             }
 
@@ -768,7 +763,7 @@ namespace Draritix.Basics
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions,
                                         $"There are {queue.Count:N0} envelopes left in the outbound queue. Context '{context}'.",
-                                        "itgencsy117", LoggingLevel.DEVELOP,
+                                        "itgencsy117", LoggingLevel.Debug,
                                         null, null, null,
                                         queue.Count,
                                         LoggingTags.CustomerServiceLoggerTags);
@@ -777,7 +772,7 @@ namespace Draritix.Basics
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions,
                                     $"There are {queue.Count:N0} envelopes left in the outbound queue after processing {pSendCount:N0} envelopes, {pSendErrorCount:N0} envelopes ended with error. Context '{context}'.", "itgencsy118",
-                                    LoggingLevel.DEVELOP, null, null, null, queue.Count,
+                                    LoggingLevel.Debug, null, null, null, queue.Count,
                                     LoggingTags.CustomerServiceLoggerTags);
                             }
                         }
@@ -785,7 +780,7 @@ namespace Draritix.Basics
                         {
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"Message queue is empty. Context '{context}'.", "itgencsy119",
-                                LoggingLevel.DEVELOP, null, null, null, null,
+                                LoggingLevel.Debug, null, null, null, null,
                                 LoggingTags.CustomerServiceLoggerTags);
                         }
 
@@ -793,14 +788,14 @@ namespace Draritix.Basics
                          * Send session statistics at the same pace as customer service message and in the same execution thread.
                          */
                         IEnumerable<LoggedSessionIO>? toSendSessionGalvodor =
-                            CustomerServiceClientUtility.GetSessionIo(owner, executionOptions, DateTime.UtcNow);
+                            CustomerServiceClientUtility.GetDeliverableSessionIO(owner, executionOptions, DateTime.UtcNow);
 
                         // Session I/O is considered when new statistics exist or when entries wait
-                        // for the debug log. CheckSessionIoWait then decides whether enough have
+                        // for the debug log. ShouldMessagesBeSent then decides whether enough have
                         // piled up or enough time has passed.
                         int toSendSessionIoCount = toSendSessionGalvodor?.Count() ?? 0;
 
-                        if (toSendSessionIoCount > 0 || (sessionGalvodorToLog?.Any() ?? false))
+                        if (toSendSessionIoCount > 0 || (asw?.Any() ?? false))
                         {
                             bool sendSessionGalvodor;
                             int? sessionIoMaximumWaitS;
@@ -816,7 +811,7 @@ namespace Draritix.Basics
                             }
                             else
                             {
-                                sendSessionGalvodor = CheckSessionIoWait(owner, executionOptions, toSendSessionIoCount,
+                                sendSessionGalvodor = ShouldMessagesBeSent(owner, executionOptions, toSendSessionIoCount,
                                     DateTime.UtcNow, out int maximumWaitS, out int countNeeded, out sessionIoSendReason);
 
                                 sessionIoMaximumWaitS = maximumWaitS;
@@ -826,7 +821,7 @@ namespace Draritix.Basics
                                 {
                                     DraritixTrace.WriteLine(owner, executionOptions,
                                         $"Not sending {toSendSessionIoCount:N0} session I/O statistics: {countNeeded:N0} more than the {countUnresolvedAtLastProcess:N0} left by the previous send are needed to send on volume and the maximum of {maximumWaitS:N0} s since the previous send at {lastSendStartedForSessionIo:u} has not passed.",
-                                        "itgencsy310", LoggingLevel.DEVELOP, null, null, null, toSendSessionIoCount,
+                                        "itgencsy310", LoggingLevel.Debug, null, null, null, toSendSessionIoCount,
                                         LoggingTags.CustomerServiceLoggerTags);
                                 }
                             }
@@ -839,7 +834,7 @@ namespace Draritix.Basics
 
                                 // The statistics are read again here, after the wait check, so
                                 // anything that arrived in the meantime is included.
-                                if (CustomerServiceClientUtility.GetSessionIo(
+                                if (CustomerServiceClientUtility.GetDeliverableSessionIO(
                                         owner, executionOptions,
                                         now
                                     ) is
@@ -855,16 +850,16 @@ namespace Draritix.Basics
                                 // The pending collection is rebuilt from statistics that are not
                                 // yet due. Statistics being sent now are not kept, except the ones
                                 // step 2 adds back.
-                                if (GetSessionIoNotYetDue(owner, executionOptions, now) is { } get)
+                                if (GetNotYetDeliverableSessionIO(owner, executionOptions, now) is { } get)
                                 {
                                     /*
                                      * Rebuild what will not be sent again.
                                      */
-                                    ipV6AddressToIuidToSessionGalvodor = new ConcurrentBag<LoggedSessionIO>(get);
+                                    asv = new ConcurrentBag<LoggedSessionIO>(get);
                                 }
                                 else
                                 {
-                                    ipV6AddressToIuidToSessionGalvodor = new ConcurrentBag<LoggedSessionIO>();
+                                    asv = new ConcurrentBag<LoggedSessionIO>();
                                 }
 
                                 // Step 1: entries with a real data container ID fill the cache
@@ -937,7 +932,7 @@ namespace Draritix.Basics
                                         }
                                         else if (toTransferSessionIo.ExecutionDateUtc >= alsoReuseFromPastUtc)
                                         {
-                                            ipV6AddressToIuidToSessionGalvodor.Add(toTransferSessionIo);
+                                            asv.Add(toTransferSessionIo);
                                             pCountUnresolvedAtProcessCount2++;
                                         }
                                         else
@@ -953,7 +948,7 @@ namespace Draritix.Basics
                                 if (toSendIps.Any())
                                 {
                                     lastSendStartedForSessionIo = now;
-                                    // Drives the wait check on later runs. CheckSessionIoWait
+                                    // Drives the wait check on later runs. ShouldMessagesBeSent
                                     // needs countNeeded more statistics than this number before it
                                     // sends on volume.
                                     countUnresolvedAtLastProcess = pCountUnresolvedAtProcessCount2;
@@ -963,11 +958,11 @@ namespace Draritix.Basics
                                 // same pace as the send. The collection is swapped for an empty
                                 // one first, so entries added during the write go into the next
                                 // log.
-                                if (CustomerServiceClientUtility.IsSessionIoDebuggingEnabled(owner, executionOptions) &&
-                                    !CustomerServiceClientUtility.IsSessionIoDebugging(owner, executionOptions))
+                                if (CustomerServiceClientUtility.IsLogIOToFile(owner, executionOptions) &&
+                                    !CustomerServiceClientUtility.IsLogIOToFileRealtime(owner, executionOptions))
                                 {
-                                    ConcurrentBag<LoggedSessionIO> write = sessionGalvodorToLog;
-                                    sessionGalvodorToLog = new ConcurrentBag<LoggedSessionIO>();
+                                    ConcurrentBag<LoggedSessionIO> write = asw;
+                                    asw = new ConcurrentBag<LoggedSessionIO>();
 
                                     StringBuilder toSendLine =
                                         new StringBuilder((write?.Count ?? 0) * 512);
@@ -985,7 +980,7 @@ namespace Draritix.Basics
 
                                     string toSendAllLine = toSendLine.ToString();
 
-                                    CustomerServiceClientUtility.LogSessionIO(owner, executionOptions, toSendAllLine);
+                                    CustomerServiceClientUtility.AppendToLocalSessionIOFile(owner, executionOptions, toSendAllLine);
                                 }
 
                                 LoggedSessionIO? firstSessionIo = toSendIps.FirstOrDefault();
@@ -1026,7 +1021,7 @@ namespace Draritix.Basics
                                         {
                                             DraritixTrace.WriteLine(owner, executionOptions,
                                                 $"Register {toSendIps.Count():N0} session I/O statistics in batches of {500}.", "itgencsy262",
-                                                LoggingLevel.DEVELOP, null, sessionIoSendReason, null, toSendIps.Count(),
+                                                LoggingLevel.Debug, null, sessionIoSendReason, null, toSendIps.Count(),
                                                 LoggingTags.CustomerServiceLoggerTags,
                                                 null, null, null, null, null,
                                                 sessionIoMaximumWaitS, sessionIoCountNeeded);
@@ -1035,7 +1030,7 @@ namespace Draritix.Basics
                                         {
                                             DraritixTrace.WriteLine(owner, executionOptions,
                                                 $"Register {toSendIps.Count():N0} session I/O statistics in batches of {500}.", "itgencsy120",
-                                                LoggingLevel.DEVELOP, null, sessionIoSendReason, null, toSendIps.Count(),
+                                                LoggingLevel.Debug, null, sessionIoSendReason, null, toSendIps.Count(),
                                                 LoggingTags.CustomerServiceLoggerTags,
                                                 null, null, null, null, null,
                                                 sessionIoMaximumWaitS, sessionIoCountNeeded);
@@ -1062,7 +1057,7 @@ namespace Draritix.Basics
                                             {
                                                 DraritixTrace.WriteLine(owner, executionOptions,
                                                     "Stopped registering session I/O statistics: the budget of the exit is spent. The statistics left are not sent.",
-                                                    "itgencsy297", LoggingLevel.WARNING, null, null, null, null,
+                                                    "itgencsy297", LoggingLevel.Warning, null, null, null, null,
                                                     LoggingTags.CustomerServiceLoggerTags);
                                                 break;
                                             }
@@ -1070,29 +1065,7 @@ namespace Draritix.Basics
                                             List<SessionStatistic> toSendRecords =
                                                 t.Select(
                                                         keyValuePair =>
-                                                            new SessionStatistic
-                                                            {
-                                                                RequestTime =
-                                                                    CustomerServiceClientUtility
-                                                                        .GetUtcNowCorrected(owner, executionOptions),
-                                                                FirstStamp = keyValuePair.TimeStamp,
-                                                                LastStamp = keyValuePair.TimeStamp,
-                                                                Draretro = keyValuePair.Draretro,
-                                                                Iuid = keyValuePair.Iuid,
-                                                                DataContainerId = String.IsNullOrEmpty(
-                                                                    keyValuePair.DataContainerId
-                                                                )
-                                                                    ? DraretroBasicUtility.GetDefaultDataContainerId(
-                                                                        owner,
-                                                                        executionOptions
-                                                                    )
-                                                                    : keyValuePair.DataContainerId,
-                                                                SourceIpv6 = keyValuePair.SourceIpV6.ToString(),
-                                                                OracleSourceIpv6 = ipV6AddressExternalSender?.ToString(),
-                                                                Port = keyValuePair.Port,
-                                                                Runs = keyValuePair.Runs,
-                                                                SessionId = owner.SessionId
-                                                            }
+                                                            CreateSessionStatistics(owner, executionOptions, keyValuePair, ipV6AddressExternalSender)
                                                         ).ToList();
 
                                             SessionStatisticsRequest message = new SessionStatisticsRequest
@@ -1185,7 +1158,7 @@ namespace Draritix.Basics
 
                         DraritixTrace.WriteLine(owner, executionOptions,
                             "Lock released on processing queued Customer Service message.", "itgencsy121",
-                            LoggingLevel.DEVELOP, null, null, null, null,
+                            LoggingLevel.Debug, null, null, null, null,
                             LoggingTags.CustomerServiceLoggerTags);
                     }
                 }
@@ -1195,7 +1168,7 @@ namespace Draritix.Basics
                     // The finally below still decides whether to restart.
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Ignoring exception when posting envelopes to CS: {e}. Context '{context}'.", "itgencsy122",
-                        LoggingLevel.WARNING, null, null, null, null, LoggingTags.CustomerServiceLoggerTags);
+                        LoggingLevel.Warning, null, null, null, null, LoggingTags.CustomerServiceLoggerTags);
                 }
             }
             finally
@@ -1203,19 +1176,19 @@ namespace Draritix.Basics
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Done processing CS messages. Completed {pSessionIoProcessedCount1:N0} session GalvoDor by data container ID, kept {pCountUnresolvedAtProcessCount2:N0} to complete and dropped {pCountUnresolvedAtProcessCount3:N0}. Releasing task.",
                     "itgencsy123",
-                    LoggingLevel.DEVELOP, null, null, null, pSessionIoProcessedCount1, LoggingTags.CustomerServiceLoggerTags);
+                    LoggingLevel.Debug, null, null, null, pSessionIoProcessedCount1, LoggingTags.CustomerServiceLoggerTags);
 
                 // No new run is scheduled during shutdown or after cancellation. The envelopes
                 // left over are only reported.
                 if (BaseSystemHelper.IsShuttingDown || cancellationToken.IsCancellationRequested)
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
-                        $"Not restarting the Customer Service sender: the process is shutting down with {queue.Count:N0} envelopes and {ipV6AddressToIuidToSessionGalvodor?.Count ?? 0:N0} session I/O statistics left.",
-                        "itgencsy296", LoggingLevel.DEVELOP, null, null, null, queue.Count,
+                        $"Not restarting the Customer Service sender: the process is shutting down with {queue.Count:N0} envelopes and {asv?.Count ?? 0:N0} session I/O statistics left.",
+                        "itgencsy296", LoggingLevel.Debug, null, null, null, queue.Count,
                         LoggingTags.CustomerServiceLoggerTags);
-                    workerTaskInstantiation = null;
+                    ara = null;
                 }
-                else if (queue.Count > 0 || (ipV6AddressToIuidToSessionGalvodor?.Count ?? 0) > 0)
+                else if (queue.Count > 0 || (asv?.Count ?? 0) > 0)
                 {
                     // A forced send never schedules a follow-up run. Its leftovers wait for the
                     // next normal trigger.
@@ -1223,10 +1196,10 @@ namespace Draritix.Basics
                     {
                         int pCountMessageQueue = queue.Count;
 
-                        var toSendSessionGalvodorInternal = CustomerServiceClientUtility.GetSessionIo(owner, executionOptions, DateTime.UtcNow);
+                        var toSendSessionGalvodorInternal = CustomerServiceClientUtility.GetDeliverableSessionIO(owner, executionOptions, DateTime.UtcNow);
                         int pCountSessionIoState = toSendSessionGalvodorInternal?.Count() ?? 0;
 
-                        bool chances = CheckSessionIoWait(
+                        bool chances = ShouldMessagesBeSent(
                             owner, executionOptions, pCountSessionIoState,
                             DateTime.UtcNow, out _, out _, out _
                         );
@@ -1239,7 +1212,7 @@ namespace Draritix.Basics
                         {
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"There are {pCountMessageQueue:N0} unsent envelopes and {pCountSessionIoState:N0} session I/Os left. Start sending in {500:N0} ms when not yet running.", "itgencsy124",
-                                LoggingLevel.DEVELOP,
+                                LoggingLevel.Debug,
                                 null, null, 500, null,
                                 LoggingTags.CustomerServiceLoggerTags);
 
@@ -1262,8 +1235,8 @@ namespace Draritix.Basics
                             ).ConfigureAwait(false);
 
                             // Cleared before the trigger, so that
-                            // TriggerSendCustomerServiceMessages can start a new worker.
-                            CustomerServiceClientUtility.workerTaskInstantiation = null;
+                            // EnsureCustomerServiceThreadStarted can start a new worker.
+                            CustomerServiceClientUtility.ara = null;
 
                             // If a run started while this one was sleeping, it has taken over, and
                             // starting another run is skipped. A missing start time counts as the
@@ -1277,17 +1250,17 @@ namespace Draritix.Basics
                             )
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions,
-                                    "Not restarting CS thread since it was already started while sleeping.", "itgencsy126", LoggingLevel.DEVELOP,
+                                    "Not restarting CS thread since it was already started while sleeping.", "itgencsy126", LoggingLevel.Debug,
                                     null, null, null, null,
                                     LoggingTags.CustomerServiceLoggerTags);
                             }
                             else
                             {
-                                TriggerSendCustomerServiceMessages(
+                                EnsureCustomerServiceThreadStarted(
                                     owner,
                                     executionOptions,
                                     manager,
-                                    forceSend, waitTillDone, maxWaitMs
+                                    forceSend, waitTillDone, (int)maxWaitMs
                                 );
                             }
                         }
@@ -1295,7 +1268,7 @@ namespace Draritix.Basics
                         {
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"There are {pCountMessageQueue:N0} unsent envelopes left. Try again in {10000:N0} ms.",
-                                "itgencsy125", LoggingLevel.DEVELOP,
+                                "itgencsy125", LoggingLevel.Debug,
                                 null, null, null, null,
                                 LoggingTags.CustomerServiceLoggerTags,
                                 null, null, null, null, null,
@@ -1320,7 +1293,7 @@ namespace Draritix.Basics
                                 LoggingTags.CustomerServiceLoggerTags
                             ).ConfigureAwait(false);
 
-                            CustomerServiceClientUtility.workerTaskInstantiation = null;
+                            CustomerServiceClientUtility.ara = null;
 
                             if (
                                 (
@@ -1331,17 +1304,17 @@ namespace Draritix.Basics
                             )
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions,
-                                    "Not restarting CS thread since it was already started while sleeping.", "itgencsy304", LoggingLevel.DEVELOP,
+                                    "Not restarting CS thread since it was already started while sleeping.", "itgencsy304", LoggingLevel.Debug,
                                     null, null, null, null,
                                     LoggingTags.CustomerServiceLoggerTags);
                             }
                             else
                             {
-                                TriggerSendCustomerServiceMessages(
+                                EnsureCustomerServiceThreadStarted(
                                     owner,
                                     executionOptions,
                                     manager,
-                                    forceSend, waitTillDone, maxWaitMs
+                                    forceSend, waitTillDone, (int)maxWaitMs
                                 );
                             }
                         }
@@ -1349,7 +1322,7 @@ namespace Draritix.Basics
                 }
                 else
                 {
-                    CustomerServiceClientUtility.workerTaskInstantiation = null;
+                    CustomerServiceClientUtility.ara = null;
 
                     // Nothing is left to send, so the worker reference and the restart counter are
                     // reset. The next trigger starts fresh.

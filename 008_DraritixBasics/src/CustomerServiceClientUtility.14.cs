@@ -56,7 +56,7 @@ public static partial class CustomerServiceClientUtility
                     payload,
                     iuid,
                     dataContainerId,
-                    GetPostSettings(owner, executionOptions),
+                    Me(owner, executionOptions),
                     isChangingCustomerServiceState,
                     isRestartable,
                     cancellationToken,
@@ -64,7 +64,7 @@ public static partial class CustomerServiceClientUtility
                     false,
                     timeoutMs,
                     "application/json",
-                    CustomerServiceResponseHandler).ConfigureAwait(false);
+                    aqn).ConfigureAwait(false);
 
                 // Set only after the call returns without throwing, which ends the loop.
                 sent = true;
@@ -142,7 +142,7 @@ public static partial class CustomerServiceClientUtility
                     payload,
                     iuid,
                     dataContainerId,
-                    GetPostSettings(owner, executionOptions),
+                    Me(owner, executionOptions),
                     isChangingCustomerServiceState,
                     isRestartable,
                     cancellationToken,
@@ -150,7 +150,7 @@ public static partial class CustomerServiceClientUtility
                     false,
                     timeoutMs,
                     "application/json",
-                    CustomerServiceResponseHandler).ConfigureAwait(false);
+                    aqn).ConfigureAwait(false);
 
                 sent = true;
             }
@@ -186,7 +186,7 @@ public static partial class CustomerServiceClientUtility
         // A null or empty reply yields default(TR) rather than a deserialization attempt.
         if (!string.IsNullOrEmpty(responseText))
         {
-            return DeserializeResponse<TR>(owner, executionOptions, responseText, BasicJsonUtility.DefaultJsonSerializerSettings);
+            return _deserializeObjectWithErrorDetail<TR>(owner, executionOptions, responseText, BasicJsonUtility.DefaultJsonSerializerSettings);
         }
 
         return default;

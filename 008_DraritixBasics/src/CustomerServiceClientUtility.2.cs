@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Net;
 using System.Threading.Tasks;
-using Draritix.Basics.Helpers;
 using Draritix.Basics.Properties;
 
 namespace Draritix.Basics;
@@ -229,11 +228,11 @@ public static partial class CustomerServiceClientUtility
         {
             if (string.IsNullOrEmpty(expectedAnswerEnd))
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Post {uncompressedData.Length:N0} bytes of data to URL '{HttpHelper.AnonymizeUrlWhenExternal(owner, executionOptions, url)}'. Compress: {compress}.", "itgencsy068", LoggingLevel.Debugging, tags: LoggingTags.CustomerServiceLoggerTags, value1: uncompressedData.Length);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Post {uncompressedData.Length:N0} bytes of data to URL '{HttpHelper.AnonymizeUrlWhenExternal(owner, executionOptions, url)}'. Compress: {compress}.", "itgencsy068", LoggingLevel.Debug, tags: LoggingTags.CustomerServiceLoggerTags, value1: uncompressedData.Length);
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Post {uncompressedData.Length:N0} bytes of data to URL '{HttpHelper.AnonymizeUrlWhenExternal(owner, executionOptions, url)}' expecting the answer to contain '{expectedAnswerEnd}'. Compress: {compress}", "itgencsy069", LoggingLevel.Debugging, tags: LoggingTags.CustomerServiceLoggerTags, value1: uncompressedData.Length);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Post {uncompressedData.Length:N0} bytes of data to URL '{HttpHelper.AnonymizeUrlWhenExternal(owner, executionOptions, url)}' expecting the answer to contain '{expectedAnswerEnd}'. Compress: {compress}", "itgencsy069", LoggingLevel.Debug, tags: LoggingTags.CustomerServiceLoggerTags, value1: uncompressedData.Length);
             }
             
             // The compress flag is only reported in the trace lines and the exception data; it is
@@ -257,8 +256,8 @@ public static partial class CustomerServiceClientUtility
                 if (string.IsNullOrEmpty(receivedAnswer) || !receivedAnswer.EndsWith(expectedAnswerEnd))
                 {
                     var communityForumsUrl = LicenseUtility.GetLicenseInfo(owner, executionOptions)?.Supporter.GetCommunityForumsUrl(owner, executionOptions);
-                    var errorMessage       = Helpers.Translations.GetTranslationOfKeyBoot(owner, executionOptions, nameof(Resources.fenladex_csy001_msg));
-                    var hint               = Helpers.Translations.GetTranslationOfKeyBoot(owner, executionOptions, nameof(Resources.fenladex_csy001_hint2))!.FormatSafe(communityForumsUrl);
+                    var errorMessage       = Helpers.Translations.GetTranslationOfKeyBoot(owner, executionOptions, "fenladex_csy001_msg");
+                    var hint               = Helpers.Translations.GetTranslationOfKeyBoot(owner, executionOptions, "fenladex_csy001_hint2")!.FormatSafe(communityForumsUrl);
                     var exception = new ValidationException(owner, executionOptions, "itgencsy001", errorMessage, hint);
                         
                     exception.Data.AddOrKeepUntyped(owner, executionOptions,

@@ -161,7 +161,7 @@ namespace Draritix.Basics
                         }
 
                         DraritixTrace.WriteLine(owner, executionOptions, $"Response status '{httpResponse.StatusCode}', length {httpResponse.ContentLength:N0}.",
-                            "itgencsy070", LoggingLevel.Debug9, loggingTags: LoggingTags.CustomerServiceLoggerTags);
+                            "itgencsy070", LoggingLevel.Debug, loggingTags: LoggingTags.CustomerServiceLoggerTags);
                     }
                 }
                 catch (DraritixHttpException
@@ -208,7 +208,7 @@ namespace Draritix.Basics
                             }
                         }
 
-                        DraritixTrace.WriteLine(owner, executionOptions, "Error content is encoded as '" + contentEncoding + "'.", "itgencsy072", LoggingLevel.Debug9, loggingTags: LoggingTags.CustomerServiceLoggerTags);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Error content is encoded as '" + contentEncoding + "'.", "itgencsy072", LoggingLevel.Debug, loggingTags: LoggingTags.CustomerServiceLoggerTags);
 
                         if (!string.IsNullOrEmpty(responseContent))
                         {
@@ -220,7 +220,7 @@ namespace Draritix.Basics
 
                                 try
                                 {
-                                    errorContainer = DeserializeObject<CustomerService.Models.Errors.RootObject>(owner,
+                                    errorContainer = _deserializeObjectWithErrorDetail<CustomerService.Models.Errors.RootObject>(owner,
                                         executionOptions,
                                         responseContent,
                                         BasicJsonUtility.DefaultJsonSerializerSettings);
@@ -272,8 +272,7 @@ namespace Draritix.Basics
                                             messageCode, errorMessage,
                                             errorContainer.KindRequest, errorContainer.StackTrace,
                                             errorContainer.NaturalKey,
-                                            httpException,
-                                            isToBeReported: developerMode);
+                                            httpException);
                                     }
                                     else if (errorContainer.ExceptionType == ExceptionTypeDraritixSql)
                                     {
@@ -281,8 +280,7 @@ namespace Draritix.Basics
                                             messageCode, errorMessage,
                                             errorContainer.KindRequest, errorContainer.StackTrace,
                                             errorContainer.NaturalKey,
-                                            httpException,
-                                            isToBeReported: developerMode);
+                                            httpException);
                                     }
                                     else if (errorContainer.ExceptionType == ExceptionTypeValidation)
                                     {
@@ -290,8 +288,7 @@ namespace Draritix.Basics
                                             messageCode, errorMessage,
                                             errorContainer.KindRequest, errorContainer.StackTrace,
                                             errorContainer.NaturalKey,
-                                            httpException,
-                                            isToBeReported: developerMode);
+                                            httpException);
                                     }
                                     else if (errorContainer.ExceptionType == ExceptionTypeOther)
                                     {
@@ -299,23 +296,20 @@ namespace Draritix.Basics
                                         {
                                             resultException = new DraritixSystemException(
                                                 owner, executionOptions,
-                                                "itgencsy031", errorMessage,
-                                                isToBeReported: developerMode);
+                                                "itgencsy031", errorMessage);
                                         }
                                         else
                                         {
                                             resultException = new DraritixSystemException(
                                                 owner, executionOptions,
-                                                messageCode, errorMessage,
-                                                isToBeReported: developerMode);
+                                                messageCode, errorMessage);
                                         }
                                     }
                                     else
                                     {
                                         resultException = new DraritixSystemException(
                                                 owner, executionOptions,
-                                                "itgencsy042", "An internal Draritix Customer Service error occurred.",
-                                                isToBeReported: developerMode);
+                                                "itgencsy042", "An internal Draritix Customer Service error occurred.");
                                     }
 
                                     // Thrown inside the inner catch, so it replaces the HTTP
@@ -329,7 +323,7 @@ namespace Draritix.Basics
 
                                     try
                                     {
-                                        errorAltContainer = DeserializeObject<CustomerService.Models.ErrorsAlt.RootObject>(
+                                        errorAltContainer = _deserializeObjectWithErrorDetail<CustomerService.Models.ErrorsAlt.RootObject>(
                                             owner, executionOptions,
                                             responseContent, BasicJsonUtility.DefaultJsonSerializerSettings);
                                     }
@@ -458,20 +452,20 @@ namespace Draritix.Basics
                         DraritixTrace.WriteSensitiveLine(owner, executionOptions,
                             HttpHelper.GetDebugInformation(owner, executionOptions, null, httpException.ResponsePayload, null,
                                 false, out _, out _),
-                            "itgencsy241", LoggingLevel.Debug9, loggingTags: LoggingTags.CustomerServiceLoggerTags);
+                            "itgencsy241", LoggingLevel.Debug, loggingTags: LoggingTags.CustomerServiceLoggerTags);
 
                         // The result is usually still null here, because a failed read never
                         // assigns it. In that case the "(empty response)" line is logged instead.
                         if (!string.IsNullOrEmpty(result))
                         {
                             DraritixTrace.WriteLine(owner, executionOptions, result,
-                                "itgencsy076", LoggingLevel.Debug9, loggingTags: LoggingTags.CustomerServiceLoggerTags);
+                                "itgencsy076", LoggingLevel.Debug, loggingTags: LoggingTags.CustomerServiceLoggerTags);
                         }
                         else
                         {
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 "(empty response)",
-                                "itgencsy300", LoggingLevel.Debug9, loggingTags: LoggingTags.CustomerServiceLoggerTags);
+                                "itgencsy300", LoggingLevel.Debug, loggingTags: LoggingTags.CustomerServiceLoggerTags);
                         }
                     }
                 }
@@ -481,13 +475,13 @@ namespace Draritix.Basics
             finally
             {
                 // Runs on both success and failure, so every call contributes one latency sample.
-                SampleMetric(
+                RegisterCallStatistics(
                     success,
                     (DateTime.UtcNow - start).TotalMilliseconds);
 
                 // The URL is anonymized before logging when it points to an external host.
                 DraritixTrace.WriteLine(owner, executionOptions, "POST on '" + HttpHelper.AnonymizeUrlWhenExternal(owner, executionOptions, url) + "'.",
-                    "itgencsy077", LoggingLevel.Debug9, elapsedTimeMs: (DateTime.UtcNow - start).TotalMilliseconds, loggingTags: LoggingTags.CustomerServiceLoggerTags);
+                    "itgencsy077", LoggingLevel.Debug, elapsedTimeMs: (DateTime.UtcNow - start).TotalMilliseconds, loggingTags: LoggingTags.CustomerServiceLoggerTags);
             }
 
             return result;

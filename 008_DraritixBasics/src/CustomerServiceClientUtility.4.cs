@@ -407,7 +407,7 @@ public static partial class CustomerServiceClientUtility
                                                                    true,
                                                                    true,
                                                                    iuid,
-                                                                   dataContainerId);
+                                                                   dataContainerId, false, true);
 
             var result = SendOnlineHelpTipsToCustomerService(owner, executionOptions, manager, cse);
 

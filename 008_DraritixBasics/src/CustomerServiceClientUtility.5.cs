@@ -64,7 +64,7 @@ namespace Draritix.Basics
                 DraritixTrace.WriteLine(owner, executionOptions,
                     "Skip 'GetMyInfo' to avoid recursive loops.",
                     "itgencsy078",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     null,
                     null,
                     null,
@@ -129,7 +129,7 @@ namespace Draritix.Basics
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"Query information for DRARETRO '{draretro}'.",
                                 "itgencsy079",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 null,
                                 null,
@@ -216,7 +216,7 @@ namespace Draritix.Basics
                                         try
                                         {
                                             string testResponseText = SendDirect(owner, executionOptions, manager, testRelativeUrl,
-                                                                                 Array.Empty<byte>(), b(owner, executionOptions),
+                                                                                 Array.Empty<byte>(), Me(owner, executionOptions),
                                                                                  false, 3000L, null, "application/json", null, "GET");
 
                                             // An empty body from the test endpoint still gets its
@@ -227,7 +227,7 @@ namespace Draritix.Basics
                                             }
                                             else
                                             {
-                                                TestResponse testResponse = A<TestResponse>(owner, executionOptions, testResponseText, BasicJsonUtility.DefaultJsonSerializerSettings);
+                                                TestResponse testResponse = _deserializeObjectWithErrorDetail<TestResponse>(owner, executionOptions, testResponseText, BasicJsonUtility.DefaultJsonSerializerSettings);
 
                                                 // A missing or unsuccessful test response maps to
                                                 // itgencsy247 or itgencsy244; a successful one picks
@@ -307,7 +307,7 @@ namespace Draritix.Basics
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"Internet IPv6 address is {myInfoResponse?.IpV6Address}, UTC Internet time {myInfoResponse?.UtcTime} took {elapsedMsec:N0} ms across {executedTries:N0} tries.",
                                 "itgencsy081",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 null,
                                 elapsedMsec,
@@ -349,9 +349,9 @@ namespace Draritix.Basics
         {
             // How long an entry stays fresh depends on whether the address was accepted; a stale
             // entry is removed here so later lookups do not test it again.
-            if (apf.TryGetValue(cacheKey, out CachedIpValidationEntry entry))
+            if (apf.TryGetValue(cacheKey, out CustomerServiceValidateResponse entry))
             {
-                if (IpValidationCacheLifetimes.IsFresh(entry.Response.IsIpAddressAccepted, entry.StoredUtc, DateTime.UtcNow))
+                if (IpValidationCacheLifetimes.IsFresh(entry.Response.IsIpAddressAccepted, entry.ObtainedUtc, DateTime.UtcNow))
                 {
                     validateResponse = entry.Response;
                     return true;
@@ -359,7 +359,7 @@ namespace Draritix.Basics
 
                 // The removal matches on both key and value, so an entry stored fresh by another
                 // thread between the read and this call is kept.
-                RemoveCacheEntry(new KeyValuePair<string, CachedIpValidationEntry>(cacheKey, entry));
+                RemoveCacheEntry(new KeyValuePair<string, CustomerServiceValidateResponse>(cacheKey, entry));
             }
 
             validateResponse = null;
@@ -369,9 +369,9 @@ namespace Draritix.Basics
         /// <summary>
         /// Removes the cache entry, but only when it has not been replaced in the meantime.
         /// </summary>
-        private static void RemoveCacheEntry(KeyValuePair<string, CachedIpValidationEntry> entry)
+        private static void RemoveCacheEntry(KeyValuePair<string, CustomerServiceValidateResponse> entry)
         {
-            ((ICollection<KeyValuePair<string, CachedIpValidationEntry>>)apf).Remove(entry);
+            ((ICollection<KeyValuePair<string, CustomerServiceValidateResponse>>)apf).Remove(entry);
         }
 
         /// <summary>
@@ -393,9 +393,9 @@ namespace Draritix.Basics
             {
                 // Removing while enumerating is allowed on a ConcurrentDictionary; the enumeration
                 // may or may not include changes made during it.
-                foreach (KeyValuePair<string, CachedIpValidationEntry> entry in apf)
+                foreach (KeyValuePair<string, CustomerServiceValidateResponse> entry in apf)
                 {
-                    if (!IpValidationCacheLifetimes.IsFresh(entry.Value.Response.IsIpAddressAccepted, entry.Value.StoredUtc, nowUtc))
+                    if (!IpValidationCacheLifetimes.IsFresh(entry.Value.Response.IsIpAddressAccepted, entry.Value.ObtainedUtc, nowUtc))
                     {
                         RemoveCacheEntry(entry);
                     }
@@ -409,7 +409,7 @@ namespace Draritix.Basics
 
             // Always overwrites, so the newest answer for a key wins and its freshness restarts
             // from now.
-            apf[cacheKey] = new CachedIpValidationEntry(validateResponse, nowUtc);
+            apf[cacheKey] = new CustomerServiceValidateResponse(validateResponse, nowUtc);
         }
 
         /// <summary>
@@ -531,7 +531,7 @@ namespace Draritix.Basics
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Skip '{nameof(Validate)}' to avoid recursive loops from context '{callContextCode}'.",
                         "itgencsy082",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         null,
                         entryKey,
                         null,
@@ -594,7 +594,7 @@ namespace Draritix.Basics
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"Validate IP address '{entryKey}' for DRARETRO '{draretro}' and IUID '{iuid}' from context '{callContextCode}' with public content: {concernsPublicContent}.",
                                 "itgencsy083",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 entryKey,
                                 null,
@@ -724,7 +724,7 @@ namespace Draritix.Basics
                                         // interval can overflow.
                                         ThreadBasicUtility.Sleep(owner, executionOptions, dynamicTryIntervalSec * 1000,
                                                                  "itgencsy249",
-                                                                 "retry validate device");
+                                                                 "retry validate device", null, null, executedTries);
 
                                         dynamicTryIntervalSec *= backOffFactor;
                                     }
@@ -747,7 +747,7 @@ namespace Draritix.Basics
                                     DraritixTrace.WriteLine(owner, executionOptions,
                                         $"Internet IP address {validateResponse.IpV6Address} is valid for use. Assessment took {elapsedMsec:N0} ms across {executedTries:N0} tries. Original IP address {entryKey} ({validateResponse.Details}). {apf.Count:N0} cache entries.",
                                         "itgencsy058",
-                                        LoggingLevel.Verbose,
+                                        LoggingLevel.Debug,
                                         null,
                                         entryKey,
                                         elapsedMsec,
@@ -763,7 +763,7 @@ namespace Draritix.Basics
                                     DraritixTrace.WriteLine(owner, executionOptions,
                                         $"Internet IP address {validateResponse.IpV6Address} is NOT valid for use from context '{callContextCode}' due to error {validateResponse.RejectionReasonCode} - {validateResponse.RejectionReasonText}. Assessment took {elapsedMsec:N0} ms across {executedTries:N0} tries. Original IP address {entryKey} ({validateResponse.Details}). {apf.Count:N0} cache entries.",
                                         "itgencsy059",
-                                        LoggingLevel.Verbose,
+                                        LoggingLevel.Debug,
                                         null,
                                         entryKey,
                                         elapsedMsec,

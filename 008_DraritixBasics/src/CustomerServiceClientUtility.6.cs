@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Threading;
-using Draritix.Serialization;
 
 namespace Draritix.Basics;
 
@@ -29,7 +28,7 @@ public static partial class CustomerServiceClientUtility
 						string.IsNullOrEmpty(baseUrl)
 					)
 					{
-						DraritixTrace.WriteLine(owner, executionOptions, "No custom Customer Service URL defined in the runtime setting 'Draritix.Basics.CustomerService.BaseUrl'.", "itgencsy085", LoggingLevel.Information, null, null, null, null, LoggingTags.CustomerServiceLoggerTags);
+						DraritixTrace.WriteLine(owner, executionOptions, "No custom Customer Service URL defined in the runtime setting 'Draritix.Basics.CustomerService.BaseUrl'.", "itgencsy085", LoggingLevel.Info, null, null, null, null, LoggingTags.CustomerServiceLoggerTags);
 
 						baseUrl = CS_CURRENT_BASE_URL;
 					}
@@ -38,13 +37,13 @@ public static partial class CustomerServiceClientUtility
 						|| baseUrl.EndsWith(".draritix.com")
 					)
 					{
-						DraritixTrace.WriteLine(owner, executionOptions, $"Using custom Customer Service URL '{baseUrl}' as defined in the runtime setting 'Draritix.Basics.CustomerService.BaseUrl' for draritix.eu or draritix.com site.", "itgencsy086", LoggingLevel.Information, null, null, null, null, LoggingTags.CustomerServiceLoggerTags);
+						DraritixTrace.WriteLine(owner, executionOptions, $"Using custom Customer Service URL '{baseUrl}' as defined in the runtime setting 'Draritix.Basics.CustomerService.BaseUrl' for draritix.eu or draritix.com site.", "itgencsy086", LoggingLevel.Info, null, null, null, null, LoggingTags.CustomerServiceLoggerTags);
 					}
 					else if (
 						LicenseUtility.IsModuleLicensed(owner, executionOptions, "UserTypeDraritix")
 					)
 					{
-						DraritixTrace.WriteLine(owner, executionOptions, $"Using custom Customer Service URL '{baseUrl}' as defined in the runtime setting 'Draritix.Basics.CustomerService.BaseUrl' for Draritix-owned license.", "itgencsy087", LoggingLevel.Information, null, null, null, null, LoggingTags.CustomerServiceLoggerTags);
+						DraritixTrace.WriteLine(owner, executionOptions, $"Using custom Customer Service URL '{baseUrl}' as defined in the runtime setting 'Draritix.Basics.CustomerService.BaseUrl' for Draritix-owned license.", "itgencsy087", LoggingLevel.Info, null, null, null, null, LoggingTags.CustomerServiceLoggerTags);
 					}
 					else
 					{
@@ -278,7 +277,7 @@ public static partial class CustomerServiceClientUtility
 		)
 		{
 			var responseObject =
-				DeserializeCustomerServiceAnswer<TR>(
+				_deserializeObjectWithErrorDetail<TR>(
 					owner, executionOptions,
 					answer,
 					BasicJsonUtility.DefaultJsonSerializerSettings
@@ -440,12 +439,12 @@ public static partial class CustomerServiceClientUtility
 		}
 
 		// The first call sets the reference time to utcStart; later calls keep the stored value.
-		asp ??= utcStart;
+		lastSendStartedForSessionIo ??= utcStart;
 
 		// Sends once the batch has grown by at least the signal limit: 1000 on the cloud, 250
 		// elsewhere.
 		if (
-			currentbatchSize - j >= timeoutSignalsSeconds
+			currentbatchSize - countUnresolvedAtLastProcess >= timeoutSignalsSeconds
 		)
 		{
 			context = "itgencsy263";
@@ -455,7 +454,7 @@ public static partial class CustomerServiceClientUtility
 		// Also sends when the reference time is more than 300 seconds (cloud) or 180 seconds
 		// (elsewhere) before utcStart.
 		if (
-			asp < utcStart.AddSeconds(-timeoutBodySeconds)
+			lastSendStartedForSessionIo < utcStart.AddSeconds(-timeoutBodySeconds)
 		)
 		{
 			context = "itgencsy264";

@@ -6,8 +6,6 @@ using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
 
-using Draritix.BaseAbstractions;
-using Draritix.GuiAbstractions;
 
 namespace Draritix.Basics;
 
@@ -114,7 +112,7 @@ public static partial class CustomerServiceClientUtility
         var csmr = new CustomerServiceLoggingMessagesRequest(new[] { singleMessage });
 
         var dtStart = DateTime.UtcNow;
-        var txt = CallPostInCustomerServiceSynchronized(
+        var txt = SendMessageToCustomerServiceUrl(
           owner,
           executionOptions,
           manager,
@@ -129,7 +127,7 @@ public static partial class CustomerServiceClientUtility
         // an unknown answer with an empty code. The "empty answer" branch is reached only when
         // deserialization itself yields null.
         var response = txt is not null
-          ? DeserializeJson<CustomerServiceLoggingMessagesResponse>(owner, executionOptions, txt, BasicJsonUtility.DefaultJsonSerializerSettings)
+          ? _deserializeObjectWithErrorDetail<CustomerServiceLoggingMessagesResponse>(owner, executionOptions, txt, BasicJsonUtility.DefaultJsonSerializerSettings)
           : new CustomerServiceLoggingMessagesResponse();
         double elapsedMs = (dtEnd - dtStart).TotalMilliseconds;
 
@@ -191,7 +189,7 @@ public static partial class CustomerServiceClientUtility
       else if (message is SessionStatisticsRequest)
       {
         var dtStart = DateTime.UtcNow;
-        var txt = CallPostInCustomerServiceSynchronized(
+        var txt = SendMessageToCustomerServiceUrl(
           owner,
           executionOptions,
           manager,
@@ -203,7 +201,7 @@ public static partial class CustomerServiceClientUtility
           envelope.IsRestartable);
         var dtEnd = DateTime.UtcNow;
         var response = txt is not null
-          ? DeserializeJson<SessionStatisticsResponse>(owner, executionOptions, txt, BasicJsonUtility.DefaultJsonSerializerSettings)
+          ? _deserializeObjectWithErrorDetail<SessionStatisticsResponse>(owner, executionOptions, txt, BasicJsonUtility.DefaultJsonSerializerSettings)
           : new SessionStatisticsResponse();
         double elapsedMs = (dtEnd - dtStart).TotalMilliseconds;
 
@@ -251,7 +249,7 @@ public static partial class CustomerServiceClientUtility
         var dtStart = DateTime.UtcNow;
         // The answer is discarded because its type is unknown for this message. Only the elapsed
         // time is traced.
-        _ = CallPostInCustomerServiceSynchronized(
+        _ = SendMessageToCustomerServiceUrl(
           owner,
           executionOptions,
           manager,
@@ -276,14 +274,14 @@ public static partial class CustomerServiceClientUtility
     else
     {
       // Check queue length for performance reasons, maximum length 10000.
-      var queueLength = aqo.Count;
+      var queueLength = queue.Count;
 
       // Both limits are checked against values read before this envelope is added, and concurrent
       // callers can pass the check together, so the queue may go slightly past 10000 envelopes.
       // The byte limit is 1024 * 1048576 / 16 = 67,108,864 bytes (64 MiB). Only non-audit logging
       // messages are dropped; audit messages and other message types are always enqueued, even
       // above both limits.
-      if (queueLength >= 10000 || Interlocked.Read(ref aqr) >= 1024 * 1048576 / 16)
+      if (queueLength >= 10000 || Interlocked.Read(ref queueApproximateSizeBytes) >= 1024 * 1048576 / 16)
       {
         // Drop non-audit messages when the logging messages are queued up (DoS).
         if (message is CustomerServiceLoggingMessage csmAlready && csmAlready.Level != LoggingLevel.Audit)
@@ -309,8 +307,8 @@ public static partial class CustomerServiceClientUtility
 
       // The byte total is raised before the enqueue so the limit check above never lags behind the
       // queue. An envelope without a size estimate adds 0 bytes.
-      Interlocked.Add(ref aqr, envelope.SealedEstimatedBytesCount.GetValueOrDefault());
-      aqo.Enqueue(envelope);
+      Interlocked.Add(ref queueApproximateSizeBytes, envelope.SealedEstimatedBytesCount.GetValueOrDefault());
+      queue.Enqueue(envelope);
       // This is derived from the count read before the enqueue. Concurrent enqueues and the
       // handler's dequeues make it an upper estimate, hence "at most" in the trace.
       var totalQueueLength = queueLength + 1;
@@ -320,7 +318,7 @@ public static partial class CustomerServiceClientUtility
       // The enumeration is a moment-in-time view of the concurrent queue, so the handler may
       // dequeue concurrently without an exception. Non-logging messages and messages without a
       // label are left out of the synopsis.
-      var eightMessages = aqo.Take(L).Select(n => n.Message as CustomerServiceLoggingMessage)
+      var eightMessages = queue.Take(L).Select(n => n.Message as CustomerServiceLoggingMessage)
         .Select(n => n?.Label).Where(n => n is not null);
       var eightMessagesSynopsis = StringifyFormat.JoinNull(", ", eightMessages);
       DraritixTrace.WriteLine(
@@ -364,7 +362,7 @@ public static partial class CustomerServiceClientUtility
         || ara.IsCompleted || ara.IsFaulted || ara.IsCanceled)
     {
       // Increase head count by one free one, or with "forceSend=true".
-      if (aso.FreeCount > 0 || forceSend)
+      if (sendSemaphore.FreeCount > 0 || forceSend)
       {
         arb.Wait(owner, executionOptions, "itgencsy271");
 
@@ -375,7 +373,7 @@ public static partial class CustomerServiceClientUtility
               || ara.IsCompleted || ara.IsFaulted || ara.IsCanceled)
           {
             // Head count is not maximum due to previous wait. Or force it by event or by other message after timeout.
-            if (aso.FreeCount > 0 || forceSend)
+            if (sendSemaphore.FreeCount > 0 || forceSend)
             {
               DraritixTrace.WriteLine(
                 owner, executionOptions,
@@ -405,7 +403,7 @@ public static partial class CustomerServiceClientUtility
                 // only when ProcessCustomerServiceMessages has finished, not when it reaches its
                 // first await. The IsCompleted checks above rely on that.
                 ara = Task.Factory.StartNew(
-                  () => ProcessCustomerServiceMessages(),
+                  () => SendCustomerServiceMessagesAsync(owner, executionOptions, manager, forceSend, waitTillDone, maxWaitMs ?? 2500, nameof(EnsureCustomerServiceThreadStarted), cancellationTokenSource.Token),
                   cancellationTokenSource.Token,
                   TaskCreationOptions.LongRunning,
                   TaskScheduler.Default)

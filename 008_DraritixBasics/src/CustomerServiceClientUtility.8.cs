@@ -1,4 +1,3 @@
-using Draritix.Basics.Client.Messages;
 using System;
 using System.Linq;
 using System.Net;
@@ -95,7 +94,7 @@ public static partial class CustomerServiceClientUtility
         switch (message.Level)
         {
           case LoggingLevel.Error:
-          case LoggingLevel.Fatal:
+          case LoggingLevel.Failure:
           case LoggingLevel.Security:
             {
               // The counter counts every Error, Fatal or Security message, so only the 1st, 11th,
@@ -287,10 +286,10 @@ public static partial class CustomerServiceClientUtility
       // the inner exception takes precedence over the defaults.
       if (verifyMxRecord || verifyARecord)
       {
-        throw new ValidationException(owner, executionOptions, ValidationException.GetMessageCodeDefaulted(e, "itgencsy027"), StringifyFormat.FormatSafe(TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_basics_csy027_user_message_par1"), emailAddress), systemMessageName: personIdentification, inner: e);
+        throw new ValidationException(owner, executionOptions, ValidationException.GetMessageCodeDefaulted(e, "itgencsy027"), StringifyFormat.FormatSafe(TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_basics_csy027_user_message_par1"), emailAddress), naturalKey: personIdentification, innerException: e);
       }
 
-      throw new ValidationException(owner, executionOptions, ValidationException.GetMessageCodeDefaulted(e, "itgencsy015"), StringifyFormat.FormatSafe(TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_basics_csy015_user_message_par1"), emailAddress), systemMessageName: personIdentification, inner: e);
+      throw new ValidationException(owner, executionOptions, ValidationException.GetMessageCodeDefaulted(e, "itgencsy015"), StringifyFormat.FormatSafe(TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_basics_csy015_user_message_par1"), emailAddress), naturalKey: personIdentification, innerException: e);
     }
   }
 
@@ -423,7 +422,7 @@ public static partial class CustomerServiceClientUtility
 
       // The lock covers only the assignment. The reads after it use the LastUserMessages property
       // again, so they may see a result stored by another thread.
-      lock (lastUserMessagesLock)
+      lock (_userMessagesLock)
       {
         LastUserMessages = result;
       }
@@ -465,7 +464,7 @@ public static partial class CustomerServiceClientUtility
           messageHint = TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions, "fenladex_csy016_hint", "Possibly an Draritix service is currently not available. Please check your Internet-connection. Otherwise try again in a few minutes.");
         }
 
-        throw new ValidationException(owner, executionOptions, ValidationException.GetMessageCodeDefaulted(e, "itgencsy235"), messageText, messageHint, inner: e);
+        throw new ValidationException(owner, executionOptions, ValidationException.GetMessageCodeDefaulted(e, "itgencsy235"), messageText, messageHint, innerException: e);
       }
 
       if (_event == UserMessageEventTypes.AfterLogon)
@@ -484,10 +483,10 @@ public static partial class CustomerServiceClientUtility
           messageHint = TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions, "fenladex_csy201_hint", "Possibly an Draritix service is currently not available. Please check your Internet-connection. Otherwise try again in a few minutes.");
         }
 
-        throw new ValidationException(owner, executionOptions, ValidationException.GetMessageCodeDefaulted(e, "itgencsy236"), messageText, messageHint, inner: e);
+        throw new ValidationException(owner, executionOptions, ValidationException.GetMessageCodeDefaulted(e, "itgencsy236"), messageText, messageHint, innerException: e);
       }
 
-      throw new DraritixSystemException(owner, executionOptions, ValidationException.GetMessageCodeDefaulted(e, "itgencsy237"), TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_basics_csy202_user_message"), TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_basics_csy202_hint"), null, _event, inner: e);
+      throw new DraritixSystemException(owner, executionOptions, ValidationException.GetMessageCodeDefaulted(e, "itgencsy237"), TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_basics_csy202_user_message"), TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_basics_csy202_hint"), null, _event, innerException: e);
     }
   }
 }

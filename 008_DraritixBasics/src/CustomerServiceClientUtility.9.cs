@@ -96,11 +96,11 @@ public static partial class CustomerServiceClientUtility
             // an exception. The null handling below turns that into an empty list.
             var envelope = new CustomerServiceEnvelope<RetrieveGenericMessagesRequest>(
                 new RetrieveGenericMessagesRequest(),
-                usePublicEndpoint: true,
-                rootNode: true,
-                iuid: iuid,
-                throwOnNotOk: false,
-                logEnqueue: true);
+                addresseeUrl: null, waitTillSent: true,
+                forceSend: true,
+                iuid: iuid, dataContainerId: null,
+                isChangingCustomerServiceState: false,
+                isRestartable: true);
 
             // No manager is passed, so this request goes to the public endpoint without a user
             // authentication.
@@ -118,7 +118,7 @@ public static partial class CustomerServiceClientUtility
             // The message list and its expiry are set together under one lock, so the pair always
             // belongs to the same response. This lock is a different object from the one
             // GetGenericMessagesCached takes.
-            lock (_genericMessagesLockUserMessages)
+            lock (CustomerServiceMessagesLocker)
             {
                 LastGenericMessages = messages;
                 // Without an expiry from the server, the cache lasts four hours: 4 * 60 * 60 =
@@ -200,7 +200,7 @@ public static partial class CustomerServiceClientUtility
         if (null == _lastGenericMessages || DateTime.UtcNow > LastGenericMessageExpiryUtc)
             if (null == _lastGenericMessages || DateTime.UtcNow > LastGenericMessageExpiryUtc)
                 _lastGenericMessages =
-                    await GetGenericMessagesAsync(owner, executionOptions, draretro, iuid, cancellationToken)
+                    await RetrieveGenericMessagesAsync(owner, executionOptions, iuid, cancellationToken)
                         .ConfigureAwait(false);
 
         // Null when calls to the customer service are suppressed. An empty cache is retried on the
@@ -569,12 +569,12 @@ public static partial class CustomerServiceClientUtility
                     ApplicationVersion =
                         Application.GetApplicationVersion(owner, executionOptions, false)
                 },
-                usePublicEndpoint: true,
-                rootNode: true,
+                addresseeUrl: null, waitTillSent: true,
+                forceSend: true,
                 iuid: iuid,
                 dataContainerId: dataContainerId,
-                throwOnNotOk: false,
-                logEnqueue: true
+                isChangingCustomerServiceState: false,
+                isRestartable: true
             );
 
             // Cancellation through the token surfaces as an exception and so reaches the
@@ -1019,12 +1019,12 @@ public static partial class CustomerServiceClientUtility
             // logging is off for this request.
             var envelope = new CustomerServiceEnvelope<RetrieveDataReplicatorMessagesRequest>(
                     requestObject,
-                    usePublicEndpoint: true,
-                    rootNode: true,
+                    addresseeUrl: null, waitTillSent: true,
+                    forceSend: true,
                     iuid: requestObject.Iuid,
                     dataContainerId: requestObject.DataContainerId,
-                    throwOnNotOk: true,
-                    logEnqueue: false
+                    isChangingCustomerServiceState: true,
+                    isRestartable: false
                 );
 
             var response =
@@ -1197,7 +1197,7 @@ public static partial class CustomerServiceClientUtility
         // No explicit timeout is passed, unlike the synchronous variant; the token is the only way
         // shown here to stop the call.
         return await
-            CustomerServiceClientUtility.SendPackagedMessageToCustomerServiceAsync<RetrieveUserMessagesRequest,
+            CustomerServiceClientUtility.PostEnvelopeMessageToCustomerServiceManagerAsync<RetrieveUserMessagesRequest,
                 RetrieveUserMessagesResponse>(
                 owner,
                 executionOptions,
@@ -1249,7 +1249,7 @@ public static partial class CustomerServiceClientUtility
         }
 
         return await
-            CustomerServiceClientUtility.SendPackagedMessageToCustomerServiceAsync<RetrieveGenericMessagesRequest,
+            CustomerServiceClientUtility.PostEnvelopeMessageToCustomerServiceManagerAsync<RetrieveGenericMessagesRequest,
                 RetrieveGenericMessagesResponse>(
                 owner,
                 executionOptions,

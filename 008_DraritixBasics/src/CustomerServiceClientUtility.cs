@@ -437,7 +437,7 @@ public static partial class CustomerServiceClientUtility
             if (matchesMarkerForNow != valueIndicator)
             {
                 // Do not fix the result yet, as another assembly might came as start indication through a call to Set..., which fits too.
-                DraritixTrace.WriteLine(owner, executionOptions, $"The application assembly is not registered yet; entry assembly '{entryAssemblyName}' indicates is '{prefixSought}' '{matchesMarkerForNow}'.", tkey, LoggingLevel.Verbose, tags: LoggingTags.CustomerServiceLoggerTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"The application assembly is not registered yet; entry assembly '{entryAssemblyName}' indicates is '{prefixSought}' '{matchesMarkerForNow}'.", tkey, LoggingLevel.Debug, tags: LoggingTags.CustomerServiceLoggerTags);
             }
 
             return matchesMarkerForNow;
@@ -451,7 +451,7 @@ public static partial class CustomerServiceClientUtility
         if (value != _manualIsCustomerServiceApi)
         {
             // 21.1.30.0 For error checking; changing sometimes unexpectedly happens! 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Changing is Customer Service API indicator from {_manualIsCustomerServiceApi} to {value}.", "itgencsy060", LoggingLevel.Verbose, tags: LoggingTags.CustomerServiceLoggerTags);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Changing is Customer Service API indicator from {_manualIsCustomerServiceApi} to {value}.", "itgencsy060", LoggingLevel.Debug, tags: LoggingTags.CustomerServiceLoggerTags);
         }
 
         _manualIsCustomerServiceApi = value;
@@ -465,7 +465,7 @@ public static partial class CustomerServiceClientUtility
         if (value != _manualIsLicenseServiceApi)
         {
             // 21.1.30.0 For error checking; changing sometimes unexpectedly happens! 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Changing is License Service API indicator from {_manualIsLicenseServiceApi} to {value}.", "itgencsy319", LoggingLevel.Verbose, tags: LoggingTags.CustomerServiceLoggerTags);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Changing is License Service API indicator from {_manualIsLicenseServiceApi} to {value}.", "itgencsy319", LoggingLevel.Debug, tags: LoggingTags.CustomerServiceLoggerTags);
         }
 
         _manualIsLicenseServiceApi = value;
@@ -555,7 +555,7 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// The previous generic messages.
     /// </summary>
-    private static GenericMessages? _previousGenericMessages;
+    private static GenericMessages? _lastGenericMessages;
 
     /// <summary>
     /// The maximum number of characters in a single request.
@@ -620,7 +620,7 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// The current remote Customer Service Base Uri which can change.
     /// </summary>
-    private static string? _currentRemoteCustomerServiceBaseUrl;
+    private static string? aqs;
 
     /// <summary>
     /// The client name.
@@ -667,7 +667,7 @@ public static partial class CustomerServiceClientUtility
 
         for (int attempt = FirstCleanupAttempt; attempt < NumberOfCleanupAttempts; attempt++)
         {
-            bool nothingToDoForSending = !(aqo?.Any() ?? false)
+            bool nothingToDoForSending = !(queue?.Any() ?? false)
                                          && !_unloadedCleanedUpToServerException;
 
             if (nothingToDoForSending
@@ -678,13 +678,13 @@ public static partial class CustomerServiceClientUtility
 
             DateTime startCleanup = DateTime.UtcNow;
 
-            var numberOfEnvelopesToSend = (aqo?.Count ?? 0);
+            var numberOfEnvelopesToSend = (queue?.Count ?? 0);
             var numberOfEnvelopesSessionIo = (asv?.Count ?? 0);
             var numberOfEnvelopesSessionIoDraritix = (asw?.Count ?? 0);
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Customer Service clean-up starts with {numberOfEnvelopesToSend:N0} envelopes, {numberOfEnvelopesSessionIo:N0} session I/O statistics for Customer Service and {numberOfEnvelopesSessionIoDraritix:N0} for local registration queued; budget {maximumWait:N0} ms.", "itgencsy294", LoggingLevel.Verbose, performance2: numberOfEnvelopesToSend, tags: LoggingTags.CustomerServiceLoggerTags);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Customer Service clean-up starts with {numberOfEnvelopesToSend:N0} envelopes, {numberOfEnvelopesSessionIo:N0} session I/O statistics for Customer Service and {numberOfEnvelopesSessionIoDraritix:N0} for local registration queued; budget {maximumWait:N0} ms.", "itgencsy294", LoggingLevel.Debug, performance2: numberOfEnvelopesToSend, tags: LoggingTags.CustomerServiceLoggerTags);
 
-            Task task = Task.Factory.StartNew(() => CleanupBatchClientAndWait(owner, executionOptions, manager, forceSendCustomerService, waitTillDone, maxWaitMs), CancellationToken.None, TaskCreationOptions.LongRunning, TaskScheduler.Default);
+            Task task = Task.Factory.StartNew(() => EnsureCustomerServiceThreadStarted(owner, executionOptions, manager, forceSendCustomerService, waitTillDone, maxWaitMs), CancellationToken.None, TaskCreationOptions.LongRunning, TaskScheduler.Default);
 
             if (!task.IsCompleted)
             {
@@ -735,12 +735,12 @@ public static partial class CustomerServiceClientUtility
             }
 
             double workedInMs = (DateTime.UtcNow - startCleanup).TotalMilliseconds;
-            var numberOfEnvelopesToSendAfter = (aqo?.Count ?? 0);
+            var numberOfEnvelopesToSendAfter = (queue?.Count ?? 0);
             var numberOfEnvelopesSessionIoAfter = (asv?.Count ?? 0)
                                                   + (asw?.Count ?? 0);
 
             var taskState = task.IsCompleted ? "completed" : "still running";
-            DraritixTrace.WriteLine(owner, executionOptions, $"Customer Service clean-up took {workedInMs:N0} ms of the budget of {maximumWait:N0} ms; sender {taskState}, {numberOfEnvelopesToSendAfter:N0} envelopes and {numberOfEnvelopesSessionIoAfter:N0} session I/O statistics left.", "itgencsy295", LoggingLevel.Verbose, performance: workedInMs, performance2: numberOfEnvelopesToSendAfter, tags: LoggingTags.CustomerServiceLoggerTags);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Customer Service clean-up took {workedInMs:N0} ms of the budget of {maximumWait:N0} ms; sender {taskState}, {numberOfEnvelopesToSendAfter:N0} envelopes and {numberOfEnvelopesSessionIoAfter:N0} session I/O statistics left.", "itgencsy295", LoggingLevel.Debug, performance: workedInMs, performance2: numberOfEnvelopesToSendAfter, tags: LoggingTags.CustomerServiceLoggerTags);
         }
     }
 
@@ -789,30 +789,30 @@ public static partial class CustomerServiceClientUtility
 
             if (_lastComputerClockAheadOfInternetMs == 0)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "No local clock deviation of Internet time.", "itgencsy231", LoggingLevel.Verbose, tags: LoggingTags.CustomerServiceLoggerTags);
+                DraritixTrace.WriteLine(owner, executionOptions, "No local clock deviation of Internet time.", "itgencsy231", LoggingLevel.Debug, tags: LoggingTags.CustomerServiceLoggerTags);
             }
             else if (_lastComputerClockAheadOfInternetMs > 0)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Registered local clock deviation of {_lastComputerClockAheadOfInternetMs:N0} ms ahead of Internet time.", "itgencsy061", LoggingLevel.Verbose, performance: _lastComputerClockAheadOfInternetMs, tags: LoggingTags.CustomerServiceLoggerTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Registered local clock deviation of {_lastComputerClockAheadOfInternetMs:N0} ms ahead of Internet time.", "itgencsy061", LoggingLevel.Debug, performance: _lastComputerClockAheadOfInternetMs, tags: LoggingTags.CustomerServiceLoggerTags);
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Registered local clock deviation of {-_lastComputerClockAheadOfInternetMs:N0} ms behind of Internet time.", "itgencsy062", LoggingLevel.Verbose, performance: _lastComputerClockAheadOfInternetMs, tags: LoggingTags.CustomerServiceLoggerTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Registered local clock deviation of {-_lastComputerClockAheadOfInternetMs:N0} ms behind of Internet time.", "itgencsy062", LoggingLevel.Debug, performance: _lastComputerClockAheadOfInternetMs, tags: LoggingTags.CustomerServiceLoggerTags);
             }
 
             double computerClockAheadOfInternetMsCorrected = GetComputerClockAheadOfInternetMsCorrected(owner, executionOptions);
 
             if (computerClockAheadOfInternetMsCorrected == 0)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Draritix software will apply no shift on local clock time for future essential UTC-time based requests.", "itgencsy230", LoggingLevel.Verbose, tags: LoggingTags.CustomerServiceLoggerTags);
+                DraritixTrace.WriteLine(owner, executionOptions, "Draritix software will apply no shift on local clock time for future essential UTC-time based requests.", "itgencsy230", LoggingLevel.Debug, tags: LoggingTags.CustomerServiceLoggerTags);
             }
             else if (computerClockAheadOfInternetMsCorrected > 0)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Draritix software will apply an averaged subtraction of {computerClockAheadOfInternetMsCorrected:N0} ms on local clock time for future essential UTC-time based requests.", "itgencsy063", LoggingLevel.Verbose, performance: computerClockAheadOfInternetMsCorrected, tags: LoggingTags.CustomerServiceLoggerTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Draritix software will apply an averaged subtraction of {computerClockAheadOfInternetMsCorrected:N0} ms on local clock time for future essential UTC-time based requests.", "itgencsy063", LoggingLevel.Debug, performance: computerClockAheadOfInternetMsCorrected, tags: LoggingTags.CustomerServiceLoggerTags);
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Draritix software will apply an averaged addition of {-computerClockAheadOfInternetMsCorrected:N0} ms on local clock time for future essential UTC-time based requests.", "itgencsy064", LoggingLevel.Verbose, performance: computerClockAheadOfInternetMsCorrected, tags: LoggingTags.CustomerServiceLoggerTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Draritix software will apply an averaged addition of {-computerClockAheadOfInternetMsCorrected:N0} ms on local clock time for future essential UTC-time based requests.", "itgencsy064", LoggingLevel.Debug, performance: computerClockAheadOfInternetMsCorrected, tags: LoggingTags.CustomerServiceLoggerTags);
             }
         }
     }

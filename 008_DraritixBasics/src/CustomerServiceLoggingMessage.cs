@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
-using Draritix.Basics.Json;
 
 namespace Draritix.Basics;
 

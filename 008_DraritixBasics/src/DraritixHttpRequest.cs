@@ -330,7 +330,7 @@ namespace Draritix.Basics
                 catch (System.Net.CookieException caughtCookieException)
                 {
                     // A malformed cookie from the counterparty does not fail the call.
-                    DraritixTrace.WriteLine(owner, executionOptions, $"A cookie answered by '{RequestUri}' could not be stored: {caughtCookieException}. Continue without it.", "itgenhwc007", LoggingLevel.Exception, diagnostic: caughtCookieException, tags: LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"A cookie answered by '{RequestUri}' could not be stored: {caughtCookieException}. Continue without it.", "itgenhwc007", LoggingLevel.Error, diagnostic: caughtCookieException, tags: LoggingTags.ExceptionHandlingTags);
                 }
             }
         }

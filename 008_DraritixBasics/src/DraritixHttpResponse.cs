@@ -130,7 +130,7 @@ namespace Draritix.Basics
                         catch (System.Net.CookieException caughtCookieException)
                         {
                             // A malformed cookie from the counterparty does not fail the call.
-                            DraritixTrace.WriteLine(owner, executionOptions, $"A cookie answered on the response '{ResponseUri}' could not be set: {caughtCookieException}. Continue without it.", "itgenhwc010", LoggingLevel.Exception, diagnostic: caughtCookieException, tags: LoggingTags.ExceptionHandlingTags);
+                            DraritixTrace.WriteLine(owner, executionOptions, $"A cookie answered on the response '{ResponseUri}' could not be set: {caughtCookieException}. Continue without it.", "itgenhwc010", LoggingLevel.Error, diagnostic: caughtCookieException, tags: LoggingTags.ExceptionHandlingTags);
                         }
                     }
 

@@ -13,6 +13,27 @@ namespace Draritix.Basics;
 public sealed class DraritixLicenceException
     : ValidationException
 {
+    #region Constructors
+
+    /// <summary>
+    /// A licence failure with a message, a hint on how to resolve it, an optional inner exception
+    /// and a natural key such as the licence id or the file the key came from.
+    /// </summary>
+    public DraritixLicenceException(
+        GlobalState owner,
+        ExecutionOptions executionOptions,
+        string messageCode,
+        string errorMessage,
+        string hint = null,
+        string localStackTrace = null,
+        Exception innerException = null,
+        string naturalKey = null)
+        : base(owner, executionOptions, messageCode, errorMessage, hint, localStackTrace, naturalKey, innerException)
+    {
+    }
+
+    #endregion
+
     #region Properties
 
     /// <summary>

@@ -12,6 +12,23 @@ namespace Draritix.Basics
 	public sealed class DraritixLicenseException : ValidationException
 	{
 		/// <summary>
+		/// A licence failure with a message, a hint on how to resolve it, an optional inner
+		/// exception and a natural key such as the licence id.
+		/// </summary>
+		public DraritixLicenseException(
+			GlobalState owner,
+			ExecutionOptions executionOptions,
+			string messageCode,
+			string errorMessage,
+			string hint = null,
+			string localStackTrace = null,
+			Exception innerException = null,
+			string naturalKey = null)
+			: base(owner, executionOptions, messageCode, errorMessage, hint, localStackTrace, naturalKey, innerException)
+		{
+		}
+
+		/// <summary>
 		///     TypeCode of this exception.
 		/// </summary>
 		[IgnoreDataMember]

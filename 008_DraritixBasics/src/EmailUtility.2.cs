@@ -53,7 +53,7 @@ namespace Draritix.Basics
 
             // An address without a usable domain fails immediately and is marked cacheable,
             // because the result depends only on the address text.
-            var hostname = GetDomainName(owner, executionOptions, emailValidationRequest.EmailAddress);
+            var hostname = GetDomainName(owner, executionOptions, emailValidationRequest.EmailAddress, false);
             if (string.IsNullOrEmpty(hostname))
             {
                 cacheable = true;
@@ -66,21 +66,21 @@ namespace Draritix.Basics
             }
 
             // The allow checks run before the deny checks, so an address on both lists is
-            // accepted. Both allow lists are read under the outer lock on dxw plus the lock on
-            // dya. Any code that takes these locks must take them in the same order to avoid
+            // accepted. Both allow lists are read under the outer lock on emlLock plus the lock on
+            // explicitlyAllowedEmailAddressPatterns. Any code that takes these locks must take them in the same order to avoid
             // deadlock.
-            lock (dxw)
+            lock (emlLock)
             {
-                lock (dya)
+                lock (explicitlyAllowedEmailAddressPatterns)
                 {
                     // An exact domain match on the allow list accepts the address without the
                     // format, DNS or category checks.
-                    if (dyf.Contains(hostname))
+                    if (allowedList.Contains(hostname))
                     {
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"Email address '{emailValidationRequest.EmailAddress}' matches explicitly allowed domain '{hostname}'.",
                             "itgeneuy135",
-                            LoggingLevel.DEBUG,
+                            LoggingLevel.Debug,
                             null,
                             emailValidationRequest.EmailAddress,
                             argEmailAddress: emailValidationRequest.EmailAddress,
@@ -97,7 +97,7 @@ namespace Draritix.Basics
 
                     // A pattern match on the allow list likewise bypasses every later check,
                     // including the staff-address network rule.
-                    if (dya.GetEmailAddressMatchesPattern(
+                    if (explicitlyAllowedEmailAddressPatterns.GetEmailAddressMatchesPattern(
                         owner,
                         executionOptions,
                         emailValidationRequest.EmailAddress,
@@ -106,7 +106,7 @@ namespace Draritix.Basics
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"Email address '{emailValidationRequest.EmailAddress}' matches explicitly allowed pattern '{allowedEmailAddressPatterns}'.",
                             "itgeneuy069",
-                            LoggingLevel.DEBUG,
+                            LoggingLevel.Debug,
                             null,
                             emailValidationRequest.EmailAddress,
                             argEmailAddress: emailValidationRequest.EmailAddress,
@@ -123,19 +123,19 @@ namespace Draritix.Basics
                 }
             }
 
-            // The deny checks take dxw and then C, in the same order as the allow block above.
+            // The deny checks take emlLock and then explicitlyDisallowedEmailAddressPatterns, in the same order as the allow block above.
             // They run before the format and DNS checks, so a denied address is rejected without
             // any network lookup.
-            lock (dxw)
+            lock (emlLock)
             {
-                lock (C)
+                lock (explicitlyDisallowedEmailAddressPatterns)
                 {
-                    if (dyg.Contains(hostname))
+                    if (disallowedList.Contains(hostname))
                     {
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"Email address '{emailValidationRequest.EmailAddress}' matches explicitly disallowed domain '{hostname}'.",
                             "itgeneuy137",
-                            LoggingLevel.DEBUG,
+                            LoggingLevel.Debug,
                             argEmailAddress: emailValidationRequest.EmailAddress,
                             tags: LoggingTags.EmailTags);
 
@@ -147,7 +147,7 @@ namespace Draritix.Basics
                             emailValidationRequest);
                     }
 
-                    if (C.GetEmailAddressMatchesPattern(
+                    if (explicitlyDisallowedEmailAddressPatterns.GetEmailAddressMatchesPattern(
                         owner,
                         executionOptions,
                         emailValidationRequest.EmailAddress,
@@ -156,7 +156,7 @@ namespace Draritix.Basics
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"Email address '{emailValidationRequest.EmailAddress}' matches explicitly disallowed pattern '{disallowedEmailAddressPattern}'.",
                             "itgeneuy070",
-                            LoggingLevel.DEBUG,
+                            LoggingLevel.Debug,
                             argEmailAddress: emailValidationRequest.EmailAddress,
                             tags: LoggingTags.EmailTags);
 
@@ -182,7 +182,7 @@ namespace Draritix.Basics
                     DraritixTrace.WriteLine(owner, executionOptions,
                         "Email address does not match RFC conformance rules.",
                         "itgeneuy071",
-                        LoggingLevel.WARNING,
+                        LoggingLevel.Warning,
                         argEmailAddress: emailValidationRequest.EmailAddress,
                         tags: LoggingTags.EmailTags);
 
@@ -197,7 +197,7 @@ namespace Draritix.Basics
                 DraritixTrace.WriteLine(owner, executionOptions,
                     "Email address matches RFC conformance rules.",
                     "itgeneuy072",
-                    LoggingLevel.DEBUG,
+                    LoggingLevel.Debug,
                     argEmailAddress: emailValidationRequest.EmailAddress,
                     tags: LoggingTags.EmailTags);
             }
@@ -206,7 +206,7 @@ namespace Draritix.Basics
                 DraritixTrace.WriteLine(owner, executionOptions,
                     "Email address does not have to conform to RFC rules.",
                     "itgeneuy073",
-                    LoggingLevel.DEBUG,
+                    LoggingLevel.Debug,
                     argEmailAddress: emailValidationRequest.EmailAddress,
                     tags: LoggingTags.EmailTags);
             }
@@ -235,7 +235,7 @@ namespace Draritix.Basics
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Email address '{emailValidationRequest.EmailAddress}' does not have an MX DNS-record; cacheable {cacheable}.",
                         "itgeneuy074",
-                        LoggingLevel.WARNING,
+                        LoggingLevel.Warning,
                         argEmailAddress: emailValidationRequest.EmailAddress,
                         tags: LoggingTags.EmailTags);
 
@@ -249,7 +249,7 @@ namespace Draritix.Basics
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Email address '{emailValidationRequest.EmailAddress}' has an MX DNS-record; cacheable {cacheable}.",
                     "itgeneuy075",
-                    LoggingLevel.DEBUG,
+                    LoggingLevel.Debug,
                     argEmailAddress: emailValidationRequest.EmailAddress,
                     tags: LoggingTags.EmailTags);
             }
@@ -258,7 +258,7 @@ namespace Draritix.Basics
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Email address '{emailValidationRequest.EmailAddress}' does not have to have an MX DNS-record.",
                     "itgeneuy076",
-                    LoggingLevel.DEBUG,
+                    LoggingLevel.Debug,
                     argEmailAddress: emailValidationRequest.EmailAddress,
                     tags: LoggingTags.EmailTags);
             }
@@ -283,7 +283,7 @@ namespace Draritix.Basics
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Email address does not have a DNS-record of type 'A'; cacheable {cacheable}.",
                         "itgeneuy077",
-                        LoggingLevel.WARNING,
+                        LoggingLevel.Warning,
                         argEmailAddress: emailValidationRequest.EmailAddress,
                         tags: LoggingTags.EmailTags);
 
@@ -297,7 +297,7 @@ namespace Draritix.Basics
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Email address has a DNS-record of type 'A'; cacheable {cacheable}.",
                     "itgeneuy078",
-                    LoggingLevel.DEBUG,
+                    LoggingLevel.Debug,
                     argEmailAddress: emailValidationRequest.EmailAddress,
                     tags: LoggingTags.EmailTags);
             }
@@ -306,12 +306,12 @@ namespace Draritix.Basics
                 DraritixTrace.WriteLine(owner, executionOptions,
                     "Email address does need to have a DNS-record of type 'A'.",
                     "itgeneuy079",
-                    LoggingLevel.DEBUG,
+                    LoggingLevel.Debug,
                     argEmailAddress: emailValidationRequest.EmailAddress,
                     tags: LoggingTags.EmailTags);
             }
 
-            lock (dxw)
+            lock (emlLock)
             {
                 // The categories are keyed by name, and each request flag that is not allowed adds
                 // its category. They are checked in insertion order, so the first matching
@@ -324,7 +324,7 @@ namespace Draritix.Basics
                         owner,
                         executionOptions,
                         "non-business",
-                        (dxx, dyc));
+                        (nonBusinessEmailAddressPatterns, nonBusinessList));
                 }
 
                 if (!emailValidationRequest.AllowNonServiceArea)
@@ -333,7 +333,7 @@ namespace Draritix.Basics
                         owner,
                         executionOptions,
                         "non-service-area",
-                        (c, default));
+                        (explicitlyDisallowedCountryEmailAddressPatterns, default));
                 }
 
                 if (!emailValidationRequest.AllowTemporary)
@@ -342,7 +342,7 @@ namespace Draritix.Basics
                         owner,
                         executionOptions,
                         "temporary",
-                        (dxz, dye));
+                        (temporaryEmailAddressPatterns, temporaryList));
                 }
 
                 if (!emailValidationRequest.AllowAnonymous)
@@ -351,7 +351,7 @@ namespace Draritix.Basics
                         owner,
                         executionOptions,
                         "anonymous",
-                        (dxy, dyd));
+                        (anonymousEmailAddressPatterns, anonymousList));
                 }
 
                 foreach (var keyValuePair in patterns)
@@ -364,7 +364,7 @@ namespace Draritix.Basics
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"Email address '{emailValidationRequest.EmailAddress}' matches {keyValuePair.Key} pattern '{hostname}'.",
                             "itgeneuy129",
-                            LoggingLevel.DEBUG,
+                            LoggingLevel.Debug,
                             argEmailAddress: emailValidationRequest.EmailAddress,
                             tags: LoggingTags.EmailTags);
 
@@ -393,7 +393,7 @@ namespace Draritix.Basics
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"Email address '{emailValidationRequest.EmailAddress}' matches {keyValuePair.Key} pattern '{emailAddressPattern}'.",
                             "itgeneuy080",
-                            LoggingLevel.DEBUG,
+                            LoggingLevel.Debug,
                             argEmailAddress: emailValidationRequest.EmailAddress,
                             tags: LoggingTags.EmailTags);
 
@@ -415,7 +415,7 @@ namespace Draritix.Basics
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Email address does not match a '{keyValuePair.Key}' email address.",
                         "itgeneuy081",
-                        LoggingLevel.DEBUG,
+                        LoggingLevel.Debug,
                         argEmailAddress: emailValidationRequest.EmailAddress,
                         tags: LoggingTags.EmailTags);
                 }
@@ -439,7 +439,7 @@ namespace Draritix.Basics
                     DraritixTrace.WriteLine(owner, executionOptions,
                         "Draritix email address validation allowed.",
                         "itgeneuy150",
-                        LoggingLevel.DEBUG,
+                        LoggingLevel.Debug,
                         argEmailAddress: emailValidationRequest.EmailAddress,
                         tags: LoggingTags.EmailTags);
                 }
@@ -459,7 +459,7 @@ namespace Draritix.Basics
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Draritix email address validation is only allowed from within Draritix corporate network. This one is not part of Draritix network: on machine {machineNameFull} on device IP address internal {ipv6Address} and external user IP address {emailValidationRequest.ExternalIpAddressRequester} (network classification: '{LicenseUtility.IsWithinDraritixNetworkArray(owner, executionOptions, basicManager, draretro, iuid)}').",
                         "itgeneuy082",
-                        LoggingLevel.DEBUG,
+                        LoggingLevel.Debug,
                         argEmailAddress: emailValidationRequest.EmailAddress,
                         tags: LoggingTags.EmailTags);
 
@@ -552,7 +552,7 @@ namespace Draritix.Basics
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"Found {mxCount:N0} DNS MX-records for email address '{emailAddress}' using host name '{hostname}' in at most {maxTries:N0} tries, apart by {retryIntervalMs:N0} ms.",
                             "itgeneuy060",
-                            LoggingLevel.DEBUG,
+                            LoggingLevel.Debug,
                             argEmailAddress: emailAddress,
                             duration: retryIntervalMs,
                             tags: LoggingTags.EmailTags);
@@ -562,7 +562,7 @@ namespace Draritix.Basics
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"Undetermined; found {mxCount:N0} DNS MX-records for email address '{emailAddress}' using host name '{hostname}' in at most {maxTries:N0} tries, apart by {retryIntervalMs:N0} ms.",
                             "itgeneuy112",
-                            LoggingLevel.DEBUG,
+                            LoggingLevel.Debug,
                             argEmailAddress: emailAddress,
                             duration: retryIntervalMs,
                             tags: LoggingTags.EmailTags);
@@ -579,7 +579,7 @@ namespace Draritix.Basics
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"No DNS MX-record found for '{emailAddress}' on host name '{hostname}' due to '{e}'.",
                         "itgeneuy061",
-                        LoggingLevel.DEBUG,
+                        LoggingLevel.Debug,
                         argEmailAddress: emailAddress,
                         tags: LoggingTags.EmailTags);
 
@@ -593,7 +593,7 @@ namespace Draritix.Basics
             DraritixTrace.WriteLine(owner, executionOptions,
                 "No host name on email address to validate MX-record for.",
                 "itgeneuy062",
-                LoggingLevel.DEBUG,
+                LoggingLevel.Debug,
                 argEmailAddress: emailAddress,
                 tags: LoggingTags.EmailTags);
 

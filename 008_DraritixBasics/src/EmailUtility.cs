@@ -222,7 +222,7 @@ public static partial class EmailUtility
                     , executionOptions
                     , $"Email address '{emailAddress}' empty."
                     , "itgeneby009"
-                    , LoggingLevel.Verbose
+                    , LoggingLevel.Debug
                     , null, null, null, null, null
                     , null, null, null, null, null
                     , null, null, null, null, null, null, null, null, null, null
@@ -239,7 +239,7 @@ public static partial class EmailUtility
                     , executionOptions
                     , $"Email address '{emailAddress}' too short."
                     , "itgeneby001"
-                    , LoggingLevel.Verbose
+                    , LoggingLevel.Debug
                     , null, null, null, null, null
                     , null, null, null, null, null
                     , null, null, null, null, null, null, null, null, null, null
@@ -256,7 +256,7 @@ public static partial class EmailUtility
                     , executionOptions
                     , $"Email address '{emailAddress}' does not contain an at-sign."
                     , "itgeneby002"
-                    , LoggingLevel.Verbose
+                    , LoggingLevel.Debug
                     , null, null, null, null, null
                     , null, null, null, null, null
                     , null, null, null, null, null, null, null, null, null, null
@@ -273,7 +273,7 @@ public static partial class EmailUtility
                     , executionOptions
                     , $"Email address '{emailAddress}' does not contain a dot as domain level separator."
                     , "itgeneby003"
-                    , LoggingLevel.Verbose
+                    , LoggingLevel.Debug
                     , null, null, null, null, null
                     , null, null, null, null, null
                     , null, null, null, null, null, null, null, null, null, null
@@ -306,7 +306,7 @@ public static partial class EmailUtility
                     , executionOptions
                     , $"Email address '{emailAddress}' does not match pattern 'name@host.tld'."
                     , "itgeneby004"
-                    , LoggingLevel.Verbose
+                    , LoggingLevel.Debug
                     , null, null, null, null, null
                     , null, null, null, null, null
                     , null, null, null, null, null, null, null, null, null, null
@@ -323,7 +323,7 @@ public static partial class EmailUtility
                     , executionOptions
                     , $"Email address '{emailAddress}' has wrong format."
                     , "itgeneby005"
-                    , LoggingLevel.Verbose
+                    , LoggingLevel.Debug
                     , null, null, null, null, null
                     , null, null, null, null, null
                     , null, null, null, null, null, null, null, null, null, null
@@ -350,7 +350,7 @@ public static partial class EmailUtility
                     , executionOptions
                     , $"Email address '{emailAddress}' ends with a dot."
                     , "itgeneby006"
-                    , LoggingLevel.Verbose
+                    , LoggingLevel.Debug
                     , null, null, null, null, null
                     , null, null, null, null, null
                     , null, null, null, null, null, null, null, null, null, null
@@ -367,7 +367,7 @@ public static partial class EmailUtility
                     , executionOptions
                     , $"Email address '{emailAddress}' starts with a dot."
                     , "itgeneby007"
-                    , LoggingLevel.Verbose
+                    , LoggingLevel.Debug
                     , null, null, null, null, null
                     , null, null, null, null, null
                     , null, null, null, null, null, null, null, null, null, null
@@ -386,7 +386,7 @@ public static partial class EmailUtility
                     , executionOptions
                     , $"Email address '{emailAddress}' has consecutive dots."
                     , "itgeneby008"
-                    , LoggingLevel.Verbose
+                    , LoggingLevel.Debug
                     , null, null, null, null, null
                     , null, null, null, null, null
                     , null, null, null, null, null, null, null, null, null, null
@@ -411,7 +411,7 @@ public static partial class EmailUtility
                         , executionOptions
                         , $"Email address '{emailAddress}' has invalid TLD '{tld}'."
                         , "itgeneby010"
-                        , LoggingLevel.Verbose
+                        , LoggingLevel.Debug
                         , null, null, null, null, null
                         , null, null, null, null, null
                         , null, null, null, null, null, null, null, null, null, null
@@ -597,7 +597,7 @@ public static partial class EmailUtility
                     , executionOptions
                     , $"Mass purged approximately {purgeCount:N0} email cache validation entries."
                     , "itgeneuy113"
-                    , LoggingLevel.Verbose
+                    , LoggingLevel.Debug
                     , null
                     , null
                     , null
@@ -629,7 +629,7 @@ public static partial class EmailUtility
                 , executionOptions
                 , $"Email validation can not be cached."
                 , "itgeneuy115"
-                , LoggingLevel.Verbose
+                , LoggingLevel.Debug
                 , null
                 , emailValidationRequest.CacheKey!
                 , null

@@ -241,7 +241,7 @@ public static partial class FileBasicUtility
                                 catch (SystemException se)
                                 { // Mono Unix raises 'System.SystemException: Invalid cast from 'System.String' to 'System.Int32'' on some accounts.
                                     DraritixTrace.WriteLine(owner, executionOptions, $"System Exception occurred on translation of account. Ignore. Full messages:", "itgenfby052", LoggingLevel.Warning);
-                                    DraritixTrace.WriteLine(owner, executionOptions, se.GetAllMessages(), "itgenfby053", LoggingLevel.Warning);
+                                    DraritixTrace.WriteLine(owner, executionOptions, se.GetAllMessages(owner, executionOptions), "itgenfby053", LoggingLevel.Warning);
 
                                     value = fileSystemAccessRule.IdentityReference.Value;
                                 }
@@ -942,6 +942,6 @@ public static partial class FileBasicUtility
             }
 
             // The whole name is checked, from index 0 to its full length.
-            return StartsWithReservedDosDevice(fileName, 0, fileName.Length);
+            return IsReservedDeviceFileName(fileName, 0, fileName.Length);
         }
 }

@@ -1509,9 +1509,9 @@ public static partial class FileBasicUtility
                 executionOptions,
                 messageCodeTooLong,
                 $"The name and path of the file exceed the platform-specific maximum of {maximumFileNamePathLength - 1:N0} characters.",
-                helpMessage: "Please choose a shorter file name and path.",
-                fullFileName: fileName,
-                exceptionThrown: caughtException
+                kindRequest: "Please choose a shorter file name and path.",
+                naturalKey: fileName,
+                innerException: caughtException
             );
         }
 
@@ -1528,8 +1528,8 @@ public static partial class FileBasicUtility
                 executionOptions,
                 messageCodeTooLong,
                 $"The name and path of the file exceed the platform-specific maximum of {maximumFileNamePathLength - 1:N0} {(isOther ? "bytes in UTF-8" : "characters")}.",
-                helpMessage: "Please choose a shorter file name and path.",
-                fullFileName: fileName
+                kindRequest: "Please choose a shorter file name and path.",
+                naturalKey: fileName
             );
         }
 
@@ -1551,8 +1551,8 @@ public static partial class FileBasicUtility
                     executionOptions,
                     messageCodeDirectoryToCreate,
                     "The folder of the file exceeds the platform-specific maximum of 247 characters for a new folder.",
-                    helpMessage: "Please choose a shorter folder name and path.",
-                    fullFileName: directoryName
+                    kindRequest: "Please choose a shorter folder name and path.",
+                    naturalKey: directoryName
                 );
             }
         }

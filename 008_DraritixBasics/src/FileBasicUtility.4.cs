@@ -53,7 +53,7 @@ public static partial class FileBasicUtility
           throw new DraritixSystemException(owner, executionOptions, "itgenfby028", "Please specify the name of the file to read bytes from.");
         }
 
-        TraceFilePath(owner, executionOptions, path, "itgenfby027", null);
+        AssertPathNameAllowed(owner, executionOptions, path, "itgenfby027", null);
 
         byte[] readBytes = null;
 
@@ -105,7 +105,7 @@ public static partial class FileBasicUtility
             loopCounter++;
             lastException = ioException;
 
-            var sleepDurationInMilliseconds = RandomizeSleepTimeBetweenTries(owner, executionOptions, averageSleepMsBetweenTries - maxDeviationSleepMsBetweenTries, averageSleepMsBetweenTries + maxDeviationSleepMsBetweenTries);
+            var sleepDurationInMilliseconds = RandomizeSleepTimeBetweenTries(averageSleepMsBetweenTries - maxDeviationSleepMsBetweenTries, averageSleepMsBetweenTries + maxDeviationSleepMsBetweenTries);
 
             DraritixTrace.WriteLine(owner, executionOptions, $"Reading from file failed. Sleep for {sleepDurationInMilliseconds:N0} ms and try again until maximum number {numberOfRetries:N0} of retries reached.", "itgenfby026", LoggingLevel.Warning, value: sleepDurationInMilliseconds, argumentNames: ioException.GetNoExecutionOptionsHandlerId());
 
@@ -159,7 +159,7 @@ public static partial class FileBasicUtility
               loopCounter++;
               lastException = ioException;
 
-              var sleepDurationInMilliseconds = RandomizeSleepTimeBetweenTries(owner, executionOptions, averageSleepMsBetweenTries - maxDeviationSleepMsBetweenTries, averageSleepMsBetweenTries + maxDeviationSleepMsBetweenTries);
+              var sleepDurationInMilliseconds = RandomizeSleepTimeBetweenTries(averageSleepMsBetweenTries - maxDeviationSleepMsBetweenTries, averageSleepMsBetweenTries + maxDeviationSleepMsBetweenTries);
 
               DraritixTrace.WriteLine(owner, executionOptions, $"Reading from file failed in relaxed mode. Sleep for {sleepDurationInMilliseconds:N0} ms and try again until maximum number {numberOfRetries:N0} of retries reached.", "itgenfby024", LoggingLevel.Warning, value: sleepDurationInMilliseconds, argumentNames: ioException.GetNoExecutionOptionsHandlerId());
 
@@ -180,7 +180,7 @@ public static partial class FileBasicUtility
         {
           afTrack = false;
 
-          TraceManagedFileStoreAction(owner, executionOptions, ManagedFileStoreAction.Read, path, readBytes?.Length, null, false, null, "itgenfby151");
+          RegisterManagedFileAction(owner, executionOptions, ManagedFileStoreAction.Read, path, readBytes?.Length, null, false, null, "itgenfby151");
         }
 
         return readBytes;
@@ -191,7 +191,7 @@ public static partial class FileBasicUtility
         {
           afTrack = false;
 
-          TraceManagedFileStoreAction(owner, executionOptions, ManagedFileStoreAction.Read, path, null, null, false, exception, "itgenfby151");
+          RegisterManagedFileAction(owner, executionOptions, ManagedFileStoreAction.Read, path, null, null, false, exception, "itgenfby151");
         }
 
         DecorateException(owner, executionOptions, exception, "ReadAllBytesFromFile");
@@ -216,12 +216,12 @@ public static partial class FileBasicUtility
     {
       if (IsAccessDeniedException(owner, executionOptions, exception))
       {
-        throw new DraritixSystemException(owner, executionOptions, "itgenfby113", "I/O error when ensuring bytes read.", null, null, $"{exception.HResult}", exception, false, name: path);
+        throw new DraritixSystemException(owner, executionOptions, "itgenfby113", "I/O error when ensuring bytes read.", null, null, path, exception, false, parameter1: $"{exception.HResult}");
       }
 
       if (exception is IOException)
       {
-        throw new DraritixSystemException(owner, executionOptions, "itgenfby120", "I/O error when ensuring bytes read.", null, null, $"{exception.HResult}", exception, false, name: path);
+        throw new DraritixSystemException(owner, executionOptions, "itgenfby120", "I/O error when ensuring bytes read.", null, null, path, exception, false, parameter1: $"{exception.HResult}");
       }
 
       throw;
@@ -244,7 +244,7 @@ public static partial class FileBasicUtility
   /// <param name="requestedCreationDateTimeUtc">When should the file indicate it as created?</param>
   /// <param name="requestedLastModifiedDateTimeUtc">When should the file indicate to be last modified?</param>
   /// <param name="registerAsManagedFile">Register as a managed file for operations like removal.</param>
-  public static void WriteAllTextToFile(GlobalState owner, ExecutionOptions executionOptions, string path, string contents, bool temporaryFile, Encoding encoding = null, bool ignoreError = false, int numberOfRetries = 3, int averageSleepMsBetweenTries = 250, int maxDeviationSleepMsBetweenTries = 100, DateTime? requestedCreationDateTimeUtc = null, DateTime? requestedLastModifiedDateTimeUtc = null, bool registerAsManagedFile = true)
+  public static void WriteAllTextToFile(GlobalState owner, ExecutionOptions executionOptions, string path, string contents, bool temporaryFile = false, Encoding encoding = null, bool ignoreError = false, int numberOfRetries = 3, int averageSleepMsBetweenTries = 250, int maxDeviationSleepMsBetweenTries = 100, DateTime? requestedCreationDateTimeUtc = null, DateTime? requestedLastModifiedDateTimeUtc = null, bool registerAsManagedFile = true)
   {
     // Taken before any work so that the duration logged in finally covers validation, retries and
     // sleeps.
@@ -270,7 +270,7 @@ public static partial class FileBasicUtility
             throw new DraritixSystemException(owner, executionOptions, "itgenfby031", "Please specify the name of the file to write text to.");
           }
 
-          TraceFilePath(owner, executionOptions, path, "itgenfby032", "itgenfby144");
+          AssertPathNameAllowed(owner, executionOptions, path, "itgenfby032", "itgenfby144");
 
           // When no encoding is given, UTF-8 without a byte order mark is used.
           encoding ??= EncodingUtility.Utf8NoBom;
@@ -299,7 +299,7 @@ public static partial class FileBasicUtility
             {
               // Writes to the same path are serialized within the process. Other processes are
               // handled only by the retry loop.
-              lock (GetLockObject(dza, path))
+              lock (GetHashLock(dza, path))
               {
                 File.WriteAllText(path, contents, encoding);
               }
@@ -344,7 +344,7 @@ public static partial class FileBasicUtility
 
             // The written byte count is reported only on success. The character count is always
             // reported, and it is 0 for null contents.
-            TraceManagedFileStoreAction(owner, executionOptions, ManagedFileStoreAction.Write, path, rejected ? null : GetWrittenNrOfBytes(contents, encoding, true), contents?.Length ?? 0, temporaryFile, rejected ? lastException : null, "itgenfby154");
+            RegisterManagedFileAction(owner, executionOptions, ManagedFileStoreAction.Write, path, rejected ? null : GetEncodedByteCount(contents, encoding, true), contents?.Length ?? 0, temporaryFile, rejected ? lastException : null, "itgenfby154");
           }
 
           // The managed-file trace has already recorded the failure above, so afTrack stays false
@@ -379,7 +379,7 @@ public static partial class FileBasicUtility
           {
             afTrack = false;
 
-            TraceManagedFileStoreAction(owner, executionOptions, ManagedFileStoreAction.Write, path, null, contents?.Length ?? 0, temporaryFile, exception, "itgenfby154");
+            RegisterManagedFileAction(owner, executionOptions, ManagedFileStoreAction.Write, path, null, contents?.Length ?? 0, temporaryFile, exception, "itgenfby154");
           }
 
           DecorateException(owner, executionOptions, exception, "WriteAllTextToFile");
@@ -405,12 +405,12 @@ public static partial class FileBasicUtility
     {
       if (IsAccessDeniedException(owner, executionOptions, exception))
       {
-        throw new DraritixSystemException(owner, executionOptions, "itgenfby109", "I/O error when ensuring text written.", null, null, $"{exception.HResult}", exception, false, name: path);
+        throw new DraritixSystemException(owner, executionOptions, "itgenfby109", "I/O error when ensuring text written.", null, null, path, exception, false, parameter1: $"{exception.HResult}");
       }
 
       if (exception is IOException)
       {
-        throw new DraritixSystemException(owner, executionOptions, "itgenfby121", "I/O error when ensuring text written.", null, null, $"{exception.HResult}", exception, false, name: path);
+        throw new DraritixSystemException(owner, executionOptions, "itgenfby121", "I/O error when ensuring text written.", null, null, path, exception, false, parameter1: $"{exception.HResult}");
       }
 
       throw;

@@ -4,7 +4,7 @@ namespace Draritix.Basics
 {
     public static partial class FileBasicUtility
     {
-        public static string ReadAllTextFromFile(GlobalState owner, ExecutionOptions executionOptions, string path, System.IO.FileShare fileShareMode, System.Text.Encoding encoding = null, bool ignoreError = false, int numberOfRetries = 3, int averageSleepMsBetweenTries = 250, int maxDeviationSleepMsBetweenTries = 100, bool relaxReadModeWhenLocked = false, bool registerAsManagedFile = true)
+        public static string ReadAllTextFromFile(GlobalState owner, ExecutionOptions executionOptions, string path, System.IO.FileShare fileShareMode = System.IO.FileShare.Read, System.Text.Encoding encoding = null, bool ignoreError = false, int numberOfRetries = 3, int averageSleepMsBetweenTries = 250, int maxDeviationSleepMsBetweenTries = 100, bool relaxReadModeWhenLocked = false, bool registerAsManagedFile = true)
         {
             var managedFileWasRegistered = false;
 
@@ -101,7 +101,7 @@ namespace Draritix.Basics
                             // deviation. With the defaults of 250 and 100 each pause falls between
                             // 150 and 350 ms, so parallel readers that fail together do not all
                             // retry at the same moment.
-                            var sleepMs = GetRandomDelayMs(averageSleepMsBetweenTries - maxDeviationSleepMsBetweenTries, averageSleepMsBetweenTries + maxDeviationSleepMsBetweenTries);
+                            var sleepMs = RandomizeSleepTimeBetweenTries(averageSleepMsBetweenTries - maxDeviationSleepMsBetweenTries, averageSleepMsBetweenTries + maxDeviationSleepMsBetweenTries);
 
                             DraritixTrace.WriteLine(
                                 owner,
@@ -109,7 +109,7 @@ namespace Draritix.Basics
                                 $"Reading text from file '{path}' failed. Sleep for {sleepMs:N0} ms and try again until maximum number {numberOfRetries:N0} of retries reached.",
                                 "itgenfby041",
                                 LoggingLevel.Warning,
-                                messageId: ioe.GetNoExecutionOptionsHandlerId(),
+                                noExecutionOptionsHandlerId: ioe.GetNoExecutionOptionsHandlerId(),
                                 delayInMs: sleepMs);
 
                             ThreadBasicUtility.Sleep(owner, executionOptions, sleepMs, "itgenfby070", "read text from file", null, null, retryNumber);
@@ -173,7 +173,7 @@ namespace Draritix.Basics
 
                                 processingException = ioe;
 
-                                var sleepMs = GetRandomDelayMs(averageSleepMsBetweenTries - maxDeviationSleepMsBetweenTries, averageSleepMsBetweenTries + maxDeviationSleepMsBetweenTries);
+                                var sleepMs = RandomizeSleepTimeBetweenTries(averageSleepMsBetweenTries - maxDeviationSleepMsBetweenTries, averageSleepMsBetweenTries + maxDeviationSleepMsBetweenTries);
 
                                 DraritixTrace.WriteLine(
                                     owner,
@@ -181,7 +181,7 @@ namespace Draritix.Basics
                                     $"Reading text relaxed from file '{path}' failed. Sleep for {sleepMs:N0} ms and try again until maximum number {numberOfRetries:N0} of retries reached.",
                                     "itgenfby038",
                                     LoggingLevel.Warning,
-                                    messageId: ioe.GetNoExecutionOptionsHandlerId(),
+                                    noExecutionOptionsHandlerId: ioe.GetNoExecutionOptionsHandlerId(),
                                     delayInMs: sleepMs);
 
                                 ThreadBasicUtility.Sleep(owner, executionOptions, sleepMs, "itgenfby071", "retry read from file", null, null, retryNumber);
@@ -290,9 +290,9 @@ namespace Draritix.Basics
                         "I/O error when ensuring text read.",
                         null,
                         null,
-                        $"{e.HResult}",
+                        path,
                         e,
-                        name: path);
+                        parameter1: $"{e.HResult}");
                 }
                 else if (e is System.IO.IOException)
                 {
@@ -303,9 +303,9 @@ namespace Draritix.Basics
                         "I/O error when ensuring text read.",
                         null,
                         null,
-                        $"{e.HResult}",
+                        path,
                         e,
-                        name: path);
+                        parameter1: $"{e.HResult}");
                 }
 
                 throw;
@@ -395,7 +395,7 @@ namespace Draritix.Basics
                         {
                             // The per-path lock serialises writers inside this process. Writers in
                             // other processes are covered only by the IOException retry below.
-                            lock (GetPathLock(dza, path))
+                            lock (GetHashLock(dza, path))
                             {
                                 System.IO.File.WriteAllBytes(path, contents);
                             }
@@ -412,7 +412,7 @@ namespace Draritix.Basics
 
                             // Pseudo-random sleep length to reduce a burst of parallel writers.
 
-                            var sleepMs = GetRandomDelayMs(averageSleepMsBetweenTries - maxDeviationSleepMsBetweenTries, averageSleepMsBetweenTries + maxDeviationSleepMsBetweenTries);
+                            var sleepMs = RandomizeSleepTimeBetweenTries(averageSleepMsBetweenTries - maxDeviationSleepMsBetweenTries, averageSleepMsBetweenTries + maxDeviationSleepMsBetweenTries);
 
                             DraritixTrace.WriteLine(
                                 owner,
@@ -420,7 +420,7 @@ namespace Draritix.Basics
                                 $"Writing bytes to file '{path}' failed. Sleep for {sleepMs:N0} ms and try again until maximum number {numberOfRetries:N0} of retries reached.",
                                 "itgenfby023",
                                 LoggingLevel.Warning,
-                                messageId: ioe.GetNoExecutionOptionsHandlerId(),
+                                noExecutionOptionsHandlerId: ioe.GetNoExecutionOptionsHandlerId(),
                                 delayInMs: sleepMs);
 
                             ThreadBasicUtility.Sleep(owner, executionOptions, sleepMs, "itgenfby072", "write bytes to file", null, null, retryNumber);
@@ -530,9 +530,9 @@ namespace Draritix.Basics
                         "I/O error when ensuring bytes written.",
                         null,
                         null,
-                        $"{e.HResult}",
+                        path,
                         e,
-                        name: path);
+                        parameter1: $"{e.HResult}");
                 }
                 else if (e is System.IO.IOException)
                 {
@@ -543,9 +543,9 @@ namespace Draritix.Basics
                         "I/O error when ensuring bytes written.",
                         null,
                         null,
-                        $"{e.HResult}",
+                        path,
                         e,
-                        name: path);
+                        parameter1: $"{e.HResult}");
                 }
 
                 throw;
@@ -699,7 +699,7 @@ namespace Draritix.Basics
                     "Writing file '" + path + "' failed and the file was left unchanged. " + exception.Message,
                     "itgenfby135",
                     LoggingLevel.Warning,
-                    messageId: exception.GetNoExecutionOptionsHandlerId());
+                    noExecutionOptionsHandlerId: exception.GetNoExecutionOptionsHandlerId());
 
                 // With ignoreError set, the failure is only logged and execution continues to the
                 // clean-up of old versions.
@@ -787,7 +787,7 @@ namespace Draritix.Basics
                 }
                 finally
                 {
-                    ManagedFilesUtility.RegisterFileCopy(owner, executionOptions, ManagedFileTypes.Other, "itgenfby159", path, backupPath, optionalException: copyException);
+                    ManagedFilesUtility.RegisterFileCopy(owner, executionOptions, ManagedFileTypes.Other, "itgenfby159", path, backupPath, fileException: copyException);
                 }
 
                 // This step overwrites the target directly. It is a plain rename over the file,
@@ -820,7 +820,7 @@ namespace Draritix.Basics
                     "The access rights of file '" + path + "' could not be taken over. " + exception.Message,
                     "itgenfby136",
                     LoggingLevel.Warning,
-                    messageId: exception.GetNoExecutionOptionsHandlerId());
+                    noExecutionOptionsHandlerId: exception.GetNoExecutionOptionsHandlerId());
             }
         }
     }

@@ -121,7 +121,7 @@ public static partial class FileBasicUtility
                     if (sleepAndWait)
                     {
                         // Determine a random extra minimum sleep time between write retries (irregular intervals).
-                        long sleepInMilliseconds = GetRandomNumber(
+                        long sleepInMilliseconds = RandomizeSleepTimeBetweenTries(
                             (averageSleepMsBetweenTries - maxDeviationSleepMsBetweenTries),
                             (averageSleepMsBetweenTries + maxDeviationSleepMsBetweenTries));
 
@@ -130,7 +130,7 @@ public static partial class FileBasicUtility
                             executionOptions,
                             $"Appending text to file '{fileNamePath}' failed. Sleep for {sleepInMilliseconds:N0} ms and try again until maximum number {numberOfRetries:N0} of retries reached.",
                             "itgenfby014",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             null,
                             sleepInMilliseconds);
@@ -138,11 +138,12 @@ public static partial class FileBasicUtility
                             owner,
                             executionOptions,
                             // Increase sleep time by minimum determined value
-                            sleepInterval: sleepInMilliseconds,
-                            codeLocation: "itgenfby066",
-                            reason: "retry append to file",
-                            additionalNaturalKey: null,
-                            additionalUniqueKeyForTracing: currentNumberOfRetries);
+                            sleepInMilliseconds,
+                            "itgenfby066",
+                            "retry append to file",
+                            null,
+                            null,
+                            currentNumberOfRetries);
                         // Running total of sleep time spent on append retries, across all calls.
                         dzc += sleepInMilliseconds;
                     }
@@ -275,7 +276,7 @@ public static partial class FileBasicUtility
                 executionOptions,
                 $"Appending {numberOfCharacters:N0} characters in {timeForAppendingMilliseconds:N0} ms to file '{fileNamePath}'.",
                 "itgenfby002",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 null,
                 timeForAppendingMilliseconds);
@@ -293,7 +294,7 @@ public static partial class FileBasicUtility
                     executionOptions,
                     $"Cumulative time spent appending is now {dzd:N0} ms in {dze:N0} calls for {dzf:N0} characters.",
                     "itgenfby048",
-                    LoggingLevel.Verbose);
+                    LoggingLevel.Debug);
             }
         }
     } // synchronous function AppendAllTextToFile-7
@@ -357,7 +358,7 @@ public static partial class FileBasicUtility
                 executionOptions,
                 $"Determination of the full path of directory '{directory}' failed with: {e}. Compare the directory as passed.",
                 "itgenfby146",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 additionalUniqueTags: LoggingTags.ExceptionHandlingTags);
 
             result = directory;
@@ -428,7 +429,7 @@ public static partial class FileBasicUtility
                 executionOptions,
                 $"Forgot {removedNestedDirectories:N0} ensured directories at or below '{directory}'.",
                 "itgenfby147",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 null,
                 null,
@@ -606,7 +607,7 @@ public static partial class FileBasicUtility
         GlobalState owner,
         ExecutionOptions? executionOptions,
         string? directory,
-        bool ignoreUnexpectedException)
+        bool ignoreUnexpectedException = false)
     {
         try
         {
@@ -659,7 +660,7 @@ public static partial class FileBasicUtility
                                         executionOptions,
                                         "itgenfby074",
                                         "The folder '" + directory + "' can not be created: " + ioex.Message,
-                                        errorCode: ioex.HResult + "",
+                                        parameter1: ioex.HResult + "",
                                         innerException: ioex,
                                         naturalKey: directory);
                                 }
@@ -672,7 +673,7 @@ public static partial class FileBasicUtility
                                         executionOptions,
                                         "itgenfby119",
                                         "The folder '" + directory + "' can not be created: " + ioex.Message,
-                                        errorCode: ioex.HResult + "",
+                                        parameter1: ioex.HResult + "",
                                         innerException: ioex,
                                         naturalKey: directory);
                                 }
@@ -902,7 +903,7 @@ public static partial class FileBasicUtility
                         executionOptions,
                         $"Determination of the directory information failed on an invalid path with: {ane}. Report the path as invalid.",
                         "itgenfby138",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         additionalUniqueTags: LoggingTags.ExceptionHandlingTags);
 
                     sb.AppendSeparated(

@@ -154,7 +154,7 @@ public sealed class FileLock : IDisposable
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Acquired the lock on file '{fileNamePath}' after {(DateTime.UtcNow - startedUtc).TotalMilliseconds:N0} ms.",
                     "itgenflk002",
-                    LoggingLevel.Tracing,
+                    LoggingLevel.Debug,
                     duration: (DateTime.UtcNow - startedUtc).TotalMilliseconds);
 
                 return result;
@@ -221,7 +221,9 @@ public sealed class FileLock : IDisposable
                 WAIT_BETWEEN_ATTEMPTS_MS,
                 "itgenflk003",
                 "wait for the lock on a file",
-                attempt: attempts);
+                null,
+                null,
+                attempts);
         }
         while ((DateTime.UtcNow - startedUtc).TotalMilliseconds < timeoutMs);
 

@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.Diagnostics.Metrics;
 using System.Diagnostics.Tracing;
-using Draritix.Util;
 
 namespace Draritix.Basics;
 

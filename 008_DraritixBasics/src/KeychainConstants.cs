@@ -1,4 +1,3 @@
-using Draritix.Basics.ConfigurationManagement;
 
 namespace Draritix.Basics;
 

@@ -4234,7 +4234,7 @@ public static class KnownFunctions
                     // in one class are unique under C# rules, so the list holds no duplicates. The
                     // order is whatever DataBasicUtility.GetConstants yields. ToArray runs the
                     // query once, so later callers do not trigger it again.
-                    _allResults = DataBasicUtility.GetConstants(owner, executionOptions, typeof(KnownFunctions))
+                    _allResults = SoftLicenseValidation.GetConstants(owner, executionOptions, typeof(KnownFunctions))
                         .Select(b => b.Name)
                         .ToArray();
                 }

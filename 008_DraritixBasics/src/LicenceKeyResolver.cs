@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Draritix.Basics.Logging;
 
 namespace Draritix.Basics
 {
@@ -66,7 +65,7 @@ namespace Draritix.Basics
                         "The licence key was given on the command line, where every user of this host can read "
                         + "it in the process list. Use the environment variable DRARITIX_LICX_KEY or a licence file instead.",
                         "itgenlkr001",
-                        loggingLevel: LoggingLevel.Warn,
+                        loggingLevel: LoggingLevel.Warning,
                         loggingDetails: LoggingTags.License);
                 }
 
@@ -138,7 +137,7 @@ namespace Draritix.Basics
                     "The environment variable " + DEPRECATED_ENVIRONMENT_VARIABLE_LICENSE_KEY
                     + " is deprecated and will be removed. Use DRARITIX_LICX_KEY.",
                     "itgenlkr003",
-                    loggingLevel: LoggingLevel.Warn,
+                    loggingLevel: LoggingLevel.Warning,
                     loggingDetails: LoggingTags.License);
 
                 // The deprecated value goes through key extraction, while the current variable's
@@ -155,7 +154,7 @@ namespace Draritix.Basics
                     executionOptions,
                     "The licence key in the environment is not usable and is skipped: " + exception.Message,
                     "itgenlkr004",
-                    loggingLevel: LoggingLevel.Warn,
+                    loggingLevel: LoggingLevel.Warning,
                     loggingDetails: LoggingTags.License);
 
                 // A failing environment value makes this source yield nothing, so Choose falls

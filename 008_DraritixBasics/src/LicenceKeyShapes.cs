@@ -1,5 +1,4 @@
 using Draritix.Basics.Licensing;
-using Draritix.Basics.Logging;
 
 namespace Draritix.Basics
 {
@@ -82,7 +81,7 @@ namespace Draritix.Basics
                     "The licence key has the size of a CryptoLicensing key, but the Draritix Licence Service is in "
                     + "use. Set the environment variable DRARITIX_LS_NEW to false to use the CryptoLicensing system.",
                     "itgenlks001",
-                    loggingLevel: LoggingLevel.Warn,
+                    loggingLevel: LoggingLevel.Warning,
                     loggingDetails: LoggingTags.License);
 
                 return true;

@@ -8,7 +8,7 @@ namespace Draritix.Basics;
 /// <summary>
 /// Generic constants distributed with the application.
 /// </summary>
-public class LicenseConstants
+public partial class LicenseConstants
 {
     /// <summary>
     /// Developer license contract code.

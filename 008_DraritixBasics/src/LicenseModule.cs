@@ -172,4 +172,35 @@ public class LicenseModule
     _labelFixed = labelFixed;
     _labelI18n = labelI18n;
   }
+
+  /// <summary>
+  /// Información en el modulo de la licencia, como registrada en <see cref="LicenseConstants"/>.
+  /// </summary>
+  /// <param name="code">Código natural en el producto para un activo.</param>
+  /// <param name="cryptoLicensingFeature">Feature de LogicNP Crypto Licensing.</param>
+  /// <param name="type">Código del producto a cual está asociado, como "PROD-SQL".</param>
+  /// <param name="alias">Número de serie de la clase del producto.</param>
+  /// <param name="opDataLabelResource">Id en la tabela de todas las clases de producto.</param>
+  /// <param name="name">Descripción del producto.</param>
+  /// <param name="imageUrl">URL en el icono glifico en PNG del producto.</param>
+  /// <param name="category">Tipo de función que casa (LicenseDetailsType.UDF, etc.).</param>
+  /// <param name="generalFeature">Etiqueta fijada para mostrar en listas.</param>
+  /// <param name="generalFeatureRes">Id de traducción (i18n) para mostrar en listas.</param>
+  /// <param name="instance">Número de serie alternativo.</param>
+  public LicenseModule(string code,
+    int? cryptoLicensingFeature,
+    string type,
+    string alias,
+    int? opDataLabelResource,
+    string name = null,
+    string imageUrl = null,
+    string category = null,
+    string generalFeature = null,
+    string generalFeatureRes = null,
+    string instance = null
+  )
+    : this(code, cryptoLicensingFeature, type, alias, opDataLabelResource, name, imageUrl, category, generalFeature, generalFeatureRes,
+      instance == null ? null : new[] { instance })
+  {
+  }
 }

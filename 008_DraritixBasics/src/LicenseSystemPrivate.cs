@@ -5,7 +5,7 @@ using System.Text;
 
 namespace Draritix.Basics
 {
-  internal partial class LicenseSystem : ILicenceSystem
+  internal partial class CryptoLicensingLicenceSystem : ILicenceSystem
   {
     #region Utility
 
@@ -49,9 +49,9 @@ namespace Draritix.Basics
         // The cache check runs before extraction, so it compares the raw input text. A failed
         // result is cached too, so the same key returns its earlier failure unless forceValidation
         // is set.
-        if (licenseKeyCurrentlyValidated != null && licenseKeyCurrentlyValidated.LicenseKey == licenseKey && !forceValidation)
+        if (licenseValidationResult != null && licenseValidationResult.LicenseKey == licenseKey && !forceValidation)
         {
-          return licenseKeyCurrentlyValidated;
+          return licenseValidationResult;
         }
 
         // Extract it from possible text.
@@ -119,7 +119,7 @@ namespace Draritix.Basics
         bool validateSucceeded = false;
         Exception exceptionCaught = null;
 
-        CryptoLicense cryptoLicense = GetCryptoLicense(owner, executionOptions);
+        CryptoLicense cryptoLicense = OwnCryptoLicense(owner, executionOptions);
 
         try
         {
@@ -127,7 +127,7 @@ namespace Draritix.Basics
           // DetermineValidationServer can pick a different one next time.
           do
           {
-            (licenseValidationServer, licenseValidationServerUrl) = DetermineValidationServer(owner, executionOptions, cryptoLicense, false, triedBefore);
+            (licenseValidationServer, licenseValidationServerUrl) = FindBestLicenseServer(owner, executionOptions, cryptoLicense, false, triedBefore);
 
             try
             {
@@ -140,7 +140,7 @@ namespace Draritix.Basics
                   licenseValidationServerUrl,
                   exceptionCaught),
                   "itgensln018",
-                  LoggingLevel.Basic,
+                  LoggingLevel.Info,
                   loggingTags: LoggingTags.License,
                   optionalAdditionalNumericValue1: NumberOfLicenseValidations);
               }
@@ -164,7 +164,7 @@ namespace Draritix.Basics
 
                 // Every outcome overwrites the cached result, so the last try determines what a
                 // later call with the same key gets back.
-                licenseKeyCurrentlyValidated = result;
+                licenseValidationResult = result;
 
                 if (!result.IsValid)
                 {
@@ -190,7 +190,7 @@ namespace Draritix.Basics
               result = LicenseValidationResult.Fail(owner, executionOptions, exception.GetMessageCode(owner, executionOptions, "itgenlic904"), exception, null, fileOrigin);
               // A failed try is cached as well. If no later try succeeds, this failure is what the
               // cache holds.
-              licenseKeyCurrentlyValidated = result;
+              licenseValidationResult = result;
 
               // Most common: httprequestexception: The request was aborted: The connection was closed unexpectedly.
               exceptionCaught = exception;
@@ -208,7 +208,7 @@ namespace Draritix.Basics
                   licenseValidationServerUrl,
                   StringifyFormat.JoinNull(", ", triedBefore)),
                 "itgensln090",
-                LoggingLevel.Basic,
+                LoggingLevel.Info,
                 loggingTags: LoggingTags.License);
 
               // The delay grows with each failure: 500, 1000 and then 1500 ms, so up to 3000 ms in
@@ -218,7 +218,7 @@ namespace Draritix.Basics
               owner.Trace(executionOptions,
                 string.Format("Sleep {0:N0} ms and try another license server than {1}.", sleepMs, licenseValidationServerUrl),
                 "itgensln089",
-                LoggingLevel.Extensive,
+                LoggingLevel.Debug,
                 loggingTags: LoggingTags.License,
                 optionalAdditionalNumericValue1: sleepMs);
 
@@ -237,12 +237,12 @@ namespace Draritix.Basics
             licenseValidationServer,
             exception),
             "itgensln019",
-            LoggingLevel.Basic,
+            LoggingLevel.Info,
             loggingTags: LoggingTags.License,
             optionalAdditionalNumericValue1: NumberOfLicenseValidations);
 
           result = LicenseValidationResult.Fail(owner, executionOptions, exception.GetMessageCode(owner, executionOptions, "itgenlic905"), exception, null, fileOrigin);
-          licenseKeyCurrentlyValidated = result;
+          licenseValidationResult = result;
 
           return result;
         }
@@ -254,7 +254,7 @@ namespace Draritix.Basics
           owner.Trace(executionOptions,
             string.Format("Could not validate license key after {0:N0} failed tries.", triesBefore),
             "itgensln091",
-            LoggingLevel.Basic,
+            LoggingLevel.Info,
             optionalAdditionalNumericValue1: triesBefore,
             loggingTags: LoggingTags.License);
 
@@ -262,7 +262,7 @@ namespace Draritix.Basics
 
           Exception exception = new DraritixLicenceException(owner, executionOptions, "itgenlic908", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_lic908_msg")); // 'License could not be validated.'
           result = LicenseValidationResult.Fail(owner, executionOptions, exception.GetMessageCode(owner, executionOptions, "itgenlic906"), exception, result.License, fileOrigin);
-          licenseKeyCurrentlyValidated = result;
+          licenseValidationResult = result;
 
           return result;
         }
@@ -271,9 +271,9 @@ namespace Draritix.Basics
         // the brand, domain, user and version checks.
         if (result.Exception != null)
         {
-          owner.Trace(executionOptions, string.Format("Exception on license key validation after {0:N0} failed tries: {1}", triesBefore, result.Exception), "itgensln092", LoggingLevel.Basic, optionalAdditionalNumericValue1: triesBefore, loggingTags: LoggingTags.License);
+          owner.Trace(executionOptions, string.Format("Exception on license key validation after {0:N0} failed tries: {1}", triesBefore, result.Exception), "itgensln092", LoggingLevel.Info, optionalAdditionalNumericValue1: triesBefore, loggingTags: LoggingTags.License);
 
-          return licenseKeyCurrentlyValidated;
+          return licenseValidationResult;
         }
 
         bool violatesRequirements = false;
@@ -282,11 +282,11 @@ namespace Draritix.Basics
 
         if (!violatesRequirements)
         {
-          owner.Trace(executionOptions, string.Format("License check {0} #{1:N0}, step 1: check brand.", licenseValidationServerUrl, NumberOfLicenseValidations), "itgensln020", LoggingLevel.Extensive, optionalAdditionalNumericValue1: NumberOfLicenseValidations, loggingTags: LoggingTags.License);
+          owner.Trace(executionOptions, string.Format("License check {0} #{1:N0}, step 1: check brand.", licenseValidationServerUrl, NumberOfLicenseValidations), "itgensln020", LoggingLevel.Debug, optionalAdditionalNumericValue1: NumberOfLicenseValidations, loggingTags: LoggingTags.License);
 
-          // The key must have been generated on or after licenseKeyMinimumDateGenerated. The date
+          // The key must have been generated on or after referenceDateUtc. The date
           // shown to the user is added only when DateGenerated is set.
-          if (cryptoLicense.DateGenerated < licenseKeyMinimumDateGenerated)
+          if (cryptoLicense.DateGenerated < referenceDateUtc)
           {
             string addition1Text = null;
 
@@ -314,12 +314,12 @@ namespace Draritix.Basics
                 executionOptions,
                 "itgenlic403",
                 TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions, "fenladex_cloud_lic403_user_message", "The provided text is not a valid license key."),
-                StringifyFormat.FormatSafe(TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions, "fenladex_cloud_lic403_hint_par1", "Please contact your application administrator for a license key generated on or after {0:dd-MM-yyyy}. When you are using an Public Data or Trial license, please use the button in the license window to load a new license key."), licenseKeyMinimumDateGenerated, addition1Text))
+                StringifyFormat.FormatSafe(TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions, "fenladex_cloud_lic403_hint_par1", "Please contact your application administrator for a license key generated on or after {0:dd-MM-yyyy}. When you are using an Public Data or Trial license, please use the button in the license window to load a new license key."), referenceDateUtc, addition1Text))
               : new DraritixLicenceException(owner,
                 executionOptions,
                 "itgenlic335",
                 TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions, "fenladex_cloud_lic335_user_message", "The current license key misses essential features for use with this version of the application."),
-                StringifyFormat.FormatSafe(TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions, "fenladex_cloud_lic335_hint_par2", "Please contact your application administrator for a license key generated on or after {0:dd-MM-yyyy}. When you are using an Public Data or Trial license, please use the button in the license window to load a new license key.{1}"), licenseKeyMinimumDateGenerated, addition1Text),
+                StringifyFormat.FormatSafe(TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions, "fenladex_cloud_lic335_hint_par2", "Please contact your application administrator for a license key generated on or after {0:dd-MM-yyyy}. When you are using an Public Data or Trial license, please use the button in the license window to load a new license key.{1}"), referenceDateUtc, addition1Text),
                 null,
                 null,
                 licenseIdContractCode);
@@ -333,7 +333,7 @@ namespace Draritix.Basics
         string licensorName = license.Licensor.Name;
         ProductBrand expectedBrand = ProductBrand.ExtractBrand(owner, executionOptions, licensorName);
 
-        owner.Trace(executionOptions, string.Format("License check {0} #{1:N0}, step 2: check brand.", licenseValidationServerUrl, NumberOfLicenseValidations), "itgensln021", LoggingLevel.Extensive, optionalAdditionalNumericValue1: NumberOfLicenseValidations, loggingTags: LoggingTags.License);
+        owner.Trace(executionOptions, string.Format("License check {0} #{1:N0}, step 2: check brand.", licenseValidationServerUrl, NumberOfLicenseValidations), "itgensln021", LoggingLevel.Debug, optionalAdditionalNumericValue1: NumberOfLicenseValidations, loggingTags: LoggingTags.License);
 
         // Brands are compared by reference, so this depends on both lookups returning the same
         // shared ProductBrand instance.
@@ -357,7 +357,7 @@ namespace Draritix.Basics
           licenseValidationServerUrl,
           duration),
           "itgensln022",
-          LoggingLevel.Extensive,
+          LoggingLevel.Debug,
           optionalAdditionalNumericValue1: duration,
           loggingTags: LoggingTags.License);
 
@@ -367,7 +367,7 @@ namespace Draritix.Basics
         {
           start = DateTime.UtcNow;
 
-          owner.Trace(executionOptions, string.Format("License check {0} #{1:N0}, step 3: check domains.", licenseValidationServerUrl, NumberOfLicenseValidations), "itgensln023", LoggingLevel.Extensive, optionalAdditionalNumericValue1: NumberOfLicenseValidations, loggingTags: LoggingTags.License);
+          owner.Trace(executionOptions, string.Format("License check {0} #{1:N0}, step 3: check domains.", licenseValidationServerUrl, NumberOfLicenseValidations), "itgensln023", LoggingLevel.Debug, optionalAdditionalNumericValue1: NumberOfLicenseValidations, loggingTags: LoggingTags.License);
 
           string[] domains = license.UsageConstraints.WindowsDomains;
 
@@ -390,7 +390,7 @@ namespace Draritix.Basics
             licenseValidationServerUrl,
             duration),
             "itgensln024",
-            LoggingLevel.Extensive,
+            LoggingLevel.Debug,
             optionalAdditionalNumericValue1: duration,
             loggingTags: LoggingTags.License);
         }
@@ -405,7 +405,7 @@ namespace Draritix.Basics
             licenseValidationServerUrl,
             NumberOfLicenseValidations),
             "itgensln025",
-            LoggingLevel.Extensive,
+            LoggingLevel.Debug,
             optionalAdditionalNumericValue1: NumberOfLicenseValidations,
             loggingTags: LoggingTags.License);
 
@@ -429,7 +429,7 @@ namespace Draritix.Basics
             licenseValidationServerUrl,
             duration),
             "itgensln026",
-            LoggingLevel.Extensive,
+            LoggingLevel.Debug,
             optionalAdditionalNumericValue1: duration,
             loggingTags: LoggingTags.License);
         }
@@ -444,30 +444,30 @@ namespace Draritix.Basics
             licenseValidationServerUrl,
             NumberOfLicenseValidations),
             "itgensln027",
-            LoggingLevel.Extensive,
+            LoggingLevel.Debug,
             optionalAdditionalNumericValue1: NumberOfLicenseValidations,
             loggingTags: LoggingTags.License);
 
           AssemblyInfo assemblyInfo = AssemblyInfo.GetTopLevelAssemblyInformation(owner, executionOptions, false);
 
           // When no top-level assembly information is found, the version check is skipped.
-          if (assemblyInfo != null && !LicenseAllowsProductVersion(owner, executionOptions, assemblyInfo.GetVersionFourDigits(owner, executionOptions), license))
+          if (assemblyInfo != null && !IsVersionAllowed(owner, executionOptions, assemblyInfo.GetVersionFourDigits(owner, executionOptions), license))
           {
             violatesRequirements = true;
           }
 
           duration = (DateTime.UtcNow - start).TotalMilliseconds;
 
-          owner.Trace(executionOptions, string.Format("License check {0} #{1:N0}, step 5 took {2:N0} ms.", licenseValidationServerUrl, NumberOfLicenseValidations, duration), "itgensln028", LoggingLevel.Extensive, optionalAdditionalNumericValue1: duration, loggingTags: LoggingTags.License);
+          owner.Trace(executionOptions, string.Format("License check {0} #{1:N0}, step 5 took {2:N0} ms.", licenseValidationServerUrl, NumberOfLicenseValidations, duration), "itgensln028", LoggingLevel.Debug, optionalAdditionalNumericValue1: duration, loggingTags: LoggingTags.License);
         }
 
-        bool checkOsUserOrMachine = UserHasLicensePermission(owner, executionOptions, cryptoLicense, "UserTypeConsultant");
+        bool checkOsUserOrMachine = HasLicFeatureHelper(owner, executionOptions, cryptoLicense, "UserTypeConsultant");
 
         bool checkOsUserOrMachineAccountant =
-          UserHasLicensePermission(owner, executionOptions, cryptoLicense, "UserTypeIndustryAccountantLarge") ||
-          UserHasLicensePermission(owner, executionOptions, cryptoLicense, "UserTypeIndustryAccountantSmall");
+          HasLicFeatureHelper(owner, executionOptions, cryptoLicense, "UserTypeIndustryAccountantLarge") ||
+          HasLicFeatureHelper(owner, executionOptions, cryptoLicense, "UserTypeIndustryAccountantSmall");
 
-        bool checkUserOrMachineDraritix = UserHasLicensePermission(owner, executionOptions, cryptoLicense, "UserTypeDraritix");
+        bool checkUserOrMachineDraritix = HasLicFeatureHelper(owner, executionOptions, cryptoLicense, "UserTypeDraritix");
 
         bool isFreemium = license.IsFreemiumLicense;
         bool isOpenData = license.IsOpenDataLicense;
@@ -496,7 +496,7 @@ namespace Draritix.Basics
               licenseValidationServerUrl,
               NumberOfLicenseValidations),
               "itgensln029",
-              LoggingLevel.Extensive,
+              LoggingLevel.Debug,
               optionalAdditionalNumericValue1: NumberOfLicenseValidations,
               loggingTags: LoggingTags.License);
 
@@ -513,7 +513,7 @@ namespace Draritix.Basics
               NumberOfLicenseValidations,
               duration),
               "itgensln030",
-              LoggingLevel.Extensive,
+              LoggingLevel.Debug,
               optionalAdditionalNumericValue1: duration,
               loggingTags: LoggingTags.License);
           }
@@ -531,7 +531,7 @@ namespace Draritix.Basics
               licenseValidationServerUrl,
               NumberOfLicenseValidations),
               "itgensln031",
-              LoggingLevel.Extensive,
+              LoggingLevel.Debug,
               optionalAdditionalNumericValue1: NumberOfLicenseValidations,
               loggingTags: LoggingTags.License);
 
@@ -546,7 +546,7 @@ namespace Draritix.Basics
               NumberOfLicenseValidations,
               duration),
               "itgensln032",
-              LoggingLevel.Extensive,
+              LoggingLevel.Debug,
               optionalAdditionalNumericValue1: duration,
               loggingTags: LoggingTags.License);
           }
@@ -559,7 +559,7 @@ namespace Draritix.Basics
           Exception exception = new DraritixLicenceException(owner, executionOptions, "itgenlic909", TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions, "fenladex_lic909_msg", "Custom checks on CryptoLicensing failed."));
 
           result = LicenseValidationResult.Fail(owner, executionOptions, exception.GetMessageCode(owner, executionOptions, "itgenlic915"), exception, license, fileOrigin);
-          licenseKeyCurrentlyValidated = result;
+          licenseValidationResult = result;
 
           return result;
         }
@@ -587,7 +587,7 @@ namespace Draritix.Basics
           result =
             LicenseValidationResult.Fail(owner, executionOptions, e.GetMessageCode(owner, executionOptions, "itgenlic916"), e, result?.License, fileOrigin);
 
-          licenseKeyCurrentlyValidated = result;
+          licenseValidationResult = result;
         }
 
         // A fixed delay on every failing call slows down repeated key guessing. The retry sleeps
@@ -600,7 +600,7 @@ namespace Draritix.Basics
           sleepTotalMs,
           e),
           "itgensln034",
-          LoggingLevel.Basic,
+          LoggingLevel.Info,
           loggingTags: LoggingTags.License,
           optionalAdditionalNumericValue1: sleepTotalMs);
 

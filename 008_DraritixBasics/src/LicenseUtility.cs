@@ -31,11 +31,11 @@ namespace Draritix.Basics
 
         private const  string            DraritixNetworkArraySessionVariableName = "Draritix.LicenseManager.IsWithinDraritixNetworkArray";
 
-        private static readonly byte[] _routineKey = [
+        internal static readonly byte[] _routineKey = [
             0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00
         ];
 
-        private static readonly byte[] _routineInitVector = [
+        internal static readonly byte[] _routineInitVector = [
             0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00,
             0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00
         ];
@@ -327,13 +327,13 @@ namespace Draritix.Basics
                                 {
                                     DraritixTrace.WriteLine(owner, executionOptions, $"License file '{environmentVariableValue}' taken from " +
                                                         $"environment variable 'DRARITIX_LICENSE_FILE_PATH'.", 
-                                            "itgensln087", LoggingLevel.Critical, tags: LoggingTags.License);
+                                            "itgensln087", LoggingLevel.Failure, tags: LoggingTags.License);
                                     _licenseFileNamePath = environmentVariableValue;
                                 }
                                 else                  
                                     DraritixTrace.WriteLine(owner, executionOptions, $"License file '{environmentVariableValue}' " +
                                                              $"from environment variable 'DRARITIX_LICENSE_FILE_PATH' does not exist.", 
-                                        "itgensln088", LoggingLevel.Critical, tags: LoggingTags.License);
+                                        "itgensln088", LoggingLevel.Failure, tags: LoggingTags.License);
                             }
 
                         }
@@ -349,7 +349,7 @@ namespace Draritix.Basics
                                 if (FileBasicUtility.CheckFileExists(owner, executionOptions, environmentVariableValue, false))
                                 {
                                     DraritixTrace.WriteLine(owner, executionOptions, $"License file path '{environmentVariableValue}' taken from configuration folder.", 
-                                        "itgensln007", LoggingLevel.Critical, tags: LoggingTags.License);
+                                        "itgensln007", LoggingLevel.Failure, tags: LoggingTags.License);
                                     _licenseFileNamePath = environmentVariableValue;
                                 }
                                 else
@@ -415,7 +415,7 @@ namespace Draritix.Basics
                 fullQualifiedName.EndsWith(@"fenladex_context_settings_v") ||
                 fullQualifiedName.EndsWith(@"fenladex_my_lge_picklist_r"))
             {
-                DraritixTrace.WriteLine(owner, executionOptions, @"Privileges can be determined without license loaded already.", "itgensln009", LoggingLevel.Critical, tags: LoggingTags.License);
+                DraritixTrace.WriteLine(owner, executionOptions, @"Privileges can be determined without license loaded already.", "itgensln009", LoggingLevel.Failure, tags: LoggingTags.License);
                 return false;
             }
 
@@ -480,7 +480,7 @@ namespace Draritix.Basics
         /// </summary>
         public static bool GetRequiresSystemCompatibilityCheck(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return OsPlatformUtility.GetCheckSystemCompatibility(owner, executionOptions);
+            return OsPlatformUtility.GetCheckSystemCompatibility(owner, executionOptions, true);
         }
 
         /// <summary>
@@ -488,7 +488,7 @@ namespace Draritix.Basics
         /// </summary>
         public static bool GetRequiresVstoMaintenance(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return OsPlatformUtility.GetMaintainVsto(owner, executionOptions);
+            return OsPlatformUtility.GetMaintainVsto(owner, executionOptions, true);
         }
 
         /// <summary>
@@ -504,7 +504,7 @@ namespace Draritix.Basics
                         {
                             DraritixTrace.WriteLine(owner, executionOptions, $"Allowed language codes '{allowedViaEnvironmentVariable}' taken from " +
                                                                  $"environment variable 'DRARITIX_ALLOWED_LANGUAGE_CODES'.", 
-                                "itgensln084", LoggingLevel.Critical, tags:new string[]{"License", "I18N"});
+                                "itgensln084", LoggingLevel.Failure, tags:new string[]{"License", "I18N"});
 
                             var languages = new List<string>(4);
                             var parts     = allowedViaEnvironmentVariable.Split(SplittersForLanguageCodes, StringSplitOptions.RemoveEmptyEntries);
@@ -548,7 +548,7 @@ namespace Draritix.Basics
                 userInterfaceLanguageCode = licenseInfo?.UsageConstraints.UserInterfaceLanguageCodesSupported.FirstOrDefault();
 
                 if (string.IsNullOrEmpty(userInterfaceLanguageCode))
-                    DraritixTrace.WriteLine(owner, executionOptions, "There is no licensed language at all.", "itgensln105",LoggingLevel.Critical, tags: new[] { "I18N", "License" });
+                    DraritixTrace.WriteLine(owner, executionOptions, "There is no licensed language at all.", "itgensln105",LoggingLevel.Failure, tags: new[] { "I18N", "License" });
             }
             else
             {
@@ -558,7 +558,7 @@ namespace Draritix.Basics
                     userInterfaceLanguageCode = licenseInfo?.UsageConstraints.UserInterfaceLanguageCodesSupported.FirstOrDefault();
 
                 if (string.IsNullOrEmpty(userInterfaceLanguageCode))
-                    DraritixTrace.WriteLine(owner, executionOptions, "There is no licensed language at all.", "itgensln085",LoggingLevel.Critical, tags: new[] { "I18N", "License" });
+                    DraritixTrace.WriteLine(owner, executionOptions, "There is no licensed language at all.", "itgensln085",LoggingLevel.Failure, tags: new[] { "I18N", "License" });
             }
 
             return userInterfaceLanguageCode;
@@ -882,7 +882,7 @@ namespace Draritix.Basics
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"OS platform: {OsPlatformUtility.GetOSPlatformName(owner, executionOptions)}","itgenlic781", LoggingLevel.Debug);
                 DraritixTrace.WriteLine(owner, executionOptions, $"OS version: {osVersion}", "itgenlic782", LoggingLevel.Debug);
-                bool isUserFromLan = NetworkUtility.IsUserFromDraritixLan(owner, executionOptions, manager);
+                bool isUserFromLan = NetworkUtility.IsUserFromDraritixLan(owner, executionOptions, manager, null);
                 var ipV6AddressDeviceInternal = BaseSystemHelper.GetIpV6AddressDeviceInternal(owner, executionOptions, manager);
 
                 bool isDeviceOnDraritixLan = DeviceInfoUtility.MachineOnDraritixCloud;
@@ -939,17 +939,28 @@ namespace Draritix.Basics
         }
 
         /// <summary>
+        /// Whether the process runs on a device of the Draritix LAN, where license details include
+        /// diagnostic rows.
+        /// </summary>
+        public static bool RunsOnDraritixDevelopmentWorkstation(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            var draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+
+            return IsWithinDraritixNetwork(owner, executionOptions, null, draretro, DeviceInfoUtility.GetIuid(owner, executionOptions, draretro), includeLan: true, includeInternetServers: false);
+        }
+
+        /// <summary>
         /// Check a new license key and throw when it is missing or invalid.
         /// </summary>
         /// <param name="licenseKey">Key provided by the user.</param>
         /// <param name="forceValidation">Verify regardless of network array.</param>
         public static void CheckNewLicense(GlobalState owner, ExecutionOptions executionOptions, IBasicProviderManager? manager, string? licenseKey, string? prolongationKey, bool forceValidation, string? fileNameOrigin)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, @"License key check.", "itgenlic803",LoggingLevel.Critical, tags: LoggingTags.License);
+            DraritixTrace.WriteLine(owner, executionOptions, @"License key check.", "itgenlic803",LoggingLevel.Failure, tags: LoggingTags.License);
 
             if (string.IsNullOrEmpty(licenseKey))
             {
-                DraritixTrace.WriteLine(owner, executionOptions, @"No license key given.", "itgenlic804",LoggingLevel.Critical, tags: LoggingTags.License);
+                DraritixTrace.WriteLine(owner, executionOptions, @"No license key given.", "itgenlic804",LoggingLevel.Failure, tags: LoggingTags.License);
 
                 var lastValidationResult = GetLastValidationResult(owner, executionOptions);
 
@@ -1025,7 +1036,7 @@ namespace Draritix.Basics
                 throw licenceException;
             }
 
-            DraritixTrace.WriteLine(owner, executionOptions, @"Check successful of license key.", "itgenlic806", LoggingLevel.Critical, tags: LoggingTags.License);
+            DraritixTrace.WriteLine(owner, executionOptions, @"Check successful of license key.", "itgenlic806", LoggingLevel.Failure, tags: LoggingTags.License);
         }
 
         public static void SetUserbaseMetricsLicense(GlobalState owner, ExecutionOptions executionOptions, Dictionary<string, object?> metrics, bool raiseExceptionOnFailure = true)
@@ -1115,19 +1126,19 @@ namespace Draritix.Basics
             {
                 if (ProductBrand.GetApplicationBrand(owner, executionOptions).Oem)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "No OEM version specific combination checks.", "itgenlic810", LoggingLevel.Critical, tags: LoggingTags.License);
+                    DraritixTrace.WriteLine(owner, executionOptions, "No OEM version specific combination checks.", "itgenlic810", LoggingLevel.Failure, tags: LoggingTags.License);
                     return;
                 }
 
                 if (isTrialOrFreename)
                 { 
-                    DraritixTrace.WriteLine(owner, executionOptions, "No free product specific combination checks.", "itgenlic811", LoggingLevel.Critical, tags: LoggingTags.License);
+                    DraritixTrace.WriteLine(owner, executionOptions, "No free product specific combination checks.", "itgenlic811", LoggingLevel.Failure, tags: LoggingTags.License);
                     return;
                 }
 
                 if (isPublicData)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "No Public Data product specific combination checks.", "itgenlic812", LoggingLevel.Critical, tags: LoggingTags.License);
+                    DraritixTrace.WriteLine(owner, executionOptions, "No Public Data product specific combination checks.", "itgenlic812", LoggingLevel.Failure, tags: LoggingTags.License);
                     return;
                 }
 
@@ -1137,7 +1148,7 @@ namespace Draritix.Basics
                         throw new ValidationException(owner, executionOptions, @"itgenlid005", 
                             TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_basics_lic183_user_message"), 
                             TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_basics_lic183_hint"),
-                            licensekeyid: licenseKeyId);
+                            naturalKey: licenseKeyId);
 
                     return;
                 }
@@ -1146,7 +1157,7 @@ namespace Draritix.Basics
                     throw new ValidationException(owner, executionOptions, @"itgenlic182",
                         TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_basics_lic182_user_message")
                         , TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_basics_lic182_hint")
-                        , licensekeyid: licenseKeyId);
+                        , naturalKey: licenseKeyId);
             }
             catch (Exception ex)
             {
@@ -1266,7 +1277,7 @@ namespace Draritix.Basics
         {
             const bool allowed = true;
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Trial license key allowed: {allowed}", "itgenlic814",LoggingLevel.Critical, tags: LoggingTags.License);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Trial license key allowed: {allowed}", "itgenlic814",LoggingLevel.Failure, tags: LoggingTags.License);
 
             return allowed;
         }
@@ -1278,7 +1289,7 @@ namespace Draritix.Basics
         {
             const bool allowed = true;
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Purchased license key allowed: {allowed}", "itgenlic815",LoggingLevel.Critical, tags: LoggingTags.License);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Purchased license key allowed: {allowed}", "itgenlic815",LoggingLevel.Failure, tags: LoggingTags.License);
 
             return allowed;
         }
@@ -1383,7 +1394,7 @@ namespace Draritix.Basics
         {
             if (!_isOsAccessPropertiesDisabled) {
                 _isOsAccessPropertiesDisabled = true;
-                DraritixTrace.WriteLine(owner, executionOptions, @"Disabled access to OS-properties.", "itgenlic854",LoggingLevel.Critical, tags: LoggingTags.License);
+                DraritixTrace.WriteLine(owner, executionOptions, @"Disabled access to OS-properties.", "itgenlic854",LoggingLevel.Failure, tags: LoggingTags.License);
             }
 
             DisableAccessToOsCommands(owner, executionOptions);
@@ -1399,7 +1410,7 @@ namespace Draritix.Basics
         {
             if (!_isOsAccessCommandsDisabled) {
                 _isOsAccessCommandsDisabled = true;
-                DraritixTrace.WriteLine(owner, executionOptions, @"Disabled access to OS-commands.", "itgenlic970",LoggingLevel.Critical, tags: LoggingTags.License);
+                DraritixTrace.WriteLine(owner, executionOptions, @"Disabled access to OS-commands.", "itgenlic970",LoggingLevel.Failure, tags: LoggingTags.License);
             }
         }
 
@@ -1473,7 +1484,7 @@ namespace Draritix.Basics
             if (!_isAwsAccessPropertiesDisabled) {
                 _isAwsAccessPropertiesDisabled = true;
 
-                DraritixTrace.WriteLine(owner, executionOptions, @"Disabled access to AWS properties.", "itgenlic865",LoggingLevel.Critical, tags: LoggingTags.License);
+                DraritixTrace.WriteLine(owner, executionOptions, @"Disabled access to AWS properties.", "itgenlic865",LoggingLevel.Failure, tags: LoggingTags.License);
             }
         }
 

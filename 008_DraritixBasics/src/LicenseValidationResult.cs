@@ -55,7 +55,7 @@ public class LicenseValidationResult
     /// <param name="prolongationKey">The prolongation key text.</param>
     /// <param name="prolongationKeyFileOrigin">Filename of the origin of the prolongation key text.</param>
     // ReSharper disable once UnusedMember.Global
-    public static LicenseValidationResult Success(GlobalState owner, ExecutionOptions executionOptions, string messageCode, LicenseInfo licenseInfo, string licenseKey, string licenseKeyFileOrigin, string prolongationKey, string prolongationKeyFileOrigin)
+    public static LicenseValidationResult Success(GlobalState owner, ExecutionOptions executionOptions, string messageCode, LicenseInfo licenseInfo, string licenseKey, string licenseKeyFileOrigin, string prolongationKey = null, string prolongationKeyFileOrigin = null)
     {
         // The only public way to build a result that carries key texts and a prolongation key;
         // Fail never sets LicenseKey or the prolongation fields.

@@ -314,11 +314,11 @@ public static class LinuxFileSystemDiagnostics
   {
     // Types other than directory, link and regular file show as '?'.
     var fileTypeText =
-      (mode & (uint)StatFileType.TypeMask) switch
+      (mode & (uint)UnixFileType.TypeMask) switch
       {
-        (uint)StatFileType.Directory => 'd',
-        (uint)StatFileType.SymbolicLink => 'l',
-        (uint)StatFileType.RegularFile => '-',
+        (uint)UnixFileType.Directory => 'd',
+        (uint)UnixFileType.SymbolicLink => 'l',
+        (uint)UnixFileType.RegularFile => '-',
         _ => '?',
       };
 

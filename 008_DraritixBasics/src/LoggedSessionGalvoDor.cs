@@ -442,12 +442,20 @@ namespace Draritix.Basics
 
       newSessionIO.Validate(owner, executionOptions);
 
-      IOMeter.Add(newSessionIO);
+      IOMeter.RegisterSessionIO(newSessionIO);
 
       Totals.Add(newSessionIO);
       ProcessBackendIOTotals.Add(newSessionIO);
       BumpChanges();
       CustomerServiceClientUtility.RegisterSessionIO(owner, executionOptions, manager, newSessionIO, delaySend);
+    }
+
+    /// <summary>
+    /// Whether one of the logged inputs and outputs failed.
+    /// </summary>
+    public bool ContainsFailure()
+    {
+      return GetHistory().Any(_sessionIO => !_sessionIO.Successful);
     }
 
     public IEnumerator<LoggedSessionIO> GetEnumerator() {

@@ -217,7 +217,7 @@ public sealed class LoggedSessionIO
     internal void MarkChanged()
     {
         // Does nothing when the I/O is not registered in a list.
-        RegisteredIn?.DiscardSerialized();
+        RegisteredIn?.BumpChanges();
     }
 
     /// <summary>

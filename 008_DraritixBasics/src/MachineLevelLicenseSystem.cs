@@ -23,7 +23,7 @@ namespace Draritix.Basics
     /// <summary>
     /// Manages a license at the level of a machine.
     /// </summary>
-    internal partial class MachineLevelLicenseSystem : ILicenceSystem
+    internal partial class CryptoLicensingLicenceSystem : ILicenceSystem
     {
         private const int minimumWaitMilliseconds = 1500;
         private const int retryWaitMilliseconds = 1250;
@@ -40,6 +40,14 @@ namespace Draritix.Basics
         private DateTime? currentLicenseServerSelectedUtc;
         private string? currentLicenseServerName;
         private DateTime? currentLicenseServerCheckedUtc;
+
+        /// <summary>
+        /// Last license server that validated a key, or failed to, and when; reported with failures.
+        /// </summary>
+        private string? lastSucceededLicenseValidationServer;
+        private DateTime? lastSucceededLicenseValidationAtUtc;
+        private string? lastFailedLicenseValidationServer;
+        private DateTime? lastFailedLicenseValidationAtUtc;
 
         private CryptoLicense? cryptoLicensing;
 
@@ -84,7 +92,7 @@ namespace Draritix.Basics
 
         private LicenseValidationResult? licenseValidationResult;
 
-        internal MachineLevelLicenseSystem()
+        internal CryptoLicensingLicenceSystem()
         {
         }
 
@@ -158,7 +166,7 @@ namespace Draritix.Basics
         {
             // Shuffling before each search spreads load across the servers, so the order in which
             // servers are tried differs from call to call.
-            var serverNameUrlsInShuffledOrder = ServerNameUrls.Shuffle(Random.Shared);
+            var serverNameUrlsInShuffledOrder = ServerNameUrls.Shuffle();
 
             // The stack pops the last element first, so candidates are tried in reverse of the
             // shuffled order, which is still random; each server is tried at most once per call.
@@ -179,14 +187,14 @@ namespace Draritix.Basics
                 {
                     // An excluded server is skipped before any ping, so it never counts as an
                     // attempt or adds to the timing log.
-                    WriteLine(owner, executionOptions, $"License server '{serverPingUrl}' is listed as to be excluded, removed from list of candidates.", "itgensln015", LoggingLevel.Verbose, null, null, null, null, LoggingTags.License);
+                    WriteLine(owner, executionOptions, $"License server '{serverPingUrl}' is listed as to be excluded, removed from list of candidates.", "itgensln015", LoggingLevel.Debug, null, null, null, null, LoggingTags.License);
 
                     continue;
                 }
 
                 if (testServerAliveness)
                 {
-                    WriteLine(owner, executionOptions, $"Test proposed license server '{serverPingUrl}'.", "itgensln010", LoggingLevel.Verbose, null, null, null, null, LoggingTags.License);
+                    WriteLine(owner, executionOptions, $"Test proposed license server '{serverPingUrl}'.", "itgensln010", LoggingLevel.Debug, null, null, null, null, LoggingTags.License);
                     var transaction = executionOptions.StartActivityExternalTransactionLocked(owner, "CryptoLicensing", "Ping", serverPingUrl, "request");
                     Exception? pingCommunicationException;
                     Exception? pingException = null;
@@ -227,7 +235,7 @@ namespace Draritix.Basics
                     // exception, not by throwing it, so null here means the server answered.
                     if (pingCommunicationException == null)
                     {
-                        WriteLine(owner, executionOptions, $"License server '{serverPingUrl}' is responding to a ping. Use it.", "itgensln011", LoggingLevel.Verbose, null, null, null, null, LoggingTags.License);
+                        WriteLine(owner, executionOptions, $"License server '{serverPingUrl}' is responding to a ping. Use it.", "itgensln011", LoggingLevel.Debug, null, null, null, null, LoggingTags.License);
 
                         // The tuple is returned as (serverUrl, serverPingUrl) while the declared
                         // element names are (serverPingUrl, serverUrl), so callers that read by
@@ -242,13 +250,13 @@ namespace Draritix.Basics
                     // candidate, so it includes the logging and transaction bookkeeping.
                     var duration = (DateTime.UtcNow - startTestUtc).TotalMilliseconds;
 
-                    WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Pinging '{0}' took {1:N0} ms.", serverPingUrl, duration), "itgensln013", LoggingLevel.Verbose, null, null, duration, null, LoggingTags.License);
+                    WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Pinging '{0}' took {1:N0} ms.", serverPingUrl, duration), "itgensln013", LoggingLevel.Debug, null, null, duration, null, LoggingTags.License);
                 }
                 else
                 {
                     // Without the aliveness test, the first non-excluded candidate is taken as is,
                     // so the caller must cope with a server that is down.
-                    WriteLine(owner, executionOptions, $"No alive test executed on proposed license server '{serverPingUrl}'.", "itgensln014", LoggingLevel.Verbose, null, null, null, null, LoggingTags.License);
+                    WriteLine(owner, executionOptions, $"No alive test executed on proposed license server '{serverPingUrl}'.", "itgensln014", LoggingLevel.Debug, null, null, null, null, LoggingTags.License);
 
                     return
                         (serverUrl, serverPingUrl);
@@ -285,7 +293,7 @@ namespace Draritix.Basics
                 // from rebuilding it.
                 if (serverNameUrls is null)
                 {
-                    lock (fpu)
+                    lock (licenseDiskAccess)
                     {
                         if (serverNameUrls is null)
                         {
@@ -326,7 +334,7 @@ namespace Draritix.Basics
                 {
                     if (cryptoLicensing is null)
                     {
-                        WriteLine(owner, executionOptions, "Instantiating the crypto license engine.", "itgensln016", LoggingLevel.Verbose, null, null, null, null, LoggingTags.License);
+                        WriteLine(owner, executionOptions, "Instantiating the crypto license engine.", "itgensln016", LoggingLevel.Debug, null, null, null, null, LoggingTags.License);
 
                         var cryptoLicensingLocal = new CryptoLicense();
 
@@ -352,8 +360,8 @@ namespace Draritix.Basics
                         // application.
                         cryptoLicensingLocal.HostAssembly = GetExecutingAssembly();
 
-                        WriteLine(owner, executionOptions, $"Host is '{cryptoLicensingLocal.HostAssembly.FullName}'.", "itgensln005", LoggingLevel.Verbose, null, null, null, null, LoggingTags.License);
-                        WriteLine(owner, executionOptions, "Crypto license engine started in extensive mode.", "itgensln006", LoggingLevel.Verbose, null, null, null, null, LoggingTags.License);
+                        WriteLine(owner, executionOptions, $"Host is '{cryptoLicensingLocal.HostAssembly.FullName}'.", "itgensln005", LoggingLevel.Debug, null, null, null, null, LoggingTags.License);
+                        WriteLine(owner, executionOptions, "Crypto license engine started in extensive mode.", "itgensln006", LoggingLevel.Debug, null, null, null, null, LoggingTags.License);
 
                         // The engine is published to the field only after all handlers and keys
                         // are set, so readers that skip the lock never see a half-configured

@@ -48,7 +48,7 @@ public class ManagedFileLifeCycle
   /// <param name="name">Name of the lifecycle action - for logging purposes.</param>
   /// <param name="type">Type of the lifecycle.</param>
   /// <param name="dateDoNotRemoveBeforeUtc">Date type or <i>null</i> for non-permanents.</param>
-  public ManagedFileLifeCycle(GlobalState owner, ExecutionOptions executionOptions, string name, ManagedFileLifeCycleTypes type, DateTime? dateDoNotRemoveBeforeUtc)
+  public ManagedFileLifeCycle(GlobalState owner, ExecutionOptions executionOptions, string name, ManagedFileLifeCycleTypes type, DateTime? dateDoNotRemoveBeforeUtc = null)
   {
     // Type and date are stored as given without checks, so a Permanent type with a null date or a
     // Temporary type with a date can be built directly; only the factory methods keep the two

@@ -1,6 +1,5 @@
 using System;
 using System.Net;
-using Draritix.Basics.Exceptions;
 
 namespace Draritix.Basics;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
-using Draritix.Basics.Supervision;
 
 namespace Draritix.Basics;
 
@@ -67,7 +66,7 @@ public static class ManagedFilesUtility
           executionOptions,
           fileNamePath,
           FileShare.Read,
-          checkSupervisionLookup: false);
+          registerAsManagedFile: false);
 
         // The finally block still runs after this return, so a successful read is registered with
         // its byte count.
@@ -252,8 +251,8 @@ public static class ManagedFilesUtility
         executionOptions,
         fileNamePath,
         contents,
-        appendFile: false,
-        checkSupervisionLookup: false);
+        temporaryFile: false,
+        registerAsManagedFile: false);
       }
       catch (Exception exception)
       {
@@ -326,7 +325,7 @@ public static class ManagedFilesUtility
       {
         // EnsureFileDeleted's result is returned as is; the delete is registered in the finally
         // block either way.
-        return FileBasicUtility.EnsureFileDeleted(owner, executionOptions, fileNamePath, checkSupervisionLookup: false);
+        return FileBasicUtility.EnsureFileDeleted(owner, executionOptions, fileNamePath, registerAsManagedFile: false);
       }
       catch (Exception exception)
       {
@@ -392,8 +391,8 @@ public static class ManagedFilesUtility
           executionOptions,
           fileNamePath,
           text,
-          appendFile: false,
-          checkSupervisionLookup: false);
+          temporaryFile: false,
+          registerAsManagedFile: false);
       }
       catch (Exception exception)
       {
@@ -557,7 +556,7 @@ public static class ManagedFilesUtility
   {
     // The meter is reported before the store check, so reads are counted even when registration is
     // skipped.
-    IOMeter.ReportFileAction(ManagedFileStoreAction.Read, sizeBytes);
+    IOMeter.RegisterFileAction(ManagedFileStoreAction.Read, sizeBytes);
     // The action is created inside the guarded registration, so an error in building it is logged
     // rather than thrown.
     RegisterWithoutFailing(owner, executionOptions, GetStore, () => new ManagedFileAction(owner, executionOptions, sqlExecutionStep, fileName, ManagedFileStoreAction.Read, managedFileContext.Type, managedFileContext.MessageCode, managedFileContext.PoolIdentityId, managedFileContext.LifeCycle.Type, managedFileContext.LifeCycle.DateDoNotRemoveBeforeUtc, sizeBytes, sizeCharacters, fileException, providerName, dataContainerId, dataContainerAlias, partitionCode, catalogName, schemaName, tableName, callSafeNameOverrule), fileName, "itgenmiy005");
@@ -581,7 +580,7 @@ public static class ManagedFilesUtility
     string? tableName,
     string? callSafeNameOverrule)
   {
-    IOMeter.ReportFileAction(ManagedFileStoreAction.Write, sizeBytes);
+    IOMeter.RegisterFileAction(ManagedFileStoreAction.Write, sizeBytes);
     RegisterWithoutFailing(owner, executionOptions, GetStore, () => new ManagedFileAction(owner, executionOptions, sqlExecutionStep, fileName, ManagedFileStoreAction.Write, managedFileContext.Type, managedFileContext.MessageCode, managedFileContext.PoolIdentityId, managedFileContext.LifeCycle.Type, managedFileContext.LifeCycle.DateDoNotRemoveBeforeUtc, sizeBytes, sizeCharacters, fileException, providerName, dataContainerId, dataContainerAlias, partitionCode, catalogName, schemaName, tableName, callSafeNameOverrule), fileName, "itgenmiy006");
   }
 
@@ -601,14 +600,14 @@ public static class ManagedFilesUtility
     string? tableName,
     string? callSafeNameOverrule)
   {
-    IOMeter.ReportFileAction(ManagedFileStoreAction.Delete, null);
+    IOMeter.RegisterFileAction(ManagedFileStoreAction.Delete, null);
     RegisterWithoutFailing(owner, executionOptions, GetStore, () => new ManagedFileAction(owner, executionOptions, sqlExecutionStep, fileName, ManagedFileStoreAction.Delete, managedFileContext.Type, managedFileContext.MessageCode, managedFileContext.PoolIdentityId, managedFileContext.LifeCycle.Type, managedFileContext.LifeCycle.DateDoNotRemoveBeforeUtc, null, null, fileException, providerName, dataContainerId, dataContainerAlias, partitionCode, catalogName, schemaName, tableName, callSafeNameOverrule), fileName, "itgenmiy007");
   }
 
   /// <summary>
   ///   Registers actions on file paths, excluding any modification to actual files.
   /// </summary>
-    public static void RegisterFileAction(GlobalState owner, ExecutionOptions executionOptions, ManagedFileStoreAction action, ManagedFileTypes type, string messageCode, string fileNamePath, long? sizeBytes, long? sizeCharacters, bool temporaryFile, Exception? fileException, string? lifeCycleName = null)
+    public static void RegisterFileAction(GlobalState owner, ExecutionOptions executionOptions, ManagedFileStoreAction action, ManagedFileTypes type, string messageCode, string fileNamePath, long? sizeBytes = null, long? sizeCharacters = null, bool temporaryFile = false, Exception? fileException = null, string? lifeCycleName = null)
     {
         // Empty paths and re-entrant calls on the same thread are ignored.
         if (_registrationInProgress || string.IsNullOrEmpty(fileNamePath))
@@ -620,7 +619,7 @@ public static class ManagedFilesUtility
       // size, as RegisterDelete does.
       if (!DependencyInjectionContainer.IsResolved<IStateHelper>())
       {
-          IOMeter.ReportFileAction(
+          IOMeter.RegisterFileAction(
           action,
           action == ManagedFileStoreAction.Delete
             ? null
@@ -664,7 +663,7 @@ public static class ManagedFilesUtility
       }
     }
 
-    public static void RegisterFileCopy(GlobalState owner, ExecutionOptions executionOptions, ManagedFileTypes type, string messageCode, string sourceFileNamePath, string targetFileNamePath, long? sizeBytes, bool temporaryFile, Exception? fileException)
+    public static void RegisterFileCopy(GlobalState owner, ExecutionOptions executionOptions, ManagedFileTypes type, string messageCode, string sourceFileNamePath, string targetFileNamePath, long? sizeBytes = null, bool temporaryFile = false, Exception? fileException = null)
     {
         // The size is read from the target only when none was given and the copy did not fail; a
         // missing target leaves it null.
@@ -676,7 +675,7 @@ public static class ManagedFilesUtility
         RegisterFileAction(owner, executionOptions, ManagedFileStoreAction.Write, type, messageCode, targetFileNamePath, fileSize, null, temporaryFile, fileException, null);
     }
 
-    public static void RegisterFileMove(GlobalState owner, ExecutionOptions executionOptions, ManagedFileTypes type, string messageCode, string sourceFileNamePath, string targetFileNamePath, Exception? fileException)
+    public static void RegisterFileMove(GlobalState owner, ExecutionOptions executionOptions, ManagedFileTypes type, string messageCode, string sourceFileNamePath, string targetFileNamePath, Exception? fileException = null)
     {
         // The target write is registered before the source delete; both carry the same exception
         // and no size.

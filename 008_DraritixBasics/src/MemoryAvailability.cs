@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
-using BaseSystemHelper;
+using static Draritix.Basics.BaseSystemHelper;
 
 namespace Draritix.Basics;
 
@@ -410,8 +410,8 @@ public sealed class MemoryAvailability
     {
         // Physical memory and swap from the kernel state.
 
-        var hostPhysicalText = ProcessorAvailability.ReadKernelStateAsText("hw.memsize");
-        var hostSwapData = ProcessorAvailability.ReadKernelState("vm.swapusage");
+        var hostPhysicalText = ProcessorAvailability.TrySysctlString("hw.memsize");
+        var hostSwapData = ProcessorAvailability.TrySysctlBytes("vm.swapusage");
 
         // A zero or unparsable size is treated as unknown.
         var hostPhysical =

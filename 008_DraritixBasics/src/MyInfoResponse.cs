@@ -1,6 +1,5 @@
 using System;
 
-using Draritix.Customer.Service;
 
 using Newtonsoft.Json;
 

@@ -160,6 +160,20 @@ public class NetworkUtility
             .ToHashSet();
     }
 
+    /// <summary>
+    /// Whether a machine, by its name without domain, is a shared server of the Draritix cloud or
+    /// a server of the Draritix cloud for internal use only.
+    /// </summary>
+    internal static (bool Shared, bool InternalUseOnly) ClassifyDraritixCloudMachine(GlobalState owner, ExecutionOptions executionOptions, string machineName)
+    {
+        EnsureDraritixIpsReady(owner, executionOptions);
+
+        string nameUppercase = machineName?.ToUpperInvariant();
+
+        return (s_trustedServers.Any(i => i.NameUppercase == nameUppercase),
+                s_trustedServersCloud.Any(i => i.NameUppercase == nameUppercase));
+    }
+
     public static Boolean IsDraritixSharedInternetExternalIpAddress(GlobalState owner, ExecutionOptions executionOptions, IPAddress ipAddressUser)
     {
         EnsureDraritixIpsReady(owner, executionOptions);

@@ -51,7 +51,7 @@ public static class OsPlatformUtility
         catch (NullReferenceException nre)
         {
             DraritixTrace
-                .CompleteExecutionOptionData(owner, executionOptions, nre.GetNoExecutionOptionsHandlerId());
+                .CompleteExecutionOptionData(owner, executionOptions, nre.GetNoExecutionOptionsHandlerId(), false);
 
             DraritixTrace
                 .WriteLine(owner, executionOptions, $"OS platform Linux can not be determined. Dot net core bug in version 2.0.6. Upgrade to 2.0.7.", "itgenopy002", LoggingLevel.Warning);
@@ -77,7 +77,7 @@ public static class OsPlatformUtility
         catch (NullReferenceException nre)
         {
             DraritixTrace
-                .CompleteExecutionOptionData(owner, executionOptions, nre.GetNoExecutionOptionsHandlerId());
+                .CompleteExecutionOptionData(owner, executionOptions, nre.GetNoExecutionOptionsHandlerId(), false);
 
             DraritixTrace
                 .WriteLine(owner, executionOptions, $"OS platform macOS can not be determined. Dot net core bug in version 2.0.6. Upgrade to 2.0.7.", "itgenopy003", LoggingLevel.Warning);
@@ -103,7 +103,7 @@ public static class OsPlatformUtility
         catch (NullReferenceException nre)
         {
             DraritixTrace
-                .CompleteExecutionOptionData(owner, executionOptions, nre.GetNoExecutionOptionsHandlerId());
+                .CompleteExecutionOptionData(owner, executionOptions, nre.GetNoExecutionOptionsHandlerId(), false);
 
             DraritixTrace
                 .WriteLine(owner, executionOptions, $"OS platform Windows can not be determined. Dot net core bug in version 2.0.6. Upgrade to 2.0.7.", "itgenopy004", LoggingLevel.Warning);

@@ -4,6 +4,7 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using PhoneNumbers;
+using Draritix.Data;
 
 namespace Draritix.Basics;
 
@@ -887,7 +888,7 @@ public static class PersonalDataMasking
   {
     // Besides the length we do not add user data.
 
-    PersonalDataMaskingTally.RecordMasked(length);
+    PersonalDataMaskingTally.Record(length);
     // Only the length goes into the mask, formatted invariantly, e.g. 1234 becomes "1,234".
     string lengthString = length.ToString("N0", CultureInfo.InvariantCulture);
     string characters = length == 1 ? "character" : "characters";
@@ -1180,7 +1181,7 @@ public static class PersonalDataMasking
       return text;
     }
 
-    var tallySnapshot = PersonalDataMaskingTally.Snapshot();
+    var tallySnapshot = PersonalDataMaskingTally.SaveTallyPosition();
 
     try
     {
@@ -1190,7 +1191,7 @@ public static class PersonalDataMasking
     }
     catch (RegexMatchTimeoutException exception)
     {
-      PersonalDataMaskingTally.Restore(tallySnapshot);
+      PersonalDataMaskingTally.RestoreTallyPosition(tallySnapshot);
 
       DraritixTrace.WriteLine(
         owner,
@@ -1246,7 +1247,7 @@ public static class PersonalDataMasking
       return url;
     }
 
-    var tallySnapshot = PersonalDataMaskingTally.Snapshot();
+    var tallySnapshot = PersonalDataMaskingTally.SaveTallyPosition();
 
     try
     {
@@ -1254,7 +1255,7 @@ public static class PersonalDataMasking
     }
     catch (RegexMatchTimeoutException exception)
     {
-      PersonalDataMaskingTally.Restore(tallySnapshot);
+      PersonalDataMaskingTally.RestoreTallyPosition(tallySnapshot);
 
       DraritixTrace.WriteLine(
         owner,
@@ -1853,7 +1854,7 @@ public static class PersonalDataMasking
       return statement;
     }
 
-    var tallySnapshot = PersonalDataMaskingTally.Snapshot();
+    var tallySnapshot = PersonalDataMaskingTally.SaveTallyPosition();
 
     try
     {
@@ -1866,7 +1867,7 @@ public static class PersonalDataMasking
     }
     catch (RegexMatchTimeoutException exception)
     {
-      PersonalDataMaskingTally.Restore(tallySnapshot);
+      PersonalDataMaskingTally.RestoreTallyPosition(tallySnapshot);
 
       DraritixTrace.WriteLine(
         owner,

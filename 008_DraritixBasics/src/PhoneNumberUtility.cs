@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using PhoneNumbers;
+using Draritix.Data;
 
 namespace Draritix.Basics;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Draritix.UnitOfWork;
 
 namespace Draritix.Basics;
 

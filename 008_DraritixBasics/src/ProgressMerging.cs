@@ -326,7 +326,7 @@ public static class ProgressMerging
         merged.State = totalAndSummarisedAndTotal.Any(r => r.State == ProgressNodeState.Failed) ? ProgressNodeState.Failed
                      : totalAndSummarisedAndTotal.Any(s => s.State == ProgressNodeState.Running) ? ProgressNodeState.Running
                      : totalAndSummarisedAndTotal.All(t => t.State == ProgressNodeState.Done) ? ProgressNodeState.Done
-                     :                                              ProgressNodeState.NotStarted;
+                     :                                              ProgressNodeState.Waiting;
 
         merged.RowsOut = totalAndSummarisedAndTotal.Sum(u => u.RowsOut ?? 0);
         merged.RowsIn = totalAndSummarisedAndTotal.Sum(w => w.RowsIn ?? 0);
@@ -359,7 +359,7 @@ public static class ProgressMerging
         merged.BytesDonePerSecond = totalAndSummarisedAndTotal.Sum(@as => @as.BytesDonePerSecond);
         merged.SecondsLeft = null;
 
-        merged.WorkUnit = totalAndSummarisedAndTotal.Any(at => at.IsOverFiles) ? SqlExecutionWorkUnit.Item
+        merged.WorkUnit = totalAndSummarisedAndTotal.Any(at => at.IsOverFiles) ? SqlExecutionWorkUnit.Files
                         : default;
 
         // Listing and choosing times are taken as the maximum and not summed.

@@ -237,11 +237,11 @@ namespace Draritix.Basics
 
             switch (node.Kind)
             {
-                case ProgressOperatorKind.Source:
+                case ProgressOperatorKind.Statement:
                     return "([\"" + runtimeLabel + "\"])";
 
-                case ProgressOperatorKind.Stopping:
-                case ProgressOperatorKind.Remote:
+                case ProgressOperatorKind.TableRead:
+                case ProgressOperatorKind.TableFunction:
                     return "[(\"" + runtimeLabel + "\")]";
 
                 case ProgressOperatorKind.Platform:

@@ -65,7 +65,7 @@ public sealed class ProgressRowTap
     /// <summary>
     /// Pace of cards which do not have a specific one. Inherited is meaningless at statement level.
     /// </summary>
-    private volatile int statementPace = (int)ProgressPace.Off;
+    private volatile int statementPace = (int)ProgressPace.FullSpeed;
 
     /// <summary>
     /// Rows to release per control by the latest release order, negative for all at once /
@@ -319,7 +319,7 @@ public sealed class ProgressRowTap
     {
         // The statement pace becomes the single source. Every control is reset to Inherited below,
         // which also drops the pace and freeze set on individual cards.
-        this.StatementPace = frozen ? ProgressPace.Frozen : ProgressPace.Off;
+        this.StatementPace = frozen ? ProgressPace.Frozen : ProgressPace.FullSpeed;
 
         foreach (var pair in this.controls)
         {

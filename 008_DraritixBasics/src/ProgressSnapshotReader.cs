@@ -1252,7 +1252,7 @@ public sealed class ProgressSnapshotReader
 
         // A statement pace of Full or FullSpeed is not paced; any other pace on the statement or
         // one control is.
-        if (rowTap.StatementPace != ProgressPace.Full &&
+        if (rowTap.StatementPace != ProgressPace.Inherited &&
             rowTap.StatementPace != ProgressPace.FullSpeed)
         {
             return true;
@@ -1260,7 +1260,7 @@ public sealed class ProgressSnapshotReader
 
         foreach (ProgressStepControl control in rowTap.GetControls(owner, executionOptions).Values)
         {
-            if (control.Pace != ProgressPace.Full &&
+            if (control.Pace != ProgressPace.Inherited &&
                 control.Pace != ProgressPace.FullSpeed)
             {
                 return true;
@@ -1458,7 +1458,7 @@ public sealed class ProgressSnapshotReader
 
         // An unknown work unit never overwrites a known one; among known ones the last step read
         // wins.
-        if (gauges.WorkUnit != ProgressWorkUnit.Unknown)
+        if (gauges.WorkUnit != SqlExecutionWorkUnit.Partitions)
         {
             node.WorkUnit = gauges.WorkUnit;
         }

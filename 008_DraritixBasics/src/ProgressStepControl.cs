@@ -115,6 +115,31 @@ public sealed class ProgressStepControl
         return Interlocked.Add(ref _sharedRowsOut, addition);
     }
 
+    /// <summary>
+    /// Sets the rows of the statements this control is shared with.
+    /// </summary>
+    internal void SetRowsOut(long rowsOut)
+    {
+        Interlocked.Exchange(ref _sharedRowsOut, rowsOut);
+    }
+
+    /// <summary>
+    /// Counts rows that passed a shared control and returns the rows counted so far, which is the
+    /// ordinal of the last of them.
+    /// </summary>
+    internal long RegisterRow(long count)
+    {
+        return AddSharedRowsOut(count);
+    }
+
+    /// <summary>
+    /// A row starts to go by: it is paid out of the rows still to be released.
+    /// </summary>
+    internal void BeginPeek()
+    {
+        PayOneRow();
+    }
+
     private long _releaseGeneration;
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using CodeBarcode;
-using Draritix.Basics.Exceptions;
 
 namespace Draritix.Basics
 

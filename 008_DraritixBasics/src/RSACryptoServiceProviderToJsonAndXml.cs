@@ -53,7 +53,7 @@ namespace Draritix.Basics
       }
       catch (Exception e)
       {
-        throw new DraritixSystemException( owner, executionOptions, "itgenrcn001", $"Invalid JSON representation of RSA key.", e);
+        throw new DraritixSystemException( owner, executionOptions, "itgenrcn001", $"Invalid JSON representation of RSA key.", innerException: e);
       }
 
       return;

@@ -303,7 +303,7 @@ namespace Draritix.Basics
             {
                 // Uid is a fresh Guid per instance, so this entry is always new for the instance
                 // being registered.
-                systemLockSemaphores.AddOrKeep(rwlsi.Uid, rwlsi);
+                systemLockSemaphores.AddOrKeep(owner, executionOptions, rwlsi.Uid, rwlsi);
             }
             catch (ObjectDisposedException e)
             {

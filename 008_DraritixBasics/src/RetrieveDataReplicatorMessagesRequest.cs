@@ -3,7 +3,6 @@ using System.Text.Json.Serialization;
 
 using Newtonsoft.Json;
 
-using Draritix.Basics.Interfaces;
 
 namespace Draritix.Basics;
 

@@ -4,7 +4,6 @@ using System.Text.Json.Serialization;
 
 using Newtonsoft.Json;
 
-using Draritix.Basics.Interfaces;
 
 namespace Draritix.Basics;
 

@@ -2,7 +2,6 @@ using System.Text.Json.Serialization;
 
 using Newtonsoft.Json;
 
-using Draritix.Basics.Interfaces;
 
 namespace Draritix.Basics;
 

@@ -259,6 +259,18 @@ public sealed class ScriptStatementExecution
     }
 
   /// <summary>
+  /// Completes the statistics at the end of the execution: the thread measurements are finalised
+  /// and the CPU time of the thread becomes <see cref="CpuMs"/>.
+  /// </summary>
+  internal void UpdateStatisticsFromMessageStatistics(GlobalState owner, ExecutionOptions executionOptions)
+    {
+    FinaliseThreadMeasurements(owner, executionOptions);
+
+    if (ThreadCpuTimeNs.HasValue)
+      CpuMs = ThreadCpuTimeNs.Value / 1_000_000d;
+    }
+
+  /// <summary>
   /// Constructs an execution of a (sub) statement.
   /// </summary>
   /// <param name="runId">Id of run (invocation of database processor) for which this (sub) statement was executed.</param>

@@ -81,7 +81,7 @@ namespace Draritix.Basics
 						executionOptions,
 						result,
 						"itgenshr116",
-						LoggingLevel.Information,
+						LoggingLevel.Info,
 						null, null, null, null, null, null, null, null, null, null,
 						machineName,
 						operatingSystem,

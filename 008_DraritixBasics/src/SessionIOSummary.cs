@@ -129,9 +129,9 @@ public sealed class SessionIOSummary
                 .ThenByDescending(h => h.Calls)
                 .ToList();
 
-            network.Append(t($"Network I/O: {networkCalls:N0} {Noun(networkCalls, "call", "calls")} to "
-                + $"{lines.Select(h => h.Item1).Distinct().Count():N0} {Noun(lines.Select(h => h.Item1).Distinct().Count(), "host", "hosts")}, "
-                + $"{FormatBytes(bytesSent)} sent and {FormatBytes(bytesReceived)} received"));
+            network.Append(t($"Network I/O: {networkCalls:N0} {Noun(networkCalls, "call", "calls")} to ")
+                + t($"{lines.Select(h => h.Item1).Distinct().Count():N0} {Noun(lines.Select(h => h.Item1).Distinct().Count(), "host", "hosts")}, ")
+                + t($"{FormatBytes(bytesSent)} sent and {FormatBytes(bytesReceived)} received"));
             network.Append(':');
             var first = true;
             // The first entry follows the colon after a space, and later ones are separated by
@@ -140,8 +140,8 @@ public sealed class SessionIOSummary
             {
                 network.Append(first ? " " : "; ");
                 first = false;
-                network.Append(t($"{host} ({Describe(form)}{(byProcess ? ", by the process" : string.Empty)}) "
-                    + $"{calls:N0} {Noun(calls, "call", "calls")}"));
+                network.Append(t($"{host} ({Describe(form)}{(byProcess ? ", by the process" : string.Empty)}) ")
+                    + t($"{calls:N0} {Noun(calls, "call", "calls")}"));
                 if (cache > 0)
                 {
                     network.Append(t($" of which {cache:N0} from cache"));
@@ -178,8 +178,8 @@ public sealed class SessionIOSummary
         // the escape warning out.
         if (observed is { NetworkAvailable: true })
         {
-            network.Append(t($". The runtime observed {observed.HttpRequests:N0} HTTP {Noun(observed.HttpRequests, "request", "requests")}, "
-                + $"{processRequests:N0} of them for background work, and {observed.SocketConnects:N0} socket {Noun(observed.SocketConnects, "connect", "connects")} for the process"));
+            network.Append(t($". The runtime observed {observed.HttpRequests:N0} HTTP {Noun(observed.HttpRequests, "request", "requests")}, ")
+                + t($"{processRequests:N0} of them for background work, and {observed.SocketConnects:N0} socket {Noun(observed.SocketConnects, "connect", "connects")} for the process"));
 
             // Only HTTP form entries are matched against the runtime counts, and calls served from
             // cache are subtracted because they never reached the network. A missing host name
@@ -208,8 +208,8 @@ public sealed class SessionIOSummary
 
             if (undeliveredRequests > 0)
             {
-                escapeWarning = t($"{undeliveredRequests:N0} HTTP {Noun(undeliveredRequests, "request", "requests")} of the process escaped the registration as session I/O: "
-                    + $"{string.Join(", ", undelivered.Select(h => t($"{(h.Host.Length == 0 ? "unknown host" : h.Host)} {h.Count:N0}")))}");
+                escapeWarning = t($"{undeliveredRequests:N0} HTTP {Noun(undeliveredRequests, "request", "requests")} of the process escaped the registration as session I/O: ")
+                    + t($"{string.Join(", ", undelivered.Select(h => t($"{(h.Host.Length == 0 ? "unknown host" : h.Host)} {h.Count:N0}")))}");
             }
         }
 

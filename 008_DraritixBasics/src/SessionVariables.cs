@@ -353,7 +353,7 @@ public class SessionVariables
     , string? tableName
     , string? sqlStatement
     , Func<T>? initializer
-    , Func<T, bool>? predicate
+    , Func<T, bool>? predicate = null
   )
   {
     try

@@ -259,7 +259,7 @@ public sealed class SimilarTextIndex
                 if (levenshtein_ratio>=minimumScore) {
                     total_grams.Add(new SimilarText(
                         keys[gram.Key],
-                        levenshtein_ratio>=0.85d ? SimilarTextTier.MainWith85Percent : SimilarTextTier.Next60to85Percent,
+                        levenshtein_ratio>=0.85d ? SimilarTextTier.Nearly : SimilarTextTier.Similar,
                         levenshtein_ratio));
                 }
             }

@@ -184,7 +184,7 @@ public static partial class SoftLicenseValidation
     if (string.IsNullOrEmpty(login))
     {
       // The two boolean arguments are passed as they stand, and their meaning is not shown here.
-      login = DraritixLicenseManager.GetCurrentLicenseContractCode(owner, executionOptions, true, false);
+      login = LicenseUtility.GetLicenseInfo(owner, executionOptions)?.LicenseContractCode;
 
       if (string.IsNullOrEmpty(licenseeName))
       {
@@ -303,14 +303,14 @@ public static partial class SoftLicenseValidation
 
       if (licStatus?.HasFlag(LogicNP.CryptoLicensing.LicenseStatus.Activations) == true)
       {
-        var remainingActivations = GetMyLicense(owner, executionOptions)?.GetRemainingActivationCount();
+        var remainingActivations = GetCurrentLicense(owner, executionOptions)?.GetRemainingActivationCount();
         // The remaining count is null when GetMyLicense yields null. A lifted comparison with null
         // is false, so that case takes the generic activation-failed message.
-        if (remainingActivations <= 0 && GetMyLicense(owner, executionOptions)?.HasMaxActivations == true)
+        if (remainingActivations <= 0 && GetCurrentLicense(owner, executionOptions)?.HasMaxActivations == true)
         {
           // This is read from the license returned by GetMyLicense, not from the license
           // parameter. It can be null, and in that case FormatSafe receives a null argument.
-          var maxActivations = GetMyLicense(owner, executionOptions)?.MaxActivations;
+          var maxActivations = GetCurrentLicense(owner, executionOptions)?.MaxActivations;
           var maximumNumberOfActivationsReached =
             TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions,
               "fenladex_max_licact_reached_par1",
@@ -555,10 +555,10 @@ public static partial class SoftLicenseValidation
     // license, no status or exception is looked at.
     if (license == null) return "itgenlic860";
 
-    // The status exception is taken from bnj, not from the license parameter, so the message
-    // checks below depend on bnj's state. When bnj is null, these checks are skipped and the code
+    // The status exception is taken from currentLicense, not from the license parameter, so the message
+    // checks below depend on currentLicense's state. When currentLicense is null, these checks are skipped and the code
     // goes straight to the status flags.
-    var licenseStatusException = bnj?.GetStatusException(bnj.Status);
+    var licenseStatusException = currentLicense?.GetStatusException(currentLicense.Status);
     if (licenseStatusException != null)
     {
       // The library's message text is compared word for word. Any change in that wording, or a
@@ -625,7 +625,7 @@ public static partial class SoftLicenseValidation
     {
       // The license is fetched again through GetMyLicense instead of the parameter. If that lookup
       // yields null, the count is null and the code reports 152 as if no activations remain.
-      var remainingActivations = GetMyLicense(owner, executionOptions)?.GetRemainingActivationCount();
+      var remainingActivations = GetCurrentLicense(owner, executionOptions)?.GetRemainingActivationCount();
       // A null or non-positive remaining count gives 152. Only a positive count, meaning
       // activations were left yet activation still failed, gives 153.
       if (remainingActivations == null || remainingActivations <= 0)
@@ -683,7 +683,7 @@ public static partial class SoftLicenseValidation
   public static
     string GetStatusAsString(GlobalState owner, ExecutionOptions executionOptions)
   {
-    var license = GetMyLicense(owner, executionOptions);
+    var license = GetCurrentLicense(owner, executionOptions);
 
     var builder = new StringBuilder(1024);
     
@@ -708,9 +708,9 @@ public static partial class SoftLicenseValidation
       builder.AppendLine();
     }
     
-    // Besides a missing or run-time invalid license, bnb being false also adds this warning. The
+    // Besides a missing or run-time invalid license, licenseValid being false also adds this warning. The
     // details below are still written either way.
-    if (license == null || license?.ValidAtRunTime == false || !bnb)
+    if (license == null || license?.ValidAtRunTime == false || !licenseValid)
       builder.AppendLine("The license key provided is invalid. Status information limited or unavailable.");
 
     // This tracks the current section type. Entries of the same type are grouped under one header

@@ -23,14 +23,14 @@ namespace Draritix.Basics
 
             // GetLicenseData is called again below, so a licence present here is read a second
             // time for its code.
-            if (GetLicenseData(owner, executionOptions) == null)
+            if (GetCurrentLicense(owner, executionOptions) == null)
             {
                 DraritixTrace.WriteLine(owner, executionOptions, "No license available, so the license details cannot be retrieved.", "itgensln058", logLevel: LoggingLevel.Warning, logTags: LoggingTags.License);
 
                 return null;
             }
 
-            var licenseCode = GetLicenseData(owner, executionOptions)
+            var licenseCode = GetCurrentLicense(owner, executionOptions)
                 ?.LicenseCode;
 
             // Null and empty codes are treated alike: both return null, and bok is left unchanged.
@@ -57,7 +57,7 @@ namespace Draritix.Basics
 
                         bok = licenseCode;
 
-                        bol = GetLicenseDetailsInternal(owner, executionOptions);
+                        bol = licenseDetails(owner, executionOptions);
 
                         DraritixTrace.WriteLine(owner, executionOptions, $"Retrieving license details complete (took {(DateTime.UtcNow - startTime).TotalMilliseconds:N0} ms).", "itgensln061", logLevel: LoggingLevel.Debug, logTags: LoggingTags.License);
                     }

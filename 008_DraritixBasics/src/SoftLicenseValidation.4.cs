@@ -1,8 +1,3 @@
-using Draritix.Basics.Block.Databank;
-using Draritix.Basics.Composition;
-using Draritix.Basics.Licensing.Products;
-using Draritix.Basics.Memit;
-using Draritix.Basics.Monitoring;
 using LogicNP.CryptoLicensing;
 using NodaTime;
 using System;
@@ -31,7 +26,7 @@ public static partial class SoftLicenseValidation
         // The license can be null. Every member access below uses ?. or an explicit null check so
         // that the whole list can still be built without a license.
         var cryptoLicense
-            = GetLicense(globalState, executionOptions);
+            = GetCurrentLicense(globalState, executionOptions);
 
         // Status is compared for equality, not tested as a flag, so any extra status bit makes the
         // license count as not valid. A null license also counts as not valid.
@@ -225,7 +220,7 @@ public static partial class SoftLicenseValidation
 
         // Storage paths, protection settings and raw status flags are shown only on the vendor's
         // own development workstations. Everywhere else these rows are left out entirely.
-        if (DraritixLicenseManager.RunsOnDraritixDevelopmentWorkstation(globalState, executionOptions))
+        if (LicenseUtility.RunsOnDraritixDevelopmentWorkstation(globalState, executionOptions))
         {
             result.Add(new LicenseDetailsEntry("General", "Status", "{res:fenladex_status}", cryptoLicense?.Status));
 
@@ -452,7 +447,7 @@ public static partial class SoftLicenseValidation
             // Here cryptoLicense cannot be null, because the check above is true only for an
             // existing license. That is why no ?. is needed. The lease period is turned into a
             // readable duration text.
-            var human = StringifyFormat.GetHumanReadableDurationMs(globalState, executionOptions, cryptoLicense.FloatingLeasePeriod);
+            var human = StringifyFormat.GetHumanReadableDurationMs(globalState, executionOptions, cryptoLicense.FloatingLeasePeriod.TotalMilliseconds);
 
             result.Add(new LicenseDetailsEntry("Limitation", "Floating lease period", "{res:fenladex_floating_lease_period}", human));
         }
@@ -560,7 +555,7 @@ public static partial class SoftLicenseValidation
 
         // The expiry date is shown only on development workstations. Other machines never get this
         // row, even when the license carries an expiry date.
-        if (DraritixLicenseManager.RunsOnDraritixDevelopmentWorkstation(globalState, executionOptions))
+        if (LicenseUtility.RunsOnDraritixDevelopmentWorkstation(globalState, executionOptions))
         {
             if (cryptoLicense?.HasDateExpires == true)
             {

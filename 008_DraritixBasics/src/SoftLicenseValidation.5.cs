@@ -102,7 +102,7 @@ namespace Draritix.Basics
                         "#"
                     );
 
-            var numberOfPartitions = GetLicenseIndicatedLimit(owner, executionOptions, userFieldValue);
+            var numberOfPartitions = GetLicenseIndicatedInt32(owner, executionOptions, userFieldValue);
 
             // A null limit means the field is absent. The pattern does not match null, so null
             // passes through as "no limit". An explicit 0 or a negative value throws itgenlic660
@@ -134,7 +134,7 @@ namespace Draritix.Basics
                         "#"
                     );
 
-            var numberOfPartitions = GetLicenseIndicatedLimit(owner, executionOptions, userFieldValue);
+            var numberOfPartitions = GetLicenseIndicatedInt32(owner, executionOptions, userFieldValue);
 
             // A null limit is not caught here and is returned as "no limit". Only explicit values
             // below 1 are rejected.
@@ -165,7 +165,7 @@ namespace Draritix.Basics
                         "#"
                     );
 
-            var numberOfWorkers = GetLicenseIndicatedLimit(owner, executionOptions, userFieldValue);
+            var numberOfWorkers = GetLicenseIndicatedInt32(owner, executionOptions, userFieldValue);
 
             // A null limit is not caught here and is returned as "no limit". Only explicit values
             // below 1 are rejected.
@@ -1161,9 +1161,9 @@ namespace Draritix.Basics
             {
                 // Disposal failures are logged as a warning and not rethrown, so cleanup never
                 // stops the caller.
-                if (bnj != null)
+                if (currentLicense != null)
                 {
-                    bnj.Dispose();
+                    currentLicense.Dispose();
                 }
             }
             catch (Exception ex)

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Basics.Exceptions;
-using Draritix.Telemetry;
 
 using LogicNP.CryptoLicensing;
 
@@ -970,13 +968,13 @@ namespace Draritix.Basics
         {
             // When licensing is not active every feature is reported absent, and the license is
             // never loaded.
-            if (!bnb)
+            if (!licenseValid)
             {
                 return false;
             }
 
             // The license is fetched on every call; a null license means no feature is present.
-            CryptoLicense license = DraritixLicense(box, null);
+            CryptoLicense license = GetCurrentLicense(box, null);
 
             if (license == null)
             {
@@ -1723,7 +1721,7 @@ namespace Draritix.Basics
         {
             // Asks the platform helper with true as the default, so the update check runs unless
             // configured otherwise.
-            return OsPlatformUtility.GetOsUpdateCheck(owner, executionOptions, true);
+            return OsPlatformUtility.GetCheckSystemCompatibility(owner, executionOptions, true);
         }
     }
 }

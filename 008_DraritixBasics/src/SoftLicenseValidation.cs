@@ -58,7 +58,7 @@ namespace Draritix.Basics
                     var secondsToDelay = (int)(5 - seconds)+1;
 
                     DraritixTrace.WriteLine(owner, executionOptions, $"Delay license check for {secondsToDelay:N0} seconds. Executed {NumberOfLicenseValidations:N0} validations since {FirstLicenseValidationStartUtc}.", "itgensln035", null, null, null, null, LoggingLevel.Debug, LoggingTags.License);
-                    ThreadBasicUtility.Sleep(owner, executionOptions, secondsToDelay, "itgensln095", "avoid license validation brute force attack");
+                    ThreadBasicUtility.Sleep(owner, executionOptions, secondsToDelay * 1000, "itgensln095", "avoid license validation brute force attack", null, null, NumberOfLicenseValidations);
                 }
             }
 
@@ -93,7 +93,7 @@ namespace Draritix.Basics
 
             // When no execution options are given there is no APM transaction, and the end call in
             // the finally block is skipped as well.
-            var elasticApmTransaction = executionOptions?.StartElasticApmExternalTransactionLocked(owner, "CryptoLicensing", "Validate", licenseServerUrl, "request");
+            var elasticApmTransaction = executionOptions?.StartActivityExternalTransactionLocked(owner, "CryptoLicensing", "Validate", licenseServerUrl, "request");
 
             Exception? validationException = null;
             bool? downServiceResult        = null;
@@ -129,10 +129,10 @@ namespace Draritix.Basics
                     default:
                         stepStarted = DateTime.UtcNow;
                         DraritixTrace.WriteLine(owner, executionOptions, $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 3: check invalid license status '{lastStatus}' in depth.", "itgensln039", null, null, null, null, LoggingLevel.Debug, LoggingTags.License);
-                        var licenseStatusCode = GetStatusCode(owner, executionOptions, currentLicense);
+                        var licenseStatusCode = GetCryptoValidationStatus(owner, executionOptions, currentLicense);
                         var textBuilder       = new System.Text.StringBuilder(256);
 
-                        var firstPart = GetStatusDescription(owner, executionOptions, currentLicense);
+                        var firstPart = GetLicenseValidationStatusReport(owner, executionOptions, currentLicense);
 
                         textBuilder.AppendSeparated(firstPart, Environment.NewLine);
 
@@ -215,7 +215,7 @@ namespace Draritix.Basics
                 // version is required, so keep the 6 in the hint the same as this limit.
                 if (licenseModelVersion < 6)
                 {
-                    var licenseStatusDescription = GetStatusDescription(owner, executionOptions, currentLicense);
+                    var licenseStatusDescription = GetLicenseValidationStatusReport(owner, executionOptions, currentLicense);
                     var licenseContractCode      = GetLicenseContractCode(owner, executionOptions);
 
                     var lex = new DraritixLicenseException(
@@ -251,7 +251,7 @@ namespace Draritix.Basics
                 {
                     stepStarted   = DateTime.UtcNow;
                     DraritixTrace.WriteLine(owner, executionOptions, $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 5: check contract code.", "itgensln043", null, null, null, null, LoggingLevel.Debug, LoggingTags.License);
-                    var licenseStatusDescription = GetStatusDescription(owner, executionOptions, obtainedLicense);
+                    var licenseStatusDescription = GetLicenseValidationStatusReport(owner, executionOptions, obtainedLicense);
 
                     var lex = new DraritixLicenseException(
                         owner
@@ -278,7 +278,7 @@ namespace Draritix.Basics
                     stepStarted   = DateTime.UtcNow;
                     DraritixTrace.WriteLine(owner, executionOptions, $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 6: check licensee name.", "itgensln045", null, null, null, null, LoggingLevel.Debug, LoggingTags.License);
 
-                    var licenseStatusDescription = GetStatusDescription(owner, executionOptions, obtainedLicense);
+                    var licenseStatusDescription = GetLicenseValidationStatusReport(owner, executionOptions, obtainedLicense);
 
                     var lex = new DraritixLicenseException(
                         owner
@@ -301,12 +301,12 @@ namespace Draritix.Basics
                     throw lex;
                 }
 
-                if (GetEdition(owner, executionOptions) == CryptoHelper.LicenseEdition.Undefined)
+                if (GetEdition(owner, executionOptions) == LicenseEdition.None)
                 {
                     stepStarted   = DateTime.UtcNow;
                     DraritixTrace.WriteLine(owner, executionOptions, $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 7: check edition.", "itgensln047", null, null, null, null, LoggingLevel.Debug, LoggingTags.License);
 
-                    var licenseStatusDescription = GetStatusDescription(owner, executionOptions, obtainedLicense);
+                    var licenseStatusDescription = GetLicenseValidationStatusReport(owner, executionOptions, obtainedLicense);
 
                     var lex = new DraritixLicenseException(
                         owner
@@ -467,7 +467,7 @@ namespace Draritix.Basics
             {
                 // The APM transaction is always closed, whether the check succeeds or fails. On
                 // success both validationException and downServiceResult are still null.
-                executionOptions?.EndElasticApmExternalTransactionLocked(owner, elasticApmTransaction, validationException, downServiceResult);
+                executionOptions?.EndActivityExternalTransactionLocked(owner, elasticApmTransaction, validationException, downServiceResult);
             }
 
             return (licenseValid, LastValidationException);

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 
-using Draritix.Telemetry.OpenTelemetry;
 
 namespace Draritix.Basics;
 

@@ -4,7 +4,6 @@ using System.Text.Json.Serialization;
 using System.Threading;
 
 using Newtonsoft.Json;
-using Draritix.Telemetry.OpenTelemetry;
 
 namespace Draritix.Basics;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Text.Json.Serialization;
 using Newtonsoft.Json;
-using Draritix.Telemetry.OpenTelemetry;
 
 namespace Draritix.Basics;
 

@@ -1978,7 +1978,7 @@ public class SqlExecutionStep
                 // is tried again with the next one pushed out.
                 SqlExecutionStep anchor = oldest.CreateAnchor(owner, executionOptions, this);
 
-                if (!Children.Replace(oldest, anchor))
+                if (!Children.TryReplace(oldest, anchor))
                 {
                     continue;
                 }
@@ -2199,7 +2199,7 @@ public class SqlExecutionStep
         {
             foreach (SqlExecutionStep stepChild in stepChildren)
             {
-                SqlExecutionStep target = Children.Find(stepChild.Description, stepChild.Parameters);
+                SqlExecutionStep target = Children.FindExistingSibling(stepChild.Description, stepChild.Parameters);
 
                 if (target == null)
                 {

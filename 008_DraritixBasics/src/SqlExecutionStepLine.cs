@@ -187,7 +187,7 @@ public sealed class SqlExecutionStepLine
             StepId = stepId,
             ParentStepId = parentId,
             Depth = depth,
-            Kind = step.Kind == SqlExecutionStepKind.Unknown ? null : step.Kind.ToString(),
+            Kind = step.Kind == SqlExecutionStepKind.Unspecified ? null : step.Kind.ToString(),
             // Descriptive texts can grow big, so cap them to keep the JSON writable and readable.
             Description = Cap(step.Description),
             ObjectName = step.ObjectName,

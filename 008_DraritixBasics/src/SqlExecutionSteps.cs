@@ -87,7 +87,7 @@ public class SqlExecutionSteps : ICollection<SqlExecutionStep>
             // Skip(1) drops the top-level step itself, which was already yielded above.
             foreach (var step in new[] { topLevelStep }.Traverse(a => GetChildList(a)).Skip(1))
             {
-                yield return step.ForReadPurpose(owner, executionOptions);
+                yield return step.CloneWithoutChildren(owner, executionOptions);
             }
         }
     }

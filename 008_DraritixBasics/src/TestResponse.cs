@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+using System.Text.Json.Serialization;
 namespace Draritix.Basics;
 
 using System.Net;

@@ -81,7 +81,7 @@ public static class ThreadBasicUtility
 
         if (log)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Start sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {milliSeconds:N0} ms. Origin {messageCodeOrigin}.", "itgentut001", LoggingLevel.Tracing, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, partitionCode: partitionCode, tableName: tableName, tags: LoggingTags.Threading, durationMs: milliSeconds);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Start sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {milliSeconds:N0} ms. Origin {messageCodeOrigin}.", "itgentut001", LoggingLevel.Debug, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, partitionCode: partitionCode, tableName: tableName, tags: LoggingTags.Threading, durationMs: milliSeconds);
         }
 
         // The start time is taken after the start entry is written, so the cost of logging is not
@@ -112,7 +112,7 @@ public static class ThreadBasicUtility
 
         if (log)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Done sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {milliSeconds:N0} ms. Took {actualMs:N0} ms. Origin {messageCodeOrigin}.", "itgentut002", LoggingLevel.Tracing, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, sourceData: milliSeconds, partitionCode: partitionCode, tableName: tableName, tags: LoggingTags.Threading, durationMs: actualMs);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Done sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {milliSeconds:N0} ms. Took {actualMs:N0} ms. Origin {messageCodeOrigin}.", "itgentut002", LoggingLevel.Debug, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, sourceData: milliSeconds, partitionCode: partitionCode, tableName: tableName, tags: LoggingTags.Threading, durationMs: actualMs);
         }
 
         // Waking on the token ends the wait early, so a set token together with a short actual
@@ -153,7 +153,7 @@ public static class ThreadBasicUtility
 
         if (log)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Start sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {milliSeconds:N0} ms. Origin {messageCodeOrigin}.", "itgentut012", LoggingLevel.Tracing, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, partitionCode: partitionCode, tableName: tableName, tags: LoggingTags.Threading, durationMs: milliSeconds);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Start sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {milliSeconds:N0} ms. Origin {messageCodeOrigin}.", "itgentut012", LoggingLevel.Debug, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, partitionCode: partitionCode, tableName: tableName, tags: LoggingTags.Threading, durationMs: milliSeconds);
         }
 
         startUtc = DateTime.UtcNow;
@@ -181,7 +181,7 @@ public static class ThreadBasicUtility
 
         if (log)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Done sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {milliSeconds:N0} ms. Took {actualMs:N0} ms. Origin {messageCodeOrigin}.", "itgentut014", LoggingLevel.Tracing, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, sourceData: milliSeconds, partitionCode: partitionCode, tableName: tableName, tags: LoggingTags.Threading, durationMs: actualMs);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Done sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {milliSeconds:N0} ms. Took {actualMs:N0} ms. Origin {messageCodeOrigin}.", "itgentut014", LoggingLevel.Debug, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, sourceData: milliSeconds, partitionCode: partitionCode, tableName: tableName, tags: LoggingTags.Threading, durationMs: actualMs);
         }
     }
 
@@ -247,7 +247,7 @@ public static class ThreadBasicUtility
 
             if (log)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Start delaying {descriptionOrigin} for #{consecutiveSleeps:N0} time on {messageCodeOrigin} by {milliSeconds:N0} ms. Origin {messageCodeOrigin}.", "itgentut003", LoggingLevel.Tracing, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, partitionCode: partitionCode, tableName: tableName, tags: tags ?? LoggingTags.Threading, durationMs: milliSeconds);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Start delaying {descriptionOrigin} for #{consecutiveSleeps:N0} time on {messageCodeOrigin} by {milliSeconds:N0} ms. Origin {messageCodeOrigin}.", "itgentut003", LoggingLevel.Debug, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, partitionCode: partitionCode, tableName: tableName, tags: tags ?? LoggingTags.Threading, durationMs: milliSeconds);
             }
 
             DateTime startUtc = DateTime.UtcNow;
@@ -274,7 +274,7 @@ public static class ThreadBasicUtility
 
             if (log)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Done sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {milliSeconds:N0} ms. Took {actualMs:N0} ms. Origin {messageCodeOrigin}.", "itgentut004", LoggingLevel.Tracing, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, sourceData: milliSeconds, partitionCode: partitionCode, tableName: tableName, tags: tags ?? LoggingTags.Threading, durationMs: actualMs);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Done sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {milliSeconds:N0} ms. Took {actualMs:N0} ms. Origin {messageCodeOrigin}.", "itgentut004", LoggingLevel.Debug, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, sourceData: milliSeconds, partitionCode: partitionCode, tableName: tableName, tags: tags ?? LoggingTags.Threading, durationMs: actualMs);
             }
 
             return new(actualMs, startUtc, endUtc);
@@ -318,7 +318,7 @@ public static class ThreadBasicUtility
 
         if (log)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Start delaying {descriptionOrigin} for #{consecutiveSleeps:N0} time by {delay.TotalMilliseconds:N0} ms. Origin {messageCodeOrigin}.", "itgentut005", LoggingLevel.Tracing, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, partitionCode: partitionCode, tableName: tableName, tags: LoggingTags.Threading, durationMs: delay.TotalMilliseconds);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Start delaying {descriptionOrigin} for #{consecutiveSleeps:N0} time by {delay.TotalMilliseconds:N0} ms. Origin {messageCodeOrigin}.", "itgentut005", LoggingLevel.Debug, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, partitionCode: partitionCode, tableName: tableName, tags: LoggingTags.Threading, durationMs: delay.TotalMilliseconds);
         }
 
         DateTime startUtc = DateTime.UtcNow;
@@ -341,7 +341,7 @@ public static class ThreadBasicUtility
 
         if (log)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Done sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {delay.TotalMilliseconds:N0} ms. Took {actualMs:N0} ms. Origin {messageCodeOrigin}.", "itgentut006", LoggingLevel.Tracing, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, sourceData: delay.TotalMilliseconds, partitionCode: partitionCode, tableName: tableName, tags: LoggingTags.Threading, durationMs: actualMs);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Done sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {delay.TotalMilliseconds:N0} ms. Took {actualMs:N0} ms. Origin {messageCodeOrigin}.", "itgentut006", LoggingLevel.Debug, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, sourceData: delay.TotalMilliseconds, partitionCode: partitionCode, tableName: tableName, tags: LoggingTags.Threading, durationMs: actualMs);
         }
 
         return new(actualMs, startUtc, endUtc);
@@ -370,7 +370,7 @@ public static class ThreadBasicUtility
 
         if (log)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Start delaying {descriptionOrigin} for #{consecutiveSleeps:N0} time on {messageCodeOrigin} by {milliSeconds:N0} ms. Origin {messageCodeOrigin}.", "itgentut023", LoggingLevel.Tracing, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, partitionCode: partitionCode, tableName: tableName, tags: tags ?? LoggingTags.Threading, durationMs: milliSeconds);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Start delaying {descriptionOrigin} for #{consecutiveSleeps:N0} time on {messageCodeOrigin} by {milliSeconds:N0} ms. Origin {messageCodeOrigin}.", "itgentut023", LoggingLevel.Debug, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, partitionCode: partitionCode, tableName: tableName, tags: tags ?? LoggingTags.Threading, durationMs: milliSeconds);
         }
 
         DateTime startUtc = DateTime.UtcNow;
@@ -407,7 +407,7 @@ public static class ThreadBasicUtility
 
         if (log)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Done sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {milliSeconds:N0} ms. Took {actualMs:N0} ms. Origin {messageCodeOrigin}.", "itgentut024", LoggingLevel.Tracing, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, sourceData: milliSeconds, partitionCode: partitionCode, tableName: tableName, tags: tags ?? LoggingTags.Threading, durationMs: actualMs);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Done sleeping {descriptionOrigin} for #{consecutiveSleeps:N0} time by {milliSeconds:N0} ms. Took {actualMs:N0} ms. Origin {messageCodeOrigin}.", "itgentut024", LoggingLevel.Debug, consecutiveSleeps: consecutiveSleeps, sourceReference: messageCodeOrigin, sourceData: milliSeconds, partitionCode: partitionCode, tableName: tableName, tags: tags ?? LoggingTags.Threading, durationMs: actualMs);
         }
 
         // This warning is written whatever the thinning rule decided, so interrupted delays are

@@ -209,7 +209,7 @@ public static class TraceActivity
             // empty tags.
             if (context.LoggingLevel.HasValue)
             {
-                tags.Add("draritix.level", context.LoggingLevel.ToString());
+                tags.Add("draritix.level", TraceContext.GetLevelName(context.LoggingLevel.Value));
             }
 
             if (context.DurationMs.HasValue)

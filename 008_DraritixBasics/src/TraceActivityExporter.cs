@@ -213,13 +213,13 @@ namespace Draritix.Basics
 
           IsRunning = true;
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Shipping spans of service '{serviceName}' to '{tracesEndpoint}' every {flushIntervalMs:N0} ms.", "itgenbed041", LoggingLevel.DEBUG, tags: LoggingTags.TracingTags);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Shipping spans of service '{serviceName}' to '{tracesEndpoint}' every {flushIntervalMs:N0} ms.", "itgenbed041", LoggingLevel.Debug, tags: LoggingTags.TracingTags);
 
           return true;
         }
         catch (Exception exception)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, "Spans will not be shipped to '" + endpointUrl + "': " + exception.Message, "itgenbed045", LoggingLevel.WARN, stackTrace: exception.StackTrace, tags: LoggingTags.TracingTags);
+          DraritixTrace.WriteLine(owner, executionOptions, "Spans will not be shipped to '" + endpointUrl + "': " + exception.Message, "itgenbed045", LoggingLevel.Warning, stackTrace: exception.StackTrace, tags: LoggingTags.TracingTags);
           return false;
         }
       }
@@ -259,7 +259,7 @@ namespace Draritix.Basics
       }
       catch (Exception exception)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, "Spans will not be shipped: " + exception.Message, "itgenbed051", LoggingLevel.WARN, stackTrace: exception.StackTrace, tags: LoggingTags.TracingTags);
+        DraritixTrace.WriteLine(owner, executionOptions, "Spans will not be shipped: " + exception.Message, "itgenbed051", LoggingLevel.Warning, stackTrace: exception.StackTrace, tags: LoggingTags.TracingTags);
         return false;
       }
     }
@@ -282,7 +282,7 @@ namespace Draritix.Basics
         // skipped.
         if (0 >= separator)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, "A header for the shipment of spans is not of the form name=value and is skipped.", "itgenbed052", LoggingLevel.WARN, tags: LoggingTags.TracingTags);
+          DraritixTrace.WriteLine(owner, executionOptions, "A header for the shipment of spans is not of the form name=value and is skipped.", "itgenbed052", LoggingLevel.Warning, tags: LoggingTags.TracingTags);
           continue;
         }
 
@@ -300,7 +300,7 @@ namespace Draritix.Basics
         {
           // A refused header is logged and skipped, so one bad pair does not stop the shipment
           // from starting.
-          DraritixTrace.WriteLine(owner, executionOptions, "The header '" + name + "' for the shipment of spans was refused: " + e.Message, "itgenbed053", LoggingLevel.WARN, tags: LoggingTags.TracingTags);
+          DraritixTrace.WriteLine(owner, executionOptions, "The header '" + name + "' for the shipment of spans was refused: " + e.Message, "itgenbed053", LoggingLevel.Warning, tags: LoggingTags.TracingTags);
         }
       }
     }
@@ -344,11 +344,11 @@ namespace Draritix.Basics
           httpClient?.Dispose();
           httpClient = null;
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Stopped shipping spans after {SpansExported:N0} exported, {SpansDropped:N0} dropped and {BatchesFailed:N0} failed shipments.", "itgenbed042", LoggingLevel.DEBUG, tags: LoggingTags.TracingTags);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Stopped shipping spans after {SpansExported:N0} exported, {SpansDropped:N0} dropped and {BatchesFailed:N0} failed shipments.", "itgenbed042", LoggingLevel.Debug, tags: LoggingTags.TracingTags);
         }
         catch (Exception exception)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, "Stopping the shipment of spans failed with: " + exception.Message, "itgenbed043", LoggingLevel.WARN, stackTrace: exception.StackTrace, tags: LoggingTags.TracingTags);
+          DraritixTrace.WriteLine(owner, executionOptions, "Stopping the shipment of spans failed with: " + exception.Message, "itgenbed043", LoggingLevel.Warning, stackTrace: exception.StackTrace, tags: LoggingTags.TracingTags);
         }
       }
     }
@@ -533,7 +533,7 @@ namespace Draritix.Basics
               Interlocked.Increment(ref batchesFailed);
               Interlocked.Add(ref spansDropped, batch.Count);
 
-              DraritixTrace.WriteLine(owner, executionOptions, $"Shipping {batch.Count:N0} spans to '{endpoint}' was answered with {(Int32)response.StatusCode}: {responseBody.Substring(0, Math.Min(responseBody.Length, 240))}", "itgenbed050", LoggingLevel.WARN, tags: LoggingTags.TracingTags, rowsProcessed: batch.Count);
+              DraritixTrace.WriteLine(owner, executionOptions, $"Shipping {batch.Count:N0} spans to '{endpoint}' was answered with {(Int32)response.StatusCode}: {responseBody.Substring(0, Math.Min(responseBody.Length, 240))}", "itgenbed050", LoggingLevel.Warning, tags: LoggingTags.TracingTags, rowsProcessed: batch.Count);
 
               return false;
             }
@@ -549,7 +549,7 @@ namespace Draritix.Basics
         Interlocked.Increment(ref batchesFailed);
         Interlocked.Add(ref spansDropped, batch.Count);
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Shipping {batch.Count:N0} spans to '{endpoint}' failed with: {exception.Message}", "itgenbed044", LoggingLevel.WARN, tags: LoggingTags.TracingTags, rowsProcessed: batch.Count, stackTrace: exception.StackTrace);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Shipping {batch.Count:N0} spans to '{endpoint}' failed with: {exception.Message}", "itgenbed044", LoggingLevel.Warning, tags: LoggingTags.TracingTags, rowsProcessed: batch.Count, stackTrace: exception.StackTrace);
 
         return false;
       }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
-using Draritix.Basics.Attributes;
 
 namespace Draritix.Basics;
 

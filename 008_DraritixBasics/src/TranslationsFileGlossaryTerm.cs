@@ -1,5 +1,4 @@
 using System.Text.Json.Serialization;
-using Draritix.Basics.Attributes;
 
 namespace Draritix.Basics;
 

@@ -1,5 +1,4 @@
 using System;
-using Draritix.Basics.Attributes;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
@@ -7,8 +6,6 @@ using System.IO;
 using System.Text;
 using Draritix.Basics;
 using Newtonsoft.Json;
-using Draritix.Inflectors;
-using Draritix.Helpers;
 
 namespace Draritix.Basics;
 

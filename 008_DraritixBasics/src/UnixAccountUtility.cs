@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
-using Draritix.Basics.Attributes;
 
 namespace Draritix.Basics;
 

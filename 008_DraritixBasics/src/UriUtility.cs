@@ -60,7 +60,7 @@ public static class UriUtility
                 executionOptions,
                 $"Interpretation of the value as an address failed with: {exception}. Report the value as not an address.",
                 "itgenuru001",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 null,
                 null,
                 null,

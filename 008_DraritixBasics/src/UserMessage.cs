@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+using System.Text.Json.Serialization;
 using System.Text;
 
 namespace Draritix.Basics;

@@ -9,9 +9,6 @@ using System.Text.RegularExpressions;
 using System.Text;
 
 using Draritix.Basics;
-using Draritix.Basics.Cloud.Log;
-using Draritix.Basics.Log;
-using Draritix.Basics.Settings;
 
 namespace Draritix.Basics
 {

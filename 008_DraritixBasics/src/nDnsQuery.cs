@@ -408,7 +408,7 @@ public static class nDnsQuery
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Could not determine DNS records for '{hostName}' with cache key '{cacheKey}'.",
                     "itgendqy024",
-                    LoggingLevel.Trace,
+                    LoggingLevel.Debug,
                     null,
                     hostName);
             }
@@ -634,7 +634,7 @@ public static class nDnsQuery
                 default:
                     throw new DraritixSystemException(owner, executionOptions, "itgendqy026",
                         $"Unsupported query type '{queryTypes}'.",
-                        tableOrPredicate: hostName);
+                        naturalKey: hostName);
             }
 
             IDnsQueryResponse result;
@@ -700,7 +700,7 @@ public static class nDnsQuery
                 default:
                     throw new DraritixSystemException(owner, executionOptions, "itgendqy027",
                         $"Unsupported query type '{queryTypes}'.",
-                        tableOrPredicate: hostName);
+                        naturalKey: hostName);
             }
 
             DraritixTrace.WriteLine(owner, executionOptions,

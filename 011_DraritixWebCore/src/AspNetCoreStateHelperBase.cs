@@ -536,7 +536,7 @@ namespace Draritix.Web.Core
                 executionOptions,
                 $"Issue session ticket for session '{sessionId}' ({sessionUid}).",
                 "itgenasr052",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 sessionId
             );
@@ -786,7 +786,7 @@ namespace Draritix.Web.Core
                 traceExecutionOptions,
                 $"Start new session with ID '{sessionId}' (ASP.NET Core session ID = '{originalSessionIdNullable}', user agent '{requestUserAgent}').",
                 "itgenasr016",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 requestDisplayUrl,
                 null,
@@ -849,7 +849,7 @@ namespace Draritix.Web.Core
                     executionOptions,
                     $"The session '{sessionId}' started at {sessionVariables.StartDateUtc} with {sessionVariables.Count:N0} variables has expired at {sessionVariables.ExpirationDateUtc} after {sessionVariables.ExpirationDateMoveCount:N0} expiry prolongations.",
                     "itgenasr006",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     null,
                     sessionId,
                     startedSpan.TotalMilliseconds,
@@ -880,7 +880,7 @@ namespace Draritix.Web.Core
             if(liveSessions.Length == 0)
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
-                    "No Draritix-managed sessions to end on shutdown.", "itgenasr041", LoggingLevel.Verbose);
+                    "No Draritix-managed sessions to end on shutdown.", "itgenasr041", LoggingLevel.Debug);
 
                 return;
             }
@@ -908,7 +908,7 @@ namespace Draritix.Web.Core
                 executionOptions,
                 $"End {liveSessions.Length:N0} live Draritix-managed sessions on shutdown within {budgetMs:N0} ms.",
                 "itgenasr043",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 null,
                 null,
@@ -952,7 +952,7 @@ namespace Draritix.Web.Core
             if(ended == endTasks.Count)
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
-                    $"All {ended:N0} live Draritix-managed sessions were ended on shutdown in {durationMs:N0} ms.", "itgenasr044", LoggingLevel.Verbose, null, null, durationMs, ended);
+                    $"All {ended:N0} live Draritix-managed sessions were ended on shutdown in {durationMs:N0} ms.", "itgenasr044", LoggingLevel.Debug, null, null, durationMs, ended);
             }
             else
             {
@@ -1002,7 +1002,7 @@ namespace Draritix.Web.Core
                 executionOptions,
                 $"Clean up all Draritix-managed sessions from a pool with {countBefore:N0} sessions.",
                 "itgenasr030",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 sessionGarbageCollectionCheckCounterText,
                 null,
@@ -1041,7 +1041,7 @@ namespace Draritix.Web.Core
                                 executionOptions,
                                 "Run end session handler for session ID '" + sessionId + "'.",
                                 "itgenasr031",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 sessionGarbageCollectionCheckCounterText,
                                 null,
@@ -1067,7 +1067,7 @@ namespace Draritix.Web.Core
                                 executionOptions,
                                 "No end session handler for session ID '" + sessionId + "'.",
                                 "itgenasr032",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 sessionGarbageCollectionCheckCounterText,
                                 null,
@@ -1093,7 +1093,7 @@ namespace Draritix.Web.Core
                                 executionOptions,
                                 $"Forget Draritix state-managed session '{sessionId}' with {sessionVariables.Count:N0} elements that expired at {sessionVariables.ExpirationDateUtc} (UTC).",
                                 "itgenasr033",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 sessionGarbageCollectionCheckCounterText,
                                 null,
@@ -1118,7 +1118,7 @@ namespace Draritix.Web.Core
                                 executionOptions,
                                 $"Purged contents of {sessionVariables.Count:N0} session variables: {sessionContentVariableNames}.",
                                 "itgenasr034",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 sessionGarbageCollectionCheckCounterText,
                                 null,
@@ -1213,7 +1213,7 @@ namespace Draritix.Web.Core
                     executionOptions,
                     $"No sessions to clean from a pool with {countBefore:N0} sessions.",
                     "itgenasr037",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     null,
                     sessionGarbageCollectionCheckCounterText,
                     null,
@@ -1246,7 +1246,7 @@ namespace Draritix.Web.Core
                 executionOptions,
                 $"{_sessions.Count:N0} Draritix state-managed sessions remain after destroying {sessionsToDestroy.Length:N0} sessions. Clean up took {durationMs:N0} ms.",
                 "itgenasr038",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 sessionGarbageCollectionCheckCounterText,
                 durationMs,
@@ -1323,7 +1323,7 @@ namespace Draritix.Web.Core
                         executionOptions,
                         $"Start clean up #{sessionGarbageCollectionCheckCounter} of expired Draritix-managed sessions from a pool with {countBefore:N0} sessions.",
                         "itgenasr025",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         null,
                         sessionGarbageCollectionCheckCounterText,
                         null,
@@ -1351,7 +1351,7 @@ namespace Draritix.Web.Core
                             executionOptions,
                             $"Clean up expired Draritix-managed sessions from a pool with {countBefore:N0} sessions.",
                             "itgenasr007",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             sessionGarbageCollectionCheckCounterText,
                             null,
@@ -1396,7 +1396,7 @@ namespace Draritix.Web.Core
                                             executionOptions,
                                             "Run end session handler for session ID '" + sessionId + "'.",
                                             "itgenasr008",
-                                            LoggingLevel.Verbose,
+                                            LoggingLevel.Debug,
                                             null,
                                             sessionGarbageCollectionCheckCounterText,
                                             null,
@@ -1422,7 +1422,7 @@ namespace Draritix.Web.Core
                                             executionOptions,
                                             "No end session handler for session ID '" + sessionId + "'.",
                                             "itgenasr009",
-                                            LoggingLevel.Verbose,
+                                            LoggingLevel.Debug,
                                             null,
                                             sessionGarbageCollectionCheckCounterText,
                                             null,
@@ -1479,7 +1479,7 @@ namespace Draritix.Web.Core
                                             executionOptions,
                                             $"Forget Draritix state-managed session '{sessionId}' with {sessionVariables.Count:N0} elements that expired at {sessionVariables.ExpirationDateUtc} (UTC).",
                                             "itgenasr013",
-                                            LoggingLevel.Verbose,
+                                            LoggingLevel.Debug,
                                             null,
                                             sessionGarbageCollectionCheckCounterText,
                                             null,
@@ -1503,7 +1503,7 @@ namespace Draritix.Web.Core
                                             executionOptions,
                                             $"Purged contents of {sessionVariables.Count:N0} session variables: {sessionContentVariableNames}.",
                                             "itgenasr010",
-                                            LoggingLevel.Verbose,
+                                            LoggingLevel.Debug,
                                             null,
                                             sessionGarbageCollectionCheckCounterText,
                                             null,
@@ -1560,7 +1560,7 @@ namespace Draritix.Web.Core
                                 executionOptions,
                                 $"No sessions to clean from a pool with {countBefore:N0} sessions.",
                                 "itgenasr027",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 sessionGarbageCollectionCheckCounterText,
                                 null,
@@ -1578,7 +1578,7 @@ namespace Draritix.Web.Core
                             executionOptions,
                             $"{_sessions.Count:N0} Draritix state-managed sessions remain after destroying {sessionsToDestroy.Length:N0} sessions. Clean up took {elapsed.TotalMilliseconds:N0} ms.",
                             "itgenasr011",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             sessionGarbageCollectionCheckCounterText,
                             elapsed.TotalMilliseconds,
@@ -1616,7 +1616,7 @@ namespace Draritix.Web.Core
                             executionOptions,
                             $"No Draritix-managed sessions to clean up for expiry from pool of {countBefore:N0} sessions.",
                             "itgenasr022",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             sessionGarbageCollectionCheckCounterText,
                             null,
@@ -1650,7 +1650,7 @@ namespace Draritix.Web.Core
                         executionOptions,
                         $"Next clean up in {sleepForMilliseconds:N0} ms (calculated from {targetExpirationDateUtc}).",
                         "itgenasr026",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         null,
                         null,
                         sleepForMilliseconds
@@ -1708,7 +1708,7 @@ namespace Draritix.Web.Core
                 executionOptions,
                 "The garbage collection of Draritix-managed sessions has ended since the process is shutting down.",
                 "itgenasr047",
-                LoggingLevel.Verbose);
+                LoggingLevel.Debug);
         }
 
         /// <summary>
@@ -1780,7 +1780,7 @@ namespace Draritix.Web.Core
                     executionOptions,
                     $"Sessions in use {descriptionsForInUse.Key}:\r\n{StringifyFormat.JoinNull(Environment.NewLine, descriptionsForInUse.Value)}",
                     code,
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     null,
                     null,
                     null,

@@ -96,7 +96,7 @@ public static class ConfigurationUtility
     }
     else
     {
-      DraritixTrace.WriteLine(owner, executionOptions, "Proxy configuration: Kestrel header forwarding not enabled.", "itgencnu002", LoggingLevel.Trace);
+      DraritixTrace.WriteLine(owner, executionOptions, "Proxy configuration: Kestrel header forwarding not enabled.", "itgencnu002", LoggingLevel.Debug);
     }
   }
 
@@ -198,7 +198,7 @@ public static class ConfigurationUtility
       executionOptions,
       applicationLine,
       "itgencnu012",
-      LoggingLevel.Information);
+      LoggingLevel.Info);
   }
 
   /// <summary>

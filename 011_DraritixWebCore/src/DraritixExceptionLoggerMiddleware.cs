@@ -110,7 +110,7 @@ namespace Draritix.Web.Core
 
                 // Only Mandatory and Unknown levels count as unhandled for the Elastic APM report;
                 // every other level is reported as handled.
-                var handled = (lvl != LoggingLevel.Mandatory && lvl != LoggingLevel.Unknown);
+                var handled = (lvl != LoggingLevel.Warning && lvl != LoggingLevel.Unknown);
 
                 // Elastic
                 try
@@ -145,7 +145,7 @@ namespace Draritix.Web.Core
                                 // A cancelled request is logged at Normal rather than High, since
                                 // a cancellation while fetching the context is not treated as a
                                 // fault.
-                                LoggingLevel lvl2 = ErrorConstants.IsCancellationException(owner, executionOptions, ex2) ? LoggingLevel.Normal : LoggingLevel.High;
+                                LoggingLevel lvl2 = ErrorConstants.IsCancellationException(owner, executionOptions, ex2) ? LoggingLevel.Info : LoggingLevel.Warning;
 
                                 DraritixTrace.WriteLine(owner, executionOptions, $"Can't retrieve DataContext to handle error: {ex2.ToStringWithData(owner, executionOptions)}", "itgeniee010", lvl2);
                             }
@@ -171,16 +171,16 @@ namespace Draritix.Web.Core
                     {
                         Draritix.Data.Error.HandleUnexpectedException(owner, executionOptions, null, null, ex);
 
-                        DraritixTrace.WriteLine(owner, executionOptions, $"{(handled ? $"Exception handled without data context: {ex}" : $"Unhandled exception: {ex}")}", "itgeniee006", handled ? lvl : LoggingLevel.High);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"{(handled ? $"Exception handled without data context: {ex}" : $"Unhandled exception: {ex}")}", "itgeniee006", handled ? lvl : LoggingLevel.Warning);
                     }
                 }
                 catch (System.Exception ex2)
                 {
                     // Written when central logging itself fails, so the original exception still
                     // reaches the trace at High level.
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Unhandled exception: {ex.ToStringWithData(owner, executionOptions)}", "itgeniee007", LoggingLevel.High);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Unhandled exception: {ex.ToStringWithData(owner, executionOptions)}", "itgeniee007", LoggingLevel.Warning);
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Could not write to central logging due to exception: {ex2.ToStringWithData(owner, executionOptions)}", "itgeniee008", LoggingLevel.High);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Could not write to central logging due to exception: {ex2.ToStringWithData(owner, executionOptions)}", "itgeniee008", LoggingLevel.Warning);
                 }
 
                 // Add to Centralized Monitoring view

@@ -225,7 +225,7 @@ public static class ErrorAnswerWriter
                 executionOptions,
                 $"Write error answer {answer.MessageCode} with status {answer.Status} as '{mediaType}' for Accept '{httpContext.Request.Headers.Accept}'.",
                 "itgenwea004",
-                LoggingLevel.Normal,
+                LoggingLevel.Info,
                 null,
                 answer.Path,
                 data: answer.MessageCode,

@@ -86,7 +86,7 @@ public static class ForwardedPrefix
       DraritixTrace.WriteLine(owner, executionOptions
         , $"Header '{HeaderName}' ignored, since the request did not pass a trusted proxy."
         , "itgencnu013"
-        , LoggingLevel.Verbose
+        , LoggingLevel.Debug
         );
 
       return false;

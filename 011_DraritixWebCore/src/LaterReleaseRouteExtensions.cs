@@ -60,7 +60,7 @@ public static class LaterReleaseRouteExtensions
 
                 // Logged at Normal level: this is a deployment mismatch rather than a server
                 // fault.
-                DraritixTrace.WriteLine(owner, executionOptions, $"{plainMessage}", messageCode, LoggingLevel.Normal, null, absolutePath);
+                DraritixTrace.WriteLine(owner, executionOptions, $"{plainMessage}", messageCode, LoggingLevel.Info, null, absolutePath);
 
                 var jsonOptions = AspNetCoreHelper.GetDefaultJsonSerializerOptions(owner, executionOptions);
 

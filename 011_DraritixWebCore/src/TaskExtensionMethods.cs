@@ -102,7 +102,7 @@ public static class TaskExtensionMethods
                   executionOptions,
                   $"Add list '{listName}' to session state of session '{sessionId}'.",
                   "itgenten001",
-                  LoggingLevel.INFORMATIONAL,
+                  LoggingLevel.Info,
                   logName: listName);
 
                 return new ConcurrentDictionary<string, Task<TTask>>();
@@ -312,7 +312,7 @@ public static class TaskExtensionMethods
                   executionOptions,
                   $"Replace item '{key}' from list '{listName}' with status {task.Status} from session state of session '{sessionId}' since the task is faulted or canceled. Replace task.",
                   "itgenten002",
-                  LoggingLevel.WARNING,
+                  LoggingLevel.Warning,
                   logName: listName);
 
                 task = taskFactory();
@@ -331,7 +331,7 @@ public static class TaskExtensionMethods
                   executionOptions,
                   $"Retrieved item '{key}' from list '{listName}' with status {task.Status} from session state of session '{sessionId}'. Reuse task.",
                   "itgenten003",
-                  LoggingLevel.INFORMATIONAL,
+                  LoggingLevel.Info,
                   logName: listName);
               }
 
@@ -344,7 +344,7 @@ public static class TaskExtensionMethods
                 executionOptions,
                 $"Did not retrieve item '{key}' from list '{listName}' from session state of session '{sessionId}'. Create task.",
                 "itgenten004",
-                LoggingLevel.INFORMATIONAL,
+                LoggingLevel.Info,
                 logName: listName);
 
               // Do not use with a single lock for both statements since a task factory is usually also using a lock to register things like command-id.
@@ -485,7 +485,7 @@ public static class TaskExtensionMethods
                   executionOptions,
                   $"Found faulted or cancelled item '{key}' in list named '{listName}' with status {task.Status} from session state of session '{sessionId}' since the task is faulted or canceled. Replace task.",
                   "itgenten015",
-                  LoggingLevel.WARNING,
+                  LoggingLevel.Warning,
                   logName: listName);
 
                 // A faulted or cancelled entry is reported the same way as a missing one. It is
@@ -499,7 +499,7 @@ public static class TaskExtensionMethods
                   executionOptions,
                   $"Retrieved item '{key}' from list named '{listName}' with status {task.Status} from session state of session '{sessionId}'. Reuse task.",
                   "itgenten016",
-                  LoggingLevel.INFORMATIONAL,
+                  LoggingLevel.Info,
                   logName: listName);
               }
 
@@ -512,7 +512,7 @@ public static class TaskExtensionMethods
                 executionOptions,
                 $"Did not retrieve item '{key}' from list named '{listName}' from session state of session '{sessionId}'. Create task.",
                 "itgenten017",
-                LoggingLevel.INFORMATIONAL,
+                LoggingLevel.Info,
                 logName: listName);
 
               return null;

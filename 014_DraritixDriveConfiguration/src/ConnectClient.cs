@@ -336,7 +336,7 @@ public sealed class ConnectClient
 
             DriveTrace.Write(
                 "itgendrv059",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 $"Draritix Connect answered {(int)response.StatusCode} to {request.Method} {target}.",
                 elapsedMilliseconds: System.Diagnostics.Stopwatch.GetElapsedTime(started).TotalMilliseconds);
 

@@ -130,7 +130,7 @@ public sealed class CredentialsServerClient
         {
             DriveTrace.Write(
                              "itgendrv063",
-                             response.IsSuccessStatusCode ? LoggingLevel.Information : LoggingLevel.Warning,
+                             response.IsSuccessStatusCode ? LoggingLevel.Info : LoggingLevel.Warning,
                              $"Credentials Server answered {(int)response.StatusCode} to {request.Method} " +
                              $"{destination} with {json.Length:N0} characters.",
                              json.Length,

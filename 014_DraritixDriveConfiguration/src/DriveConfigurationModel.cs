@@ -1650,7 +1650,7 @@ public sealed class DriveConfigurationModel : INotifyPropertyChanged
 
     DriveTrace.Write(
       "itgendrv150",
-      reason is null ? LoggingLevel.Warning : LoggingLevel.Information,
+      reason is null ? LoggingLevel.Warning : LoggingLevel.Info,
       $"No status of the engine after {attempts:N0} request(s): {reason ?? "the engine runs but does not answer"}.",
       attempts,
       null);
@@ -2169,7 +2169,7 @@ public sealed class DriveConfigurationModel : INotifyPropertyChanged
 
       ReportActivity($"{activity}: done.");
 
-      DriveTrace.Write("itgendrv054", LoggingLevel.Information, $"{activity} done.", null, System.Diagnostics.Stopwatch.GetElapsedTime(started).TotalMilliseconds);
+      DriveTrace.Write("itgendrv054", LoggingLevel.Info, $"{activity} done.", null, System.Diagnostics.Stopwatch.GetElapsedTime(started).TotalMilliseconds);
     }
     catch (Exception problem) when (problem is ValidationException or InvalidOperationException or HttpRequestException or OperationCanceledException)
     {

@@ -281,7 +281,7 @@ public sealed class EngineLauncher
         // Ends an engine that an earlier run left behind.
         EngineProcessFile.EndLeftBehind(EngineProcessFile.DefaultPath, _path);
 
-        DriveTrace.Write("itgendrv146", LoggingLevel.Debugging,
+        DriveTrace.Write("itgendrv146", LoggingLevel.Debug,
             $"Start the engine '{_path}' ({DescribeFile(_path)}) for {settings.Databases.Count:N0} database(s), "
             + $"with the environment variables {string.Join(", ", engineEnvironment.Keys.Order(StringComparer.Ordinal))}; "
             + $"trace settings {string.Join(", ", _traceNames.Select(name => name + "='" + (engineEnvironment.TryGetValue(name, out var value) ? value : string.Empty) + "'"))}.",
@@ -300,7 +300,7 @@ public sealed class EngineLauncher
         var engine = Process.Start(info) ?? throw DriveFailure.System("itgendrv102", $"{_path} could not be started.");
         _process = engine;
 
-        DriveTrace.Write("itgendrv064", LoggingLevel.Informational, $"Started the engine as process {engine.Id}.", engine.Id);
+        DriveTrace.Write("itgendrv064", LoggingLevel.Info, $"Started the engine as process {engine.Id}.", engine.Id);
 
         // Registered before the handlers are attached; no output is lost by that, as reading only
         // begins at the end of this method.
@@ -320,7 +320,7 @@ public sealed class EngineLauncher
             var wasStopping = _stopping;
             var code = ExitCodeOf(engine);
 
-            DriveTrace.Write("itgendrv065", wasStopping ? LoggingLevel.Informational : LoggingLevel.Important,
+            DriveTrace.Write("itgendrv065", wasStopping ? LoggingLevel.Info : LoggingLevel.Warning,
                 $"The engine ended {(code is { } value ? DescribeExitCode(value) : "with an unknown exit code")} after {time.TotalMilliseconds:N0} ms, "
                 + $"{(wasStopping ? "as asked" : "without being asked to stop")}.", null, time.TotalMilliseconds);
 
@@ -350,11 +350,11 @@ public sealed class EngineLauncher
 
         if (isError)
         {
-            DriveTrace.Write("itgendrv147", LoggingLevel.Important, "Engine error output: " + line);
+            DriveTrace.Write("itgendrv147", LoggingLevel.Warning, "Engine error output: " + line);
             Remember(line);
         }
         else
-            DriveTrace.Write("itgendrv148", LoggingLevel.Debugging, "Engine output: " + line);
+            DriveTrace.Write("itgendrv148", LoggingLevel.Debug, "Engine output: " + line);
 
         OutputReceived?.Invoke(line);
     }
@@ -446,7 +446,7 @@ public sealed class EngineLauncher
             // have reached their end, which is what this wait is for.
             if (!engine.WaitForExitAsync().Wait(_waitForClone))
             {
-                DriveTrace.Write("itgendrv151", LoggingLevel.Important,
+                DriveTrace.Write("itgendrv151", LoggingLevel.Warning,
                     $"The console of the engine was still open {_waitForClone.TotalMilliseconds:N0} ms after the engine ended; " +
                     "its last lines can be missing from the reason shown to the user.", null, _waitForClone.TotalMilliseconds);
             }
@@ -475,7 +475,7 @@ public sealed class EngineLauncher
 
         if (!ended)
         {
-            DriveTrace.Write("itgendrv156", LoggingLevel.Important,
+            DriveTrace.Write("itgendrv156", LoggingLevel.Warning,
                 $"The program '{program.StartInfo.FileName}' did not end within {timeout.TotalMilliseconds:N0} ms; end it.", null, timeout.TotalMilliseconds);
 
             // The whole tree is ended, so children that hold the console open do not keep the
@@ -523,7 +523,7 @@ public sealed class EngineLauncher
         if (!IsRunning || _process == null)
             return;
 
-        DriveTrace.Write("itgendrv066", LoggingLevel.Informational, "Stop the engine with Enter on its console.");
+        DriveTrace.Write("itgendrv066", LoggingLevel.Info, "Stop the engine with Enter on its console.");
 
         // Set before the Enter is sent, so the end handler sees the end as asked for.
         _stopping = true;
@@ -531,7 +531,7 @@ public sealed class EngineLauncher
 
         if (!_process!.WaitForExit(TimeSpan.FromSeconds(30)))
         {
-            DriveTrace.Write("itgendrv067", LoggingLevel.Important, "The engine did not stop within 30 seconds; kill it.", null, 30000);
+            DriveTrace.Write("itgendrv067", LoggingLevel.Warning, "The engine did not stop within 30 seconds; kill it.", null, 30000);
 
             // Only the engine itself is killed here, not processes it started.
             _process!.Kill();

@@ -153,7 +153,7 @@ public static class EngineProcessFile
 
       DriveTrace.Write(
         "itgendrv158",
-        LoggingLevel.Information,
+        LoggingLevel.Info,
         $"End the engine process {left.EngineProcessId}, started {left.StartedUtc:yyyy-MM-dd HH:mm:ss} (UTC) by app process {left.AppProcessId}, which has ended; the engine was left behind and keeps the sync root.",
         left.EngineProcessId);
 

@@ -202,7 +202,7 @@ public static class DataGuardHelper
       , executionOptions
       , "Calling GET '" + metadataAddress + "' to retrieve Open ID metadata."
       , id: "itgenchr258"
-      , level: LoggingLevel.OPERATION_REVIEW_ONLY
+      , level: LoggingLevel.Info
     );
     
     string? metadataJson=
@@ -283,7 +283,7 @@ public static class DataGuardHelper
             , $"Retrieval of data failed on try #{tryCount:N0} with canceled task. Sleep {sleepMillis:N0} ms and try again."
               + ""
             , "itgenchr268"
-            , LoggingLevel.MINIMAL_IMPORTANCE
+            , LoggingLevel.Info
             , null
             , null
             , sleepMillis
@@ -333,7 +333,7 @@ public static class DataGuardHelper
             , $"Retrieval of data failed on try #{tryCount:N0} with web exception. Sleep {sleepMillis:N0} ms and try again."
               + ""
             , "itgenchr270"
-            , LoggingLevel.MINIMAL_IMPORTANCE
+            , LoggingLevel.Info
             , null
             , null
             , sleepMillis
@@ -458,7 +458,7 @@ public static class DataGuardHelper
       , executionOptions
       , "Calling GET '" + metadataAddress + "' to retrieve Open ID metadata."
       , id: "itgenchr050"
-      , level: LoggingLevel.OPERATION_REVIEW_ONLY
+      , level: LoggingLevel.Info
     );
     
     string? metadataJson=
@@ -531,7 +531,7 @@ public static class DataGuardHelper
             , $"Retrieval of data failed on try #{tryCount:N0} with canceled task. Sleep {sleepMillis:N0} ms and try again."
               + ""
             , "itgenchr051"
-            , LoggingLevel.MINIMAL_IMPORTANCE
+            , LoggingLevel.Info
             , null
             , null
             , sleepMillis
@@ -577,7 +577,7 @@ public static class DataGuardHelper
             , $"Retrieval of data failed on try #{tryCount:N0} with web exception. Sleep {sleepMillis:N0} ms and try again."
               + ""
             , "itgenchr053"
-            , LoggingLevel.MINIMAL_IMPORTANCE
+            , LoggingLevel.Info
             , null
             , null
             , sleepMillis
@@ -708,7 +708,7 @@ public static class DataGuardHelper
       , executionOptions
       , $"Calling POST '{appTokenUrl}' to retrieve application token with client ID '{cognitoConfig.ClientId}'."
       , id: "itgenchr262"
-      , level: LoggingLevel.OPERATION_REVIEW_ONLY
+      , level: LoggingLevel.Info
     );
     
     var finished=
@@ -819,7 +819,7 @@ public static class DataGuardHelper
             , $"Retrieval of data failed on try #{tryCount:N0} with canceled task. Sleep {sleepMillis:N0} ms and try again."
               + ""
             , "itgenchr272"
-            , LoggingLevel.MINIMAL_IMPORTANCE
+            , LoggingLevel.Info
             , null
             , null
             , sleepMillis
@@ -865,7 +865,7 @@ public static class DataGuardHelper
             , $"Retrieval of data failed on try #{tryCount:N0} with web exception. Sleep {sleepMillis:N0} ms and try again."
               + ""
             , "itgenchr009"
-            , LoggingLevel.MINIMAL_IMPORTANCE
+            , LoggingLevel.Info
             , null
             , null
             , sleepMillis

@@ -99,7 +99,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         $"Change response status code from {_responseHttpStatusCode} to {statusCode}.",
         "itgenclp037",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
 
       _responseHttpStatusCode = statusCode;
@@ -111,7 +111,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         $"No change needed in response status code {_responseHttpStatusCode}.",
         "itgenclp038",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
     }
   }
@@ -126,7 +126,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       $"Retrieved current response status code {_responseHttpStatusCode}.",
       "itgenclp039",
-      LoggingLevel.Logging
+      LoggingLevel.Info
     );
 
     return _responseHttpStatusCode;
@@ -145,7 +145,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       $"Set response body text to {length:N0} characters.",
       "itgenclp040",
-      LoggingLevel.Logging,
+      LoggingLevel.Info,
       rowCount: length
     );
 
@@ -185,7 +185,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       $"Get response body text of {length:N0} characters.",
       "itgenclp041",
-      LoggingLevel.Logging,
+      LoggingLevel.Info,
       rowCount: length
     );
 
@@ -205,7 +205,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       $"Set response body binary to {length:N0} bytes.",
       "itgenclp042",
-      LoggingLevel.Logging,
+      LoggingLevel.Info,
       rowCount: length
     );
 
@@ -226,7 +226,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       $"Got response body binary of {length:N0} bytes.",
       "itgenclp043",
-      LoggingLevel.Logging,
+      LoggingLevel.Info,
       rowCount: length
     );
 
@@ -246,7 +246,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         $"Change response content type from {_responseContentType} to {contentType}.",
         "itgenclp045",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
 
       _responseContentType = contentType;
@@ -258,7 +258,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         $"No change needed in response content type {_responseContentType}.",
         "itgenclp044",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
     }
   }
@@ -278,7 +278,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       $"Get response {count:N0} response header values.",
       "itgenclp054",
-      LoggingLevel.Logging,
+      LoggingLevel.Info,
       rowCount: count
     );
 
@@ -297,7 +297,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       $"Change response header '{key}' to a value.",
       "itgenclp046",
-      LoggingLevel.Logging
+      LoggingLevel.Info
     );
 
     // Headers are added, not replaced. Setting the same key twice keeps both entries, in call
@@ -317,7 +317,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       $"Get response content type being '{result}'.",
       "itgenclp047",
-      LoggingLevel.Logging
+      LoggingLevel.Info
     );
 
     return result;
@@ -336,7 +336,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         $"Change response use template {_responseUseTemplate} to {useTemplate}.",
         "itgenclp048",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
 
       _responseUseTemplate = useTemplate;
@@ -348,7 +348,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         $"No change needed in response use template {_responseUseTemplate}.",
         "itgenclp049",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
     }
   }
@@ -365,7 +365,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       $"Get response use template being '{result}'.",
       "itgenclp050",
-      LoggingLevel.Logging
+      LoggingLevel.Info
     );
 
     return result;
@@ -384,7 +384,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         $"Change response template {_responseTemplateStepName} to {stepName}.",
         "itgenclp051",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
 
       _responseTemplateStepName = stepName;
@@ -396,7 +396,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         $"No change needed in response template {_responseTemplateStepName}.",
         "itgenclp052",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
     }
   }
@@ -413,7 +413,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       $"Get response use template step name being '{result}'.",
       "itgenclp053",
-      LoggingLevel.Logging
+      LoggingLevel.Info
     );
 
     return result;
@@ -448,7 +448,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         $"Get empty request query parameter '{key}' value since there is no query parameter by that name.",
         "itgenclp092",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
     }
     else
@@ -462,7 +462,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         $"Get request query parameter '{key}' value.",
         "itgenclp055",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
     }
 
@@ -492,7 +492,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       $"Get {result?.Length ?? 0:N0} values of request query parameter '{key}'.",
       "itgenclp056",
-      LoggingLevel.Logging,
+      LoggingLevel.Info,
       rowCount: result?.Length ?? 0
     );
 
@@ -520,7 +520,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       "Get request URL.",
       "itgenclp057",
-      LoggingLevel.Logging
+      LoggingLevel.Info
     );
 
     return result;
@@ -551,7 +551,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
           executionOptions,
           "Get request URL relative path.",
           "itgenclp058",
-          LoggingLevel.Logging
+          LoggingLevel.Info
         );
 
         result = pathString;
@@ -563,7 +563,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
           executionOptions,
           "Get empty request URL relative path.",
           "itgenclp059",
-          LoggingLevel.Logging
+          LoggingLevel.Info
         );
 
         result = null;
@@ -576,7 +576,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         "Get empty request URL relative path.",
         "itgenclp060",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
 
       result = null;
@@ -604,7 +604,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       "Get absolute path to module.",
       "itgenclp129",
-      LoggingLevel.Logging
+      LoggingLevel.Info
     );
 
     return result;
@@ -629,7 +629,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       "Get public module URL.",
       "itgenclp131",
-      LoggingLevel.Logging
+      LoggingLevel.Info
     );
 
     return result;
@@ -796,7 +796,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       executionOptions,
       $"Get {result?.Length ?? 0:N0} values of request header '{key}'.",
       "itgenclp061",
-      LoggingLevel.Logging,
+      LoggingLevel.Info,
       rowCount: result?.Length ?? 0
     );
 
@@ -852,7 +852,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         $"Get empty request header '{key}' value since there is no request header by that name.",
         "itgenclp093",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
     }
     else
@@ -865,7 +865,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
         executionOptions,
         $"Get value of request header '{key}'.",
         "itgenclp062",
-        LoggingLevel.Logging
+        LoggingLevel.Info
       );
     }
 
@@ -944,7 +944,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               $"Get empty value for non-existing request form '{key}'. Use one of: {formKeys}.",
               "itgenclp091",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
           }
           else
@@ -958,7 +958,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               $"Get value of request form '{key}'.",
               "itgenclp063",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
           }
         }
@@ -971,7 +971,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
             executionOptions,
             $"Get empty value of request form '{key}'.",
             "itgenclp064",
-            LoggingLevel.Logging
+            LoggingLevel.Info
           );
         }
       }
@@ -984,7 +984,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
           executionOptions,
           $"Get empty value of request form '{key}'.",
           "itgenclp065",
-          LoggingLevel.Logging
+          LoggingLevel.Info
         );
       }
 
@@ -1039,7 +1039,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               $"Get empty value for non-existing request form '{key}'. Use one of: {formKeys}.",
               "itgenclp101",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
           }
           else
@@ -1051,7 +1051,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               $"Get {result?.Length ?? 0:N0} values of request form '{key}'.",
               "itgenclp066",
-              LoggingLevel.Logging,
+              LoggingLevel.Info,
               rowCount: result?.Length ?? 0
             );
           }
@@ -1065,7 +1065,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
             executionOptions,
             $"Get empty values of request form '{key}'.",
             "itgenclp067",
-            LoggingLevel.Logging
+            LoggingLevel.Info
           );
         }
       }
@@ -1078,7 +1078,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
           executionOptions,
           $"Get empty values of request form '{key}'.",
           "itgenclp068",
-          LoggingLevel.Logging
+          LoggingLevel.Info
         );
       }
 
@@ -1131,7 +1131,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               $"Get empty file name of request form file '{key}'.",
               "itgenclp096",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
           }
           else
@@ -1143,7 +1143,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               $"Get file name of request form file '{key}'.",
               "itgenclp069",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
           }
         }
@@ -1156,7 +1156,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
             executionOptions,
             $"Get empty file name of request form file '{key}'.",
             "itgenclp070",
-            LoggingLevel.Logging
+            LoggingLevel.Info
           );
         }
       }
@@ -1169,7 +1169,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
           executionOptions,
           $"Get empty file name of request form file '{key}'.",
           "itgenclp071",
-          LoggingLevel.Logging
+          LoggingLevel.Info
         );
       }
 
@@ -1220,7 +1220,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               "Get empty file length of request form file '" + key + "'.",
               "itgenclp097",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
           }
           else
@@ -1232,7 +1232,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               "Get file length of request form file '" + key + "'.",
               "itgenclp072",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
           }
         }
@@ -1245,7 +1245,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
             executionOptions,
             "Get empty file length of request form file '" + key + "'.",
             "itgenclp073",
-            LoggingLevel.Logging
+            LoggingLevel.Info
           );
         }
       }
@@ -1258,7 +1258,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
           executionOptions,
           "Get empty file length of request form file '" + key + "'.",
           "itgenclp074",
-          LoggingLevel.Logging
+          LoggingLevel.Info
         );
       }
 
@@ -1309,7 +1309,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               "Get empty file content disposition of request form file '" + key + "'.",
               "itgenclp098",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
           }
           else
@@ -1321,7 +1321,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               $"Get file content disposition '{result}' of request form file '{key}'.",
               "itgenclp075",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
           }
         }
@@ -1334,7 +1334,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
             executionOptions,
             "Get empty file content disposition of request form file '" + key + "'.",
             "itgenclp076",
-            LoggingLevel.Logging
+            LoggingLevel.Info
           );
         }
       }
@@ -1347,7 +1347,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
           executionOptions,
           "Get empty file content disposition of request form file '" + key + "'.",
           "itgenclp077",
-          LoggingLevel.Logging
+          LoggingLevel.Info
         );
       }
 
@@ -1398,7 +1398,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               "Get empty file content type of request form file '" + key + "'.",
               "itgenclp099",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
           }
           else
@@ -1410,7 +1410,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               $"Get file content type '{result}' of request form file '{key}'.",
               "itgenclp078",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
           }
         }
@@ -1423,7 +1423,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
             executionOptions,
             "Get empty file content type of request form file '" + key + "'.",
             "itgenclp079",
-            LoggingLevel.Logging
+            LoggingLevel.Info
           );
         }
       }
@@ -1436,7 +1436,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
           executionOptions,
           "Get empty file content type of request form file '" + key + "'.",
           "itgenclp080",
-          LoggingLevel.Logging
+          LoggingLevel.Info
         );
       }
 
@@ -1493,7 +1493,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               $"Get {result?.Length ?? 0:N0} bytes of file content of request form file '{key}'.",
               "itgenclp084",
-              LoggingLevel.Logging,
+              LoggingLevel.Info,
               rowCount: result?.Length ?? 0
             );
           }
@@ -1504,7 +1504,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               "Get empty file content of request form file '" + key + "'.",
               "itgenclp081",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
 
             result = null;
@@ -1517,7 +1517,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
             executionOptions,
             "Get empty file content of request form file '" + key + "'.",
             "itgenclp082",
-            LoggingLevel.Logging
+            LoggingLevel.Info
           );
 
           result = null;
@@ -1530,7 +1530,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
           executionOptions,
           "Get empty file content of request form file '" + key + "'.",
           "itgenclp083",
-          LoggingLevel.Logging
+          LoggingLevel.Info
         );
 
         result = null;
@@ -1582,7 +1582,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               $"Get empty file header values  on request form file '{key}' and header '{headerKey}'.",
               "itgenclp100",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
 
             result = null;
@@ -1597,7 +1597,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               $"Get {result?.Length ?? 0:N0} file header values on request form file '{key}' and header '{headerKey}'.",
               "itgenclp087",
-              LoggingLevel.Logging,
+              LoggingLevel.Info,
               rowCount: result?.Length ?? 0
             );
           }
@@ -1609,7 +1609,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
             executionOptions,
             $"Get empty file header values  on request form file '{key}' and header '{headerKey}'.",
             "itgenclp086",
-            LoggingLevel.Logging
+            LoggingLevel.Info
           );
 
           result = null;
@@ -1622,7 +1622,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
           executionOptions,
           $"Get empty file header values on request form key '{key}' and header '{headerKey}'.",
           "itgenclp085",
-          LoggingLevel.Logging
+          LoggingLevel.Info
         );
 
         result = null;
@@ -1680,7 +1680,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
                 executionOptions,
                 $"Get empty file header value on request form key '{key}' since there is no header by the name '{headerKey}'.",
                 "itgenclp095",
-                LoggingLevel.Logging
+                LoggingLevel.Info
               );
 
               result = null;
@@ -1694,7 +1694,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
                 executionOptions,
                 $"Get file header value on request form file '{key}' and header '{headerKey}'.",
                 "itgenclp090",
-                LoggingLevel.Logging
+                LoggingLevel.Info
               );
             }
           }
@@ -1705,7 +1705,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
               executionOptions,
               $"Get empty file header value on request form file '{key}' and header '{headerKey}'.",
               "itgenclp094",
-              LoggingLevel.Logging
+              LoggingLevel.Info
             );
 
             result = null;
@@ -1718,7 +1718,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
             executionOptions,
             $"Get empty file header value on request form file '{key}' and header '{headerKey}'.",
             "itgenclp089",
-            LoggingLevel.Logging
+            LoggingLevel.Info
           );
 
           result = null;
@@ -1731,7 +1731,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
           executionOptions,
           $"Get empty file header value on request form file '{key}' and header '{headerKey}'.",
           "itgenclp088",
-          LoggingLevel.Logging
+          LoggingLevel.Info
         );
 
         result = null;

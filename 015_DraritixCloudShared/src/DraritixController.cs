@@ -41,7 +41,7 @@ public abstract class DraritixController
             options,
             "Redirect to action '" + actionName + "' using route values.",
             "itgenice003",
-            LoggingLevel.U1Secondary,
+            LoggingLevel.Debug,
             addOnValue: actionName
         );
         
@@ -71,7 +71,7 @@ public abstract class DraritixController
             options,
             $"Redirect to action '{actionName}' using controller '{controllerName}' using route values.",
             "itgenice004",
-            LoggingLevel.U1Secondary,
+            LoggingLevel.Debug,
             addOnValue: actionName
         );
 
@@ -124,7 +124,7 @@ public abstract class DraritixController
             options,
             $"Redirect to action '{actionName}' using controller '{controllerName}'.",
             "itgenice005",
-            LoggingLevel.U1Secondary,
+            LoggingLevel.Debug,
             addOnValue: actionName
         );
 
@@ -152,7 +152,7 @@ public abstract class DraritixController
             options,
             "Redirect to action '" + actionName + "'.",
             "itgenice006",
-            LoggingLevel.U1Secondary,
+            LoggingLevel.Debug,
             addOnValue: actionName
         );
         
@@ -181,7 +181,7 @@ public abstract class DraritixController
             options,
             "Permanent redirect to URL '" + url + "'.",
             "itgenice007",
-            LoggingLevel.U1Secondary
+            LoggingLevel.Debug
         );
                 
         return base.RedirectPermanent(url);
@@ -207,7 +207,7 @@ public abstract class DraritixController
             options,
             "Contextual redirect to URL '" + url + "'.",
             "itgenice008",
-            LoggingLevel.U1Secondary
+            LoggingLevel.Debug
         );
                 
         return base.Redirect(url);

@@ -40,7 +40,7 @@ public abstract class DraritixControllerBase
             options,
             "Redirect to action '" + actionName + "' using route values.",
             "itgenice009",
-            LoggingLevel.U1Secondary,
+            LoggingLevel.Debug,
             addOnValue: actionName
         );
         
@@ -72,7 +72,7 @@ public abstract class DraritixControllerBase
             options,
             $"Redirect to action '{actionName}' using controller '{controllerName}' using route values.",
             "itgenice010",
-            LoggingLevel.U1Secondary,
+            LoggingLevel.Debug,
             addOnValue: actionName
         );
 
@@ -127,7 +127,7 @@ public abstract class DraritixControllerBase
             options,
             $"Redirect to action '{actionName}' using controller '{controllerName}'.",
             "itgenice013",
-            LoggingLevel.U1Secondary,
+            LoggingLevel.Debug,
             addOnValue: actionName
         );
 
@@ -155,7 +155,7 @@ public abstract class DraritixControllerBase
             options,
             "Redirect to action '" + actionName + "'.",
             "itgenice014",
-            LoggingLevel.U1Secondary,
+            LoggingLevel.Debug,
             addOnValue: actionName
         );
         
@@ -183,7 +183,7 @@ public abstract class DraritixControllerBase
             options,
             "Permanent redirect to URL '" + url + "'.",
             "itgenice015",
-            LoggingLevel.U1Secondary
+            LoggingLevel.Debug
         );
                 
         return base.RedirectPermanent(url);
@@ -211,7 +211,7 @@ public abstract class DraritixControllerBase
             options,
             "Contextual redirect to URL '" + url + "'.",
             "itgenice016",
-            LoggingLevel.U1Secondary
+            LoggingLevel.Debug
         );
                 
         return base.Redirect(url);

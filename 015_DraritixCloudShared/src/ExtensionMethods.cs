@@ -617,7 +617,7 @@ namespace Draritix.Cloud.Shared
 
       messageStore.Add(viewModel);
 
-      DraritixTrace.WriteLine(owner, executionOptions, $"Register message in store: {viewModel.MessageCode} - {viewModel.MessageText} ({viewModel.MessageKindRequest}).", "itgencem056", LoggingLevel.Information, userEmailAddress: viewModel.UserEmailAddress, uid: viewModel.MessageUid);
+      DraritixTrace.WriteLine(owner, executionOptions, $"Register message in store: {viewModel.MessageCode} - {viewModel.MessageText} ({viewModel.MessageKindRequest}).", "itgencem056", LoggingLevel.Info, userEmailAddress: viewModel.UserEmailAddress, uid: viewModel.MessageUid);
 
       SaveMessageViewData(tempData, messageStore);
     }

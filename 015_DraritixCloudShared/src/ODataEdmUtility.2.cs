@@ -29,7 +29,7 @@ public static partial class ODataEdmUtility
         long jsonBytes = countingHashingStream.BytesWritten;
         byte jsonByteChecksum = countingHashingStream.ByteChecksum;
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"EDM data model of {storage.Entities.Count:N0} entities takes {(long)jsonBytes:N0} bytes of JSON.", "itgenedm198", LoggingLevel.Detailed, performance: (DateTime.UtcNow - utcStart).TotalMilliseconds, count: jsonBytes);
+        DraritixTrace.WriteLine(owner, executionOptions, $"EDM data model of {storage.Entities.Count:N0} entities takes {(long)jsonBytes:N0} bytes of JSON.", "itgenedm198", LoggingLevel.Debug, performance: (DateTime.UtcNow - utcStart).TotalMilliseconds, count: jsonBytes);
 
         // The length is passed on as an int, so a model above int.MaxValue bytes of JSON is
         // refused here instead of being truncated by the cast.

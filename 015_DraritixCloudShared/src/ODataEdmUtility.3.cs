@@ -83,7 +83,7 @@ namespace Draritix.Cloud.Shared
                 var noFilterApplied = true;
                 var fullQualifiedName = objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep);
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Create SQL query to retrieve data for '{fullQualifiedName}'.", "itgenedm119", LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Create SQL query to retrieve data for '{fullQualifiedName}'.", "itgenedm119", LoggingLevel.Info);
 
                 // With a data container alias the object is called as "<CallSafeName>@<alias>",
                 // e.g. "Orders@eu"; without one the call safe name is used alone.
@@ -263,7 +263,7 @@ namespace Draritix.Cloud.Shared
                     {
                         noFilterApplied = false;
 
-                        DraritixTrace.WriteLine(owner, executionOptions, $"OData filter transforms into where clause: {filter}", "itgenedm120", LoggingLevel.Information);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"OData filter transforms into where clause: {filter}", "itgenedm120", LoggingLevel.Info);
 
                         statement.AppendLine();
                         statement.Append("where  ");
@@ -271,12 +271,12 @@ namespace Draritix.Cloud.Shared
                     }
                     else
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, "OData filter does not transform into where clause.", "itgenedm122", LoggingLevel.Information);
+                        DraritixTrace.WriteLine(owner, executionOptions, "OData filter does not transform into where clause.", "itgenedm122", LoggingLevel.Info);
                     }
                 }
                 else
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "No OData filter has been specified.", "itgenedm123", LoggingLevel.Information);
+                    DraritixTrace.WriteLine(owner, executionOptions, "No OData filter has been specified.", "itgenedm123", LoggingLevel.Info);
                 }
 
                 var firstOrderBy = true;
@@ -291,7 +291,7 @@ namespace Draritix.Cloud.Shared
                         , executionOptions
                         , "OData order by transforms into SQL order by clause."
                         , "itgenedm128"
-                        , LoggingLevel.Information
+                        , LoggingLevel.Info
                     );
 
                     SingleValueNode orderByExpression;
@@ -352,7 +352,7 @@ namespace Draritix.Cloud.Shared
                     // filter.
                     noFilterApplied = false;
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"OData top {topValue:N0} rows has been specified.", "itgenedm124", LoggingLevel.Information, null, null, null, topValue);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"OData top {topValue:N0} rows has been specified.", "itgenedm124", LoggingLevel.Info, null, null, null, topValue);
 
                     statement.AppendLine();
                     statement.Append("limit  ");
@@ -362,16 +362,16 @@ namespace Draritix.Cloud.Shared
                 }
                 else
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "No OData top COUNT has been specified.", "itgenedm125", LoggingLevel.Information);
+                    DraritixTrace.WriteLine(owner, executionOptions, "No OData top COUNT has been specified.", "itgenedm125", LoggingLevel.Info);
                 }
 
                 var statementText = statement.ToString();
-                DraritixTrace.WriteLine(owner, executionOptions, "OData query was transformed into: " + statementText, "itgenedm126", LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, "OData query was transformed into: " + statementText, "itgenedm126", LoggingLevel.Info);
 
                 // Parameters are traced only when at least one was bound.
                 if (parameters?.Any() == true)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "Bound parameters: " + parameters.ToString(), "itgenedm083", LoggingLevel.Information);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Bound parameters: " + parameters.ToString(), "itgenedm083", LoggingLevel.Info);
                 }
 
                 // AllIncluded is true only when no where clause was produced and no $top was

@@ -81,7 +81,7 @@ namespace Draritix.Cloud.Shared
           executionOptions,
           $"Create SQL query to aggregate data of '{full_qualified_name}'.",
           "itgenedm143",
-          LoggingLevel.On);
+          LoggingLevel.Debug);
 
         // An alias selects the data container by appending "@alias" to the call-safe name. Without
         // one, the plain name is used.
@@ -424,7 +424,7 @@ namespace Draritix.Cloud.Shared
               executionOptions,
               $"OData top {topValue:N0} rows has been specified beside the apply.",
               "itgenedm145",
-              LoggingLevel.On,
+              LoggingLevel.Debug,
               null,
               null,
               null,
@@ -443,7 +443,7 @@ namespace Draritix.Cloud.Shared
           executionOptions,
           $"OData apply was transformed into: {theSql}",
           "itgenedm144",
-          LoggingLevel.On);
+          LoggingLevel.Debug);
 
         return (
           theSql,

@@ -379,7 +379,7 @@ namespace Draritix.Cloud.Shared
                         default:
                             // Any function not named above is logged and the whole request is
                             // refused with an exception. It is never silently ignored.
-                            DraritixTrace.WriteLine(globalState, execOptions,  $"OData function '{functionCallNode.Name}' on '{edm.FullTypeName()}' is not supported; the request is refused.", "itgenedm104", LoggingLevel.Information);
+                            DraritixTrace.WriteLine(globalState, execOptions,  $"OData function '{functionCallNode.Name}' on '{edm.FullTypeName()}' is not supported; the request is refused.", "itgenedm104", LoggingLevel.Info);
                             throw Exception(globalState, execOptions, functionCallNode.Name);
                     }
 

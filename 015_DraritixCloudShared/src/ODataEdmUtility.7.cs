@@ -136,7 +136,7 @@ namespace Draritix.Cloud.Shared
       }
 
       // Only reached on a successful mapping, because every unsupported case throws above.
-      DraritixTrace.WriteLine(owner, executionOptions, $"OData operator kind of type '{operatorKind.GetType().Name}' translates to Draritix SQL operator '{sqlOperator}'.", "itgenedm118", LoggingLevel.Verbose4);
+      DraritixTrace.WriteLine(owner, executionOptions, $"OData operator kind of type '{operatorKind.GetType().Name}' translates to Draritix SQL operator '{sqlOperator}'.", "itgenedm118", LoggingLevel.Debug);
 
       return sqlOperator;
     }

@@ -574,7 +574,7 @@ public static partial class ODataEdmUtility
               }
               catch (ValidationException e) when(e.MessageCode == "itgenedm071")
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Table '{e.NaturalKey}' left out of the EDM model since it has no column metadata.", "itgenedm210", LoggingLevel.Level2, naturalKey: e.NaturalKey, relatedNaturalKey: e.NaturalKey);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Table '{e.NaturalKey}' left out of the EDM model since it has no column metadata.", "itgenedm210", LoggingLevel.Info, naturalKey: e.NaturalKey, relatedNaturalKey: e.NaturalKey);
 
                 addedProperties = false;
               }

@@ -167,7 +167,7 @@ public static class SharedUtility
                 executionOptions,
                 $"The consultancy subscription '{databaseConnectionInfo.License?.BillingId}' is used at local time {now} in time zone '{timeZone}'.",
                 "itgencsu002",
-                LoggingLevel.Informational);
+                LoggingLevel.Info);
 
             // Use is rejected before 07:00:00 local time, that is, below 25200 seconds.
             if (secondsToday < (int)(new TimeSpan(7, 0, 0).TotalSeconds))
@@ -1052,7 +1052,7 @@ public static class SharedUtility
                 executionOptions,
                 errorMessage,
                 auditRequestStatus,
-                LoggingLevel.Debugging,
+                LoggingLevel.Debug,
                 null,
                 ackSeqNo.ToString(),
                 totalMilliseconds,

@@ -54,7 +54,7 @@ namespace Draritix.Drive.Repository
 
             DriveTrace.Write(
                 "itgendrv019",
-                LoggingLevel.Configuration,
+                LoggingLevel.Debug,
                 $"Serving the control pipe '{PipeName}' to the app.");
         }
 
@@ -201,7 +201,7 @@ namespace Draritix.Drive.Repository
                     // tells what the app asks for (WATB1366).
                     DriveTrace.Write(
                         "itgendrv022",
-                        LoggingLevel.DraritixTechnicalDebugging,
+                        LoggingLevel.Debug,
                         $"Answered control request '{command}' with {answer.Length:N0} characters.",
                         answer.Length,
                         Stopwatch.GetElapsedTime(startStamp).TotalMilliseconds);
@@ -404,7 +404,7 @@ namespace Draritix.Drive.Repository
 
                 DriveTrace.Write(
                     "itgendrv154",
-                    LoggingLevel.DraritixTechnicalDebugging,
+                    LoggingLevel.Debug,
                     $"Control request '{request.Command}' given up by the caller after {elapsedMilliseconds:N0} ms.",
                     null,
                     elapsedMilliseconds);
@@ -417,7 +417,7 @@ namespace Draritix.Drive.Repository
                 // failure of Draritix Drive (ntbin 79054).
                 DriveTrace.Write(
                     "itgendrv024",
-                    LoggingLevel.DraritixTechnicalDebugging,
+                    LoggingLevel.Debug,
                     $"No answer of the engine to control request '{request.Command}' within {timeout.TotalMilliseconds:N0} ms: {ex.GetType().Name}.",
                     null,
                     timeout.TotalMilliseconds);

@@ -444,7 +444,7 @@ namespace Draritix.Producer.DataLoader
         DraritixTrace.WriteLine(owner, executionOptions, $"Waiting for the background work to stop after the main window closed failed with: {excBackgroundWork}. Continue with the exit.", "itgendlr006", loggingLevel: LoggingLevel.Warning, tags: LoggingTags.ExceptionHandlingTags);
       }
 
-      DraritixTrace.WriteLine(owner, executionOptions, $"{"itgenapp002"}: Hard exit to environment with code {exitCode:N0}: Application finished.", "itgendlr007", loggingLevel: LoggingLevel.Information);
+      DraritixTrace.WriteLine(owner, executionOptions, $"{"itgenapp002"}: Hard exit to environment with code {exitCode:N0}: Application finished.", "itgendlr007", loggingLevel: LoggingLevel.Info);
 
       int nMaximumMillisecondsLeft = 5000 - nMillisecondsDurationToHere;
 

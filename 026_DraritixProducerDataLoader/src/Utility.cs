@@ -297,7 +297,7 @@ public class Utility : UtilityBase
             // This is a design-time only construct.
             //
             DraritixTrace.WriteLine(
-                owner, executionOptions, $"Exception on utility construction: {ex}", "itgenuty912", traceLevel: LoggingLevel.Critical);
+                owner, executionOptions, $"Exception on utility construction: {ex}", "itgenuty912", traceLevel: LoggingLevel.Failure);
 
             // Any construction failure is rethrown as a system exception with translated text. A
             // ValidationException keeps its own message code; everything else is reported as

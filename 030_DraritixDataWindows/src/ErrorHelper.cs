@@ -303,8 +303,8 @@ namespace Draritix.Data.Windows
 
         switch (level)
         {
-          case LoggingLevel.DebugCode:
-          case LoggingLevel.DebugDatabase:
+          case LoggingLevel.Debug:
+          case LoggingLevel.Debug:
           case LoggingLevel.Info:
             entryToUse = EventLogEntryType.Information;
             break;

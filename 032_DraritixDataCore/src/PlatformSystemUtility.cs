@@ -55,7 +55,7 @@ public static class PlatformSystemUtility
                 return earlyCompatibilityExceptions;
             }
 
-            DraritixTrace.WriteLine(owner, executionOptions, "Early check compatibility.", "itgensuy043", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, "Early check compatibility.", "itgensuy043", LoggingLevel.Debug);
 
             var result = new EarlyCompatibilityExceptions();
 
@@ -79,12 +79,12 @@ public static class PlatformSystemUtility
                 }
                 else
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "Skip check on Draritix Cloud reachability since a check is not required by the license.", "itgensuy044", LoggingLevel.Verbose);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Skip check on Draritix Cloud reachability since a check is not required by the license.", "itgensuy044", LoggingLevel.Debug);
                 }
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Skip check on Draritix Cloud reachability since this program is part of Draritix Cloud itself.", "itgensuy045", LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, "Skip check on Draritix Cloud reachability since this program is part of Draritix Cloud itself.", "itgensuy045", LoggingLevel.Debug);
             }
 
             if (LicenseUtility.GetRequiresSystemCompatibilityCheck(owner, executionOptions))
@@ -100,7 +100,7 @@ public static class PlatformSystemUtility
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Skip check on system compatibility since a check is not required by the license.", "itgensuy046", LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, "Skip check on system compatibility since a check is not required by the license.", "itgensuy046", LoggingLevel.Debug);
             }
 
             if (LicenseUtility.RequiresFreeDiskspaceSystemFolderCheck)
@@ -121,7 +121,7 @@ public static class PlatformSystemUtility
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Skip check on free disk space since a check is not required by the license.", "itgensuy047", LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, "Skip check on free disk space since a check is not required by the license.", "itgensuy047", LoggingLevel.Debug);
             }
 
             if (LicenseUtility.RequiresUserNameCheck)
@@ -137,7 +137,7 @@ public static class PlatformSystemUtility
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Skip check on user name since a check is not required by the license.", "itgensuy048", LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, "Skip check on user name since a check is not required by the license.", "itgensuy048", LoggingLevel.Debug);
             }
 
             if (LicenseUtility.RequiresMachineNameCheck)
@@ -153,7 +153,7 @@ public static class PlatformSystemUtility
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Skip check on machine name since a check is not required by the license.", "itgensuy049", LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, "Skip check on machine name since a check is not required by the license.", "itgensuy049", LoggingLevel.Debug);
             }
 
             // Set before the result, and only after every check has run, so a thrown trace call

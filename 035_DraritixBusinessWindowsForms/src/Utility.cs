@@ -1111,7 +1111,7 @@ namespace Draritix.Business.Windows.Forms
                                         null,
                                         false,
                                         null,
-                                        LoggingLevel.CriticalError);
+                                        LoggingLevel.Failure);
                                 }
                             }
                             catch (Exception exception)
@@ -1177,7 +1177,7 @@ namespace Draritix.Business.Windows.Forms
                                     executionOptions,
                                     null,
                                     exception,
-                                    loggingLevel: LoggingLevel.CriticalError);
+                                    loggingLevel: LoggingLevel.Failure);
                             }
                         }
                     });

@@ -126,7 +126,7 @@ namespace Draritix.Authenticator
                                         , "Reading the command line or showing the usage failed with: {0}"
                                                                               .FormatString(ex)
                                         , "itgenapp124"
-                                        , logLevel: LoggingLevel.CRITICAL
+                                        , logLevel: LoggingLevel.Failure
                                         , tags: LoggingTags.ExceptionHandlingTags);
                 CommandLineUsage.Write(ex.GetAllMessages(globalState, executionOptions, false, null, true, true, true, true), errorMessage => MessageBox.Show(errorMessage, _myProgramName, MessageBoxButton.OK, MessageBoxImage.Error));
                 // A command line that cannot be parsed, or usage that cannot be shown, ends the
@@ -166,7 +166,7 @@ namespace Draritix.Authenticator
                                         , executionOptions
                                         , "Base application start up."
                                         , "itgenapp041"
-                                        , logLevel: LoggingLevel.INFORMATION
+                                        , logLevel: LoggingLevel.Info
                                         );
 
                 base.OnStartup(e);
@@ -203,7 +203,7 @@ namespace Draritix.Authenticator
                                         , executionOptions
                                         , "Register handler for unhandled exceptions."
                                         , "itgenapp040"
-                                        , logLevel: LoggingLevel.INFORMATION
+                                        , logLevel: LoggingLevel.Info
                                         );
 
                 // Both the WPF dispatcher and the Windows Forms thread exception event are routed
@@ -222,7 +222,7 @@ namespace Draritix.Authenticator
                                         , executionOptions
                                         , "Enable visual styles."
                                         , "itgenapp052"
-                                        , logLevel: LoggingLevel.INFORMATION
+                                        , logLevel: LoggingLevel.Info
                                         );
 
                 System.Windows.Forms.Application.EnableVisualStyles();
@@ -231,7 +231,7 @@ namespace Draritix.Authenticator
                                         , executionOptions
                                         , "Dsiable compatible text rendering."
                                         , "itgenapp053"
-                                        , logLevel: LoggingLevel.INFORMATION
+                                        , logLevel: LoggingLevel.Info
                                         );
 
                 // Windows Forms requires this call before any Windows Forms control is created.
@@ -248,7 +248,7 @@ namespace Draritix.Authenticator
                                         , executionOptions
                                         , "Register DI."
                                         , "itgenapp054"
-                                        , logLevel: LoggingLevel.INFORMATION
+                                        , logLevel: LoggingLevel.Info
                                         );
 
                 Draritix.Data.Windows.DependencyInjection.Helpers.Register(GlobalState, ExecutionOptions);
@@ -264,7 +264,7 @@ namespace Draritix.Authenticator
                                         , executionOptions
                                         , "Register State DI."
                                         , "itgenapp055"
-                                        , logLevel: LoggingLevel.INFORMATION);
+                                        , logLevel: LoggingLevel.Info);
 
                 var callCenter = "App.Startup";
                 var environmentHelperStatus  = DependencyInjectionContainer.RegisterType<IEnvironmentHelper, EnvironmentHelper>(globalState
@@ -293,7 +293,7 @@ namespace Draritix.Authenticator
                                           , !neverSeeThisAgain
                                           , "Dependency injection in App failed."
                                           , "itgenapp065"
-                                          , logLevel: LoggingLevel.CRITICAL
+                                          , logLevel: LoggingLevel.Failure
                                           , tags: LoggingTags.DependencyInjectionTags
                                           );
             }
@@ -308,7 +308,7 @@ namespace Draritix.Authenticator
                                         , executionOptions
                                         , "Register app."
                                         , "itgenapp056"
-                                        , logLevel: LoggingLevel.INFORMATION
+                                        , logLevel: LoggingLevel.Info
                                         );
 
                 AssemblyInfo.SetApplicationAssembly(globalState, executionOptions, assembly);
@@ -351,7 +351,7 @@ namespace Draritix.Authenticator
                                                     , "Process {0} runs the same installation. Bring it forward and leave."
                                                                                          .FormatString(existingProcess.Id)
                                                     , "itgenapp126"
-                                                    , logLevel: LoggingLevel.INFORMATION
+                                                    , logLevel: LoggingLevel.Info
                                                     );
 
                             BringProcessToFront(existingProcess);
@@ -366,7 +366,7 @@ namespace Draritix.Authenticator
                                                 , "Process {0} runs the same installation without a visible window. Continue as a second instance."
                                                                                      .FormatString(existingProcess.Id)
                                                 , "itgenapp127"
-                                                , logLevel: LoggingLevel.INFORMATION
+                                                , logLevel: LoggingLevel.Info
                                                 );
                     }
                 }
@@ -392,7 +392,7 @@ namespace Draritix.Authenticator
                                                 , executionOptions
                                                 , "Use default license key of Draritix Authenticator."
                                                 , "itgenapp057"
-                                                , logLevel: LoggingLevel.INFORMATION
+                                                , logLevel: LoggingLevel.Info
                                                 );
 
                         var agreementKey = ApplicationAgreementKeys.GetAgreementKey(globalState
@@ -419,7 +419,7 @@ namespace Draritix.Authenticator
                                                 , "Use license key taken from '" + sourceLicense +
                                                   "'."
                                                 , "itgenapp058"
-                                                , logLevel: LoggingLevel.INFORMATION
+                                                , logLevel: LoggingLevel.Info
                                                 );
                     }
 
@@ -490,7 +490,7 @@ namespace Draritix.Authenticator
                                                 , executionOptions
                                                 , "Exit application with exit code 1."
                                                 , "itgenapp059"
-                                                , logLevel: LoggingLevel.CRITICAL
+                                                , logLevel: LoggingLevel.Failure
                                                 );
                     }
                     else
@@ -507,7 +507,7 @@ namespace Draritix.Authenticator
                                                 , executionOptions
                                                 , "Exit application with exit code 1."
                                                 , "itgenapp060"
-                                                , logLevel: LoggingLevel.CRITICAL
+                                                , logLevel: LoggingLevel.Failure
                                                 );
                     }
                 }
@@ -560,7 +560,7 @@ namespace Draritix.Authenticator
                                     , "Draritix Authenticator ended on " + EndOfLife.GetEndDateText() +
                                       ". Refuse to start."
                                     , "itgenaeo001"
-                                    , logLevel: LoggingLevel.WARNING
+                                    , logLevel: LoggingLevel.Warning
                                     );
 
             // A failing banner is logged only; the caller still shuts down with code 2.
@@ -579,7 +579,7 @@ namespace Draritix.Authenticator
                                         , "Showing that Draritix Authenticator has ended failed with: {0}. Refuse to start without showing it."
                                                                              .FormatString(ex)
                                         , "itgenaeo002"
-                                        , logLevel: LoggingLevel.WARNING
+                                        , logLevel: LoggingLevel.Warning
                                         , tags: LoggingTags.ExceptionHandlingTags);
             }
         }
@@ -609,7 +609,7 @@ namespace Draritix.Authenticator
                                         , "Showing that only exporting accounts is left failed with: {0}. Continue without it."
                                                                              .FormatString(ex)
                                         , "itgenaeo002"
-                                        , logLevel: LoggingLevel.WARNING
+                                        , logLevel: LoggingLevel.Warning
                                         , tags: LoggingTags.ExceptionHandlingTags);
             }
         }
@@ -656,7 +656,7 @@ namespace Draritix.Authenticator
                                         , "Showing or recording the notice about the end of Draritix Authenticator failed with: {0}. Continue without it."
                                                                              .FormatString(ex)
                                         , "itgenaeo004"
-                                        , logLevel: LoggingLevel.WARNING
+                                        , logLevel: LoggingLevel.Warning
                                         , tags: LoggingTags.ExceptionHandlingTags);
             }
             finally
@@ -774,7 +774,7 @@ namespace Draritix.Authenticator
                                         , "Reading the executable of process {0} failed with: {1}. Continue as if it runs another executable."
                                           .FormatString(process.Id, ex)
                                         , "itgenapp128"
-                                        , logLevel: LoggingLevel.WARNING
+                                        , logLevel: LoggingLevel.Warning
                                         , tags: LoggingTags.ExceptionHandlingTags
                                         );
 
@@ -804,7 +804,7 @@ namespace Draritix.Authenticator
                                     , "Unexpected exceptions during boot: {0}"
                                                .FormatString(ex)
                                     , "itgenapp006"
-                                    , logLevel: LoggingLevel.CRITICAL);
+                                    , logLevel: LoggingLevel.Failure);
 
             // Without the integration helper nothing can be reported or shown, so a system
             // exception replaces the original one.
@@ -829,7 +829,7 @@ namespace Draritix.Authenticator
                                         , "Reporting the start-up problem to Draritix Support failed with: {0}. Continue without reporting it."
                                                                               .FormatString(reportException)
                                         , "itgenapp120"
-                                        , logLevel: LoggingLevel.WARNING
+                                        , logLevel: LoggingLevel.Warning
                                         , tags: LoggingTags.ExceptionHandlingTags);
 
                 reportTask = null;
@@ -867,7 +867,7 @@ namespace Draritix.Authenticator
                                             , "Showing the styled message box for the start-up problem failed with: {0}. Fall back to the plain message box."
                                                                                   .FormatString(styleException)
                                             , "itgenapp121"
-                                            , logLevel: LoggingLevel.WARNING
+                                            , logLevel: LoggingLevel.Warning
                                             , tags: LoggingTags.ExceptionHandlingTags);
 
                     messageBoxResult = MessageBox.Show(errorText, errorTitle, MessageBoxButton.OK, MessageBoxImage.Error);
@@ -924,7 +924,7 @@ namespace Draritix.Authenticator
                                                 , ExecutionOptions
                                                 , $"Handling boot exception '{exception}' caused exception: {ex}"
                                                 , "itgenapp007"
-                                                , logLevel: LoggingLevel.ERROR);
+                                                , logLevel: LoggingLevel.Error);
                     }
                 }
                 else
@@ -946,7 +946,7 @@ namespace Draritix.Authenticator
                                                     , ExecutionOptions
                                                     , "Ignoring duplicate dispatcher unhandled exception."
                                                     , "itgenapp062"
-                                                    , logLevel: LoggingLevel.INFORMATION);
+                                                    , logLevel: LoggingLevel.Info);
 
                             e.Handled = true;
 
@@ -961,7 +961,7 @@ namespace Draritix.Authenticator
                                             , ExecutionOptions
                                             , "Ignoring app unhandled exception " + exceptionText + "."
                                             , "itgenapp005"
-                                            , logLevel: LoggingLevel.WARNING);
+                                            , logLevel: LoggingLevel.Warning);
                 }
             }
 

@@ -202,7 +202,7 @@ public class AuthenticatorViewModel : AsyncDependencyObject, IWindowHelperReceiv
       , null
       , false
       , null
-      , LoggingLevel.Fatal);
+      , LoggingLevel.Failure);
 
     // When the cache returns null, the account list stays empty.
     if (serializedAccounts != null)
@@ -524,7 +524,7 @@ public class AuthenticatorViewModel : AsyncDependencyObject, IWindowHelperReceiv
         , null
         , null
         , updateSequenceNumber
-        , LoggingLevel.Verbose);
+        , LoggingLevel.Debug);
 
       StatusIndicator status;
       Double waitMs;
@@ -641,7 +641,7 @@ public class AuthenticatorViewModel : AsyncDependencyObject, IWindowHelperReceiv
               , null
               , null
               , null
-              , LoggingLevel.Verbose);
+              , LoggingLevel.Debug);
 
             status = StatusIndicator.Online;
 
@@ -712,7 +712,7 @@ public class AuthenticatorViewModel : AsyncDependencyObject, IWindowHelperReceiv
         , null
         , waitMs
         , null
-        , LoggingLevel.Verbose);
+        , LoggingLevel.Debug);
 
       // The wait length depends on the status found in this pass.
       Double finalized = await ThreadUtility.Delay(
@@ -1549,7 +1549,7 @@ public class AuthenticatorViewModel : AsyncDependencyObject, IWindowHelperReceiv
       , null
       , null
       , null
-      , LoggingLevel.Verbose);
+      , LoggingLevel.Debug);
 
     // Both texts are set on every path below before the message is shown.
     String? connectionText;
@@ -1822,7 +1822,7 @@ public class AuthenticatorViewModel : AsyncDependencyObject, IWindowHelperReceiv
         , null
         , null
         , files.Count
-        , LoggingLevel.Verbose);
+        , LoggingLevel.Debug);
 
       // The drop list may contain null entries, which the check below skips.
       foreach (string? file in files)

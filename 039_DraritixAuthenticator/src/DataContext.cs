@@ -61,7 +61,7 @@ namespace Draritix.Authenticator
                         loggingAction = "LogDebug";
                         break;
 
-                    case LoggingLevel.Information:
+                    case LoggingLevel.Info:
                         loggingAction = "LogInformation";
                         break;
 

@@ -317,16 +317,16 @@ namespace Draritix.Authenticator
             {
                 if (Application.Current.MainWindow == this)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Ignore ESC key on the window '{Name}' ({GetType().Name}) since it is the main window.", "itgenrwe001", null, null, null, null, LoggingLevel.DEBUG);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Ignore ESC key on the window '{Name}' ({GetType().Name}) since it is the main window.", "itgenrwe001", null, null, null, null, LoggingLevel.Debug);
                 }
                 else if (!DisableEscapeKey)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Handle ESC key and close the window '{Name}' ({GetType().Name}).", "itgenrwe002", null, null, null, null, LoggingLevel.DEBUG);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Handle ESC key and close the window '{Name}' ({GetType().Name}).", "itgenrwe002", null, null, null, null, LoggingLevel.Debug);
                     Close();
                 }
                 else
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Ignore ESC key on the window '{Name}' ({GetType().Name}).", "itgenrwe003", null, null, null, null, LoggingLevel.DEBUG);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Ignore ESC key on the window '{Name}' ({GetType().Name}).", "itgenrwe003", null, null, null, null, LoggingLevel.Debug);
                 }
             }
         }
@@ -373,7 +373,7 @@ namespace Draritix.Authenticator
                 MessageBoxResult.OK);
         }
 
-        public bool HandleException(GlobalState owner, ExecutionOptions executionOptions, Guid? messageId, Exception message, bool askContinue = false, string customErrorMessage = null, bool showErrorToUser = true, string parameters = null, LoggingLevel level = LoggingLevel.ERROR)
+        public bool HandleException(GlobalState owner, ExecutionOptions executionOptions, Guid? messageId, Exception message, bool askContinue = false, string customErrorMessage = null, bool showErrorToUser = true, string parameters = null, LoggingLevel level = LoggingLevel.Error)
         {
             return Utility.HandleException(owner, executionOptions, messageId, message, askContinue, customErrorMessage, showErrorToUser, parameters, level);
         }

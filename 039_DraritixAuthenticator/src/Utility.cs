@@ -346,7 +346,7 @@ namespace Draritix.Authenticator
                     owner, executionOptions,
                     $"Retrieve user messages for event '{applicationEvent}'.",
                     "itgenaty010",
-                    level: LoggingLevel.Verbose);
+                    level: LoggingLevel.Debug);
 
                 var dc = DataContext.GetCurrent(owner, executionOptions);
                 // Tracing is reinitialized when needed before the messages are read through the
@@ -422,7 +422,7 @@ namespace Draritix.Authenticator
                         $"Retrieved {userMessages.Messages.Count:N0} user messages for event '{applicationEvent}'.",
                         "itgenaty011",
                         rowCounter: userMessages.Messages.Count,
-                        level: LoggingLevel.Verbose);
+                        level: LoggingLevel.Debug);
 
                     // Since false sorts before true, non-fatal messages are shown first and fatal
                     // ones last, each group ordered by Label with the default string comparer. The
@@ -516,7 +516,7 @@ namespace Draritix.Authenticator
                         owner, executionOptions,
                         $"Retrieved NO user messages for event '{applicationEvent}'.",
                         "itgenaty012",
-                        level: LoggingLevel.Verbose);
+                        level: LoggingLevel.Debug);
                 }
 
                 // This is set only after every message has been shown. An exception anywhere above
@@ -739,7 +739,7 @@ namespace Draritix.Authenticator
             string customErrorMessage = null,
             bool showErrorToUser = true,
             string parameters = null,
-            LoggingLevel level = LoggingLevel.Exception)
+            LoggingLevel level = LoggingLevel.Error)
         {
             return DataContext
                     .GetCurrent(owner, executionOptions)

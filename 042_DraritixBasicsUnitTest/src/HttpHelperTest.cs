@@ -1,6 +1,5 @@
 using System.Net;
 using System.Web;
-using Draritix.Contracts;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace Draritix.Basics.UnitTest

@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Contracts;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace Draritix.Basics.UnitTest

@@ -1,4 +1,3 @@
-using Draritix.Contracts;
 using Draritix.Basics;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 

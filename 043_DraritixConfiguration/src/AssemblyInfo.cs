@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Reflection;
+using Draritix.Basics;
 
 namespace Draritix.Configuration {
 
@@ -65,8 +66,8 @@ namespace Draritix.Configuration {
 			ai.ExpirationDate = GetAssemblyAttribute<AssemblyBuildExpirationDate, DateTime?>(assembly, a => a.ExpirationDate);
 			ai.BuildDate = GetAssemblyAttribute<AssemblyBuildDate, DateTime?>(assembly, a => a.BuildDate);
 			ai.CopyrightComplete = GetAssemblyAttribute<AssemblyCopyrightComplete>(assembly, a => a.CopyrightComplete);
-			ai.WindowsDomain = GetAssemblyAttribute<AssemblyWindowsDomain>(assembly, a => a.WindowsDomain);
-			ai.WindowsUser = GetAssemblyAttribute<AssemblyWindowsUser>(assembly, a => a.WindowsUser);
+			ai.WindowsDomain = GetAssemblyAttribute<AssemblyWindowsDomains>(assembly, a => a.WindowsDomains);
+			ai.WindowsUser = GetAssemblyAttribute<AssemblyWindowsUsers>(assembly, a => a.WindowsUsers);
 			ai.DataProvider = GetAssemblyAttribute<AssemblyDataProvider>(assembly, a => a.DataProvider);
 			ai.Connection = GetAssemblyAttribute<AssemblyConnection>(assembly, a => a.Connection);
 			ai.LicenseCode = GetAssemblyAttribute<AssemblyLicenseCode>(assembly, a => a.LicenseCode);

@@ -5,7 +5,7 @@ namespace Draritix.Data
     /// <summary>
     /// Anonymizes city names.
     /// </summary>
-    public class AnonymizationMapAddressCityNames
+    public partial class AnonymizationMapAddressCityNames
         : AnonymizationMapStrings
     {
         /// <summary>

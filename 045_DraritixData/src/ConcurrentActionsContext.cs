@@ -81,7 +81,7 @@ public class ConcurrentActionsContext
       DraritixTrace
         .WriteLine(owner, executionOptions,
           $"Warning, the current level of {_recursionLevel:N0}  has reached maximum recursion level of {250}. Contexts: {contexts}",
-          "itgencmr156", LoggingLevel.Verbose, recursionLevel: _recursionLevel, session: manager.SessionId);
+          "itgencmr156", LoggingLevel.Debug, recursionLevel: _recursionLevel, session: manager.SessionId);
 
       throw new DraritixSystemException(owner, executionOptions, "itgencmr110",
         $"The maximum recursion level of {250:N0} for actions has been reached.",

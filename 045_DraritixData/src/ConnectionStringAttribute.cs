@@ -144,7 +144,7 @@ public class ConnectionStringAttribute
 
       DraritixTrace
         .WriteLine(owner, executionOptions, builder.ToString(),
-          "itgencst001", LoggingLevel.Verbose);
+          "itgencst001", LoggingLevel.Debug);
       // Previous source and time are written into the message above before being replaced here.
       _value = value;
       _valueSource = valueSource;

@@ -5,9 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Exceptions;
 using Draritix.Util;
-using Draritix.Util.Log;
 
 namespace Draritix.Data
 {

@@ -1,8 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Configuration;
-using Draritix.Data.Query;
-using Draritix.EndPoint.Base;
-using Draritix.Interfaces;
 using System;
 using System.Linq;
 

@@ -140,7 +140,7 @@ public static partial class CustomerServiceUtility
       IpV6PortExternalSender = null,
       IsApplicationManaged = true,
       LastNK = emailAddress,
-      Level = LoggingLevel.Fatal,
+      Level = LoggingLevel.Failure,
       LicenseCode = licenseInfo?.LicenseContractCode,
       MessageCode = messageCode,
       Parameters = null,

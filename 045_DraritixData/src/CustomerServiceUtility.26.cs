@@ -1,20 +1,7 @@
 using Draritix.Basics;
-using Draritix.Data.Types;
-using Draritix.Extensions;
-using Draritix.Interfaces;
-using Draritix.Properties;
 using static Draritix.Basics.GlobalState;
 using static Draritix.Basics.ExecutionOptions;
-using static Draritix.Basics.FrameworkUtility;
-using static Draritix.Basics.StringUtility;
-using static Draritix.Basics.NumericUtility;
-using static Draritix.Basics.BusinessUtility;
-using static Draritix.Data.DatabaseUtility;
-using static Draritix.Data.ExceptionHandler;
 using static Draritix.Data.FileUtility;
-using static Draritix.Data.LoggingUtility;
-using static Draritix.Data.ServiceUtility;
-using Draritix.Data.Quality;
 
 namespace Draritix.Data;
 

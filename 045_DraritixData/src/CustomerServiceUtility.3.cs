@@ -8,6 +8,21 @@ public static partial class CustomerServiceUtility
 {
     #region metadata
     /// <summary>
+    /// Catalogue of the customer service tables of the latest version; null until built.
+    /// </summary>
+    private static DataContainerMetadata? customerServiceDataContainerMetadataLatest;
+
+    /// <summary>
+    /// Guards the build of the catalogue.
+    /// </summary>
+    private static readonly object customerServiceDataContainerMetadataLatestLock = new object();
+
+    /// <summary>
+    /// Specifications of the customer service tables, in the order of the catalogue; null until built.
+    /// </summary>
+    private static List<TableSpecification>? customerServiceTableSpecifications;
+
+    /// <summary>
     /// The attribute tells the compiler that the catalogue field is non-null once this method
     /// returns. That holds because every path either returns with the field already set, sets it at
     /// the end of the lock, or throws.

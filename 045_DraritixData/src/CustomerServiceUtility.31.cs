@@ -1,10 +1,5 @@
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.Catalog;
-using Draritix.Data.ObjectModel;
-using Draritix.Data.Query;
-using Draritix.Data.Session;
-using static Draritix.Data.Session.TableSpecificationUtility;
 
 namespace Draritix.Data
 {

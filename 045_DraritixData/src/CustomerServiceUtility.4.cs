@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Interfaces.Data.Cs;
 using System.Collections.Generic;
 
 

@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 
 namespace Draritix.Data {
     /// <summary>

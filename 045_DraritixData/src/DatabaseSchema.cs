@@ -1,7 +1,6 @@
 namespace Draritix.Data;
 
 using System.Collections.Generic;
-using Draritix.Data.Platform.Metadata;
 
 /// <summary>
 /// Definition of a database.

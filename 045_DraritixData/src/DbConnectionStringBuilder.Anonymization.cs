@@ -1,7 +1,5 @@
 using System.Data.Common;
 
-using Draritix.Data.Anonymization;
-using Draritix.Data.Anonymization.Context;
 
 namespace Draritix.Data;
 

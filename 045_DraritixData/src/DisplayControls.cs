@@ -127,7 +127,7 @@ namespace Draritix.Data
         default:
           // An unknown type never fails the call. It is logged at Important level and shown as
           // text.
-          DraritixTrace.WriteLine(owner, executionOptions, $"Can not determine display control type for .NET data type '{dotnetDataType}'. Use text.", "itgendcs007", LoggingLevel.Important);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Can not determine display control type for .NET data type '{dotnetDataType}'. Use text.", "itgendcs007", LoggingLevel.Warning);
           result = Text;
           break;
       }

@@ -103,9 +103,9 @@ public interface
     , ExecutionOptions         executionOptions
     , string sqlStatement);
 
-  (string sql
-  , ParameterList parameters
-  , string? callSafeNameOverrule
+  (string sqlStatement
+  , ParameterList parameterList
+  , string addPagingClauseDebugInfo
   )? BuildPassthroughPagedStatement(
     GlobalState              owner
     , ExecutionOptions         executionOptions

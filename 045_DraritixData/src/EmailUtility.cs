@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using Draritix.Basics;
 
-namespace Draritix.Data
+namespace Draritix.Basics
    {
    /// <summary>
    /// Utility functions for emails.
@@ -106,7 +106,6 @@ namespace Draritix.Data
          null,
          null,
          null,
-         null,
-         false);
+         null);
       }
    }

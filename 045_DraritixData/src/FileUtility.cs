@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
 using Newtonsoft.Json;
 using FileAttributes = System.IO.FileAttributes;
 

@@ -151,11 +151,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a date failed on their format with: {f}. Try the next candidate type.", "itgengdr007", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a date failed on their format with: {f}. Try the next candidate type.", "itgengdr007", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a date failed validation with: {v}. Try the next candidate type.", "itgengdr008", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a date failed validation with: {v}. Try the next candidate type.", "itgengdr008", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -170,11 +170,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a time span failed on their format with: {f}. Try the next candidate type.", "itgengdr009", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a time span failed on their format with: {f}. Try the next candidate type.", "itgengdr009", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a time span failed validation with: {v}. Try the next candidate type.", "itgengdr010", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a time span failed validation with: {v}. Try the next candidate type.", "itgengdr010", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -196,11 +196,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a boolean failed on their format with: {f}. Try the next candidate type.", "itgengdr011", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a boolean failed on their format with: {f}. Try the next candidate type.", "itgengdr011", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a boolean failed validation with: {v}. Try the next candidate type.", "itgengdr012", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a boolean failed validation with: {v}. Try the next candidate type.", "itgengdr012", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -223,11 +223,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a decimal failed on their format with: {f}. Try the next candidate type.", "itgengdr013", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a decimal failed on their format with: {f}. Try the next candidate type.", "itgengdr013", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a decimal failed validation with: {v}. Try the next candidate type.", "itgengdr014", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a decimal failed validation with: {v}. Try the next candidate type.", "itgengdr014", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -247,11 +247,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a double failed on their format with: {f}. Try the next candidate type.", "itgengdr015", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a double failed on their format with: {f}. Try the next candidate type.", "itgengdr015", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a double failed validation with: {v}. Try the next candidate type.", "itgengdr016", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a double failed validation with: {v}. Try the next candidate type.", "itgengdr016", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -270,11 +270,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a float failed on their format with: {f}. Try the next candidate type.", "itgengdr017", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a float failed on their format with: {f}. Try the next candidate type.", "itgengdr017", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a float failed validation with: {v}. Try the next candidate type.", "itgengdr018", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a float failed validation with: {v}. Try the next candidate type.", "itgengdr018", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -310,11 +310,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a long failed on their format with: {f}. Try the next candidate type.", "itgengdr019", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a long failed on their format with: {f}. Try the next candidate type.", "itgengdr019", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a long failed validation with: {v}. Try the next candidate type.", "itgengdr020", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a long failed validation with: {v}. Try the next candidate type.", "itgengdr020", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -346,11 +346,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an unsigned long failed on their format with: {f}. Try the next candidate type.", "itgengdr021", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an unsigned long failed on their format with: {f}. Try the next candidate type.", "itgengdr021", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an unsigned long failed validation with: {v}. Try the next candidate type.", "itgengdr022", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an unsigned long failed validation with: {v}. Try the next candidate type.", "itgengdr022", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -399,11 +399,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an integer failed on their format with: {f}. Try the next candidate type.", "itgengdr023", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an integer failed on their format with: {f}. Try the next candidate type.", "itgengdr023", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an integer failed validation with: {v}. Try the next candidate type.", "itgengdr024", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an integer failed validation with: {v}. Try the next candidate type.", "itgengdr024", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -450,11 +450,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an unsigned integer failed on their format with: {f}. Try the next candidate type.", "itgengdr025", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an unsigned integer failed on their format with: {f}. Try the next candidate type.", "itgengdr025", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an unsigned integer failed validation with: {v}. Try the next candidate type.", "itgengdr026", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an unsigned integer failed validation with: {v}. Try the next candidate type.", "itgengdr026", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -486,11 +486,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a short failed on their format with: {f}. Try the next candidate type.", "itgengdr027", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a short failed on their format with: {f}. Try the next candidate type.", "itgengdr027", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a short failed validation with: {v}. Try the next candidate type.", "itgengdr028", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a short failed validation with: {v}. Try the next candidate type.", "itgengdr028", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -522,11 +522,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an unsigned short failed on their format with: {f}. Try the next candidate type.", "itgengdr029", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an unsigned short failed on their format with: {f}. Try the next candidate type.", "itgengdr029", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an unsigned short failed validation with: {v}. Try the next candidate type.", "itgengdr030", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as an unsigned short failed validation with: {v}. Try the next candidate type.", "itgengdr030", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -554,11 +554,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values on the length of their binary contents failed on their format with: {f}. Try the next candidate type.", "itgengdr031", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values on the length of their binary contents failed on their format with: {f}. Try the next candidate type.", "itgengdr031", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values on the length of their binary contents failed validation with: {v}. Try the next candidate type.", "itgengdr032", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values on the length of their binary contents failed validation with: {v}. Try the next candidate type.", "itgengdr032", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 
@@ -577,11 +577,11 @@ namespace Draritix.Data
                 }
                 catch (System.FormatException f)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a globally unique identifier failed on their format with: {f}. Try the next candidate type.", "itgengdr033", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a globally unique identifier failed on their format with: {f}. Try the next candidate type.", "itgengdr033", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
                 catch (ValidationException v)
                 {
-                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a globally unique identifier failed validation with: {v}. Try the next candidate type.", "itgengdr034", LoggingLevel.Informational, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+                    DraritixTrace.WriteLine(_state, _, $"Comparison of both values as a globally unique identifier failed validation with: {v}. Try the next candidate type.", "itgengdr034", LoggingLevel.Info, null, null, null, null, LoggingTags.ExceptionHandlingTags);
                 }
             }
 

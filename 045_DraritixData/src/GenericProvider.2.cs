@@ -2,7 +2,6 @@ using Draritix.Basics;
 using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
-using Unit = Draritix.Basics.Unit;
 
 namespace Draritix.Data;
 
@@ -270,7 +269,7 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   /// <param name="databaseMessage">The message as received from the provider.</param>
   protected void RegisterDatabaseMessage(GlobalState? owner, ExecutionOptions executionOptions, DatabaseMessage databaseMessage)
   {
-    DraritixTrace.WriteLine(owner, executionOptions, $"Register database message: {databaseMessage}", "itgengpr197", LoggingLevel.Verbose, provider: Name);
+    DraritixTrace.WriteLine(owner, executionOptions, $"Register database message: {databaseMessage}", "itgengpr197", LoggingLevel.Debug, provider: Name);
 
     // Registration can happen on other threads, so appends use the same lock as
     // GetDatabaseMessages.
@@ -330,7 +329,7 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
     // provider-specific setup already reports the opened-at time.
     ConnectionOpenedAtUtc = DateTime.UtcNow;
 
-    DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve generic post login info on '{Name}', provider connection opened at {ConnectionOpenedAtUtc} (UTC).", "itgengpr198", LoggingLevel.Verbose, provider: Name);
+    DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve generic post login info on '{Name}', provider connection opened at {ConnectionOpenedAtUtc} (UTC).", "itgengpr198", LoggingLevel.Debug, provider: Name);
 
     OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep, context);
 

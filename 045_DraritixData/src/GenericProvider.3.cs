@@ -43,7 +43,7 @@ public abstract partial class GenericProvider
       , executionOptions
       , "Enforce row uniqueness by checking fingerprints of rows produced."
       , "itgengpr311"
-      , LoggingLevel.Verbose
+      , LoggingLevel.Debug
       , tablePreloaded: tableName
       , dataSource: Name
       );

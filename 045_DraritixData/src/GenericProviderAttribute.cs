@@ -652,11 +652,11 @@ namespace Draritix.Data
 
                     if (oldIsSensitive || newIsSensitive)
                     {
-                        DraritixTrace.WriteSensitiveLine(owner, executionOptions, $"Change provider attribute '{Code}' from '{oldValueObfuscated}' to '{newValueObfuscated}'.", "itgenpae051", LoggingLevel.Information);
+                        DraritixTrace.WriteSensitiveLine(owner, executionOptions, $"Change provider attribute '{Code}' from '{oldValueObfuscated}' to '{newValueObfuscated}'.", "itgenpae051", LoggingLevel.Info);
                     }
                     else
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Change provider attribute '{Code}' from '{oldValueObfuscated}' to '{newValueObfuscated}'.", "itgenpae052", LoggingLevel.Information);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Change provider attribute '{Code}' from '{oldValueObfuscated}' to '{newValueObfuscated}'.", "itgenpae052", LoggingLevel.Info);
                     }
 
                     // Only runs when the value differs, so setting an unchanged value never

@@ -87,8 +87,8 @@ public interface IDmlProvider : IBasicProviderInfo
              );
 
   (
-                              ActionResultStatus   ResultStatus,
-                              InsertResponse       InsertResponse
+                              ActionResultStatus   actionResultStatus,
+                              InsertResponse       insertResponse
                             ) Insert
                                 ( GlobalState        owner
                                 , ExecutionOptions        executionOptions
@@ -101,8 +101,8 @@ public interface IDmlProvider : IBasicProviderInfo
                                 );
 
   (
-                                         ActionResultStatus   ResultStatus,
-                                         InsertResponse       InsertResponse
+                                         ActionResultStatus   actionResultStatus,
+                                         InsertResponse       insertResponse
                                        ) InsertReturnAffectedCount
                                            ( GlobalState        owner
                                            , ExecutionOptions        executionOptions

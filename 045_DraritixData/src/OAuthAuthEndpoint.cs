@@ -41,7 +41,7 @@ public class OAuthAuthEndpoint
             // The counter is logged before it is incremented, so the first change reads "Change
             // #0". "N0" adds group separators in the current culture, e.g. 1234 becomes "1,234"
             // under en-US.
-            DraritixTrace.WriteLine(owner, executionOptions, "Change #" + authenticationUrlChangeCount.ToString("N0") + " of OAuth authentication endpoint URL on endpoint.", "itgenoat001", LoggingLevel.INFO, null, null, null, authenticationUrlChangeCount, LoggingTags.OAuthTags);
+            DraritixTrace.WriteLine(owner, executionOptions, "Change #" + authenticationUrlChangeCount.ToString("N0") + " of OAuth authentication endpoint URL on endpoint.", "itgenoat001", LoggingLevel.Info, null, null, null, authenticationUrlChangeCount, LoggingTags.OAuthTags);
             authenticationUrl = value;
             authenticationUrlChangeCount++;
         }
@@ -65,7 +65,7 @@ public class OAuthAuthEndpoint
 
             if (tokenUrl != value)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Change #" + tokenUrlChangeCount.ToString("N0") + " of OAuth token URL on endpoint.", "itgenoat004", LoggingLevel.INFO, null, null, null, tokenUrlChangeCount, LoggingTags.OAuthTags);
+                DraritixTrace.WriteLine(owner, executionOptions, "Change #" + tokenUrlChangeCount.ToString("N0") + " of OAuth token URL on endpoint.", "itgenoat004", LoggingLevel.Info, null, null, null, tokenUrlChangeCount, LoggingTags.OAuthTags);
                 tokenUrl = value;
                 tokenUrlChangeCount++;
             }
@@ -98,7 +98,7 @@ public class OAuthAuthEndpoint
         {
             // A null response type is logged as empty quotes, because of the null-conditional
             // access.
-            DraritixTrace.WriteLine(owner, executionOptions, "Change #" + responseTypeChangeCount.ToString("N0") + " of OAuth response type on endpoint to '" + value?.Description + "'.", "itgenoat005", LoggingLevel.INFO, null, null, null, responseTypeChangeCount, LoggingTags.OAuthTags);
+            DraritixTrace.WriteLine(owner, executionOptions, "Change #" + responseTypeChangeCount.ToString("N0") + " of OAuth response type on endpoint to '" + value?.Description + "'.", "itgenoat005", LoggingLevel.Info, null, null, null, responseTypeChangeCount, LoggingTags.OAuthTags);
             responseType = value;
             responseTypeChangeCount++;
         }
@@ -122,7 +122,7 @@ public class OAuthAuthEndpoint
 
             if (scope != value)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Change #" + scopeChangeCount.ToString("N0") + " of OAuth scope on endpoint.", "itgenoat006", LoggingLevel.INFO, null, null, null, scopeChangeCount, LoggingTags.OAuthTags);
+                DraritixTrace.WriteLine(owner, executionOptions, "Change #" + scopeChangeCount.ToString("N0") + " of OAuth scope on endpoint.", "itgenoat006", LoggingLevel.Info, null, null, null, scopeChangeCount, LoggingTags.OAuthTags);
                 scope = value;
                 scopeChangeCount++;
             }
@@ -147,7 +147,7 @@ public class OAuthAuthEndpoint
 
             if (clientId != value)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Change #" + clientIdChangeCount.ToString("N0") + " of OAuth client ID on endpoint.", "itgenoat007", LoggingLevel.INFO, null, null, null, clientIdChangeCount, LoggingTags.OAuthTags);
+                DraritixTrace.WriteLine(owner, executionOptions, "Change #" + clientIdChangeCount.ToString("N0") + " of OAuth client ID on endpoint.", "itgenoat007", LoggingLevel.Info, null, null, null, clientIdChangeCount, LoggingTags.OAuthTags);
                 clientId = value;
                 clientIdChangeCount++;
             }
@@ -173,7 +173,7 @@ public class OAuthAuthEndpoint
             if (clientSecret != value)
             {
                 // The message carries only the change counter and never the client secret itself.
-                DraritixTrace.WriteLine(owner, executionOptions, "Change #" + clientSecretChangeCount.ToString("N0") + " of OAuth client secret on endpoint.", "itgenoat008", LoggingLevel.INFO, null, null, null, null, LoggingTags.OAuthTags);
+                DraritixTrace.WriteLine(owner, executionOptions, "Change #" + clientSecretChangeCount.ToString("N0") + " of OAuth client secret on endpoint.", "itgenoat008", LoggingLevel.Info, null, null, null, null, LoggingTags.OAuthTags);
                 clientSecret = value;
                 clientSecretChangeCount++;
             }
@@ -209,7 +209,7 @@ public class OAuthAuthEndpoint
 
             if (redirectUrl != value)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Change #" + redirectUrlChangeCount.ToString("N0") + " of OAuth redirect URL.", "itgenoat009", LoggingLevel.INFO, null, null, null, redirectUrlChangeCount, LoggingTags.OAuthTags);
+                DraritixTrace.WriteLine(owner, executionOptions, "Change #" + redirectUrlChangeCount.ToString("N0") + " of OAuth redirect URL.", "itgenoat009", LoggingLevel.Info, null, null, null, redirectUrlChangeCount, LoggingTags.OAuthTags);
                 redirectUrl = value;
                 redirectUrlChangeCount++;
             }
@@ -235,7 +235,7 @@ public class OAuthAuthEndpoint
             if (totpSecret != value)
             {
                 // The message carries only the change counter and never the secret value itself.
-                DraritixTrace.WriteLine(owner, executionOptions, "Change #" + totpSecretChangeCount.ToString("N0") + " of OAuth TOTP secret.", "itgenoat010", LoggingLevel.INFO, null, null, null, null, LoggingTags.OAuthTags);
+                DraritixTrace.WriteLine(owner, executionOptions, "Change #" + totpSecretChangeCount.ToString("N0") + " of OAuth TOTP secret.", "itgenoat010", LoggingLevel.Info, null, null, null, null, LoggingTags.OAuthTags);
                 // The check runs after the change is logged but before the field is assigned, so
                 // if it throws, the stored secret and its counter stay as they were.
                 TimebasedOnetimePasswordGenerator.CheckTotpSecret(owner, executionOptions, value);

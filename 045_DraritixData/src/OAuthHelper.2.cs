@@ -97,7 +97,7 @@ public static partial class OAuthHelper
             // Both the URL and the token pass through the anonymizing helpers because this line
             // goes through the sensitive-trace path.
             DraritixTrace.WriteSensitiveLine(owner, executionOptions,
-                $"Retrieve access token using refresh token from OAuth URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, tokenUrl)}' using refresh token '{HttpHelper.AnonymizeToken(owner, executionOptions, refreshToken)}'.", "itgenoah079", LoggingLevel.DEBUGGING);
+                $"Retrieve access token using refresh token from OAuth URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, tokenUrl)}' using refresh token '{HttpHelper.AnonymizeToken(owner, executionOptions, refreshToken)}'.", "itgenoah079", LoggingLevel.Debug);
 
             // Prepare parameters.
             //
@@ -139,7 +139,7 @@ public static partial class OAuthHelper
 
             DraritixTrace.WriteLine(owner, executionOptions,
                 $"Get access_token and new refresh_token on '{tokenUrl}' for client ID '{clientId}'.", "itgenoah041",
-                LoggingLevel.DEBUGGING, dataProviderTags: LoggingTags.OAuthTags);
+                LoggingLevel.Debug, dataProviderTags: LoggingTags.OAuthTags);
 
             // A single start timestamp serves as the native-call log start, the timestamp in error
             // traces and the base of the returned expiry.
@@ -238,7 +238,7 @@ public static partial class OAuthHelper
                                                 long timeoutMs = httpWebRequest.Timeout;
                                                 DraritixTrace.WriteLine(owner, executionOptions,
                                                     $"Web server gateway timeout error without HTTP payload occurred at {nativeRequestStartUtc.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} UTC when executing OAuth request (timeout {timeoutMs:N0} ms):", "itgenoah042",
-                                                    LoggingLevel.ERROR, timeMs: timeoutMs, dataProviderTags: LoggingTags.OAuthTags);
+                                                    LoggingLevel.Error, timeMs: timeoutMs, dataProviderTags: LoggingTags.OAuthTags);
 
                                                 errorCode = "itgenoah029";
                                                 break;
@@ -247,7 +247,7 @@ public static partial class OAuthHelper
                                         case WebExceptionStatus.KeepAliveFailure:
                                             DraritixTrace.WriteLine(owner, executionOptions,
                                                 $"Web server keep alive failure without HTTP payload occurred at {nativeRequestStartUtc} UTC when executing OAuth request:", "itgenoah043",
-                                                LoggingLevel.ERROR, dataProviderTags: LoggingTags.OAuthTags);
+                                                LoggingLevel.Error, dataProviderTags: LoggingTags.OAuthTags);
 
                                             errorCode = "itgenoah030";
 
@@ -256,7 +256,7 @@ public static partial class OAuthHelper
                                         case WebExceptionStatus.SecureChannelFailure:
                                             DraritixTrace.WriteLine(owner, executionOptions,
                                                 $"Web server secure channel failure without HTTP payload occurred at {nativeRequestStartUtc} UTC when executing OAuth request:", "itgenoah069",
-                                                LoggingLevel.ERROR, dataProviderTags: LoggingTags.OAuthTags);
+                                                LoggingLevel.Error, dataProviderTags: LoggingTags.OAuthTags);
 
                                             errorCode = "itgenoah070";
                                             break;
@@ -270,7 +270,7 @@ public static partial class OAuthHelper
                                 {
                                     DraritixTrace.WriteLine(owner, executionOptions,
                                         $"Web server internal server error '{httpEx.TransportStatus}' without HTTP payload occurred at {nativeRequestStartUtc} UTC when executing OAuth request. No payload.", "itgenoah044",
-                                        LoggingLevel.ERROR, dataProviderTags: LoggingTags.OAuthTags);
+                                        LoggingLevel.Error, dataProviderTags: LoggingTags.OAuthTags);
 
                                     errorCode = "itgenoah031";
                                 }
@@ -375,7 +375,7 @@ public static partial class OAuthHelper
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Acquired a new refresh token '{HttpHelper.AnonymizeToken(owner, executionOptions, refreshTokenNew)}'.", "itgenoah045",
-                        LoggingLevel.DEBUGGING, dataProviderTags: LoggingTags.OAuthTags);
+                        LoggingLevel.Debug, dataProviderTags: LoggingTags.OAuthTags);
                 }
 
                 // The expiry is counted from the moment before the request was sent, not from when

@@ -1,7 +1,6 @@
 namespace Draritix.Data
 {
     using Draritix.Basics;
-    using Draritix.Data.Internal;
     using Newtonsoft.Json.Linq;
     using System;
     using System.Collections.Generic;
@@ -110,7 +109,7 @@ namespace Draritix.Data
 
                 // Both the URL and the refresh token are anonymized before tracing, and the line
                 // is written through the sensitive-trace path.
-                DraritixTrace.WriteSensitiveLine(owner, executionOptions, $"Retrieve access token using refresh token from OAuth URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, tokenUrl)}' using refresh token '{HttpHelper.AnonymizeToken(owner, executionOptions, refreshToken)}'.", "itgenoah130", LoggingLevel.DETAILED);
+                DraritixTrace.WriteSensitiveLine(owner, executionOptions, $"Retrieve access token using refresh token from OAuth URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, tokenUrl)}' using refresh token '{HttpHelper.AnonymizeToken(owner, executionOptions, refreshToken)}'.", "itgenoah130", LoggingLevel.Debug);
 
                 var nameValueCollection = new Dictionary<string, string>(4);
                 nameValueCollection.AddSafe(owner, executionOptions, "grant_type", "refresh_token");
@@ -141,7 +140,7 @@ namespace Draritix.Data
                 // These differ as soon as a value contains non-ASCII characters.
                 webRequest.ContentLength = postBytes.Length;
 
-                DraritixTrace.WriteLine(owner, executionOptions, $@"Get access_token and new refresh_token on '{tokenUrl}' for client ID '{clientId}'.", "itgenoah131", LoggingLevel.DETAILED, logTags: LoggingTags.OAuthTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $@"Get access_token and new refresh_token on '{tokenUrl}' for client ID '{clientId}'.", "itgenoah131", LoggingLevel.Debug, logTags: LoggingTags.OAuthTags);
 
                 // Write the request to the token URL.
                 var headCheckPerformedLastAtUtc = DateTime.UtcNow;
@@ -246,17 +245,17 @@ namespace Draritix.Data
                                             // The timestamp is the moment the request was sent,
                                             // not when the timeout fired. The reported time is
                                             // therefore earlier by up to the configured timeout.
-                                            DraritixTrace.WriteLine(owner, executionOptions, $"Web server gateway timeout error without HTTP payload occurred at {headCheckPerformedLastAtUtc.ToString(@"dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} UTC when executing OAuth request (timeout {timeout:N0} ms):", "itgenoah134", LoggingLevel.ERROR, effectiveTimeoutInMilliseconds: timeout, logTags: LoggingTags.OAuthTags);
+                                            DraritixTrace.WriteLine(owner, executionOptions, $"Web server gateway timeout error without HTTP payload occurred at {headCheckPerformedLastAtUtc.ToString(@"dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} UTC when executing OAuth request (timeout {timeout:N0} ms):", "itgenoah134", LoggingLevel.Error, effectiveTimeoutInMilliseconds: timeout, logTags: LoggingTags.OAuthTags);
                                             codeLocal = "itgenoah145";
                                             break;
 
                                         case WebExceptionStatus.KeepAliveFailure:
-                                            DraritixTrace.WriteLine(owner, executionOptions, $"Web server keep alive failure without HTTP payload occurred at {headCheckPerformedLastAtUtc} UTC when executing OAuth request:", "itgenoah135", LoggingLevel.ERROR, logTags: LoggingTags.OAuthTags);
+                                            DraritixTrace.WriteLine(owner, executionOptions, $"Web server keep alive failure without HTTP payload occurred at {headCheckPerformedLastAtUtc} UTC when executing OAuth request:", "itgenoah135", LoggingLevel.Error, logTags: LoggingTags.OAuthTags);
                                             codeLocal = "itgenoah146";
                                             break;
 
                                         case WebExceptionStatus.SecureChannelFailure:
-                                            DraritixTrace.WriteLine(owner, executionOptions, $"Web server secure channel failure without HTTP payload occurred at {headCheckPerformedLastAtUtc} UTC when executing OAuth request:", "itgenoah136", LoggingLevel.ERROR, logTags: LoggingTags.OAuthTags);
+                                            DraritixTrace.WriteLine(owner, executionOptions, $"Web server secure channel failure without HTTP payload occurred at {headCheckPerformedLastAtUtc} UTC when executing OAuth request:", "itgenoah136", LoggingLevel.Error, logTags: LoggingTags.OAuthTags);
                                             codeLocal = "itgenoah147";
                                             break;
 
@@ -264,7 +263,7 @@ namespace Draritix.Data
                                         // one message code. The status name is still written into
                                         // the trace line.
                                         default:
-                                            DraritixTrace.WriteLine(owner, executionOptions, $"Web server internal server error '{exWeb.TransportStatus}' without HTTP payload occurred at {headCheckPerformedLastAtUtc} UTC when executing OAuth request. No payload.", "itgenoah137", LoggingLevel.ERROR, logTags: LoggingTags.OAuthTags);
+                                            DraritixTrace.WriteLine(owner, executionOptions, $"Web server internal server error '{exWeb.TransportStatus}' without HTTP payload occurred at {headCheckPerformedLastAtUtc} UTC when executing OAuth request. No payload.", "itgenoah137", LoggingLevel.Error, logTags: LoggingTags.OAuthTags);
                                             codeLocal = "itgenoah148";
                                             break;
                                     }
@@ -350,7 +349,7 @@ namespace Draritix.Data
 
                     if (!string.IsNullOrEmpty(refreshTokenNew))
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, "Acquired a new refresh token.", "itgenoah143", LoggingLevel.DETAILED, logTags: LoggingTags.OAuthTags);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Acquired a new refresh token.", "itgenoah143", LoggingLevel.Debug, logTags: LoggingTags.OAuthTags);
                     }
 
                     parsedQueryString.AllKeys.WhereNotNullOrEmpty().Select(b => (b, parsedQueryString[b])).ToDictionarySafe(owner, executionOptions, kvp => kvp.Item1, kvp => kvp.Item2);

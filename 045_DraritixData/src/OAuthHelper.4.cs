@@ -126,7 +126,7 @@ namespace Draritix.Data
 
                 // Both the URL and the token are anonymized here because this line goes to the
                 // sensitive trace.
-                DraritixTrace.WriteSensitiveLine(owner, executionOptions, $"Retrieve access token using refresh token from OAuth URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, tokenUrl, false)}' using refresh token '{HttpHelper.AnonymizeToken(owner, executionOptions, refreshToken)}'.", "itgenoah150", LoggingLevel.Informational, null, null, null);
+                DraritixTrace.WriteSensitiveLine(owner, executionOptions, $"Retrieve access token using refresh token from OAuth URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, tokenUrl, false)}' using refresh token '{HttpHelper.AnonymizeToken(owner, executionOptions, refreshToken)}'.", "itgenoah150", LoggingLevel.Info, null, null, null);
 
                 // The body holds only the grant type and the refresh token. The client credentials
                 // go in the Authorization header instead.
@@ -172,7 +172,7 @@ namespace Draritix.Data
 
                 // Unlike the sensitive line above, this trace shows the token URL and client ID as
                 // they are; no secret is included.
-                DraritixTrace.WriteLine(owner, executionOptions, $"Get access_token and new refresh_token on '{tokenUrl}' for client ID '{clientId}'.", "itgenoah151", LoggingLevel.Informational, tags: LoggingTags.OAuthTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Get access_token and new refresh_token on '{tokenUrl}' for client ID '{clientId}'.", "itgenoah151", LoggingLevel.Info, tags: LoggingTags.OAuthTags);
                 // begin is the shared start time for the logs, for the result and for computing
                 // the expiry.
                 var begin = DateTime.UtcNow;
@@ -533,7 +533,7 @@ namespace Draritix.Data
                     
                     if (!string.IsNullOrEmpty(newRefreshToken))
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Acquired a new refresh token.", "itgenoah167", LoggingLevel.Informational, tags: LoggingTags.OAuthTags);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Acquired a new refresh token.", "itgenoah167", LoggingLevel.Info, tags: LoggingTags.OAuthTags);
                     }
 
                     // expires_in is optional in the response. Without it the expiry in the result

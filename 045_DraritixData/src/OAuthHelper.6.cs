@@ -100,7 +100,7 @@ public static partial class OAuthHelper
             }
 
             // The URL is anonymized before being traced.
-            DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve access token using client credentials from OAuth URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, tokenUrl, false)}' using client ID '{clientId}'.", "itgenoah046", LoggingLevel.Information, tags: LoggingTags.OAuthTags);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve access token using client credentials from OAuth URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, tokenUrl, false)}' using client ID '{clientId}'.", "itgenoah046", LoggingLevel.Info, tags: LoggingTags.OAuthTags);
 
             // OAuth 2.0 client credentials POST body (RFC 6749 §4.4.2)
             var oauthBodyParameters = new Dictionary<string, string>(4);
@@ -131,7 +131,7 @@ public static partial class OAuthHelper
             // stream is opened.
             oauthResultRequest.ContentLength = oauthPostData.Length;
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Get OAuth access_token on '{tokenUrl}'.", "itgenoah047", LoggingLevel.Information, tags: LoggingTags.OAuthTags);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Get OAuth access_token on '{tokenUrl}'.", "itgenoah047", LoggingLevel.Info, tags: LoggingTags.OAuthTags);
 
             // The timestamp is taken before the body is written, so the returned time marks when
             // the request started, not when the response arrived. The native call logs use it as

@@ -166,7 +166,7 @@ public static partial class OAuthHelper
         executionOptions,
         $"Retrieve access token using client credentials from OAuth URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, tokenUrl, false)}' using client ID '{clientId}'.",
         "itgenoah087",
-        LoggingLevel.BUSINESS,
+        LoggingLevel.Info,
         LoggingTags: LoggingTags.OAuthTags);
 
       // Capacity 4 fits the three fixed pairs plus the optional scope.
@@ -212,7 +212,7 @@ public static partial class OAuthHelper
         executionOptions,
         "Get OAuth access_token on '" + tokenUrl + "'.",
         "itgenoah088",
-        LoggingLevel.BUSINESS,
+        LoggingLevel.Info,
         LoggingTags: LoggingTags.OAuthTags);
 
       // Taken after the request is built but before the body is written, so the logged duration
@@ -392,7 +392,7 @@ public static partial class OAuthHelper
                     executionOptions,
                     $"Web server gateway timeout error without HTTP payload occurred at {startedAt} UTC when executing OAuth request (timeout {timeoutMilliSecs:N0} ms):",
                     "itgenoah090",
-                    LoggingLevel.BUSINESS_WARNING,
+                    LoggingLevel.Warning,
                     TimeSpanFromMs: timeoutMilliSecs,
                     LoggingTags: LoggingTags.OAuthTags);
 
@@ -404,7 +404,7 @@ public static partial class OAuthHelper
                     executionOptions,
                     $"Web server keep alive failure without HTTP payload occurred at {startedAt} UTC when executing OAuth request:",
                     "itgenoah092",
-                    LoggingLevel.BUSINESS_WARNING,
+                    LoggingLevel.Warning,
                     LoggingTags: LoggingTags.OAuthTags);
 
                   completionCode = "itgenoah093";
@@ -415,7 +415,7 @@ public static partial class OAuthHelper
                     executionOptions,
                     $"Web server internal server error without HTTP payload occurred at {startedAt} UTC when executing OAuth request. No payload.",
                     "itgenoah094",
-                    LoggingLevel.BUSINESS_WARNING,
+                    LoggingLevel.Warning,
                     LoggingTags: LoggingTags.OAuthTags);
 
                   completionCode = "itgenoah095";

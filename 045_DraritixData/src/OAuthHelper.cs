@@ -88,7 +88,7 @@ namespace Draritix.Data{
           executionOptions,
           $"Get OAuth access_token and refresh_token on '{tokenUrl}'.",
           "itgenoah108",
-          LoggingLevel.Verbose,
+          LoggingLevel.Debug,
           null, null, null, null,
           LoggingTags.OAuthTags,
           null, null, null, null, null,

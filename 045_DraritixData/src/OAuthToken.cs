@@ -100,7 +100,7 @@ public class OAuthToken
       $"Created {ProviderName} OAuth token with value '{tokenValueRepresentation}' of type '{Type.Description}' expiring {ExpiresUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC), for client ID '{ClientId}'.",
 #pragma warning restore CA1863
       "itgenoan006",
-      LoggingLevel.DebugItem,
+      LoggingLevel.Debug,
       tags: LoggingTags.OAuthTags);
 
     // Only access tokens are decoded; authorization codes and refresh tokens never fill JwtToken.

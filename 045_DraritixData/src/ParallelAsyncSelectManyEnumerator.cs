@@ -416,7 +416,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
 
         this.sqlExecutionStep?.Gauges.RegisterWorkToDo (owner, executionOptions, sources.Count, numberOfReaders, outputCacheSizeMax);
 
-        DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: init.", "itgenpmr082", LoggingLevel.Parallely, tags: LoggingTags.Threading, propertyValues: numberOfReaders);
+        DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: init.", "itgenpmr082", LoggingLevel.Debug, tags: LoggingTags.Threading, propertyValues: numberOfReaders);
     }
 
     int IConsumerBufferFullEvents.CurrentDataBufferCount => outputCache.Count;
@@ -498,7 +498,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
         if (internalCancellationToken.IsCancellationRequested)
         {
             DraritixTrace.WriteLine (owner, executionOptions, identifierText + ": Internal cancellation on reading data.",
-                "itgenpmr061", LoggingLevel.Parallely,
+                "itgenpmr061", LoggingLevel.Debug,
                 partitionCode: partitionCode,
                 propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt]);
 
@@ -566,7 +566,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
         if (internalCancellationToken.IsCancellationRequested)
         {
             DraritixTrace.WriteLine (owner, executionOptions, identifierText + ": Internal cancellation on reading data.",
-                "itgenpmr062", LoggingLevel.Parallely, partitionCode: partitionCode, propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
+                "itgenpmr062", LoggingLevel.Debug, partitionCode: partitionCode, propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
 
             return;
         }
@@ -611,7 +611,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 if (internalCancellationToken.IsCancellationRequested)
                 {
                     DraritixTrace.WriteLine (owner, executionOptions, identifierText + ": Internal cancellation on reading data.",
-                        "itgenpmr057", LoggingLevel.Parallely, partitionCode: partitionCode, tags: LoggingTags.Threading, propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
+                        "itgenpmr057", LoggingLevel.Debug, partitionCode: partitionCode, tags: LoggingTags.Threading, propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
 
                     return;
                 }
@@ -652,7 +652,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                     if (internalCancellationToken.IsCancellationRequested)
                     {
                         DraritixTrace.WriteLine (owner, executionOptions, identifierText + ": Internal cancellation on reading data.",
-                            "itgenpmr058", LoggingLevel.Parallely, partitionCode: partitionCode, tags: LoggingTags.Threading, propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
+                            "itgenpmr058", LoggingLevel.Debug, partitionCode: partitionCode, tags: LoggingTags.Threading, propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
 
                         return;
                     }
@@ -728,7 +728,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                         if (prevReadCumulativeSleepMs % 10000 > 5000)
                         {
                             DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cumulative spin-avoiding sleep of {readCumulativeSleepMs:N0} ms on reading data after sleeping {readTimeoutMs} ms to avoid overfilling the output cache with size {outputCache.Count:N0} rows and desired maximum size of {outputCacheSizeMax:N0} rows.",
-                                "itgenpmr030", LoggingLevel.Parallely, partitionCode: partitionCode, tags: LoggingTags.Threading, propertyValues: [readTimeoutMs, readCumulativeSleepMs, numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt, outputCache.Count, outputCacheSizeMax]);
+                                "itgenpmr030", LoggingLevel.Debug, partitionCode: partitionCode, tags: LoggingTags.Threading, propertyValues: [readTimeoutMs, readCumulativeSleepMs, numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt, outputCache.Count, outputCacheSizeMax]);
                         }
                     }
                 }
@@ -795,14 +795,14 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 : "the consumer stopped";
 
             DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Reading ended since {cause}: {exCancelled.GetType ().FullName}: {exCancelled.Message}",
-                "itgenpmr107", LoggingLevel.Parallely,
+                "itgenpmr107", LoggingLevel.Debug,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
                 propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt, cause]);
         }
         catch (ObjectDisposedException exObjectDisposed)
         {
-            DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cancelling reading in parallel due to exception: {exObjectDisposed}. Category {externalCancellationTokenCategory}.", "itgenpmr031", LoggingLevel.Exceptional,
+            DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cancelling reading in parallel due to exception: {exObjectDisposed}. Category {externalCancellationTokenCategory}.", "itgenpmr031", LoggingLevel.Failure,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
                 propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
@@ -819,7 +819,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
         }
         catch (InvalidOperationException exInvalidOperation)
         {
-            DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cancelling reading in parallel due to exception: {exInvalidOperation}. Category {externalCancellationTokenCategory}.", "itgenpmr032", LoggingLevel.Exceptional,
+            DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cancelling reading in parallel due to exception: {exInvalidOperation}. Category {externalCancellationTokenCategory}.", "itgenpmr032", LoggingLevel.Failure,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
                 propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
@@ -836,7 +836,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
         }
         catch (Exception ex)
         {
-            DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Exception reading in parallel: {ex}. Category {externalCancellationTokenCategory}.", "itgenpmr033", LoggingLevel.Communication,
+            DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Exception reading in parallel: {ex}. Category {externalCancellationTokenCategory}.", "itgenpmr033", LoggingLevel.Debug,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
                 propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
@@ -1255,14 +1255,14 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 : "the consumer stopped";
 
             DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Reading ended since {cause}: {ex.GetType ().FullName}: {ex.Message}",
-                "itgenpmr107", LoggingLevel.Parallely,
+                "itgenpmr107", LoggingLevel.Debug,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
                 propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt, cause]);
         }
         else if (ex is ObjectDisposedException)
         {
-            DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cancelling reading in parallel due to exception: {ex}. Category {externalCancellationTokenCategory}.", "itgenpmr031", LoggingLevel.Exceptional,
+            DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cancelling reading in parallel due to exception: {ex}. Category {externalCancellationTokenCategory}.", "itgenpmr031", LoggingLevel.Failure,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
                 propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
@@ -1277,7 +1277,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
         }
         else if (ex is InvalidOperationException)
         {
-            DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cancelling reading in parallel due to exception: {ex}. Category {externalCancellationTokenCategory}.", "itgenpmr032", LoggingLevel.Exceptional,
+            DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cancelling reading in parallel due to exception: {ex}. Category {externalCancellationTokenCategory}.", "itgenpmr032", LoggingLevel.Failure,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
                 propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
@@ -1292,7 +1292,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
         }
         else
         {
-            DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Exception reading in parallel: {ex}. Category {externalCancellationTokenCategory}.", "itgenpmr033", LoggingLevel.Communication,
+            DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Exception reading in parallel: {ex}. Category {externalCancellationTokenCategory}.", "itgenpmr033", LoggingLevel.Debug,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
                 propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
@@ -1392,7 +1392,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
             {
                 // Ended by the cancellation it raises itself.
                 DraritixTrace.WriteLine (owner, readOnConsumerExecutionOptions ?? executionOptions, $"PA #{enumeratorId:N0}: Reading ended since the consumer stopped: {exOnEnumeratorDispose.GetType ().FullName}: {exOnEnumeratorDispose.Message}",
-                    "itgenpmr107", LoggingLevel.Parallely,
+                    "itgenpmr107", LoggingLevel.Debug,
                     tags: LoggingTags.Threading,
                     propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, 0, sources.Count, readOnConsumerRows, "the consumer stopped"]);
             }
@@ -1578,7 +1578,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
         var dataDescription = exceptionRaised == null
             ? $"PA #{enumeratorId:N0}: Disposing without problems raised."
             : $"PA #{enumeratorId:N0}: Disposing. Exception raised: {exceptionRaised}.";
-        DraritixTrace.WriteLine (owner, executionOptions, dataDescription, "itgenpmr067", LoggingLevel.Parallely, tags: LoggingTags.Threading);
+        DraritixTrace.WriteLine (owner, executionOptions, dataDescription, "itgenpmr067", LoggingLevel.Debug, tags: LoggingTags.Threading);
 
         // Cancelled before the read on the consumer is ended: EndReadOnConsumerAfterCancellation
         // tells its own disposal failures apart by this cancellation, and the readers stop on it.
@@ -1633,7 +1633,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 // should be ignored. They might be due to the aborting itself.
                 if (exceptionRaised != null)
                 {
-                    DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Ignoring exceptions on disposal of parallel enumerator. Exceptions: {oneException}. Category {externalCancellationTokenCategory}.", "itgenpmr036", LoggingLevel.Communication);
+                    DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Ignoring exceptions on disposal of parallel enumerator. Exceptions: {oneException}. Category {externalCancellationTokenCategory}.", "itgenpmr036", LoggingLevel.Debug);
                 }
                 else
                 {
@@ -1642,13 +1642,13 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
             }
             else
             {
-                DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: No exception to raise on the producers on disposal of parallel enumerator. Category {externalCancellationTokenCategory}.", "itgenpmr074", LoggingLevel.Parallely, tags: LoggingTags.Threading);
+                DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: No exception to raise on the producers on disposal of parallel enumerator. Category {externalCancellationTokenCategory}.", "itgenpmr074", LoggingLevel.Debug, tags: LoggingTags.Threading);
             }
 
             dataDescription = exceptionRaised == null
                 ? $"PA #{enumeratorId:N0}: Disposing without problems raised."
                 : $"PA #{enumeratorId:N0}: Disposing. Exception raised: {exceptionRaised}.";
-            DraritixTrace.WriteLine (owner, executionOptions, dataDescription, "itgenpmr068", LoggingLevel.Parallely, tags: LoggingTags.Threading);
+            DraritixTrace.WriteLine (owner, executionOptions, dataDescription, "itgenpmr068", LoggingLevel.Debug, tags: LoggingTags.Threading);
         }
         finally
         {
@@ -1666,7 +1666,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                     executionOptions,
                     $"PA #{enumeratorId:N0}: {producerTasksRunning.Length:N0} readers still running {DISPOSE_WORKER_WAIT_TIMEOUT_MS:N0} ms after the cancellation; the cancellation token source is released when the last one ends.",
                     "itgenpmr109",
-                    LoggingLevel.Communication,
+                    LoggingLevel.Debug,
                     tags: LoggingTags.Threading,
                     propertyValues: [producerTasksRunning.Length]);
 
@@ -1703,7 +1703,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 executionOptions,
                 $"PA #{enumeratorId:N0}: Ignoring exceptions of {exceptionsRaised.Length:N0} readers which ended after disposal. Exceptions: {ErrorConstants.SimplifyAggregateExceptions (owner, executionOptions, exceptionsRaised)}. Category {externalCancellationTokenCategory}.",
                 "itgenpmr111",
-                LoggingLevel.Communication,
+                LoggingLevel.Debug,
                 tags: LoggingTags.Threading,
                 propertyValues: [exceptionsRaised.Length]);
         }
@@ -1724,7 +1724,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 executionOptions,
                 $"PA #{enumeratorId:N0}: releasing the cancellation token source failed with: {ex}. Continue disposing.",
                 messageCode,
-                LoggingLevel.Communication,
+                LoggingLevel.Debug,
                 tags: LoggingTags.ExceptionHandlingTags);
         }
     }
@@ -1906,7 +1906,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                     executionOptions,
                     $"PA #{enumeratorId:N0}: Internal cancellation on reading data.",
                     "itgenpmr066",
-                    LoggingLevel.Parallely,
+                    LoggingLevel.Debug,
                     tags: LoggingTags.Threading,
                     propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, numberOfTasksComplete]);
 
@@ -1920,7 +1920,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                     throw new DraritixSystemException (owner, executionOptions, "itgenpmr080", "Missing producers list.");
                 }
 
-                DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Detecting an error being raised. Exception: {exceptionRaised}. Category {externalCancellationTokenCategory}.", "itgenpmr075", LoggingLevel.Parallely, tags: LoggingTags.Threading);
+                DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Detecting an error being raised. Exception: {exceptionRaised}. Category {externalCancellationTokenCategory}.", "itgenpmr075", LoggingLevel.Debug, tags: LoggingTags.Threading);
 
                 #pragma warning disable ERP022
                 // A cancellation from a reader becomes the user cancellation message only when an
@@ -1970,13 +1970,13 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
 
                 if (producerExceptions.Length > 0)
                 {
-                    DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Detected {producerExceptions.Length:N0} producers to be having an exception. {numberOfCompletedTasks:N0} producers completed of total {producers.Count:N0}. Category {externalCancellationTokenCategory}.", "itgenpmr076", LoggingLevel.Parallely, tags: LoggingTags.Threading);
+                    DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Detected {producerExceptions.Length:N0} producers to be having an exception. {numberOfCompletedTasks:N0} producers completed of total {producers.Count:N0}. Category {externalCancellationTokenCategory}.", "itgenpmr076", LoggingLevel.Debug, tags: LoggingTags.Threading);
 
                     ErrorConstants.ThrowOneOrMoreExceptions (owner, executionOptions, producerExceptions);
                 }
                 else
                 {
-                    DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: No failed producers detected. {numberOfCompletedTasks:N0} producers completed of total {producers.Count:N0}. Category {externalCancellationTokenCategory}.", "itgenpmr077", LoggingLevel.Parallely, tags: LoggingTags.Threading, propertyValues: numberOfCompletedTasks);
+                    DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: No failed producers detected. {numberOfCompletedTasks:N0} producers completed of total {producers.Count:N0}. Category {externalCancellationTokenCategory}.", "itgenpmr077", LoggingLevel.Debug, tags: LoggingTags.Threading, propertyValues: numberOfCompletedTasks);
 
                     // With no faulted producer, the stored exception itself is raised.
                     throw exceptionRaised;
@@ -2044,7 +2044,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                     continue;
                 }
 
-                DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Stop processing data: the producers have no more rows and all rows have been forwarded by the readers.", "itgenpmr078", LoggingLevel.Parallely,
+                DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Stop processing data: the producers have no more rows and all rows have been forwarded by the readers.", "itgenpmr078", LoggingLevel.Debug,
                     tags: LoggingTags.Threading,
                     propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, numberOfTasksComplete]);
 
@@ -2072,7 +2072,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
             if (SHOW_DEBUG_INFO)
             {
                 DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Delayed execution after full rotation by {timeoutMs:N0} ms. Now increase the delay.",
-                    "itgenpmr039", LoggingLevel.Parallely,
+                    "itgenpmr039", LoggingLevel.Debug,
                     tags: LoggingTags.Threading,
                     propertyValues: [timeoutMs, numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, msConsecutiveNoData, numberOfConsecutiveNoData, dequeueCnt]);
             }
@@ -2108,7 +2108,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 if (prevCumulativeSleepMs % 10000 > 5000)
                 {
                     DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Cumulative spin-avoiding sleep of {timeoutMs:N0} ms on enumerable, cumulative sleep {cumulativeSleepMs:N0} ms.",
-                        "itgenpmr040", LoggingLevel.Parallely, tags: LoggingTags.Threading, propertyValues: [timeoutMs, cumulativeSleepMs, numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, msConsecutiveNoData, numberOfConsecutiveNoData, dequeueCnt, numberOfTasksComplete, sources.Count, producers.Count, sourceQueue.Count]);
+                        "itgenpmr040", LoggingLevel.Debug, tags: LoggingTags.Threading, propertyValues: [timeoutMs, cumulativeSleepMs, numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, msConsecutiveNoData, numberOfConsecutiveNoData, dequeueCnt, numberOfTasksComplete, sources.Count, producers.Count, sourceQueue.Count]);
                 }
             }
         }

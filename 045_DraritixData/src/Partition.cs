@@ -129,12 +129,12 @@ public class Partition
             }
 
             // A company country outside the service area mapping is only traced, at
-            // LoggingLevel.None, and construction continues. The owner company country gets the
+            // LoggingLevel.Failure, and construction continues. The owner company country gets the
             // stricter treatment at 131.
             if (!String.IsNullOrEmpty(companyCountry)
                 && !CountryInfo.ServiceAreaCountriesMapping.TryGetValue(companyCountry, out _))
             {
-                const LoggingLevel loggingLevel = LoggingLevel.None;
+                const LoggingLevel loggingLevel = LoggingLevel.Failure;
 
                 string userMessage =
                     StringifyFormat.FormatSafe(TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_ptn004_msg_par1"), companyCountry);
@@ -259,7 +259,7 @@ public class Partition
                 Statistics = partitionStatistics;
             }
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Registered partition '{Code}' for '{Name}' ({OwnerCompanyName}, {CompanyCountry}, {_isSelected}, {IsArchived})", "itgenptn015", LoggingLevel.Verbose, code: Code);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Registered partition '{Code}' for '{Name}' ({OwnerCompanyName}, {CompanyCountry}, {_isSelected}, {IsArchived})", "itgenptn015", LoggingLevel.Debug, code: Code);
         }
         catch (Exception ex)
         {
@@ -836,7 +836,7 @@ public class Partition
         // same value never touch the collection.
         if (value != _isSelected)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Change selection of partition '{Code}' from {_isSelected} to {value}.", "itgenptn014", LoggingLevel.Verbose, value: ObjectId.ToString(), code: Code, name: originCode);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Change selection of partition '{Code}' from {_isSelected} to {value}.", "itgenptn014", LoggingLevel.Debug, value: ObjectId.ToString(), code: Code, name: originCode);
 
             // The flag is updated before the collection is told, so the collection already sees
             // the new state when it registers or deregisters this partition.

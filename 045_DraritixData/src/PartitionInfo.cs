@@ -112,7 +112,7 @@ namespace Draritix.Data
             }
 
             // Some traceability.
-            DraritixTrace.WriteLine(owner, executionOptions, $"Create partition information container on {Provider.Name} with {DefaultPartitions?.Length:N0} default partitions out of {Partitions.Count:N0} partitions.", "itgenpio008", LoggingLevel.Detailed, null, ObjectId.ToString(), null, Partitions.Count);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Create partition information container on {Provider.Name} with {DefaultPartitions?.Length:N0} default partitions out of {Partitions.Count:N0} partitions.", "itgenpio008", LoggingLevel.Debug, null, ObjectId.ToString(), null, Partitions.Count);
         }
 
 

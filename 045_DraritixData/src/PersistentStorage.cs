@@ -13,7 +13,7 @@ namespace Draritix.Data;
 /// </summary>
 [JsonDocumentation("Storage of key/value entries persisted to a file: the entries themselves (inherited from 'StorageEntryCollection'), the file they are backed by, and its compression.", Title = "Persistent Storage", AvailableSince = "17.32")]
 public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
-    where T : IStorageEntry<V>
+    where T : StorageEntry<V>
 {
   /// <summary>
   /// Path of the file this storage is persisted to and loaded from. Absent means
@@ -131,7 +131,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
           executionOptions,
           StringifyFormat.FormatSafe("Saved information with {0:N0} keys of type '{1}' and entries with value of type '{2}' to '{3}' with compression level {4}.", Count, typeof(K).Name, typeof(V).Name, BackingFileName, CompressionLevel),
           "itgenpse230",
-          LoggingLevel.Verbose,
+          LoggingLevel.Debug,
           rowsAffected: Count);
       }
       else
@@ -141,7 +141,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
           executionOptions,
           "There is no backing file specified. The cache will not be made persistent.",
           "itgenpse231",
-          LoggingLevel.Verbose);
+          LoggingLevel.Debug);
       }
     }
     catch (Exception e)
@@ -180,7 +180,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
         executionOptions,
         StringifyFormat.FormatSafe("When it exists, load information from file '{0}'", fileName),
         "itgenpse232",
-        LoggingLevel.Verbose);
+        LoggingLevel.Debug);
 
       if (owner.CheckFileExists(executionOptions, fileName))
       {
@@ -203,7 +203,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
           executionOptions,
           $"Contents were compressed: {result}.",
           "itgenpse235",
-          LoggingLevel.Verbose);
+          LoggingLevel.Debug);
 
         var asString =
           decompressedStorageData != null
@@ -278,7 +278,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
           executionOptions,
           StringifyFormat.FormatSafe("Loaded information with {0:N0} keys of type '{1}' and entries with value of type '{2}' from '{3}'.", result2.Count, typeof(K).Name, typeof(V).Name, fileName),
           "itgenpse233",
-          LoggingLevel.Verbose,
+          LoggingLevel.Debug,
           rowsAffected: result2.Count);
 
         return
@@ -291,7 +291,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
           executionOptions,
           StringifyFormat.FormatSafe("Created empty information of type '{0}' and entries with value of type '{1}' for storage in '{2}'.", typeof(K).Name, typeof(V).Name, fileName),
           "itgenpse234",
-          LoggingLevel.Verbose);
+          LoggingLevel.Debug);
 
         return
           Activator.CreateInstance(typeof(G), fileName, minimumLifetimeBeforePurgeSec)

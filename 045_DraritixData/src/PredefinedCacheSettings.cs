@@ -1,6 +1,4 @@
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
-using Environment = Draritix.Basics.Helpers.Environment;
 
 namespace Draritix.Data;
 
@@ -36,20 +34,20 @@ public class PredefinedCacheSettings
         new PredefinedCacheSettings(false, false, null,
                                     true, true,
                                     null, null, true,
-                                    Environment.GetIncrementalDataFolder(globalStateConstructor, Eo), null,
+                                    Helpers.Environment.GetIncrementalDataFolder(globalStateConstructor, Eo), null,
                                     null, false, null);
 
     public static readonly PredefinedCacheSettings AllUserPermanentSettings =
         new PredefinedCacheSettings(false, false, null,
                                     true, true,
                                     null, null, true,
-                                    Environment.GetPermanentCacheFolder(globalStateConstructor, Eo), null,
+                                    Helpers.Environment.GetPermanentCacheFolder(globalStateConstructor, Eo), null,
                                     null, false, null);
     public static readonly PredefinedCacheSettings AllUserInmutableSettings =
         new PredefinedCacheSettings(false, false, null,
                                     true, true,
                                     null, null, true,
-                                    Environment.GetPermanentCacheFolder(globalStateConstructor, Eo), null,
+                                    Helpers.Environment.GetPermanentCacheFolder(globalStateConstructor, Eo), null,
                                     null, false, null);
     /// <summary>
     /// Turns off both disk retrieval and disk storage; memory caching is off as well.
@@ -65,7 +63,7 @@ public class PredefinedCacheSettings
         new PredefinedCacheSettings(true, true, null,
                                     true, true,
                                     null, null, true,
-                                    Environment.GetPermanentCacheFolder(globalStateConstructor, Eo), null,
+                                    Helpers.Environment.GetPermanentCacheFolder(globalStateConstructor, Eo), null,
                                     null, false, null);
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Text.RegularExpressions;
 using Draritix.Basics;
-using Ordinal = Draritix.Data.SqlUtility.Ordinal;
 
 namespace Draritix.Data;
 

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Draritix.Basics;
 using Newtonsoft.Json;
-using Ordinal = Draritix.Data.SqlUtility.Ordinal;
 
 namespace Draritix.Data;
 

@@ -19,5 +19,10 @@ public enum PreemptiveLoadKind
   Blobs,
 
   /// <summary>The readable metadata document of a model or control (not for compositions).</summary>
-  Metadata
+  Metadata,
+
+  /// <summary>
+  /// Wat geladen wordt: de gehele tabel.
+  /// </summary>
+  WholeTable
 }

@@ -1,19 +1,6 @@
 namespace Draritix.Data;
 
 /// <summary>
-/// Wat geladen wordt: de gehele tabel of een deel daarvan.
-/// </summary>
-public enum PreemptiveLoadKind
-{
-    WholeTable,
-
-    /// <summary>
-    /// Een deel van de tabel.
-    /// </summary>
-    PageSet
-}
-
-/// <summary>
 /// Hoe een tabel pre-emptive geladen wordt.
 /// </summary>
 public sealed class PreemptiveLoadSpecification

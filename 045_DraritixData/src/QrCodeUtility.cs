@@ -4,7 +4,8 @@ using System.IO;
 using Draritix.Basics;
 
 using SkiaSharp;
-using SkiaSharp.QrCode;
+using QRCoder;
+using static QRCoder.QRCodeGenerator;
 
 namespace Draritix.Data;
 
@@ -222,7 +223,7 @@ public static class QrCodeUtility
     using QRCodeGenerator qrGenerator = new();
 
     // A null preferred version is passed as -1, leaving the version to the generator.
-    using var qrCodeData = qrGenerator.CreateQrCode(text, errorCorrectionLevel, false, false, QRCodeGenerator.EciMode.Default, preferredVersion ?? -1, 4);
+    using var qrCodeData = qrGenerator.CreateQrCode(text, errorCorrectionLevel, false, false, QRCodeGenerator.EciMode.Default, preferredVersion ?? -1);
 
     // With no size given the image is 800 by 800; a single given dimension keeps its value and the
     // other becomes 800, so the image need not be square.
@@ -240,7 +241,7 @@ public static class QrCodeUtility
     using var canvas    = qrSurface.Canvas;
 
     // The QR code is drawn over the whole surface size.
-    canvas.Render(qrCodeData, info.Width, info.Height);
+    RenderModules(canvas, qrCodeData, info.Width, info.Height);
     using var image = qrSurface.Snapshot();
     // PNG encoding with quality 100; the bytes are copied into a MemoryStream and returned as an
     // array.
@@ -253,5 +254,29 @@ public static class QrCodeUtility
     var result = ms.ToArray();
 
     return result;
+  }
+  /// <summary>
+  /// Draws the dark modules of the QR code, quiet zone included, black on white over the whole canvas.
+  /// </summary>
+  private static void RenderModules(SKCanvas canvas, QRCodeData qrCodeData, int width, int height)
+  {
+    int modules = qrCodeData.ModuleMatrix.Count;
+    float moduleWidth = (float)width / modules;
+    float moduleHeight = (float)height / modules;
+
+    canvas.Clear(SKColors.White);
+
+    using var paint = new SKPaint { Color = SKColors.Black, IsAntialias = false, Style = SKPaintStyle.Fill };
+
+    for (int row = 0; row < modules; row++)
+    {
+      for (int column = 0; column < modules; column++)
+      {
+        if (qrCodeData.ModuleMatrix[row][column])
+        {
+          canvas.DrawRect(column * moduleWidth, row * moduleHeight, moduleWidth, moduleHeight, paint);
+        }
+      }
+    }
   }
 }

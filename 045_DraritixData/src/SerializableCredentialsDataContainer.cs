@@ -271,7 +271,7 @@ public class SerializableCredentialsDataContainer: DataContainer
         {
             // A licence exception is logged at information level and treated as not licensed, so
             // the check never throws it to the caller.
-            DraritixTrace.WriteLine(owner, executionOptions, $"Ignore license exception on test for Draritix Credentials Server connection of {Alias} with segment {DatabaseSegment}: {e}", "itgencsg019", LoggingLevel.Information);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Ignore license exception on test for Draritix Credentials Server connection of {Alias} with segment {DatabaseSegment}: {e}", "itgencsg019", LoggingLevel.Info);
 
             return false;
         }

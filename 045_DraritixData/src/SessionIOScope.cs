@@ -484,7 +484,7 @@ namespace Draritix.Data
                     executionOptions,
                     $"Announcing '{eventType}' of a session I/O failed with: {ex}.",
                     action,
-                    Draritix.Basics.LoggingLevel.Exception,
+                    Draritix.Basics.LoggingLevel.Error,
                     tags: LoggingTags.ExceptionHandlingTags);
             }
         }
@@ -537,7 +537,7 @@ namespace Draritix.Data
                     executionOptions,
                     $"Registering an incomplete session I/O failed with: {ex}.",
                     "itgenlss016",
-                    Draritix.Basics.LoggingLevel.Exception,
+                    Draritix.Basics.LoggingLevel.Error,
                     tags: LoggingTags.ExceptionHandlingTags);
             }
         }

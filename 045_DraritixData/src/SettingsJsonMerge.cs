@@ -170,7 +170,7 @@ namespace Draritix.Data
                         executionOptions,
                         "Settings changed by this program and by another one at the same time; this program wins for: " + string.Join(", ", conflicted) + ".",
                         "itgensjm002",
-                        LoggingLevel.Operational,
+                        LoggingLevel.Info,
                         null,
                         null,
                         null,
@@ -184,7 +184,7 @@ namespace Draritix.Data
                         executionOptions,
                         $"Kept {kept:N0} settings which another program changed in the meantime and this one did not.",
                         "itgensjm003",
-                        LoggingLevel.Trivial,
+                        LoggingLevel.Debug,
                         null,
                         null,
                         null,
@@ -202,7 +202,7 @@ namespace Draritix.Data
                     executionOptions,
                     $"The settings of another program could not be merged and are overwritten. {exception}",
                     "itgensjm004",
-                    LoggingLevel.Operational,
+                    LoggingLevel.Info,
                     responsibleCommandHandlerId: exception.GetNoExecutionOptionsHandlerId());
 
                 return jsonOurs;

@@ -382,14 +382,14 @@ public class SharedResultSetObjects
       // No sharing of objects done, so empty destructions are likely.
       if (_sTraceDestructEmpty)
       {
-        DraritixTrace.WriteLine(_globalStateForStaticTracing, _executionOptions, $"Destructing empty shared result set objects #SRT{ObjectId:N0}.", "itgensrt004", LoggingLevel.Trace, sourceObject: Name);
+        DraritixTrace.WriteLine(_globalStateForStaticTracing, _executionOptions, $"Destructing empty shared result set objects #SRT{ObjectId:N0}.", "itgensrt004", LoggingLevel.Debug, sourceObject: Name);
       }
     }
     else
     {
       if (_sTraceDestructColumnsWithSharing)
       {
-        DraritixTrace.WriteLine(_globalStateForStaticTracing, _executionOptions, $"Destructing shared result set objects #SRT{ObjectId:N0} with {StringsSharedCount:N0} shared strings ({StringsSharedLength:N0} bytes) and {ByteArraysSharedCount} shared byte arrays ({ByteArraySharedLength:N0} bytes).", "itgensrt005", LoggingLevel.Trace, sourceObject: Name);
+        DraritixTrace.WriteLine(_globalStateForStaticTracing, _executionOptions, $"Destructing shared result set objects #SRT{ObjectId:N0} with {StringsSharedCount:N0} shared strings ({StringsSharedLength:N0} bytes) and {ByteArraysSharedCount} shared byte arrays ({ByteArraySharedLength:N0} bytes).", "itgensrt005", LoggingLevel.Debug, sourceObject: Name);
       }
     }
   }
@@ -426,7 +426,7 @@ public class SharedResultSetObjects
 
     if (_sTraceConstruct)
     {
-      DraritixTrace.WriteLine(owner, executionOptions, $"Construct shared result set objects #SRT{ObjectId:N0}.", "itgensrt006", LoggingLevel.Trace, sourceObject: Name);
+      DraritixTrace.WriteLine(owner, executionOptions, $"Construct shared result set objects #SRT{ObjectId:N0}.", "itgensrt006", LoggingLevel.Debug, sourceObject: Name);
     }
 
     // With both destruct traces off the finalizer does nothing useful, so it is suppressed to
@@ -784,7 +784,7 @@ public class SharedResultSetObjects
         executionOptions,
         "Shared result set crosses large boundary for count.",
         "itgensrt015",
-        LoggingLevel.Trace,
+        LoggingLevel.Debug,
         null,
         Name,
         null,
@@ -815,7 +815,7 @@ public class SharedResultSetObjects
         executionOptions,
         "Shared result set crosses large boundary for size.",
         "itgensrt016",
-        LoggingLevel.Trace,
+        LoggingLevel.Debug,
         null,
         Name,
         null,
@@ -939,11 +939,11 @@ public class SharedResultSetObjects
       // "very large".
       if (valByteArray_L_length > 10000000)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Add large blob of {valByteArray_L_length:N0} bytes to shared result set #{ObjectId:N0} at MD5 '{md5AsHex}'.", "itgensrt007", LoggingLevel.Trace, null, Name, null, ( long ) valByteArray_L_length);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Add large blob of {valByteArray_L_length:N0} bytes to shared result set #{ObjectId:N0} at MD5 '{md5AsHex}'.", "itgensrt007", LoggingLevel.Debug, null, Name, null, ( long ) valByteArray_L_length);
       }
       else if (valByteArray_L_length > 1000000)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Add very large blob of {valByteArray_L_length:N0} bytes to shared result set #{ObjectId:N0} at MD5 '{md5AsHex}'.", "itgensrt008", LoggingLevel.Trace, null, Name, null, ( long ) valByteArray_L_length);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Add very large blob of {valByteArray_L_length:N0} bytes to shared result set #{ObjectId:N0} at MD5 '{md5AsHex}'.", "itgensrt008", LoggingLevel.Debug, null, Name, null, ( long ) valByteArray_L_length);
       }
 
       // New byte array
@@ -1032,7 +1032,7 @@ public class SharedResultSetObjects
       return;
     }
 
-    DraritixTrace.WriteLine(owner, executionOptions, ToString(), "itgensrt009", LoggingLevel.Trace, sourceObject: Name);
+    DraritixTrace.WriteLine(owner, executionOptions, ToString(), "itgensrt009", LoggingLevel.Debug, sourceObject: Name);
   }
 
   private long CorrectedB_tytes_SharingRatioPercentOriginal

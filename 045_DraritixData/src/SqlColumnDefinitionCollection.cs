@@ -596,7 +596,7 @@ public sealed class SqlColumnDefinitionCollection : IColumnDefinitionCollection
                     // underscores. The rename is made on a clone, so the column stored in this
                     // collection keeps its own name.
                     currentColumn = databaseColumn.Clone(owner, executionOptions, databaseColumn.Name.PadRight(databaseColumn.Name.Length + sameNameIndex, '_'));
-                    DraritixTrace.WriteLine(owner, executionOptions, $"End result prefixing field '{prefixedColumnName}' is '{currentColumn.Name}' (occurrence {sameNameIndex:N0}).", "itgenfrt007", LoggingLevel.Trace, occurrence: sameNameIndex);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"End result prefixing field '{prefixedColumnName}' is '{currentColumn.Name}' (occurrence {sameNameIndex:N0}).", "itgenfrt007", LoggingLevel.Debug, occurrence: sameNameIndex);
                 }
                 else
                 {

@@ -435,7 +435,7 @@ public static class TimebasedOnetimePasswordGenerator
                           , executionOptions
                           , $"Found a TOTP password match on slot {slot:N0}."
                           , "itgenoat012"
-                          , LoggingLevel.Verbose);
+                          , LoggingLevel.Debug);
 
           return true;
         }
@@ -445,7 +445,7 @@ public static class TimebasedOnetimePasswordGenerator
                       , executionOptions
                       , $"Found no matching TOTP password across {totalSlotsToTest:N0} additional slots ({previousSlotsToTest:N0} previous, {nextSlotsToTest:N0} next)."
                       , "itgenoat013"
-                      , LoggingLevel.Verbose
+                      , LoggingLevel.Debug
                       , null
                       , null
                       , null

@@ -146,7 +146,7 @@ public class XmlDatabaseColumnDefinition
     // counter is shared by every instance and is never reset.
     var counter = Interlocked.Increment(ref totalDefinitionCount);
 
-    DraritixTrace.WriteLine(owner, executionOptions, $"Creating XML database column #{counter:N0}. (1)", "itgenxdn003", LoggingLevel.Verbose);
+    DraritixTrace.WriteLine(owner, executionOptions, $"Creating XML database column #{counter:N0}. (1)", "itgenxdn003", LoggingLevel.Debug);
   }
 
   /// <summary>

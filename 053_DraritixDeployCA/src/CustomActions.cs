@@ -627,7 +627,7 @@ namespace Draritix.Deploy.CA
                 CustomerServiceUtility.LogMessage(
                     sessionState,
                     staticValues,
-                    LoggingLevel.INFORMATION,
+                    LoggingLevel.Info,
                     nonElevatedUserName,
                     officeUserInformation,
                     discoveredEmailAddresses,
@@ -1074,7 +1074,7 @@ namespace Draritix.Deploy.CA
                 CustomerServiceUtility.LogMessage(
                     sessionState,
                     sv,
-                    LoggingLevel.WARNING,
+                    LoggingLevel.Warning,
                     nonElevatedUserName,
                     nonElevatedOfficeUserInformation,
                     discoveredEmailAddresses,

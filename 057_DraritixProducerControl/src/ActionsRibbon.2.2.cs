@@ -134,7 +134,7 @@ namespace Draritix.Producer.Control
         // expected side effects of the cancellation.
         if (!StartupCancellationToken.IsCancellationRequested)
         {
-          ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex, false, null, true, null, LoggingLevel.Fatal);
+          ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex, false, null, true, null, LoggingLevel.Failure);
         }
       }
 

@@ -147,7 +147,7 @@ namespace Draritix.Producer.Control
 
                 if (Utility.Current.CheckConnection(owner, executionOptions, true, false))
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "Connection established.", "itgencrn050", null, null, null, null, LoggingLevel.Verbose);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Connection established.", "itgencrn050", null, null, null, null, LoggingLevel.Debug);
 
                     Workbook workbook      = A.C.A.Application.ActiveWorkbook;
                     bool     hasModel      = Utility.Current.IsDraritixControlModel(owner, executionOptions, workbook);
@@ -229,7 +229,7 @@ namespace Draritix.Producer.Control
                 }
                 else
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "Connection not established.", "itgencrn051", null, null, null, null, LoggingLevel.Verbose);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Connection not established.", "itgencrn051", null, null, null, null, LoggingLevel.Debug);
                 }
             }
             catch (Exception ex)
@@ -264,11 +264,11 @@ namespace Draritix.Producer.Control
 
                 if (Utility.Current.CheckConnection(owner, executionOptions, true, false))
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "Connection established.", "itgencrn052", null, null, null, null, LoggingLevel.Verbose);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Connection established.", "itgencrn052", null, null, null, null, LoggingLevel.Debug);
                 }
                 else
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "Connection not established.", "itgencrn053", null, null, null, null, LoggingLevel.Verbose);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Connection not established.", "itgencrn053", null, null, null, null, LoggingLevel.Debug);
                 }
 
                 // A refusal is reported through the error handler without throwing, so the user
@@ -451,7 +451,7 @@ namespace Draritix.Producer.Control
 
                 bool sliderMustBeExpanded = WorkbookHasModel;
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Handle repository slider click. Document has repository: {sliderMustBeExpanded}.", "itgencrn054", null, null, null, null, LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Handle repository slider click. Document has repository: {sliderMustBeExpanded}.", "itgencrn054", null, null, null, null, LoggingLevel.Debug);
 
                 // The button image records what the ribbon last showed; if it disagrees with the
                 // active workbook's actual state, stop rather than install over or remove the

@@ -35,7 +35,7 @@ namespace Draritix.Producer.Control
                     {
                         DraritixTrace.WriteLine(
                             owner, executionOptions, "Query Tool not licensed or no privileges on fenladex_querytool.", "itgencrn055",
-                            null, null, null, null, LoggingLevel.Information);
+                            null, null, null, null, LoggingLevel.Info);
                     }
                 }
                 else

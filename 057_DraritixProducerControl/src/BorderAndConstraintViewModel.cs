@@ -427,7 +427,7 @@ namespace Draritix.Producer.Control
                   null,
                   null,
                   null,
-                  LoggingLevel.Terse);
+                  LoggingLevel.Failure);
 
               value = DataContext.Current.Translations.fenladex_error;
             }
@@ -507,7 +507,7 @@ namespace Draritix.Producer.Control
                   null,
                   null,
                   null,
-                  LoggingLevel.Terse);
+                  LoggingLevel.Failure);
 
               value = DataContext.Current.Translations.fenladex_error;
             }

@@ -158,7 +158,7 @@ namespace Draritix.Producer.Control
 
             // Tracing and notifying happen outside the lock, so event handlers never run while
             // SyncRoot is held.
-            DraritixTrace.WriteLine(owner, executionOptions, string.Format("Abort of the calculation of Draritix formulas requested with reason '{0}'.", abortReason), "itgencab001", null, null, null, null, LoggingLevel.Information, null, null, null, null, null, null, abortReason.ToString());
+            DraritixTrace.WriteLine(owner, executionOptions, string.Format("Abort of the calculation of Draritix formulas requested with reason '{0}'.", abortReason), "itgencab001", null, null, null, null, LoggingLevel.Info, null, null, null, null, null, null, abortReason.ToString());
 
             try
             {
@@ -205,7 +205,7 @@ namespace Draritix.Producer.Control
 
             if (wasAbortRequested)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "The calculation of Draritix formulas has ended after an abort. The next calculation runs unhindered.", "itgencab003", null, null, null, null, LoggingLevel.Information, null, null, null, null, null, null, null);
+                DraritixTrace.WriteLine(owner, executionOptions, "The calculation of Draritix formulas has ended after an abort. The next calculation runs unhindered.", "itgencab003", null, null, null, null, LoggingLevel.Info, null, null, null, null, null, null, null);
             }
         }
 
@@ -469,7 +469,7 @@ namespace Draritix.Producer.Control
                     task.ContinueWith(
                         delegate(Task<T> completed)
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, string.Format("A retrieval which is no longer waited for failed with: {0}.", completed.Exception), "itgencab008", null, null, null, null, LoggingLevel.Verbose, LoggingTags.ExceptionHandlingTags, null, null, null, null, null);
+                            DraritixTrace.WriteLine(owner, executionOptions, string.Format("A retrieval which is no longer waited for failed with: {0}.", completed.Exception), "itgencab008", null, null, null, null, LoggingLevel.Debug, LoggingTags.ExceptionHandlingTags, null, null, null, null, null);
                         },
                         CancellationToken.None,
                         TaskContinuationOptions.OnlyOnFaulted,
@@ -494,7 +494,7 @@ namespace Draritix.Producer.Control
                 }
                 catch (OperationCanceledException)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, string.Format("A retrieval for a formula was ended before it finished, reason '{0}'.", _reason), "itgencab009", null, null, null, null, LoggingLevel.Information, null, null, null, null, null, null, null);
+                    DraritixTrace.WriteLine(owner, executionOptions, string.Format("A retrieval for a formula was ended before it finished, reason '{0}'.", _reason), "itgencab009", null, null, null, null, LoggingLevel.Info, null, null, null, null, null, null, null);
 
                     throw;
                 }
@@ -694,7 +694,7 @@ namespace Draritix.Producer.Control
                     // the field stays null and the failure flag prevents any further attempt.
                     _watchdogThread = thread;
 
-                    DraritixTrace.WriteLine(owner, executionOptions, "Started the watchdog which offers to end a lengthy calculation of Draritix formulas.", "itgencab010", null, null, null, null, LoggingLevel.Verbose, null, null, null, null, null, null, null);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Started the watchdog which offers to end a lengthy calculation of Draritix formulas.", "itgencab010", null, null, null, null, LoggingLevel.Debug, null, null, null, null, null, null, null);
                 }
                 catch (Exception e)
                 {
@@ -792,7 +792,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception e)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, string.Format("An observation of the watchdog for lengthy calculations failed with: {0}.", e), "itgencab013", null, null, null, null, LoggingLevel.Verbose, LoggingTags.ExceptionHandlingTags, null, null, null, null, null);
+                DraritixTrace.WriteLine(owner, executionOptions, string.Format("An observation of the watchdog for lengthy calculations failed with: {0}.", e), "itgencab013", null, null, null, null, LoggingLevel.Debug, LoggingTags.ExceptionHandlingTags, null, null, null, null, null);
             }
         }
 

@@ -116,7 +116,7 @@ namespace Draritix.Producer.Control
                     null,
                     null /*elapsedSeconds*/,
                     (long?)newList.Count,
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     null,
                     null,
                     objectDefinition.GetFullQualifiedName(theGlobalState, theExecutionOptions)

@@ -114,7 +114,7 @@ namespace Draritix.Producer.Control
                                     executionOptions,
                                     "Found first use of execution hint 'ALL_ROWS'.",
                                     "itgenuee002",
-                                    logLevel: LoggingLevel.INFO);
+                                    logLevel: LoggingLevel.Info);
                             }
 
                             result.IsFetchAllRows = true;
@@ -129,7 +129,7 @@ namespace Draritix.Producer.Control
                                     executionOptions,
                                     "Found first use of execution hint 'SHOWPROGRESS'.",
                                     "itgenuee003",
-                                    logLevel: LoggingLevel.INFO);
+                                    logLevel: LoggingLevel.Info);
                             }
 
                             result.IsShowProgress = true;
@@ -144,7 +144,7 @@ namespace Draritix.Producer.Control
                                     executionOptions,
                                     "Found first use of execution hint 'VERBOSE'.",
                                     "itgenuee004",
-                                    logLevel: LoggingLevel.INFO);
+                                    logLevel: LoggingLevel.Info);
                             }
 
                             result.IsVerboseAll = true;
@@ -159,7 +159,7 @@ namespace Draritix.Producer.Control
                                     executionOptions,
                                     "Found first use of execution hint 'VERBOSENA'.",
                                     "itgenuee005",
-                                    logLevel: LoggingLevel.INFO);
+                                    logLevel: LoggingLevel.Info);
                             }
 
                             result.IsVerboseNA = true;
@@ -174,7 +174,7 @@ namespace Draritix.Producer.Control
                                     executionOptions,
                                     "Found first use of execution hint 'VERBOSEERR'.",
                                     "itgenuee006",
-                                    logLevel: LoggingLevel.INFO);
+                                    logLevel: LoggingLevel.Info);
                             }
 
                             result.IsVerboseERR = true;

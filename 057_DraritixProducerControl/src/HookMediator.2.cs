@@ -216,7 +216,7 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     "Connection not established. Delete not passed through.",
                     "itgenhmr029",
-                    loggingLevel: LoggingLevel.ERROR);
+                    loggingLevel: LoggingLevel.Error);
             }
             catch (Exception e)
             {
@@ -263,7 +263,7 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     "Connection not established. SQL action not passed through.",
                     "itgenhmr030",
-                    loggingLevel: LoggingLevel.ERROR);
+                    loggingLevel: LoggingLevel.Error);
             }
             catch (Exception e)
             {
@@ -311,7 +311,7 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     "Connection not established. SQL scalar action not passed through.",
                     "itgenhmr031",
-                    loggingLevel: LoggingLevel.ERROR);
+                    loggingLevel: LoggingLevel.Error);
             }
             catch (Exception e)
             {
@@ -359,7 +359,7 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     "Connection not established. SQL scalar action not passed through.",
                     "itgenhmr032",
-                    loggingLevel: LoggingLevel.ERROR);
+                    loggingLevel: LoggingLevel.Error);
             }
             catch (Exception e)
             {
@@ -406,7 +406,7 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     "Connection not established. SQL table action not passed through.",
                     "itgenhmr033",
-                    loggingLevel: LoggingLevel.ERROR);
+                    loggingLevel: LoggingLevel.Error);
             }
             catch (Exception e)
             {
@@ -460,7 +460,7 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     "Connection not established. Insert not passed through.",
                     "itgenhmr034",
-                    loggingLevel: LoggingLevel.ERROR);
+                    loggingLevel: LoggingLevel.Error);
             }
             catch (Exception e)
             {
@@ -513,7 +513,7 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     "Connection not established. Update not passed through.",
                     "itgenhmr035",
-                    loggingLevel: LoggingLevel.ERROR);
+                    loggingLevel: LoggingLevel.Error);
             }
             catch (Exception e)
             {

@@ -300,7 +300,7 @@ namespace Draritix.Producer.Control
     {
       Basics.DraritixTrace.WriteLine(
         owner, executionOptions,
-        level: Draritix.Basics.LoggingLevel.Full,
+        level: Draritix.Basics.LoggingLevel.Debug,
         subject: "Create backup of repository.",
         messageId: "itgenmem036");
 

@@ -30,7 +30,7 @@ namespace Draritix.Producer.Control
             {
                 if (Utility.Current.IsWorkbookRepositoryOutdated(owner, executionOptions, workbook, out long foundVersion, out long latestVersion))
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Upgrade repository from old version {foundVersion}.", "itgenrym007", null, null, null, null, LoggingLevel.Basic);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Upgrade repository from old version {foundVersion}.", "itgenrym007", null, null, null, null, LoggingLevel.Info);
 
                     string xmlContentsily;
                     long convertedVersion;
@@ -92,7 +92,7 @@ namespace Draritix.Producer.Control
                             }
                             catch (System.Runtime.InteropServices.COMException e)
                             {
-                                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore exception when trying to get the IP_REPOS worksheet. Exception: {e}", "itgenrym008", null, null, null, null, LoggingLevel.Verbose);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore exception when trying to get the IP_REPOS worksheet. Exception: {e}", "itgenrym008", null, null, null, null, LoggingLevel.Debug);
                                 repository = null;
                             }
 
@@ -449,7 +449,7 @@ namespace Draritix.Producer.Control
 
             if (currentVersion == 20L)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Upgrade repository from old version {currentVersion}. No conversion needed anymore.", "itgenrym010", null, null, null, null, LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Upgrade repository from old version {currentVersion}. No conversion needed anymore.", "itgenrym010", null, null, null, null, LoggingLevel.Debug);
             }
             else if (currentVersion > 20L)
             {
@@ -501,13 +501,13 @@ namespace Draritix.Producer.Control
             where F : class
             where T : class
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Upgrade repository from old version {fromVersion}.", "itgenrym012", null, null, null, null, LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Upgrade repository from old version {fromVersion}.", "itgenrym012", null, null, null, null, LoggingLevel.Debug);
 
             // Validation runs against the schema of the source version before deserializing, and
             // its returned content is what gets deserialized.
             xmlContents = SchematronUtility.ValidateXmlAgainstSchematronXsd(owner, executionOptions, fromVersion, xsdDefinitionContents, xmlContents);
 
-            DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Deserialize the database in the old version format. Original XML size is {0:N0} characters.", xmlContents.Length), "itgenrym013", null, null, null, xmlContents.Length, LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Deserialize the database in the old version format. Original XML size is {0:N0} characters.", xmlContents.Length), "itgenrym013", null, null, null, xmlContents.Length, LoggingLevel.Debug);
 
             F oldModelInMemory;
             Exception exception;
@@ -540,7 +540,7 @@ namespace Draritix.Producer.Control
                 ExceptionDispatchInfo.Capture(exception).Throw();
             }
 
-            DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Convert the model from version {0:N0} to {1:N0}.", fromVersion, toVersion), "itgenrym014", null, null, null, null, LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Convert the model from version {0:N0} to {1:N0}.", fromVersion, toVersion), "itgenrym014", null, null, null, null, LoggingLevel.Debug);
 
             // Checked after deserialization, so a null action only shows up once the old content
             // has been validated and loaded.
@@ -551,7 +551,7 @@ namespace Draritix.Producer.Control
 
             var latestModelInMemory = conversionAction(owner, executionOptions, oldModelInMemory);
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Generate XML results in the format of version {toVersion}.", "itgenrym015", null, null, null, null, LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Generate XML results in the format of version {toVersion}.", "itgenrym015", null, null, null, null, LoggingLevel.Debug);
 
             // Save in new Schema.
             var xmlContentsNew = typeof(T).GetMethod(
@@ -565,7 +565,7 @@ namespace Draritix.Producer.Control
 
             String result = (String)xmlContentsNew.Invoke(latestModelInMemory, null);
 
-            DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Successfully migrated repository to version {0:N0}. Resulting XML size is {1:N0} characters.", toVersion, result.Length), "itgenrym016", null, null, null, result.Length, LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Successfully migrated repository to version {0:N0}. Resulting XML size is {1:N0} characters.", toVersion, result.Length), "itgenrym016", null, null, null, result.Length, LoggingLevel.Debug);
 
             return result;
         }

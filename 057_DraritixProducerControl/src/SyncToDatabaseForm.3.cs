@@ -956,7 +956,7 @@ namespace Draritix.Producer.Control
                                                                 .pce_pk_value,
                                                             null,
                                                             null,
-                                                            LoggingLevel.WARNING);
+                                                            LoggingLevel.Warning);
                                             }
                                             else
                                             {

@@ -41,7 +41,7 @@ namespace Draritix.Producer.Control
             ExecutionOptions executionOptions,
             DoWorkEventArgs e)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, "Download facts.", "itgensdf103", logLevel: LoggingLevel.Information);
+            DraritixTrace.WriteLine(owner, executionOptions, "Download facts.", "itgensdf103", logLevel: LoggingLevel.Info);
 
             using (SystemWorkingContext swc = Utility.Current.CreateSystemWorkingContext(owner, executionOptions, Workbook, null))
             {
@@ -73,7 +73,7 @@ namespace Draritix.Producer.Control
                 XlCalculation originalCalculation = excelApplication.Calculation;
                 bool originalAutoFill = excelApplication.AutoCorrect.AutoFillFormulasInLists;
 
-                DraritixTrace.WriteLine(owner, executionOptions, string.Format("Memorized original calculation mode '{0}'.", originalCalculation), "itgensdf104", logLevel: LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, string.Format("Memorized original calculation mode '{0}'.", originalCalculation), "itgensdf104", logLevel: LoggingLevel.Info);
 
                 // Remembered so the finally block can reactivate the same sheet. Later steps may
                 // activate other sheets.
@@ -88,7 +88,7 @@ namespace Draritix.Producer.Control
 
                     if (pendingChanges.Count > 0)
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, "Ask user whether to delete remaining pending changes.", "itgensdf105", logLevel: LoggingLevel.Information);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Ask user whether to delete remaining pending changes.", "itgensdf105", logLevel: LoggingLevel.Info);
 
                         var responseDeleteRemainingPendingChanges =
                         GenericUIHelper.AskQuestionYesNo(
@@ -119,7 +119,7 @@ namespace Draritix.Producer.Control
                             ModelRepository.DeletePendingChange(owner, executionOptions, Settings.Settings, pendingChanges, pendingChangeLast);
                         }
 
-                        DraritixTrace.WriteLine(owner, executionOptions, "Superfluous pending changes have been deleted.", "itgensdf106", logLevel: LoggingLevel.Information);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Superfluous pending changes have been deleted.", "itgensdf106", logLevel: LoggingLevel.Info);
                     }
 
                     // The before-download triggers run before the save and backup, so anything
@@ -152,7 +152,7 @@ namespace Draritix.Producer.Control
 
                     var durationSaveExcel     = DateTime.UtcNow - instant;
                     var durationSaveExcelMSec = (int)durationSaveExcel.TotalMilliseconds;
-                    DraritixTrace.WriteLine(owner, executionOptions, "Saving Excel took {0:N0} ms.".FormatSafe(durationSaveExcelMSec), "itgensdf107", logLevel: LoggingLevel.Information, durationMs: durationSaveExcelMSec);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Saving Excel took {0:N0} ms.".FormatSafe(durationSaveExcelMSec), "itgensdf107", logLevel: LoggingLevel.Info, durationMs: durationSaveExcelMSec);
 
                     // Sheet names keyed by their position before the operation. After the commit
                     // each position is compared again, to log sheets that moved, were renamed or
@@ -162,7 +162,7 @@ namespace Draritix.Producer.Control
                     foreach (Worksheet worksheet in Workbook.Worksheets)
                     {
                         sheetOrderPre.AddSafe(owner, executionOptions, worksheet.Index, worksheet.Name);
-                        DraritixTrace.WriteLine(owner, executionOptions, "Pre-operation worksheet order: {0} '{1}'".FormatSafe(worksheet.Index, worksheet.Name), "itgensdf108", logLevel: LoggingLevel.Information, dataObject: worksheet.Name);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Pre-operation worksheet order: {0} '{1}'".FormatSafe(worksheet.Index, worksheet.Name), "itgensdf108", logLevel: LoggingLevel.Info, dataObject: worksheet.Name);
                     }
 
                     backgroundWorker.ReportProgress(5, DataContext.Current.Translations.fenladex_creating_backup);
@@ -210,12 +210,12 @@ namespace Draritix.Producer.Control
                             FileBasicUtility.EnsureFileDeleted(owner, executionOptions, backupFileName, false, 3, 250, 100, null, true);
                         }
 
-                        DraritixTrace.WriteLine(owner, executionOptions, "Create backup of current workbook as '{0}'.".FormatSafe(backupFileName), "itgensdf109", logLevel: LoggingLevel.Information);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Create backup of current workbook as '{0}'.".FormatSafe(backupFileName), "itgensdf109", logLevel: LoggingLevel.Info);
                         // SaveCopyAs writes a copy and keeps the open workbook bound to its own
                         // file.
                         Workbook.SaveCopyAs(backupFileName);
 
-                        DraritixTrace.WriteLine(owner, executionOptions, "Backup has been created.", "itgensdf110", logLevel: LoggingLevel.Information);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Backup has been created.", "itgensdf110", logLevel: LoggingLevel.Info);
 
                         backgroundWorker.ReportProgress(12, DataContext.Current.Translations.fenladex_backing_up_sheets);
 
@@ -235,11 +235,11 @@ namespace Draritix.Producer.Control
 
                         durationSaveExcel     = DateTime.UtcNow - instant;
                         durationSaveExcelMSec = (int)durationSaveExcel.TotalMilliseconds;
-                        DraritixTrace.WriteLine(owner, executionOptions, "Creating backup of Excel took {0:N0} ms.".FormatSafe(durationSaveExcelMSec), "itgensdf111", logLevel: LoggingLevel.Information, durationMs: durationSaveExcelMSec);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Creating backup of Excel took {0:N0} ms.".FormatSafe(durationSaveExcelMSec), "itgensdf111", logLevel: LoggingLevel.Info, durationMs: durationSaveExcelMSec);
                     }
                     else
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, "No backup Excel workbook was made as configured.", "itgensdf112", logLevel: LoggingLevel.Information);
+                        DraritixTrace.WriteLine(owner, executionOptions, "No backup Excel workbook was made as configured.", "itgensdf112", logLevel: LoggingLevel.Info);
                     }
 
                     instant = DateTime.UtcNow;
@@ -299,7 +299,7 @@ namespace Draritix.Producer.Control
 
                         if (worksheet.Visible == XlSheetVisibility.xlSheetVisible)
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, "Protecting range from worksheet '{0}'.".FormatSafe(nameWorkSheet), "itgensdf113", logLevel: LoggingLevel.Information, dataObject: nameWorkSheet);
+                            DraritixTrace.WriteLine(owner, executionOptions, "Protecting range from worksheet '{0}'.".FormatSafe(nameWorkSheet), "itgensdf113", logLevel: LoggingLevel.Info, dataObject: nameWorkSheet);
 
                             var protectInstant = DateTime.UtcNow;
 
@@ -329,7 +329,7 @@ namespace Draritix.Producer.Control
 
                             var durationProtectSheet = DateTime.UtcNow - protectInstant;
                             var durationProtectSheetMSec = (int)durationProtectSheet.TotalMilliseconds;
-                            DraritixTrace.WriteLine(owner, executionOptions, text.FormatSafe(nameWorkSheet, durationProtectSheetMSec), "itgensdf114", logLevel: LoggingLevel.Information, durationMs: durationProtectSheetMSec);
+                            DraritixTrace.WriteLine(owner, executionOptions, text.FormatSafe(nameWorkSheet, durationProtectSheetMSec), "itgensdf114", logLevel: LoggingLevel.Info, durationMs: durationProtectSheetMSec);
                         }
                     }
 
@@ -341,7 +341,7 @@ namespace Draritix.Producer.Control
                         return;
                     }
 
-                    DraritixTrace.WriteLine(owner, executionOptions, @"Start transaction", "itgensdf115", logLevel: LoggingLevel.Information);
+                    DraritixTrace.WriteLine(owner, executionOptions, @"Start transaction", "itgensdf115", logLevel: LoggingLevel.Info);
 
                     // Everything from here to the commit at the end runs in one database
                     // transaction. The block statistics and the repository save are undone
@@ -398,7 +398,7 @@ namespace Draritix.Producer.Control
 
                     var durationPrepare = DateTime.UtcNow - instant;
                     var durationPrepareMSec = (int)durationPrepare.TotalMilliseconds;
-                    DraritixTrace.WriteLine(owner, executionOptions, "Preparing synchronization took {0:N0} ms.".FormatSafe(durationPrepareMSec), "itgensdf116", logLevel: LoggingLevel.Information, durationMs: durationPrepareMSec);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Preparing synchronization took {0:N0} ms.".FormatSafe(durationPrepareMSec), "itgensdf116", logLevel: LoggingLevel.Info, durationMs: durationPrepareMSec);
 
                     // ProgressDownloadStart is the base percentage for the per-block progress
                     // below.
@@ -414,7 +414,7 @@ namespace Draritix.Producer.Control
 
                     // First purge old data of all blocks to avoid
                     // errors because of overlap in blocks while inserting.
-                    DraritixTrace.WriteLine(owner, executionOptions, "Purge old facts from the blocks.", "itgensdf117", logLevel: LoggingLevel.Information);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Purge old facts from the blocks.", "itgensdf117", logLevel: LoggingLevel.Info);
 
                     foreach (var block in blocks)
                     {
@@ -464,7 +464,7 @@ namespace Draritix.Producer.Control
 
                     durationPrepare = DateTime.UtcNow - instant;
                     durationPrepareMSec = (int)durationPrepare.TotalMilliseconds;
-                    DraritixTrace.WriteLine(owner, executionOptions, "Purge old facts took {0:N0} ms.".FormatSafe(durationPrepareMSec), "itgensdf118", logLevel: LoggingLevel.Information, durationMs: durationPrepareMSec);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Purge old facts took {0:N0} ms.".FormatSafe(durationPrepareMSec), "itgensdf118", logLevel: LoggingLevel.Info, durationMs: durationPrepareMSec);
 
                     var fieldsOrig = ModelRepository.GetFields(owner, executionOptions, Settings.Settings);
 
@@ -1360,7 +1360,7 @@ namespace Draritix.Producer.Control
                                 return;
                             }
 
-                            DraritixTrace.WriteLine(owner, executionOptions, "Determine range of data.", "itgensdf119", logLevel: LoggingLevel.Information);
+                            DraritixTrace.WriteLine(owner, executionOptions, "Determine range of data.", "itgensdf119", logLevel: LoggingLevel.Info);
 
                             string rowTransformCubeAccumulatedLabel;
                             bool   rowTransformCubeAccumulatedLabelHasData;
@@ -1398,7 +1398,7 @@ namespace Draritix.Producer.Control
                                     // rows, to keep large downloads fast.
                                     if (rowCountBlock > 100)
                                     {
-                                        DraritixTrace.WriteLine(owner, executionOptions, "Skip preventing showing formula errors for block '" + MethodName(block) + "' on range '" + rowTransformCubeAccumulatedLabel + "' since the number of rows exceeds 100.", "itgensdf120", logLevel: LoggingLevel.Information);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "Skip preventing showing formula errors for block '" + MethodName(block) + "' on range '" + rowTransformCubeAccumulatedLabel + "' since the number of rows exceeds 100.", "itgensdf120", logLevel: LoggingLevel.Info);
                                     }
                                     else
                                     {
@@ -1422,7 +1422,7 @@ namespace Draritix.Producer.Control
                                         {
                                             backgroundWorker.ReportProgress(ProgressFormulaWarnings, DataContext.Current.Translations.fenladex_control_avoid_inconsistent_formula_warnings);
 
-                                            DraritixTrace.WriteLine(owner, executionOptions, "Preventing showing formula errors for block '{0}'.".FormatSafe(MethodName(block)), "itgensdf121", logLevel: LoggingLevel.Information);
+                                            DraritixTrace.WriteLine(owner, executionOptions, "Preventing showing formula errors for block '{0}'.".FormatSafe(MethodName(block)), "itgensdf121", logLevel: LoggingLevel.Info);
 
                                             var formulaInstant = DateTime.UtcNow;
 
@@ -1431,7 +1431,7 @@ namespace Draritix.Producer.Control
                                             var formulaDuration     = DateTime.UtcNow - formulaInstant;
                                             var formulaDurationMSec = (int)formulaDuration.TotalMilliseconds;
 
-                                            DraritixTrace.WriteLine(owner, executionOptions, string.Format("Done preventing showing formula errors for block '{0}' on range '{1}'. {2:N0} cells took {3:N0} ms.", MethodName(block), rowTransformCubeAccumulatedLabel, formulaCellCount, formulaDurationMSec), "itgensdf122", logLevel: LoggingLevel.Information, durationMs: formulaDurationMSec, rowCount: formulaCellCount);
+                                            DraritixTrace.WriteLine(owner, executionOptions, string.Format("Done preventing showing formula errors for block '{0}' on range '{1}'. {2:N0} cells took {3:N0} ms.", MethodName(block), rowTransformCubeAccumulatedLabel, formulaCellCount, formulaDurationMSec), "itgensdf122", logLevel: LoggingLevel.Info, durationMs: formulaDurationMSec, rowCount: formulaCellCount);
                                         }
                                     }
 
@@ -1446,7 +1446,7 @@ namespace Draritix.Producer.Control
                                     // data start + 1 to data start + 2, across all rows.
                                     if (block.blk_allow_insert_flag || block.blk_allow_update_flag)
                                     {
-                                        DraritixTrace.WriteLine(owner, executionOptions, "Selectively lock cells for fields marked read-only in range '{0}' of block '{1}' since the block has some insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, MethodName(block)), "itgensdf123", logLevel: LoggingLevel.Information, dataObject: rowTransformCubeAccumulatedLabel);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "Selectively lock cells for fields marked read-only in range '{0}' of block '{1}' since the block has some insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, MethodName(block)), "itgensdf123", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel);
 
                                         Utility.Current.EnsureRangeUnlocked(owner, executionOptions, rangeWritten);
 
@@ -1611,17 +1611,17 @@ namespace Draritix.Producer.Control
 
                                         var durationProtect     = DateTime.UtcNow - lockInstant;
                                         var durationProtectMSec = (int)durationProtect.TotalMilliseconds;
-                                        DraritixTrace.WriteLine(owner, executionOptions, "Selectively locked all cells in range '{0}' of block '{1}' since the block has no insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, MethodName(block)), "itgensdf141", logLevel: LoggingLevel.Information, dataObject: rowTransformCubeAccumulatedLabel, durationMs: durationProtectMSec);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "Selectively locked all cells in range '{0}' of block '{1}' since the block has no insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, MethodName(block)), "itgensdf141", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel, durationMs: durationProtectMSec);
                                     }
                                     else
                                     {
                                         var durationProtect     = DateTime.UtcNow - lockInstant;
                                         var durationProtectMSec = (int)durationProtect.TotalMilliseconds;
-                                        DraritixTrace.WriteLine(owner, executionOptions, "Lock all cells in range '{0}' of block '{1}' since the block has no insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, MethodName(block)), "itgensdf124", logLevel: LoggingLevel.Information, dataObject: rowTransformCubeAccumulatedLabel, durationMs: durationProtectMSec);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "Lock all cells in range '{0}' of block '{1}' since the block has no insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, MethodName(block)), "itgensdf124", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel, durationMs: durationProtectMSec);
 
                                         Utility.Current.EnsureRangeLocked(owner, executionOptions, rangeWritten);
 
-                                        DraritixTrace.WriteLine(owner, executionOptions, "Locked all cells in range '{0}' of block '{1}' since the block has no insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, MethodName(block)), "itgensdf140", logLevel: LoggingLevel.Information, dataObject: rowTransformCubeAccumulatedLabel, durationMs: durationProtectMSec);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "Locked all cells in range '{0}' of block '{1}' since the block has no insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, MethodName(block)), "itgensdf140", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel, durationMs: durationProtectMSec);
                                     }
 
                                     // Excel returns null from Range.Locked when the cells are
@@ -1629,11 +1629,11 @@ namespace Draritix.Producer.Control
                                     // That null is logged as "(multiple values)".
                                     bool? rangeProtect = DataUtility.ConvertToBoolean(owner, executionOptions, rangeWritten.Locked);
 
-                                    DraritixTrace.WriteLine(owner, executionOptions, @"Protecting range '{0}' has result {1}.".FormatSafe(rowTransformCubeAccumulatedLabel, rangeProtect.HasValue ? Convert.ToString(rangeProtect) : "(multiple values)"), "itgensdf125", logLevel: LoggingLevel.Information, dataObject: rowTransformCubeAccumulatedLabel);
+                                    DraritixTrace.WriteLine(owner, executionOptions, @"Protecting range '{0}' has result {1}.".FormatSafe(rowTransformCubeAccumulatedLabel, rangeProtect.HasValue ? Convert.ToString(rangeProtect) : "(multiple values)"), "itgensdf125", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel);
                                 }
                                 else
                                 {
-                                    DraritixTrace.WriteLine(owner, executionOptions, @"Range '" + rowTransformCubeAccumulatedLabel + "' has no contents. Nothing to protect.", "itgensdf126", logLevel: LoggingLevel.Information);
+                                    DraritixTrace.WriteLine(owner, executionOptions, @"Range '" + rowTransformCubeAccumulatedLabel + "' has no contents. Nothing to protect.", "itgensdf126", logLevel: LoggingLevel.Info);
                                 }
                             }
 
@@ -1642,7 +1642,7 @@ namespace Draritix.Producer.Control
                             // only when configured.
                             if (!string.IsNullOrEmpty(block.blk_named_range_data))
                             {
-                                DraritixTrace.WriteLine(owner, executionOptions, "Set named range for " + block.blk_named_range_data + ".", "itgensdf171", logLevel: LoggingLevel.Information, dataObject: block.blk_named_range_data);
+                                DraritixTrace.WriteLine(owner, executionOptions, "Set named range for " + block.blk_named_range_data + ".", "itgensdf171", logLevel: LoggingLevel.Info, dataObject: block.blk_named_range_data);
                                 try
                                 {
                                     Utility.Current.SetNamedRange(owner, executionOptions, Settings, Workbook, block.blk_named_range_data, rowTransformCubeAccumulated);
@@ -1656,7 +1656,7 @@ namespace Draritix.Producer.Control
 
                             if (!string.IsNullOrEmpty(block.blk_named_range_border))
                             {
-                                DraritixTrace.WriteLine(owner, executionOptions, "Set named range for " + block.blk_named_range_border + ".", "itgensdf172", logLevel: LoggingLevel.Information, dataObject: block.blk_named_range_border);
+                                DraritixTrace.WriteLine(owner, executionOptions, "Set named range for " + block.blk_named_range_border + ".", "itgensdf172", logLevel: LoggingLevel.Info, dataObject: block.blk_named_range_border);
                                 try
                                 {
                                     Utility.Current.SetNamedRange(owner, executionOptions, Settings, Workbook, block.blk_named_range_border, rowTransformCube);
@@ -1684,7 +1684,7 @@ namespace Draritix.Producer.Control
                             // when the block started, so the duration covers only this block.
                             var durationDownload     = DateTime.UtcNow - instant;
                             var durationDownloadMSec = (int)durationDownload.TotalMilliseconds;
-                            DraritixTrace.WriteLine(owner, executionOptions, $"Downloading block '{block.blk_code}' took {durationDownloadMSec:N0} ms.", "itgensdf127", logLevel: LoggingLevel.Information, dataObject: block.blk_code, durationMs: durationDownloadMSec);
+                            DraritixTrace.WriteLine(owner, executionOptions, $"Downloading block '{block.blk_code}' took {durationDownloadMSec:N0} ms.", "itgensdf127", logLevel: LoggingLevel.Info, dataObject: block.blk_code, durationMs: durationDownloadMSec);
 
                             block.blk_stat_rows_downloaded          += rowsDownloadedThisBlock;
                             block.blk_stat_time_ms_downloads_total  += durationDownloadMSec;
@@ -1719,7 +1719,7 @@ namespace Draritix.Producer.Control
                     {
                         var recalcInstant = DateTime.UtcNow;
 
-                        DraritixTrace.WriteLine(owner, executionOptions, @"Recalculate all formulas.", "itgensdf128", logLevel: LoggingLevel.Information);
+                        DraritixTrace.WriteLine(owner, executionOptions, @"Recalculate all formulas.", "itgensdf128", logLevel: LoggingLevel.Info);
 
                         backgroundWorker.ReportProgress(92, DataContext.Current.Translations.fenladex_control_progress_recalculate);
 
@@ -1738,7 +1738,7 @@ namespace Draritix.Producer.Control
 
                         var recalcDuration = DateTime.UtcNow - recalcInstant;
                         var recalcDurationMSec = (int)recalcDuration.TotalMilliseconds;
-                        DraritixTrace.WriteLine(owner, executionOptions, string.Format("Finished recalculation of all formulas took {0:N0} ms.", recalcDurationMSec), "itgensdf129", logLevel: LoggingLevel.Information, durationMs: recalcDurationMSec);
+                        DraritixTrace.WriteLine(owner, executionOptions, string.Format("Finished recalculation of all formulas took {0:N0} ms.", recalcDurationMSec), "itgensdf129", logLevel: LoggingLevel.Info, durationMs: recalcDurationMSec);
                         backgroundWorker.ReportProgress(94, DataContext.Current.Translations.fenladex_control_progress_find_changed_data);
 
                         instant = DateTime.UtcNow;
@@ -1750,7 +1750,7 @@ namespace Draritix.Producer.Control
 
                         var registerPendingChangesDuration     = DateTime.UtcNow - instant;
                         var registerPendingChangesDurationMSec = (int) registerPendingChangesDuration.TotalMilliseconds;
-                        DraritixTrace.WriteLine(owner, executionOptions, "Registering pending changes took {0:N0} ms.".FormatSafe(registerPendingChangesDurationMSec), "itgensdf130", logLevel: LoggingLevel.Information, durationMs: registerPendingChangesDurationMSec);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Registering pending changes took {0:N0} ms.".FormatSafe(registerPendingChangesDurationMSec), "itgensdf130", logLevel: LoggingLevel.Info, durationMs: registerPendingChangesDurationMSec);
 
                         // The backup sheets are emptied only here, after a successful download. On
                         // failure they remain for RestoreBackup in the catch block.
@@ -1766,7 +1766,7 @@ namespace Draritix.Producer.Control
                                 return;
                             }
 
-                            DraritixTrace.WriteLine(owner, executionOptions, string.Format("Empty {0:N0} backup sheets.", Workbook.Worksheets.Count), "itgensdf131", logLevel: LoggingLevel.Information, rowCount: Workbook.Worksheets.Count);
+                            DraritixTrace.WriteLine(owner, executionOptions, string.Format("Empty {0:N0} backup sheets.", Workbook.Worksheets.Count), "itgensdf131", logLevel: LoggingLevel.Info, rowCount: Workbook.Worksheets.Count);
                             foreach (Worksheet worksheetBackup in Workbook.Worksheets)
                             {
                                 var  nameWorkSheetBackup      = worksheetBackup.Name;
@@ -1792,26 +1792,26 @@ namespace Draritix.Producer.Control
 
                                     if (removedShapeCount != 0)
                                     {
-                                        DraritixTrace.WriteLine(owner, executionOptions, string.Format("Deleted {0:N0} shapes on worksheet '{1}'.", removedShapeCount, nameWorkSheetBackup), "itgensdf132", logLevel: LoggingLevel.Information, dataObject: nameWorkSheetBackup, rowCount: removedShapeCount);
+                                        DraritixTrace.WriteLine(owner, executionOptions, string.Format("Deleted {0:N0} shapes on worksheet '{1}'.", removedShapeCount, nameWorkSheetBackup), "itgensdf132", logLevel: LoggingLevel.Info, dataObject: nameWorkSheetBackup, rowCount: removedShapeCount);
                                     }
                                 }
                             }
 
                             var durationClear = DateTime.UtcNow - instant;
                             var durationClearMSec = (int)durationClear.TotalMilliseconds;
-                            DraritixTrace.WriteLine(owner, executionOptions, "Emptying backup sheets took {0:N0} ms.".FormatSafe(durationClearMSec), "itgensdf133", logLevel: LoggingLevel.Information, durationMs: durationClearMSec);
+                            DraritixTrace.WriteLine(owner, executionOptions, "Emptying backup sheets took {0:N0} ms.".FormatSafe(durationClearMSec), "itgensdf133", logLevel: LoggingLevel.Info, durationMs: durationClearMSec);
                         }
 
                         backgroundWorker.ReportProgress(98, DataContext.Current.Translations.fenladex_control_update_pivot_tables);
 
                         instant = DateTime.UtcNow;
 
-                        DraritixTrace.WriteLine(owner, executionOptions, "Refresh all pivot tables.", "itgensdf134", logLevel: LoggingLevel.Information);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Refresh all pivot tables.", "itgensdf134", logLevel: LoggingLevel.Info);
                         foreach (Worksheet worksheetWithPivotTables in Workbook.Worksheets)
                         {
                             var worksheetName = worksheetWithPivotTables.Name;
 
-                            DraritixTrace.WriteLine(owner, executionOptions, "Refresh pivot tables in worksheet '" + worksheetName + "'.", "itgensdf135", logLevel: LoggingLevel.Information, dataObject: worksheetName);
+                            DraritixTrace.WriteLine(owner, executionOptions, "Refresh pivot tables in worksheet '" + worksheetName + "'.", "itgensdf135", logLevel: LoggingLevel.Info, dataObject: worksheetName);
 
                             // Each pivot table is refreshed in its own try block, so one failure
                             // is reported as a validation error without stopping the refresh of
@@ -1846,7 +1846,7 @@ namespace Draritix.Producer.Control
 
                                 try
                                 {
-                                    DraritixTrace.WriteLine(owner, executionOptions, string.Format("Refresh pivot table named '{0}'. Previous refresh was at {1}.", pivotNameName, instantRefresh), "itgensdf137", logLevel: LoggingLevel.Information, dataObject: pivotNameName);
+                                    DraritixTrace.WriteLine(owner, executionOptions, string.Format("Refresh pivot table named '{0}'. Previous refresh was at {1}.", pivotNameName, instantRefresh), "itgensdf137", logLevel: LoggingLevel.Info, dataObject: pivotNameName);
                                     pt.RefreshTable();
                                 }
                                 catch (COMException cex) when (cex.ErrorCode == unchecked((int)0x800A03EC))
@@ -1957,7 +1957,7 @@ namespace Draritix.Producer.Control
 
                         var refreshPivotsDuration = DateTime.UtcNow - instant;
                         var refreshPivotsDurationMSec = (int)refreshPivotsDuration.TotalMilliseconds;
-                        DraritixTrace.WriteLine(owner, executionOptions, @"Refresh all pivot tables took {0:N0} ms.".FormatSafe(refreshPivotsDurationMSec), "itgensdf138", logLevel: LoggingLevel.Information, durationMs: refreshPivotsDurationMSec);
+                        DraritixTrace.WriteLine(owner, executionOptions, @"Refresh all pivot tables took {0:N0} ms.".FormatSafe(refreshPivotsDurationMSec), "itgensdf138", logLevel: LoggingLevel.Info, durationMs: refreshPivotsDurationMSec);
 
                         // Records the time the pivot refresh started, since instant was last reset
                         // there; this is not the moment of the commit.
@@ -1984,7 +1984,7 @@ namespace Draritix.Producer.Control
 
                         var saveDuration = DateTime.UtcNow - instant;
                         var saveDurationMSec = (int)saveDuration.TotalMilliseconds;
-                        DraritixTrace.WriteLine(owner, executionOptions, "Saving workbook and commit data took {0:N0} ms.".FormatSafe(saveDurationMSec), "itgensdf139", logLevel: LoggingLevel.Information, durationMs: saveDurationMSec);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Saving workbook and commit data took {0:N0} ms.".FormatSafe(saveDurationMSec), "itgensdf139", logLevel: LoggingLevel.Info, durationMs: saveDurationMSec);
 
                         var sheetOperationInstant = DateTime.UtcNow;
                         // This check only logs. A sheet is "NOT CORRECT" when its position now
@@ -1996,7 +1996,7 @@ namespace Draritix.Producer.Control
                             {
                                 if (worksheet.Name == nameWorkSheetOrig)
                                 {
-                                    DraritixTrace.WriteLine(owner, executionOptions, "Post-operation worksheet order CORRECT: {0} '{1}'".FormatSafe(worksheet.Index, worksheet.Name), "itgensdf146", logLevel: LoggingLevel.Information);
+                                    DraritixTrace.WriteLine(owner, executionOptions, "Post-operation worksheet order CORRECT: {0} '{1}'".FormatSafe(worksheet.Index, worksheet.Name), "itgensdf146", logLevel: LoggingLevel.Info);
                                 }
                                 else
                                 {
@@ -2011,7 +2011,7 @@ namespace Draritix.Producer.Control
 
                         var sheetOperationDuration     = DateTime.UtcNow - sheetOperationInstant;
                         var sheetOperationDurationMSec = (int)sheetOperationDuration.TotalMilliseconds;
-                        DraritixTrace.WriteLine(owner, executionOptions, "Resetting properties took {0:N0} ms.".FormatSafe(sheetOperationDurationMSec), "itgensdf149", logLevel: LoggingLevel.Information, durationMs: sheetOperationDurationMSec);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Resetting properties took {0:N0} ms.".FormatSafe(sheetOperationDurationMSec), "itgensdf149", logLevel: LoggingLevel.Info, durationMs: sheetOperationDurationMSec);
 
                         backgroundWorker.ReportProgress(100, DataContext.Current.Translations.fenladex_synchronization_complete);
                     }
@@ -2103,7 +2103,7 @@ namespace Draritix.Producer.Control
                             throw;
                         }
 
-                        DraritixTrace.WriteLine(owner, executionOptions, "End transaction by {0}".FormatSafe(dbTransactionCompletion), "itgensdf150", logLevel: LoggingLevel.Information);
+                        DraritixTrace.WriteLine(owner, executionOptions, "End transaction by {0}".FormatSafe(dbTransactionCompletion), "itgensdf150", logLevel: LoggingLevel.Info);
 
                         // The transaction is ended last, with Commit only if the final repository
                         // save was reached and Rollback otherwise.

@@ -144,14 +144,14 @@ public partial class SyncToDatabaseForm
                     {
                         DraritixTrace.WriteLine(owner, executionOptions,
                             StringifyFormat.FormatSafe("Evaluation of '{0}' resulted in '{1}' (field '{2}').", value, result.ToString(), field?.fid_name), "itgensdf167", null,
-                            field?.fid_name, null, null, LoggingLevel.Verbose, null, null, null, null, null, null, null, null, null,
+                            field?.fid_name, null, null, LoggingLevel.Debug, null, null, null, null, null, null, null, null, null,
                             null, null, null, null, null);
                     }
                     else
                     {
                         DraritixTrace.WriteLine(owner, executionOptions,
                             StringifyFormat.FormatSafe("Evaluation of '{0}' resulted in null (field '{1}').", value, field?.fid_name), "itgensdf168", null,
-                            null, null, null, LoggingLevel.Verbose, null, null, null, null, null, null, null, null, null,
+                            null, null, null, LoggingLevel.Debug, null, null, null, null, null, null, null, null, null,
                             null, null, null, null, null);
                     }
                 }
@@ -291,7 +291,7 @@ public partial class SyncToDatabaseForm
 
         ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception, false, null,
             true,
-            userMessage: null, loggingLevel: LoggingLevel.Critical);
+            userMessage: null, loggingLevel: LoggingLevel.Failure);
 
     }
 

@@ -150,7 +150,7 @@ namespace Draritix.Producer.Control;
 				{
 					DraritixTrace.WriteLine(_owner, _executionOptions,
 						"Set prevent locking on parent.", "itgenswt004", null,
-						null, null, null, LoggingLevel.Verbose, null, null, null, null, null, null, null, null,
+						null, null, null, LoggingLevel.Debug, null, null, null, null, null, null, null, null,
 						null, null, null, null, null, null, null);
 
 					// The parent inherits the lock prevention, so the root does not relock a
@@ -162,7 +162,7 @@ namespace Draritix.Producer.Control;
 			{
 				DraritixTrace.WriteLine(_owner, _executionOptions,
 					"Locking the workbook on dispose.", "itgenswt005", null,
-					null, null, null, LoggingLevel.Verbose, null, null, null, null, null, null, null, null,
+					null, null, null, LoggingLevel.Debug, null, null, null, null, null, null, null, null,
 					null, null, null, null, null, null, null);
 
 				if (!_preventLockingWorkbook)
@@ -182,7 +182,7 @@ namespace Draritix.Producer.Control;
 				{
 					DraritixTrace.WriteLine(_owner, _executionOptions,
 						"Don't lock since lock prevention is set.", "itgenswt006", null,
-						null, null, null, LoggingLevel.Verbose, null, null, null, null, null, null, null, null,
+						null, null, null, LoggingLevel.Debug, null, null, null, null, null, null, null, null,
 						null, null, null, null, null, null, null);
 				}
 
@@ -209,7 +209,7 @@ namespace Draritix.Producer.Control;
 			{
 				DraritixTrace.WriteLine(owner, executionOptions,
 					"Allow unprocessed UDF exceptions to be shown.", "itgenswt007", null,
-					null, null, null, LoggingLevel.Verbose, null, null, null, null, null, null, null, null,
+					null, null, null, LoggingLevel.Debug, null, null, null, null, null, null, null, null,
 					null, null, null, null, null, null, null);
 
 				// UDF exceptions held back while alerts were off are shown once Excel is

@@ -83,7 +83,7 @@ public partial class UdfExactOnline
                                  null,
                                  elapsedMillisec,
                                  null,
-                                 LoggingLevel.WarningLevelAnalysis);
+                                 LoggingLevel.Warning);
 
         // The result is cached only after it has been fully built, so a fetch that throws leaves
         // nothing in the cache.
@@ -176,7 +176,7 @@ public partial class UdfExactOnline
                                  null,
                                  elapsedMillisec,
                                  null,
-                                 LoggingLevel.WarningLevelAnalysis);
+                                 LoggingLevel.Warning);
 
         UdfFunctionCacheEntryValue cacheEntryValue = new UdfFunctionCacheEntryValue(fingerprint, result);
         StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(cacheEntryValue, null, cacheEntryValue.GetEstimatedSizeBytes());
@@ -355,7 +355,7 @@ public partial class UdfExactOnline
                                      null,
                                      elapsedMsecs,
                                      null,
-                                     LoggingLevel.WarningLevelAnalysis);
+                                     LoggingLevel.Warning);
         }
 
         UdfFunctionCacheEntryValue cacheEntryValue = new UdfFunctionCacheEntryValue(fingerprint, result);
@@ -594,7 +594,7 @@ public partial class UdfExactOnline
                                          null,
                                          elapsedMsecs,
                                          null,
-                                         LoggingLevel.WarningLevelAnalysis);
+                                         LoggingLevel.Warning);
             }
 
             // The tuple stores the filter group, the account set and the filled flag together, so

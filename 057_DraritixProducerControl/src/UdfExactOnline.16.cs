@@ -404,7 +404,7 @@ public partial class UdfExactOnline : UdfBase
             null,
             clientSideElapsedTime,
             null,
-            LoggingLevel.ApiInstrumentation
+            LoggingLevel.Debug
           );
       }
 
@@ -660,7 +660,7 @@ public partial class UdfExactOnline : UdfBase
           null,
           clientSideElapsedTime,
           null,
-          LoggingLevel.ApiInstrumentation
+          LoggingLevel.Debug
         );
     }
 

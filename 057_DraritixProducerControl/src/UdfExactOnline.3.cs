@@ -228,7 +228,7 @@ namespace Draritix.Producer.Control
                                     "Preload lookup table for GetEolXmlBalanceLineInformation.",
                                     "itgenude052",
                                     null, null, null, null,
-                                    LoggingLevel.Information);
+                                    LoggingLevel.Info);
 
                                 PrepareExactOnlineDivisionFilter(owner, executionOptions, divisionCode, entityName, query);
 
@@ -567,7 +567,7 @@ namespace Draritix.Producer.Control
                             $"Preload lookup table for GetEolXmlGLClassificationMemberAccountInformation on division '{divisionCode}' and reporting scheme '{reportingSchemeCode}'.",
                             "itgenude053",
                             null, null, null, null,
-                            LoggingLevel.Information,
+                            LoggingLevel.Info,
                             null, null, null,
                             divisionCode);
 

@@ -166,7 +166,7 @@ namespace Draritix.Producer.Control
                                 ( owner, executionOptions,
                                   "Preload lookup table for GetEolXmlCostUnitCostCentreBalanceLineInformation.",
                                   "itgenude056",
-                                  eventKind: LoggingLevel.Verbose
+                                  eventKind: LoggingLevel.Debug
                                 );
 
                             AddCompanyCodeFilter(owner, executionOptions, divisionCode, blcEntityFields, glAccountBalancesQuery);

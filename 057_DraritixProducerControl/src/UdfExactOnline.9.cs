@@ -539,7 +539,7 @@ namespace Draritix.Producer.Control
                                                  executionOptions,
                                                  "Preload lookup table for GetEolXmlGlAccountCategoryInformation.",
                                                  "itgenude058",
-                                                 tracingLevel: LoggingLevel.Basic);
+                                                 tracingLevel: LoggingLevel.Info);
 
                         // The code column is appended after the requested field. Each row then
                         // holds the field at index 0 and the classification code at index 1, and
@@ -850,7 +850,7 @@ namespace Draritix.Producer.Control
                                                  executionOptions,
                                                  "Preload lookup table for GetEolXmlGlAccountInformation.",
                                                  "itgenude059",
-                                                 tracingLevel: LoggingLevel.Basic);
+                                                 tracingLevel: LoggingLevel.Info);
 
                         // The division condition is only added on a cache miss. A cache hit never
                         // runs the query.

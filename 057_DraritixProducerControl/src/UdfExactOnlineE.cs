@@ -196,7 +196,7 @@ namespace Draritix.Producer.Control
               else
               {
                 DraritixTrace.WriteLine(executionOptions, "Preload lookup table for GetEolCostUnitCostCentreBalanceLineTotalsInformation.",
-                  "itgenude057", loggingLevel: LoggingLevel.Trace);
+                  "itgenude057", loggingLevel: LoggingLevel.Debug);
 
                 FetchAllBalanceLineTotalsCostAnalysisAll(owner,
                   executionOptions,

@@ -402,7 +402,7 @@ public class UdfGeneric
                 }
                 catch (Exception ex)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "Translation exception in Excel error: " + ex, "itgenuck246", level: LoggingLevel.INFO);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Translation exception in Excel error: " + ex, "itgenuck246", level: LoggingLevel.Info);
                     shouldStore = true;
                     return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck084", "Error occurred."), string.Format("{0}", ex));
                 }

@@ -55,7 +55,7 @@ namespace Draritix.Producer.Control
 
         public UdfHub()
         {
-            DraritixTrace.WriteLine(aaa, aab, "Instantiate central UDF hub.", "itgenuhb002", null, null, null, null, LoggingLevel.LowDetailMinorEvents, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+            DraritixTrace.WriteLine(aaa, aab, "Instantiate central UDF hub.", "itgenuhb002", null, null, null, null, LoggingLevel.Debug, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(aaa, aab, null, ex, false, null, true, null, LoggingLevel.CausingSignificantProblems, null, null);
+                ApplicationErrorHelper.HandleUnexpectedException(aaa, aab, null, ex, false, null, true, null, LoggingLevel.Failure, null, null);
             }
             finally
             {
@@ -181,7 +181,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(aaa, aab, null, ex, false, null, true, null, LoggingLevel.CausingSignificantProblems, null, null);
+                ApplicationErrorHelper.HandleUnexpectedException(aaa, aab, null, ex, false, null, true, null, LoggingLevel.Failure, null, null);
             }
             finally
             {
@@ -215,7 +215,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(aaa, aab, null, ex, false, null, true, null, LoggingLevel.CausingSignificantProblems, null, null);
+                ApplicationErrorHelper.HandleUnexpectedException(aaa, aab, null, ex, false, null, true, null, LoggingLevel.Failure, null, null);
             }
             finally
             {
@@ -311,7 +311,7 @@ namespace Draritix.Producer.Control
             }
             // The error is reported and not rethrown, so the calling script carries on after this
             // returns.
-            ApplicationErrorHelper.HandleUnexpectedException(aaa, aab, null, new ValidationException(aaa, aab, text, description, null, stringBuilder.ToString(), null, null, false, null, null, null, null, null, null, null, null, null, null, null, null, null), false, null, true, null, LoggingLevel.CausingSignificantProblems, null, null);
+            ApplicationErrorHelper.HandleUnexpectedException(aaa, aab, null, new ValidationException(aaa, aab, text, description, null, stringBuilder.ToString(), null, null, false, null, null, null, null, null, null, null, null, null, null, null, null, null), false, null, true, null, LoggingLevel.Failure, null, null);
         }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace Draritix.Producer.Control
             stopwatch.Start();
             try
             {
-                DraritixTrace.WriteLine(owner, executionOptions, txt, "itgenuhb003", null, null, null, null, LoggingLevel.LowDetailMinorEvents, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+                DraritixTrace.WriteLine(owner, executionOptions, txt, "itgenuhb003", null, null, null, null, LoggingLevel.Debug, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
                 boolean = false;
             }
             finally

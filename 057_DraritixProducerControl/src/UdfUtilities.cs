@@ -247,7 +247,7 @@ namespace Draritix.Producer.Control
                     udfContext,
                     durationTotalInMilliseconds,
                     null,
-                    loggingLevel: LoggingLevel.WARNING
+                    loggingLevel: LoggingLevel.Warning
                 );
             }
         }
@@ -360,7 +360,7 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     $"A formula ended because the calculation was stopped, reason '{CalculationAbort.Reason}'.",
                     "itgencab016",
-                    loggingLevel: LoggingLevel.DEBUG
+                    loggingLevel: LoggingLevel.Debug
                 );
             }
             else
@@ -370,7 +370,7 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     "Handle UDF exception.",
                     "itgenuut009",
-                    loggingLevel: LoggingLevel.DEBUG);
+                    loggingLevel: LoggingLevel.Debug);
 
                 // While the system is busy, errors are not shown one by one. They wait in the
                 // queue until the next flush.
@@ -421,7 +421,7 @@ namespace Draritix.Producer.Control
                                 executionOptions,
                                 "Queue UDF exception.",
                                 "itgenuut010",
-                                loggingLevel: LoggingLevel.DEBUG);
+                                loggingLevel: LoggingLevel.Debug);
 
                             // A duplicate is never queued twice, so the cap of 10 counts distinct
                             // problems.
@@ -434,7 +434,7 @@ namespace Draritix.Producer.Control
                                 executionOptions,
                                 "A very similar UDF exception is already queued.",
                                 "itgenuut011",
-                                loggingLevel: LoggingLevel.DEBUG);
+                                loggingLevel: LoggingLevel.Debug);
                         }
                     }
                     else
@@ -448,7 +448,7 @@ namespace Draritix.Producer.Control
                                 executionOptions,
                                 "Add message signaling no longer queuing UDF exceptions.",
                                 "itgenuut012",
-                                loggingLevel: LoggingLevel.WARNING
+                                loggingLevel: LoggingLevel.Warning
                             );
 
                             udfExceptions.Add(
@@ -466,7 +466,7 @@ namespace Draritix.Producer.Control
                                 executionOptions,
                                 "Ignore UDF exception. Too many queued.",
                                 "itgenuut013",
-                                loggingLevel: LoggingLevel.WARNING
+                                loggingLevel: LoggingLevel.Warning
                             );
                         }
 
@@ -863,7 +863,7 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     $"Determination of the ribbons of the add-in failed with: {ex}. Report the model as not loaded.",
                     "itgenuck257",
-                    loggingLevel: LoggingLevel.WARNING,
+                    loggingLevel: LoggingLevel.Warning,
                     tags: LoggingTags.ExceptionHandlingTags);
 
                 return HAS_MODEL_LOADED_NO_RIBBON_COLLECTION;
@@ -1091,7 +1091,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             "Partition not accessible. Return #N/A error instead of continuously raising errors.",
                             "itgenuut014",
-                            loggingLevel: LoggingLevel.WARNING);
+                            loggingLevel: LoggingLevel.Warning);
 
                         // No result set is returned on this path, so callers must accept null.
                         return (
@@ -1321,7 +1321,7 @@ namespace Draritix.Producer.Control
                 executionOptions,
                 "Clearing UDF function outcome cache.",
                 "itgenuut015",
-                loggingLevel: LoggingLevel.DEBUG);
+                loggingLevel: LoggingLevel.Debug);
 
             UdfFunctionCache.Current.Purge(owner, executionOptions, true);
 
@@ -1330,7 +1330,7 @@ namespace Draritix.Producer.Control
                 executionOptions,
                 "Clearing UDF function rows cache.",
                 "itgenuut016",
-                loggingLevel: LoggingLevel.DEBUG);
+                loggingLevel: LoggingLevel.Debug);
 
             UdfFunctionRowsCache.Current.Purge(owner, executionOptions, true);
         }

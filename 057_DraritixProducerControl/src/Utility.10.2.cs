@@ -330,7 +330,7 @@ namespace Draritix.Producer.Control
                 modelLicenseSpecifiedException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-validate-model-name", model.mdl_name);
 
                 ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, modelLicenseSpecifiedException,
-                        false, null, false, null, LoggingLevel.Information);
+                        false, null, false, null, LoggingLevel.Info);
             }
         }
 

@@ -233,7 +233,7 @@ namespace Draritix.Producer.Control
                             (owner, executionOptions).WriteLine(
                                 $"Setting the formula of the changed cell failed with: {ex}. Fall back to setting it as a value.",
                                 "itgenutz205",
-                                LoggingLevel.WARNING,
+                                LoggingLevel.Warning,
                                 LoggingTags.ExceptionHandlingTags);
 
                             ccb.range.Value2 =
@@ -342,7 +342,7 @@ namespace Draritix.Producer.Control
                                     (owner, executionOptions).WriteLine(
                                         $"Reading the formula of the changed cell failed with: {ex}. Fall back to reading its value.",
                                         "itgenutz206",
-                                        LoggingLevel.WARNING,
+                                        LoggingLevel.Warning,
                                         LoggingTags.ExceptionHandlingTags);
 
                                     ccb.formula =
@@ -416,7 +416,7 @@ namespace Draritix.Producer.Control
                                         (owner, executionOptions).WriteLine(
                                             $"Ignoring exception when determining dependent cells of cell {cell.Address[Type.Missing, Type.Missing, XlReferenceStyle.xlA1]} because there are no dependent cells: {ex}",
                                             "itgenuct153",
-                                            LoggingLevel.DEBUG);
+                                            LoggingLevel.Debug);
                                     }
                                     else
                                     {
@@ -429,7 +429,7 @@ namespace Draritix.Producer.Control
                                 (owner, executionOptions).WriteLine(
                                     $"Skipped checking dependencies to cell {ConvertPointToExcelRange(owner, executionOptions, mc, workBook, currentLocation)}, since we have done it before.",
                                     "itgenuct154",
-                                    LoggingLevel.DEBUG);
+                                    LoggingLevel.Debug);
                             }
                         }
                     }
@@ -669,7 +669,7 @@ namespace Draritix.Producer.Control
                     (owner, executionOptions).WriteLine(
                         "Connection not established. Synchronization not executed.",
                         "itgenuct155",
-                        LoggingLevel.WARNING);
+                        LoggingLevel.Warning);
                 }
             }
             catch (Exception ex)
@@ -742,7 +742,7 @@ namespace Draritix.Producer.Control
                     (owner, executionOptions).WriteLine(
                         $"Excel is in cell editing mode, {ex}",
                         "itgenuct156",
-                        LoggingLevel.DEBUG);
+                        LoggingLevel.Debug);
 
                     return
                         true;
@@ -762,7 +762,7 @@ namespace Draritix.Producer.Control
                         (owner, executionOptions).WriteLine(
                             $"Ignore exception during resetting, {ex}",
                             "itgenuct157",
-                            LoggingLevel.WARNING);
+                            LoggingLevel.Warning);
                     }
                 }
 

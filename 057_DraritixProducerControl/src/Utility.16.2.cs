@@ -251,7 +251,7 @@ namespace Draritix.Producer.Control
       {
         int milliseconds = (int)(DateTime.UtcNow - start).TotalMilliseconds;
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Filling Excel range with values ({rows:N0} rows, {columns:N0} columns) took {milliseconds:N0} ms.", "itgenuct164", durationMilliseconds: milliseconds, cellDataPoints: rows * columns, loggingLevelOverride: LoggingLevel.Information);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Filling Excel range with values ({rows:N0} rows, {columns:N0} columns) took {milliseconds:N0} ms.", "itgenuct164", durationMilliseconds: milliseconds, cellDataPoints: rows * columns, loggingLevelOverride: LoggingLevel.Info);
 
         // This is milliseconds per thousand cells. For example, 10,000 cells filled in 15,000 ms
         // is 1,500 ms per thousand, which is above 1,250. Since 15,000 ms is also over 2,000 ms,

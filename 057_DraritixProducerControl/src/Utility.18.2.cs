@@ -653,7 +653,7 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     StringifyFormat.FormatSafe("The worksheet '{0}' is not visible, protection skipped.", worksheet.Name),
                     "itgenuct167",
-                    logLevel: LoggingLevel.Informative);
+                    logLevel: LoggingLevel.Info);
 
                 return;
             }
@@ -728,7 +728,7 @@ namespace Draritix.Producer.Control
                         msTake3),
                     "itgenuct165",
                     durationMilliseconds: msTake3,
-                    logLevel: LoggingLevel.Informative);
+                    logLevel: LoggingLevel.Info);
 
                 // A read-back check. If AllowFormattingCells still differs after Protect, the
                 // protection is treated as not applied and a validation error is raised.
@@ -756,7 +756,7 @@ namespace Draritix.Producer.Control
                         msTake),
                     "itgenuct166",
                     durationMilliseconds: msTake,
-                    logLevel: LoggingLevel.Informative);
+                    logLevel: LoggingLevel.Info);
             }
         }
     }

@@ -163,7 +163,7 @@ namespace Draritix.Producer.Control
         if (!Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_use_model_security"))
         {
           DraritixTrace.WriteLine(owner, executionOptions, $"Do not protect workbook and worksheet since model security is not available."
-            , "itgenuct173", level: LoggingLevel.WARNING);
+            , "itgenuct173", level: LoggingLevel.Warning);
 
           return;
         }
@@ -243,7 +243,7 @@ namespace Draritix.Producer.Control
           if (model == null)
           {
             DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring unprotecting since the workbook is invalid."
-              , "itgenuct179", level: LoggingLevel.WARNING);
+              , "itgenuct179", level: LoggingLevel.Warning);
             return;
           }
 

@@ -653,7 +653,7 @@ namespace Draritix.Producer.Control
                 executionOptions,
                 "Purge all user-specific Draritix Control settings of this session.",
                 "itgenuct017",
-                loggingLevel: LoggingLevel.High);
+                loggingLevel: LoggingLevel.Warning);
 
             // The base class invalidates the session first; after that the local flag is reset and
             // the user cache is cleared, which also resets the user detail properties above.
@@ -781,7 +781,7 @@ namespace Draritix.Producer.Control
                         DataContext.Current.Translations.fenladex_please_remove_password_protection_and_then_try_again);
                 }   // if
 
-                DraritixTrace.WriteLine(owner, executionOptions, "Install the model.", "itgenuct018", loggingLevel: LoggingLevel.High);
+                DraritixTrace.WriteLine(owner, executionOptions, "Install the model.", "itgenuct018", loggingLevel: LoggingLevel.Warning);
 
                 // The working context is pushed on the stack for the whole install and disposed
                 // when the block ends, even when a step throws. The context passed in becomes the

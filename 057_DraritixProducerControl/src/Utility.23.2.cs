@@ -190,7 +190,7 @@ namespace Draritix.Producer.Control
             else
             {
                 DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("Determining range contains data took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct211"
-                    , durationInMilliSeconds: (int) delta.TotalMilliseconds, loggingLevel:LoggingLevel.Verbose);
+                    , durationInMilliSeconds: (int) delta.TotalMilliseconds, loggingLevel:LoggingLevel.Debug);
             }
 
             return result;
@@ -253,12 +253,12 @@ namespace Draritix.Producer.Control
             if (result)
             {
                 DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("Found boilerplate text."), "itgenuct212"
-                    , loggingLevel: LoggingLevel.Verbose);
+                    , loggingLevel: LoggingLevel.Debug);
             }
             else
             {
                 DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("Did not find boilerplate text."), "itgenuct213"
-                    , loggingLevel: LoggingLevel.Verbose);
+                    , loggingLevel: LoggingLevel.Debug);
             }
 
             var delta = (DateTime.UtcNow - start);
@@ -271,7 +271,7 @@ namespace Draritix.Producer.Control
             else
             {
                 DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("Determining range contains date took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct215"
-                    , durationInMilliSeconds: (int)delta.TotalMilliseconds, loggingLevel: LoggingLevel.Verbose);
+                    , durationInMilliSeconds: (int)delta.TotalMilliseconds, loggingLevel: LoggingLevel.Debug);
             }
             return result;
         }

@@ -263,7 +263,7 @@ public partial class Utility : Draritix.Producer.Windows.Forms.UtilityBase
                     @"Ignored uncaught wide exception. Can we remove this code ignoring exception here?",
                     null, null, null,
                     exception),
-                false, null, false, null, LoggingLevel.Information);
+                false, null, false, null, LoggingLevel.Info);
         }
     }
 

@@ -179,7 +179,7 @@ namespace Draritix.Producer.Control
                     {
                         string formula = cell.FormulaLocal;
 
-                        DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Cell has formula '{0}'.", formula), "itgenuct288", null, null, null, null, LoggingLevel.DETAILED);
+                        DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Cell has formula '{0}'.", formula), "itgenuct288", null, null, null, null, LoggingLevel.Debug);
 
                         missingTranslations.AppendFormatLine("Cell {0} with formula: {1}", cell[Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing], formula);
                     }
@@ -187,7 +187,7 @@ namespace Draritix.Producer.Control
                     {
                         string text = cell.Value2;
 
-                        DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Cell has constant '{0}'.", text), "itgenuct289", null, null, null, null, LoggingLevel.DETAILED);
+                        DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Cell has constant '{0}'.", text), "itgenuct289", null, null, null, null, LoggingLevel.Debug);
 
                         List<string> foundTranslations = null;
 
@@ -306,7 +306,7 @@ namespace Draritix.Producer.Control
             arraySizeRows = rows;
             arraySizeColumns = cols;
 
-            DraritixTrace.WriteLine(owner, executionOptions, string.Format(@"The common size across all ranges is {0:N0}x{1:N0}.", arraySizeColumns, arraySizeRows), @"itgenuct290", null, null, null, arraySizeColumns * arraySizeRows, LoggingLevel.DETAILED);
+            DraritixTrace.WriteLine(owner, executionOptions, string.Format(@"The common size across all ranges is {0:N0}x{1:N0}.", arraySizeColumns, arraySizeRows), @"itgenuct290", null, null, null, arraySizeColumns * arraySizeRows, LoggingLevel.Debug);
         }
 
         /// <summary>
@@ -350,7 +350,7 @@ namespace Draritix.Producer.Control
                 }
                 catch (Exception eCaller)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, @"Could not determine caller.", @"itgenuct291", null, null, null, null, LoggingLevel.DETAILED);
+                    DraritixTrace.WriteLine(owner, executionOptions, @"Could not determine caller.", @"itgenuct291", null, null, null, null, LoggingLevel.Debug);
 
                     caller = null;
                 }
@@ -427,7 +427,7 @@ namespace Draritix.Producer.Control
             {
                 // Any other failure is logged as unexpected and gives null, so describing the
                 // error context never throws to the caller.
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, e, false, null, false, null, LoggingLevel.ERROR, null, null);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, e, false, null, false, null, LoggingLevel.Error, null, null);
 
                 return null;
             }

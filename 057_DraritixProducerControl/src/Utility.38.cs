@@ -56,7 +56,7 @@ namespace Draritix.Producer.Control
                                 executionOptions,
                                 $"Could not determine error context for inclusion in exception: {eee}",
                                 "itgenuct292",
-                                loggingLevel: LoggingLevel.Problem
+                                loggingLevel: LoggingLevel.Error
                             );
                         }
                     }
@@ -72,7 +72,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             $"Could not determine build for inclusion in exception: {eee}",
                             "itgenuct293",
-                            loggingLevel: LoggingLevel.Problem
+                            loggingLevel: LoggingLevel.Error
                         );
                     }
 
@@ -87,7 +87,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             $"Could not determine build for inclusion in exception: {eee}",
                             "itgenuct294",
-                            loggingLevel: LoggingLevel.Problem
+                            loggingLevel: LoggingLevel.Error
                         );
                     }
 
@@ -102,7 +102,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             $"Could not determine build for inclusion in exception: {eee}",
                             "itgenuct295",
-                            loggingLevel: LoggingLevel.Problem
+                            loggingLevel: LoggingLevel.Error
                         );
                     }
 
@@ -117,7 +117,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             $"Could not determine build for inclusion in exception: {eee}",
                             "itgenuct296",
-                            loggingLevel: LoggingLevel.Problem
+                            loggingLevel: LoggingLevel.Error
                         );
                     }
 
@@ -132,7 +132,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             $"Could not determine build for inclusion in exception: {eee}",
                             "itgenuct297",
-                            loggingLevel: LoggingLevel.Problem
+                            loggingLevel: LoggingLevel.Error
                         );
                     }
 
@@ -149,7 +149,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             $"Could not determine build for inclusion in exception: {eee}",
                             "itgenuct298",
-                            loggingLevel: LoggingLevel.Problem
+                            loggingLevel: LoggingLevel.Error
                         );
                     }
 
@@ -190,7 +190,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             $"Could not determine build for inclusion in exception: {exEnum}",
                             "itgenuct299",
-                            loggingLevel: LoggingLevel.Problem
+                            loggingLevel: LoggingLevel.Error
                         );
                     }
 
@@ -262,7 +262,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             $"Could not determine model and workbook information for inclusion in exception: {exEnum}",
                             "itgenuct326",
-                            loggingLevel: LoggingLevel.Problem
+                            loggingLevel: LoggingLevel.Error
                         );
                     }
                 }
@@ -274,7 +274,7 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     StringifyFormat.FormatSafe("Silently ignored exception during determination of additional exception information: {0}", exAdditional),
                     "itgenuct300",
-                    loggingLevel: LoggingLevel.Problem
+                    loggingLevel: LoggingLevel.Error
                     );
 
                 // The failure text is stored on the original exception so the report shows that

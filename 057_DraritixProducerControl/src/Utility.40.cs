@@ -157,12 +157,12 @@ public partial class Utility : UtilityBase
         IUserInteraction                    userInteraction
     ) : base(owner, executionOptions, applicationAssembly, userInteraction)
     {
-        DraritixTrace.WriteLine(owner, executionOptions, "Construct Draritix Control Utility.", "itgenuct001", loggingLevel: LoggingLevel.Medium);
+        DraritixTrace.WriteLine(owner, executionOptions, "Construct Draritix Control Utility.", "itgenuct001", loggingLevel: LoggingLevel.Info);
 
         modelNamesToModelCache = new Dictionary<string, ModelCache>();
         assemblyCache          = new Dictionary<string, Assembly>();
 
-        DraritixTrace.WriteLine(owner, executionOptions, "Constructed Draritix Control Utility.", "itgenuct002", loggingLevel: LoggingLevel.Medium);
+        DraritixTrace.WriteLine(owner, executionOptions, "Constructed Draritix Control Utility.", "itgenuct002", loggingLevel: LoggingLevel.Info);
     }
 
     private string xlamFileName;
@@ -246,7 +246,7 @@ public partial class Utility : UtilityBase
 
                         xlamShortName = $"{customXlamFolderId}";
 
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Found deviating XLAM folder defined by environment variable '{DRARITIX_CONTROL_XLAM_FOLDER_ENVVAR_NAME}' (ID '{xlamShortName}'): {customXlamFolder}", "itgenuct003", loggingLevel: LoggingLevel.Medium);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Found deviating XLAM folder defined by environment variable '{DRARITIX_CONTROL_XLAM_FOLDER_ENVVAR_NAME}' (ID '{xlamShortName}'): {customXlamFolder}", "itgenuct003", loggingLevel: LoggingLevel.Info);
                     }
                     else
                     {
@@ -262,7 +262,7 @@ public partial class Utility : UtilityBase
                                 executionOptions,
                                 $"No deviating XLAM folder is specified using the environment variable '{DRARITIX_CONTROL_XLAM_FOLDER_ENVVAR_NAME}'. Use the default location '{xlamFolder}'.",
                                 "itgenuct004",
-                                loggingLevel: LoggingLevel.Medium
+                                loggingLevel: LoggingLevel.Info
                             );
                         }
                         else
@@ -356,7 +356,7 @@ public partial class Utility : UtilityBase
 
             var majorMinorVersion = $"{officeVersion.Major}.{officeVersion.Minor}";
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Retrieving add-ins folder name for Office version '{majorMinorVersion}'.", "itgenuct006", loggingLevel: LoggingLevel.Medium);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Retrieving add-ins folder name for Office version '{majorMinorVersion}'.", "itgenuct006", loggingLevel: LoggingLevel.Info);
 
             var path = $@"SOFTWARE\Microsoft\Office\{majorMinorVersion}\Common\General";
 
@@ -365,12 +365,12 @@ public partial class Utility : UtilityBase
                 if (hive != null)
                 {
                     folderName = (string?)hive.GetValue("Addins");
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Found add-ins folder name in registry: '{folderName}'.", "itgenuct007", loggingLevel: LoggingLevel.Medium);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Found add-ins folder name in registry: '{folderName}'.", "itgenuct007", loggingLevel: LoggingLevel.Info);
                 }
                 else
                 {
                     folderName = null;
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Did not find add-ins folder registry key on path '{path}'.", "itgenuct008", loggingLevel: LoggingLevel.Medium);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Did not find add-ins folder registry key on path '{path}'.", "itgenuct008", loggingLevel: LoggingLevel.Info);
                 }
             }
         }
@@ -450,7 +450,7 @@ public partial class Utility : UtilityBase
                                               {
                                                   if (j.EventType == EventType.PartitionsChanged)
                                                   {
-                                                      DraritixTrace.WriteLine(j.Owner, j.ExecutionOptions, $"Inform all UDFs that partitions have changed to '{j.EventContext?.NaturalKey}'.", "itgenuct330", loggingLevel: LoggingLevel.Medium);
+                                                      DraritixTrace.WriteLine(j.Owner, j.ExecutionOptions, $"Inform all UDFs that partitions have changed to '{j.EventContext?.NaturalKey}'.", "itgenuct330", loggingLevel: LoggingLevel.Info);
 
                                                       foreach (UdfBase udfBase in UdfBase.All)
                                                       {
@@ -575,20 +575,20 @@ public partial class Utility : UtilityBase
 
                     if (result is not Utility)
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, "Initialize the utility of Draritix Control.", "itgenuct011", loggingLevel: LoggingLevel.Medium);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Initialize the utility of Draritix Control.", "itgenuct011", loggingLevel: LoggingLevel.Info);
                         result = new Utility(owner, executionOptions);
 
                         SetCurrent(owner, executionOptions, result);
                         CurrentInitialized = true;
 
-                        DraritixTrace.WriteLine(owner, executionOptions, "Initialized the utility of Draritix Control.", "itgenuct012", loggingLevel: LoggingLevel.Medium);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Initialized the utility of Draritix Control.", "itgenuct012", loggingLevel: LoggingLevel.Info);
                     }
                 }
             }
         }
         catch (Exception x)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Exception on utility construction: {x}", "itgenuct013", loggingLevel: LoggingLevel.Critical);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Exception on utility construction: {x}", "itgenuct013", loggingLevel: LoggingLevel.Failure);
 
             throw new DraritixSystemException(
                 owner,

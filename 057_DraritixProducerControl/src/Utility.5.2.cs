@@ -26,7 +26,7 @@ namespace Draritix.Producer.Control
         /// <param name="workbook">Work book to save.</param>
         public bool SaveWorkbookRepository(GlobalState owner, ExecutionOptions executionOptions, SystemWorkingContext context, ExcelDocument workbook)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, "Saving workbook with repository settings.", "itgenuct027", null, null, null, null, LoggingLevel.Iso20000Level4ExecutionHandling);
+            DraritixTrace.WriteLine(owner, executionOptions, "Saving workbook with repository settings.", "itgenuct027", null, null, null, null, LoggingLevel.Info);
 
             DateTime timeBefore = DateTime.UtcNow;
 
@@ -46,7 +46,7 @@ namespace Draritix.Producer.Control
 
                         if (repositoryAsRecord != null)
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, "Maintain audit information for last updated.", "itgenuct028", null, null, null, null, LoggingLevel.Iso20000Level4ExecutionHandling);
+                            DraritixTrace.WriteLine(owner, executionOptions, "Maintain audit information for last updated.", "itgenuct028", null, null, null, null, LoggingLevel.Info);
 
                             // Audit information, so logging is reasonable.
                             //
@@ -88,7 +88,7 @@ namespace Draritix.Producer.Control
             // logged as 1,234 ms.
             int durationInMilliseconds = (int)(DateTime.UtcNow - timeBefore).TotalMilliseconds;
 
-            DraritixTrace.WriteLine(owner, executionOptions, string.Format("Workbook saved with repository settings: took {0:N0} ms.", durationInMilliseconds), "itgenuct029", null, null, durationInMilliseconds, null, LoggingLevel.Iso20000Level4ExecutionHandling);
+            DraritixTrace.WriteLine(owner, executionOptions, string.Format("Workbook saved with repository settings: took {0:N0} ms.", durationInMilliseconds), "itgenuct029", null, null, durationInMilliseconds, null, LoggingLevel.Info);
 
             return true;
         }
@@ -207,7 +207,7 @@ namespace Draritix.Producer.Control
                 // instead of failing.
                 if (workbook.ReadOnly)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "The repository is not stored in the workbook: the workbook is read-only.", "itgenuty361", null, null, null, null, LoggingLevel.Iso20000Level2Operations);
+                    DraritixTrace.WriteLine(owner, executionOptions, "The repository is not stored in the workbook: the workbook is read-only.", "itgenuty361", null, null, null, null, LoggingLevel.Info);
 
                     return;
                 }

@@ -458,7 +458,7 @@ namespace Draritix.Producer.Control
                         , executionOptions
                         , $@"Possibly too widely caught exception occurred: {exception}"
                         , "itgenuct063"
-                        , loggingLevel: LoggingLevel.ALERT
+                        , loggingLevel: LoggingLevel.Failure
                         );
 
                     Exception draritixException
@@ -503,7 +503,7 @@ namespace Draritix.Producer.Control
                                     , executionOptions
                                     , $@"Draritix XLAM remains disabled to avoid IO Exception when upgrading on the next run."
                                     , "itgenuct065"
-                                    , loggingLevel: LoggingLevel.ALERT
+                                    , loggingLevel: LoggingLevel.Failure
                                     );
                             }
                             else if (xlamAddIn != null)
@@ -547,7 +547,7 @@ namespace Draritix.Producer.Control
                             , executionOptions
                             , $@"Could not activate Xlam with Excel UDFs due to {exception.Message}. Try again after a sleep of one second."
                             , "itgenuct068"
-                            , loggingLevel: LoggingLevel.ALERT
+                            , loggingLevel: LoggingLevel.Failure
                             );
 
                         Exception draritixException
@@ -599,7 +599,7 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , ex
                                 , false
-                                , loggingLevel: LoggingLevel.INFO
+                                , loggingLevel: LoggingLevel.Info
                                 );
                         }
                     }

@@ -445,7 +445,7 @@ namespace Draritix.Producer.Control
             {
                 // Any failure while registering is logged as Critical and handled here. The method
                 // then returns null, as it does when there is no change.
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception, false, null, true, null, LoggingLevel.Critical);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception, false, null, true, null, LoggingLevel.Failure);
             }
 
             return null;

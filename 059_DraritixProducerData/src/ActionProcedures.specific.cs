@@ -788,12 +788,12 @@ namespace Draritix.Producer.Data
 
             switch (level)
             {
-                case LoggingLevel.Emergency:
+                case LoggingLevel.Failure:
                     {
                         query += "_emr";
                     }
                     break;
-                case LoggingLevel.Alert:
+                case LoggingLevel.Failure:
                     {
                         query += "_alt";
                     }

@@ -499,7 +499,7 @@ namespace Draritix.Producer.QueryTool
               .WriteLine(
                 owner, executionOptions,
                 $"The documents of the previous session are neither opened nor written back; documents named on the command line: {CommandLineOptions.Current.Open.Count:N0}.",
-                "itgenapp119", null, null, null, CommandLineOptions.Current.Open.Count, LoggingLevel.Information);
+                "itgenapp119", null, null, null, CommandLineOptions.Current.Open.Count, LoggingLevel.Info);
           }
 
           // ShowDialog blocks until the window closes, so everything below runs at the end of the

@@ -76,7 +76,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex) when (OperationAbort.IsAbortException(ex))
       {
-        DraritixTrace.WriteLine(_gsContext, _executionOptions, "Saving the matrix was ended on request of the user: " + ex.Message, "itgenaum001", null, null, null, null, LoggingLevel.Information);
+        DraritixTrace.WriteLine(_gsContext, _executionOptions, "Saving the matrix was ended on request of the user: " + ex.Message, "itgenaum001", null, null, null, null, LoggingLevel.Info);
         return;
       }
 
@@ -315,7 +315,7 @@ namespace Draritix.Producer.Windows.Forms
             null,
             null,
             uws.Count * aws.Count,
-            LoggingLevel.Information);
+            LoggingLevel.Info);
 
           _isMatrixBuilt = true;
         }

@@ -474,7 +474,7 @@ public class ApplicationWindowBase<M> : Window, IPrivacyMode
             DraritixTrace.WriteLine(owner, executionOptions,
                 string.Format(@"Setting up {0} on the window '{1}' failed with: {2}. The window opens without it.", commandShortExplanation, GetType().FullName, e),
                 "itgenube399",
-                null, null, null, null, LoggingLevel.Information, LoggingTags.ExceptionHandlingTags);
+                null, null, null, null, LoggingLevel.Info, LoggingTags.ExceptionHandlingTags);
         }
 
     }

@@ -436,7 +436,7 @@ public class AvailableObjectsList : AdvancedControl, IDocument
           null,
           null,
           null,
-          LoggingLevel.DevelopmentDetails);
+          LoggingLevel.Debug);
 
         retval = null;
       }
@@ -452,7 +452,7 @@ public class AvailableObjectsList : AdvancedControl, IDocument
         null,
         null,
         null,
-        LoggingLevel.DevelopmentDetails);
+        LoggingLevel.Debug);
 
       retval = null;
     }
@@ -1324,7 +1324,7 @@ public class AvailableObjectsList : AdvancedControl, IDocument
       null,
       null,
       refetchedSources.Count,
-      LoggingLevel.DevelopmentDetails);
+      LoggingLevel.Debug);
 
     return true;
   }
@@ -1343,7 +1343,7 @@ public class AvailableObjectsList : AdvancedControl, IDocument
       null,
       null,
       null,
-      LoggingLevel.DevelopmentDetails);
+      LoggingLevel.Debug);
 
     return false;
   }
@@ -1474,7 +1474,7 @@ public class AvailableObjectsList : AdvancedControl, IDocument
         null,
         null,
         translationCountTop,
-        LoggingLevel.DevelopmentDetails);
+        LoggingLevel.Debug);
     }
 
     // Count suffixes before names, as in the partial rebuild, so names never contain the counts.
@@ -2228,7 +2228,7 @@ public class AvailableObjectsList : AdvancedControl, IDocument
         null,
         null,
         null,
-        LoggingLevel.DevelopmentDetails);
+        LoggingLevel.Debug);
 
       return;
     }

@@ -608,7 +608,7 @@ public class ConnectionActivityForm : AdvancedForm
                              , null
                              , null
                              , null
-                             , LoggingLevel.Exception
+                             , LoggingLevel.Error
                              , LoggingTags.ExceptionHandlingTags
                               );
     }
@@ -719,7 +719,7 @@ public class ConnectionActivityForm : AdvancedForm
                                , null
                                , null
                                , null
-                               , LoggingLevel.Exception
+                               , LoggingLevel.Error
                                , LoggingTags.ExceptionHandlingTags
                                 );
       }
@@ -1240,7 +1240,7 @@ public class ConnectionActivityForm : AdvancedForm
                              , null
                              , null
                              , null
-                             , LoggingLevel.Exception
+                             , LoggingLevel.Error
                              , LoggingTags.ExceptionHandlingTags
                               );
     }
@@ -1361,7 +1361,7 @@ public class ConnectionActivityForm : AdvancedForm
                                , null
                                , null
                                , null
-                               , LoggingLevel.Exception
+                               , LoggingLevel.Error
                                 );
       }
     }
@@ -1376,7 +1376,7 @@ public class ConnectionActivityForm : AdvancedForm
                              , null
                              , null
                              , null
-                             , LoggingLevel.Exception
+                             , LoggingLevel.Error
                              , LoggingTags.ExceptionHandlingTags
                               );
     }
@@ -1423,7 +1423,7 @@ public class ConnectionActivityForm : AdvancedForm
                              , null
                              , null
                              , null
-                             , LoggingLevel.Exception
+                             , LoggingLevel.Error
                              , LoggingTags.ExceptionHandlingTags
                               );
     }
@@ -1456,7 +1456,7 @@ public class ConnectionActivityForm : AdvancedForm
                              , null
                              , null
                              , null
-                             , LoggingLevel.Exception
+                             , LoggingLevel.Error
                              , LoggingTags.ExceptionHandlingTags
                               );
     }
@@ -1564,7 +1564,7 @@ public class ConnectionActivityForm : AdvancedForm
                              , null
                              , null
                              , null
-                             , LoggingLevel.Exception
+                             , LoggingLevel.Error
                              , LoggingTags.ExceptionHandlingTags
                               );
     }
@@ -1597,7 +1597,7 @@ public class ConnectionActivityForm : AdvancedForm
                              , null
                              , null
                              , null
-                             , LoggingLevel.Exception
+                             , LoggingLevel.Error
                              , LoggingTags.ExceptionHandlingTags
                               );
     }
@@ -1664,7 +1664,7 @@ public class ConnectionActivityForm : AdvancedForm
                              , null
                              , null
                              , null
-                             , LoggingLevel.Exception
+                             , LoggingLevel.Error
                              , LoggingTags.ExceptionHandlingTags
                               );
 
@@ -2480,7 +2480,7 @@ public class ConnectionActivityForm : AdvancedForm
                              , null
                              , null
                              , null
-                             , LoggingLevel.Exception
+                             , LoggingLevel.Error
                              , LoggingTags.ExceptionHandlingTags
                               );
     }

@@ -121,7 +121,7 @@ public sealed class ConnectionActivityRibbonIndicator : IDisposable
                 null,
                 null,
                 null,
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 LoggingTags.ExceptionHandlingTags);
         }
     }

@@ -193,7 +193,7 @@ public class ConnectionActivityToolStripItem : ToolStripItem
                 null,
                 null,
                 null,
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 LoggingTags.ExceptionHandlingTags);
         }
     }
@@ -250,7 +250,7 @@ public class ConnectionActivityToolStripItem : ToolStripItem
                 null,
                 null,
                 null,
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 LoggingTags.ExceptionHandlingTags);
         }
         finally

@@ -545,7 +545,7 @@ namespace Draritix.Producer.Windows.Forms
                 }
                 else
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "Query Tool not licensed or no privileges on fenladex_querytool.", "itgendll002", null, null, null, null, LoggingLevel.WARN);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Query Tool not licensed or no privileges on fenladex_querytool.", "itgendll002", null, null, null, null, LoggingLevel.Warning);
                 }
             }
             catch (Exception exception)
@@ -1107,7 +1107,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception exception)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Announcing the source table of the loader failed with: {exception}.", "itgendll004", null, null, null, null, LoggingLevel.DEBUG);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Announcing the source table of the loader failed with: {exception}.", "itgendll004", null, null, null, null, LoggingLevel.Debug);
             }
         }
 

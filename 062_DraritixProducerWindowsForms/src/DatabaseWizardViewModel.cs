@@ -569,7 +569,7 @@ namespace Draritix.Producer.Windows.Forms
                 null,
                 null,
                 result.Count,
-                LoggingLevel.Information
+                LoggingLevel.Info
             );
 
             // true sorts before false when descending, so licensed drivers come first, each group

@@ -790,7 +790,7 @@ namespace Draritix.Producer.Windows.Forms
                         null,
                         null,
                         null,
-                        LoggingLevel.Information);
+                        LoggingLevel.Info);
                 }
 
                 // The position is set explicitly, because GetBytes moves it when reading, and

@@ -252,7 +252,7 @@ namespace Draritix.Producer.Windows.Forms
                     executionOptions,
                     "Language has changed in function '{0}'.".FormatSafe(FunctionCode),
                     "itgendee024",
-                    traceLevel: LoggingLevel.Verbose);
+                    traceLevel: LoggingLevel.Debug);
 
                 // Status events can arrive on another thread, so the refresh goes to the UI
                 // thread.
@@ -679,7 +679,7 @@ namespace Draritix.Producer.Windows.Forms
                                             executionOptionsClass,
                                             "Query for NULL in non-nullable '" + targetColumn.Name + "' will never retrieve data. Return no row.",
                                             "itgendee025",
-                                            traceLevel: LoggingLevel.Verbose);
+                                            traceLevel: LoggingLevel.Debug);
 
                                         m_entity = null;
                                         return m_entity;
@@ -782,7 +782,7 @@ namespace Draritix.Producer.Windows.Forms
                     ExecutionOptionsWithGuiAction,
                     "Row for function '{0}' taken from what this window already read.".FormatSafe(FunctionCode),
                     "itgendee051",
-                    traceLevel: LoggingLevel.Verbose);
+                    traceLevel: LoggingLevel.Debug);
 
                 return (T1) cachedEntity;
             }
@@ -2930,7 +2930,7 @@ namespace Draritix.Producer.Windows.Forms
                 executionOptions,
                 "Refresh content in function '{0}'.".FormatSafe(FunctionCode),
                 "itgendee027",
-                traceLevel: LoggingLevel.Verbose);
+                traceLevel: LoggingLevel.Debug);
 
             try
             {
@@ -4045,7 +4045,7 @@ namespace Draritix.Producer.Windows.Forms
                         executionOptionsClass,
                         "{0}: already waiting. Update timer.".FormatSafe(Title),
                         "itgendee028",
-                        traceLevel: LoggingLevel.Verbose);
+                        traceLevel: LoggingLevel.Debug);
                 }
             }
             catch (Exception ex)
@@ -4103,7 +4103,7 @@ namespace Draritix.Producer.Windows.Forms
                 executionOptionsClass,
                 "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), Title, "Worker completed..."),
                 "itgendee030",
-                traceLevel: LoggingLevel.Verbose);
+                traceLevel: LoggingLevel.Debug);
 
             // After each refresh the next wait starts only for a positive interval. Interval 0
             // means refresh once and stop.
@@ -4201,7 +4201,7 @@ namespace Draritix.Producer.Windows.Forms
                     executionOptionsClass,
                     "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), Title, "Waiting done. Apply filter..."),
                     "itgendee032",
-                    traceLevel: LoggingLevel.Verbose);
+                    traceLevel: LoggingLevel.Debug);
 
                 StartRefreshWorker();
                 
@@ -4220,7 +4220,7 @@ namespace Draritix.Producer.Windows.Forms
                     executionOptionsClass,
                     "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), Title, "Waiting done. Keep waiting..."),
                     "itgendee033",
-                    traceLevel: LoggingLevel.Verbose);
+                    traceLevel: LoggingLevel.Debug);
 
                 // This is the time left until the deadline. For example, with 75 seconds left the
                 // button reads the refresh text followed by "(01:15)".
@@ -4241,7 +4241,7 @@ namespace Draritix.Producer.Windows.Forms
                         executionOptionsClass,
                         "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), Title, "Waiting done. Keep still waiting..."),
                         "itgendee034",
-                        traceLevel: LoggingLevel.Verbose);
+                        traceLevel: LoggingLevel.Debug);
 
                     m_backgroundWorkerUserWait.RunWorkerAsync();
                 }
@@ -4252,7 +4252,7 @@ namespace Draritix.Producer.Windows.Forms
                         executionOptionsClass,
                         "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), Title, "Wait completed... Just update timer"),
                         "itgendee035",
-                        traceLevel: LoggingLevel.Verbose);
+                        traceLevel: LoggingLevel.Debug);
 
                     if (RefreshInterval == 0)
                     {
@@ -4267,7 +4267,7 @@ namespace Draritix.Producer.Windows.Forms
                     executionOptionsClass,
                     "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), Title, "Disposed!"),
                     "itgendee036",
-                    traceLevel: LoggingLevel.Verbose);
+                    traceLevel: LoggingLevel.Debug);
             }
         }
         
@@ -4281,7 +4281,7 @@ namespace Draritix.Producer.Windows.Forms
                 executionOptionsClass,
                 "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), Title, "Start waiting..."),
                 "itgendee037",
-                traceLevel: LoggingLevel.Verbose);
+                traceLevel: LoggingLevel.Debug);
 
             // The wait worker sleeps one second per pass, so the countdown shown on the refresh
             // button advances in steps of about one second. HandleRunWorkerCompletedUserWait
@@ -4325,7 +4325,7 @@ namespace Draritix.Producer.Windows.Forms
                         executionOptionsClass,
                         "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), Title, "Needs refetch..."),
                         "itgendee031",
-                        traceLevel: LoggingLevel.Verbose);
+                        traceLevel: LoggingLevel.Debug);
                 }
 
             } while (m_refetchSkippedDueToInactive);

@@ -97,7 +97,7 @@ namespace Draritix.Producer.Windows.Forms
                      , null
                      , null
                      , null
-                     , LoggingLevel.Verbose
+                     , LoggingLevel.Debug
                     );
                 }
 

@@ -318,7 +318,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                                     , FunctionCode
                                    )
                     , "itgendee038"
-                    , loggingLevel: LoggingLevel.Completion);
+                    , loggingLevel: LoggingLevel.Info);
 
                 RefreshContent(
                     ownerClass,
@@ -680,7 +680,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                             , executionOptionsClass
                             , "Get fields related and pre-fill them."
                             , "itgendee039"
-                            , loggingLevel: LoggingLevel.Completion);
+                            , loggingLevel: LoggingLevel.Info);
 
                         var qo = ConvertDataItemToEntity(_dataItem);
 
@@ -3566,7 +3566,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
 	                        FunctionCode,
 	                        method.DeclaringType?.FullName)
                         , "itgendee056"
-                        , loggingLevel: LoggingLevel.Completion);
+                        , loggingLevel: LoggingLevel.Info);
                 }
             }
 
@@ -4015,7 +4015,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
 	            "Refresh content in function '{0}'."
 	            , FunctionCode)
             , "itgendee040"
-            , loggingLevel: LoggingLevel.Completion);
+            , loggingLevel: LoggingLevel.Info);
 
         try
         {

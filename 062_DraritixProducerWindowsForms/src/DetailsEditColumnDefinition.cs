@@ -119,7 +119,7 @@ namespace Draritix.Producer.Windows.Forms
                      , null
                      , null
                      , null
-                     , LoggingLevel.Verbose
+                     , LoggingLevel.Debug
                     );
                 }
 

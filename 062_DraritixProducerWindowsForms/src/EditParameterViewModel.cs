@@ -324,7 +324,7 @@ namespace Draritix.Producer.Windows.Forms
                                         , "Save plug-in script parameter '" + Parameter.Code + "'."
                                         , "itgenevm015"
                                         , null, null, null, null
-                                        , LoggingLevel.Information
+                                        , LoggingLevel.Info
                                         );
 
                 // The fields are assigned one by one; if one assignment throws, the earlier ones
@@ -358,7 +358,7 @@ namespace Draritix.Producer.Windows.Forms
                                         , "Edit plug-in script parameters for '" + PluginScript.Name + "'."
                                         , "itgenevm016"
                                         , null, null, null, null
-                                        , LoggingLevel.Information
+                                        , LoggingLevel.Info
                                         );
             }
             catch

@@ -619,7 +619,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         PluginScript pluginScript = PluginScript;
 
-        DraritixTrace.WriteLine(owner, executionOptions, "Save plug-in script '" + pluginScript.Name + "'.", "itgenevm017", loggingLevel: LoggingLevel.Diagnostics);
+        DraritixTrace.WriteLine(owner, executionOptions, "Save plug-in script '" + pluginScript.Name + "'.", "itgenevm017", loggingLevel: LoggingLevel.Debug);
 
         pluginScript.Name = Name;
         pluginScript.Statements = Statements;
@@ -657,7 +657,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         PluginScript pluginScript = PluginScript;
 
-        DraritixTrace.WriteLine(owner, executionOptions, "Edit plug-in script parameters for '" + pluginScript.Name + "'.", "itgenevm018", loggingLevel: LoggingLevel.Diagnostics);
+        DraritixTrace.WriteLine(owner, executionOptions, "Edit plug-in script parameters for '" + pluginScript.Name + "'.", "itgenevm018", loggingLevel: LoggingLevel.Debug);
 
         // The current working list is handed to the parameter dialog, not the script's stored
         // list, so repeated edits build on each other before saving.

@@ -33,7 +33,7 @@ public class ErrorTipsViewModel : ViewModelBase
       executionOptions,
       $"Instantiate tip '{text}' with URL '{uri}'.",
       "itgenetl001",
-      logLevel: LoggingLevel.Information
+      logLevel: LoggingLevel.Info
     );
 
     ErrorCode = errorCode;

@@ -115,7 +115,7 @@ namespace Draritix.Producer.Windows.Forms
                                   , null
                                   , null
                                   , null
-                                  , LoggingLevel.WARNING
+                                  , LoggingLevel.Warning
                                   );
 
           // The last argument builds a key from prefix, table and reference key, for example

@@ -363,7 +363,7 @@ public partial class JasperReportTranslationsOverview : AdvancedControl
                 out DisplayColumnDefinition columnDefinition) ||
               columnDefinition == null)
           {
-            DraritixTrace.WriteLine(ownerClass, executionOptionsClass, Draritix.Basics.StringifyFormat.FormatSafe("Column '{0}' can't be found.", fieldName), "itgentmr005", null, null, null, null, LoggingLevel.ERROR);
+            DraritixTrace.WriteLine(ownerClass, executionOptionsClass, Draritix.Basics.StringifyFormat.FormatSafe("Column '{0}' can't be found.", fieldName), "itgentmr005", null, null, null, null, LoggingLevel.Error);
           }
           else
           {
@@ -472,7 +472,7 @@ public partial class JasperReportTranslationsOverview : AdvancedControl
                 out DisplayColumnDefinition columnDefinition) ||
               columnDefinition == null)
           {
-            DraritixTrace.WriteLine(ownerClass, executionOptionsClass, Draritix.Basics.StringifyFormat.FormatSafe("Column '{0}' can't be found.", fieldName), "itgentmr006", null, null, null, null, LoggingLevel.ERROR);
+            DraritixTrace.WriteLine(ownerClass, executionOptionsClass, Draritix.Basics.StringifyFormat.FormatSafe("Column '{0}' can't be found.", fieldName), "itgentmr006", null, null, null, null, LoggingLevel.Error);
           }
           else
           {

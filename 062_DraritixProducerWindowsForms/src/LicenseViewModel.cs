@@ -1581,7 +1581,7 @@ public class LicenseViewModel : ViewModelBase
                 Exception callMeReceived =
                     new ValidationException(owner, functionExecutionOptions, "itgenlil019", DataContext.Current.Translations.fenladex_lil019_confirmation_par1.FormatSafe(phoneNumber));
 
-                ApplicationErrorHelper.HandleUnexpectedException(Owner, functionExecutionOptions, null, callMeReceived, loggingConstraint:LoggingLevel.Information);
+                ApplicationErrorHelper.HandleUnexpectedException(Owner, functionExecutionOptions, null, callMeReceived, loggingConstraint:LoggingLevel.Info);
             }
             else
             {

@@ -29,7 +29,7 @@ namespace Draritix.Producer.Windows.Forms
  
         private void Worker_DoWork(object? sender, DoWorkEventArgs l)
         {
-            DraritixTrace.WriteLine(ownerClass, executionOptionsClass, StringifyFormat.FormatSafe("{0} | {1} | {2}", DateTime.UtcNow.ToString("hh:mm:ss.fff"), Name, "Start waiting..."), "itgenlbe039", level: LoggingLevel.Information);
+            DraritixTrace.WriteLine(ownerClass, executionOptionsClass, StringifyFormat.FormatSafe("{0} | {1} | {2}", DateTime.UtcNow.ToString("hh:mm:ss.fff"), Name, "Start waiting..."), "itgenlbe039", level: LoggingLevel.Info);
             // Blocks the background worker thread for one second; the UI thread keeps running.
             Thread.Sleep(1000);
         }
@@ -461,7 +461,7 @@ namespace Draritix.Producer.Windows.Forms
 
             RefreshTitle();
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Pasted {valuesPasted:N0} values into {rowsChanged.Count:N0} rows of the list with function '{FunctionCode}'; {valuesNotPlaced:N0} values were not placed.", "itgenlbe043", functionCode: FunctionCode, provider: null, level: LoggingLevel.Information, count: valuesPasted);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Pasted {valuesPasted:N0} values into {rowsChanged.Count:N0} rows of the list with function '{FunctionCode}'; {valuesNotPlaced:N0} values were not placed.", "itgenlbe043", functionCode: FunctionCode, provider: null, level: LoggingLevel.Info, count: valuesPasted);
 
             // Saving happens after the grid is refreshed and traced, one entity at a time, so
             // every changed or new row is stored separately. With DisableAutoSave set, changes

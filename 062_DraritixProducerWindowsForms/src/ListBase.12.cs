@@ -167,7 +167,7 @@ namespace Draritix.Producer.Windows.Forms
                 e.ExecutionOptions,
                 "Language has changed of list with function '{0}'.".FormatSafe(FunctionCode),
                 "itgenlbe018",
-                loggingLevel: LoggingLevel.STANDARD);
+                loggingLevel: LoggingLevel.Info);
 
               RefreshContent(ownerClass, executionOptionsClass);
             }));
@@ -548,7 +548,7 @@ namespace Draritix.Producer.Windows.Forms
                     executionOptionsClass,
                     "Query for NULL in non-nullable '" + field.Name + "' will never retrieve data. Return no row.",
                     "itgenlbe019",
-                    loggingLevel: LoggingLevel.STANDARD);
+                    loggingLevel: LoggingLevel.Info);
                   
                   var collectionNone              = new T0();
 

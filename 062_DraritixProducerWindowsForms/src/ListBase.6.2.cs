@@ -133,7 +133,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                     ISummaryBaseForm newForm = CreateSummaryForm(owner, executionOptions);
 
                     if (newForm == null) {
-						DraritixTrace.WriteLine(owner, executionOptions, $"There is no summary form defined for the list with function code '{FunctionCode}'.", "itgenlbe020", null, null, null, null, LoggingLevel.Information);
+						DraritixTrace.WriteLine(owner, executionOptions, $"There is no summary form defined for the list with function code '{FunctionCode}'.", "itgenlbe020", null, null, null, null, LoggingLevel.Info);
 
                         return;
                     }
@@ -304,7 +304,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 OperationAbort.NoticeStepCompleted();
             }
             catch (ObjectDisposedException) {
-                DraritixTrace.WriteLine(ownerClass, executionOptionsClass, $"Hiding object disposed exception on setting cell image on UltraGrid for '{GetType().Name}'.", "itgenlbe021", null, null, null, null, LoggingLevel.Information);
+                DraritixTrace.WriteLine(ownerClass, executionOptionsClass, $"Hiding object disposed exception on setting cell image on UltraGrid for '{GetType().Name}'.", "itgenlbe021", null, null, null, null, LoggingLevel.Info);
                 // ignore
             }
             catch (Exception ex) {

@@ -1981,7 +1981,7 @@ namespace Draritix.Producer.Windows.Forms
                                 null,
                                 true,
                                 null,
-                                LoggingLevel.Information
+                                LoggingLevel.Info
                             );
                         }
                     }

@@ -304,7 +304,7 @@ public partial class LogOnWindow : ApplicationWindowBase<LogOnViewModel>
                 null,
                 null,
                 null,
-                LoggingLevel.Information);
+                LoggingLevel.Info);
         }
         catch (Exception exception)
         {

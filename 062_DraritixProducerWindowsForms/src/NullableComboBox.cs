@@ -196,7 +196,7 @@ namespace Draritix.Producer.Windows.Forms
                     , exeOpt
                     , "Ignoring exception that should no longer occur after AllowNew was added to line 79."
                     , "itgenncx001"
-                    , LoggingLevel.EXCEPTION
+                    , LoggingLevel.Error
                 );
 
                 // The exception is logged and then rethrown, so the caller still sees the failure.
@@ -234,7 +234,7 @@ namespace Draritix.Producer.Windows.Forms
                         , exeOpt
                         , $"Ignoring selected index {value} on combo box '{Name}' since its item list holds {Items.Count} items. The data binding assigns the index again once the items have been loaded."
                         , "itgenncx002"
-                        , LoggingLevel.DEBUG
+                        , LoggingLevel.Debug
                     );
                 }
                 else

@@ -218,7 +218,7 @@ namespace Draritix.Producer.Windows.Forms
             Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions,
                 $"OAuth flow: {officialTypeCode}.",
                 "itgenoap026",
-                loggingLevel: Draritix.Basics.LoggingLevel.Verbose);
+                loggingLevel: Draritix.Basics.LoggingLevel.Debug);
 
             // Implicit grant flows return the token in the browser redirect. A client secret must
             // not be configured for them, and one that is set is rejected instead of being
@@ -424,7 +424,7 @@ namespace Draritix.Producer.Windows.Forms
                                         Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions,
                                             $"The OAuth window returned an OAuth token.",
                                             "itgenoap027",
-                                            loggingLevel: Draritix.Basics.LoggingLevel.Verbose);
+                                            loggingLevel: Draritix.Basics.LoggingLevel.Debug);
                                         return model.OAuthToken;
                                     }
 

@@ -1404,7 +1404,7 @@ namespace Draritix.Producer.Windows.Forms
                                 null,
                                 null,
                                 null,
-                                LoggingLevel.Trace);
+                                LoggingLevel.Debug);
 
                             var exception = new DraritixSystemException(
                                 owner,

@@ -33,7 +33,7 @@ public class Ole1Object
             // indexing. Shorter input is reported as "not OLE 1" instead of throwing.
             if (contents.Length < 8)
             {
-                DraritixTrace.WriteLine(_owner, _executionOptions, "Contents is too short to be an OLE 1 object.", "itgenole011", loggingLevel: LoggingLevel.Warn);
+                DraritixTrace.WriteLine(_owner, _executionOptions, "Contents is too short to be an OLE 1 object.", "itgenole011", loggingLevel: LoggingLevel.Warning);
                 return false;
             }
 
@@ -47,7 +47,7 @@ public class Ole1Object
                 && versionByte0 != 2
                 && versionByte0 != 5)
             {
-                DraritixTrace.WriteLine(_owner, _executionOptions, $"Format ID byte 0 has unsupported value {versionByte0:N0}.", "itgenole012", loggingLevel: LoggingLevel.Warn);
+                DraritixTrace.WriteLine(_owner, _executionOptions, $"Format ID byte 0 has unsupported value {versionByte0:N0}.", "itgenole012", loggingLevel: LoggingLevel.Warning);
                 return false;
             }
 
@@ -57,7 +57,7 @@ public class Ole1Object
             // whole can only be 0, 1, 2 or 5.
             if (versionByte1 != 0)
             {
-                DraritixTrace.WriteLine(_owner, _executionOptions, $"Format ID byte 1 has unsupported value {versionByte1:N0}.", "itgenole013", loggingLevel: LoggingLevel.Warn);
+                DraritixTrace.WriteLine(_owner, _executionOptions, $"Format ID byte 1 has unsupported value {versionByte1:N0}.", "itgenole013", loggingLevel: LoggingLevel.Warning);
                 return false;
             }
 
@@ -65,7 +65,7 @@ public class Ole1Object
 
             if (versionByte2 != 0)
             {
-                DraritixTrace.WriteLine(_owner, _executionOptions, $"Format ID byte 2 has unsupported value {versionByte2:N0}.", "itgenole014", loggingLevel: LoggingLevel.Warn);
+                DraritixTrace.WriteLine(_owner, _executionOptions, $"Format ID byte 2 has unsupported value {versionByte2:N0}.", "itgenole014", loggingLevel: LoggingLevel.Warning);
                 return false;
             }
 
@@ -73,7 +73,7 @@ public class Ole1Object
 
             if (versionByte3 != 0)
             {
-                DraritixTrace.WriteLine(_owner, _executionOptions, $"Format ID byte 3 has unsupported value {versionByte3:N0}.", "itgenole015", loggingLevel: LoggingLevel.Warn);
+                DraritixTrace.WriteLine(_owner, _executionOptions, $"Format ID byte 3 has unsupported value {versionByte3:N0}.", "itgenole015", loggingLevel: LoggingLevel.Warning);
                 return false;
             }
 
@@ -521,7 +521,7 @@ public class Ole1Object
 
                     if (sectorId != -1)
                     {
-                        DraritixTrace.WriteLine(_owner, _executionOptions, $"Found OLE2 sector ID {sectorId:N0} in master allocation table.", "itgenole034", loggingLevel: LoggingLevel.Trace);
+                        DraritixTrace.WriteLine(_owner, _executionOptions, $"Found OLE2 sector ID {sectorId:N0} in master allocation table.", "itgenole034", loggingLevel: LoggingLevel.Debug);
                     }
                 }
 

@@ -191,7 +191,7 @@ public static class OperationAbort
 
         // Logging and the progress abort run outside the lock, so neither can block a concurrent
         // finish or a later request.
-        DraritixTrace.WriteLine(owner, executionOptions, $"Abort of the operation running requested with reason '{abortReason}'.", "itgenoab001", default(DateTime?), default(string?), default(double?), default(long?), LoggingLevel.Information, default, default, default, default, default, default, abortReason.ToString());
+        DraritixTrace.WriteLine(owner, executionOptions, $"Abort of the operation running requested with reason '{abortReason}'.", "itgenoab001", default(DateTime?), default(string?), default(double?), default(long?), LoggingLevel.Info, default, default, default, default, default, default, abortReason.ToString());
 
         // A failing abort of the progress notifier is only logged, because the flag is already set
         // and the work can still observe it.
@@ -264,7 +264,7 @@ executionOptions,
         {
             // Cancellation is logged at information level and rethrown unchanged, so callers can
             // still tell it apart with IsAbortException.
-            DraritixTrace.WriteLine(owner, executionOptions, $"An operation was ended before it finished, reason '{reason}'.", "itgenoab003", default(DateTime?), default(string?), default(double?), default(long?), LoggingLevel.Information);
+            DraritixTrace.WriteLine(owner, executionOptions, $"An operation was ended before it finished, reason '{reason}'.", "itgenoab003", default(DateTime?), default(string?), default(double?), default(long?), LoggingLevel.Info);
 
             throw;
         }
@@ -315,7 +315,7 @@ executionOptions,
         }
         catch (OperationCanceledException)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"An operation was ended before it finished, reason '{reason}'.", "itgenoab003", default(DateTime?), default(string?), default(double?), default(long?), LoggingLevel.Information);
+            DraritixTrace.WriteLine(owner, executionOptions, $"An operation was ended before it finished, reason '{reason}'.", "itgenoab003", default(DateTime?), default(string?), default(double?), default(long?), LoggingLevel.Info);
 
             throw;
         }
@@ -352,7 +352,7 @@ executionOptions,
 
         if (wasAbortRequested)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, "The operation has ended after an abort. The next operation runs unhindered.", "itgenoab004", default(DateTime?), default(string?), default(double?), default(long?), LoggingLevel.Information);
+            DraritixTrace.WriteLine(owner, executionOptions, "The operation has ended after an abort. The next operation runs unhindered.", "itgenoab004", default(DateTime?), default(string?), default(double?), default(long?), LoggingLevel.Info);
         }
     }
 

@@ -312,7 +312,7 @@ namespace Draritix.Producer.Windows.Forms
                         , executionOptionsClass
                         , "Skipping save because the personal information fields have not been changed."
                         , "itgenpie004"
-                        , logLevel: LoggingLevel.Information);
+                        , logLevel: LoggingLevel.Info);
                 }
             }
             catch (Exception ex)

@@ -552,7 +552,7 @@ namespace Draritix.Producer.Windows.Forms
       
       ApplicationErrorHelper.HandleUnexpectedException(currentOwner, executionOptions, null, cancelException
         , false, null, false, null
-        , LoggingLevel.Information, null, null);
+        , LoggingLevel.Info, null, null);
       
       base.OnRequestClose(dialogResult);
     }

@@ -93,7 +93,7 @@ namespace Draritix.Producer.Windows.Forms
       // nothing is saved.
       ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, cancelException
         , false, null, false, null
-        , LoggingLevel.Information, null, null);
+        , LoggingLevel.Info, null, null);
 
       // The window closes directly, bypassing the model's OnRequestClose.
       base.Close();

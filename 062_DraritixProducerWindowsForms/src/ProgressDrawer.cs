@@ -358,7 +358,7 @@ public partial class ProgressDrawer : AdvancedControl
         catch (Exception v_Exception)
         {
             DraritixTrace.WriteLine(owner, executionOptions, $"Ranging the columns of the drawer failed with: {v_Exception}", "itgenqtp001",
-                loggingLevel: LoggingLevel.Exception, loggingTags: LoggingTags.ExceptionHandlingTags);
+                loggingLevel: LoggingLevel.Error, loggingTags: LoggingTags.ExceptionHandlingTags);
         }
     }
 

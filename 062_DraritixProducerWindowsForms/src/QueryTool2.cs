@@ -482,8 +482,8 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
         // events stay silent here.
         switch (e.EventType.LoggingLevel)
         {
-            case LoggingLevel.Always:
-            case LoggingLevel.Fatal:
+            case LoggingLevel.Debug:
+            case LoggingLevel.Failure:
             case LoggingLevel.Warning:
             case LoggingLevel.Error:
                 {

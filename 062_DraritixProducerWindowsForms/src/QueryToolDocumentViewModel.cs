@@ -418,7 +418,7 @@ public class QueryToolDocumentViewModel:
               , executionOptions
               , $"Load from file '{path}'."
               , "itgenqtl238"
-              , loggingLevel: LoggingLevel.NOTICE
+              , loggingLevel: LoggingLevel.Warning
             );
 
         var title = Path.GetFileName(path);
@@ -1840,7 +1840,7 @@ public class QueryToolDocumentViewModel:
                     executionOptions,
                     $"The host of the results pane of document '{Title}' did not arrive within {5000:N0} ms; the statement is not executed.",
                     "itgenqtl278",
-                    loggingLevel: LoggingLevel.WARNING);
+                    loggingLevel: LoggingLevel.Warning);
 
                 return false;
             }

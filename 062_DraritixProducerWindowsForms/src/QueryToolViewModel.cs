@@ -3770,7 +3770,7 @@ public class QueryToolViewModel : ViewModelBase,
 
                 opened++;
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Opened document '{filePath}' as requested on the command line.", "itgenqtl266", loggingLevel: LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Opened document '{filePath}' as requested on the command line.", "itgenqtl266", loggingLevel: LoggingLevel.Info);
             }
             catch (Exception ex)
             {

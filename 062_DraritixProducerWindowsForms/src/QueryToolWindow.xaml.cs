@@ -124,7 +124,7 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
       if (contextMenu is null)
       {
         DraritixTrace.WriteLine(globalState, executionOptions,
-                           "The documents of the docking control carry no context menu; the hint of a document cannot be set.", "itgenqww005", logLevel: LoggingLevel.WARNING);
+                           "The documents of the docking control carry no context menu; the hint of a document cannot be set.", "itgenqww005", logLevel: LoggingLevel.Warning);
         return;
       }
 
@@ -168,7 +168,7 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
       if (document is null)
       {
         DraritixTrace.WriteLine(globalState, executionOptions,
-                           "The document whose hint is to be set could not be established from the context menu.", "itgenqww006", logLevel: LoggingLevel.WARNING);
+                           "The document whose hint is to be set could not be established from the context menu.", "itgenqww006", logLevel: LoggingLevel.Warning);
         return;
       }
 
@@ -233,12 +233,12 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
       DraritixTrace.WriteLine(globalState, executionOptions,
                          $"""
                           Startup work: {statements.Length} characters, document present: {document is not null}.
-                          """, "itgenthm002", logLevel: LoggingLevel.INFO);
+                          """, "itgenthm002", logLevel: LoggingLevel.Info);
 
       if (document is null)
       {
         DraritixTrace.WriteLine(globalState, executionOptions,
-                           "No active document to execute the statements of the command line in.", "itgenthm003", logLevel: LoggingLevel.WARNING);
+                           "No active document to execute the statements of the command line in.", "itgenthm003", logLevel: LoggingLevel.Warning);
         return;
       }
 
@@ -286,7 +286,7 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
       if (attemptsLeft <= 0)
       {
         DraritixTrace.WriteLine(globalState, executionOptions,
-                           "The editor of the new document never became available; the statements of the command line were not executed.", "itgenthm003", logLevel: LoggingLevel.WARNING);
+                           "The editor of the new document never became available; the statements of the command line were not executed.", "itgenthm003", logLevel: LoggingLevel.Warning);
         return;
       }
 
@@ -489,7 +489,7 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
     DraritixTrace.WriteLine(globalState, executionOptions,
                        $"""
                         Startup work requested: {StartupWork.HasWork}.
-                        """, "itgenthm001", logLevel: LoggingLevel.INFO);
+                        """, "itgenthm001", logLevel: LoggingLevel.Info);
 
     if (!StartupWork.HasWork)
     {
@@ -864,7 +864,7 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
       DateTime startUtc = DateTime.UtcNow;
       DraritixTrace.WriteLine(globalState, executionOptions,
                          "Start closing the Query Tool window.", "itgenqww002"
-                         , logLevel: LoggingLevel.DEBUG);
+                         , logLevel: LoggingLevel.Debug);
 
       bool cancel = e.Cancel;
       // The float layout is saved before the view model decides, so it is kept even when closing
@@ -882,7 +882,7 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
       double duration = (DateTime.UtcNow - startUtc).TotalMilliseconds;
       DraritixTrace.WriteLine(globalState, executionOptions,
                          $"Done closing the Query Tool window in {duration:N0} ms; closing cancelled: {cancel}.", "itgenqww003"
-                         , durationMs: duration, logLevel: LoggingLevel.DEBUG);
+                         , durationMs: duration, logLevel: LoggingLevel.Debug);
     }
     catch (System.Exception E) {
       ApplicationErrorHelper.HandleUnexpectedException(globalState, executionOptions, null, E, false);
@@ -910,7 +910,7 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
     catch (System.Exception E)
     {
       DraritixTrace.WriteLine(globalState, executionOptions,
-                         $$"""Detaching the Query Tool window from the connection manager failed with: {{E}}.""", "itgenqww007", logLevel: LoggingLevel.WARNING, tags: Draritix.Basics.LoggingTags.ExceptionHandlingTags);
+                         $$"""Detaching the Query Tool window from the connection manager failed with: {{E}}.""", "itgenqww007", logLevel: LoggingLevel.Warning, tags: Draritix.Basics.LoggingTags.ExceptionHandlingTags);
     }
 
     base.OnClosed(e);
@@ -921,7 +921,7 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
       DraritixTrace.WriteLine(globalState, executionOptions,
                          $"The Query Tool window was closed in {duration:N0} ms."
                        , "itgenqww004"
-                       , durationMs: duration, logLevel: LoggingLevel.DEBUG
+                       , durationMs: duration, logLevel: LoggingLevel.Debug
                        );
     }
     catch (System.Exception)

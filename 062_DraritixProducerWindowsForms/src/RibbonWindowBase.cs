@@ -512,13 +512,13 @@ namespace Draritix.Producer.Windows.Forms
             {
                 if (!this.DisableEscapeKey)
                 {
-                    DraritixTrace.WriteLine(globalState, executionOptions, "Handle ESC key and close the form '" + Name + "'.", "itgenrwe001", loggingLevel: LoggingLevel.Verbose);
+                    DraritixTrace.WriteLine(globalState, executionOptions, "Handle ESC key and close the form '" + Name + "'.", "itgenrwe001", loggingLevel: LoggingLevel.Debug);
 
                     Close();
                 }
                 else
                 {
-                    DraritixTrace.WriteLine(globalState, executionOptions, "Ignore ESC key on the form '" + Name + "'.", "itgenrwe002", loggingLevel: LoggingLevel.Verbose);
+                    DraritixTrace.WriteLine(globalState, executionOptions, "Ignore ESC key on the form '" + Name + "'.", "itgenrwe002", loggingLevel: LoggingLevel.Debug);
                 }
             }
         }

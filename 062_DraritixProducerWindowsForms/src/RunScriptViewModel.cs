@@ -442,7 +442,7 @@ namespace Draritix.Producer.Windows.Forms
 
       DraritixTrace.WriteLine(owner, executionOptions,
                                 "Run plugin script '" + PluginScript.Name + "'.", "itgenrvl013",
-                                null, null, null, null, LoggingLevel.Information);
+                                null, null, null, null, LoggingLevel.Info);
 
       var bindVariables = new ParameterList();
 
@@ -453,7 +453,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         DraritixTrace.WriteLine(owner, executionOptions,
                                   $"Ask the user to provide values for the {PluginScript.Parameters?.Count:N0} parameters.", "itgenrvl014",
-                                  null, null, null, PluginScript.Parameters?.Count, LoggingLevel.Information);
+                                  null, null, null, PluginScript.Parameters?.Count, LoggingLevel.Info);
 
         foreach (RunScriptParameterViewModel runScriptParameter in Parameters)
         {
@@ -512,7 +512,7 @@ namespace Draritix.Producer.Windows.Forms
                               ParameterList bindVariables)
     {
       DraritixTrace.WriteLine(owner, executionOptions, "Run Draritix SQL.", "itgenrvl015",
-                                null, null, null, null, LoggingLevel.Information);
+                                null, null, null, null, LoggingLevel.Info);
 
       // IsRunning is set from the pool thread and not before Task.Run, so until this line runs the
       // Run command can still be executed. A second Run call replaces cts and Task, and the first
@@ -553,7 +553,7 @@ namespace Draritix.Producer.Windows.Forms
             diNrTotal = indexToSqlText.Count();
 
             DraritixTrace.WriteLine(owner, executionOptions, $"Execute {diNrTotal:N0} statements.", "itgenrvl016",
-                                      null, null, null, diNrTotal, LoggingLevel.Information);
+                                      null, null, null, diNrTotal, LoggingLevel.Info);
 
             ResultSet rs = null;
 
@@ -566,7 +566,7 @@ namespace Draritix.Producer.Windows.Forms
 
               DraritixTrace.WriteLine(owner, executionOptions,
                                         $"Execute statement #{diNrCurrent:N0}.", "itgenrvl017",
-                                        null, null, null, diNrCurrent, LoggingLevel.Information);
+                                        null, null, null, diNrCurrent, LoggingLevel.Info);
 
               try
               {
@@ -655,7 +655,7 @@ namespace Draritix.Producer.Windows.Forms
         DraritixTrace.WriteLine(owner, executionOptions,
                                   "Execute all statements was aborted. Silently ignoring.",
                                   "itgenrvl018",
-                                  null, null, null, null, LoggingLevel.Information);
+                                  null, null, null, null, LoggingLevel.Info);
       }
       catch (OperationCanceledException) when (executionOptions.CancellationToken.IsCancellationRequested)
       {
@@ -663,7 +663,7 @@ namespace Draritix.Producer.Windows.Forms
         DraritixTrace.WriteLine(owner, executionOptions,
                                   "Execute all statements was cancelled. Silently ignoring.",
                                   "itgenrvl029",
-                                  null, null, null, null, LoggingLevel.Information);
+                                  null, null, null, null, LoggingLevel.Info);
 
       }
       catch (Exception ex)
@@ -733,7 +733,7 @@ namespace Draritix.Producer.Windows.Forms
           DraritixTrace.WriteLine(owner, executionOptions,
                                     "Execute '" + statement.CutOutWithEllipsis(100) +
                                     "'.", "itgenrvl019",
-                                    null, null, null, null, LoggingLevel.Information);
+                                    null, null, null, null, LoggingLevel.Info);
 
           var session = ScriptExecutionSession.Current;
           var stmtExec = session?.BeginStatement(owner, executionOptions);
@@ -811,7 +811,7 @@ namespace Draritix.Producer.Windows.Forms
                 DraritixTrace.WriteLine(owner, executionOptions,
                                           "Unknown type of SQL statement, just hand it over to back end.",
                                           "itgenrvl020",
-                                          null, null, null, null, LoggingLevel.Information);
+                                          null, null, null, null, LoggingLevel.Info);
               }
 
               TimeSpan tsPreparedQuery = DateTime.UtcNow - dtStartParse;

@@ -671,7 +671,7 @@ public class RuntimeViewModel : RuntimeViewModelBase, IPartitionViewModel, IDisp
         try
         {
             DraritixTrace.WriteLine(owner, executionOptions, $"Add plug-in '{fileNamePath}'.",
-                "itgenrvl021", loggingLevel: LoggingLevel.Information);
+                "itgenrvl021", loggingLevel: LoggingLevel.Info);
 
             Plugin plugin = ReadPluginFromPath(fileNamePath);
 
@@ -750,7 +750,7 @@ public class RuntimeViewModel : RuntimeViewModelBase, IPartitionViewModel, IDisp
                     Thread.Sleep(1000);
 
                     DraritixTrace.WriteLine(owner, executionOptions,
-                        $"Created file: update plugin from '{e.FullPath}'.", "itgenrvl022", loggingLevel: LoggingLevel.Information);
+                        $"Created file: update plugin from '{e.FullPath}'.", "itgenrvl022", loggingLevel: LoggingLevel.Info);
                     // A created file is always added as a new entry, with no check for an entry
                     // that already has the same path.
                     AddPluginFromPath(e.FullPath);
@@ -762,7 +762,7 @@ public class RuntimeViewModel : RuntimeViewModelBase, IPartitionViewModel, IDisp
                     Thread.Sleep(1000);
                     {
                         DraritixTrace.WriteLine(owner, executionOptions,
-                            $"Changed file: update plugin from '{e.FullPath}'.", "itgenrvl023", loggingLevel: LoggingLevel.Information);
+                            $"Changed file: update plugin from '{e.FullPath}'.", "itgenrvl023", loggingLevel: LoggingLevel.Info);
                         // The file is read before the entry is looked up, so an unreadable file
                         // throws before the existing plug-in is touched. The old content then
                         // stays in place.
@@ -781,7 +781,7 @@ public class RuntimeViewModel : RuntimeViewModelBase, IPartitionViewModel, IDisp
                 case WatcherChangeTypes.Deleted:
                     // Deletion needs no delay because nothing is read. An unknown path is a no-op.
                     DraritixTrace.WriteLine(owner, executionOptions, $"Deleted file: update plugin from '{e.FullPath}'.",
-                        "itgenrvl024", loggingLevel: LoggingLevel.Information);
+                        "itgenrvl024", loggingLevel: LoggingLevel.Info);
                     PluginViewModel vm = FindPluginByFilePath(e.FullPath);
                     if (vm != null)
                     {
@@ -827,7 +827,7 @@ public class RuntimeViewModel : RuntimeViewModelBase, IPartitionViewModel, IDisp
                     {
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"Relocate plugin from '{vm.FilePath}' to '{e.FullPath}'.",
-                            "itgenrvl025", loggingLevel: LoggingLevel.Information);
+                            "itgenrvl025", loggingLevel: LoggingLevel.Info);
                         vm.FilePath = e.FullPath;
                     }
 
@@ -1002,7 +1002,7 @@ public class RuntimeViewModel : RuntimeViewModelBase, IPartitionViewModel, IDisp
 
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"Plug-in '{pluginViewModel.Plugin.Name}' will be hidden, since the provider names are not active: {missingProviderNames}.",
-                                "itgenrvl026", loggingLevel: LoggingLevel.Information);
+                                "itgenrvl026", loggingLevel: LoggingLevel.Info);
                             providersOk = false;
                         }
                         else
@@ -1027,7 +1027,7 @@ public class RuntimeViewModel : RuntimeViewModelBase, IPartitionViewModel, IDisp
 
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"Plug-in '{pluginViewModel.Plugin.Name}' will be hidden, since the data container IDs are not active: {missingProviderNames}.",
-                                "itgenrvl027", loggingLevel: LoggingLevel.Information);
+                                "itgenrvl027", loggingLevel: LoggingLevel.Info);
                             datacontainersOk = false;
                         }
                         else

@@ -368,7 +368,7 @@ namespace Draritix.Producer.Windows.Forms
                     ExecutionOptions,
                     $"The databases of '{file.FileNamePath}' could not be listed: {ex.Message}",
                     "itgensfm001",
-                    level: LoggingLevel.warning,
+                    level: LoggingLevel.Warning,
                     stacktrace: ex.GetNoExecutionOptionsHandlerId()
                 );
             }
@@ -718,7 +718,7 @@ namespace Draritix.Producer.Windows.Forms
                     ExecutionOptions,
                     $"Gave {changedCount:N0} databases of {clusterCount:N0} clusters sharing an identifier one of their own.",
                     "itgensfm013",
-                    level: LoggingLevel.info,
+                    level: LoggingLevel.Info,
                     lines: changedCount
                 );
 

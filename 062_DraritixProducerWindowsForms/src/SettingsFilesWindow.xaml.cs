@@ -80,7 +80,7 @@ public partial class SettingsFilesWindow : ApplicationWindowBase<SettingsFilesVi
             executionOptions,
             $"Dragging the database '{settingsFileDatabaseRowViewModel.FullName}' out of the file it lies in.",
             "itgenadl023",
-            loggingLevel: LoggingLevel.Verbose);
+            loggingLevel: LoggingLevel.Debug);
 
         // The payload is stored under the row view model's type, and the drag-over and drop
         // handlers look it up by that same type.
@@ -135,7 +135,7 @@ public partial class SettingsFilesWindow : ApplicationWindowBase<SettingsFilesVi
             executionOptions,
             $"Dropped the database '{settingsFileDatabaseRowViewModel.FullName}' on the settings file '{settingsFileRowViewModel.FileNamePath}'.",
             "itgenadl024",
-            loggingLevel: LoggingLevel.Verbose);
+            loggingLevel: LoggingLevel.Debug);
 
         Model.MoveDatabaseToFile(settingsFileDatabaseRowViewModel, settingsFileRowViewModel.FileNamePath);
             

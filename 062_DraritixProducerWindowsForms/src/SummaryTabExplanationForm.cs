@@ -288,7 +288,7 @@ public class SummaryTabExplanationForm: AdvancedForm
 				null,
 				null,
 				_explanationRows.Count,
-				LoggingLevel.Verbose
+				LoggingLevel.Debug
 			);
 		}
 		catch( Exception x )
@@ -597,7 +597,7 @@ public class SummaryTabExplanationForm: AdvancedForm
 					functionCode,
 					null,
 					null,
-					LoggingLevel.Verbose
+					LoggingLevel.Debug
 				);
 
 				_lblInformation.Text =

@@ -115,7 +115,7 @@ namespace Draritix.Producer.Windows.Forms
                 // WPF binds DynamicResource entries to the application, not to a single window.
                 ThemeManager.Current.ChangeThemeBaseColor(wpfApplication, baseColor);
 
-                DraritixTrace.WriteLine(owner, executionOptions, "Applied the '" + baseColor + "' appearance to the user interface.", "itgenthm002", null, null, null, null, LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, "Applied the '" + baseColor + "' appearance to the user interface.", "itgenthm002", null, null, null, null, LoggingLevel.Info);
             }
             catch (Exception e)
             {

@@ -164,7 +164,7 @@ namespace Draritix.Producer.Windows.Forms
 					, executionOptions
 					, $"Searching for unique, translatable text segments in the directory {SourceFolder}."
 					, "itgentjs020"
-					, loggingLevel: LoggingLevel.Information
+					, loggingLevel: LoggingLevel.Info
 				);
 
 				string searchPattern = $"*{ExtensionFile}";
@@ -176,7 +176,7 @@ namespace Draritix.Producer.Windows.Forms
 					, $"There are {_files.Length:N0} files that match the search pattern '{searchPattern}' in the folder."
 					, "itgentjs021"
 					, numericalResult: _files.Length
-					, loggingLevel: LoggingLevel.Information
+					, loggingLevel: LoggingLevel.Info
 				);
 
 				SearchTranslations(owner, executionOptions, _files);
@@ -263,7 +263,7 @@ namespace Draritix.Producer.Windows.Forms
 						, $"Retrieving possible translatable text segments in {_files.Length:N0} files..."
 						, "itgentjs022"
 						, numericalResult: _files.Length
-						, loggingLevel: LoggingLevel.Information);
+						, loggingLevel: LoggingLevel.Info);
 
 					foreach (var file in files)
 					{
@@ -367,7 +367,7 @@ namespace Draritix.Producer.Windows.Forms
 						, executionOptions
 						, $"Found {textNodes.Count} nodes of type '{type.ToString()}' in file '{filename}'."
 						, "itgentjs024"
-						, loggingLevel: LoggingLevel.Information);
+						, loggingLevel: LoggingLevel.Info);
 
 					int count = 0;
 					foreach (var textNode in textNodes)
@@ -410,7 +410,7 @@ namespace Draritix.Producer.Windows.Forms
 						, $"Added {count:N0} translatable text segments in file '{filename}'."
 						, "itgentjs025"
 						, numericalResult: count
-						, loggingLevel: LoggingLevel.Information
+						, loggingLevel: LoggingLevel.Info
 					);
 				}
 			}
@@ -577,7 +577,7 @@ namespace Draritix.Producer.Windows.Forms
 					, $"Save changed XML document as '{fullFileName}' with {_numberOfReplacementsInFile:N0} replacements."
 					, "itgentjs026"
 					, numericalResult: _numberOfReplacementsInFile
-					, loggingLevel: LoggingLevel.Information);
+					, loggingLevel: LoggingLevel.Info);
 
 				reportDocument.Save(fullFileName);
 
@@ -752,7 +752,7 @@ namespace Draritix.Producer.Windows.Forms
 						, executionOptions
 						, $"Found {fileInfos?.Length} '{searchPattern}' files in '{path}.'"
 						, "itgentjs029"
-						, loggingLevel: LoggingLevel.Information);
+						, loggingLevel: LoggingLevel.Info);
 				}
 				else
 				{
@@ -875,7 +875,7 @@ namespace Draritix.Producer.Windows.Forms
 						, $"Retrieved {translations.Count:N0} translations from database for application '{applicationCode}', language '{languageCode}'."
 						, "itgentjs030"
 						, numericalResult: translations.Count
-						, loggingLevel: LoggingLevel.Information
+						, loggingLevel: LoggingLevel.Info
 					);
 
 					return translations;
@@ -937,7 +937,7 @@ namespace Draritix.Producer.Windows.Forms
 									, $"Successfully added translation #{counter:N0}: {translationVEntity.tln_resource_code}."
 									, "itgentjs031"
 									, numericalResult: counter
-									, loggingLevel: LoggingLevel.Information
+									, loggingLevel: LoggingLevel.Info
 								);
 
 								counter++;
@@ -962,7 +962,7 @@ namespace Draritix.Producer.Windows.Forms
 								, executionOptions
 								, $"Skipped inserting new translation, because the provided values do not match the criteria."
 								, "itgentjs033"
-								, loggingLevel: LoggingLevel.Information
+								, loggingLevel: LoggingLevel.Info
 							);
 						}
 					}

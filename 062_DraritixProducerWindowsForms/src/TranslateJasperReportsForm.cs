@@ -168,7 +168,7 @@ namespace Draritix.Producer.Windows.Forms
 						 ,null
 						 ,null
 						 ,null
-						 ,LoggingLevel.Information
+						 ,LoggingLevel.Info
 						 );
 
 					// The target folder is passed here at analysis time. Changing it afterwards
@@ -240,7 +240,7 @@ namespace Draritix.Producer.Windows.Forms
 						 ,null
 						 ,null
 						 ,null
-						 ,LoggingLevel.Information
+						 ,LoggingLevel.Info
 						 );
 				}
 			}

@@ -1870,7 +1870,7 @@ namespace Draritix.Producer.Windows.Forms
               null,
               null,
               null,
-              LoggingLevel.Information);
+              LoggingLevel.Info);
 
             _grid.DisplayLayout.CopyFrom(_findLayout, LayoutCategories);
           }

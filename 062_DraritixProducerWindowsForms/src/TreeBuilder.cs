@@ -325,7 +325,7 @@ public class TreeBuilder
             null,
             null,
             null,
-            LoggingLevel.ERROR);
+            LoggingLevel.Error);
 
             return defaultImageIndex;
         }

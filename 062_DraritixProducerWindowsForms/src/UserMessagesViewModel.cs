@@ -156,7 +156,7 @@ public class UserMessagesViewModel
           $"Show user message '{userMessage.Text} {userMessage.KindRequest}'.",
           "itgenube323",
           naturalKey: userMessage.NaturalKey,
-          level: LoggingLevel.Level3_Warning,
+          level: LoggingLevel.Warning,
           messageCode: userMessage.MessageCode);
       }
     }
@@ -300,7 +300,7 @@ public class UserMessagesViewModel
               "itgenube449",
               naturalKey: messageCode,
               numberOfRows: setOfMessageCodeTips.Count,
-              level: LoggingLevel.Level4_Free);
+              level: LoggingLevel.Info);
           }
           catch(Exception ex)
           {
@@ -310,7 +310,7 @@ public class UserMessagesViewModel
               $"Retrieving the tips on message code '{messageCode}' for the user messages window failed: {ex}",
               "itgenube450",
               naturalKey: messageCode,
-              level: LoggingLevel.Level2_Error);
+              level: LoggingLevel.Error);
           }
         }
       });

@@ -118,7 +118,7 @@ namespace Draritix.Producer.Windows.Forms
                     , null
                     , null
                     , null
-                    , LoggingLevel.Information
+                    , LoggingLevel.Info
                     );
 
                 return;
@@ -537,7 +537,7 @@ namespace Draritix.Producer.Windows.Forms
                         null,
                         null,
                         (long)(collectionUsers.Count * collectionRoles.Count),
-                        LoggingLevel.Information);
+                        LoggingLevel.Info);
 
                     // Set only after a complete build. If anything above throws, the next
                     // activation retries from scratch with fresh maps and data.

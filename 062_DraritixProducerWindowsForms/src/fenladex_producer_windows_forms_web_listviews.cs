@@ -118,7 +118,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 // A failure while finding the parent or removing the column is reported without
                 // rethrowing, so the list still activates with the full column set.
-                ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, e, false, null, true, null, LoggingLevel.ExceptionDetail, null, null);
+                ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, e, false, null, true, null, LoggingLevel.Error, null, null);
             }
 
             // Called after the column change so that base activation works with the reduced

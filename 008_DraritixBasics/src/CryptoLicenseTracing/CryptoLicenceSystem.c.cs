@@ -1,14 +1,13 @@
-namespace CryptoLicenseTracing
+namespace Draritix.Basics
 {
     using Draritix.Basics;
     using System;
     using System.Runtime.CompilerServices;
-    using Encryption = Draritix.Basics.Encryption;
 
     /// <summary>
     /// Representation of the licence system implementation of Crypto licensing.
     /// </summary>
-    internal partial class CryptoLicenceSystem : ILicenceSystem
+    internal partial class CryptoLicensingLicenceSystem : ILicenceSystem
     {
         /// <summary>
         /// Writes one summary block of event counts and last-occurrence times, at most once per
@@ -26,22 +25,22 @@ namespace CryptoLicenseTracing
 
             // The unlocked check keeps the common case, still inside the window, from taking the
             // lock on every licence event.
-            if ((now - lastStatisticsUtc).TotalSeconds > 300)
+            if ((now - lastEventUtc).TotalSeconds > 300)
             {
                 // Serialises writers so that concurrent events crossing the boundary together do
                 // not each emit a summary.
-                lock (statisticsLock)
+                lock (licenseKeyAdditionForTesting)
                 {
                     // Checked again under the lock: a thread that waited here may find that
                     // another thread has already written the summary and moved the window on.
-                    if ((now - lastStatisticsUtc).TotalSeconds > 300)
+                    if ((now - lastEventUtc).TotalSeconds > 300)
                     {
                         DraritixTrace.WriteLine(
                             owner,
                             executionOptions,
                             "*** Crypto license event statistics ***",
                             "itgensln111",
-                            LoggingLevel.Information,
+                            LoggingLevel.Info,
                             null,
                             null,
                             null,
@@ -53,9 +52,9 @@ namespace CryptoLicenseTracing
                         DraritixTrace.WriteLine(
                             owner,
                             executionOptions,
-                            $"Initialized: {runTimeExceededAt}",
+                            $"Initialized: {unableToConnectDueToLimitEndUtc}",
                             "itgensln122",
-                            LoggingLevel.Information,
+                            LoggingLevel.Info,
                             null,
                             null,
                             null,
@@ -64,14 +63,14 @@ namespace CryptoLicenseTracing
 
                         // Each event type appears only after it has fired at least once, because
                         // its timestamp stays null until then.
-                        if (lastRunTimeExceededAt.HasValue)
+                        if (lastRunTimeExceededUtc.HasValue)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"Last runtime exceeded #{runTimeExceededCount}: {lastRunTimeExceededAt}",
+                                $"Last runtime exceeded #{countRunTimeExceeded}: {lastRunTimeExceededUtc}",
                                 "itgensln112",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,
@@ -79,14 +78,14 @@ namespace CryptoLicenseTracing
                                 LoggingTags.License);
                         }
 
-                        if (leaseExpiredAt.HasValue)
+                        if (lastLeaseExpiredUtc.HasValue)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"Last license lease expired #{leaseExpiredCount}: {leaseExpiredAt}",
+                                $"Last license lease expired #{countLeaseExpired}: {lastLeaseExpiredUtc}",
                                 "itgensln113",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,
@@ -94,14 +93,14 @@ namespace CryptoLicenseTracing
                                 LoggingTags.License);
                         }
 
-                        if (floatingHeartBeatAt.HasValue)
+                        if (lastFloatingHeartBeatUtc.HasValue)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"Last floating heart beat #{floatingHeartBeatCount}: {floatingHeartBeatAt}",
+                                $"Last floating heart beat #{countFloatingHeartBeat}: {lastFloatingHeartBeatUtc}",
                                 "itgensln114",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,
@@ -109,14 +108,14 @@ namespace CryptoLicenseTracing
                                 LoggingTags.License);
                         }
 
-                        if (cumulativeRunTimeExceededAt.HasValue)
+                        if (lastCumulativeRunTimeExceededUtc.HasValue)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"Last cumulative runtime exceeded #{cumulativeRunTimeExceededCount}: {cumulativeRunTimeExceededAt}",
+                                $"Last cumulative runtime exceeded #{countCumulativeRunTimeExceeded}: {lastCumulativeRunTimeExceededUtc}",
                                 "itgensln115",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,
@@ -124,14 +123,14 @@ namespace CryptoLicenseTracing
                                 LoggingTags.License);
                         }
 
-                        if (onSaveEvaluationInfoAt.HasValue)
+                        if (lastSaveEvaluationInfoUtc.HasValue)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"Last on save evaluation info #{onSaveEvaluationInfoCount}: {onSaveEvaluationInfoAt}",
+                                $"Last on save evaluation info #{countSaveEvaluationInfo}: {lastSaveEvaluationInfoUtc}",
                                 "itgensln116",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,
@@ -139,14 +138,14 @@ namespace CryptoLicenseTracing
                                 LoggingTags.License);
                         }
 
-                        if (onSaveCustomInfoAt.HasValue)
+                        if (lastSaveCustomInfoUtc.HasValue)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"Last on save custom info #{onSaveCustomInfoCount}: {onSaveCustomInfoAt}",
+                                $"Last on save custom info #{countSaveCustomInfo}: {lastSaveCustomInfoUtc}",
                                 "itgensln117",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,
@@ -154,14 +153,14 @@ namespace CryptoLicenseTracing
                                 LoggingTags.License);
                         }
 
-                        if (onLoadEvaluationInfoAt.HasValue)
+                        if (lastLoadEvaluationInfoUtc.HasValue)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"Last on load evaluation info #{onLoadEvaluationInfoCount}: {onLoadEvaluationInfoAt}",
+                                $"Last on load evaluation info #{countLoadEvaluationInfo}: {lastLoadEvaluationInfoUtc}",
                                 "itgensln118",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,
@@ -169,14 +168,14 @@ namespace CryptoLicenseTracing
                                 LoggingTags.License);
                         }
 
-                        if (onLoadCustomInfoAt.HasValue)
+                        if (lastLoadCustomInfoUtc.HasValue)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"Last on load custom info #{onLoadCustomInfoCount}: {onLoadCustomInfoAt}",
+                                $"Last on load custom info #{countLoadCustomInfo}: {lastLoadCustomInfoUtc}",
                                 "itgensln119",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,
@@ -184,14 +183,14 @@ namespace CryptoLicenseTracing
                                 LoggingTags.License);
                         }
 
-                        if (onIsMachineCodeValidAt.HasValue)
+                        if (lastIsMachineCodeValidUtc.HasValue)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"Last on is machine code valid #{isMachineCodeValidCount}: {onIsMachineCodeValidAt}",
+                                $"Last on is machine code valid #{countIsMachineCodeValid}: {lastIsMachineCodeValidUtc}",
                                 "itgensln120",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,
@@ -199,14 +198,14 @@ namespace CryptoLicenseTracing
                                 LoggingTags.License);
                         }
 
-                        if (onGetLocalMachineCodeAt.HasValue)
+                        if (lastGetLocalMachineCodeUtc.HasValue)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"Last on get local machine code #{getLocalMachineCodeCount}: {onGetLocalMachineCodeAt}",
+                                $"Last on get local machine code #{countGetLocalMachineCode}: {lastGetLocalMachineCodeUtc}",
                                 "itgensln121",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,
@@ -214,14 +213,14 @@ namespace CryptoLicenseTracing
                                 LoggingTags.License);
                         }
 
-                        if (localMachineCodeFallbackAt.HasValue)
+                        if (lastInitWebRequestUtc.HasValue)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"Last on get local machine code #{localMachineCodeFallbackCount}: {localMachineCodeFallbackAt}",
+                                $"Last on get local machine code #{countInitWebRequest}: {lastInitWebRequestUtc}",
                                 "itgensln123",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,
@@ -233,7 +232,7 @@ namespace CryptoLicenseTracing
                         // does not advance and the next event tries the summary again. The
                         // comparison is strictly greater than 300, so an event exactly 300 seconds
                         // later does not trigger a new summary.
-                        lastStatisticsUtc = now;
+                        lastEventUtc = now;
                     }
                 }
             }
@@ -263,7 +262,7 @@ namespace CryptoLicenseTracing
                 executionOptions,
                 "Crypto license engine runtime exceeded.",
                 "itgensln107",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 null,
                 null,
                 null,
@@ -276,9 +275,9 @@ namespace CryptoLicenseTracing
             TraceEventStatistics(globalState, executionOptions);
 
             // Stored in UTC, matching the clock that drives the summary window.
-            lastRunTimeExceededAt = DateTime.UtcNow;
+            lastRunTimeExceededUtc = DateTime.UtcNow;
 
-            runTimeExceededCount++;
+            countRunTimeExceeded++;
         }
 
         /// <summary>
@@ -303,7 +302,7 @@ namespace CryptoLicenseTracing
                 executionOptions,
                 "Crypto license engine lease expired.",
                 "itgensln108",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 null,
                 null,
                 null,
@@ -313,9 +312,9 @@ namespace CryptoLicenseTracing
             // Runs before recording, so the summary excludes this expiry.
             TraceEventStatistics(globalState, executionOptions);
 
-            leaseExpiredAt = DateTime.UtcNow;
+            lastLeaseExpiredUtc = DateTime.UtcNow;
 
-            leaseExpiredCount++;
+            countLeaseExpired++;
         }
 
         /// <summary>
@@ -339,7 +338,7 @@ namespace CryptoLicenseTracing
                 executionOptions,
                 "Crypto license engine floating heart beat.",
                 "itgensln109",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 null,
                 null,
                 null,
@@ -349,9 +348,9 @@ namespace CryptoLicenseTracing
             // Runs before recording, so the summary excludes this heartbeat.
             TraceEventStatistics(globalState, executionOptions);
 
-            floatingHeartBeatAt = DateTime.UtcNow;
+            lastFloatingHeartBeatUtc = DateTime.UtcNow;
 
-            floatingHeartBeatCount++;
+            countFloatingHeartBeat++;
         }
 
         /// <summary>
@@ -375,7 +374,7 @@ namespace CryptoLicenseTracing
                 executionOptions,
                 "Crypto license engine cumulative run time exceeded.",
                 "itgensln110",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 null,
                 null,
                 null,
@@ -385,9 +384,9 @@ namespace CryptoLicenseTracing
             // Runs before recording, so the summary excludes this event.
             TraceEventStatistics(globalState, executionOptions);
 
-            cumulativeRunTimeExceededAt = DateTime.UtcNow;
+            lastCumulativeRunTimeExceededUtc = DateTime.UtcNow;
 
-            cumulativeRunTimeExceededCount++;
+            countCumulativeRunTimeExceeded++;
         }
 
         /// <summary>
@@ -415,7 +414,7 @@ namespace CryptoLicenseTracing
                 executionOptions,
                 $"Crypto license engine save evaluation info: {e.Data?.Length:N0} bytes (handled: {e.Handled}).",
                 "itgensln102",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 null,
                 null,
                 null,
@@ -425,9 +424,9 @@ namespace CryptoLicenseTracing
             // Runs before recording, so the summary excludes this save.
             TraceEventStatistics(globalState, executionOptions);
 
-            onSaveEvaluationInfoAt = DateTime.UtcNow;
+            lastSaveEvaluationInfoUtc = DateTime.UtcNow;
 
-            onSaveEvaluationInfoCount++;
+            countSaveEvaluationInfo++;
         }
         
         /// <summary>
@@ -453,7 +452,7 @@ namespace CryptoLicenseTracing
                 executionOptions,
                 $"Crypto license engine save custom info: {e.Data?.Length:N0} bytes (handled: {e.Handled}).",
                 "itgensln101",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 null,
                 null,
                 null,
@@ -463,9 +462,9 @@ namespace CryptoLicenseTracing
             // Runs before recording, so the summary excludes this save.
             TraceEventStatistics(globalState, executionOptions);
 
-            onSaveCustomInfoAt = DateTime.UtcNow;
+            lastSaveCustomInfoUtc = DateTime.UtcNow;
 
-            onSaveCustomInfoCount++;
+            countSaveCustomInfo++;
         }
         
         /// <summary>
@@ -491,7 +490,7 @@ namespace CryptoLicenseTracing
                 executionOptions,
                 $"Crypto license engine load evaluation info: {e.Data?.Length:N0} bytes (handled: {e.Handled}).",
                 "itgensln106",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 null,
                 null,
                 null,
@@ -501,9 +500,9 @@ namespace CryptoLicenseTracing
             // Runs before recording, so the summary excludes this load.
             TraceEventStatistics(globalState, executionOptions);
 
-            onLoadEvaluationInfoAt = DateTime.UtcNow;
+            lastLoadEvaluationInfoUtc = DateTime.UtcNow;
 
-            onLoadEvaluationInfoCount++;
+            countLoadEvaluationInfo++;
         }
         
         /// <summary>
@@ -528,7 +527,7 @@ namespace CryptoLicenseTracing
                 executionOptions,
                 $"Crypto license engine load custom info: {e.Data?.Length:N0} bytes (handled: {e.Handled}).",
                 "itgensln100",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 null,
                 null,
                 null,
@@ -538,9 +537,9 @@ namespace CryptoLicenseTracing
             // Runs before recording, so the summary excludes this load.
             TraceEventStatistics(globalState, executionOptions);
 
-            onLoadCustomInfoAt = DateTime.UtcNow;
+            lastLoadCustomInfoUtc = DateTime.UtcNow;
 
-            onLoadCustomInfoCount++;
+            countLoadCustomInfo++;
         }
         
         /// <summary>
@@ -572,7 +571,7 @@ namespace CryptoLicenseTracing
                 executionOptions,
                 $"Crypto license engine validate machine code '{localMachineCodeReadable}' with license '{licenseMachineCodeReadable}' (valid: {e.IsValid}, handled: {e.Handled}).",
                 "itgensln099",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 null,
                 null,
                 null,
@@ -582,9 +581,9 @@ namespace CryptoLicenseTracing
             // Runs before recording, so the summary excludes this validation.
             TraceEventStatistics(globalState, executionOptions);
 
-            onIsMachineCodeValidAt = DateTime.UtcNow;
+            lastIsMachineCodeValidUtc = DateTime.UtcNow;
 
-            isMachineCodeValidCount++;
+            countIsMachineCodeValid++;
         }
         
         /// <summary>
@@ -612,7 +611,7 @@ namespace CryptoLicenseTracing
                 executionOptions,
                 $"Crypto license engine get local machine code '{localMachineCodeReadable}' (handled: {e.Handled}).",
                 "itgensln098",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 null,
                 null,
                 null,
@@ -622,9 +621,9 @@ namespace CryptoLicenseTracing
             // Runs before recording, so the summary excludes this request.
             TraceEventStatistics(globalState, executionOptions);
 
-            onGetLocalMachineCodeAt = DateTime.UtcNow;
+            lastGetLocalMachineCodeUtc = DateTime.UtcNow;
 
-            getLocalMachineCodeCount++;
+            countGetLocalMachineCode++;
         }
     }
 }

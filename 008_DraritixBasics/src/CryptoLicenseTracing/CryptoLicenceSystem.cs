@@ -3,9 +3,9 @@ using System;
 using LogicNP.CryptoLicensing;
 using Draritix.Basics;
 
-namespace CryptoLicenseTracing
+namespace Draritix.Basics
 {
-    internal partial class CryptoLicenceSystem: ILicenceSystem
+    internal partial class CryptoLicensingLicenceSystem: ILicenceSystem
     {
         /// <summary>
         /// Static holder for delegates shared by every instance of the partial class; fields start

@@ -4,7 +4,6 @@ using System.Text.Json.Serialization;
 
 using Newtonsoft.Json;
 
-using Draritix.Basics.Json;
 
 namespace Draritix.Basics.Licensing
 {

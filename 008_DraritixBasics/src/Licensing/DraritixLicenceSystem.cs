@@ -253,7 +253,7 @@ public class DraritixLicenceSystem : ILicenceSystem
             "itgenlic929",
             ex,
             licenseInfo: null,
-            licenseKeyFileOrigin: fileOrigin);
+            keyFileOrigin: fileOrigin);
 
         // Every exception from the POST is treated as an unavailable service, including rejections
         // thrown from HTTP error bodies. Those also go through the grace period.
@@ -278,7 +278,7 @@ public class DraritixLicenceSystem : ILicenceSystem
         // This delays every failed validation by 1250 ms, so repeated attempts with wrong keys
         // cannot run at full speed. The caller's thread is blocked for that time.
         ThreadBasicUtility.Sleep(
-          owner, executionOptions, BRUTE_FORCE_THROTTLE_MS, messageId: "itgenlic931", "avoid license validation brute force attack", tag: (int)_validationFails);
+          owner, executionOptions, BRUTE_FORCE_THROTTLE_MS, "itgenlic931", "avoid license validation brute force attack", null, null, (int)_validationFails);
       }
     }
     catch (Exception ex)
@@ -310,7 +310,7 @@ public class DraritixLicenceSystem : ILicenceSystem
         tag: _validationFails);
 
       ThreadBasicUtility.Sleep(
-        owner, executionOptions, BRUTE_FORCE_THROTTLE_MS, messageId: "itgenlic913", "avoid license validation brute force attack", tag: (int)_validationFails);
+        owner, executionOptions, BRUTE_FORCE_THROTTLE_MS, "itgenlic913", "avoid license validation brute force attack", null, null, (int)_validationFails);
 
       throw;
     }
@@ -420,7 +420,7 @@ public class DraritixLicenceSystem : ILicenceSystem
             "itgenlid042",
             ex,
             licenseInfo: null,
-            licenseKeyFileOrigin: licenseKeyFileOrigin);
+            keyFileOrigin: licenseKeyFileOrigin);
 
         // This flag is what makes the monitor route the result through the grace period instead of
         // storing it straight away.
@@ -439,7 +439,7 @@ public class DraritixLicenceSystem : ILicenceSystem
           tag: _prolongationFails);
 
         ThreadBasicUtility.Sleep(
-          owner, executionOptions, BRUTE_FORCE_THROTTLE_MS, messageId: "itgenlid044", "avoid license validation brute force attack", tag: (int)_prolongationFails);
+          owner, executionOptions, BRUTE_FORCE_THROTTLE_MS, "itgenlid044", "avoid license validation brute force attack", null, null, (int)_prolongationFails);
       }
     }
     catch (Exception ex)
@@ -467,7 +467,7 @@ public class DraritixLicenceSystem : ILicenceSystem
         tag: _prolongationFails);
 
       ThreadBasicUtility.Sleep(
-        owner, executionOptions, BRUTE_FORCE_THROTTLE_MS, messageId: "itgenlid040", "avoid license validation brute force attack", tag: (int)_prolongationFails);
+        owner, executionOptions, BRUTE_FORCE_THROTTLE_MS, "itgenlid040", "avoid license validation brute force attack", null, null, (int)_prolongationFails);
 
       throw;
     }
@@ -1888,8 +1888,11 @@ public class DraritixLicenceSystem : ILicenceSystem
                 owner,
                 executionOptions,
                 retryWaitMilliseconds,
-                messageId: "itgenlic978",
-                tag: attempt);
+                "itgenlic978",
+                "retry license service request",
+                null,
+                null,
+                attempt);
 
               totalRetryDurationMilliseconds += retryWaitMilliseconds;
 
@@ -2018,7 +2021,7 @@ public class DraritixLicenceSystem : ILicenceSystem
               tags: LoggingTags.License);
 
             ThreadBasicUtility.Sleep(
-              owner, executionOptions, sleepMilliseconds, messageId: "itgenlic933", tag: attempt);
+              owner, executionOptions, sleepMilliseconds, "itgenlic933", "retry license service request", null, null, attempt);
 
             totalRetryDurationMilliseconds += sleepMilliseconds;
           }
@@ -2754,8 +2757,8 @@ public class DraritixLicenceSystem : ILicenceSystem
       owner,
       null,
       null,
-      debugMode: false,
-      discriminator: nameof(ProlongateActiveLicenseMonitor));
+      false,
+      nameof(ProlongateActiveLicenseMonitor));
 
     executionOptions.CancellationToken = cancellationToken;
 
@@ -2781,8 +2784,9 @@ public class DraritixLicenceSystem : ILicenceSystem
         executionOptions,
         seconds * 1000,
         cancellationToken,
-        messageId: "itgenlic940", "prolongate license monitoring",
-        tags: LoggingTags.License).ConfigureAwait(false);
+        "itgenlic940", "prolongate license monitoring",
+        null, null, 0,
+        LoggingTags.License).ConfigureAwait(false);
 
       try
       {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Linq;
-using Draritix.Basics.Execution;
-using Draritix.Basics.Toolbox;
 using Newtonsoft.Json;
 
 namespace Draritix.Basics.Licensing;

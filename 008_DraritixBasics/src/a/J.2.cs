@@ -1,11 +1,11 @@
-namespace a
+namespace Draritix.Basics
 {
    using Draritix.Basics;
    using Draritix.Basics.Licensing;
    using System;
    using System.Linq;
 
-   internal partial class J : ILicenceSystem
+   internal partial class CryptoLicensingLicenceSystem : ILicenceSystem
    {
       /// <summary>
       /// Normalises pasted text into a bare licence key or throws a ValidationException with a
@@ -43,7 +43,7 @@ namespace a
 
             // Remove the remaining header/footer characters.
             //
-            trimmedHaveLicenseKey              = trimmedHaveLicenseKey.Trim( fqs );
+            trimmedHaveLicenseKey              = trimmedHaveLicenseKey.Trim( KEY_PART_SEPARATOR );
 
             // Runs after the Trim, so line endings left between the key characters are removed as
             // well.

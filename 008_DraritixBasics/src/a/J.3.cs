@@ -9,9 +9,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading.Tasks;
 
-namespace a
+namespace Draritix.Basics
 {
-    partial class J : ILicenceSystem
+    partial class CryptoLicensingLicenceSystem : ILicenceSystem
     {
         /// <summary>
         /// Appends rows to the caller's list in display order; nothing is cleared or removed, so
@@ -44,7 +44,7 @@ namespace a
             , executionOptions
             , "Construct license key details."
             , "itgensln063"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -163,7 +163,7 @@ namespace a
             , executionOptions
             , "Construct licensee details."
             , "itgensln064"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -261,7 +261,7 @@ namespace a
             , executionOptions
             , "Construct licensor details."
             , "itgensln065"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -369,7 +369,7 @@ namespace a
             , executionOptions
             , "Construct general details."
             , "itgensln066"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -520,7 +520,7 @@ namespace a
                     details.Add(new LicenseDetailsEntry(module.LicenseDetailsType,
                                                         module.LabelFixed,
                                                         module.LabelI18n,
-                                                        HasFeature(license, module.CryptoLicensingFeature),
+                                                        HasLicFeatureHelper(license, module.CryptoLicensingFeature),
                                                         true));
                 }
 
@@ -557,7 +557,7 @@ namespace a
             , executionOptions
             , "Construct limitation details."
             , "itgensln070"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -587,7 +587,7 @@ namespace a
                                           .GetHumanReadableDurationMs
                                           ( globalState
                                           , executionOptions
-                                          , leasePeriod
+                                          , leasePeriod.TotalMilliseconds
                                           );
 
                  details.Add(new LicenseDetailsEntry("Limitation",
@@ -603,7 +603,7 @@ namespace a
             , executionOptions
             , "Construct lease expiry date."
             , "itgensln071"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -629,7 +629,7 @@ namespace a
             , executionOptions
             , "Construct maximum activations. Slow (300 ms)."
             , "itgensln072"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -676,7 +676,7 @@ namespace a
             , executionOptions
             , "Construct maximum cumulative runtime."
             , "itgensln073"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -716,7 +716,7 @@ namespace a
             , executionOptions
             , "Construct maximum executions."
             , "itgensln074"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -752,7 +752,7 @@ namespace a
             , executionOptions
             , "Construct maximum instances."
             , "itgensln075"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -787,7 +787,7 @@ namespace a
             , executionOptions
             , "Construct maximum runtime."
             , "itgensln076"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -816,7 +816,7 @@ namespace a
             , executionOptions
             , "Construct maximum unique usage days."
             , "itgensln077"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -851,7 +851,7 @@ namespace a
             , executionOptions
             , "Construct maximum usage days."
             , "itgensln078"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -886,7 +886,7 @@ namespace a
             , executionOptions
             , "Construct allowed domains."
             , "itgensln079"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -909,7 +909,7 @@ namespace a
             , executionOptions
             , "Construct number of users."
             , "itgensln080"
-            , LoggingLevel.INFORMATION
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -936,7 +936,7 @@ namespace a
                 , executionOptions
                 , "Construct allowed countries."
                 , "itgenlic784"
-                , LoggingLevel.INFORMATION
+                , LoggingLevel.Info
                 , null
                 , null
                 , null
@@ -952,7 +952,7 @@ namespace a
                     details.Add(new LicenseDetailsEntry(module.LicenseDetailsType,
                                                         module.LabelFixed,
                                                         module.LabelI18n,
-                                                        HasFeature(license, module.CryptoLicensingFeature),
+                                                        HasLicFeatureHelper(license, module.CryptoLicensingFeature),
                                                         true)
                                                         );
                 }
@@ -965,7 +965,7 @@ namespace a
                 , executionOptions
                 , "Construct allowed Excel functions."
                 , "itgensln081"
-                , LoggingLevel.INFORMATION
+                , LoggingLevel.Info
                 , null
                 , null
                 , null
@@ -978,7 +978,7 @@ namespace a
                     details.Add(new LicenseDetailsEntry(module.LicenseDetailsType,
                                                         module.LabelFixed,
                                                         module.LabelI18n,
-                                                        HasFeature(license, module.CryptoLicensingFeature),
+                                                        HasLicFeatureHelper(license, module.CryptoLicensingFeature),
                                                         true)
                                                         );
                 }
@@ -991,7 +991,7 @@ namespace a
                 , executionOptions
                 , "Construct allowed products details."
                 , "itgensln082"
-                , LoggingLevel.INFORMATION
+                , LoggingLevel.Info
                 , null
                 , null
                 , null
@@ -1004,7 +1004,7 @@ namespace a
                     details.Add(new LicenseDetailsEntry(module.LicenseDetailsType,
                                                         module.LabelFixed,
                                                         module.LabelI18n,
-                                                        HasFeature(license, module.CryptoLicensingFeature),
+                                                        HasLicFeatureHelper(license, module.CryptoLicensingFeature),
                                                         true)
                                                         );
                 }
@@ -1017,7 +1017,7 @@ namespace a
                 , executionOptions
                 , "Construct allowed provider details."
                 , "itgensln083"
-                , LoggingLevel.INFORMATION
+                , LoggingLevel.Info
                 , null
                 , null
                 , null
@@ -1063,7 +1063,7 @@ namespace a
                     // A provider counts as licensed only when its license module is licensed and
                     // its product phase is Production or RunOut. A licensed provider in any other
                     // phase still shows false.
-                    bool isLicensed = HasLicensedModule
+                    bool isLicensed = HasLicFeatureHelper
                                       (globalState,
                                        executionOptions,
                                        license,
@@ -1089,7 +1089,7 @@ namespace a
                     details.Add(new LicenseDetailsEntry(module.LicenseDetailsType,
                                                         module.LabelFixed,
                                                         module.LabelI18n,
-                                                        HasFeature(license, module.CryptoLicensingFeature),
+                                                        HasLicFeatureHelper(license, module.CryptoLicensingFeature),
                                                         true)
                                                         );
                 }

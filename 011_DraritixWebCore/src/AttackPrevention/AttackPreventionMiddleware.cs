@@ -241,7 +241,7 @@ namespace Draritix.Web.Core.AttackPrevention
             this.all404Paths.ExceptWith(options.OwnPaths);
             this.all404PathPrefixes.ExceptWith(options.OwnPaths);
             
-            WriteTrace(gs, xo, "Configured attack monitoring.", "itgenack006", LoggingLevel.FineDetail);
+            WriteTrace(gs, xo, "Configured attack monitoring.", "itgenack006", LoggingLevel.Debug);
         }
 
         private static void WriteTrace(GlobalState state, ExecutionOptions xo, string message, string messageCode, LoggingLevel level, long? count = null, object? argument1 = null, object? argument2 = null, object? argument3 = null, IPAddress? ipAddress = null)
@@ -294,7 +294,7 @@ namespace Draritix.Web.Core.AttackPrevention
                     gs,
                     xo,
                     $"Swept {removedCount:N0} expired blocked IP-address(es) from memory; {attackingIpAddressStates.Count:N0} remain.",
-                    "itgenack022", LoggingLevel.FineDetail, removedCount);
+                    "itgenack022", LoggingLevel.Debug, removedCount);
             }
         }
 
@@ -371,7 +371,7 @@ namespace Draritix.Web.Core.AttackPrevention
             {
                 if (IsDraritixLoadBalancerHealthCheck(httpContext.Request, this._options))
                 {
-                    WriteTrace(state, xo, $"The load balancer '{ipAddressRequester}' checks the health of this node on '{path}'.", "itgenack025", LoggingLevel.FineDetail, ipAddress: ipAddressRequester);
+                    WriteTrace(state, xo, $"The load balancer '{ipAddressRequester}' checks the health of this node on '{path}'.", "itgenack025", LoggingLevel.Debug, ipAddress: ipAddressRequester);
                 }
                 else
                 {
@@ -404,7 +404,7 @@ namespace Draritix.Web.Core.AttackPrevention
 
                             WriteTrace(state, xo, $"Removed block on IP address {ip}: original path '{addressState.MatchingFirstPath}' hit {addressState.NumberOfHits}, expiry block when applied at {addressState.ExpireBlockAfterUtc}, first hit {addressState.CreationDateTimeUtc}, last hit {addressState.LastHitDateTimeUtc} for attack registration ID '{addressState.AttackRegistrationId}'.",
                                 "itgenack015",
-                                LoggingLevel.FineDetail,
+                                LoggingLevel.Debug,
                                 addressState.NumberOfHits,
                                 argument1: addressState.MessageCode,
                                 ipAddress: ipAddressRequester);
@@ -715,7 +715,7 @@ namespace Draritix.Web.Core.AttackPrevention
                 xo,
                 message,
                 addressState.IsDraritixLoadBalancer ? "itgenack023" : "itgenack014",
-                addressState.IsDraritixLoadBalancer || addressState.NumberOfHits == 1 ? LoggingLevel.Error : LoggingLevel.FineDetail,
+                addressState.IsDraritixLoadBalancer || addressState.NumberOfHits == 1 ? LoggingLevel.Error : LoggingLevel.Debug,
                 addressState.NumberOfHits,
                 argument1: addressState.MessageCode,
                 argument2: addressState.MatchingFirstPath,
@@ -753,7 +753,7 @@ namespace Draritix.Web.Core.AttackPrevention
                     xo,
                     $"FAIL request from the OWN LOAD BALANCER address '{ipAddressRequester}', blocked till at least {attackingIpAddress.ExpireBlockAfterUtc} since too many hits on for instance '{attackingIpAddress.MatchingFirstPath}' for attack registration ID '{attackingIpAddress.AttackRegistrationId}'. Every client behind this load balancer is refused for as long as the block lasts.",
                     "itgenack024",
-                    ownLoadBalancerBlockIsNew ? LoggingLevel.Error : LoggingLevel.FineDetail,
+                    ownLoadBalancerBlockIsNew ? LoggingLevel.Error : LoggingLevel.Debug,
                     attackingIpAddress.NumberOfHits,
                     messageCode,
                     path,
@@ -777,7 +777,7 @@ namespace Draritix.Web.Core.AttackPrevention
 
                 WriteTrace(state, xo, $"FAIL request since IP address '{ipAddressRequester}' is blocked till at least {attackingIpAddress?.ExpireBlockAfterUtc} since too many hits on for instance '{attackingIpAddress?.MatchingFirstPath}' for attack registration ID '{attackingIpAddress?.AttackRegistrationId}'.",
                     "itgenack011",
-                    blockIsNew ? LoggingLevel.Error : LoggingLevel.FineDetail,
+                    blockIsNew ? LoggingLevel.Error : LoggingLevel.Debug,
                     attackingIpAddress?.NumberOfHits,
                     messageCode,
                     path,

@@ -94,7 +94,7 @@ public sealed class BotScoringMiddleware
         var gs = GlobalState.ForMethod(nameof(BotScoringMiddleware) + "." + nameof(ScoreAndTrace));
         var options = gs.GetDefaultExecutionOptions();
 
-        DraritixTrace.WriteLine(gs, options, record.ToTraceText(), "itgenbsc001", LoggingLevel.LL_03_Important,
+        DraritixTrace.WriteLine(gs, options, record.ToTraceText(), "itgenbsc001", LoggingLevel.Warning,
             null, record.Path, record.DurationMs, record.Status,
             null, null, null, null, null, null,
             record.Result.Score, record.Result.ReasonsText(),
@@ -427,7 +427,7 @@ public sealed class BotScoringMiddleware
 
         DraritixTrace.WriteLine(gs, options,
             $"Bot score diagnostic sample of {httpContext.Request.Method} '{resolvedPath}': forwarded {signals.WasForwarded}, connection {(fromLoadBalancer ? "from" : "not from")} a load balancer of Draritix ({(signals.WasForwarded ? connectionIpAddressText : "not forwarded")}), X-Forwarded-For elements left {addresses}, headers {signals.HeaderCount} [{headers}].",
-            "itgenbsc003", LoggingLevel.LL_03_Important,
+            "itgenbsc003", LoggingLevel.Warning,
             productName: resolvedPath, itemCount: signals.HeaderCount
         );
     }
@@ -441,7 +441,7 @@ public sealed class BotScoringMiddleware
 
             // The path is normalised for the message text, the same way as in score records, so
             // failure traces group by resource.
-            DraritixTrace.WriteLine(gs, options, $"Bot score n/a for {httpContext.Request.Method} '{NormalisePath(httpContext.Request.Path.Value)}': {ex.GetType().Name}: {ex.Message}", "itgenbsc002", LoggingLevel.LL_02_Configuration, productName: httpContext.Request.Path.Value, score: "n/a");
+            DraritixTrace.WriteLine(gs, options, $"Bot score n/a for {httpContext.Request.Method} '{NormalisePath(httpContext.Request.Path.Value)}': {ex.GetType().Name}: {ex.Message}", "itgenbsc002", LoggingLevel.Debug, productName: httpContext.Request.Path.Value, score: "n/a");
         }
         catch
         {

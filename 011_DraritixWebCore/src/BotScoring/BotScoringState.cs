@@ -134,7 +134,7 @@ public sealed class BotScoringState : IDisposable
             executionOptions,
             $"The bot score observes every request, using at most about {EstimateMaximumBytes() / 1024 / 1024:N0} MB for {ipAddresses.Capacity:N0} client addresses and {clustersL1.Capacity:N0} clusters per level; ASN database {(asnDatabase.IsLoaded ? "loaded" : "absent")}.",
             "itgenbsc004",
-            LoggingLevel.Statistics,
+            LoggingLevel.Debug,
             null,
             null,
             null,

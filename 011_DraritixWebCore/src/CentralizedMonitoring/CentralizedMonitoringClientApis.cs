@@ -48,7 +48,7 @@ internal static class CentralizedMonitoringClientApis
     }
     else
     {
-      DraritixTrace.WriteLine(owner, executionOptions, "Request for monitoring data is not a web socket request. Return 400 Bad Request.", "itgenmas001", LoggingLevel.Information);
+      DraritixTrace.WriteLine(owner, executionOptions, "Request for monitoring data is not a web socket request. Return 400 Bad Request.", "itgenmas001", LoggingLevel.Info);
 
       // Only non websocket requests get 400; a websocket request is answered by the upgrade.
       httpContext.Response.StatusCode = (int) HttpStatusCode.BadRequest;

@@ -75,7 +75,7 @@ namespace Draritix.Web.Core.CentralizedMonitoring
             }
 
             DraritixTrace.WriteLine(
-                level: LoggingLevel.Trace
+                level: LoggingLevel.Debug
                 , owner: gsExec
                 , options: execTransBase
                 , remoteCode: "itgenmme009"
@@ -319,7 +319,7 @@ namespace Draritix.Web.Core.CentralizedMonitoring
                 , execTransBase
                 , $"Answered {httpContext.Request.Method} '{path}' with {(null == answeredStatusCodeNullable ? "no HTTP status" : $"HTTP {answeredStatusCodeNullable}")} as '{answeredContentType}' on Accept '{requestAcceptRaw}' preferring '{answeredContentPreferred}'{(answeredContentTypeAcceptable == false ? ", which the client does not accept" : string.Empty)}."
                 , "itgenmme073"
-                , LoggingLevel.Trace
+                , LoggingLevel.Debug
                 , null
                 , path
                 , null

@@ -89,7 +89,7 @@ public class DraritixCentralizedMonitoringViewer
             executionOptions,
             $"The centralized monitoring viewer's background loop ended unexpectedly with an unhandled exception and will not restart until the process does: {task.Exception}",
             "itgencmy079",
-            LoggingLevel.WARNING,
+            LoggingLevel.Warning,
             tags: LoggingTags.CentralizedMonitoringTags);
     }
 
@@ -234,7 +234,7 @@ public class DraritixCentralizedMonitoringViewer
             executionOptions,
             $"Registered an additional monitoring web socket {clientToProductWebSocket.Uid}, bringing total to {_monitoringSockets.Count:N0}.",
             "itgenmme029",
-            LoggingLevel.DEBUG,
+            LoggingLevel.Debug,
             tags: LoggingTags.CentralizedMonitoringTags,
             numeric: _monitoringSockets.Count);
 
@@ -367,7 +367,7 @@ public class DraritixCentralizedMonitoringViewer
                                 executionOptions,
                                 $"Unhandled message type '{clientWebSocketRequest.Type}'.",
                                 "itgencmy024",
-                                LoggingLevel.DEBUG,
+                                LoggingLevel.Debug,
                                 tags: LoggingTags.CentralizedMonitoringTags);
 
                             first = false;
@@ -716,7 +716,7 @@ public class DraritixCentralizedMonitoringViewer
                         executionOptions,
                         $"Process {requests.Length:N0} initializations.",
                         "itgencmy052",
-                        LoggingLevel.DEBUG,
+                        LoggingLevel.Debug,
                         numeric: requests.Length,
                         reference: sequenceRef,
                         tags: LoggingTags.CentralizedMonitoringTags);
@@ -733,7 +733,7 @@ public class DraritixCentralizedMonitoringViewer
                             executionOptions,
                             $"Process initialization of {request.RequestId} of {request.User} / {request.UserEmailAddress}.",
                             "itgencmy053",
-                            LoggingLevel.DEBUG,
+                            LoggingLevel.Debug,
                             reference: sequenceRef,
                             tags: LoggingTags.CentralizedMonitoringTags);
 
@@ -781,7 +781,7 @@ public class DraritixCentralizedMonitoringViewer
                         executionOptions,
                         $"Process {updates.Length:N0} updates.",
                         "itgencmy051",
-                        LoggingLevel.DEBUG,
+                        LoggingLevel.Debug,
                         numeric: updates.Length,
                         reference: sequenceRef,
                         tags: LoggingTags.CentralizedMonitoringTags);
@@ -804,7 +804,7 @@ public class DraritixCentralizedMonitoringViewer
                             executionOptions,
                             $"Process update {update.Type} on {clonedRequest.RequestId} for {clonedRequest.User} / {clonedRequest.UserEmailAddress}",
                             "itgencmy050",
-                            LoggingLevel.DEBUG,
+                            LoggingLevel.Debug,
                             reference: sequenceRef,
                             id: update.WebSocketRequestUid,
                             tags: LoggingTags.CentralizedMonitoringTags);
@@ -854,7 +854,7 @@ public class DraritixCentralizedMonitoringViewer
                                     executionOptions,
                                     $"Failed updating requests with unknown type '{update.Type}'.",
                                     "itgencmy044",
-                                    LoggingLevel.WARNING,
+                                    LoggingLevel.Warning,
                                     reference: sequenceRef,
                                     id: update.WebSocketRequestUid,
                                     tags: LoggingTags.CentralizedMonitoringTags);
@@ -1047,7 +1047,7 @@ public class DraritixCentralizedMonitoringViewer
             executionOptions,
             "Start maintenance of died monitoring web sockets.",
             "itgencmy037",
-            LoggingLevel.DEBUG,
+            LoggingLevel.Debug,
             tags: LoggingTags.CentralizedMonitoringTags);
 
         int consecutiveSleeps = 0;
@@ -1096,7 +1096,7 @@ public class DraritixCentralizedMonitoringViewer
                         executionOptions,
                         $"Attempting to close died web sockets not heart of since {dateTooOldUtc}. Total number of registered monitoring sockets: {_monitoringSockets.Count:N0}.",
                         "itgencmy039",
-                        LoggingLevel.DEBUG,
+                        LoggingLevel.Debug,
                         numeric: _monitoringSockets.Count,
                         tags: LoggingTags.CentralizedMonitoringTags);
 
@@ -1112,7 +1112,7 @@ public class DraritixCentralizedMonitoringViewer
                                 executionOptions,
                                 $"Closing the died monitoring socket from which the last pingback was received at {monitoringSocket.LastPongbackReceivedUtcDt} (UTC) and created at {monitoringSocket.CreatedDateTimeUtc}.",
                                 "itgencmy040",
-                                LoggingLevel.DEBUG,
+                                LoggingLevel.Debug,
                                 tags: LoggingTags.CentralizedMonitoringTags);
 
                             try
@@ -1161,7 +1161,7 @@ public class DraritixCentralizedMonitoringViewer
             executionOptions,
             $"The maintenance of died monitoring web sockets has ended since the host is stopping.",
             "itgencmy080",
-            LoggingLevel.DEBUG,
+            LoggingLevel.Debug,
             tags: LoggingTags.CentralizedMonitoringTags);
     }
 

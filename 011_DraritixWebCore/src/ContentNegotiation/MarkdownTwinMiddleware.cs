@@ -349,7 +349,7 @@ public class MarkdownTwinMiddleware
                 executionOptionsBuffered,
                 $"Answered page '{page}' as {representation} of {bytes.Length:N0} bytes from {buffer.Length:N0} bytes of HTML.",
                 "itgenmdt002",
-                LoggingLevel.Trace,
+                LoggingLevel.Debug,
                 tag: page,
                 bytesProcessed: bytes.Length);
 
@@ -441,7 +441,7 @@ public class MarkdownTwinMiddleware
             executionOptions,
             $"Page refused with 406 for Accept '{context.Request.Headers.Accept}'.",
             "itgenmdt003",
-            LoggingLevel.Trace,
+            LoggingLevel.Debug,
             tag: context.Request.Path.Value);
 
         await ErrorAnswerWriter.WriteAsync(owner, executionOptions, context, problem);

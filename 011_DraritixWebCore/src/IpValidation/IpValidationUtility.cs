@@ -1395,7 +1395,7 @@ public static partial class IpValidationUtility
                         $"Query the insights on '{ipV6AddressTxt}' again, since application '{applicationNameWithoutVersion}' " +
                         $"needs more than the country.",
                         "itgenivn220",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         null,
                         ipV6AddressTxt,
                         null,
@@ -1620,7 +1620,7 @@ public static partial class IpValidationUtility
                                      executionOptions,
                                      $"By default reject IP address '{externalIpValidationOutcome.IpV6Address}' from cache with {CachedOutcomeCount:N0} entries due to '{externalIpValidationOutcome.RejectionReasonLabel}'.",
                                      "itgenivn033",
-                                     LoggingLevel.Verbose,
+                                     LoggingLevel.Debug,
                                      null,
                                      context,
                                      null,
@@ -1806,7 +1806,7 @@ public static partial class IpValidationUtility
                                              executionOptions,
                                              $"Added {allAllowedIpV6Addresses.Count:N0} allowed IP addresses, of which {manualAllowedIpV6Addresses.Count:N0} from configuration file.",
                                              "itgenivn142",
-                                             LoggingLevel.Verbose,
+                                             LoggingLevel.Debug,
                                              null,
                                              null,
                                              null,
@@ -1994,7 +1994,7 @@ public static partial class IpValidationUtility
                                              executionOptions,
                                              $"Added {allDisallowedIpV6Addresses.Count:N0} disallowed IP addresses, of which {manualDisallowedIpV6Addresses.Count:N0} from configuration file.",
                                              "itgenivn143",
-                                             LoggingLevel.Verbose,
+                                             LoggingLevel.Debug,
                                              null,
                                              null,
                                              null,
@@ -2272,7 +2272,7 @@ public static partial class IpValidationUtility
             executionOptions,
             $"MaxMind look-up of '{externalIpV6AddressTxt}' via '{lookUpPath}' gave '{verdict}' for country '{ipValidationOutcomeCountry.CountryIsoCode}' at {externalUsageCnt:N0} country queries.",
             "itgenivn216",
-            LoggingLevel.Verbose,
+            LoggingLevel.Debug,
             null,
             externalIpV6AddressTxt,
             null,
@@ -2309,7 +2309,7 @@ public static partial class IpValidationUtility
             executionOptions,
             $"MaxMind use since the start of this process: {countryQueriesTotal:N0} country queries, {insightsQueriesTotal:N0} insights queries, {insightsSkippedTotal:N0} insights queries skipped on the country, {countryQueriesInCost:N0} country queries in cost.",
             "itgenivn218",
-            LoggingLevel.Information,
+            LoggingLevel.Info,
             null,
             null,
             null,
@@ -2426,7 +2426,7 @@ public static partial class IpValidationUtility
                                      executionOptions,
                                      $"Load IP address '{externalIpV6AddressTxt}' validation information.",
                                      "itgenivn037",
-                                     LoggingLevel.Verbose,
+                                     LoggingLevel.Debug,
                                      null,
                                      externalIpV6AddressTxt,
                                      null, null, null, null, null, null, null, null,
@@ -2478,7 +2478,7 @@ public static partial class IpValidationUtility
                     $"Local GeoIP2 Country look-up of '{externalIpV6Address}' via '{(countryOnlyMode ? LOOK_UP_PATH_COUNTRY_ONLY : LOOK_UP_PATH_COUNTRY_DECISIVE)}' gave " +
                     $"'{ipValidationOutcomeCountryOnly.RejectionReasonCode ?? VERDICT_ACCEPTED}' for country '{ipValidationOutcomeCountryOnly.CountryIsoCode}'.",
                     "itgenivn228",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     null,
                     externalIpV6AddressTxt,
                     null,
@@ -2708,7 +2708,7 @@ public static partial class IpValidationUtility
                             executionOptions,
                             $"Read the country row of '{externalIpV6AddressTxt}' from the database: stored reason '{ipValidationOutcome.RejectionReasonCode}', reason by today's rules '{countryRejectionReasonCode}', decisive {isCountryRowDecisive}.",
                             "itgenivn217",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             externalIpV6AddressTxt,
                             null,
@@ -2763,7 +2763,7 @@ public static partial class IpValidationUtility
                             $"country '{ipValidationOutcome.CountryIsoCode}' ({ipValidationOutcome.CountryName}), accepted {ipValidationOutcome.IsAccepted}, " +
                             $"rejection reason '{ipValidationOutcome.RejectionReasonLabel}'; {ipValidationOutcome.DescribeNetwork()}.",
                             "itgenivn040",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             externalIpV6AddressTxt
                         );
@@ -2779,7 +2779,7 @@ public static partial class IpValidationUtility
                         executionOptions,
                         $"No current or obsoleted validation information on '{externalIpV6AddressTxt}' in database.",
                         "itgenivn134",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         null,
                         externalIpV6AddressTxt,
                         null, null, null, null, null, null, null, null,
@@ -2798,7 +2798,7 @@ public static partial class IpValidationUtility
                                              executionOptions,
                                              $"No need for an online reload from MaxMind of '" + externalIpV6AddressTxt + "'.",
                                              "itgenivn139",
-                                             LoggingLevel.Verbose,
+                                             LoggingLevel.Debug,
                                              null,
                                              externalIpV6AddressTxt,
                                              null, null, null, null, null, null, null, null,
@@ -2812,7 +2812,7 @@ public static partial class IpValidationUtility
                                              executionOptions,
                                              $"All online reloads from MaxMind of '" + externalIpV6AddressTxt + "' have been disabled.",
                                              "itgenivn140",
-                                             LoggingLevel.Verbose,
+                                             LoggingLevel.Debug,
                                              null,
                                              externalIpV6AddressTxt,
                                              null, null, null, null, null, null, null, null,
@@ -3117,7 +3117,7 @@ public static partial class IpValidationUtility
                             executionOptions,
                             $"No online reload despite need since the funds have been insufficient recently.",
                             "itgenivn135",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             externalIpV6AddressTxt,
                             null,
@@ -3156,7 +3156,7 @@ public static partial class IpValidationUtility
                                                  executionOptions,
                                                  $"Increase counter from {ipValidationOutcome.DaysSeenCount:N0} for {externalIpV6AddressTxt}",
                                                  "itgenivn064",
-                                                 LoggingLevel.Verbose,
+                                                 LoggingLevel.Debug,
                                                  null,
                                                  $"{recordId}",
                                                  null,
@@ -3383,7 +3383,7 @@ public static partial class IpValidationUtility
                                              executionOptions,
                                              $"SpamHaus DROP traffic on ASN checks disabled.",
                                              "itgenivn054",
-                                             LoggingLevel.Verbose,
+                                             LoggingLevel.Debug,
                                              null,
                                              externalIpV6AddressTxt,
                                              null, null, null, null, null, null, null, null,
@@ -4242,7 +4242,7 @@ public static partial class IpValidationUtility
                                          ipV6AddressTxt +
                                          " since the IP address is accepted under all circumstances.",
                                          "itgenivn056",
-                                         LoggingLevel.Verbose,
+                                         LoggingLevel.Debug,
                                          null,
                                          null
                                          );
@@ -4268,7 +4268,7 @@ public static partial class IpValidationUtility
                                              null,
                                              $"Accept traffic from the crawler of search engine '{matchedSearchEngine}' on {ipV6AddressTxt}.",
                                              "itgenivn058",
-                                             LoggingLevel.Verbose,
+                                             LoggingLevel.Debug,
                                              null
                                              );
 
@@ -4358,7 +4358,7 @@ public static partial class IpValidationUtility
                                          null,
                                          $"United States accepted for Draritix MCP Server on '{ipV6AddressTxt}'.",
                                          "itgenivn201",
-                                         LoggingLevel.Verbose,
+                                         LoggingLevel.Debug,
                                          null,
                                          null
                                          );
@@ -4379,7 +4379,7 @@ public static partial class IpValidationUtility
                                          null,
                                          $"United States accepted for public content on '{ipV6AddressTxt}'.",
                                          "itgenivn230",
-                                         LoggingLevel.Verbose,
+                                         LoggingLevel.Debug,
                                          null,
                                          null
                                          );
@@ -4420,7 +4420,7 @@ public static partial class IpValidationUtility
                                          null,
                                          $"High IP risk country '{ipValidationOutcome.CountryIsoCode}' at '{ipV6AddressTxt}'.",
                                          "itgenivn060",
-                                         LoggingLevel.Verbose,
+                                         LoggingLevel.Debug,
                                          null,
                                          null
                                          );

@@ -91,15 +91,15 @@ internal sealed class DraritixTraceLoggerProvider : ILoggerProvider
 
                 LoggingLevel lvl = logLevel switch
                                    {
-                                       LogLevel.Critical => LoggingLevel.Mandatory,
-                                       LogLevel.Error => LoggingLevel.High,
-                                       LogLevel.Warning => LoggingLevel.Normal,
-                                       _ => LoggingLevel.Verbose
+                                       LogLevel.Critical => LoggingLevel.Warning,
+                                       LogLevel.Error => LoggingLevel.Warning,
+                                       LogLevel.Warning => LoggingLevel.Info,
+                                       _ => LoggingLevel.Debug
                                    };
 
                 if (logLevel == LogLevel.Warning && eventId.Id == AntiForgeryTokenValidationFailedEventId && _category == AnitForgeryLoggerCategory)
                 {
-                    lvl = LoggingLevel.None;
+                    lvl = LoggingLevel.Failure;
                 }
 
                 DraritixTrace.WriteLine(DraritixTraceLoggerProvider.DefaultOwner, DraritixTraceLoggerProvider.DefaultExecutionOptions, sb.ToString(), "itgenwtl001", lvl, null, null, null, null, LoggingTags.UniversalSqlServerTags);

@@ -165,7 +165,7 @@ public sealed class MemoryOnlyMonitoringHost : CsTablesMonitoringHost
             executionOptions,
             $"Process {node.ProcessId:N0} on '{node.MachineName}' counts for the admin pages of node '{NodeName}' in memory.",
             _codes.Registered,
-            LoggingLevel.Inform,
+            LoggingLevel.Info,
             null,
             NodeName);
     }
@@ -180,7 +180,7 @@ public sealed class MemoryOnlyMonitoringHost : CsTablesMonitoringHost
             executionOptions,
             $"Removed what the admin pages keep beyond its retention: {events:N0} events older than {days:N0} days, {minutes:N0} minutes.",
             _codes.Removed,
-            LoggingLevel.Inform,
+            LoggingLevel.Info,
             null,
             null,
             null,

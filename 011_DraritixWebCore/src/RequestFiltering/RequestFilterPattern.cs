@@ -125,7 +125,7 @@ public class RequestFilterPattern
         DraritixTrace.WriteLine(owner, executionOptions,
             $"Registered filter pattern code '{PatternCode}' with probability of {Probability * 100:N1}%, valid between {DateStartUtc} and {DateEndUtc}.",
             "itgenrfn001",
-            LoggingLevel.Detail,
+            LoggingLevel.Debug,
             chapter: PatternCode,
             messageCode: messageCode,
             messageText: messageText);

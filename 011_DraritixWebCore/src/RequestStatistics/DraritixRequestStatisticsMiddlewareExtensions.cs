@@ -88,7 +88,7 @@ public class DraritixRequestStatisticsMiddleware
       executionOptions,
       "Configured request statistics middleware.",
       "itgenirg003",
-      LoggingLevel.INFORMATION);
+      LoggingLevel.Info);
   }
 
   /// <summary>

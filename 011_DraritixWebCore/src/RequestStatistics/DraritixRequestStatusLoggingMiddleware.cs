@@ -82,10 +82,10 @@ public class DraritixRequestStatusLoggingMiddleware
       // else, including no status without an exception, is information.
       LoggingLevel loggingLevel =
         httpStatusCode >= 500 || (hasException && !httpStatusCode.HasValue)
-          ? LoggingLevel.ERROR
+          ? LoggingLevel.Error
           : httpStatusCode >= 400
-            ? LoggingLevel.WARNING
-            : LoggingLevel.INFORMATION;
+            ? LoggingLevel.Warning
+            : LoggingLevel.Info;
 
       DraritixTrace.WriteLine(
         owner,

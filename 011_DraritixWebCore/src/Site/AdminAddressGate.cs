@@ -150,7 +150,7 @@ public static class AdminAddressGate
                     $"Refused {http.Request.Path.Value} to {address?.MapToIPv6().ToString() ?? "-"}: neither the "
                     + $"Draritix LAN nor AdminAllowedAddresses.",
                     "itgenwea010",
-                    LoggingLevel.Information);
+                    LoggingLevel.Info);
 
                 // A 404 rather than a 403 gives no sign that the pages exist.
                 await ErrorAnswerWriter.WriteAsync(

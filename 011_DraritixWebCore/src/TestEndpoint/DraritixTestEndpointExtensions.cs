@@ -126,7 +126,7 @@ public static class DraritixTestEndpointExtensions
     GlobalState com = ComMapHeartbeatEndpoint;
     ExecutionOptions com1 = AspNetCoreHelper.GetDefaultExecutionOptions(com);
     
-    DraritixTrace.WriteLine(com, com1, "Enable Draritix hearbeat endpoint.", "itgentte032", LoggingLevel.Telemetry, default, default, default, default, LoggingTags.Heartbeat);
+    DraritixTrace.WriteLine(com, com1, "Enable Draritix hearbeat endpoint.", "itgentte032", LoggingLevel.Debug, default, default, default, default, LoggingTags.Heartbeat);
 
     if (app == null)
     {
@@ -146,7 +146,7 @@ public static class DraritixTestEndpointExtensions
     GlobalState com = ComMapTestEndpoint;
     ExecutionOptions com1 = AspNetCoreHelper.GetDefaultExecutionOptions(com);
     
-    DraritixTrace.WriteLine(com, com1, "Enable Draritix test endpoint.", "itgentte031", LoggingLevel.Telemetry, default, default, default, default, LoggingTags.Heartbeat);
+    DraritixTrace.WriteLine(com, com1, "Enable Draritix test endpoint.", "itgentte031", LoggingLevel.Debug, default, default, default, default, LoggingTags.Heartbeat);
 
     if (app == null)
     {
@@ -215,11 +215,11 @@ public static class DraritixTestEndpointExtensions
       
       if (string.IsNullOrEmpty(source))
       {
-        DraritixTrace.WriteLine(com, com1, $"Start heartbeat #{_totalCalculationNumberHeartbeat} from unspecified source.", "itgentte037", LoggingLevel.Telemetry, Tags: LoggingTags.Heartbeat);
+        DraritixTrace.WriteLine(com, com1, $"Start heartbeat #{_totalCalculationNumberHeartbeat} from unspecified source.", "itgentte037", LoggingLevel.Debug, Tags: LoggingTags.Heartbeat);
       }
       else
       {
-        DraritixTrace.WriteLine(com, com1, $"Start heartbeat #{_totalCalculationNumberHeartbeat} from source '{source}'.", "itgentte035", LoggingLevel.Telemetry, Tags: LoggingTags.Heartbeat);
+        DraritixTrace.WriteLine(com, com1, $"Start heartbeat #{_totalCalculationNumberHeartbeat} from source '{source}'.", "itgentte035", LoggingLevel.Debug, Tags: LoggingTags.Heartbeat);
       }
       
       // The start log above reads the counter before this increment, so its number is one lower
@@ -311,7 +311,7 @@ public static class DraritixTestEndpointExtensions
 
       // Logged only after the response was written. The message holds at most 512 characters of
       // the JSON.
-      DraritixTrace.WriteLine(com, com1, $"Sucessful output heartbeat #{_totalCalculationNumberHeartbeat} JSON: {serialized.CutOutWithEllipsis(512)}", "itgentte026", LoggingLevel.Telemetry, Tags : LoggingTags.Heartbeat);
+      DraritixTrace.WriteLine(com, com1, $"Sucessful output heartbeat #{_totalCalculationNumberHeartbeat} JSON: {serialized.CutOutWithEllipsis(512)}", "itgentte026", LoggingLevel.Debug, Tags : LoggingTags.Heartbeat);
 
       ipV6Address = null;
       source = null;
@@ -442,7 +442,7 @@ public static class DraritixTestEndpointExtensions
       string? source          = context.Request.Query["source"];
       string? requestSecret   = GetRequestSecret(context.Request);
       
-      DraritixTrace.WriteLine(com, com1, $"Start test from source '{source}'.", "itgentte036", LoggingLevel.Telemetry, Tags: LoggingTags.Heartbeat);
+      DraritixTrace.WriteLine(com, com1, $"Start test from source '{source}'.", "itgentte036", LoggingLevel.Debug, Tags: LoggingTags.Heartbeat);
 
       bool includeSensitiveData;
       // Sensitive details are included only when both a configured secret and a request secret are
@@ -495,7 +495,7 @@ public static class DraritixTestEndpointExtensions
         }
         TimeSpan durationRequestNumberOfSessions              = DateTime.UtcNow - startRetrieveNumberOfSessionsUtc;
         double   durationRequestNumberOfSessionsMilliseconds = durationRequestNumberOfSessions.TotalMilliseconds;
-        DraritixTrace.WriteLine(com, com1, $"There are {numberOfSessions:N0} sessions.", "itgentte040", LoggingLevel.Telemetry, Tags : LoggingTags.Heartbeat, Data: source, CalculationDurationMs: durationRequestNumberOfSessionsMilliseconds, RecordsProcessed: numberOfSessions);
+        DraritixTrace.WriteLine(com, com1, $"There are {numberOfSessions:N0} sessions.", "itgentte040", LoggingLevel.Debug, Tags : LoggingTags.Heartbeat, Data: source, CalculationDurationMs: durationRequestNumberOfSessionsMilliseconds, RecordsProcessed: numberOfSessions);
       }
       else
       {
@@ -577,7 +577,7 @@ public static class DraritixTestEndpointExtensions
       
       // The response is logged before it is written. Its full text is attached as data, and the
       // message shows only the first 256 characters.
-      DraritixTrace.WriteLine(com, com1, $"Test endpoint completed in {totalMillisecondsUsed:N0} ms for calculation #{currentCalculationNumber:N0}: {serialized.CutOutWithEllipsis(256)}", "itgentte041", LoggingLevel.Telemetry, default, default, testResponse.CalculationDurationMs, currentCalculationNumber, LoggingTags.Heartbeat, default, default, default, default, default, source, serialized);
+      DraritixTrace.WriteLine(com, com1, $"Test endpoint completed in {totalMillisecondsUsed:N0} ms for calculation #{currentCalculationNumber:N0}: {serialized.CutOutWithEllipsis(256)}", "itgentte041", LoggingLevel.Debug, default, default, testResponse.CalculationDurationMs, currentCalculationNumber, LoggingTags.Heartbeat, default, default, default, default, default, source, serialized);
 
       await context.Response.WriteAsync(serialized);
     }

@@ -100,7 +100,7 @@ public sealed class CloudAppTokenProvider
           _appTokenUrl = openIdMetadata.TokenEndpoint;
           DraritixTrace.WriteLine(
             owner, executionOptions, $@"App token URL initialised to '{_appTokenUrl}' for metadata address {str}."
-            , "itgencac026", LoggingLevel.INFORM, loggingTags: LoggingTags.DataGuardTags
+            , "itgencac026", LoggingLevel.Info, loggingTags: LoggingTags.DataGuardTags
           );
         }
       }
@@ -137,7 +137,7 @@ public sealed class CloudAppTokenProvider
 
           DraritixTrace.WriteLine(
             owner, executionOptions, $@"Calling POST '{appTokenUrl}' to retrieve application token with client ID '{client.ClientId}'."
-            , "itgencac027", LoggingLevel.INFORM, loggingTags: LoggingTags.DataGuardTags
+            , "itgencac027", LoggingLevel.Info, loggingTags: LoggingTags.DataGuardTags
           );
 
           // The time is taken before the call, so network latency shortens the computed expiry
@@ -153,7 +153,7 @@ public sealed class CloudAppTokenProvider
           DraritixTrace.WriteLine(
             owner, executionOptions,
             $@"App-specific OAuth token will expire in {theresponse.expires_in:N0} seconds at {_appTokenResponseExpirationUtc}."
-            , "itgencac028", LoggingLevel.INFORM, loggingTags: LoggingTags.DataGuardTags
+            , "itgencac028", LoggingLevel.Info, loggingTags: LoggingTags.DataGuardTags
           );
         }
       }

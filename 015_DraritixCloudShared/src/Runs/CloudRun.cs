@@ -404,7 +404,7 @@ public sealed class CloudRun : IDisposable
 
 		// Tracing, the event and cancelling the token happen outside the lock, so callbacks on the
 		// token never run while the lock is held.
-		DraritixTrace.WriteLine(_globalState, _executionOptions, $"Cancel of run {Id} requested: {reason}.", "itgencrr006", LoggingLevel.Information, null, Id.ToString());
+		DraritixTrace.WriteLine(_globalState, _executionOptions, $"Cancel of run {Id} requested: {reason}.", "itgencrr006", LoggingLevel.Info, null, Id.ToString());
 
 		Events.Append(CloudRunEventKind.CancelRequested, message: reason.ToString());
 
@@ -572,7 +572,7 @@ public sealed class CloudRun : IDisposable
 			_startedUtc = _timeProvider.GetUtcNow().UtcDateTime;
 		}
 
-		DraritixTrace.WriteLine(_globalState, _executionOptions, $"Start run {Id} of kind {Kind} with {_statements.Count:N0} statements in scope '{Scope}'.", "itgencrr004", LoggingLevel.Information, null, Id.ToString(), null, _statements.Count);
+		DraritixTrace.WriteLine(_globalState, _executionOptions, $"Start run {Id} of kind {Kind} with {_statements.Count:N0} statements in scope '{Scope}'.", "itgencrr004", LoggingLevel.Info, null, Id.ToString(), null, _statements.Count);
 
 		// The clock starts only on the run's own thread, so time spent waiting for the thread to
 		// be scheduled is not counted.
@@ -624,7 +624,7 @@ public sealed class CloudRun : IDisposable
 			_endedUtc = _timeProvider.GetUtcNow().UtcDateTime;
 		}
 
-		DraritixTrace.WriteLine(_globalState, _executionOptions, $"Run {Id} ended as {state} after {Clock.Executed.TotalMilliseconds:N0} ms of execution.", "itgencrr005", LoggingLevel.Information, null, Id.ToString(), Clock.Executed.TotalMilliseconds);
+		DraritixTrace.WriteLine(_globalState, _executionOptions, $"Run {Id} ended as {state} after {Clock.Executed.TotalMilliseconds:N0} ms of execution.", "itgencrr005", LoggingLevel.Info, null, Id.ToString(), Clock.Executed.TotalMilliseconds);
 
 		Events.Append(
 			CloudRunEventKind.RunEnded,

@@ -230,7 +230,7 @@ public sealed class CloudRunRegistry : IDisposable
             executionOptions,
             $"Registered run {run.Id} of kind {run.Kind} in scope '{run.Scope}' with {run.Statements.Count:N0} statements; the session holds {sessionRunCount:N0} runs and the node {nodeRunCount:N0}, after removing {evictedRuns.Count:N0} ended runs.",
             "itgencrr001",
-            LoggingLevel.Verbose,
+            LoggingLevel.Debug,
             null,
             run.Id.ToString(),
             null,
@@ -370,7 +370,7 @@ public sealed class CloudRunRegistry : IDisposable
                 executionOptions,
                 $"Cancelled and removed {removedRuns.Count:N0} runs of the ending session.",
                 "itgencrr010",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 null,
                 null,
@@ -515,7 +515,7 @@ public sealed class CloudRunRegistry : IDisposable
                     executionOptions,
                     $"Cancel run {run.Id}: no client asked about it since {run.LastClientContactUtc:O}, longer than the {run.AbandonAfter?.TotalSeconds:N0} seconds it allows.",
                     "itgencrr011",
-                    LoggingLevel.Information,
+                    LoggingLevel.Info,
                     null,
                     run.Id.ToString());
             }

@@ -47,7 +47,7 @@ namespace Draritix.Cloud.Shared.Waypoint
       config.Validate(owner, executionOptions);
 
       // The secret is left out of the trace; the application key is public.
-      DraritixTrace.WriteLine(owner, executionOptions, $"Draritix Waypoint is {(config.Enabled ? "switched on" : "switched off")}, host '{config.HostDefaulted}', application key '{config.ApplicationKey}'.", "itgenwpi008", LoggingLevel.Information);
+      DraritixTrace.WriteLine(owner, executionOptions, $"Draritix Waypoint is {(config.Enabled ? "switched on" : "switched off")}, host '{config.HostDefaulted}', application key '{config.ApplicationKey}'.", "itgenwpi008", LoggingLevel.Info);
 
       return config;
     }

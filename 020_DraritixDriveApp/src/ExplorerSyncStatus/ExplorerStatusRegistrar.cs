@@ -69,7 +69,7 @@ internal static class ExplorerStatusRegistrar
         {
             DriveTrace.Write(
                 "itgendrv074",
-                LoggingLevel.INFO,
+                LoggingLevel.Info,
                 "The user cancelled the elevation to register the status in Explorer.");
 
             return false;

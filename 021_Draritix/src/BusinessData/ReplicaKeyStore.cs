@@ -508,7 +508,7 @@ namespace BusinessData
                 }
             }
 
-            DraritixTrace.WriteLine(state, options, $"{keys.Count:N0} keys of replica tables read, of which {promised:N0} promised to the engine.", "itgendmy085", LoggingLevel.Verbose, default(DateTime?), null, default(double?), keys.Count, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, default(double?), default(Guid?));
+            DraritixTrace.WriteLine(state, options, $"{keys.Count:N0} keys of replica tables read, of which {promised:N0} promised to the engine.", "itgendmy085", LoggingLevel.Debug, default(DateTime?), null, default(double?), keys.Count, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, default(double?), default(Guid?));
             return dependents;
 
             // A folder counts as unchanged only if all of these hold: its folder map is non-empty,
@@ -661,7 +661,7 @@ namespace BusinessData
                 }
             }
 
-            DraritixTrace.WriteLine(state, options, "The keys of replica table '" + tableName + "' and the foreign keys into it are declared only from now on: a statement changed its rows.", "itgendmy086", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(state, options, "The keys of replica table '" + tableName + "' and the foreign keys into it are declared only from now on: a statement changed its rows.", "itgendmy086", LoggingLevel.Debug);
         }
     }
 }

@@ -103,7 +103,7 @@ internal static class JsonFieldConversion
                                          executionOptions,
                                          $"Unmapped JSON-values: {jsonPathsAndCounts}",
                                          "itgenjuy035",
-                                         LoggingLevel.UnsignedFeedback,
+                                         LoggingLevel.Debug,
                                          objectName:
                                          objectDefinitionName ?? objectDefinition?.TableName,
                                          catalog:
@@ -798,7 +798,7 @@ internal static class JsonFieldConversion
                                                      executionOptions,
                                                      $"The {self.Name} API returned a list of {array.Count:N0} for '{objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}', whose specification declares a single object; no rows are returned. Correct the specification to declare an array. Payload: '{payloadShort}'.",
                                                      "itgenjuy044",
-                                                     LoggingLevel.UnsignedFeedback,
+                                                     LoggingLevel.Debug,
                                                      perfMetricEachCall: array.Count);
                         }
                         else
@@ -807,7 +807,7 @@ internal static class JsonFieldConversion
                                                      executionOptions,
                                                      $"The {self.Name} API returned none of the {allFieldTypes.Count:N0} columns of '{objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}' on payload '{payloadShort}'; no row.",
                                                      "itgenjuy043",
-                                                     LoggingLevel.SqlFeedback,
+                                                     LoggingLevel.Debug,
                                                      perfMetricEachCall: allFieldTypes.Count);
                         }
                     }
@@ -840,7 +840,7 @@ internal static class JsonFieldConversion
                                                      executionOptions,
                                                      $"The {self.Name} API returned no values for any of the {allFieldTypes.Count:N0} fields of '{objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}' on payload '{payloadShort}'.",
                                                      "itgenjuy004",
-                                                     LoggingLevel.UnsignedFeedback,
+                                                     LoggingLevel.Debug,
                                                      perfMetricEachCall: allFieldTypes.Count);
                         }
                         else if (
@@ -961,7 +961,7 @@ internal static class JsonFieldConversion
                                          executionOptions,
                                          "No rows returned in result set.",
                                          "itgenjuy007",
-                                         LoggingLevel.SqlFeedback);
+                                         LoggingLevel.Debug);
             }
         }
     }
@@ -2093,7 +2093,7 @@ internal static class JsonFieldConversion
                                          executionOptions,
                                          "Parse exception when converting to string: " + valueConvertFailureException,
                                          "itgenjuy021",
-                                         LoggingLevel.Everything);
+                                         LoggingLevel.Debug);
 
                 throwable =
                     new DraritixSystemException(owner,

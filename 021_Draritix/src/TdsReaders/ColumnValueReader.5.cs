@@ -7,6 +7,7 @@ using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Buffer;
 using Microsoft.Data.Tools.TdsLib.IO;
 using Microsoft.Data.Tools.TdsLib.Tokens;
+using ColMetadata = Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 
 namespace TdsReaders
 {

@@ -185,7 +185,7 @@ namespace DriveGatewayProxy
       {
         DriveTrace.Write(
           "itgendrv016",
-          LoggingLevel.Information,
+          LoggingLevel.Info,
           $"{activity} waited {elapsed:N0} ms for the lock of the repository, held by another call.",
           null,
           elapsed);
@@ -205,7 +205,7 @@ namespace DriveGatewayProxy
 
         DriveTrace.Write(
           "itgendrv017",
-          LoggingLevel.Verbose,
+          LoggingLevel.Debug,
           activity + " finished.",
           null,
           elapsed);

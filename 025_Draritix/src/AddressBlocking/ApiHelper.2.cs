@@ -225,7 +225,7 @@ internal sealed partial class ApiHelper : ICloudClient
         executionOptions,
         "Calling DELETE '" + absoluteUrl + "'.",
         "itgenahr894",
-        LoggingLevel.Verbose1,
+        LoggingLevel.Debug,
         null,
         null,
         null,

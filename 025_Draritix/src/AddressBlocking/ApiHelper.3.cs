@@ -55,7 +55,7 @@ internal sealed partial class
 
       // This is logged only after a successful retrieval. A failure skips the log line and goes to
       // the catch block.
-      DraritixTrace.WriteLine(owner, executionOptions, $"API server: retrieved application with ID {uid}.", "itgenahr864", LoggingLevel.Detail,  LoggingTags.DataGuardTags);
+      DraritixTrace.WriteLine(owner, executionOptions, $"API server: retrieved application with ID {uid}.", "itgenahr864", LoggingLevel.Debug,  LoggingTags.DataGuardTags);
 
       return application;
     }
@@ -102,7 +102,7 @@ internal sealed partial class
             )
             .ConfigureAwait(false);
 
-      DraritixTrace.WriteLine(owner, executionOptions, $"API server: retrieved application module with ID {uid}.", "itgenahr870", LoggingLevel.Detail,  LoggingTags.DataGuardTags);
+      DraritixTrace.WriteLine(owner, executionOptions, $"API server: retrieved application module with ID {uid}.", "itgenahr870", LoggingLevel.Debug,  LoggingTags.DataGuardTags);
 
       return applicationModule;
     }
@@ -153,7 +153,7 @@ internal sealed partial class
             )
             .ConfigureAwait(false);
 
-      DraritixTrace.WriteLine(owner, executionOptions, $"API server: retrieved application module with ID {uid}.", "itgenahr872", LoggingLevel.Detail,  LoggingTags.DataGuardTags);
+      DraritixTrace.WriteLine(owner, executionOptions, $"API server: retrieved application module with ID {uid}.", "itgenahr872", LoggingLevel.Debug,  LoggingTags.DataGuardTags);
 
       return applicationModule;
     }
@@ -230,7 +230,7 @@ internal sealed partial class
 
       // The full address goes into the detail log before the request is sent, so it appears even
       // when the call then fails.
-      DraritixTrace.WriteLine(owner, executionOptions, "Calling API GET '" + absoluteUrl + "'.", "itgenahr943", LoggingLevel.Detail,  LoggingTags.DataGuardTags);
+      DraritixTrace.WriteLine(owner, executionOptions, "Calling API GET '" + absoluteUrl + "'.", "itgenahr943", LoggingLevel.Debug,  LoggingTags.DataGuardTags);
 
       await
         SendHttpRequestAsync(
@@ -367,7 +367,7 @@ internal sealed partial class
         absoluteUrl = url;
       }
 
-        DraritixTrace.WriteLine(owner, executionOptions, "Calling API GET '" + absoluteUrl + "'.", "itgenahr884", LoggingLevel.Detail,  LoggingTags.DataGuardTags);
+        DraritixTrace.WriteLine(owner, executionOptions, "Calling API GET '" + absoluteUrl + "'.", "itgenahr884", LoggingLevel.Debug,  LoggingTags.DataGuardTags);
 
       return
         await

@@ -227,7 +227,7 @@ internal static class ClientAddressHelper
 
             DraritixTrace.WriteLine(owner, executionOptions
                 , $"Found {userDatabases.NumberOfRows:N0} databases available to user.",
-                "itgentsr104", LoggingLevel.Verbose
+                "itgentsr104", LoggingLevel.Debug
                 , null, null, null
                 , userDatabases.NumberOfRows
                 , LoggingTags.UniversalSqlServerTags);

@@ -290,7 +290,7 @@ namespace AddressBlocking
 
           var alias = oAuthInformation.Alias;
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Handle Get OAuth Token on database with segment '{databaseSegment}' and alias '{alias}'.", "itgenocp004", LoggingLevel.TechnicalInformation, tags: LoggingTags.OAuthTags);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Handle Get OAuth Token on database with segment '{databaseSegment}' and alias '{alias}'.", "itgenocp004", LoggingLevel.Info, tags: LoggingTags.OAuthTags);
 
           // A database segment is required to look up connection info. Null and empty are treated
           // the same.
@@ -335,19 +335,19 @@ namespace AddressBlocking
             OAuthFlowEvents.AddRange(databaseConnectionInfo.DataContainers.SelectMany(aa => aa.OAuthFlowEvents ?? Enumerable.Empty<OAuthFlowEvent>()));
           }
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved new credentials from Draritix Data Guard on database with segment '{databaseSegment}' and alias '{alias}'.", "itgenocp007", LoggingLevel.TechnicalInformation, null, databaseSegment, tags: LoggingTags.OAuthTags);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved new credentials from Draritix Data Guard on database with segment '{databaseSegment}' and alias '{alias}'.", "itgenocp007", LoggingLevel.Info, null, databaseSegment, tags: LoggingTags.OAuthTags);
 
           // The steps must run in this order: validate the returned structure first, then check
           // access, and only then read containers from it.
           CloudServiceFacade.ValidateDatabaseConnectionInfo(owner, executionOptions, databaseConnectionInfo);
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Register log on attempt on database with segment '{databaseSegment}' and alias '{alias}'.", "itgenocp008", LoggingLevel.TechnicalInformation, null, databaseSegment, tags: LoggingTags.OAuthTags);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Register log on attempt on database with segment '{databaseSegment}' and alias '{alias}'.", "itgenocp008", LoggingLevel.Info, null, databaseSegment, tags: LoggingTags.OAuthTags);
 
           // Database-level access check. The per-container check further down runs only after this
           // one passes.
           databaseConnectionInfo.CheckAllowed(owner, executionOptions, Manager);
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Process new credentials on database with segment '{databaseSegment}' and alias '{alias}'.", "itgenocp009", LoggingLevel.TechnicalInformation, null, databaseSegment, tags: LoggingTags.OAuthTags);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Process new credentials on database with segment '{databaseSegment}' and alias '{alias}'.", "itgenocp009", LoggingLevel.Info, null, databaseSegment, tags: LoggingTags.OAuthTags);
 
           try
           {
@@ -357,7 +357,7 @@ namespace AddressBlocking
 
             if (dataContainerConnectionInfo != null)
             {
-              DraritixTrace.WriteLine(owner, executionOptions, $"Alias '{alias}' resolved to data container using the connector '{dataContainerConnectionInfo.ProviderName}'.", "itgenocp010", LoggingLevel.TechnicalInformation, tags: LoggingTags.OAuthTags);
+              DraritixTrace.WriteLine(owner, executionOptions, $"Alias '{alias}' resolved to data container using the connector '{dataContainerConnectionInfo.ProviderName}'.", "itgenocp010", LoggingLevel.Info, tags: LoggingTags.OAuthTags);
 
               // Per-container access check, evaluated against the database-level info that has
               // already passed its own check.
@@ -368,13 +368,13 @@ namespace AddressBlocking
               var hasPassword = !string.IsNullOrEmpty(dataContainerConnectionInfo.Password);
               var hasToken = !string.IsNullOrEmpty(dataContainerConnectionInfo.AccessToken);
 
-              DraritixTrace.WriteLine(owner, executionOptions, $"Data container alias '{alias}' has user: {hasUserName}, has password: {hasPassword}, has access token: {hasToken}.", "itgenocp011", LoggingLevel.TechnicalInformation, tags: LoggingTags.OAuthTags);
+              DraritixTrace.WriteLine(owner, executionOptions, $"Data container alias '{alias}' has user: {hasUserName}, has password: {hasPassword}, has access token: {hasToken}.", "itgenocp011", LoggingLevel.Info, tags: LoggingTags.OAuthTags);
 
               // A container without an access token falls through to the error path below. An
               // empty string counts the same as null.
               if (!string.IsNullOrEmpty(dataContainerConnectionInfo.AccessToken))
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Draritix Data Guard OAuth returned an OAuth access token at {DateTime.UtcNow} UTC.", "itgenocp012", LoggingLevel.TechnicalInformation, tags: LoggingTags.OAuthTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Draritix Data Guard OAuth returned an OAuth access token at {DateTime.UtcNow} UTC.", "itgenocp012", LoggingLevel.Info, tags: LoggingTags.OAuthTags);
 
                 // The expiry is passed on exactly as the service supplied it. No refresh token or
                 // other token parts are set.

@@ -30,7 +30,7 @@ static class EventRegistrar
   /// </summary>
   private static void WriteTraceLine(GlobalState owner, ExecutionOptions executionOptions, string message, string messageCode, string messageId = null, object parameter1 = null, object parameter2 = null, object parameter3 = null, object parameter4 = null)
   {
-    DraritixTrace.WriteLine(owner, executionOptions, message, messageCode, LoggingLevel.Verbose, null, messageId, null, null, LoggingTags.UniversalSqlServerTags, null, null, null, null, null, parameter1, parameter2, parameter3, parameter4, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+    DraritixTrace.WriteLine(owner, executionOptions, message, messageCode, LoggingLevel.Debug, null, messageId, null, null, LoggingTags.UniversalSqlServerTags, null, null, null, null, null, parameter1, parameter2, parameter3, parameter4, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
   }
   
   /// <summary>

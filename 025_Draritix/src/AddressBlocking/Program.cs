@@ -58,7 +58,7 @@ internal static class QueryRewriter
                     executionOptions,
                     "There is no SQL statement.",
                     "itgenqrr004",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     tags: LoggingTags.UniversalSqlServerTags
                 );
             }
@@ -172,7 +172,7 @@ internal static class QueryRewriter
                                             executionOptions,
                                             $"The query rewrite rule {enabledRule.Code} was applied.",
                                             "itgenqrr003",
-                                            LoggingLevel.Verbose,
+                                            LoggingLevel.Debug,
                                             tags: LoggingTags.UniversalSqlServerTags
                                         );
 
@@ -182,7 +182,7 @@ internal static class QueryRewriter
                                             executionOptions,
                                             $"Before: {inputSql}",
                                             "itgenqrr005",
-                                            LoggingLevel.Verbose,
+                                            LoggingLevel.Debug,
                                             tags: LoggingTags.UniversalSqlServerTags
                                         );
                                         DraritixTrace.WriteLine
@@ -191,7 +191,7 @@ internal static class QueryRewriter
                                             executionOptions,
                                             $"After: {updatedSql}",
                                             "itgenqrr006",
-                                            LoggingLevel.Verbose,
+                                            LoggingLevel.Debug,
                                             tags: LoggingTags.UniversalSqlServerTags
                                         );
 
@@ -255,7 +255,7 @@ internal static class QueryRewriter
                                                 executionOptions,
                                                 $"The query rewrite rule {enabledRule.Code} specifies exit with success.",
                                                 "itgenqrr013",
-                                                LoggingLevel.Verbose,
+                                                LoggingLevel.Debug,
                                                 tags: LoggingTags.UniversalSqlServerTags
                                             );
 
@@ -270,7 +270,7 @@ internal static class QueryRewriter
                                             executionOptions,
                                             $"The query rewrite rule {enabledRule.Code} is not applicable.",
                                             "itgenqrr002",
-                                            LoggingLevel.Verbose,
+                                            LoggingLevel.Debug,
                                             tags: LoggingTags.UniversalSqlServerTags
                                         );
 
@@ -289,7 +289,7 @@ internal static class QueryRewriter
                                         executionOptions,
                                         $"The query rewrite rule {enabledRule.Code} has no regular expression or no replacement.",
                                         "itgenqrr007",
-                                        LoggingLevel.Verbose,
+                                        LoggingLevel.Debug,
                                         tags: LoggingTags.UniversalSqlServerTags
                                     );
 
@@ -305,7 +305,7 @@ internal static class QueryRewriter
                                     executionOptions,
                                     $"The query rewrite rule {enabledRule.Code} is disabled.",
                                     "itgenqrr001",
-                                    LoggingLevel.Verbose,
+                                    LoggingLevel.Debug,
                                     tags: LoggingTags.UniversalSqlServerTags
                                 );
 
@@ -358,7 +358,7 @@ internal static class QueryRewriter
                                         executionOptions,
                                         $"Next query rewrite rule jumped to is {specificCodeOnNext}.",
                                         "itgenqrr010",
-                                        LoggingLevel.Verbose,
+                                        LoggingLevel.Debug,
                                         tags: LoggingTags.UniversalSqlServerTags
                                     );
 
@@ -400,7 +400,7 @@ internal static class QueryRewriter
                                             executionOptions,
                                             $"Next query rewrite rule is {enabledRule.Code}.",
                                             "itgenqrr009",
-                                            LoggingLevel.Verbose,
+                                            LoggingLevel.Debug,
                                             tags: LoggingTags.UniversalSqlServerTags
                                         );
                                     }

@@ -713,7 +713,7 @@ internal class ResultCursor
         executionOptions,
         $"Ignore exception {exception1}.",
         "itgentsr215",
-        LoggingLevel.Information);
+        LoggingLevel.Info);
       }
   }
 }

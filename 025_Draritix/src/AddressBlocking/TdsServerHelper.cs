@@ -37,7 +37,7 @@ namespace AddressBlocking
 				, executionOptions
 				, $"Not blocking '{ipAddress}' after log-on name '{logOnName}', which is never an account: the address is {reason}."
 				, "itgenusr127"
-				, LoggingLevel.WARNING
+				, LoggingLevel.Warning
 				, null
 				, ipAddress.ToString()
 				, null
@@ -72,7 +72,7 @@ namespace AddressBlocking
 			, executionOptions
 			, $"Blocked '{ipAddress}' until {until:yyyy-MM-dd HH:mm:ss} (UTC) on every server after log-on name '{logOnName}', which is never an account."
 			, "itgenusr127"
-			, LoggingLevel.FORENSIC
+			, LoggingLevel.Debug
 			, null
 			, ipAddress.ToString()
 			, null

@@ -47,7 +47,7 @@ internal sealed partial class ApiHelper : ApiBaseClass
                 $"API server: register system event: {systemEventModel}",
                 "itgenahr882",
                 tags: LoggingTags.DataGuardTags,
-                loggingLevel: LoggingLevel.Information,
+                loggingLevel: LoggingLevel.Info,
                 messageCode: systemEventModel.MessageCode,
                 sourceMessageCode: systemEventModel.SourceMessageCode
             );
@@ -135,7 +135,7 @@ internal sealed partial class ApiHelper : ApiBaseClass
                 $"API server: register security event {securityEventModel}.",
                 "itgenahr880",
                 tags: LoggingTags.DataGuardTags,
-                loggingLevel: LoggingLevel.Information,
+                loggingLevel: LoggingLevel.Info,
                 messageCode: securityEventModel.MessageCode,
                 sourceMessageCode: securityEventModel.SourceMessageCode,
                 success: securityEventModel.Success
@@ -241,7 +241,7 @@ internal sealed partial class ApiHelper : ApiBaseClass
                 $"API server: update party database.",
                 "itgenahr860",
                 tags: LoggingTags.DataGuardTags,
-                loggingLevel: LoggingLevel.Information
+                loggingLevel: LoggingLevel.Info
             );
 
             return result;
@@ -332,7 +332,7 @@ internal sealed partial class ApiHelper : ApiBaseClass
                 $"API server: updated party database data container.",
                 "itgenahr852",
                 tags: LoggingTags.DataGuardTags,
-                loggingLevel: LoggingLevel.Information
+                loggingLevel: LoggingLevel.Info
             );
 
             return result;

@@ -117,7 +117,7 @@ namespace OutlookAppointments
                 null,
                 null,
                 null,
-                LoggingLevel.Verbose);
+                LoggingLevel.Debug);
         }
         
         #endregion

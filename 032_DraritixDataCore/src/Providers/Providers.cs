@@ -42,7 +42,7 @@ public static class Providers
                 executionOptions,
                 "User has access to OS-properties, but is a known Cloud administrator.",
                 "itgenpvr002",
-                LoggingLevel.Basic);
+                LoggingLevel.Info);
         }
 
         // A null dictionary is replaced by a new one; otherwise the caller's dictionary is

@@ -428,7 +428,7 @@ internal class ApplicationIntegration
                 Iuid = iuid,
                 IsApplicationManaged = true,
                 LastNK = null,
-                Level = LoggingLevel.Exceptional,
+                Level = LoggingLevel.Failure,
                 LicenseCode = licenseInfo?.LicenseContractCode,
                 LicenseKeyIdentifier = licenseInfo?.Id,
                 MessageCode = messageCode,

@@ -227,7 +227,7 @@ namespace Draritix.Producer.Control.Editors
                 {
                     // The "itgenbft003" code marks this message in the trace, and it is logged at
                     // Information level rather than as an error.
-                    DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "Connection not established. Field list not refreshed.", "itgenbft003", null, null, null, null, LoggingLevel.Information);
+                    DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "Connection not established. Field list not refreshed.", "itgenbft003", null, null, null, null, LoggingLevel.Info);
                 }
             }
             catch (Exception ex)

@@ -525,7 +525,7 @@ namespace Draritix.Producer.Control.Editors
                          null,
                          null,
                          null,
-                         LoggingLevel.Information
+                         LoggingLevel.Info
                         )
                         ;
                 }

@@ -60,7 +60,7 @@ namespace Draritix.Producer.Control.Editors
                 {
                     TabControl.TabPages.Remove(triggersTabPage);
                     showTriggers = false;
-                    DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "Model triggers not authorized and/or licensed.", "itgenmet001", loggingLevel: LoggingLevel.DEBUG);
+                    DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "Model triggers not authorized and/or licensed.", "itgenmet001", loggingLevel: LoggingLevel.Debug);
                 }
                 else
                 {

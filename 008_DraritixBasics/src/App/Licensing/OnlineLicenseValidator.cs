@@ -6,9 +6,9 @@ using Draritix.Basics;
 
 using LogicNP.CryptoLicensing;
 
-namespace App.Licensing
+namespace Draritix.Basics
 {
-    internal partial class OnlineLicenseValidator : Draritix.Basics.ILicenceSystem
+    internal partial class CryptoLicensingLicenceSystem : Draritix.Basics.ILicenceSystem
     {
         /// <summary>
         /// Runs one online check of licenseKey against licenseServerUrl. A missing key, URL or
@@ -74,9 +74,9 @@ namespace App.Licensing
                         WriteLicenseTrace(
                             $"Delay license check for {delaySecondsRemaining:N0} seconds. Executed {NumberOfLicenseValidations:N0} validations since {FirstLicenseValidationStartUtc}.",
                             "itgensln035",
-                            LoggingLevel.Verbose);
+                            LoggingLevel.Debug);
 
-                        ThreadBasicUtility.Sleep(owner, executionOptions, delaySecondsRemaining, "itgensln095", "avoid license validation brute force attack", null, null, NumberOfLicenseValidations);
+                        ThreadBasicUtility.Sleep(owner, executionOptions, delaySecondsRemaining * 1000, "itgensln095", "avoid license validation brute force attack", null, null, NumberOfLicenseValidations);
                     }
                 }
             }
@@ -146,7 +146,7 @@ namespace App.Licensing
                 WriteLicenseTrace(
                     $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 1: register information.",
                     "itgensln036",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     logOperational: NumberOfLicenseValidations);
 
                 // Status is read only after LicenseCode and LicenseServiceURL are set, since it
@@ -158,7 +158,7 @@ namespace App.Licensing
                 WriteLicenseTrace(
                     $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 2: determine status. Typically 300 ms.",
                     "itgensln037",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     logOperational: NumberOfLicenseValidations);
 
                 LicenseStatus licenseStatus;
@@ -182,7 +182,7 @@ namespace App.Licensing
                 WriteLicenseTrace(
                     $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 2 took {checkStatus.TotalMilliseconds:N0} ms.",
                     "itgensln038",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     durationInMs: checkStatus.TotalMilliseconds,
                     logOperational: NumberOfLicenseValidations);
 
@@ -195,7 +195,7 @@ namespace App.Licensing
 
                 // A missing or non-numeric version becomes 0, which the version check below
                 // rejects.
-                int licenseModelVersion = TryGetInt(owner, executionOptions, license.GetUserDataFieldValue("LicenseModelVersion", "#"))
+                int licenseModelVersion = GetInt32OrNull(owner, executionOptions, license.GetUserDataFieldValue("LicenseModelVersion", "#"))
                 ?? 0;
 
                 string licenseEditionAsString = license.GetUserDataFieldValue("Edition", "#");
@@ -216,7 +216,7 @@ namespace App.Licensing
 
                 // Extracted before the status check so that failure messages, exception data and
                 // the Fail result can all use it.
-                licenseInfo = ExtractLicenseInfo(
+                licenseInfo = CreateLicenseInfo(
                     owner,
                     executionOptions,
                     fileOrigin,
@@ -234,12 +234,12 @@ namespace App.Licensing
                     WriteLicenseTrace(
                         $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 3: check invalid license status '{licenseStatus}' in depth.",
                         "itgensln039",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         logOperational: NumberOfLicenseValidations);
-                    string messagecode = GetMessageForLicense(owner, executionOptions, license, licenseInfo);
+                    string messagecode = GetStatusCode(owner, executionOptions, license, licenseInfo);
                     StringBuilder sb = new StringBuilder(256);
 
-                    string user_description = GetUserDescriptionForLicense(owner, executionOptions, license, licenseInfo);
+                    string user_description = GetStatusDescription(owner, executionOptions, license, licenseInfo);
 
                     sb.AppendSeparated(user_description, Environment.NewLine);
 
@@ -309,7 +309,7 @@ namespace App.Licensing
                     WriteLicenseTrace(
                         $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 3 took {checkStatus.TotalMilliseconds:N0} ms.",
                         "itgensln040",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         durationInMs: checkStatus.TotalMilliseconds,
                         logOperational: NumberOfLicenseValidations);
 
@@ -321,7 +321,7 @@ namespace App.Licensing
                 WriteLicenseTrace(
                     $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 4: check license model version.",
                     "itgensln041",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     logOperational: NumberOfLicenseValidations);
 
                 checkStatus = DateTime.UtcNow - dtStep;
@@ -329,7 +329,7 @@ namespace App.Licensing
                 WriteLicenseTrace(
                     $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 4 took {checkStatus.TotalMilliseconds:N0} ms.",
                     "itgensln042",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     durationInMs: checkStatus.TotalMilliseconds,
                     logOperational: NumberOfLicenseValidations);
 
@@ -339,7 +339,7 @@ namespace App.Licensing
                 // the two values in step.
                 if (licenseModelVersion < 6)
                 {
-                    string user_description = GetUserDescriptionForLicense(owner, executionOptions, license, licenseInfo);
+                    string user_description = GetStatusDescription(owner, executionOptions, license, licenseInfo);
 
                     string formattedErrorMessageOld = StringifyFormat.FormatSafe(
                         TranslationsUtility.GetTranslationOfKeyWithDefault(
@@ -373,10 +373,10 @@ namespace App.Licensing
                     WriteLicenseTrace(
                         $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 5: check contract code.",
                         "itgensln043",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         logOperational: NumberOfLicenseValidations);
 
-                    string user_description = GetUserDescriptionForLicense(owner, executionOptions, license, licenseInfo);
+                    string user_description = GetStatusDescription(owner, executionOptions, license, licenseInfo);
 
                     string formatted = TranslationsUtility.GetTranslationOfKeyWithDefault(
                         owner,
@@ -395,7 +395,7 @@ namespace App.Licensing
                     WriteLicenseTrace(
                         $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 5 took {checkStatus.TotalMilliseconds:N0} ms.",
                         "itgensln044",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         durationInMs: checkStatus.TotalMilliseconds,
                         logOperational: NumberOfLicenseValidations);
 
@@ -410,10 +410,10 @@ namespace App.Licensing
                     WriteLicenseTrace(
                         $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 6: check licensee name.",
                         "itgensln045",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         logOperational: NumberOfLicenseValidations);
 
-                    string user_description = GetUserDescriptionForLicense(owner, executionOptions, license, licenseInfo);
+                    string user_description = GetStatusDescription(owner, executionOptions, license, licenseInfo);
 
                     string formattedUserMessage = TranslationsUtility.GetTranslationOfKeyWithDefault(
                         owner,
@@ -438,7 +438,7 @@ namespace App.Licensing
                     WriteLicenseTrace(
                         $"Online license check #{NumberOfLicenseValidations:N0}, step 6 took {checkStatus.TotalMilliseconds:N0} ms.",
                         "itgensln046",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         durationInMs: checkStatus.TotalMilliseconds,
                         logOperational: NumberOfLicenseValidations);
 
@@ -454,10 +454,10 @@ namespace App.Licensing
                     WriteLicenseTrace(
                         $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 7: check edition.",
                         "itgensln047",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         logOperational: NumberOfLicenseValidations);
 
-                    string user_description = GetUserDescriptionForLicense(owner, executionOptions, license, licenseInfo);
+                    string user_description = GetStatusDescription(owner, executionOptions, license, licenseInfo);
 
                     string formattedErrorMessage = TranslationsUtility.GetTranslationOfKeyWithDefault(
                         owner,
@@ -482,7 +482,7 @@ namespace App.Licensing
                     WriteLicenseTrace(
                         $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 7 took {checkStatus.TotalMilliseconds:N0} ms.",
                         "itgensln048",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         durationInMs: checkStatus.TotalMilliseconds,
                         logOperational: NumberOfLicenseValidations);
 
@@ -492,7 +492,7 @@ namespace App.Licensing
                 WriteLicenseTrace(
                     $"Online license check {licenseServerName} #{NumberOfLicenseValidations:N0}, step 8: finish up approved license key.",
                     "itgensln049",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     logOperational: NumberOfLicenseValidations);
 
                 // Reached only when every check passed. The status text is logged after the result
@@ -504,7 +504,7 @@ namespace App.Licensing
                 WriteLicenseTrace(
                     strStatusText,
                     "itgensln050",
-                    LoggingLevel.Verbose);
+                    LoggingLevel.Debug);
 
                 return result;
             }
@@ -537,10 +537,10 @@ namespace App.Licensing
                 // written as fixed-width digits, or null when no ping has been recorded.
                 exce.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-license-id", preAuthIdAsString, false);
                 exce.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-license-file-origin", fileOrigin, false);
-                exce.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-license-license-server-last-success-url", LastSuccessLicenseServerUrl, false);
-                exce.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-license-license-server-last-failed-url", LastFailLicenseServerUrl, false);
-                exce.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-license-license-server-last-success-date", LastSuccessPingDateTimeUtc?.ToString("yyyyMMddHHmmssfff"), false);
-                exce.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-license-license-server-last-failed-date", LastFailPingDateTimeUtc?.ToString("yyyyMMddHHmmssfff"), false);
+                exce.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-license-license-server-last-success-url", lastSucceededLicenseValidationServer, false);
+                exce.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-license-license-server-last-failed-url", lastFailedLicenseValidationServer, false);
+                exce.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-license-license-server-last-success-date", lastSucceededLicenseValidationAtUtc?.ToString("yyyyMMddHHmmssfff"), false);
+                exce.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-license-license-server-last-failed-date", lastFailedLicenseValidationAtUtc?.ToString("yyyyMMddHHmmssfff"), false);
 
                 Exception resultingException;
 
@@ -636,7 +636,7 @@ namespace App.Licensing
                     WriteLicenseTrace(
                         "License server '" + licenseServerName + "' is correctly reachable with ping.",
                         "itgensln055",
-                        LoggingLevel.Verbose);
+                        LoggingLevel.Debug);
 
                     resultingException = exce;
                 }

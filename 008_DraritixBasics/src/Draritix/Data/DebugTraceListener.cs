@@ -115,6 +115,27 @@ namespace Draritix.Data
             }
         }
 
+        /// <summary>
+        /// Hands a part of a line to the subscribers; the next text continues the same line.
+        /// </summary>
+        public override void Write(string message)
+        {
+            OnTraceWritten(Format(message, false), null);
+        }
+
+        /// <summary>
+        /// Hands a line to the subscribers.
+        /// </summary>
+        public override void WriteLine(string message)
+        {
+            OnTraceWritten(Format(message, false), Environment.NewLine);
+        }
+
+        private void OnTraceWritten(string message, string lineSeparator)
+        {
+            _TraceWritten?.Invoke(this, new TraceWrittenEventArgs(GLOBAL_STATE_DEBUG, null, message, lineSeparator));
+        }
+
         private
             string
             Format(

@@ -6,7 +6,7 @@ using Draritix.Basics;
 
 using LogicNP.CryptoLicensing;
 
-namespace Draritix.Basics.PhysicalAccess.Licence;
+namespace Draritix.Basics;
 
 internal partial class CryptoLicensingLicenceSystem : ILicenceSystem
 {

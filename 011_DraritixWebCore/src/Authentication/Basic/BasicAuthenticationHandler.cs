@@ -81,7 +81,7 @@ public class BasicAuthenticationHandler : AuthenticationHandler<BasicAuthenticat
             // culture-formatted "120,0" or "1.200".
             httpContext.Response.Headers[HeaderNames.RetryAfter] = ((int)retryAfterSec).ToString(CultureInfo.InvariantCulture);
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Answering the authentication failure with '{HeaderNames.RetryAfter}: {retryAfterSec:N0}'.", LoggingLevel.Verbose, null, null, retryAfterSec * 1000d, retryAfterSec);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Answering the authentication failure with '{HeaderNames.RetryAfter}: {retryAfterSec:N0}'.", LoggingLevel.Debug, null, null, retryAfterSec * 1000d, retryAfterSec);
         }
 
         // Monitoring is optional; when no service is registered the failure is only traced.
@@ -183,7 +183,7 @@ public class BasicAuthenticationHandler : AuthenticationHandler<BasicAuthenticat
         {
             var reason = context.AuthenticationFailMessageLabel;
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Basic authentication failed for user '{userName}': {reason}", LoggingLevel.Information);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Basic authentication failed for user '{userName}': {reason}", LoggingLevel.Info);
 
             return ReturnAuthenticationFail(owner, executionOptions, Context, context.AuthenticationFailMessageCode, context.AuthenticationFailMessageText, context.AuthenticationFailMessageId, context.AuthenticationFailRetryAfterSec);
         }

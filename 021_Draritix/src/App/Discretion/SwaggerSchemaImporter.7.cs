@@ -58,7 +58,7 @@ namespace App.Discretion
                 }
 
                 if (isFirstBreak)
-                    DraritixTrace.WriteLine(state, options, $"Breaking of retrieving parameters for '{tableName}'.", "itgensgr290", LoggingLevel.warning, null, parentFullPath, null, maximumDepth, null, ((IBasicProviderInfo)provider).Name, tableName, null, ((IBasicProviderInfo)provider).DataContainerAlias);
+                    DraritixTrace.WriteLine(state, options, $"Breaking of retrieving parameters for '{tableName}'.", "itgensgr290", LoggingLevel.Warning, null, parentFullPath, null, maximumDepth, null, ((IBasicProviderInfo)provider).Name, tableName, null, ((IBasicProviderInfo)provider).DataContainerAlias);
 
                 return;
             }
@@ -148,7 +148,7 @@ namespace App.Discretion
 
                             if (provider.IgnoreUnknownPathType)
                             {
-                                DraritixTrace.WriteLine(state, options, unknownPathMessage, "itgensgr211", LoggingLevel.information, null, null, null, null, null, null, tableName);
+                                DraritixTrace.WriteLine(state, options, unknownPathMessage, "itgensgr211", LoggingLevel.Info, null, null, null, null, null, null, tableName);
                             }
                             else
                             {
@@ -660,7 +660,7 @@ namespace App.Discretion
                                 formatApplied = true;
                                 break;
                             default:
-                                DraritixTrace.WriteLine(state, options, $@"Unsupported format '{format}' of an integer on {tableName}.{columnName}.", "itgensgr188", LoggingLevel.warning, default, null, default, default, null, null, tableName);
+                                DraritixTrace.WriteLine(state, options, $@"Unsupported format '{format}' of an integer on {tableName}.{columnName}.", "itgensgr188", LoggingLevel.Warning, default, null, default, default, null, null, tableName);
                                 dataType = "int64";
                                 break;
                         }
@@ -691,7 +691,7 @@ namespace App.Discretion
                                 formatApplied = true;
                                 break;
                             default:
-                                DraritixTrace.WriteLine(state, options, $@"Unsupported format '{format}' of a string on {tableName}.{columnName}.", "itgensgr189", LoggingLevel.warning, default, null, default, default, null, null, tableName);
+                                DraritixTrace.WriteLine(state, options, $@"Unsupported format '{format}' of a string on {tableName}.{columnName}.", "itgensgr189", LoggingLevel.Warning, default, null, default, default, null, null, tableName);
                                 dataType = "string";
                                 break;
                         }
@@ -724,7 +724,7 @@ namespace App.Discretion
                                 formatApplied = true;
                                 break;
                             default:
-                                DraritixTrace.WriteLine(state, options, $@"Unsupported format '{format}' of a number on {tableName}.{columnName}.", "itgensgr190", LoggingLevel.warning, default, null, default, default, null, null, tableName);
+                                DraritixTrace.WriteLine(state, options, $@"Unsupported format '{format}' of a number on {tableName}.{columnName}.", "itgensgr190", LoggingLevel.Warning, default, null, default, default, null, null, tableName);
                                 dataType = "decimal";
                                 break;
                         }
@@ -806,7 +806,7 @@ namespace App.Discretion
                                 formatApplied = true;
                                 break;
                             default:
-                                DraritixTrace.WriteLine(state, options, $@"Unsupported format '{format}' of a string on {tableName}.{columnName}.", "itgensgr191", LoggingLevel.warning, default, null, default, default, null, null, tableName);
+                                DraritixTrace.WriteLine(state, options, $@"Unsupported format '{format}' of a string on {tableName}.{columnName}.", "itgensgr191", LoggingLevel.Warning, default, null, default, default, null, null, tableName);
                                 dataType = "string";
                                 break;
                         }

@@ -68,7 +68,7 @@ internal static partial class SwaggerSchemaImporter
                     executionOptions,
                     $"{swaggerDocument.BaseUrl} Swagger {swaggerDocument.Swagger} Open API type '{swaggerDocument.SchemaType}' version {swaggerDocument.OpenApi}.",
                     "itgensgr090",
-                    LoggingLevel.DEBUGGING_EXTENDED);
+                    LoggingLevel.Debug);
 
                 OpenApiInfo? info;
 
@@ -81,7 +81,7 @@ internal static partial class SwaggerSchemaImporter
                         executionOptions,
                         $"Title: {info.Title}, version {info.Version}, contact: {info.Contact}, terms of service: {info.TermsOfService}, license: {info.License}.",
                         "itgensgr091",
-                        LoggingLevel.DEBUGGING_EXTENDED);
+                        LoggingLevel.Debug);
 
                     if (!string.IsNullOrEmpty(info.Description)) // "Short Description", to cut-out text that could be very long.
                     {
@@ -90,7 +90,7 @@ internal static partial class SwaggerSchemaImporter
                             executionOptions,
                             info.Description.CutOutWithEllipsis(512),
                             "itgensgr092",
-                            LoggingLevel.DEBUGGING_EXTENDED);
+                            LoggingLevel.Debug);
                     }
                 }
 
@@ -716,7 +716,7 @@ internal static partial class SwaggerSchemaImporter
                                                                     executionOptions,
                                                                     $"Primary key field '{primaryKeyField}' can't be found in the object metadata of '{objectIdentifierQuoted}'.",
                                                                     "itgensgr149",
-                                                                    LoggingLevel.WARNING,
+                                                                    LoggingLevel.Warning,
                                                                     null,
                                                                     null,
                                                                     null,
@@ -855,7 +855,7 @@ internal static partial class SwaggerSchemaImporter
                                     executionOptions,
                                     $"The entity '{swaggerOperationGroup.Name}' is ignored due to: {criErr}.",
                                     "itgensgr204",
-                                    LoggingLevel.WARNING);
+                                    LoggingLevel.Warning);
                             } // Per operative group
                         }
                     }
@@ -1228,7 +1228,7 @@ internal static partial class SwaggerSchemaImporter
                                 executionOptions,
                                 $"The package '{packageName}' is ignored due to: {criErr}.",
                                 "itgensgr205",
-                                LoggingLevel.WARNING);
+                                LoggingLevel.Warning);
                         }
                     }
                 }

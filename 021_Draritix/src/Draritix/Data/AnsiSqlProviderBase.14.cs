@@ -101,7 +101,7 @@ namespace Draritix.Data
             result.Clear();
          }
 
-         DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved {result.Count} native routines from data container '{DataContainerAlias}'.", "itgenase539", LoggingLevel.Information);
+         DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved {result.Count} native routines from data container '{DataContainerAlias}'.", "itgenase539", LoggingLevel.Info);
 
          return result;
       }
@@ -129,7 +129,7 @@ namespace Draritix.Data
                owner, executionOptions,
                $"The data type '{databaseDataType}' of a routine of data container '{DataContainerAlias}' maps onto no .NET data type and is left without one: {ex.Message}",
                "itgenase543",
-               LoggingLevel.Information,
+               LoggingLevel.Info,
                null, null, null, null,
                LoggingTags.ExceptionHandlingTags
             );
@@ -467,7 +467,7 @@ namespace Draritix.Data
             owner, executionOptions,
             "Get query metadata not possible since provider not open.",
             "itgenase257",
-            LoggingLevel.Information);
+            LoggingLevel.Info);
 
          // When the provider is not open, a status is returned instead of an exception, and no
          // metadata comes back.
@@ -506,7 +506,7 @@ namespace Draritix.Data
                {
                   try
                   {
-                     DraritixTrace.WriteLine(owner, executionOptions, $"Retrieving object metadata for '{objectName}'.", "itgenase258", LoggingLevel.Information);
+                     DraritixTrace.WriteLine(owner, executionOptions, $"Retrieving object metadata for '{objectName}'.", "itgenase258", LoggingLevel.Info);
 
                      var metadataInternal =
                         GetObjectMetadata(owner, executionOptions, sqlExecutionStep, pooledConnection, new List<ObjectSpecification> { objectSpecification }, raiseErrorIfNotFound);
@@ -563,7 +563,7 @@ namespace Draritix.Data
             owner, executionOptions,
             "Get object metadata not possible since provider not open.",
             "itgenase263",
-            LoggingLevel.Information);
+            LoggingLevel.Info);
 
          // When the provider is not open, a status is returned instead of an exception, and no
          // metadata comes back.
@@ -594,7 +594,7 @@ namespace Draritix.Data
                }
             }
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Retrieving object metadata for '{objectSpecification}'.", "itgenase264", LoggingLevel.Information);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Retrieving object metadata for '{objectSpecification}'.", "itgenase264", LoggingLevel.Info);
 
             var (metadata, mainObjectName, actionObjectName, actionType) = ExecuteWithRetry(
                owner, executionOptions, sqlExecutionStep, null, null, pooledConnection =>
@@ -679,7 +679,7 @@ namespace Draritix.Data
             owner, executionOptions,
             "Get object metadata not possible since provider not open.",
             "itgenase466",
-            LoggingLevel.Information);
+            LoggingLevel.Info);
 
          // When the provider is not open, a status is returned instead of an exception, and no
          // metadata comes back.

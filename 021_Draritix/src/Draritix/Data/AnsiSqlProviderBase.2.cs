@@ -998,7 +998,7 @@ public abstract partial class
       // A null timeout formats as empty text in the message. N0 adds the current culture's group
       // separators, so 3600 may appear as "3,600". The trace is written before the field changes,
       // so it reports the old and new values.
-      DraritixTrace.WriteLine(owner, executionOptions, $"Change ANSI SQL command timeout from {keepAliveIntervalSeconds:N0} sec to {value:N0} sec.", "itgenase287", LoggingLevel.Metrics);
+      DraritixTrace.WriteLine(owner, executionOptions, $"Change ANSI SQL command timeout from {keepAliveIntervalSeconds:N0} sec to {value:N0} sec.", "itgenase287", LoggingLevel.Debug);
 
       keepAliveIntervalSeconds = value;
     }
@@ -1023,7 +1023,7 @@ public abstract partial class
     {
       // N0 formatting follows the current culture. For example, a change from 60 to 1200 may read
       // "from 60 sec to 1,200 sec".
-      DraritixTrace.WriteLine(owner, executionOptions, $"Change ANSI SQL minimum command timeout from {statementCacheSize:N0} sec to {value:N0} sec.", "itgenase295", LoggingLevel.Metrics);
+      DraritixTrace.WriteLine(owner, executionOptions, $"Change ANSI SQL minimum command timeout from {statementCacheSize:N0} sec to {value:N0} sec.", "itgenase295", LoggingLevel.Debug);
 
       statementCacheSize = value;
     }

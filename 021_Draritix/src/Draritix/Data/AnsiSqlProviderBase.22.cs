@@ -67,7 +67,7 @@ public abstract partial class AnsiSqlProviderBase
             , executionOptions
             , $"Finished iteration #{iterationCount:N0} of ANSI SQL connection pool monitor; {NumberConnectionsDefined} defined, {NumberConnectionsInUse} in use, {NumberConnectionsInUseAllTimeHigh} in use all-time high, {NumberConnectionsFree} free."
             , "itgenase286"
-            , LoggingLevel.DEBUG
+            , LoggingLevel.Debug
             , null
             , null
             , null

@@ -355,7 +355,7 @@ public abstract partial class AnsiSqlProviderBase :
             executionOptions,
             $"Set the idle grace period of the connection pool to {GetDefaultIdleGraceSec(owner, executionOptions):N0} s.",
             "itgenase635",
-            LoggingLevel.Trace,
+            LoggingLevel.Debug,
             label: Name,
             dataContainerAlias: this.DataContainerAlias);
   }
@@ -693,7 +693,7 @@ public abstract partial class AnsiSqlProviderBase :
             executionOptions,
             message:    $"Context: {context.ToString()}",
             "itgenase140",
-            logLevel: LoggingLevel.Trace);
+            logLevel: LoggingLevel.Debug);
 
     long whileSleeping = 0;
 
@@ -713,7 +713,7 @@ public abstract partial class AnsiSqlProviderBase :
               $"Could not acquire a database connection during {whileSleeping:N0} ms in {noOfSleeps:N0} tries. " +
                 $"Sleep for {sleepMs:N0} ms.",
               "itgenase141",
-              LoggingLevel.Trace,
+              LoggingLevel.Debug,
               numberConnectionsMaximum: maxSleepMs,
               sleptMs: whileSleeping,
               billableRowsCount: noOfSleeps,
@@ -783,7 +783,7 @@ public abstract partial class AnsiSqlProviderBase :
                 executionOptions,
                 message:    "Time slept exceeds maximum. List of all connections:",
                 "itgenase142",
-                LoggingLevel.Fatal);
+                LoggingLevel.Failure);
 
         // ConcurrentDictionary may be enumerated while other threads add or remove connections.
         // The list is not a point-in-time snapshot, so it can miss or include connections that
@@ -811,7 +811,7 @@ public abstract partial class AnsiSqlProviderBase :
                       executionOptions,
                       sqlExecutionStep),
                   "itgenase143",
-                  LoggingLevel.Trace);
+                  LoggingLevel.Debug);
         }
 
         throw exc;

@@ -104,11 +104,11 @@ public abstract partial class AnsiSqlProviderBase
             if (IsPoolingConnections(owner, executionOptions)) {
               DraritixTrace.WriteLine(owner, executionOptions,
                 $"There is no free connection in pool, but the maximum number of {maximumNumberOfConnections:N0} pooled connections is not yet reached. Create a new database connection and add it to the database connection pool of currently {NumberConnectionsDefined:N0} connections.",
-                "itgenase145", LoggingLevel.Verbose);
+                "itgenase145", LoggingLevel.Debug);
             } else {
               DraritixTrace.WriteLine(owner, executionOptions,
                 $"There is no database connection. Open a database connection without connection pooling.",
-                "itgenase146", LoggingLevel.Verbose);
+                "itgenase146", LoggingLevel.Debug);
             }
 
             lock (graceLock) {
@@ -181,7 +181,7 @@ public abstract partial class AnsiSqlProviderBase
 
                 DraritixTrace.WriteLine(owner, executionOptions,
                   $"Added new database connection #{pooledConnection.Id:N0} to the pool. Currently {NumberConnectionsDefined:N0} database connections in pool. Acquisition took {(DateTime.UtcNow - startUtcTest).TotalMilliseconds:N0} ms.",
-                  "itgenase147", LoggingLevel.Verbose, null, null, null, FreshNativeDbConnectionsCreated
+                  "itgenase147", LoggingLevel.Debug, null, null, null, FreshNativeDbConnectionsCreated
                 );
 
                 // The lock keeps the previous and new all-time highs consistent with each other.
@@ -193,7 +193,7 @@ public abstract partial class AnsiSqlProviderBase
 
                     DraritixTrace.WriteLine(owner, executionOptions,
                       $"New all-time high for number of defined connections, was {NumberConnectionsDefinedAllTimeHighPrevious:N0}, now {NumberConnectionsDefinedAllTimeHigh:N0}.",
-                      "itgenase148", LoggingLevel.Verbose, null, null, null, NumberConnectionsDefinedAllTimeHigh
+                      "itgenase148", LoggingLevel.Debug, null, null, null, NumberConnectionsDefinedAllTimeHigh
                     );
                   }
                 }
@@ -236,7 +236,7 @@ public abstract partial class AnsiSqlProviderBase
 
         DraritixTrace.WriteLine(owner, executionOptions,
           $"Created new native database connection for existing connection #{pooledConnection.Id:N0} in the pool.",
-          "itgenase470", LoggingLevel.Verbose, null, null, null, ReplacementNativeDbConnectionsCreated
+          "itgenase470", LoggingLevel.Debug, null, null, null, ReplacementNativeDbConnectionsCreated
         );
       } else if (dbConnection.State is ConnectionState.Closed or ConnectionState.Broken) {
         RepairPooledConnection(owner, executionOptions, sqlExecutionStep, pooledConnection, dbConnection.State);
@@ -250,7 +250,7 @@ public abstract partial class AnsiSqlProviderBase
       if (pooledConnection.OnOpenSqlGeneration != retryDelayMs && !Manager.IsRecoveringLogOn) {
         DraritixTrace.WriteLine(owner, executionOptions,
           $"Database connection ID #{pooledConnection.Id:N0} carries on-open statement generation {pooledConnection.OnOpenSqlGeneration:N0} while the provider is at generation {retryDelayMs:N0}; running the on-open statement on it before handing it out.",
-          "itgenase536", LoggingLevel.Verbose, null, null, null, pooledConnection.Id
+          "itgenase536", LoggingLevel.Debug, null, null, null, pooledConnection.Id
         );
 
         ExecuteOnOpenSqlStatement(owner, executionOptions, sqlExecutionStep, pooledConnection);
@@ -286,7 +286,7 @@ public abstract partial class AnsiSqlProviderBase
       {
         DraritixTrace.WriteLine(owner, executionOptions,
           $"Acquired database connection #{connection.Id:N0} ({connection.Uid}) bringing the total in use to {numberOfConnectionsInUse:N0}.",
-          "itgenase149", LoggingLevel.Verbose, null, null, null, numberOfConnectionsInUse,
+          "itgenase149", LoggingLevel.Debug, null, null, null, numberOfConnectionsInUse,
           ProviderName: this.Name,
           DataContainerAlias: this.DataContainerAlias,
           NumberOfResults: numberOfConnectionsInUse);
@@ -387,7 +387,7 @@ public abstract partial class AnsiSqlProviderBase
         } catch (Exception e) {
           DraritixTrace.WriteLine(owner, executionOptions,
             $"Closing the free native connection #{connection.Id:N0} failed with: {e.Message}",
-            "itgenase658", LoggingLevel.Verbose, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+            "itgenase658", LoggingLevel.Debug, null, null, null, null, LoggingTags.ExceptionHandlingTags);
         }
       }
     } finally {
@@ -399,7 +399,7 @@ public abstract partial class AnsiSqlProviderBase
 
     DraritixTrace.WriteLine(owner, executionOptions,
       $"Closed {numberConnectionsClosed:N0} of {connections.Count:N0} free native connections, which are opened again when next taken.",
-      "itgenase659", LoggingLevel.Verbose, null, null, null, numberConnectionsClosed
+      "itgenase659", LoggingLevel.Debug, null, null, null, numberConnectionsClosed
     );
 
     return numberConnectionsClosed;
@@ -452,7 +452,7 @@ public abstract partial class AnsiSqlProviderBase
       {
         DraritixTrace.WriteLine(owner, executionOptions,
           $"Released database connection #{pooledConnection.Id:N0}, created at {pooledConnection.CreatedUtc} (UTC), used {pooledConnection.NumberOfUsages:N0} times for a total of {pooledConnection.UsageDurationMs:N0} ms ({pooledConnection.UsagePercentage} %). Currently {numberOfConnectionsInUse:N0} in use. Preferred number available is {GetPreferredNumberOfConnections(owner, executionOptions):N0}, defined {NumberConnectionsDefined:N0}, maximum is {GetMaximumNumberOfConnections(owner, executionOptions):N0}.",
-          "itgenase150", LoggingLevel.Verbose,
+          "itgenase150", LoggingLevel.Debug,
           MillisecondsTaken: pooledConnection.UsageDurationMs,
           ProviderName: Name,
           DataContainerAlias: DataContainerAlias,

@@ -236,7 +236,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         , executionOptions
         , $"{partitionCodesAsArray.Length:N0} partitions: {partitionsAsStringAlphabetically}"
         , "itgenase165"
-        , traceEntryType: LoggingLevel.MaximumCount
+        , traceEntryType: LoggingLevel.Info
         , maximumCount: partitionCodesAsArray.Length
       );
 
@@ -676,7 +676,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         , DefaultDrainExecutionOptions
         , $"Ignore exception while draining dbms_output of idle connections: {exception}"
         , "itgenase622"
-        , traceEntryType: LoggingLevel.SupportiveError
+        , traceEntryType: LoggingLevel.Error
         , dataProvider: Name
         , dataSystem: DataContainerAlias
       );

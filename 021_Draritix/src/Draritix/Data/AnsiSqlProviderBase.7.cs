@@ -198,7 +198,7 @@ namespace Draritix.Data
                                                                      executionOptions,
                                                                      "Database connection lost during execution of: " + actionSql.ReplaceLineEndings2(" "),
                                                                      "itgenase223",
-                                                                     LoggingLevel.Wait);
+                                                                     LoggingLevel.Debug);
 
                                             if (RecoverLogOn(owner, executionOptions, sqlExecutionStep, connection))
                                             {
@@ -255,7 +255,7 @@ namespace Draritix.Data
                                                                          executionOptions,
                                                                          "Exception occurred during database execution of: " + actionSql.ReplaceLineEndings2(" ") + ". Error: " + retryException.GetAllMessages(owner, executionOptions),
                                                                          "itgenase225",
-                                                                         LoggingLevel.Wait);
+                                                                         LoggingLevel.Debug);
 
                                                 ExceptionDispatchInfo.Capture(retryException).Throw();
 
@@ -274,7 +274,7 @@ namespace Draritix.Data
                                                                      executionOptions,
                                                                      "Exception occurred during database execution of: " + actionSql.ReplaceLineEndings2(" ") + ". Error: " + retryException.GetAllMessages(owner, executionOptions),
                                                                      "itgenase226",
-                                                                     LoggingLevel.Wait);
+                                                                     LoggingLevel.Debug);
 
                                             ExceptionDispatchInfo.Capture(retryException).Throw();
 
@@ -720,7 +720,7 @@ namespace Draritix.Data
                                                                          executionOptions,
                                                                          "Exception occurred during database execution of: " + actionSql.ReplaceLineEndings2(" ") + ". Error: " + retryException.GetAllMessages(owner, executionOptions),
                                                                          "itgenase225",
-                                                 LoggingLevel.Wait);
+                                                 LoggingLevel.Debug);
 
                                                 ExceptionDispatchInfo.Capture(retryException).Throw();
 
@@ -735,7 +735,7 @@ namespace Draritix.Data
                                                                      executionOptions,
                                                                      "Exception occurred during database execution of: " + actionSql.ReplaceLineEndings2(" ") + ". Error: " + retryException.GetAllMessages(owner, executionOptions),
                                                                      "itgenase226",
-                                                 LoggingLevel.Wait);
+                                                 LoggingLevel.Debug);
 
                                             ExceptionDispatchInfo.Capture(retryException).Throw();
 

@@ -64,7 +64,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
               executionOptions,
               $"No aggregate pushed to '{tableName}': '{aggregateRequest.Function}' was asked without a column.",
               probeIdentifier: "itgenagg002",
-              loggingLevel: LoggingLevel.Sufficient,
+              loggingLevel: LoggingLevel.Info,
               dataSource: this.Name,
               container: tableName);
             // On false, the builder holds a partial select list; the caller must discard it.
@@ -91,7 +91,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
               executionOptions,
               $"No aggregate pushed to '{tableName}': '{aggregateRequest.Function}' was asked without a column.",
               probeIdentifier: "itgenagg013",
-              loggingLevel: LoggingLevel.Sufficient,
+              loggingLevel: LoggingLevel.Info,
               dataSource: this.Name,
               container: tableName);
             return false;
@@ -119,7 +119,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                 executionOptions,
                 $"No aggregate pushed to '{tableName}': '{this.Name}' has not declared how an integral column narrower than 64 bits is widened before it is added up.",
                 probeIdentifier: "itgenagg014",
-                loggingLevel: LoggingLevel.Sufficient,
+                loggingLevel: LoggingLevel.Info,
                 dataSource: this.Name,
                 container: tableName);
               return false;
@@ -153,7 +153,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             executionOptions,
             $"No aggregate pushed to '{tableName}': '{aggregateRequest.Function}' is not generated on {this.Name}.",
             probeIdentifier: "itgenagg015",
-            loggingLevel: LoggingLevel.Sufficient,
+            loggingLevel: LoggingLevel.Info,
             dataSource: this.Name,
             container: tableName);
           return false;
@@ -222,7 +222,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
           executionOptions,
           $"No aggregate pushed to '{tableName}': the query asks for a point in time.",
           probeIdentifier: "itgenagg016",
-          loggingLevel: LoggingLevel.Sufficient,
+          loggingLevel: LoggingLevel.Info,
           dataSource: this.Name,
           container: tableName);
         return (ActionResultStatus.RetrievalTotalUnknown, null);
@@ -288,7 +288,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
           executionOptions,
           $"No aggregate pushed to '{tableName}': the filters assemble into {whereClauses.Length:N0} statements, which may overlap.",
           probeIdentifier: "itgenagg017",
-          loggingLevel: LoggingLevel.Sufficient,
+          loggingLevel: LoggingLevel.Info,
           dataSource: this.Name,
           container: tableName,
           objectCount: whereClauses.Length);
@@ -346,7 +346,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
               executionOptions,
               $"No aggregate pushed to '{tableName}': the value '{this.Name}' answered for '{aggregateRequests[i].Function}' cannot be brought to the type declared for it.",
               probeIdentifier: "itgenagg018",
-              loggingLevel: LoggingLevel.Sufficient,
+              loggingLevel: LoggingLevel.Info,
               dataSource: this.Name,
               container: tableName);
             return (ActionResultStatus.RetrievalTotalUnknown, null);
@@ -361,7 +361,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         executionOptions,
         $"Pushed {aggregateRequests.Length:N0} aggregate(s) to '{this.Name}' as '{sql}'.",
         probeIdentifier: "itgenagg001",
-        loggingLevel: LoggingLevel.Sufficient,
+        loggingLevel: LoggingLevel.Info,
         dataSource: this.Name,
         container: tableName,
         objectCount: aggregateRequests.Length);

@@ -404,7 +404,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         // Make sure we create a clean start.
 
         DraritixTrace.WriteLine(owner, executionOptions,
-                                 $"Database connection ID #{pooledConnection.Id} is still defined and might still be open. Close database connection first, ignoring any errors. Database connection was created {pooledConnection.CreatedUtc} (UTC), used {pooledConnection.NumberOfUsages:N0} times for a total of {pooledConnection.UsageDurationMs:N0} ms and last used on {pooledConnection.LastUseEndUtc} (UTC).", "itgenase184", LoggingLevel.Information, usageDurationMs: pooledConnection.UsageDurationMs, usages: pooledConnection.NumberOfUsages);
+                                 $"Database connection ID #{pooledConnection.Id} is still defined and might still be open. Close database connection first, ignoring any errors. Database connection was created {pooledConnection.CreatedUtc} (UTC), used {pooledConnection.NumberOfUsages:N0} times for a total of {pooledConnection.UsageDurationMs:N0} ms and last used on {pooledConnection.LastUseEndUtc} (UTC).", "itgenase184", LoggingLevel.Info, usageDurationMs: pooledConnection.UsageDurationMs, usages: pooledConnection.NumberOfUsages);
 
         // The connection is closed first, so Open below starts from a closed connection. Errors
         // while closing are only logged as warnings and do not stop the logon.
@@ -454,7 +454,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             DraritixTrace.WriteLine(owner, executionOptions,
                                      "Using Windows authentication to log on to the database.",
                                      "itgenase186",
-                                     LoggingLevel.Information);
+                                     LoggingLevel.Info);
 
             windowsSspiMode = true;
         }
@@ -463,7 +463,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             DraritixTrace.WriteLine(owner, executionOptions,
                                      "Using database authentication to log on to the database.",
                                      "itgenase187",
-                                     LoggingLevel.Information);
+                                     LoggingLevel.Info);
 
             windowsSspiMode = false;
         }
@@ -1132,7 +1132,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         // fresh connection never runs them from this method.
         if (pooledConnection.NumberOfUsages > 0 && !Manager.IsRecoveringLogOn && string.IsNullOrEmpty(OnOpenSqlStatement))
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Database connection ID #{pooledConnection.Id:N0} was rebuilt after being in use {pooledConnection.NumberOfUsages:N0} times.", "itgenase523", LoggingLevel.Information, usages: pooledConnection.NumberOfUsages);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Database connection ID #{pooledConnection.Id:N0} was rebuilt after being in use {pooledConnection.NumberOfUsages:N0} times.", "itgenase523", LoggingLevel.Info, usages: pooledConnection.NumberOfUsages);
 
             ExecuteSetupStatementsDuringLogon(owner, executionOptions, sqlExecutionStep, pooledConnection);
         }

@@ -25,7 +25,7 @@ namespace Draritix.Data
       {
         if (EXTENSIVE_LOG)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, "Do not navigate down '" + pathNodeToInclude + "' since element is null.", "itgenxml145", LoggingLevel.debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+          DraritixTrace.WriteLine(owner, executionOptions, "Do not navigate down '" + pathNodeToInclude + "' since element is null.", "itgenxml145", LoggingLevel.Debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
         }
 
         return false;
@@ -36,7 +36,7 @@ namespace Draritix.Data
       {
         if (EXTENSIVE_LOG)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, "Do not navigate down '" + pathNodeToInclude + "' since requested XPath is null.", "itgenxml146", LoggingLevel.debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+          DraritixTrace.WriteLine(owner, executionOptions, "Do not navigate down '" + pathNodeToInclude + "' since requested XPath is null.", "itgenxml146", LoggingLevel.Debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
         }
 
         return false;
@@ -46,7 +46,7 @@ namespace Draritix.Data
       {
         if (EXTENSIVE_LOG)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, "Do not navigate down '" + pathNodeToInclude + "' since it is null.", "itgenxml147", LoggingLevel.debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+          DraritixTrace.WriteLine(owner, executionOptions, "Do not navigate down '" + pathNodeToInclude + "' since it is null.", "itgenxml147", LoggingLevel.Debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
         }
 
         return false;
@@ -61,7 +61,7 @@ namespace Draritix.Data
       {
         if (EXTENSIVE_LOG)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"Do not navigate down '{pathNodeToInclude}' since it does not start with '{baseXPathWithSlash}'.", "itgenxml148", LoggingLevel.debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Do not navigate down '{pathNodeToInclude}' since it does not start with '{baseXPathWithSlash}'.", "itgenxml148", LoggingLevel.Debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
         }
 
         return false;
@@ -73,7 +73,7 @@ namespace Draritix.Data
       {
         if (EXTENSIVE_LOG)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"Do navigate down '{pathNodeToInclude}' since it equals object definition base XPath '{baseXPathWithSlash}'.", "itgenxml149", LoggingLevel.debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Do navigate down '{pathNodeToInclude}' since it equals object definition base XPath '{baseXPathWithSlash}'.", "itgenxml149", LoggingLevel.Debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
         }
 
         return true;
@@ -85,7 +85,7 @@ namespace Draritix.Data
       {
         if (EXTENSIVE_LOG)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"Do navigate down '{pathNodeToInclude}' since it equals '{requestedXPath}'.", "itgenxml150", LoggingLevel.debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Do navigate down '{pathNodeToInclude}' since it equals '{requestedXPath}'.", "itgenxml150", LoggingLevel.Debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
         }
 
         return true;
@@ -113,7 +113,7 @@ namespace Draritix.Data
       {
         if (EXTENSIVE_LOG)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, "Do navigate down '" + pathNodeToInclude + "' since it has one occurrence.", "itgenxml151", LoggingLevel.debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+          DraritixTrace.WriteLine(owner, executionOptions, "Do navigate down '" + pathNodeToInclude + "' since it has one occurrence.", "itgenxml151", LoggingLevel.Debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
         }
 
         return true;
@@ -137,7 +137,7 @@ namespace Draritix.Data
       {
         if (EXTENSIVE_LOG)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, "Do navigate down '" + pathNodeToInclude + "' since it is allowed to have multiple occurrences.", "itgenxml152", LoggingLevel.debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+          DraritixTrace.WriteLine(owner, executionOptions, "Do navigate down '" + pathNodeToInclude + "' since it is allowed to have multiple occurrences.", "itgenxml152", LoggingLevel.Debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
         }
 
         return true;
@@ -147,7 +147,7 @@ namespace Draritix.Data
       // path and not accepted.
       if (EXTENSIVE_LOG)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, "Do not navigate down '" + pathNodeToInclude + "' since it has multiple occurrences.", "itgenxml153", LoggingLevel.debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+        DraritixTrace.WriteLine(owner, executionOptions, "Do not navigate down '" + pathNodeToInclude + "' since it has multiple occurrences.", "itgenxml153", LoggingLevel.Debug, null, null, null, null, null, Name, xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), null, DataContainerAlias, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
       }
 
       return false;

@@ -435,7 +435,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
         executionOptions,
         "No data list to filter on.",
         "itgenxml128",
-        LoggingLevel.Full,
+        LoggingLevel.Debug,
         dataSourceName: Name,
         dataSourceCode: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
         dataContainerAlias: DataContainerAlias

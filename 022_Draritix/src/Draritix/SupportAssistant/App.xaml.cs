@@ -93,7 +93,7 @@ public partial class App : Application
 			                executionOptions,
 			                $"Reading the command line or showing the usage failed with: {ex}",
 			                "itgensat102",
-			                level: LoggingLevel.Critical,
+			                level: LoggingLevel.Failure,
 			                tags: LoggingTags.ExceptionHandlingTags);
 
 			CommandLineUsage.Write(
@@ -131,7 +131,7 @@ public partial class App : Application
 			                executionOptions,
 			                "Base application start up.",
 			                "itgenapp041",
-			                level: LoggingLevel.Verbose);
+			                level: LoggingLevel.Debug);
 
 			base.OnStartup(e);
 		}
@@ -168,7 +168,7 @@ public partial class App : Application
 			                executionOptions,
 			                "Register handler for unhandled exceptions.",
 			                "itgenapp040",
-			                level: LoggingLevel.Verbose);
+			                level: LoggingLevel.Debug);
 
 			DispatcherUnhandledException += OnApplicationDispatcherUnhandledException;
 			// Windows Forms raises its own thread exceptions separately from the WPF dispatcher,
@@ -187,7 +187,7 @@ public partial class App : Application
 			                executionOptions,
 			                "Register State DI.",
 			                "itgenapp055",
-			                level: LoggingLevel.Verbose);
+			                level: LoggingLevel.Debug);
 
 			bool dependencyRegisteredEnvironmentHelper = DependencyInjectionContainer.RegisterType<IEnvironmentHelper, EnvironmentHelper>(globalState, executionOptions, "App.Startup")
 			                                                                         .IsRegistered.GetValueOrDefault();
@@ -198,7 +198,7 @@ public partial class App : Application
 			                  !dependencyRegisteredEnvironmentHelper,
 			                  "Dependency injection in Support Assistant failed.",
 			                  "itgenapp063",
-			                  level: LoggingLevel.Critical,
+			                  level: LoggingLevel.Failure,
 			                  tags: LoggingTags.DependencyInjectionTags);
 		}
 		catch (Exception ex)
@@ -213,7 +213,7 @@ public partial class App : Application
 			                executionOptions,
 			                "Register app.",
 			                "itgenapp056",
-			                level: LoggingLevel.Verbose);
+			                level: LoggingLevel.Debug);
 
 			// Registered a second time here so a failure now counts as a boot error, unlike the
 			// silent first attempt.
@@ -286,7 +286,7 @@ public partial class App : Application
 					                executionOptions,
 					                "Exit application with exit code 1.",
 					                "itgenapp059",
-					                level: LoggingLevel.Critical);
+					                level: LoggingLevel.Failure);
 				}
 				else
 				{
@@ -298,7 +298,7 @@ public partial class App : Application
 					                executionOptions,
 					                "Exit application with exit code 1.",
 					                "itgenapp060",
-					                level: LoggingLevel.Critical);
+					                level: LoggingLevel.Failure);
 				}
 			}
 			finally
@@ -370,7 +370,7 @@ public partial class App : Application
 		                executionOptions,
 		                $"Unexpected exceptions during boot: {ex}",
 		                "itgenapp006",
-		                level: LoggingLevel.Critical);
+		                level: LoggingLevel.Failure);
 
 		// Stays null when queuing the report throws, so the trace about its delivery is skipped
 		// and the message box is still shown.
@@ -415,7 +415,7 @@ public partial class App : Application
 			                executionOptions,
 			                $"Report of the boot problem queued with Draritix Customer Service; its delivery is left to the clean-up of the exit, which has {BaseSystemHelper.RemainingExitBudgetMs():N0} ms left of its budget.",
 			                "itgenapp123",
-			                level: LoggingLevel.Verbose);
+			                level: LoggingLevel.Debug);
 		}
 
 		// When true, the exception propagates to the caller after it has been shown and reported.
@@ -482,7 +482,7 @@ public partial class App : Application
 					                executionOptions,
 					                $"Handling boot exception '{ex}' caused exception: {handlingException}",
 					                "itgenapp007",
-					                level: LoggingLevel.Errors);
+					                level: LoggingLevel.Error);
 				};
 			}
 			else
@@ -504,7 +504,7 @@ public partial class App : Application
 					                executionOptions,
 					                $"Ignoring duplicate dispatcher unhandled exception.",
 					                "itgenapp062",
-					                level: LoggingLevel.Verbose);
+					                level: LoggingLevel.Debug);
 				}
 				else
 				{

@@ -325,7 +325,7 @@ namespace Draritix.SupportAssistant
                           Iuid                       = iuid,
                           IsApplicationManaged       = true,
                           LastNK                     = null,
-                          Level                      = LoggingLevel.Alert,
+                          Level                      = LoggingLevel.Failure,
                           LicenseCode                = null,
                           LicenseKeyIdentifier       = null,
                           MessageCode                = messageCode,
@@ -467,7 +467,7 @@ namespace Draritix.SupportAssistant
         private static bool GetIntegerInstallationIdMachine(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, out List<string>  endpointIds)
         {
             // Logged on every scan. In practice it runs once, through InstallationDraretro.
-            DraritixTrace.WriteLine(owner, executionOptions, "Open local machine hive.", "itgensat052", null, null, null, null, LoggingLevel.Information);
+            DraritixTrace.WriteLine(owner, executionOptions, "Open local machine hive.", "itgensat052", null, null, null, null, LoggingLevel.Info);
 
             var found = new List<string>();
 
@@ -498,7 +498,7 @@ namespace Draritix.SupportAssistant
                     {
                         if (key != null)
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, $"Get current object value for '{RegistryDraretroValueName}'.", "itgensat053", null, null, null, null, LoggingLevel.Information);
+                            DraritixTrace.WriteLine(owner, executionOptions, $"Get current object value for '{RegistryDraretroValueName}'.", "itgensat053", null, null, null, null, LoggingLevel.Info);
 
                             // Type test filters out null and non-string values such as DWORD. An
                             // empty string still passes and is added.
@@ -509,7 +509,7 @@ namespace Draritix.SupportAssistant
                         }
                         else
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, $"No subkey for {current}.", "itgensat054", null, null, null, null, LoggingLevel.Information);
+                            DraritixTrace.WriteLine(owner, executionOptions, $"No subkey for {current}.", "itgensat054", null, null, null, null, LoggingLevel.Info);
                         }
                     }
                 }
@@ -523,7 +523,7 @@ namespace Draritix.SupportAssistant
             // may still be 1 of 2 views.
             if (endpointIds.Count == 1)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Found {found.Count} identical values for '{RegistryDraretroValueName}'.", "itgensat056", null, null, null, null, LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Found {found.Count} identical values for '{RegistryDraretroValueName}'.", "itgensat056", null, null, null, null, LoggingLevel.Info);
             }
             else
             {
@@ -563,7 +563,7 @@ namespace Draritix.SupportAssistant
                         // on a 64-bit OS still reads both views.
                         if (Environment.Is64BitOperatingSystem)
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, "Check 32 and 64-bit registries.", "itgensat058", null, null, null, null, LoggingLevel.Information);
+                            DraritixTrace.WriteLine(owner, executionOptions, "Check 32 and 64-bit registries.", "itgensat058", null, null, null, null, LoggingLevel.Info);
 
                             // Registry32 comes first on purpose. InstallationDraretro relies on this
                             // order to pick the 32-bit value when the views differ.
@@ -571,7 +571,7 @@ namespace Draritix.SupportAssistant
                         }
                         else
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, "Check 32-bit registries.", "itgensat059", null, null, null, null, LoggingLevel.Information);
+                            DraritixTrace.WriteLine(owner, executionOptions, "Check 32-bit registries.", "itgensat059", null, null, null, null, LoggingLevel.Info);
 
                             // A 32-bit OS has a single registry view.
                             views =[RegistryView.Registry32];
@@ -592,7 +592,7 @@ namespace Draritix.SupportAssistant
             // outer try always runs.
             try
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Kill existing TeamViewer processes with possibly different versions.", "itgensat060", null, null, null, null, LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, "Kill existing TeamViewer processes with possibly different versions.", "itgensat060", null, null, null, null, LoggingLevel.Info);
 
                 // Matches by process name only, across all sessions on the machine, not just the
                 // current user's.
@@ -620,11 +620,11 @@ namespace Draritix.SupportAssistant
                                     // falls into the catch below like a failed kill.
                                     if (process.SessionId == sessionID)
                                     {
-                                        DraritixTrace.WriteLine(owner, executionOptions, $"Kill TeamViewer process with ID {process.Id:N0}, owned by current user.", "itgensat061", null, null, null, null, LoggingLevel.Information);
+                                        DraritixTrace.WriteLine(owner, executionOptions, $"Kill TeamViewer process with ID {process.Id:N0}, owned by current user.", "itgensat061", null, null, null, null, LoggingLevel.Info);
                                     }
                                     else
                                     {
-                                        DraritixTrace.WriteLine(owner, executionOptions, $"Kill TeamViewer process with ID {process.Id:N0}, owned by another user.", "itgensat062", null, null, null, null, LoggingLevel.Information);
+                                        DraritixTrace.WriteLine(owner, executionOptions, $"Kill TeamViewer process with ID {process.Id:N0}, owned by another user.", "itgensat062", null, null, null, null, LoggingLevel.Info);
                                     }
                                     
                                     // Kill without waiting for exit. The embedded copy may start
@@ -694,7 +694,7 @@ namespace Draritix.SupportAssistant
 
             // The path is logged before writing, so a failed write can still be traced to its
             // file.
-            DraritixTrace.WriteLine(owner, executionOptions, "Start executable from '" + tempFile + "'.", "itgensat063", null, null, null, null, LoggingLevel.Information);
+            DraritixTrace.WriteLine(owner, executionOptions, "Start executable from '" + tempFile + "'.", "itgensat063", null, null, null, null, LoggingLevel.Info);
 
             // Runs on the calling thread. A write failure throws to the caller before any process
             // is created.
@@ -812,7 +812,7 @@ namespace Draritix.SupportAssistant
             Process process = null;
 
             // Logged before validation, so an empty name also leaves a trace entry.
-            DraritixTrace.WriteLine(owner, executionOptions, "Open the file '" + fileName + "', arguments: " + (arguments), "itgensat064", null, null, null, null, LoggingLevel.Information);
+            DraritixTrace.WriteLine(owner, executionOptions, "Open the file '" + fileName + "', arguments: " + (arguments), "itgensat064", null, null, null, null, LoggingLevel.Info);
 
             try
             {
@@ -838,7 +838,7 @@ namespace Draritix.SupportAssistant
                 {
                     process = Process.Start(processStartInfo);
 
-                    DraritixTrace.WriteLine(owner, executionOptions, "Successfully opened '" + fileName + "'.", "itgensat065", null, null, null, null, LoggingLevel.Information);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Successfully opened '" + fileName + "'.", "itgensat065", null, null, null, null, LoggingLevel.Info);
                 }
                 catch (System.ComponentModel.Win32Exception exception)
                 {

@@ -292,7 +292,7 @@ namespace Draritix.Data.Windows.Providers.Logging
                         _executionOptions,
                         StringifyFormat.FormatSafe("Ignoring exception: {0}", ex),
                         "itgenlpr006",
-                        loggingLevel: LoggingLevel.Information);
+                        loggingLevel: LoggingLevel.Info);
                 }
 
                 // An empty pass writes nothing, so idle cycles never touch the file.

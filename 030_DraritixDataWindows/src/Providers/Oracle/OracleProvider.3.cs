@@ -115,7 +115,7 @@ namespace Draritix.Data.Windows.Providers.Oracle
             , null
             , null
             , null
-            , LoggingLevel.INFORMATION_5);
+            , LoggingLevel.Info);
 
           result.CommandTimeout
             =

@@ -156,7 +156,7 @@ namespace Draritix.Data.Windows.Providers.Oracle
                                  executionOptions,
                                  "Process OracleException as dynamic.",
                                  "itgenora118",
-                                 loggingLevel: LoggingLevel.Verbose);
+                                 loggingLevel: LoggingLevel.Debug);
 
         try
         {
@@ -201,7 +201,7 @@ namespace Draritix.Data.Windows.Providers.Oracle
                                    executionOptions,
                                    string.Format("Silently ignored exception during determination of user-friendly exception: {0}", e),
                                    "itgenora120",
-                                   loggingLevel: LoggingLevel.Verbose);
+                                   loggingLevel: LoggingLevel.Debug);
 
           // Do not loose the exception while dealing with the exception handler.
           ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-oracle-add-properties-error", e.ToString());

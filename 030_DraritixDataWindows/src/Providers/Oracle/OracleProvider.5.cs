@@ -521,11 +521,11 @@ namespace Draritix.Data.Windows.Providers.Oracle
         {
             if (replaceWhenExists)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Replace definition of view '" + nonStandardizedViewName + "'.", "itgenora123", loggingLevel: LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, "Replace definition of view '" + nonStandardizedViewName + "'.", "itgenora123", loggingLevel: LoggingLevel.Debug);
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Define view '" + nonStandardizedViewName + "'.", "itgenora124", loggingLevel: LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, "Define view '" + nonStandardizedViewName + "'.", "itgenora124", loggingLevel: LoggingLevel.Debug);
             }
 
             if (String.IsNullOrEmpty(nonStandardizedViewName))

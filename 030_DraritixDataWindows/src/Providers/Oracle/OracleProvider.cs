@@ -245,7 +245,7 @@ namespace Draritix.Data.Windows.Providers.Oracle
         {
           pdc.CommandText = "select /* itgenora081 */ sys_context('USERENV', 'IP_ADDRESS'), sys_context('USERENV', 'SESSIONID'), sys_context('USERENV', 'HOST'), sys_context('USERENV', 'OS_USER'), sys_context('USERENV', 'SESSION_USER') from dual";
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Execute Oracle command: {pdc.CommandText}", "itgenora112", logLevel: LoggingLevel.MilestoneWithThreadIdAndManagedThreadId);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Execute Oracle command: {pdc.CommandText}", "itgenora112", logLevel: LoggingLevel.Debug);
 
           using (var siosd = BeginSessionIO(owner, executionOptions, sqlExecutionStep, "READ", pdc.CommandText, partitionName: null, objectDefinition: null, suffix: "Session environment", parameterList: null))
           {
@@ -301,7 +301,7 @@ namespace Draritix.Data.Windows.Providers.Oracle
           {
             pdc.CommandText = "select /* itgenora082 */ sys_context('USERENV', 'SERVER_HOST'), sys_context('USERENV', 'DB_UNIQUE_NAME'), sys_context('USERENV', 'SID') from dual";
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Execute {pdc.CommandText}", "itgenora113", logLevel: LoggingLevel.MilestoneWithThreadIdAndManagedThreadId);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Execute {pdc.CommandText}", "itgenora113", logLevel: LoggingLevel.Debug);
 
             using (var siosd = BeginSessionIO(owner, executionOptions, sqlExecutionStep, "READ", pdc.CommandText, partitionName: null, objectDefinition: null, suffix: "Session environment", parameterList: null))
             {
@@ -336,7 +336,7 @@ namespace Draritix.Data.Windows.Providers.Oracle
         }
         catch (Exception e2)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"Ignore exception '{e2.Message}', might not be supported on the connected Oracle version.", "itgenora114", logLevel: LoggingLevel.MilestoneWithThreadIdAndManagedThreadId);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Ignore exception '{e2.Message}', might not be supported on the connected Oracle version.", "itgenora114", logLevel: LoggingLevel.Debug);
         }
       }
 
@@ -442,7 +442,7 @@ namespace Draritix.Data.Windows.Providers.Oracle
                     // off, propagates and aborts the fetch.
                     if (e.Message.StartsWith("ORA-22288") && ReturnNullOnOra22288)
                     {
-                      DraritixTrace.WriteLine(owner, executionOptions, $"Ignored ORA-22288.", "itgenora115", logLevel: LoggingLevel.ExceptionHandlingWithThreadId);
+                      DraritixTrace.WriteLine(owner, executionOptions, $"Ignored ORA-22288.", "itgenora115", logLevel: LoggingLevel.Error);
 
                       cellValue = null;
                     }
@@ -518,7 +518,7 @@ namespace Draritix.Data.Windows.Providers.Oracle
             // same clock tick, wallTimeMilliSec is zero and the division yields infinity or NaN
             // before the int cast; for example 10,000 rows in 2,000 ms gives 5,000 rows/sec.
             var rowsPerSec = (int)(1_000 * row / wallTimeMilliSec);
-            DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved {row:N0} rows from Oracle (unmanaged) in {wallTimeMilliSec:N0} ms. Throughput {rowsPerSec:N0} rows/sec.", "itgenora116", null, null, wallTimeMilliSec, row, logLevel: LoggingLevel.MilestoneWithThreadIdAndManagedThreadId);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved {row:N0} rows from Oracle (unmanaged) in {wallTimeMilliSec:N0} ms. Throughput {rowsPerSec:N0} rows/sec.", "itgenora116", null, null, wallTimeMilliSec, row, logLevel: LoggingLevel.Debug);
 
             // The deadline is reset after every log, including logs triggered by the row count, so
             // the 15 seconds always count from the most recent message.

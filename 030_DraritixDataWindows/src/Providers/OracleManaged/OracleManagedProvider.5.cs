@@ -35,7 +35,7 @@ public partial class OracleManagedProvider : AnsiSqlProviderBaseAutoResolve
         {
             case OracleException oraEx:
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Process OracleException.", "itgenora154", logLevel: LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, "Process OracleException.", "itgenora154", logLevel: LoggingLevel.Info);
 
                 // Collecting the extra properties must never hide the original error, so a failure
                 // here is only recorded in the exception data.
@@ -86,7 +86,7 @@ public partial class OracleManagedProvider : AnsiSqlProviderBaseAutoResolve
             }
             catch (Exception exAddProps)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Silently ignored exception during determination of user-friendly exception: {exAddProps}", "itgenora156", logLevel: LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Silently ignored exception during determination of user-friendly exception: {exAddProps}", "itgenora156", logLevel: LoggingLevel.Info);
 
                 ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-oraclemanaged-add-properties-error", exAddProps.ToString(), false);
             }

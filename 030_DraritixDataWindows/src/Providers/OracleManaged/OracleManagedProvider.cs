@@ -573,7 +573,7 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
                         null,
                         null,
                         null,
-                        LoggingLevel.Informational);
+                        LoggingLevel.Info);
 
                     // The session IO is disposed at the end of the using block that owns the
                     // command, after it has been completed.
@@ -657,7 +657,7 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
                             null,
                             null,
                             null,
-                            LoggingLevel.Informational);
+                            LoggingLevel.Info);
 
                         // This session IO is completed on both paths before it is disposed at the
                         // end of the block.
@@ -722,7 +722,7 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
                         null,
                         null,
                         null,
-                        LoggingLevel.Informational);
+                        LoggingLevel.Info);
                 }
             }
 
@@ -940,7 +940,7 @@ begin";
                             null,
                             millisecondsElapsed,
                             recordCount,
-                            LoggingLevel.Informational
+                            LoggingLevel.Info
                         );
 
                         // The next deadline is measured from the moment this line was written, so

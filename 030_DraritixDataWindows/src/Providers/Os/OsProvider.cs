@@ -249,7 +249,7 @@ namespace Draritix.Data.Windows.Providers.Os
                 executionOptions,
                 "Retrieve post login info on OS provider.", 
                 "itgenopr023",
-                logLevel: LoggingLevel.Informational);
+                logLevel: LoggingLevel.Info);
 
             // The container id is supplied as a delegate, so the user logon code is looked up only
             // when SetDataContainerId evaluates it. The value combines the logon code, with domain
@@ -269,7 +269,7 @@ namespace Draritix.Data.Windows.Providers.Os
                 executionOptions,
                 "Data container ID is '" + DataContainerId + "'.",
                 "itgenopr024",
-                logLevel: LoggingLevel.Informational);
+                logLevel: LoggingLevel.Info);
         }
 
         #endregion // Overrides of ServiceDataProvider

@@ -2670,14 +2670,14 @@ namespace Draritix.Data.Windows.Providers.WebService
                         // Tags the exception with the same text that Name returns. It then goes to
                         // this provider's own Manager, not to the dummy of the temporary provider.
                         var key = x.Data.AddOrKeepUntyped(owner, executionOptions, SELBENOR.BO.E(59045), SELBENOR.BO.E(30420));
-                        base.Manager.HandleUnexpectedException(owner, executionOptions, null, x, false, null, false, null, LoggingLevel.Unexpected, null, null, null, SELBENOR.FN.T);
+                        base.Manager.HandleUnexpectedException(owner, executionOptions, null, x, false, null, false, null, LoggingLevel.Error, null, null, null, SELBENOR.FN.T);
                     }
                 }
                 else
                 {
                     {
                         var key = x.Data.AddOrKeepUntyped(owner, executionOptions, SELBENOR.BO.E(59045), SELBENOR.BO.E(30420));
-                        base.Manager.HandleUnexpectedException(owner, executionOptions, null, x, false, null, false, null, LoggingLevel.Unexpected, null, null, null, SELBENOR.FN.T);
+                        base.Manager.HandleUnexpectedException(owner, executionOptions, null, x, false, null, false, null, LoggingLevel.Error, null, null, null, SELBENOR.FN.T);
                     }
                 }
             }
@@ -2685,7 +2685,7 @@ namespace Draritix.Data.Windows.Providers.WebService
             {
                 {
                     var key = x.Data.AddOrKeepUntyped(owner, executionOptions, SELBENOR.BO.E(59045), SELBENOR.BO.E(30420));
-                    base.Manager.HandleUnexpectedException(owner, executionOptions, null, x, false, null, false, null, LoggingLevel.Unexpected, null, null, null, SELBENOR.FN.T);
+                    base.Manager.HandleUnexpectedException(owner, executionOptions, null, x, false, null, false, null, LoggingLevel.Error, null, null, null, SELBENOR.FN.T);
                 }
 
                 // Only the general case also traces the url.
@@ -3810,7 +3810,7 @@ namespace Draritix.Data.Windows.Providers.WebService
                 string customErrorMessage = null,
                 bool showErrorToUser = true,
                 string parameters = null,
-                LoggingLevel level = LoggingLevel.Unexpected,
+                LoggingLevel level = LoggingLevel.Error,
                 string applicationName = null,
                 IBasicProviderInfo originatingProvider = null)
             {

@@ -301,14 +301,14 @@ public partial class OsProvider : GenericServiceDataProvider
             // the data container ID is assigned.
             base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep, context);
 
-            DraritixTrace.WriteLine(owner, executionOptions, "Retrieve post login info on OS provider.", "itgencor028", LoggingLevel.HIGH_FINE);
+            DraritixTrace.WriteLine(owner, executionOptions, "Retrieve post login info on OS provider.", "itgencor028", LoggingLevel.Warning);
             
             // The data container ID is passed as a delegate, so the logon code with domain and OS
             // is only looked up when the base class asks for it.
             base.SetDataContainerId(owner, executionOptions, () => ErrorConstants.CompleteWithOperatingSystemSpecificValue(owner, executionOptions, DeviceInfoUtility.GetUserLogonCodeWithDomainAndOsWhenAccessible(owner, executionOptions)));
             // Reading DataContainerId here may evaluate the delegate set above, so this trace line
             // can trigger the logon code lookup.
-            DraritixTrace.WriteLine(owner, executionOptions, "Data container ID is '" + DataContainerId + "'.", "itgencor029", LoggingLevel.HIGH_FINE);
+            DraritixTrace.WriteLine(owner, executionOptions, "Data container ID is '" + DataContainerId + "'.", "itgencor029", LoggingLevel.Warning);
         }
 
     }

@@ -110,27 +110,27 @@ namespace Draritix.Data
             // Each level has its own action name, built as the general name plus a level suffix.
             switch (level)
             {
-                case LoggingLevel.Erroneous:
+                case LoggingLevel.Error:
                     actionName = "ITG$.ACTIONS.+/jdbc/INSERT_IN_LOGGING/ERROR";
                     break;
 
-                case LoggingLevel.Message:
+                case LoggingLevel.Info:
                     actionName = "ITG$.ACTIONS.+/jdbc/INSERT_IN_LOGGING/MESSAGE";
                     break;
 
-                case LoggingLevel.UserError:
+                case LoggingLevel.Error:
                     actionName = "ITG$.ACTIONS.+/jdbc/INSERT_IN_LOGGING/USER_ERROR";
                     break;
 
-                case LoggingLevel.PotentialFlaw:
+                case LoggingLevel.Error:
                     actionName = "ITG$.ACTIONS.+/jdbc/INSERT_IN_LOGGING/POTENTIAL_FLAW";
                     break;
 
-                case LoggingLevel.OutputRequirementUnfulfilled:
+                case LoggingLevel.Error:
                     actionName = "ITG$.ACTIONS.+/jdbc/INSERT_IN_LOGGING/OUTPUT_REQUIREMENT_UNFULFILLED";
                     break;
 
-                case LoggingLevel.Informative:
+                case LoggingLevel.Info:
                     actionName = "ITG$.ACTIONS.+/jdbc/INSERT_IN_LOGGING/INFORMATIVE";
                     break;
 

@@ -441,7 +441,7 @@ namespace Draritix.Data
             DraritixTrace.WriteLine(
                 owner, executionOptions,
                 $"Loading translations in the language '{expectedLanguageCode}' from string with {text.EmptyWhenNull().Length:N0} characters.",
-                "itgentse030", LoggingLevel.DebugSecondaryOutcome,
+                "itgentse030", LoggingLevel.Debug,
                 null, null, null, text.EmptyWhenNull().Length);
 
             Read(
@@ -452,7 +452,7 @@ namespace Draritix.Data
             DraritixTrace.WriteLine(
                 owner, executionOptions,
                 $"Translations in the language '{expectedLanguageCode}' have been loaded from text, size is {text.EmptyWhenNull().Length:N0} characters.",
-                "itgentse031", LoggingLevel.DebugSecondaryOutcome,
+                "itgentse031", LoggingLevel.Debug,
                 null, null, null, text.EmptyWhenNull().Length);
         }
 
@@ -557,7 +557,7 @@ namespace Draritix.Data
                 DraritixTrace.WriteLine(
                     owner, executionOptions,
                     $"Starting new translation #{TranslationsStartedCount:N0} after {NoTextCount:N0} no text, {NoResourceCount:N0} no resource, {SimpleUnknownCount:N0} simple but unknown, {SimpleKnownCount:N0} simple known, {ComplexFromCacheCount:N0} complex from cache and {ComplexCalculatedCount:N0} complex calculated.",
-                    "itgentse038", LoggingLevel.DebugSecondaryOutcome);
+                    "itgentse038", LoggingLevel.Debug);
             }
 
             TranslationsStartedCount++;
@@ -785,7 +785,7 @@ namespace Draritix.Data
                     DraritixTrace.WriteLine(
                         owner, executionOptions,
                         "Purge translations for '" + languageCode + "'.",
-                        "itgentse039", LoggingLevel.DebugSecondaryOutcome);
+                        "itgentse039", LoggingLevel.Debug);
 
                     // For a language not in memory yet, this first loads its default file and then
                     // empties it.
@@ -829,7 +829,7 @@ namespace Draritix.Data
                 DraritixTrace.WriteLine(
                     owner, executionOptions,
                     "Purge translations.", "itgentse040",
-                    LoggingLevel.DebugSecondaryOutcome);
+                    LoggingLevel.Debug);
 
                 try
                 {
@@ -870,7 +870,7 @@ namespace Draritix.Data
                 DraritixTrace.WriteLine(
                     owner, executionOptions,
                     $"Start of reading translations from string with {text.EmptyWhenNull().Length:N0} characters.",
-                    "itgentse077", LoggingLevel.DebugSecondaryOutcome,
+                    "itgentse077", LoggingLevel.Debug,
                     null, null, null, text.EmptyWhenNull().Length);
 
                 if (!string.IsNullOrEmpty(originatingFileName))
@@ -878,13 +878,13 @@ namespace Draritix.Data
                     DraritixTrace.WriteLine(
                         owner, executionOptions,
                         "Originally originates from the file '" + originatingFileName + "'..",
-                        "itgentse042", LoggingLevel.DebugSecondaryOutcome);
+                        "itgentse042", LoggingLevel.Debug);
                 }
 
                 DraritixTrace.WriteLine(
                     owner, executionOptions,
                     "Expected language is '" + expectedLanguageCode + "'.",
-                    "itgentse043", LoggingLevel.DebugSecondaryOutcome);
+                    "itgentse043", LoggingLevel.Debug);
 
                 // Checked before parsing, so an empty code fails without reading the text.
                 if (string.IsNullOrEmpty(expectedLanguageCode))
@@ -932,14 +932,14 @@ namespace Draritix.Data
                     executionOptions,
                     $"End of reading translations for '{expectedLanguageCode}' generated {reader.GenerationTimestampUtc}.",
                     "itgentse044",
-                    LoggingLevel.DebugSecondaryOutcome);
+                    LoggingLevel.Debug);
 
                 DraritixTrace.WriteLine(
                     owner,
                     executionOptions,
                     $"Time spent reading {reader.TranslationsCount:N0} translations for '{expectedLanguageCode}': {milliseconds:N0} ms.",
                     "itgentse045",
-                    LoggingLevel.DebugSecondaryOutcome,
+                    LoggingLevel.Debug,
                     null, null, milliseconds, reader.TranslationsCount);
 
                 return reader;
@@ -989,7 +989,7 @@ namespace Draritix.Data
                         DraritixTrace.WriteLine(
                             owner, executionOptions,
                             $"Add translations store for language '{languageCode}' from '{originatingFileName}'.",
-                            "itgentln019", LoggingLevel.DebugSecondaryOutcome,
+                            "itgentln019", LoggingLevel.Debug,
                             tags: LoggingTags.I18n);
 
                         Translations.AddSafe(
@@ -1048,7 +1048,7 @@ namespace Draritix.Data
                 DraritixTrace.WriteLine(
                     owner, executionOptions,
                     $"Memory contains {commonTranslation.TranslationsCount:N0} translations for language '{languageCode}' after load #{loadCount:N0}.",
-                    "itgentse049", LoggingLevel.DebugSecondaryOutcome,
+                    "itgentse049", LoggingLevel.Debug,
                     null, null, null, commonTranslation.TranslationsCount);
 
 
@@ -1061,14 +1061,14 @@ namespace Draritix.Data
                     DraritixTrace.WriteLine(
                         owner, executionOptions,
                         $"Loads per hour: {loadsPerHour:N0}, first load {firstLoadUtc} (UTC), last load {lastLoadUtc} (UTC).",
-                        "itgentse050", LoggingLevel.DebugSecondaryOutcome,
+                        "itgentse050", LoggingLevel.Debug,
                         null, null, null, (long)loadsPerHour);
                 }
 
                 DraritixTrace.WriteLine(
                     owner, executionOptions,
                     $"Cumulative translation load duration is {cumulativeLoadDurationMs:N0} ms.",
-                    "itgentse051", LoggingLevel.DebugSecondaryOutcome,
+                    "itgentse051", LoggingLevel.Debug,
                     null, null, cumulativeLoadDurationMs);                
 
                 return;
@@ -1077,7 +1077,7 @@ namespace Draritix.Data
             DraritixTrace.WriteLine(
                 owner, executionOptions,
                 "No translations loaded.",
-                "itgentse053", LoggingLevel.DebugSecondaryOutcome);
+                "itgentse053", LoggingLevel.Debug);
         }
 
         private static bool IsNoTranslateActive(
@@ -1098,7 +1098,7 @@ namespace Draritix.Data
                         DraritixTrace.WriteLine(
                             owner, executionOptions,
                             $"Default translations enforced by environment variable DRARITIX_NO_TRANSLATE: {noTranslate}.",
-                            "itgentse055", LoggingLevel.DebugSecondaryOutcome);
+                            "itgentse055", LoggingLevel.Debug);
                     }
                 }
             }
@@ -1124,7 +1124,7 @@ namespace Draritix.Data
                         DraritixTrace.WriteLine(
                             owner, executionOptions,
                             $"Measure translation use by environment variable DRARITIX_MEASURE_TRANSLATIONS_ACTIVE: {measureTranslationsActive}.",
-                            "itgentse064", LoggingLevel.DebugSecondaryOutcome);
+                            "itgentse064", LoggingLevel.Debug);
                     }
                 }
             }
@@ -1148,7 +1148,7 @@ namespace Draritix.Data
                         DraritixTrace.WriteLine(
                             owner, executionOptions,
                             $"Measure translation use to file by environment variable DRARITIX_MEASURE_TRANSLATIONS_FILE_NAME_PATH: {measureTranslationsFileNamePath}.",
-                            "itgentse078", LoggingLevel.DebugSecondaryOutcome);
+                            "itgentse078", LoggingLevel.Debug);
                     }
                 }
             }
@@ -1946,7 +1946,7 @@ namespace Draritix.Data
                     {
                         DraritixTrace.WriteLine(owner, executionOptions,
                             "Translation of '" + key + "' is Zenlalix-specific.",
-                             "itgentse057", LoggingLevel.DebugSecondaryOutcome);
+                             "itgentse057", LoggingLevel.Debug);
 
                         foundTranslation = true;
                         return "Zenlalix Excel Add-In";
@@ -1962,7 +1962,7 @@ namespace Draritix.Data
                         {
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 "Translation of '" + key + "' is CyteMex-specific.",
-                                "itgentse058", LoggingLevel.DebugSecondaryOutcome);
+                                "itgentse058", LoggingLevel.Debug);
 
                             foundTranslation = true;
                             return "CyteMex Excel Add-In";
@@ -2103,7 +2103,7 @@ namespace Draritix.Data
             DraritixTrace.WriteLine(
                 owner, executionOptions,
                 $"Received {countTranslationsInText:N0} translation entries for '{languageCode}' in a text of {translationsText.Length:N0} characters, before merging into the client cache.",
-                "itgentse070", LoggingLevel.DebugSecondaryOutcome,
+                "itgentse070", LoggingLevel.Debug,
                 null, null, null, countTranslationsInText);
 
             // The JSON representation begins with a left curly brace, which is not allowed
@@ -2158,7 +2158,7 @@ namespace Draritix.Data
                 DraritixTrace.WriteLine(
                     owner, executionOptions,
                     $"Received no translation entries for '{languageCode}'; kept the {existingEmptyCodeTranslations.Translations.Count:N0} translations already in the client cache for that language.",
-                    "itgentse075", LoggingLevel.DebugPrimaryOutcome,
+                    "itgentse075", LoggingLevel.Debug,
                     null, null, null, existingEmptyCodeTranslations.Translations.Count);
 
                 return existingEmptyCodeTranslations;
@@ -2331,7 +2331,7 @@ namespace Draritix.Data
                                 DraritixTrace.WriteLine(
                                     owner, executionOptions,
                                     $"Stopped scanning translations for '{languageCode}' at position {parsePointer:N0} of {translationsTextLength:N0}: neither '{KeyStartTag}' nor '{CommentStartTag}' found ahead. Skipped {remainder:N0} characters unparsed.",
-                                    "itgentse071", LoggingLevel.DebugPrimaryOutcome,
+                                    "itgentse071", LoggingLevel.Debug,
                                     null, null, null, remainder);
                             }
 
@@ -2352,7 +2352,7 @@ namespace Draritix.Data
             DraritixTrace.WriteLine(
                 owner, executionOptions,
                 $"Merged translations for '{languageCode}' into the client cache: {commonTranslations.Translations.Count:N0} entries now in the cache for that language.",
-                "itgentse072", LoggingLevel.DebugSecondaryOutcome,
+                "itgentse072", LoggingLevel.Debug,
                 null, null, null, commonTranslations.Translations.Count);
 
             return commonTranslations;
@@ -2385,7 +2385,7 @@ namespace Draritix.Data
             DraritixTrace.WriteLine(
                 owner, executionOptions,
                 $"Read {loadedTranslations.AllTranslationsCount:N0} translations from translations file.",
-                "itgentse065", LoggingLevel.DebugSecondaryOutcome,
+                "itgentse065", LoggingLevel.Debug,
                 null, null, null, loadedTranslations.AllTranslationsCount);
 
             // This is the number of entries in the text, not the size of the store after loading.

@@ -115,21 +115,21 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
           {
             DraritixTrace.WriteLine(owner, executionOptions,
                                    $"Reached maximum number of {_maximumTestNumber:N0} tests after {testedSecondsNumber:N0} seconds of testing.",
-                                   "itgenddr018", LoggingLevel.Information, vlvl: _maximumTestNumber);
+                                   "itgenddr018", LoggingLevel.Info, vlvl: _maximumTestNumber);
             break;
           }
           else if (testedSecondsNumber > _maximumTimeSec)
           {
             DraritixTrace.WriteLine(owner, executionOptions,
                                    $"Reached maximum duration of {_maximumTimeSec:N0} seconds after testing {testedTablesNumber:N0} tables.",
-                                   "itgenddr019", LoggingLevel.Information, vlvl: testedTablesNumber);
+                                   "itgenddr019", LoggingLevel.Info, vlvl: testedTablesNumber);
             break;
           }
           else
           {
             DraritixTrace.WriteLine(owner, executionOptions,
                                  $"Executed {testedTablesNumber:N0} tests (maximum {_maximumTestNumber:N0} tests, maximum {_sampleSize:N0} rows per test) in {testedSecondsNumber:N0} seconds (maximum {_maximumTimeSec:N0} seconds).",
-                                 "itgenddr020", LoggingLevel.Information, vlvl: testedTablesNumber);
+                                 "itgenddr020", LoggingLevel.Info, vlvl: testedTablesNumber);
           }
 
           string callSafeName = objectDefinition1.CallSafeName.IfNullOrEmpty(objectDefinition1.TableName);

@@ -436,7 +436,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 					Draretro = draretro,
 					IsApplicationManaged = true,
 					Iuid = iuid,
-					Level = LoggingLevel.Information,
+					Level = LoggingLevel.Info,
 					LicenseCode = licenseInfo?.LicenseContractCode,
 					LicenseKeyIdentifier = licenseInfo?.Id,
 					Parameters = null,

@@ -72,7 +72,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
           }
           catch (Exception e)
           {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring exception when trying to get the client ID from an exception: {e}", "itgenddr049", LoggingLevel.Diagnostic);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring exception when trying to get the client ID from an exception: {e}", "itgenddr049", LoggingLevel.Debug);
           }
 
           try
@@ -81,7 +81,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
           }
           catch (Exception e)
           {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring exception when trying to get the redirect URL from an exception: {e}", "itgenddr050", LoggingLevel.Diagnostic);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring exception when trying to get the redirect URL from an exception: {e}", "itgenddr050", LoggingLevel.Debug);
           }
         }
 

@@ -85,7 +85,7 @@ public partial class DataDictionaryProvider
 
     private static void TraceDataContainerLeftOut(GlobalState owner, ExecutionOptions executionOptions, IDataProvider dataContainer, string missingInformation, Exception exception)
     {
-        DraritixTrace.WriteLine(owner, executionOptions, $"The data container '{dataContainer.DataContainerAlias}' ({dataContainer.Name}) is left out of a view of the data dictionary, since its {missingInformation} could not be retrieved: {exception.GetAllMessages(owner, executionOptions)}", "itgenddr060", LoggingLevel.DIAGNOSTIC_BUT_NEWS_WORTHY, null, dataContainer.DataContainerAlias, null, null, null, null, (string)null);
+        DraritixTrace.WriteLine(owner, executionOptions, $"The data container '{dataContainer.DataContainerAlias}' ({dataContainer.Name}) is left out of a view of the data dictionary, since its {missingInformation} could not be retrieved: {exception.GetAllMessages(owner, executionOptions)}", "itgenddr060", LoggingLevel.Debug, null, dataContainer.DataContainerAlias, null, null, null, null, (string)null);
     }
 
     internal string GetViewPublicSourceDefinition(GlobalState owner, ExecutionOptions executionOptions, string viewName)

@@ -110,7 +110,7 @@ public partial class DataDictionaryProvider
             }
             catch (Exception e)
             {
-               DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring exception when trying to get the client ID from an exception: {e}", "itgenddr053", traceLevel: LoggingLevel.INFO);
+               DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring exception when trying to get the client ID from an exception: {e}", "itgenddr053", traceLevel: LoggingLevel.Info);
             }
 
             try
@@ -119,7 +119,7 @@ public partial class DataDictionaryProvider
             }
             catch (Exception e)
             {
-               DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring exception when trying to get the redirect URL from an exception: {e}", "itgenddr054", traceLevel: LoggingLevel.INFO);
+               DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring exception when trying to get the redirect URL from an exception: {e}", "itgenddr054", traceLevel: LoggingLevel.Info);
             }
          }
 

@@ -343,7 +343,7 @@ namespace Draritix.Data
                     DraritixTrace.WriteLine(owner, executionOptions
                         , $"Event log source '{source}' is not registered in the {EVENT_LOG_NAME_APPLICATION} log, and this process lacks the privileges to search the other logs or to register it."
                         , "itgeneuy162"
-                        , LoggingLevel.Informational
+                        , LoggingLevel.Info
                         );
 
                     return false;
@@ -535,15 +535,15 @@ namespace Draritix.Data
                         // Any level not listed here, and several of those listed, map to Error.
                         switch (level)
                         {
-                            case LoggingLevel.AccessPurposeOnly: eventType = EventLogEntryType.SuccessAudit; break;
-                            case LoggingLevel.ConfigurationChangeOnly: eventType = EventLogEntryType.SuccessAudit; break;
+                            case LoggingLevel.Info: eventType = EventLogEntryType.SuccessAudit; break;
+                            case LoggingLevel.Debug: eventType = EventLogEntryType.SuccessAudit; break;
                             case LoggingLevel.Error: eventType = EventLogEntryType.FailureAudit; break;
-                            case LoggingLevel.Informational: eventType = EventLogEntryType.Information; break;
-                            case LoggingLevel.Off: eventType = EventLogEntryType.Error; break;
-                            case LoggingLevel.Verbose: eventType = EventLogEntryType.Error; break;
-                            case LoggingLevel.VeryImportant: eventType = EventLogEntryType.Information; break;
+                            case LoggingLevel.Info: eventType = EventLogEntryType.Information; break;
+                            case LoggingLevel.Failure: eventType = EventLogEntryType.Error; break;
+                            case LoggingLevel.Debug: eventType = EventLogEntryType.Error; break;
+                            case LoggingLevel.Warning: eventType = EventLogEntryType.Information; break;
                             case LoggingLevel.Warning: eventType = EventLogEntryType.Warning; break;
-                            case LoggingLevel.ExtremelyImportant: eventType = EventLogEntryType.Error; break;
+                            case LoggingLevel.Warning: eventType = EventLogEntryType.Error; break;
                             default: eventType = EventLogEntryType.Error; break;
                         }
 
@@ -570,7 +570,7 @@ namespace Draritix.Data
                         {
                             // Configuration-change and access-purpose entries carry only the
                             // message line, without stack traces or exception data.
-                            if (level != LoggingLevel.ConfigurationChangeOnly && level != LoggingLevel.AccessPurposeOnly)
+                            if (level != LoggingLevel.Debug && level != LoggingLevel.Info)
                             {
                                 if (exception != null)
                                 {
@@ -712,7 +712,7 @@ namespace Draritix.Data
                 return;
             }
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"The following event logs are available on machine '" + hostName + "': " + StringifyFormat.JoinNull(", ", eventLogs.Select(x => { return x.Log; })), "itgeneuy121", LoggingLevel.Informational);
+            DraritixTrace.WriteLine(owner, executionOptions, $"The following event logs are available on machine '" + hostName + "': " + StringifyFormat.JoinNull(", ", eventLogs.Select(x => { return x.Log; })), "itgeneuy121", LoggingLevel.Info);
 
             StringBuilder b = new StringBuilder(128);
 
@@ -817,11 +817,11 @@ namespace Draritix.Data
                     // Logs with no entries get a shorter trace line.
                     if (numberOfEntries > 0 || numberOfLogIncludedEntries > 0)
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("There are {0:N0} entries in the event log '{1}' of which {2:N0} were included.", numberOfEntries, eventLog.Log, numberOfLogIncludedEntries), "itgeneuy122", LoggingLevel.Informational, numberOfRows : numberOfLogIncludedEntries);
+                        DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("There are {0:N0} entries in the event log '{1}' of which {2:N0} were included.", numberOfEntries, eventLog.Log, numberOfLogIncludedEntries), "itgeneuy122", LoggingLevel.Info, numberOfRows : numberOfLogIncludedEntries);
                     }
                     else
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("No entries in the event log '{0}'.", eventLog.Log), "itgeneuy123", LoggingLevel.Informational);
+                        DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("No entries in the event log '{0}'.", eventLog.Log), "itgeneuy123", LoggingLevel.Info);
                     }
                 }
             }

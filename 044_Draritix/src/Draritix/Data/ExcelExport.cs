@@ -612,7 +612,7 @@ namespace Draritix.Data
                         owner, executionOptions,
                         $"Fill workbook with {resultSets.Count:N0} result sets.",
                         "itgeneet004",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         null,
                         null,
                         null,
@@ -747,7 +747,7 @@ namespace Draritix.Data
                                     executionOptions,
                                     $"Add {columnPositions.Length:N0} Excel headers to worksheet '{resultSetName}'.",
                                     "itgeneet005",
-                                    LoggingLevel.Information,
+                                    LoggingLevel.Info,
                                     null,
                                     null,
                                     null,
@@ -829,7 +829,7 @@ namespace Draritix.Data
                             owner, executionOptions,
                             $"Add {filteredRows.Count:N0} rows of data to the Excel worksheet '{resultSetName}'.",
                             "itgeneet006",
-                            LoggingLevel.Information,
+                            LoggingLevel.Info,
                             null,
                             null,
                             null,
@@ -910,7 +910,7 @@ namespace Draritix.Data
                                 owner, executionOptions,
                                 $"Fit Excel worksheet '{resultSetName}' contents of {columnPositions.Length:N0} columns.",
                                 "itgeneet007",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,
@@ -939,7 +939,7 @@ namespace Draritix.Data
                             owner, executionOptions,
                             $"Assign Excel name '{nameOfExcelRange}' the range '{dataRange}' on worksheet '{resultSetName}'.",
                             "itgeneet008",
-                            LoggingLevel.Information);
+                            LoggingLevel.Info);
 
                         try
                         {
@@ -1012,7 +1012,7 @@ namespace Draritix.Data
                         owner, executionOptions,
                         $"Auto-fit columns on Excel workbook.",
                         "itgeneet009",
-                        LoggingLevel.Information);
+                        LoggingLevel.Info);
 
                     ExcelExport
                         .AutoFitColumns(
@@ -1142,7 +1142,7 @@ namespace Draritix.Data
                     owner, executionOptions,
                     $"Add {sqlStatements.Count:N0} SQL statements to the Excel worksheet '{worksheetName}'.",
                     "itgeneet018",
-                    LoggingLevel.Information,
+                    LoggingLevel.Info,
                     null,
                     null,
                     null,

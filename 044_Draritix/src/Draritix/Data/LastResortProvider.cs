@@ -304,7 +304,7 @@ namespace Draritix.Data
                     loggingLevel = LoggingLevel.Unknown;
                     break;
                 case "LogInformation":
-                    loggingLevel = LoggingLevel.Information;
+                    loggingLevel = LoggingLevel.Info;
                     break;
                 case "LogWarning":
                     loggingLevel = LoggingLevel.Warning;

@@ -443,7 +443,7 @@ public sealed class SettingsFileService
                 executionOptions,
                 $"The settings file '{info.FileNamePath}' cannot be read: {e.Message}",
                 iTraceCode: "itgensfs035",
-                iLoggingLevel: LoggingLevel.WARN,
+                iLoggingLevel: LoggingLevel.Warning,
                 iNoExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
 
             info.MessageCode =
@@ -518,7 +518,7 @@ public sealed class SettingsFileService
                 executionOptions,
                 $"The settings file '{fileNamePath}' cannot be written: {e.Message}",
                 iTraceCode: "itgensfs016",
-                iLoggingLevel: LoggingLevel.WARN,
+                iLoggingLevel: LoggingLevel.Warning,
                 iNoExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
 
             return
@@ -589,7 +589,7 @@ public sealed class SettingsFileService
                     executionOptions,
                     $"The settings file '{fileNamePath}' is skipped while listing the databases: {e.Message}",
                     iTraceCode: "itgensfs036",
-                    iLoggingLevel: LoggingLevel.WARN,
+                    iLoggingLevel: LoggingLevel.Warning,
                     iNoExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
 
                 continue;
@@ -912,7 +912,7 @@ public sealed class SettingsFileService
             executionOptions,
             $"Wrote the settings file '{fileNamePath}' after copying it to '{archivedAs ?? "nothing, since it did not exist yet"}'.",
             iTraceCode: "itgensfs019",
-            iLoggingLevel: LoggingLevel.INFO);
+            iLoggingLevel: LoggingLevel.Info);
 
         // The snapshot is reloaded after writing so the caller gets the new write time, length and
         // text. The old snapshot would now fail the staleness check, so any further save must use
@@ -1091,7 +1091,7 @@ public sealed class SettingsFileService
                 executionOptions,
                 $"The settings file '{fileNamePath}' already holds {knownBefore.Count:N0} duplicate group names, database names or identifiers, which are written as they stand since this change adds none: {string.Join("; ", knownBefore.Select(c => c.FieldKey))}.",
                 iTraceCode: "itgensfs025",
-                iLoggingLevel: LoggingLevel.DEBUG);
+                iLoggingLevel: LoggingLevel.Debug);
         }
     }
 
@@ -1527,7 +1527,7 @@ public sealed class SettingsFileService
             executionOptions,
             $"Refused to save the database '{naturalKey}', since the save would also change what was not edited: {string.Join("; ", unexplainedChanges)}.",
             iTraceCode: "itgensfs037",
-            iLoggingLevel: LoggingLevel.DEBUG);
+            iLoggingLevel: LoggingLevel.Debug);
 
         throw
             new ValidationException(
@@ -2008,7 +2008,7 @@ public sealed class SettingsFileService
             executionOptions,
             $"Renamed the settings file '{fileNamePath}' to '{targetFileNamePath}'.",
             iTraceCode: "itgensfs033",
-            iLoggingLevel: LoggingLevel.INFO);
+            iLoggingLevel: LoggingLevel.Info);
 
         return
             LoadFile(owner, executionOptions, targetFileNamePath);
@@ -2105,7 +2105,7 @@ public sealed class SettingsFileService
             executionOptions,
             $"Imported the settings file '{sourceFileNamePath}' as '{targetFileNamePath}'.",
             iTraceCode: "itgensfs029",
-            iLoggingLevel: LoggingLevel.INFO);
+            iLoggingLevel: LoggingLevel.Info);
 
         return
             LoadFile(owner, executionOptions, targetFileNamePath);
@@ -2175,7 +2175,7 @@ public sealed class SettingsFileService
             executionOptions,
             $"Deleted the empty settings file '{fileNamePath}'.",
             iTraceCode: "itgensfs034",
-            iLoggingLevel: LoggingLevel.INFO);
+            iLoggingLevel: LoggingLevel.Info);
     }
 
     private string ValidateFileName(GlobalState owner, ExecutionOptions executionOptions, string fileName)
@@ -2260,7 +2260,7 @@ public sealed class SettingsFileService
                     executionOptions,
                     $"The settings file '{info.FileNamePath}' is skipped while looking for the group '{groupName}': {e.Message}",
                     iTraceCode: "itgensfs017",
-                    iLoggingLevel: LoggingLevel.WARN,
+                    iLoggingLevel: LoggingLevel.Warning,
                     iNoExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
 
                 continue;
@@ -2290,7 +2290,7 @@ public sealed class SettingsFileService
             executionOptions,
             $"Looked for the group '{groupName}' in {filesRead} settings file(s) in {(DateTime.UtcNow - timer).TotalMilliseconds:N0} ms.",
             iTraceCode: "itgensfs020",
-            iLoggingLevel: LoggingLevel.WARN,
+            iLoggingLevel: LoggingLevel.Warning,
             iEntryCount: filesRead);
 
         return

@@ -28,7 +28,7 @@ public static class SyntaxErrorExpectedItems
     /// </summary>
     private static readonly int[] s_typeExampleTokens =
         {
-            295, 493, 103, 210, 53
+            DraritixSQLTokens.NUMBER, DraritixSQLTokens.VARCHAR2, DraritixSQLTokens.DATE, DraritixSQLTokens.INT, DraritixSQLTokens.BOOLEAN
         };
 
     /// <summary>
@@ -36,7 +36,7 @@ public static class SyntaxErrorExpectedItems
     /// </summary>
     private static readonly int[] s_numberTokenTypes =
         {
-            587, 588, 589, 601
+            DraritixSQLTokens.INT_C, DraritixSQLTokens.DECIMAL_C, DraritixSQLTokens.E_NOTATION_C, DraritixSQLTokens.INT_OR_DECIMAL_C
         };
 
     /// <summary>
@@ -44,7 +44,7 @@ public static class SyntaxErrorExpectedItems
     /// </summary>
     private static readonly int[] s_nameTokenTypes =
         {
-            595, 596
+            DraritixSQLTokens.IDENTIFIER, DraritixSQLTokens.ESCAPED_IDENTIFIER
         };
 
     /// <summary>
@@ -52,7 +52,7 @@ public static class SyntaxErrorExpectedItems
     /// </summary>
     private static readonly int[] s_trashTokenTypes =
         {
-            602, 594, 1, 4
+            DraritixSQLTokens.ERROR, DraritixSQLTokens.BIND_VARIABLE, DraritixSQLTokens.HINT_START, DraritixSQLTokens.HINT_END
         };
 
     /// <summary>
@@ -61,8 +61,8 @@ public static class SyntaxErrorExpectedItems
     private static readonly Dictionary<int, string> s_displayLiterals =
         new()
         {
-            [539] = "<>",
-            [581] = "||"
+            [DraritixSQLTokens.NEQ] = "<>",
+            [DraritixSQLTokens.CONCAT_OP] = "||"
         };
 
     /// <summary>
@@ -252,9 +252,9 @@ public static class SyntaxErrorExpectedItems
 
         //When names, texts and numbers are all acceptable, an expression is listed instead of each of them.
         if (remaining.Overlaps(s_nameTokenTypes)
-            && remaining.Contains(586)
+            && remaining.Contains(DraritixSQLTokens.STRING_C)
             && remaining.Overlaps(s_numberTokenTypes)
-            && remaining.Contains(531))
+            && remaining.Contains(DraritixSQLTokens.PARENTHESIS_OPEN))
         {
             // Everything that can start an expression is folded into the one expression item, so
             // e.g. names, literals and operators that open an expression are not listed again.
@@ -264,7 +264,7 @@ public static class SyntaxErrorExpectedItems
             remaining.ExceptWith(s_numberTokenTypes);
             // Text is removed on its own because it is not among the name or number sets removed
             // just above.
-            remaining.Remove(586);
+            remaining.Remove(DraritixSQLTokens.STRING_C);
 
             designated.Add(
                 new(
@@ -309,7 +309,7 @@ public static class SyntaxErrorExpectedItems
                     s_nameTokenExamples));
         }
 
-        if (remaining.Remove(586))
+        if (remaining.Remove(DraritixSQLTokens.STRING_C))
         {
             designated.Add(
                 new SyntaxErrorExpectedItem(

@@ -250,7 +250,7 @@ public static class SystemUtility
                                    executionOptions,
                                    $"Check reachability of {urlsToVerify.Length:N0} URLs using {8:N0} parallel connections.",
                                    "itgensuy037",
-                                   LoggingLevel.DebugExtended,
+                                   LoggingLevel.Debug,
                                    null,
                                    null,
                                    null,
@@ -281,7 +281,7 @@ public static class SystemUtility
                                                                             executionOptions,
                                                                             $"Check URL '{uri.AbsoluteUri}' reachable within {timeoutInMilliseconds:N0} ms.",
                                                                             "itgensuy038",
-                                                                            loggingLevel: LoggingLevel.DebugExtended,
+                                                                            loggingLevel: LoggingLevel.Debug,
                                                                             commandingTimeoutInMilliseconds: timeoutInMilliseconds);
 
                                                    // The download is given 30000 ms, while the trace
@@ -364,7 +364,7 @@ public static class SystemUtility
     DraritixTrace.WriteLine(owner, executionOptions,
                              $"Check compatibility with Microsoft .NET Framework  version {4007002}.",
                              "itgensuy040",
-                             loggingLevel: LoggingLevel.DebugExtended);
+                             loggingLevel: LoggingLevel.Debug);
 
     GetNETFrameworkVersions(owner, executionOptions, out var probableVersion, out _);
 
@@ -375,7 +375,7 @@ public static class SystemUtility
       DraritixTrace.WriteLine(owner, executionOptions,
                                $"Microsoft .NET Framework version {probableVersion} is installed.",
                                "itgensuy041",
-                               loggingLevel: LoggingLevel.DebugExtended);
+                               loggingLevel: LoggingLevel.Debug);
 
       // The comparison works on the encoded form, so 4006002 (4.6.2) is below 4007002 (4.7.2) and
       // is rejected.
@@ -392,7 +392,7 @@ public static class SystemUtility
       DraritixTrace.WriteLine(owner, executionOptions,
                                "No Microsoft .NET Framework found.",
                                "itgensuy096",
-                               loggingLevel: LoggingLevel.DebugExtended);
+                               loggingLevel: LoggingLevel.Debug);
     }
   }
 

@@ -209,7 +209,7 @@ public sealed class ConnectionActivityTracker : IDisposable
             executionOptions,
             $"Reading the calls of a connection manager failed with: {exc}.",
             "itgenacm003",
-            LoggingLevel.ErrorHandled,
+            LoggingLevel.Error,
             tags: LoggingTags.ExceptionHandlingTags
           );
       }
@@ -280,7 +280,7 @@ public sealed class ConnectionActivityTracker : IDisposable
           args.ExecutionOptions,
           $"Taking note of a platform call failed with: {exc}.",
           "itgenacm017",
-          LoggingLevel.ErrorHandled,
+          LoggingLevel.Error,
           tags: LoggingTags.ExceptionHandlingTags
         );
     }
@@ -311,7 +311,7 @@ public sealed class ConnectionActivityTracker : IDisposable
                 this.xeo,
                 $"Detaching from a connection manager failed with: {exc}.",
                 "itgenacm018",
-                LoggingLevel.ErrorHandled,
+                LoggingLevel.Error,
                 tags: LoggingTags.ExceptionHandlingTags
               );
           }

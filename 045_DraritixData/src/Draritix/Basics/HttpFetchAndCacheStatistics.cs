@@ -650,7 +650,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
         $"Reset HTTP memory cache. " +
         $"Current size is {toClear.Count:N0} entries.",
         MessageId: "itgengpr166",
-        NamedLoggingLevel: LoggingLevel.Information);
+        NamedLoggingLevel: LoggingLevel.Info);
     }
   }
 
@@ -694,7 +694,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
         executionOptions,
         $"HTTP memory cache hits reaches {_httpMemoryCacheHits:N0} on {sourceProviderName}.",
         MessageId: "itgengpr157",
-        NamedLoggingLevel: LoggingLevel.Information,
+        NamedLoggingLevel: LoggingLevel.Info,
         DocumentRowNumber: _httpMemoryCacheHits);
     }
   }
@@ -721,7 +721,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
         executionOptions,
         $"HTTP disk cache hits reaches {_httpDiskCacheHits:N0} on {sourceProviderName}.",
         MessageId: "itgengpr158",
-        NamedLoggingLevel: LoggingLevel.Information,
+        NamedLoggingLevel: LoggingLevel.Info,
         DocumentRowNumber: _httpDiskCacheHits);
     }
   }
@@ -752,7 +752,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
         executionOptions,
         $"HTTP memory cache misses reaches {_httpMemoryCacheMisses:N0} on {sourceProviderName}.",
         MessageId: "itgengpr159",
-        NamedLoggingLevel: LoggingLevel.Information,
+        NamedLoggingLevel: LoggingLevel.Info,
         DocumentRowNumber: _httpMemoryCacheMisses);
     }
 
@@ -823,7 +823,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
         executionOptions,
         $"HTTP disk cache misses reaches {_httpDiskCacheMisses:N0} on {sourceProviderName}.",
         MessageId: "itgengpr165",
-        NamedLoggingLevel: LoggingLevel.Information,
+        NamedLoggingLevel: LoggingLevel.Info,
         DocumentRowNumber: _httpDiskCacheMisses);
     }
 

@@ -82,7 +82,7 @@ public static class OfficeDispatcherExceptionRouting
         $", dispatcher shutdown started {eventArgs.Dispatcher.HasShutdownStarted}, already reporting {isReporting}. " +
         $"Threads: {UiThreadDiagnostics.Describe()}. Exception: {exception}",
         "itgenouy032",
-        loggingLevel: LoggingLevel.Exception,
+        loggingLevel: LoggingLevel.Error,
         tags: LoggingTags.ExceptionHandlingTags);
 
     if (isReporting)
@@ -105,7 +105,7 @@ public static class OfficeDispatcherExceptionRouting
           executionOptions,
           $"Showing exception '{exception.Message}' in the error window failed: {reportException}",
           "itgenouy033",
-          loggingLevel: LoggingLevel.Production,
+          loggingLevel: LoggingLevel.Info,
           tags: LoggingTags.ExceptionHandlingTags);
     }
     finally

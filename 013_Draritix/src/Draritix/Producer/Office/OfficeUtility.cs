@@ -64,7 +64,7 @@ namespace Draritix.Producer.Office
 
       if (apartmentState != ApartmentState.STA)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Thread {Thread.CurrentThread.ManagedThreadId:N0} runs in apartment {apartmentState} and can therefore not own the user interface of an Office application. Ignore the registration.", "itgenouy016", ticks: ((long)Thread.CurrentThread.ManagedThreadId), loggingLevel: LoggingLevel.warning);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Thread {Thread.CurrentThread.ManagedThreadId:N0} runs in apartment {apartmentState} and can therefore not own the user interface of an Office application. Ignore the registration.", "itgenouy016", ticks: ((long)Thread.CurrentThread.ManagedThreadId), loggingLevel: LoggingLevel.Warning);
 
         return;
       }
@@ -79,7 +79,7 @@ namespace Draritix.Producer.Office
       {
         // Another live dispatcher already owns the thread's UI: do not take it over, since the
         // original owner would then silently receive all UI work of the others.
-        DraritixTrace.WriteLine(owner, executionOptions, $"Thread {existing.Thread.ManagedThreadId:N0} is already registered as the thread owning the user interface of the Office application, so the registration of thread {Thread.CurrentThread.ManagedThreadId:N0} is ignored.", "itgenouy017", ticks: ((long)Thread.CurrentThread.ManagedThreadId), loggingLevel: LoggingLevel.warning);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Thread {existing.Thread.ManagedThreadId:N0} is already registered as the thread owning the user interface of the Office application, so the registration of thread {Thread.CurrentThread.ManagedThreadId:N0} is ignored.", "itgenouy017", ticks: ((long)Thread.CurrentThread.ManagedThreadId), loggingLevel: LoggingLevel.Warning);
         return;
       }
 
@@ -121,7 +121,7 @@ namespace Draritix.Producer.Office
       if (dispatcher is null)
       {
         // No UI thread registered: do not leave the work undone.
-        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application is unknown, so '{contextExplanation}' is executed on thread {Thread.CurrentThread.ManagedThreadId:N0} instead.", "itgenouy011", loggingLevel: LoggingLevel.warning, contextExplanation: contextExplanation);
+        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application is unknown, so '{contextExplanation}' is executed on thread {Thread.CurrentThread.ManagedThreadId:N0} instead.", "itgenouy011", loggingLevel: LoggingLevel.Warning, contextExplanation: contextExplanation);
 
         // Runs synchronously on the calling thread with the same error handling as the posted
         // path, so exceptions never reach the caller of a post.
@@ -136,7 +136,7 @@ namespace Draritix.Producer.Office
       else if (dispatcher.HasShutdownStarted)
       {
         // The dispatcher was shut down after the event was dispatched and got its registration.
-        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application is shutting down, so '{contextExplanation}' is skipped.", "itgenouy023", loggingLevel: LoggingLevel.warning, contextExplanation: contextExplanation);
+        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application is shutting down, so '{contextExplanation}' is skipped.", "itgenouy023", loggingLevel: LoggingLevel.Warning, contextExplanation: contextExplanation);
       }
       else
       {
@@ -211,7 +211,7 @@ namespace Draritix.Producer.Office
 
       if (dispatcher is null)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application is unknown, so '{contextExplanation}' is executed on thread {Thread.CurrentThread.ManagedThreadId:N0} instead.", "itgenouy024", loggingLevel: LoggingLevel.warning, contextExplanation: contextExplanation);
+        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application is unknown, so '{contextExplanation}' is executed on thread {Thread.CurrentThread.ManagedThreadId:N0} instead.", "itgenouy024", loggingLevel: LoggingLevel.Warning, contextExplanation: contextExplanation);
 
         // Unlike the posting path, exceptions from the action propagate directly to the caller
         // here.
@@ -224,7 +224,7 @@ namespace Draritix.Producer.Office
       else if (dispatcher.HasShutdownStarted)
       {
         // The dispatcher was shut down after the event was dispatched and got its registration.
-        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application is shutting down, so '{contextExplanation}' is skipped.", "itgenouy025", loggingLevel: LoggingLevel.warning, contextExplanation: contextExplanation);
+        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application is shutting down, so '{contextExplanation}' is skipped.", "itgenouy025", loggingLevel: LoggingLevel.Warning, contextExplanation: contextExplanation);
       }
       else
       {
@@ -279,7 +279,7 @@ namespace Draritix.Producer.Office
         catch (Exception ex) when (operation.Status == DispatcherOperationStatus.Aborted)
         {
           // The thread is shutting down: the pending message loop abandoned the action.
-          DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application abandoned '{contextExplanation}' ({ex.GetType().Name}), most likely since the application is shutting down. It is skipped.", "itgenouy026", loggingLevel: LoggingLevel.warning, contextExplanation: contextExplanation);
+          DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application abandoned '{contextExplanation}' ({ex.GetType().Name}), most likely since the application is shutting down. It is skipped.", "itgenouy026", loggingLevel: LoggingLevel.Warning, contextExplanation: contextExplanation);
 
           return;
         }
@@ -295,7 +295,7 @@ namespace Draritix.Producer.Office
             // down, while the host waits for this answer: keep the own thread responding. The queued
             // action then stays in the host' message loop and runs whenever and wherever the host
             // wants - likely not at all after a shutdown.
-            DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application did not pick up '{contextExplanation}' within {timeoutMs:N0} ms. It stays queued on that thread and thread {Thread.CurrentThread.ManagedThreadId:N0} continues without it.", "itgenouy027", loggingLevel: LoggingLevel.warning, contextExplanation: contextExplanation, timeoutMs: timeoutMs);
+            DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application did not pick up '{contextExplanation}' within {timeoutMs:N0} ms. It stays queued on that thread and thread {Thread.CurrentThread.ManagedThreadId:N0} continues without it.", "itgenouy027", loggingLevel: LoggingLevel.Warning, contextExplanation: contextExplanation, timeoutMs: timeoutMs);
 
             return;
           }
@@ -305,7 +305,7 @@ namespace Draritix.Producer.Office
             // throw an OperationCanceledException on this thread and make the caller conclude that
             // its work failed and run it again on its own thread, again for as long a runtime as
             // needed, while the UI thread keeps running its copy.
-            DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application started '{contextExplanation}' but did not complete it within {timeoutMs:N0} ms. Keep waiting, since executing it a second time is not an option.", "itgenouy028", loggingLevel: LoggingLevel.warning, contextExplanation: contextExplanation, timeoutMs: timeoutMs);
+            DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application started '{contextExplanation}' but did not complete it within {timeoutMs:N0} ms. Keep waiting, since executing it a second time is not an option.", "itgenouy028", loggingLevel: LoggingLevel.Warning, contextExplanation: contextExplanation, timeoutMs: timeoutMs);
 
             // An unbounded wait: once the UI thread runs the action, this call only returns when
             // the action has finished there, regardless of timeoutMs.
@@ -348,7 +348,7 @@ namespace Draritix.Producer.Office
 
       if (dispatcher is null)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application is unknown, so '{contextExplanation}' is executed on thread {Thread.CurrentThread.ManagedThreadId:N0} instead.", "itgenouy011", loggingLevel: LoggingLevel.warning, contextExplanation: contextExplanation);
+        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application is unknown, so '{contextExplanation}' is executed on thread {Thread.CurrentThread.ManagedThreadId:N0} instead.", "itgenouy011", loggingLevel: LoggingLevel.Warning, contextExplanation: contextExplanation);
 
         return action();
       }
@@ -361,7 +361,7 @@ namespace Draritix.Producer.Office
       if (dispatcher.HasShutdownStarted)
       {
         // The dispatcher was shut down after the event was dispatched and got its registration.
-        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application is shutting down, so '{contextExplanation}' is executed on thread {Thread.CurrentThread.ManagedThreadId:N0} instead.", "itgenouy012", loggingLevel: LoggingLevel.warning, contextExplanation: contextExplanation);
+        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application is shutting down, so '{contextExplanation}' is executed on thread {Thread.CurrentThread.ManagedThreadId:N0} instead.", "itgenouy012", loggingLevel: LoggingLevel.Warning, contextExplanation: contextExplanation);
 
         // Unlike the void overload, which skips the work when shutdown started, a result is
         // required here, so the function runs on the calling thread.
@@ -394,7 +394,7 @@ namespace Draritix.Producer.Office
       }
       catch (Exception ex) when (operation.Status == DispatcherOperationStatus.Aborted)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application abandoned '{contextExplanation}' ({ex.GetType().Name}), most likely since the application is shutting down. Execute it on thread {Thread.CurrentThread.ManagedThreadId:N0} instead.", "itgenouy018", loggingLevel: LoggingLevel.warning, contextExplanation: contextExplanation);
+        DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application abandoned '{contextExplanation}' ({ex.GetType().Name}), most likely since the application is shutting down. Execute it on thread {Thread.CurrentThread.ManagedThreadId:N0} instead.", "itgenouy018", loggingLevel: LoggingLevel.Warning, contextExplanation: contextExplanation);
 
         // During an application shutdown, this thread likely is the very same which the host will
         // not pick up the request from: executing it here as the last resort prevents hanging on
@@ -408,7 +408,7 @@ namespace Draritix.Producer.Office
         // success the action never runs there, so running it here does not execute it twice.
         if (operation.Abort())
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application did not pick up '{contextExplanation}' within {timeoutMs:N0} ms, so it is executed on thread {Thread.CurrentThread.ManagedThreadId:N0} instead.", "itgenouy013", loggingLevel: LoggingLevel.warning, contextExplanation: contextExplanation, timeoutMs: timeoutMs);
+          DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application did not pick up '{contextExplanation}' within {timeoutMs:N0} ms, so it is executed on thread {Thread.CurrentThread.ManagedThreadId:N0} instead.", "itgenouy013", loggingLevel: LoggingLevel.Warning, contextExplanation: contextExplanation, timeoutMs: timeoutMs);
 
           return action();
         }
@@ -418,7 +418,7 @@ namespace Draritix.Producer.Office
         if (operation.Status != DispatcherOperationStatus.Completed)
         {
           // Abort did not succeed since the thread already started executing the action after all.
-          DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application started '{contextExplanation}' but did not complete it within {timeoutMs:N0} ms. Keep waiting, since executing it a second time is not an option.", "itgenouy014", loggingLevel: LoggingLevel.warning, contextExplanation: contextExplanation, timeoutMs: timeoutMs);
+          DraritixTrace.WriteLine(owner, executionOptions, $"The thread owning the user interface of the Office application started '{contextExplanation}' but did not complete it within {timeoutMs:N0} ms. Keep waiting, since executing it a second time is not an option.", "itgenouy014", loggingLevel: LoggingLevel.Warning, contextExplanation: contextExplanation, timeoutMs: timeoutMs);
         }
 
         // Waits without limit for the action already started on the UI thread; result and
@@ -501,7 +501,7 @@ namespace Draritix.Producer.Office
                     ex,
                     false,
                     progress: null,
-                    loggingLevel: LoggingLevel.userError);
+                    loggingLevel: LoggingLevel.Error);
                 }
               }
               finally
@@ -539,7 +539,7 @@ namespace Draritix.Producer.Office
         {
           if (ribbonInterfaceTest == null)
           {
-            DraritixTrace.WriteLine(owner, executionOptions, "Did not find the IRibbonUI type interface. Log.", "itgenuty926", loggingLevel: LoggingLevel.error);
+            DraritixTrace.WriteLine(owner, executionOptions, "Did not find the IRibbonUI type interface. Log.", "itgenuty926", loggingLevel: LoggingLevel.Error);
 
             DraritixSystemException ex = new DraritixSystemException(
               owner,
@@ -1308,7 +1308,7 @@ namespace Draritix.Producer.Office
         }
         catch (NullReferenceException nullReferenceException)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"The enabled status of the ribbon split button could not be set, the ribbon is not available: {nullReferenceException}", "itgenarn022", loggingLevel: LoggingLevel.warning);
+          DraritixTrace.WriteLine(owner, executionOptions, $"The enabled status of the ribbon split button could not be set, the ribbon is not available: {nullReferenceException}", "itgenarn022", loggingLevel: LoggingLevel.Warning);
         }
         catch (System.Runtime.InteropServices.COMException comException)
         {

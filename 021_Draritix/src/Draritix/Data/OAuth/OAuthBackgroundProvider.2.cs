@@ -26,7 +26,7 @@ namespace Draritix.Data.OAuth
         private void CompleteLogOnWithTotpAndConsent(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string procedureId, string responsePayload, OAuthInformation oauthInfo, Credentials credentials, int maxRetries, string logOnUrl, CookieContainer cookieContainer, ref string url)
         {
             DraritixTrace.WriteLine(
-                owner, executionOptions, $"Currently navigated to '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}'.", "itgenobr151", null, null, null, null, LoggingLevel.Trace, LoggingTags.OAuthTags,
+                owner, executionOptions, $"Currently navigated to '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}'.", "itgenobr151", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags,
                 procedureId: procedureId);
 
             HttpWebRequest webRequest = null;
@@ -48,7 +48,7 @@ namespace Draritix.Data.OAuth
                     var key = oauthInfo.TotpSecret;
 
                     DraritixTrace.WriteLine(
-                        owner, executionOptions, $"Log on to Exact Online with TOTP form for user '{credentials.UserLogOnCode}'.", "itgenobr162", null, null, null, null, LoggingLevel.Trace, LoggingTags.OAuthTags,
+                        owner, executionOptions, $"Log on to Exact Online with TOTP form for user '{credentials.UserLogOnCode}'.", "itgenobr162", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags,
                         procedureId: procedureId);
 
                     if (string.IsNullOrEmpty(key))
@@ -195,7 +195,7 @@ namespace Draritix.Data.OAuth
                 if (responsePayload != null && responsePayload.Contains("<div id=\"ConsentForm\">"))
                 {
                     DraritixTrace.WriteLine(
-                        owner, executionOptions, "Auto approve the consent form.", "itgenobr152", null, null, null, null, LoggingLevel.Trace, LoggingTags.OAuthTags, procedureId:
+                        owner, executionOptions, "Auto approve the consent form.", "itgenobr152", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags, procedureId:
                         procedureId);
 
                     DivertOAuthTraceDuringAuthenticationEvents(
@@ -259,19 +259,19 @@ namespace Draritix.Data.OAuth
                     responsePayload = GetResponsePayloadAndUrl(owner, executionOptions, sqlExecutionStep, webRequest, procedureId, "LogOnEolOEI", false, out url);
 
                     DraritixTrace.WriteLine(
-                        owner, executionOptions, "Auto-approved the Exact Online app consent form.", "itgenobr163", null, null, null, null, LoggingLevel.Trace, LoggingTags.OAuthTags,
+                        owner, executionOptions, "Auto-approved the Exact Online app consent form.", "itgenobr163", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags,
                         procedureId: procedureId
                     );
 
                     DraritixTrace.WriteLine(
-                        owner, executionOptions, $"Currently navigated after consent to '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}'", "itgenobr153", null, null, null, null, LoggingLevel.Trace, LoggingTags.OAuthTags,
+                        owner, executionOptions, $"Currently navigated after consent to '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}'", "itgenobr153", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags,
                         procedureId: procedureId
                     );
                 }
                 else
                 {
                     DraritixTrace.WriteLine(
-                        owner, executionOptions, $"Currently navigated without consent to '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}'", "itgenobr164", null, null, null, null, LoggingLevel.Trace, LoggingTags.OAuthTags,
+                        owner, executionOptions, $"Currently navigated without consent to '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}'", "itgenobr164", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags,
                         procedureId: procedureId
                     );
                 }

@@ -84,7 +84,7 @@ public partial class OAuthBackgroundProvider
 
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Suppressing web error when logging on: {ex}", "itgenobr224", null, null, null, null,
-                         LoggingLevel.ERROR, LoggingTags.OAuthTags, providerName, null, null, null,
+                         LoggingLevel.Error, LoggingTags.OAuthTags, providerName, null, null, null,
                          null, null, null, null, null, null, null, null, null, null, null, null, null);
 
                 // Rethrown unchanged, so the outer handler can tag it with the provider name.
@@ -93,7 +93,7 @@ public partial class OAuthBackgroundProvider
             }
             catch (IOException ex) {
                 DraritixTrace.WriteLine(owner, executionOptions, $"Suppressing I/O error when logging on: {ex}", "itgenobr225", null, null, null, null,
-                  LoggingLevel.ERROR, LoggingTags.OAuthTags, providerName, null, null, null,
+                  LoggingLevel.Error, LoggingTags.OAuthTags, providerName, null, null, null,
                   null, null, null, null, null, null, null, null, null, null, null, null, null);
 
 
@@ -209,7 +209,7 @@ public partial class OAuthBackgroundProvider
 
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Suppressing web error when logging on: {ex}", "itgenobr226", null, null, null, null,
-                         LoggingLevel.ERROR, LoggingTags.OAuthTags, providerName, null, null, null,
+                         LoggingLevel.Error, LoggingTags.OAuthTags, providerName, null, null, null,
                          null, null, null, null, null, null, null, null, null, null, null, null, null);
 
                 throw;
@@ -217,7 +217,7 @@ public partial class OAuthBackgroundProvider
             }
             catch (IOException ex) {
                 DraritixTrace.WriteLine(owner, executionOptions, $"Suppressing I/O error when logging on: {ex}", "itgenobr227", null, null, null, null,
-                  LoggingLevel.ERROR, LoggingTags.OAuthTags, providerName, null, null, null,
+                  LoggingLevel.Error, LoggingTags.OAuthTags, providerName, null, null, null,
                   null, null, null, null, null, null, null, null, null, null, null, null, null);
 
 
@@ -226,7 +226,7 @@ public partial class OAuthBackgroundProvider
             }
 
             DraritixTrace.WriteLine(owner, executionOptions, $"Currently navigated to '{HttpHelper.AnonymizeUrl(owner, executionOptions, callbackPageUrl, false)}'", "itgenobr228", null, null, null, null,
-              LoggingLevel.VERBOSE, LoggingTags.OAuthTags, providerName, null, null, null,
+              LoggingLevel.Debug, LoggingTags.OAuthTags, providerName, null, null, null,
               null, null, null, null, null, null, null, null, null, null, null, null, null);
 
             // The credential post lands on the consent page, which has its own model and
@@ -375,7 +375,7 @@ public partial class OAuthBackgroundProvider
 
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Suppressing web error when logging on: {ex}", "itgenobr229", null, null, null, null,
-                  LoggingLevel.ERROR, LoggingTags.OAuthTags, providerName, null, null, null,
+                  LoggingLevel.Error, LoggingTags.OAuthTags, providerName, null, null, null,
                   null, null, null, null, null, null, null, null, null, null, null, null, null);
 
                 throw;
@@ -383,7 +383,7 @@ public partial class OAuthBackgroundProvider
             }
             catch (IOException ex) {
                 DraritixTrace.WriteLine(owner, executionOptions, $"Suppressing I/O error when logging on: {ex}", "itgenobr230", null, null, null, null,
-                  LoggingLevel.ERROR, LoggingTags.OAuthTags, providerName, null, null, null,
+                  LoggingLevel.Error, LoggingTags.OAuthTags, providerName, null, null, null,
                   null, null, null, null, null, null, null, null, null, null, null, null, null);
 
 
@@ -392,7 +392,7 @@ public partial class OAuthBackgroundProvider
             }
 
             DraritixTrace.WriteLine(owner, executionOptions, $"Currently navigated to '{HttpHelper.AnonymizeUrl(owner, executionOptions, callbackPageUrl, false)}'", "itgenobr231", null, null, null, null,
-              LoggingLevel.VERBOSE, LoggingTags.OAuthTags, providerName, null, null, null,
+              LoggingLevel.Debug, LoggingTags.OAuthTags, providerName, null, null, null,
               null, null, null, null, null, null, null, null, null, null, null, null, null);
 
             // The code can only be read from the final URL, so its absence fails the flow.

@@ -91,7 +91,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
           null,
           null,
           null,
-          LoggingLevel.INFO,
+          LoggingLevel.Info,
           LoggingTags.OAuthTags,
           messageCode);
 
@@ -125,7 +125,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
               null,
               null,
               null,
-              LoggingLevel.DEBUG,
+              LoggingLevel.Debug,
               LoggingTags.OAuthTags,
               messageCode);
 
@@ -194,7 +194,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
             null,
             null,
             null,
-            LoggingLevel.DEBUG,
+            LoggingLevel.Debug,
             LoggingTags.OAuthTags,
             messageCode);
         }

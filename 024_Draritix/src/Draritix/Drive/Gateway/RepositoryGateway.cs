@@ -310,7 +310,7 @@ public class RepositoryGateway : IRepositoryGateway
 
     public void Close()
     {
-        DriveTrace.Write("itgendrv162", LoggingLevel.Information, "The engine stops; the trace is closed.");
+        DriveTrace.Write("itgendrv162", LoggingLevel.Info, "The engine stops; the trace is closed.");
         DriveTrace.Close();
     }
 

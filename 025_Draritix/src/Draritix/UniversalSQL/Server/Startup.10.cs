@@ -31,7 +31,7 @@ namespace Draritix.UniversalSQL.Server
       var urlActual = httpContext.Request.GetDisplayUrlFromRoot(owner, executionOptions, true);
       var errorMessageCode = ex.GetMessageCode(owner, executionOptions, "itgenutp075");
 
-      DraritixTrace.WriteLine(owner, executionOptions, $"Prepare error message in OData error format for: {ex}", "itgenutp076", LoggingLevel.Information, null, urlActual, null, null, null, null, null, null, null, null, errorMessageCode);
+      DraritixTrace.WriteLine(owner, executionOptions, $"Prepare error message in OData error format for: {ex}", "itgenutp076", LoggingLevel.Info, null, urlActual, null, null, null, null, null, null, null, null, errorMessageCode);
 
       var includeInnerError = false;
 
@@ -87,7 +87,7 @@ namespace Draritix.UniversalSQL.Server
           var typeExAsString = ex.GetType().Name;
           var exTypeAbbrevation = ex.GetTypeAbbrevation(owner, executionOptions);
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Return internal exception of type '{typeExAsString}' in OData format as '{exTypeAbbrevation}'.", "itgenutp079", LoggingLevel.Information, null, urlActual, null, null, null, null, null, null, null, null, errorMessageCode, typeExAsString, exTypeAbbrevation, ex?.Message);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Return internal exception of type '{typeExAsString}' in OData format as '{exTypeAbbrevation}'.", "itgenutp079", LoggingLevel.Info, null, urlActual, null, null, null, null, null, null, null, null, errorMessageCode, typeExAsString, exTypeAbbrevation, ex?.Message);
 
           errorMessageCodeUser = ex.GetMessageCode(owner, executionOptions, "itgenutp080");
 
@@ -251,7 +251,7 @@ namespace Draritix.UniversalSQL.Server
           ? (HttpStatusCode)StatusCodes.Status499ClientClosedRequest
           : (ex is null ? null : ErrorUtility.GetStatusCodeForException(owner, executionOptions, ex)) ?? HttpStatusCode.InternalServerError;
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Prepared HTTP {(int)httpStatusCode} error message in OData error format: {content}", "itgenutp082", LoggingLevel.Information, null, urlActual, null, null, null, null, null, null, null, null, errorMessageCode);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Prepared HTTP {(int)httpStatusCode} error message in OData error format: {content}", "itgenutp082", LoggingLevel.Info, null, urlActual, null, null, null, null, null, null, null, null, errorMessageCode);
 
         // There is no status code in the response, set it now.
         httpContext.Response.StatusCode = (int)httpStatusCode;
@@ -279,7 +279,7 @@ namespace Draritix.UniversalSQL.Server
       }
       else
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Prepared error message on started response in OData error format: {errorMessageUserFinal}", "itgenutp084", LoggingLevel.Information, null, urlActual, null, null, null, null, null, null, null, null, errorMessageCode);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Prepared error message on started response in OData error format: {errorMessageUserFinal}", "itgenutp084", LoggingLevel.Info, null, urlActual, null, null, null, null, null, null, null, null, errorMessageCode);
 
         // This branch logs under a different code and text, so failures after the reply has
         // started can be told apart in logs.
@@ -301,7 +301,7 @@ namespace Draritix.UniversalSQL.Server
         Utility.HandleUnexpectedException(owner, executionOptions, null, exLogging);
       }
 
-      DraritixTrace.WriteLine(owner, executionOptions, $"Return error to Draritix user formatted as JSON: {content}", "itgenutp086", LoggingLevel.Information, null, urlActual, null, null, null, null, null, null, null, null, errorMessageCode, errorMessageCodeUser, errorMessageUserFinal, uidUser, null, errorMessageCodeUserInner, errorMessageUserInner);
+      DraritixTrace.WriteLine(owner, executionOptions, $"Return error to Draritix user formatted as JSON: {content}", "itgenutp086", LoggingLevel.Info, null, urlActual, null, null, null, null, null, null, null, null, errorMessageCode, errorMessageCodeUser, errorMessageUserFinal, uidUser, null, errorMessageCodeUserInner, errorMessageUserInner);
 
       // Once headers are sent, a JSON error body would be appended to a partial reply. Aborting
       // makes the client see a broken connection instead of a response that looks valid.

@@ -169,7 +169,7 @@ public partial class Startup
                     // Register shared environment helper; setup for shared Basics Core state.
                     DraritixTrace.WriteLine(owner, executionOptions,
                         "Register state and environment helpers for Draritix UniversalSQL Server.", "itgenpgm077",
-                        LoggingLevel.DataCore, null, null, null, null, LoggingTags.UniversalSqlServerTags);
+                        LoggingLevel.Debug, null, null, null, null, LoggingTags.UniversalSqlServerTags);
                     var cAssemblyName = "Draritix.UniversalSQL.Server.Helpers";
 
                     DependencyInjectionTry environmentHelperTry
@@ -204,10 +204,10 @@ public partial class Startup
                           && translationsHelperTry.IsRegistered == true;
                     DraritixTrace.WriteLineIf(owner, executionOptions, !stateOk,
                         "Dependency injection in Web Core for Global State failed.", "itgenpgm078",
-                        LoggingLevel.Exception, null, null, null, null, LoggingTags.UniversalSqlServerTags);
+                        LoggingLevel.Error, null, null, null, null, LoggingTags.UniversalSqlServerTags);
                     DraritixTrace.WriteLine(owner, executionOptions,
                         "State and environment helpers have been registered for Draritix Web Core with global state.", "itgenpgm079",
-                        LoggingLevel.DataCore, null, null, null, null, LoggingTags.UniversalSqlServerTags);
+                        LoggingLevel.Debug, null, null, null, null, LoggingTags.UniversalSqlServerTags);
 
                     helpersRegistered = true;
                 }
@@ -461,8 +461,8 @@ public partial class Startup
 
             var elasticLogLevel = ex.GetLoggingLevel(owner, executionOptionsConnection);
             var sendTransactionOnError
-                = elasticLogLevel != LoggingLevel.Off
-                  && elasticLogLevel != LoggingLevel.CriticalDataException;
+                = elasticLogLevel != LoggingLevel.Failure
+                  && elasticLogLevel != LoggingLevel.Failure;
 
             try
             {
@@ -492,7 +492,7 @@ public partial class Startup
                     , null, ex, reportContextVariables: false
                     , null
                     , false);
-                DraritixTrace.WriteLine(owner, executionOptionsConnection, $"Unhandled exception: {ex}", "itgenpgm074", LoggingLevel.Exception
+                DraritixTrace.WriteLine(owner, executionOptionsConnection, $"Unhandled exception: {ex}", "itgenpgm074", LoggingLevel.Error
                     , null, null, null, null, LoggingTags.UniversalSqlServerTags);
             }
 

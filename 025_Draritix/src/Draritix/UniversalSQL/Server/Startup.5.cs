@@ -157,7 +157,7 @@ namespace Draritix.UniversalSQL.Server
             , executionOptions
             , message
             , "itgenutp050"
-            , LoggingLevel.Information
+            , LoggingLevel.Info
             , null, path, null, null, null, null, null, null, null, null
             , "UseHttpPage"
             , httpContext.Response.StatusCode
@@ -178,7 +178,7 @@ namespace Draritix.UniversalSQL.Server
             , executionOptions
             , message
             , "itgenutp051"
-            , LoggingLevel.Information
+            , LoggingLevel.Info
             , null, path, null, null, null, null, null, null, null, null
             , "UseHttpPage"
             , httpContext.Response.StatusCode
@@ -216,7 +216,7 @@ namespace Draritix.UniversalSQL.Server
 
             AspNetCoreHelper.AddRequestHeadersToException(owner, executionOptions, httpContext, exception, path);
 
-            ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Verbose);
+            ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Debug);
 
             break;
           }
@@ -245,7 +245,7 @@ namespace Draritix.UniversalSQL.Server
             , message
             );
 
-            ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Verbose);
+            ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Debug);
 
             break;
           }
@@ -278,7 +278,7 @@ namespace Draritix.UniversalSQL.Server
             , message
             );
 
-            ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Verbose);
+            ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Debug);
 
             break;
           }
@@ -311,7 +311,7 @@ namespace Draritix.UniversalSQL.Server
 
             AspNetCoreHelper.AddRequestHeadersToException(owner, executionOptions, httpContext, exception, path);
 
-            ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Verbose);
+            ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Debug);
 
             break;
           }
@@ -344,7 +344,7 @@ namespace Draritix.UniversalSQL.Server
 
             AspNetCoreHelper.AddRequestHeadersToException(owner, executionOptions, httpContext, exception, path);
 
-            ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Verbose);
+            ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Debug);
 
             break;
           }
@@ -359,7 +359,7 @@ namespace Draritix.UniversalSQL.Server
             , executionOptions
             , message
             , "itgenutp062"
-            , LoggingLevel.Information
+            , LoggingLevel.Info
             , null, path, null, null, null, null, null, null, null, null
             , "UseHttpPage"
             , httpContext.Response.StatusCode
@@ -379,7 +379,7 @@ namespace Draritix.UniversalSQL.Server
             , executionOptions
             , message
             , "itgenutp063"
-            , LoggingLevel.Information
+            , LoggingLevel.Info
             , null, path, null, null, null, null, null, null, null, null
             , "UseHttpPage"
             , httpContext.Response.StatusCode
@@ -400,7 +400,7 @@ namespace Draritix.UniversalSQL.Server
             , executionOptions
             , message
             , "itgenutp064"
-            , LoggingLevel.Information
+            , LoggingLevel.Info
             , null, path, null, null, null, null, null, null, null, null
             , "UseHttpPage"
             , httpContext.Response.StatusCode
@@ -486,7 +486,7 @@ namespace Draritix.UniversalSQL.Server
             , username: path
             );
 
-            ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Verbose);
+            ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Debug);
 
             break;
           }

@@ -202,7 +202,7 @@ namespace Draritix.UniversalSQL.Server
                 }
                 catch (Exception ex)
                 {
-                    DraritixTrace.WriteLine(ExitInfo.owner, ExitInfo.executionOptions, "The listening socket could not be closed on shutdown: " + ex.GetAllMessages(ExitInfo.owner, ExitInfo.executionOptions, false, null, true, true, true, true), "itgenpgm173", LoggingLevel.Information, null, null, null, null, LoggingTags.UniversalSqlServerTags);
+                    DraritixTrace.WriteLine(ExitInfo.owner, ExitInfo.executionOptions, "The listening socket could not be closed on shutdown: " + ex.GetAllMessages(ExitInfo.owner, ExitInfo.executionOptions, false, null, true, true, true, true), "itgenpgm173", LoggingLevel.Info, null, null, null, null, LoggingTags.UniversalSqlServerTags);
                 }
 
                 try
@@ -332,7 +332,7 @@ namespace Draritix.UniversalSQL.Server
                 }
                 catch (Exception ex) when ((ex is OperationCanceledException || ex is ObjectDisposedException || ex is SocketException) && tokenSource.IsCancellationRequested)
                 {
-                    DraritixTrace.WriteLine(ExitInfo.owner, ExitInfo.executionOptions, "The listener for new Draritix UniversalSQL Server connections has ended since a shutdown was requested.", "itgenpgm174", LoggingLevel.Information, null, null, null, null, LoggingTags.UniversalSqlServerTags);
+                    DraritixTrace.WriteLine(ExitInfo.owner, ExitInfo.executionOptions, "The listener for new Draritix UniversalSQL Server connections has ended since a shutdown was requested.", "itgenpgm174", LoggingLevel.Info, null, null, null, null, LoggingTags.UniversalSqlServerTags);
                 }
             }
         }

@@ -9,7 +9,7 @@ public partial class Startup
 {
     private static async Task EndSessionAsync(GlobalState owner, ExecutionOptions executionOptions, string sessionId, TdsSessionVariables sessionVariables)
     {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Ending session '{sessionId}'.", "itgenpgm144", LoggingLevel.Verbose, sessionId: sessionId);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Ending session '{sessionId}'.", "itgenpgm144", LoggingLevel.Debug, sessionId: sessionId);
 
         try
         {
@@ -49,7 +49,7 @@ public partial class Startup
                     }
                 }
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Closed {total:N0} database connections of session '{sessionId}' with {exceptions.Count:N0} problems, leaving {dataContextDictionary.Count:N0} in the list.", "itgenpgm146", LoggingLevel.Verbose, null, sessionId, null, total);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Closed {total:N0} database connections of session '{sessionId}' with {exceptions.Count:N0} problems, leaving {dataContextDictionary.Count:N0} in the list.", "itgenpgm146", LoggingLevel.Debug, null, sessionId, null, total);
             }
         }
         catch (Exception e)

@@ -210,7 +210,7 @@ public partial class Startup
                 // id, licensee and licensor just come out empty in that case.
                 LicenseInfo? license = LicenseUtility.GetLicenseInfo(owner, executionOptions);
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"License contract code: {license?.LicenseContractCode}", "itgentvr052", LoggingLevel.DEBUG, tags: LoggingTags.UniversalSqlServerTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"License contract code: {license?.LicenseContractCode}", "itgentvr052", LoggingLevel.Debug, tags: LoggingTags.UniversalSqlServerTags);
 
                 string copyright = Application.GetCopyright(owner, executionOptions, false);
                 string applicationNameWithVersion = Application.GetApplicationNameWithVersion(owner, executionOptions, false);
@@ -226,7 +226,7 @@ public partial class Startup
                         StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_not_authorized_use_par1"), applicationNameWithVersion)
                         );
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Exit application after failed license check.", "itgenpgm019", LoggingLevel.ERROR, tags: LoggingTags.UniversalSqlServerTags);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Exit application after failed license check.", "itgenpgm019", LoggingLevel.Error, tags: LoggingTags.UniversalSqlServerTags);
 
                     throw ex;
                 }
@@ -762,7 +762,7 @@ public partial class Startup
 
                 if (isInteractive)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "Wait in interactive mode.", "itgenpgm189", LoggingLevel.DEBUG, tags: LoggingTags.UniversalSqlServerTags);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Wait in interactive mode.", "itgenpgm189", LoggingLevel.Debug, tags: LoggingTags.UniversalSqlServerTags);
 
                     DraritixConsole.WriteLine(owner, executionOptions, string.Empty, "itgenpgm063");
                     DraritixConsole.WriteLine(owner, executionOptions, Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_enter_to_end_dot}"), "itgenpgm064");
@@ -781,7 +781,7 @@ public partial class Startup
                             // End of standard input without a line: wait for a shutdown request instead.
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 "Standard input ended without a line: waiting for a shutdown request rather than for Enter.",
-                                "itgenpgm194", LoggingLevel.DEBUG, tags: LoggingTags.UniversalSqlServerTags);
+                                "itgenpgm194", LoggingLevel.Debug, tags: LoggingTags.UniversalSqlServerTags);
 
                             // Without this wait, closed standard input would end the server at
                             // once instead of keeping it running until shutdown.
@@ -790,12 +790,12 @@ public partial class Startup
                     }
                     catch (OperationCanceledException) when (lifetime.ApplicationStopping.IsCancellationRequested)
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, "Draritix UniversalSQL Server is stopping in interactive mode: application shutdown was requested rather than Enter pressed.", "itgenpgm193", LoggingLevel.DEBUG, tags: LoggingTags.UniversalSqlServerTags);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Draritix UniversalSQL Server is stopping in interactive mode: application shutdown was requested rather than Enter pressed.", "itgenpgm193", LoggingLevel.Debug, tags: LoggingTags.UniversalSqlServerTags);
                     }
                 }
                 else
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "Wait in non-interactive mode.", "itgenpgm191", LoggingLevel.DEBUG, tags: LoggingTags.UniversalSqlServerTags);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Wait in non-interactive mode.", "itgenpgm191", LoggingLevel.Debug, tags: LoggingTags.UniversalSqlServerTags);
 
                     DraritixConsole.WriteLine(owner, executionOptions, string.Empty, "itgenpgm065");
                     DraritixConsole.WriteLine(owner, executionOptions, Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_continue_indef_dot}"), "itgenpgm066");
@@ -806,7 +806,7 @@ public partial class Startup
                     }
                     catch (OperationCanceledException) when (lifetime.ApplicationStopping.IsCancellationRequested)
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, "Draritix UniversalSQL Server is stopping: application shutdown was requested.", "itgenpgm171", LoggingLevel.DEBUG, tags: LoggingTags.UniversalSqlServerTags);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Draritix UniversalSQL Server is stopping: application shutdown was requested.", "itgenpgm171", LoggingLevel.Debug, tags: LoggingTags.UniversalSqlServerTags);
                     }
                 }
 
@@ -824,7 +824,7 @@ public partial class Startup
 
                 if (tasks.Length > 0)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Give {tasks.Length:N0} server instances up to {maximumRuntimeMs:N0} ms to end before stopping the service.", "itgenpgm014", LoggingLevel.DEBUG, tags: LoggingTags.UniversalSqlServerTags);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Give {tasks.Length:N0} server instances up to {maximumRuntimeMs:N0} ms to end before stopping the service.", "itgenpgm014", LoggingLevel.Debug, tags: LoggingTags.UniversalSqlServerTags);
 
                     bool stoppedInTime = true;
 
@@ -840,21 +840,21 @@ public partial class Startup
                     }
                     catch (Exception e)
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"A server instance ended with an exception while the service was stopping: {e.GetAllMessages(owner, executionOptions)}", "itgenpgm192", LoggingLevel.WARNING, tags: LoggingTags.UniversalSqlServerTags);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"A server instance ended with an exception while the service was stopping: {e.GetAllMessages(owner, executionOptions)}", "itgenpgm192", LoggingLevel.Warning, tags: LoggingTags.UniversalSqlServerTags);
                     }
 
                     if (stoppedInTime)
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"All Draritix UniversalSQL Server server instances stopped within {maximumRuntimeMs:N0} ms.", "itgenpgm015", LoggingLevel.DEBUG, tags: LoggingTags.UniversalSqlServerTags);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"All Draritix UniversalSQL Server server instances stopped within {maximumRuntimeMs:N0} ms.", "itgenpgm015", LoggingLevel.Debug, tags: LoggingTags.UniversalSqlServerTags);
                     }
                     else
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"NOT ALL Draritix UniversalSQL Server SERVICE INSTANCES STOPPED WITHIN {maximumRuntimeMs:N0} ms.", "itgenpgm016", LoggingLevel.WARNING, tags: LoggingTags.UniversalSqlServerTags);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"NOT ALL Draritix UniversalSQL Server SERVICE INSTANCES STOPPED WITHIN {maximumRuntimeMs:N0} ms.", "itgenpgm016", LoggingLevel.Warning, tags: LoggingTags.UniversalSqlServerTags);
                     }
                 }
                 else
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"No Draritix UniversalSQL Server server instances to stop.", "itgenpgm017", LoggingLevel.DEBUG, tags: LoggingTags.UniversalSqlServerTags);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"No Draritix UniversalSQL Server server instances to stop.", "itgenpgm017", LoggingLevel.Debug, tags: LoggingTags.UniversalSqlServerTags);
                 }
 
                 #endregion Background server

@@ -102,7 +102,7 @@ public partial class TdsServer : IDisposable
                                      executionOptions, 
                                      $"Execute sp_cursorunprepare from RPC request: {sqlStatement}", 
                                      "itgenusr095", 
-                                     LoggingLevel.Information, 
+                                     LoggingLevel.Info, 
                                      tags: LoggingTags.UniversalSqlServerTags);
 
             // RemoveHandle decides the whole reply: a found handle yields return status 0, and an

@@ -140,7 +140,7 @@ public partial class TdsServer
           , executionOptions
           , $"Execute sp_prepare from RPC request: {sqlStatement}"
           , "itgenusr081"
-          , LoggingLevel.Verbose
+          , LoggingLevel.Debug
           , null
           , null
           , null
@@ -523,7 +523,7 @@ public partial class TdsServer
           , executionOptions
           , $"Execute sp_unprepare from RPC request: {sqlStatement}"
           , "itgenusr086"
-          , LoggingLevel.Verbose
+          , LoggingLevel.Debug
           , null
           , null
           , null

@@ -166,7 +166,7 @@ public partial class TdsServer: IDisposable
 
             if (cursorRowCount.A % 10000 == 0)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Draritix UniversalSQL returned {cursorRowCount.A:N0} rows so far.", "itgenusr100", LoggingLevel.Information, null, null, null, cursorRowCount.A, LoggingTags.UniversalSqlServerTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Draritix UniversalSQL returned {cursorRowCount.A:N0} rows so far.", "itgenusr100", LoggingLevel.Info, null, null, null, cursorRowCount.A, LoggingTags.UniversalSqlServerTags);
             }
         }
     }

@@ -133,7 +133,7 @@ public partial class TdsServer : IDisposable
 
                     var incomingStatement = $"Execute SQL statement: {sqlText}";
 
-                    InvantiveTrace.WriteLine(owner, executionOptions, incomingStatement, "itgenusr035", LoggingLevel.Step, userGeneratedTags: LoggingTags.UniversalSqlServerTags);
+                    InvantiveTrace.WriteLine(owner, executionOptions, incomingStatement, "itgenusr035", LoggingLevel.Debug, userGeneratedTags: LoggingTags.UniversalSqlServerTags);
 
                     IAsyncEnumerable<Token> tokens =
                         HandleQuery(

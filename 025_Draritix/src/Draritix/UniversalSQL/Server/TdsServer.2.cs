@@ -199,7 +199,7 @@ namespace Draritix.UniversalSQL.Server
           DraritixTrace.WriteLine
             (owner, executionOptions, $"The SQL procedure was handled by the SQL Server-specific pre-processor in {preProcessTime.TotalMilliseconds:N0} ms.",
              "itgentsr198",
-             LoggingLevel.Information,
+             LoggingLevel.Info,
              null,
              null,
              preProcessTime.TotalMilliseconds,
@@ -238,7 +238,7 @@ namespace Draritix.UniversalSQL.Server
           DraritixTrace.WriteLine
             (owner, executionOptions, $"The SQL procedure was rewritten {count:N0} times in {preProcessorDuration.TotalMilliseconds:N0} ms.",
              "itgentsr199",
-             LoggingLevel.Information,
+             LoggingLevel.Info,
              null,
              null,
              preProcessorDuration.TotalMilliseconds,
@@ -252,7 +252,7 @@ namespace Draritix.UniversalSQL.Server
           , executionOptions
           , "The SQL procedure was NOT handled by the pre-processor. Execute the procedure on the open database using Draritix UniversalSQL)."
           , "itgentsr200"
-          , LoggingLevel.Information
+          , LoggingLevel.Info
           , null
           , null
           , null
@@ -366,7 +366,7 @@ namespace Draritix.UniversalSQL.Server
           DraritixTrace.WriteLine
             (owner, executionOptions, $"Draritix UniversalSQL returned {visibleColumnPosition:N0} columns.",
              "itgentsr201",
-             LoggingLevel.Information,
+             LoggingLevel.Info,
              null,
              null,
              null,
@@ -445,7 +445,7 @@ namespace Draritix.UniversalSQL.Server
               DraritixTrace.WriteLine
                 (owner, executionOptions, $"Draritix UniversalSQL returned {rowToken:N0} rows so far.",
                  "itgentsr202",
-                 LoggingLevel.Information,
+                 LoggingLevel.Info,
                  null,
                  null,
                  null,
@@ -458,7 +458,7 @@ namespace Draritix.UniversalSQL.Server
           DraritixTrace.WriteLine
             (owner, executionOptions, $"Draritix UniversalSQL returned {rowToken:N0} rows in total.",
              "itgentsr203",
-             LoggingLevel.Information,
+             LoggingLevel.Info,
              null,
              null,
              null,
@@ -480,7 +480,7 @@ namespace Draritix.UniversalSQL.Server
           DraritixTrace.WriteLine
             (owner, executionOptions, "Draritix UniversalSQL returned no yielded result set.",
              "itgentsr204",
-             LoggingLevel.Information,
+             LoggingLevel.Info,
              null,
              null,
              null,
@@ -500,7 +500,7 @@ namespace Draritix.UniversalSQL.Server
           , executionOptions
           , $"The UniversalSQL procedure was executed in {nativeSqlUsqlExecutionEnd.TotalMilliseconds:N0} ms: {fullProcedureName}",
             "itgentsr205",
-             LoggingLevel.Information,
+             LoggingLevel.Info,
              null,
              null,
              nativeSqlUsqlExecutionEnd.TotalMilliseconds,

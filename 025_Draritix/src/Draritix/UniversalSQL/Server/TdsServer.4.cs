@@ -81,7 +81,7 @@ namespace Draritix.UniversalSQL.Server
                               executionOptions,
                               "Execute SQL procedure from RPC request: " + procedureName,
                               "itgenusr065",
-                              LoggingLevel.Information,
+                              LoggingLevel.Info,
                               null,
                               null,
                               null,

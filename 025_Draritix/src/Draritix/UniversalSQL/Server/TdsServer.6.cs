@@ -98,7 +98,7 @@ public partial class TdsServer : IDisposable
                                executionOptions,
                                "Execute sp_cursor from RPC request: " + statementText,
                                "itgenusr105",
-                               LoggingLevel.Verbose,
+                               LoggingLevel.Debug,
                                null,
                                null,
                                null,

@@ -90,7 +90,7 @@ public partial class TdsServer : IDisposable
 				executionOptions,
 				$"Execute sp_cursorprepexec from RPC request: {sqlStatement}",
 				category: "itgenusr083", 
-				level: LoggingLevel.Verbose,
+				level: LoggingLevel.Debug,
 				tags: LoggingTags.UniversalSqlServerTags);
 
 			_ = StaticContext.Config;
@@ -157,7 +157,7 @@ public partial class TdsServer : IDisposable
 						executionOptions,
 						$"The SQL statement was rewritten {preprocessedTuple.Item1:N0} times in {preprocessTimeImprovementMilliseconds:N0} ms.",
 						category: "itgenusr087",
-						level: LoggingLevel.Verbose,
+						level: LoggingLevel.Debug,
 						tags: LoggingTags.UniversalSqlServerTags,
 						performanceMilliseconds: preprocessTimeImprovementMilliseconds,
 						performanceRecordCount: preprocessedTuple.Item1);
@@ -173,7 +173,7 @@ public partial class TdsServer : IDisposable
 					executionOptions,
 					$"The SQL statement was NOT handled by the pre-processor. Execute the statement on the open database using Draritix UniversalSQL (RPC: {isRpc2}).",
 					category: "itgenusr088",
-					level: LoggingLevel.Verbose,
+					level: LoggingLevel.Debug,
 					tags: LoggingTags.UniversalSqlServerTags);
 
 				// Options are cloned so that the mapping flag, provider alias and token set below
@@ -418,7 +418,7 @@ public partial class TdsServer : IDisposable
 						executionOptions,
 						$"Draritix UniversalSQL returned {columnIndex:N0} col infos.",
 						category: "itgenusr089",
-						level: LoggingLevel.Verbose,
+						level: LoggingLevel.Debug,
 						tags: LoggingTags.UniversalSqlServerTags,
 						performanceRecordCount: columnIndex);
 
@@ -615,7 +615,7 @@ public partial class TdsServer : IDisposable
 						executionOptions,
 						$"The UniversalSQL statement (RPC: {isRpc2}) was executed in {afterStartMilliseconds:N0} ms: {sqlStatement}",
 						category: "itgenusr090", 
-						level: LoggingLevel.Verbose,
+						level: LoggingLevel.Debug,
 						tags: LoggingTags.UniversalSqlServerTags,
 						performanceMilliseconds: afterStartMilliseconds);
 				}
@@ -630,7 +630,7 @@ public partial class TdsServer : IDisposable
 						executionOptions,
 						"Draritix UniversalSQL returned no yielded result set.",
 						category: "itgenusr091", 
-						level: LoggingLevel.Verbose,
+						level: LoggingLevel.Debug,
 						tags: LoggingTags.UniversalSqlServerTags);
 				}
 			}

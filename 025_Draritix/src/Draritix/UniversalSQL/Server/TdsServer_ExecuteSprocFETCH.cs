@@ -72,7 +72,7 @@ using Microsoft.Data.Tools.TdsLib.Tokens.ReturnStatus;
               executionOptions,
               $"Execute sp_cursorclose from RPC request: {statement}",
               "itgenusr093",
-              LoggingLevel.Information,
+              LoggingLevel.Info,
               null,
               null,
               null,

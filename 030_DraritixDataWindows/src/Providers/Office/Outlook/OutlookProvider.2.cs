@@ -161,7 +161,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
             for (Int32 pageNumber = 0; pageNumber < pageCount; pageNumber++)
               // Get 100 items per array, speeds up download of the data
             {
-              DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve page {pageNumber:N0} with appointments.", "itgenour029", null, null, null, pageNumber, LoggingLevel.Verbose, tableName: tableName);
+              DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve page {pageNumber:N0} with appointments.", "itgenour029", null, null, null, pageNumber, LoggingLevel.Debug, tableName: tableName);
 
               Object[,]? values;
 
@@ -248,7 +248,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
       else
       {
         // Reached when the default folder, the folder id or the store id could not be resolved.
-        DraritixTrace.WriteLine(owner, executionOptions, $"No matching calendar folder found.", "itgenour030", null, null, null, null, LoggingLevel.Verbose, tableName: tableName);
+        DraritixTrace.WriteLine(owner, executionOptions, $"No matching calendar folder found.", "itgenour030", null, null, null, null, LoggingLevel.Debug, tableName: tableName);
       }
     }
 
@@ -360,7 +360,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
             for (Int32 pageNumber = 0; pageNumber < pageCount; pageNumber++)
               // Get 100 items per array, speeds up download of the data
             {
-              DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve page {pageNumber:N0} with contacts.", "itgenour031", null, null, null, pageNumber, LoggingLevel.Verbose, tableName: tableName);
+              DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve page {pageNumber:N0} with contacts.", "itgenour031", null, null, null, pageNumber, LoggingLevel.Debug, tableName: tableName);
 
               Object[,]? values;
               
@@ -416,7 +416,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
       }
       else
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"No matching contacts folder found.", "itgenour032", null, null, null, null, LoggingLevel.Verbose, tableName: tableName);
+        DraritixTrace.WriteLine(owner, executionOptions, $"No matching contacts folder found.", "itgenour032", null, null, null, null, LoggingLevel.Debug, tableName: tableName);
       }
     }
   }

@@ -136,7 +136,7 @@ public partial class OutlookProvider : GenericServiceDataProvider
           "itgenour049",
           sensitiveData: navigationFolder.DisplayName,
           errorContext: fullObjectName,
-          portionTime: LoggingLevel.Detailed);
+          portionTime: LoggingLevel.Debug);
 
         Folder folder;
         try
@@ -166,7 +166,7 @@ public partial class OutlookProvider : GenericServiceDataProvider
             "itgenour050",
             sensitiveData: navigationFolder.DisplayName,
             errorContext: fullObjectName,
-            portionTime: LoggingLevel.Detailed);
+            portionTime: LoggingLevel.Debug);
 
           folder = null;
         }

@@ -60,7 +60,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
             $"Determination of the default inbox folder failed with: {ex}." + " Continue without a folder.",
             "itgenour072",
             tags: LoggingTags.ExceptionHandlingTags,
-            level: LoggingLevel.WARNING);
+            level: LoggingLevel.Warning);
         }
       }
       else if (string.IsNullOrEmpty(storeEntryId))
@@ -76,7 +76,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
             $"Determination of the Outlook folder from its entry identifier failed with: {ex}." + " Continue without a folder.",
             "itgenour073",
             tags: LoggingTags.ExceptionHandlingTags,
-            level: LoggingLevel.WARNING);
+            level: LoggingLevel.Warning);
         }
       }
       else
@@ -94,7 +94,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
             $"Determination of the Outlook store from its entry identifier failed with: {ex}." + " Continue without a store.",
             "itgenour074",
             tags: LoggingTags.ExceptionHandlingTags,
-            level: LoggingLevel.WARNING);
+            level: LoggingLevel.Warning);
 
           // Assigned so the null check below skips the folder lookup when the store could not be
           // opened.
@@ -114,7 +114,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
               $"Determination of the Outlook folder from its entry identifier within the store failed with: {ex}." + " Continue without a folder.",
               "itgenour075",
               tags: LoggingTags.ExceptionHandlingTags,
-              level: LoggingLevel.WARNING);
+              level: LoggingLevel.Warning);
           }
         }
         else
@@ -162,7 +162,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
               $"Opening the table of mail messages of the Outlook folder failed with: {ex}." + " Continue without contents.",
               "itgenour076",
               tags: LoggingTags.ExceptionHandlingTags,
-              level: LoggingLevel.WARNING);
+              level: LoggingLevel.Warning);
 
             // All outputs are reset so the definite assignment rules hold and the table check
             // below skips reading.
@@ -214,7 +214,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
                   owner, executionOptions,
                   $"Retrieve page {pageNumber:N0} with mails.",
                   "itgenour027",
-                  level: LoggingLevel.VERBOSE,
+                  level: LoggingLevel.Debug,
                   parametersXml: pageNumber, objectName: fullQualifiedName);
               object[,] values;
 
@@ -232,7 +232,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
                   $"Reading a page of rows from the Outlook table of mail messages failed with: {ex}." + " Continue without the page.",
                   "itgenour077",
                   tags: LoggingTags.ExceptionHandlingTags,
-                  level: LoggingLevel.WARNING);
+                  level: LoggingLevel.Warning);
 
                 // A failed page is skipped, but the cursor position afterwards is whatever the
                 // table left it at.
@@ -333,7 +333,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
           owner, executionOptions,
           "No matching mail folder found.",
           "itgenour028",
-          level: LoggingLevel.VERBOSE,
+          level: LoggingLevel.Debug,
           objectName: fullQualifiedName);
       }
     }

@@ -232,7 +232,7 @@ namespace Draritix.Deploy.UI
                 var customData = new Dictionary<String, Object>();
                 StaticValues.DecorateLogData(SessionState, customData);
 
-                CustomerServiceUtility.LogMessage(SessionState, StaticValues, LoggingLevel.Customer,
+                CustomerServiceUtility.LogMessage(SessionState, StaticValues, LoggingLevel.Info,
                                                                StaticValues.NonElevatedUserName,
                                                                StaticValues.OfficeUserInformation,
                                                                StaticValues.DiscoveredEmailAddresses,

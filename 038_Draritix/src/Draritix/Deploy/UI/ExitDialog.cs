@@ -172,7 +172,7 @@ namespace Draritix.Deploy.UI
                 {
                     LogUtility.LogLine(SessionState, $"Installation completed using Draritix Deploy {SystemUtility.AssemblyVersion} for version {productVersion} of product '{productNameClean}'.", "itgenmsi254");
 
-                    CustomerServiceUtility.LogMessage(SessionState, StaticValues, LoggingLevel.Information, elevatedUserName, OfficeUserInfo, DiscoveredEmailAddresses, productNameClean, productVersion, productBuild, draretro, "itgenmsi015", "Successful installation.", logData);
+                    CustomerServiceUtility.LogMessage(SessionState, StaticValues, LoggingLevel.Info, elevatedUserName, OfficeUserInfo, DiscoveredEmailAddresses, productNameClean, productVersion, productBuild, draretro, "itgenmsi015", "Successful installation.", logData);
                 }
 
                 ResizeImage();

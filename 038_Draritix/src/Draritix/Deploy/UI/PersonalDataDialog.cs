@@ -430,7 +430,7 @@ public partial class PersonalDataDialog : DraritixManagedForm
             CustomerServiceUtility.LogMessage(
                 SessionState
                 , StaticValues
-                , LoggingLevel.I
+                , LoggingLevel.Debug
                 , StaticValues.NonElevatedUserName
                 , StaticValues.OfficeUserInformation
                 , StaticValues.DiscoveredEmailAddresses

@@ -291,7 +291,7 @@ namespace Draritix.Deploy.UI
 			CustomerServiceUtility.LogMessage(
 				base.SessionState
 				, StaticValues
-				, LoggingLevel.Verbose
+				, LoggingLevel.Debug
 				, StaticValues.NonElevatedUserName
 				, StaticValues.OfficeUserInformation
 				, StaticValues.DiscoveredEmailAddresses
@@ -362,7 +362,7 @@ namespace Draritix.Deploy.UI
 				CustomerServiceUtility.LogMessage(
 				    base.SessionState
 					, StaticValues
-				    , LoggingLevel.Verbose
+				    , LoggingLevel.Debug
 					, StaticValues.NonElevatedUserName
 				    , StaticValues.OfficeUserInformation
 				    , StaticValues.DiscoveredEmailAddresses
@@ -403,7 +403,7 @@ namespace Draritix.Deploy.UI
 				CustomerServiceUtility.LogMessage(
 				    base.SessionState
 					, StaticValues
-				    , LoggingLevel.Verbose
+				    , LoggingLevel.Debug
 					, StaticValues.NonElevatedUserName
 				    , StaticValues.OfficeUserInformation
 				    , StaticValues.DiscoveredEmailAddresses
@@ -499,7 +499,7 @@ namespace Draritix.Deploy.UI
 				CustomerServiceUtility.LogMessage(
 				    base.SessionState
 					, StaticValues
-					, LoggingLevel.Verbose
+					, LoggingLevel.Debug
 					, StaticValues.NonElevatedUserName
 				    , StaticValues.OfficeUserInformation
 				    , StaticValues.DiscoveredEmailAddresses
@@ -578,7 +578,7 @@ namespace Draritix.Deploy.UI
 				CustomerServiceUtility.LogMessage(
 				    base.SessionState
 					, StaticValues
-				    , LoggingLevel.Verbose
+				    , LoggingLevel.Debug
 					, StaticValues.NonElevatedUserName
 				    , StaticValues.OfficeUserInformation
 				    , StaticValues.DiscoveredEmailAddresses

@@ -251,7 +251,7 @@ namespace Draritix.Sql.V1
                         throw new DraritixSystemException(owner, executionOptions, "itgendid325", "Not available.");
                     }
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Retrieval of column metadata for {this.FullTableName} took {((DateTime.UtcNow - startFieldsInUse).TotalMilliseconds):N0} ms.", "itgendid349", LoggingLevel.Informational);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Retrieval of column metadata for {this.FullTableName} took {((DateTime.UtcNow - startFieldsInUse).TotalMilliseconds):N0} ms.", "itgendid349", LoggingLevel.Info);
 
                     if (objectDefinitions == null
                         || objectDefinitions.Count == 0)
@@ -618,7 +618,7 @@ namespace Draritix.Sql.V1
                 // For now also the top limit.
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Row cap of {maximumNumberOfRows.Value:N0} rows is not pushed: the Draritix Data Cache may act on this result.",
-                    "itgendid426", LoggingLevel.Informational, null, null, null, maximumNumberOfRows.Value);
+                    "itgendid426", LoggingLevel.Info, null, null, null, maximumNumberOfRows.Value);
                 maximumNumberOfRows = null;
             }
 
@@ -1174,7 +1174,7 @@ namespace Draritix.Sql.V1
                     // aggregate over the rows asked for, so the aggregate is left to the client.
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"No aggregate pushed: {originalFilterCount - (queryObjectToUse?.FilterCount ?? 0):N0} of {originalFilterCount:N0} filter(s) did not survive the strips, so the platform would answer over more rows than were asked for.",
-                        "itgenagg053", LoggingLevel.Informational, null, null, null, originalFilterCount);
+                        "itgenagg053", LoggingLevel.Info, null, null, null, originalFilterCount);
 
                     return null;
                 }

@@ -993,7 +993,7 @@ public static class DbmsOs
                                   $"in working directory '{workingDirectory}', environment variables " +
                                   $"set: {environmentNames}."
                                 , "itgenpse311"
-                                , LoggingLevel.System);
+                                , LoggingLevel.Debug);
 
         // Filled by the event handlers and the waits below, and read when the result is returned.
         int? exitCode = null;
@@ -1079,7 +1079,7 @@ public static class DbmsOs
                                         , executionOptions
                                         , $"Standard input of '{executable}' could not be closed since the program had already finished: {ioe.Message}"
                                         , "itgenpse348"
-                                        , LoggingLevel.System);
+                                        , LoggingLevel.Debug);
             }
 
             if (timeoutMs.HasValue)

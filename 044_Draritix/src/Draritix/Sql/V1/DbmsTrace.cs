@@ -337,7 +337,7 @@ public static class DbmsTrace
     var parameter10 = null as object;
     // User lines always go out at the generic level with user tags, so they can be told apart from
     // lines the engine writes itself.
-    var loggingLevel = LoggingLevel.Generic;
+    var loggingLevel = LoggingLevel.Info;
     var loggingTags = LoggingTags.UserGeneratedTags;
 
     // The dictionary can be null. In that case a line is still written, containing the "User: "

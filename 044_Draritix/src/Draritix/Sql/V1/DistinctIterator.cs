@@ -182,7 +182,7 @@ public class DistinctIterator: FirehoseResultSet
                 {
                     var seconds = (DateTime.UtcNow - startTime).TotalSeconds;
 
-                    owner.WriteLine(executionOptions, $"Interim results for distinct: produced {rowsIn:N0} rows. Spent {seconds:N0} seconds.", "itgendir108", LoggingLevel.Concise, sourceNumberOfRows: rowsIn);
+                    owner.WriteLine(executionOptions, $"Interim results for distinct: produced {rowsIn:N0} rows. Spent {seconds:N0} seconds.", "itgendir108", LoggingLevel.Info, sourceNumberOfRows: rowsIn);
 
                     // Taken after writing the line, so the next 15-second window starts once the
                     // log call has returned.

@@ -1454,7 +1454,7 @@ namespace Draritix.Sql.V1
                             executionOptions,
                             $"Add {resultSet.Fields.Count:N0} Excel headers to worksheet '{worksheet.Name}'.",
                             "itgenecl018",
-                            LoggingLevel.TraceDetails,
+                            LoggingLevel.Debug,
                             numbersProcessed: resultSet.Fields.Count);
 
                     var exportSettings =
@@ -1604,7 +1604,7 @@ namespace Draritix.Sql.V1
                         executionOptions,
                         $"Fit Excel worksheet '{worksheet.Name}' contents of {maxColumns:N0} columns.",
                         "itgenecl019",
-                        LoggingLevel.TraceDetails,
+                        LoggingLevel.Debug,
                         numbersProcessed: maxColumns);
 
                 // BestFit is set on columns 1..maxColumns from column A, not from startX, so with
@@ -1656,7 +1656,7 @@ namespace Draritix.Sql.V1
                         executionOptions,
                         $"Assign Excel name '{rangeName}' the range '{excelDataRange}' on worksheet '{worksheet.Name}'.",
                         "itgenecl020",
-                        LoggingLevel.TraceDetails);
+                        LoggingLevel.Debug);
 
                 // Workbook-level name, so it has to be unique across all sheets in the workbook.
                 workbook
@@ -1673,7 +1673,7 @@ namespace Draritix.Sql.V1
                             executionOptions,
                             $"Auto-fit columns on Excel workbook.",
                             "itgenecl021",
-                            LoggingLevel.TraceDetails);
+                            LoggingLevel.Debug);
 
                     AutoFitColumns(
                         owner,
@@ -1688,7 +1688,7 @@ namespace Draritix.Sql.V1
                             executionOptions,
                             $"Auto fitting the columns failed with error: {ex}",
                             "itgenecl022",
-                            LoggingLevel.TraceWarning);
+                            LoggingLevel.Warning);
                 }
             }
 

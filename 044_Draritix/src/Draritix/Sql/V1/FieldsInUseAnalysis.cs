@@ -72,7 +72,7 @@ internal static class FieldsInUseAnalysis
                 }
                 catch (ValidationException ex) when (ex.MessageCode == "itgenefn013")
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"The columns in use are not forwarded for '{fullTableName}': the table declares a primary key column which it does not have ({ex.Message}).", "itgendid428", LoggingLevel.Information);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"The columns in use are not forwarded for '{fullTableName}': the table declares a primary key column which it does not have ({ex.Message}).", "itgendid428", LoggingLevel.Info);
 
                     return null;
                 }
@@ -140,7 +140,7 @@ internal static class FieldsInUseAnalysis
                     }
                     else
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Forward {objectFieldsInUse.Count:N0} of the {objectDefinitionFields.Count:N0} columns of '{fullTableName}' as the columns in use.", "itgendid427", LoggingLevel.Information, recordsAffected: objectFieldsInUse.Count);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Forward {objectFieldsInUse.Count:N0} of the {objectDefinitionFields.Count:N0} columns of '{fullTableName}' as the columns in use.", "itgendid427", LoggingLevel.Info, recordsAffected: objectFieldsInUse.Count);
 
                         return objectFieldsInUse;
                     }
@@ -148,7 +148,7 @@ internal static class FieldsInUseAnalysis
             }
         }
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"The columns in use are not forwarded for '{fullTableName}': {refusalReason}.", "itgendid794", LoggingLevel.Information);
+        DraritixTrace.WriteLine(owner, executionOptions, $"The columns in use are not forwarded for '{fullTableName}': {refusalReason}.", "itgendid794", LoggingLevel.Info);
 
         return null;
     }

@@ -187,7 +187,7 @@ namespace Draritix.Sql.V1
         DraritixTrace.WriteLine(
           owner, executionOptions,
           "Offer row cap of " + maximumNumberOfRows.Value.ToString("N0") + " rows below the filter with alias '" + Alias + "': its leaf applies every condition exactly before a cap.",
-          "itgencmo001", LoggingLevel.DETAIL, null, null, null, maximumNumberOfRows.Value
+          "itgencmo001", LoggingLevel.Debug, null, null, null, maximumNumberOfRows.Value
           );
 
         CostModelControl.CountRowCapOfferedBelowFilter();

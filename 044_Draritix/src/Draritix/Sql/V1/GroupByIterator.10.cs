@@ -193,7 +193,7 @@ namespace Draritix.Sql.V1
                             executionOptions,
                             $"Group by {cxm} with a state per group function per group, without holding the rows.",
                             "itgensse274",
-                            LoggingLevel.Information);
+                            LoggingLevel.Info);
 
                         ExpressionSimplificationControl.CountApplication("aggregate-streaming");
 

@@ -289,10 +289,10 @@ namespace Draritix.Sql.V1
             // GetNextProvider.
             if (DataContainerRotator != null)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Insert data into '{FullTableName}' from a remote data container with alias '{DataContainerRotator.Alias}', instantiate a provider.", "itgendid256", LoggingLevel.TRACE);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Insert data into '{FullTableName}' from a remote data container with alias '{DataContainerRotator.Alias}', instantiate a provider.", "itgendid256", LoggingLevel.Debug);
             } else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Insert data into '{FullTableName}' from the primary data container '{rotatorDataContainerForMetadata.Provider.DataContainerId}'.", "itgendid274", LoggingLevel.TRACE);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Insert data into '{FullTableName}' from the primary data container '{rotatorDataContainerForMetadata.Provider.DataContainerId}'.", "itgendid274", LoggingLevel.Debug);
             }
 
             var entityFullQualifiedName = new ObjectSpecification(CatalogName, SchemaName, TableName);
@@ -1152,7 +1152,7 @@ namespace Draritix.Sql.V1
 
                                 // Logged after each batch with the running total, not the batch's
                                 // own count.
-                                DraritixTrace.WriteLine(owner, executionOptions, $"Inserted {rowsAffected:N0} rows in '{entityFieldsFullQualifiedName}'.", "itgendid273", LoggingLevel.TRACE, dataContainerRecordsAffected: rowsAffected);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"Inserted {rowsAffected:N0} rows in '{entityFieldsFullQualifiedName}'.", "itgendid273", LoggingLevel.Debug, dataContainerRecordsAffected: rowsAffected);
 
                                 // Checked after writing, so the rows of the batch in which the
                                 // watcher asked to stop are still inserted.
@@ -1427,7 +1427,7 @@ namespace Draritix.Sql.V1
 
                                         // Traced on the provider path only; the manager path below
                                         // adds to the count without a trace.
-                                        DraritixTrace.WriteLine(owner, executionOptions, $"Inserted row #{rowsAffected:N0} in '{entityFieldsFullQualifiedName}'.", "itgendid272", LoggingLevel.TRACE, dataContainerRecordsAffected: rowsAffected);
+                                        DraritixTrace.WriteLine(owner, executionOptions, $"Inserted row #{rowsAffected:N0} in '{entityFieldsFullQualifiedName}'.", "itgendid272", LoggingLevel.Debug, dataContainerRecordsAffected: rowsAffected);
                                     }
                                     else
                                     {

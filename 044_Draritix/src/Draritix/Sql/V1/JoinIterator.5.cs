@@ -69,7 +69,7 @@ internal partial class JoinIterator:FirehoseResultSet
             executionOptions,
             $"Retrieve for {join.join} join '{Alias}' the subsequent join data through table function.",
             "itgenjir077",
-            LoggingLevel.Full);
+            LoggingLevel.Debug);
 
         // The right-side rows for this outer row are fully materialized before any row is yielded,
         // blocking on the async source; cancellation during retrieval surfaces here as an
@@ -214,7 +214,7 @@ internal partial class JoinIterator:FirehoseResultSet
             DraritixTrace.WriteLine(owner, executionOptions,
                 $"At {outerLoopCounter:N0} of {outerRowsCount:N0} outer loop rows for alias '{Alias}' (no join shortcut optimization). Spent {secondsSpentOnJoin:N1} seconds, estimated {expectedTotalSeconds - secondsSpentOnJoin:N1} remaining seconds.",
                 "itgenjir079",
-                LoggingLevel.Full,
+                LoggingLevel.Debug,
                 null,
                 null,
                 null,

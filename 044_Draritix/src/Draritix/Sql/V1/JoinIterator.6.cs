@@ -29,7 +29,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
     executionOptions,
     $"Retrieve for full outer join '{Alias}' the left join data.",
     "itgenjir057",
-    LoggingLevel.Insane);
+    LoggingLevel.Debug);
 
   var leftResultSet = await GetDataForLeftResultSet(
     owner,
@@ -58,7 +58,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
     executionOptions,
     $"Retrieve for full outer join '{Alias}' the right join data.",
     "itgenjir058",
-    LoggingLevel.Insane);
+    LoggingLevel.Debug);
 
   var rightResultSet = await GetDataForRightResultSet(
     owner,
@@ -84,7 +84,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
     executionOptions,
     $"Full outer join '{Alias}', outer has {outer.Length:N0} rows, inner has {inner.Length:N0} rows.",
     "itgenjir059",
-    LoggingLevel.Insane);
+    LoggingLevel.Debug);
 
   // Each row is wrapped with a flag that records whether it joined at least once. Only rows whose
   // flag is still false are emitted, padded, at the end.
@@ -128,14 +128,14 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
       executionOptions,
       $"Yes. We can shortcut the join '{Alias}'. Construct the dictionary on the inner rows.",
       "itgenjir060",
-      LoggingLevel.Insane);
+      LoggingLevel.Debug);
 
     DraritixTrace.WriteLine(
       owner,
       executionOptions,
       $"Compare outer rows.",
       "itgenjir061",
-      LoggingLevel.Insane);
+      LoggingLevel.Debug);
 
     var innerInterval = 0L;
 
@@ -258,7 +258,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
           executionOptions,
           $"Interim results for optimized shortcut join: at {innerInterval:N0} of {marker:N0} outer loop rows for alias '{Alias}' (shortcut). Spent {seconds:N1} seconds, estimated {eta - seconds:N1} remaining seconds.",
           "itgenjir062",
-          LoggingLevel.Insane,
+          LoggingLevel.Debug,
           null,
           null,
           null,
@@ -279,7 +279,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
       executionOptions,
       $"At {innerInterval:N0} of {marker:N0} outer loop rows for alias '{Alias}' (shortcut). Spent {seconds0:N1} seconds, estimated {eta0 - seconds0:N1} remaining seconds.",
       "itgenjir063",
-      LoggingLevel.Insane,
+      LoggingLevel.Debug,
       null,
       null,
       null,
@@ -290,7 +290,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
       executionOptions,
       $"{join.A} join '{Alias}' yielded {joinStatistics.innerRowsYielded:N0} rows matching all criteria (distribution: {joinStatistics.innerRowsYieldedFullOuter:N0} full outer, {joinStatistics.innerRowsYieldedOptimized:N0} optimized, {joinStatistics.innerRowsYieldedOnPredicateMatch:N0} predicate match), {joinStatistics.outerRowsYielded:N0} rows matching outer join. Left result set had {joinStatistics.rowsInLeftResultSet:N0} rows, right result set had {joinStatistics.rowsInRightResultSet:N0} rows. (shortcut)",
       "itgenjir064",
-      LoggingLevel.Insane);
+      LoggingLevel.Debug);
 
     // Drops the pair row so it is not kept alive while the unmatched rows are streamed.
     additionalCheckRequired = null;
@@ -302,7 +302,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
       executionOptions,
       $"No. We can't apply using join shortcut optimization. Fields not valid for shortcutting.",
       "itgenjir065",
-      LoggingLevel.Insane);
+      LoggingLevel.Debug);
 
     canShortCut = false;
 
@@ -358,7 +358,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
       executionOptions,
       $"Join shortcut optimization not applied. Prepare for comparing on predicate.",
       "itgenjir066",
-      LoggingLevel.Insane);
+      LoggingLevel.Debug);
 
     // Full outer join yields the pairs first.
 
@@ -367,7 +367,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
       executionOptions,
       $"Construct data matching all criteria of full outer join '{Alias}'.",
       "itgenjir067",
-      LoggingLevel.Insane);
+      LoggingLevel.Debug);
 
     // This path compares every left row with every right row. Its cost is the left count times the
     // right count, so it falls back on the cancellation checks in both loops.
@@ -452,7 +452,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
     executionOptions,
     $"Construct data not matching criteria of full outer join '{Alias}' (left side).",
     "itgenjir068",
-    LoggingLevel.Insane);
+    LoggingLevel.Debug);
 
   // This block is skipped when there are no left rows, so no padding row is allocated.
   if (outerRowDatas.Length > 0)
@@ -478,7 +478,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
     executionOptions,
     $"Construct data not matching criteria of full outer join '{Alias}' (right side).",
     "itgenjir069",
-    LoggingLevel.Insane);
+    LoggingLevel.Debug);
 
   // This block is skipped when there are no right rows, so no padding row is allocated.
   if (innerRowDatas.Length > 0)

@@ -212,7 +212,7 @@ internal partial class JoinIterator : FirehoseResultSet
                 executionOptions,
                 $"{join.Type} join '{Alias}' yielded {joinStatistics.innerRowsYielded:N0} rows matching all criteria (distribution: {joinStatistics.innerRowsYieldedFullOuter:N0} full outer, {joinStatistics.innerRowsYieldedOptimized:N0} optimized, {joinStatistics.innerRowsYieldedOnPredicateMatch:N0} predicate match), {joinStatistics.outerRowsYielded:N0} rows matching outer join. Left result set had {joinStatistics.rowsInLeftResultSet:N0} rows, right result set had {joinStatistics.rowsInRightResultSet:N0} rows.",
                 "itgenjir031",
-                LoggingLevel.Detail
+                LoggingLevel.Debug
             );
         }
         finally

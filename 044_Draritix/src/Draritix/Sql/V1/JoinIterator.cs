@@ -249,7 +249,7 @@ namespace Draritix.Sql.V1
 					executionOptions,
 					$"Hand the conditions of the on clause of join '{Alias}', converted from {oldJoinType} to {joinType}, which name the left hand side '{leftFirehoseResultSet.Alias}' to its firehose.",
 					"itgenjir297",
-					LoggingLevel.Verbose);
+					LoggingLevel.Debug);
 
 				leftFirehoseResultSet.ExtendMinimumFilterQueryObject(
 					owner,
@@ -265,7 +265,7 @@ namespace Draritix.Sql.V1
 					executionOptions,
 					$"Hand the conditions of the on clause of join '{Alias}', converted from {oldJoinType} to {joinType}, which name the right hand side '{rightFirehoseResultSet.Alias}' to its firehose.",
 					"itgenjir298",
-					LoggingLevel.Verbose);
+					LoggingLevel.Debug);
 
 				rightFirehoseResultSet.ExtendMinimumFilterQueryObject(
 					owner,
@@ -331,7 +331,7 @@ namespace Draritix.Sql.V1
 				executionOptions,
 				$"Create {join.JoinType} join iterator with left hand side '{leftFirehoseResultSet.Alias}' and right hand side '{rightFirehoseResultSet.Alias}'.",
 				"itgenjir072",
-				LoggingLevel.Verbose);
+				LoggingLevel.Debug);
 
 			this.leftFirehoseResultSet = leftFirehoseResultSet;
 			this.rightFirehoseResultSet = rightFirehoseResultSet;
@@ -403,7 +403,7 @@ namespace Draritix.Sql.V1
 						executionOptions,
 						$"Extend {join.JoinType} join '{Alias}' left '{leftFirehoseResultSet.Alias}' and right '{rightFirehoseResultSet.Alias}' hand side firehoses by additional filters in query object.",
 						"itgenjir021",
-						LoggingLevel.Verbose);
+						LoggingLevel.Debug);
 
 					switch (join.JoinType)
 					{
@@ -450,7 +450,7 @@ namespace Draritix.Sql.V1
 									executionOptions,
 									$"Hand the conditions of the on clause of {join.JoinType} join '{Alias}' which name the right hand side '{rightFirehoseResultSet.Alias}' only to its firehose.",
 									"itgenjir294",
-									LoggingLevel.Verbose);
+									LoggingLevel.Debug);
 
 								rightFirehoseResultSet.ExtendMinimumFilterQueryObject(
 									owner,
@@ -477,7 +477,7 @@ namespace Draritix.Sql.V1
 									executionOptions,
 									$"Hand the conditions of the on clause of {join.JoinType} join '{Alias}' which name the left hand side '{leftFirehoseResultSet.Alias}' only to its firehose.",
 									"itgenjir295",
-									LoggingLevel.Verbose);
+									LoggingLevel.Debug);
 
 								leftFirehoseResultSet.ExtendMinimumFilterQueryObject(
 									owner,
@@ -510,7 +510,7 @@ namespace Draritix.Sql.V1
 						executionOptions,
 						$"No additional filters applied to left '{leftFirehoseResultSet.Alias}' and right '{rightFirehoseResultSet.Alias}' hand side firehoses of {join.JoinType} join '{Alias}'.",
 						"itgenjir022",
-						LoggingLevel.Verbose);
+						LoggingLevel.Debug);
 				}
 			}
 		}
@@ -691,7 +691,7 @@ namespace Draritix.Sql.V1
 							executionOptions,
 							$"Recursion level {recursionLevel:N0}: deriving filter '{current.NameWithSourceAlias} {filter.CompareOperator} {filter.Value}' over {path:N0} equalities of columns from '{filter}'.",
 							"itgenjir083",
-							LoggingLevel.Verbose);
+							LoggingLevel.Debug);
 
 						ExpressionSimplificationControl.CountApplication("transitivity");
 						result.Add(

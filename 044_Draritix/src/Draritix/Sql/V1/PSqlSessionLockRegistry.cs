@@ -551,7 +551,7 @@ public static class PSqlSessionLockRegistry
             executionOptions,
             $"Force-released {released.Count:N0} PSQL lock(s) held by failing frame '{frame.Description}': {heldLockLabel}.",
             "itgenpsp014",
-            LoggingLevel.WARN,
+            LoggingLevel.Warning,
             null,
             null,
             null,

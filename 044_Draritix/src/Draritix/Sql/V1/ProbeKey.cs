@@ -160,7 +160,7 @@ namespace Draritix.Sql.V1
 				// The number of enclosing rows exceeds the maximum for pushing values down, so the
 				// correlation values are not pushed down. The buffered rows and the remainder are
 				// replayed so no enclosing row is lost.
-				DraritixTrace.WriteLine(owner, executionOptions, $"More than {maximumNumberOfValues:N0} enclosing rows, so the correlation values are not pushed down.", "itgensql820", LoggingLevel.Information, null, null, null, null, LoggingTags.UniversalSqlTags);
+				DraritixTrace.WriteLine(owner, executionOptions, $"More than {maximumNumberOfValues:N0} enclosing rows, so the correlation values are not pushed down.", "itgensql820", LoggingLevel.Info, null, null, null, null, LoggingTags.UniversalSqlTags);
 				// The enumerator stays open and is passed on to ChainAsync, which replays the
 				// buffered rows, then that extra row, then the rest of the rows.
 				return (outerRows: ChainAsync(buffered, enumerator.Current, enumerator), bufferedRows: null);
@@ -190,7 +190,7 @@ namespace Draritix.Sql.V1
 				filterGroup.Add(owner, executionOptions, pushedDownFilter);
 				rightFirehoseResultSet.ExtendMinimumFilterQueryObject(owner, executionOptions, pushedDownFilters, FilterSource.Join);
 				CorrelatedProbeStatistics.CountPushedValues(sqlExecutionStep, distinctValues.Count);
-				DraritixTrace.WriteLine(owner, executionOptions, $"Pushed {distinctValues.Count:N0} distinct correlation values down on column {innerColumn.MostUnqualifiedName}.", "itgensql821", LoggingLevel.Information, null, null, null, distinctValues.Count, LoggingTags.UniversalSqlTags);
+				DraritixTrace.WriteLine(owner, executionOptions, $"Pushed {distinctValues.Count:N0} distinct correlation values down on column {innerColumn.MostUnqualifiedName}.", "itgensql821", LoggingLevel.Info, null, null, null, distinctValues.Count, LoggingTags.UniversalSqlTags);
 			}
 			// The buffered list is returned as well, so the caller can reuse the outer rows
 			// without enumerating again.

@@ -762,7 +762,7 @@ namespace Draritix.Sql.V1
                         executionOptions,
                         $"{joinTimedOut:N0} of {threads.Length:N0} parallel workers had not ended when the run was stopped; the construct continues without them.",
                         "itgenpsp026",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         null,
                         null,
                         null,

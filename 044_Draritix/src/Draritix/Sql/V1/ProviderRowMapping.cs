@@ -109,7 +109,7 @@ namespace Draritix.Sql.V1
                             executionOptions,
                             $"Field '{resultField.Name}' not found in output.",
                             fieldNotInOutputMessageCode,
-                            logLevel: LoggingLevel.Detailed);
+                            logLevel: LoggingLevel.Debug);
 
                         continue;
                     }
@@ -191,7 +191,7 @@ namespace Draritix.Sql.V1
                     executionOptions,
                     $"Fetch data in 256 parallel threads with each a look ahead of {pageSize:N0} rows.",
                     defaultParallelReadersMessageCode,
-                    LoggingLevel.Detailed,
+                    LoggingLevel.Debug,
                     null,
                     null,
                     null,
@@ -204,7 +204,7 @@ namespace Draritix.Sql.V1
                     executionOptions,
                     $"Fetch data in {maximumParallelThreads:N0} parallel threads with each a look ahead of {pageSize:N0} rows.",
                     parallelReadersMessageCode,
-                    LoggingLevel.Detailed,
+                    LoggingLevel.Debug,
                     null,
                     null,
                     null,

@@ -223,7 +223,7 @@ namespace Draritix.Sql.V1
                     executionOptions,
                     $"No filter of '{queryObject}' on the select list with alias '{Alias}' is on a column it hands through unchanged, so none is offered below it.",
                     "itgenfrt024",
-                    LoggingLevel.INFO);
+                    LoggingLevel.Info);
 
                 return;
             }
@@ -233,7 +233,7 @@ namespace Draritix.Sql.V1
                 executionOptions,
                 $"Offer '{translatedQueryObject}' below the select list with alias '{Alias}' to '{ResultSetBeforeProjection.GetType().Name}', translated from '{queryObject}'.",
                 "itgenfrt023",
-                LoggingLevel.INFO);
+                LoggingLevel.Info);
 
             ResultSetBeforeProjection.ExtendMinimumFilterQueryObject(owner, executionOptions, translatedQueryObject, filterSource);
         }

@@ -666,7 +666,7 @@ partial class SelectStatementTree : QueryTree<DraritixSQL.SelectStatementContext
                   + context.GetOriginalText()
                   + "' of the select list is computed over the row of each group."
                 , "itgensse275"
-                , LoggingLevel.Detail
+                , LoggingLevel.Debug
             );
         }
 

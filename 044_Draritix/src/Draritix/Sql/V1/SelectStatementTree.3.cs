@@ -102,7 +102,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             $"Filters '{additionalFilters}' of the reader of the view stay above its select: {blocker} in it " +
             $"answers other rows when fewer reach it.",
             logTag: "itgensse047",
-            level: LoggingLevel.BasicSqlExecution);
+            level: LoggingLevel.Info);
 
         return false;
     }
@@ -403,7 +403,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             executionOptions,
             logMessage: $"Rewrote a correlated {candidate.Mode} over '{aliasedTable.Alias}' into a {(marking ? "join marking every outer row" : "join")}.",
             logTag: "itgensql809",
-            level: LoggingLevel.BasicSqlExecution,
+            level: LoggingLevel.Info,
             logTags: LoggingTags.UniversalSqlTags);
 
         return semiJoinIterator;
@@ -451,7 +451,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 executionOptions,
                 logMessage: $"The correlated {decorrelated.Candidate.Mode} over '{decorrelated.DataSource.Alias}' is evaluated per row, since its decorrelated plan could not be built: {ex.Message}",
                 logTag: "itgensql931",
-                level: LoggingLevel.BasicSqlExecution,
+                level: LoggingLevel.Info,
                 logTags: LoggingTags.UniversalSqlTags);
 
             return null;
@@ -516,7 +516,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 executionOptions,
                 logMessage: $"The correlated {decorrelated.Candidate.Mode} over '{decorrelated.DataSource.Alias}' is evaluated per row, since its decorrelated plan could not be built: {ex.Message}",
                 logTag: "itgensql931",
-                level: LoggingLevel.BasicSqlExecution,
+                level: LoggingLevel.Info,
                 logTags: LoggingTags.UniversalSqlTags);
 
             return null;
@@ -769,7 +769,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 executionOptions,
                 logMessage: $"The correlated scalar subquery over '{decorrelated.DataSource.Alias}' is evaluated per row, since its decorrelated plan could not be built: {ex.Message}",
                 logTag: "itgensql931",
-                level: LoggingLevel.BasicSqlExecution,
+                level: LoggingLevel.Info,
                 logTags: LoggingTags.UniversalSqlTags);
 
             return null;
@@ -1040,7 +1040,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             executionOptions,
             logMessage: $"Rewrote a correlated scalar subquery over '{decorrelated.DataSource.Alias}' into a join yielding one column.",
             logTag: "itgensql880",
-            level: LoggingLevel.BasicSqlExecution,
+            level: LoggingLevel.Info,
             logTags: LoggingTags.UniversalSqlTags);
 
         return scalarSubqueryIterator;

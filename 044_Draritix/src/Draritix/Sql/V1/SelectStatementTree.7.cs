@@ -124,7 +124,7 @@ internal partial class SelectStatementTree : GlobalBase<DraritixSQL.SelectStatem
 			DraritixTrace.WriteLine(owner, executionOptions,
 				$"Rewrote column alias '{originalName}' to '{baseName}'.",
 				"itgensql829",
-				LoggingLevel.DESCRIPTION,
+				LoggingLevel.Debug,
 				null,
 				originalName
 			);
@@ -169,7 +169,7 @@ internal partial class SelectStatementTree : GlobalBase<DraritixSQL.SelectStatem
 			DraritixTrace.WriteLine(owner, executionOptions,
 				$"Found label for '{baseName}'.",
 				"itgensql831",
-				LoggingLevel.DESCRIPTION,
+				LoggingLevel.Debug,
 				null,
 				baseName
 			);
@@ -180,7 +180,7 @@ internal partial class SelectStatementTree : GlobalBase<DraritixSQL.SelectStatem
 		DraritixTrace.WriteLine(owner, executionOptions,
 			$"Searched label for '{baseName}'.",
 			"itgensql830",
-			LoggingLevel.DESCRIPTION,
+			LoggingLevel.Debug,
 			null,
 			baseName
 		);

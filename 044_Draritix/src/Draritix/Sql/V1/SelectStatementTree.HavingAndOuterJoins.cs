@@ -127,7 +127,7 @@ internal partial class SelectStatementTree
                 // here.
                 var constFine = (bool?)constantValue ?? false;
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Having predicate '{conjunctText}' is constant: {constFine}.", "itgensse271", LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Having predicate '{conjunctText}' is constant: {constFine}.", "itgensse271", LoggingLevel.Info);
 
                 if (constFine)
                     // Drop the predicate, because it always evaluates to true.
@@ -269,7 +269,7 @@ internal partial class SelectStatementTree
                                      "The conjunct '" + conjunct.GetOriginalText() +
                                      "' of the having clause reads only columns grouped on and filters the rows before the grouping.",
                                      "itgensse273",
-                                     LoggingLevel.Information);
+                                     LoggingLevel.Info);
 
             ExpressionSimplificationControl.CountApplication("having");
 
@@ -618,7 +618,7 @@ internal partial class SelectStatementTree
         // The set is null when no column was found, so callers can tell "none" from an empty
         // result.
         if (neverNull != null)
-            DraritixTrace.WriteLine(owner, executionOptions, $"Read {neverNull.Count:N0} column(s) that inner joins compare as never null in the where clause and the select list.", "itgensse270", LoggingLevel.Information);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Read {neverNull.Count:N0} column(s) that inner joins compare as never null in the where clause and the select list.", "itgensse270", LoggingLevel.Info);
 
         return neverNull;
     }
@@ -700,7 +700,7 @@ internal partial class SelectStatementTree
 
                         if (possibleJoinType != joinIterator.JoinDefinition.JoinType)
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, $"Execute the {joinIterator.JoinDefinition.JoinType} join '{joinIterator.Alias}' as a {possibleJoinType} join, since the where clause removes the rows it pads with nulls.", "itgensse251", LoggingLevel.Information);
+                            DraritixTrace.WriteLine(owner, executionOptions, $"Execute the {joinIterator.JoinDefinition.JoinType} join '{joinIterator.Alias}' as a {possibleJoinType} join, since the where clause removes the rows it pads with nulls.", "itgensse251", LoggingLevel.Info);
 
                             joinIterator.ConvertJoinType(owner, executionOptions, possibleJoinType);
 

@@ -390,7 +390,7 @@ class StringSplitTableTree : DraritixSqlVisitorB<StringSplitSpecContext>, IParsi
     // With only one partition, shuffling reorders the parts within this single split.
     if (SqlEngineHost.Settings.ShuffleDataContainerFetchResults)
     {
-      DraritixTrace.WriteLine(owner, executionOptions, "Randomize order of rows fetched from Excel table '" + this.Alias + "'.", "itgensql595", LoggingLevel.Information);
+      DraritixTrace.WriteLine(owner, executionOptions, "Randomize order of rows fetched from Excel table '" + this.Alias + "'.", "itgensql595", LoggingLevel.Info);
 
       foreach (PartitionData data1 in partitionsData)
       {

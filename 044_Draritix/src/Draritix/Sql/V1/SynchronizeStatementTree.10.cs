@@ -110,7 +110,7 @@ namespace Draritix.Sql.V1
                    , executionOptions
                    , $"Change {changeNumber:N0}: insert {inputResultSet.Data.Count:N0} rows in '{rightFullQualifiedName}'."
                    , "itgensse013"
-                   , LoggingLevel.Verbose
+                   , LoggingLevel.Debug
                    , null
                    , null
                    , null

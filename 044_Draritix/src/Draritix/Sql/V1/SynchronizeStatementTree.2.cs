@@ -531,7 +531,7 @@ partial class SynchronizeStatementTree
     // A worker of the enclosing PSQL statement runs its subqueries sequentially: the synchronization is no exception.
     if (PSqlParallel.GetWorkerContext(executionOptions) is not null)
     {
-      DraritixTrace.WriteLine(owner, executionOptions, "The parallel clause of the synchronize statement is ignored: the statement itself runs on a PSQL parallel worker, so the differences are applied sequentially.", "itgensse044", LoggingLevel.WARNING);
+      DraritixTrace.WriteLine(owner, executionOptions, "The parallel clause of the synchronize statement is ignored: the statement itself runs on a PSQL parallel worker, so the differences are applied sequentially.", "itgensse044", LoggingLevel.Warning);
 
       return 1;
     }
@@ -540,7 +540,7 @@ partial class SynchronizeStatementTree
     // from the statement.
     var effectiveDegree = PSqlParallel.ResolveEffectiveDegree(owner, executionOptions, Manager, maximumDegree);
 
-    DraritixTrace.WriteLine(owner, executionOptions, $"The differences of the synchronize statement are applied using at most {effectiveDegree:N0} worker(s).", "itgensse045", LoggingLevel.INFO, null, null, null, effectiveDegree);
+    DraritixTrace.WriteLine(owner, executionOptions, $"The differences of the synchronize statement are applied using at most {effectiveDegree:N0} worker(s).", "itgensse045", LoggingLevel.Info, null, null, null, effectiveDegree);
 
     return effectiveDegree;
   }

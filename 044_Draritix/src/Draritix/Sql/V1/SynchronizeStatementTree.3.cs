@@ -442,7 +442,7 @@ internal partial class SynchronizeStatementTree
         // The structured counters mirror the text fields; datumCount3 is filled only for the
         // delete action, so rows inserted to the left are not reported there.
         DraritixTrace.WriteLine(
-            owner, executionOptions, message.ToString(), "itgensse049", LoggingLevel.Information,
+            owner, executionOptions, message.ToString(), "itgensse049", LoggingLevel.Info,
             objectName: RightFullTableName, duration: wallMs,
             protocolOperations: inserted + updated + deleted,
             indexCount1: summary.LeftRows, indexCount2: summary.RightRows,

@@ -251,7 +251,7 @@ namespace Draritix.Sql.V1
 
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"Deleted {rightDeleteRowCount:N0} rows in '{rightObjectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}' using primary key: {pkListPreview}.",
-                            $"itgensse014", LoggingLevel.Detail,
+                            $"itgensse014", LoggingLevel.Debug,
                             rowCount: rightDeleteRowCount);
 
                         budgets.AddRowsDeleteAttempted(rightDeleteRowCount);
@@ -470,7 +470,7 @@ namespace Draritix.Sql.V1
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Change {mutationStep:N0}: deleted {deletedRowCount:N0} rows in '{rightObjectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}' using identifying columns.",
-                    $"itgensse015", LoggingLevel.Detail,
+                    $"itgensse015", LoggingLevel.Debug,
                     rowCount: deletedRowCount);
             }
 

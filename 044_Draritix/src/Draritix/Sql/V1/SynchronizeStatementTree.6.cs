@@ -476,7 +476,7 @@ partial class SynchronizeStatementTree
                   , executionOptions
                   , $"Insert {inputResultSet.Data.Count:N0} rows in '{leftObjectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}'."
                   , "itgensse016"
-                  , LoggingLevel.FlowDetail
+                  , LoggingLevel.Debug
                   , null
                   , null
                   , null

@@ -431,7 +431,7 @@ namespace Draritix.Sql.V1
                                     DraritixTrace.WriteLine(owner, executionOptions,
                                         $"Change {changeNumber:N0}: updated {recordsAffected:N0} rows in '{tableName}' "
                                         + $"for identifying combination '{idStr}': {valStr}",
-                                        "itgensse008", LoggingLevel.TRACE,
+                                        "itgensse008", LoggingLevel.Debug,
                                         numberOfRowsProcessed: recordsAffected);
                                 }
 

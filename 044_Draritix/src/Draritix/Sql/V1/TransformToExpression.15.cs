@@ -468,7 +468,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                 , executionOptions
                                 , $"Determination of the requested encoding failed with: {exception}. Fall back to the encoding map."
                                 , "itgenttn411"
-                                , LoggingLevel.WARNING
+                                , LoggingLevel.Warning
                                 , null
                                 , null
                                 , null

@@ -115,7 +115,7 @@ namespace Draritix.Sql.V1
 
             if (lowCostHint.GetValueOrDefault())
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "The = (SELECT...) will be considered low_cost as enforced by the low_cost hint.", "itgenttn342", LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, "The = (SELECT...) will be considered low_cost as enforced by the low_cost hint.", "itgenttn342", LoggingLevel.Debug);
             }
 
             bool isCorrelated = IsCorrelatedWithEnclosingQuery(owner, executionOptions, sqlExecutionStep, selectStatement);
@@ -160,7 +160,7 @@ namespace Draritix.Sql.V1
 
             if (isLowCost)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Select has low cost, so retrieve the value list for use in optimizations.", "itgenttn343", LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, "Select has low cost, so retrieve the value list for use in optimizations.", "itgenttn343", LoggingLevel.Debug);
 
                 // When a scalar is wanted, the value is computed now and embedded as a constant. A
                 // null result also marks the expression as null.
@@ -243,7 +243,7 @@ namespace Draritix.Sql.V1
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Select can be costly, so retrieve the value list later.", "itgenttn344", LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, "Select can be costly, so retrieve the value list later.", "itgenttn344", LoggingLevel.Debug);
 
                 if (returnScalarWhenPossible)
                 {

@@ -413,7 +413,7 @@ namespace Draritix.Sql.V1
           executionOptions,
           $"The call of PSQL function '{function.Name}' with constant arguments is evaluated per row, since evaluating it now failed: {exception.Message}",
           "itgensql923",
-          LoggingLevel.Basic,
+          LoggingLevel.Info,
           tags: LoggingTags.ExceptionHandlingTags);
 
         return false;

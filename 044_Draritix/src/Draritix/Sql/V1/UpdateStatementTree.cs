@@ -75,7 +75,7 @@ namespace Draritix.Sql.V1
                                   // Update data from a provider with alias '~1'.
                                   $"Update data from a remote data container with alias '{DataContainerRotator.DataContainerAlias}', instantiate a provider.",
                                   "itgendid258",
-                                  LoggingLevel.Verbose);
+                                  LoggingLevel.Debug);
       }
       else
       {
@@ -83,7 +83,7 @@ namespace Draritix.Sql.V1
                                   // Update data from the default provider.
                                   "Update data from the primary data container.",
                                   "itgendid257",
-                                  LoggingLevel.Verbose);
+                                  LoggingLevel.Debug);
       }
 
       if (containerRotator.Provider == null)
@@ -345,7 +345,7 @@ namespace Draritix.Sql.V1
               owner, executionOptions,
               "No rows to update since a constant expression is used which evaluates to false.",
               "itgendid263",
-              LoggingLevel.Verbose);
+              LoggingLevel.Debug);
 
             long resultSetZero = 0;
 
@@ -389,7 +389,7 @@ namespace Draritix.Sql.V1
             owner, executionOptions,
             "Connected platform supports simple filter updating.",
             "itgendid264",
-            LoggingLevel.Verbose);
+            LoggingLevel.Debug);
 
           if (allConstantsOrFields)
           {
@@ -397,7 +397,7 @@ namespace Draritix.Sql.V1
               owner, executionOptions,
               "All update values in the SET clause are constants or fields on the same platform.",
               "itgendid268",
-              LoggingLevel.Verbose);
+              LoggingLevel.Debug);
 
             // Can we pass distribution on execution time?
             if (allSimpleAndSingleFieldEquations)
@@ -406,7 +406,7 @@ namespace Draritix.Sql.V1
                 owner, executionOptions,
                 "All where clauses are simple; execute a set-based native SQL update statement.",
                 "itgendid266",
-                LoggingLevel.Verbose);
+                LoggingLevel.Debug);
 
               if (queryObject != null)
               {
@@ -438,7 +438,7 @@ namespace Draritix.Sql.V1
           owner, executionOptions,
           "There is no where clause. Update all.",
           "itgendid262",
-          LoggingLevel.Verbose);
+          LoggingLevel.Debug);
 
         if (providerForMetadata.SupportsSimpleFilterUpdate)
         {
@@ -446,7 +446,7 @@ namespace Draritix.Sql.V1
             owner, executionOptions,
             "Connected platform supports simple filter updating.",
             "itgendid265",
-            LoggingLevel.Verbose);
+            LoggingLevel.Debug);
 
           if (allConstantsOrFields)
           {
@@ -454,7 +454,7 @@ namespace Draritix.Sql.V1
               owner, executionOptions,
               "All update values in the SET clause are constants or fields on the same platform; execute a set-based native SQL update statement.",
               "itgendid267",
-              LoggingLevel.Verbose);
+              LoggingLevel.Debug);
 
             return
               UpdateDirect(
@@ -479,7 +479,7 @@ namespace Draritix.Sql.V1
         owner, executionOptions,
         "Update statement requires one-by-one handling of rows to be updated.",
         "itgendid260",
-        LoggingLevel.Verbose);
+        LoggingLevel.Debug);
 
       return
         UpdatePrefetchRows(
@@ -1187,7 +1187,7 @@ namespace Draritix.Sql.V1
           executionOptions,
           $"Filter update on {pkField.Name} ({pkField.DatabaseDataType}) = {pkValue} ({pkValue?.GetType().Name}).",
           "itgendid259",
-          LoggingLevel.Verbose);
+          LoggingLevel.Debug);
 
         queryObject.AddFilter(
           owner, executionOptions,

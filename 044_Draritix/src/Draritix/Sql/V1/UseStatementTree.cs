@@ -223,7 +223,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                                      executionOptions,
                                      $"Result on use statement returned {rowsPartitionInfo.Count:N0} rows.",
                                      "itgendid270",
-                                     LoggingLevel.Verbose,
+                                     LoggingLevel.Debug,
                                      rows: rowsPartitionInfo.Count);
             
             foreach (ISparseArray partitionInfoRow in rowsPartitionInfo)
@@ -603,7 +603,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                                  executionOptions,
                                  $"Selected {totalPartitionCount:N0} partitions across {numberOfDataProvidersAffected:N0} data containers.",
                                  "itgendid269",
-                                 LoggingLevel.Verbose,
+                                 LoggingLevel.Debug,
                                  rows: totalPartitionCount);
 
         queryStatePerExecution

@@ -108,7 +108,7 @@ namespace Draritix.Producer.Data.Hub
                             executionOptions,
                             "Make license key from the command-line available.",
                             "itgendhb235",
-                            LoggingLevel.Verbose4);
+                            LoggingLevel.Debug);
                         LicenseHelper.LicenseKeyExternalProvided = licenseKey;
                     }
                 }
@@ -148,7 +148,7 @@ namespace Draritix.Producer.Data.Hub
                         executionOptions,
                         "Start utility initialization.",
                         "itgendhb236",
-                        LoggingLevel.Verbose4);
+                        LoggingLevel.Debug);
                     // When initialization fails, utility stays null and the whole block guarded by
                     // the null test below is skipped. The recorded error then decides the outcome
                     // through the early-error report.
@@ -233,7 +233,7 @@ namespace Draritix.Producer.Data.Hub
                             executionOptions,
                             "Console is non-interactive, but no headless user interface requested. Switching to headless mode.",
                             "itgendhb237",
-                            LoggingLevel.Verbose4);
+                            LoggingLevel.Debug);
                         headless = true;
                         headlessModeRequestedOrNecessary = true;
                         printResultsAlthoughHeadless = true;
@@ -321,7 +321,7 @@ namespace Draritix.Producer.Data.Hub
                             executionOptions,
                             $"Signalled to leave main, message ID '{exitId}'.",
                             "itgendhb238",
-                            LoggingLevel.Verbose4);
+                            LoggingLevel.Debug);
 
                         // A stop requested during parsing without an explicit code falls back to
                         // 6, the same failure default as the initial result.
@@ -362,7 +362,7 @@ namespace Draritix.Producer.Data.Hub
                             executionOptions,
                             "Base application start up.",
                             "itgenapp035",
-                            LoggingLevel.Verbose4);
+                            LoggingLevel.Debug);
                     }
                     catch (Exception e)
                     {
@@ -376,7 +376,7 @@ namespace Draritix.Producer.Data.Hub
                             executionOptions,
                             "Register handler for unhandled exceptions.",
                             "itgenapp043",
-                            LoggingLevel.Verbose4);
+                            LoggingLevel.Debug);
                     }
                     catch (Exception e)
                     {
@@ -412,7 +412,7 @@ namespace Draritix.Producer.Data.Hub
                                     executionOptions,
                                     "Update last used executable location of Data Hub to '" + currentExecutableFileName + "'.",
                                     "itgenapp075",
-                                    LoggingLevel.Verbose4);
+                                    LoggingLevel.Debug);
                                 globalUserSettings.LastUsedExecutableDataHubPath = currentExecutableFileName;
                                 globalUserSettings.Save(owner, executionOptions);
                             }
@@ -499,7 +499,7 @@ namespace Draritix.Producer.Data.Hub
                             executionOptions,
                             "Credentials container contains command-line provided credentials:",
                             "itgenapp076",
-                            LoggingLevel.Verbose4);
+                            LoggingLevel.Debug);
 
                         // Only the log-on code of each alias is traced, never a password.
                         foreach (var credentialsEntry in databaseCredentials)
@@ -512,7 +512,7 @@ namespace Draritix.Producer.Data.Hub
                                 credentialsEntry.Value.UserLogOnCode +
                                 ".",
                                 "itgendhb239",
-                                LoggingLevel.Verbose4);
+                                LoggingLevel.Debug);
                         }
                     }
                     else
@@ -522,7 +522,7 @@ namespace Draritix.Producer.Data.Hub
                             executionOptions,
                             "There are no provided log on code or password included in the credentials container. The data container definition in settings.xml must be self-sufficient.",
                             "itgendhb240",
-                            LoggingLevel.Verbose4);
+                            LoggingLevel.Debug);
                     }
 
                     #endregion
@@ -944,7 +944,7 @@ namespace Draritix.Producer.Data.Hub
                         executionOptions,
                         "Save translations and end program.",
                         "itgendhb241",
-                        LoggingLevel.Verbose4);
+                        LoggingLevel.Debug);
                 }
 
                 // A script that finished without asking to stop is treated as stopping normally,
@@ -1020,14 +1020,14 @@ namespace Draritix.Producer.Data.Hub
                     executionOptions,
                     $"Report exit code {exitCode}.",
                     "itgendhb243",
-                    exitCode == 0 ? LoggingLevel.Verbose3 : LoggingLevel.Error);
+                    exitCode == 0 ? LoggingLevel.Debug : LoggingLevel.Error);
 
                 DraritixTrace.WriteLine(
                     owner,
                     executionOptions,
                     "Report itgendhb041 message.",
                     "itgendhb244",
-                    LoggingLevel.Verbose4);
+                    LoggingLevel.Debug);
 
                 if (GenericUIHelper.UserInteraction != null)
                 {
@@ -1060,7 +1060,7 @@ namespace Draritix.Producer.Data.Hub
                     executionOptions,
                     "Report itgendhb068 message.",
                     "itgendhb245",
-                    LoggingLevel.Verbose4);
+                    LoggingLevel.Debug);
 
                 if (GenericUIHelper.UserInteraction != null)
                 {
@@ -1108,7 +1108,7 @@ namespace Draritix.Producer.Data.Hub
                                 executionOptions,
                                 "Could not state the I/O of the run in the log file: " + e.Message,
                                 "itgendhb312",
-                                LoggingLevel.Verbose4);
+                                LoggingLevel.Debug);
                         }
                     }
 
@@ -1117,7 +1117,7 @@ namespace Draritix.Producer.Data.Hub
                         executionOptions,
                         $"Register in log file as itgendhb037 that {logMessageCount:N0} messages have been logged.",
                         "itgendhb247",
-                        LoggingLevel.Verbose4,
+                        LoggingLevel.Debug,
                         null,
                         null,
                         null,
@@ -1138,7 +1138,7 @@ namespace Draritix.Producer.Data.Hub
                         executionOptions,
                         "Flush and close log file.",
                         "itgendhb248",
-                        LoggingLevel.Verbose4);
+                        LoggingLevel.Debug);
 
                     logStreamWriter.Flush();
                     logStreamWriter.Close();
@@ -1156,7 +1156,7 @@ namespace Draritix.Producer.Data.Hub
                         executionOptions,
                         "All logging messages have been handled correctly.",
                         "itgendhb249",
-                        LoggingLevel.Verbose4);
+                        LoggingLevel.Debug);
                 }
                 else
                 {
@@ -1165,7 +1165,7 @@ namespace Draritix.Producer.Data.Hub
                         executionOptions,
                         "There is no log stream writer configured, so nothing to close.",
                         "itgendhb250",
-                        LoggingLevel.Verbose4);
+                        LoggingLevel.Debug);
                 }
             }
 
@@ -1200,7 +1200,7 @@ namespace Draritix.Producer.Data.Hub
                 executionOptions,
                 $"Finish application with exit code {exitCode}.",
                 "itgendhb251",
-                exitCode == 0 ? LoggingLevel.Verbose3 : LoggingLevel.Error);
+                exitCode == 0 ? LoggingLevel.Debug : LoggingLevel.Error);
 
             return exitCode;
         }

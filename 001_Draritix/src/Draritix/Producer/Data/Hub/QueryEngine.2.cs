@@ -65,7 +65,7 @@ internal partial class QueryEngine
         executionOptions,
         $"Statement {commandLineStatements.Count:N0} of the command line registered, holding {statement.Length:N0} characters of which the text is withheld: {"***"}",
         "itgendhb300",
-        LoggingLevel.Data_Debug,
+        LoggingLevel.Debug,
         iteration: commandLineStatements.Count
       );
 
@@ -77,7 +77,7 @@ internal partial class QueryEngine
       executionOptions,
       $"Statement {commandLineStatements.Count:N0} of the command line registered: {statement.CutOutWithEllipsis(100)}",
       "itgendhb296",
-      LoggingLevel.Data_Debug,
+      LoggingLevel.Debug,
       iteration: commandLineStatements.Count
     );
   }
@@ -214,7 +214,7 @@ internal partial class QueryEngine
                           executionOptions,
                           $"Console is non-interactive, but the interactive option asks for questions. Questions are asked.",
                           "itgendhb318",
-                          LoggingLevel.Data_Debug
+                          LoggingLevel.Debug
                         );
 
                         ConsoleUtility.EnableInteraction(owner, executionOptions);
@@ -288,16 +288,16 @@ internal partial class QueryEngine
   {
     switch (e.EventType.LoggingLevel)
     {
-      case LoggingLevel.Session_InfrastructureOverview:
-      case LoggingLevel.Communication_Large:
-      case LoggingLevel.Communication_Medium:
-      case LoggingLevel.Communication_Small:
-      case LoggingLevel.Case:
-      case LoggingLevel.Application_Detailed:
-      case LoggingLevel.Application_Global:
-      case LoggingLevel.SpecialWarning:
+      case LoggingLevel.Debug:
+      case LoggingLevel.Debug:
+      case LoggingLevel.Debug:
+      case LoggingLevel.Debug:
+      case LoggingLevel.Debug:
+      case LoggingLevel.Debug:
+      case LoggingLevel.Info:
+      case LoggingLevel.Warning:
         break;
-      case LoggingLevel.Data_Debug:
+      case LoggingLevel.Debug:
       default:
         // Debug-level events and any level not listed above are dropped unless LogVerbose is set.
         // Returning true in that case does not depend on the level.
@@ -332,7 +332,7 @@ internal partial class QueryEngine
       executionOptions,
       $"Put log on code '{userLogOnCode}' in credentials container for data container alias '{dataContainerAlias}'.",
       "itgendhb261",
-      LoggingLevel.Data_Debug
+      LoggingLevel.Debug
     );
 
     credentialsContainer.GetOrAdd(owner, executionOptions, dataContainerAlias).UserLogOnCode = userLogOnCode;
@@ -355,7 +355,7 @@ internal partial class QueryEngine
       executionOptions,
       $"Put password in credentials container for data container alias '{dataContainerAlias}'. Associated log on code is '{credentials.UserLogOnCode}'.",
       "itgendhb262",
-      LoggingLevel.Data_Debug
+      LoggingLevel.Debug
     );
   }
 
@@ -386,7 +386,7 @@ internal partial class QueryEngine
       executionOptions,
       $"Put provider attribute '{name}' in credentials container for data container alias '{dataContainerAlias}'.",
       "itgendhb263",
-      LoggingLevel.Data_Debug
+      LoggingLevel.Debug
     );
   }
 
@@ -428,7 +428,7 @@ internal partial class QueryEngine
       executionOptions,
       $"The run is being stopped after a signal; no further statement is started and the run ends with exit code {exitCode:N0}.",
       "itgendhb290",
-      LoggingLevel.SpecialWarning,
+      LoggingLevel.Warning,
       par1: exitCode
     );
 

@@ -357,7 +357,7 @@ internal partial class QueryEngine
 
               if (sparseArrayPool is not null)
               {
-                WriteLine(owner, executionOptions, sparseArrayPool.DescribeEffectiveness(), "itgendhb280", LoggingLevel.Measurement, null, null, null, sparseArrayPool.NumberOfGets, dispose1: sparseArrayPool.NumberOfNews, dispose2: sparseArrayPool.NumberOfReturns, dispose3: sparseArrayPool.NumberOfReturnsRefused);
+                WriteLine(owner, executionOptions, sparseArrayPool.DescribeEffectiveness(), "itgendhb280", LoggingLevel.Debug, null, null, null, sparseArrayPool.NumberOfGets, dispose1: sparseArrayPool.NumberOfNews, dispose2: sparseArrayPool.NumberOfReturns, dispose3: sparseArrayPool.NumberOfReturnsRefused);
               }
             }
 

@@ -130,7 +130,7 @@ namespace Draritix.Producer.Data.Hub
 
                             DraritixTrace.WriteLine(owner,
                                 executionOptions,
-                                $"Set value for provider attribute '{attributeNameRaw}' on data container with alias '{dataContainerAlias}'.", "itgendhb253", Basics.LoggingLevel.Verbose);
+                                $"Set value for provider attribute '{attributeNameRaw}' on data container with alias '{dataContainerAlias}'.", "itgendhb253", Basics.LoggingLevel.Debug);
 
                             SetProviderAttribute(owner, executionOptions, credentialsContainer, dataContainerAlias, attributeNameRaw, attributeValue, "itgendhb273", "Data Hub command line.");
                         }
@@ -212,7 +212,7 @@ namespace Draritix.Producer.Data.Hub
 
                                 DraritixTrace.WriteLine(owner,
                                     executionOptions,
-                                    $"Printing of the results of a statement set to {printResultsRequested} by the results option; neither the interactive option nor the statement option decides it any more.", "itgendhb301", Basics.LoggingLevel.Verbose);
+                                    $"Printing of the results of a statement set to {printResultsRequested} by the results option; neither the interactive option nor the statement option decides it any more.", "itgendhb301", Basics.LoggingLevel.Debug);
                             }
                             else
                             {
@@ -228,7 +228,7 @@ namespace Draritix.Producer.Data.Hub
                                     case "?":
                                         DraritixTrace.WriteLine(owner,
                                             executionOptions,
-                                            "Command line argument requested help.", "itgendhb254", Basics.LoggingLevel.Verbose);
+                                            "Command line argument requested help.", "itgendhb254", Basics.LoggingLevel.Debug);
 
                                         Usage(owner, executionOptions);
 
@@ -420,7 +420,7 @@ namespace Draritix.Producer.Data.Hub
                                                 throw new Basics.DraritixSystemException(owner, executionOptions, "itgendhb045", "Logging incorrectly initialized.");
                                             }
 
-                                            DraritixTrace.WriteLine(owner, executionOptions, "Log itgendhb038 with version '" + ApplicationHelper.GetApplicationNameVersion(owner, executionOptions) + "'.", "itgendhb255", Basics.LoggingLevel.Verbose);
+                                            DraritixTrace.WriteLine(owner, executionOptions, "Log itgendhb038 with version '" + ApplicationHelper.GetApplicationNameVersion(owner, executionOptions) + "'.", "itgendhb255", Basics.LoggingLevel.Debug);
 
                                             consoleUserInteraction.OnLogMessage(new LogMessageEventArgs(owner, executionOptions,
                                                 "itgendhb038", MessageType.InformationalMessage, ApplicationHelper.GetApplicationNameVersion(owner, executionOptions)!));
@@ -592,7 +592,7 @@ namespace Draritix.Producer.Data.Hub
 
                                                 DraritixTrace.WriteLine(owner,
                                                     executionOptions,
-                                                    $"Argument '{optionNameRaw}' is specific to data container '{dataContainerAlias}'.", "itgendhb256", Basics.LoggingLevel.Verbose);
+                                                    $"Argument '{optionNameRaw}' is specific to data container '{dataContainerAlias}'.", "itgendhb256", Basics.LoggingLevel.Debug);
 
                                                 switch (attributeName)
                                                 {
@@ -721,7 +721,7 @@ namespace Draritix.Producer.Data.Hub
 
                                     DraritixTrace.WriteLine(owner,
                                         executionOptions,
-                                        $"Processed argument name '{optionNameRaw}' with security-sensitive value.", "itgendhb259", Basics.LoggingLevel.Verbose);
+                                        $"Processed argument name '{optionNameRaw}' with security-sensitive value.", "itgendhb259", Basics.LoggingLevel.Debug);
                                 }
                                 else
                                 {
@@ -729,7 +729,7 @@ namespace Draritix.Producer.Data.Hub
 
                                     DraritixTrace.WriteLine(owner,
                                         executionOptions,
-                                        $"Processed argument name '{optionNameRaw}' with value '{undecryptedValue}'.", "itgendhb260", Basics.LoggingLevel.Verbose);
+                                        $"Processed argument name '{optionNameRaw}' with value '{undecryptedValue}'.", "itgendhb260", Basics.LoggingLevel.Debug);
                                 }
                             }
                         }
@@ -759,7 +759,7 @@ namespace Draritix.Producer.Data.Hub
 
                     DraritixTrace.WriteLine(owner,
                         executionOptions,
-                        $"Headless mode inferred from the {commandLineStatements.Count:N0} statements of the command line; the interactive option was not given. The results are printed all the same, unless the results option says otherwise.", "itgendhb299", Basics.LoggingLevel.Verbose, null, null, null, commandLineStatements.Count);
+                        $"Headless mode inferred from the {commandLineStatements.Count:N0} statements of the command line; the interactive option was not given. The results are printed all the same, unless the results option says otherwise.", "itgendhb299", Basics.LoggingLevel.Debug, null, null, null, commandLineStatements.Count);
                 }
             }
         }

@@ -114,7 +114,7 @@ namespace Draritix.Producer.Data.Hub
                         if (!(Current is Utility))
                         {
                             DraritixTrace.WriteLine(
-                                owner, executionOptions, "Initialize the utility of Data Hub.", "itgenuty897", LoggingLevel.Verbose);
+                                owner, executionOptions, "Initialize the utility of Data Hub.", "itgenuty897", LoggingLevel.Debug);
 
                             SetCurrent(owner, executionOptions, new Utility(owner, executionOptions));
                             // This is set only after SetCurrent succeeds, so a failure during
@@ -240,7 +240,7 @@ namespace Draritix.Producer.Data.Hub
 
                 DraritixTrace.WriteLine(
                     owner, executionOptions,
-                  StringifyFormat.FormatSafe("Get Draritix Producer user with log on code '{0}'.", logonCode), "itgenuty899", LoggingLevel.Verbose
+                  StringifyFormat.FormatSafe("Get Draritix Producer user with log on code '{0}'.", logonCode), "itgenuty899", LoggingLevel.Debug
                     );
                 
                 // Only the code and name columns are requested, so other user properties such as
@@ -275,7 +275,7 @@ namespace Draritix.Producer.Data.Hub
 
                 DraritixTrace.WriteLine(
                     owner, executionOptions,
-                  StringifyFormat.FormatSafe("Action '{0}' took {1:N0} ms.", "Get current user", valueMeasurement), "itgenuty900", LoggingLevel.Verbose, null, null, valueMeasurement
+                  StringifyFormat.FormatSafe("Action '{0}' took {1:N0} ms.", "Get current user", valueMeasurement), "itgenuty900", LoggingLevel.Debug, null, null, valueMeasurement
                     );
             }
             else
@@ -297,7 +297,7 @@ namespace Draritix.Producer.Data.Hub
 
             DraritixTrace.WriteLine(
                 owner, executionOptions,
-              StringifyFormat.FormatSafe("Action '{0}' took {1:N0} ms.", "Get language", languageMeasurement), "itgenuty901", LoggingLevel.Verbose, null, null, languageMeasurement
+              StringifyFormat.FormatSafe("Action '{0}' took {1:N0} ms.", "Get language", languageMeasurement), "itgenuty901", LoggingLevel.Debug, null, null, languageMeasurement
                 );
 
             DateTime privilegeStart = DateTime.UtcNow;
@@ -313,7 +313,7 @@ namespace Draritix.Producer.Data.Hub
 
             DraritixTrace.WriteLine(
                 owner, executionOptions,
-              StringifyFormat.FormatSafe("Action '{0}' took {1:N0} ms.", "Getting user privileges", privilegeValueMeasurement), "itgenuty902", LoggingLevel.Verbose, null, null, privilegeValueMeasurement
+              StringifyFormat.FormatSafe("Action '{0}' took {1:N0} ms.", "Getting user privileges", privilegeValueMeasurement), "itgenuty902", LoggingLevel.Debug, null, null, privilegeValueMeasurement
                 );
         }
 

@@ -283,7 +283,7 @@ public partial class AccountViewProvider
                     executionOptions,
                     $"Pre-condition check on {tableName}.{fieldName}.",
                     TranslationKeyFenladex.FenladexAve039,
-                    LoggingLevel.BusinessDebug
+                    LoggingLevel.Debug
                 );
             }
 
@@ -343,7 +343,7 @@ public partial class AccountViewProvider
                     executionOptions,
                     $"Add field #{fieldAddCount:N0} ({catalogName}.{schemaName}.{tableName}.{fieldName}).",
                     TranslationKeyFenladex.FenladexAve040,
-                    LoggingLevel.BusinessDebug,
+                    LoggingLevel.Debug,
                     diagnosticCounter:fieldAddCount
                 );
             }
@@ -375,7 +375,7 @@ public partial class AccountViewProvider
                     executionOptions,
                     $"Get database data type on {tableName}.{fieldName}.",
                     TranslationKeyFenladex.FenladexAve041,
-                    LoggingLevel.BusinessDebug
+                    LoggingLevel.Debug
                 );
             }
 
@@ -418,7 +418,7 @@ public partial class AccountViewProvider
                     executionOptions,
                     $"Add to fields list: {tableName}.{fieldName}.",
                     TranslationKeyFenladex.FenladexAve042,
-                    LoggingLevel.BusinessDebug
+                    LoggingLevel.Debug
                 );
             }
 

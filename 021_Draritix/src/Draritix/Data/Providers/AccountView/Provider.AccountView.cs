@@ -86,7 +86,7 @@ namespace Draritix.Data.Providers.AccountView
                         , executionOptions
                         , $"Retrieve data of '{tableName}' for partition '{partitionCode}'."
                         , "itgenave005"
-                        , LoggingLevel.Synchronization
+                        , LoggingLevel.Debug
                         , partition: partitionCode
                     );
 
@@ -108,7 +108,7 @@ namespace Draritix.Data.Providers.AccountView
                         , executionOptions
                         , $"Retrieve data of '{tableName}', not bound to a specific partition."
                         , "itgenave006"
-                        , LoggingLevel.Synchronization
+                        , LoggingLevel.Debug
                         , partition: partitionCode
                     );
 
@@ -727,7 +727,7 @@ namespace Draritix.Data.Providers.AccountView
                         , executionOptions
                         , $"Query the table '{requestedObjectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}' in {foxproProviderValues.Length:N0} AccountView partitions."
                         , "itgenave007"
-                        , LoggingLevel.Synchronization
+                        , LoggingLevel.Debug
                         , rows: foxproProviderValues.Length
                     );
 

@@ -338,7 +338,7 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
                 null
             );
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Rate limit of ActiveCampaign taken from the answer: {hourlyRateLimit:N0} requests per {1000:N0} ms.", "itgenacn076", LoggingLevel.Verbose, null, null, null, null, null, Name);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Rate limit of ActiveCampaign taken from the answer: {hourlyRateLimit:N0} requests per {1000:N0} ms.", "itgenacn076", LoggingLevel.Debug, null, null, null, null, null, Name);
         }
     }
 

@@ -296,7 +296,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
                       , executionOptions
                       , $"Insert OData data with at most {maximumParallelism:N0} partition workers and {activeSettings:N0} active native call requests."
                       , "itgenacn055"
-                      , loggingLevel: LoggingLevel.Preview
+                      , loggingLevel: LoggingLevel.Debug
                     );
 
                     state.successfulCount = 0;

@@ -176,7 +176,7 @@ public partial class AutoTaskProvider : SwaggerHttpProvider, IFileManagementProv
                            executionOptions,
                            $"Rewrote IN with {entryCount:N0} {simpleFilter.Field.DotnetDataTypeChecked}-elements into between '{boundMinValue}' and '{boundMaxValue}' for server-side filtering.",
                            "itgenatr037",
-                           LoggingLevel.WARNING,
+                           LoggingLevel.Warning,
                            number: entryCount);
                      }
                      else {
@@ -185,7 +185,7 @@ public partial class AutoTaskProvider : SwaggerHttpProvider, IFileManagementProv
                            executionOptions,
                            $"IN with {entryCount:N0} {simpleFilter.Field.DotnetDataTypeChecked}-elements is too large for server-side filtering on Autotask.",
                            "itgenatr038",
-                           LoggingLevel.WARNING,
+                           LoggingLevel.Warning,
                            number: entryCount);
                      }
                   }

@@ -83,7 +83,7 @@ public partial class AutoTaskProvider
         executionOptions,
         "Get partitions uncached not possible since provider not open.",
     ActionCode + "028",
-    LoggingLevel.Trace);
+    LoggingLevel.Debug);
 
       result = null;
       resultStatus = ActionResultStatus.Failure;

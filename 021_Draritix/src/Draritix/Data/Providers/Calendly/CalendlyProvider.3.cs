@@ -575,11 +575,11 @@ public partial class CalendlyProvider
                 // Two message codes keep traces with and without a partition apart.
                 if (string.IsNullOrEmpty(partitionCode))
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved page {pagesRetrieved:N0} in {ms:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}' of '{objectDefinition?.CallSafeName}'.", "itgencly007", LoggingLevel.Verbose, null, null, ms, pagesRetrieved);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved page {pagesRetrieved:N0} in {ms:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}' of '{objectDefinition?.CallSafeName}'.", "itgencly007", LoggingLevel.Debug, null, null, ms, pagesRetrieved);
                 }
                 else
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved page {pagesRetrieved:N0} of partition '{partitionCode}' in {ms:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}' of '{objectDefinition?.CallSafeName}'.", "itgencly008", LoggingLevel.Verbose, null, null, ms, pagesRetrieved);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved page {pagesRetrieved:N0} of partition '{partitionCode}' in {ms:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}' of '{objectDefinition?.CallSafeName}'.", "itgencly008", LoggingLevel.Debug, null, null, ms, pagesRetrieved);
                 }
 
                 #endregion
@@ -609,7 +609,7 @@ public partial class CalendlyProvider
                         namedArrayPool)
                     : (false, null);
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Total number of retrieved rows is {rowsRetrieved:N0} in partition '{partitionCode}' of '{objectDefinition?.CallSafeName}', total bytes {executionStatistics?.RetrievedBytes:N0}.", "itgencly009", LoggingLevel.Verbose, null, null, null, rowsRetrieved);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Total number of retrieved rows is {rowsRetrieved:N0} in partition '{partitionCode}' of '{objectDefinition?.CallSafeName}', total bytes {executionStatistics?.RetrievedBytes:N0}.", "itgencly009", LoggingLevel.Debug, null, null, null, rowsRetrieved);
 
                 return (hasMoreData, resultPartitionCode);
             }
@@ -694,11 +694,11 @@ public partial class CalendlyProvider
             // Only whether a secret is present is traced, never its value.
             if (string.IsNullOrEmpty(clientSecret))
             {
-               DraritixTrace.WriteLine(owner, executionOptions, "No overridden client secret.", "itgencly017", LoggingLevel.Verbose);
+               DraritixTrace.WriteLine(owner, executionOptions, "No overridden client secret.", "itgencly017", LoggingLevel.Debug);
             }
             else
             {
-               DraritixTrace.WriteLine(owner, executionOptions, "Non-empty client secret set.", "itgencly018", LoggingLevel.Verbose);
+               DraritixTrace.WriteLine(owner, executionOptions, "Non-empty client secret set.", "itgencly018", LoggingLevel.Debug);
             }
 
             var result = new OAuthAuthEndpoint
@@ -708,7 +708,7 @@ public partial class CalendlyProvider
 
             if (string.IsNullOrEmpty(result.ClientId))
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"No client ID specified in connection attributes for data container alias '{DataContainerAlias}'.", "itgencly019", LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, $"No client ID specified in connection attributes for data container alias '{DataContainerAlias}'.", "itgencly019", LoggingLevel.Debug);
             }
 
             result.ClientSecret = clientSecret;
@@ -717,7 +717,7 @@ public partial class CalendlyProvider
 
             if (string.IsNullOrEmpty(result.RedirectUrl))
             {
-               DraritixTrace.WriteLine(owner, executionOptions, "No redirect URL specified in connection attributes.", "itgencly020", LoggingLevel.Verbose);
+               DraritixTrace.WriteLine(owner, executionOptions, "No redirect URL specified in connection attributes.", "itgencly020", LoggingLevel.Debug);
             }
 
             // An empty client secret selects the implicit-grant alternative flow. A non-empty one

@@ -331,7 +331,7 @@ public partial class CrispProvider : ODataProvider
           null,
           null,
           null,
-          LoggingLevel.Verbose);
+          LoggingLevel.Debug);
 
         return result;
       }

@@ -321,7 +321,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         resourceBuilder.Append("'");
 
                         logMessageCode  = "itgendch809";
-                        logMessageLevel = LoggingLevel.Trace;
+                        logMessageLevel = LoggingLevel.Debug;
                     }
                     else if (defaultPartition == BackingCatalogName)
                     {
@@ -330,7 +330,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         resourceBuilder.Append("'");
 
                         logMessageCode  = "itgendch810";
-                        logMessageLevel = LoggingLevel.Trace;
+                        logMessageLevel = LoggingLevel.Debug;
                     }
                     else
                     {
@@ -359,7 +359,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         owner, executionOptions,
                         fullNameToLog,
                         "itgendch862",
-                        LoggingLevel.Trace);
+                        LoggingLevel.Debug);
 
                     EventContext eventContext =
                         new()

@@ -21,7 +21,7 @@ namespace Draritix.Data.Providers.DataCache
                 executionOptions
                 , $"Parallel refresh #{parallelLoopIndex:N0}: partition '{fullQualifiedName}' in data container '{dataContainerId}'."
                 , "itgendch903"
-                , Basics.LoggingLevel.Debug0Minimal
+                , Basics.LoggingLevel.Debug
                 , parallelLoopIndex
                 );
 
@@ -100,7 +100,7 @@ namespace Draritix.Data.Providers.DataCache
                             executionOptions,
                             problemMessage,
                             "itgendch906",
-                            Basics.LoggingLevel.Warning2Problem
+                            Basics.LoggingLevel.Error
                         );
 
                         succeeded = false;
@@ -116,7 +116,7 @@ namespace Draritix.Data.Providers.DataCache
                             executionOptions,
                             problemMessage,
                             "itgendch907",
-                            Basics.LoggingLevel.Debug0Minimal
+                            Basics.LoggingLevel.Debug
                         );
 
                         succeeded = false;
@@ -137,7 +137,7 @@ namespace Draritix.Data.Providers.DataCache
                                 executionOptions,
                                 problemMessage,
                                 "itgendch908",
-                                Basics.LoggingLevel.Warning2Problem
+                                Basics.LoggingLevel.Error
                             );
 
                             succeeded = false;
@@ -152,7 +152,7 @@ namespace Draritix.Data.Providers.DataCache
                                 executionOptions,
                                 problemMessage,
                                 "itgendch909",
-                                Basics.LoggingLevel.Warning2Problem
+                                Basics.LoggingLevel.Error
                             );
 
                             succeeded = false;
@@ -178,7 +178,7 @@ namespace Draritix.Data.Providers.DataCache
                                     executionOptions,
                                     problemMessage,
                                     "itgendch910",
-                                    Basics.LoggingLevel.Warning2Problem
+                                    Basics.LoggingLevel.Error
                                 );
 
                                 destinationMetadata = null;
@@ -234,7 +234,7 @@ namespace Draritix.Data.Providers.DataCache
                             executionOptions,
                             problemMessage,
                             "itgendch911",
-                            Basics.LoggingLevel.Warning2Problem
+                            Basics.LoggingLevel.Error
                         );
                     }
                     else
@@ -252,7 +252,7 @@ namespace Draritix.Data.Providers.DataCache
                                     executionOptions,
                                     problemMessage,
                                     "itgendch912",
-                                    Basics.LoggingLevel.Debug0Minimal
+                                    Basics.LoggingLevel.Debug
                                 );
 
                                 continue;
@@ -270,7 +270,7 @@ namespace Draritix.Data.Providers.DataCache
                                     executionOptions,
                                     problemMessage,
                                     "itgendch913",
-                                    Basics.LoggingLevel.Warning2Problem
+                                    Basics.LoggingLevel.Error
                                 );
 
                                 continue;
@@ -289,7 +289,7 @@ namespace Draritix.Data.Providers.DataCache
                                 executionOptions,
                                 problemMessage,
                                 "itgendch914",
-                                Basics.LoggingLevel.Warning2Problem
+                                Basics.LoggingLevel.Error
                             );
                         }
                         else
@@ -365,7 +365,7 @@ namespace Draritix.Data.Providers.DataCache
                                     executionOptions,
                                     $"Aggregating exception during table refresh of table partition on '{fullQualifiedName}' on data container ID '{DataContainerId}' and partition '{partitionNameInTable}': {ex}.",
                                     "itgendch917",
-                                    Basics.LoggingLevel.Error1Serious
+                                    Basics.LoggingLevel.Error
                                 );
 
                                 Manager.HandleUnexpectedException(owner, executionOptions, Basics.ExtensionMethods.GetUid(ex), ex, owner: this);

@@ -166,7 +166,7 @@ namespace Draritix.Data.Providers.DataCache
           executionOptions,
           $"Mark incoming messages as handled for table {fullQualifiedName} on partition {partitionCode} and webhook topic {webhookTopic} with an ID less or equal to {maxIncomingMessageId:N0}.",
           "itgendch942",
-          LoggingLevel.InformationHigh
+          LoggingLevel.Warning
         );
 
         (ActionResultStatus, long) update_result;
@@ -191,7 +191,7 @@ namespace Draritix.Data.Providers.DataCache
           executionOptions,
           $"Marked {update_result.Item2:N0} unhandled incoming messages for table '{fullQualifiedName}', webhook topic '{webhookTopic}', partition '{partitionCode}' as handled.",
           "itgendch943",
-          LoggingLevel.InformationHigh,
+          LoggingLevel.Warning,
           null,
           null,
           null,
@@ -244,7 +244,7 @@ namespace Draritix.Data.Providers.DataCache
                 .AddSeconds(-SecondsRetentionForwardedIncomingMessagesDefaulted)
                 .Floor(TimeSpan.FromDays(1));
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Delete handled incoming messages older than {metadata_forwarded_incoming_messages_can_be_deleted_before} (retention period is {SecondsRetentionForwardedIncomingMessagesDefaulted} seconds).", "itgendch944", LoggingLevel.InformationHigh);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Delete handled incoming messages older than {metadata_forwarded_incoming_messages_can_be_deleted_before} (retention period is {SecondsRetentionForwardedIncomingMessagesDefaulted} seconds).", "itgendch944", LoggingLevel.Warning);
 
             var queryObject = new QueryObject();
             queryObject.AddFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "forwarded_flag", "char"), CompareOperator.Equal, 'Y');
@@ -319,24 +319,24 @@ namespace Draritix.Data.Providers.DataCache
                 executionOptions,
                 $"Deleted {status.Item2} handled incoming messages for table '{dataContainerIdentification}', webhook topic '{webhookTopic}', partition '{partitionName}'.",
                 "itgendch945",
-                LoggingLevel.InformationHigh
+                LoggingLevel.Warning
               );
 
               if (!status.Item1.IsSuccessState())
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Purge of old incoming messages finished since not successful.", "itgendch946", LoggingLevel.InformationLow);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Purge of old incoming messages finished since not successful.", "itgendch946", LoggingLevel.Info);
 
                 passing = true;
               }
               else if (status.Item2 < _MAXIMUM_SINGLE_RUN_DELETION_ROWS)
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Purge of old incoming messags finished since last batch contained less rows than expected, indicating no more rows left to purge.", "itgendch947", LoggingLevel.InformationHigh);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Purge of old incoming messags finished since last batch contained less rows than expected, indicating no more rows left to purge.", "itgendch947", LoggingLevel.Warning);
 
                 passing = true;
               }
               else if (pass_start_time > endTime)
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Purge of old incoming messages finished before completion, since the maximum allowed end time {endTime} has been exceeded.", "itgendch948", LoggingLevel.InformationLow);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Purge of old incoming messages finished before completion, since the maximum allowed end time {endTime} has been exceeded.", "itgendch948", LoggingLevel.Info);
                 passing = true;
               }
               else
@@ -354,7 +354,7 @@ namespace Draritix.Data.Providers.DataCache
               executionOptions,
               $"Deleted {deleted_total:N0} handled incoming messages older than {metadata_forwarded_incoming_messages_can_be_deleted_before} (UTC) in {(DateTime.UtcNow - startTime).TotalMilliseconds:N0} ms.",
               "itgendch949",
-              LoggingLevel.InformationHigh,
+              LoggingLevel.Warning,
               null,
               null,
               null,
@@ -366,7 +366,7 @@ namespace Draritix.Data.Providers.DataCache
             // again on the next call.
             agiz = DateTime.UtcNow.AddSeconds(3600);
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Next delete of old handled incoming messages is planned to occur after {agiz}.", "itgendch950", LoggingLevel.InformationHigh);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Next delete of old handled incoming messages is planned to occur after {agiz}.", "itgendch950", LoggingLevel.Warning);
 
             RegisterEventLog(
               owner,
@@ -382,14 +382,14 @@ namespace Draritix.Data.Providers.DataCache
           }
           else
           {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Delete of old handled incoming messages was executed by another thread.", "itgendch951", LoggingLevel.InformationHigh);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Delete of old handled incoming messages was executed by another thread.", "itgendch951", LoggingLevel.Warning);
 
           }
         }
       }
       else
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Delete of old handled incoming messages skipped; will not be executed till after {agiz}.", "itgendch952", LoggingLevel.InformationHigh);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Delete of old handled incoming messages skipped; will not be executed till after {agiz}.", "itgendch952", LoggingLevel.Warning);
       }
 
       // Returns 0 when the purge was skipped or was already done by another thread.

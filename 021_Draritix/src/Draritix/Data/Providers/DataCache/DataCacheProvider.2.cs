@@ -43,7 +43,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             executionOptions,
             $"Data container map has {dataContainerById.Count:N0} elements.",
             "itgendch839",
-            LoggingLevel.Verbose,
+            LoggingLevel.Debug,
             numberOfRecords: dataContainerById.Count);
 
         // Load partitions.
@@ -90,7 +90,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             executionOptions,
             $"Partition map has {repartitionById.Count:N0} elements.",
             "itgendch840",
-            LoggingLevel.Verbose,
+            LoggingLevel.Debug,
             numberOfRecords: repartitionById.Count);
 
         // Load tables.
@@ -105,7 +105,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             executionOptions,
             $"Table map has {tableById.Count:N0} elements.",
             "itgendch841",
-            LoggingLevel.Verbose,
+            LoggingLevel.Debug,
             numberOfRecords: tableById.Count);
 
         // Load table partitions.
@@ -126,7 +126,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             executionOptions,
             $"Table partitions map has {tablePartitionByTableIdAndPartitionId.Count:N0} master elements.",
             "itgendch842",
-            LoggingLevel.Verbose,
+            LoggingLevel.Debug,
             numberOfRecords: tablePartitionByTableIdAndPartitionId.Count);
 
         // Load table partition versions.

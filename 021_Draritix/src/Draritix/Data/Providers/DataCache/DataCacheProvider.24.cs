@@ -24,7 +24,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
         EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Change table '{fullTableName}' partition '{partitionName}' seeding approach to {seedingApproach}. Agreement code is '{agreementCode}'.", "itgendci008", LoggingLevel.DEBUG);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Change table '{fullTableName}' partition '{partitionName}' seeding approach to {seedingApproach}. Agreement code is '{agreementCode}'.", "itgendci008", LoggingLevel.Debug);
 
         IDataProvider dataProvider;
 
@@ -190,7 +190,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         // Unknown enum values throw here, before any webhook or repository change.
         char newUpdateStrategy = FormatUpdateStrategyCode(owner, executionOptions, sqlExecutionStep, seedingApproach);
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Update strategy changes from '{tablePartition.SeedingApproach}' to '{newUpdateStrategy}'.", "itgendci009", LoggingLevel.DEBUG);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Update strategy changes from '{tablePartition.SeedingApproach}' to '{newUpdateStrategy}'.", "itgendci009", LoggingLevel.Debug);
 
         // Both sides are one-letter codes, 'T', 'C' or 'S'. When they match, nothing is written,
         // no activation date is refreshed and the counter is not increased.
@@ -377,7 +377,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 executionOptions,
                 $"Seeding approach did not change for table partition '{tablePartition.Label}' on table '{fullTableName}'.",
                 "itgendci010",
-                LoggingLevel.DEBUG);
+                LoggingLevel.Debug);
         }
 
         // This runs for every non-trickle approach, changed or not, so asking again for copy or

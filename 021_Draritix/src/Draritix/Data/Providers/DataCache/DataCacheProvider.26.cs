@@ -65,7 +65,7 @@ namespace Draritix.Data.Providers.DataCache
       AnsiSqlProviderBase provider
       )
     {
-      DraritixTrace.WriteLine(pGlobalState, pOptions, "Get version from database.", "itgendci029", LoggingLevel.Important);
+      DraritixTrace.WriteLine(pGlobalState, pOptions, "Get version from database.", "itgendci029", LoggingLevel.Warning);
 
       ObjectDefinition objectDefinition = GetObjectDefinitionBuilder(pGlobalState, pOptions, sqlExecutionStep, provider).GetObjectDefinition(pGlobalState, pOptions, true);
 
@@ -100,7 +100,7 @@ namespace Draritix.Data.Providers.DataCache
         // A null version value in the row is treated as 0.
         numberDataModelVersionInstalled = DataUtility.ConvertToInt32(pGlobalState, pOptions, row[result.Item2.Fields.GetPositionByColumnNameSafe(pGlobalState, pOptions, "data_model_version")]) ?? 0;
 
-        DraritixTrace.WriteLine(pGlobalState, pOptions, $"Data Replicator repository data model version {numberDataModelVersionInstalled:N0} is currently installed.", "itgendci030", LoggingLevel.Important);
+        DraritixTrace.WriteLine(pGlobalState, pOptions, $"Data Replicator repository data model version {numberDataModelVersionInstalled:N0} is currently installed.", "itgendci030", LoggingLevel.Warning);
       }
       else if (result.Item2.Data.Count > 1)
       {
@@ -110,7 +110,7 @@ namespace Draritix.Data.Providers.DataCache
       {
         numberDataModelVersionInstalled = 0;
 
-        DraritixTrace.WriteLine(pGlobalState, pOptions, $"Data Replicator repository is currently NOT installed.", "itgendci031", LoggingLevel.Important);
+        DraritixTrace.WriteLine(pGlobalState, pOptions, $"Data Replicator repository is currently NOT installed.", "itgendci031", LoggingLevel.Warning);
       }
 
       DataModelVersionInstalled = numberDataModelVersionInstalled;
@@ -187,7 +187,7 @@ namespace Draritix.Data.Providers.DataCache
            ? (DateTime.UtcNow - pDcEventLog.DateStartedUtc.Value).TotalMilliseconds
            : (Double?)null;
 
-      DraritixTrace.WriteLine(pGlobalState, pOptions, $"Register Data Cache event: {pDcEventLog}", pDcEventLog.CategoryCode, LoggingLevel.Important, performanceMilliSeconds: diffMilliseconds, labelFreeField1: pDcEventLog.FreeField1, labelFreeField2: pDcEventLog.FreeField2, labelFreeField3: pDcEventLog.FreeField3, labelFreeField4: pDcEventLog.FreeField4, labelFreeField5: pDcEventLog.FreeField5);
+      DraritixTrace.WriteLine(pGlobalState, pOptions, $"Register Data Cache event: {pDcEventLog}", pDcEventLog.CategoryCode, LoggingLevel.Warning, performanceMilliSeconds: diffMilliseconds, labelFreeField1: pDcEventLog.FreeField1, labelFreeField2: pDcEventLog.FreeField2, labelFreeField3: pDcEventLog.FreeField3, labelFreeField4: pDcEventLog.FreeField4, labelFreeField5: pDcEventLog.FreeField5);
 
       // FlushEvents swaps the queue reference under the same lock. Without it, an event could be
       // enqueued into a queue that has already been handed over for writing and would never be
@@ -252,7 +252,7 @@ namespace Draritix.Data.Providers.DataCache
         {
           var provider = RequireBackingProvider(pGlobalState, pOptions, sqlExecutionStep);
 
-          DraritixTrace.WriteLine(pGlobalState, pOptions, $"Remove event log entries registered more than {EventLogDaysToKeep:N0} days ago.", "itgendci034", LoggingLevel.Important);
+          DraritixTrace.WriteLine(pGlobalState, pOptions, $"Remove event log entries registered more than {EventLogDaysToKeep:N0} days ago.", "itgendci034", LoggingLevel.Warning);
 
           // Taken after the lock is acquired, so the start time of the events logged below covers
           // only the delete.

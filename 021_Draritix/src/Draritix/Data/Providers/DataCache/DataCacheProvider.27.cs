@@ -15,7 +15,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     {
       // The count is read once for this trace. Other threads can still enqueue, so it can differ
       // from the number of rows the loop later builds.
-      Draritix.Basics.DraritixTrace.WriteLine( owner, executionOptions, $"Register {eventLogs.Count:N0} events.", "itgendci035", Draritix.Basics.LoggingLevel.INFORMATION, default( System.Nullable< System.DateTime>), default( string ), default( System.Nullable< double>), eventLogs.Count, default( string[ ] ), default( string ), default( string ), default( string ), default( string ), default( string ), default( object ), default( object ), default( object ), default( object ), default( object ), default( object ), default( object ), default( object ), default( object ), default( object ), default( string ), default( string ), default( string ), default( System.Net.IPAddress ), default( string ), default( bool ), default( System.Nullable< double>), default( System.Nullable< System.Guid>) );
+      Draritix.Basics.DraritixTrace.WriteLine( owner, executionOptions, $"Register {eventLogs.Count:N0} events.", "itgendci035", Draritix.Basics.LoggingLevel.Info, default( System.Nullable< System.DateTime>), default( string ), default( System.Nullable< double>), eventLogs.Count, default( string[ ] ), default( string ), default( string ), default( string ), default( string ), default( string ), default( object ), default( object ), default( object ), default( object ), default( object ), default( object ), default( object ), default( object ), default( object ), default( object ), default( string ), default( string ), default( string ), default( System.Net.IPAddress ), default( string ), default( bool ), default( System.Nullable< double>), default( System.Nullable< System.Guid>) );
       // One timestamp for the whole batch. Every row gets the same created and changed time, and
       // the fallback row also uses it as date_started.
       System.DateTime utcNow = System.DateTime.UtcNow;
@@ -285,7 +285,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         // it is cut.
         if( txt is { Length: > 240 } )
         {
-          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log text '{txt}'.", "itgendci036", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log text '{txt}'.", "itgendci036", LoggingLevel.Warning);
 
           // Txt is passed through TruncateWithEllipsis(240) again when the row is built, so both
           // calls see the same limit.
@@ -296,7 +296,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if( category_code is { Length: > 240 } )
         {
-          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log category code '{category_code}'.", "itgendci037", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log category code '{category_code}'.", "itgendci037", LoggingLevel.Warning);
 
           category_code = category_code.CutOutWithEllipsis(240);
         }
@@ -305,7 +305,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if( free_field_1 is { Length: > 240 } )
         {
-          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log free field 1 '{free_field_1}'.", "itgendci038", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log free field 1 '{free_field_1}'.", "itgendci038", LoggingLevel.Warning);
 
           free_field_1 = free_field_1.CutOutWithEllipsis(240);
         }
@@ -314,7 +314,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if( free_field_2 is { Length: > 240 } )
         {
-          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log free field 2 '{free_field_2}'.", "itgendci039", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log free field 2 '{free_field_2}'.", "itgendci039", LoggingLevel.Warning);
 
           free_field_2 = free_field_2.CutOutWithEllipsis(240);
         }
@@ -323,7 +323,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if( free_field_3 is { Length: > 240 } )
         {
-          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log free field 3 '{free_field_3}'.", "itgendci040", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log free field 3 '{free_field_3}'.", "itgendci040", LoggingLevel.Warning);
 
           free_field_3 = free_field_3.CutOutWithEllipsis(240);
         }
@@ -332,7 +332,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if( free_field_4 is { Length: > 240 } )
         {
-          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log free field 4 '{free_field_4}'.", "itgendci041", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log free field 4 '{free_field_4}'.", "itgendci041", LoggingLevel.Warning);
 
           free_field_4 = free_field_4.CutOutWithEllipsis(240);
         }
@@ -341,7 +341,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if( free_field_5 is { Length: > 240 } )
         {
-          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log free field 5 '{free_field_5}'.", "itgendci042", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log free field 5 '{free_field_5}'.", "itgendci042", LoggingLevel.Warning);
 
           free_field_5 = free_field_5.CutOutWithEllipsis(240);
         }
@@ -350,7 +350,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if( dcr_label is { Length: > 240 } )
         {
-          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log dcr label '{dcr_label}'.", "itgendci043", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log dcr label '{dcr_label}'.", "itgendci043", LoggingLevel.Warning);
 
           dcr_label = dcr_label.CutOutWithEllipsis(240);
         }
@@ -361,7 +361,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if( tbe_label is { Length: > 240 } )
         {
-          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log tbe label '{tbe_label}'.", "itgendci044", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log tbe label '{tbe_label}'.", "itgendci044", LoggingLevel.Warning);
 
           tbe_label = tbe_label.CutOutWithEllipsis(240);
         }
@@ -372,7 +372,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if( tpn_label is { Length: > 240 } )
         {
-          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log tpn label '{tpn_label}'.", "itgendci045", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log tpn label '{tpn_label}'.", "itgendci045", LoggingLevel.Warning);
 
           tpn_label = tpn_label.CutOutWithEllipsis(240);
         }
@@ -383,7 +383,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if( tpt_label is { Length: > 240 } )
         {
-          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log tpt label '{tpt_label}'.", "itgendci046", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log tpt label '{tpt_label}'.", "itgendci046", LoggingLevel.Warning);
 
           tpt_label = tpt_label.CutOutWithEllipsis(240);
         }
@@ -392,7 +392,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if( ptn_label is { Length: > 240 } )
         {
-          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log ptn label '{ptn_label}'.", "itgendci047", LoggingLevel.WARNING);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Truncating event log ptn label '{ptn_label}'.", "itgendci047", LoggingLevel.Warning);
 
           ptn_label = ptn_label.CutOutWithEllipsis(240);
         }
@@ -742,7 +742,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         catch( System.Exception e2 )
         {
           // Swallowed on purpose so the rethrow below still reports the bulk insert failure.
-          DraritixTrace.WriteLine( owner, executionOptions, $"Single row insert of failure message event failed too. Exception: {e2}", "itgendci048", LoggingLevel.ERROR);
+          DraritixTrace.WriteLine( owner, executionOptions, $"Single row insert of failure message event failed too. Exception: {e2}", "itgendci048", LoggingLevel.Error);
         }
 
         // A bare rethrow keeps the original stack trace of e. The method leaves here, so neither

@@ -150,7 +150,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
               string tableCode = GenerateUniqueRandomText(owner, executionOptions, sqlExecutionStep, existingTableCodes, 100);
 
-              DraritixTrace.WriteLine(owner, executionOptions, $"Register data container ID '{sourceDataContainerId}' with table code '{tableCode}'.", "itgendci077", LoggingLevel.Information);
+              DraritixTrace.WriteLine(owner, executionOptions, $"Register data container ID '{sourceDataContainerId}' with table code '{tableCode}'.", "itgendci077", LoggingLevel.Info);
 
               ParameterList parameters = new ParameterList();
 
@@ -415,7 +415,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             string partitionTableCode = GenerateUniqueRandomText(owner, executionOptions, sqlExecutionStep, existingTableCodes, 100);
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Register partition '{partitionName}' for data container ID '{dataContainerId}' with table code '{partitionTableCode}'.", "itgendci224", LoggingLevel.Information);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Register partition '{partitionName}' for data container ID '{dataContainerId}' with table code '{partitionTableCode}'.", "itgendci224", LoggingLevel.Info);
 
             ParameterList parameters = new ParameterList();
 

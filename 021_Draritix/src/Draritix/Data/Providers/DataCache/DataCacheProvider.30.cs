@@ -112,7 +112,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         , executionOptions
         , description
         , "itgendci082"
-        , LoggingLevel.HELP
+        , LoggingLevel.Debug
         );
 
       StringBuilder columnNamesCsv = new StringBuilder(128);
@@ -383,7 +383,7 @@ and    ( ( active_flag
             , executionOptions
             , $"Switched active flag for all versions of table ID {table.Id:N0} and partition ID {partition.Id} on {numberOfRowsLong:N0} rows."
             , "itgendci083"
-            , LoggingLevel.HELP
+            , LoggingLevel.Debug
             , numberOfRows: numberOfRowsLong
             );
 
@@ -398,7 +398,7 @@ and    ( ( active_flag
               , executionOptions
               , $"Note that switch involved more than the regular number of 2 rows for table ID {table.Id:N0} and partition ID {partition.Id}. When repeatedly over time reported, this can indicate a bug."
               , "itgendci084"
-              , LoggingLevel.SIMPLE_WARNING
+              , LoggingLevel.Warning
               );
             }
             else if (numberOfRowsLong == 0)
@@ -408,7 +408,7 @@ and    ( ( active_flag
               , executionOptions
               , $"Note that switch involved no rows instead of the regular number of 2 rows for table ID {table.Id:N0} and partition ID {partition.Id}. When repeatedly over time reported, this can indicate a bug."
               , "itgendci085"
-              , LoggingLevel.SIMPLE_WARNING
+              , LoggingLevel.Warning
               );
             }
 
@@ -446,7 +446,7 @@ and    ( ( active_flag
                         , executionOptions
                         , $@"Warning, table partition version {tablePartitionVersionInActivateVersion.Version:N0} is active but has unexpected state '{tablePartitionVersionInActivateVersion.State}' instead of 'R'. Inactivate."
                         , "itgendci086"
-                        , LoggingLevel.SIMPLE_WARNING
+                        , LoggingLevel.Warning
                         );
 
                       SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-inactivate-not-ready", 1L);
@@ -464,7 +464,7 @@ and    ( ( active_flag
                       , executionOptions
                       , $"Obsolete ready table partition version {tablePartitionVersionInActivateVersion.Version:N0}."
                       , "itgendci087"
-                      , LoggingLevel.HELP
+                      , LoggingLevel.Debug
                       );
 
                     tablePartitionVersionInActivateVersion.State = 'O';
@@ -560,7 +560,7 @@ and    ( ( active_flag
             , executionOptions
             , $@"There are no other active table partition versions to make inactive."
             , "itgendci088"
-            , LoggingLevel.HELP
+            , LoggingLevel.Debug
             );
         }
         else if (tablePartitionVersionsToMakeInactive.Length == 1)
@@ -570,7 +570,7 @@ and    ( ( active_flag
             , executionOptions
             , $@"Inactivate one other active table partition version."
             , "itgendci089"
-            , LoggingLevel.HELP
+            , LoggingLevel.Debug
             );
         }
         else if (tablePartitionVersionsToMakeInactive.Length > 1)
@@ -580,7 +580,7 @@ and    ( ( active_flag
             , executionOptions
             , $@"*** WARNING, more than 1 active table partitions should not occur. This will be fixed automatically."
             , "itgendci090"
-            , LoggingLevel.WARNING
+            , LoggingLevel.Warning
             );
         }
 
@@ -602,7 +602,7 @@ and    ( ( active_flag
           }
           catch (Exception ex)
           {
-            ((IBasicProviderManager)Manager).HandleUnexpectedException(owner, executionOptions, ex.GetUid(), ex, false, null, false, null, LoggingLevel.ERROR, null, null, null, this);
+            ((IBasicProviderManager)Manager).HandleUnexpectedException(owner, executionOptions, ex.GetUid(), ex, false, null, false, null, LoggingLevel.Error, null, null, null, this);
             exceptions.Add(ex);
           }
         }

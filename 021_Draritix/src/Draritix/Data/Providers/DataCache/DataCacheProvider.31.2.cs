@@ -508,7 +508,7 @@ public partial class DataCacheProvider
                 Guid uid = ise.GetUid();
 
                 DraritixTrace.WriteLine(owner, executionOptions, msg, "itgendci107");
-                ((IBasicProviderManager)Manager).HandleUnexpectedException(owner, executionOptions, uid, ise, logOnly: false, msgPostfix: null, wait: false, waitConsoleMessage: null, loggingLevel: LoggingLevel.Critical, timing: null, objectDefinition: null, queryObject: null, originatingProvider: this);
+                ((IBasicProviderManager)Manager).HandleUnexpectedException(owner, executionOptions, uid, ise, logOnly: false, msgPostfix: null, wait: false, waitConsoleMessage: null, loggingLevel: LoggingLevel.Failure, timing: null, objectDefinition: null, queryObject: null, originatingProvider: this);
               }
             }
           }

@@ -60,7 +60,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       // cacheable.
       if (!forceUse && !objectDefinition.ClientSideCacheable && SkipNonClientSideCacheable)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Can not use {ProviderName} for '{fullQualifiedName}'; not client-side cacheable.", "itgendci093", LoggingLevel.Information);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Can not use {ProviderName} for '{fullQualifiedName}'; not client-side cacheable.", "itgendci093", LoggingLevel.Info);
         return partitions;
       }
 
@@ -70,17 +70,17 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       {
         if (forceUse)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, "Open backing database since use of cache is enforced.", "itgendci094", LoggingLevel.Information);
+          DraritixTrace.WriteLine(owner, executionOptions, "Open backing database since use of cache is enforced.", "itgendci094", LoggingLevel.Info);
           EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
         }
         else if (HasCacheConnectionString)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, "Open backing database since cache connection string is set.", "itgendci095", LoggingLevel.Information);
+          DraritixTrace.WriteLine(owner, executionOptions, "Open backing database since cache connection string is set.", "itgendci095", LoggingLevel.Info);
           EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
         }
         else
         {
-          DraritixTrace.WriteLine(owner, executionOptions, "There is no backing database configured and use is not enforced. Skip use of cache.", "itgendci468", LoggingLevel.Information);
+          DraritixTrace.WriteLine(owner, executionOptions, "There is no backing database configured and use is not enforced. Skip use of cache.", "itgendci468", LoggingLevel.Info);
           return partitions;
         }
       }
@@ -89,13 +89,13 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       // skippedParameterizedCount.
       if (parameters is not null && parameters.HasNonDefaultValues())
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Data Cache can not be used since the table '{fullQualifiedName}' has parameter(s) with non-default values.", "itgendci096", LoggingLevel.Information);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Data Cache can not be used since the table '{fullQualifiedName}' has parameter(s) with non-default values.", "itgendci096", LoggingLevel.Info);
         skippedParameterizedCount++;
 
         return partitions;
       }
 
-      DraritixTrace.WriteLine(owner, executionOptions, $"Use Data Cache to maintain table version facts for '{fullQualifiedName}'.", "itgendci097", LoggingLevel.Information);
+      DraritixTrace.WriteLine(owner, executionOptions, $"Use Data Cache to maintain table version facts for '{fullQualifiedName}'.", "itgendci097", LoggingLevel.Info);
 
       if (dataSourceProvider is null)
       {
@@ -116,26 +116,26 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         if (tablePartition is not null)
         {
           long purgedFailedCount = PurgeTablePartition(owner, executionOptions, sqlExecutionStep, tablePartition, null, false, 300);
-          DraritixTrace.WriteLine(owner, executionOptions, $"Purged {purgedFailedCount:N0} failed table partition versions of all partitions on data container ID '{dataContainerId}' table '{fullQualifiedName}' (maximum runtime {300:N0} seconds).", "itgendci098", LoggingLevel.Information, recordsAffected: purgedFailedCount);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Purged {purgedFailedCount:N0} failed table partition versions of all partitions on data container ID '{dataContainerId}' table '{fullQualifiedName}' (maximum runtime {300:N0} seconds).", "itgendci098", LoggingLevel.Info, recordsAffected: purgedFailedCount);
         }
 
         // The first version is dropped with no runtime cap, so each maintenance run removes at
         // least one, however slow the database is.
         DcTablePartitionVersion[] firstVersion = [purgeableVersions.First()];
         long purgedCount = DropTablePartitionVersions(owner, executionOptions, sqlExecutionStep, firstVersion, null, "maintain", null);
-        DraritixTrace.WriteLine(owner, executionOptions, $"Purged {purgedCount:N0} table partition versions of all partitions on data container ID '{dataContainerId}' table '{fullQualifiedName}', irrespective of runtime.", "itgendci099", LoggingLevel.Information, recordsAffected: purgedCount);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Purged {purgedCount:N0} table partition versions of all partitions on data container ID '{dataContainerId}' table '{fullQualifiedName}', irrespective of runtime.", "itgendci099", LoggingLevel.Info, recordsAffected: purgedCount);
 
         // The full array is passed here, first version included, and the drop is capped at 300
         // seconds.
         if (purgeableVersions.Length > 1)
         {
           long purgedLimitedCount = DropTablePartitionVersions(owner, executionOptions, sqlExecutionStep, purgeableVersions, null, "maintain2", 300);
-          DraritixTrace.WriteLine(owner, executionOptions, $"Purged {purgedLimitedCount:N0} table partition versions of all partitions on data container ID '{dataContainerId}' table '{fullQualifiedName}', limited to a database runtime of {300:N0} seconds.", "itgendci100", LoggingLevel.Information, recordsAffected: purgedLimitedCount);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Purged {purgedLimitedCount:N0} table partition versions of all partitions on data container ID '{dataContainerId}' table '{fullQualifiedName}', limited to a database runtime of {300:N0} seconds.", "itgendci100", LoggingLevel.Info, recordsAffected: purgedLimitedCount);
         }
       }
       else
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"There are no purgeable table partition versions of all partitions on data container ID '{dataContainerId}' table '{fullQualifiedName}'.", "itgendci101", LoggingLevel.Information);
+        DraritixTrace.WriteLine(owner, executionOptions, $"There are no purgeable table partition versions of all partitions on data container ID '{dataContainerId}' table '{fullQualifiedName}'.", "itgendci101", LoggingLevel.Info);
       }
 
       maintenanceRunCount++;

@@ -31,7 +31,7 @@ public partial class
                                  executionOptions,
                                  $"Purge table partition versions that became obsolete between {lastPurgeDateUtc} and {droppableDateBeforeUtc}.", // Do not localize.
                                  "itgendci271",
-                                 LoggingLevel.Diagnose);
+                                 LoggingLevel.Debug);
 
             var droppedCount = 0;
             var tableCount = 0;
@@ -176,7 +176,7 @@ public partial class
                                                      executionOptions,
                                                      $"Reduced number of table partition versions to drop from {versions.Length:N0} to {reducedCount:N0}.",
                                                      "itgendci102",
-                                                     LoggingLevel.Diagnose,
+                                                     LoggingLevel.Debug,
                                                      null,
                                                      null,
                                                      null,
@@ -190,7 +190,7 @@ public partial class
                                                      executionOptions,
                                                      $"No need to reduce number {versions.Length:N0} of table partition versions to {maximumDropCount.Value:N0}.",
                                                      "itgendci103",
-                                                     LoggingLevel.Diagnose,
+                                                     LoggingLevel.Debug,
                                                      null,
                                                      null,
                                                      null,
@@ -215,7 +215,7 @@ public partial class
                                              executionOptions,
                                              $"Delete facts from {versions.Length:N0} obsoleted and purgeable table partition versions for facts table '{table.FactsTableName}' of '{table.FullQualifiedName}'.", // Do not localize.
                                              "itgendci104", // Do not localize.
-                                             LoggingLevel.Diagnose,
+                                             LoggingLevel.Debug,
                                              null,
                                              null,
                                              null,
@@ -244,7 +244,7 @@ public partial class
                                                  executionOptions,
                                                  $"Delete facts of '{obsoleteVersion.Label}' of table '{table.Label}'. Facts table name '{factsTableName}'.", // Do not localize.
                                                  "itgendci105",
-                                                 LoggingLevel.Diagnose);
+                                                 LoggingLevel.Debug);
 
                         try
                         {
@@ -304,7 +304,7 @@ public partial class
                                                               null,
                                                               false,
                                                               null,
-                                                              LoggingLevel.None,
+                                                              LoggingLevel.Failure,
                                                               null,
                                                               null,
                                                               null,
@@ -318,7 +318,7 @@ public partial class
                                  executionOptions,
                                  $"Purging table partition versions that became obsolete between {lastPurgeDateUtc} and {droppableDateBeforeUtc} dropped {droppedCount:N0} table partition versions on {tableCount:N0} tables.", // Do not localize.
                                  "itgendci270",
-                                 LoggingLevel.Diagnose);
+                                 LoggingLevel.Debug);
 
             // The date only moves forward after every container has been walked. An exception
             // outside the per-version catch, such as one from the Validate calls, leaves

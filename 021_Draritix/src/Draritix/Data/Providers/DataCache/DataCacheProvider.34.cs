@@ -143,7 +143,7 @@ namespace Draritix.Data.Providers.DataCache
                                         executionOptions,
                                         $"There is yet no existing table partition for data container '{sourceDataContainerId}', table {fullQualifiedNameInProvider} and partition '{partitionCode}'.",
                                         "itgendci110",
-                                        LoggingLevel.Verbose
+                                        LoggingLevel.Debug
                                     );
 
                                     // Insert one version from the kick-off.
@@ -301,7 +301,7 @@ namespace Draritix.Data.Providers.DataCache
                     executionOptions,
                     $"A Ready and active version {versionToTry:N0} is available.",
                     "itgendci111",
-                    LoggingLevel.Verbose
+                    LoggingLevel.Debug
                 );
             }
             else
@@ -429,7 +429,7 @@ namespace Draritix.Data.Providers.DataCache
                         executionOptions,
                         $"There is no active table partition version, change update strategy from '{updateStrategy}' to 'Copy'.",
                         "itgendci113",
-                        LoggingLevel.Verbose
+                        LoggingLevel.Debug
                     );
 
                     // The changed strategy is only used in the trace below; the full fetch further
@@ -576,7 +576,7 @@ namespace Draritix.Data.Providers.DataCache
                     executionOptions,
                     $"Update strategy is other: '{updateStrategy}': {fullQualifiedTableName} for table partition ID {tablePartitionId:N0}.",
                     "itgendci114",
-                    LoggingLevel.Verbose
+                    LoggingLevel.Debug
                 );
 
                 // A full copy consumes no webhook messages, so nothing gets marked as handled

@@ -172,7 +172,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                 executionOptions,
                 reason,
                 "itgendci116",
-                LoggingLevel.Detailed
+                LoggingLevel.Debug
               ); 
 
               SetTablePartitionVersionState(owner, executionOptions, sqlExecutionStep, "itgendch211", reason, tablePartitionVersion, 'P', maxAgeDataMs);
@@ -192,7 +192,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                   executionOptions,
                   reason,
                   "itgendci117",
-                  LoggingLevel.Detailed
+                  LoggingLevel.Debug
                 ); 
 
                 SetTablePartitionVersionState(owner, executionOptions, sqlExecutionStep, "itgendch212", reason, tablePartitionVersion, 'P', maxAgeDataMs);
@@ -780,7 +780,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                       executionOptions,
                       $"The overall view for table '{table.FullQualifiedName}' could not be created: no view name defined.",
                       "itgendci123",
-                      LoggingLevel.Detailed);
+                      LoggingLevel.Debug);
                   }
               }
             else
@@ -1184,7 +1184,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                   executionOptions,
                                   $"Failed to load the replacement data from an ODS query. This might be caused by missing columns in the output. We might need to obsolete this table in that case. Exception: {exception1}",
                                   "itgendci133",
-                                  LoggingLevel.Basic);
+                                  LoggingLevel.Info);
 
                                 // On a failed insert the facts table is compared with the expected
                                 // columns to choose between obsoleting the version and failing
@@ -1208,7 +1208,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                       executionOptions,
                                       "Fields missing in backing database: " + missingFieldNames,
                                       "itgendci134",
-                                      LoggingLevel.Detailed
+                                      LoggingLevel.Debug
                                     );
 
                                     RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch140", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch140_user_message_par3"), tablePartitionVersion.Label, missingFieldNames, exception1), table.DcrId, table.Id, tablePartitionVersion.Id, tablePartition1.Id, tablePartition1.Partition.Id, null, null, null, null, null, null, null, null, tablePartitionVersion.Label, null, null), false);
@@ -1229,7 +1229,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                           executionOptions,
                                           "Fields superfluous in backing database: " + extraFieldNames,
                                           "itgendci234",
-                                          LoggingLevel.Basic
+                                          LoggingLevel.Info
                                         );
                                       }
 
@@ -1381,7 +1381,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                       executionOptions,
                       $"Ignoring exception when reverting state on '{tablePartitionVersion.Label}' to Initializing: {exception1}",
                       "itgendci138",
-                      LoggingLevel.Detailed);
+                      LoggingLevel.Debug);
                   }
               }
 
@@ -1675,7 +1675,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                   executionOptions,
                   $"Failed to get the replacement data from an ODS query since retrieval of the data failed. This might be caused by missing columns in the output. We might need to obsolete this table. Exception: {exception}",
                   "itgendci145",
-                  LoggingLevel.Detailed
+                  LoggingLevel.Debug
                 );
 
                 var backingDatabaseFieldNames = GetFieldsInTable(owner, executionOptions, sqlExecutionStep, table.FactsTableName, false);
@@ -1724,7 +1724,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                           executionOptions,
                           $"Missing fields: {missingFieldNames}",
                           "itgendci147",
-                          LoggingLevel.Detailed
+                          LoggingLevel.Debug
                         );
 
                         RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendci451", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch140_user_message_par3"), tablePartitionVersion.Label, missingFieldNames, exception), table.DcrId, table.Id, tablePartitionVersion.Id, tablePartition1.Id, tablePartition1.Partition.Id, null, null, null, null, null, null, null, null, tablePartitionVersion.Label, null, null), false);
@@ -1738,7 +1738,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                           executionOptions,
                           $"Facts table '{table.FactsTableName}' is not missing fields. Maybe field definitions have changed.",
                           "itgendci148",
-                          LoggingLevel.Detailed
+                          LoggingLevel.Debug
                         );
                       }
                   }

@@ -38,7 +38,7 @@ public partial class DataCacheProvider
       , relatedInformation:
           "itgendci169"
       , loggingLevel:
-          LoggingLevel.Information
+          LoggingLevel.Info
       , productionDuration:
           10000L
       );
@@ -65,7 +65,7 @@ public partial class DataCacheProvider
         , relatedInformation:
             "itgendci170"
         , loggingLevel:
-            LoggingLevel.Information
+            LoggingLevel.Info
         );
       }
       else
@@ -77,7 +77,7 @@ public partial class DataCacheProvider
         , relatedInformation:
             "itgendci171"
         , loggingLevel:
-            LoggingLevel.Information
+            LoggingLevel.Info
         , productionDuration:
             arrayedRows.Length
         );
@@ -398,7 +398,7 @@ public partial class DataCacheProvider
         , relatedInformation:
             "itgendci173"
         , loggingLevel:
-            LoggingLevel.Information
+            LoggingLevel.Info
         );
 
         outcomeMessage =
@@ -431,7 +431,7 @@ public partial class DataCacheProvider
     , relatedInformation:
         "itgendci174"
     , loggingLevel:
-        LoggingLevel.Information
+        LoggingLevel.Info
     );
   }
 }

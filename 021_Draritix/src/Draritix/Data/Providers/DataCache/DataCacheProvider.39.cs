@@ -30,7 +30,7 @@ namespace Draritix.Data.Providers.DataCache
             if (tablePartitionVersions.Length == 0)
             {
                 // An empty input is traced and returns 0 without using the backing provider.
-                DraritixTrace.WriteLine(owner, executionOptions, $"There are no table partition versions to drop (context '{context}').", "itgendci228", LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, $"There are no table partition versions to drop (context '{context}').", "itgendci228", LoggingLevel.Debug);
                 return 0;
             }
 
@@ -38,11 +38,11 @@ namespace Draritix.Data.Providers.DataCache
             List<DcTablePartitionVersion> list = new List<DcTablePartitionVersion>();
             if (!droppableBeforeUtc.HasValue)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Drop {tablePartitionVersions.Length:N0} table partition versions irrespective of droppable date with context '{context}'.", "itgendci175", LoggingLevel.Verbose, null, null, null, tablePartitionVersions.Length);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Drop {tablePartitionVersions.Length:N0} table partition versions irrespective of droppable date with context '{context}'.", "itgendci175", LoggingLevel.Debug, null, null, null, tablePartitionVersions.Length);
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Drop {tablePartitionVersions.Length:N0} table partition versions when droppable date is before {droppableBeforeUtc} (UTC) with context '{context}'.", "itgendci176", LoggingLevel.Verbose, null, null, null, tablePartitionVersions.Length);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Drop {tablePartitionVersions.Length:N0} table partition versions when droppable date is before {droppableBeforeUtc} (UTC) with context '{context}'.", "itgendci176", LoggingLevel.Debug, null, null, null, tablePartitionVersions.Length);
             }
 
             int num = 0;
@@ -72,13 +72,13 @@ namespace Draritix.Data.Providers.DataCache
                     }
                     else
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Skip remove data from facts table '{table.FactsTableName}' since the MD5 hash is empty, indicating the table was never created or already deleted. Context is '{context}'.", "itgendci177", LoggingLevel.Verbose);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Skip remove data from facts table '{table.FactsTableName}' since the MD5 hash is empty, indicating the table was never created or already deleted. Context is '{context}'.", "itgendci177", LoggingLevel.Debug);
                         num++;
                     }
                 }
                 else
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"A droppable date before '{droppableBeforeUtc}' (UTC) does not raise the need to drop the table partition version '{dcTablePartitionVersion.Label}' in context '{context}'.", "itgendci178", LoggingLevel.Verbose);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"A droppable date before '{droppableBeforeUtc}' (UTC) does not raise the need to drop the table partition version '{dcTablePartitionVersion.Label}' in context '{context}'.", "itgendci178", LoggingLevel.Debug);
                 }
             }
 
@@ -91,12 +91,12 @@ namespace Draritix.Data.Providers.DataCache
 
             if (list.Count > 0)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"{list.Count:N0} table partition versions match the filter for dropping in context '{context}'.", "itgendci179", LoggingLevel.Verbose, null, null, null, list.Count);
+                DraritixTrace.WriteLine(owner, executionOptions, $"{list.Count:N0} table partition versions match the filter for dropping in context '{context}'.", "itgendci179", LoggingLevel.Debug, null, null, null, list.Count);
                 int num2 = ComputeDeleteThreadCount(owner, executionOptions, sqlExecutionStep2);
                 // Versions sharing a group key are deleted together by one worker. The trace
                 // reports the number of groups as the number of facts tables.
                 IGrouping<string, DcTablePartitionVersion>[] array2 = list.GroupBy(DelegateCache.KeySelectors.SelectGroupKey).ToArray();
-                DraritixTrace.WriteLine(owner, executionOptions, $"Remove facts in parallel across {num2:N0} connections for {array2.Length} facts tables in context '{context}'.", "itgendci180", LoggingLevel.Verbose, null, null, null, num2);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Remove facts in parallel across {num2:N0} connections for {array2.Length} facts tables in context '{context}'.", "itgendci180", LoggingLevel.Debug, null, null, null, num2);
                 DropRequestState dropRequestState = new DropRequestState();
                 dropRequestState.owner = owner;
                 dropRequestState.executionOptions = executionOptions;
@@ -119,7 +119,7 @@ namespace Draritix.Data.Providers.DataCache
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "No table partition versions match the filter for dropping in context '" + context + "'. All work is done.", "itgendci181", LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(owner, executionOptions, "No table partition versions match the filter for dropping in context '" + context + "'. All work is done.", "itgendci181", LoggingLevel.Debug);
             }
 
             // Only versions handed to the delete are counted. Postponed, skipped and
@@ -152,7 +152,7 @@ namespace Draritix.Data.Providers.DataCache
                 int num3 = LimitThreadsToPool(num, num2);
                 if (num3 != num)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Connection pooling is enabled with {num2:N0} database connections and massive delete would run across {num:N0} threads. Large scale deletes might consume all pooled connections and leave no space for internal processing. Reserve some connections to avoid starving due to lack of pooled connections. Delete runs across {num3:N0} threads.", "itgendci182", LoggingLevel.Verbose);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Connection pooling is enabled with {num2:N0} database connections and massive delete would run across {num:N0} threads. Large scale deletes might consume all pooled connections and leave no space for internal processing. Reserve some connections to avoid starving due to lack of pooled connections. Delete runs across {num3:N0} threads.", "itgendci182", LoggingLevel.Debug);
                     num = num3;
                 }
             }
@@ -204,7 +204,7 @@ namespace Draritix.Data.Providers.DataCache
             // Versions are marked dropped in chunks of at most this many, using one UPDATE per
             // chunk. A failing chunk throws before later chunks run.
             int num = dropStateBatchSize;
-            DraritixTrace.WriteLine(owner, executionOptions, $"Set table partition version state to dropped in batches of at most {num:N0} table partition versions.", "itgendci183", LoggingLevel.Verbose, null, null, null, num);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Set table partition version state to dropped in batches of at most {num:N0} table partition versions.", "itgendci183", LoggingLevel.Debug, null, null, null, num);
             int num2 = 0;
             IEnumerable<DcTablePartitionVersion>[] array2 = array.GroupPer(owner, executionOptions, num).ToArray();
             foreach (IEnumerable<DcTablePartitionVersion> enumerable in array2)

@@ -308,7 +308,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       messageBuilder.Append(defaultPartition);
       messageBuilder.Append("'");
       messageCode = "itgendch811";
-      loggingLevel = LoggingLevel.Information;
+      loggingLevel = LoggingLevel.Info;
     }
   }
 

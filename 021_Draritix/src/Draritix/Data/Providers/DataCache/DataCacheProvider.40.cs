@@ -74,13 +74,13 @@ namespace Draritix.Data.Providers.DataCache {
                     owner, executionOptions,
                     $"Delete facts for the table partition version '{tablePartitionVersion.Label}'. Context: {context}.",
                     "itgendci184",
-                    LoggingLevel.DebugPlus);
+                    LoggingLevel.Debug);
             } else {
                 DraritixTrace.WriteLine(
                     owner, executionOptions,
                     $"Delete facts for {queueTablePartitionVersions.Count:N0} table partition versions in batches of initially {batchSize:N0} and at most {batchSizeMax:N0} table partition versions. Context: {context}.",
                     "itgendci469",
-                    LoggingLevel.DebugPlus,
+                    LoggingLevel.Debug,
                     logFileLine: queueTablePartitionVersions.Count);
             }
 
@@ -129,11 +129,11 @@ namespace Draritix.Data.Providers.DataCache {
                     // The new size applies from the next batch on.
                     batchSize = newBatchSize;
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Increased batch size to {batchSize:N0} table partition versions. Context: {context}.", $"itgendci185", LoggingLevel.DebugPlus, logFileLine: batchSize);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Increased batch size to {batchSize:N0} table partition versions. Context: {context}.", $"itgendci185", LoggingLevel.Debug, logFileLine: batchSize);
                 } else if (newBatchSize < batchSize) {
                     batchSize = newBatchSize;
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Reduced batch size to {batchSize:N0} table partition versions. Context: {context}.", $"itgendci186", LoggingLevel.DebugPlus, logFileLine: batchSize);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Reduced batch size to {batchSize:N0} table partition versions. Context: {context}.", $"itgendci186", LoggingLevel.Debug, logFileLine: batchSize);
                 }
 
                 // Ok, now the maximum duration checks. Keep in mind the maxRuntimeDatabaseSec as well.

@@ -85,7 +85,7 @@ namespace Draritix.Data.Providers.DataCache
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Use explicitly configured value of {maxRowsBatchRow:N0} as batch delete size.",
                         "itgendci188",
-                        LoggingLevel.All,
+                        LoggingLevel.Debug,
                         null,
                         null,
                         null,
@@ -103,7 +103,7 @@ namespace Draritix.Data.Providers.DataCache
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Use connector-specific value of {maxRowsBatchRow:N0} as batch delete size.",
                         "itgendci189",
-                        LoggingLevel.All,
+                        LoggingLevel.Debug,
                         null,
                         null,
                         null,
@@ -117,7 +117,7 @@ namespace Draritix.Data.Providers.DataCache
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Use default value of {maxRowsBatchRow:N0} as batch delete size.",
                         "itgendci190",
-                        LoggingLevel.All,
+                        LoggingLevel.Debug,
                         null,
                         null,
                         null,
@@ -156,7 +156,7 @@ namespace Draritix.Data.Providers.DataCache
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Restrict number of fact rows deleted per iteration from {maxRowsBatchRow:N0} to {maxRowsSize:N0} since each row is on average {rowsSizeCharLastAvg:N0} characters and the total delete volume per page is configured not exceed {maxCharsPerBatchedDelete:N0} characters.",
                         "itgendci191",
-                        LoggingLevel.All);
+                        LoggingLevel.Debug);
 
                     maxRowsBatch = maxRowsSize;
                     /* Take the lowest value */
@@ -458,7 +458,7 @@ namespace Draritix.Data.Providers.DataCache
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"Delete of {rowsAffectedTotal:N0} rows in facts table for {tablePartitionVersionGroup.Count:N0} table partition versions with IDs {tablePartitionVersionIdsWithDashes} in {numberOfBatches:N0} batches. Took {durationTotalMs:N0} ms ({durationDeleteMs:N0} ms delete, {durationLockMs:N0} ms name lock).",
                             "itgendci192",
-                            LoggingLevel.All,
+                            LoggingLevel.Debug,
                             null,
                             null,
                             durationTotalMs);
@@ -468,7 +468,7 @@ namespace Draritix.Data.Providers.DataCache
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"No rows in facts table needed to be deleted for {tablePartitionVersionGroup.Count:N0} table partition versions with IDs {tablePartitionVersionIdsWithDashes:N0}. Took {durationTotalMs:N0} ms ({durationDeleteMs:N0} ms delete, {durationLockMs:N0} ms name lock).",
                             "itgendci193",
-                            LoggingLevel.All,
+                            LoggingLevel.Debug,
                             null,
                             null,
                             durationTotalMs);

@@ -81,7 +81,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 	/// </summary>
 	private void EnsureDataModelV10(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, AnsiSqlProviderBase backingDatabaseProvider, bool databaseIsEmpty, string nonStandardizedPartitionCode)
 	{
-		DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V10 is installed.", "itgendci279", LoggingLevel.DEBUG);
+		DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V10 is installed.", "itgendci279", LoggingLevel.Debug);
 
 		// There are twelve actions. On an empty database, 16 lets all of them start at once;
 		// otherwise at most four run together.
@@ -276,7 +276,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 	/// </summary>
 	private void EnsureDataModelV11(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, AnsiSqlProviderBase backingDatabaseProvider, bool databaseIsEmpty, string nonStandardizedPartitionCode)
 	{
-		DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V11 is installed.", "itgendci280", LoggingLevel.DEBUG);
+		DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V11 is installed.", "itgendci280", LoggingLevel.Debug);
 
 		int parallelism = databaseIsEmpty
 			? 16

@@ -73,7 +73,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         IProviderManager manager, AnsiSqlProviderBase backingDatabaseProvider,
         bool databaseIsEmpty, string nonStandardizedPartitionCode)
     {
-        DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V18 is installed.", "itgendci287", LoggingLevel.Verbose);
+        DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V18 is installed.", "itgendci287", LoggingLevel.Debug);
 
         // This caps how many of the eleven table creations below run at once. With an empty
         // database all eleven may run together (16 > 11); otherwise at most four run at a time and
@@ -96,7 +96,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     private void ActualUpgradeV18(GlobalState owner, ExecutionOptions executionOptions, AnsiSqlProviderBase backingDatabaseProvider, int parallelismDataModel,
         string nonStandardizedPartitionCode, SqlExecutionStep sqlExecutionStep)
     {
-        DraritixTrace.WriteLine(owner, executionOptions, "Run actual upgrade.", "itgendci288", LoggingLevel.Verbose);
+        DraritixTrace.WriteLine(owner, executionOptions, "Run actual upgrade.", "itgendci288", LoggingLevel.Debug);
 
         // Parallel.Invoke returns only after every action has finished. The run order is not
         // fixed, so no table creation here may rely on another one. If any action throws, the
@@ -276,7 +276,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     private void AfterUpgradeV18(GlobalState owner, ExecutionOptions executionOptions, AnsiSqlProviderBase backingDatabaseProvider, 
         string nonStandardizedPartitionCode, SqlExecutionStep sqlExecutionStep)
     {
-        DraritixTrace.WriteLine(owner, executionOptions, "Run after upgrade. Typically remove data elements superfluous after upgrade.", "itgendci289", LoggingLevel.Verbose);
+        DraritixTrace.WriteLine(owner, executionOptions, "Run after upgrade. Typically remove data elements superfluous after upgrade.", "itgendci289", LoggingLevel.Debug);
         
         List<RepositoryAction> afterUpgadeSteps;
 

@@ -13,7 +13,7 @@ public partial class DataCacheProvider
   /// </summary>
   private void ActualUpgradeV25(GlobalState owner, ExecutionOptions executionOptions, AnsiSqlProviderBase backingDatabaseProvider, int parallelismDataModel, string nonStandardizedPartitionCode, SqlExecutionStep sqlExecutionStep)
   {
-    DraritixTrace.WriteLine(owner, executionOptions, "Run actual upgrade.", "itgendci317", LoggingLevel.Verbose);
+    DraritixTrace.WriteLine(owner, executionOptions, "Run actual upgrade.", "itgendci317", LoggingLevel.Debug);
 
     // Each of the twelve bookkeeping tables is ensured in its own task, with at most
     // parallelismDataModel tasks running at once. No task may rely on another table in this list
@@ -108,7 +108,7 @@ public partial class DataCacheProvider
   , SqlExecutionStep sqlExecutionStep
   )
   {
-    DraritixTrace.WriteLine(owner, executionOptions, "Run after upgrade. Typically remove data elements superfluous after upgrade.", "itgendci318", LoggingLevel.Verbose);
+    DraritixTrace.WriteLine(owner, executionOptions, "Run after upgrade. Typically remove data elements superfluous after upgrade.", "itgendci318", LoggingLevel.Debug);
 
     // The list is picked by exact, case-sensitive provider name. Every list is empty for now, yet
     // an unknown provider still throws here, so only these five platforms get through the upgrade.
@@ -142,7 +142,7 @@ public partial class DataCacheProvider
   /// </summary>
   private void BeforeUpgradeV25(GlobalState owner, ExecutionOptions executionOptions, AnsiSqlProviderBase backingDatabaseProvider, string nonStandardizedPartitionCode, SqlExecutionStep sqlExecutionStep)
   {
-    DraritixTrace.WriteLine(owner, executionOptions, "Run before upgrade. Typically enable changes by removing derived views and indexes. Also corrects data types from definitions used in previous releases where possible.", "itgendci319", LoggingLevel.Verbose);
+    DraritixTrace.WriteLine(owner, executionOptions, "Run before upgrade. Typically enable changes by removing derived views and indexes. Also corrects data types from definitions used in previous releases where possible.", "itgendci319", LoggingLevel.Debug);
 
     // This is the same provider gate as in the after step. An unsupported platform fails here,
     // before any table is touched.
@@ -339,7 +339,7 @@ public partial class DataCacheProvider
   , string nonStandardizedPartitionCode
   )
   {
-    DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V26 is installed.", "itgendci320", LoggingLevel.Verbose);
+    DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V26 is installed.", "itgendci320", LoggingLevel.Debug);
 
     // An empty database gets 16 tasks at once, so all twelve tables in ActualUpgradeV26 can be
     // handled together. A database that already exists gets at most 4 at a time, so the twelve
@@ -359,7 +359,7 @@ public partial class DataCacheProvider
 
   private void ActualUpgradeV26(GlobalState owner, ExecutionOptions executionOptions, AnsiSqlProviderBase backingDatabaseProvider, int parallelismDataModel, string nonStandardizedPartitionCode, SqlExecutionStep sqlExecutionStep)
   {
-    DraritixTrace.WriteLine(owner, executionOptions, "Run actual upgrade.", "itgendci321", LoggingLevel.Verbose);
+    DraritixTrace.WriteLine(owner, executionOptions, "Run actual upgrade.", "itgendci321", LoggingLevel.Debug);
 
     // Parallel.Invoke waits for all twelve tasks. If any of them throws, the failures are gathered
     // into one AggregateException once the rest finish, and AfterUpgradeV26 then never runs. The
@@ -453,7 +453,7 @@ public partial class DataCacheProvider
   , SqlExecutionStep sqlExecutionStep
   )
   {
-    DraritixTrace.WriteLine(owner, executionOptions, "Run after upgrade. Typically remove data elements superfluous after upgrade.", "itgendci322", LoggingLevel.Verbose);
+    DraritixTrace.WriteLine(owner, executionOptions, "Run after upgrade. Typically remove data elements superfluous after upgrade.", "itgendci322", LoggingLevel.Debug);
 
     List<RepositoryAction> oldTables = backingDatabaseProvider.Name switch
     {

@@ -107,7 +107,7 @@ namespace Draritix.Data.Providers.DataCache
                 {
                     msgPostfix = $"Data container ID '{sourceDataContainerId}' on alias '{provider.DataContainerAlias}' not refreshed; it is not included in the refresh statement.";
 
-                    DraritixTrace.WriteLine(groupContext.owner, groupContext.executionOptions, msgPostfix, "itgendch886", LoggingLevel.Verbose);
+                    DraritixTrace.WriteLine(groupContext.owner, groupContext.executionOptions, msgPostfix, "itgendch886", LoggingLevel.Debug);
 
                     available = false;
                     databaseMetadata = null;
@@ -187,7 +187,7 @@ namespace Draritix.Data.Providers.DataCache
                             {
                                 msgPostfix = $"Data container ID '{sourceDataContainerId}', partition '{groupContext.partitionCode}' on alias '{provider.DataContainerAlias}' for table '{groupContext.fullTableName}' not refreshed; the table is not stored in this data container.";
 
-                                DraritixTrace.WriteLine(groupContext.owner, groupContext.executionOptions, msgPostfix, "itgendch890", LoggingLevel.Verbose);
+                                DraritixTrace.WriteLine(groupContext.owner, groupContext.executionOptions, msgPostfix, "itgendch890", LoggingLevel.Debug);
 
                                 available = false;
                             }
@@ -200,7 +200,7 @@ namespace Draritix.Data.Providers.DataCache
                 }
 
                 // Traced on every path, including the unavailable ones.
-                DraritixTrace.WriteLine(groupContext.owner, groupContext.executionOptions, $"Associate data container '{sourceDataContainerId}' with the provider and metadata.", "itgendch891", LoggingLevel.Verbose);
+                DraritixTrace.WriteLine(groupContext.owner, groupContext.executionOptions, $"Associate data container '{sourceDataContainerId}' with the provider and metadata.", "itgendch891", LoggingLevel.Debug);
 
                 return (provider, available, databaseMetadata, partitionCodes, objectDefinition);
             }

@@ -493,7 +493,7 @@ namespace Draritix.Data.Providers.DataCache
                 Uid: ex.GetUid(),
                 ex: ex,
                 returnException: false,
-                logLevel: LoggingLevel.LlError,
+                logLevel: LoggingLevel.Error,
                 classification: this
               );
 

@@ -132,7 +132,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               DraritixTrace.WriteLine(owner, executionOptions, 
                 $"Register table '{nameFullTableForDataContainer}' for data container ID '{sourceDataContainerId}' with table code '{strTableCodeNew}'.",
                 "itgendci225",
-                LoggingLevel.Conditional);
+                LoggingLevel.Debug);
 
               ParameterList parTableMetadata = new ParameterList();
 

@@ -137,7 +137,7 @@ public partial class DataCacheProvider
             executionOptions,
             $"No orphaned facts to delete from '{factsTableName}' ({idsTpnFacts.Count:N0} total versions found, metadata knows about {idsTpnToKeep.Count:N0} versions).",
             "itgendci194",
-            LoggingLevel.Verbose
+            LoggingLevel.Debug
             );
         }
         else
@@ -147,7 +147,7 @@ public partial class DataCacheProvider
             executionOptions,
             $"Delete orphaned facts of {versionIdsToRemove.Length:N0} table partition versions from '{factsTableName}' ({idsTpnFacts.Count:N0} total versions found, metadata knows about {idsTpnToKeep.Count:N0} versions).",
             "itgendci195",
-            LoggingLevel.Verbose,
+            LoggingLevel.Debug,
             null,
             null,
             null,
@@ -218,7 +218,7 @@ public partial class DataCacheProvider
           executionOptions,
           $"Delete orphaned facts from '{factsTableName}', which is everything.",
           "itgendci196",
-          LoggingLevel.Verbose
+          LoggingLevel.Debug
         );
 
         // No filter is added, so each batch deletes any FETCH_ROW_LIMIT rows of the table until
@@ -438,7 +438,7 @@ public partial class DataCacheProvider
               executionOptions,
               $"The last delete on '{tableName}' removed no rows. Finish deleting of facts.",
               "itgendci198",
-              LoggingLevel.Verbose
+              LoggingLevel.Debug
             );
 
             shouldStop = true;
@@ -649,7 +649,7 @@ public partial class DataCacheProvider
       DraritixTrace.WriteLine(owner, executionOptions,
         $"Data Cache data dictionary data is never stored as facts, including for '{objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}'.",
         "itgendci200",
-        LoggingLevel.Verbose);
+        LoggingLevel.Debug);
 
       // We never store Data Cache data dictionary (sys) data in the database as facts.
 

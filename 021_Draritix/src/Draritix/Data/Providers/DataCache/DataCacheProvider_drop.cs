@@ -51,7 +51,7 @@ namespace Draritix.Data.Providers.DataCache
            {
               DraritixTrace.WriteLine(owner,executionOptions,"Drop data container ID '" + dataContainerId + "'.",
                                        "itgendch994",
-                                       LoggingLevel.Verbose);
+                                       LoggingLevel.Debug);
 
               // With false the container is only looked up, not created. When it comes back null,
               // no drop, delete or success entry happens, and the method returns 0.
@@ -79,7 +79,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                 DraritixTrace.WriteLine(owner,executionOptions,$"Dropping facts table '{factsTableName}' of data container '{dataContainerId}'.",
                                                          "itgendch995",
-                                                         LoggingLevel.Verbose);
+                                                         LoggingLevel.Debug);
 
                                 // Facts tables live in the metacache scheme and history tables in
                                 // the ETL metacache scheme. A drop must name the matching scheme.
@@ -99,7 +99,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                  DraritixTrace.WriteLine(owner,executionOptions,$"Dropping history table '{historyTableName}' of data container '{dataContainerId}'.",
                                                          "itgendch996",
-                                                         LoggingLevel.Verbose);
+                                                         LoggingLevel.Debug);
 
                                 sqlProvider.DropTable(owner, executionOptions, sqlExecutionStep, Constants.TablespaceName, Constants.EtlMetacacheScheme, null, null,
                                              historyTableName);
@@ -329,7 +329,7 @@ namespace Draritix.Data.Providers.DataCache
            {
               DraritixTrace.WriteLine(owner,executionOptions,$"Drop table '{fullTableName}' for data container alias '{dataContainerAlias}'.",
                                        "itgendch997",
-                                       LoggingLevel.Verbose);
+                                       LoggingLevel.Debug);
 
               string dataContainerId;
               ObjectDefinition objectFound;
@@ -418,7 +418,7 @@ namespace Draritix.Data.Providers.DataCache
               {
                   DraritixTrace.WriteLine(owner,executionOptions,$"Drop table '{fullTableName}' for data container ID '{dataContainerId}' based upon alias '{dataContainerAlias}'.",
                                            "itgendch998",
-                                           LoggingLevel.Verbose);
+                                           LoggingLevel.Debug);
 
                   if (container != null)
                   {
@@ -445,7 +445,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                   DraritixTrace.WriteLine(owner,executionOptions,"Dropping table "+tableName+".",
                                                            "itgendch999",
-                                                           LoggingLevel.Verbose);
+                                                           LoggingLevel.Debug);
 
                                   sqlProvider.DropTable(owner, executionOptions, sqlExecutionStep, Constants.TablespaceName, Constants.MetacacheScheme, null, null,
                                                tableName);
@@ -463,7 +463,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                   DraritixTrace.WriteLine(owner,executionOptions,"Dropping table "+historyTableName+".",
                                                            "itgendci001",
-                                                           LoggingLevel.Verbose);
+                                                           LoggingLevel.Debug);
 
                                   sqlProvider.DropTable(owner, executionOptions, sqlExecutionStep, Constants.TablespaceName, Constants.EtlMetacacheScheme, null, null,
                                                         historyTableName);

@@ -856,7 +856,7 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
             executionOptions,
             "Configure URLs of DeepL provider.",
             "itgendpl001",
-            LoggingLevel.Trace);
+            LoggingLevel.Debug);
 
         // Only an empty base URL is derived from the key; a base URL that is already set is kept
         // as is, whatever the key looks like.
@@ -978,7 +978,7 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
             executionOptions,
             "Retrieve post login info on DeepL provider.",
             "itgendpl002",
-            LoggingLevel.Trace);
+            LoggingLevel.Debug);
 
         // The user language is always "en"; nothing from the service is consulted here.
         SetUserLanguageCode(
@@ -1009,7 +1009,7 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
             executionOptions,
             $"DeepL data container ID is '{DataContainerId}'.",
             "itgendpl003",
-            LoggingLevel.Trace);
+            LoggingLevel.Debug);
     }
 
     /// <summary>

@@ -134,7 +134,7 @@ public partial class DiscourseProvider
 
     // Both the name before mapping and the result are traced, so a change to the mapping table can
     // be checked at row-processing trace level.
-    DraritixTrace.WriteLine(owner, executionOptions, $"Mapped table name '{rawTableNameVerbose}' to '{normalizedSchemaName}.{rawTableName}'.", "itgendcs011", LoggingLevel.RowProcessing);
+    DraritixTrace.WriteLine(owner, executionOptions, $"Mapped table name '{rawTableNameVerbose}' to '{normalizedSchemaName}.{rawTableName}'.", "itgendcs011", LoggingLevel.Debug);
     return (normalizedSchemaName, rawTableName, wrapWithDefaultSchemaName, rawTableNameVerbose);
     }
 
@@ -201,7 +201,7 @@ public partial class DiscourseProvider
       ? requestUrl.Substring(0, indexQuestionMark)
       : requestUrl;
 
-    DraritixTrace.WriteLine(owner, executionOptions, "Discourse announces a next page: '" + nextLocation + "'.", "itgendcs015", LoggingLevel.RowProcessing);
+    DraritixTrace.WriteLine(owner, executionOptions, "Discourse announces a next page: '" + nextLocation + "'.", "itgendcs015", LoggingLevel.Debug);
 
     // For example, "/latest.json?page=1" with an indicator of "/latest?page=2" gives
     // "/latest.json?page=2".

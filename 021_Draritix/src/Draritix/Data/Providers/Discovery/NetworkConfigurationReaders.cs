@@ -208,7 +208,7 @@ public abstract class WorkstationDefinitionReaderBase : IWorkstationDefinitionRe
     // again on every Read.
     foreach (var fileNamePath in ProbePathsOverride ?? GetDefaultProbePaths(owner, executionOptions).ToList())
     {
-      DraritixTrace.WriteLine(owner, executionOptions, $"Looking for the connections of {ToolName} in '{fileNamePath}'.", "itgentdr001", LoggingLevel.Verbose);
+      DraritixTrace.WriteLine(owner, executionOptions, $"Looking for the connections of {ToolName} in '{fileNamePath}'.", "itgentdr001", LoggingLevel.Debug);
 
       if (!File.Exists(fileNamePath))
       {
@@ -222,13 +222,13 @@ public abstract class WorkstationDefinitionReaderBase : IWorkstationDefinitionRe
         var found = ReadFile(owner, executionOptions, fileNamePath).ToList();
 
         result.AddRange(found);
-        DraritixTrace.WriteLine(owner, executionOptions, $"Read {found.Count:N0} connections of {ToolName} from '{fileNamePath}'.", "itgentdr002", LoggingLevel.Verbose, null, null, null, found.Count);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Read {found.Count:N0} connections of {ToolName} from '{fileNamePath}'.", "itgentdr002", LoggingLevel.Debug, null, null, null, found.Count);
       }
       catch (Exception exception)
       {
         // A file that fails adds nothing, and the remaining paths are still read; the failure is
         // only traced.
-        DraritixTrace.WriteLine(owner, executionOptions, $"The connections of {ToolName} in '{fileNamePath}' could not be read: {exception.Message}", "itgentdr003", LoggingLevel.Verbose,
+        DraritixTrace.WriteLine(owner, executionOptions, $"The connections of {ToolName} in '{fileNamePath}' could not be read: {exception.Message}", "itgentdr003", LoggingLevel.Debug,
           null, null, null, null, null,
           null, null, null, null, null,
           null, null, null, null, null, null, null, null, null, null,

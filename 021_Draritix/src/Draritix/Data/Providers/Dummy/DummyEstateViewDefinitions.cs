@@ -253,7 +253,7 @@ namespace Draritix.Data.Providers.Dummy
                         _executionOptions,
                         $"The view definitions of '{file}' cannot be read: {ex.Message}. The last good read stays in use.",
                         "itgendmy062",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         null,
                         null,
                         null,

@@ -570,7 +570,7 @@ public partial class DummyProvider
                executionOptions,
                $"Selected {partitions.Length:N0} partitions of the {RequestedPartitionCount.Value:N0} this connection was asked for.",
                "itgendmy034",
-               LoggingLevel.Verbose,
+               LoggingLevel.Debug,
                rowCount: partitions.Length);
          }
          else

@@ -594,7 +594,7 @@ public partial class DummyProvider
 
     foreach (var missingFolder in DummyReplicaSettings.GetMissingFolders(folderPath))
     {
-      DraritixTrace.WriteLine(owner, executionOptions, $"The folder '{missingFolder}' of the attribute 'dummy-reference-folders' does not exist and is left out.", "itgendmy091", LoggingLevel.HIGH, null, missingFolder);
+      DraritixTrace.WriteLine(owner, executionOptions, $"The folder '{missingFolder}' of the attribute 'dummy-reference-folders' does not exist and is left out.", "itgendmy091", LoggingLevel.Warning, null, missingFolder);
     }
 
     // With no existing folder, every cached table is dropped and no entity is registered.
@@ -633,7 +633,7 @@ public partial class DummyProvider
         {
           // A cancellation is not caught and stops the scan; any other failure only leaves this
           // file out.
-          DraritixTrace.WriteLine(owner, executionOptions, $"Reference file '{filePath}' left out, since its header cannot be read: {exception.Message}", "itgendmy088", LoggingLevel.HIGH, null, filePath);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Reference file '{filePath}' left out, since its header cannot be read: {exception.Message}", "itgendmy088", LoggingLevel.Warning, null, filePath);
           continue;
         }
 
@@ -722,7 +722,7 @@ public partial class DummyProvider
     }
 
     // Traced at LOW when nothing was withheld and at MEDIUM otherwise.
-    DraritixTrace.WriteLine(owner, executionOptions, $"{tables.Count:N0} reference tables registered from {referenceFolders.Count:N0} folders; {withheld:N0} tables of sets which are not in the public domain left out, since this is no Draritix development workstation.", "itgendmy083", withheld == 0 ? LoggingLevel.LOW : LoggingLevel.MEDIUM);
+    DraritixTrace.WriteLine(owner, executionOptions, $"{tables.Count:N0} reference tables registered from {referenceFolders.Count:N0} folders; {withheld:N0} tables of sets which are not in the public domain left out, since this is no Draritix development workstation.", "itgendmy083", withheld == 0 ? LoggingLevel.Info : LoggingLevel.Info);
   }
 
   /// <summary>
@@ -933,7 +933,7 @@ public partial class DummyProvider
           ? $"Replica table '{cached.Name}' read again from '{cached.FilePath}': {loaded.ResultSet.Data.Count:N0} rows."
           : $"Replica table '{cached.Name}' read from '{cached.FilePath}': {loaded.ResultSet.Data.Count:N0} rows.",
         Category = "itgendmy044",
-        adlp = cached.IsLoaded ? LoggingLevel.MEDIUM : LoggingLevel.LOW
+        adlp = cached.IsLoaded ? LoggingLevel.Info : LoggingLevel.Info
       };
 
       return loaded;
@@ -968,7 +968,7 @@ public partial class DummyProvider
       {
         adlo = $"Replica table '{cached.Name}' not read again from '{cached.FilePath}', the previous rows stay in use: {exception.Message}",
         Category = "itgendmy045",
-        adlp = LoggingLevel.HIGH
+        adlp = LoggingLevel.Warning
       };
 
       // The new write time is stored with the old rows, so IsStale reports the file as current.

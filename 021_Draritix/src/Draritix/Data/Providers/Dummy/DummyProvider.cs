@@ -422,7 +422,7 @@ public partial class DummyProvider
       {
         DraritixTrace.WriteLine(owner, executionOptions,
           "Execute scalar not possible since provider not open.",
-          "itgendmy018", LoggingLevel.ProviderError);
+          "itgendmy018", LoggingLevel.Error);
 
         return (ActionResultStatus.Fail, null);
       }
@@ -513,7 +513,7 @@ public partial class DummyProvider
 
     DraritixTrace.WriteLine(owner, executionOptions,
       $"Fanned the read of '{entityFields.GetFullQualifiedName(owner, executionOptions)}' out over {connectionIds.Length:N0} partitions with at most {maximumPartitionWorkers:N0} at a time.",
-      "itgendmy035", LoggingLevel.Open, number1: connectionIds.Length);
+      "itgendmy035", LoggingLevel.Debug, number1: connectionIds.Length);
 
     // The status returned is that of the first partition alone.
     return (firstActionResultStatus, result);
@@ -613,7 +613,7 @@ public partial class DummyProvider
     {
       DraritixTrace.WriteLine(owner, executionOptions,
         $"Refused call {callNumber:N0} of partition '{connectionId}' as asked for by 'dummy-refuse-every-nth-call' = {refuseEveryNthCall.Value:N0}; waiting 250 ms and trying again.",
-        "itgendmy036", LoggingLevel.ProviderError,
+        "itgendmy036", LoggingLevel.Error,
         optionalInformationIdentifier: connectionId, number1: callNumber);
 
       // A refusal only adds this 250 ms pause and the log line. Nothing is thrown, and the

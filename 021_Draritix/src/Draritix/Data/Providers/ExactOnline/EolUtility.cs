@@ -73,7 +73,7 @@ public static class EolUtility
 		var url  = x.Groups["url"].Value;
 
 		// Logs the whole matched phrase and passes the extracted URL separately.
-		DraritixTrace.WriteLine(owner, executionOptions, $"An invalid callback URL is indicated by the message: {text}", "itgeneuy107", LoggingLevel.Low, null, url);
+		DraritixTrace.WriteLine(owner, executionOptions, $"An invalid callback URL is indicated by the message: {text}", "itgeneuy107", LoggingLevel.Info, null, url);
 
 		return true;
 	}

@@ -62,7 +62,7 @@ public partial class ExactOnlineProvider :
             owner, executionOptions,
             $"Found a total of {CustomerCooperationRows.Count:N0} customer cooperations.",
             "itgeneor523",
-            LoggingLevel.Verbose1,
+            LoggingLevel.Debug,
             logOnCode:      userInformation?.LogOnCode,
             divisionCode:   divisionCode,
             effort:         CustomerCooperationRows.Count
@@ -134,7 +134,7 @@ public partial class ExactOnlineProvider :
                       owner, executionOptions,
                       "There is no description on 10408 customer cooperation '" + customerCooperation.Description + "'.",
                       "itgeneor856",
-                      LoggingLevel.Warning0
+                      LoggingLevel.Warning
                     );
                   }
                 }
@@ -153,7 +153,7 @@ public partial class ExactOnlineProvider :
             owner, executionOptions,
             $"Found {DivisionCodes.Count:N0} different divisions in customer cooperations ({customerTypeCount:N0}/{resellerTypeCount:N0}/{otherTypeCount:N0}) of {DataContainerId}.",
             "itgeneor524",
-            LoggingLevel.Verbose1,
+            LoggingLevel.Debug,
             null,
             userInformation?.LogOnCode,
             null,
@@ -175,7 +175,7 @@ public partial class ExactOnlineProvider :
             owner, executionOptions,
             $"Found {CompanyCodes.Count:N0} different subscription owners in customer cooperations of {DataContainerId}.",
             "itgeneor525",
-            LoggingLevel.Verbose1,
+            LoggingLevel.Debug,
             logOnCode:      userInformation?.LogOnCode,
             divisionCode:   divisionCode,
             effort:         CompanyCodes.Count
@@ -189,7 +189,7 @@ public partial class ExactOnlineProvider :
             owner, executionOptions,
             $"Found {companies.Count:N0} different company names in customer cooperations of {DataContainerId}.",
             "itgeneor857",
-            LoggingLevel.Verbose1,
+            LoggingLevel.Debug,
             logOnCode:      userInformation?.LogOnCode,
             divisionCode:   divisionCode,
             effort:         companies.Count
@@ -230,7 +230,7 @@ public partial class ExactOnlineProvider :
         userContext, executionOptions,
         $"Retrieve customer cooperations page #{i:N0} from '{downloadAddress}'.",
         "itgeneor526",
-        LoggingLevel.Verbose1,
+        LoggingLevel.Debug,
         null,
         GetUserInformation(userContext, executionOptions)?.LogOnCode,
         null,
@@ -299,7 +299,7 @@ public partial class ExactOnlineProvider :
             userContext, executionOptions,
             $"Register {pageSize:N0} additional system divisions to the existing {previousCount:N0} cooperations.",
             "itgeneor527",
-            LoggingLevel.Verbose1,
+            LoggingLevel.Debug,
             null,
             GetUserInformation(userContext, executionOptions)?.LogOnCode,
             null,
@@ -345,7 +345,7 @@ public partial class ExactOnlineProvider :
             userContext, executionOptions,
             "No customer cooperation data rows were found.",
             "itgeneor528",
-            LoggingLevel.Verbose1,
+            LoggingLevel.Debug,
             null,
             GetUserInformation(userContext, executionOptions)?.LogOnCode,
             null,
@@ -370,7 +370,7 @@ public partial class ExactOnlineProvider :
           userContext, executionOptions,
           "No customer cooperation data was found.",
           "itgeneor529",
-          LoggingLevel.Verbose1,
+          LoggingLevel.Debug,
           null,
           GetUserInformation(userContext, executionOptions)?.LogOnCode,
           null,
@@ -399,7 +399,7 @@ public partial class ExactOnlineProvider :
         userContext, executionOptions,
         $"Retrieved all {result.Count:N0} customer cooperations using {notFromCacheCount:N0} fresh API calls and {fromCacheCount:N0} cached API calls.",
         "itgeneor788",
-        LoggingLevel.Verbose1,
+        LoggingLevel.Debug,
         effort:     result.Count
       );
     }
@@ -409,7 +409,7 @@ public partial class ExactOnlineProvider :
         userContext, executionOptions,
         $"Retrieved only part of the customer cooperations: {result.Count:N0} using {notFromCacheCount:N0} fresh API calls and {fromCacheCount:N0} cached API calls due to the limit of {30} calls per effort.",
         "itgeneor789",
-        LoggingLevel.Verbose1,
+        LoggingLevel.Debug,
         effort:     result.Count
       );
     }

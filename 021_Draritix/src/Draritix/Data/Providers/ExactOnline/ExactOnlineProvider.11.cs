@@ -233,7 +233,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             v,
                             $"Found {newCount:N0} system divisions.",
                             "itgeneor732",
-                            LoggingLevel.Information,
+                            LoggingLevel.Info,
                             userName: GetUserInformation(u, v)?.LogOnCode,
                             databaseName: authorizationCode,
                             extraInt1: newCount,
@@ -246,7 +246,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             v,
                             $"Register {newCount:N0} additional system divisions on top of already found {result.Count:N0}.",
                             "itgeneor530",
-                            LoggingLevel.Information,
+                            LoggingLevel.Info,
                             userName: GetUserInformation(u, v)?.LogOnCode,
                             databaseName: authorizationCode,
                             extraInt1: newCount,
@@ -282,7 +282,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     v,
                                     $"The new system division with code '{row.Code}' and label '{row.Label}' from '{relativeUriThis}' is already included in the {result.Count:N0} so-far registered system divisions.",
                                     "itgeneor531",
-                                    LoggingLevel.Critical,
+                                    LoggingLevel.Failure,
                                     userName: GetUserInformation(u, v)?.LogOnCode,
                                     databaseName: authorizationCode,
                                     extraInt1: result.Count,
@@ -350,7 +350,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         v,
                         "No system division data rows were found.",
                         "itgeneor532",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         userName: GetUserInformation(u, v)?.LogOnCode,
                         databaseName: authorizationCode);
 
@@ -365,7 +365,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         v,
                         "No system division data was found.",
                         "itgeneor533",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         userName: GetUserInformation(u, v)?.LogOnCode,
                         databaseName: authorizationCode);
 
@@ -381,7 +381,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 v,
                 $"Retrieved all {result.Count:N0} system division using {pageCountFresh:N0} fresh API calls and {pageCountFromCache:N0} cached API calls.",
                 "itgeneor790",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 extraInt1: result.Count);
 
             return result;
@@ -459,7 +459,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions,
                                     $"The Exact Online company '{row.Label}' triggers registration of the Exact Online customer '{custRow.Summary}'.",
                                     "itgeneor534",
-                                    LoggingLevel.Information,
+                                    LoggingLevel.Info,
                                     userName: GetUserInformation(owner, executionOptions)?.LogOnCode);
                             }
 
@@ -519,7 +519,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             $"Found a total of {ConnectionsById.Count:N0} system customers.",
                             "itgeneor535",
-                            LoggingLevel.Information,
+                            LoggingLevel.Info,
                             userName: GetUserInformation(owner, executionOptions)?.LogOnCode,
                             extraInt1: ConnectionsById.Count);
                     }

@@ -90,7 +90,7 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
             {
               // This is logged at the basic level, because the caller still receives Ok and would
               // otherwise have no sign that nothing was run.
-              DraritixTrace.WriteLine(owner, executionOptions, "Pass-through scalar SQL action table not possible since provider not open.", "itgeneor658", LoggingLevel.BASIC);
+              DraritixTrace.WriteLine(owner, executionOptions, "Pass-through scalar SQL action table not possible since provider not open.", "itgeneor658", LoggingLevel.Info);
 
               results = null;
               // Ok rather than a failure, so a closed provider does not fail the calling step.
@@ -158,7 +158,7 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
             }
           else
             {
-              DraritixTrace.WriteLine(owner, executionOptions, "Pass-through scalar SQL action table not possible since provider not open.", "itgeneor900", LoggingLevel.BASIC);
+              DraritixTrace.WriteLine(owner, executionOptions, "Pass-through scalar SQL action table not possible since provider not open.", "itgeneor900", LoggingLevel.Info);
 
               results = null;
               // A closed provider yields Ok with null results, the same as in the synchronous
@@ -221,7 +221,7 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
             }
           else
             {
-              DraritixTrace.WriteLine(owner, executionOptions, "Pass-through SQL action not possible since provider not open.", "itgeneor659", LoggingLevel.BASIC);
+              DraritixTrace.WriteLine(owner, executionOptions, "Pass-through SQL action not possible since provider not open.", "itgeneor659", LoggingLevel.Info);
 
               results = null;
               // Ok with a null yielded result set when not open. Callers must check for null
@@ -280,7 +280,7 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
             }
           else
             {
-              DraritixTrace.WriteLine(owner, executionOptions, "Pass-through SQL action not possible since provider not open.", "itgeneor901", LoggingLevel.BASIC);
+              DraritixTrace.WriteLine(owner, executionOptions, "Pass-through SQL action not possible since provider not open.", "itgeneor901", LoggingLevel.Info);
 
               results = null;
               resultStatus = ActionResultStatus.Ok;

@@ -24,7 +24,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         }
         else
         {
-            DraritixTrace.WriteLine(owner, executionOptions, "Enable webhooks not possible since provider not open.", "itgeneor663", LoggingLevel.WARNING);
+            DraritixTrace.WriteLine(owner, executionOptions, "Enable webhooks not possible since provider not open.", "itgeneor663", LoggingLevel.Warning);
             return (ActionResultStatus.Incomplete, 0);
         }
     }
@@ -37,7 +37,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         }
         else
         {
-            DraritixTrace.WriteLine(owner, executionOptions, "Disable webhooks not possible since provider not open.", "itgeneor664", LoggingLevel.WARNING);
+            DraritixTrace.WriteLine(owner, executionOptions, "Disable webhooks not possible since provider not open.", "itgeneor664", LoggingLevel.Warning);
             return (ActionResultStatus.Incomplete, 0);
         }
     }

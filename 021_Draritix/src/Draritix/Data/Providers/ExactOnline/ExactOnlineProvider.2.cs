@@ -605,7 +605,7 @@ public partial class ExactOnlineProvider
         , executionOptions
         , $"Size statistics on division '{partition.Code}' of owner '{customerColumns.Name}' for SQL engine: owner has {partition.Statistics.NumberOfDefinedUsers:N0} users of which {partition.Statistics.NumberOfActiveUsers:N0} active, yearly total balance amount {transactionLineAmountBalanceOverall:N0} and P&L amount {transactionLineAmountPlRubricOverall} across {transactionLineQuantityOverall:N0} transaction lines."
         , "itgeneor537"
-        , LoggingLevel.Calls
+        , LoggingLevel.Debug
         , null
         , null
         , null
@@ -635,7 +635,7 @@ public partial class ExactOnlineProvider
       , executionOptions
       , $"Can not determine division volume statistics for {partition.Code} on data container ID '{dataContainerId}': {e}"
       , "itgeneor538"
-      , LoggingLevel.Warnings
+      , LoggingLevel.Warning
       , null
       , null
       , null

@@ -1128,7 +1128,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 executionOptions,
                                 $"Retrieved count {countOnError:N0} of system divisions directly from Exact Online without using caches.",
                                 "itgeneor633",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 dataContainerIdOverrule,
                                 null,
@@ -1151,7 +1151,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions,
                         $"Retrieved count {countOnError:N0} of system divisions directly from Exact Online without using caches.",
                         "itgeneor540",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         null,
                         dataContainerIdOverrule,
                         null,
@@ -1255,7 +1255,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                     systemDivisions = RetrieveSystemDivisions(owner, executionOptions, sqlExecutionStep, preferredDivisionCode, completeCacheSettings, baseUrlOverrule);
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved complete list of {systemDivisions.Count:N0} system divisions directly from Exact Online APIs.", "itgeneor541", LoggingLevel.Verbose, null, dataContainerIdOverrule, null, systemDivisions.Count, null, null, null, preferredDivisionCode);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved complete list of {systemDivisions.Count:N0} system divisions directly from Exact Online APIs.", "itgeneor541", LoggingLevel.Debug, null, dataContainerIdOverrule, null, systemDivisions.Count, null, null, null, preferredDivisionCode);
                 }
 
                 var activeCount = systemDivisions.Values.Count;
@@ -1265,7 +1265,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 if (activeSystemDivisionsCount > 0)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Extracted {activeSystemDivisionsCount:N0} active divisions from a total of {activeCount:N0}.", "itgeneor605", LoggingLevel.Verbose, null, dataContainerIdOverrule, null, activeSystemDivisionsCount);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Extracted {activeSystemDivisionsCount:N0} active divisions from a total of {activeCount:N0}.", "itgeneor605", LoggingLevel.Debug, null, dataContainerIdOverrule, null, activeSystemDivisionsCount);
                 }
                 else
                 {
@@ -1279,7 +1279,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 {
                     var archivedSystemDivisionsLabels = Draritix.Basics.StringifyFormat.JoinNull(", ", archivedSystemDivisions.Take(5L).Select(u => u.Label));
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"There are {archivedSystemDivisionsCount:N0} archived divisions from a total of {activeCount:N0}.", "itgeneor606", LoggingLevel.Verbose, null, dataContainerIdOverrule, null, archivedSystemDivisionsCount, null, null, null, null, null, null, archivedSystemDivisionsLabels);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"There are {archivedSystemDivisionsCount:N0} archived divisions from a total of {activeCount:N0}.", "itgeneor606", LoggingLevel.Debug, null, dataContainerIdOverrule, null, archivedSystemDivisionsCount, null, null, null, null, null, null, archivedSystemDivisionsLabels);
                 }
 
                 var inactiveSystemDivisions = systemDivisions.Values.Where(u => u.Status == 0).ToList();
@@ -1289,7 +1289,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 {
                     var inactiveSystemDivisionsLabels = Draritix.Basics.StringifyFormat.JoinNull(", ", inactiveSystemDivisions.Take(5L).Select(u => u.Label));
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"There are {inactiveSystemDivisionsCount:N0} inactive divisions from a total of {activeCount:N0}.", "itgeneor607", LoggingLevel.Verbose, null, dataContainerIdOverrule, null, inactiveSystemDivisionsCount, null, null, null, null, null, null, inactiveSystemDivisionsLabels);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"There are {inactiveSystemDivisionsCount:N0} inactive divisions from a total of {activeCount:N0}.", "itgeneor607", LoggingLevel.Debug, null, dataContainerIdOverrule, null, inactiveSystemDivisionsCount, null, null, null, null, null, null, inactiveSystemDivisionsLabels);
                 }
 
                 // With no active divisions, an empty list raises itgeneor858. Otherwise
@@ -1587,7 +1587,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions,
                         $"There is no accountant associated with partition '{lastDivisionCodeSafe}'.",
                         "itgeneor521",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         null,
                         null,
                         null,
@@ -1608,7 +1608,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions,
                         $"ID of accountant is '{accountantDivisionId}' for partition '{lastDivisionCodeSafe}'.",
                         "itgeneor522",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         null,
                         null,
                         null,
@@ -1678,7 +1678,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             $"Found a total of {customerCooperationsCached.Count:N0} customer cooperations.",
                             "itgeneor523",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             userInformation?.LogOnCode,
                             null,
@@ -1781,7 +1781,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             $"Found {customerCooperationDivisionsCached.Count:N0} different divisions in customer cooperations ({type10407Count:N0}/{type10408Count:N0}/{typeOtherCount:N0}) of {DataContainerId}.",
                             "itgeneor524",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             userInformation?.LogOnCode,
                             null,
@@ -1803,7 +1803,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             $"Found {customerCooperationSubscriptionOwnersCached.Count:N0} different subscription owners in customer cooperations of {DataContainerId}.",
                             "itgeneor525",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             userInformation?.LogOnCode,
                             null,
@@ -1821,7 +1821,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             $"Found {allCompanyNames.Count:N0} different company names in customer cooperations of {DataContainerId}.",
                             "itgeneor857",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             userInformation?.LogOnCode,
                             null,
@@ -1870,7 +1870,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     executionOptions,
                     $"Retrieve customer cooperations page #{pageNumber:N0} from '{url}'.",
                     "itgeneor526",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     null,
                     GetUserInformation(owner, executionOptions)?.LogOnCode,
                     null,
@@ -1941,7 +1941,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             $"Register {count:N0} additional system divisions to the existing {existing:N0} cooperations.",
                             "itgeneor527",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             GetUserInformation(owner, executionOptions)?.LogOnCode,
                             null,
@@ -1983,7 +1983,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             "No customer cooperation data rows were found.",
                             "itgeneor528",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             GetUserInformation(owner, executionOptions)?.LogOnCode,
                             null,
@@ -2008,7 +2008,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions,
                         "No customer cooperation data was found.",
                         "itgeneor529",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         null,
                         GetUserInformation(owner, executionOptions)?.LogOnCode,
                         null,
@@ -2036,7 +2036,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     executionOptions,
                     $"Retrieved all {result.Count:N0} customer cooperations using {downloadStatementCount:N0} fresh API calls and {cachedDownloadStatementCount:N0} cached API calls.",
                     "itgeneor788",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     null,
                     null,
                     null,
@@ -2049,7 +2049,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     executionOptions,
                     $"Retrieved only part of the customer cooperations: {result.Count:N0} using {downloadStatementCount:N0} fresh API calls and {cachedDownloadStatementCount:N0} cached API calls due to the limit of {maximumDownloadStatements} calls per effort.",
                     "itgeneor789",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     null,
                     null,
                     null,
@@ -2085,7 +2085,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             while (!string.IsNullOrEmpty(nextUrl))
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve system divisions page #{pageNumber:N0} from '{nextUrl}'.", "itgeneor371", LoggingLevel.Verbose, null, GetUserInformation(owner, executionOptions)?.LogOnCode, null, null, null, null, null, divisionCode, null, null, null, null, pageNumber);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve system divisions page #{pageNumber:N0} from '{nextUrl}'.", "itgeneor371", LoggingLevel.Debug, null, GetUserInformation(owner, executionOptions)?.LogOnCode, null, null, null, null, null, divisionCode, null, null, null, null, pageNumber);
 
                 Exact.Web.Api.Models.SystemDivision.RootObject systemDivisionsRootObject;
 
@@ -2119,7 +2119,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 executionOptions,
                                 $"Retrieved page #{pageNumber:N0} of system divisions directly from Exact Online without using caches.",
                                 "itgeneor547",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 GetUserInformation(owner, executionOptions)?.LogOnCode,
                                 null,
@@ -2260,7 +2260,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 executionOptions,
                                 $"Found {count:N0} system divisions.",
                                 "itgeneor732",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 logOnCode,
                                 null,
@@ -2282,7 +2282,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 executionOptions,
                                 $"Register {count:N0} additional system divisions on top of already found {result.Count:N0}.",
                                 "itgeneor530",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 null,
                                 logOnCode,
                                 null,
@@ -2410,7 +2410,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             "No system division data rows were found.",
                             "itgeneor532",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             null,
                             GetUserInformation(owner, executionOptions)?.LogOnCode,
                             null,
@@ -2430,7 +2430,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions,
                         "No system division data was found.",
                         "itgeneor533",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         null,
                         GetUserInformation(owner, executionOptions)?.LogOnCode,
                         null,
@@ -2451,7 +2451,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 executionOptions,
                 $"Retrieved all {result.Count:N0} system division using {downloadStatementCount:N0} fresh API calls and {cachedDownloadStatementCount:N0} cached API calls.",
                 "itgeneor790",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null,
                 null,
                 null,
@@ -3011,7 +3011,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions,
                         $"Size statistics on division '{partition.Code}' of owner '{userAlreadyRetrievedCached.Name}' for SQL engine: owner has {partition.Statistics.NumberOfDefinedUsers:N0} users of which {partition.Statistics.NumberOfActiveUsers:N0} active, yearly total balance amount {balanceAmount:N0} and P&L amount {p4lAmount} across {totalCount:N0} transaction lines.",
                         "itgeneor537",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         null,
                         null,
                         null,
@@ -3261,7 +3261,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 executionOptions,
                                 $"Ignoring exceptions since the base provider '{connectionDataProvider.Name}' throws a 'not found' exception. Exception: {ve}",
                                 "itgeneor372",
-                                LoggingLevel.Verbose);
+                                LoggingLevel.Debug);
 
                             if (!existing.Contains(fullyQualifiedName))
                             {

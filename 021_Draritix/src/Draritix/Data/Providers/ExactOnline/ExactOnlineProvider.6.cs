@@ -272,7 +272,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
           currentDivision
         };
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Active division of user '{GetUserLogOnCode(owner, executionOptions)}' is '{StringifyFormat.JoinNull(", ", Authenticator.UserInitialPartitions)}'.", "itgeneor367", LoggingLevel.Information, null, null, null, null, null, null, null, currentDivision);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Active division of user '{GetUserLogOnCode(owner, executionOptions)}' is '{StringifyFormat.JoinNull(", ", Authenticator.UserInitialPartitions)}'.", "itgeneor367", LoggingLevel.Info, null, null, null, null, null, null, null, currentDivision);
 
         if (Authenticator.UserInitialPartitions.Length == 0)
         {

@@ -151,7 +151,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions
                         ,   $"Try #{tryCount:N0}: an active division of company ID '{userInformation.CompanyId}' of logon code '{userInformation.LogOnCode}' is {mainDivisionAsString}. User has (potentially) access to {customerCount:N0} Exact Online subscriptions."
                         ,   "itgeneor496"
-                        ,   LoggingLevel.NORMAL_INFO
+                        ,   LoggingLevel.Info
                         ,   userInformation.LogOnCode
                         ,   NumericFormat.Integer(customerCount)
                         ,   mainDivisionAsString
@@ -206,7 +206,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 executionOptions
                             ,   $"Ignore error on getting available features for division {mainDivisionAsString}: {caught}"
                             ,   "itgeneor812"
-                            ,   LoggingLevel.WARNING
+                            ,   LoggingLevel.Warning
                             );
 
                             allTriesAreKnown++;
@@ -244,7 +244,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   "No active division on main customer. Available features can not be determined."
                     ,   "itgeneor813"
-                    ,   LoggingLevel.NORMAL_WARNING
+                    ,   LoggingLevel.Warning
                     );
 
                     throw new DraritixSqlException(
@@ -416,7 +416,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"The Exact Online subscription is for accountancy use since there are {customerCount:N0} customers attached."
                     ,   "itgeneor497"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   NumericFormat.Integer(customerCount)
                     );
@@ -429,7 +429,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"The Exact Online subscription is for accountancy use since it has {accountancyFeatures.Length:N0} accountancy properties set: {FormatFeatureIds(accountancyFeatures)}."
                     ,   "itgeneor498"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   NumericFormat.Integer(accountancyFeatures.Length)
                     );
@@ -442,7 +442,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"The Exact Online subscription is for accountancy use since it has {customerCooperations.Count:N0} customer cooperations."
                     ,   "itgeneor499"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   NumericFormat.Integer(customerCooperations.Count)
                     );
@@ -455,7 +455,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"The Exact Online subscription is NOT for accountancy use."
                     ,   "itgeneor500"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     );
 
@@ -495,7 +495,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"Is Exact Online Accountancy Subscription: {isAccountancySubscription}."
                     ,   "itgeneor891"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   isAccountancySubscription
                     );
@@ -504,7 +504,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"- Exact Online subscription has accountancy-only features: {isEOAccountancyCooperationsBasedFeatures}."
                     ,   "itgeneor892"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   isEOAccountancyCooperationsBasedFeatures
                     );
@@ -513,7 +513,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"- Exact Online subscription has associated divisions from other customers: {hasMultipleCustomers}."
                     ,   "itgeneor368"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   hasMultipleCustomers
                     );
@@ -522,7 +522,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"- Exact Online subscription has customer cooperations: {isAccountancyCooperationsSubscription}."
                     ,   "itgeneor369"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   isAccountancyCooperationsSubscription
                     );
@@ -538,7 +538,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"Is Exact Online Entrepreneur Subscription: {isEntrepreneurSubscription}."
                     ,   "itgeneor370"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   isEntrepreneurSubscription
                     );
@@ -547,7 +547,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"Is Exact Online Premium Subscription: {isPremiumSubscription}, based on {premiumFeatures.Length:N0} Premium features: {FormatFeatureIds(premiumFeatures)}."
                     ,   "itgeneor690"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   isPremiumSubscription
                     ,   premiumFeatures.Length
@@ -557,7 +557,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"Is Exact Online App Developer Subscription: {isAppDeveloperSubscription}."
                     ,   "itgeneor700"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   isAppDeveloperSubscription
                     );
@@ -566,7 +566,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"Exact Online environment type: {Feature1} (Premium: {isPremiumSubscription}, accountancy: {isAccountancySubscription}, app developer: {isAppDeveloperSubscription})."
                     ,   "itgeneor915"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   Feature1
                     );
@@ -622,7 +622,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions
                         ,   $"License does not allow accountancy use, but no problem: the Exact Online subscription is for non-accountants."
                         ,   "itgeneor501"
-                        ,   LoggingLevel.NORMAL_INFO
+                        ,   LoggingLevel.Info
                         ,   userInformation.LogOnCode
                         );
                     }
@@ -638,7 +638,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions
                         ,   $"License covers accountancy use including read/write to independent companies, so no need to check whether it is an accountant."
                         ,   "itgeneor502"
-                        ,   LoggingLevel.NORMAL_INFO
+                        ,   LoggingLevel.Info
                         ,   userInformation.LogOnCode
                         );
                     }
@@ -648,7 +648,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions
                         ,   $"License covers accountancy use include read-access to independent companies, so no need to check whether it is an accountant."
                         ,   "itgeneor503"
-                        ,   LoggingLevel.NORMAL_INFO
+                        ,   LoggingLevel.Info
                         ,   userInformation.LogOnCode
                         );
                     }
@@ -658,7 +658,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions
                         ,   $"License covers accountancy use without read or write access to independent companies, so no need to check whether it is an accountant."
                         ,   "itgeneor504"
-                        ,   LoggingLevel.NORMAL_INFO
+                        ,   LoggingLevel.Info
                         ,   userInformation.LogOnCode
                         );
                     }
@@ -678,7 +678,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions
                         ,   $"The Draritix agreement does not cover use by entrepreneurs."
                         ,   "itgeneor505"
-                        ,   LoggingLevel.NORMAL_INFO
+                        ,   LoggingLevel.Info
                         ,   userInformation.LogOnCode
                         );
 
@@ -688,7 +688,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 executionOptions
                             ,   $"The Exact Online subscription is for entrepreneurs and not for accountants."
                             ,   "itgeneor506"
-                            ,   LoggingLevel.NORMAL_WARNING
+                            ,   LoggingLevel.Warning
                             ,   userInformation.LogOnCode
                             );
 
@@ -708,7 +708,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions
                         ,   $"Draritix license does cover not entrepreneur use, but no problem: the Exact Online subscription is for non-entrepreneurs."
                         ,   "itgeneor507"
-                        ,   LoggingLevel.NORMAL_INFO
+                        ,   LoggingLevel.Info
                         ,   userInformation.LogOnCode
                         );
                     }
@@ -718,7 +718,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions
                         ,   $"License covers entrepreneur use, so no need to check whether it is an entrepreneur."
                         ,   "itgeneor508"
-                        ,   LoggingLevel.NORMAL_INFO
+                        ,   LoggingLevel.Info
                         ,   userInformation.LogOnCode
                         );
                     }
@@ -731,7 +731,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions
                         ,   $"The Draritix agreement does not cover use with Exact Online Premium."
                         ,   "itgeneor691"
-                        ,   LoggingLevel.NORMAL_INFO
+                        ,   LoggingLevel.Info
                         ,   userInformation.LogOnCode
                         );
 
@@ -741,7 +741,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 executionOptions
                             ,   $"The Exact Online subscription is Premium."
                             ,   "itgeneor692"
-                            ,   LoggingLevel.NORMAL_WARNING
+                            ,   LoggingLevel.Warning
                             ,   userInformation.LogOnCode
                             );
 
@@ -761,7 +761,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions
                         ,   $"Draritix license does cover not Premium use, but no problem: the Exact Online subscription is non-Premium."
                         ,   "itgeneor693"
-                        ,   LoggingLevel.NORMAL_INFO
+                        ,   LoggingLevel.Info
                         ,   userInformation.LogOnCode
                         );
                     }
@@ -771,7 +771,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions
                         ,   $"License covers Premium use, so no need to check whether it is a Premium subscription."
                         ,   "itgeneor694"
-                        ,   LoggingLevel.NORMAL_INFO
+                        ,   LoggingLevel.Info
                         ,   userInformation.LogOnCode
                         );
                     }
@@ -793,7 +793,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"Add customer name for accountancy subscription."
                     ,   "itgeneor672"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     );
 
                     Guid? firstFoundAccountantId = null;
@@ -830,7 +830,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                         executionOptions
                                     ,   $"The division '{divisionAsString}' uses the accountant with ID '{firstFoundAccountantId}'."
                                     ,   "itgeneor509"
-                                    ,   LoggingLevel.NORMAL_INFO
+                                    ,   LoggingLevel.Info
                                     ,   userInformation.LogOnCode
                                     ,   divisionAsString
                                     );
@@ -854,7 +854,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"The accountant of division '{divisionAsString}' can not be determined due to message with code {errCode}."
                                 ,   "itgeneor608"
-                                ,   LoggingLevel.WARNING
+                                ,   LoggingLevel.Warning
                                 ,   userInformation.LogOnCode
                                 ,   divisionAsString
                                 ,   errCode
@@ -990,7 +990,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner ID from '{SubscriptionCustomerId}' to '{customer.CustomerId}' (accountants only)."
                                 ,   "itgeneor510"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1006,7 +1006,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner code from '{SubscriptionCustomerCode}' to '{customer.CustomerCode}' (accountants only)."
                                 ,   "itgeneor511"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1019,7 +1019,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner name from '{SubscriptionCustomerName}' to '{customer.CustomerName}' (accountants only)."
                                 ,   "itgeneor512"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1047,7 +1047,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner phone from '{userInformation.CompanyPhone}' to '{hit.Phone}' (accountants only)."
                                 ,   "itgeneor513"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1060,7 +1060,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner website from '{userInformation.CompanyWebSite}' to '{hit.Website}' (accountants only)."
                                 ,   "itgeneor514"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1073,7 +1073,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner SIRET number from '{userInformation.CompanySiretNumber}' to '{hit.SiretNumber}' (accountants only)."
                                 ,   "itgeneor515"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1086,7 +1086,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner RSIN number from '{userInformation.CompanyRsinNumber}' to '{hit.RsinNumber}' (accountants only)."
                                 ,   "itgeneor686"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1099,7 +1099,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner city from '{userInformation.CompanyCity}' to '{hit.CustomerCity}' (accountants only)."
                                 ,   "itgeneor556"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1112,7 +1112,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner email address from '{userInformation.CompanyEmailAddress}' to '{hit.CustomerEmail}' (accountants only)."
                                 ,   "itgeneor557"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1125,7 +1125,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner CoC number from '{userInformation.CompanyCoCNumber}' to '{hit.ChamberOfCommerceNumber}' (accountants only)."
                                 ,   "itgeneor558"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1138,7 +1138,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner currency code from '{userInformation.CompanyCurrencyCode}' to '{hit.Currency}' (accountants only)."
                                 ,   "itgeneor850"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1151,7 +1151,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner VAT number from '{userInformation.CompanyVatNumber}' to '{hit.VatNumber}' (accountants only)."
                                 ,   "itgeneor516"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1164,7 +1164,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner postcode from '{userInformation.CompanyPostalCode}' to '{hit.Postcode}' (accountants only)."
                                 ,   "itgeneor793"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1177,7 +1177,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner state from '{userInformation.CompanyState}' to '{hit.State}' (accountants only)."
                                 ,   "itgeneor792"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1190,7 +1190,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     executionOptions
                                 ,   $"Adapt Exact Online subscription owner country from '{userInformation.CompanyCountry}' to '{hit.Country}' (accountants only)."
                                 ,   "itgeneor791"
-                                ,   LoggingLevel.NORMAL_INFO
+                                ,   LoggingLevel.Info
                                 ,   userInformation.LogOnCode
                                 );
 
@@ -1204,7 +1204,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"Customer name is already correct since not an accountancy subscription."
                     ,   "itgeneor673"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     );
                 }
 
@@ -1212,7 +1212,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     executionOptions
                     ,   $"Subscription owner ID '{SubscriptionCustomerId}', code '{SubscriptionCustomerCode}': {SubscriptionCustomerName}."
                     ,   "itgeneor517"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   SubscriptionCustomerCode
                     ,   SubscriptionCustomerName
@@ -1222,7 +1222,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     executionOptions
                     ,   $"Subscription owner phone '{userInformation.CompanyPhone}', website '{userInformation.CompanyWebSite}', SIRET '{userInformation.CompanySiretNumber}', RSIN number '{userInformation.CompanyRsinNumber}', VAT number '{userInformation.CompanyVatNumber}', CoC number '{userInformation.CompanyCoCNumber}', city '{userInformation.CompanyCity}', email '{userInformation.CompanyEmailAddress}'."
                     ,   "itgeneor518"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   userInformation.LogOnCode
                     ,   userInformation.CompanyPhone
                     ,   userInformation.CompanyWebSite
@@ -1237,7 +1237,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     executionOptions
                 ,   $"Total number of system divisions: {divisions.Count:N0}"
                 ,   "itgeneor519"
-                ,   LoggingLevel.NORMAL_INFO
+                ,   LoggingLevel.Info
                 ,   userInformation.LogOnCode
                 ,   NumericFormat.Integer(divisions.Count)
                 );
@@ -1299,7 +1299,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         executionOptions
                     ,   $"Found a total of {SystemDivisionRows?.Count:N0} system divisions."
                     ,   "itgeneor520"
-                    ,   LoggingLevel.NORMAL_INFO
+                    ,   LoggingLevel.Info
                     ,   GetUserInformation(owner, executionOptions)?.LogOnCode
                     ,   SystemDivisionRows?.Count
                     );

@@ -190,7 +190,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 {
                                     DraritixTrace.WriteLine(owner, executionOptions,
                                         $"Retrieval of system divisions through partition failed: {e}",
-                                        "itgeneor550", LoggingLevel.Informal, partitionCode:currentPartitionCode);
+                                        "itgeneor550", LoggingLevel.Info, partitionCode:currentPartitionCode);
                                     
                                     lastException =
                                         e;

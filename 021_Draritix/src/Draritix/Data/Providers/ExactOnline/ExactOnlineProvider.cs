@@ -338,7 +338,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
           , executionOptions
           , $"Retrieved count {expectedCountRetrieved:N0} of system divisions directly from Exact Online without using caches."
           , "itgeneor633"
-          , LoggingLevel.Calls
+          , LoggingLevel.Debug
           , null
           , dataContainerId
           , null
@@ -372,7 +372,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
           , executionOptions
           , $"Retrieved count {expectedCountRetrieved:N0} of system divisions directly from Exact Online without using caches."
           , "itgeneor540"
-          , LoggingLevel.Calls
+          , LoggingLevel.Debug
           , null
           , dataContainerId
           , null
@@ -511,7 +511,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         , executionOptions
         , $"Retrieved complete list of {systemDivisionsRaw.Count:N0} system divisions directly from Exact Online APIs."
         , "itgeneor541"
-        , LoggingLevel.Calls
+        , LoggingLevel.Debug
         , null
         , dataContainerId
         , null
@@ -555,7 +555,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         , executionOptions
         , $"Extracted {systemDivisionActiveCount:N0} active divisions from a total of {systemDivisionTotalCount:N0}."
         , "itgeneor605"
-        , LoggingLevel.Calls
+        , LoggingLevel.Debug
         , null
         , dataContainerId
         , null
@@ -584,7 +584,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         , executionOptions
         , $"There are no active divisions from a total of {systemDivisionTotalCount:N0}."
         , "itgeneor631"
-        , LoggingLevel.Normal
+        , LoggingLevel.Info
         , null
         , dataContainerId
         , null
@@ -625,7 +625,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         , executionOptions
         , $"There are {systemDivisionArchivedCount:N0} archived divisions from a total of {systemDivisionTotalCount:N0}."
         , "itgeneor606"
-        , LoggingLevel.Calls
+        , LoggingLevel.Debug
         , null
         , dataContainerId
         , null
@@ -664,7 +664,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         , executionOptions
         , $"There are {systemDivisionInactiveCount:N0} inactive divisions from a total of {systemDivisionTotalCount:N0}."
         , "itgeneor607"
-        , LoggingLevel.Calls
+        , LoggingLevel.Debug
         , null
         , dataContainerId
         , null
@@ -781,7 +781,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
           , executionOptions
           , $"The division '{division}' is not accessible. Replace it by the division '{defaultDivisionCode}' accessible to the app."
           , "itgeneor322"
-          , LoggingLevel.Warnings
+          , LoggingLevel.Warning
           , null
           , dataContainerId
           , null

@@ -262,7 +262,7 @@ namespace Draritix.Data.Providers.ExactOnline
           executionOptions,
           $"Application '{applicationName}' reads a fixed set on a schedule of its own, so nothing of Exact Online is fetched ahead for it.",
           "itgenple019",
-          LoggingLevel.Information,
+          LoggingLevel.Info,
           tableName: this.Name);
 
         return true;

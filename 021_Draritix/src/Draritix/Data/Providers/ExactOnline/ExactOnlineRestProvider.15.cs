@@ -431,7 +431,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 Context.executionOptions,
                                 $"Ignoring exception when removing HTTP disk cache file with cache ID '{httpCacheId}': {removeException}.",
                                 "itgeneor374",
-                                LoggingLevel.Normal,
+                                LoggingLevel.Info,
                                 null,
                                 null,
                                 null,

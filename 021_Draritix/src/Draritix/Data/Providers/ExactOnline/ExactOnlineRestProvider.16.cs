@@ -464,7 +464,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             $"Requested number of rows {queryObject.EffectiveMaximumNumberOfRows:N0} has been fetched: {rowOffset:N0} rows.",
                             "itgeneor573",
-                            LoggingLevel.MANAGED_IN_EXCEPTION_LOG_ONLY,
+                            LoggingLevel.Error,
                             null,
                             null,
                             null,

@@ -71,7 +71,7 @@ public partial class ExactOnlineRestProvider
                     executionOptions,
                     $"Could not finish the read of '{tableName}' on partition '{partitionCode}' after its reader stopped, so the image is not written: {ex}",
                     "itgeneor917",
-                    Basics.LoggingLevel.LL_ERROR,
+                    Basics.LoggingLevel.Error,
                     tableName: tableName,
                     partitionCode: partitionCode
                 );

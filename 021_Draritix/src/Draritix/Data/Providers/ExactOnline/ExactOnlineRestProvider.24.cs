@@ -65,7 +65,7 @@ public partial class ExactOnlineRestProvider
       // excludes nothing, so it falls through and adds no key filter.
       if (!currentLookup.AlternateName && keys.Length == 0)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"No row of '{fullQualifiedName}' in division {partitionCode} qualifies: no row of '{currentLookup.Descriptor.LookupTableName}' has a {currentLookup.Descriptor.LookupColumnName} that the filter on '{currentLookup.Descriptor.ColumnName}' asks for.", "itgeneor940", LoggingLevel.Information, null, currentLookup.Descriptor.ColumnName, null, null, null, Name, fullQualifiedName, partitionCode);
+        DraritixTrace.WriteLine(owner, executionOptions, $"No row of '{fullQualifiedName}' in division {partitionCode} qualifies: no row of '{currentLookup.Descriptor.LookupTableName}' has a {currentLookup.Descriptor.LookupColumnName} that the filter on '{currentLookup.Descriptor.ColumnName}' asks for.", "itgeneor940", LoggingLevel.Info, null, currentLookup.Descriptor.ColumnName, null, null, null, Name, fullQualifiedName, partitionCode);
 
         noRowQualifies = true;
         break;
@@ -113,7 +113,7 @@ public partial class ExactOnlineRestProvider
       keyQueryObject.AddFilterGroup(keyFilterGroup, LogicalOperator.And);
     }
 
-    DraritixTrace.WriteLine(owner, executionOptions, $"Filter on '{fullQualifiedName}' in division {partitionCode} sent on the key columns: {string.Join("; ", filterDescriptions)}.", "itgeneor940", LoggingLevel.Information, null, null, null, null, null, Name, fullQualifiedName, partitionCode);
+    DraritixTrace.WriteLine(owner, executionOptions, $"Filter on '{fullQualifiedName}' in division {partitionCode} sent on the key columns: {string.Join("; ", filterDescriptions)}.", "itgeneor940", LoggingLevel.Info, null, null, null, null, null, Name, fullQualifiedName, partitionCode);
 
     var resultSet = ExecuteSelect(owner, lookupExecutionOptions, sqlExecutionStep, entityFields, keyQueryObject, parameters, false, fetchCountFirst, pagingSteps, fetchCount).Item2;
 

@@ -245,8 +245,8 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
           }
           else
           {
-            DraritixTrace.WriteLine(owner, executionOptions, $"HTTP request failed. Status code: {executionStatistics?.ResponseStatusCode}. Response URI: {HttpHelper.AnonymizeUrl(owner, executionOptions, executionStatistics?.ReturnUrl)}. Below is the returned HTTP response:", "itgenexl264", LoggingLevel.Normal, partition: partitionCode, table: tableQualifiedName);
-            DraritixTrace.WriteLine(owner, executionOptions, responseText, "itgenexl265", LoggingLevel.Normal, partition: partitionCode, table: tableQualifiedName);
+            DraritixTrace.WriteLine(owner, executionOptions, $"HTTP request failed. Status code: {executionStatistics?.ResponseStatusCode}. Response URI: {HttpHelper.AnonymizeUrl(owner, executionOptions, executionStatistics?.ReturnUrl)}. Below is the returned HTTP response:", "itgenexl264", LoggingLevel.Info, partition: partitionCode, table: tableQualifiedName);
+            DraritixTrace.WriteLine(owner, executionOptions, responseText, "itgenexl265", LoggingLevel.Info, partition: partitionCode, table: tableQualifiedName);
 
             // Counters are deliberately left untouched here. The consistency check after the catch
             // relies on that to raise the exception.

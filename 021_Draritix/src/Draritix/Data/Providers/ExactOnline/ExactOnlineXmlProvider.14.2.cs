@@ -146,7 +146,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                                      null,
                                                      null,
                                                      null,
-                                                     LoggingLevel.Verbose
+                                                     LoggingLevel.Debug
                                                     );
 
                             countSuccesses++;
@@ -245,7 +245,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                                              null,
                                                              null,
                                                              null,
-                                                             LoggingLevel.Critical
+                                                             LoggingLevel.Failure
                                                             );
 
                                     // This severity label appears both in responseErrorsOnly and
@@ -365,7 +365,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                                          null,
                                                          null,
                                                          null,
-                                                         LoggingLevel.Verbose
+                                                         LoggingLevel.Debug
                                                         );
 
                                 detailed.AppendSeparated(innerCut,

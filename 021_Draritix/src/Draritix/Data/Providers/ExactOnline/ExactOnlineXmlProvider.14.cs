@@ -80,7 +80,7 @@ namespace Draritix.Data.Providers.ExactOnline
 						// other value throws below.
 						if (messageType == 2)
 						{
-							DraritixTrace.WriteLine(owner, executionOptions, $"Import #{recordIndex:N0} successful: {exactOnlineReturnMessageDescription}", "itgenexl295", LoggingLevel.Higher, null, null, null, recordIndex, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+							DraritixTrace.WriteLine(owner, executionOptions, $"Import #{recordIndex:N0} successful: {exactOnlineReturnMessageDescription}", "itgenexl295", LoggingLevel.Warning, null, null, null, recordIndex, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
 							countSuccesses++;
 						}
 						else if (messageType == 1 || messageType == 0 || messageType == 3)
@@ -97,7 +97,7 @@ namespace Draritix.Data.Providers.ExactOnline
 							// retry payload.
 							if (messageType == 1)
 							{
-								DraritixTrace.WriteLine(owner, executionOptions, $"Exact Online returned a warning at {messageDateUtc} UTC on record {recordIndex:N0}: {exactOnlineReturnMessageDescription}", "itgenexl296", LoggingLevel.Highest, null, null, null, recordIndex, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+								DraritixTrace.WriteLine(owner, executionOptions, $"Exact Online returned a warning at {messageDateUtc} UTC on record {recordIndex:N0}: {exactOnlineReturnMessageDescription}", "itgenexl296", LoggingLevel.Warning, null, null, null, recordIndex, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
 								severityLabel = "Warning";
 								countWarnings++;
 								lastWarningUtc = messageDateUtc;
@@ -105,7 +105,7 @@ namespace Draritix.Data.Providers.ExactOnline
 							}
 							else if (messageType == 0)
 							{
-								DraritixTrace.WriteLine(owner, executionOptions, $"Exact Online returned an error for URL {HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)} at {messageDateUtc} on record {recordIndex:N0}: {exactOnlineReturnMessageDescription}", "itgenexl297", LoggingLevel.Important, null, null, null, recordIndex, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+								DraritixTrace.WriteLine(owner, executionOptions, $"Exact Online returned an error for URL {HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)} at {messageDateUtc} on record {recordIndex:N0}: {exactOnlineReturnMessageDescription}", "itgenexl297", LoggingLevel.Warning, null, null, null, recordIndex, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
 								severityLabel = "Error";
 								hasErrors = true;
 								countErrors++;
@@ -114,7 +114,7 @@ namespace Draritix.Data.Providers.ExactOnline
 							}
 							else
 							{
-								DraritixTrace.WriteLine(owner, executionOptions, $"Exact Online returned a fatal error for URL {HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)} at {messageDateUtc} UTC on record {recordIndex:N0}: {exactOnlineReturnMessageDescription}", "itgenexl298", LoggingLevel.VeryImportant, null, null, null, recordIndex, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+								DraritixTrace.WriteLine(owner, executionOptions, $"Exact Online returned a fatal error for URL {HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)} at {messageDateUtc} UTC on record {recordIndex:N0}: {exactOnlineReturnMessageDescription}", "itgenexl298", LoggingLevel.Warning, null, null, null, recordIndex, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
 								severityLabel = "Fatal Error";
 								hasErrors = true;
 								// A fatal error whose text contains one of the no-access fragments
@@ -201,7 +201,7 @@ namespace Draritix.Data.Providers.ExactOnline
 								{
 									loggedInnerXml = innerXml;
 								}
-								DraritixTrace.WriteLine(owner, executionOptions, loggedInnerXml, "itgenexl299", LoggingLevel.Higher, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+								DraritixTrace.WriteLine(owner, executionOptions, loggedInnerXml, "itgenexl299", LoggingLevel.Warning, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
 								userMessageBuilder.AppendSeparated(loggedInnerXml, Environment.NewLine);
 								// The errors-only summary keeps the full, untruncated inner XML.
 								errorsOnlyBuilder.AppendSeparated(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_eol_inner_xml"), Environment.NewLine);

@@ -373,7 +373,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                                 "itgenexl303",
                                                 naturalKey: naturalKey,
                                                 partitionCode: partitionCode,
-                                                loggingLevel: LoggingLevel.Wise);
+                                                loggingLevel: LoggingLevel.Debug);
 
                                             throw;
                                         }
@@ -559,7 +559,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl304",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise);
+                                        loggingLevel: LoggingLevel.Debug);
                                 } 
                                 catch (Exception e)
                                 {
@@ -623,7 +623,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl305",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise);
+                                        loggingLevel: LoggingLevel.Debug);
                                 }
                             }
                             finally
@@ -708,7 +708,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl308",
                                         naturalKey:    naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel:  LoggingLevel.Wise);
+                                        loggingLevel:  LoggingLevel.Debug);
                                 }
                             }
                         }
@@ -753,7 +753,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                             "itgenexl309",
                             naturalKey: naturalKey,
                             partitionCode: partitionCode,
-                            loggingLevel: LoggingLevel.Wise);
+                            loggingLevel: LoggingLevel.Debug);
 
                         Exception          exceptionDecorated = null;
                         bool?              ignoreHttpError = null;
@@ -856,7 +856,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl120",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     string debugInformation;
@@ -898,7 +898,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl122",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     string debugInformation;
@@ -1010,7 +1010,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl125",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     DraritixTrace.WriteSensitiveLine(
@@ -1029,7 +1029,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl126",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Verbose
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     exceptionMessageCode = "itgenexl148";
@@ -1046,7 +1046,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl127",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     DraritixTrace.WriteSensitiveLine(
@@ -1065,7 +1065,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl128",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Verbose
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     exceptionMessageCode = "itgenexl149";
@@ -1086,7 +1086,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         partitionCode: partitionCode,
                                         partitionSlotbasedRateLimitSlots: DefaultPartitionSlotbasedRateLimitSlots,
                                         partitionSlotbasedRateLimitLengthMs: DefaultPartitionSlotbasedRateLimitLengthMs,
-                                        loggingLevel: LoggingLevel.Wise
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     DraritixTrace.WriteSensitiveLine(
@@ -1105,7 +1105,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl130",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Verbose
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     PartitionSlotbasedRateLimit.LogToTrace(owner, options, partitionCode, DataContainerId);
@@ -1141,7 +1141,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl190",
                                         naturalKey: tableDefinition?.GetFullQualifiedName(owner, options, executionStep),
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     DraritixTrace.WriteSensitiveLine(
@@ -1160,7 +1160,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl131",
                                         naturalKey: tableDefinition?.GetFullQualifiedName(owner, options, executionStep),
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Verbose
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     exceptionMessageCode = "itgenexl151";
@@ -1177,7 +1177,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl132",
                                         naturalKey:    naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel:  LoggingLevel.Wise);
+                                        loggingLevel:  LoggingLevel.Debug);
 
                                     DraritixTrace.WriteSensitiveLine(
                                         owner,
@@ -1210,7 +1210,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl134",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise);
+                                        loggingLevel: LoggingLevel.Debug);
 
                                     DraritixTrace.WriteSensitiveLine(
                                         owner,
@@ -1228,7 +1228,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl135",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Verbose);
+                                        loggingLevel: LoggingLevel.Debug);
 
                                     exceptionMessageCode = "itgenexl153";
 
@@ -1246,7 +1246,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl136",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     // For these statuses the response body itself becomes the
@@ -1276,7 +1276,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl137",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     HttpWebResponsePayload   payloadHttpWebResponse = HttpHelper.TryGetPayloadFromHttpWebResponse(owner, options, response);
@@ -1303,7 +1303,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl138",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     HttpWebResponsePayload   payloadHttpWebResponse = HttpHelper.TryGetPayloadFromHttpWebResponse(owner, options, response);
@@ -1348,7 +1348,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                             null,
                                             false,
                                             null,
-                                            LoggingLevel.Wise,
+                                            LoggingLevel.Debug,
                                             null,
                                             null,
                                             null,
@@ -1388,7 +1388,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl139",
                                         naturalKey:    naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel:  LoggingLevel.Wise
+                                        loggingLevel:  LoggingLevel.Debug
                                     );
 
                                     HttpWebResponsePayload   payloadHttpWebResponse = HttpHelper.TryGetPayloadFromHttpWebResponse(owner, options, response);
@@ -1415,7 +1415,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl140",
                                         naturalKey:    naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel:  LoggingLevel.Wise);
+                                        loggingLevel:  LoggingLevel.Debug);
 
                                     HttpWebResponsePayload   payloadHttpWebResponse = HttpHelper.TryGetPayloadFromHttpWebResponse(owner, options, response);
 
@@ -1439,7 +1439,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl141",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     HttpWebResponsePayload   payloadHttpWebResponse = HttpHelper.TryGetPayloadFromHttpWebResponse(owner, options, response);
@@ -1469,7 +1469,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl143",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     errorMessages        = null;
@@ -1490,7 +1490,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl142",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise
+                                        loggingLevel: LoggingLevel.Debug
                                     );
 
                                     errorMessages        = null;
@@ -1508,7 +1508,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl144",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        loggingLevel: LoggingLevel.Wise);
+                                        loggingLevel: LoggingLevel.Debug);
 
                                     errorMessages        = null;
                                     exceptionMessageCode = "itgenexl163";
@@ -1563,7 +1563,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                             "itgenexl311",
                             naturalKey: naturalKey,
                             partitionCode: partitionCode,
-                            loggingLevel: LoggingLevel.Wise);
+                            loggingLevel: LoggingLevel.Debug);
                     }
                     catch (Exception e)
                     {
@@ -1576,7 +1576,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                             "itgenexl312",
                             naturalKey: naturalKey,
                             partitionCode: partitionCode,
-                            loggingLevel: LoggingLevel.Wise);
+                            loggingLevel: LoggingLevel.Debug);
 
                         throw;
                     }
@@ -1646,7 +1646,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                     "itgenexl313",
                                     naturalKey: naturalKey,
                                     partitionCode: partitionCode,
-                                    loggingLevel: LoggingLevel.Wise);
+                                    loggingLevel: LoggingLevel.Debug);
                             }
                             else
                             {
@@ -1665,7 +1665,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                     "itgenexl314",
                                     naturalKey: naturalKey,
                                     partitionCode: partitionCode,
-                                    loggingLevel: LoggingLevel.Wise);
+                                    loggingLevel: LoggingLevel.Debug);
                             }
                             else
                             {
@@ -1684,7 +1684,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                     "itgenexl315",
                                     naturalKey: naturalKey,
                                     partitionCode: partitionCode,
-                                    loggingLevel: LoggingLevel.Wise);
+                                    loggingLevel: LoggingLevel.Debug);
                             }
                             else
                             {

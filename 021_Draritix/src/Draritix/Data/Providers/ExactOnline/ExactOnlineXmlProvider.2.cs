@@ -694,7 +694,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                     ,   executionOptions
                     ,   $"Failure on an error during import was requested."
                     ,   "itgenexl253"
-                    ,   Basics.LoggingLevel.Information
+                    ,   Basics.LoggingLevel.Info
                     );
 
                     string failMessage = $"{cntRowsSuccess:N0} success rows, {cntWarnings:N0} warning rows, {cntNormalErrors:N0} normal error rows, {cntNoAccessErrors:N0} no-access error rows, {cntFatalErrors:N0} fatal error rows";

@@ -141,7 +141,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (!fragmentPayloadFlag)
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, "Upload fragmentation not requested.", "itgenexl243", loggingLevel: LoggingLevel.DEBUG);
+                            DraritixTrace.WriteLine(owner, executionOptions, "Upload fragmentation not requested.", "itgenexl243", loggingLevel: LoggingLevel.Debug);
 
                             // In this method useFragments set to true means the whole payload is
                             // sent as one message. The split messages are only built when it is
@@ -160,13 +160,13 @@ namespace Draritix.Data.Providers.ExactOnline
 
                             if (relevantNode is null)
                             {
-                                DraritixTrace.WriteLine(owner, executionOptions, $"Do not fragment upload. Topic '{topic}' does not occur in payload.", "itgenexl244", loggingLevel: LoggingLevel.DEBUG);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"Do not fragment upload. Topic '{topic}' does not occur in payload.", "itgenexl244", loggingLevel: LoggingLevel.Debug);
 
                                 useFragments = true;
                             }
                             else if (ReferenceEquals(relevantNode.FirstChild, relevantNode.LastChild))
                             {
-                                DraritixTrace.WriteLine(owner, executionOptions, $"Do not fragment upload. Topic '{topic}' has only one element. Fragmentation not possible.", "itgenexl245", loggingLevel: LoggingLevel.DEBUG);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"Do not fragment upload. Topic '{topic}' has only one element. Fragmentation not possible.", "itgenexl245", loggingLevel: LoggingLevel.Debug);
 
                                 useFragments = true;
                             }
@@ -304,7 +304,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             uploadXmlTopics.Add(message);
                         }
 
-                        DraritixTrace.WriteLine(owner, executionOptions, $"There are {uploadXmlTopics.Count:N0} XML fragments to load.", "itgenexl246", loggingLevel: LoggingLevel.DEBUG);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"There are {uploadXmlTopics.Count:N0} XML fragments to load.", "itgenexl246", loggingLevel: LoggingLevel.Debug);
 
                         insertResponse = new InsertResponse();
 
@@ -368,7 +368,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                             // delay.
                                             if (fragmentPreLoadDelayMs.HasValue)
                                             {
-                                                DraritixTrace.WriteLine(owner, executionOptions, $"Perform pre-load sleep of {fragmentPreLoadDelayMs:N0} ms.", "itgenexl247", loggingLevel: LoggingLevel.DEBUG);
+                                                DraritixTrace.WriteLine(owner, executionOptions, $"Perform pre-load sleep of {fragmentPreLoadDelayMs:N0} ms.", "itgenexl247", loggingLevel: LoggingLevel.Debug);
 
                                                 ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep, fragmentPreLoadDelayMs.GetValueOrDefault(0), "itgenexl248", partitionCode);
                                             }
@@ -391,7 +391,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                                             if (fragmentPostLoadDelayMs.HasValue)
                                             {
-                                                DraritixTrace.WriteLine(owner, executionOptions, $"Perform post-load sleep of {fragmentPostLoadDelayMs:N0} ms.", "itgenexl249", loggingLevel: LoggingLevel.DEBUG);
+                                                DraritixTrace.WriteLine(owner, executionOptions, $"Perform post-load sleep of {fragmentPostLoadDelayMs:N0} ms.", "itgenexl249", loggingLevel: LoggingLevel.Debug);
 
                                                 ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep, fragmentPostLoadDelayMs.GetValueOrDefault(0), "itgenexl250", partitionCode);
                                             }
@@ -493,7 +493,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                             string messageRealTimeString = $"Loaded {messagesCounter:N0} fragments ({messagesSuccessCounter:N0} success, {messagesErrorCounter:N0} failed) in {loadRealTime:N0} seconds. Throughput is {messagesPerHour:N0} fragments per hour.";
 
-                            DraritixTrace.WriteLine(owner, executionOptions, messageRealTimeString, "itgenexl251", loggingLevel: LoggingLevel.DEBUG);
+                            DraritixTrace.WriteLine(owner, executionOptions, messageRealTimeString, "itgenexl251", loggingLevel: LoggingLevel.Debug);
 
                             // The row total is the sum of all five result counters reported by
                             // Exact Online.
@@ -507,7 +507,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                             string elementRealTimeString = $"Loaded {elements:N0} rows from Exact Online ({totalRunReturnValueNormalCode:N0} successes, {totalRunReturnValueWarningCode:N0} warnings, {totalRunReturnValueNormalError:N0} normal errors, {totalRunReturnValueNoAccessError:N0} no-access errors, {totalRunReturnValueFatalError:N0} fatal errors) in {loadRealTime:N0} seconds. Throughput is {elementsPerHour:N0} rows per hour.";
 
-                            DraritixTrace.WriteLine(owner, executionOptions, elementRealTimeString, "itgenexl252", loggingLevel: LoggingLevel.DEBUG);
+                            DraritixTrace.WriteLine(owner, executionOptions, elementRealTimeString, "itgenexl252", loggingLevel: LoggingLevel.Debug);
                         }
 
                         // The checks run in a fixed order and only the first match throws.
@@ -517,7 +517,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         // never fail the run.
                         if (failOnError)
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, "Failure on an error during import was requested.", "itgenexl253", loggingLevel: LoggingLevel.WARNING);
+                            DraritixTrace.WriteLine(owner, executionOptions, "Failure on an error during import was requested.", "itgenexl253", loggingLevel: LoggingLevel.Warning);
 
                             string errorWarningText = $"{totalRunReturnValueNormalCode:N0} success rows, {totalRunReturnValueWarningCode:N0} warning rows, {totalRunReturnValueNormalError:N0} normal error rows, {totalRunReturnValueNoAccessError:N0} no-access error rows, {totalRunReturnValueFatalError:N0} fatal error rows";
 
@@ -554,7 +554,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         }
                         else
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, "Errors during import should not raise a failure.", "itgenexl254", loggingLevel: LoggingLevel.DEBUG);
+                            DraritixTrace.WriteLine(owner, executionOptions, "Errors during import should not raise a failure.", "itgenexl254", loggingLevel: LoggingLevel.Debug);
                         }
 
                         actionResultStatus = ActionResultStatus.SUCCESS;
@@ -619,7 +619,7 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 // When the provider is not open, the method reports failure through its result and
                 // throws nothing.
-                DraritixTrace.WriteLine(owner, executionOptions, "Insert return count not possible since provider not open.", "itgenexl194", loggingLevel: LoggingLevel.DEBUG);
+                DraritixTrace.WriteLine(owner, executionOptions, "Insert return count not possible since provider not open.", "itgenexl194", loggingLevel: LoggingLevel.Debug);
 
                 insertResponse     = InsertResponse.ACTION_FAILED;
                 actionResultStatus = ActionResultStatus.FAIL;

@@ -297,7 +297,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         !authenticationFailureOccured
                        )
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"OAuth Exception on GET; try to reauthenticate in try {triesCurrent:N0} out of {oauthExceptionMaxTries:N0}.", "itgenexl324", LoggingLevel.INFORMATION, operationNr: triesCurrent, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"OAuth Exception on GET; try to reauthenticate in try {triesCurrent:N0} out of {oauthExceptionMaxTries:N0}.", "itgenexl324", LoggingLevel.Info, operationNr: triesCurrent, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
 
                         // The re-authentication can load the token from the configuration or request a new one from system of record.
                         // The latter cannot be done too often, so that is why we've sleep code below.
@@ -334,7 +334,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         double 
                             sleepTimeCurrent = sleepTimeNext.Value; 
 
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OAuth unauthorized for {sleepTimeCurrent:N0} ms.", "itgenhbr014", LoggingLevel.IMPORTANT_INFORMATION, null, null, sleepTimeCurrent, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OAuth unauthorized for {sleepTimeCurrent:N0} ms.", "itgenhbr014", LoggingLevel.Warning, null, null, sleepTimeCurrent, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                         ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep, sleepTimeCurrent, "itgenhbr133", "rate limit exact online xml api",  partitionCode: partitionCode, objectName: null, timeToLive: 0);
                         totalSleepTimeMs += sleepTimeCurrent;
 
@@ -371,7 +371,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             string failureLogEntry =
                                 $"Non-recoverable generic exception of type '{eInner.GetType().Name}' and message code '{eInner.GetMessageCode(owner, executionOptions, "itgenexl333")}' when retrieving text data of partition '{partitionCode}' after {(DateTime.UtcNow - startFirstTryUtc).TotalMilliseconds:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, absoluteUrl, false)}' of '{objectDefinition?.CallSafeName}'. {eInner}";
 
-                            DraritixTrace.WriteLine(owner, executionOptions, failureLogEntry, "itgenhbr026", LoggingLevel.IMPORTANT_INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                            DraritixTrace.WriteLine(owner, executionOptions, failureLogEntry, "itgenhbr026", LoggingLevel.Warning, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
 
                             throw;
                         }
@@ -391,7 +391,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         switch (possibleUnderlyingException)
                         {
                             case SocketException socketException:
-                                DraritixTrace.WriteLine(owner, executionOptions, $"A socket exception occurred: {socketException.SocketErrorCode}.", "itgenexl325", LoggingLevel.INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"A socket exception occurred: {socketException.SocketErrorCode}.", "itgenexl325", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                                 forceRecoveryNoMaxTriesCheck = false;
                                 exceptionMaxTries            = httpWorkerConfig.downloadErrorSocketExceptionMaxTries            ;
                                 exceptionSleepInitialMs      = httpWorkerConfig.downloadErrorSocketExceptionSleepInitialMs      ;
@@ -399,7 +399,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 exceptionSleepMultiplicator  = httpWorkerConfig.downloadErrorSocketExceptionSleepMultiplicator  ;
                                 break;
                             case IOException ioException:
-                                DraritixTrace.WriteLine(owner, executionOptions,"An I/O exception occurred: " + eInner.Message + ".", "itgenexl363", LoggingLevel.INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                                DraritixTrace.WriteLine(owner, executionOptions,"An I/O exception occurred: " + eInner.Message + ".", "itgenexl363", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                                 forceRecoveryNoMaxTriesCheck = false;
                                 exceptionMaxTries            = httpWorkerConfig.downloadErrorIoExceptionMaxTries            ;
                                 exceptionSleepInitialMs      = httpWorkerConfig.downloadErrorIoExceptionSleepInitialMs      ;
@@ -408,7 +408,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 break;
 
                             case ApiOverloadException apiOverloadException:
-                                DraritixTrace.WriteLine(owner, executionOptions, $"An API overload exception occurred: {eInner.Message}.", "itgenhbr015", LoggingLevel.INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"An API overload exception occurred: {eInner.Message}.", "itgenhbr015", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                                 forceRecoveryNoMaxTriesCheck = false;
                                 exceptionMaxTries           = httpWorkerConfig.downloadErrorTooManyRequestsMaxTries;
                                 // The server's backoff hints can only raise the configured bounds,
@@ -452,7 +452,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                                     if (respPayload != null)
                                     {
-                                        DraritixTrace.WriteLine(owner, executionOptions, $"A {Name} web server exception occurred with status code '{httpStatusCode}': {possibleUnderlyingException.Message}.", "itgenhbr001", LoggingLevel.INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                                        DraritixTrace.WriteLine(owner, executionOptions, $"A {Name} web server exception occurred with status code '{httpStatusCode}': {possibleUnderlyingException.Message}.", "itgenhbr001", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                                         eInner.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-get-status-code", httpStatusCode);
                                     }
 
@@ -547,7 +547,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     else
                                     if (httpStatusCode == HttpStatusCode.Unauthorized)
                                     {
-                                        DraritixTrace.WriteLine(owner, executionOptions, "A web exception occurred: " + eInner.Message + ".", "itgenhbr016", LoggingLevel.INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "A web exception occurred: " + eInner.Message + ".", "itgenhbr016", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                                         forceRecoveryNoMaxTriesCheck = false;
                                         exceptionMaxTries            = httpWorkerConfig.downloadErrorUnauthorizedMaxTries;
                                         exceptionSleepInitialMs      = httpWorkerConfig.downloadErrorUnauthorizedSleepInitialMs;
@@ -557,7 +557,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     else
                                     if (httpStatusCode == HttpStatusCode.NotImplemented)
                                     {
-                                        DraritixTrace.WriteLine(owner, executionOptions, "A web exception occurred: " + eInner.Message + ".", "itgenhbr017", LoggingLevel.INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "A web exception occurred: " + eInner.Message + ".", "itgenhbr017", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                                         forceRecoveryNoMaxTriesCheck = true;
                                         exceptionMaxTries            = httpWorkerConfig.downloadErrorNotImplementedMaxTries;
                                         exceptionSleepInitialMs      = httpWorkerConfig.downloadErrorNotImplementedSleepInitialMs;
@@ -568,7 +568,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     if (httpStatusCode == HttpStatusCode.UnprocessableEntity)
                                     {
                                         forceRecoveryNoMaxTriesCheck = true;
-                                        DraritixTrace.WriteLine(owner, executionOptions, "A web exception occurred: " + eInner.Message + ".", "itgenhbr018", LoggingLevel.INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "A web exception occurred: " + eInner.Message + ".", "itgenhbr018", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                                         exceptionMaxTries            = httpWorkerConfig.downloadErrorUnprocessableEntityMaxTries;
                                         exceptionSleepInitialMs      = httpWorkerConfig.downloadErrorUnprocessableEntitySleepInitialMs;
                                         exceptionSleepMaxMs          = httpWorkerConfig.downloadErrorUnprocessableEntitySleepMaxMs;
@@ -612,7 +612,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                         // so it covers transport-level timeouts that have no
                                         // usable HTTP status.
                                         forceRecoveryNoMaxTriesCheck = false;
-                                        DraritixTrace.WriteLine(owner, executionOptions, $"A web timeout exception occurred (timeout {timeoutMsToUse:N0} ms): {invanetiveHttpException?.Message}.", "itgenhbr019", LoggingLevel.INFORMATION, null, null, null, timeoutMsToUse, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias, durationInMs: timeoutMsToUse);
+                                        DraritixTrace.WriteLine(owner, executionOptions, $"A web timeout exception occurred (timeout {timeoutMsToUse:N0} ms): {invanetiveHttpException?.Message}.", "itgenhbr019", LoggingLevel.Info, null, null, null, timeoutMsToUse, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias, durationInMs: timeoutMsToUse);
                                         exceptionMaxTries            = httpWorkerConfig.downloadErrorTimeoutMaxTries;
                                         exceptionSleepInitialMs      = httpWorkerConfig.downloadErrorTimeoutSleepInitialMs;
                                         exceptionSleepMaxMs          = httpWorkerConfig.downloadErrorTimeoutSleepMaxMs;
@@ -624,7 +624,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                         forceRecoveryNoMaxTriesCheck = true;
                                         // Any other HTTP status is still retried, limited by the
                                         // generic web exception settings.
-                                        DraritixTrace.WriteLine(owner, executionOptions, "A web exception occurred: " + eInner.Message + ".", "itgenhbr020", LoggingLevel.INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "A web exception occurred: " + eInner.Message + ".", "itgenhbr020", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                                         exceptionMaxTries            = httpWorkerConfig.downloadErrorWebExceptionMaxTries;
                                         exceptionSleepInitialMs      = httpWorkerConfig.downloadErrorWebExceptionSleepInitialMs;
                                         exceptionSleepMaxMs          = httpWorkerConfig.downloadErrorWebExceptionSleepMaxMs;
@@ -634,7 +634,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 }
                             
                             case JsonException jsonException:
-                                DraritixTrace.WriteLine(owner, executionOptions, $"A JSON exception occurred: {eInner.Message}.", "itgenhbr021", LoggingLevel.INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"A JSON exception occurred: {eInner.Message}.", "itgenhbr021", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                                 forceRecoveryNoMaxTriesCheck = false;
                                 exceptionMaxTries            = httpWorkerConfig.downloadErrorJsonExceptionMaxTries;
                                 exceptionSleepInitialMs      = httpWorkerConfig.downloadErrorJsonExceptionSleepInitialMs;
@@ -645,7 +645,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             default:
                                 {
                                     string exceptionTypeName = DataBasicUtility.GetSimplifiedTypeName(owner, executionOptions, eInner.GetType());
-                                    DraritixTrace.WriteLine(owner, executionOptions, $"An other exception occurred of type '{exceptionTypeName}': {eInner.Message}.", "itgenhbr022", LoggingLevel.INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                                    DraritixTrace.WriteLine(owner, executionOptions, $"An other exception occurred of type '{exceptionTypeName}': {eInner.Message}.", "itgenhbr022", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                                     forceRecoveryNoMaxTriesCheck = true;
                                     exceptionMaxTries            = httpWorkerConfig.downloadErrorOtherExceptionMaxTries;
                                     exceptionSleepInitialMs      = httpWorkerConfig.downloadErrorOtherExceptionSleepInitialMs;
@@ -723,15 +723,15 @@ namespace Draritix.Data.Providers.ExactOnline
                                 resultingException = new DraritixSqlException(owner, executionOptions, messageCode, errorMessageToUse, tryIndex: triesCurrent.ToString(), innerException: eInner, uuid7TrackReference: uuid7);
                             }
 
-                            DraritixTrace.WriteLine(owner, executionOptions, errorMessageToUse, "itgenhbr023", LoggingLevel.INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
-                            Manager.HandleUnexpectedException(owner, executionOptions, null, resultingException, false, null, false, null, LoggingLevel.INFORMATION, null, null, null, this);
+                            DraritixTrace.WriteLine(owner, executionOptions, errorMessageToUse, "itgenhbr023", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                            Manager.HandleUnexpectedException(owner, executionOptions, null, resultingException, false, null, false, null, LoggingLevel.Info, null, null, null, this);
 
                             // sleepTimeNext always has a value at this point; the fallback to 0
                             // only satisfies the nullable type.
                             double 
                                 sleepTime = sleepTimeNext ?? 0;
 
-                            DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OData get for {sleepTime:N0} ms.", "itgenhbr024", LoggingLevel.IMPORTANT_INFORMATION, null, null, sleepTime, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                            DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OData get for {sleepTime:N0} ms.", "itgenhbr024", LoggingLevel.Warning, null, null, sleepTime, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                             ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep, sleepTime, "itgenhbr134", "rate limit exact online xml api",  partitionCode: partitionCode, objectName: null, timeToLive: 0);
                             totalSleepTimeMs += sleepTime;
 
@@ -755,7 +755,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             }
                             catch (Exception e)
                             {
-                                DraritixTrace.WriteLine(owner, executionOptions, $"Re-authentication during exception handling failed, ignore till next try: {e}", "itgenhbr025", LoggingLevel.INFORMATION, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"Re-authentication during exception handling failed, ignore till next try: {e}", "itgenhbr025", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
                             }
                         }
                         else

@@ -64,7 +64,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
         // An absolute URL is used unchanged, without ApiBaseUrl.
         if (uriCandidate.IsAbsoluteUri)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"The URI '{HttpHelper.AnonymizeUrl(owner, executionOptions, relativeUrl)}' is already absolute. No need to prefix it.", "itgenexl237", LoggingLevel.DIAGNOSTIC);
+          DraritixTrace.WriteLine(owner, executionOptions, $"The URI '{HttpHelper.AnonymizeUrl(owner, executionOptions, relativeUrl)}' is already absolute. No need to prefix it.", "itgenexl237", LoggingLevel.Debug);
 
           absoluteUrl = relativeUrl;
         }
@@ -293,7 +293,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                 executionOptions,
                 $"Acquire {Name} new token. The current OAuth token was set to expire at {accessToken.ExpiresUtc.Value.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")}. A pre-expiry limit was used of {numberOfSecondsBeforeRefresh:N0} seconds.",
                 "itgenexl342",
-                LoggingLevel.DIAGNOSTIC,
+                LoggingLevel.Debug,
                 otherTags: LoggingTags.OAuthTags,
                 providerName: Name,
                 dataContainerAlias: DataContainerAlias
@@ -427,7 +427,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
               Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_exl033_user_message"));
           }
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Uploading document of {xmlDocument.Length:N0} characters for topic '{tag}'.", "itgenexl238", LoggingLevel.DIAGNOSTIC, sizeInBytes: xmlDocument.Length);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Uploading document of {xmlDocument.Length:N0} characters for topic '{tag}'.", "itgenexl238", LoggingLevel.Debug, sizeInBytes: xmlDocument.Length);
 
           ObjectDefinition? objectDefinitionCandidate =
             null;
@@ -487,7 +487,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             {
               if (_ignoreFatalErrors)
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {errorCount:N0} fatal errors.", "itgenexl239", LoggingLevel.WARNING, sizeInBytes: errorCount);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {errorCount:N0} fatal errors.", "itgenexl239", LoggingLevel.Warning, sizeInBytes: errorCount);
               }
               else
               {
@@ -499,7 +499,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             {
               if (_ignoreNoAccessErrors)
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {noAccessCount:N0} no-access errors.", "itgenexl240", LoggingLevel.WARNING, sizeInBytes: noAccessCount);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {noAccessCount:N0} no-access errors.", "itgenexl240", LoggingLevel.Warning, sizeInBytes: noAccessCount);
               }
               else
               {
@@ -511,7 +511,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             {
               if (_ignoreNormalErrors)
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {normalErrorCount:N0} normal errors.", "itgenexl241", LoggingLevel.WARNING, sizeInBytes: normalErrorCount);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {normalErrorCount:N0} normal errors.", "itgenexl241", LoggingLevel.Warning, sizeInBytes: normalErrorCount);
               }
               else
               {
@@ -523,7 +523,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             {
               if (_ignoreWarningsInActions)
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {warningCount:N0} warnings.", "itgenexl242", LoggingLevel.DIAGNOSTIC, sizeInBytes: warningCount);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {warningCount:N0} warnings.", "itgenexl242", LoggingLevel.Debug, sizeInBytes: warningCount);
               }
               else
               {
@@ -562,7 +562,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     // A closed provider gives a failed status and no result set instead of throwing.
     if (!IsOpened)
     {
-      DraritixTrace.WriteLine(owner, executionOptions, "Execute table not possible since provider not open.", "itgenexl191", LoggingLevel.DIAGNOSTIC);
+      DraritixTrace.WriteLine(owner, executionOptions, "Execute table not possible since provider not open.", "itgenexl191", LoggingLevel.Debug);
 
       return (ActionResultStatus.PROCESSING_FAILED, null);
     }
@@ -581,7 +581,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
   {
     if (!IsOpened)
     {
-      DraritixTrace.WriteLine(owner, executionOptions, "Execute scalar not possible since provider not open.", "itgenexl192", LoggingLevel.DIAGNOSTIC);
+      DraritixTrace.WriteLine(owner, executionOptions, "Execute scalar not possible since provider not open.", "itgenexl192", LoggingLevel.Debug);
 
       return (ActionResultStatus.PROCESSING_FAILED, null);
     }

@@ -588,7 +588,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 foreach (string partitionCode in partitionCodes)
                     foreach (string schemeCode in setClassificationForest.Data.Where(ba => DataBasicUtility.ConvertToString(owner, executionOptions, ba[PARTItionCol]) == partitionCode).Select(ba => ba[SCHEmeColPartition] as string).Distinct().WhereNotNull())
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Add classification hierarchy for scheme '{schemeCode}', partition '{partitionCode}'.", "itgenexl271", LoggingLevel.Verbose, partitionCode: partitionCode);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Add classification hierarchy for scheme '{schemeCode}', partition '{partitionCode}'.", "itgenexl271", LoggingLevel.Debug, partitionCode: partitionCode);
 
                         // Levels.
                         var allClassificationsOfScheme = setClassificationForest.Data.Where(ba => DataBasicUtility.ConvertToString(owner, executionOptions, ba[PARTItionCol]) == partitionCode && DataBasicUtility.ConvertToString(owner, executionOptions, ba[SCHEmeColPartition]) == schemeCode).ToList();
@@ -686,7 +686,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
 	            // The count logged is the number of hierarchy rows fetched, not the number of
 	            // relation rows produced.
-	            DraritixTrace.WriteLine(owner, executionOptions, $"There are {rowsHierarchy:N0} GL account classification relations.", "itgenexl272", LoggingLevel.Verbose, rowCount: rowsHierarchy);
+	            DraritixTrace.WriteLine(owner, executionOptions, $"There are {rowsHierarchy:N0} GL account classification relations.", "itgenexl272", LoggingLevel.Debug, rowCount: rowsHierarchy);
 
 	            var resultData = new List<ISparseArray>(rsHierarchy.Data.Count);
 
@@ -713,7 +713,7 @@ namespace Draritix.Data.Providers.ExactOnline
 		            // scheme that reuses the same codes.
 		            var rows = rsHierarchy.Data.Where(ba => DataBasicUtility.ConvertToString(owner, executionOptions, ba[ixSchemeCode]) == schemeCode).ToList();
 
-		            DraritixTrace.WriteLine(owner, executionOptions, $"Add classification relations for scheme '{schemeCode}'. There are {rows.Count:N0} classifications in this scheme.", "itgenexl273", LoggingLevel.Verbose, rowCount: rows.Count);
+		            DraritixTrace.WriteLine(owner, executionOptions, $"Add classification relations for scheme '{schemeCode}'. There are {rows.Count:N0} classifications in this scheme.", "itgenexl273", LoggingLevel.Debug, rowCount: rows.Count);
 
 		            // Each classification first yields a row relating it to itself, then one row
 		            // per descendant.
@@ -1403,7 +1403,7 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 // When Customers is null, the count is formatted as an empty string and rowCount
                 // is passed as null.
-                DraritixTrace.WriteLine(owner, executionOptions, $"AllAdministrations is the union of the OwnerAdministrtions of {CustomerRegistry.Customers?.Count:N0} Exact Online customers.", "itgenexl274", LoggingLevel.Verbose, rowCount: CustomerRegistry.Customers?.Count);
+                DraritixTrace.WriteLine(owner, executionOptions, $"AllAdministrations is the union of the OwnerAdministrtions of {CustomerRegistry.Customers?.Count:N0} Exact Online customers.", "itgenexl274", LoggingLevel.Debug, rowCount: CustomerRegistry.Customers?.Count);
 
                 // The owner-level table named here is gathered for every customer by the helper
                 // and appended straight into dataList.
@@ -1411,14 +1411,14 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 // dataList.Count includes any rows dataList already held before this call, not
                 // only the divisions added here.
-                DraritixTrace.WriteLine(owner, executionOptions, $"Across these customers, there are {dataList.Count:N0} divisions.", "itgenexl275", LoggingLevel.Verbose, rowCount: dataList.Count);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Across these customers, there are {dataList.Count:N0} divisions.", "itgenexl275", LoggingLevel.Debug, rowCount: dataList.Count);
 
                 return true;
             }
 
             if (string.Equals(requestedTable, TableNameAllAdministrationClassifications, StringComparison.OrdinalIgnoreCase))
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"AllAdministrationClassifications is the union of the OwnerAdministrationClassifications of {CustomerRegistry.Customers?.Count:N0} Exact Online customers.", "itgenexl276", LoggingLevel.Verbose, rowCount: CustomerRegistry.Customers?.Count);
+                DraritixTrace.WriteLine(owner, executionOptions, $"AllAdministrationClassifications is the union of the OwnerAdministrationClassifications of {CustomerRegistry.Customers?.Count:N0} Exact Online customers.", "itgenexl276", LoggingLevel.Debug, rowCount: CustomerRegistry.Customers?.Count);
 
                 // Same union as for administrations, for the named classification table.
                 RetrieveFirstActiveDivisionCustomersDataParallel(owner, executionOptions, sqlExecutionStep, "OwnerAdministrationClassifications", dataList);
@@ -1428,7 +1428,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             if (string.Equals(requestedTable, TableNameAllUserAdministrations, StringComparison.OrdinalIgnoreCase))
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"AllUserAdministrations is the union of the OwnerUserAdministrations of {CustomerRegistry.Customers?.Count:N0} Exact Online customers.", "itgenexl277", LoggingLevel.Verbose, rowCount: CustomerRegistry.Customers?.Count);
+                DraritixTrace.WriteLine(owner, executionOptions, $"AllUserAdministrations is the union of the OwnerUserAdministrations of {CustomerRegistry.Customers?.Count:N0} Exact Online customers.", "itgenexl277", LoggingLevel.Debug, rowCount: CustomerRegistry.Customers?.Count);
 
                 // Same union, for user administrations.
                 RetrieveFirstActiveDivisionCustomersDataParallel(owner, executionOptions, sqlExecutionStep, "OwnerUserAdministrations", dataList);
@@ -1438,7 +1438,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             if (string.Equals(requestedTable, TableNameAllAdministrationAssignedTypes, StringComparison.OrdinalIgnoreCase))
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"AllAdministrationAssignedTypes is the union of the OwnerAdministrationAssignedTypes of {CustomerRegistry.Customers?.Count:N0} Exact Online customers.", "itgenexl278", LoggingLevel.Verbose, rowCount: CustomerRegistry.Customers?.Count);
+                DraritixTrace.WriteLine(owner, executionOptions, $"AllAdministrationAssignedTypes is the union of the OwnerAdministrationAssignedTypes of {CustomerRegistry.Customers?.Count:N0} Exact Online customers.", "itgenexl278", LoggingLevel.Debug, rowCount: CustomerRegistry.Customers?.Count);
 
                 // Same union, for assigned types.
                 RetrieveFirstActiveDivisionCustomersDataParallel(owner, executionOptions, sqlExecutionStep, "OwnerAdministrationAssignedTypes", dataList);
@@ -1448,7 +1448,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             if (string.Equals(requestedTable, TableNameAllUsers, StringComparison.OrdinalIgnoreCase))
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"AllUsers is the union of the OwnerUsers of {CustomerRegistry.Customers?.Count:N0} Exact Online customers.", "itgenexl279", LoggingLevel.Verbose, rowCount: CustomerRegistry.Customers?.Count);
+                DraritixTrace.WriteLine(owner, executionOptions, $"AllUsers is the union of the OwnerUsers of {CustomerRegistry.Customers?.Count:N0} Exact Online customers.", "itgenexl279", LoggingLevel.Debug, rowCount: CustomerRegistry.Customers?.Count);
 
                 // Same union, for users.
                 RetrieveFirstActiveDivisionCustomersDataParallel(owner, executionOptions, sqlExecutionStep, "OwnerUsers", dataList);

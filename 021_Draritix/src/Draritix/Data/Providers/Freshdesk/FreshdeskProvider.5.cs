@@ -226,7 +226,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase
             executionOptions,
             "Retrieve post login info on Freshdesk provider.",
             "itgenfpr145",
-            LoggingLevel.Information
+            LoggingLevel.Info
         );
 
         // The data container ID comes from ApiBaseUrl. A null URL raises itgenfpr183 when the
@@ -730,7 +730,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase
                 + $", regular rate limit is {usageRemaining:N0}"
                 + $" calls per second for tier {account?.TierType}.",
                 "itgenfpr147",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 null,
                 null,
                 null,
@@ -888,7 +888,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase
                         + $" using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}'"
                         + $" of '{objectDefinition?.CallSafeName}'.",
                         "itgenfpr036",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         null,
                         null,
                         elapsedTimeMs,
@@ -906,7 +906,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase
                         + $" using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}'"
                         + $" of '{objectDefinition?.CallSafeName}'.",
                         "itgenfpr037",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         null,
                         null,
                         elapsedTimeMs,
@@ -945,7 +945,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase
                     + $" in partition '{partitionCode}' of '{objectDefinition?.CallSafeName}'"
                     + $", total bytes {executionStatistics?.RetrievedBytes:N0}.",
                     "itgenfpr038",
-                    LoggingLevel.Information,
+                    LoggingLevel.Info,
                     null,
                     null,
                     null,

@@ -222,7 +222,7 @@ public partial class FreshdeskProvider : Draritix.Data.Providers.OData.JsonProvi
           executionOptionsTickets.RetrieveFromDiskCacheMaxAgeSec = 0;
           fetchNew = true;
           
-          DraritixTrace.WriteLine(owner, executionOptions, $"Forced fetching tickets from Freshdesk API Server for group '{fetchGroup}'.", "itgenfpr134", LoggingLevel.Information, null, null, null, null, null, null, fullQualifiedName, null, null, null, fetchGroup);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Forced fetching tickets from Freshdesk API Server for group '{fetchGroup}'.", "itgenfpr134", LoggingLevel.Info, null, null, null, null, null, null, fullQualifiedName, null, null, null, fetchGroup);
         }
         else if (partitionFetchStart < DateTime.UtcNow.AddDays(-90))
         {
@@ -230,7 +230,7 @@ public partial class FreshdeskProvider : Draritix.Data.Providers.OData.JsonProvi
           executionOptionsTickets.RetrieveFromDiskCache = true;
           executionOptionsTickets.RetrieveFromDiskCacheMaxAgeSec = forstdays * 24 * 3600;
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Fetching cold tickets from disk cache for group '{fetchGroup}'.", "itgenfpr135", LoggingLevel.Information, null, null, null, forstdays, null, null, fullQualifiedName, null, null, null, fetchGroup);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Fetching cold tickets from disk cache for group '{fetchGroup}'.", "itgenfpr135", LoggingLevel.Info, null, null, null, forstdays, null, null, fullQualifiedName, null, null, null, fetchGroup);
         }
         else if (partitionFetchStart < DateTime.UtcNow.AddDays(-7))
         {
@@ -238,7 +238,7 @@ public partial class FreshdeskProvider : Draritix.Data.Providers.OData.JsonProvi
           executionOptionsTickets.RetrieveFromDiskCache = true;
           executionOptionsTickets.RetrieveFromDiskCacheMaxAgeSec = days * 24 * 3600;
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Fetching hot tickets from disk cache for group '{fetchGroup}'.", "itgenfpr136", LoggingLevel.Information, null, null, null, days, null, null, fullQualifiedName, null, null, null, fetchGroup);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Fetching hot tickets from disk cache for group '{fetchGroup}'.", "itgenfpr136", LoggingLevel.Info, null, null, null, days, null, null, fullQualifiedName, null, null, null, fetchGroup);
 
         }
         else
@@ -247,7 +247,7 @@ public partial class FreshdeskProvider : Draritix.Data.Providers.OData.JsonProvi
           executionOptionsTickets.RetrieveFromDiskCacheMaxAgeSec = 0;
           fetchNew = true;
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Fetching tickets updated in last {7:N0} days directly from Freshdesk API Server for group '{fetchGroup}'.", "itgenfpr137", LoggingLevel.Information, null, null, null, null, null, null, fullQualifiedName, null, null, null, fetchGroup);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Fetching tickets updated in last {7:N0} days directly from Freshdesk API Server for group '{fetchGroup}'.", "itgenfpr137", LoggingLevel.Info, null, null, null, null, null, null, fullQualifiedName, null, null, null, fetchGroup);
         }
 
         performanceCall.GroupId = executionOptionsTickets.RetrieveFromDiskCacheMaxAgeSec;
@@ -443,7 +443,7 @@ public partial class FreshdeskProvider : Draritix.Data.Providers.OData.JsonProvi
 
           page = 1;
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Page contains date last updated range {pageLastUpdateMin}..{pageLastUpdateMax} resulting from starting point {performanceCall.NextResponseAt}. Next call starting point {partitionFetchStart}. Start at page {page:N0} for group '{fetchGroup}'.", "itgenfpr274", LoggingLevel.Information, null, $"{maxResultDateTime}", null, page, null, null, fullQualifiedName, null, null, null, fetchGroup);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Page contains date last updated range {pageLastUpdateMin}..{pageLastUpdateMax} resulting from starting point {performanceCall.NextResponseAt}. Next call starting point {partitionFetchStart}. Start at page {page:N0} for group '{fetchGroup}'.", "itgenfpr274", LoggingLevel.Info, null, $"{maxResultDateTime}", null, page, null, null, fullQualifiedName, null, null, null, fetchGroup);
 
           performanceCall.Tags = "itgenfpr138";
         }
@@ -451,7 +451,7 @@ public partial class FreshdeskProvider : Draritix.Data.Providers.OData.JsonProvi
         {
           page++;
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Got close together last updated {partitionFetchStart} and ended at {maxResultDateTime} ({runTimeSeconds:N0} seconds). Moving to page {page:N0} for group '{fetchGroup}'.", "itgenfpr275", LoggingLevel.Information, null, $"{maxResultDateTime}", null, page, null, null, fullQualifiedName, null, null, null, fetchGroup);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Got close together last updated {partitionFetchStart} and ended at {maxResultDateTime} ({runTimeSeconds:N0} seconds). Moving to page {page:N0} for group '{fetchGroup}'.", "itgenfpr275", LoggingLevel.Info, null, $"{maxResultDateTime}", null, page, null, null, fullQualifiedName, null, null, null, fetchGroup);
 
           performanceCall.Tags = "itgenfpr139";
         }
@@ -464,7 +464,7 @@ public partial class FreshdeskProvider : Draritix.Data.Providers.OData.JsonProvi
           itHasToBeRepeated =
               true;
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Need to fetch more rows since the page was completed filled with {pageSize:N0} rows for group '{fetchGroup}'.", "itgenfpr276", LoggingLevel.Information, null, $"{maxResultDateTime}", null, pageSize, null, null, fullQualifiedName, null, null, null, fetchGroup);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Need to fetch more rows since the page was completed filled with {pageSize:N0} rows for group '{fetchGroup}'.", "itgenfpr276", LoggingLevel.Info, null, $"{maxResultDateTime}", null, pageSize, null, null, fullQualifiedName, null, null, null, fetchGroup);
 
           performanceCall.Source = "itgenfpr140";
         }
@@ -480,13 +480,13 @@ public partial class FreshdeskProvider : Draritix.Data.Providers.OData.JsonProvi
             itHasToBeRepeated =
                 true;
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Need to fetch more tickets since the page was not full with {pageSize:N0} tickets. The page from disk cache may miss tickets that a fresh Freshdesk API request would return for group '{fetchGroup}'.", "itgenfpr277", LoggingLevel.Information, null, $"{maxResultDateTime}", null, null, null, null, fullQualifiedName, null, null, null, fetchGroup);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Need to fetch more tickets since the page was not full with {pageSize:N0} tickets. The page from disk cache may miss tickets that a fresh Freshdesk API request would return for group '{fetchGroup}'.", "itgenfpr277", LoggingLevel.Info, null, $"{maxResultDateTime}", null, null, null, null, fullQualifiedName, null, null, null, fetchGroup);
 
             performanceCall.Source = "itgenfpr141";
           }
           else
           {
-            DraritixTrace.WriteLine(owner, executionOptions, $"No need to fetch more tickets since the page was not completed full for group '{fetchGroup}'.", "itgenfpr278", LoggingLevel.Information, null, $"{maxResultDateTime}", null, null, null, null, fullQualifiedName, null, null, null, fetchGroup);
+            DraritixTrace.WriteLine(owner, executionOptions, $"No need to fetch more tickets since the page was not completed full for group '{fetchGroup}'.", "itgenfpr278", LoggingLevel.Info, null, $"{maxResultDateTime}", null, null, null, null, fullQualifiedName, null, null, null, fetchGroup);
 
             performanceCall.Source = "itgenfpr142";
           }
@@ -499,7 +499,7 @@ public partial class FreshdeskProvider : Draritix.Data.Providers.OData.JsonProvi
       }
       while (itHasToBeRepeated);
 
-      DraritixTrace.WriteLine(owner, executionOptions, $"Return {rowsDictionary.Count:N0} tickets for group '{fetchGroup}'.", "itgenfpr143", LoggingLevel.Information, null, null, null, rowsDictionary.Count, null, null, fullQualifiedName, null, null, null, fetchGroup);
+      DraritixTrace.WriteLine(owner, executionOptions, $"Return {rowsDictionary.Count:N0} tickets for group '{fetchGroup}'.", "itgenfpr143", LoggingLevel.Info, null, null, null, rowsDictionary.Count, null, null, fullQualifiedName, null, null, null, fetchGroup);
 
       // Throws if no page so far has bypassed the caches.
       if (cacheSetCount == 0)

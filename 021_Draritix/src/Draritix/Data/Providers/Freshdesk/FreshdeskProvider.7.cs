@@ -748,7 +748,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
 
       if (rateLimit > 2700)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Very high number of API calls per minute: {rateLimit}.", "itgenfpr213", LoggingLevel.WARNING, null, null, null, rateLimit);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Very high number of API calls per minute: {rateLimit}.", "itgenfpr213", LoggingLevel.Warning, null, null, null, rateLimit);
       }
 
       // Unknown.
@@ -818,7 +818,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
       var windowToWait = retryAfterSeconds.Value + 1;
 
       DraritixTrace.WriteLine(owner, executionOptions, $"Wait {windowToWait:N0} seconds (minutely rate limit {maxConcurrency:N0} calls, {requestsUsedThisCall} calls consumed by last API call)",
-        "itgenfpr149", LoggingLevel.DEBUG, null, null, null, windowToWait, null, null, null, null, null, remoteCorrelationIds, maxConcurrency, throttleWaitingTimeInSeconds, requestsUsedThisCall);
+        "itgenfpr149", LoggingLevel.Debug, null, null, null, windowToWait, null, null, null, null, null, remoteCorrelationIds, maxConcurrency, throttleWaitingTimeInSeconds, requestsUsedThisCall);
 
       // Freshdesk could ask to wait a while.
       //

@@ -116,7 +116,7 @@ public partial class FreshserviceProvider:
             executionOptions,
             $"Retrieved page {pagesRetrieved:N0} in {durationInMs:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}' of '{objectDefinition?.CallSafeName}'.",
             "itgenfsr036",
-            LoggingLevel.Detail,
+            LoggingLevel.Debug,
             null,
             null,
             durationInMs,
@@ -129,7 +129,7 @@ public partial class FreshserviceProvider:
             executionOptions,
             $"Retrieved page {pagesRetrieved:N0} of partition '{partitionCode}' in {durationInMs:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}' of '{objectDefinition?.CallSafeName}'.",
             "itgenfsr037",
-            LoggingLevel.Detail,
+            LoggingLevel.Debug,
             null,
             null,
             durationInMs,
@@ -166,7 +166,7 @@ public partial class FreshserviceProvider:
           executionOptions,
           $"Total number of retrieved rows is {rowsRetrieved:N0} in partition '{partitionCode}' of '{objectDefinition?.CallSafeName}', total bytes {executionStatistics?.RetrievedBytes:N0}.",
           "itgenfsr038",
-          LoggingLevel.Detail,
+          LoggingLevel.Debug,
           rows: rowsRetrieved);
 
         return result;
@@ -394,7 +394,7 @@ public partial class FreshserviceProvider:
         executionOptions,
         $"Fetching page #{pagesRetrieved:N0} starting at last updated date {updatedSince}.",
         "itgenfsr132",
-        LoggingLevel.Detail,
+        LoggingLevel.Debug,
         rows: page,
         objectName: callSafeName);
 
@@ -446,7 +446,7 @@ public partial class FreshserviceProvider:
         executionOptions,
         $"Fetched {rows.Count:N0} rows for page {page:N0} starting at last updated date {updatedSince}.",
         "itgenfsr133",
-        LoggingLevel.Detail,
+        LoggingLevel.Debug,
         rows: page,
         objectName: callSafeName);
 

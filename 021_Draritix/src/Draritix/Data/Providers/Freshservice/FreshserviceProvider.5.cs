@@ -123,7 +123,7 @@ namespace Draritix.Data.Providers.Freshservice
             prdaExecutionOptionsPageCache.RetrieveFromDiskCacheMaxAgeSec = 0;
             freshDataFetched = true;
 
-            DraritixTrace.WriteLine(context, options, $"Forced fetching tickets from Freshservice API Server for group '{groupShort}'.", "itgenfsr134", LoggingLevel.Detailed, null, null, null, null, null, null, tableFullName, null, null, null, groupShort);
+            DraritixTrace.WriteLine(context, options, $"Forced fetching tickets from Freshservice API Server for group '{groupShort}'.", "itgenfsr134", LoggingLevel.Debug, null, null, null, null, null, null, tableFullName, null, null, null, groupShort);
           }
           else if (startingPointLastUpdatedLastDateIncremental < DateTime.UtcNow.AddDays(-90))
           {
@@ -133,7 +133,7 @@ namespace Draritix.Data.Providers.Freshservice
             prdaExecutionOptionsPageCache.RetrieveFromDiskCache = true;
             prdaExecutionOptionsPageCache.RetrieveFromDiskCacheMaxAgeSec = ageInDays * 24 * 3600;
 
-            DraritixTrace.WriteLine(context, options, $"Fetching cold tickets from disk cache for group '{groupShort}'.", "itgenfsr135", LoggingLevel.Detailed, null, null, null, ageInDays, null, null, tableFullName, null, null, null, groupShort);
+            DraritixTrace.WriteLine(context, options, $"Fetching cold tickets from disk cache for group '{groupShort}'.", "itgenfsr135", LoggingLevel.Debug, null, null, null, ageInDays, null, null, tableFullName, null, null, null, groupShort);
           }
           else if (startingPointLastUpdatedLastDateIncremental < DateTime.UtcNow.AddDays(-7))
           {
@@ -143,7 +143,7 @@ namespace Draritix.Data.Providers.Freshservice
             prdaExecutionOptionsPageCache.RetrieveFromDiskCache = true;
             prdaExecutionOptionsPageCache.RetrieveFromDiskCacheMaxAgeSec = ageInDays * 24 * 3600;
 
-            DraritixTrace.WriteLine(context, options, $"Fetching hot tickets from disk cache for group '{groupShort}'.", "itgenfsr136", LoggingLevel.Detailed, null, null, null, ageInDays, null, null, tableFullName, null, null, null, groupShort);
+            DraritixTrace.WriteLine(context, options, $"Fetching hot tickets from disk cache for group '{groupShort}'.", "itgenfsr136", LoggingLevel.Debug, null, null, null, ageInDays, null, null, tableFullName, null, null, null, groupShort);
           }
           else
           {
@@ -151,7 +151,7 @@ namespace Draritix.Data.Providers.Freshservice
             prdaExecutionOptionsPageCache.RetrieveFromDiskCacheMaxAgeSec = 0;
             freshDataFetched = true;
 
-            DraritixTrace.WriteLine(context, options, $"Fetching tickets updated in last {minimumStartingPointToFetchInDays:N0} days directly from Freshservice API Server for group '{groupShort}'.", "itgenfsr137", LoggingLevel.Detailed, null, null, null, null, null, null, tableFullName, null, null, null, groupShort);
+            DraritixTrace.WriteLine(context, options, $"Fetching tickets updated in last {minimumStartingPointToFetchInDays:N0} days directly from Freshservice API Server for group '{groupShort}'.", "itgenfsr137", LoggingLevel.Debug, null, null, null, null, null, null, tableFullName, null, null, null, groupShort);
           }
 
           parametersAudit.MaxDataCachedAgeSec = prdaExecutionOptionsPageCache.RetrieveFromDiskCacheMaxAgeSec;
@@ -385,7 +385,7 @@ namespace Draritix.Data.Providers.Freshservice
             DraritixTrace.WriteLine(context, options, $"Page contains date last updated range {minimumUpdatedAt}..{maximumUpdatedAt}" +
                                                        $" resulting from starting point {parametersAudit.ProviderTableDate}." +
                                                        $" Next call starting point {startingPointLastUpdatedLastDateIncremental}." +
-                                                       $" Start at page {initialPageNumber:N0} for group '{groupShort}'.", "itgenfsr228", LoggingLevel.Detailed, null, $"{highestUpdatedAt}", null, initialPageNumber, null, null, tableFullName, null, null, null, groupShort);
+                                                       $" Start at page {initialPageNumber:N0} for group '{groupShort}'.", "itgenfsr228", LoggingLevel.Debug, null, $"{highestUpdatedAt}", null, initialPageNumber, null, null, tableFullName, null, null, null, groupShort);
 
             parametersAudit.Reasoning = "itgenfsr138";
           }
@@ -395,7 +395,7 @@ namespace Draritix.Data.Providers.Freshservice
 
             DraritixTrace.WriteLine(context, options, $"Got close together last updated {startingPointLastUpdatedLastDateIncremental} and ended at {highestUpdatedAt}" +
                                                        $" ({secondsCovered:N0} seconds)." +
-                                                       $" Moving to page {initialPageNumber:N0} for group '{groupShort}'.", "itgenfsr229", LoggingLevel.Detailed, null, $"{highestUpdatedAt}", null, initialPageNumber, null, null, tableFullName, null, null, null, groupShort);
+                                                       $" Moving to page {initialPageNumber:N0} for group '{groupShort}'.", "itgenfsr229", LoggingLevel.Debug, null, $"{highestUpdatedAt}", null, initialPageNumber, null, null, tableFullName, null, null, null, groupShort);
 
             parametersAudit.Reasoning = "itgenfsr139";
           }
@@ -405,7 +405,7 @@ namespace Draritix.Data.Providers.Freshservice
           // Full set of data fetched; need to fetch more.
           if (fetchMore)
           {
-            DraritixTrace.WriteLine(context, options, $"Need to fetch more rows since the page was completed filled with {pageSize:N0} rows for group '{groupShort}'.", "itgenfsr230", LoggingLevel.Detailed, null, $"{highestUpdatedAt}", null, pageSize, null, null, tableFullName, null, null, null, groupShort);
+            DraritixTrace.WriteLine(context, options, $"Need to fetch more rows since the page was completed filled with {pageSize:N0} rows for group '{groupShort}'.", "itgenfsr230", LoggingLevel.Debug, null, $"{highestUpdatedAt}", null, pageSize, null, null, tableFullName, null, null, null, groupShort);
 
             parametersAudit.NeedsMoreData = "itgenfsr140";
           }
@@ -416,13 +416,13 @@ namespace Draritix.Data.Providers.Freshservice
             forceFreshData = true;
             fetchMore = true;
 
-            DraritixTrace.WriteLine(context, options, $"Need to fetch more tickets since the page was not full with {pageSize:N0} tickets. The page from disk cache may miss tickets that a fresh Freshservice API request would return for group '{groupShort}'.", "itgenfsr231", LoggingLevel.Detailed, null, $"{highestUpdatedAt}", null, null, null, null, tableFullName, null, null, null, groupShort);
+            DraritixTrace.WriteLine(context, options, $"Need to fetch more tickets since the page was not full with {pageSize:N0} tickets. The page from disk cache may miss tickets that a fresh Freshservice API request would return for group '{groupShort}'.", "itgenfsr231", LoggingLevel.Debug, null, $"{highestUpdatedAt}", null, null, null, null, tableFullName, null, null, null, groupShort);
 
             parametersAudit.NeedsMoreData = "itgenfsr141";
           }
           else
           {
-            DraritixTrace.WriteLine(context, options, $"No need to fetch more tickets since the page was not completed full for group '{groupShort}'.", "itgenfsr232", LoggingLevel.Detailed, null, $"{highestUpdatedAt}", null, null, null, null, tableFullName, null, null, null, groupShort);
+            DraritixTrace.WriteLine(context, options, $"No need to fetch more tickets since the page was not completed full for group '{groupShort}'.", "itgenfsr232", LoggingLevel.Debug, null, $"{highestUpdatedAt}", null, null, null, null, tableFullName, null, null, null, groupShort);
 
             parametersAudit.NeedsMoreData = "itgenfsr142";
           }
@@ -434,7 +434,7 @@ namespace Draritix.Data.Providers.Freshservice
         }
         while (fetchMore);
 
-        DraritixTrace.WriteLine(context, options, $"Return {rowsSub.Count:N0} tickets for group '{groupShort}'.", "itgenfsr143", LoggingLevel.Detailed, null, null, null, rowsSub.Count, null, null, tableFullName, null, null, null, groupShort);
+        DraritixTrace.WriteLine(context, options, $"Return {rowsSub.Count:N0} tickets for group '{groupShort}'.", "itgenfsr143", LoggingLevel.Debug, null, null, null, rowsSub.Count, null, null, tableFullName, null, null, null, groupShort);
 
         // retrievedFreshDataCount is never reset between groups, so once any earlier group fetched
         // fresh, this check passes for later groups.

@@ -320,7 +320,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase, IFileManagemen
                       executionOptions,
                       "Throttle calls by indicated minimum delay.",
                       "itgengrp033",
-                      LoggingLevel.Verbose,
+                      LoggingLevel.Debug,
                       null,
                       null,
                       null,

@@ -427,7 +427,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
                             executionOptions,
                             "No rows returned for '" + objectDefinition?.TableName + "' since the API role has no read right: " + grippResult.Text,
                             "itgengrp030",
-                            LoggingLevel.Information);
+                            LoggingLevel.Info);
                     }
 
                     grippResults = grippResults.Except(grippResultAccessErrors)
@@ -461,7 +461,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
                             executionOptions,
                             "No rows returned for '" + objectDefinition?.TableName + "' since the filter refers to an entity which does not exist: " + grippResult.Text,
                             "itgengrp029",
-                            LoggingLevel.Information);
+                            LoggingLevel.Info);
                     }
 
                     grippResults = grippResults.Except(grippResultRefererFilterError)

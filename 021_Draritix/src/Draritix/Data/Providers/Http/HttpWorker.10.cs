@@ -165,7 +165,7 @@ public static partial class HttpWorker
                 executionOptions,
                 () => $"GET try #{tryCount:N0} on '{HttpHelper.AnonymizeUrl(owner, executionOptions, relativeUrl)}'.",
                 "itgenoda598",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 () => new LogParameters
                       {
                           DataContainerId = self.Name,
@@ -194,7 +194,7 @@ public static partial class HttpWorker
                     executionOptions,
                     () => $"Get bytes from URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, absoluteUrl)}'. Disk cache: {retrievedFromDiskCache}/{allowDiskCacheRetrieve}/{cacheSettings.StoreAnswerInDiskCache}, memory cache {retrievedFromMemoryCache}/{allowMemoryCacheRetrieve}{cacheSettings.StoreAnswerInHttpMemoryCache}.",
                     "itgenoda599",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     () => new LogParameters
                           {
                               DataContainerId = self.Name,
@@ -446,7 +446,7 @@ public static partial class HttpWorker
                         executionOptions,
                         () => $"Sleep on OAuth unauthorized for {sleepTimeAuthenticationErrorMs:N0} ms.",
                         "itgenoda601",
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         () => new LogParameters
                               {
                                   PartitionCode = partitionCode,
@@ -778,7 +778,7 @@ public static partial class HttpWorker
                             executionOptions,
                             () => $"Sleep on OData get bytes for {retryWaitMs:N0} ms.",
                             "itgenoda614",
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             () => new LogParameters
                                   {
                                       PartitionCode = partitionCode,
@@ -866,7 +866,7 @@ public static partial class HttpWorker
                         executionOptions,
                         () => message,
                         "itgenoda616",
-                        (executionOptions.CancellationToken.IsCancellationRequested || ErrorConstants.IsCancellationException(owner, executionOptions, e)) ? LoggingLevel.Warning : LoggingLevel.Exception,
+                        (executionOptions.CancellationToken.IsCancellationRequested || ErrorConstants.IsCancellationException(owner, executionOptions, e)) ? LoggingLevel.Warning : LoggingLevel.Error,
                         () => new LogParameters
                               {
                                   PartitionCode = partitionCode,

@@ -240,7 +240,7 @@ public static partial class HttpWorker
             $"Get data in try #{iteration:N0} from URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, absoluteUrlByIteration)}'. " +
             $"Disk cache: {retrievedFromDiskCache}/{cacheSettings.AllowRetrieveFromDiskCache}, memory cache {retrievedFromHttpMemoryCache}/{cacheSettings.AllowRetrieveFromHttpMemoryCache}.",
             "itgenoda426",
-            LoggingLevel.Information,
+            LoggingLevel.Info,
             sleepFromUtc: null,
             durationMs: null,
             iteration: tryCounter,
@@ -935,7 +935,7 @@ public static partial class HttpWorker
                 : HttpWorker.GetOverloadWaitWithoutRetryMs(owner, executionOptions, retryException, exception, sleepNextMs ?? 0, sleepMaxMs, startTimeFirstTry);
               DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OData get for {sleepMs:N0} ms due to {sourceOfTriesMessageCode}.",
                 "itgenhbr238",
-                LoggingLevel.Information,
+                LoggingLevel.Info,
                 durationMs: sleepMs,
                 iteration: tryCounter,
                 partitionCode: partitionCode,
@@ -1046,7 +1046,7 @@ public static partial class HttpWorker
             // A failure during requested cancellation is logged at Information, since it is an
             // expected outcome rather than an error.
             var exceptionLogLevel = executionOptions.CancellationToken.IsCancellationRequested
-              ? LoggingLevel.Information
+              ? LoggingLevel.Info
               : LoggingLevel.Error;
 
             DraritixTrace.WriteLine(

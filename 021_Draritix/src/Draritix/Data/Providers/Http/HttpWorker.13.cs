@@ -121,7 +121,7 @@ public static partial class HttpWorker
       }
       else
       {
-        DraritixTrace.WriteLine (owner, executionOptions, $"Post message to '{anonymizeAbsoluteUrl}', since answer not in memory cache.", "itgenoda644", LoggingLevel.Verbose);
+        DraritixTrace.WriteLine (owner, executionOptions, $"Post message to '{anonymizeAbsoluteUrl}', since answer not in memory cache.", "itgenoda644", LoggingLevel.Debug);
         
         // A cache hit returns at once, so past this point the flag stays false and only shows in
         // the trace.
@@ -203,7 +203,7 @@ public static partial class HttpWorker
 
       attempt++;
       
-      DraritixTrace.WriteLine(owner, executionOptions, $"{method} try #{attempt:N0} on '{anonymizeAbsoluteUrl}'.", "itgenoda645", LoggingLevel.Verbose, count: attempt);
+      DraritixTrace.WriteLine(owner, executionOptions, $"{method} try #{attempt:N0} on '{anonymizeAbsoluteUrl}'.", "itgenoda645", LoggingLevel.Debug, count: attempt);
       
       long httpPostTimeoutMs = httpWorkerConfig.HttpPostTimeoutMs;
       long httpPostTimeoutMaxOnRetryMs = httpWorkerConfig.HttpPostTimeoutMaxOnRetryMs;
@@ -217,7 +217,7 @@ public static partial class HttpWorker
         // throw, and the catch below handles that like any other failure.
         if (new Uri(relativeUrl, UriKind.RelativeOrAbsolute).IsAbsoluteUri)
         {
-          DraritixTrace.WriteLine (owner, executionOptions, $"The URI '{anonymizeAbsoluteUrl}' is already absolute. No need to prefix it.", "itgenoda646", LoggingLevel.Verbose);
+          DraritixTrace.WriteLine (owner, executionOptions, $"The URI '{anonymizeAbsoluteUrl}' is already absolute. No need to prefix it.", "itgenoda646", LoggingLevel.Debug);
         }
         else
         {
@@ -250,7 +250,7 @@ public static partial class HttpWorker
         
         actualAbsoluteUrl = buildUrl.ToString ();
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"{method} {postData.Length:N0} bytes of data to URL '{anonymizeAbsoluteUrl}'. Disk cache: {usedHttpDiskCache}/{cacheSettings.AllowRetrieveFromDiskCache}, memory cache {usedHttpMemoryCache}/{cacheSettings.AllowRetrieveFromHttpMemoryCache}.", "itgenoda647", LoggingLevel.Verbose, count: postData.Length);
+        DraritixTrace.WriteLine(owner, executionOptions, $"{method} {postData.Length:N0} bytes of data to URL '{anonymizeAbsoluteUrl}'. Disk cache: {usedHttpDiskCache}/{cacheSettings.AllowRetrieveFromDiskCache}, memory cache {usedHttpMemoryCache}/{cacheSettings.AllowRetrieveFromHttpMemoryCache}.", "itgenoda647", LoggingLevel.Debug, count: postData.Length);
 
         ValidateUrl(owner, executionOptions, httpWorkerConfig, actualAbsoluteUrl);
 
@@ -487,7 +487,7 @@ public static partial class HttpWorker
 
           actualSleepBeforeRetryMs = actualSleepOnExceptionMs.GetValueOrDefault ();
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OAuth unauthorized for {actualSleepBeforeRetryMs:N0} ms.", "itgenoda649", LoggingLevel.Verbose, durationMs: actualSleepBeforeRetryMs, queryExecution: callSafeNameOverrule ?? objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), sharedCallToken: partitionCode, correlationIds: executionStatistics?.RemoteCorrelationIds);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OAuth unauthorized for {actualSleepBeforeRetryMs:N0} ms.", "itgenoda649", LoggingLevel.Debug, durationMs: actualSleepBeforeRetryMs, queryExecution: callSafeNameOverrule ?? objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), sharedCallToken: partitionCode, correlationIds: executionStatistics?.RemoteCorrelationIds);
           await ThreadUtility.Delay (owner, executionOptions, sqlExecutionStep, actualSleepBeforeRetryMs, cancellationToken: executionOptions.CancellationToken, processingMode: "itgenoda797", callReason: "unauthorized oauth http api", partition: partitionCode, objectOrDataSource: useCallSafeName, unauthorized: attempt).ConfigureAwait (false);
 
           // The next OAuth sleep is derived from the one just taken and capped at sleepMaxMs.
@@ -713,7 +713,7 @@ public static partial class HttpWorker
                                                 , firstRetryTimeStampUtc
                                                 );
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OData post bytes for {overloadWaitWithoutRetryMs:N0} ms.", "itgenoda662", LoggingLevel.Verbose, durationMs: overloadWaitWithoutRetryMs, queryExecution: callSafeNameOverrule ?? objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), sharedCallToken: partitionCode, correlationIds: executionStatistics?.RemoteCorrelationIds);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OData post bytes for {overloadWaitWithoutRetryMs:N0} ms.", "itgenoda662", LoggingLevel.Debug, durationMs: overloadWaitWithoutRetryMs, queryExecution: callSafeNameOverrule ?? objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), sharedCallToken: partitionCode, correlationIds: executionStatistics?.RemoteCorrelationIds);
             await ThreadUtility.Delay (owner, executionOptions, sqlExecutionStep, overloadWaitWithoutRetryMs, cancellationToken: executionOptions.CancellationToken, processingMode: "itgenoda798", callReason: "retry odata api", partition: partitionCode, objectOrDataSource: useCallSafeName, unauthorized: attempt).ConfigureAwait (false);
 
             // The next sleep grows from the wait actually taken, times the multiplier, truncated

@@ -171,7 +171,7 @@ namespace Draritix.Data.Providers.InMemory
                     {
                         // The cast cannot overflow, since the cap is below Count.
                         snapshot = Data.Data.GetRange(0, (int)maximumNumberOfRows.Value);
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Row cap of {maximumNumberOfRows.Value:N0} rows honoured on in-memory table '{TableName}' with {Data.Data.Count:N0} rows available.", "itgenisr075", LoggingLevel.Information, null, null, null, maximumNumberOfRows.Value, null, null, TableName, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Row cap of {maximumNumberOfRows.Value:N0} rows honoured on in-memory table '{TableName}' with {Data.Data.Count:N0} rows available.", "itgenisr075", LoggingLevel.Info, null, null, null, maximumNumberOfRows.Value, null, null, TableName, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
                     }
                     else
                     {

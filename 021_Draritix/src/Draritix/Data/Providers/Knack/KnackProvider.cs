@@ -434,7 +434,7 @@ public partial class KnackProvider : JsonProviderFromHttpBase, IFileManagementPr
 
           // The trace is written at AllDetail level only. Skipped views are not visible in the
           // default log output.
-          DraritixTrace.WriteLine(owner, executionOptions, $"Excluding table '{fullQualifiedTableNameNew}' since no select, insert, update or delete is supported.", "itgenknk027", LoggingLevel.AllDetail);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Excluding table '{fullQualifiedTableNameNew}' since no select, insert, update or delete is supported.", "itgenknk027", LoggingLevel.Debug);
         }
         else
         {

@@ -48,7 +48,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
 
         string catalogName = MainCatalog;
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve metadata for '{catalogName}'.", "itgenmoa001", LoggingLevel.Verbose);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve metadata for '{catalogName}'.", "itgenmoa001", LoggingLevel.Debug);
 
         int i = 0;
         int j = 0;
@@ -593,7 +593,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
     /// <param name="sqlExecutionStep">SQL execution steo.</param>
     protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
-        DraritixTrace.WriteLine(owner, executionOptions, "Configure URLs of Microsoft OneNote provider.", "itgenmoa004", LoggingLevel.Verbose);
+        DraritixTrace.WriteLine(owner, executionOptions, "Configure URLs of Microsoft OneNote provider.", "itgenmoa004", LoggingLevel.Debug);
 
         // The base URL must be set before the base check runs, so that the check sees the OneNote
         // API address.
@@ -631,7 +631,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
 
         if (string.IsNullOrEmpty(cs))
         {
-            DraritixTrace.WriteLine(owner, executionOptions, "No overridden client secret.", "itgenmoa005", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, "No overridden client secret.", "itgenmoa005", LoggingLevel.Debug);
 
             // A missing secret becomes an empty string, so ClientSecret is never null below.
             cs = "";
@@ -639,7 +639,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
 
         if (!string.IsNullOrEmpty(cs))
         {
-            DraritixTrace.WriteLine(owner, executionOptions, "Non-empty client secret set.", "itgenmoa006", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, "Non-empty client secret set.", "itgenmoa006", LoggingLevel.Debug);
         }
 
         OAuthAuthEndpoint oAuthAuthEndpoint = new OAuthAuthEndpoint();
@@ -649,7 +649,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
         // The fallback applies both when the client id attribute is absent and when it is empty.
         if (string.IsNullOrEmpty(oAuthAuthEndpoint.ClientId))
         {
-            DraritixTrace.WriteLine(owner, executionOptions, "No client ID specified in connection attributes. Fallback to standard client ID when available.", "itgenmoa007", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, "No client ID specified in connection attributes. Fallback to standard client ID when available.", "itgenmoa007", LoggingLevel.Debug);
 
             oAuthAuthEndpoint.ClientId = "CLIENT_ID_PLACEHOLDER";
         }
@@ -662,7 +662,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
         // back to the fixed value.
         if (string.IsNullOrEmpty(oAuthAuthEndpoint.RedirectUrl))
         {
-            DraritixTrace.WriteLine(owner, executionOptions, "No redirect URL specified in connection attributes. Fallback to standard redirect URL when available.", "itgenmoa008", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, "No redirect URL specified in connection attributes. Fallback to standard redirect URL when available.", "itgenmoa008", LoggingLevel.Debug);
 
             oAuthAuthEndpoint.RedirectUrl = "https://clientredirect.example";
         }
@@ -724,7 +724,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
     {
         base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep, context);
 
-        DraritixTrace.WriteLine(owner, executionOptions, "Retrieve post login info on Microsoft OneNote provider.", "itgenmoa009", LoggingLevel.Verbose);
+        DraritixTrace.WriteLine(owner, executionOptions, "Retrieve post login info on Microsoft OneNote provider.", "itgenmoa009", LoggingLevel.Debug);
 
         ParameterList serviceRootOptionalParameterList = null;
         QueryObject   serviceRootQueryObject           = null;
@@ -757,7 +757,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
             // missing list gives null rather than an empty string.
             string phone = this.userInformation.businessPhones == null ? null : StringifyFormat.JoinNull(", ", this.userInformation.businessPhones);
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"User: logon code '{GetUserLogOnCode(owner, executionOptions)}', phones {phone}, mobile {this.userInformation.mobilePhone}, email {this.userInformation.mail}.", "itgenmoa010", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, $"User: logon code '{GetUserLogOnCode(owner, executionOptions)}', phones {phone}, mobile {this.userInformation.mobilePhone}, email {this.userInformation.mail}.", "itgenmoa010", LoggingLevel.Debug);
 
             // Keeps only the first two characters of the preferred language, so "nl-NL" becomes
             // "nl". A null, empty or one-character value falls back to "en".
@@ -804,7 +804,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
             , () => GetApiBaseUrlTrimSlash(owner, executionOptions) + "/" + userInformationFinal?.CompanyId
             );
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Data container ID is '{DataContainerId}'.", "itgenmoa011", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Data container ID is '{DataContainerId}'.", "itgenmoa011", LoggingLevel.Debug);
 
             return;
         }

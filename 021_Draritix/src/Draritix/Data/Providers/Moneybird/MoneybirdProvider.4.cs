@@ -149,7 +149,7 @@ namespace Draritix.Data.Providers.Moneybird
             if (waitUntilTicks > now.Ticks)
             {
                 TimeSpan wait = new TimeSpan(waitUntilTicks - now.Ticks);
-                DraritixTrace.WriteLine(owner, executionOptions, $"Moneybird said its window of requests is spent; waiting {wait.TotalSeconds:N0} seconds until it ends.", "itgenmbd018", LoggingLevel.Information, null, null, wait.TotalMilliseconds);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Moneybird said its window of requests is spent; waiting {wait.TotalSeconds:N0} seconds until it ends.", "itgenmbd018", LoggingLevel.Info, null, null, wait.TotalMilliseconds);
                 // Waiting on the cancellation token's handle lets a cancel end the wait early. The
                 // throw on the next line then stops the request from being sent after a cancelled
                 // wait.
@@ -328,7 +328,7 @@ namespace Draritix.Data.Providers.Moneybird
                 CompanyId = ((administrationIds.Length == 1) ? administrationIds[0] : null)
             });
             SetDataContainerId(owner, executionOptions, () => "moneybird/" + fingerprint);
-            DraritixTrace.WriteLine(owner, executionOptions, $"Moneybird data container ID is '{DataContainerId}' with {administrationList.Count:N0} administrations.", "itgenmbd005", LoggingLevel.Verbose, null, null, null, administrationList.Count);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Moneybird data container ID is '{DataContainerId}' with {administrationList.Count:N0} administrations.", "itgenmbd005", LoggingLevel.Debug, null, null, null, administrationList.Count);
         }
 
         /// <summary>

@@ -553,7 +553,7 @@ namespace Draritix.Data.Providers.Moneybird
          Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions,
             $"Mapped Moneybird HTTP {statusCode} to {officialCode}, x-request-id {requestId}.",
             "itgenmbd015",
-            Basics.LoggingLevel.Information);
+            Basics.LoggingLevel.Info);
 
          // Minimum and maximum are equal, so the wait is fixed. It is zero for every status but
          // 429.
@@ -681,7 +681,7 @@ namespace Draritix.Data.Providers.Moneybird
          // A provider that is not open gives Busy with no partition info, not an error.
          if (!IsOpened)
          {
-            Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Get partitions uncached not possible since provider not open.", "itgenmbd019", Basics.LoggingLevel.Information);
+            Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Get partitions uncached not possible since provider not open.", "itgenmbd019", Basics.LoggingLevel.Info);
             return new ValueTuple<ActionResultStatus, PartitionInfo?>(ActionResultStatus.Busy, null);
          }
 
@@ -703,7 +703,7 @@ namespace Draritix.Data.Providers.Moneybird
             // Without a name, the identifier serves as the name and the label becomes "12 (12)".
             var administrationName = JsonNodeHelpers.GetPropertyText(administration, "name") ?? partitionId;
 
-            Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Register administration '" + partitionId + "' as a partition.", "itgenmbd020", Basics.LoggingLevel.Information);
+            Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Register administration '" + partitionId + "' as a partition.", "itgenmbd020", Basics.LoggingLevel.Info);
 
             // Without a selection every administration is logical; with one, only the selected
             // codes are.

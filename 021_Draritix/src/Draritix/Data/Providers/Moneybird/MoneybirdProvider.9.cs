@@ -142,7 +142,7 @@ public partial class MoneybirdProvider
           ?? added.LastOrDefault()
           ?? throw NotFoundAfterChange(globalState, executionOptions, path);
 
-      DraritixTrace.WriteLine(globalState, executionOptions, $"Uploaded '{path}' as attachment '{(JsonNodeHelpers.GetPropertyText(found, "id"))}' of {table.TableName} '{recordId}' in administration '{administrationId}'.", "itgenmbd037", LoggingLevel.Information);
+      DraritixTrace.WriteLine(globalState, executionOptions, $"Uploaded '{path}' as attachment '{(JsonNodeHelpers.GetPropertyText(found, "id"))}' of {table.TableName} '{recordId}' in administration '{administrationId}'.", "itgenmbd037", LoggingLevel.Info);
 
       // The item keeps the uploaded name rather than the server's filename, so the caller sees the
       // name it wrote. Everything else comes from the server's attachment.

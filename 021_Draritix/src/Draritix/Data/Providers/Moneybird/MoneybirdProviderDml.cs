@@ -152,7 +152,7 @@ public partial class MoneybirdProvider
                     context.ResolveValue("id"),
                     keptAs),
                 "itgenmbd025",
-                LoggingLevel.Information);
+                LoggingLevel.Info);
         }
 
         // A kept resource still counts as one deleted row; only the trace line tells the two

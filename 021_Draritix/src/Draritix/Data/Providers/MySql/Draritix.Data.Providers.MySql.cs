@@ -24,7 +24,7 @@ namespace Draritix.Data.Providers.MySql
             // missing-argument checks below.
             if (!IsOpened)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Insert bulk not possible since provider not open.", "itgenmsr079", LoggingLevel.WARNING);
+                DraritixTrace.WriteLine(owner, executionOptions, "Insert bulk not possible since provider not open.", "itgenmsr079", LoggingLevel.Warning);
                 return(ActionResultStatus.ACTION_FAILED, InsertResponse.ACTION_FAILED);
             }
 
@@ -144,7 +144,7 @@ namespace Draritix.Data.Providers.MySql
                         maxRecordsPerPageToSupportMaximumNumberOfParameters));
 
             DraritixTrace.WriteLine(owner, executionOptions, $"Bulk insert {recordCount:N0} rows on MySQL into '{tableFullQualifiedName}' with up to {effectiveRecordsPerPage:N0} rows per page.", "itgenmsr076",
-                                     LoggingLevel.DEBUG, numberOfRows: recordCount, sqlStatement: tableFullQualifiedName);
+                                     LoggingLevel.Debug, numberOfRows: recordCount, sqlStatement: tableFullQualifiedName);
 
             // Parameter name of the input data based on the input result set dot net data types.
 
@@ -305,7 +305,7 @@ namespace Draritix.Data.Providers.MySql
                 if (durationMilliseconds > BulkInsertDurationMaxMs) BulkInsertDurationMaxMs = durationMilliseconds;
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Bulk inserted page #{pageNumber:N0} with {actualRecordsPerPage:N0} rows into '{tableFullQualifiedName}'; {insertResponse.RowsInserted:N0} of {recordCount:N0} rows done.", "itgenmsr077",
-                                         LoggingLevel.DEBUG, numberOfRows: insertResponse.RowsInserted, sqlStatement: tableFullQualifiedName);
+                                         LoggingLevel.Debug, numberOfRows: insertResponse.RowsInserted, sqlStatement: tableFullQualifiedName);
             }
 
             // Row and page totals are only added when every page succeeded.
@@ -378,7 +378,7 @@ namespace Draritix.Data.Providers.MySql
             {
                 // Without a clear statement the outcome stays unknown.
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"The storage engine of '{objectDefinition.TableName}' could not be read; the rows of the failed insert stay of unknown outcome: {exc.Message}", "itgenmsr091", LoggingLevel.WARNING, tags: LoggingTags.ExceptionHandlingTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"The storage engine of '{objectDefinition.TableName}' could not be read; the rows of the failed insert stay of unknown outcome: {exc.Message}", "itgenmsr091", LoggingLevel.Warning, tags: LoggingTags.ExceptionHandlingTags);
 
                 // False here means "not known to roll back fully", so the caller leaves out the
                 // rest-not-applied flag.
@@ -490,7 +490,7 @@ and    stc.table_schema not in ('information_schema', 'performance_schema')
                 // Rows of one index are combined into a single composite key per table.
                 var uniqueKeysPerTable = CatalogUniqueKeyUtility.GetUniqueKeys(owner, executionOptions, rsDefinitions.Data, combineToCompositeKeys: true, enforcementForUnconfirmedColumns: KeyGuarantee.GUARANTEED);
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Read {uniqueKeysPerTable.Values.Sum(w => w.Count):N0} primary and unique keys of {uniqueKeysPerTable.Count:N0} MySQL tables.", "itgenmsr086", LoggingLevel.DEBUG);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Read {uniqueKeysPerTable.Values.Sum(w => w.Count):N0} primary and unique keys of {uniqueKeysPerTable.Count:N0} MySQL tables.", "itgenmsr086", LoggingLevel.Debug);
 
                 return uniqueKeysPerTable;
             }
@@ -501,7 +501,7 @@ and    stc.table_schema not in ('information_schema', 'performance_schema')
                 // rather than a logged warning.
                 executionOptions.CancellationToken.ThrowIfCancellationRequested();
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"The primary and unique keys of the MySQL tables could not be read and are left out: {exc}", "itgenmsr085", LoggingLevel.WARNING, tags: LoggingTags.ExceptionHandlingTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"The primary and unique keys of the MySQL tables could not be read and are left out: {exc}", "itgenmsr085", LoggingLevel.Warning, tags: LoggingTags.ExceptionHandlingTags);
 
                 // Null, not an empty dictionary, tells the caller that the read failed rather than
                 // that no keys exist.
@@ -542,7 +542,7 @@ and    kcu.table_schema not in ('information_schema', 'performance_schema')
                 // The unique keys read before are passed in, so they must be read first.
                 var foreignKeysPerTable = CatalogForeignKeyUtility.GetForeignKeys(owner, executionOptions, rsDefinitions.Data, enforceConstraints: false, uniqueKeysPerTable);
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Read {foreignKeysPerTable.Values.Sum(w => w.Count):N0} foreign keys of {foreignKeysPerTable.Count:N0} MySQL tables.", "itgenmsr088", LoggingLevel.DEBUG);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Read {foreignKeysPerTable.Values.Sum(w => w.Count):N0} foreign keys of {foreignKeysPerTable.Count:N0} MySQL tables.", "itgenmsr088", LoggingLevel.Debug);
 
                 return foreignKeysPerTable;
             }
@@ -551,7 +551,7 @@ and    kcu.table_schema not in ('information_schema', 'performance_schema')
                 // Same cancellation rule as for the unique keys.
                 executionOptions.CancellationToken.ThrowIfCancellationRequested();
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"The foreign keys of the MySQL tables could not be read and are left out: {exc}", "itgenmsr089", LoggingLevel.WARNING, tags: LoggingTags.ExceptionHandlingTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"The foreign keys of the MySQL tables could not be read and are left out: {exc}", "itgenmsr089", LoggingLevel.Warning, tags: LoggingTags.ExceptionHandlingTags);
 
                 // Null marks a failed read, as opposed to tables without foreign keys.
                 return null;

@@ -454,7 +454,7 @@ public partial class
                               , "The broken MySQL connection could not be closed: "
                                 + closeException.Message
                               , "itgenmsr095"
-                              , LoggingLevel.Verbose
+                              , LoggingLevel.Debug
                               , LoggingTags.ExceptionHandlingTags);
             }
 
@@ -558,7 +558,7 @@ public partial class
                 ambientState.WriteLine(fs_
                                   , $"MySQL server message with level '{serverMessage.Level}', code '{serverMessage.Code}' and message '{serverMessage.Message}'."
                                   , "itgenmsr090"
-                                  , LoggingLevel.Trace
+                                  , LoggingLevel.Debug
                                   , null
                                   , Name);
 
@@ -891,7 +891,7 @@ public partial class
                               , "The lost MySQL connection could not be closed: "
                                 + closeException.Message
                               , "itgenmsr095"
-                              , LoggingLevel.Verbose
+                              , LoggingLevel.Debug
                               , LoggingTags.ExceptionHandlingTags);
             }
 
@@ -989,7 +989,7 @@ public partial class
                         .WriteLine(owner, executionOptions
                                  , "Execute SQL command: " + queryCommand.CommandText
                                  , "itgenmsr065"
-                                 , LoggingLevel.Verbose
+                                 , LoggingLevel.Debug
                         );
                     
                     using var sessionIoScope = BeginSessionIO(
@@ -1112,7 +1112,7 @@ public partial class
                 DraritixTrace.WriteLine(owner, executionOptions
                                        , "Ignore exception, might not be supported on the connected database version."
                                        , "itgenmsr083"
-                                       , LoggingLevel.Verbose
+                                       , LoggingLevel.Debug
                     );
             }
         }

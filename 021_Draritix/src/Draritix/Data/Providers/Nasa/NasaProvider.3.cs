@@ -252,7 +252,7 @@ public partial class NasaProvider : JsonProviderFromHttpBase
         // System error during login, etc.
         DraritixTrace.WriteLine(
             owner, executionOptions,
-            "Could not map text to NASA error: " + responseText?.CutOutWithEllipsis(512), "itgennpr007", LoggingLevel.Issue);
+            "Could not map text to NASA error: " + responseText?.CutOutWithEllipsis(512), "itgennpr007", LoggingLevel.Error);
 
         return null;
     }

@@ -165,7 +165,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
           $"so N-2 of chapter 11 will not narrow any table on this connection: " +
           $"{e.GetAllMessages(owner, executionOptions)}",
           "itgenncl020",
-          LoggingLevel.Information);
+          LoggingLevel.Info);
       }
 
       // The set is stored even when the read above failed, so the connection stays usable. It
@@ -177,7 +177,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
         executionOptions,
         $"Nextcloud server reports version '{ServerVersion}' with {applications.Count:N0} enabled applications.",
         "itgenncl010",
-        LoggingLevel.Verbose,
+        LoggingLevel.Debug,
         logicalConnectionSize: Convert.ToInt64(applications.Count));
     }
 
@@ -840,7 +840,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
             executionOptions,
             $"Nextcloud answered no data element to interpret as rows for '{url}'.",
             "itgenncl011",
-            LoggingLevel.Verbose);
+            LoggingLevel.Debug);
         }
 
         return (false, null);

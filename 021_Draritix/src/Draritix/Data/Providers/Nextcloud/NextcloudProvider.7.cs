@@ -332,7 +332,7 @@ namespace Draritix.Data.Providers.Nextcloud
 
                 if (appCandidate != null && !IsApplicationEnabled(owner, executionOptions, appCandidate))
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Application '{appCandidate}' is not installed on this Nextcloud server; '{dataObject}' answers no rows and makes no request.", "itgenncl018", LoggingLevel.Information);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Application '{appCandidate}' is not installed on this Nextcloud server; '{dataObject}' answers no rows and makes no request.", "itgenncl018", LoggingLevel.Info);
 
                     clientSideFilters = null;
                     serviceUrls       = Array.Empty<string>();

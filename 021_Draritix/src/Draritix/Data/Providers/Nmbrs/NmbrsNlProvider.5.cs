@@ -391,7 +391,7 @@ namespace Draritix.Data.Providers.Nmbrs
                 executionOptions,
                 $"Started background report '{shortMetadataPath}' as task '{taskGuid}'.",
                 traceEvent: "itgennnl105",
-                loggingLevel: LoggingLevel.Detailed);
+                loggingLevel: LoggingLevel.Debug);
 
             var pollParameters = new ParameterList(1);
 
@@ -461,7 +461,7 @@ namespace Draritix.Data.Providers.Nmbrs
                         executionOptions,
                         $"Background report '{shortMetadataPath}' (task '{taskGuid}') ended with status '{status}' after {poll:N0} polls.",
                         traceEvent: "itgennnl108",
-                        loggingLevel: LoggingLevel.Detailed,
+                        loggingLevel: LoggingLevel.Debug,
                         numberOfRecordsAffectedOrNull: poll);
 
                     return statusXml;
@@ -792,7 +792,7 @@ namespace Draritix.Data.Providers.Nmbrs
                 executionOptions,
                 $"Call write operation '{operation.Service}.{operation.Operation}' with {actionParameters.Count:N0} elements.",
                 traceEvent: "itgennnl112",
-                loggingLevel: LoggingLevel.Detailed,
+                loggingLevel: LoggingLevel.Debug,
                 numberOfRecordsAffectedOrNull: actionParameters.Count);
 
             // Writes run without partition code and object definition. The raw XML argument paths

@@ -494,7 +494,7 @@ public partial class NmbrsRestProvider
     /// <inheritdoc />
     protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
-        owner.WriteLine(executionOptions, "Configure URLs of Nmbrs REST provider.", "itgennrs001", LoggingLevel.Informational);
+        owner.WriteLine(executionOptions, "Configure URLs of Nmbrs REST provider.", "itgennrs001", LoggingLevel.Info);
 
         // The default base URL is set before the base check, so the base check sees it. An
         // explicit base URL is kept.
@@ -530,7 +530,7 @@ public partial class NmbrsRestProvider
         // The base log-on runs first; the user, debtors and companies are read only after it.
         base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep, context);
 
-        owner.WriteLine(executionOptions, "Retrieve the user, debtors and companies after the log-on on Nmbrs.", "itgennrs002", LoggingLevel.Informational);
+        owner.WriteLine(executionOptions, "Retrieve the user, debtors and companies after the log-on on Nmbrs.", "itgennrs002", LoggingLevel.Info);
 
         var debtorCompanies = new List<(string DebtorId, string DebtorName, JsonObject Company)>();
         JsonObject userInformation;
@@ -606,7 +606,7 @@ public partial class NmbrsRestProvider
         // "nmbrsrest/<userId>/<fingerprint>".
         SetDataContainerId(owner, executionOptions, () => $"nmbrsrest/{userId}/{connectionFingerprint}");
 
-        owner.WriteLine(executionOptions, $"Nmbrs REST data container ID is '{DataContainerId}' with {debtors.Count:N0} debtors and {debtorCompanies.Count:N0} companies.", "itgennrs005", LoggingLevel.Informational, countRecords: debtorCompanies.Count);
+        owner.WriteLine(executionOptions, $"Nmbrs REST data container ID is '{DataContainerId}' with {debtors.Count:N0} debtors and {debtorCompanies.Count:N0} companies.", "itgennrs005", LoggingLevel.Info, countRecords: debtorCompanies.Count);
     }
 
     /// <inheritdoc />

@@ -112,7 +112,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
                 DraritixTrace.WriteLine(
                     query.State, query.Options,
                     $"Read {rows:N0} entries of register {moduleIdText} of organisation {organisationId16} from position {pageOffset:N0} of {totalResults:N0}.",
-                    "itgennbz016", LoggingLevel.Information);
+                    "itgennbz016", LoggingLevel.Info);
 
                 // An empty page stops paging even if the total reports more rows.
                 if (rows == 0)

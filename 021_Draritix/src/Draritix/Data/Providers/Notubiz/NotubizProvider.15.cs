@@ -1147,7 +1147,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
 
     DraritixTrace.WriteLine(owner, executionOptions, $"""
       Mapped Notubiz HTTP {statusCode} '{apiCode}' to {draritixErrorCode}.
-      """, "itgennbz011", LoggingLevel.Debug5);
+      """, "itgennbz011", LoggingLevel.Debug);
 
     // The last argument, false, is separate from the retry flags. canLater and canStop carry the
     // retry decision made above.

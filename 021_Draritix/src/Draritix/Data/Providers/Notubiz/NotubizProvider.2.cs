@@ -141,7 +141,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
 
       if (!supported)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{fullQualifiedName}': Notubiz does not answer '{request}'.", @"itgennbz021", LoggingLevel.Verbose);
+        DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{fullQualifiedName}': Notubiz does not answer '{request}'.", @"itgennbz021", LoggingLevel.Debug);
 
         return (ActionResultStatus.NotSupported, null);
       }
@@ -153,7 +153,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
 
     if (filters == null)
     {
-      DraritixTrace.WriteLine(owner, executionOptions, "No aggregate pushed to '" + fullQualifiedName + "': " + reason, @"itgennbz021", LoggingLevel.Verbose);
+      DraritixTrace.WriteLine(owner, executionOptions, "No aggregate pushed to '" + fullQualifiedName + "': " + reason, @"itgennbz021", LoggingLevel.Debug);
 
       return (ActionResultStatus.NotSupported, null);
     }
@@ -226,7 +226,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     // Logged as one row, however many requests the organisations took.
     IncreaseLogicalSessionIORows(owner, executionOptions, sqlExecutionStep, null, 1L);
 
-    DraritixTrace.WriteLine(owner, executionOptions, $"Answered {aggregateRequests.Length:N0} aggregate(s) of '{fullQualifiedName}' from Notubiz over {partitions.Length:N0} organisation(s).", @"itgennbz022", LoggingLevel.Verbose);
+    DraritixTrace.WriteLine(owner, executionOptions, $"Answered {aggregateRequests.Length:N0} aggregate(s) of '{fullQualifiedName}' from Notubiz over {partitions.Length:N0} organisation(s).", @"itgennbz022", LoggingLevel.Debug);
 
     return (ActionResultStatus.Success, results);
   }

@@ -237,7 +237,7 @@ namespace Draritix.Data.Providers.Notubiz;
                                   executionOptions,
                                   $"Mapped Notubiz HTTP {status} '{errorCode}' to {messageCode}.",
                                   "itgennbz011",
-                                  LoggingLevel.TraceDetails);
+                                  LoggingLevel.Debug);
 
          return errorProcessingInstructions;
       }
@@ -357,7 +357,7 @@ namespace Draritix.Data.Providers.Notubiz;
                                      executionOptions,
                                      "Get partitions uncached not possible since provider not open.",
                                      "itgennbz019",
-                                     LoggingLevel.TraceDetails);
+                                     LoggingLevel.Debug);
 
             return (ActionResultStatus.NotCompleted, null);
          }
@@ -448,7 +448,7 @@ namespace Draritix.Data.Providers.Notubiz;
                                      executionOptions,
                                      $"Register organisation '{partitionId}' as a partition.",
                                      "itgennbz020",
-                                     LoggingLevel.TraceDetails);
+                                     LoggingLevel.Debug);
 
             // Without a selection every organisation is selected. Otherwise the code must match
             // exactly, case included.
@@ -873,7 +873,7 @@ namespace Draritix.Data.Providers.Notubiz;
                                      context.Options,
                                      $"Notubiz does not know meeting {meetingId}; it is left out.",
                                      "itgennbz018",
-                                     LoggingLevel.TraceDetails);
+                                     LoggingLevel.Debug);
 
             return null;
          }

@@ -66,7 +66,7 @@ namespace Draritix.Data.Providers.OData
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"No group by pushed to '{fullObject}': grouping is switched off on this data container.",
-                        "itgenagg063", LoggingLevel.Information,
+                        "itgenagg063", LoggingLevel.Info,
                         dataProviderName: Name,
                         objectName: fullObject);
 
@@ -83,7 +83,7 @@ namespace Draritix.Data.Providers.OData
                     {
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"No group by pushed to '{fullObject}': '{Name}' has not been measured to group over a column of the type of '{groupingColumns[i].Name}'.",
-                            "itgenagg064", LoggingLevel.Information,
+                            "itgenagg064", LoggingLevel.Info,
                             dataProviderName: Name,
                             objectName: fullObject);
 
@@ -97,7 +97,7 @@ namespace Draritix.Data.Providers.OData
                     {
                         DraritixTrace.WriteLine(owner, executionOptions,
                             $"No group by pushed to '{fullObject}': '{Name}' has not been established to compare text the way the engine does, so grouping on '{groupingColumns[i].Name}' would risk folding two values into one.",
-                            "itgenagg065", LoggingLevel.Information,
+                            "itgenagg065", LoggingLevel.Info,
                             dataProviderName: Name,
                             objectName: fullObject);
 
@@ -138,7 +138,7 @@ namespace Draritix.Data.Providers.OData
                         {
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"No group by pushed to '{fullObject}': '{request}' is not answered over this platform.",
-                                "itgenagg066", LoggingLevel.Information,
+                                "itgenagg066", LoggingLevel.Info,
                                 dataProviderName: Name,
                                 objectName: fullObject);
 
@@ -153,7 +153,7 @@ namespace Draritix.Data.Providers.OData
                         {
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"No group by pushed to '{fullObject}': a total over the nullable column '{request.Column.Name}' may answer zero where the engine answers null.",
-                                "itgenagg067", LoggingLevel.Information,
+                                "itgenagg067", LoggingLevel.Info,
                                 dataProviderName: Name,
                                 objectName: fullObject);
 
@@ -199,7 +199,7 @@ namespace Draritix.Data.Providers.OData
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"No group by pushed to '{fullObject}': the filter on '{textFilter.Field?.Name}' compares text, which the platform may compare otherwise, such as without regard to case.",
-                        "itgenagg102", LoggingLevel.Information,
+                        "itgenagg102", LoggingLevel.Info,
                         dataProviderName: Name,
                         objectName: fullObject);
 
@@ -235,7 +235,7 @@ namespace Draritix.Data.Providers.OData
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"No group by pushed to '{fullObject}': {unexpressedFilters.Count:N0} filter(s) could not be expressed for the platform, so it would group more rows than were asked for.",
-                        "itgenagg050", LoggingLevel.Information,
+                        "itgenagg050", LoggingLevel.Info,
                         dataProviderName: Name,
                         objectName: fullObject,
                         recordsAffected: unexpressedFilters.Count);
@@ -249,7 +249,7 @@ namespace Draritix.Data.Providers.OData
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"No group by pushed to '{fullObject}': a filter was cut to a prefix or left out for the length of the URL, so the platform would group more rows than were asked for.",
-                        "itgenagg101", LoggingLevel.Information,
+                        "itgenagg101", LoggingLevel.Info,
                         dataProviderName: Name,
                         objectName: fullObject);
 
@@ -265,7 +265,7 @@ namespace Draritix.Data.Providers.OData
                     // per request it covers, since the requests may overlap.
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"No group by pushed to '{fullObject}': the filters fan out over several requests, which may overlap.",
-                        "itgenagg068", LoggingLevel.Information,
+                        "itgenagg068", LoggingLevel.Info,
                         dataProviderName: Name,
                         objectName: fullObject);
 
@@ -286,7 +286,7 @@ namespace Draritix.Data.Providers.OData
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"No group by pushed to '{fullObject}': '{Name}' declares no request for a grouping.",
-                        "itgenagg069", LoggingLevel.Information,
+                        "itgenagg069", LoggingLevel.Info,
                         dataProviderName: Name,
                         objectName: fullObject);
 
@@ -399,7 +399,7 @@ namespace Draritix.Data.Providers.OData
                         {
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"No group by pushed to '{fullObject}': the platform reports {count.Value:N0} group(s), past the maximum of {maximumGroups:N0}. Add a filter or raise 'group-by-pushdown-max-groups'.",
-                                "itgenagg092", LoggingLevel.Information,
+                                "itgenagg092", LoggingLevel.Info,
                                 dataProviderName: Name,
                                 objectName: fullObject,
                                 recordsAffected: count.Value);
@@ -415,7 +415,7 @@ namespace Draritix.Data.Providers.OData
                         {
                             DraritixTrace.WriteLine(owner, executionOptions,
                                 $"No group by pushed to '{fullObject}': the platform answered a grouping request with a document holding no rows.",
-                                "itgenagg070", LoggingLevel.Information,
+                                "itgenagg070", LoggingLevel.Info,
                                 dataProviderName: Name,
                                 objectName: fullObject);
 
@@ -437,7 +437,7 @@ namespace Draritix.Data.Providers.OData
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions,
                                     $"No group by pushed to '{fullObject}': '{Name}' answered rows which are not the groups that were asked for, so the grouping clause was ignored.",
-                                    "itgenagg071", LoggingLevel.Information,
+                                    "itgenagg071", LoggingLevel.Info,
                                     dataProviderName: Name,
                                     objectName: fullObject);
 
@@ -470,7 +470,7 @@ namespace Draritix.Data.Providers.OData
                                 {
                                     DraritixTrace.WriteLine(owner, executionOptions,
                                         $"No group by pushed to '{fullObject}': the value '{Name}' answered for the grouping column '{groupingNames[i]}' cannot be brought to the type declared for it.",
-                                        "itgenagg072", LoggingLevel.Information,
+                                        "itgenagg072", LoggingLevel.Info,
                                         dataProviderName: Name,
                                         objectName: fullObject);
 
@@ -526,7 +526,7 @@ namespace Draritix.Data.Providers.OData
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions,
                                     $"No group by pushed to '{fullObject}': more than the maximum of {maximumGroups:N0} group(s) were answered. Add a filter or raise 'group-by-pushdown-max-groups'.",
-                                    "itgenagg093", LoggingLevel.Information,
+                                    "itgenagg093", LoggingLevel.Info,
                                     dataProviderName: Name,
                                     objectName: fullObject,
                                     recordsAffected: maximumGroups);
@@ -541,7 +541,7 @@ namespace Draritix.Data.Providers.OData
 
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Pushed a group by over {groupingColumns.Length:N0} column(s) with {aggregateRequests.Length:N0} aggregate(s) to '{Name}' for '{fullObject}' in {requestCount:N0} request(s) over {partitionsToQuery.Length:N0} partition(s), answering {answeredRows.Count:N0} group(s).",
-                    "itgenagg057", LoggingLevel.Information,
+                    "itgenagg057", LoggingLevel.Info,
                     dataProviderName: Name,
                     objectName: fullObject,
                     recordsAffected: answeredRows.Count);
@@ -552,7 +552,7 @@ namespace Draritix.Data.Providers.OData
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"No group by pushed to '{fullObject}': the platform refused the grouping with '{ex.GetMessageCode(owner, executionOptions, "itgenoda771")}'. The rows are read instead.",
-                    "itgenagg073", LoggingLevel.Information,
+                    "itgenagg073", LoggingLevel.Info,
                     dataProviderName: Name,
                     objectName: fullObject);
 

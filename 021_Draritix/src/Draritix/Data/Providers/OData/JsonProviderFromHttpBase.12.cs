@@ -75,7 +75,7 @@ public abstract partial class JsonProviderFromHttpBase
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
                                          $"Pre-condition check on {tableName}.{fieldName}.",
-                                         "itgenoda417", LoggingLevel.Verbose8,
+                                         "itgenoda417", LoggingLevel.Debug,
                                          addInfo: this.Name);
             }
 
@@ -105,7 +105,7 @@ public abstract partial class JsonProviderFromHttpBase
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
                                          $"Get object for {tableName}.{fieldName}.",
-                                         "itgenoda418", LoggingLevel.Verbose8);
+                                         "itgenoda418", LoggingLevel.Debug);
             }
 
             ObjectDefinition objectDefinition =
@@ -258,7 +258,7 @@ public abstract partial class JsonProviderFromHttpBase
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
                                          $"Pre-condition check on {objectFullName}.{fieldName}.",
-                                         "itgenoda443", LoggingLevel.Verbose8,
+                                         "itgenoda443", LoggingLevel.Debug,
                                          addInfo: this.Name);
             }
 
@@ -290,7 +290,7 @@ public abstract partial class JsonProviderFromHttpBase
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
                                          $"Add field #{pageSizeOverride:N0} ({objectFullName}.{fieldName}).",
-                                         "itgenoda419", LoggingLevel.Verbose8,
+                                         "itgenoda419", LoggingLevel.Debug,
                                          addInfo: this.Name,
                                          addInfoLong: pageSizeOverride);
             }
@@ -310,7 +310,7 @@ public abstract partial class JsonProviderFromHttpBase
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
                                          $"Get database data type on {objectFullName}.{fieldName}.",
-                                         "itgenoda420", LoggingLevel.Verbose8,
+                                         "itgenoda420", LoggingLevel.Debug,
                                          addInfo: this.Name);
             }
 
@@ -374,7 +374,7 @@ public abstract partial class JsonProviderFromHttpBase
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
                                          $"Add to fields list: {objectFullName}.{fieldName}.",
-                                         "itgenoda421", LoggingLevel.Verbose8);
+                                         "itgenoda421", LoggingLevel.Debug);
             }
 
             try

@@ -172,7 +172,7 @@ namespace Draritix.Data.Providers.OData
 
                         // This is logged only after deserialization succeeds. stopRetrying is
                         // already true, so the continue ends the loop.
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved {l:N0} characters of JSON-formatted data for type '{typeof(T).Name}'.", "itgenoda424", LoggingLevel.Detail, providerAlias: this.Name, dataContainerAlias: DataContainerAlias, partitionCode: partitionCode, statementNodeCallName: callSafeName, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds, numberOfRecordsBytes: l);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved {l:N0} characters of JSON-formatted data for type '{typeof(T).Name}'.", "itgenoda424", LoggingLevel.Debug, providerAlias: this.Name, dataContainerAlias: DataContainerAlias, partitionCode: partitionCode, statementNodeCallName: callSafeName, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds, numberOfRecordsBytes: l);
 
                         continue;
                     }
@@ -184,11 +184,11 @@ namespace Draritix.Data.Providers.OData
                         result = default;
                         if (!string.IsNullOrEmpty(jsonString))
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved JSON-formatted data for type '{typeof(T).Name}' in combination with HTTP error {executionStatistics?.ResponseStatusCode}.", "itgenoda826", LoggingLevel.Detail, providerAlias: this.Name, dataContainerAlias: DataContainerAlias, partitionCode: partitionCode, statementNodeCallName: callSafeName, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
+                            DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved JSON-formatted data for type '{typeof(T).Name}' in combination with HTTP error {executionStatistics?.ResponseStatusCode}.", "itgenoda826", LoggingLevel.Debug, providerAlias: this.Name, dataContainerAlias: DataContainerAlias, partitionCode: partitionCode, statementNodeCallName: callSafeName, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
                         }
                         else
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved no JSON-formatted data for type '{typeof(T).Name}' in combination with HTTP error {executionStatistics?.ResponseStatusCode}.", "itgenoda825", LoggingLevel.Detail, providerAlias: this.Name, dataContainerAlias: DataContainerAlias, partitionCode: partitionCode, statementNodeCallName: callSafeName, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
+                            DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved no JSON-formatted data for type '{typeof(T).Name}' in combination with HTTP error {executionStatistics?.ResponseStatusCode}.", "itgenoda825", LoggingLevel.Debug, providerAlias: this.Name, dataContainerAlias: DataContainerAlias, partitionCode: partitionCode, statementNodeCallName: callSafeName, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
                         }
 
                         stopRetrying = true;
@@ -231,11 +231,11 @@ namespace Draritix.Data.Providers.OData
                     result = default;
                     if (!string.IsNullOrEmpty(jsonString))
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved JSON-formatted data for type '{typeof(T).Name}' in combination with HTTP error {executionStatistics?.ResponseStatusCode}.", "itgenoda705", LoggingLevel.Detail, providerAlias: this.Name, dataContainerAlias: DataContainerAlias, partitionCode: partitionCode, statementNodeCallName: callSafeName, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved JSON-formatted data for type '{typeof(T).Name}' in combination with HTTP error {executionStatistics?.ResponseStatusCode}.", "itgenoda705", LoggingLevel.Debug, providerAlias: this.Name, dataContainerAlias: DataContainerAlias, partitionCode: partitionCode, statementNodeCallName: callSafeName, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
                     }
                     else
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved no JSON-formatted data for type '{typeof(T).Name}' in combination with HTTP error {executionStatistics?.ResponseStatusCode}.", "itgenoda425", LoggingLevel.Detail, providerAlias: this.Name, dataContainerAlias: DataContainerAlias, partitionCode: partitionCode, statementNodeCallName: callSafeName, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved no JSON-formatted data for type '{typeof(T).Name}' in combination with HTTP error {executionStatistics?.ResponseStatusCode}.", "itgenoda425", LoggingLevel.Debug, providerAlias: this.Name, dataContainerAlias: DataContainerAlias, partitionCode: partitionCode, statementNodeCallName: callSafeName, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
                     }
 
                     stopRetrying = true;

@@ -135,7 +135,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider,
         executionOptions,
         $"MIME type: {mimeType}",
         "itgenoda618",
-        LoggingLevel.Information,
+        LoggingLevel.Info,
         remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds,
         providerName: Name);
 
@@ -146,7 +146,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider,
         executionOptions,
         $"POST URL: {relativeUrl}",
         "itgenoda619",
-        LoggingLevel.Information,
+        LoggingLevel.Info,
         providerName: Name);
 
       DraritixTrace.WriteSensitiveLine(
@@ -154,7 +154,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider,
         executionOptions,
         $"Post URL encoded string = {earlyStage}",
         "itgenoda620",
-        LoggingLevel.Information);
+        LoggingLevel.Info);
 
       // The request settings are attached to the exception so that handlers further up can see
       // them. The plain throw below keeps the original stack trace.
@@ -489,7 +489,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider,
             executionOptions,
             $"Retrieved {json.Length:N0} characters of JSON-formatted data for type '{typeof(T).Name}' from URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, relativeUrl)}'.",
             "itgenoda621",
-            LoggingLevel.Information,
+            LoggingLevel.Info,
             remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds,
             providerName: Name,
             totalBytes: json.Length);
@@ -746,7 +746,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider,
         executionOptions,
         $"Serialization of object to JSON-data took {(DateTime.UtcNow - preparationTimestamp).TotalMilliseconds:N0} ms. Serialized size is {postString.Length:N0} characters.",
         "itgenoda622",
-        LoggingLevel.Information,
+        LoggingLevel.Info,
         providerName: Name,
         totalBytes: postString.Length);
     }

@@ -91,15 +91,15 @@ namespace Draritix.Data.Providers.OData
                     }
                     catch (JsonSerializationException ex)
                     {
-                        DraritixTrace.WriteLine (owner, executionOptions, $@"Error parsing error response as OData3 to JSON. Exception: {ex}", "itgenoda388", LoggingLevel.ON_REQUEST, partitionCode: partitionCode, table: fqn, provider: Name);
+                        DraritixTrace.WriteLine (owner, executionOptions, $@"Error parsing error response as OData3 to JSON. Exception: {ex}", "itgenoda388", LoggingLevel.Debug, partitionCode: partitionCode, table: fqn, provider: Name);
                     }
                     catch (JsonReaderException ex)
                     {
-                        DraritixTrace.WriteLine (owner, executionOptions, $@"Error reading JSON as OData3. Exception: {ex}", "itgenoda389", LoggingLevel.ON_REQUEST, partitionCode: partitionCode, table: fqn, provider: Name);
+                        DraritixTrace.WriteLine (owner, executionOptions, $@"Error reading JSON as OData3. Exception: {ex}", "itgenoda389", LoggingLevel.Debug, partitionCode: partitionCode, table: fqn, provider: Name);
                     }
                     catch (Exception ex)
                     {
-                        DraritixTrace.WriteLine (owner, executionOptions, $@"Other error parsing error response as OData3 to JSON. Exception: {ex}", "itgenoda390", LoggingLevel.ON_REQUEST, partitionCode: partitionCode, table: fqn, provider: Name);
+                        DraritixTrace.WriteLine (owner, executionOptions, $@"Other error parsing error response as OData3 to JSON. Exception: {ex}", "itgenoda390", LoggingLevel.Debug, partitionCode: partitionCode, table: fqn, provider: Name);
                     }
                 }
 
@@ -124,15 +124,15 @@ namespace Draritix.Data.Providers.OData
                     }
                     catch (JsonSerializationException ex)
                     {
-                        DraritixTrace.WriteLine (owner, executionOptions, $@"Error parsing error response as OData4 to JSON. Exception: {ex}", "itgenoda475", LoggingLevel.ON_REQUEST, partitionCode: partitionCode, table: fqn, provider: Name);
+                        DraritixTrace.WriteLine (owner, executionOptions, $@"Error parsing error response as OData4 to JSON. Exception: {ex}", "itgenoda475", LoggingLevel.Debug, partitionCode: partitionCode, table: fqn, provider: Name);
                     }
                     catch (JsonReaderException ex)
                     {
-                        DraritixTrace.WriteLine (owner, executionOptions, $@"Error reading JSON as OData4. Exception: {ex}", "itgenoda476", LoggingLevel.ON_REQUEST, partitionCode: partitionCode, table: fqn, provider: Name);
+                        DraritixTrace.WriteLine (owner, executionOptions, $@"Error reading JSON as OData4. Exception: {ex}", "itgenoda476", LoggingLevel.Debug, partitionCode: partitionCode, table: fqn, provider: Name);
                     }
                     catch (Exception ex)
                     {
-                        DraritixTrace.WriteLine (owner, executionOptions, $@"Other error parsing error response as OData4 to JSON. Exception: {ex}", "itgenoda477", LoggingLevel.ON_REQUEST, partitionCode: partitionCode, table: fqn, provider: Name);
+                        DraritixTrace.WriteLine (owner, executionOptions, $@"Other error parsing error response as OData4 to JSON. Exception: {ex}", "itgenoda477", LoggingLevel.Debug, partitionCode: partitionCode, table: fqn, provider: Name);
                     }
                 }
 
@@ -148,11 +148,11 @@ namespace Draritix.Data.Providers.OData
                 // fallback), so logs can tell a real mapping from a wrapped body.
                 if (success)
                 {
-                    DraritixTrace.WriteLine (owner, executionOptions, $@"Mapped OData error to {result?.Label}, from {htmlText?.CutOutWithEllipsis (512)}", "itgenoda730", LoggingLevel.EXTRA_CONNECTOR_INFO, partitionCode: partitionCode, table: fqn, provider: Name);
+                    DraritixTrace.WriteLine (owner, executionOptions, $@"Mapped OData error to {result?.Label}, from {htmlText?.CutOutWithEllipsis (512)}", "itgenoda730", LoggingLevel.Info, partitionCode: partitionCode, table: fqn, provider: Name);
                 }
                 else
                 {
-                    DraritixTrace.WriteLine (owner, executionOptions, $@"Mapped OData error to {result?.Label}, from {htmlText?.CutOutWithEllipsis (512)}", "itgenoda731", LoggingLevel.EXTRA_CONNECTOR_INFO, partitionCode: partitionCode, table: fqn, provider: Name);
+                    DraritixTrace.WriteLine (owner, executionOptions, $@"Mapped OData error to {result?.Label}, from {htmlText?.CutOutWithEllipsis (512)}", "itgenoda731", LoggingLevel.Info, partitionCode: partitionCode, table: fqn, provider: Name);
                 }
             }
             else if (IsTextPossiblyXml (htmlText))
@@ -174,18 +174,18 @@ namespace Draritix.Data.Providers.OData
 
                     if (string.IsNullOrEmpty (message))
                     {
-                        DraritixTrace.WriteLine (owner, executionOptions, $@"Wrap full HTML text as OData error: " + htmlText, "itgenoda472", LoggingLevel.EXTRA_CONNECTOR_INFO, partitionCode: partitionCode, table: fqn, provider: Name);
+                        DraritixTrace.WriteLine (owner, executionOptions, $@"Wrap full HTML text as OData error: " + htmlText, "itgenoda472", LoggingLevel.Info, partitionCode: partitionCode, table: fqn, provider: Name);
                         // Unlike the JSON fallback, the full text is used here without shortening.
                         message = htmlText;
                     }
 
                     result = new ODataErrorProcessingInstructions (new OData3Error (owner, executionOptions, code, message, innererrorcode, innermessage, null, occurredUtc, Name, fqn, partitionCode));
 
-                    DraritixTrace.WriteLine (owner, executionOptions, $@"Mapped OData error to {result.Label}, from {htmlText?.CutOutWithEllipsis (512)}", "itgenoda732", LoggingLevel.EXTRA_CONNECTOR_INFO, partitionCode: partitionCode, table: fqn, provider: Name);
+                    DraritixTrace.WriteLine (owner, executionOptions, $@"Mapped OData error to {result.Label}, from {htmlText?.CutOutWithEllipsis (512)}", "itgenoda732", LoggingLevel.Info, partitionCode: partitionCode, table: fqn, provider: Name);
                 }
                 catch (Exception ex)
                 {
-                    DraritixTrace.WriteLine (owner, executionOptions, $@"Other error parsing error response as XML. Exception: {ex}", "itgenoda391", LoggingLevel.EXTRA_CONNECTOR_INFO, partitionCode: partitionCode, table: fqn, provider: Name);
+                    DraritixTrace.WriteLine (owner, executionOptions, $@"Other error parsing error response as XML. Exception: {ex}", "itgenoda391", LoggingLevel.Info, partitionCode: partitionCode, table: fqn, provider: Name);
                     // An XML body that fails to load or query gives no instructions, unlike a JSON
                     // body, which always gives some.
                     result = null;
@@ -195,7 +195,7 @@ namespace Draritix.Data.Providers.OData
             {
                 // Text that looks like neither JSON nor XML is not mapped.
                 result = null;
-                DraritixTrace.WriteLine (owner, executionOptions, $@"Could not map text to OData error: " + htmlText?.CutOutWithEllipsis (512), "itgenoda733", LoggingLevel.EXTRA_CONNECTOR_INFO, partitionCode: partitionCode, table: fqn, provider: Name);
+                DraritixTrace.WriteLine (owner, executionOptions, $@"Could not map text to OData error: " + htmlText?.CutOutWithEllipsis (512), "itgenoda733", LoggingLevel.Info, partitionCode: partitionCode, table: fqn, provider: Name);
             }
 
             return result;
@@ -400,7 +400,7 @@ namespace Draritix.Data.Providers.OData
             }
             catch (Exception eex)
             {
-                DraritixTrace.WriteLine (owner, executionOptions, $"Silently ignored exception during determination of user-friendly exception: {eex}", "itgenoda665", LoggingLevel.ON_REQUEST, provider: Name);
+                DraritixTrace.WriteLine (owner, executionOptions, $"Silently ignored exception during determination of user-friendly exception: {eex}", "itgenoda665", LoggingLevel.Debug, provider: Name);
                 // A failure while adding details is recorded under its own key instead of
                 // propagating.
                 ex.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-odata-add-properties-error", eex.ToString(), false);

@@ -285,7 +285,7 @@ public abstract partial class JsonProviderFromHttpBase
                                                  executionOptions,
                                                  $"Retrieved page {pagesRetrieved:N0} in {requestTimeMs:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}' of '{objectDefinition?.CallSafeName}'.",
                                                  "itgenoda892",
-                                                 LoggingLevel.DEBUG,
+                                                 LoggingLevel.Debug,
                                                  execTimeInMs: requestTimeMs,
                                                  itemsRetrieved: (long)pagesRetrieved,
                                                  tags: null,
@@ -302,7 +302,7 @@ public abstract partial class JsonProviderFromHttpBase
                                                  executionOptions,
                                                  $"Retrieved page {pagesRetrieved:N0} of partition '{partitionCode}' in {requestTimeMs:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}' of '{objectDefinition?.CallSafeName}'.",
                                                  "itgenoda893",
-                                                 LoggingLevel.DEBUG,
+                                                 LoggingLevel.Debug,
                                                  execTimeInMs: requestTimeMs,
                                                  itemsRetrieved: (long)pagesRetrieved,
                                                  tags: null,
@@ -343,7 +343,7 @@ public abstract partial class JsonProviderFromHttpBase
 
                 // rowsRetrieved is passed by reference across pages, so this total covers every
                 // page read so far, not just this one.
-                DraritixTrace.WriteLine(owner, executionOptions, $"Total number of retrieved rows is {rowsRetrieved:N0} in partition '{partitionCode}' of '{objectDefinition?.CallSafeName}', total bytes {executionStatistics?.RetrievedBytes:N0}.", "itgenoda894", LoggingLevel.DEBUG, itemsRetrieved: rowsRetrieved, tags: null, providerName: Name, dataSource: name, dataPartition: partitionCode, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Total number of retrieved rows is {rowsRetrieved:N0} in partition '{partitionCode}' of '{objectDefinition?.CallSafeName}', total bytes {executionStatistics?.RetrievedBytes:N0}.", "itgenoda894", LoggingLevel.Debug, itemsRetrieved: rowsRetrieved, tags: null, providerName: Name, dataSource: name, dataPartition: partitionCode, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
             }
             catch (DraritixHttpException httpException)
             {
@@ -539,7 +539,7 @@ public abstract partial class JsonProviderFromHttpBase
                                          executionOptions,
                                          $"Retrieved page {pagesRetrieved + 1:N0} in {requestTimeMs:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}' of '{objectDefinition?.CallSafeName}'.",
                                          "itgenoda400",
-                                         LoggingLevel.DEBUG,
+                                         LoggingLevel.Debug,
                                          execTimeInMs: requestTimeMs,
                                          itemsRetrieved: (long)(pagesRetrieved + 1),
                                          tags: null,
@@ -556,7 +556,7 @@ public abstract partial class JsonProviderFromHttpBase
                                          executionOptions,
                                          $"Retrieved page {pagesRetrieved + 1:N0} of partition '{partitionCode}' in {requestTimeMs:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}' of '{objectDefinition?.CallSafeName}'.",
                                          "itgenoda401",
-                                         LoggingLevel.DEBUG,
+                                         LoggingLevel.Debug,
                                          execTimeInMs: requestTimeMs,
                                          itemsRetrieved: (long)(pagesRetrieved + 1),
                                          tags: null,
@@ -606,7 +606,7 @@ public abstract partial class JsonProviderFromHttpBase
                 providerResult = null;
             }
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Total number of retrieved rows is {rowsRetrieved:N0} in partition '{partitionCode}' of '{objectDefinition?.CallSafeName}', total bytes {executionStatistics?.RetrievedBytes:N0}.", "itgenoda402", LoggingLevel.DEBUG, itemsRetrieved: rowsRetrieved, tags: null, providerName: Name, dataSource: name, dataPartition: partitionCode, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Total number of retrieved rows is {rowsRetrieved:N0} in partition '{partitionCode}' of '{objectDefinition?.CallSafeName}', total bytes {executionStatistics?.RetrievedBytes:N0}.", "itgenoda402", LoggingLevel.Debug, itemsRetrieved: rowsRetrieved, tags: null, providerName: Name, dataSource: name, dataPartition: partitionCode, remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
         }
         catch (DraritixHttpException httpException)
         {
@@ -768,7 +768,7 @@ public abstract partial class JsonProviderFromHttpBase
                                      executionOptions,
                                      StringifyFormat.FormatSafe("Total number of retrieved rows is {0:N0}.", rowsRetrieved),
                                      "itgenodr030",
-                                     LoggingLevel.DEBUG,
+                                     LoggingLevel.Debug,
                                      tags: LoggingTags.OAuthTags,
                                      itemsRetrieved: rowsRetrieved
                                     );

@@ -274,7 +274,7 @@ public abstract partial class JsonProviderFromHttpBase
         }
         else
         {
-            DraritixTrace.WriteLine(owner, executionOptions, "Insert bulk not possible since provider not open.", "itgenoda728", LoggingLevel.Verbose, null, null, null, null, null, Name);
+            DraritixTrace.WriteLine(owner, executionOptions, "Insert bulk not possible since provider not open.", "itgenoda728", LoggingLevel.Debug, null, null, null, null, null, Name);
 
             status = ActionResultStatus.Failed;
             insertResponse = new InsertResponse(null, 0L, null);
@@ -329,7 +329,7 @@ public abstract partial class JsonProviderFromHttpBase
         // Batch size precedence: the caller's value, then the provider setting, then 250 rows.
         long batchSizeRows = maxBatchSizeRows ?? MaxNumberOfRowsInBatchedInsert ?? 250L;
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Load {rows.Count:N0} rows into table '{objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}' of partition {partitionCode} in batches of each {batchSizeRows:N0} rows.", "itgenoda403", LoggingLevel.Verbose, null, null, null, rows.Count, null, Name);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Load {rows.Count:N0} rows into table '{objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}' of partition {partitionCode} in batches of each {batchSizeRows:N0} rows.", "itgenoda403", LoggingLevel.Debug, null, null, null, rows.Count, null, Name);
 
         // Serialisation is lazy: rows become JSON only as each batch is enumerated, so the whole
         // partition is never held as text at once.

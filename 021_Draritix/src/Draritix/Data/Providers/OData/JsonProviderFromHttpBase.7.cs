@@ -210,7 +210,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
       DraritixTrace.WriteLine(owner, executionOptions,
                                $"Insert OData data with at most {maximalParallelOdataPartitions:N0} partition workers and {maximalParallelCalls:N0} active native call requests.",
                                "itgenoda404",
-                               LoggingLevel.Couple, null, null, null, null, null, Name, null);
+                               LoggingLevel.Debug, null, null, null, null, null, Name, null);
 
       var successfulCount = 0;
 
@@ -346,7 +346,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
         DraritixTrace.WriteLine(owner, executionOptions,
                                  $"Executing delayed action with identifier '{action.IdentifiedBy}'.",
                                  "itgenoda405",
-                                 LoggingLevel.Couple, null, null, null, null, null, Name, null);
+                                 LoggingLevel.Debug, null, null, null, null, null, Name, null);
 
         // Without entity fields there is no target object to resolve, so the action is rejected
         // before any metadata lookup.

@@ -73,14 +73,14 @@ namespace Draritix.Data.Providers.OData
 
                     if (aggregateRequest.Function != AggregateFunction.Min && aggregateRequest.Function != AggregateFunction.Max)
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': '{aggregateRequest}' is not answered over HTTP.", "itgenagg022", LoggingLevel.Information, null, null, null, null, null, Name, tableFunctionName);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': '{aggregateRequest}' is not answered over HTTP.", "itgenagg022", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
                         return (ActionResultStatus.NotApplicable, null);
                     }
 
                     if (aggregateRequest.Column is { CanSortServerSide: false })
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the column of '{aggregateRequest}' is declared not sortable at the platform.", "itgenagg023", LoggingLevel.Information, null, null, null, null, null, Name, tableFunctionName);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the column of '{aggregateRequest}' is declared not sortable at the platform.", "itgenagg023", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
                         return (ActionResultStatus.NotApplicable, null);
                     }
@@ -104,7 +104,7 @@ namespace Draritix.Data.Providers.OData
 
                     if (firstFilterOnText != null)
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the filter on '{firstFilterOnText.Field?.Name}' compares text, which the platform may compare otherwise, such as without regard to case.", "itgenagg102", LoggingLevel.Information, null, null, null, null, null, Name, tableFunctionName);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the filter on '{firstFilterOnText.Field?.Name}' compares text, which the platform may compare otherwise, such as without regard to case.", "itgenagg102", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
                         return (ActionResultStatus.NotApplicable, null);
                     }
@@ -118,7 +118,7 @@ namespace Draritix.Data.Providers.OData
                 // query selects.
                 if (unusedFilters is { Count: > 0 })
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': {unusedFilters.Count:N0} filter(s) could not be expressed for the platform, so it would answer over more rows than were asked for.", "itgenagg049", LoggingLevel.Information, null, null, null, unusedFilters.Count, null, Name, tableFunctionName);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': {unusedFilters.Count:N0} filter(s) could not be expressed for the platform, so it would answer over more rows than were asked for.", "itgenagg049", LoggingLevel.Info, null, null, null, unusedFilters.Count, null, Name, tableFunctionName);
 
                     return (ActionResultStatus.NotApplicable, null);
                 }
@@ -129,7 +129,7 @@ namespace Draritix.Data.Providers.OData
                  */
                 if (!carriedAllFilters)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': a filter was cut to a prefix or left out for the length of the URL, so the platform would answer over more rows than were asked for.", "itgenagg101", LoggingLevel.Information, null, null, null, null, null, Name, tableFunctionName);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': a filter was cut to a prefix or left out for the length of the URL, so the platform would answer over more rows than were asked for.", "itgenagg101", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
                     return (ActionResultStatus.NotApplicable, null);
                 }
@@ -139,7 +139,7 @@ namespace Draritix.Data.Providers.OData
                  */
                 if (splitCodeNames == null || splitCodeNames.Length != 1)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the filters fan out over several requests, which may overlap.", "itgenagg024", LoggingLevel.Information, null, null, null, null, null, Name, tableFunctionName);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the filters fan out over several requests, which may overlap.", "itgenagg024", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
                     return (ActionResultStatus.NotApplicable, null);
                 }
@@ -150,7 +150,7 @@ namespace Draritix.Data.Providers.OData
                 // allows the push.
                 if (parameters != null && !CountRequestCarriesTableFunctionParameters && parameters.Any(parameter => parameter.Value != null))
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the count request of '{Name}' does not carry the values of the table function parameters.", "itgenagg025", LoggingLevel.Information, null, null, null, null, null, Name, tableFunctionName);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the count request of '{Name}' does not carry the values of the table function parameters.", "itgenagg025", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
                     return (ActionResultStatus.NotApplicable, null);
                 }
@@ -159,7 +159,7 @@ namespace Draritix.Data.Providers.OData
 
                 if (urlForCount == null)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': '{Name}' declares no request for a count.", "itgenagg025", LoggingLevel.Information, null, null, null, null, null, Name, tableFunctionName);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': '{Name}' declares no request for a count.", "itgenagg025", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
                     return (ActionResultStatus.NotApplicable, null);
                 }
@@ -225,7 +225,7 @@ namespace Draritix.Data.Providers.OData
                             }
                             catch (Exception e) when (IsAggregateRefusalAnsweredByReadingRows(owner, executionOptions, e))
                             {
-                                DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the platform refused the count in partition '{partitionCodeNotNull}' with '{e.GetMessageCode(owner, executionOptions, "itgenoda771")}'. The rows are read instead.", "itgenagg028", LoggingLevel.Information, null, null, null, null, null, Name, tableFunctionName, partitionCodeNotNull);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the platform refused the count in partition '{partitionCodeNotNull}' with '{e.GetMessageCode(owner, executionOptions, "itgenoda771")}'. The rows are read instead.", "itgenagg028", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName, partitionCodeNotNull);
 
                                 return (ActionResultStatus.NotApplicable, null);
                             }
@@ -234,7 +234,7 @@ namespace Draritix.Data.Providers.OData
 
                             if (!rowCountOnThisPartition.HasValue)
                             {
-                                DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the platform answered a count request with something other than a number.", "itgenagg026", LoggingLevel.Information, null, null, null, null, null, Name, tableFunctionName);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the platform answered a count request with something other than a number.", "itgenagg026", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
                                 return (ActionResultStatus.NotApplicable, null);
                             }
@@ -264,7 +264,7 @@ namespace Draritix.Data.Providers.OData
 
                             if (extremeUrl == null)
                             {
-                                DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': '{Name}' declares no request for '{aggregateRequest}'.", "itgenagg027", LoggingLevel.Information, null, null, null, null, null, Name, tableFunctionName);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': '{Name}' declares no request for '{aggregateRequest}'.", "itgenagg027", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
                                 return (ActionResultStatus.NotApplicable, null);
                             }
@@ -284,7 +284,7 @@ namespace Draritix.Data.Providers.OData
                             }
                             catch (Exception e)
                             {
-                                DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the platform refused '{aggregateRequest}' with '{e.GetMessageCode(owner, executionOptions, "itgenoda771")}'. The rows are read instead.", "itgenagg028", LoggingLevel.Information, null, null, null, null, null, Name, tableFunctionName);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the platform refused '{aggregateRequest}' with '{e.GetMessageCode(owner, executionOptions, "itgenoda771")}'. The rows are read instead.", "itgenagg028", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
                                 return (ActionResultStatus.NotApplicable, null);
                             }
@@ -302,7 +302,7 @@ namespace Draritix.Data.Providers.OData
                     }
                 }
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Pushed {aggregateRequests.Length:N0} aggregate(s) to '{Name}' over {allPartitionCodes.Length:N0} partition(s) for '{tableFunctionName}'.", "itgenagg009", LoggingLevel.Information, null, null, null, aggregateRequests.Length, null, Name, tableFunctionName);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Pushed {aggregateRequests.Length:N0} aggregate(s) to '{Name}' over {allPartitionCodes.Length:N0} partition(s) for '{tableFunctionName}'.", "itgenagg009", LoggingLevel.Info, null, null, null, aggregateRequests.Length, null, Name, tableFunctionName);
 
                 return (ActionResultStatus.Ok, aggregates);
             }

@@ -246,7 +246,7 @@ partial class JsonProviderFromHttpBase
                     executionOptions,
                     $"Delete for {primaryKeysByPartition.Count:N0} partition groups across {relevantPartitions.Length:N0} available partitions.",
                     "itgenoda409",
-                    traceLevel: LoggingLevel.TraceCall,
+                    traceLevel: LoggingLevel.Debug,
                     i0: Name
                 );
 
@@ -291,7 +291,7 @@ partial class JsonProviderFromHttpBase
                         executionOptions,
                         $"Delete OData data with at most {maximumPartitionWorkers:N0} partition workers and {maximumConnectionRequests:N0} active native call requests.",
                         "itgenoda410",
-                        traceLevel: LoggingLevel.TraceCall,
+                        traceLevel: LoggingLevel.Debug,
                         i0: Name
                     );
 
@@ -387,7 +387,7 @@ partial class JsonProviderFromHttpBase
             executionOptions,
             $"Deleted {affected:N0} rows.",
             "itgenoda411",
-            LoggingLevel.TraceCall,
+            LoggingLevel.Debug,
             null,
             null,
             null,

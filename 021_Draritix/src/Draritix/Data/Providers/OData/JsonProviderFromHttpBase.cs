@@ -952,7 +952,7 @@ namespace Draritix.Data.Providers.OData
                                            , executionOptions
                                            , "Fetch not possible since provider not open."
                                            , "itgenoda770"
-                                           , LoggingLevel.Verbose
+                                           , LoggingLevel.Debug
                                            , null, null, null, null, null
                                            , Name
                                            );
@@ -1267,7 +1267,7 @@ namespace Draritix.Data.Providers.OData
                                                        , executionOptions
                                                        , $"Ignoring missing divisions in your filter since force partitions out of context mode is activated. Missing divisions: {missingDivisionsString}."
                                                        , "itgenoda395"
-                                                       , LoggingLevel.Verbose
+                                                       , LoggingLevel.Debug
                                                        , null, null, null, null, null
                                                        , Name
                                                        );
@@ -1749,7 +1749,7 @@ namespace Draritix.Data.Providers.OData
                                                                , executionOptions
                                                                , $"Ignoring missing divisions in your filter since force partitions out of context mode is activated. Missing divisions: {missingDivisionsString}."
                                                                , "itgenoda756"
-                                                               , LoggingLevel.Verbose
+                                                               , LoggingLevel.Debug
                                                                , null, null, null, null, null
                                                                , Name
                                                                );
@@ -1834,7 +1834,7 @@ namespace Draritix.Data.Providers.OData
                                            , executionOptions
                                            , "Fetch yield unfiltered not possible since provider not open."
                                            , "itgenoda727"
-                                           , LoggingLevel.Verbose
+                                           , LoggingLevel.Debug
                                            , null, null, null, null, null
                                            , Name
                                            );
@@ -1985,7 +1985,7 @@ namespace Draritix.Data.Providers.OData
                                        , executionOptions
                                        , $"Split {oDataFiltersCopy.Length:N0} OData filters and keep what can be fit in {maxUrlLengthPerGroup:N0} characters using at most {maxFiltersPerGroup:N0} filters."
                                        , "itgenoda672"
-                                       , LoggingLevel.Verbose
+                                       , LoggingLevel.Debug
                                        , null, null, null
                                        , oDataFiltersCopy.Length
                                        , null
@@ -2056,7 +2056,7 @@ namespace Draritix.Data.Providers.OData
                                                    , executionOptions
                                                    , $"The only OData filter takes {oDataFiltersCopy[0].TotalFilterLength:N0} characters, more than the {maxAcceptedUrlLength:N0} the platform accepts; it is sent as '{modified.FilterText}' and applied locally."
                                                    , "itgenoda933"
-                                                   , LoggingLevel.Verbose
+                                                   , LoggingLevel.Debug
                                                    , null, null, null
                                                    , oDataFiltersCopy[0].TotalFilterLength
                                                    , null
@@ -2074,7 +2074,7 @@ namespace Draritix.Data.Providers.OData
                                                , executionOptions
                                                , $"The only OData filter takes {oDataFiltersCopy[0].TotalFilterLength:N0} characters, more than the {maxAcceptedUrlLength:N0} the platform accepts; it is applied locally instead."
                                                , "itgenoda932"
-                                               , LoggingLevel.Verbose
+                                               , LoggingLevel.Debug
                                                , null, null, null
                                                , oDataFiltersCopy[0].TotalFilterLength
                                                , null
@@ -2123,7 +2123,7 @@ namespace Draritix.Data.Providers.OData
                                                    , executionOptions
                                                    , $"Add AND-filter with probability {oDataFilter.Probability:N10} and probability per character of {oDataFilter.ProbabilityPerCharacterInUrl:N10}: filter '{oDataFilter}'."
                                                    , "itgenoda673"
-                                                   , LoggingLevel.Verbose
+                                                   , LoggingLevel.Debug
                                                    , null, null, null, null, null
                                                    , Name
                                                    );
@@ -2176,7 +2176,7 @@ namespace Draritix.Data.Providers.OData
                                                    , executionOptions
                                                    , $"Skip AND-filter with probability {oDataFilter.Probability:N10} and probability per character of {oDataFilter.ProbabilityPerCharacterInUrl:N10}: filter '{oDataFilter}'."
                                                    , "itgenoda674"
-                                                   , LoggingLevel.Verbose
+                                                   , LoggingLevel.Debug
                                                    , null, null, null, null, null
                                                    , Name
                                                    );
@@ -2212,7 +2212,7 @@ namespace Draritix.Data.Providers.OData
                                                    , executionOptions
                                                    , $"Skip AND-filter with probability {oDataFiltersOther.Probability:N10}, since the choice it states cannot be cut into pieces fitting {remainingLength:N0} characters: filter '{oDataFiltersOther}'."
                                                    , "itgenoda899"
-                                                   , LoggingLevel.Verbose
+                                                   , LoggingLevel.Debug
                                                    , null, null, null, null, null
                                                    , Name
                                                    );
@@ -2273,7 +2273,7 @@ namespace Draritix.Data.Providers.OData
                                                , executionOptions
                                                , $"Constructed {recomputed.Length:N0} OData filters from splitting {oDataFiltersOr.Count:N0} OData 2nd level OR-filters and {oDataFiltersAnd.Count:N0} AND-filters."
                                                , "itgenoda675"
-                                               , LoggingLevel.Verbose
+                                               , LoggingLevel.Debug
                                                , null, null, null, null, null
                                                , Name
                                                );
@@ -2285,7 +2285,7 @@ namespace Draritix.Data.Providers.OData
                                                , executionOptions
                                                , $"Constructed {oDataFiltersAnd.Count:N0} OData AND-filters from {oDataFiltersCopy.Length:N0} AND-ed original OData filters."
                                                , "itgenoda676"
-                                               , LoggingLevel.Verbose
+                                               , LoggingLevel.Debug
                                                , null, null, null, null, null
                                                , Name
                                                );
@@ -2299,7 +2299,7 @@ namespace Draritix.Data.Providers.OData
                                                , executionOptions
                                                , $"Constructed no OData AND-filters from {oDataFiltersCopy.Length:N0} original OData filters."
                                                , "itgenoda735"
-                                               , LoggingLevel.Verbose
+                                               , LoggingLevel.Debug
                                                , null, null, null
                                                , oDataFiltersCopy.Length
                                                , null
@@ -2339,7 +2339,7 @@ namespace Draritix.Data.Providers.OData
                                            , executionOptions
                                            , $"Constructed {recomputed.Length:N0} filters from splitting {oDataFilters.Count:N0} OData filters ."
                                            , "itgenoda677"
-                                           , LoggingLevel.Verbose
+                                           , LoggingLevel.Debug
                                            , null, null, null, null, null
                                            , Name
                                            );
@@ -2354,7 +2354,7 @@ namespace Draritix.Data.Providers.OData
                                        , executionOptions
                                        , $"The filters use mixed notation of AND and OR on top-level; do not forward any of the {oDataFiltersCopy.Length:N0} OData filters."
                                        , "itgenoda678"
-                                       , LoggingLevel.Verbose
+                                       , LoggingLevel.Debug
                                        , null, null, null
                                        , oDataFiltersCopy.Length
                                        , null
@@ -2483,7 +2483,7 @@ namespace Draritix.Data.Providers.OData
                                                , executionOptions
                                                , $"Skipping field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering operator 'is null', since the platform refuses a comparison of this field with null."
                                                , "itgenoda935"
-                                               , LoggingLevel.Verbose
+                                               , LoggingLevel.Debug
                                                , null, null, null, null, null
                                                , Name
                                                );
@@ -2513,7 +2513,7 @@ namespace Draritix.Data.Providers.OData
                                            , executionOptions
                                            , $"Using field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering operator 'is null' as '{filterx}'."
                                            , "itgenoda687"
-                                           , LoggingLevel.Verbose
+                                           , LoggingLevel.Debug
                                            , null, null, null, null, null
                                            , Name
                                            );
@@ -2536,7 +2536,7 @@ namespace Draritix.Data.Providers.OData
                                            , executionOptions
                                            , $"Using field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering operator '=' as '{filterx}'."
                                            , "itgenoda688"
-                                           , LoggingLevel.Verbose
+                                           , LoggingLevel.Debug
                                            , null, null, null, null, null
                                            , Name
                                            );
@@ -2563,7 +2563,7 @@ namespace Draritix.Data.Providers.OData
                                            , executionOptions
                                            , $"Using field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering operator '!=' as '{filterx}'."
                                            , "itgenoda689"
-                                           , LoggingLevel.Verbose
+                                           , LoggingLevel.Debug
                                            , null, null, null, null, null
                                            , Name
                                            );
@@ -2590,7 +2590,7 @@ namespace Draritix.Data.Providers.OData
                                                , executionOptions
                                                , $"Using field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering operator '<' as '{filterx}'."
                                                , "itgenoda690"
-                                               , LoggingLevel.Verbose
+                                               , LoggingLevel.Debug
                                                , null, null, null, null, null
                                                , Name
                                                );
@@ -2618,7 +2618,7 @@ namespace Draritix.Data.Providers.OData
                                                , executionOptions
                                                , $"Using field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering on '<=' as '{filterx}'."
                                                , "itgenoda691"
-                                               , LoggingLevel.Verbose
+                                               , LoggingLevel.Debug
                                                , null, null, null, null, null
                                                , Name
                                                );
@@ -2646,7 +2646,7 @@ namespace Draritix.Data.Providers.OData
                                                , executionOptions
                                                , $"Using field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering operator '>' as '{filterx}'."
                                                , "itgenoda692"
-                                               , LoggingLevel.Verbose
+                                               , LoggingLevel.Debug
                                                , null, null, null, null, null
                                                , Name
                                                );
@@ -2674,7 +2674,7 @@ namespace Draritix.Data.Providers.OData
                                                , executionOptions
                                                , $"Using field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering operator '>=' as '{filterx}'."
                                                , "itgenoda693"
-                                               , LoggingLevel.Verbose
+                                               , LoggingLevel.Debug
                                                , null, null, null, null, null
                                                , Name
                                                );
@@ -2924,7 +2924,7 @@ namespace Draritix.Data.Providers.OData
                                                    , executionOptions
                                                    , $"Using field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering operator 'not like'."
                                                    , "itgenoda694"
-                                                   , LoggingLevel.Verbose
+                                                   , LoggingLevel.Debug
                                                    , null, null, null, null, null
                                                    , Name
                                                    );
@@ -2941,7 +2941,7 @@ namespace Draritix.Data.Providers.OData
                                                    , executionOptions
                                                    , $"Using field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering operator 'like'."
                                                    , "itgenoda695"
-                                                   , LoggingLevel.Verbose
+                                                   , LoggingLevel.Debug
                                                    , null, null, null, null, null
                                                    , Name
                                                    );
@@ -2964,7 +2964,7 @@ namespace Draritix.Data.Providers.OData
                                            , executionOptions
                                            , $"Using field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering operator 'contains'."
                                            , "itgenoda696"
-                                           , LoggingLevel.Verbose
+                                           , LoggingLevel.Debug
                                            , null, null, null, null, null
                                            , Name
                                            );
@@ -3000,7 +3000,7 @@ namespace Draritix.Data.Providers.OData
                                            , executionOptions
                                            , $"Using field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering operator 'between'."
                                            , "itgenoda697"
-                                           , LoggingLevel.Verbose
+                                           , LoggingLevel.Debug
                                            , null, null, null, null, null
                                            , Name
                                            );
@@ -3087,7 +3087,7 @@ namespace Draritix.Data.Providers.OData
                                                    , executionOptions
                                                    , $"Rewrite {logicalOperator} to a list of AND/ORs with {inListValues.Count:N0} elements of {fieldDefinition.DotnetDataTypeChecked} data type."
                                                    , "itgenoda819"
-                                                   , LoggingLevel.Verbose
+                                                   , LoggingLevel.Debug
                                                    , null, null, null
                                                    , inListValues.Count
                                                    , null
@@ -3132,7 +3132,7 @@ namespace Draritix.Data.Providers.OData
                                                        , executionOptions
                                                        , $"Using field '{fieldDefinition.FilterNameNn}' from object '{dataObject}' for server-side filtering operator '{compareOperator}' as '{filterx}' (probability {probability:N5})."
                                                        , "itgenoda698"
-                                                       , LoggingLevel.Verbose
+                                                       , LoggingLevel.Debug
                                                        , null, null, null, null, null
                                                        , Name
                                                        );
@@ -3177,7 +3177,7 @@ namespace Draritix.Data.Providers.OData
                                                , executionOptions
                                                , $"Do not rewrite {logicalOperator} with {inListValues.Count:N0} elements to an OData3 compatible OR/AND."
                                                , "itgenoda818"
-                                               , LoggingLevel.Verbose
+                                               , LoggingLevel.Debug
                                                , null, null, null
                                                , inListValues.Count
                                                , null
@@ -3197,7 +3197,7 @@ namespace Draritix.Data.Providers.OData
                                            , executionOptions
                                            , $"Skipping field '{fieldDefinition.FilterNameNn}' from object '{dataObject}' for server-side filtering, since it is a not yet supported construct."
                                            , "itgenoda699"
-                                           , LoggingLevel.Verbose
+                                           , LoggingLevel.Debug
                                            , null, null, null, null, null
                                            , Name
                                            );

@@ -417,7 +417,7 @@ namespace Draritix.Data.Providers.OData
                             executionOptions,
                             $"Use explicitly specified {this.DisplayName} access token to authenticate using OAuth.",
                             "itgenoda592",
-                            LoggingLevel.Medium,
+                            LoggingLevel.Info,
                             provider: Name,
                             container: DataContainerAlias,
                             tags: LoggingTags.OAuthTags);
@@ -472,7 +472,7 @@ namespace Draritix.Data.Providers.OData
                             executionOptions,
                             $"Use explicitly specified {this.DisplayName} refresh token to authenticate using OAuth.",
                             "itgenoda593",
-                            LoggingLevel.Medium,
+                            LoggingLevel.Info,
                             provider: this.Name,
                             container: DataContainerAlias,
                             tags: LoggingTags.OAuthTags);
@@ -533,7 +533,7 @@ namespace Draritix.Data.Providers.OData
                             executionOptions,
                             $"Use {this.DisplayName} client credentials to authenticate using OAuth.",
                             "itgenoda594",
-                            LoggingLevel.Medium,
+                            LoggingLevel.Info,
                             tags: LoggingTags.OAuthTags);
 
                         return result;
@@ -749,7 +749,7 @@ namespace Draritix.Data.Providers.OData
                                     executionOptions,
                                     $"Mapped OData with OAuth error to {odataError.Label}, from {responseTextShortened}",
                                     "itgenoda729",
-                                    LoggingLevel.Medium,
+                                    LoggingLevel.Info,
                                     tags: LoggingTags.OAuthTags);
 
                                 return new ODataErrorProcessingInstructions(odataError);
@@ -762,7 +762,7 @@ namespace Draritix.Data.Providers.OData
                                 executionOptions,
                                 $"Ignore JSON parse exception for {DisplayName} OAuth error format on: {responseText}",
                                 "itgenoda596",
-                                LoggingLevel.High,
+                                LoggingLevel.Warning,
                                 provider: Name,
                                 container: DataContainerAlias,
                                 tags: LoggingTags.OAuthTags);

@@ -1371,7 +1371,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase
             }
             catch (Exception ex)
             {
-              DraritixTrace.WriteLine(owner, executionOptions, $"Failed to refresh {DisplayName} OAuth access token due to: {ex}", "itgenoda838", LoggingLevel.Information, tags: LoggingTags.OAuthTags, containerId: DataContainerAlias, containerName: Name);
+              DraritixTrace.WriteLine(owner, executionOptions, $"Failed to refresh {DisplayName} OAuth access token due to: {ex}", "itgenoda838", LoggingLevel.Info, tags: LoggingTags.OAuthTags, containerId: DataContainerAlias, containerName: Name);
 
               // The timestamp is set even when the renewal throws, so other threads skip renewal
               // for the next 5 seconds and do not hammer a failing endpoint. The success flag is
@@ -1618,7 +1618,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase
           {
             // A failure while mapping the error is only logged, and the base class gets the reply
             // instead.
-            DraritixTrace.WriteLine(owner, executionOptions, $"Ignore JSON parse exception for {DisplayName} OAuth error format on: {responseText}", "itgenoda596", LoggingLevel.Information, tags: LoggingTags.OAuthTags, containerId: DataContainerAlias, containerName: Name);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Ignore JSON parse exception for {DisplayName} OAuth error format on: {responseText}", "itgenoda596", LoggingLevel.Info, tags: LoggingTags.OAuthTags, containerId: DataContainerAlias, containerName: Name);
           }
         }
       }

@@ -32,7 +32,7 @@ public abstract partial class
     {
       if (token.Type == OAuthTokenType.AuthorizationCode)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Configure {DisplayName} OAuth token using authorization code.", "itgenoda538", LoggingLevel.Verbose, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Configure {DisplayName} OAuth token using authorization code.", "itgenoda538", LoggingLevel.Debug, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
 
         var connectionAttributes = (GetDataContainerNotNull(owner, executionOptions).GetConnectionAttributes(owner, executionOptions, false, out _));
 
@@ -50,7 +50,7 @@ public abstract partial class
 
             // The redirect URI is anonymized before it is written to the trace.
             DraritixTrace.WriteLine(owner, executionOptions,
-                                    $"Redirect URI: {HttpHelper.AnonymizeUrl(owner, executionOptions, token.RedirectUri)}.", "itgenoda539", LoggingLevel.Verbose, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+                                    $"Redirect URI: {HttpHelper.AnonymizeUrl(owner, executionOptions, token.RedirectUri)}.", "itgenoda539", LoggingLevel.Debug, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
           }
 
           if (string.IsNullOrEmpty(token.ClientId))
@@ -58,7 +58,7 @@ public abstract partial class
             token.ClientId = oauthEndpoint.ClientId;
 
             DraritixTrace.WriteSensitiveLine(owner, executionOptions,
-                                              $"Client ID: {token.ClientId}.", "itgenoda707", LoggingLevel.Verbose, token.ClientId, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+                                              $"Client ID: {token.ClientId}.", "itgenoda707", LoggingLevel.Debug, token.ClientId, providerAlias: Name, dataContainerAlias: DataContainerAlias);
           }
 
           if (String.IsNullOrEmpty(token.ClientSecret))
@@ -67,7 +67,7 @@ public abstract partial class
 
             // Only the fact that a secret was assigned is traced, never its value.
             DraritixTrace.WriteLine(owner, executionOptions,
-                         $"Assigned {DisplayName} client secret.", "itgenoda540", LoggingLevel.Verbose, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+                         $"Assigned {DisplayName} client secret.", "itgenoda540", LoggingLevel.Debug, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
           }
         }
 
@@ -92,7 +92,7 @@ public abstract partial class
       else if (token.Type == OAuthTokenType.RefreshToken)
       {
         DraritixTrace.WriteLine(owner, executionOptions,
-                                $"Configure {DisplayName} OAuth access token using received refresh token.", "itgenoda541", LoggingLevel.Verbose, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+                                $"Configure {DisplayName} OAuth access token using received refresh token.", "itgenoda541", LoggingLevel.Debug, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
 
         var connectionAttributes = (GetDataContainerNotNull(owner, executionOptions).GetConnectionAttributes(owner, executionOptions, false, out _));
 
@@ -110,21 +110,21 @@ public abstract partial class
           {
             token.RedirectUri = oauthEndpoint.RedirectUrl;
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"{DisplayName} redirect URI: {HttpHelper.AnonymizeUrl(owner, executionOptions, token.RedirectUri)}.", "itgenoda542", LoggingLevel.Verbose, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+            DraritixTrace.WriteLine(owner, executionOptions, $"{DisplayName} redirect URI: {HttpHelper.AnonymizeUrl(owner, executionOptions, token.RedirectUri)}.", "itgenoda542", LoggingLevel.Debug, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
           }
 
           if (string.IsNullOrEmpty(token.ClientId))
           {
             token.ClientId = oauthEndpoint.ClientId;
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"{DisplayName} client ID: {token.ClientId}.", "itgenoda543", LoggingLevel.Verbose, null, token.ClientId, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+            DraritixTrace.WriteLine(owner, executionOptions, $"{DisplayName} client ID: {token.ClientId}.", "itgenoda543", LoggingLevel.Debug, null, token.ClientId, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
           }
 
           if (String.IsNullOrEmpty(token.ClientSecret))
           {
             token.ClientSecret = oauthEndpoint.ClientSecret;
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Assigned {DisplayName} client secret.", "itgenoda544", LoggingLevel.Verbose, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Assigned {DisplayName} client secret.", "itgenoda544", LoggingLevel.Debug, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
           }
         }
 
@@ -142,7 +142,7 @@ public abstract partial class
       else if (token.Type == OAuthTokenType.ClientCredentials)
       {
         DraritixTrace.WriteLine(owner, executionOptions,
-                                $"Configure {DisplayName} OAuth access token using received client credentials.", "itgenoda545", LoggingLevel.Verbose, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+                                $"Configure {DisplayName} OAuth access token using received client credentials.", "itgenoda545", LoggingLevel.Debug, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
 
         var connectionAttributes =
            (GetDataContainerNotNull(owner, executionOptions)
@@ -161,7 +161,7 @@ public abstract partial class
             token.RedirectUri = oauthEndpoint.RedirectUrl;
 
             DraritixTrace.WriteLine(owner, executionOptions,
-                                    $"{DisplayName} redirect URI: {HttpHelper.AnonymizeUrl(owner, executionOptions, token.RedirectUri)}.", "itgenoda546", LoggingLevel.Verbose, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+                                    $"{DisplayName} redirect URI: {HttpHelper.AnonymizeUrl(owner, executionOptions, token.RedirectUri)}.", "itgenoda546", LoggingLevel.Debug, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
           }
 
           if (string.IsNullOrEmpty(token.ClientId))
@@ -169,7 +169,7 @@ public abstract partial class
             token.ClientId = oauthEndpoint.ClientId;
 
             DraritixTrace.WriteLine(owner, executionOptions,
-                                    $"{DisplayName} client ID: {token.ClientId}.", "itgenoda547", LoggingLevel.Verbose, null, token.ClientId, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+                                    $"{DisplayName} client ID: {token.ClientId}.", "itgenoda547", LoggingLevel.Debug, null, token.ClientId, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
           }
 
           if (String.IsNullOrEmpty(token.ClientSecret))
@@ -177,7 +177,7 @@ public abstract partial class
             token.ClientSecret = oauthEndpoint.ClientSecret;
 
             DraritixTrace.WriteLine(owner, executionOptions,
-                                    "Assigned client secret.", "itgenoda548", LoggingLevel.Verbose, tags: LoggingTags.OAuthTags);
+                                    "Assigned client secret.", "itgenoda548", LoggingLevel.Debug, tags: LoggingTags.OAuthTags);
           }
         }
 
@@ -196,7 +196,7 @@ public abstract partial class
       else if (token.Type == OAuthTokenType.AccessToken)
       {
         DraritixTrace.WriteLine(owner, executionOptions,
-                                $"Configure {DisplayName} OAuth token using received token and value '{HttpHelper.AnonymizeToken(owner, executionOptions, token.TokenValue)}'.", "itgenoda549", LoggingLevel.Verbose, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+                                $"Configure {DisplayName} OAuth token using received token and value '{HttpHelper.AnonymizeToken(owner, executionOptions, token.TokenValue)}'.", "itgenoda549", LoggingLevel.Debug, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
 
         // An access token is stored as given, without any exchange with the token endpoint.
         SetOAuthToken(owner, executionOptions, token);
@@ -312,12 +312,12 @@ public abstract partial class
         builder.Append(HttpHelper.UrlEncode(owner, executionOptions, oauthEndpoint.ResponseType.RequestQueryParameter));
 
         DraritixTrace.WriteLine(owner, executionOptions,
-                                $"Add response type '{oauthEndpoint.ResponseType}' to authentication URL: {oauthEndpoint.ResponseType.Description}.", "itgenoda511", LoggingLevel.Verbose, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+                                $"Add response type '{oauthEndpoint.ResponseType}' to authentication URL: {oauthEndpoint.ResponseType.Description}.", "itgenoda511", LoggingLevel.Debug, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
       }
       else
       {
         DraritixTrace.WriteLine(owner, executionOptions,
-                                $"Specify no specific response type in {DisplayName} authentication URL.", "itgenoda550", LoggingLevel.Verbose, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
+                                $"Specify no specific response type in {DisplayName} authentication URL.", "itgenoda550", LoggingLevel.Debug, tags: LoggingTags.OAuthTags, providerAlias: Name, dataContainerAlias: DataContainerAlias);
       }
 
       if (!string.IsNullOrEmpty(oauthEndpoint.ClientId))
@@ -491,7 +491,7 @@ public abstract partial class
       DraritixTrace.WriteLine(owner, executionOptions,
                               $"No {DisplayName} OAuth refresh token available. Try to show the logon dialog client side.",
                               "itgenoda551",
-                              LoggingLevel.Verbose,
+                              LoggingLevel.Debug,
                               tags: LoggingTags.OAuthTags,
                               providerAlias: Name,
                               dataContainerAlias: DataContainerAlias);
@@ -525,7 +525,7 @@ public abstract partial class
         DraritixTrace.WriteLine(owner, executionOptions,
                                 $"No {DisplayName} OAuth end point information available.",
                                 "itgenoda552",
-                                LoggingLevel.Verbose,
+                                LoggingLevel.Debug,
                                 tags: LoggingTags.OAuthTags,
                                 providerAlias: Name,
                                 dataContainerAlias: DataContainerAlias

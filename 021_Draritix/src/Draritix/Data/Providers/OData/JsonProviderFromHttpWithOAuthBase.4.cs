@@ -65,7 +65,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase
           , options
           , $"Took over the newer {DisplayName} OAuth refresh token which another connection received at {successor.RegisteredUtc.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC); its access token is no longer usable."
           , "itgenoda928"
-          , LoggingLevel.Information
+          , LoggingLevel.Info
           , null
           , null
           , null
@@ -106,7 +106,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase
         , options
         , $"Took over the {DisplayName} OAuth access and refresh token which another connection received at {successor.RegisteredUtc.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC); the access token expires at {successor.AccessTokenExpiresUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC)."
         , "itgenoda927"
-        , LoggingLevel.Information
+        , LoggingLevel.Info
         , null
         , null
         , null

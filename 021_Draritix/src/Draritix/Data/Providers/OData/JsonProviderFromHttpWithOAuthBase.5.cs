@@ -60,7 +60,7 @@ namespace Draritix.Data.Providers.OData
                             isClientSecretSet
                         }."
                     , "itgenoda553"
-                    , LoggingLevel.Detail
+                    , LoggingLevel.Debug
                     , null
                     , null
                     , null
@@ -81,7 +81,7 @@ namespace Draritix.Data.Providers.OData
                         , executionOptions
                         , $"A new {this.DisplayName} refresh token was retrieved {OauthRefreshTokenUpdates:N0} times. Last one was retrieved at {(LastTimeOauthRefreshTokenSetUtc).Value.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC)."
                         , "itgenoda554"
-                        , LoggingLevel.Detail
+                        , LoggingLevel.Debug
                         , null
                         , null
                         , null
@@ -100,7 +100,7 @@ namespace Draritix.Data.Providers.OData
                         , executionOptions
                         , $"A new {this.DisplayName} refresh token was retrieved {OauthRefreshTokenUpdates:N0} times."
                         , "itgenoda555"
-                        , LoggingLevel.Detail
+                        , LoggingLevel.Debug
                         , null
                         , null
                         , null
@@ -121,7 +121,7 @@ namespace Draritix.Data.Providers.OData
                         , executionOptions
                         , $"A {this.DisplayName} token was retrieved {OAuthTokenUpdates:N0} times. Last one was retrieved at {(LastTimeOAuthTokenSetUtc).Value.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC)."
                         , "itgenoda556"
-                        , LoggingLevel.Detail
+                        , LoggingLevel.Debug
                         , null
                         , null
                         , null
@@ -140,7 +140,7 @@ namespace Draritix.Data.Providers.OData
                         , executionOptions
                         , $"A {this.DisplayName} token was retrieved {OAuthTokenUpdates:N0} times."
                         , "itgenoda557"
-                        , LoggingLevel.Detail
+                        , LoggingLevel.Debug
                         , null
                         , null
                         , null
@@ -188,7 +188,7 @@ namespace Draritix.Data.Providers.OData
                         , $"{this.DisplayName} end point client secret not available on refresh OAuth access token using information from the following connection string attributes: {
                             connectionStringAttributes.ComposedConnectionStringWithoutValuesAndWithOrigin}."
                         , "itgenoda560"
-                        , LoggingLevel.Detail
+                        , LoggingLevel.Debug
                         , null
                         , null
                         , null
@@ -318,7 +318,7 @@ namespace Draritix.Data.Providers.OData
                         , executionOptions
                         , OAuthFlowEvents.GetTableText(globalState, executionOptions, 25)
                         , "itgenoda708"
-                        , LoggingLevel.Attention
+                        , LoggingLevel.Warning
                         );
 
                     // A bare throw keeps the original stack trace for the outer handler.
@@ -448,7 +448,7 @@ namespace Draritix.Data.Providers.OData
                              , executionOptions
                              , $"A new {this.DisplayName} refresh token has been received."
                              , "itgenoda561"
-                             , LoggingLevel.Detail
+                             , LoggingLevel.Debug
                              , null
                              , null
                              , null
@@ -490,7 +490,7 @@ namespace Draritix.Data.Providers.OData
                              , executionOptions
                              , $"Retrieved new {this.DisplayName} OAuth access token with new refresh token. The access token expires in {(expiresIn):N0} seconds at {tokenExpires?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC)."
                              , "itgenoda562"
-                             , LoggingLevel.Detail
+                             , LoggingLevel.Debug
                              , null
                              , null
                              , null
@@ -524,7 +524,7 @@ namespace Draritix.Data.Providers.OData
                             , executionOptions
                             , $"Retrieved {this.DisplayName} OAuth access token with NO new refresh token. The access token expires in {(expiresIn):N0} seconds at {tokenExpires?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC)."
                             , "itgenoda563"
-                            , LoggingLevel.Detail
+                            , LoggingLevel.Debug
                             , null
                             , null
                             , null

@@ -122,7 +122,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
       executionOptions,
       $"Retrieve {DisplayName} access token using refresh token from OAuth URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, tokenUrl)}' using refresh token '{HttpHelper.AnonymizeToken(owner, executionOptions, refreshToken)}'.",
       "itgenoda711",
-      LoggingLevel.INFORMATION,
+      LoggingLevel.Info,
       providerName: Name,
       dataContainerAlias: DataContainerAlias);
 
@@ -203,7 +203,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
         executionOptions,
         OAuthFlowEvents.GetTableText(owner, executionOptions, 25),
         "itgenoda712",
-        LoggingLevel.ERROR,
+        LoggingLevel.Error,
         providerName: Name,
         dataContainerAlias: DataContainerAlias);
 
@@ -298,7 +298,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           executionOptions,
           "A new " + DisplayName + " refresh token has been received.",
           "itgenoda574",
-          LoggingLevel.INFORMATION,
+          LoggingLevel.Info,
           providerName: Name,
           dataContainerAlias: DataContainerAlias,
           tags: LoggingTags.OAuthTags);
@@ -313,7 +313,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           executionOptions,
           $"Retrieved {DisplayName} OAuth access token with new refresh token. The access token expires in {expiredInSeconds:N0} seconds at {accessTokenExpiresAt?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
           "itgenoda575",
-          LoggingLevel.INFORMATION,
+          LoggingLevel.Info,
           providerName: Name,
           dataContainerAlias: DataContainerAlias,
           tags: LoggingTags.OAuthTags);
@@ -339,7 +339,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           executionOptions,
           $"Retrieved OAuth {DisplayName} access token with NO new refresh token. The access token expires in {expiredInSeconds:N0} seconds at {accessTokenExpiresAt?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
           "itgenoda576",
-          LoggingLevel.INFORMATION,
+          LoggingLevel.Info,
           providerName: Name,
           dataContainerAlias: DataContainerAlias,
           tags: LoggingTags.OAuthTags);

@@ -32,7 +32,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
             executionOptions,
                 $"Configure URLs of { DisplayName } provider.",
             "itgenoda581",
-            LoggingLevel.DEBUG,
+            LoggingLevel.Debug,
             tags: LoggingTags.OAuthTags,
             provider: Name,
             connection: DataContainerAlias);
@@ -101,7 +101,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 executionOptions,
                 $"OAuth authentication URL: { HttpHelper.AnonymizeUrl(owner, executionOptions, oAuthEndpoint.AuthenticationUrl) }",
                 "itgenoda582",
-                LoggingLevel.DEBUG,
+                LoggingLevel.Debug,
                 tags: LoggingTags.OAuthTags);
 
             // A token URL is required for every flow, including client credentials.
@@ -127,7 +127,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 executionOptions,
                 $"{ DisplayName } OAuth token URL: { HttpHelper.AnonymizeUrl(owner, executionOptions, oAuthEndpoint.TokenUrl) }",
                 "itgenoda583",
-                LoggingLevel.DEBUG,
+                LoggingLevel.Debug,
                 tags: LoggingTags.OAuthTags,
                 provider: Name,
                 connection: DataContainerAlias);
@@ -144,7 +144,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                         executionOptions,
                         $"The { DisplayName } OAuth client ID could not be determined.",
                         "itgenoda584",
-                        LoggingLevel.DEBUG,
+                        LoggingLevel.Debug,
                         tags: LoggingTags.OAuthTags,
                         provider: Name,
                         connection: DataContainerAlias);
@@ -174,7 +174,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 executionOptions,
                 $"{ DisplayName } OAuth client ID: { oAuthEndpoint.ClientId }, has client secret { oAuthEndpoint.IsClientSecretSet}.",
                 "itgenoda585",
-                LoggingLevel.DEBUG,
+                LoggingLevel.Debug,
                 tags: LoggingTags.OAuthTags,
                 provider: Name,
                 connection: DataContainerAlias);
@@ -189,7 +189,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
             executionOptions,
             $"{ DisplayName } does not use OAuth.",
             "itgenoda586",
-            LoggingLevel.DEBUG,
+            LoggingLevel.Debug,
             tags: LoggingTags.OAuthTags,
             provider: Name,
             connection: DataContainerAlias);
@@ -210,7 +210,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 executionOptions,
                 $"Re-authenticating { DisplayName } OAuth; last renewal attempt was { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")}.",
                 "itgenoda520",
-                LoggingLevel.DEBUG,
+                LoggingLevel.Debug,
                 tags: LoggingTags.OAuthTags,
                 provider: Name,
                 connection: DataContainerAlias);
@@ -241,7 +241,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                                 executionOptions,
                                 $"Get initial { DisplayName } OAuth access token.",
                                 "itgenoda723",
-                                LoggingLevel.DEBUG,
+                                LoggingLevel.Debug,
                                 tags: LoggingTags.OAuthTags,
                                 provider: Name,
                                 connection: DataContainerAlias);
@@ -253,7 +253,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                                 executionOptions,
                                 $"{ DisplayName } OAuth access token renewed at '{rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")}' (UTC) expired. Try to get a new one.",
                                 "itgenoda587",
-                                LoggingLevel.DEBUG,
+                                LoggingLevel.Debug,
                                 tags: LoggingTags.OAuthTags,
                                 provider: Name,
                                 connection: DataContainerAlias);
@@ -276,7 +276,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                                     executionOptions,
                                     $"{ DisplayName } OAuth access token refreshed on { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                                     "itgenoda588",
-                                    LoggingLevel.DEBUG,
+                                    LoggingLevel.Debug,
                                     tags: LoggingTags.OAuthTags,
                                     provider: Name,
                                     connection: DataContainerAlias);
@@ -294,7 +294,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                                     executionOptions,
                                     $"Failed to refresh { DisplayName } OAuth access token last refreshed on { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                                     "itgenoda589",
-                                    LoggingLevel.DEBUG,
+                                    LoggingLevel.Debug,
                                     tags: LoggingTags.OAuthTags,
                                     provider: Name,
                                     connection: DataContainerAlias);
@@ -313,7 +313,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                                 executionOptions,
                                 $"Failed to refresh { DisplayName } OAuth access token due to: { reAuthenticateException }",
                                 "itgenoda838",
-                                LoggingLevel.ERROR,
+                                LoggingLevel.Error,
                                 tags: LoggingTags.OAuthTags,
                                 provider: Name,
                                 connection: DataContainerAlias);
@@ -334,7 +334,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                                 executionOptions,
                                 $"No need to refresh the { DisplayName } OAuth access token from OAuth provider since a request for a new access token was very recently SUCCESSFULLY tried by another thread at { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                                 "itgenoda590",
-                                LoggingLevel.DEBUG,
+                                LoggingLevel.Debug,
                                 tags: LoggingTags.OAuthTags,
                                 provider: Name,
                                 connection: DataContainerAlias);
@@ -346,7 +346,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                                 executionOptions,
                                 $"No need to refresh the { DisplayName } OAuth access token from OAuth provider since a request for a new access token was very recently tried WITHOUT success by another thread at { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                                 "itgenoda778",
-                                LoggingLevel.DEBUG,
+                                LoggingLevel.Debug,
                                 tags: LoggingTags.OAuthTags,
                                 provider: Name,
                                 connection: DataContainerAlias);
@@ -368,7 +368,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                         executionOptions,
                         $"No need to refresh the { DisplayName } OAuth access token since a request for a new access token was recently successfully tried by another thread at { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                         "itgenoda591",
-                        LoggingLevel.DEBUG,
+                        LoggingLevel.Debug,
                         tags: LoggingTags.OAuthTags,
                         provider: Name,
                         connection: DataContainerAlias);
@@ -380,7 +380,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                         executionOptions,
                         $"No need to refresh the { DisplayName } OAuth access token since a request for a new access token was recently tried WITHOUT success by another thread at { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                         "itgenoda777",
-                        LoggingLevel.DEBUG,
+                        LoggingLevel.Debug,
                         tags: LoggingTags.OAuthTags,
                         provider: Name,
                         connection: DataContainerAlias);

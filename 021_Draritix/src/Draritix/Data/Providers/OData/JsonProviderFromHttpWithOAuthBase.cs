@@ -122,7 +122,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           executionOptions,
           "Change OAuth token to null value.",
           "itgenoda521",
-          LoggingLevel.High,
+          LoggingLevel.Warning,
           tags: LoggingTags.OAuthTags,
           name: Name,
           connectionName: DataContainerAlias
@@ -136,7 +136,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           executionOptions,
           "Change OAuth token to new non-null value with token value '" + HttpHelper.AnonymizeToken( owner, executionOptions, value.TokenValue ) + "'.",
           "itgenoda522",
-          LoggingLevel.High,
+          LoggingLevel.Warning,
           tags: LoggingTags.OAuthTags,
           name: Name,
           connectionName: DataContainerAlias
@@ -191,7 +191,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
             executionOptions,
             "Change OAuth refresh token to empty value.",
             "itgenoda523",
-            LoggingLevel.High,
+            LoggingLevel.Warning,
             tags: LoggingTags.OAuthTags,
             name: Name,
             connectionName: DataContainerAlias
@@ -204,7 +204,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
             executionOptions,
             "Change OAuth refresh token to new non-empty value.",
             "itgenoda524",
-            LoggingLevel.High,
+            LoggingLevel.Warning,
             tags: LoggingTags.OAuthTags,
             name: Name,
             connectionName: DataContainerAlias
@@ -227,7 +227,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
             25
           ),
           "itgenoda706",
-          LoggingLevel.High
+          LoggingLevel.Warning
         );
         }
 
@@ -349,7 +349,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 e,
                 $"Change #{ClientIdOverrideCount:N0} of {DisplayName} OAuth client Id on provider.",
                 "itgenoda524",
-                LoggingLevel.Low,
+                LoggingLevel.Info,
                 @long: ClientIdOverrideCount,
                 tags: LoggingTags.OAuthTags,
                 name: Name,
@@ -481,7 +481,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 e,
                 $"Change #{RedirectUrlOverrideCount:N0} of {DisplayName} OAuth redirect URL on provider.",
                 "itgenoda525",
-                LoggingLevel.Low,
+                LoggingLevel.Info,
                 @long: RedirectUrlOverrideCount,
                 tags: LoggingTags.OAuthTags,
                 name: Name,
@@ -528,7 +528,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 e,
                 $"Change #{TokenUrlOverrideCount:N0} of {DisplayName} OAuth token URL on provider.",
                 "itgenoda526",
-                LoggingLevel.Low,
+                LoggingLevel.Info,
                 @long: TokenUrlOverrideCount,
                 tags: LoggingTags.OAuthTags,
                 name: Name,
@@ -628,7 +628,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 e,
                 $"Change #{OverrideRefreshOAuthTokenBeforeExpirationSecCount:N0} of {DisplayName} override refresh OAuth token before expiration seconds on provider.",
                 "itgenoda527",
-                LoggingLevel.Low,
+                LoggingLevel.Info,
                 @long: OverrideRefreshOAuthTokenBeforeExpirationSecCount,
                 tags: LoggingTags.OAuthTags,
                 name: Name,
@@ -706,7 +706,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           executionOptions,
           $"Change #{myClientSecretUpdates:N0} of {DisplayName} OAuth client secret on provider.",
           "itgenoda525",
-          LoggingLevel.High,
+          LoggingLevel.Warning,
           tags: LoggingTags.OAuthTags,
           name: Name,
           connectionName: DataContainerAlias,
@@ -756,7 +756,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           executionOptions,
           $"Change #{myAccessTokenUpdates:N0} of {DisplayName} OAuth access token on provider.",
           "itgenoda526",
-          LoggingLevel.High,
+          LoggingLevel.Warning,
           tags: LoggingTags.OAuthTags,
           name: Name,
           connectionName: DataContainerAlias,
@@ -800,7 +800,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           executionOptions,
           $"Change #{myRefreshTokenUpdates:N0} of {DisplayName} OAuth refresh token on provider.",
           "itgenoda527",
-          LoggingLevel.High,
+          LoggingLevel.Warning,
           tags: LoggingTags.OAuthTags,
           name: Name,
           connectionName: DataContainerAlias,

@@ -179,7 +179,7 @@ namespace Draritix.Data.Providers.OData;
           , null
           , null
           , null
-          , LoggingLevel.Verbose
+          , LoggingLevel.Debug
           , LoggingTags.OAuthTags
         );
       

@@ -191,7 +191,7 @@ namespace Draritix.Data.Providers.OData
                         owner, executionOptions,
                         "A new " + DisplayName + " refresh token has been received.",
                         messageCode: "itgenoda574",
-                        severityLevel: LoggingLevel.INFORMATION_4,
+                        severityLevel: LoggingLevel.Info,
                         tags: LoggingTags.OAuthTags,
                         providerName: Name,
                         dataContainerAlias: DataContainerAlias
@@ -203,7 +203,7 @@ namespace Draritix.Data.Providers.OData
                         owner, executionOptions,
                         $"Retrieved {DisplayName} OAuth access token with new refresh token. The access token expires in {expiresInSeconds:N0} seconds at {expiresOnUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                         messageCode: "itgenoda575",
-                        severityLevel: LoggingLevel.INFORMATION_4,
+                        severityLevel: LoggingLevel.Info,
                         tags: LoggingTags.OAuthTags,
                         dataContainerAlias: DataContainerAlias,
                         providerName: Name
@@ -217,7 +217,7 @@ namespace Draritix.Data.Providers.OData
                         owner, executionOptions,
                         $"Retrieved OAuth {DisplayName} access token with NO new refresh token. The access token expires in {expiresInSeconds:N0} seconds at {expiresOnUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                         messageCode: "itgenoda576",
-                        severityLevel: LoggingLevel.INFORMATION_4,
+                        severityLevel: LoggingLevel.Info,
                         tags: LoggingTags.OAuthTags,
                         dataContainerAlias: DataContainerAlias,
                         providerName: Name

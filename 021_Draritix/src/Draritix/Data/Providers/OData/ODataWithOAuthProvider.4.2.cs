@@ -87,7 +87,7 @@ namespace Draritix.Data.Providers.OData
                 DraritixTrace.WriteLine(
                     owner,
                     executionOptions,
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     LoggingTags.OAuthTags,
                     let,
                     msgId: "itgenoda564",
@@ -100,7 +100,7 @@ namespace Draritix.Data.Providers.OData
                     DraritixTrace.WriteLine(
                         owner,
                         executionOptions,
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         LoggingTags.OAuthTags,
                         $"A new {DisplayName} refresh token was retrieved {OauthRefreshTokenUpdates:N0} times. Last one was retrieved at {LastTimeOauthRefreshTokenSetUtc?.ToString(timestampFormat)} (UTC).",
                         msgId: "itgenoda565",
@@ -113,7 +113,7 @@ namespace Draritix.Data.Providers.OData
                     DraritixTrace.WriteLine(
                         owner,
                         executionOptions,
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         LoggingTags.OAuthTags,
                         $"A new {DisplayName} refresh token was retrieved {OauthRefreshTokenUpdates:N0} times.",
                         msgId: "itgenoda566",
@@ -127,7 +127,7 @@ namespace Draritix.Data.Providers.OData
                     DraritixTrace.WriteLine(
                         owner,
                         executionOptions,
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         LoggingTags.OAuthTags,
                         $"A {DisplayName} token was retrieved {OAuthTokenUpdates:N0} times. Last one was retrieved at {LastTimeOAuthTokenSetUtc.Value.ToString(timestampFormat)} (UTC).",
                         msgId: "itgenoda567",
@@ -140,7 +140,7 @@ namespace Draritix.Data.Providers.OData
                     DraritixTrace.WriteLine(
                         owner,
                         executionOptions,
-                        LoggingLevel.Verbose,
+                        LoggingLevel.Debug,
                         LoggingTags.OAuthTags,
                         $"A {DisplayName} token was retrieved {OAuthTokenUpdates:N0} times.",
                         msgId: "itgenoda568",
@@ -226,7 +226,7 @@ namespace Draritix.Data.Providers.OData
                     DraritixTrace.WriteLine(
                             owner,
                             executionOptions,
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             LoggingTags.OAuthTags,
                             $"{DisplayName} token URL: {anonymizedTokenUrl}",
                             msgId: "itgenoda570",
@@ -292,7 +292,7 @@ namespace Draritix.Data.Providers.OData
                         DraritixTrace.WriteLine(
                             owner,
                             executionOptions,
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             LoggingTags.OAuthTags,
                             $"A new {DisplayName} refresh token ({refreshToken?.Length ?? 0:N0} characters) has been received together with the access token to replace the old refresh token ({OAuthRefreshToken?.Length ?? 0:N0}).",
                             msgId: "itgenoda571",
@@ -305,7 +305,7 @@ namespace Draritix.Data.Providers.OData
                         DraritixTrace.WriteLine(
                             owner,
                             executionOptions,
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             LoggingTags.OAuthTags,
                             $"Retrieved {DisplayName} OAuth access token with new refresh token. The access token expires in {expiresIn:N0} seconds at {expiresAt?.ToString(timestampFormat)} (UTC).",
                             msgId: "itgenoda572",
@@ -332,7 +332,7 @@ namespace Draritix.Data.Providers.OData
                         DraritixTrace.WriteLine(
                             owner,
                             executionOptions,
-                            LoggingLevel.Verbose,
+                            LoggingLevel.Debug,
                             LoggingTags.OAuthTags,
                             $"Retrieved {DisplayName} OAuth access token with NO new refresh token. The access token expires in {expiresIn:N0} seconds at {expiresAt?.ToString(timestampFormat)} (UTC).",
                             msgId: "itgenoda573",

@@ -146,7 +146,7 @@ public static partial class OdooExtensionMethods
             $"The no access error from Odoo should be skipped." +
             $" Code: {code}, message: {error_message}, data message: {error_data_message}, data debug: {error_data_debug}, data name: {error_data_name}.",
             "itgenodo111",
-            LoggingLevel.Recovery
+            LoggingLevel.Error
           );
 
           // Returns without throwing; callers must treat the operation as having yielded no data

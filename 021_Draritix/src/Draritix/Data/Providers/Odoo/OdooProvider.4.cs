@@ -342,7 +342,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
 				// fullName is null when no object definition is supplied.
 				var toReturn = new OData3Error(owner, executionOptions, theField, builder.ToString(), null, null, null, occurredUtc, Name, fullName, partitionCode);
 
-				DraritixTrace.WriteLine(owner, executionOptions, $"Mapped Odoo error to {toReturn.Label}, from {responseText?.CutOutWithEllipsis(512)}", "itgenodo022", LoggingLevel.Debugging);
+				DraritixTrace.WriteLine(owner, executionOptions, $"Mapped Odoo error to {toReturn.Label}, from {responseText?.CutOutWithEllipsis(512)}", "itgenodo022", LoggingLevel.Debug);
 
 				return new ODataErrorProcessingInstructions(toReturn);
 			}
@@ -350,7 +350,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
 
 		// This is also reached after a successful parse when no errors are present, not only for
 		// non-JSON text.
-		DraritixTrace.WriteLine(owner, executionOptions, "Could not map text to Odoo error: " + responseText?.CutOutWithEllipsis(512), "itgenodo021", LoggingLevel.Debugging);
+		DraritixTrace.WriteLine(owner, executionOptions, "Could not map text to Odoo error: " + responseText?.CutOutWithEllipsis(512), "itgenodo021", LoggingLevel.Debug);
 
 		// Null signals that the response could not be mapped to an Odoo error.
 		return null;

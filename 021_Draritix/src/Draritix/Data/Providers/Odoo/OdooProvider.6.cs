@@ -184,7 +184,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
               executionOptions,
               $"Retrieved page {pagesRetrieved:N0} in {durationTotalMilliseconds:N0} ms using '{HttpHelper.AnonymizeUrl(globalState, executionOptions, url)}' of '{objectDefinition.CallSafeName}'.",
               "itgenodo009",
-              LoggingLevel.Performance,
+              LoggingLevel.Debug,
               durationAsMilliseconds: durationTotalMilliseconds,
               eventCounter: pagesRetrieved);
             // Set after the log line so the row reader, the totals log and the outer catch all see
@@ -198,7 +198,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
               executionOptions,
               $"Retrieved page {pagesRetrieved:N0} of partition '{partitionCode}' in {durationTotalMilliseconds:N0} ms using '{HttpHelper.AnonymizeUrl(globalState, executionOptions, url)}' of '{objectDefinition.CallSafeName}'.",
               "itgenodo010",
-              LoggingLevel.Performance,
+              LoggingLevel.Debug,
               durationAsMilliseconds: durationTotalMilliseconds,
               eventCounter: pagesRetrieved);
           }
@@ -267,7 +267,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
             executionOptions,
             $"Total number of retrieved rows is {rowsRetrieved:N0} in partition '{partitionCode}' of '{objectDefinition.CallSafeName}', total bytes {executionStatistics?.RetrievedBytes:N0}.",
             "itgenodo011",
-            LoggingLevel.Performance,
+            LoggingLevel.Debug,
             eventCounter: rowsRetrieved);
 
           return (success, nextUrl);
@@ -490,7 +490,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
         executionOptions,
         "The release of the Odoo server could not be established: " + ex.Message,
         "itgenagg029",
-        LoggingLevel.Performance,
+        LoggingLevel.Debug,
         null,
         null,
         null,

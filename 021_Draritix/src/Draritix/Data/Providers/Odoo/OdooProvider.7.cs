@@ -65,7 +65,7 @@ public partial class OdooProvider
                 DraritixTrace.WriteLine(owner, executionOptions,
                                          $"No aggregate pushed to '{fullQualifiedName}': it is not an Odoo model.",
                                          "itgenagg030",
-                                         LoggingLevel.Information,
+                                         LoggingLevel.Info,
                                          provider: Name,
                                          sqlStatement: fullQualifiedName);
 
@@ -95,7 +95,7 @@ public partial class OdooProvider
                 DraritixTrace.WriteLine(owner, executionOptions,
                                          $"No aggregate pushed to '{fullQualifiedName}': not every filter could be expressed as an Odoo domain, so the model would answer over more rows than were asked for.",
                                          "itgenagg051",
-                                         LoggingLevel.Information,
+                                         LoggingLevel.Info,
                                          provider: Name,
                                          sqlStatement: fullQualifiedName);
 
@@ -142,7 +142,7 @@ public partial class OdooProvider
                 DraritixTrace.WriteLine(owner, executionOptions,
                                          $"Pushed a count to '{Name}' for '{fullQualifiedName}' through 'search_count', answering {count.Value:N0}.",
                                          "itgenagg010",
-                                         LoggingLevel.Information,
+                                         LoggingLevel.Info,
                                          count: count.Value,
                                          provider: Name,
                                          sqlStatement: fullQualifiedName);
@@ -189,7 +189,7 @@ public partial class OdooProvider
                         DraritixTrace.WriteLine(owner, executionOptions,
                                                  $"No aggregate pushed to '{fullQualifiedName}': '{aggregateRequest}' is not generated for Odoo.",
                                                  "itgenagg031",
-                                                 LoggingLevel.Information,
+                                                 LoggingLevel.Info,
                                                  provider: Name,
                                                  sqlStatement: fullQualifiedName);
 
@@ -204,7 +204,7 @@ public partial class OdooProvider
                 DraritixTrace.WriteLine(owner, executionOptions,
                                          $"No aggregate pushed to '{fullQualifiedName}': the release of the Odoo server is unknown, so it is not known whether it answers 'read_group' or 'formatted_read_group'.",
                                          "itgenagg032",
-                                         LoggingLevel.Information,
+                                         LoggingLevel.Info,
                                          provider: Name,
                                          sqlStatement: fullQualifiedName);
 
@@ -247,7 +247,7 @@ public partial class OdooProvider
                 DraritixTrace.WriteLine(owner, executionOptions,
                                          $"No aggregate pushed to '{fullQualifiedName}': '{method}' answered no group.",
                                          "itgenagg033",
-                                         LoggingLevel.Information,
+                                         LoggingLevel.Info,
                                          provider: Name,
                                          sqlStatement: fullQualifiedName);
 
@@ -282,7 +282,7 @@ public partial class OdooProvider
                     DraritixTrace.WriteLine(owner, executionOptions,
                                              $"No aggregate pushed to '{fullQualifiedName}': the value Odoo answered for '{aggregateRequests[index]}' cannot be expressed as the type of the column.",
                                              "itgenagg034",
-                                             LoggingLevel.Information,
+                                             LoggingLevel.Info,
                                              provider: Name,
                                              sqlStatement: fullQualifiedName);
 
@@ -295,7 +295,7 @@ public partial class OdooProvider
             DraritixTrace.WriteLine(owner, executionOptions,
                                      $"Pushed {aggregateRequests.Length:N0} aggregate(s) to '{Name}' for '{fullQualifiedName}' through '{method}' in one call.",
                                      "itgenagg011",
-                                     LoggingLevel.Information,
+                                     LoggingLevel.Info,
                                      count: aggregateRequests.Length,
                                      provider: Name,
                                      sqlStatement: fullQualifiedName);
@@ -309,7 +309,7 @@ public partial class OdooProvider
             DraritixTrace.WriteLine(owner, executionOptions,
                                      $"No aggregate pushed to '{fullQualifiedName}': Odoo refused the request with '{ex.Message}'. The rows are read instead.",
                                      "itgenagg035",
-                                     LoggingLevel.Information,
+                                     LoggingLevel.Info,
                                      provider: Name,
                                      sqlStatement: fullQualifiedName);
 

@@ -51,7 +51,7 @@ namespace Draritix.Data.Providers.Odoo
                         executionOptions,
                         "No group by pushed to '" + dataSourceName + "': grouping is switched off on this data container.",
                         "itgenagg074",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         dataSourceContext: dataSourceName,
                         dataSourceProvider: Name);
 
@@ -89,7 +89,7 @@ namespace Draritix.Data.Providers.Odoo
                         executionOptions,
                         "No group by pushed to '" + dataSourceName + "': not every filter could be expressed as an Odoo domain, so the model would group more rows than were asked for.",
                         "itgenagg052",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         dataSourceContext: dataSourceName,
                         dataSourceProvider: Name);
 
@@ -134,7 +134,7 @@ namespace Draritix.Data.Providers.Odoo
                                 executionOptions,
                                 $"No group by pushed to '{dataSourceName}': '{request}' is not generated for Odoo.",
                                 "itgenagg075",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 dataSourceContext: dataSourceName,
                                 dataSourceProvider: Name);
 
@@ -162,7 +162,7 @@ namespace Draritix.Data.Providers.Odoo
                         executionOptions,
                         "No group by pushed to '" + dataSourceName + "': the release of the Odoo server is unknown, so it is not known whether it answers 'read_group' or 'formatted_read_group'.",
                         "itgenagg076",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         dataSourceContext: dataSourceName,
                         dataSourceProvider: Name);
 
@@ -217,7 +217,7 @@ namespace Draritix.Data.Providers.Odoo
                         executionOptions,
                         "No group by pushed to '" + dataSourceName + "': '" + methodName + "' answered no groups.",
                         "itgenagg077",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         dataSourceContext: dataSourceName,
                         dataSourceProvider: Name);
 
@@ -232,7 +232,7 @@ namespace Draritix.Data.Providers.Odoo
                         executionOptions,
                         "No group by pushed to '" + dataSourceName + "': the model answered more than the maximum of " + maximumGroups.ToString("N0") + " group(s). Add a filter or raise 'group-by-pushdown-max-groups'.",
                         "itgenagg094",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         recordsAffected: maximumGroups,
                         dataSourceContext: dataSourceName,
                         dataSourceProvider: Name);
@@ -269,7 +269,7 @@ namespace Draritix.Data.Providers.Odoo
                                 executionOptions,
                                 "No group by pushed to '" + dataSourceName + "': the answer holds no '" + groupedByFieldNames[i] + "', so the grouping was not applied.",
                                 "itgenagg078",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 dataSourceContext: dataSourceName,
                                 dataSourceProvider: Name);
 
@@ -302,7 +302,7 @@ namespace Draritix.Data.Providers.Odoo
                                 executionOptions,
                                 "No group by pushed to '" + dataSourceName + "': '" + groupedByFieldNames[i] + "' is a relational field and answers a pair rather than a value.",
                                 "itgenagg079",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 dataSourceContext: dataSourceName,
                                 dataSourceProvider: Name);
 
@@ -320,7 +320,7 @@ namespace Draritix.Data.Providers.Odoo
                                 executionOptions,
                                 "No group by pushed to '" + dataSourceName + "': the value answered for '" + groupedByFieldNames[i] + "' cannot be brought to the type declared for it.",
                                 "itgenagg080",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 dataSourceContext: dataSourceName,
                                 dataSourceProvider: Name);
 
@@ -341,7 +341,7 @@ namespace Draritix.Data.Providers.Odoo
                                 executionOptions,
                                 "No group by pushed to '" + dataSourceName + "': the answer holds no '" + aggregateExpressions[i] + "'.",
                                 "itgenagg081",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 dataSourceContext: dataSourceName,
                                 dataSourceProvider: Name);
 
@@ -369,7 +369,7 @@ namespace Draritix.Data.Providers.Odoo
                                 executionOptions,
                                 "No group by pushed to '" + dataSourceName + "': the value answered for '" + aggregateRequests[i] + "' cannot be expressed as the type of the column.",
                                 "itgenagg082",
-                                LoggingLevel.Information,
+                                LoggingLevel.Info,
                                 dataSourceContext: dataSourceName,
                                 dataSourceProvider: Name);
 
@@ -387,7 +387,7 @@ namespace Draritix.Data.Providers.Odoo
                     executionOptions,
                     "Pushed a group by over " + groupingColumns.Length.ToString("N0") + " column(s) with " + aggregateRequests.Length.ToString("N0") + " aggregate(s) to '" + Name + "' for '" + dataSourceName + "' through '" + methodName + "', answering " + rows.Count.ToString("N0") + " group(s).",
                     "itgenagg058",
-                    LoggingLevel.Information,
+                    LoggingLevel.Info,
                     recordsAffected: rows.Count,
                     dataSourceContext: dataSourceName,
                     dataSourceProvider: Name);
@@ -401,7 +401,7 @@ namespace Draritix.Data.Providers.Odoo
                     executionOptions,
                     "No group by pushed to '" + dataSourceName + "': the model refused the grouping with '" + exception.GetMessageCode(owner, executionOptions, "itgenagg083") + "'. The rows are read instead.",
                     "itgenagg083",
-                    LoggingLevel.Information,
+                    LoggingLevel.Info,
                     dataSourceContext: dataSourceName,
                     dataSourceProvider: Name);
 

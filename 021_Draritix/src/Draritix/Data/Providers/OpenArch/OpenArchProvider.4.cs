@@ -590,7 +590,7 @@ public partial class OpenArchProvider : JsonProviderFromHttpBase
                 executionOptions,
                 $"OData filter: validate {queryObject.SelectFields.Count:N0} selected fields, none added to URL for table '{requestedObject}'.",
                 "itgenoar007",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 numberOfRows: queryObject.SelectFields.Count
             );
 
@@ -603,7 +603,7 @@ public partial class OpenArchProvider : JsonProviderFromHttpBase
                 executionOptions,
                 @$"OData filter: no fields to validate since presence is not required when all are selected for table '{requestedObject}'.",
                 "itgenoar008",
-                LoggingLevel.Verbose
+                LoggingLevel.Debug
             );
 
             fieldsSelected = null;
@@ -615,7 +615,7 @@ public partial class OpenArchProvider : JsonProviderFromHttpBase
                 executionOptions,
                 @$"OData filter: no fields to validate since the platform cannot restrict fields for table '{requestedObject}'.",
                 "itgenoar009",
-                LoggingLevel.Verbose
+                LoggingLevel.Debug
             );
 
             fieldsSelected = null;

@@ -1319,7 +1319,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 			executionOptions,
 			$"Open Besluitvorming has {remaining:N0} units left; waiting {delayMs:N0} ms for the bucket to refill.",
 			"itgenobv020",
-			LoggingLevel.Information,
+			LoggingLevel.Info,
 			null,
 			null,
 			(long)delayMs);
@@ -1460,7 +1460,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             executionOptions,
             "Configure URLs of Open Besluitvorming provider.",
             "itgenobv001",
-			LoggingLevel.Information);
+			LoggingLevel.Info);
 
         // Only an empty base URL is replaced, so a configured one stays. This must run before the
         // base check so that the check sees a base URL.
@@ -1506,7 +1506,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             executionOptions,
             "Retrieve post login info on Open Besluitvorming provider.",
             "itgenobv002",
-            LoggingLevel.Information);
+            LoggingLevel.Info);
 
         /* No language is negotiated; the sources are Dutch. */
 
@@ -1529,7 +1529,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             executionOptions,
             "Open Besluitvorming data container ID is '" + DataContainerId + "'.",
             "itgenobv003",
-            LoggingLevel.Information
+            LoggingLevel.Info
             );
     }
 

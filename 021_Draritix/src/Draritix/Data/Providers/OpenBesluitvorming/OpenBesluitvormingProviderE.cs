@@ -240,7 +240,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       ODataErrorProcessingInstructions result
         = new ODataErrorProcessingInstructions(new OData4Error(owner, executionOptions, error, message, null, null, null, occurredUtc, Name, objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), partitionCode), doRetry, doIncreasePartitionWaitTimes, false);
 
-      DraritixTrace.WriteLine(owner, executionOptions, $"Mapped Open Besluitvorming HTTP {httpStatusCode} '{apiErrorCode}' to {error}.", "itgenobv014", LoggingLevel.Verbose);
+      DraritixTrace.WriteLine(owner, executionOptions, $"Mapped Open Besluitvorming HTTP {httpStatusCode} '{apiErrorCode}' to {error}.", "itgenobv014", LoggingLevel.Debug);
 
       return result;
     }
@@ -278,7 +278,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       // partition info.
       if (!IsOpened)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, "Get partitions uncached not possible since provider not open.", "itgenobv022", LoggingLevel.Verbose);
+        DraritixTrace.WriteLine(owner, executionOptions, "Get partitions uncached not possible since provider not open.", "itgenobv022", LoggingLevel.Debug);
 
         PartitionInfo partitionInfoOpen
           = null;
@@ -346,12 +346,12 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         if (OpenBesluitvormingJson.GetBool(source, "implemented") != true)
         {
           // Sources that are not implemented stay invisible: the export refuses them.
-          DraritixTrace.WriteLine(owner, executionOptions, $"Skip source '{key}' as a partition: the platform no longer imports it and the export refuses it.", "itgenobv023", LoggingLevel.Verbose);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Skip source '{key}' as a partition: the platform no longer imports it and the export refuses it.", "itgenobv023", LoggingLevel.Debug);
 
           continue;
         }
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Register source '{key}' as a partition.", "itgenobv023", LoggingLevel.Verbose);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Register source '{key}' as a partition.", "itgenobv023", LoggingLevel.Debug);
 
         string
           label

@@ -886,7 +886,7 @@ namespace Draritix.Data.Providers.Oracle
             // CommandTimeoutSec, then the driver's own value. In ADO.NET, 0 means no limit.
             if (statementSpecificTimeoutSec != null)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Using Oracle SQL command-specific timeout of {statementSpecificTimeoutSec.Value:N0} sec.", "itgenora715", LoggingLevel.UserException);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Using Oracle SQL command-specific timeout of {statementSpecificTimeoutSec.Value:N0} sec.", "itgenora715", LoggingLevel.Error);
 
                 dbCommand.CommandTimeout = statementSpecificTimeoutSec.Value;
             }

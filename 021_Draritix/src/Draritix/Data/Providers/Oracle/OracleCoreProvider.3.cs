@@ -458,7 +458,7 @@ namespace Draritix.Data.Providers.Oracle
                     ei_,
                     logMessage,
                     messageCode: "itgenora869",
-                    loggingLevel: LoggingLevel.Warn,
+                    loggingLevel: LoggingLevel.Warning,
                     activeProvider: Name);
 
                 // The message type is Error only when compilation-error evidence was found,

@@ -1018,7 +1018,7 @@ end;
             return "delete";
         }
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Not able to filter on maximum number of rows to delete on Oracle.", "itgenora744", LoggingLevel.Information);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Not able to filter on maximum number of rows to delete on Oracle.", "itgenora744", LoggingLevel.Info);
 
         return "delete";
     }

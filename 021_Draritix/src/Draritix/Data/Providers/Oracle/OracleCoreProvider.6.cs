@@ -113,11 +113,11 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
         {
             // The trace is written before the arguments are checked, so even an invalid call
             // leaves a trace line.
-            DraritixTrace.WriteLine(owner, executionOptions, $"Replace definition of view '{nonStandardizedViewName}'.", "itgenora761", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Replace definition of view '{nonStandardizedViewName}'.", "itgenora761", LoggingLevel.Debug);
         }
         else
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Define view '{nonStandardizedViewName}'.", "itgenora762", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Define view '{nonStandardizedViewName}'.", "itgenora762", LoggingLevel.Debug);
         }
 
         if (string.IsNullOrEmpty(nonStandardizedViewName))
@@ -172,7 +172,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
         {
             // An unopened provider is a non-fatal error, unlike the missing name or definition,
             // which throw.
-            DraritixTrace.WriteLine(owner, executionOptions, $"Maintain view not possible since provider not open.", "itgenora800", LoggingLevel.Verbose);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Maintain view not possible since provider not open.", "itgenora800", LoggingLevel.Debug);
 
             rowsAffected = -1;
             return ActionResultStatus.NonFatalError;

@@ -779,7 +779,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
       {
         if (!bulkLoggingInitialized)
         {
-          DraritixTrace.WriteLine(globalState, DefaultExecutionOptions, "PostgreSQL logging disabled.", "itgenpsr077", LoggingLevel.X4);
+          DraritixTrace.WriteLine(globalState, DefaultExecutionOptions, "PostgreSQL logging disabled.", "itgenpsr077", LoggingLevel.Debug);
           bulkLoggingInitialized = true;
         }
       }

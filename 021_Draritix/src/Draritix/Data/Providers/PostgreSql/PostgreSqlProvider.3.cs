@@ -94,7 +94,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
                 ,   executionOptions
                 ,   $"Read {uniqueKeys.Values.Sum(i => i.Count):N0} unique keys of {uniqueKeys.Count:N0} tables of data container '{DataContainerAlias}'."
                 ,   "itgenpsr189"
-                ,   LoggingLevel.Verbose
+                ,   LoggingLevel.Debug
             );
 
             return
@@ -238,7 +238,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
                 ,   executionOptions
                 ,   $"Read {foreignKeys.Values.Sum(i => i.Count):N0} foreign keys of {foreignKeys.Count:N0} tables from {catalogForeignKeys.Data.Count:N0} constraint columns of data container '{DataContainerAlias}'."
                 ,   "itgenpsr193"
-                ,   LoggingLevel.Verbose
+                ,   LoggingLevel.Debug
             );
 
             return
@@ -343,7 +343,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
                 ,   executionOptions
                 ,   $"Read the estimated number of rows of {estimatedRowCounts.Count:N0} tables of data container '{DataContainerAlias}'."
                 ,   "itgenpsr190"
-                ,   LoggingLevel.Verbose
+                ,   LoggingLevel.Debug
             );
 
             return

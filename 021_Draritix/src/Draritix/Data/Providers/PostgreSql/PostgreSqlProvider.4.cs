@@ -408,7 +408,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
 
 			// Notice events carry no caller context, so the provider's own state and default
 			// options are used for tracing and registration.
-			DraritixTrace.WriteLine(globalState, DefaultExecutionOptions, $"PostgreSQL notice with severity '{notice.Severity}' (invariant '{notice.InvariantSeverity}'), SQLSTATE '{notice.SqlState}', message '{notice.MessageText}', raised by routine '{notice.Routine}' in file '{notice.File}' line '{notice.Line}'. Fails the statement: {causesFailure}.", "itgenpsr219", LoggingLevel.Information, null, null, null, null, null, Name);
+			DraritixTrace.WriteLine(globalState, DefaultExecutionOptions, $"PostgreSQL notice with severity '{notice.Severity}' (invariant '{notice.InvariantSeverity}'), SQLSTATE '{notice.SqlState}', message '{notice.MessageText}', raised by routine '{notice.Routine}' in file '{notice.File}' line '{notice.Line}'. Fails the statement: {causesFailure}.", "itgenpsr219", LoggingLevel.Info, null, null, null, null, null, Name);
 
 			var note = new DatabaseMessage(globalState, DefaultExecutionOptions, causesFailure ? DatabaseMessageType.Error : DatabaseMessageType.Information, null, notice.SqlState, notice.MessageText);
 

@@ -50,7 +50,7 @@ public abstract partial class SoapWithOAuthProvider : SoapProvider, ISupportsOAu
               mkq = DateTime.UtcNow;
               mkr = false;
 
-              DraritixTrace.WriteLine(owner, executionOptions, $"Failed to refresh {DisplayName} OAuth token.", "itgenswr157", LoggingLevel.Warn, loggingTags: LoggingTags.OAuthTags, category: Name, dataContainer: DataContainerAlias);
+              DraritixTrace.WriteLine(owner, executionOptions, $"Failed to refresh {DisplayName} OAuth token.", "itgenswr157", LoggingLevel.Warning, loggingTags: LoggingTags.OAuthTags, category: Name, dataContainer: DataContainerAlias);
             }
 
             return mkr;

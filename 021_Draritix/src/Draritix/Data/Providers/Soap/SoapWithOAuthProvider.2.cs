@@ -13,7 +13,7 @@ public abstract partial class SoapWithOAuthProvider
   /// <inheritdoc />
   protected override bool Reauthenticate(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
-    DraritixTrace.WriteLine(owner, executionOptions, $"Re-authenticating {DisplayName} using OAuth.", "itgenswr154", LoggingLevel.TRACE, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
+    DraritixTrace.WriteLine(owner, executionOptions, $"Re-authenticating {DisplayName} using OAuth.", "itgenswr154", LoggingLevel.Debug, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
 
     // A null lastRefreshAttempt counts as DateTime.MinValue, so the first call always tries. With
     // an attempt at t, a call at t+3s reuses the last outcome and one at t+5s tries again.
@@ -24,7 +24,7 @@ public abstract partial class SoapWithOAuthProvider
         // Seconds is the closest, since not weird scenarios do exist in which the threads are more than a minute apart in which case at least a new access token is started.
         if (lastRefreshAttempt.GetValueOrDefault().AddSeconds(5) <= DateTime.UtcNow)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"{DisplayName} OAuth token expired. Try to get a new one after last refresh token attempt at {lastRefreshAttempt} (UTC).", "itgenswr155", LoggingLevel.TRACE, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
+          DraritixTrace.WriteLine(owner, executionOptions, $"{DisplayName} OAuth token expired. Try to get a new one after last refresh token attempt at {lastRefreshAttempt} (UTC).", "itgenswr155", LoggingLevel.Debug, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
 
           try
           {
@@ -34,7 +34,7 @@ public abstract partial class SoapWithOAuthProvider
               lastRefreshAttempt = DateTime.UtcNow;
               isAccessTokenValid = true;
 
-              DraritixTrace.WriteLine(owner, executionOptions, $"{DisplayName} OAuth token refreshed on {lastRefreshAttempt} (UTC).", "itgenswr156", LoggingLevel.TRACE, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
+              DraritixTrace.WriteLine(owner, executionOptions, $"{DisplayName} OAuth token refreshed on {lastRefreshAttempt} (UTC).", "itgenswr156", LoggingLevel.Debug, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
             }
             else
             {
@@ -43,14 +43,14 @@ public abstract partial class SoapWithOAuthProvider
               lastRefreshAttempt = DateTime.UtcNow;
               isAccessTokenValid = false;
 
-              DraritixTrace.WriteLine(owner, executionOptions, $"Failed to refresh {DisplayName} OAuth token.", "itgenswr157", LoggingLevel.WARNING, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
+              DraritixTrace.WriteLine(owner, executionOptions, $"Failed to refresh {DisplayName} OAuth token.", "itgenswr157", LoggingLevel.Warning, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
             }
 
             return isAccessTokenValid;
           }
           catch (Exception exc)
           {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Set last refresh token attempt from {lastRefreshAttempt} to now since an error occurred: {exc}", "itgenswr198", LoggingLevel.ERROR, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Set last refresh token attempt from {lastRefreshAttempt} to now since an error occurred: {exc}", "itgenswr198", LoggingLevel.Error, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
 
             // An exception also restarts the five-second window, so other threads skip retrying
             // and keep getting the previous isAccessTokenValid, which the throw leaves unchanged.
@@ -60,13 +60,13 @@ public abstract partial class SoapWithOAuthProvider
         }
 
         // Reached when another thread finished an attempt while this one waited for the lock.
-        DraritixTrace.WriteLine(owner, executionOptions, $"No need to refresh the {DisplayName} OAuth token from OAuth provider since a request for a new token was very recently tried by another thread.", "itgenswr158", LoggingLevel.TRACE, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
+        DraritixTrace.WriteLine(owner, executionOptions, $"No need to refresh the {DisplayName} OAuth token from OAuth provider since a request for a new token was very recently tried by another thread.", "itgenswr158", LoggingLevel.Debug, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
 
         return isAccessTokenValid;
       }
     }
 
-    DraritixTrace.WriteLine(owner, executionOptions, $"No need to refresh the {DisplayName} OAuth token since a request for a new token was recently tried by another thread.", "itgenswr159", LoggingLevel.TRACE, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
+    DraritixTrace.WriteLine(owner, executionOptions, $"No need to refresh the {DisplayName} OAuth token since a request for a new token was recently tried by another thread.", "itgenswr159", LoggingLevel.Debug, null, null, null, null, LoggingTags.OAuthTags, Name, null, null, DataContainerAlias);
 
     return isAccessTokenValid;
   }

@@ -134,7 +134,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                     owner, executionOptions,
                     $"Bulk insert {inputResultSet.Data.Count:N0} rows on SQL Server " +
                     $"into '{fullQualifiedName}' with up to {maximumBatchSizeRows:N0} rows per page.",
-                    "itgenspr106", LoggingLevel.Information,
+                    "itgenspr106", LoggingLevel.Info,
                     rows: inputResultSet.Data.Count);
 
                 var fieldCountInput = inputResultSet.Fields.Count;
@@ -187,7 +187,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                             $"as page #{allPageCount:N0} " +
                             $"with at most {maximumBatchSizeRows:N0} rows " +
                             $"and at most {MaxSizeBytesInBatchedInsert:N0} bytes.",
-                            "itgenspr107", LoggingLevel.Information,
+                            "itgenspr107", LoggingLevel.Info,
                             databaseTableName: fullQualifiedName);
 
                         // The table and its column set are rebuilt for every page. Column names
@@ -268,7 +268,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                                     $"Bulk insert data size " +
                                     $"limited to {MaxSizeBytesInBatchedInsert:N0} bytes. " +
                                     $"Only {insertion.Rows.Count:N0} rows included.",
-                                    "itgenspr108", LoggingLevel.Information,
+                                    "itgenspr108", LoggingLevel.Info,
                                     databaseTableName: fullQualifiedName,
                                     rows: insertion.Rows.Count);
                                 break;
@@ -526,7 +526,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                             $"Expected remaining time is {allDurationMillisecondsExpected - executionDurationMilliseconds:N0} ms. " +
                             $"Last page took {singleExecutionDurationMilliseconds:N0} ms on connection ID #{connection.Id:N0}. " +
                             $"Estimated size of page is {lastSizeEstimateBytes:N0} bytes.",
-                            "itgenspr112", LoggingLevel.Information,
+                            "itgenspr112", LoggingLevel.Info,
                             rows: insertion.Rows.Count,
                             databaseTableName: fullQualifiedName);
 
@@ -741,7 +741,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
         DraritixTrace.WriteLine(
             owner, executionOptions,
             $"Insert bulk not possible since provider not open.",
-            "itgenspr124", LoggingLevel.Information);
+            "itgenspr124", LoggingLevel.Info);
 
         return (ActionResultStatus.Failed, InsertResponse.ACTION_FAILED);
     }

@@ -290,7 +290,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
         executionOptions,
         "Ensure table dropped not possible since provider not open.",
         "itgenspr125",
-        LoggingLevel.WARNING);
+        LoggingLevel.Warning);
 
       // A closed provider logs a warning and reports SUCCESS without touching the database.
       // Callers cannot tell this result apart from an actual drop.
@@ -396,7 +396,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
         executionOptions,
         "Ensure view dropped not possible since provider not open.",
         "itgenspr126",
-        LoggingLevel.WARNING);
+        LoggingLevel.Warning);
 
       return
         ActionResultStatus.SUCCESS;

@@ -621,7 +621,7 @@ and    ( ik.is_disabled = 0 or ik.is_primary_key = 1 )
       , executionOptions
       , $"The unique keys of SQL Server database '{partitionCode}' could not be read and are left out: {ex}"
       , "itgenspr156"
-      , LoggingLevel.WARNING
+      , LoggingLevel.Warning
       , null
       , null
       , null
@@ -787,7 +787,7 @@ and    rcl.column_id            = fkc.referenced_column_id
       , executionOptions
       , $"The foreign keys of SQL Server database '{partitionCode}' could not be read and are left out: {ex}"
       , "itgenspr162"
-      , LoggingLevel.WARNING
+      , LoggingLevel.Warning
       , null
       , null
       , null

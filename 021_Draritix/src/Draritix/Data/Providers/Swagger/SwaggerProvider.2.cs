@@ -69,7 +69,7 @@ public abstract partial class SwaggerProvider: ODataWithOAuthProvider
                 ,   executionOptions
                 ,   $"{swaggerDocument.BaseUrl} Swagger {swaggerDocument.Swagger} Open API type '{swaggerDocument.SchemaType}' version {swaggerDocument.OpenApi}."
                 ,   "itgensgr090"
-                ,   loggingLevel: LoggingLevel.Verbose
+                ,   loggingLevel: LoggingLevel.Debug
                 );
 
                 if (swaggerDocument.Info != null)
@@ -82,7 +82,7 @@ public abstract partial class SwaggerProvider: ODataWithOAuthProvider
                     ,   executionOptions
                     ,   $"Title: {info.Title}, version {info.Version}, contact: {info.Contact}, terms of service: {info.TermsOfService}, license: {info.License}."
                     ,   "itgensgr091"
-                    ,   loggingLevel: LoggingLevel.Verbose
+                    ,   loggingLevel: LoggingLevel.Debug
                     );
 
                     if (!string.IsNullOrEmpty(info.Description))
@@ -95,7 +95,7 @@ public abstract partial class SwaggerProvider: ODataWithOAuthProvider
                         ,   executionOptions
                         ,   info.Description.CutOutWithEllipsis(512)
                         ,   "itgensgr092"
-                        ,   loggingLevel: LoggingLevel.Verbose
+                        ,   loggingLevel: LoggingLevel.Debug
                         );
                     }
                 }

@@ -1179,7 +1179,7 @@ public abstract partial class SwaggerProvider : ODataWithOAuthProvider
                         null,
                         null,
                         null,
-                        LoggingLevel.ERROR,
+                        LoggingLevel.Error,
                         null,
                         null,
                         fullQualifiedName);

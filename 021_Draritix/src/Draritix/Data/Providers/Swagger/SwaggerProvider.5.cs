@@ -363,7 +363,7 @@ public abstract partial class SwaggerProvider
                 warning,
                 "itgensgr097",
                 null,
-                level: LoggingLevel.WARNING,
+                level: LoggingLevel.Warning,
                 table: fullQualifiedName);
           }
           else

@@ -175,7 +175,7 @@ public abstract partial class SwaggerProvider: ODataWithOAuthProvider
         // several workers at once.
         long rowsInserted = 0;
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Insert Swagger data with at most {maximumNumberOfPartitionRequests:N0} partition workers and {maximumNumberOfActiveOnGenericRequests:N0} active native call requests.", "itgensgr102", null, null, null, null, LoggingLevel.Standard);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Insert Swagger data with at most {maximumNumberOfPartitionRequests:N0} partition workers and {maximumNumberOfActiveOnGenericRequests:N0} active native call requests.", "itgensgr102", null, null, null, null, LoggingLevel.Info);
 
         ParallelUtility.ForEachWithAggregatedExceptions(
             owner,

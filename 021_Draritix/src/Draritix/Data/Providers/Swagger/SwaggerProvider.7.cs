@@ -614,7 +614,7 @@ public abstract partial class SwaggerProvider : ODataWithOAuthProvider
                             ca,
                             $"Sleep on OAuth unauthorized for {rts:N0} ms.",
                             "itgensgr117",
-                            loggingLevel: LoggingLevel.Verbose,
+                            loggingLevel: LoggingLevel.Debug,
                             tableName: fullyQualifiedObjectNameToUse,
                             partitionCode: partitionCode);
                         ThreadUtility.Sleep(
@@ -1122,7 +1122,7 @@ public abstract partial class SwaggerProvider : ODataWithOAuthProvider
                                     ca,
                                     $"Sleep on OData get for {retryingTimeoutMs:N0} ms.",
                                     "itgensgr128",
-                                    loggingLevel: LoggingLevel.Verbose,
+                                    loggingLevel: LoggingLevel.Debug,
                                     tableName: fullyQualifiedObjectNameToUse,
                                     partitionCode: partitionCode);
                                 ThreadUtility.Sleep(

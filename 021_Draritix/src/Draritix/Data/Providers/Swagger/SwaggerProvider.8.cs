@@ -589,7 +589,7 @@ public abstract partial class SwaggerProvider
             // has been yielded, so the total can go past the limit by up to one page.
             if (queryObject?.NumberOfRows > 0 && resultSetCount >= queryObject.NumberOfRows)
             {
-                DraritixTrace.WriteLine(globalState, executionOptions, $"Requested number of rows {queryObject.NumberOfRows:N0} has been fetched: {resultSetCount:N0} rows.", "itgensgr178", loggingLevel: LoggingLevel.DEBUG, partitionCode: partitionCode);
+                DraritixTrace.WriteLine(globalState, executionOptions, $"Requested number of rows {queryObject.NumberOfRows:N0} has been fetched: {resultSetCount:N0} rows.", "itgensgr178", loggingLevel: LoggingLevel.Debug, partitionCode: partitionCode);
 
                 hasMoreResults = false;
             }
@@ -640,7 +640,7 @@ public abstract partial class SwaggerProvider
                         executionOptions,
                         $"WARNING! You might want to reduce this number {jsonColumnDefinitionList.Count:N0} of available fields. It slows down calculation considerably and most of them are empty probably.",
                         "itgensgr179",
-                        loggingLevel: LoggingLevel.INFO,
+                        loggingLevel: LoggingLevel.Info,
                         partitionCode: partitionCode
                     );
 
@@ -663,7 +663,7 @@ public abstract partial class SwaggerProvider
                         executionOptions,
                         message,
                         "itgensgr180",
-                        loggingLevel: LoggingLevel.DEBUG,
+                        loggingLevel: LoggingLevel.Debug,
                         realTableName: realTableName,
                         partitionCode: partitionCode
                     );

@@ -637,7 +637,7 @@ public abstract partial class SwaggerProvider
                         executionOptions
                     ,   $"Requested number of rows {query.NumberOfRows:N0} " + $"has been fetched: {rowsFetched:N0} rows."
                     ,   "itgensgr098"
-                    ,   LoggingLevel.DExtended4
+                    ,   LoggingLevel.Debug
                     ,   indicationOutcomeActual: partitionCode)
                     ;
 
@@ -690,7 +690,7 @@ public abstract partial class SwaggerProvider
                             DraritixTrace.WriteLine(globalState, executionOptions
                                 ,   $"WARNING! You might want to reduce this number {columns.Count:N0} of available fields. It slows down calculation considerably and most of them are empty probably."
                                 ,   "itgensgr099"
-                                ,   LoggingLevel.DExtended2
+                                ,   LoggingLevel.Debug
                                 ,   indicationOutcomeActual: partitionCode);
 
                             // A column's Description is matched as its JSON path. A null
@@ -720,7 +720,7 @@ public abstract partial class SwaggerProvider
                             DraritixTrace.WriteLine(globalState, executionOptions
                                 ,   logMessage
                                 ,   "itgensgr100"
-                                ,   LoggingLevel.DExtended4
+                                ,   LoggingLevel.Debug
                                 ,   indicationOutcomeExpected: swaggerObjectDefinition.GetFullQualifiedName(globalState, executionOptions, sqlExecutionStep)
                                 ,   indicationOutcomeActual: partitionCode);
                             

@@ -1065,7 +1065,7 @@ namespace Draritix.Data.Providers.Swagger
           null,
           null,
           null,
-          LoggingLevel.None,
+          LoggingLevel.Failure,
           null,
           null,
           null,

@@ -156,7 +156,7 @@ public static class TweedeKamerV2SyncFeedWalker
             owner,
             executionOptions,
             $"Walked {result.PageCount:N0} SyncFeed page(s) holding {result.EntryCount:N0} entries, of which {result.WithdrawalCount:N0} withdrawn.",
-            "itgentkv034", LoggingLevel.NOTIFICATION,
+            "itgentkv034", LoggingLevel.Warning,
             rowsAffected: result.EntryCount
         );
 
@@ -166,7 +166,7 @@ public static class TweedeKamerV2SyncFeedWalker
                 owner,
                 executionOptions,
                 "The SyncFeed walk finished without being given a position to resume from, so a later walk has to start from the beginning.",
-                "itgentkv035", LoggingLevel.WARNING
+                "itgentkv035", LoggingLevel.Warning
             );
         }
 

@@ -1440,7 +1440,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     executionOptions,
                     $"Entity set '{singularName}' is skipped: it is declared by the service but answers HTTP 404 on every direct access.",
                     $"itgentkv006",
-                    LoggingLevel.Verbose);
+                    LoggingLevel.Debug);
 
                 tablesSkipped++;
 
@@ -2085,7 +2085,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
             owner,
             executionOptions,
             $"Registered {resourceTablesWithEndpoints.Count:N0} resource table functions in schema '{RESOURCES_SCHEMA_NAME}'.",
-            "itgentkv020", LoggingLevel.Verbose, rows: resourceTablesWithEndpoints.Count);
+            "itgentkv020", LoggingLevel.Debug, rows: resourceTablesWithEndpoints.Count);
     }
 
     /// <summary>

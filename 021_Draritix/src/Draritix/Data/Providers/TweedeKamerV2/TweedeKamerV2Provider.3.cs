@@ -382,7 +382,7 @@ namespace Draritix.Data.Providers.TweedeKamerV2
                 , executionOptions
                 , $"Registered {resourceTablesWithEndpoints.Count:N0} resource table functions in schema '{RESOURCES_SCHEMA_NAME}'."
                 , "itgentkv020"
-                , LoggingLevel.CONFIG
+                , LoggingLevel.Debug
                 , rowsRetrieved: resourceTablesWithEndpoints.Count);
         }
 
@@ -430,7 +430,7 @@ namespace Draritix.Data.Providers.TweedeKamerV2
                 executionOptions,
                 $"Retrieve metadata for '{defaultCatalog}' on URL '{dataSetUrl}'.",
                 "itgentkv004",
-                LoggingLevel.CONFIG
+                LoggingLevel.Debug
             );
 
             var tablesRetrieved = 0;
@@ -507,7 +507,7 @@ namespace Draritix.Data.Providers.TweedeKamerV2
                         executionOptions,
                         $"Entity set '{tableNameSingular}' is absent from the manually maintained plural-name list and is therefore offered under the singular name the platform declares.",
                         "itgentkv015",
-                        LoggingLevel.WARN
+                        LoggingLevel.Warning
                     );
                 }
 
@@ -539,7 +539,7 @@ namespace Draritix.Data.Providers.TweedeKamerV2
                         executionOptions,
                         $"Entity set '{tableNameSingular}' is skipped: it is declared by the service but answers HTTP 404 on every direct access.",
                         "itgentkv006",
-                        LoggingLevel.CONFIG
+                        LoggingLevel.Debug
                     );
 
                     tablesSkippedNotReadableDirectly++;
@@ -636,7 +636,7 @@ namespace Draritix.Data.Providers.TweedeKamerV2
                         executionOptions,
                         $"Retrieval of table '{tableName}' failed: ignoring exception: {e.Message}",
                         "itgentkv007",
-                        LoggingLevel.WARN
+                        LoggingLevel.Warning
                     );
 
                     tablesNotRetrieved++;
@@ -680,7 +680,7 @@ namespace Draritix.Data.Providers.TweedeKamerV2
                 executionOptions,
                 $"Retrieved {tablesRetrieved:N0} tables for '{defaultCatalog}' on URL '{dataSetUrl}'. {tablesNotRetrieved:N0} tables failed retrieval and {tablesSkippedNotReadableDirectly:N0} were skipped as not readable directly.",
                 "itgentkv009",
-                LoggingLevel.CONFIG
+                LoggingLevel.Debug
                 , rowsRetrieved: tablesRetrieved
             );
 
@@ -691,7 +691,7 @@ namespace Draritix.Data.Providers.TweedeKamerV2
                     executionOptions,
                     $"{tablesNotRetrieved:N0} of the {tablesRetrieved + tablesNotRetrieved:N0} entity sets of '{defaultCatalog}' could not be built into a table and are absent from the model; the last was '{lastTableNotRetrieved}'.",
                     "itgentkv038",
-                    LoggingLevel.WARN
+                    LoggingLevel.Warning
                     , rowsRetrieved: tablesNotRetrieved
                     , tag: lastTableNotRetrieved
                 );
@@ -702,7 +702,7 @@ namespace Draritix.Data.Providers.TweedeKamerV2
                 executionOptions,
                 $"Collection-valued navigation properties: {collectionNavigationsFollowedFromChild:N0} joinable from the child, {collectionNavigationsFollowedFromParentOnly:N0} readable only by expanding from the parent, of which {collectionNavigationsFollowedFromParentPointingToOwnType:N0} point back at their own entity type.",
                 "itgentkv010",
-                LoggingLevel.CONFIG
+                LoggingLevel.Debug
                 , rowsRetrieved: collectionNavigationsFollowedFromParentOnly
             );
 
@@ -735,7 +735,7 @@ namespace Draritix.Data.Providers.TweedeKamerV2
                     executionOptions,
                     $"The manually maintained plural-name list holds {pluralNamesUnconsulted.Length:N0} entries that no name of this service matches, so they are dead and can be removed: {string.Join(", ", pluralNamesUnconsulted)}.",
                     "itgentkv016",
-                    LoggingLevel.WARN
+                    LoggingLevel.Warning
                     , rowsRetrieved: pluralNamesUnconsulted.Length
                 );
             }
@@ -1005,7 +1005,7 @@ namespace Draritix.Data.Providers.TweedeKamerV2
                 , executionOptions
                 , $"Registered {junctionTablesRegistered:N0} junction tables for relationships that carry no key on either side: {string.Join(", ", junctionTables.Keys.Select(k => k.Substring(k.LastIndexOf('.') + 1)).OrderBy(k => k, StringComparer.OrdinalIgnoreCase))}."
                 , "itgentkv011"
-                , LoggingLevel.CONFIG
+                , LoggingLevel.Debug
                 , rowsRetrieved: junctionTablesRegistered
             );
 
@@ -1027,7 +1027,7 @@ namespace Draritix.Data.Providers.TweedeKamerV2
                         , executionOptions
                         , $"The relationship between '{direction.Child}' and '{direction.ChildType}' carries no key on either side and no end of it was harvested, so it is absent from the model."
                         , "itgentkv014"
-                        , LoggingLevel.WARN
+                        , LoggingLevel.Warning
                     );
                 }
             }

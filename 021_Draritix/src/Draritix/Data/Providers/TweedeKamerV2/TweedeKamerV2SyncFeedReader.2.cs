@@ -188,7 +188,7 @@ public static partial class TweedeKamerV2SyncFeedReader
             , executionOptions
             , $"Read a SyncFeed page of {entries.Count:N0} entries, of which {CountDeleted (entries):N0} withdrawn; page continues: {!page.IsLastPage}."
             , "itgentkv025"
-            , LoggingLevel.TraceEnterExit
+            , LoggingLevel.Debug
             , rowWritten: entries.Count
         );
 

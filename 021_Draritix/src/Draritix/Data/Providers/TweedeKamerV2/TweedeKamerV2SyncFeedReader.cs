@@ -221,7 +221,7 @@ public static class TweedeKamerV2SyncFeedReader
             owner,
             executionOptions,
             $"Read a SyncFeed page of {entries.Count:N0} entries, of which {CountDeleted(entries):N0} withdrawn; page continues: {!page.IsLastPage}.",
-            "itgentkv025", LoggingLevel.NOTIFICATION,
+            "itgentkv025", LoggingLevel.Warning,
             rowsAffected: entries.Count
         );
 

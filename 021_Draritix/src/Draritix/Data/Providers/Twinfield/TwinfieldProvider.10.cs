@@ -286,7 +286,7 @@ public partial class TwinfieldProvider
         executionOptions,
         $"Counted {totalRows:N0} rows of '{fullQualifiedName}' from what {(isFinder ? "the finder" : "the browse")} states over {partitionCodesToIterate.Count:N0} companies, without retrieving them.",
         "itgentfr308",
-        LoggingLevel.MajorDetail,
+        LoggingLevel.Debug,
         fullQualifiedName: fullQualifiedName,
         result: totalRows);
 

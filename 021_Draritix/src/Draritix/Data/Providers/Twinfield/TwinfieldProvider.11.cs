@@ -26,7 +26,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
       return false;
     #endregion
 
-    DraritixTrace.WriteLine(owner, executionOptions, "Checking exception to see if the SOAP session has expired.", "itgentfr109", LoggingLevel.Verbose, theLabel: label, thePartition: partitionCode);
+    DraritixTrace.WriteLine(owner, executionOptions, "Checking exception to see if the SOAP session has expired.", "itgentfr109", LoggingLevel.Debug, theLabel: label, thePartition: partitionCode);
 
     bool sessionExpired;
 
@@ -136,7 +136,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
       while (!succeeded);
 
       DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved {response?.Length:N0} characters on topic '{topic}' for partition '{partitionCode}'.",
-        "itgentfr112", LoggingLevel.Verbose, null, topic, null, response?.Length, null, null,
+        "itgentfr112", LoggingLevel.Debug, null, topic, null, response?.Length, null, null,
         null, partitionCode);
 
       return response;
@@ -240,7 +240,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
       }
 
       DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved {response?.Length:N0} characters on topic '{topic}' for partition '{selectedPartitionCode}'.",
-        "itgentfr120", LoggingLevel.Verbose, null, topic, null, response?.Length, null, null,
+        "itgentfr120", LoggingLevel.Debug, null, topic, null, response?.Length, null, null,
         null, selectedPartitionCode);
 
       return response;
@@ -358,7 +358,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
         }
 
       DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved {response?.Length:N0} characters on topic '{topic}' for partition '{selectedPartitionCode}'.",
-        "itgentfr239", LoggingLevel.Verbose, null, topic, null, response?.Length, null, null,
+        "itgentfr239", LoggingLevel.Debug, null, topic, null, response?.Length, null, null,
         null, selectedPartitionCode);
 
       return response;
@@ -457,7 +457,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
           DraritixTrace.WriteLine(owner, executionOptions, $"Acquire new token. The current OAuth token was set to expire at {token.ExpiresUtc}. A pre-expiry limit was used of {preExpirySeconds:N0} seconds.",
             "itgentfr113",
-            LoggingLevel.Verbose,
+            LoggingLevel.Debug,
             thePartition: selectedCompanyCode
           );
         }

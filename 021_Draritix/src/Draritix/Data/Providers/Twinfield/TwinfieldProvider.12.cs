@@ -45,7 +45,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
          if (additionalAllowedOffices != null && additionalAllowedOffices.Contains(partitionCode))
          {
             DraritixTrace.WriteLine(owner, executionOptions, $"Use of the partition '{partitionCode}' is allowed.", "itgentfr292",
-               loggingLevel: LoggingLevel.Information);
+               loggingLevel: LoggingLevel.Info);
             return result;
          }
 
@@ -63,7 +63,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
          }
 
          DraritixTrace.WriteLine(owner, executionOptions, $"Use of the partition '{partitionCode}' is not allowed with an Draritix client ID, but a different client ID '{clientId}' is used.", "itgentfr281",
-            loggingLevel: LoggingLevel.Verbose);
+            loggingLevel: LoggingLevel.Debug);
       }
 
       return result;
@@ -329,14 +329,14 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
          if (oauthToken != null && !string.IsNullOrEmpty(oauthToken.TokenValue))
          {
             DraritixTrace.WriteLine(owner, executionOptions, "There is a token with a value.", "itgentfr115",
-               loggingLevel: LoggingLevel.Verbose);
+               loggingLevel: LoggingLevel.Debug);
 
             SetOAuthToken(owner, executionOptions, sqlExecutionStep, oauthToken);
          }
          else
          {
             DraritixTrace.WriteLine(owner, executionOptions, "No token provided and neither a token for next connect.", "itgentfr116",
-               loggingLevel: LoggingLevel.Verbose);
+               loggingLevel: LoggingLevel.Debug);
          }
 
          // A missing token throws on purpose, so that the caller starts authentication instead of
@@ -376,7 +376,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
          }
 
          DraritixTrace.WriteLine(owner, executionOptions, "Possibly valid OAuth token is present.", "itgentfr118",
-            loggingLevel: LoggingLevel.Verbose);
+            loggingLevel: LoggingLevel.Debug);
       }
 
       return true;

@@ -442,7 +442,7 @@ public partial class TwinfieldProvider
       // example, " 30 " parses to 30, while "2.5" is traced and ignored.
       if (!long.TryParse(stringValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out var longValue))
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $@"Twinfield answered header '{headerName}' with '{stringValue}', which is not a whole number of seconds.", "itgentfr295", LoggingLevel.Warn, null, headerName, null, null, null, null, fullQualifiedTableName, partitionCode);
+        DraritixTrace.WriteLine(owner, executionOptions, $@"Twinfield answered header '{headerName}' with '{stringValue}', which is not a whole number of seconds.", "itgentfr295", LoggingLevel.Warning, null, headerName, null, null, null, null, fullQualifiedTableName, partitionCode);
 
         return null;
       }

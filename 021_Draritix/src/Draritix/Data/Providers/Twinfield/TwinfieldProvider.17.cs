@@ -1454,7 +1454,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
             executionOptions,
             $"Twinfield reported a concurrent change of dimension '{code}' written to {webServiceDefinition.TableName} on attempt {attempt}; read again and repeat.",
             "itgentfr556"
-            , LoggingLevel.WARNING
+            , LoggingLevel.Warning
             , null
             , code
             , null
@@ -1511,7 +1511,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
             executionOptions,
             $"Twinfield keeps dimension '{code}' of office '{batchPostfix}' hidden instead of deleting it, since it is in use.",
             "itgentfr538"
-            , LoggingLevel.WARNING
+            , LoggingLevel.Warning
             , null
             , code
             , null

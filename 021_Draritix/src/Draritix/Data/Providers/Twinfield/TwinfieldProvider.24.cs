@@ -65,7 +65,7 @@ var twinfieldProvider = this;
                     $"Reading page {pageIndex+1} (size {pageSize:N0}) of {fullQualifiedObjectName} for partition {serviceRequest.PartitionCode}.",
                     "itgentfr172",
                     processInformation:
-                    new LoggingProcessInformation(level: LoggingLevel.Information, entity: fullQualifiedObjectName, identifier: serviceRequest.PartitionCode));
+                    new LoggingProcessInformation(level: LoggingLevel.Info, entity: fullQualifiedObjectName, identifier: serviceRequest.PartitionCode));
 
                   int? retrievedRows = 0;
                   string freShortInvokePayload = null;
@@ -164,7 +164,7 @@ var twinfieldProvider = this;
                       freShortInvokeBody,
                       "itgentfr298",
                       processInformation:
-                      new LoggingProcessInformation(level: LoggingLevel.Information, additionalInfo: Name, entity: objectDefinition.TableName, identifier: serviceRequest.PartitionCode));
+                      new LoggingProcessInformation(level: LoggingLevel.Info, additionalInfo: Name, entity: objectDefinition.TableName, identifier: serviceRequest.PartitionCode));
                   }
 
 

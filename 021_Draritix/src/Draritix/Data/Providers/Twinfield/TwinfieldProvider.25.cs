@@ -72,7 +72,7 @@ namespace Draritix.Data.Providers.Twinfield
             if (string.IsNullOrEmpty(xmlString))
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr312", "Could not retrieve XML response.", (string)null, (string)null, (string)null, (Exception)null, false, new Guid?(), false, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null);
             ValidateXmlResponse(owner, executionOptions, xmlString, true);
-            DraritixTrace.WriteLine(owner, executionOptions, $"Read of type '{topic}' for '{fullQualifiedName}' answered {xmlString.Length:N0} characters.", minimumLoggingLevel: LoggingLevel.Verbose, ctxtId: "itgentfr313", tag1: topic, tag2: fullQualifiedName, tag3: serviceRequest.PartitionCode);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Read of type '{topic}' for '{fullQualifiedName}' answered {xmlString.Length:N0} characters.", minimumLoggingLevel: LoggingLevel.Debug, ctxtId: "itgentfr313", tag1: topic, tag2: fullQualifiedName, tag3: serviceRequest.PartitionCode);
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.LoadXml(xmlString);
             XmlNamespaceManager nameSpaceMgr = null;

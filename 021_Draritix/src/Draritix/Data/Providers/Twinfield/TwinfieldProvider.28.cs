@@ -54,7 +54,7 @@ namespace Draritix.Data.Providers.Twinfield
                             executionOptions,
                             message       : $"Yielding bucket for partition '{partitionCode}' with {periodCount:N0} financial periods ({firstPeriodInBucket}-{lastPeriodInBucket}) with {sumInBucket:N0} transaction lines.",
                             id            : "itgentfr261",
-                            level         : LoggingLevel.VERBOSE,
+                            level         : LoggingLevel.Debug,
                             sql           : firstPeriodInBucket,
                             effectiveRows : sumInBucket,
                             realm         : partitionCode);
@@ -93,7 +93,7 @@ namespace Draritix.Data.Providers.Twinfield
                             executionOptions,
                             message       : $"Period {period} of partition '{partitionCode}' holds {rowsInPeriod:N0} transaction lines against a page of {pageSize:N0}, so it is retrieved in {journals.Count:N0} calls, one per journal.",
                             id            : "itgentfr318",
-                            level         : LoggingLevel.VERBOSE,
+                            level         : LoggingLevel.Debug,
                             sql           : period,
                             effectiveRows : rowsInPeriod,
                             realm         : partitionCode);
@@ -111,7 +111,7 @@ namespace Draritix.Data.Providers.Twinfield
                                     executionOptions,
                                     message       : $"Journal '{journal.Key}' alone holds {rowsInJournal:N0} transaction lines in period {period} of partition '{partitionCode}', against a page of {pageSize:N0}. This platform offers nothing to divide it any further.",
                                     id            : "itgentfr319",
-                                    level         : LoggingLevel.VERBOSE,
+                                    level         : LoggingLevel.Debug,
                                     sql           : journal.Key,
                                     effectiveRows : rowsInJournal,
                                     realm         : partitionCode);
@@ -129,7 +129,7 @@ namespace Draritix.Data.Providers.Twinfield
                             executionOptions,
                             message       : $"Period {period} of partition '{partitionCode}' holds {rowsInPeriod:N0} transaction lines against a page of {pageSize:N0} and cannot be divided any further.",
                             id            : "itgentfr319",
-                            level         : LoggingLevel.VERBOSE,
+                            level         : LoggingLevel.Debug,
                             sql           : period,
                             effectiveRows : rowsInPeriod,
                             realm         : partitionCode);
@@ -139,7 +139,7 @@ namespace Draritix.Data.Providers.Twinfield
                             executionOptions,
                             message       : $"Yielding bucket for partition '{partitionCode}' with 1 period ({period}) with {rowsInPeriod:N0} rows.",
                             id            : "itgentfr260",
-                            level         : LoggingLevel.VERBOSE,
+                            level         : LoggingLevel.Debug,
                             sql           : period,
                             effectiveRows : rowsInPeriod,
                             realm         : partitionCode);
@@ -161,7 +161,7 @@ namespace Draritix.Data.Providers.Twinfield
                         executionOptions,
                         message       : $"Yielding bucket for partition '{partitionCode}' with {periodCount:N0} financial periods ({firstPeriodInBucket}-{lastPeriodInBucket}) with {sumInBucket:N0} transaction lines.",
                         id            : "itgentfr261",
-                        level         : LoggingLevel.VERBOSE,
+                        level         : LoggingLevel.Debug,
                         sql           : firstPeriodInBucket,
                         effectiveRows : sumInBucket,
                         realm         : partitionCode);
@@ -204,7 +204,7 @@ namespace Draritix.Data.Providers.Twinfield
                     executionOptions,
                     message      : $"Yielding last bucket for partition '{partitionCode}' with {periodCount:N0} periods ({firstPeriodInBucket}-{lastPeriodInBucket}) with {sumInBucket:N0} rows.",
                     id           : "itgentfr262",
-                    level        : LoggingLevel.VERBOSE,
+                    level        : LoggingLevel.Debug,
                     sql          : firstPeriodInBucket,
                     effectiveRows: sumInBucket,
                     realm        : partitionCode);
@@ -221,7 +221,7 @@ namespace Draritix.Data.Providers.Twinfield
                 executionOptions,
                 message        : $"Created {bucketsCount:N0} buckets for partition '{partitionCode}' with {periodsCount:N0} financial periods on a total of {rowsInPeriodsProcessed:N0} transaction lines and {headersInPeriodsProcessed:N0} headers.",
                 id             : "itgentfr264",
-                level          : LoggingLevel.VERBOSE,
+                level          : LoggingLevel.Debug,
                 effectiveRows  : rowsInPeriodsProcessed,
                 realm          : partitionCode);
         }

@@ -114,7 +114,7 @@ public partial class TwinfieldProvider
 
               if (restrictedAccess)
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Twinfield denies the user of this connection access to '{objectDefinition.TableName}', so no rows are handed over: " + exception.Message, "itgentfr182", LoggingLevel.WARNING, null, null, null, null, null, null, objectName, serviceRequest.PartitionCode);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Twinfield denies the user of this connection access to '{objectDefinition.TableName}', so no rows are handed over: " + exception.Message, "itgentfr182", LoggingLevel.Warning, null, null, null, null, null, null, objectName, serviceRequest.PartitionCode);
               }
               else
               {

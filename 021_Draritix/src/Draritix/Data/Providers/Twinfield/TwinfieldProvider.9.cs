@@ -99,7 +99,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                     executionOptions,
                     $"Equality filter possible on {column.FieldName}.",
                     "itgentfr106",
-                    LoggingLevel.Information,
+                    LoggingLevel.Info,
                     schema: schemaFullName,
                     table: fieldName);
                 
@@ -147,7 +147,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             executionOptions,
                             $"Between filter possible on {column.FieldName} for equals value '{constraintValue}'.",
                             "itgentfr107",
-                            LoggingLevel.Information,
+                            LoggingLevel.Info,
                             schema: schemaFullName,
                             table: fieldName);
                         
@@ -205,7 +205,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             executionOptions,
                             $"Between filter possible on {column.FieldName} for values '{constraintValue}' and '{constraintValue2}'.",
                             "itgentfr108",
-                            LoggingLevel.Information,
+                            LoggingLevel.Info,
                             schema: schemaFullName,
                             table: fieldName);
                         
@@ -309,7 +309,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             executionOptions,
                             $"Greater than/greater than or equal filter possible on {column.FieldName} for equals value '{constraintValue}'.",
                             "itgentfr177",
-                            LoggingLevel.Information,
+                            LoggingLevel.Info,
                             schema: schemaFullName,
                             table: fieldName);
                         
@@ -353,7 +353,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             executionOptions,
                             $"Less than/less than or equal filter possible on {column.FieldName} for equals value '{constraintValue}'.",
                             "itgentfr178",
-                            LoggingLevel.Information,
+                            LoggingLevel.Info,
                             schema: schemaFullName,
                             table: fieldName);
                         
@@ -438,7 +438,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             executionOptions,
                             $"IN-filter possible on {column.FieldName} for values between '{minOfMin}' and '{maxOfMax}'.",
                             "itgentfr206",
-                            LoggingLevel.Information,
+                            LoggingLevel.Info,
                             schema: schemaFullName,
                             table: fieldName);
 

@@ -439,7 +439,7 @@ public static class ViesUtility
                         executionOptions,
                         $"VIES check on {result.Value.Name}, {result.Value.Address} for {result.Value.CountryCode}{result.Value.VatNumber} at {result.Value.RequestDate}.",
                         "itgenttn366",
-                        LoggingLevel.Information,
+                        LoggingLevel.Info,
                         subject: value
                     );
                 }

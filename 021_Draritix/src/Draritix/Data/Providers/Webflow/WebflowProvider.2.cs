@@ -128,7 +128,7 @@ public partial class WebflowProvider
     , executionOptions
     , $"Registered {collectionsBySlug.Count:N0} Webflow collection tables."
     , "itgenwfl315"
-    , LoggingLevel.Verbose
+    , LoggingLevel.Debug
     );
   }
 
@@ -614,7 +614,7 @@ private void RegisterCollectionTable(
       , executionOptions
       , "Get partitions uncached not possible since provider not open."
       , "itgenwfl317"
-      , LoggingLevel.Verbose
+      , LoggingLevel.Debug
       );
 
       return (ActionResultStatus.Warning, null);
@@ -652,7 +652,7 @@ private void RegisterCollectionTable(
       , executionOptions
       , $"Register Webflow site '{id}' as a partition."
       , "itgenwfl318"
-      , LoggingLevel.Verbose
+      , LoggingLevel.Debug
       , null
       , null
       , null

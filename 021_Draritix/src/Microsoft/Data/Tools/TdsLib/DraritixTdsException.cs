@@ -48,8 +48,9 @@ public class DraritixTdsException
   , [CanBeNull] string      localStackTrace = null
   , [CanBeNull] string      naturalKey     = null
   , [CanBeNull] Exception   innerException = null
+  , [CanBeNull] string      columnName     = null
     )
-    : base(owner, executionOptions, messageCode, errorMessage, kindRequest, localStackTrace, naturalKey, innerException)
+    : base(owner, executionOptions, messageCode, errorMessage, kindRequest, localStackTrace, naturalKey ?? columnName, innerException)
   {
   }
 }

@@ -18,6 +18,7 @@ using Microsoft.Data.Tools.TdsLib.Tokens.ReturnStatus;
 using Microsoft.Data.Tools.TdsLib.Tokens.ReturnValue;
 using Microsoft.Data.Tools.TdsLib.Tokens.Row;
 using Microsoft.Data.Tools.TdsLib.Tokens.TabName;
+using DraritixTdsTraceContext = Microsoft.Data.Tools.TdsLib.InvantiveTdsTraceContext;
 
 namespace Microsoft.Data.Tools.TdsLib;
 
@@ -546,7 +547,7 @@ public class DraritixTdsTrace
           executionOptions,
           $"TDS trace: {tdsTraceContext.ConnectionId}.{tdsTraceContext.MessageId}.{tdsTraceContext.PacketId}.{tdsTraceContext.RowId}: {categoryName} {specializationShortName} {tdsTraceContext.MessageCode} {tdsTraceContext.Direction}.",
           "itgentte016",
-          LoggingLevel.Verbose,
+          LoggingLevel.Debug,
           null,
           null,
           null,

@@ -7,7 +7,7 @@ namespace Microsoft.Data.Tools.TdsLib
     /// built once in the static initializer and never changed afterwards, so concurrent reads need
     /// no locking.
     /// </summary>
-    public static class TdsDataModel
+    public static partial class TdsDataModel
     {
         public const byte UpdateableUnknown = 2;
         /// <summary>

@@ -152,7 +152,7 @@ public class HomeController : ApiControllerBase
                 globalState, gui,
                 "Return /robots.txt.",
                 "itgenuhl004",
-                LoggingLevel.DETAIL,
+                LoggingLevel.Debug,
                 null,
                 null,
                 null,
@@ -253,7 +253,7 @@ public class HomeController : ApiControllerBase
                 Url = url,
                 Version = Basics.Application.GetApplicationVersion(globalState, gui),
                 ChamberOfCommerceUrl = DefaultCloudTranslations.fenladex_cloud_corp_inv_coc_url(globalState, gui),
-                LoggingLevel = LoggingLevel.ERROR
+                LoggingLevel = LoggingLevel.Error
             };
 
             return View(model);

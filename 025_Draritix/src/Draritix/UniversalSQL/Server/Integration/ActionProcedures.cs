@@ -86,7 +86,7 @@ public class ActionProcedures : ActionProceduresBase
           procedureName = "LogDebug";
           break;
 
-        case Basics.LoggingLevel.Information:
+        case Basics.LoggingLevel.Info:
           procedureName = "LogInformation";
           break;
 

@@ -60,7 +60,7 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
     {
       DraritixTrace.WriteLine(owner, executionOptions, 
         "Sessions are not reported to the central monitoring server, since session registration is disabled in the monitoring settings.",
-        "itgentsr240", LoggingLevel.Information,
+        "itgentsr240", LoggingLevel.Info,
         tag: LoggingTags.CentralizedMonitoringTags
       );
     }

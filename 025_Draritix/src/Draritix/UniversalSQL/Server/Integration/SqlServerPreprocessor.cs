@@ -93,7 +93,7 @@ internal static partial class SqlServerPreprocessor {
     , "Pre-processed SQL statement " + sqlStatementTypeCode + " by " + tdsServerContext.AppName + " into iterator: " + sqlStatement
 
     , "itgenssr078"
-    , LoggingLevel.Verbose
+    , LoggingLevel.Debug
     , LoggingTags.UniversalSqlServerTags
     );
   }

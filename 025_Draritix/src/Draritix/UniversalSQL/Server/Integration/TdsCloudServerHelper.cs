@@ -511,7 +511,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                     executionOptions,
                     "Draritix Data Cache is NOT configured.",
                     "itgentsr088",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     tags: databaseSegment,
                     category: LoggingTags.UniversalSqlServerTags);
             }
@@ -522,7 +522,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                     executionOptions,
                     "Draritix Data Cache is configured.",
                     "itgentsr089",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     tags: databaseSegment,
                     category: LoggingTags.UniversalSqlServerTags);
             }
@@ -654,7 +654,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                     executionOptions,
                     $"Extracted faulting data container '{faultingDataContainerAlias}' for database ID {databaseConnectionInfo.DatabaseId} from exception: {exception}",
                     "itgentsr229",
-                    LoggingLevel.Verbose,
+                    LoggingLevel.Debug,
                     tags: databaseConnectionInfo.Label,
                     category: LoggingTags.UniversalSqlServerTags);
             }

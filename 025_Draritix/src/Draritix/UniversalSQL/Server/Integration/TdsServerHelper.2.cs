@@ -193,7 +193,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                     "The functions and procedures made with create function and create procedure could not be read from " +
                     $"the data dictionary: {e.Message}",
                     "itgensss053",
-                    LoggingLevel.INFORMATION,
+                    LoggingLevel.Info,
                     loggingTag: LoggingTags.UniversalSqlServerTags);
 
                 return new List<IDmlObjectSpec>();
@@ -323,7 +323,7 @@ namespace Draritix.UniversalSQL.Server.Integration
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Error code: {customerServiceLoggingMessage.MessageCode}, Data Container ID: {customerServiceLoggingMessage.DataContainerId}, Natural Key: {customerServiceLoggingMessage.LastNK}, provider: {customerServiceLoggingMessage.ProviderName}, client ID: {customerServiceLoggingMessage.ClientId}, application: {customerServiceLoggingMessage.ApplicationNameVersion}, SQL: {customerServiceLoggingMessage.SqlStatement}, parameters: {customerServiceLoggingMessage.Parameters}",
-                    "itgentsr009", LoggingLevel.WARNING, loggingTag: LoggingTags.UniversalSqlServerTags);
+                    "itgentsr009", LoggingLevel.Warning, loggingTag: LoggingTags.UniversalSqlServerTags);
 
                 // The central logging write has its own catch so that a failure there is traced
                 // with a code distinct from a failure of the first trace line.
@@ -336,21 +336,21 @@ namespace Draritix.UniversalSQL.Server.Integration
                     {
                         DraritixTrace.WriteLine(owner, executionOptions,
                             "Message not logged.",
-                            "itgentsr010", LoggingLevel.INFORMATION, loggingTag: LoggingTags.UniversalSqlServerTags);
+                            "itgentsr010", LoggingLevel.Info, loggingTag: LoggingTags.UniversalSqlServerTags);
                     }
                 }
                 catch (System.Exception e1)
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Could not register unlogged message due to {e1}.",
-                        "itgentsr011", LoggingLevel.INFORMATION, loggingTag: LoggingTags.UniversalSqlServerTags);
+                        "itgentsr011", LoggingLevel.Info, loggingTag: LoggingTags.UniversalSqlServerTags);
                 }
             }
             catch (System.Exception e)
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Could not register unlogged message due to {e}.",
-                    "itgentsr012", LoggingLevel.INFORMATION, loggingTag: LoggingTags.UniversalSqlServerTags);
+                    "itgentsr012", LoggingLevel.Info, loggingTag: LoggingTags.UniversalSqlServerTags);
             }
         }
 

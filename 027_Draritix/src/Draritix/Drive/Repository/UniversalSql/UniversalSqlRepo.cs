@@ -180,7 +180,7 @@ namespace Draritix.Drive.Repository.UniversalSql
             try
             {
                 DriveTrace.Write(
-                    "itgendrv038", LoggingLevel.TechnicalDebugging,
+                    "itgendrv038", LoggingLevel.Debug,
                     $"Open the repository over {sources.Count:N0} database(s); changes are {(allowChanges ? "allowed" : "not allowed")}.",
                     (long)sources.Count);
 
@@ -209,7 +209,7 @@ namespace Draritix.Drive.Repository.UniversalSql
                         OpenSource(manager, source, firstSource: index == 0), ActivityKind.Client);
 
                     DriveTrace.Write(
-                        "itgendrv040", LoggingLevel.TechnicalDebugging,
+                        "itgendrv040", LoggingLevel.Debug,
                         $"Opened database {index + 1:N0} of {sources.Count:N0} with {connections.Count:N0} file connection(s).",
                         (long)connections.Count,
                         Stopwatch.GetElapsedTime(openStarted).TotalMilliseconds);
@@ -281,7 +281,7 @@ namespace Draritix.Drive.Repository.UniversalSql
                 changeCursor = this.provider.GetChanges(null).Cursor;
 
                 DriveTrace.Write(
-                    "itgendrv041", LoggingLevel.TechnicalDebugging,
+                    "itgendrv041", LoggingLevel.Debug,
                     $"Repository open with {connectionStatus.Count:N0} connection(s).",
                     (long)connectionStatus.Count);
             }

@@ -787,7 +787,7 @@ namespace Draritix.Data.Providers.Swagger.File
 											,	executionOptions
 											,	$"The file '{partitionCode}' was not read to its end, so it is not described in the index."
 											,	"itgensgr310"
-											,	LoggingLevel.Information
+											,	LoggingLevel.Info
 											,	null
 											,	null
 											,	null
@@ -1009,7 +1009,7 @@ namespace Draritix.Data.Providers.Swagger.File
 							,	executionOptions
 							,	$"Requested number of rows {queryObject.EffectiveMaximumNumberOfRows:N0} has been fetched: {rowCount:N0} rows."
 							,	"itgensgr240"
-							,	LoggingLevel.Information
+							,	LoggingLevel.Info
 							,	null
 							,	null
 							,	null
@@ -1090,7 +1090,7 @@ namespace Draritix.Data.Providers.Swagger.File
 										,	executionOptions
 										,	optimizeMessage
 										,	"itgensgr242"
-										,	LoggingLevel.Information
+										,	LoggingLevel.Info
 										,	null
 										,	null
 										,	null

@@ -360,7 +360,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase
 
             if (perfTrace)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Pre-condition check on {fullQualifiedNameForLogging}.{fieldName}.", "itgensgr282", LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Pre-condition check on {fullQualifiedNameForLogging}.{fieldName}.", "itgensgr282", LoggingLevel.Info);
             }
 
             if (string.IsNullOrEmpty(fieldName))
@@ -386,7 +386,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase
             // and 2,000. The count rises only after a successful add.
             if (addedFieldCount <= 5 || addedFieldCount % 1000 == 0)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Add field #{addedFieldCount:N0} ({fullQualifiedNameForLogging}.{fieldName}).", "itgensgr274", LoggingLevel.Information, null, null, null, addedFieldCount);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Add field #{addedFieldCount:N0} ({fullQualifiedNameForLogging}.{fieldName}).", "itgensgr274", LoggingLevel.Info, null, null, null, addedFieldCount);
             }
 
             var dotNetType =
@@ -403,7 +403,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase
 
             if (perfTrace)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Get database data type on {fullQualifiedNameForLogging}.{fieldName}.", "itgensgr276", LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Get database data type on {fullQualifiedNameForLogging}.{fieldName}.", "itgensgr276", LoggingLevel.Info);
             }
 
             var databaseDataType = EdmDataType.EdmDataTypeToDatabaseDataType(
@@ -462,7 +462,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase
 
             if (perfTrace)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Add to fields list: {fullQualifiedNameForLogging}.{fieldName}.", "itgensgr277", LoggingLevel.Information);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Add to fields list: {fullQualifiedNameForLogging}.{fieldName}.", "itgensgr277", LoggingLevel.Info);
             }
 
             // Only a failure with code itgendcr004 is rewrapped with the column and object names.
@@ -646,7 +646,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase
         // Traced only in the plain variant, e.g. "Evaluate 3 of the 5 filters".
         if (filtersByColumnName is not null && !allowLikePrefix)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Evaluate {filtersByColumnName.Sum(x => x.Value.Count):N0} of the {queryObject.FilterCount:N0} filters of '{fileName}' while reading, so that a record which cannot match is dropped before it becomes a row.", "itgensgr298", LoggingLevel.Information, null, null, null, filtersByColumnName.Count, null, null, fileName);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Evaluate {filtersByColumnName.Sum(x => x.Value.Count):N0} of the {queryObject.FilterCount:N0} filters of '{fileName}' while reading, so that a record which cannot match is dropped before it becomes a row.", "itgensgr298", LoggingLevel.Info, null, null, null, filtersByColumnName.Count, null, null, fileName);
         }
 
         return filtersByColumnName;

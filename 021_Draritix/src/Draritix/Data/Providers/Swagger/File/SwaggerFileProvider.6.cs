@@ -46,7 +46,7 @@ namespace Draritix.Data.Providers.Swagger.File
             {
                 DraritixTrace.WriteLine(
                     trace, options, $"Build every column of '{datastoreObjectName}' although the statement reads {columnsInUse.Count:N0} of them: duplicate records are recognised by the row built, which a narrowed row would change.", "itgensgr296",
-                    LoggingLevel.Object_Description,
+                    LoggingLevel.Debug,
                     datastoreObjectName: datastoreObjectName, rows: columnsInUse.Count);
 
                 return jsonWalkInfos;
@@ -90,7 +90,7 @@ namespace Draritix.Data.Providers.Swagger.File
 
             DraritixTrace.WriteLine(
                 trace, options, $"Build {kept.Count:N0} of the {jsonWalkInfos.Count:N0} columns of '{datastoreObjectName}': the statement reads no more than those.", "itgensgr297",
-                LoggingLevel.Object_Description,
+                LoggingLevel.Debug,
                 datastoreObjectName: datastoreObjectName, rows: kept.Count);
 
             return kept;
@@ -136,7 +136,7 @@ namespace Draritix.Data.Providers.Swagger.File
             {
                 DraritixTrace.WriteLine(
                     trace, options, $"Read '{name}' as NDJSON records, as its name says, where the specification produces a JSON document.", "itgensgr317",
-                    LoggingLevel.Object_Description);
+                    LoggingLevel.Debug);
 
                 return (false, true, false);
             }
@@ -147,7 +147,7 @@ namespace Draritix.Data.Providers.Swagger.File
             {
                 DraritixTrace.WriteLine(
                     trace, options, $"Read '{name}' as one JSON document whose elements are the records, as its name says, where the specification produces NDJSON records.", "itgensgr362",
-                    LoggingLevel.Object_Description);
+                    LoggingLevel.Debug);
 
                 return (false, true, true);
             }
@@ -529,7 +529,7 @@ namespace Draritix.Data.Providers.Swagger.File
                 trace, options, recurseDirectories
                     ? $"List the files matching '{FileNameSearchPattern}' in '{datastoreLocation}' and the directories under it."
                     : $"List the files matching '{FileNameSearchPattern}' in '{datastoreLocation}' and not in the directories under it.", recurseDirectories ? "itgensgr315" : "itgensgr316",
-                LoggingLevel.Object_Description);
+                LoggingLevel.Debug);
 
             IEnumerable<string> matched = FileBasicUtility.GetDirectoryFilesForSearchPatterns(
                 trace,
@@ -630,7 +630,7 @@ namespace Draritix.Data.Providers.Swagger.File
 
                     DraritixTrace.WriteLine(
                         trace, options, $"'{relativePath}' of '{datastoreObjectName}' is no directory under '{rootDirectoryPath}' but is one in the partition directory '{GetLeafName(partitionDirectory)}', so it is read in every partition directory.", "itgensgr368",
-                        LoggingLevel.Object_Description);
+                        LoggingLevel.Debug);
 
                     return rootDirectoryPath;
                 }
@@ -662,7 +662,7 @@ namespace Draritix.Data.Providers.Swagger.File
             {
                 DraritixTrace.WriteLine(
                     trace, options, $"The directory '{datastoreLocation}' cannot be listed, so no partition directory holds a table: " + exception.Message, "itgensgr371",
-                    LoggingLevel.Object_Description);
+                    LoggingLevel.Debug);
 
                 // A directory that can't be listed yields no partitions rather than an error.
                 return [];
@@ -722,7 +722,7 @@ namespace Draritix.Data.Providers.Swagger.File
 
             DraritixTrace.WriteLine(
                 trace, options, $"Listed {files.Count:N0} files of '{pathBelowPartitions}' in {chosen.Count:N0} of the {chosen.Count + notChosen.Count:N0} partition directories of '{datastoreLocation}' ({string.Join(", ", chosen)}); not listed: {(notChosen.Count == 0 ? "none" : string.Join(", ", notChosen))}.", "itgensgr369",
-                LoggingLevel.Object_Description);
+                LoggingLevel.Debug);
 
             return files;
         }
@@ -834,7 +834,7 @@ namespace Draritix.Data.Providers.Swagger.File
 
             DraritixTrace.WriteLine(
                 trace, options, $"Listed {files.Count:N0} files in {chosen.Count:N0} of the {chosen.Count + notChosen.Count:N0} partition directories of '{partitionRoot}' for the partitions the statement is confined to ({string.Join(", ", chosen)}); not listed: {(notChosen.Count == 0 ? "none" : string.Join(", ", notChosen))}.", "itgensgr327",
-                LoggingLevel.Object_Description);
+                LoggingLevel.Debug);
 
             return files;
         }

@@ -122,7 +122,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
             , executionOptions
             , $"Answered {aggregateRequests.Length:N0} aggregate(s) over '{fullQualifiedName}' from the index, without opening a data file."
             , "itgensgr308"
-            , LoggingLevel.Information
+            , LoggingLevel.Info
             , null
             , null
             , null
@@ -147,7 +147,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
     , executionOptions
     , $"No aggregate answered from the index of '{fullQualifiedName}': {refusalReason}."
     , "itgensgr309"
-    , LoggingLevel.Information
+    , LoggingLevel.Info
     , null
     , null
     , null
@@ -502,7 +502,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
       , executionOptions
       , $"Describe {discarded:N0} of the {files.Count:N0} files of '{fullQualifiedName}' again: the index described them before it counted the records per value, and they may hold records the statement counts."
       , "itgensgr344"
-      , LoggingLevel.Information
+      , LoggingLevel.Info
       , null
       , null
       , null
@@ -576,7 +576,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
           , executionOptions
           , $"The file '{partitionCode}' of '{fullQualifiedName}' is gone since it was listed and is left out of the aggregate, as a read of the files leaves it out."
           , "itgensgr339"
-          , LoggingLevel.Information
+          , LoggingLevel.Info
           , null
           , null
           , null
@@ -599,7 +599,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
       , executionOptions
       , $"Described the {notIndexed.Count:N0} of the {files.Count:N0} files of '{fullQualifiedName}' which the index did not describe as they are now, so that the index answers; {freshlyRead.a:N0} of them changed while they were read and answer as read, {gone:N0} are gone."
       , "itgensgr328"
-      , LoggingLevel.Information
+      , LoggingLevel.Info
       , null
       , null
       , null
@@ -893,7 +893,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
               , executionOptions
               , $"Answered {answerRows.Count:N0} group(s) of {aggregateRequests.Length:N0} aggregate(s) over '{fullQualifiedName}' from the index, without opening a data file."
               , "itgensgr341"
-              , LoggingLevel.Information
+              , LoggingLevel.Info
               , null
               , null
               , null
@@ -919,7 +919,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
     , executionOptions
     , $"No group answered from the index of '{fullQualifiedName}': {refusalReason}."
     , "itgensgr342"
-    , LoggingLevel.Information
+    , LoggingLevel.Info
     , null
     , null
     , null

@@ -177,7 +177,7 @@ public abstract partial class SwaggerHttpProvider
             executionOptions,
             $"Downloaded new Swagger for {Name} from '{swaggerSpecificationUrl}' ({swaggerString?.Length:N0} characters).",
             "itgensgr288",
-            LoggingLevel.Verbose,
+            LoggingLevel.Debug,
             null, null,
             null,
             swaggerString?.Length);
@@ -657,7 +657,7 @@ public abstract partial class SwaggerHttpProvider
                 executionOptions,
                 $"Retrieved Open API specification from '{swaggerSource}' dated '{swaggerDate}'. Specification is {newSwaggerCached?.Length ?? 0:N0} characters.",
                 "itgensgr088",
-                LoggingLevel.Verbose,
+                LoggingLevel.Debug,
                 null, null,
                 null,
                 newSwaggerCached?.Length ?? 0);

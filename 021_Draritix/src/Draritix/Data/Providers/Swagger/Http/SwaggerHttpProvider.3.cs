@@ -566,7 +566,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                     executionOptions,
                     $"Excluding swagger operation '{operation.Operation.OperationId}' since method '{operation.Method}' should not be included in the data model.",
                     "itgensgr132",
-                    LoggingLevel.WARNING,
+                    LoggingLevel.Warning,
                     null,
                     null,
                     null,

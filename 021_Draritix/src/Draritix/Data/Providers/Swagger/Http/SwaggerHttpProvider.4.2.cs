@@ -1043,7 +1043,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                           owner
                         , executionOptions
                         , $"Requested number of rows {queryObject.NumberOfRows:N0} has been fetched: {rowsRetrieved:N0} rows.", "itgensgr178"
-                        , LoggingLevel.Verbose
+                        , LoggingLevel.Debug
                         , null
                         , null
                         , null
@@ -1140,7 +1140,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                             owner
                             , executionOptions
                             , recommendedAlteration, "itgensgr180"
-                            , LoggingLevel.Verbose
+                            , LoggingLevel.Debug
                             , null
                             , null
                             , null

@@ -178,7 +178,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                         , executionOptions
                         , $"Retrieved Open API specification from '{swaggerSourceSpecificationUrl}' dated '{swaggerDefinition.SwaggerSpecificationDownloadDateUtc}'. Specification is {openApiSpecification.Length:N0} characters."
                         , "itgensgr079"
-                        , LoggingLevel.DATA_TRANSFER_INFORMATION
+                        , LoggingLevel.Debug
                         , contentSize: openApiSpecification.Length
                     );
 
@@ -187,7 +187,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                         , executionOptions
                         , $"After cleaning the Open API specification {cleanedOpenApiSpecification.Length:N0} characters remained."
                         , "itgensgr080"
-                        , LoggingLevel.DATA_TRANSFER_INFORMATION
+                        , LoggingLevel.Debug
                         , contentSize: cleanedOpenApiSpecification.Length
                     );
 

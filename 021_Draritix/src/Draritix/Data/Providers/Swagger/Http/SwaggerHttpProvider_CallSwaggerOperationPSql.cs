@@ -509,7 +509,7 @@ public abstract partial class SwaggerHttpProvider
                                 null,
                                 false,
                                 null,
-                                LoggingLevel.WARNING,
+                                LoggingLevel.Warning,
                                 null,
                                 null,
                                 null,
@@ -809,7 +809,7 @@ public abstract partial class SwaggerHttpProvider
                         executionOptions,
                         $"Requested number of rows {queryObject.NumberOfRows:N0} has been fetched: {rowsRetrieved:N0} rows.",
                         "itgensgr178",
-                        LoggingLevel.PRODUCT,
+                        LoggingLevel.Info,
                         partitionCode: partitionCode,
                         remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds,
                         rows: rowsRetrieved
@@ -858,7 +858,7 @@ public abstract partial class SwaggerHttpProvider
                             owner, executionOptions,
                             $"WARNING! You might want to reduce this number {fields.Count:N0} of available fields. It slows down calculation considerably and most of them are empty probably.",
                             "itgensgr179",
-                            LoggingLevel.WARNING,
+                            LoggingLevel.Warning,
                             partitionCode: partitionCode,
                             rows: fields.Count
                         );
@@ -893,7 +893,7 @@ public abstract partial class SwaggerHttpProvider
                         DraritixTrace.WriteLine(
                             owner, executionOptions, hintMessage,
                             "itgensgr180",
-                            LoggingLevel.PRODUCT,
+                            LoggingLevel.Info,
                             tableOrElementName: fullQualifiedName,
                             partitionCode: partitionCode
                         );
@@ -960,7 +960,7 @@ public abstract partial class SwaggerHttpProvider
                             null,
                             false,
                             null,
-                            LoggingLevel.WARNING,
+                            LoggingLevel.Warning,
                             null,
                             null,
                             null,

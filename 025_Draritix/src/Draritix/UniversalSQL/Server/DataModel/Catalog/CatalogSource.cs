@@ -163,7 +163,7 @@ public sealed class CatalogSource
                     $"The primary key of {table.SchemaName}.{table.Name} in database '{database
                         .Name}' names a column the table does not have; the table is presented without a primary key.",
                     "itgensss052",
-                    LoggingLevel.WARNING,
+                    LoggingLevel.Warning,
                     null,
                     table.Name,
                     null,
@@ -191,7 +191,7 @@ public sealed class CatalogSource
                         $"The unique key '{key.Name}' of {table.SchemaName}.{table.Name} in database '{database
                             .Name}' names a column the table does not have; the key is left out.",
                         "itgensss084",
-                        LoggingLevel.WARNING,
+                        LoggingLevel.Warning,
                         null,
                         table.Name,
                         null,
@@ -251,7 +251,7 @@ public sealed class CatalogSource
                         $"The foreign key '{foreignKey.Name}' of {table.SchemaName}.{table.Name} in database '{database
                             .Name}' names a table or a column the database does not have; the key is left out.",
                         "itgensss085",
-                        LoggingLevel.WARNING,
+                        LoggingLevel.Warning,
                         null,
                         table.Name,
                         null,

@@ -1,6 +1,4 @@
 using System;
-using Microsoft.Data.Tools.TdsLib.Interface;
-using Microsoft.Data.Tools.TdsLib.Utilities;
 
 namespace Microsoft.Data.Tools.TdsLib.Payloads.PreLogin
 {

@@ -7,7 +7,7 @@ using System.Text;
 
 namespace Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata
 {
-    public static class ColumnTypeInfoWriter
+    public static partial class ColumnTypeInfoWriter
     {
         /// <summary>
         /// Builds the type-information bytes of one column. The first byte is always the column
@@ -544,7 +544,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata
                 // Any type not listed here throws a ValidationException instead of the tds
                 // exception, so an unknown type never produces a bare type byte.
                 default:
-                    throw new ValidationException(owner, executionOptions, "itgenrtr127", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_rtr127_par1}"), columnTypeInfo.ColumnDataType), columnName: columnName);
+                    throw new ValidationException(owner, executionOptions, "itgenrtr127", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_rtr127_par1}"), columnTypeInfo.ColumnDataType), naturalKey: columnName);
             }
 
             // Merge these buffers and return a copy of the merged buffer. 

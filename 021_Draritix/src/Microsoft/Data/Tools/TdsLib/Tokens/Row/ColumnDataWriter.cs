@@ -1151,7 +1151,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
 
                 }
                 {
-                    TimeSpan timeValue = date.TimeOfDay;
+                    TimeSpan timeValue = date.UtcDateTime.TimeOfDay;
 
                     switch (timeValueUnits)
                     {
@@ -1205,7 +1205,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                 }
 
                 {
-                    var olDate = date.Date - TdsConstants.Sql0001DateTimeValue;
+                    var olDate = date.UtcDateTime.Date - TdsConstants.Sql0001DateTimeValue;
                     uint value03 = (uint)olDate.TotalDays;
 
                     byte value04 = (byte)value03;

@@ -1,0 +1,136 @@
+using System.Reflection;
+
+namespace Draritix.Basics;
+
+/// <summary>
+/// An application of the product family, such as the Data Hub or the UniversalSQL Server. The
+/// running one is found from the application assembly: its <see cref="AssemblyApplication"/>
+/// attribute, or else its name.
+/// </summary>
+public sealed class Application
+{
+    private static readonly List<Application> _all = new List<Application>();
+
+    private static Application _myApp;
+
+    private Application(string code, string name, bool isInteractive, params string[] assemblyNames)
+    {
+        Code          = code;
+        Name          = name;
+        IsInteractive = isInteractive;
+        AssemblyNames = assemblyNames;
+
+        _all.Add(this);
+    }
+
+    /// <summary>
+    /// Not yet determined.
+    /// </summary>
+    public static readonly Application UnsetApplication = new Application("Unset", null, false);
+
+    public static readonly Application DraritixProducerControlForExcel = new Application(nameof(DraritixProducerControlForExcel), "Draritix Producer Control for Excel", true);
+    public static readonly Application DraritixProducerQueryTool = new Application(nameof(DraritixProducerQueryTool), "Draritix Producer Query Tool", true);
+    public static readonly Application DraritixProducerDataLoader = new Application(nameof(DraritixProducerDataLoader), "Draritix Producer Data Loader", true);
+    public static readonly Application DraritixProducerRuntime = new Application(nameof(DraritixProducerRuntime), "Draritix Producer Runtime", false);
+    public static readonly Application DraritixProducerCompositionForWord = new Application(nameof(DraritixProducerCompositionForWord), "Draritix Producer Composition for Word", true);
+    public static readonly Application DraritixProducerCompositionForPowerPoint = new Application(nameof(DraritixProducerCompositionForPowerPoint), "Draritix Producer Composition for PowerPoint", true);
+    public static readonly Application DraritixBridgeForPowerBi = new Application(nameof(DraritixBridgeForPowerBi), "Draritix Bridge for Power BI", false);
+    public static readonly Application DraritixBridgeForDevelopers = new Application(nameof(DraritixBridgeForDevelopers), "Draritix Bridge for Developers", false);
+    public static readonly Application DraritixBridgeOnline = new Application(nameof(DraritixBridgeOnline), "Draritix Bridge Online", false);
+    public static readonly Application ObtaRelHubWindows = new Application(nameof(ObtaRelHubWindows), "Draritix Data Hub for Windows", false);
+    public static readonly Application ObtaRelHubCore = new Application(nameof(ObtaRelHubCore), "Draritix Data Hub", false, "Draritix.Producer.Data.Hub");
+    public static readonly Application DraritixBusinessServer = new Application(nameof(DraritixBusinessServer), "Draritix Business Server", false);
+    public static readonly Application DraritixBusinessForOutlook = new Application(nameof(DraritixBusinessForOutlook), "Draritix Business for Outlook", true);
+    public static readonly Application DraritixBusinessDrive = new Application(nameof(DraritixBusinessDrive), "Draritix Business Drive", true);
+    public static readonly Application DraritixBusinessApp = new Application(nameof(DraritixBusinessApp), "Draritix Business App", true);
+    public static readonly Application DraritixUniversalSqlServer = new Application(nameof(DraritixUniversalSqlServer), "Draritix UniversalSQL Server", false, "Draritix.UniversalSQL.Server");
+    public static readonly Application DraritixDrive = new Application(nameof(DraritixDrive), "Draritix Drive", true);
+    public static readonly Application DraritixSupportAssistant = new Application(nameof(DraritixSupportAssistant), "Draritix Support Assistant", true);
+    public static readonly Application DraritixCloud = new Application(nameof(DraritixCloud), "Draritix Cloud", false);
+    public static readonly Application DraritixAuthenticator = new Application(nameof(DraritixAuthenticator), "Draritix Authenticator", true);
+
+    /// <summary>
+    /// Code of the application, the name of its field.
+    /// </summary>
+    public string Code { get; }
+
+    /// <summary>
+    /// Name of the application for a user.
+    /// </summary>
+    public string Name { get; }
+
+    /// <summary>
+    /// Whether a user works with the application; false for servers, services and libraries.
+    /// </summary>
+    public bool IsInteractive { get; }
+
+    private string[] AssemblyNames { get; }
+
+    /// <summary>
+    /// The running application; <see cref="UnsetApplication"/> when it cannot be determined and
+    /// errors are ignored.
+    /// </summary>
+    /// <param name="ignoreErrors">Return <see cref="UnsetApplication"/> instead of raising an error when unknown.</param>
+    public static Application GetMyApp(GlobalState owner, ExecutionOptions executionOptions, bool ignoreErrors = false)
+    {
+        Application result = Volatile.Read(ref _myApp);
+
+        if (result == null)
+        {
+            Assembly assembly = AssemblyInfo.GetApplicationAssembly(owner, executionOptions);
+            string assemblyName = assembly?.GetName().Name;
+
+            result = _all.FirstOrDefault(_app => _app.AssemblyNames.Contains(assemblyName, StringComparer.OrdinalIgnoreCase));
+
+            if (result == null)
+            {
+                if (!ignoreErrors)
+                {
+                    throw new DraritixSystemException(owner, executionOptions, "itgenapp001", $"The application of assembly '{assemblyName}' is unknown.");
+                }
+
+                return UnsetApplication;
+            }
+
+            Volatile.Write(ref _myApp, result);
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// Name of the running application: the product of its assembly.
+    /// </summary>
+    /// <param name="assembly">Assembly of the application; null for the application assembly.</param>
+    public static string GetApplicationName(GlobalState owner, ExecutionOptions executionOptions, bool ignoreErrors = false, Assembly assembly = null)
+    {
+        assembly ??= AssemblyInfo.GetApplicationAssembly(owner, executionOptions);
+
+        string result = AssemblyInfo.FromAssembly(owner, executionOptions, assembly)?.Product;
+
+        if (string.IsNullOrEmpty(result))
+        {
+            result = GetMyApp(owner, executionOptions, true).Name ?? assembly?.GetName().Name;
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// Version of the running application: the file version of its assembly.
+    /// </summary>
+    /// <param name="assembly">Assembly of the application; null for the application assembly.</param>
+    public static string GetApplicationVersion(GlobalState owner, ExecutionOptions executionOptions, bool ignoreErrors = false, Assembly assembly = null)
+    {
+        assembly ??= AssemblyInfo.GetApplicationAssembly(owner, executionOptions);
+
+        return AssemblyInfo.FromAssembly(owner, executionOptions, assembly)?.FileVersion ?? assembly?.GetName().Version?.ToString();
+    }
+
+    public static string GetApplicationNameWithVersion(GlobalState owner, ExecutionOptions executionOptions, bool ignoreErrors = false, Assembly assembly = null)
+    {
+        return $"{GetApplicationName(owner, executionOptions, ignoreErrors, assembly)} {GetApplicationVersion(owner, executionOptions, ignoreErrors, assembly)}";
+    }
+
+    public override string ToString() => Code;
+}

@@ -1,0 +1,352 @@
+using System.Collections.Concurrent;
+using System.Net;
+
+namespace Draritix.Basics;
+
+/// <summary>
+/// State of the Customer Service client that the other parts of this class use and that was not
+/// declared with them.
+/// </summary>
+public static partial class CustomerServiceClientUtility
+{
+    /// <summary>
+    /// Milliseconds in one minute; the default time-out of a post.
+    /// </summary>
+    private const long MS_IN_ONE_MINUTE = 60 * 1000;
+
+    /// <summary>
+    /// Compression level of posted data, and the number of queued logging messages named in the
+    /// queue trace.
+    /// </summary>
+    private const int L = 8;
+
+    #region "Computer clock deviation"
+
+    /// <summary>
+    /// Lock on the registration of the computer clock deviation.
+    /// </summary>
+    private static readonly object apn = new object();
+
+    /// <summary>
+    /// Number of computer clock deviations registered.
+    /// </summary>
+    private static int J;
+
+    /// <summary>
+    /// Whether the first computer clock deviation has been registered.
+    /// </summary>
+    private static bool asc;
+
+    #endregion
+
+    #region "Sending"
+
+    /// <summary>
+    /// Lock on determining <see cref="aqs"/>.
+    /// </summary>
+    private static readonly object aqt = new object();
+
+    /// <summary>
+    /// Whether sending the envelopes left at unload failed; clean-up then tries again.
+    /// </summary>
+    private static bool _unloadedCleanedUpToServerException;
+
+    /// <summary>
+    /// Approximate size in bytes of the envelopes in <see cref="queue"/>.
+    /// </summary>
+    private static long queueApproximateSizeBytes;
+
+    /// <summary>
+    /// Number of logging messages dropped because the queue was full since start.
+    /// </summary>
+    private static long aqp;
+
+    /// <summary>
+    /// The task that processes the queue, or null when none is started.
+    /// </summary>
+    private static Task ara;
+
+    /// <summary>
+    /// When the processing of the queue last started.
+    /// </summary>
+    private static DateTime? lastSendStartedUtc;
+
+    /// <summary>
+    /// When aggregated logging messages were last sent.
+    /// </summary>
+    private static DateTime lastAggregatedSendSucceededUtc;
+
+    /// <summary>
+    /// Number of restarts of the processing since the queue was last empty.
+    /// </summary>
+    private static int checkRestartsSinceCount;
+
+    /// <summary>
+    /// Maximum number of logging messages per batch; lowered after failures, raised after successes.
+    /// </summary>
+    private static int aqb = 250;
+
+    /// <summary>
+    /// Why the maximum number of logging messages per batch was lowered, or null when it is not.
+    /// </summary>
+    private static string aqc;
+
+    /// <summary>
+    /// Data container identifiers known per provider object.
+    /// </summary>
+    private static readonly Dictionary<Guid, string> ipV6AddressToIuidToDataContainerIds = new Dictionary<Guid, string>();
+
+    /// <summary>
+    /// Number of session I/O statistics left unresolved by the previous send.
+    /// </summary>
+    private static int countUnresolvedAtLastProcess;
+
+    /// <summary>
+    /// When session I/O statistics were last sent.
+    /// </summary>
+    private static DateTime? lastSendStartedForSessionIo;
+
+    /// <summary>
+    /// Number of error messages registered, to send some of them synchronously.
+    /// </summary>
+    private static int synchronousMessageCounter;
+
+    /// <summary>
+    /// Message codes whose logging messages are always sent synchronously.
+    /// </summary>
+    private static readonly HashSet<string> _syntheticMessageCodes = new HashSet<string>(StringComparer.Ordinal);
+
+    /// <summary>
+    /// Message codes whose logging messages are preferably sent synchronously.
+    /// </summary>
+    private static readonly HashSet<string> _syntheticMessageCodesForced = new HashSet<string>(StringComparer.Ordinal);
+
+    #endregion
+
+    #region "Messages and tips"
+
+    /// <summary>
+    /// Lock on <see cref="LastUserMessages"/>.
+    /// </summary>
+    private static readonly object _userMessagesLock = new object();
+
+    /// <summary>
+    /// Lock on refreshing the cached generic messages.
+    /// </summary>
+    private static readonly object _genericMessagesLock = new object();
+
+    /// <summary>
+    /// Locks per tip request.
+    /// </summary>
+    private static NamedLock asf;
+
+    /// <summary>
+    /// Lock on creating <see cref="asf"/>.
+    /// </summary>
+    private static readonly object asg = new object();
+
+    /// <summary>
+    /// When retrieving tips last failed, per request fingerprint.
+    /// </summary>
+    private static readonly ConcurrentDictionary<string, DateTime> ash = new ConcurrentDictionary<string, DateTime>(StringComparer.Ordinal);
+
+    /// <summary>
+    /// Call contexts already logged as skipping the validation.
+    /// </summary>
+    private static readonly ConcurrentBag<string> asi = new ConcurrentBag<string>();
+
+    #endregion
+
+    #region "Session I/O"
+
+    /// <summary>
+    /// Optional maximum age of undelivered session I/O on a node of the trusted network.
+    /// </summary>
+    private static TimeSpan? asx;
+
+    /// <summary>
+    /// Optional maximum number of undelivered session I/O on a node of the trusted network; 0 for
+    /// none.
+    /// </summary>
+    private static int K;
+
+    /// <summary>
+    /// Ticks (UTC) from which undelivered session I/O is bounded again.
+    /// </summary>
+    private static long asz;
+
+    /// <summary>
+    /// Number of session I/O registered since undelivered session I/O was last bounded.
+    /// </summary>
+    private static int k;
+
+    /// <summary>
+    /// Lock on appending to the local session I/O file.
+    /// </summary>
+    private static readonly object atb = new object();
+
+    /// <summary>
+    /// Whether session I/O is written to the local file at once.
+    /// </summary>
+    private static bool atc;
+
+    /// <summary>
+    /// Whether <see cref="atc"/> is determined.
+    /// </summary>
+    private static bool atd;
+
+    /// <summary>
+    /// Lock on determining <see cref="atc"/>.
+    /// </summary>
+    private static readonly object ate = new object();
+
+    /// <summary>
+    /// Whether session I/O is written to the local file.
+    /// </summary>
+    private static bool atf;
+
+    /// <summary>
+    /// Whether <see cref="atf"/> is determined.
+    /// </summary>
+    private static bool atg;
+
+    /// <summary>
+    /// Lock on determining <see cref="atf"/>.
+    /// </summary>
+    private static readonly object ath = new object();
+
+    /// <summary>
+    /// Path of the local session I/O file.
+    /// </summary>
+    private static string ati;
+
+    /// <summary>
+    /// Whether <see cref="ati"/> is determined.
+    /// </summary>
+    private static bool atj;
+
+    /// <summary>
+    /// Lock on determining <see cref="ati"/>.
+    /// </summary>
+    private static readonly object atk = new object();
+
+    #endregion
+
+    #region "Registered values"
+
+    /// <summary>
+    /// Number of registered values of one kind above which the oldest are forgotten.
+    /// </summary>
+    private static int m = 3072;
+
+    /// <summary>
+    /// Lock on the registered DRARETROs.
+    /// </summary>
+    private static readonly object aoy = new object();
+
+    /// <summary>
+    /// Registered DRARETROs with when they were registered.
+    /// </summary>
+    private static readonly Dictionary<string, DateTime> aoz = new Dictionary<string, DateTime>(StringComparer.Ordinal);
+
+    /// <summary>
+    /// The DRARETRO registered last.
+    /// </summary>
+    private static string atl;
+
+    /// <summary>
+    /// Lock on the registered data container identifiers.
+    /// </summary>
+    private static readonly object apg = new object();
+
+    /// <summary>
+    /// Registered data container identifiers with when they were registered.
+    /// </summary>
+    private static readonly Dictionary<string, DateTime> aph = new Dictionary<string, DateTime>(StringComparer.Ordinal);
+
+    /// <summary>
+    /// Lock on the registered IUIDs.
+    /// </summary>
+    private static readonly object api = new object();
+
+    /// <summary>
+    /// Registered IUIDs with when they were registered.
+    /// </summary>
+    private static readonly Dictionary<string, DateTime> apj = new Dictionary<string, DateTime>(StringComparer.Ordinal);
+
+    /// <summary>
+    /// The IUID registered last.
+    /// </summary>
+    private static string atm;
+
+    /// <summary>
+    /// Registered GUI modules with when they were registered.
+    /// </summary>
+    private static readonly Dictionary<string, DateTime> apk = new Dictionary<string, DateTime>(StringComparer.Ordinal);
+
+    /// <summary>
+    /// The GUI module registered last.
+    /// </summary>
+    private static string atn;
+
+    /// <summary>
+    /// Registered GUI module names with when they were registered.
+    /// </summary>
+    private static readonly Dictionary<string, DateTime> apl = new Dictionary<string, DateTime>(StringComparer.Ordinal);
+
+    /// <summary>
+    /// The GUI module name registered last.
+    /// </summary>
+    private static string ato;
+
+    /// <summary>
+    /// Registered GUI module versions with when they were registered.
+    /// </summary>
+    private static readonly Dictionary<string, DateTime> apm = new Dictionary<string, DateTime>(StringComparer.Ordinal);
+
+    /// <summary>
+    /// The GUI module version registered last.
+    /// </summary>
+    private static string atp;
+
+    #endregion
+
+    /// <summary>
+    /// Identifies the person using this process in messages: the operating system user with its
+    /// domain, as sent as GUI OS user in the requests.
+    /// </summary>
+    private static string GetPersonIdentification(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return DeviceInfoUtility.UserLogonCodeWithDomain;
+    }
+
+    /// <summary>
+    /// Posts the data and returns the reply, stripped of the expected marker when one is given.
+    /// Oversized data is not posted but handled as by <see cref="PostMessageToCustomerServiceUrl"/>.
+    /// </summary>
+    private static async Task<string> PostMessageToCustomerServiceUrlAsync(
+        GlobalState owner,
+        ExecutionOptions executionOptions,
+        IBasicProviderManager manager,
+        string url,
+        byte[] uncompressedData,
+        string iuid,
+        string dataContainerId,
+        string userAgent,
+        bool isChangingCustomerServiceState,
+        bool isRestartable,
+        CancellationToken cancellationToken,
+        string expectedAnswerEnd = null,
+        bool compress = false,
+        long timeoutMs = 30000L,
+        string mimeType = "application/x-www-form-urlencoded",
+        CookieContainer cookies = null)
+    {
+        if (uncompressedData.Length > 30000000)
+        {
+            return PostMessageToCustomerServiceUrl(owner, executionOptions, manager, url, uncompressedData, iuid, dataContainerId, userAgent, isChangingCustomerServiceState, isRestartable, expectedAnswerEnd, compress, timeoutMs, mimeType, cookies);
+        }
+
+        return await PostUrlAsync(owner, executionOptions, userAgent, uncompressedData, url, expectedAnswerEnd, compress, mimeType, cookies, cancellationToken, timeoutMs).ConfigureAwait(false);
+    }
+}

@@ -1,0 +1,75 @@
+using System.Globalization;
+
+namespace Draritix.Basics;
+
+/// <summary>
+/// Conversions of values and names of types.
+/// </summary>
+public static class DataBasicUtility
+{
+    /// <summary>
+    /// Converts a text to a boolean: true, yes, y, on or 1 give true and false, no, n, off or 0 give
+    /// false, ignoring case and surrounding white space. Any other text raises an error.
+    /// </summary>
+    public static bool ConvertToBoolean(GlobalState owner, ExecutionOptions executionOptions, string? value)
+    {
+        switch (value?.Trim().ToLowerInvariant())
+        {
+            case "true":
+            case "yes":
+            case "y":
+            case "on":
+            case "1":
+                return true;
+
+            case "false":
+            case "no":
+            case "n":
+            case "off":
+            case "0":
+                return false;
+
+            default:
+                throw new ValidationException(owner, executionOptions, "itgendbu001", $"The value '{value}' can not be converted to a boolean.", "Please use 'true' or 'false'.");
+        }
+    }
+
+    /// <summary>
+    /// A value as text in the invariant culture; null for null.
+    /// </summary>
+    public static string? ConvertToString(GlobalState owner, ExecutionOptions executionOptions, object? value)
+    {
+        return value switch
+        {
+            null => null,
+            string text => text,
+            DateTime dateTime => dateTime.ToString("O", CultureInfo.InvariantCulture),
+            IFormattable formattable => formattable.ToString(null, CultureInfo.InvariantCulture),
+            _ => value.ToString()
+        };
+    }
+
+    /// <summary>
+    /// Name of a type without namespace, with its declaring types and the names of its type
+    /// arguments, such as "Outer.Inner" or "List&lt;String&gt;".
+    /// </summary>
+    public static string GetSimplifiedTypeName(GlobalState owner, ExecutionOptions executionOptions, Type type)
+    {
+        string name = type.Name;
+        int arity = name.IndexOf('`');
+
+        if (arity >= 0)
+        {
+            name = name.Substring(0, arity);
+        }
+
+        if (type.IsGenericType)
+        {
+            name += "<" + string.Join(", ", type.GetGenericArguments().Select(argument => GetSimplifiedTypeName(owner, executionOptions, argument))) + ">";
+        }
+
+        return type.DeclaringType != null && !type.IsGenericParameter
+            ? GetSimplifiedTypeName(owner, executionOptions, type.DeclaringType) + "." + name
+            : name;
+    }
+}

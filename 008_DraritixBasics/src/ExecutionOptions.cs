@@ -1,0 +1,321 @@
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Globalization;
+using System.Net;
+using System.Reflection;
+
+namespace Draritix.Basics;
+
+/// <summary>
+/// Execution options: the per-call context that travels beside the owner. It carries
+/// cancellation, the identity of the caller and its user interface, billing, partitions, cache
+/// switches, the trace span and a key/value data bag.
+/// </summary>
+public class ExecutionOptions
+{
+    public ExecutionOptions()
+        : this((ExecutionOptions)null, null)
+    {
+    }
+
+    public ExecutionOptions(string name)
+        : this((ExecutionOptions)null, name)
+    {
+    }
+
+    public ExecutionOptions(GlobalState owner, ExecutionOptions parent)
+        : this(parent, owner?.Name)
+    {
+    }
+
+    /// <summary>
+    /// Creates options for a nested call: everything of <paramref name="parent"/> is taken over,
+    /// except the identifier, which is new.
+    /// </summary>
+    public ExecutionOptions(ExecutionOptions parent, string name)
+    {
+        Id   = Guid.NewGuid();
+        Name = name;
+
+        if (parent != null)
+        {
+            parent.CopyTo(this);
+        }
+    }
+
+    /// <summary>
+    /// Unique identifier of these options.
+    /// </summary>
+    public Guid Id { get; private set; }
+
+    /// <summary>
+    /// Name of the operation for which the options were made.
+    /// </summary>
+    public string Name { get; set; }
+
+    public Guid? ParentId { get; private set; }
+
+    /// <summary>
+    /// The options are used for a short-lived call only.
+    /// </summary>
+    public bool IsTemporary { get; set; }
+
+    public CancellationToken CancellationToken { get; set; }
+
+    /// <summary>
+    /// Maximum duration in seconds of a statement; null for the default.
+    /// </summary>
+    public int? TimeoutSec { get; set; }
+
+    /// <summary>
+    /// The partitions to use; null or empty for the default partitions.
+    /// </summary>
+    public string[] Partitions { get; set; }
+
+    public bool ForcePartitionsOutOfContext { get; set; }
+
+    public string GuiLanguage { get; set; }
+    public string GuiAction { get; set; }
+    public string GuiModuleName { get; set; }
+    public string GuiModuleVersion { get; set; }
+    public string GuiOsUser { get; set; }
+    public string GuiUser { get; set; }
+    public IPAddress GuiExternalIpV6Address { get; set; }
+    public ushort? GuiExternalIpV6Port { get; set; }
+
+    public string RequestId { get; set; }
+    public string InboundCorrelationIds { get; set; }
+    public string PoolIdentityId { get; set; }
+    public string PoolIdentityIdUnauthenticated { get; set; }
+    public Guid? PartyUid { get; set; }
+    public string Iwid { get; set; }
+    public string UserEmailAddress { get; set; }
+    public string CallingProviderAlias { get; set; }
+    public string SessionIdentification { get; set; }
+
+    public string BillingId { get; set; }
+    public string BillingReference { get; set; }
+    public string BillingPoolIdentityId { get; set; }
+
+    public string CallerClientIdentifier { get; set; }
+    public string CallerClientInfo { get; set; }
+    public int? CallerAudSid { get; set; }
+    public int? CallerSid { get; set; }
+    public int? CallerPort { get; set; }
+    public string CallerContext { get; set; }
+    public string CallerClientCharset { get; set; }
+    public string CallerClientDriver { get; set; }
+    public string CallerClientVersion { get; set; }
+    public string CallerDatabase { get; set; }
+    public string CallerEvent { get; set; }
+    public DateTime? CallerLogonTime { get; set; }
+    public string CallerProcess { get; set; }
+    public string CallerProgram { get; set; }
+
+    public SessionIOOrigin SessionIOOrigin { get; set; }
+
+    /// <summary>
+    /// The session input and output of these options is internal use only.
+    /// </summary>
+    public bool SessionIOIsInternalOnly { get; set; }
+
+    /// <summary>
+    /// Source of the statement being executed, such as a PSQL statement source.
+    /// </summary>
+    public object StatementSource { get; set; }
+
+    public bool RetrieveFromDiskCache { get; set; }
+    public int? RetrieveFromDiskCacheMaxAgeSec { get; set; }
+    public bool StoreInDiskCache { get; set; }
+    public int? StoreAnswerInDiskCacheMaxAgeSec { get; set; }
+    public bool RetrieveFromHttpMemoryCache { get; set; }
+    public int? RetrieveFromHttpMemoryCacheMaxAgeSec { get; set; }
+    public bool StoreInHttpMemoryCache { get; set; }
+    public string DiskCachePrefix { get; set; }
+
+    /// <summary>
+    /// The current trace span of the call.
+    /// </summary>
+    public Activity TraceSpan { get; set; }
+
+    /// <summary>
+    /// Data attached to the options; shared with the options cloned from them.
+    /// </summary>
+    public ConcurrentDictionary<string, object> Data { get; private set; } = new ConcurrentDictionary<string, object>(StringComparer.Ordinal);
+
+    public bool TryGetData(string key, out object value)
+    {
+        return Data.TryGetValue(key, out value);
+    }
+
+    public void SetData(GlobalState owner, ExecutionOptions executionOptions, string key, object value)
+    {
+        Data[key] = value;
+    }
+
+    /// <summary>
+    /// Copies these options into <paramref name="target"/>, keeping the identifier of the target.
+    /// </summary>
+    private void CopyTo(ExecutionOptions target)
+    {
+        Guid id     = target.Id;
+        string name = target.Name;
+
+        foreach (PropertyInfo property in typeof(ExecutionOptions).GetProperties(BindingFlags.Instance | BindingFlags.Public))
+        {
+            if (property.CanRead && property.GetSetMethod(true) != null && property.GetIndexParameters().Length == 0)
+            {
+                property.SetValue(target, property.GetValue(this));
+            }
+        }
+
+        target.Id       = id;
+        target.Name     = name ?? Name;
+        target.ParentId = Id;
+    }
+
+    /// <summary>
+    /// Copy of the options for a nested operation <paramref name="name"/>.
+    /// </summary>
+    public ExecutionOptions Clone(GlobalState owner, ExecutionOptions executionOptions, string name)
+    {
+        return new ExecutionOptions(executionOptions ?? this, name);
+    }
+
+    /// <summary>
+    /// Copy of the options for the user interface action <paramref name="guiAction"/>.
+    /// </summary>
+    public ExecutionOptions CloneWithGuiAction(GlobalState owner, ExecutionOptions executionOptions, string guiAction, string cause)
+    {
+        ExecutionOptions result = Clone(owner, executionOptions, cause);
+        result.GuiAction = guiAction;
+        return result;
+    }
+
+    /// <summary>
+    /// Starts a trace span for a call to an outside service, such as a web request.
+    /// </summary>
+    public TraceActivityScope StartActivityExternalTransactionLocked(GlobalState owner, string serviceName, string name, string naturalKey, string type, string subType = null)
+    {
+        TraceActivityScope scope = TraceActivity.Start(owner, this, $"{serviceName} {name}", ActivityKind.Client);
+        scope.SetLabel("service", serviceName);
+        scope.SetLabel("naturalKey", naturalKey);
+        scope.SetLabel("type", type);
+        scope.SetLabel("subType", subType);
+        return scope;
+    }
+
+    /// <summary>
+    /// Ends a span started by <see cref="StartActivityExternalTransactionLocked"/>, with the
+    /// exception that ended the call and whether it succeeded, when known.
+    /// </summary>
+    public void EndActivityExternalTransactionLocked(GlobalState owner, TraceActivityScope scope, Exception exception = null, bool? success = null)
+    {
+        if (scope == null)
+        {
+            return;
+        }
+
+        if (exception != null)
+        {
+            scope.CaptureException(exception, true);
+        }
+
+        if (success.HasValue)
+        {
+            scope.SetLabel("success", success.Value);
+        }
+
+        scope.Dispose();
+    }
+
+    /// <summary>
+    /// Keeps the Elastic APM transaction of the call in the data of these options.
+    /// </summary>
+    public void SetElasticApmTransactionLocked(GlobalState owner, Elastic.Apm.Api.ITransaction transaction)
+    {
+        Data[nameof(Elastic.Apm.Api.ITransaction)] = transaction;
+    }
+
+    public static ExecutionOptions GetDefaultExecutionOptions(GlobalState owner)
+    {
+        return GetDefaultExecutionOptions(owner, null, null, false, null);
+    }
+
+    public static ExecutionOptions GetDefaultExecutionOptions(GlobalState owner, Assembly assembly)
+    {
+        return GetDefaultExecutionOptions(owner, null, assembly, false, null);
+    }
+
+    /// <summary>
+    /// The default options: the user interface language, the name and version of the module and
+    /// the user of the operating system.
+    /// </summary>
+    /// <param name="parent">Options to take over; null for none.</param>
+    /// <param name="assembly">Assembly of the module; null for the entry assembly.</param>
+    /// <param name="excludeIpV6AddressLookup">Whether to leave out the lookup of the external address.</param>
+    /// <param name="operation">Name of the operation.</param>
+    public static ExecutionOptions GetDefaultExecutionOptions(GlobalState owner, ExecutionOptions parent, Assembly assembly, bool excludeIpV6AddressLookup = false, string operation = null, string methodName = null, bool isTemporary = false)
+    {
+        ExecutionOptions result = new ExecutionOptions(parent, operation ?? methodName ?? owner?.Name);
+        result.IsTemporary = isTemporary;
+
+        if (parent == null)
+        {
+            AssemblyName assemblyName = (assembly ?? Assembly.GetEntryAssembly() ?? typeof(ExecutionOptions).Assembly).GetName();
+
+            result.GuiLanguage      = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+            result.GuiModuleName    = assemblyName.Name;
+            result.GuiModuleVersion = assemblyName.Version?.ToString();
+            result.GuiOsUser        = Environment.UserName;
+
+            if (!excludeIpV6AddressLookup)
+            {
+                result.GuiExternalIpV6Address = BaseSystemHelper.GetIpV6AddressUserExternal(owner, result);
+            }
+        }
+
+        return result;
+    }
+
+    public static ExecutionOptions GetDefaultExecutionOptions(GlobalState owner, ExecutionOptions parent, bool isTemporary)
+    {
+        return GetDefaultExecutionOptions(owner, parent, null, false, null, null, isTemporary);
+    }
+
+    public static ExecutionOptions GetDefaultExecutionOptions(GlobalState owner, string operation = null, string methodName = null)
+    {
+        return GetDefaultExecutionOptions(owner, null, null, false, operation, methodName);
+    }
+
+    /// <summary>
+    /// The default options without the lookups that may wait, made once and kept in <paramref name="cache"/>.
+    /// </summary>
+    public static ExecutionOptions GetDefaultExecutionOptionsWithoutWaiting(GlobalState owner, ref ExecutionOptions cache, string name = null)
+    {
+        ExecutionOptions result = Volatile.Read(ref cache);
+
+        if (result == null)
+        {
+            result = GetDefaultExecutionOptions(owner, null, null, true, name);
+            result = Interlocked.CompareExchange(ref cache, result, null) ?? result;
+        }
+
+        return result;
+    }
+
+    public static ExecutionOptions GetDefaultExecutionOptionsWithoutWaiting(GlobalState owner)
+    {
+        return GetDefaultExecutionOptions(owner, null, null, true, null);
+    }
+
+    /// <summary>
+    /// Empty options for use while the software starts, when the defaults cannot be made yet.
+    /// </summary>
+    public static ExecutionOptions GetEmptyExecutionOptionsForBootstrapping(GlobalState owner, string name)
+    {
+        return new ExecutionOptions(name);
+    }
+
+    public override string ToString() => $"{Name} ({Id})";
+}

@@ -1,0 +1,629 @@
+using System.Collections;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+
+namespace Draritix.Basics;
+
+/// <summary>
+/// Extension methods on texts, string builders, dictionaries, exceptions, types, addresses and
+/// sequences.
+/// </summary>
+public static class ExtensionMethods
+{
+    /// <summary>
+    /// The white space characters, including the ones <see cref="char.IsWhiteSpace(char)"/> does
+    /// not count, such as the zero width space and the byte order mark.
+    /// </summary>
+    public static readonly char[] WhiteSpacesArray = Enumerable.Range(0, char.MaxValue + 1)
+        .Select(i => (char)i)
+        .Where(c => char.IsWhiteSpace(c))
+        .Concat(['\u180E', '\u200B', '\u200C', '\u200D', '\u2060', '\uFEFF'])
+        .ToArray();
+
+    #region Texts
+
+    /// <summary>
+    /// Formats the text as a format with the arguments; never fails, see
+    /// <see cref="StringifyFormat.FormatSafe(string, object[])"/>.
+    /// </summary>
+    public static string FormatSafe(this string format, params object[] args)
+    {
+        return StringifyFormat.FormatSafe(format, args);
+    }
+
+    /// <summary>
+    /// Removes all white space at the start and the end, see <see cref="WhiteSpacesArray"/>.
+    /// </summary>
+    public static string TrimAllWhitespaces(this string text)
+    {
+        return text?.Trim(WhiteSpacesArray);
+    }
+
+    /// <summary>
+    /// Interns a non-empty text when <paramref name="interningRequired"/> is set, see
+    /// <see cref="MemoryUtility.StringInternOptional(string, bool)"/>.
+    /// </summary>
+    public static string StringInternOptional(this string text, bool interningRequired)
+    {
+        return MemoryUtility.StringInternOptional(text, interningRequired);
+    }
+
+    /// <summary>
+    /// Cuts out the middle of a text longer than <paramref name="maxLength"/>, putting
+    /// <paramref name="ellipsis"/> in its place, so that the result is exactly
+    /// <paramref name="maxLength"/> long. An odd character left goes to the end part.
+    /// </summary>
+    public static string CutOutWithEllipsis(this string text, int maxLength, string ellipsis = "...")
+    {
+        if (text == null || text.Length <= maxLength)
+        {
+            return text;
+        }
+
+        if (maxLength <= 0)
+        {
+            return string.Empty;
+        }
+
+        int ellipsisLength = ellipsis?.Length ?? 0;
+
+        // When even the ellipsis does not fit, the start of it is returned.
+        if (maxLength < ellipsisLength)
+        {
+            return ellipsis.Substring(0, maxLength);
+        }
+
+        int lengthWithoutEllipsis = maxLength - ellipsisLength;
+        int startLength = lengthWithoutEllipsis / 2;
+        int endLength = lengthWithoutEllipsis - startLength;
+
+        return text.Substring(0, startLength) + ellipsis + text.Substring(text.Length - endLength);
+    }
+
+    /// <summary>
+    /// The part of the text from <paramref name="startIndex"/>, at most <paramref name="length"/>
+    /// characters long; empty when the start lies beyond the end; null stays null.
+    /// </summary>
+    public static string SubstringAtMost(this string text, int startIndex, int length)
+    {
+        if (text == null)
+        {
+            return null;
+        }
+
+        if (startIndex >= text.Length || length <= 0)
+        {
+            return string.Empty;
+        }
+
+        startIndex = Math.Max(0, startIndex);
+
+        return text.Substring(startIndex, Math.Min(length, text.Length - startIndex));
+    }
+
+    #endregion
+
+    #region String builders
+
+    /// <summary>
+    /// Appends the value, preceded by <paramref name="separator"/> when the builder holds text
+    /// already. Null and empty values are left out.
+    /// </summary>
+    public static StringBuilder AppendSeparated(this StringBuilder sb, object value, string separator = " ")
+    {
+        string text = Convert.ToString(value, CultureInfo.CurrentCulture);
+
+        if (string.IsNullOrEmpty(text))
+        {
+            return sb;
+        }
+
+        if (sb.Length != 0)
+        {
+            sb.Append(separator);
+        }
+
+        return sb.Append(text);
+    }
+
+    /// <summary>
+    /// Appends the formatted text, preceded by <paramref name="separator"/> when the builder holds
+    /// text already.
+    /// </summary>
+    public static StringBuilder AppendFormatSeparated(this StringBuilder sb, string format, string separator, params object[] args)
+    {
+        return sb.AppendSeparated(StringifyFormat.FormatSafe(format, args), separator);
+    }
+
+    #endregion
+
+    #region Dictionaries
+
+    /// <summary>
+    /// Adds the value under the key when the key is absent; an existing value is kept. When a
+    /// different value is dropped, both go to the trace: as an error when
+    /// <paramref name="logFindingAsError"/> is set, else at debug level. Used mostly to add details
+    /// to the data of an exception.
+    /// </summary>
+    /// <returns>Whether the value was added.</returns>
+    /// <param name="encodeAsBase64">Whether a text is stored as the Base64 of its UTF-8 bytes, so that any character survives a report.</param>
+    public static bool AddOrKeepUntyped(this IDictionary dictionary, GlobalState owner, ExecutionOptions executionOptions, object key, object value, bool logFindingAsError = true, bool encodeAsBase64 = false)
+    {
+        if (dictionary == null || key == null)
+        {
+            return false;
+        }
+
+        if (encodeAsBase64 && value is string text)
+        {
+            value = Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
+        }
+
+        if (!dictionary.Contains(key))
+        {
+            dictionary.Add(key, value);
+            return true;
+        }
+
+        object kept = dictionary[key];
+
+        if (!Equals(kept, value))
+        {
+            DraritixTrace.WriteLine(owner, executionOptions, $"Kept value '{kept}' of '{key}' instead of '{value}'.", "itgenexm001", logFindingAsError ? LoggingLevel.Error : LoggingLevel.Debug, null, null, null, null, LoggingTags.ExceptionHandlingTags);
+        }
+
+        return false;
+    }
+
+    /// <summary>
+    /// Adds the value under the key when the key is absent and the value is not null.
+    /// </summary>
+    /// <returns>Whether the value was added.</returns>
+    public static bool AddOrKeepUntypedWhenNotNull(this IDictionary dictionary, GlobalState owner, ExecutionOptions executionOptions, object key, object value)
+    {
+        return value != null && dictionary.AddOrKeepUntyped(owner, executionOptions, key, value);
+    }
+
+    /// <summary>
+    /// Sets the value under the key, replacing an existing value.
+    /// </summary>
+    public static void AddOrReplaceUntyped(this IDictionary dictionary, GlobalState owner, ExecutionOptions executionOptions, object key, object value)
+    {
+        if (dictionary != null && key != null)
+        {
+            dictionary[key] = value;
+        }
+    }
+
+    /// <summary>
+    /// Adds the value under the key when the key is absent; an existing value is kept.
+    /// </summary>
+    /// <returns>Whether the value was added.</returns>
+    public static bool AddOrKeep<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, GlobalState owner, ExecutionOptions executionOptions, TKey key, TValue value)
+    {
+        return dictionary.TryAdd(key, value);
+    }
+
+    /// <summary>
+    /// Adds the value under the key; a key present already fails with an error naming the key.
+    /// </summary>
+    /// <param name="messageCode">Message code of the error; a general one when null.</param>
+    /// <param name="kindRequest">Hint of the error.</param>
+    public static void AddSafe<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, GlobalState owner, ExecutionOptions executionOptions, TKey key, TValue value, string messageCode = null, string kindRequest = null)
+    {
+        if (!dictionary.TryAdd(key, value))
+        {
+            throw new DraritixSystemException(owner, executionOptions, messageCode ?? "itgenexm002", $"An element with the key '{key}' already exists in the dictionary.", kindRequest, null, Convert.ToString(key, CultureInfo.InvariantCulture));
+        }
+    }
+
+    #endregion
+
+    #region Exceptions
+
+    /// <summary>
+    /// The message code of the exception: the one of a Draritix exception, else the one stored in
+    /// its data, else <paramref name="defaultMessageCode"/>.
+    /// </summary>
+    public static string GetMessageCode(this Exception exception, GlobalState owner, ExecutionOptions executionOptions, string defaultMessageCode)
+    {
+        if (exception is ValidationException validationException && !string.IsNullOrEmpty(validationException.MessageCode))
+        {
+            return validationException.MessageCode;
+        }
+
+        return exception?.Data["draritix-exception-message-code"] as string ?? defaultMessageCode;
+    }
+
+    /// <summary>
+    /// The identifier under which the context of the thread was remembered where the exception is
+    /// handled without execution options, stored in the data of the exception at the first call.
+    /// <see cref="DraritixTrace.CompleteExecutionOptionData"/> adds that context to execution
+    /// options later on.
+    /// </summary>
+    public static string GetNoExecutionOptionsHandlerId(this Exception exception)
+    {
+        if (exception == null)
+        {
+            return null;
+        }
+
+        if (exception.Data[DraritixTrace.NO_EXECUTION_OPTIONS_HANDLER_ID_KEY] is string handlerId)
+        {
+            return handlerId;
+        }
+
+        handlerId = Guid.NewGuid().ToString("N");
+        exception.Data[DraritixTrace.NO_EXECUTION_OPTIONS_HANDLER_ID_KEY] = handlerId;
+        DraritixTrace.RememberHandlerContext(handlerId);
+
+        return handlerId;
+    }
+
+    /// <summary>
+    /// The exception inside an aggregate exception that holds only one, at any depth; else the
+    /// exception itself.
+    /// </summary>
+    public static Exception GetUnwrappedAggregateException(this Exception exception, GlobalState owner, ExecutionOptions executionOptions)
+    {
+        while (exception is AggregateException aggregateException && aggregateException.InnerExceptions.Count == 1)
+        {
+            exception = aggregateException.InnerExceptions[0];
+        }
+
+        return exception;
+    }
+
+    /// <summary>
+    /// The PSQL call stacks stored in the data of the exception and its inner exceptions, outer
+    /// first; null when there are none.
+    /// </summary>
+    public static string GetAllPsqlCallStacks(this Exception exception)
+    {
+        List<string> callStacks = new List<string>();
+
+        for (Exception current = exception; current != null; current = current.InnerException)
+        {
+            if (current.Data["draritix-psql-call-stack"] is string callStack && !string.IsNullOrEmpty(callStack) && !callStacks.Contains(callStack))
+            {
+                callStacks.Add(callStack);
+            }
+        }
+
+        return callStacks.Count == 0 ? null : string.Join(Environment.NewLine, callStacks);
+    }
+
+    /// <summary>
+    /// The messages of the exception and of the exceptions inside it, one a line, each with the
+    /// message code when it has one.
+    /// </summary>
+    /// <param name="includeStackTrace">Whether the stack trace of each exception follows its message.</param>
+    /// <param name="exceptionType">Only exceptions of this type are listed; all when null.</param>
+    /// <param name="includeTypeName">Whether the type of each exception precedes its message.</param>
+    /// <param name="includeMessageCode">Whether the message code of each exception precedes its message.</param>
+    /// <param name="includeInnerExceptions">Whether the exceptions inside the exception are listed.</param>
+    /// <param name="includeData">Whether the data of each exception is listed.</param>
+    /// <param name="localizeStackTraceMessages">Whether the stack traces keep the words of the current language; else they are in English.</param>
+    public static string GetAllMessages(this Exception exception,
+                                        GlobalState owner,
+                                        ExecutionOptions executionOptions,
+                                        bool includeStackTrace = false,
+                                        Type exceptionType = null,
+                                        bool includeTypeName = true,
+                                        bool includeMessageCode = true,
+                                        bool includeInnerExceptions = true,
+                                        bool includeData = false,
+                                        bool localizeStackTraceMessages = true)
+    {
+        StringBuilder result = new StringBuilder();
+        Stack<(Exception exception, int depth)> todo = new Stack<(Exception, int)>();
+        HashSet<Exception> seen = new HashSet<Exception>(ReferenceEqualityComparer.Instance);
+
+        if (exception != null)
+        {
+            todo.Push((exception, 0));
+        }
+
+        CultureInfo culture = CultureInfo.CurrentUICulture;
+
+        while (todo.Count != 0)
+        {
+            (Exception current, int depth) = todo.Pop();
+
+            if (!seen.Add(current))
+            {
+                continue;
+            }
+
+            if (exceptionType == null || exceptionType.IsInstanceOfType(current))
+            {
+                result.AppendSeparated(new string(' ', 2 * depth), Environment.NewLine);
+
+                if (includeTypeName)
+                {
+                    result.Append(current.GetType().GetReadableName()).Append(": ");
+                }
+
+                string messageCode = current.GetMessageCode(owner, executionOptions, null);
+
+                if (includeMessageCode && !string.IsNullOrEmpty(messageCode))
+                {
+                    result.Append(messageCode).Append(": ");
+                }
+
+                result.Append(current.Message);
+
+                if (includeData)
+                {
+                    foreach (DictionaryEntry entry in current.Data)
+                    {
+                        result.Append(Environment.NewLine).Append(' ', 2 * depth + 2).Append(entry.Key).Append(" = ").Append(entry.Value);
+                    }
+                }
+
+                if (includeStackTrace && current.StackTrace != null)
+                {
+                    try
+                    {
+                        if (!localizeStackTraceMessages)
+                        {
+                            CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
+                        }
+
+                        result.Append(Environment.NewLine).Append(current.StackTrace);
+                    }
+                    finally
+                    {
+                        CultureInfo.CurrentUICulture = culture;
+                    }
+                }
+            }
+
+            if (includeInnerExceptions)
+            {
+                IEnumerable<Exception> inner = current is AggregateException aggregateException
+                    ? aggregateException.InnerExceptions
+                    : current.InnerException == null ? [] : [current.InnerException];
+
+                foreach (Exception innerException in inner.Reverse())
+                {
+                    todo.Push((innerException, depth + 1));
+                }
+            }
+        }
+
+        return result.ToString();
+    }
+
+    #endregion
+
+    #region Types, addresses and sequences
+
+    /// <summary>
+    /// The name of the type as written in C#, such as "Dictionary&lt;String, List&lt;Int32&gt;&gt;"
+    /// or "Int32?".
+    /// </summary>
+    public static string GetReadableName(this Type type)
+    {
+        if (type == null)
+        {
+            return null;
+        }
+
+        Type underlying = Nullable.GetUnderlyingType(type);
+
+        if (underlying != null)
+        {
+            return underlying.GetReadableName() + "?";
+        }
+
+        if (type.IsArray)
+        {
+            return type.GetElementType().GetReadableName() + "[" + new string(',', type.GetArrayRank() - 1) + "]";
+        }
+
+        if (!type.IsGenericType)
+        {
+            return type.Name;
+        }
+
+        string name = type.Name;
+        int tick = name.IndexOf('`');
+
+        return (tick < 0 ? name : name.Substring(0, tick)) + "<" + string.Join(", ", type.GetGenericArguments().Select(GetReadableName)) + ">";
+    }
+
+    /// <summary>
+    /// The address as stored in the database: without scope and, with
+    /// <paramref name="mapToIpV6"/>, an IPv4 address in its IPv6 form.
+    /// </summary>
+    public static string GetDatabaseString(this IPAddress address, bool mapToIpV6 = true)
+    {
+        if (address == null)
+        {
+            return null;
+        }
+
+        if (mapToIpV6 && address.AddressFamily == AddressFamily.InterNetwork)
+        {
+            address = address.MapToIPv6();
+        }
+
+        if (address.AddressFamily == AddressFamily.InterNetworkV6 && address.ScopeId != 0)
+        {
+            address = new IPAddress(address.GetAddressBytes());
+        }
+
+        return address.ToString();
+    }
+
+    /// <summary>
+    /// The values that are not null.
+    /// </summary>
+    public static IEnumerable<T> WhereNotNull<T>(this IEnumerable<T?> source) where T : struct
+    {
+        return source.Where(value => value.HasValue).Select(value => value.Value);
+    }
+
+    /// <summary>
+    /// The values that are not null.
+    /// </summary>
+    public static IEnumerable<T> WhereNotNull<T>(this IEnumerable<T> source) where T : class
+    {
+        return source.Where(value => value != null);
+    }
+
+    /// <summary>
+    /// The values in groups of at most <paramref name="groupSize"/>, in their order.
+    /// </summary>
+    public static IEnumerable<List<T>> GroupPer<T>(this IEnumerable<T> source, GlobalState owner, ExecutionOptions executionOptions, int groupSize)
+    {
+        return source.Chunk(Math.Max(1, groupSize)).Select(group => group.ToList());
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Removes <paramref name="prefix"/> from the start of the text, such as the header of a
+    /// pasted licence key.
+    /// </summary>
+    /// <param name="allowLeadingMarks">The prefix may be preceded by characters that are no letter or digit, such as dashes; they are removed with it.</param>
+    /// <param name="repeat">Remove the prefix again as long as the text starts with it.</param>
+    public static string TrimPrefix(this string text, string prefix, bool allowLeadingMarks, bool repeat, StringComparison comparison)
+    {
+        bool removed;
+
+        do
+        {
+            removed = false;
+
+            if (!string.IsNullOrEmpty(text) && !string.IsNullOrEmpty(prefix))
+            {
+                int start = allowLeadingMarks ? text.TakeWhile(_c => !char.IsLetterOrDigit(_c)).Count() : 0;
+
+                if (string.Compare(text, start, prefix, 0, prefix.Length, comparison) == 0 && start + prefix.Length <= text.Length)
+                {
+                    text    = text.Substring(start + prefix.Length);
+                    removed = true;
+                }
+            }
+        }
+        while (removed && repeat);
+
+        return text;
+    }
+
+    /// <summary>
+    /// Removes <paramref name="suffix"/> from the end of the text, such as the footer of a pasted
+    /// licence key.
+    /// </summary>
+    /// <param name="allowTrailingMarks">The suffix may be followed by characters that are no letter or digit, such as dashes; they are removed with it.</param>
+    /// <param name="repeat">Remove the suffix again as long as the text ends with it.</param>
+    public static string TrimSuffix(this string text, string suffix, bool allowTrailingMarks, bool repeat, StringComparison comparison)
+    {
+        bool removed;
+
+        do
+        {
+            removed = false;
+
+            if (!string.IsNullOrEmpty(text) && !string.IsNullOrEmpty(suffix))
+            {
+                int end   = text.Length - (allowTrailingMarks ? text.Reverse().TakeWhile(_c => !char.IsLetterOrDigit(_c)).Count() : 0);
+                int start = end - suffix.Length;
+
+                if (start >= 0 && string.Compare(text, start, suffix, 0, suffix.Length, comparison) == 0)
+                {
+                    text    = text.Substring(0, start);
+                    removed = true;
+                }
+            }
+        }
+        while (removed && repeat);
+
+        return text;
+    }
+
+    /// <summary>
+    /// The items and, after each, all items below it, depth first.
+    /// </summary>
+    public static IEnumerable<T> Traverse<T>(this IEnumerable<T> items, Func<T, IEnumerable<T>> childrenSelector)
+    {
+        var stack = new Stack<IEnumerator<T>>();
+        stack.Push(items.GetEnumerator());
+
+        while (stack.Count > 0)
+        {
+            IEnumerator<T> enumerator = stack.Peek();
+
+            if (enumerator.MoveNext())
+            {
+                T item = enumerator.Current;
+
+                yield return item;
+
+                IEnumerable<T> children = childrenSelector(item);
+
+                if (children != null)
+                {
+                    stack.Push(children.GetEnumerator());
+                }
+            }
+            else
+            {
+                enumerator.Dispose();
+                stack.Pop();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Whether the text in the builder ends with <paramref name="value"/>, compared ordinally.
+    /// </summary>
+    public static bool EndsWith(this StringBuilder builder, string value)
+    {
+        if (value.Length > builder.Length)
+        {
+            return false;
+        }
+
+        for (int i = 0; i < value.Length; i++)
+        {
+            if (builder[builder.Length - value.Length + i] != value[i])
+            {
+                return false;
+            }
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// The level at which to log the exception: a failure of the system itself, an error caused by
+    /// the user, the data or the data source, a licence matter, or a warning for a cancellation.
+    /// </summary>
+    /// <param name="unwrap">Whether to look at the inner exception of a wrapper such as an aggregate exception.</param>
+    public static LoggingLevel GetLoggingLevel(this Exception exception, GlobalState owner, ExecutionOptions executionOptions, bool unwrap = true)
+    {
+        if (unwrap)
+        {
+            while ((exception is AggregateException || exception is System.Reflection.TargetInvocationException) && exception.InnerException != null)
+            {
+                exception = exception is AggregateException aggregateException && aggregateException.InnerExceptions.Count == 1
+                    ? aggregateException.InnerExceptions[0]
+                    : exception.InnerException;
+            }
+        }
+
+        return exception switch
+        {
+            OperationCanceledException => LoggingLevel.Warning,
+            DraritixLicenceException => LoggingLevel.License,
+            DraritixSystemException or DraritixKnownBugException => LoggingLevel.Failure,
+            ValidationException or IOException or System.Net.Http.HttpRequestException or SocketException or WebException => LoggingLevel.Error,
+            _ => LoggingLevel.Failure
+        };
+    }
+}

@@ -1,0 +1,17 @@
+namespace Draritix.Basics;
+
+/// <summary>
+/// Writing to the trace through the owner of a call, as <c>owner.Trace(executionOptions, ...)</c>.
+/// </summary>
+public static class GlobalStateTraceExtensions
+{
+    /// <summary>
+    /// Writes a line to the trace, see <see cref="DraritixTrace.WriteLine"/>.
+    /// </summary>
+    /// <param name="loggingTags">Tags grouping the line, from <see cref="LoggingTags"/>.</param>
+    /// <param name="optionalAdditionalNumericValue1">A number going with the line, written as its quantity.</param>
+    public static void Trace(this GlobalState owner, ExecutionOptions executionOptions, string message, string messageCode, LoggingLevel level = LoggingLevel.Debug, string[] loggingTags = null, double? optionalAdditionalNumericValue1 = null)
+    {
+        DraritixTrace.WriteLine(owner, executionOptions, message, messageCode, level, null, null, null, optionalAdditionalNumericValue1, loggingTags);
+    }
+}

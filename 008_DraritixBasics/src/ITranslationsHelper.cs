@@ -1,0 +1,23 @@
+namespace Draritix.Basics;
+
+/// <summary>
+/// Helper that translates texts and keys into the user's language; registered by the program.
+/// </summary>
+public interface ITranslationsHelper
+{
+    /// <summary>
+    /// Gets the translation of a key.
+    /// </summary>
+    string GetTranslationOfKey(GlobalState owner, ExecutionOptions executionOptions, string key);
+
+    /// <summary>
+    /// Gets the translation of a key, telling whether a translation was found.
+    /// </summary>
+    string GetTranslationOfKey(GlobalState owner, ExecutionOptions executionOptions, string key, out bool foundTranslation);
+
+    /// <summary>
+    /// Gets the translation of a key while the program starts, before the user's language is
+    /// known.
+    /// </summary>
+    string GetTranslationOfKeyBoot(GlobalState owner, ExecutionOptions executionOptions, string key);
+}

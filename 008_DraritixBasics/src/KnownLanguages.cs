@@ -1,0 +1,49 @@
+namespace Draritix.Basics;
+
+/// <summary>
+/// The languages the user interface can be displayed in: one for each user interface language
+/// module of the licence (<see cref="LicenseModules"/>).
+/// </summary>
+public static class KnownLanguages
+{
+    /// <summary>
+    /// Language used when no other language is chosen or known.
+    /// </summary>
+    public const string DefaultLanguageCode = "en";
+
+    /// <summary>
+    /// The display languages by language code.
+    /// </summary>
+    public static IReadOnlyDictionary<string, KnownLanguage> DisplayLanguages { get; } =
+        new[]
+        {
+            new KnownLanguage("ar", "Arabic", LicenseModules.UiLanguageAr),
+            new KnownLanguage("cs", "Czech", LicenseModules.UiLanguageCs),
+            new KnownLanguage("da", "Danish", LicenseModules.UiLanguageDa),
+            new KnownLanguage("de", "German", LicenseModules.UiLanguageDe),
+            new KnownLanguage("en", "English", LicenseModules.UiLanguageEn),
+            new KnownLanguage("es", "Spanish", LicenseModules.UiLanguageEs),
+            new KnownLanguage("fi", "Finnish", LicenseModules.UiLanguageFi),
+            new KnownLanguage("fr", "French", LicenseModules.UiLanguageFr),
+            new KnownLanguage("hi", "Hindi", LicenseModules.UiLanguageHi),
+            new KnownLanguage("it", "Italian", LicenseModules.UiLanguageIt),
+            new KnownLanguage("ja", "Japanese", LicenseModules.UiLanguageJa),
+            new KnownLanguage("ko", "Korean", LicenseModules.UiLanguageKo),
+            new KnownLanguage("nb", "Norwegian Bokmal", LicenseModules.UiLanguageNb),
+            new KnownLanguage("nl", "Dutch", LicenseModules.UiLanguageNl),
+            new KnownLanguage("pl", "Polish", LicenseModules.UiLanguagePl),
+            new KnownLanguage("pt", "Portuguese", LicenseModules.UiLanguagePt),
+            new KnownLanguage("ru", "Russian", LicenseModules.UiLanguageRu),
+            new KnownLanguage("sv", "Swedish", LicenseModules.UiLanguageSv),
+            new KnownLanguage("zh", "Chinese", LicenseModules.UiLanguageZh)
+        }
+        .ToDictionary(language => language.Code, StringComparer.Ordinal);
+
+    /// <summary>
+    /// Whether the language code is one of the display languages.
+    /// </summary>
+    public static bool IsValidDisplayLanguage(GlobalState owner, ExecutionOptions executionOptions, string languageCode)
+    {
+        return !string.IsNullOrEmpty(languageCode) && DisplayLanguages.ContainsKey(languageCode);
+    }
+}

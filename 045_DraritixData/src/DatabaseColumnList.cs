@@ -1,0 +1,34 @@
+namespace Draritix.Data;
+
+/// <summary>
+/// An ordered list of columns, such as the columns selected by a <see cref="QueryObject"/>.
+/// </summary>
+public class DatabaseColumnList : List<DatabaseColumn>
+{
+    /// <summary>
+    /// Create an empty list for the given number of columns.
+    /// </summary>
+    public DatabaseColumnList(int capacity)
+        : base(capacity)
+    {
+    }
+
+    /// <summary>
+    /// Create a list holding the given columns.
+    /// </summary>
+    public DatabaseColumnList(IEnumerable<DatabaseColumn> collection)
+        : base(collection)
+    {
+    }
+
+    /// <summary>
+    /// Adds the columns to the end of the list.
+    /// </summary>
+    public void Append(IEnumerable<DatabaseColumn> columns)
+    {
+        if (columns != null)
+        {
+            AddRange(columns);
+        }
+    }
+}

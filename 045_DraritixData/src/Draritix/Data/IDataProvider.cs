@@ -1,0 +1,285 @@
+using System.Collections.Concurrent;
+
+namespace Draritix.Data;
+
+/// <summary>
+/// A data provider as the SQL engine, the connection manager and the applications use it: it opens a
+/// data container, tells about itself, its partitions and its objects, reads and writes rows (through
+/// <see cref="IDmlProvider"/>) and passes SQL through to the source (through <see cref="DrabeDexProvider"/>).
+/// </summary>
+/// <remarks>
+/// This is the current form of the interface, where every call takes the global state and execution
+/// options first. <see cref="GenericProvider"/> implements it for all providers derived from it.
+/// </remarks>
+public interface IDataProvider : DrabeDexProvider, IBasicProviderInfo, IDmlProvider
+{
+    /// <summary>
+    /// The connection manager the provider was initialized with.
+    /// </summary>
+    new IProviderManager Manager { get; }
+
+    /// <summary>
+    /// Name of the provider as shown to the user; may be a translation key.
+    /// </summary>
+    string DisplayName { get; }
+
+    /// <summary>
+    /// Abbreviation of the provider, used in identifiers such as the partition data.
+    /// </summary>
+    string Abbreviation { get; }
+
+    /// <summary>
+    /// Alias of the data container, or the provider name when there is no alias.
+    /// </summary>
+    string DataContainerAliasNotNull { get; }
+
+    /// <summary>
+    /// Resource name of the 16x16 icon of the provider.
+    /// </summary>
+    string IconResourceName16 { get; }
+
+    /// <summary>
+    /// Resource name of the 32x32 icon of the provider.
+    /// </summary>
+    string IconResourceName32 { get; }
+
+    /// <summary>
+    /// Number of rows fetched per page from the source.
+    /// </summary>
+    int PageSize { get; }
+
+    /// <summary>
+    /// Whether the provider offers a service instead of a database.
+    /// </summary>
+    bool IsServiceProvider { get; }
+
+    /// <summary>
+    /// Whether the provider splits its data in partitions, such as companies or divisions.
+    /// </summary>
+    bool SupportsPartitions { get; }
+
+    /// <summary>
+    /// Whether several partitions can be selected at once.
+    /// </summary>
+    bool SupportsMultipleSelectedPartitions { get; }
+
+    /// <summary>
+    /// Whether no partition at all may be selected.
+    /// </summary>
+    bool SupportsNoSelectedPartitions { get; }
+
+    /// <summary>
+    /// Whether the provider can order rows at the source.
+    /// </summary>
+    bool SupportsOrdering { get; }
+
+    /// <summary>
+    /// Whether the data of the provider concerns legal entities only, and no natural persons.
+    /// </summary>
+    bool HoldsLegalEntitiesOnly { get; }
+
+    /// <summary>
+    /// Whether the catalog is part of the full qualified name of an object.
+    /// </summary>
+    bool IsCatalogUsedInFullQualifiedName { get; }
+
+    /// <summary>
+    /// Whether the schema is part of the full qualified name of an object.
+    /// </summary>
+    bool IsSchemaUsedInFullQualifiedName { get; }
+
+    /// <summary>
+    /// Whether identifiers are compared case sensitive.
+    /// </summary>
+    bool IdentifierNameComparisonIsCaseSensitive { get; }
+
+    /// <summary>
+    /// Discretion types assessed for the columns of the provider, by column name; null when not assessed.
+    /// </summary>
+    IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes { get; }
+
+    /// <summary>
+    /// Information on the user logged on through the provider; null when unknown.
+    /// </summary>
+    UserInformation UserInformation { get; }
+
+    /// <summary>
+    /// Attributes (settings) of the provider.
+    /// </summary>
+    ProviderAttributes ProviderAttributes { get; }
+
+    /// <summary>
+    /// Statistics of the web fetches and caches of the provider.
+    /// </summary>
+    IHttpFetchAndCacheStatistics HttpFetchAndCacheStatistics { get; }
+
+    /// <summary>
+    /// Session I/O statistics per partition code.
+    /// </summary>
+    ConcurrentDictionary<string, SessionIOStatistic> SessionIOStatisticByPartition { get; }
+
+    /// <summary>
+    /// Session I/O statistics of reads per partition code.
+    /// </summary>
+    ConcurrentDictionary<string, SessionIOStatistic> SessionIOStatisticReadByPartition { get; }
+
+    /// <summary>
+    /// Session I/O statistics of writes per partition code.
+    /// </summary>
+    ConcurrentDictionary<string, SessionIOStatistic> SessionIOStatisticWriteByPartition { get; }
+
+    /// <summary>
+    /// Session I/O statistics of other actions per partition code.
+    /// </summary>
+    ConcurrentDictionary<string, SessionIOStatistic> SessionIOStatisticOtherByPartition { get; }
+
+    /// <summary>
+    /// Initializes the provider for the manager with the attributes of the connection string.
+    /// </summary>
+    void Initialize(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ConnectionStringAttributes attributeValues);
+
+    /// <summary>
+    /// Releases what the provider acquired in <see cref="Initialize"/>.
+    /// </summary>
+    void Uninitialize(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+
+    /// <summary>
+    /// Closes the connection with the source.
+    /// </summary>
+    void Close(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+
+    /// <summary>
+    /// Starts a transaction.
+    /// </summary>
+    ActionResultStatus BeginTransaction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+
+    /// <summary>
+    /// Ends the transaction with a commit or a rollback.
+    /// </summary>
+    ActionResultStatus EndTransaction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, TransactionCompletion transactionCompletion);
+
+    /// <summary>
+    /// Information on the user logged on through the provider; null when unknown.
+    /// </summary>
+    UserInformation GetUserInformation(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Log on code of the user on the source.
+    /// </summary>
+    string GetUserLogOnCode(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Language code of the user on the source.
+    /// </summary>
+    string GetUserLanguageCode(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Version of the source, as text; null when unknown.
+    /// </summary>
+    string GetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Version number of the source; null when unknown.
+    /// </summary>
+    string GetDatabaseVersionNumber(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Messages the source sent on this connection.
+    /// </summary>
+    List<DatabaseMessage> GetDatabaseMessages(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Maximum number of partitions read in parallel, and the default of it.
+    /// </summary>
+    (int, int) GetMaximumNumberPartitionWorkers(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// The partitions of the source, retrieved once and cached.
+    /// </summary>
+    (ActionResultStatus status, PartitionInfo? resultSet) GetPartitionsCached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable = true, bool allowRetrieval = true);
+
+    /// <summary>
+    /// The partitions known before any are retrieved from the source.
+    /// </summary>
+    PartitionCollection GetPartitionCollectionBootstrap(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Selects the partitions the next statements work on.
+    /// </summary>
+    ActionResultStatus SetSelectedPartitions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SetPartitionMode setPartitionMode, string[] partitions);
+
+    /// <summary>
+    /// Metadata of all objects of the data container.
+    /// </summary>
+    DataContainerMetadata GetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+
+    /// <summary>
+    /// Metadata of the object with the (possibly partial) full qualified name.
+    /// </summary>
+    (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string fullyQualifiedName, bool raiseErrorIfNotFound);
+
+    /// <summary>
+    /// Metadata of the specified object.
+    /// </summary>
+    (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectSpecification objectSpecification, bool raiseErrorIfNotFound);
+
+    /// <summary>
+    /// Metadata of the columns of the result of a statement or base object.
+    /// </summary>
+    (ActionResultStatus, DatabaseColumnDefinitionCollection) GetQueryMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string baseObject, string actionSql, ParameterList parameters);
+
+    /// <summary>
+    /// Throws the error for a table that the provider does not know.
+    /// </summary>
+    void ThrowErrorForUnknownTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string fullyQualifiedName);
+
+    /// <summary>
+    /// Adds what the provider knows of its state to the data of the exception.
+    /// </summary>
+    void AddProviderPropertiesToException(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ExecutionStatistics executionStatistics, Exception ex);
+
+    /// <summary>
+    /// Whether the identifier must be escaped in SQL of the source.
+    /// </summary>
+    bool IdentifierNeedsEscaping(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string identifier);
+
+    /// <summary>
+    /// Whether an index can be made on the column.
+    /// </summary>
+    bool IsColumnIndexable(GlobalState owner, ExecutionOptions executionOptions, DatabaseColumn databaseColumn);
+
+    /// <summary>
+    /// Whether an index can be made on the column.
+    /// </summary>
+    bool IsColumnIndexable(GlobalState owner, ExecutionOptions executionOptions, ColumnSpecification databaseColumn);
+
+    /// <summary>
+    /// Maximum length of an identifier in SQL of the source.
+    /// </summary>
+    int GetSqlIdentifierMaximumLength(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Rate limiters that apply to calls on the source.
+    /// </summary>
+    IEnumerable<SlotbasedRateLimit> GetSlotBasedRateLimiters(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Highest discretion level of the data of the provider.
+    /// </summary>
+    DiscretionLevel GetMaximumDiscretionLevel(ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// The PSQL packages the provider offers.
+    /// </summary>
+    PredefinedPackages GetPsqlPackages(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+
+    /// <summary>
+    /// Words reserved in SQL of the source.
+    /// </summary>
+    HashSet<string> GetReservedWords(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+
+    /// <summary>
+    /// Offset of the session time of the source from UTC.
+    /// </summary>
+    int GetSessionTimeUtcOffsetSeconds(GlobalState owner, ExecutionOptions executionOptions);
+}

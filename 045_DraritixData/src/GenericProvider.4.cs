@@ -1,0 +1,627 @@
+using System.Collections.Concurrent;
+using System.Threading;
+
+using Draritix.Basics;
+
+namespace Draritix.Data;
+
+/// <summary>
+/// Base class for all providers: the state every provider shares (manager, data container, connection,
+/// log on, partitions and statistics) and the default answers of the provider interfaces, which a
+/// provider overrides for what its source can do.
+/// </summary>
+public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider, IPreemptiveLoadSource
+{
+  #region State
+  /// <summary>
+  /// Counter handing out the identifiers of provider objects.
+  /// </summary>
+  private static int objectCounter;
+
+  /// <summary>
+  /// Database messages registered on this connection; guarded by itself.
+  /// </summary>
+  private readonly List<DatabaseMessage> bky = new List<DatabaseMessage>();
+
+  /// <summary>
+  /// Cancellation of the background work started at the latest open.
+  /// </summary>
+  private CancellationTokenSource? bkz;
+
+  /// <summary>
+  /// Background work started at the latest open.
+  /// </summary>
+  private Task? bla;
+
+  /// <summary>
+  /// Guards <see cref="bkz"/> and <see cref="bla"/>, which are published together.
+  /// </summary>
+  private readonly object blb = new object();
+
+  /// <summary>
+  /// Object and partition pairs served stale during the current statement.
+  /// </summary>
+  private readonly ConcurrentQueue<(ObjectDefinition, string)> blc = new ConcurrentQueue<(ObjectDefinition, string)>();
+
+  private string? userLogOnCode;
+
+  private string? dataContainerId;
+
+  private SerializableCredentialsDataContainer? credentialsDataContainer;
+
+  /// <summary>
+  /// Constructs the provider.
+  /// </summary>
+  /// <param name="owner">Global state of the system.</param>
+  /// <param name="executionOptions">Options to control the execution.</param>
+  /// <param name="sqlExecutionStep">Step to control the SQL execution.</param>
+  protected GenericProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  {
+    ObjectId = Guid.NewGuid();
+    ObjectSequence = Interlocked.Increment(ref objectCounter);
+    ProviderAttributes = new ProviderAttributes();
+
+    DraritixTrace.WriteLine(owner, executionOptions, $"Construct provider #{ObjectSequence:N0} of type '{GetType().Name}'.", "itgengpr001", LoggingLevel.Debug);
+  }
+
+  /// <inheritdoc/>
+  public Guid ObjectId { get; }
+
+  /// <summary>
+  /// Sequence number of the provider object within the process, used in trace lines.
+  /// </summary>
+  public int ObjectSequence { get; }
+
+  /// <summary>
+  /// The connection manager the provider was initialized with; null before <see cref="Initialize"/>.
+  /// </summary>
+  public IProviderManager Manager { get; private set; }
+
+  /// <inheritdoc/>
+  IBasicProviderManager IBasicProviderInfo.Manager => Manager;
+
+  /// <summary>
+  /// Whether the provider was initialized.
+  /// </summary>
+  public bool IsInitialized { get; private set; }
+
+  /// <summary>
+  /// Whether the connection with the source is open.
+  /// </summary>
+  public bool IsOpened { get; protected set; }
+
+  /// <summary>
+  /// Whether the work after opening the connection has been done.
+  /// </summary>
+  public bool IsAfterOpened { get; protected set; }
+
+  /// <summary>
+  /// When the connection was opened (UTC); null when not opened.
+  /// </summary>
+  public DateTime? ConnectionOpenedAtUtc { get; protected set; }
+
+  /// <summary>
+  /// The database the provider was opened on; null when not opened.
+  /// </summary>
+  public SerializableDatabase Database { get; protected set; }
+
+  /// <summary>
+  /// The data container the provider was opened on; null when not opened.
+  /// </summary>
+  public DataContainer DataContainer { get; protected set; }
+
+  /// <summary>
+  /// Password of the log on to the source; null when none.
+  /// </summary>
+  public string Password { get; protected set; }
+
+  /// <summary>
+  /// Last SQL action executed by the provider.
+  /// </summary>
+  public string LastActionSql { get; protected set; }
+
+  /// <inheritdoc/>
+  public ProviderAttributes ProviderAttributes { get; protected set; }
+
+  /// <inheritdoc/>
+  public IHttpFetchAndCacheStatistics HttpFetchAndCacheStatistics { get; } = new HttpFetchAndCacheStatistics();
+
+  /// <inheritdoc/>
+  public ConcurrentDictionary<string, SessionIOStatistic> SessionIOStatisticByPartition { get; } = new ConcurrentDictionary<string, SessionIOStatistic>();
+
+  /// <inheritdoc/>
+  public ConcurrentDictionary<string, SessionIOStatistic> SessionIOStatisticReadByPartition { get; } = new ConcurrentDictionary<string, SessionIOStatistic>();
+
+  /// <inheritdoc/>
+  public ConcurrentDictionary<string, SessionIOStatistic> SessionIOStatisticWriteByPartition { get; } = new ConcurrentDictionary<string, SessionIOStatistic>();
+
+  /// <inheritdoc/>
+  public ConcurrentDictionary<string, SessionIOStatistic> SessionIOStatisticOtherByPartition { get; } = new ConcurrentDictionary<string, SessionIOStatistic>();
+  #endregion
+
+  #region Identity of the provider
+  /// <summary>
+  /// Name of the provider, as used in connection strings; the name of the class unless overridden.
+  /// </summary>
+  public virtual string Name => GetType().Name;
+
+  /// <inheritdoc/>
+  public virtual string DisplayName => Name;
+
+  /// <inheritdoc/>
+  public virtual string ShortName => Name;
+
+  /// <inheritdoc/>
+  public virtual string Description => DisplayName;
+
+  /// <inheritdoc/>
+  public virtual string Abbreviation => ShortName;
+
+  /// <inheritdoc/>
+  public virtual string IconResourceName16 => null;
+
+  /// <inheritdoc/>
+  public virtual string IconResourceName32 => null;
+
+  /// <summary>
+  /// Identifier of the database that discovery offers for the provider.
+  /// </summary>
+  public virtual Guid DefaultConnectionId => Guid.Empty;
+
+  /// <inheritdoc/>
+  public virtual bool IsPublicDataSource => false;
+
+  /// <inheritdoc/>
+  public virtual bool IsServiceProvider => false;
+  #endregion
+
+  #region Data container
+  /// <inheritdoc/>
+  public string DataContainerAlias => DataContainer?.Alias;
+
+  /// <inheritdoc/>
+  public string DataContainerAliasNotNull => string.IsNullOrEmpty(DataContainerAlias) ? Name : DataContainerAlias;
+
+  /// <summary>
+  /// Identifier of the data container as the source tells it; null until known.
+  /// </summary>
+  public string DataContainerId => dataContainerId;
+
+  /// <summary>
+  /// Sets the identifier of the data container as the source tells it.
+  /// </summary>
+  protected void SetDataContainerId(GlobalState owner, ExecutionOptions executionOptions, string value)
+  {
+    DraritixTrace.WriteLine(owner, executionOptions, $"Data container id of '{DataContainerAliasNotNull}' is '{value}'.", "itgengpr002", LoggingLevel.Debug, provider: Name);
+
+    dataContainerId = value;
+  }
+
+  /// <summary>
+  /// Forgets the identifier of the data container, for example before opening another one.
+  /// </summary>
+  protected void ClearDataContainerId(GlobalState owner, ExecutionOptions executionOptions)
+  {
+    dataContainerId = null;
+  }
+
+  /// <summary>
+  /// Sets the data container with the credentials of a credentials server.
+  /// </summary>
+  public void SetCredentialsDataContainer(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SerializableCredentialsDataContainer credentialsDataContainer)
+  {
+    this.credentialsDataContainer = credentialsDataContainer;
+  }
+
+  /// <summary>
+  /// The data container with the credentials of a credentials server; null when not used.
+  /// </summary>
+  public SerializableCredentialsDataContainer GetCredentialsDataContainer(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  {
+    return credentialsDataContainer;
+  }
+  #endregion
+
+  #region Log on
+  /// <summary>
+  /// How the user may enter the log on code.
+  /// </summary>
+  public virtual Editability UserLogonCodeMode => Editability.Auto;
+
+  /// <summary>
+  /// How the user may enter the password.
+  /// </summary>
+  public virtual Editability PasswordMode => Editability.Auto;
+
+  /// <summary>
+  /// Label of the log on code.
+  /// </summary>
+  public virtual string UserLogOnCodeLabel => null;
+
+  /// <summary>
+  /// Hint on the log on code.
+  /// </summary>
+  public virtual string UserLogonCodeHint => null;
+
+  /// <summary>
+  /// Label of the password.
+  /// </summary>
+  public virtual string PasswordLabel => null;
+
+  /// <summary>
+  /// Hint on the password.
+  /// </summary>
+  public virtual string PasswordHint => null;
+
+  /// <summary>
+  /// Sets the log on code of the user on the source.
+  /// </summary>
+  protected void SetUserLogOnCode(GlobalState owner, ExecutionOptions executionOptions, string value)
+  {
+    userLogOnCode = value;
+  }
+
+  /// <inheritdoc/>
+  public virtual string GetUserLogOnCode(GlobalState owner, ExecutionOptions executionOptions) => userLogOnCode;
+
+  /// <inheritdoc/>
+  public virtual string GetUserLanguageCode(GlobalState owner, ExecutionOptions executionOptions) => null;
+
+  /// <inheritdoc/>
+  public virtual UserInformation UserInformation => null;
+
+  /// <inheritdoc/>
+  public virtual UserInformation GetUserInformation(GlobalState owner, ExecutionOptions executionOptions) => UserInformation;
+  #endregion
+
+  #region Life cycle
+  /// <inheritdoc/>
+  public virtual void Initialize(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ConnectionStringAttributes attributeValues)
+  {
+    Manager = manager ?? throw new DraritixSystemException(owner, executionOptions, "itgengpr003", "The connection manager is required to initialize a provider.");
+
+    if (attributeValues != null)
+    {
+      ProviderAttributes.MergeSettings(owner, executionOptions, sqlExecutionStep, manager, attributeValues, ProviderAttributeNewValueOrigin.ConnectionString, true);
+    }
+
+    IsInitialized = true;
+  }
+
+  /// <inheritdoc/>
+  public virtual void Uninitialize(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  {
+    if (IsOpened)
+    {
+      Close(owner, executionOptions, sqlExecutionStep);
+    }
+
+    IsInitialized = false;
+  }
+
+  /// <inheritdoc/>
+  public virtual void Close(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  {
+    CancelBackgroundWork(owner, executionOptions);
+
+    if (IsOpened && Manager != null && this is IConnectionDataProvider connectionProvider)
+    {
+      Manager.UnregisterAsActiveConnectionProvider(owner, executionOptions, connectionProvider);
+    }
+
+    IsOpened = false;
+    IsAfterOpened = false;
+    ConnectionOpenedAtUtc = null;
+  }
+
+  /// <summary>
+  /// Forgets what the provider cached of the source, for example when opening it again.
+  /// </summary>
+  protected virtual void ResetCache(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  {
+    lock (bky)
+    {
+      bky.Clear();
+    }
+
+    blc.Clear();
+  }
+  #endregion
+
+  #region Capabilities
+  /// <inheritdoc/>
+  public virtual int PageSize => 1000;
+
+  /// <inheritdoc/>
+  public virtual bool SupportsPartitions => false;
+
+  /// <inheritdoc/>
+  public virtual bool SupportsMultipleSelectedPartitions => false;
+
+  /// <inheritdoc/>
+  public virtual bool SupportsNoSelectedPartitions => true;
+
+  /// <inheritdoc/>
+  public virtual bool SupportsOrdering => false;
+
+  /// <inheritdoc/>
+  public virtual bool HoldsLegalEntitiesOnly => false;
+
+  /// <inheritdoc/>
+  public virtual bool IsCatalogUsedInFullQualifiedName => true;
+
+  /// <inheritdoc/>
+  public virtual bool IsSchemaUsedInFullQualifiedName => true;
+
+  /// <inheritdoc/>
+  public virtual bool IdentifierNameComparisonIsCaseSensitive => false;
+
+  /// <summary>
+  /// Whether the source is only reachable remote to the user.
+  /// </summary>
+  public virtual bool IsRemote => false;
+
+  /// <summary>
+  /// Format of a parameter in a SQL statement of the source, with {0} for the name.
+  /// </summary>
+  public virtual string SqlParameterFormat => SqlPrefixParameter + "{0}";
+
+  /// <summary>
+  /// Character that starts a parameter in a SQL statement of the source.
+  /// </summary>
+  public virtual char SqlPrefixParameter => ':';
+
+  /// <inheritdoc/>
+  public virtual IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes => null;
+
+  /// <inheritdoc/>
+  public virtual DiscretionLevel GetMaximumDiscretionLevel(ExecutionOptions executionOptions) => default;
+
+  /// <inheritdoc/>
+  public virtual string GetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions) => null;
+
+  /// <inheritdoc/>
+  public virtual string GetDatabaseVersionNumber(GlobalState owner, ExecutionOptions executionOptions) => null;
+
+  /// <summary>
+  /// Service tier of the database; null when unknown.
+  /// </summary>
+  public virtual string DatabaseServiceTier => null;
+
+  /// <summary>
+  /// Pricing tier of the database; null when unknown.
+  /// </summary>
+  public virtual string DatabasePricingTier => null;
+
+  /// <summary>
+  /// Description of the pool of the database; null when unknown.
+  /// </summary>
+  public virtual string DatabasePoolDescription => null;
+
+  /// <inheritdoc/>
+  public virtual int GetSessionTimeUtcOffsetSeconds(GlobalState owner, ExecutionOptions executionOptions) => 0;
+
+  /// <inheritdoc/>
+  public virtual (int, int) GetMaximumNumberPartitionWorkers(GlobalState owner, ExecutionOptions executionOptions) => (1, 1);
+
+  /// <inheritdoc/>
+  public virtual IEnumerable<SlotbasedRateLimit> GetSlotBasedRateLimiters(GlobalState owner, ExecutionOptions executionOptions) => Array.Empty<SlotbasedRateLimit>();
+
+  /// <inheritdoc/>
+  public virtual PredefinedPackages GetPsqlPackages(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => null;
+
+  /// <inheritdoc/>
+  public virtual HashSet<string> GetReservedWords(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+  /// <inheritdoc/>
+  public virtual int GetSqlIdentifierMaximumLength(GlobalState owner, ExecutionOptions executionOptions) => 128;
+
+  /// <inheritdoc/>
+  public virtual bool IsColumnIndexable(GlobalState owner, ExecutionOptions executionOptions, DatabaseColumn databaseColumn) => false;
+
+  /// <inheritdoc/>
+  public virtual bool IsColumnIndexable(GlobalState owner, ExecutionOptions executionOptions, ColumnSpecification databaseColumn) => false;
+
+  /// <inheritdoc/>
+  public virtual bool IdentifierNeedsEscaping(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string identifier)
+  {
+    return IdentifierNeedsEscapingFallback(owner, executionOptions, identifier);
+  }
+  #endregion
+
+  #region Partitions and metadata
+  /// <inheritdoc/>
+  public virtual PartitionCollection GetPartitionCollectionBootstrap(GlobalState owner, ExecutionOptions executionOptions) => null;
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus status, PartitionInfo? resultSet) GetPartitionsCached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable = true, bool allowRetrieval = true)
+  {
+    return (ActionResultStatus.Incapable, null);
+  }
+
+  /// <inheritdoc/>
+  public virtual ActionResultStatus SetSelectedPartitions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SetPartitionMode setPartitionMode, string[] partitions)
+  {
+    return ActionResultStatus.Incapable;
+  }
+
+  /// <inheritdoc/>
+  public abstract DataContainerMetadata GetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+
+  /// <inheritdoc/>
+  public abstract (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string fullyQualifiedName, bool raiseErrorIfNotFound);
+
+  /// <inheritdoc/>
+  public abstract (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectSpecification objectSpecification, bool raiseErrorIfNotFound);
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus, DatabaseColumnDefinitionCollection) GetQueryMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string baseObject, string actionSql, ParameterList parameters)
+  {
+    return (ActionResultStatus.Incapable, null);
+  }
+
+  /// <inheritdoc/>
+  public virtual void ThrowErrorForUnknownTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string fullyQualifiedName)
+  {
+    throw new DraritixSqlException(owner, executionOptions, "itgengpr004", $"The table '{fullyQualifiedName}' is unknown in data container '{DataContainerAliasNotNull}'.");
+  }
+
+  /// <inheritdoc/>
+  void IDataProvider.AddProviderPropertiesToException(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ExecutionStatistics executionStatistics, Exception ex)
+  {
+    AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, executionStatistics, ex);
+  }
+  #endregion
+
+  #region Transactions
+  /// <inheritdoc/>
+  public virtual ActionResultStatus BeginTransaction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => ActionResultStatus.Incapable;
+
+  /// <inheritdoc/>
+  public virtual ActionResultStatus EndTransaction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, TransactionCompletion transactionCompletion) => ActionResultStatus.Incapable;
+  #endregion
+
+  #region Reading and writing rows
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus ResultStatus, ResultSet Result, long RowCount) Fetch(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+  {
+    // Materializes the unfiltered rows when the provider yields them; a provider that reads otherwise
+    // overrides this.
+    (ActionResultStatus status, YieldedResultSet yielded) = FetchYieldUnfiltered(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount);
+
+    if (yielded == null)
+    {
+      return (status, null, 0);
+    }
+
+    ResultSet result = yielded.ToResultSet(owner, executionOptions, "itgengpr006", QueryTreeType.Select);
+
+    return (status, result, result.Data.Count);
+  }
+
+  /// <inheritdoc/>
+  public virtual Task<(ActionResultStatus ResultStatus, ResultSet Result, long RowCount)> FetchAsync(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+  {
+    return Task.FromResult(Fetch(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount));
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus ResultStatus, YieldedResultSet ResultSet) FetchYieldUnfiltered(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+  {
+    return (ActionResultStatus.Incapable, null);
+  }
+
+  /// <inheritdoc/>
+  public virtual Task<(ActionResultStatus ResultStatus, YieldedResultSet ResultSet)> FetchYieldUnfilteredAsync(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+  {
+    return Task.FromResult(FetchYieldUnfiltered(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount));
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus actionResultStatus, InsertResponse insertResponse) Insert(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ParameterList parameterList, string partitionCode, object identifiedBy, object attachTo)
+  {
+    return (ActionResultStatus.Incapable, null);
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus actionResultStatus, InsertResponse insertResponse) InsertReturnAffectedCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ParameterList parameterList, string partitionCode, object identifiedBy, object attachTo)
+  {
+    return (ActionResultStatus.Incapable, null);
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus ResultStatus, InsertResponse InsertResponse) InsertBulk(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection fields, ResultSet inputResultSet, long? maxBatchSizeRows, string partitionCode, int maxBatchRetryCount, int retryBatchIntervalMs, long retryMaxBatchAcceptableFailedRows)
+  {
+    return (ActionResultStatus.Incapable, null);
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus ResultStatus, long RowCount) Update(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameterList, ResultSet sourceContext)
+  {
+    return (ActionResultStatus.Incapable, 0);
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus ResultStatus, long RowCount) Delete(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject)
+  {
+    return (ActionResultStatus.Incapable, 0);
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus ResultStatus, object Result) FetchAggregate(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, AggregateFunction aggregateFunction)
+  {
+    return (ActionResultStatus.Incapable, null);
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus ResultStatus, object[] Result) FetchAggregates(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, AggregateRequest[] aggregateRequests)
+  {
+    return (ActionResultStatus.Incapable, null);
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus ResultStatus, IReadOnlyList<object[]> Result) FetchGroupedAggregates(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, DatabaseColumn[] groupingColumns, AggregateRequest[] aggregateRequests)
+  {
+    return (ActionResultStatus.Incapable, null);
+  }
+  #endregion
+
+  #region Passthrough
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus resultStatus, long lastRowCount) PassthroughSqlAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string actionSql, ParameterList parameters, string? callSafeNameOverrule)
+  {
+    return (ActionResultStatus.Incapable, 0);
+  }
+
+  /// <inheritdoc/>
+  public virtual Task<(ActionResultStatus resultStatus, long lastRowCount)> PassthroughSqlActionAsync(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string actionSql, ParameterList parameters, string? callSafeNameOverrule)
+  {
+    return Task.FromResult(PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, actionSql, parameters, callSafeNameOverrule));
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus resultStatus, object? lastResult) PassthroughSqlActionScalar(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string actionSql, ParameterList parameters, string? callSafeNameOverrule = null)
+  {
+    return (ActionResultStatus.Incapable, null);
+  }
+
+  /// <inheritdoc/>
+  public virtual Task<(ActionResultStatus resultStatus, object? lastResult)> PassthroughSqlActionScalarAsync(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string actionSql, ParameterList parameters, string? callSafeNameOverrule = null)
+  {
+    return Task.FromResult(PassthroughSqlActionScalar(owner, executionOptions, sqlExecutionStep, actionSql, parameters, callSafeNameOverrule));
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus resultStatus, ResultSet lastResult) PassthroughSqlActionTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string actionSql, ParameterList parameters, string? callSafeNameOverrule = null, string? originMethod = null, int? originLineNumber = null)
+  {
+    return (ActionResultStatus.Incapable, null);
+  }
+  #endregion
+
+  /// <summary>
+  /// Whether an identifier must be escaped when the provider is not known: when it is empty, does not
+  /// start with a letter or underscore, or holds other characters than letters, digits and underscores.
+  /// </summary>
+  public static bool IdentifierNeedsEscapingFallback(GlobalState owner, ExecutionOptions executionOptions, string identifier)
+  {
+    if (string.IsNullOrEmpty(identifier))
+    {
+      return false;
+    }
+
+    if (!(char.IsLetter(identifier[0]) || identifier[0] == '_'))
+    {
+      return true;
+    }
+
+    foreach (char c in identifier)
+    {
+      if (!(char.IsLetterOrDigit(c) || c == '_'))
+      {
+        return true;
+      }
+    }
+
+    return false;
+  }
+}

@@ -1,0 +1,229 @@
+using System.Text.Json.Serialization;
+using System.Xml.Serialization;
+
+using Draritix.Basics;
+
+namespace Draritix.Data;
+
+/// <summary>
+/// Materialized result of a statement or fetch: the metadata of its fields and all its rows in memory,
+/// with the audit information of how it was retrieved. See <see cref="YieldedResultSet"/> for the
+/// streamed form.
+/// </summary>
+[JsonDocumentation(
+    "Materialised result of a query: its field metadata, its rows and its audit information.",
+    Title = "Result Set",
+    AvailableSince = "17.32")]
+public class ResultSet : IAuditable
+{
+    private static int objectIdSequence;
+
+    /// <summary>
+    /// Constructs an empty result set without fields, for the entity layer.
+    /// </summary>
+    public ResultSet()
+    {
+        ObjectId = Interlocked.Increment(ref objectIdSequence);
+        Fields = new DatabaseColumnDefinitionCollection();
+        Data = new List<ISparseArray>();
+        AuditInformation = new ResultSetAuditInformation();
+    }
+
+    /// <summary>
+    /// Constructs an empty result set.
+    /// </summary>
+    /// <param name="owner">Global state.</param>
+    /// <param name="executionOptions">Execution options.</param>
+    /// <param name="manager">Connection manager the result set belongs to; null when none.</param>
+    public ResultSet(GlobalState owner, ExecutionOptions executionOptions, IProviderManager? manager)
+        : this(owner, executionOptions, manager, null, null, 0, 0)
+    {
+    }
+
+    /// <summary>
+    /// Constructs an empty result set with room for the fields.
+    /// </summary>
+    public ResultSet(GlobalState owner, ExecutionOptions executionOptions, IProviderManager? manager, int fieldCount)
+        : this(owner, executionOptions, manager, null, null, fieldCount, 0)
+    {
+    }
+
+    /// <summary>
+    /// Constructs an empty result set, telling where it comes from.
+    /// </summary>
+    /// <param name="owner">Global state.</param>
+    /// <param name="executionOptions">Execution options.</param>
+    /// <param name="manager">Connection manager the result set belongs to; null when none.</param>
+    /// <param name="originCode">Message code of the place the result set is made.</param>
+    /// <param name="queryTreeType">Kind of statement the result set comes from; null when unknown.</param>
+    /// <param name="fieldCount">Expected number of fields.</param>
+    /// <param name="rowCapacity">Expected number of rows.</param>
+    public ResultSet(GlobalState owner, ExecutionOptions executionOptions, IProviderManager? manager, string? originCode, QueryTreeType? queryTreeType = null, int fieldCount = 0, long rowCapacity = 0)
+    {
+        ObjectId = Interlocked.Increment(ref objectIdSequence);
+        Manager = manager;
+        OriginCode = originCode;
+        OriginatingQueryTreeType = queryTreeType;
+        Fields = new DatabaseColumnDefinitionCollection(fieldCount);
+        Data = new List<ISparseArray>((int)Math.Min(Math.Max(rowCapacity, 0), int.MaxValue));
+        AuditInformation = new ResultSetAuditInformation(owner, executionOptions);
+
+        TraceConstruction(owner, executionOptions);
+    }
+
+    /// <summary>
+    /// Constructs a result set with the fields and rows.
+    /// </summary>
+    public ResultSet(GlobalState owner, ExecutionOptions executionOptions, IProviderManager? manager, DatabaseColumnDefinitionCollection fields, IEnumerable<ISparseArray> data)
+        : this(owner, executionOptions, manager, null, null, fields, data, null)
+    {
+    }
+
+    /// <summary>
+    /// Constructs a result set with the fields and rows, telling where it comes from.
+    /// </summary>
+    /// <param name="owner">Global state.</param>
+    /// <param name="executionOptions">Execution options.</param>
+    /// <param name="manager">Connection manager the result set belongs to; null when none.</param>
+    /// <param name="originCode">Message code of the place the result set is made.</param>
+    /// <param name="queryTreeType">Kind of statement the result set comes from; null when unknown.</param>
+    /// <param name="fields">Metadata of the fields.</param>
+    /// <param name="data">The rows; read once into the result set.</param>
+    /// <param name="auditInformation">How the rows were retrieved; new audit information when null.</param>
+    public ResultSet(GlobalState owner, ExecutionOptions executionOptions, IProviderManager? manager, string? originCode, QueryTreeType? queryTreeType, DatabaseColumnDefinitionCollection fields, IEnumerable<ISparseArray>? data, ResultSetAuditInformation? auditInformation = null)
+    {
+        ObjectId = Interlocked.Increment(ref objectIdSequence);
+        Manager = manager;
+        OriginCode = originCode;
+        OriginatingQueryTreeType = queryTreeType;
+        Fields = fields ?? new DatabaseColumnDefinitionCollection();
+        Data = data == null ? new List<ISparseArray>() : new List<ISparseArray>(data);
+        AuditInformation = auditInformation ?? new ResultSetAuditInformation(owner, executionOptions);
+
+        TraceConstruction(owner, executionOptions);
+    }
+
+    private void TraceConstruction(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Construct result set #RST{0:N0} from '{1}' with {2:N0} field(s) and {3:N0} row(s).", ObjectId, OriginCode, Fields.Count, Data.Count), "itgenrst001", LoggingLevel.Debug);
+    }
+
+    /// <summary>
+    /// Identifier of the result set within the process, used in trace lines as #RSTnnn.
+    /// </summary>
+    [JsonIgnore]
+    [Newtonsoft.Json.JsonIgnore]
+    [XmlIgnore]
+    public int ObjectId { get; }
+
+    /// <summary>
+    /// Connection manager the result set belongs to; null when none.
+    /// </summary>
+    [JsonIgnore]
+    [Newtonsoft.Json.JsonIgnore]
+    [XmlIgnore]
+    public IProviderManager? Manager { get; }
+
+    /// <summary>
+    /// Message code of the place the result set was made.
+    /// </summary>
+    [JsonDocumentation("Message code of the place the result set was made.", AvailableSince = "17.32")]
+    [Newtonsoft.Json.JsonProperty(nameof(OriginCode))]
+    [JsonPropertyName(nameof(OriginCode))]
+    public string? OriginCode { get; set; }
+
+    /// <summary>
+    /// Kind of statement the result set comes from; null when unknown.
+    /// </summary>
+    [JsonDocumentation("Kind of statement the result set comes from; absent when unknown.", AvailableSince = "17.32")]
+    [Newtonsoft.Json.JsonProperty(nameof(OriginatingQueryTreeType))]
+    [JsonPropertyName(nameof(OriginatingQueryTreeType))]
+    public QueryTreeType? OriginatingQueryTreeType { get; set; }
+
+    /// <summary>
+    /// Metadata of the fields (columns) of the rows.
+    /// </summary>
+    [JsonDocumentation("Metadata of the fields (columns) of the rows.", AvailableSince = "17.32")]
+    [Newtonsoft.Json.JsonProperty(nameof(Fields))]
+    [JsonPropertyName(nameof(Fields))]
+    public DatabaseColumnDefinitionCollection Fields { get; set; }
+
+    /// <summary>
+    /// The rows, each with a value per field position.
+    /// </summary>
+    [JsonDocumentation("The rows, each with a value per field position.", AvailableSince = "17.32")]
+    [Newtonsoft.Json.JsonProperty(nameof(Data))]
+    [JsonPropertyName(nameof(Data))]
+    public List<ISparseArray> Data { get; set; }
+
+    /// <summary>
+    /// Audit information of the result set: the statement, the user and connection it ran under, and
+    /// how it was retrieved.
+    /// </summary>
+    [JsonDocumentation("Audit information of this result set: the statement, the user and connection it ran under, and how it was retrieved.", AvailableSince = "17.32")]
+    [Newtonsoft.Json.JsonProperty(nameof(AuditInformation))]
+    [JsonPropertyName(nameof(AuditInformation))]
+    public ResultSetAuditInformation? AuditInformation { get; set; }
+
+    /// <summary>
+    /// Number of fields.
+    /// </summary>
+    [JsonIgnore]
+    [Newtonsoft.Json.JsonIgnore]
+    [XmlIgnore]
+    public int FieldCount => Fields.Count;
+
+    /// <summary>
+    /// Adds a row.
+    /// </summary>
+    public void Add(ISparseArray row)
+    {
+        Data.Add(row);
+    }
+
+    /// <summary>
+    /// The value of the named field in the row; the default value when the result set has no such field
+    /// or the row holds no value for it.
+    /// </summary>
+    public object? GetFieldValueFromRow(GlobalState owner, ExecutionOptions executionOptions, string fieldName, ISparseArray row, object? defaultValue)
+    {
+        int position = Fields.GetPositionByColumnNameSafe(owner, executionOptions, fieldName);
+
+        if (position < 0 || row == null || position >= row.Length)
+        {
+            return defaultValue;
+        }
+
+        return row[position] ?? defaultValue;
+    }
+
+    /// <summary>
+    /// Estimated number of bytes the rows take in memory.
+    /// </summary>
+    public long GetEstimateSizeBytes(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        long result = 0;
+
+        foreach (var row in Data)
+        {
+            if (row != null)
+            {
+                result += row.GetEstimateSizeBytes(owner, executionOptions);
+            }
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// The result set as a stream of one partition, read from the rows in memory.
+    /// </summary>
+    public YieldedResultSet ToYieldedResultSet(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager, IDataProvider provider)
+    {
+        var result = new YieldedResultSet(owner, executionOptions, manager, Fields, provider, Data.ToAsyncEnumerable());
+
+        result.AuditInformation = AuditInformation;
+
+        return result;
+    }
+}

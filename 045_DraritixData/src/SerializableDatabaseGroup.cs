@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Text.Json.Serialization;
+using System.Xml.Serialization;
+
+using Draritix.Basics;
+
+namespace Draritix.Data;
+
+/// <summary>
+/// A group of databases in the settings files, such as all databases of one provider found by discovery.
+/// </summary>
+[JsonDocumentation(
+    "A group of databases, such as all databases of one provider found by discovery.",
+    AvailableSince = "17.32",
+    Title = "Serializable Database Group")]
+[Serializable]
+public class SerializableDatabaseGroup
+{
+    /// <summary>
+    /// Identifier of the group of various databases that belong to no other group.
+    /// </summary>
+    public static readonly Guid GroupVariousDefaultId = new Guid("8d0c4f1e-2b7a-4e39-9a51-6c3f0e2d7b10");
+
+    private ObservableCollection<SerializableDatabase> databases;
+
+    /// <summary>
+    /// Constructs an empty group, to be filled by deserialization.
+    /// </summary>
+    public SerializableDatabaseGroup()
+    {
+        Databases = new ObservableCollection<SerializableDatabase>();
+    }
+
+    /// <summary>
+    /// Constructs a group of databases.
+    /// </summary>
+    public SerializableDatabaseGroup(
+        GlobalState owner,
+        ExecutionOptions executionOptions,
+        Guid id,
+        string? name,
+        int sortingOrder,
+        string? shortDescription,
+        string? comment,
+        string? description,
+        string? iconResourceName16,
+        string? iconResourceName32,
+        IEnumerable<SerializableDatabase>? databases = null)
+        : this()
+    {
+        Id = id;
+        IdExplicit = id != Guid.Empty;
+        Name = name;
+        SortingOrder = sortingOrder;
+        ShortDescription = shortDescription;
+        Comment = comment;
+        Description = description;
+        IconResourceName16 = iconResourceName16;
+        IconResourceName32 = iconResourceName32;
+
+        if (databases != null)
+        {
+            foreach (var database in databases)
+            {
+                Databases.Add(database);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Identifier of the group.
+    /// </summary>
+    [XmlAttribute("id")]
+    [JsonPropertyName("id")]
+    public Guid Id { get; set; }
+
+    /// <summary>
+    /// Whether the identifier was given in the settings rather than made up when reading them.
+    /// </summary>
+    [XmlIgnore]
+    [JsonIgnore]
+    public bool IdExplicit { get; set; }
+
+    /// <summary>
+    /// Name of the group; the first part of the full names of its databases.
+    /// </summary>
+    [XmlAttribute("name")]
+    [JsonPropertyName("name")]
+    public string? Name { get; set; }
+
+    /// <summary>
+    /// Label shown instead of the name; null to show the name.
+    /// </summary>
+    [XmlAttribute("label")]
+    [JsonPropertyName("label")]
+    public string? Label { get; set; }
+
+    /// <summary>
+    /// Order of the group in lists.
+    /// </summary>
+    [XmlAttribute("order")]
+    [JsonPropertyName("order")]
+    public int SortingOrder { get; set; }
+
+    /// <summary>
+    /// Short description of the group.
+    /// </summary>
+    [XmlAttribute("shortDescription")]
+    [JsonPropertyName("shortDescription")]
+    public string? ShortDescription { get; set; }
+
+    /// <summary>
+    /// Description of the group.
+    /// </summary>
+    [XmlAttribute("description")]
+    [JsonPropertyName("description")]
+    public string? Description { get; set; }
+
+    /// <summary>
+    /// Comment on the group.
+    /// </summary>
+    [XmlAttribute("comment")]
+    [JsonPropertyName("comment")]
+    public string? Comment { get; set; }
+
+    /// <summary>
+    /// Resource name of the 16x16 icon of the group.
+    /// </summary>
+    [XmlAttribute("icon16")]
+    [JsonPropertyName("icon16")]
+    public string? IconResourceName16 { get; set; }
+
+    /// <summary>
+    /// Resource name of the 32x32 icon of the group.
+    /// </summary>
+    [XmlAttribute("icon32")]
+    [JsonPropertyName("icon32")]
+    public string? IconResourceName32 { get; set; }
+
+    /// <summary>
+    /// The databases of the group; a database added gets the group as its parent.
+    /// </summary>
+    [XmlElement("database")]
+    [JsonPropertyName("databases")]
+    public ObservableCollection<SerializableDatabase> Databases
+    {
+        get => databases;
+        set
+        {
+            if (databases != null)
+            {
+                databases.CollectionChanged -= OnDatabasesChanged;
+            }
+
+            databases = value ?? new ObservableCollection<SerializableDatabase>();
+            databases.CollectionChanged += OnDatabasesChanged;
+
+            foreach (var database in databases)
+            {
+                database.Parent = this;
+            }
+        }
+    }
+
+    private void OnDatabasesChanged(object? sender, NotifyCollectionChangedEventArgs e)
+    {
+        if (e.NewItems != null)
+        {
+            foreach (SerializableDatabase database in e.NewItems)
+            {
+                database.Parent = this;
+            }
+        }
+
+        if (e.OldItems != null)
+        {
+            foreach (SerializableDatabase database in e.OldItems)
+            {
+                if (database.Parent == this)
+                {
+                    database.Parent = null;
+                }
+            }
+        }
+    }
+
+    /// <inheritdoc/>
+    public override string ToString()
+    {
+        return Name ?? Id.ToString();
+    }
+}
