@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace Draritix.Basics;
@@ -81,12 +82,185 @@ public abstract class BaseEnvironmentHelper
     }
 
     /// <summary>
+    /// The current value of an environment variable as a whole number; <paramref name="defaultValue"/>
+    /// when not set, and also when not a whole number if <paramref name="ignoreErrors"/>.
+    /// </summary>
+    public static int? GetMostAccurateValueOfEnvironmentVariableAsInt32(GlobalState owner, ExecutionOptions executionOptions, string name, int? defaultValue, bool ignoreErrors = false)
+    {
+        string? value = GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, name);
+
+        if (string.IsNullOrWhiteSpace(value))
+        {
+            return defaultValue;
+        }
+
+        if (int.TryParse(value.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out int result))
+        {
+            return result;
+        }
+
+        if (!ignoreErrors)
+        {
+            throw new ValidationException(owner, executionOptions, "itgenbeh002", $"Environment variable '{name}' has value '{value}' which is no whole number.", "Please use a whole number such as '5'.");
+        }
+
+        DraritixTrace.WriteLine(owner, executionOptions, $"Environment variable '{name}' has value '{value}' which is no whole number. Use the default.", "itgenbeh003", LoggingLevel.Warning);
+
+        return defaultValue;
+    }
+
+    /// <summary>
     /// The configuration folder forced by environment variable DRARITIX_CONFIGURATION_FOLDER; null
     /// when not forced.
     /// </summary>
     public static string? GetForcedConfigurationFolder(GlobalState owner, ExecutionOptions executionOptions)
     {
         return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the trace logs forced by environment variable DRARITIX_CONFIGURATION_TRACE_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedTraceLogFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return (GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_TRACE_FOLDER)
+            ?? GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_TRACE_FOLDER))?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the files of the environment forced by environment variable DRARITIX_CONFIGURATION_ENVIRONMENT_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedEnvironmentFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_ENVIRONMENT_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for backups forced by environment variable DRARITIX_CONFIGURATION_BACKUP_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedBackupFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_BACKUP_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for logs forced by environment variable DRARITIX_CONFIGURATION_LOG_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedLogFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_LOG_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the logs of native calls forced by environment variable DRARITIX_CONFIGURATION_NATIVE_LOG_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedNativeCallFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_NATIVE_LOG_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the providers forced by environment variable DRARITIX_CONFIGURATION_PROVIDERS_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedProvidersFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_PROVIDERS_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the templates forced by environment variable DRARITIX_CONFIGURATION_TEMPLATES_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedTemplatesFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_TEMPLATES_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the plug-ins forced by environment variable DRARITIX_CONFIGURATION_PLUGINS_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedPluginsFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_PLUGINS_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the caches forced by environment variable DRARITIX_CONFIGURATION_CACHE_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedRootCacheFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_CACHE_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the cache of web requests forced by environment variable DRARITIX_CONFIGURATION_HTTP_CACHE_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedHttpCacheFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_HTTP_CACHE_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the cache of public downloads forced by environment variable DRARITIX_CONFIGURATION_PUBLIC_CACHE_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedPublicCacheFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_PUBLIC_CACHE_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the permanent cache forced by environment variable DRARITIX_CONFIGURATION_PERMANENT_CACHE_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedPermanentCacheFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_PERMANENT_CACHE_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the incremental data forced by environment variable DRARITIX_CONFIGURATION_INCREMENTAL_DATA_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedIncrementalDataFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_INCREMENTAL_DATA_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the data cache forced by environment variable DRARITIX_CONFIGURATION_DATA_CACHE_CACHE_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedDataCacheCacheFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_DATA_CACHE_CACHE_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the keychain forced by environment variable DRARITIX_CONFIGURATION_KEYCHAIN_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedKeychainFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_KEYCHAIN_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The folder for the RSA key containers forced by environment variable DRARITIX_CONFIGURATION_RSA_FOLDER; null when not forced.
+    /// </summary>
+    public static string? GetForcedRsaContainerFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_RSA_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The databases folder forced by environment variable DRARITIX_CONFIGURATION_DATABASES_FOLDER; null when not forced.
+    /// </summary>
+    public string? GetForcedDatabasesFolder(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_DATABASES_FOLDER)?.Trim();
+    }
+
+    /// <summary>
+    /// The execution log file forced by environment variable DRARITIX_EXECUTION_LOG_FILE; null when not forced.
+    /// </summary>
+    public static string? GetForcedExecutionLogFileNamePath(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetMostAccurateValueOfEnvironmentVariable(owner, executionOptions, EnvironmentVariableNames.ENVIRONMENT_VARIABLE_EXECUTION_LOG_FILE)?.Trim();
     }
 
     /// <summary>

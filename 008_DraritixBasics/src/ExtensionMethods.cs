@@ -34,6 +34,102 @@ public static class ExtensionMethods
     }
 
     /// <summary>
+    /// The value as text in the invariant culture; null for null. See <see cref="DataBasicUtility.ConvertToString"/>.
+    /// </summary>
+    public static string? ConvertToString(this object? value, GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return DataBasicUtility.ConvertToString(owner, executionOptions, value);
+    }
+
+    /// <summary>
+    /// Splits text in comma-separated format into records of fields. A record ends at a line end
+    /// outside quotes and a field at a comma outside quotes; a field in double quotes may hold commas,
+    /// line ends and doubled quotes. With <paramref name="maximumFields"/>, the last field of a record
+    /// holds the rest of the record as written: a cap of 2 on "a,b,c" gives "a" and "b,c". No cap, or
+    /// one below 1, splits every field.
+    /// </summary>
+    public static IEnumerable<IEnumerable<string>> SplitCsv(this string text, int? maximumFields = null)
+    {
+        var records = new List<IEnumerable<string>>();
+        var fields = new List<string>();
+        var field = new StringBuilder();
+        bool inQuotes = false;
+        int fieldStart = 0;
+
+        void EndField(int end)
+        {
+            bool capped = maximumFields >= 1 && fields.Count == maximumFields - 1;
+
+            fields.Add(capped ? text.Substring(fieldStart, end - fieldStart) : field.ToString());
+            field.Clear();
+        }
+
+        for (int i = 0; i < text.Length; i++)
+        {
+            char c = text[i];
+
+            if (inQuotes)
+            {
+                if (c != '"')
+                {
+                    field.Append(c);
+                }
+                else if (i + 1 < text.Length && text[i + 1] == '"')
+                {
+                    field.Append('"');
+                    i++;
+                }
+                else
+                {
+                    inQuotes = false;
+                }
+            }
+            else if (c == '"')
+            {
+                inQuotes = true;
+            }
+            else if (c == ',' && !(maximumFields >= 1 && fields.Count == maximumFields - 1))
+            {
+                EndField(i);
+                fieldStart = i + 1;
+            }
+            else if (c == '\r' || c == '\n')
+            {
+                EndField(i);
+                records.Add(fields.ToArray());
+                fields.Clear();
+
+                if (c == '\r' && i + 1 < text.Length && text[i + 1] == '\n')
+                {
+                    i++;
+                }
+
+                fieldStart = i + 1;
+            }
+            else
+            {
+                field.Append(c);
+            }
+        }
+
+        if (fieldStart < text.Length || fields.Count > 0)
+        {
+            EndField(text.Length);
+            records.Add(fields.ToArray());
+        }
+
+        return records;
+    }
+
+    /// <summary>
+    /// The text, or <paramref name="replacement"/> when the text is null or empty.
+    /// </summary>
+    public static string IfNullOrEmpty(this string? text, string replacement)
+    {
+        return string.IsNullOrEmpty(text) ? replacement : text;
+    }
+
+    /// <summary>
     /// Removes all white space at the start and the end, see <see cref="WhiteSpacesArray"/>.
     /// </summary>
     public static string TrimAllWhitespaces(this string text)

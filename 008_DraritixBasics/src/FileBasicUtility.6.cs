@@ -338,7 +338,7 @@ public static partial class FileBasicUtility
     /// <summary>
     /// The Windows identity of the user running the process; null on other platforms.
     /// </summary>
-    private static WindowsIdentity? GetUserWindowsIdentity(GlobalState owner, ExecutionOptions executionOptions)
+    internal static WindowsIdentity? GetUserWindowsIdentity(GlobalState owner, ExecutionOptions executionOptions)
     {
         return OsPlatformUtility.IsWindows() ? WindowsIdentity.GetCurrent() : null;
     }
@@ -714,6 +714,50 @@ public static partial class FileBasicUtility
         }
 
         return result.Trim();
+    }
+
+    /// <summary>
+    /// One line describing a file for a trace or message: its path, size and last change, for
+    /// example "'/data/a.csv' (1,024 bytes, changed 2026-01-31 10:00:00Z)"; "'path' (missing)" when the
+    /// file does not exist.
+    /// </summary>
+    /// <param name="displayName">Name to show instead of the path; null for the path.</param>
+    /// <param name="purpose">What the file is for, added to the description; null for none.</param>
+    /// <param name="includeHash">Whether to add the MD5 hash of the contents.</param>
+    /// <param name="includeVersion">Whether to add the file version of an executable or library.</param>
+    public static string FormatFileDescription(GlobalState owner, ExecutionOptions executionOptions, string fileNamePath, string? displayName, string? purpose, bool includeHash, bool includeVersion)
+    {
+        var description = new StringBuilder();
+
+        description.Append('\'').Append(displayName ?? fileNamePath).Append('\'');
+
+        var file = new FileInfo(FileUriToLocalPath(owner, executionOptions, fileNamePath));
+
+        if (!file.Exists)
+        {
+            return description.Append(" (missing)").ToString();
+        }
+
+        description.Append(" (").Append(file.Length.ToString("N0", System.Globalization.CultureInfo.InvariantCulture)).Append(" bytes, changed ").Append(file.LastWriteTimeUtc.ToString("u", System.Globalization.CultureInfo.InvariantCulture));
+
+        if (!string.IsNullOrEmpty(purpose))
+        {
+            description.Append(", for ").Append(purpose);
+        }
+
+        if (includeHash)
+        {
+            using var stream = file.OpenRead();
+
+            description.Append(", MD5 ").Append(Convert.ToHexString(System.Security.Cryptography.MD5.HashData(stream)));
+        }
+
+        if (includeVersion)
+        {
+            description.Append(", version ").Append(System.Diagnostics.FileVersionInfo.GetVersionInfo(file.FullName).FileVersion ?? "unknown");
+        }
+
+        return description.Append(')').ToString();
     }
 
     /// <summary>
