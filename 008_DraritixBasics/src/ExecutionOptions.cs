@@ -115,6 +115,16 @@ public class ExecutionOptions
     public SessionIOOrigin SessionIOOrigin { get; set; }
 
     /// <summary>
+    /// Identifier of the SQL execution that the call is part of.
+    /// </summary>
+    public Guid? SqlExecutionId { get; set; }
+
+    /// <summary>
+    /// Whether the discretion types of derived columns are determined from their sources.
+    /// </summary>
+    public bool DerivesDiscretionTypes { get; set; }
+
+    /// <summary>
     /// The session input and output of these options is internal use only.
     /// </summary>
     public bool SessionIOIsInternalOnly { get; set; }

@@ -722,4 +722,12 @@ public static class ExtensionMethods
             _ => LoggingLevel.Failure
         };
     }
+
+    /// <summary>
+    /// The value of <paramref name="key"/>; the default of the value type when the key is absent.
+    /// </summary>
+    public static TValue TryGetValueOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
+    {
+        return dictionary.TryGetValue(key, out TValue value) ? value : default;
+    }
 }
