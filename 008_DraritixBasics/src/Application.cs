@@ -71,13 +71,15 @@ public sealed class Application
     /// errors are ignored.
     /// </summary>
     /// <param name="ignoreErrors">Return <see cref="UnsetApplication"/> instead of raising an error when unknown.</param>
-    public static Application GetMyApp(GlobalState owner, ExecutionOptions executionOptions, bool ignoreErrors = false)
+    /// <param name="assembly">Assembly of the application; null for the application assembly, whose application is remembered.</param>
+    public static Application GetMyApp(GlobalState owner, ExecutionOptions executionOptions, bool ignoreErrors = false, Assembly assembly = null)
     {
-        Application result = Volatile.Read(ref _myApp);
+        Application result = assembly == null ? Volatile.Read(ref _myApp) : null;
 
         if (result == null)
         {
-            Assembly assembly = AssemblyInfo.GetApplicationAssembly(owner, executionOptions);
+            bool isApplicationAssembly = assembly == null;
+            assembly ??= AssemblyInfo.GetApplicationAssembly(owner, executionOptions);
             string assemblyName = assembly?.GetName().Name;
 
             result = _all.FirstOrDefault(_app => _app.AssemblyNames.Contains(assemblyName, StringComparer.OrdinalIgnoreCase));
@@ -92,7 +94,10 @@ public sealed class Application
                 return UnsetApplication;
             }
 
-            Volatile.Write(ref _myApp, result);
+            if (isApplicationAssembly)
+            {
+                Volatile.Write(ref _myApp, result);
+            }
         }
 
         return result;

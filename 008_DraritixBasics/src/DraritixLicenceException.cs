@@ -27,8 +27,9 @@ public sealed class DraritixLicenceException
         string hint = null,
         string localStackTrace = null,
         Exception innerException = null,
-        string naturalKey = null)
-        : base(owner, executionOptions, messageCode, errorMessage, hint, localStackTrace, naturalKey, innerException)
+        string naturalKey = null,
+        string partitionCode = null)
+        : base(owner, executionOptions, messageCode, errorMessage, hint, localStackTrace, naturalKey, innerException, partitionCode: partitionCode)
     {
     }
 

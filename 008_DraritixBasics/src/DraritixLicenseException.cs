@@ -23,8 +23,9 @@ namespace Draritix.Basics
 			string hint = null,
 			string localStackTrace = null,
 			Exception innerException = null,
-			string naturalKey = null)
-			: base(owner, executionOptions, messageCode, errorMessage, hint, localStackTrace, naturalKey, innerException)
+			string naturalKey = null,
+			string partitionCode = null)
+			: base(owner, executionOptions, messageCode, errorMessage, hint, localStackTrace, naturalKey, innerException, partitionCode: partitionCode)
 		{
 		}
 

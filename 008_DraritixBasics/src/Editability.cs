@@ -18,5 +18,11 @@ public enum Editability
     /// <summary>
     /// Element is not visible or accessible.
     /// </summary>
-    Hidden
+    Hidden,
+
+    /// <summary>
+    /// Element is never asked for, such as the user logon code and password of a connection which
+    /// signs in otherwise.
+    /// </summary>
+    Never
 }

@@ -240,6 +240,32 @@ public class ExecutionOptions
     }
 
     /// <summary>
+    /// Starts a span for an operation within the call, such as a request or a step of a query.
+    /// Span attributes are not localized.
+    /// </summary>
+    /// <param name="name">Friendly name of the span.</param>
+    /// <param name="type">Type of the span, such as "request".</param>
+    /// <param name="subType">Subtype of the span, such as "http".</param>
+    /// <param name="action">Action of the span.</param>
+    /// <param name="originCode">Message code of the site which starts the span.</param>
+    public SpanInformation StartActivityLocked(GlobalState owner, string name, string type, string subType = null, string action = null, string originCode = null)
+    {
+        TraceActivityScope scope = TraceActivity.Start(owner, this, name, ActivityKind.Internal, originCode);
+        scope.SetLabel("type", type);
+        scope.SetLabel("subType", subType);
+        scope.SetLabel("action", action);
+        return new SpanInformation(scope);
+    }
+
+    /// <summary>
+    /// Ends a span started by <see cref="StartActivityLocked"/>; nothing happens without a span.
+    /// </summary>
+    public void EndActivitySpanLocked(GlobalState owner, SpanInformation span)
+    {
+        span?.Scope.Dispose();
+    }
+
+    /// <summary>
     /// Keeps the Elastic APM transaction of the call in the data of these options.
     /// </summary>
     public void SetElasticApmTransactionLocked(GlobalState owner, Elastic.Apm.Api.ITransaction transaction)

@@ -26,9 +26,17 @@ public class FunctionLicenseRequirementsBase : IFunctionLicenseRequirements
     }
 
     /// <summary>
-    /// The requirements in use; null until registered or initialized.
+    /// The requirements in use; this base when none have been registered.
     /// </summary>
-    public static IFunctionLicenseRequirements GetCurrent(GlobalState owner, ExecutionOptions executionOptions) => _current;
+    public static IFunctionLicenseRequirements GetCurrent(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        if (_current == null)
+        {
+            EnsureInitialized(owner, executionOptions);
+        }
+
+        return _current;
+    }
 
     /// <summary>
     /// Registers this base when no requirements have been registered yet.
@@ -46,5 +54,26 @@ public class FunctionLicenseRequirementsBase : IFunctionLicenseRequirements
     /// </summary>
     public virtual void ReinitializeRequirements(GlobalState owner, ExecutionOptions executionOptions)
     {
+    }
+
+    /// <summary>
+    /// The answer comes from the licence system in use: a function is licensed, changes included,
+    /// only while it holds a valid licence. Without one nothing is licensed.
+    /// </summary>
+    public virtual bool IsLicensed(GlobalState owner, ExecutionOptions executionOptions, Application currentApplication, string functionCode, out bool allowEdit)
+    {
+        bool isLicensed = LicenseUtility.GetIsLicenseValid(owner, executionOptions);
+
+        allowEdit = isLicensed;
+
+        return isLicensed;
+    }
+
+    /// <summary>
+    /// Whether the function is licensed to the application; see the overload with allowEdit.
+    /// </summary>
+    public bool IsLicensed(GlobalState owner, ExecutionOptions executionOptions, Application currentApplication, string functionCode)
+    {
+        return IsLicensed(owner, executionOptions, currentApplication, functionCode, out _);
     }
 }

@@ -20,4 +20,16 @@ public interface ITranslationsHelper
     /// known.
     /// </summary>
     string GetTranslationOfKeyBoot(GlobalState owner, ExecutionOptions executionOptions, string key);
+
+    /// <summary>
+    /// Gets the translation of a text with resource references such as "{res:key}"; the text
+    /// itself when there is none.
+    /// </summary>
+    string GetTranslation(GlobalState owner, ExecutionOptions executionOptions, string text);
+
+    /// <summary>
+    /// Gets the translation of a text with resource references into the language; the text itself
+    /// when there is none.
+    /// </summary>
+    string GetTranslation(GlobalState owner, ExecutionOptions executionOptions, string text, string languageCode);
 }
