@@ -273,6 +273,13 @@ public class ExecutionOptions
         Data[nameof(Elastic.Apm.Api.ITransaction)] = transaction;
     }
 
+    private static ExecutionOptions current;
+
+    /// <summary>
+    /// The execution options of the process, for code that is not handed options by its caller.
+    /// </summary>
+    public static ExecutionOptions Current => GetDefaultExecutionOptionsWithoutWaiting(GlobalState.ForProperty(nameof(Current)), ref current, nameof(Current));
+
     public static ExecutionOptions GetDefaultExecutionOptions(GlobalState owner)
     {
         return GetDefaultExecutionOptions(owner, null, null, false, null);
