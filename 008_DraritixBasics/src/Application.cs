@@ -132,6 +132,23 @@ public sealed class Application
         return AssemblyInfo.FromAssembly(owner, executionOptions, assembly)?.FileVersion ?? assembly?.GetName().Version?.ToString();
     }
 
+    /// <summary>
+    /// Version of the running application in four numbers, such as 24.0.1.0; parts the version
+    /// lacks are zero, and a version that cannot be read is 0.0.0.0.
+    /// </summary>
+    public static Version GetCurrentVersionFourNumbers(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        Assembly assembly = AssemblyInfo.GetApplicationAssembly(owner, executionOptions);
+
+        string version = AssemblyInfo.FromAssembly(owner, executionOptions, assembly)?.GetVersionFourDigits(owner, executionOptions);
+
+        Version parsed = Version.TryParse(version, out Version fromFileVersion) ? fromFileVersion : assembly?.GetName().Version;
+
+        return parsed == null
+            ? new Version(0, 0, 0, 0)
+            : new Version(parsed.Major, parsed.Minor, Math.Max(0, parsed.Build), Math.Max(0, parsed.Revision));
+    }
+
     public static string GetApplicationNameWithVersion(GlobalState owner, ExecutionOptions executionOptions, bool ignoreErrors = false, Assembly assembly = null)
     {
         return $"{GetApplicationName(owner, executionOptions, ignoreErrors, assembly)} {GetApplicationVersion(owner, executionOptions, ignoreErrors, assembly)}";

@@ -10,7 +10,7 @@ namespace Draritix.Basics;
 
 [Serializable]
 [DefaultProperty("Message")]
-public sealed class DraritixLicenceException
+public class DraritixLicenceException
     : ValidationException
 {
     #region Constructors

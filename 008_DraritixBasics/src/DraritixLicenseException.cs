@@ -5,11 +5,12 @@ using System.Runtime.Serialization;
 namespace Draritix.Basics
 {
 	/// <summary>
-	///     Raised when a Licensing issue is found.
+	///     Raised when a Licensing issue is found; the same as <see cref="DraritixLicenceException"/>,
+	///     so that handlers of that one handle it too.
 	/// </summary>
 	[Serializable]
 	[DefaultProperty(nameof(Message))]
-	public sealed class DraritixLicenseException : ValidationException
+	public sealed class DraritixLicenseException : DraritixLicenceException
 	{
 		/// <summary>
 		/// A licence failure with a message, a hint on how to resolve it, an optional inner
@@ -25,7 +26,7 @@ namespace Draritix.Basics
 			Exception innerException = null,
 			string naturalKey = null,
 			string partitionCode = null)
-			: base(owner, executionOptions, messageCode, errorMessage, hint, localStackTrace, naturalKey, innerException, partitionCode: partitionCode)
+			: base(owner, executionOptions, messageCode, errorMessage, hint, localStackTrace, innerException, naturalKey, partitionCode)
 		{
 		}
 

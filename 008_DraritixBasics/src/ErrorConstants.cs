@@ -33,6 +33,65 @@ public static class ErrorConstants
     }
 
     /// <summary>
+    /// One exception for the exceptions collected: null for none, an aggregate exception for more
+    /// than one, else the one exception, where an aggregate exception is replaced by what its
+    /// inner exceptions simplify to, carrying the data of the aggregate exception too.
+    /// </summary>
+    public static Exception SimplifyAggregateExceptions(GlobalState owner, ExecutionOptions executionOptions, IEnumerable<Exception> exceptions)
+    {
+        if (exceptions == null)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenerc001", "No exceptions provided.");
+        }
+
+        List<Exception> exceptionList = exceptions as List<Exception> ?? exceptions.ToList();
+
+        if (exceptionList.Count == 0)
+        {
+            return null;
+        }
+
+        if (exceptionList.Count > 1)
+        {
+            return new AggregateException(exceptionList);
+        }
+
+        Exception result = exceptionList[0];
+
+        if (result is AggregateException aggregateException)
+        {
+            result = SimplifyAggregateExceptions(owner, executionOptions, aggregateException.InnerExceptions) ?? aggregateException;
+
+            if (!ReferenceEquals(result, aggregateException))
+            {
+                foreach (System.Collections.DictionaryEntry entry in aggregateException.Data)
+                {
+                    result.Data.AddOrKeepUntyped(owner, executionOptions, entry.Key, entry.Value, false);
+                }
+            }
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// The one exception inside an aggregate exception of one, simplified the same way and
+    /// carrying the data of the aggregate exception too; an aggregate exception of more or none as
+    /// it is.
+    /// </summary>
+    public static Exception SimplifyAggregateException(GlobalState owner, ExecutionOptions executionOptions, AggregateException aggregateException)
+    {
+        if (aggregateException == null)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenerc002", "No exception provided.");
+        }
+
+        return aggregateException.InnerExceptions.Count == 1
+            ? SimplifyAggregateExceptions(owner, executionOptions, [aggregateException])
+            : aggregateException;
+    }
+
+    /// <summary>
     /// Whether a message code is raised when a run is stopped on request.
     /// </summary>
     public static bool IsCancellationMessageCode(string? messageCode)

@@ -120,6 +120,27 @@ public class ExecutionOptions
     public Guid? SqlExecutionId { get; set; }
 
     /// <summary>
+    /// Identifier of the UniversalSQL statement that the call is part of; null outside a statement.
+    /// </summary>
+    public Guid? SqlStatementId { get; set; }
+
+    /// <summary>
+    /// Roles the call acts in for row-level security; null while no roles are set.
+    /// </summary>
+    public RlsAclRoleEnumerable ActiveRoles { get; set; }
+
+    /// <summary>
+    /// Whether results may be served from and kept in the operational data store.
+    /// </summary>
+    public bool UseOperationalDataStore { get; set; }
+
+    /// <summary>
+    /// The debugger of the PSQL execution of the call; null when it is not debugged. Readers take
+    /// the kind they handle from it (the debug context, an I/O observer or recorder).
+    /// </summary>
+    public object PSqlDebugContext { get; set; }
+
+    /// <summary>
     /// Whether the discretion types of derived columns are determined from their sources.
     /// </summary>
     public bool DerivesDiscretionTypes { get; set; }
@@ -271,6 +292,15 @@ public class ExecutionOptions
     public void SetElasticApmTransactionLocked(GlobalState owner, Elastic.Apm.Api.ITransaction transaction)
     {
         Data[nameof(Elastic.Apm.Api.ITransaction)] = transaction;
+    }
+
+    /// <summary>
+    /// The Elastic APM transaction of the call kept by <see cref="SetElasticApmTransactionLocked"/>;
+    /// null when there is none.
+    /// </summary>
+    public Elastic.Apm.Api.ITransaction GetActivityTransactionUnlocked(GlobalState owner)
+    {
+        return Data.TryGetValue(nameof(Elastic.Apm.Api.ITransaction), out object transaction) ? transaction as Elastic.Apm.Api.ITransaction : null;
     }
 
     private static ExecutionOptions current;

@@ -730,4 +730,210 @@ public static class ExtensionMethods
     {
         return dictionary.TryGetValue(key, out TValue value) ? value : default;
     }
+
+    /// <summary>
+    /// A dictionary of the elements by their keys; a key present twice fails with an error naming
+    /// the key, see <see cref="AddSafe"/>.
+    /// </summary>
+    /// <param name="comparer">Comparer of the keys; null for the default one.</param>
+    public static Dictionary<TKey, TValue> ToDictionarySafe<TSource, TKey, TValue>(this IEnumerable<TSource> source, GlobalState owner, ExecutionOptions executionOptions, Func<TSource, TKey> keySelector, Func<TSource, TValue> valueSelector, IEqualityComparer<TKey> comparer = null)
+    {
+        Dictionary<TKey, TValue> result = source is ICollection<TSource> collection
+            ? new Dictionary<TKey, TValue>(collection.Count, comparer)
+            : new Dictionary<TKey, TValue>(comparer);
+
+        foreach (TSource element in source)
+        {
+            result.AddSafe(owner, executionOptions, keySelector(element), valueSelector(element));
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// The value as the only element of a sequence; null gives a sequence holding null.
+    /// </summary>
+    public static IEnumerable<T> Yield<T>(this T value)
+    {
+        yield return value;
+    }
+
+    /// <summary>
+    /// The texts that are neither null nor empty.
+    /// </summary>
+    public static IEnumerable<string> WhereNotNullOrEmpty(this IEnumerable<string> source)
+    {
+        return source.Where(text => !string.IsNullOrEmpty(text));
+    }
+
+    /// <summary>
+    /// Whether values of the type may be kept in the data of an exception and reported: primitive
+    /// types, enumerations, texts, delegates and types marked serializable.
+    /// </summary>
+    public static bool IsSerializable(this Type type)
+    {
+        return type != null
+               && (type.IsPrimitive
+                   || type.IsEnum
+                   || type == typeof(string)
+                   || (type.Attributes & System.Reflection.TypeAttributes.Serializable) != 0
+                   || typeof(Delegate).IsAssignableFrom(type));
+    }
+
+    /// <summary>
+    /// The text cleaned for a description or a trace: control characters other than tab, carriage
+    /// return and line feed are removed and the ends are trimmed. Null for null.
+    /// </summary>
+    /// <param name="maximumLength">Maximum length; a longer text is cut and ends in "...". Null for no maximum.</param>
+    /// <param name="singleLine">Whether line ends and tabs become spaces and runs of spaces one space.</param>
+    /// <param name="removeNon7Bit">Whether characters outside 7-bit ASCII are removed.</param>
+    public static string CleanString(this string text, GlobalState owner, ExecutionOptions executionOptions, int? maximumLength = null, bool singleLine = false, bool removeNon7Bit = false)
+    {
+        if (text == null)
+        {
+            return null;
+        }
+
+        StringBuilder result = new StringBuilder(text.Length);
+
+        foreach (char character in text)
+        {
+            char cleaned = singleLine && character is '\r' or '\n' or '\t' ? ' ' : character;
+
+            if ((char.IsControl(cleaned) && cleaned is not ('\r' or '\n' or '\t'))
+                || (removeNon7Bit && cleaned > '\u007F')
+                || (singleLine && cleaned == ' ' && result.Length > 0 && result[^1] == ' '))
+            {
+                continue;
+            }
+
+            result.Append(cleaned);
+        }
+
+        string cleanedText = result.ToString().Trim();
+
+        if (maximumLength.HasValue && cleanedText.Length > maximumLength.Value)
+        {
+            const string ellipsis = "...";
+
+            cleanedText = maximumLength.Value > ellipsis.Length
+                ? cleanedText.Substring(0, maximumLength.Value - ellipsis.Length) + ellipsis
+                : cleanedText.Substring(0, Math.Max(0, maximumLength.Value));
+        }
+
+        return cleanedText;
+    }
+
+    /// <summary>
+    /// The name with each part between <paramref name="spacer"/>s starting with a capital and the
+    /// spacers removed, such as "AccountId" for "account_id". The rest of each part stays as it is.
+    /// </summary>
+    public static string GetCamelCaseName(this string text, GlobalState owner, ExecutionOptions executionOptions, char spacer)
+    {
+        if (string.IsNullOrEmpty(text))
+        {
+            return text;
+        }
+
+        StringBuilder result = new StringBuilder(text.Length);
+
+        foreach (string part in text.Split(spacer, StringSplitOptions.RemoveEmptyEntries))
+        {
+            result.Append(char.ToUpperInvariant(part[0])).Append(part, 1, part.Length - 1);
+        }
+
+        return result.ToString();
+    }
+
+    /// <summary>
+    /// The alternatives most like the text, nearest first, as a list separated by ", " for a hint
+    /// on a misspelled name; null when none is alike. An alternative is alike when it holds the
+    /// text or the text holds it (three characters or more), or when the number of characters to
+    /// change it into the text lies between <paramref name="minAllowedKeepPeriod"/> and
+    /// <paramref name="maxAllowedKeepPeriod"/> and is at most <paramref name="maxAllowedKeepPercentage"/>
+    /// percent of the length of the text.
+    /// </summary>
+    /// <param name="maxLengthHints">Maximum length of the list; entries that do not fit are left out and "..." ends the list.</param>
+    /// <param name="maxEntriesHints">Maximum number of entries.</param>
+    /// <param name="ignoreCase">Whether case is ignored in the comparison.</param>
+    /// <param name="includeContaining">Whether alternatives holding the text, or held by it, are alike.</param>
+    /// <param name="onNoneAddSome">Whether the first alternatives in order are listed when none is alike.</param>
+    /// <param name="alternativesToHints">Text to show for an alternative, such as its qualified names; null to show the alternatives.</param>
+    public static string GetSimilarAlternatives(
+        this string text,
+        GlobalState owner,
+        ExecutionOptions executionOptions,
+        IEnumerable<string> alternatives,
+        int maxLengthHints = 128,
+        int maxEntriesHints = 8,
+        bool ignoreCase = true,
+        int minAllowedKeepPeriod = 0,
+        int maxAllowedKeepPeriod = 8,
+        int maxAllowedKeepPercentage = 75,
+        bool includeContaining = true,
+        bool onNoneAddSome = false,
+        IDictionary<string, string> alternativesToHints = null)
+    {
+        if (text == null || alternatives == null)
+        {
+            return null;
+        }
+
+        StringComparer comparer = ignoreCase ? StringComparer.OrdinalIgnoreCase : StringComparer.Ordinal;
+        StringComparison comparison = ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
+        string textCompared = ignoreCase ? text.ToUpperInvariant() : text;
+
+        List<string> candidates = alternatives.Where(alternative => !string.IsNullOrEmpty(alternative)).Distinct(comparer).ToList();
+
+        List<string> alike = candidates
+            .Select(alternative =>
+            {
+                bool containing = includeContaining
+                                  && Math.Min(text.Length, alternative.Length) >= 3
+                                  && (alternative.Contains(text, comparison) || text.Contains(alternative, comparison));
+
+                int distance = textCompared.Difference(owner, executionOptions, ignoreCase ? alternative.ToUpperInvariant() : alternative, true).LevenshteinDistance;
+
+                bool near = distance >= minAllowedKeepPeriod
+                            && distance <= maxAllowedKeepPeriod
+                            && distance * 100 <= maxAllowedKeepPercentage * Math.Max(1, text.Length);
+
+                return (Alternative: alternative, Distance: distance, IsAlike: containing || near);
+            })
+            .Where(candidate => candidate.IsAlike)
+            .OrderBy(candidate => candidate.Distance)
+            .ThenBy(candidate => candidate.Alternative, comparer)
+            .Select(candidate => candidate.Alternative)
+            .ToList();
+
+        if (alike.Count == 0 && onNoneAddSome)
+        {
+            alike = candidates.OrderBy(alternative => alternative, comparer).ToList();
+        }
+
+        StringBuilder result = new StringBuilder();
+        int listed = 0;
+
+        foreach (string alternative in alike)
+        {
+            string shown = alternativesToHints != null && alternativesToHints.TryGetValue(alternative, out string hint) && !string.IsNullOrEmpty(hint)
+                ? hint
+                : alternative;
+
+            if (listed >= maxEntriesHints || result.Length + (listed > 0 ? 2 : 0) + shown.Length > maxLengthHints)
+            {
+                if (listed > 0)
+                {
+                    result.Append(", ...");
+                }
+
+                break;
+            }
+
+            result.AppendSeparated(shown, ", ");
+            listed++;
+        }
+
+        return listed == 0 ? null : result.ToString();
+    }
 }

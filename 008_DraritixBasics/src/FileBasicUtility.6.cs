@@ -269,7 +269,7 @@ public static partial class FileBasicUtility
     /// <summary>
     /// Registers a file to be removed when the process exits.
     /// </summary>
-    private static void RegisterTemporaryFile(GlobalState owner, ExecutionOptions executionOptions, string path)
+    public static void RegisterTemporaryFile(GlobalState owner, ExecutionOptions executionOptions, string path)
     {
         if (Interlocked.Exchange(ref temporaryFilesCleanupRegistered, 1) == 0)
         {
@@ -304,7 +304,7 @@ public static partial class FileBasicUtility
     /// <summary>
     /// Sets the creation time (UTC) of a file.
     /// </summary>
-    private static void SetCreationTimeUtc(GlobalState owner, ExecutionOptions executionOptions, string path, DateTime creationTimeUtc)
+    public static void SetCreationTimeUtc(GlobalState owner, ExecutionOptions executionOptions, string path, DateTime creationTimeUtc)
     {
         try
         {
@@ -321,7 +321,7 @@ public static partial class FileBasicUtility
     /// <summary>
     /// Sets the last write time (UTC) of a file.
     /// </summary>
-    private static void SetLastWriteTimeUtc(GlobalState owner, ExecutionOptions executionOptions, string path, DateTime lastWriteTimeUtc)
+    public static void SetLastWriteTimeUtc(GlobalState owner, ExecutionOptions executionOptions, string path, DateTime lastWriteTimeUtc)
     {
         try
         {
@@ -661,6 +661,8 @@ public static partial class FileBasicUtility
     /// </summary>
     /// <param name="silentIfMissing">True to return no files for a missing directory instead of failing.</param>
     /// <param name="includeDirectories">True to include the matching directories too.</param>
+    /// <param name="omitAccessDenied">True to leave out what cannot be accessed instead of failing on it.</param>
+    /// <param name="omitOutOfTree">True to leave out what lies outside the directory through a link, such as a symbolic link or junction.</param>
     public static string[] GetDirectoryFiles(
         GlobalState owner,
         ExecutionOptions executionOptions,
@@ -668,13 +670,20 @@ public static partial class FileBasicUtility
         string searchPattern,
         SearchOption searchOption = SearchOption.TopDirectoryOnly,
         bool silentIfMissing = false,
-        bool includeDirectories = false)
+        bool includeDirectories = false,
+        bool omitAccessDenied = false,
+        bool omitOutOfTree = false)
     {
         try
         {
             if (silentIfMissing && !Directory.Exists(directory))
             {
                 return [];
+            }
+
+            if (omitAccessDenied || omitOutOfTree)
+            {
+                return ListDirectoryEntries(directory, searchPattern, searchOption, includeDirectories, true, omitAccessDenied, omitOutOfTree);
             }
 
             return includeDirectories
@@ -689,6 +698,177 @@ public static partial class FileBasicUtility
             throw;
         }
     }
+
+    /// <summary>
+    /// The directories in a directory matching a pattern.
+    /// </summary>
+    /// <param name="omitAccessDenied">True to leave out what cannot be accessed instead of failing on it.</param>
+    /// <param name="omitOutOfTree">True to leave out what lies outside the directory through a link, such as a symbolic link or junction.</param>
+    public static string[] GetDirectoryDirectories(
+        GlobalState owner,
+        ExecutionOptions executionOptions,
+        string directory,
+        string searchPattern,
+        SearchOption searchOption = SearchOption.TopDirectoryOnly,
+        bool omitAccessDenied = false,
+        bool omitOutOfTree = false)
+    {
+        try
+        {
+            return ListDirectoryEntries(directory, searchPattern, searchOption, true, false, omitAccessDenied, omitOutOfTree);
+        }
+        catch (Exception exception)
+        {
+            DecorateException(owner, executionOptions, exception, nameof(GetDirectoryDirectories));
+            exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-fileutility-list-directory", directory);
+            exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-fileutility-list-pattern", searchPattern);
+            throw;
+        }
+    }
+
+    /// <summary>
+    /// The directories and/or files in a directory matching a pattern, as Directory.GetFiles lists
+    /// them (hidden and system ones included).
+    /// </summary>
+    private static string[] ListDirectoryEntries(string directory, string searchPattern, SearchOption searchOption, bool directories, bool files, bool omitAccessDenied, bool omitOutOfTree)
+    {
+        EnumerationOptions options = new EnumerationOptions
+        {
+            RecurseSubdirectories = searchOption == SearchOption.AllDirectories,
+            IgnoreInaccessible    = omitAccessDenied,
+            AttributesToSkip      = 0,
+            MatchType             = MatchType.Win32
+        };
+
+        IEnumerable<string> entries = directories && files
+            ? Directory.EnumerateFileSystemEntries(directory, searchPattern, options)
+            : directories
+                ? Directory.EnumerateDirectories(directory, searchPattern, options)
+                : Directory.EnumerateFiles(directory, searchPattern, options);
+
+        if (omitOutOfTree)
+        {
+            string root = Path.TrimEndingDirectorySeparator(Path.GetFullPath(directory));
+
+            entries = entries.Where(entry => IsInTree(root, entry));
+        }
+
+        return entries.ToArray();
+    }
+
+    /// <summary>
+    /// Whether the entry, and each directory between it and the root, lies within the root after
+    /// following links.
+    /// </summary>
+    private static bool IsInTree(string root, string entry)
+    {
+        StringComparison comparison = OsPlatformUtility.IsWindows() ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
+
+        for (string? path = Path.GetFullPath(entry); path != null && path.Length > root.Length; path = Path.GetDirectoryName(path))
+        {
+            FileSystemInfo info = Directory.Exists(path) ? new DirectoryInfo(path) : new FileInfo(path);
+
+            if (info.LinkTarget != null)
+            {
+                string? target = info.ResolveLinkTarget(true)?.FullName;
+
+                if (target == null
+                    || !(string.Equals(target, root, comparison) || target.StartsWith(root + Path.DirectorySeparatorChar, comparison)))
+                {
+                    return false;
+                }
+            }
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// Whether a directory exists; a file URI is accepted.
+    /// </summary>
+    public static bool CheckDirectoryExists(GlobalState owner, ExecutionOptions executionOptions, string? directoryPath)
+    {
+        if (string.IsNullOrEmpty(directoryPath))
+        {
+            return false;
+        }
+
+        bool result = Directory.Exists(FileUriToLocalPath(owner, executionOptions, directoryPath));
+
+        DraritixTrace.WriteLine(owner, executionOptions, $"Directory '{directoryPath}' exists: {result}.", "itgenfby170", LoggingLevel.Debug);
+
+        return result;
+    }
+
+    /// <summary>
+    /// The path of a file that does not exist yet: <paramref name="fileName"/> with
+    /// <paramref name="extension"/> in <paramref name="directory"/>, followed by "-1", "-2" and so on
+    /// before the extension until the name is free. It only de facto makes the name unique.
+    /// </summary>
+    /// <param name="directory">Directory of the file; null for the directory of temporary files.</param>
+    /// <param name="extension">Extension of the file, with or without its dot; null for ".tmp", empty for none.</param>
+    /// <param name="fileName">Name of the file without extension; null for a new unique name.</param>
+    /// <param name="forceRequestedFileName">Whether the requested name is used even when such a file exists.</param>
+    public static string GetNonExistingFileName(GlobalState owner, ExecutionOptions executionOptions, string? directory, string? extension, string? fileName, bool forceRequestedFileName = false)
+    {
+        directory = string.IsNullOrEmpty(directory) ? Path.GetTempPath() : directory;
+        extension = extension == null ? ".tmp" : extension.Length == 0 || extension.StartsWith('.') ? extension : "." + extension;
+
+        if (string.IsNullOrEmpty(fileName))
+        {
+            return Path.Combine(directory, Guid.NewGuid().ToString("N") + extension);
+        }
+
+        string result = Path.Combine(directory, fileName + extension);
+
+        for (int suffix = 1; !forceRequestedFileName && (File.Exists(result) || Directory.Exists(result)); suffix++)
+        {
+            result = Path.Combine(directory, $"{fileName}-{suffix}{extension}");
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// The home directory of the user: environment variable HOME, else the profile directory
+    /// given by the operating system.
+    /// </summary>
+    public static string GetUserHomeDirectory(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        string? result = Environment.GetEnvironmentVariable(EnvironmentVariableNames.ENVIRONMENT_VARIABLE_HOME);
+
+        if (string.IsNullOrWhiteSpace(result))
+        {
+            result = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+        }
+
+        if (string.IsNullOrWhiteSpace(result))
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenfby171", "The home directory of the user could not be determined.", "Please set environment variable 'HOME'.");
+        }
+
+        return result.Trim();
+    }
+
+    /// <summary>
+    /// The pictures directory of the user; empty when the platform has none.
+    /// </summary>
+    public static string UserPicturesDirectory => Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
+
+    /// <summary>
+    /// The favorites directory of the user; empty when the platform has none.
+    /// </summary>
+    public static string UserFavoritesDirectory => Environment.GetFolderPath(Environment.SpecialFolder.Favorites);
+
+    /// <summary>
+    /// The desktop directory of the user; empty when the platform has none.
+    /// </summary>
+    public static string UserDesktopDirectory => Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+
+    /// <summary>
+    /// The documents directory of the user; empty when the platform has none.
+    /// </summary>
+    public static string UserDocumentsDirectory => Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 
     /// <summary>
     /// The profile directory of the user; environment variable DRARITIX_CONFIGURATION_USER_PROFILE_FOLDER

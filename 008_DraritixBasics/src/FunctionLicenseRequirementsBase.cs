@@ -50,6 +50,21 @@ public class FunctionLicenseRequirementsBase : IFunctionLicenseRequirements
     }
 
     /// <summary>
+    /// The codes of the known functions (<see cref="KnownFunctions"/>) that the requirements in
+    /// use license to the running application, whatever else is authorized; none without a valid
+    /// licence.
+    /// </summary>
+    public static IReadOnlyCollection<string> GetAbsoluteMimumAuthorizations(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        IFunctionLicenseRequirements requirements = GetCurrent(owner, executionOptions);
+        Application application = Application.GetMyApp(owner, executionOptions, true);
+
+        return KnownFunctions.GetAllFunctions(owner, executionOptions)
+            .Where(functionCode => requirements.IsLicensed(owner, executionOptions, application, functionCode))
+            .ToList();
+    }
+
+    /// <summary>
     /// The base holds no requirements, so there is nothing to reload; derived classes reload theirs.
     /// </summary>
     public virtual void ReinitializeRequirements(GlobalState owner, ExecutionOptions executionOptions)

@@ -44,6 +44,13 @@ public class HttpWebResponsePayload
     public WebHeaderCollection Headers { get; }
 
     /// <summary>
+    /// The headers of the answer by name, in any case.
+    /// </summary>
+    public IReadOnlyDictionary<string, string> ResponseHeaders => Headers.AllKeys
+        .Where(name => name != null)
+        .ToDictionary(name => name!, name => Headers[name], StringComparer.OrdinalIgnoreCase);
+
+    /// <summary>
     /// Body of the answer as text; null when it could not be read.
     /// </summary>
     public string? Payload { get; }

@@ -5,4 +5,9 @@ namespace Draritix.Basics;
 /// </summary>
 public interface ISystemHelper
 {
+    /// <summary>
+    /// The Office user signed in on the machine; null when there is none.
+    /// </summary>
+    /// <param name="providerManager">Manager of the data providers of the caller; null for none.</param>
+    OfficeUserInformation GetOfficeUser(GlobalState owner, ExecutionOptions executionOptions, IBasicProviderManager providerManager);
 }

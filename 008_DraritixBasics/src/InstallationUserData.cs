@@ -420,11 +420,18 @@ public class InstallationUserData
     /// <summary>
     /// Loads from disk.
     /// </summary>
+    /// <param name="fromCacheWhenAvailable">Whether data already in memory is kept instead of being read again.</param>
     public static void LoadAsCurrent(
         GlobalState owner,
         ExecutionOptions executionOptions,
-        bool defaultDraretro)
+        bool defaultDraretro = false,
+        bool fromCacheWhenAvailable = false)
     {
+        if (fromCacheWhenAvailable && current != null)
+        {
+            return;
+        }
+
         // An empty or null path, or a missing file, skips loading entirely and falls through to
         // GetCurrent. That path keeps an instance already in memory rather than resetting it.
         var filePath = BaseEnvironmentHelper.GetInstallerUserDataFileNamePath(owner, executionOptions);
@@ -492,12 +499,19 @@ public class InstallationUserData
     /// <summary>
     /// Gets the current in-memory data, creating if not available already.
     /// </summary>
+    /// <param name="fromCacheWhenAvailable">Whether data already in memory is returned; false to read it from disk again first.</param>
     /// <returns>Data.</returns>
     public static InstallationUserData GetCurrent(
         GlobalState owner,
         ExecutionOptions executionOptions,
-        bool defaultDraretro)
+        bool defaultDraretro = false,
+        bool fromCacheWhenAvailable = true)
     {
+        if (!fromCacheWhenAvailable)
+        {
+            LoadAsCurrent(owner, executionOptions, defaultDraretro);
+        }
+
         // This is double-checked locking. The unlocked test avoids taking the lock on every call,
         // and the second test inside the lock stops two threads that both saw null from each
         // creating an instance.

@@ -1564,7 +1564,7 @@ namespace Draritix.Basics
 
                 return false;
             }
-            catch (DraritixLicenseException) // never return true on license related errors
+            catch (DraritixLicenceException) // never return true on license related errors
             {
                 return false;
             }
@@ -1599,7 +1599,7 @@ namespace Draritix.Basics
 
                 return false;
             }
-            catch (DraritixLicenseException) // never return true on license related errors
+            catch (DraritixLicenceException) // never return true on license related errors
             {
                 return false;
             }
@@ -1634,7 +1634,7 @@ namespace Draritix.Basics
 
                 return false;
             }
-            catch (DraritixLicenseException) // never return true on license related errors
+            catch (DraritixLicenceException) // never return true on license related errors
             {
                 return false;
             }
@@ -1669,7 +1669,7 @@ namespace Draritix.Basics
 
                 return false;
             }
-            catch (DraritixLicenseException) // never return true on license related errors
+            catch (DraritixLicenceException) // never return true on license related errors
             {
                 return false;
             }

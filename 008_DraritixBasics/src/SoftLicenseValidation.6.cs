@@ -209,7 +209,7 @@ namespace Draritix.Basics
                 // the caller.
                 return UserInterfaceLanguageCodesSupported.Contains(userInterfaceLanguageCode);
             }
-            catch (DraritixLicenseException)
+            catch (DraritixLicenceException)
             {
                 // Failure safe.
                 return false;
@@ -281,7 +281,7 @@ namespace Draritix.Basics
                 // Any type without a matching present feature is denied.
                 return false;
             }
-            catch (DraritixLicenseException)
+            catch (DraritixLicenceException)
             {
                 // Failure safe.
                 return false;
@@ -322,7 +322,7 @@ namespace Draritix.Basics
                 // listed.
                 return true;
             }
-            catch (DraritixLicenseException)
+            catch (DraritixLicenceException)
             {
                 // Failure safe.
                 return false;

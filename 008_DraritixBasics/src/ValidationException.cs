@@ -116,6 +116,7 @@ namespace Draritix.Basics
             , string parameter4 = null
             , string parameter5 = null
             , string clientId = null
+            , bool iClearSessionCachePlease = false
            )
             : base(GetExceptionMessage(
                       messageCode 
@@ -298,6 +299,7 @@ namespace Draritix.Basics
             Parameter3       = parameter3;
             Parameter4       = parameter4;
             Parameter5       = parameter5;
+            ClearSessionCachePlease = iClearSessionCachePlease;
             NaturalKey       = naturalKey;
             IsRecoverable    = isRecoverable;
             InheritMessageCodeWhenPresent = inheritMessageCodeWhenPresent;
@@ -595,6 +597,12 @@ namespace Draritix.Basics
         public string Parameter4 {get; }
 
         public string Parameter5 {get; }
+
+        /// <summary>
+        /// Whether the raiser asks the session to clear its cache, as what the session holds no
+        /// longer matches the source, such as a settings file changed by another process.
+        /// </summary>
+        public bool ClearSessionCachePlease {get; }
 
         /// <summary>
         /// Original message code.
