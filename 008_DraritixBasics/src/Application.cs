@@ -67,6 +67,52 @@ public sealed class Application
     private string[] AssemblyNames { get; }
 
     /// <summary>
+    /// The application as the licence knows it, by which the licence decides whether it may run;
+    /// <see cref="KnownApplication.Draritix"/> for an application the licence does not name.
+    /// </summary>
+    public KnownApplication KnownApplication => Code switch
+    {
+        nameof(DraritixProducerControlForExcel) => KnownApplication.Excel,
+        nameof(DraritixProducerQueryTool) => KnownApplication.QueryTool,
+        nameof(DraritixProducerDataLoader) => KnownApplication.DataLoader,
+        nameof(DraritixProducerRuntime) => KnownApplication.ProductRuntime,
+        nameof(DraritixProducerCompositionForWord) => KnownApplication.Word,
+        nameof(DraritixProducerCompositionForPowerPoint) => KnownApplication.PowerPoint,
+        nameof(DraritixBridgeForPowerBi) => KnownApplication.DraritixBridgeStudioForPowerBi,
+        nameof(DraritixBridgeForDevelopers) => KnownApplication.DraritixBridgeStudioForDevelopers,
+        nameof(ObtaRelHubWindows) => KnownApplication.CoreLibrary,
+        nameof(ObtaRelHubCore) => KnownApplication.CoreServices,
+        nameof(DraritixBusinessServer) => KnownApplication.ProductSwaf,
+        nameof(DraritixBusinessForOutlook) => KnownApplication.Outlook,
+        nameof(DraritixBusinessDrive) => KnownApplication.ProductDrive,
+        nameof(DraritixBusinessApp) => KnownApplication.Business,
+        _ => KnownApplication.Draritix
+    };
+
+    /// <summary>
+    /// Whether the application serves others as a server or service, such as the Data Hub, the
+    /// Business Server or the UniversalSQL Server, and so keeps its resources longer.
+    /// </summary>
+    public bool IsServerProduct => Code is nameof(ObtaRelHubWindows)
+                                       or nameof(ObtaRelHubCore)
+                                       or nameof(DraritixBusinessServer)
+                                       or nameof(DraritixUniversalSqlServer)
+                                       or nameof(DraritixBridgeOnline)
+                                       or nameof(DraritixCloud);
+
+    /// <summary>
+    /// The application of a known application of the licence; <see cref="UnsetApplication"/> when
+    /// no application of the product family is that known application, <see cref="KnownApplication.Draritix"/>
+    /// included.
+    /// </summary>
+    public static Application GetInitializedApplication(KnownApplication knownApplication)
+    {
+        return knownApplication == KnownApplication.Draritix
+            ? UnsetApplication
+            : _all.FirstOrDefault(application => application.KnownApplication == knownApplication) ?? UnsetApplication;
+    }
+
+    /// <summary>
     /// The running application; <see cref="UnsetApplication"/> when it cannot be determined and
     /// errors are ignored.
     /// </summary>

@@ -33,6 +33,12 @@ public sealed class AssemblyInfo
     public string Location { get; private set; }
 
     /// <summary>
+    /// Whether the assembly was obfuscated when built, as its <see cref="AssemblyObfuscated"/>
+    /// attribute tells; false without the attribute.
+    /// </summary>
+    public bool Obfuscated { get; private set; }
+
+    /// <summary>
     /// File version, such as "10.0.14259.8995".
     /// </summary>
     public string FileVersion { get; private set; }
@@ -150,6 +156,43 @@ public sealed class AssemblyInfo
     public static string GetTopLevelLicensorName(GlobalState owner, ExecutionOptions executionOptions)
         => GetTopLevelAssemblyInformation(owner, executionOptions)?.LicensorName;
 
+    public static string GetTopLevelLicenseCode(GlobalState owner, ExecutionOptions executionOptions)
+        => GetTopLevelAssemblyInformation(owner, executionOptions)?.LicenseCode;
+
+    public static string GetTopLevelCopyrightComplete(GlobalState owner, ExecutionOptions executionOptions)
+        => GetTopLevelAssemblyInformation(owner, executionOptions)?.CopyrightComplete;
+
+    /// <summary>
+    /// Full path of the file of the assembly of the product that runs this code; the folder of the
+    /// application when the assembly has no file of its own, such as in a single-file application.
+    /// </summary>
+    public static string GetExecutingAssemblyLocation(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        string location = typeof(AssemblyInfo).Assembly.Location;
+
+        return string.IsNullOrEmpty(location) ? AppContext.BaseDirectory : location;
+    }
+
+    /// <summary>
+    /// Writes the information of an assembly to the trace; nothing happens for no assembly.
+    /// </summary>
+    public static void InfoToTrace(GlobalState owner, ExecutionOptions executionOptions, Assembly assembly)
+    {
+        AssemblyInfo info = FromAssembly(owner, executionOptions, assembly);
+
+        if (info == null)
+        {
+            return;
+        }
+
+        DraritixTrace.WriteLine(
+            owner,
+            executionOptions,
+            $"Assembly '{assembly.FullName}': product '{info.Product}', version {info.FileVersion} ({info.VersionLabel}), configuration '{info.Configuration}', build {info.BuildTag} of {info.BuildDateUtc:u}, obfuscated {info.Obfuscated}, location '{info.Location}'.",
+            "itgenasi001",
+            LoggingLevel.Debug);
+    }
+
     /// <summary>
     /// Name of the licensee of the top level assembly.
     /// </summary>
@@ -183,6 +226,7 @@ public sealed class AssemblyInfo
         ai.DescriptionShort = Get<AssemblyDescriptionShort, string>(assembly, a => a.DescriptionShort);
         ai.Configuration = Get<AssemblyConfigurationAttribute, string>(assembly, a => a.Configuration);
         ai.Location = assembly.IsDynamic ? null : assembly.Location;
+        ai.Obfuscated = Get<AssemblyObfuscated, bool>(assembly, a => a.Obfuscated);
 
         // A single-file or in-memory assembly has no location, and so no file version information.
         ai.FileVersion = Get<AssemblyFileVersionAttribute, string>(assembly, a => a.Version);

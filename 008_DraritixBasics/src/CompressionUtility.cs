@@ -19,13 +19,156 @@ public static class CompressionUtility
     private static readonly byte[] GzipMagic = [0x1F, 0x8B];
 
     /// <summary>
-    /// Compresses bytes into one Zstandard frame.
+    /// Compresses bytes with gzip; <paramref name="level"/> runs from 0 (none) to 9 (smallest).
     /// </summary>
-    public static byte[] CompressBytes(GlobalState owner, ExecutionOptions executionOptions, byte[] data, int level = DEFAULT_ZSTD_COMPRESSION_LEVEL)
+    public static byte[] CompressBytes(GlobalState owner, ExecutionOptions executionOptions, byte[] data, int level = 6)
     {
-        using Compressor compressor = new Compressor(level);
+        System.IO.Compression.CompressionLevel compressionLevel = level switch
+        {
+            <= 0 => System.IO.Compression.CompressionLevel.NoCompression,
+            <= 3 => System.IO.Compression.CompressionLevel.Fastest,
+            <= 7 => System.IO.Compression.CompressionLevel.Optimal,
+            _    => System.IO.Compression.CompressionLevel.SmallestSize
+        };
 
-        return compressor.Wrap(data ?? []).ToArray();
+        using MemoryStream compressed = new MemoryStream();
+
+        using (System.IO.Compression.GZipStream gzip = new System.IO.Compression.GZipStream(compressed, compressionLevel, leaveOpen: true))
+        {
+            gzip.Write(data ?? []);
+        }
+
+        return compressed.ToArray();
+    }
+
+    /// <summary>
+    /// Compresses bytes to keep them in a cache: one Zstandard frame at the default level, which
+    /// <see cref="DecompressBytes(GlobalState, ExecutionOptions, byte[], ref bool)"/> recognises.
+    /// </summary>
+    public static byte[] CompressBytesForCache(GlobalState owner, ExecutionOptions executionOptions, byte[] data)
+    {
+        return ZstdCompressBytes(owner, executionOptions, data, DEFAULT_ZSTD_COMPRESSION_LEVEL);
+    }
+
+    /// <summary>
+    /// Compresses bytes into one Zstandard frame at the level given.
+    /// </summary>
+    /// <param name="returnNullOnError">Whether a failure to compress returns null, so the caller keeps the bytes as they are, instead of raising an error.</param>
+    public static byte[] ZstdCompressBytes(GlobalState owner, ExecutionOptions executionOptions, byte[] data, int level = DEFAULT_ZSTD_COMPRESSION_LEVEL, bool returnNullOnError = false)
+    {
+        if (data == null)
+        {
+            return null;
+        }
+
+        try
+        {
+            using Compressor compressor = new Compressor(level);
+
+            return compressor.Wrap(data).ToArray();
+        }
+        catch (Exception exception) when (returnNullOnError && exception is ZstdException or ArgumentException)
+        {
+            DraritixTrace.WriteLine(owner, executionOptions, $"{data.Length:N0} bytes could not be compressed with Zstandard at level {level}: {exception.Message}", "itgencmu002", LoggingLevel.Warning);
+
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Decompresses bytes holding Zstandard frames; bytes that are not Zstandard raise a
+    /// <see cref="ZstdException"/>.
+    /// </summary>
+    public static byte[] ZstdDecompressBytes(GlobalState owner, ExecutionOptions executionOptions, byte[] data)
+    {
+        if (data == null)
+        {
+            return null;
+        }
+
+        using MemoryStream compressed = new MemoryStream(data);
+        using DecompressionStream decompression = new DecompressionStream(compressed);
+        using MemoryStream decompressed = new MemoryStream();
+
+        decompression.CopyTo(decompressed);
+
+        return decompressed.ToArray();
+    }
+
+    /// <summary>
+    /// Compresses bytes into the zlib format (RFC 1950).
+    /// </summary>
+    public static byte[] ZlibCompressBytes(GlobalState owner, ExecutionOptions executionOptions, byte[] data)
+    {
+        if (data == null)
+        {
+            return null;
+        }
+
+        using MemoryStream compressed = new MemoryStream();
+
+        using (ZLibStream compression = new ZLibStream(compressed, CompressionLevel.Optimal, leaveOpen: true))
+        {
+            compression.Write(data, 0, data.Length);
+        }
+
+        return compressed.ToArray();
+    }
+
+    /// <summary>
+    /// Decompresses bytes in the zlib format (RFC 1950); other bytes raise an
+    /// <see cref="InvalidDataException"/>.
+    /// </summary>
+    public static byte[] ZlibDecompressBytes(GlobalState owner, ExecutionOptions executionOptions, byte[] data)
+    {
+        if (data == null)
+        {
+            return null;
+        }
+
+        using MemoryStream compressed = new MemoryStream(data);
+        using ZLibStream decompression = new ZLibStream(compressed, CompressionMode.Decompress);
+        using MemoryStream decompressed = new MemoryStream();
+
+        decompression.CopyTo(decompressed);
+
+        return decompressed.ToArray();
+    }
+
+    /// <summary>
+    /// Decompresses bytes compressed with Zstandard or gzip, told by their first bytes; other
+    /// bytes are returned as they are. Null for null.
+    /// </summary>
+    public static byte[] DecompressBytes(GlobalState owner, ExecutionOptions executionOptions, byte[] data)
+    {
+        bool wasCompressed = false;
+
+        return DecompressBytes(owner, executionOptions, data, ref wasCompressed);
+    }
+
+    /// <summary>
+    /// Decompresses bytes compressed with Zstandard or gzip, told by their first bytes; other
+    /// bytes are returned as they are. Null for null.
+    /// </summary>
+    /// <param name="wasCompressed">Set to whether the bytes were compressed.</param>
+    public static byte[] DecompressBytes(GlobalState owner, ExecutionOptions executionOptions, byte[] data, ref bool wasCompressed)
+    {
+        wasCompressed = data != null && (StartsWith(data, ZstdMagic) || StartsWith(data, GzipMagic));
+
+        if (!wasCompressed)
+        {
+            return data;
+        }
+
+        using MemoryStream compressed = new MemoryStream(data);
+        using Stream decompression = StartsWith(data, ZstdMagic)
+            ? new DecompressionStream(compressed)
+            : new GZipStream(compressed, CompressionMode.Decompress);
+        using MemoryStream decompressed = new MemoryStream();
+
+        decompression.CopyTo(decompressed);
+
+        return decompressed.ToArray();
     }
 
     /// <summary>

@@ -35,6 +35,14 @@ public static class DataBasicUtility
     }
 
     /// <summary>
+    /// The value, with a database null (<see cref="DBNull"/>) as null.
+    /// </summary>
+    public static object? ConvertDBNullToNull(object? value)
+    {
+        return value is DBNull ? null : value;
+    }
+
+    /// <summary>
     /// A value as text in the invariant culture; null for null.
     /// </summary>
     public static string? ConvertToString(GlobalState owner, ExecutionOptions executionOptions, object? value)

@@ -36,6 +36,47 @@ public static class Encryption
     /// <summary>
     /// Returns the bytes as upper case hexadecimal digits, two a byte; null for no bytes.
     /// </summary>
+    /// <summary>
+    /// The MD5 checksum of bytes in hexadecimal; null for null.
+    /// </summary>
+    public static string DetermineChecksum(GlobalState owner, ExecutionOptions executionOptions, byte[] data)
+    {
+        return data == null ? null : Convert.ToHexString(MD5.HashData(data));
+    }
+
+    /// <summary>
+    /// The SHA-1 hash of bytes in hexadecimal; null for null.
+    /// </summary>
+    public static string DetermineSha1Hash(GlobalState owner, ExecutionOptions executionOptions, byte[] data)
+    {
+        return data == null ? null : Convert.ToHexString(SHA1.HashData(data));
+    }
+
+    /// <summary>
+    /// The SHA-384 hash of bytes in hexadecimal; null for null.
+    /// </summary>
+    public static string DetermineSha384Hash(GlobalState owner, ExecutionOptions executionOptions, byte[] data)
+    {
+        return data == null ? null : Convert.ToHexString(SHA384.HashData(data));
+    }
+
+    /// <summary>
+    /// The SHA-512 hash of bytes in hexadecimal; null for null.
+    /// </summary>
+    public static string DetermineSha512Hash(GlobalState owner, ExecutionOptions executionOptions, byte[] data)
+    {
+        return data == null ? null : Convert.ToHexString(SHA512.HashData(data));
+    }
+
+    /// <summary>
+    /// The bytes written in hexadecimal, two digits a byte, in upper or lower case; null for null.
+    /// A text of an odd length or with other characters raises a <see cref="FormatException"/>.
+    /// </summary>
+    public static byte[] HexToByteArray(GlobalState owner, ExecutionOptions executionOptions, string hex)
+    {
+        return hex == null ? null : Convert.FromHexString(hex);
+    }
+
     public static string ByteArrayToHex(GlobalState owner, ExecutionOptions executionOptions, byte[] data)
     {
         return data == null ? null : Convert.ToHexString(data);

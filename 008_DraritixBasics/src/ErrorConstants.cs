@@ -1,4 +1,6 @@
+using System.Diagnostics;
 using System.Runtime.ExceptionServices;
+using System.Text.RegularExpressions;
 
 namespace Draritix.Basics;
 
@@ -12,6 +14,130 @@ public static class ErrorConstants
     /// Message codes raised when a run is stopped on request. Basics raises none of its own.
     /// </summary>
     private static readonly HashSet<string> CancellationMessageCodes = new(StringComparer.OrdinalIgnoreCase);
+
+    /// <summary>
+    /// An error code of Oracle in a message, such as "ORA-00942".
+    /// </summary>
+    private static readonly Regex OracleMessageCodeRegex = new Regex(@"\bORA-[0-9]{5}\b", RegexOptions.CultureInvariant);
+
+    /// <summary>
+    /// First name of the user from the settings, for the details of an error report.
+    /// </summary>
+    public static string SettingsPersonFirstName { get; set; }
+
+    /// <summary>
+    /// Last name of the user from the settings, for the details of an error report.
+    /// </summary>
+    public static string SettingsPersonLastName { get; set; }
+
+    /// <summary>
+    /// Employer of the user from the settings, for the details of an error report.
+    /// </summary>
+    public static string SettingsPersonEmployer { get; set; }
+
+    /// <summary>
+    /// Work phone number of the user from the settings, for the details of an error report.
+    /// </summary>
+    public static string SettingsPersonPhoneWorkNumber { get; set; }
+
+    /// <summary>
+    /// Mobile phone number of the user from the settings, for the details of an error report.
+    /// </summary>
+    public static string SettingsPersonPhoneMobileNumber { get; set; }
+
+    /// <summary>
+    /// Skype name of the user from the settings, for the details of an error report.
+    /// </summary>
+    public static string SettingsPersonPhoneSkype { get; set; }
+
+    /// <summary>
+    /// E-mail address of the user from the settings, for the details of an error report.
+    /// </summary>
+    public static string SettingsPersonEmailAddress { get; set; }
+
+    /// <summary>
+    /// E-mail address of the user for support messages, from the settings.
+    /// </summary>
+    public static string SettingsPersonEmailAddressSupportMessages { get; set; }
+
+    /// <summary>
+    /// E-mail address of the user for news, from the settings.
+    /// </summary>
+    public static string SettingsPersonEmailAddressNews { get; set; }
+
+    /// <summary>
+    /// Gender of the user from the settings, for the details of an error report.
+    /// </summary>
+    public static string SettingsPersonGender { get; set; }
+
+    /// <summary>
+    /// Language last used by the user, from the settings.
+    /// </summary>
+    public static string SettingsLastLanguage { get; set; }
+
+    /// <summary>
+    /// Whether the exception tells that the work was cancelled: an operation or task cancelled,
+    /// an exception with the message code of a cancellation, or an aggregate of only such
+    /// exceptions, also when wrapped in other exceptions.
+    /// </summary>
+    public static bool IsCancellationException(GlobalState owner, ExecutionOptions executionOptions, Exception exception)
+    {
+        for (Exception current = exception; current != null; current = current.InnerException)
+        {
+            if (current is OperationCanceledException
+                || IsCancellationMessageCode(current.GetMessageCode(owner, executionOptions, null)))
+            {
+                return true;
+            }
+
+            if (current is AggregateException aggregateException)
+            {
+                return aggregateException.InnerExceptions.Count > 0
+                       && aggregateException.InnerExceptions.All(inner => IsCancellationException(owner, executionOptions, inner));
+            }
+        }
+
+        return false;
+    }
+
+    /// <summary>
+    /// The exception without the wrapping of an aggregate exception holding only one exception;
+    /// any other exception as it is.
+    /// </summary>
+    public static Exception SimplifyException(GlobalState owner, ExecutionOptions executionOptions, Exception exception)
+    {
+        return exception is AggregateException aggregateException
+            ? SimplifyAggregateException(owner, executionOptions, aggregateException)
+            : exception;
+    }
+
+    /// <summary>
+    /// The stack trace of the caller of this method.
+    /// </summary>
+    /// <param name="needFileInfo">Whether file names and line numbers are included, when known.</param>
+    public static string GetEnvironmentStackTrace(bool needFileInfo = false)
+    {
+        return new StackTrace(1, needFileInfo).ToString();
+    }
+
+    /// <summary>
+    /// The first error code of Oracle, such as "ORA-00942", in the message of the exception or of
+    /// the exceptions inside it; null when there is none.
+    /// </summary>
+    public static string GetOracleMessageCode(Exception exception)
+    {
+        for (Exception current = exception; current != null; current = current.InnerException)
+        {
+            Match match = OracleMessageCodeRegex.Match(current.Message ?? string.Empty);
+
+            if (match.Success)
+            {
+                return match.Value;
+            }
+        }
+
+        return null;
+    }
 
     /// <summary>
     /// Throws the exceptions collected: a single one as it is, with its original stack trace, more

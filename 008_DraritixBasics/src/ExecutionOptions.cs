@@ -146,6 +146,12 @@ public class ExecutionOptions
     public bool DerivesDiscretionTypes { get; set; }
 
     /// <summary>
+    /// Whether an aggregate that the data container declines must fail instead of being computed
+    /// from all rows.
+    /// </summary>
+    public bool RefuseAggregatePushdownFallback { get; set; }
+
+    /// <summary>
     /// The session input and output of these options is internal use only.
     /// </summary>
     public bool SessionIOIsInternalOnly { get; set; }
@@ -165,6 +171,26 @@ public class ExecutionOptions
     public string DiskCachePrefix { get; set; }
 
     /// <summary>
+    /// Folder of the disk cache of public data, shared by all users; null for the default.
+    /// </summary>
+    public string PublicDiskCacheRootDirectory { get; set; }
+
+    /// <summary>
+    /// Folder of the disk cache of data kept permanently; null for the default.
+    /// </summary>
+    public string PermanentDataCacheRootDirectory { get; set; }
+
+    /// <summary>
+    /// Folder of the disk cache of data loaded incrementally; null for the default.
+    /// </summary>
+    public string IncDataCacheRootDirectory { get; set; }
+
+    /// <summary>
+    /// Folder of the disk cache of the data of the user; null for the default.
+    /// </summary>
+    public string UserDiskCacheRootDirectory { get; set; }
+
+    /// <summary>
     /// The current trace span of the call.
     /// </summary>
     public Activity TraceSpan { get; set; }
@@ -182,6 +208,41 @@ public class ExecutionOptions
     public void SetData(GlobalState owner, ExecutionOptions executionOptions, string key, object value)
     {
         Data[key] = value;
+    }
+
+    /// <summary>
+    /// Adds the identification of the call to the data of an exception, as a validation exception
+    /// does when raised: the request, the trace, the session and the inbound correlation
+    /// identifiers. Values the exception holds already are kept.
+    /// </summary>
+    public void DecorateException(GlobalState owner, ExecutionOptions executionOptions, Exception exception)
+    {
+        if (exception == null)
+        {
+            return;
+        }
+
+        if (!string.IsNullOrEmpty(RequestId))
+        {
+            exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-request-id", RequestId, false);
+        }
+
+        string traceId = TraceActivity.GetTraceId();
+
+        if (traceId != null)
+        {
+            exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-trace-id", traceId, false);
+        }
+
+        if (!string.IsNullOrEmpty(owner?.SessionId))
+        {
+            exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-session-id", owner.SessionId, false);
+        }
+
+        if (!string.IsNullOrEmpty(InboundCorrelationIds))
+        {
+            exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-inbound-correlation-ids", InboundCorrelationIds, false);
+        }
     }
 
     /// <summary>

@@ -199,6 +199,61 @@ public static class ExtensionMethods
         return text.Substring(startIndex, Math.Min(length, text.Length - startIndex));
     }
 
+    /// <summary>
+    /// The text with each line end (CR LF, LF or CR) replaced by <paramref name="replacement"/>;
+    /// null stays null.
+    /// </summary>
+    public static string ReplaceLineEndings2(this string text, string replacement)
+    {
+        return StringifyFormat.ReplaceLineEndings(text, replacement);
+    }
+
+    /// <summary>
+    /// Number of times the character occurs in the text; 0 for null.
+    /// </summary>
+    public static int CountCharOccurrences(this string text, char character)
+    {
+        if (text == null)
+        {
+            return 0;
+        }
+
+        int count = 0;
+
+        foreach (char current in text)
+        {
+            if (current == character)
+            {
+                count++;
+            }
+        }
+
+        return count;
+    }
+
+    /// <summary>
+    /// The translation of a key of the translations into the language of the user, filled with
+    /// <paramref name="args"/> when given, as <see cref="FormatSafe"/> does.
+    /// </summary>
+    public static string Translate(this string key, GlobalState owner, ExecutionOptions executionOptions, params object[] args)
+    {
+        string translation = Helpers.Translations.GetTranslationOfKey(owner, executionOptions, key);
+
+        return args == null || args.Length == 0 ? translation : translation.FormatSafe(args);
+    }
+
+    /// <summary>
+    /// The moment cut down to a whole multiple of <paramref name="interval"/>, such as a whole
+    /// second for an interval of one second; the kind stays. An interval of zero or less leaves
+    /// the moment as it is.
+    /// </summary>
+    public static DateTime Truncate(this DateTime value, TimeSpan interval)
+    {
+        return interval <= TimeSpan.Zero
+            ? value
+            : new DateTime(value.Ticks - value.Ticks % interval.Ticks, value.Kind);
+    }
+
     #endregion
 
     #region String builders
@@ -313,6 +368,33 @@ public static class ExtensionMethods
         {
             throw new DraritixSystemException(owner, executionOptions, messageCode ?? "itgenexm002", $"An element with the key '{key}' already exists in the dictionary.", kindRequest, null, Convert.ToString(key, CultureInfo.InvariantCulture));
         }
+    }
+
+    /// <summary>
+    /// Adds the value under the key of a dictionary without types; a key present already fails
+    /// with an error naming the key.
+    /// </summary>
+    /// <param name="messageCode">Message code of the error; a general one when null.</param>
+    public static void AddSafeUntyped(this IDictionary dictionary, GlobalState owner, ExecutionOptions executionOptions, object key, object value, string messageCode = null)
+    {
+        if (dictionary.Contains(key))
+        {
+            throw new DraritixSystemException(owner, executionOptions, messageCode ?? "itgenexm003", $"An element with the key '{key}' already exists in the dictionary.", null, null, Convert.ToString(key, CultureInfo.InvariantCulture));
+        }
+
+        dictionary.Add(key, value);
+    }
+
+    /// <summary>
+    /// The elements one after the other, each written with <paramref name="format"/> holding the
+    /// key as {0} and the value as {1}, such as "{0}='{1}'", and separated by
+    /// <paramref name="separator"/>.
+    /// </summary>
+    public static string ToFormattedList<TKey, TValue>(this IEnumerable<KeyValuePair<TKey, TValue>> elements, string format, string separator = ", ")
+    {
+        return elements == null
+            ? null
+            : string.Join(separator, elements.Select(element => StringifyFormat.FormatSafe(format, element.Key, element.Value)));
     }
 
     #endregion
@@ -491,6 +573,186 @@ public static class ExtensionMethods
         }
 
         return result.ToString();
+    }
+
+    /// <summary>
+    /// Key in the data of an exception of its unique identifier, for exceptions that do not have
+    /// one of their own.
+    /// </summary>
+    private const string EXCEPTION_UID_DATA_KEY = "draritix-exception-uid";
+
+    /// <summary>
+    /// The unique identifier of the exception: the one of a validation exception, else one made
+    /// the first time and kept in the data of the exception, so that it stays the same.
+    /// </summary>
+    public static Guid GetUid(this Exception exception)
+    {
+        if (exception is ValidationException validationException)
+        {
+            return validationException.Uid;
+        }
+
+        if (exception.Data[EXCEPTION_UID_DATA_KEY] is Guid uid)
+        {
+            return uid;
+        }
+
+        uid = Guid.NewGuid();
+        exception.Data[EXCEPTION_UID_DATA_KEY] = uid;
+
+        return uid;
+    }
+
+    /// <summary>
+    /// The values under the key in the data of the exception and of the exceptions inside it, as
+    /// text, outer first, each value once, one a line; null when none has a value.
+    /// </summary>
+    /// <param name="decodeBase64">Whether the values are stored as the Base64 of their UTF-8 bytes, see <see cref="AddOrKeepUntyped"/>, and are decoded.</param>
+    public static string GetAllExceptionData(this Exception exception, string key, bool decodeBase64 = false)
+    {
+        List<string> values = new List<string>();
+
+        foreach (Exception current in GetExceptionChain(exception))
+        {
+            string value = Convert.ToString(current.Data[key], CultureInfo.InvariantCulture);
+
+            if (!string.IsNullOrEmpty(value) && decodeBase64)
+            {
+                value = Encoding.UTF8.GetString(Convert.FromBase64String(value));
+            }
+
+            if (!string.IsNullOrEmpty(value) && !values.Contains(value))
+            {
+                values.Add(value);
+            }
+        }
+
+        return values.Count == 0 ? null : string.Join(Environment.NewLine, values);
+    }
+
+    /// <summary>
+    /// The data of the exception, and of the exceptions inside it, by key as text; for a key found
+    /// more than once the value nearest to the outer exception is kept.
+    /// </summary>
+    /// <param name="includeInherited">Whether the data of the exceptions inside the exception is included.</param>
+    public static Dictionary<string, object> GetAllDataAsDictionary(this Exception exception, GlobalState owner, ExecutionOptions executionOptions, bool includeInherited = true)
+    {
+        Dictionary<string, object> result = new Dictionary<string, object>(StringComparer.Ordinal);
+
+        foreach (Exception current in GetExceptionChain(exception).Take(includeInherited ? int.MaxValue : 1))
+        {
+            foreach (DictionaryEntry entry in current.Data)
+            {
+                result.TryAdd(Convert.ToString(entry.Key, CultureInfo.InvariantCulture), entry.Value);
+            }
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// The stack traces of the exception and of the exceptions inside it, each headed by the type
+    /// of its exception.
+    /// </summary>
+    /// <param name="includeMessages">Whether the message of each exception precedes its stack trace.</param>
+    /// <param name="includeInnerExceptions">Whether the exceptions inside the exception are included.</param>
+    /// <param name="localizeStackTraceMessages">Whether the stack traces keep the words of the current language; else they are in English.</param>
+    public static string GetAllStackTraces(this Exception exception, GlobalState owner, ExecutionOptions executionOptions, bool includeMessages = false, bool includeInnerExceptions = true, bool localizeStackTraceMessages = true)
+    {
+        if (includeMessages)
+        {
+            return exception.GetAllMessages(owner, executionOptions, includeStackTrace: true, includeInnerExceptions: includeInnerExceptions, localizeStackTraceMessages: localizeStackTraceMessages);
+        }
+
+        StringBuilder result = new StringBuilder();
+        CultureInfo culture = CultureInfo.CurrentUICulture;
+
+        try
+        {
+            if (!localizeStackTraceMessages)
+            {
+                CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
+            }
+
+            foreach (Exception current in GetExceptionChain(exception).Take(includeInnerExceptions ? int.MaxValue : 1))
+            {
+                result.AppendSeparated(current.GetType().GetReadableName() + ":", Environment.NewLine);
+                result.Append(Environment.NewLine).Append(current.StackTrace);
+            }
+        }
+        finally
+        {
+            CultureInfo.CurrentUICulture = culture;
+        }
+
+        return result.ToString();
+    }
+
+    /// <summary>
+    /// The HTTP status of the answer that the exception, or an exception inside it, reports; null
+    /// when none reports one.
+    /// </summary>
+    public static int? GetHttpStatusCode(this Exception exception, GlobalState owner, ExecutionOptions executionOptions)
+    {
+        foreach (Exception current in GetExceptionChain(exception))
+        {
+            HttpStatusCode? statusCode = current switch
+            {
+                DraritixHttpException draritixHttpException => draritixHttpException.StatusCode,
+                System.Net.Http.HttpRequestException httpRequestException => httpRequestException.StatusCode,
+                WebException { Response: HttpWebResponse response } => response.StatusCode,
+                _ => null
+            };
+
+            if (statusCode.HasValue)
+            {
+                return (int)statusCode.Value;
+            }
+        }
+
+        return null;
+    }
+
+    /// <summary>
+    /// The exception and the exceptions inside it, the ones of an aggregate exception included,
+    /// outer first; each once.
+    /// </summary>
+    private static List<Exception> GetExceptionChain(Exception exception)
+    {
+        List<Exception> result = new List<Exception>();
+        HashSet<Exception> seen = new HashSet<Exception>(ReferenceEqualityComparer.Instance);
+        Queue<Exception> todo = new Queue<Exception>();
+
+        if (exception != null)
+        {
+            todo.Enqueue(exception);
+        }
+
+        while (todo.Count != 0)
+        {
+            Exception current = todo.Dequeue();
+
+            if (!seen.Add(current))
+            {
+                continue;
+            }
+
+            result.Add(current);
+
+            if (current is AggregateException aggregateException)
+            {
+                foreach (Exception inner in aggregateException.InnerExceptions)
+                {
+                    todo.Enqueue(inner);
+                }
+            }
+            else if (current.InnerException != null)
+            {
+                todo.Enqueue(current.InnerException);
+            }
+        }
+
+        return result;
     }
 
     #endregion
@@ -748,6 +1010,15 @@ public static class ExtensionMethods
         }
 
         return result;
+    }
+
+    /// <summary>
+    /// The value, or an <see cref="ArgumentNullException"/> naming <paramref name="name"/> when it
+    /// is null, such as a method looked up by reflection that is not found.
+    /// </summary>
+    public static T AssertNonNullArgument<T>(this T value, string name) where T : class
+    {
+        return value ?? throw new ArgumentNullException(name);
     }
 
     /// <summary>

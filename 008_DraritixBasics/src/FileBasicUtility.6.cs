@@ -16,6 +16,18 @@ public static partial class FileBasicUtility
     public const int PORTABLE_FILE_NAME_MAX_LENGTH_UTF8_BYTES = 255;
 
     /// <summary>
+    /// The search pattern followed by the same pattern for the compressed forms of the files that
+    /// are decompressed when read (Zstandard and gzip), separated by commas, such as
+    /// "*.txt,*.txt.zst,*.txt.gz".
+    /// </summary>
+    public static string GetSearchPatternWithCompressedVariants(string searchPattern)
+    {
+        return string.IsNullOrEmpty(searchPattern)
+            ? searchPattern
+            : $"{searchPattern},{searchPattern}.zst,{searchPattern}.gz";
+    }
+
+    /// <summary>
     /// Maximum number of bytes that fit in one byte array.
     /// </summary>
     public static readonly long MaximumByteArrayLength = Array.MaxLength;

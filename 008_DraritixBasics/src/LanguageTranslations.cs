@@ -69,6 +69,24 @@ public sealed class LanguageTranslations
     public int TranslationsTextStart { get; private set; }
 
     /// <summary>
+    /// The JSON with the translations, as read; null when the translations were not read from a text.
+    /// </summary>
+    public string TranslationsText => TranslationsTextSource?.Substring(TranslationsTextStart);
+
+    /// <summary>
+    /// Empties the translations, the glossaries and the text they were read from, so that none is
+    /// found any longer.
+    /// </summary>
+    public void Clear()
+    {
+        Translations?.Clear();
+        Glossaries?.Clear();
+        GlossaryTerms?.Clear();
+        AllTranslationsCount = 0;
+        SetTranslationsTextSource(null, 0);
+    }
+
+    /// <summary>
     /// Keeps the text the translations were read from and where their JSON starts in it.
     /// </summary>
     public void SetTranslationsTextSource(string text, int start)

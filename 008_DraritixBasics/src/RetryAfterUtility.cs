@@ -66,6 +66,52 @@ public static class RetryAfterUtility
     /// Milliseconds asked for by a Retry-After value: a number of seconds or an HTTP date. Null when
     /// absent or not understood; 0 for a date in the past.
     /// </summary>
+    /// <summary>
+    /// Key in the data of an exception of the seconds to wait before trying again.
+    /// </summary>
+    private const string RETRY_AFTER_SECONDS_DATA_KEY = "draritix-exception-retry-after-sec";
+
+    /// <summary>
+    /// Records in the exception the seconds to wait before the failed work may be tried again,
+    /// replacing a number recorded before.
+    /// </summary>
+    public static void SetRetryAfterSeconds(GlobalState owner, ExecutionOptions executionOptions, Exception exception, int retryAfterSeconds)
+    {
+        if (exception != null)
+        {
+            exception.Data[RETRY_AFTER_SECONDS_DATA_KEY] = retryAfterSeconds;
+        }
+    }
+
+    /// <summary>
+    /// The seconds to wait before trying again as recorded in the exception by
+    /// <see cref="SetRetryAfterSeconds"/>; false when none is recorded.
+    /// </summary>
+    public static bool TryGetRetryAfterSeconds(GlobalState owner, ExecutionOptions executionOptions, Exception exception, out int retryAfterSeconds)
+    {
+        if (exception?.Data[RETRY_AFTER_SECONDS_DATA_KEY] is int recorded)
+        {
+            retryAfterSeconds = recorded;
+            return true;
+        }
+
+        retryAfterSeconds = 0;
+        return false;
+    }
+
+    /// <summary>
+    /// The seconds to wait before trying again as the Retry-After header of an answer tells, in
+    /// seconds or as a moment, rounded up; false when the answer has no such header.
+    /// </summary>
+    public static bool TryGetRetryAfterSeconds(GlobalState owner, ExecutionOptions executionOptions, HttpWebResponsePayload? responsePayload, out int retryAfterSeconds)
+    {
+        long? retryAfterMs = GetRetryAfterMilliseconds(responsePayload?.GetResponseHeader("Retry-After"), DateTime.UtcNow);
+
+        retryAfterSeconds = retryAfterMs.HasValue ? (int)Math.Min(int.MaxValue, (retryAfterMs.Value + 999) / 1000) : 0;
+
+        return retryAfterMs.HasValue;
+    }
+
     internal static long? GetRetryAfterMilliseconds(string? retryAfter, DateTime nowUtc)
     {
         if (string.IsNullOrWhiteSpace(retryAfter))

@@ -82,6 +82,46 @@ public static class SecurityUtility
     }
 
     /// <summary>
+    /// Whether a statement, such as SQL, holds a word presumed to stand for a secret, such as
+    /// "password" in "ALTER USER x PASSWORD 'y'". The names of bind variables, such as ":password"
+    /// or "@password", do not count, as they hold no secret themselves.
+    /// </summary>
+    public static bool ContainsConfidentialKeywordsOutsideBindVariableNames(GlobalState owner, ExecutionOptions executionOptions, string text)
+    {
+        if (string.IsNullOrEmpty(text))
+        {
+            return false;
+        }
+
+        int position = 0;
+
+        while (position < text.Length)
+        {
+            if (!char.IsLetter(text[position]) && text[position] != '_')
+            {
+                position++;
+                continue;
+            }
+
+            int start = position;
+
+            while (position < text.Length && (char.IsLetterOrDigit(text[position]) || text[position] is '_' or '$' or '#'))
+            {
+                position++;
+            }
+
+            bool isBindVariableName = start > 0 && text[start - 1] is ':' or '@';
+
+            if (!isBindVariableName && IsSecretColumnName(owner, executionOptions, text.Substring(start, position - start)))
+            {
+                return true;
+            }
+        }
+
+        return false;
+    }
+
+    /// <summary>
     /// Whether a setting name, such as "Basics:Cloud:ClientSecret", "ConnectionStrings:Main" or
     /// "DRARITIX_LIC_KEY", is presumed to hold a secret. The words of every part of the name count.
     /// </summary>

@@ -29,6 +29,9 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
     private long releaseCounter;
     private long timeoutCounter;
     private long waitDurationCount;
+    private long activeCount;
+    private long activeSum;
+    private long activeSumSquared;
     private double waitDurationMillisecondsTotal;
     private double waitDurationMillisecondsSumSquared;
 
@@ -46,7 +49,11 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
         string? callSafeName = null,
         string? userName = null,
         string? tableName = null,
-        string? sqlStatement = null)
+        string? sqlStatement = null,
+        string? providerName = null,
+        string? dataContainerId = null,
+        string? dataContainerAlias = null,
+        string? partitionCode = null)
     {
         semaphore = new SemaphoreSlim(initialCount, maxCount);
         this.maxCount = maxCount;
@@ -54,18 +61,38 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
         SemaphoreStyle = semaphoreStyle;
         Context = context;
         CategoryCode = categoryCode;
+        InitialCount = initialCount;
         CurrentRendererKey = currentRendererKey;
         InputPipeKey = inputPipeKey;
         CallSafeName = callSafeName;
         UserName = userName;
+        ProviderName = providerName;
+        DataContainerId = dataContainerId;
+        PartitionCode = partitionCode;
         TableName = tableName;
         SqlStatement = sqlStatement;
         SqlExecutionStepId = sqlExecutionStep?.Id;
 
         DateRegisteredUtc = DateTime.UtcNow;
+        DateLastOperationUtc = DateRegisteredUtc;
+        LastOperationCategoryCode = categoryCode;
         RequestId = executionOptions?.RequestId;
         PoolIdentityId = executionOptions?.PoolIdentityId;
         SessionId = owner?.SessionId;
+        TraceId = TraceActivity.GetTraceId();
+
+        // A non-empty alias of the data container wins over the alias of the calling provider.
+        CallingProviderAlias = !string.IsNullOrEmpty(dataContainerAlias) ? dataContainerAlias : executionOptions?.CallingProviderAlias;
+        BillingId = executionOptions?.BillingId;
+        GuiAction = executionOptions?.GuiAction;
+        GuiOsUser = executionOptions?.GuiOsUser;
+        GuiExternalIpV6Address = executionOptions?.GuiExternalIpV6Address;
+        GuiExternalIpV6Port = executionOptions?.GuiExternalIpV6Port;
+        GuiUser = executionOptions?.GuiUser;
+        GuiModuleName = executionOptions?.GuiModuleName;
+        GuiModuleVersion = executionOptions?.GuiModuleVersion;
+        GuiMachine = DeviceInfoUtility.MachineNameFull;
+        ProcessId = BaseSystemHelper.GetCurrentProcessId(owner, executionOptions);
 
         SystemSemaphores[Uid] = this;
     }
@@ -74,23 +101,96 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
     public string SemaphoreStyle { get; }
     public string Context { get; }
     public string CategoryCode { get; }
+    public int InitialCount { get; }
+    public int MaxCount => maxCount;
+
+    /// <summary>
+    /// Number of threads inside the semaphore.
+    /// </summary>
+    public int UsedCount => maxCount - semaphore.CurrentCount;
     public string? CurrentRendererKey { get; }
     public string? InputPipeKey { get; }
     public string? CallSafeName { get; }
     public string? UserName { get; }
+    public string? ProviderName { get; }
+    public string? DataContainerId { get; }
+    public string? PartitionCode { get; }
     public string? TableName { get; }
     public string? SqlStatement { get; }
     public long? SqlExecutionStepId { get; }
     public string? RequestId { get; }
     public string? PoolIdentityId { get; }
     public string? SessionId { get; }
+    public string? TraceId { get; }
+    public string? CallingProviderAlias { get; }
+    public string? BillingId { get; }
+    public string? GuiAction { get; }
+    public string? GuiOsUser { get; }
+    public IPAddress? GuiExternalIpV6Address { get; }
+    public ushort? GuiExternalIpV6Port { get; }
+    public string? GuiUser { get; }
+    public string? GuiModuleName { get; }
+    public string? GuiModuleVersion { get; }
+    public string? GuiMachine { get; }
+    public uint? ProcessId { get; }
     public DateTime DateRegisteredUtc { get; }
+    public DateTime DateLastOperationUtc { get; private set; }
+    public string? LastOperationCategoryCode { get; private set; }
+    public DateTime? DateFirstAcquisitionUtc { get; private set; }
     public DateTime? DateLastAcquisitionUtc { get; private set; }
+    public string? LastAcquisitionCategoryCode { get; private set; }
+    public DateTime? DateFirstReleaseUtc { get; private set; }
     public DateTime? DateLastReleaseUtc { get; private set; }
+    public string? LastReleaseCategoryCode { get; private set; }
+
+    /// <summary>
+    /// Last moment that the semaphore became wholly free by a release.
+    /// </summary>
+    public DateTime? DateLastFullReleaseUtc { get; private set; }
+    public string? LastFullReleaseCategoryCode { get; private set; }
+    public DateTime? DateFirstTimeoutUtc { get; private set; }
     public DateTime? DateLastTimeoutUtc { get; private set; }
+    public string? LastTimeoutCategoryCode { get; private set; }
+
+    /// <summary>
+    /// Timeout in milliseconds of the wait going on; null while none waits with a timeout.
+    /// </summary>
+    public double? LastWaitTimeoutMs { get; private set; }
     public string RequestIdLastAcquisition { get; private set; }
-    public string? RequestIdLastTimeout { get; private set; }
+    public string? PoolIdentityIdLastAcquisition { get; private set; }
     public IPAddress? GuiExternalIpV6AddressLastAcquisition { get; private set; }
+    public ushort? GuiExternalIpV6PortLastAcquisition { get; private set; }
+    public string? BillingIdLastAcquisition { get; private set; }
+    public string? RequestIdLastTimeout { get; private set; }
+    public string? PoolIdentityIdLastTimeout { get; private set; }
+    public IPAddress? GuiExternalIpV6AddressLastTimeout { get; private set; }
+    public ushort? GuiExternalIpV6PortLastTimeout { get; private set; }
+    public string? BillingIdLastTimeout { get; private set; }
+
+    /// <summary>
+    /// Average number of threads inside or waiting for the semaphore at the start of a wait.
+    /// </summary>
+    public decimal ActiveAverage => activeCount == 0 ? decimal.Zero : (decimal)activeSum / activeCount;
+
+    /// <summary>
+    /// Standard deviation of the number of threads inside or waiting for the semaphore at the
+    /// start of a wait.
+    /// </summary>
+    public decimal ActiveStandardDeviation
+    {
+        get
+        {
+            if (activeCount == 0)
+            {
+                return decimal.Zero;
+            }
+
+            double average = (double)activeSum / activeCount;
+            double variance = Math.Max(0, (double)activeSumSquared / activeCount - average * average);
+
+            return (decimal)Math.Sqrt(variance);
+        }
+    }
 
     /// <summary>
     /// Number of threads that can still enter.
@@ -129,7 +229,7 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
     /// </summary>
     public bool Wait(GlobalState owner, ExecutionOptions executionOptions, int millisecondsTimeout, CancellationToken cancellationToken, string messageCode)
     {
-        DateTime started = BeginWait();
+        DateTime started = BeginWait(messageCode, millisecondsTimeout);
         bool entered = false;
 
         try
@@ -157,7 +257,7 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
     /// </summary>
     public async Task WaitAsync(GlobalState owner, ExecutionOptions executionOptions, CancellationToken cancellationToken, string messageCode)
     {
-        DateTime started = BeginWait();
+        DateTime started = BeginWait(messageCode, Timeout.Infinite);
         bool entered = false;
 
         try
@@ -179,15 +279,37 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
         semaphore.Release();
 
         Interlocked.Increment(ref releaseCounter);
-        DateLastReleaseUtc = DateTime.UtcNow;
+
+        DateTime now = DateTime.UtcNow;
+        DateFirstReleaseUtc ??= now;
+        DateLastReleaseUtc = now;
+        LastReleaseCategoryCode = messageCode;
+        DateLastOperationUtc = now;
+        LastOperationCategoryCode = messageCode;
+
+        if (semaphore.CurrentCount == maxCount)
+        {
+            DateLastFullReleaseUtc = now;
+            LastFullReleaseCategoryCode = messageCode;
+        }
+
         RegisterAction(owner, executionOptions, messageCode, "release");
     }
 
-    private DateTime BeginWait()
+    private DateTime BeginWait(string messageCode, int millisecondsTimeout)
     {
-        Interlocked.Increment(ref waitCounter);
+        long active = Interlocked.Increment(ref waitCounter) + maxCount - semaphore.CurrentCount;
 
-        return DateTime.UtcNow;
+        Interlocked.Increment(ref activeCount);
+        Interlocked.Add(ref activeSum, active);
+        Interlocked.Add(ref activeSumSquared, active * active);
+
+        DateTime now = DateTime.UtcNow;
+        DateLastOperationUtc = now;
+        LastOperationCategoryCode = messageCode;
+        LastWaitTimeoutMs = millisecondsTimeout == Timeout.Infinite ? null : millisecondsTimeout;
+
+        return now;
     }
 
     private void EndWait(GlobalState owner, ExecutionOptions executionOptions, DateTime started, bool entered, string messageCode)
@@ -201,19 +323,34 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
         waitDurationMillisecondsTotal += durationMs;
         waitDurationMillisecondsSumSquared += durationMs * durationMs;
 
+        LastWaitTimeoutMs = null;
+        DateLastOperationUtc = now;
+        LastOperationCategoryCode = messageCode;
+
         if (entered)
         {
             Interlocked.Increment(ref acquisitionCounter);
+            DateFirstAcquisitionUtc ??= now;
             DateLastAcquisitionUtc = now;
+            LastAcquisitionCategoryCode = messageCode;
             RequestIdLastAcquisition = executionOptions?.RequestId;
+            PoolIdentityIdLastAcquisition = executionOptions?.PoolIdentityId;
             GuiExternalIpV6AddressLastAcquisition = executionOptions?.GuiExternalIpV6Address;
+            GuiExternalIpV6PortLastAcquisition = executionOptions?.GuiExternalIpV6Port;
+            BillingIdLastAcquisition = executionOptions?.BillingId;
             RegisterAction(owner, executionOptions, messageCode, $"acquired after {durationMs:N0} ms");
         }
         else
         {
             Interlocked.Increment(ref timeoutCounter);
+            DateFirstTimeoutUtc ??= now;
             DateLastTimeoutUtc = now;
+            LastTimeoutCategoryCode = messageCode;
             RequestIdLastTimeout = executionOptions?.RequestId;
+            PoolIdentityIdLastTimeout = executionOptions?.PoolIdentityId;
+            GuiExternalIpV6AddressLastTimeout = executionOptions?.GuiExternalIpV6Address;
+            GuiExternalIpV6PortLastTimeout = executionOptions?.GuiExternalIpV6Port;
+            BillingIdLastTimeout = executionOptions?.BillingId;
             RegisterAction(owner, executionOptions, messageCode, $"not acquired after {durationMs:N0} ms");
         }
     }

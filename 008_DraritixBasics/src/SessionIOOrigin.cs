@@ -21,5 +21,11 @@ public enum SessionIOOrigin
 
 
     [JsonDocumentation("Ahead of a question expected shortly: pre-emptive loading, while the session was idle.", AvailableSince = "27.0")]
-    Preemptive = 2
+    Preemptive = 2,
+
+    [JsonDocumentation("For a load started from the command line by the loader, which shows no errors to a user.", AvailableSince = "27.1")]
+    LoaderOverConsole = 3,
+
+    [JsonDocumentation("For a migration of data between data containers by the migrator.", AvailableSince = "27.1")]
+    Migrator = 4
 }

@@ -24,6 +24,48 @@ public static class SqlBasicsUtility
     }
 
     /// <summary>
+    /// Whether the text is an identifier of the SQL dialect as written without brackets: a letter
+    /// or underscore, followed by letters, digits, underscores, dollar and hash signs, or
+    /// <paramref name="additionalCharacters"/>.
+    /// </summary>
+    /// <param name="additionalCharacters">Characters also allowed after the first one, such as ":"; none when null.</param>
+    public static bool IsValidDraritixSql1Identifier(GlobalState owner, ExecutionOptions executionOptions, string text, string additionalCharacters = null)
+    {
+        if (string.IsNullOrEmpty(text) || !IsIdentifierStart(text[0]))
+        {
+            return false;
+        }
+
+        for (int position = 1; position < text.Length; position++)
+        {
+            char character = text[position];
+
+            if (!IsIdentifierStart(character)
+                && !char.IsAsciiDigit(character)
+                && character != '$'
+                && character != '#'
+                && (additionalCharacters == null || additionalCharacters.IndexOf(character) < 0))
+            {
+                return false;
+            }
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// Whether an identifier may start with the character: a letter a to z in either case, an
+    /// underscore, or a character from U+00C0 to U+FEFE or U+FF00 to U+FFFD.
+    /// </summary>
+    private static bool IsIdentifierStart(char character)
+    {
+        return char.IsAsciiLetter(character)
+               || character == '_'
+               || (character >= '\u00C0' && character <= '\uFEFE')
+               || (character >= '\uFF00' && character <= '\uFFFD');
+    }
+
+    /// <summary>
     /// Gets the first word of the statement after white space, comments and opening parentheses.
     /// </summary>
     /// <returns>The first word, or null when there is none.</returns>

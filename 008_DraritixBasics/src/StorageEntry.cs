@@ -12,13 +12,19 @@ public class StorageEntry<TValue>
     /// </summary>
     /// <param name="value">The value.</param>
     /// <param name="purgeableAfterUtc">When the entry may be thrown away; null for the lifetime of the collection it is stored in.</param>
-    /// <param name="lastRetrievalTimeUtc">When the value was retrieved from its source; null for now.</param>
-    public StorageEntry(TValue value, DateTime? purgeableAfterUtc, DateTime? lastRetrievalTimeUtc = null)
+    /// <param name="estimatedSizeBytes">Estimated size of the value in memory in bytes; null when not known.</param>
+    public StorageEntry(TValue value, DateTime? purgeableAfterUtc = null, long? estimatedSizeBytes = null)
     {
         Value = value;
         PurgeableAfterUtc = purgeableAfterUtc;
-        LastRetrievalTimeUtc = lastRetrievalTimeUtc ?? DateTime.UtcNow;
+        EstimatedSizeBytes = estimatedSizeBytes;
+        LastRetrievalTimeUtc = DateTime.UtcNow;
     }
+
+    /// <summary>
+    /// Estimated size of the value in memory in bytes; null when not known.
+    /// </summary>
+    public long? EstimatedSizeBytes { get; }
 
     /// <summary>
     /// The value.
@@ -26,7 +32,7 @@ public class StorageEntry<TValue>
     public TValue Value { get; }
 
     /// <summary>
-    /// When the value was retrieved from its source.
+    /// When the value was retrieved from its source: when the entry was made.
     /// </summary>
     public DateTime? LastRetrievalTimeUtc { get; }
 

@@ -1201,5 +1201,59 @@ namespace Draritix.Basics
         private string _messageCode = default!;
 
         #endregion Properties
+
+        /// <summary>
+        /// The exception with its message and hint translated into the language of the user by the
+        /// translations of the process; everything else, its data included, stays. The exception
+        /// itself when no translations are available or nothing changes.
+        /// </summary>
+        public ValidationException Translate(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            if (!Helpers.TranslationsIsResolved)
+            {
+                return this;
+            }
+
+            string message = string.IsNullOrEmpty(ErrorMessage) ? ErrorMessage : Helpers.Translations.GetTranslation(owner, executionOptions, ErrorMessage);
+            string hint = string.IsNullOrEmpty(KindRequest) ? KindRequest : Helpers.Translations.GetTranslation(owner, executionOptions, KindRequest);
+
+            if (string.Equals(message, ErrorMessage, StringComparison.Ordinal) && string.Equals(hint, KindRequest, StringComparison.Ordinal))
+            {
+                return this;
+            }
+
+            ValidationException result = new ValidationException(
+                owner
+                , executionOptions
+                , MessageCode
+                , message
+                , hint
+                , LocalStackTrace
+                , NaturalKey
+                , InnerException
+                , false
+                , Uid
+                , IsRecoverable
+                , PoolIdentityId
+                , Url
+                , PartyUid
+                , null
+                , null
+                , Parameter1
+                , Parameter2
+                , Parameter3
+                , Parameter4
+                , Parameter5
+                , null
+                , ClearSessionCachePlease
+                );
+
+            foreach (System.Collections.DictionaryEntry entry in Data)
+            {
+                result.Data.AddOrKeepUntyped(owner, executionOptions, entry.Key, entry.Value, false);
+            }
+
+            return result;
+        }
     }
 }
