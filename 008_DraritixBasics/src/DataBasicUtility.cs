@@ -43,6 +43,48 @@ public static class DataBasicUtility
     }
 
     /// <summary>
+    /// A value as an integer of 32 bits; null for null, a database null or an empty text. A text is
+    /// read in the invariant culture. A value that is no such number raises an error.
+    /// </summary>
+    public static int? ConvertToInt32(GlobalState owner, ExecutionOptions executionOptions, object? value)
+    {
+        return ConvertToNumber(owner, executionOptions, value, "an integer", text => int.Parse(text, NumberStyles.Integer, CultureInfo.InvariantCulture), number => Convert.ToInt32(number, CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>
+    /// A value as an unsigned integer of 32 bits; null for null, a database null or an empty text.
+    /// A text is read in the invariant culture. A value that is no such number, such as a negative
+    /// one, raises an error.
+    /// </summary>
+    public static uint? ConvertToUInt32(GlobalState owner, ExecutionOptions executionOptions, object? value)
+    {
+        return ConvertToNumber(owner, executionOptions, value, "an unsigned integer", text => uint.Parse(text, NumberStyles.Integer, CultureInfo.InvariantCulture), number => Convert.ToUInt32(number, CultureInfo.InvariantCulture));
+    }
+
+    private static T? ConvertToNumber<T>(GlobalState owner, ExecutionOptions executionOptions, object? value, string typeDescription, Func<string, T> parse, Func<object, T> convert)
+        where T : struct
+    {
+        if (value == null || value is DBNull || value is string { Length: 0 })
+        {
+            return null;
+        }
+
+        if (value is T typed)
+        {
+            return typed;
+        }
+
+        try
+        {
+            return value is string text ? parse(text) : convert(value);
+        }
+        catch (Exception exception) when (exception is FormatException or InvalidCastException or OverflowException)
+        {
+            throw new ValidationException(owner, executionOptions, "itgendbu002", $"The value '{value}' can not be converted to {typeDescription}.", "Please use a whole number in range, written without separators.", innerException: exception);
+        }
+    }
+
+    /// <summary>
     /// A value as text in the invariant culture; null for null.
     /// </summary>
     public static string? ConvertToString(GlobalState owner, ExecutionOptions executionOptions, object? value)

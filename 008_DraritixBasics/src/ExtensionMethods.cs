@@ -130,6 +130,15 @@ public static class ExtensionMethods
     }
 
     /// <summary>
+    /// The text encoded for a query string or form, see <see cref="HttpHelper.UrlEncode"/>; empty
+    /// for null, so a missing value is sent as an empty one.
+    /// </summary>
+    public static string UrlEncodeSafe(this string? text, GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return HttpHelper.UrlEncode(owner, executionOptions, text) ?? string.Empty;
+    }
+
+    /// <summary>
     /// Removes all white space at the start and the end, see <see cref="WhiteSpacesArray"/>.
     /// </summary>
     public static string TrimAllWhitespaces(this string text)

@@ -712,6 +712,27 @@ public static partial class FileBasicUtility
     }
 
     /// <summary>
+    /// The files in a directory matching any of a list of patterns separated by commas, such as
+    /// "*.txt,*.txt.zst,*.txt.gz" (see <see cref="GetSearchPatternWithCompressedVariants"/>), each
+    /// file once. The booleans are those of <see cref="GetDirectoryFiles"/>.
+    /// </summary>
+    public static string[] GetDirectoryFilesForSearchPatterns(
+        GlobalState owner,
+        ExecutionOptions executionOptions,
+        string directory,
+        string searchPatterns,
+        SearchOption searchOption = SearchOption.TopDirectoryOnly,
+        bool silentIfMissing = false,
+        bool includeDirectories = false)
+    {
+        return searchPatterns.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
+            .Distinct(StringComparer.Ordinal)
+            .SelectMany(searchPattern => GetDirectoryFiles(owner, executionOptions, directory, searchPattern, searchOption, silentIfMissing, includeDirectories))
+            .Distinct(StringComparer.Ordinal)
+            .ToArray();
+    }
+
+    /// <summary>
     /// The directories in a directory matching a pattern.
     /// </summary>
     /// <param name="omitAccessDenied">True to leave out what cannot be accessed instead of failing on it.</param>

@@ -1,7 +1,8 @@
 namespace Draritix.Basics;
 
 /// <summary>
-/// Writing to the trace through the owner of a call, as <c>owner.Trace(executionOptions, ...)</c>.
+/// Writing to the trace through the owner of a call, as <c>owner.Trace(executionOptions, ...)</c>,
+/// and the corrected clock of the computer, as <c>owner.GetUtcNowCorrected(executionOptions)</c>.
 /// </summary>
 public static class GlobalStateTraceExtensions
 {
@@ -13,5 +14,30 @@ public static class GlobalStateTraceExtensions
     public static void Trace(this GlobalState owner, ExecutionOptions executionOptions, string message, string messageCode, LoggingLevel level = LoggingLevel.Debug, string[] loggingTags = null, double? optionalAdditionalNumericValue1 = null)
     {
         DraritixTrace.WriteLine(owner, executionOptions, message, messageCode, level, null, null, null, optionalAdditionalNumericValue1, loggingTags);
+    }
+
+    /// <summary>
+    /// Writes an informational line to the trace.
+    /// </summary>
+    public static void TraceInformation(this GlobalState owner, ExecutionOptions executionOptions, string message, string messageCode)
+    {
+        DraritixTrace.WriteLine(owner, executionOptions, message, messageCode, LoggingLevel.Info);
+    }
+
+    /// <summary>
+    /// Writes a warning to the trace, see <see cref="DraritixTrace.TraceWarning"/>.
+    /// </summary>
+    public static void TraceWarning(this GlobalState owner, ExecutionOptions executionOptions, string message, string messageCode)
+    {
+        DraritixTrace.TraceWarning(owner, executionOptions, message, messageCode);
+    }
+
+    /// <summary>
+    /// The current time (UTC) corrected for the deviation of the clock of this computer, see
+    /// <see cref="CustomerServiceClientUtility.GetUtcNowCorrected"/>.
+    /// </summary>
+    public static DateTime GetUtcNowCorrected(this GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return CustomerServiceClientUtility.GetUtcNowCorrected(owner, executionOptions);
     }
 }

@@ -13,6 +13,12 @@ public class HttpResponseCacheObject
     /// </summary>
     public string? Id { get; set; }
 
+    /// <summary>
+    /// The text body of the answer, compressed as it is kept in the cache; null when the answer has
+    /// no text body.
+    /// </summary>
+    public byte[]? ResponseTextBodyCompressed { get; set; }
+
     public string? Url { get; set; }
     public string? UserAgent { get; set; }
     public string? RequestId { get; set; }

@@ -151,6 +151,15 @@ public static class SecurityUtility
     }
 
     /// <summary>
+    /// Whether sensitive information, such as a connection string, may be shown as it is in
+    /// messages and traces. No setting of the product allows it, so it never may.
+    /// </summary>
+    public static bool GetDisplaySensitiveInformation(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return false;
+    }
+
+    /// <summary>
     /// Encrypts data with the fixed key of the product (AES, CBC, PKCS7 padding).
     /// </summary>
     public static byte[] EncryptFixedKey(GlobalState owner, ExecutionOptions executionOptions, byte[] data)
@@ -240,5 +249,20 @@ public static class SecurityUtility
         aes.IV = LicenseUtility._routineInitVector[..(aes.BlockSize / 8)];
 
         return aes;
+    }
+
+    /// <summary>
+    /// Decrypts a connection string that was encrypted with the strong key, in base64. The strong
+    /// key is not part of this installation: no file holds it, so every such value is refused
+    /// with the decryption failure that the callers handle (itgenpuy006).
+    /// </summary>
+    public static string DecryptConnectionStringStrongKeyBase64(GlobalState owner, ExecutionOptions executionOptions, string encryptedBase64)
+    {
+        if (string.IsNullOrEmpty(encryptedBase64))
+        {
+            return encryptedBase64;
+        }
+
+        throw new ValidationException(owner, executionOptions, "itgenpuy006", "The encrypted connection string cannot be decrypted: the strong key is not part of this installation.");
     }
 }
