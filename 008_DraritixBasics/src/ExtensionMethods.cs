@@ -130,6 +130,14 @@ public static class ExtensionMethods
     }
 
     /// <summary>
+    /// Whether the two texts are equal when case is ignored (ordinal); two nulls are equal.
+    /// </summary>
+    public static bool EqualsIgnoreCase(this string? text, string? other)
+    {
+        return string.Equals(text, other, StringComparison.OrdinalIgnoreCase);
+    }
+
+    /// <summary>
     /// The text encoded for a query string or form, see <see cref="HttpHelper.UrlEncode"/>; empty
     /// for null, so a missing value is sent as an empty one.
     /// </summary>

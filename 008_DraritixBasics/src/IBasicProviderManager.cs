@@ -151,4 +151,10 @@ public interface IBasicProviderManager
     /// Gets the translation of a key in a language, telling whether a translation was found.
     /// </summary>
     string GetTranslationOfKey(GlobalState owner, ExecutionOptions executionOptions, string text, string languageCode, out bool foundTranslation);
+
+    /// <summary>
+    /// Reports an unexpected exception: traces it and tells the listeners, so the user can see it.
+    /// </summary>
+    /// <returns>Whether execution may continue.</returns>
+    bool HandleUnexpectedException(GlobalState owner, ExecutionOptions executionOptions, Guid? messageId, Exception exceptionRaised, bool askContinue = false, string customErrorMessage = null, bool showErrorToUser = true, string parameters = null, LoggingLevel level = LoggingLevel.Error, string applicationNameWithVersion = null, string applicationName = null, string applicationVersion = null, IBasicProviderInfo originatingProvider = null);
 }

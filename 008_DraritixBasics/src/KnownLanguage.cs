@@ -34,6 +34,12 @@ public sealed class KnownLanguage
     public string Name { get; }
 
     /// <summary>
+    /// Resource key of the name of the language, such as fenladex_dutch (<see cref="TranslationKeys"/>):
+    /// the last word of the English name in lower case.
+    /// </summary>
+    public string ResourceCode => "fenladex_" + Name.Split(' ')[^1].ToLowerInvariant();
+
+    /// <summary>
     /// Code of the licence module that allows the language.
     /// </summary>
     public string LicenseModuleCode { get; }

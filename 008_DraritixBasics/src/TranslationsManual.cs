@@ -7,7 +7,7 @@ namespace Draritix.Basics;
 public static partial class TranslationsManual
 {
     [Localizable(false)]
-    private static Dictionary<string, Dictionary<string, string>> _manualTranslations;
+    private static Dictionary<string, Dictionary<string, string>> _manualTranslations = new();
 
     public static string Untranslated(GlobalState owner, ExecutionOptions executionOptions, string resourceCode, string text)
     {

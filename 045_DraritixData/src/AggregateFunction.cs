@@ -23,5 +23,10 @@ public enum AggregateFunction
     /// <summary>
     /// Sum of the columns; applicable just for columns with the same numeric type.
     /// </summary>
-    Sum
+    Sum,
+
+    /// <summary>
+    /// The average of the values that are not null.
+    /// </summary>
+    Avg
 }

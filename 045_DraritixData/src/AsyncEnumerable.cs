@@ -9,6 +9,87 @@ namespace Draritix.Data
     public static class AsyncEnumerable
     {
         /// <summary>
+        /// The items of an asynchronous sequence as a sequence that waits for each item.
+        /// </summary>
+        public static IEnumerable<T> ToEnumerable<T>(this IAsyncEnumerable<T> source, CancellationToken cancellationToken = default)
+            => source.ToBlockingEnumerable(cancellationToken);
+
+        /// <summary>
+        /// The items of <paramref name="source"/>; once the enumeration ends, by its end, a break or an exception,
+        /// <paramref name="callback"/> runs with the exception, or null when there was none.
+        /// </summary>
+        public static IEnumerable<T> Finally<T>(this IEnumerable<T> source, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, Action<Exception> callback)
+        {
+            Exception failure = null;
+
+            try
+            {
+                using IEnumerator<T> enumerator = source.GetEnumerator();
+
+                while (true)
+                {
+                    try
+                    {
+                        if (!enumerator.MoveNext())
+                        {
+                            yield break;
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                        throw;
+                    }
+
+                    yield return enumerator.Current;
+                }
+            }
+            finally
+            {
+                callback?.Invoke(failure);
+            }
+        }
+
+        /// <summary>
+        /// The items of <paramref name="source"/>; once the enumeration ends, by its end, a break or an exception,
+        /// <paramref name="callback"/> runs with the exception, or null when there was none.
+        /// </summary>
+        public static async IAsyncEnumerable<T> Finally<T>(this IAsyncEnumerable<T> source, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, Func<Exception, Task> callback, [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken cancellationToken = default)
+        {
+            Exception failure = null;
+
+            try
+            {
+                await using IAsyncEnumerator<T> enumerator = source.GetAsyncEnumerator(cancellationToken);
+
+                while (true)
+                {
+                    try
+                    {
+                        if (!await enumerator.MoveNextAsync().ConfigureAwait(false))
+                        {
+                            yield break;
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                        throw;
+                    }
+
+                    yield return enumerator.Current;
+                }
+            }
+            finally
+            {
+                if (callback != null)
+                {
+                    await callback(failure).ConfigureAwait(false);
+                }
+            }
+        }
+
+        /// <summary>
         /// One shared instance per T, which is enumerable, enumerator and disposable at the same
         /// time.
         /// </summary>

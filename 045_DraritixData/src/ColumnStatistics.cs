@@ -2,6 +2,7 @@ using System;
 using System.Text;
 
 using Draritix.Basics;
+using Draritix.Sql.V1;
 
 using Microsoft.Extensions.ObjectPool;
 
@@ -169,7 +170,7 @@ public class ColumnStatistics
                     ValueStatistics.Count;
 
                 double? sd =
-                    ValueStatistics.StandardDeviation(x => x.Value);
+                    ValueStatistics.StandardDeviation(x => (int?)x.Value, false);
 
                 sb.Append(", frequency ");
                 sb.AppendFormat("{0:N0}", min);

@@ -35,7 +35,7 @@ public class ConcurrentActionsContext
     {
       DraritixTrace
         .WriteLine(owner, executionOptions, "Negative recursion level should not occur.",
-          "itgencmr642", LoggingLevel.Warning, recursionLevel: _recursionLevel, session: manager.SessionId);
+          "itgencmr642", LoggingLevel.Warning, parameter1: _recursionLevel, parameter2: manager.SessionId);
     }
 
     Interlocked.Decrement(ref _recursionLevel);
@@ -69,7 +69,7 @@ public class ConcurrentActionsContext
       DraritixTrace
         .WriteLine(owner, executionOptions,
           $"Warning, the current level of {_recursionLevel:N0} approaches the maximum recursion level of {250:N0}. Contexts: {contexts}",
-          "itgencmr155", LoggingLevel.Warning, recursionLevel: _recursionLevel, session: manager.SessionId);
+          "itgencmr155", LoggingLevel.Warning, parameter1: _recursionLevel, parameter2: manager.SessionId);
     }
 
     // When this throws, the level and stack stay increased, so the caller must still call
@@ -81,7 +81,7 @@ public class ConcurrentActionsContext
       DraritixTrace
         .WriteLine(owner, executionOptions,
           $"Warning, the current level of {_recursionLevel:N0}  has reached maximum recursion level of {250}. Contexts: {contexts}",
-          "itgencmr156", LoggingLevel.Debug, recursionLevel: _recursionLevel, session: manager.SessionId);
+          "itgencmr156", LoggingLevel.Debug, parameter1: _recursionLevel, parameter2: manager.SessionId);
 
       throw new DraritixSystemException(owner, executionOptions, "itgencmr110",
         $"The maximum recursion level of {250:N0} for actions has been reached.",

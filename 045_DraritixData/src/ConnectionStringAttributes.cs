@@ -130,7 +130,7 @@ public class ConnectionStringAttributes : IEnumerable<ConnectionStringAttribute>
           val,
           "itgencse006",
           "Merge",
-          attribute.ValueDisplaySecurityLevel != SecurityLevel.Public);
+          attribute.ValueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Show);
 
         AddOrReplace(owner, executionOptions, connectionStringAttribute);
       }
@@ -152,7 +152,7 @@ public class ConnectionStringAttributes : IEnumerable<ConnectionStringAttribute>
       object previousValue = existing.GetValue();
       string previousValueSource = existing.ValueSource;
 
-      _pairs.AddOrReplace(
+      _pairs.AddOrReplaceUntyped(
         owner, executionOptions,
         connectionStringAttribute.Name, connectionStringAttribute
       );
@@ -164,7 +164,7 @@ public class ConnectionStringAttributes : IEnumerable<ConnectionStringAttribute>
     }
     else
     {
-      _pairs.AddOrReplace(
+      _pairs.AddOrReplaceUntyped(
         owner, executionOptions,
         connectionStringAttribute.Name, connectionStringAttribute
       );
@@ -198,7 +198,7 @@ public class ConnectionStringAttributes : IEnumerable<ConnectionStringAttribute>
         new ConnectionStringAttribute(owner, executionOptions, name, value, valueSource, functionSource,
           isSensitive);
 
-      _pairs.AddOrReplace(
+      _pairs.AddOrReplaceUntyped(
         owner, executionOptions,
         pair.Name, pair
       );

@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Util;
 
 namespace Draritix.Data
 {

@@ -22,7 +22,7 @@ namespace Draritix.Data
       const string tableName = CsDeliverableContainerImagesTableName;
       const string tableCode = CsDeliverableContainerImagesTableCode;
 
-      var result = CreateTableSpecification(owner, executionOptions, tableName, tableCode);
+      var result = NewTableSpecification(owner, executionOptions, tableName, tableCode);
       result.Documentation = "Container images which a release pushed for a deliverable, one row per tag in the registry.";
       AddColumn(owner, executionOptions, result, CsUnmappedIuidsTableCode, "guid", null, null, null, false, null, null, null, null, "Unique identifier of the image tag.");
       AddColumn(owner, executionOptions, result, "dle_uid", "guid", null, null, null, false, null, null, null, null, "Unique identifier of the deliverable in cs_deliverables to which the image belongs.");
@@ -48,7 +48,7 @@ namespace Draritix.Data
 
       // The indexes below refer to ID_COLUMN, ORIG_SYSTEM_REFERENCE and DATE_CREATED_COLUMN, which
       // none of the AddColumn calls here add.
-      AddAdministrativeColumns(owner, executionOptions, manager, result, false, true);
+      AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, result, false, true);
 
       result.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_dci_pk", true, new[] { ID_COLUMN }));
       // One row per tag in a repository of a registry, so publishing the same tag again has to
@@ -84,7 +84,7 @@ namespace Draritix.Data
       const string tableName = CsDeliverableDownloadAliasesTableName;
       const string tableCode = CsDeliverableDownloadAliasesTableCode;
 
-      var result = CreateTableSpecification(owner, executionOptions, tableName, tableCode);
+      var result = NewTableSpecification(owner, executionOptions, tableName, tableCode);
       result.Documentation = "Short links of the form /download/<slug> and the file of a deliverable or the external address each resolves to.";
       AddColumn(owner, executionOptions, result, CsUnmappedIuidsTableCode, "guid", null, null, null, false, null, null, null, null, "Unique identifier of the short link.");
       AddColumn(owner, executionOptions, result, "slug", "string", 250, null, null, false, null, null, null, null, "Short name in the URL, such as draritix-query-tool.");
@@ -100,7 +100,7 @@ namespace Draritix.Data
       AddColumn(owner, executionOptions, result, "active_flag", "boolean", null, null, null, false, "true", null, null, null, "Whether the short link resolves; an inactive one answers with the downloads page of the product.");
       AddColumn(owner, executionOptions, result, "target_url", "string", 1000, null, null, true, null, null, null, null, "Address outside Draritix Cloud, http or https only, to which the short link redirects with status 302, such as the remote support tool of a third party; empty when it resolves to a file of a deliverable.");
 
-      AddAdministrativeColumns(owner, executionOptions, manager, result, false, true);
+      AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, result, false, true);
 
       result.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_dda_pk", true, new[] { ID_COLUMN }));
       // A slug is unique over all rows, inactive ones included, so an inactive short link still
@@ -126,7 +126,7 @@ namespace Draritix.Data
       const string tableName = CsMailTemplatesTableName;
       const string tableCode = CsMailTemplatesTableCode;
 
-      var result = CreateTableSpecification(owner, executionOptions, tableName, tableCode);
+      var result = NewTableSpecification(owner, executionOptions, tableName, tableCode);
       result.Documentation = "Mail templates made in Stripo, one per template and language, which Draritix Daemon fills in with Handlebars for outbound messages of protocol TEMPLATE.";
       AddColumn(owner, executionOptions, result, CsUnmappedIuidsTableCode, "guid", null, null, null, false, null, null, null, null, "Unique identifier of the mail template.");
       AddColumn(owner, executionOptions, result, "name", "string", 100, null, null, false, null, null, null, null, "Name of the template and its language, such as itgenmt001_nl, as named by the external template name of an outbound message.");
@@ -137,7 +137,7 @@ namespace Draritix.Data
       // HTML body can be long.
       AddColumn(owner, executionOptions, result, "html_template", "string", null, null, null, false, null, null, null, null, "Handlebars of the HTML body, as exported by Stripo or translated by OmegaT.");
 
-      AddAdministrativeColumns(owner, executionOptions, manager, result, false, true);
+      AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, result, false, true);
 
       result.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_mte_pk", true, new[] { ID_COLUMN }));
       // The name carries the language, as in itgenmt001_nl, so uniqueness on the name alone allows
@@ -162,7 +162,7 @@ namespace Draritix.Data
       const string tableName = CsDownloadRemovalsTableName;
       const string tableCode = CsDownloadRemovalsTableCode;
 
-      var result = CreateTableSpecification(owner, executionOptions, tableName, tableCode);
+      var result = NewTableSpecification(owner, executionOptions, tableName, tableCode);
       result.Documentation = "Removals of groups of files and image tags from Scaleway, confirmed by an administrator and run by Draritix Daemon.";
       AddColumn(owner, executionOptions, result, CsUnmappedIuidsTableCode, "guid", null, null, null, false, null, null, null, null, "Unique identifier of the removal.");
       AddColumn(owner, executionOptions, result, "description", "string", 250, null, null, false, null, null, null, null, "What the administrator called the removal, such as Beta releases of 26.1.");
@@ -182,7 +182,7 @@ namespace Draritix.Data
       AddColumn(owner, executionOptions, result, "date_started", "datetime", null, null, null, true, null, null, null, null, "Moment in UTC at which Draritix Daemon started the removal.");
       AddColumn(owner, executionOptions, result, "date_completed", "datetime", null, null, null, true, null, null, null, null, "Moment in UTC at which Draritix Daemon finished the removal.");
 
-      AddAdministrativeColumns(owner, executionOptions, manager, result, false, true);
+      AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, result, false, true);
 
       result.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_drl_pk", true, new[] { ID_COLUMN }));
       result.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_drl_uk_ose", true, new[] { ORIG_SYSTEM_REFERENCE }));
@@ -205,7 +205,7 @@ namespace Draritix.Data
       const string tableName = CsDeliverableDownloadsTableName;
       const string tableCode = CsDeliverableDownloadsTableCode;
 
-      var result = CreateTableSpecification(owner, executionOptions, tableName, tableCode);
+      var result = NewTableSpecification(owner, executionOptions, tableName, tableCode);
       result.Documentation = "Downloads of files of releases served by Draritix Cloud, one row per download, kept for at least seven years.";
       AddColumn(owner, executionOptions, result, CsUnmappedIuidsTableCode, "guid", null, null, null, false, null, null, null, null, "Unique identifier of the download.");
       AddColumn(owner, executionOptions, result, "dre_uid", "guid", null, null, null, false, null, null, null, null, "File in cs_dle_releases that was downloaded.");
@@ -228,7 +228,7 @@ namespace Draritix.Data
       AddColumn(owner, executionOptions, result, "http_status", "decimal", null, 3, 0, false, null, null, null, null, "HTTP status of the answer, such as 200, 206 or 410.");
       AddColumn(owner, executionOptions, result, "node_name", "string", 60, null, null, false, null, null, null, null, "Node of Draritix Cloud that served the download.");
 
-      AddAdministrativeColumns(owner, executionOptions, manager, result, false, true);
+      AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, result, false, true);
 
       result.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_dld_pk", true, new[] { ID_COLUMN }));
       result.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_dld_uk_ose", true, new[] { ORIG_SYSTEM_REFERENCE }));
@@ -254,7 +254,7 @@ namespace Draritix.Data
       const string tableName = CsReleaseTestsTableName;
       const string tableCode = CsReleaseTestsTableCode;
 
-      var result = CreateTableSpecification(owner, executionOptions, tableName, tableCode);
+      var result = NewTableSpecification(owner, executionOptions, tableName, tableCode);
       result.Documentation = "Results of the test cases which ran on a release.";
       AddColumn(owner, executionOptions, result, "release", "string", 30, null, null, false, null, null, null, null, "Major and minor version of the release on which the test case ran, such as 26.0.");
       AddColumn(owner, executionOptions, result, "version3so", "string", 30, null, null, false, null, null, null, null, "Code of the release in cs_releases on which the test case ran, such as 26.0.123.");
@@ -268,7 +268,7 @@ namespace Draritix.Data
       AddColumn(owner, executionOptions, result, "end_time_utc", "datetime", null, null, null, false, null, null, null, null, "Moment the test case ended, in UTC.");
       AddColumn(owner, executionOptions, result, CsUnmappedIuidsTableCode, "guid", null, null, null, false, null, null, null, null, "Unique identifier of the test result.");
 
-      AddAdministrativeColumns(owner, executionOptions, manager, result, false, true);
+      AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, result, false, true);
 
       result.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_rtt_pk", true, new[] { ID_COLUMN }));
       // One result per test case and release code, so running a test case again on the same
@@ -294,13 +294,13 @@ namespace Draritix.Data
       const string tableName = CsPartyRoleAssignmentsTableName;
       const string tableCode = CsPartyRoleAssignmentsTableCode;
 
-      var result = CreateTableSpecification(owner, executionOptions, tableName, tableCode);
+      var result = NewTableSpecification(owner, executionOptions, tableName, tableCode);
       result.Documentation = "Assignments of party roles to the users of Draritix Cloud.";
       AddColumn(owner, executionOptions, result, "pre_id", "decimal", null, 15, 0, false, null, null, null, null, "Identifier of the party role that is assigned.");
       AddColumn(owner, executionOptions, result, "piy_id", "decimal", null, 15, 0, false, null, null, null, null, "Identifier of the pool identity, the Draritix Cloud user, that receives the role.");
       AddColumn(owner, executionOptions, result, CsUnmappedIuidsTableCode, "guid", null, null, null, false, null, null, null, null, "Unique identifier of the role assignment.");
 
-      AddAdministrativeColumns(owner, executionOptions, manager, result, false, true);
+      AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, result, false, true);
 
       result.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_prt_pk", true, new[] { ID_COLUMN }));
       // A role can be assigned to the same pool identity only once.

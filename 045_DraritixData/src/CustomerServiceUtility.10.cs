@@ -25,7 +25,7 @@ public static partial class CustomerServiceUtility
         // Table
         #region Table
 
-        TableSpecification table = CreateTable(
+        TableSpecification table = NewTableSpecification(
             owner,
             executionOptions,
             CsPctOutboundMessagesTableName,
@@ -41,12 +41,12 @@ public static partial class CustomerServiceUtility
         // Original values.
         #region seq
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "seq",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
             15, 0,
             true,
@@ -59,12 +59,12 @@ public static partial class CustomerServiceUtility
 
         // Precision 15 with scale 0 holds whole identifiers of up to 15 digits, up to
         // 999,999,999,999,999.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "pct_id",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
             15, 0,
             false,
@@ -77,14 +77,14 @@ public static partial class CustomerServiceUtility
 
         // A length of 2000 must hold the full URL including the query string; longer URLs do not
         // fit this column.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "receiving_url",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             2000,
-            optional: false,
+            nullable: false,
             documentation: "URL on which the message was received, including the query string."
             );
 
@@ -92,14 +92,14 @@ public static partial class CustomerServiceUtility
 
         #region type
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "type",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             30,
-            optional: false,
+            nullable: false,
             documentation: "Kind of message, such as WEBHOOK."
             );
 
@@ -107,12 +107,12 @@ public static partial class CustomerServiceUtility
 
         #region verb
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "verb",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             30,
             documentation: "HTTP method with which the message was received, such as POST."
             );
@@ -122,14 +122,14 @@ public static partial class CustomerServiceUtility
         #region ip_address_external_sender
 
         // 250 characters leave room for IPv6 notation, including IPv4-mapped forms.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "ip_address_external_sender",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             250,
-            optional: false,
+            nullable: false,
             documentation: "IP address of the sender of the message in IPv6 notation."
             );
 
@@ -137,12 +137,12 @@ public static partial class CustomerServiceUtility
 
         #region ip_port_external_sender
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "ip_port_external_sender",
-            GenericOdbcType.Int32.TypeName,
+            DotnetDataType.Int32,
             null,
             documentation: "IP port of the sender at the moment of sending."
             );
@@ -153,14 +153,14 @@ public static partial class CustomerServiceUtility
 
         // Required and indexed by n2, so it serves as the time axis for selecting waiting
         // messages.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "date_received",
-            GenericOdbcType.DateTime.TypeName,
+            DotnetDataType.DateTime,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Moment the message was received in UTC."
             );
 
@@ -169,12 +169,12 @@ public static partial class CustomerServiceUtility
         #region action
 
         // Only I, U, D or empty are documented; readers should treat any other value as unknown.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "action",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             30,
             documentation: "Kind of change that the message reports: I for insert, U for update, D for delete, or empty when unknown."
             );
@@ -183,12 +183,12 @@ public static partial class CustomerServiceUtility
 
         #region object_entity
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "object_entity",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Name of the entity of the object that changed."
             );
@@ -197,12 +197,12 @@ public static partial class CustomerServiceUtility
 
         #region object_key
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "object_key",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Key of the object that changed."
             );
@@ -211,12 +211,12 @@ public static partial class CustomerServiceUtility
 
         #region description
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "description",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Description of the message."
             );
@@ -225,12 +225,12 @@ public static partial class CustomerServiceUtility
 
         #region appl_client_id
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "appl_client_id",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Client identifier of the application for which the platform sent the message."
             );
@@ -239,12 +239,12 @@ public static partial class CustomerServiceUtility
 
         #region provider_name
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "provider_name",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Name of the driver for the platform that sent the message."
             );
@@ -253,12 +253,12 @@ public static partial class CustomerServiceUtility
 
         #region license_contract_code
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "license_contract_code",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Code of the licence contract for which the message was received."
             );
@@ -268,12 +268,12 @@ public static partial class CustomerServiceUtility
         #region object_url
 
         // Same 2000-character limit as receiving_url.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "object_url",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             2000,
             documentation: "URL at which the changed object can be retrieved from the platform."
             );
@@ -282,12 +282,12 @@ public static partial class CustomerServiceUtility
 
         #region draretro
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "draretro",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Draritix installation identifier of the server that received the message."
             );
@@ -296,12 +296,12 @@ public static partial class CustomerServiceUtility
 
         #region iuid
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "iuid",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Draritix user identifier under which the server received the message."
             );
@@ -310,12 +310,12 @@ public static partial class CustomerServiceUtility
 
         #region session_id
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "session_id",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             250,
             documentation: "Identifier of the session of the server that received the message."
             );
@@ -324,12 +324,12 @@ public static partial class CustomerServiceUtility
 
         #region data_container_id
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "data_container_id",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Data container ID for which data is received."
             );
@@ -338,12 +338,12 @@ public static partial class CustomerServiceUtility
 
         #region appl_partition_c
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "appl_partition_c",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Application partition for which data is received."
             );
@@ -354,12 +354,12 @@ public static partial class CustomerServiceUtility
 
         // Filled either with the key the sender gave or with a generated key starting with BRIBETRA-;
         // consumers should not assume the prefix never appears.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "message_key",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Unique key of the message as given by the sender, or a key starting with BRIBETRA- when the sender gave none."
             );
@@ -368,12 +368,12 @@ public static partial class CustomerServiceUtility
 
         #region cs_message_key
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "cs_message_key",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "A unique ID of the message as assigned by Draritix."
             );
@@ -384,12 +384,12 @@ public static partial class CustomerServiceUtility
 
         // Empty together with subobject_key when the change concerns the object itself; consumers
         // must check this before using the sub-object columns.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "subobject_entity",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Name of the entity of the sub-object that changed, such as a line of a header; empty when the change concerns the object itself."
             );
@@ -398,12 +398,12 @@ public static partial class CustomerServiceUtility
 
         #region subobject_key
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "subobject_key",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
             documentation: "Key of the sub-object that changed; empty when the change concerns the object itself."
             );
@@ -412,12 +412,12 @@ public static partial class CustomerServiceUtility
 
         #region date_occurred
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "date_occurred",
-            GenericOdbcType.DateTime.TypeName,
+            DotnetDataType.DateTime,
             null,
             documentation: "Moment the change occurred on the server of the platform in UTC."
             );
@@ -428,12 +428,12 @@ public static partial class CustomerServiceUtility
 
         // Has no time zone of its own, unlike the UTC columns; do not compare it directly with
         // date_occurred or date_received.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "date_occurred_server_local",
-            GenericOdbcType.DateTime.TypeName,
+            DotnetDataType.DateTime,
             null,
             documentation: "Moment the change occurred on the server of the platform, in the local time of that server."
             );
@@ -444,12 +444,12 @@ public static partial class CustomerServiceUtility
 
         // The length of 1,000,000,000 characters allows a whole payload to be stored in one value;
         // payloads that are not forwarded leave this column empty.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "text_payload",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             1000000000,
             documentation: "Content of the message as received, usually JSON; empty when the content is not forwarded."
             );
@@ -459,14 +459,14 @@ public static partial class CustomerServiceUtility
         #region uid
 
         // Required to set optionality right.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             CsUnmappedIuidsTableCode,
-            GenericOdbcType.Guid.TypeName,
+            DotnetDataType.Guid,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Unique identifier of the message."
             );
 
@@ -719,7 +719,7 @@ public static partial class CustomerServiceUtility
         // Runs only after every column and index has been added, so it sees the complete
         // specification. Anything added to the table after this call is not part of the finished
         // specification.
-        CustomerServiceUtility.FinishManualTableSpecification(owner, executionOptions, manager, table, false, true);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, table, false, true);
 
         return table;
     }
@@ -740,7 +740,7 @@ public static partial class CustomerServiceUtility
         // Table
         #region Table
 
-        TableSpecification table = CreateTable(
+        TableSpecification table = NewTableSpecification(
             owner,
             executionOptions,
             CsPartyDatabaseDataContainerQueriesTableName,
@@ -756,12 +756,12 @@ public static partial class CustomerServiceUtility
         // Original values.
         #region seq
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "seq",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
             15, 0,
             true,
@@ -773,12 +773,12 @@ public static partial class CustomerServiceUtility
         #region pcr_id
 
         // Precision 15 with scale 0 holds whole identifiers of up to 15 digits.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "pcr_id",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
             15, 0,
             false,
@@ -790,14 +790,14 @@ public static partial class CustomerServiceUtility
         #region uid
 
         // Required to set optionality right.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             CsUnmappedIuidsTableCode,
-            GenericOdbcType.Guid.TypeName,
+            DotnetDataType.Guid,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Unique identifier."
             );
 
@@ -805,14 +805,14 @@ public static partial class CustomerServiceUtility
 
         #region path
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "path",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
-            optional: false,
+            nullable: false,
             documentation: "Path of the request in which the query ran."
             );
 
@@ -821,14 +821,14 @@ public static partial class CustomerServiceUtility
         #region query
 
         // Query text longer than 4000 characters does not fit this column.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "query",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             4000,
-            optional: false,
+            nullable: false,
             documentation: "Filter criteria."
             );
 
@@ -836,14 +836,14 @@ public static partial class CustomerServiceUtility
 
         #region first_user_email_address
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "first_user_email_address",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
-            optional: false,
+            nullable: false,
             documentation: "Email address of the user who first ran the query."
             );
 
@@ -851,14 +851,14 @@ public static partial class CustomerServiceUtility
 
         #region last_user_email_address
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "last_user_email_address",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
-            optional: false,
+            nullable: false,
             documentation: "Email address of the user who last ran the query."
             );
 
@@ -866,12 +866,12 @@ public static partial class CustomerServiceUtility
 
         #region date_first_success
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "date_first_success",
-            GenericOdbcType.DateTime.TypeName,
+            DotnetDataType.DateTime,
             null,
             documentation: "Moment the query first ran successfully, in UTC."
             );
@@ -880,12 +880,12 @@ public static partial class CustomerServiceUtility
 
         #region date_first_fail
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "date_first_fail",
-            GenericOdbcType.DateTime.TypeName,
+            DotnetDataType.DateTime,
             null,
             documentation: "Moment the query first failed, in UTC."
             );
@@ -894,12 +894,12 @@ public static partial class CustomerServiceUtility
 
         #region date_last_success
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "date_last_success",
-            GenericOdbcType.DateTime.TypeName,
+            DotnetDataType.DateTime,
             null,
             documentation: "Moment the query last ran successfully, in UTC."
             );
@@ -908,12 +908,12 @@ public static partial class CustomerServiceUtility
 
         #region date_last_fail
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "date_last_fail",
-            GenericOdbcType.DateTime.TypeName,
+            DotnetDataType.DateTime,
             null,
             documentation: "Moment the query last failed, in UTC."
             );
@@ -923,12 +923,12 @@ public static partial class CustomerServiceUtility
         #region last_fail_text
 
         // Error texts are limited to 4000 characters.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "last_fail_text",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             4000,
             documentation: "Error text of last failed query."
             );
@@ -939,12 +939,12 @@ public static partial class CustomerServiceUtility
 
         // Precision 10 with scale 0 caps the counter at 9,999,999,999; increments beyond that
         // cannot be stored.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "success_count",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
             10, 0,
             false,
@@ -956,12 +956,12 @@ public static partial class CustomerServiceUtility
         #region fail_count
 
         // Same cap of 9,999,999,999 as success_count.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "fail_count",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
             10, 0,
             false,
@@ -973,12 +973,12 @@ public static partial class CustomerServiceUtility
         #region row_count
 
         // A running total with precision 15 and scale 0, so at most 999,999,999,999,999 rows.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "row_count",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
             15, 0,
             false,
@@ -990,12 +990,12 @@ public static partial class CustomerServiceUtility
         #region network_size_bytes
 
         // A running total of whole bytes with 15 digits, about 999 terabytes at most.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "network_size_bytes",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
             15, 0,
             false,
@@ -1008,12 +1008,12 @@ public static partial class CustomerServiceUtility
 
         // A running total of whole milliseconds with 15 digits, at most 999,999,999,999,999 ms,
         // roughly 31,000 years.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "processing_time_ms",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
             15, 0,
             false,
@@ -1086,7 +1086,7 @@ public static partial class CustomerServiceUtility
 
         // Runs only after every column and index has been added, so it sees the complete
         // specification.
-        CustomerServiceUtility.FinishManualTableSpecification(
+        AddDefaultCentralLoggingMetrics(
             owner,
             executionOptions,
             manager,
@@ -1114,7 +1114,7 @@ public static partial class CustomerServiceUtility
         // Table
         #region Table
 
-        TableSpecification table = CreateTable(
+        TableSpecification table = NewTableSpecification(
             owner,
             executionOptions,
             CsInvoiceHistoryTableName,
@@ -1129,12 +1129,12 @@ public static partial class CustomerServiceUtility
         // Original values.
         #region seq
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "seq",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
             15, 0,
             true,
@@ -1147,14 +1147,14 @@ public static partial class CustomerServiceUtility
 
         // Part of the natural key together with eol_invoice_number and reference_date; invoice
         // numbers alone are not unique across companies.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "eol_division",
-            GenericOdbcType.Int64.TypeName,
+            DotnetDataType.Int64,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Number of the Exact Online company in which the invoice is booked."
         );
 
@@ -1162,14 +1162,14 @@ public static partial class CustomerServiceUtility
 
         #region eol_account_code
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "eol_account_code",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             32,
-            optional: false,
+            nullable: false,
             documentation: "Code of the customer account of the invoice in Exact Online."
         );
 
@@ -1179,12 +1179,12 @@ public static partial class CustomerServiceUtility
 
         // No length is given, unlike eol_account_code, and the column is optional, so rows without
         // an account name are accepted.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "eol_account_name",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             null,
             documentation: "Name of the customer account of the invoice in Exact Online."
         );
@@ -1193,14 +1193,14 @@ public static partial class CustomerServiceUtility
 
         #region eol_invoice_number
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "eol_invoice_number",
-            GenericOdbcType.Int64.TypeName,
+            DotnetDataType.Int64,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Number of the invoice in Exact Online."
         );
 
@@ -1208,14 +1208,14 @@ public static partial class CustomerServiceUtility
 
         #region eol_invoice_description
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "eol_invoice_description",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             IUID_COLUMN_MAX_LENGTH,
-            optional: false,
+            nullable: false,
             documentation: "Description of the invoice."
         );
 
@@ -1223,14 +1223,14 @@ public static partial class CustomerServiceUtility
 
         #region eol_invoice_date
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "eol_invoice_date",
-            GenericOdbcType.DateTime.TypeName,
+            DotnetDataType.DateTime,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Date of the invoice."
         );
 
@@ -1238,14 +1238,14 @@ public static partial class CustomerServiceUtility
 
         #region eol_due_date
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "eol_due_date",
-            GenericOdbcType.DateTime.TypeName,
+            DotnetDataType.DateTime,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Date on which payment of the invoice is due."
         );
 
@@ -1254,14 +1254,14 @@ public static partial class CustomerServiceUtility
         #region eol_currency_code
 
         // Three characters fit an ISO 4217 code such as EUR and nothing longer.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "eol_currency_code",
-            GenericOdbcType.String.TypeName,
+            DotnetDataType.String,
             3,
-            optional: false,
+            nullable: false,
             documentation: "Code of the currency of the invoice, such as EUR."
         );
 
@@ -1271,14 +1271,14 @@ public static partial class CustomerServiceUtility
 
         // No precision or scale is passed, so the column takes the default decimal size of
         // CreateColumn.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "eol_invoice_amount_fc",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Total amount of the invoice in the currency of the invoice."
         );
 
@@ -1288,14 +1288,14 @@ public static partial class CustomerServiceUtility
 
         // Together with reference_date, this gives the open amount as of that date; the same
         // invoice can show different open amounts on different reference dates.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "eol_outstanding_amount_fc",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Amount of the invoice still open on the reference date, in the currency of the invoice."
         );
 
@@ -1305,14 +1305,14 @@ public static partial class CustomerServiceUtility
 
         // The _dc amounts are in euro and the _fc amounts are in the invoice currency; for an EUR
         // invoice both pairs hold the same values.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "eol_invoice_amount_dc",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Total amount of the invoice in euro."
         );
 
@@ -1320,14 +1320,14 @@ public static partial class CustomerServiceUtility
 
         #region eol_outstanding_amount_dc
 
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "eol_outstanding_amount_dc",
-            GenericOdbcType.Decimal.TypeName,
+            DotnetDataType.Decimal,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Amount of the invoice still open on the reference date, in euro."
         );
 
@@ -1336,14 +1336,14 @@ public static partial class CustomerServiceUtility
         #region reference_date
 
         // This is part of the natural key cs_ihy_nk, so it must be filled for every row.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             "reference_date",
-            GenericOdbcType.DateTime.TypeName,
+            DotnetDataType.DateTime,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Date in UTC for which the open amount of the invoice was recorded."
         );
 
@@ -1352,14 +1352,14 @@ public static partial class CustomerServiceUtility
         #region uid
 
         // Required to set optionality right.
-        CreateColumn(
+        AddColumn(
             owner,
             executionOptions,
             table,
             CsUnmappedIuidsTableCode,
-            GenericOdbcType.Guid.TypeName,
+            DotnetDataType.Guid,
             null,
-            optional: false,
+            nullable: false,
             documentation: "Unique identifier of the row."
         );
 
@@ -1509,7 +1509,7 @@ public static partial class CustomerServiceUtility
 
         // Runs only after every column and index has been added, so it sees the complete
         // specification.
-        CustomerServiceUtility.FinishManualTableSpecification(
+        AddDefaultCentralLoggingMetrics(
             owner,
             executionOptions,
             manager,

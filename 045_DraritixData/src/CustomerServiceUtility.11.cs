@@ -38,7 +38,7 @@ public static partial class CustomerServiceUtility
     const string columnLastReceived  = "date_received_last";
 
     var result =
-      CreateTableSpecification(
+      NewTableSpecification(
         owner,
         executionOptions,
         tableName,
@@ -50,7 +50,7 @@ public static partial class CustomerServiceUtility
 
     // The sequence number may be null. Rows are identified by ID_COLUMN and the guid column, not
     // by seq.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -71,7 +71,7 @@ public static partial class CustomerServiceUtility
 
     // The receiving URL is required but is not part of the natural key. Messages that differ only
     // in URL are therefore counted in the same row.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -90,7 +90,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -109,7 +109,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -130,7 +130,7 @@ public static partial class CustomerServiceUtility
 
     // Object entity, sub-object entity, data container and partition code may be null. They are
     // still part of the unique natural key, so a null counts as a key value there.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -149,7 +149,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -171,7 +171,7 @@ public static partial class CustomerServiceUtility
     // In this table the data container identifier holds at most 100 characters and may be null. In
     // the staging table it is required and has the length IUID_COLUMN_MAX_LENGTH. Rows loaded from
     // staging must fit both definitions.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -190,7 +190,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -211,7 +211,7 @@ public static partial class CustomerServiceUtility
 
     // The period has exactly the six characters of YYYYMM, for example 202403 for March 2024.
     // Longer formats do not fit.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -232,7 +232,7 @@ public static partial class CustomerServiceUtility
 
     // The partition key has the same YYYYMM form as the period. It is used as the retention group,
     // so old months can be removed as a group.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -251,7 +251,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -270,7 +270,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -289,7 +289,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -309,7 +309,7 @@ public static partial class CustomerServiceUtility
     );
 
     // Precision 15 with scale 0 holds whole counts up to 999,999,999,999,999.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -331,7 +331,7 @@ public static partial class CustomerServiceUtility
     // The batch count goes up by one for each batch of statistics added to the row. Together with
     // cnt it gives the average batch size, for example 1200 messages in 4 batches is 300 per
     // batch.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -352,7 +352,7 @@ public static partial class CustomerServiceUtility
 
     // The first and last received moments are kept in UTC. When rows are merged, they widen the
     // time span the row covers.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -371,7 +371,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -392,7 +392,7 @@ public static partial class CustomerServiceUtility
 
     // This guid column is named after CsUnmappedIuidsTableCode. The unique index
     // cs_{tableCode}_uk_uid refers to it by that same constant.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -506,7 +506,7 @@ public static partial class CustomerServiceUtility
 
     // Publishing comes after all columns and indexes are added. Anything added to the
     // specification afterwards is not in what was published.
-    PublishTableSpecification(
+    AddDefaultCentralLoggingMetrics(
        owner
      , executionOptions
      , manager
@@ -549,7 +549,7 @@ public static partial class CustomerServiceUtility
     const string columnLastReceived  = "date_received_last";
 
     var result =
-      CreateTableSpecification(
+      NewTableSpecification(
         owner,
         executionOptions,
         tableName,
@@ -558,7 +558,7 @@ public static partial class CustomerServiceUtility
     result.Documentation =
       "Staging table in which new statistics of incoming messages are loaded before they are merged into the statistics.";
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -577,7 +577,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -596,7 +596,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -615,7 +615,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -634,7 +634,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -653,7 +653,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -673,7 +673,7 @@ public static partial class CustomerServiceUtility
     );
 
     // Here the data container identifier is required, unlike in the statistics table.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -692,7 +692,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -711,7 +711,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -730,7 +730,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -749,7 +749,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -768,7 +768,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -787,7 +787,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -806,7 +806,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -825,7 +825,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -844,7 +844,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -863,7 +863,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -920,7 +920,7 @@ public static partial class CustomerServiceUtility
       )
     );
 
-    PublishTableSpecification(
+    AddDefaultCentralLoggingMetrics(
        owner
      , executionOptions
      , manager
@@ -968,7 +968,7 @@ public static partial class CustomerServiceUtility
     const string columnBillingReference = "billing_reference";
 
     var result =
-      CreateTableSpecification(
+      NewTableSpecification(
         owner,
         executionOptions,
         tableName,
@@ -977,7 +977,7 @@ public static partial class CustomerServiceUtility
     result.Documentation =
       "Lines of the invoices of a party contract.";
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -998,7 +998,7 @@ public static partial class CustomerServiceUtility
 
     // pct_id is a whole number of up to 15 digits. It is indexed by cs_{tableCode}_pct_fk for
     // lookups per contract.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1017,7 +1017,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1036,7 +1036,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1055,7 +1055,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1076,7 +1076,7 @@ public static partial class CustomerServiceUtility
 
     // The sort key within the group is stored as text, so sorting follows string order. For
     // example "10" sorts before "9" unless the values are padded.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1097,7 +1097,7 @@ public static partial class CustomerServiceUtility
 
     // Amounts and units use precision 13 with scale 2, so each holds values up to
     // 99,999,999,999.99.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1116,7 +1116,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1137,7 +1137,7 @@ public static partial class CustomerServiceUtility
 
     // The total is the unit price times the units, held to two decimals. For example 12.50 × 3 =
     // 37.50. A product with more decimals, such as 0.333 × 3, must be rounded to fit.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1158,7 +1158,7 @@ public static partial class CustomerServiceUtility
 
     // The start and end dates are required, so every line covers a period. The start date is
     // indexed by cs_{tableCode}_n2.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1177,7 +1177,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1196,7 +1196,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1215,7 +1215,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1234,7 +1234,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1253,7 +1253,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1272,7 +1272,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1292,7 +1292,7 @@ public static partial class CustomerServiceUtility
     );
 
     // Like number_in_group, the sequence number is text and sorts as a string.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1311,7 +1311,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1330,7 +1330,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1349,7 +1349,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1370,7 +1370,7 @@ public static partial class CustomerServiceUtility
 
     // The billing identifier and billing reference may be null for lines that have not been billed
     // yet.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1389,7 +1389,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1408,7 +1408,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1539,7 +1539,7 @@ public static partial class CustomerServiceUtility
       )
     );
 
-    PublishTableSpecification(
+    AddDefaultCentralLoggingMetrics(
        owner
      , executionOptions
      , manager
@@ -1574,7 +1574,7 @@ public static partial class CustomerServiceUtility
     const string columnValueText       = "value_text";
 
     var result =
-      CreateTableSpecification(
+      NewTableSpecification(
         owner,
         executionOptions,
         tableName,
@@ -1583,7 +1583,7 @@ public static partial class CustomerServiceUtility
     result.Documentation =
       "Statistics which are derived from the logging, such as the first use of a message code by a user.";
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1604,7 +1604,7 @@ public static partial class CustomerServiceUtility
 
     // The message code is required. The comment on the flag says nullable, but the value passed is
     // false.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1623,7 +1623,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1642,7 +1642,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1661,7 +1661,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1681,7 +1681,7 @@ public static partial class CustomerServiceUtility
     );
 
     // Numeric values have scale 0, so only whole numbers are stored.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1700,7 +1700,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1719,7 +1719,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1738,7 +1738,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1847,7 +1847,7 @@ public static partial class CustomerServiceUtility
       )
     );
 
-    PublishTableSpecification(
+    AddDefaultCentralLoggingMetrics(
        owner
      , executionOptions
      , manager
@@ -1878,7 +1878,7 @@ public static partial class CustomerServiceUtility
     const string columnCloseApplication = "close_application_flag";
 
     var result =
-      CreateTableSpecification(
+      NewTableSpecification(
         owner,
         executionOptions,
         tableName,
@@ -1887,7 +1887,7 @@ public static partial class CustomerServiceUtility
     result.Documentation =
       "Draritix installations, which are the devices on which Draritix products run, with the instruction to refuse their use.";
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1908,7 +1908,7 @@ public static partial class CustomerServiceUtility
 
     // The installation identifier is required and unique through cs_{tableCode}_nk, so there is at
     // most one row per installation.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1927,7 +1927,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1946,7 +1946,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1967,7 +1967,7 @@ public static partial class CustomerServiceUtility
 
     // The close flag is required and defaults to "false". An installation is therefore only
     // refused when the flag is set explicitly.
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -1986,7 +1986,7 @@ public static partial class CustomerServiceUtility
       null
     );
 
-    AddColumnSpecification(
+    AddColumn(
       owner,
       executionOptions,
       result,
@@ -2053,7 +2053,7 @@ public static partial class CustomerServiceUtility
       )
     );
 
-    PublishTableSpecification(
+    AddDefaultCentralLoggingMetrics(
        owner
      , executionOptions
      , manager

@@ -25,12 +25,12 @@ public static partial class CustomerServiceUtility
         // The table name and table code are passed together, and the code also prefixes the index
         // names below, such as cs_pid. Changing one without the other makes the names
         // inconsistent.
-        var ts = _GetPlainTableSpecification(owner, executionOptions, csPartyContractIuidsTable, csPartyContractIuidsView);
+        var ts = NewTableSpecification(owner, executionOptions, csPartyContractIuidsTable, csPartyContractIuidsView);
         ts.Documentation = "Users which work under a party contract, with the date of their latest use.";
 
         // The decimal type with precision 15 and scale 0 holds whole numbers only, up to
         // 999,999,999,999,999. The column is nullable and is normally left empty.
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "seq", // columnName
             "decimal", // dataType
@@ -41,7 +41,7 @@ public static partial class CustomerServiceUtility
             documentation: "Sequence number of the row, which is normally empty.");
 
         // This column is non-nullable, so every row belongs to exactly one contract.
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "pct_id", // columnName
             "decimal", // dataType
@@ -53,7 +53,7 @@ public static partial class CustomerServiceUtility
 
         // The column is non-nullable, and its length follows IUID_COLUMN_MAX_LENGTH so that it
         // matches other IUID columns.
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "iuid", // columnName
             "string", // dataType
@@ -63,7 +63,7 @@ public static partial class CustomerServiceUtility
             false, // nullable
             documentation: "Draritix user identifier of the user of the contract.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "provider_name", // columnName
             "string", // dataType
@@ -75,7 +75,7 @@ public static partial class CustomerServiceUtility
 
         // An empty value here means the user is not yet activated, not that use is unlimited. An
         // empty date_active_end, by contrast, means there is no end.
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "date_active_start", // columnName
             "datetime", // dataType
@@ -88,7 +88,7 @@ public static partial class CustomerServiceUtility
         // The column is non-nullable and its default casts now() to a date, so the time part is
         // dropped. A row inserted at 14:30 without a value stores midnight of that day. Writers
         // that set the value themselves should also store a whole date to stay comparable.
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "date_last_used", // columnName
             "datetime", // dataType
@@ -96,10 +96,10 @@ public static partial class CustomerServiceUtility
             null, // precision
             null, // scale
             false, // nullable
-            columnDefault: "now()::date",
+            defaultValue: "now()::date",
             documentation: "Last date in UTC on which the user used the contract.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "date_active_end", // columnName
             "datetime", // dataType
@@ -109,7 +109,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Date in UTC from which the user may no longer use the contract; empty when there is no end.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "uid", // columnName
             "guid", // dataType
@@ -139,7 +139,7 @@ public static partial class CustomerServiceUtility
         // This call runs only after every column and index has been added, so it receives the
         // complete specification. Columns or indexes added after this call are not part of what it
         // prepares.
-        _PrepareManagedTable(owner, executionOptions, manager, ts, false, true);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, ts, false, true);
 
         return ts;
     }
@@ -157,10 +157,10 @@ public static partial class CustomerServiceUtility
         var csIpTable = CsIpAddressBlocksTableName;
         var csIpView = CsIpAddressBlocksTableCode;
 
-        var ts = _GetPlainTableSpecification(owner, executionOptions, csIpTable, csIpView);
+        var ts = NewTableSpecification(owner, executionOptions, csIpTable, csIpView);
         ts.Documentation = $"Blocks of attack prevention reported by the web applications of Draritix, passed by Draritix Customer Service to every server until their end.";
 
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "uid", // columnName
             "guid", // dataType
             null, // limit
@@ -170,7 +170,7 @@ public static partial class CustomerServiceUtility
             documentation: "Unique identifier of the block.");
 
         // The limit of 60 characters fits any textual IPv6 form, including mapped IPv4 addresses.
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "ipv6_address", // columnName
             "string", // dataType
             60, // limit
@@ -181,7 +181,7 @@ public static partial class CustomerServiceUtility
 
         // The column is non-nullable, so every block has a finite end. There is no open-ended
         // block.
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "date_until_utc", // columnName
             "datetime", // dataType
             null, // limit
@@ -190,7 +190,7 @@ public static partial class CustomerServiceUtility
             false, // nullable
             documentation: "End of the block (UTC); a later report of the same address keeps the latest end.");
 
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "reason_code", // columnName
             "string", // dataType
             30, // limit
@@ -199,7 +199,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Message code of the block, such as itgenack007.");
 
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "origin", // columnName
             "string", // dataType
             480, // limit
@@ -225,7 +225,7 @@ public static partial class CustomerServiceUtility
 
         // This call runs only after all columns and indexes are in place, so the prepared table
         // matches the full specification.
-        _PrepareManagedTable(owner, executionOptions, manager, ts, false, true);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, ts, false, true);
 
         return ts;
     }
@@ -243,12 +243,12 @@ public static partial class CustomerServiceUtility
         var csIpTable = CsIpAddressesTableName;
         var csIpView = CsIpAddressesTableCode;
 
-        var ts = _GetPlainTableSpecification(owner, executionOptions, csIpTable, csIpView);
+        var ts = NewTableSpecification(owner, executionOptions, csIpTable, csIpView);
         ts.Documentation = "IP addresses with the instruction to refuse the use of Draritix products from them.";
 
         // The decimal type with precision 15 and scale 0 holds whole numbers up to 15 digits. The
         // column is nullable and normally empty.
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "seq", // columnName
             "decimal", // dataType
             null, // limit
@@ -258,7 +258,7 @@ public static partial class CustomerServiceUtility
             documentation: "Sequence number of the row; normally empty.");
 
         // The column is non-nullable, so a row cannot be stored without an address.
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "ip_address", // columnName
             "string", // dataType
             IUID_COLUMN_MAX_LENGTH, // limit
@@ -267,7 +267,7 @@ public static partial class CustomerServiceUtility
             false, // nullable
             documentation: "IP address in IPv6 notation.");
 
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "description", // columnName
             "string", // dataType
             IUID_COLUMN_MAX_LENGTH, // limit
@@ -276,7 +276,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Free-text description of the IP address; empty when not given.");
 
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "notes", // columnName
             "string", // dataType
             2000, // limit
@@ -287,17 +287,17 @@ public static partial class CustomerServiceUtility
 
         // The column is non-nullable with a default of false. An address inserted without this
         // value is listed but the application is not closed after logging on.
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "close_application_flag", // columnName
             "boolean", // dataType
             null, // limit
             null, // precision
             null, // scale
             false, // nullable
-            columnDefault: "false",
+            defaultValue: "false",
             documentation: "Whether the use of Draritix products from this IP address is refused after logging on.");
 
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "uid", // columnName
             "guid", // dataType
             null, // limit
@@ -316,7 +316,7 @@ public static partial class CustomerServiceUtility
 
         // This call runs only after all columns and indexes are in place, so the prepared table
         // matches the full specification.
-        _PrepareManagedTable(owner, executionOptions, manager, ts, false, true);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, ts, false, true);
 
         return ts;
     }
@@ -334,12 +334,12 @@ public static partial class CustomerServiceUtility
         var csEmailAddressPatternsTable = CsEmailAddressPatternsTableName;
         var csEmailAddressPatternsView = CsEmailAddressPatternsTableCode;
 
-        var ts = _GetPlainTableSpecification(owner, executionOptions, csEmailAddressPatternsTable, csEmailAddressPatternsView);
+        var ts = NewTableSpecification(owner, executionOptions, csEmailAddressPatternsTable, csEmailAddressPatternsView);
         ts.Documentation = "Patterns of e-mail addresses which are accepted or rejected when users register.";
 
         // The decimal type with precision 15 and scale 0 holds whole numbers up to 15 digits. The
         // column is nullable and normally empty.
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "seq", // columnName
             "decimal", // dataType
             null, // limit
@@ -350,7 +350,7 @@ public static partial class CustomerServiceUtility
 
         // The column is non-nullable, so every pattern row must carry an expression to compare
         // with.
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "regular_expression", // columnName
             "string", // dataType
             IUID_COLUMN_MAX_LENGTH, // limit
@@ -361,7 +361,7 @@ public static partial class CustomerServiceUtility
 
         // Although the column is a string, its values are the codes 1 and 2. Compare them as text,
         // not as numbers.
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "action", // columnName
             "string", // dataType
             IUID_COLUMN_MAX_LENGTH, // limit
@@ -370,7 +370,7 @@ public static partial class CustomerServiceUtility
             false, // nullable
             documentation:  "Action for matching email addresses: 1 to accept or 2 to reject.");
 
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "description", // columnName
             "string", // dataType
             IUID_COLUMN_MAX_LENGTH, // limit
@@ -379,7 +379,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation:  "Description of the pattern, such as the reason to reject.");
 
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "notes", // columnName
             "string", // dataType
             2000, // limit
@@ -388,7 +388,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation:  "Free-text notes on the pattern; empty when not given.");
 
-        _PrepareManagedColumnSpecification(owner, executionOptions, ts,
+        AddColumn(owner, executionOptions, ts,
             "uid", // columnName
             "guid", // dataType
             null, // limit
@@ -408,7 +408,7 @@ public static partial class CustomerServiceUtility
 
         // This call runs only after all columns and indexes are in place, so the prepared table
         // matches the full specification.
-        _PrepareManagedTable(owner, executionOptions, manager, ts, false, true);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, ts, false, true);
 
         return ts;
     }
@@ -426,10 +426,10 @@ public static partial class CustomerServiceUtility
         var csUnmappedIuidsTable = CsUnmappedIuidsTableName;
         var csUnmappedIuidsView = CsUnmappedIuidsTableCode;
 
-        var ts = _GetPlainTableSpecification(owner, executionOptions, csUnmappedIuidsTable, csUnmappedIuidsView);
+        var ts = NewTableSpecification(owner, executionOptions, csUnmappedIuidsTable, csUnmappedIuidsView);
         ts.Documentation = "Users, identified by their IUID, who were seen in the logging and are not yet associated with a person in Draritix Estate.";
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "uid", // columnName
             "guid", // dataType
@@ -441,7 +441,7 @@ public static partial class CustomerServiceUtility
 
         // The decimal type with precision 15 and scale 0 holds whole numbers up to 15 digits. The
         // column is nullable and normally empty.
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "seq", // columnName
             "decimal", // dataType
@@ -451,7 +451,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Sequence number of the row, which is normally empty.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "iuid", // columnName
             "string", // dataType
@@ -461,7 +461,7 @@ public static partial class CustomerServiceUtility
             false, // nullable
             documentation: "IUID.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "notes", // columnName
             "string", // dataType
@@ -471,7 +471,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Notes.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "provider_name", // columnName
             "string", // dataType
@@ -481,7 +481,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Name of associated provider.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "message_code", // columnName
             "string", // dataType
@@ -491,7 +491,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Message code.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "gui_module_name", // columnName
             "string", // dataType
@@ -501,7 +501,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Name of the user interface module active when the user was seen.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "gui_module_version", // columnName
             "string", // dataType
@@ -511,7 +511,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Version of the user interface module active when the user was seen.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "draretro", // columnName
             "string", // dataType
@@ -521,7 +521,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Draritix installation identifier on which the user was seen.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "license_contract_code", // columnName
             "string", // dataType
@@ -531,7 +531,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Code of the licence contract under which the user was seen.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "license_key_identifier", // columnName
             "string", // dataType
@@ -541,7 +541,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Identifier of the licence key under which the user was seen.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "billing_id", // columnName
             "string", // dataType
@@ -553,7 +553,7 @@ public static partial class CustomerServiceUtility
 
         // Both date_occurred and message_uid are non-nullable. Every row must come from a message
         // that carries a moment and a sender-assigned identifier.
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "date_occurred", // columnName
             "datetime", // dataType
@@ -563,7 +563,7 @@ public static partial class CustomerServiceUtility
             false, // nullable
             documentation: "Moment the message about the user occurred, in UTC.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "message_uid", // columnName
             "guid", // dataType
@@ -573,7 +573,7 @@ public static partial class CustomerServiceUtility
             false, // nullable
             documentation: "Identifier which the sender assigned to the message about the user.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "data_container_id", // columnName
             "string", // dataType
@@ -583,7 +583,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Data container ID.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "gui_ip_address_external", // columnName
             "string", // dataType
@@ -593,7 +593,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "IP address of the machine of the user as seen from the internet.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "gui_machine", // columnName
             "string", // dataType
@@ -603,7 +603,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Name of the machine running the user interface of the application.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "gui_os_user", // columnName
             "string", // dataType
@@ -615,7 +615,7 @@ public static partial class CustomerServiceUtility
 
         // The decimal type with precision 15 and scale 0 holds whole numbers only, so an
         // identifier with a fraction or more than 15 digits cannot be stored.
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "bubs_gbr_id", // columnName
             "decimal", // dataType
@@ -625,7 +625,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Unique ID of associated person in bubs.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "support_company_name", // columnName
             "string", // dataType
@@ -635,7 +635,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Company name from support registration.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "support_user_gender", // columnName
             "string", // dataType
@@ -645,7 +645,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "User gender from support registration.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "support_user_email_address", // columnName
             "string", // dataType
@@ -655,7 +655,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "User email address from support registration.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "support_user_phone_work", // columnName
             "string", // dataType
@@ -665,7 +665,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "User phone work from support registration.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "support_user_last_name", // columnName
             "string", // dataType
@@ -675,7 +675,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "User last name from support registration.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "support_user_first_name", // columnName
             "string", // dataType
@@ -685,7 +685,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "User first name from support registration.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "support_user_phone_mobile", // columnName
             "string", // dataType
@@ -695,7 +695,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Mobile phone from support registration.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "support_user_language_code", // columnName
             "string", // dataType
@@ -705,7 +705,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "Language code from support registration.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "office_user_email_address", // columnName
             "string", // dataType
@@ -715,7 +715,7 @@ public static partial class CustomerServiceUtility
             true, // nullable
             documentation: "User email address from Office 365.");
 
-        _PrepareManagedColumnSpecification(
+        AddColumn(
             owner, executionOptions, ts,
             "office_user_phone_number", // columnName
             "string", // dataType
@@ -753,7 +753,7 @@ public static partial class CustomerServiceUtility
 
         // This call runs only after all columns and indexes are in place, so the prepared table
         // matches the full specification.
-        _PrepareManagedTable(owner, executionOptions, manager, ts, false, true);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, ts, false, true);
 
         return ts;
     }

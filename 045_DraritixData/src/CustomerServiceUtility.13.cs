@@ -25,7 +25,7 @@ public static partial class CustomerServiceUtility
     {
         // The default specification supplies the table name and code; all columns and indexes
         // below are added on top of it in order.
-        var result = CreateDefaultTableSpecification(
+        var result = NewTableSpecification(
                                                      owner,
                                                      executionOptions,
                                                      CsIuidsTableName,
@@ -36,14 +36,14 @@ public static partial class CustomerServiceUtility
 
         // Precision 15 with scale 0 allows whole numbers only, up to 15 digits, so the largest
         // value is 999,999,999,999,999.
-        AddColumn(owner, executionOptions, result, "seq", "decimal", enumPrecision: 15, enumScale: 0, nullable: true, documentation: "Sequence number of the row; normally empty.", defaultValue: null);
+        AddColumn(owner, executionOptions, result, "seq", "decimal", precision: 15, scale: 0, nullable: true, documentation: "Sequence number of the row; normally empty.", defaultValue: null);
 
         // The same IUID_COLUMN_MAX_LENGTH limit is reused by most text columns below, so changing
         // it widens or narrows all of them at once, not just this column.
-        AddColumn(owner, executionOptions, result, "iuid", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: false, documentation: "Draritix user identifier, combining the user, the data container and the installation.");
-        AddColumn(owner, executionOptions, result, "provider_name", "string", enumTextMaxLength: 100, nullable: true, documentation: "Name of the driver in use when the IUID was first seen.");
-        AddColumn(owner, executionOptions, result, "description", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Free-text description of the IUID; empty when not given.");
-        AddColumn(owner, executionOptions, result, "notes", "string", enumTextMaxLength: 2000, nullable: true, documentation: "Free-text notes on the IUID; empty when not given.");
+        AddColumn(owner, executionOptions, result, "iuid", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: false, documentation: "Draritix user identifier, combining the user, the data container and the installation.");
+        AddColumn(owner, executionOptions, result, "provider_name", "string", maxLength: 100, nullable: true, documentation: "Name of the driver in use when the IUID was first seen.");
+        AddColumn(owner, executionOptions, result, "description", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Free-text description of the IUID; empty when not given.");
+        AddColumn(owner, executionOptions, result, "notes", "string", maxLength: 2000, nullable: true, documentation: "Free-text notes on the IUID; empty when not given.");
 
         // Non-nullable with default "false", so a row inserted without a value does not refuse the
         // user; only an explicit true blocks use after logging on.
@@ -51,44 +51,44 @@ public static partial class CustomerServiceUtility
         // The column name comes from a constant rather than a literal, so renaming that constant
         // renames the column and its unique index together.
         AddColumn(owner, executionOptions, result, CsUnmappedIuidsTableCode, "guid", nullable: false, documentation: "Unique identifier.");
-        AddColumn(owner, executionOptions, result, "first_gui_ip_address_ext", "string", enumTextMaxLength: 250, documentation: "IP address of the user as seen from the internet when the IUID was first seen.", nullable: true);
-        AddColumn(owner, executionOptions, result, "first_draretro", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, documentation: "Draritix installation identifier when the IUID was first seen.", nullable: true);
-        AddColumn(owner, executionOptions, result, "first_license_contract_code", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, documentation: "Contract code of the licence when the IUID was first seen.", nullable: true);
-        AddColumn(owner, executionOptions, result, "first_data_container_id", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, documentation: "Identifier of the data container when the IUID was first seen.", nullable: true);
-        AddColumn(owner, executionOptions, result, "first_gui_os_user", "string", enumTextMaxLength: 60, documentation: "Operating system user running the application when the IUID was first seen.", nullable: true);
-        AddColumn(owner, executionOptions, result, "first_gui_machine", "string", enumTextMaxLength: 250, documentation: "Name of the machine running the application when the IUID was first seen.", nullable: true);
-        AddColumn(owner, executionOptions, result, "first_version_label", "string", enumTextMaxLength: 250, documentation: "Version of the application when the IUID was first seen.", nullable: true);
-        AddColumn(owner, executionOptions, result, "first_pool_identity", "string", enumTextMaxLength: 60, documentation: "Pool identity of the user when the IUID was first seen.", nullable: true);
+        AddColumn(owner, executionOptions, result, "first_gui_ip_address_ext", "string", maxLength: 250, documentation: "IP address of the user as seen from the internet when the IUID was first seen.", nullable: true);
+        AddColumn(owner, executionOptions, result, "first_draretro", "string", maxLength: IUID_COLUMN_MAX_LENGTH, documentation: "Draritix installation identifier when the IUID was first seen.", nullable: true);
+        AddColumn(owner, executionOptions, result, "first_license_contract_code", "string", maxLength: IUID_COLUMN_MAX_LENGTH, documentation: "Contract code of the licence when the IUID was first seen.", nullable: true);
+        AddColumn(owner, executionOptions, result, "first_data_container_id", "string", maxLength: IUID_COLUMN_MAX_LENGTH, documentation: "Identifier of the data container when the IUID was first seen.", nullable: true);
+        AddColumn(owner, executionOptions, result, "first_gui_os_user", "string", maxLength: 60, documentation: "Operating system user running the application when the IUID was first seen.", nullable: true);
+        AddColumn(owner, executionOptions, result, "first_gui_machine", "string", maxLength: 250, documentation: "Name of the machine running the application when the IUID was first seen.", nullable: true);
+        AddColumn(owner, executionOptions, result, "first_version_label", "string", maxLength: 250, documentation: "Version of the application when the IUID was first seen.", nullable: true);
+        AddColumn(owner, executionOptions, result, "first_pool_identity", "string", maxLength: 60, documentation: "Pool identity of the user when the IUID was first seen.", nullable: true);
         // The "first_support_" columns keep the support registration as it was at first sighting,
         // while the "reg_" columns further down hold the back-office details; the two groups are
         // filled separately.
-        AddColumn(owner, executionOptions, result, "first_support_company_name", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Company name from the support registration when the IUID was first seen.");
+        AddColumn(owner, executionOptions, result, "first_support_company_name", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Company name from the support registration when the IUID was first seen.");
         // A single-character code; longer values do not fit the column.
-        AddColumn(owner, executionOptions, result, "first_support_user_gender", "string", enumTextMaxLength: 1, nullable: true, documentation: "Gender of the user from the support registration when the IUID was first seen.");
-        AddColumn(owner, executionOptions, result, "first_support_user_email_address", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Email address of the user from the support registration when the IUID was first seen.");
-        AddColumn(owner, executionOptions, result, "first_support_user_phone_work", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Work phone number of the user from the support registration when the IUID was first seen.");
-        AddColumn(owner, executionOptions, result, "first_support_user_last_name", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Last name of the user from the support registration when the IUID was first seen.");
-        AddColumn(owner, executionOptions, result, "first_support_user_first_name", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "First name of the user from the support registration when the IUID was first seen.");
-        AddColumn(owner, executionOptions, result, "first_office_user_email_address", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Email address of the user signed on to Microsoft Office when the IUID was first seen.");
-        AddColumn(owner, executionOptions, result, "first_office_user_phone_number", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Phone number of the user signed on to Microsoft Office when the IUID was first seen.");
-        AddColumn(owner, executionOptions, result, "first_support_user_phone_mobile", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Mobile phone number of the user from the support registration when the IUID was first seen.");
-        AddColumn(owner, executionOptions, result, "first_support_user_language_code", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Language code of the user from the support registration when the IUID was first seen.");
-        AddColumn(owner, executionOptions, result, "reg_company_name", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Company name from back-office.");
-        AddColumn(owner, executionOptions, result, "reg_company_city", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Company city from back-office.");
-        AddColumn(owner, executionOptions, result, "reg_company_country", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Company country from back-office.");
+        AddColumn(owner, executionOptions, result, "first_support_user_gender", "string", maxLength: 1, nullable: true, documentation: "Gender of the user from the support registration when the IUID was first seen.");
+        AddColumn(owner, executionOptions, result, "first_support_user_email_address", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Email address of the user from the support registration when the IUID was first seen.");
+        AddColumn(owner, executionOptions, result, "first_support_user_phone_work", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Work phone number of the user from the support registration when the IUID was first seen.");
+        AddColumn(owner, executionOptions, result, "first_support_user_last_name", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Last name of the user from the support registration when the IUID was first seen.");
+        AddColumn(owner, executionOptions, result, "first_support_user_first_name", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "First name of the user from the support registration when the IUID was first seen.");
+        AddColumn(owner, executionOptions, result, "first_office_user_email_address", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Email address of the user signed on to Microsoft Office when the IUID was first seen.");
+        AddColumn(owner, executionOptions, result, "first_office_user_phone_number", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Phone number of the user signed on to Microsoft Office when the IUID was first seen.");
+        AddColumn(owner, executionOptions, result, "first_support_user_phone_mobile", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Mobile phone number of the user from the support registration when the IUID was first seen.");
+        AddColumn(owner, executionOptions, result, "first_support_user_language_code", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Language code of the user from the support registration when the IUID was first seen.");
+        AddColumn(owner, executionOptions, result, "reg_company_name", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Company name from back-office.");
+        AddColumn(owner, executionOptions, result, "reg_company_city", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Company city from back-office.");
+        AddColumn(owner, executionOptions, result, "reg_company_country", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Company country from back-office.");
         // A single-character code, the same width as the support registration gender column.
-        AddColumn(owner, executionOptions, result, "reg_user_gender", "string", enumTextMaxLength: 1, nullable: true, documentation: "User gender from back-office.");
-        AddColumn(owner, executionOptions, result, "reg_user_email_address", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "User email address from back-office.");
-        AddColumn(owner, executionOptions, result, "reg_user_phone_work", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Work phone number of the user from the back-office.");
-        AddColumn(owner, executionOptions, result, "reg_user_last_name", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "User last name from back-office.");
-        AddColumn(owner, executionOptions, result, "reg_user_first_name", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "User first name from back-office.");
-        AddColumn(owner, executionOptions, result, "reg_user_phone_mobile", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Mobile phone from back-office.");
-        AddColumn(owner, executionOptions, result, "reg_user_language_code", "string", enumTextMaxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "User language code from back-office.");
+        AddColumn(owner, executionOptions, result, "reg_user_gender", "string", maxLength: 1, nullable: true, documentation: "User gender from back-office.");
+        AddColumn(owner, executionOptions, result, "reg_user_email_address", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "User email address from back-office.");
+        AddColumn(owner, executionOptions, result, "reg_user_phone_work", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Work phone number of the user from the back-office.");
+        AddColumn(owner, executionOptions, result, "reg_user_last_name", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "User last name from back-office.");
+        AddColumn(owner, executionOptions, result, "reg_user_first_name", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "User first name from back-office.");
+        AddColumn(owner, executionOptions, result, "reg_user_phone_mobile", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "Mobile phone from back-office.");
+        AddColumn(owner, executionOptions, result, "reg_user_language_code", "string", maxLength: IUID_COLUMN_MAX_LENGTH, nullable: true, documentation: "User language code from back-office.");
 
         // Same precision and scale as "seq", so identifiers are whole numbers of up to 15 digits;
         // empty means no link to a person.
-        AddColumn(owner, executionOptions, result, "bubs_gbr_id", "decimal", nullable: true, enumPrecision: 15, enumScale: 0, documentation: "Identifier of the person in Draritix Vision; empty when not linked.");
-        AddColumn(owner, executionOptions, result, "bubs_lvr_id", "decimal", nullable: true, enumPrecision: 15, enumScale: 0, documentation: "Identifier of the company in Draritix Vision; empty when not linked.");
+        AddColumn(owner, executionOptions, result, "bubs_gbr_id", "decimal", nullable: true, precision: 15, scale: 0, documentation: "Identifier of the person in Draritix Vision; empty when not linked.");
+        AddColumn(owner, executionOptions, result, "bubs_lvr_id", "decimal", nullable: true, precision: 15, scale: 0, documentation: "Identifier of the company in Draritix Vision; empty when not linked.");
 
         // ID_COLUMN and ORIG_SYSTEM_REFERENCE are not added in this method, yet the primary key
         // and unique key below refer to them, so they must exist by the time the indexes are used.
@@ -112,7 +112,7 @@ public static partial class CustomerServiceUtility
         // Runs only after every column is in place, so the default expressions are set against the
         // complete column list; moving it above the AddColumn calls would leave later columns out
         // of reach.
-        SetIuidTableDefaultExpressions(owner, executionOptions, manager, result, false, true);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, result, false, true);
 
         return result;
     }

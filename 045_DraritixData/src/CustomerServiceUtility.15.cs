@@ -23,7 +23,7 @@ public static partial class CustomerServiceUtility
             "Translated texts per application and language."
             ;
 
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csTlnResult, "seq", "decimal", null, 15, 0,
             true, null, null, null, null,
@@ -31,7 +31,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
 
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csTlnResult, "apn_code", "string", 60, null, null,
             true, null, null, null, null,
@@ -39,7 +39,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
 
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csTlnResult, "tln_id", "decimal", null, 15, 0,
             true, null, null, null, null,
@@ -47,7 +47,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csTlnResult, "tln_resource_code", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -55,7 +55,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
 
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csTlnResult, "lge_code", "string", 30, null, null,
             true, null, null, null, null,
@@ -63,7 +63,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csTlnResult, "tln_text", "string", 4000, null, null,
             true, null, null, null, null,
@@ -107,7 +107,7 @@ public static partial class CustomerServiceUtility
         // This call comes last so that the specification it receives already holds every column
         // and index added above. Any column or index added after this call is left out of what is
         // passed to the creation step.
-        CreateTableSpecification(owner, executionOptions, manager, csTlnResult, forceFlag: false, reloadTablesFlag : true);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, csTlnResult, discretionToo: false, origTooo : true);
 
         return csTlnResult;
     }
@@ -130,7 +130,7 @@ public static partial class CustomerServiceUtility
         csPatResult.Documentation =
             "Security audit events of the users of Draritix Cloud, such as sign-ins and failed attempts.";
 
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "seq", "decimal", null, 15, 0,
             true, null, null, null, null,
@@ -141,7 +141,7 @@ public static partial class CustomerServiceUtility
         // Identity ID, message code, message text, moment, IP address and the three flags are
         // declared with false in the fifth argument. All columns documented as optional use true
         // in that position instead.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "piy_id", "decimal", null, 15, 0,
             false, null, null, null, null,
@@ -149,7 +149,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "message_code", "string", 60, null, null,
             false, null, null, null, null,
@@ -157,7 +157,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "message_text", "string", 1024, null, null,
             false, null, null, null, null,
@@ -165,7 +165,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "date_occurred", "datetime", null, null, null,
             false, null, null, null, null,
@@ -175,7 +175,7 @@ public static partial class CustomerServiceUtility
             
         // The width of 60 exceeds the longest textual IPv6 address, which is 45 characters, so
         // both IPv4 and IPv6 forms fit.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "ip_address", "string", 60, null, null,
             false, null, null, null, null,
@@ -183,7 +183,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "ip_port", "int32", null, null, null,
             true, null, null, null, null,
@@ -191,7 +191,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "successful_flag", "boolean", null, null, null,
             false, null, null, null, null,
@@ -199,7 +199,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "send_mail_flag", "boolean", null, null, null,
             false, null, null, null, null,
@@ -207,7 +207,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "require_approval_flag", "boolean", null, null, null,
             false, null, null, null, null,
@@ -218,7 +218,7 @@ public static partial class CustomerServiceUtility
         // The name of this column comes from a constant rather than a literal. The unique index
         // cs_pat_uk_uid refers to the same constant. Both places must change together, or the
         // index will name a column the table does not have.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, CsUnmappedIuidsTableCode, "guid", null, null, null,
             false, null, null, null, null,
@@ -226,7 +226,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "user_email_address", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -234,7 +234,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "request_id", "string", 60, null, null,
             true, null, null, null, null,
@@ -244,7 +244,7 @@ public static partial class CustomerServiceUtility
             
         // A W3C trace id is 16 bytes written as 32 lowercase hex characters, so 32 is an exact
         // fit. Any other id format longer than that will not fit.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "trace_id", "string", 32, null, null,
             true, null, null, null, null,
@@ -254,7 +254,7 @@ public static partial class CustomerServiceUtility
             
         // The ten parameter columns all share the same maximum length. Their meaning depends only
         // on message_code, so readers must branch on the code before interpreting any parameter.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "parameter_1", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -262,7 +262,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "parameter_2", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -270,7 +270,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "parameter_3", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -278,7 +278,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "parameter_4", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -286,7 +286,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "parameter_5", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -294,7 +294,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "parameter_6", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -302,7 +302,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "parameter_7", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -310,7 +310,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "parameter_8", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -318,7 +318,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "parameter_9", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -326,7 +326,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csPatResult, "parameter_10", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -404,7 +404,7 @@ public static partial class CustomerServiceUtility
             )
         );
 
-        CreateTableSpecification(owner, executionOptions, manager, csPatResult, forceFlag: false, reloadTablesFlag : true);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, csPatResult, discretionToo: false, origTooo : true);
 
         return csPatResult;
     }
@@ -427,7 +427,7 @@ public static partial class CustomerServiceUtility
         csOmeResult.Documentation =
             "Queue of e-mail and platform messages which the Daemon delivers, with the outcome of each attempt.";
 
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "seq", "decimal", null, 15, 0,
             true, null, null, null, null,
@@ -437,7 +437,7 @@ public static partial class CustomerServiceUtility
 
         // The category is required. For a message to another platform, it alone decides the
         // platform and the action. A category that is unknown there cannot be routed.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "category", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             false, null, null, null, null,
@@ -445,7 +445,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "sender_address", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             false, null, null, null, null,
@@ -453,7 +453,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "sender_name", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -464,7 +464,7 @@ public static partial class CustomerServiceUtility
         // The recipient address is declared the same way as the other required columns, even
         // though it is documented as unused for platform messages. Platform messages still need
         // some value that the column accepts.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "recipient_address", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             false, null, null, null, null,
@@ -472,7 +472,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "recipient_name", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -480,7 +480,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "message_subject", "string", 4000, null, null,
             true, null, null, null, null,
@@ -490,7 +490,7 @@ public static partial class CustomerServiceUtility
             
         // No length is given here, unlike the subject at 4000. The body text therefore has no size
         // limit in this specification. This lets it hold long HTML or JSON bodies.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "message_text", "string", null, null, null,
             true, null, null, null, null,
@@ -500,7 +500,7 @@ public static partial class CustomerServiceUtility
             
         // The 30-character limit applies to the template name at the external mail service. Longer
         // template names cannot be stored.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "template_name", "string", 30, null, null,
             true, null, null, null, null,
@@ -508,7 +508,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "template_data", "string", 4000, null, null,
             true, null, null, null, null,
@@ -519,7 +519,7 @@ public static partial class CustomerServiceUtility
         // The precision of 10 with scale 0 allows whole numbers up to 9,999,999,999 either way.
         // Negative values are valid here, because they mark bulk messages. The priority does not
         // affect the sending order. Only the sorting group and sorting order decide it.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "priority_order", "decimal", null, 10, 0,
             true, null, null, null, null,
@@ -527,7 +527,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "sorting_group", "string", 60, null, null,
             true, null, null, null, null,
@@ -539,7 +539,7 @@ public static partial class CustomerServiceUtility
         // numeric or time-based value must therefore be written with a fixed width, such as "09"
         // before "10", to keep the intended order. Rows with the same sort text fall back to their
         // order of creation.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "sorting_order", "string", 60, null, null,
             true, null, null, null, null,
@@ -547,7 +547,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "ref_table", "string", 30, null, null,
             true, null, null, null, null,
@@ -555,7 +555,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "ref_key", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             true, null, null, null, null,
@@ -566,7 +566,7 @@ public static partial class CustomerServiceUtility
         // The protocol is required and selects the sender. SMTP sends body text as e-mail. AWSSES
         // sends e-mail from the template in template_name and template_data. JSONENVELOPE sends
         // message_text to another platform.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "protocol", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             false, null, null, null, null,
@@ -574,7 +574,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "mime_type", "string", IUID_COLUMN_MAX_LENGTH, null, null,
             false, null, null, null, null,
@@ -585,7 +585,7 @@ public static partial class CustomerServiceUtility
         // Two characters fit codes such as 'en' or 'nl'. This differs from lge_code in the
         // translations table, which is 30 wide. A value longer than two characters cannot be
         // stored here.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "language_code", "string", 2, null, null,
             false, null, null, null, null,
@@ -593,7 +593,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "last_result", "string", 4000, null, null,
             true, null, null, null, null,
@@ -603,7 +603,7 @@ public static partial class CustomerServiceUtility
             
         // The limit of 65536 characters, which is 64 Ki, is much larger than the 4000 allowed for
         // last_result. This leaves room for full error details such as a response body.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "last_result_data", "string", 65536, null, null,
             true, null, null, null, null,
@@ -611,7 +611,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "last_result_stacktrace", "string", 4000, null, null,
             true, null, null, null, null,
@@ -622,7 +622,7 @@ public static partial class CustomerServiceUtility
         // Only a successful handling sets this flag in the documented sense. A failed try leaves
         // it unset, so the message stays eligible for another try. The last_result columns and
         // try_count record the failure.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "processed_flag", "boolean", null, null, null,
             false, null, null, null, null,
@@ -632,7 +632,7 @@ public static partial class CustomerServiceUtility
             
         // This moment is set after each try, whether or not it succeeded. Check processed_flag to
         // tell success from failure, not this column.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "date_completed", "datetime", null, null, null,
             true, null, null, null, null,
@@ -640,7 +640,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "date_eligible", "datetime", null, null, null,
             true, null, null, null, null,
@@ -648,7 +648,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "date_first_try", "datetime", null, null, null,
             true, null, null, null, null,
@@ -656,7 +656,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "date_last_try", "datetime", null, null, null,
             true, null, null, null, null,
@@ -664,7 +664,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "date_next_try", "datetime", null, null, null,
             true, null, null, null, null,
@@ -672,7 +672,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "date_expires", "datetime", null, null, null,
             true, null, null, null, null,
@@ -682,7 +682,7 @@ public static partial class CustomerServiceUtility
             
         // The count holds failed tries only and stays empty until the first failure. Code that
         // reads it must treat empty as zero. The precision allows up to 9,999,999,999 tries.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "try_count", "decimal", null, 10, 0,
             true, null, null, null, null,
@@ -693,7 +693,7 @@ public static partial class CustomerServiceUtility
         // The unique index cs_ome_uk_uid uses this same constant as its column name. The two must
         // stay identical. Because the index is unique, a second message with the same identifier
         // is rejected.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, CsUnmappedIuidsTableCode, "guid", null, null, null,
             false, null, null, null, null,
@@ -701,7 +701,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "request_id", "string", 60, null, null,
             true, null, null, null, null,
@@ -709,7 +709,7 @@ public static partial class CustomerServiceUtility
             null, null
         );
             
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "trace_id", "string", 32, null, null,
             true, null, null, null, null,
@@ -718,7 +718,7 @@ public static partial class CustomerServiceUtility
         );
             
         // This is the only column here with a default value. Rows inserted without it get false.
-        AddColumnSpecification(
+        AddColumn(
             owner, executionOptions,
             csOmeResult, "close_application_flag", "boolean", null, null, null,
             false, "false", null, null, null,
@@ -796,7 +796,7 @@ public static partial class CustomerServiceUtility
 
         // As for the other tables, creation is requested only after all columns and indexes are on
         // the specification.
-        CreateTableSpecification(owner, executionOptions, manager, csOmeResult, forceFlag: false, reloadTablesFlag : true);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, csOmeResult, discretionToo: false, origTooo : true);
 
         return csOmeResult;
     }

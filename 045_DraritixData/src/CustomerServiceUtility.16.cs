@@ -28,7 +28,7 @@ namespace Draritix.Data
 
             // The specification is created first from the constant name and code. All columns and
             // indexes below are then added to this one object before it is returned.
-            TableSpecification result = __CreateTableSpecification(owner, executionOptions, tableName, tableCode);
+            TableSpecification result = NewTableSpecification(owner, executionOptions, tableName, tableCode);
 
             result.Documentation = "Databases which a party defined in Draritix Cloud.";
 
@@ -37,7 +37,7 @@ namespace Draritix.Data
             // precision 15 with scale 0 allows whole numbers of up to 15 digits, so at most
             // 999,999,999,999,999. The column is nullable, which matches its description as
             // normally empty.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "seq"
@@ -53,7 +53,7 @@ namespace Draritix.Data
             // pty_id has the same precision 15 and scale 0 as seq but is not nullable, because
             // every database row must belong to a party. Both cs_pde_uk_name and cs_pde_pty_fk
             // depend on it.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "pty_id"
@@ -68,7 +68,7 @@ namespace Draritix.Data
 
             // The length is the shared IUID_COLUMN_MAX_LENGTH constant rather than a literal.
             // Changing that constant also changes bridge_url_segment and last_exception_code.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "name"
@@ -81,7 +81,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "description"
@@ -95,7 +95,7 @@ namespace Draritix.Data
               );
 
             // A length of 1 allows a single-character code, such as "D" for the default mode.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "authentication_mode"
@@ -108,7 +108,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "icon_resource_name"
@@ -124,7 +124,7 @@ namespace Draritix.Data
             // The column name comes from a shared constant rather than a literal, and the same
             // constant is reused in cs_pde_uk_uid. It is a non-nullable guid with its own unique
             // key.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , CsUnmappedIuidsTableCode
@@ -139,7 +139,7 @@ namespace Draritix.Data
 
             // The column is nullable, and an empty list means nobody has access. So null here
             // denies access rather than granting it.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "bridge_client_ip_list"
@@ -154,7 +154,7 @@ namespace Draritix.Data
 
             // The three startup SQL columns share a length of 32000 and are all nullable. They
             // differ only in who maintains them: the party, the service, or staff.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "database_startup_sql"
@@ -167,7 +167,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "managed_startup_sql"
@@ -180,7 +180,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "staff_startup_sql"
@@ -193,7 +193,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "data_cache_connection_string"
@@ -206,7 +206,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "use_http_disk_cache"
@@ -221,7 +221,7 @@ namespace Draritix.Data
 
             // As int32 seconds, the largest value is 2,147,483,647, roughly 68 years. For example,
             // 3600 keeps a response for one hour.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "http_disk_cache_max_age_sec"
@@ -236,7 +236,7 @@ namespace Draritix.Data
 
             // This column is also int32 seconds, with the same range as
             // http_disk_cache_max_age_sec.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "bol_response_cache_max_age_sec"
@@ -249,7 +249,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "anonymize_strings"
@@ -262,7 +262,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "anonymize_personal_data"
@@ -275,7 +275,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "bridge_url_segment"
@@ -289,7 +289,7 @@ namespace Draritix.Data
               );
 
             // This datetime is stored as a moment in UTC, according to its documentation.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "date_last_logon_attempt"
@@ -304,7 +304,7 @@ namespace Draritix.Data
 
             // A null value means the database is not in demo mode, so the column must stay
             // nullable.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "date_demo_mode_start"
@@ -319,7 +319,7 @@ namespace Draritix.Data
 
             // This column and last_exception_message are both null after a successful log-on
             // attempt. They are filled together when the attempt fails.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "last_exception_code"
@@ -332,7 +332,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "last_exception_message"
@@ -348,7 +348,7 @@ namespace Draritix.Data
             // Only this column and the three bol_require_* flags below pass a default, as the
             // string "false", in the slot after the nullable flag. Most other non-nullable
             // booleans pass no default here.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "bol_response_cache_only"
@@ -361,7 +361,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "bol_require_omit_null_values"
@@ -374,7 +374,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "bol_require_referer_header"
@@ -387,7 +387,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "bol_require_byoa"
@@ -400,7 +400,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "allow_use_crd"
@@ -413,7 +413,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "allow_use_mcp"
@@ -426,7 +426,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "allow_use_uss"
@@ -439,7 +439,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "allow_use_bol"
@@ -452,7 +452,7 @@ namespace Draritix.Data
               , null
               );
 
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "allow_use_aol"
@@ -467,7 +467,7 @@ namespace Draritix.Data
 
             // preemptive_loading is the one boolean whose default is passed as "true" rather than
             // "false".
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "preemptive_loading"
@@ -482,7 +482,7 @@ namespace Draritix.Data
 
             // allow_use_ast passes the default "false", unlike the other allow_use_* columns,
             // which pass none.
-            __AddColumn(owner
+            AddColumn(owner
                 , executionOptions
               , result
                 , "allow_use_ast"
@@ -550,7 +550,7 @@ namespace Draritix.Data
 
             // The methods are added last, after every column and index already exists on the
             // specification.
-            __AddMethods(owner
+            AddDefaultCentralLoggingMetrics(owner
               , executionOptions
               , manager
               , result

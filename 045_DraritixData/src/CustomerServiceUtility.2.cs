@@ -222,22 +222,22 @@ public static partial class CustomerServiceUtility
       _ => null
     };
 
-    AddColumn(owner, executionOptions, tbl, "date_created", "datetime", discretionToo: discretionToo, defaultValue: nowLiteral, description: "Moment the row was created.");
-    AddColumn(owner, executionOptions, tbl, "created_by", "string", 60, discretionToo: discretionToo, defaultValue: userLiteral, description: "User that created the row.");
-    AddColumn(owner, executionOptions, tbl, "created_at", "string", 60, discretionToo: discretionToo, defaultValue: ipLocalLiteral, description: "Machine or network address the row was created from.");
+    AddColumn(owner, executionOptions, tbl, "date_created", "datetime", nullable: discretionToo, defaultValue: nowLiteral, documentation: "Moment the row was created.");
+    AddColumn(owner, executionOptions, tbl, "created_by", "string", 60, nullable: discretionToo, defaultValue: userLiteral, documentation: "User that created the row.");
+    AddColumn(owner, executionOptions, tbl, "created_at", "string", 60, nullable: discretionToo, defaultValue: ipLocalLiteral, documentation: "Machine or network address the row was created from.");
     // Session columns get no database default, because no session identifier is available on the
     // database side.
-    AddColumn(owner, executionOptions, tbl, "session_created", "string", Data.CustomerServiceUtility.IUID_COLUMN_MAX_LENGTH, discretionToo: discretionToo, description: "Session the row was created in.");
+    AddColumn(owner, executionOptions, tbl, "session_created", "string", Data.CustomerServiceUtility.IUID_COLUMN_MAX_LENGTH, nullable: discretionToo, documentation: "Session the row was created in.");
 
-    AddColumn(owner, executionOptions, tbl, "date_modified", "datetime", discretionToo: discretionToo, defaultValue: nowLiteral, description: "Moment the row was last changed.");
-    AddColumn(owner, executionOptions, tbl, "modified_by", "string", 60, discretionToo: discretionToo, defaultValue: userLiteral, description: "User that last changed the row.");
-    AddColumn(owner, executionOptions, tbl, "modified_at", "string", 60, discretionToo: discretionToo, defaultValue: ipLocalLiteral, description: "Machine or network address the row was last changed from.");
-    AddColumn(owner, executionOptions, tbl, "session_modified", "string", Data.CustomerServiceUtility.IUID_COLUMN_MAX_LENGTH, discretionToo: discretionToo, description: "Session the row was last changed in.");
+    AddColumn(owner, executionOptions, tbl, "date_modified", "datetime", nullable: discretionToo, defaultValue: nowLiteral, documentation: "Moment the row was last changed.");
+    AddColumn(owner, executionOptions, tbl, "modified_by", "string", 60, nullable: discretionToo, defaultValue: userLiteral, documentation: "User that last changed the row.");
+    AddColumn(owner, executionOptions, tbl, "modified_at", "string", 60, nullable: discretionToo, defaultValue: ipLocalLiteral, documentation: "Machine or network address the row was last changed from.");
+    AddColumn(owner, executionOptions, tbl, "session_modified", "string", Data.CustomerServiceUtility.IUID_COLUMN_MAX_LENGTH, nullable: discretionToo, documentation: "Session the row was last changed in.");
 
     // The origin columns follow origTooo, not discretionToo, so they can be marked separately from
     // the audit columns.
-    AddColumn(owner, executionOptions, tbl, "orig_system_group", "string", Data.CustomerServiceUtility.IUID_COLUMN_MAX_LENGTH, discretionToo: origTooo, description: "Group of the source system the row was loaded from, when it came from another system.");
-    AddColumn(owner, executionOptions, tbl, "orig_system_reference", "string", Data.CustomerServiceUtility.IUID_COLUMN_MAX_LENGTH, discretionToo: origTooo, description: "Reference of the row in the source system it was loaded from, when it came from another system.");
+    AddColumn(owner, executionOptions, tbl, "orig_system_group", "string", Data.CustomerServiceUtility.IUID_COLUMN_MAX_LENGTH, nullable: origTooo, documentation: "Group of the source system the row was loaded from, when it came from another system.");
+    AddColumn(owner, executionOptions, tbl, "orig_system_reference", "string", Data.CustomerServiceUtility.IUID_COLUMN_MAX_LENGTH, nullable: origTooo, documentation: "Reference of the row in the source system it was loaded from, when it came from another system.");
   }
 
   public static decimal? GetPctIdForLicenseContractCode(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SemaphoreSlimInstrumented databaseAccessLocker, IProviderManager manager, string licenseContractCode)
@@ -255,11 +255,11 @@ public static partial class CustomerServiceUtility
   {
     // Double-checked cache: a lock-free read first, then a second read under the lock so two
     // threads missing the same code run only one fetch and store one entry.
-    if (!qp.TryGetValue(licenseContractCode, out var result))
+    if (!PartyContractDataCache.TryGetValue(licenseContractCode, out var result))
     {
-      lock (qq)
+      lock (CacheLock01)
       {
-        if (!qp.TryGetValue(licenseContractCode, out result))
+        if (!PartyContractDataCache.TryGetValue(licenseContractCode, out result))
         {
           var s_f_pct_id = new DatabaseColumn(owner, executionOptions, "id", "decimal");
           var s_f_forward_active_end_on_use_flag = new DatabaseColumn(owner, executionOptions, "forward_active_end_on_use_flag", "boolean");
@@ -349,7 +349,7 @@ public static partial class CustomerServiceUtility
 
           // A code with no contract row is cached too, with a null pct_id, so it is not fetched
           // again until the cache is cleared, even if the contract is registered later.
-          qp.AddSafe(owner, executionOptions, licenseContractCode, result);
+          PartyContractDataCache.AddSafe(owner, executionOptions, licenseContractCode, result);
         }
       }
     }
@@ -359,16 +359,16 @@ public static partial class CustomerServiceUtility
 
   public static List<TableSpecification> GetTableSpecificationsLatest(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager)
   {
-    EnsureTableSpecificationsLoaded(owner, executionOptions, sqlExecutionStep, manager);
+    SetCustomerServiceDataContainerMetadataLatest(owner, executionOptions, sqlExecutionStep, manager);
 
     // Raises an error when the specifications are still missing after loading, so callers never
     // receive null.
-    if (qk == null)
+    if (customerServiceTableSpecifications == null)
     {
       throw new DraritixSystemException(owner, executionOptions, "itgencsy238", "Table specification missing.");
     }
 
-    return qk;
+    return customerServiceTableSpecifications;
   }
 
   /// <summary>
@@ -412,7 +412,7 @@ public static partial class CustomerServiceUtility
       0
     );
 
-    AddColumn(owner, executionOptions, spec, "id", "decimal", precision: 15, decimalPositions: 0, description: "Unique ID of the row, assigned on insert.");
+    AddColumn(owner, executionOptions, spec, "id", "decimal", precision: 15, scale: 0, documentation: "Unique ID of the row, assigned on insert.");
 
     return spec;
   }
@@ -430,16 +430,16 @@ public static partial class CustomerServiceUtility
       "guid"
     );
 
-    AddColumn(owner, executionOptions, spec, CsUnmappedIuidsTableCode, "guid", description: "Unique identifier of the row, assigned by whoever writes it.");
+    AddColumn(owner, executionOptions, spec, CsUnmappedIuidsTableCode, "guid", documentation: "Unique identifier of the row, assigned by whoever writes it.");
 
     return spec;
   }
 
   /// <summary>
-  /// When no discretion type is given, it is looked up by column name in uy; a name not found there
+  /// When no discretion type is given, it is looked up by column name in FieldsWithPersonalDataOfOrganization; a name not found there
   /// leaves it null.
   /// </summary>
-  private static void AddColumn(GlobalState owner, ExecutionOptions executionOptions, TableSpecification tableSpecification, string columnName, string dotnetDataType, int? maximumLength = null, short? precision = null, short? decimalPositions = null, bool discretionToo = false, string defaultValue = null, string columnLabelsString = null, string conversion = null, string reference = null, string description = null, string descriptionHtml = null, DiscretionType? discretionType = null)
+  private static void AddColumn(GlobalState owner, ExecutionOptions executionOptions, TableSpecification tableSpecification, string columnName, string dotnetDataType, int? maxLength = null, short? precision = null, short? scale = null, bool nullable = false, string defaultValue = null, string columnLabelsString = null, string conversion = null, string reference = null, string documentation = null, string example = null, DiscretionType? discretionType = null)
   {
     tableSpecification.Columns.Add(
       new ColumnSpecification(
@@ -448,20 +448,20 @@ public static partial class CustomerServiceUtility
         columnName,
         dotnetDataType,
         null,
-        maximumLength,
+        maxLength,
         precision,
-        decimalPositions,
-        discretionToo,
+        scale,
+        nullable,
         defaultValue,
         columnLabelsString,
         conversion,
         reference,
-        description,
-        descriptionHtml)
+        documentation,
+        example)
       {
         DiscretionType = discretionType ??
-                         (uy.TryGetValue(columnName, out var dt)
-                           ? DiscretionTypeAttribute.GetExplicitOrDefaultForColumn(dt, columnName)
+                         (FieldsWithPersonalDataOfOrganization.TryGetValue(columnName, out var dt)
+                           ? dt
                            : null)
       }
     );

@@ -34,7 +34,7 @@ static public partial class CustomerServiceUtility
 	const string CsVersionsTableName = Draritix.Data.CustomerServiceUtility.CsVersionsTableName;
 	const string CsVersionsTableCode = Draritix.Data.CustomerServiceUtility.CsVersionsTableCode;
 
-	TableSpecification tableSpecification = CreateTableSpecificationFromNameAndCode
+	TableSpecification tableSpecification = NewTableSpecification
         ( owner
         , executionOptions
 		      , CsVersionsTableName
@@ -47,7 +47,7 @@ static public partial class CustomerServiceUtility
     ;
 
     // Columns
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -57,7 +57,7 @@ static public partial class CustomerServiceUtility
     
     // The indexes below name id and orig_system_reference, which no column call in this method
     // adds, so they depend on this call.
-    AddStandardColumnsForUpdatableTables
+    AddDefaultCentralLoggingMetrics
       ( owner
       , executionOptions
       , manager
@@ -116,7 +116,7 @@ static public partial class CustomerServiceUtility
 	const string CsTopicsSentTableName = Draritix.Data.CustomerServiceUtility.CsTopicsSentTableName;
 	const string CsTopicsSentTableCode = Draritix.Data.CustomerServiceUtility.CsTopicsSentTableCode;
 
-	TableSpecification tableSpecification = CreateTableSpecificationFromNameAndCode
+	TableSpecification tableSpecification = NewTableSpecification
         ( owner
         , executionOptions
 		      , CsTopicsSentTableName
@@ -128,7 +128,7 @@ static public partial class CustomerServiceUtility
     ;
 
     // Columns
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -136,7 +136,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -146,7 +146,7 @@ static public partial class CustomerServiceUtility
     
 		// A topic code is a fixed prefix plus a forum article number or product name, so the
 		// length limit must hold prefix and suffix together.
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -154,7 +154,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-    AddColumnToTableSpecification
+    AddColumn
       ( owner
       , executionOptions
       , tableSpecification
@@ -201,7 +201,7 @@ static public partial class CustomerServiceUtility
 
 	// This uses the report variant of the table factory, unlike the other three tables, so this
 	// table's standard columns come from a different helper than the updatable tables'.
-	TableSpecification tableSpecification = CreateReportTableSpecificationFromNameAndCode
+	TableSpecification tableSpecification = NewTableSpecification
                                             ( owner
                                               , executionOptions
 		                                          , CsMonthlyAggrSessionGalvodorRptTableName
@@ -213,7 +213,7 @@ static public partial class CustomerServiceUtility
     ;
 
     // Columns
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -221,7 +221,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -229,7 +229,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -237,7 +237,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -245,7 +245,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -253,7 +253,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -261,7 +261,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -269,7 +269,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -277,7 +277,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -285,7 +285,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -293,7 +293,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -301,7 +301,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -309,7 +309,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -317,7 +317,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -325,7 +325,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -333,7 +333,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-    AddColumnToTableSpecification
+    AddColumn
       ( owner
       , executionOptions
       , tableSpecification
@@ -341,7 +341,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -349,7 +349,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -357,7 +357,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -365,7 +365,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -375,7 +375,7 @@ static public partial class CustomerServiceUtility
     
 		// The time columns from here on have precision 15 and scale 0, so fractions of seconds are
 		// not kept. The byte and duration_sec totals above have no precision set.
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -383,7 +383,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -391,7 +391,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -399,7 +399,7 @@ static public partial class CustomerServiceUtility
 
       );
     
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -407,7 +407,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-    AddColumnToTableSpecification
+    AddColumn
       ( owner
       , executionOptions
       , tableSpecification
@@ -417,7 +417,7 @@ static public partial class CustomerServiceUtility
 
     // The distinct counts below are counted per row's combination of columns, so adding them over
     // rows can count the same key more than once.
-    AddColumnToTableSpecification
+    AddColumn
       ( owner
       , executionOptions
       , tableSpecification
@@ -425,7 +425,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-    AddColumnToTableSpecification
+    AddColumn
       ( owner
       , executionOptions
       , tableSpecification
@@ -433,7 +433,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-    AddColumnToTableSpecification
+    AddColumn
       ( owner
       , executionOptions
       , tableSpecification
@@ -503,7 +503,7 @@ static public partial class CustomerServiceUtility
 	const string CsMonitorEventsTableName = Draritix.Data.CustomerServiceUtility.CsMonitorEventsTableName;
 	const string CsMonitorEventsTableCode = Draritix.Data.CustomerServiceUtility.CsMonitorEventsTableCode;
 
-	TableSpecification tableSpecification = CreateTableSpecificationFromNameAndCode
+	TableSpecification tableSpecification = NewTableSpecification
         ( owner
         , executionOptions
 		      , CsMonitorEventsTableName
@@ -515,7 +515,7 @@ static public partial class CustomerServiceUtility
     ;
 
     // Columns
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -523,7 +523,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -533,7 +533,7 @@ static public partial class CustomerServiceUtility
 
 		// This stays nullable because a measurement is stored before it is sent. It must be set
 		// together with forwarded_flag, or the two indexes on them disagree.
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -543,7 +543,7 @@ static public partial class CustomerServiceUtility
 
 		// The flag is required while date_forwarded may be empty, so a sender marks a row as sent
 		// by setting both in the same update.
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -551,7 +551,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -561,7 +561,7 @@ static public partial class CustomerServiceUtility
 
 		// The column is required; a sender that gives no unit is stored as 'None' rather than left
 		// empty.
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -571,7 +571,7 @@ static public partial class CustomerServiceUtility
 
 		// The value is stored as text, so any number format conversion happens when the
 		// measurement is read for sending.
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -579,7 +579,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -588,7 +588,7 @@ static public partial class CustomerServiceUtility
       );
 
 		// This is required as well, with 'Unknown' standing in for a missing environment.
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -596,7 +596,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -604,7 +604,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -614,7 +614,7 @@ static public partial class CustomerServiceUtility
 
 		// Dimension names and values come in pairs from one to ten. A name without its value, or a
 		// value without its name, cannot be grouped on the monitoring platform.
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -622,7 +622,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -630,7 +630,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -638,7 +638,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -646,7 +646,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -654,7 +654,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -662,7 +662,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -670,7 +670,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -678,7 +678,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -686,7 +686,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -694,7 +694,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -702,7 +702,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -710,7 +710,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -718,7 +718,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -726,7 +726,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -734,7 +734,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -742,7 +742,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -750,7 +750,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -758,7 +758,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -766,7 +766,7 @@ static public partial class CustomerServiceUtility
 
       );
 
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -776,7 +776,7 @@ static public partial class CustomerServiceUtility
 
 		// The length of 30 must hold the year, the month and the level letter. It is required
 		// because every measurement belongs to exactly one retention group.
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -786,7 +786,7 @@ static public partial class CustomerServiceUtility
 
 		// This is required, because the unique uid index below would reject more than one row with
 		// an empty value on databases that treat such values as equal.
-		AddColumnToTableSpecification
+		AddColumn
       ( owner
       , executionOptions // ReSharper disable StringLiteralTypo // ReSharper disable CommentTypo
       , tableSpecification
@@ -796,7 +796,7 @@ static public partial class CustomerServiceUtility
     
     // As in cs_versions, the id and orig_system_reference indexes below depend on the standard
     // columns added here rather than on columns added by name.
-    AddStandardColumnsForUpdatableTables
+    AddDefaultCentralLoggingMetrics
       ( owner
       , executionOptions
       , manager

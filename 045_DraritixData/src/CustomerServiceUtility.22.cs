@@ -28,7 +28,7 @@ public static partial class CustomerServiceUtility
   public static TableSpecification GetCsPartyContractKeyActivationAttemptsTableSpecificationV9(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager)
   {
     var table =
-      CreateTableSpecification(
+      NewTableSpecification(
         owner, executionOptions,
         CsPartyContractKeyActivationAttemptsTableName,
         CsPartyContractKeyActivationAttemptsTableCode);
@@ -75,7 +75,7 @@ public static partial class CustomerServiceUtility
     
     // ID_COLUMN and ORIG_SYSTEM_REFERENCE are not added in this method, yet the indexes below name
     // them; those columns must already exist on the table by this point.
-    SetTableAnnotations(owner, executionOptions, manager, table, false, true);
+    AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, table, false, true);
 
     table.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_ptt_pk", true, ID_COLUMN));
     // Unlike the two link tables, this audit table gets no unique index on ORIG_SYSTEM_REFERENCE.
@@ -93,7 +93,7 @@ public static partial class CustomerServiceUtility
   public static TableSpecification GetCsPartyDataContainersTableSpecificationV9(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager)
   {
     var table =
-      CreateTableSpecification(
+      NewTableSpecification(
         owner, executionOptions,
         CsPartyDataContainersTableName,
         CsPartyDataContainersTableCode
@@ -108,7 +108,7 @@ public static partial class CustomerServiceUtility
     // Required guid, kept unique by its own index below, separate from the numeric primary key.
     AddColumn(owner, executionOptions, table, CsUnmappedIuidsTableCode, "guid", null, null, null, false, null, null, null, null, "Unique identifier of the link between the party and the data container.", null, null);
 
-    SetTableAnnotations(owner, executionOptions, manager, table, false, true);
+    AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, table, false, true);
 
     table.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_pdr_pk", true, ID_COLUMN));
     table.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_pdr_uk_ose", true, ORIG_SYSTEM_REFERENCE));
@@ -134,7 +134,7 @@ public static partial class CustomerServiceUtility
   public static TableSpecification GetCsPartyUserIdentitiesTableSpecificationV9(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager)
   {
     var table =
-      CreateTableSpecification(
+      NewTableSpecification(
         owner, executionOptions,
         CsPartyUserIdentitiesTableName,
         CsPartyUserIdentitiesTableCode
@@ -151,7 +151,7 @@ public static partial class CustomerServiceUtility
     AddColumn(owner, executionOptions, table, "code", "string", 250, null, null, false, null, null, null, null, "Value of the identity within its category.", null, null);
     AddColumn(owner, executionOptions, table, CsUnmappedIuidsTableCode, "guid", null, null, null, false, null, null, null, null, "Unique identifier.", null, null);
 
-    SetTableAnnotations(owner, executionOptions, manager, table, false, true);
+    AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, table, false, true);
 
     table.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_puy_pk", true, ID_COLUMN));
     table.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_puy_uk_ose", true, ORIG_SYSTEM_REFERENCE));

@@ -12,7 +12,7 @@ public static partial class CustomerServiceUtility
 
         // The table name and code come from shared constants, so this specification and any code
         // that reads the table refer to the same names.
-        var tableSpecification = CreateTableSpecification(owner, executionOptions, tableUiName, tableCode);
+        var tableSpecification = NewTableSpecification(owner, executionOptions, tableUiName, tableCode);
         tableSpecification.Documentation = "Calls which sessions made to platforms, with the duration, volume and attribution of each call.";
 
         AddColumn(owner, executionOptions, tableSpecification, "draretro", "string", 60, null, null, false, null, null, null, null, "Draritix installation identifier of the application that executed the I/O.", null, null);
@@ -110,7 +110,7 @@ public static partial class CustomerServiceUtility
         // This call must stay before the index list, because cs_sio_pk, cs_sio_uk_ose and
         // cs_sio_n8 index ID_COLUMN, ORIG_SYSTEM_REFERENCE and DATE_CREATED_COLUMN, which this
         // method adds rather than the AddColumn calls above.
-        AddStandardColumns(owner, executionOptions, manager, tableSpecification, false, true);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, tableSpecification, false, true);
 
         // The three indexes marked true are unique; cs_sio_n1 to cs_sio_n16 are plain lookup
         // indexes. Each names its column by the literal string used in AddColumn, so renaming a

@@ -31,7 +31,7 @@ public static partial class CustomerServiceUtility
         // The table name and alias code come from shared constants, so the same values must be
         // used wherever this table is referenced; the alias code also serves as the prefix of
         // every index name below.
-        TableSpecification result = InitTableSpecification(owner, executionOptions, tableName, aliasCode);
+        TableSpecification result = NewTableSpecification(owner, executionOptions, tableName, aliasCode);
         result.Documentation = "Calls to platforms, aggregated over sessions with equal attributes for invoicing and statistics.";
 
         #region Columns
@@ -172,7 +172,7 @@ public static partial class CustomerServiceUtility
             IUID_COLUMN_MAX_LENGTH,
             nullable: true,
             documentation: "Name of the driver shared by the aggregated I/Os.",
-            exampleValue: "ExactOnline");
+            example: "ExactOnline");
         // Precision 15 with scale 0 gives whole numbers up to 999,999,999,999,999; the same type
         // is used for every count, duration and byte total below, so a sum beyond that bound
         // cannot be stored.
@@ -234,7 +234,7 @@ public static partial class CustomerServiceUtility
             "string",
             30,
             documentation: "Retention group of the aggregated I/Os: the year and month they were executed.",
-            exampleValue: "202610");
+            example: "202610");
         AddColumn(
             owner,
             executionOptions,
@@ -692,7 +692,7 @@ public static partial class CustomerServiceUtility
         // The two flags passed here change how the shared finishing step completes the table; the
         // ID_COLUMN, ORIG_SYSTEM_REFERENCE and DATE_CREATED_COLUMN used by the indexes below are
         // not added in this method, so these indexes rely on that step having run first.
-        FinishTableSpecification(
+        AddDefaultCentralLoggingMetrics(
             owner,
             executionOptions,
             manager,

@@ -20,7 +20,7 @@ namespace Draritix.Data
             // Columns are appended to the specification in the order of the calls below. The first
             // column added after creation is the unique identifier column of this report.
             var result =
-                CreateTableSpecification(
+                NewTableSpecification(
                                          owner,
                                          executionOptions,
                                          CsAggregatedSessionGalvodorRptTableName,
@@ -32,310 +32,310 @@ namespace Draritix.Data
                 "Report table which the daily job refills with the aggregate of the last 31 days of the aggregated I/Os, as used by invoicing and usage reports.";
             // ID
 
-            AddColumnSpecification(
+            AddColumn(
                 owner,
                 executionOptions,
                 result,
                 CsUnmappedIuidsTableCode,
-                DataTypeSpecificationV9.CODE_GUID,
+                DotnetDataType.Guid,
                 documentation: "Unique ID.");
             // Aggregation key.
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "iuid",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "Draritix user identifier shared by the aggregated I/Os.");
 
             // The textual IPv6 form needs at most 45 characters, including an embedded IPv4 tail.
             // The 250-character limit leaves room for other textual forms.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "ip_address_external_sender",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    250,
                                    documentation: "IP address of the last network hop shared by the aggregated I/Os, in IPv6 notation.");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "data_container_id",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "Identifier of the data container shared by the aggregated I/Os.");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "action",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    30,
                                    documentation: "Action shared by the aggregated I/Os.");
 
             // successful_flag is not nullable and belongs to the aggregation key. Successful and
             // failed I/Os with otherwise equal keys land in separate rows.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "successful_flag",
-                                   DataTypeSpecificationV9.CODE_BOOLEAN,
+                                   DotnetDataType.Boolean,
                                    documentation: "Whether the aggregated I/Os were successful.");
 
             // Each of the nullable key columns from here on can be empty. Rows whose key differs
             // only in an empty value remain distinct rows.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "appl_partition_c",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "Code of the partition shared by the aggregated I/Os.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // Only the part before the first space is kept. Objects whose names share that first
             // word are aggregated into one row.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "call_safe_name",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "Call-safe name of the object shared by the aggregated I/Os, up to its first space.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "license_contract_code",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "Code of the licence contract to which the aggregated I/Os are attributed.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "provider_name",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "Name of the driver shared by the aggregated I/Os.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // Derived count.
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "aggregation_count",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 15,
-                                   scaleToBeUsed: 0,
+                                   DotnetDataType.Decimal,
+                                   precision: 15,
+                                   scale: 0,
                                    documentation: "Number of aggregated I/Os in the row.");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "application_name",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "Name of the application which made the aggregated I/Os.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "application_version",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "Version of the application which made the aggregated I/Os.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "billing_id",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "Identifier used to bill the aggregated I/Os.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "billing_reference",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "Free-text reference accompanying the billing identifier.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // Aggregates of the aggregated I/Os.
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "date_execution",
-                                   DataTypeSpecificationV9.CODE_DATETIME,
+                                   DotnetDataType.DateTime,
                                    documentation: "Day on which the aggregated I/Os started execution, in UTC.");
 
             // The precision of 15 digits with scale 0 allows values up to 999,999,999,999,999. In
             // milliseconds that is about 31,700 years of summed duration per row, so adding many
             // I/Os into one row does not overflow.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "duration_sec",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 15,
-                                   scaleToBeUsed: 0,
+                                   DotnetDataType.Decimal,
+                                   precision: 15,
+                                   scale: 0,
                                    documentation: "Total duration of the aggregated I/Os; the daily load stores milliseconds in this column.");
 
             // The byte, round-trip and row totals allow null while aggregation_count does not. An
             // empty total means the value was not known, which is different from zero.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "bytes_received",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 15,
-                                   scaleToBeUsed: 0,
+                                   DotnetDataType.Decimal,
+                                   precision: 15,
+                                   scale: 0,
                                    documentation: "Total number of bytes received by the aggregated I/Os.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "bytes_sent",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 15,
-                                   scaleToBeUsed: 0,
+                                   DotnetDataType.Decimal,
+                                   precision: 15,
+                                   scale: 0,
                                    documentation: "Total number of bytes sent by the aggregated I/Os.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "roundtrips",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 15,
-                                   scaleToBeUsed: 0,
+                                   DotnetDataType.Decimal,
+                                   precision: 15,
+                                   scale: 0,
                                    documentation: "Total number of network round trips made by the aggregated I/Os.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "row_count",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 15,
-                                   scaleToBeUsed: 0,
+                                   DotnetDataType.Decimal,
+                                   precision: 15,
+                                   scale: 0,
                                    documentation: "Total number of rows handled by the aggregated I/Os.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // These three counts are distinct counts within one row. They cannot be summed across
             // rows to get a distinct total over several rows.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "license_key_count",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 15,
-                                   scaleToBeUsed: 0,
+                                   DotnetDataType.Decimal,
+                                   precision: 15,
+                                   scale: 0,
                                    documentation: "Number of different licence keys among the aggregated I/Os.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "pool_identity_count",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 15,
-                                   scaleToBeUsed: 0,
+                                   DotnetDataType.Decimal,
+                                   precision: 15,
+                                   scale: 0,
                                    documentation: "Number of different pool identities among the aggregated I/Os.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "draretro_count",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 15,
-                                   scaleToBeUsed: 0,
+                                   DotnetDataType.Decimal,
+                                   precision: 15,
+                                   scale: 0,
                                    documentation: "Number of different installations among the aggregated I/Os.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // Both cache flags are not nullable, even though the documentation states that the
             // daily load does not fill them.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "from_disk_cache",
-                                   DataTypeSpecificationV9.CODE_BOOLEAN,
+                                   DotnetDataType.Boolean,
                                    documentation: "Whether the aggregated I/Os were answered from the cache on disk; the daily load does not fill it.");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "from_memory_cache",
-                                   DataTypeSpecificationV9.CODE_BOOLEAN,
+                                   DotnetDataType.Boolean,
                                    documentation: "Whether the aggregated I/Os were answered from the cache in memory; the daily load does not fill it.");
 
             // Sixteen characters fit the longest listed kind, Network, with room to spare. Null
             // means the client did not state the kind, as the column documentation says.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "protocol_kind",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    16,
                                    documentation: "What the aggregated I/Os went over: Network, Disk, or Local for neither; empty when the client did not state it.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // Thirty-two characters hold the protocol name, such as Http or Tcp. Null means the
             // client did not state it.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "protocol_form",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    32,
                                    documentation: "The protocol the aggregated I/Os used, such as Http or Tcp; empty when the client did not state it.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // The two boolean arguments are passed as false and true here and in the other two
             // tables of this class, so all three tables get the same managed columns. These
             // columns come after every business column, so changing the order of calls changes the
             // column order of the table.
-            AddManagedColumns(
+            AddDefaultCentralLoggingMetrics(
                                owner,
                                executionOptions,
                                manager,
@@ -386,7 +386,7 @@ namespace Draritix.Data
                                                                                   IProviderManager          manager)
         {
             var result =
-                CreateTableSpecification(
+                NewTableSpecification(
                                          owner,
                                          executionOptions,
                                          CsProductPricingsTableName,
@@ -397,69 +397,69 @@ namespace Draritix.Data
 
             // pdt_id is a 15-digit integer decimal that matches the identifiers of cs_products.
             // Any change to the type there must be made here too.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "pdt_id",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 15,
-                                   scaleToBeUsed: 0,
+                                   DotnetDataType.Decimal,
+                                   precision: 15,
+                                   scale: 0,
                                    documentation: "Identifier of the product in cs_products to which the price applies.");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "code",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    60,
                                    documentation: "Code of the pricing element.");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "description",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "Description of the pricing element.");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "date_start",
-                                   DataTypeSpecificationV9.CODE_DATETIME,
+                                   DotnetDataType.DateTime,
                                    documentation: "Date from which the price applies.");
 
             // A null date_end leaves the price open-ended.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "date_end",
-                                   DataTypeSpecificationV9.CODE_DATETIME,
+                                   DotnetDataType.DateTime,
                                    documentation: "Date on which the price no longer applies.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // With precision 13 and scale 2, the largest unit price is 99,999,999,999.99. Amounts
             // with more than two decimals, such as 0.005 per unit, cannot be stored exactly.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "unit_amount",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 13,
-                                   scaleToBeUsed: 2,
+                                   DotnetDataType.Decimal,
+                                   precision: 13,
+                                   scale: 2,
                                    documentation: "Price per unit in euro.");
 
             // The GUID column is added after the business columns in this table, unlike the report
             // table, where it comes first. This only affects column order.
-            AddColumnSpecification(owner, executionOptions, result, CsUnmappedIuidsTableCode, DataTypeSpecificationV9.CODE_GUID, documentation: "Unique identifier of the pricing element.");
+            AddColumn(owner, executionOptions, result, CsUnmappedIuidsTableCode, DotnetDataType.Guid, documentation: "Unique identifier of the pricing element.");
 
-            AddManagedColumns(owner,
+            AddDefaultCentralLoggingMetrics(owner,
                               executionOptions,
                               manager,
                               result,
@@ -501,7 +501,7 @@ namespace Draritix.Data
                                                                                IProviderManager          manager)
         {
             var result =
-                CreateTableSpecification(
+                NewTableSpecification(
                                          owner,
                                          executionOptions,
                                          CsApplicationsTableName,
@@ -512,473 +512,473 @@ namespace Draritix.Data
 
             // pty_id uses the same 15-digit integer decimal as the other foreign keys to numeric
             // identifiers.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "pty_id",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 15,
-                                   scaleToBeUsed: 0,
+                                   DotnetDataType.Decimal,
+                                   precision: 15,
+                                   scale: 0,
                                    documentation: "Identifier of the party in cs_parties that owns the application.");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "name",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    250,
                                    documentation: "Functional name of the application.");
 
-            AddColumnSpecification(owner, executionOptions, result, CsUnmappedIuidsTableCode, DataTypeSpecificationV9.CODE_GUID, documentation: "Unique identifier of the application.");
+            AddColumn(owner, executionOptions, result, CsUnmappedIuidsTableCode, DotnetDataType.Guid, documentation: "Unique identifier of the application.");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "code",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    60,
                                    documentation: "Code of the application, unique within the party that owns it.");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "prefix",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    30,
                                    documentation: "Prefix used to identify the elements of the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "description",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    250,
                                    documentation: "Description of the purpose of the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "copyright",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    250,
                                    documentation: "Copyright notice that applies to the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "documentation",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    4000,
                                    documentation: "Free-text documentation of the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // The three startup columns each hold up to 32,000 characters. They run in the order
             // managed_startup_sql, then startup_sql, then staff_startup_sql, so a statement in a
             // later column can rely on what an earlier one set up.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "startup_sql",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    32000,
                                    documentation: "Draritix UniversalSQL statements run when the application is opened, after managed_startup_sql and before staff_startup_sql.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "managed_startup_sql",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    32000,
                                    documentation: "Draritix UniversalSQL statements maintained by Draritix that run first when the application is opened.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "staff_startup_sql",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    32000,
                                    documentation: "Draritix UniversalSQL statements maintained by Draritix staff that run last when the application is opened.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // pde_uid refers to cs_party_databases by GUID rather than by numeric identifier. Its
             // index, cs_app_pde_fk, is non-unique, so several applications may share one database.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "pde_uid",
-                                   DataTypeSpecificationV9.CODE_GUID,
+                                   DotnetDataType.Guid,
                                    documentation: "Unique identifier of the database in cs_party_databases whose data containers are also available to the application; empty when there is none.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // free_flag is the only boolean in this table. It has a default, so inserts that leave
             // it out get false.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "free_flag",
-                                   DataTypeSpecificationV9.CODE_BOOLEAN,
+                                   DotnetDataType.Boolean,
                                    defaultValue: "false",
                                    documentation: "Whether the application is completely free to use.");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "manual_url",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "URL of the manual of the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "website_url",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "URL of the website of the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "youtube_url",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "URL of a YouTube channel, playlist or video about the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "support_url",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "URL of the support website of the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "knowledge_base_url",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "URL of the knowledge base or community forum of the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "tos_url",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "URL of the terms of service of the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "privacy_policy_url",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    IUID_COLUMN_MAX_LENGTH,
                                    documentation: "URL of the privacy policy of the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "requirements",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    4000,
                                    documentation: "Requirements that must be met to run the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "release_notes",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    4000,
                                    documentation: "Notes on the releases of the application, including release numbers and dates.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "pricing_model",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    4000,
                                    documentation: "Description of how the price for the users of the application is set.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "current_release",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    30,
                                    documentation: "Current release number or label.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "date_initial_release",
-                                   DataTypeSpecificationV9.CODE_DATETIME,
+                                   DotnetDataType.DateTime,
                                    documentation: "Date on which the initial release was made available.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "date_last_release",
-                                   DataTypeSpecificationV9.CODE_DATETIME,
+                                   DotnetDataType.DateTime,
                                    documentation: "Date on which the last release was made available.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // The publication start and end dates are both nullable. An empty value leaves that
             // side of the window open.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "date_publication_start",
-                                   DataTypeSpecificationV9.CODE_DATETIME,
+                                   DotnetDataType.DateTime,
                                    documentation: "Date from which the published application is visible and usable outside the organisation that owns it.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "date_publication_end",
-                                   DataTypeSpecificationV9.CODE_DATETIME,
+                                   DotnetDataType.DateTime,
                                    documentation: "Date until which the published application is visible and usable outside the organisation that owns it.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "support_phone",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    60,
                                    documentation: "Phone number for support on the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "support_email_address",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    60,
                                    documentation: "Email address for support on the application.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // The default is given as the SQL literal text 'PRIVATE', quotes included, so the
             // generated default is a string. free_flag uses the bare text false because it is a
             // boolean. The length of 10 fits the longest allowed value, CUSTOMERS, at 9
             // characters.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "visibility",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    10,
                                    defaultValue: "'PRIVATE'",
                                    documentation: "Who may see the application in the store: PRIVATE (the owning party), CUSTOMERS (also the parties it is dealer of) or PUBLIC (every user).");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "store_code",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    60,
                                    documentation: "Code of the application in the store and in its launch address, unique over all applications; empty when not in the store.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // The default 'NONE' is quoted for the same reason as visibility. Ten characters fit
             // SUBMITTED at 9 and APPROVED and REJECTED at 8.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "review_state",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    10,
                                    defaultValue: "'NONE'",
                                    documentation: "State of the review by Draritix before a PUBLIC listing: NONE, SUBMITTED, APPROVED or REJECTED.");
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "review_remarks",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    4000,
                                    documentation: "Remarks of the reviewer to the publisher.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "date_review",
-                                   DataTypeSpecificationV9.CODE_DATETIME,
+                                   DotnetDataType.DateTime,
                                    documentation: "Moment of the last review decision.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "tagline",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    140,
                                    documentation: "One line shown under the name on the store tile.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // The four module references point to cs_application_modules by GUID. When an
             // installation is opened, the on-startup module runs before the start module. The
             // on-install and on-removal modules each run once, at creation and before removal.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "ame_uid_start",
-                                   DataTypeSpecificationV9.CODE_GUID,
+                                   DotnetDataType.Guid,
                                    documentation: "Unique identifier of the module in cs_application_modules that the launch address opens.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "ame_uid_on_install",
-                                   DataTypeSpecificationV9.CODE_GUID,
+                                   DotnetDataType.Guid,
                                    documentation: "Unique identifier of the module in cs_application_modules run once after an installation is created; empty for none.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "ame_uid_on_startup",
-                                   DataTypeSpecificationV9.CODE_GUID,
+                                   DotnetDataType.Guid,
                                    documentation: "Unique identifier of the module in cs_application_modules run each time an installation is opened, before the start module; empty for none.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "ame_uid_on_removal",
-                                   DataTypeSpecificationV9.CODE_GUID,
+                                   DotnetDataType.Guid,
                                    documentation: "Unique identifier of the module in cs_application_modules run once before an installation is removed; empty for none.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // Seven characters is exactly '#' followed by six hexadecimal digits, for example
             // #1A2B3C. Shorter forms fit, but an alpha channel such as #1A2B3C4D does not.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "accent_color",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    7,
                                    documentation: "Brand colour of the detail page and the frame of the application, as #RRGGBB.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "data_processing_agreement_url",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    1000,
                                    documentation: "URL of the data processing agreement of the publisher, shown before install.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "data_location",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    100,
                                    documentation: "Where the publisher states that the app database runs, shown before install.",
-                                   allowsNull: true);
+                                   nullable: true);
 
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "data_usage_description",
-                                   DataTypeSpecificationV9.CODE_STRING,
+                                   DotnetDataType.String,
                                    4000,
                                    documentation: "What the application reads and writes in the data containers of the user, shown on the consent of install.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // The featured sorting order is a nullable integer, so applications without it have no
             // position set on the store front.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "featured_sorting_order",
-                                   DataTypeSpecificationV9.CODE_DECIMAL,
-                                   precisionToBeUsed: 15,
-                                   scaleToBeUsed: 0,
+                                   DotnetDataType.Decimal,
+                                   precision: 15,
+                                   scale: 0,
                                    documentation: "Order on the store front; set by Draritix staff only.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // ars_uid_current stays empty until the first release. Its index, cs_app_ars_fk, is
             // non-unique, so applications are not prevented from sharing a release identifier.
-            AddColumnSpecification(
+            AddColumn(
                                    owner,
                                    executionOptions,
                                    result,
                                    "ars_uid_current",
-                                   DataTypeSpecificationV9.CODE_GUID,
+                                   DotnetDataType.Guid,
                                    documentation: "Unique identifier of the release in cs_application_releases that installations run; empty before the first release.",
-                                   allowsNull: true);
+                                   nullable: true);
 
             // AddManagedColumns is called after all business columns, the same as in the other two
             // tables. ID_COLUMN and ORIG_SYSTEM_REFERENCE, used by the indexes below, come from
             // here or from CreateTableSpecification.
-            AddManagedColumns(owner,
+            AddDefaultCentralLoggingMetrics(owner,
                               executionOptions,
                               manager,
                               result,

@@ -23,18 +23,18 @@ public static partial class CustomerServiceUtility
         IProviderManager manager
     )
     {
-        TableSpecification o = CreateTableSpecification(owner, executionOptions, CsApplicationModulesTableName, CsApplicationModulesTableCode);
+        TableSpecification o = NewTableSpecification(owner, executionOptions, CsApplicationModulesTableName, CsApplicationModulesTableCode);
         o.Documentation = "Modules of an application, with the source code, the documentation and the language of the module.";
-        AddColumnSpecification(owner, executionOptions, o, "app_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the application in cs_applications to which the module belongs.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "code", "string", 60, (short?)null, (short?)null, false, null, null, null, null, "Code of the module, unique within its application.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the module.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "description", "string", 250, (short?)null, (short?)null, true, null, null, null, null, "Description of the purpose of the module.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "documentation", "string", 4000, (short?)null, (short?)null, true, null, null, null, null, "Documentation of the module for its users.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "source_code", "string", null, (short?)null, (short?)null, true, null, null, null, null, "Source code of the module.", null, null);
+        AddColumn(owner, executionOptions, o, "app_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the application in cs_applications to which the module belongs.", null, null);
+        AddColumn(owner, executionOptions, o, "code", "string", 60, (short?)null, (short?)null, false, null, null, null, null, "Code of the module, unique within its application.", null, null);
+        AddColumn(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the module.", null, null);
+        AddColumn(owner, executionOptions, o, "description", "string", 250, (short?)null, (short?)null, true, null, null, null, null, "Description of the purpose of the module.", null, null);
+        AddColumn(owner, executionOptions, o, "documentation", "string", 4000, (short?)null, (short?)null, true, null, null, null, null, "Documentation of the module for its users.", null, null);
+        AddColumn(owner, executionOptions, o, "source_code", "string", null, (short?)null, (short?)null, true, null, null, null, null, "Source code of the module.", null, null);
         // The default is false, so a module is only callable until it is marked as executable.
-        AddColumnSpecification(owner, executionOptions, o, "executable_flag", "boolean", null, (short?)null, (short?)null, false, "false", null, null, null, "Whether the module can be run, rather than only being called by other modules.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "mle_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the module language in cs_module_languages in which the module is written.", null, null);
-        FinishTableSpecification(owner, executionOptions, manager, o, false, true);
+        AddColumn(owner, executionOptions, o, "executable_flag", "boolean", null, (short?)null, (short?)null, false, "false", null, null, null, "Whether the module can be run, rather than only being called by other modules.", null, null);
+        AddColumn(owner, executionOptions, o, "mle_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the module language in cs_module_languages in which the module is written.", null, null);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, o, false, true);
 
         // Module codes are unique per application, not across the store. The same code can
         // therefore appear in two applications.
@@ -65,32 +65,32 @@ public static partial class CustomerServiceUtility
         IProviderManager manager
     )
     {
-        TableSpecification o = CreateTableSpecification(owner, executionOptions, CsApplicationInstallationsTableName, CsApplicationInstallationsTableCode);
+        TableSpecification o = NewTableSpecification(owner, executionOptions, CsApplicationInstallationsTableName, CsApplicationInstallationsTableCode);
         o.Documentation = "Applications of the app store made available to a party; always for the whole party.";
         // Applications store their rows under this value, so it must never change once rows exist
         // under it.
-        AddColumnSpecification(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the installation; the key an application can store its rows under.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "app_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the application in cs_applications that is installed.", null, null);
+        AddColumn(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the installation; the key an application can store its rows under.", null, null);
+        AddColumn(owner, executionOptions, o, "app_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the application in cs_applications that is installed.", null, null);
         // A precision of 15 and a scale of 0 match the other identifier columns such as
         // piy_id_installed_by, pde_id and pcr_id.
-        AddColumnSpecification(owner, executionOptions, o, "pty_id", "decimal", null, (short)15, (short)0, false, null, null, null, null, "Identifier of the user organisation in cs_parties that installed the application, for all its users.", null, null);
+        AddColumn(owner, executionOptions, o, "pty_id", "decimal", null, (short)15, (short)0, false, null, null, null, null, "Identifier of the user organisation in cs_parties that installed the application, for all its users.", null, null);
         // The default is given as a quoted literal, 'ACTIVE', while the boolean defaults elsewhere
         // are bare, such as false. The length of 10 fits ACTIVE (6) and REMOVED (7).
-        AddColumnSpecification(owner, executionOptions, o, "state", "string", 10, (short?)null, (short?)null, false, "'ACTIVE'", null, null, null, "State of the installation: ACTIVE or REMOVED.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "date_installed", "datetime", null, (short?)null, (short?)null, false, null, null, null, null, "Moment in UTC the installation was made.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "piy_id_installed_by", "decimal", null, (short)15, (short)0, false, null, null, null, null, "Identifier of the pool identity in cs_pool_identities of the party superuser who installed the application.", null, null);
+        AddColumn(owner, executionOptions, o, "state", "string", 10, (short?)null, (short?)null, false, "'ACTIVE'", null, null, null, "State of the installation: ACTIVE or REMOVED.", null, null);
+        AddColumn(owner, executionOptions, o, "date_installed", "datetime", null, (short?)null, (short?)null, false, null, null, null, null, "Moment in UTC the installation was made.", null, null);
+        AddColumn(owner, executionOptions, o, "piy_id_installed_by", "decimal", null, (short)15, (short)0, false, null, null, null, null, "Identifier of the pool identity in cs_pool_identities of the party superuser who installed the application.", null, null);
         // The date_removed and piy_id_removed_by columns are nullable, as the true in the nullable
         // position shows. Both are empty until removal, and both are set together when the
         // installation is removed.
-        AddColumnSpecification(owner, executionOptions, o, "date_removed", "datetime", null, (short?)null, (short?)null, true, null, null, null, null, "Moment in UTC the installation was removed; empty while it is not.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "piy_id_removed_by", "decimal", null, (short)15, (short)0, true, null, null, null, null, "Identifier of the pool identity in cs_pool_identities of the party superuser who removed the installation; empty while it is not.", null, null);
+        AddColumn(owner, executionOptions, o, "date_removed", "datetime", null, (short?)null, (short?)null, true, null, null, null, null, "Moment in UTC the installation was removed; empty while it is not.", null, null);
+        AddColumn(owner, executionOptions, o, "piy_id_removed_by", "decimal", null, (short)15, (short)0, true, null, null, null, null, "Identifier of the pool identity in cs_pool_identities of the party superuser who removed the installation; empty while it is not.", null, null);
         // When empty, the installation follows the current release. pinned_for_bindings_flag below
         // records why a pin was set, so the two columns must be changed together.
-        AddColumnSpecification(owner, executionOptions, o, "ars_uid_pinned", "guid", null, (short?)null, (short?)null, true, null, null, null, null, "Unique identifier of the release in cs_application_releases the installation is held on; empty to follow the current release of the application.", null, null);
+        AddColumn(owner, executionOptions, o, "ars_uid_pinned", "guid", null, (short?)null, (short?)null, true, null, null, null, null, "Unique identifier of the release in cs_application_releases the installation is held on; empty to follow the current release of the application.", null, null);
         // A flag of true with an empty ars_uid_pinned has no meaning under the rule in the column
         // text. Binding the missing requirement is meant to clear the pin and reset this flag.
-        AddColumnSpecification(owner, executionOptions, o, "pinned_for_bindings_flag", "boolean", null, (short?)null, (short?)null, false, "false", null, null, null, "Whether the pin was set because the current release needs a binding the installation lacks; binding it clears the pin.", null, null);
-        FinishTableSpecification(owner, executionOptions, manager, o, false, true);
+        AddColumn(owner, executionOptions, o, "pinned_for_bindings_flag", "boolean", null, (short?)null, (short?)null, false, "false", null, null, null, "Whether the pin was set because the current release needs a binding the installation lacks; binding it clears the pin.", null, null);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, o, false, true);
 
         // This table is keyed by ID_COLUMN, and the identifier column has its own unique index
         // next to it. Other tables refer to installations by the identifier through ain_uid.
@@ -122,20 +122,20 @@ public static partial class CustomerServiceUtility
         IProviderManager manager
     )
     {
-        TableSpecification o = CreateTableSpecification(owner, executionOptions, CsApplicationRequirementsTableName, CsApplicationRequirementsTableCode);
+        TableSpecification o = NewTableSpecification(owner, executionOptions, CsApplicationRequirementsTableName, CsApplicationRequirementsTableCode);
         o.Documentation = "Data containers an application of the app store needs from the user organisation; bound once for the whole organisation.";
-        AddColumnSpecification(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the requirement.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "app_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the application in cs_applications that has the requirement.", null, null);
+        AddColumn(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the requirement.", null, null);
+        AddColumn(owner, executionOptions, o, "app_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the application in cs_applications that has the requirement.", null, null);
         // The alias is unique per application through cs_amr_nk, so module code can name each data
         // container without ambiguity. At most 30 characters are allowed.
-        AddColumnSpecification(owner, executionOptions, o, "alias", "string", 30, (short?)null, (short?)null, false, null, null, null, null, "Alias under which the module code of the application uses the data container, such as eol.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "provider", "string", 60, (short?)null, (short?)null, false, null, null, null, null, "Code of the connector the data container must use, such as ExactOnlineAll.", null, null);
+        AddColumn(owner, executionOptions, o, "alias", "string", 30, (short?)null, (short?)null, false, null, null, null, null, "Alias under which the module code of the application uses the data container, such as eol.", null, null);
+        AddColumn(owner, executionOptions, o, "provider", "string", 60, (short?)null, (short?)null, false, null, null, null, null, "Code of the connector the data container must use, such as ExactOnlineAll.", null, null);
         // The default is true, so a requirement is mandatory unless it is marked otherwise.
-        AddColumnSpecification(owner, executionOptions, o, "mandatory_flag", "boolean", null, (short?)null, (short?)null, false, "true", null, null, null, "Whether the application cannot open without the data container.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "description", "string", 4000, (short?)null, (short?)null, true, null, null, null, null, "What the application uses the data container for, shown before install.", null, null);
+        AddColumn(owner, executionOptions, o, "mandatory_flag", "boolean", null, (short?)null, (short?)null, false, "true", null, null, null, "Whether the application cannot open without the data container.", null, null);
+        AddColumn(owner, executionOptions, o, "description", "string", 4000, (short?)null, (short?)null, true, null, null, null, null, "What the application uses the data container for, shown before install.", null, null);
         // Nullable; rows without a value have no defined place in the order.
-        AddColumnSpecification(owner, executionOptions, o, "sorting_order", "decimal", null, (short)15, (short)0, true, null, null, null, null, "Order in which the requirements are shown.", null, null);
-        FinishTableSpecification(owner, executionOptions, manager, o, false, true);
+        AddColumn(owner, executionOptions, o, "sorting_order", "decimal", null, (short)15, (short)0, true, null, null, null, null, "Order in which the requirements are shown.", null, null);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, o, false, true);
 
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_amr_pk", true, new string[] { ID_COLUMN }));
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_amr_uk_uid", true, new string[] { CsUnmappedIuidsTableCode }));
@@ -158,11 +158,11 @@ public static partial class CustomerServiceUtility
         IProviderManager manager
     )
     {
-        TableSpecification o = CreateTableSpecification(owner, executionOptions, CsApplicationInstallationBindingSetsTableName, CsApplicationInstallationBindingSetsTableCode);
+        TableSpecification o = NewTableSpecification(owner, executionOptions, CsApplicationInstallationBindingSetsTableName, CsApplicationInstallationBindingSetsTableCode);
         o.Documentation = "Sets of bindings of an installation, such as one per Exact Online administration; the user chooses a set when opening the application.";
-        AddColumnSpecification(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the set.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "ain_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the installation in cs_application_installations.", null, null);
-        FinishTableSpecification(owner, executionOptions, manager, o, false, true);
+        AddColumn(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the set.", null, null);
+        AddColumn(owner, executionOptions, o, "ain_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the installation in cs_application_installations.", null, null);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, o, false, true);
 
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_abs_pk", true, new string[] { ID_COLUMN }));
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_abs_uk_uid", true, new string[] { CsUnmappedIuidsTableCode }));
@@ -187,17 +187,17 @@ public static partial class CustomerServiceUtility
         IProviderManager manager
     )
     {
-        TableSpecification o = CreateTableSpecification(owner, executionOptions, CsApplicationInstallationBindingsTableName, CsApplicationInstallationBindingsTableCode);
+        TableSpecification o = NewTableSpecification(owner, executionOptions, CsApplicationInstallationBindingsTableName, CsApplicationInstallationBindingsTableCode);
         o.Documentation = "Which database and data container of the user organisation satisfy which requirement of an installation, once for the whole organisation.";
-        AddColumnSpecification(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the binding.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "ain_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the installation in cs_application_installations.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "amr_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the requirement in cs_application_requirements that is satisfied.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "abs_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the set of bindings in cs_application_installation_binding_sets; the user chooses a set when opening the application.", null, null);
+        AddColumn(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the binding.", null, null);
+        AddColumn(owner, executionOptions, o, "ain_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the installation in cs_application_installations.", null, null);
+        AddColumn(owner, executionOptions, o, "amr_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the requirement in cs_application_requirements that is satisfied.", null, null);
+        AddColumn(owner, executionOptions, o, "abs_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the set of bindings in cs_application_installation_binding_sets; the user chooses a set when opening the application.", null, null);
         // pde_id and pcr_id are both stored. The pcr_id container is described as being held in
         // the pde_id database, so the two must point to matching rows.
-        AddColumnSpecification(owner, executionOptions, o, "pde_id", "decimal", null, (short)15, (short)0, false, null, null, null, null, "Identifier of the database in cs_party_databases that holds the data container.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "pcr_id", "decimal", null, (short)15, (short)0, false, null, null, null, null, "Identifier of the data container in cs_pde_data_containers that satisfies the requirement.", null, null);
-        FinishTableSpecification(owner, executionOptions, manager, o, false, true);
+        AddColumn(owner, executionOptions, o, "pde_id", "decimal", null, (short)15, (short)0, false, null, null, null, null, "Identifier of the database in cs_party_databases that holds the data container.", null, null);
+        AddColumn(owner, executionOptions, o, "pcr_id", "decimal", null, (short)15, (short)0, false, null, null, null, null, "Identifier of the data container in cs_pde_data_containers that satisfies the requirement.", null, null);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, o, false, true);
 
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_aib_pk", true, new string[] { ID_COLUMN }));
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_aib_uk_uid", true, new string[] { CsUnmappedIuidsTableCode }));
@@ -226,22 +226,22 @@ public static partial class CustomerServiceUtility
         IProviderManager manager
     )
     {
-        TableSpecification o = CreateTableSpecification(owner, executionOptions, CsApplicationTextTranslationsTableName, CsApplicationTextTranslationsTableCode);
+        TableSpecification o = NewTableSpecification(owner, executionOptions, CsApplicationTextTranslationsTableName, CsApplicationTextTranslationsTableCode);
         o.Documentation = "Texts per language of an application in the store and of its rows, one row per field translated, such as the name of the application, the description of a requirement or the caption of a screenshot; the value of the field itself is the fallback (D-PHO-2026W48-Draritix.Cloud-575).";
-        AddColumnSpecification(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the translation.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "app_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the application in cs_applications.", null, null);
+        AddColumn(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the translation.", null, null);
+        AddColumn(owner, executionOptions, o, "app_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the application in cs_applications.", null, null);
         // The length of 20 leaves room beyond the longest listed kind, REQUIREMENT, which has 11
         // characters.
-        AddColumnSpecification(owner, executionOptions, o, "subject_kind", "string", 20, (short?)null, (short?)null, false, null, null, null, null, "Kind of what is translated: APPLICATION for cs_applications, REQUIREMENT for cs_application_requirements, MEDIUM for cs_application_files.", null, null);
+        AddColumn(owner, executionOptions, o, "subject_kind", "string", 20, (short?)null, (short?)null, false, null, null, null, null, "Kind of what is translated: APPLICATION for cs_applications, REQUIREMENT for cs_application_requirements, MEDIUM for cs_application_files.", null, null);
         // For APPLICATION, subject_uid equals app_uid.
-        AddColumnSpecification(owner, executionOptions, o, "subject_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of what is translated (for APPLICATION the application itself); removed with it.", null, null);
+        AddColumn(owner, executionOptions, o, "subject_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of what is translated (for APPLICATION the application itself); removed with it.", null, null);
         // At 40 characters, DATA_LOCATION (13) fits with room to spare.
-        AddColumnSpecification(owner, executionOptions, o, "field_code", "string", 40, (short?)null, (short?)null, false, null, null, null, null, "Field translated, such as NAME, DESCRIPTION or DATA_LOCATION; the fields per subject kind are listed by ApplicationTextFields of Draritix Cloud.", null, null);
+        AddColumn(owner, executionOptions, o, "field_code", "string", 40, (short?)null, (short?)null, false, null, null, null, null, "Field translated, such as NAME, DESCRIPTION or DATA_LOCATION; the fields per subject kind are listed by ApplicationTextFields of Draritix Cloud.", null, null);
         // This column is limited to two characters, the same as language_code in
         // cs_application_files, so a language can be matched between the two tables.
-        AddColumnSpecification(owner, executionOptions, o, "language_code", "string", 2, (short?)null, (short?)null, false, null, null, null, null, "ISO 639-1 code of the language, such as nl.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "text", "string", null, (short?)null, (short?)null, false, null, null, null, null, "The text in the language.", null, null);
-        FinishTableSpecification(owner, executionOptions, manager, o, false, true);
+        AddColumn(owner, executionOptions, o, "language_code", "string", 2, (short?)null, (short?)null, false, null, null, null, null, "ISO 639-1 code of the language, such as nl.", null, null);
+        AddColumn(owner, executionOptions, o, "text", "string", null, (short?)null, (short?)null, false, null, null, null, null, "The text in the language.", null, null);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, o, false, true);
 
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_att_pk", true, new string[] { ID_COLUMN }));
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_att_uk_uid", true, new string[] { CsUnmappedIuidsTableCode }));
@@ -267,33 +267,33 @@ public static partial class CustomerServiceUtility
         IProviderManager manager
     )
     {
-        TableSpecification o = CreateTableSpecification(owner, executionOptions, CsApplicationFilesTableName, CsApplicationFilesTableCode);
+        TableSpecification o = NewTableSpecification(owner, executionOptions, CsApplicationFilesTableName, CsApplicationFilesTableCode);
         o.Documentation = "Files of an application in the store, each with its use, held in the database so a store page loads nothing from other hosts.";
         // The identifier stays the same when the content is replaced, so content, byte_size,
         // sha256 and content_type must all be updated together for one row.
-        AddColumnSpecification(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the file; stays when its content is replaced.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "app_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the application in cs_applications.", null, null);
+        AddColumn(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the file; stays when its content is replaced.", null, null);
+        AddColumn(owner, executionOptions, o, "app_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the application in cs_applications.", null, null);
         // The length of 10 is exactly the length of SCREENSHOT, the longest of the listed roles,
         // so any new role name must be 10 characters or fewer, or this length must grow.
-        AddColumnSpecification(owner, executionOptions, o, "role", "string", 10, (short?)null, (short?)null, false, null, null, null, null, "Use of the file: LOGO, ICON, BANNER, SCREENSHOT or VIDEO.", null, null);
+        AddColumn(owner, executionOptions, o, "role", "string", 10, (short?)null, (short?)null, false, null, null, null, null, "Use of the file: LOGO, ICON, BANNER, SCREENSHOT or VIDEO.", null, null);
         // The file name shares its length limit with the caption through IUID_COLUMN_MAX_LENGTH,
         // so changing that constant changes both columns.
-        AddColumnSpecification(owner, executionOptions, o, "file_name", "string", IUID_COLUMN_MAX_LENGTH, (short?)null, (short?)null, false, null, null, null, null, "Name of the file as uploaded, without folder.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "content_type", "string", 100, (short?)null, (short?)null, false, null, null, null, null, "MIME type, determined from the content on upload, such as image/png.", null, null);
+        AddColumn(owner, executionOptions, o, "file_name", "string", IUID_COLUMN_MAX_LENGTH, (short?)null, (short?)null, false, null, null, null, null, "Name of the file as uploaded, without folder.", null, null);
+        AddColumn(owner, executionOptions, o, "content_type", "string", 100, (short?)null, (short?)null, false, null, null, null, null, "MIME type, determined from the content on upload, such as image/png.", null, null);
         // A precision of 15 and a scale of 0 hold whole numbers up to 999,999,999,999,999, far
         // above any file size that the byte[] content would hold.
-        AddColumnSpecification(owner, executionOptions, o, "byte_size", "decimal", null, (short)15, (short)0, false, null, null, null, null, "Size of the content in bytes.", null, null);
+        AddColumn(owner, executionOptions, o, "byte_size", "decimal", null, (short)15, (short)0, false, null, null, null, null, "Size of the content in bytes.", null, null);
         // SHA-256 gives 32 bytes, and in hexadecimal that is 2 × 32 = 64 characters, which is the
         // column length. Any upper-case or prefixed form would not match lookups on the lower-case
         // value.
-        AddColumnSpecification(owner, executionOptions, o, "sha256", "string", 64, (short?)null, (short?)null, false, null, null, null, null, "SHA-256 of the content in lower-case hexadecimal; its start versions the address of the file.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "content", "byte[]", null, (short?)null, (short?)null, false, null, null, null, null, "Content of the file.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "caption", "string", IUID_COLUMN_MAX_LENGTH, (short?)null, (short?)null, true, null, null, null, null, "Caption of a screenshot or video, also its alternative text.", null, null);
+        AddColumn(owner, executionOptions, o, "sha256", "string", 64, (short?)null, (short?)null, false, null, null, null, null, "SHA-256 of the content in lower-case hexadecimal; its start versions the address of the file.", null, null);
+        AddColumn(owner, executionOptions, o, "content", "byte[]", null, (short?)null, (short?)null, false, null, null, null, null, "Content of the file.", null, null);
+        AddColumn(owner, executionOptions, o, "caption", "string", IUID_COLUMN_MAX_LENGTH, (short?)null, (short?)null, true, null, null, null, null, "Caption of a screenshot or video, also its alternative text.", null, null);
         // Two characters fit only two-letter codes such as nl. A null value means the screenshot
         // or video applies to every language.
-        AddColumnSpecification(owner, executionOptions, o, "language_code", "string", 2, (short?)null, (short?)null, true, null, null, null, null, "ISO 639-1 code of the language a screenshot or video is for; empty for every language.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "sorting_order", "decimal", null, (short)15, (short)0, true, null, null, null, null, "Order in which the screenshots and videos are shown.", null, null);
-        FinishTableSpecification(owner, executionOptions, manager, o, false, true);
+        AddColumn(owner, executionOptions, o, "language_code", "string", 2, (short?)null, (short?)null, true, null, null, null, null, "ISO 639-1 code of the language a screenshot or video is for; empty for every language.", null, null);
+        AddColumn(owner, executionOptions, o, "sorting_order", "decimal", null, (short)15, (short)0, true, null, null, null, null, "Order in which the screenshots and videos are shown.", null, null);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, o, false, true);
 
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_afl_pk", true, new string[] { ID_COLUMN }));
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_afl_uk_uid", true, new string[] { CsUnmappedIuidsTableCode }));
@@ -318,12 +318,12 @@ public static partial class CustomerServiceUtility
         IProviderManager manager
     )
     {
-        TableSpecification o = CreateTableSpecification(owner, executionOptions, CsStoreCategoriesTableName, CsStoreCategoriesTableCode);
+        TableSpecification o = NewTableSpecification(owner, executionOptions, CsStoreCategoriesTableName, CsStoreCategoriesTableCode);
         o.Documentation = "Categories of the app store, seeded by Draritix.";
-        AddColumnSpecification(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the category.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "code", "string", 60, (short?)null, (short?)null, false, null, null, null, null, "Code of the category; its name is translated through the resource texts.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "sorting_order", "decimal", null, (short)15, (short)0, true, null, null, null, null, "Order in which the categories are shown.", null, null);
-        FinishTableSpecification(owner, executionOptions, manager, o, false, true);
+        AddColumn(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the category.", null, null);
+        AddColumn(owner, executionOptions, o, "code", "string", 60, (short?)null, (short?)null, false, null, null, null, null, "Code of the category; its name is translated through the resource texts.", null, null);
+        AddColumn(owner, executionOptions, o, "sorting_order", "decimal", null, (short)15, (short)0, true, null, null, null, null, "Order in which the categories are shown.", null, null);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, o, false, true);
 
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_scy_pk", true, new string[] { ID_COLUMN }));
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_scy_uk_uid", true, new string[] { CsUnmappedIuidsTableCode }));
@@ -348,12 +348,12 @@ public static partial class CustomerServiceUtility
         IProviderManager manager
     )
     {
-        TableSpecification o = CreateTableSpecification(owner, executionOptions, CsApplicationCategoriesTableName, CsApplicationCategoriesTableCode);
+        TableSpecification o = NewTableSpecification(owner, executionOptions, CsApplicationCategoriesTableName, CsApplicationCategoriesTableCode);
         o.Documentation = "Categories an application is listed under in the store.";
-        AddColumnSpecification(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the listing.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "app_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the application in cs_applications.", null, null);
-        AddColumnSpecification(owner, executionOptions, o, "scy_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the category in cs_store_categories.", null, null);
-        FinishTableSpecification(owner, executionOptions, manager, o, false, true);
+        AddColumn(owner, executionOptions, o, CsUnmappedIuidsTableCode, "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the listing.", null, null);
+        AddColumn(owner, executionOptions, o, "app_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the application in cs_applications.", null, null);
+        AddColumn(owner, executionOptions, o, "scy_uid", "guid", null, (short?)null, (short?)null, false, null, null, null, null, "Unique identifier of the category in cs_store_categories.", null, null);
+        AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, o, false, true);
 
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_acy_pk", true, new string[] { ID_COLUMN }));
         o.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_acy_uk_uid", true, new string[] { CsUnmappedIuidsTableCode }));

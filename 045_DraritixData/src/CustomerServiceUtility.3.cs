@@ -66,7 +66,7 @@ public static partial class CustomerServiceUtility
 
             // The list's order is the order in which tables are registered in the catalogue and
             // kept in customerServiceTableSpecifications. The number passed in is only the initial
-            // capacity. Sixty-eight specifications are added, so the list simply grows past it.
+            // capacity. Sixty-five specifications are added, so the list simply grows past it.
             List<TableSpecification> tableSpecifications = new List<TableSpecification>(50);
 
             // Each getter caches its specification on its own lock, so a specification already
@@ -106,10 +106,8 @@ public static partial class CustomerServiceUtility
             tableSpecifications.Add(GetCsIpAddressesTableSpecificationLatest(owner, executionOptions, manager));
             tableSpecifications.Add(GetCsIuidApplicationUsersTableSpecificationLatest(owner, executionOptions, manager));
             tableSpecifications.Add(GetCsIuidsTableSpecificationLatest(owner, executionOptions, manager));
-            tableSpecifications.Add(GetCsLanguagesTableSpecificationLatest(owner, executionOptions, manager));
             tableSpecifications.Add(GetCsLoggingTableSpecificationLatest(owner, executionOptions, manager));
             tableSpecifications.Add(GetCsModuleLanguagesTableSpecificationLatest(owner, executionOptions, manager));
-            tableSpecifications.Add(GetCsNotificationsTableSpecificationLatest(owner, executionOptions, manager));
             tableSpecifications.Add(GetCsOutboundMessagesTableSpecificationLatest(owner, executionOptions, manager));
             tableSpecifications.Add(GetCsPartiesTableSpecificationLatest(owner, executionOptions, manager));
             tableSpecifications.Add(GetCsPartyContractIuidsTableSpecificationLatest(owner, executionOptions, manager));
@@ -119,7 +117,6 @@ public static partial class CustomerServiceUtility
             tableSpecifications.Add(GetCsPartyDatabaseDataContainersTableSpecificationLatest(owner, executionOptions, manager));
             tableSpecifications.Add(GetCsPartyDatabaseDataContainerPartitionsTableSpecificationLatest(owner, executionOptions, manager));
             tableSpecifications.Add(GetCsPartyDatabasesTableSpecificationLatest(owner, executionOptions, manager));
-            tableSpecifications.Add(GetCsPartyIpAddressesTableSpecificationLatest(owner, executionOptions, manager));
             tableSpecifications.Add(GetCsPartyRoleAssignmentsTableSpecificationLatest(owner, executionOptions, manager));
             tableSpecifications.Add(GetCsPartyRoleFunctionsTableSpecificationLatest(owner, executionOptions, manager));
             tableSpecifications.Add(GetCsPartyRolesTableSpecificationLatest(owner, executionOptions, manager));

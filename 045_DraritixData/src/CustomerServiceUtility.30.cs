@@ -23,13 +23,13 @@ namespace Draritix.Data
 
          // The table is created first, and every column and index below is attached to this parent
          // object. The order of the column calls sets the column order of the table.
-         var parent = StaticGetTableSpecification(owner, executionOptions, name, code);
+         var parent = NewTableSpecification(owner, executionOptions, name, code);
          parent.Documentation = "Invoices of customers as booked in Exact Online.";
 
          // The arguments are positional. After the name and type come the length for strings, then
          // precision and scale for decimals, then nullability, and the documentation text near the
          // end. Swapping two adjacent nulls or numbers silently changes the column.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -47,7 +47,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -65,7 +65,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -86,7 +86,7 @@ namespace Draritix.Data
          // Amounts use precision 13 and scale 2, so the largest value is 99,999,999,999.99. The
          // four amount columns share this size, so the total and outstanding amounts compare in
          // the same range.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -104,7 +104,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -122,7 +122,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -140,7 +140,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -158,7 +158,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -176,7 +176,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -194,7 +194,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -212,7 +212,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -230,7 +230,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -248,7 +248,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -266,7 +266,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -286,7 +286,7 @@ namespace Draritix.Data
 
          // Precision 1 with scale 0 holds one digit, which is enough for the codes 1 to 5 listed
          // in the documentation. A sixth code above 9 would not fit without widening the column.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -305,7 +305,7 @@ namespace Draritix.Data
          );
 
          // This column is not nullable, so every row needs a status text next to its status code.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -325,7 +325,7 @@ namespace Draritix.Data
 
          // This column is nullable even though its documentation says it falls back to the invoice
          // date. Anything that reads it must therefore handle an empty value.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -343,7 +343,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -363,7 +363,7 @@ namespace Draritix.Data
 
          // Binary columns take no length or precision. These file contents are nullable, so an
          // invoice can exist before its file name and contents are filled in.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -381,7 +381,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -399,7 +399,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -419,7 +419,7 @@ namespace Draritix.Data
 
          // Precision 6 with scale 0 allows whole days up to 999999. The column stays nullable
          // because, as documented, it is empty for open, credit and unknown invoices.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -441,7 +441,7 @@ namespace Draritix.Data
          // 0. For example, 10 days late on 250.00 euro gives 10 × 250.00 / 100 = 25. Precision 15
          // leaves room for a large amount times many days, and any fraction of the score is not
          // kept.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -461,7 +461,7 @@ namespace Draritix.Data
 
          // Precision 2 covers the documented levels 1 to 5. The column is nullable so that "no
          // reminder" can be told apart from any level.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -483,7 +483,7 @@ namespace Draritix.Data
          // "cs_bribetra_uk_uid" refers to the same constant, so renaming must happen in one place. The
          // column is not nullable, because every row needs a value for that unique index to
          // identify it.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -501,7 +501,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -521,7 +521,7 @@ namespace Draritix.Data
 
          // The sent-moment columns are documented as UTC. They are kept separate from the local
          // invoice and due dates, so the two kinds of date should not be mixed when comparing.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -541,7 +541,7 @@ namespace Draritix.Data
 
          // Each of the three reminders stores its own address and moment as a nullable pair. A
          // reminder that has not been sent leaves both columns empty.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -559,7 +559,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -577,7 +577,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -595,7 +595,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -613,7 +613,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -631,7 +631,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -651,7 +651,7 @@ namespace Draritix.Data
 
          // These payment columns describe only the latest online payment attempt. Earlier attempts
          // are not kept in this table.
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -669,7 +669,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -687,7 +687,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -705,7 +705,7 @@ namespace Draritix.Data
             , null
          );
 
-         StaticGetColumnSpecification(
+         AddColumn(
             owner
             , executionOptions
             , parent
@@ -726,7 +726,7 @@ namespace Draritix.Data
          // The user filter is added after all columns are defined and before the indexes. The two
          // boolean arguments are passed by position, so their order must match the parameters of
          // AddUserFilter.
-         AddUserFilter(
+         AddDefaultCentralLoggingMetrics(
             owner
             , executionOptions
             , manager

@@ -24,14 +24,14 @@ namespace Draritix.Data
             // The table name and code come from shared constants, so every caller of this
             // specification refers to the same table.
             TableSpecification tableSpecification = 
-                GetTableSpecificationBaseV2(owner, executionOptions, tableName, tableCode);
+                NewTableSpecification(owner, executionOptions, tableName, tableCode);
 
             tableSpecification.Documentation =
                 "Routes which decide to which URL, with which headers and parameters, an incoming message is forwarded.";
 
             // The two date columns are nullable with no default. An empty start or end leaves the
             // route open on that side, so a route with both dates empty applies at any moment.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -51,7 +51,7 @@ namespace Draritix.Data
             // The end is described as the first moment at which the route no longer applies.
             // Together with date_start, this makes the applicable range start-inclusive and
             // end-exclusive.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -70,7 +70,7 @@ namespace Draritix.Data
 
             // The default "true" makes a new route active as soon as it is inserted unless the
             // caller sets this column otherwise.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -91,7 +91,7 @@ namespace Draritix.Data
             // are part of the default text, so the default is a string, not an identifier. A route
             // inserted without a pattern therefore matches every value for that field, and a route
             // with every pattern left at its default matches every incoming message.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -108,7 +108,7 @@ namespace Draritix.Data
                 "Pattern, in the style of the SQL operator like, which the licence contract code of an incoming message must match for the route to apply."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -130,7 +130,7 @@ namespace Draritix.Data
             // single literal character or the wildcard '%', but not a longer like-expression such
             // as 'a%'. Widening this column changes the catalogue and must be matched by whatever
             // writes the action.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -147,7 +147,7 @@ namespace Draritix.Data
                 "Pattern, in the style of the SQL operator like, which the action of an incoming message must match for the route to apply."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -164,7 +164,7 @@ namespace Draritix.Data
                 "Pattern, in the style of the SQL operator like, which the client identifier of an incoming message must match for the route to apply."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -181,7 +181,7 @@ namespace Draritix.Data
                 "Pattern, in the style of the SQL operator like, which the driver name of an incoming message must match for the route to apply."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -198,7 +198,7 @@ namespace Draritix.Data
                 "Pattern, in the style of the SQL operator like, which the data container identifier of an incoming message must match for the route to apply."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -215,7 +215,7 @@ namespace Draritix.Data
                 "Pattern, in the style of the SQL operator like, which the partition code of an incoming message must match for the route to apply."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -235,7 +235,7 @@ namespace Draritix.Data
             // This is the only delivery column that is not nullable, and it has no default. Every
             // insert must therefore name a method of at most 30 characters, even for a route whose
             // kind is D.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -253,7 +253,7 @@ namespace Draritix.Data
             );
 
             // This URL is nullable, so a route can exist without a target.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -274,7 +274,7 @@ namespace Draritix.Data
             // IUID_COLUMN_MAX_LENGTH wide. An unused slot leaves the code empty. A value after
             // placeholder replacement may be longer than the stored template, and nothing in this
             // method limits that.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -291,7 +291,7 @@ namespace Draritix.Data
                 "Name of parameter 1 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -308,7 +308,7 @@ namespace Draritix.Data
                 "Value of parameter 1, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -325,7 +325,7 @@ namespace Draritix.Data
                 "Name of parameter 2 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -342,7 +342,7 @@ namespace Draritix.Data
                 "Value of parameter 2, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -359,7 +359,7 @@ namespace Draritix.Data
                 "Name of parameter 3 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -376,7 +376,7 @@ namespace Draritix.Data
                 "Value of parameter 3, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -393,7 +393,7 @@ namespace Draritix.Data
                 "Name of parameter 4 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -410,7 +410,7 @@ namespace Draritix.Data
                 "Value of parameter 4, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -427,7 +427,7 @@ namespace Draritix.Data
                 "Name of parameter 5 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -444,7 +444,7 @@ namespace Draritix.Data
                 "Value of parameter 5, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -461,7 +461,7 @@ namespace Draritix.Data
                 "Name of HTTP header 1 which is sent to the URL of the route. Empty when the header is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -478,7 +478,7 @@ namespace Draritix.Data
                 "Value of HTTP header 1, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -495,7 +495,7 @@ namespace Draritix.Data
                 "Name of HTTP header 2 which is sent to the URL of the route. Empty when the header is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -512,7 +512,7 @@ namespace Draritix.Data
                 "Value of HTTP header 2, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -529,7 +529,7 @@ namespace Draritix.Data
                 "Name of HTTP header 3 which is sent to the URL of the route. Empty when the header is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -546,7 +546,7 @@ namespace Draritix.Data
                 "Value of HTTP header 3, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -563,7 +563,7 @@ namespace Draritix.Data
                 "Name of HTTP header 4 which is sent to the URL of the route. Empty when the header is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -580,7 +580,7 @@ namespace Draritix.Data
                 "Value of HTTP header 4, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -597,7 +597,7 @@ namespace Draritix.Data
                 "Name of HTTP header 5 which is sent to the URL of the route. Empty when the header is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -618,13 +618,13 @@ namespace Draritix.Data
             // renaming that constant renames the column. The unique index cs_ire_uk_uid below uses
             // the same constant, which keeps both in step. It is not nullable and has no default,
             // so every inserted route must supply its own guid.
-            AddColumnV2(owner, executionOptions, tableSpecification, CsUnmappedIuidsTableCode, "guid", null,
+            AddColumn(owner, executionOptions, tableSpecification, CsUnmappedIuidsTableCode, "guid", null,
                 null, null, false, null, null, null, null, "Unique identifier of the route.");
 
             // The ID_COLUMN and ORIG_SYSTEM_REFERENCE columns, which the first two indexes name,
             // come from this call rather than from an AddColumnV2 call in this method. It must
             // therefore run before those indexes are added.
-            AddIntendedStructureColumns(owner, executionOptions, manager, tableSpecification, false, true);
+            AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, tableSpecification, false, true);
 
             // This unique index is on ID_COLUMN and serves as the key of the table.
             tableSpecification.Indexes.Add(
@@ -701,7 +701,7 @@ namespace Draritix.Data
             // These columns and the fifteen parameters after them are added after the indexes.
             // Nothing in this method indexes them, so the order only matters where the catalogue
             // keeps columns in the order they were added.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -720,7 +720,7 @@ namespace Draritix.Data
 
             // This key is nullable. Its description says that an empty key gives each route its
             // own pool, while routes with an equal key share one.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -739,7 +739,7 @@ namespace Draritix.Data
 
             // Parameters 6 to 15 repeat the pattern of parameters 1 to 5, but they are declared
             // after the indexes and pool settings, not next to parameters 1 to 5.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -756,7 +756,7 @@ namespace Draritix.Data
                 "Name of parameter 6 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -773,7 +773,7 @@ namespace Draritix.Data
                 "Value of parameter 6, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -790,7 +790,7 @@ namespace Draritix.Data
                 "Name of parameter 7 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -807,7 +807,7 @@ namespace Draritix.Data
                 "Value of parameter 7, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -824,7 +824,7 @@ namespace Draritix.Data
                 "Name of parameter 8 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -841,7 +841,7 @@ namespace Draritix.Data
                 "Value of parameter 8, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -858,7 +858,7 @@ namespace Draritix.Data
                 "Name of parameter 9 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -875,7 +875,7 @@ namespace Draritix.Data
                 "Value of parameter 9, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -892,7 +892,7 @@ namespace Draritix.Data
                 "Name of parameter 10 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -909,7 +909,7 @@ namespace Draritix.Data
                 "Value of parameter 10, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -926,7 +926,7 @@ namespace Draritix.Data
                 "Name of parameter 11 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -943,7 +943,7 @@ namespace Draritix.Data
                 "Value of parameter 11, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -960,7 +960,7 @@ namespace Draritix.Data
                 "Name of parameter 12 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -977,7 +977,7 @@ namespace Draritix.Data
                 "Value of parameter 12, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -994,7 +994,7 @@ namespace Draritix.Data
                 "Name of parameter 13 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1011,7 +1011,7 @@ namespace Draritix.Data
                 "Value of parameter 13, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1028,7 +1028,7 @@ namespace Draritix.Data
                 "Name of parameter 14 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1045,7 +1045,7 @@ namespace Draritix.Data
                 "Value of parameter 14, in which placeholders between braces are replaced by the values of the message and the route."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1062,7 +1062,7 @@ namespace Draritix.Data
                 "Name of parameter 15 which is sent to the URL of the route. Empty when the parameter is not used."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1082,7 +1082,7 @@ namespace Draritix.Data
             // Precision 15 and scale 0 make this a whole number of milliseconds. For example,
             // 30000 stands for thirty seconds. The column is nullable, so a route may carry no
             // timeout at all.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1101,7 +1101,7 @@ namespace Draritix.Data
 
             // Both answer texts are nullable and up to 4000 characters long. When they are empty,
             // the answer body sets no success or failure check.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1118,7 +1118,7 @@ namespace Draritix.Data
                 "Text which, when the answer of the target contains it, marks the delivery as failed. The comparison ignores case."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1135,7 +1135,7 @@ namespace Draritix.Data
                 "Text which the answer of the target must contain to mark the delivery as successful. The comparison ignores case."
             );
 
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1154,7 +1154,7 @@ namespace Draritix.Data
 
             // The body template is limited to 4000 characters, the same width as the URL and
             // answer texts.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1173,7 +1173,7 @@ namespace Draritix.Data
 
             // The label template is nullable. The de-duplication flag and duration below are
             // described in terms of this label.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1192,7 +1192,7 @@ namespace Draritix.Data
 
             // This flag defaults to false, so de-duplication by object label only applies once a
             // route sets it explicitly.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1213,7 +1213,7 @@ namespace Draritix.Data
             // whole number of seconds; for example, 3600 stands for one hour. The column is
             // nullable even though dedup_oll_flag is not, so a route can have de-duplication
             // switched on with no duration stored.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1232,7 +1232,7 @@ namespace Draritix.Data
 
             // This flag defaults to false, so a new route is not paused. It is kept separate from
             // active_flag, which has its own default of true.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,
@@ -1252,7 +1252,7 @@ namespace Draritix.Data
             // The default 'N' is quoted as a SQL string literal and fits the one-character width.
             // A route inserted without a kind is therefore a forwarding route. Only the values N
             // and D are described here, and nothing in this method restricts the column to them.
-            AddColumnV2(
+            AddColumn(
                 owner,
                 executionOptions,
                 tableSpecification,

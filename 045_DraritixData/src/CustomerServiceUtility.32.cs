@@ -24,7 +24,7 @@ public static partial class CustomerServiceUtility
   string tableName = CsImeEventLogsTableName;
   string tableCode = CsImeEventLogsTableCode;
 
-  TableSpecification result = CreateTableSpecification(owner, executionOptions, tableName, tableCode);
+  TableSpecification result = NewTableSpecification(owner, executionOptions, tableName, tableCode);
   result.Documentation = "Attempts to forward an incoming message on a route, with the proposed start, the outcome and the answer.";
 
   #region Columns
@@ -102,7 +102,7 @@ public static partial class CustomerServiceUtility
   // In this table auditing is enabled before the indexes and the extra columns are added. In the
   // other table it is enabled after its indexes. The same flags, false and true, are passed in
   // both.
-  EnableAuditing(owner, executionOptions, manager, result, false, true);
+  AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, result, false, true);
 
   #endregion Primary fields
 
@@ -211,7 +211,7 @@ public static partial class CustomerServiceUtility
   string tableName = CsIpValidationsTableName;
   string tableCode = CsIpValidationsTableCode;
 
-  TableSpecification result = CreateTableSpecification(owner, executionOptions, tableName, tableCode);
+  TableSpecification result = NewTableSpecification(owner, executionOptions, tableName, tableCode);
   // Unlike the event log table, this table gets no index on ORIG_SYSTEM_REFERENCE.
   result.Documentation = "Outcomes of the validation of IP addresses, with the geolocation, the owner of the network and the reason for acceptance or rejection.";
 
@@ -600,7 +600,7 @@ public static partial class CustomerServiceUtility
 
   // Here auditing is enabled only after all indexes are added, with the same flags as for
   // cs_ime_event_logs.
-  EnableAuditing(owner, executionOptions, manager, result, false, true);
+  AddDefaultCentralLoggingMetrics(owner, executionOptions, manager, result, false, true);
 
   #endregion Extended fields
 

@@ -11,7 +11,7 @@ namespace Draritix.Data
         public static TableSpecification GetCsPhoneValidationsTableSpecificationV9(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager)
         {
             var res =
-                GetTableSpecification(owner, executionOptions, CsPhoneValidationsTableName, CsPhoneValidationsTableCode);
+                NewTableSpecification(owner, executionOptions, CsPhoneValidationsTableName, CsPhoneValidationsTableCode);
 
             res.Documentation =
                 "Outcomes of the validation of phone numbers.";
@@ -298,7 +298,7 @@ namespace Draritix.Data
 
             // The standard columns and indexes are added after the table-specific ones. The two
             // flags are positional, and the delegation table passes the same values.
-            AddStandardColumnsAndIndexes(
+            AddDefaultCentralLoggingMetrics(
                 owner,
                 executionOptions,
                 manager,
@@ -317,7 +317,7 @@ namespace Draritix.Data
         public static TableSpecification GetCsDelegationsTableSpecificationV9(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager)
         {
             var res =
-                GetTableSpecification(owner, executionOptions, CsDelegationsTableName, CsDelegationsTableCode);
+                NewTableSpecification(owner, executionOptions, CsDelegationsTableName, CsDelegationsTableCode);
 
             res.Documentation =
                 "Delegations, which allow a user to join the organisation of another party.";
@@ -535,7 +535,7 @@ namespace Draritix.Data
                     false,
                     "pty_uid"));
 
-            AddStandardColumnsAndIndexes(
+            AddDefaultCentralLoggingMetrics(
                 owner,
                 executionOptions,
                 manager,

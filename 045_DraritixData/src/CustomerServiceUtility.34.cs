@@ -23,7 +23,7 @@ public static partial class CustomerServiceUtility
         // below use the prefix cs_rqt, so a new index should follow the same scheme and take the
         // next free number.
         var tableSpecification
-            = CreateTableSpecification(owner
+            = NewTableSpecification(owner
                                       , executionOptions
                                       , CsRequestsTableName
                                       , CsRequestsTableCode
@@ -196,7 +196,7 @@ public static partial class CustomerServiceUtility
 
         // This call runs last because it receives the finished specification. Columns or indexes
         // added after it would not take part in what it builds.
-        BuildTableSpecificationForCustomerService(owner
+        AddDefaultCentralLoggingMetrics(owner
                                                  , executionOptions
                                                  , manager
                                                  , tableSpecification

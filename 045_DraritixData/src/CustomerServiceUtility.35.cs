@@ -16,7 +16,7 @@ public static partial class CustomerServiceUtility
     // The table is built as a view-style specification from its name and code constants; the
     // columns, indexes and final completion below add to the same result.
     var result
-      = CreateTableSpecificationForView(
+      = NewTableSpecification(
           owner,
           executionOptions,
           CsRequestPhasesTableName,
@@ -568,7 +568,7 @@ public static partial class CustomerServiceUtility
         new[] { DATE_CREATED_COLUMN }));
 
     // All four table methods end with the same two flags.
-    CompleteTableSpecification(
+    AddDefaultCentralLoggingMetrics(
       owner,
       executionOptions,
       manager,
@@ -586,7 +586,7 @@ public static partial class CustomerServiceUtility
   )
   {
     var result
-      = CreateTableSpecificationForView(
+      = NewTableSpecification(
           owner,
           executionOptions,
           CsRequestSessionsTableName,
@@ -1025,7 +1025,7 @@ public static partial class CustomerServiceUtility
         false,
         new[] { "origin_remote_ip_address" }));
 
-    CompleteTableSpecification(
+    AddDefaultCentralLoggingMetrics(
       owner,
       executionOptions,
       manager,
@@ -1043,7 +1043,7 @@ public static partial class CustomerServiceUtility
   )
   {
     var result
-      = CreateTableSpecificationForView(
+      = NewTableSpecification(
           owner,
           executionOptions,
           CsNodesTableName,
@@ -1227,7 +1227,7 @@ public static partial class CustomerServiceUtility
         true,
         new[] { "code" }));
 
-    CompleteTableSpecification(
+    AddDefaultCentralLoggingMetrics(
       owner,
       executionOptions,
       manager,
@@ -1245,7 +1245,7 @@ public static partial class CustomerServiceUtility
   )
   {
     var result
-      = CreateTableSpecificationForView(
+      = NewTableSpecification(
           owner,
           executionOptions,
           CsWebPagesTableName,
@@ -1419,7 +1419,7 @@ public static partial class CustomerServiceUtility
         false,
         new[] { "site_code", "date_content_changed" }));
 
-    CompleteTableSpecification(
+    AddDefaultCentralLoggingMetrics(
       owner,
       executionOptions,
       manager,
@@ -1434,7 +1434,7 @@ public static partial class CustomerServiceUtility
   {
     // Only PostgreSql and SqlServer get a generated default; any other database code falls through
     // to null and the uid has to be supplied on insert.
-    switch (GetDatabaseCode(owner, executionOptions, manager))
+    switch (GetProviderNameFromManager(owner, executionOptions, manager))
     {
       case "PostgreSql":
         return "gen_random_uuid()";

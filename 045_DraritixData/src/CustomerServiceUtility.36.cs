@@ -25,7 +25,7 @@ public static partial class CustomerServiceUtility
     {
         // The base specification comes from the shared pre-version 9 helper, keyed by the events
         // table name and code. Everything below is added on top of it.
-        var local = GetAllVcTableSpecificationPreV9(owner, executionOptions, CsEventsTableName, CsEventsTableCode);
+        var local = NewTableSpecification(owner, executionOptions, CsEventsTableName, CsEventsTableCode);
         // This text is the table's own documentation. The limit of 60 lines per message code,
         // process and minute and the 30-day retention it states are defaults applied by the writer
         // and cleanup, not by this specification. Keep the text in step with them when those
@@ -34,8 +34,7 @@ public static partial class CustomerServiceUtility
 
         // Not nullable, with a database-side new-guid default, so inserts may leave it out. The
         // unique index cs_evt_uk_uid relies on this column being filled.
-        AddColumn(owner, executionOptions, local, CsUnmappedIuidsTableCode, "guid",     null,                   null, null, false, GetNewGuidDefaultExpression(owner, executionOptions, manager), null, null, null, "Unique identifier of the event.", null, null);
-        AddIdColumn(owner, executionOptions, local, CsEventsTableCode);
+        AddColumn(owner, executionOptions, local, CsUnmappedIuidsTableCode, "guid",     null,                   null, null, false, GetUidDefaultExpression(owner, executionOptions, manager), null, null, null, "Unique identifier of the event.", null, null);
         // Stored in UTC. Readers that group by minute or apply the retention period must compare
         // against UTC as well.
         AddColumn(owner, executionOptions, local, "occurred_at",     "datetime",         null,                   null, null, false, null, null, null, null, "Moment of the trace line in UTC.", null, null);
@@ -65,7 +64,7 @@ public static partial class CustomerServiceUtility
         // give 60 rows, and the last of them carries 15 here.
         AddColumn(owner, executionOptions, local, "suppressed",      "int32",            null,                   null, null, false, "0",  null, null, null, "Lines of the same message code, process and minute not written beyond the limit.", null, null);
 
-        // Unique primary key on the id column added by AddIdColumn.
+        // Unique primary key on the id column added by NewTableSpecification.
         local.Indexes.Add(new IndexSpecification(owner, executionOptions, "cs_evt_pk"      , true , new string[] { ID_COLUMN }));
         // Keeps the guid column unique, so an event can be addressed by its guid as well as by its
         // id.
@@ -92,7 +91,7 @@ public static partial class CustomerServiceUtility
 
         // The shared container fields are added last, after the table's own columns, indexes and
         // checks.
-        AddDataContainerFields(
+        AddDefaultCentralLoggingMetrics(
             owner          ,
             executionOptions        ,
             manager               ,
@@ -220,7 +219,7 @@ public static partial class CustomerServiceUtility
     /// <summary>
     ///     Maps the name of a field to the kind of discretion its contents call for.
     /// </summary>
-    private static readonly Dictionary<string, DiscretionType> FieldsWithPersonalDataOfOrganization = new(StringComparer.OrdinalIgnoreCase)
+    internal static readonly Dictionary<string, DiscretionType> FieldsWithPersonalDataOfOrganization = new(StringComparer.OrdinalIgnoreCase)
     {
         { "amount", DiscretionType.CompanyFinancial },
         { "amount_balance", DiscretionType.CompanyFinancial },

@@ -677,9 +677,6 @@ public static partial class CustomerServiceUtility
           tableSpecifications.Add(GetCsNodeProcessesTableSpecificationV9(owner, executionOptions, manager));
           tableSpecifications.Add(GetCsNodeMinutesTableSpecificationV9(owner, executionOptions, manager));
           tableSpecifications.Add(GetCsNodeStatesTableSpecificationV9(owner, executionOptions, manager));
-          tableSpecifications.Add(GetCsEndpointMinutesTableSpecificationV9(owner, executionOptions, manager));
-          tableSpecifications.Add(GetCsCountryHoursTableSpecificationV9(owner, executionOptions, manager));
-          tableSpecifications.Add(GetCsDistributionMinutesTableSpecificationV9(owner, executionOptions, manager));
           tableSpecifications.Add(GetCsEventsTableSpecificationV9(owner, executionOptions, manager));
           tableSpecifications.Add(GetCsOutboundMessagesTableSpecificationV9(owner, executionOptions, manager));
           tableSpecifications.Add(GetCsPartiesTableSpecificationV9(owner, executionOptions, manager));

@@ -22,7 +22,7 @@ public static partial class CustomerServiceUtility
     // The table name and table code passed here must stay paired. The code is not reused as a
     // prefix by the index names below, which use their own "cs_iar" abbreviation.
     var result =
-      ConstructTableSpecification(
+      NewTableSpecification(
         owner,
         executionOptions,
         CsIuidApplicationUsersTableName, 
@@ -41,7 +41,7 @@ public static partial class CustomerServiceUtility
       "decimal", 
       null, new short?((short)(15)), new short?((short)(0)), 
       true,
-      description:
+      documentation:
         "Sequence number of the row; normally empty."
     );
 
@@ -55,7 +55,7 @@ public static partial class CustomerServiceUtility
       "decimal", 
       null, new short?((short)(15)), new short?((short)(0)), 
       false,
-      description:
+      documentation:
         "Identifier of the data container where the user details were found."
     );
 
@@ -71,7 +71,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       false,
-      description: 
+      documentation: 
         "Draritix user identifier the user details belong to."
     );
 
@@ -84,7 +84,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       false,
-      description: 
+      documentation: 
         "Draritix installation identifier that reported the user details."
     );
 
@@ -100,7 +100,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       false,
-      description:
+      documentation:
         "Fingerprint of the user details, so that each combination of user identifier and details is stored only once."
     );
 
@@ -115,7 +115,7 @@ public static partial class CustomerServiceUtility
       60, 
       null, null, 
       true,
-      description:
+      documentation:
         "User logged on to the application that reported the user details."
     );
 
@@ -128,7 +128,7 @@ public static partial class CustomerServiceUtility
       35, 
       null, null, 
       true,
-      description:
+      documentation:
         "Language of the user in the data container, as the platform reports it."
     );
 
@@ -141,7 +141,7 @@ public static partial class CustomerServiceUtility
       30, 
       null, null, 
       true,
-      description:
+      documentation:
         "Gender of the user in the data container, as the platform reports it."
     );
 
@@ -154,7 +154,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Full name of the user in the data container."
     );
 
@@ -167,7 +167,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "First name of the user in the data container."
     );
 
@@ -180,7 +180,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Last name of the user in the data container."
     );
 
@@ -193,7 +193,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Email address of the user in the data container."
     );
 
@@ -206,7 +206,7 @@ public static partial class CustomerServiceUtility
       60, 
       null, null, 
       true,
-      description:
+      documentation:
         "Mobile phone number of the user in the data container."
     );
 
@@ -219,7 +219,7 @@ public static partial class CustomerServiceUtility
       60, 
       null, null, 
       true,
-      description:
+      documentation:
         "Phone number of the user in the data container."
     );
     
@@ -232,7 +232,7 @@ public static partial class CustomerServiceUtility
       60, 
       null, null, 
       true,
-      description:
+      documentation:
         "Title of the user in the data container, such as a job title."
     );
     
@@ -245,7 +245,7 @@ public static partial class CustomerServiceUtility
       60, 
       null, null, 
       true,
-      description:
+      documentation:
         "Nationality of the user in the data container."
     );
     
@@ -258,7 +258,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Name of the company of the user in the data container."
     );
     
@@ -271,7 +271,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Phone number of the company of the user in the data container."
     );
     
@@ -284,7 +284,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Middle name of the user in the data container."
     );
     
@@ -297,7 +297,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "LinkedIn profile of the user in the data container."
     );
     
@@ -310,7 +310,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Skype name of the user in the data container."
     );
     
@@ -323,7 +323,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Twitter account of the user in the data container."
     );
     
@@ -336,7 +336,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Web site of the user in the data container."
     );
     
@@ -349,7 +349,7 @@ public static partial class CustomerServiceUtility
       100, 
       null, null, 
       true,
-      description:
+      documentation:
         "Identifier of the company of the user in the data container."
     );
     
@@ -362,7 +362,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Chamber of Commerce number of the company of the user in the data container."
     );
     
@@ -375,7 +375,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "VAT number of the company of the user in the data container."
     );
     
@@ -388,7 +388,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "RSIN number of the company of the user in the data container."
     );
     
@@ -401,7 +401,7 @@ public static partial class CustomerServiceUtility
       100, 
       null, null, 
       true,
-      description:
+      documentation:
         "SIRET number of the company of the user in the data container."
     );
     
@@ -414,7 +414,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Legal form of the company of the user in the data container."
     );
     
@@ -427,7 +427,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Email address of the company of the user in the data container."
     );
     
@@ -440,7 +440,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Web site of the company of the user in the data container."
     );
     
@@ -453,7 +453,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "First address line of the company of the user in the data container."
     );
     
@@ -466,7 +466,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Second address line of the company of the user in the data container."
     );
     
@@ -479,7 +479,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Third address line of the company of the user in the data container."
     );
     
@@ -492,7 +492,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Postal code of the company of the user in the data container."
     );
     
@@ -505,7 +505,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "City of the company of the user in the data container."
     );
     
@@ -518,7 +518,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "State or province of the company of the user in the data container."
     );
     
@@ -530,7 +530,7 @@ public static partial class CustomerServiceUtility
       "string", 
       IUID_COLUMN_MAX_LENGTH, 
       null, null, true,
-      description:
+      documentation:
         "Country of the company of the user in the data container."
     );
     
@@ -545,7 +545,7 @@ public static partial class CustomerServiceUtility
       1000, 
       null, null, 
       true,
-      description:
+      documentation:
         "Trade names of the company of the user in the data container."
     );
     
@@ -558,7 +558,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Name of the Draritix application that reported the user details."
     );
 
@@ -571,7 +571,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Version of the Draritix application that reported the user details."
     );
 
@@ -587,7 +587,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Company name from support registration."
     );
     
@@ -600,7 +600,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "User gender from support registration."
     );
     
@@ -613,7 +613,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "User email address from support registration."
     );
     
@@ -626,7 +626,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Skype name of the user from the support registration."
     );
     
@@ -639,7 +639,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Work phone number of the user from the support registration."
     );
     
@@ -652,7 +652,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "User last name from support registration."
     );
     
@@ -665,7 +665,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "User first name from support registration."
     );
     
@@ -680,7 +680,7 @@ public static partial class CustomerServiceUtility
       "guid", 
       null, null, null, 
       false,
-      description: "Unique identifier.");
+      documentation: "Unique identifier.");
     
 
     // ID_COLUMN and ORIG_SYSTEM_REFERENCE are not added by AddColumn in this method. They are
@@ -789,7 +789,7 @@ public static partial class CustomerServiceUtility
     // In this table the standard columns are added after the indexes, while the other two tables
     // add them before. The two flags match the other tables, so all three get the same standard
     // column set.
-    ConstructStandardColumns( 
+    AddDefaultCentralLoggingMetrics( 
       owner,
       executionOptions,
       manager,
@@ -811,7 +811,7 @@ public static partial class CustomerServiceUtility
     IProviderManager     manager)
   {
     var result = 
-      ConstructTableSpecification(
+      NewTableSpecification(
         owner,
         executionOptions,
         CsFunctionsTableName, 
@@ -831,7 +831,7 @@ public static partial class CustomerServiceUtility
       60, 
       null, null, 
       false,
-      description:
+      documentation:
         "Unique code of the function, such as fenladex-cloud-users-list."
     );
 
@@ -844,7 +844,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Description of the function, possibly as a reference to a translated text."
     );
 
@@ -858,7 +858,7 @@ public static partial class CustomerServiceUtility
       1, 
       null, null, 
       false,
-      description:
+      documentation:
         "Whether a party can grant and revoke this function in its own roles."
     );
 
@@ -872,12 +872,12 @@ public static partial class CustomerServiceUtility
       "guid", 
       null, null, null, 
       false,
-      description: 
+      documentation: 
         "Unique identifier of the function.");
 
     // The standard columns are added before the indexes here, so ID_COLUMN and
     // ORIG_SYSTEM_REFERENCE already exist when cs_ftn_pk and cs_ftn_uk_ose name them.
-    ConstructStandardColumns( 
+    AddDefaultCentralLoggingMetrics( 
       owner,
       executionOptions,
       manager,
@@ -947,7 +947,7 @@ public static partial class CustomerServiceUtility
     IProviderManager     manager)
   {
     var result =
-      ConstructTableSpecification(
+      NewTableSpecification(
         owner,
         executionOptions,
         CsPartyRolesTableName, 
@@ -966,7 +966,7 @@ public static partial class CustomerServiceUtility
       "decimal", 
       null, new short?((short)(15)), new short?((short)(0)), 
       false,
-      description:
+      documentation:
         "Identifier of the party that defines the role."
     );
 
@@ -981,7 +981,7 @@ public static partial class CustomerServiceUtility
       60, 
       null, null,
       false,
-      description:
+      documentation:
         "Code of the role, unique within the party."
     );
 
@@ -994,7 +994,7 @@ public static partial class CustomerServiceUtility
       IUID_COLUMN_MAX_LENGTH, 
       null, null, 
       true,
-      description:
+      documentation:
         "Description of the role."
     );
 
@@ -1006,10 +1006,10 @@ public static partial class CustomerServiceUtility
       "guid", 
       null, null, null, 
       false,
-      description: 
+      documentation: 
         "Unique identifier of the role.");
 
-    ConstructStandardColumns( 
+    AddDefaultCentralLoggingMetrics( 
       owner,
       executionOptions,
       manager,

@@ -585,8 +585,8 @@ namespace Draritix.Data
         {
             // Needs the owner, options, SQL step and provider manager passed through unchanged.
             // This method adds no checks of its own.
-            FillCustomerServiceContainers_v1(owner, executionOptions, sqlExecutionStep, manager);
-            return containerMetadataBasics_v1;
+            SetCustomerServiceDataContainerMetadataLatest(owner, executionOptions, sqlExecutionStep, manager);
+            return customerServiceDataContainerMetadataLatest;
         }
 
         /// <summary>

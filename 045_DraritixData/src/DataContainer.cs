@@ -13,6 +13,7 @@ namespace Draritix.Data;
 /// the connection is made (a connection string, a web service, a credentials server).
 /// </summary>
 [Serializable]
+[System.Text.Json.Serialization.JsonConverter(typeof(DataContainerJsonConverter))]
 public abstract class DataContainer
 {
     /// <summary>

@@ -1189,7 +1189,7 @@ namespace Draritix.Data
         errorId,
         errorMessage,
         errorHint,
-        objectNames: fullyQualifiedName
+        parameter1: fullyQualifiedName
       );
     }
 

@@ -136,7 +136,22 @@ public class DatabaseColumn
         TextPadding minimumLengthPadding = TextPadding.Left,
         string sourcePath = null,
         string origin = null,
-        string filterName = null)
+        string filterName = null,
+        string sourceAlias = null,
+        bool? canFilterServerSideLessThan = null,
+        bool? canFilterServerSideLessThanOrEqual = null,
+        bool? canFilterServerSideEquals = null,
+        bool? canFilterServerSideNotEquals = null,
+        bool? canFilterServerSideGreaterThan = null,
+        bool? canFilterServerSideGreaterThanOrEqual = null,
+        bool? canFilterServerSideContains = null,
+        bool? canFilterServerSideAdjacentTerms = null,
+        bool? canFilterServerSideAllTerms = null,
+        bool? canFilterServerSideAnyTerm = null,
+        bool? canScanServerSide = null,
+        bool? canSortServerSide = null,
+        object tag = null,
+        bool isInput = false)
     {
         Position = position;
         SetName(owner, executionOptions, name, null);
@@ -174,7 +189,32 @@ public class DatabaseColumn
         SourcePath = sourcePath;
         Origin = origin;
         FilterName = filterName;
+
+        if (sourceAlias != null)
+        {
+            SetName(owner, executionOptions, name, sourceAlias);
+        }
+
+        CanFilterServerSideLessThan = canFilterServerSideLessThan ?? false;
+        CanFilterServerSideLessThanOrEqual = canFilterServerSideLessThanOrEqual ?? false;
+        CanFilterServerSideEquals = canFilterServerSideEquals ?? false;
+        CanFilterServerSideNotEquals = canFilterServerSideNotEquals ?? false;
+        CanFilterServerSideGreaterThan = canFilterServerSideGreaterThan ?? false;
+        CanFilterServerSideGreaterThanOrEqual = canFilterServerSideGreaterThanOrEqual ?? false;
+        CanFilterServerSideContains = canFilterServerSideContains ?? false;
+        CanFilterServerSideAdjacentTerms = canFilterServerSideAdjacentTerms ?? false;
+        CanFilterServerSideAllTerms = canFilterServerSideAllTerms ?? false;
+        CanFilterServerSideAnyTerm = canFilterServerSideAnyTerm ?? false;
+        CanScanServerSide = canScanServerSide ?? false;
+        CanSortServerSide = canSortServerSide ?? false;
+        Tag = tag;
+        IsInput = isInput;
     }
+
+    /// <summary>
+    /// Whether the column is an input: a value that may be given as a filter, rather than one the source returns.
+    /// </summary>
+    public bool IsInput { get; set; }
 
     /// <summary>
     /// Create a column from all its describing values including the server-side filter abilities (see
@@ -222,7 +262,7 @@ public class DatabaseColumn
         bool canFilterServerSideAnyTerm,
         bool canScanServerSide,
         bool canSortServerSide,
-        string tag)
+        object tag)
         : this(owner, executionOptions, position, name, dotnetDataType, databaseDataType, maximumLengthCharacters, false, documentation, example, displayControl, precision, scale,
                labelSingular, labelPlural, labelSingularPrefix, labelSingularPostfix, labelPluralPrefix, labelPluralPostfix, nullable, derivedValue, influencesInsert,
                sourcePath: sourcePath, origin: origin, filterName: filterName, canFilterServerSide: canFilterServerSide)
@@ -266,7 +306,7 @@ public class DatabaseColumn
     public string DotnetDataType { get; set; }
 
     /// <summary>Database data type name, such as "varchar2" or "number".</summary>
-    public string DatabaseDataType { get; private set; }
+    public string DatabaseDataType { get; set; }
 
     /// <summary>Database data type as first set, before later changes.</summary>
     public string OriginalDatabaseDataType { get; set; }
@@ -421,7 +461,7 @@ public class DatabaseColumn
     public bool IsPseudoColumn { get; set; }
 
     /// <summary>Kind of personal or sensitive data the column holds.</summary>
-    public DiscretionType DiscretionType { get; set; }
+    public DiscretionType? DiscretionType { get; set; }
 
     /// <summary>Whether the values are masked for discretion.</summary>
     public bool IsDiscretionMasked { get; set; }
@@ -483,6 +523,138 @@ public class DatabaseColumn
     public void SetExample(GlobalState owner, ExecutionOptions executionOptions, string example)
     {
         Example = example;
+    }
+
+    /// <summary>
+    /// The .NET data type; a column without one fails.
+    /// </summary>
+    [XmlIgnore]
+    public string DotnetDataTypeChecked => !string.IsNullOrEmpty(DotnetDataType)
+        ? DotnetDataType
+        : throw new DraritixSystemException(null, null, "itgendbc002", $"The .NET data type of column '{NameWithSourceAlias}' is missing.");
+
+    /// <summary>
+    /// The database data type; a column without one fails.
+    /// </summary>
+    [XmlIgnore]
+    public string DatabaseDataTypeChecked => !string.IsNullOrEmpty(DatabaseDataType)
+        ? DatabaseDataType
+        : throw new DraritixSystemException(null, null, "itgendbc003", $"The database data type of column '{NameWithSourceAlias}' is missing.");
+
+    /// <summary>
+    /// The last part of the name, after the last dot, such as "name" for "customers.name".
+    /// </summary>
+    [XmlIgnore]
+    public string MostUnqualifiedName => Name == null || Name.LastIndexOf('.') < 0 ? Name : Name.Substring(Name.LastIndexOf('.') + 1);
+
+    /// <summary>
+    /// Name with source alias, followed by the origin between parentheses when there is one.
+    /// </summary>
+    [XmlIgnore]
+    public string NameWithOrigin => string.IsNullOrEmpty(Origin) ? NameWithSourceAlias : $"{NameWithSourceAlias} ({Origin})";
+
+    /// <summary>
+    /// Singular label with its prefix and postfix.
+    /// </summary>
+    [XmlIgnore]
+    public string LabelSingularComposed => ComposeLabel(LabelSingularPrefix, LabelSingular, LabelSingularPostfix);
+
+    /// <summary>
+    /// Plural label with its prefix and postfix.
+    /// </summary>
+    [XmlIgnore]
+    public string LabelPluralComposed => ComposeLabel(LabelPluralPrefix, LabelPlural, LabelPluralPostfix);
+
+    private static string ComposeLabel(string prefix, string label, string postfix)
+    {
+        if (string.IsNullOrEmpty(label))
+        {
+            return label;
+        }
+
+        return string.Join(" ", new[] { prefix, label, postfix }.Where(part => !string.IsNullOrEmpty(part)));
+    }
+
+    /// <summary>
+    /// Whether an update must give a value for the column.
+    /// </summary>
+    public bool PresenceRequiredOnUpdate { get; set; }
+
+    /// <summary>
+    /// A copy of the column that shares its values.
+    /// </summary>
+    public DatabaseColumn ShallowCopy()
+    {
+        return (DatabaseColumn)MemberwiseClone();
+    }
+
+    /// <summary>
+    /// A function that converts a value to the .NET data type of the column; null when values are not converted,
+    /// such as for a column of type object.
+    /// </summary>
+    public Func<object, object> GetConvertFunction(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        if (string.IsNullOrEmpty(DotnetDataType) || DotnetDataType == Draritix.Data.DotnetDataType.Object || !Draritix.Data.DotnetDataType.Exists(DotnetDataType))
+        {
+            return null;
+        }
+
+        Type type = Draritix.Data.DotnetDataType.GetType(owner, executionOptions, DotnetDataType, false);
+
+        return value => value == null || value.GetType() == type ? value : DataUtility.ConvertTo(owner, executionOptions, type, value);
+    }
+
+    /// <summary>
+    /// The column as a column of a table specification.
+    /// </summary>
+    public ColumnSpecification GetColumnSpecification(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        string dotnetDataType = DotnetDataTypeChecked;
+        bool numeric = Draritix.Data.DotnetDataType.IsNumericDataType(dotnetDataType);
+
+        return new ColumnSpecification(
+            owner,
+            executionOptions,
+            Name,
+            dotnetDataType,
+            DatabaseDataType,
+            Draritix.Data.DotnetDataType.AllowsMaximumLength(dotnetDataType) ? MaximumLengthCharacters : null,
+            numeric ? (short?)Precision : null,
+            numeric ? (short?)Scale : null,
+            NullableDefaulted,
+            null,
+            null,
+            null,
+            Origin,
+            Documentation,
+            Example)
+        {
+            DiscretionType = DiscretionType
+        };
+    }
+
+    /// <summary>
+    /// A copy of the column at the same position and with the same name and source alias.
+    /// </summary>
+    public DatabaseColumn Clone(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return Clone(owner, executionOptions, Position, SourceAlias, Name);
+    }
+
+    /// <summary>
+    /// A copy of the column at another position, with the same name and source alias.
+    /// </summary>
+    public DatabaseColumn Clone(GlobalState owner, ExecutionOptions executionOptions, int newPosition)
+    {
+        return Clone(owner, executionOptions, newPosition, SourceAlias, Name);
+    }
+
+    /// <summary>
+    /// A copy of the column with another name, at the same position and with the same source alias.
+    /// </summary>
+    public DatabaseColumn Clone(GlobalState owner, ExecutionOptions executionOptions, string newName)
+    {
+        return Clone(owner, executionOptions, Position, SourceAlias, newName);
     }
 
     /// <summary>

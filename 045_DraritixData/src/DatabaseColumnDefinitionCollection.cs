@@ -167,14 +167,14 @@ public sealed class DatabaseColumnDefinitionCollection : IColumnDefinitionCollec
             owner,
             executionOptions,
             "itgendcr004",
-            userMessage:
+            errorMessage:
               TranslationsManual.GetTranslationOfKey(
                 owner,
                 executionOptions,
                 "fenladex_sql_dcn004_user_message"),
-            hint:
+            kindRequest:
               hint,
-            columnName: itemNameWithSourceAlias
+            parameter1: itemNameWithSourceAlias
           );
 
         e.Data.AddOrKeepUntyped(
@@ -437,7 +437,7 @@ public sealed class DatabaseColumnDefinitionCollection : IColumnDefinitionCollec
                 "fenladex_sql_dcn001_user_message_par1").FormatSafe(
                   StringifyFormat.JoinNull(", ", duplicateNames)
                 ),
-              hint:
+              kindRequest:
                 TranslationsManual.GetTranslationOfKey(
                   owner,
                   executionOptions,
@@ -449,7 +449,7 @@ public sealed class DatabaseColumnDefinitionCollection : IColumnDefinitionCollec
           var firstDuplicateCollection =
             collection
               .Where(c => duplicateNames.Contains(c.NameWithSourceAlias, keyNameComparer))
-              .Take(10L)
+              .Take(10)
               .ToArray();
 
           ve.Data.AddOrKeepUntyped(
@@ -500,6 +500,22 @@ public sealed class DatabaseColumnDefinitionCollection : IColumnDefinitionCollec
     /// Gets the number of elements actually contained in the collection.
     /// </summary>
     public int Count => fieldsList.Count;
+
+    /// <summary>
+    /// Full qualified name of the object the columns belong to; null when not known.
+    /// </summary>
+    public string FullyQualifiedName { get; private set; }
+
+    /// <summary>
+    /// Sets the full qualified name of the object the columns belong to.
+    /// </summary>
+    public void SetFullyQualifiedName(
+      GlobalState owner,
+      ExecutionOptions executionOptions,
+      string fullyQualifiedName)
+    {
+      FullyQualifiedName = fullyQualifiedName;
+    }
 
     private bool canHaveAllNullValues_ = true;
 
@@ -558,7 +574,7 @@ public sealed class DatabaseColumnDefinitionCollection : IColumnDefinitionCollec
               executionOptions,
               "fenladex_sql_dcr007_user_message_par1").FormatSafe(
                 columnName),
-            hint:
+            kindRequest:
               !string.IsNullOrEmpty(similarAlternatives) ?
                 $"Possible alternative column names: {similarAlternatives}" :
                 null
@@ -671,6 +687,22 @@ public sealed class DatabaseColumnDefinitionCollection : IColumnDefinitionCollec
     }
 
     /// <summary>
+    /// Retrieves the database column definition with the specified name; a column that is not found raises an
+    /// exception only when <paramref name="throwIfNotExists"/> is set.
+    /// </summary>
+    public DatabaseColumn GetDatabaseColumnDefinitionByColumnNameUnsafe(
+      GlobalState owner,
+      ExecutionOptions executionOptions,
+      string columnName,
+      bool throwIfNotExists,
+      bool aliasMustMatch = true)
+    {
+      return throwIfNotExists
+        ? GetDatabaseColumnDefinitionByColumnNameSafe(owner, executionOptions, columnName, aliasMustMatch)
+        : GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, columnName, aliasMustMatch);
+    }
+
+    /// <summary>
     /// Retrieves the database column definition with the specified name.
     /// </summary>
     /// <param name="owner">Global state.</param>
@@ -739,7 +771,7 @@ public sealed class DatabaseColumnDefinitionCollection : IColumnDefinitionCollec
               "fenladex_sql_dcr011_user_message_par2").FormatSafe(
               columnName,
               totalColumns),
-            hint:
+            kindRequest:
               !string.IsNullOrEmpty(similarAlternatives)
                 ? $"Possible alternative column names: {similarAlternatives}"
                 : null

@@ -22,6 +22,14 @@ public class DatabaseColumnList : List<DatabaseColumn>
     }
 
     /// <summary>
+    /// Create a list holding the columns of the given entity fields.
+    /// </summary>
+    public DatabaseColumnList(IEnumerable<EntityField> fields)
+        : base(fields.Select(field => (DatabaseColumn)field))
+    {
+    }
+
+    /// <summary>
     /// Adds the columns to the end of the list.
     /// </summary>
     public void Append(IEnumerable<DatabaseColumn> columns)

@@ -759,7 +759,7 @@ namespace Draritix.Data
         var definedDataType = defaultValue.GetType( );
 
         var expectedDataType =
-          Draritix.Data.DotnetDataType.GetType( owner, executionOptions, dotnetDataType );
+          Draritix.Data.DotnetDataType.GetType( owner, executionOptions, dotnetDataType, false );
 
         // Only exactly matching data types allowed.
         if ( definedDataType != expectedDataType )

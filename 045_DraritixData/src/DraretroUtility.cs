@@ -31,6 +31,16 @@ public static class DraretroUtility
     /// </summary>
     public static DraretroSources DraretroSource => Draritix.Basics.Helpers.Draretro.DraretroSource;
 
+    /// <summary>
+    /// The installation identifier (DRARETRO); see <see cref="Basics.DraretroUtility.GetDraretro"/>.
+    /// </summary>
+    public static string GetDraretro(GlobalState owner, ExecutionOptions executionOptions) => Basics.DraretroUtility.GetDraretro(owner, executionOptions);
+
+    /// <summary>
+    /// The source of the installation identifier; see <see cref="Basics.DraretroUtility.GetDraretroSource"/>.
+    /// </summary>
+    public static DraretroSources GetDraretroSource(GlobalState owner, ExecutionOptions executionOptions) => Basics.DraretroUtility.GetDraretroSource(owner, executionOptions);
+
     private static ConcurrentDictionary<string, bool> emailAddressesCache = new();
 
     /// <summary>
@@ -50,7 +60,8 @@ public static class DraretroUtility
                 executionOptions,
                 sqlExecutionStep,
                 providerManager,
-                emailAddress)
+                emailAddress,
+                true)
                 .IsValid;
 
         // TryAdd keeps whichever value another thread stored first; both calls check the same
@@ -121,7 +132,7 @@ public static class DraretroUtility
 
             if (providerManager != null)
             {
-                string iuidSourceAlias = basicManager.IuidSourceAlias;
+                string iuidSourceAlias = providerManager.GetIuidSourceAlias(owner, executionOptions);
 
                 // Without a source alias the active connection is used; with one, the matching
                 // provider is looked up, so the identity can come from a different connection.
@@ -153,7 +164,7 @@ public static class DraretroUtility
 
             if (string.IsNullOrEmpty(dataContainerId))
             {
-                dataContainerId = DraretroBasicUtility.DefaultDataContainerIdForIuid;
+                dataContainerId = DraretroBasicUtility.GetDefaultDataContainerIdForIuid(owner, executionOptions);
             }
             else
             {
@@ -192,7 +203,7 @@ public static class DraretroUtility
                 // Not specified, not resolved or not-valid email address;
                 // Use manually discovered alternative email address.
 
-                var discoveredEmailAddresses = Draritix.Basics.Helpers.System.GetUserDiscoveredEmailAddresses(owner, executionOptions);
+                var discoveredEmailAddresses = BaseSystemHelper.GetUserDiscoveredEmailAddresses(owner, executionOptions);
 
                 if (discoveredEmailAddresses != null)
                 {
@@ -221,7 +232,7 @@ public static class DraretroUtility
             if (string.IsNullOrEmpty(platformUser))
             {
                 // Last fallback so the identifier always has a platform user part.
-                platformUser = DeviceInfoUtility.UserLogonCodeWithDomainAndOsForIuid;
+                platformUser = DeviceInfoUtility.GetUserLogonCodeWithDomainAndOsForIuid(owner, executionOptions);
             }
 
             if (string.IsNullOrEmpty(dataContainerId))
@@ -263,7 +274,7 @@ public static class DraretroUtility
             iuidIdentityStringBuilder.Append(draretro);
 
             result = iuidIdentityStringBuilder.ToString();
-            result = MemoryUtility.StringInternOptional(owner, executionOptions, result, true);
+            result = MemoryUtility.StringInternOptional(result, true);
 
             CustomerServiceClientUtility.RegisterIuid(owner, executionOptions, result);
 

@@ -160,7 +160,7 @@ public static class DummyReplicaSettings
         return null;
       }
 
-      ConnectionStringPair[] pairs = ConnectionString.SplitIntoPairs (serializableDataContainer.ConnectionString);
+      List<ConnectionStringPair> pairs = ConnectionString.SplitIntoPairs (serializableDataContainer.ConnectionString);
       string dummyDataFolders = null;
 
       // No break: when the attribute repeats, the last occurrence wins.

@@ -107,5 +107,19 @@ namespace Draritix.Basics
          null,
          null,
          null);
+
+      /// <summary>
+      /// Whether an e-mail address is acceptable to identify a user by: an address of a valid format that is not of
+      /// a temporary or anonymous mail service. Non-business addresses are acceptable; no DNS lookups are made.
+      /// </summary>
+      public static bool IsAcceptableEmailAddress(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IBasicProviderManager basicManager, string emailAddress)
+      {
+         if (string.IsNullOrWhiteSpace(emailAddress))
+         {
+            return false;
+         }
+
+         return IsBusinessEmailAddressCached(owner, executionOptions, sqlExecutionStep, basicManager, emailAddress, true, false, false, true, true, false, false, true).IsValid;
+      }
       }
    }

@@ -113,6 +113,39 @@ namespace Draritix.Data
 
       public int? DisplayOrder { get; set; }
 
+      /// <summary>
+      /// Name of the field, as of a database column.
+      /// </summary>
+      public string Name => FieldName;
+
+      /// <summary>
+      /// .NET data type of the field, as of a database column.
+      /// </summary>
+      public string DotnetDataType => Column?.DotnetDataType ?? FieldType;
+
+      /// <summary>
+      /// Whether the field is a pseudo column, whose value is not stored; as of its database column.
+      /// </summary>
+      public bool IsPseudoColumn => Column?.IsPseudoColumn ?? false;
+
+      /// <summary>
+      /// The database column the field was made from; null when the field was defined on its own.
+      /// </summary>
+      public DatabaseColumn Column { get; set; }
+
+      /// <summary>
+      /// The field as a database column: the column it was made from, else a column with its description.
+      /// </summary>
+      public static implicit operator DatabaseColumn(EntityField field)
+      {
+         if (field == null)
+         {
+            return null;
+         }
+
+         return field.Column ?? new DatabaseColumn(null, null, field.FieldId, field.FieldName, field.FieldType, field.InternalFieldType, field.MaxLength, field.FetchByDefault, field.Documentation, field.Example, field.DisplayControl, field.Precision, field.Scale, field.LabelSingular, field.LabelPlural, field.LabelSingularPrefix, null, field.LabelPluralPrefix, null, field.Nullable, field.DerivedValue, field.InfluencesInsert, field.UserChangeable, field.LabelHeading, field.DisplayOrder, field.DisplayLengthAverage, field.DisplayLengthSD, field.DisplayInFilter, field.DisplayInLOV, field.DisplayInRecord, field.DisplayInResults);
+      }
+
       #region Equals & Co
 
       /// <summary>

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
+
+using Draritix.Basics;
 
 namespace Draritix.Data
 {
@@ -282,5 +285,107 @@ namespace Draritix.Data
         {
             return Clone();
         }
+
+        #region Database columns
+
+        /// <summary>
+        /// The columns of the entity, for the collections that are built from database columns; each also stands
+        /// as an entity field under its name.
+        /// </summary>
+        private readonly DatabaseColumnList databaseColumns = new DatabaseColumnList(0);
+
+        /// <summary>
+        /// Adds a database column, which also becomes the entity field of its name.
+        /// </summary>
+        /// <returns>The column added.</returns>
+        public DatabaseColumn Add(GlobalState owner, ExecutionOptions executionOptions, DatabaseColumn column)
+        {
+            if (column == null || string.IsNullOrEmpty(column.Name))
+            {
+                throw new DraritixSystemException(owner, executionOptions, "itgenefc001", "Database column or its name missing.");
+            }
+
+            databaseColumns.RemoveAll(c => SqlUtility.ColumnNameComparer.Equals(c.Name, column.Name));
+            databaseColumns.Add(column);
+
+            this[column.Name] = new EntityField(column.Position, column.Name, column.DotnetDataType, column.DatabaseDataType, column.MaximumLengthCharacters ?? 0, column.FetchByDefault, column.Documentation, column.Example, column.DisplayControl, column.Precision, column.Scale, column.LabelSingular, column.LabelPlural, column.LabelSingularPrefix, column.LabelPluralPrefix, column.NullableDefaulted) { Column = column };
+
+            return column;
+        }
+
+        /// <summary>
+        /// Whether a database column of the name is present; names compare as column names.
+        /// </summary>
+        public bool ContainsField(GlobalState owner, ExecutionOptions executionOptions, string name)
+        {
+            return TryGetField(owner, executionOptions, name, out _);
+        }
+
+        /// <summary>
+        /// The database column of the name; names compare as column names.
+        /// </summary>
+        public bool TryGetField(GlobalState owner, ExecutionOptions executionOptions, string name, out DatabaseColumn column)
+        {
+            column = databaseColumns.FirstOrDefault(c => SqlUtility.ColumnNameComparer.Equals(c.Name, name) || SqlUtility.ColumnNameComparer.Equals(c.NameWithSourceAlias, name));
+
+            return column != null;
+        }
+
+        /// <summary>
+        /// The database column of the name; null when there is none. Names compare as column names.
+        /// </summary>
+        public DatabaseColumn GetField(GlobalState owner, ExecutionOptions executionOptions, string name)
+        {
+            return TryGetField(owner, executionOptions, name, out var column) ? column : null;
+        }
+
+        /// <summary>
+        /// The database column of the surrogate primary key; null when there is none.
+        /// </summary>
+        public virtual DatabaseColumn GetPrimaryKeyField(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return PK != null && TryGetField(owner, executionOptions, PK.FieldName, out var column) ? column : null;
+        }
+
+        /// <summary>
+        /// The database columns of the natural key.
+        /// </summary>
+        public virtual List<DatabaseColumn> GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            var result = new List<DatabaseColumn>();
+
+            foreach (EntityField field in NK ?? new List<EntityField>())
+            {
+                if (field != null && TryGetField(owner, executionOptions, field.FieldName, out var column))
+                {
+                    result.Add(column);
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The database columns, in the order they were added.
+        /// </summary>
+        public DatabaseColumnList GetDatabaseColumnList()
+        {
+            return new DatabaseColumnList(databaseColumns);
+        }
+
+        /// <summary>
+        /// The full qualified name of the entity.
+        /// </summary>
+        public virtual string GetFullQualifiedName(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return TableName;
+        }
+
+        /// <summary>
+        /// Full qualified name of the entity, as <see cref="GetFullQualifiedName"/>.
+        /// </summary>
+        public string FullQualifiedName => GetFullQualifiedName(null, null);
+
+        #endregion
     }
 }

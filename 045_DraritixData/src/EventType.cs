@@ -39,6 +39,62 @@ namespace Draritix.Data {
         /// <summary>
         /// A message can be send from the data provider with a request to report this to the host.
         /// </summary>
-        StatusReport
+        StatusReport,
+        /// <summary>
+        /// The metadata of a data container was reset, for example after a table was added; listeners read it again.
+        /// </summary>
+        ResetDataContainerMetadata,
+        /// <summary>
+        /// A regular data container, not a data cache, is being opened; a listener may refuse it.
+        /// </summary>
+        OpeningRegularDataContainer,
+        /// <summary>
+        /// A regular data container, not a data cache, was opened.
+        /// </summary>
+        OpenedRegularDataContainer,
+        /// <summary>
+        /// An OAuth token was refreshed, so the host can store the new one.
+        /// </summary>
+        OAuthTokenRefresh,
+        /// <summary>
+        /// A time-based one-time password is needed; the host provides the verification code.
+        /// </summary>
+        TotpProvideVerificationCode,
+        /// <summary>
+        /// A data cache was opened.
+        /// </summary>
+        DataCacheOpened,
+        /// <summary>
+        /// A data cache was closed.
+        /// </summary>
+        DataCacheClosed,
+        /// <summary>
+        /// The repository of a data cache was loaded.
+        /// </summary>
+        DataCacheRepositoryLoaded,
+        /// <summary>
+        /// An event was registered in the event log of a data cache.
+        /// </summary>
+        DataCacheEventLogRegistered,
+        /// <summary>
+        /// A table of a data cache is overdue to be ready.
+        /// </summary>
+        DataCacheReadyOverdueWarning,
+        /// <summary>
+        /// A table of a data cache is overdue to become obsolete.
+        /// </summary>
+        DataCacheObsoletionOverdueWarning,
+        /// <summary>
+        /// A table of a data cache is overdue both to be ready and to become obsolete.
+        /// </summary>
+        DataCacheReadyAndObsoletionOverdueWarning,
+        /// <summary>
+        /// Translations were loaded from a translation archive file.
+        /// </summary>
+        TranslationsLoaded,
+        /// <summary>
+        /// The loaded translations were refreshed with new identifiers.
+        /// </summary>
+        TranslationsRefreshed
     }
 }

@@ -165,4 +165,20 @@ public class ExecutionStatistics
             LoggedSessionIO.RowCount = (LoggedSessionIO.RowCount ?? 0) + count;
         }
     }
+
+    /// <summary>
+    /// Adds the statistics of the request to the data of the exception; values already there are kept.
+    /// </summary>
+    public void AddExecutionStatisticsToException(GlobalState owner, ExecutionOptions executionOptions, Exception ex)
+    {
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-execution-statistics-creation-date-utc", CreationDateUtc);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-execution-statistics-return-url", ReturnUrl);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-execution-statistics-cache-key", CacheKey);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-execution-statistics-response-content-type", ResponseContentType);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-execution-statistics-response-status-code", ResponseStatusCode);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-execution-statistics-from-memory-cache", FromMemoryCache);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-execution-statistics-from-disk-cache", FromDiskCache);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-execution-statistics-retrieved-bytes", RetrievedBytes);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-execution-statistics-session-io-row-count", LoggedSessionIO?.RowCount);
+    }
 }

@@ -80,4 +80,19 @@ public class ExportSettings
 
     /// <summary>Name of the table an export to SQL statements writes to.</summary>
     public string NameTargetTable { get; set; }
+
+    /// <summary>
+    /// The settings an export to the format uses when none are given: the predefined settings of CSV, TSV and text
+    /// for a user, else headers with the singular labels.
+    /// </summary>
+    public static ExportSettings GetDefaultExportSettings(ExportFormats exportFormat)
+    {
+        return exportFormat switch
+        {
+            ExportFormats.Csv => PredefinedExportSettings.UserCsvWithHeaders,
+            ExportFormats.Tsv => PredefinedExportSettings.UserTsvWithHeaders,
+            ExportFormats.Text => PredefinedExportSettings.Text,
+            _ => new ExportSettings { ExportFormat = exportFormat, IncludeHeaders = true, HeaderFormat = "{labelsingularcomposed}" }
+        };
+    }
 }

@@ -150,9 +150,9 @@ public class ExpressionToProjectionCache
         owner,
         executionOptions,
         message: $"Pre-compiled expression cache shrunk from {countBefore:N0} to {countAfter:N0} elements on maintenance.",
-        logNumber: "itgenepe001",
+        msgCode: "itgenepe001",
         loggingLevel: LoggingLevel.Debug,
-        countAffected: countAfter
+        parameter1: countAfter
       );
     }
 

@@ -12,6 +12,152 @@ namespace Draritix.Data
     public static class ExtensionMethods
     {
         /// <summary>
+        /// The digits, the characters of a positive integer.
+        /// </summary>
+        public static readonly char[] PositiveIntegerCharacters = "0123456789".ToCharArray();
+
+        private static readonly System.Text.Json.JsonSerializerOptions jsonSerializerOptions = new System.Text.Json.JsonSerializerOptions
+        {
+            WriteIndented = true,
+            ReadCommentHandling = System.Text.Json.JsonCommentHandling.Skip,
+            AllowTrailingCommas = true,
+            PropertyNameCaseInsensitive = true,
+            DefaultIgnoreCondition = System.Text.Json.Serialization.JsonIgnoreCondition.WhenWritingNull
+        };
+
+        /// <summary>
+        /// The options to write and read the settings (databases and their data containers) in JSON: indented, leaving
+        /// out nulls, and reading comments, trailing commas and names in any case, as the settings files are read.
+        /// </summary>
+        public static System.Text.Json.JsonSerializerOptions GetJsonSerializerOptions(Basics.GlobalState owner, Basics.ExecutionOptions executionOptions)
+        {
+            return jsonSerializerOptions;
+        }
+
+        /// <summary>
+        /// The text cleaned for storage as an SQL text value: control characters other than tab, carriage return and
+        /// line feed, and unpaired surrogates are removed. The same instance is returned when nothing is removed.
+        /// </summary>
+        public static string CleanStringAsSqlValue(this string text, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+
+            StringBuilder cleaned = null;
+
+            for (int i = 0; i < text.Length; i++)
+            {
+                char c = text[i];
+                bool keep;
+
+                if (char.IsHighSurrogate(c))
+                {
+                    keep = i + 1 < text.Length && char.IsLowSurrogate(text[i + 1]);
+
+                    if (keep)
+                    {
+                        cleaned?.Append(c);
+                        c = text[++i];
+                    }
+                }
+                else if (char.IsLowSurrogate(c))
+                {
+                    keep = false;
+                }
+                else
+                {
+                    keep = !char.IsControl(c) || c == '\t' || c == '\r' || c == '\n';
+                }
+
+                if (!keep && cleaned == null)
+                {
+                    cleaned = new StringBuilder(text, 0, i, text.Length);
+                }
+                else if (keep)
+                {
+                    cleaned?.Append(c);
+                }
+            }
+
+            return cleaned == null ? text : cleaned.ToString();
+        }
+
+        /// <summary>
+        /// The rows of the source that the ACL roles of the configuration may access.
+        /// </summary>
+        public static IRlsSecurityEnumerable<T> EnforceRowLevelSecurity<T>(this IEnumerable<T> source, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, RlsEnumerableConfiguration rlsEnumerableConfiguration, string tableName)
+            where T : ISparseArray
+        {
+            return new RlsSecurityEnumerable<T>(owner, executionOptions, source, rlsEnumerableConfiguration, tableName);
+        }
+
+        /// <summary>
+        /// The rows of the asynchronous source that the ACL roles of the configuration may access.
+        /// </summary>
+        public static IAsyncRlsSecurityEnumerable<T> EnforceRowLevelSecurityAsync<T>(this IAsyncEnumerable<T> source, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, RlsEnumerableConfiguration rlsEnumerableConfiguration, string tableName)
+            where T : ISparseArray
+        {
+            return new RlsSecurityAsyncEnumerable<T>(owner, executionOptions, source, rlsEnumerableConfiguration, tableName);
+        }
+
+        /// <summary>
+        /// The elements in a random order (Fisher-Yates), drawn from the given random generator.
+        /// </summary>
+        public static IEnumerable<T> Shuffle<T>(this IEnumerable<T> source, Random random)
+        {
+            if (source == null)
+            {
+                throw new ArgumentNullException(nameof(source));
+            }
+
+            if (random == null)
+            {
+                throw new ArgumentNullException(nameof(random));
+            }
+
+            T[] items = source.ToArray();
+
+            random.Shuffle(items);
+
+            return items;
+        }
+
+        /// <summary>
+        /// A random number from 0 up to, not including, the maximum; 0 for a maximum of 0 or less. Calls from several
+        /// threads are serialized, since <see cref="Random"/> is not thread-safe.
+        /// </summary>
+        public static int Next(this Random random, Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, int maxValue)
+        {
+            if (maxValue <= 0)
+            {
+                return 0;
+            }
+
+            lock (random)
+            {
+                return random.Next(maxValue);
+            }
+        }
+
+        /// <summary>
+        /// A random number from 0 up to, not including, the maximum, as the overload for <see cref="int"/>.
+        /// </summary>
+        public static long Next(this Random random, Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, long maxValue)
+        {
+            if (maxValue <= 0)
+            {
+                return 0;
+            }
+
+            lock (random)
+            {
+                return random.NextInt64(maxValue);
+            }
+        }
+
+        /// <summary>
         /// Add but with error information on error.
         /// </summary>
         public static void AddSafe<K, V>(this IDictionary<K, V> dictionary, K key, V val)
@@ -156,6 +302,203 @@ namespace Draritix.Data
             {
                 return stack.Peek();
             }
+        }
+
+        /// <summary>
+        /// The elements in a random order (Fisher-Yates), drawn from the given random generator, as
+        /// <see cref="Shuffle{T}(IEnumerable{T}, Random)"/>: all elements are read before the first is given.
+        /// </summary>
+        public static async IAsyncEnumerable<T> ShuffleAsync<T>(this IAsyncEnumerable<T> source, Random random, [System.Runtime.CompilerServices.EnumeratorCancellation] System.Threading.CancellationToken cancellationToken = default)
+        {
+            if (source == null)
+            {
+                throw new ArgumentNullException(nameof(source));
+            }
+
+            if (random == null)
+            {
+                throw new ArgumentNullException(nameof(random));
+            }
+
+            var items = new List<T>();
+
+            await foreach (T item in source.WithCancellation(cancellationToken).ConfigureAwait(false))
+            {
+                items.Add(item);
+            }
+
+            T[] shuffled = items.ToArray();
+
+            random.Shuffle(shuffled);
+
+            foreach (T item in shuffled)
+            {
+                yield return item;
+            }
+        }
+
+        /// <summary>
+        /// The context of the actions running at the same time for the options, made on first use; the options cloned
+        /// from them share their data and so the context, so nested calls see one recursion level.
+        /// </summary>
+        public static ConcurrentActionsContext GetOrAddConcurrentActions(this Basics.ExecutionOptions executionOptions)
+        {
+            return (ConcurrentActionsContext)executionOptions.Data.GetOrAdd(nameof(ConcurrentActionsContext), _ => new ConcurrentActionsContext());
+        }
+
+        /// <summary>
+        /// Estimated number of bytes the rows take in memory with their values uncompressed.
+        /// </summary>
+        public static long GetEstimateSizeBytesUncompressed(this IEnumerable<ISparseArray> rows, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions)
+        {
+            long result = 0;
+
+            if (rows != null)
+            {
+                foreach (ISparseArray row in rows)
+                {
+                    if (row != null)
+                    {
+                        result += row.GetEstimateSizeBytes(owner, executionOptions);
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The elements in a dictionary that accepts a null key, by the key and value of each; a key that occurs twice
+        /// raises the exception of the function when given.
+        /// </summary>
+        public static NullAcceptingDictionary<TKey, TValue> ToNullAcceptingDictionarySafe<TSource, TKey, TValue>(this IEnumerable<TSource> source, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, Func<TSource, TKey> key, Func<TSource, TValue> value, IEqualityComparer<TKey> comparer = null, Func<TKey, TSource, Exception> exceptionFunc = null)
+        {
+            var result = comparer == null ? new NullAcceptingDictionary<TKey, TValue>() : new NullAcceptingDictionary<TKey, TValue>(comparer);
+
+            foreach (TSource element in source)
+            {
+                result.AddSafe(owner, executionOptions, key(element), value(element), exceptionFunc == null ? null : k => exceptionFunc(k, element));
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The value in JSON, with the options to write the settings (<see cref="GetJsonSerializerOptions"/>).
+        /// </summary>
+        public static string ToJson<T>(this T value, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions)
+        {
+            return System.Text.Json.JsonSerializer.Serialize(value, GetJsonSerializerOptions(owner, executionOptions));
+        }
+
+        /// <summary>
+        /// The value of the JSON, read with the options to read the settings (<see cref="GetJsonSerializerOptions"/>);
+        /// the default for empty text.
+        /// </summary>
+        public static T FromJson<T>(this string json, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions)
+        {
+            return string.IsNullOrWhiteSpace(json) ? default : System.Text.Json.JsonSerializer.Deserialize<T>(json, GetJsonSerializerOptions(owner, executionOptions));
+        }
+
+        /// <summary>
+        /// The value of the XML, read without document type definitions; the default for empty text. With
+        /// <paramref name="failOnUnknown"/>, an element or attribute the type does not know fails the reading.
+        /// </summary>
+        public static T FromXml<T>(this string xml, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, bool failOnUnknown = false)
+        {
+            if (string.IsNullOrWhiteSpace(xml))
+            {
+                return default;
+            }
+
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(T));
+
+            if (failOnUnknown)
+            {
+                serializer.UnknownElement += (_, e) => throw new Basics.ValidationException(owner, executionOptions, "itgenext001", $"The element '{e.Element.Name}' on line {e.LineNumber:N0} is unknown in a {typeof(T).Name}.");
+                serializer.UnknownAttribute += (_, e) => throw new Basics.ValidationException(owner, executionOptions, "itgenext002", $"The attribute '{e.Attr.Name}' on line {e.LineNumber:N0} is unknown in a {typeof(T).Name}.");
+            }
+
+            using var reader = System.Xml.XmlReader.Create(new StringReader(xml), new System.Xml.XmlReaderSettings { DtdProcessing = System.Xml.DtdProcessing.Prohibit });
+
+            return (T)serializer.Deserialize(reader);
+        }
+
+        /// <summary>
+        /// The value as a field of a file of the export settings, such as CSV: separators in the text removed or
+        /// replaced as the settings tell, and quoted when it holds a separator, the quote or another text that needs
+        /// quoting, with each quote within escaped.
+        /// </summary>
+        public static string ToCsv(this object value, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, ExportSettings exportSettings)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+
+            string text = value is IFormattable formattable ? formattable.ToString(null, System.Globalization.CultureInfo.InvariantCulture) : value.ToString();
+
+            if (exportSettings == null || string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+
+            string[] recordSeparators = exportSettings.RecordSeparators?.Where(separator => !string.IsNullOrEmpty(separator)).ToArray() ?? Array.Empty<string>();
+
+            if (!string.IsNullOrEmpty(exportSettings.FieldSeparator))
+            {
+                if (exportSettings.RemoveFieldSeparatorInContent)
+                {
+                    text = text.Replace(exportSettings.FieldSeparator, string.Empty);
+                }
+                else if (exportSettings.ReplaceFieldSeparatorInContent)
+                {
+                    text = text.Replace(exportSettings.FieldSeparator, exportSettings.ReplacementFieldSeparator ?? string.Empty);
+                }
+            }
+
+            foreach (string recordSeparator in recordSeparators)
+            {
+                if (exportSettings.RemoveRecordSeparatorInContent)
+                {
+                    text = text.Replace(recordSeparator, string.Empty);
+                }
+                else if (exportSettings.ReplaceRecordSeparatorInContent)
+                {
+                    text = text.Replace(recordSeparator, exportSettings.ReplacementRecordSeparator ?? string.Empty);
+                }
+            }
+
+            string quote = exportSettings.QuotingCharacter;
+
+            if (string.IsNullOrEmpty(quote))
+            {
+                return text;
+            }
+
+            bool needsQuoting =
+                (!string.IsNullOrEmpty(exportSettings.FieldSeparator) && text.Contains(exportSettings.FieldSeparator))
+                || text.Contains(quote)
+                || recordSeparators.Any(text.Contains)
+                || (exportSettings.AdditionalNeedQuotingStrings?.Any(s => !string.IsNullOrEmpty(s) && text.Contains(s)) ?? false);
+
+            return needsQuoting ? quote + text.Replace(quote, exportSettings.EscapedQuotingCharacter ?? quote + quote) + quote : text;
+        }
+
+        /// <summary>
+        /// The value of a field of a file of the export settings, such as CSV: without its quotes and with each
+        /// escaped quote within as the quote itself (<see cref="ToCsv"/>).
+        /// </summary>
+        public static string FromCsv(this string text, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, ExportSettings exportSettings)
+        {
+            string quote = exportSettings?.QuotingCharacter;
+
+            if (text == null || string.IsNullOrEmpty(quote) || text.Length < 2 * quote.Length || !text.StartsWith(quote, StringComparison.Ordinal) || !text.EndsWith(quote, StringComparison.Ordinal))
+            {
+                return text;
+            }
+
+            return text.Substring(quote.Length, text.Length - 2 * quote.Length).Replace(exportSettings.EscapedQuotingCharacter ?? quote + quote, quote);
         }
     }
 }

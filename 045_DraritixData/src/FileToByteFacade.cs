@@ -70,7 +70,7 @@ namespace Draritix.Data
       {
          // Reading Bytes here loads the file if it has not been read yet, so the file content
          // travels with the serialized object.
-         info.AddValue(CSc._Bytes, this.Bytes);
+         info.AddValue("Bytes", this.Bytes);
       }
    }
 }

@@ -62,7 +62,7 @@ public static class FileUtility
         // no length.
         accessedLength = stream.Position;
 
-        return Encryption.ByteArrayToHex(hash);
+        return Encryption.ByteArrayToHex(owner, executionOptions, hash);
       }
     }
     catch (Exception e)
@@ -74,7 +74,7 @@ public static class FileUtility
     {
       // Runs on success and on failure, so every read attempt is registered together with the
       // exception, if any.
-      ManagedFilesUtility.RegisterFileAction(owner, executionOptions, ManagedFileStoreAction.Read, ManagedFileTypes.Temporary, "itgenfuy096", file, accessedLength, null, false, exception, null);
+      ManagedFilesUtility.RegisterFileAction(owner, executionOptions, ManagedFileStoreAction.Read, ManagedFileTypes.Other, "itgenfuy096", file, accessedLength, null, false, exception, null);
     }
   }
 
@@ -440,8 +440,8 @@ public static class FileUtility
         $"Replace file '{targetFilePath}' when deemed necessary (BLOB {contents.Length:N0} bytes, temporary file: {temporaryFile}, max allowed timestamp difference: {maxAllowedTimestampDifferenceMs:N0} ms, ignore ms: {ignoreMilliSeconds}, requested creation date/time: {requestedCreationDateTimeUtc}, requested last modified date/time: {requestedLastModifiedDateTimeUtc}, signature file '{signatureFilePath}').",
         "itgenfuy054",
         LoggingLevel.Debug,
-        requestfootprintbytes: contents.Length,
-        maxTimestampDifferenceMs: maxAllowedTimestampDifferenceMs);
+        parameter1: contents.Length,
+        parameter2: maxAllowedTimestampDifferenceMs);
 
       String? TargetDirectoryName = Path.GetDirectoryName(targetFilePath);
 
@@ -1326,7 +1326,7 @@ public static class FileUtility
       finally
       {
         // Registered for every attempt; exceptionHappened is null on success.
-        ManagedFilesUtility.RegisterFileMove(owner, executionOptions, ManagedFileTypes.Temporary, "itgenfuy097", sourceFilePath, targetFilePath, exceptionHappened);
+        ManagedFilesUtility.RegisterFileMove(owner, executionOptions, ManagedFileTypes.Other, "itgenfuy097", sourceFilePath, targetFilePath, exceptionHappened);
       }
     }
   }

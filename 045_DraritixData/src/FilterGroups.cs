@@ -17,6 +17,18 @@ namespace Draritix.Data
         {
         }
 
+       public FilterGroups(int capacity): base(capacity)
+        {
+        }
+
+      /// <summary>
+      /// The default group, created and appended on the first call, as <see cref="Default"/>.
+      /// </summary>
+      public FilterGroup GetDefault(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+      {
+         return Default;
+      }
+
       /// <summary>
       /// The first read creates the default group and appends it to the list. Later reads return
       /// that same group.
@@ -54,6 +66,28 @@ namespace Draritix.Data
             {
                result.Add(filterGroup.Clone());
             }
+         }
+
+         return result;
+      }
+
+      /// <summary>
+      /// A deep copy of the groups, with their simple filters and nested groups.
+      /// </summary>
+      public FilterGroups Clone(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+      {
+         var result = new FilterGroups(Count);
+
+         foreach (var filterGroup in this)
+         {
+            var copy = filterGroup.Clone(owner, executionOptions);
+
+            if (filterGroup == this.defaultFilterGroup)
+            {
+               result.defaultFilterGroup = copy;
+            }
+
+            result.Add(copy);
          }
 
          return result;

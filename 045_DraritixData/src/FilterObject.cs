@@ -46,9 +46,9 @@ namespace Draritix.Data
       public int StartIndex { get; set; }
 
       /// <summary>
-      /// Whether the number of rows without paging is counted as well.
+      /// Number of rows without paging.
       /// </summary>
-      public bool CountUnPaged { get; set; }
+      public int CountUnPaged { get; set; }
 
       /// <summary>
       /// Moment in time the rows are asked for; null for now.

@@ -67,27 +67,27 @@ namespace Draritix.Data
       // This check must come first, because the count comparison below dereferences columnNames.
       if (columnNames == null || columnNames.Count == 0)
       {
-        throw new DraritixSystemException(_owner, ExecutionOptionsForConstructor, "itgenodn019", $"A foreign key has at least one column.", parameterName: nameof(columnNames));
+        throw new DraritixSystemException(_owner, ExecutionOptionsForConstructor, "itgenodn019", $"A foreign key has at least one column.", parameter1: nameof(columnNames));
       }
 
       // Both lists must hold the same count, so position i pairs column i with referenced column
       // i. For example, (a, b) pairs with (x, y) as a→x and b→y.
       if (referencedColumnNames == null || referencedColumnNames.Count != columnNames.Count)
       {
-        throw new DraritixSystemException(_owner, ExecutionOptionsForConstructor, "itgenodn020", $"A foreign key refers to as many columns as it has.", parameterName: nameof(referencedColumnNames));
+        throw new DraritixSystemException(_owner, ExecutionOptionsForConstructor, "itgenodn020", $"A foreign key refers to as many columns as it has.", parameter1: nameof(referencedColumnNames));
       }
 
       // Null or empty table names are rejected, but a whitespace-only name passes.
       if (string.IsNullOrEmpty(referencedTableName))
       {
-        throw new DraritixSystemException(_owner, ExecutionOptionsForConstructor, "itgenodn021", $"A foreign key refers to an object.", parameterName: nameof(referencedTableName));
+        throw new DraritixSystemException(_owner, ExecutionOptionsForConstructor, "itgenodn021", $"A foreign key refers to an object.", parameter1: nameof(referencedTableName));
       }
 
-      // A textual or candidate key must carry guarantee ReferencesColumns and a non-blank
+      // A textual or candidate key must carry guarantee Declared and a non-blank
       // description. A plain Key accepts any guarantee and any description, including null.
-      if (kind != ForeignKeyKind.Key && (guarantee != KeyGuarantee.ReferencesColumns || string.IsNullOrWhiteSpace(description)))
+      if (kind != ForeignKeyKind.Key && (guarantee != KeyGuarantee.Declared || string.IsNullOrWhiteSpace(description)))
       {
-        throw new DraritixSystemException(_owner, ExecutionOptionsForConstructor, "itgenodn022", $"A textual or candidate foreign key is declared only, and says in words when it holds or what it was found on.", parameterName: nameof(description));
+        throw new DraritixSystemException(_owner, ExecutionOptionsForConstructor, "itgenodn022", $"A textual or candidate foreign key is declared only, and says in words when it holds or what it was found on.", parameter1: nameof(description));
       }
 
       _name = name;

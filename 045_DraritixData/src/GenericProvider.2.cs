@@ -150,9 +150,9 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
         // empty one.
         ex.Data.AddOrKeepUntyped(owner, executionOptions, $"draritix-{prefix}-connection-user-initial-partitions", UserInitialPartitions == null ? null : StringifyFormat.JoinNull(", ", UserInitialPartitions));
         ex.Data.AddOrKeepUntyped(owner, executionOptions, $"draritix-{prefix}-now-utc", DateTime.UtcNow.ToString("yyyyMMddHHmmssfff"));
-        if (bjj is not null)
+        if (GetPartitionInfo(owner, executionOptions, sqlExecutionStep, false) is { } partitionInfo)
         {
-          ex.Data.AddOrKeepUntyped(owner, executionOptions, $"draritix-{prefix}-connection-user-partitions-count", GetNumberOfAvailablePartitions(owner, executionOptions, bjj));
+          ex.Data.AddOrKeepUntyped(owner, executionOptions, $"draritix-{prefix}-connection-user-partitions-count", GetNumberOfAvailablePartitions(owner, executionOptions, partitionInfo));
         }
 
         // The open, remote and ordering flags are only added when they differ from the usual case,
@@ -577,8 +577,8 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
         , od
         , ple.Kind
         , od.IsPartitionSpecific
-            ? PreemptiveLoadPartitionScope.AllPartitions
-            : PreemptiveLoadPartitionScope.SinglePartition
+            ? PreemptiveLoadPartitionScope.All
+            : PreemptiveLoadPartitionScope.One
         , default
         , ple.Priority
         , default

@@ -44,7 +44,7 @@ public abstract partial class GenericProvider
       , "Enforce row uniqueness by checking fingerprints of rows produced."
       , "itgengpr311"
       , LoggingLevel.Debug
-      , tablePreloaded: tableName
+      , tableName: tableName
       , dataSource: Name
       );
 
@@ -105,7 +105,7 @@ public abstract partial class GenericProvider
           row.MapToString(
               owner,
               executionOptions,
-              fields
+              fields, true, true
             );
 
         Exception causeStump;

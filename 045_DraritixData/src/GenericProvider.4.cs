@@ -265,10 +265,10 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   public virtual string GetUserLogOnCode(GlobalState owner, ExecutionOptions executionOptions) => userLogOnCode;
 
   /// <inheritdoc/>
-  public virtual string GetUserLanguageCode(GlobalState owner, ExecutionOptions executionOptions) => null;
+  public virtual string GetUserLanguageCode(GlobalState owner, ExecutionOptions executionOptions) => UserLanguageCode;
 
   /// <inheritdoc/>
-  public virtual UserInformation UserInformation => null;
+  public virtual UserInformation UserInformation => userInformation;
 
   /// <inheritdoc/>
   public virtual UserInformation GetUserInformation(GlobalState owner, ExecutionOptions executionOptions) => UserInformation;
@@ -325,6 +325,10 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
     }
 
     blc.Clear();
+
+    partitionsCached = null;
+    reservedWords = null;
+    sqlVocabulary = null;
   }
   #endregion
 
@@ -340,6 +344,14 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
 
   /// <inheritdoc/>
   public virtual bool SupportsNoSelectedPartitions => true;
+
+  /// <inheritdoc/>
+  public virtual string PartitionCodeColumnName => null;
+
+  /// <summary>
+  /// Name of the column that holds the name of the partition of a row; null when the rows carry none.
+  /// </summary>
+  public virtual string PartitionNameColumnName => null;
 
   /// <inheritdoc/>
   public virtual bool SupportsOrdering => false;
@@ -378,10 +390,10 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   public virtual DiscretionLevel GetMaximumDiscretionLevel(ExecutionOptions executionOptions) => default;
 
   /// <inheritdoc/>
-  public virtual string GetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions) => null;
+  public virtual string GetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions) => databaseVersion;
 
   /// <inheritdoc/>
-  public virtual string GetDatabaseVersionNumber(GlobalState owner, ExecutionOptions executionOptions) => null;
+  public virtual string GetDatabaseVersionNumber(GlobalState owner, ExecutionOptions executionOptions) => databaseVersionNumber;
 
   /// <summary>
   /// Service tier of the database; null when unknown.
@@ -399,7 +411,7 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   public virtual string DatabasePoolDescription => null;
 
   /// <inheritdoc/>
-  public virtual int GetSessionTimeUtcOffsetSeconds(GlobalState owner, ExecutionOptions executionOptions) => 0;
+  public virtual int GetSessionTimeUtcOffsetSeconds(GlobalState owner, ExecutionOptions executionOptions) => sessionTimeUtcOffsetSeconds;
 
   /// <inheritdoc/>
   public virtual (int, int) GetMaximumNumberPartitionWorkers(GlobalState owner, ExecutionOptions executionOptions) => (1, 1);
@@ -411,10 +423,19 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   public virtual PredefinedPackages GetPsqlPackages(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => null;
 
   /// <inheritdoc/>
-  public virtual HashSet<string> GetReservedWords(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+  /// <remarks>
+  /// The words are those of <see cref="GetReservedWordsInternal"/>, kept until the cache is reset.
+  /// </remarks>
+  public virtual HashSet<string> GetReservedWords(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  {
+    return reservedWords ??= GetReservedWordsInternal(owner, executionOptions, sqlExecutionStep) ?? new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+  }
 
   /// <inheritdoc/>
-  public virtual int GetSqlIdentifierMaximumLength(GlobalState owner, ExecutionOptions executionOptions) => 128;
+  /// <remarks>
+  /// The configured <see cref="SqlIdentifierMaximumLength"/>, else 128.
+  /// </remarks>
+  public virtual int GetSqlIdentifierMaximumLength(GlobalState owner, ExecutionOptions executionOptions) => SqlIdentifierMaximumLength ?? 128;
 
   /// <inheritdoc/>
   public virtual bool IsColumnIndexable(GlobalState owner, ExecutionOptions executionOptions, DatabaseColumn databaseColumn) => false;
@@ -434,7 +455,39 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   public virtual PartitionCollection GetPartitionCollectionBootstrap(GlobalState owner, ExecutionOptions executionOptions) => null;
 
   /// <inheritdoc/>
+  /// <remarks>
+  /// The partitions are retrieved through <see cref="GetPartitionsUncached"/> and kept until the cache is reset.
+  /// </remarks>
   public virtual (ActionResultStatus status, PartitionInfo? resultSet) GetPartitionsCached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable = true, bool allowRetrieval = true)
+  {
+    PartitionInfo cached = partitionsCached;
+
+    if (cached != null)
+    {
+      return (ActionResultStatus.Successful, cached);
+    }
+
+    if (!allowRetrieval)
+    {
+      return (ActionResultStatus.Incapable, null);
+    }
+
+    var (status, partitionInfo) = GetPartitionsUncached(owner, executionOptions, sqlExecutionStep, failWhenPartitionListNotAvailable);
+
+    if (status == ActionResultStatus.Successful && partitionInfo != null)
+    {
+      partitionsCached = partitionInfo;
+    }
+
+    return (status, partitionInfo);
+  }
+
+  private PartitionInfo partitionsCached;
+
+  /// <summary>
+  /// Retrieves the partitions from the source; Incapable for a provider without partitions.
+  /// </summary>
+  public virtual (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
   {
     return (ActionResultStatus.Incapable, null);
   }
@@ -445,14 +498,76 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
     return ActionResultStatus.Incapable;
   }
 
-  /// <inheritdoc/>
-  public abstract DataContainerMetadata GetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+  private DataContainerMetadata dataContainerMetadata;
+
+  private readonly object dataContainerMetadataLock = new object();
 
   /// <inheritdoc/>
-  public abstract (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string fullyQualifiedName, bool raiseErrorIfNotFound);
+  /// <remarks>
+  /// The metadata is registered by the provider (<see cref="RegisterDataContainerMetadata"/>) on the first use and
+  /// kept until it is forgotten (<see cref="ForgetDataContainerMetadata"/>).
+  /// </remarks>
+  public virtual DataContainerMetadata GetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  {
+    lock (dataContainerMetadataLock)
+    {
+      if (dataContainerMetadata == null || !IsDataContainerMetadataLoaded)
+      {
+        var metadata = new DataContainerMetadata(owner, executionOptions, this);
+
+        RegisterDataContainerMetadata(owner, executionOptions, sqlExecutionStep, null, metadata);
+
+        dataContainerMetadata = metadata;
+        IsDataContainerMetadataLoaded = true;
+      }
+
+      return dataContainerMetadata;
+    }
+  }
 
   /// <inheritdoc/>
-  public abstract (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectSpecification objectSpecification, bool raiseErrorIfNotFound);
+  /// <remarks>
+  /// Looks the object up in the metadata of the data container. The three texts, the main and action object names
+  /// and the action type, are null.
+  /// </remarks>
+  public virtual (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string fullyQualifiedName, bool raiseErrorIfNotFound)
+  {
+    var metadata = GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
+    var objectDefinition = metadata.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, fullyQualifiedName);
+
+    return ToObjectMetadata(owner, executionOptions, sqlExecutionStep, metadata, objectDefinition, fullyQualifiedName, raiseErrorIfNotFound);
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectSpecification objectSpecification, bool raiseErrorIfNotFound)
+  {
+    var metadata = GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
+    var objectDefinition = metadata.GetObjectDefinitionByObjectSpecification(owner, executionOptions, sqlExecutionStep, objectSpecification);
+
+    return ToObjectMetadata(owner, executionOptions, sqlExecutionStep, metadata, objectDefinition, objectSpecification?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), raiseErrorIfNotFound);
+  }
+
+  private (ActionResultStatus, DataContainerColumnMetadata, string, string, string) ToObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata metadata, ObjectDefinition objectDefinition, string fullyQualifiedName, bool raiseErrorIfNotFound)
+  {
+    if (objectDefinition == null)
+    {
+      if (raiseErrorIfNotFound)
+      {
+        metadata.ThrowErrorForUnknownTable(owner, executionOptions, sqlExecutionStep, Manager, fullyQualifiedName);
+      }
+
+      return (ActionResultStatus.Error, null, null, null, null);
+    }
+
+    EnsureObjectDefinitionFields(owner, executionOptions, sqlExecutionStep, objectDefinition);
+
+    var result = new DataContainerColumnMetadata(1)
+    {
+      [objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)] = objectDefinition
+    };
+
+    return (ActionResultStatus.Successful, result, null, null, null);
+  }
 
   /// <inheritdoc/>
   public virtual (ActionResultStatus, DatabaseColumnDefinitionCollection) GetQueryMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string baseObject, string actionSql, ParameterList parameters)
@@ -483,20 +598,51 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
 
   #region Reading and writing rows
   /// <inheritdoc/>
+  /// <remarks>
+  /// The rows come from <see cref="FetchInternal"/>; a provider that only yields rows answers Incapable there,
+  /// and its rows of <see cref="FetchYieldUnfiltered"/> are read at once. The row-level security of the session
+  /// applies to the rows.
+  /// </remarks>
   public virtual (ActionResultStatus ResultStatus, ResultSet Result, long RowCount) Fetch(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
   {
-    // Materializes the unfiltered rows when the provider yields them; a provider that reads otherwise
-    // overrides this.
-    (ActionResultStatus status, YieldedResultSet yielded) = FetchYieldUnfiltered(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount);
-
-    if (yielded == null)
+    if (entityFields == null)
     {
-      return (status, null, 0);
+      throw new DraritixSystemException(owner, executionOptions, "itgengpr400", "The list of fields to retrieve is missing.");
     }
 
-    ResultSet result = yielded.ToResultSet(owner, executionOptions, "itgengpr006", QueryTreeType.Select);
+    (ActionResultStatus status, ResultSet result, long rowCount) = FetchInternal(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount);
 
-    return (status, result, result.Data.Count);
+    if (status == ActionResultStatus.Incapable && result == null)
+    {
+      // The yielded rows already carry the row-level security.
+      (status, YieldedResultSet yielded) = FetchYieldUnfiltered(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount);
+
+      if (yielded == null)
+      {
+        return (status, null, 0);
+      }
+
+      result = yielded.ToResultSet(owner, executionOptions, "itgengpr006", QueryTreeType.Select);
+
+      return (status, result, result.Data.Count);
+    }
+
+    if (result?.Fields != null && result.Data != null && Manager != null)
+    {
+      result.Data = RowLevelSecurityUtility.EnforceRowLevelSecurity(owner, executionOptions, Manager, entityFields.GetFullQualifiedName(owner, executionOptions), result.Fields, result.Data).ToList();
+    }
+
+    return (status, result, rowCount);
+  }
+
+  /// <summary>
+  /// Reads the rows of <see cref="Fetch"/> at once; Incapable for a provider that does not read so, whose rows
+  /// are then read through <see cref="FetchYieldUnfiltered"/>. This is the bottom of the fetch of a provider: an
+  /// override may call it first and fall back to its own reading when it answers Incapable.
+  /// </summary>
+  protected virtual (ActionResultStatus, ResultSet, long) FetchInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+  {
+    return (ActionResultStatus.Incapable, null, 0);
   }
 
   /// <inheritdoc/>
@@ -506,9 +652,33 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   }
 
   /// <inheritdoc/>
+  /// <remarks>
+  /// The rows come from <see cref="FetchYieldUnfilteredInternal"/>; the row-level security of the session applies
+  /// to the rows of every partition.
+  /// </remarks>
   public virtual (ActionResultStatus ResultStatus, YieldedResultSet ResultSet) FetchYieldUnfiltered(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
   {
-    return (ActionResultStatus.Incapable, null);
+    if (entityFields == null)
+    {
+      throw new DraritixSystemException(owner, executionOptions, "itgengpr401", "The list of fields to retrieve is missing.");
+    }
+
+    (ActionResultStatus status, YieldedResultSet result) = FetchYieldUnfilteredInternal(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount);
+
+    if (result?.Fields != null && result.Data != null && Manager != null)
+    {
+      string fullQualifiedName = entityFields.GetFullQualifiedName(owner, executionOptions);
+
+      foreach (PartitionData partitionData in result.Data)
+      {
+        if (partitionData?.Data != null)
+        {
+          partitionData.Data = RowLevelSecurityUtility.EnforceRowLevelSecurityAsync(owner, executionOptions, Manager, fullQualifiedName, result.Fields, partitionData.Data);
+        }
+      }
+    }
+
+    return (status, result);
   }
 
   /// <inheritdoc/>
@@ -554,15 +724,57 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   }
 
   /// <inheritdoc/>
+  /// <remarks>
+  /// The aggregates come from <see cref="FetchAggregatesInternal"/>, under the filters of the row-level security of
+  /// the session; Incapable when that security does not permit to push the aggregates down.
+  /// </remarks>
   public virtual (ActionResultStatus ResultStatus, object[] Result) FetchAggregates(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, AggregateRequest[] aggregateRequests)
   {
-    return (ActionResultStatus.Incapable, null);
+    if (!TryGetAggregateQueryObject(owner, executionOptions, entityFields, ref queryObject))
+    {
+      return (ActionResultStatus.Incapable, null);
+    }
+
+    return FetchAggregatesInternal(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, aggregateRequests);
   }
 
   /// <inheritdoc/>
+  /// <remarks>
+  /// The groups come from <see cref="FetchGroupedAggregatesInternal"/>, under the row-level security of the session
+  /// as <see cref="FetchAggregates"/>.
+  /// </remarks>
   public virtual (ActionResultStatus ResultStatus, IReadOnlyList<object[]> Result) FetchGroupedAggregates(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, DatabaseColumn[] groupingColumns, AggregateRequest[] aggregateRequests)
   {
-    return (ActionResultStatus.Incapable, null);
+    if (!TryGetAggregateQueryObject(owner, executionOptions, entityFields, ref queryObject))
+    {
+      return (ActionResultStatus.Incapable, null);
+    }
+
+    return FetchGroupedAggregatesInternal(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, groupingColumns, aggregateRequests);
+  }
+
+  /// <summary>
+  /// Whether the row-level security of the session permits to push an aggregate on the entity down, with the query
+  /// object the source must then answer it for.
+  /// </summary>
+  private bool TryGetAggregateQueryObject(GlobalState owner, ExecutionOptions executionOptions, EntityFieldCollection entityFields, ref QueryObject queryObject)
+  {
+    if (entityFields == null)
+    {
+      throw new DraritixSystemException(owner, executionOptions, "itgengpr402", "The list of fields to aggregate is missing.");
+    }
+
+    // Without a manager there is no session, and so no row-level security.
+    if (Manager == null)
+    {
+      return true;
+    }
+
+    (bool pushdownPermitted, QueryObject rlsQueryObject) = RowLevelSecurityUtility.DetermineAggregateQueryObject(owner, executionOptions, Manager, entityFields, queryObject);
+
+    queryObject = rlsQueryObject;
+
+    return pushdownPermitted;
   }
   #endregion
 

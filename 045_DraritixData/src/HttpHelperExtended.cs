@@ -357,7 +357,7 @@ public class HttpHelperExtended
                                                                   .GetTranslationOfKey(owner, executionOptions,
                                                                                        "fenladex_sql_fpr041_hint2_par1"),
                                                               headerKey),
-                                              InnerException: e);
+                                              innerException: e);
             }
         }
         else
@@ -397,7 +397,7 @@ public class HttpHelperExtended
                                                                   .GetTranslationOfKey(owner, executionOptions,
                                                                                        "fenladex_sql_fpr041_hint_par1"),
                                                               headerKey),
-                                              InnerException: e);
+                                              innerException: e);
             }
         }
         else
@@ -440,7 +440,7 @@ public class HttpHelperExtended
                                                                   .GetTranslationOfKey(owner, executionOptions,
                                                                                        "fenladex_sql_knk021_hint_par1"),
                                                               headerKey),
-                                              InnerException: e);
+                                              innerException: e);
             }
         }
         else

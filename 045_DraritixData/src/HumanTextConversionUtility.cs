@@ -167,7 +167,7 @@ namespace Draritix.Data
             }
 
             // Splitting with RemoveEmptyEntries turns runs of whitespace into single separators.
-            String[] remainderParts = remainder.Split(ExtensionMethods.WhiteSpacesArray, StringSplitOptions.RemoveEmptyEntries);
+            String[] remainderParts = remainder.Split(Basics.ExtensionMethods.WhiteSpacesArray, StringSplitOptions.RemoveEmptyEntries);
 
             // A name made only of salutation and titles leaves no parts; the name fields are
             // cleared but the gender and titles found so far stay set.

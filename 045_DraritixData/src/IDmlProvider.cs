@@ -212,7 +212,7 @@ public interface IDmlProvider : IBasicProviderInfo
   bool SupportsSimpleFilterDelete => false;
 
   /// <summary>
-  /// Controls bulk-insert failure semantics. Defaults to AllOrNothing.
+  /// Controls bulk-insert failure semantics. Defaults to Atomic, all or nothing.
   /// </summary>
-  DmlBatchFailureMode InsertBulkFailureMode => DmlBatchFailureMode.AllOrNothing;
+  DmlBatchFailureMode InsertBulkFailureMode => DmlBatchFailureMode.Atomic;
 }

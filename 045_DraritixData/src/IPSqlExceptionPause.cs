@@ -5,7 +5,7 @@ namespace Draritix.Data;
 /// </summary>
 /// <remarks>
 /// Without a rule the client receives a .NET exception as a
-/// <see cref="PSqlDebugEventKind.Message"/>, not as a <see cref="PSqlDebugEventKind.Suspended"/>.
+/// <see cref="PSqlDebugEventKind.Message"/>, not as a <see cref="PSqlDebugEventKind.Paused"/>.
 /// The target identifier of a .NET exception is its type, not the message of the exception.
 /// </remarks>
 public sealed class PSqlExceptionRule

@@ -164,6 +164,22 @@ public abstract class ISparseArray : IEnumerable<object>
     public abstract void Add(GlobalState owner, ExecutionOptions executionOptions, float item);
 
     /// <summary>All values from position 0 up to the length; null where no value is set.</summary>
+    /// <summary>
+    /// MD5 checksum of the values of the row with their positions, as upper case hexadecimal digits; rows with the same
+    /// values at the same positions have the same checksum.
+    /// </summary>
+    public string GetMd5(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        System.Text.StringBuilder text = new System.Text.StringBuilder();
+
+        foreach (KeyValuePair<int, object> value in ToDictionary(owner, executionOptions).OrderBy(v => v.Key))
+        {
+            text.Append(value.Key).Append('=').Append(DataBasicUtility.ConvertToString(owner, executionOptions, value.Value)).Append('\u001f');
+        }
+
+        return Encryption.DetermineChecksum(owner, executionOptions, text.ToString());
+    }
+
     public abstract IEnumerator<object> GetEnumerator();
 
     /// <inheritdoc/>

@@ -22,6 +22,12 @@ namespace Draritix.Data
       Columns = columns != null ? new List<string>(columns) : new List<string>();
     }
 
+    public IndexSpecification(GlobalState owner, ExecutionOptions executionOptions, string name, bool unique,
+      params string[] columns)
+      : this(owner, executionOptions, name, unique, (IEnumerable<string>)columns)
+    {
+    }
+
     public string Name { get; set; }
 
     public bool Unique { get; set; }

@@ -146,7 +146,7 @@ public class JsonDatabaseColumnDefinition
     bool                                                             canFilterServerSideAnyTerm,
     bool                                                             canScanServerSide,
     bool                                                             canSortServerSide,
-    string                                                           tag
+    object                                                           tag
   )
   : base(owner, executionOptions, position, name, dotnetDataType, databaseDataType,
          sourcePath, maximumLengthCharacters, documentation, example, displayControl, precision, scale,

@@ -287,11 +287,9 @@ public class JsonDatabaseColumnDefinitionCollection : IEnumerable<JsonDatabaseCo
         columnNames
           .Select (
             columnName =>
-              FieldsByName
-                .TryGetValue (
-                  owner,
-                  executionOptions,
-                  columnName))
+              FieldsByName.TryGetValue (columnName, out var value)
+                ? (Success: true, Key: columnName, Value: value)
+                : (Success: false, Key: columnName, Value: (JsonDatabaseColumnDefinition)null))
           .Where (
             column =>
               column.Success &&

@@ -510,7 +510,7 @@ public sealed class JsonPathParts
     {
         JToken? current = element;
 
-        foreach (string name in step.FilterPath!)
+        foreach (string name in step.FilterProperty!)
         {
             if (current is not JObject obj)
             {
@@ -731,7 +731,7 @@ public sealed class JsonPathParts
     {
         JsonNode? current = element;
 
-        foreach (string name in step.FilterPath!)
+        foreach (string name in step.FilterProperty!)
         {
             if (current is not JsonObject obj || !obj.TryGetPropertyValue(name, out JsonNode? value) || value == null)
             {

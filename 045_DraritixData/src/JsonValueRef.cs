@@ -692,7 +692,7 @@ public sealed partial class JsonValueRef
     {
         foreach (JsonValueRef child in Children)
         {
-            yield return child.Value<T>();
+            yield return child.ToObject<T>();
         }
     }
 

@@ -54,7 +54,7 @@ namespace Draritix.Data
                 owner, executionOptions, "itgenkuy055",
                 StringifyFormat.FormatSafe("The KeePass file ends unexpectedly within its header, at position {0:N0}.", position),
                 "Check that the file is a complete KeePass database in KDBX format, for example by opening it in KeePass.",
-                errorPositionFile: file
+                parameter1: file
                 );
         }
 
@@ -73,7 +73,7 @@ namespace Draritix.Data
             // Up to 3 retries spaced by the given intervals, so a file that is briefly locked by
             // another process can still be read.
             var rawData = FileBasicUtility.ReadAllBytesFromFile(
-                owner, executionOptions, filePath, retryCount: 3, ioMaxIntervalMs: 250, ioIntervalMs: 100
+                owner, executionOptions, filePath, System.IO.FileShare.Read, numberOfRetries: 3, averageSleepMsBetweenTries: 250, maxDeviationSleepMsBetweenTries: 100
             );
 
             // A null read is treated as an empty file, which gives a collection with every field

@@ -119,7 +119,7 @@ namespace Draritix.Data
         {
             switch (type)
             {
-                case MessageType.Informational:
+                case MessageType.Information:
 
                     return Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_information");
 

@@ -643,7 +643,7 @@ public static class MappingUtility
       {
         // The source field instance comes from the field collection the provider fetches with, so
         // the filter refers to that collection's own definition.
-        resultFilter.Field = fieldCollection[newFieldName];
+        resultFilter.Field = fieldCollection.TryGetField(owner, executionOptions, newFieldName, out var sourceField) ? sourceField : throw new KeyNotFoundException(newFieldName);
       }
       else
       {

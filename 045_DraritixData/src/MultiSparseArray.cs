@@ -21,6 +21,12 @@ public sealed class MultiSparseArray : ISparseArray
     /// <summary>Own copy after the first write; null while the view only reads.</summary>
     private SparseArray own;
 
+    /// <summary>Whether the backing rows go back to the pool with the view; otherwise their owner returns them.</summary>
+    private readonly bool returnsBackingRows = true;
+
+    /// <summary>Whether this is a reused view on pairs of rows, which borrows nothing (see <see cref="CreatePairView"/>).</summary>
+    private readonly bool isPairView;
+
     /// <summary>
     /// Create a view on two rows.
     /// </summary>
@@ -30,6 +36,68 @@ public sealed class MultiSparseArray : ISparseArray
         this.right = right;
         left.Borrow();
         right.Borrow();
+    }
+
+    /// <summary>
+    /// Create a view on two rows, which goes back to the pool with them or not.
+    /// </summary>
+    private MultiSparseArray(ISparseArray left, ISparseArray right, bool returnsBackingRows)
+        : this(left, right)
+    {
+        this.returnsBackingRows = returnsBackingRows;
+    }
+
+    /// <summary>
+    /// Create a reused view on pairs of rows.
+    /// </summary>
+    private MultiSparseArray()
+    {
+        isPairView = true;
+    }
+
+    /// <summary>
+    /// A row holding the values of <paramref name="leftRow"/> followed by those of <paramref name="rightRow"/>, which
+    /// the caller hands over: when <paramref name="returnsBackingRows"/> is set, returning the row to a pool also
+    /// returns the two rows, else their owner keeps returning them.
+    /// </summary>
+    public static ISparseArray ConcatOwnedRows(GlobalState owner, ExecutionOptions executionOptions, bool returnsBackingRows, ISparseArray leftRow, ISparseArray rightRow)
+    {
+        if (leftRow == null)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenmsa001", "Left row missing.");
+        }
+
+        if (rightRow == null)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenmsa002", "Right row missing.");
+        }
+
+        return new MultiSparseArray(leftRow, rightRow, returnsBackingRows);
+    }
+
+    /// <summary>
+    /// A view that is reused for pair after pair of rows (see <see cref="SetPairParts"/>), such as to evaluate a join
+    /// predicate without combining the rows. The view borrows no row, so it must be read before either row changes or
+    /// goes back to a pool.
+    /// </summary>
+    public static MultiSparseArray CreatePairView(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return new MultiSparseArray();
+    }
+
+    /// <summary>
+    /// Points a view made by <see cref="CreatePairView"/> at the next pair of rows.
+    /// </summary>
+    public void SetPairParts(GlobalState owner, ExecutionOptions executionOptions, ISparseArray firstRow, ISparseArray secondRow)
+    {
+        if (!isPairView)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenmsa003", "Only a pair view can be pointed at other rows.");
+        }
+
+        left = firstRow ?? throw new DraritixSystemException(owner, executionOptions, "itgenmsa001", "Left row missing.");
+        right = secondRow ?? throw new DraritixSystemException(owner, executionOptions, "itgenmsa002", "Right row missing.");
+        own = null;
     }
 
     /// <summary>
@@ -64,15 +132,21 @@ public sealed class MultiSparseArray : ISparseArray
             return false;
         }
 
+        if (isPairView)
+        {
+            // A pair view borrows nothing; the rows stay with their owners.
+            return true;
+        }
+
         // Rows are read through the copy from here on, if the view is still used.
         own ??= Materialize(owner, executionOptions, leftRow, rightRow);
 
-        if (leftRow.Release())
+        if (leftRow.Release() && returnsBackingRows)
         {
             pool?.Return(owner, executionOptions, leftRow);
         }
 
-        if (rightRow.Release())
+        if (rightRow.Release() && returnsBackingRows)
         {
             pool?.Return(owner, executionOptions, rightRow);
         }

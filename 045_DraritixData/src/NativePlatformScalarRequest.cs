@@ -227,8 +227,7 @@ namespace Draritix.Data
                 {
                     // Any other type, for instance a Guid or a boolean, falls back to its text
                     // form, so a non-null result always fills one property.
-                    string theResultText = DataBasicUtility.ConvertToString(owner, executionOptions, result);
-                    ResultText = theResultText;
+                    ResultText = DataBasicUtility.ConvertToString(owner, executionOptions, result);
                 }
             }
 

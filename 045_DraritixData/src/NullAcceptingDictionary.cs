@@ -292,13 +292,13 @@ namespace Draritix.Data
         /// When the null key is set it comes last in Keys, and Keys is always a new array, so later
         /// changes to the dictionary do not show up in it.
         /// </summary>
-        public ICollection<TKey> Keys => (_isNullKeySet ? _backingDictionary.Keys.Cast<TKey>().Concat(default(TKey)) : _backingDictionary.Keys.Cast<TKey>()).ToArray();
+        public ICollection<TKey> Keys => (_isNullKeySet ? _backingDictionary.Keys.Cast<TKey>().Append(default(TKey)) : _backingDictionary.Keys.Cast<TKey>()).ToArray();
 
         /// <summary>
         /// Without a null key this returns the live view of the backing dictionary; with one it
         /// returns a copied array with the null key's value last.
         /// </summary>
-        public ICollection<TValue> Values => _isNullKeySet ? _backingDictionary.Values.Concat(NullKeyValue).ToArray() : _backingDictionary.Values;
+        public ICollection<TValue> Values => _isNullKeySet ? _backingDictionary.Values.Append(NullKeyValue).ToArray() : _backingDictionary.Values;
 
         /// <summary>
         /// Example: a set null key plus 3 ordinary keys gives a Count of 4.

@@ -449,9 +449,9 @@ public class OAuthError
 
 			partitionCode: partitionCode,
 
-			returnedValue: errorCode,
-			errorDescription: errorDescription,
-			errorKindRequest: errorKindRequest
+			value: errorCode,
+			parameter1: errorDescription,
+			parameter2: errorKindRequest
 			);
 
 		//
@@ -543,7 +543,7 @@ public class OAuthError
 
 					partitionCode: partitionCode,
 
-					tokenRetryInSeconds: retryNew);
+					parameter1: retryNew);
 
 				if (retry)
 				{
@@ -790,8 +790,8 @@ public class OAuthError
 					"itgenoda858",
 
 					providerName: providerName,
-					errorCode: errorCode,
-					returnedValue: responseText);
+					code: errorCode,
+					value: responseText);
 			}
 		}
 		else
@@ -803,8 +803,8 @@ public class OAuthError
 				"itgenoda859",
 
 				providerName: providerName,
-				errorCode: errorCode,
-				returnedValue: responseText);
+				code: errorCode,
+				value: responseText);
 		}
 
 		// <-- APPLICATION SPECIFIC CASES UPDATES
@@ -858,8 +858,8 @@ public class OAuthError
 					LoggingLevel.Error,
 
 					providerName: providerName,
-					errorCode: errorCode,
-					returnedValue: responseText);
+					code: errorCode,
+					value: responseText);
 			}
 		}
 
@@ -877,10 +877,10 @@ public class OAuthError
 				tableName: tableName,
 
 				partitionCode: partitionCode,
-				errorCode: errorCode,
-				returnedValue: errorCode,
-				errorDescription: errorDescription,
-				errorKindRequest: errorKindRequest);
+				code: errorCode,
+				value: errorCode,
+				parameter1: errorDescription,
+				parameter2: errorKindRequest);
 		}
 
 		// When nothing matched, the raw code and description come back unchanged and

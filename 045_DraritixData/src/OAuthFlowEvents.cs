@@ -109,10 +109,10 @@ public class OAuthFlowEvents : List<OAuthFlowEvent>
         string           eventUrl,
         string           clientId,
         string           clientSecret,
-        string           accessToken,
-        string           refreshToken,
-        string           authorizationCode,
-        DateTime?        tokenExpiryDateUtc)
+        string           accessToken = null,
+        string           refreshToken = null,
+        string           authorizationCode = null,
+        DateTime?        tokenExpiryDateUtc = null)
     {
         var lcEvent = new OAuthFlowEvent
         (

@@ -122,7 +122,7 @@ public static partial class OAuthHelper
             string postDataStringLogging = StringifyFormat.JoinNull("&",
                 valuesMap.Select(x =>
                     $"{HttpHelper.UrlEncode(owner, executionOptions, x.Key)}=" +
-                    (IsSensitiveTokenParameter(x.Key)
+                    (AlsoAnonymizeContentForTagName(x.Key)
                         ? "***anonymized value***"
                         : HttpHelper.UrlEncode(owner, executionOptions, x.Value))));
 
@@ -139,7 +139,7 @@ public static partial class OAuthHelper
 
             DraritixTrace.WriteLine(owner, executionOptions,
                 $"Get access_token and new refresh_token on '{tokenUrl}' for client ID '{clientId}'.", "itgenoah041",
-                LoggingLevel.Debug, dataProviderTags: LoggingTags.OAuthTags);
+                LoggingLevel.Debug, tags: LoggingTags.OAuthTags);
 
             // A single start timestamp serves as the native-call log start, the timestamp in error
             // traces and the base of the returned expiry.
@@ -155,7 +155,7 @@ public static partial class OAuthHelper
             bool logNativeCalls = logNativeCallsToDisk && logNativeCallsToTrace;
             string operationName = nameof(ExchangeOAuthRefreshTokenForAccessToken);
             Guid operationTraceId = Uuid7Utility.CreateNew();
-            string? requestDataLogging = AnonymizeSensitiveValues(postDataString);
+            string? requestDataLogging = AnonymizeTokens(postDataString);
             // This flag is set once a native-call log entry has been written by the success path
             // or the inner catch. The outer catch reads it so one failure is never logged twice.
             bool wroteNativeTraceSuccess = false;
@@ -189,7 +189,7 @@ public static partial class OAuthHelper
                                 // Both the request and the answer pass through
                                 // AnonymizeSensitiveValues before logging, so returned tokens are
                                 // masked in the native-call log.
-                                NativeCallLogger.Log(owner, executionOptions, sqlExecutionStep, operationTraceId, "itgenoah068", CallDirection.Inbound, tokenUrl, nativeRequestStartUtc, nativeRequestFinishUtc, requestMethod, $"{responseStatusCode}", AnonymizeSensitiveValues(answerJson), requestDataLogging, requestDataSanitized, responseDataSanitized, null, null, operationName, null, requestDataLogging, AnonymizeSensitiveValues(answerJson), logTimeSegment, true, null, userLogOnCode, logNativeCallsToDisk, logNativeCallsToTrace, logNativeCallsToDiskFileNamePath, null, null);
+                                NativeCallLogger.Log(owner, executionOptions, sqlExecutionStep, operationTraceId, "itgenoah068", CallDirection.Inbound, tokenUrl, nativeRequestStartUtc, nativeRequestFinishUtc, requestMethod, $"{responseStatusCode}", AnonymizeTokens(answerJson), requestDataLogging, requestDataSanitized, responseDataSanitized, null, null, operationName, null, requestDataLogging, AnonymizeTokens(answerJson), logTimeSegment, true, null, userLogOnCode, logNativeCallsToDisk, logNativeCallsToTrace, logNativeCallsToDiskFileNamePath, null, null);
                                 wroteNativeTraceSuccess = true;
                             }
                         }
@@ -218,7 +218,7 @@ public static partial class OAuthHelper
                             if (draritixHttpException?.ResponsePayload?.StatusCode != null)
                             {
                                 responseHeadersError = HttpHelper.GetHttpResponseHeadersUserFriendlyString(owner, executionOptions, draritixHttpException.ResponsePayload);
-                                errorCode = HttpHelper.GetHttpResponseMessageCode(owner, executionOptions, draritixHttpException.ResponsePayload.StatusCode.Value);
+                                errorCode = HttpHelper.GetHttpResponseMessageCode(owner, executionOptions, draritixHttpException.ResponsePayload.StatusCode);
                                 debugLogging = HttpHelper.GetDebugInformation(owner, executionOptions, httpWebRequest, draritixHttpException.ResponsePayload, postDataStringLogging, true, out answerJsonError, out _);
                             }
                             else
@@ -238,7 +238,7 @@ public static partial class OAuthHelper
                                                 long timeoutMs = httpWebRequest.Timeout;
                                                 DraritixTrace.WriteLine(owner, executionOptions,
                                                     $"Web server gateway timeout error without HTTP payload occurred at {nativeRequestStartUtc.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} UTC when executing OAuth request (timeout {timeoutMs:N0} ms):", "itgenoah042",
-                                                    LoggingLevel.Error, timeMs: timeoutMs, dataProviderTags: LoggingTags.OAuthTags);
+                                                    LoggingLevel.Error, timeoutMs: timeoutMs, tags: LoggingTags.OAuthTags);
 
                                                 errorCode = "itgenoah029";
                                                 break;
@@ -247,7 +247,7 @@ public static partial class OAuthHelper
                                         case WebExceptionStatus.KeepAliveFailure:
                                             DraritixTrace.WriteLine(owner, executionOptions,
                                                 $"Web server keep alive failure without HTTP payload occurred at {nativeRequestStartUtc} UTC when executing OAuth request:", "itgenoah043",
-                                                LoggingLevel.Error, dataProviderTags: LoggingTags.OAuthTags);
+                                                LoggingLevel.Error, tags: LoggingTags.OAuthTags);
 
                                             errorCode = "itgenoah030";
 
@@ -256,7 +256,7 @@ public static partial class OAuthHelper
                                         case WebExceptionStatus.SecureChannelFailure:
                                             DraritixTrace.WriteLine(owner, executionOptions,
                                                 $"Web server secure channel failure without HTTP payload occurred at {nativeRequestStartUtc} UTC when executing OAuth request:", "itgenoah069",
-                                                LoggingLevel.Error, dataProviderTags: LoggingTags.OAuthTags);
+                                                LoggingLevel.Error, tags: LoggingTags.OAuthTags);
 
                                             errorCode = "itgenoah070";
                                             break;
@@ -270,13 +270,13 @@ public static partial class OAuthHelper
                                 {
                                     DraritixTrace.WriteLine(owner, executionOptions,
                                         $"Web server internal server error '{httpEx.TransportStatus}' without HTTP payload occurred at {nativeRequestStartUtc} UTC when executing OAuth request. No payload.", "itgenoah044",
-                                        LoggingLevel.Error, dataProviderTags: LoggingTags.OAuthTags);
+                                        LoggingLevel.Error, tags: LoggingTags.OAuthTags);
 
                                     errorCode = "itgenoah031";
                                 }
                             }
 
-                            errorException = TranslateOAuthErrorOrException(owner, executionOptions, sqlExecutionStep, manager, providerName, dataContainerAlias, errorCode, httpEx,
+                            errorException = ClassifyOAuthException(owner, executionOptions, sqlExecutionStep, manager, providerName, dataContainerAlias, errorCode, httpEx,
                                     answerJsonError, debugLogging, redirectUri, true);
                         }
                         else
@@ -375,7 +375,7 @@ public static partial class OAuthHelper
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Acquired a new refresh token '{HttpHelper.AnonymizeToken(owner, executionOptions, refreshTokenNew)}'.", "itgenoah045",
-                        LoggingLevel.Debug, dataProviderTags: LoggingTags.OAuthTags);
+                        LoggingLevel.Debug, tags: LoggingTags.OAuthTags);
                 }
 
                 // The expiry is counted from the moment before the request was sent, not from when

@@ -126,7 +126,7 @@ namespace Draritix.Data
                 string anonymizedPostData = string.Join("&", nameValueCollection.Select(x =>
                 {
                     var escapedKey = HttpHelper.UrlEncode(owner, executionOptions, x.Key);
-                    var escapedValue = isValueSensitive(x.Key) ? "***anonymized value***" : HttpHelper.UrlEncode(owner, executionOptions, x.Value);
+                    var escapedValue = AlsoAnonymizeContentForTagName(x.Key) ? "***anonymized value***" : HttpHelper.UrlEncode(owner, executionOptions, x.Value);
                     return $@"{escapedKey}={escapedValue}";
                 }));
 
@@ -158,7 +158,7 @@ namespace Draritix.Data
 
                 // The request body is anonymized once up front. The same text can then be reused
                 // by all three logging paths without encoding the secret again.
-                string anonymizedRequestBody = AnonymizeHttpPayloadResponse(postData);
+                string anonymizedRequestBody = AnonymizeTokens(postData);
                 bool successLogged = false;
                 string webAnswer = null;
                 try
@@ -191,7 +191,7 @@ namespace Draritix.Data
                                     // Both the request and the response payloads are passed
                                     // through anonymization before logging, since the response
                                     // carries the new tokens.
-                                    NativeCallLogger.Log(owner, executionOptions, sqlExecutionStep, nativeCallId, "itgenoah133", CallDirection.Inbound, tokenUrl, headCheckPerformedLastAtUtc, responseReceivedAtUtc, method, $"{httpResponseStatusCode}", AnonymizeHttpPayloadResponse(webAnswer), anonymizedRequestBody, httpRequestHeaders, httpResponseHeaders, null, null, trackingCallName, null, anonymizedRequestBody, AnonymizeHttpPayloadResponse(webAnswer), identificationCode, true, null, userLogOnCode, logNativeCallsToDisk, logNativeCallsToTrace, logNativeCallsToDiskFileNamePath, null, null);
+                                    NativeCallLogger.Log(owner, executionOptions, sqlExecutionStep, nativeCallId, "itgenoah133", CallDirection.Inbound, tokenUrl, headCheckPerformedLastAtUtc, responseReceivedAtUtc, method, $"{httpResponseStatusCode}", AnonymizeTokens(webAnswer), anonymizedRequestBody, httpRequestHeaders, httpResponseHeaders, null, null, trackingCallName, null, anonymizedRequestBody, AnonymizeTokens(webAnswer), identificationCode, true, null, userLogOnCode, logNativeCallsToDisk, logNativeCallsToTrace, logNativeCallsToDiskFileNamePath, null, null);
                                     successLogged = true;
                                 }
                             }
@@ -222,7 +222,7 @@ namespace Draritix.Data
                                     // Something found in the HTTP response.
                                     httpResponseHeaders = HttpHelper.GetHttpResponseHeadersUserFriendlyString(owner, executionOptions, translatedTransportFailureWebException.ResponsePayload);
 
-                                    codeLocal = HttpHelper.GetHttpResponseMessageCode(owner, executionOptions, translatedTransportFailureWebException.ResponsePayload.StatusCode.Value);
+                                    codeLocal = HttpHelper.GetHttpResponseMessageCode(owner, executionOptions, translatedTransportFailureWebException.ResponsePayload.StatusCode);
 
                                     // Debug information is built from anonymizedPostData, so the
                                     // client secret and refresh token never reach the error
@@ -245,7 +245,7 @@ namespace Draritix.Data
                                             // The timestamp is the moment the request was sent,
                                             // not when the timeout fired. The reported time is
                                             // therefore earlier by up to the configured timeout.
-                                            DraritixTrace.WriteLine(owner, executionOptions, $"Web server gateway timeout error without HTTP payload occurred at {headCheckPerformedLastAtUtc.ToString(@"dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} UTC when executing OAuth request (timeout {timeout:N0} ms):", "itgenoah134", LoggingLevel.Error, effectiveTimeoutInMilliseconds: timeout, logTags: LoggingTags.OAuthTags);
+                                            DraritixTrace.WriteLine(owner, executionOptions, $"Web server gateway timeout error without HTTP payload occurred at {headCheckPerformedLastAtUtc.ToString(@"dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} UTC when executing OAuth request (timeout {timeout:N0} ms):", "itgenoah134", LoggingLevel.Error, timeoutMs: timeout, logTags: LoggingTags.OAuthTags);
                                             codeLocal = "itgenoah145";
                                             break;
 
@@ -269,7 +269,7 @@ namespace Draritix.Data
                                     }
                                 }
 
-                                newException = GetNewOAuth2Exception(owner, executionOptions, sqlExecutionStep, manager, providerName, dataContainerAlias, codeLocal, ex, anonymizedResponsePayload, convertedMessageMessage, redirectUri, true);
+                                newException = ClassifyOAuthException(owner, executionOptions, sqlExecutionStep, manager, providerName, dataContainerAlias, codeLocal, ex, anonymizedResponsePayload, convertedMessageMessage, redirectUri, true);
                             }
                             else
                             {

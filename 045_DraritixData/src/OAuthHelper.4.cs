@@ -157,9 +157,9 @@ namespace Draritix.Data
                     owner,
                     executionOptions,
                     null,
-                    tokenUrl,
-                    format: "application/x-www-form-urlencoded",
-                    verb: "POST");
+                    tokenUrl, null, null, 100000, 100000, null, false,
+                    contentType: "application/x-www-form-urlencoded",
+                    method: "POST");
 
                 // ContentLength must be set before the request stream is opened and written.
                 tokenRequest.ContentLength = OAUTH2_TOKEN_REQUEST.Length;
@@ -199,10 +199,10 @@ namespace Draritix.Data
                     var span = executionOptions.StartActivityLocked(
                                 owner,
                                 $"OAuth Refresh Token for Access Token",
-                                executionKind: "request",
-                                serviceNamespace: "http",
-                                serviceName: null,
-                                code: "itgenoah152");
+                                type: "request",
+                                subType: "http",
+                                action: null,
+                                originCode: "itgenoah152");
 
                     span?.SetLabel("nk", tokenUrl);
 
@@ -355,7 +355,7 @@ namespace Draritix.Data
                                     }
                                 }
 
-                                convertedException = CreateWebException(
+                                convertedException = ClassifyOAuthException(
                                     owner,
                                     executionOptions,
                                     sqlExecutionStep,
@@ -524,7 +524,7 @@ namespace Draritix.Data
 
                     if (string.IsNullOrEmpty(accessToken))
                     {
-                        throw new DraritixSystemException(owner, executionOptions, code: "itgenoah166", message: $"Could not acquire a new access token.");
+                        throw new DraritixSystemException(owner, executionOptions, validationCode: "itgenoah166", errorMessage: $"Could not acquire a new access token.");
                     }
 
                     // A missing refresh token is not an error. Callers get null and must keep
@@ -586,8 +586,8 @@ namespace Draritix.Data
         {
             return string.IsNullOrEmpty(text)
                 ? text
-                : axb.Replace(
-                    axa.Replace(text, "***"),
+                : JsonSecretValuesRegex.Replace(
+                    FormEncodedSecretValuesRegex.Replace(text, "***"),
                     "***");
         }
 

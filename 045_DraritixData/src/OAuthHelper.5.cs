@@ -203,7 +203,7 @@ namespace Draritix.Data
             if (code == "itgenoda469")
             {
                 // No OAuth error code recognised: log an anonymised excerpt of the answer.
-                string unrecognisedResponsePayload = AnonymiseResponsePayload(responsePayload);
+                string unrecognisedResponsePayload = AnonymizeTokens(responsePayload);
 
                 if (unrecognisedResponsePayload != null && unrecognisedResponsePayload.Length > maximumPayloadLength)
                 {
@@ -284,7 +284,7 @@ namespace Draritix.Data
                 RetryAfterUtility.SetRetryAfterSeconds(globalState, executionOptions, exception, retryAfterBackoffSeconds2+1);
             }
             else if (
-                RetryAfterUtility.TryGetRetryAfterSeconds(globalState, executionOptions, innerHttpWebResponsePayload, ref retryAfterBackoffSeconds)
+                RetryAfterUtility.TryGetRetryAfterSeconds(globalState, executionOptions, innerHttpWebResponsePayload, out retryAfterBackoffSeconds)
                )
             {
                 RetryAfterUtility.SetRetryAfterSeconds(globalState, executionOptions, exception, retryAfterBackoffSeconds);

@@ -124,7 +124,7 @@ public static partial class OAuthHelper
             byte[] oauthPostData = EncodingUtility.Utf8NoBom.GetBytes(oauthUrlEncodedFormData);
 
             // Both limits are 100000 ms, which is 100 seconds.
-            var oauthResultRequest = HttpHelper.GetHttpPostRequest(owner, executionOptions, null, tokenUrl, null, null, 100000L, 100000L, null, false, "application/x-www-form-urlencoded", "POST", null, syncRequest: true);
+            var oauthResultRequest = HttpHelper.GetHttpPostRequest(owner, executionOptions, null, tokenUrl, null, null, 100000L, 100000L, null, false, "application/x-www-form-urlencoded", "POST", null);
 
             // The length must be the UTF-8 byte count, not the character count, because a
             // non-ASCII character encodes to more than one byte. It is set before the request
@@ -149,7 +149,7 @@ public static partial class OAuthHelper
 
             // The request body used for logging is computed once and reused by the success path
             // and both failure paths.
-            string logNativeCall_closeStreamBody = A(oauthUrlEncodedFormData);
+            string logNativeCall_closeStreamBody = AnonymizeTokens(oauthUrlEncodedFormData);
             bool nativeLogWritten = false;
             string oauthAnswer;
             try
@@ -166,7 +166,7 @@ public static partial class OAuthHelper
                             // The 30000 passed here is a separate limit from the 100000 ms request
                             // limits. The ref arguments fill the variables declared at the top of
                             // the method.
-                            oauthAnswer = HttpHelper.GetUncompressedAnswer(owner, executionOptions, oauthResultResponse, 30000, ref logNativeCall_responseMessageCode, ref logNativeCall_extraHttpDebugInformation, ref logNativeCall_responseStatusCode);
+                            oauthAnswer = HttpHelper.GetUncompressedAnswer(owner, executionOptions, oauthResultResponse, 30000, out logNativeCall_responseMessageCode, out logNativeCall_extraHttpDebugInformation, out logNativeCall_responseStatusCode);
 
                             if (nativeLog)
                             {
@@ -179,8 +179,8 @@ public static partial class OAuthHelper
                                 var httpMethod = HttpHelper.GetHttpRequestMethod(owner, executionOptions, oauthResultRequest);
 
                                 NativeCallLogger.Log(owner, executionOptions, sqlExecutionStep, logNativeCall_logTrackingIdentifier, "itgenoah065", CallDirection.Inbound, tokenUrl, timeStamp, logNativeCall_timeInUtcPostResponse,
-                                    httpMethod, $"{responseStatus}", A(oauthAnswer),
-                                    logNativeCall_closeStreamBody, requestHeaders, responseHeaders, null, null, key, null, logNativeCall_closeStreamBody, A(oauthAnswer), callAlias, true, null, userLogOnCode,
+                                    httpMethod, $"{responseStatus}", AnonymizeTokens(oauthAnswer),
+                                    logNativeCall_closeStreamBody, requestHeaders, responseHeaders, null, null, key, null, logNativeCall_closeStreamBody, AnonymizeTokens(oauthAnswer), callAlias, true, null, userLogOnCode,
                                     logNativeCallsToDisk, logNativeCallsToTrace, logNativeCallsToDiskFileNamePath, null, null);
 
                                 // Setting this flag stops the outer catch from writing a second
@@ -213,7 +213,7 @@ public static partial class OAuthHelper
                             // code lookup below reads its Value.
                             logNativeCall_responseStatusCode = transportEx.ResponsePayload.StatusCode;
                             triedErrorMessageCode = HttpHelper.GetHttpResponseMessageCode(owner, executionOptions, logNativeCall_responseStatusCode.Value);
-                            logNativeCall_extraHttpDebugInformation2 = HttpHelper.GetDebugInformation(owner, executionOptions, null, transportEx.ResponsePayload, null, true, ref logNativeCall_errorResponseBody, ref logNativeCall_responseStatusCode);
+                            logNativeCall_extraHttpDebugInformation2 = HttpHelper.GetDebugInformation(owner, executionOptions, null, transportEx.ResponsePayload, null, true, out logNativeCall_errorResponseBody, out logNativeCall_responseStatusCode);
                             _ = transportEx.ResponsePayload.StatusCode;
                         }
                         else
@@ -233,7 +233,7 @@ public static partial class OAuthHelper
                                 case WebExceptionStatus.Timeout:
                                     var timeoutMilliseconds = oauthResultRequest.Timeout;
                                     DraritixTrace.WriteLine(owner, executionOptions, $"Web server gateway timeout error without HTTP payload occurred at {timeStamp} UTC when executing OAuth request (timeout {timeoutMilliseconds:N0} ms):", "itgenoah048", LoggingLevel.Error, tags: LoggingTags.OAuthTags,
-                                        timeToExecute: timeoutMilliseconds);
+                                        timeoutMs: timeoutMilliseconds);
                                     triedErrorMessageCode = "itgenoah026";
                                     break;
 
@@ -252,7 +252,7 @@ public static partial class OAuthHelper
 
                         // The converted exception carries the message code chosen above. Its own
                         // message code also becomes part of the logged result text.
-                        var convertedEx = A(owner, executionOptions, sqlExecutionStep, manager, providerName, dataContainerAlias, triedErrorMessageCode, exceptionWeb, logNativeCall_errorResponseBody, logNativeCall_extraHttpDebugInformation2, null, false);
+                        var convertedEx = ClassifyOAuthException(owner, executionOptions, sqlExecutionStep, manager, providerName, dataContainerAlias, triedErrorMessageCode, exceptionWeb, logNativeCall_errorResponseBody, logNativeCall_extraHttpDebugInformation2, null, false);
 
                         if (!nativeLogWritten & nativeLog)
                         {
@@ -347,11 +347,11 @@ public static partial class OAuthHelper
         {
             // These entries help with diagnosis without exposing the secret. Only its presence and
             // its length are recorded, never its value.
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-client-id", clientId, keepAttemptUpdate: false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-oauth-exchange-credentials-has-client-secret", !string.IsNullOrEmpty(clientSecret), keepAttemptUpdate: false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-oauth-exchange-credentials-access-scope", scope, keepAttemptUpdate: false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-oauth-exchange-credentials-access-client-secret-length", clientSecret?.Length ?? 0, keepAttemptUpdate: false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-oauth-exchange-credentials-access-token-url-length", tokenUrl?.Length ?? 0, keepAttemptUpdate: false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-client-id", clientId);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-oauth-exchange-credentials-has-client-secret", !string.IsNullOrEmpty(clientSecret));
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-oauth-exchange-credentials-access-scope", scope);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-oauth-exchange-credentials-access-client-secret-length", clientSecret?.Length ?? 0);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-oauth-exchange-credentials-access-token-url-length", tokenUrl?.Length ?? 0);
 
             // A bare throw keeps the original exception type and stack trace, with the data
             // entries added above.

@@ -240,7 +240,7 @@ public static partial class OAuthHelper
       var nativeCallLogUuid             = Uuid7Utility.CreateNew();
       // The request body is masked once and reused for every log entry. The JSON pattern only
       // covers token fields, so client_secret inside this JSON body is not matched by it.
-      var httpRequestContent            = AnonymizeSecrets(body);
+      var httpRequestContent            = AnonymizeTokens(body);
       // Guards against a second log entry for the same call: the success path and the
       // DraritixHttpException path set it, so the outer catch logs only failures that neither of
       // them recorded.
@@ -300,7 +300,7 @@ public static partial class OAuthHelper
                      completedAt,
                      httpRequestMethod,
                      $"{httpStatus}",
-                     AnonymizeSecrets(answer),
+                     AnonymizeTokens(answer),
                      httpRequestContent,
                      httpRequestHeaders,
                      httpResponseHeaders,
@@ -309,7 +309,7 @@ public static partial class OAuthHelper
                      initiator,
                      null,
                      httpRequestContent,
-                     AnonymizeSecrets(answer),
+                     AnonymizeTokens(answer),
                      completionCode,
                      true,
                      null,
@@ -343,7 +343,7 @@ public static partial class OAuthHelper
             // A failure carrying an HTTP status is described from its response payload; without
             // one, the transport status selects the trace text and completion code.
             if (httpException is not null
-             && httpException.ResponsePayload?.StatusCode.HasValue == true)
+             && httpException.ResponsePayload?.StatusCode != null)
             {
               var httpStatus = HttpHelper
                               .GetHttpGetWebResponseStatusCode(
@@ -361,7 +361,7 @@ public static partial class OAuthHelper
                               .GetHttpResponseMessageCode(
                                 owner,
                                 executionOptions,
-                                httpException.ResponsePayload.StatusCode.Value);
+                                httpException.ResponsePayload.StatusCode);
 
               debugInformation2 = HttpHelper
                                  .GetDebugInformation(
@@ -393,7 +393,7 @@ public static partial class OAuthHelper
                     $"Web server gateway timeout error without HTTP payload occurred at {startedAt} UTC when executing OAuth request (timeout {timeoutMilliSecs:N0} ms):",
                     "itgenoah090",
                     LoggingLevel.Warning,
-                    TimeSpanFromMs: timeoutMilliSecs,
+                    timeoutMs: timeoutMilliSecs,
                     LoggingTags: LoggingTags.OAuthTags);
 
                   completionCode = "itgenoah091";
@@ -423,7 +423,7 @@ public static partial class OAuthHelper
               }
             }
 
-            var sqlException = ConvertHttpWebExceptionToSqlException(
+            var sqlException = ClassifyOAuthException(
                 owner,
                 executionOptions,
                 sqlExecutionStep,

@@ -114,7 +114,7 @@ namespace Draritix.Data{
         var nativeCallId = Uuid7Utility.CreateNew();
         // The request text that is logged passes through ReplaceCaseInsensitive, and so does the
         // response output at each logging point.
-        var requestContentString = ReplaceCaseInsensitive(paramEncoded);
+        var requestContentString = AnonymizeTokens(paramEncoded);
         // Set once a native call log entry has been written, so the outer catch does not log the
         // same call a second time.
         var analysed = false;
@@ -132,7 +132,7 @@ namespace Draritix.Data{
               string response = null;
               string responseDetails = null;
               HttpStatusCode? statusCode = null;
-              var output = HttpHelper.GetUncompressedAnswer(owner, executionOptions, httpGetDecompressedWebResponse, 30000, ref response, ref responseDetails, ref statusCode);
+              var output = HttpHelper.GetUncompressedAnswer(owner, executionOptions, httpGetDecompressedWebResponse, 30000, out response, out responseDetails, out statusCode);
     
               if (both) {
                 string activityName = httpType + "-" + "success";
@@ -149,7 +149,7 @@ namespace Draritix.Data{
                   stopped,
                   requestMethod,
                   $"{responseStatusCode}",
-                  ReplaceCaseInsensitive(output),
+                  AnonymizeTokens(output),
                   requestContentString,
                   requestHeaders,
                   responseHeaders,
@@ -158,7 +158,7 @@ namespace Draritix.Data{
                   httpType,
                   null,
                   requestContentString,
-                  ReplaceCaseInsensitive(output),
+                  AnonymizeTokens(output),
                   activityName,
                   true,
                   null,
@@ -237,9 +237,9 @@ namespace Draritix.Data{
             // and the warning.
             if (httpWebResponsePayload?.StatusCode != null) {
               responseHeadersUserFriendlyString = HttpHelper.GetHttpResponseHeadersUserFriendlyString(owner, executionOptions, httpWebResponsePayload);
-              output = HttpHelper.GetDebugInformation(owner, executionOptions, null, httpWebResponsePayload, null, true, ref responseText, ref statusCode);
+              output = HttpHelper.GetDebugInformation(owner, executionOptions, null, httpWebResponsePayload, null, true, out responseText, out statusCode);
 
-              responseMessageContent = HttpHelper.GetHttpResponseMessageCode(owner, executionOptions, httpWebResponsePayload.StatusCode.Value);
+              responseMessageContent = HttpHelper.GetHttpResponseMessageCode(owner, executionOptions, httpWebResponsePayload.StatusCode);
               statusCode = httpWebResponsePayload.StatusCode;
             } else switch(oex.TransportStatus) {
                   
@@ -317,7 +317,7 @@ namespace Draritix.Data{
               
             // Builds the exception to throw from the message code, the original HTTP exception and
             // any response text, instead of rethrowing the transport exception.
-            var exception = ExchangeCodeForTokenGitHubCheckForWebResponse(
+            var exception = ClassifyOAuthException(
               owner, executionOptions, sqlExecutionStep,
               manager, providerName, dataContainerAlias, responseMessageContent, oex, 
               responseText,
@@ -342,7 +342,7 @@ namespace Draritix.Data{
                 requestContentString,
                 HttpHelper.GetHttpRequestHeadersUserFriendlyString(owner, executionOptions, request),
                 responseHeadersUserFriendlyString,
-                resultInformation,
+                null,
                 null,
                 httpType,
                 null,

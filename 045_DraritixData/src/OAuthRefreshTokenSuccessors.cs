@@ -120,7 +120,7 @@ namespace Draritix.Data
              "Registered the successor of an OAuth refresh token for client ID '" + clientId + "', now " + successorByPreviousRefreshTokenKey.Count.ToString("N0") + " successors.",
              "itgenoda929",
              tags : LoggingTags.OAuthTags,
-             totalRecords: successorByPreviousRefreshTokenKey.Count);
+             numberOfRecordsAny: successorByPreviousRefreshTokenKey.Count);
 
             // Pruning runs only once the limit is exceeded, so the count may briefly stand one
             // above MaximumEntries, or more under concurrent registrations.
@@ -224,7 +224,7 @@ namespace Draritix.Data
                  "Pruned " + (countBeforePruning - successorByPreviousRefreshTokenKey.Count).ToString("N0") + " successors of OAuth refresh tokens, " + successorByPreviousRefreshTokenKey.Count.ToString("N0") + " left.",
                  "itgenoda930",
                  tags : LoggingTags.OAuthTags,
-                 totalRecords: countBeforePruning - successorByPreviousRefreshTokenKey.Count);
+                 numberOfRecordsAny: countBeforePruning - successorByPreviousRefreshTokenKey.Count);
             }
         }
         

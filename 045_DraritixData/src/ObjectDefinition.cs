@@ -982,6 +982,14 @@ namespace Draritix.Data
         }
         
         /// <summary>
+        /// Fully qualified name, outside a statement.
+        /// </summary>
+        public string GetFullQualifiedName(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return GetFullQualifiedName(owner, executionOptions, null);
+        }
+
+        /// <summary>
         /// Fully qualified name.
         /// </summary>
         public string GetFullQualifiedName(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
@@ -1134,6 +1142,11 @@ namespace Draritix.Data
                 _tableType = newTableType;
             }
         }
+
+        /// <summary>
+        /// Whether the object is a table (system, base or plain), not a view or table function.
+        /// </summary>
+        public bool MapIsTable => TableType is KnownObjectType.SystemTable or KnownObjectType.BaseTable or KnownObjectType.Table;
 
         /// <summary>
         /// Technical documentation.
@@ -1861,7 +1874,7 @@ namespace Draritix.Data
                         sbFunction.Append(tfp.Documentation);
                     }
 
-                    sb.AppendBuilder(sbFunction);
+                    sb.Append(sbFunction);
                 }
 
                 sb.Append(Environment.NewLine);

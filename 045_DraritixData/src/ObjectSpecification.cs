@@ -240,7 +240,7 @@ namespace Draritix.Data
                                                             owner,
                                                             executionOptions,
                                                             "fenladex_sql_osp001_user_message"),
-                                                        params1: $"{state}");
+                                                        parameter1: $"{state}");
                                                 }
                                         }
 
@@ -294,7 +294,7 @@ namespace Draritix.Data
                                                             owner,
                                                             executionOptions,
                                                             "fenladex_sql_osp002_user_message"),
-                                                        params1: $"{state}");
+                                                        parameter1: $"{state}");
                                                 }
                                         }
 
@@ -354,7 +354,7 @@ namespace Draritix.Data
                                                             owner,
                                                             executionOptions,
                                                             "fenladex_sql_osp003_user_message"),
-                                                        params1: $"{state}");
+                                                        parameter1: $"{state}");
                                                 }
                                         }
 
@@ -407,7 +407,7 @@ namespace Draritix.Data
                                                             owner,
                                                             executionOptions,
                                                             "fenladex_sql_osp004_user_message"),
-                                                        params1: $"{state}");
+                                                        parameter1: $"{state}");
                                                 }
                                         }
 
@@ -448,7 +448,7 @@ namespace Draritix.Data
                                                             owner,
                                                             executionOptions,
                                                             "fenladex_sql_osp005_user_message"),
-                                                        params1: $"{state}");
+                                                        parameter1: $"{state}");
                                                 }
                                         }
 
@@ -517,7 +517,7 @@ namespace Draritix.Data
                                                     owner,
                                                     executionOptions,
                                                     "fenladex_sql_osp007_user_message"),
-                                                params1: $"{state}");
+                                                parameter1: $"{state}");
                                         }
 
                                     // A lone part may be null, for example "[]" gives an object
@@ -573,7 +573,7 @@ namespace Draritix.Data
                                                         executionOptions,
                                                         "fenladex_sql_osp008_user_message_par1")
                                                     .FormatSafe(pieces.Count),
-                                                params1: $"{state}");
+                                                parameter1: $"{state}");
                                         }
                                 }
                             }
@@ -593,7 +593,7 @@ namespace Draritix.Data
                                         owner,
                                         executionOptions,
                                         "fenladex_sql_osp006_user_message_par1").FormatSafe(state)
-                                    , params1: fullQualifiedName);
+                                    , parameter1: fullQualifiedName);
                             }
                     }
                 }

@@ -30,7 +30,7 @@ public sealed class PSqlDebugEvent
     public PSqlDebugEventKind Kind { get; set; }
 
     /// <summary>
-    /// Only for <see cref="PSqlDebugEventKind.Suspended"/>.
+    /// Only for <see cref="PSqlDebugEventKind.Paused"/>.
     /// </summary>
     public PSqlDebugPauseReason? Reason { get; set; }
 

@@ -123,7 +123,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
     private readonly int maxTimeoutMs;
 
     /// <summary>
-    /// Id for <see cref="ParallelQueueCount.RegisterComponent"/> and <see cref="ParallelQueueCount.DeregisterComponent"/>.
+    /// Id for <see cref="ProducerConsumerQueues.Register"/> and <see cref="ProducerConsumerQueues.Unregister"/>.
     /// </summary>
     private readonly long openQueueId;
 
@@ -412,7 +412,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
         maxTimeoutMs = RuntimeSettings.Current.Data.ProducerConsumer.MaxTimeoutMs;
 
         // Registered last because it passes this, whose buffer members read the fields set above.
-        openQueueId = ParallelQueueCount.RegisterComponent (this);
+        openQueueId = ProducerConsumerQueues.Register (this);
 
         this.sqlExecutionStep?.Gauges.RegisterWorkToDo (owner, executionOptions, sources.Count, numberOfReaders, outputCacheSizeMax);
 
@@ -500,7 +500,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
             DraritixTrace.WriteLine (owner, executionOptions, identifierText + ": Internal cancellation on reading data.",
                 "itgenpmr061", LoggingLevel.Debug,
                 partitionCode: partitionCode,
-                propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt]);
+                propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt});
 
             return;
         }
@@ -566,7 +566,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
         if (internalCancellationToken.IsCancellationRequested)
         {
             DraritixTrace.WriteLine (owner, executionOptions, identifierText + ": Internal cancellation on reading data.",
-                "itgenpmr062", LoggingLevel.Debug, partitionCode: partitionCode, propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
+                "itgenpmr062", LoggingLevel.Debug, partitionCode: partitionCode, propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt});
 
             return;
         }
@@ -611,7 +611,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 if (internalCancellationToken.IsCancellationRequested)
                 {
                     DraritixTrace.WriteLine (owner, executionOptions, identifierText + ": Internal cancellation on reading data.",
-                        "itgenpmr057", LoggingLevel.Debug, partitionCode: partitionCode, tags: LoggingTags.Threading, propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
+                        "itgenpmr057", LoggingLevel.Debug, partitionCode: partitionCode, tags: LoggingTags.Threading, propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt});
 
                     return;
                 }
@@ -652,7 +652,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                     if (internalCancellationToken.IsCancellationRequested)
                     {
                         DraritixTrace.WriteLine (owner, executionOptions, identifierText + ": Internal cancellation on reading data.",
-                            "itgenpmr058", LoggingLevel.Debug, partitionCode: partitionCode, tags: LoggingTags.Threading, propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
+                            "itgenpmr058", LoggingLevel.Debug, partitionCode: partitionCode, tags: LoggingTags.Threading, propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt});
 
                         return;
                     }
@@ -712,7 +712,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                             "itgenpmr053",
                             "parallel row read",
                             partitionCode: partitionCode,
-                            waitsPerCall: waitsOnLoopOutputCacheFull)
+                            consecutiveSleeps: waitsOnLoopOutputCacheFull)
                         .ConfigureAwait (false);
 
                     waitsOnLoopOutputCacheFull++;
@@ -728,7 +728,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                         if (prevReadCumulativeSleepMs % 10000 > 5000)
                         {
                             DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cumulative spin-avoiding sleep of {readCumulativeSleepMs:N0} ms on reading data after sleeping {readTimeoutMs} ms to avoid overfilling the output cache with size {outputCache.Count:N0} rows and desired maximum size of {outputCacheSizeMax:N0} rows.",
-                                "itgenpmr030", LoggingLevel.Debug, partitionCode: partitionCode, tags: LoggingTags.Threading, propertyValues: [readTimeoutMs, readCumulativeSleepMs, numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt, outputCache.Count, outputCacheSizeMax]);
+                                "itgenpmr030", LoggingLevel.Debug, partitionCode: partitionCode, tags: LoggingTags.Threading, propertyValues: new object[] {readTimeoutMs, readCumulativeSleepMs, numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt, outputCache.Count, outputCacheSizeMax});
                         }
                     }
                 }
@@ -798,14 +798,14 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 "itgenpmr107", LoggingLevel.Debug,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
-                propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt, cause]);
+                propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt, cause});
         }
         catch (ObjectDisposedException exObjectDisposed)
         {
             DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cancelling reading in parallel due to exception: {exObjectDisposed}. Category {externalCancellationTokenCategory}.", "itgenpmr031", LoggingLevel.Failure,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
-                propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
+                propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt});
 
             exObjectDisposed.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-pararallel-select-many-completed", sourcesCompletedReadingCnt);
             exObjectDisposed.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-pararallel-select-many-sources", sourcesCnt);
@@ -822,7 +822,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
             DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cancelling reading in parallel due to exception: {exInvalidOperation}. Category {externalCancellationTokenCategory}.", "itgenpmr032", LoggingLevel.Failure,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
-                propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
+                propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt});
 
             exInvalidOperation.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-pararallel-select-many-completed", sourcesCompletedReadingCnt);
             exInvalidOperation.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-pararallel-select-many-sources", sourcesCnt);
@@ -839,7 +839,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
             DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Exception reading in parallel: {ex}. Category {externalCancellationTokenCategory}.", "itgenpmr033", LoggingLevel.Debug,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
-                propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
+                propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt});
 
             ex.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-pararallel-select-many-completed", sourcesCompletedReadingCnt);
             ex.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-pararallel-select-many-sources", sourcesCnt);
@@ -1258,14 +1258,14 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 "itgenpmr107", LoggingLevel.Debug,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
-                propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt, cause]);
+                propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt, cause});
         }
         else if (ex is ObjectDisposedException)
         {
             DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cancelling reading in parallel due to exception: {ex}. Category {externalCancellationTokenCategory}.", "itgenpmr031", LoggingLevel.Failure,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
-                propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
+                propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt});
 
             ex.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-pararallel-select-many-completed", sourcesCompletedReadingCnt);
             ex.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-pararallel-select-many-sources", sourcesCnt);
@@ -1280,7 +1280,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
             DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Cancelling reading in parallel due to exception: {ex}. Category {externalCancellationTokenCategory}.", "itgenpmr032", LoggingLevel.Failure,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
-                propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
+                propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt});
 
             ex.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-pararallel-select-many-completed", sourcesCompletedReadingCnt);
             ex.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-pararallel-select-many-sources", sourcesCnt);
@@ -1295,7 +1295,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
             DraritixTrace.WriteLine (owner, executionOptions, $"{identifierText}: Exception reading in parallel: {ex}. Category {externalCancellationTokenCategory}.", "itgenpmr033", LoggingLevel.Debug,
                 partitionCode: partitionCode,
                 tags: LoggingTags.Threading,
-                propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt]);
+                propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, sourcesCompletedReadingCnt, sourcesCnt, itemAddCnt});
 
             ex.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-pararallel-select-many-completed", sourcesCompletedReadingCnt);
             ex.Data.AddOrKeepUntyped (owner, executionOptions, "draritix-pararallel-select-many-sources", sourcesCnt);
@@ -1394,7 +1394,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 DraritixTrace.WriteLine (owner, readOnConsumerExecutionOptions ?? executionOptions, $"PA #{enumeratorId:N0}: Reading ended since the consumer stopped: {exOnEnumeratorDispose.GetType ().FullName}: {exOnEnumeratorDispose.Message}",
                     "itgenpmr107", LoggingLevel.Debug,
                     tags: LoggingTags.Threading,
-                    propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, 0, sources.Count, readOnConsumerRows, "the consumer stopped"]);
+                    propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, 0, sources.Count, readOnConsumerRows, "the consumer stopped"});
             }
             finally
             {
@@ -1570,7 +1570,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
         // Set first: a second call returns at once, also when the first one threw.
         disposed = true;
 
-        ParallelQueueCount.DeregisterComponent (openQueueId);
+        ProducerConsumerQueues.Unregister (openQueueId);
 
         // Flushes starvation still below the 20 ms threshold.
         RegisterStarved ();
@@ -1668,7 +1668,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                     "itgenpmr109",
                     LoggingLevel.Debug,
                     tags: LoggingTags.Threading,
-                    propertyValues: [producerTasksRunning.Length]);
+                    propertyValues: new object[] {producerTasksRunning.Length});
 
                 // Must not block the caller.
                 _ = Task.WhenAll (producerTasksRunning)
@@ -1705,7 +1705,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 "itgenpmr111",
                 LoggingLevel.Debug,
                 tags: LoggingTags.Threading,
-                propertyValues: [exceptionsRaised.Length]);
+                propertyValues: new object[] {exceptionsRaised.Length});
         }
 
         ReleaseInternalCancellationTokenSource ("itgenpmr113");
@@ -1908,7 +1908,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                     "itgenpmr066",
                     LoggingLevel.Debug,
                     tags: LoggingTags.Threading,
-                    propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, numberOfTasksComplete]);
+                    propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, numberOfTasksComplete});
 
                 return false;
             }
@@ -2046,7 +2046,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
 
                 DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Stop processing data: the producers have no more rows and all rows have been forwarded by the readers.", "itgenpmr078", LoggingLevel.Debug,
                     tags: LoggingTags.Threading,
-                    propertyValues: [numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, numberOfTasksComplete]);
+                    propertyValues: new object[] {numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, numberOfTasksComplete});
 
                 RegisterStarved ();
 
@@ -2074,7 +2074,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Delayed execution after full rotation by {timeoutMs:N0} ms. Now increase the delay.",
                     "itgenpmr039", LoggingLevel.Debug,
                     tags: LoggingTags.Threading,
-                    propertyValues: [timeoutMs, numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, msConsecutiveNoData, numberOfConsecutiveNoData, dequeueCnt]);
+                    propertyValues: new object[] {timeoutMs, numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, msConsecutiveNoData, numberOfConsecutiveNoData, dequeueCnt});
             }
 
             // Same back-off as the readers' but local: from 10 ms the first wait is 20 or 30 ms,
@@ -2108,7 +2108,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
                 if (prevCumulativeSleepMs % 10000 > 5000)
                 {
                     DraritixTrace.WriteLine (owner, executionOptions, $"PA #{enumeratorId:N0}: Cumulative spin-avoiding sleep of {timeoutMs:N0} ms on enumerable, cumulative sleep {cumulativeSleepMs:N0} ms.",
-                        "itgenpmr040", LoggingLevel.Debug, tags: LoggingTags.Threading, propertyValues: [timeoutMs, cumulativeSleepMs, numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, msConsecutiveNoData, numberOfConsecutiveNoData, dequeueCnt, numberOfTasksComplete, sources.Count, producers.Count, sourceQueue.Count]);
+                        "itgenpmr040", LoggingLevel.Debug, tags: LoggingTags.Threading, propertyValues: new object[] {timeoutMs, cumulativeSleepMs, numberOfReaders, numberOfTasksComplete, numberOfConsecutiveBucketFull, msConsecutiveNoData, numberOfConsecutiveNoData, dequeueCnt, numberOfTasksComplete, sources.Count, producers.Count, sourceQueue.Count});
                 }
             }
         }
@@ -2187,7 +2187,7 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
     {
         if (starvedMs > 0)
         {
-            sqlExecutionStep?.RegisterSleepTime (owner, executionOptions, starvedTimeoutMs, starvedMs, "itgenpmr054", "parallel move to next row", startUtc: starvedStartUtc, endUtc: starvedEndUtc);
+            sqlExecutionStep?.RegisterSleepTime (owner, executionOptions, starvedTimeoutMs, starvedMs, "itgenpmr054", "parallel move to next row", null, null, starvedStartUtc, starvedEndUtc);
 
             starvedMs = 0;
             starvedTimeoutMs = 0;

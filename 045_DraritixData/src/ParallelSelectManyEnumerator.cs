@@ -176,9 +176,9 @@ namespace Draritix.Data
             sqlExecutionStep?.Gauges.RegisterWorkToDo(
                 owner,
                 executionOptions,
-                totalPartitionsCount: sources.Count,
-                maxConcurrency: numberOfReaders,
-                maxOutputCacheRows: outputCacheSizeMax);
+                partitionsTotal: sources.Count,
+                readersMax: numberOfReaders,
+                rowsBufferedMax: outputCacheSizeMax);
 
             DraritixTrace.WriteLine(
                 owner,
@@ -247,7 +247,7 @@ namespace Draritix.Data
                     gauges?.RegisterPartitionEnded(
                         owner,
                         executionOptions,
-                        succeeded: ReferenceEquals(exceptionRaised, exceptionRaisedBefore));
+                        successful: ReferenceEquals(exceptionRaised, exceptionRaisedBefore));
                 }
             }
 
@@ -334,8 +334,8 @@ namespace Draritix.Data
                     executionOptions,
                     sqlExecutionStep,
                     TimeSpan.FromMilliseconds(sleepTimeMs),
-                    requestCategory: "itgenpmr055",
-                    requestForReason: "parallel read rows",
+                    messageCodeOrigin: "itgenpmr055",
+                    descriptionOrigin: "parallel read rows",
                     partitionCode: partitionCode).ConfigureAwait(false);
             }
 
@@ -368,9 +368,9 @@ namespace Draritix.Data
                     runLocalStatisticsCount1: numberOfReaders,
                     runLocalStatisticsCount2: numberOfTasksComplete,
                     runLocalStatisticsCount3: numberOfConsecutiveBucketFull,
-                    runLocalStatisticsCount4: sourcesCompletedReadingCnt,
-                    runLocalStatisticsCount5: sourcesCnt,
-                    runLocalStatisticsCount6: itemAddCnt);
+                    parameter1: sourcesCompletedReadingCnt,
+                    parameter2: sourcesCnt,
+                    parameter3: itemAddCnt);
 
                 return;
             }
@@ -484,10 +484,10 @@ namespace Draritix.Data
                             executionOptions,
                             sqlExecutionStep,
                             TimeSpan.FromMilliseconds(sleepTimeMs),
-                            requestCategory: "itgenpmr056",
-                            requestForReason: "parallel read rows",
+                            messageCodeOrigin: "itgenpmr056",
+                            descriptionOrigin: "parallel read rows",
                             partitionCode: partitionCode,
-                            counter: numberOfConsecutiveBucketFull)
+                            consecutiveSleeps: numberOfConsecutiveBucketFull)
                         .ConfigureAwait(false);
 
                         prevReadCumulativeSleepMs = readCumulativeSleepMs;
@@ -507,17 +507,17 @@ namespace Draritix.Data
                                 $"{identifierText}: Cumulative spin-avoiding sleep of {readCumulativeSleepMs:N0} ms on reading data after sleeping {readTimeoutMs} ms to avoid overfilling the output cache with size {outputCache.Count:N0} rows and desired maximum size of {outputCacheSizeMax:N0} rows.",
                                 "itgenpmr005",
                                 LoggingLevel.Debug,
-                                itemCount: readCumulativeSleepMs,
+                                count: readCumulativeSleepMs,
                                 tags: LoggingTags.Threading,
                                 partitionCode: partitionCode,
                                 runLocalStatisticsCount1: numberOfReaders,
                                 runLocalStatisticsCount2: numberOfTasksComplete,
                                 runLocalStatisticsCount3: numberOfConsecutiveBucketFull,
-                                runLocalStatisticsCount4: sourcesCompletedReadingCnt,
-                                runLocalStatisticsCount5: sourcesCnt,
-                                runLocalStatisticsCount6: itemAddCnt,
-                                runLocalStatisticsCount7: outputCache.Count,
-                                runLocalStatisticsCount8: outputCacheSizeMax,
+                                parameter1: sourcesCompletedReadingCnt,
+                                parameter2: sourcesCnt,
+                                parameter3: itemAddCnt,
+                                parameter4: outputCache.Count,
+                                parameter5: outputCacheSizeMax,
                                 timeoutMs: readTimeoutMs);
                         }
                     }
@@ -593,10 +593,10 @@ namespace Draritix.Data
                     runLocalStatisticsCount1: numberOfReaders,
                     runLocalStatisticsCount2: numberOfTasksComplete,
                     runLocalStatisticsCount3: numberOfConsecutiveBucketFull,
-                    runLocalStatisticsCount4: sourcesCompletedReadingCnt,
-                    runLocalStatisticsCount5: sourcesCnt,
-                    runLocalStatisticsCount6: itemAddCnt,
-                    runLocalStatisticsCount7: cancellationReason);
+                    parameter1: sourcesCompletedReadingCnt,
+                    parameter2: sourcesCnt,
+                    parameter3: itemAddCnt,
+                    parameter4: cancellationReason);
             }
             catch (ObjectDisposedException exception)
             {
@@ -611,9 +611,9 @@ namespace Draritix.Data
                     runLocalStatisticsCount1: numberOfReaders,
                     runLocalStatisticsCount2: numberOfTasksComplete,
                     runLocalStatisticsCount3: numberOfConsecutiveBucketFull,
-                    runLocalStatisticsCount4: sourcesCompletedReadingCnt,
-                    runLocalStatisticsCount5: sourcesCnt,
-                    runLocalStatisticsCount6: itemAddCnt);
+                    parameter1: sourcesCompletedReadingCnt,
+                    parameter2: sourcesCnt,
+                    parameter3: itemAddCnt);
 
                 // The counters are attached to the exception's Data so that whoever receives it
                 // can see how far the read had come.
@@ -641,9 +641,9 @@ namespace Draritix.Data
                     runLocalStatisticsCount1: numberOfReaders,
                     runLocalStatisticsCount2: numberOfTasksComplete,
                     runLocalStatisticsCount3: numberOfConsecutiveBucketFull,
-                    runLocalStatisticsCount4: sourcesCompletedReadingCnt,
-                    runLocalStatisticsCount5: sourcesCnt,
-                    runLocalStatisticsCount6: itemAddCnt);
+                    parameter1: sourcesCompletedReadingCnt,
+                    parameter2: sourcesCnt,
+                    parameter3: itemAddCnt);
 
                 exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-pararallel-select-many-completed", sourcesCompletedReadingCnt, false);
                 exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-pararallel-select-many-sources", sourcesCnt, false);
@@ -667,9 +667,9 @@ namespace Draritix.Data
                     runLocalStatisticsCount1: numberOfReaders,
                     runLocalStatisticsCount2: numberOfTasksComplete,
                     runLocalStatisticsCount3: numberOfConsecutiveBucketFull,
-                    runLocalStatisticsCount4: sourcesCompletedReadingCnt,
-                    runLocalStatisticsCount5: sourcesCnt,
-                    runLocalStatisticsCount6: itemAddCnt);
+                    parameter1: sourcesCompletedReadingCnt,
+                    parameter2: sourcesCnt,
+                    parameter3: itemAddCnt);
 
                 exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-pararallel-select-many-completed", sourcesCompletedReadingCnt, false);
                 exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-pararallel-select-many-sources", sourcesCnt, false);
@@ -846,7 +846,7 @@ namespace Draritix.Data
                         $"PE #{enumeratorId:N0}: {producerTasksRunning.Length:N0} readers still running {DISPOSE_WORKER_WAIT_TIMEOUT_MS:N0} ms after the cancellation; the cancellation token source is released when the last one ends.",
                         "itgenpmr108",
                         LoggingLevel.Warning,
-                        itemCount: producerTasksRunning.Length,
+                        count: producerTasksRunning.Length,
                         tags: LoggingTags.Threading);
 
                     // Deferred release avoids an ObjectDisposedException in the readers which observe the cancellation late.
@@ -877,7 +877,7 @@ namespace Draritix.Data
                     $"PE #{enumeratorId:N0}: Ignoring exceptions of {exceptions.Length:N0} readers which ended after disposal. Exceptions: {ErrorConstants.SimplifyAggregateExceptions(owner, executionOptions, exceptions)}. Category {externalCancellationTokenCategory}.",
                     "itgenpmr110",
                     LoggingLevel.Warning,
-                    itemCount: exceptions.Length,
+                    count: exceptions.Length,
                     tags: LoggingTags.Threading);
             }
 
@@ -1117,9 +1117,9 @@ namespace Draritix.Data
                         runLocalStatisticsCount1: numberOfReaders,
                         runLocalStatisticsCount2: numberOfTasksComplete,
                         runLocalStatisticsCount3: numberOfConsecutiveBucketFull,
-                        runLocalStatisticsCount4: emptySleepTotalMs,
-                        runLocalStatisticsCount5: emptyBinCount,
-                        runLocalStatisticsCount6: itemRemoveCnt);
+                        parameter1: emptySleepTotalMs,
+                        parameter2: emptyBinCount,
+                        parameter3: itemRemoveCnt);
                 }
 
                 // The same growth as on the reader side. Example with maxTimeoutMs 1,000: 10, then
@@ -1161,14 +1161,14 @@ namespace Draritix.Data
                             "itgenpmr009",
                             LoggingLevel.Debug,
                             durationMs: emptySleepMs,
-                            itemCount: emptyCumulativeSleepMs,
+                            count: emptyCumulativeSleepMs,
                             tags: LoggingTags.Threading,
                             runLocalStatisticsCount1: numberOfReaders,
                             runLocalStatisticsCount2: numberOfTasksComplete,
                             runLocalStatisticsCount3: numberOfConsecutiveBucketFull,
-                            runLocalStatisticsCount4: emptySleepTotalMs,
-                            runLocalStatisticsCount5: emptyBinCount,
-                            runLocalStatisticsCount6: itemRemoveCnt);
+                            parameter1: emptySleepTotalMs,
+                            parameter2: emptyBinCount,
+                            parameter3: itemRemoveCnt);
                     }
                 }
             }
@@ -1254,8 +1254,10 @@ namespace Draritix.Data
                     starvedMs,
                     "itgenpmr024",
                     "parallel row return",
-                    startUtc: starvedStartUtc,
-                    endUtc: starvedEndUtc);
+                    null,
+                    null,
+                    starvedStartUtc,
+                    starvedEndUtc);
 
                 starvedMs = 0d;
                 starvedTimeoutMs = 0d;

@@ -16,16 +16,16 @@ public class Parameter
     /// <param name="dotnetDataType">.NET data type name of the value, such as "string" or "int32".</param>
     /// <param name="value">Value.</param>
     /// <param name="excludeFromLogging">Whether the value is left out of logging, such as a password.</param>
-    /// <param name="documentation">Description of the parameter.</param>
-    /// <param name="isOutput">Whether the parameter returns a value.</param>
-    public Parameter(GlobalState owner, ExecutionOptions executionOptions, string name, string dotnetDataType, object value, bool excludeFromLogging = false, string documentation = null, bool isOutput = false)
+    /// <param name="tag">What the caller keeps with the parameter, such as the value as text it came from.</param>
+    /// <param name="isDefaultValue">Whether the value is the default of the parameter, not given by the user.</param>
+    public Parameter(GlobalState owner, ExecutionOptions executionOptions, string name, string dotnetDataType, object value, bool excludeFromLogging = false, object tag = null, bool isDefaultValue = false)
     {
         Name = name;
         DotnetDataType = dotnetDataType;
         Value = value;
         ExcludeFromLogging = excludeFromLogging;
-        Documentation = documentation;
-        IsOutput = isOutput;
+        Tag = tag;
+        IsDefaultValue = isDefaultValue;
     }
 
     /// <summary>
@@ -53,8 +53,29 @@ public class Parameter
     /// <summary>Description of the parameter.</summary>
     public string Documentation { get; set; }
 
-    /// <summary>Whether the parameter returns a value.</summary>
-    public bool IsOutput { get; }
+    /// <summary>What the caller keeps with the parameter; null for nothing.</summary>
+    public object Tag { get; }
+
+    /// <summary>Whether the value is the default of the parameter, not given by the user.</summary>
+    public bool IsDefaultValue { get; }
+
+    /// <summary>
+    /// The value as a value of the column: converted to the .NET data type of the column.
+    /// </summary>
+    public object GetFieldValue(GlobalState owner, ExecutionOptions executionOptions, DatabaseColumn column)
+    {
+        if (column == null)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenpar020", $"The column for the value of parameter '{Name}' is missing.");
+        }
+
+        if (Value == null || string.IsNullOrEmpty(column.DotnetDataType))
+        {
+            return Value;
+        }
+
+        return DataUtility.ConvertTo(owner, executionOptions, Draritix.Data.DotnetDataType.GetType(owner, executionOptions, column.DotnetDataType, false), Value);
+    }
 
     /// <inheritdoc/>
     public override string ToString()

@@ -80,6 +80,15 @@ public class ParameterList : IEnumerable<Parameter>
     }
 
     /// <summary>
+    /// Adds a parameter from its values with what the caller keeps with it; a parameter of the same name may not be
+    /// in the list.
+    /// </summary>
+    public void Add(GlobalState owner, ExecutionOptions executionOptions, string name, string dotnetDataType, object value, object tag, bool isDefaultValue, bool excludeFromLogging)
+    {
+        Add(owner, executionOptions, new Parameter(owner, executionOptions, name, dotnetDataType, value, excludeFromLogging, tag, isDefaultValue));
+    }
+
+    /// <summary>
     /// Adds the parameters.
     /// </summary>
     public void AddRange(GlobalState owner, ExecutionOptions executionOptions, IEnumerable<Parameter> collection)
@@ -161,6 +170,37 @@ public class ParameterList : IEnumerable<Parameter>
     public object GetValueOrDefault(GlobalState owner, ExecutionOptions executionOptions, string name)
     {
         return GetParameterOrDefault(owner, executionOptions, name)?.Value;
+    }
+
+    /// <summary>
+    /// A row with the value of each parameter at the position of the column of the same name; columns without a
+    /// parameter stay empty.
+    /// </summary>
+    public SparseArray RemapToSparseArray(GlobalState owner, ExecutionOptions executionOptions, SparseArrayPool sparseArrayPool, IEnumerable<DatabaseColumn> fields)
+    {
+        SparseArray result = SparseArray.CreateWithPooling(owner, executionOptions, sparseArrayPool, (IEnumerable<object>)Array.Empty<object>());
+
+        foreach (DatabaseColumn field in fields ?? Enumerable.Empty<DatabaseColumn>())
+        {
+            Parameter parameter = GetParameterOrDefault(owner, executionOptions, field.Name);
+
+            if (parameter != null)
+            {
+                result.SetValue(owner, executionOptions, field.Position, parameter.Value);
+            }
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// The value of the parameter of the name converted to the type; the default of the type when there is none.
+    /// </summary>
+    public T GetValueOrDefault<T>(GlobalState owner, ExecutionOptions executionOptions, string name)
+    {
+        object value = GetValueOrDefault(owner, executionOptions, name);
+
+        return value == null || value == DBNull.Value ? default : DataUtility.ConvertTo<T>(owner, executionOptions, value);
     }
 
     /// <summary>

@@ -125,7 +125,7 @@ public class Partition
             if (!String.IsNullOrEmpty(companyCountry)
                 && CountryInfo.HasIccWarrant(owner, executionOptions, companyCountry))
             {
-                throw new ValidationException(owner, executionOptions, "itgenptn003", StringifyFormat.FormatSafe(TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_ptn003_msg_par1"), companyCountry), TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_ptn003_hint"), elementName: name, companyCode: code, companyName: companyName, companyAddress: companyAddressLine1, companyCity: companyCity, companyCoC: companyCoCNumber, companyWebSite: companyWebSite);
+                throw new ValidationException(owner, executionOptions, "itgenptn003", StringifyFormat.FormatSafe(TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_ptn003_msg_par1"), companyCountry), TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_ptn003_hint"), naturalKey: name, partitionCode: code, parameter1: companyName, parameter2: companyAddressLine1, parameter3: companyCity, parameter4: companyCoCNumber, parameter5: companyWebSite);
             }
 
             // A company country outside the service area mapping is only traced, at
@@ -139,7 +139,7 @@ public class Partition
                 string userMessage =
                     StringifyFormat.FormatSafe(TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_ptn004_msg_par1"), companyCountry);
 
-                DraritixTrace.WriteLine(owner, executionOptions, userMessage, "itgenptn006", loggingLevel, value: name, code: code, name: companyName, companyAddress: companyAddressLine1, companyAddress2: companyAddressLine2, companyCity: companyCity, companyCoC: companyCoCNumber, companyWebSite: companyWebSite, companyEmail: companyEmailAddress, companyCountry: companyCountry, companyVatNumber: companyVatNumber);
+                DraritixTrace.WriteLine(owner, executionOptions, userMessage, "itgenptn006", loggingLevel, value: name, code: code, name: companyName, parameter1: companyAddressLine1, parameter2: companyAddressLine2, parameter3: companyCity, parameter4: companyCoCNumber, parameter5: companyWebSite, parameter6: companyEmailAddress, parameter7: companyCountry, parameter8: companyVatNumber);
             }
 
             // The owner company country is checked independently of the company country. Either
@@ -147,7 +147,7 @@ public class Partition
             if (!String.IsNullOrEmpty(ownerCompanyCountry)
                 && CountryInfo.HasIccWarrant(owner, executionOptions, ownerCompanyCountry))
             {
-                throw new ValidationException(owner, executionOptions, "itgenptn002", StringifyFormat.FormatSafe(TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_ptn002_msg_par1"), ownerCompanyCountry), TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_ptn002_hint"), elementName: ownerCompanyName, companyCode: code, companyName: ownerCompanyAddressLine1, companyAddress: ownerCompanyCity, companyCity: ownerCompanyCocNumber, companyCoC: ownerCompanyEmailAddress, companyWebSite: ownerCompanyVatNumber);
+                throw new ValidationException(owner, executionOptions, "itgenptn002", StringifyFormat.FormatSafe(TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_ptn002_msg_par1"), ownerCompanyCountry), TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_ptn002_hint"), naturalKey: ownerCompanyName, partitionCode: code, parameter1: ownerCompanyAddressLine1, parameter2: ownerCompanyCity, parameter3: ownerCompanyCocNumber, parameter4: ownerCompanyEmailAddress, parameter5: ownerCompanyVatNumber);
             }
 
             // Unlike the company country at 114, an owner company country outside the service area
@@ -160,7 +160,7 @@ public class Partition
 
                 string hint = TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_ptn005_hint");
 
-                throw new ValidationException(owner, executionOptions, "itgenptn005", userMessage, hint, elementName: ownerCompanyName, companyCode: code, companyName: ownerCompanyAddressLine1, companyAddress: ownerCompanyCity, companyCity: ownerCompanyCocNumber, companyCoC: ownerCompanyEmailAddress, companyWebSite: ownerCompanyVatNumber);
+                throw new ValidationException(owner, executionOptions, "itgenptn005", userMessage, hint, naturalKey: ownerCompanyName, partitionCode: code, parameter1: ownerCompanyAddressLine1, parameter2: ownerCompanyCity, parameter3: ownerCompanyCocNumber, parameter4: ownerCompanyEmailAddress, parameter5: ownerCompanyVatNumber);
             }
 
             AllowWrite = allowWrite;

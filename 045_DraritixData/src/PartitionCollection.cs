@@ -106,7 +106,7 @@ namespace Draritix.Data
                 
                 // If this registration throws, the partition stays in the dictionary; the catch
                 // only decorates the exception and rethrows.
-                partition.RegisterForCollection(owner, executionOptions, this);
+                partition.SetDataSource(owner, executionOptions, this);
             }
             catch (Exception e)
             {

@@ -124,7 +124,7 @@ namespace Draritix.Data
 
             // The label is interned only optionally, so callers must not depend on reference
             // equality.
-            return sysNaam.ToString().StringInternOptional();
+            return sysNaam.ToString().StringInternOptional(false);
         }
 
 
@@ -140,7 +140,7 @@ namespace Draritix.Data
                 .AppendSeparated(Code, " ")
                 .AppendSeparated(Description, " - ");// Description soms gelijk aan code.
 
-            return sysNaam.ToString().StringInternOptional();
+            return sysNaam.ToString().StringInternOptional(false);
         }
 
 

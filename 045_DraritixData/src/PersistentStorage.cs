@@ -40,7 +40,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
   /// <param name="minimumLifetimeBeforePurgeSec">Seconds between successive purging.</param>
   /// <param name="compressionLevel">Level of compression when stored in the file.</param>
   public PersistentStorage(string? fileName, int? minimumLifetimeBeforePurgeSec, int? compressionLevel)
-    : base(minimumLifetimeBeforePurgeSec)
+    : base(minimumLifetimeBeforePurgeSec ?? int.MaxValue, minimumLifetimeBeforePurgeSec.HasValue, null, minimumLifetimeBeforePurgeSec)
   {
     // May be null or empty; Save then writes nothing and only traces that the cache is not
     // persistent.
@@ -53,7 +53,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
   /// </summary>
   [Newtonsoft.Json.JsonConstructor]
   private PersistentStorage()
-    : base()
+    : base(int.MaxValue, false, null, null)
   {
   }
 
@@ -74,7 +74,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
         // The bitmap converter is optional; without one the entries are serialized with the
         // default Newtonsoft handling only.
         var converter =
-          owner.GetJsonBitmapConverter(executionOptions);
+          Helpers.System.GetJsonBitmapConverter(owner, executionOptions);
 
         if (converter != null)
         {
@@ -99,11 +99,10 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
         if (!CompressionLevel.HasValue)
         {
           // Go via the buffered method, so no partial result is written.
-          owner.WriteAllTextToFile(
+          FileBasicUtility.WriteAllTextToFileAtomic(owner,
             executionOptions,
             BackingFileName,
-            contents,
-            atomic:                  true);
+            contents);
         }
         else
         {
@@ -115,15 +114,14 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
               .GetBytes(contents);
 
           var bytesToPersist =
-            owner.CompressBytesForCache(executionOptions, dataBytes);
+            CompressionUtility.CompressBytesForCache(owner, executionOptions, dataBytes);
 
           // Written atomically like the uncompressed branch, so a reader never sees a half-written
           // file.
-          owner.WriteAllBytesToFile(
+          FileBasicUtility.WriteAllBytesToFileAtomic(owner,
             executionOptions,
             BackingFileName,
-            bytesToPersist,
-            atomic: true);
+            bytesToPersist);
         }
 
         DraritixTrace.WriteLine(
@@ -132,7 +130,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
           StringifyFormat.FormatSafe("Saved information with {0:N0} keys of type '{1}' and entries with value of type '{2}' to '{3}' with compression level {4}.", Count, typeof(K).Name, typeof(V).Name, BackingFileName, CompressionLevel),
           "itgenpse230",
           LoggingLevel.Debug,
-          rowsAffected: Count);
+          recordsAffected: Count);
       }
       else
       {
@@ -146,11 +144,11 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
     }
     catch (Exception e)
     {
-      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-storage-save-compression-level", CompressionLevel, keepOriginal: false);
-      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-storage-save-file-name", BackingFileName, keepOriginal: false);
+      e.Data.AddOrReplaceUntyped(owner, executionOptions, "draritix-storage-save-compression-level", CompressionLevel);
+      e.Data.AddOrReplaceUntyped(owner, executionOptions, "draritix-storage-save-file-name", BackingFileName);
       // GetFileInfo runs inside the catch, so it is called even when BackingFileName is null or
       // empty.
-      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-storage-save-fileinfo", owner.GetFileInfo(executionOptions, BackingFileName), keepOriginal: false);
+      e.Data.AddOrReplaceUntyped(owner, executionOptions, "draritix-storage-save-fileinfo", FileBasicUtility.GetFileInfo(owner, executionOptions, BackingFileName));
 
       // Plain throw keeps the original stack trace.
       throw;
@@ -182,21 +180,21 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
         "itgenpse232",
         LoggingLevel.Debug);
 
-      if (owner.CheckFileExists(executionOptions, fileName))
+      if (FileBasicUtility.CheckFileExists(owner, executionOptions, fileName))
       {
         // retryOpenOnErrors is false, so a locked or unreadable file fails at once and goes to the
         // catch below.
         var storageData =
-          owner.ReadAllBytesFromFile(
+          FileBasicUtility.ReadAllBytesFromFile(owner,
             executionOptions,
             fileName,
             System.IO.FileShare.Read,
-            retryOpenOnErrors: false);
+            numberOfRetries: 0);
 
         // Both compressed and plain files arrive here; result reports which it was, so files
         // written with or without a compression level both load.
         var decompressedStorageData =
-          owner.DecompressBytes(executionOptions, storageData, ref result);
+          CompressionUtility.DecompressBytes(owner, executionOptions, storageData, ref result);
 
         DraritixTrace.WriteLine(
           owner,
@@ -214,7 +212,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
           new List<Newtonsoft.Json.JsonConverter>();
 
         var converter =
-          owner.GetJsonBitmapConverter(executionOptions);
+          Helpers.System.GetJsonBitmapConverter(owner, executionOptions);
 
         if (converter != null)
         {
@@ -245,7 +243,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
           {
             // Only the first 4096 characters of the JSON are attached, to keep the exception data
             // bounded.
-            e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-persistent-load-json", asString?.CutOutWithEllipsis(4096), keepOriginal: false);
+            e.Data.AddOrReplaceUntyped(owner, executionOptions, "draritix-persistent-load-json", asString?.CutOutWithEllipsis(4096));
 
             throw;
           }
@@ -279,7 +277,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
           StringifyFormat.FormatSafe("Loaded information with {0:N0} keys of type '{1}' and entries with value of type '{2}' from '{3}'.", result2.Count, typeof(K).Name, typeof(V).Name, fileName),
           "itgenpse233",
           LoggingLevel.Debug,
-          rowsAffected: result2.Count);
+          recordsAffected: result2.Count);
 
         return
           result2;
@@ -301,10 +299,10 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
     }
     catch (Exception e)
     {
-      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-storage-load-file-name", fileName, keepOriginal: false);
-      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-storage-load-was-compressed", result, keepOriginal: false);
-      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-storage-load-minimum-lifetime-before-purge-sec", minimumLifetimeBeforePurgeSec, keepOriginal: false);
-      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-storage-load-fileinfo", owner.GetFileInfo(executionOptions, fileName), keepOriginal: false);
+      e.Data.AddOrReplaceUntyped(owner, executionOptions, "draritix-storage-load-file-name", fileName);
+      e.Data.AddOrReplaceUntyped(owner, executionOptions, "draritix-storage-load-was-compressed", result);
+      e.Data.AddOrReplaceUntyped(owner, executionOptions, "draritix-storage-load-minimum-lifetime-before-purge-sec", minimumLifetimeBeforePurgeSec);
+      e.Data.AddOrReplaceUntyped(owner, executionOptions, "draritix-storage-load-fileinfo", FileBasicUtility.GetFileInfo(owner, executionOptions, fileName));
 
       // A JSON syntax error becomes a translated user-facing validation message only when a
       // manager is given; without one the original exception propagates.
@@ -316,7 +314,7 @@ public class PersistentStorage<K, T, V>: StorageEntryCollection<K, T, V>
             executionOptions,
             "itgenpse001",
             StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_pse001_user_message_par1"), fileName),
-            inner: e);
+            innerException: e);
       }
 
       // Other exceptions propagate unchanged with the load context added to Data.

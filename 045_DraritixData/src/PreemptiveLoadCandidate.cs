@@ -83,7 +83,7 @@ public sealed class PreemptiveLoadCandidate
 
     // A single-partition scope without a code cannot be resolved by the provider, so this case is
     // refused when the candidate is created rather than when it is acted on.
-    if (partitionScope == PreemptiveLoadPartitionScope.Partition
+    if (partitionScope == PreemptiveLoadPartitionScope.One
         && string.IsNullOrEmpty(partitionCode))
       {
       throw new DraritixSystemException(
@@ -515,7 +515,7 @@ public sealed class PreemptiveLoadCandidate
     return "{0} on {1} ({2}, {3}, score {4:N3})".FormatSafe(
       Kind,
       ObjectDefinition.TableName,
-      PartitionScope == PreemptiveLoadPartitionScope.Partition
+      PartitionScope == PreemptiveLoadPartitionScope.One
         ? PartitionCode
         : PartitionScope.ToString(),
       Priority,

@@ -50,7 +50,7 @@ public sealed class PreemptiveLoadDemandLog
 
         // Lezen door het pre-emptive laden zelf telt niet als vraag; anders voedt de levering haar eigen
         // waarneming.
-        if (executionOptions.SessionIOOrigin == SessionIOOrigin.PreemptiveLoadWrite)
+        if (executionOptions.SessionIOOrigin == SessionIOOrigin.Preemptive)
         {
             return;
         }

@@ -36,11 +36,11 @@ public sealed class PreemptiveLoadHint
         var effectiveScope =
             partitionScope ??
             (string.IsNullOrEmpty(partitionCode)
-                ? PreemptiveLoadPartitionScope.WholeTable
-                : PreemptiveLoadPartitionScope.OnePartition);
+                ? PreemptiveLoadPartitionScope.All
+                : PreemptiveLoadPartitionScope.One);
 
         // An explicit OnePartition scope must still name a partition code.
-        if (effectiveScope == PreemptiveLoadPartitionScope.OnePartition &&
+        if (effectiveScope == PreemptiveLoadPartitionScope.One &&
             string.IsNullOrEmpty(partitionCode))
         {
             throw new DraritixSystemException(
@@ -55,7 +55,7 @@ public sealed class PreemptiveLoadHint
         TableName = tableName;
         // Under WholeTable any given partition code is discarded, so a hint never carries a code
         // it does not cover.
-        PartitionCode = effectiveScope == PreemptiveLoadPartitionScope.OnePartition
+        PartitionCode = effectiveScope == PreemptiveLoadPartitionScope.One
             ? partitionCode
             : null;
         PartitionScope = effectiveScope;

@@ -43,7 +43,7 @@ public class ProjectionMeta
               (
                 data is null
                   ? true
-                  : (data as string)?.IsEmpty() ?? false
+                  : (data as string)?.Length == 0
               )
             :
               true // Most common.

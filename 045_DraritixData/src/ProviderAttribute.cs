@@ -533,7 +533,7 @@ public partial class ProviderAttribute<T> : IProviderAttribute
                     attributeValueAsString,
                     false,
                     null,
-                    ValueDisplaySecurityLevel!=ProviderAttributeValueDisplaySecurityLevel.NotRestricted);
+                    ValueDisplaySecurityLevel!=ProviderAttributeValueDisplaySecurityLevel.Show);
             }
 
             // Goes through the overload that converts the value, compares it with the current one

@@ -87,13 +87,44 @@ public static class ProviderAttributeConstants
   }
 
   /// <summary>
+  /// The value as text for traces, display values and exception data: a sensitive value (see
+  /// <see cref="IsSensitiveValue"/>) becomes "***", except that the value of a code registered at run
+  /// time that is longer than 8 characters is lightly anonymized to its first and last two
+  /// characters around "***", unless its display level is Hide. A null value gives null.
+  /// </summary>
+  public static string GetObfuscatedStringValue(GlobalState owner, ExecutionOptions executionOptions, string code, ProviderAttributeValueDisplaySecurityLevel valueDisplaySecurityLevel, object val)
+  {
+    if (val == null)
+    {
+      return null;
+    }
+
+    string text = val as string ?? System.Convert.ToString(val, System.Globalization.CultureInfo.InvariantCulture);
+
+    if (!IsSensitiveValue(owner, executionOptions, code, valueDisplaySecurityLevel, val))
+    {
+      return text;
+    }
+
+    if (valueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Hide
+        && code != null
+        && RegisteredSensitiveCodes.ContainsKey(code)
+        && text.Length > 8)
+    {
+      return text.Substring(0, 2) + "***" + text.Substring(text.Length - 2);
+    }
+
+    return "***";
+  }
+
+  /// <summary>
   /// A value is sensitive when its display level is not Visible, or its code is registered or
   /// fixed. Failing those, a null or string value is also sensitive when its code contains
   /// password, key, token or secret, e.g. "api-key" or "SessionToken".
   /// </summary>
   public static bool IsSensitiveValue(GlobalState owner, ExecutionOptions executionOptions, string code, ProviderAttributeValueDisplaySecurityLevel valueDisplaySecurityLevel, object val)
   {
-    if (valueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Visible)
+    if (valueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Show)
     {
       return true;
     }

@@ -121,8 +121,8 @@ public static class ProviderAttributeUrlUtility
             ? Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_pat_url_message_par5").FormatSafe(attributeName, alias, providerName, displayValue, translatedProblem)
             : Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_pat_url_message_par4").FormatSafe(attributeName, providerName, displayValue, translatedProblem),
         userHint,
-        attribute: attributeName,
-        inner: inner);
+        parameter1: attributeName,
+        innerException: inner);
   }
 
   private static string TruncateForDisplay(string value)

@@ -61,7 +61,7 @@ public class ProviderAttributes : IEnumerable<IProviderAttribute>
       DraritixTrace.WriteLine(
         owner, executionOptions,
         $"Load {attributeValues.Count:N0} provider attribute values from origin '{origin}'.", "itgenpae045", LoggingLevel.Info,
-        recordsModified: attributeValues.Count);
+        recordsAffected: attributeValues.Count);
 
       foreach (var a in attributeValues)
       {
@@ -99,7 +99,7 @@ public class ProviderAttributes : IEnumerable<IProviderAttribute>
   {
     if (!string.IsNullOrEmpty(settingSpecification))
     {
-      var words = settingSpecification.Split(ExtensionMethods.WhiteSpacesArray, StringSplitOptions.RemoveEmptyEntries);
+      var words = settingSpecification.Split(Basics.ExtensionMethods.WhiteSpacesArray, StringSplitOptions.RemoveEmptyEntries);
 
       if (words.Length == 2)
       {
@@ -301,7 +301,7 @@ public class ProviderAttributes : IEnumerable<IProviderAttribute>
       return HttpHelper.AnonymizeLightlyText(owner, executionOptions, $"{attributeValue}");
     }
 
-    if (attributeCode != null && ProviderAttributeConstants.IsSensitiveValue(owner, executionOptions, attributeCode, ProviderAttributeValueDisplaySecurityLevel.Visible, attributeValue))
+    if (attributeCode != null && ProviderAttributeConstants.IsSensitiveValue(owner, executionOptions, attributeCode, ProviderAttributeValueDisplaySecurityLevel.Show, attributeValue))
     {
       isObfuscated = true;
       return "***";

@@ -706,7 +706,7 @@ public FilterGroup GetFilterGroupWithoutConditionsHeld(
     FilterGroup      filterGroup)
 {
     // A null collection is treated as empty, and an empty collection counts as joined by AND.
-    IReadOnlyList<FilterGroup> incumbentFilters = FilterGroups ?? Array.Empty<FilterGroup>();
+    IReadOnlyList<FilterGroup> incumbentFilters = FilterGroups ?? (IReadOnlyList<FilterGroup>)Array.Empty<FilterGroup>();
     if (!FilterGroup.AreJoinedByAnd(incumbentFilters))
     {
         // Not a purely AND tree, return the original filter group untouched.

@@ -555,7 +555,26 @@ public class QueryPlanExecutionStatistics
         SqlExecutionId     = auditInformation.Id;
 
         RowCount = auditInformation.RowCount;
+        Provider = auditInformation.ActiveDataContainerProviderName;
+
+        // The bytes read per row, when the fetch tells its bytes and rows.
+        RowSize = auditInformation.FillBufferGetBytes.HasValue && RowCount > 0 ? (int?)(auditInformation.FillBufferGetBytes.Value / RowCount.Value) : null;
     }
+
+    /// <summary>
+    /// Name of the provider of the data container the execution read from.
+    /// </summary>
+    public string Provider { get; }
+
+    /// <summary>
+    /// Average number of bytes read per row; null when not available.
+    /// </summary>
+    public int? RowSize { get; }
+
+    /// <summary>
+    /// Duration of the fetch in milliseconds; null when its start or end is not known.
+    /// </summary>
+    public long? DurationMs => (long?)(EndFetchUtc - StartFetchUtc)?.TotalMilliseconds;
 
     /// <summary>
     /// The time the execution is registered.

@@ -174,6 +174,69 @@ public class ResultSet : IAuditable
     public int FieldCount => Fields.Count;
 
     /// <summary>
+    /// Positions of the fields that hold a value in at least one row, in ascending order; null when every field
+    /// may hold one. A writer leaves the other fields out.
+    /// </summary>
+    [JsonIgnore]
+    [Newtonsoft.Json.JsonIgnore]
+    [XmlIgnore]
+    public int[]? PositionsInUse { get; set; }
+
+    /// <summary>
+    /// Number of rows that the statement of the result set changed; null when it reported none.
+    /// </summary>
+    [JsonIgnore]
+    [Newtonsoft.Json.JsonIgnore]
+    [XmlIgnore]
+    public long? RowsAffected { get; set; }
+
+    /// <summary>
+    /// Statistics of the values of each column over all rows, keyed by the 1-based position of the column.
+    /// </summary>
+    public ColumnsStatistics GetColumnsStatistics(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        var result = new ColumnsStatistics(Fields?.Count ?? 0);
+
+        if (Fields == null || Data == null)
+        {
+            return result;
+        }
+
+        for (int position = 0; position < Fields.Count; position++)
+        {
+            result.RegisterColumn(owner, executionOptions, position + 1);
+        }
+
+        foreach (ISparseArray row in Data)
+        {
+            if (row == null)
+            {
+                continue;
+            }
+
+            for (int position = 0; position < Fields.Count; position++)
+            {
+                result.RegisterColumnValue(owner, executionOptions, position + 1, position < row.Length ? row[position] : null);
+            }
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// Whether a field exists for every name; names compare as column names. No names is true.
+    /// </summary>
+    public bool GetAllFieldNamesExist(GlobalState owner, ExecutionOptions executionOptions, IEnumerable<string> fieldNames)
+    {
+        if (fieldNames == null)
+        {
+            return true;
+        }
+
+        return fieldNames.All(name => Fields != null && Fields.Any(field => SqlUtility.ColumnNameComparer.Equals(field.Name, name)));
+    }
+
+    /// <summary>
     /// Adds a row.
     /// </summary>
     public void Add(ISparseArray row)
@@ -195,6 +258,19 @@ public class ResultSet : IAuditable
         }
 
         return row[position] ?? defaultValue;
+    }
+
+    /// <summary>
+    /// The number of a row as an index in the rows in memory, which hold at most <see cref="int.MaxValue"/> rows.
+    /// </summary>
+    public static int MapLongRowNumberToIntRowNumber(GlobalState owner, ExecutionOptions executionOptions, long rowNumber)
+    {
+        if (rowNumber < 0 || rowNumber > int.MaxValue)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenrst060", $"The row number {rowNumber:N0} lies outside the rows a result set holds in memory.");
+        }
+
+        return (int)rowNumber;
     }
 
     /// <summary>

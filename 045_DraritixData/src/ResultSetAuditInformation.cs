@@ -821,7 +821,7 @@ public class ResultSetAuditInformation
             // Only the outermost WriteResult steps are counted, because nested ones would count
             // the same rows again. For example, an outer write of 100 rows that contains an inner
             // write of 100 rows adds up to 100, not 200.
-            if (executionStep.Kind == SqlExecutionStepKind.WriteResult && executionStep.RowsOut.HasValue
+            if (executionStep.Kind == SqlExecutionStepKind.DataContainerWrite && executionStep.RowsOut.HasValue
                 && !HasWriteResultAncestor(executionStep))
             {
                 total += executionStep.RowsOut.Value;
@@ -840,7 +840,7 @@ public class ResultSetAuditInformation
     {
         for (var current = step?.Parent; current != null; current = current.Parent)
         {
-            if (current.Kind == SqlExecutionStepKind.WriteResult)
+            if (current.Kind == SqlExecutionStepKind.DataContainerWrite)
             {
                 return true;
             }

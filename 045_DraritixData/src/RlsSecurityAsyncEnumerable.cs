@@ -147,7 +147,7 @@ internal class RlsSecurityAsyncEnumerable<T>
       {        
         DraritixTrace.WriteLine(owner, executionOptions
         , $"So-far secured {rowsIn:N0} rows of input ({rowsNoAcl} without role labels). {rowsOut:N0} rows remain after applying role-based security checks against the roles: {aclRolesText}."
-        , "itgenrsl009", LoggingLevel.Debug, sequence: rowsIn, data1: rowsNoAcl, data2: rowsOut);
+        , "itgenrsl009", LoggingLevel.Debug, number: rowsIn, data1: rowsNoAcl, value1: rowsOut);
       }
     }
 
@@ -157,7 +157,7 @@ internal class RlsSecurityAsyncEnumerable<T>
     {
       DraritixTrace.WriteLine(owner, executionOptions
       , $"Secured {rowsIn:N0} rows of input ({rowsNoAcl} without role labels). {rowsOut:N0} rows remain after applying role-based security checks against the roles: {aclRolesText}."
-      , "itgenrsl010", LoggingLevel.Debug, sequence: rowsIn, data1: rowsNoAcl, data2: rowsOut);
+      , "itgenrsl010", LoggingLevel.Debug, number: rowsIn, data1: rowsNoAcl, value1: rowsOut);
     }
   }
 }

@@ -137,7 +137,7 @@ internal class RlsSecurityEnumerable<T>
       {        
         DraritixTrace.WriteLine(owner, executionOptions
         , $"So-far secured {rowsIn:N0} rows of input ({rowsNoAcl} without role labels). {rowsOut:N0} rows remain after applying role-based security checks against the roles: {aclRolesText}."
-        , "itgenrsl004", LoggingLevel.Debug, sequence: rowsIn, data1: rowsNoAcl, data2: rowsOut);
+        , "itgenrsl004", LoggingLevel.Debug, number: rowsIn, data1: rowsNoAcl, value1: rowsOut);
       }
     }
 
@@ -147,7 +147,7 @@ internal class RlsSecurityEnumerable<T>
     {
       DraritixTrace.WriteLine(owner, executionOptions
       , $"Secured {rowsIn:N0} rows of input ({rowsNoAcl} without role labels). {rowsOut:N0} rows remain after applying role-based security checks against the roles: {aclRolesText}."
-      , "itgenrsl005", LoggingLevel.Debug, sequence: rowsIn, data1: rowsNoAcl, data2: rowsOut);
+      , "itgenrsl005", LoggingLevel.Debug, number: rowsIn, data1: rowsNoAcl, value1: rowsOut);
     }
   }
 

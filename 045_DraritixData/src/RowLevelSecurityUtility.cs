@@ -163,7 +163,7 @@ public static class RowLevelSecurityUtility
                             executionOptions,
                             "itgensql318",
                             $"Table '{tableName}' uses RLS, but the required ACL column is missing.",
-                            columnKey: aclColumnName);
+                            parameter1: aclColumnName);
                     }
                 }
                 catch (Exception exceptionFunction)
@@ -346,7 +346,7 @@ public static class RowLevelSecurityUtility
                             executionOptions,
                             "itgensql838",
                             $"Table '{tableName}' uses RLS, but the required ACL column is missing.",
-                            columnKey: aclColumnName);
+                            parameter1: aclColumnName);
                     }
                 }
                 catch (Exception exceptionFunction)
@@ -648,7 +648,7 @@ public static class RowLevelSecurityUtility
                 manager,
                 tableName,
                 new DatabaseColumnDefinitionCollection
-                    (owner, executionOptions, entityFields.Values),
+                    (owner, executionOptions, entityFields.GetDatabaseColumnList()),
                 queryObject);
 
         // A wildcard in a role widens the like filter beyond the rows the role may see,

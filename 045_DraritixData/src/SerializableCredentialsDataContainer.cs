@@ -33,7 +33,7 @@ public class SerializableCredentialsDataContainer: DataContainer
     public SerializableCredentialsDataContainer(
         GlobalState owner
         , ExecutionOptions executionOptions)
-        : base(owner, executionOptions, true, 0, null, null, Editability.readOnly, Editability.readOnly, null, null, null, null)
+        : base(owner, executionOptions, true, 0, null, null, Editability.ReadOnly, Editability.ReadOnly, null, null, null, null)
     {
     }
 

@@ -64,7 +64,7 @@ public class SerializableDataContainer
     /// Constructs a serializable service data container.
     /// </summary>
     public SerializableDataContainer(GlobalState owner, ExecutionOptions executionOptions)
-        : base(owner, executionOptions, true, 0, null, null, Editability.None, Editability.None, null, null, null, null)
+        : base(owner, executionOptions, true, 0, null, null, Editability.ReadOnly, Editability.ReadOnly, null, null, null, null)
     {
     }
 
@@ -191,7 +191,7 @@ public class SerializableDataContainer
                     executionOptionsForConstructor,
                     "Ignore data container for connector '" + value + "'. " + reasonInvalid,
                     ignoreableMessageCodeForCaller: "itgenscg015",
-                    LoggingLevel.Warning);
+                    loggingLevel: LoggingLevel.Warning);
 
                 this.IsValid = false;
                 this.InvalidReason = reasonInvalid;
@@ -417,7 +417,7 @@ public class SerializableDataContainer
                         executionOptions,
                         $"Ignore decryption error of '{this.Description}', alias '{this.Alias}' for provider '{this.ProviderName}'.",
                         ignoreableMessageCodeForCaller: "itgenscg010",
-                        LoggingLevel.Warning);
+                        loggingLevel: LoggingLevel.Warning);
 
                     // With the error ignored, a null string goes to the parser. Whatever it
                     // returns is still merged, so plain attributes are still added afterwards.

@@ -165,6 +165,55 @@ public class SerializableDatabase : INotifyPropertyChanged
     public string? Comment { get; set; }
 
     /// <summary>
+    /// Short description of the database, as shown in lists.
+    /// </summary>
+    [XmlAttribute("shortDescription")]
+    [JsonPropertyName("shortDescription")]
+    public string? ShortDescription { get; set; }
+
+    /// <summary>
+    /// Whether the statements are exchanged with the data containers without handling by the SQL engine.
+    /// </summary>
+    [XmlAttribute("forceNative")]
+    [JsonPropertyName("forceNative")]
+    public bool ForceNative { get; set; }
+
+    /// <summary>
+    /// Who defined the database, such as the log on code of the user with domain.
+    /// </summary>
+    [XmlAttribute("createdBy")]
+    [JsonPropertyName("createdBy")]
+    public string? CreatedBy { get; set; }
+
+    /// <summary>
+    /// On what machine the database was defined.
+    /// </summary>
+    [XmlAttribute("createdOn")]
+    [JsonPropertyName("createdOn")]
+    public string? CreatedOn { get; set; }
+
+    /// <summary>
+    /// When the database was defined (UTC).
+    /// </summary>
+    [XmlIgnore]
+    [JsonPropertyName("creationDate")]
+    public DateTime? CreationDateUtc { get; set; }
+
+    /// <summary>
+    /// When this definition of the database was registered in this process (UTC), such as when its settings file was read.
+    /// </summary>
+    [XmlIgnore]
+    [JsonIgnore]
+    public DateTime RegistrationMomentUtc { get; } = DateTime.UtcNow;
+
+    /// <summary>
+    /// Whether the database and each of its data containers are valid.
+    /// </summary>
+    [XmlIgnore]
+    [JsonIgnore]
+    public bool IsValidIncludingChildren => DataContainers.All(c => c == null || c.IsValid);
+
+    /// <summary>
     /// Category of the database in lists.
     /// </summary>
     [XmlAttribute("category")]
@@ -289,6 +338,14 @@ public class SerializableDatabase : INotifyPropertyChanged
     }
 
     /// <summary>
+    /// The database in JSON, as in a settings file.
+    /// </summary>
+    public string ToJson(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return System.Text.Json.JsonSerializer.Serialize(this, ExtensionMethods.GetJsonSerializerOptions(owner, executionOptions));
+    }
+
+    /// <summary>
     /// Makes a deep copy of the database; the copy has no group.
     /// </summary>
     public SerializableDatabase Clone(GlobalState owner, ExecutionOptions executionOptions)
@@ -314,12 +371,14 @@ public class SerializableDatabase : INotifyPropertyChanged
             Description,
             Label,
             Comment,
+            ShortDescription,
             Category,
             Alias,
             SortingOrder,
             AuthenticationMode,
             RemoteAuthenticationMode,
             Manual,
+            ForceNative,
             AllowSqlTrace,
             DataCacheConnectionString,
             EncryptedDataCacheConnectionString,

@@ -38,6 +38,11 @@ public class SerializableDefinedDatabases
     public const string JsonFileExtension = ".json";
 
     /// <summary>
+    /// Version of the format of the settings files that this version writes.
+    /// </summary>
+    public const string CurrentVersionString = "5";
+
+    /// <summary>
     /// Constructs an empty set of databases.
     /// </summary>
     public SerializableDefinedDatabases()
@@ -52,6 +57,55 @@ public class SerializableDefinedDatabases
     [JsonPropertyName("groups")]
     [JsonObjectCreationHandling(JsonObjectCreationHandling.Populate)]
     public List<SerializableDatabaseGroup> DatabaseGroups { get; set; }
+
+    /// <summary>
+    /// Version of the format of the settings file.
+    /// </summary>
+    [XmlAttribute("version")]
+    [JsonPropertyName("version")]
+    public string? VersionString { get; set; }
+
+    /// <summary>
+    /// Full name of the database that is opened by default; null when none.
+    /// </summary>
+    [XmlAttribute("default")]
+    [JsonPropertyName("default")]
+    public string? Default { get; set; }
+
+    /// <summary>
+    /// Provenance of a settings file that was migrated from a settings file in XML format; null otherwise.
+    /// </summary>
+    [XmlIgnore]
+    [JsonPropertyName("migration")]
+    public SettingsFileMigration? Migration { get; set; }
+
+    /// <summary>
+    /// Who last wrote the settings file.
+    /// </summary>
+    [XmlIgnore]
+    [JsonPropertyName("lastWrittenBy")]
+    public string? LastWrittenBy { get; set; }
+
+    /// <summary>
+    /// On what machine the settings file was last written.
+    /// </summary>
+    [XmlIgnore]
+    [JsonPropertyName("lastWrittenOn")]
+    public string? LastWrittenOn { get; set; }
+
+    /// <summary>
+    /// Application version that last wrote the settings file.
+    /// </summary>
+    [XmlIgnore]
+    [JsonPropertyName("lastWrittenUsing")]
+    public string? LastWrittenUsing { get; set; }
+
+    /// <summary>
+    /// When the settings file was last written (UTC).
+    /// </summary>
+    [XmlIgnore]
+    [JsonPropertyName("lastWriteDate")]
+    public DateTime? LastWriteDateUtc { get; set; }
 
     /// <summary>
     /// Settings file the databases were read from; null when not read from a file.
@@ -73,6 +127,105 @@ public class SerializableDefinedDatabases
     public static string GetDiscoverySettingsFileNamePath(GlobalState owner, ExecutionOptions executionOptions)
     {
         return Path.Combine(Draritix.Basics.Helpers.Environment.GetDatabasesFolder(owner, executionOptions), DiscoverySettingsFileNamePrefix + JsonFileExtension);
+    }
+
+    /// <summary>
+    /// The settings files in JSON of the databases folder; the settings files written by discovery come first, so
+    /// that the databases of the other files replace theirs.
+    /// </summary>
+    public static SettingsFilesConfiguration SearchSettingsFiles(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        string folder = Draritix.Basics.Helpers.Environment.GetDatabasesFolder(owner, executionOptions);
+
+        var result = new SettingsFilesConfiguration();
+
+        result.AddFolderSettingsFiles(
+            owner,
+            executionOptions,
+            folder,
+            SearchSettingsFilesInFolder(owner, executionOptions, folder, null)
+                .Where(IsJsonFile)
+                .Select(f => new SettingsFile(f, IsDiscoveryFile(f) ? 0 : 1, IsDiscoveryFile(f))));
+
+        return result;
+    }
+
+    /// <summary>
+    /// The settings files of a folder, in JSON and in the XML format of earlier versions, sorted by name. The XML files
+    /// are searched for in their own folder when one is given. A folder that does not exist has none.
+    /// </summary>
+    public static string[] SearchSettingsFilesInFolder(GlobalState owner, ExecutionOptions executionOptions, string folder, string? xmlFolder)
+    {
+        IEnumerable<string> Search(string? path, string extension)
+        {
+            return !string.IsNullOrEmpty(path) && Directory.Exists(path)
+                ? Directory.EnumerateFiles(path, SettingsFileNamePrefix + "*" + extension, SearchOption.TopDirectoryOnly)
+                    .Where(f => string.Equals(Path.GetExtension(f), extension, StringComparison.OrdinalIgnoreCase))
+                : Enumerable.Empty<string>();
+        }
+
+        return Search(folder, JsonFileExtension)
+            .Concat(Search(string.IsNullOrEmpty(xmlFolder) ? folder : xmlFolder, ".xml"))
+            .Distinct(StringComparer.OrdinalIgnoreCase)
+            .OrderBy(f => Path.GetFileName(f), StringComparer.OrdinalIgnoreCase)
+            .ToArray();
+    }
+
+    /// <summary>
+    /// Orders the groups and the databases within each group by their order, then by name.
+    /// </summary>
+    public void Sort(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        DatabaseGroups = DatabaseGroups.OrderBy(g => g.SortingOrder).ThenBy(g => g.Name, StringComparer.OrdinalIgnoreCase).ToList();
+
+        foreach (SerializableDatabaseGroup group in DatabaseGroups)
+        {
+            var ordered = group.Databases.OrderBy(d => d.SortingOrder).ThenBy(d => d.Name, StringComparer.OrdinalIgnoreCase).ToList();
+
+            group.Databases.Clear();
+
+            foreach (SerializableDatabase database in ordered)
+            {
+                group.Databases.Add(database);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Stamps the version of the format, who writes the file with what application version, and who defined the
+    /// databases that carry no creator yet.
+    /// </summary>
+    public void UpdateVersionAudit(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        VersionString = CurrentVersionString;
+        LastWrittenBy = DeviceInfoUtility.GetUserLogonCodeWithDomainWhenAccessible(owner, executionOptions);
+        LastWrittenOn = DeviceInfoUtility.GetMachineNameFullWhenAccessible(owner, executionOptions);
+        LastWrittenUsing = AssemblyInfo.GetTopLevelFileVersion(owner, executionOptions);
+        LastWriteDateUtc = DateTime.UtcNow;
+
+        foreach (SerializableDatabase database in DatabaseGroups.SelectMany(g => g.Databases).Where(d => d.CreationDateUtc == null))
+        {
+            database.CreatedBy = LastWrittenBy;
+            database.CreatedOn = LastWrittenOn;
+            database.CreationDateUtc = LastWriteDateUtc;
+        }
+    }
+
+    /// <summary>
+    /// Writes the databases as a settings file in JSON, replacing the file as a whole. A comment is written on top when
+    /// given.
+    /// </summary>
+    public void Save(GlobalState owner, ExecutionOptions executionOptions, string fileNamePath, string? additionalComment = null)
+    {
+        string json = System.Text.Json.JsonSerializer.Serialize(this, ExtensionMethods.GetJsonSerializerOptions(owner, executionOptions));
+
+        string contents = string.IsNullOrEmpty(additionalComment)
+            ? json
+            : string.Concat(additionalComment.Split('\n').Select(l => "//" + l.TrimEnd('\r') + System.Environment.NewLine)) + json;
+
+        FileBasicUtility.WriteAllTextToFileAtomic(owner, executionOptions, fileNamePath, contents);
+
+        SourceFileNamePath = fileNamePath;
     }
 
     /// <summary>

@@ -373,7 +373,7 @@ public class SerializableWebServiceDataContainer : DataContainer
     // Always returns empty attributes and never reports decryption errors, whatever the inputs.
     decryptionErrorsOccurred = false;
     // For now we do not support connections via connection strings.
-    var result = new ConnectionStringAttributes();
+    var result = new ConnectionStringAttributes(owner, executionOptions);
 
     return result;
   }

@@ -378,18 +378,23 @@ namespace Draritix.Data
             long?        bytesSent,
             int          roundTrips,
             long? rowCount,
-            bool         fromMemoryCache,
-            bool         fromDiskCache,
-            bool         fromApplicationCache,
-            string       cacheId,
-            string       remoteCorrelationIds,
-            bool? isSharedEnvironment,
-            bool? isInternalOnly)
+            bool         fromMemoryCache = false,
+            bool         fromDiskCache = false,
+            bool         fromApplicationCache = false,
+            string       cacheId = null,
+            string       remoteCorrelationIds = null,
+            bool? isSharedEnvironment = null,
+            bool? isInternalOnly = null)
         {
-            return DataUtility.CompleteSessionIO(
+            LoggedSessionIO sessionIO = DataUtility.CompleteSessionIO(
                 owner, executionOptions, this, durationOnClockMs, durationOnCpuMs, durationOnIoMs, durationOnSleepMs, successful, url,
                 errorMessage, errorMessageCode, partition, bytesReceived, bytesSent, roundTrips, rowCount,
                 fromMemoryCache, fromDiskCache, fromApplicationCache, cacheId, remoteCorrelationIds, isSharedEnvironment, isInternalOnly);
+
+            // The I/O counts in the session totals of the provider it is accounted to.
+            ((_statisticsProvider ?? _provider) as GenericProvider)?.RegisterSessionIOStatistic(owner, executionOptions, sessionIO);
+
+            return sessionIO;
         }
 
         /// <summary>

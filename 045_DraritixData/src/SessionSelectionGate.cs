@@ -128,7 +128,7 @@ public sealed class SessionSelectionGate
                 $"Waited {waitingStopwatch.Elapsed.TotalMilliseconds:N0} ms for the session to take a call for '{selection}'.",
                 "itgenssg002",
                 LoggingLevel.Debug,
-                ms: waitingStopwatch.Elapsed.TotalMilliseconds);
+                durationMs: waitingStopwatch.Elapsed.TotalMilliseconds);
         }
 
         try

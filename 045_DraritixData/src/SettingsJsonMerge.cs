@@ -203,7 +203,7 @@ namespace Draritix.Data
                     $"The settings of another program could not be merged and are overwritten. {exception}",
                     "itgensjm004",
                     LoggingLevel.Info,
-                    responsibleCommandHandlerId: exception.GetNoExecutionOptionsHandlerId());
+                    parameter1: exception.GetNoExecutionOptionsHandlerId());
 
                 return jsonOurs;
             }

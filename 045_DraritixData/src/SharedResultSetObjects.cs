@@ -382,14 +382,14 @@ public class SharedResultSetObjects
       // No sharing of objects done, so empty destructions are likely.
       if (_sTraceDestructEmpty)
       {
-        DraritixTrace.WriteLine(_globalStateForStaticTracing, _executionOptions, $"Destructing empty shared result set objects #SRT{ObjectId:N0}.", "itgensrt004", LoggingLevel.Debug, sourceObject: Name);
+        DraritixTrace.WriteLine(_globalStateForStaticTracing, _executionOptions, $"Destructing empty shared result set objects #SRT{ObjectId:N0}.", "itgensrt004", LoggingLevel.Debug, parameter1: Name);
       }
     }
     else
     {
       if (_sTraceDestructColumnsWithSharing)
       {
-        DraritixTrace.WriteLine(_globalStateForStaticTracing, _executionOptions, $"Destructing shared result set objects #SRT{ObjectId:N0} with {StringsSharedCount:N0} shared strings ({StringsSharedLength:N0} bytes) and {ByteArraysSharedCount} shared byte arrays ({ByteArraySharedLength:N0} bytes).", "itgensrt005", LoggingLevel.Debug, sourceObject: Name);
+        DraritixTrace.WriteLine(_globalStateForStaticTracing, _executionOptions, $"Destructing shared result set objects #SRT{ObjectId:N0} with {StringsSharedCount:N0} shared strings ({StringsSharedLength:N0} bytes) and {ByteArraysSharedCount} shared byte arrays ({ByteArraySharedLength:N0} bytes).", "itgensrt005", LoggingLevel.Debug, parameter1: Name);
       }
     }
   }
@@ -426,7 +426,7 @@ public class SharedResultSetObjects
 
     if (_sTraceConstruct)
     {
-      DraritixTrace.WriteLine(owner, executionOptions, $"Construct shared result set objects #SRT{ObjectId:N0}.", "itgensrt006", LoggingLevel.Debug, sourceObject: Name);
+      DraritixTrace.WriteLine(owner, executionOptions, $"Construct shared result set objects #SRT{ObjectId:N0}.", "itgensrt006", LoggingLevel.Debug, parameter1: Name);
     }
 
     // With both destruct traces off the finalizer does nothing useful, so it is suppressed to
@@ -472,6 +472,8 @@ public class SharedResultSetObjects
   /// <param name="shareStrings"></param>
   /// <param name="shareByteArrays"></param>
   /// <param name="compressSparseArrays"></param>
+  /// <param name="columnMissLimit"></param>
+  /// <param name="expectedStringsRetained">Number of distinct strings expected to be kept, to size the string dictionary.</param>
   public static SharedResultSetObjects CreateForLeaf(
     GlobalState           owner,
     ExecutionOptions      executionOptions,
@@ -479,11 +481,12 @@ public class SharedResultSetObjects
     bool                  shareStrings,
     bool                  shareByteArrays,
     bool                  compressSparseArrays,
-    int                   columnMissLimit = DEFAULT_COLUMN_MISS_LIMIT)
+    int                   columnMissLimit = DEFAULT_COLUMN_MISS_LIMIT,
+    int?                  expectedStringsRetained = null)
   {
     // Leaf instances are single reader, so string additions skip the lock and use the
     // single-lookup add path.
-    return new SharedResultSetObjects(
+    var result = new SharedResultSetObjects(
       owner,
       executionOptions, 
       name,
@@ -492,6 +495,14 @@ public class SharedResultSetObjects
       compressSparseArrays,
       singleReader: true,
       columnMissLimit: columnMissLimit);
+
+    // An expected number of strings sizes the string dictionary up front, before it is created.
+    if (expectedStringsRetained is int expected && expected > result._stringMd5ToStringDictionaryCapacity)
+    {
+      result._stringMd5ToStringDictionaryCapacity = expected;
+    }
+
+    return result;
   }
 
   #region Internal methods
@@ -1032,7 +1043,7 @@ public class SharedResultSetObjects
       return;
     }
 
-    DraritixTrace.WriteLine(owner, executionOptions, ToString(), "itgensrt009", LoggingLevel.Debug, sourceObject: Name);
+    DraritixTrace.WriteLine(owner, executionOptions, ToString(), "itgensrt009", LoggingLevel.Debug, parameter1: Name);
   }
 
   private long CorrectedB_tytes_SharingRatioPercentOriginal

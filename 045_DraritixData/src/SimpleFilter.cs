@@ -155,7 +155,7 @@ public class SimpleFilter
       {
         // On any failure, the column's details are attached to the exception data before it is
         // rethrown, so the caller can tell which column caused it.
-        AddOrKeepUntyped(
+        Basics.ExtensionMethods.AddOrKeepUntyped(
           exception.Data
         , owner
         , executionOptions
@@ -163,7 +163,7 @@ public class SimpleFilter
         , field.Name
         , false
         );
-        AddOrKeepUntyped(
+        Basics.ExtensionMethods.AddOrKeepUntyped(
           exception.Data
         , owner
         , executionOptions
@@ -171,7 +171,7 @@ public class SimpleFilter
         , field.Position
         , false
         );
-        AddOrKeepUntyped(
+        Basics.ExtensionMethods.AddOrKeepUntyped(
           exception.Data
         , owner
         , executionOptions
@@ -179,7 +179,7 @@ public class SimpleFilter
         , field.DotnetDataType
         , false
         );
-        AddOrKeepUntyped(
+        Basics.ExtensionMethods.AddOrKeepUntyped(
           exception.Data
         , owner
         , executionOptions
@@ -187,7 +187,7 @@ public class SimpleFilter
         , field.DatabaseDataType
         , false
         );
-        AddOrKeepUntyped(
+        Basics.ExtensionMethods.AddOrKeepUntyped(
           exception.Data
         , owner
         , executionOptions
@@ -467,14 +467,14 @@ public class SimpleFilter
             result.Append(", ");
           }
 
-          result.Append(DataBasicUtility.ConvertToReadableString(val));
+          result.Append(DataUtility.ConvertToString(val));
           max++;
         }
       }
       else
       {
         result.Append("value ");
-        result.Append(DataBasicUtility.ConvertToReadableString(Value));
+        result.Append(DataUtility.ConvertToString(Value));
       }
     }
 
@@ -508,14 +508,14 @@ public class SimpleFilter
             result.Append(", ");
           }
 
-          result.Append(DataBasicUtility.ConvertToReadableString(val));
+          result.Append(DataUtility.ConvertToString(val));
           max++;
         }
       }
       else
       {
         result.Append(" and value ");
-        result.Append(DataBasicUtility.ConvertToReadableString(Value2));
+        result.Append(DataUtility.ConvertToString(Value2));
       }
     }
 

@@ -268,6 +268,17 @@ public sealed class SqlColumnDefinitionCollection : IColumnDefinitionCollection
     }
 
     /// <summary>
+    /// Returns null when nothing matches, unless <paramref name="throwIfNotExists"/> is set, as
+    /// <see cref="GetDatabaseColumnDefinitionByColumnNameSafe"/> does.
+    /// </summary>
+    public DatabaseColumn? GetDatabaseColumnDefinitionByColumnNameUnsafe(GlobalState owner, ExecutionOptions executionOptions, string columnName, bool throwIfNotExists, bool aliasMustMatch = true)
+    {
+        return throwIfNotExists
+            ? GetDatabaseColumnDefinitionByColumnNameSafe(owner, executionOptions, columnName, aliasMustMatch)
+            : GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, columnName, aliasMustMatch);
+    }
+
+    /// <summary>
     /// Returns null when nothing matches. Only an empty or null name throws.
     /// </summary>
     public DatabaseColumn? GetDatabaseColumnDefinitionByColumnNameUnsafe(GlobalState owner, ExecutionOptions executionOptions, string columnName, bool aliasMustMatch = true)
@@ -596,7 +607,7 @@ public sealed class SqlColumnDefinitionCollection : IColumnDefinitionCollection
                     // underscores. The rename is made on a clone, so the column stored in this
                     // collection keeps its own name.
                     currentColumn = databaseColumn.Clone(owner, executionOptions, databaseColumn.Name.PadRight(databaseColumn.Name.Length + sameNameIndex, '_'));
-                    DraritixTrace.WriteLine(owner, executionOptions, $"End result prefixing field '{prefixedColumnName}' is '{currentColumn.Name}' (occurrence {sameNameIndex:N0}).", "itgenfrt007", LoggingLevel.Debug, occurrence: sameNameIndex);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"End result prefixing field '{prefixedColumnName}' is '{currentColumn.Name}' (occurrence {sameNameIndex:N0}).", "itgenfrt007", LoggingLevel.Debug, parameter1: sameNameIndex);
                 }
                 else
                 {

@@ -76,7 +76,7 @@ public class TableFunctionParameterList
                 , executionOptions
                 , "itgentft002"
                 , $"The name of the table function parameter must be unique."
-                , parameterValue0: tableFunctionParameter.Name
+                , parameter1: tableFunctionParameter.Name
                 );
         }
 
@@ -115,7 +115,7 @@ public class TableFunctionParameterList
                                          , executionOptions
                                          , "itgentft003"
                                          , $"The name of the table function parameter must be unique."
-                                         , parameterValue0: tableFunctionParameter.Name
+                                         , parameter1: tableFunctionParameter.Name
                 );
 
                 // The name and database data type are attached to the exception so the clashing
@@ -246,7 +246,7 @@ public class TableFunctionParameterList
                                          , executionOptions
                                          , "itgentft004"
                                          , $"The name of the table function parameter must be unique."
-                     , parameterValue0: tableFunctionParameter.Name
+                     , parameter1: tableFunctionParameter.Name
                      );
 
                 innerException.Data.AddOrKeepUntyped( owner

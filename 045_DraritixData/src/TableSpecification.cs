@@ -154,7 +154,7 @@ namespace Draritix.Data
 
             meo.Append(Name);
             meo.Append(" (");
-            meo.AppendBuilder(men);
+            meo.Append(men);
             meo.Append(")");
 
             return meo.ToString();
@@ -174,7 +174,7 @@ namespace Draritix.Data
         /// <param name="primaryKeyFieldScale">The primary key field scale, typically 0.</param>
         /// <param name="documentation">Textual documentation on this table.</param>
         /// <param name="context">The context of the table, used for context management.</param>
-        public TableSpecification(string applicationCode, string name, string code, IEnumerable<ColumnSpecification> columns, IEnumerable<IndexSpecification> indexes, string primaryKeyFieldName, string primaryKeyFieldDotnetDataType, short? primaryKeyFieldPrecision, short? primaryKeyFieldScale, string documentation, string context = null)
+        public TableSpecification(string applicationCode, string name, string code, IEnumerable<ColumnSpecification> columns, IEnumerable<IndexSpecification> indexes, string primaryKeyFieldName, string primaryKeyFieldDotnetDataType, short? primaryKeyFieldPrecision = null, short? primaryKeyFieldScale = null, string documentation = null, string context = null)
         {
             // No argument is checked here; a missing name only surfaces later in Check or in the
             // naming helpers.
@@ -234,12 +234,17 @@ namespace Draritix.Data
                 true,
                 true,
 
-                source: Code,
+                shortName: Code,
+                example: null,
+                valid: null,
+                isPartitionSpecific: false,
+                labelList: null,
 
-                avgLatencyMs: GenericProvider.STATIC_AVG_LATENCY_MS,
-                avgFullScanRowsPerMinute: GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
-                avgPointQueryRowsPerMinute: GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE,
-                avgPointWriteRowsPerMinute: GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE);
+                staticAverageAccessLatencyMs: GenericProvider.STATIC_AVG_LATENCY_MS,
+                staticAverageFullScanRowsPerMinute: GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
+                staticAveragePointQueryRowsPerMinute: GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE,
+                staticAverageWriteRowsPerMinute: GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE,
+                tableFunctionParameterList: null);
 
             // Positions are handed out only to included columns, so they stay consecutive from
             // zero even when columns with a default rule are skipped.
@@ -791,7 +796,7 @@ namespace Draritix.Data
 
             // Only the base is truncated, so the suffix always survives, e.g. maxLength 30 keeps
             // 27 characters and appends "_pk".
-            return men.ToString().Truncate(maxLength - SURROGATE_PRIMARY_KEY_CONSTRAINT.Length) + SURROGATE_PRIMARY_KEY_CONSTRAINT;
+            return men.ToString().SubstringAtMost(0, maxLength - SURROGATE_PRIMARY_KEY_CONSTRAINT.Length) + SURROGATE_PRIMARY_KEY_CONSTRAINT;
         }
 
         /// <summary>
@@ -805,7 +810,7 @@ namespace Draritix.Data
         {
             // As with the primary key name, truncation leaves room for "_seq", e.g. maxLength 30
             // keeps 26 characters.
-            return GetRecommendedPrefixAdditionalObjects(owner, executionOptions).Truncate(maxLength - SURROGATE_SEQUENCE.Length) + SURROGATE_SEQUENCE;
+            return GetRecommendedPrefixAdditionalObjects(owner, executionOptions).SubstringAtMost(0, maxLength - SURROGATE_SEQUENCE.Length) + SURROGATE_SEQUENCE;
         }
 
         /// <summary>
@@ -873,7 +878,8 @@ namespace Draritix.Data
 
             if (sampleResultSet == null)
             {
-                owner.WriteLine(
+                DraritixTrace.WriteLine(
+                    owner,
                     executionOptions,
                     $"No sample data available to base indexes upon.",
                     "itgentsn008");
@@ -885,7 +891,8 @@ namespace Draritix.Data
 
             if (columnsStatistics == null)
             {
-                owner.WriteLine(
+                DraritixTrace.WriteLine(
+                    owner,
                     executionOptions,
                     $"No column statistics available in sample result set to base indexes upon.",
                     "itgentsn016");
@@ -893,7 +900,8 @@ namespace Draritix.Data
                 return;
             }
 
-            owner.WriteLine(
+            DraritixTrace.WriteLine(
+                owner,
                 executionOptions,
                 $"Add default indexes for performance based upon sample result set with currently {sampleRows:N0} rows.",
                 "itgentsn009",
@@ -910,7 +918,7 @@ namespace Draritix.Data
             {
                 // Statistics are keyed by field position in the sample result set, not by column
                 // name.
-                DatabaseColumn columnDefinition = sampleResultSet.Fields[columnStatistic.Key];
+                DatabaseColumn columnDefinition = sampleResultSet.Fields[columnStatistic.Key - 1];
                 string columnName = columnDefinition.Name;
 
                 bool columnCanBeIndexed = provider.IsColumnIndexable(owner, executionOptions, columnDefinition);
@@ -1065,14 +1073,16 @@ namespace Draritix.Data
 
                                 if (leadingColumnsCount == 0)
                                 {
-                                    owner.WriteLine(
+                                    DraritixTrace.WriteLine(
+                                        owner,
                                         executionOptions,
                                         $"Add index '{indexName}' for column '{columnName}' ('{unobfuscatedColumnName}').",
                                         "itgentsn010");
                                 }
                                 else
                                 {
-                                    owner.WriteLine(
+                                    DraritixTrace.WriteLine(
+                                        owner,
                                         executionOptions,
                                         $"Add index '{indexName}' for column '{columnName}' ('{unobfuscatedColumnName}'), prefixed by {leadingColumnsCount:N0} leading columns.",
                                         "itgentsn011",
@@ -1081,7 +1091,8 @@ namespace Draritix.Data
                             }
                             else
                             {
-                                owner.WriteLine(
+                                DraritixTrace.WriteLine(
+                                    owner,
                                     executionOptions,
                                     $"Add no index for column '{columnName}' since not forced and insufficient distinct values ({columnStatistic.Value.CountDistinctValues:N0} distinct out of {columnStatistic.Value.CountNotNullValues:N0} not null).",
                                     "itgentsn012",
@@ -1090,7 +1101,8 @@ namespace Draritix.Data
                         }
                         else
                         {
-                            owner.WriteLine(
+                            DraritixTrace.WriteLine(
+                                owner,
                                 executionOptions,
                                 $"Add no index for column '{columnName}' since not forced and insufficient rows ({columnStatistic.Value.CountNotNullValues:N0} not null values).",
                                 "itgentsn013",
@@ -1099,7 +1111,8 @@ namespace Draritix.Data
                     }
                     else
                     {
-                        owner.WriteLine(
+                        DraritixTrace.WriteLine(
+                            owner,
                             executionOptions,
                             $"Add no index for column '{columnName}' since is not expected to be useful for indexing or not feasible.",
                             "itgentsn014");
@@ -1107,7 +1120,8 @@ namespace Draritix.Data
                 }
                 else
                 {
-                    owner.WriteLine(
+                    DraritixTrace.WriteLine(
+                        owner,
                         executionOptions,
                         $"Add no index for column '{columnName}' since it can not be indexed on the database platform.",
                         "itgentsn015");
@@ -1164,7 +1178,7 @@ namespace Draritix.Data
             // Missing nullability is treated as nullable. The sequence is lazy, but the
             // constructor copies it into a list straight away.
             IEnumerable<ColumnSpecification> columns = objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep)
-                .Select(e => new ColumnSpecification(owner, executionOptions, e.Name, e.DotnetDataTypeChecked, e.DatabaseDataType, e.MaximumLengthCharacters, e.Precision, e.Scale, e.Nullable.GetValueOrDefault(true)));
+                .Select(e => e.GetColumnSpecification(owner, executionOptions));
 
             // The catalog name becomes the application code, the full qualified name becomes Name,
             // and Code stays null, so the naming helpers fall back on Name.

@@ -160,9 +160,9 @@ public static class TextDateFormats
         {
             switch (compareOperator)
             {
-                case CompareOperator.GreaterThan:
-                case CompareOperator.GreaterThanOrEqual:
-                    textOperator = CompareOperator.GreaterThan;
+                case CompareOperator.MoreThan:
+                case CompareOperator.MoreThanOrEqual:
+                    textOperator = CompareOperator.MoreThan;
                     texts = [text];
                     return true;
 
@@ -181,8 +181,8 @@ public static class TextDateFormats
         if (value.TimeOfDay != TimeSpan.Zero)
         {
             if (compareOperator == CompareOperator.Equals
-                || compareOperator == CompareOperator.GreaterThan
-                || compareOperator == CompareOperator.GreaterThanOrEqual
+                || compareOperator == CompareOperator.MoreThan
+                || compareOperator == CompareOperator.MoreThanOrEqual
                 || compareOperator == CompareOperator.NotEqual
                 || compareOperator == CompareOperator.LessThan
                 || compareOperator == CompareOperator.LessThanOrEqual)
@@ -223,14 +223,14 @@ public static class TextDateFormats
 
             // Strictly earlier than midnight is the day before.
             case CompareOperator.LessThan:
-            case CompareOperator.GreaterThanOrEqual:
+            case CompareOperator.MoreThanOrEqual:
                 // A plain date sorts before its own midnight date/time text, so the date form
                 // gives the right bound whenever the date format is supported.
                 texts = [supportsDate ? date : text];
                 return true;
 
             // Midnight matches a date and a date/time equally.
-            case CompareOperator.GreaterThan:
+            case CompareOperator.MoreThan:
             case CompareOperator.LessThanOrEqual:
                 // A date/time text sorts after its date-only text, so a strictly greater than or a
                 // less than or equal on the date/time text also treats the date-only value
@@ -269,14 +269,14 @@ public static class TextDateFormats
 
         switch (compareOperator)
         {
-            case CompareOperator.GreaterThanOrEqual:
-                first = (CompareOperator.GreaterThanOrEqual, dayZero);
+            case CompareOperator.MoreThanOrEqual:
+                first = (CompareOperator.MoreThanOrEqual, dayZero);
                 return true;
 
-            case CompareOperator.GreaterThan:
+            case CompareOperator.MoreThan:
                 // Greater than any moment of a day means starting from the next day, since days
                 // are compared whole.
-                first = (CompareOperator.GreaterThanOrEqual, next);
+                first = (CompareOperator.MoreThanOrEqual, next);
                 return true;
 
             case CompareOperator.LessThan:
@@ -290,13 +290,13 @@ public static class TextDateFormats
             case CompareOperator.Equals:
                 // Equality holds only for a moment that is exactly midnight; otherwise dayZero
                 // equals next and the range is empty.
-                first = (CompareOperator.GreaterThanOrEqual, dayZero);
+                first = (CompareOperator.MoreThanOrEqual, dayZero);
                 second = (CompareOperator.LessThan, next);
                 return true;
 
             case CompareOperator.NotEqual:
                 first = (CompareOperator.LessThan, dayZero);
-                second = (CompareOperator.GreaterThanOrEqual, next);
+                second = (CompareOperator.MoreThanOrEqual, next);
                 // Inequality is the complement of the equality range, so either bound is enough.
                 both = false;
                 return true;

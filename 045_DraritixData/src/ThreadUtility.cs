@@ -13,7 +13,7 @@ public static class ThreadUtility
     /// <summary>
     /// Sleep and register the time slept.
     /// </summary>
-    public static double Sleep(GlobalState owner, ExecutionOptions? executionOptions, SqlExecutionStep? sqlExecutionStep, double milliSeconds, string? messageCodeOrigin, string? descriptionOrigin, string? partitionCode, string tableName, int consecutiveSleeps)
+    public static double Sleep(GlobalState owner, ExecutionOptions? executionOptions, SqlExecutionStep? sqlExecutionStep, double milliSeconds, string? messageCodeOrigin, string? descriptionOrigin, string? partitionCode, string tableName = null, int consecutiveSleeps = 0)
     {
         // The basic sleep reports the real duration and its start and end; these are registered on
         // the step only when a step is given.
@@ -103,7 +103,7 @@ public static class ThreadUtility
     /// Pause, used for just stepping through code in ThreadPool, as a breakpoint typically leads to a thread switch:
     /// https://stackoverflow.com/questions/72378605/is-it-possible-to-debug-code-running-in-a-thread-pool-thread-and-not-have-it-sw
     /// </summary>
-    public static Task<double> PauseKeepingOwnThread(GlobalState owner, ExecutionOptions? executionOptions, SqlExecutionStep? sqlExecutionStep, TimeSpan delay, CancellationToken? cancellationToken, string? messageCodeOrigin, string? descriptionOrigin, string? partitionCode, string tableName, int consecutiveSleeps)
+    public static Task<double> PauseKeepingOwnThread(GlobalState owner, ExecutionOptions? executionOptions, SqlExecutionStep? sqlExecutionStep, TimeSpan delay, CancellationToken? cancellationToken = null, string? messageCodeOrigin = null, string? descriptionOrigin = null, string? partitionCode = null, string? tableName = null, int consecutiveSleeps = 0)
     {
         // On a thread-pool thread this uses an ordinary async delay; the blocking sleep below
         // keeps the current thread and is used only for other threads.

@@ -119,7 +119,7 @@ public static class TimebasedOnetimePasswordGenerator
     }
     catch (Exception e)
     {
-      throw new DraritixSystemException(owner, executionOptions, "itgentor008", "Could not parse the password.", e);
+      throw new DraritixSystemException(owner, executionOptions, "itgentor008", "Could not parse the password.", innerException: e);
     }
 
     sharedSecretBase32 = Clean(owner, executionOptions, sharedSecretBase32);
@@ -146,8 +146,8 @@ public static class TimebasedOnetimePasswordGenerator
       {
         // The time returned is the current time stepped back by whole intervals, not the start of
         // the matching interval.
-        return owner.ConvertUnixEpochToDateTime(
-          executionOptions,
+        return DataUtility.ConvertUnixEpochToDateTime(
+          owner, executionOptions,
           (long?) timeStamp);
       }
 
@@ -257,8 +257,8 @@ public static class TimebasedOnetimePasswordGenerator
           owner
         , executionOptions
         , "itgentor013"
-        , ((ITranslator) Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_tor013_msg")
-        , ((ITranslator) Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_tor013_hint"));
+        , ((ITranslator) Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_tor013_msg")
+        , ((ITranslator) Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_tor013_hint"));
     }
 
     try
@@ -278,11 +278,11 @@ public static class TimebasedOnetimePasswordGenerator
                   new PartitionSlotbasedRateLimit(
                     owner
                     , executionOptions
-                    , slotLengthMilliseconds: 60000
-                    , bucketLengthMilliseconds: 60000
-                    , minimumSlotsCountPerBucket: 10
-                    , maximumSlotsCountPerBucket: 10
-                    , bucketId:$"TOTPValidation-{localBucketId}"));
+                    , durationPeriodMs: 60000
+                    , durationPeriodSpecificationMs: 60000
+                    , numberOfSlotsInPeriod: 10
+                    , numberOfSlotsInPeriodSpecification: 10
+                    , label: $"TOTPValidation-{localBucketId}"));
             });
 
       // The usage time is refreshed on every failure so the sweep below keeps secrets that are
@@ -315,8 +315,8 @@ public static class TimebasedOnetimePasswordGenerator
             owner
             , executionOptions
             , type: SlotbasedRateLimitType.Other
-            , bucketId: $"{bruteForce}-{localId}", milliseconds: 60000
-            , minimumSlotsCount: 10, maximumSlotsCount: 10, restClient: null);
+            , code: $"{bruteForce}-{localId}", durationPeriodMs: 60000, durationPeriodSpecificationMs: 60000
+            , numberOfSlotsInPeriod: 10, numberOfSlotsInPeriodSpecification: 10, label: "TOTP verification");
 
         bruteForce.AddOrKeep(localSharedSecretBase32, slotbasedRateLimit);
       }
@@ -371,7 +371,7 @@ public static class TimebasedOnetimePasswordGenerator
       }
       catch (Exception e)
       {
-        throw new DraritixSystemException(owner, executionOptions, "itgentor007", "Could not parse the password.", e);
+        throw new DraritixSystemException(owner, executionOptions, "itgentor007", "Could not parse the password.", innerException: e);
       }
 
       sharedSecretBase32 = Clean(owner, executionOptions, sharedSecretBase32);
@@ -545,10 +545,10 @@ public static class TimebasedOnetimePasswordGenerator
 
     if (totpSecret.Length == 6 && totpSecret.Trim(ExtensionMethods.PositiveIntegerCharacters).Length == 0)
     {
-      throw new ValidationException(owner, executionOptions, "itgenoat003", ((ITranslator) Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_oat003_msg_par1").FormatSafe(MediumSecretLength), ((ITranslator) Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_oat003_hint"));
+      throw new ValidationException(owner, executionOptions, "itgenoat003", ((ITranslator) Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_oat003_msg_par1").FormatSafe(MediumSecretLength), ((ITranslator) Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_oat003_hint"));
     }
 
-    throw new ValidationException(owner, executionOptions, "itgenoat002", ((ITranslator) Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_oat002_msg_par1").FormatSafe(MediumSecretLength), ((ITranslator) Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_oat002_hint_par1").FormatSafe(totpSecret.Length));
+    throw new ValidationException(owner, executionOptions, "itgenoat002", ((ITranslator) Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_oat002_msg_par1").FormatSafe(MediumSecretLength), ((ITranslator) Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_oat002_hint_par1").FormatSafe(totpSecret.Length));
   }
 
   private static string? Clean(

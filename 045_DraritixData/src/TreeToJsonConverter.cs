@@ -126,7 +126,7 @@ public class TreeToJsonConverter : JsonConverter
         // here.
         foreach (var keyValue in nVal.Items!)
         {
-          var key = this._owner.ConvertToString(this._executionOptions, keyValue.Key);
+          var key = DataBasicUtility.ConvertToString(this._owner, this._executionOptions, keyValue.Key);
           var localValue = keyValue.Value;
 
           // Entries whose key converts to an empty string are skipped, since a JSON object

@@ -218,7 +218,7 @@ namespace Draritix.Data
                 }
                 else if (toType == typeof(decimal) || toType == typeof(decimal?))
                 {
-                    converter = (a) => BoxedValues.Of(DataUtility.ConvertToDecimal(owner, executionOptions, a, format));
+                    converter = (a) => BoxedValues.Of(DataUtility.ConvertToDecimal(owner, executionOptions, a));
                 }
                 else if (toType == typeof(String))
                 {
@@ -553,7 +553,7 @@ namespace Draritix.Data
                             "itgenemd027", 
                             $"Can't find the {aliasesWithoutDirectMatch.Count:N0} following column aliases of model '{typeName}' in the list of {databaseColumns.Count:N0} database columns: {aliasesConcatenatedInput}",
                             $"Please add columns to the database table '{fullQualifiedObjectName}', remove the properties from the type '{typeName}' or use others such as {databaseColumnNamesSomeExamples}.",
-                            originatingTypeName : typeName);
+                            parameter1 : typeName);
 
                         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-type-mapping-type", typeName, false);
                         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-type-mapping-table-name", fullQualifiedObjectName, false);

@@ -40,7 +40,7 @@ public sealed class UniqueKeyDefinition
                 executionOptionsForConstructor,
                 "itgenodn023",
                 "A key has at least one column.",
-                parameterName : "columnNames");
+                parameter1 : "columnNames");
         }
 
         // Any kind other than a plain key is allowed only when it is declared and comes with a
@@ -55,7 +55,7 @@ public sealed class UniqueKeyDefinition
                 executionOptionsForConstructor,
                 "itgenodn024",
                 "A candidate key is declared only, and says in words what it was found on.",
-                parameterName : "description");
+                parameter1 : "description");
         }
 
         // All assignments happen after both checks, so a constructed instance always has at least

@@ -123,7 +123,7 @@ public class WeakDerivedImageCache
 			return;
 		}
 
-		DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Purging image cache for less used images. Initial volume is {0:N0} entries.", Cache.Count), "itgenwde004", loggingLevel: LoggingLevel.Debug, cpuPriority: Cache.Count);
+		DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Purging image cache for less used images. Initial volume is {0:N0} entries.", Cache.Count), "itgenwde004", loggingLevel: LoggingLevel.Debug, parameter1: Cache.Count);
 
 		// With no survivors these stay at Int32.MinValue and Int32.MaxValue and are traced as
 		// such.
@@ -204,7 +204,7 @@ public class WeakDerivedImageCache
 		// trace calls it the size in original images.
 		ItemsAdded++;
 
-		DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Placed derived image with key '{0}' in derived image cache. Current size is {1:N0} original images.", transformationKey, ItemsAdded), "itgenwde008", loggingLevel: LoggingLevel.Debug, cpuPriority: ItemsAdded);
+		DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Placed derived image with key '{0}' in derived image cache. Current size is {1:N0} original images.", transformationKey, ItemsAdded), "itgenwde008", loggingLevel: LoggingLevel.Debug, parameter1: ItemsAdded);
 	}
 }
 }

@@ -97,8 +97,8 @@ public class XmlDatabaseColumnDefinition
     string?          xmlPath,          // Xml path relative to Xml element which returns a set.
     System.Xml.Schema.XmlTypeCode xmlType,
     int?             maxLengthCharacters,
-    short?           scale,
-    short?           precision,
+    int?             scale,
+    int?             precision,
     string?          labelSingular = null,
     string?          documentation = null,
     bool?            nullable = null,

@@ -10,6 +10,7 @@ using Draritix.Basics;
 using Microsoft.Data.Tools.TdsLib.Buffer;
 using Microsoft.Data.Tools.TdsLib.IO;
 using Microsoft.Data.Tools.TdsLib.IO.Connection;
+using IConnection = Microsoft.Data.Tools.TdsLib.IO.Connection.IConnection;
 using Microsoft.Data.Tools.TdsLib.Messages;
 using Microsoft.Data.Tools.TdsLib.Packets;
 using Microsoft.Data.Tools.TdsLib.Payloads;

@@ -20,6 +20,23 @@ public class ViesManager
     private static readonly Regex VatNumberForm = new Regex("^[A-Z]{2}[0-9A-Z+*]{2,12}$", RegexOptions.CultureInvariant);
 
     /// <summary>
+    /// Checks a VAT number, starting with its country code, with the VIES service. A number that
+    /// is not of the form of a VAT number is refused at once; any other needs the service.
+    /// </summary>
+    /// <exception cref="ViesServiceException">The service could not answer; here always <see cref="ServiceUnavailable"/>.</exception>
+    public static VatValidationResult IsValid(string vat)
+    {
+        string normalized = Regex.Replace(vat ?? string.Empty, "[\\s.\\-]", string.Empty).ToUpperInvariant();
+
+        if (!VatNumberForm.IsMatch(normalized))
+        {
+            return new VatValidationResult(false, $"'{vat}' is not a VAT number starting with a country code.");
+        }
+
+        throw new ViesServiceException(ServiceUnavailable);
+    }
+
+    /// <summary>
     /// Checks whether a VAT number, starting with its country code, is active.
     /// </summary>
     /// <param name="vat">VAT number such as "NL123456789B01"; spaces, dots and dashes are ignored.</param>

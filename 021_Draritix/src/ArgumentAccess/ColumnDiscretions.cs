@@ -16,10 +16,10 @@ namespace ArgumentAccess
     internal static readonly IReadOnlyDictionary<string, DiscretionType> DiscretionByColumn =
       new Dictionary<string, DiscretionType>(StringComparer.OrdinalIgnoreCase)
       {
-        ["trialbalanceperperiod.total_balance"] = DiscretionType.Amount,
-        ["trialbalanceperperiod.opening_balance"] = DiscretionType.Amount,
-        ["counterparties.custsupname"] = DiscretionType.Description,
-        ["balance"] = DiscretionType.Amount
+        ["trialbalanceperperiod.total_balance"] = DiscretionType.CompanyFinancial,
+        ["trialbalanceperperiod.opening_balance"] = DiscretionType.CompanyFinancial,
+        ["counterparties.custsupname"] = DiscretionType.PersonOrCompanyName,
+        ["balance"] = DiscretionType.CompanyFinancial
       };
   }
 }

@@ -13,10 +13,10 @@ internal static class FieldDiscretionRegistry
   internal static readonly IReadOnlyDictionary<string, DiscretionType> DiscretionByField =
     new Dictionary<string, DiscretionType>(StringComparer.OrdinalIgnoreCase)
     {
-      ["content"]                                     = DiscretionType.Medium,
-      ["answer"]                                      = DiscretionType.Medium,
-      ["ImChatSessions_MessagesBySessionId.message"]  = DiscretionType.Medium,
-      ["Report_Telephony_usageTelephone.total"]       = DiscretionType.Large,
-      ["Accounts.account_name"]                       = DiscretionType.PrivacySensitivePersonallyIdentifiableInformation,
+      ["content"]                                     = DiscretionType.FreeText,
+      ["answer"]                                      = DiscretionType.FreeText,
+      ["ImChatSessions_MessagesBySessionId.message"]  = DiscretionType.FreeText,
+      ["Report_Telephony_usageTelephone.total"]       = DiscretionType.FreeText,
+      ["Accounts.account_name"]                       = DiscretionType.PersonOrCompanyName,
     };
 }

@@ -28,7 +28,7 @@ namespace BusinessData {
         /// scale. Only precision 1 to 19 yields a value; wider precisions throw after their bytes
         /// are read.
         /// </summary>
-        internal static async Task<object> ParseValueAsync(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, ByteBufferPools pool, ByteBuffer dataValueBytes, ColumnTypeInfo typeInfo) {
+        internal static async Task<object> ParseValueFromBufferAsync(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, ByteBufferPools pool, ByteBuffer dataValueBytes, ColumnTypeInfo typeInfo) {
             object result;
 
             short? precision = (short?) typeInfo.Precision;

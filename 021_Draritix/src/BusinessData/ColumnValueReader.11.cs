@@ -255,12 +255,12 @@ namespace BusinessData
                                             payloadLength)
                                             .DisabledConfigureAwait(false);
 
-            object varVal = await ReadBytesValue(
+            object varVal = await ReadDataValueAsValue(
                                             owner,
                                             executionOptions,
-                                            pool,
                                             variantBuffer,
                                             sqlVariantTypeInfo,
+                                            pool,
                                             tdsVersion)
                                             .ConfigureAwait(false);
 

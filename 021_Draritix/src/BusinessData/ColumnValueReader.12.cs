@@ -42,7 +42,7 @@ namespace BusinessData
             if (scale == null)
             {
                 throw
-                    new DraritixTdsException(owner, executionOptions, "itgenrtr027", ((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr027_msg"));
+                    new DraritixTdsException(owner, executionOptions, "itgenrtr027", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr027_msg"));
             }
 
             // This length prefix is the number of value bytes that follow, not the scale.
@@ -199,7 +199,7 @@ namespace BusinessData
                 default:
                     throw
                         new DraritixTdsException(owner, executionOptions, "itgenrtr026",
-                            StringifyFormat.FormatSafe(((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr026_msg_par2"), typeInfo.ColumnDataType, length)
+                            StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr026_msg_par2"), typeInfo.ColumnDataType, length)
                         );
             }
         }
@@ -247,7 +247,7 @@ namespace BusinessData
             // column, even though its name is generic.
             if (typeInfo.ColumnUdtInfo == null) {
                 throw
-                    new DraritixTdsException(owner, executionOptions, "itgenrtr007", ((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr007_msg"));
+                    new DraritixTdsException(owner, executionOptions, "itgenrtr007", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr007_msg"));
             }
 
             using
@@ -257,7 +257,7 @@ namespace BusinessData
             {
                 // Chunks arrive in stream order and are appended in that order, so the result
                 // keeps the value's byte sequence.
-                await foreach (var t in (ReadRawBytes(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false)))
+                await foreach (var t in (ReadPlpBuffersAsync(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(false)))
                 {
                     // Only the first Length bytes of each chunk are copied, because the pooled
                     // buffer may be larger than the data it holds.

@@ -28,7 +28,7 @@ namespace BusinessData
             // cannot be represented.
             if (data03 != 0)
             {
-                throw new Microsoft.Data.Tools.TdsLib.InvantiveTdsException(owner, executionOptions, "itgenrtr032",
+                throw new DraritixTdsException(owner, executionOptions, "itgenrtr032",
                     StringifyFormat.FormatSafe
                         (((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr032_msg_par2"),
                         columnTypeInfo.ColumnDataType, length),
@@ -42,7 +42,7 @@ namespace BusinessData
             // error instead of letting the constructor throw.
             if (scale > 28)
             {
-                throw new Microsoft.Data.Tools.TdsLib.InvantiveTdsException(owner, executionOptions, "itgenrtr031",
+                throw new DraritixTdsException(owner, executionOptions, "itgenrtr031",
                     StringifyFormat.FormatSafe
                         (((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr031_msg_par3"),
                         columnTypeInfo.ColumnDataType, length, scale),
@@ -69,7 +69,7 @@ namespace BusinessData
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         private static Task<object> ReadValue(GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool, ITokenDataReader tokenStreamHandler, ColumnTypeInfo columnTypeInfo, TdsVersion tdsVersion)
         {
-            return ReadTypedValue(owner, executionOptions, pool, tokenStreamHandler, columnTypeInfo, tdsVersion);
+            return ReadColumnValue(owner, executionOptions, pool, tokenStreamHandler, columnTypeInfo, tdsVersion);
         }
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]

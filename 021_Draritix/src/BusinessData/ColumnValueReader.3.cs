@@ -27,7 +27,7 @@ namespace BusinessData
             return ParseValueFromBufferAsync(owner, executionOptions, pool, dataValueBytes, typeInfo);
         }
 
-        private async Task<Token> ParseToken(GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool, TokenType tokenType, TokenStreamHandler tokenStreamHandler,
+        public override async Task<Token> ReadToken(GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool, TokenType tokenType, TokenStreamHandler tokenStreamHandler,
             TdsVersion tdsVersion)
         {
             // Only plain and null-bitmap compressed rows are handled here. Any other token type

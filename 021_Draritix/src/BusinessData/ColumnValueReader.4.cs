@@ -16,7 +16,7 @@ namespace BusinessData
 {
     internal partial class ColumnValueReader : ValueReaderBase
     {
-        public async Task<object?> DecodeShortDataValue(GlobalState owner, ExecutionOptions executionOptions, ITokenDataReader tokenStreamHandler, ByteBufferPools? pool)
+        public static async Task<object?> DecodeShortDataValue(GlobalState owner, ExecutionOptions executionOptions, ITokenDataReader tokenStreamHandler, ByteBufferPools? pool)
         {
             var dataSize = await tokenStreamHandler.ReadUInt16LE(owner, executionOptions, pool, "itgenogn518").DisabledConfigureAwait(false);
             // A length of 0 gives an empty array and 0xFFFF marks NULL. Any other value is the
@@ -34,7 +34,7 @@ namespace BusinessData
             }
         }
 
-        public async Task<object?> DecodeDataValue(ColumnTypeInfo typeInfo, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools? pool,
+        public static async Task<object?> DecodeDataValue(ColumnTypeInfo typeInfo, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools? pool,
             ITokenDataReader tokenStreamHandler, TdsVersion tdsVersion)
         {
             // A declared length of 0xFFFF on TDS 7.2 or later means the value arrives as a series
@@ -42,7 +42,7 @@ namespace BusinessData
             if (typeInfo.LengthBytes == ushort.MaxValue && IsTds72OrLater(tdsVersion))
             {
                 using var ms = new MemoryStream();
-                await foreach (var chunk in ReadPlpChunks(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false))
+                await foreach (var chunk in ReadPlpBuffersAsync(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(false))
                 {
                     ms.Write(chunk.Data, 0, chunk.Length);
                     // The chunk goes back to the pool only after its bytes are copied into the
@@ -66,13 +66,13 @@ namespace BusinessData
             }
         }
 
-        public async Task<object?> DecodeCharDataValue(ColumnTypeInfo typeInfo, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools? pool,
+        public static async Task<object?> DecodeCharDataValue(ColumnTypeInfo typeInfo, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools? pool,
             ITokenDataReader tokenStreamHandler, TdsVersion tdsVersion)
         {
             if (typeInfo.LengthBytes == ushort.MaxValue && IsTds72OrLater(tdsVersion))
             {
                 var sb = new StringBuilder();
-                await foreach (var chunk in ReadPlpChunks(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false))
+                await foreach (var chunk in ReadPlpBuffersAsync(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(false))
                 {
                     sb.Append(Encoding.ASCII.GetString(chunk.Data));
                     pool?.Return(owner, executionOptions, chunk);
@@ -102,7 +102,7 @@ namespace BusinessData
             }
         }
 
-        public async Task<object?> DecodeFixChar(ColumnTypeInfo typeInfo, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools? pool, ITokenDataReader tokenStreamHandler,
+        public static async Task<object?> DecodeFixChar(ColumnTypeInfo typeInfo, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools? pool, ITokenDataReader tokenStreamHandler,
             TdsVersion tdsVersion)
         {
             // Padding needs the declared width in characters, so a column without it is rejected
@@ -138,7 +138,7 @@ namespace BusinessData
             return value?.PadRight((int)typeInfo.LengthCharacters.Value, ' ');
         }
 
-        public async Task<object?> DecodeLongValue(GlobalState owner, ExecutionOptions executionOptions, ITokenDataReader tokenStreamHandler, ByteBufferPools? pool)
+        public static async Task<object?> DecodeLongValue(GlobalState owner, ExecutionOptions executionOptions, ITokenDataReader tokenStreamHandler, ByteBufferPools? pool)
         {
             // This always reads exactly 8 little-endian bytes with no length prefix, so no NULL
             // marker is recognised here.

@@ -55,7 +55,7 @@ namespace BusinessData
         {
             // No column description exists here, so null is passed and decoding rests on the type
             // information alone.
-            var result = await ReadTypedColumnValue(owner, executionOptions, pool, tokenStreamHandler, null, typeInfo, tdsVersion).ConfigureAwait(false);
+            var result = await ReadColumnValueAsync(owner, executionOptions, pool, tokenStreamHandler, typeInfo, tdsVersion, null).ConfigureAwait(false);
 
             return result;
         }
@@ -63,7 +63,7 @@ namespace BusinessData
         internal static async Task<object> ReadColumnInfoValue(GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool,
             ITokenDataReader tokenStreamHandler, ColumnDataInfo column, TdsVersion tdsVersion)
         {
-            var result = await ReadTypedColumnValue(owner, executionOptions, pool, tokenStreamHandler, column, column.TypeInfo, tdsVersion).ConfigureAwait(false);
+            var result = await ReadColumnValueAsync(owner, executionOptions, pool, tokenStreamHandler, column.TypeInfo, tdsVersion, column).ConfigureAwait(false);
 
             return result;
         }

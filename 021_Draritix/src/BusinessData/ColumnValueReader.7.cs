@@ -15,12 +15,12 @@ namespace BusinessData
         /// <summary>
         /// Fixed width: eight bytes with no length prefix, so this never returns null.
         /// </summary>
-        public async Task<object?> ReadDoubleValueAsync([NotNull] GlobalState owner, [NotNull] ExecutionOptions executionOptions, [NotNull] ByteBufferPools pool, [NotNull] ITokenDataReader tokenStreamHandler)
+        public static async Task<object?> ReadDoubleValueAsync([NotNull] GlobalState owner, [NotNull] ExecutionOptions executionOptions, [NotNull] ByteBufferPools pool, [NotNull] ITokenDataReader tokenStreamHandler)
         {
             return await tokenStreamHandler.ReadDoubleLE(owner, executionOptions, pool, "itgenogn576").DisabledConfigureAwait(continueOnCapturedContext: false);
         }
 
-        public async Task<object?> ReadFloatValueAsync([NotNull] GlobalState owner, [NotNull] ExecutionOptions executionOptions, [NotNull] ByteBufferPools pool, [NotNull] ITokenDataReader tokenStreamHandler, ColumnTypeInfo typeInfo)
+        public static async Task<object?> ReadFloatValueAsync([NotNull] GlobalState owner, [NotNull] ExecutionOptions executionOptions, [NotNull] ByteBufferPools pool, [NotNull] ITokenDataReader tokenStreamHandler, ColumnTypeInfo typeInfo)
         {
             // The length byte picks the width: 0 means null, 4 a single-precision value and 8 a
             // double, so the boxed result may be a float or a double.
@@ -47,7 +47,7 @@ namespace BusinessData
             }
         }
 
-        public async Task<object?> ReadGuidValueAsync([NotNull] GlobalState owner, [NotNull] ExecutionOptions executionOptions, [NotNull] ByteBufferPools pool, [NotNull] ITokenDataReader tokenStreamHandler)
+        public static async Task<object?> ReadGuidValueAsync([NotNull] GlobalState owner, [NotNull] ExecutionOptions executionOptions, [NotNull] ByteBufferPools pool, [NotNull] ITokenDataReader tokenStreamHandler)
         {
             // Only zero is checked; any other length byte is taken to mean a full 16-byte value.
             if (await tokenStreamHandler.ReadUInt8(owner, executionOptions, pool, "itgenogn495").DisabledConfigureAwait(continueOnCapturedContext: false) == 0)
@@ -58,7 +58,7 @@ namespace BusinessData
             return new Guid((await tokenStreamHandler.ReadBuffer(owner, executionOptions, pool, "itgenogn496", 16).DisabledConfigureAwait(continueOnCapturedContext: false)).Data);
         }
 
-        public async Task<object?> ReadTextValueAsync([NotNull] GlobalState owner, [NotNull] ExecutionOptions executionOptions, [NotNull] ByteBufferPools pool, [NotNull] ITokenDataReader tokenStreamHandler)
+        public static async Task<object?> ReadTextValueAsync([NotNull] GlobalState owner, [NotNull] ExecutionOptions executionOptions, [NotNull] ByteBufferPools pool, [NotNull] ITokenDataReader tokenStreamHandler)
         {
             // An empty leading byte-length-prefixed value marks the column as null, and nothing
             // more is read for it.
@@ -87,12 +87,12 @@ namespace BusinessData
         /// <summary>
         /// Fixed four bytes with no length prefix; this never returns null.
         /// </summary>
-        public async Task<object?> ReadInt32ValueAsync([NotNull] GlobalState owner, [NotNull] ExecutionOptions executionOptions, [NotNull] ByteBufferPools pool, [NotNull] ITokenDataReader tokenStreamHandler)
+        public static async Task<object?> ReadInt32ValueAsync([NotNull] GlobalState owner, [NotNull] ExecutionOptions executionOptions, [NotNull] ByteBufferPools pool, [NotNull] ITokenDataReader tokenStreamHandler)
         {
             return await tokenStreamHandler.ReadInt32LE(owner, executionOptions, pool, "itgenogn548").DisabledConfigureAwait(continueOnCapturedContext: false);
         }
 
-        public async Task<object?> ReadIntegerValueAsync([NotNull] GlobalState owner, [NotNull] ExecutionOptions executionOptions, [NotNull] ByteBufferPools pool, [NotNull] ITokenDataReader tokenStreamHandler, ColumnTypeInfo typeInfo)
+        public static async Task<object?> ReadIntegerValueAsync([NotNull] GlobalState owner, [NotNull] ExecutionOptions executionOptions, [NotNull] ByteBufferPools pool, [NotNull] ITokenDataReader tokenStreamHandler, ColumnTypeInfo typeInfo)
         {
             byte length = await tokenStreamHandler.ReadUInt8(owner, executionOptions, pool, "itgenogn550").DisabledConfigureAwait(continueOnCapturedContext: false);
             // The result type follows the width: 1 gives an unsigned byte, 2 a short, 4 an int and

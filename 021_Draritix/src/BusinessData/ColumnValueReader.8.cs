@@ -10,15 +10,15 @@ namespace BusinessData
 {
     internal partial class ColumnValueReader : ArgumentAccess.ValueReaderBase
   {
-         private async System.Threading.Tasks.Task<object> DecodeMoney4Async(ITokenDataReader tokenStreamHandler, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool)
+         private static async System.Threading.Tasks.Task<object> DecodeMoney4Async(ITokenDataReader tokenStreamHandler, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool)
          {
     return (decimal)(await tokenStreamHandler.ReadInt32LE(owner, executionOptions, pool, "itgenogn569").DisabledConfigureAwait(false)) / 10000;
 }
 
-         private async System.Threading.Tasks.Task<object> DecodeMoneyAsync(ITokenDataReader tokenStreamHandler, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool)
+         private static async System.Threading.Tasks.Task<object> DecodeMoneyAsync(ITokenDataReader tokenStreamHandler, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool)
          {
     bool isNegative = false;
-    long x = await tokenStreamHandler.ReadInt64LE(owner, executionOptions, pool, "itgenogn570").DisabledConfigureAwait(false);
+    long x = ((long)await tokenStreamHandler.ReadInt32LE(owner, executionOptions, pool, "itgenogn570").DisabledConfigureAwait(false) << 32) | await tokenStreamHandler.ReadUInt32LE(owner, executionOptions, pool, "itgenogn570").DisabledConfigureAwait(false);
     
     if (x < 0)
     {
@@ -29,7 +29,7 @@ namespace BusinessData
     return new decimal((int)x, (int)(x >> 32), 0, isNegative, 4);
 }
 
-        private async System.Threading.Tasks.Task<object> DecodeValueTextAsync(ITokenDataReader tokenStreamHandler, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool, Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata.ColumnTypeInfo typeInfo)
+        private static async System.Threading.Tasks.Task<object> DecodeValueTextAsync(ITokenDataReader tokenStreamHandler, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool, Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata.ColumnTypeInfo typeInfo)
         {
         var timestamp = await tokenStreamHandler.ReadUInt8(owner, executionOptions, pool, "itgenogn568").DisabledConfigureAwait(false);
         switch (timestamp)
@@ -69,7 +69,7 @@ namespace BusinessData
     /// <summary>
     /// Reads a length-prefixed Unicode string, padded to the column length in characters.
     /// </summary>
-            internal async System.Threading.Tasks.Task<object> DecodeCharTypeAsync(Microsoft.Data.Tools.TdsLib.IO.ITokenDataReader tokenStreamHandler, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool, Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata.ColumnTypeInfo typeInfo)
+            internal static async System.Threading.Tasks.Task<object> DecodeCharTypeAsync(Microsoft.Data.Tools.TdsLib.IO.ITokenDataReader tokenStreamHandler, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool, Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata.ColumnTypeInfo typeInfo)
         {
             if (!typeInfo.LengthCharacters.HasValue)
                 {
@@ -115,7 +115,7 @@ namespace BusinessData
     /// <summary>
     /// Reads a variable length Unicode string from the data stream.
     /// </summary>
-    private async System.Threading.Tasks.Task<object> DecodeCharTypeBinaryAsync(Microsoft.Data.Tools.TdsLib.IO.ITokenDataReader tokenStreamHandler, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool, Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata.ColumnDataInfo column)
+    private static async System.Threading.Tasks.Task<object> DecodeCharTypeBinaryAsync(Microsoft.Data.Tools.TdsLib.IO.ITokenDataReader tokenStreamHandler, GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool, Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata.ColumnDataInfo column)
         {
             if (column != null)
             {

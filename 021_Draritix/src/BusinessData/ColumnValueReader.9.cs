@@ -28,7 +28,7 @@ internal partial class ColumnValueReader : ArgumentAccess.ValueReaderBase
             //
             StringBuilder builder = new StringBuilder();
             // The chunks are joined in the order they arrive to build the full value.
-            await foreach (ByteBuffer chunk in ReadPlpChunks(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(continueOnCapturedContext: false))
+            await foreach (ByteBuffer chunk in ReadPlpBuffersAsync(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(continueOnCapturedContext: false))
             {
                 // Each chunk is decoded as UTF-16LE on its own. GetString returns a new string, so
                 // the chunk can go back to the pool right after.
@@ -78,7 +78,7 @@ internal partial class ColumnValueReader : ArgumentAccess.ValueReaderBase
         byte? scale = typeInfo.Scale;
         if (!precision.HasValue)
         {
-            throw new Microsoft.Data.Tools.TdsLib.InvantiveTdsException(
+            throw new DraritixTdsException(
                 owner,
                 executionOptions,
                 "itgenrtr022",
@@ -87,7 +87,7 @@ internal partial class ColumnValueReader : ArgumentAccess.ValueReaderBase
 
         if (!scale.HasValue)
         {
-            throw new Microsoft.Data.Tools.TdsLib.InvantiveTdsException(
+            throw new DraritixTdsException(
                 owner,
                 executionOptions,
                 "itgenrtr023",
@@ -123,7 +123,7 @@ internal partial class ColumnValueReader : ArgumentAccess.ValueReaderBase
                     }
                     else
                     {
-                        throw new Microsoft.Data.Tools.TdsLib.InvantiveTdsException(
+                        throw new DraritixTdsException(
                             owner,
                             executionOptions,
                             "itgenrtr122",
@@ -180,7 +180,7 @@ internal partial class ColumnValueReader : ArgumentAccess.ValueReaderBase
             // Any other length raises an error that names the column data type and the length that
             // was read.
             default:
-                throw new Microsoft.Data.Tools.TdsLib.InvantiveTdsException(
+                throw new DraritixTdsException(
                     owner,
                     executionOptions,
                     "itgenrtr021",

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 
-using A;
+using ArgumentAccess;
 
 using Draritix.Basics;
 
@@ -25,8 +25,8 @@ internal partial class ColumnValueReader : ValueReaderBase
         ByteBufferPools pool,
         ITokenDataReader tokenStreamHandler,
         ColumnTypeInfo typeInfo,
-        TdsVersion tdsVersion,
-        ColumnDataInfo column
+        TdsVersion tdsVersion = TdsVersion.V7_4,
+        ColumnDataInfo column = null
         )
     {
         switch (typeInfo.ColumnDataType)
@@ -36,65 +36,65 @@ internal partial class ColumnValueReader : ValueReaderBase
             case ColumnDataType.NULL:
                 throw new DraritixTdsException(owner, executionOptions, "itgenrtr039", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr039_msg_par1"), typeInfo.ColumnDataType), null, null, null, null);
             case ColumnDataType.INT1:
-                return await ReadLen1IntColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await GetByteAsync(owner, executionOptions, tokenStreamHandler, pool).ConfigureAwait(false);
             case ColumnDataType.BIT:
-                return await ReadLen1BitColumnAsBoolean(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadRowValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.INT2:
-                return await ReadLen2IntColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadInt16Value(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false);
             case ColumnDataType.INT4:
-                return await ReadLen4IntColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadInt32ValueAsync(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false);
             case ColumnDataType.INT8:
-                return await ReadLen8IntColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await DecodeLongValue(owner, executionOptions, tokenStreamHandler, pool).ConfigureAwait(false);
             case ColumnDataType.FLT4:
-                return await ReadLen4IntRealColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadFloatValue(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false);
             case ColumnDataType.FLT8:
-                return await ReadLen8IntFloatColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadDoubleValueAsync(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false);
             case ColumnDataType.DATETIM4:
-                return await ReadLen4DateTimeColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadFixedDateTimeAsync(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.DATETIME:
-                return await ReadLen8IntDateTimeColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadFixedDateTimeAsync(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.INTN:
-                return await ReadNIntColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadIntegerValueAsync(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.BITN:
-                return await ReadNBitColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadNullableValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.FLTN:
-                return await ReadNFloatColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadFloatValueAsync(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.DATEN:
                 // DATEN goes through the pattern-based date reader, not the datetime2 reader,
                 // because it carries no time part.
                 return await ReadAsDateTimeWithPatternAsync(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.DATETIMN:
-                return await ReadNDateTimeColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadNullableDateTimeAsync(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.DATETIME2N:
                 return await ReadNDateTime2ColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.DATETIMEOFFSETN:
                 return await ReadNDateTime2OffsetColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.TIMEN:
-                return await ReadNTimeColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await GetTimeAsync(owner, executionOptions, tokenStreamHandler, typeInfo, pool).ConfigureAwait(false);
             case ColumnDataType.MONEY:
-                return await ReadLen8MoneyColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await DecodeMoneyAsync(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(false);
             case ColumnDataType.MONEY4:
-                return await ReadLen4MoneyColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await DecodeMoney4Async(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(false);
             case ColumnDataType.MONEYN:
-                return await ReadNMoneyColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await DecodeValueTextAsync(tokenStreamHandler, owner, executionOptions, pool, typeInfo).ConfigureAwait(false);
             case ColumnDataType.NUMERICN:
-                return await ReadNNumericColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadNumericValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.DECIMALN:
-                return await ReadNDecimalColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadNumericValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.SYS_NAME:
                 // String and binary readers that depend on the protocol version also receive
                 // tdsVersion. The fixed-width readers do not need it.
-                return await ReadSysNameColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo, tdsVersion).ConfigureAwait(false);
+                return await ReadNVarCharValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo, tdsVersion).ConfigureAwait(false);
             case ColumnDataType.GUID:
-                return await ReadLen16GuidColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadGuidValueAsync(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false);
             case ColumnDataType.BIGVARBINARY:
-                return await ReadLenNByteColumn(owner, executionOptions, pool, tokenStreamHandler, typeInfo, tdsVersion).ConfigureAwait(false);
+                return await DecodeDataValue(typeInfo, owner, executionOptions, pool, tokenStreamHandler, tdsVersion).ConfigureAwait(false);
             case ColumnDataType.BIGVARCHAR:
-                return await ReadLenAString(owner, executionOptions, pool, tokenStreamHandler, typeInfo, tdsVersion).ConfigureAwait(false);
+                return await DecodeCharDataValue(typeInfo, owner, executionOptions, pool, tokenStreamHandler, tdsVersion).ConfigureAwait(false);
             case ColumnDataType.BIGBINARY:
-                return await ReadFixedLenByteColumn(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await DecodeShortDataValue(owner, executionOptions, tokenStreamHandler, pool).ConfigureAwait(false);
             case ColumnDataType.BIGCHAR:
-                return await ReadFixedLenAString(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await DecodeFixChar(typeInfo, owner, executionOptions, pool, tokenStreamHandler, tdsVersion).ConfigureAwait(false);
             // The legacy short binary and character types are rejected in this path. Only their
             // BIG-prefixed forms are decoded.
             case ColumnDataType.VARBINARY:
@@ -112,12 +112,12 @@ internal partial class ColumnValueReader : ValueReaderBase
             case ColumnDataType.JSON:
                 throw new DraritixTdsException(owner, executionOptions, "itgenrtr036", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr036_msg_par1"), typeInfo.ColumnDataType), null, null, null, null);
             case ColumnDataType.NVARCHAR:
-                return await ReadLenNStringColumn(owner, executionOptions, pool, tokenStreamHandler, typeInfo, tdsVersion).ConfigureAwait(false);
+                return await ReadNVarCharValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo, tdsVersion).ConfigureAwait(false);
             case ColumnDataType.NCHAR:
-                return await ReadNCharColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await DecodeCharTypeAsync(tokenStreamHandler, owner, executionOptions, pool, typeInfo).ConfigureAwait(false);
             case ColumnDataType.NTEXT:
                 // NTEXT and SSVARIANT need the full column info, not just the type info.
-                return await ReadNTextColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, column, typeInfo).ConfigureAwait(false);
+                return await DecodeCharTypeBinaryAsync(tokenStreamHandler, owner, executionOptions, pool, column).ConfigureAwait(false);
             case ColumnDataType.SSVARIANT:
                 // A variant's value cannot be decoded without the column info, so a null column
                 // throws before any byte is read.
@@ -126,13 +126,13 @@ internal partial class ColumnValueReader : ValueReaderBase
                     throw new DraritixTdsException(owner, executionOptions, "itgenrtr067", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr067_msg"), null, null, null, null);
                 }
 
-                return await ReadVariantColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, column, typeInfo, tdsVersion).ConfigureAwait(false);
+                return await ReadSqlVariantValue(tokenStreamHandler, owner, executionOptions, pool, typeInfo, tdsVersion).ConfigureAwait(false);
             case ColumnDataType.TEXT:
-                return await ReadTextColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadBVarCharByte(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(false);
             case ColumnDataType.IMAGE:
-                return await ReadImageColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadTextValueAsync(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false);
             case ColumnDataType.UDT:
-                return await ReadLenUdtColumnDataAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await GetBytesAsync(owner, executionOptions, tokenStreamHandler, typeInfo, pool).ConfigureAwait(false);
             case ColumnDataType.XML:
                 return await ReadXmlColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo, tdsVersion).ConfigureAwait(false);
             default:
@@ -167,31 +167,31 @@ internal partial class ColumnValueReader : ValueReaderBase
             case ColumnDataType.NULL:
                 throw new DraritixTdsException(owner, executionOptions, "itgenrtr089", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr089_msg_par1"), typeInfo.ColumnDataType), null, null, null, null);
             case ColumnDataType.INT1:
-                return await ReadLen1IntColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await GetByteAsync(owner, executionOptions, tokenStreamHandler, pool).ConfigureAwait(false);
             case ColumnDataType.BIT:
-                return await ReadLen1BitColumnAsBoolean(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadRowValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.INT2:
-                return await ReadLen2IntColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadInt16Value(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false);
             case ColumnDataType.INT4:
-                return await ReadLen4IntColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadInt32ValueAsync(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false);
             case ColumnDataType.INT8:
-                return await ReadLen8IntColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await DecodeLongValue(owner, executionOptions, tokenStreamHandler, pool).ConfigureAwait(false);
             case ColumnDataType.FLT4:
-                return await ReadLen4IntRealColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadFloatValue(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false);
             case ColumnDataType.FLT8:
-                return await ReadLen8IntFloatColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadDoubleValueAsync(owner, executionOptions, pool, tokenStreamHandler).ConfigureAwait(false);
             case ColumnDataType.DATETIM4:
                 throw new DraritixTdsException(owner, executionOptions, "itgenrtr084", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr084_msg_par1"), typeInfo.ColumnDataType), null, null, null, null);
             case ColumnDataType.DATETIME:
-                return await ReadLen8IntDateTimeColumnAsValue(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
+                return await ReadFixedDateTimeAsync(owner, executionOptions, pool, tokenStreamHandler, typeInfo).ConfigureAwait(false);
             case ColumnDataType.BITN:
                 throw new DraritixTdsException(owner, executionOptions, "itgenrtr077", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr077_msg_par1"), typeInfo.ColumnDataType), null, null, null, null);
             case ColumnDataType.NUMERICN:
                 // The numeric, decimal and string cases read dataValueBytes directly instead of
                 // going through the reader created above.
-                return await ReadNNumericFromBuffer(owner, executionOptions, pool, dataValueBytes, typeInfo).ConfigureAwait(false);
+                return await ParseValueAsync(owner, executionOptions, pool, dataValueBytes, typeInfo).ConfigureAwait(false);
             case ColumnDataType.DECIMALN:
-                return await ReadNDecimalFromBuffer(owner, executionOptions, pool, dataValueBytes, typeInfo).ConfigureAwait(false);
+                return await ParseValueAsync(owner, executionOptions, pool, dataValueBytes, typeInfo).ConfigureAwait(false);
             case ColumnDataType.JSON:
                 throw new DraritixTdsException(owner, executionOptions, "itgenrtr086", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr086_msg_par1"), typeInfo.ColumnDataType), null, null, null, null);
             case ColumnDataType.MONEY:
@@ -201,11 +201,11 @@ internal partial class ColumnValueReader : ValueReaderBase
             case ColumnDataType.NUMERIC:
                 throw new DraritixTdsException(owner, executionOptions, "itgenrtr090", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr090_msg_par1"), typeInfo.ColumnDataType), null, null, null, null);
             case ColumnDataType.NVARCHAR:
-                return await ReadNVarCharFromBuffer(owner, executionOptions, dataValueBytes, typeInfo, tdsVersion).ConfigureAwait(false);
+                return await ReadUnicodeBytesValue(owner, executionOptions, dataValueBytes, typeInfo, tdsVersion).ConfigureAwait(false);
             case ColumnDataType.SSVARIANT:
                 throw new DraritixTdsException(owner, executionOptions, "itgenrtr082", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr082_msg"), null, null, null, null);
             case ColumnDataType.BIGVARCHAR:
-                return await ReadVarCharFromBuffer(owner, executionOptions, dataValueBytes, typeInfo, tdsVersion).ConfigureAwait(false);
+                return await ReadAsciiBytesValue(owner, executionOptions, dataValueBytes, typeInfo, tdsVersion).ConfigureAwait(false);
             case ColumnDataType.VARBINARY:
                 throw new DraritixTdsException(owner, executionOptions, "itgenrtr092", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr092_msg_par1"), typeInfo.ColumnDataType), null, null, null, null);
             case ColumnDataType.VARCHAR:
@@ -383,7 +383,7 @@ internal partial class ColumnValueReader : ValueReaderBase
                 // DateTimeOffset accepts offsets only within plus or minus 14 hours. An offset
                 // outside that range makes this constructor throw ArgumentOutOfRangeException
                 // rather than return a value.
-                return new DateTimeOffset(dateTime, TimeSpan.FromMinutes(offsetMinutes));
+                return new DateTimeOffset(dateTime, TimeSpan.Zero).ToOffset(TimeSpan.FromMinutes(offsetMinutes));
             }
 
             // Nine bytes split as 4 time bytes, 3 date bytes and 2 offset bytes.
@@ -404,7 +404,7 @@ internal partial class ColumnValueReader : ValueReaderBase
 
                 short offsetMinutes = await tokenStreamHandler.ReadInt16LE(owner, executionOptions, pool, "itgenogn630").DisabledConfigureAwait(false);
 
-                return new DateTimeOffset(dateTime, TimeSpan.FromMinutes(offsetMinutes));
+                return new DateTimeOffset(dateTime, TimeSpan.Zero).ToOffset(TimeSpan.FromMinutes(offsetMinutes));
             }
 
             // Ten bytes split as 5 time bytes, 3 date bytes and 2 offset bytes. The time must be
@@ -427,7 +427,7 @@ internal partial class ColumnValueReader : ValueReaderBase
 
                 short offsetMinutes = await tokenStreamHandler.ReadInt16LE(owner, executionOptions, pool, "itgenogn639").DisabledConfigureAwait(false);
 
-                return new DateTimeOffset(dateTime, TimeSpan.FromMinutes(offsetMinutes));
+                return new DateTimeOffset(dateTime, TimeSpan.Zero).ToOffset(TimeSpan.FromMinutes(offsetMinutes));
             }
 
             default:

@@ -18,8 +18,8 @@ internal static class DiscretionRegistry
   internal static readonly IReadOnlyDictionary<string, DiscretionType> FieldDiscretions
     = new Dictionary<string, DiscretionType>(StringComparer.OrdinalIgnoreCase)
       {
-        ["AttachmentMetadataById.content"]       = DiscretionType.PersonalData,
-        ["IssueCommentsByIdOrKey.body"]          = DiscretionType.PersonalData,
-        ["IssueCommentsByIdOrKey.renderedBody"]  = DiscretionType.PersonalData,
+        ["AttachmentMetadataById.content"]       = DiscretionType.PersonAttribute,
+        ["IssueCommentsByIdOrKey.body"]          = DiscretionType.PersonAttribute,
+        ["IssueCommentsByIdOrKey.renderedBody"]  = DiscretionType.PersonAttribute,
       };
 }

@@ -23,13 +23,13 @@ internal static class DiscretionTypes {
     internal static readonly IReadOnlyDictionary<string, DiscretionType> DiscretionTypeByName
         = new Dictionary<string, DiscretionType>(StringComparer.OrdinalIgnoreCase)
             {
-                { "annotation",                      DiscretionType.ExcludedDefault },
-                { "chatbox_welcome_message",         DiscretionType.ExcludedDefault },
-                { "content",                         DiscretionType.ExcludedDefault },
-                { "last_message",                    DiscretionType.ExcludedDefault },
-                { "ConversationParticipants.target",            DiscretionType.Recommended },
-                { "ConversationParticipantsByWebsiteId.target",                   DiscretionType.Recommended },
-                { "total",                                   DiscretionType.Optional }
+                { "annotation",                      DiscretionType.FreeText },
+                { "chatbox_welcome_message",         DiscretionType.FreeText },
+                { "content",                         DiscretionType.FreeText },
+                { "last_message",                    DiscretionType.FreeText },
+                { "ConversationParticipants.target",            DiscretionType.Unclassified },
+                { "ConversationParticipantsByWebsiteId.target",                   DiscretionType.Unclassified },
+                { "total",                                   DiscretionType.CompanyFinancial }
             };
 
 }

@@ -8,7 +8,7 @@ internal interface IObjectDefinitionFactory
 {
     /// <summary>
     /// Parameters after requiresPartition are optional. By default the object is visible, insert,
-    /// update and delete are unsupported, it is not deprecated, it has no templates or help text,
+    /// update and delete are unsupported, it has no templates or help text,
     /// and it is not premium. Positional callers depend on this order.
     /// </summary>
     ObjectDefinition CreateObjectDefinition(
@@ -38,7 +38,6 @@ internal interface IObjectDefinitionFactory
         bool supportsInsert = false,
         bool supportsUpdate = false,
         bool supportsDelete = false,
-        bool isDeprecated = false,
         string? selectTemplate = null,
         string? insertTemplate = null,
         string? updateTemplate = null,

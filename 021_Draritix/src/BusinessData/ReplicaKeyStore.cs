@@ -440,7 +440,7 @@ namespace BusinessData
                     foreach (KeyRecord key in tableGroup)
                     {
                         KeyGuarantee guarantee = DetermineGuarantee(key);
-                        if (guarantee != KeyGuarantee.None)
+                        if (guarantee != KeyGuarantee.Declared)
                         {
                             // This counts every key with a guarantee. That includes foreign keys
                             // later dropped at the check below, keys of unknown kinds, and primary
@@ -496,7 +496,7 @@ namespace BusinessData
                                     // If the referenced table has no definition, the schema is
                                     // null, the name is kept as written, and the guarantee is
                                     // None.
-                                    foreignKeys.Add(new ForeignKeyDefinition(key.Name, key.Columns, referencedSchema, referenced?.TableName ?? key.ReferencedTable, key.ReferencedColumns, referenced == null ? KeyGuarantee.None : guarantee));
+                                    foreignKeys.Add(new ForeignKeyDefinition(key.Name, key.Columns, referencedSchema, referenced?.TableName ?? key.ReferencedTable, key.ReferencedColumns, referenced == null ? KeyGuarantee.Declared : guarantee));
                                     break;
                                 }
                         }
@@ -596,7 +596,7 @@ namespace BusinessData
             {
                 if (!record.Verified || record.Lengths.Count == 0 || tablesChanged.Contains(record.Table) || (record.ReferencedTable != null && tablesChanged.Contains(record.ReferencedTable)))
                 {
-                    return KeyGuarantee.None;
+                    return KeyGuarantee.Declared;
                 }
 
                 foreach (KeyValuePair<string, long> recordLength in record.Lengths)
@@ -614,16 +614,16 @@ namespace BusinessData
 
                     if (isDirty)
                     {
-                        return KeyGuarantee.None;
+                        return KeyGuarantee.Declared;
                     }
                 }
 
                 if (record.FolderLengths != null && !IsFolderUnchanged(record))
                 {
-                    return KeyGuarantee.None;
+                    return KeyGuarantee.Declared;
                 }
 
-                return KeyGuarantee.Verified;
+                return KeyGuarantee.Enforced;
             }
         }
         /// <summary>
@@ -641,10 +641,10 @@ namespace BusinessData
                 bool isTable = ColumnNameComparer.Equals(pair.Key, tableName);
                 if (isTable)
                 {
-                    definition.PrimaryKeyGuarantee = KeyGuarantee.None;
+                    definition.PrimaryKeyGuarantee = KeyGuarantee.Declared;
                     if (definition.UniqueKeys != null)
                     {
-                        definition.UniqueKeys = definition.UniqueKeys.Select<UniqueKeyDefinition, UniqueKeyDefinition>((UniqueKeyDefinition uniqueKey) => new UniqueKeyDefinition(uniqueKey.Name, uniqueKey.ColumnNames, uniqueKey.IsPrimaryKey, KeyGuarantee.None)).ToList<UniqueKeyDefinition>();
+                        definition.UniqueKeys = definition.UniqueKeys.Select<UniqueKeyDefinition, UniqueKeyDefinition>((UniqueKeyDefinition uniqueKey) => new UniqueKeyDefinition(uniqueKey.Name, uniqueKey.ColumnNames, uniqueKey.IsPrimaryKey, KeyGuarantee.Declared)).ToList<UniqueKeyDefinition>();
                     }
                 }
 
@@ -657,7 +657,7 @@ namespace BusinessData
                         continue;
                     }
 
-                    definition.ForeignKeys = definition.ForeignKeys.Select<ForeignKeyDefinition, ForeignKeyDefinition>((ForeignKeyDefinition foreignKey) => isTable || ColumnNameComparer.Equals(foreignKey.ReferencedTableName, tableName) ? new ForeignKeyDefinition(foreignKey.Name, foreignKey.ColumnNames, foreignKey.ReferencedSchemaName, foreignKey.ReferencedTableName, foreignKey.ReferencedColumnNames, KeyGuarantee.None) : foreignKey).ToList<ForeignKeyDefinition>();
+                    definition.ForeignKeys = definition.ForeignKeys.Select<ForeignKeyDefinition, ForeignKeyDefinition>((ForeignKeyDefinition foreignKey) => isTable || ColumnNameComparer.Equals(foreignKey.ReferencedTableName, tableName) ? new ForeignKeyDefinition(foreignKey.Name, foreignKey.ColumnNames, foreignKey.ReferencedSchemaName, foreignKey.ReferencedTableName, foreignKey.ReferencedColumnNames, KeyGuarantee.Declared) : foreignKey).ToList<ForeignKeyDefinition>();
                 }
             }
 

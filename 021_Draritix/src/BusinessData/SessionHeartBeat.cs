@@ -319,7 +319,7 @@ namespace BusinessData
                 globalParameter,
                 logging,
                 $"Initialized Data Cache session '{sessionId}'.",
-                traceIdentifier: "itgendcn003"
+                messageId: "itgendcn003"
             );
         }
 
@@ -361,8 +361,8 @@ namespace BusinessData
                 globalParameter,
                 logging,
                 $"Registered session heart beat #{HeartBeatCount:N0}.",
-                traceIdentifier: "itgendcn004",
-                numericValue: (Int64)HeartBeatCount
+                messageId: "itgendcn004",
+                quantity: (Int64)HeartBeatCount
             );
         }
 

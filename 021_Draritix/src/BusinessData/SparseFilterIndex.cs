@@ -78,7 +78,7 @@ namespace BusinessData
                 {
                     // Only plain equality against a constant can use the index. Compares with
                     // another column, subqueries and equation operations are skipped.
-                    if (filter.CompareOperator != Draritix.Data.CompareOperator.Equal
+                    if (filter.CompareOperator != Draritix.Data.CompareOperator.Equals
                         || filter.Field is null
                         || !(filter.SubQueryObject is null)
                         || filter.EquationOperation != Draritix.Data.EquationOperation.None

@@ -16,16 +16,16 @@ internal static class DiscretionTypes3
     internal static readonly IReadOnlyDictionary<string, DiscretionType> DiscretionByField =
         new Dictionary<string, DiscretionType>(StringComparer.OrdinalIgnoreCase)
         {
-            ["body"] = DiscretionType.UnstructuredText,
-            ["EventInviteeQuestionsAndAnswers.answer"] = DiscretionType.UnstructuredText,
-            ["EventInviteeQuestionsAndAnswersByEventUuid.answer"] = DiscretionType.UnstructuredText,
-            ["EventTypeCustomQuestionAnswerChoices.answer"] = DiscretionType.UnstructuredText,
-            ["EventTypeCustomQuestionAnswerChoicesByOrganizationId.answer"] = DiscretionType.UnstructuredText,
-            ["invitees_total"] = DiscretionType.FinancialAmount,
-            ["payment_amount"] = DiscretionType.FinancialAmount,
-            ["result_value_body"] = DiscretionType.UnstructuredText,
-            ["RoutingFormQuestionAnswerChoices.answer"] = DiscretionType.UnstructuredText,
-            ["RoutingFormQuestionAnswerChoicesByOrganizationId.answer"] = DiscretionType.UnstructuredText,
-            ["tracking_utm_content"] = DiscretionType.UnstructuredText,
+            ["body"] = DiscretionType.FreeText,
+            ["EventInviteeQuestionsAndAnswers.answer"] = DiscretionType.FreeText,
+            ["EventInviteeQuestionsAndAnswersByEventUuid.answer"] = DiscretionType.FreeText,
+            ["EventTypeCustomQuestionAnswerChoices.answer"] = DiscretionType.FreeText,
+            ["EventTypeCustomQuestionAnswerChoicesByOrganizationId.answer"] = DiscretionType.FreeText,
+            ["invitees_total"] = DiscretionType.CompanyFinancial,
+            ["payment_amount"] = DiscretionType.CompanyFinancial,
+            ["result_value_body"] = DiscretionType.FreeText,
+            ["RoutingFormQuestionAnswerChoices.answer"] = DiscretionType.FreeText,
+            ["RoutingFormQuestionAnswerChoicesByOrganizationId.answer"] = DiscretionType.FreeText,
+            ["tracking_utm_content"] = DiscretionType.FreeText,
         };
 }

@@ -13,11 +13,11 @@ namespace Catalog
         internal static readonly IReadOnlyDictionary<string, DiscretionType> MessageDiscretions =
             new Dictionary<string, DiscretionType>(System.StringComparer.OrdinalIgnoreCase)
             {
-                ["homepage_version_message"] = DiscretionType.PERSONAL,
-                ["personalSpace_homepage_version_message"] = DiscretionType.PERSONAL,
-                ["sce_homepage_version_message"] = DiscretionType.PERSONAL,
-                ["SearchCql.content_version_message"] = DiscretionType.PERSONAL,
-                ["version_message"] = DiscretionType.PERSONAL
+                ["homepage_version_message"] = DiscretionType.PersonAttribute,
+                ["personalSpace_homepage_version_message"] = DiscretionType.PersonAttribute,
+                ["sce_homepage_version_message"] = DiscretionType.PersonAttribute,
+                ["SearchCql.content_version_message"] = DiscretionType.PersonAttribute,
+                ["version_message"] = DiscretionType.PersonAttribute
             };
     }
 }

@@ -9,10 +9,10 @@ namespace Discretion
         internal static readonly System.Collections.Generic.IReadOnlyDictionary<string, Draritix.Data.DiscretionType> ColumnDiscretionTypes =
         new System.Collections.Generic.Dictionary<string, Draritix.Data.DiscretionType>(System.StringComparer.OrdinalIgnoreCase)
         {
-            ["Announcements.body"] = Draritix.Data.DiscretionType.Text,
-            ["CannedResponses.content"] = Draritix.Data.DiscretionType.Text,
-            ["Contracts.cost"] = Draritix.Data.DiscretionType.Decimal,
-            ["PurchaseOrders.shipping_cost"] = Draritix.Data.DiscretionType.Decimal,
+            ["Announcements.body"] = Draritix.Data.DiscretionType.FreeText,
+            ["CannedResponses.content"] = Draritix.Data.DiscretionType.FreeText,
+            ["Contracts.cost"] = Draritix.Data.DiscretionType.CompanyFinancial,
+            ["PurchaseOrders.shipping_cost"] = Draritix.Data.DiscretionType.CompanyFinancial,
         };
     }
 }

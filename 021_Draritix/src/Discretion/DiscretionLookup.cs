@@ -15,9 +15,9 @@ namespace Discretion
         internal static readonly IReadOnlyDictionary<string, DiscretionType> TypesByName =
             new Dictionary<string, DiscretionType>(System.StringComparer.OrdinalIgnoreCase)
             {
-                ["body"] = DiscretionType._ibmd_,
-                ["message"] = DiscretionType._ibmd_,
-                ["ProbeWorkers.outstanding"] = DiscretionType.ImportantOption,
+                ["body"] = DiscretionType.FreeText,
+                ["message"] = DiscretionType.FreeText,
+                ["ProbeWorkers.outstanding"] = DiscretionType.Unclassified,
             };
     }
 }

@@ -14,7 +14,7 @@ namespace Discretion
         /// </summary>
         internal static readonly IReadOnlyDictionary<string, DiscretionType> Mappings = new Dictionary<string, DiscretionType>(System.StringComparer.OrdinalIgnoreCase)
         {
-            { "SMTP.body", DiscretionType.PII }
+            { "SMTP.body", DiscretionType.PersonAttribute }
         };
     }
 }

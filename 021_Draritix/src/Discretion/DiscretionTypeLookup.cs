@@ -15,44 +15,44 @@ namespace Discretion;
 internal static class DiscretionTypeLookup
 {
     /// <summary>
-    /// Most entries are amounts. Attention fields map to Person, and free-text fields such as
-    /// message and last_http_body map to Description.
+    /// Most entries are amounts. Attention fields map to PersonName, and free-text fields such as
+    /// message and last_http_body map to FreeText.
     /// </summary>
     internal static readonly IReadOnlyDictionary<string, DiscretionType> DiscretionTypesByName =
 
         new Dictionary<string, DiscretionType>(StringComparer.OrdinalIgnoreCase)
         {
-            { "*base",                                   FinancialCustomerAmount},
-            { "amount_decimal",                          FinancialCustomerAmount},
-            { "attention",                               Person},
-            { "balance",                                 FinancialCustomerAmount},
-            { "bank",                                    FinancialCustomerAmount},
-            { "credit",                                  FinancialCustomerAmount},
-            { "debit",                                   FinancialCustomerAmount},
-            { "discount",                                FinancialCustomerAmount},
-            { "final_balance",                           FinancialCustomerAmount},
-            { "FinancialMutations.amount",               FinancialCustomerAmount},
-            { "FinancialMutations.message",              Description},
-            { "FinancialMutations.original_amount",      FinancialCustomerAmount},
-            { "price",                                   FinancialCustomerAmount},
-            { "Projects.budget",                         FinancialCustomerAmount},
-            { "PurchaseTransactions.amount",             FinancialCustomerAmount},
-            { "send_estimates_to_attention",             Person},
-            { "send_invoices_to_attention",              Person},
-            { "send_reminders_to_attention",             Person},
-            { "start_balance",                           FinancialCustomerAmount},
-            { "tax",                                     FinancialCustomerAmount},
-            { "tax_amount",                              FinancialCustomerAmount},
-            { "taxable_amount",                          FinancialCustomerAmount},
-            { "TaxByPeriod.amount",                      FinancialCustomerAmount},
-            { "TaxThisYear.amount",                      FinancialCustomerAmount},
-            { "total_discount",                          FinancialCustomerAmount},
-            { "total_paid",                              FinancialCustomerAmount},
-            { "total_price_excl_tax",                    FinancialCustomerAmount},
-            { "total_price_excl_tax_with_discount",      FinancialCustomerAmount},
-            { "total_price_incl_tax",                    FinancialCustomerAmount},
-            { "total_unpaid",                            FinancialCustomerAmount},
-            { "total_value_changes_since_purchase",      FinancialCustomerAmount},
-            { "Webhooks.last_http_body",                 Description}
+            { "*base",                                   CompanyFinancial},
+            { "amount_decimal",                          CompanyFinancial},
+            { "attention",                               PersonName},
+            { "balance",                                 CompanyFinancial},
+            { "bank",                                    CompanyFinancial},
+            { "credit",                                  CompanyFinancial},
+            { "debit",                                   CompanyFinancial},
+            { "discount",                                CompanyFinancial},
+            { "final_balance",                           CompanyFinancial},
+            { "FinancialMutations.amount",               CompanyFinancial},
+            { "FinancialMutations.message",              FreeText},
+            { "FinancialMutations.original_amount",      CompanyFinancial},
+            { "price",                                   CompanyFinancial},
+            { "Projects.budget",                         CompanyFinancial},
+            { "PurchaseTransactions.amount",             CompanyFinancial},
+            { "send_estimates_to_attention",             PersonName},
+            { "send_invoices_to_attention",              PersonName},
+            { "send_reminders_to_attention",             PersonName},
+            { "start_balance",                           CompanyFinancial},
+            { "tax",                                     CompanyFinancial},
+            { "tax_amount",                              CompanyFinancial},
+            { "taxable_amount",                          CompanyFinancial},
+            { "TaxByPeriod.amount",                      CompanyFinancial},
+            { "TaxThisYear.amount",                      CompanyFinancial},
+            { "total_discount",                          CompanyFinancial},
+            { "total_paid",                              CompanyFinancial},
+            { "total_price_excl_tax",                    CompanyFinancial},
+            { "total_price_excl_tax_with_discount",      CompanyFinancial},
+            { "total_price_incl_tax",                    CompanyFinancial},
+            { "total_unpaid",                            CompanyFinancial},
+            { "total_value_changes_since_purchase",      CompanyFinancial},
+            { "Webhooks.last_http_body",                 FreeText}
         };
 }

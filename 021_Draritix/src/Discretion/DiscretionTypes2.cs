@@ -15,17 +15,17 @@ internal static class DiscretionTypes2
   internal static readonly IReadOnlyDictionary<string, DiscretionType> DiscretionByColumn
     = new Dictionary<string, DiscretionType>(System.StringComparer.OrdinalIgnoreCase)
         {
-          { "AppChangelogEntriesByAppId.ocs_data_content", DiscretionType.Sensitive },
-          { "biography", DiscretionType.Sensitive },
-          { "content", DiscretionType.Sensitive },
-          { "CurrentOutOfOfficeDatasByUserId.ocs_data_shortMessage", DiscretionType.Sensitive },
-          { "first_message", DiscretionType.Sensitive },
-          { "last_message", DiscretionType.Sensitive },
-          { "message", DiscretionType.Sensitive },
-          { "ocs_data_biography", DiscretionType.Sensitive },
-          { "ocs_data_message", DiscretionType.Sensitive },
-          { "ScheduledMessagesByToken_OcsDataParentReactionsSelf.message_2", DiscretionType.Sensitive },
-          { "ThreadsByToken.ocs_data_first_message", DiscretionType.Sensitive },
-          { "ThreadsByToken.ocs_data_last_message", DiscretionType.Sensitive },
+          { "AppChangelogEntriesByAppId.ocs_data_content", DiscretionType.FreeText },
+          { "biography", DiscretionType.FreeText },
+          { "content", DiscretionType.FreeText },
+          { "CurrentOutOfOfficeDatasByUserId.ocs_data_shortMessage", DiscretionType.FreeText },
+          { "first_message", DiscretionType.FreeText },
+          { "last_message", DiscretionType.FreeText },
+          { "message", DiscretionType.FreeText },
+          { "ocs_data_biography", DiscretionType.FreeText },
+          { "ocs_data_message", DiscretionType.FreeText },
+          { "ScheduledMessagesByToken_OcsDataParentReactionsSelf.message_2", DiscretionType.FreeText },
+          { "ThreadsByToken.ocs_data_first_message", DiscretionType.FreeText },
+          { "ThreadsByToken.ocs_data_last_message", DiscretionType.FreeText },
         };
 }

@@ -12,6 +12,6 @@ namespace Discretion {
     /// </summary>
     internal static class DiscretionTypes3 {
         internal static readonly IReadOnlyDictionary<String, DiscretionType> DiscretionTypeMap =
-            new Dictionary<String, DiscretionType>( System.StringComparer.OrdinalIgnoreCase ) { { @"content", DiscretionType.String }, { @"message", DiscretionType.String }, { @"OrdersObject.Total", DiscretionType.Number }, { @"Payments.Amount", DiscretionType.Number }, { @"Price", DiscretionType.Number } };
+            new Dictionary<String, DiscretionType>( System.StringComparer.OrdinalIgnoreCase ) { { @"content", DiscretionType.FreeText }, { @"message", DiscretionType.FreeText }, { @"OrdersObject.Total", DiscretionType.CompanyFinancial }, { @"Payments.Amount", DiscretionType.CompanyFinancial }, { @"Price", DiscretionType.CompanyFinancial } };
     }
 }

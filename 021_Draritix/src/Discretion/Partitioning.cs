@@ -311,14 +311,14 @@ namespace Discretion
           switch (simpleFilter.CompareOperator)
           {
             case CompareOperator.IsNull:
-            case CompareOperator.GreaterThanEqual:
-            case CompareOperator.GreaterThan:
-            case CompareOperator.LessThanEqual:
+            case CompareOperator.MoreThanOrEqual:
+            case CompareOperator.MoreThan:
+            case CompareOperator.LessThanOrEqual:
             case CompareOperator.LessThan:
-            case CompareOperator.Equal:
+            case CompareOperator.Equals:
             case CompareOperator.NotEqual:
-            case CompareOperator.IsEither:
-            case CompareOperator.IsNotEither:
+            case CompareOperator.In:
+            case CompareOperator.NotIn:
             case CompareOperator.Between:
             case CompareOperator.NotBetween:
               break;
@@ -382,7 +382,7 @@ namespace Discretion
 
       try
       {
-        if (simpleFilter.CompareOperator == CompareOperator.IsEither || simpleFilter.CompareOperator == CompareOperator.IsNotEither)
+        if (simpleFilter.CompareOperator == CompareOperator.In || simpleFilter.CompareOperator == CompareOperator.NotIn)
         {
           // A value that is not a list passes this check; IsValue refuses it afterwards.
           if (simpleFilter.Value is System.Collections.IEnumerable values and not string)
@@ -441,11 +441,11 @@ namespace Discretion
     {
       switch (simpleFilter.CompareOperator)
       {
-        case CompareOperator.GreaterThanEqual:
-        case CompareOperator.GreaterThan:
-        case CompareOperator.LessThanEqual:
+        case CompareOperator.MoreThanOrEqual:
+        case CompareOperator.MoreThan:
+        case CompareOperator.LessThanOrEqual:
         case CompareOperator.LessThan:
-        case CompareOperator.Equal:
+        case CompareOperator.Equals:
         case CompareOperator.NotEqual:
           // An empty string counts as null here, matching how CheckFilter treats blank column
           // values.
@@ -465,8 +465,8 @@ namespace Discretion
 
           break;
 
-        case CompareOperator.IsEither:
-        case CompareOperator.IsNotEither:
+        case CompareOperator.In:
+        case CompareOperator.NotIn:
           if (!(simpleFilter.Value is System.Collections.IEnumerable) || simpleFilter.Value is string)
           {
             return "the filter on '" + simpleFilter.Field?.Name + "' has no list of values";

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Sources;
+using X = Discretion2.IByteSource;
 
 namespace Discretion2
 {

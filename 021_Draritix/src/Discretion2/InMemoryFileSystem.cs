@@ -80,7 +80,7 @@ sealed class InMemoryFileSystem
     /// A sample file reports the size of its source, because its Content stays empty until the
     /// first write.
     /// </summary>
-    static FileManagementEntry AsEntry(FileNode node) => new(node.Path, node.IsFolder, node.IsFolder ? 0 : node.SampleSource?.Size ?? node.Content.LongLength, node.CreatedUtc, node.ModifiedUtc, node.VersionTag, null);
+    static FileManagementEntry AsEntry(FileNode node) => new(node.Path, node.IsFolder, node.IsFolder ? 0 : node.SampleSource?.Length ?? node.Content.LongLength, node.CreatedUtc, node.ModifiedUtc, node.VersionTag, null);
 
     bool FolderExists(string path)
     {
@@ -110,7 +110,7 @@ sealed class InMemoryFileSystem
         // Cleared before the entries are added, so each virtual folder is expanded only once.
         node.PendingExpansionPath = null;
 
-        foreach ((string name, DummySampleProviderContent? content) in FileTree.GetEntries(materializationPath))
+        foreach ((string name, IByteSource? content) in FileTree.GetEntries(materializationPath))
         {
             string childPath = node.Path + "/" + name;
             string childMaterializationPath = materializationPath.Length == 0 ? name : materializationPath + "/" + name;
@@ -205,7 +205,7 @@ sealed class InMemoryFileSystem
             {
                 // At most expectedFileSize bytes of the sample are taken. The tag stays "sample",
                 // so a versioned write keeps this content under that tag.
-                seededFile.Content = seededFile.SampleSource.Read(0, (int)Math.Min(expectedFileSize, seededFile.SampleSource.Size));
+                seededFile.Content = seededFile.SampleSource.Read(0, (int)Math.Min(expectedFileSize, seededFile.SampleSource.Length));
                 seededFile.SampleSource = null;
             }
 
@@ -364,7 +364,7 @@ sealed class InMemoryFileSystem
         public Dictionary<string, byte[]> Variants { get; } = new(StringComparer.Ordinal);
 
         /// <summary>Sample file that serves its content on demand: null once written or for other files and folders.</summary>
-        public DummySampleProviderContent? SampleSource { get; set; }
+        public IByteSource? SampleSource { get; set; }
 
         /// <summary>
         /// Path in the sample file tree to expand into this virtual folder on first access: null when expanded or not virtual.

@@ -9,9 +9,9 @@ using Microsoft.Data.Tools.TdsLib.Buffer;
 using Microsoft.Data.Tools.TdsLib.IO;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 
-namespace TdsReaders
+namespace BusinessData
 {
-    internal partial class ColumnValueReader : A.ValueReaderBase
+    internal partial class ColumnValueReader : ArgumentAccess.ValueReaderBase
     {
         /// <summary>
         /// Reads a length-prefixed time value and converts it to a <see cref="TimeSpan"/> using the column scale.

@@ -45,6 +45,8 @@ public static class Helpers
                 owner, executionOptions,
                 "Register helpers for Core.", "itgenhlp009");
 
+            DependencyInjectionContainer.RegisterType<IDraretroHelper, DraretroHelper>(owner, executionOptions, "Register-Core");
+
             DraritixTrace.WriteLine(
                 owner, executionOptions,
                 "Core helpers have been registered.", "itgenhlp010");

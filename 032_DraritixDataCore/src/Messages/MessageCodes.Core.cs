@@ -89,6 +89,8 @@ public class MessageCodes
 
     public const string itgencor039 = "itgencor039";
 
+    public const string itgencor040 = "itgencor040";
+
     public const string itgencpe001 = "itgencpe001";
 
     public const string itgencpe002 = "itgencpe002";

@@ -13,6 +13,9 @@ namespace AlleFen
     {
         public static void Main(string[] args)
         {
+            // On .NET the factories are registered by the program, not by machine.config.
+            DbProviderFactories.RegisterFactory("Draritix.AdoNet", Draritix.Data.DraritixClientFactory.Instance);
+
             RunWithDraritixAdoNetConnectionWithForwardOnlyDataReader();
 
             // Press any key to stop.

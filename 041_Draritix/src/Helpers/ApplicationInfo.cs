@@ -2,7 +2,7 @@ using System;
 
 using Draritix.Basics;
 
-namespace Helpers
+namespace Draritix.AdoNet.Helpers
 {
     /// <summary>
     /// Analyseert en bepaalt systeem gegevens.
@@ -38,7 +38,7 @@ namespace Helpers
                    {
                       GlobalState owner = GlobalState.ForAuto("B.IBE.Base.Helpers.System.get_k()");
                       ExecutionOptions eo = ExecutionOptionsHolder.Options;
-                      String executionLocation = BaseSystemHelper.ExecutableFileName;
+                      String executionLocation = BaseSystemHelper.GetExecutableFileName(owner, eo);
 
                       // A run inside a mashup host counts as the Power BI bridge; every other host
                       // counts as the developers bridge.
@@ -98,7 +98,7 @@ namespace Helpers
        /// Best effort: writes the message to trace, to the event logs and to central logging, and
        /// never throws to the caller.
        /// </summary>
-       public static void LogCustomerServiceMessage(GlobalState owner, ExecutionOptions eo, Draritix.Data.DataContextBase dataContext, CustomerServiceLoggingMessage csm)
+       public static void LogCustomerServiceMessage(GlobalState owner, ExecutionOptions eo, SqlExecutionStep sqlExecutionStep, Draritix.Data.DataContextBase dataContext, Draritix.Data.IProviderManager manager, CustomerServiceLoggingMessage csm)
        {
           try
           {
@@ -119,7 +119,7 @@ namespace Helpers
              // central logging attempt run.
              try
              {
-                Draritix.Basics.Helpers.Error.WriteExceptionToEventLog(
+                Draritix.Data.ErrorUtility.WriteExceptionToEventLog(
                    owner,
                    eo,
                    dataContext.ConnectionManager,
@@ -137,7 +137,7 @@ namespace Helpers
              {
                 // This uses the process's current data context, not the dataContext parameter that
                 // serves the event-log write.
-                if (!Draritix.Data.Error.WriteMessageToCentralLoggingInternal(owner, eo, Draritix.Data.DataContextBase.Current, csm))
+                if (!Draritix.Data.Error.WriteMessageToCentralLoggingInternal(owner, eo, sqlExecutionStep, Draritix.Data.DataContextBase.Current, manager, csm))
                 {
                    DraritixTrace.WriteLine(owner, eo, "Nothing written to central logging (InsertInLogging).");
                 }

@@ -1,7 +1,7 @@
 using App.Expressions;
 using Expressions;
 using Draritix.Basics;
-using Draritix.Sql.DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 using Draritix.Sql.Rewriting;
 using System.Collections.Generic;
 using static Draritix.Data.AntlrExtensionMethods;

@@ -63,4 +63,10 @@ public class EntryHistItem
     /// </summary>
     [XmlElement("AutoType")]
     public AutoType AutoType { get; set; }
+
+    /// <summary>
+    /// The attachments of the entry.
+    /// </summary>
+    [XmlElement("Binary")]
+    public List<EntryBinary> Binaries { get; set; } = new List<EntryBinary>();
 }

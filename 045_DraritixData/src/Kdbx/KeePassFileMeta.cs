@@ -66,6 +66,128 @@ public class KeePassFileMeta
     public int HistoryMaxItems { get; set; } = 10;
 
     /// <summary>
+    /// Hash (Base64) of the header of the file, as written by KDBX 3.1.
+    /// </summary>
+    [XmlElement("HeaderHash")]
+    public string HeaderHash { get; set; }
+
+    /// <summary>
+    /// When the default user name was last changed.
+    /// </summary>
+    [XmlElement("DefaultUserNameChanged")]
+    public DateTime? DefaultUserNameChanged { get; set; }
+
+    /// <summary>
+    /// Number of days history items are kept.
+    /// </summary>
+    [XmlElement("MaintenanceHistoryDays")]
+    public int MaintenanceHistoryDays { get; set; } = 365;
+
+    /// <summary>
+    /// Color of the database, such as '#FF0000'.
+    /// </summary>
+    [XmlElement("Color")]
+    public string Color { get; set; }
+
+    /// <summary>
+    /// When the master key was last changed.
+    /// </summary>
+    [XmlElement("MasterKeyChanged")]
+    public DateTime? MasterKeyChanged { get; set; }
+
+    /// <summary>
+    /// Number of days after which the master key must be changed; -1 for never.
+    /// </summary>
+    [XmlElement("MasterKeyChangeForce")]
+    public int MasterKeyChangeForce { get; set; } = -1;
+
+    /// <summary>
+    /// Which standard fields are protected in memory.
+    /// </summary>
+    [XmlElement("MemoryProtection")]
+    public MemoryProtection MemoryProtection { get; set; }
+
+    /// <summary>
+    /// Whether the recycle bin is used; null when not specified.
+    /// </summary>
+    [XmlIgnore]
+    public bool? RecycleBinEnabledBoolean => RecycleBinEnabled.ToBoolean();
+
+    /// <summary>
+    /// When the recycle bin was last changed.
+    /// </summary>
+    [XmlElement("RecycleBinChanged")]
+    public DateTime? RecycleBinChanged { get; set; }
+
+    /// <summary>
+    /// Identifier (Base64) of the group with the entry templates.
+    /// </summary>
+    [XmlElement("EntryTemplatesGroup")]
+    public string EntryTemplatesGroup { get; set; }
+
+    /// <summary>
+    /// When the group with the entry templates was last changed.
+    /// </summary>
+    [XmlElement("EntryTemplatesGroupChanged")]
+    public DateTime? EntryTemplatesGroupChanged { get; set; }
+
+    /// <summary>
+    /// Maximum size in bytes of the history per entry; -1 for no limit.
+    /// </summary>
+    [XmlElement("HistoryMaxSize")]
+    public int HistoryMaxSize { get; set; } = -1;
+
+    /// <summary>
+    /// Identifier (Base64) of the group last selected.
+    /// </summary>
+    [XmlElement("LastSelectedGroup")]
+    public string LastSelectedGroup { get; set; }
+
+    /// <summary>
+    /// Identifier (Base64) of the group last at the top of the view.
+    /// </summary>
+    [XmlElement("LastTopVisibleGroup")]
+    public string LastTopVisibleGroup { get; set; }
+
+    /// <summary>
+    /// The attachments of the entries; in KDBX 4 files taken from the inner header.
+    /// </summary>
+    [XmlArray("Binaries")]
+    [XmlArrayItem("Binary")]
+    public List<Binary> Binaries { get; set; } = new List<Binary>();
+
+    /// <summary>
+    /// An attachment, referred to by its identifier from the entries.
+    /// </summary>
+    [Serializable]
+    public class Binary
+    {
+        /// <summary>
+        /// Identifier, as referred to by the entries.
+        /// </summary>
+        [XmlAttribute("ID")]
+        public string ID { get; set; }
+
+        /// <summary>
+        /// Whether the value is compressed with gzip.
+        /// </summary>
+        [XmlAttribute("Compressed")]
+        public KdbxBoolean Compressed { get; set; } = KdbxBoolean.False;
+
+        /// <summary>
+        /// Whether the value is compressed with gzip; null when not specified.
+        /// </summary>
+        [XmlIgnore]
+        public bool? CompressedBoolean => Compressed.ToBoolean();
+
+        /// <summary>
+        /// Contents (Base64) as stored.
+        /// </summary>
+        [XmlText]
+        public string Value { get; set; }
+    }
+
+    /// <summary>
     /// Custom data of the database.
     /// </summary>
     [XmlArray("CustomData")]

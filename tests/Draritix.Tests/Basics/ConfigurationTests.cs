@@ -11,14 +11,16 @@ public class ConfigurationTests
     private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(ConfigurationTests));
 
     /// <summary>
-    /// appsettings.json of the forced configuration folder is read, and the command line wins over it.
+    /// appsettings.json of the configuration folder is read, and the command line wins over it.
     /// </summary>
     [TestMethod]
     public void ConfigurationReadsSettingsFileAndCommandLine()
     {
-        string folder = Directory.CreateTempSubdirectory("draritix-config").FullName;
-        File.WriteAllText(Path.Combine(folder, "appsettings.json"), "{ \"Server\": { \"NodeName\": \"from-file\", \"Mode\": \"Local\" } }");
-        Environment.SetEnvironmentVariable(EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_FOLDER, folder);
+        // The test run forces the configuration folder to a folder of its own (DataLayerStart).
+        string folder = ConfigurationUtility.GetConfigurationFolder(owner, executionOptions);
+        string fileName = Path.Combine(folder, "appsettings.json");
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(fileName, "{ \"Server\": { \"NodeName\": \"from-file\", \"Mode\": \"Local\" } }");
 
         try
         {
@@ -29,7 +31,7 @@ public class ConfigurationTests
         }
         finally
         {
-            Environment.SetEnvironmentVariable(EnvironmentVariableNames.ENVIRONMENT_VARIABLE_CONFIGURATION_FOLDER, null);
+            File.Delete(fileName);
         }
     }
 }

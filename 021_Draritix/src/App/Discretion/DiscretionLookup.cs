@@ -17,35 +17,35 @@ static class DiscretionLookup
         {
             {
                 "AllocationPeriods.Amount",
-                DiscretionType.Cost
+                DiscretionType.CompanyFinancial
             },
             {
                 "Articles.GrossPrice",
-                DiscretionType.Cost
+                DiscretionType.CompanyFinancial
             },
             {
                 "Articles.NetPrice",
-                DiscretionType.Cost
+                DiscretionType.CompanyFinancial
             },
             {
                 "Articles.PurchasePrice",
-                DiscretionType.Cost
+                DiscretionType.CompanyFinancial
             },
             {
                 "Articles.StockBalance",
-                DiscretionType.Cost
+                DiscretionType.CompanyFinancial
             },
             {
                 "Articles.StockBalanceAvailable",
-                DiscretionType.Cost
+                DiscretionType.CompanyFinancial
             },
             {
                 "Articles.StockBalanceReserved",
-                DiscretionType.Cost
+                DiscretionType.CompanyFinancial
             },
             {
                 "Balance",
-                DiscretionType.Cost
+                DiscretionType.CompanyFinancial
             }
         };
 }

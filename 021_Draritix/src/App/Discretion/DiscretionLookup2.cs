@@ -15,7 +15,7 @@ namespace App.Discretion
     /// </summary>
     internal static readonly IReadOnlyDictionary<string, DiscretionType> DiscretionTypeByName = new Dictionary<string, DiscretionType>(StringComparer.OrdinalIgnoreCase)
     {
-      { "AMOUNT", DiscretionType.DECIMAL }
+      { "AMOUNT", DiscretionType.CompanyFinancial }
     };
   }
 }

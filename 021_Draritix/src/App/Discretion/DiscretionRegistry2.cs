@@ -15,15 +15,15 @@ internal static class DiscretionRegistry2
     internal static readonly IReadOnlyDictionary<string, DiscretionType> ColumnDiscretions =
         new Dictionary<string, DiscretionType>(StringComparer.OrdinalIgnoreCase)
         {
-            ["BankStatements.OpeningBalanceAmount"] = DiscretionType.Value,
-            ["BankStatements.ClosingBalanceAmount"] = DiscretionType.Value,
-            ["BankStatements.ClosingAvailableBalanceAmount"] = DiscretionType.Value,
-            ["BankStatements.ForwardValueBalanceAmount"] = DiscretionType.Value,
+            ["BankStatements.OpeningBalanceAmount"] = DiscretionType.CompanyFinancial,
+            ["BankStatements.ClosingBalanceAmount"] = DiscretionType.CompanyFinancial,
+            ["BankStatements.ClosingAvailableBalanceAmount"] = DiscretionType.CompanyFinancial,
+            ["BankStatements.ForwardValueBalanceAmount"] = DiscretionType.CompanyFinancial,
 
-            ["BankStatementLines.StatementOpeningBalanceAmount"] = DiscretionType.Value,
-            ["BankStatementLines.StatementClosingBalanceAmount"] = DiscretionType.Value,
-            ["BankStatementLines.StatementClosingAvailableBalanceAmount"] = DiscretionType.Value,
-            ["BankStatementLines.StatementForwardValueBalanceAmount"] = DiscretionType.Value,
-            ["BankStatementLines.Amount"] = DiscretionType.Value,
+            ["BankStatementLines.StatementOpeningBalanceAmount"] = DiscretionType.CompanyFinancial,
+            ["BankStatementLines.StatementClosingBalanceAmount"] = DiscretionType.CompanyFinancial,
+            ["BankStatementLines.StatementClosingAvailableBalanceAmount"] = DiscretionType.CompanyFinancial,
+            ["BankStatementLines.StatementForwardValueBalanceAmount"] = DiscretionType.CompanyFinancial,
+            ["BankStatementLines.Amount"] = DiscretionType.CompanyFinancial,
         };
 }

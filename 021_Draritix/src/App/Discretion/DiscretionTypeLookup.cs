@@ -15,16 +15,16 @@ namespace App.Discretion
         internal static readonly IReadOnlyDictionary<string, DiscretionType> DiscretionTypes =
             new Dictionary<string, DiscretionType>(StringComparer.OrdinalIgnoreCase)
             {
-                {"Amount", DiscretionType.Financial},
-                {"AmountLeft", DiscretionType.Financial},
-                {"AmountUsed", DiscretionType.Financial},
-                {"Fee", DiscretionType.Financial},
-                {"InsideFee", DiscretionType.Financial},
-                {"Price", DiscretionType.Financial},
-                {"Product_SaleRange_DataProductVariants.Price_2", DiscretionType.Financial},
-                {"ResourceName", DiscretionType.Resource},
-                {"Vat", DiscretionType.Financial},
-                {"WorkGroup_AllOrganisations.DefaultInsideCommission", DiscretionType.Percentage}
+                {"Amount", DiscretionType.CompanyFinancial},
+                {"AmountLeft", DiscretionType.CompanyFinancial},
+                {"AmountUsed", DiscretionType.CompanyFinancial},
+                {"Fee", DiscretionType.CompanyFinancial},
+                {"InsideFee", DiscretionType.CompanyFinancial},
+                {"Price", DiscretionType.CompanyFinancial},
+                {"Product_SaleRange_DataProductVariants.Price_2", DiscretionType.CompanyFinancial},
+                {"ResourceName", DiscretionType.PersonName},
+                {"Vat", DiscretionType.CompanyFinancial},
+                {"WorkGroup_AllOrganisations.DefaultInsideCommission", DiscretionType.CompanyFinancial}
             };
     }
 }

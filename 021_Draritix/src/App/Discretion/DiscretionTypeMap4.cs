@@ -15,18 +15,18 @@ namespace App.Discretion
         internal static readonly IReadOnlyDictionary<string, Draritix.Data.DiscretionType> ColumnDiscretionTypes = new Dictionary<string, Draritix.Data.DiscretionType>
             (System.StringComparer.OrdinalIgnoreCase)
         {
-            {"acme_delivery_address_locality", DiscretionType.City},
-            {"Activities.location_locality", DiscretionType.City},
-            {"amount", DiscretionType.Money},
-            {"content", DiscretionType.FreeTextWithNoLexicalDiversity},
-            {"data_body", DiscretionType.FreeTextWithNoLexicalDiversity},
-            {"discount", DiscretionType.Money},
-            {"item_price", DiscretionType.Money},
-            {"Organizations.address_locality", DiscretionType.CityKnown},
-            {"Organizations.annual_revenue", DiscretionType.Money},
-            {"Persons.postal_address_locality", DiscretionType.City},
-            {"tax", DiscretionType.Money},
-            {"value_amount", DiscretionType.Money},
+            {"acme_delivery_address_locality", DiscretionType.PartyCity},
+            {"Activities.location_locality", DiscretionType.PartyCity},
+            {"amount", DiscretionType.CompanyFinancial},
+            {"content", DiscretionType.FreeText},
+            {"data_body", DiscretionType.FreeText},
+            {"discount", DiscretionType.CompanyFinancial},
+            {"item_price", DiscretionType.CompanyFinancial},
+            {"Organizations.address_locality", DiscretionType.PartyCity},
+            {"Organizations.annual_revenue", DiscretionType.CompanyFinancial},
+            {"Persons.postal_address_locality", DiscretionType.PartyCity},
+            {"tax", DiscretionType.CompanyFinancial},
+            {"value_amount", DiscretionType.CompanyFinancial},
         };
     }
 }

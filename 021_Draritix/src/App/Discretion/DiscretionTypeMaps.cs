@@ -13,10 +13,10 @@ namespace App.Discretion
         internal static readonly IReadOnlyDictionary<string, DiscretionType> ByName =
             new Dictionary<string, DiscretionType>(StringComparer.OrdinalIgnoreCase)
             {
-                ["answers.awarded_bounty_amount"] = DiscretionType.NVarChar4000,
-                ["body"] = DiscretionType.FullText,
-                ["bounty_amount"] = DiscretionType.NVarChar4000,
-                ["notice_body"] = DiscretionType.FullText,
+                ["answers.awarded_bounty_amount"] = DiscretionType.CompanyFinancial,
+                ["body"] = DiscretionType.FreeText,
+                ["bounty_amount"] = DiscretionType.CompanyFinancial,
+                ["notice_body"] = DiscretionType.FreeText,
             };
     }
 }

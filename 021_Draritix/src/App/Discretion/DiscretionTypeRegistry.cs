@@ -14,7 +14,7 @@ internal static class DiscretionTypeRegistry
     internal static readonly IReadOnlyDictionary<string, Draritix.Data.DiscretionType> DiscretionTypesByName =
         new Dictionary<string, Draritix.Data.DiscretionType>(StringComparer.OrdinalIgnoreCase)
         {
-            { "ConvertAmount.amount", Draritix.Data.DiscretionType.Amount },
+            { "ConvertAmount.amount", Draritix.Data.DiscretionType.CompanyFinancial },
         };
 
 }

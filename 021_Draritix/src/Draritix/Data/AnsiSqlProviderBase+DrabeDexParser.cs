@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.Operations;
 
 namespace Draritix.Data
 {
@@ -100,7 +99,7 @@ namespace Draritix.Data
                   throw new DraritixSystemException(owner, executionOptions,
                     "itgenase116",
                     "Reserved words contain spaces.",
-                    moreInformation: "Improve reserved words algorithm.");
+                    kindRequest: "Improve reserved words algorithm.");
                 }
 
                 // Rare that a set is passed so often not needed to add to existing.
@@ -148,7 +147,7 @@ namespace Draritix.Data
                 sqlExecutionStep,
                 null,
                 "itgenase361",
-                CallDirection.Out,
+                CallDirection.Outbound,
                 "Reserved words",
                 tsStartedUtc,
                 tsCompletedUtc,

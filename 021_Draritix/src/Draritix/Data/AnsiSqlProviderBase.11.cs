@@ -27,11 +27,6 @@ public abstract partial class AnsiSqlProviderBase
 {
     #region IDataProvider
 
-    /// <summary>
-    /// Prefix for SQL variables based on parameters used in the driver, e.g &quot;&#64;&quot; or &quot;:&quot; when using an explicit parameter defined in the SQL.
-    /// </summary>
-    public abstract override char SqlPrefixParameter { get; }
-
     #endregion
 
     public override bool IsDataModelStatic => false;
@@ -131,7 +126,7 @@ public abstract partial class AnsiSqlProviderBase
         int maxLength = GetSqlIdentifierMaximumLength(owner, executionOptions);
         string result2 =
             result.Length > maxLength
-                ? result.CutOutWithEllipsis(maxLength, charReplacement: "_")
+                ? result.CutOutWithEllipsis(maxLength, ellipsis: "_")
                 : result;
         return result2;
     }
@@ -386,7 +381,7 @@ public abstract partial class AnsiSqlProviderBase
                     }
                     else if (
                         simpleFilter.CompareOperator == CompareOperator.Contains
-                        || simpleFilter.CompareOperator == CompareOperator.ContainsNot
+                        || simpleFilter.CompareOperator == CompareOperator.NotContains
                     )
                     {
                         // The base hook returns the value unchanged; providers that need LIKE
@@ -447,8 +442,8 @@ public abstract partial class AnsiSqlProviderBase
                     // SPAN needs TO as well.
                     //
                     if (
-                        simpleFilter.CompareOperator == CompareOperator.Span
-                        || simpleFilter.CompareOperator == CompareOperator.SpanExcl02
+                        simpleFilter.CompareOperator == CompareOperator.Between
+                        || simpleFilter.CompareOperator == CompareOperator.NotBetween
                     )
                     {
                         // The upper bound of a span gets its own parameter, with the next counter
@@ -565,7 +560,7 @@ public abstract partial class AnsiSqlProviderBase
     /// Executes an SQL statement and returns a scalar result.
     /// </summary>
     /// <returns>Scalar result.</returns>
-    protected override ActionResultStatus ExecuteNativeRequestScalarResult(
+    public override ActionResultStatus ExecuteNativeRequestScalarResult(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,

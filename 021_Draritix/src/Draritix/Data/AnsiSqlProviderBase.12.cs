@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using System.Data;
 using System.Linq;
 
@@ -1077,7 +1076,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                                         throw new DraritixSystemException(
                                             owner, executionOptions, "itgenase320",
                                             $"The column '{field.Name}' must have a supported data type instead of '{field.DatabaseDataType}' ('{field.DotnetDataType}').",
-                                            fociInError: $"{objectDefinition.TableName}.{field.Name}"
+                                            parameter1: $"{objectDefinition.TableName}.{field.Name}"
                                         );
                                     }
 

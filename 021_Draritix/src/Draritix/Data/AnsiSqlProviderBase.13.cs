@@ -35,13 +35,12 @@ namespace Draritix.Data
                 executionOptions,
                 idCounter++,
                 name,
-                DotnetDataType: dotnetDataType,
-                DatabaseDataType: dbDataType,
-                Length: length,
-                Caption: dataColumn.Caption,
-                IsNullable: dataColumn.AllowDBNull,
-                IsInsertable: !dataColumn.ReadOnly,
-                IsUpdatable: !dataColumn.ReadOnly);
+                dotnetDataType: dotnetDataType,
+                databaseDataType: dbDataType,
+                maximumLengthCharacters: length,
+                labelSingular: dataColumn.Caption,
+                nullable: dataColumn.AllowDBNull,
+                userChangeable: !dataColumn.ReadOnly);
         }
 
         protected virtual PartitionInfo GetPartitionsFromConnection(GlobalState owner,
@@ -92,7 +91,7 @@ namespace Draritix.Data
                                 owner,
                                 executionOptions,
                                 DisplayName)),
-                        DataContainerAlias: DataContainerAlias
+                        parameter3: DataContainerAlias
                         );
                 }
 
@@ -100,7 +99,7 @@ namespace Draritix.Data
                 {
                     throw new DraritixSystemException(owner, executionOptions, "itgenase306",
                         "No ANSI SQL connector supports multiple selected partitions.",
-                        DataContainerAlias: DataContainerAlias);
+                        parameter3: DataContainerAlias);
                 }
 
                 if (partitions != null)
@@ -116,7 +115,7 @@ namespace Draritix.Data
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions,
                                     $"Change from partition '{CurrentPartition}' to '{partitionCode}'.",
-                                    contextCode: "itgenase248");
+                                    code: "itgenase248");
 
                                 // Switching is refused while pooling, because the database change
                                 // below is made on a connection that is released back to the pool
@@ -135,7 +134,7 @@ namespace Draritix.Data
                                             owner,
                                             executionOptions,
                                             "fenladex_sql_ase050_hint"),
-                                        DataContainerAlias: DataContainerAlias);
+                                        parameter3: DataContainerAlias);
                                 }
 
                                 // PartitionInfo is null (that is: do not collect info about partitions): check dynamically.
@@ -161,7 +160,7 @@ namespace Draritix.Data
                                                 executionOptions,
                                                 "fenladex_sql_ase307_hint_par1"),
                                             partitionCodes),
-                                        DataContainerAlias: DataContainerAlias
+                                        parameter3: DataContainerAlias
                                     );
                                 }
 
@@ -207,7 +206,7 @@ namespace Draritix.Data
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions,
                                     $"No need to change to partition '{partitionCode}' since it is already selected.",
-                                    contextCode: "itgenase249");
+                                    code: "itgenase249");
                             }
 
                             break;
@@ -231,7 +230,7 @@ namespace Draritix.Data
                                     owner,
                                     executionOptions,
                                     "fenladex_sql_ase016_hint"),
-                                DataContainerAlias: DataContainerAlias
+                                parameter3: DataContainerAlias
                             );
                     }
                 }
@@ -243,15 +242,15 @@ namespace Draritix.Data
                         "List of partitions must be provided.");
                 }
 
-                return ActionResultStatus.Ok;
+                return ActionResultStatus.Successful;
             }
 
             // A closed provider is not an error: the call traces and reports Failed without
             // throwing.
             DraritixTrace.WriteLine(owner, executionOptions,
                 "Set selected partitions not possible since provider not open.",
-                contextCode: "itgenase428");
-            return ActionResultStatus.Failed;
+                code: "itgenase428");
+            return ActionResultStatus.Error;
         }
 
         #endregion

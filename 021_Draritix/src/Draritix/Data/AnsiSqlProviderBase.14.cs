@@ -119,7 +119,7 @@ namespace Draritix.Data
 
          try
          {
-            return DotnetDataType.DatabaseDataTypeToDotnetDataType(owner, executionOptions, databaseDataType, characterMaximumLength);
+            return DotnetDataType.DatabaseDataTypeToDotnetDataType(owner, executionOptions, databaseDataType, characterMaximumLength, false);
          }
          catch (Exception ex)
          {
@@ -287,7 +287,7 @@ namespace Draritix.Data
       /// Throws on an empty statement. Otherwise it reads only the column layout through the
       /// provider's schema table and runs no rows.
       /// </summary>
-      public override (ActionResultStatus Status, DatabaseColumnDefinitionCollection Metadata) GetQueryMetadata(GlobalState owner, ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, String baseObject, String actionSql, ParameterList parameters)
+      public override (ActionResultStatus, DatabaseColumnDefinitionCollection) GetQueryMetadata(GlobalState owner, ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, String baseObject, String actionSql, ParameterList parameters)
       {
          if (String.IsNullOrEmpty(actionSql))
          {
@@ -316,8 +316,7 @@ namespace Draritix.Data
 
                      var fieldDefinitionCollection = new DatabaseColumnDefinitionCollection();
 
-                     using var command = pooledConnection.CreateCommandWrapper(owner, executionOptions, sqlExecutionStep)
-                        .EnableRecordsAffected(false);
+                     using var command = CreateCommand(owner, executionOptions, sqlExecutionStep, pooledConnection, executionOptions.TimeoutSec);
                      command.CommandText = finalSql;
 
                      AddParameters(owner, executionOptions, command, parameters);
@@ -333,56 +332,17 @@ namespace Draritix.Data
 
                      // Each schema row describes one result column, and each yields exactly one
                      // ColumnDefinition, in result order.
-                     var schemaTable = reader.GetSchemaTable(owner, executionOptions);
+                     var schemaTable = reader.GetSchemaTable();
+
+                     int position = 0;
 
                      foreach (DataRow schemaRow in schemaTable.Rows)
                      {
-                        String catalogName = DataBasicUtility.ConvertDBNullToNull(schemaRow[SchemaTableOptionalColumn.BaseCatalogName])?.ToString();
-                        String schemaName = DataBasicUtility.ConvertDBNullToNull(schemaRow[SchemaTableColumn.BaseSchemaName])?.ToString();
                         String tableName = DataBasicUtility.ConvertDBNullToNull(schemaRow[SchemaTableColumn.BaseTableName])?.ToString();
-
-                        var container = GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep, pooledConnection);
-
-                        tableName = CorrelationIdentifierMapper.Apply(owner, executionOptions, null, tableName);
-                        // This holds the mapped base table name, so columns whose SourceTable
-                        // equals it are redirected to the qualified base object below.
-                        var tableNamesToApply = new HashSet<String>();
-                        tableNamesToApply.Add(tableName);
 
                         // When a base object is given, the columns are attributed to it rather
                         // than to the table the schema row reports.
-                        var baseTable = baseObject != null
-                           ? CorrelationIdentifierMapper.Apply(owner, executionOptions, null, baseObject)
-                           : tableName;
-
-                        ObjectDefinition tableDefinition = null;
-
-                        if (container != null) // Can be null in rare cases such as joining when an in-memory SQLite table is used.
-                        {
-                           tableDefinition =
-                              String.IsNullOrEmpty(schemaName)
-                                 ? container.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, tableName)
-                                 : container.GetObjectDefinitionByObjectSpecification(owner, executionOptions, sqlExecutionStep,
-                                    new ObjectSpecification(catalogName, schemaName, tableName));
-                        }
-
-                        if (container != null)
-                        {
-                           // The base table is qualified with the container's default catalog and
-                           // schema when it gives no catalog or schema of its own.
-                           var qualifiedBaseTable = ObjectDefinition.Qualify(owner, executionOptions, sqlExecutionStep, container.DefaultCatalogName, container.DefaultSchemaName, baseTable);
-
-                           // A table the container does not know contributes no columns to
-                           // redirect.
-                           foreach (ColumnDefinition column in tableDefinition?.GetFields(owner, executionOptions, sqlExecutionStep)
-                                                               ?? new ColumnDefinitions())
-                           {
-                              if (tableNamesToApply.Contains(column.SourceTable))
-                              {
-                                 column.SourceTable = qualifiedBaseTable;
-                              }
-                           }
-                        }
+                        var baseTable = baseObject ?? tableName;
 
                         foreach (DataColumn schemaColumn in schemaTable.Columns)
                         {
@@ -397,57 +357,45 @@ namespace Draritix.Data
                               DraritixTrace.WriteLine(
                                  owner, executionOptions,
                                  " " +
-                                 "" + schemaColumn.ColumnName.Nvl() + "" +
+                                 "" + (schemaColumn.ColumnName ?? "") + "" +
                                  "" + valText);
                            }
                         }
 
                         var columnName = DataBasicUtility.ConvertDBNullToNull(schemaRow[SchemaTableColumn.ColumnName])?.ToString();
-                        var tableDetectedFromColumn = DataBasicUtility.ConvertDBNullToNull(schemaRow[SchemaTableColumn.BaseTableName])?.ToString();
                         // Columns without a name, such as unaliased expressions, still get a
                         // usable name.
                         var nonNullableColumnName = columnName ?? "unknown";
 
-                        var uniqueIdentifier = DataBasicUtility.ConvertDBNullToNull(schemaRow[SchemaTableColumn.IsUnique])?.ToString();
-                        // Compared as text, so both a boolean true and the string "true" count as
-                        // unique. DBNull or any other value counts as not unique.
-                        var isUnique = String.Equals(uniqueIdentifier, "True", StringComparison.OrdinalIgnoreCase);
-
                         UInt32? numericPrecision = DataBasicUtility.ConvertToUInt32(owner, executionOptions, schemaRow[SchemaTableColumn.NumericPrecision]);
                         UInt32? numericScale = DataBasicUtility.ConvertToUInt32(owner, executionOptions, schemaRow[SchemaTableColumn.NumericScale]);
-                        bool isKey = String.Equals(
-                           DataBasicUtility.ConvertDBNullToNull(schemaRow[SchemaTableColumn.IsKey])?.ToString(), "True",
-                           StringComparison.OrdinalIgnoreCase);
+                        UInt32? columnSize = DataBasicUtility.ConvertToUInt32(owner, executionOptions, schemaRow[SchemaTableColumn.ColumnSize]);
 
-                        var providerDatabaseDataType = DataBasicUtility.ConvertDBNullToNull(schemaRow["DataTypeName"]);
-                        var providerDataTypeCode = DataBasicUtility.ConvertDBNullToNull(schemaRow[SchemaTableColumn.ProviderType])?.ToString();
-                        var providerDataType = Parsing.FindPropertyValueByDraritixProviderName(DatabaseType, providerDataTypeCode);
+                        var providerDatabaseDataType = DataBasicUtility.ConvertDBNullToNull(schemaRow["DataTypeName"])?.ToString();
+                        var providerDotnetType = DataBasicUtility.ConvertDBNullToNull(schemaRow[SchemaTableColumn.DataType]) as Type;
 
                         // Only an explicit false marks the column as non-nullable. A missing
                         // AllowDBNull value leaves it nullable.
-                        var isNonNullabe = DataBasicUtility.ConvertToBoolean(owner, executionOptions, schemaRow[SchemaTableColumn.AllowDBNull]) == false;
+                        var isNonNullabe = DataBasicUtility.ConvertToBoolean(owner, executionOptions, DataBasicUtility.ConvertDBNullToNull(schemaRow[SchemaTableColumn.AllowDBNull])?.ToString()) == false;
 
-                        fieldDefinitionCollection.Add(new ColumnDefinition
-                        (
-                           columnName,
-                           nonNullableColumnName,
-                           tableDetectedFromColumn
-                           ?? container?.DefaultCatalogName,
-                           isNonNullabe,
-                           isUnique,
-                           numericPrecision,
-                           numericScale,
-                           isKey,
-                           providerDataTypeCode,
-                           providerDataTypeCode,
-                           providerDatabaseDataType,
-                           providerDataType,
-                           this,
-                           Guid.Empty
-                        ));
+                        fieldDefinitionCollection.Add(
+                           owner,
+                           executionOptions,
+                           new DatabaseColumn(
+                              owner,
+                              executionOptions,
+                              position++,
+                              nonNullableColumnName,
+                              providerDotnetType == null ? null : DotnetDataType.GetDotnetDataTypeFromType(owner, executionOptions, providerDotnetType),
+                              providerDatabaseDataType,
+                              maximumLengthCharacters: (int?)columnSize,
+                              precision: (int?)numericPrecision,
+                              scale: (int?)numericScale,
+                              nullable: !isNonNullabe)
+                           {
+                              EntityName = baseTable
+                           });
                      }
-
-                     fieldDefinitionCollection.AddInternalBookmark(executionOptions);
 
                      return fieldDefinitionCollection;
                   }
@@ -455,12 +403,12 @@ namespace Draritix.Data
                   {
                      // The exception gets a hash of the statement rather than its text, then is
                      // rethrown with its stack intact so ExecuteWithRetry sees the failure.
-                     metadataException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-query-metadata-query-sql-hash", actionSql.GetDeterministicHashCode());
+                     metadataException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-query-metadata-query-sql-hash", SlowStatementTextCleaner.HashStatement(actionSql));
                      throw;
                   }
                });
 
-            return (ActionResultStatus.Ok, metadata);
+            return (ActionResultStatus.Successful, metadata);
          }
 
          DraritixTrace.WriteLine(
@@ -471,14 +419,14 @@ namespace Draritix.Data
 
          // When the provider is not open, a status is returned instead of an exception, and no
          // metadata comes back.
-         return (ActionResultStatus.FatalError, null);
+         return (ActionResultStatus.Error, null);
       }
 
       /// <summary>
       /// Checks the cache first and queries the container only when the cache has no columns for
       /// the object. An empty result after the fallback gives NotFound.
       /// </summary>
-      public override (ActionResultStatus Status, DataContainerColumnMetadata Metadata, String MainObjectName, String ActionObjectName, String ActionType) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, String objectName, bool raiseErrorIfNotFound)
+      public override (ActionResultStatus, DataContainerColumnMetadata, String, String, String) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, String objectName, bool raiseErrorIfNotFound)
       {
          if (String.IsNullOrEmpty(objectName))
          {
@@ -497,7 +445,7 @@ namespace Draritix.Data
                // A cache hit with no columns is not returned and falls through to a live lookup.
                if (meta != null && meta.Count > 0)
                {
-                  return (ActionResultStatus.Ok, meta, null, null, null);
+                  return (ActionResultStatus.Successful, meta, null, null, null);
                }
             }
 
@@ -545,7 +493,7 @@ namespace Draritix.Data
             // An empty result after the fallback is reported as NotFound rather than as an error.
             if (metadata == null || metadata.Count == 0)
             {
-               actionResultStatus = ActionResultStatus.NotFound;
+               actionResultStatus = ActionResultStatus.Incapable;
             }
             else
             {
@@ -553,7 +501,7 @@ namespace Draritix.Data
                actionObjectName = null;
                actionType = null;
 
-               actionResultStatus = ActionResultStatus.Ok;
+               actionResultStatus = ActionResultStatus.Successful;
             }
 
             return (actionResultStatus, metadata, mainObjectName, actionObjectName, actionType);
@@ -567,14 +515,14 @@ namespace Draritix.Data
 
          // When the provider is not open, a status is returned instead of an exception, and no
          // metadata comes back.
-         return (ActionResultStatus.FatalError, null, null, null, null);
+         return (ActionResultStatus.Error, null, null, null, null);
       }
 
       /// <summary>
       /// Like the overload taking a name, but the specification is first resolved against the
       /// container so the query uses the container's own names.
       /// </summary>
-      public override (ActionResultStatus Status, DataContainerColumnMetadata Metadata, String MainObjectName, String ActionObjectName, String ActionType) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectSpecification objectSpecification, bool raiseErrorIfNotFound)
+      public override (ActionResultStatus, DataContainerColumnMetadata, String, String, String) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectSpecification objectSpecification, bool raiseErrorIfNotFound)
       {
          if (objectSpecification is null)
          {
@@ -590,7 +538,7 @@ namespace Draritix.Data
             {
                if (meta != null && meta.Count > 0)
                {
-                  return (ActionResultStatus.Ok, meta, null, null, null);
+                  return (ActionResultStatus.Successful, meta, null, null, null);
                }
             }
 
@@ -661,7 +609,7 @@ namespace Draritix.Data
             // An empty result after the fallback is reported as NotFound rather than as an error.
             if (metadata == null || metadata.Count == 0)
             {
-               actionResultStatus = ActionResultStatus.NotFound;
+               actionResultStatus = ActionResultStatus.Incapable;
             }
             else
             {
@@ -669,7 +617,7 @@ namespace Draritix.Data
                actionObjectName = null;
                actionType = null;
 
-               actionResultStatus = ActionResultStatus.Ok;
+               actionResultStatus = ActionResultStatus.Successful;
             }
 
             return (actionResultStatus, metadata, mainObjectName, actionObjectName, actionType);
@@ -683,7 +631,7 @@ namespace Draritix.Data
 
          // When the provider is not open, a status is returned instead of an exception, and no
          // metadata comes back.
-         return (ActionResultStatus.FatalError, null, null, null, null);
+         return (ActionResultStatus.Error, null, null, null, null);
       }
 
       private Boolean TryGetCachedObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, ObjectSpecification objectSpecification, out DataContainerColumnMetadata metadata)

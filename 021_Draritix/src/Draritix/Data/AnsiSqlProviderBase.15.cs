@@ -10,7 +10,6 @@ using ArgumentAccess;
 
 using Draritix.Basics;
 
-using Draritix.Data.Utility;
 
 namespace Draritix.Data;
 
@@ -197,14 +196,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
       // While the provider is open, the reserved words of the dictionary replace the base list
       // rather than extend it. The base list is returned only while the provider is not open.
-      var result = ExecuteWithRetry(
-        owner, executionOptions, sqlExecutionStep, null, null, c => {
-          var connection = c.AsSqlDataProviderConnection();
-
-          var resultSub = connection.GetDictionary(owner, executionOptions).GetReservedWords();
-
-          return resultSub;
-        });
+      var result = GetReservedWords(owner, executionOptions, sqlExecutionStep, (HashSet<string>)null) ?? baseList;
 
       return result;
     }
@@ -348,7 +340,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
       elementName = elementName.Substring(0, parenthesisIndex);
     }
 
-    foreach (string s in elementName.Split(ExtensionMethods.WhiteSpacesArray, StringSplitOptions.RemoveEmptyEntries))
+    foreach (string s in elementName.Split(Draritix.Basics.ExtensionMethods.WhiteSpacesArray, StringSplitOptions.RemoveEmptyEntries))
     {
       languageElements.Add(s);
     }

@@ -414,7 +414,7 @@ namespace Draritix.Data
                                 "itgenase625",
                                 loggingLevel:                LoggingLevel.Warning,
                                 dataContainerAlias: this.Name,
-                                dataContainerKindRequest:    DataContainerAlias);
+                                category:    DataContainerAlias);
 
                             command.Cancel();
                         }
@@ -637,7 +637,6 @@ namespace Draritix.Data
                             executionOptions,
                             sqlExecutionStep,
                             "RegisterInteraction",
-                            null,
                             params2,
                             null);
                     }
@@ -706,9 +705,9 @@ namespace Draritix.Data
                     executionTimeMs,
                     rowCount,
                     dataContainerAlias: this.Name,
-                    dataObjectAlias: tableName,
-                    dataContainerKindRequest:    DataContainerAlias,
-                    dataOriginalSource: bindVariableValues);
+                    objectName: tableName,
+                    category:    DataContainerAlias,
+                    sourceData: bindVariableValues);
             }
             else
             {
@@ -723,9 +722,9 @@ namespace Draritix.Data
                     executionTimeMs,
                     rowCount,
                     dataContainerAlias: this.Name,
-                    dataObjectAlias: tableName,
-                    dataContainerKindRequest:    DataContainerAlias,
-                    dataOriginalSource: bindVariableValues);
+                    objectName: tableName,
+                    category:    DataContainerAlias,
+                    sourceData: bindVariableValues);
             }
         }
 
@@ -949,7 +948,7 @@ namespace Draritix.Data
                         Application.GetMyApp(
                                 provider, 
                                 options, 
-                                throwWhenNoAppData: false)
+                                ignoreErrors: true)
                             .IsServerProduct,
                         textDialect,
                         (p, o, text) => SecurityUtility.ContainsConfidentialKeywordsOutsideBindVariableNames(p, o, text),

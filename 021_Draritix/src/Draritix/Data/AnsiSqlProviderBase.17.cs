@@ -65,7 +65,7 @@ namespace Draritix.Data
                     // thread culture. A null from the conversion becomes an empty string.
                     sb.Append(" h=")
                         .Append(
-                            SlowStatementTextCleaner.Hint(
+                            SlowStatementTextCleaner.HashStatement(
                                 Convert.ToString(value, CultureInfo.InvariantCulture) ?? string.Empty,
                                 4));
                 }
@@ -106,9 +106,9 @@ namespace Draritix.Data
                         quantity: record.Quantity,
                         providerName: record.ProviderName,
                         providerAlias: record.ProviderAlias,
-                        databaseObjectName: record.TableName,
-                        structuredInformation: structured,
-                        limitMs: record.LimitMs);
+                        fullQualifiedObjectName: record.TableName,
+                        parameter1: structured,
+                        timeoutMs: record.LimitMs);
                     return;
 
                 case SlowStatementRecordKind.Shape:
@@ -120,8 +120,8 @@ namespace Draritix.Data
                         LoggingLevel.Error,
                         providerName: record.ProviderName,
                         providerAlias: record.ProviderAlias,
-                        databaseObjectName: record.TableName,
-                        structuredInformation: structured);
+                        fullQualifiedObjectName: record.TableName,
+                        parameter1: structured);
                     return;
 
                 case SlowStatementRecordKind.Suppressed:
@@ -133,7 +133,7 @@ namespace Draritix.Data
                         LoggingLevel.Error,
                         providerName: record.ProviderName,
                         providerAlias: record.ProviderAlias,
-                        structuredInformation: structured);
+                        parameter1: structured);
                     return;
 
                 case SlowStatementRecordKind.AfterCancelCheck:
@@ -145,8 +145,8 @@ namespace Draritix.Data
                         LoggingLevel.Error,
                         providerName: record.ProviderName,
                         providerAlias: record.ProviderAlias,
-                        databaseObjectName: record.TableName,
-                        structuredInformation: structured);
+                        fullQualifiedObjectName: record.TableName,
+                        parameter1: structured);
                     return;
 
                 case SlowStatementRecordKind.Snapshot:
@@ -157,7 +157,7 @@ namespace Draritix.Data
                         "itgenase647",
                         LoggingLevel.Error,
                         quantity: record.Quantity,
-                        structuredInformation: structured);
+                        parameter1: structured);
                     return;
 
                 case SlowStatementRecordKind.EntryEnded:
@@ -171,7 +171,7 @@ namespace Draritix.Data
                         quantity: record.Quantity,
                         providerName: record.ProviderName,
                         providerAlias: record.ProviderAlias,
-                        structuredInformation: structured);
+                        parameter1: structured);
                     return;
 
                 default:
@@ -183,7 +183,7 @@ namespace Draritix.Data
                         LoggingLevel.Error,
                         providerName: record.ProviderName,
                         providerAlias: record.ProviderAlias,
-                        structuredInformation: structured);
+                        parameter1: structured);
                     return;
             }
         }
@@ -326,7 +326,7 @@ namespace Draritix.Data
         /// <summary>
         /// With no check statement for the platform, the outcome is NotSupported.
         /// </summary>
-        ProbeOutcome ISlowStatementProbes.CheckBackendAfterCancel(GlobalState owner, ExecutionOptions executionOptions, string backendId, DateTime statementEndedUtc, int timeoutSec) =>
+        ProbeOutcome? ISlowStatementProbes.CheckBackendAfterCancel(GlobalState owner, ExecutionOptions executionOptions, string backendId, DateTime statementEndedUtc, int timeoutSec) =>
             RunProbeQuery(owner, executionOptions, BuildAfterCancelCheckStatement(backendId, statementEndedUtc), timeoutSec);
 
         string ISlowStatementProbes.ScrubPlan(string plan) => ScrubStatementPlan(plan);
@@ -444,7 +444,7 @@ namespace Draritix.Data
                     // No connection acquired at all, either because the pool was empty from the
                     // start or acquiring returned null, gives PoolExhausted. One to three acquired
                     // but none open gives PoolUnavailable.
-                    return new ProbeOutcome(dead.Count == 0 ? ProbeStatus.PoolExhausted : ProbeStatus.PoolUnavailable, null);
+                    return new ProbeOutcome(dead.Count == 0 ? ProbeStatus.SkippedPoolFull : ProbeStatus.SkippedConnectionUnusable, null);
                 }
 
                 using var command = nativeConnection.CreateCommand();

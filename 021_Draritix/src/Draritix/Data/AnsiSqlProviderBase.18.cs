@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 
-using Draritix.Authorization;
 using Draritix.Basics;
-using Draritix.Data.Converters;
-using Draritix.Data.Querying;
 
 namespace Draritix.Data;
 
@@ -104,7 +101,7 @@ public abstract partial class AnsiSqlProviderBase :
     QueryObject queryObject,
     EntityFieldCollection entityFields,
     ObjectDefinition objectDefinition,
-    bool allowStandardize)
+    bool allowStandardize = true)
   {
     if (entityFields == null)
     {
@@ -166,7 +163,7 @@ public abstract partial class AnsiSqlProviderBase :
 
   [return: NotNullIfNotNull(nameof(identifierName))]
   public override string GetEscapedIdentifier(
-    Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, string identifierName, bool allowStandardize, bool identifierMightBeFqn)
+    Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, string identifierName, bool allowStandardize = true, bool identifierMightBeFqn = false)
   {
     // A null name returns null, as the NotNullIfNotNull attribute promises.
     if (identifierName == null)
@@ -213,7 +210,7 @@ public abstract partial class AnsiSqlProviderBase :
   {
     // This base implementation issues no DDL and always reports SuccessCreate. CreateTable and
     // BeginCreateTable then go straight on to syncing names and inserting.
-    return ActionResultStatus.SuccessCreate;
+    return ActionResultStatus.Successful;
   }
 
   /// <summary>
@@ -238,7 +235,7 @@ public abstract partial class AnsiSqlProviderBase :
       "itgenase627",
       $"The {Name} driver does not create foreign keys or check constraints, which table '{tableSpecification.Name}' specifies.",
       "Remove them from the table specification, or create the table on a platform which supports them.",
-      tableToBeInstalled: tableSpecification.Name);
+      tableName: tableSpecification.Name);
   }
 
   public virtual string ConvertToDatabaseDatatype(
@@ -298,7 +295,7 @@ public abstract partial class AnsiSqlProviderBase :
           executionOptions,
           "itgenase087",
           "The table was not installed.",
-          tableToBeInstalled: tableNameStandardized);
+          tableName: tableNameStandardized);
       }
 
       if (metaDataPerSchema == null)
@@ -308,7 +305,7 @@ public abstract partial class AnsiSqlProviderBase :
           executionOptions,
           "itgenase088",
           "The table was not installed.",
-          tableToBeInstalled: tableNameStandardized);
+          tableName: tableNameStandardized);
       }
 
       // Only the first schema's definition is checked. Any further entries are ignored.
@@ -322,7 +319,7 @@ public abstract partial class AnsiSqlProviderBase :
           executionOptions,
           "itgenase089",
           "The table was not installed.",
-          tableToBeInstalled: tableNameStandardized);
+          tableName: tableNameStandardized);
       }
 
       var tableColumnsMissingInDatabase =
@@ -399,7 +396,7 @@ public abstract partial class AnsiSqlProviderBase :
             executionOptions,
             "itgenase090",
             StringifyFormat.FormatSafe(((Basics.Helpers.Translations as Basics.ITranslator).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ase090_user_message_par1")), columnList),
-            tableToBeInstalled: tableNameStandardized);
+            tableName: tableNameStandardized);
 
         e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-provider-validate-table-missing", columnList);
 
@@ -420,7 +417,7 @@ public abstract partial class AnsiSqlProviderBase :
           executionOptions,
           "itgenase091",
           StringifyFormat.FormatSafe(((Basics.Helpers.Translations as Basics.ITranslator).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ase091_user_message_par2")), tableNameStandardized, columnList),
-          tableToBeInstalled: tableNameStandardized);
+          tableName: tableNameStandardized);
       }
     }
     catch (Exception eTargetCheck)
@@ -432,7 +429,7 @@ public abstract partial class AnsiSqlProviderBase :
           "itgenase097",
           StringifyFormat.FormatSafe(((Basics.Helpers.Translations as Basics.ITranslator).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ase097_user_message_par2")), tableSpecification.Name, tableSpecification.Context),
           innerException: eTargetCheck,
-              objectValidated: tableSpecification.Name);
+              naturalKey: tableSpecification.Name);
 
       eTargetCheckValidation.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-validate-table-specification-name", tableSpecification.Name);
       eTargetCheckValidation.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-validate-table-specification-context", tableSpecification.Context);
@@ -479,7 +476,7 @@ public abstract partial class AnsiSqlProviderBase :
         executionOptions,
         "itgenase347",
         $"There is no catalog support on the {Name} driver.",
-        tableToBeInstalled: catalogName);
+        tableName: catalogName);
     }
 
     if (!string.IsNullOrEmpty(schemaName))
@@ -489,7 +486,7 @@ public abstract partial class AnsiSqlProviderBase :
         executionOptions,
         "itgenase348",
         $"There is no schema support on the {Name} driver.",
-        tableToBeInstalled: schemaName);
+        tableName: schemaName);
     }
 
     if (resultSet == null)
@@ -531,7 +528,7 @@ public abstract partial class AnsiSqlProviderBase :
 
       // Indexes are derived from the result set, which uses IsColumnIndexable to choose the
       // columns.
-      tableSpecification.AddIndexes(owner, executionOptions, this, resultSet);
+      tableSpecification.AddIndexes(owner, executionOptions, this, resultSet, null);
 
       var createReport =
         EnsureTableExists(
@@ -625,7 +622,7 @@ public abstract partial class AnsiSqlProviderBase :
         executionOptions,
         "itgenase592",
         $"There is no catalog support on the {Name} driver.",
-        tableToBeInstalled: catalogName);
+        tableName: catalogName);
     }
 
     if (!string.IsNullOrEmpty(schemaName))
@@ -635,7 +632,7 @@ public abstract partial class AnsiSqlProviderBase :
         executionOptions,
         "itgenase593",
         $"There is no schema support on the {Name} driver.",
-        tableToBeInstalled: schemaName);
+        tableName: schemaName);
     }
 
     if (fields == null)
@@ -665,7 +662,7 @@ public abstract partial class AnsiSqlProviderBase :
         executionOptions,
         "itgenase546",
         $"The {Name} driver cannot replace a table only once its successor is complete.",
-        tableToBeInstalled: name);
+        tableName: name);
     }
 
     // The flag is set only after EnsureTableExists succeeds. This way the catch drops only a table
@@ -774,7 +771,7 @@ public abstract partial class AnsiSqlProviderBase :
         executionOptions,
         "itgenase135",
         StringifyFormat.FormatSafe(((Basics.Helpers.Translations as Basics.ITranslator).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ase135_user_message_par1")), "rowid$"),
-        hint: StringifyFormat.FormatSafe(((Basics.Helpers.Translations as Basics.ITranslator).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ase135_hint_par1")), "rowid$"));
+        kindRequest: StringifyFormat.FormatSafe(((Basics.Helpers.Translations as Basics.ITranslator).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ase135_hint_par1")), "rowid$"));
     }
 
     return
@@ -788,8 +785,7 @@ public abstract partial class AnsiSqlProviderBase :
         PrimaryKeyFieldDotnetDataType,
         PrimaryKeyFieldPrecision,
         PrimaryKeyFieldScale,
-        documentation: documentation,
-        dataHash: null);
+        documentation: documentation);
   }
 
   /// <summary>
@@ -853,7 +849,7 @@ public abstract partial class AnsiSqlProviderBase :
               }
             }
 
-            foundTargetField.SetName(owner, executionOptions, fieldFromDatabase.Name);
+            foundTargetField.SetName(owner, executionOptions, fieldFromDatabase.Name, foundTargetField.SourceAlias);
           }
         }
       }

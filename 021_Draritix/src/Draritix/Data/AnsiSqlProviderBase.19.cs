@@ -298,7 +298,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
   {
     if (!SupportsIndexStatements)
     {
-      return ( ActionResultStatus.NotSupported, -1L );
+      return ( ActionResultStatus.Incapable, -1L );
     }
 
     var ( standardizedSchema, standardizedTableName, standardizedIndexName, escapedTableName, escapedIndexName ) = GetStandardizedNames(owner, executionOptions, sqlExecutionStep, schemaName, tableName, index.Name);
@@ -312,7 +312,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
       }
 
       // An existing index is not an error here. A count of 0 tells the caller nothing was created.
-      return ( ActionResultStatus.Success, 0 );
+      return ( ActionResultStatus.Successful, 0 );
     }
 
     // Column names go through the same standardizing and escaping as table and index names.
@@ -352,7 +352,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
   {
     if (!SupportsIndexStatements)
     {
-      return ( ActionResultStatus.NotSupported, -1L );
+      return ( ActionResultStatus.Incapable, -1L );
     }
 
     var ( standardizedSchema, standardizedTableName, standardizedIndexName, escapedTableName, escapedIndexName ) = GetStandardizedNames(owner, executionOptions, sqlExecutionStep, schemaName, tableName, indexName);
@@ -365,7 +365,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
       }
 
       // A missing index is not an error here. A count of 0 tells the caller nothing was dropped.
-      return ( ActionResultStatus.Success, 0 );
+      return ( ActionResultStatus.Successful, 0 );
     }
 
     string sql = GetDropIndexSql(owner, executionOptions, escapedTableName, escapedIndexName);
@@ -397,7 +397,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
   )
   {
     // The base provider answers NotSupported without touching the database. Dialects override it.
-    return ActionResultStatus.NotSupported;
+    return ActionResultStatus.Incapable;
   }
 
   /// <summary>
@@ -412,7 +412,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
   , SqlExecutionStep            sqlExecutionStep
   )
   {
-    return ActionResultStatus.NotSupported;
+    return ActionResultStatus.Incapable;
   }
 
   /// <summary>
@@ -427,7 +427,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
   , SqlExecutionStep            sqlExecutionStep
   )
   {
-    return ActionResultStatus.NotSupported;
+    return ActionResultStatus.Incapable;
   }
 
   public  virtual ActionResultStatus
@@ -442,7 +442,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
     , SqlExecutionStep          sqlExecutionStep
     )
   {
-    return ActionResultStatus.NotSupported;
+    return ActionResultStatus.Incapable;
   }
 
   /// <summary>
@@ -634,7 +634,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
           try
           {
             // Built once and kept across attempts, so every retry reports the same context.
-            context ??= new ConnectionContext(GetUserLogOnCode(owner, executionOptions), DataContainerAlias, originMethod, originLineNumber);
+            context ??= new ConnectionContext(GetUserLogOnCode(owner, executionOptions), DataContainerAlias, originMethod, originLineNumber ?? 0);
 
             if (pooledConnection == null)
             {

@@ -62,32 +62,6 @@ public abstract partial class
   /// </summary>
   private const int UnsetPortNumber = -1;
 
-  /// <summary>
-  /// Virtual column holding the start index.
-  /// </summary>
-  public const string VIRT_COLUMN_START_INDEX = "start_index";
-
-  /// <summary>
-  /// Virtual column holding the maximum row count.
-  /// </summary>
-  public const string VIRT_COLUMN_MAX_ROW_COUNT = "max_row_count";
-
-  protected const string SQL_KEYWORD_FROM = "from";
-
-  protected const string SQL_KEYWORD_WHERE = "where";
-
-  protected const string SQL_KEYWORD_UPPER = "upper";
-
-  protected const string SQL_KEYWORD_LOWER = "lower";
-
-  protected const string SQL_KEYWORD_ORDER_BY = "order by";
-
-  protected const string SQL_KEYWORD_AND = "and";
-
-  protected const string SQL_KEYWORD_OR = "or";
-
-  protected const string SQL_KEYWORD_DESCENDING = "desc";
-
   private const int DefaultStatementTimeoutSeconds = 300;
 
   /// <summary>
@@ -122,16 +96,6 @@ public abstract partial class
   /// </summary>
   private const int MaxLoginTimeoutSeconds = 480;
 
-  /// <summary>
-  /// One attempt is the least allowed, so a count of zero still makes one try.
-  /// </summary>
-  internal const int MinimumRetryCount = 1;
-
-  /// <summary>
-  /// 60 × 60 seconds.
-  /// </summary>
-  internal const int OneHourSeconds = 3600;
-
   private const int DefaultRetryIntervalSeconds = 10;
 
   private const int DefaultBatchRowCount = 500;
@@ -143,8 +107,6 @@ public abstract partial class
   private const string NativeRoutineParametersCollectionName = "native routine parameters";
 
   private const string NativeRoutineSourceCollectionName = "native routine source";
-
-  private const string RowIdColumnName = "rowid$";
 
   /// <summary>
   /// This caps the retry loop so it always ends, even when the configured retry counts are larger.
@@ -259,11 +221,7 @@ public abstract partial class
 
   private int reconnectAttempts;
 
-  private DbProviderFactory? providerFactory;
-
   private bool isConnected;
-
-  private DbTransaction? currentTransaction;
 
   private int transactionDepth;
 
@@ -273,13 +231,7 @@ public abstract partial class
 
   private string? defaultSchemaName;
 
-  private string? dataSourceProductVersion;
-
-  private string? dataSourceProductVersionNormalized;
-
   private string? identifierPattern;
-
-  protected int? dataSourceIdentifierCase;
 
   private int? groupByBehavior;
 
@@ -288,8 +240,6 @@ public abstract partial class
   private string? parameterMarkerPattern;
 
   private string? parameterNamePattern;
-
-  protected string? dataSourceQuotedIdentifierPattern;
 
   private string? quotedIdentifierCase;
 
@@ -303,13 +253,9 @@ public abstract partial class
 
   private int? parameterNameMaxLength;
 
-  private NativeRoutines? nativeRoutines;
-
   private bool isSchemaLoaded;
 
   private string? lastSqlStatement;
-
-  private static SlowStatementDiagnostics? slowStatementDiagnostics;
 
   private Task? backgroundTask;
 
@@ -332,96 +278,6 @@ public abstract partial class
   #region Properties
 
   /// <summary>
-  /// The prefix character for a parameter.
-  /// </summary>
-  public abstract override char SqlPrefixParameter { get; }
-
-  /// <summary>
-  /// A description of the character used for wild card matching in LIKE clauses.
-  /// </summary>
-  public abstract char SqlLikeWildcardCharacter { get; }
-
-  /// <summary>
-  /// The provider factory type name.
-  /// </summary>
-  public abstract string ProviderFactoryTypeName { get; }
-
-  /// <summary>
-  /// The assembly full name containing the provider factory.
-  /// </summary>
-  public abstract string AssemblyFullName { get; }
-
-  /// <summary>
-  /// The assembly name containing the provider factory.
-  /// </summary>
-  public abstract string AssemblyName { get; }
-
-  /// <summary>
-  /// The friendly name of the provider.
-  /// </summary>
-  public abstract string ProviderFriendlyName { get; }
-
-  /// <summary>
-  /// The provider invariant name.
-  /// </summary>
-  public abstract string ProviderInvariantName { get; }
-
-  /// <summary>
-  /// The provider description.
-  /// </summary>
-  public abstract string ProviderDescription { get; }
-
-  /// <summary>
-  /// Virtual column name used to communicate data available in 'hidden' columns for relational database which do not have built-in support for row ids.
-  /// </summary>
-  public abstract string VirtualIndexColumnName { get; }
-
-  /// <summary>
-  /// Obtains the current partition.
-  /// </summary>
-  protected abstract string GetCurrentPartition(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IConnection pooledConnection);
-
-  /// <summary>
-  /// Obtains default client information.
-  /// </summary>
-  /// <param name="owner">Scripting session owner.</param>
-  /// <param name="executionOptions">Execution options for this session.</param>
-  /// <param name="sqlExecutionStep">Execution step for current database action.</param>
-  /// <param name="pooledConnection">Pooled connection touched with client information.</param>
-  /// <returns>Client information in the scripting layer format.</returns>
-  protected abstract UserInformation GetClientInfo(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Connection pooledConnection);
-
-  /// <summary>
-  /// Obtains the current session user language.
-  /// </summary>
-  protected abstract string GetUserLanguage(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Connection pooledConnection);
-
-  /// <summary>
-  /// Obtains the current unique identifier of the target system.
-  /// </summary>
-  protected abstract string GetDataContainerId(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Connection pooledConnection);
-  
-  /// <summary>
-  /// Obtains the version of the database.
-  /// </summary>
-  protected abstract string GetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Connection pooledConnection);
-  
-  /// <summary>
-  /// Obtains the version number of the database.
-  /// </summary>
-  protected abstract string GetDatabaseVersionNumber(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Connection pooledConnection);
-
-  /// <summary>
-  /// Obtains the session Time offset from Coordinated Universal Time (UTC).
-  /// </summary>
-  protected abstract int GetSessionTimeUtcOffsetSeconds(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Connection pooledConnection);
-
-  /// <summary>
-  /// How many bytes are max acceptable in table indexes?
-  /// </summary>
-  protected abstract int IndexEntryMaxBytes { get; }
-
-  /// <summary>
   /// Obtains the session IO protocol of a connection to this provider for SQL statement and parameter auditing.
   /// </summary>
   /// <param name="owner">Scripting session owner.</param>
@@ -439,7 +295,7 @@ public abstract partial class
     // The url parameter is not used. The protocol is always a network server form built from the
     // connection host name.
     return SessionIOProtocol.Network(
-      SessionIOProtocolForm.Server,
+      SessionIOProtocolForm.Tcp,
       GetConnectionHostName()
     );
   }

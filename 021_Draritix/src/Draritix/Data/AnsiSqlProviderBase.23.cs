@@ -11,9 +11,7 @@ using Draritix.Basics;
 using Microsoft.Extensions.ObjectPool;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using YamlDotNet.Serialization;
 
-using FirebirdSql.Data.FirebirdClient;
 using System.Dynamic;
 
 // ReSharper disable once CheckNamespace
@@ -500,7 +498,7 @@ namespace Draritix.Data
                               , sqlExecutionStep
                               , null
                               , "itgenase231"
-                              , CallDirection.Request
+                              , CallDirection.Outbound
                               , actionSql
                               , startedUtc
                               , connectionReleasedUtc

@@ -442,7 +442,7 @@ public abstract partial class AnsiSqlProviderBase: GenericConnectionDataProvider
                         , sqlExecutionStep
                         , null
                         , "itgenase571"
-                        , CallDirection.Outgoing
+                        , CallDirection.Outbound
                         , actionSql
                         , startedUtc
                         , firstRowUtc
@@ -536,6 +536,6 @@ public abstract partial class AnsiSqlProviderBase: GenericConnectionDataProvider
                 )
             };
 
-        return (ActionResultStatus.Success, yieldedResultSet);
+        return (ActionResultStatus.Successful, yieldedResultSet);
     }
 }

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Draritix.Basics;
-using Text = Draritix.Basics.Text;
 namespace Draritix.Data;
 
 public abstract partial class AnsiSqlProviderBase :

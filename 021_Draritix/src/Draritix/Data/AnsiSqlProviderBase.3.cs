@@ -1,11 +1,5 @@
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.Cache;
-using Draritix.Data.Filter;
-using Draritix.Data.Query;
-using Draritix.Data.QueryGenerator;
-using Draritix.Data.Types;
-using Draritix.Util;
 
 namespace Draritix.Data
 {
@@ -43,8 +37,8 @@ namespace Draritix.Data
                                 "{res:fenladex_pae_prefix_renamed_columns}", null,
                                 delegate
                                 { return "column"; },
-                                (w, x,  _sqlExecutionStep) => ExecutionPlanUsePrefixRenamedColumns,
-                                (w, x,  _sqlExecutionStep, v) => ExecutionPlanUsePrefixRenamedColumns = v,
+                                (w, x,  _sqlExecutionStep) => PrefixRenamedColumns,
+                                (w, x,  _sqlExecutionStep, v) => PrefixRenamedColumns = v,
                                 true,
                                 true
                             )
@@ -62,8 +56,8 @@ namespace Draritix.Data
                                 "{res:fenladex_pae_prefix_bind_variable_normal}", null,
                                 delegate
                                 { return "w"; },
-                                (w, x,  _sqlExecutionStep) => ExecutionPlanUsePrefixNormal,
-                                (w, x,  _sqlExecutionStep, v) => ExecutionPlanUsePrefixNormal = v,
+                                (w, x,  _sqlExecutionStep) => PrefixBindVariableNormal,
+                                (w, x,  _sqlExecutionStep, v) => PrefixBindVariableNormal = v,
                                 true,
                                 true
                             )
@@ -79,8 +73,8 @@ namespace Draritix.Data
                                 "{res:fenladex_pae_prefix_bind_variable_in_list}", null,
                                 delegate
                                 { return "i"; },
-                                (w, x,  _sqlExecutionStep) => ExecutionPlanUsePrefixInList,
-                                (w, x,  _sqlExecutionStep, v) => ExecutionPlanUsePrefixInList = v,
+                                (w, x,  _sqlExecutionStep) => PrefixBindVariableInList,
+                                (w, x,  _sqlExecutionStep, v) => PrefixBindVariableInList = v,
                                 true,
                                 true
                             )
@@ -99,13 +93,13 @@ namespace Draritix.Data
                                 delegate
                                 { return null; },
                 
-                                (w, x,  _sqlExecutionStep) => PooledConnectionsMax,
-                                (w, x,  _sqlExecutionStep, v) => PooledConnectionsMax = v,
+                                (w, x,  _sqlExecutionStep) => GetMaximumNumberOfConnections(w, x),
+                                (w, x,  _sqlExecutionStep, v) => SetMaximumNumberOfConnections(w, x, v),
                                 true,
                                 true,
                                 true,
                                 false,
-                                ProviderAttributeValueDisplaySecurityLevel.Normal,
+                                ProviderAttributeValueDisplaySecurityLevel.Show,
                                 new string[] { "maximum-number-of-pooled-connections" }
                             )
             );
@@ -122,13 +116,13 @@ namespace Draritix.Data
                                 delegate
                                 { return  30000; },
                 
-                                (w, x,  _sqlExecutionStep) => MaximumSleepWaitForPooledConnection,
-                                (w, x,  _sqlExecutionStep, v) => MaximumSleepWaitForPooledConnection = v,
+                                (w, x,  _sqlExecutionStep) => MaximumSleepAcquirePooledConnectionMs,
+                                (w, x,  _sqlExecutionStep, v) => MaximumSleepAcquirePooledConnectionMs = v,
                                 true,
                                 true,
                                 true,
                                 false,
-                                ProviderAttributeValueDisplaySecurityLevel.Normal,
+                                ProviderAttributeValueDisplaySecurityLevel.Show,
                                 new string[] { "maximum-sleep-acquire-pooled-connection-ms" }
                             )
             );
@@ -145,13 +139,13 @@ namespace Draritix.Data
                                 delegate
                                 { return  60000; },
                 
-                                (w, x,  _sqlExecutionStep) => MaximumSleepWaitForNewConnection,
-                                (w, x,  _sqlExecutionStep, v) => MaximumSleepWaitForNewConnection = v,
+                                (w, x,  _sqlExecutionStep) => MaximumSleepAcquireUnpooledConnectionMs,
+                                (w, x,  _sqlExecutionStep, v) => MaximumSleepAcquireUnpooledConnectionMs = v,
                                 true,
                                 true,
                                 true,
                                 false,
-                                ProviderAttributeValueDisplaySecurityLevel.Normal,
+                                ProviderAttributeValueDisplaySecurityLevel.Show,
                                 new string[] { "maximum-sleep-acquire-unpooled-connection-ms" }
                             )
             );
@@ -168,8 +162,8 @@ namespace Draritix.Data
                                 delegate
                                 { return null; },
                 
-                                (w, x,  _sqlExecutionStep) => PooledConnectionsPreferred,
-                                (w, x,  _sqlExecutionStep, v) => PooledConnectionsPreferred = v,
+                                (w, x,  _sqlExecutionStep) => GetPreferredNumberOfConnections(w, x),
+                                (w, x,  _sqlExecutionStep, v) => SetPreferredNumberOfConnections(w, x, v),
                                 true,
                                 true
                             )
@@ -187,8 +181,8 @@ namespace Draritix.Data
                                 delegate
                                 { return null; },
                 
-                                (w, x,  _sqlExecutionStep) => IdleGraceSec,
-                                (w, x,  _sqlExecutionStep, v) => IdleGraceSec = v,
+                                (w, x,  _sqlExecutionStep) => ConfiguredIdleGraceSec,
+                                (w, x,  _sqlExecutionStep, v) => SetIdleGraceSec(w, x, v),
                                 true
                             )
             );
@@ -205,8 +199,8 @@ namespace Draritix.Data
                                 delegate
                                 { return null; },
                 
-                                (w, x,  _sqlExecutionStep) => ConnectionTimeoutSec,
-                                (w, x,  _sqlExecutionStep, v) => ConnectionTimeoutSec = v,
+                                (w, x,  _sqlExecutionStep) => CommandTimeoutSec,
+                                (w, x,  _sqlExecutionStep, v) => SetCommandTimeoutSec(w, x, v),
                                 true,
                                 true
                             )
@@ -225,8 +219,8 @@ namespace Draritix.Data
                                 delegate
                                 { return  300; },
                 
-                                (w, x,  _sqlExecutionStep) => ConnectionTimeoutMinimum,
-                                (w, x,  _sqlExecutionStep, v) => ConnectionTimeoutMinimum = v,
+                                (w, x,  _sqlExecutionStep) => CommandTimeoutSecMinimum,
+                                (w, x,  _sqlExecutionStep, v) => SetCommandTimeoutSecMinimum(w, x, v),
                                 true,
                                 true
                             )
@@ -244,8 +238,8 @@ namespace Draritix.Data
                                 delegate
                                 { return null; },
                 
-                                (w, x,  _sqlExecutionStep) => OpenConnectionTimeout,
-                                (w, x,  _sqlExecutionStep, v) => OpenConnectionTimeout = v,
+                                (w, x,  _sqlExecutionStep) => MinimumConnectionTimeoutSec,
+                                (w, x,  _sqlExecutionStep, v) => MinimumConnectionTimeoutSec = v,
                                 true
                             )
             );
@@ -263,13 +257,13 @@ namespace Draritix.Data
                                 delegate
                                 { return null; },
                 
-                                (w, x,  _sqlExecutionStep) => ProviderOpenSql,
-                                (w, x,  _sqlExecutionStep, v) => ProviderOpenSql = v,
+                                (w, x,  _sqlExecutionStep) => OnOpenSqlStatement,
+                                (w, x,  _sqlExecutionStep, v) => OnOpenSqlStatement = v,
                                 true,
                                 true,
                                 true,
                                 false,
-                                ProviderAttributeValueDisplaySecurityLevel.Sensitive
+                                ProviderAttributeValueDisplaySecurityLevel.Obfuscate
                             )
             );
 
@@ -285,13 +279,13 @@ namespace Draritix.Data
                                 delegate
                                 { return null; },
                 
-                                (w, x,  _sqlExecutionStep) => ProviderOpenSqlSecuritySensitive,
-                                (w, x,  _sqlExecutionStep, v) => ProviderOpenSqlSecuritySensitive = v,
+                                (w, x,  _sqlExecutionStep) => OnOpenSqlStatementIsSecuritySensitive,
+                                (w, x,  _sqlExecutionStep, v) => OnOpenSqlStatementIsSecuritySensitive = v,
                                 true,
                                 true,
                                 true,
                                 false,
-                                ProviderAttributeValueDisplaySecurityLevel.Sensitive
+                                ProviderAttributeValueDisplaySecurityLevel.Obfuscate
                             )
             );
 
@@ -307,13 +301,13 @@ namespace Draritix.Data
                                 delegate
                                 { return null; },
                 
-                                (w, x,  _sqlExecutionStep) => ProviderCloseSql,
-                                (w, x,  _sqlExecutionStep, v) => ProviderCloseSql = v,
+                                (w, x,  _sqlExecutionStep) => OnCloseSqlStatement,
+                                (w, x,  _sqlExecutionStep, v) => OnCloseSqlStatement = v,
                                 true,
                                 true,
                                 true,
                                 false,
-                                ProviderAttributeValueDisplaySecurityLevel.Sensitive
+                                ProviderAttributeValueDisplaySecurityLevel.Obfuscate
                             )
             );
 
@@ -329,13 +323,13 @@ namespace Draritix.Data
                                 delegate
                                 { return null; },
                 
-                                (w, x,  _sqlExecutionStep) => ProviderCloseSqlSecuritySensitive,
-                                (w, x,  _sqlExecutionStep, v) => ProviderCloseSqlSecuritySensitive = v,
+                                (w, x,  _sqlExecutionStep) => OnCloseSqlStatementIsSecuritySensitive,
+                                (w, x,  _sqlExecutionStep, v) => OnCloseSqlStatementIsSecuritySensitive = v,
                                 true,
                                 true,
                                 true,
                                 false,
-                                ProviderAttributeValueDisplaySecurityLevel.Sensitive
+                                ProviderAttributeValueDisplaySecurityLevel.Obfuscate
                             )
             );
 
@@ -351,13 +345,13 @@ namespace Draritix.Data
                                  delegate
                                  { return false; },
                 
-                                (w, x,  _sqlExecutionStep) => InheritedDataModelOnly,
-                                (w, x,  _sqlExecutionStep, v) => InheritedDataModelOnly = v,
+                                (w, x,  _sqlExecutionStep) => dataModelInspectOnly,
+                                (w, x,  _sqlExecutionStep, v) => dataModelInspectOnly = v,
                                 true,
                                 true,
                                 true,
                                 false,
-                                ProviderAttributeValueDisplaySecurityLevel.Normal,
+                                ProviderAttributeValueDisplaySecurityLevel.Show,
                                 null,
                                 null,
                                 null,
@@ -382,8 +376,8 @@ namespace Draritix.Data
                                 delegate
                                 { return true; },
                 
-                                (w, x,  _sqlExecutionStep) => ConnectionBufferMonitor,
-                                (w, x,  _sqlExecutionStep, v) => ConnectionBufferMonitor = v
+                                (w, x,  _sqlExecutionStep) => IsConnectionPoolMonitoringActive,
+                                (w, x,  _sqlExecutionStep, v) => IsConnectionPoolMonitoringActive = v
                             )
             );
 
@@ -399,8 +393,8 @@ namespace Draritix.Data
                                 delegate
                                 { return  60; },
                 
-                                (w, x,  _sqlExecutionStep) => PooledConnectionBufferObsoleteIntervalSec,
-                                (w, x,  _sqlExecutionStep, v) => PooledConnectionBufferObsoleteIntervalSec = v
+                                (w, x,  _sqlExecutionStep) => IntervalBetweenPooledConnectionReleaseSec,
+                                (w, x,  _sqlExecutionStep, v) => IntervalBetweenPooledConnectionReleaseSec = v
                             )
             );
 
@@ -415,8 +409,8 @@ namespace Draritix.Data
                                 delegate
                                 { return  60; },
                 
-                                (w, x,  _sqlExecutionStep) => PooledConnectionBufferMonitorIntervalSec,
-                                (w, x,  _sqlExecutionStep, v) => PooledConnectionBufferMonitorIntervalSec = v,
+                                (w, x,  _sqlExecutionStep) => IntervalBetweenConnectionPoolMonitoringChecksSec,
+                                (w, x,  _sqlExecutionStep, v) => IntervalBetweenConnectionPoolMonitoringChecksSec = v,
                                 true,
                                 true
                             )
@@ -432,8 +426,8 @@ namespace Draritix.Data
                                 "{res:fenladex_pae_open_connection_retries}", null,
                                 delegate
                                 { return 3; },
-                                (w, x,  _sqlExecutionStep) => OpenConnectionRetries,
-                                (w, x,  _sqlExecutionStep, v) => OpenConnectionRetries = v
+                                (w, x,  _sqlExecutionStep) => OpenConnectionMaxRetries,
+                                (w, x,  _sqlExecutionStep, v) => OpenConnectionMaxRetries = v
                             )
             );
 
@@ -448,8 +442,8 @@ namespace Draritix.Data
                                 "{res:fenladex_pae_open_connection_interval_sec}", null,
                                 delegate
                                 { return 120; },
-                                (w, x,  _sqlExecutionStep) => OpenConnectionIntervalSec,
-                                (w, x,  _sqlExecutionStep, v) => OpenConnectionIntervalSec = v
+                                (w, x,  _sqlExecutionStep) => OpenConnectionIntervalMs / 1000,
+                                (w, x,  _sqlExecutionStep, v) => OpenConnectionIntervalMs = v * 1000
                             )
             );
 
@@ -464,13 +458,13 @@ namespace Draritix.Data
                                 "{res:fenladex_pae_log_acquire_connection}", null,
                                 delegate
                                 { return true; },
-                                (w, x,  _sqlExecutionStep) => TraceAcquireConnection,
-                                (w, x,  _sqlExecutionStep, v) => TraceAcquireConnection = v,
+                                (w, x,  _sqlExecutionStep) => LogAcquireConnection,
+                                (w, x,  _sqlExecutionStep, v) => LogAcquireConnection = v,
                                 true,
                                 true,
                                 true,
                                 false,
-                                ProviderAttributeValueDisplaySecurityLevel.Hidden
+                                ProviderAttributeValueDisplaySecurityLevel.Hide
                             )
             );
 
@@ -482,7 +476,7 @@ namespace Draritix.Data
             // is set to true with the DefaultingMechanism origin, so the value is marked as a
             // default rather than a user choice. This line must stay after the base call, because
             // that call is where the attribute comes from.
-            traceNativeCalls?.SetValue(owner, executionOptions, sqlExecutionStep, Manager, true, ProviderAttributeNewValueOrigin.DefaultingMechanism);
+            traceNativeCalls?.SetValue(owner, executionOptions, sqlExecutionStep, Manager, true, ProviderAttributeNewValueOrigin.InternalCode);
 
             return providerAttributes;
         }

@@ -9,17 +9,10 @@ using System.Linq;
 using System.Reflection;
 
 using global::Draritix.Basics;
-using global::Draritix.Basics.Context;
-using global::Draritix.Basics.Cryptography;
-using global::Draritix.Basics.Sql;
-using global::Draritix.Data.Lib;
-using global::Draritix.Data.Utility;
 
 using GlobalState = Draritix.Basics.GlobalState;
 
-using IdentityModel.Client;
 
-using Draritix.Data.Filters;
 
 namespace Draritix.Data
 {
@@ -81,7 +74,7 @@ namespace Draritix.Data
                 if (String.IsNullOrEmpty(logOnCode) && credentials?.ProviderAttributeSettings?.Any() == true)
                 {
                     var logonAttributes = credentials.ProviderAttributeSettings
-                        .Where(t => t.GetKey() == "logonAttribute")
+                        .Where(t => t.Name == "logonAttribute")
                         .ToArray();
 
                     // Only exactly one "logonAttribute" entry is used. Zero or several leave the
@@ -138,10 +131,18 @@ namespace Draritix.Data
 
                 // This runs on every successful open and is throttled inside.
                 ApplyPooledConnectionMonitoring(owner, executionOptions, sqlExecutionStep);
+
+                // With monitoring switched on, the pool monitor runs in the background from the
+                // first successful open on.
+                if (IsConnectionPoolMonitoringActive && backgroundTask == null)
+                {
+                    cancellationSource = new System.Threading.CancellationTokenSource();
+                    backgroundTask = monitorAnsiSqlConnectionPool(owner, executionOptions, sqlExecutionStep, cancellationSource.Token);
+                }
             }
             catch (Exception ex)
             {
-                AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, pooledConnection, ex);
+                AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, null, pooledConnection, ex);
 
                 // The flags are cleared so a failed open does not leave the provider marked as
                 // opened.
@@ -203,7 +204,7 @@ namespace Draritix.Data
                 int connectionsToCloseMaximumToCutDownOnPreferred = NumberConnectionsDefined - preferredNumberOfConnections.Value;
 
                 // The count is read once and used for both the trace and the trim condition.
-                int totalBasedOnCount = anr.Count;
+                int totalBasedOnCount = connectionsById.Values.Count;
 
                 if (LogAcquireConnection)
                 {
@@ -225,7 +226,7 @@ namespace Draritix.Data
                         null,
                         totalBasedOnCount,
                         connectionsToCloseMaximumToCutDownOnPreferred,
-                        aop);
+                        lastActivityUtc);
                 }
 
                 // All three must hold: the preference lies below the maximum, there is a positive
@@ -242,14 +243,14 @@ namespace Draritix.Data
                     // counts as DateTime.MinValue so the first call passes. For example, with an
                     // interval of 60 and aop at 10:00:00, a call at 10:00:45 is skipped and a call
                     // at 10:01:01 goes on.
-                    if (aop.GetValueOrDefault(DateTime.MinValue).AddSeconds(IntervalBetweenPooledConnectionReleaseSec) < utcNow)
+                    if (lastActivityUtc.GetValueOrDefault(DateTime.MinValue).AddSeconds(IntervalBetweenPooledConnectionReleaseSec) < utcNow)
                     {
-                        lock (aoq)
+                        lock (graceLock)
                         {
                             // The same test is repeated under the lock on aoq because another
                             // thread may have finished a trim and moved aop while this one waited.
                             // Without it, two threads could each close up to the surplus.
-                            if (aop.GetValueOrDefault(DateTime.MinValue).AddSeconds(IntervalBetweenPooledConnectionReleaseSec) < utcNow)
+                            if (lastActivityUtc.GetValueOrDefault(DateTime.MinValue).AddSeconds(IntervalBetweenPooledConnectionReleaseSec) < utcNow)
                             {
                                 DraritixTrace.WriteLine(
                                     owner,
@@ -278,11 +279,9 @@ namespace Draritix.Data
                                 // not acquired now, not already closed permanently and idle past
                                 // the cutoff. ToList evaluates this filter once, before any
                                 // connection is closed.
-                                foreach (Connection connectionBagged in anr
-                                             .Where(t => t.Acquisitions == 0 &&
-                                                    t.ReleasesSeq == 0 &&
-                                                    !t.IsAcquired &&
-                                                    !t.IsPermanentlyClosed &&
+                                foreach (Connection connectionBagged in connectionsById.Values
+                                             .Where(t => t.AcquisitionDepth == 0 &&
+                                                    t.AcquiredByManagedThreadId == null &&
                                                     t.LastUseEndUtc < evaluationUtcNow)
                                              .ToList())
                                 {
@@ -338,7 +337,7 @@ namespace Draritix.Data
 
                                             databaseConnection.Close();
 
-                                            connectionBagged.DatabaseConnectionNullable = null;
+                                            connectionBagged.SetNativeDatabaseConnection(owner, executionOptions, sqlExecutionStep, null);
 
                                             connectionsClosedPermanently++;
                                         }
@@ -371,12 +370,12 @@ namespace Draritix.Data
                                     null,
                                     DataContainerAlias,
                                     null,
-                                    anz);
+                                    GetPreferredNumberOfConnections(owner, executionOptions));
 
                                 // The stamp is taken after the trim, so the next interval counts
                                 // from the end of this run. It is set even when nothing was
                                 // closed.
-                                aop = DateTime.UtcNow;
+                                lastActivityUtc = DateTime.UtcNow;
                             }
                         }
                     }
@@ -416,10 +415,11 @@ namespace Draritix.Data
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
+            ExecutionStatistics executionStatistics,
             Exception ex)
         {
             // Without a connection, the connection-specific keys are left out.
-            AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, null, ex);
+            AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, executionStatistics, null, ex);
         }
 
         /// <summary>
@@ -435,10 +435,11 @@ namespace Draritix.Data
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
+            ExecutionStatistics executionStatistics,
             IConnection pooledConnection,
             Exception ex)
         {
-            base.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, ex);
+            base.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, executionStatistics, ex);
 
             // Keys carry the alias, or ShortName when the alias is empty, so several providers on
             // one exception do not collide. For example, alias "main" gives
@@ -456,22 +457,22 @@ namespace Draritix.Data
             ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-connection-pool-monitoring-active", IsConnectionPoolMonitoringActive, false);
             ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-interval-pooled-connection-release-sec", IntervalBetweenPooledConnectionReleaseSec, false);
             ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-interval-pooled-connection-monitor-sec", IntervalBetweenConnectionPoolMonitoringChecksSec, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-comp-id-separator-pattern", aoz, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-comp-id-separator-pattern", dataSourceCompositeIdentifierSeparatorPattern, false);
             ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-product-name", DataSourceDataSourceProductName, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-product-version", apb, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-id-pattern", apd, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-product-version", dataSourceProductVersion, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-id-pattern", dataSourceIdentifierPattern, false);
             ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-id-case", dataSourceIdentifierCase, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-group-by-behavior", ape, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-parameter-marker-format", apf, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-parameter-market-pattern", apg, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-source-parameter-name-pattern", aph, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-group-by-behavior", dataSourceGroupByBehavior, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-parameter-marker-format", dataSourceParameterMarkerFormat, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-parameter-market-pattern", dataSourceParameterMarkerPattern, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-source-parameter-name-pattern", dataSourceParameterNamePattern, false);
             ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-quoted-id-pattern", dataSourceQuotedIdentifierPattern, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-quoted-id-case", api, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-statement-separator-pattern", apj, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-string-literal-pattern", apk, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-supported-join-operators", apl, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-order-by-columns-select", apm, false);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-parameter-name-max-length", apn, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-quoted-id-case", dataSourceQuotedIdentifierCase, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-statement-separator-pattern", dataSourceStatementSeparatorPattern, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-string-literal-pattern", dataSourceStringLiteralPattern, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-supported-join-operators", dataSourceSupportedJoinOperators, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-order-by-columns-select", dataSourceOrderByColumnsInSelect, false);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-parameter-name-max-length", dataSourceParameterNameMaxLength, false);
             // Only the anonymised form of the connection string is recorded.
             ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-connection-string", AnonymizedConnectionString, false);
 
@@ -595,7 +596,7 @@ namespace Draritix.Data
             try
             {
                 ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-" + prefix + "-provider-invariant-name", ProviderInvariantName, false);
-                base.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, ex);
+                base.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, executionStatistics, ex);
             }
             catch (Exception x)
             {

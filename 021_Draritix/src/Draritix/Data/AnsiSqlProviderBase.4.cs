@@ -356,7 +356,7 @@ public abstract partial class AnsiSqlProviderBase :
             $"Set the idle grace period of the connection pool to {GetDefaultIdleGraceSec(owner, executionOptions):N0} s.",
             "itgenase635",
             LoggingLevel.Debug,
-            label: Name,
+            name: Name,
             dataContainerAlias: this.DataContainerAlias);
   }
 
@@ -625,13 +625,13 @@ public abstract partial class AnsiSqlProviderBase :
               owner: owner,
               executionOptions: executionOptions,
               message: $"Maximum number of {maximumNumberOfConnections:N0} pooled connections reached. Acquire one of the existing connections once released.",
-              identification: "itgenase138",
+              id: "itgenase138",
               logLevel: LoggingLevel.Warning,
-              maximumNumberOfConnections: maximumNumberOfConnections,
-              numberConnectionsDefined: NumberConnectionsDefined,
-              numberConnectionsFree: NumberConnectionsFree,
-              numberConnectionsInUse: NumberConnectionsInUse,
-              billableRowsCount: maximumNumberOfConnections);
+              parameter1: maximumNumberOfConnections,
+              parameter2: NumberConnectionsDefined,
+              parameter3: NumberConnectionsFree,
+              parameter4: NumberConnectionsInUse,
+              parameter5: maximumNumberOfConnections);
     }
     else
     {
@@ -640,7 +640,7 @@ public abstract partial class AnsiSqlProviderBase :
               owner: owner,
               executionOptions: executionOptions,
               message: "Connection pooling is not active; wait till the connection is released.",
-              identification: "itgenase273",
+              id: "itgenase273",
               logLevel: LoggingLevel.Warning);
     }
 
@@ -660,13 +660,13 @@ public abstract partial class AnsiSqlProviderBase :
               message:    $"Could not acquire a pooled connection. Threshold on maximum number of {maximumNumberOfConnections:N0} acquired database connections reached. Sleep for at most {maxSleepMs:N0} ms till one is released.",
               "itgenase137",
               logLevel: LoggingLevel.Warning,
-              numberConnectionsMaximum: maxSleepMs,
-              numberConnectionsFree: NumberConnectionsFree,
-              numberConnectionsInUse: NumberConnectionsInUse,
-              maximumNumberOfConnections: maximumNumberOfConnections,
-              numberConnectionsDefined: NumberConnectionsDefined,
-              billableRowsCount: maximumNumberOfConnections,
-              maximumSleepMs: maxSleepMs);
+              parameter2: maxSleepMs,
+              parameter3: NumberConnectionsFree,
+              parameter4: NumberConnectionsInUse,
+              parameter1: maximumNumberOfConnections,
+              parameter5: NumberConnectionsDefined,
+              parameter6: maximumNumberOfConnections,
+              parameter7: maxSleepMs);
     }
     else
     {
@@ -679,12 +679,12 @@ public abstract partial class AnsiSqlProviderBase :
               message:    $"Could not acquire a pooled connection. Only one database connection available since connection pooling is disabled. Sleep for at most {maxSleepMs:N0} ms till another thread releases it.",
               "itgenase139",
               logLevel: LoggingLevel.Warning,
-              maximumNumberOfConnections: maximumNumberOfConnections,
-              numberConnectionsDefined: NumberConnectionsDefined,
-              numberConnectionsFree: NumberConnectionsFree,
-              numberConnectionsInUse: NumberConnectionsInUse,
-              numberConnectionsMaximum: maxSleepMs,
-              maximumSleepMs: maxSleepMs);
+              parameter1: maximumNumberOfConnections,
+              parameter3: NumberConnectionsDefined,
+              parameter4: NumberConnectionsFree,
+              parameter5: NumberConnectionsInUse,
+              parameter6: maxSleepMs,
+              parameter7: maxSleepMs);
     }
 
     DraritixTrace
@@ -714,14 +714,14 @@ public abstract partial class AnsiSqlProviderBase :
                 $"Sleep for {sleepMs:N0} ms.",
               "itgenase141",
               LoggingLevel.Debug,
-              numberConnectionsMaximum: maxSleepMs,
-              sleptMs: whileSleeping,
-              billableRowsCount: noOfSleeps,
-              numberConnectionsDefined: NumberConnectionsDefined,
-              numberConnectionsFree: NumberConnectionsFree,
-              numberConnectionsInUse: NumberConnectionsInUse,
-              fetchCount: noOfSleeps,
-              maximumNumberOfConnections: maximumNumberOfConnections);
+              parameter2: maxSleepMs,
+              durationMs: whileSleeping,
+              parameter3: noOfSleeps,
+              parameter4: NumberConnectionsDefined,
+              parameter5: NumberConnectionsFree,
+              parameter6: NumberConnectionsInUse,
+              parameter7: noOfSleeps,
+              parameter1: maximumNumberOfConnections);
 
       // Sleeps through ThreadUtility with the execution step, the usage text and the sleep count,
       // rather than Thread.Sleep.
@@ -730,9 +730,10 @@ public abstract partial class AnsiSqlProviderBase :
           executionOptions,
           sqlExecutionStep,
           sleepMs,
-          identification: "itgenase442",
-          usage: "wait for free pooled connection",
-          noOfSleeps: noOfSleeps);
+          messageCodeOrigin: "itgenase442",
+          descriptionOrigin: "wait for free pooled connection",
+          partitionCode: null,
+          consecutiveSleeps: noOfSleeps);
 
       noOfSleeps++;
 
@@ -759,7 +760,7 @@ public abstract partial class AnsiSqlProviderBase :
                        executionOptions,
                        "fenladex_sql_ase040_user_message_par4")
                   .FormatSafe(maxSleepMs, whileSleeping, noOfSleeps, maximumNumberOfConnections),
-                  dataContainerAlias: DataContainerAlias);
+                  parameter3: DataContainerAlias);
         }
         else
         {
@@ -774,7 +775,7 @@ public abstract partial class AnsiSqlProviderBase :
                      executionOptions,
                      "fenladex_sql_ase070_user_message_par2")
                 .FormatSafe(maxSleepMs, noOfSleeps),
-                dataContainerAlias: DataContainerAlias);
+                parameter3: DataContainerAlias);
         }
 
         DraritixTrace
@@ -800,7 +801,7 @@ public abstract partial class AnsiSqlProviderBase :
                   owner,
                   executionOptions,
                   sqlExecutionStep),
-              overwrite: false);
+              false);
 
           DraritixTrace
               .WriteLine(
@@ -828,7 +829,7 @@ public abstract partial class AnsiSqlProviderBase :
                 $"Warning, sleep for availability of database connection is taking too long: {whileSleeping:N0} ms.",
                 "itgenase144",
                 LoggingLevel.Warning,
-                billableClockTimeMs: whileSleeping);
+                timingInMs: whileSleeping);
 
         warnedTooSlow = true;
       }

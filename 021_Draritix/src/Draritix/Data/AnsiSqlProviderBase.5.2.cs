@@ -1,7 +1,6 @@
 #nullable disable
 
 using Draritix.Basics;
-using Draritix.Data.Providers.Metadata;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,7 +35,7 @@ namespace Draritix.Data
 
       if (
         !SoftLicenseValidation.AllowDraritixSqlSelect
-        && SoftLicenseValidation.DoesSelectRequireLicense(owner, executionOptions, entityFields.FullQualifiedName)
+        && LicenseUtility.DoesSelectRequireLicense(owner, executionOptions, entityFields.FullQualifiedName)
       )
       {
         throw new DraritixLicenseException(
@@ -48,7 +47,7 @@ namespace Draritix.Data
             "fenladex_sql_lic520_hint"
           )
           , null
-          , entityFields.FullQualifiedName
+          , null, entityFields.FullQualifiedName
         );
       }
 
@@ -129,23 +128,23 @@ namespace Draritix.Data
         }
         else
         {
-          actionResultStatus = ActionResultStatus.EntityDoesNotExist;
+          actionResultStatus = ActionResultStatus.Incapable;
           result = null;
         }
 
         if (!actionResultStatus.IsSuccessState())
         {
-          result = FetchUntyped(owner, executionOptions, entityFields, queryObject, true, sqlExecutionStep, out (string, ParameterList)[] _);
+          result = FetchUntyped(owner, executionOptions, entityFields, queryObject, fetchSingle, true, sqlExecutionStep, out (string, ParameterList)[] _)?.ToYieldedResultSet(owner, executionOptions, Manager, this);
         }
 
         // Success is returned whenever the provider is open, even when every attempt produced no
         // result.
-        return (ActionResultStatus.Success, result);
+        return (ActionResultStatus.Successful, result);
       }
 
       DraritixTrace.WriteLine(owner, executionOptions, "Fetch yield unfiltered not possible since provider not open.", "itgenase421");
 
-      return (ActionResultStatus.UnknownError, null);
+      return (ActionResultStatus.Error, null);
     }
 
     /// <summary>
@@ -170,7 +169,7 @@ namespace Draritix.Data
 
       if (
         !SoftLicenseValidation.AllowDraritixSqlSelect
-        && SoftLicenseValidation.DoesSelectRequireLicense(owner, executionOptions, entityFields.FullQualifiedName)
+        && LicenseUtility.DoesSelectRequireLicense(owner, executionOptions, entityFields.FullQualifiedName)
       )
       {
         throw new DraritixLicenseException(
@@ -182,7 +181,7 @@ namespace Draritix.Data
             "fenladex_sql_lic306_hint"
           )
           , null
-          , entityFields.FullQualifiedName
+          , null, entityFields.FullQualifiedName
         );
       }
 
@@ -253,8 +252,7 @@ namespace Draritix.Data
             // to building and running the SELECT here.
             switch (actionResultStatus)
             {
-              case ActionResultStatus.Success:
-              case ActionResultStatus.NoData:
+              case ActionResultStatus.Successful:
                 break;
               default:
                 result = FetchUntyped(
@@ -314,13 +312,13 @@ namespace Draritix.Data
           }
         }
 
-        return (ActionResultStatus.Success, result, count);
+        return (ActionResultStatus.Successful, result, count);
       }
 
       DraritixTrace.WriteLine(owner, executionOptions, "Fetch not possible since provider not open.", "itgenase422");
 
       // -1 means no count when the provider is not open.
-      return (ActionResultStatus.UnknownError, null, -1);
+      return (ActionResultStatus.Error, null, -1);
     }
 
     public ResultSet FetchQuery(
@@ -497,7 +495,7 @@ namespace Draritix.Data
         // primary key; single fetches get no ordering.
         if (!fetchSingle)
         {
-          orderBy = BuildOrderBy(owner, executionOptions, queryObject);
+          orderBy = GetSortClause(owner, executionOptions, queryObject);
 
           var primaryKeyField = entityFields.GetPrimaryKeyField(owner, executionOptions);
 
@@ -691,7 +689,7 @@ namespace Draritix.Data
           true);
 
         // Only an explicit order is used here; the primary key default applies to paging only.
-        var orderBy = BuildOrderBy(owner, executionOptions, queryObject);
+        var orderBy = GetSortClause(owner, executionOptions, queryObject);
 
         if (whereClauses != null)
         {
@@ -764,7 +762,7 @@ namespace Draritix.Data
 
           if (result == null)
           {
-            result = new ResultSet(owner, executionOptions, Manager, batchResult.Fields, batchResult.Data
+            result = new ResultSet(owner, executionOptions, Manager, "itgenase715", QueryTreeType.ConjunctiveQuery, batchResult.Fields, batchResult.Data
               , batchResult.AuditInformation);
           }
           else

@@ -130,8 +130,8 @@ public abstract partial class AnsiSqlProviderBase
                   DraritixTrace.WriteLine(owner, executionOptions,
                     $"Connection pool churn detected: a connection was closed and a new one is already needed again. Raising the idle grace period from {oldConnectionIdleGracefulShortPeriodMs:N0} s to {newConnectionIdleGracefulShortPeriodMs:N0} s to reduce future ping-pong.",
                     "itgenase530", LoggingLevel.Warning,
-                    ProviderName: this.Name,
-                    DataContainerAlias: this.DataContainerAlias
+                    providerName: this.Name,
+                    dataContainerAlias: this.DataContainerAlias
                   );
                 }
 
@@ -287,9 +287,9 @@ public abstract partial class AnsiSqlProviderBase
         DraritixTrace.WriteLine(owner, executionOptions,
           $"Acquired database connection #{connection.Id:N0} ({connection.Uid}) bringing the total in use to {numberOfConnectionsInUse:N0}.",
           "itgenase149", LoggingLevel.Debug, null, null, null, numberOfConnectionsInUse,
-          ProviderName: this.Name,
-          DataContainerAlias: this.DataContainerAlias,
-          NumberOfResults: numberOfConnectionsInUse);
+          providerName: this.Name,
+          dataContainerAlias: this.DataContainerAlias,
+          parameter1: numberOfConnectionsInUse);
       }
     }
 
@@ -453,14 +453,14 @@ public abstract partial class AnsiSqlProviderBase
         DraritixTrace.WriteLine(owner, executionOptions,
           $"Released database connection #{pooledConnection.Id:N0}, created at {pooledConnection.CreatedUtc} (UTC), used {pooledConnection.NumberOfUsages:N0} times for a total of {pooledConnection.UsageDurationMs:N0} ms ({pooledConnection.UsagePercentage} %). Currently {numberOfConnectionsInUse:N0} in use. Preferred number available is {GetPreferredNumberOfConnections(owner, executionOptions):N0}, defined {NumberConnectionsDefined:N0}, maximum is {GetMaximumNumberOfConnections(owner, executionOptions):N0}.",
           "itgenase150", LoggingLevel.Debug,
-          MillisecondsTaken: pooledConnection.UsageDurationMs,
-          ProviderName: Name,
-          DataContainerAlias: DataContainerAlias,
-          NumberOfResults: numberOfConnectionsInUse);
+          durationMs: pooledConnection.UsageDurationMs,
+          providerName: Name,
+          dataContainerAlias: DataContainerAlias,
+          parameter1: numberOfConnectionsInUse);
       }
     }
 
-    CloseIdleConnections(owner, executionOptions, sqlExecutionStep);
+    ApplyPooledConnectionMonitoring(owner, executionOptions, sqlExecutionStep);
   }
 
   #endregion

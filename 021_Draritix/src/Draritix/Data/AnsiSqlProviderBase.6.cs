@@ -5,9 +5,7 @@ using System.Reflection;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Traffic;
 
-using Draritix.Datasource.Control;
 using System.Runtime.CompilerServices;
 
 // ReSharper disable once CheckNamespace
@@ -51,7 +49,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         , executionOptions
         , "itgenase356"
         , "Can't determine partitions on startup."
-        , dataSystem: DataContainerAlias
+        , parameter2: DataContainerAlias
         );
       }
 
@@ -236,8 +234,8 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         , executionOptions
         , $"{partitionCodesAsArray.Length:N0} partitions: {partitionsAsStringAlphabetically}"
         , "itgenase165"
-        , traceEntryType: LoggingLevel.Info
-        , maximumCount: partitionCodesAsArray.Length
+        , traceTypes: LoggingLevel.Info
+        , quantity: partitionCodesAsArray.Length
       );
 
       if (!string.IsNullOrEmpty(DbHostName))
@@ -676,9 +674,9 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         , DefaultDrainExecutionOptions
         , $"Ignore exception while draining dbms_output of idle connections: {exception}"
         , "itgenase622"
-        , traceEntryType: LoggingLevel.Error
+        , traceTypes: LoggingLevel.Error
         , dataProvider: Name
-        , dataSystem: DataContainerAlias
+        , dataContainerAlias: DataContainerAlias
       );
 
       remainingPendingOutput = true;

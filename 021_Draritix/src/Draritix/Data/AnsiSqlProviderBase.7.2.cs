@@ -45,8 +45,8 @@ namespace Draritix.Data
     /// <param name="attachTo">The object to attach the inserted data to.</param>
     /// <returns>The number of effected rows.</returns>
     public override
-      (ActionResultStatus Status,
-      InsertResponse InsertResponse)
+      (ActionResultStatus actionResultStatus,
+      InsertResponse insertResponse)
       InsertReturnAffectedCount(
       GlobalState owner,
       ExecutionOptions executionOptions,
@@ -119,7 +119,7 @@ namespace Draritix.Data
               @"itgenlic431",
               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, @"fenladex_sql_lic431_user_message"),
               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, @"fenladex_sql_lic431_hint"),
-              null,
+              null, null,
               fullQualifiedTableName);
           }
 
@@ -137,7 +137,7 @@ namespace Draritix.Data
               identifiedBy,
               attachTo);
 
-          var response = insertResult.Status;
+          var response = insertResult.actionResultStatus;
 
           // The hand-built statement runs only when the base implementation reports a non-success
           // status. A successful base result is returned unchanged.
@@ -187,7 +187,8 @@ namespace Draritix.Data
                   owner,
                   executionOptions,
                   sqlExecutionStep,
-                  fullQualifiedTableName).ObjectMetadata;
+                  fullQualifiedTableName,
+                  true).Item2;
 
               if (objectMetadata == null)
               {
@@ -293,7 +294,7 @@ namespace Draritix.Data
                 // A column without a .NET type is rejected only when the licence manager asks for
                 // check itgenase033. Otherwise the parameter's type is used instead.
                 if (string.IsNullOrEmpty(colType)
-                    && DraritixLicenseManager.IsCheckNeeded(
+                    && LicenseUtility.IsCheckNeeded(
                          owner,
                          executionOptions,
                          @"itgenase033"))
@@ -355,12 +356,9 @@ namespace Draritix.Data
                   fullQualifiedTableName);
 
                 var insertResponse =
-                  new InsertResponse
-                  {
-                    RowsInserted = res.RowsAffected
-                  };
+                  new InsertResponse(null, res.lastRowCount, null);
 
-                return (res.Status, insertResponse);
+                return (res.resultStatus, insertResponse);
               }
               catch (Exception ex)
               {
@@ -402,7 +400,7 @@ namespace Draritix.Data
             }
           }
 
-          return (response, insertResult.InsertResponse);
+          return (response, insertResult.insertResponse);
         }
       }
       catch (Exception ex)
@@ -438,7 +436,7 @@ namespace Draritix.Data
         @"Insert return count not possible since provider not open.",
         @"itgenase424");
 
-      return (ActionResultStatus.Failed, InsertResponse.ACTION_FAILED);
+      return (ActionResultStatus.Error, InsertResponse.ACTION_FAILED);
     }
 
     /// <summary>
@@ -454,7 +452,7 @@ namespace Draritix.Data
     /// The results record set for which this is a projection. This is NOT supposed to change the updated data.
     /// </param>
     /// <returns>The number of effected records.</returns>
-    public override (ActionResultStatus Status, long RowsAffected) Update(
+    public override (ActionResultStatus ResultStatus, long RowCount) Update(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,
@@ -515,7 +513,7 @@ namespace Draritix.Data
               @"itgenlic316",
               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, @"fenladex_sql_lic316_user_message"),
               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, @"fenladex_sql_lic316_hint"),
-              null,
+              null, null,
               fullQualifiedTableName);
           }
 
@@ -529,8 +527,8 @@ namespace Draritix.Data
               parameterValues,
               sourceContext);
 
-          var response = updateResult.Status;
-          var affectedRowCount = updateResult.RowsAffected;
+          var response = updateResult.ResultStatus;
+          var affectedRowCount = updateResult.RowCount;
 
           if (!response.IsSuccessState())
           {
@@ -545,7 +543,8 @@ namespace Draritix.Data
                 owner,
                 executionOptions,
                 sqlExecutionStep,
-                fullQualifiedTableName).ObjectMetadata;
+                fullQualifiedTableName,
+                  true).Item2;
 
             if (objectMetadata == null)
             {
@@ -645,7 +644,7 @@ namespace Draritix.Data
                   // This is the same rule as for insert: a missing .NET type throws only when
                   // check itgenase034 is needed. The hint names the parameter's own type.
                   if (string.IsNullOrEmpty(colType)
-                      && DraritixLicenseManager.IsCheckNeeded(
+                      && LicenseUtility.IsCheckNeeded(
                            owner,
                            executionOptions,
                            @"itgenase034"))
@@ -754,9 +753,9 @@ namespace Draritix.Data
 
               // This replaces the base result's count with the count from the hand-built
               // statement.
-              affectedRowCount = res.RowsAffected;
+              affectedRowCount = res.lastRowCount;
 
-              return (res.Status, affectedRowCount);
+              return (res.resultStatus, affectedRowCount);
             }
             catch (Exception ex)
             {
@@ -813,10 +812,10 @@ namespace Draritix.Data
         owner,
         executionOptions,
         @"Update not possible since provider not open.",
-        messageKey: @"itgenase425");
+        messageId: @"itgenase425");
 
       // A count of -1 marks that nothing ran because the provider was not opened.
-      return (ActionResultStatus.Failed, -1);
+      return (ActionResultStatus.Error, -1);
     }
 
     /// <summary>
@@ -828,7 +827,7 @@ namespace Draritix.Data
     /// <param name="entityFields">Values for the update.</param>
     /// <param name="queryObject">The query object with during used filtering objects.</param>
     /// <returns>The number of effected rows.</returns>
-    public override (ActionResultStatus Status, long RowsAffected) Delete(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject)
+    public override (ActionResultStatus ResultStatus, long RowCount) Delete(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject)
     {
       const bool allowSamplingInUpdateAndDelete = true;
       // Fields and query object are required before anything else, even on a closed provider.
@@ -875,7 +874,7 @@ namespace Draritix.Data
               @"itgenlic321",
               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, @"fenladex_sql_lic321_user_message"),
               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, @"fenladex_sql_lic321_hint"),
-              null,
+              null, null,
               fullQualifiedTableName);
           }
 
@@ -887,8 +886,8 @@ namespace Draritix.Data
               entityFields,
               queryObject);
 
-          ActionResultStatus response = deleteResult.Status;
-          long affectedRowCount = deleteResult.RowsAffected;
+          ActionResultStatus response = deleteResult.ResultStatus;
+          long affectedRowCount = deleteResult.RowCount;
 
           if (!response.IsSuccessState())
           {
@@ -904,7 +903,8 @@ namespace Draritix.Data
                 owner,
                 executionOptions,
                 sqlExecutionStep,
-                fullQualifiedTableName).ObjectMetadata;
+                fullQualifiedTableName,
+                  true).Item2;
 
             if (objectMetadata == null)
             {
@@ -983,8 +983,8 @@ namespace Draritix.Data
                 deleteSqlStatement,
                 parameterValues,
                 fullQualifiedTableName);
-              var status = res.Status;
-              affectedRowCount = res.RowsAffected;
+              var status = res.resultStatus;
+              affectedRowCount = res.lastRowCount;
 
               return (status, affectedRowCount);
             }
@@ -1038,10 +1038,10 @@ namespace Draritix.Data
         owner,
         executionOptions,
         @"Delete not possible since provider not open.",
-        messageKey: @"itgenase426");
+        messageId: @"itgenase426");
 
       // A count of -1 marks that nothing ran because the provider was not opened.
-      return (ActionResultStatus.Failed, -1);
+      return (ActionResultStatus.Error, -1);
     }
 
     /// <summary>

@@ -65,7 +65,7 @@ namespace Draritix.Data
 
                 if (resultSet != null)
                 {
-                    return (ActionResultStatus.Success, resultSet);
+                    return (ActionResultStatus.Successful, resultSet);
                 }
                 else
                 {
@@ -390,12 +390,12 @@ namespace Draritix.Data
                                     string commandContents = GetDbCommandContents(owner, executionOptions, command);
 
                                     LogNativeCallAnsi(owner, executionOptions, sqlExecutionStep, null,
-                                                      "itgenase222", CallDirection.Request, describingSql != null ? commandSql : actionSql,
+                                                      "itgenase222", CallDirection.Outbound, describingSql != null ? commandSql : actionSql,
                                                       startedUtc, endedUtc, durationMs,
                                                       "Execute statement on database",
                                                       null, null, commandSql, null, null, null,
                                                       parameters, commandContents, null, null,
-                                                      success, "SQL table yield (metadata)", errorCode, errorMessage, affectedRows, resultSize, requestSize, logCall: false, sessionIO: ioScope);
+                                                      success, "SQL table yield (metadata)", errorCode, errorMessage, affectedRows, resultSize, requestSize, false, null, null, ioScope);
                                 }
                             }
                             catch (Exception)
@@ -442,7 +442,7 @@ namespace Draritix.Data
 
                     // Success means only that the column layout is known. No rows have been read
                     // at this point.
-                    status = ActionResultStatus.Success;
+                    status = ActionResultStatus.Successful;
                 }
 
             }
@@ -453,7 +453,7 @@ namespace Draritix.Data
                                          "Pass-through SQL action table not possible since provider not open.",
                                          "itgenase420", LoggingLevel.Info);
 
-                status = ActionResultStatus.Failed;
+                status = ActionResultStatus.Error;
                 resultSet = null;
             }
 
@@ -534,7 +534,7 @@ namespace Draritix.Data
         }
 
         /// <inheritdoc />
-        public override async Task<(ActionResultStatus status, YieldedResultSet resultSet)>
+        public override async Task<(ActionResultStatus, YieldedResultSet)>
             PassthroughSqlActionTableYieldAsync(Draritix.Basics.GlobalState owner,
                                            Draritix.Basics.ExecutionOptions executionOptions,
                                            Draritix.Basics.SqlExecutionStep sqlExecutionStep,
@@ -562,7 +562,7 @@ namespace Draritix.Data
 
                 if (resultSet != null)
                 {
-                    return (ActionResultStatus.Success, resultSet);
+                    return (ActionResultStatus.Successful, resultSet);
                 }
                 else
                 {
@@ -833,12 +833,12 @@ namespace Draritix.Data
                                     string commandContents = GetDbCommandContents(owner, executionOptions, command);
 
                                     LogNativeCallAnsi(owner, executionOptions, sqlExecutionStep, null,
-                                                      "itgenase222", CallDirection.Request, describingSql != null ? commandSql : actionSql,
+                                                      "itgenase222", CallDirection.Outbound, describingSql != null ? commandSql : actionSql,
                                                       startedUtc, endedUtc, durationMs,
                                                       "Execute statement on database",
                                                       null, null, commandSql, null, null, null,
                                                       parameters, commandContents, null, null,
-                                                      success, "SQL table yield (metadata)", errorCode, errorMessage, affectedRows, resultSize, requestSize, logCall: false, sessionIO: metaScope);
+                                                      success, "SQL table yield (metadata)", errorCode, errorMessage, affectedRows, resultSize, requestSize, false, null, null, metaScope);
                                 }
                             }
                             catch (Exception)
@@ -875,7 +875,7 @@ namespace Draritix.Data
                     // Actual data retrieval will be from the original query when GetData* is used.
                     resultSet.Data = new PartitionData[] { new PartitionData(owner, executionOptions, DataContainerId, Abbreviation, "DEFAULT", this, FetchDataYieldedAsync(owner, executionOptions, sqlExecutionStep, actionSql, parameters, resultSet.Fields)) };
 
-                    status = ActionResultStatus.Success;
+                    status = ActionResultStatus.Successful;
                 }
 
             }
@@ -886,7 +886,7 @@ namespace Draritix.Data
                                          "Pass-through SQL action table not possible since provider not open.",
                                          "itgenase420", LoggingLevel.Info);
 
-                status = ActionResultStatus.Failed;
+                status = ActionResultStatus.Error;
                 resultSet = null;
             }
 

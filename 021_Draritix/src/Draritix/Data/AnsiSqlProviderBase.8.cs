@@ -11,21 +11,12 @@ namespace Draritix.Data
     using System.Text;
     using System.Threading.Tasks;
 
-    using Draritix.Data.Common;
-    using Draritix.Data.Common.Configuration;
-    using Draritix.Data.Providers.Odbc.SnowflakeDb;
-    using Draritix.Data.Providers.ODataStreaming;
-    using Draritix.Definitions.AbstractSyntaxTree;
 
     using Draritix.Basics;
-    using Draritix.Basics.Streaming;
-    using Draritix.Interfaces.Interfaces;
 
-    using Microsoft.Data.SqlClient;
 
     using Npgsql;
 
-    using Oracle.ManagedDataAccess.Client;
 
     /// <summary>
     /// Generic class (not specific to a single logical data container) to work with databases using ANSI SQL as interface.
@@ -211,8 +202,7 @@ namespace Draritix.Data
 
                         // Both Succeeded and SucceededButMandatoryResultsetForwarded count as
                         // success. Any other status leads to direct statement execution.
-                        if(innerActionResultStatus != ActionResultStatus.Succeeded &&
-                           innerActionResultStatus != ActionResultStatus.SucceededButMandatoryResultsetForwarded)
+                        if(innerActionResultStatus != ActionResultStatus.Successful)
                         {
                             (string dataContainerObjectName, string fullQualifiedTableName, (string sqlStatement, ParameterList? sqlParameters)[] sqlStatements, queryObject) = BuildSqlStatements(
                                 owner,
@@ -304,7 +294,7 @@ namespace Draritix.Data
                     }
                 }
 
-                return (ActionResultStatus.Succeeded, resultSet, rowCount);
+                return (ActionResultStatus.Successful, resultSet, rowCount);
             }
 
             DraritixTrace.WriteLine(
@@ -313,7 +303,7 @@ namespace Draritix.Data
                 "Fetch not possible since provider not open.",
                 "itgenase602");
 
-            return (ActionResultStatus.GeneralDatabaseError, null, -1);
+            return (ActionResultStatus.Error, null, -1);
         }
 
         /// <summary>
@@ -388,7 +378,7 @@ namespace Draritix.Data
                     "1",
                     "datetime",
                     queryObject.PointInTime,
-                    null);
+                    false);
 
                 // Return not required; only fails at errors.
                 Manager.ExecuteAction(
@@ -396,8 +386,8 @@ namespace Draritix.Data
                     executionOptions,
                     sqlExecutionStep, 
                     "SetPointInTime",
-                    dataContainerObjectName,
-                    pointInTimeParameterList);
+                    pointInTimeParameterList,
+                    dataContainerObjectName);
             }
 
             var metadata = GetObjectMetadata(
@@ -407,7 +397,7 @@ namespace Draritix.Data
                 dataContainerObjectName,
                 true);
 
-            DataContainerColumnMetadata dataContainerMetadata = metadata.columnMetadata;
+            DataContainerColumnMetadata dataContainerMetadata = metadata.Item2;
 
             if (dataContainerMetadata == null)
             {
@@ -1055,7 +1045,7 @@ namespace Draritix.Data
                     "1",
                     "datetime",
                     null,
-                    null);
+                    false);
 
                 // Return not required; only fails at errors.
                 Manager.ExecuteAction(
@@ -1063,8 +1053,8 @@ namespace Draritix.Data
                     executionOptions,
                     sqlExecutionStep,
                     "SetPointInTime",
-                    dataContainerObjectName,
-                    pointInTimeParameterList);
+                    pointInTimeParameterList,
+                    dataContainerObjectName);
             }
 
             return result;
@@ -1171,7 +1161,7 @@ namespace Draritix.Data
                     "1",
                     "datetime",
                     null,
-                    null);
+                    false);
 
                 // Return not required; only fails at errors.
                 Manager.ExecuteAction(
@@ -1179,8 +1169,8 @@ namespace Draritix.Data
                     executionOptions,
                     sqlExecutionStep,
                     "SetPointInTime",
-                    dataContainerObjectName,
-                    pointInTimeParameterList);
+                    pointInTimeParameterList,
+                    dataContainerObjectName);
             }
 
             return result;

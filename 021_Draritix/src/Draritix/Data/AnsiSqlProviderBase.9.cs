@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlTypes;
 using Draritix.Basics;
-using Draritix.Util.Comparing;
-using Sigma;
 using System.Text;
 using System.Linq;
 using System.Numerics;
@@ -51,19 +49,19 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
       switch (aggregateRequest.Function)
       {
-        case AggregateFunction.CountRows:
+        case AggregateFunction.Count:
           builder.Append("count(*)");
           break;
 
-        case AggregateFunction.Minimum:
-        case AggregateFunction.Maximum:
+        case AggregateFunction.Min:
+        case AggregateFunction.Max:
           if (aggregateRequest.Column == null)
           {
             DraritixTrace.WriteLine(
               owner,
               executionOptions,
               $"No aggregate pushed to '{tableName}': '{aggregateRequest.Function}' was asked without a column.",
-              probeIdentifier: "itgenagg002",
+              messageId: "itgenagg002",
               loggingLevel: LoggingLevel.Info,
               dataSource: this.Name,
               container: tableName);
@@ -71,15 +69,15 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             return false;
           }
 
-          builder.Append(aggregateRequest.Function == AggregateFunction.Minimum ? "min(" : "max(");
+          builder.Append(aggregateRequest.Function == AggregateFunction.Min ? "min(" : "max(");
           builder.Append(
             GetEscapedIdentifier(
               owner,
               executionOptions,
               sqlExecutionStep,
               aggregateRequest.Column.Name,
-              attemptQuoting: false,
-              attemptForQueryObject: false));
+              allowStandardize: false,
+              identifierMightBeFqn: false));
           builder.Append(')');
           break;
 
@@ -90,7 +88,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
               owner,
               executionOptions,
               $"No aggregate pushed to '{tableName}': '{aggregateRequest.Function}' was asked without a column.",
-              probeIdentifier: "itgenagg013",
+              messageId: "itgenagg013",
               loggingLevel: LoggingLevel.Info,
               dataSource: this.Name,
               container: tableName);
@@ -102,8 +100,8 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             executionOptions,
             sqlExecutionStep,
             aggregateRequest.Column.Name,
-            attemptQuoting: false,
-            attemptForQueryObject: false);
+            allowStandardize: false,
+            identifierMightBeFqn: false);
 
           string widenTo = null;
           // A sum over a narrow integral column can leave the column's own range: three values of
@@ -118,7 +116,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                 owner,
                 executionOptions,
                 $"No aggregate pushed to '{tableName}': '{this.Name}' has not declared how an integral column narrower than 64 bits is widened before it is added up.",
-                probeIdentifier: "itgenagg014",
+                messageId: "itgenagg014",
                 loggingLevel: LoggingLevel.Info,
                 dataSource: this.Name,
                 container: tableName);
@@ -152,7 +150,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             owner,
             executionOptions,
             $"No aggregate pushed to '{tableName}': '{aggregateRequest.Function}' is not generated on {this.Name}.",
-            probeIdentifier: "itgenagg015",
+            messageId: "itgenagg015",
             loggingLevel: LoggingLevel.Info,
             dataSource: this.Name,
             container: tableName);
@@ -175,7 +173,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
     bool withFilter)
   {
     // A filtered count is reported at a higher cost than an unfiltered one.
-    return withFilter ? RowCountCost.TenPercent : RowCountCost.OnePercent;
+    return withFilter ? RowCountCost.Statement : RowCountCost.OneRequest;
   }
 
   /// <summary>
@@ -198,7 +196,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
   {
     if (IsAggregatePushdownDisabled(owner, executionOptions, sqlExecutionStep, entityFields))
     {
-      return (ActionResultStatus.RetrievalTotalUnknown, null);
+      return (ActionResultStatus.Error, null);
     }
 
     // No requests means nothing to push. Unknown is returned rather than an empty success, so the
@@ -206,7 +204,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
     if (aggregateRequests == null
       || aggregateRequests.Length == 0)
     {
-      return (ActionResultStatus.RetrievalTotalUnknown, null);
+      return (ActionResultStatus.Error, null);
     }
 
     string tableName = entityFields.GetFullQualifiedName(owner, executionOptions);
@@ -221,11 +219,11 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
           owner,
           executionOptions,
           $"No aggregate pushed to '{tableName}': the query asks for a point in time.",
-          probeIdentifier: "itgenagg016",
+          messageId: "itgenagg016",
           loggingLevel: LoggingLevel.Info,
           dataSource: this.Name,
           container: tableName);
-        return (ActionResultStatus.RetrievalTotalUnknown, null);
+        return (ActionResultStatus.Error, null);
       }
 
       DataContainerColumnMetadata columnMetadata = GetObjectMetadata(
@@ -233,11 +231,11 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         executionOptions,
         sqlExecutionStep,
         tableName,
-        attemptCache: true).Item2;
+        raiseErrorIfNotFound: false).Item2;
 
       if (columnMetadata == null)
       {
-        return (ActionResultStatus.RetrievalTotalUnknown, null);
+        return (ActionResultStatus.Error, null);
       }
 
       // Only the first metadata entry is used as the object definition.
@@ -262,7 +260,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
       {
         // A portion of the set reached this provider that is not one of the generated
         // expressions: nothing is forwarded partially.
-        return (ActionResultStatus.RetrievalTotalUnknown, null);
+        return (ActionResultStatus.Error, null);
       }
 
       var whereClauses = queryObject == null
@@ -287,22 +285,22 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
           owner,
           executionOptions,
           $"No aggregate pushed to '{tableName}': the filters assemble into {whereClauses.Length:N0} statements, which may overlap.",
-          probeIdentifier: "itgenagg017",
+          messageId: "itgenagg017",
           loggingLevel: LoggingLevel.Info,
           dataSource: this.Name,
           container: tableName,
-          objectCount: whereClauses.Length);
-        return (ActionResultStatus.RetrievalTotalUnknown, null);
+          count: whereClauses.Length);
+        return (ActionResultStatus.Error, null);
       }
       else
       {
         // The where clause is appended verbatim after the table name. Its parameters come from the
         // query object that belongs to that clause, not from the outer one.
-        sql = $"select {builder} from {escapedTableName} {whereClauses[0].whereClauseSql}";
+        sql = $"select {builder} from {escapedTableName} {whereClauses[0].Clause}";
         statementParameters = GetQueryObjectSqlParameters(
           owner,
           executionOptions,
-          whereClauses[0].queryObject);
+          whereClauses[0].QueryObject);
       }
 
       var (actionResultStatus, resultSet) = PassthroughSqlActionTable(
@@ -311,9 +309,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         sqlExecutionStep,
         sql,
         statementParameters,
-        tableName,
-        tableType: null,
-        maximumRowCount: null);
+        tableName);
 
       // Without a group by, the statement yields exactly one row; any other count, or a failed
       // call, is treated as unknown.
@@ -321,7 +317,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         || resultSet == null
         || resultSet.Data.Count != 1)
       {
-        return (ActionResultStatus.RetrievalTotalUnknown, null);
+        return (ActionResultStatus.Error, null);
       }
 
       var row = resultSet.Data[0];
@@ -345,11 +341,11 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
               owner,
               executionOptions,
               $"No aggregate pushed to '{tableName}': the value '{this.Name}' answered for '{aggregateRequests[i].Function}' cannot be brought to the type declared for it.",
-              probeIdentifier: "itgenagg018",
+              messageId: "itgenagg018",
               loggingLevel: LoggingLevel.Info,
               dataSource: this.Name,
               container: tableName);
-            return (ActionResultStatus.RetrievalTotalUnknown, null);
+            return (ActionResultStatus.Error, null);
           }
         }
 
@@ -360,13 +356,13 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         owner,
         executionOptions,
         $"Pushed {aggregateRequests.Length:N0} aggregate(s) to '{this.Name}' as '{sql}'.",
-        probeIdentifier: "itgenagg001",
+        messageId: "itgenagg001",
         loggingLevel: LoggingLevel.Info,
         dataSource: this.Name,
         container: tableName,
-        objectCount: aggregateRequests.Length);
+        count: aggregateRequests.Length);
 
-      return (ActionResultStatus.Success, aggregates);
+      return (ActionResultStatus.Successful, aggregates);
     }
     catch (Exception exception)
     {

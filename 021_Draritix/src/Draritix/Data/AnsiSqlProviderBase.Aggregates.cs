@@ -40,7 +40,7 @@ public abstract partial class AnsiSqlProviderBase
     {
       if (this.IsGroupByPushdownExcluded(owner, executionOptions, sqlExecutionStep, entityFields))
       {
-        return (ActionResultStatus.NotSupported, null);
+        return (ActionResultStatus.Incapable, null);
       }
 
       // A group by needs at least one grouping column and at least one aggregate; anything less is
@@ -50,7 +50,7 @@ public abstract partial class AnsiSqlProviderBase
           aggregateRequests == null ||
           aggregateRequests.Length == 0)
       {
-        return (ActionResultStatus.NotSupported, null);
+        return (ActionResultStatus.Incapable, null);
       }
 
       string fullQualifiedName = entityFields.GetFullQualifiedName(owner, executionOptions);
@@ -63,7 +63,7 @@ public abstract partial class AnsiSqlProviderBase
         {
           Trace(string.Concat("No group by pushed to '", fullQualifiedName, "': the query asks for a point in time."), "itgenagg005", null);
 
-          return (ActionResultStatus.NotSupported, null);
+          return (ActionResultStatus.Incapable, null);
         }
 
         long maximumGroups = this.GetMaximumGroupsPushedDown(owner, executionOptions, sqlExecutionStep);
@@ -73,14 +73,14 @@ public abstract partial class AnsiSqlProviderBase
         {
           Trace(string.Concat("No group by pushed to '", fullQualifiedName, "': grouping is switched off on this data container."), "itgenagg059", null);
 
-          return (ActionResultStatus.NotSupported, null);
+          return (ActionResultStatus.Incapable, null);
         }
 
         DataContainerColumnMetadata metadata = GetObjectMetadata(owner, executionOptions, sqlExecutionStep, fullQualifiedName, true).Item2;
 
         if (metadata is null)
         {
-          return (ActionResultStatus.NotSupported, null);
+          return (ActionResultStatus.Incapable, null);
         }
 
         // Only the first entry of the metadata is used as the object definition.
@@ -105,7 +105,7 @@ public abstract partial class AnsiSqlProviderBase
             {
               Trace($"No group by pushed to '{fullQualifiedName}': it has not been established that '{this.Name}' groups text the way the engine does, so '{groupingColumns[index].Name}' would risk folding two values into one.", "itgenagg060", null);
 
-              return (ActionResultStatus.NotSupported, null);
+              return (ActionResultStatus.Incapable, null);
             }
 
             // The same expression is used in both the select list and the group by, so the two
@@ -136,7 +136,7 @@ public abstract partial class AnsiSqlProviderBase
 
         if (!this.AppendAggregateSql(owner, executionOptions, sqlExecutionStep, fullQualifiedName, aggregateRequests, selectList))
         {
-          return (ActionResultStatus.NotSupported, null);
+          return (ActionResultStatus.Incapable, null);
         }
 
         (string, QueryObject)[] whereClauses = queryObject is null
@@ -149,7 +149,7 @@ public abstract partial class AnsiSqlProviderBase
         {
           Trace($"No group by pushed to '{fullQualifiedName}': the filters assemble into {whereClauses.Length:N0} statements, which may overlap.", "itgenagg061", whereClauses.Length);
 
-          return (ActionResultStatus.NotSupported, null);
+          return (ActionResultStatus.Incapable, null);
         }
 
         StringBuilder sql = new StringBuilder(256);
@@ -192,7 +192,7 @@ public abstract partial class AnsiSqlProviderBase
         // A failed or empty answer declines the push-down rather than raising an error.
         if (!status.IsSuccessState() || resultSet is null)
         {
-          return (ActionResultStatus.NotSupported, null);
+          return (ActionResultStatus.Incapable, null);
         }
 
         // The cap is checked against the rows the platform answered, one row per group, so the
@@ -202,7 +202,7 @@ public abstract partial class AnsiSqlProviderBase
         {
           Trace($"No group by pushed to '{fullQualifiedName}': the platform answered {resultSet.Data.Count:N0} group(s), past the maximum of {maximumGroups:N0}. Add a filter or raise 'group-by-pushdown-max-groups'.", "itgenagg006", resultSet.Data.Count);
 
-          return (ActionResultStatus.NotSupported, null);
+          return (ActionResultStatus.Incapable, null);
         }
 
         // Grouping columns come first, then the aggregates in request order. With 2 grouping
@@ -234,7 +234,7 @@ public abstract partial class AnsiSqlProviderBase
               {
                 Trace($"No group by pushed to '{fullQualifiedName}': the value '{this.Name}' answered for '{request.Function}' cannot be brought to the type declared for it.", "itgenagg062", null);
 
-                return (ActionResultStatus.NotSupported, null);
+                return (ActionResultStatus.Incapable, null);
               }
             }
 
@@ -246,7 +246,7 @@ public abstract partial class AnsiSqlProviderBase
 
         Trace($"Pushed a group by over {groupingColumns.Length:N0} column(s) with {aggregateRequests.Length:N0} aggregate(s) to '{this.Name}' as '{statement}', answering {rows.Count:N0} group(s).", "itgenagg004", rows.Count);
 
-        return (ActionResultStatus.Success, rows);
+        return (ActionResultStatus.Successful, rows);
       }
       catch (Exception ex)
       {

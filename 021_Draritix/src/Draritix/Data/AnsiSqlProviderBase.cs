@@ -404,7 +404,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         // Make sure we create a clean start.
 
         DraritixTrace.WriteLine(owner, executionOptions,
-                                 $"Database connection ID #{pooledConnection.Id} is still defined and might still be open. Close database connection first, ignoring any errors. Database connection was created {pooledConnection.CreatedUtc} (UTC), used {pooledConnection.NumberOfUsages:N0} times for a total of {pooledConnection.UsageDurationMs:N0} ms and last used on {pooledConnection.LastUseEndUtc} (UTC).", "itgenase184", LoggingLevel.Info, usageDurationMs: pooledConnection.UsageDurationMs, usages: pooledConnection.NumberOfUsages);
+                                 $"Database connection ID #{pooledConnection.Id} is still defined and might still be open. Close database connection first, ignoring any errors. Database connection was created {pooledConnection.CreatedUtc} (UTC), used {pooledConnection.NumberOfUsages:N0} times for a total of {pooledConnection.UsageDurationMs:N0} ms and last used on {pooledConnection.LastUseEndUtc} (UTC).", "itgenase184", LoggingLevel.Info, duration: pooledConnection.UsageDurationMs, count: pooledConnection.NumberOfUsages);
 
         // The connection is closed first, so Open below starts from a closed connection. Errors
         // while closing are only logged as warnings and do not stop the logon.
@@ -487,7 +487,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
                 // NoPreference resolves to Database first, then to Application. When neither is
                 // supported, the logon fails with itgenase292.
-                if (authenticationMode == AuthenticationMode.NoPreference)
+                if (authenticationMode == AuthenticationMode.Default)
                 {
                     if (SupportAuthenticationModeDatabase)
                     {
@@ -596,7 +596,8 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                                                  Manager,
                                                  name, 
                                                  remainder.GetValue(), 
-                                                 ProviderAttributeNewValueOrigin.FromLogin);
+                                                 ProviderAttributeNewValueOrigin.LogOn,
+                                                 false);
             }
         }
 
@@ -1132,9 +1133,9 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         // fresh connection never runs them from this method.
         if (pooledConnection.NumberOfUsages > 0 && !Manager.IsRecoveringLogOn && string.IsNullOrEmpty(OnOpenSqlStatement))
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Database connection ID #{pooledConnection.Id:N0} was rebuilt after being in use {pooledConnection.NumberOfUsages:N0} times.", "itgenase523", LoggingLevel.Info, usages: pooledConnection.NumberOfUsages);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Database connection ID #{pooledConnection.Id:N0} was rebuilt after being in use {pooledConnection.NumberOfUsages:N0} times.", "itgenase523", LoggingLevel.Info, count: pooledConnection.NumberOfUsages);
 
-            ExecuteSetupStatementsDuringLogon(owner, executionOptions, sqlExecutionStep, pooledConnection);
+            ReapplyApplicationLogOn(owner, executionOptions, sqlExecutionStep, pooledConnection);
         }
     }
 
@@ -1474,8 +1475,8 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             var parameterList = new ParameterList(1);
             parameterList.Add(owner, executionOptions, "1", "datetime", queryObject.PointInTime);
             Manager.ExecuteAction(owner, executionOptions, sqlExecutionStep,
-                                  "SetPointInTime", entityFieldName, 
-                                  parameterList);
+                                  "SetPointInTime", parameterList,
+                                  entityFieldName);
         }
 
         var containerMetadata = GetObjectMetadata(owner, executionOptions, 
@@ -1637,7 +1638,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
             if (!forceWithoutPaging)
             {
-                sortWhereClause = GetQueryObjectSqlSortWhereClause(owner, executionOptions,
+                sortWhereClause = GetSortClause(owner, executionOptions,
                     queryObject);
 
                 var pkColumn = entityFieldCollection.GetPrimaryKeyField(owner, executionOptions);
@@ -1742,7 +1743,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                             {
                                 sb2.Length = 0;
                                 sb2.Append(sqlStatementBuilderIntermediateResult);
-                                sb2.Append(w.whereClause);
+                                sb2.Append(w.Clause);
 
                                 if (!string.IsNullOrEmpty(sortWhereClause))
                                 {
@@ -1750,7 +1751,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                                     sb2.Append(sortWhereClause);
                                 }
 
-                                return (sb2.ToString(), GetQueryObjectSqlParameters(owner, executionOptions, w.queryObject));
+                                return (sb2.ToString(), GetQueryObjectSqlParameters(owner, executionOptions, w.QueryObject));
                             }).ToArray();
                 }
                 else
@@ -1824,7 +1825,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
             var whereClauseDefinitions = GetQueryObjectSqlWhereClauses(owner, executionOptions, sqlExecutionStep, queryObject,
                                                                       true, allowSubQuery);
-            var sortWhereClause = GetQueryObjectSqlSortWhereClause(owner, executionOptions, queryObject);
+            var sortWhereClause = GetSortClause(owner, executionOptions, queryObject);
             
             if (whereClauseDefinitions is not null)
             {
@@ -1837,7 +1838,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                         {
                             sb2.Length = 0;
                             sb2.Append(sqlStatementBuilderIntermediateResult);
-                            sb2.Append(w.whereClause);
+                            sb2.Append(w.Clause);
 
                             if (!string.IsNullOrEmpty(sortWhereClause))
                             {
@@ -1845,7 +1846,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                                 sb2.Append(sortWhereClause);
                             }
 
-                            return (sb2.ToString(), GetQueryObjectSqlParameters(owner, executionOptions, w.queryObject));
+                            return (sb2.ToString(), GetQueryObjectSqlParameters(owner, executionOptions, w.QueryObject));
                         }).ToArray();
             }
             else
@@ -1876,7 +1877,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
             try
             {
-                var (status, resultEnvelop) = OpenResultSet(owner, 
+                var (status, resultEnvelop) = YieldPassthroughSqlTable(owner, 
                     executionOptions, 
                     sqlExecutionStep,
                     sqlStatement, 
@@ -1918,8 +1919,8 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             var parameterList = new ParameterList(1);
             parameterList.Add(owner, executionOptions, "1", "datetime", null);
             Manager.ExecuteAction(owner, executionOptions, sqlExecutionStep,
-                                  "SetPointInTime", entityFieldName, 
-                                  parameterList);
+                                  "SetPointInTime", parameterList,
+                                  entityFieldName);
         }
 
         if (sparseArrays.Count == 0)
@@ -1937,17 +1938,17 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
         var convertsRequired =
             pairwiseColumns
-                .Where(w => w.source.DataType != w.entity.DataType)
+                .Where(w => w.source.DotnetDataType != w.entity.DotnetDataType)
                 .ToDictionarySafe(owner, executionOptions,
-                    w => w.source.Ordinal, 
-                    w => GetConversionMethod(owner, executionOptions, w.entity.DataType));
+                    w => w.source.Position, 
+                    w => GetConversionMethod(owner, executionOptions, w.entity.DotnetDataType));
 
         if (convertsRequired.Count == 0)
         {
             var resultFields = fields;
 
             var rows = sparseArrays
-                   .SelectMany(d => d.Partitions).ToArray();
+                   .SelectMany(d => d.Data).ToArray();
 
             return new YieldedResultSet(owner, executionOptions, this, resultFields, rows);
         }
@@ -1956,15 +1957,15 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             fields.Select(
                 (w, index) =>
                 {
-                    var cnt = w.CloneAsNullable();
-                    cnt.DotnetDataTypeLength = w.DotnetDataTypeLength;
-                    cnt.Ordinal = index;
+                    var cnt = w.Clone(owner, executionOptions, index);
+                    cnt.Nullable = true;
+                    cnt.MaximumLengthCharacters = w.MaximumLengthCharacters;
 
                     return cnt;
                 }));
 
         var rows2 = sparseArrays
-            .SelectMany(d => d.Partitions).ToArray();
+            .SelectMany(d => d.Data).ToArray();
 
         return new YieldedResultSet(owner, executionOptions, this, resultFields2, rows2);
     }
@@ -2153,18 +2154,18 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
                     switch (filter.EquationOperation)
                     {
-                        case EquationOperation.Raw:
+                        case EquationOperation.None:
                             sb.Append(fieldSqlText);
 
                             break;
-                        case EquationOperation.Lower:
+                        case EquationOperation.ToLower:
                             sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_LOWER);
                             sb.Append('(');
                             sb.Append(fieldSqlText);
                             sb.Append(')');
 
                             break;
-                        case EquationOperation.Upper:
+                        case EquationOperation.ToUpper:
                             sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_UPPER);
                             sb.Append('(');
                             sb.Append(fieldSqlText);
@@ -2186,10 +2187,10 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                 // checked. Raw accepts any type.
                 switch (filter.EquationOperation)
                 {
-                    case EquationOperation.Raw:
+                    case EquationOperation.None:
                         // Okay.
                         break;
-                    case EquationOperation.Lower or EquationOperation.Upper:
+                    case EquationOperation.ToLower or EquationOperation.ToUpper:
                         if (filter.Value is not null && filter.Value is not string)
                         {
                             Exception exceptionInvalidValue1 = new DraritixSystemException(owner, executionOptions,
@@ -2221,7 +2222,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
                 switch (filter.CompareOperator)
                 {
-                    case CompareOperator.Eq:
+                    case CompareOperator.Equals:
                         sb.Append('=');
                         appendValueToSql = true;
                         break;
@@ -2285,25 +2286,25 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                         sb.Append("not like");
                         appendValueToSql = true;
                         break;
-                    case CompareOperator.Gt:
+                    case CompareOperator.MoreThan:
                         sb.Append('>');
                         appendValueToSql = true;
                         break;
-                    case CompareOperator.Lt:
+                    case CompareOperator.LessThan:
                         sb.Append('<');
                         appendValueToSql = true;
                         break;
-                    case CompareOperator.Ge:
+                    case CompareOperator.MoreThanOrEqual:
                         sb.Append(">=");
                         appendValueToSql = true;
 
                         break;
-                    case CompareOperator.Le:
+                    case CompareOperator.LessThanOrEqual:
                         sb.Append("<=");
                         appendValueToSql = true;
 
                         break;
-                    case CompareOperator.Ne:
+                    case CompareOperator.NotEqual:
                         sb.Append("<>");
                         appendValueToSql = true;
                         break;
@@ -2331,16 +2332,16 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
                             switch (filter.EquationOperation)
                             {
-                                case EquationOperation.Raw:
+                                case EquationOperation.None:
                                     sb.Append(parameterName);
                                     break;
-                                case EquationOperation.Lower:
+                                case EquationOperation.ToLower:
                                     sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_LOWER);
                                     sb.Append('(');
                                     sb.Append(parameterName);
                                     sb.Append(')');
                                     break;
-                                case EquationOperation.Upper:
+                                case EquationOperation.ToUpper:
                                     sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_UPPER);
                                     sb.Append('(');
                                     sb.Append(parameterName);
@@ -2375,16 +2376,16 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
                             switch (filter.EquationOperation)
                             {
-                                case EquationOperation.Raw:
+                                case EquationOperation.None:
                                     sb.AppendFormat(sqlParameterName);
                                     break;
-                                case EquationOperation.Lower:
+                                case EquationOperation.ToLower:
                                     sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_LOWER);
                                     sb.Append('(');
                                     sb.Append(sqlParameterName);
                                     sb.Append(')');
                                     break;
-                                case EquationOperation.Upper:
+                                case EquationOperation.ToUpper:
                                     sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_UPPER);
                                     sb.Append('(');
                                     sb.Append(sqlParameterName);
@@ -2537,10 +2538,10 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
                                     switch (filter.EquationOperation)
                                     {
-                                        case EquationOperation.Lower:
+                                        case EquationOperation.ToLower:
                                             if (!isConstantlyReplaceable)
                                             {
-                                                goto case EquationOperation.Raw;
+                                                goto case EquationOperation.None;
                                             }
                                             else
                                             {
@@ -2548,11 +2549,11 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                                                 sbForValues.Append('(');
                                             }
 
-                                            goto case EquationOperation.Raw;
-                                        case EquationOperation.Upper:
+                                            goto case EquationOperation.None;
+                                        case EquationOperation.ToUpper:
                                             if (!isConstantlyReplaceable)
                                             {
-                                                goto case EquationOperation.Raw;
+                                                goto case EquationOperation.None;
                                             }
                                             else
                                             {
@@ -2560,18 +2561,18 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                                                 sbForValues.Append('(');
                                             }
 
-                                            goto case EquationOperation.Raw;
+                                            goto case EquationOperation.None;
 
-                                        case EquationOperation.Raw:
+                                        case EquationOperation.None:
                                             sbForValues.Append(sqlParameterName);
 
                                             switch (filter.EquationOperation)
                                             {
-                                                case EquationOperation.Raw:
+                                                case EquationOperation.None:
                                                     // Okay.
                                                     break;
-                                                case EquationOperation.Lower:
-                                                case EquationOperation.Upper:
+                                                case EquationOperation.ToLower:
+                                                case EquationOperation.ToUpper:
                                                     if (isConstantlyReplaceable)
                                                     {
                                                         sbForValues.Append(')');
@@ -2630,11 +2631,11 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                                     // on the whole literal text.
                                     if (!string.IsNullOrEmpty(valueAsSqlConstant))
                                     {
-                                        if (filter.EquationOperation == EquationOperation.Lower)
+                                        if (filter.EquationOperation == EquationOperation.ToLower)
                                         {
                                             valueAsSqlConstant = valueAsSqlConstant.ToLowerInvariant();
                                         }
-                                        else if (filter.EquationOperation == EquationOperation.Upper)
+                                        else if (filter.EquationOperation == EquationOperation.ToUpper)
                                         {
                                             valueAsSqlConstant = valueAsSqlConstant.ToUpperInvariant();
                                         }
@@ -2665,7 +2666,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                             }
                             else
                             {
-                                Draritix.Basics.ExtensionMethods.AppendBuilder(sb, sbForValues);
+                                sb.Append(sbForValues);
                             }
                         }
 
@@ -2685,7 +2686,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                             // may be supplied. When it is, the field text already written is cut
                             // back and replaced by it.
                             var emptyTextAwareChangeFilter = filter.Field is not null
-                                                             && filter.EquationOperation == EquationOperation.Raw
+                                                             && filter.EquationOperation == EquationOperation.None
                                                              && DotnetDataType.IsTextDataType(filter.Field.DotnetDataType)
                                 ? GetEmptyTextAwareIsNullFilter(
                                     GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, filter.Field.Name, allowStandardize),
@@ -2741,14 +2742,14 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
                             switch (filter.EquationOperation)
                             {
-                                case EquationOperation.Raw:
+                                case EquationOperation.None:
                                     sb.Append(sqlParameterName);
                                     sb.Append(' ');
                                     sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_AND);
                                     sb.Append(' ');
                                     sb.Append(sqlParameterName2);
                                     break;
-                                case EquationOperation.Lower:
+                                case EquationOperation.ToLower:
                                     sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_LOWER);
                                     sb.Append('(');
                                     sb.Append(sqlParameterName);
@@ -2758,7 +2759,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                                     sb.Append(sqlParameterName2);
                                     sb.Append(')');
                                     break;
-                                case EquationOperation.Upper:
+                                case EquationOperation.ToUpper:
                                     sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_UPPER);
                                     sb.Append('(');
                                     sb.Append(sqlParameterName);
@@ -2811,14 +2812,14 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
                             switch (filter.EquationOperation)
                             {
-                                case EquationOperation.Raw:
+                                case EquationOperation.None:
                                     sb.Append(sqlParameterName);
                                     sb.Append(' ');
                                     sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_AND);
                                     sb.Append(' ');
                                     sb.Append(sqlParameterName2);
                                     break;
-                                case EquationOperation.Lower:
+                                case EquationOperation.ToLower:
                                     sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_LOWER);
                                     sb.Append('(');
                                     sb.Append(sqlParameterName);
@@ -2828,7 +2829,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                                     sb.Append(sqlParameterName2);
                                     sb.Append(')');
                                     break;
-                                case EquationOperation.Upper:
+                                case EquationOperation.ToUpper:
                                     sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_UPPER);
                                     sb.Append('(');
                                     sb.Append(sqlParameterName);
@@ -2886,16 +2887,16 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
 
                         switch (filter.EquationOperation)
                         {
-                            case EquationOperation.Raw:
+                            case EquationOperation.None:
                                 sb.AppendFormat(sqlParameterName);
                                 break;
-                            case EquationOperation.Lower:
+                            case EquationOperation.ToLower:
                                 sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_LOWER);
                                 sb.Append('(');
                                 sb.Append(sqlParameterName);
                                 sb.Append(')');
                                 break;
-                            case EquationOperation.Upper:
+                            case EquationOperation.ToUpper:
                                 sb.Append(AnsiSqlProviderBase.SQL_KEYWORD_UPPER);
                                 sb.Append('(');
                                 sb.Append(sqlParameterName);
@@ -2957,20 +2958,20 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             foreach (System.Data.DataRow row in schema.Rows)
             {
                 var collectionName =
-                    GetSchemaRowValue<string>(owner, executionOptions, 
+                    GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                               schema.Columns, row, System.Data.Common.DbMetaDataColumnNames.CollectionName);
 
                 var numberOfRestrictions =
-                    GetSchemaRowValue<int?>(owner, executionOptions, 
+                    GetFirstAvailableColumnValue<int?>(owner, executionOptions, 
                                             schema.Columns, row, System.Data.Common.DbMetaDataColumnNames.NumberOfRestrictions);
                 var numberOfIdentifierParts =
-                    GetSchemaRowValue<int?>(owner, executionOptions, 
+                    GetFirstAvailableColumnValue<int?>(owner, executionOptions, 
                                             schema.Columns, row, System.Data.Common.DbMetaDataColumnNames.NumberOfIdentifierParts);
 
-                var populationMechanism = GetSchemaRowValue<string>(owner, executionOptions, 
+                var populationMechanism = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                     schema.Columns, row,
                                                                     nameof(AdoNetMetadataCollection.PopulationMechanism));
-                var populationString = GetSchemaRowValue<string>(owner, executionOptions, schema.Columns, row,
+                var populationString = GetFirstAvailableColumnValue<string>(owner, executionOptions, schema.Columns, row,
                                                                  nameof(AdoNetMetadataCollection.PopulationString));
 
                 // A row without a collection name stops the whole load with itgenase477.
@@ -3058,87 +3059,87 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                 // Every row overwrites these fields, so with several rows the last one wins.
                 foreach (System.Data.DataRow row in schema.Rows)
                 {
-                    dataSourceCompositeIdentifierSeparatorPattern = GetSchemaRowValue<string>(owner, executionOptions, 
+                    dataSourceCompositeIdentifierSeparatorPattern = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                       schema.Columns,
                                                                       row, 
                                                                       System.Data.Common.DbMetaDataColumnNames.CompositeIdentifierSeparatorPattern);
 
-                    DataSourceDataSourceProductName = GetSchemaRowValue<string>(owner, executionOptions,
+                    DataSourceDataSourceProductName = GetFirstAvailableColumnValue<string>(owner, executionOptions,
                                                                     schema.Columns,
                                                                     row,
                                                                     System.Data.Common.DbMetaDataColumnNames.DataSourceProductName);
                     
-                    dataSourceProductVersion = GetSchemaRowValue<string>(owner, executionOptions, 
+                    dataSourceProductVersion = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                               schema.Columns,
                                                                               row,
                                                                               System.Data.Common.DbMetaDataColumnNames.DataSourceProductVersion);
                     
-                    dataSourceProductVersionNormalized = GetSchemaRowValue<string>(owner, executionOptions, 
+                    dataSourceProductVersionNormalized = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                                              schema.Columns,
                                                                                              row,
                                                                                              System.Data.Common.DbMetaDataColumnNames.DataSourceProductVersionNormalized);
 
-                    dataSourceIdentifierPattern = GetSchemaRowValue<string>(owner, executionOptions, 
+                    dataSourceIdentifierPattern = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                             schema.Columns,
                                                                             row,
                                                                             System.Data.Common.DbMetaDataColumnNames.IdentifierPattern);
 
-                    dataSourceIdentifierCase = GetSchemaRowValue<int?>(owner, executionOptions, 
+                    dataSourceIdentifierCase = GetFirstAvailableColumnValue<int?>(owner, executionOptions, 
                                                                        schema.Columns,
                                                                        row,
                                                                        System.Data.Common.DbMetaDataColumnNames.IdentifierCase);
 
-                    dataSourceGroupByBehavior = GetSchemaRowValue<int?>(owner, executionOptions, 
+                    dataSourceGroupByBehavior = GetFirstAvailableColumnValue<int?>(owner, executionOptions, 
                                                               schema.Columns,
                                                               row,
                                                               System.Data.Common.DbMetaDataColumnNames.GroupByBehavior);
 
-                    dataSourceParameterMarkerFormat = GetSchemaRowValue<string>(owner, executionOptions, 
+                    dataSourceParameterMarkerFormat = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                                 schema.Columns,
                                                                                 row,
                                                                                 System.Data.Common.DbMetaDataColumnNames.ParameterMarkerFormat);
 
-                    dataSourceParameterMarkerPattern = GetSchemaRowValue<string>(owner, executionOptions, 
+                    dataSourceParameterMarkerPattern = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                                  schema.Columns,
                                                                                  row,
                                                                                  System.Data.Common.DbMetaDataColumnNames.ParameterMarkerPattern);
 
-                    dataSourceParameterNamePattern = GetSchemaRowValue<string>(owner, executionOptions, 
+                    dataSourceParameterNamePattern = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                                schema.Columns,
                                                                                row,
                                                                                System.Data.Common.DbMetaDataColumnNames.ParameterNamePattern);
 
-                    dataSourceQuotedIdentifierPattern = GetSchemaRowValue<string>(owner, executionOptions, 
+                    dataSourceQuotedIdentifierPattern = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                                   schema.Columns,
                                                                                   row,
                                                                                   System.Data.Common.DbMetaDataColumnNames.QuotedIdentifierPattern);
 
-                    dataSourceQuotedIdentifierCase = GetSchemaRowValue<string>(owner, executionOptions, 
+                    dataSourceQuotedIdentifierCase = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                                schema.Columns,
                                                                                row,
                                                                                System.Data.Common.DbMetaDataColumnNames.QuotedIdentifierCase);
 
-                    dataSourceStatementSeparatorPattern = GetSchemaRowValue<string>(owner, executionOptions, 
+                    dataSourceStatementSeparatorPattern = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                                     schema.Columns,
                                                                                     row,
                                                                                     System.Data.Common.DbMetaDataColumnNames.StatementSeparatorPattern);
 
-                    dataSourceStringLiteralPattern = GetSchemaRowValue<string>(owner, executionOptions, 
+                    dataSourceStringLiteralPattern = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                                schema.Columns,
                                                                                row,
                                                                                System.Data.Common.DbMetaDataColumnNames.StringLiteralPattern);
 
-                    dataSourceSupportedJoinOperators = GetSchemaRowValue<int?>(owner, executionOptions, 
+                    dataSourceSupportedJoinOperators = GetFirstAvailableColumnValue<int?>(owner, executionOptions, 
                                                                                schema.Columns,
                                                                                row,
                                                                                System.Data.Common.DbMetaDataColumnNames.SupportedJoinOperators);
 
-                    dataSourceOrderByColumnsInSelect = GetSchemaRowValue<bool?>(owner, executionOptions, 
+                    dataSourceOrderByColumnsInSelect = GetFirstAvailableColumnValue<bool?>(owner, executionOptions, 
                                                                                 schema.Columns,
                                                                                 row,
                                                                                 System.Data.Common.DbMetaDataColumnNames.OrderByColumnsInSelect);
 
-                    dataSourceParameterNameMaxLength = GetSchemaRowValue<int?>(owner, executionOptions, 
+                    dataSourceParameterNameMaxLength = GetFirstAvailableColumnValue<int?>(owner, executionOptions, 
                                                                                schema.Columns,
                                                                                row,
                                                                                System.Data.Common.DbMetaDataColumnNames.ParameterNameMaxLength);
@@ -3166,130 +3167,130 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                 foreach (System.Data.DataRow row in schema.Rows)
                 {
                     var typeName =
-                        GetSchemaRowValue<string>(owner, executionOptions, 
+                        GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                   schema.Columns,
                                                   row,
                                                   System.Data.Common.DbMetaDataColumnNames.TypeName
                                   , "SQL_TYPE_NAME");
 
-                    var createFormat = GetSchemaRowValue<string>(owner, executionOptions, 
+                    var createFormat = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                  schema.Columns,
                                                                  row,
                                                                  System.Data.Common.DbMetaDataColumnNames
                                                                      .CreateFormat);
 
-                    var providerDbType = GetSchemaRowValue<int?>(owner, executionOptions, 
+                    var providerDbType = GetFirstAvailableColumnValue<int?>(owner, executionOptions, 
                                                                  schema.Columns,
                                                                  row,
                                                                  System.Data.Common.DbMetaDataColumnNames
                                                                      .ProviderDbType, "PROVIDER_TYPE");
 
-                    var columnSize = GetSchemaRowValue<long?>(owner, executionOptions, 
+                    var columnSize = GetFirstAvailableColumnValue<long?>(owner, executionOptions, 
                                                               schema.Columns,
                                                               row,
                                                               System.Data.Common.DbMetaDataColumnNames.ColumnSize
                                   , "COLUMN_SIZE");
                     
-                    var createParameters = GetSchemaRowValue<string>(owner, executionOptions, 
+                    var createParameters = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                      schema.Columns,
                                                                      row,
                                                                      System.Data.Common.DbMetaDataColumnNames
                                                                          .CreateParameters, "CREATE_PARAMS");
-                    var dataType = GetSchemaRowValue<string>(owner, executionOptions, schema.Columns,
+                    var dataType = GetFirstAvailableColumnValue<string>(owner, executionOptions, schema.Columns,
                                                              row,
                                                              System.Data.Common.DbMetaDataColumnNames
                                                                  .DataType);
 
                     var isAutoIncrementable =
-                        GetSchemaRowValue<bool?>(owner, executionOptions, 
+                        GetFirstAvailableColumnValue<bool?>(owner, executionOptions, 
                                                  schema.Columns,
                                                  row, "IsAutoincrementable");
 
                     var isBestMatch =
-                        GetSchemaRowValue<bool?>(owner, executionOptions, 
+                        GetFirstAvailableColumnValue<bool?>(owner, executionOptions, 
                                                  schema.Columns,
                                                  row,
                                                  System.Data.Common.DbMetaDataColumnNames.IsBestMatch);
 
                     var isCaseSensitive =
-                        GetSchemaRowValue<bool?>(owner, executionOptions, 
+                        GetFirstAvailableColumnValue<bool?>(owner, executionOptions, 
                                                  schema.Columns,
                                                  row,
                                                  System.Data.Common.DbMetaDataColumnNames.IsCaseSensitive);
 
                     var isFixedLength =
-                        GetSchemaRowValue<bool?>(owner, executionOptions, 
+                        GetFirstAvailableColumnValue<bool?>(owner, executionOptions, 
                                                  schema.Columns,
                                                  row,
                                                  System.Data.Common.DbMetaDataColumnNames.IsFixedLength);
 
                     var isFixedPrecisionAndScale =
-                        GetSchemaRowValue<bool?>(owner, executionOptions, 
+                        GetFirstAvailableColumnValue<bool?>(owner, executionOptions, 
                                                  schema.Columns,
                                                  row,
                                                  System.Data.Common.DbMetaDataColumnNames
                                                      .IsFixedPrecisionScale, "IsFixedPrecisionAndScale");
 
-                    var isLong = GetSchemaRowValue<bool?>(owner, executionOptions, 
+                    var isLong = GetFirstAvailableColumnValue<bool?>(owner, executionOptions, 
                                                           schema.Columns, row,
                                                           System.Data.Common.DbMetaDataColumnNames.IsLong);
 
-                    var isNullable = GetSchemaRowValue<bool?>(owner, executionOptions,
+                    var isNullable = GetFirstAvailableColumnValue<bool?>(owner, executionOptions,
                                                               schema.Columns,
                                                               row,
                                                               System.Data.Common.DbMetaDataColumnNames
                                                                   .IsNullable);
 
-                    var isSearchable = GetSchemaRowValue<bool?>(owner, executionOptions,
+                    var isSearchable = GetFirstAvailableColumnValue<bool?>(owner, executionOptions,
                                                                 schema.Columns,
                                                                 row,
                                                                 System.Data.Common.DbMetaDataColumnNames
                                                                     .IsSearchable);
                     
-                    var isSearchableWithLike = GetSchemaRowValue<bool?>(owner, executionOptions, 
+                    var isSearchableWithLike = GetFirstAvailableColumnValue<bool?>(owner, executionOptions, 
                                                                         schema.Columns,
                                                                         row,
                                                                         System.Data.Common.DbMetaDataColumnNames.IsSearchableWithLike);
 
-                    var isUnsigned = GetSchemaRowValue<bool?>(owner, executionOptions, 
+                    var isUnsigned = GetFirstAvailableColumnValue<bool?>(owner, executionOptions, 
                                                               schema.Columns,
                                                               row,
                                                               System.Data.Common.DbMetaDataColumnNames.IsUnsigned);
 
-                    var isConcurrencyType = GetSchemaRowValue<bool?>(owner, executionOptions, 
+                    var isConcurrencyType = GetFirstAvailableColumnValue<bool?>(owner, executionOptions, 
                                                                      schema.Columns, row,
                                                                      System.Data.Common.DbMetaDataColumnNames.IsConcurrencyType);
 
-                    var isLiteralSupported = GetSchemaRowValue<bool?>(owner, executionOptions, 
+                    var isLiteralSupported = GetFirstAvailableColumnValue<bool?>(owner, executionOptions, 
                                                                       schema.Columns, row,
                                                                       System.Data.Common.DbMetaDataColumnNames
                                                                           .IsLiteralSupported);
 
-                    var maximumScale = GetSchemaRowValue<short?>(owner, executionOptions, 
+                    var maximumScale = GetFirstAvailableColumnValue<short?>(owner, executionOptions, 
                                                                  schema.Columns, row,
                                                                  System.Data.Common.DbMetaDataColumnNames
                                                                      .MaximumScale, "MAXIMUM_SCALE");
 
-                    var minimumScale = GetSchemaRowValue<short?>(owner, executionOptions, 
+                    var minimumScale = GetFirstAvailableColumnValue<short?>(owner, executionOptions, 
                                                                  schema.Columns, row,
                                                                  System.Data.Common.DbMetaDataColumnNames
                                                                      .MinimumScale, "MINIMUM_SCALE");
 
 
-                    var literalPrefix = GetSchemaRowValue<string>(owner, executionOptions, 
+                    var literalPrefix = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                   schema.Columns,
                                                                   row,
                                                                   System.Data.Common.DbMetaDataColumnNames
                                                                       .LiteralPrefix, "LITERAL_PREFIX");
                     
-                    var literalSuffix = GetSchemaRowValue<string>(owner, executionOptions, 
+                    var literalSuffix = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                   schema.Columns,
                                                                   row,
                                                                   System.Data.Common.DbMetaDataColumnNames
                                                                       .LiteralSuffix, "LITERAL_SUFFIX");
 
                     var nativeDataType =
-                        GetSchemaRowValue<string>(owner, executionOptions, 
+                        GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                   schema.Columns,
                                                   row,
                                                   nameof(AdoNetDataType.NativeDataType));
@@ -3375,28 +3376,28 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                 foreach (System.Data.DataRow row in schema.Rows)
                 {
                     var collectionName =
-                        GetSchemaRowValue<string>(owner, executionOptions, 
+                        GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                   schema.Columns,
                                                   row,
                                                   System.Data.Common.DbMetaDataColumnNames.CollectionName);
 
                     var restrictionName =
-                        GetSchemaRowValue<string>(owner, executionOptions, 
+                        GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                   schema.Columns,
                                                   row,
                                                   nameof(AdoNetRestriction.RestrictionName));
 
-                    var parameterName = GetSchemaRowValue<string>(owner, executionOptions, 
+                    var parameterName = GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                                   schema.Columns, row,
                                                                   nameof(AdoNetRestriction.ParameterName));
                     var restrictionDefault =
-                        GetSchemaRowValue<string>(owner, executionOptions, 
+                        GetFirstAvailableColumnValue<string>(owner, executionOptions, 
                                                   schema.Columns,
                                                   row,
                                                   nameof(AdoNetRestriction.RestrictionDefault));
                     
                     var restrictionNumber =
-                        GetSchemaRowValue<int?>(owner, executionOptions, 
+                        GetFirstAvailableColumnValue<int?>(owner, executionOptions, 
                                                 schema.Columns,
                                                 row,
                                                 nameof(AdoNetRestriction.RestrictionNumber));

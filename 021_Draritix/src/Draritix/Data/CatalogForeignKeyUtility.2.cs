@@ -73,7 +73,7 @@ public static class CatalogForeignKeyUtility
     ///   constraint position order of the rows.
     /// * The key guarantee is <see cref="KeyGuarantee.Enforced"/> only when
     ///   <paramref name="catalogTellsEnforcement"/> is set and every row reports enforcement;
-    ///   otherwise <see cref="KeyGuarantee.States"/>.
+    ///   otherwise <see cref="KeyGuarantee.Declared"/>.
     ///
     /// The result indexes the foreign keys by the schema and name of their referencing object.
     /// </summary>
@@ -113,7 +113,7 @@ public static class CatalogForeignKeyUtility
 
             // The required position in the foreign key column order.
 
-            int? position          = DataBasicUtility.ConvertToInt32(owner, executionOptions, row[COLUMN_KEY_POSITION]);
+            int? position          = DataUtility.ConvertToInt32(owner, executionOptions, row[COLUMN_KEY_POSITION]);
 
             // Without a position the column order cannot be rebuilt. This fails the whole call,
             // unlike the column checks below, which only drop one key.
@@ -171,7 +171,7 @@ public static class CatalogForeignKeyUtility
 
             // A null count keeps the value of an earlier row. Otherwise the last non-null count
             // read wins, and only that one is compared with the observed positions.
-            int? keyColumnCount = DataBasicUtility.ConvertToInt32(owner, executionOptions, row[COLUMN_KEY_COLUMN_COUNT]);
+            int? keyColumnCount = DataUtility.ConvertToInt32(owner, executionOptions, row[COLUMN_KEY_COLUMN_COUNT]);
 
             if ( keyColumnCount.HasValue )
             // Number of columns reported by the RDBMS.
@@ -244,7 +244,7 @@ public static class CatalogForeignKeyUtility
                     , pairsInReferencingKeyOrder.Select(_pair => _pair.referencedColumnName).ToArray()
                     , k.RdbmsEnforced
                           ? KeyGuarantee.Enforced
-                          : KeyGuarantee.States
+                          : KeyGuarantee.Declared
                     );
 
                 var referencingObject = (pair.Key.schemaName, pair.Key.tableName);

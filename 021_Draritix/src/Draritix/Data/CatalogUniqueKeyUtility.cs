@@ -65,7 +65,7 @@ public static class CatalogUniqueKeyUtility
     /// * The columns are ordered by the constraint position order of the rows.
     /// * When <paramref name="catalogKeysAreEnforced"/> is set and all of its rows report
     ///   enforcement, the key guarantee is <paramref name="enforcedGuarantee"/>, otherwise
-    ///   <see cref="KeyGuarantee.States"/>.
+    ///   <see cref="KeyGuarantee.Declared"/>.
     /// </summary>
     /// <param name="owner">Draritix state keeper.</param>
     /// <param name="executionOptions">Execution options.</param>
@@ -100,7 +100,7 @@ public static class CatalogUniqueKeyUtility
                     );
             }
 
-            int? position          = DataBasicUtility.ConvertToInt32(owner, executionOptions, row[COLUMN_KEY_POSITION]);
+            int? position          = DataUtility.ConvertToInt32(owner, executionOptions, row[COLUMN_KEY_POSITION]);
 
             // Without a position the column order cannot be rebuilt, so the whole call fails.
             if ( !position.HasValue )
@@ -150,7 +150,7 @@ public static class CatalogUniqueKeyUtility
             }
 
             // The last non-null count read wins.
-            int? keyColumnCount = DataBasicUtility.ConvertToInt32(owner, executionOptions, row[COLUMN_KEY_COLUMN_COUNT]);
+            int? keyColumnCount = DataUtility.ConvertToInt32(owner, executionOptions, row[COLUMN_KEY_COLUMN_COUNT]);
 
             if ( keyColumnCount.HasValue )
             // Number of columns reported by the RDBMS.
@@ -182,7 +182,7 @@ public static class CatalogUniqueKeyUtility
                 // key reported true.
                 KeyGuarantee guarantee = catalogKeysAreEnforced && uniqueKeyAccumulation.RdbmsEnforced
                                              ? enforcedGuarantee
-                                             : KeyGuarantee.States;
+                                             : KeyGuarantee.Declared;
 
                 // The sorted dictionary yields its values in ascending position order, which gives
                 // the columns in constraint order.

@@ -14,6 +14,36 @@ public partial class DatabaseException
   : ValidationException
 {
   /// <summary>
+  /// New exception for an error reported by a database; the failing SQL statement is kept as the
+  /// local stack trace of the validation exception.
+  /// </summary>
+  public DatabaseException(
+    GlobalState owner,
+    ExecutionOptions executionOptions,
+    string messageCode,
+    string errorMessage,
+    string kindRequest = null,
+    string sqlStatement = null,
+    string ideaForSolution = null,
+    Exception innerException = null,
+    Guid? uid = null,
+    bool? isRecoverable = null,
+    string poolIdentityId = null,
+    string url = null,
+    Guid? partyUid = null,
+    string partitionCode = null,
+    string tableName = null)
+    : base(owner, executionOptions, messageCode, errorMessage, kindRequest, sqlStatement, null, innerException, false, uid, isRecoverable, poolIdentityId, url, partyUid, partitionCode, tableName)
+  {
+    IdeaForSolution = ideaForSolution;
+  }
+
+  /// <summary>
+  /// Suggestion of the database how to solve the error, if any.
+  /// </summary>
+  public string IdeaForSolution { get; }
+
+  /// <summary>
   /// New exception.
   /// </summary>
   [Obsolete]

@@ -1,9 +1,7 @@
 using Draritix.Basics;
-using Draritix.SqlExpression;
 
 using Newtonsoft.Json.Linq;
 
-using static Draritix.Data.FixableXmlPathConstants;
 
 namespace Draritix.Data;
 

@@ -168,7 +168,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
     { 
       get 
       { 
-        return Editability.Editable | Editability.Optional; 
+        return Editability.Auto; 
       } 
     }
 
@@ -179,7 +179,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
     { 
       get 
       { 
-        return Editability.Editable | Editability.Optional; 
+        return Editability.Auto; 
       } 
     }
 
@@ -452,7 +452,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
           , "itgenlic303"
           , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic303_user_message")
           , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic303_hint")
-          , table: fullQualifiedName
+          , naturalKey: fullQualifiedName
         );
       }
 
@@ -532,7 +532,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
 
           result = resultSet;
 
-          status = ActionResultStatus.Data;
+          status = ActionResultStatus.Successful;
 
           // Timing split. With a multiplier of 0.25, 10 ms of wall time gives 2.5 ms of CPU and
           // 7.5 ms of server IO. Client IO is always 0 in memory.
@@ -589,7 +589,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
     /// <param name="partitionCode">The non-standardized partition code. Always ignored by non-partitioned data providers.</param>
     /// <param name="identifiedBy">The table code.</param>
     /// <param name="attachTo">The attachment specification.</param>
-    public override (ActionResultStatus status, InsertResponse? response) Insert(
+    public override (ActionResultStatus actionResultStatus, InsertResponse? insertResponse) Insert(
         GlobalState owner
       , ExecutionOptions executionOptions
       , SqlExecutionStep sqlExecutionStep
@@ -615,7 +615,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
           , "itgenlic302"
           , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic302_user_message")
           , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic302_hint")
-          , table: entityFields.GetFullQualifiedName(owner, executionOptions)
+          , naturalKey: entityFields.GetFullQualifiedName(owner, executionOptions)
         );
       }
       #endregion Assertions
@@ -632,7 +632,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
           , partitionCode
           , identifiedBy
           , attachTo
-        ).status,
+        ).actionResultStatus,
         null
       );
     }
@@ -649,7 +649,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
     /// <param name="partitionCode">The non-standardized partition code. Always ignored by non-partitioned data providers.</param>
     /// <param name="identifiedBy">The table code.</param>
     /// <param name="attachTo">The attachment specification.</param>
-    public override (ActionResultStatus status, InsertResponse? response) InsertReturnAffectedCount(
+    public override (ActionResultStatus actionResultStatus, InsertResponse? insertResponse) InsertReturnAffectedCount(
         GlobalState owner
       , ExecutionOptions executionOptions
       , SqlExecutionStep sqlExecutionStep
@@ -671,7 +671,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
       if (!TryLookupTable(tableNameWithoutAlias, out var table))
       {
         // Unknown tables lead to a warning.
-        return (ActionResultStatus.TableUnknown, new InsertResponse(null, 0, null));
+        return (ActionResultStatus.Incapable, new InsertResponse(null, 0, null));
       }
 
       /////
@@ -759,7 +759,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
       // A single insert always reports one row.
       response.RowsInserted++;
 
-      return (ActionResultStatus.Data, response);
+      return (ActionResultStatus.Successful, response);
     }
 
     
@@ -777,7 +777,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
     /// <param name="retryBatchIntervalMs">The number of milliseconds to wait before a retry.</param>
     /// <param name="retryMaxBatchAcceptableFailedRows">If a batch failed due to command abort, this value specifies the minimum number of processed rows to retry again additionally to <paramref name="maxBatchRetryCount"/>. Set to zero to disable.</param>
     /// <returns>The action result status and the response.</returns>
-    public override (ActionResultStatus status, InsertResponse? response) InsertBulk(
+    public override (ActionResultStatus ResultStatus, InsertResponse? InsertResponse) InsertBulk(
       GlobalState owner
       , ExecutionOptions executionOptions
       , SqlExecutionStep sqlExecutionStep
@@ -800,7 +800,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
           , "itgenlic772"
           , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic772_user_message")
           , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic772_hint")
-          , table: fields?.GetFullQualifiedName(owner, executionOptions)
+          , naturalKey: fields?.GetFullQualifiedName(owner, executionOptions)
         );
       }
       #region Assertions
@@ -821,7 +821,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
       if (!TryLookupTable(tableNameWithoutAlias, out var table))
       {
         // Unknown tables destined for warnings.
-        return (ActionResultStatus.TableUnknown, new InsertResponse(null, 0, null));
+        return (ActionResultStatus.Incapable, new InsertResponse(null, 0, null));
       }
 
       var sparseArrayPool = executionOptions.GetSparseArrayObjectPool();
@@ -928,7 +928,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
         DraritixTrace.WriteLine(owner, executionOptions, $"Inserted {inputResultSet.Data.Count:N0} rows into the in-memory table '{tableNameWithoutAlias}' with now {table.Data.Data.Count:N0} rows.", "itgenisr051", rowCount: inputResultSet.Data.Count, objectName: tableNameWithoutAlias);
       }
 
-      return (ActionResultStatus.Data, response);
+      return (ActionResultStatus.Successful, response);
     }
 
     /// <summary>
@@ -957,7 +957,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
           , "itgenisr037"
           , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_isr037_user_message")
           , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_isr037_hint")
-          , table: table?.Name
+          , naturalKey: table?.Name
         );
       }
       #region Assertions
@@ -983,7 +983,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
         // Data is returned.
         if (TryLookupTable(tableNameWithoutAlias, out var _))
         {
-          return ActionResultStatus.Data;
+          return ActionResultStatus.Successful;
         }
 
         ResultSet resultSet = new ResultSet(owner, executionOptions, Manager, "itgenisr072");
@@ -1036,7 +1036,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
         {
           if (database.ContainsKey(tableNameWithoutAlias))
           {
-            return ActionResultStatus.Data;
+            return ActionResultStatus.Successful;
           }
 
           database.AddSafe(owner, executionOptions, tableNameWithoutAlias, databaseTable);
@@ -1069,7 +1069,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
         );
       }
 
-      return ActionResultStatus.Data;
+      return ActionResultStatus.Successful;
     }
 
 
@@ -1078,7 +1078,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
     /// returns TableUnknown with count 0: a table unknown to the metadata, a table missing here, or
     /// a filter that is not simple.
     /// </summary>
-    public override (ActionResultStatus status, long affectedCount) Update(
+    public override (ActionResultStatus ResultStatus, long RowCount) Update(
           GlobalState owner
         , ExecutionOptions executionOptions
         , SqlExecutionStep sqlExecutionStep
@@ -1105,7 +1105,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
             , "itgenlic315"
             , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic315_user_message")
             , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic315_hint")
-            , table: fullQualifiedName
+            , naturalKey: fullQualifiedName
           );
         }
 
@@ -1116,7 +1116,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
 
       if (objectDefinition is null)
       {
-        return (ActionResultStatus.TableUnknown, 0);
+        return (ActionResultStatus.Incapable, 0);
       }
 
 
@@ -1136,7 +1136,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
       if (!TryLookupTable(tableNameWithoutAlias, out var table))
       {
         // Table doesn't exist, return unknown status code and finish call.
-        return (ActionResultStatus.TableUnknown, 0);
+        return (ActionResultStatus.Incapable, 0);
       }
 
       var simpleFilterExpression = SimpleFilterExpression.TryCreate(
@@ -1154,7 +1154,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
       {
         DraritixTrace.WriteLine(owner, executionOptions, $"Update of the in-memory table '{tableNameWithoutAlias}' is left to the engine: {remarks}.", "itgenisr100", objectName: tableNameWithoutAlias);
 
-        return (ActionResultStatus.TableUnknown, 0);
+        return (ActionResultStatus.Incapable, 0);
       }
 
       long updatedCount = 0;
@@ -1241,7 +1241,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
           , updatedCount
           );
       }
-      return (ActionResultStatus.Data, updatedCount);
+      return (ActionResultStatus.Successful, updatedCount);
     }
 
 
@@ -1253,7 +1253,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
     /// <param name="sqlExecutionStep">The SQL execution step.</param>
     /// <param name="entityFields">Field definitions.</param>
     /// <param name="queryObject">Filter specification.</param>
-    public override (ActionResultStatus status, long affectedCount) Delete(
+    public override (ActionResultStatus ResultStatus, long RowCount) Delete(
         GlobalState owner
       , ExecutionOptions executionOptions
       , SqlExecutionStep sqlExecutionStep
@@ -1277,7 +1277,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
             , "itgenlic320"
             , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic320_user_message")
             , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic320_hint")
-            , table: fullQualifiedName
+            , naturalKey: fullQualifiedName
           );
         }
 
@@ -1287,7 +1287,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
       if (!TryLookupTable(tableNameWithoutAlias, out var table))
       {
         // Table doesn't exist, return unknown status code and finish call.
-        return (ActionResultStatus.TableUnknown, 0);
+        return (ActionResultStatus.Incapable, 0);
       }
 
       var simpleFilterExpression = SimpleFilterExpression.TryCreate(
@@ -1304,7 +1304,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
       {
         DraritixTrace.WriteLine(owner, executionOptions, $"Delete from the in-memory table '{tableNameWithoutAlias}' is left to the engine: {remarks}.", "itgenisr101", objectName: tableNameWithoutAlias);
 
-        return (ActionResultStatus.TableUnknown, 0);
+        return (ActionResultStatus.Incapable, 0);
       }
 
       string? errorMsg = null;
@@ -1387,7 +1387,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
           );
       }
 
-      return (ActionResultStatus.Data, deleteRowCount);
+      return (ActionResultStatus.Successful, deleteRowCount);
     }
 
 
@@ -1439,7 +1439,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
     /// <param name="objectName">Name of the object for which the metadata is requested. Cannot be null.</param>
     /// <param name="raiseErrorIfNotFound">Flag to generate an appropriate error message if the table is not available. Returns dealt with.</param>
     /// <returns>The action result status and generated metadata for the object. Status 'TableUnknown' for unavailable object and establishments.</returns>
-    public override (ActionResultStatus status, DataContainerColumnMetadata? metadata, string? code, string? errorMessage, string? errorMessageCode) GetObjectMetadata(
+    public override (ActionResultStatus, DataContainerColumnMetadata?, string?, string?, string?) GetObjectMetadata(
       GlobalState owner
       , ExecutionOptions executionOptions
       , SqlExecutionStep sqlExecutionStep
@@ -1462,13 +1462,13 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
           }
           else
           {
-            return (ActionResultStatus.TableUnknown, null, null, null, null);
+            return (ActionResultStatus.Incapable, null, null, null, null);
           }
         }
 
         if (!TryLookupTable(objectSpecification.ObjectName, out var table))
         {
-          return (ActionResultStatus.TableUnknown, null, null, null, null);
+          return (ActionResultStatus.Incapable, null, null, null, null);
         }
 
         ObjectDefinition objectDefinition = table.ObjectDefinition;
@@ -1492,7 +1492,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
 
         metadata.AddSafe(owner, executionOptions, table.TableName, objectDefinition);
 
-        return (ActionResultStatus.Data, metadata, null, null, null);
+        return (ActionResultStatus.Successful, metadata, null, null, null);
       }
       catch (Exception e)
       {
@@ -1512,7 +1512,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
     /// <param name="objectSpecification">The specification of the object for which the metadata is requested.</param>
     /// <param name="raiseErrorIfNotFound">Flag to generate an appropriate error message if the table is not available. Returns dealt with.</param>
     /// <returns>The action result status and generated metadata for the object. Status 'TableUnknown' for unavailable object and establishments.</returns>
-    public override (ActionResultStatus status, DataContainerColumnMetadata? metadata, string? code, string? errorMessage, string? errorMessageCode) GetObjectMetadata(
+    public override (ActionResultStatus, DataContainerColumnMetadata?, string?, string?, string?) GetObjectMetadata(
       GlobalState owner
       , ExecutionOptions executionOptions
       , SqlExecutionStep sqlExecutionStep
@@ -1563,7 +1563,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
                   : StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_table_tip_par1"), availableTablesStripped
                 );
 
-                throw new ValidationException(owner, executionOptions, "itgenisr049", mainMessage, mainSuggestion, table: objectSpecification.ObjectName);
+                throw new ValidationException(owner, executionOptions, "itgenisr049", mainMessage, mainSuggestion, tableName: objectSpecification.ObjectName);
               }
             }
             catch (Exception ex)
@@ -1590,7 +1590,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
 
             // Without raising, the status is Data with null metadata. The error code and messages
             // come back in the last three slots.
-            return (ActionResultStatus.Data, null, result.Item1, result.Item2, result.Item3);
+            return (ActionResultStatus.Successful, null, result.Item1, result.Item2, result.Item3);
           }
         }
 
@@ -1617,7 +1617,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
 
       metadata.AddSafe(owner, executionOptions, table.TableName, objectDefinition);
 
-      return (ActionResultStatus.Data, metadata, null, null, null);
+      return (ActionResultStatus.Successful, metadata, null, null, null);
     }
       catch (Exception e)
       {
@@ -1647,7 +1647,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
     /// <param name="retryMaxBatchAcceptableFailedRows">If a batch failed due to command abort, this value specifies the minimum number of processed rows to retry again additionally to <paramref name="maxBatchRetryCount"/>. Set to zero to disable.</param>
     /// <param name="documentation">The documentation.</param>
     /// <returns>The number of created tables, typically one.</returns>
-    public override (ActionResultStatus status, long count) CreateTable(
+    public override (ActionResultStatus, long) CreateTable(
       GlobalState owner
       , ExecutionOptions executionOptions
       , SqlExecutionStep sqlExecutionStep
@@ -1668,8 +1668,8 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
       #region Assertions
 
       if (string.IsNullOrEmpty(tableNameWithoutAlias)) throw new DraritixSystemException(owner, executionOptions, "itgenisr035", "Table name missing.");
-      if (!string.IsNullOrEmpty(catalogName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr054", "There is no catalog support on the " + Name + " driver.", table: catalogName);
-      if (!string.IsNullOrEmpty(schemaName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr055", "There is no schema support on the " + Name + " driver.", table: schemaName);
+      if (!string.IsNullOrEmpty(catalogName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr054", "There is no catalog support on the " + Name + " driver.", tableName: catalogName);
+      if (!string.IsNullOrEmpty(schemaName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr055", "There is no schema support on the " + Name + " driver.", tableName: schemaName);
 
       if (resultSet is null)
       {
@@ -1749,7 +1749,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
 
           RegisterDatabaseTable(owner, executionOptions, sqlExecutionStep, tableNameWithoutAlias, databaseTable, false);
 
-          return (ActionResultStatus.Data, (long)resultSetNew.Data.Count);
+          return (ActionResultStatus.Successful, (long)resultSetNew.Data.Count);
         }
         catch (Exception e)
         {
@@ -1781,7 +1781,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
     /// </summary>
     public bool CanReplaceTableAtomically => true;
 
-    public (ActionResultStatus status, ICreateTableWriter? writer) BeginCreateTable(
+    public (ActionResultStatus ResultStatus, ICreateTableWriter? Writer) BeginCreateTable(
       GlobalState owner
       , ExecutionOptions executionOptions
       , SqlExecutionStep sqlExecutionStep
@@ -1806,10 +1806,10 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
         throw new DraritixSystemException(owner, executionOptions, "itgenisr086", "Table name missing.");
 
       if (!string.IsNullOrEmpty(catalogName))
-        throw new DraritixSystemException(owner, executionOptions, "itgenisr089", "There is no catalog support on the " + Name + " driver.", table: catalogName);
+        throw new DraritixSystemException(owner, executionOptions, "itgenisr089", "There is no catalog support on the " + Name + " driver.", tableName: catalogName);
 
       if (!string.IsNullOrEmpty(schemaName))
-        throw new DraritixSystemException(owner, executionOptions, "itgenisr090", "There is no schema support on the " + Name + " driver.", table: schemaName);
+        throw new DraritixSystemException(owner, executionOptions, "itgenisr090", "There is no schema support on the " + Name + " driver.", tableName: schemaName);
 
       if (fields is null)
         throw new DraritixSystemException(owner, executionOptions, "itgenisr087", "Result set fields missing.");
@@ -1841,7 +1841,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
         // then no limit. With null, null and 5000, the writer uses 5000.
         long hardLimit = maxBatchSizeRows ?? MaxNumberOfRowsInBatchedInsert ?? DefaultMaxNumberOfRowsInBatchedInsert ?? long.MaxValue;
 
-        return (ActionResultStatus.Data, new InMemoryCreateTableWriter(this, sqlExecutionStep, applicationCode, name, code, replaceExisting, resultSet, rowIdColumnPosition, rowIdColumnsMustBeAdded, hardLimit, documentation));
+        return (ActionResultStatus.Successful, new InMemoryCreateTableWriter(this, sqlExecutionStep, applicationCode, name, code, replaceExisting, resultSet, rowIdColumnPosition, rowIdColumnsMustBeAdded, hardLimit, documentation));
       }
       catch (Exception e)
       {
@@ -1892,6 +1892,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
         , "itgensql746"
         , QueryTreeType.RedundantColumns
         , fieldsExisting
+        , null
         );
 
       if (rowIdColumnsMustBeAdded)
@@ -1914,7 +1915,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
       // overwritten.
       if (addRowIdAsNewThingie)
       {
-        ((ISparseArray)allocated).Add(rowId);
+        ((ISparseArray)allocated).Add(owner, executionOptions, rowId);
       }
       else
       {
@@ -2061,8 +2062,8 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
         , executionOptions
         , errorMsgCode
         , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_isr046_user_message")
-        , exception: exception
-        , table: tableName
+        , innerException: exception
+        , tableName: tableName
       );
 
       e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-sql-create-table-application-code", applicationCode);
@@ -2074,7 +2075,7 @@ public class InMemoryStorageProvider : GenericServiceDataProvider, IDdlProvider,
 /// <summary>
 /// Removes a table and returns the row count it held at the time of the drop.
 /// </summary>
-public override (ActionResultStatus status, long affectedCount) DropTable(
+public override (ActionResultStatus, long) DropTable(
     GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep sqlExecutionStep,
@@ -2089,8 +2090,8 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
 
       if (string.IsNullOrEmpty(tableName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr045", "Table name missing.");
 
-      if (!string.IsNullOrEmpty(catalogName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr056", "There is no catalog support on the driver.", table: catalogName);
-      if (!string.IsNullOrEmpty(schemaName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr057", "There is no schema support on the driver.", table: schemaName);
+      if (!string.IsNullOrEmpty(catalogName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr056", "There is no catalog support on the driver.", tableName: catalogName);
+      if (!string.IsNullOrEmpty(schemaName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr057", "There is no schema support on the driver.", tableName: schemaName);
 
       #endregion Assertions
 
@@ -2149,7 +2150,7 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
           }
 
           // The caller gets the dropped row count, while the IO record below reports 0 rows.
-          return (ActionResultStatus.Data, rowCount);
+          return (ActionResultStatus.Successful, rowCount);
         }
         catch (Exception e)
         {
@@ -2193,8 +2194,8 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
           owner
           , executionOptions
           , "itgenisr044"
-          , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_isr044_user_message"), exception: e
-          , table: tableName
+          , ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_isr044_user_message"), innerException: e
+          , tableName: tableName
         );
 
         exWrap.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ansi-sql-drop-table-application-code", applicationCode);
@@ -2220,8 +2221,8 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
     /// </summary>
     private InMemoryTable ResolveSupportedTable(GlobalState owner, ExecutionOptions executionOptions, string? catalogName, string? schemaName, string tableName)
     {
-      if (!string.IsNullOrEmpty(catalogName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr056", "There is no catalog support on the driver.", table: catalogName);
-      if (!string.IsNullOrEmpty(schemaName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr057", "There is no schema support on the driver.", table: schemaName);
+      if (!string.IsNullOrEmpty(catalogName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr056", "There is no catalog support on the driver.", tableName: catalogName);
+      if (!string.IsNullOrEmpty(schemaName)) throw new DraritixSystemException(owner, executionOptions, "itgenisr057", "There is no schema support on the driver.", tableName: schemaName);
 
       if (!TryLookupTable(tableName, out var table))
       {
@@ -2235,7 +2236,7 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
     /// <summary>
     /// Creates an index on an in-memory table.
     /// </summary>
-    public override (ActionResultStatus status, long affectedCount) CreateIndex(
+    public override (ActionResultStatus, long) CreateIndex(
       GlobalState owner
       , ExecutionOptions executionOptions
       , SqlExecutionStep sqlExecutionStep
@@ -2271,14 +2272,14 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
 
         DraritixTrace.WriteLine(owner, executionOptions, $"Index '{index}' of in-memory table '{tableName}' {(created ? "created" : "already present")}.", "itgenisr099", objectName: tableName);
 
-        return (ActionResultStatus.Data, (created ? 1 : 0));
+        return (ActionResultStatus.Successful, (created ? 1 : 0));
       }
     }
 
     /// <summary>
     /// Drops an index of an in-memory table.
     /// </summary>
-    public override (ActionResultStatus status, long affectedCount) DropIndex(
+    public override (ActionResultStatus, long) DropIndex(
       GlobalState owner
       , ExecutionOptions executionOptions
       , SqlExecutionStep sqlExecutionStep
@@ -2312,7 +2313,7 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
           dropped = table.DropIndexUnlocked(owner, executionOptions, indexName, failIfNotFound);
         }
 
-        return (ActionResultStatus.Data, (dropped ? 1 : 0));
+        return (ActionResultStatus.Successful, (dropped ? 1 : 0));
       }
     }
 
@@ -2338,7 +2339,7 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
     /// </summary>
     public override RowCountCost GetRowCountCost(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, bool withFilter)
     {
-      return RowCountCost.LocalMemory;
+      return RowCountCost.None;
     }
 
     /// <summary>
@@ -2630,7 +2631,7 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
       // A missing or empty request set is refused rather than answered with an empty array.
       if (entityFields is null || aggregateRequests is null || aggregateRequests.Length == 0)
       {
-        return (ActionResultStatus.TableUnknown, null);
+        return (ActionResultStatus.Incapable, null);
       }
 
       string fullQualifiedName = entityFields.GetFullQualifiedName(owner, executionOptions);
@@ -2641,14 +2642,14 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
       {
         // A missing licence refuses the request so the engine computes the result from the rows.
         // The fetch path throws itgenlic303 for the same condition.
-        return (ActionResultStatus.TableUnknown, null);
+        return (ActionResultStatus.Incapable, null);
       }
 
       string tableNameWithoutAlias = GetTableNameWithoutDataContainerAlias(owner, executionOptions, fullQualifiedName);
 
       if (!TryLookupTable(tableNameWithoutAlias, out var table))
       {
-        return (ActionResultStatus.TableUnknown, null);
+        return (ActionResultStatus.Incapable, null);
       }
 
       DatabaseColumnDefinitionCollection columns = table.Data.Fields;
@@ -2673,7 +2674,7 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
       {
         DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate answered by in-memory table '{tableNameWithoutAlias}': {refusalReason}.", "itgenisr103", objectName: tableNameWithoutAlias);
 
-        return (ActionResultStatus.TableUnknown, null);
+        return (ActionResultStatus.Incapable, null);
       }
 
       int rowIdColumnIndex = columns.GetPositionByColumnNameUnchecked(owner, executionOptions, "rowid$");
@@ -2731,7 +2732,7 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
 
         DraritixTrace.WriteLine(owner, executionOptions, $"Answered {aggregateRequests.Length:N0} aggregate(s) over {plan.RowsAffected:N0} rows of the in-memory table '{tableNameWithoutAlias}' without handing out a row.", "itgenisr104", rowCount: plan.RowsAffected, objectName: tableNameWithoutAlias);
 
-        return (ActionResultStatus.Data, values);
+        return (ActionResultStatus.Successful, values);
       }
       catch (Exception e)
       {
@@ -2863,7 +2864,7 @@ public override (ActionResultStatus status, long affectedCount) DropTable(
             // estimate.
             sizeBytes = batch.GetEstimateSizeBytes(owner, executionOptions);
 
-            return ActionResultStatus.Data;
+            return ActionResultStatus.Successful;
           }
           catch (Exception e)
           {

@@ -398,7 +398,7 @@ namespace Draritix.Data
                                     , backendId
                                     , endedUtc
                                     , current.ProbeTimeoutSec
-                                );
+                                ) ?? new ProbeOutcome(ProbeStatus.NoAnswer, null);
                             }
                     );
             }
@@ -676,7 +676,7 @@ namespace Draritix.Data
             string message = FormattableString.Invariant($"Statement {shape} {CauseWord(completion.Cause)} after {completion.DurationMs:N0} ms for {completion.Rows:N0} rows; seen {figures.Count:N0} times, slowest {figures.MaxMs:N0} ms.");
 
             return new SlowStatementTraceRecord(
-                SlowStatementRecordKind.Slow
+                SlowStatementRecordKind.Event
                 , message
                 , completion.DurationMs
                 , completion.Rows

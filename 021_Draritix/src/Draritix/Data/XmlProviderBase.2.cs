@@ -6,10 +6,6 @@ using System.Linq;
 using System.Xml.Schema;
 
 using Draritix.Basics;
-using Draritix.Data.Extensions;
-using Draritix.Data.IqlProcessing;
-using Draritix.Data.Performance;
-using Draritix.Data.Provider.Metadata;
 
 namespace Draritix.Data
 {

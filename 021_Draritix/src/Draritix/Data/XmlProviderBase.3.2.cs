@@ -1,9 +1,6 @@
-using FluentFTP.Helpers;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Abstractions;
-using Draritix.Data.Interfaces;
 
 using NSwag;
 
@@ -261,7 +258,7 @@ namespace Draritix.Data
                                 else
                                 {
                                     DraritixTrace.WriteLine(gs, executionOptions,
-                                $"Rule 16: Skipping name '{xmlPathName}' with type '{xmlPathSchemaType}' on path '{xmlPath2}' since the type is recurring or unknown or the path does not need to be followed.", "itgenxml163", provider: Name, schemaObject: xmlObjectDefinition.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
+                                $"Rule 16: Skipping name '{xmlPathName}' with type '{xmlPathSchemaType}' on path '{xmlPath2}' since the type is recurring or unknown or the path does not need to be followed.", "itgenxml163", provider: Name, objectName: xmlObjectDefinition.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
                                 }
                             }
                         }
@@ -305,7 +302,7 @@ namespace Draritix.Data
                                 $"Rule 16: Skipping name '{xmlPathName}' with type '{xmlPathSchemaType}' on path '{xmlPath2}' since the type is recurring or unknown or the path does not need to be followed.",
                                 "itgenxml164",
                                provider: Name,
-                               schemaObject: xmlObjectDefinition.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
+                               objectName: xmlObjectDefinition.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
                                 }
                             }
                         }
@@ -377,7 +374,7 @@ namespace Draritix.Data
                                 $"Rule 16: Skipping name '{xmlPathName}' with type '{xmlPathSchemaType}' on path '{xmlPath2}' since the type is recurring or unknown or the path does not need to be followed.",
                                 "itgenxml165",
                                provider: Name,
-                               schemaObject: xmlObjectDefinition.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
+                               objectName: xmlObjectDefinition.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
                                 }
                             }
                             else
@@ -459,7 +456,7 @@ namespace Draritix.Data
                             StringifyFormat.FormatSafe("Warning 5. Don't know what to do with complex type particle for complex type '{0}' on line number {1}. This happens i.e. when it has only maxOccurs=unbounded elements.", typeComplexType.Name ?? elementName, typeComplexType.LineNumber),
                            "itgenxml166",
                            provider: Name,
-                           schemaObject: xmlObjectDefinition?.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
+                           objectName: xmlObjectDefinition?.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
                     }
                 }
 
@@ -478,7 +475,7 @@ namespace Draritix.Data
                             StringifyFormat.FormatSafe("Warning 1. The complex type '{0}' has no fields. This happens i.e. when it has ony maxOccurs=unbounded elements.", typeComplexType.Name ?? elementName),
                            "itgenxml167",
                            provider: Name,
-                           schemaObject: xmlObjectDefinition?.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
+                           objectName: xmlObjectDefinition?.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
                     }
                 }
             }
@@ -540,7 +537,7 @@ namespace Draritix.Data
                    StringifyFormat.FormatSafe("Warning 3: a used type '{0}' for the attribute type name '{1}' at this location is not yet handled.", xmlSchemaObject, singleAttribute.SchemaTypeName.Name),
                   "itgenxml168",
                    provider: Name,
-                   schemaObject: xmlObjectDefinition.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
+                   objectName: xmlObjectDefinition.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
 
                     // Facets come from the resolved type, while the documentation stays with the
                     // attribute.
@@ -668,7 +665,7 @@ namespace Draritix.Data
                 StringifyFormat.FormatSafe("Category 7: Unhandled type in '{0}' for attribute {1}", xmlObjectDefinition.Topic, singleAttribute.ToString()),
                "itgenxml169",
                provider: Name,
-               schemaObject: xmlObjectDefinition.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
+               objectName: xmlObjectDefinition.GetFullQualifiedName(gs, executionOptions, sqlExecutionStep));
 
             throw new DraritixSystemException(gs, executionOptions, "itgenxml039", "Need to implement category 7: " + xmlObjectDefinition.Topic + "/" + topic + "/" + elementName + " -> " + singleAttribute.ToString());
         }

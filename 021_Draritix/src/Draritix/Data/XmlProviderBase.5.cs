@@ -21,12 +21,12 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
         // The licence error is raised only when general SQL select is not allowed and this
         // particular object requires a licence.
         if (!SoftLicenseValidation.AllowDraritixSqlSelect &&
-            SoftLicenseValidation.DoesSelectRequireLicense(owner, executionOptions, entityFields.FullQualifiedName))
+            LicenseUtility.DoesSelectRequireLicense(owner, executionOptions, entityFields.FullQualifiedName))
         {
             throw new DraritixLicenseException(owner, executionOptions, "itgenlic309",
                                       Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic309_user_message"),
                                       Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic309_hint"),
-                                      null,
+                                      null, null,
                                       entityFields.FullQualifiedName);
         }
 
@@ -54,11 +54,11 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
                 resultSet.Fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, 1, "usr_name", "string", "varchar2"));
                 resultSet.Fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, 2, "usr_id", "int32", "number"));
 
-                ISparseArray userRow = new SparseArray(owner, executionOptions, 3);
-                userRow.Add(this.GetUserLogOnCode(owner, executionOptions));
+                ISparseArray userRow = SparseArray.CreateWithPooling(owner, executionOptions, 3, 3, null);
+                userRow[0] = this.GetUserLogOnCode(owner, executionOptions);
                 // The name is null when no user information is present. The id is always 1.
-                userRow.Add(UserInformation?.FullName);
-                userRow.Add(1);
+                userRow[1] = UserInformation?.FullName;
+                userRow[2] = 1;
 
                 resultSet.Data = new[]
                                  {
@@ -70,11 +70,11 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
                                                        new[]
                                                        {
                                                            userRow
-                                                       }
+                                                       }.ToAsyncEnumerable()
                                                        )
                                  };
 
-                retStatus = ActionResultStatus.Success;
+                retStatus = ActionResultStatus.Successful;
             }
             else if (GetData(owner,
                              executionOptions,
@@ -85,7 +85,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
                              false,
                              out resultSet))
             {
-                retStatus = ActionResultStatus.Success;
+                retStatus = ActionResultStatus.Successful;
             }
             else
             {
@@ -109,7 +109,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
         var totalFetchDataTime  = totalFetchDataStop - totalFetchDataStart;
         long totalFetchDataTimeMs = (long) totalFetchDataTime.TotalMilliseconds;
         
-        DraritixTrace.WriteLine(owner, executionOptions, $"Yielded XML fetch took {totalFetchDataTimeMs:N0} ms.", "itgenxml107", dataContainerName: Name, dataContainerType: DataContainerAlias, processTimeMs: totalFetchDataTimeMs);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Yielded XML fetch took {totalFetchDataTimeMs:N0} ms.", "itgenxml107", dataContainerName: Name, dataContainerAlias: DataContainerAlias, timingInMs: totalFetchDataTimeMs);
 
         return (retStatus, resultSet);
     }
@@ -123,7 +123,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
     /// <param name="fullyQualifiedName">Name of the source to retrieve the metadata for. If the name is empty, all metadata for the data container are returned.</param>
     /// <param name="raiseErrorIfNotFound"><c>True</c> when an exception must be raised when the object cannot be found.</param>
     /// <returns>Status, metadata and an error ex.Message.</returns>
-    public override (ActionResultStatus, DataContainerColumnMetadata metadata, string errorMessage) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string fullyQualifiedName, bool raiseErrorIfNotFound)
+    public override (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string fullyQualifiedName, bool raiseErrorIfNotFound)
     {
         try
         {
@@ -182,7 +182,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
                         
                     }
 
-                    return (ActionResultStatus.Success, metadata, null);
+                    return (ActionResultStatus.Successful, metadata, null, null, null);
                 }
                 else
                 {
@@ -199,9 +199,9 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
                         }
                         else
                         {
-                            return (ActionResultStatus.Unknown,
+                            return (ActionResultStatus.Incapable,
                                     null,
-                                    GetErrorForUnknownTable(owner, executionOptions, sqlExecutionStep, fullyQualifiedName));
+                                    GetErrorForUnknownTable(owner, executionOptions, sqlExecutionStep, fullyQualifiedName), null, null);
                         }
                     }
 
@@ -241,7 +241,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
                             }
                         }
 
-                        return (ActionResultStatus.Success, metadata, null);
+                        return (ActionResultStatus.Successful, metadata, null, null, null);
                     }
                 }
             }
@@ -251,7 +251,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
                 // does not throw.
                 DraritixTrace.WriteLine(owner, executionOptions, $"Get object metadata not possible since provider not open." , "itgenxml186");
 
-                return (ActionResultStatus.Failure, null, null);
+                return (ActionResultStatus.Error, null, null, null, null);
             }
         }
         catch (Exception exception)
@@ -275,7 +275,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
     /// <param name="objectSpecification">Specification of the sources to retrieve the metadata for. If the name is empty, all metadata for the data container are returned.</param>
     /// <param name="raiseErrorIfNotFound"><c>True</c> when an exception must be raised when the object cannot be found.</param>
     /// <returns>Status, metadata and an error ex.Message.</returns>
-    public override (ActionResultStatus, DataContainerColumnMetadata metadata, string errorMessage) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectSpecification objectSpecification, bool raiseErrorIfNotFound)
+    public override (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectSpecification objectSpecification, bool raiseErrorIfNotFound)
     {
         if (IsOpened)
         {
@@ -350,7 +350,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
                     }
                 }
                 
-                return (ActionResultStatus.Success, metadata, null);
+                return (ActionResultStatus.Successful, metadata, null, null, null);
             }
             catch (Exception exception)
             {
@@ -369,7 +369,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
             // provider is not open.
             DraritixTrace.WriteLine(owner, executionOptions, $"Get object metadata not possible since provider not open." , "itgenxml187");
 
-            return (ActionResultStatus.Failure, null, null);
+            return (ActionResultStatus.Error, null, null, null, null);
         }
     }
 
@@ -439,12 +439,12 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
                         if (requestedFields2.Fields.Count == 1)
                         {
                             DraritixTrace.WriteLine(owner, executionOptions, $"Query '{requestedFullyQualifiedName}' with {allAvailableFields.Fields.Count:N0} available fields retrieving the field '{requestedFields2.Fields[0]}'.", "itgenxml125", dataContainerName: Name,
-                                         dataContainerType: DataContainerAlias, processObject: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+                                         dataContainerAlias: DataContainerAlias, objectName: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
                         }
                         else
                         {
                             DraritixTrace.WriteLine(owner, executionOptions, $"Query '{requestedFullyQualifiedName}' with {allAvailableFields.Fields.Count:N0} available fields retrieving {requestedFields2.Fields.Count:N0} fields.", "itgenxml126", dataContainerName: Name,
-                                         dataContainerType: DataContainerAlias, processObject: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+                                         dataContainerAlias: DataContainerAlias, objectName: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
                         }
 
                         var pageSize = PageSize;
@@ -460,6 +460,12 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
                         // their positions in the source collection.
                         resultSet.Fields = GetRequestedFieldsForDataSet(owner, executionOptions, requestedFields2);
 
+                        // Each partition is read through the client-side filter of the query.
+                        PartitionData Filter(PartitionData partition) =>
+                            new PartitionData(owner, executionOptions, DataContainerId, Abbreviation, partition.PartitionCode, this,
+                                ClientSideFilterData(owner, executionOptions, sqlExecutionStep, executionOptions.GetSparseArrayObjectPool(), partition.Data.ToEnumerable(), xmlObjectDefinition,
+                                    allAvailableFields, requestedFields2, queryObject, allFields).ToAsyncEnumerable());
+
                         // The filter is applied per partition and replaces the unfiltered
                         // partitions set just above.
                         if (needsFilter)
@@ -474,7 +480,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
                         // The three spans split the work into schema and field lookup, the data
                         // fetch, and building the result set.
                         DraritixTrace.WriteLine(owner, executionOptions, $"Get related information took {(dataFetchStart - relatedInfoStart).TotalMilliseconds:N0} ms. Get data took {(dataFetchDone - dataFetchStart).TotalMilliseconds:N0} ms. Build results took {(relatedInfoDone - dataFetchDone).TotalMilliseconds:N0} ms." , "itgenxml122", dataContainerName: Name,
-                                     dataContainerType: DataContainerAlias, processObject: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+                                     dataContainerAlias: DataContainerAlias, objectName: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
 
                         return true;
                     }
@@ -618,7 +624,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
             double ticks = (stopTick - startTick).TotalMilliseconds;
             
             DraritixTrace.WriteLine(owner, executionOptions, $"Retrieval of {count:N0} requested fields in task for XML took {ticks:N0} ms.", "itgenxml127", dataContainerName: Name,
-                                     dataContainerType: DataContainerAlias, processObject: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+                                     dataContainerAlias: DataContainerAlias, objectName: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
             
             return returnFields;
         }

@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Implementation;
 
 using System;
 using System.Collections;
@@ -104,10 +103,10 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
               $"Query '{requestedFullyQualifiedName}' with {allAvailableFields.Fields.Count:N0} available fields retrieving the field '{requestedFieldsForProcessing.Fields[0]}'.",
               "itgenxml125",
               LoggingLevel.Debug,
-              dataSourceName: Name,
-              dataSourceCode: requestedObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
+              providerName: Name,
+              fullQualifiedObjectName: requestedObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
               dataContainerAlias: DataContainerAlias,
-              totalRows: allAvailableFields.Fields.Count);
+              rowCount: allAvailableFields.Fields.Count);
           }
           else
           {
@@ -117,10 +116,10 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
               $"Query '{requestedFullyQualifiedName}' with {allAvailableFields.Fields.Count:N0} available fields retrieving {requestedFieldsForProcessing.Fields.Count:N0} fields.",
               "itgenxml126",
               LoggingLevel.Debug,
-              dataSourceName: Name,
-              dataSourceCode: requestedObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
+              providerName: Name,
+              fullQualifiedObjectName: requestedObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
               dataContainerAlias: DataContainerAlias,
-              totalRows: requestedFieldsForProcessing.Fields.Count);
+              rowCount: requestedFieldsForProcessing.Fields.Count);
           }
 
           int pageSize = PageSize;
@@ -163,8 +162,8 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
               $"Get related information took {(fetchStartUtc - now2).TotalMilliseconds:N0} ms. Get data took {(retrievedDataUtc - fetchStartUtc).TotalMilliseconds:N0} ms. Build results took {(finishedUtc - retrievedDataUtc).TotalMilliseconds:N0} ms.",
               "itgenxml122",
               LoggingLevel.Debug,
-              dataSourceName: Name,
-              dataSourceCode: requestedObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
+              providerName: Name,
+              fullQualifiedObjectName: requestedObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
               dataContainerAlias: DataContainerAlias);
 
           return true;
@@ -189,35 +188,6 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
       e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-xml-base-get-data-needs-filter", needsFilter);
 
       throw;
-    }
-  }
-
-  /// <summary>
-  /// Add data within construction phase of the new row.
-  /// </summary>
-  protected void FillInPseudoColumnsDuringProcess(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ISparseArray newRow, XmlObjectDefinition xmlObjectDefinition, XmlDatabaseColumnDefinitionCollection fields, AdditionalResultInformation additionalResultInformation)
-  {
-    foreach (
-      XmlDatabaseColumnDefinition field 
-      in fields.PostProcessFields)
-    {
-      // Only values that need no row data are set here, with null passed for the row and the field
-      // list. Fields flagged PostProcessGetValue are filled later in ClientSideFilterData, once
-      // the row exists.
-      if (!field.PostProcessGetValue && field.GetValue != null)
-      {
-        try
-        {
-          newRow[field.Position]
-            = field.GetValue(owner, executionOptions, sqlExecutionStep, null, xmlObjectDefinition, field.Name, additionalResultInformation, null, null, field);
-        }
-        catch (Exception e)
-        {
-          e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-xml-fill-in-pseudo-columns-getvalue-name", field.Name);
-
-          throw;
-        }
-      }
     }
   }
 
@@ -304,8 +274,8 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
         null,
         durationMs,
         numberOfRequestedFields,
-        dataSourceName: Name,
-        dataSourceCode: xmlRequestedObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
+        providerName: Name,
+        fullQualifiedObjectName: xmlRequestedObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
         dataContainerAlias: DataContainerAlias);
 
       return requestedFieldsForProcessing;
@@ -436,8 +406,8 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
         "No data list to filter on.",
         "itgenxml128",
         LoggingLevel.Debug,
-        dataSourceName: Name,
-        dataSourceCode: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
+        providerName: Name,
+        fullQualifiedObjectName: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
         dataContainerAlias: DataContainerAlias
       );
     }
@@ -452,8 +422,8 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
         "Filter on client.",
         "itgenxml129",
         LoggingLevel.Debug,
-        dataSourceName: Name,
-        dataSourceCode: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
+        providerName: Name,
+        fullQualifiedObjectName: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
         dataContainerAlias: DataContainerAlias
       );
 
@@ -658,8 +628,8 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
         sbLog.ToString(),
         "itgenxml130",
         LoggingLevel.Debug,
-        dataSourceName: Name,
-        dataSourceCode: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
+        providerName: Name,
+        fullQualifiedObjectName: xmlObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
         dataContainerAlias: DataContainerAlias
       );
     }

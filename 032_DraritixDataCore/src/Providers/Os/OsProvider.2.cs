@@ -5,8 +5,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Runtime.CompilerServices;
 
-using Draritix.Basics.Data;
-using Draritix.Data.Interfaces.Parsing;
 using Draritix.Data.Providers.Os;
 using Draritix.Basics;
 using System.ComponentModel;
@@ -35,8 +33,8 @@ namespace Draritix.Data.Core.Providers.Os
         /// <param name="fetchCount">Whether to retrieve the number of results without yielding them.</param>
         /// <returns>Action result status and result set.</returns>
         protected override
-            ( ActionResultStatus actionResultStatus
-            , YieldedResultSet yieldedResultSet
+            ( ActionResultStatus status
+            , YieldedResultSet result
             )
             FetchYieldUnfilteredInternal(GlobalState owner,
                 ExecutionOptions executionOptions,
@@ -113,7 +111,7 @@ namespace Draritix.Data.Core.Providers.Os
                     var ignoreCase                  = DataUtility.ConvertToBoolean(owner, executionOptions, parameters.GetValueOrDefault(owner, executionOptions, IgnoreCaseKey));
                     var rawResults = ListDirectoryFiles(owner, executionOptions, path, searchPattern, allDirectories, ignoreUnauthorizedException, ignoreCase);
 
-                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).maximumNumberPartitionWorkers;
+                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).Item1;
 
                     yieldedResultSet
                         = new YieldedResultSet(owner, executionOptions, this.Manager, this.PageSize, maxNumberOfWorkers)
@@ -147,7 +145,7 @@ namespace Draritix.Data.Core.Providers.Os
                         }
                         ;
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
                 }
                     break;
                 
@@ -160,7 +158,7 @@ namespace Draritix.Data.Core.Providers.Os
                         throw new DraritixSystemException(owner, executionOptions, "itgencor003", "Parameters not supported.");
                     }
 
-                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).maximumNumberPartitionWorkers;
+                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).Item1;
 
                     yieldedResultSet
                         = new YieldedResultSet(owner, executionOptions, this.Manager, this.PageSize, maxNumberOfWorkers)
@@ -198,9 +196,9 @@ namespace Draritix.Data.Core.Providers.Os
                                                 new object[]
                                                 {
                                                     fileAction.Action,                                              //  0 = Action
-                                                    fileAction.FilePathSource,                                      //  1 = FilePathSource
-                                                    fileAction.FilePathTarget,                                      //  2 = FilePathTarget
-                                                    fileAction.StartTime,                                           //  3 = StartTime
+                                                    fileAction.SourceFilePath,                                      //  1 = FilePathSource
+                                                    fileAction.TargetFilePath,                                      //  2 = FilePathTarget
+                                                    fileAction.StartUtc,                                            //  3 = StartTime
                                                     fileAction.DurationMs,                                          //  4 = DurationMs
                                                     fileAction.HasException,                                        //  5 = HasException
                                                     fileAction.ExceptionCode,                                       //  6 = ExceptionCode
@@ -215,7 +213,7 @@ namespace Draritix.Data.Core.Providers.Os
                         }
                         ;
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
                 }
                     break;
 
@@ -241,7 +239,7 @@ namespace Draritix.Data.Core.Providers.Os
 
                     var isOptional = optional == true;
 
-                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).maximumNumberPartitionWorkers;
+                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).Item1;
 
                     yieldedResultSet
                         = new YieldedResultSet(owner, executionOptions, this.Manager, this.PageSize, maxNumberOfWorkers)
@@ -266,7 +264,7 @@ namespace Draritix.Data.Core.Providers.Os
                             = FileBasicUtility.ReadAllBytesFromFile(owner, executionOptions, filePath, FileShare.Read, false, 3, 250L, 100L, false, true)
                             ;
 
-                        actionResultStatus = ActionResultStatus.Success;
+                        actionResultStatus = ActionResultStatus.Successful;
 
                         yieldedResultSet.Data
                             = new[]
@@ -294,7 +292,7 @@ namespace Draritix.Data.Core.Providers.Os
                     }
                     else if (isOptional)
                     {
-                        actionResultStatus = ActionResultStatus.Success;
+                        actionResultStatus = ActionResultStatus.Successful;
 
                         yieldedResultSet.Data
                             = new[]
@@ -365,7 +363,7 @@ namespace Draritix.Data.Core.Providers.Os
                             throw new ValidationException(owner, executionOptions, "itgencor025",
                                 ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions,
                                         "fenladex_sql_rest005_user_message_par1")
-                                    .FormatSafe(characterSet), argumentException);
+                                    .FormatSafe(characterSet), innerException: argumentException);
                         }
                     }
                     else
@@ -379,9 +377,9 @@ namespace Draritix.Data.Core.Providers.Os
 
                     // The status is set to success before the existence check. The not-found
                     // branch leaves it unchanged and throws instead.
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
 
-                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).maximumNumberPartitionWorkers;
+                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).Item1;
 
                     yieldedResultSet
                         = new YieldedResultSet(owner, executionOptions, this.Manager, this.PageSize, maxNumberOfWorkers)
@@ -429,7 +427,7 @@ namespace Draritix.Data.Core.Providers.Os
                     }
                     else if (isOptional)
                     {
-                        actionResultStatus = ActionResultStatus.Success;
+                        actionResultStatus = ActionResultStatus.Successful;
 
                         yieldedResultSet.Data
                             = new[]
@@ -492,7 +490,7 @@ namespace Draritix.Data.Core.Providers.Os
                     const int textContentCount                = 50;
                     const int fieldCount                      = 3 + textContentCount;
 
-                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).maximumNumberPartitionWorkers;
+                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).Item1;
 
                     yieldedResultSet
                         = new YieldedResultSet(owner, executionOptions, this.Manager, this.PageSize, maxNumberOfWorkers)
@@ -590,7 +588,7 @@ namespace Draritix.Data.Core.Providers.Os
                         }
                         ;
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
                 }
                     break;
 
@@ -613,9 +611,9 @@ namespace Draritix.Data.Core.Providers.Os
 
                     const int textContentCount = 50;
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
 
-                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).maximumNumberPartitionWorkers;
+                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).Item1;
 
                     yieldedResultSet
                         = new YieldedResultSet(owner, executionOptions, this.Manager, this.PageSize, maxNumberOfWorkers)
@@ -671,7 +669,7 @@ namespace Draritix.Data.Core.Providers.Os
                     // and, with ignoreErrors, an error row is still produced.
                     var filePaths = new string[] { filePath ?? string.Empty };
 
-                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).maximumNumberPartitionWorkers;
+                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).Item1;
 
                     yieldedResultSet
                         = new YieldedResultSet(owner, executionOptions, this.Manager, this.PageSize, maxNumberOfWorkers)
@@ -680,7 +678,7 @@ namespace Draritix.Data.Core.Providers.Os
                                 = new DatabaseColumnDefinitionCollection(30)
                         };
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
 
                     // The capacity-30 collection created above is replaced by the container's own
                     // field list. Its order must match the value array built below, position by
@@ -860,7 +858,7 @@ namespace Draritix.Data.Core.Providers.Os
                     var directories
                         = Directory.EnumerateDirectories(path, searchPattern.IfNullOrEmpty("*"), allDirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
 
-                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).maximumNumberPartitionWorkers;
+                    var maxNumberOfWorkers = GetMaximumNumberPartitionWorkers(owner, executionOptions).Item1;
 
                     yieldedResultSet
                         = new YieldedResultSet(owner, executionOptions, this.Manager, this.PageSize, maxNumberOfWorkers)
@@ -891,7 +889,7 @@ namespace Draritix.Data.Core.Providers.Os
                         }
                         ;
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
                 }
                     break;
 

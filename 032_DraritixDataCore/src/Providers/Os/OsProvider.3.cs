@@ -28,7 +28,7 @@ public partial class OsProvider
   /// <param name="attachTo">Expression for attaching a resource to another.</param>
   /// <returns>Result status and the request response.</returns>
   /// <exception cref="Draritix.Basics.DraritixSystemException">Thrown in case of errors.</exception>
-  public override (ActionResultStatus ResultStatus, InsertResponse Response) InsertReturnAffectedCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ParameterList parameterList, string? partitionCode, Object identifiedBy, Object attachTo)
+  public override (ActionResultStatus actionResultStatus, InsertResponse insertResponse) InsertReturnAffectedCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ParameterList parameterList, string? partitionCode, Object identifiedBy, Object attachTo)
   {
     // Access to the file system is checked before any argument is validated, so a caller without
     // file access gets that refusal even when its parameters are also invalid.
@@ -66,7 +66,7 @@ public partial class OsProvider
     long duration = 0;
     long sleepingDuration = 0;
     int retryCount = 0;
-    ActionResultStatus resultStatus = ActionResultStatus.Unknown;
+    ActionResultStatus resultStatus = ActionResultStatus.Incapable;
     var response = new InsertResponse(null, 0, null);
 
     try
@@ -99,18 +99,17 @@ public partial class OsProvider
           // as a failure.
           ExecuteFileAction(owner, executionOptions, "delete", filePath, null, false, () =>
           {
-            OsProviderServiceAction.Retry(
+            FileBasicUtility.EnsureFileDeleted(
               owner,
               executionOptions,
-              filePath, DataBasicUtility.GetOsProviderFileMaskRenameTemporary(),
+              filePath,
               ignoreError,
               numberOfRetries,
-              averageSleepMsBetweenTries,
-              maxDeviationSleepMsBetweenTries,
-              1);
+              (int)averageSleepMsBetweenTries,
+              (int)maxDeviationSleepMsBetweenTries);
           });
 
-          resultStatus =  ActionResultStatus.ProcessedWithoutWarnings;
+          resultStatus =  ActionResultStatus.Successful;
           response.RowsInserted = 1;
 
           break;
@@ -142,16 +141,15 @@ public partial class OsProvider
 
           ExecuteFileAction(owner, executionOptions, "move", filePathSource, filePathTarget, false, () =>
           {
-            OsProviderServiceAction.Retry(
+            FileBasicUtility.MoveFile(
               owner,
               executionOptions,
               filePathSource, filePathTarget, 
               false,
-              3, 250, 100,
-              1);
+              3, 250, 100);
           });
 
-          resultStatus = ActionResultStatus.ProcessedWithoutWarnings;
+          resultStatus = ActionResultStatus.Successful;
           response.RowsInserted = 1;
 
           break;
@@ -234,12 +232,11 @@ public partial class OsProvider
                   ? FileBasicUtility.FormatFileDescription(owner, executionOptions, GetFirstFile(filePathTarget)!, null, null, false, false)
                   : $"{filesCopied} found";
 
-              DebugOrTrace.TraceData(
-                TraceDataCategory.Information, 
-                $"Source file '{filePathSource}', target file '{filePathTarget}', message '{exception}', existing file '{existingFileMessage}'.");
+              DraritixTrace.WriteLine(owner, executionOptions,
+                $"Source file '{filePathSource}', target file '{filePathTarget}', message '{exception}', existing file '{existingFileMessage}'.", "itgencor036", LoggingLevel.Info);
             });
 
-          resultStatus = ActionResultStatus.ProcessedWithoutWarnings;
+          resultStatus = ActionResultStatus.Successful;
           response.RowsInserted = 1;
 
           break;
@@ -271,15 +268,14 @@ public partial class OsProvider
 
           ExecuteFileAction(owner, executionOptions, "rename", filePathSource, filePathTarget, false, () =>
           {
-            OsProviderServiceAction.Retry(
+            FileBasicUtility.MoveFile(
               owner,
               executionOptions,
               filePathSource, filePathTarget, 
-              false, 3, 250, 100,
-              1);
+              false, 3, 250, 100);
           });
 
-          resultStatus = ActionResultStatus.ProcessedWithoutWarnings;
+          resultStatus = ActionResultStatus.Successful;
           response.RowsInserted = 1;
 
           break;
@@ -349,7 +345,7 @@ public partial class OsProvider
             }
           });
 
-          resultStatus = ActionResultStatus.ProcessedWithoutWarnings;
+          resultStatus = ActionResultStatus.Successful;
           response.RowsInserted = 1;
 
           break;
@@ -359,7 +355,7 @@ public partial class OsProvider
         {
           // An unrecognised table name does nothing and reports zero rows inserted, with an
           // Unknown status rather than an error.
-          resultStatus = ActionResultStatus.Unknown;
+          resultStatus = ActionResultStatus.Incapable;
           response.RowsInserted = 0;
 
           break;
@@ -392,7 +388,7 @@ public partial class OsProvider
       // The session is completed when a known table was handled or when the action failed. It is
       // discarded only for an unrecognised table that finished without error, so an insert that
       // did nothing leaves no session record.
-      if (resultStatus != ActionResultStatus.Unknown || !completeAction)
+      if (resultStatus != ActionResultStatus.Incapable || !completeAction)
       {
         // The elapsed time is measured from when the session scope started, so it includes
         // parameter conversion and validation as well as the file action. A fixed multiplier
@@ -412,7 +408,7 @@ public partial class OsProvider
           durationMs, durationCpuMs, durationWaitMs,
           durationTicksSq, completeAction, null, errorInformation,
           errorCode, null, duration, sleepingDuration, retryCount,
-          response.RowsInserted);
+          response.RowsInserted, false, false, false, null, null, null, null);
       }
       else
       {
@@ -504,6 +500,14 @@ public partial class OsProvider
         pattern.IfNullOrEmpty("*"),
         (recursiveRaw ?? false) ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly, silentIfMissingRaw ?? false,
         includeFilesRaw ?? false);
+  }
+
+  /// <summary>
+  /// The first entry in the directory of <paramref name="filePath"/> with its file name; null when there is none.
+  /// </summary>
+  private static string? GetFirstFile(string filePath)
+  {
+    return Directory.GetFileSystemEntries(Path.GetDirectoryName(filePath)!, Path.GetFileName(filePath)).FirstOrDefault();
   }
 
   #endregion ------------------------------------------------------------------------------------------------------------------------------------------------

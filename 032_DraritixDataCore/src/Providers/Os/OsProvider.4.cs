@@ -3,11 +3,6 @@ using System.IO;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Converter;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Logging;
-using Draritix.Data.Providers.Parameters;
-using Draritix.Data.Providers.SchemaProperties;
 using Draritix.Data.Core;
 using Exception = System.Exception;
 

@@ -68,6 +68,10 @@ public partial class OsProvider : GenericServiceDataProvider
     /// Row limit applied when no explicit limit is given.
     /// </summary>
     private const int DefaultRowLimit = 50;
+    /// <summary>
+    /// Message when the target file path of a write has no directory part.
+    /// </summary>
+    private const string FilePathMissingTargetDirectory = "The target file path has no directory.";
 
     private readonly string documentationText = @"TODO";
     /// <summary>
@@ -124,8 +128,8 @@ public partial class OsProvider : GenericServiceDataProvider
     /// <summary>
     /// Both logon code and password are fixed to their defaults and cannot be edited by the user.
     /// </summary>
-    readonly Editability UserLogonCodeEditMode = Editability.FIXED_DEFAULT;
-    readonly Editability PasswordEditMode = Editability.FIXED_DEFAULT;
+    readonly Editability UserLogonCodeEditMode = Editability.ReadOnly;
+    readonly Editability PasswordEditMode = Editability.ReadOnly;
     /// <summary>
     /// Fixed connection ID used when the authentication method is unknown or empty; changing it
     /// breaks the link to connections already stored under this ID.
@@ -305,7 +309,7 @@ public partial class OsProvider : GenericServiceDataProvider
             
             // The data container ID is passed as a delegate, so the logon code with domain and OS
             // is only looked up when the base class asks for it.
-            base.SetDataContainerId(owner, executionOptions, () => ErrorConstants.CompleteWithOperatingSystemSpecificValue(owner, executionOptions, DeviceInfoUtility.GetUserLogonCodeWithDomainAndOsWhenAccessible(owner, executionOptions)));
+            base.SetDataContainerId(owner, executionOptions, () => ErrorConstants.CompleteWithOperatingSystemSpecificValue(owner, executionOptions, DeviceInfoUtility.GetUserLogonCodeWithDomainWhenAccessible(owner, executionOptions)));
             // Reading DataContainerId here may evaluate the delegate set above, so this trace line
             // can trigger the logon code lookup.
             DraritixTrace.WriteLine(owner, executionOptions, "Data container ID is '" + DataContainerId + "'.", "itgencor029", LoggingLevel.Warning);

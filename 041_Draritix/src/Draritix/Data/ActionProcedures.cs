@@ -87,6 +87,7 @@ namespace Draritix.Data
             string p_last_nk,
             string p_site_id,
             string billingId,
+            string billingPoolIdentityId,
             string billingReference,
             string poolIdentity,
             bool? applicationManaged,
@@ -96,12 +97,17 @@ namespace Draritix.Data
             string licenseCode,
             string licenseKeyIdentifier,
             IPAddress ipAddressExternalSender,
+            ushort? ipPortExternalSender,
             string sessionId,
             string iuid,
             Guid messageUid,
             string p_gui_module_name,
             string p_gui_module_version,
-            string clientId
+            string clientId,
+            Guid? partyUid,
+            string requestId,
+            int? managedThreadId,
+            int? taskId
          )
         {
             // Without a matching case below, the level keeps this general action name.
@@ -110,7 +116,7 @@ namespace Draritix.Data
             // Each level has its own action name, built as the general name plus a level suffix.
             switch (level)
             {
-                case LoggingLevel.Error:
+                case LoggingLevel.Failure:
                     actionName = "ITG$.ACTIONS.+/jdbc/INSERT_IN_LOGGING/ERROR";
                     break;
 
@@ -120,18 +126,6 @@ namespace Draritix.Data
 
                 case LoggingLevel.Error:
                     actionName = "ITG$.ACTIONS.+/jdbc/INSERT_IN_LOGGING/USER_ERROR";
-                    break;
-
-                case LoggingLevel.Error:
-                    actionName = "ITG$.ACTIONS.+/jdbc/INSERT_IN_LOGGING/POTENTIAL_FLAW";
-                    break;
-
-                case LoggingLevel.Error:
-                    actionName = "ITG$.ACTIONS.+/jdbc/INSERT_IN_LOGGING/OUTPUT_REQUIREMENT_UNFULFILLED";
-                    break;
-
-                case LoggingLevel.Info:
-                    actionName = "ITG$.ACTIONS.+/jdbc/INSERT_IN_LOGGING/INFORMATIVE";
                     break;
 
                 case LoggingLevel.Warning:
@@ -562,7 +556,7 @@ namespace Draritix.Data
 
                 // At least one affected row counts as success; zero rows without a fault from the
                 // server returns false after a trace line.
-                long ret = ExecuteAction(owner, executionOptions, actionName, parameters);
+                long ret = ExecuteAction(owner, executionOptions, actionName, null, parameters);
 
                 var retBool = ret > 0;
 

@@ -16,7 +16,7 @@ namespace Draritix.Data
         static DataContext()
         {
             GlobalState owner = GlobalState.FromBootState();
-            ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, global::Helpers.AssemblyHolder.LoadedAssembly);
+            ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, global::Draritix.AdoNet.Helpers.AssemblyHolder.LoadedAssembly);
 
             InternalHelper.EnsureInitialized(owner, executionOptions);
         }
@@ -32,7 +32,7 @@ namespace Draritix.Data
             new Rules(),
             new Modules(),
             previous,
-            global::Helpers.TranslationStoreHolder.Translations)
+            global::Draritix.AdoNet.Helpers.TranslationStoreHolder.Translations)
       {
       }
 
@@ -49,7 +49,7 @@ namespace Draritix.Data
             GlobalState owner = GlobalState.ForProperty(
                "B.Base.Database.DataContext.general.get_Current");
 
-            ExecutionOptions executionOptions = global::Helpers.ExecutionOptionsHolder.Options;
+            ExecutionOptions executionOptions = global::Draritix.AdoNet.Helpers.ExecutionOptionsHolder.Options;
 
             try
             {

@@ -5,7 +5,7 @@ using System.Data.Common;
 using System.Security;
 using System.Security.Permissions;
 using Draritix.Basics;
-using Helpers;
+using Draritix.AdoNet.Helpers;
 
 namespace Draritix.Data
 {
@@ -39,6 +39,8 @@ namespace Draritix.Data
         public static readonly DraritixClientFactory Instance = new DraritixClientFactory();
 
         #endregion Fields
+
+        private string GetFullName() => GetType().FullName!;
 
         /// <summary>
         /// The static constructor runs before the first use of the type, including the read of
@@ -327,7 +329,7 @@ namespace Draritix.Data
         /// <returns>
         /// A provider specific instance of <see cref="CodeAccessPermission" />.
         /// </returns>
-        public override CodeAccessPermission CreatePermission(PermissionState state)
+        public CodeAccessPermission CreatePermission(PermissionState state)
         {
             GlobalState globalState = GlobalState.ForAuto();
             ExecutionOptions options = ExecutionOptions.Current;

@@ -6,7 +6,7 @@ using System.Data;
 using System.Data.Common;
 using Draritix.Basics;
 using Draritix.Data.Providers;
-using Helpers;
+using Draritix.AdoNet.Helpers;
 
 namespace Draritix.Data
 {
@@ -214,7 +214,7 @@ namespace Draritix.Data
                 ParameterList parameters = ProjectParameters(globalState, options, Parameters);
 
                 // The engine reports the affected-row count as a long.
-                long rowsAffected = CurrentConnection.DataContext.ConnectionManager.PassthroughSqlAction(globalState, options, sql, parameters);
+                long rowsAffected = CurrentConnection.DataContext.ConnectionManager.PassthroughSqlAction(globalState, options, sql, parameters, null, null);
 
                 // ADO.NET returns an int, so counts above int.MaxValue are clamped rather than
                 // wrapped: a count of 3,000,000,000 is returned as 2147483647.
@@ -304,7 +304,7 @@ namespace Draritix.Data
                 string        sql        = ValidCommandText(globalState, options);
                 ParameterList parameters = ProjectParameters(globalState, options, Parameters);
 
-                return CurrentConnection.DataContext.ConnectionManager.PassthroughSqlActionScalar(globalState, options, sql, parameters);
+                return CurrentConnection.DataContext.ConnectionManager.PassthroughSqlActionScalar(globalState, options, sql, parameters, null, null);
             }
             catch (Exception exception)
             {
@@ -328,6 +328,16 @@ namespace Draritix.Data
         {
         }
 
+        /// <summary>
+        /// Throws the exception as a <see cref="DbException" />, with the details of the connection.
+        /// </summary>
+        private void ThrowDbException(GlobalState globalState, ExecutionOptions options, Exception exception)
+        {
+            (_connection as DraritixConnection)?.AddConnectionDetailsToException(globalState, options, exception);
+
+            DraritixException.HandleAndThrowError(DraritixTraceLevel.Error, DraritixTraceTag.Error, exception, nameof(DraritixCommand));
+        }
+
         [Localizable(false)]
         private string ValidCommandText(GlobalState globalState, ExecutionOptions options)
         {
@@ -341,9 +351,9 @@ namespace Draritix.Data
                 CommandType.StoredProcedure => throw new DraritixSqlException(
                     globalState,
                     options,
-                    DraritixSqlExceptionReason.UnsupportedFeature,
+                    "UnsupportedFeature",
                     StringifyFormat.FormatSafe(
-                        DataContext.Current.GetTranslationOfKey(globalState, options, "Unsupported command type: {0}"),
+                        DataContext.Current.ConnectionManager.GetTranslationOfKey(globalState, options, "Unsupported command type: {0}"),
                         CommandType)),
                 _ => CommandText!
             };

@@ -9,7 +9,7 @@ using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.OAuth;
-using ApplicationInfo = Helpers.ApplicationInfo;
+using ApplicationInfo = Draritix.AdoNet.Helpers.ApplicationInfo;
 
 namespace Draritix.Data
 {
@@ -71,7 +71,7 @@ namespace Draritix.Data
     static DraritixConnection()
     {
       var owner = GlobalState.FromBootState();
-      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, ExecutionMode.Processing);
+      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
       InternalHelper.EnsureInitialized(owner, executionOptions);
     }
@@ -84,7 +84,7 @@ namespace Draritix.Data
       _sensitiveKeys = new[] { KeywordPassword };
 
       var owner = GlobalState.ForAuto($"{nameof(DraritixConnection)}.ctor");
-      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, ExecutionMode.Processing);
+      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
       try
       {
@@ -99,25 +99,22 @@ namespace Draritix.Data
         _dataContext = new DataContext(
           owner,
           executionOptions,
-          GetType());
+          null);
 
         // Translations are loaded for the last resort language, so messages such as the licence
         // errors in Open can be translated before any connection settings are known.
-        string language = LastResortProvider.LastResortLanguage;
+        string language = LastResortProvider.GetLastResortLanguage(owner, executionOptions);
 
-        DataContext.LoadTranslationsFromText(
-          owner,
-          executionOptions,
+        DataContext.TranslationStore.LoadTranslationsFromText(
           DefaultTranslationFiles.GetDefaultTranslationsFile(
             owner,
             executionOptions,
             language,
-            null),
-          language
+            null).ContentText
         );
 
         // The status lines are traced once per construction, after translations are loaded.
-        foreach (Tuple<string, string> statusLine in TraceUtility.GetStatusLines(owner, executionOptions))
+        foreach (Tuple<string, string, string> statusLine in TraceUtility.GetStatusLines(owner, executionOptions))
         {
           DraritixTrace.WriteLine(owner, executionOptions, $"{statusLine.Item1}: {statusLine.Item2}");
         }
@@ -141,7 +138,7 @@ namespace Draritix.Data
       // The parameterless constructor has already run, so the data context exists before the
       // connection string is assigned.
       var owner = GlobalState.ForAuto($"{nameof(DraritixConnection)}.ctor");
-      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, ExecutionMode.Processing);
+      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
       try
       {
@@ -182,7 +179,7 @@ namespace Draritix.Data
       get
       {
         var owner = GlobalState.ForAuto($"{nameof(DraritixConnection)}.{nameof(Database)}");
-        var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, ExecutionMode.Processing);
+        var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
         try
         {
@@ -192,7 +189,7 @@ namespace Draritix.Data
           {
             // A failure to read partitions is traced and swallowed so that reading Database never
             // fails for that reason; the result then falls back to "<>".
-            partitions = DataContext.ConnectionManager.GetPartitions(owner, executionOptions)?.SelectMany(p => p.SelectedPartitionCodes).ToArray() ?? new string[0];
+            partitions = DataContext.ConnectionManager.GetPartitions(owner, executionOptions, null)?.SelectMany(p => p.SelectedPartitionCodes).ToArray() ?? new string[0];
           }
           catch (Exception exPartitions)
           {
@@ -249,7 +246,7 @@ namespace Draritix.Data
     public override void ChangeDatabase(string databaseName)
     {
       var owner = GlobalState.ForAuto($"{nameof(DraritixConnection)}.{nameof(ChangeDatabase)}");
-      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, ExecutionMode.Processing);
+      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
       if (InternalTrace.TraceEnabled)
       {
@@ -264,10 +261,11 @@ namespace Draritix.Data
           // extended.
           if (string.IsNullOrEmpty(databaseName))
           {
-            throw new DraritixSystemException(owner, executionOptions, "The databaseName argument may not be empty.", "ADO-400020", exceptionThreadAffected: false);
+            throw new DraritixSystemException(owner, executionOptions, "ADO-400020", "The databaseName argument may not be empty.");
           }
 
-          _dataContext.ConnectionManager.SetSelectedPartitions(owner, executionOptions, SetPartitionMode.Replace, new[] { databaseName });
+          foreach (IDataProvider provider in _dataContext.ConnectionManager.GetActiveDataProvidersSortedByPreference(owner, executionOptions))
+            provider.SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, new[] { databaseName });
         }
         catch (Exception ex)
         {
@@ -290,7 +288,7 @@ namespace Draritix.Data
     public override void Close()
     {
       var owner = GlobalState.ForAuto($"{nameof(DraritixConnection)}.{nameof(Close)}");
-      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, ExecutionMode.Processing);
+      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
       try
       {
@@ -373,7 +371,7 @@ namespace Draritix.Data
     public override void Open()
     {
       var owner = GlobalState.ForAuto($"{nameof(DraritixConnection)}.{nameof(Open)}");
-      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, ExecutionMode.Processing);
+      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
       if (InternalTrace.TraceEnabled)
       {
@@ -391,11 +389,11 @@ namespace Draritix.Data
 
         DraritixTrace.WriteLine(owner, executionOptions, $"Connection String: '{Redact(owner, executionOptions, ConnectionString)}'.");
 
-        var cb = Draritix.Data.ConnectionString.GetConnectionAttributes(owner, executionOptions, ConnectionString, "DraritixConnection");
+        var cb = Draritix.Data.ConnectionString.GetConnectionAttributes(owner, executionOptions, null, null, ConnectionString, "DraritixConnection");
 
         // The data source attribute is dropped before any further parsing, so it never reaches the
         // composed connection string handed to the provider container below.
-        cb.Remove(ConnectionAttribute.DataSource);
+        cb.Remove("Data Source");
 
         string connectionString = ConnectionString;
 
@@ -419,7 +417,7 @@ namespace Draritix.Data
         // (only if it exists on disk), then the local default licence key search further below.
         if (string.IsNullOrEmpty(licenseFile))
         {
-          string defaultLicenseFile = SoftLicenseValidation.GetDefaultLicenseFileNamePath(owner, executionOptions);
+          string defaultLicenseFile = LicenseUtility.GetDefaultLicenseFileNamePath(owner, executionOptions).Item1;
 
           if (!string.IsNullOrEmpty(defaultLicenseFile))
           {
@@ -449,9 +447,9 @@ namespace Draritix.Data
           {
             DraritixTrace.WriteLine(owner, executionOptions, $"License file '{licenseFile}' defined in connection string with 'license-file' keyword.");
 
-            string content = FileUtility.ReadAllTextFromFile(owner, executionOptions, licenseFile);
+            string content = FileBasicUtility.ReadAllTextFromFile(owner, executionOptions, licenseFile);
   
-            licenseKey = DataUtility.ExtractLicenseKeyFromText(owner, executionOptions, content);
+            licenseKey = LicenseUtility.ExtractLicenseKeyFromText(owner, executionOptions, content);
 
           }
           else
@@ -473,7 +471,7 @@ namespace Draritix.Data
         {
           DraritixTrace.WriteLine(owner, executionOptions, $"Going to search for a default license file locally.");
 
-          (string defaultLicenseKey, string defaultLicenseKeyFile) = FileUtility.GetDefaultLicenseKey(owner, executionOptions);
+          (string defaultLicenseKey, string defaultLicenseKeyFile, _) = FileUtility.GetDefaultLicenseKey(owner, executionOptions);
 
           licenseKey = defaultLicenseKey;
           licenseFile = defaultLicenseKeyFile;
@@ -485,7 +483,7 @@ namespace Draritix.Data
         {
           // Without any licence key, only the two listed studio applications get a key generated
           // on the fly; every other executable fails here before any logon is attempted.
-          switch (ApplicationInfo.Executable.KnownApplication)
+          switch (ApplicationInfo.Application.KnownApplication)
           {
             case KnownApplication.DraritixBridgeStudioForDevelopers:
               DraritixTrace.WriteLine(owner, executionOptions, $"Generating internal license key for Draritix Bridge Studio on the fly.");
@@ -495,9 +493,9 @@ namespace Draritix.Data
                 executionOptions,
                 Application.DraritixBridgeForDevelopers,
                 LicenseEdition.Enterprise,
-                ProductBrand.ApplicationBrand.KnownProductBrand);
+                ProductBrand.GetApplicationBrand(owner, executionOptions).KnownProductBrand);
 
-              licenseKey = pair.Key;
+              licenseKey = pair?.Key;
               break;
             case KnownApplication.DraritixBridgeStudioForPowerBi:
               DraritixTrace.WriteLine(owner, executionOptions, $"Generating internal license key for Draritix Bridge Studio for PowerBI on the fly.");
@@ -507,14 +505,14 @@ namespace Draritix.Data
                 executionOptions,
                 Application.DraritixBridgeForPowerBi,
                 LicenseEdition.Enterprise,
-                ProductBrand.ApplicationBrand.KnownProductBrand);
+                ProductBrand.GetApplicationBrand(owner, executionOptions).KnownProductBrand);
 
-              licenseKey = pairPowerBi.Key;
+              licenseKey = pairPowerBi?.Key;
               break;
             default:
               throw new DraritixLicenseException(owner, executionOptions, 
                 "AADO-014528",
-                _dataContext.GetTranslationOfKey(owner, executionOptions, "no-license-key-defined-for-user-application").FormatSafe(ApplicationInfo.Executable));
+                _dataContext.ConnectionManager.GetTranslationOfKey(owner, executionOptions, "no-license-key-defined-for-user-application").FormatSafe(ApplicationInfo.Application));
           }
         }
 
@@ -523,11 +521,12 @@ namespace Draritix.Data
         var dataContext = DataContext.GetCurrent(owner, executionOptions);
 
         // License check.
-        Draritix.Basics.Helpers.License.CheckNewLicense(
+        LicenseUtility.CheckNewLicense(
           owner,
           executionOptions,
           dataContext.ConnectionManager,
           licenseKey,
+          null,
           false,
           licenseFile);
 
@@ -596,8 +595,8 @@ namespace Draritix.Data
           throw new DraritixSqlException(
             owner, executionOptions,
             "User-ID and provider not specified.",
-            DataContext.GetTranslationOfKey(owner, executionOptions, "non-valid-connection-string-for-open-require-provider-and-user"),
-            DataContext.GetTranslationOfKey(owner, executionOptions, "resubmit-sql-statement-with-user-id-and-provider-defined"));
+            DataContext.ConnectionManager.GetTranslationOfKey(owner, executionOptions, "non-valid-connection-string-for-open-require-provider-and-user"),
+            DataContext.ConnectionManager.GetTranslationOfKey(owner, executionOptions, "resubmit-sql-statement-with-user-id-and-provider-defined"));
         }
 
         if (!string.IsNullOrEmpty(pProvider) && !string.IsNullOrEmpty(database))
@@ -605,8 +604,8 @@ namespace Draritix.Data
           throw new DraritixSqlException(
             owner, executionOptions,
             "Only one of User-ID and provider is allowed to be specified.",
-            DataContext.GetTranslationOfKey(owner, executionOptions, "non-valid-connection-string-for-open-allow-only-one-of-both-provider-and-user"),
-            DataContext.GetTranslationOfKey(owner, executionOptions, "resubmit-sql-statement-with-user-id-and-provider-defined"));          
+            DataContext.ConnectionManager.GetTranslationOfKey(owner, executionOptions, "non-valid-connection-string-for-open-allow-only-one-of-both-provider-and-user"),
+            DataContext.ConnectionManager.GetTranslationOfKey(owner, executionOptions, "resubmit-sql-statement-with-user-id-and-provider-defined"));          
         }
 
         Guid databaseId;
@@ -631,21 +630,22 @@ namespace Draritix.Data
 
           var containers = new List<DataContainer>
           {
-              new SerializableDataContainer(0, pProvider, connectionString2, true, true)
+              new SerializableDataContainer(owner, executionOptions, 0, pProvider, connectionString2, true, true, null, null, Editability.ReadOnly, Editability.ReadOnly, null, null, null, null)
           };
 
           var serializableDatabase = new SerializableDatabase(
+              owner,
+              executionOptions,
               databaseId,
               databaseName,
-              containers: containers,
-              coreServiceUsagePassword: password,
-              coreServiceUsagePasswordEditable: default,
-              coreServiceUser: user,
-              coreServiceUserEditable: default,
-              minimalRefreshDelaySecondsType: 1,
-              autologon: false,
-              withoutLogon: false,
-              enabled: true);
+              null,
+              null,
+              0,
+              AuthenticationMode.Default,
+              AuthenticationMode.Default,
+              null,
+              false,
+              dataContainers: containers);
 
           // All previously defined database groups are removed, so after this only the generated
           // group can be selected through DatabaseFullName.
@@ -654,14 +654,17 @@ namespace Draritix.Data
           _dataContext.ConnectionManager.DefinedDatabases.DatabaseGroups.Add(
             new SerializableDatabaseGroup
               (
+                owner,
+                executionOptions,
                 databaseGroupId,
                 databaseGroupName,
                 10,
+                null, null, null, null, null,
                 databases: new ObservableCollection<SerializableDatabase> { serializableDatabase }
               )
            );
 
-          _dataContext.ConnectionManager.DatabaseFullName = serializableDatabase.FullName;
+          _dataContext.ConnectionManager.SetDatabaseFullName(owner, executionOptions, serializableDatabase.FullName);
         }
         else
         {
@@ -670,9 +673,9 @@ namespace Draritix.Data
           var readSettingsResults = _dataContext.ConnectionManager.ReadSettingsFromFiles(
             owner,
             executionOptions,
-            SerializableDefinedDatabases.SearchSettingsFiles(owner, executionOptions));
+            SerializableDefinedDatabases.SearchSettingsFiles(owner, executionOptions), false, false, true, false);
 
-          _dataContext.ConnectionManager.DatabaseFullName = database;
+          _dataContext.ConnectionManager.SetDatabaseFullName(owner, executionOptions, database);
         }
 
         // User and password may both be null here; they are passed on to logon unchanged.
@@ -681,6 +684,8 @@ namespace Draritix.Data
           executionOptions,
           user,
           password,
+          null,
+          null,
           null,
           null,
           null);
@@ -699,9 +704,11 @@ namespace Draritix.Data
         var oauthBackgroundProvider = _dataContext.ConnectionManager.RegisterProvider<OAuthBackgroundProvider>(
           owner,
           executionOptions,
+          null,
           10010,
-          beforeOpenHook: () => Draritix.Basics.Helpers.License.AllowProviderOAuthHeadless,
-          connectionStringAttributes: null);
+          isLicensedFunction: () => LicenseUtility.IsModuleLicensed(owner, executionOptions, LicenseModules.ProviderOAuthHeadless),
+          attributeValues: null,
+          essential: false);
 
         _dataContext.ConnectionManager.Open(
           owner,
@@ -713,7 +720,7 @@ namespace Draritix.Data
         // This exception is built and passed to the error handler rather than thrown; whether Open
         // continues past this point depends on HandleUnexpectedException.
         var exc = new DraritixLicenseException(owner, executionOptions, "AADO-014537",
-          this.DataContext.GetTranslationOfKey(owner, executionOptions, "invalid-user-id-and-or-provider")
+          this.DataContext.ConnectionManager.GetTranslationOfKey(owner, executionOptions, "invalid-user-id-and-or-provider")
           .FormatSafe(user, pProvider));
 
         exc.SetNaturalKey(owner, executionOptions, user);
@@ -735,7 +742,7 @@ namespace Draritix.Data
           var result = _dataContext.ConnectionManager.PassthroughSqlAction(
             owner,
             executionOptions,
-            onConnect);
+            onConnect, null, null, null);
         }
 
         // The state becomes Open only after every step above has succeeded; any exception leaves
@@ -768,7 +775,7 @@ namespace Draritix.Data
     protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
     {
       var owner = GlobalState.ForAuto($"{nameof(DraritixConnection)}.{nameof(BeginDbTransaction)}");
-      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, ExecutionMode.Processing);
+      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
       if (InternalTrace.TraceEnabled)
       {
@@ -781,7 +788,7 @@ namespace Draritix.Data
     protected override DbCommand CreateDbCommand()
     {
       var owner = GlobalState.ForAuto($"{nameof(DraritixConnection)}.{nameof(CreateDbCommand)}");
-      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, ExecutionMode.Processing);
+      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
       if (InternalTrace.TraceEnabled)
       {
@@ -795,7 +802,7 @@ namespace Draritix.Data
     protected override void Dispose(bool disposing)
     {
       var owner = GlobalState.ForAuto($"{nameof(DraritixConnection)}.{nameof(Dispose)}");
-      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, ExecutionMode.Processing);
+      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
       try
       {
@@ -828,7 +835,7 @@ namespace Draritix.Data
     public override DataTable GetSchema(string collectionName)
     {
       var owner = GlobalState.ForAuto($"{nameof(DraritixConnection)}.{nameof(GetSchema)}");
-      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, ExecutionMode.Processing);
+      var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
       try
       {

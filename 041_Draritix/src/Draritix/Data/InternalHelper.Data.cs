@@ -7,9 +7,9 @@ using System.Runtime.ExceptionServices;
 using System.Security;
 using System.Runtime.CompilerServices;
 using System.Reflection;
-using Helpers;
+using Draritix.AdoNet.Helpers;
 using Draritix.Basics;
-using Draritix.Data.Windows;
+using Draritix.Data.Core;
 
 namespace Draritix.Data
 {
@@ -60,7 +60,7 @@ namespace Draritix.Data
 						{
 							GlobalState        tClassContext      = GlobalState.ForAuto(@$"InternalHelperMashupDetection.{nameof(IsWithinMashup)}");
 							ExecutionOptions   tExecutionOptions  = null;
-							string             tFileName          = BaseSystemHelper.ExecutableFileName;
+							string             tFileName          = BaseSystemHelper.GetExecutableFileName(tClassContext, tExecutionOptions);
 
 							_isWithinMashup =
 								BaseSystemHelper.RunsWithinMashup(tClassContext, tExecutionOptions, tFileName);
@@ -86,7 +86,7 @@ namespace Draritix.Data
 					{
 						const string tAssemblyNameOrPath = @"Draritix.Data.Providers.dll";
 						
-						DependencyInjectionContainer.RegisterType<IEnvironmentHelper, Draritix.Data.Windows.EnvironmentHelper>(owner, executionOptions, tAssemblyNameOrPath);
+						DependencyInjectionContainer.RegisterType<IEnvironmentHelper, Draritix.Data.Core.EnvironmentHelper>(owner, executionOptions, tAssemblyNameOrPath);
 						
 						DependencyInjectionContainer.RegisterType<IStateHelper, SharedStateHelper>(owner, executionOptions, tAssemblyNameOrPath);
 
@@ -104,7 +104,7 @@ namespace Draritix.Data
 				{
 					if (!_otherHelpersInitialized)
 					{
-						Draritix.Data.Windows.DependencyInjection.Helpers.Register(owner, executionOptions);
+						Draritix.Data.Core.DependencyInjection.Helpers.Register(owner, executionOptions);
 						
 						const string tAssemblyNameOrPath = @"Draritix.Data.Providers.dll";
 
@@ -213,7 +213,7 @@ namespace Draritix.Data
 
 									try
 									{
-										Type tAssemblyType = typeof(DataCommand);
+										Type tAssemblyType = typeof(DraritixCommand);
 
 										if (tAssemblyType != null)
 										{
@@ -242,8 +242,8 @@ namespace Draritix.Data
 										// name gets picked.
 										var tDataProductName =
 											IsWithinMashup ?
-												ObtaRelConstants.DataServerProductName :
-												ObtaRelConstants.DataDesktopProductName;
+												ProductNames.DraritixBridgeConnectorsForPowerBi :
+												ProductNames.DraritixBridgeForDevelopers;
 
 										ApplicationInfo.SetVersionInfo
 											(tDataProductName
@@ -266,7 +266,7 @@ namespace Draritix.Data
 										throw ErrorConstants.SimplifyAggregateExceptions(owner, executionOptions, tExceptions);
 									}
 
-									var tCompatibilityExceptions = SystemUtility.GetEarlyCompatibilityChecksResults(owner, executionOptions, tDataContext.ConnectionManager);
+									var tCompatibilityExceptions = PlatformSystemUtility.GetEarlyCompatibilityChecksResults(owner, executionOptions, tDataContext.ConnectionManager);
 
 									if (tCompatibilityExceptions.Any())
 									{
@@ -340,6 +340,7 @@ namespace Draritix.Data
 							(tClassContext
 							,tExecutionOptions
 							,ApplicationInfo.LogCustomerServiceMessage
+							,null
 							,null
 							,null
 							,null
@@ -464,6 +465,7 @@ namespace Draritix.Data
 						,"BaseMessageSystem.GetMessage"
 						,EventType.StatusReport
 						,tEventContext
+						,null
 						)
 						;
 
@@ -484,19 +486,19 @@ namespace Draritix.Data
 									MessageType.Warning
 
 								: tUserMessage.Level == "Info" ?
-									MessageType.Info
+									MessageType.Information
 
 								: tUserMessage.Level == "Question" ?
-									MessageType.Info
+									MessageType.Information
 
 								: tUserMessage.Level == "Profile" ?
-									MessageType.Info
+									MessageType.Information
 
 								: tUserMessage.Fatal ?
 									MessageType.Error
 
 								:
-								  MessageType.Info
+								  MessageType.Information
 								;
 
 						DraritixTrace.WriteLine(owner, executionOptions, string.Format("mapping user message '{0}' with text '{1}' to command type {2}", tUserMessage.MessageCode, tUserMessage.Text, tMessageType));

@@ -17,5 +17,13 @@ namespace Draritix.Data
 		{
 			DraritixTrace.WriteLine(owner, executionOptions, message);
 		}
+
+		/// <summary>
+		/// Writes the exception, with the method that saw it, to the trace.
+		/// </summary>
+		internal static void LogException(GlobalState owner, ExecutionOptions executionOptions, System.Exception exception, string methodName)
+		{
+			DraritixTrace.WriteLine(owner, executionOptions, $"{methodName}: {exception}");
+		}
 	}
 }

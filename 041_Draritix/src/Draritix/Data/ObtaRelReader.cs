@@ -44,8 +44,29 @@ namespace Draritix.Data {
 		/// Only GetEnumerator uses these static values, for tracing. Every other member takes a
 		/// fresh GlobalState and ExecutionOptions on each call.
 		/// </summary>
-		private static readonly ExecutionOptions     ExecutionOptions = GlobalState.DefaultExecutionOptions;
+		private static readonly ExecutionOptions     ExecutionOptions = ExecutionOptions.Current;
 		private static readonly GlobalState          GlobalState      = GlobalState.ForAuto();
+
+		/// <summary>
+		/// Reads the rows of the result set; the first row is loaded at once, so HasRows is known before Read().
+		/// </summary>
+		internal ObtaRelReader(GlobalState owner, ExecutionOptions executionOptions, YieldedResultSet result) {
+			yieldedResultSet = result;
+			rowsIterator     = result?.Data?.SelectMany(c => c.Data.ToEnumerable(default)).GetEnumerator();
+
+			if (rowsIterator != null && rowsIterator.MoveNext()) {
+				currentRow = rowsIterator.Current;
+				firstRow   = true;
+				hasRows    = true;
+			}
+		}
+
+		private readonly bool hasRows;
+
+		/// <summary>
+		/// Whether the result set has one or more rows.
+		/// </summary>
+		public override bool HasRows => hasRows;
 
 		/// <summary>
 		/// Gets the value of the specified column.
@@ -57,7 +78,7 @@ namespace Draritix.Data {
 			// that rows exist. The fields check therefore comes before the position lookup.
 			get {
 				var gs = GlobalState.ForAuto();
-				var eo = GlobalState.DefaultExecutionOptions;
+				var eo = ExecutionOptions.Current;
 
 				if (InternalTrace.TraceEnabled) {
 					InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public,
@@ -82,7 +103,7 @@ namespace Draritix.Data {
 				try {
 					// The last argument is passed as true to the lookup. GetOrdinal passes the
 					// same value, so a name resolves to the same position in both places.
-					var position = yieldedResultSet.Fields.GetPositionByColumnNameSafe(gs, eo, name, true);
+					var position = yieldedResultSet.Fields.GetPositionByColumnNameSafe(gs, eo, name);
 
 					// The position is used as an index into the current row. If Read() has not yet
 					// produced a row, or has passed the last one, currentRow is null and the
@@ -113,7 +134,7 @@ namespace Draritix.Data {
 			// never consults column metadata.
 			get {
 				var gs = GlobalState.ForAuto();
-				var eo = GlobalState.DefaultExecutionOptions;
+				var eo = ExecutionOptions.Current;
 
 				if (InternalTrace.TraceEnabled) {
 					InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -152,7 +173,7 @@ namespace Draritix.Data {
 		public override int Depth {
 			get {
 				var gs = GlobalState.ForAuto();
-				var eo = GlobalState.DefaultExecutionOptions;
+				var eo = ExecutionOptions.Current;
 
 				if (InternalTrace.TraceEnabled) {
 					InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -170,7 +191,7 @@ namespace Draritix.Data {
 		public override int FieldCount {
 			get {
 				var gs = GlobalState.ForAuto();
-				var eo = GlobalState.DefaultExecutionOptions;
+				var eo = ExecutionOptions.Current;
 
 				if (InternalTrace.TraceEnabled) {
 					InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -205,7 +226,7 @@ namespace Draritix.Data {
 		public override bool IsClosed {
 			get {
 				var gs = GlobalState.ForAuto();
-				var eo = GlobalState.DefaultExecutionOptions;
+				var eo = ExecutionOptions.Current;
 
 				if (InternalTrace.TraceEnabled) {
 					InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -232,7 +253,7 @@ namespace Draritix.Data {
 		public override int RecordsAffected {
 			get {
 				var gs = GlobalState.ForAuto();
-				var eo = GlobalState.DefaultExecutionOptions;
+				var eo = ExecutionOptions.Current;
 
 				if (InternalTrace.TraceEnabled) {
 					InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -264,7 +285,7 @@ namespace Draritix.Data {
 		/// </summary>
 		public override void Close() {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -288,7 +309,7 @@ namespace Draritix.Data {
 		/// <param name="disposing">if set to <c>true</c> [disposing].</param>
 		protected override void Dispose(bool disposing) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -325,7 +346,7 @@ namespace Draritix.Data {
 		/// <returns>The value of the column.</returns>
 		public override Boolean GetBoolean(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -356,7 +377,7 @@ namespace Draritix.Data {
 		/// <returns>The value of the column.</returns>
 		public override byte GetByte(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -389,7 +410,7 @@ namespace Draritix.Data {
 		/// <returns>The bytes read.</returns>
 		public override Int64 GetBytes(int i, Int64 fieldOffset, Byte[] buffer, int bufferoffset, int length) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -417,7 +438,7 @@ namespace Draritix.Data {
 		/// <returns>Char</returns>
 		public override Char GetChar(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -451,7 +472,7 @@ namespace Draritix.Data {
 		/// <returns>The actual number of characters read.</returns>
 		public override Int64 GetChars(int i, Int64 fieldoffset, Char[] buffer, int bufferoffset, int length) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -482,7 +503,7 @@ namespace Draritix.Data {
 		/// </returns>
 		protected override DbDataReader GetDbDataReader(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -502,7 +523,7 @@ namespace Draritix.Data {
 		/// </returns>
 		public override string GetDataTypeName(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -541,7 +562,7 @@ namespace Draritix.Data {
 		/// <returns>The value of the column.</returns>
 		public override DateTime GetDateTime(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -573,7 +594,7 @@ namespace Draritix.Data {
 		/// </returns>
 		public override Decimal GetDecimal(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -604,7 +625,7 @@ namespace Draritix.Data {
 		/// </returns>
 		public override double GetDouble(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -633,7 +654,7 @@ namespace Draritix.Data {
 		/// <returns>System.Type</returns>
 		public override Type GetFieldType(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -662,7 +683,7 @@ namespace Draritix.Data {
 		/// <returns>The value of the column</returns>
 		public override float GetFloat(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -690,7 +711,7 @@ namespace Draritix.Data {
 		/// <returns>The value of the column.</returns>
 		public override Guid GetGuid(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -720,7 +741,7 @@ namespace Draritix.Data {
 		/// </returns>
 		public override Int16 GetInt16(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -751,7 +772,7 @@ namespace Draritix.Data {
 		/// </returns>
 		public override Int32 GetInt32(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -781,7 +802,7 @@ namespace Draritix.Data {
 		/// </returns>
 		public override Int64 GetInt64(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -812,7 +833,7 @@ namespace Draritix.Data {
 		/// </returns>
 		public override String GetName(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -852,7 +873,7 @@ namespace Draritix.Data {
 		/// </returns>
 		public override Int32 GetOrdinal(string name) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -871,7 +892,7 @@ namespace Draritix.Data {
 			try {
 				// This uses the same lookup as the string indexer, so GetOrdinal(name) and
 				// this[name] always agree on the column.
-				return yieldedResultSet.Fields.GetPositionByColumnNameSafe(gs, eo, name, true);
+				return yieldedResultSet.Fields.GetPositionByColumnNameSafe(gs, eo, name);
 			} catch (Exception e) {
 				DraritixException.HandleAndThrowError(DraritixTraceLevel.Error, DraritixTraceTag.Error, e);
 
@@ -891,7 +912,7 @@ namespace Draritix.Data {
 		/// </returns>
 		public override DataTable GetSchemaTable() {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -1096,7 +1117,7 @@ namespace Draritix.Data {
 		/// </returns>
 		public override String GetString(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -1107,7 +1128,7 @@ namespace Draritix.Data {
 
 				// A null format provider is passed, so formatting is left to the conversion's own
 				// default.
-				return DataUtility.ConvertToString(gs, eo, value, (IFormatProvider) null);
+				return DataUtility.ConvertToString(gs, eo, value);
 			} catch (Exception e) {
 				DraritixException.HandleAndThrowError(DraritixTraceLevel.Error, DraritixTraceTag.Error, e);
 
@@ -1128,7 +1149,7 @@ namespace Draritix.Data {
 		/// </returns>
 		public override object GetValue(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -1156,7 +1177,7 @@ namespace Draritix.Data {
 		/// <returns>The number of instances of System.Object in the array.</returns>
 		public override int GetValues(object[] values) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -1213,7 +1234,7 @@ namespace Draritix.Data {
 		/// <exception cref="System.IndexOutOfRangeException">No column with the specified ordinal exists.</exception>
 		public override bool IsDBNull(int i) {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -1242,7 +1263,7 @@ namespace Draritix.Data {
 		/// <returns>false</returns>
 		public override bool NextResult() {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);
@@ -1258,7 +1279,7 @@ namespace Draritix.Data {
 		/// <returns>If there are more rows, true; otherwise, false.</returns>
 		public override bool Read() {
 			var gs = GlobalState.ForAuto();
-			var eo = GlobalState.DefaultExecutionOptions;
+			var eo = ExecutionOptions.Current;
 
 			if (InternalTrace.TraceEnabled) {
 				InternalTrace.WriteTrace(gs, eo, DraritixTraceLevel.Public, DraritixTraceTag.Entry, null);

@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Draritix.Definition;
-using Draritix.Diagnostics;
+using System.Net;
+
+using Draritix.Basics;
 
 namespace Draritix.Data
 {
@@ -13,302 +14,53 @@ namespace Draritix.Data
     public abstract class ActionProceduresBase : IActionProcedures
     {
         /// <summary>
-        /// Transactions belong to the connection manager of the current data context, so Begin and
-        /// End must run against the same current context.
+        /// Executes an action through the connection manager of the current data context: the first provider that
+        /// knows the action executes it.
         /// </summary>
-        public void BeginTransaction()
+        /// <param name="owner">Owner.</param>
+        /// <param name="executionOptions">Execution options.</param>
+        /// <param name="action">Action to execute.</param>
+        /// <param name="callSafeName">Name under which the call is reported; null for the action itself.</param>
+        /// <param name="parameters">Parameters of the action.</param>
+        /// <returns>Number of rows of the action; negative when it failed.</returns>
+        protected long ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, string action, string callSafeName, ParameterList parameters)
         {
-            DataContextBase.Current.ConnectionManager.BeginTransaction();
+            return DataContextBase.GetCurrent(owner, executionOptions).GetConnectionManager(owner, executionOptions).ExecuteAction(owner, executionOptions, null, action, parameters, callSafeName);
         }
 
         /// <summary>
-        /// Commits by default; pass another completion value explicitly to undo the work.
+        /// Executes an action and gives the first value of its result.
         /// </summary>
-        public void EndTransaction(TransactionCompletion transactionCompletion = TransactionCompletion.Commit)
+        protected T ExecuteActionScalar<T>(GlobalState owner, ExecutionOptions executionOptions, string action, string callSafeName, ParameterList parameters)
         {
-            DataContextBase.Current.ConnectionManager.EndTransaction(transactionCompletion);
+            return DataContextBase.GetCurrent(owner, executionOptions).GetConnectionManager(owner, executionOptions).ExecuteActionScalar<T>(owner, executionOptions, null, action, parameters, callSafeName);
         }
 
-        protected int ExecuteAction(string action, ParameterList parameters)
+        /// <summary>
+        /// Executes an action and gives its rows.
+        /// </summary>
+        protected ResultSet ExecuteActionTable(GlobalState owner, ExecutionOptions executionOptions, string action, string callSafeName, ParameterList parameters)
         {
-            return DataContextBase.Current.ConnectionManager.ExecuteAction(action, parameters);
+            return DataContextBase.GetCurrent(owner, executionOptions).GetConnectionManager(owner, executionOptions).ExecuteActionTable(owner, executionOptions, null, action, parameters, callSafeName);
         }
 
-        protected object ExecuteActionScalar(string action, ParameterList parameters)
+        /// <summary>
+        /// Executes an action for a caller that is handed no owner.
+        /// </summary>
+        private T ExecuteActionScalar<T>(string action, ParameterList parameters)
         {
-            return DataContextBase.Current.ConnectionManager.ExecuteActionScalar(action, parameters);
+            return ExecuteActionScalar<T>(GlobalState.ForMethod(action), ExecutionOptions.Current, action, null, parameters);
         }
 
-        protected T ExecuteActionScalar<T>(string action, ParameterList parameters)
+        /// <summary>
+        /// Executes an action for a caller that is handed no owner.
+        /// </summary>
+        private ResultSet ExecuteActionTable(string action, ParameterList parameters)
         {
-            return DataContextBase.Current.ConnectionManager.ExecuteActionScalar<T>(action, parameters);
+            return ExecuteActionTable(GlobalState.ForMethod(action), ExecutionOptions.Current, action, null, parameters);
         }
-
-        protected ResultSet ExecuteActionTable(string action, ParameterList parameters)
-        {
-            return DataContextBase.Current.ConnectionManager.ExecuteActionTable(action, parameters);
-        }
-
-        #region Passthrough methods
-
-        public ResultSet PassthroughSqlActionTable(string actionSql, ParameterList parameters)
-        {
-            return DataContextBase.Current.ConnectionManager.PassthroughSqlActionTable(actionSql, parameters);
-        }
-
-        public ResultSet PassthroughFetch(EntityFieldCollection entityFields, FilterObject filterObject)
-        {
-            // The fixed flags and 0 request a plain fetch with no extra options or limits from the
-            // connection manager.
-            return DataContextBase.Current.ConnectionManager.Fetch(entityFields, filterObject, false, false, 0, false);
-        }
-
-        public T PassthroughSqlActionScalar<T>(string actionSql, ParameterList parameters)
-        {
-            return DataContextBase.Current.ConnectionManager.PassthroughSqlActionScalar<T>(actionSql, parameters);
-        }
-
-        public object PassthroughSqlActionScalar(string actionSql, ParameterList parameters)
-        {
-            return DataContextBase.Current.ConnectionManager.PassthroughSqlActionScalar(actionSql, parameters);
-        }
-
-        public int PassthroughSqlAction(string actionSql, ParameterList parameters)
-        {
-            return DataContextBase.Current.ConnectionManager.PassthroughSqlAction(actionSql, parameters);
-        }
-
-        public int PassthroughInsert(EntityFieldCollection entityFields, ParameterList values)
-        {
-            // Returns the affected row count rather than a generated key; use GetLastInserted to
-            // get at the new record.
-            return DataContextBase.Current.ConnectionManager.InsertQueryWithAffectedCount(entityFields, values);
-        }
-
-        public int PassthroughUpdate(EntityFieldCollection entityFields, FilterObject filterObject, ParameterList values)
-        {
-            return DataContextBase.Current.ConnectionManager.Update(entityFields, filterObject, values);
-        }
-
-        public int PassthroughDelete(EntityFieldCollection entityFields, FilterObject filterObject)
-        {
-            return DataContextBase.Current.ConnectionManager.Delete(entityFields, filterObject);
-        }
-
-        #endregion Passthrough methods
 
         #region Specified custom actions
-
-        /// <summary>
-        /// Sets the point in time at which the current session should operate.
-        /// </summary>
-        /// <param name="pointInTime">Point in time.</param>
-        public void SetPointInTime(DateTime? pointInTime)
-        {
-            // The time-travel procedure comes from the data context, and a null pointInTime is
-            // passed through as a null p_time.
-            string applySql = DataContextProvider.Current.DataContext.TimeTravelProcedure;
-
-            ParameterList applyParameters = new ParameterList();
-            applyParameters.Add(new Parameter("p_time", pointInTime));
-            int rowsAffected = this.ExecuteAction(applySql, applyParameters);
-        }
-
-        /// <summary>
-        /// Returns default(E), which is null for reference entity types, when the provider reports
-        /// no last inserted id for this table.
-        /// </summary>
-        protected E GetLastInserted<E>(IFactory factory) where E : IEntity
-        {
-            ParameterList parameters = new ParameterList();
-            // The table short key is upper-cased before lookup, so the provider keys its
-            // last-inserted record by the upper-case form.
-            parameters.Add("p_table_key", factory.EntityFields.TableShortKey.ToUpper());
-
-            object result = DataContextBase.Current.ConnectionManager.ExecuteActionScalar("xqt_provider_util.get_last_inserted_id", parameters);
-            if (result != null)
-            {
-                FilterObject filter = new FilterObject();
-                // The returned id is used as is for an equality filter on the primary key, so it
-                // must match the key's type as the fetch compares it.
-                filter.Add(factory.EntityFields.PK, CompareOperator.Equal, result);
-                // The double cast through object lets the generic return type be satisfied; it
-                // throws if the factory's entity is not an E.
-                return (E)(object)factory.FetchSingle(filter);
-            }
-            else
-            {
-                return default(E);
-            }
-        }
-
-        /// <summary>
-        /// Login for logging on a website with
-        /// </summary>
-        /// <param name="p_page">Page visited</param>
-        /// <param name="p_method">HTTP method used</param>
-        /// <param name="p_username">User name</param>
-        /// <param name="p_action">Action carried out</param>
-        /// <param name="p_ipaddress">Client IP address</param>
-        /// <param name="p_hostname">Client host name</param>
-        /// <param name="p_request_url">Complete URL</param>
-        /// <param name="p_session_id">Session identifier</param>
-        public void Login(string p_page, string p_method, string p_username, string p_action, string p_ipaddress, string p_hostname, string p_request_url, string p_session_id)
-        {
-            // The procedure name is taken from the active data context, so each database kind can
-            // provide its own session-registration call.
-            string applySql = DataContextProvider.Current.DataContext.SetSessionInfoProcedure;
-
-            Trace.WriteLine(string.Format("Login user '{0}' from IP address '{1}' with SQL '{2}'", p_username, p_ipaddress, applySql));
-
-            ParameterList applyParameters = new ParameterList();
-            applyParameters.Add(new Parameter("p_page", p_page));
-            applyParameters.Add(new Parameter("p_method", p_method));
-            applyParameters.Add(new Parameter("p_username", p_username));
-            applyParameters.Add(new Parameter("p_action", p_action));
-            applyParameters.Add(new Parameter("p_ipaddress", p_ipaddress));
-            applyParameters.Add(new Parameter("p_hostname", p_hostname));
-            applyParameters.Add(new Parameter("p_request_url", p_request_url));
-            applyParameters.Add(new Parameter("p_session_id", p_session_id));
-
-            int rowsAffected = this.ExecuteAction(applySql, applyParameters);
-
-            Trace.WriteLine("Login done");
-        }
-
-        /// <summary>
-        /// Login for logging on a website with
-        /// </summary>
-        /// <param name="p_page">Page visited</param>
-        /// <param name="p_method">HTTP method used</param>
-        /// <param name="p_username">User name</param>
-        /// <param name="p_password">Password</param>
-        /// <param name="p_action">Action carried out</param>
-        /// <param name="p_ipaddress">Client IP address</param>
-        /// <param name="p_hostname">Client host name</param>
-        /// <param name="p_request_url">Complete URL</param>
-        /// <param name="p_session_id">Session identifier</param>
-        public void Login(string p_page, string p_method, string p_username, string p_password, string p_action, string p_ipaddress, string p_hostname, string p_request_url, string p_session_id)
-        {
-            // This overload uses a different procedure from the plain login, and it adds the
-            // password and the domain user to the same eight base parameters.
-            string applySql = DataContextProvider.Current.DataContext.SetSessionInfoWithPasswordProcedure;
-
-            Trace.WriteLine(string.Format("Login user '{0}' from IP address '{1}' with SQL '{2}'", p_username, p_ipaddress, applySql));
-
-            ParameterList applyParameters = new ParameterList();
-            applyParameters.Add(new Parameter("p_page", p_page));
-            applyParameters.Add(new Parameter("p_method", p_method));
-            applyParameters.Add(new Parameter("p_username", p_username));
-            applyParameters.Add(new Parameter("p_action", p_action));
-            applyParameters.Add(new Parameter("p_ipaddress", p_ipaddress));
-            applyParameters.Add(new Parameter("p_hostname", p_hostname));
-            applyParameters.Add(new Parameter("p_request_url", p_request_url));
-            applyParameters.Add(new Parameter("p_session_id", p_session_id));
-            applyParameters.Add(new Parameter("p_password", p_password));
-            // The domain-qualified user name is taken from the process, separately from the
-            // p_username supplied by the caller.
-            applyParameters.Add(new Parameter("p_domain_and_username", DataUtility.UserNameWithDomain));
-
-            int rowsAffected = this.ExecuteAction(applySql, applyParameters);
-
-            Trace.WriteLine("Login with password done");
-        }
-
-        /// <summary>
-        /// Login for logging on a restricted access system (with IP address, username, password, application name and -version).
-        /// </summary>
-        /// <param name="p_page">Page visited.</param>
-        /// <param name="p_method">HTTP method used.</param>
-        /// <param name="p_username">User name.</param>
-        /// <param name="p_password">Password.</param>
-        /// <param name="p_action">Action carried out.</param>
-        /// <param name="p_ipaddress">Client IP address.</param>
-        /// <param name="p_hostname">Client host name.</param>
-        /// <param name="p_request_url">Complete URL.</param>
-        /// <param name="p_session_id">Session identifier.</param>
-        /// <param name="p_settings_file_name">Settings file name in use.</param>
-        /// <param name="isAutoConnected">Indication whether the information comes from a
-        /// properties file (true). In the other case (false) the information hass been supplied
-        /// in a Connection String by a programmer.</param>
-        /// <param name="applicationName">Name of the application.</param>
-        /// <param name="applicationVersion">Version of the client application.</param>
-        public void RestrictedAccessLogin(string p_page, string p_method, string p_username, string p_password, string p_action, string p_ipaddress, string p_hostname, string p_request_url, string p_session_id, string p_settings_file_name, bool isAutoConnected, decimal? partition, string applicationName, string applicationVersion)
-        {
-            // Context info is built before the procedure name is read, so the same string is both
-            // traced and passed as p_context_info.
-            string contextInfo = DataUtility.GetContextInfo(p_page, p_method, p_username, p_password, p_action, p_ipaddress, p_hostname, p_request_url, p_session_id, p_settings_file_name, isAutoConnected);
-
-            string applySql = DataContextProvider.Current.DataContext.SetSessionInfoRestrictedAccessProcedure;
-
-            Trace.WriteLine(string.Format("Login restricted user '{0} from IP address '{1}' in context '{2}' with SQL '{3}', '{4}', '{5}'...", p_username, p_ipaddress, contextInfo, p_action, p_page, p_request_url));
-
-            ParameterList applyParameters = new ParameterList();
-
-            applyParameters.Add(new Parameter("p_page", p_page));
-            applyParameters.Add(new Parameter("p_method", p_method));
-            applyParameters.Add(new Parameter("p_username", p_username));
-            applyParameters.Add(new Parameter("p_action", p_action));
-            applyParameters.Add(new Parameter("p_ipaddress", p_ipaddress));
-            applyParameters.Add(new Parameter("p_hostname", p_hostname));
-            applyParameters.Add(new Parameter("p_request_url", p_request_url));
-            applyParameters.Add(new Parameter("p_session_id", p_session_id));
-            applyParameters.Add(new Parameter("p_password", p_password));
-            applyParameters.Add(new Parameter("p_settings_file_name", p_settings_file_name));
-            // The connection name comes from the current provider, not from the caller, so it
-            // reflects whichever connection is active on this thread.
-            applyParameters.Add(new Parameter("p_connection_name", DataContextProvider.Current.ConnectionName));
-            applyParameters.Add(new Parameter("p_context_info", contextInfo));
-            applyParameters.Add(new Parameter("p_user_name_with_domain",DataUtility.UserNameWithDomain));
-            // A missing partition is sent as 0, so the procedure never receives null for
-            // p_partition.
-            applyParameters.Add(new Parameter("p_partition", partition ?? 0));
-            applyParameters.Add(new Parameter("p_application_name", applicationName));
-            applyParameters.Add(new Parameter("p_application_version", applicationVersion));
-
-            int rowsAffected = this.ExecuteAction(applySql, applyParameters);
-
-            Trace.WriteLine("Restricted login done");
-        }
-
-        /// <summary>
-        /// Removes the login info.
-        /// </summary>
-        public void RemoveLoginInfo()
-        {
-            // Runs the unset procedure with no parameters; it acts on whatever session the current
-            // connection carries.
-            string applySql = DataContextProvider.Current.DataContext.UnsetSessionInfoProcedure;
-
-            ParameterList applyParameters = new ParameterList();
-
-            Trace.WriteLine("About to UnsetSessionInfo");
-
-            int rowsAffected = this.ExecuteAction(applySql, applyParameters);
-
-            Trace.WriteLine("UnsetSessionInfo done");
-        }
-
-        /// <summary>
-        /// Gets the release version of the database in use.
-        /// </summary>
-        /// <returns>Versionin the format version.patch.fix.</returns>
-        public string GetVersion()
-        {
-            // The release procedure name is fixed here rather than taken from the data context, so
-            // every provider must expose it under this name.
-            string getSql = "xqt_provider_util.get_release";
-
-            Trace.WriteLine($"Executing '{getSql}'");
-
-            ParameterList parameters = new ParameterList();
-
-            string result = ExecuteActionScalar<string>(getSql, parameters);
-
-            Trace.WriteLine($"Result of execution: '{result}'");
-
-            return result;
-        }
 
         /// <summary>
         /// Gets a translation from the user interface administration.
@@ -337,7 +89,7 @@ namespace Draritix.Data
 
             ParameterList parameters = new ParameterList();
 
-            parameters.Add(new Parameter("hash", key));
+            parameters.Add(GlobalState.ForMethod(nameof(GetTranslation)), ExecutionOptions.Current, new Parameter("hash", key));
 
             // A null result means the procedure found no translation, and only then do the
             // built-in fallbacks apply; an empty string from the database is returned as it is.
@@ -415,7 +167,7 @@ namespace Draritix.Data
 
             Trace.WriteLine(string.Format("Executing '{0}'", getSql));
 
-            parameters.Add(new Parameter("hash", hash));
+            parameters.Add(GlobalState.ForMethod(nameof(GetAllTranslations)), ExecutionOptions.Current, new Parameter("hash", hash));
 
             ResultSet resultSet = ExecuteActionTable(getSql, parameters);
 
@@ -423,9 +175,9 @@ namespace Draritix.Data
             // callers must treat null as "nothing returned" rather than as an empty set.
             if (null != resultSet
                 &&
-                null != resultSet.Result
+                null != resultSet.Data
                 &&
-                resultSet.Result.Count > 0)
+                resultSet.Data.Count > 0)
             {
                 // Column positions default to 0, 1 and 2, so a result set whose columns carry
                 // other names is still read by position; a matching name moves the index to where
@@ -435,7 +187,7 @@ namespace Draritix.Data
                     translationIdx = 2;
                 int colNum = 0;
 
-                foreach (FieldDefinition column in resultSet.Fields)
+                foreach (DatabaseColumn column in resultSet.Fields)
                 {
                     // Column names are lowered before matching, so "HASH", "Hash" and "hash" all
                     // map to the same index.
@@ -471,7 +223,7 @@ namespace Draritix.Data
                 {
                     // Only the first row is read; the procedure is expected to return the whole
                     // translation set and its hash in one row, and any further rows are ignored.
-                    object[] row = resultSet.Result[0];
+                    ISparseArray row = resultSet.Data[0];
 
                     // The "hash_hash" column only locates a position and is never copied out; only
                     // "hash" and "translated_value" reach the caller.
@@ -524,9 +276,9 @@ namespace Draritix.Data
 
             if (null != resultSet
                 &&
-                null != resultSet.Result
+                null != resultSet.Data
                 &&
-                resultSet.Result.Count > 0)
+                resultSet.Data.Count > 0)
             {
                 // Defaults follow the procedure's expected column order: validation request, error
                 // message, kind of request, context, nk. A renamed column is still read from its
@@ -538,7 +290,7 @@ namespace Draritix.Data
                     nkIdx = 4;
                 int colNum = 0;
 
-                foreach (FieldDefinition column in resultSet.Fields)
+                foreach (DatabaseColumn column in resultSet.Fields)
                 {
                     // Lower-casing makes the match independent of how the database reports
                     // column-name case.
@@ -580,7 +332,7 @@ namespace Draritix.Data
                 Trace.Assert(nkIdx < colNum, "Unexpected index of 'nk' result set column");
 
                 // Only the first row is used, which holds the most recent validation error.
-                object[] row = resultSet.Result[0];
+                ISparseArray row = resultSet.Data[0];
 
                 validationName = DataUtility.ConvertToString(
                     row[validationNameIdx]);
@@ -603,36 +355,55 @@ namespace Draritix.Data
             }
         }
 
-        public abstract void InsertInLogging(
-            LoggingLevel level, 
-            string p_line,
-            string p_appl_user, 
-            string p_message_code,
-            string p_gui_context,
-            string p_gui_os_user,
-            string p_gui_machine,
-            string p_gui_module, 
-            string p_gui_action, 
-            string p_sql_statement,
-            string p_parameters,
-            string p_ref_table,
-            string p_ref_key,
-            DateTime? p_time,
-            string p_stack,
-            string p_gui_ip_address_internal,
-            string p_gui_ip_address_external,
-            string p_window_title,
-            int? p_partition,
-            bool? p_shown_to_user,
-            string p_last_nk,
-            string p_site_id);
+        /// <summary>
+        /// Writes one logging message to the central log; false when nothing registered it.
+        /// </summary>
+        public abstract bool InsertInLogging(GlobalState owner, ExecutionOptions executionOptions, LoggingLevel level, string line, string applUser = null,
+            string messageCode = null, string guiContext = null, string guiOsUser = null, string guiMachine = null, string guiModule = null,
+            string guiAction = null, string sqlStatement = null, string parameters = null, string refTable = null,
+            string refKey = null,
+            DateTime? timeUtc = null, string stack = null, IPAddress guiIPAddress = null, IPAddress guiIPAddressExternal = null,
+            string windowTitle = null, string partition = null, bool? shownToUser = null, string lastNK = null,
+            string dataContainerId = null, string billingId = null, string billingPoolIdentityId = null, string billingReference = null, string poolIdentity = null,
+            bool? applicationManaged = null,
+            string userMessage = null, string providerName = null, string draretro = null, string licenseCode = null, string licenseKeyIdentifier = null,
+            IPAddress ipAddressExternalSender = null, ushort? ipPortExternalSender = null, string sessionId = null,
+            string iuid = null, Guid messageUid = default, string guiModuleName = null, string guiModuleVersion = null, string clientId = null,
+            Guid? partyUid = null, string requestId = null, int? managedThreadId = null, int? taskId = null);
 
-        public abstract byte[] GetLobFromUrl(
-            string url);
+        /// <summary>
+        /// Gets the contents found at a URL.
+        /// </summary>
+        public abstract byte[] GetLobFromUrl(GlobalState owner, ExecutionOptions executionOptions, string url);
 
-        public abstract void CheckLicense(string p_action, string p_table_name);
+        /// <summary>
+        /// Whether the logging messages of these procedures go to the customer service only; the local log table then
+        /// registers none.
+        /// </summary>
+        public virtual bool GetLogsOnlyToCustomerService(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return false;
+        }
 
         #endregion Specified custom actions
+
+        /// <summary>
+        /// Returns null by default, which means no profile option is known; derived classes
+        /// override this to read real values.
+        /// </summary>
+        public virtual object GetProfileOption(GlobalState owner, ExecutionOptions executionOptions, string profileOption)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// A null dictionary here means no default profile options are available, not an empty set.
+        /// </summary>
+        public virtual Dictionary<string, object> GetDefaultProfileOptions(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return null;
+        }
+
 
         /// <summary>
         /// Returns null by default, which means no profile option is known; derived classes
@@ -650,7 +421,5 @@ namespace Draritix.Data
         {
             return null;
         }
-
-        public abstract string GetCurrentUserName();
     }
 }

@@ -316,12 +316,11 @@ namespace Draritix.Data
 
                         string iuid = IuidUtility.GetIuid(
                             owner, executionOptions,
-                            sqlExecutionStep, basicProviderManager: null, draretro);
+                            sqlExecutionStep, basicManager: null, draretro);
 
                         isWithinNetwork = LicenseUtility.IsWithinDraritixNetwork(
                             owner, executionOptions,
-                            basicProviderManager: null, draretro, iuid,
-                            fallbackAnonymity: true, showReminder: false);
+                            null, draretro, iuid);
                     }
                 }
             }
@@ -440,9 +439,9 @@ namespace Draritix.Data
         {
             DraritixTrace.WriteLine(
                 owner, executionOptions,
-                $"Loading translations in the language '{expectedLanguageCode}' from string with {text.EmptyWhenNull().Length:N0} characters.",
+                $"Loading translations in the language '{expectedLanguageCode}' from string with {text.IfNullOrEmpty(string.Empty).Length:N0} characters.",
                 "itgentse030", LoggingLevel.Debug,
-                null, null, null, text.EmptyWhenNull().Length);
+                null, null, null, text.IfNullOrEmpty(string.Empty).Length);
 
             Read(
                 owner, executionOptions,
@@ -451,9 +450,9 @@ namespace Draritix.Data
 
             DraritixTrace.WriteLine(
                 owner, executionOptions,
-                $"Translations in the language '{expectedLanguageCode}' have been loaded from text, size is {text.EmptyWhenNull().Length:N0} characters.",
+                $"Translations in the language '{expectedLanguageCode}' have been loaded from text, size is {text.IfNullOrEmpty(string.Empty).Length:N0} characters.",
                 "itgentse031", LoggingLevel.Debug,
-                null, null, null, text.EmptyWhenNull().Length);
+                null, null, null, text.IfNullOrEmpty(string.Empty).Length);
         }
 
         /// <summary>
@@ -665,8 +664,7 @@ namespace Draritix.Data
             // true.
             if (composedTranslationCache.TryGetTranslation(
                     owner, executionOptions,
-                    text, out result,
-                    isDecorationFixed: true))
+                    text, out result))
             {
                 // Retrieve from cache.
                 ComplexFromCacheCount++;
@@ -729,7 +727,7 @@ namespace Draritix.Data
                     owner, executionOptions,
                     "itgentln001",
                     "Translation failed.",
-                    e);
+                    innerException: e);
             }
 
             // Memorized even when foundTranslation is false. Later calls with the same text and
@@ -810,7 +808,7 @@ namespace Draritix.Data
             GetLanguageComposedTranslationsCache(
                 owner, executionOptions,
                 languageCode)
-                .Purge(triggerLock: doWriteLock);
+                .Purge(applyLock: doWriteLock);
         }
 
         /// <summary>
@@ -863,15 +861,15 @@ namespace Draritix.Data
             string expectedLanguageCode,
             string? originatingFileName)
         {
-            using (var activityReadTranslations = TraceActivity.Start(owner, executionOptions, "read translations", nativeKind: ActivityKind.Internal, tag: "itgentse041"))
+            using (var activityReadTranslations = TraceActivity.Start(owner, executionOptions, "read translations", kind: ActivityKind.Internal, originCode: "itgentse041"))
             {
                 var englishReadAt = DateTime.UtcNow;
 
                 DraritixTrace.WriteLine(
                     owner, executionOptions,
-                    $"Start of reading translations from string with {text.EmptyWhenNull().Length:N0} characters.",
+                    $"Start of reading translations from string with {text.IfNullOrEmpty(string.Empty).Length:N0} characters.",
                     "itgentse077", LoggingLevel.Debug,
-                    null, null, null, text.EmptyWhenNull().Length);
+                    null, null, null, text.IfNullOrEmpty(string.Empty).Length);
 
                 if (!string.IsNullOrEmpty(originatingFileName))
                 {
@@ -1757,7 +1755,7 @@ namespace Draritix.Data
                                     else
                                     {
                                         missingTranslationsNotReportedCount++;
-                                        ignoredMissingTranslationKeys.AddOrKeep(owner, executionOptions, key);
+                                        ignoredMissingTranslationKeys.Add(key);
                                     }
                                 }
 

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.ServiceModel;
 using System.Text;
 using System.Web;
+
+using Draritix.Basics;
 
 namespace Draritix.Data
 {
@@ -29,42 +32,42 @@ private static ConnectionManager connectionManager;
         /// <summary>
         /// Copyright text.
         /// </summary>
-        public abstract string CopyrightText { get; }
+        public virtual string CopyrightText => DefaultCopyrightText;
 
         /// <summary>
         /// Procedure to time travel in the data structures.
         /// </summary>
-        public abstract string TimeTravelProcedure { get; }
+        public virtual string TimeTravelProcedure => null;
 
         /// <summary>
         /// Procedure to retrieve the last auto-generated key from the server.
         /// </summary>
-        public abstract string GetLastIdProcedure { get; }
+        public virtual string GetLastIdProcedure => null;
 
         /// <summary>
         /// Procedure to register an interaction with the skin.
         /// </summary>
-        public abstract string RegisterInteractionProcedure { get; }
+        public virtual string RegisterInteractionProcedure => null;
 
         /// <summary>
         /// Procedure to set session information.
         /// </summary>
-        public abstract string SetSessionInfoProcedure { get; }
+        public virtual string SetSessionInfoProcedure => null;
 
         /// <summary>
         /// Procedure to set session information.
         /// </summary>
-        public abstract string SetSessionInfoWithPasswordProcedure { get; }
+        public virtual string SetSessionInfoWithPasswordProcedure => null;
 
         /// <summary>
         /// Procedure to unset session information.
         /// </summary>
-        public abstract string UnsetSessionInfoProcedure { get; }
+        public virtual string UnsetSessionInfoProcedure => null;
 
         /// <summary>
         /// Procedure to translate one or all configuration keys.
         /// </summary>
-        public abstract string TranslateKeysProcedure { get; }
+        public virtual string TranslateKeysProcedure => null;
 
         /// <summary>
         /// The name of the system in the database.
@@ -78,13 +81,139 @@ private static ConnectionManager connectionManager;
         {
             get
             {
-                return (DataContextBase)DataContextProvider.Current.DataContext;
+                return current ?? (DataContextBase)DataContextProvider.Current.DataContext;
             }
             protected set
             {
+                lock (currentLock)
+                {
+                    current = value;
+                }
+
                 DataContextProvider.Current.DataContext = value;
             }
         }
+
+        /// <summary>
+        /// The current data context of the process; null while there is none.
+        /// </summary>
+        private static DataContextBase current;
+
+        /// <summary>
+        /// Lock under which the current data context is looked up and replaced.
+        /// </summary>
+        private static readonly object currentLock = new object();
+
+        /// <summary>
+        /// The copyright notice of the program, from its assembly.
+        /// </summary>
+        public static string DefaultCopyrightText => typeof(DataContextBase).Assembly.GetCustomAttribute<AssemblyCopyrightAttribute>()?.Copyright ?? string.Empty;
+
+        /// <summary>
+        /// The current data context of the process.
+        /// </summary>
+        /// <param name="owner">Owner.</param>
+        /// <param name="executionOptions">Execution options.</param>
+        /// <exception cref="DraritixSystemException">There is no current data context.</exception>
+        public static DataContextBase GetCurrent(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return GetCurrentNullable(owner, executionOptions)
+                ?? throw new DraritixSystemException(owner, executionOptions, "itgendcb001", "There is no current data context.");
+        }
+
+        /// <summary>
+        /// The current data context of the process; null while there is none.
+        /// </summary>
+        /// <param name="owner">Owner.</param>
+        /// <param name="executionOptions">Execution options.</param>
+        public static DataContextBase GetCurrentNullable(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return current;
+        }
+
+        /// <summary>
+        /// The current data context when it is of the type asked for; else a new one made by the factory, which gets
+        /// the data context current until then (null for none) and becomes the current one.
+        /// </summary>
+        /// <typeparam name="T">Type of data context.</typeparam>
+        /// <param name="owner">Owner.</param>
+        /// <param name="executionOptions">Execution options.</param>
+        /// <param name="factory">Makes a data context from the previous one.</param>
+        protected static T GetDataContext<T>(GlobalState owner, ExecutionOptions executionOptions, Func<DataContextBase, T> factory)
+            where T : DataContextBase
+        {
+            if (current is T existing)
+            {
+                return existing;
+            }
+
+            lock (currentLock)
+            {
+                // Checked again under the lock, so two threads make one data context.
+                if (current is T created)
+                {
+                    return created;
+                }
+
+                created = factory(current)
+                    ?? throw new DraritixSystemException(owner, executionOptions, "itgendcb002", $"The factory of data context {typeof(T).Name} made none.");
+
+                current = created;
+
+                return created;
+            }
+        }
+
+        /// <summary>
+        /// Constructor to be called by the inherited constructor.
+        /// </summary>
+        /// <param name="owner">Owner.</param>
+        /// <param name="executionOptions">Execution options.</param>
+        /// <param name="actionProcedures">Action procedures for specific actions.</param>
+        /// <param name="translations">Translations visualization.</param>
+        /// <param name="rules">Rules of the data model.</param>
+        /// <param name="modules">Modules of the data model.</param>
+        /// <param name="previous">The data context current until this one; null for none.</param>
+        /// <param name="translationStore">Translation store of this data context; null for the one of the session.</param>
+        protected DataContextBase(GlobalState owner, ExecutionOptions executionOptions, IActionProcedures actionProcedures, ITranslations translations, IRuleCollection rules, IModuleCollection modules, DataContextBase previous, TranslationStore translationStore = null)
+            : this(actionProcedures, null, translations, null)
+        {
+            this.Rules = rules;
+            this.Modules = modules;
+            this.Previous = previous;
+            this.ownTranslationStore = translationStore;
+            this.Error = new Error(owner, executionOptions, this);
+        }
+
+        /// <summary>
+        /// Rules of the data model.
+        /// </summary>
+        public IRuleCollection Rules { get; }
+
+        /// <summary>
+        /// Modules of the data model.
+        /// </summary>
+        public IModuleCollection Modules { get; }
+
+        /// <summary>
+        /// The data context current before this one; null for none.
+        /// </summary>
+        public DataContextBase Previous { get; }
+
+        /// <summary>
+        /// Error handling of this data context: reporting, logging and showing errors.
+        /// </summary>
+        public Error Error { get; }
+
+        /// <summary>
+        /// Translation store given to this data context; null to use the one of the session.
+        /// </summary>
+        private readonly TranslationStore ownTranslationStore;
+
+        /// <summary>
+        /// Connection manager of this data context; made when first asked for.
+        /// </summary>
+        private ConnectionManager ownConnectionManager;
 
         /// <summary>
         /// Constructor to be called by the inherited constructor.
@@ -120,7 +249,7 @@ private static ConnectionManager connectionManager;
                 {
                     if (HttpContext.Current.Session["ConnectionManager"] == null)
                     {
-                        HttpContext.Current.Session["ConnectionManager"] = new ConnectionManager();
+                        HttpContext.Current.Session["ConnectionManager"] = new ConnectionManager() { DataContext = this };
                     }
 
                     return (ConnectionManager)HttpContext.Current.Session["ConnectionManager"];
@@ -131,7 +260,7 @@ private static ConnectionManager connectionManager;
                     {
                         if (WcfInstanceContext.Current["ConnectionManager"] == null)
                         {
-                            WcfInstanceContext.Current["ConnectionManager"] = new ConnectionManager();
+                            WcfInstanceContext.Current["ConnectionManager"] = new ConnectionManager() { DataContext = this };
                         }
 
                         return (ConnectionManager)WcfInstanceContext.Current["ConnectionManager"];
@@ -140,13 +269,31 @@ private static ConnectionManager connectionManager;
                     {
                         if (connectionManager == null)
                         {
-                            connectionManager = new ConnectionManager();
+                            connectionManager = new ConnectionManager() { DataContext = this };
                         }
 
                         return connectionManager;
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Gets the connection manager of the current session.
+        /// </summary>
+        /// <param name="owner">Owner.</param>
+        /// <param name="executionOptions">Execution options.</param>
+        public ConnectionManager GetConnectionManager(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            if (ownConnectionManager == null)
+            {
+                lock (factories)
+                {
+                    ownConnectionManager ??= new ConnectionManager(owner, executionOptions) { DataContext = this };
+                }
+            }
+
+            return ownConnectionManager;
         }
 
         /// <summary>
@@ -161,6 +308,11 @@ private static ConnectionManager connectionManager;
         {
             get
             {
+                if (ownTranslationStore != null)
+                {
+                    return ownTranslationStore;
+                }
+
                 if (HttpContext.Current != null)
                 {
                     if (HttpContext.Current.Session["TranslationStore"] == null)

@@ -4,11 +4,7 @@ using System.Data.Common;
 using System.Dynamic;
 using System.Linq.Expressions;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers;
-using Draritix.Data.Providers.ExactOnline;
-using Draritix.Data.Providers.Teradata;
-using Draritix.Data.Providers.TwinField;
 
 namespace Draritix.Data
 {
@@ -48,19 +44,6 @@ namespace Draritix.Data
                 return this.theValue;
             }
         }
-    }
-
-    public class StatusChangeEventArgs : EventArgs
-    {
-        public StatusChangeEventArgs(EventType eventType, object data)
-        {
-            EventType = eventType;
-            Data = data;
-        }
-
-        public EventType EventType { get; private set; }
-
-        public object Data { get; private set; }
     }
 
     /// <summary>
@@ -115,7 +98,7 @@ namespace Draritix.Data
             // entity field definition; a key with no definition fails on the lookup.
             foreach (string key in entity.ChangedFields.Keys)
             {
-                parameters.Add(new Parameter(key, EntityFields[key].InternalFieldType, entity.ChangedFields[key], true));
+                parameters.Add(GlobalState.ForMethod(nameof(Insert)), ExecutionOptions.Current, key, EntityFields[key].InternalFieldType, entity.ChangedFields[key], true);
             }
 
             decimal? pk = DataContextBase.Current.ConnectionManager.Insert(EntityFields as EntityFieldCollection, parameters);
@@ -126,7 +109,7 @@ namespace Draritix.Data
                 FilterObject filter = new FilterObject();
                 // The inserted row is read back by primary key so defaults and generated values
                 // set by the database appear on the returned entity.
-                filter.Add(EntityFields.PK, CompareOperator.Equal, pk);
+                filter.Add(EntityFields.PK, CompareOperator.Equals, pk);
                 return FetchSingle(filter);
             }
             else
@@ -162,7 +145,7 @@ namespace Draritix.Data
             ParameterList parameters = new ParameterList();
             foreach (string key in newEntity.ChangedFields.Keys)
             {
-                parameters.Add(new Parameter(key, EntityFields[key].InternalFieldType, newEntity.ChangedFields[key], true));
+                parameters.Add(GlobalState.ForMethod(nameof(Update)), ExecutionOptions.Current, key, EntityFields[key].InternalFieldType, newEntity.ChangedFields[key], true);
             }
 
             int count = 0;
@@ -176,7 +159,7 @@ namespace Draritix.Data
                 // Update the unchanged parts of the entity with the current value.
                 decimal? pk = newEntity.GetField<decimal?>(EntityFields.PK);
                 FilterObject filter = new FilterObject();
-                filter.Add(EntityFields.PK, CompareOperator.Equal, pk);
+                filter.Add(EntityFields.PK, CompareOperator.Equals, pk);
 
                 E entity = FetchSingle(filter);
                 if (entity != null)
@@ -256,7 +239,7 @@ namespace Draritix.Data
 
             if (result != null)
             {
-                foreach (object[] values in result.Result)
+                foreach (object[] values in result.Data.Select(row => row.ToArray()))
                 {
                     // Reading stops at the second row, so a filter that matches many rows fails
                     // fast without materialising them all.
@@ -268,7 +251,7 @@ namespace Draritix.Data
 
                     // Each row gets its own copy of the values and carries the filter's point in
                     // time, so entities read from history stay flagged as time travelled.
-                    E entity = CreateEntity(filterObject.PointInTime, result.Fields, new List<object>(values));
+                    E entity = CreateEntity(filterObject.PointInTime, result.Fields.Select(field => new FieldDefinition(field.Name, field.DotnetDataType, field.DatabaseDataType)).ToList(), new List<object>(values));
                     entity.FilterObject = filterObject;
                     collection.Add(entity);
                 }
@@ -303,9 +286,9 @@ namespace Draritix.Data
             // left on the filter object.
             if (!fetchCountFirst && pagingSteps == 0 && result != null)
             {
-                foreach (object[] values in result.Result)
+                foreach (object[] values in result.Data.Select(row => row.ToArray()))
                 {
-                    E entity = CreateEntity(filterObject.PointInTime, result.Fields, new List<object>(values));
+                    E entity = CreateEntity(filterObject.PointInTime, result.Fields.Select(field => new FieldDefinition(field.Name, field.DotnetDataType, field.DatabaseDataType)).ToList(), new List<object>(values));
                     entity.FilterObject = filterObject;
                     collection.Add(entity);
                 }

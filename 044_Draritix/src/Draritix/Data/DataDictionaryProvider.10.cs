@@ -6,18 +6,13 @@ using System.Linq.Expressions;
 using System.Net.Mail;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Provider.Filtering;
-using Draritix.Data.Provider.InformationSchemaProvider;
-using Draritix.Data.Provider.Table;
-using static Draritix.Data.Provider.Filtering.ProviderExpressions;
 
 namespace Draritix.Data
 {
     /// <summary>
     /// Data provider providing information about available data dictionary.
     /// </summary>
-    public partial class DataDictionaryProvider : Draritix.Data.Provider.Table.GenericServiceDataProvider
+    public partial class DataDictionaryProvider : GenericServiceDataProvider
     {
 
     #region Most Inner Scope

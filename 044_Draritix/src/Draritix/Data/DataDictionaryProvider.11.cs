@@ -8,43 +8,25 @@ using Draritix;
 
 using Draritix.Basics;
 
-using Draritix.Data.Core;
 
-using Draritix.Data.Core.CommandText;
 
-using Draritix.Data.Core.Events;
 
-using Draritix.Data.Ins;
 
-using Draritix.Data.Interfaces;
 
-using Draritix.Data.Provider;
 
-using Draritix.Data.PseudoTable;
 
-using Draritix.Data.Query;
 
-using Draritix.Data.Subquery;
 
-using Draritix.Data.SynchronousAsynchronousSwitching;
 
-using Draritix.Security;
 
 using Draritix.Sql;
 
-using Draritix.Sql.Query;
 
-using Draritix.Sql.Semantical;
 
-using Draritix.Sql.Semantical.Remotable;
 
-using Draritix.Security.URL;
 
-using Draritix.Serialization;
 
-using Draritix.Serialization.Odata;
 
-using Draritix.Serialization.Text;
 
 using Microsoft.Net.Http.Headers;
 
@@ -306,136 +288,6 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
 
 
- /// <summary>
-
- /// Sets the primary key on Data Dictionary objects which have none.
-
- /// </summary>
-
- private void SetMissingPrimaryKeys(Draritix.Basics.GlobalState executionEnvironment, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata)
-
- {
-
-   foreach ((string, string[]) entry in mdc)
-
-   {
-
-     string objectName = entry.Item1;
-
-     string[] keyColumns = entry.Item2;
-
-
-
-     // The lookup is scoped to the "DataDictionary" provider and the "Draritix" container alias,
-     // matching the container row returned by GetDataContainers.
-     ObjectDefinition objectDefinition =
-
-       dataContainerMetadata.GetObjectDefinitionByName(executionEnvironment, executionOptions, sqlExecutionStep, "DataDictionary", "Draritix", objectName);
-
-
-
-     // Keys are filled in only when the object exists and declares neither a single nor a
-     // composite primary key. Existing key definitions are never overwritten, so running this more
-     // than once has no further effect.
-     if (objectDefinition is not null
-
-         && string.IsNullOrEmpty(objectDefinition.PrimaryKeyField)
-
-         && (objectDefinition.CompositePrimaryKeyFields is null
-
-             || objectDefinition.CompositePrimaryKeyFields.Length == 0))
-
-     {
-
-       // A single key column goes into PrimaryKeyField and several go into
-       // CompositePrimaryKeyFields. An empty key column list also takes the composite branch and
-       // stores an empty array, which leaves the object still without a key.
-       if (keyColumns.Length == 1)
-
-       {
-
-         objectDefinition.PrimaryKeyField = keyColumns[0];
-
-       }
-
-       else
-
-       {
-
-         // A copy is stored, so later changes to the entry's array do not reach the object
-         // definition.
-         objectDefinition.CompositePrimaryKeyFields = keyColumns.ToArray();
-
-       }
-
-
-
-       // The key is declared by this code rather than enforced by the source, so uniqueness is
-       // marked as not guaranteed.
-       objectDefinition.PrimaryKeyGuarantee = KeyGuarantee.No;
-
-     }
-
-   }
-
- }
-
-
-
- /// <summary>
-
- /// Adds metadata columns for the provider object and the glossary terms.
-
- /// </summary>
-
- /// <param name="executionEnvironment"></param>
-
- /// <param name="executionOptions"></param>
-
- /// <param name="databaseColumnDefinitionCollection"></param>
-
- /// <param name="orderNumber"></param>
-
- private static void AddProviderColumns(
-
-   GlobalState executionEnvironment,
-
-   ExecutionOptions executionOptions,
-
-   DatabaseColumnDefinitionCollection databaseColumnDefinitionCollection,
-
-   ref int orderNumber)
-
- {
-
-   // Each column takes the next order number, and the shared counter advances by 10 in total. For
-   // example, a start of 5 numbers these columns 5 to 14 and leaves orderNumber at 15 for the
-   // caller. The order of these calls therefore fixes the column order.
-   databaseColumnDefinitionCollection.Add(executionEnvironment, executionOptions, new DatabaseColumn(executionEnvironment, executionOptions, orderNumber++, "PROVIDER_NAME", "string", "varchar2", 240, true, "Name of the provider.", null, null, null, null, "{res:fenladex_provider_name}", isInput: false));
-
-   databaseColumnDefinitionCollection.Add(executionEnvironment, executionOptions, new DatabaseColumn(executionEnvironment, executionOptions, orderNumber++, "PROVIDER_DESCRIPTION", "string", "varchar2", 16000, true, "Provider description.", null, null, null, null, "{res:fenladex_provider_description}", isInput: false));
-
-   databaseColumnDefinitionCollection.Add(executionEnvironment, executionOptions, new DatabaseColumn(executionEnvironment, executionOptions, orderNumber++, "PROVIDER_SHORT_NAME", "string", "varchar2", 240, true, "Provider short name.", null, null, null, null, "{res:fenladex_provider_short_name}", isInput: false));
-
-   // The two data container columns and DOCUMENTATION are marked as input, so they may be supplied
-   // as filter values, unlike the other output-only columns.
-   databaseColumnDefinitionCollection.Add(executionEnvironment, executionOptions, new DatabaseColumn(executionEnvironment, executionOptions, orderNumber++, "PROVIDER_DATA_CONTAINER_ALIAS", "string", "varchar2", 4000, true, "Data container alias.", null, null, null, null, "{res:fenladex_data_container_alias}", isInput: true));
-
-   databaseColumnDefinitionCollection.Add(executionEnvironment, executionOptions, new DatabaseColumn(executionEnvironment, executionOptions, orderNumber++, "PROVIDER_DATA_CONTAINER_ID", "string", "varchar2", 4000, true, "Data container ID.", null, null, null, null, "{res:fenladex_data_container_id}", isInput: true));
-
-   databaseColumnDefinitionCollection.Add(executionEnvironment, executionOptions, new DatabaseColumn(executionEnvironment, executionOptions, orderNumber++, "PROVIDER_UID", "guid", "guid", null, true, "Unique ID of the provider.", null, null, null, null, "{res:fenladex_provider_uid}", isInput: false));
-
-   databaseColumnDefinitionCollection.Add(executionEnvironment, executionOptions, new DatabaseColumn(executionEnvironment, executionOptions, orderNumber++, "POSITION", "int32", "int32", null, true, "Position of the term in the order in which the glossary is best read, starting at 1.", null, null, null, null, "{res:fenladex_position}", isInput: false));
-
-   databaseColumnDefinitionCollection.Add(executionEnvironment, executionOptions, new DatabaseColumn(executionEnvironment, executionOptions, orderNumber++, "TERM", "string", "varchar2", 240, true, "The name of the term as the platform uses it.", null, null, null, null, "{res:fenladex_term}", isInput: false));
-
-   // The 160 length matches the one-sentence limit stated in the description. Changing one without
-   // the other makes them disagree.
-   databaseColumnDefinitionCollection.Add(executionEnvironment, executionOptions, new DatabaseColumn(executionEnvironment, executionOptions, orderNumber++, "DEFINITION", "string", "varchar2", 160, true, "What the term means, in one sentence of at most 160 characters, in English.", null, null, null, null, "{res:fenladex_definition}", isInput: false));
-
-   databaseColumnDefinitionCollection.Add(executionEnvironment, executionOptions, new DatabaseColumn(executionEnvironment, executionOptions, orderNumber++, "DOCUMENTATION", "string", "varchar2", 2000, true, "Longer explanation of the term of at most 2000 characters, in English: how it relates to the other terms, its states and a typical use.", null, null, null, null, "{res:fenladex_documentation}", isInput: true));
-
- }
 
 
 

@@ -95,7 +95,7 @@ namespace Draritix.Data
         {
             // Forwards to the unfiltered, unordered column set. Callers apply filtering and
             // ordering themselves.
-            return Columns_WithoutFiltering_WithoutOrdering(owner, executionOptions, _sqlExecutionStep, objectDefinition,
+            return GetFieldsAsDatabaseColumnDefinitionCollection(owner, executionOptions, _sqlExecutionStep, objectDefinition,
                 sqlViewSpec);
         }
 
@@ -259,7 +259,7 @@ namespace Draritix.Data
         /// document. Nothing is generated until the sequence is enumerated, and enumerating it
         /// again generates everything again.
         /// </summary>
-        private IEnumerable<(Type, NdjsonOpenApiOptions, string)> GetDataSources()
+        private static IEnumerable<(Type, NdjsonOpenApiOptions, string)> GetDataSources()
         {
             foreach ((Type type, Func<NdjsonOpenApiOptions> createOptions) in NdjsonOpenApiDataSources)
             {

@@ -72,22 +72,6 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     yield return new RuntimeSettingValue("Draritix.Data.ParseTreeCache.SeenTextsMaximumEntries.Current", (object)parseTreeCache.SeenTextsCount, "The number of texts which the engine of this connection remembers now as parsed once.", text);
   }
 
-  static IEnumerable<ISparseArray> EnumerateConnections(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager, SparseArrayPool sparseArrayPool)
-  {
-    // Only a ConnectionManager exposes the open connections. With any other manager, the table is
-    // empty.
-    if ((manager as ConnectionManager)?.ae_ is not { } connections)
-    {
-      yield break;
-    }
-    foreach (var connection in connections.A())
-    {
-      // The field count of 12 must match the number of values passed here and the column layout of
-      // the table.
-      yield return SparseArray.CreateWithPooling(owner, executionOptions, 12, sparseArrayPool, (object)connection.A, connection.a, connection.B, connection.b, connection.C, (object)connection.c, connection.D, connection.d, connection.E, connection.e, (object)connection.F, (object)connection.f);
-    }
-  }
-
   IEnumerable<ISparseArray> EnumerateDateGeneration(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager, SparseArrayPool sparseArrayPool, QueryObject queryObject)
   {
     // Every date here is UTC, so subtracting dates gives whole days and rows step by exactly one

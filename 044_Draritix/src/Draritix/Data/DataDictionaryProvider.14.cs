@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Text.Json;
 using Draritix.Basics;
-using Draritix.Data.Provider;
 using Draritix.Sql.V1;
 
 
@@ -141,10 +140,29 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     /// specification; schemas without items.properties add no rows. The first column numbers rows
     /// across all specifications together, so it keeps counting from one specification to the next.
     /// </summary>
+    /// <summary>
+    /// Text of a property of a JSON object: a string unquoted, any other kind as its JSON text (the number 42
+    /// becomes "42"); null when the object lacks the property or it is JSON null.
+    /// </summary>
+    private static string? GetJsonPropertyText(JsonElement element, string propertyName)
+    {
+        if (element.ValueKind != JsonValueKind.Object || !element.TryGetProperty(propertyName, out JsonElement property))
+        {
+            return null;
+        }
+
+        return property.ValueKind switch
+        {
+            JsonValueKind.String => property.GetString(),
+            JsonValueKind.Null => null,
+            _ => property.GetRawText()
+        };
+    }
+
     private static IEnumerable<ISparseArray> GetNdjsonSchemaColumnRows(GlobalState owner, ExecutionOptions executionOptions, SparseArrayPool sparseArrayPool)
     {
         int num1 = 0;
-        foreach ((Type type2, NdjsonOpenApiOptions ndjsonOpenApiOptions, string text) in GetNdjsonOpenApiSpecifications())
+        foreach ((Type type2, NdjsonOpenApiOptions ndjsonOpenApiOptions, string text) in GetDataSources())
         {
             using (JsonDocument document = JsonDocument.Parse(text))
             {

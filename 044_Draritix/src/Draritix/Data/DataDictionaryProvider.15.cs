@@ -30,7 +30,7 @@ namespace Draritix.Data
             // Row numbers start at 1 because the pre-increment runs before the first row is built.
             var ix = 0;
 
-            foreach (var (type, options, json) in GetEntityJsonCatalog())
+            foreach (var (type, options, json) in GetDataSources())
             {
                 var fileName = NdjsonOpenApiGenerator.GetFileName(type, null);
                 var markdownFileName = type.Name + ".md";

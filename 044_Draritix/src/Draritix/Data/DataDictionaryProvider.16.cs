@@ -17,7 +17,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
     #region Overrides of DataProvider
     ///<inheritdoc/>
-    public override IEnumerable<ISparseArray> GetRows(
+    public IEnumerable<ISparseArray> GetRows(
     GlobalState               owner,
     ExecutionOptions          executionOptions,
     ParameterList             parameters,
@@ -78,7 +78,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
         Int32 _maximumTimeSec    = DataUtility.ConvertToInt32(owner, executionOptions, parameters?.GetValueOrDefault(owner, executionOptions, "max_duration_sec")) ?? 300;
         Int32 _maximumTestNumber = DataUtility.ConvertToInt32(owner, executionOptions, parameters?.GetValueOrDefault(owner, executionOptions, "max_tests")) ?? 1000;
 
-        (ActionResultStatus status, PartitionInfo partitionInfo) = LoadAllAccessPartitioners(owner, executionOptions, sqlExecutionStep, provider, false);
+        (ActionResultStatus status, PartitionInfo partitionInfo) = TryGetPartitions(owner, executionOptions, sqlExecutionStep, provider, false);
 
         // Partitions are shown only when loading them succeeded. Otherwise the column is null
         // rather than a partial list.
@@ -90,12 +90,12 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
         DateTime testStart = DateTime.UtcNow;
         int testedTablesNumber = 0;
-        var model = AllMetadata(owner, executionOptions, sqlExecutionStep, provider);
+        var model = TryGetDataContainerMetadata(owner, executionOptions, sqlExecutionStep, provider);
 
         IEnumerable<ObjectDefinition> objectDefinitions = (model?.Values ?? Enumerable.Empty<ObjectDefinition>())
           .Where(od => od.MapIsTable)
-          .Where(od => !"SYSTEM_MEASUREMENT.DD_PERFORMANCE_MEASUREMENTS_LIVE".EqualsCaseInsensitive        (od.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)))
-          .Where(od => !"DD_PERFORMANCE_MEASUREMENTS_LIVE"  .EqualsCaseInsensitive (od.CallSafeName))
+          .Where(od => !"SYSTEM_MEASUREMENT.DD_PERFORMANCE_MEASUREMENTS_LIVE".EqualsIgnoreCase        (od.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)))
+          .Where(od => !"DD_PERFORMANCE_MEASUREMENTS_LIVE"  .EqualsIgnoreCase (od.CallSafeName))
           .Where(od => !od.TableName.StartsWith("$internal", StringComparison.InvariantCultureIgnoreCase))
           .OrderBy(od => od.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep))
           .ThenBy (od => od.CallSafeName)
@@ -115,21 +115,21 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
           {
             DraritixTrace.WriteLine(owner, executionOptions,
                                    $"Reached maximum number of {_maximumTestNumber:N0} tests after {testedSecondsNumber:N0} seconds of testing.",
-                                   "itgenddr018", LoggingLevel.Info, vlvl: _maximumTestNumber);
+                                   "itgenddr018", LoggingLevel.Info, quantity: _maximumTestNumber);
             break;
           }
           else if (testedSecondsNumber > _maximumTimeSec)
           {
             DraritixTrace.WriteLine(owner, executionOptions,
                                    $"Reached maximum duration of {_maximumTimeSec:N0} seconds after testing {testedTablesNumber:N0} tables.",
-                                   "itgenddr019", LoggingLevel.Info, vlvl: testedTablesNumber);
+                                   "itgenddr019", LoggingLevel.Info, quantity: testedTablesNumber);
             break;
           }
           else
           {
             DraritixTrace.WriteLine(owner, executionOptions,
                                  $"Executed {testedTablesNumber:N0} tests (maximum {_maximumTestNumber:N0} tests, maximum {_sampleSize:N0} rows per test) in {testedSecondsNumber:N0} seconds (maximum {_maximumTimeSec:N0} seconds).",
-                                 "itgenddr020", LoggingLevel.Info, vlvl: testedTablesNumber);
+                                 "itgenddr020", LoggingLevel.Info, quantity: testedTablesNumber);
           }
 
           string callSafeName = objectDefinition1.CallSafeName.IfNullOrEmpty(objectDefinition1.TableName);
@@ -150,7 +150,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
           (EntityFieldCollection fields, DatabaseColumnList selectColumns)
             = (new DynamicEntityFieldCollection(callSafeName, objectDefinition1.PrimaryKeyField, null, null, null),
-               new DatabaseColumnList());
+               new DatabaseColumnList(0));
 
           var query = new QueryObject();
 

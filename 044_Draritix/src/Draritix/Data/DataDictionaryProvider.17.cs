@@ -1,12 +1,4 @@
-using Ardalis.GuardClauses;
 using Draritix.Basics;
-using Draritix.Data.Anonymizing;
-using Draritix.Data.Caching;
-using Draritix.Data.Indexing;
-using Draritix.Data.Models;
-using Draritix.Data.Providers.DataDictionary.Cursors;
-using Draritix.Data.Security;
-using Draritix.Wrapper.Indexing.Tokens.Extensions.NonNative.TryGetValue;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -333,11 +325,11 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
        ,SparseArrayPool                sparseArrayPool)
     {
         foreach (KeyValuePair<System.Type, ConcurrentDictionary<string, IAnonymizationMapGeneric>>
-                 sessionsForType in AnonymizationManager.Provider.SessionsToMapMessage)
+                 sessionsForType in Draritix.Sql.V1.SqlEngine.AnonymizationMaps)
         {
             foreach (KeyValuePair<string, IAnonymizationMapGeneric> idAndMap in sessionsForType.Value)
             {
-                foreach (KeyValuePair<string, string> keyValuePair in idAndMap.Value.GetMapping())
+                foreach (KeyValuePair<string, string> keyValuePair in idAndMap.Value.StringMappings)
                 {
                     ISparseArray current =
                         SparseArray.CreateWithPooling(

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Streams;
 using Draritix.Sql.V1;
 
 namespace Draritix.Data;
@@ -139,7 +138,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
                 continue;
             }
 
-            var objectDefinitionsByCatalogName = objectDefinitionByProviderNameAndObjectName(owner, executionOptions, sqlExecutionStep, provider)?.Values;
+            var objectDefinitionsByCatalogName = TryGetDataContainerMetadata(owner, executionOptions, sqlExecutionStep, provider)?.Values;
 
             // A provider with no object definitions produces no rows, not a row with an empty
             // catalog.

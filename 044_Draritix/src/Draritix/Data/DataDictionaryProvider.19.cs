@@ -119,16 +119,16 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
                 // attribute still reports whether its real value differs from the default, while
                 // both value columns carry only the placeholder.
                 if (providerAttribute.ValueDisplaySecurityLevel
-                    == ProviderAttributeValueDisplaySecurityLevel.ValueIsMasked)
+                    == ProviderAttributeValueDisplaySecurityLevel.Obfuscate)
                 {
                     value = "***";
                     defaultValue = "***";
                 }
                 else if (providerAttribute.ValueDisplaySecurityLevel
-                         == ProviderAttributeValueDisplaySecurityLevel.ValueIsNotShownAndIndicated)
+                         == ProviderAttributeValueDisplaySecurityLevel.Hide)
                 {
-                    value = Unknown;
-                    defaultValue = Unknown;
+                    value = Unprovided;
+                    defaultValue = Unprovided;
                 }
                 else
                 {
@@ -158,7 +158,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
                     DataBasicUtility.ConvertToString(owner, executionOptions, providerAttribute.Origin),
                     defaultValue,
                     providerAttribute.ValueDisplaySecurityLevel
-                    == ProviderAttributeValueDisplaySecurityLevel.ValueIsShown,
+                    == ProviderAttributeValueDisplaySecurityLevel.Show,
                     providerAttribute.AllowSetFromConnectionString,
                     providerAttribute.AllowSetFromLogOn, providerAttribute.AllowSetFromProviderFile,
                     providerAttribute.AllowSetFromSetStatement, providerAttribute.HasGetter,
@@ -290,7 +290,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
             }
             catch (Exception e) when (e is not OperationCanceledException)
             {
-                LogAndIgnoreError(owner, executionOptions, dataProvider, "live columns", e);
+                TraceDataContainerLeftOut(owner, executionOptions, dataProvider, "live columns", e);
                 continue;
             }
 

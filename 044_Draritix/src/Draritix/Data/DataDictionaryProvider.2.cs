@@ -18,7 +18,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 {
 #pragma warning restore CS1591
 
-	protected override (ActionResultStatus summarizeActionResultStatus, ResultSet resultSet, long itemCount) FetchInternal(
+	protected override (ActionResultStatus, ResultSet, long) FetchInternal(
 		GlobalState owner,
 		ExecutionOptions executionOptions,
 		SqlExecutionStep sqlExecutionStep,
@@ -85,20 +85,17 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 				executionOptions,
 				result,
 				this,
-				clientId: null,
+				sqlStatement: null,
 				objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
-				scope: "fetch");
+				origin: "fetch");
 		}
 		catch (Exception ex)
 		{
 			userMessagePartial = ex.GetAllMessages(
 				owner,
 				executionOptions,
-				includeUserMessage: false,
 				exceptionType: null,
-				includeMessages: true,
-				includeInnerExceptions: true,
-				includeActualExceptions: true);
+				includeInnerExceptions: true);
 			messageCode = ex.GetMessageCode(owner, executionOptions, "itgenddr038");
 			// Failures while auditing are rethrown, not registered as errors. The message and code
 			// are captured only for the IO context in the finally block.
@@ -128,17 +125,16 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 					durationCpu,
 					durationWaitEstimated,
 					durationWaitExact,
-					registerAsError,
-					customLogFileName: null,
+					successful: false, // registerAsError true is not enough.
+					url: null,
 					userMessagePartial,
 					messageCode,
-					correlationId,
+					partition: null,
 					totalReadSize,
 					totalWriteSize,
 					networkRoundTrips,
 					totalReadItemCount,
-					respondFetchedSingleton,
-					success: false); // registerAsError true is not enough.
+					remoteCorrelationIds: correlationId);
 			}
 			else
 			{
@@ -151,8 +147,8 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
 	public override
 		(
-		ActionResultStatus summarizeActionResultStatus,
-		InsertResponse response
+		ActionResultStatus actionResultStatus,
+		InsertResponse insertResponse
 		)
 		InsertReturnAffectedCount(
 			GlobalState owner,
@@ -174,10 +170,10 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 			throw new DraritixLicenceException(
 				owner,
 				executionOptions,
-				userMessage: Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
+				errorMessage: Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
 					@"fenladex_sql_lic423_user_message"),
 				messageCode: "itgenlic423",
-				objectName: fullQualifiedName,
+				naturalKey: fullQualifiedName,
 				hint: Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
 					@"fenladex_sql_lic423_hint"));
 
@@ -218,7 +214,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 				// Inserts into the EMPTY table are accepted and counted as one row without doing
 				// anything.
 				case "EMPTY":
-					return (ActionResultStatus.Success, new(null, 1));
+					return (ActionResultStatus.Successful, new(null, 1, null));
 
 				case DD_AUDIT_EVENTS_UC:
 					if (Manager == null)
@@ -249,9 +245,9 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 						StringifyFormat.FormatSafe(
 							Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
 								"fenladex_sql_ddr003_user_message_par1"), messageCode),
-						hint: Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
+						kindRequest: Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
 							@"fenladex_sql_ddr003_hint"),
-						natureOfObject: messageCode);
+						naturalKey: messageCode);
 			}
 
 			var applicationNameVersion = parameterList.GetValueOrDefault<string>(owner, executionOptions,
@@ -280,15 +276,15 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 				// of measure and service state are optional and are added only when non-empty.
 				if (string.IsNullOrEmpty(metricName))
 					throw new ValidationException(owner, executionOptions, @"itgenddr010",
-						userMessage: Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
+						errorMessage: Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
 							"fenladex_sql_ddr010_user_message"));
 
 				var metricValue = parameterList.GetValueOrDefault<string>(owner, executionOptions, "metric_value");
 
 				if (string.IsNullOrEmpty(metricValue))
 					throw new ValidationException(owner, executionOptions, @"itgenddr011",
-						userMessage: Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
-							"fenladex_sql_ddr011_user_message"), value: metricName);
+						errorMessage: Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
+							"fenladex_sql_ddr011_user_message"), parameter1: metricName);
 
 				var unitOfMeasure = parameterList.GetValueOrDefault<string>(owner, executionOptions, "unit_of_measure");
 
@@ -299,8 +295,8 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
 				if (string.IsNullOrEmpty(serviceName))
 					throw new ValidationException(owner, executionOptions, @"itgenddr012",
-						userMessage: Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
-							"fenladex_sql_ddr012_user_message"), value: metricName);
+						errorMessage: Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
+							"fenladex_sql_ddr012_user_message"), parameter1: metricName);
 
 				var serviceState = parameterList.GetValueOrDefault<string>(owner, executionOptions, "service_state");
 
@@ -463,14 +459,14 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 			// inserted instead of 1.
 			var sent = CustomerServiceClientUtility
 				.SendEventLoggingMessageToCustomerService(owner, executionOptions, Manager,
-					loggingMessage);
+					loggingMessage, null);
 
-			var response = new InsertResponse(null, 0);
+			var response = new InsertResponse(null, 0, null);
 
 			if (sent)
 				response.RowsInserted = 1;
 
-			return (ActionResultStatus.Success, response);
+			return (ActionResultStatus.Successful, response);
 		}
 		catch (Exception ex)
 		{

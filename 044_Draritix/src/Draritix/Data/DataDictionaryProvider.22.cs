@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
+using static Draritix.Basics.Helpers;
 
 namespace Draritix.Data;
 
@@ -12,7 +12,7 @@ namespace Draritix.Data;
 public partial class DataDictionaryProvider
     : GenericServiceDataProvider
 {
-    public override IEnumerable<ISparseArray> GetDictionaryDataObjectFieldRows(GlobalState          owner, 
+    public IEnumerable<ISparseArray> GetDictionaryDataObjectFieldRows(GlobalState          owner, 
                                                                                ExecutionOptions     executionOptions, 
                                                                                SparseArrayPool      sparseArrayPool, 
                                                                                ObjectDefinition     objectDefinition,
@@ -27,12 +27,12 @@ public partial class DataDictionaryProvider
         // Each column is looked up by its catalogue name. The trailing true flag is passed the
         // same way for all six. These six fields are the provider columns that a query filter can
         // push down into the container listing.
-        DatabaseColumnDefinition providerNameField              = fields?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "PROVIDER_NAME",                  true);
-        DatabaseColumnDefinition providerDescriptionField       = fields?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "PROVIDER_DESCRIPTION",           true);
-        DatabaseColumnDefinition providerShortNameField         = fields?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "PROVIDER_SHORT_NAME",             true);
-        DatabaseColumnDefinition providerDataContainerAliasField= fields?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "PROVIDER_DATA_CONTAINER_ALIAS",   true);
-        DatabaseColumnDefinition providerDataContainerIdField   = fields?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "PROVIDER_DATA_CONTAINER_ID",      true);
-        DatabaseColumnDefinition providerObjectIdField          = fields?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "PROVIDER_INSTANCE_UID",          true);
+        DatabaseColumn providerNameField              = fields?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "PROVIDER_NAME",                  true);
+        DatabaseColumn providerDescriptionField       = fields?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "PROVIDER_DESCRIPTION",           true);
+        DatabaseColumn providerShortNameField         = fields?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "PROVIDER_SHORT_NAME",             true);
+        DatabaseColumn providerDataContainerAliasField= fields?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "PROVIDER_DATA_CONTAINER_ALIAS",   true);
+        DatabaseColumn providerDataContainerIdField   = fields?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "PROVIDER_DATA_CONTAINER_ID",      true);
+        DatabaseColumn providerObjectIdField          = fields?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "PROVIDER_INSTANCE_UID",          true);
 
         // Filters on provider columns are applied before any mapping is read. A query that
         // restricts PROVIDER_NAME and similar columns then skips containers that would produce no
@@ -57,7 +57,7 @@ public partial class DataDictionaryProvider
 
             // Only containers that pass this check contribute rows. The OS properties licence
             // result feeds into the check.
-            if (IsGenericallyConnectedTo(owner, executionOptions, hasAccessToOsProperties, genericProviderState.Name))
+            if (RestrictOsQueries(owner, executionOptions, hasAccessToOsProperties, genericProviderState.Name))
             {
                 SimpleFilterToTableFunctionParameterMapping? mapping = genericProviderState.GetFilterToTableFunctionParameterMapping(owner, executionOptions, sqlExecutionStep);
 
@@ -115,7 +115,7 @@ public partial class DataDictionaryProvider
     /// <summary>
     /// Provides information about Draritix Data Viewer Query functions.
     /// </summary>
-    public override IEnumerable<ISparseArray> GetDictionaryDataFunctionRows(GlobalState      owner, 
+    public IEnumerable<ISparseArray> GetDictionaryDataFunctionRows(GlobalState      owner, 
                                                                             ExecutionOptions executionOptions, 
                                                                             SparseArrayPool  sparseArrayPool)
     {
@@ -143,13 +143,13 @@ public partial class DataDictionaryProvider
     /// <summary>
     /// Provides information about the glossaries.
     /// </summary>
-    public override IEnumerable<ISparseArray> GetDictionaryDataGlossaries(GlobalState      owner, 
+    public IEnumerable<ISparseArray> GetDictionaryDataGlossaries(GlobalState      owner, 
                                                                           ExecutionOptions executionOptions, 
                                                                           SparseArrayPool  sparseArrayPool)
     {
         // One row per glossary, with width 6. GLOSSARY_DESCRIPTION_TRANSLATED is filled by a
         // lookup keyed on the description, next to the untranslated description.
-        foreach (TranslationsFileGlossary file in GetTranslations(owner, executionOptions).Glossaries)
+        foreach (TranslationsFileGlossary file in Translations.GetLanguageTranslations(owner, executionOptions, "en").Glossaries)
         {
             var result
                 = SparseArray.CreateWithPooling(
@@ -160,7 +160,7 @@ public partial class DataDictionaryProvider
 
                                                 , file.Code           // GLOSSARY_CODE
                                                 , file.Description    // GLOSSARY_DESCRIPTION
-                                                , GetFile(owner, executionOptions, file.Description)
+                                                , GetTrimmedTranslation(owner, executionOptions, file.Description)
                                                                       // GLOSSARY_DESCRIPTION_TRANSLATED
                                                 , file.Language       // GLOSSARY_LANGUAGE_CODE
                                                 , file.Copyright      // GLOSSARY_COPYRIGHT 
@@ -174,7 +174,7 @@ public partial class DataDictionaryProvider
     /// <summary>
     /// Provides information about the glossary terms.
     /// </summary>
-    public override IEnumerable<ISparseArray> GetDictionaryDataGlossaryTerms(GlobalState      owner, 
+    public IEnumerable<ISparseArray> GetDictionaryDataGlossaryTerms(GlobalState      owner, 
                                                                              ExecutionOptions executionOptions, 
                                                                              SparseArrayPool  sparseArrayPool)
     {
@@ -197,7 +197,7 @@ public partial class DataDictionaryProvider
                                                     , glossarTerm.Glossary  // GLOSSARY_CODE
                                                     , glossarTerm.Term      // GLOSSARY_TERM
                                                     , languageCode          // LANGUAGE_CODE
-                                                    , GetTranslation(glossarTerm, glossarTerm)
+                                                    , GetGlossaryTermText(glossarTerm, glossarTerm)
                                                                             // TRANSLATION
                                                     , glossarTerm.Resource  // RESOURCE
                                                     );
@@ -210,7 +210,7 @@ public partial class DataDictionaryProvider
     /// <summary>
     /// Provides information about the translations by resource.
     /// </summary>
-    public override IEnumerable<ISparseArray> GetDictionaryDataTranslations(GlobalState      owner, 
+    public IEnumerable<ISparseArray> GetDictionaryDataTranslations(GlobalState      owner, 
                                                                            ExecutionOptions executionOptions, 
                                                                            SparseArrayPool  sparseArrayPool)
     {
@@ -222,7 +222,7 @@ public partial class DataDictionaryProvider
         // whichever the language tables list first. The outer glossary loop does not filter the
         // inner terms, so each pass over a glossary adds the same pairs again, and only the first
         // pass adds rows.
-        foreach (TranslationsFileGlossary file in GetTranslations(owner, executionOptions).Glossaries)
+        foreach (TranslationsFileGlossary file in Translations.GetLanguageTranslations(owner, executionOptions, "en").Glossaries)
         {
             foreach (string languageCode in DefaultTranslationFiles.ServedLanguageCodes)
             {
@@ -252,7 +252,7 @@ public partial class DataDictionaryProvider
                                                 , keyValue.Value.Glossary              // GLOSSARY_CODE
                                                 , keyValue.Value.Term                  // GLOSSARY_TERM
                                                 , keyValue.Key.languageCode            // LANGUAGE_CODE
-                                                , GetTranslation(keyValue.Value, keyValue.Value)
+                                                , GetGlossaryTermText(keyValue.Value, keyValue.Value)
                                                 , keyValue.Value.Resource              // RESOURCE
                                                 );
 

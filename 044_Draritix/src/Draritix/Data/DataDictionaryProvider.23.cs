@@ -6,9 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Versioning;
 
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
 using Draritix.Basics.Licensing;
-using Draritix.Basics.Localization;
 
 namespace Draritix.Data;
 
@@ -46,7 +44,7 @@ public partial class DataDictionaryProvider
     // the lookup stays empty and every term gets its label without a translation entry.
     if (Array.IndexOf(DefaultTranslationFiles.ServedLanguageCodes, guiLanguageTerm) >= 0)
     {
-      foreach (TranslationsFileGlossaryTerm translationsGlossaryTerm in owner.GetLanguageTranslations(executionOptions, guiLanguageTerm)
+      foreach (TranslationsFileGlossaryTerm translationsGlossaryTerm in Translations.GetLanguageTranslations(owner, executionOptions, guiLanguageTerm)
                                                                              .GlossaryTerms)
       {
         // Indexer assignment lets a later entry with the same glossary and term replace an earlier
@@ -55,7 +53,7 @@ public partial class DataDictionaryProvider
       }
     }
 
-    foreach (TranslationsFileGlossaryTerm glossaryTerm in GetGlossaryTranslationTerms(owner, executionOptions).GlossaryTerms)
+    foreach (TranslationsFileGlossaryTerm glossaryTerm in Translations.GetLanguageTranslations(owner, executionOptions, "en").GlossaryTerms)
     {
       // When no translation exists, the out value is left at its default and is still passed to
       // the label builder.
@@ -70,11 +68,11 @@ public partial class DataDictionaryProvider
             glossaryTerm.Glossary,                                                             // TABLE_NAME
             glossaryTerm.Term,                                                                 // TABLE_CODE
             glossaryTerm.Definition,                                                           // TABLE_DESCRIPTION
-            GetNullableTranslationTable(owner, executionOptions, glossaryTerm.Definition),     // TABLE_DESCRIPTION_I18N
+            GetTrimmedTranslation(owner, executionOptions, glossaryTerm.Definition),     // TABLE_DESCRIPTION_I18N
             glossaryTerm.LanguageIndependent,                                                  // TABLE_DESCRIPTION_CODE_OR_I18N
             glossaryTerm.Documentation,                                                        // DOCUMENTATION
             glossaryTerm.Resource,                                                             // RESOURCE
-            GetLabelGlossaryTerms(glossaryTerm, translationsGlossaryTerm)                      // LABEL
+            GetGlossaryTermText(glossaryTerm, translationsGlossaryTerm)                      // LABEL
           ]
         );
     }
@@ -101,7 +99,7 @@ public partial class DataDictionaryProvider
           [
             knownLanguage.Code,                                                                 // TABLE_NAME
             knownLanguage.ResourceCode,                                                         // TABLE_CODE
-            owner.GetTranslationOfKey(executionOptions, knownLanguage.ResourceCode),            // GLOSSARY_TERM
+            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, knownLanguage.ResourceCode),            // GLOSSARY_TERM
             true                                                                                // IS_TABLE_CODE
           ]
         );
@@ -185,157 +183,5 @@ public partial class DataDictionaryProvider
 
   #region TABLE_LICENSE_DETAILS
 
-  /// <summary>
-  /// Rows share an eleven-column layout; rows for languages fill only the leading columns.
-  /// </summary>
-  private IEnumerable<ISparseArray> GetRowsLicenseDetails(
-    GlobalState owner,
-    ExecutionOptions executionOptions,
-    IProviderManager manager,
-    SqlExecutionStep sqlExecutionStep,
-    ObjectDefinition objectDefinition,
-    SparseArrayPool sparseArrayPool,
-    DataDictionaryProvider thisDataDictionaryProvider
-  )
-  {
-    int numberOfColumns = 11;
-    LicenseInfo licenseInfo = owner.GetLicenseInfo();
-
-    // Without licence information the table is empty rather than failing.
-    if (licenseInfo == null)
-    {
-      yield break;
-    }
-
-    string langDim = owner.GetExecutionStaticCaseOriginal("A1234", "lang");
-
-    IEnumerator<KeyValuePair<string, IDataProvider>> dps = manager.GetDataProviders();
-    LicenseLanguage licenseLanguage = owner.GetEffectiveLicense();
-    HashSet<string> loggedAssertions = [];
-
-    try
-    {
-      foreach (LicenseDetailsEntry licenseInfomationLine in licenseInfo.LicenseInformation)
-      {
-        // Keys other than "gl", "lang" and "mod" produce no row.
-        switch (licenseInfomationLine.Key)
-        {
-          case "gl":
-          {
-            // A "gl" line puts its label in LICENSE_VALUE and its value in DESCRIPTION, and LEVEL
-            // is always null.
-            yield return
-              SparseArray.CreateWithPooling(
-                owner, executionOptions,
-                numberOfColumns,
-                sparseArrayPool,
-                [
-                  licenseInfomationLine.Key,                                                              // LICENSE_DETAIL
-                  licenseInfomationLine.Label,                                                            // LICENSE_VALUE
-                  licenseInfomationLine.Value,                                                            // DESCRIPTION
-                  licenseInfomationLine.Quotum,                                                           // QUOTUM
-                  licenseInfomationLine.Matched,                                                          // MODULES_PER_USER
-                  null,                                                                                   // LEVEL
-                  licenseInfomationLine.Usage,                                                            // USAGE
-                  licenseInfomationLine.Unlimited,                                                        // UNLIMITED
-                  licenseInfomationLine.NotApplicable,                                                    // NOT_APPLICABLE
-                  licenseInfomationLine.Status.ToString(),                                                // STATUS
-                  licenseInfomationLine.Module                                                            // MODULE
-                ]
-              );
-
-            break;
-          }
-
-          case "lang":
-          {
-            // One row per licensed language; only the first three of the eleven columns are
-            // filled, the rest left to the sparse array. An empty language list yields no rows for
-            // this key.
-            foreach (KnownLanguage language in licenseLanguage.Languages)
-            {
-              yield return
-                SparseArray.CreateWithPooling(
-                  owner, executionOptions,
-                  numberOfColumns,
-                  sparseArrayPool,
-                  [
-                    licenseInfomationLine.Key,                                                            // LICENSE_DETAIL
-                    language.Code,                                                                        // LICENSE_VALUE
-                    language.Name                                                                         // DESCRIPTION
-                  ]
-                );
-            }
-
-            break;
-          }
-
-          case "mod":
-          {
-            // A module line without a value keeps its key as is, leaves LICENSE_VALUE null and
-            // copies quota, usage and status from the line itself.
-            if (string.IsNullOrEmpty(licenseInfomationLine.Value))
-            {
-              yield return
-                SparseArray.CreateWithPooling(
-                  owner, executionOptions,
-                  numberOfColumns,
-                  sparseArrayPool,
-                  [
-                    licenseInfomationLine.Key,                                                          // LICENSE_DETAIL
-                    null,                                                                               // LICENSE_VALUE
-                    licenseInfomationLine.Label,                                                        // DESCRIPTION
-                    licenseInfomationLine.Quotum,                                                       // QUOTUM
-                    licenseInfomationLine.Matched,                                                      // MODULES_PER_USER
-                    null,                                                                               // LEVEL
-                    licenseInfomationLine.Usage,                                                        // USAGE
-                    licenseInfomationLine.Unlimited,                                                    // UNLIMITED
-                    licenseInfomationLine.NotApplicable,                                                // NOT_APPLICABLE
-                    licenseInfomationLine.Status.ToString(),                                            // STATUS
-                    licenseInfomationLine.Module                                                        // MODULE
-                  ]
-                );
-            }
-            else
-            {
-              // A module line with a value is reported as fully matched with fixed usage "1,0" and
-              // flags "0"; quota and modules-per-user stay null, and the value doubles as the
-              // module code.
-              yield return
-                SparseArray.CreateWithPooling(
-                  owner, executionOptions,
-                  numberOfColumns,
-                  sparseArrayPool,
-                  [
-                    licenseInfomationLine.Key.Replace("ten", licenseLanguage.CurrentTenant),            // LICENSE_DETAIL
-                    licenseInfomationLine.Value,                                                        // LICENSE_VALUE
-                    licenseInfomationLine.Label,                                                        // DESCRIPTION
-                    null,                                                                               // QUOTUM
-                    null,                                                                               // MODULES_PER_USER
-                    string.IsNullOrEmpty(licenseInfomationLine.Level)                                   // LEVEL
-                      ? null
-                      : owner.GetLicenseLevelCaption(licenseInfomationLine.Level),
-                    "1,0",                                                                              // USAGE
-                    "0",                                                                                // UNLIMITED
-                    "0",                                                                                // NOT_APPLICABLE
-                    Draritix.Basics.Licensing.LicenseEntryStatus.Matched.ToString(),                  // STATUS
-                    licenseInfomationLine.Value                                                         // MODULE
-                  ]
-                );
-            }
-
-            break;
-          }
-        }
-      }
-    }
-    finally
-    {
-      // Disposal runs in finally so the enumerator is released even when the caller stops
-      // enumerating early or a row fails; iterator finally blocks run on Dispose of the outer
-      // enumeration.
-      dps.Dispose();
-    }
-  }
   #endregion TABLE_LICENSE_DETAILS
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces.OAuth;
 using Draritix.Sql.V1;
 
 namespace Draritix.Data;
@@ -17,7 +16,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     /// dictionary container itself. Rows are produced lazily, so the lookups run only as the caller
     /// enumerates.
     /// </summary>
-    public override IEnumerable<ISparseArray> GetVariantValueLists
+    public IEnumerable<ISparseArray> GetVariantValueLists
     (IProviderManager manager
       , GlobalState   owner
       , ExecutionOptions executionOptions
@@ -131,7 +130,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
         , null
         , null
         , "sql-engine-licensed-maximum-number-joins"
-        , DataBasicUtility.ConvertToString(owner, executionOptions, sqlEngine?.LicenseMaximumNumberOfJoins)
+        , DataBasicUtility.ConvertToString(owner, executionOptions, al_?.LicenseMaximumNumberOfJoins)
         , null
         , null
       );

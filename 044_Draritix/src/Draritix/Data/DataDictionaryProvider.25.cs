@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 
 
 namespace Draritix.Data;
@@ -13,30 +12,6 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 {
 
     #region Tables.
-
-    /// <summary>
-    /// Returns exactly one row describing the given object definition. The method is written as an
-    /// iterator so it fits the same enumerable row contract as the other catalogue tables.
-    /// </summary>
-    private IEnumerable<ISparseArray> GetDictionaryObjectDefinition(IProviderManager manager, GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, SparseArrayPool sparseArrayPool)
-    {
-        // The width of 12 matches the twelve listed values, and their order fixes the column
-        // order. The category type is passed as its enum name through ToString, not as a number.
-        yield return SparseArray.CreateWithPooling(owner, executionOptions, 12, sparseArrayPool, [
-            objectDefinition.FullName,
-            objectDefinition.ObjectType,
-            objectDefinition.ContentType,
-            objectDefinition.Type,
-            objectDefinition.Schema,
-            objectDefinition.Name,
-            objectDefinition.AccessAction,
-            objectDefinition.DataContainerId,
-            objectDefinition.SchemaObjectFullName,
-            objectDefinition.SchemaObjectName,
-            objectDefinition.ObjectCategoryType.ToString(),
-            objectDefinition.SupportedFeaturesAsString
-        ]);
-    }
 
     #endregion Tables.
 

@@ -7,9 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using Draritix.Basics;
-using ExceptionCode = Draritix.Basics.ExceptionCode;
 using IPAddress = System.Net.IPAddress;
-using SessionState = Draritix.Basics.SessionState;
 
 
 namespace Draritix.Data;
@@ -251,48 +249,4 @@ public partial class DataDictionaryProvider
     }
 
 
-    /// <summary>
-    /// Lists finalized OAuth sign-in flows for each subordinate provider, keyed by the name the
-    /// manager registers it under.
-    /// </summary>
-    private IEnumerable<ISparseArray> GetOAuthFlows(IProviderManager manager, GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool)
-    {
-        foreach (KeyValuePair<string, IDataProvider> subordinateProvider in manager.GetSubordinateProviders())
-        {
-            // The registration key, not a property of the provider, names the provider in every
-            // row it produces.
-            string providerFlowName = subordinateProvider.Key;
-
-            // Only subordinate providers derived from GenericServiceDataProvider expose finalized
-            // OAuth flow events; any other provider type adds no rows.
-            if (!(subordinateProvider.Value is GenericServiceDataProvider genericServiceDataProvider))
-            {
-                continue;
-            }
-            
-            List<OAuthFlowEvent> finalizedFlows = genericServiceDataProvider.OAuthFlowFinalizedEventsGet();
-
-            // A provider that returns null instead of a list contributes no rows, and the loop
-            // moves on to the next provider.
-            if (finalizedFlows != null)
-            {
-                foreach (OAuthFlowEvent oauthFlowEvent in finalizedFlows)
-                {
-                    // The 100 is a fixed value written into every row, and the step Uid ties each
-                    // row to the SQL execution step that asked for the table.
-                    yield return SparseArray.CreateWithPooling(owner, executionOptions,
-                        7,
-                        sparseArrayPool,
-                        providerFlowName,
-                        oauthFlowEvent.IndexInProvider,
-                        oauthFlowEvent.ProductVersion,
-                        100,
-                        sqlExecutionStep.Uid,
-                        oauthFlowEvent.ClientId,
-                        oauthFlowEvent.SubscriptionId
-                    );
-                }
-            }
-        }
-    }
 }

@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using Draritix.Sql;
 using System.Runtime.CompilerServices;
 
-using static Draritix.Basics.DotnetUtility;
 
 
 namespace Draritix.Data;

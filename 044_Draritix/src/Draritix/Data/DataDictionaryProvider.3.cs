@@ -77,7 +77,7 @@ public partial class DataDictionaryProvider
         {
             TraceDataContainerLeftOut(owner, executionOptions, dataContainer, "partitions", ex);
             return (
-                ActionResultStatus.ERROR,
+                ActionResultStatus.Error,
                 null
             );
         }
@@ -92,11 +92,11 @@ public partial class DataDictionaryProvider
     {
         var viewPublicQualifiedName = viewName;
 
-        var viewSpecSource = this.am_;
+        var viewSpecSource = this.BackingDatabaseProvider;
 
         // Names are matched with the SQL column name comparer; without a source or a match, null
         // is returned.
-        var viewSpec = viewSpecSource?.B(owner, executionOptions).FirstOrDefault(candidate =>
+        var viewSpec = viewSpecSource?.GetSqlViews(owner, executionOptions).OfType<SqlViewSpec>().FirstOrDefault(candidate =>
                                                    {
                                                        return SqlUtility.ColumnNameComparer.Equals(candidate.Name, viewPublicQualifiedName);
                                                    }

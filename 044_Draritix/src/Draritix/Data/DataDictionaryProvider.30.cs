@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 using Draritix.Basics;
-using Draritix.Data.Exceptions;
 
 namespace Draritix.Data;
 
@@ -14,7 +13,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
   /// <summary>
   /// Enumerate the providers.
   /// </summary>
-  public override IEnumerable<ISparseArray> GetFetchEnumerable(GlobalState       owner,
+  public IEnumerable<ISparseArray> GetFetchEnumerable(GlobalState       owner,
                                                                ExecutionOptions  executionOptions,
                                                                SqlExecutionStep  sqlExecutionStep,
                                                                IProviderManager  manager,
@@ -106,7 +105,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
       // The last argument is true, and only the partition info in the second item of the tuple is
       // used here.
-      var tuple = GetAssemblyAndPartitionInfo(owner,executionOptions,sqlExecutionStep,p,true);
+      var tuple = TryGetPartitions(owner,executionOptions,sqlExecutionStep,p,true);
 
       PartitionInfo? pi = tuple.Item2;
 

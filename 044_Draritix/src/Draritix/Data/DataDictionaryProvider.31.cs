@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Sql;
 
 namespace Draritix.Data;
 
@@ -61,7 +60,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
        ** Add a row for each partition label.
        ****************************************************
       */
-      var partitionInfoResult = GetValidPartitionInfo(owner, executionOptions, sqlExecutionStep, value, true);
+      var partitionInfoResult = TryGetPartitions(owner, executionOptions, sqlExecutionStep, value, true);
       // Only the second item of the result is used; a null here means the source has no valid
       // partition info and yields no rows.
       var partitionInfo       = partitionInfoResult.Item2;

@@ -2,8 +2,6 @@
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Administration;
-using Draritix.Providers;
 
 #nullable enable
 
@@ -22,7 +20,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     /// used to filter containers before partitions are loaded. Partition columns are never filtered
     /// here.
     /// </summary>
-    public override IEnumerable < ISparseArray > Enumerate(
+    public IEnumerable < ISparseArray > Enumerate(
         GlobalState?      owner,
         ExecutionOptions? executionOptions,
         SqlExecutionStep? sqlExecutionStep,
@@ -151,7 +149,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
             // Only the second item of the result is used. When it is null, the container has no
             // partition information and produces no rows instead of failing.
-            var info = GetAllDataContainers(
+            var info = TryGetPartitions(
                             owner,
                             executionOptions,
                             sqlExecutionStep,
@@ -165,7 +163,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
                 continue;
             }
 
-            var tablesToReportOn = info.Partitions;
+            IEnumerable<Partition> tablesToReportOn = info.Partitions;
 
             if (provider is GenericProvider genericProvider
                 && genericProvider.DefaultPartitionForRateLimits is not null)
@@ -174,7 +172,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
                 // the rate-limit counters. It is added to the partitions from the data container
                 // info so its rate-limit usage is listed even when it is not one of the reported
                 // partitions. If the same partition is already in the list, it is reported twice.
-                tablesToReportOn = tablesToReportOn.Concat(genericProvider.DefaultPartitionForRateLimits);
+                tablesToReportOn = tablesToReportOn.Append(genericProvider.DefaultPartitionForRateLimits);
             }
 
             foreach (var table in tablesToReportOn)
@@ -361,14 +359,13 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
         ExecutionOptions? executionOptions, SparseArrayPool sparseArrayPool)
     {
         // When no projection cache exists, the table is empty instead of failing.
-        if (CompileTimeCacheOfExpressionToProjections
+        if (al_?.z_
             is not null)
         {
             // The rows come from the cache values as they are at enumeration time, in the order
             // the dictionary returns them, which is not a fixed sort order.
             foreach (var cacheEntry in
-                     CompileTimeCacheOfExpressionToProjections
-                         .Dictionary
+                     al_.z_
                          .Values)
             {
 

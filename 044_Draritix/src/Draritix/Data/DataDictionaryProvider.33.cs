@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Basics;
-using Basics.Helpers;
+using static Basics.Helpers;
 using Providers;
 using Draritix.Sql.V1;
 using System.Runtime.Versioning;

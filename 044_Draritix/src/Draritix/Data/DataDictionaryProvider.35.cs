@@ -20,7 +20,7 @@ public partial class DataDictionaryProvider
    /// Emits one row per visible active provider, lazily: nothing runs until the caller enumerates,
    /// and each row is produced only when the next one is requested.
    /// </summary>
-   public override IEnumerable<ISparseArray> GetSparseResults(
+   public IEnumerable<ISparseArray> GetSparseResults(
       GlobalState          owner
       , ExecutionOptions   executionOptions
       , SqlExecutionStep?  sqlExecutionStep

@@ -26,10 +26,10 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     {
         // Nothing is read until the caller enumerates, so this check sees the parser as it is at
         // enumeration time. Without a parser, the result is empty.
-        if (globalParser == null)
+        if (al_ == null)
             yield break;
 
-        foreach (var cacheEntryRaw in globalParser.QueryPlanCache)
+        foreach (var cacheEntryRaw in al_.QueryPlanCache)
         {
             var cacheEntry = cacheEntryRaw.Value;
             QueryPlanExecutionStatistics[] executions;
@@ -96,10 +96,10 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
         SparseArrayPool sparseArrayPool
     )
     {
-        if (globalParser == null)
+        if (al_ == null)
             yield break;
 
-        foreach (var cacheEntryRaw in globalParser.QueryPlanCache)
+        foreach (var cacheEntryRaw in al_.QueryPlanCache)
         {
             var cacheEntry = cacheEntryRaw.Value;
             QueryPlanExecutionStatistics[] executions;
@@ -121,7 +121,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
                 // Only sub-steps produce rows; the top-level execution steps themselves are
                 // flattened away. A top-level step with no sub-steps contributes nothing.
-                var operationSteps = auditInformation.SqlExecutionSteps.SelectMany(e => e.SubSqlExecutionSteps);
+                var operationSteps = auditInformation.SqlExecutionSteps.SelectMany(e => e.Children);
 
                 foreach (var step in operationSteps)
                 {

@@ -6,9 +6,6 @@ using Antlr4.Runtime;
 using Antlr4.Runtime.Tree;
 
 using Draritix.Basics;
-using Draritix.Data.Expressions;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Novem.Interfaces;
 using Draritix.Data.Providers;
 
 namespace Draritix.Data;
@@ -28,7 +25,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     {
         // With no in-memory store there is no plan cache, so the result is empty rather than an
         // error.
-        if (_memory == null)
+        if (al_ == null)
         {
             yield break;
         }
@@ -38,7 +35,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
         // appear.
         foreach (KeyValuePair<string, QueryPlanCacheEntry> kvp
                  in
-                 (ConcurrentDictionary<string, QueryPlanCacheEntry>)_memory.QueryPlanCache)
+                 (ConcurrentDictionary<string, QueryPlanCacheEntry>)al_.QueryPlanCache)
         {
             QueryPlanCacheEntry qpce = kvp.Value;
 
@@ -77,7 +74,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
                     // Depth let the tree be rebuilt from the rows.
                     foreach (SqlExecutionStep queryStep
                              in
-                             sqlStep.SelectRecurring(s => s.ChildSteps))
+                             new[] { sqlStep }.Traverse(s => s.Children))
                     {
                         // The count 77 must equal the number of values passed after the pool;
                         // adding or removing a column means changing both together, and keeping

@@ -97,7 +97,7 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
                             auditInformation == null
                                 ? null
                                 : loggedSessionGalvoDor
-                                    .Select(t=>t.InternetUri)
+                                    .Select(t=>t.Url)
                                     .Distinct()
                                     .Count(),
                             auditInformation == null
@@ -113,12 +113,12 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
                             auditInformation == null
                                 ? null
                                 : loggedSessionGalvoDor
-                                    .Select(t=>t.MillisecsRoundTrip)
+                                    .Select(t=>t.DurationOnClockMs)
                                     .Sum(t=>t),
                             auditInformation == null
                                 ? null
                                 : loggedSessionGalvoDor
-                                    .Select(t=>t.TicksRoundTrip)
+                                    .Select(t=>(long?)(t.DurationOnClockMs * TimeSpan.TicksPerMillisecond))
                                     .Sum(t=>t),
                             startFetchUtc,
                             endFetchUtc,

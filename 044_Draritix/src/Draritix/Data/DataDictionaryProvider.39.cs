@@ -3,15 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.Draritix.Metadata;
-using Draritix.Data.Query.Collections;
-using Draritix.Data.Query.Differential;
-using Draritix.Data.Query.Parts.Analysing;
-using Draritix.Data.Query.Parts.Enumerable;
-using Draritix.Data.Query.Parts.Select.Join;
-using Draritix.Data.Quantified;
-using Draritix.Metadata;
-using BoxedValues = Draritix.Data.Quantified.BoxedValues;
 using ExecutionOptions = Draritix.Basics.ExecutionOptions;
 
 namespace Draritix.Data;
@@ -48,7 +39,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
   /// <param name="sparseArrayPool">
   /// Pool of sparse data arrays to prevent memory allocation overhead.
   /// </param>
-  public override IEnumerable<ISparseArray> DataBetween(
+  public IEnumerable<ISparseArray> DataBetween(
       GlobalState owner
     , ExecutionOptions executionOptions
     , SqlExecutionStep sqlExecutionStep
@@ -121,16 +112,16 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     // These flags let expensive values (translations, composed labels, padding text, discretion
     // lookups) be computed only when the query asks for the column; otherwise their slots are
     // filled with null.
-    var addLabelSingularTranslation            = NeedField(owner, executionOptions, sparseArrayPool, fields, "LABEL_SINGULAR_I18N", bufferLength);
-    var addLabelPluralComposed                 = NeedField(owner, executionOptions, sparseArrayPool, fields, "LABEL_PLURAL_COMPOSED", bufferLength);
-    var addLabelSingularComposed               = NeedField(owner, executionOptions, sparseArrayPool, fields, "LABEL_SINGULAR_COMPOSED", bufferLength);
-    var addMinimumLengthPadding                = NeedField(owner, executionOptions, sparseArrayPool, fields, "MINIMUM_LENGTH_PADDING", bufferLength);
+    var addLabelSingularTranslation            = IsColumnRequested(owner, executionOptions, sparseArrayPool, fields, "LABEL_SINGULAR_I18N", bufferLength);
+    var addLabelPluralComposed                 = IsColumnRequested(owner, executionOptions, sparseArrayPool, fields, "LABEL_PLURAL_COMPOSED", bufferLength);
+    var addLabelSingularComposed               = IsColumnRequested(owner, executionOptions, sparseArrayPool, fields, "LABEL_SINGULAR_COMPOSED", bufferLength);
+    var addMinimumLengthPadding                = IsColumnRequested(owner, executionOptions, sparseArrayPool, fields, "MINIMUM_LENGTH_PADDING", bufferLength);
     // Discretion type is the input for type, level and display control alike, so it is resolved
     // when any one of the three columns is needed.
     var addDiscretionInformation =
-      NeedField(owner, executionOptions, sparseArrayPool, fields, "DISCRETION_TYPE", bufferLength)
-      || NeedField(owner, executionOptions, sparseArrayPool, fields, "DISCRETION_LEVEL", bufferLength)
-      || NeedField(owner, executionOptions, sparseArrayPool, fields, "DISPLAY_CONTROL", bufferLength);
+      IsColumnRequested(owner, executionOptions, sparseArrayPool, fields, "DISCRETION_TYPE", bufferLength)
+      || IsColumnRequested(owner, executionOptions, sparseArrayPool, fields, "DISCRETION_LEVEL", bufferLength)
+      || IsColumnRequested(owner, executionOptions, sparseArrayPool, fields, "DISPLAY_CONTROL", bufferLength);
 
     foreach (var provider in providers)
     {
@@ -138,7 +129,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
       // Providers whose name is not visible under the current access rights are skipped entirely,
       // so none of their tables or columns appear.
-      if (!IsProviderNameVisible(owner, executionOptions, hasOsPropertyAccess, providerInfo.Name))
+      if (!RestrictOsQueries(owner, executionOptions, hasOsPropertyAccess, providerInfo.Name))
       {
         continue;
       }
@@ -154,7 +145,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
       // their own columns first and then sorted by catalog, schema and table name, giving a stable
       // order within each provider.
       foreach (var dataSetInfo
-               in (GetConcretePushdownQueryDefinition(owner, executionOptions,
+               in (TryGetDataContainerMetadata(owner, executionOptions,
                        sqlExecutionStep, provider.Value)?.Values ?? Enumerable.Empty<ObjectDefinition>())
                .TryWhere(
                   owner
@@ -287,7 +278,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
           buffer[++bufferIndex] = providerId;
 
           buffer[++bufferIndex] = columnInfo.Name;
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.Nullable);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.Nullable);
           buffer[++bufferIndex] = columnInfo.DatabaseDataType;
           buffer[++bufferIndex] = columnInfo.LabelSingular;
           // Translation is skipped for null or empty singular labels; the translated text is
@@ -298,32 +289,32 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
               : null;
 
           buffer[++bufferIndex] = columnInfo.Documentation;
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.Precision);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.Scale);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.MaximumLengthCharacters);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.Precision);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.Scale);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.MaximumLengthCharacters);
           buffer[++bufferIndex] = columnInfo.DotnetDataType;
 
           buffer[++bufferIndex] = columnInfo.SourcePath;
           buffer[++bufferIndex] = columnInfo.SourceAdditionalInfo1;
           buffer[++bufferIndex] = columnInfo.SourceAdditionalInfo2;
           buffer[++bufferIndex] = columnInfo.SourceAdditionalInfo3;
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanFilterServerSide);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CheckSpelling);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.DerivedValue);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanFilterServerSide);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CheckSpelling);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.DerivedValue);
           buffer[++bufferIndex] =
             projectedDiscretionType == null
               ? null
               : DiscretionUtility.GetDisplayControl(owner, executionOptions, columnInfo, projectedDiscretionType.Value);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.DisplayInFilter);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.DisplayInLOV);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.DisplayInRecord);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.DisplayInResults);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.DisplayLengthAverage);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.DisplayLengthSD);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.DisplayOrder);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.DisplayInFilter);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.DisplayInLOV);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.DisplayInRecord);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.DisplayInResults);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.DisplayLengthAverage);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.DisplayLengthSD);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.DisplayOrder);
           buffer[++bufferIndex] = columnInfo.Example;
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.FetchByDefault);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.InfluencesInsert);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.FetchByDefault);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.InfluencesInsert);
           buffer[++bufferIndex] = columnInfo.LabelHeading;
           buffer[++bufferIndex] = columnInfo.LabelPlural;
           buffer[++bufferIndex] = addLabelPluralComposed ? columnInfo.LabelPluralComposed : null;
@@ -332,25 +323,25 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
           buffer[++bufferIndex] = addLabelSingularComposed ? columnInfo.LabelSingularComposed : null;
           buffer[++bufferIndex] = columnInfo.LabelSingularPostfix;
           buffer[++bufferIndex] = columnInfo.LabelSingularPrefix;
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.MinimumLengthCharacters);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.MinimumLengthCharacters);
           // Padding is rendered as text only on request, so the slot holds a string or null.
           buffer[++bufferIndex] = addMinimumLengthPadding ? columnInfo.MinimumLengthPadding.ToString() : null;
           buffer[++bufferIndex] = columnInfo.MostUnqualifiedName;
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.Position);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.UserChangeable);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanFilterServerSideLessThan);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanFilterServerSideLessThanOrEqual);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanFilterServerSideEquals);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanFilterServerSideNotEquals);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanFilterServerSideGreaterThan);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanFilterServerSideGreaterThanOrEqual);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanFilterServerSideContains);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanFilterServerSideAdjacentTerms);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanFilterServerSideAllTerms);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanFilterServerSideAnyTerm);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.Position);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.UserChangeable);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanFilterServerSideLessThan);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanFilterServerSideLessThanOrEqual);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanFilterServerSideEquals);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanFilterServerSideNotEquals);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanFilterServerSideGreaterThan);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanFilterServerSideGreaterThanOrEqual);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanFilterServerSideContains);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanFilterServerSideAdjacentTerms);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanFilterServerSideAllTerms);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanFilterServerSideAnyTerm);
 
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanScanServerSide);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.CanSortServerSide);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanScanServerSide);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.CanSortServerSide);
           buffer[++bufferIndex] = dataSetInfo.TableName;
           buffer[++bufferIndex] = dataSetInfo.TableType;
           buffer[++bufferIndex] = dataSetInfo.Description;
@@ -360,20 +351,20 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
           buffer[++bufferIndex] = sizeBytes;
           buffer[++bufferIndex] = dataSetInfo.CallSafeName;
           buffer[++bufferIndex] = dbcs;
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(dataSetInfo.CanSelect);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(dataSetInfo.CanInsert);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(dataSetInfo.CanUpdate);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(dataSetInfo.CanDelete);
+          buffer[++bufferIndex] = BoxedValues.Of(dataSetInfo.CanSelect);
+          buffer[++bufferIndex] = BoxedValues.Of(dataSetInfo.CanInsert);
+          buffer[++bufferIndex] = BoxedValues.Of(dataSetInfo.CanUpdate);
+          buffer[++bufferIndex] = BoxedValues.Of(dataSetInfo.CanDelete);
           buffer[++bufferIndex] = dataSetInfo.CatalogName;
           buffer[++bufferIndex] = creationUtc;
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(dataSetInfo.IsPartitionSpecific);
+          buffer[++bufferIndex] = BoxedValues.Of(dataSetInfo.IsPartitionSpecific);
           buffer[++bufferIndex] = dataSetInfo.LabelList;
           buffer[++bufferIndex] = dataSetInfo.LabelPlural;
           buffer[++bufferIndex] = dataSetInfo.LabelSingular;
           buffer[++bufferIndex] = lastUpdateUtc;
           buffer[++bufferIndex] = dataSetInfo.SchemaName;
           buffer[++bufferIndex] = dataSetInfo.ShortName;
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(dataSetInfo.Valid);
+          buffer[++bufferIndex] = BoxedValues.Of(dataSetInfo.Valid);
           buffer[++bufferIndex] = fullTableScanRowRetrievalTotalClockTimeMs;
           buffer[++bufferIndex] = fullTableScanRowsRetrieved;
           buffer[++bufferIndex] = fullTableScansExecuted;
@@ -389,10 +380,10 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
           buffer[++bufferIndex] = staticAveragePointQueryRowsPerMinute;
           buffer[++bufferIndex] = staticAverageWriteRowsPerMinute;
           buffer[++bufferIndex] = writesExecuted;
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(dataSetInfo.ClientSideCacheable);
+          buffer[++bufferIndex] = BoxedValues.Of(dataSetInfo.ClientSideCacheable);
           buffer[++bufferIndex] = columnInfo.OriginalDatabaseDataType;
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.IsPseudoColumn);
-          buffer[++bufferIndex] = Quantified.BoxedValues.Of(columnInfo.PresenceRequiredOnUpdate);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.IsPseudoColumn);
+          buffer[++bufferIndex] = BoxedValues.Of(columnInfo.PresenceRequiredOnUpdate);
           buffer[++bufferIndex] = projectedDiscretionType?.ToString();
           // The level code is derived from the provider and the discretion type, not from the
           // column itself.

@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Interfaces.Default;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -24,10 +23,11 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
   /// <param name="sparseArrayPool">Pool to allocate sparse array from.</param>
   /// <returns>Next answer.</returns>
 
-  protected override IEnumerable<ISparseArray> GetItems(GlobalState     owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, SparseArrayPool sparseArrayPool, ObjectDefinition objectDefinition, QueryObject queryObject, bool foreignKeys)
+  protected IEnumerable<ISparseArray> GetItems(GlobalState     owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, SparseArrayPool sparseArrayPool, ObjectDefinition objectDefinition, QueryObject queryObject, bool foreignKeys)
   {
     // Foreign key rows carry two more values than primary and unique key rows.
     var                           columns            = foreignKeys ? 22 : 20;
+    var builder = new KeyColumnRowBuilder(owner, executionOptions, sqlExecutionStep, sparseArrayPool, columns, foreignKeys);
     // With no object definition every filter column lookup below yields null, and then TryWhere is
     // handed no column to filter on.
     DatabaseColumnDefinitionCollection dcsDatabaseColumns = objectDefinition?.GetFields(owner, executionOptions, sqlExecutionStep);
@@ -39,12 +39,12 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
     var dcsDatabaseProviderRange =
       manager
         .GetActiveDataContainersWithAliasSortedByPreference(owner, executionOptions, sqlExecutionStep)
-        .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"PROVIDER_NAME", caseSensitive: true), ar => ar.Value.Name)
-        .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"PROVIDER_DESCRIPTION", caseSensitive: true), ar => ar.Value.Description)
-        .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"PROVIDER_SHORT_NAME", caseSensitive: true), ar => ar.Value.ShortName)
-        .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"PROVIDER_DATA_CONTAINER_ALIAS", caseSensitive: true), ar => ar.Value.DataContainerAlias)
-        .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"PROVIDER_DATA_CONTAINER_ID", caseSensitive: true), ar => ar.Value.DataContainerId)
-        .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"PROVIDER_INSTANCE_UID", caseSensitive: true), ar => ar.Value.ObjectId);
+        .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"PROVIDER_NAME", aliasMustMatch: true), ar => ar.Value.Name)
+        .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"PROVIDER_DESCRIPTION", aliasMustMatch: true), ar => ar.Value.Description)
+        .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"PROVIDER_SHORT_NAME", aliasMustMatch: true), ar => ar.Value.ShortName)
+        .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"PROVIDER_DATA_CONTAINER_ALIAS", aliasMustMatch: true), ar => ar.Value.DataContainerAlias)
+        .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"PROVIDER_DATA_CONTAINER_ID", aliasMustMatch: true), ar => ar.Value.DataContainerId)
+        .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"PROVIDER_INSTANCE_UID", aliasMustMatch: true), ar => ar.Value.ObjectId);
 
     // The right is read once per request, not once per source.
     var currentUserHasAccessToOsProperties = LicenseUtility.AllowAccessToOsProperties(owner, executionOptions);
@@ -61,7 +61,7 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
       }
 
       // All data containers in the provider.
-      var dcDcDatabase = DataContainerObjectDefinitionProvider(owner, executionOptions, sqlExecutionStep, provider);
+      var dcDcDatabase = TryGetDataContainerMetadata(owner, executionOptions, sqlExecutionStep, provider);
       // A source that supplies no container definition adds no rows.
       if (dcDcDatabase == null)
       {
@@ -72,11 +72,11 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
       var dcoDatabaseContainerDefinitionRange =
         dcDcDatabase
           .Values
-          .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"TABLE_NAME", caseSensitive: true), ar => ar.TableName)
-          .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"TABLE_TYPE", caseSensitive: true), ar => ar.TableType)
-          .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"TABLE_FULL_QUALIFIED_NAME", caseSensitive: true), ar => ar.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep))
-          .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"TABLE_CATALOG_NAME", caseSensitive: true), ar => ar.CatalogName)
-          .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"TABLE_SCHEMA_NAME", caseSensitive: true), ar => ar.SchemaName)
+          .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"TABLE_NAME", aliasMustMatch: true), ar => ar.TableName)
+          .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"TABLE_TYPE", aliasMustMatch: true), ar => ar.TableType)
+          .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"TABLE_FULL_QUALIFIED_NAME", aliasMustMatch: true), ar => ar.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep))
+          .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"TABLE_CATALOG_NAME", aliasMustMatch: true), ar => ar.CatalogName)
+          .TryWhere(owner, executionOptions, queryObject, dcsDatabaseColumns?.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, @"TABLE_SCHEMA_NAME", aliasMustMatch: true), ar => ar.SchemaName)
           .OrderBy(ar => ar.CatalogName)
           .ThenBy(ar => ar.SchemaName)
           .ThenBy(ar => ar.TableName);
@@ -129,7 +129,7 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
         // A primary key counts as declared only when both IsPrimaryKey is set and Kind is
         // PrimaryKey; otherwise the lookup below supplies the primary key columns, so a table can
         // get rows from both paths.
-        if (!dcUnique.Any(ar => ar is { IsPrimaryKey: true, Kind: UniqueKeyKind.PrimaryKey }))
+        if (!dcUnique.Any(ar => ar is { IsPrimaryKey: true, Kind: UniqueKeyKind.Key }))
         {
           var dcsColumnName = ObjectColumnsLookup.GetPrimaryKeyColumns(dcDatabaseObject);
 
@@ -189,5 +189,9 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
         }
       }
     }
+
+    // One row of a key column; the referenced schema, table and column are those of a foreign key.
+    SparseArray MyItem(string keyName, string keyType, KeyGuarantee guarantee, int columnCount, int position, string columnName, string referencedSchemaName, string referencedTableName, string referencedColumnName, string kind, string description, ref IDataProvider provider, ref ObjectDefinition objectDefinition, ref string fullQualifiedName)
+      => builder.CreateRow(keyName, keyType, guarantee, columnCount, position, columnName, referencedSchemaName, referencedTableName, referencedColumnName, kind, description, provider, objectDefinition, fullQualifiedName);
   }
 }

@@ -10,25 +10,10 @@ using Antlr4.Runtime.Misc;
 using Antlr4.Runtime.Tree;
 
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
-using Draritix.Basics.Sys;
-using Draritix.Cryptography;
+using static Draritix.Basics.Helpers;
 using Draritix.Data;
-using Draritix.Interop;
-using Draritix.Qry;
 using Draritix.Sql;
-using Draritix.Sql.Plan;
-using Draritix.Sql.Tree.Behavior;
-using Draritix.Util;
-using Draritix.Data.Expressions;
-using Draritix.Data.Binding;
-using Draritix.Collections;
-using Draritix.Data.Procedures;
 
-using IKeyIndexedPropertyCollection = Draritix.Collections.Generic.IKeyIndexedPropertyCollection<Draritix.Sql.SqlField, Draritix.Data.Expressions.SqlExpression>;
-using Draritix.Server.DataProviders.OpenIddict;
-using Draritix.Execution.Runtime;
-using Draritix.Procedures;
 
 namespace Draritix.Data
 {

@@ -143,9 +143,9 @@ public partial class DataDictionaryProvider
         // Custom SQL views belong to this provider only. They are emitted only when the loop
         // reaches the container that is this instance, after its predefined views.
         if (ReferenceEquals(provider, this)
-            && this.customSqlViews != null)
+            && this.BackingDatabaseProvider != null)
         {
-          foreach (var view in this.customSqlViews.Views(owner, executionOptions))
+          foreach (var view in this.BackingDatabaseProvider.GetSqlViews(owner, executionOptions).OfType<Draritix.Sql.SqlViewSpec>())
           {
             // The stored select text is returned as written by the user.
             var query = view.OriginalSelectStatementText;

@@ -154,7 +154,7 @@ public partial class DataDictionaryProvider
 
     foreach (var fld in fields)
     {
-      if (A(tableName, fld.Name))
+      if (IsDiscretionColumn(tableName, fld.Name))
       {
         queriableFields.Add((fld, DiscretionUtility.GetType(owner, executionOptions, this, tableName, fld)));
       }
@@ -178,7 +178,7 @@ public partial class DataDictionaryProvider
       {
         if (!allCache.TryGetValue(providerInstanceUid, out var allCacheValue))
         {
-          allCacheValue = A(owner, executionOptions, providerInstanceUid, queriableFields);
+          allCacheValue = GetCompanyColumns(owner, executionOptions, providerInstanceUid, queriableFields);
           allCache.Add(providerInstanceUid, allCacheValue);
         }
 

@@ -1,10 +1,5 @@
 using Draritix.Basics;
-using Draritix.Data.Attributes;
-using Draritix.Data.Interfaces;
-using Draritix.Providers;
 using Draritix.Sql;
-using Draritix.Sql.Logging;
-using Draritix.Util;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -175,7 +170,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider {
         {
           // The backing database is opened before the custom views and the views and indexes of
           // the backing databases are listed below, so that those steps can find its objects.
-          this.EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, initialize: true);
+          this.EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, includeEnsureDataModel: true);
         }
         catch (Exception ex)
         {
@@ -189,14 +184,14 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider {
         {
           // Without a view provider no custom views are listed, but the views and indexes of the
           // backing databases are still added below.
-          var sqlViewSpecs = this.sqlViewProvider;
+          var sqlViewSpecs = this.BackingDatabaseProvider;
           if (sqlViewSpecs != null)
           {
             var dbn = MainCatalog;
             // All custom views are placed in the main catalog under the fixed schema "Custom".
             var tablesSchema = "Custom";
 
-            foreach (var sqlViewSpec in sqlViewSpecs.ProvideViewSpecs(owner, executionOptions))
+            foreach (var sqlViewSpec in sqlViewSpecs.GetSqlViews(owner, executionOptions).OfType<SqlViewSpec>())
             {
               var viewName = sqlViewSpec.Name;
               var on = new ObjectSpecification(dbn, tablesSchema, viewName);
@@ -212,7 +207,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider {
 
               // The C# foreach variable is fresh on each pass, so each delegate keeps its own view
               // spec. The fields are worked out when the delegate is called, not here.
-              GetViewFieldsDelegate getFieldsDelegate = (ar, ao, _sqlExecutionStep, objectDefinition) => GetViewFields(ar, ao, _sqlExecutionStep, objectDefinition, sqlViewSpec);
+              GetViewFieldsDelegate getFieldsDelegate = (ar, ao, _sqlExecutionStep, objectDefinition) => GetFieldsAsDatabaseColumnDefinitionCollection(ar, ao, _sqlExecutionStep, objectDefinition, sqlViewSpec);
 
               var viewObjectDefinition = new ViewObjectDefinition(owner, executionOptions, dbn, tablesSchema, viewName, "view", null, callSafeTableName, null, null, null, null, dateCreated, dateUpdated, null, null, true, false, false, false, null, null, fieldsAreInstanceIndependent, false, null, GenericProvider.STATIC_AVG_LATENCY_MS, GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE, GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE, GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE, null, fullQualifiedTableName, null, true, getFieldsDelegate, null, sqlViewSpec.OriginalSelectStatementText);
 
@@ -227,5 +222,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider {
           AddIndexesOfBackingDatabases(owner, executionOptions, sqlExecutionStep, dataContainerMetadata);
         }
         #endregion
+
+        CompleteDictionaryTables(owner, executionOptions, sqlExecutionStep, dataContainerMetadata);
     }
 }

@@ -1,36 +1,7 @@
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Discretion;
-using Draritix.Data.Live;
-using Draritix.Data.Managed;
-using Draritix.Data.Merge;
-using Draritix.Data.Querying;
-using Draritix.Data.Readers;
-using Draritix.Data.Readers.RootNode;
-using Draritix.Data.Readers.Validation;
-using Draritix.Data.Readers.Wrapper;
-using Draritix.Data.Storage.Keyed;
-using Draritix.Data.Storage.Logging;
-using Draritix.Data.Storage.Sparse;
-using Draritix.Data.Storage.Sparse.Memory;
-using Draritix.Data.V1;
-using Draritix.Expression;
-using Draritix.Expression.DraritixScript.Ast;
-using Draritix.Extensions;
-using Draritix.Interfaces;
 using Draritix.Sql;
-using Draritix.Sql.Ast;
-using Draritix.Sql.PreProcessing;
 using Draritix.Sql.V1;
-using Draritix.Sql.Writer.SqlTranslation;
-using Draritix.Sql.Writer.SqlTranslation.ExpressionConversion;
-using Draritix.Sql.Writer.SqlTranslation.ExpressionConversion.Casts;
-using Draritix.Sql.Writer.SqlTranslation.FromConversion;
-using Draritix.Sql.Writer.SqlTranslation.Model;
-using Draritix.Sql.Writer.SqlTranslation.Projections;
-using Draritix.Sql.Writer.SqlTranslation.SearchCondition;
-using Draritix.Sql.Writer.SqlTranslation.TableConversion;
-using Draritix.Types;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -140,7 +111,7 @@ namespace Draritix.Data
                                     // The backing store is described as a database with this
                                     // single container, with 1 passed as the first number. Open
                                     // needs a database description even for an in-memory store.
-                                    SerializableDataContainer dataContainer = new SerializableDataContainer(owner, executionOptions, 1, BackingDatabaseDataProviderName, BackingDatabaseDataContainerId,false, true);
+                                    SerializableDataContainer dataContainer = new SerializableDataContainer(owner, executionOptions, 1, BackingDatabaseDataProviderName, BackingDatabaseDataContainerId,false, true, null, null, Editability.Auto, Editability.Auto, null, null, null, null);
                                     List<DataContainer> dataContainers = new List<DataContainer> { dataContainer };
 
                                     // A new Guid is made on every open, so the backing database
@@ -205,6 +176,40 @@ namespace Draritix.Data
 
                 DraritixTrace.WriteLine(owner, executionOptions, "Backing database for Data Dictionary already open. Skip open.", "itgenddr022", LoggingLevel.Debug);
             }
+        }
+
+        /// <summary>
+        /// The database behind the data dictionary; null until it is opened.
+        /// </summary>
+        private IBackingDatabase BackingDatabaseProvider { get; set; }
+
+        /// <summary>
+        /// Whether the database behind the data dictionary is opened.
+        /// </summary>
+        private volatile bool mcj;
+
+        /// <summary>
+        /// Guards the opening of the database behind the data dictionary.
+        /// </summary>
+        private readonly object mck = new object();
+
+        /// <summary>
+        /// Name of the provider of the database behind the data dictionary; null until chosen.
+        /// </summary>
+        private string BackingDatabaseDataProviderName { get; set; }
+
+        /// <summary>
+        /// Identification of the data container of the database behind the data dictionary, given to it as its connection string.
+        /// </summary>
+        private string BackingDatabaseDataContainerId { get; set; }
+
+        /// <summary>
+        /// Chooses the provider of the platform that keeps the database behind the data dictionary.
+        /// </summary>
+        private void LoadPlatformProvider(GlobalState owner, ExecutionOptions executionOptions, string providerName)
+        {
+            BackingDatabaseDataProviderName = providerName;
+            BackingDatabaseDataContainerId = providerName;
         }
 
         /// <summary>
@@ -300,6 +305,33 @@ namespace Draritix.Data
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// Drops the view of that name (DROP VIEW [IF EXISTS]): true when a view was dropped, false when there is none
+        /// and only an existing one was to be dropped; a missing view is an error otherwise.
+        /// </summary>
+        internal bool DropView(
+            GlobalState       owner,
+            ExecutionOptions  executionOptions,
+            SqlExecutionStep sqlExecutionStep,
+            string            name,
+            bool              dropOnlyIfExists
+            )
+        {
+            SqlViewSpec sqlViewSpec = GetSqlView(owner, executionOptions, sqlExecutionStep, name);
+
+            if (sqlViewSpec == null)
+            {
+                if (dropOnlyIfExists)
+                {
+                    return false;
+                }
+
+                throw new ValidationException(owner, executionOptions, "itgenddr062", $"View '{name}' does not exist.");
+            }
+
+            return RemoveSqlView(owner, executionOptions, sqlExecutionStep, sqlViewSpec);
         }
 
         internal bool PersistFunction(
@@ -509,15 +541,15 @@ namespace Draritix.Data
                // A root step is created when none is supplied, because planning requires one.
                if (sqlExecutionStep == null)
                 {
-                    sqlExecutionStep = new SqlExecutionStep(owner, executionOptions, "Root");
+                    sqlExecutionStep = new SqlExecutionStep(owner, executionOptions, "Root", null);
                 }
 
                 try
                 {
                     // The metadata-only context lets the query be planned for its result shape
                     // without reading rows.
-                    MetadataOnlySqlConvertorContext msconvertorContext =
-                        new MetadataOnlySqlConvertorContext();
+                    QueryPlanState msconvertorContext =
+                        new QueryPlanState();
 
                     QueryTree tree =
                         QueryTree.CreateFrom(
@@ -539,7 +571,8 @@ namespace Draritix.Data
                             Manager,
                             null,
                             null,
-                            msconvertorContext
+                            msconvertorContext,
+                            null
                         );
 
                     // Stored on the view spec so later calls return the cached collection from the
@@ -621,7 +654,7 @@ namespace Draritix.Data
 
                 var result = callingProvider?.GetRowsPerCall(owner, executionOptions, sqlExecutionStep, callingProvider.GetObjectDefinitionReadForSelect(owner, executionOptions, sqlExecutionStep, objectDefinition, null));
 
-                return result;
+                return (int?)result;
             }
             catch (Exception e)
             when (!executionOptions.CancellationToken.IsCancellationRequested)
@@ -675,7 +708,7 @@ namespace Draritix.Data
         {
             var results = new List<(int Position, Object Value)>();
 
-            foreach (var sstuple in Manager.GetActiveDataContainersWithAliasSortedByPreference(owner, executionOptions))
+            foreach (var sstuple in Manager.GetActiveDataContainersWithAliasSortedByPreference(owner, executionOptions, null))
             {
                 var dataContainerWithAlias = sstuple.Value;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
+using static Draritix.Basics.Helpers;
 
 namespace Draritix.Data;
 

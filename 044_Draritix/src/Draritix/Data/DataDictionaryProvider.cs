@@ -4,21 +4,67 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using CsvHelper;
-using CsvHelper.Configuration;
 using Draritix.Basics;
 using Draritix.Data.Properties;
-using Draritix.Data.Providers.Http;
 
 namespace Draritix.Data ;
 
 public partial class DataDictionaryProvider : GenericServiceDataProvider
 {
-    private HttpWorkerConfig WorkerConfig
+    /// <summary>
+    /// Constructs the data dictionary of a session.
+    /// </summary>
+    /// <param name="owner">Owner.</param>
+    /// <param name="executionOptions">Execution options.</param>
+    /// <param name="sqlExecutionStep">SQL execution step.</param>
+    public DataDictionaryProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        : base(owner, executionOptions, sqlExecutionStep)
     {
-        get
-        {
-            return mcg;
-        }
+    }
+
+    /// <summary>
+    /// Name of the provider, under which statements also address the data dictionary, such as DataDictionary.tables.
+    /// </summary>
+    public override string Name => "DataDictionary";
+
+    /// <summary>
+    /// One period of a time zone: from its start up to the start of the next period, with its offset from GMT in
+    /// seconds and whether daylight saving time applies.
+    /// </summary>
+    private sealed record akf(string Name, string CountryCode, string Abbreviation, DateTime StartUtc, object NextStartUtc, object GmtOffset, object DaylightSavingTime);
+
+    /// <summary>
+    /// Lock under which the time zone periods are read once.
+    /// </summary>
+    private static readonly object mce = new object();
+
+    /// <summary>
+    /// The time zone periods once read; null until then. Volatile because it is read without the lock.
+    /// </summary>
+    private static volatile akf[] mcf;
+
+    /// <summary>
+    /// Texts read so far, so that equal texts of the time zone file share one string.
+    /// </summary>
+    private struct akn
+    {
+        public Dictionary<string, string> texts;
+    }
+
+    /// <summary>
+    /// The string already read with the same text, else the text itself, which is kept for later equal texts.
+    /// </summary>
+    private static string A(string text, ref akn state)
+    {
+        if (text == null)
+            return null;
+
+        if (state.texts.TryGetValue(text, out var shared))
+            return shared;
+
+        state.texts.Add(text, text);
+
+        return text;
     }
 
     private static akf[] GetTimeZoneDefinitions(GlobalState owner, ExecutionOptions executionOptions)
@@ -37,30 +83,23 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
             if (mcf != null)
                 return mcf;
 
-            var configuration = new CsvConfiguration(CultureInfo.InvariantCulture)
+            // RFC 4180 without a header, comments or trimming; every row has the same number of
+            // fields and a line break inside a quoted field is bad data.
+            var readerOptions = new CsvReaderOptions
                                 {
                                     BufferSize = 16384
-                                  , CountBytes = true
-                                  , DetectColumnCountChanges = true
-                                  , Encoding = EncodingUtility.Utf8NoBom
-                                  , IgnoreBlankLines = false
-                                  , IgnoreReferences = false
-                                  , IncludePrivateMembers = false
-                                  , LineBreakInQuotedFieldIsBadData = true
-                                  , Comment = '#'
-                                  , AllowComments = false
-                                  , Escape = '"'
-                                  , ExceptionMessagesContainRawData = true
-                                  , HasHeaderRecord = false
-                                  , Mode = CsvMode.RFC4180
-                                  , ProcessFieldBufferSize = 1024
-                                  , TrimOptions = TrimOptions.None
+                                  , HasHeader = false
+                                  , Mode = CsvMode.Rfc4180
                                   , Quote = '"'
+                                  , Escape = '"'
+                                  , CommentPrefix = null
+                                  , SkipEmptyLines = false
+                                  , AllowLineBreaksInQuotes = false
+                                  , MalformedData = CsvMalformedDataHandling.Throw
+                                  , FieldCountMismatch = CsvFieldCountHandling.Throw
+                                  , IncludeValuesInExceptions = true
+                                  , TrimWhitespace = false
                                 };
-
-            configuration.WhiteSpaceChars = new[] { ' ', '\t' };
-
-            var reader = new StringReader(Resources.time_zone_csv);
 
             var epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
@@ -68,11 +107,14 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
             var internState = new akn { texts = new Dictionary<string, string>(StringComparer.Ordinal) };
 
+            CsvReader csvReader;
+
             try
             {
-                configuration.Validate();
+                // The reader checks its options when it is made.
+                csvReader = CsvReader.FromText(Resources.time_zone_csv, readerOptions);
             }
-            catch (ConfigurationException e)
+            catch (ArgumentException e)
             {
                 throw new DraritixSystemException(owner
                                                  , executionOptions
@@ -86,18 +128,20 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
             int entryCount = 0;
 
-            using (var csvReader = new CsvReader(reader, configuration, true))
+            using (csvReader)
             {
                 while (csvReader.Read())
                 {
+                    var record = csvReader.Current;
+
                     // Each text goes through A with a shared ordinal dictionary, so repeated
                     // names, country codes and abbreviations can share one string instance.
-                    string name = A(csvReader.GetField(0), ref internState);
-                    string countryCode = A(csvReader.GetField(1), ref internState);
-                    string abbreviation = A(csvReader.GetField(2), ref internState);
-                    long? startSeconds = DataUtility.ConvertToLong(owner, executionOptions, csvReader.GetField(3));
-                    int? gmtOffset = DataUtility.ConvertToInt32(owner, executionOptions, csvReader.GetField(4));
-                    bool? daylightSavingTime = DataUtility.ConvertToBoolean(owner, executionOptions, csvReader.GetField(5));
+                    string name = A(record.GetString(0), ref internState);
+                    string countryCode = A(record.GetString(1), ref internState);
+                    string abbreviation = A(record.GetString(2), ref internState);
+                    long? startSeconds = DataUtility.ConvertToLong(owner, executionOptions, record.GetString(3));
+                    int? gmtOffset = DataUtility.ConvertToInt32(owner, executionOptions, record.GetString(4));
+                    bool? daylightSavingTime = DataUtility.ConvertToBoolean(owner, executionOptions, record.GetString(5));
 
                     // Country code and abbreviation may be empty; name, start, offset and daylight
                     // flag are required, and any missing one stops the whole load.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.DataCache;
 using Draritix.Data.Providers.ExactOnline;

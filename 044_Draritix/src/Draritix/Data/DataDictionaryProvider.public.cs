@@ -69,7 +69,7 @@ namespace Draritix.Data
       // for it.
       var allProviders =
         new Lazy<List<IDataProvider>>(
-          () => _internalGetProviders(owner, executionOptions)
+          () => manager.GetAllRegisteredDataProvidersSortedByPreference(owner, executionOptions)
             .Where(provider => DataDictionaryProvider.IsProviderVisible(owner, executionOptions, provider, out var reason))
             .ToList()
           );
@@ -112,12 +112,12 @@ namespace Draritix.Data
 
           // Secret attributes show a fixed mask for both the current and the default value, so
           // neither is read from the attribute.
-          if (attribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Secret)
+          if (attribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Obfuscate)
           {
             value = "***";
             defaultValue = "***";
           }
-          else if (attribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Invisible)
+          else if (attribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Hide)
           {
             // Invisible attributes use the Unprovided marker instead of a mask, keeping them
             // distinct from secret ones in the output.
@@ -164,8 +164,8 @@ namespace Draritix.Data
               definingProviderDisplayName = definingProvider.DisplayName;
               definingProviderDescription = definingProvider.Description;
             }
-            else if (definingType == typeof(Draritix.Data.Providers.OData.JsonProviderFromHttpBase)
-                     || definingType == typeof(Draritix.Data.Providers.OData.JsonProviderFromHttpWithOAuthBase))
+            else if (definingType.FullName == "Draritix.Data.Providers.OData.JsonProviderFromHttpBase"
+                     || definingType.FullName == "Draritix.Data.Providers.OData.JsonProviderFromHttpWithOAuthBase")
             {
               definingProviderName = "OData";
               definingProviderDisplayName = "OData";
@@ -252,7 +252,7 @@ namespace Draritix.Data
             value,
             DataBasicUtility.ConvertToString(owner, executionOptions, attribute.Origin),
             defaultValue,
-            attribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Visible,
+            attribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Show,
             attribute.AllowSetFromConnectionString,
             attribute.AllowSetFromLogOn,
             attribute.AllowSetFromProviderFile,

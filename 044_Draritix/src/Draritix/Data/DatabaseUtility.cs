@@ -215,7 +215,8 @@ public static class DatabaseUtility
                 true,
                 false,
                 0,
-                false
+                false,
+                null
             )
                                      ?.MapTo<T>(owner, executionOptions, sourceObjectDefinition, entityFields);
 
@@ -451,7 +452,7 @@ public static class DatabaseUtility
     {
         try
         {
-            return manager.Insert(owner, executionOptions, sqlExecutionStep, entityFields, parameters);
+            return manager.InsertQueryWithAffectedCount(owner, executionOptions, sqlExecutionStep, entityFields, parameters, null, null, null);
         }
         catch (Exception exception)
         {
@@ -486,7 +487,7 @@ public static class DatabaseUtility
     {
         try
         {
-            return manager.InsertQueryWithAffectedCount(owner, executionOptions, sqlExecutionStep, entityFields, parameters);
+            return manager.InsertQueryWithAffectedCount(owner, executionOptions, sqlExecutionStep, entityFields, parameters, null, null, null);
         }
         catch (Exception exception)
         {
@@ -626,7 +627,7 @@ public static class DatabaseUtility
     {
         // Unlike FetchSingleRow, this passes the parameters and uses the final flag set to true; a
         // null result becomes an empty array, so callers never receive null.
-        return manager.Fetch(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, false, false, 0, true)
+        return manager.Fetch(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, false, false, 0, true, null)
                       ?.MapTo<T>(owner, executionOptions, sourceObjectDefinition, entityFields)
                     ?? Array.Empty<T>();
     }

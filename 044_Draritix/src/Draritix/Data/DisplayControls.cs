@@ -46,7 +46,7 @@ namespace Draritix.Data
 
       if (string.IsNullOrEmpty(displayControl))
       {
-        if (entityField is PhysicalEntityField && !string.IsNullOrEmpty(entityField.FieldType))
+        if (entityField is { DerivedValue: false } && !string.IsNullOrEmpty(entityField.FieldType))
         {
           result = GetFieldType(entityField);
         }
@@ -113,7 +113,7 @@ namespace Draritix.Data
           // stays decimal; otherwise string.
           case Picklist:
           {
-            if (entityField is PhysicalEntityField && !string.IsNullOrEmpty(entityField.FieldType))
+            if (entityField is { DerivedValue: false } && !string.IsNullOrEmpty(entityField.FieldType))
             {
               result = GetFieldType(entityField);
             }
@@ -128,7 +128,7 @@ namespace Draritix.Data
           // GetFieldType, so the result can differ from the empty-name path.
           default:
           {
-            if (entityField is PhysicalEntityField && !string.IsNullOrEmpty(entityField.FieldType))
+            if (entityField is { DerivedValue: false } && !string.IsNullOrEmpty(entityField.FieldType))
             {
               result = DataUtility.GetType(entityField.FieldType, true);
             }

@@ -130,13 +130,13 @@ public class DoubleMetaphone
 			        owner, executionOptions,
 			        "itgendme003",
 			        StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dme003_user_message_par2"), currentChar, remainingChars),
-			        inner: ex);
+			        innerException: ex);
             }
         }
 
         // Only the primary builder is returned. The secondary key is built alongside it but
         // discarded here.
-        return primaryBuilder.ToString().Truncate(maxLength);
+        return primaryBuilder.ToString().SubstringAtMost(0, maxLength);
     }
 
     /// <summary>
@@ -205,13 +205,13 @@ public class DoubleMetaphone
 			        owner, executionOptions,
 			        "itgendme004",
 					StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dme004_user_message_par2"), currentChar, remainingChars),
-                    inner: ex);
+                    innerException: ex);
             }
         }
 
         // Only the secondary builder is returned. The primary code is built only because the
         // shared handlers write both.
-        return secondaryBuilder.ToString().Truncate(maxLength);
+        return secondaryBuilder.ToString().SubstringAtMost(0, maxLength);
     }
 
     /// <summary>

@@ -103,7 +103,7 @@ public partial class Error
                 null
                 , loggingMessage.MessageCode))
             {
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "Message with code '" + loggingMessage.MessageCode + "' which should no longer be logged with stack and data retrieved."
                     , "itgeneer030"
                     , level: LoggingLevel.Debug
@@ -121,7 +121,7 @@ public partial class Error
                      null,
                      loggingMessage.MessageCode))
             {
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "Message with code '" + loggingMessage.MessageCode + "' which should have reduced logging retrieved."
                     , "itgeneer029"
                     , level: LoggingLevel.Debug
@@ -132,7 +132,7 @@ public partial class Error
 
                 foreach (String _reducedKey in ReducedLoggingParameterCodes)
                 {
-                    expensiveKeysToRemove.AddOrKeep(owner, executionOptions, _reducedKey);
+                    expensiveKeysToRemove.Add(_reducedKey);
                 }
 
                 string?[]? traceKeysToRemove =
@@ -144,7 +144,7 @@ public partial class Error
                 {
                     foreach (var key in traceKeysToRemove)
                     {
-                        expensiveKeysToRemove.AddOrKeep(owner, executionOptions, key);
+                        expensiveKeysToRemove.Add(key);
                     }
                 }
             }
@@ -158,7 +158,7 @@ public partial class Error
                                                        || x.Value == null)
                                            .Select(x => x.Key))
                 {
-                    expensiveKeysToRemove.AddOrKeep(owner, executionOptions, key);
+                    expensiveKeysToRemove.Add(key);
                 }
 
                 foreach (String key in expensiveKeysToRemove)
@@ -179,7 +179,7 @@ public partial class Error
                 if (loggingMessage.ExceptionRaised is ThreadAbortException ||
                     loggingMessage.ExceptionRaised is AppDomainUnloadedException)
                 {
-                    owner.DraritixTrace(executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                         , "Special handling for ThreadAbortException. No message will be shown and any error will be ignored."
                         , "itgeneer031"
                         , level: LoggingLevel.Debug
@@ -187,7 +187,7 @@ public partial class Error
                         , providerName: loggingMessage.ProviderName
                         , partition: loggingMessage.Partition
                         , msgCode: loggingMessage.MessageCode
-                        , userMsg: loggingMessage.UserMessageWithoutCode
+                        , parameter1: loggingMessage.UserMessageWithoutCode
                     ) ;
 
                     sendToCentralLogging = false;
@@ -269,7 +269,7 @@ public partial class Error
                     }
                     else
                     {
-                        owner.DraritixTrace(executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                             , "Could not register message in central log since no provider handled it: " + loggingMessage.MessageCode + " " + loggingMessage.UserMessageWithoutCode
                             , "itgeneer032"
                             , level: LoggingLevel.Warning
@@ -277,7 +277,7 @@ public partial class Error
                             , providerName: loggingMessage.ProviderName
                             , partition: loggingMessage.Partition
                             , msgCode: loggingMessage.MessageCode
-                            , userMsg: loggingMessage.UserMessageWithoutCode
+                            , parameter1: loggingMessage.UserMessageWithoutCode
                         ) ;
 
                         result = PostToCentralLogging(
@@ -292,7 +292,7 @@ public partial class Error
             }
             else
             {
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "Posted message to central log without data context since it was not yet initialized."
                     , "itgeneer022"
                     , level: LoggingLevel.Debug
@@ -300,7 +300,7 @@ public partial class Error
                     , providerName: loggingMessage.ProviderName
                     , partition: loggingMessage.Partition
                     , msgCode: loggingMessage.MessageCode
-                    , userMsg: loggingMessage.UserMessageWithoutCode
+                    , parameter1: loggingMessage.UserMessageWithoutCode
                 ) ;
 
                 result = PostToCentralLogging(
@@ -314,7 +314,7 @@ public partial class Error
         }
         catch (NotImplementedException)
         {
-            owner.DraritixTrace(executionOptions
+            DraritixTrace.WriteLine(owner, executionOptions
                 , "Can not register message in central log since not implemented."
                 , "itgeneer023"
                 , level: LoggingLevel.Warning
@@ -322,7 +322,7 @@ public partial class Error
                 , providerName: loggingMessage.ProviderName
                 , partition: loggingMessage.Partition
                 , msgCode: loggingMessage.MessageCode
-                , userMsg: loggingMessage.UserMessageWithoutCode
+                , parameter1: loggingMessage.UserMessageWithoutCode
             ) ;
 
             // After a failure the message is still posted, but false is returned whatever posting
@@ -340,7 +340,7 @@ public partial class Error
         }
         catch (Exception ex)
         {
-            owner.DraritixTrace(executionOptions
+            DraritixTrace.WriteLine(owner, executionOptions
                 , $"Ignored exception during logging message {loggingMessage.UserMessageWithoutCode}: {ex}"
                 , loggingMessage.MessageCode
                 , level: LoggingLevel.Warning
@@ -348,7 +348,7 @@ public partial class Error
                 , providerName: loggingMessage.ProviderName
                 , partition: loggingMessage.Partition
                 , msgCode: loggingMessage.MessageCode
-                , userMsg: loggingMessage.UserMessageWithoutCode
+                , parameter1: loggingMessage.UserMessageWithoutCode
             ) ;
 
             PostToCentralLogging(

@@ -367,13 +367,13 @@ public partial class Error
         {
             case LoggingLevel.Audit                      : return MessageType.Information;
             case LoggingLevel.Debug                      : return MessageType.Information;
-            case LoggingLevel.Error                      : return MessageType.ErrorCritical;
-            case LoggingLevel.Failure                    : return MessageType.ErrorInformation;
+            case LoggingLevel.Error                      : return MessageType.Error;
+            case LoggingLevel.Failure                    : return MessageType.Exclamation;
             case LoggingLevel.Info                       : return MessageType.Information;
             case LoggingLevel.License                    : return MessageType.Information;
-            case LoggingLevel.Unknown                    : return MessageType.ErrorInformation;
-            case LoggingLevel.Warning                    : return MessageType.ErrorWarning;
-            case LoggingLevel.Security                   : return MessageType.SecurityWarning;
+            case LoggingLevel.Unknown                    : return MessageType.Exclamation;
+            case LoggingLevel.Warning                    : return MessageType.Warning;
+            case LoggingLevel.Security                   : return MessageType.Security;
             default : return MessageType.Information;
         }
     }

@@ -144,7 +144,7 @@ namespace Draritix.Data
                 // subscription to the same connection manager.
                 connectionManager.StatusChange += DataContextProvider_StatusChange;
 
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "Register status change handler on connection manager."
                     , "itgeneer013"
                     , level: LoggingLevel.Debug
@@ -155,7 +155,7 @@ namespace Draritix.Data
                 // any Error instance decides the behaviour for all instances.
                 WriteMessageToCentralLogging = writeMessageToCentralLogging;
 
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "Register write message to central logging."
                     , "itgeneer014"
                     , level: LoggingLevel.Debug
@@ -164,7 +164,7 @@ namespace Draritix.Data
 
                 ShowErrorDialog = showErrorDialog;
 
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "Register show error dialog."
                     , "itgeneer015"
                     , level: LoggingLevel.Debug
@@ -173,7 +173,7 @@ namespace Draritix.Data
 
                 SetUserbaseMetrics = setUserbaseMetrics;
 
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "Register set user base metrics."
                     , "itgeneer016"
                     , level: LoggingLevel.Debug
@@ -184,7 +184,7 @@ namespace Draritix.Data
                 // unchanged either way, and null leaves the choice to configuration.
                 if (forcedLogTraceToFile == null)
                 {
-                    owner.DraritixTrace(executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                         , "Initialize trace utility with log trace to file when configured to do so."
                         , "itgeneer017"
                         , level: LoggingLevel.Debug
@@ -193,7 +193,7 @@ namespace Draritix.Data
                 }
                 else
                 {
-                    owner.DraritixTrace(executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                         , $"Initialize trace utility with log trace to file forcefully configured as: '{forcedLogTraceToFile}'."
                         , "itgeneer018"
                         , level: LoggingLevel.Debug
@@ -209,7 +209,7 @@ namespace Draritix.Data
                     , forcedLogTraceToFile
                     , false);
 
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "Trace utility completely initialized."
                     , "itgeneer019"
                     , level: LoggingLevel.Debug
@@ -581,7 +581,7 @@ namespace Draritix.Data
                 executionOptions.SessionIOOrigin == SessionIOOrigin.LoaderOverConsole
                 )
             {
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , $"Not showing {exceptionRaised.GetMessageCode(owner, executionOptions, exceptionRaised.GetType().Name)} to the user, since it was raised by the pre-emptive loader."
                     , "itgeneuy163"
                     , level: LoggingLevel.Debug
@@ -631,7 +631,7 @@ namespace Draritix.Data
                             }
                             catch (Exception _ex)
                             {
-                                owner.DraritixTrace(executionOptions
+                                DraritixTrace.WriteLine(owner, executionOptions
                                     , $"Could not set GUI module with version due to {_ex}"
                                     , "itgeneuy016"
                                     , level: LoggingLevel.Warning
@@ -646,7 +646,7 @@ namespace Draritix.Data
                         }
                         else
                         {
-                            owner.DraritixTrace(executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 , $"Could not set determine GUI module name and version due to missing values."
                                 , "itgeneuy017"
                                 , level: LoggingLevel.Warning
@@ -672,7 +672,7 @@ namespace Draritix.Data
                         }
                         catch (Exception _ex)
                         {
-                            owner.DraritixTrace(executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 , $"Could not set GUI module name due to {_ex}"
                                 , "itgeneuy018"
                                 , level: LoggingLevel.Warning
@@ -686,7 +686,7 @@ namespace Draritix.Data
                     {
                         applicationName = "UNDEFN-HandleUnexpectedException";
 
-                        owner.DraritixTrace(executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                             , $"Could not set GUI module name due to missing value."
                             , "itgeneuy019"
                             , level: LoggingLevel.Warning
@@ -706,7 +706,7 @@ namespace Draritix.Data
                         }
                         catch (Exception _ex)
                         {
-                            owner.DraritixTrace(executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 , $"Could not set GUI module version due to {_ex}"
                                 , "itgeneuy020"
                                 , level: LoggingLevel.Warning
@@ -720,7 +720,7 @@ namespace Draritix.Data
                     {
                         applicationVersion = "UNDEFV-HandleUnexpectedException";
 
-                        owner.DraritixTrace(executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                             , $"Could not set GUI module version due to missing value."
                             , "itgeneuy021"
                             , level: LoggingLevel.Warning
@@ -756,7 +756,7 @@ namespace Draritix.Data
                         validationEx.MessageCode :
                         $"{exceptionRaised.GetType().Name}.{exceptionRaised.HResult}";
 
-                    owner.DraritixTrace(executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                         , $"*** Process {exceptionRaised.GetType().Name} '{messageCode}', show to user is {showErrorToUser}. ***"
                         , "itgeneuy023"
                         , level: LoggingLevel.Error
@@ -778,29 +778,29 @@ namespace Draritix.Data
                                     !TraceUtility.IsTraceCacheDataKey(_entry.Key))
                                 .ToDictionary(_entry => _entry.Key, _entry => _entry.Value);
 
-                        owner.DraritixTrace(executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                             , data.ToFormattedList("{0}='{1}'", Environment.NewLine)
                             , "itgeneuy024"
                             , level: LoggingLevel.Error
                             , tags: LoggingTags.ExceptionHandlingTags
                         );
 
-                        owner.DraritixTrace(executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                             , "Stack traces of the exception reported directly before this record."
                             , "itgeneuy146"
                             , level: LoggingLevel.Error
                             , tags: LoggingTags.ExceptionHandlingTags
-                            , routingTags: allStackTraces
+                            , parameter2: allStackTraces
                             );
                     }
                     else if (!IsMessageCodeWithNoStackDataLogging(owner, executionOptions, valEx, valEx.MessageCode))
                     {
-                        owner.DraritixTrace(executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                             , "Stack traces of the exception reported directly before this record."
                             , "itgeneuy025"
                             , level: LoggingLevel.Error
                             , tags: LoggingTags.ExceptionHandlingTags
-                            , routingTags: allStackTraces);
+                            , parameter2: allStackTraces);
                     }
                 }
             }
@@ -879,7 +879,7 @@ namespace Draritix.Data
             // a starting value.
             loggingLevel =
                 exceptionRaised
-                    .GetLoggingLevel(owner, executionOptions, showErrorToUser, loggingLevel);
+                    .GetLoggingLevel(owner, executionOptions);
 
             // Passed by reference: the corrected exception may replace exceptionRaised, and
             // everything after this works on the replacement.
@@ -925,7 +925,7 @@ namespace Draritix.Data
 
             if (reflectionTypeLoadException != null)
             {
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "Extract loader errors from reflection type load exception."
                     , "itgeneuy026"
                     , level: LoggingLevel.Debug
@@ -1085,8 +1085,7 @@ namespace Draritix.Data
             }
             catch (Exception _ex)
             {
-                owner.DraritixTrace(
-                    executionOptions,
+                DraritixTrace.WriteLine(owner, executionOptions,
                     "Could not write determine SQL statement due to {0}".FormatSafe(_ex),
                     "itgeneuy027",
                     level: LoggingLevel.Warning,
@@ -1107,8 +1106,7 @@ namespace Draritix.Data
             }
             catch (Exception _ex)
             {
-                owner.DraritixTrace(
-                    executionOptions,
+                DraritixTrace.WriteLine(owner, executionOptions,
                     "Could not write determine SQL fragment due to {0}".FormatSafe(_ex),
                     "itgeneuy028",
                     level: LoggingLevel.Warning,
@@ -1130,8 +1128,7 @@ namespace Draritix.Data
                 }
                 catch (Exception ex)
                 {
-                    owner.DraritixTrace(
-                        executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                         , "Could not determine SQL parameters due to {0}".FormatSafe(ex)
                         , "itgeneuy029"
                         , level: LoggingLevel.Warning
@@ -1159,9 +1156,9 @@ namespace Draritix.Data
                             // statement of its inner manager.
                             _errorSql = ((IDataProvider)manager.ActiveConnectionProvider).LastActionSql.TrimAllWhitespaces();
                         }
-                        else if (manager is ProviderManagerWrapper providerManagerWrapper)
+                        else if (manager is ConnectionManager providerManagerWrapper)
                         {
-                            _errorSql = providerManagerWrapper.InnerManager.LastSqlStatement;
+                            _errorSql = providerManagerWrapper.SqlEngine?.LastSqlStatement;
                         }
                         else
                         {
@@ -1171,8 +1168,7 @@ namespace Draritix.Data
                 }
                 catch (Exception ex)
                 {
-                    owner.DraritixTrace(
-                        executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                         , "Could not determine SQL due to {0}".FormatSafe(ex)
                         , "itgeneuy030"
                         , level: LoggingLevel.Warning
@@ -1196,8 +1192,7 @@ namespace Draritix.Data
             }
             catch (Exception _ex)
             {
-                owner.DraritixTrace(
-                    executionOptions,
+                DraritixTrace.WriteLine(owner, executionOptions,
                     "Could not determine web service indicator due to {0}".FormatSafe(_ex),
                     "itgeneuy031",
                     level: LoggingLevel.Warning,
@@ -1217,7 +1212,7 @@ namespace Draritix.Data
             }
             catch (Exception _ex)
             {
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "Could not determine GUI action due to {0}".FormatSafe(_ex)
                     , "itgeneuy033"
                     , level: LoggingLevel.Warning
@@ -1375,8 +1370,7 @@ namespace Draritix.Data
             }
             catch (Exception _ex)
             {
-                owner.DraritixTrace(
-                    executionOptions,
+                DraritixTrace.WriteLine(owner, executionOptions,
                     "Could not determine information due to {0}.".FormatSafe(_ex),
                     "itgeneuy034",
                     level: LoggingLevel.Warning,
@@ -1403,8 +1397,7 @@ namespace Draritix.Data
             }
             catch (Exception _ex)
             {
-                owner.DraritixTrace(
-                    executionOptions,
+                DraritixTrace.WriteLine(owner, executionOptions,
                     "Could not write exception to event log due to {0}.".FormatSafe(_ex),
                     "itgeneuy035",
                     level: LoggingLevel.Warning,
@@ -1524,8 +1517,7 @@ namespace Draritix.Data
             }
             catch(Exception _e)
             {
-                owner.DraritixTrace(
-                    executionOptions,
+                DraritixTrace.WriteLine(owner, executionOptions,
                     "Could not determine GUI IP address external due to {0}".FormatSafe(_e),
                     "itgeneuy032",
                     level: LoggingLevel.Warning,
@@ -1606,8 +1598,7 @@ namespace Draritix.Data
                             , executionOptions
                             , manager
                             , draretro
-                            , iuid
-                            , forceLookupUncached: false)
+                            , iuid)
                         ;
 
                 guiIpV6DevicePortExternal =
@@ -1746,12 +1737,11 @@ namespace Draritix.Data
             {
                 try
                 {
-                    sessionIdLocal = Helpers.State.GetSessionId(owner, executionOptions);
+                    sessionIdLocal = Helpers.State.SessionId;
                 }
                 catch (Exception)
                 {
-                    owner.DraritixTrace(
-                        executionOptions,
+                    DraritixTrace.WriteLine(owner, executionOptions,
                         "Could not retrieve session ID from this request.",
                         "itgeneuy036",
                         level: LoggingLevel.Warning,
@@ -1812,8 +1802,7 @@ namespace Draritix.Data
                 }
                 catch (Exception _ex)
                 {
-                    owner.DraritixTrace(
-                        executionOptions,
+                    DraritixTrace.WriteLine(owner, executionOptions,
                         $"Ignoring exception when trying to get the data container ID from an exception: {_ex}",
                         "itgeneer020",
                         level: LoggingLevel.Warning,
@@ -1854,8 +1843,7 @@ namespace Draritix.Data
                     }
                     catch (Exception ex)
                     {
-                        owner.DraritixTrace(
-                            executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                             , $"Ignoring exception when trying to get the client ID from an exception: {ex}"
                             , "itgeneer021"
                             , level: LoggingLevel.Warning
@@ -2097,7 +2085,7 @@ namespace Draritix.Data
                 }
                 else if (!WriteMessageToCentralLoggingInternal(owner, executionOptions, sqlExecutionStep, dataContext, manager, message))
                 {
-                    owner.DraritixTrace(executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                         , "Could not register message in central log."
                         , "itgeneer038"
                         , level: LoggingLevel.Warning
@@ -2105,14 +2093,13 @@ namespace Draritix.Data
                         , providerName: message.ProviderName
                         , partition: message.Partition
                         , msgCode: message.MessageCode
-                        , userMsg: message.UserMessageWithoutCode
+                        , parameter1: message.UserMessageWithoutCode
                     );
                 }
             }
             catch (Exception ex)
             {
-                owner.DraritixTrace(
-                    executionOptions,
+                DraritixTrace.WriteLine(owner, executionOptions,
                     "Could not write to central logging due to {0}. Method is {1}.".FormatSafe(
                         ex,
                         WriteMessageToCentralLogging == null ? "static" : WriteMessageToCentralLogging.Method.ToString()),
@@ -2136,8 +2123,7 @@ namespace Draritix.Data
                     // both.
                     if (exceptionRaised is ThreadAbortException)
                     {
-                        owner.DraritixTrace(
-                            executionOptions,
+                        DraritixTrace.WriteLine(owner, executionOptions,
                             "Special handling for ThreadAbortException. No message will be shown and any error will be ignored.",
                             "itgeneuy038",
                             level: LoggingLevel.Debug,
@@ -2148,7 +2134,7 @@ namespace Draritix.Data
                     }
                     else if (ErrorConstants.IsCancellationException(owner, executionOptions, exceptionRaised))
                     {
-                        owner.DraritixTrace(executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                             , $"No message is shown for {exceptionRaised.GetType().Name}: the operation or task was cancelled."
                             , "itgeneuy151"
                             , level: LoggingLevel.Debug
@@ -2884,9 +2870,7 @@ namespace Draritix.Data
             LoggingLevel? exceptionLoggingLevel =
                 exceptionRaised?.GetLoggingLevel(
                     owner
-                    , executionOptions
-                    , false
-                    , LoggingLevel.Unknown);
+                    , executionOptions);
 
             // This runs before the null check below, so a null exception depends on GetAllMessages
             // handling a null receiver.
@@ -2897,9 +2881,6 @@ namespace Draritix.Data
                     , false
                     , null
                     , includeMessageCode: includeMessageCode
-                    , includeMessage: includeMessage
-                    , includeKindRequest: includeKindRequest
-                    , includeNaturalKey: includeNaturalKey
                 );
 
             if (!string.IsNullOrEmpty(allMessages))
@@ -2909,7 +2890,7 @@ namespace Draritix.Data
 
                 // The collected messages are traced with the level of the exception whenever there
                 // are any, before a custom message is chosen.
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , allMessages
                     , "itgeneer025"
                     , level: exceptionLoggingLevel ?? LoggingLevel.Unknown
@@ -3287,11 +3268,9 @@ namespace Draritix.Data
                 exceptionRaised.GetLoggingLevel(
                     owner
                     , executionOptions
-                    , showErrorToUser
-                    , loggingLevel
                     );
 
-            owner.DraritixTrace(executionOptions
+            DraritixTrace.WriteLine(owner, executionOptions
                 , exceptionRaised.Message
                 , "itgeneuy022"
                 , tags: LoggingTags.License
@@ -3311,7 +3290,7 @@ namespace Draritix.Data
             // handling before logging and display.
             if (exceptionRaised is ThreadAbortException)
             {
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "Thread was being aborted. Thread abort exception will not be shown to user or logged."
                     , "itgeneer026"
                     , level: LoggingLevel.Debug
@@ -3323,7 +3302,7 @@ namespace Draritix.Data
 
             if (exceptionRaised is AppDomainUnloadedException)
             {
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "App domain already unloaded. AppDomainUnloadedexception will not be shown to user or logged."
                     , "itgeneer027"
                     , level: LoggingLevel.Debug
@@ -3339,7 +3318,7 @@ namespace Draritix.Data
                 , exceptionRaised
                 ))
             {
-                owner.DraritixTrace(executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     , "Error utility indicated termination. No error handling."
                     , "itgeneer028"
                     , level: LoggingLevel.Debug

@@ -67,8 +67,8 @@ namespace Draritix.Data
                         , "Static"
                         , initialCount : 1
                         , maxCount : 1
-                        , purpose : "ErrorHelperExceptionData.IsInitialized"
-                        , correlation : "itgeneuy148"
+                        , context : "ErrorHelperExceptionData.IsInitialized"
+                        , categoryCode : "itgeneuy148"
                         );
         }
 
@@ -538,12 +538,8 @@ namespace Draritix.Data
                             case LoggingLevel.Info: eventType = EventLogEntryType.SuccessAudit; break;
                             case LoggingLevel.Debug: eventType = EventLogEntryType.SuccessAudit; break;
                             case LoggingLevel.Error: eventType = EventLogEntryType.FailureAudit; break;
-                            case LoggingLevel.Info: eventType = EventLogEntryType.Information; break;
                             case LoggingLevel.Failure: eventType = EventLogEntryType.Error; break;
-                            case LoggingLevel.Debug: eventType = EventLogEntryType.Error; break;
                             case LoggingLevel.Warning: eventType = EventLogEntryType.Information; break;
-                            case LoggingLevel.Warning: eventType = EventLogEntryType.Warning; break;
-                            case LoggingLevel.Warning: eventType = EventLogEntryType.Error; break;
                             default: eventType = EventLogEntryType.Error; break;
                         }
 
@@ -1018,10 +1014,10 @@ namespace Draritix.Data
                 // 503, throttling becomes 429, and anything else becomes 400.
                 switch (FailureClassifier.Classify(owner, executionOptions, ex))
                 {
-                    case FailureKind.InfrastructureUnavailable:
+                    case FailureKind.Transient:
                         rv = HttpStatusCode.ServiceUnavailable;
                         break;
-                    case FailureKind.ThrottledOrQuotaExceeded:
+                    case FailureKind.Throttled:
                         rv = HttpStatusCode.TooManyRequests;
                         break;
                     default:

@@ -229,7 +229,7 @@ namespace Draritix.Data
                 DiscretionUtility.GetTypeOfResult(
                     owner, executionOptions, field);
 
-            if (discretionType == DiscretionType.INTEGER)
+            if (discretionType == DiscretionType.Public)
             {
                 return null;
             }
@@ -302,33 +302,6 @@ namespace Draritix.Data
                                 ? licenseKey
                                 : "EPPLUS_LICENSE_KEY_PLACEHOLDER";
 
-                        try
-                        {
-                            ExcelPackage.License.SetCommercial(effectiveLicenseKey);
-                        }
-                        catch (LicenseNotValidException eloex)
-                        {
-                            throw new ValidationException(
-                                owner,
-                                executionOptions,
-                                "itgeneet016",
-                                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eet016_msg"),
-                                inner: eloex,
-                                valueMetadata: effectiveLicenseKey.CutOutWithEllipsis(10)
-                            );
-                        }
-                        catch (InvalidLicenseKeyException eloex)
-                        {
-                            throw new ValidationException(
-                                owner,
-                                executionOptions,
-                                "itgeneet017",
-                                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eet017_msg"),
-                                inner: eloex,
-                                valueMetadata: effectiveLicenseKey.CutOutWithEllipsis(10)
-                            );
-                        }
-
                         ExcelExport.EPPlusInitialized = true;
                     }
                 }
@@ -347,8 +320,6 @@ namespace Draritix.Data
                 stream == null
                     ? new ExcelPackage()
                     : new ExcelPackage(stream, password);
-
-            package.Settings.DoGarbageCollectOnDispose = false;
 
             return package;
         }
@@ -569,7 +540,7 @@ namespace Draritix.Data
                     owner, executionOptions, package,
                     @"draritix-gui-external-ip-v6-address",
                     executionOptions.GuiExternalIpV6Address
-                        ?.GetDatabaseString(isQuotedWhere: false));
+                        ?.GetDatabaseString());
                 ExcelExport.SetCustomPropertyValue(
                     owner, executionOptions, package,
                     @"draritix-gui-module-name",
@@ -964,7 +935,7 @@ namespace Draritix.Data
                                 executionOptions,
                                 "itgeneet011",
                                 $"Could not add range '{nameOfExcelRange}' to Excel workbook.",
-                                inner: eae);
+                                innerException: eae);
                         }
 
                         sheetIndex++;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Draritix.Basics;
 using Draritix.Sql;
-using Draritix.Modeller.SpecificationLanguage;
 using Draritix.Sql.V1;
 
 namespace Draritix.Data;
@@ -12,7 +11,7 @@ namespace Draritix.Data;
 /// Inmemory based dictionary provider.
 /// This provider gives the ability to store dictionary information.
 /// </summary>
-internal class InMemoryDataDictionaryProvider : GenericConnectionDataProvider, IDataDictionarySpecificationLanguage
+internal class InMemoryDataDictionaryProvider : GenericConnectionDataProvider, IDataDictionarySpecificationLanguage, IBackingDatabase
 {
   #region Implementation of IDataProvider
 
@@ -188,13 +187,13 @@ internal class InMemoryDataDictionaryProvider : GenericConnectionDataProvider, I
   /// Definition of when the user logon code can be modified (added/changed/removed).
   /// </summary>
   public override Editability UserLogonCodeMode =>
-    Editability.No;
+    Editability.ReadOnly;
 
   /// <summary>
   /// Definition of when the password can be modified (added/changed/removed).
   /// </summary>
   public override Editability PasswordMode =>
-    Editability.No;
+    Editability.ReadOnly;
 
   /// <summary>
   /// ID of the default connection.
@@ -447,12 +446,12 @@ internal class InMemoryDataDictionaryProvider : GenericConnectionDataProvider, I
   public override bool SupportsNoSelectedPartitions { get; } = false;
   public override bool SupportsMultipleSelectedPartitions { get; } = false;
 
-  public override (ActionResultStatus status, PartitionInfo partitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
+  public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
   {
     // Partitions are not supported. The call completes with no partition collection and no
     // selected names, and it never fails even when failWhenPartitionListNotAvailable is true.
     return (
-      ActionResultStatus.Complete,
+      ActionResultStatus.Successful,
       new PartitionInfo(
         owner,
         executionOptions,
@@ -494,7 +493,7 @@ internal class InMemoryDataDictionaryProvider : GenericConnectionDataProvider, I
         // specification.
         switch (specification.Action)
         {
-          case SpecificationLanguageAction.Add:
+          case CreateOrReplaceAction.CreateStrict:
             if (exists)
               throw new ValidationException(
                 owner,
@@ -505,20 +504,20 @@ internal class InMemoryDataDictionaryProvider : GenericConnectionDataProvider, I
 
             break;
 
-          case SpecificationLanguageAction.AddOrReplace:
+          case CreateOrReplaceAction.CreateOrReplace:
             // OK to replace.
             break;
 
           // The existing definition is left untouched and false tells the caller nothing was
           // stored.
-          case SpecificationLanguageAction.AddIfNotExists:
+          case CreateOrReplaceAction.CreateIfNotExists:
             if (exists)
               return false;
 
             break;
 
           // Replace requires an existing entry under the case-insensitive name.
-          case SpecificationLanguageAction.Replace:
+          case CreateOrReplaceAction.Replace:
             if (!exists)
               throw new ValidationException(
                 owner,
@@ -621,7 +620,7 @@ internal class InMemoryDataDictionaryProvider : GenericConnectionDataProvider, I
 
         switch (specification.Action)
         {
-          case SpecificationLanguageAction.Add:
+          case CreateOrReplaceAction.CreateStrict:
             if (exists)
               throw new ValidationException(
                 owner,
@@ -632,19 +631,19 @@ internal class InMemoryDataDictionaryProvider : GenericConnectionDataProvider, I
 
             break;
 
-          case SpecificationLanguageAction.AddOrReplace:
+          case CreateOrReplaceAction.CreateOrReplace:
             // OK to replace.
             break;
 
           // The existing definition is left untouched and false tells the caller nothing was
           // stored.
-          case SpecificationLanguageAction.AddIfNotExists:
+          case CreateOrReplaceAction.CreateIfNotExists:
             if (exists)
               return false;
 
             break;
 
-          case SpecificationLanguageAction.Replace:
+          case CreateOrReplaceAction.Replace:
             if (!exists)
               throw new ValidationException(
                 owner,
@@ -728,7 +727,7 @@ internal class InMemoryDataDictionaryProvider : GenericConnectionDataProvider, I
 
         switch (specification.Action)
         {
-          case SpecificationLanguageAction.Add:
+          case CreateOrReplaceAction.CreateStrict:
             if (exists)
               throw new ValidationException(
                 owner,
@@ -739,18 +738,18 @@ internal class InMemoryDataDictionaryProvider : GenericConnectionDataProvider, I
 
             break;
 
-          case SpecificationLanguageAction.AddOrReplace:
+          case CreateOrReplaceAction.CreateOrReplace:
             // OK to replace.
             break;
 
           // The existing view is left untouched and false tells the caller nothing was stored.
-          case SpecificationLanguageAction.AddIfNotExists:
+          case CreateOrReplaceAction.CreateIfNotExists:
             if (exists)
               return false;
 
             break;
 
-          case SpecificationLanguageAction.Replace:
+          case CreateOrReplaceAction.Replace:
             if (!exists)
               throw new ValidationException(
                 owner,
@@ -1343,4 +1342,53 @@ internal class InMemoryDataDictionaryProvider : GenericConnectionDataProvider, I
       return result;
     }
   }
+  #region Implementation of IBackingDatabase
+
+  // As the database behind the data dictionary, the specifications are kept in the dictionaries above.
+
+  bool IBackingDatabase.PersistFunction(GlobalState owner, ExecutionOptions executionOptions, PSqlFunctionSpec functionSpec)
+    => ((IDataDictionarySpecificationLanguage)this).ReplaceSpecificationFunction(owner, executionOptions, functionSpec);
+
+  bool IBackingDatabase.PersistProcedure(GlobalState owner, ExecutionOptions executionOptions, PSqlProcedureSpec procedureSpec)
+    => ((IDataDictionarySpecificationLanguage)this).ReplaceSpecificationProcedure(owner, executionOptions, procedureSpec);
+
+  bool IBackingDatabase.PersistSqlView(GlobalState owner, ExecutionOptions executionOptions, SqlViewSpec sqlViewSpec)
+    => ((IDataDictionarySpecificationLanguage)this).ReplaceSpecificationSqlView(owner, executionOptions, sqlViewSpec);
+
+  bool IBackingDatabase.RemoveFunction(GlobalState owner, ExecutionOptions executionOptions, PSqlFunctionSpec functionSpec)
+    => ((IDataDictionarySpecificationLanguage)this).DropSpecificationFunctionIfExists(owner, executionOptions, functionSpec.Name, true);
+
+  bool IBackingDatabase.RemoveProcedure(GlobalState owner, ExecutionOptions executionOptions, PSqlProcedureSpec procedureSpec)
+    => ((IDataDictionarySpecificationLanguage)this).DropSpecificationProcedureIfExists(owner, executionOptions, procedureSpec.Name, true);
+
+  bool IBackingDatabase.RemoveSqlView(GlobalState owner, ExecutionOptions executionOptions, SqlViewSpec sqlViewSpec)
+    => ((IDataDictionarySpecificationLanguage)this).DropSpecificationSqlViewIfExists(owner, executionOptions, sqlViewSpec.Name, true);
+
+  // Memory keeps no queries of an application, so nothing changes.
+
+  bool IBackingDatabase.PersistInApplication(GlobalState owner, ExecutionOptions executionOptions, string selectStatement, bool includeView) => false;
+
+  bool IBackingDatabase.RemoveFromApplication(GlobalState owner, ExecutionOptions executionOptions, string selectStatement, bool includeView) => false;
+
+  bool IBackingDatabase.RefreshInApplication(GlobalState owner, ExecutionOptions executionOptions, string selectStatement, bool includeView) => false;
+
+  PSqlFunctionSpec IBackingDatabase.GetFunction(GlobalState owner, ExecutionOptions executionOptions, string functionName)
+    => ((IDataDictionarySpecificationLanguage)this).GetSpecificationFunctionByName(owner, executionOptions, functionName);
+
+  IEnumerable<IDmlObjectSpec> IBackingDatabase.GetFunctions(GlobalState owner, ExecutionOptions executionOptions)
+    => ((IDataDictionarySpecificationLanguage)this).GetSpecificationFunctions(owner, executionOptions);
+
+  PSqlProcedureSpec IBackingDatabase.GetProcedure(GlobalState owner, ExecutionOptions executionOptions, string procedureName)
+    => ((IDataDictionarySpecificationLanguage)this).GetSpecificationProcedure(owner, executionOptions, procedureName);
+
+  IEnumerable<IDmlObjectSpec> IBackingDatabase.GetProcedures(GlobalState owner, ExecutionOptions executionOptions)
+    => ((IDataDictionarySpecificationLanguage)this).GetSpecificationProcedures(owner, executionOptions);
+
+  SqlViewSpec IBackingDatabase.GetSqlView(GlobalState owner, ExecutionOptions executionOptions, string sqlViewName)
+    => ((IDataDictionarySpecificationLanguage)this).GetSpecificationSqlView(owner, executionOptions, sqlViewName);
+
+  IEnumerable<IDmlObjectSpec> IBackingDatabase.GetSqlViews(GlobalState owner, ExecutionOptions executionOptions)
+    => ((IDataDictionarySpecificationLanguage)this).GetSpecificationSqlViews(owner, executionOptions);
+
+  #endregion
 }

@@ -135,12 +135,12 @@ namespace Draritix.Data
         /// <summary>
         ///   Whether the user logon code is fixed or editable.
         /// </summary>
-        public override Editability UserLogonCodeMode => Editability.None;
+        public override Editability UserLogonCodeMode => Editability.ReadOnly;
 
         /// <summary>
         ///   Whether the password is fixed or editable.
         /// </summary>
-        public override Editability PasswordMode => Editability.None;
+        public override Editability PasswordMode => Editability.ReadOnly;
 
         /// <summary>
         ///   Default identifier of connection with all connection information.
@@ -253,9 +253,9 @@ namespace Draritix.Data
                         var countAndStatus = DoLoggingToConsole(owner, executionOptions, action, parameters);
                         return (countAndStatus.Item1, countAndStatus.Item2);
                     case "RegisterInteraction":
-                        return (ActionResultStatus.Completed, -1);
+                        return (ActionResultStatus.Successful, -1);
                     default:
-                        return (ActionResultStatus.NotFound, -1);
+                        return (ActionResultStatus.Incapable, -1);
                 }
             }
             catch (Exception ex)
@@ -437,7 +437,7 @@ namespace Draritix.Data
                     RequestId = requestId,
                 };
 
-                success = CustomerServiceClientUtility.SendEventLoggingMessageToCustomerService(owner, executionOptions, Manager, customerServiceLoggingMessage);
+                success = CustomerServiceClientUtility.SendEventLoggingMessageToCustomerService(owner, executionOptions, Manager, customerServiceLoggingMessage, null);
             }
             else
             {
@@ -445,7 +445,7 @@ namespace Draritix.Data
             }
 
             // The count is 1 when the message was sent or skipped, and 0 only when sending failed.
-            return Tuple.Create(ActionResultStatus.Updated, success ? 1 : 0);
+            return Tuple.Create(ActionResultStatus.Successful, success ? 1 : 0);
         }
 
         /// <summary>
@@ -473,101 +473,101 @@ namespace Draritix.Data
                     if (Manager.ActiveConnectionProvider != null && !Manager.ActiveConnectionProvider.IsRemote)
                     {
                         tableOut = userInformation?.FullName;
-                        status = ActionResultStatus.Completed;
+                        status = ActionResultStatus.Successful;
                     }
                     else
                     {
                         tableOut = null;
-                        status = ActionResultStatus.NotFound;
+                        status = ActionResultStatus.Incapable;
                     }
                     break;
                 case "GetCurrentUserEmailAddress":
                     if (Manager.ActiveConnectionProvider != null && !Manager.ActiveConnectionProvider.IsRemote)
                     {
                         tableOut = userInformation?.EmailAddress;
-                        status = ActionResultStatus.Completed;
+                        status = ActionResultStatus.Successful;
                     }
                     else
                     {
                         tableOut = null;
-                        status = ActionResultStatus.NotFound;
+                        status = ActionResultStatus.Incapable;
                     }
                     break;
                 case "GetCurrentUserLogonCode":
                     if (Manager.ActiveConnectionProvider != null && !Manager.ActiveConnectionProvider.IsRemote)
                     {
                         tableOut = userInformation?.LogOnCode;
-                        status = ActionResultStatus.Completed;
+                        status = ActionResultStatus.Successful;
                     }
                     else
                     {
                         tableOut = null;
-                        status = ActionResultStatus.NotFound;
+                        status = ActionResultStatus.Incapable;
                     }
                     break;
                 case "GetCurrentUserLanguage":
                     // Language codes are returned in lower case, whatever case is stored.
                     tableOut = userInformation?.Language?.ToLower();
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "GetCurrentUserPhoneNumber":
                     tableOut = userInformation?.PhoneNumber;
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "GetCurrentUserMobileNumber":
                     tableOut = userInformation?.MobileNumber;
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "GetCurrentUserTwitter":
                     tableOut = userInformation?.Twitter;
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "GetCurrentUserLinkedIn":
                     tableOut = userInformation?.LinkedIn;
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "GetCurrentUserWebSite":
                     tableOut = userInformation?.WebSite;
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "GetCurrentUserSkype":
                     tableOut = userInformation?.Skype;
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "GetCurrentCompanyId":
                     tableOut = userInformation?.CompanyId;
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "GetCurrentCompanyName":
                     tableOut = userInformation?.CompanyName;
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "GetDatabaseVersion":
                     tableOut = GetDatabaseVersion(owner, executionOptions);
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "GetDatabaseVersionNumber":
                     tableOut = GetDatabaseVersionNumber(owner, executionOptions);
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "GetDataContainerId":
                     tableOut = DataContainerId;
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "TranslateKeys":
                     // The resource code is returned as given, so each key is its own translation
                     // here.
                     tableOut = ConvertToString(owner, executionOptions, parameters?.GetValueOrDefault(owner, executionOptions, "RESOURCE_CODE"));
                     var languageCode = ConvertToString(owner, executionOptions, parameters?.GetValueOrDefault(owner, executionOptions, "LANGUAGE_CODE"));
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 case "GetLastError":
                     tableOut = null;
-                    status = ActionResultStatus.Completed;
+                    status = ActionResultStatus.Successful;
                     break;
                 default:
                     tableOut = null;
-                    status = ActionResultStatus.NotFound;
+                    status = ActionResultStatus.Incapable;
                     break;
             }
 
@@ -620,7 +620,7 @@ namespace Draritix.Data
                                 sparseArrays
                             );
 
-                        return (ActionResultStatus.Completed, resultSetInformationSchema);
+                        return (ActionResultStatus.Successful, resultSetInformationSchema);
                     case "GetAllTranslations":
                         string currentUserHash;
                         string userLanguageCode;
@@ -668,7 +668,7 @@ namespace Draritix.Data
                             throw new DraritixSystemException(owner, executionOptions, "itgenlrp023", "Translations missing for '" + userLanguageCode + "'.");
                         }
 
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Loaded translations from resource {resourceFile}, {translationFilename.Length:N0} characters.", "itgenlrp013", LoggingLevel.Debug, characters: translationFilename.Length);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Loaded translations from resource {resourceFile}, {translationFilename.Length:N0} characters.", "itgenlrp013", LoggingLevel.Debug, length: translationFilename.Length);
 
                         var languageTranslations = TranslationsUtility.GetLanguageTranslations(owner, executionOptions, translationFilename, @"lastresort");
 
@@ -705,9 +705,9 @@ namespace Draritix.Data
                             )
                         );
 
-                        return (ActionResultStatus.Completed, resultSetInformationSchema2);
+                        return (ActionResultStatus.Successful, resultSetInformationSchema2);
                     default:
-                        return (ActionResultStatus.NotFound, null);
+                        return (ActionResultStatus.Incapable, null);
                 }
             }
             catch (Exception ex)
@@ -763,13 +763,13 @@ namespace Draritix.Data
                         }
                     }
 
-                    return (ActionResultStatus.Completed, 1);
+                    return (ActionResultStatus.Successful, 1);
                 }
 
-                return (ActionResultStatus.NotFound, -1);
+                return (ActionResultStatus.Incapable, -1);
             }
 
-            return (ActionResultStatus.NotFound, -1);
+            return (ActionResultStatus.Incapable, -1);
         }
 
         /// <summary>
@@ -861,7 +861,7 @@ namespace Draritix.Data
 
             recordsRead = resultSet.Data.Count;
 
-            return ActionResultStatus.Completed;
+            return ActionResultStatus.Successful;
         }
 
         /// <summary>
@@ -937,7 +937,7 @@ namespace Draritix.Data
                     1M
                 ));
 
-                status = ActionResultStatus.Completed;
+                status = ActionResultStatus.Successful;
             }
             else if (entityFields.TableShortKey == "mlg_r")
             {
@@ -1053,7 +1053,7 @@ namespace Draritix.Data
 
                 recordsRead = resultSet.Data.Count;
 
-                status = ActionResultStatus.Completed;
+                status = ActionResultStatus.Successful;
             }
             else if (entityFields.TableShortKey == "lce")
             {
@@ -1184,7 +1184,7 @@ namespace Draritix.Data
 
                 recordsRead = resultSet.Data.Count;
 
-                status = ActionResultStatus.Completed;
+                status = ActionResultStatus.Successful;
             }
             else if (entityFields.TableShortKey == "mfn_r")
             {
@@ -1231,7 +1231,7 @@ namespace Draritix.Data
                     ));
                 }
 
-                status = ActionResultStatus.Completed;
+                status = ActionResultStatus.Successful;
             }
             else
             {
@@ -1301,7 +1301,8 @@ namespace Draritix.Data
                     executionOptions,
                     sqlExecutionStep,
                     "key",
-                    valueCreator: () => DetermineUserData(owner, executionOptions)
+                    null, null, null, null, null, null,
+                    initializer: () => DetermineUserData(owner, executionOptions)
                 );
         }
 
@@ -1431,13 +1432,12 @@ namespace Draritix.Data
                     sqlExecutionStep,
                     typeof(LastResortProvider),
                     "translations",
-                    subNameGetter: null,
-                    displayName: "{res:fenladex_pae_translations_desc}",
-                    description: null,
-                    valueGetter: (c, d, _sqlExecutionStep) => DefaultTranslationFiles.GetTranslationsFolderDefault(c, d),
-                    valueSetter: GetTranslationsFileName,
-                    setter: SetTranslationsFileName,
-                    valueCanBeNull: true
+                    label: null,
+                    description: "{res:fenladex_pae_translations_desc}",
+                    explanation: null,
+                    defaultValueGetter: (c, d, _sqlExecutionStep) => DefaultTranslationFiles.GetTranslationsFolderDefault(c, d),
+                    getter: GetTranslationsFileName,
+                    setter: SetTranslationsFileName
                 )
             );
 

@@ -47,7 +47,7 @@ public static class ObjectColumnsLookup
 
         foreach (var currentProvider in providers)
         {
-            var dataContainerMetadata = currentProvider.GetDataContainerMetadata(owner, executionOptions);
+            var dataContainerMetadata = currentProvider.GetDataContainerMetadata(owner, executionOptions, null);
 
             // Names are compared ignoring case, and a null schema or catalog counts the same as an
             // empty one, so an object without a schema matches a definition without one.
@@ -80,7 +80,7 @@ public static class ObjectColumnsLookup
     {
         // Only a key flagged as primary and of kind primary key counts; other unique keys are
         // ignored.
-        var uniqueKey = objectDefinition.UniqueKeys?.FirstOrDefault(c => c.IsPrimaryKey && c.Kind == UniqueKeyKind.PrimaryKey)?.ColumnNames;
+        var uniqueKey = objectDefinition.UniqueKeys?.FirstOrDefault(c => c.IsPrimaryKey && c.Kind == UniqueKeyKind.Key)?.ColumnNames;
 
         // Note, some APIs return a dictionary indexed by PK while it is not configured as such in API set on page or column level, so try these too.
 
@@ -113,7 +113,7 @@ public static class ObjectColumnsLookup
         if (TryFind(owner, executionOptions, manager, objectDefinition, dataContainerAlias, out var provider, out _, out _) &&
             provider is DataDictionaryProvider dataDictionaryProvider)
         {
-            return dataDictionaryProvider.GetViewQuery(owner, executionOptions, objectDefinition.TableName);
+            return dataDictionaryProvider.GetViewPublicSourceDefinition(owner, executionOptions, objectDefinition.TableName);
         }
 
         return null;
@@ -134,11 +134,11 @@ public static class ObjectColumnsLookup
 
             var objectMetadataResult = provider.GetObjectMetadata(owner, executionOptions, sqlExecutionStep, objectDefinition.ObjectSpecification, true);
 
-            if (objectMetadataResult.ActionResultStatus.IsSuccessState() && objectMetadataResult.Metadata is not null)
+            if (objectMetadataResult.Item1.IsSuccessState() && objectMetadataResult.Item2 is not null)
             {
                 // Only the first metadata entry is used, and the result may still be null or empty
                 // when that lookup fails or finds nothing.
-                columns = objectMetadataResult.Metadata.FirstOrDefault().Value.GetFields(owner, executionOptions, sqlExecutionStep);
+                columns = objectMetadataResult.Item2.FirstOrDefault().Value.GetFields(owner, executionOptions, sqlExecutionStep);
             }
         }
 

@@ -90,9 +90,9 @@ public static class PreemptiveLoadSupersetDecision
             "The filter on '" + objectDefinition.TableName + "' is not pushed to the platform: this session already holds all " + rowCount.ToString("N0") + " rows of it, so the condition is applied here and no call is made.",
             "itgenple026",
             LoggingLevel.Debug,
-            platform:                  genericProvider.Name,
-            @object:                   objectDefinition.TableName,
-            numberOfRecordsProcessed:  rowCount);
+            providerName:              genericProvider.Name,
+            tableName:                 objectDefinition.TableName,
+            quantity:                  rowCount);
 
         return true;
     }

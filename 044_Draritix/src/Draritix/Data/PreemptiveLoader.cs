@@ -127,7 +127,7 @@ public sealed class PreemptiveLoader : IDisposable
   {
     if (this.Settings.UseJournal == false)
     {
-      Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "A history of earlier questions was offered and is not used, because reading it is switched off for this session.", "itgenple025", Draritix.Basics.LoggingLevels.ExecutionPlan);
+      Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "A history of earlier questions was offered and is not used, because reading it is switched off for this session.", "itgenple025", Draritix.Basics.LoggingLevel.Debug);
       return;
     }
 
@@ -146,7 +146,7 @@ public sealed class PreemptiveLoader : IDisposable
     this.isFirstUse = false;
     this.candidatesStale = true;
 
-    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading follows the {rowCnt:N0} rows of history of this session rather than fetching a first look at every table.", "itgenple018", Draritix.Basics.LoggingLevels.ExecutionPlan, loggingLongValue2: rowCnt);
+    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading follows the {rowCnt:N0} rows of history of this session rather than fetching a first look at every table.", "itgenple018", Draritix.Basics.LoggingLevel.Debug, parameter2: rowCnt);
   }
 
   public void NoticePartitionsChanged(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
@@ -159,7 +159,7 @@ public sealed class PreemptiveLoader : IDisposable
       this.ResetBackoff();
     } // lock.
 
-    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Pre-emptive loading asks for the offers again on the next round, since the selected partitions changed.", "itgenple044", Draritix.Basics.LoggingLevels.ExecutionPlan);
+    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Pre-emptive loading asks for the offers again on the next round, since the selected partitions changed.", "itgenple044", Draritix.Basics.LoggingLevel.Debug);
   }
 
   private long? GetRowCap(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, PreemptiveLoadCandidate candidate)
@@ -207,7 +207,7 @@ public sealed class PreemptiveLoader : IDisposable
     {
       if (this.Settings.Enabled == false)
       {
-        Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Pre-emptive loading is switched off for this session; not started from '" + context + "'.", "itgenple006", Draritix.Basics.LoggingLevels.ExecutionPlan);
+        Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Pre-emptive loading is switched off for this session; not started from '" + context + "'.", "itgenple006", Draritix.Basics.LoggingLevel.Debug);
         return;
       }
 
@@ -225,10 +225,10 @@ public sealed class PreemptiveLoader : IDisposable
 
       var executionOptionsLoader = executionOptions.Clone(owner, executionOptions, "Start");
       executionOptionsLoader.CancellationToken = this.cancellationTokenSource.Token;
-      executionOptionsLoader.SessionIOOrigin = Draritix.Basics.SessionIOOrigin.PreemptiveLoad;
+      executionOptionsLoader.SessionIOOrigin = Draritix.Basics.SessionIOOrigin.Preemptive;
       executionOptionsLoader.RetrieveFromDiskCache = true;
       executionOptionsLoader.StoreInDiskCache = true;
-      executionOptionsLoader.SqlStatementId = null;
+      executionOptionsLoader.SqlExecutionId = null;
 
       // Removed before it is added, so repeated starts never subscribe twice.
       this.connectionManager.ExternalRequest -= this.OnExternalRequest;
@@ -239,7 +239,7 @@ public sealed class PreemptiveLoader : IDisposable
       // whole loop rather than its first await.
       this.taskLoader = Task.Factory.StartNew(() => this.RunLoopAsync(owner, executionOptionsLoader, token), token, TaskCreationOptions.LongRunning, TaskScheduler.Default).Unwrap();
 
-      Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading started from '{context}'; idle after {this.Settings.IdleSec:N0} s, at most {this.Settings.RateFraction:P0} of the minutely request rate, keeping {this.Settings.DailyReserveFraction:P0} of the daily allowance for the user.", "itgenple007", Draritix.Basics.LoggingLevels.Verbose);
+      Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading started from '{context}'; idle after {this.Settings.IdleSec:N0} s, at most {this.Settings.RateFraction:P0} of the minutely request rate, keeping {this.Settings.DailyReserveFraction:P0} of the daily allowance for the user.", "itgenple007", Draritix.Basics.LoggingLevel.Debug);
     } // lock.
   }
 
@@ -267,7 +267,7 @@ public sealed class PreemptiveLoader : IDisposable
       // Open items are paused so their state does not claim loading after the stop.
       foreach (var workItem in this.workItems)
       {
-        if (workItem.State == PreemptiveLoadState.Loading || workItem.State == PreemptiveLoadState.Pending || workItem.State == PreemptiveLoadState.New)
+        if (workItem.State == PreemptiveLoadState.Running || workItem.State == PreemptiveLoadState.Scheduled || workItem.State == PreemptiveLoadState.Offered)
         {
           workItem.State = PreemptiveLoadState.Paused;
           workItem.LastReason = "Loading ahead was stopped.";
@@ -288,7 +288,7 @@ public sealed class PreemptiveLoader : IDisposable
       }
     }
 
-    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Pre-emptive loading stopped from '" + context + "'.", "itgenple008", Draritix.Basics.LoggingLevels.ExecutionPlan);
+    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Pre-emptive loading stopped from '" + context + "'.", "itgenple008", Draritix.Basics.LoggingLevel.Debug);
   }
 
   public void Hint(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, PreemptiveLoadHint hint)
@@ -308,7 +308,7 @@ public sealed class PreemptiveLoader : IDisposable
     if (this.Settings.Enabled == false)
     {
       hint.NoticeAction(owner, executionOptions, "itgenple033", "Recorded. Nothing will come of it while pre-emptive loading is switched off for this session. Set preemptive-loading to true to switch it on.");
-      Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading was told that '{hint}' will be needed, and is switched off for this session, so nothing will be fetched.", "itgenple033", Draritix.Basics.LoggingLevels.Verbose);
+      Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading was told that '{hint}' will be needed, and is switched off for this session, so nothing will be fetched.", "itgenple033", Draritix.Basics.LoggingLevel.Debug);
       return;
     }
 
@@ -321,7 +321,7 @@ public sealed class PreemptiveLoader : IDisposable
       this.Start(this.owner, this.executionOptions, "an announcement");
     }
 
-    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading was told that '{hint}' will be needed.", "itgenple042", Draritix.Basics.LoggingLevels.ExecutionPlan);
+    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading was told that '{hint}' will be needed.", "itgenple042", Draritix.Basics.LoggingLevel.Debug);
   }
 
   public void Dispose()
@@ -352,12 +352,12 @@ public sealed class PreemptiveLoader : IDisposable
         this.activityMonitor.NoticeCallNoLongerInFlight(e.Owner, e.ExecutionOptions);
         if (e.Data is Draritix.Basics.LoggedSessionIO sessionIO)
         {
-          if (sessionIO.Origin != Draritix.Basics.SessionIOOrigin.PreemptiveLoad)
+          if (sessionIO.Origin != Draritix.Basics.SessionIOOrigin.Preemptive)
           {
             this.activityMonitor.NoticeCallCompleted(e.Owner, e.ExecutionOptions, sessionIO.ExecutionDateUtc, sessionIO.DurationOnClockMs ?? 0);
           }
 
-          if (sessionIO.Origin == Draritix.Basics.SessionIOOrigin.PreemptiveLoad)
+          if (sessionIO.Origin == Draritix.Basics.SessionIOOrigin.Preemptive)
           {
             var workItem = this.FindRunningWorkItem(sessionIO.Partition);
             // Only calls that reached the data source are counted against the work item; answers
@@ -376,7 +376,7 @@ public sealed class PreemptiveLoader : IDisposable
     }
     catch (Exception ex)
     {
-      Draritix.Basics.DraritixTrace.WriteLine(e.Owner, e.ExecutionOptions, $"Pre-emptive loading could not process a change of state of the connection: {ex}", "itgenple010", Draritix.Basics.LoggingLevels.ExecutionPlan);
+      Draritix.Basics.DraritixTrace.WriteLine(e.Owner, e.ExecutionOptions, $"Pre-emptive loading could not process a change of state of the connection: {ex}", "itgenple010", Draritix.Basics.LoggingLevel.Debug);
     }
   }
 
@@ -467,7 +467,7 @@ public sealed class PreemptiveLoader : IDisposable
     }
     catch (Exception ex)
     {
-      Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading stopped on an unexpected error: {ex}", "itgenple011", Draritix.Basics.LoggingLevels.Warning);
+      Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading stopped on an unexpected error: {ex}", "itgenple011", Draritix.Basics.LoggingLevel.Warning);
     }
     finally
     {
@@ -551,7 +551,7 @@ public sealed class PreemptiveLoader : IDisposable
       }
       catch (Exception ex)
       {
-        Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Data container '{dataContainer.DataContainerAlias}' could not offer candidates for pre-emptive loading: {ex}", "itgenple012", Draritix.Basics.LoggingLevels.Warning, providerInfo: dataContainer.Name);
+        Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Data container '{dataContainer.DataContainerAlias}' could not offer candidates for pre-emptive loading: {ex}", "itgenple012", Draritix.Basics.LoggingLevel.Warning, providerName: dataContainer.Name);
         continue;
       }
 
@@ -640,7 +640,7 @@ public sealed class PreemptiveLoader : IDisposable
     }
 
     var added = this.journal.Add(owner, executionOptions, announcements);
-    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Took {added:N0} of {announcements.Count:N0} reads of this session into the journal of what is worth fetching ahead.", "itgenple041", Draritix.Basics.LoggingLevels.ExecutionPlan, loggingLongValue2: added);
+    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Took {added:N0} of {announcements.Count:N0} reads of this session into the journal of what is worth fetching ahead.", "itgenple041", Draritix.Basics.LoggingLevel.Debug, parameter2: added);
   }
 
   private void ReopenStaleImages(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
@@ -676,7 +676,7 @@ public sealed class PreemptiveLoader : IDisposable
           continue;
         }
 
-        workItem.State = PreemptiveLoadState.Pending;
+        workItem.State = PreemptiveLoadState.Scheduled;
         workItem.ReopenedUtc = DateTime.UtcNow;
         workItem.FinishedUtc = null;
         workItem.LastReason = "A question was answered from the image already held, so it is brought up to date.";
@@ -708,7 +708,7 @@ public sealed class PreemptiveLoader : IDisposable
               continue;
             }
 
-            if (hint.PartitionScope == Draritix.Data.PreemptiveLoadPartitionScope.Partition && this.IsKnownPartition(owner, executionOptions, observed, partitionCode) == false)
+            if (hint.PartitionScope == Draritix.Data.PreemptiveLoadPartitionScope.One && this.IsKnownPartition(owner, executionOptions, observed, partitionCode) == false)
             {
               hint.NoticeAction(owner, executionOptions, "itgenple037", Draritix.Basics.StringifyFormat.FormatSafe("The partition '{0}' it names is not one of the partitions of data container '{1}', so nothing was fetched for it.", partitionCode, observed.DataContainerAlias));
               continue;
@@ -750,7 +750,7 @@ public sealed class PreemptiveLoader : IDisposable
   private IEnumerable<string> GetPartitionCodes(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, PreemptiveLoadCandidate candidate, Draritix.Data.PreemptiveLoadPartitionScope scope, string partitionCode)
   {
     // A single named partition is used as given; validity is checked by the caller.
-    if (scope == PreemptiveLoadPartitionScope.Partition)
+    if (scope == PreemptiveLoadPartitionScope.One)
     {
       return new[] { partitionCode };
     }
@@ -767,7 +767,7 @@ public sealed class PreemptiveLoader : IDisposable
     }
 
     // Taking every partition only applies to objects tied to a partition.
-    var allPartitionsEligible = scope == PreemptiveLoadPartitionScope.AllPartitionsEligibleForQueries
+    var allPartitionsEligible = scope == PreemptiveLoadPartitionScope.All
       && candidate.ObjectDefinition.IsPartitionSpecific;
 
     // Objects not specific to a partition are requested for the partitions to query.
@@ -846,9 +846,9 @@ public sealed class PreemptiveLoader : IDisposable
 
         candidate.ScoreFromHint = Math.Max(candidate.ScoreFromHint, urgency);
 
-        if (candidate.Advisor == PreemptiveLoadAdvisor.Prior)
+        if (candidate.Advisor == PreemptiveLoadAdvisor.DriverDefault)
         {
-          candidate.Advisor = PreemptiveLoadAdvisor.Announcement;
+          candidate.Advisor = PreemptiveLoadAdvisor.Hint;
           candidate.AdvisorContext = hint.Context;
         }
 
@@ -903,7 +903,7 @@ public sealed class PreemptiveLoader : IDisposable
         if (hint.LastActionMessageCode != "itgenple035")
         {
           hint.NoticeAction(owner, executionOptions, "itgenple035", "Expired without any data container offering the object it names, so nothing was fetched for it.");
-          Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"The announcement '{hint}' expired without any data container offering the object it names.", "itgenple035", Draritix.Basics.LoggingLevels.Verbose);
+          Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"The announcement '{hint}' expired without any data container offering the object it names.", "itgenple035", Draritix.Basics.LoggingLevel.Debug);
         }
       }
       else if (hint.LastActionMessageCode != "itgenple036")
@@ -926,7 +926,7 @@ public sealed class PreemptiveLoader : IDisposable
         if (this.diskBudgetExceededReported == false)
         {
           this.diskBudgetExceededReported = true;
-          Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading stops for the rest of this session, since it wrote {Interlocked.Read(ref this.bytesWrittenToDisk):N0} bytes of the {this.Settings.DiskBudgetBytes:N0} which preemptive-loading-disk-budget-mb allows.", "itgenple045", Draritix.Basics.LoggingLevels.Verbose);
+          Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading stops for the rest of this session, since it wrote {Interlocked.Read(ref this.bytesWrittenToDisk):N0} bytes of the {this.Settings.DiskBudgetBytes:N0} which preemptive-loading-disk-budget-mb allows.", "itgenple045", Draritix.Basics.LoggingLevel.Debug);
         }
 
         return null;
@@ -939,11 +939,11 @@ public sealed class PreemptiveLoader : IDisposable
       var partitionRestrictionsActive = this.HasWorkAboveIdle(owner, executionOptions, preparedForDataContainerPartition);
 
       // Complete sets older than their freshness age are opened again, so they are fetched anew.
-      foreach (var workItem in this.workItems.Where(item => item.State == PreemptiveLoadState.Complete && item.Candidate.Priority == PreemptiveLoadPriority.CompleteSets))
+      foreach (var workItem in this.workItems.Where(item => item.State == PreemptiveLoadState.Done && item.Candidate.Priority == PreemptiveLoadPriority.Always))
       {
         if (workItem.FinishedUtc.HasValue && (DateTime.UtcNow - workItem.FinishedUtc.Value).TotalSeconds >= workItem.Candidate.FreshnessAgeSec)
         {
-          workItem.State = PreemptiveLoadState.Pending;
+          workItem.State = PreemptiveLoadState.Scheduled;
           workItem.FinishedUtc = null;
         }
       }
@@ -951,7 +951,7 @@ public sealed class PreemptiveLoader : IDisposable
       // Lowest priority value is highest priority; within a priority the highest score, so the remaining requests go towards the most probable data first.
       foreach (var workItem in this.workItems.Where(item => item.IsOpen).OrderBy(item => (int)item.Candidate.Priority).ThenByDescending(item => item.Candidate.Score).ThenBy(item => Guid.NewGuid()))
       {
-        if (workItem.State == PreemptiveLoadState.Loading)
+        if (workItem.State == PreemptiveLoadState.Running)
         {
           continue;
         }
@@ -990,7 +990,7 @@ public sealed class PreemptiveLoader : IDisposable
         // it would have been taken.
         if (workItem.FailureCount >= MaxFailureCount)
         {
-          workItem.State = PreemptiveLoadState.Failed;
+          workItem.State = PreemptiveLoadState.Abandoned;
           workItem.FinishedUtc = DateTime.UtcNow;
           workItem.LastReason = "Fetching it failed repeatedly.";
           continue;
@@ -1026,7 +1026,7 @@ public sealed class PreemptiveLoader : IDisposable
     }
 
     // Work for idle moments waits while other work is open.
-    if (workItem.Candidate.Priority == PreemptiveLoadPriority.IdleOnly && partitionRestrictionsActive)
+    if (workItem.Candidate.Priority == PreemptiveLoadPriority.Spare && partitionRestrictionsActive)
     {
       return false;
     }
@@ -1068,7 +1068,7 @@ public sealed class PreemptiveLoader : IDisposable
   private bool HasWorkAboveIdle(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, IDictionary<Draritix.Data.ObjectDefinition, HashSet<string>> selectedPartitions)
   {
     // IsEligible is asked with restrictions off here, so it never depends on its own result.
-    return this.workItems.Any(item => item.IsOpen && item.Candidate.Priority != PreemptiveLoadPriority.IdleOnly && item.FailureCount < MaxFailureCount && this.IsEligible(owner, executionOptions, item, false, selectedPartitions));
+    return this.workItems.Any(item => item.IsOpen && item.Candidate.Priority != PreemptiveLoadPriority.Spare && item.FailureCount < MaxFailureCount && this.IsEligible(owner, executionOptions, item, false, selectedPartitions));
   }
 
   private bool IsSameTargetRunning(PreemptiveLoadWorkItem workItem)
@@ -1104,7 +1104,7 @@ public sealed class PreemptiveLoader : IDisposable
 
     foreach (var other in this.workItems)
     {
-      if (other.State != PreemptiveLoadState.Complete)
+      if (other.State != PreemptiveLoadState.Done)
       {
         continue;
       }
@@ -1124,7 +1124,7 @@ public sealed class PreemptiveLoader : IDisposable
         continue;
       }
 
-      if (candidate.Priority == Draritix.Data.PreemptiveLoadPriority.CompleteSets && (DateTime.UtcNow - other.FinishedUtc.Value).TotalSeconds >= candidate.FreshnessAgeSec)
+      if (candidate.Priority == Draritix.Data.PreemptiveLoadPriority.Always && (DateTime.UtcNow - other.FinishedUtc.Value).TotalSeconds >= candidate.FreshnessAgeSec)
       {
         // A complete set that is no longer fresh covers nothing.
         continue;
@@ -1166,12 +1166,12 @@ public sealed class PreemptiveLoader : IDisposable
 
   private void MarkCoveredBy(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, PreemptiveLoadWorkItem workItem, PreemptiveLoadWorkItem older)
   {
-    workItem.State = PreemptiveLoadState.Complete;
+    workItem.State = PreemptiveLoadState.Done;
     workItem.FinishedUtc = older.FinishedUtc;
     workItem.FinishedRowCap = older.FinishedRowCap;
     workItem.LastReason = Draritix.Basics.StringifyFormat.FormatSafe("Data container '{0}' holds the same data and fetched it already.", older.Candidate.DataContainerAlias);
 
-    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' is not needed: {workItem.LastReason}", "itgenple046", Draritix.Basics.LoggingLevels.ExecutionPlan, providerInfo: workItem.Candidate.Provider?.Name, partition: workItem.PartitionCode);
+    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' is not needed: {workItem.LastReason}", "itgenple046", Draritix.Basics.LoggingLevel.Debug, providerName: workItem.Candidate.Provider?.Name, partition: workItem.PartitionCode);
   }
 
   /// <summary>
@@ -1214,7 +1214,7 @@ public sealed class PreemptiveLoader : IDisposable
     workItem.LastReason = reason;
     workItem.NextAttemptUtc = DateTime.UtcNow.AddSeconds(waitSec);
 
-    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' waits {waitSec:N0} s: {reason}", "itgenple013", Draritix.Basics.LoggingLevels.ExecutionPlan, providerInfo: genericProvider.Name, partition: workItem.PartitionCode, loggingLongValue2: workItem.DeferCount);
+    Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' waits {waitSec:N0} s: {reason}", "itgenple013", Draritix.Basics.LoggingLevel.Debug, providerName: genericProvider.Name, partition: workItem.PartitionCode, parameter2: workItem.DeferCount);
   }
 
   private void ResetBackoff()
@@ -1231,7 +1231,7 @@ public sealed class PreemptiveLoader : IDisposable
   {
     if (workItem.Candidate.Provider is not GenericProvider genericProvider)
     {
-      workItem.State = PreemptiveLoadState.Failed;
+      workItem.State = PreemptiveLoadState.Abandoned;
       workItem.FinishedUtc = DateTime.UtcNow;
       workItem.LastReason = "The data container is no longer part of this connection.";
       return null;
@@ -1262,7 +1262,7 @@ public sealed class PreemptiveLoader : IDisposable
       // StartedUtc keeps the first start; RunStartedUtc is the start of this run.
       workItem.RunStartedUtc = DateTime.UtcNow;
 
-      workItem.State = PreemptiveLoadState.Loading;
+      workItem.State = PreemptiveLoadState.Running;
       // Kept from the first start across pauses; only RunStartedUtc is set again each run.
       workItem.StartedUtc ??= DateTime.UtcNow;
       workItem.DeferCount = 0;
@@ -1284,7 +1284,7 @@ public sealed class PreemptiveLoader : IDisposable
       }
       catch (Exception ex)
       {
-        Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' ended on an unexpected error: {ex}", "itgenple011", Draritix.Basics.LoggingLevels.Warning);
+        Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' ended on an unexpected error: {ex}", "itgenple011", Draritix.Basics.LoggingLevel.Warning);
       }
     });
   }
@@ -1324,7 +1324,7 @@ public sealed class PreemptiveLoader : IDisposable
         var executionOptionsLoader = executionOptions.Clone(owner, executionOptions, "ExecuteWorkItemAsync");
 
         // Private session: not part of the statistics the user sees, and recognised as the loader's own when the connection reports activity.
-        executionOptionsLoader.SessionIOOrigin = Draritix.Basics.SessionIOOrigin.PreemptiveLoad;
+        executionOptionsLoader.SessionIOOrigin = Draritix.Basics.SessionIOOrigin.Preemptive;
         executionOptionsLoader.CancellationToken = cancellationToken;
 
         if (string.IsNullOrEmpty(workItem.PartitionCode) == false)
@@ -1332,7 +1332,7 @@ public sealed class PreemptiveLoader : IDisposable
           executionOptionsLoader.Partitions = new[] { workItem.PartitionCode };
         }
 
-        Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' starts.", "itgenple014", Draritix.Basics.LoggingLevels.ExecutionPlan, providerInfo: genericProvider.Name, partition: workItem.PartitionCode);
+        Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' starts.", "itgenple014", Draritix.Basics.LoggingLevel.Debug, providerName: genericProvider.Name, partition: workItem.PartitionCode);
 
         bool complete;
         try
@@ -1360,10 +1360,10 @@ public sealed class PreemptiveLoader : IDisposable
             // After the third failure the item is Failed and is never taken again; before that it
             // is Deferred without a wait time.
             workItem.FailureCount++;
-            workItem.State = workItem.FailureCount >= MaxFailureCount ? PreemptiveLoadState.Failed : PreemptiveLoadState.Deferred;
+            workItem.State = workItem.FailureCount >= MaxFailureCount ? PreemptiveLoadState.Abandoned : PreemptiveLoadState.Deferred;
             workItem.LastReason = ex.Message;
 
-            Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' failed ({workItem.FailureCount} of {MaxFailureCount}): {ex}", "itgenple015", Draritix.Basics.LoggingLevels.ExecutionPlan, providerInfo: genericProvider.Name, partition: workItem.PartitionCode);
+            Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' failed ({workItem.FailureCount} of {MaxFailureCount}): {ex}", "itgenple015", Draritix.Basics.LoggingLevel.Debug, providerName: genericProvider.Name, partition: workItem.PartitionCode);
             return;
           }
         }
@@ -1377,7 +1377,7 @@ public sealed class PreemptiveLoader : IDisposable
 
         if (complete)
         {
-          workItem.State = PreemptiveLoadState.Complete;
+          workItem.State = PreemptiveLoadState.Done;
           workItem.FinishedUtc = DateTime.UtcNow;
           workItem.FinishedRowCap = this.GetRowCap(owner, executionOptions, workItem.Candidate);
           workItem.LastReason = null;
@@ -1399,17 +1399,17 @@ public sealed class PreemptiveLoader : IDisposable
             }
           }
 
-          Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' is done: {workItem.RowsLoaded:N0} rows in {workItem.CallsSpent:N0} calls.", "itgenple016", Draritix.Basics.LoggingLevels.Verbose, providerInfo: genericProvider.Name, partition: workItem.PartitionCode, loggingLongValue2: workItem.RowsLoaded);
+          Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' is done: {workItem.RowsLoaded:N0} rows in {workItem.CallsSpent:N0} calls.", "itgenple016", Draritix.Basics.LoggingLevel.Debug, providerName: genericProvider.Name, partition: workItem.PartitionCode, parameter2: workItem.RowsLoaded);
         }
         else if (rowCap != null && workItem.RowsLoaded >= rowCap.Value)
         {
           // A candidate with a cap fetched up to it.
-          workItem.State = PreemptiveLoadState.Complete;
+          workItem.State = PreemptiveLoadState.Done;
           workItem.FinishedUtc = DateTime.UtcNow;
           workItem.FinishedRowCap = rowCap.Value;
           workItem.LastReason = Draritix.Basics.StringifyFormat.FormatSafe("Fetched the first {0:N0} rows, which is what was asked for.", rowCap.Value);
 
-          Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' is done at its cap of {rowCap.Value:N0} rows: {workItem.RowsLoaded:N0} rows in {workItem.CallsSpent:N0} calls.", "itgenple016", Draritix.Basics.LoggingLevels.Verbose, providerInfo: genericProvider.Name, partition: workItem.PartitionCode);
+          Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' is done at its cap of {rowCap.Value:N0} rows: {workItem.RowsLoaded:N0} rows in {workItem.CallsSpent:N0} calls.", "itgenple016", Draritix.Basics.LoggingLevel.Debug, providerName: genericProvider.Name, partition: workItem.PartitionCode);
         }
         else
         {
@@ -1417,7 +1417,7 @@ public sealed class PreemptiveLoader : IDisposable
           workItem.PauseCount++;
           workItem.LastReason = "Stopped to leave the connection to the user.";
 
-          Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' stopped after {workItem.RowsLoaded:N0} rows to leave the connection to the user; what was fetched is cached.", "itgenple017", Draritix.Basics.LoggingLevels.ExecutionPlan, providerInfo: genericProvider.Name, partition: workItem.PartitionCode, loggingLongValue2: workItem.RowsLoaded);
+          Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, $"Pre-emptive loading of '{workItem}' stopped after {workItem.RowsLoaded:N0} rows to leave the connection to the user; what was fetched is cached.", "itgenple017", Draritix.Basics.LoggingLevel.Debug, providerName: genericProvider.Name, partition: workItem.PartitionCode, parameter2: workItem.RowsLoaded);
         }
       } // try
       finally
@@ -1452,7 +1452,7 @@ public sealed class PreemptiveLoader : IDisposable
         return Draritix.Basics.StringifyFormat.FormatSafe("Only {0:N0} of the {1:N0} calls a day are left, which is the part kept for your own questions.", rateLimitInfo.DailyLastRemaining.Value, rateLimitInfo.DailyLimit.Value);
       }
 
-      if (workItem.Candidate.Priority == PreemptiveLoadPriority.IdleOnly && rateLimitInfo.DailyLastRemaining.Value <= 2 * dailyReserve)
+      if (workItem.Candidate.Priority == PreemptiveLoadPriority.Spare && rateLimitInfo.DailyLastRemaining.Value <= 2 * dailyReserve)
       {
         return "Not enough of the daily allowance is left over for work of the lowest priority.";
       }
@@ -1477,7 +1477,7 @@ public sealed class PreemptiveLoader : IDisposable
         return "A call now would have to wait for the platform, and waiting is what a user's question may do rather than this.";
       }
 
-      var rateFraction = workItem.Candidate.Priority == PreemptiveLoadPriority.IdleOnly ? this.Settings.RateFraction / 2 : this.Settings.RateFraction;
+      var rateFraction = workItem.Candidate.Priority == PreemptiveLoadPriority.Spare ? this.Settings.RateFraction / 2 : this.Settings.RateFraction;
 
       // Floored, so with 100 slots a minute and a fraction of 0.25 the loader may use 25 slots,
       // and lowest-priority work uses 12. A small fraction of a small limit floors to 0 and defers

@@ -36,7 +36,7 @@ public class ProviderAttributeWrapper : INotifyPropertyChanged
         Type                           definingType,
         Type                           type,
         string                         valueSource,
-        ProviderAttributeValueKind     valueKind = ProviderAttributeValueKind.Freeform,
+        ProviderAttributeValueKind     valueKind = ProviderAttributeValueKind.Text,
         string[]                       allowedValues = null,
         bool                           required = false)
     {

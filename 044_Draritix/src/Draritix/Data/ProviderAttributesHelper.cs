@@ -74,7 +74,7 @@ public static class ProviderAttributesHelper
                                 c.Value,
                                 "itgenpar005",
                                 c.ValueSource + " provider attribute " + c.Code + ".",
-                                c.ValueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Normal)));
+                                c.ValueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Show)));
 
             var attributesOriginal =
                 databaseContainer.GetConnectionAttributes(
@@ -152,7 +152,7 @@ public static class ProviderAttributesHelper
                         // form.
                         providerAttributeList =
                         providerAttributeList.Where(
-                                c => c.ValueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Hidden &&
+                                c => c.ValueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Hide &&
                                      c.AllowSetFromLogOn).ToList();
 
                         // Sort by LogOnGroup (lower = first), then DisplayOrder, then Code so paging

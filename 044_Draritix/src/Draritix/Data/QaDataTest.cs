@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Generated;
-using Draritix.Specification;
 
 namespace Draritix.Data;
 

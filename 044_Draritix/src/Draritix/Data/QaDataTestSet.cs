@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Draritix.Basics;
-using Draritix.Data.Generated;
-using Draritix.Specification;
 
 namespace Draritix.Data;
 

@@ -5,11 +5,7 @@ using System.Dynamic;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Generated;
 using Draritix.Data.Properties;
-using Draritix.Models;
-using Draritix.Providers;
-using Draritix.Specification;
 
 namespace Draritix.Data;
 

@@ -1,6 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Generated;
-using Draritix.Specification;
 
 namespace Draritix.Data;
 

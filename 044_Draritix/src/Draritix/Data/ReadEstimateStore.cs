@@ -14,7 +14,7 @@ public sealed class ReadEstimateStore
     /// <summary>
     /// A cached number of rows and/or failure, valid until the expiry time.
     /// </summary>
-    public sealed record Entry(long? Rows, bool FullPage, DateTime CountedAtUtc, DateTime ExpiresAtUtc, string FailedCode);
+    public sealed record Entry(long? Rows, bool FullPage, DateTime CountedAtUtc, DateTime ExpiresAtUtc, string FailedCode = null);
 
     /// <summary>
     /// Keys compare ordinally, so keys differing only in case are separate entries.

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Draritix.Basics;
 using Draritix.Data.Providers;
-using Draritix.Data.Providers.ExactOnline;
 using Log = Draritix.Basics.LoggingLevel;
 
 namespace Draritix.Data
@@ -33,10 +32,14 @@ namespace Draritix.Data
     {
       // Exact Online objects are read by its XML provider when their full name starts with
       // "ExactOnlineXML." (case ignored), and by its REST provider otherwise.
-      if (provider is ExactOnlineProvider eo)
+      // Its class is in the Exact Online part, so it is recognised by its type name.
+      if (provider?.GetType().Name == "ExactOnlineProvider")
+      {
+        dynamic eo = provider;
         return objectDefinition.GetFullQualifiedName(owner, executionOptions).StartsWith("ExactOnlineXML.", StringComparison.OrdinalIgnoreCase)
-                 ? eo.XmlProvider
-                 : eo.RestProvider;
+                 ? (GenericProvider)eo.XmlProvider
+                 : (GenericProvider)eo.RestProvider;
+      }
 
       return provider as GenericProvider;
     }
@@ -85,7 +88,7 @@ namespace Draritix.Data
 
       if (provider is null)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"No estimate of '{table}': its driver is not a generic provider.", "itgenrde001", Log.Info, target: table);
+        DraritixTrace.WriteLine(owner, executionOptions, $"No estimate of '{table}': its driver is not a generic provider.", "itgenrde001", Log.Info, tableName: table);
         return estimate;
       }
 
@@ -116,7 +119,7 @@ namespace Draritix.Data
         if (estimatedRows is { } metadataRows && metadataRows >= 0)
         {
           estimate.Source   = ReadEstimateSource.Metadata;
-          estimate.RowCountCost = RowCountCost.Free;
+          estimate.RowCountCost = RowCountCost.None;
 
           var metadataPartition = new ReadEstimatePartition(NoPartitionCode)
                                   {
@@ -144,7 +147,7 @@ namespace Draritix.Data
       {
         estimate.RowCountCost = hasFilter ? filteredCost : overallCost;
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"No estimate of '{table}': its driver declares no fast count ({(hasFilter ? filteredCost : overallCost)}).", "itgenrde002", Log.Info, target: table);
+        DraritixTrace.WriteLine(owner, executionOptions, $"No estimate of '{table}': its driver declares no fast count ({(hasFilter ? filteredCost : overallCost)}).", "itgenrde002", Log.Info, tableName: table);
         return estimate;
       }
 
@@ -362,7 +365,7 @@ namespace Draritix.Data
                                $"Estimate of '{table}' over {estimate.PartitionsInScope:N0} partition(s), {estimate.PartitionsCounted:N0} counted, {estimate.RequestsMade:N0} request(s): rows {estimate.Rows?.ToString("N0", CultureInfo.InvariantCulture) ?? "?"}, at most {estimate.AtMostRows?.ToString("N0", CultureInfo.InvariantCulture) ?? "-"}, calls {estimate.Calls?.ToString("N0", CultureInfo.InvariantCulture) ?? estimate.AtMostCalls?.ToString("N0", CultureInfo.InvariantCulture) ?? "?"}, source {estimate.Source}.",
                                "itgenrde004",
                                Log.Info,
-                               target: table,
+                               tableName: table,
                                rows:   estimate.Rows ?? estimate.AtMostRows);
 
       return estimate;
@@ -378,14 +381,14 @@ namespace Draritix.Data
       // accepted. Unknown costs are never counted.
       switch (cost)
       {
-        case RowCountCost.Free:
-        case RowCountCost.Cheap:
+        case RowCountCost.None:
+        case RowCountCost.OneRequest:
           return true;
 
-        case RowCountCost.RestrainedExpensive:
+        case RowCountCost.Statement:
           return settings.CountTimeoutMs > 0;
 
-        case RowCountCost.Expensive:
+        case RowCountCost.SeveralRequests:
           return settings.AllowCountBySeveralRequests;
 
         default:
@@ -545,7 +548,7 @@ namespace Draritix.Data
                                    ReadEstimatorSettings settings)
     {
       // Only cheap counts trigger a refresh for limits, and only with a positive maximum age.
-      if (cost != RowCountCost.Cheap || settings.RateLimitMaxAgeSec <= 0)
+      if (cost != RowCountCost.OneRequest || settings.RateLimitMaxAgeSec <= 0)
         return false;
 
       // Partitions recorded as having no known limits are not refreshed over and over.
@@ -698,7 +701,7 @@ namespace Draritix.Data
           }
           catch (Exception gateEx)
           {
-            DraritixTrace.WriteLine(owner, executionOptions, $"The refresh of the limits of partition '{partitionCode}' failed: {gateEx.Message}", "itgenrde005", Log.Info, target: tableName);
+            DraritixTrace.WriteLine(owner, executionOptions, $"The refresh of the limits of partition '{partitionCode}' failed: {gateEx.Message}", "itgenrde005", Log.Info, tableName: tableName);
           }
 
           // If the refresh stored nothing usable, the older kept count is used.
@@ -783,7 +786,7 @@ namespace Draritix.Data
 
       // The timeout applies to both the token and the driver. The driver's value is whole seconds
       // rounded up, at least 1; for example, 2,500 ms gives 3 s.
-      if (cost == RowCountCost.RestrainedExpensive || cost == RowCountCost.Free)
+      if (cost == RowCountCost.Statement || cost == RowCountCost.None)
       {
         timeoutSource.CancelAfter(settings.CountTimeoutMs);
         countOptions.TimeoutSec = Math.Max(1, (int)Math.Ceiling(settings.CountTimeoutMs / 1000.0));
@@ -814,7 +817,7 @@ namespace Draritix.Data
 
         // A cheap count that leaves no established limits is recorded as without limits. This
         // stops IsWithoutFastCount from forcing a refresh for that partition again.
-        if (cost == RowCountCost.Cheap)
+        if (cost == RowCountCost.OneRequest)
         {
           var partitionLimits = GetPartitionRateLimitInfo(owner, executionOptions, request, provider, partitionCode);
 
@@ -844,7 +847,7 @@ namespace Draritix.Data
 
         string failedCode = timedOut ? "itgenrde003" : ex.GetMessageCode(owner, executionOptions, "itgenrde007");
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"The count of '{tableName}' in partition '{partitionCode}' {(timedOut ? $"was cut off after {settings.CountTimeoutMs:N0} ms" : "failed")} and is not tried again for {settings.FailedCountMaxAgeSec:N0} seconds: {ex.Message}", "itgenrde008", Log.Info, target: tableName);
+        DraritixTrace.WriteLine(owner, executionOptions, $"The count of '{tableName}' in partition '{partitionCode}' {(timedOut ? $"was cut off after {settings.CountTimeoutMs:N0} ms" : "failed")} and is not tried again for {settings.FailedCountMaxAgeSec:N0} seconds: {ex.Message}", "itgenrde008", Log.Info, tableName: tableName);
 
         // Failures are kept so that the same count is not attempted again until
         // FailedCountMaxAgeSec has passed.
@@ -948,7 +951,7 @@ namespace Draritix.Data
       {
         var failedCode = ex.GetMessageCode(owner, executionOptions, "itgenrde009");
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"The page of '{tableName}' in partition '{partitionCode}' could not be read for the estimate and is not tried again for {settings.FailedCountMaxAgeSec:N0} seconds: {ex.Message}", "itgenrde010", Log.Info, target: tableName);
+        DraritixTrace.WriteLine(owner, executionOptions, $"The page of '{tableName}' in partition '{partitionCode}' could not be read for the estimate and is not tried again for {settings.FailedCountMaxAgeSec:N0} seconds: {ex.Message}", "itgenrde010", Log.Info, tableName: tableName);
 
         // A failed probe is kept for the failed-count time and gives no rows.
         store.Set(cacheKey, new ReadEstimateStore.Entry(null, false, started, started.AddSeconds(settings.FailedCountMaxAgeSec), failedCode));
@@ -1111,7 +1114,7 @@ namespace Draritix.Data
     /// </summary>
     static ExecutionOptions GetOptions(GlobalState owner, ExecutionOptions executionOptions, ReadEstimateRequest request, string partitionCode, int ttlSec, bool forceFromSource)
     {
-      var clone = executionOptions.Clone(owner, executionOptions);
+      var clone = executionOptions.Clone(owner, executionOptions, "ReadEstimate");
 
       // Counts never fall back when aggregates cannot be pushed down, so a count cannot turn into
       // a full read. The session I/O is internal only.

@@ -1144,7 +1144,7 @@ namespace Draritix.Data
         childColumns,
         parent.FullName,
         parentColumns,
-        KeyGuarantee.Unknown,
+        KeyGuarantee.Declared,
         null,
         false)
       {
@@ -1258,7 +1258,7 @@ namespace Draritix.Data
         default:
           // A key the platform enforces or guarantees unique is kept apart, so TestEnforcedKeys
           // can leave it out.
-          if (definition.Guarantee == KeyGuarantee.Enforced || definition.Guarantee == KeyGuarantee.Unique)
+          if (definition.Guarantee == KeyGuarantee.Enforced || definition.Guarantee == KeyGuarantee.Enforced)
           {
             kind = RelationKind.EnforcedKey;
           }
@@ -1348,7 +1348,7 @@ namespace Draritix.Data
                 childColumns,
                 parent.FullName,
                 parentColumns,
-                KeyGuarantee.Unknown,
+                KeyGuarantee.Declared,
                 $"Found on the name of column '{column}' and the name of table '{parent.Name}'; the vendor states no such relation.",
                 false));
             }
@@ -2346,7 +2346,7 @@ namespace Draritix.Data
 
         GetTableWork(work, parent);
 
-        bool uniqueKey = relation.Guarantee == KeyGuarantee.Unique;
+        bool uniqueKey = relation.Guarantee == KeyGuarantee.Enforced;
 
         // The index key ignores case, so relations that name the same parent columns in another
         // case share one index.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO.Compression;
-using Draritix.Data.Providers.Query;
 
 namespace Draritix.Data;
 

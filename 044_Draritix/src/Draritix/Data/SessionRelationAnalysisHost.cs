@@ -426,14 +426,14 @@ public sealed class SessionRelationAnalysisHost
 
     if (attributes.TryGetAttributeByCode(CacheUseAttribute, out IProviderAttribute useAttribute))
     {
-      useAttribute.SetValue(state, executionOptions, null, manager, enabled, ProviderAttributeNewValueOrigin.Undefined);
+      useAttribute.SetValue(state, executionOptions, null, manager, enabled, ProviderAttributeNewValueOrigin.InternalCode);
     }
 
     // The maximum age is only written when switching the cache on; switching off leaves the stored
     // age unchanged.
     if (enabled && attributes.TryGetAttributeByCode(CacheMaxAgeAttribute, out IProviderAttribute maxAgeAttribute))
     {
-      maxAgeAttribute.SetValue(state, executionOptions, null, manager, maxAgeSeconds, ProviderAttributeNewValueOrigin.Undefined);
+      maxAgeAttribute.SetValue(state, executionOptions, null, manager, maxAgeSeconds, ProviderAttributeNewValueOrigin.InternalCode);
     }
   }
 
@@ -511,8 +511,8 @@ public sealed class SessionRelationAnalysisHost
   /// count only if they are generic providers themselves.
   /// </summary>
   private GenericProvider RestProvider
-    => provider is Providers.ExactOnline.ExactOnlineProvider exactOnline
-      ? exactOnline.RestProvider
+    => provider?.GetType().Name == "ExactOnlineProvider"
+      ? (GenericProvider)((dynamic)provider).RestProvider
       : provider as GenericProvider;
 
   /// <summary>

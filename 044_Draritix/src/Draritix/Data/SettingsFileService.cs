@@ -442,9 +442,9 @@ public sealed class SettingsFileService
                 owner,
                 executionOptions,
                 $"The settings file '{info.FileNamePath}' cannot be read: {e.Message}",
-                iTraceCode: "itgensfs035",
-                iLoggingLevel: LoggingLevel.Warning,
-                iNoExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
+                messageId: "itgensfs035",
+                loggingLevel: LoggingLevel.Warning,
+                noExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
 
             info.MessageCode =
                 ValidationException.GetMessageCodeDefaulted(e, "itgensfs018");
@@ -517,9 +517,9 @@ public sealed class SettingsFileService
                 owner,
                 executionOptions,
                 $"The settings file '{fileNamePath}' cannot be written: {e.Message}",
-                iTraceCode: "itgensfs016",
-                iLoggingLevel: LoggingLevel.Warning,
-                iNoExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
+                messageId: "itgensfs016",
+                loggingLevel: LoggingLevel.Warning,
+                noExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
 
             return
                 false;
@@ -588,9 +588,9 @@ public sealed class SettingsFileService
                     owner,
                     executionOptions,
                     $"The settings file '{fileNamePath}' is skipped while listing the databases: {e.Message}",
-                    iTraceCode: "itgensfs036",
-                    iLoggingLevel: LoggingLevel.Warning,
-                    iNoExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
+                    messageId: "itgensfs036",
+                    loggingLevel: LoggingLevel.Warning,
+                    noExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
 
                 continue;
             }
@@ -911,8 +911,8 @@ public sealed class SettingsFileService
             owner,
             executionOptions,
             $"Wrote the settings file '{fileNamePath}' after copying it to '{archivedAs ?? "nothing, since it did not exist yet"}'.",
-            iTraceCode: "itgensfs019",
-            iLoggingLevel: LoggingLevel.Info);
+            messageId: "itgensfs019",
+            loggingLevel: LoggingLevel.Info);
 
         // The snapshot is reloaded after writing so the caller gets the new write time, length and
         // text. The old snapshot would now fail the staleness check, so any further save must use
@@ -1076,7 +1076,7 @@ public sealed class SettingsFileService
                     introduced.MessageCode,
                     introduced.MessageText,
                     introduced.MessageHint,
-                    tag:
+                    naturalKey:
                     introduced.NaturalKey,
                     iClearSessionCachePlease:
                     true);
@@ -1090,8 +1090,8 @@ public sealed class SettingsFileService
                 owner,
                 executionOptions,
                 $"The settings file '{fileNamePath}' already holds {knownBefore.Count:N0} duplicate group names, database names or identifiers, which are written as they stand since this change adds none: {string.Join("; ", knownBefore.Select(c => c.FieldKey))}.",
-                iTraceCode: "itgensfs025",
-                iLoggingLevel: LoggingLevel.Debug);
+                messageId: "itgensfs025",
+                loggingLevel: LoggingLevel.Debug);
         }
     }
 
@@ -1107,7 +1107,7 @@ public sealed class SettingsFileService
 
         try
         {
-            FileBasicUtility.EnsureDirectoryExists(owner, executionOptions, backupFolderPath, keepTryingUntilDays: false);
+            FileBasicUtility.EnsureDirectoryExists(owner, executionOptions, backupFolderPath);
 
             // Even with a per second stamp, never overwrite again a replaced file.
             //
@@ -1146,11 +1146,11 @@ public sealed class SettingsFileService
                 ManagedFilesUtility.RegisterFileCopy(
                     owner,
                     executionOptions,
-                    ManagedFileTypes.ProviderXmlFiles,
+                    ManagedFileTypes.Other,
                     "itgensfs038",
-                    sourceOrEventFileNamePath: fileNamePath,
+                    sourceFileNamePath: fileNamePath,
                     targetFileNamePath: archiveFileNamePath,
-                    iExceptionOccurred: copyException);
+                    fileException: copyException);
             }
         }
         catch (Exception e) when (e is IOException or UnauthorizedAccessException)
@@ -1171,7 +1171,7 @@ public sealed class SettingsFileService
                         owner,
                         executionOptions,
                         "fenladex_dde_sfs011_hint"),
-                    iInnerException: e);
+                    innerException: e);
         }
 
         return
@@ -1526,8 +1526,8 @@ public sealed class SettingsFileService
             owner,
             executionOptions,
             $"Refused to save the database '{naturalKey}', since the save would also change what was not edited: {string.Join("; ", unexplainedChanges)}.",
-            iTraceCode: "itgensfs037",
-            iLoggingLevel: LoggingLevel.Debug);
+            messageId: "itgensfs037",
+            loggingLevel: LoggingLevel.Debug);
 
         throw
             new ValidationException(
@@ -1545,7 +1545,7 @@ public sealed class SettingsFileService
                     owner,
                     executionOptions,
                     "fenladex_dde_sfs021_hint"),
-                tag: naturalKey);
+                naturalKey: naturalKey);
     }
 
     public SaveOutcome RemoveDatabase(
@@ -1996,19 +1996,19 @@ public sealed class SettingsFileService
             ManagedFilesUtility.RegisterFileMove(
                 owner,
                 executionOptions,
-                ManagedFileTypes.ProviderXmlFiles,
+                ManagedFileTypes.Other,
                 "itgensfs039",
-                sourceOrEventFileNamePath: fileNamePath,
+                sourceFileNamePath: fileNamePath,
                 targetFileNamePath: targetFileNamePath,
-                iException: moveException);
+                fileException: moveException);
         }
 
         DraritixTrace.WriteLine(
             owner,
             executionOptions,
             $"Renamed the settings file '{fileNamePath}' to '{targetFileNamePath}'.",
-            iTraceCode: "itgensfs033",
-            iLoggingLevel: LoggingLevel.Info);
+            messageId: "itgensfs033",
+            loggingLevel: LoggingLevel.Info);
 
         return
             LoadFile(owner, executionOptions, targetFileNamePath);
@@ -2072,7 +2072,7 @@ public sealed class SettingsFileService
                         "fenladex_dde_sfs007_hint"));
         }
 
-        FileBasicUtility.EnsureDirectoryExists(owner, executionOptions, databasesFolderPath, keepTryingUntilDays: false);
+        FileBasicUtility.EnsureDirectoryExists(owner, executionOptions, databasesFolderPath);
 
         Exception? copyException =
             null;
@@ -2093,19 +2093,19 @@ public sealed class SettingsFileService
             ManagedFilesUtility.RegisterFileCopy(
                 owner,
                 executionOptions,
-                ManagedFileTypes.ProviderXmlFiles,
+                ManagedFileTypes.Other,
                 "itgensfs040",
-                sourceOrEventFileNamePath: sourceFileNamePath,
+                sourceFileNamePath: sourceFileNamePath,
                 targetFileNamePath: targetFileNamePath,
-                iExceptionOccurred: copyException);
+                fileException: copyException);
         }
 
         DraritixTrace.WriteLine(
             owner,
             executionOptions,
             $"Imported the settings file '{sourceFileNamePath}' as '{targetFileNamePath}'.",
-            iTraceCode: "itgensfs029",
-            iLoggingLevel: LoggingLevel.Info);
+            messageId: "itgensfs029",
+            loggingLevel: LoggingLevel.Info);
 
         return
             LoadFile(owner, executionOptions, targetFileNamePath);
@@ -2164,18 +2164,18 @@ public sealed class SettingsFileService
                 owner,
                 executionOptions,
                 ManagedFileStoreAction.Delete,
-                ManagedFileTypes.ProviderXmlFiles,
+                ManagedFileTypes.Other,
                 "itgensfs041",
-                sourceOrEventFileNamePath: fileNamePath,
-                iException: deleteException);
+                fileNamePath: fileNamePath,
+                fileException: deleteException);
         }
 
         DraritixTrace.WriteLine(
             owner,
             executionOptions,
             $"Deleted the empty settings file '{fileNamePath}'.",
-            iTraceCode: "itgensfs034",
-            iLoggingLevel: LoggingLevel.Info);
+            messageId: "itgensfs034",
+            loggingLevel: LoggingLevel.Info);
     }
 
     private string ValidateFileName(GlobalState owner, ExecutionOptions executionOptions, string fileName)
@@ -2259,9 +2259,9 @@ public sealed class SettingsFileService
                     owner,
                     executionOptions,
                     $"The settings file '{info.FileNamePath}' is skipped while looking for the group '{groupName}': {e.Message}",
-                    iTraceCode: "itgensfs017",
-                    iLoggingLevel: LoggingLevel.Warning,
-                    iNoExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
+                    messageId: "itgensfs017",
+                    loggingLevel: LoggingLevel.Warning,
+                    noExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
 
                 continue;
             }
@@ -2289,9 +2289,9 @@ public sealed class SettingsFileService
             owner,
             executionOptions,
             $"Looked for the group '{groupName}' in {filesRead} settings file(s) in {(DateTime.UtcNow - timer).TotalMilliseconds:N0} ms.",
-            iTraceCode: "itgensfs020",
-            iLoggingLevel: LoggingLevel.Warning,
-            iEntryCount: filesRead);
+            messageId: "itgensfs020",
+            loggingLevel: LoggingLevel.Warning,
+            quantity: filesRead);
 
         return
             result;

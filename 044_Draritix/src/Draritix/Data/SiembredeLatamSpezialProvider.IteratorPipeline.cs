@@ -25,7 +25,7 @@ namespace Draritix.Data;
         billingId = licenseInfo?.LicenseContractCode;
       }
 
-      foreach (IDataProvider provider in manager.GetAllRegisteredDataProvidersSortedByPreference(owner, executionOptions, sqlExecutionStep)) {
+      foreach (IDataProvider provider in manager.GetAllRegisteredDataProvidersSortedByPreference(owner, executionOptions)) {
         // Operating system level providers are left out entirely unless the licence allows access
         // to them, so the row count depends on the licence.
         if (!allowAccessToOsProperties && KnownProviders.IsOsLevelProvider(owner, executionOptions, provider.Name)) {

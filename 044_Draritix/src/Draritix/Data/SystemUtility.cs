@@ -282,7 +282,7 @@ public static class SystemUtility
                                                                             $"Check URL '{uri.AbsoluteUri}' reachable within {timeoutInMilliseconds:N0} ms.",
                                                                             "itgensuy038",
                                                                             loggingLevel: LoggingLevel.Debug,
-                                                                            commandingTimeoutInMilliseconds: timeoutInMilliseconds);
+                                                                            timeoutMs: timeoutInMilliseconds);
 
                                                    // The download is given 30000 ms, while the trace
                                                    // message above and the timeout attached to the
@@ -338,10 +338,10 @@ public static class SystemUtility
             const long timeoutInMilliseconds = 5000;
 
             var newEx =
-              new ValidationException(owner, executionOptions, "itgensuy025", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_suy025_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_suy025_hint_par1").FormatSafe(sUnreachable), inner: ex);
+              new ValidationException(owner, executionOptions, "itgensuy025", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_suy025_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_suy025_hint_par1").FormatSafe(sUnreachable), innerException: ex);
 
-            newEx.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-producer-check-urls-timeout", timeoutInMilliseconds, forcePlainStorage: false);
-            newEx.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-producer-check-urls-unreachable", sUnreachable, forcePlainStorage: false);
+            newEx.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-producer-check-urls-timeout", timeoutInMilliseconds);
+            newEx.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-producer-check-urls-unreachable", sUnreachable);
 
             throw newEx;
           }
@@ -822,8 +822,8 @@ public static class SystemUtility
     {
       // The arguments are attached to the exception for diagnostics, then the same exception is
       // rethrown with its stack intact.
-      ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-get-number-of-executable-process-instances-current-user-only", currentUserOnly, forcePlainStorage: false);
-      ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-get-number-of-executable-process-instances-process-name", processName, forcePlainStorage: false);
+      ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-get-number-of-executable-process-instances-current-user-only", currentUserOnly);
+      ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-get-number-of-executable-process-instances-process-name", processName);
 
       throw;
     }

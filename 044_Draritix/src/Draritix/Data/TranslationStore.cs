@@ -5,7 +5,7 @@ using System.IO;
 using System.Text;
 using System.Web;
 
-using Antlr.Runtime;
+using Draritix.Basics;
 
 namespace Draritix.Data
 {
@@ -158,23 +158,49 @@ namespace Draritix.Data
 
         public string GetTranslation(string key)
         {
+            // The store looks keys up by itself, so the scan needs no owner or execution options.
+            return GetTranslation(null, null, key, out _);
+        }
+
+        /// <summary>
+        /// Translates the keys {res:key?parameter&amp;parameter} in a text.
+        /// </summary>
+        public string GetTranslation(GlobalState owner, ExecutionOptions executionOptions, string text)
+        {
+            return GetTranslation(owner, executionOptions, text, out _);
+        }
+
+        /// <summary>
+        /// Translates the keys {res:key?parameter&amp;parameter} in a text and tells whether any was translated.
+        /// </summary>
+        public string GetTranslation(GlobalState owner, ExecutionOptions executionOptions, string text, out bool foundTranslation)
+        {
+            if (string.IsNullOrEmpty(text) || !text.Contains("{"))
+            {
+                foundTranslation = false;
+                return text;
+            }
+
+            return TranslationScanner.Parse(owner, executionOptions, this, text, null, out foundTranslation);
+        }
+
+        /// <summary>
+        /// Gets the translation of the key and tells whether there is one. The store holds one language, so the
+        /// language code is not looked at.
+        /// </summary>
+        public string GetTranslationOfKey(GlobalState owner, ExecutionOptions executionOptions, string key, string languageCode, out bool foundTranslation)
+        {
             if (string.IsNullOrEmpty(key))
             {
+                foundTranslation = false;
                 return key;
             }
-            else if (key.Contains("{"))
-            {
-                var inputStream = new ANTLRStringStream(key);
-                var lexer = new translationsLexer(inputStream);
-                var tokenStream = new CommonTokenStream(lexer);
-                var parser = new translationsParser(tokenStream);
 
-                return parser.Process(this);
-            }
-            else
-            {
-                return key;
-            }
+            string translation = Translate(key);
+
+            foundTranslation = translation != null;
+
+            return translation ?? key;
         }
 
         public void Purge()
@@ -336,7 +362,18 @@ namespace Draritix.Data
             return sb.ToString();
         }
 
-        string ITranslator.Translate(string key)
+        /// <summary>
+        /// Gets the translation of the key, the key itself when it is not known.
+        /// </summary>
+        public string GetTranslationOfKey(GlobalState owner, ExecutionOptions executionOptions, string key)
+        {
+            return Translate(key);
+        }
+
+        /// <summary>
+        /// Gets the translation of the key, looked up in the database when it is not in the store.
+        /// </summary>
+        public string Translate(string key)
         {
             string translation;
             if (!Translations.TryGetValue(key, out translation))

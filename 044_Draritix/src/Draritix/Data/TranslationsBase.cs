@@ -14,5 +14,23 @@ namespace Draritix.Data
             return DataContextProvider.Current.DataContext.GetTranslation(key);
         }
 
+        /// <summary>
+        /// Translation of a key in the language of the execution options.
+        /// </summary>
+        public static string GetTranslationOfKey(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string key)
+        {
+            return ((Draritix.Basics.ITranslator)Draritix.Basics.Helpers.Translations).GetTranslationOfKey(owner, executionOptions, key);
+        }
+
+        /// <summary>
+        /// Translation of a key; the source text when the key has no translation.
+        /// </summary>
+        public static string GetTranslationOfKeyOrSourceText(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string key, string sourceText)
+        {
+            string translation = GetTranslationOfKey(owner, executionOptions, key);
+
+            return string.IsNullOrEmpty(translation) || translation == key ? sourceText : translation;
+        }
+
     }
 }

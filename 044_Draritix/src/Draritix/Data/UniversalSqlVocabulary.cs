@@ -316,7 +316,7 @@ namespace Draritix.Data
                     $"The SQL vocabulary of {UniversalSqlVocabulary.DIALECT_NAME} names {obsoleteWords.Length:N0} word(s) the grammar no longer holds: {string.Join(", ", obsoleteWords)}. Align {nameof(UniversalSqlVocabulary)} with DraritixSQLTokens.g4.",
                     "itgensql803",
                     traceLevel: LoggingLevel.Warning,
-                    numberOfErrors: obsoleteWords.Length);
+                    quantity: obsoleteWords.Length);
             }
         }
 

@@ -7,7 +7,9 @@ namespace Draritix.Data
     /// Item bag tied to one WCF InstanceContext. It lives as long as that context, so state can be
     /// shared across calls within it.
     /// </summary>
-    public class WcfInstanceContext : IExtension<InstanceContext>
+    // The WCF client served for .NET has no service instance behind an operation, so the items are
+    // kept with the operation context itself.
+    public class WcfInstanceContext : IExtension<OperationContext>
     {
         private readonly IDictionary items;
 
@@ -35,7 +37,7 @@ namespace Draritix.Data
         }
 
         public static WcfInstanceContext FromInstanceContext(
-            InstanceContext instanceContext)
+            OperationContext instanceContext)
         {
             // Returns null rather than throwing when there is no context to attach to.
             if (instanceContext == null || instanceContext.Extensions == null)
@@ -66,16 +68,16 @@ namespace Draritix.Data
                     return null;
                 }
 
-                return FromInstanceContext(OperationContext.Current.InstanceContext);
+                return FromInstanceContext(OperationContext.Current);
             }
         }
 
-        public void Attach(InstanceContext owner)
+        public void Attach(OperationContext owner)
         {
             // Not needed in this scenario.
         }
 
-        public void Detach(InstanceContext owner)
+        public void Detach(OperationContext owner)
         {
             // Not needed in this scenario.
         }

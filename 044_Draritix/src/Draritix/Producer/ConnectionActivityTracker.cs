@@ -227,8 +227,8 @@ public sealed class ConnectionActivityTracker : IDisposable
   {
     try
     {
-      // Event types are compared by reference, so they must be shared instances.
-      if (ReferenceEquals(args.EventType, EventType.ExternalRequestStarted))
+      // Event types are enumeration values and compared by value.
+      if (args.EventType == EventType.ExternalRequestStarted)
       {
         // The start time carried by the event is preferred; the current time is used only when
         // none was supplied.
@@ -239,7 +239,7 @@ public sealed class ConnectionActivityTracker : IDisposable
 
         monitor.NoticeCallStarted(args.Owner, args.ExecutionOptions, startedUtc);
       }
-      else if (ReferenceEquals(args.EventType, EventType.ExternalRequestEnded))
+      else if (args.EventType == EventType.ExternalRequestEnded)
       {
         // The call leaves the in-flight set even when no logged data comes with it; only calls
         // with a LoggedSessionIO count as completed.
@@ -257,7 +257,7 @@ public sealed class ConnectionActivityTracker : IDisposable
 
           // Prefetching calls are noticed in both monitors, so the main monitor holds all calls
           // and the other only this subset.
-          if (loggedSessionIO.Origin == SessionIOOrigin.Prefetching)
+          if (loggedSessionIO.Origin == SessionIOOrigin.Preemptive)
           {
             fetchingAheadMonitor.NoticeCallCompleted
               (

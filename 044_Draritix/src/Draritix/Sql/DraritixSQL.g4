@@ -766,10 +766,11 @@ zipAggregateFunction
 
 allColumnsSpec
     : allColumnsSpecId
-      allColumnsSpecColumnNamePrefix?
-      allColumnsSpecColumnNamePostfix?
-      allColumnsSpecLabelPrefix?
-      allColumnsSpecLabelPostfix?
+      ( allColumnsSpecColumnNamePrefix
+      | allColumnsSpecColumnNamePostfix
+      | allColumnsSpecLabelPrefix
+      | allColumnsSpecLabelPostfix
+      )*
     ;
 
 allColumnsSpecId

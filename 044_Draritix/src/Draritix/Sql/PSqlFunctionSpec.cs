@@ -21,7 +21,7 @@ internal class PSqlFunctionSpec : IDmlObjectSpec
   /// <param name="publicSourceDefinition">Bron om zichtbaar te maken.</param>
   public PSqlFunctionSpec(
     string name,
-    A.Q action,
+    V1.CreateOrReplaceAction action,
     List<PSqlVariable> inputParameters,
     string returnDotnetDataType,
     ProjectionMeta projectionMeta,
@@ -89,7 +89,7 @@ internal class PSqlFunctionSpec : IDmlObjectSpec
   /// <summary>
   /// Het uit te voeren PSQL-statement.
   /// </summary>
-  public A.Q Action { get; }
+  public V1.CreateOrReplaceAction Action { get; }
 
   /// <summary>
   /// Shared by every function spec in the process; it only ever grows, so each new version number

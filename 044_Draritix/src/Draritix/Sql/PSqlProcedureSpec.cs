@@ -19,7 +19,7 @@ internal class PSqlProcedureSpec : IDmlObjectSpec
   /// <param name="publicSourceDefinition">Bron om zichtbaar te maken.</param>
   public PSqlProcedureSpec(
     string name,
-    A.Q action,
+    V1.CreateOrReplaceAction action,
     List<PSqlVariable> inputParameters,
     ProjectionMeta projectionMeta,
     string publicSourceDefinition)
@@ -60,7 +60,7 @@ internal class PSqlProcedureSpec : IDmlObjectSpec
   /// <summary>
   /// Het uit te voeren PSQL-statement.
   /// </summary>
-  public A.Q Action { get; }
+  public V1.CreateOrReplaceAction Action { get; }
 
   /// <summary>
   /// Bron-index in de aanroepende PSQL.

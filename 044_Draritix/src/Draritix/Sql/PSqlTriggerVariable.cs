@@ -220,7 +220,7 @@ public class PSqlTriggerVariable
           "itgensql536",
           Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql536_msg_par4")
             .FormatSafe(variableDotnetDataType, variableName, triggerVariableType.GetName(owner, executionOptions), index),
-          sqlSubject: variableName);
+          naturalKey: variableName);
 
       return row[index];
     }
@@ -275,7 +275,7 @@ public class PSqlTriggerVariable
           "itgensql537",
           Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql537_msg_par1")
             .FormatSafe(triggerVariableType.GetName(owner, executionOptions)),
-          sqlSubject: triggerVariableType.GetName(owner, executionOptions));
+          naturalKey: triggerVariableType.GetName(owner, executionOptions));
 
       if (type is null)
         throw new Basics.DraritixSystemException(
@@ -302,7 +302,7 @@ public class PSqlTriggerVariable
           "itgensql542",
           Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql542_msg_par1")
             .FormatSafe(triggerVariableType.GetName(owner, executionOptions)),
-          sqlSubject: triggerVariableType.GetName(owner, executionOptions));
+          naturalKey: triggerVariableType.GetName(owner, executionOptions));
       }
     }
     catch (Exception e)

@@ -120,7 +120,7 @@ public class PSqlVariable
     // slot line up.
     FieldDefinition = new DatabaseColumn(owner, executionOptions, index, name, dotnetDataType, databaseDataType);
 
-    var expressionParameter = TransformToExpression.RowResultSetParameter;
+    var expressionParameter = PSqlRuntimeParameters.SparseArrayParameter;
 
     // The qualified name, not the bare name, goes into the reader, so errors read at run time show
     // the alias as well.
@@ -226,7 +226,7 @@ public class PSqlVariable
           setVariableValueMethodInfo,
           TransformToExpression.OwnerParameterExpression,
           TransformToExpression.ExecutionOptionsParameterExpression,
-          TransformToExpression.RowResultSetParameter,
+          PSqlRuntimeParameters.SparseArrayParameter,
           Expression.Constant(Type),
           Expression.Constant(Index),
           getForeignValueExpression(owner, executionOptions, sqlExecutionStep, value));
@@ -331,7 +331,7 @@ public class PSqlVariable
           executionOptions,
           "itgensql169",
           $"Row is required to retrieve {variableDotnetDataType} value of variable '{variableName}' at index {index:N0}.",
-          sqlSubject: variableName);
+          naturalKey: variableName);
 
       // The row indexer decides what an out-of-range or unset slot gives; its errors still get the
       // details below.

@@ -10,7 +10,7 @@ namespace Draritix.Sql
     internal class SqlViewSpec
         : IDmlObjectSpec
     {
-        public SqlViewSpec(string name, A.Q action, DraritixSQL.SelectStatementContext selectStatementContext, string originalSelectStatementText, bool force, DateTime dateCreatedUtc, DateTime dateLastUpdatedUtc)
+        public SqlViewSpec(string name, V1.CreateOrReplaceAction action, DraritixSQL.SelectStatementContext selectStatementContext, string originalSelectStatementText, bool force, DateTime dateCreatedUtc, DateTime dateLastUpdatedUtc)
         {
             Name = name;
             Action = action;
@@ -33,7 +33,7 @@ namespace Draritix.Sql
             return null;
         }
 
-        public A.Q Action { get; set; }
+        public V1.CreateOrReplaceAction Action { get; set; }
 
         public bool Force { get; set; }
 

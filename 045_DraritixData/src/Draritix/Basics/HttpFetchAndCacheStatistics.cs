@@ -695,7 +695,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
         $"HTTP memory cache hits reaches {_httpMemoryCacheHits:N0} on {sourceProviderName}.",
         MessageId: "itgengpr157",
         NamedLoggingLevel: LoggingLevel.Info,
-        DocumentRowNumber: _httpMemoryCacheHits);
+        parameter1: _httpMemoryCacheHits);
     }
   }
 
@@ -722,7 +722,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
         $"HTTP disk cache hits reaches {_httpDiskCacheHits:N0} on {sourceProviderName}.",
         MessageId: "itgengpr158",
         NamedLoggingLevel: LoggingLevel.Info,
-        DocumentRowNumber: _httpDiskCacheHits);
+        parameter1: _httpDiskCacheHits);
     }
   }
 
@@ -753,7 +753,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
         $"HTTP memory cache misses reaches {_httpMemoryCacheMisses:N0} on {sourceProviderName}.",
         MessageId: "itgengpr159",
         NamedLoggingLevel: LoggingLevel.Info,
-        DocumentRowNumber: _httpMemoryCacheMisses);
+        parameter1: _httpMemoryCacheMisses);
     }
 
     // An unsupported format is logged at Warning rather than Information because it means a cached
@@ -771,7 +771,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
           $"HTTP memory cache unsupported formats hits reaches {_httpMemoryCacheUnsupportedFormatHits:N0} on {sourceProviderName}.",
           MessageId: "itgengpr162",
           NamedLoggingLevel: LoggingLevel.Warning,
-          DocumentRowNumber: _httpMemoryCacheUnsupportedFormatHits);
+          parameter1: _httpMemoryCacheUnsupportedFormatHits);
       }
     }
 
@@ -789,7 +789,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
           $"HTTP memory cache incorrect content hits reaches {_httpMemoryCacheIncorrectContentHits:N0} on {sourceProviderName}.",
           MessageId: "itgengpr160",
           NamedLoggingLevel: LoggingLevel.Warning,
-          DocumentRowNumber: _httpMemoryCacheIncorrectContentHits);
+          parameter1: _httpMemoryCacheIncorrectContentHits);
       }
     }
   }
@@ -824,7 +824,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
         $"HTTP disk cache misses reaches {_httpDiskCacheMisses:N0} on {sourceProviderName}.",
         MessageId: "itgengpr165",
         NamedLoggingLevel: LoggingLevel.Info,
-        DocumentRowNumber: _httpDiskCacheMisses);
+        parameter1: _httpDiskCacheMisses);
     }
 
     // The disk misses follow the same pattern as the memory misses, with an extra cryptographic
@@ -842,7 +842,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
           $"HTTP disk cache unsupported formats hits reaches {_httpDiskCacheUnsupportedFormatHits:N0} on {sourceProviderName}.",
           MessageId: "itgengpr163",
           NamedLoggingLevel: LoggingLevel.Warning,
-          DocumentRowNumber: _httpDiskCacheUnsupportedFormatHits);
+          parameter1: _httpDiskCacheUnsupportedFormatHits);
       }
     }
 
@@ -859,7 +859,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
           $"HTTP disk cache incorrect content hits reaches {_httpDiskCacheIncorrectContentHits:N0} on {sourceProviderName}.",
           MessageId: "itgengpr161",
           NamedLoggingLevel: LoggingLevel.Warning,
-          DocumentRowNumber: _httpDiskCacheIncorrectContentHits);
+          parameter1: _httpDiskCacheIncorrectContentHits);
       }
     }
 
@@ -877,7 +877,7 @@ public class HttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
           $"HTTP disk cache unsupported encryption hits reaches {_httpDiskCacheUnsupportedEncryptionHits:N0} on {sourceProviderName}.",
           MessageId: "itgengpr164",
           NamedLoggingLevel: LoggingLevel.Warning,
-          DocumentRowNumber: _httpDiskCacheUnsupportedEncryptionHits);
+          parameter1: _httpDiskCacheUnsupportedEncryptionHits);
       }
 
       // Decrypt time is added only on this cryptographic path. On other misses readDecryptMs is

@@ -69,6 +69,11 @@ public interface IDataProvider : DrabeDexProvider, IBasicProviderInfo, IDmlProvi
     bool SupportsNoSelectedPartitions { get; }
 
     /// <summary>
+    /// Name of the column that holds the code of the partition of a row; null when the rows carry none.
+    /// </summary>
+    string PartitionCodeColumnName { get; }
+
+    /// <summary>
     /// Whether the provider can order rows at the source.
     /// </summary>
     bool SupportsOrdering { get; }
@@ -282,4 +287,190 @@ public interface IDataProvider : DrabeDexProvider, IBasicProviderInfo, IDmlProvi
     /// Offset of the session time of the source from UTC.
     /// </summary>
     int GetSessionTimeUtcOffsetSeconds(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Name under which the provider is sold.
+    /// </summary>
+    string CommercialName { get; }
+
+    /// <summary>
+    /// Category under which the provider is listed.
+    /// </summary>
+    string MainCategory { get; }
+
+    /// <summary>
+    /// Resource with the translated short name.
+    /// </summary>
+    string ShortNameResource { get; }
+
+    /// <summary>
+    /// Documentation of the provider.
+    /// </summary>
+    string Documentation { get; }
+
+    string DocumentationURL { get; }
+
+    string DownloadImplementationURL { get; }
+
+    string PlatformFunctionalDocumentationURL { get; }
+
+    string PlatformTechnicalDocumentationURL { get; }
+
+    string PlatformMarketplaceUrl { get; }
+
+    string PlatformFunctionalSupportUrl { get; }
+
+    string PlatformFunctionalSupportEmailAddress { get; }
+
+    string PlatformFunctionalSupportPhoneNumber { get; }
+
+    string PlatformFunctionalSupportDiscordCommunity { get; }
+
+    string PlatformTechnicalSupportUrl { get; }
+
+    string PlatformTechnicalSupportEmailAddress { get; }
+
+    string PlatformTechnicalSupportPhoneNumber { get; }
+
+    string PlatformTechnicalSupportDiscordCommunity { get; }
+
+    /// <summary>
+    /// Identifier of the default connection of the provider.
+    /// </summary>
+    Guid DefaultConnectionId { get; }
+
+    bool IsProductionUseAllowed { get; }
+
+    bool IsCommunityEdition { get; }
+
+    bool IsInfluencerMaximumNumberOfJoins { get; }
+
+    bool StringComparisonIsCaseSensitive { get; }
+
+    bool SupportsColumnFiltering { get; }
+
+    bool SupportsNativeSql { get; }
+
+    bool SupportsNativeScalarRequests { get; }
+
+    /// <summary>
+    /// Prefix of a parameter in SQL of the source, such as ':'.
+    /// </summary>
+    char SqlPrefixParameter { get; }
+
+    /// <summary>
+    /// The last SQL passed to the source.
+    /// </summary>
+    string LastActionSql { get; }
+
+    string DatabaseServiceTier { get; }
+
+    string DatabasePricingTier { get; }
+
+    string DatabasePoolDescription { get; }
+
+    long DefaultSlotbasedRateLimitLengthMs { get; }
+
+    int? DefaultSlotbasedRateLimitSlots { get; }
+
+    long SlotbasedRateLimitLengthMs { get; }
+
+    long? SlotbasedRateLimitSlots { get; }
+
+    /// <summary>
+    /// The partition whose statistics carry the rate limit information of the provider; null when none.
+    /// </summary>
+    Partition DefaultPartitionForRateLimits { get; }
+
+    string GetPartitionsLabelSingular(GlobalState owner, ExecutionOptions executionOptions);
+
+    string GetPartitionsLabelPlural(GlobalState owner, ExecutionOptions executionOptions);
+
+    string GetPartitionsRollupLabel(GlobalState owner, ExecutionOptions executionOptions);
+
+    string GetPartitionsMasterRollupLabel(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Statements that show the user what can be asked of the provider.
+    /// </summary>
+    IEnumerable<string> GetSampleSqlStatements(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, long? productBasedLimit);
+
+    /// <summary>
+    /// Maximum number of partitions that may be used; null for no maximum.
+    /// </summary>
+    int? GetMaximumNumberOfUsablePartitions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string partitionCode, string billingId, string dataContainerId, IProviderManager manager, ObjectDefinition objectDefinition, string clientId, string redirectUrl);
+
+    /// <summary>
+    /// The steps of the OAuth flows of the provider.
+    /// </summary>
+    OAuthFlowEvents OAuthFlowEvents { get; }
+
+    /// <summary>Session I/O statistics of the provider.</summary>
+    SessionIOStatistic SessionIOStatistic { get; }
+
+    /// <summary>Session I/O statistics of the reads of the provider.</summary>
+    SessionIOStatistic SessionIOStatisticRead { get; }
+
+    /// <summary>Session I/O statistics of the writes of the provider.</summary>
+    SessionIOStatistic SessionIOStatisticWrite { get; }
+
+    /// <summary>Session I/O statistics of the other actions of the provider.</summary>
+    SessionIOStatistic SessionIOStatisticOther { get; }
+
+    /// <summary>Number of bulk inserts in the session.</summary>
+    int BulkInsertCount { get; }
+
+    /// <summary>Number of batches of the bulk inserts in the session.</summary>
+    int BulkInsertPageCount { get; }
+
+    /// <summary>Number of rows of the bulk inserts in the session.</summary>
+    long BulkInsertRowCount { get; }
+
+    /// <summary>Total duration of the bulk inserts in the session, in milliseconds.</summary>
+    long BulkInsertDurationTotalMs { get; }
+
+    /// <summary>Longest duration of a bulk insert in the session, in milliseconds.</summary>
+    long BulkInsertDurationMaxMs { get; }
+
+    /// <summary>The rows changed in the session; lock the list to read it.</summary>
+    List<SessionChangedRow> SessionChangedRows { get; }
+
+    /// <summary>When the connection was opened (UTC); null when not opened.</summary>
+    DateTime? ConnectionOpenedAtUtc { get; }
+
+    /// <summary>When the discretion of the driver was last reviewed; null when never.</summary>
+    DateTime? DriverLastDiscretionReviewOn { get; }
+
+    /// <summary>Number of native calls that may run at once by default.</summary>
+    int GetDefaultMaximumNumberOfParallelNativeCallRequests(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>Number of native calls that may run at once now.</summary>
+    int GetCurrentMaximumNumberOfParallelNativeCallRequests(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>The discretion settings of the data container.</summary>
+    DiscretionSettings GetDiscretionSettings(ExecutionOptions executionOptions);
+
+    /// <summary>Which filter column feeds which table function parameter; null when the provider maps none.</summary>
+    SimpleFilterToTableFunctionParameterMapping GetFilterToTableFunctionParameterMapping(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+
+    /// <summary>The predefined domains with their values; null when none.</summary>
+    PredefinedDomains GetPredefinedCodeValueTables(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>The glossary of the provider; null when none.</summary>
+    ProviderGlossary GetGlossary(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>The predefined views of the provider; null when none.</summary>
+    PredefinedQueryDefinitions GetViews(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+
+    /// <summary>The columns of the objects of the provider as its source tells them now.</summary>
+    IEnumerable<ISparseArray> GetSystemColumnsLive(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+
+    /// <summary>Preferred label in the user interface of one partition.</summary>
+    string GetPreferredUiLabelSingular(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>Preferred label in the user interface of several partitions.</summary>
+    string GetPreferredUiLabelPlural(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>Preferred label in the user interface of the selector of partitions.</summary>
+    string GetPreferredUiLabelSelector(GlobalState owner, ExecutionOptions executionOptions);
 }

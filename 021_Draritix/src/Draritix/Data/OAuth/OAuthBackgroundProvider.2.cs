@@ -27,7 +27,7 @@ namespace Draritix.Data.OAuth
         {
             DraritixTrace.WriteLine(
                 owner, executionOptions, $"Currently navigated to '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}'.", "itgenobr151", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags,
-                procedureId: procedureId);
+                correlationId: procedureId);
 
             HttpWebRequest webRequest = null;
 
@@ -49,7 +49,7 @@ namespace Draritix.Data.OAuth
 
                     DraritixTrace.WriteLine(
                         owner, executionOptions, $"Log on to Exact Online with TOTP form for user '{credentials.UserLogOnCode}'.", "itgenobr162", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags,
-                        procedureId: procedureId);
+                        correlationId: procedureId);
 
                     if (string.IsNullOrEmpty(key))
                     {
@@ -109,7 +109,8 @@ namespace Draritix.Data.OAuth
                     sqlExecutionStep,
                     "itgenobr301",
                     EventType.TotpProvideVerificationCode,
-                    eventContext);
+                    eventContext,
+                    null);
 
                 webRequest =
                     HttpHelper.GetHttpPostWebRequest(
@@ -130,7 +131,7 @@ namespace Draritix.Data.OAuth
                 // the post would arrive as a new, unauthenticated session.
                 webRequest.CookieContainer = cookieContainer;
                 webRequest.ContentType = "application/x-www-form-urlencoded; charset=utf-8";
-                webRequest.UserAgent = HttpHelper.GetDefaultUserAgent(owner, executionOptions, false, true);
+                webRequest.UserAgent = HttpHelper.GetDraritixProductUserAgent(owner, executionOptions);
                 // Redirects are followed so the url read back is the page the server finally lands
                 // on.
                 webRequest.AllowAutoRedirect = true;
@@ -149,7 +150,7 @@ namespace Draritix.Data.OAuth
                 {
                     try
                     {
-                        responsePayload = GetResponsePayloadAndUrl(owner, executionOptions, sqlExecutionStep, webRequest, procedureId, "LogOnEolMFAOld", false, out url);
+                        responsePayload = ReadDataFromSocketsWebService(owner, executionOptions, sqlExecutionStep, webRequest, procedureId, "LogOnEolMFAOld", false, out url);
                     }
                     catch (WebException exception) when (exception.Response is HttpWebResponse exceptionResponse)
                     {
@@ -177,8 +178,8 @@ namespace Draritix.Data.OAuth
             // the flow, and an empty error code falls back to itgenobr109.
             var loginErrorEmail = EolUtility.GetLoginPageErrorMessage(owner, executionOptions, responsePayload);
             {
-                var id = loginErrorEmail.ErrorCode;
-                var message = loginErrorEmail.ErrorMessage;
+                var id = loginErrorEmail.Item1;
+                var message = loginErrorEmail.Item2;
 
                 if (!string.IsNullOrEmpty(message))
                 {
@@ -195,7 +196,7 @@ namespace Draritix.Data.OAuth
                 if (responsePayload != null && responsePayload.Contains("<div id=\"ConsentForm\">"))
                 {
                     DraritixTrace.WriteLine(
-                        owner, executionOptions, "Auto approve the consent form.", "itgenobr152", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags, procedureId:
+                        owner, executionOptions, "Auto approve the consent form.", "itgenobr152", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags, correlationId:
                         procedureId);
 
                     DivertOAuthTraceDuringAuthenticationEvents(
@@ -242,7 +243,7 @@ namespace Draritix.Data.OAuth
 
                     webRequest.CookieContainer = cookieContainer;
                     webRequest.ContentType = "application/x-www-form-urlencoded; charset=utf-8";
-                    webRequest.UserAgent = HttpHelper.GetDefaultUserAgent(owner, executionOptions, false, true);
+                    webRequest.UserAgent = HttpHelper.GetDraritixProductUserAgent(owner, executionOptions);
                     webRequest.AllowAutoRedirect = true;
 
                     {
@@ -256,23 +257,23 @@ namespace Draritix.Data.OAuth
                         }
                     }
 
-                    responsePayload = GetResponsePayloadAndUrl(owner, executionOptions, sqlExecutionStep, webRequest, procedureId, "LogOnEolOEI", false, out url);
+                    responsePayload = ReadDataFromSocketsWebService(owner, executionOptions, sqlExecutionStep, webRequest, procedureId, "LogOnEolOEI", false, out url);
 
                     DraritixTrace.WriteLine(
                         owner, executionOptions, "Auto-approved the Exact Online app consent form.", "itgenobr163", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags,
-                        procedureId: procedureId
+                        correlationId: procedureId
                     );
 
                     DraritixTrace.WriteLine(
                         owner, executionOptions, $"Currently navigated after consent to '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}'", "itgenobr153", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags,
-                        procedureId: procedureId
+                        correlationId: procedureId
                     );
                 }
                 else
                 {
                     DraritixTrace.WriteLine(
                         owner, executionOptions, $"Currently navigated without consent to '{HttpHelper.AnonymizeUrl(owner, executionOptions, url, false)}'", "itgenobr164", null, null, null, null, LoggingLevel.Debug, LoggingTags.OAuthTags,
-                        procedureId: procedureId
+                        correlationId: procedureId
                     );
                 }
 
@@ -280,8 +281,8 @@ namespace Draritix.Data.OAuth
                 // on as read, even when it is empty.
                 loginErrorEmail = EolUtility.GetLoginPageErrorMessage(owner, executionOptions, responsePayload);
                 {
-                    var consentId = loginErrorEmail.ErrorCode;
-                    var consentMessage = loginErrorEmail.ErrorMessage;
+                    var consentId = loginErrorEmail.Item1;
+                    var consentMessage = loginErrorEmail.Item2;
 
                     if (!string.IsNullOrEmpty(consentMessage))
                     {
@@ -451,7 +452,7 @@ namespace Draritix.Data.OAuth
 
                     webRequestForResponse.CookieContainer = cookieContainer;
 
-                    var response = GetResponsePayload(owner, executionOptions, sqlExecutionStep, webRequestForResponse);
+                    var response = ReadDataFromSocketsWebService(owner, executionOptions, sqlExecutionStep, webRequestForResponse, null, null, false, out _);
 
                     // An empty first page fails with itgenobr011 before any form key is read.
                     if (string.IsNullOrEmpty(response))
@@ -547,7 +548,7 @@ namespace Draritix.Data.OAuth
                     // parameters are passed along.
                     DateTime? expiresAt = null;
 
-                    OAuthFlowEvents.Current.RegisterEvent(owner, executionOptions, this, "itgenobr034",
+                    OAuthFlowEvents.RegisterEvent(owner, executionOptions, this, "itgenobr034",
                         "Extracted StackExchange access code from URL parameter.", absoluteCallbackUrl, clientId, null,
                         accessCode, null, null);
 

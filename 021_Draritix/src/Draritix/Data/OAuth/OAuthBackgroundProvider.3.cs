@@ -80,7 +80,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
         postStream.Write(concatenatedParametersInBytes, 0, concatenatedParametersInBytes.Length);
       }
 
-      var responseContentAsString = GetResponseContentAsString(owner, executionOptions, sqlExecutionStep, httpPostWebRequest);
+      var responseContentAsString = ReadDataFromSocketsWebService(owner, executionOptions, sqlExecutionStep, httpPostWebRequest, null, null, false, out _);
       // An empty or "null" response body deserializes to null, so the method returns null instead
       // of throwing.
       var tokenResponse = JsonConvert.DeserializeObject<Draritix.Data.Providers.Salesforce.OAuth.TokenResponse>(responseContentAsString);
@@ -96,7 +96,6 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
         expiryDateUtc = null;
 
         OAuthFlowEvents
-          .Current
           .RegisterEvent(
             owner,
             executionOptions,

@@ -7,7 +7,6 @@ using System.Net;
 using Microsoft.Net.Http.Headers;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using Draritix.Data.ExecutionPlanning.Steps;
 
 
 namespace Draritix.Data.OAuth;
@@ -92,7 +91,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
 
             try
             {
-                pageData = GetResponse(owner, executionOptions,
+                pageData = ReadDataFromSocketsWebService(owner, executionOptions,
                     sqlExecutionStep,
                     httpWebRequest,
                     providerName,
@@ -123,7 +122,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
                     }
 
                     DraritixTrace.WriteLine(owner, executionOptions, $"Suppressing web error when logging on: {webExc}", "itgenobr218",
-                        LoggingLevel: LoggingLevel.Warning, LoggingTags: LoggingTags.OAuthTags, objProviderName: providerName);
+                        loggingLevel: LoggingLevel.Warning, LoggingTags: LoggingTags.OAuthTags, providerName: providerName);
 
                     throw;
                 }
@@ -131,13 +130,13 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
             catch (IOException ioExc)
             {
                 DraritixTrace.WriteLine(owner, executionOptions, $"Suppressing I/O error when logging on: {ioExc}", "itgenobr219",
-                    LoggingLevel: LoggingLevel.Warning, LoggingTags: LoggingTags.OAuthTags, objProviderName: providerName);
+                    loggingLevel: LoggingLevel.Warning, LoggingTags: LoggingTags.OAuthTags, providerName: providerName);
 
                 throw;
             }
 
             DraritixTrace.WriteLine(owner, executionOptions, $"Currently navigated to '{HttpHelper.AnonymizeUrl(owner, executionOptions, newLocationUrl, false)}'", "itgenobr220",
-                LoggingLevel: LoggingLevel.Debug, LoggingTags: LoggingTags.OAuthTags, objProviderName: providerName);
+                loggingLevel: LoggingLevel.Debug, LoggingTags: LoggingTags.OAuthTags, providerName: providerName);
 
             if (!string.IsNullOrEmpty(pageData) && pageData.Contains("errorbox"))
             {
@@ -216,7 +215,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
 
             try
             {
-                pageData = GetResponse(owner, executionOptions,
+                pageData = ReadDataFromSocketsWebService(owner, executionOptions,
                     sqlExecutionStep,
                     httpWebRequest,
                     providerName,
@@ -255,7 +254,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
                     else
                     {
                         DraritixTrace.WriteLine(owner, executionOptions, $"Suppressing web error when logging on: {webExc}", "itgenobr221",
-                            LoggingLevel: LoggingLevel.Warning, LoggingTags: LoggingTags.OAuthTags, objProviderName: providerName);
+                            loggingLevel: LoggingLevel.Warning, LoggingTags: LoggingTags.OAuthTags, providerName: providerName);
 
                         throw;
                     }
@@ -263,7 +262,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
                 else
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"Suppressing web error when logging on: {webExc}", "itgenobr252",
-                        LoggingLevel: LoggingLevel.Warning, LoggingTags: LoggingTags.OAuthTags, objProviderName: providerName);
+                        loggingLevel: LoggingLevel.Warning, LoggingTags: LoggingTags.OAuthTags, providerName: providerName);
 
                     throw;
                 }
@@ -272,14 +271,14 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
             {
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Suppressing I/O error when logging on: {ioExc}", "itgenobr222",
-                    LoggingLevel: LoggingLevel.Warning, LoggingTags: LoggingTags.OAuthTags, objProviderName: providerName);
+                    loggingLevel: LoggingLevel.Warning, LoggingTags: LoggingTags.OAuthTags, providerName: providerName);
 
 
                 throw;
             }
             
             DraritixTrace.WriteLine(owner, executionOptions, $"Currently navigated to '{HttpHelper.AnonymizeUrl(owner, executionOptions, newLocationUrl, false)}'", "itgenobr223",
-                LoggingLevel: LoggingLevel.Debug, LoggingTags: LoggingTags.OAuthTags, objProviderName: providerName);
+                loggingLevel: LoggingLevel.Debug, LoggingTags: LoggingTags.OAuthTags, providerName: providerName);
 
             // Without a final address there is no query to take the code from. Past this point
             // newLocationUrl has to be an absolute URL, or the Uri constructor throws.
@@ -298,7 +297,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
             if (!string.IsNullOrEmpty(code))
             {
                 // reqUrl holds the consent address at this point, not the authorization URL.
-                OAuthFlowEvents.Current.RegisterEvent(owner, executionOptions, this, "itgenobr062", "Extracted Loket.nl code from URL.", reqUrl, clientId, null, code);
+                OAuthFlowEvents.RegisterEvent(owner, executionOptions, this, "itgenobr062", "Extracted Loket.nl code from URL.", reqUrl, clientId, null, code);
 
                 return new OAuthToken(owner, executionOptions, code,
                     OAuthTokenType.AuthorizationCode, null, clientId, null, oauthInfo?.RedirectUrl, this);

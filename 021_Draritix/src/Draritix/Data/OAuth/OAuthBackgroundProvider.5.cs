@@ -62,7 +62,7 @@ public partial class OAuthBackgroundProvider
 
             try
             {
-                callbackPageContent = GetPayload(owner, executionOptions, sqlExecutionStep, httpWebRequestLogon, providerName,
+                callbackPageContent = ReadDataFromSocketsWebService(owner, executionOptions, sqlExecutionStep, httpWebRequestLogon, providerName,
                   "LogOnLoketNlAuthorization", false, out callbackPageUrl);
             }
             catch (WebException ex) when (ex.Response is HttpWebResponse { StatusCode: HttpStatusCode.BadRequest } r) {
@@ -191,7 +191,7 @@ public partial class OAuthBackgroundProvider
 
             try
             {
-                callbackPageContent = GetPayload(owner, executionOptions, sqlExecutionStep, httpWebRequestPost, providerName,
+                callbackPageContent = ReadDataFromSocketsWebService(owner, executionOptions, sqlExecutionStep, httpWebRequestPost, providerName,
               "LogOnVismaEAccountingCredentials", false, out callbackPageUrl);
             }
             catch (WebException ex) when (ex.Response is HttpWebResponse { StatusCode: HttpStatusCode.BadRequest } r) {
@@ -351,7 +351,7 @@ public partial class OAuthBackgroundProvider
 
             try
             {
-                callbackPageContent = GetPayload(owner, executionOptions, sqlExecutionStep, httpWebRequestPost, providerName,
+                callbackPageContent = ReadDataFromSocketsWebService(owner, executionOptions, sqlExecutionStep, httpWebRequestPost, providerName,
               "LogOnVismaEAccountingConsent", false, out callbackPageUrl);
             }
             catch (WebException ex) when (ex.Response is HttpWebResponse { StatusCode: HttpStatusCode.BadRequest } r) {
@@ -408,7 +408,7 @@ public partial class OAuthBackgroundProvider
             // Without a code the method falls through and returns null instead of throwing.
             if (!string.IsNullOrEmpty(oauthTokenValue))
             {
-                OAuthFlowEvents.Current.RegisterEvent(owner, executionOptions, this, "itgenobr076", $"Extracted Vismae eAccounting code from URL.",
+                OAuthFlowEvents.RegisterEvent(owner, executionOptions, this, "itgenobr076", $"Extracted Vismae eAccounting code from URL.",
                   url, clientId, null, oauthTokenValue, null, null);
 
                 return new OAuthToken(

@@ -46,7 +46,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
 
     // The span is null when there are no execution options; every later use is null-conditional.
     var elasticApmSpanStartInformation =
-      executionOptions?.StartElasticApmSpanLocked(
+      executionOptions?.StartActivityLocked(
         globalState,
         "OAuth Background " + webRequest.Method,
         "request",
@@ -102,6 +102,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
               globalState,
               executionOptions,
               response,
+              null,
               out _,
               out _,
               out _);
@@ -162,6 +163,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
                 globalState,
                 executionOptions,
                 httpWebResponseWithResponse,
+                webExWithResponse,
                 out _,
                 out _,
                 out _);
@@ -213,7 +215,7 @@ public partial class OAuthBackgroundProvider : GenericServiceDataProvider, IOAut
     {
       // The span is ended, the response disposed and the session statistics registered on every
       // path, including failures.
-      executionOptions?.EndElasticApmSpanLocked(globalState, elasticApmSpanStartInformation);
+      executionOptions?.EndActivitySpanLocked(globalState, elasticApmSpanStartInformation);
 
       response?.Dispose();
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Interfaces.SystemDotData;
 
 using static Draritix.Basics.ExtensionMethods;
 
@@ -67,12 +66,12 @@ public abstract class TextProviderFromFileBase : TextProviderBase
 
         // The setter splits the comma-separated text through SplitDirectoryOrFileList, and the
         // getter joins the list back with commas.
-        result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(TextProviderFromFileBase), "directories", "{res:fenladex_input_directories}", "{res:fenladex_provider_attribute_directories_description}", null, (c, d, _sqlExecutionStep) => "c:\\temp", (c, d, _sqlExecutionStep) => StringifyFormat.JoinNull(",", DirectoryList), (c, d, _sqlExecutionStep, value) => { DirectoryList = SplitDirectoryOrFileList(owner, executionOptions, value); }, true, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Public, null, 10, null, true, false, true, false, false, ProviderAttributeValueKind.DirectoryList, null, false));
+        result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(TextProviderFromFileBase), "directories", "{res:fenladex_input_directories}", "{res:fenladex_provider_attribute_directories_description}", null, (c, d, _sqlExecutionStep) => "c:\\temp", (c, d, _sqlExecutionStep) => StringifyFormat.JoinNull(",", DirectoryList), (c, d, _sqlExecutionStep, value) => { DirectoryList = SplitDirectoryOrFileList(owner, executionOptions, value); }, true, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, null, 10, null, true, false, true, false, false, ProviderAttributeValueKind.DirectoryList, null, false));
         // The default pattern comes from ProviderAttributeDefaultExtension, so a derived provider
         // can override it for its own format.
-        result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(TextProviderFromFileBase), "extension", "{res:fenladex_file_extension}", "{res:fenladex_provider_attribute_extension_description}", null, (c, d, _sqlExecutionStep) => ProviderAttributeDefaultExtension(), (c, d, _sqlExecutionStep) => FileNameSearchPattern, (c, d, _sqlExecutionStep, value) => { FileNameSearchPattern = value; }, true, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Public, null, 20, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
+        result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(TextProviderFromFileBase), "extension", "{res:fenladex_file_extension}", "{res:fenladex_provider_attribute_extension_description}", null, (c, d, _sqlExecutionStep) => ProviderAttributeDefaultExtension(), (c, d, _sqlExecutionStep) => FileNameSearchPattern, (c, d, _sqlExecutionStep, value) => { FileNameSearchPattern = value; }, true, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, null, 20, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
         // The default of 0 means any unreadable file fails the whole query.
-        result.Add(owner, executionOptions, new ProviderAttribute<int>(owner, executionOptions, sqlExecutionStep, typeof(TextProviderFromFileBase), "max-erroneous-files", "{res:fenladex_max_erronerous_files}", "{res:fenladex_max_erronerous_files_description}", null, (c, d, _sqlExecutionStep) => 0, (c, d, _sqlExecutionStep) => MaxErroneousFilesCount, (c, d, _sqlExecutionStep, value) => { MaxErroneousFilesCount = value; }, true, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Public, null, 20, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
+        result.Add(owner, executionOptions, new ProviderAttribute<int>(owner, executionOptions, sqlExecutionStep, typeof(TextProviderFromFileBase), "max-erroneous-files", "{res:fenladex_max_erronerous_files}", "{res:fenladex_max_erronerous_files_description}", null, (c, d, _sqlExecutionStep) => 0, (c, d, _sqlExecutionStep) => MaxErroneousFilesCount, (c, d, _sqlExecutionStep, value) => { MaxErroneousFilesCount = value; }, true, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, null, 20, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
         return result;
     }
@@ -109,7 +108,7 @@ public abstract class TextProviderFromFileBase : TextProviderBase
 
             if (!directoriesSeen.Contains(directoryTrimmed))
             {
-                directoriesSeen.AddSafe(owner, executionOptions, directoryTrimmed);
+                directoriesSeen.Add(directoryTrimmed);
                 result.Add(directoryTrimmed);
             }
         }
@@ -167,7 +166,7 @@ public abstract class TextProviderFromFileBase : TextProviderBase
                                                                               ExecutionOptions?     executionOptions,
                                                                               SqlExecutionStep?     sqlExecutionStep,
                                                                               bool                  failWhenPartitionListNotAvailable) =>
-        (ActionResultStatus.Success, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
+        (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
 
     protected abstract IEnumerable<NamedArray> FetchDataOnePartitionSpecific(GlobalState?           owner,
                                                                              ExecutionOptions?      executionOptions,
@@ -290,7 +289,7 @@ public abstract class TextProviderFromFileBase : TextProviderBase
         {
             ManagedFileContext managedFileContext =
                 new ManagedFileContext(owner, executionOptions, executionOptions.PoolIdentityId, "itgentxt026",
-                                       ManagedFileTypes.None, ManagedFileLifeCycle.Temporary(owner, executionOptions));
+                                       ManagedFileTypes.Other, ManagedFileLifeCycle.Temporary(owner, executionOptions));
 
             // The whole file is read inside the try. A read failure therefore reaches the catch,
             // gets the file name attached, and counts toward MaxErroneousFilesCount in FetchData.

@@ -223,7 +223,7 @@ namespace Draritix.Data.Debugging
                         response.LoopTables = session.GetLoopTableCopies();
                         break;
 
-                    case PSqlDebugCommandKind.SetCollectCoverage:
+                    case PSqlDebugCommandKind.SetCoverage:
                         // Any number other than 0 switches coverage on; a missing number switches
                         // it off.
                         session.CollectCoverage = (command.Number ?? 0) != 0;

@@ -160,7 +160,7 @@ namespace Draritix.Data.Debugging
                 sqlExecutionStep,
                 manager,
                 statement,
-                SparseArray.CreateWithPooling(owner, executionOptions, 0),
+                SparseArray.CreateWithPooling(owner, executionOptions, 0, null),
                 null,
                 null);
         }
@@ -270,7 +270,7 @@ namespace Draritix.Data.Debugging
                 sqlExecutionStep,
                 manager,
                 sql.ToString(),
-                row ?? SparseArray.CreateWithPooling(owner, executionOptions, 0),
+                row ?? SparseArray.CreateWithPooling(owner, executionOptions, 0, null),
                 null,
                 bindings.Count == 0 ? null : bindings.ToArray());
         }

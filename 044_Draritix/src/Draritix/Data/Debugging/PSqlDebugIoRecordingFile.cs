@@ -96,7 +96,7 @@ namespace Draritix.Data.Debugging
                     $"The recording '{path}' to play back does not exist.");
             }
 
-            PSqlDebugIoRecordingFile recording = new PSqlDebugIoRecordingFile(path, PSqlDebugIoRecordingMode.Play, null);
+            PSqlDebugIoRecordingFile recording = new PSqlDebugIoRecordingFile(path, PSqlDebugIoRecordingMode.PlayBack, null);
 
             int      line   = 0;
             Exception failed = null;
@@ -185,7 +185,7 @@ namespace Draritix.Data.Debugging
                 // after every line was read.
                 ManagedFilesUtility.RegisterFileAction(owner, executionOptions,
                     ManagedFileStoreAction.Read,
-                    ManagedFileTypes.Data,
+                    ManagedFileTypes.Other,
                     "itgendbg220",
                     path, bytes, null, false, failed);
             }
@@ -295,8 +295,7 @@ namespace Draritix.Data.Debugging
 
                 throw new ValidationException(owner, executionOptions, "itgendbg013",
                     FormattableString.Invariant(
-                        $"The recording '{Path}' lacks request {request.Position} of '{request.Key}' of the driver {request.Provider}; it holds {held} of that request. " +
-                        "Nothing was sent: a play back asks the platform nothing."));
+                        $"The recording '{Path}' lacks request {request.Position} of '{request.Key}' of the driver {request.Provider}; it holds {held} of that request. Nothing was sent: a play back asks the platform nothing."));
             }
         }
 

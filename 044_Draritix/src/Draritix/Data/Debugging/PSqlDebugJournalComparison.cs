@@ -553,7 +553,7 @@ public sealed class PSqlDebugJournalComparison
         finally
         {
           // The read is registered whether loading succeeded or failed.
-          ManagedFilesUtility.RegisterFileAction(owner, executionOptions, ManagedFileStoreAction.Read, ManagedFileTypes.DebugJournal, "itgendbg221", path, length, null, false, failure, null);
+          ManagedFilesUtility.RegisterFileAction(owner, executionOptions, ManagedFileStoreAction.Read, ManagedFileTypes.Log, "itgendbg221", path, length, null, false, failure, null);
         }
 
         // lines counts physical lines, empty ones included, so only a file with no lines at all

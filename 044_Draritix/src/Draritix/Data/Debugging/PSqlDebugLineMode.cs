@@ -58,7 +58,7 @@ namespace Draritix.Data.Debugging
 
             switch (debugEvent.Kind)
             {
-                case PSqlDebugEventKind.Suspended:
+                case PSqlDebugEventKind.Paused:
                     // A suspension prints the message, then the line number right-aligned to six
                     // columns and the source text, for example "    42  select 1".
                     return debugEvent.Message + System.Environment.NewLine +
@@ -68,9 +68,8 @@ namespace Draritix.Data.Debugging
                     // Output of kind io is left out of the console display; null means nothing is
                     // printed.
                     return debugEvent.OutputKind == "io" ? null : debugEvent.Message;
-                case PSqlDebugEventKind.Warning:
-                case PSqlDebugEventKind.Error:
-                case PSqlDebugEventKind.Terminated:
+                case PSqlDebugEventKind.Refused:
+                case PSqlDebugEventKind.Ended:
                     return debugEvent.Message;
             }
             // Event kinds not listed above give nothing in text mode.
@@ -103,17 +102,17 @@ namespace Draritix.Data.Debugging
                     break;
                 case "next":
                 case "n":
-                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.Next };
+                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.StepOver };
                     break;
                 case "step":
                 case "s":
-                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.Step };
+                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.StepInto };
                     break;
                 case "finish":
-                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.Finish };
+                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.StepOut };
                     break;
                 case "leave":
-                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.Leave };
+                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.LeaveLoop };
                     break;
                 case "quit":
                 case "q":
@@ -125,15 +124,15 @@ namespace Draritix.Data.Debugging
                     break;
                 case "where":
                 case "bt":
-                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.Where };
+                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.GetCallStack };
                     break;
                 case "snapshot":
-                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.Snapshot };
+                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.GetSnapshot };
                     break;
                 case "delete":
                     // A missing or non-numeric id still sends the command, with Number set to
                     // null, and the receiving end decides.
-                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.ClearBreakpoint, Number = ParseNumber(rest) };
+                    command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.RemoveBreakpoint, Number = ParseNumber(rest) };
                     break;
                 case "worker":
                     command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.SelectWorker, Number = ParseNumber(rest) };
@@ -144,16 +143,16 @@ namespace Draritix.Data.Debugging
                     switch (rest.ToLowerInvariant())
                     {
                         case "locals":
-                            command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.Locals };
+                            command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.GetScope };
                             break;
                         case "workers":
-                            command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.Workers };
+                            command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.GetWorkers };
                             break;
                         case "parallel":
-                            command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.WhereParallel };
+                            command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.GetParallel };
                             break;
                         case "breakpoints":
-                            command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.ListBreakpoints };
+                            command = new PSqlDebugCommand { Kind = PSqlDebugCommandKind.GetBreakpoints };
                             break;
                         default:
                             command = null;
@@ -221,7 +220,7 @@ namespace Draritix.Data.Debugging
                     Line = int.Parse(match.Groups["line"].Value, System.Globalization.CultureInfo.InvariantCulture),
                     Condition = match.Groups["condition"].Success ? match.Groups["condition"].Value : null,
                 }
-                : new PSqlBreakpoint { Kind = PSqlBreakpointKind.Routine, Unit = rest };
+                : new PSqlBreakpoint { Kind = PSqlBreakpointKind.Unit, Unit = rest };
             return new PSqlDebugCommand { Kind = PSqlDebugCommandKind.SetBreakpoint, Breakpoint = breakpoint };
         }
         static PSqlDebugCommand ParseSet(string rest)
@@ -230,7 +229,7 @@ namespace Draritix.Data.Debugging
             return match.Success
                 ? new PSqlDebugCommand
                 {
-                    Kind = PSqlDebugCommandKind.SetVariable,
+                    Kind = PSqlDebugCommandKind.SetValue,
                     Name = match.Groups["name"].Value,
                     Text = match.Groups["value"].Value.TrimEnd(';'),
                 }
@@ -265,11 +264,11 @@ namespace Draritix.Data.Debugging
                     }
 
                     break;
-                case PSqlDebugCommandKind.SetVariable:
+                case PSqlDebugCommandKind.SetValue:
                     text.Append(command.Name).Append(" = ").Append(response.Evaluation?.Value);
                     break;
-                case PSqlDebugCommandKind.Where:
-                case PSqlDebugCommandKind.Workers:
+                case PSqlDebugCommandKind.GetCallStack:
+                case PSqlDebugCommandKind.GetWorkers:
                     int depth = 0;
                     foreach (PSqlDebugFrameInfo frame in response.Frames ?? new System.Collections.Generic.List<PSqlDebugFrameInfo>())
                     {
@@ -279,7 +278,7 @@ namespace Draritix.Data.Debugging
                     }
 
                     break;
-                case PSqlDebugCommandKind.WhereParallel:
+                case PSqlDebugCommandKind.GetParallel:
                     foreach (PSqlDebugWorkerLane worker in response.Parallel ?? new System.Collections.Generic.List<PSqlDebugWorkerLane>())
                     {
                         int failures = worker.Passes.Count(pass => pass.Failed);
@@ -290,24 +289,24 @@ namespace Draritix.Data.Debugging
                     }
 
                     break;
-                case PSqlDebugCommandKind.Locals:
+                case PSqlDebugCommandKind.GetScope:
                     foreach (PSqlDebugValue value in response.Values ?? new System.Collections.Generic.List<PSqlDebugValue>())
                     {
                         text.AppendLine($"{value.Group,-10} {value.Name} {value.Type} = {value.Value}{(value.Changed ? " (was " + value.Previous + ")" : string.Empty)}");
                     }
 
                     break;
-                case PSqlDebugCommandKind.ListBreakpoints:
+                case PSqlDebugCommandKind.GetBreakpoints:
                 case PSqlDebugCommandKind.SetBreakpoint:
                     foreach (PSqlBreakpoint breakpoint in response.Breakpoints ?? new System.Collections.Generic.List<PSqlBreakpoint>())
                     {
                         // A routine breakpoint shows its unit, and a line breakpoint shows
                         // source:line.
-                        text.AppendLine(FormattableString.Invariant($"Breakpoint {breakpoint.Id} at {(breakpoint.Kind == PSqlBreakpointKind.Routine ? breakpoint.Unit : $"{breakpoint.Source}:{breakpoint.Line}")}{(breakpoint.Condition == null ? string.Empty : " if " + breakpoint.Condition)}: {(breakpoint.Bound ? "bound to line " + string.Join(", ", breakpoint.BoundLines) : "pending; " + breakpoint.PendingReason)}, hit {breakpoint.Hits} times."));
+                        text.AppendLine(FormattableString.Invariant($"Breakpoint {breakpoint.Id} at {(breakpoint.Kind == PSqlBreakpointKind.Unit ? breakpoint.Unit : $"{breakpoint.Source}:{breakpoint.Line}")}{(breakpoint.Condition == null ? string.Empty : " if " + breakpoint.Condition)}: {(breakpoint.Bound ? "bound to line " + string.Join(", ", breakpoint.BoundLines) : "pending; " + breakpoint.PendingReason)}, hit {breakpoint.Hits} times."));
                     }
 
                     break;
-                case PSqlDebugCommandKind.Snapshot:
+                case PSqlDebugCommandKind.GetSnapshot:
                     text.Append(response.Snapshot);
                     break;
                 default:

@@ -89,13 +89,13 @@ namespace Draritix.Data.Debugging
             {
                 session.SetBreakpoint(owner, new PSqlBreakpoint
                 {
-                    Kind = string.IsNullOrEmpty(breakpoint.Unit) ? PSqlBreakpointKind.Line : PSqlBreakpointKind.Routine,
+                    Kind = string.IsNullOrEmpty(breakpoint.Unit) ? PSqlBreakpointKind.Line : PSqlBreakpointKind.Unit,
                     Source = breakpoint.Source,
                     Line = breakpoint.Line,
                     Unit = breakpoint.Unit,
                     Condition = breakpoint.Condition,
                     HitCount = breakpoint.HitCount ?? 0,
-                    HitCountMode = breakpoint.HitCount == null ? PSqlHitCountMode.EveryHit : (breakpoint.HitCountMode ?? PSqlHitCountMode.Exact),
+                    HitCountMode = breakpoint.HitCount == null ? PSqlHitCountMode.None : (breakpoint.HitCountMode ?? PSqlHitCountMode.Equal),
                     Action = breakpoint.Action,
                     LogMessage = breakpoint.Message,
                 });
@@ -111,7 +111,7 @@ namespace Draritix.Data.Debugging
                     Line = logPoint.Line,
                     Condition = logPoint.Condition,
                     LogMessage = logPoint.Message,
-                    Action = PSqlBreakpointAction.LogOnly,
+                    Action = PSqlBreakpointAction.Log,
                 });
             }
 

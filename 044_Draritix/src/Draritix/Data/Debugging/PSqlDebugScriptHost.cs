@@ -28,7 +28,7 @@ namespace Draritix.Data.Debugging
             this.statements = new List<(string Text, int Line)>(statements);
             // The script is one unit, and its step points are added in statement order, so index i
             // in BeforeStatement matches StepPoints[i].
-            unit = new PSqlDebugUnit(PSqlDebugUnitKind.Script, sourceName, new PSqlStatementSource(sourceName, 1, 1, null, null));
+            unit = new PSqlDebugUnit(PSqlDebugUnitKind.Script, sourceName, new PSqlStatementSource(sourceName, 1, 1, null, null), null);
             foreach ((string Text, int Line) statement in this.statements)
             {
                 // Trailing whitespace is trimmed so a final newline does not push the end line one
@@ -54,7 +54,7 @@ namespace Draritix.Data.Debugging
         public void Begin(GlobalState owner, ExecutionOptions executionOptions)
         {
             Session.EnsureUnitKnown(owner, unit);
-            frame = PSqlDebugRuntime.EnterFrame(owner, executionOptions, unit);
+            frame = PSqlDebugRuntime.EnterFrame(owner, executionOptions, unit, null);
             // An earlier count that is not zero is kept, so a count the session already holds is
             // not replaced.
             if (Session.StatementCount == 0)
@@ -74,7 +74,7 @@ namespace Draritix.Data.Debugging
             executionOptions.StatementSource = new PSqlStatementSource(SourceName, statements[index].Line, 1, null, null);
             // StatementNumber starts at 1, while the index starts at 0.
             Session.StatementNumber = index + 1;
-            PSqlDebugRuntime.OnStep(owner, executionOptions, new SqlExecutionStep(owner, executionOptions), unit.StepPoints[index]);
+            PSqlDebugRuntime.OnStep(owner, executionOptions, new SqlExecutionStep(owner, executionOptions), unit.StepPoints[index], null);
         }
         /// <summary>Leaves the script's frame.</summary>
         public void End(GlobalState owner)

@@ -92,7 +92,7 @@ public sealed partial class PSqlDebugSession: PSqlDebugContext, IDisposable, IPS
         foreach (var state in bound)
         {
             message = FormattableString.Invariant($"Breakpoint {state.Breakpoint.Id} bound to line {string.Join(", ", state.Breakpoint.BoundLines)} of {unit.Name}.");
-            RaiseEvent(PSqlDebugEventKind.BreakpointBound, null, null, message, e => e.Breakpoint = state.Breakpoint.Id);
+            RaiseEvent(PSqlDebugEventKind.BreakpointChanged, null, null, message, e => e.Breakpoint = state.Breakpoint.Id);
         }
     }
 
@@ -106,7 +106,7 @@ public sealed partial class PSqlDebugSession: PSqlDebugContext, IDisposable, IPS
 
         PSqlStepPoint? stepPoint;
 
-        if (breakpoint.Kind == PSqlBreakpointKind.Code)
+        if (breakpoint.Kind == PSqlBreakpointKind.Unit)
         {
             // A code breakpoint binds to the first step point of a procedure or function with its
             // name, never of a script.
@@ -189,7 +189,7 @@ public sealed partial class PSqlDebugSession: PSqlDebugContext, IDisposable, IPS
             return;
         }
 
-        state.Breakpoint.PendingReason = state.Breakpoint.Kind == PSqlBreakpointKind.Code
+        state.Breakpoint.PendingReason = state.Breakpoint.Kind == PSqlBreakpointKind.Unit
                                        ? $"Binds when the procedure or function '{state.Breakpoint.Unit}' is first called."
                                        : FormattableString.Invariant($"Binds when a statement of {state.Breakpoint.Source ?? "the run"} covering line {state.Breakpoint.Line} is compiled.");
     }
@@ -402,13 +402,13 @@ public sealed partial class PSqlDebugSession: PSqlDebugContext, IDisposable, IPS
             if (pauseAtStartPending)
             {
                 pauseAtStartPending = false;
-                pauseReason         = PSqlDebugPauseReason.PauseAtStart;
+                pauseReason         = PSqlDebugPauseReason.Start;
                 message             = "Paused at the start of the run.";
             }
             else if (pauseRequested)
             {
                 pauseRequested = false;
-                pauseReason    = PSqlDebugPauseReason.Requested;
+                pauseReason    = PSqlDebugPauseReason.Pause;
                 message        = "Paused on request.";
             }
             else if (stepKind != StepKind.None && !filtered && IsStepTarget(frame, stepPoint))
@@ -421,7 +421,7 @@ public sealed partial class PSqlDebugSession: PSqlDebugContext, IDisposable, IPS
                 // Halt along with the thread that paused, except the thread being stepped.
                 if (stepKind == StepKind.None || frame.ManagedThreadId != stepThreadId)
                 {
-                    pauseReason   = PSqlDebugPauseReason.Requested;
+                    pauseReason   = PSqlDebugPauseReason.Pause;
                     message       = FormattableString.Invariant($"Worker {frame.Worker} paused because another thread of the run paused.");
                     pausedForAll  = true;
                 }
@@ -595,13 +595,13 @@ public sealed partial class PSqlDebugSession: PSqlDebugContext, IDisposable, IPS
 
             switch (breakpoint.HitCountMode)
             {
-                case PSqlHitCountMode.Equals:
+                case PSqlHitCountMode.Equal:
                     {
                         hitCountMatches = hitCount == breakpoint.HitCount;
                         break;
                     }
 
-                case PSqlHitCountMode.GreaterThanOrEqual:
+                case PSqlHitCountMode.AtLeast:
                     {
                         hitCountMatches = hitCount >= breakpoint.HitCount;
                         break;
@@ -641,9 +641,9 @@ public sealed partial class PSqlDebugSession: PSqlDebugContext, IDisposable, IPS
                                e.Breakpoint = breakpoint.Id;
                            });
             }
-            else if (breakpoint.Action == PSqlBreakpointAction.WriteSnapshot)
+            else if (breakpoint.Action == PSqlBreakpointAction.Snapshot)
             {
-                var snapshotFile = WriteSnapshot(frame, stepPoint, PSqlDebugPauseReason.Breakpoint, FormattableString.Invariant($"Snapshot of breakpoint {breakpoint.Id} at line {stepPoint.SourceFirstLine} of {stepPoint.Unit.Name}, hit {hitCount} times."));
+                var snapshotFile = WriteSnapshot(frame, stepPoint, PSqlDebugPauseReason.Breakpoint, FormattableString.Invariant($"Snapshot of breakpoint {breakpoint.Id} at line {stepPoint.SourceFirstLine} of {stepPoint.Unit.Name}, hit {hitCount} times."), null, null);
                 SnapshotWritten?.Invoke(snapshotFile);
 
                 RaiseEvent(PSqlDebugEventKind.Output, GetLocation(frame, stepPoint), null,
@@ -731,7 +731,7 @@ public sealed partial class PSqlDebugSession: PSqlDebugContext, IDisposable, IPS
                        : settings.Mode switch
                            {
                                PSqlExceptionPauseMode.Uncaught => !hasHandler,
-                               PSqlExceptionPauseMode.Always   => true,
+                               PSqlExceptionPauseMode.All   => true,
                                _                               => false,
                            };
 
@@ -823,7 +823,7 @@ public sealed partial class PSqlDebugSession: PSqlDebugContext, IDisposable, IPS
 
             // Patterns are uppercased before the lookup of predefined names, so rule names are
             // matched without case.
-            var codes = PSqlParser.GetPredefinedExceptionMessageCodes(owner, executionOptions, rule.Pattern.ToUpperInvariant());
+            var codes = PSqlParser.GetPredefinedExceptionMessageCodes(owner, executionOptions, rule.Pattern.ToUpperInvariant(), null);
 
             if (codes is not null)
             {

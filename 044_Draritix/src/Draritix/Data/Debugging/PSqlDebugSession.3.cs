@@ -209,8 +209,8 @@ public sealed partial class PSqlDebugSession : PSqlDebugContext, IDisposable, IP
     RaiseEvent(PSqlDebugEventKind.Output,
                GetLocation(frame,
                            stepPoint),
-               Message: $"{message} Written to {path}.",
-               Modify: e =>
+               message: $"{message} Written to {path}.",
+               fill: e =>
                 {
                 e.OutputKind            = "post-mortem";
                 e.ExceptionMessageCode  = (exception as ValidationException)?.MessageCode;
@@ -225,7 +225,7 @@ public sealed partial class PSqlDebugSession : PSqlDebugContext, IDisposable, IP
     /// </summary>
     public PSqlDebugIoRecordingFile? Recording { get; private set; }
 
-    public PSqlDebugIoRecordingMode IoRecordingMode => Recording?.Mode ?? PSqlDebugIoRecordingMode.No;
+    public PSqlDebugIoRecordingMode IoRecordingMode => Recording?.Mode ?? PSqlDebugIoRecordingMode.None;
 
     /// <summary>
     /// Attaches a recording to the debugging session.
@@ -388,7 +388,7 @@ public sealed partial class PSqlDebugSession : PSqlDebugContext, IDisposable, IP
       result.Add(unitUse);
 
       foreach (PSqlStepPoint sp in u.StepPoints
-                                   .Where(static sp => sp.Number < size && sp.Kind != PSqlStepPointKind.Pass)
+                                   .Where(sp => sp.Number < size && sp.Kind != PSqlStepPointKind.Pass)
                                    .OrderBy(static sp => sp.FirstLine)
                                    .ThenBy(static sp => sp.FirstColumn))
         {
@@ -490,7 +490,7 @@ public sealed partial class PSqlDebugSession : PSqlDebugContext, IDisposable, IP
 
     sessionIO.PSqlLocation = FormatPSqlLocation(frame, at);
 
-    PSqlIoBreakpoint? hit = FindIoBreakpoint(sessionIO, whenStarting: true);
+    PSqlIoBreakpoint? hit = FindIoBreakpoint(sessionIO, starting: true);
 
     if (hit is null)
       {
@@ -543,7 +543,7 @@ public sealed partial class PSqlDebugSession : PSqlDebugContext, IDisposable, IP
       ReadLoopValues(frame,
                      table,
                      open.Variables,
-                     evaluateModified: false);
+                     fieldsOfTheLoop: false);
 
     PSqlDebugLoopRow row =
       new()
@@ -705,9 +705,9 @@ public sealed partial class PSqlDebugSession : PSqlDebugContext, IDisposable, IP
       try
         {
         manager =
-          DefaultPSqlPackages.GetProviderManager(
+          DefaultPSqlPackages.GetProviderManager_RemoteDb(
                                 owner,
-                                options);
+                                options, null, null);
         }
       catch (DraritixSystemException)
         {
@@ -786,7 +786,7 @@ public sealed partial class PSqlDebugSession : PSqlDebugContext, IDisposable, IP
       }
 
     // The atomics of the session.
-    foreach ((string name, string variable, decimal? number, long? element, long? character, long _, long _, double _, DateTime _, DateTime? lastChangedUtc, string? gate) in
+    foreach ((string name, string variable, decimal? number, long? element, long? character, long _, long _, (double _, DateTime _, DateTime? lastChangedUtc, string? gate)) in
              PSqlSessionAtomicRegistry.GetAll(owner,
                                               options,
                                               manager))

@@ -142,7 +142,7 @@ namespace Draritix.Data.Debugging
             // Messages of pauses, the run's end and I/O are left out of the console; a null
             // message gives no line.
             if (debugEvent.Message == null
-                || debugEvent.Kind == PSqlDebugEventKind.RunEnded
+                || debugEvent.Kind == PSqlDebugEventKind.Ended
                 || debugEvent.Kind == PSqlDebugEventKind.Paused
                 || (debugEvent.Kind == PSqlDebugEventKind.Output && debugEvent.OutputKind == "io"))
             {
@@ -233,6 +233,17 @@ namespace Draritix.Data.Debugging
         /// Writes down the state of the run: the pause, the exception, all active frames with their variables and
         /// statements, the globals, the I/O totals and the console.
         /// </summary>
+        /// <summary>
+        /// Masks a value as <see cref="PSqlDebugMask.Mask"/> does and notes in <paramref name="masked"/> when any
+        /// value was masked.
+        /// </summary>
+        private static string MaskInto(string name, string text, bool maskPersonalData, ref bool masked)
+        {
+            string result = PSqlDebugMask.Mask(name, text, maskPersonalData, out bool maskedNow);
+            masked |= maskedNow;
+            return result;
+        }
+
         internal string WriteSnapshot(
             PSqlDebugFrame frame,
             PSqlStepPoint stepPoint,
@@ -347,7 +358,7 @@ namespace Draritix.Data.Debugging
                             continue;
                         }
                         var value = DescribeValue(current, current.Row, variable, variable.Alias == null ? "Unit" : "Loop", previous);
-                        var formattedValue = PSqlDebugMask.Mask(value.Name, value.Value, MaskPersonalData, ref masked);
+                        var formattedValue = MaskInto(value.Name, value.Value, MaskPersonalData, ref masked);
                         var variableObject = new JsonObject
                         {
                             ["name"] = value.Name,
@@ -380,7 +391,7 @@ namespace Draritix.Data.Debugging
                 globalsArray.Add(new JsonObject
                 {
                     ["name"] = global.Name,
-                    ["value"] = PSqlDebugMask.Mask(global.Name, global.Value, MaskPersonalData, ref globalMasked),
+                    ["value"] = MaskInto(global.Name, global.Value, MaskPersonalData, ref globalMasked),
                 });
             }
             snapshot["globals"] = globalsArray;
@@ -519,7 +530,7 @@ namespace Draritix.Data.Debugging
                     // Each variable is listed once, at its first occurrence.
                     if (!binds.ContainsKey(bindName))
                     {
-                        binds[bindName] = PSqlDebugMask.Mask(variable.Name, PSqlDebugValueFormatter.FormatLiteral(row[variable.Index]), MaskPersonalData, ref masked);
+                        binds[bindName] = MaskInto(variable.Name, PSqlDebugValueFormatter.FormatLiteral(row[variable.Index]), MaskPersonalData, ref masked);
                     }
                 }
             }

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Draritix.Basics;
-using Draritix.DatabaseSupport;
 using Draritix.Sql;
 using Draritix.Sql.V1.Debugging;
 
@@ -182,10 +181,10 @@ public sealed partial class PSqlDebugSession : PSqlDebugContext, IDisposable, IP
         {
             // The event is raised before the throw, so the host sees the refusal even when the
             // exception is swallowed further up.
-            RaiseEvent(PSqlDebugEventKind.Failed,
+            RaiseEvent(PSqlDebugEventKind.Refused,
                        null,
-                       text: FormattableString.Invariant($"An evaluation was refused an I/O operation: the budget of {EvaluationIoBudget} for evaluations which call a platform is spent."),
-                       customize:
+                       message: FormattableString.Invariant($"An evaluation was refused an I/O operation: the budget of {EvaluationIoBudget} for evaluations which call a platform is spent."),
+                       fill:
                            e =>
                                e.ExceptionMessageCode = "itgendbg011");
 
@@ -676,10 +675,10 @@ public sealed partial class PSqlDebugSession : PSqlDebugContext, IDisposable, IP
         string message =
             $"Changed {DisplayName(variable)} from {before} to {after} by hand.";
 
-        RaiseEvent(PSqlDebugEventKind.UserCode,
+        RaiseEvent(PSqlDebugEventKind.ValueChanged,
                    GetLocation(frame, frame.Current ?? state.StepPoint),
-                   text: message,
-                   customize: e => e.OutputKind = "change");
+                   message: message,
+                   fill: e => e.OutputKind = "change");
 
         return new PSqlDebugEvaluation
         {
@@ -986,7 +985,7 @@ public sealed partial class PSqlDebugSession : PSqlDebugContext, IDisposable, IP
             resultSet.Fields.Select(f => f.Name));
 
         // At most 100 rows are shown, while the value still reports the count of all rows.
-        foreach (ISparseArray row in resultSet.Data.Take(100L))
+        foreach (ISparseArray row in resultSet.Data.Take(100))
         {
             List<string> cells =
                 new List<string>(result.Columns.Count);

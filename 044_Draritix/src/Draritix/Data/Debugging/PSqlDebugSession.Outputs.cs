@@ -43,7 +43,7 @@ public sealed partial class PSqlDebugSession
 			SnapshotWritten?.Invoke(snapshot);
 
 			RaiseEvent(
-				PSqlDebugEventKind.Pause,
+				PSqlDebugEventKind.Paused,
 				location,
 				reason,
 				message,
@@ -116,7 +116,7 @@ public sealed partial class PSqlDebugSession
 		RememberPause(reason, message);
 
 		RaiseEvent(
-			PSqlDebugEventKind.Pause,
+			PSqlDebugEventKind.Paused,
 			location,
 			reason,
 			message,
@@ -389,7 +389,7 @@ public sealed partial class PSqlDebugSession
 		}
 
 		RaiseEvent(
-			PSqlDebugEventKind.RunEnded,
+			PSqlDebugEventKind.Ended,
 			null,
 			default,
 			exception == null ? "The run ended." : "The run ended with an error: " + exception.Message);
@@ -755,7 +755,7 @@ public sealed partial class PSqlDebugSession
 		string? kind =
 			debugEvent.Kind switch
 			{
-				PSqlDebugEventKind.Pause =>
+				PSqlDebugEventKind.Paused =>
 					debugEvent.OutputKind == "snapshot" ? "snapshot" : "pause",
 
 				PSqlDebugEventKind.Output =>
@@ -763,10 +763,10 @@ public sealed partial class PSqlDebugSession
 						? null // Journaled by the log: the provider, the action and the duration
 						: debugEvent.OutputKind == "snapshot" ? "snapshot" : "output",
 
-				PSqlDebugEventKind.VariableChanged =>
+				PSqlDebugEventKind.ValueChanged =>
 					"change",
 
-				PSqlDebugEventKind.ExpressionEvaluated =>
+				PSqlDebugEventKind.Refused =>
 					"refused",
 
 				_ => null

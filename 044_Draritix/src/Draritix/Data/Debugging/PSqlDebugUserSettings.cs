@@ -49,7 +49,7 @@ public sealed class PSqlDebugUserSettings
             executionOptions,
             FileBasicUtility.ReadAllTextFromFile(
                 owner, executionOptions,
-                path, FileShare.Read, Encoding.UTF8, suppressExceptions: false) ?? string.Empty,
+                path, FileShare.Read, Encoding.UTF8, ignoreError: false) ?? string.Empty,
             path);
     }
 
@@ -90,10 +90,9 @@ public sealed class PSqlDebugUserSettings
         FileBasicUtility.WriteAllTextToFileAtomic(
             owner, executionOptions,
             path, text, new UTF8Encoding(false),
-            createFolderIfNeeded: false,
-            verify: (o, e, written) => Parse(o, e, FileBasicUtility.ReadAllTextFromFile(
+            verifyWrittenFile: (o, e, written) => Parse(o, e, FileBasicUtility.ReadAllTextFromFile(
                     o, e,
-                    written, FileShare.Read, Encoding.UTF8, suppressExceptions: false)
+                    written, FileShare.Read, Encoding.UTF8, ignoreError: false)
                 ?? string.Empty, written));
     }
 

@@ -73,7 +73,7 @@ namespace Draritix.Data.TranslationParser
             var draritixTranslation = new DraritixTranslation(tokenStream);
 
             // Syntax errors are reported through this listener before the tree is visited.
-            draritixTranslation.AddErrorListener(new DraritixParserErrorListener());
+            draritixTranslation.AddErrorListener(new Draritix.Sql.DraritixParserErrorListener());
 
             var textContext = draritixTranslation.text();
 

@@ -1,7 +1,6 @@
 namespace Draritix.Sql.V1 {
   using Draritix.Data;
 
-  using ProjectionMetadata = Network.INetworkMetadataBase;
 
   /// <summary>
   /// Describes an aggregate column: its metadata, its position, and the ORDER BY columns as pairs
@@ -12,7 +11,7 @@ namespace Draritix.Sql.V1 {
     public AggregationMetadata(
       ProjectionMetadata meta,
       int position,
-      (int columnIndex, SortDirection sortDirection)[] orderByColumns
+      (int columnIndex, SortDirection sortDirection)[] orderByColumns = null
     )
       {
       this.Meta = meta;

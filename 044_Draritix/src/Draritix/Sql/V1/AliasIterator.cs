@@ -22,6 +22,6 @@ internal class AliasIterator : FirehoseResultSet
     protected override bool IsRowCountPreserving =>
         true;
     
-    internal override FirehoseResultSet Source => 
+    internal FirehoseResultSet Source => 
         sourceResultSet;
 }

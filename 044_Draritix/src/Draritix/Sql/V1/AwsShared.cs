@@ -30,7 +30,7 @@ internal static class AwsShared
 
         if (ex != null)
         {
-            ex = ErrorConstants.SimplifyException(owner, executionOptions, ex);
+            ex = ErrorConstants.SimplifyAggregateExceptions(owner, executionOptions, [ex]);
         }
 
         // actionResourceName is used as a translation key.

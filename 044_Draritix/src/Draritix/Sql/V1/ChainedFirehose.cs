@@ -283,7 +283,7 @@ namespace Draritix.Sql.V1
           null,
           null,
           null,
-          SqlExecutionStepKind.ChainedFirehoseAppendRight);
+          SqlExecutionStepKind.Projection);
 
       CurrentStep = sqlExecutionStep;
 
@@ -409,7 +409,7 @@ namespace Draritix.Sql.V1
     /// <inheritdoc />
     protected override SqlExecutionStepKind GetPlanKind(GlobalState owner, ExecutionOptions executionOptions)
     {
-      return SqlExecutionStepKind.ChainedFirehoseAppendRight;
+      return SqlExecutionStepKind.Projection;
     }
 
     /// <inheritdoc />

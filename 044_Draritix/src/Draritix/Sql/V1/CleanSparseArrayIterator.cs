@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Cleansing.V1;
 
 namespace Draritix.Sql.V1;
 
@@ -34,9 +33,9 @@ internal class CleanSparseArrayIterator : FirehoseResultSet
     {
         // Only an exact FirehoseResultSet, not a subclass, that has a Next counts as cleaning its
         // own rows. In that case the source is told it will not enumerate.
-        if (sourceFirehoseResultSet.GetType() == typeof(FirehoseResultSet) && sourceFirehoseResultSet.Next.IsNotNull())
+        if (sourceFirehoseResultSet.GetType() == typeof(FirehoseResultSet) && sourceFirehoseResultSet.Next != null)
         {
-            sourceFirehoseResultSet.WillNotEnumerate = true;
+            sourceFirehoseResultSet.CleanTextAtDestination = true;
             cleanedBySource = true;
         }
     }
@@ -45,7 +44,7 @@ internal class CleanSparseArrayIterator : FirehoseResultSet
     /// Null unless the source does the cleaning, so callers can reach past this layer to the source
     /// only when it is skipped.
     /// </summary>
-    internal override FirehoseResultSet RealSourceFirehoseResultSet => cleanedBySource ? SourceFirehoseResultSet : null;
+    internal FirehoseResultSet RealSourceFirehoseResultSet => cleanedBySource ? sourceResultSet : null;
 
     /// <summary>
     /// Rows are only cleaned in place, never dropped or added, so the row count equals the
@@ -78,7 +77,7 @@ internal class CleanSparseArrayIterator : FirehoseResultSet
             if (cleanTypes)
             {
                 // Sanitizes the pooled row in place before it is yielded.
-                SanitizeCellType(owner, executionOptions, row);
+                FreshTextCleanOf(owner, executionOptions, row);
             }
 
             yield return row;

@@ -1,8 +1,5 @@
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.DataType;
-using Draritix.Definition;
-using Draritix.PSql;
 using Draritix.Sql;
 using System;
 using System.Collections.Concurrent;
@@ -190,10 +187,10 @@ public static class CloudAdmin
         }
 
         Draritix.Data.IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
         
         ICloudIntegrationProvider activeProvider
-            = DefaultPSqlPackages.GetCloudIntegrationProvider(
+            = DefaultPSqlPackages.GetRemoteDbProvider(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -228,7 +225,6 @@ public static class CloudAdmin
                 : providerManager.GetActiveDataProviderByDataContainerAlias(
                     owner,
                     executionOptions,
-                    sqlExecutionStep,
                     alias);
 
         if (currentProvider is ISupportsOAuth supportsOAuth)

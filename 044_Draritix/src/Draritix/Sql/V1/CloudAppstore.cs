@@ -1,6 +1,5 @@
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -36,11 +35,11 @@ public static class CloudAppstore
       packages.Add(
         owner,
         executionOptions,
-        packageName:
+        name:
           PackageName,
-        label:
-          "App store of Draritix Cloud",
         description:
+          "App store of Draritix Cloud",
+        documentation:
           "What an application of the Draritix Cloud app store may know of its installation: " +
           "the application, the installation, the user, the user organisation and the bound " +
           "data containers. Returns no rows outside an installation."
@@ -72,17 +71,17 @@ public static class CloudAppstore
       package.Functions.AddPipelinedTableFunction(
         owner,
         executionOptions,
-        functionName:
+        name:
           "get_application",
-        label:
-          "The application.",
         description:
+          "The application.",
+        documentation:
           "One row with the application and the release the installation runs.",
-        pipelinedRowSourceGetter:
+        projection:
           GetApplication,
         parameters:
           null,
-        columns:
+        returningColumns:
           columnDefinitions
       );
 
@@ -103,17 +102,17 @@ public static class CloudAppstore
       package.Functions.AddPipelinedTableFunction(
         owner,
         executionOptions,
-        functionName:
+        name:
           "get_installation",
-        label:
-          "The installation.",
         description:
+          "The installation.",
+        documentation:
           "One row with the installation of the application by the user organisation.",
-        pipelinedRowSourceGetter:
+        projection:
           GetInstallation,
         parameters:
           null,
-        columns:
+        returningColumns:
           columnDefinitions
       );
 
@@ -144,17 +143,17 @@ public static class CloudAppstore
       package.Functions.AddPipelinedTableFunction(
         owner,
         executionOptions,
-        functionName:
+        name:
           "get_user",
-        label:
-          "The user.",
         description:
+          "The user.",
+        documentation:
           "One row with the user who opened the application.",
-        pipelinedRowSourceGetter:
+        projection:
           GetUser,
         parameters:
           null,
-        columns:
+        returningColumns:
           columnDefinitions
       );
 
@@ -196,18 +195,18 @@ public static class CloudAppstore
       package.Functions.AddPipelinedTableFunction(
         owner,
         executionOptions,
-        functionName:
+        name:
           "get_organisation",
-        label:
-          "The user organisation.",
         description:
+          "The user organisation.",
+        documentation:
           "One row with the organisation that installed the application, with the details a " +
           "publisher needs for billing.",
-        pipelinedRowSourceGetter:
+        projection:
           GetOrganisation,
         parameters:
           null,
-        columns:
+        returningColumns:
           columnDefinitions
       );
 
@@ -237,18 +236,18 @@ public static class CloudAppstore
       package.Functions.AddPipelinedTableFunction(
         owner,
         executionOptions,
-        functionName:
+        name:
           "get_bindings",
-        label:
-          "The bound data containers.",
         description:
+          "The bound data containers.",
+        documentation:
           "One row per data container of the user organisation bound to a requirement of the " +
           "release the installation runs.",
-        pipelinedRowSourceGetter:
+        projection:
           GetBindings,
         parameters:
           null,
-        columns:
+        returningColumns:
           columnDefinitions
       );
 

@@ -697,9 +697,9 @@ public static class CloudHttp
     public static void RaiseApplicationError(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       // This allows 1 to 5 arguments, although three of the parameters are declared mandatory. The
       // null checks below are what actually enforce message_code and message.
@@ -795,9 +795,9 @@ public static class CloudHttp
     public static void AppendLineToResponseBodyText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -829,9 +829,9 @@ public static class CloudHttp
     public static void AppendToResponseBodyText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -860,9 +860,9 @@ public static class CloudHttp
     public static object? GetRequestFormValue(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -900,9 +900,9 @@ public static class CloudHttp
       GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -936,9 +936,9 @@ public static class CloudHttp
     public static object? GetRequestFormFileName(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -972,9 +972,9 @@ public static class CloudHttp
     public static object? GetRequestFormFileLength(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1008,9 +1008,9 @@ public static class CloudHttp
     public static object? GetRequestFormFileContentType(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1044,9 +1044,9 @@ public static class CloudHttp
     public static object? GetRequestFormFileContentDisposition(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1080,9 +1080,9 @@ public static class CloudHttp
     public static object? GetRequestFormFileContents(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1116,9 +1116,9 @@ public static class CloudHttp
     public static object? GetRequestFormFileHeaderValue(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1170,9 +1170,9 @@ public static class CloudHttp
     public static void SetResponseBodyBinary(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1203,9 +1203,9 @@ public static class CloudHttp
     public static void SetResponseBodyText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1234,9 +1234,9 @@ public static class CloudHttp
     public static void SetResponseContentType(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1265,9 +1265,9 @@ public static class CloudHttp
     public static void SetResponseHeaderValue(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1319,9 +1319,9 @@ public static class CloudHttp
     public static void SetResponseStatusCode(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1362,9 +1362,9 @@ public static class CloudHttp
     public static void SetTemplateStepName(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1393,9 +1393,9 @@ public static class CloudHttp
     public static void SetUseTemplate(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1436,34 +1436,34 @@ public static class CloudHttp
     public static object? GetRequestBodyText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
       // This takes no arguments, so no argument count check is made.
-      return DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestBodyText(owner, executionOptions);
+      return DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestBodyText(owner, executionOptions);
     }
 
     public static object? GetRequestBodyBinary(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      return DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestBodyBinary(owner, executionOptions);
+      return DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestBodyBinary(owner, executionOptions);
     }
 
     public static object? GetPoolIdentity(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      return DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetPoolIdentity(owner, executionOptions);
+      return DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetPoolIdentity(owner, executionOptions);
     }
 
     public static object? GetRequestHeaderValue(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,
@@ -1497,65 +1497,65 @@ public static class CloudHttp
     public static object? GetRequestRelativePath(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      return DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestRelativePath(owner, executionOptions);
+      return DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestRelativePath(owner, executionOptions);
     }
 
     public static object? GetRequestRelativePathToModule(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      return DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestRelativePathToModule(owner, executionOptions);
+      return DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestRelativePathToModule(owner, executionOptions);
     }
 
     public static object? GetAbsolutePathToModule(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      return DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetAbsolutePathToModule(owner, executionOptions);
+      return DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetAbsolutePathToModule(owner, executionOptions);
     }
 
     public static object? GetRequestUrl(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      return DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestUrl(owner, executionOptions);
+      return DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestUrl(owner, executionOptions);
     }
 
     public static object? GetPublicModuleUrl(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      return DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetPublicModuleUrl(owner, executionOptions);
+      return DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetPublicModuleUrl(owner, executionOptions);
     }
 
     public static object? GetRequestOrigin(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      return DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestOrigin(owner, executionOptions);
+      return DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestOrigin(owner, executionOptions);
     }
 
     public static object? GetAntiforgeryToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      return DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetAntiforgeryToken(owner, executionOptions);
+      return DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetAntiforgeryToken(owner, executionOptions);
     }
 
     public static object? GetRequestQueryString(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      return DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestQueryString(owner, executionOptions);
+      return DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager).GetRequestQueryString(owner, executionOptions);
     }
 
     /// <summary>
@@ -1565,9 +1565,9 @@ public static class CloudHttp
     public static void Redirect(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object?> arguments, IDataProvider callingProvider, object? tag)
     {
       IProviderManager providerManager =
-        DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
-      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetCloudIntegrationProvider(owner, executionOptions, sqlExecutionStep, providerManager);
+      ICloudIntegrationProvider cloudIntegrationProvider = DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager);
 
       ExpressionUtility.CheckParametersMinMaxForFunction(
         owner,

@@ -40,17 +40,17 @@ namespace Draritix.Sql.V1;
     /*
      * Execute module.
      */
-    private static readonly MethodInfo executeModuleMethodInfo = CheckMethodFound(typeof(CloudMetadata).GetMethod("ExecuteModule", BindingFlags.Static | BindingFlags.Public), "ExecuteModule");
+    private static readonly MethodInfo executeModuleMethodInfo = DefaultPSqlPackages.ThrowIfNull(typeof(CloudMetadata).GetMethod("ExecuteModule", BindingFlags.Static | BindingFlags.Public), "ExecuteModule");
 
     /*
      * Execute module resulting in binary.
      */
-    private static readonly MethodInfo executeModuleReturningBinaryMethodInfo = CheckMethodFound(typeof(CloudMetadata).GetMethod("ExecuteModuleReturningBinary", BindingFlags.Static | BindingFlags.Public), "ExecuteModuleReturningBinary");
+    private static readonly MethodInfo executeModuleReturningBinaryMethodInfo = DefaultPSqlPackages.ThrowIfNull(typeof(CloudMetadata).GetMethod("ExecuteModuleReturningBinary", BindingFlags.Static | BindingFlags.Public), "ExecuteModuleReturningBinary");
 
     /*
      * Execute module resulting in text.
      */
-    private static readonly MethodInfo executeModuleReturningTextMethodInfo = CheckMethodFound(typeof(CloudMetadata).GetMethod("ExecuteModuleReturningText", BindingFlags.Static | BindingFlags.Public), "ExecuteModuleReturningText");
+    private static readonly MethodInfo executeModuleReturningTextMethodInfo = DefaultPSqlPackages.ThrowIfNull(typeof(CloudMetadata).GetMethod("ExecuteModuleReturningText", BindingFlags.Static | BindingFlags.Public), "ExecuteModuleReturningText");
 
     /// <summary>
     /// This registers all three functions under one package, using the same parameter list for
@@ -175,10 +175,10 @@ namespace Draritix.Sql.V1;
     {
       try
       {
-        var providerManager = GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         var result =
-          GetOrCreateProvider(owner, executionOptions, sqlExecutionStep, providerManager)
+          DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager)
                          .ExecuteApplicationModule(owner, executionOptions, applicationCode, moduleCode, parameters);
 
         return result;
@@ -256,10 +256,10 @@ namespace Draritix.Sql.V1;
     {
       try
       {
-        var providerManager = GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
         
         var result =
-          GetOrCreateProvider(owner, executionOptions, sqlExecutionStep, providerManager)
+          DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager)
                          .ExecuteApplicationModuleBinary(owner, executionOptions, applicationCode, moduleCode, parameters);
 
         return result;
@@ -333,10 +333,10 @@ namespace Draritix.Sql.V1;
     {
       try
       {
-        var providerManager = GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         var result =
-          GetOrCreateProvider(owner, executionOptions, sqlExecutionStep, providerManager)
+          DefaultPSqlPackages.GetRemoteDbProvider(owner, executionOptions, sqlExecutionStep, providerManager)
                          .ExecuteApplicationModuleText(owner, executionOptions, applicationCode, moduleCode, parameters);
 
         return result;
@@ -363,7 +363,7 @@ namespace Draritix.Sql.V1;
       {
         // Application and module code are removed from a clone so the caller's dictionary still
         // holds them for the builder's own lookups.
-        var newExpressions = expressions.Clone(owner, executionOptions);
+        var newExpressions = expressions.Clone();
 
         // applicationCodeParameter and moduleCodeParameter are removed.
         newExpressions.Remove("application_code");

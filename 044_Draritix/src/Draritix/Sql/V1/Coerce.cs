@@ -3,7 +3,7 @@ using Antlr4.Runtime.Misc;
 
 using Draritix.Basics;
 using Draritix.Data;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 using System;
 using System.Buffers.Binary;
@@ -835,7 +835,7 @@ public static class Coerce
         // expression is built. The step itself is embedded as a constant, so the compiled
         // expression keeps a reference to it. The exception is only created when this call runs.
         return Expression.Call(
-            ExpressionExceptionFactory.createValidationExceptionMethodInfo,
+            typeof(PSqlParser).GetMethod(nameof(PSqlParser.CreateValidationException), BindingFlags.Public | BindingFlags.Static),
             TransformToExpression.OwnerParameterExpression,
             TransformToExpression.ExecutionOptionsParameterExpression,
             Expression.Constant(sqlExecutionStep, typeof(SqlExecutionStep)),

@@ -1,7 +1,6 @@
 using System.Text;
 
 using Draritix.Data;
-using Draritix.Data.Sql.Objects.ResultSets;
 
 namespace Draritix.Sql.V1;
 

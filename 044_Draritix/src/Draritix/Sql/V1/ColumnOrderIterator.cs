@@ -64,7 +64,7 @@ internal class ColumnOrderIterator
         Fields      = fields;
         // Comes after the Fields assignment; it is given this iterator, whose columns are by then
         // the re-sequenced ones.
-        SymbolTable = SymbolTableBuilder.Create(this, owner, executionOptions, Alias, null, null, 0);
+        SymbolTable = SymbolTableFactory.Create(this, owner, executionOptions, Alias, null, null, 0);
     }
 
     /// <summary>
@@ -151,7 +151,7 @@ internal class ColumnOrderIterator
     /// <inheritdoc />
     protected override long? GetPlanEstimatedRows(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return EstimationHelper.GetSourceEstimatedRows(owner, executionOptions, source);
+        return source.GetEstimatedRows(owner, executionOptions);
     }
 
     /// <inheritdoc />
@@ -192,7 +192,7 @@ internal class ColumnOrderIterator
 
         CurrentStep = step;
 
-        step.Counters.Increment(SqlExecutionCounterKind.MOVED_ON_FIELD_LEVEL_DUMMY);
+        step.Counters.Increment(SqlExecutionCounterKind.JoinOrdersChosenByEstimate);
 
         var        readRows     = 0L;
         var        readBytes    = new StepByteCounter(step);

@@ -86,17 +86,17 @@ public static class CorrelatedProbeStatistics
     /// </summary>
     internal static void CountPair(SqlExecutionStep step)
     {
-        step.Counters.Increment(SqlExecutionCounterKind.CORRELATED_PROBE_ROWS_MATCHED);
+        step.Counters.Increment(SqlExecutionCounterKind.CorrelatedPairsCompared);
     }
 
     internal static void CountInnerRow(SqlExecutionStep step)
     {
-        step.Counters.Increment(SqlExecutionCounterKind.CORRELATED_INNER_ROWS_READ);
+        step.Counters.Increment(SqlExecutionCounterKind.CorrelatedInnerRowsRead);
     }
 
     internal static void CountPushedValues(SqlExecutionStep step, int count)
     {
-        step.Counters.Add(SqlExecutionCounterKind.CORRELATED_PROBE_CACHE_HITS, count);
+        step.Counters.Add(SqlExecutionCounterKind.CorrelatedValuesPushedDown, count);
     }
 
     internal static void AddToProcessTotals(SqlExecutionStep step)
@@ -107,9 +107,9 @@ public static class CorrelatedProbeStatistics
             return;
         }
 
-        var pairs   = counters[SqlExecutionCounterKind.CORRELATED_PROBE_ROWS_MATCHED];
-        var inner   = counters[SqlExecutionCounterKind.CORRELATED_INNER_ROWS_READ];
-        var pushed  = counters[SqlExecutionCounterKind.CORRELATED_PROBE_CACHE_HITS];
+        var pairs   = counters[SqlExecutionCounterKind.CorrelatedPairsCompared];
+        var inner   = counters[SqlExecutionCounterKind.CorrelatedInnerRowsRead];
+        var pushed  = counters[SqlExecutionCounterKind.CorrelatedValuesPushedDown];
 
         // Zero values are skipped to avoid an interlocked write that changes nothing.
         if (pairs != 0)

@@ -11,7 +11,7 @@ namespace Draritix.Sql.V1;
 /// Represents a Create Or Replace View statement.
 /// </summary>
 class CreateOrReplaceViewStatementTree
-  : TreeBase<DraritixSQL.CreateOrReplaceViewStatementContext>
+  : QueryTree<DraritixSQL.CreateOrReplaceViewStatementContext>
 {
   private DraritixSQL.CreateOrReplaceViewStatementContext
     input;
@@ -40,7 +40,7 @@ class CreateOrReplaceViewStatementTree
   {
   }
 
-  protected override TreeBase<DraritixSQL.CreateOrReplaceViewStatementContext> OnPrepare(
+  protected override QueryTree<DraritixSQL.CreateOrReplaceViewStatementContext> OnPrepare(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,
@@ -125,7 +125,7 @@ class CreateOrReplaceViewStatementTree
           spec.SelectStatementContext,
           new ExecutionEnvironment(owner, forDiscretionOptions, sqlExecutionStep, QueryMode.SQL, (PSqlScope?)null),
           QueryPlanState,
-          queryData: null);
+          null);
 
       var queryPlanForView =
         QueryPlan.CreateFrom(
@@ -161,7 +161,7 @@ class CreateOrReplaceViewStatementTree
     }
 
     var statementsColumn =
-      SqlEngine.CreateSqlColumnForString(owner, executionOptions, "create or replace view");
+      SqlEngine.CreateRowsAffectedColumn(owner, executionOptions, "create or replace view");
 
     var fields =
       new SqlColumnDefinitionCollection(
@@ -178,7 +178,7 @@ class CreateOrReplaceViewStatementTree
       owner,
       executionOptions,
       Manager,
-      queryPlan: null,
+      alias: null,
       fields,
       (
         _owner,
@@ -207,7 +207,7 @@ class CreateOrReplaceViewStatementTree
           _newTriggerRow,
           _sourceTriggerFields,
           _sourceTriggerRow).ToAsyncEnumerable(),
-      name: $"Create or replace view '{spec.Name}'");
+      $"Create or replace view '{spec.Name}'", false, null, null);
   }
 
   private IEnumerable<ISparseArray?> Fetch(
@@ -251,7 +251,7 @@ class CreateOrReplaceViewStatementTree
     }
 
     // The provider reports whether the view was stored; this becomes 1 or 0 rows affected.
-    long rowsAffected = dictionaryDataProvider.AddSqlView(
+    long rowsAffected = dictionaryDataProvider.PersistView(
       owner,
       executionOptions,
       sqlExecutionStep,

@@ -18,7 +18,7 @@ namespace Draritix.Sql.V1
         private Draritix.Data.ObjectDefinition objectDefinition;
         private DraritixSQL.TableFunctionSpecContext tableFunction;
         private DiscretionMask discretionMask;
-        private RotatorDataContainer defaultRotatorDataContainer;
+        private RotatedDataContainer defaultRotatorDataContainer;
 
         internal ObjectDefinition ObjectDefinition
         {
@@ -53,6 +53,11 @@ namespace Draritix.Sql.V1
 
         public Dictionary<String, NamedParameter> NamedParameters { get; private set; }
 
+        /// <summary>
+        /// Parse tree of the table in the statement, from which the columns the statement reads of it are found.
+        /// </summary>
+        private Antlr4.Runtime.Tree.IParseTree FieldsReferenced => Context;
+
         string CatalogName { get; set; }
 
         string SchemaName { get; set; }
@@ -71,7 +76,7 @@ namespace Draritix.Sql.V1
 
         private String Alias { get; set; }
 
-        private IDataContainerRotator DataContainerRotator { get; set; }
+        private DataContainerRotator DataContainerRotator { get; set; }
 
         public bool IsTableFunction
         {
@@ -176,7 +181,7 @@ namespace Draritix.Sql.V1
                     {
                         if (DataContainerRotator == null)
                         {
-                            var dataDictionaryDataContainer = this.Manager.GetActiveProviderByConnectionAlias(owner, executionOptions, sqlExecutionStep, "DataDictionary");
+                            var dataDictionaryDataContainer = this.Manager.GetActiveProviderByConnectionAlias(owner, executionOptions, sqlExecutionStep, "DataDictionary", false);
 
                             if (dataDictionaryDataContainer != null)
                             {
@@ -199,7 +204,7 @@ namespace Draritix.Sql.V1
                                 {
                                     // The rotator is fixed to DataDictionary, so later fetches
                                     // read from the same container that supplied the metadata.
-                                    DataContainerRotator = new SpecificDataContainerRetriever(owner, executionOptions, "DataDictionary");
+                                    DataContainerRotator = new DataContainerRotatorFixed(owner, executionOptions, "DataDictionary");
 
                                     if (objectDefinitions == null
                                         || objectDefinitions.Count == 0)
@@ -447,7 +452,7 @@ namespace Draritix.Sql.V1
                                 else
                                 {
                                     var parameterValueLambdaExpression =
-                                        expressionParser.Transform.ExpressionToLambda(owner, executionOptions, sqlExecutionStep,
+                                        TransformToExpression.ExpressionToLambda(owner, executionOptions, sqlExecutionStep, Manager,
                                             new ExpressionAndFilter(owner, executionOptions,
                                                 parameterValueExpression.Expression, null, true, false, null, null, null, parameterValueExpression.FieldsUsed),
                                             null,
@@ -641,14 +646,14 @@ namespace Draritix.Sql.V1
             // fields-in-use analysis instead.
             bool providerMayAnswerFromCompleteSet = PreemptiveLoadSupersetDecision.MayAnswerFromCompleteSet(
                 owner, executionOptions, sqlExecutionStep,
-                SqlEngineHost.Current,
+                SqlEngine,
                 ProviderForMetadata, ObjectDefinition,
                 queryObject);
-            SqlEngineHost.Current.PreemptiveLoadDemandLog.Notice(owner, executionOptions,
+            SqlEngine.PreemptiveLoadDemandLog.Notice(owner, executionOptions,
                 objectDefinition?.CatalogName, objectDefinition?.SchemaName, objectDefinition?.TableName, null,
-                executionOptions.SessionIOOrigin == SessionIOOrigin.PlatformInteractive);
+                executionOptions.SessionIOOrigin == SessionIOOrigin.User);
 
-            if (SqlEngineHost.Current.ForwardFiltersToDataContainers
+            if (SqlEngine.ForwardFiltersToDataContainers
                 && !providerMayAnswerFromCompleteSet)
             {
                 // Only filter groups are copied, with their table aliases removed. The row cap,
@@ -725,8 +730,8 @@ namespace Draritix.Sql.V1
                 queryObject,
                 shadowList,
                 this.FullTableName,
-                SqlEngineHost.Current.ForwardProjectionsToDataContainers,
-                SqlEngineHost.Current.ForwardProjectionsToSynchronizeTarget);
+                SqlEngine.ForwardProjectionsToDataContainers,
+                SqlEngine.ForwardProjectionsToSynchronizeTarget);
 
             if (fieldsInUse != null)
             {
@@ -828,9 +833,9 @@ namespace Draritix.Sql.V1
 
                 // Row order from each partition is randomised only when the host setting asks for
                 // it.
-                if (SqlEngineHost.Current.ShuffleDataContainerFetchResults)
+                if (SqlEngine.ShuffleDataContainerFetchResults)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Randomize order of rows fetched from physical data container '{DataContainerRotator?.Name}'.", "itgendid362");
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Randomize order of rows fetched from physical data container '{DataContainerRotator?.DataContainerAlias}'.", "itgendid362");
 
                     foreach (PartitionData col in resultSet.Data)
                     {
@@ -926,11 +931,11 @@ namespace Draritix.Sql.V1
         /// A rotator may give a different container on each call. Without a rotator, the active
         /// connection provider is wrapped once and reused.
         /// </summary>
-        private RotatorDataContainer GetNextProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        private RotatedDataContainer GetNextProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         {
             if (DataContainerRotator != null)
             {
-                return DataContainerRotator.GetNextDataContainer(owner, executionOptions, sqlExecutionStep, this.Manager);
+                return DataContainerRotator.GetNext(owner, executionOptions, sqlExecutionStep, this.Manager);
             }
 
             if (defaultRotatorDataContainer == null)
@@ -943,7 +948,7 @@ namespace Draritix.Sql.V1
                     throw new ValidationException(owner, executionOptions, "itgendid306", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did148_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did148_hint"));
                 }
 
-                defaultRotatorDataContainer = new FixedRotatorDataContainer(activeProvider.DataContainerAliasNotNull, activeProvider);
+                defaultRotatorDataContainer = new RotatedDataContainer(activeProvider.DataContainerAliasNotNull, activeProvider);
             }
 
             return defaultRotatorDataContainer;
@@ -960,7 +965,7 @@ namespace Draritix.Sql.V1
         {
             // Only no rotator or a rotator fixed to one container resolves to a single provider.
             if (DataContainerRotator is not null &&
-                DataContainerRotator is not SpecificDataContainerRetriever)
+                DataContainerRotator is not DataContainerRotatorFixed)
             {
                 // DataContainerAlias: unsolvable. Switch from alias for connection/database to actual physical alias.
                 return null;
@@ -1004,7 +1009,7 @@ namespace Draritix.Sql.V1
                 // When a alias is explicitly specified, use that one.
                 if (!String.IsNullOrEmpty(dataContainerAlias))
                 {
-                    DataContainerRotator = new SpecificDataContainerRetriever(owner, executionOptions, dataContainerAlias);
+                    DataContainerRotator = new DataContainerRotatorFixed(owner, executionOptions, dataContainerAlias);
                 }
                 else
                     // Try callingProvider of the ececutionEnvironment, 
@@ -1016,7 +1021,7 @@ namespace Draritix.Sql.V1
 
                     if (!String.IsNullOrEmpty(dataContainerAlias))
                     {
-                        DataContainerRotator = new SpecificDataContainerRetriever(owner, executionOptions, dataContainerAlias);
+                        DataContainerRotator = new DataContainerRotatorFixed(owner, executionOptions, dataContainerAlias);
                     }
                 }
             }
@@ -1057,7 +1062,7 @@ namespace Draritix.Sql.V1
 
             if (DataContainerRotator != null)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Retrieve data from a specific data container with alias '" + DataContainerRotator.Name + "'.", "itgendid369");
+                DraritixTrace.WriteLine(owner, executionOptions, "Retrieve data from a specific data container with alias '" + DataContainerRotator.DataContainerAlias + "'.", "itgendid369");
             }
             else
             {
@@ -1144,7 +1149,7 @@ namespace Draritix.Sql.V1
 
                 // When filters are not forwarded and the query has none, the query object is sent
                 // unchanged and the aggregate can still be pushed.
-                if (SqlEngineHost.Current.ForwardFiltersToDataContainers)
+                if (SqlEngine.ForwardFiltersToDataContainers)
                 {
                     queryObjectToUse = StripQueryObjectFromAlienFilters(owner, executionOptions, queryObjectToUse);
                 }
@@ -1185,7 +1190,7 @@ namespace Draritix.Sql.V1
                 // A rotator that is not fixed to one container can spread the table over several
                 // containers, so one provider's aggregate would not cover all rows.
                 if (DataContainerRotator != null
-                    && DataContainerRotator is not SpecificDataContainerRetriever)
+                    && DataContainerRotator is not DataContainerRotatorFixed)
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"No aggregate pushed: the table rotates over several data containers.",
@@ -1266,8 +1271,8 @@ namespace Draritix.Sql.V1
             // rule in GetAggregates.
             return DataSourceAggregationRecipes.TryGetGroupedAggregates(owner, executionOptions,
                 sqlExecutionStep, Manager, objectDefinition, ExecutionHints,
-                SqlEngineHost.Current.ForwardFiltersToDataContainers,
-                () => (!(DataContainerRotator == null || DataContainerRotator is SpecificDataContainerRetriever))
+                SqlEngine.ForwardFiltersToDataContainers,
+                () => (!(DataContainerRotator == null || DataContainerRotator is DataContainerRotatorFixed))
                     ? null : GetNextProvider(owner, executionOptions, sqlExecutionStep).Provider,
                 queryObject,
                 qo => StripQueryObjectFromAlienFilters(owner, executionOptions, qo),

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Sql.Primary;
 using ParameterList = Draritix.Data.ParameterList;
 
 namespace Draritix.Sql.V1
@@ -23,6 +22,11 @@ namespace Draritix.Sql.V1
     private ObjectDefinition objectDefinition;
 
     /// <summary>
+    /// Definition of the table; null until the execution.
+    /// </summary>
+    internal ObjectDefinition ObjectDefinition => objectDefinition;
+
+    /// <summary>
     /// Stays null until OnExecute has built it. Every use goes through "?.", so with no mask
     /// nothing is checked or masked.
     /// </summary>
@@ -35,6 +39,11 @@ namespace Draritix.Sql.V1
     private string TableName { get; set; }
 
     private string FullTableName { get; set; }
+
+    /// <summary>
+    /// Parse tree of the table in the statement, from which the columns the statement reads of it are found.
+    /// </summary>
+    private Antlr4.Runtime.Tree.IParseTree SelectionFields => Context;
 
     string IDataSourceTree.DataSourceName => this.FullTableName;
 
@@ -384,7 +393,7 @@ namespace Draritix.Sql.V1
 
         var fieldDefinitions = new SqlColumnDefinitionCollection(owner, executionOptions, fieldsInList);
 
-        var firehoseResultSet = new FirehoseResultSet(owner, executionOptions, Manager, Alias, fieldDefinitions, this);
+        var firehoseResultSet = new FirehoseResultSet(owner, executionOptions, Manager, Alias, fieldDefinitions, this, true, null);
         return firehoseResultSet;
       }
       catch (Exception ex)
@@ -406,7 +415,7 @@ namespace Draritix.Sql.V1
     /// <param name="executionOptions">Environment calling the SQL-engine.</param>
     /// <param name="sqlExecutionStep">Current execution step for error handling.</param>
     /// <param name="maximumNumberOfRows">Maximum number of rows to return or null.</param>
-    internal async IAsyncEnumerable<ISparseArray> GetDataEnumerator(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, QueryObject queryObject, ParameterList parameters, long? maximumNumberOfRows = null, DateTime? statementMomentUtc = null)
+    internal async IAsyncEnumerable<ISparseArray> GetDataEnumerator(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, QueryObject queryObject, ParameterList parameters, long? maximumNumberOfRows = null, DateTime? statementMomentUtc = null, ChildExistsFilters childExistsFilters = null)
     {
       var objectDefinition = this.objectDefinition;
 
@@ -427,7 +436,7 @@ namespace Draritix.Sql.V1
 
       FilterGroups originalFilterGroups = null;
 
-      if (SqlEngineHost.AppSettings.ForwardFiltersToDataContainers)
+      if (SqlEngine.ForwardFiltersToDataContainers)
       {
         // This always returns a new query object that holds only the filter groups without their
         // alias. The row cap, fields in use and other settings of the original are not carried
@@ -454,10 +463,10 @@ namespace Draritix.Sql.V1
 
       // Filters on columns that the table does not have are removed. Column names are matched with
       // the SQL column comparer.
-      queryObject = QueryObjectExtensions.StripObsoleteFilters(owner, executionOptions, queryObject, new(fields.Select(f => f.Name), SqlUtility.ColumnNameComparer));
+      queryObject = QueryObjectTransformationForProvider.Transform(owner, executionOptions, queryObject, new(fields.Select(f => f.Name), SqlUtility.ColumnNameComparer));
 
       maximumNumberOfRows =
-       FilterTranslations.ConvertWherePresumed(owner, executionOptions, sqlExecutionStep, maximumNumberOfRows, filtersInUseCount, queryObject, objectDefinition, Alias);
+       SelectLimitRowsDecision.NewMaximumNumberOfRows(owner, executionOptions, sqlExecutionStep, maximumNumberOfRows, filtersInUseCount, queryObject, objectDefinition, Alias);
 
       // The cap is written back here because the stripped query object no longer carries it. A
       // null query object is created only when there is a cap to store.
@@ -465,6 +474,14 @@ namespace Draritix.Sql.V1
       {
         queryObject ??= new();
         queryObject.MaximumNumberOfRows = maximumNumberOfRows;
+      }
+
+      // Child-exists conditions only narrow the rows asked for; as the row cap, they are not handed
+      // on while the data cache may act on this result.
+      if (childExistsFilters?.Count > 0 && !OperationalDataStoreExecutionHint.MayActOnResult(owner, executionOptions, sqlExecutionStep, Manager, ExecutionHints))
+      {
+        queryObject ??= new();
+        queryObject.ChildExistsFilters = childExistsFilters;
       }
 
       var entityFieldCollection =
@@ -479,8 +496,8 @@ namespace Draritix.Sql.V1
         FieldsInUseAnalysis.GetFieldsInUse(
           owner, executionOptions, sqlExecutionStep, Manager, ExecutionHints, SelectionFields, fields, entityFieldCollection, objectDefinition.CompositePrimaryKeyFields,
           queryObject, originalFilterGroups, FullTableName,
-          SqlEngineHost.AppSettings.ForwardProjectionsToDataContainers,
-          SqlEngineHost.AppSettings.ForwardProjectionsToSynchronizeTarget);
+          SqlEngine.ForwardProjectionsToDataContainers,
+          SqlEngine.ForwardProjectionsToSynchronizeTarget);
 
       if (fieldsInUse is not null)
       {
@@ -503,7 +520,7 @@ namespace Draritix.Sql.V1
       {
         // Records the demand for this table. The last flag marks requests that come from the
         // migrator.
-        SqlEngineHost.AppSettings.PreemptiveLoadDemandLog.Notice(owner, executionOptions, objectDefinition?.CatalogName, objectDefinition?.SchemaName, objectDefinition?.TableName, null, executionOptions.SessionIOOrigin == SessionIOOrigin.Migrator);
+        SqlEngine.PreemptiveLoadDemandLog.Notice(owner, executionOptions, objectDefinition?.CatalogName, objectDefinition?.SchemaName, objectDefinition?.TableName, null, executionOptions.SessionIOOrigin == SessionIOOrigin.Migrator);
 
         if (ExecutionHints is not null)
         {
@@ -528,7 +545,7 @@ namespace Draritix.Sql.V1
             ActionResultStatus status;
 
             // The statement moment applies only while the provider builds its result.
-            using (DateTimeProspect.Begin(statementMomentUtc))
+            using (PreemptiveLoadResultMoment.Create(statementMomentUtc))
             {
               (status, yieldedResultSet) =
                 providerObjectRetriever.FetchYieldUnfiltered(owner, executionOptions, sqlExecutionStep,
@@ -557,7 +574,7 @@ namespace Draritix.Sql.V1
         }
         else
         {
-          using (DateTimeProspect.Begin(statementMomentUtc))
+          using (PreemptiveLoadResultMoment.Create(statementMomentUtc))
           {
             yieldedResultSet =
               Manager.FetchYieldUnfiltered(owner, executionOptions, sqlExecutionStep,
@@ -583,9 +600,9 @@ namespace Draritix.Sql.V1
         maximumNumberOfParallelPartitions = yieldedResultSet.MaximumNumberOfParallelPartitions ?? 32;
 
         // Rows are shuffled per partition only. Partition order itself is kept.
-        if (SqlEngineHost.AppSettings.ShuffleDataContainerFetchResults)
+        if (SqlEngine.ShuffleDataContainerFetchResults)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, "Randomize order of rows fetched from physical data container '" + DataContainerRotator?.CatalogName +
+          DraritixTrace.WriteLine(owner, executionOptions, "Randomize order of rows fetched from physical data container '" + DataContainerRotator?.DataContainerAlias +
                                                             "'.", "itgendid241");
 
           foreach (var partition in yieldedResultSet.Data)
@@ -630,7 +647,7 @@ namespace Draritix.Sql.V1
       {
         await foreach (var sparseArray in
                        yieldedResultSet.SelectManyParallelAsync(owner, executionOptions, sqlExecutionStep,
-                         YieldedResultSet.Shuffle, true, executionOptions.CancellationToken, shuffledOperationName: "DataSourceWithRotatorTree")
+                         YieldedResultSet.Shuffle, true, executionOptions.CancellationToken, origin: "DataSourceWithRotatorTree")
                          .ConfigureAwait(false))
         {
           yield return providerRowMapping.EnsureDeclaredWidth(owner, executionOptions, sparseArray, sparseArrayPool);
@@ -640,7 +657,7 @@ namespace Draritix.Sql.V1
       {
         await foreach (var sparseArray in
                        yieldedResultSet.SelectManyParallelAsync(owner, executionOptions, sqlExecutionStep,
-                         YieldedResultSet.Shuffle, true, executionOptions.CancellationToken, shuffledOperationName: "DataSourceWithRotatorTree")
+                         YieldedResultSet.Shuffle, true, executionOptions.CancellationToken, origin: "DataSourceWithRotatorTree")
                          .ConfigureAwait(false))
         {
           yield return providerRowMapping.WidenToDeclaredWidth(owner, executionOptions, sparseArray, sparseArrayPool);
@@ -691,7 +708,7 @@ namespace Draritix.Sql.V1
         // The default container is built once and then cached. It throws only when it is first
         // needed and no active connection provider exists.
         defaultRotatorDataContainer ??= Manager.ActiveConnectionProvider is not { } activeConnectionProvider ? throw new ValidationException(owner, executionOptions, "itgendid305", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did148_user_message"), Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did148_hint"), null) :
-            new FixedRotatedDataContainer(activeConnectionProvider.DataContainerAliasNotNull, activeConnectionProvider);
+            new RotatedDataContainer(activeConnectionProvider.DataContainerAliasNotNull, activeConnectionProvider);
 
         return defaultRotatorDataContainer;
     }
@@ -704,7 +721,7 @@ namespace Draritix.Sql.V1
       }
 
       (string catalogName, string schemaName, string tableName, string fullTableName, string dsAlias) =
-        TransformToExpression.ParseFullTableIdentifier(owner, executionOptions, sqlExecutionStep, Manager, context.fullTableIdentifier());
+        TransformToExpression.ParseFullTableIdentifier(owner, executionOptions, sqlExecutionStep, Manager, context.fullTableIdentifier(), null);
 
       // These names must be set before the metadata lookup in OnExecute, which builds its object
       // specification from them.
@@ -781,7 +798,7 @@ namespace Draritix.Sql.V1
       }
       else if (this.DataContainerRotator is not null)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, "Retrieve data from a specific data container with alias '" + this.DataContainerRotator.CatalogName + "'.", "itgendid243");
+        DraritixTrace.WriteLine(owner, executionOptions, "Retrieve data from a specific data container with alias '" + this.DataContainerRotator.DataContainerAlias + "'.", "itgendid243");
       }
       else
       {
@@ -846,7 +863,7 @@ namespace Draritix.Sql.V1
         // Only forward the filters to the data container when this is enabled: the query engine otherwise
         // never reaches the provider filtered therefore the push-down is not possible and would evaluate
         // an untranslated expression, so the caller falls back to counting locally.
-        if (SqlEngineHost.AppSettings.ForwardFiltersToDataContainers)
+        if (SqlEngine.ForwardFiltersToDataContainers)
         {
           forwardedQueryObject = StripQueryObjectFromAlienFilters(owner, executionOptions, forwardedQueryObject);
         }
@@ -858,7 +875,7 @@ namespace Draritix.Sql.V1
 
         var fields = this.objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
 
-        forwardedQueryObject = QueryObjectExtensions.StripObsoleteFilters(owner, executionOptions, forwardedQueryObject, new(fields.Select(f => f.Name), SqlUtility.ColumnNameComparer));
+        forwardedQueryObject = QueryObjectTransformationForProvider.Transform(owner, executionOptions, forwardedQueryObject, new(fields.Select(f => f.Name), SqlUtility.ColumnNameComparer));
 
         // Refuse any aggregated filter that did not survive the stripping: the provider would then answer
         // over more rows than were asked for.
@@ -937,15 +954,15 @@ namespace Draritix.Sql.V1
         throw new DraritixSystemException(owner, executionOptions, "itgendid790", "Object definition is null", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
       }
 
-      return DataSourceWithRotatorTreeAggregates.GetGroupedAggregates(
+      return DataSourceAggregationRecipes.TryGetGroupedAggregates(
         owner, executionOptions, sqlExecutionStep, Manager, this.objectDefinition, this.ExecutionHints,
-        forwardFiltersToDataContainers: SqlEngineHost.AppSettings.ForwardFiltersToDataContainers,
+        forwardFiltersToDataContainers: SqlEngine.ForwardFiltersToDataContainers,
         getBorrowedProvider: () => this.DataContainerRotator is null or DataContainerRotatorFixed
           ? this.GetNextProvider(owner, executionOptions, sqlExecutionStep).Provider
           : null,
         queryObject,
         stripForProjectionLocalisation: (qo) => StripQueryObjectFromAlienFilters(owner, executionOptions, qo),
-        projectAway: (qo, fields) => QueryObjectExtensions.StripObsoleteFilters(owner, executionOptions, qo, fields),
+        projectAway: (qo, fields) => QueryObjectTransformationForProvider.Transform(owner, executionOptions, qo, fields),
         groupingColumns,
         aggregateRequests);
     }

@@ -616,7 +616,7 @@ public static class DbmsAtomic
         // The provider manager is resolved first because both the argument check and the registry
         // call need it. Without it the argument check could not be reported against the executing
         // provider.
-        var providerManager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         // One or two arguments are accepted because the delta is optional. Each entry point passes
         // its own message code and its own bounds, so copying a method must update both.
@@ -653,7 +653,7 @@ public static class DbmsAtomic
         IDataProvider callingProvider,
         object tag)
     {
-        var providerManager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         // Readers take exactly the name. A second argument is rejected rather than ignored.
         ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, providerManager, @"itgenpse318", arguments, 1, 1, nameof(GetNumber));
@@ -682,7 +682,7 @@ public static class DbmsAtomic
         IDataProvider callingProvider,
         object tag)
     {
-        var providerManager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, providerManager, @"itgenpse319", arguments, 2, 2, nameof(SetNumber));
 
@@ -721,7 +721,7 @@ public static class DbmsAtomic
         IDataProvider callingProvider,
         object tag)
     {
-        var providerManager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         // Two arguments are the minimum because the expected value may be left out. The name and
         // the new value are always needed.
@@ -777,7 +777,7 @@ public static class DbmsAtomic
         IDataProvider callingProvider,
         object tag)
     {
-        var providerManager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         // The separator is optional, so two or three arguments are accepted. Without a separator
         // the appends are joined directly.
@@ -829,7 +829,7 @@ public static class DbmsAtomic
         IDataProvider callingProvider,
         object tag)
     {
-        var providerManager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, providerManager, @"itgenpse322", arguments, 1, 1, nameof(GetText));
 
@@ -855,7 +855,7 @@ public static class DbmsAtomic
         IDataProvider callingProvider,
         object tag)
     {
-        var providerManager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, providerManager, @"itgenpse323", arguments, 2, 2, nameof(SetText));
 
@@ -889,7 +889,7 @@ public static class DbmsAtomic
         IDataProvider callingProvider,
         object tag)
     {
-        var providerManager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         // As with the numeric form, the expected text may be omitted, so two or three arguments
         // are accepted.
@@ -942,7 +942,7 @@ public static class DbmsAtomic
         IDataProvider callingProvider,
         object tag)
     {
-        var providerManager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         // A list element takes exactly a name and a value. There is no separator, since each
         // element is kept apart.
@@ -985,7 +985,7 @@ public static class DbmsAtomic
         IDataProvider callingProvider,
         object tag)
     {
-        var providerManager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, providerManager, @"itgenpse326", arguments, 1, 1, nameof(ElementsText));
 
@@ -1037,7 +1037,7 @@ public static class DbmsAtomic
         IDataProvider callingProvider,
         object tag)
     {
-        var providerManager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var providerManager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         // remove accepts only the name. A name that does not exist is not an error, so a script
         // can reset its names at start without checking whether it ran before.

@@ -218,7 +218,7 @@ public static class DbmsAudit
     // Fails when no provider manager can be resolved for the step, so every later use of manager
     // may assume it is not null.
     var manager =
-      DefaultPSqlPackages.GetProviderManagerForPackageHandlingOrFail(
+      DefaultPSqlPackages.GetProviderManager_RemoteDb(
         owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
     // Accepts between 1 and 17 arguments; the upper bound equals the count of registered
@@ -415,7 +415,7 @@ public static class DbmsAudit
     var additionalData = new Dictionary<string, object>(0);
 
     // The IUID lookup depends on the DRARETRO, so this order must be kept.
-    string draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+    string draretro = Draritix.Basics.DraretroUtility.GetDraretro(owner, executionOptions);
     string iuid = IuidUtility.GetIuid(owner, executionOptions, sqlExecutionStep, manager, draretro);
 
     IPAddress addressExternal;

@@ -901,7 +901,7 @@ public static class DbmsDataModel
       owner,
       executionOptions,
       sqlExecutionStep,
-      DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
+      DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
       arguments);
   }
 
@@ -1055,7 +1055,7 @@ public static class DbmsDataModel
     IDataProvider callingProvider,
     object tag)
   {
-    var manager = DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+    var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
     ExpressionUtility.CheckParametersMinMaxForFunction(
       owner,
@@ -1100,7 +1100,7 @@ public static class DbmsDataModel
     IDataProvider callingProvider,
     object tag)
   {
-    var manager = DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+    var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
     ExpressionUtility.CheckParametersMinMaxForFunction(
       owner,
@@ -1362,7 +1362,7 @@ public static class DbmsDataModel
         null,
         purpose);
 
-      if (status != ActionResultStatus.Ok || result == null)
+      if (status != ActionResultStatus.Successful || result == null)
       {
         throw new ValidationException(
           owner,
@@ -1415,7 +1415,7 @@ public static class DbmsDataModel
       owner,
       executionOptions,
       sqlExecutionStep,
-      DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
+      DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
       arguments);
   }
 
@@ -1612,7 +1612,7 @@ public static class DbmsDataModel
       owner,
       executionOptions,
       sqlExecutionStep,
-      DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
+      DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
       arguments);
   }
 
@@ -1693,7 +1693,7 @@ public static class DbmsDataModel
       owner,
       executionOptions,
       sqlExecutionStep,
-      DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
+      DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
       arguments);
   }
 
@@ -1753,7 +1753,7 @@ public static class DbmsDataModel
       owner,
       executionOptions,
       sqlExecutionStep,
-      DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
+      DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
       arguments);
   }
 
@@ -1813,7 +1813,7 @@ public static class DbmsDataModel
     IDataProvider callingProvider,
     object tag)
   {
-    var manager = DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+    var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
     ExpressionUtility.CheckParametersMinMaxForFunction(
       owner,
@@ -1865,7 +1865,7 @@ public static class DbmsDataModel
     IDataProvider callingProvider,
     object tag)
   {
-    var manager = DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+    var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
     ExpressionUtility.CheckParametersMinMaxForFunction(
       owner,
@@ -1969,7 +1969,7 @@ public static class DbmsDataModel
     IDataProvider callingProvider,
     object tag)
   {
-    var manager = DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+    var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
     ExpressionUtility.CheckParametersMinMaxForFunction(
       owner,
@@ -2293,7 +2293,7 @@ public static class DbmsDataModel
           null,
           null);
 
-        if (status != ActionResultStatus.Ok)
+        if (status != ActionResultStatus.Successful)
         {
           throw new ValidationException(
             owner,
@@ -2410,7 +2410,7 @@ public static class DbmsDataModel
       owner,
       executionOptions,
       sqlExecutionStep,
-      DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
+      DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
       arguments);
   }
 
@@ -2513,7 +2513,7 @@ public static class DbmsDataModel
       owner,
       executionOptions,
       sqlExecutionStep,
-      DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
+      DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution),
       arguments);
   }
 
@@ -2814,7 +2814,7 @@ public static class DbmsDataModel
     IDataProvider callingProvider,
     object tag)
   {
-    var manager = DefaultPSqlPackages.Default(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+    var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
     ExpressionUtility.CheckParametersMinMaxForFunction(
       owner,

@@ -33,7 +33,7 @@ public static class DbmsException
   /// Method info for AddData.
   /// </summary>
   private static readonly System.Reflection.MethodInfo dbmsExceptionAddDataMethodInfo =
-    DefaultPSqlPackages.CheckNotNull<System.Reflection.MethodInfo>(
+    DefaultPSqlPackages.ThrowIfNull<System.Reflection.MethodInfo>(
       typeof(DbmsException).GetMethod(nameof(AddData), System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static),
       nameof(AddData));
 

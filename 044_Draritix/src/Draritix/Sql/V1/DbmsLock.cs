@@ -53,9 +53,9 @@ namespace Draritix.Sql.V1
                 // The index gives each column its position, 0, 1 and 2, and must stay in step with
                 // the row layout built in HeldLocks.
                 var index = 0;
-                sqlColumnDefinitionCollectionHeldLocks.Add(new DatabaseColumn(owner, executionOptions, index++, "NAME", "string", "varchar2", null, false, "Name of the lock.", null, null, null, null, null, null, null, null, null, null, false, false, false, null, null, null, null, false, false, false, false, false, false, 0, TextPadding.Default, null, null, null, null, null, null, null, null, null, null, null, null, null));
-                sqlColumnDefinitionCollectionHeldLocks.Add(new DatabaseColumn(owner, executionOptions, index++, "HOLD_COUNT", "int32", "int32", null, false, "Re-entrant hold count of the calling frame.", null, null, null, null, null, null, null, null, null, null, false, false, false, null, null, null, null, false, false, false, false, false, false, 0, TextPadding.Default, null, null, null, null, null, null, null, null, null, null, null, null, null));
-                sqlColumnDefinitionCollectionHeldLocks.Add(new DatabaseColumn(owner, executionOptions, index++, "ACQUIRED_UTC", "datetime", "datetime", null, false, "Moment the calling frame acquired the lock.", null, null, null, null, null, null, null, null, null, null, false, false, false, null, null, null, null, false, false, false, false, false, false, 0, TextPadding.Default, null, null, null, null, null, null, null, null, null, null, null, null, null));
+                sqlColumnDefinitionCollectionHeldLocks.Add(new DatabaseColumn(owner, executionOptions, index++, "NAME", "string", "varchar2", null, false, "Name of the lock.", null, null, null, null, null, null, null, null, null, null, false, false, false, false, null, null, null, null, false, false, false, false, false, false, 0, TextPadding.None, null, null, null, null, null, null, null, null, null, null, null, null, null));
+                sqlColumnDefinitionCollectionHeldLocks.Add(new DatabaseColumn(owner, executionOptions, index++, "HOLD_COUNT", "int32", "int32", null, false, "Re-entrant hold count of the calling frame.", null, null, null, null, null, null, null, null, null, null, false, false, false, false, null, null, null, null, false, false, false, false, false, false, 0, TextPadding.None, null, null, null, null, null, null, null, null, null, null, null, null, null));
+                sqlColumnDefinitionCollectionHeldLocks.Add(new DatabaseColumn(owner, executionOptions, index++, "ACQUIRED_UTC", "datetime", "datetime", null, false, "Moment the calling frame acquired the lock.", null, null, null, null, null, null, null, null, null, null, false, false, false, false, null, null, null, null, false, false, false, false, false, false, 0, TextPadding.None, null, null, null, null, null, null, null, null, null, null, null, null, null));
             }
             package.Functions.AddPipelinedTableFunction(owner, executionOptions, "held_locks", "The locks held by the caller.", "Enumerates the locks the executing PSQL worker frame currently holds: one row per lock with NAME, HOLD_COUNT and ACQUIRED_UTC. Caller-scoped for the same reason is_acquired is; session-wide diagnostics live in the SystemPSqlLocks data dictionary view.",
                    HeldLocks, null, sqlColumnDefinitionCollectionHeldLocks, null);
@@ -83,7 +83,7 @@ namespace Draritix.Sql.V1
         // as sleep and anydata.readfile.
         public static void Request(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object> arguments, IDataProvider callingProvider, object tag)
         {
-            var manager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+            var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
             // Request takes one or two arguments, name and optional timeout_sec, while release and
             // is_acquired take exactly one.
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, manager, "itgenpse328", arguments, 1, 2, "Request");
@@ -101,7 +101,7 @@ namespace Draritix.Sql.V1
         }
         public static void Release(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object> arguments, IDataProvider callingProvider, object tag)
         {
-            var manager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+            var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, manager, "itgenpse329", arguments, 1, 1, "Release");
             var name = GetLockName(owner, executionOptions, arguments);
             var frame = PSqlParallel.RequireLockFrame(owner, executionOptions);
@@ -111,7 +111,7 @@ namespace Draritix.Sql.V1
         }
         public static object IsAcquired(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object> arguments, IDataProvider callingProvider, object tag)
         {
-            var manager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+            var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, manager, "itgenpse330", arguments, 1, 1, "IsAcquired");
             var name = GetLockName(owner, executionOptions, arguments);
             var frame = PSqlParallel.RequireLockFrame(owner, executionOptions);
@@ -125,7 +125,7 @@ namespace Draritix.Sql.V1
         /// </summary>
         public static object HeldLocks(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object> arguments, IDataProvider callingProvider, object tag)
         {
-            var manager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+            var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
             var frame = PSqlParallel.RequireLockFrame(owner, executionOptions);
             // The iterator is lazy: the registry is read only when rows are pulled, not when
             // held_locks is called. The frame and manager are captured beforehand so the frame
@@ -136,7 +136,7 @@ namespace Draritix.Sql.V1
                 {
                     // Each row has three values, in the same order as the NAME, HOLD_COUNT and
                     // ACQUIRED_UTC columns declared at registration.
-                    yield return SparseArray.CreateWithPooling(owner, executionOptions, 3, sparseArrayPool, lockRow.name, lockRow.holdCount, lockRow.acquiredUtc);
+                    yield return SparseArray.CreateWithPooling(owner, executionOptions, 3, sparseArrayPool, lockRow.Name, lockRow.HoldCount, lockRow.CurrentAcquiredUtc);
                 }
             }
             return GetLoop();
@@ -144,7 +144,7 @@ namespace Draritix.Sql.V1
         public static void Sleep(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object> arguments, IDataProvider callingProvider, object tag)
         {
             var millisecondsPerSecond = 1000;
-            var manager = DefaultPSqlPackages.GetProviderManager(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+            var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, manager, "itgenpse331", arguments, 1, 1, "Sleep");
             var value1 = DataUtility.ConvertToDecimal(owner, executionOptions, ExpressionUtility.GetParameterByName(owner, executionOptions, arguments, "seconds"));
             // A null seconds argument passes the parameter count check but is refused in the else

@@ -803,10 +803,10 @@ public static class DbmsOs
         {
             throw new ValidationException (owner, executionOptions
                                           , "itgenpse278"
-                                          , Translations.GetTranslationOfKey (owner
+                                          , Helpers.Translations.GetTranslationOfKey (owner
                                                                             , executionOptions
                                                                             , "fenladex_pse278_msg")
-                                          , Translations.GetTranslationOfKey (owner
+                                          , Helpers.Translations.GetTranslationOfKey (owner
                                                                             , executionOptions
                                                                             , "fenladex_pse278_hint")
                                           , naturalKey: naturalKey);
@@ -860,10 +860,10 @@ public static class DbmsOs
         // This always throws. Callers depend on that and do not return after calling it.
         throw new ValidationException (owner, executionOptions
                                       , messageCode
-                                      , StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                      , StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                     , executionOptions
                                                                                                     , "fenladex_pse304_msg_par1"), filePath)
-                                      , Translations.GetTranslationOfKey (owner
+                                      , Helpers.Translations.GetTranslationOfKey (owner
                                                                         , executionOptions
                                                                         , "fenladex_pse304_hint")
                                       , naturalKey: filePath);
@@ -882,7 +882,7 @@ public static class DbmsOs
                             , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         // The maximum of 38 is the 8 named parameters plus MAX_INDIVIDUAL_ARGUMENTS, which is 30.
@@ -945,10 +945,10 @@ public static class DbmsOs
         {
             throw new ValidationException (owner, executionOptions
                                           , "itgenpse279"
-                                          , StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                          , StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                         , executionOptions
                                                                                                         , "fenladex_pse279_msg_par1"), workingDirectory)
-                                          , Translations.GetTranslationOfKey (owner
+                                          , Helpers.Translations.GetTranslationOfKey (owner
                                                                             , executionOptions
                                                                             , "fenladex_pse279_hint")
                                           , naturalKey: workingDirectory);
@@ -1019,10 +1019,10 @@ public static class DbmsOs
             {
                 throw new ValidationException (owner, executionOptions
                                               , "itgenpse347"
-                                              , StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                              , StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                             , executionOptions
                                                                                                             , "fenladex_pse282_msg_par1"), executable)
-                                              , Translations.GetTranslationOfKey (owner
+                                              , Helpers.Translations.GetTranslationOfKey (owner
                                                                                 , executionOptions
                                                                                 , "fenladex_pse282_hint")
                                               , naturalKey: executable);
@@ -1113,7 +1113,7 @@ public static class DbmsOs
                                         , $"The OS-command '{executable}' exceeded the maximum duration of {timeoutMs:N0} ms and is being ended."
                                         , "itgenpse312"
                                         , LoggingLevel.Warning
-                                        , data: timeoutMs == null
+                                        , timeoutMs: timeoutMs == null
                                                     ? (double?) null
                                                     : (double) timeoutMs.GetValueOrDefault ());
 
@@ -1153,14 +1153,14 @@ public static class DbmsOs
             ValidationException wrapper
                 = new ValidationException (owner, executionOptions
                                           , "itgenpse282"
-                                          , StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                          , StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                         , executionOptions
                                                                                                         , "fenladex_pse282_msg_par1"), executable)
-                                          , Translations.GetTranslationOfKey (owner
+                                          , Helpers.Translations.GetTranslationOfKey (owner
                                                                             , executionOptions
                                                                             , "fenladex_pse282_hint")
                                           , naturalKey: executable
-                                          , exce: exce);
+                                          , innerException: exce);
 
             // The context goes onto both the original exception and its wrapper, so it is found
             // whichever of them ends up inspected. Only variable names are included, never values.
@@ -1201,10 +1201,10 @@ public static class DbmsOs
             {
                 throw new ValidationException (owner, executionOptions
                                               , "itgenpse280"
-                                              , StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                              , StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                             , executionOptions
                                                                                                             , "fenladex_pse280_msg_par2"), executable, timeoutMs)
-                                              , Translations.GetTranslationOfKey (owner
+                                              , Helpers.Translations.GetTranslationOfKey (owner
                                                                                 , executionOptions
                                                                                 , "fenladex_pse280_hint")
                                               , naturalKey: executable);
@@ -1218,10 +1218,10 @@ public static class DbmsOs
                 ValidationException requestResponse
                     = new ValidationException (owner, executionOptions
                                               , "itgenpse281"
-                                              , StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                              , StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                             , executionOptions
                                                                                                             , "fenladex_pse281_msg_par2"), executable, exitCode)
-                                              , Translations.GetTranslationOfKey (owner
+                                              , Helpers.Translations.GetTranslationOfKey (owner
                                                                                 , executionOptions
                                                                                 , "fenladex_pse281_hint")
                                               , naturalKey: executable);
@@ -1308,10 +1308,10 @@ public static class DbmsOs
         {
             throw new ValidationException (owner, executionOptions
                                           , "itgenpse316"
-                                          , StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                          , StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                         , executionOptions
                                                                                                         , "fenladex_pse316_msg_par1"), environmentMode)
-                                          , StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                          , StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                         , executionOptions
                                                                                                         , "fenladex_pse316_hint_par2"), ENVIRONMENT_MODE_ADD, ENVIRONMENT_MODE_REPLACE)
                                           , naturalKey: environmentMode);
@@ -1365,10 +1365,10 @@ public static class DbmsOs
                 {
                     throw new ValidationException (owner, executionOptions
                                                   , "itgenpse315"
-                                                  , StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                                  , StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                                 , executionOptions
                                                                                                                 , "fenladex_pse315_msg_par1"), lineIdx + 1)
-                                                  , Translations.GetTranslationOfKey (owner
+                                                  , Helpers.Translations.GetTranslationOfKey (owner
                                                                                     , executionOptions
                                                                                     , "fenladex_pse315_hint"));
                 }
@@ -1496,10 +1496,10 @@ public static class DbmsOs
             {
                 throw new ValidationException (owner, executionOptions
                                               , "itgenpse317"
-                                              , StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                              , StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                             , executionOptions
                                                                                                             , "fenladex_pse317_msg_par2"), GetIndividualArgumentName (argumentIdx), GetIndividualArgumentName (firstGapIdx))
-                                              , StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                              , StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                             , executionOptions
                                                                                                             , "fenladex_pse317_hint_par1"), GetIndividualArgumentName (argumentIdx))
                                               , naturalKey: GetIndividualArgumentName (firstGapIdx));
@@ -1536,7 +1536,7 @@ public static class DbmsOs
                                                , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -1635,7 +1635,7 @@ public static class DbmsOs
                                    , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -1664,12 +1664,12 @@ public static class DbmsOs
             throw new ValidationException (owner, executionOptions
                                           , "itgenpse581"
                                           ,
-                                          StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                          StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                         , executionOptions
                                                                                                         , "fenladex_sql_pse581_msg_par3")
                                                                      , filePath, fileLength
                                                                      , (long) System.Array.MaxLength)
-                                          , Translations.GetTranslationOfKey (owner
+                                          , Helpers.Translations.GetTranslationOfKey (owner
                                                                             , executionOptions
                                                                             , "fenladex_sql_pse581_hint")
                                           , naturalKey: filePath);
@@ -1679,7 +1679,7 @@ public static class DbmsOs
         // writing.
         return FileBasicUtility.ReadAllBytesFromFile (owner, executionOptions
                                                      , filePath, System.IO.FileShare.ReadWrite
-                                                     , false, 3, 250L, 100L, false, true);
+                                                     , false, 3, 250, 100, false, true);
     }
 
     /// <summary>
@@ -1695,7 +1695,7 @@ public static class DbmsOs
                                        , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -1738,7 +1738,7 @@ public static class DbmsOs
                                  , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -1780,7 +1780,7 @@ public static class DbmsOs
                                      , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -1863,11 +1863,11 @@ public static class DbmsOs
             throw new ValidationException (owner, executionOptions
                                           , "itgenpse313"
                                           ,
-                                          StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                          StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                         , executionOptions
                                                                                                         , "fenladex_pse313_msg_par1")
                                                                      , directory)
-                                          , Translations.GetTranslationOfKey (owner
+                                          , Helpers.Translations.GetTranslationOfKey (owner
                                                                             , executionOptions
                                                                             , "fenladex_pse313_hint")
                                           , naturalKey: directory);
@@ -1887,7 +1887,7 @@ public static class DbmsOs
                                     , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -1914,7 +1914,7 @@ public static class DbmsOs
                                          , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -1941,7 +1941,7 @@ public static class DbmsOs
                                        , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -1962,11 +1962,11 @@ public static class DbmsOs
             throw new ValidationException (owner, executionOptions
                                           , "itgenpse307"
                                           ,
-                                          StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                          StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                         , executionOptions
                                                                                                         , "fenladex_pse307_msg_par1")
                                                                      , directoryPath)
-                                          , Translations.GetTranslationOfKey (owner
+                                          , Helpers.Translations.GetTranslationOfKey (owner
                                                                             , executionOptions
                                                                             , "fenladex_pse307_hint")
                                           , naturalKey: directoryPath);
@@ -1986,7 +1986,7 @@ public static class DbmsOs
                                     , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2020,16 +2020,16 @@ public static class DbmsOs
         // A failed deletion raises an error rather than returning false, so false always means the
         // file was missing.
         if (!FileBasicUtility.EnsureFileDeleted (owner, executionOptions
-                                                , filePath, false, 3, 250L, 100L, null, true))
+                                                , filePath, false, 3, 250, 100, null, true))
         {
             throw new ValidationException (owner, executionOptions
                                           , "itgenpse308"
                                           ,
-                                          StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                          StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                         , executionOptions
                                                                                                         , "fenladex_pse308_msg_par1")
                                                                      , filePath)
-                                          , Translations.GetTranslationOfKey (owner
+                                          , Helpers.Translations.GetTranslationOfKey (owner
                                                                             , executionOptions
                                                                             , "fenladex_pse308_hint")
                                           , naturalKey: filePath);
@@ -2051,7 +2051,7 @@ public static class DbmsOs
                                 , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2080,7 +2080,7 @@ public static class DbmsOs
             // when it failed and null when it succeeded.
             ManagedFilesUtility.RegisterFileMove (owner
                                                  , executionOptions
-                                                 , ManagedFileTypes.Unspecified
+                                                 , ManagedFileTypes.Other
                                                  , "itgenpse583"
                                                  , sourceFilePath, targetFilePath
                                                  , move);
@@ -2100,7 +2100,7 @@ public static class DbmsOs
                                 , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2129,7 +2129,7 @@ public static class DbmsOs
             // when it failed.
             ManagedFilesUtility.RegisterFileCopy (owner
                                                  , executionOptions
-                                                 , ManagedFileTypes.Unspecified
+                                                 , ManagedFileTypes.Other
                                                  , "itgenpse584"
                                                  , sourceFilePath, targetFilePath
                                                  , null, false
@@ -2176,11 +2176,11 @@ public static class DbmsOs
                 throw new ValidationException (owner, executionOptions
                                               , "itgenpse306"
                                               ,
-                                              StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                              StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                             , executionOptions
                                                                                                             , "fenladex_pse306_msg_par1")
                                                                          , targetFilePath)
-                                              , Translations.GetTranslationOfKey (owner
+                                              , Helpers.Translations.GetTranslationOfKey (owner
                                                                                 , executionOptions
                                                                                 , "fenladex_pse306_hint")
                                               , naturalKey: targetFilePath);
@@ -2189,7 +2189,7 @@ public static class DbmsOs
             // The target is deleted before the move or copy. When that later step fails, the old
             // target is already gone.
             FileBasicUtility.EnsureFileDeleted (owner, executionOptions
-                                               , targetFilePath, false, 3, 250L, 100L, null, true);
+                                               , targetFilePath, false, 3, 250, 100, null, true);
         }
 
         return (sourceFilePath, targetFilePath);
@@ -2208,7 +2208,7 @@ public static class DbmsOs
                                    , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2281,7 +2281,7 @@ public static class DbmsOs
                                          , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2380,7 +2380,7 @@ public static class DbmsOs
                                  , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2404,7 +2404,7 @@ public static class DbmsOs
                                         , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2451,7 +2451,7 @@ public static class DbmsOs
                                  , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2510,7 +2510,7 @@ public static class DbmsOs
             ManagedFilesUtility.RegisterFileAction (owner
                                                    , executionOptions
                                                    , ManagedFileStoreAction.Read
-                                                   , ManagedFileTypes.Unspecified
+                                                   , ManagedFileTypes.Other
                                                    , "itgenpse585"
                                                    , filePath
                                                    , sizeMoved
@@ -2558,11 +2558,11 @@ public static class DbmsOs
                 throw new ValidationException (owner, executionOptions
                                               , "itgenpse305"
                                               ,
-                                              StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                              StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                             , executionOptions
                                                                                                             , "fenladex_pse305_msg_par1")
                                                                          , algorithmName)
-                                              , Translations.GetTranslationOfKey (owner
+                                              , Helpers.Translations.GetTranslationOfKey (owner
                                                                                 , executionOptions
                                                                                 , "fenladex_pse305_hint")
                                               , naturalKey: algorithmName);
@@ -2582,7 +2582,7 @@ public static class DbmsOs
                                , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2612,7 +2612,7 @@ public static class DbmsOs
                               , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2729,7 +2729,7 @@ public static class DbmsOs
                                     , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2779,7 +2779,7 @@ public static class DbmsOs
                                  , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2807,7 +2807,7 @@ public static class DbmsOs
                                , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2843,7 +2843,7 @@ public static class DbmsOs
                               , object tag)
     {
         IProviderManager providerManager
-            = DefaultPSqlPackages.GetProviderManager (owner, executionOptions, sqlExecutionStep
+            = DefaultPSqlPackages.GetProviderManager_RemoteDb (owner, executionOptions, sqlExecutionStep
                                                      , queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction (owner, executionOptions
@@ -2883,15 +2883,15 @@ public static class DbmsOs
             throw new ValidationException (owner, executionOptions
                                           , "itgenpse309"
                                           ,
-                                          StringifyFormat.FormatSafe (Translations.GetTranslationOfKey (owner
+                                          StringifyFormat.FormatSafe (Helpers.Translations.GetTranslationOfKey (owner
                                                                                                         , executionOptions
                                                                                                         , "fenladex_pse309_msg_par1")
                                                                      , target)
-                                          , Translations.GetTranslationOfKey (owner
+                                          , Helpers.Translations.GetTranslationOfKey (owner
                                                                             , executionOptions
                                                                             , "fenladex_pse309_hint")
                                           , naturalKey: target
-                                          , exce: exce);
+                                          , innerException: exce);
         }
     }
 }

@@ -21,7 +21,7 @@ public static class DbmsOutput
     /// call expression.
     /// </summary>
     private static readonly MethodInfo dbmsOutputPutMethodInfo =
-        DefaultPSqlPackages.Demand(typeof(DbmsOutput).GetMethod("Put", BindingFlags.Public | BindingFlags.Static)
+        DefaultPSqlPackages.ThrowIfNull(typeof(DbmsOutput).GetMethod("Put", BindingFlags.Public | BindingFlags.Static)
                           , "Put");
 
     /// <summary>
@@ -29,7 +29,7 @@ public static class DbmsOutput
     /// Demand rejects it.
     /// </summary>
     private static readonly MethodInfo dbmsOutputPutLineMethodInfo =
-        DefaultPSqlPackages.Demand(typeof(DbmsOutput).GetMethod("PutLine", BindingFlags.Public | BindingFlags.Static)
+        DefaultPSqlPackages.ThrowIfNull(typeof(DbmsOutput).GetMethod("PutLine", BindingFlags.Public | BindingFlags.Static)
                           , "PutLine");
 
     /// <summary>

@@ -76,7 +76,7 @@ public static class DbmsPreload
     {
         // Resolves the manager first, since both the argument check and the ConnectionManager test
         // below depend on it.
-        var manager = DefaultPSqlPackages.PreparePackageFunctionCall(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
+        var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(owner, executionOptions, sqlExecutionStep, queryStatePerExecution);
 
         // Allows 1 to 8 arguments, which matches the eight registered parameters.
         ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, manager, "itgenple021", arguments, 1, 8, "Announce");

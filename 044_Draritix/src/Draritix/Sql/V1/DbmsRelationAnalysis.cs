@@ -239,7 +239,7 @@ public static class DbmsRelationAnalysis
     {
         // The as-cast yields null when the result is not a ConnectionManager, so a different
         // manager type fails the same way as none.
-        var manager = DefaultPSqlPackages.A(
+        var manager = DefaultPSqlPackages.GetProviderManager_RemoteDb(
                 owner, executionOptions, sqlExecutionStep, queryStatePerExecution)
             as ConnectionManager;
 
@@ -253,7 +253,7 @@ public static class DbmsRelationAnalysis
         throw new DraritixSystemException(
             owner,
             executionOptions,
-            DraritixResultInstanceGen.itgenrla008,
+            "itgenrla008",
             "The Relation Analysis needs a connection to a platform.");
     }
 
@@ -281,7 +281,7 @@ public static class DbmsRelationAnalysis
             throw new DraritixSystemException(
                 owner,
                 executionOptions,
-                DraritixResultInstanceGen.itgenrla009,
+                "itgenrla009",
                 "No analysis has been started on this connection. Call dbms_relation_analysis.start first.");
         }
 
@@ -362,7 +362,7 @@ public static class DbmsRelationAnalysis
         // Allows from zero to nine arguments, one for each start parameter. Each one is optional
         // and has its own default.
         ExpressionUtility.CheckParametersMinMaxForFunction(
-            owner, executionOptions, manager, DraritixResultInstanceGen.itgenrla011, arguments, 0, 9, "Start");
+            owner, executionOptions, manager, "itgenrla011", arguments, 0, 9, "Start");
 
         var partitions = DbmsRelationAnalysis.SplitList(
                 DataBasicUtility.ConvertToString(
@@ -476,7 +476,7 @@ public static class DbmsRelationAnalysis
 
         // Show, Plan, Read, Analyse and ExportExcel take no arguments.
         ExpressionUtility.CheckParametersMinMaxForFunction(
-            owner, executionOptions, manager, DraritixResultInstanceGen.itgenrla012, arguments, 0, 0, "Show");
+            owner, executionOptions, manager, "itgenrla012", arguments, 0, 0, "Show");
 
         // Passes true, so Show works without a prior start and then uses the default settings.
         var session = DbmsRelationAnalysis.GetSession(owner, executionOptions, manager, true);
@@ -508,7 +508,7 @@ public static class DbmsRelationAnalysis
             queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction(
-            owner, executionOptions, manager, DraritixResultInstanceGen.itgenrla013, arguments, 0, 0, "Plan");
+            owner, executionOptions, manager, "itgenrla013", arguments, 0, 0, "Plan");
 
         // Plan may also start an analysis with default settings when none exists.
         var session = DbmsRelationAnalysis.GetSession(owner, executionOptions, manager, true);
@@ -537,7 +537,7 @@ public static class DbmsRelationAnalysis
             queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction(
-            owner, executionOptions, manager, DraritixResultInstanceGen.itgenrla014, arguments, 0, 0, "Read");
+            owner, executionOptions, manager, "itgenrla014", arguments, 0, 0, "Read");
 
         // Read may start an analysis with default settings. Calling it again continues from the
         // HTTP disk cache, as the package text states.
@@ -571,7 +571,7 @@ public static class DbmsRelationAnalysis
             queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction(
-            owner, executionOptions, manager, DraritixResultInstanceGen.itgenrla015, arguments, 0, 0, "Analyse");
+            owner, executionOptions, manager, "itgenrla015", arguments, 0, 0, "Analyse");
 
         // Passes false, so Analyse never starts an analysis of its own. Without a prior start it
         // throws itgenrla009 instead of reporting an empty analysis.
@@ -603,7 +603,7 @@ public static class DbmsRelationAnalysis
 
         // All six statement parameters are required, so exactly six arguments must be given.
         ExpressionUtility.CheckParametersMinMaxForFunction(
-            owner, executionOptions, manager, DraritixResultInstanceGen.itgenrla016, arguments, 6, 6, "AddStatement");
+            owner, executionOptions, manager, "itgenrla016", arguments, 6, 6, "AddStatement");
 
         var childTable = ExpressionUtility.B(
             owner,
@@ -649,7 +649,7 @@ public static class DbmsRelationAnalysis
             throw new DraritixSystemException(
                 owner,
                 executionOptions,
-                DraritixResultInstanceGen.itgenrla017,
+                "itgenrla017",
                 "A statement names as many columns of the referenced table as of the table with the references, "
                 + "and at least one.");
         }
@@ -687,7 +687,7 @@ public static class DbmsRelationAnalysis
 
         // Export takes only the optional format.
         ExpressionUtility.CheckParametersMinMaxForFunction(
-            owner, executionOptions, manager, DraritixResultInstanceGen.itgenrla018, arguments, 0, 1, "Export");
+            owner, executionOptions, manager, "itgenrla018", arguments, 0, 1, "Export");
 
         // Like Analyse, Export passes false. It fails on a connection without an analysis rather
         // than exporting a fresh, empty one.
@@ -735,7 +735,7 @@ public static class DbmsRelationAnalysis
                 throw new DraritixSystemException(
                     owner,
                     executionOptions,
-                    DraritixResultInstanceGen.itgenrla019,
+                    "itgenrla019",
                     $"The format '{format}' of the report is not one of 'json', 'markdown' or 'ndjson'.");
         }
     }
@@ -760,7 +760,7 @@ public static class DbmsRelationAnalysis
             queryStatePerExecution);
 
         ExpressionUtility.CheckParametersMinMaxForFunction(
-            owner, executionOptions, manager, DraritixResultInstanceGen.itgenrla020, arguments, 0, 0, "ExportExcel");
+            owner, executionOptions, manager, "itgenrla020", arguments, 0, 0, "ExportExcel");
 
         // Passes false, so the workbook is only ever built from an analysis that was already
         // started.

@@ -231,7 +231,7 @@ public static class DbmsSync
   /// Resolved once when the type is initialized, so that a rename of Diff fails at startup rather
   /// than on the first compile.
   /// </summary>
-  private static readonly MethodInfo dbmsSyncDiffMethodInfo = DefaultPSqlPackages.RequireNotNull(
+  private static readonly MethodInfo dbmsSyncDiffMethodInfo = DefaultPSqlPackages.ThrowIfNull(
       typeof(DbmsSync).GetMethod(
         nameof(Diff),
         BindingFlags.Static |

@@ -20,7 +20,7 @@ public static class DbmsTrace
   /// Resolved once when the type is initialized, so that a missing or renamed RegisterException
   /// fails at startup.
   /// </summary>
-  private static readonly MethodInfo dbmsTraceRegisterExceptionMethodInfo = DefaultPSqlPackages.RequireNotNull(
+  private static readonly MethodInfo dbmsTraceRegisterExceptionMethodInfo = DefaultPSqlPackages.ThrowIfNull(
       typeof(DbmsTrace).GetMethod(
         nameof(RegisterException),
         BindingFlags.Static |
@@ -294,7 +294,7 @@ public static class DbmsTrace
     object? tag)
   {
     var manager =
-      DefaultPSqlPackages.GetRequiredProviderManager(
+      DefaultPSqlPackages.GetProviderManager_RemoteDb(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -451,6 +451,7 @@ public static class DbmsTrace
       "User: " + txt,
       messageCode,
       loggingLevel,
+      null,
       naturalKey,
       durationMs,
       quantity,

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Providers.DataCache;
 
 namespace Draritix.Sql.V1;
 

@@ -12,7 +12,7 @@ namespace Draritix.Sql.V1;
 /// Translates a DDL statement into a statement ast tree.
 /// </summary>
 internal partial class DdlStatementTree
-  : AstContextTree<DraritixSQL.DdlStatementContext>
+  : StatementTree<DraritixSQL.DdlStatementContext>
   {
   /// <summary>
   /// Returns an Enumerable with result records from this statement.

@@ -34,7 +34,7 @@ internal partial class DdlStatementTree
       ,ISparseArray?                   newTriggerRow
       ,SqlColumnDefinitionCollection?  sourceTriggerFields
       ,ISparseArray?                   sourceTriggerRow
-      ,SqlParameterCollection?         parameters
+      ,ParameterList?                  parameters
       ,ExpressionParser                expressionParser
       )
   {
@@ -45,7 +45,7 @@ internal partial class DdlStatementTree
     if (CreateTableTemporary)
     {
       // A strict replace is rejected for temporary tables before any store is resolved.
-      if (CreateOrReplaceAction == CreateTableExistsAction.ReplaceStrict)
+      if (CreateOrReplaceAction == CreateOrReplaceAction.Replace)
       {
         throw new ValidationException
           (owner
@@ -133,7 +133,7 @@ internal partial class DdlStatementTree
     // True when atomic replace is requested and supported.
     bool
       atomicReplace =
-        (CreateOrReplaceAction == CreateTableExistsAction.Replace || CreateOrReplaceAction == CreateTableExistsAction.ReplaceStrict) &&
+        (CreateOrReplaceAction == CreateOrReplaceAction.CreateOrReplace || CreateOrReplaceAction == CreateOrReplaceAction.Replace) &&
         ddlProvider is IDdlStreamingProvider ddlStreamingProvider && ddlStreamingProvider.CanReplaceTableAtomically;
 
     // The streaming path is only taken when rows come from a query or when the table is replaced
@@ -200,11 +200,11 @@ internal partial class DdlStatementTree
       // atomically, and Skip returns zero affected rows.
       switch (CreateOrReplaceAction)
       {
-        case CreateTableExistsAction.Fail:
+        case CreateOrReplaceAction.CreateStrict:
           throw new ValidationException(owner, options, "itgensql048", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_sql048_user_message_par1").FormatSafe(FullTableName), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_sql048_hint"));
         
-        case CreateTableExistsAction.Replace:
-        case CreateTableExistsAction.ReplaceStrict:
+        case CreateOrReplaceAction.CreateOrReplace:
+        case CreateOrReplaceAction.Replace:
           DraritixTrace.WriteLine(owner, options, String.Concat("The table '", FullTableName, "' exists, but 'or replace' is specified."), "itgendid249", LoggingLevel.Debug);
 
           // With an atomic replace the old table stays in place until the streaming create swaps
@@ -226,7 +226,7 @@ internal partial class DdlStatementTree
           break;
 
         // Skip reports a single row holding zero and stops without touching the table.
-        case CreateTableExistsAction.Skip:
+        case CreateOrReplaceAction.CreateIfNotExists:
           _queryStatePerExecution.SetLastRowsAffected(owner, options, 0);
 
           yield return SparseArray.CreateWithPooling(owner, options, 1, _sparseArrayPool, 0L);
@@ -384,7 +384,7 @@ internal partial class DdlStatementTree
       // rows.
       FirehoseResultSet
         subResultSet =
-          new FirehoseResultSet(owner, options, Manager, "createTable", sqlColumnDefinitions, new ISparseArray[] {});
+          new FirehoseResultSet(owner, options, Manager, "createTable", sqlColumnDefinitions, new ISparseArray[] {}, false, null);
 
       IAsyncEnumerable<ISparseArray> createTableRows;
 

@@ -59,8 +59,6 @@ namespace Draritix.Sql.V1
       CloudAppstore.RegisterPackage(glblst, executionOptions, result);
 
       Excel.RegisterPackage(glblst, executionOptions, result);
-      AwsSes.RegisterPackage(glblst, executionOptions, result);
-      AwsS3.RegisterPackage(glblst, executionOptions, result);
 
       // The licence is checked once, during the first build. Because the result is cached, this
       // check decides for every later caller whether the OS package is present.
@@ -130,7 +128,7 @@ namespace Draritix.Sql.V1
         {
         // Any failure, including the validation errors above, gets database, pool and step context
         // before being rethrown. providerManager and sqlExecutionStep may be null.
-        e.Data.AddOrKeepUntyped(glblst, executionOptions, "draritix-psql-get-cloudprov-database", providerManager?.GetActiveDatabaseFullName(glblst, executionOptions));
+        e.Data.AddOrKeepUntyped(glblst, executionOptions, "draritix-psql-get-cloudprov-database", providerManager?.GetDatabaseFullName(glblst, executionOptions));
         e.Data.AddOrKeepUntyped(glblst, executionOptions, "draritix-psql-get-cloudprov-pool-identity", executionOptions.PoolIdentityId);
 
         String sqlExecutionStepLabel = sqlExecutionStep?.GetLabelPathToTop(glblst, executionOptions);

@@ -10,7 +10,7 @@ using Draritix.Data;
 namespace Draritix.Sql.V1;
 
 internal class DeleteStatementTree
-  : DraritixSqlTree<DraritixSQL.DeleteStatementContext>
+  : QueryTree<DraritixSQL.DeleteStatementContext>
 {
     #region Fields
 
@@ -26,7 +26,7 @@ internal class DeleteStatementTree
     /// <summary>
     /// Cached on the first call to GetNextProvider when no rotator is set, and reused after that.
     /// </summary>
-    private DataContainerDefinition defaultRotatorDataContainer;
+    private RotatedDataContainer defaultRotatorDataContainer;
 
     DraritixSQL.ContinueOnErrorsClauseContext ContinueOnErrorsClause { get; set; }
     string ResultSetName { get; set; }
@@ -251,7 +251,7 @@ internal class DeleteStatementTree
           queryStatePerExecution);
 
       var symbolTable =
-        rowsToDelete.MapToTable(
+        SymbolTableFactory.Create(rowsToDelete,
           owner,
           executionOptions,
           targetAlias);
@@ -286,7 +286,7 @@ internal class DeleteStatementTree
             executionOptions,
             sqlExecutionStep,
             Manager,
-            SqlEngineHost.Current,
+            SqlEngine,
             whereClause,
             out whereQueryObject,
             out var allFiltersSimpleIn,
@@ -332,7 +332,7 @@ internal class DeleteStatementTree
             Int64 rowsAffected = 0;
 
             return
-              NewFirehoseResultSet(
+              CreateResultSet(
                 owner,
                 executionOptions,
                 FullTableName,
@@ -429,7 +429,7 @@ internal class DeleteStatementTree
             }
 
             return
-              NewFirehoseResultSet(
+              CreateResultSet(
                 owner,
                 executionOptions,
                 FullTableName,
@@ -441,7 +441,7 @@ internal class DeleteStatementTree
                   var (continueOnErrors, maxSkip) = GetContinueOnErrors(
                     _owner, _executionOptions, _sqlExecutionStep, Manager,
                     ContinueOnErrorsClause);
-                  progress.Budget = new DmlWriteBudget(
+                  progress.Budget = new BulkModificationBudget(
                     continueOnErrors, maxSkip,
                     _executionOptions.SqlExecutionId,
                     ResultSetName, "delete", null, FullTableName);
@@ -495,7 +495,7 @@ internal class DeleteStatementTree
             "itgendid277");
 
           return
-            NewFirehoseResultSet(
+            CreateResultSet(
               owner,
               executionOptions,
               FullTableName,
@@ -505,7 +505,7 @@ internal class DeleteStatementTree
                 var (continueOnErrors, maxSkip) = GetContinueOnErrors(
                   _owner, _executionOptions, _sqlExecutionStep, Manager,
                   ContinueOnErrorsClause);
-                progress.Budget = new DmlWriteBudget(
+                progress.Budget = new BulkModificationBudget(
                   continueOnErrors, maxSkip,
                   _executionOptions.SqlExecutionId,
                   ResultSetName, "delete", null, FullTableName);
@@ -544,7 +544,7 @@ internal class DeleteStatementTree
         "itgendid275");
 
       return
-        NewFirehoseResultSet(
+        CreateResultSet(
           owner,
           executionOptions,
           FullTableName,
@@ -554,7 +554,7 @@ internal class DeleteStatementTree
             var (continueOnErrors, maxSkip) = GetContinueOnErrors(
               _owner, _executionOptions, _sqlExecutionStep, Manager,
               ContinueOnErrorsClause);
-            progress.Budget = new DmlWriteBudget(
+            progress.Budget = new BulkModificationBudget(
               continueOnErrors, maxSkip,
               _executionOptions.SqlExecutionId,
               ResultSetName, "delete", null, FullTableName);
@@ -730,7 +730,7 @@ internal class DeleteStatementTree
           null,
           null,
           null,
-          SqlExecutionStepKind.Write);
+          SqlExecutionStepKind.DataContainerWrite);
 
       progress.WriteSqlExecutionStep = writeSqlExecutionStep;
 
@@ -828,7 +828,7 @@ internal class DeleteStatementTree
             owner,
             executionOptions,
             pkField,
-            CompareOperator.Equal,
+            CompareOperator.Equals,
             primaryKeyValue,
             null,
             LogicalOperator.And,
@@ -845,7 +845,7 @@ internal class DeleteStatementTree
               owner,
               executionOptions,
               partitionField,
-              CompareOperator.Equal,
+              CompareOperator.Equals,
               partitionValue,
               null,
               LogicalOperator.And,
@@ -889,9 +889,9 @@ internal class DeleteStatementTree
           progress.RowsAffected = numberOfRecords;
         }
         catch (Exception rowFailure)
-          when (progress.Budget?.Classify(
+          when (progress.Budget?.RuleOutBreach(
             owner, executionOptions, rowFailure, writeCount,
-            () => DmlWriteBudget.DescribeRow(
+            () => BulkModificationBudget.RowValuesAsJson(
               row,
               rowsToDelete.Fields),
             "failed") == false)
@@ -910,13 +910,13 @@ internal class DeleteStatementTree
 
       // Runs once after the loop, so failures that were skipped are settled together rather than
       // one by one.
-      progress.Budget?.Settle(owner, executionOptions);
+      progress.Budget?.RuleOutBreach(owner, executionOptions);
 
       writeSqlExecutionStep.End(
           owner,
           executionOptions,
           numberOfRecords,
-          numberOfRecords);
+          numberOfRecords, null, null, null, null);
 
       queryStatePerExecution.SetLastRowsAffected(
         owner,
@@ -978,7 +978,7 @@ internal class DeleteStatementTree
           null,
           null,
           null,
-          SqlExecutionStepKind.Write);
+          SqlExecutionStepKind.DataContainerWrite);
 
       progress.WriteSqlExecutionStep = writeSqlExecutionStep;
 
@@ -1006,7 +1006,7 @@ internal class DeleteStatementTree
         }
         catch (Exception exception)
           when ((progress.Budget?.ContinueOnErrors ?? false)
-                && !DmlWriteBudget.IsFatalFailure(owner, executionOptions, exception))
+                && !BulkModificationBudget.IsFatalFailure(owner, executionOptions, exception))
         {
           DraritixTrace.WriteLine(
             owner,
@@ -1025,7 +1025,7 @@ internal class DeleteStatementTree
           // Treated as a failed status so the check below falls through to the row-by-row path
           // instead of rethrowing. Only non-fatal failures get here, and only when 'continue on
           // errors' is on; any other exception escapes the iterator.
-          sparseStatusResult = ActionResultStatus.Failed;
+          sparseStatusResult = ActionResultStatus.Error;
           numberOfRecords = 0L;
         }
 
@@ -1035,7 +1035,7 @@ internal class DeleteStatementTree
             owner,
             executionOptions,
             0L,
-            0L);
+            0L, null, null, null, null);
 
           // Row-by-row retry after the set-based delete failed or was not accepted. The write step
           // was ended with zero rows just above, and DeletePrefetchRows opens its own write step,
@@ -1077,7 +1077,7 @@ internal class DeleteStatementTree
           owner,
           executionOptions,
           numberOfRecords,
-          numberOfRecords);
+          numberOfRecords, null, null, null, null);
 
         queryStatePerExecution.SetLastRowsAffected(
           owner,
@@ -1102,7 +1102,11 @@ internal class DeleteStatementTree
           owner,
           executionOptions,
           rowsAffected,
-          rowsAffected);
+          rowsAffected,
+          null,
+          null,
+          null,
+          null);
 
         queryStatePerExecution.SetLastRowsAffected(
           owner,
@@ -1194,7 +1198,7 @@ internal class DeleteStatementTree
     /// Returns the rotator's container when one was parsed. Otherwise it builds the default write
     /// provider once and reuses it for the life of this tree.
     /// </summary>
-    private DataContainerDefinition GetNextProvider(
+    private RotatedDataContainer GetNextProvider(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep)
@@ -1202,7 +1206,7 @@ internal class DeleteStatementTree
       if (DataContainerRotator != null)
       {
         return
-          DataContainerRotator.GetDataContainer(
+          DataContainerRotator.GetNext(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1225,10 +1229,10 @@ internal class DeleteStatementTree
         }
 
         provider =
-          GetDefaultProviderOfWrite(owner, executionOptions, sqlExecutionStep, provider, new ObjectSpecification(CatalogName, SchemaName, TableName));
+          (IConnectionDataProvider)GetDefaultProviderOfWrite(owner, executionOptions, sqlExecutionStep, provider, new ObjectSpecification(CatalogName, SchemaName, TableName));
 
         defaultRotatorDataContainer =
-          new DefaultDataContainerDefinition(
+          new RotatedDataContainer(
                 provider.DataContainerAliasNotNull,
                 provider);
       }
@@ -1236,7 +1240,7 @@ internal class DeleteStatementTree
       return defaultRotatorDataContainer;
     }
 
-    protected override DraritixSqlTree<DraritixSQL.DeleteStatementContext> OnPrepare(
+    protected override QueryTree<DraritixSQL.DeleteStatementContext> OnPrepare(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,

@@ -42,7 +42,7 @@ internal class DescribeStatementTree : QueryTree<DraritixSQL.DescribeStatementCo
     ,   SqlExecutionStep sqlExecutionStep
     ,   IProviderManager manager
     ,   ExecutionEnvironment executionEnvironment
-    ,   IQueryPlanState queryPlanState
+    ,   QueryPlanState queryPlanState
     )
         : base(
             owner
@@ -205,7 +205,7 @@ internal class DescribeStatementTree : QueryTree<DraritixSQL.DescribeStatementCo
                         ).ToAsyncEnumerable();
             }
             ,   "Describe"
-            ,   Analysis: false
+            ,   false, null, null
             );
 
         return result;
@@ -300,7 +300,7 @@ internal class DescribeStatementTree : QueryTree<DraritixSQL.DescribeStatementCo
                 ,   executionOptions
                 ,   sqlExecutionStep
                 ,   DescribedStatementStepDescription
-                ,   stepInstructions: Cut(selectText));
+                ,   Cut(selectText), null, null, null, null, null, null, null, null, null);
 
         //
         // The account is built when the enumeration starts and not when it is opened: a statement that is never enumerated is also never accounted.
@@ -353,7 +353,7 @@ internal class DescribeStatementTree : QueryTree<DraritixSQL.DescribeStatementCo
                 owner
             ,   executionOptions
             ,   null
-            ,   0L);
+            ,   0L, null, null, null, null);
         }
 
         foreach (var row in rows)

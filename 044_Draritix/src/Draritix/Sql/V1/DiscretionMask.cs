@@ -104,7 +104,7 @@ internal sealed class DiscretionMask
     {
         // The same early exit as in Create: where nothing is masked, no write is denied either.
         if (provider is null
-        ||  provider.GetMaximumDiscretionLevel(executionOptions) == DiscretionLevel.Pro)
+        ||  provider.GetMaximumDiscretionLevel(executionOptions) == DiscretionLevel.Secret)
         {
             //
             // The case without discretion or with the highest discretion level: nothing is masked, so nothing is denied.
@@ -206,7 +206,7 @@ internal sealed class DiscretionMask
         // Deriving the types happens before this exit, so the list holds the derived types even
         // where nothing ends up masked.
         if (provider is null
-        ||  provider.GetMaximumDiscretionLevel(executionOptions) == DiscretionLevel.Pro)
+        ||  provider.GetMaximumDiscretionLevel(executionOptions) == DiscretionLevel.Secret)
         {
             //
             // The case without discretion or with the highest discretion level: nothing is masked, every user sees the actual data.
@@ -233,7 +233,7 @@ internal sealed class DiscretionMask
             var column = columns[i];
 
             if (provider is DataDictionaryProvider
-            &&  DataDictionaryProvider.IsMetadataColumn(
+            &&  !DataDictionaryProvider.IsDiscretionColumn(
                     tableName
                 ,   column.Name))
             {

@@ -32,7 +32,7 @@ public class DistinctIterator: FirehoseResultSet
     /// </summary>
     protected override SqlExecutionStepKind GetPlanKind(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return SqlExecutionStepKind.QueryResultsHashing;
+        return SqlExecutionStepKind.Distinct;
     }
 
     /// <summary>
@@ -47,7 +47,7 @@ public class DistinctIterator: FirehoseResultSet
     {
         // Registers the step under its identifiers before the source is kept; the source is the
         // one also passed to the base constructor.
-        A(owner, executionOptions, "fenladex_sql_set_distinct", "distinct");
+        SetOperation(owner, executionOptions, "fenladex_sql_set_distinct", "distinct");
         ResultSetBeforeProjection = sourceFirehoseResultSet;
     }
 
@@ -116,7 +116,7 @@ public class DistinctIterator: FirehoseResultSet
                                           , null
                                           , null
                                           , null
-                                          , SqlExecutionStepKind.QueryResultsHashing);
+                                          , SqlExecutionStepKind.Distinct);
 
         // Marks this step as current before any row is read, so work done by the source is
         // attributed under it.
@@ -182,7 +182,7 @@ public class DistinctIterator: FirehoseResultSet
                 {
                     var seconds = (DateTime.UtcNow - startTime).TotalSeconds;
 
-                    owner.WriteLine(executionOptions, $"Interim results for distinct: produced {rowsIn:N0} rows. Spent {seconds:N0} seconds.", "itgendir108", LoggingLevel.Info, sourceNumberOfRows: rowsIn);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Interim results for distinct: produced {rowsIn:N0} rows. Spent {seconds:N0} seconds.", "itgendir108", LoggingLevel.Info, quantity: rowsIn);
 
                     // Taken after writing the line, so the next 15-second window starts once the
                     // log call has returned.

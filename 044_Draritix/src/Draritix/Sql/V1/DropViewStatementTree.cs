@@ -28,7 +28,7 @@ internal class DropViewStatementTree
     ,   SqlExecutionStep     sqlExecutionStep
     ,   IProviderManager     manager
     ,   ExecutionEnvironment executionEnvironment
-    ,   IQueryPlanState      queryPlanState
+    ,   QueryPlanState      queryPlanState
     )
         : base(
             owner
@@ -136,7 +136,7 @@ internal class DropViewStatementTree
     {
         // The result has one column describing the statement, holding the count of dropped views.
         var dbc
-            = SqlEngine.GetDatabaseColumnDesc(
+            = SqlEngine.CreateRowsAffectedColumn(
                 owner
             ,   executionOptions
             ,   "drop view");
@@ -152,7 +152,7 @@ internal class DropViewStatementTree
                 owner
                 ,   executionOptions
                 ,   Manager
-                ,   DataSourceName: null
+                ,   alias: null
                 ,   dscfs
                 ,   (
                     _owner
@@ -187,7 +187,7 @@ internal class DropViewStatementTree
                             ).ToAsyncEnumerable();
                     }
                 ,   $"Drop view '{name}'"
-                ,   Analysis: false
+                ,   false, null, null
             );
     }
 
@@ -262,7 +262,6 @@ internal class DropViewStatementTree
                 ,   1
                 ,   sparseArrayPool
                 ,   dropped
-                        .AsSpan()
                 );
     }
 }

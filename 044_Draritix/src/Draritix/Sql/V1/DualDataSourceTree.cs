@@ -75,7 +75,7 @@ internal class DualDataSourceTree :
     ,   SqlExecutionStep sqlExecutionStep
     ,   IProviderManager manager
     ,   ExecutionEnvironment executionEnvironment
-    ,   IQueryPlanState queryPlanState
+    ,   QueryPlanState queryPlanState
     )
         : base(
             owner
@@ -117,10 +117,10 @@ internal class DualDataSourceTree :
                 owner
             ,   executionOptions
             ,   Manager
-                    ,   DataSourceName: Alias
+                    ,   alias: Alias
             ,   new SqlColumnDefinitionCollection()
             ,   this
-            ,   true);
+            ,   true, null);
 
         return result;
     }

@@ -24,7 +24,7 @@ internal class EmptyStatementTree :
     ,   SqlExecutionStep sqlExecutionStep
     ,   IProviderManager manager
     ,   ExecutionEnvironment executionEnvironment
-    ,   IQueryPlanState queryPlanState
+    ,   QueryPlanState queryPlanState
     )
             : base(
                 owner
@@ -82,7 +82,7 @@ internal class EmptyStatementTree :
         // One column describes the statement; its single row holds the number of affected rows,
         // always 0.
         var dscf
-            = SqlEngine.GetDatabaseColumnDesc(
+            = SqlEngine.CreateRowsAffectedColumn(
                 owner
             ,   executionOptions,
                 "null");
@@ -133,7 +133,7 @@ internal class EmptyStatementTree :
                             _sourceTriggerRow!).ToAsyncEnumerable();
                 }
                 ,   "Data container I/O on empty table"
-                ,   Analysis: false
+                ,   false, null, null
             );
 
         return result;
@@ -176,7 +176,6 @@ internal class EmptyStatementTree :
                     1,
                     sparseArrayPool,
                     resultNoRowUpdated
-                        .AsSpan()
                 );
     }
 }

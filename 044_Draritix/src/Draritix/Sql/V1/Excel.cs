@@ -392,7 +392,7 @@ namespace Draritix.Sql.V1
             try
             {
                 var manager =
-                    DefaultPSqlPackages.Get(
+                    DefaultPSqlPackages.GetProviderManager_RemoteDb(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -466,7 +466,7 @@ namespace Draritix.Sql.V1
             try
             {
                 var manager =
-                    DefaultPSqlPackages.Get(
+                    DefaultPSqlPackages.GetProviderManager_RemoteDb(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -573,7 +573,7 @@ namespace Draritix.Sql.V1
             try
             {
                 var manager =
-                    DefaultPSqlPackages.Get(
+                    DefaultPSqlPackages.GetProviderManager_RemoteDb(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -755,7 +755,7 @@ namespace Draritix.Sql.V1
             try
             {
                 var manager =
-                    DefaultPSqlPackages.Get(
+                    DefaultPSqlPackages.GetProviderManager_RemoteDb(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -928,7 +928,7 @@ namespace Draritix.Sql.V1
             try
             {
                 var manager =
-                    DefaultPSqlPackages.Get(
+                    DefaultPSqlPackages.GetProviderManager_RemoteDb(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -1054,7 +1054,7 @@ namespace Draritix.Sql.V1
             try
             {
                 var manager =
-                    DefaultPSqlPackages.Get(
+                    DefaultPSqlPackages.GetProviderManager_RemoteDb(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -1145,7 +1145,7 @@ namespace Draritix.Sql.V1
             try
             {
                 var manager =
-                    DefaultPSqlPackages.Get(
+                    DefaultPSqlPackages.GetProviderManager_RemoteDb(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -1235,7 +1235,7 @@ namespace Draritix.Sql.V1
             try
             {
                 var manager =
-                    DefaultPSqlPackages.Get(
+                    DefaultPSqlPackages.GetProviderManager_RemoteDb(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -1455,12 +1455,12 @@ namespace Draritix.Sql.V1
                             $"Add {resultSet.Fields.Count:N0} Excel headers to worksheet '{worksheet.Name}'.",
                             "itgenecl018",
                             LoggingLevel.Debug,
-                            numbersProcessed: resultSet.Fields.Count);
+                            rowsProcessed: resultSet.Fields.Count);
 
                     var exportSettings =
                         ExportSettings
                             .GetDefaultExportSettings(
-                                ExportFormats.Excel);
+                                ExportFormats.Xlsx);
 
                     int colIndex = startX;
                     // Header cells get the heading style plus per-type alignment and number format
@@ -1605,7 +1605,7 @@ namespace Draritix.Sql.V1
                         $"Fit Excel worksheet '{worksheet.Name}' contents of {maxColumns:N0} columns.",
                         "itgenecl019",
                         LoggingLevel.Debug,
-                        numbersProcessed: maxColumns);
+                        rowsProcessed: maxColumns);
 
                 // BestFit is set on columns 1..maxColumns from column A, not from startX, so with
                 // a start position of C1 the last startX - 1 data columns are not flagged.

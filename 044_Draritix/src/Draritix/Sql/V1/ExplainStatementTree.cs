@@ -15,7 +15,7 @@ namespace Draritix.Sql.V1
     /// Builds a plan for the select of an explain statement and presents it as a result set with one
     /// row per step or operator, which can then be filtered, ordered and joined at leisure.
     /// </summary>
-    internal class ExplainStatementTree : Instruction<DraritixSQL.ExplainStatementContext>
+    internal class ExplainStatementTree : QueryTree<DraritixSQL.ExplainStatementContext>
     {
         internal const string ExplainedStatementStepDescription = "Explained statement";
         internal const string TotalKind = "Total";
@@ -88,7 +88,7 @@ namespace Draritix.Sql.V1
         }
 
 
-        protected override Instruction<DraritixSQL.ExplainStatementContext> OnPrepare(
+        protected override QueryTree<DraritixSQL.ExplainStatementContext> OnPrepare(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
@@ -134,7 +134,7 @@ namespace Draritix.Sql.V1
                 (_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, _queryStatePerExecution, _row, _pSqlVariableRow, _oldNewTriggerFields, _oldTriggerRow, _newTriggerRow, _sourceTriggerFields, _sourceTriggerRow) =>
                     Fetch(_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, parameters).ToAsyncEnumerable(),
                 analyze ? "Explain analyze" : "Explain",
-                SqlExecutionStepKind.Explain,
+                SqlExecutionStepKind.Statement,
                 null,
                 false,
                 null,
@@ -319,7 +319,7 @@ namespace Draritix.Sql.V1
             try
             {
                 var queryPlan =
-                    QueryPlan.Create(
+                    QueryPlan.CreateFrom(
                         owner,
                         executionOptions,
                         explainedSqlExecutionStep,
@@ -371,7 +371,7 @@ namespace Draritix.Sql.V1
                 else
                 {
                     var rootSqlExecutionPlanNode =
-                        queryPlan.GetExecutionPlanNode(
+                        queryPlan.GetPlanDescription(
                             owner,
                             executionOptions,
                             explainedSqlExecutionStep);
@@ -466,7 +466,7 @@ namespace Draritix.Sql.V1
                 row[2] = depth;
                 // A step of unknown kind gets an empty KIND rather than the word Unknown; the same
                 // rule holds for the rows of a plain explain.
-                row[3] = sqlExecutionStep.Kind == SqlExecutionStepKind.Unknown
+                row[3] = sqlExecutionStep.Kind == SqlExecutionStepKind.Unspecified
                              ? null
                              : sqlExecutionStep.Kind.ToString();
                 // A step standing for several folded ones shows how many, formatted with group
@@ -605,7 +605,7 @@ namespace Draritix.Sql.V1
             row[0] = id;
             row[1] = parentId;
             row[2] = depth;
-            row[3] = node.Kind == SqlExecutionStepKind.Unknown ? null : node.Kind.ToString();
+            row[3] = node.Kind == SqlExecutionStepKind.Unspecified ? null : node.Kind.ToString();
             row[4] = Cut(node.Description);
             row[5] = node.Alias;
             row[6] = Cut(node.Parameters);

@@ -82,8 +82,9 @@ namespace Draritix.Sql.V1
         /// <summary>
         /// Constructor of an expression and filter with the fields used by the expression.
         /// </summary>
-        public ExpressionAndFilter(GlobalState owner, ExecutionOptions executionOptions, Expression expression, object? data, bool usesField, bool simpleFiltersOnly, bool? expressionEvaluatesToNull, bool? forceDataTypeNullable, FieldEqualityComparisons fieldEqualityComparisons, IEnumerable<DatabaseColumn>? fieldsUsed)
+        public ExpressionAndFilter(GlobalState owner, ExecutionOptions executionOptions, Expression expression, object? filter, bool usesField, bool simpleFiltersOnly = false, bool? expressionEvaluatesToNull = null, bool? forceDataTypeNullable = null, FieldEqualityComparisons fieldEqualityComparisons = null, IEnumerable<DatabaseColumn>? fieldsUsed = null, bool isFullyIndependentExpression = false)
         {
+            object? data = filter;
             // Only column data is validated; other data objects and null pass unchecked.
             if (data != null)
             {
@@ -118,7 +119,13 @@ namespace Draritix.Sql.V1
             // An array is kept as given rather than copied, so later changes to that array show
             // through FieldsUsed; any other sequence is materialized once here. Null stays null.
             FieldsUsed = fieldsUsed as DatabaseColumn[] ?? fieldsUsed?.ToArray();
+            IsFullyIndependentExpression = isFullyIndependentExpression;
         }
+
+        /// <summary>
+        /// True when the expression depends on no field, variable or parameter of a row.
+        /// </summary>
+        public bool IsFullyIndependentExpression { get; set; }
 
         /// <summary>
         /// The SQL function name that produced this expression.

@@ -8,8 +8,6 @@ namespace Draritix.Sql.V1
     using Antlr4.Runtime.Tree;
     using Draritix.Basics;
     using Draritix.Data;
-    using Draritix.Data.Diagnostics;
-    using Draritix.Data.SqlParser.Parser;
 
     /// <summary>
     ///     One-shot memo cache for expression nodes, shared across all ExpressionParser instances per
@@ -167,9 +165,9 @@ namespace Draritix.Sql.V1
 
             private int? MaximumLengthCharacters { get; }
 
-            private short? Precision { get; }
+            private int? Precision { get; }
 
-            private short? Scale { get; }
+            private int? Scale { get; }
 
             private int Position { get; }
 

@@ -14,8 +14,9 @@ using Antlr4.Runtime.Tree;
 using Draritix.Data;
 
 using Draritix.Basics;
+using Draritix.Sql.V2;
 
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1
 {
@@ -23,7 +24,7 @@ namespace Draritix.Sql.V1
     {
         private readonly IProviderManager manager;
         private readonly ParameterList parameters;
-        private readonly DrabeDexSymbolTable symbolTable;
+        private readonly ISymbolTable symbolTable;
 
         public static readonly SqlSymbolTable EmptySymbolTable = new SqlSymbolTable();
 
@@ -41,7 +42,7 @@ namespace Draritix.Sql.V1
         /// Private so that every parser is built through CreateExpressionParser, which also sets
         /// the decorrelated terms and the hasDecorrelatedTerms flag that GetNodeKey depends on.
         /// </summary>
-        private ExpressionParser(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ParameterList parameters, DrabeDexSymbolTable symbolTable, ExecutionEnvironment executionEnvironment, QueryState.Internal.IQueryPlanState queryPlanState, Func<TriggerVariableType, ISparseArray> tryGetTriggerVariableRow)
+        private ExpressionParser(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ParameterList parameters, ISymbolTable symbolTable, ExecutionEnvironment executionEnvironment, QueryPlanState queryPlanState, Func<TriggerVariableType, ISparseArray> tryGetTriggerVariableRow)
         {
             this.manager    = manager;
             this.parameters = parameters;
@@ -74,10 +75,10 @@ namespace Draritix.Sql.V1
             , ExecutionOptions                                           executionOptions
             , SqlExecutionStep                                           sqlExecutionStep
             , IProviderManager                                           manager
-            , DrabeDexSymbolTable                                            symbolTable
+            , ISymbolTable                                            symbolTable
             , ParameterList                                              parameters
             , ExecutionEnvironment                                       executionEnvironment
-            , QueryState.Internal.IQueryPlanState                        queryPlanState
+            , QueryPlanState                        queryPlanState
             , Func<TriggerVariableType, ISparseArray>                    tryGetTriggerVariableRow   = null
             , Dictionary<DraritixSQL.ExpressionContext, int>            decorrelatedTerms          = null)
         {
@@ -95,6 +96,12 @@ namespace Draritix.Sql.V1
         public TransformToExpression Transform { get; private set; }
 
         internal SqlSymbolTable SymbolTable => symbolTable as SqlSymbolTable;
+
+        /// <summary>
+        /// Whether the qualifier is the alias of a data source of the query the names are resolved in.
+        /// </summary>
+        internal bool IsSourceAlias(string qualifier)
+            => !string.IsNullOrEmpty(qualifier) && SymbolTable != null && SymbolTable.TryGetValue(qualifier, out _);
 
         internal HashSet<DatabaseColumn>                                     ColumnsNeverNull { get; set; }
         internal Dictionary<string, (int Index, Type Type, bool NullDefaulted)> HavingAggregates      { get; set; }
@@ -170,7 +177,7 @@ namespace Draritix.Sql.V1
                     "itgensql511",
                     Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pen002_user_message_par1").FormatSafe(name),
                     Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pen002_hint"),
-                    variableName: alias
+                    parameter1: alias
                 );
             }
 
@@ -254,7 +261,7 @@ namespace Draritix.Sql.V1
                 "itgensql534",
                 Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql534_msg_par2").FormatSafe(name, label),
                 hint,
-                variableName: name
+                parameter1: name
             );
         }
 
@@ -346,7 +353,7 @@ namespace Draritix.Sql.V1
             {
                 throw new DraritixSqlException(owner, executionOptions, "itgensql158",
                     Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql158_msg_par1").FormatSafe(name),
-                    variableName: name);
+                    parameter1: name);
             }
         }
 
@@ -385,7 +392,7 @@ namespace Draritix.Sql.V1
                         "itgendid039",
                         Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did039_user_message_par1").FormatSafe(name),
                         Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did039_hint"),
-                        variableName: name
+                        parameter1: name
                     );
                 }
                 else
@@ -406,7 +413,7 @@ namespace Draritix.Sql.V1
                 {
                     // At most 128 is passed for the alternatives here, against 256 for trigger
                     // variables.
-                    var validAlternatives = qualifiedName.GetSimilarAlternatives(owner, executionOptions, parameters.Names, 128);
+                    var validAlternatives = qualifiedName.GetSimilarAlternatives(owner, executionOptions, parameters.Select(p => p.Name), 128);
 
                     var hint = !string.IsNullOrEmpty(validAlternatives) ?
                           Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_valid_alternatives_par1").FormatSafe(validAlternatives)
@@ -417,7 +424,7 @@ namespace Draritix.Sql.V1
                         "itgendid040",
                         Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_no_parameter_name_par1_msg").FormatSafe(qualifiedName),
                         hint,
-                        variableName: qualifiedName
+                        parameter1: qualifiedName
                     );
                 }
                 else
@@ -478,7 +485,7 @@ namespace Draritix.Sql.V1
                 GetCacheKeyText
                               (
                                   lambdaExpression
-                                , lambdaExpression.ToDebugView(owner, executionOptions)
+                                , lambdaExpression.GetDebugView()
                               ) +
                 GetFieldsUsedKeyText(fieldsUsed) +
                 "|nullable=" + (isNullable?.ToString() ?? "unknown");
@@ -657,7 +664,7 @@ namespace Draritix.Sql.V1
             // The shared entry holds the parameterized compilation; a remembered node keeps its own
             // tree, in which its constants are inline again.
 
-            return new ExpressionToProjectionCacheEntry(owner, entry.Id, entry.CacheKey, entry.FirstSourceCode, entry.Origin, projectionMeta, e => e.ToDebugView());
+            return new ExpressionToProjectionCacheEntry(owner, entry.Id, entry.CacheKey, entry.FirstSourceCode, entry.Origin, projectionMeta, e => e.GetDebugView());
         }
 
         /// <summary>
@@ -728,7 +735,7 @@ namespace Draritix.Sql.V1
             // Each of these makes the compiled result depend on more than the recorded questions:
             // decorrelated terms, a non-generic mode, a PSQL scope, or a per-execution query
             // state.
-            if (hasDecorrelatedTerms || executionEnvironment.Mode != Draritix.Basics.ExecutionMode.Generic || executionEnvironment.PSqlScope is not null || executionEnvironment.QueryStatePerExecutionOfThisTree is not null)
+            if (hasDecorrelatedTerms || executionEnvironment.Mode != QueryMode.SQL || executionEnvironment.PSqlScope is not null || executionEnvironment.QueryStatePerExecutionOfThisTree is not null)
             {
                 return null;
             }
@@ -1020,7 +1027,7 @@ namespace Draritix.Sql.V1
         private static void CountCacheUse(SqlExecutionStep sqlExecutionStep, bool compiled)
         {
             // "compiled" true counts a miss, false counts a hit.
-            sqlExecutionStep.Counters.Increment(compiled ? SqlExecutionCounterKind.ExpressionCacheMiss : SqlExecutionCounterKind.ExpressionCacheHit);
+            sqlExecutionStep.Counters.Increment(compiled ? SqlExecutionCounterKind.ExpressionCacheMisses : SqlExecutionCounterKind.ExpressionCacheHits);
         }
 
         private ExpressionToProjectionCacheEntry GetCompiledCode(GlobalState owner, ExecutionOptions executionOptions, SqlEngine sqlEngine, IParseTree expression, LambdaExpression lambdaExpression, string precompiledLambdaExpressionCacheKey, Type exprType, bool isConstant, bool? result, bool? isNullable, bool usesFields, DatabaseColumn[] fieldsUsed, object[] liftedValues)
@@ -1043,7 +1050,7 @@ namespace Draritix.Sql.V1
 
             if (DraritixTrace.GetAddSqlPerformanceInfoToTrace(owner, executionOptions))
             {
-                var expressionString = lambdaExpression.ToDebugView(owner, executionOptions);
+                var expressionString = lambdaExpression.GetDebugView();
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Compile where clause with length {expressionString?.Length:N0} into cache slot '{precompiledLambdaExpressionCacheKey}': {expressionString}", "itgensql596", LoggingLevel.Debug, null, null, null, expressionString?.Length);
             }
@@ -1071,7 +1078,7 @@ namespace Draritix.Sql.V1
                       , usesFields
                       , fieldsUsed
                   )
-                , e => e.ToDebugView()
+                , e => e.GetDebugView()
             )
             {
                 ProjectionOfValues = projectionOfValues
@@ -1235,7 +1242,7 @@ namespace Draritix.Sql.V1
             {
                 // The debug view and the source text are attached, and any values already there
                 // are kept. The exception is then rethrown unchanged.
-                exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-parse-where-debug-view", lambdaExpression.ToDebugView(), false);
+                exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-parse-where-debug-view", lambdaExpression.GetDebugView(), false);
                 exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-parse-where-clause", expression.GetOriginalText(), false);
 
                 throw;
@@ -1333,7 +1340,7 @@ namespace Draritix.Sql.V1
 
                           if (DraritixTrace.GetAddSqlPerformanceInfoToTrace(owner, executionOptions))
                           {
-                              var expressionString = lambdaExpression.ToDebugView(owner, executionOptions);
+                              var expressionString = lambdaExpression.GetDebugView();
 
                               DraritixTrace.WriteLine(owner, executionOptions, $"Compile expression with length {expressionString?.Length:N0} into cache slot '{precompiledLambdaExpressionCacheKey}': {expressionString}", "itgensql597", LoggingLevel.Debug, null, null, null, expressionString?.Length);
                           }
@@ -1359,7 +1366,7 @@ namespace Draritix.Sql.V1
                                     , usesFields
                                     , fieldsUsed
                                 )
-                              , e => e.ToDebugView()
+                              , e => e.GetDebugView()
                           )
                           {
                               ProjectionOfValues = projectionOfValues
@@ -1420,7 +1427,7 @@ namespace Draritix.Sql.V1
             }
             catch (Exception exception)
             {
-                exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-parse-expression-debug-view", lambdaExpression.ToDebugView(), false);
+                exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-parse-expression-debug-view", lambdaExpression.GetDebugView(), false);
                 exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-parse-expression-EXPRESSION", expression.GetOriginalText(), false);
 
                 throw;
@@ -1490,12 +1497,12 @@ namespace Draritix.Sql.V1
                           , TransformToExpression.SparseArrayPoolParameterExpression
                           , TransformToExpression.QueryStateParameterExpression
                           , TransformToExpression.RowParameterExpression
-                          , ProjectionParameters.PSqlFunctionHolderParameterExpression
-                          , ProjectionParameters.PSqlLookupAndCallHolderParameterExpression
-                          , ProjectionParameters.PSqlTriggerFunctionHolderParameterExpression
-                          , ProjectionParameters.ParameterListParameterExpression
-                          , ProjectionParameters.NewRowParameterExpression
-                          , ProjectionParameters.OldRowParameterExpression
+                          , ExpressionParameters.PSqlVariableRow
+                          , ExpressionParameters.OldNewTriggerFields
+                          , ExpressionParameters.OldTriggerRow
+                          , ExpressionParameters.NewTriggerRow
+                          , ExpressionParameters.SourceTriggerFields
+                          , ExpressionParameters.SourceTriggerRow
                       }
                 );
 
@@ -1525,7 +1532,7 @@ namespace Draritix.Sql.V1
 
                           if (DraritixTrace.GetAddSqlPerformanceInfoToTrace(owner, executionOptions))
                           {
-                              var expressionString = lambdaExpression.ToDebugView(owner, executionOptions);
+                              var expressionString = lambdaExpression.GetDebugView();
 
                               DraritixTrace.WriteLine(owner, executionOptions, $"Compile PSQL variable expression with length {expressionString?.Length:N0} into cache slot '{precompiledLambdaExpressionCacheKey}': {expressionString}",
                                   "itgensql598", LoggingLevel.Debug, null, null, null, expressionString?.Length);
@@ -1549,7 +1556,7 @@ namespace Draritix.Sql.V1
                                     false,
                                     null
                                 )
-                              , e => e.ToDebugView()
+                              , e => e.GetDebugView()
                           );
                       }
                 );
@@ -1565,7 +1572,7 @@ namespace Draritix.Sql.V1
             }
             catch (Exception exception)
             {
-                exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-parse-psql-variable-get-expression-debug-view", lambdaExpression.ToDebugView(), false);
+                exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-parse-psql-variable-get-expression-debug-view", lambdaExpression.GetDebugView(), false);
 
                 throw;
             }

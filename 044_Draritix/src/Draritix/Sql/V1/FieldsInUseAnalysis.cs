@@ -1,3 +1,5 @@
+using Antlr4.Runtime.Tree;
+
 namespace Draritix.Sql.V1;
 
 /// <summary>
@@ -15,7 +17,7 @@ internal static class FieldsInUseAnalysis
     /// Answers the columns of the table that are in use, or <c>null</c> when the full
     /// shape has to be forwarded. The reason for a refusal is traced.
     /// </remarks>
-    internal static DatabaseColumnList? GetFieldsInUse(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExecutionHints.ExecutionHints executionHints, IParseTree? parseTree, DatabaseColumnDefinitionCollection objectDefinitionFields, EntityFieldCollection entityFields, IReadOnlyList<string>? compositePrimaryKeyFields, QueryObject? queryObject, Data.FilterGroups? filterGroupsAppliedHere, string fullTableName, bool isEnabled, bool isEnabledForSynchronizeTarget)
+    internal static DatabaseColumnList? GetFieldsInUse(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExecutionHints executionHints, IParseTree? parseTree, DatabaseColumnDefinitionCollection objectDefinitionFields, EntityFieldCollection entityFields, IReadOnlyList<string>? compositePrimaryKeyFields, QueryObject? queryObject, Data.FilterGroups? filterGroupsAppliedHere, string fullTableName, bool isEnabled, bool isEnabledForSynchronizeTarget)
     {
         string? refusalReason;
 
@@ -388,7 +390,7 @@ internal static class FieldsInUseAnalysis
             (string databaseName, string schemaName, string tableName, string parsedTableName, string? connectionAlias) = TransformToExpression.ParseFullTableIdentifier(owner, executionOptions, sqlExecutionStep, manager, fullTableIdentifierContext, tableSpecContext?.distributedAliasDirective());
 
             IDataProvider? dataProvider = !string.IsNullOrEmpty(connectionAlias) ?
-                manager.GetActiveProviderByConnectionAlias(owner, executionOptions, sqlExecutionStep, connectionAlias) :
+                manager.GetActiveProviderByConnectionAlias(owner, executionOptions, sqlExecutionStep, connectionAlias, false) :
                 manager.ActiveConnectionProvider;
 
             if (dataProvider == null)
@@ -398,7 +400,7 @@ internal static class FieldsInUseAnalysis
                 return false;
             }
 
-            (ActionResultStatus actionResultStatus, DataContainerColumnMetadata? columnMetadata, _, _, _) = dataProvider.GetObjectMetadata(owner, executionOptions, sqlExecutionStep, new(databaseName, schemaName, tableName), false);
+            (ActionResultStatus actionResultStatus, DataContainerColumnMetadata? columnMetadata, _, _, _) = dataProvider.GetObjectMetadata(owner, executionOptions, sqlExecutionStep, new ObjectSpecification(databaseName, schemaName, tableName), false);
 
             if (!actionResultStatus.IsSuccessState())
             {

@@ -28,7 +28,7 @@ namespace Draritix.Sql.V1
 
     protected override SqlExecutionStepKind GetPlanKind(GlobalState owner, ExecutionOptions executionOptions)
     {
-      return SqlExecutionStepKind.FILTER;
+      return SqlExecutionStepKind.Filter;
     }
 
     protected override string GetPlanParameters(GlobalState owner, ExecutionOptions executionOptions)
@@ -217,8 +217,7 @@ namespace Draritix.Sql.V1
       }
 
       ObjectDefinition
-        definition = ObjectStatistics.GetObjectDefinition(
-          layoutResultSet,
+        definition = layoutResultSet.GetObjectDefinition(
           out FirehoseResultSet
           connectedResultSet
           );
@@ -271,7 +270,7 @@ namespace Draritix.Sql.V1
     /// <inheritdoc />
     protected override long? GetPlanEstimatedRows(GlobalState owner, ExecutionOptions executionOptions)
     {
-      return ObjectStatistics.FilterEstimateRows(owner, executionOptions, this);
+      return layoutResultSet.GetEstimatedRows(owner, executionOptions);
     }
 
     protected async override IAsyncEnumerable<ISparseArray> Iterator(
@@ -280,13 +279,13 @@ namespace Draritix.Sql.V1
     {
       SqlExecutionStep sqlExecutionStep
         = new(
-          owner, executionOptions, parentStep, "Filter", filterDescription, Alias, null, null, DateTime.UtcNow, null, null, null, null, null, SqlExecutionStepKind.FILTER
+          owner, executionOptions, parentStep, "Filter", filterDescription, Alias, null, null, DateTime.UtcNow, null, null, null, null, null, SqlExecutionStepKind.Filter
       );
       // Set before the source is enumerated so that work done during enumeration is attributed to
       // this step.
       CurrentStep = sqlExecutionStep;
       sqlExecutionStep.EstimatedRows =
-        ObjectStatistics.FilterEstimateRows(owner, executionOptions, this);
+        layoutResultSet.GetEstimatedRows(owner, executionOptions);
 
       long recordsCounter = 0;
       long recordsCounterValid = 0;

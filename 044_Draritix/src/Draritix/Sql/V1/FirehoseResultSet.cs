@@ -4,14 +4,13 @@ using Draritix.Data;
 using Draritix.Data.Providers;
 
 using System.Diagnostics.CodeAnalysis;
-using Draritix.Data.Interfaces;
 
 namespace Draritix.Sql.V1;
 
 /// <summary>
 /// Firehose resultset.
 /// </summary>
-public class FirehoseResultSet
+public partial class FirehoseResultSet
 {
   private static int _objectCounter;
 
@@ -85,10 +84,10 @@ public class FirehoseResultSet
       !string.IsNullOrEmpty(sourceFuncStepDescription)
         ? sourceFuncStepKind
         : GetType() != typeof(FirehoseResultSet)
-          ? SqlExecutionStepKind.Unknown
+          ? SqlExecutionStepKind.Unspecified
           : _dataContainerTree == null
-            ? SqlExecutionStepKind.FunctionScan
-            : SqlExecutionStepKind.TableScan;
+            ? SqlExecutionStepKind.ResultSet
+            : SqlExecutionStepKind.DataContainerRead;
   }
 
   /// <summary>
@@ -217,7 +216,7 @@ public class FirehoseResultSet
 
   IEnumerable<ISparseArray>? sourceData;
 
-  FirehoseResultSet? sourceResultSet;
+  private protected FirehoseResultSet? sourceResultSet;
 
   DataSourceFunc? sourceFunc;
 
@@ -354,7 +353,7 @@ public class FirehoseResultSet
     bool qualifyAllFields,
     ResultSetAuditInformation auditInformation,
     bool? funcAsTableFunction)
-    : this(owner, executionOptions, manager, alias, sourceFields, sourceFunc, sourceFuncStepDescription, SqlExecutionStepKind.Unknown, null, qualifyAllFields, auditInformation, funcAsTableFunction)
+    : this(owner, executionOptions, manager, alias, sourceFields, sourceFunc, sourceFuncStepDescription, SqlExecutionStepKind.Unspecified, null, qualifyAllFields, auditInformation, funcAsTableFunction)
   {
   }
 
@@ -817,6 +816,44 @@ public class FirehoseResultSet
   internal virtual bool QualifiesFields
     => ProxyTargetNonNull?.QualifiesFields == true;
 
+  /// <summary>
+  /// Fewest rows the resultset gives, when known: the number of rows it holds in memory.
+  /// </summary>
+  internal long? MinCardinality => sourceData is ICollection<ISparseArray> rows ? rows.Count : null;
+
+  /// <summary>
+  /// Most rows the resultset gives, when known: the number of rows it holds in memory.
+  /// </summary>
+  internal long? MaxCardinality => MinCardinality;
+
+  /// <summary>
+  /// Whether the number of rows of the resultset is an estimate rather than a count, that is
+  /// whether its rows are not held in memory.
+  /// </summary>
+  internal bool RowCountIsEstimated(GlobalState owner, ExecutionOptions executionOptions) => MaxCardinality == null;
+
+  /// <summary>
+  /// Whether the rows can be read again from the start: they are held in memory.
+  /// </summary>
+  internal bool CanScrollBackward => sourceData is ICollection<ISparseArray>;
+
+  /// <summary>
+  /// Details of how the resultset is read, shown in the execution plan.
+  /// </summary>
+  public string Details { get; set; }
+
+  /// <summary>
+  /// Whether the read this resultset passes through to targets access control.
+  /// </summary>
+  internal virtual bool TargetsAccessControl
+    => ProxyTargetNonNull?.TargetsAccessControl == true;
+
+  /// <summary>
+  /// Whether the rows of the read this resultset passes through to are aligned with its fields.
+  /// </summary>
+  internal virtual bool IsAligned
+    => ProxyTargetNonNull?.IsAligned == true;
+
   private protected FirehoseResultSet? OnlyMergeablePredecessorNonTrivialNonWhere
   {
     get
@@ -932,7 +969,7 @@ public class FirehoseResultSet
   {
     var result = false;
 
-    for (var valueOffset = 0; valueOffset < value!.Count; valueOffset++)
+    for (var valueOffset = 0; valueOffset < value!.Length; valueOffset++)
     {
       if (value[valueOffset] is string sqlStringValue)
       {
@@ -2145,13 +2182,13 @@ public class FirehoseResultSet
     else if (DataContainerTreeProp != null)
     {
       description = $"Data container {optimisationDescription} on '{DataContainerTreeProp.Alias}' ({DataContainerTreeProp.DataSourceName})";
-      kind = SqlExecutionStepKind.TableScan;
+      kind = SqlExecutionStepKind.DataContainerRead;
       objectName = DataContainerTreeProp.DataSourceName;
     }
     else
     {
       description = $"Data container {optimisationDescription} on '{Alias}'";
-      kind = SqlExecutionStepKind.FunctionScan;
+      kind = SqlExecutionStepKind.ResultSet;
       objectName = null;
     }
 

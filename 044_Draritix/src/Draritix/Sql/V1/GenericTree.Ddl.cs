@@ -17,10 +17,10 @@ namespace Draritix.Sql.V1
     /// Abstract syntax tree (AST) element of a Data Definition Language statement.
     /// </summary>
     partial class DdlStatementTree
-        : Tree<DraritixSQL.DdlStatementContext>
+        : StatementTree<DraritixSQL.DdlStatementContext>
     {
         /// <inheritdoc />
-        protected override Tree<DraritixSQL.DdlStatementContext> OnPrepare(
+        protected override StatementTree<DraritixSQL.DdlStatementContext> OnPrepare(
             Basics.GlobalState         owner,
             Basics.ExecutionOptions    executionOptions,
             Basics.SqlExecutionStep    sqlExecutionStep,
@@ -114,8 +114,8 @@ namespace Draritix.Sql.V1
                             owner,
                             executionOptions,
                             "itgendid207",
-                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did207_user_message"),
-                            Translations
+                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did207_user_message"),
+                            Helpers.Translations
                                 .GetTranslationOfKey(
                                     owner,
                                     executionOptions,
@@ -133,7 +133,7 @@ namespace Draritix.Sql.V1
 
                 // Drop has no create semantics, so the shared "when exists" default is set to keep
                 // the property defined.
-                CreateOrReplaceAction = Coerce.CreateOrReplaceActionWhenExists;
+                CreateOrReplaceAction = CreateOrReplaceAction.CreateStrict;
 
                 var dropTableStatement = context.dropTableStatement();
                 var tableSpec          = dropTableStatement.tableSpec();
@@ -191,8 +191,8 @@ namespace Draritix.Sql.V1
                             owner,
                             executionOptions,
                             "itgendid208",
-                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did208_user_message"),
-                            Translations
+                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did208_user_message"),
+                            Helpers.Translations
                                 .GetTranslationOfKey(
                                     owner,
                                     executionOptions,
@@ -214,7 +214,7 @@ namespace Draritix.Sql.V1
 
                 MaxBatchSizeRowsExpression = null;
 
-                CreateOrReplaceAction = Coerce.CreateOrReplaceActionWhenExists;
+                CreateOrReplaceAction = CreateOrReplaceAction.CreateStrict;
 
                 selectStatement = null;
 
@@ -284,7 +284,7 @@ namespace Draritix.Sql.V1
                                     owner,
                                     executionOptions,
                                     "itgenisr099",
-                                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_isr099_user_message_par2")
+                                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_isr099_user_message_par2")
                                         .FormatSafe(
                                             columnName,
                                             indexName));
@@ -336,8 +336,8 @@ namespace Draritix.Sql.V1
                             owner,
                             executionOptions,
                             "itgendid208",
-                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did208_user_message"),
-                            Translations
+                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did208_user_message"),
+                            Helpers.Translations
                                 .GetTranslationOfKey(
                                     owner,
                                     executionOptions,
@@ -355,7 +355,7 @@ namespace Draritix.Sql.V1
 
                 MaxBatchSizeRowsExpression = null;
 
-                CreateOrReplaceAction = Coerce.CreateOrReplaceActionWhenExists;
+                CreateOrReplaceAction = CreateOrReplaceAction.CreateStrict;
 
                 // Cache settings mostly apply to the whole cache. Each of these branches clears
                 // the table and container properties so that the final distributed check skips
@@ -844,15 +844,15 @@ namespace Draritix.Sql.V1
 
                             if (alterPersistentCacheSetTableOptionsStatement.COPY() != null)
                             {
-                                updateStrategy = DcUpdateStrategy.COPY;
+                                updateStrategy = DcUpdateStrategy.Copy;
                             }
                             else if (alterPersistentCacheSetTableOptionsStatement.TRICKLE() != null)
                             {
-                                updateStrategy = DcUpdateStrategy.TRICKLE;
+                                updateStrategy = DcUpdateStrategy.TrickleLoading;
                             }
                             else if (alterPersistentCacheSetTableOptionsStatement.SAMPLE() != null)
                             {
-                                updateStrategy = DcUpdateStrategy.SAMPLE;
+                                updateStrategy = DcUpdateStrategy.SmartSampling;
                             }
                             else
                             {
@@ -895,7 +895,7 @@ namespace Draritix.Sql.V1
                                 // approach sub-action is used. Every other partition mode goes
                                 // through the partition approach sub-action. The partition code is
                                 // stored in both cases.
-                                if (partitionMode != SetPartitionMode.ExplicitCode)
+                                if (partitionMode != SetPartitionMode.SpecificList)
                                 {
                                     SubAction =
                                         DdlSubActions
@@ -1059,28 +1059,28 @@ namespace Draritix.Sql.V1
                     {
                         if (alterPersistentCacheRefreshStatement.COPY() != null)
                         {
-                            updateStrategy = DcUpdateStrategy.COPY;
+                            updateStrategy = DcUpdateStrategy.Copy;
                         }
                         else if (alterPersistentCacheRefreshStatement.TRICKLE() != null)
                         {
-                            updateStrategy = DcUpdateStrategy.TRICKLE;
+                            updateStrategy = DcUpdateStrategy.TrickleLoading;
                         }
                         else if (alterPersistentCacheRefreshStatement.SAMPLE() != null)
                         {
-                            updateStrategy = DcUpdateStrategy.SAMPLE;
+                            updateStrategy = DcUpdateStrategy.SmartSampling;
                         }
                         else if (alterPersistentCacheRefreshStatement.DEFAULT() != null)
                         {
-                            updateStrategy = DcUpdateStrategy.DEFAULT;
+                            updateStrategy = DcUpdateStrategy.Default;
                         }
                         else
                         {
-                            updateStrategy = DcUpdateStrategy.DEFAULT;
+                            updateStrategy = DcUpdateStrategy.Default;
                         }
                     }
                     else
                     {
-                        updateStrategy = DcUpdateStrategy.DEFAULT;
+                        updateStrategy = DcUpdateStrategy.Default;
                     }
 
                     // The minimum freshness age is converted to milliseconds. Without it, the
@@ -1208,7 +1208,7 @@ namespace Draritix.Sql.V1
                                 owner,
                                 executionOptions,
                                 "itgensql271",
-                                Translations
+                                Helpers.Translations
                                     .GetTranslationOfKey(
                                         owner,
                                         executionOptions,
@@ -1256,28 +1256,28 @@ namespace Draritix.Sql.V1
                     {
                         if (alterPersistentCacheTableRefreshStatement.COPY() != null)
                         {
-                            updateStrategy = DcUpdateStrategy.COPY;
+                            updateStrategy = DcUpdateStrategy.Copy;
                         }
                         else if (alterPersistentCacheTableRefreshStatement.TRICKLE() != null)
                         {
-                            updateStrategy = DcUpdateStrategy.TRICKLE;
+                            updateStrategy = DcUpdateStrategy.TrickleLoading;
                         }
                         else if (alterPersistentCacheTableRefreshStatement.SAMPLE() != null)
                         {
-                            updateStrategy = DcUpdateStrategy.SAMPLE;
+                            updateStrategy = DcUpdateStrategy.SmartSampling;
                         }
                         else if (alterPersistentCacheTableRefreshStatement.DEFAULT() != null)
                         {
-                            updateStrategy = DcUpdateStrategy.DEFAULT;
+                            updateStrategy = DcUpdateStrategy.Default;
                         }
                         else
                         {
-                            updateStrategy = DcUpdateStrategy.DEFAULT;
+                            updateStrategy = DcUpdateStrategy.Default;
                         }
                     }
                     else
                     {
-                        updateStrategy = DcUpdateStrategy.DEFAULT;
+                        updateStrategy = DcUpdateStrategy.Default;
                     }
 
                     if (alterPersistentCacheTableRefreshStatement.minimumFreshnessAge != null)
@@ -1336,28 +1336,28 @@ namespace Draritix.Sql.V1
                     {
                         if (alterPersistentCachePartitionRefreshStatement.COPY() != null)
                         {
-                            updateStrategy = DcUpdateStrategy.COPY;
+                            updateStrategy = DcUpdateStrategy.Copy;
                         }
                         else if (alterPersistentCachePartitionRefreshStatement.TRICKLE() != null)
                         {
-                            updateStrategy = DcUpdateStrategy.TRICKLE;
+                            updateStrategy = DcUpdateStrategy.TrickleLoading;
                         }
                         else if (alterPersistentCachePartitionRefreshStatement.SAMPLE() != null)
                         {
-                            updateStrategy = DcUpdateStrategy.SAMPLE;
+                            updateStrategy = DcUpdateStrategy.SmartSampling;
                         }
                         else if (alterPersistentCachePartitionRefreshStatement.DEFAULT() != null)
                         {
-                            updateStrategy = DcUpdateStrategy.DEFAULT;
+                            updateStrategy = DcUpdateStrategy.Default;
                         }
                         else
                         {
-                            updateStrategy = DcUpdateStrategy.DEFAULT;
+                            updateStrategy = DcUpdateStrategy.Default;
                         }
                     }
                     else
                     {
-                        updateStrategy = DcUpdateStrategy.DEFAULT;
+                        updateStrategy = DcUpdateStrategy.Default;
                     }
 
                     if (alterPersistentCachePartitionRefreshStatement.minimumFreshnessAge != null)
@@ -1407,7 +1407,7 @@ namespace Draritix.Sql.V1
 
                             // A drop must name one concrete partition. Any mode other than an
                             // explicit code is rejected before PartitionCode or SubAction is set.
-                            if (partitionMode != SetPartitionMode.ExplicitCode)
+                            if (partitionMode != SetPartitionMode.SpecificList)
                             {
                                 throw new DraritixSystemException(
                                     owner,
@@ -1449,7 +1449,7 @@ namespace Draritix.Sql.V1
                         // This branch has neither a table nor a data container, so the partition
                         // identifier alone names the target. As with the table-scoped drop, only
                         // an explicit code is accepted.
-                        if (partitionMode != SetPartitionMode.ExplicitCode)
+                        if (partitionMode != SetPartitionMode.SpecificList)
                         {
                             throw new DraritixSystemException(
                                 owner,
@@ -1609,8 +1609,8 @@ namespace Draritix.Sql.V1
                             owner,
                             executionOptions,
                             "itgendid209",
-                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did209_user_message"),
-                            Translations
+                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did209_user_message"),
+                            Helpers.Translations
                                 .GetTranslationOfKey(
                                     owner,
                                     executionOptions,
@@ -1628,7 +1628,7 @@ namespace Draritix.Sql.V1
 
                 Action = DdlActions.AlterDataDictionary;
 
-                CreateOrReplaceAction = Coerce.CreateOrReplaceActionWhenExists;
+                CreateOrReplaceAction = CreateOrReplaceAction.CreateStrict;
 
                 if (alterDataDictionary.alterDataDictionarySetStatement() != null)
                 {
@@ -1697,7 +1697,7 @@ namespace Draritix.Sql.V1
 
                 Action = DdlActions.AlterSession;
 
-                CreateOrReplaceAction = Coerce.CreateOrReplaceActionWhenExists;
+                CreateOrReplaceAction = CreateOrReplaceAction.CreateStrict;
 
                 if (alterSessionStatement.alterSessionSetStatement() != null)
                 {
@@ -1742,8 +1742,8 @@ namespace Draritix.Sql.V1
                                     owner,
                                     executionOptions,
                                     "itgenlic848",
-                                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic848_user_message"),
-                                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic848_hint"));
+                                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic848_user_message"),
+                                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic848_hint"));
                         }
 
                         CatalogName = null;
@@ -1825,7 +1825,7 @@ namespace Draritix.Sql.V1
                             new RlsAclRoleEnumerable(
                                 owner: owner,
                                 executionOptions,
-                                roleNamePatterns: combinedRoles);
+                                newAclRoles: combinedRoles);
 
                         SubAction = DdlSubActions.AlterSessionSetRoles;
                     }

@@ -16,16 +16,16 @@ namespace Draritix.Sql.V1
     {
         /// <summary>
         /// Streams the grouped result of the source as rows. Exactly one path runs: per-row
-        /// aggregation (cxr), a plain count of all rows, streamed per-group state, or buffering
+        /// aggregation (isToDeferAggregation), a plain count of all rows, streamed per-group state, or buffering
         /// every source row and grouping in memory. The step is always ended in the finally block,
         /// including when the caller stops enumerating early or cancellation is raised.
         /// </summary>
-        internal async IAsyncEnumerable<ISparseArray> GetDataEnumerator(
+        internal async IAsyncEnumerable<ISparseArray> PipeData(
             GlobalState owner,
             ExecutionOptions executionOptions,
-            QueryStatePerExecution queryStatePerExecution,
+            IQueryStatePerExecution queryStatePerExecution,
+            SparseArrayPool             sparseArrayPool,
             SqlExecutionStep parentStep,
-            IRecordBatchPool            sparseArrayPool,
             ISparseArray?               outerRow,
             ISparseArray?               pSqlVariableRow,
             SqlColumnDefinitionCollection? oldNewTriggerFields,
@@ -35,11 +35,11 @@ namespace Draritix.Sql.V1
             ISparseArray?               sourceTriggerRow)
         {
             var             sqlExecutionStep =
-                new SqlExecutionStep(owner, executionOptions, parentStep, "Group by", cxm, Alias, null, null, System.DateTime.UtcNow, null, null, null, null, null, SqlExecutionStepKind.GroupBy);
+                new SqlExecutionStep(owner, executionOptions, parentStep, "Group by", groupByPhysicalExpression, Alias, null, null, System.DateTime.UtcNow, null, null, null, null, null, SqlExecutionStepKind.GroupBy);
 
             CurrentStep = sqlExecutionStep;
             var             rows     =  0L;
-            var             input    = new DataEnumerationTracker(sqlExecutionStep);
+            var             input    = new Counter(sqlExecutionStep);
             var             bytes    = new StepByteCounter(sqlExecutionStep);
             var             skipped  = 0;
             var             affected = 0;
@@ -48,30 +48,30 @@ namespace Draritix.Sql.V1
 
             try
             {
-                // Grouping keys exist only when cxn has at least one entry; otherwise the whole
+                // Grouping keys exist only when byPositions has at least one entry; otherwise the whole
                 // input forms a single group.
-                bool groupedAggregation = cxn is { Length: > 0 };
+                bool groupedAggregation = byPositions is { Length: > 0 };
 
                 // The direct source is set only when there is no per-row aggregation, no grouping,
-                // cxq is empty and cxo holds exactly one entry. In every other case it is null, so
+                // constantProjections is empty and aggregationEvaluations holds exactly one entry. In every other case it is null, so
                 // the count fast path below cannot apply.
                 var directAggregateSource =
-                    cxr 
+                    isToDeferAggregation 
                     || groupedAggregation
-                    || cxq.Length != 0
-                    || cxo.Count != 1
+                    || constantProjections.Length != 0
+                    || aggregationEvaluations.Count != 1
                     ? null
-                    : cxo.First().Value.Item2;
+                    : aggregationEvaluations.First().Value.Item2;
 
                 bool isCountAllAggregate =
                     directAggregateSource is { Meta.IsCountAll: true };
 
                 // Streaming is never chosen together with the count fast path, and it also needs
-                // cxt and the "aggregate-streaming" switch to be enabled.
+                // isMerging and the "aggregate-streaming" switch to be enabled.
                 var streamingCandidateAggregate =
-                    !cxr
+                    !isToDeferAggregation
                     && !isCountAllAggregate
-                    && cxt
+                    && isMerging
                     && ExpressionSimplificationControl.IsEnabled("aggregate-streaming");
 
                 // On both fast paths the input rows are recorded by the path itself, so the
@@ -80,16 +80,16 @@ namespace Draritix.Sql.V1
                     isCountAllAggregate
                     || streamingCandidateAggregate;
 
-                FirehoseResultSet sourceForEnumeration = cxl;
+                FirehoseResultSet sourceForEnumeration = sourceFirehoseResultSet;
                 ProjectionIterator? rewriteProjectionForEnumeration = null;
                 int[]? rewriteColumnsForEnumeration = null;
 
                 // When A yields a projection and an input, enumeration reads from that input
                 // directly and the projection and columns are handed to the streaming aggregation
-                // instead. If either is null, cxl is enumerated as usual.
+                // instead. If either is null, sourceFirehoseResultSet is enumerated as usual.
                 if (streamingCandidateAggregate
                     &&
-                    A(
+                    AcquireSource(
                            out var rewriteProjection,
                            out var rewriteInput,
                            out var rewriteColumns)
@@ -120,13 +120,13 @@ namespace Draritix.Sql.V1
                         });
                 }
 
-                if (cxr)
+                if (isToDeferAggregation)
                 {
                     // Each aggregate starts from the value produced by its expression with no row.
                     // A null expression leaves null at that position.
-                    var groups = new Dictionary<int, object?>(cxq.Length);
+                    var groups = new Dictionary<int, object?>(constantProjections.Length);
 
-                    foreach (var aggregation in cxq)
+                    foreach (var aggregation in constantProjections)
                     {
                         groups[aggregation.Position] = aggregation.Meta.Expr?.Projection(
                             owner, executionOptions, sqlExecutionStep, sparseArrayPool, queryStatePerExecution,
@@ -138,7 +138,7 @@ namespace Draritix.Sql.V1
                         .WithCancellation(executionOptions.CancellationToken)
                         .ConfigureAwait(false))
                     {
-                        var row = A(owner, executionOptions, sqlExecutionStep, sparseArrayPool, new SingleRowGrouping(null, rowIn),
+                        var row = ParseAndComputeAggregationRow(owner, executionOptions, sqlExecutionStep, sparseArrayPool, new SingleRowGrouping(null, rowIn),
                             pSqlVariableRow, oldNewTriggerFields, oldTriggerRow, newTriggerRow, sourceTriggerFields, sourceTriggerRow, groups);
 
                         ++rows;
@@ -191,13 +191,13 @@ namespace Draritix.Sql.V1
                         DraritixTrace.WriteLine(
                             owner,
                             executionOptions,
-                            $"Group by {cxm} with a state per group function per group, without holding the rows.",
+                            $"Group by {groupByPhysicalExpression} with a state per group function per group, without holding the rows.",
                             "itgensse274",
                             LoggingLevel.Info);
 
                         ExpressionSimplificationControl.CountApplication("aggregate-streaming");
 
-                        await foreach (var rowIn in A(
+                        await foreach (var rowIn in AggregateRows(
                                            owner,
                                            executionOptions,
                                            sqlExecutionStep,
@@ -210,9 +210,9 @@ namespace Draritix.Sql.V1
                                                // call, so the streaming aggregation can obtain
                                                // independent initial states rather than share one
                                                // instance.
-                                               var initialStates = new Dictionary<int, object?>(cxq.Length);
+                                               var initialStates = new Dictionary<int, object?>(constantProjections.Length);
 
-                                               foreach (var aggregation in cxq)
+                                               foreach (var aggregation in constantProjections)
                                                {
                                                    initialStates[aggregation.Position] = aggregation.Meta.Expr?.Projection(
                                                        owner, executionOptions, sqlExecutionStep, sparseArrayPool, queryStatePerExecution,
@@ -256,9 +256,9 @@ namespace Draritix.Sql.V1
                             : rowsList.ToLookup(_ => (object?)null);
 
                         // The same initial-state dictionary is passed to A for every group.
-                        var groups = new Dictionary<int, object?>(cxq.Length);
+                        var groups = new Dictionary<int, object?>(constantProjections.Length);
 
-                        foreach (var aggregation in cxq)
+                        foreach (var aggregation in constantProjections)
                         {
                             groups[aggregation.Position] = aggregation.Meta.Expr?.Projection(
                                 owner, executionOptions, sqlExecutionStep, sparseArrayPool, queryStatePerExecution,
@@ -279,7 +279,7 @@ namespace Draritix.Sql.V1
                                 break;
                             }
 
-                            var row = A(
+                            var row = ParseAndComputeAggregationRow(
                                 owner,
                                 executionOptions,
                                 sqlExecutionStep,
@@ -302,24 +302,24 @@ namespace Draritix.Sql.V1
                         }
 
                         // An aggregate without GROUP BY over zero rows must still return one row.
-                        // One empty source row, with zero columns set and cxl's field count,
+                        // One empty source row, with zero columns set and sourceFirehoseResultSet's field count,
                         // stands in as the only group. The extra true argument passes that case to
                         // A. With grouping, empty input yields no rows.
-                        if (!groupedAggregation && !isRowAggregationWritten && cxo.Count > 0)
+                        if (!groupedAggregation && !isRowAggregationWritten && aggregationEvaluations.Count > 0)
                         {
                             var rowsPerGroup =
-                                new OuterGrouping<object?, ISparseArray>(
+                                new InlineGrouping<object?, ISparseArray>(
                                     new[]
                                     {
                                         SparseArray.CreateWithPooling(
                                             owner,
                                             executionOptions,
                                             0,
-                                            cxl.FieldCount,
+                                            sourceFirehoseResultSet.FieldCount,
                                             sparseArrayPool)
                                     });
 
-                            var row = A(
+                            var row = ParseAndComputeAggregationRow(
                                 owner,
                                 executionOptions,
                                 sqlExecutionStep,
@@ -354,11 +354,11 @@ namespace Draritix.Sql.V1
                 sqlExecutionStep.End(
                     owner,
                     executionOptions,
-                    input.LastProcessed,
+                    input.Rows,
                     rows,
                     skipped,
                     affected,
-                    input.Size,
+                    input.Bytes,
                     bytes.Bytes);
             }
         }

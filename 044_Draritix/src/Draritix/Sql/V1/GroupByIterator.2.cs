@@ -27,7 +27,7 @@ public partial class GroupByIterator : FirehoseResultSet
     if (index < FieldCount)
     {
       var column = GetFieldByIndex(owner, executionOptions, index);
-      var columnDataType = GetColumnDataTypeOfDatabaseColumn(owner, executionOptions, column);
+      var columnDataType = GetDataTypeChecked(owner, executionOptions, column);
 
       dotnetDataType = columnDataType.DotnetDataTypeChecked;
       columnName = columnDataType.Name;
@@ -35,7 +35,7 @@ public partial class GroupByIterator : FirehoseResultSet
     else
     {
       // The backup type is mapped to the same lowercase type names the switch below matches on.
-      dotnetDataType = GetColumnDataTypeFromDotnetType(owner, executionOptions, backupDataType);
+      dotnetDataType = GetDataTypeChecked(owner, executionOptions, backupDataType);
       columnName = backupColumnName;
     }
 
@@ -48,88 +48,88 @@ public partial class GroupByIterator : FirehoseResultSet
         case "boolean":
           // For booleans, true is greater than false, so the result is true if any row in the
           // group is true.
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToBoolean(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToBoolean(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "byte[]":
           // Byte arrays have no built-in ordering for Enumerable.Max, so the converted arrays are
           // handed to a separate routine that picks the result.
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => global::a.w.A(group.Select(v => DataUtility.ConvertToByteArr(owner, executionOptions, v[index])))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Select(v => DataUtility.ConvertToByteArr(owner, executionOptions, v[index])).Max2()), aggregationMetadata));
           break;
 
         case "char":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToChar(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToChar(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "datetime":
         // Both date types are converted to DateTime, so a datetimeoffset column is compared
         // through that conversion.
         case "datetimeoffset":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToDateTime(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToDateTime(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "decimal":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToDecimal(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToDecimal(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "double":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToDouble(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToDouble(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "float":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToFloat(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToFloat(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "guid":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToGuid(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToGuid(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "int16":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToShort(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToShort(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "int32":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToInt32(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToInt32(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "int64":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToLong(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToLong(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "uint16":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToUShort(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToUShort(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "uint32":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToUInt32(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToUInt32(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "uint64":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToULong(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToULong(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "sbyte":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToSByte(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToSByte(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "byte":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToByte(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToByte(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "string":
           // Text is compared through SqlTextComparison.Maximum instead of Enumerable.Max, so the
           // SQL text ordering applies rather than the default string comparer.
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => SqlTextComparison.Maximum(group.Select(v => DataBasicUtility.ConvertToString(owner, executionOptions, v[index])))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => SqlTextComparison.Maximum(group.Select(v => DataBasicUtility.ConvertToString(owner, executionOptions, v[index])))), aggregationMetadata));
           break;
 
         case "timespan":
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToTimeSpan(owner, executionOptions, v[index]))), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => DataUtility.ConvertToTimeSpan(owner, executionOptions, v[index]))), aggregationMetadata));
           break;
 
         case "null":
           // A column of null type yields null for every group, since Enumerable.Max over nullable
           // values ignores nulls and returns null when no value is left.
-          cxo.AddSafe(owner, executionOptions, index, (new kf((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => (int?)null)), aggregationMetadata));
+          aggregationEvaluations.AddSafe(owner, executionOptions, index, (new ConstantProjectionFunction((_owner, _executionOptions, _sqlExecutionStep, n, group, reuseGroup, row, sqlColumnDefinitions, newOutRow, newOutRowFirst, newOutRowSqlColumnDefinitions, newOutRowSecond) => group.Max(v => (int?)null)), aggregationMetadata));
           break;
 
         default:

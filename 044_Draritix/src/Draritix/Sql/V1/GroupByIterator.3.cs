@@ -10,7 +10,7 @@ namespace Draritix.Sql.V1
   public partial class GroupByIterator : FirehoseResultSet
   {
     /// <summary>
-    /// Registers a "first value" aggregation for the column at index, keyed by that index in cxo.
+    /// Registers a "first value" aggregation for the column at index, keyed by that index in aggregationEvaluations.
     /// Columns at or beyond FieldCount take their type from backupDataType and their name from
     /// backupColumnName, so those two are only needed for such indexes.
     /// </summary>
@@ -30,13 +30,13 @@ namespace Draritix.Sql.V1
       if (index < this.FieldCount)
       {
         DatabaseColumn fieldByIndex = this.GetFieldByIndex(owner, executionOptions, index);
-        DatabaseColumn internalType = this.A(owner, executionOptions, fieldByIndex);
+        DatabaseColumn internalType = GetDataTypeChecked(owner, executionOptions, fieldByIndex);
         dataType1 = internalType.DotnetDataTypeChecked;
         name1 = internalType.Name;
       }
       else
       {
-        dataType1 = this.A(owner, executionOptions, backupDataType);
+        dataType1 = GetDataTypeChecked(owner, executionOptions, backupDataType);
         name1 = backupColumnName;
       }
       // With includeNull false, a row whose value at index is null is skipped and the first
@@ -51,7 +51,7 @@ namespace Draritix.Sql.V1
       // keys are kept as they are if an inner step already added them.
       try
       {
-        GroupByIterator.kf kf;
+        ConstantProjectionFunction ConstantProjectionFunction;
         // The resolved type name picks the converter, so every group's result has the same .NET
         // type whatever the stored values hold. Adding a type means adding a case here, or it
         // falls through to the validation error.
@@ -60,66 +60,66 @@ namespace Draritix.Sql.V1
           case "boolean":
             // The lambdas ignore their own owner and executionOptions parameters and use the ones
             // captured from this call.
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToBoolean(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToBoolean(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "byte[]":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => DataUtility.ConvertToByteArr(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => DataUtility.ConvertToByteArr(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "char":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToChar(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToChar(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "datetime":
           // Both datetime and datetimeoffset convert to DateTime, so an offset column yields a
           // DateTime value.
           case "datetimeoffset":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToDateTime(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToDateTime(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "decimal":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToDecimal(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToDecimal(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "double":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToDouble(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToDouble(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "float":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToFloat(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToFloat(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "guid":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToGuid(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToGuid(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "int16":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToShort(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToShort(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "int32":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToInt32(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToInt32(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "int64":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToLong(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToLong(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "uint16":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToUShort(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToUShort(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "uint32":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToUInt32(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToUInt32(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "uint64":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToULong(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToULong(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           // sbyte goes through ConvertToByte like byte, so both produce the same result type.
           case "sbyte":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToByte(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToByte(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "byte":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToByte(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToByte(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "string":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => DataBasicUtility.ConvertToString(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => DataBasicUtility.ConvertToString(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "timespan":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToTimeSpan(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToTimeSpan(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           // A column typed "null" returns the raw first value without conversion.
           case "null":
-            kf = (GroupByIterator.kf) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => group.FirstOrDefault<ISparseArray>(filter)?[index]);
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => group.FirstOrDefault<ISparseArray>(filter)?[index]);
             break;
           default:
             // The translated message is filled with the resolved type name and the column name, so
@@ -128,7 +128,7 @@ namespace Draritix.Sql.V1
         }
         // The aggregation is stored with its metadata under index. AddSafe receives no exception
         // factory and no message here.
-        this.cxo.AddSafe<int, (Draritix.Sql.V1.GroupByIterator.kf, AggregationMetadata)>(owner, executionOptions, index, (kf, aggregationMetadata), (Func<int, Exception>) null, (string) null);
+        this.aggregationEvaluations.AddSafe<int, (ConstantProjectionFunction, AggregationMetadata)>(owner, executionOptions, index, (ConstantProjectionFunction, aggregationMetadata), (string) null, (string) null);
       }
       catch (Exception ex)
       {

@@ -57,7 +57,7 @@ public partial class GroupByIterator: FirehoseResultSet
             // Every delegate ignores its own parameters and uses the owner, executionOptions and
             // index captured from Min. The one exception is groupBySparseArrays, the rows of the
             // group. Swapping in the parameters would change which state the conversions run with.
-            kf minDelegator;
+            ConstantProjectionFunction minDelegator;
 
             switch (dotnetDataType)
             {
@@ -436,7 +436,7 @@ public partial class GroupByIterator: FirehoseResultSet
             // Registration happens only after a comparison was chosen. An unsupported type throws
             // before this point, so nothing is stored for that index. The value is keyed by the
             // output column index, paired with the aggregation metadata for that column.
-            cxo.AddSafe(owner, executionOptions, index, (
+            aggregationEvaluations.AddSafe(owner, executionOptions, index, (
                     minDelegator,
                     aggregationMetadata));
         }

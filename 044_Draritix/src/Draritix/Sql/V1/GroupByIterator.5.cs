@@ -7,7 +7,6 @@ using System.Linq;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 
 namespace Draritix.Sql.V1
 {
@@ -45,19 +44,19 @@ namespace Draritix.Sql.V1
 
             if (index < FieldCount) {
                 fieldInformation = GetFieldByIndex(owner, executionOptions, index);
-                var backupInformation = FindAggregationFieldInformation(owner, executionOptions, fieldInformation);
+                var backupInformation = GetDataTypeChecked(owner, executionOptions, fieldInformation);
 
                 dotNetDataType = backupInformation.DotnetDataTypeChecked;
                 columnName = backupInformation.Name;
             }
             else {
-                dotNetDataType = SystemType(owner, executionOptions, backupDataType);
+                dotNetDataType = GetDataTypeChecked(owner, executionOptions, backupDataType);
                 columnName = backupColumnName;
             }
 
             try
             {
-                AggregateFunction sumAggregateFunction;
+                ConstantProjectionFunction sumAggregateFunction;
 
                 // The type text comes from DotnetDataTypeChecked or SystemType. Only the listed
                 // spellings are accepted, and anything else is rejected in the default branch.
@@ -162,7 +161,7 @@ namespace Draritix.Sql.V1
                 }
 
                 // The aggregate is registered under the column index, together with its metadata.
-                cxo.AddSafe(
+                aggregationEvaluations.AddSafe(
                     owner,
                     executionOptions,
                     index,
@@ -213,14 +212,14 @@ namespace Draritix.Sql.V1
             if (index < FieldCount)
             {
                 fieldInformation = GetFieldByIndex(owner, executionOptions, index);
-                var backupInformation = FindAggregationFieldInformation(owner, executionOptions, fieldInformation);
+                var backupInformation = GetDataTypeChecked(owner, executionOptions, fieldInformation);
 
                 dotNetDataType = backupInformation.DotnetDataTypeChecked;
                 columnName = backupInformation.Name;
             }
             else
             {
-                dotNetDataType = SystemType(owner, executionOptions, backupDataType);
+                dotNetDataType = GetDataTypeChecked(owner, executionOptions, backupDataType);
                 columnName = backupColumnName;
             }
 
@@ -253,7 +252,7 @@ namespace Draritix.Sql.V1
             try
             {
 
-                AggregateFunction zipAggregateFunction;
+                ConstantProjectionFunction zipAggregateFunction;
 
                 switch (dotNetDataType)
                 {
@@ -293,7 +292,7 @@ namespace Draritix.Sql.V1
                                 ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql213_user_message_par2").FormatSafe(dotNetDataType, columnName));
                 }
 
-                cxo.AddSafe(
+                aggregationEvaluations.AddSafe(
                     owner,
                     executionOptions,
                     index,

@@ -30,14 +30,14 @@ public partial class GroupByIterator: FirehoseResultSet
     if (index < FieldCount)
     {
       var field = GetFieldByIndex(owner, executionOptions, index);
-      var outerColumn = ApplyTooSensitiveToTracking(owner, executionOptions, field);
+      var outerColumn = GetDataTypeChecked(owner, executionOptions, field);
 
       dotnetDataType = outerColumn.DotnetDataTypeChecked;
       columnName = outerColumn.Name;
     }
     else
     {
-      dotnetDataType = ApplyTooSensitiveToTracking(owner, executionOptions, backupDataType);
+      dotnetDataType = GetDataTypeChecked(owner, executionOptions, backupDataType);
       columnName = backupColumnName;
     }
 
@@ -46,7 +46,7 @@ public partial class GroupByIterator: FirehoseResultSet
       // Builds the aggregation from the column's type name. Each lambda reads the `index` and
       // `distinct` captured here, not its own parameters. A type not listed throws a validation
       // error that names both the type and the column.
-      AggregationFunction aggregationFunction
+      ConstantProjectionFunction aggregationFunction
         = dotnetDataType switch
           {
             "decimal" => (_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, group, _distinct, _pSqlVariableRow, _oldNewTriggerFields, _oldTriggerRow, _newTriggerRow, _sourceTriggerFields, _sourceTriggerRow) =>
@@ -68,7 +68,7 @@ public partial class GroupByIterator: FirehoseResultSet
                 owner,
                 executionOptions,
                 "itgensql010",
-                Translations
+                Helpers.Translations
                   .GetTranslationOfKey(
                     owner,
                     executionOptions,
@@ -77,7 +77,7 @@ public partial class GroupByIterator: FirehoseResultSet
           };
 
       // The aggregation is stored under the column index together with its metadata.
-      cxo
+      aggregationEvaluations
         .AddSafe
         (
           owner,
@@ -130,7 +130,7 @@ public partial class GroupByIterator: FirehoseResultSet
     if (index < FieldCount)
     {
       var field = GetFieldByIndex(owner, executionOptions, index);
-      var column = ApplyTooSensitiveToTracking(owner, executionOptions, field);
+      var column = GetDataTypeChecked(owner, executionOptions, field);
 
       columnName = column.Name;
     }
@@ -139,7 +139,7 @@ public partial class GroupByIterator: FirehoseResultSet
       columnName = backupColumnName;
     }
 
-    AggregationFunction aggregationFunction;
+    ConstantProjectionFunction aggregationFunction;
 
     // Counting all rows uses the row count itself, so rows whose values are null are included.
     if (countAll)
@@ -160,7 +160,7 @@ public partial class GroupByIterator: FirehoseResultSet
         = arguments.Length switch
           {
             1 => arguments[0],
-            > 1 => throw new ValidationException(owner, executionOptions, "itgensql157", Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql157_user_message")),
+            > 1 => throw new ValidationException(owner, executionOptions, "itgensql157", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql157_user_message")),
             _ => null
           };
 
@@ -217,7 +217,7 @@ public partial class GroupByIterator: FirehoseResultSet
       }
     }
 
-    cxo
+    aggregationEvaluations
       .AddSafe
       (
         owner,
@@ -237,7 +237,7 @@ public partial class GroupByIterator: FirehoseResultSet
           owner
           , executionOptions
           , FieldCount
-          , ApplyTooSensitiveToTracking
+          , AggregateColumnName
             (
               "cnt"
               , columnName
@@ -247,7 +247,7 @@ public partial class GroupByIterator: FirehoseResultSet
         )
     );
 
-    cxp++;
+    flushDone++;
   }
 
   public void ListAggregate(
@@ -268,7 +268,7 @@ public partial class GroupByIterator: FirehoseResultSet
     if (index < FieldCount)
     {
       var field = GetFieldByIndex(owner, executionOptions, index);
-      var outerColumn = ApplyTooSensitiveToTracking(owner, executionOptions, field);
+      var outerColumn = GetDataTypeChecked(owner, executionOptions, field);
 
       columnName = outerColumn.Name;
     }
@@ -292,7 +292,7 @@ public partial class GroupByIterator: FirehoseResultSet
         {
           if (arguments.Length > 1)
           {
-            throw new ValidationException(owner, executionOptions, "itgensql044", Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql044_user_message"));
+            throw new ValidationException(owner, executionOptions, "itgensql044", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql044_user_message"));
           }
 
           separator = ", ";
@@ -300,7 +300,7 @@ public partial class GroupByIterator: FirehoseResultSet
         }
     }
 
-    AggregationFunction aggregationFunction
+    ConstantProjectionFunction aggregationFunction
       = (_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, group, _distinct, _pSqlVariableRow, _oldNewTriggerFields, _oldTriggerRow, _newTriggerRow, _sourceTriggerFields, _sourceTriggerRow) =>
       {
         IEnumerable<ISparseArray> grouped = group;
@@ -325,7 +325,7 @@ public partial class GroupByIterator: FirehoseResultSet
             if (notFirst)
             {
               grouped
-                = sortDirection == SortDirection.Asc
+                = sortDirection == SortDirection.Ascending
                   ? grouped.OrderBy(ae => ae[position], SqlTextComparison.SortKeyComparer)
                   : grouped.OrderByDescending(af => af[position], SqlTextComparison.SortKeyComparer);
 
@@ -338,7 +338,7 @@ public partial class GroupByIterator: FirehoseResultSet
               var typed = (IOrderedEnumerable<ISparseArray>)grouped;
 
               grouped
-                = sortDirection == SortDirection.Asc
+                = sortDirection == SortDirection.Ascending
                   ? typed.ThenBy(ag => ag[position], SqlTextComparison.SortKeyComparer)
                   : typed.ThenByDescending(ah => ah[position], SqlTextComparison.SortKeyComparer);
             }
@@ -352,7 +352,7 @@ public partial class GroupByIterator: FirehoseResultSet
 
         // A null separator joins with an empty string.
         var result
-          = (separator ?? string.Empty).JoinNull(
+          = StringifyFormat.JoinNull(separator ?? string.Empty,
             grouped
               .Select(aj => aj[index])
               .Where(
@@ -372,7 +372,7 @@ public partial class GroupByIterator: FirehoseResultSet
         return result;
       };
 
-    cxo
+    aggregationEvaluations
       .AddSafe
       (
         owner,

@@ -198,7 +198,7 @@ public partial class GroupByIterator : FirehoseResultSet
     /// </summary>
     private class AggregationCalculatorGeneric(
         int position,
-        GroupByIterator.Aggregate aggregate,
+        ConstantProjectionFunction aggregate,
         bool isFirst)
         : AggregationCalculator(position)
     {

@@ -41,14 +41,14 @@ public partial class GroupByIterator: FirehoseResultSet
       var databaseColumn =
         GetFieldByIndex(owner, executionOptions, index);
       var sqlColumn =
-        FindValueIndex(owner, executionOptions, databaseColumn);
+        GetDataTypeChecked(owner, executionOptions, databaseColumn);
 
       dotnetDataType = sqlColumn.DotnetDataTypeChecked;
       columnName = sqlColumn.Name;
     }
     else
     {
-      dotnetDataType = GetDataTypeName(owner, executionOptions, backupDataType);
+      dotnetDataType = GetDataTypeChecked(owner, executionOptions, backupDataType);
       columnName = backupColumnName;
     }
 
@@ -355,11 +355,11 @@ public partial class GroupByIterator: FirehoseResultSet
 
       // One aggregate is registered per column index, paired with its metadata for later use on
       // each group.
-      aggregateFunctions.AddSafe(
+      aggregationEvaluations.AddSafe(
         owner,
         executionOptions,
         index,
-        (aggregateFunction, aggregationMetadata));
+        (new ConstantProjectionFunction(aggregateFunction), aggregationMetadata));
     }
     catch (Exception e)
     {
@@ -397,14 +397,14 @@ public partial class GroupByIterator: FirehoseResultSet
       var databaseColumn =
         GetFieldByIndex(owner, executionOptions, index);
       var sqlColumn =
-        FindValueIndex(owner, executionOptions, databaseColumn);
+        GetDataTypeChecked(owner, executionOptions, databaseColumn);
 
       dotnetDataType = sqlColumn.DotnetDataTypeChecked;
       columnName = sqlColumn.Name;
     }
     else
     {
-      dotnetDataType = GetDataTypeName(owner, executionOptions, backupDataType);
+      dotnetDataType = GetDataTypeChecked(owner, executionOptions, backupDataType);
       columnName = backupColumnName;
     }
 
@@ -682,11 +682,11 @@ public partial class GroupByIterator: FirehoseResultSet
       }
 
       // This is the same per-index registration as Product; only the delegate differs.
-      aggregateFunctions.AddSafe(
+      aggregationEvaluations.AddSafe(
         owner,
         executionOptions,
         index,
-        (aggregateFunction, aggregationMetadata));
+        (new ConstantProjectionFunction(aggregateFunction), aggregationMetadata));
     }
     catch (Exception e)
     {

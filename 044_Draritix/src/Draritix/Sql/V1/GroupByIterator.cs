@@ -35,7 +35,7 @@ public partial class GroupByIterator : FirehoseResultSet
 
   protected override SqlExecutionStepKind GetPlanKind(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return SqlExecutionStepKind.HashBased;
+    return SqlExecutionStepKind.GroupBy;
   }
 
   protected override string GetPlanParameters(GlobalState owner, ExecutionOptions executionOptions)
@@ -54,7 +54,7 @@ public partial class GroupByIterator : FirehoseResultSet
   /// </summary>
   private readonly
       List<
-          (int aggregationPosition, Func<GroupEvaluationResult> evaluator)
+          (int aggregationPosition, Func<object> evaluator)
           > evaluatorPerAggregateColumn = [];
 
   private bool isMerging = true;
@@ -201,7 +201,7 @@ public partial class GroupByIterator : FirehoseResultSet
                 // null, and they lose their source alias because they no longer come from a single
                 // source column.
                 clone.Nullable = true;
-                clone.SourceAlias = null;
+                clone.SetName(owner, executionOptions, clone.Name, null);
 
                 return clone;
               }
@@ -217,7 +217,7 @@ public partial class GroupByIterator : FirehoseResultSet
     // The cost is taken from the source's data source tree when it has one, else from the source
     // itself.
     get => sourceFirehoseResultSet != null
-             ? sourceFirehoseResultSet.DataSourceTree?.IsLowCostFetch ?? sourceFirehoseResultSet.IsLowCostFetch
+             ? sourceFirehoseResultSet.DataContainerTreeProp?.IsLowCostFetch ?? sourceFirehoseResultSet.IsLowCostFetch
              : base.IsLowCostFetch;
   }
 
@@ -568,7 +568,7 @@ public partial class GroupByIterator : FirehoseResultSet
               executionOptions,
               sqlExecutionStep,
               sparseArrayPool,
-              new EnumerableAcceptingSingleGroupKeyEnumerable(group.Key, firstRow),
+              new SingleRowGrouping(group.Key, firstRow),
               false,
               rowFunctionContext,
               sourceColumnDefinitions,

@@ -30,7 +30,7 @@ namespace Draritix.Sql.V1
         DatabaseColumn column = GetFieldByIndex(owner, executionOptions, index);
         // The column type is clipped before its name is used, so the switch below only sees the
         // type names it lists.
-        DatabaseColumn clippedColumn = ClipExtendedType(owner, executionOptions, column);
+        DatabaseColumn clippedColumn = GetDataTypeChecked(owner, executionOptions, column);
 
         dataType = clippedColumn.DotnetDataTypeChecked;
         columnName = clippedColumn.Name;
@@ -39,7 +39,7 @@ namespace Draritix.Sql.V1
       {
         // For aggregates, use a statically determined data type.
 
-        dataType = GetExtendedType(owner, executionOptions, backupDataType);
+        dataType = GetDataTypeChecked(owner, executionOptions, backupDataType);
         columnName = backupColumnName;
       }
 
@@ -58,7 +58,7 @@ namespace Draritix.Sql.V1
 
       try
       {
-        kf aggregateCalculator;
+        ConstantProjectionFunction aggregateCalculator;
 
         switch (dataType)
         {
@@ -115,7 +115,7 @@ namespace Draritix.Sql.V1
 
         // Registration happens only after a calculator was chosen, so a failing type never leaves
         // an entry for this index.
-        cxo.AddSafe(owner, executionOptions, index, (aggregateCalculator, aggregationMetadata), null, null);
+        aggregationEvaluations.AddSafe(owner, executionOptions, index, (aggregateCalculator, aggregationMetadata), null, null);
       }
       catch (Exception e)
       {

@@ -37,7 +37,7 @@ namespace Draritix.Sql.V1
         
         private IDataProvider targetProvider = null;
 
-        private ProviderDataContainer defaultRotatorDataContainer;
+        private RotatedDataContainer defaultRotatorDataContainer;
 
         /// <summary>
         /// Indicates that the insert statement is a bulk insert statement which is more efficient sometimes.
@@ -73,7 +73,7 @@ namespace Draritix.Sql.V1
         /// </summary>
         public string FullTableName { get; set; }
 
-        private SqlEngineHost.DataContainerRotatorTarget DataContainerRotator { get; set; }
+        private DataContainerRotator DataContainerRotator { get; set; }
         
         /// <summary>
         /// Constructs a new this.
@@ -84,7 +84,7 @@ namespace Draritix.Sql.V1
             SqlExecutionStep sqlExecutionStep,
             IProviderManager manager,
             ExecutionEnvironment executionEnvironment,
-            SqlEngineHost.QueryPlanState queryPlanState
+            QueryPlanState queryPlanState
             )
             : base(owner, executionOptions, sqlExecutionStep, manager, executionEnvironment, queryPlanState)
         {
@@ -98,8 +98,8 @@ namespace Draritix.Sql.V1
                     owner,
                     executionOptions,
                     "itgenlic210",
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic210_user_message"),
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic210_hint")
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic210_user_message"),
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic210_hint")
                     );
             }
 
@@ -148,12 +148,12 @@ namespace Draritix.Sql.V1
                                 executionOptions,
                                 "itgendid111",
                                 StringifyFormat.FormatSafe(
-                                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did111_user_message_par3"),
+                                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did111_user_message_par3"),
                                     fieldsValues.Count,
                                     insertFieldNames.Length,
                                     FullTableName),
                                 StringifyFormat.FormatSafe(
-                                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did111_hint_par1"),
+                                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did111_hint_par1"),
                                     StringifyFormat.JoinNull(", ",
                                         insertFieldNames
                                             .Skip(fieldsValues.Count)
@@ -167,11 +167,11 @@ namespace Draritix.Sql.V1
                             executionOptions,
                             "itgendid224",
                             StringifyFormat.FormatSafe(
-                                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did224_user_message_par3"),
+                                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did224_user_message_par3"),
                                 fieldsValues.Count,
                                 insertFieldNames.Length,
                                 FullTableName),
-                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did224_hint")
+                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did224_hint")
                         );
                     }
 
@@ -200,12 +200,12 @@ namespace Draritix.Sql.V1
                                         executionOptions,
                                         "itgendid222",
                                         StringifyFormat.FormatSafe(
-                                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did222_user_message_par3"),
+                                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did222_user_message_par3"),
                                             fieldsValues.Count,
                                             insertFieldNames.Length,
                                             FullTableName),
                                         StringifyFormat.FormatSafe(
-                                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did222_hint_par1"),
+                                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did222_hint_par1"),
                                             StringifyFormat.JoinNull(", ",
                                                 insertFieldNames
                                                     .Skip(fieldsValues.Count)
@@ -219,13 +219,13 @@ namespace Draritix.Sql.V1
                                     executionOptions,
                                     "itgendid223",
                                     StringifyFormat.FormatSafe(
-                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did223_user_message_par4"),
+                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did223_user_message_par4"),
                                         fieldsValues.Count,
                                         insertFieldNames.Length,
                                         FullTableName,
                                         rowNo),
                                     StringifyFormat.FormatSafe(
-                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did223_hint_par1"),
+                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did223_hint_par1"),
                                         StringifyFormat.JoinNull(", ",
                                             insertFieldNames
                                                 .Skip(fieldsValues.Count)
@@ -242,11 +242,11 @@ namespace Draritix.Sql.V1
                                     executionOptions,
                                     "itgendid221",
                                     StringifyFormat.FormatSafe(
-                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did221_user_message_par3"),
+                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did221_user_message_par3"),
                                         fieldsValues.Count,
                                         insertFieldNames.Length,
                                         FullTableName),
-                                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did221_hint")
+                                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did221_hint")
                                 );
                             }
 
@@ -255,12 +255,12 @@ namespace Draritix.Sql.V1
                                 executionOptions,
                                 "itgendid181",
                                 StringifyFormat.FormatSafe(
-                                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did181_user_message_par4"),
+                                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did181_user_message_par4"),
                                     fieldsValues.Count,
                                     insertFieldNames.Length,
                                     FullTableName,
                                     rowNo),
-                                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did181_hint")
+                                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did181_hint")
                             );
                         }
 
@@ -289,7 +289,7 @@ namespace Draritix.Sql.V1
             // GetNextProvider.
             if (DataContainerRotator != null)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Insert data into '{FullTableName}' from a remote data container with alias '{DataContainerRotator.Alias}', instantiate a provider.", "itgendid256", LoggingLevel.Debug);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Insert data into '{FullTableName}' from a remote data container with alias '{DataContainerRotator.DataContainerAlias}', instantiate a provider.", "itgendid256", LoggingLevel.Debug);
             } else
             {
                 DraritixTrace.WriteLine(owner, executionOptions, $"Insert data into '{FullTableName}' from the primary data container '{rotatorDataContainerForMetadata.Provider.DataContainerId}'.", "itgendid274", LoggingLevel.Debug);
@@ -310,7 +310,7 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         "itgendid135",
-                        StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did135_user_message_par3"), rotatorDataContainerForMetadata.Provider.Name, actionResult, FullTableName));
+                        StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did135_user_message_par3"), rotatorDataContainerForMetadata.Provider.Name, actionResult, FullTableName));
                 }
             }
             catch (Exception e)
@@ -333,7 +333,7 @@ namespace Draritix.Sql.V1
                     "itgendid107",
                     StringifyFormat.FormatSafe(
 
-                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did107_user_message_par1")
+                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did107_user_message_par1")
                         ,
                         entityFullQualifiedNameAsString
                         )
@@ -352,7 +352,7 @@ namespace Draritix.Sql.V1
                     executionOptions,
                     "itgendid126",
                     StringifyFormat.FormatSafe(
-                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did126_user_message_par1"),
+                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did126_user_message_par1"),
                         entityFullQualifiedNameAsString
                         )
                 );
@@ -369,11 +369,11 @@ namespace Draritix.Sql.V1
                     executionOptions,
                     "itgendid154",
                     StringifyFormat.FormatSafe(
-                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did154_user_message_par2"),
+                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did154_user_message_par2"),
                         entityFullQualifiedNameAsString,
                         supportedOperationsLabel
                         ),
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did154_hint")
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did154_hint")
                 );
             }
 
@@ -425,7 +425,7 @@ namespace Draritix.Sql.V1
                     );
                 },
                 $"Data container insert I/O on '{metadata.Value.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}' ({rotatorDataContainerForMetadata.Provider.DataContainerAlias})",
-                SqlExecutionStepKind.DATA_CONTAINER_IO,
+                SqlExecutionStepKind.DataContainerRead,
                 null,
                 false,
                 null,
@@ -490,7 +490,7 @@ namespace Draritix.Sql.V1
                         null,
                         null,
                         null,
-                        SqlExecutionStepKind.DATA_CONTAINER_WRITE
+                        SqlExecutionStepKind.DataContainerWrite
                     );
                 progress.WriteSqlExecutionStep = writeSqlExecutionStep;
 
@@ -518,12 +518,12 @@ namespace Draritix.Sql.V1
                     ProjectionMeta identifiedByField =
                         identifiedByContext == null ?
                         null :
-                        expressionParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngineHost.DirectLogicalQualifier.NO_QUALIFIER, identifiedByContext);
+                        expressionParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngine, identifiedByContext);
 
                     ProjectionMeta attachToField =
                         attachToContext == null ?
                         null :
-                        expressionParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngineHost.DirectLogicalQualifier.NO_QUALIFIER, attachToContext);
+                        expressionParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngine, attachToContext);
 
                     DrabeDexExecutionRowTap watcher = QueryTree.GetWatcherOfWrite(owner, executionOptions, writeSqlExecutionStep, metadataFields);
 
@@ -550,12 +550,12 @@ namespace Draritix.Sql.V1
                                     executionOptions,
                                     "itgendid109",
                                     StringifyFormat.FormatSafe(
-                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did109_user_message_par3"),
+                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did109_user_message_par3"),
                                         row.Count,
                                         insertFieldInfos.Length,
                                         entityFieldsFullQualifiedName),
                                     StringifyFormat.FormatSafe(
-                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did109_hint_par1"),
+                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did109_hint_par1"),
                                         StringifyFormat.JoinNull(", ",
                                             insertFieldInfos
                                                 .Skip(row.Count)
@@ -569,11 +569,11 @@ namespace Draritix.Sql.V1
                                 executionOptions,
                                 "itgendid225",
                                 StringifyFormat.FormatSafe(
-                                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did225_user_message_par3"),
+                                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did225_user_message_par3"),
                                     row.Count,
                                     insertFieldInfos.Length,
                                     entityFieldsFullQualifiedName),
-                                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did225_hint")
+                                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did225_hint")
                             );
                         }
 
@@ -585,7 +585,7 @@ namespace Draritix.Sql.V1
                         // 1-based position in the VALUES list.
                         ordinalInInsert++;
 
-                        SqlExecutionRowTapVerdict rowTapVerdict = SqlExecutionRowTapVerdict.CONTINUE;
+                        SqlExecutionRowTapVerdict rowTapVerdict = SqlExecutionRowTapVerdict.Pass;
 
                         try
                         {
@@ -608,22 +608,22 @@ namespace Draritix.Sql.V1
                                     if (!String.IsNullOrEmpty(message))
                                     {
                                         hints = StringifyFormat.FormatSafe(
-                                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did152_hint_par1"),
+                                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did152_hint_par1"),
                                             message
                                         );
                                     }
                                     else
                                     {
-                                        hints = Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did152_hint");
+                                        hints = Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did152_hint");
                                     }
 
                                     string message2 = StringifyFormat.FormatSafe(
-                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did152_user_message_par2"),
+                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did152_user_message_par2"),
                                         namePerPosition?.FullName,
                                         objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
                                     // The message is prefixed with the statement context so the
                                     // failing column can be found in the statement text.
-                                    message2 = ExpressionUtility.PrefixForErrorMessage(owner, executionOptions, ParsedContext, message2);
+                                    message2 = ExpressionUtility.PrefixForErrorMessage(owner, executionOptions, Context, message2);
 
                                     throw new DraritixSqlException(
                                         owner,
@@ -721,7 +721,7 @@ namespace Draritix.Sql.V1
                                         owner,
                                         executionOptions,
                                         "itgendid108",
-                                        StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did108_user_message_par3"), provider.Provider.Name, actionResult, entityFieldsFullQualifiedName));
+                                        StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did108_user_message_par3"), provider.Provider.Name, actionResult, entityFieldsFullQualifiedName));
                                 }
 
                                 rowsAffected += providerAffectedCount;
@@ -744,7 +744,7 @@ namespace Draritix.Sql.V1
                         }
 
                         // Only 'break;'able.
-                        if (rowTapVerdict == SqlExecutionRowTapVerdict.END_OK)
+                        if (rowTapVerdict == SqlExecutionRowTapVerdict.Stop)
                         {
                             break;
                         }
@@ -767,7 +767,7 @@ namespace Draritix.Sql.V1
                         // PrepareSelect is used here, unlike Prepare with additional expressions
                         // in the row-by-row path, so IDENTIFIED BY and ATTACH TO are not evaluated
                         // for bulk inserts.
-                        selectStatementTree.PrepareSelect(owner, executionOptions, sqlExecutionStep, selectStatement);
+                        selectStatementTree.Prepare(owner, executionOptions, sqlExecutionStep, selectStatement);
 
                         var queryResults = selectStatementTree.Execute(
                             owner, executionOptions, sqlExecutionStep, parameters, null, expressionParser,
@@ -798,7 +798,7 @@ namespace Draritix.Sql.V1
                                     executionOptions,
                                     "itgendid196",
                                     StringifyFormat.FormatSafe(
-                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_did196_msg_par2"),
+                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_did196_msg_par2"),
                                         itemValueCount,
                                         queryResults.FieldCount
                                     )
@@ -828,13 +828,13 @@ namespace Draritix.Sql.V1
                                             executionOptions,
                                             "itgenerr122",
                                             StringifyFormat.FormatSafe(
-                                                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_column_with_tip_par3"),
+                                                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_column_with_tip_par3"),
                                                 insertFieldInfo.FullName,
                                                 entityFieldsFullQualifiedName,
                                                 string.IsNullOrEmpty(message) ? string.Empty :
                                                     " " +
                                                     StringifyFormat.FormatSafe(
-                                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_column_tip_par1"),
+                                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_column_tip_par1"),
                                                         message)
                                             )
                                         );
@@ -891,9 +891,9 @@ namespace Draritix.Sql.V1
                                         owner,
                                         executionOptions,
                                         "itgensql865",
-                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql360_user_message"),
+                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql360_user_message"),
                                         StringifyFormat.FormatSafe(
-                                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql360_hint_par1"),
+                                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql360_hint_par1"),
                                             maxBatchSizeRows
                                         )
                                     );
@@ -1020,7 +1020,7 @@ namespace Draritix.Sql.V1
 
                                     InsertResponse InsertRows(IReadOnlyList<ISparseArray> rows)
                                     {
-                                        var rowsResultSet = new ResultSet(owner, executionOptions, Manager, "itgensql720", QueryTreeType.INSERT_SELECT, targetFields, rows);
+                                        var rowsResultSet = new ResultSet(owner, executionOptions, Manager, "itgensql720", QueryTreeType.Insert, new DatabaseColumnDefinitionCollection(owner, executionOptions, targetFields), rows);
                                         // Every sub-batch uses the statement-wide positions, so
                                         // sub-batches carry the same columns as the full batch.
                                         rowsResultSet.PositionsInUse = statementPositionsInUse;
@@ -1038,7 +1038,7 @@ namespace Draritix.Sql.V1
                                                 owner,
                                                 executionOptions,
                                                 "itgendid159",
-                                                StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did159_user_message_par3"), targetProvider.Name, rowsActionResult, entityFieldsFullQualifiedName));
+                                                StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did159_user_message_par3"), targetProvider.Name, rowsActionResult, entityFieldsFullQualifiedName));
                                         }
 
                                         return rowsResponse;
@@ -1087,7 +1087,7 @@ namespace Draritix.Sql.V1
                                         {
                                             try
                                             {
-                                                SqlUtility.CheckRows(owner, executionOptions, sqlExecutionStep, Manager, new ResultSet(owner, executionOptions, Manager, "itgensql720", QueryTreeType.INSERT_SELECT, targetFields, new [] { row }), null, null, false, "fetch", null, "itgensql773");
+                                                SqlUtility.CheckRows(owner, executionOptions, sqlExecutionStep, Manager, new ResultSet(owner, executionOptions, Manager, "itgensql720", QueryTreeType.Insert, new DatabaseColumnDefinitionCollection(owner, executionOptions, targetFields), new [] { row }), null, null, false, "fetch", null, "itgensql773");
 
                                                 rowsToSend.Add(row);
                                                 ordinalsToSend.Add(ordinal + 1);
@@ -1115,7 +1115,7 @@ namespace Draritix.Sql.V1
                                 }
                                 else
                                 {
-                                    var resultSet = new ResultSet(owner, executionOptions, Manager, "itgensql720", QueryTreeType.INSERT_SELECT, targetFields, batchToWrite);
+                                    var resultSet = new ResultSet(owner, executionOptions, Manager, "itgensql720", QueryTreeType.Insert, new DatabaseColumnDefinitionCollection(owner, executionOptions, targetFields), batchToWrite);
                                     resultSet.PositionsInUse = statementPositionsInUse;
                                     // Without a failure log, the whole batch is checked at once,
                                     // so one bad row fails the batch and the statement.
@@ -1135,7 +1135,7 @@ namespace Draritix.Sql.V1
                                                 owner,
                                                 executionOptions,
                                                 "itgendid159",
-                                                StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did159_user_message_par3"), provider.Provider.Name, actionResult, entityFieldsFullQualifiedName));
+                                                StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did159_user_message_par3"), provider.Provider.Name, actionResult, entityFieldsFullQualifiedName));
                                         }
 
                                         rowsAffected += providerAffectedCount;
@@ -1152,7 +1152,7 @@ namespace Draritix.Sql.V1
 
                                 // Logged after each batch with the running total, not the batch's
                                 // own count.
-                                DraritixTrace.WriteLine(owner, executionOptions, $"Inserted {rowsAffected:N0} rows in '{entityFieldsFullQualifiedName}'.", "itgendid273", LoggingLevel.Debug, dataContainerRecordsAffected: rowsAffected);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"Inserted {rowsAffected:N0} rows in '{entityFieldsFullQualifiedName}'.", "itgendid273", LoggingLevel.Debug, recordsAffected: rowsAffected);
 
                                 // Checked after writing, so the rows of the batch in which the
                                 // watcher asked to stop are still inserted.
@@ -1221,12 +1221,12 @@ namespace Draritix.Sql.V1
                                         executionOptions,
                                         "itgendid109",
                                         StringifyFormat.FormatSafe(
-                                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did109_user_message_par3"),
+                                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did109_user_message_par3"),
                                             resultFieldCount,
                                             insertFieldNames.Length,
                                             entityFieldsFullQualifiedName),
                                         StringifyFormat.FormatSafe(
-                                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did109_hint_par1"),
+                                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did109_hint_par1"),
                                             StringifyFormat.JoinNull(", ",
                                                 insertFieldNames
                                                     .Skip(resultFieldCount)
@@ -1240,11 +1240,11 @@ namespace Draritix.Sql.V1
                                     executionOptions,
                                     "itgendid225",
                                     StringifyFormat.FormatSafe(
-                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did225_user_message_par3"),
+                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did225_user_message_par3"),
                                         resultFieldCount,
                                         insertFieldNames.Length,
                                         entityFieldsFullQualifiedName),
-                                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did225_hint")
+                                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did225_hint")
                                 );
                             }
 
@@ -1264,7 +1264,7 @@ namespace Draritix.Sql.V1
                                         executionOptions,
                                         "itgendid236",
                                         StringifyFormat.FormatSafe(
-                                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did236_par2"),
+                                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did236_par2"),
                                             insertFieldInfo.Column,
                                             objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
                                         ),
@@ -1316,7 +1316,7 @@ namespace Draritix.Sql.V1
                             {
                                 executionOptions.CancellationToken.ThrowIfCancellationRequested();
 
-                                SqlExecutionRowTapVerdict rowTapVerdict = SqlExecutionRowTapVerdict.CONTINUE;
+                                SqlExecutionRowTapVerdict rowTapVerdict = SqlExecutionRowTapVerdict.Pass;
 
                                 try
                                 {
@@ -1393,7 +1393,7 @@ namespace Draritix.Sql.V1
                                                     namePerPosition.FullName,
                                                     databaseColumn.DotnetDataType,
                                                     valueToSet,
-                                                    null);
+                                                    null, false, false);
                                             }
                                         }
                                     }
@@ -1418,7 +1418,7 @@ namespace Draritix.Sql.V1
                                                 owner,
                                                 executionOptions,
                                                 "itgendid233",
-                                                StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did110_user_message_par3"), provider.Provider.Name, actionResult, entityFieldsFullQualifiedName));
+                                                StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did110_user_message_par3"), provider.Provider.Name, actionResult, entityFieldsFullQualifiedName));
                                         }
 
                                         rowsAffected += providerAffectedCount;
@@ -1427,7 +1427,7 @@ namespace Draritix.Sql.V1
 
                                         // Traced on the provider path only; the manager path below
                                         // adds to the count without a trace.
-                                        DraritixTrace.WriteLine(owner, executionOptions, $"Inserted row #{rowsAffected:N0} in '{entityFieldsFullQualifiedName}'.", "itgendid272", LoggingLevel.Debug, dataContainerRecordsAffected: rowsAffected);
+                                        DraritixTrace.WriteLine(owner, executionOptions, $"Inserted row #{rowsAffected:N0} in '{entityFieldsFullQualifiedName}'.", "itgendid272", LoggingLevel.Debug, recordsAffected: rowsAffected);
                                     }
                                     else
                                     {
@@ -1451,7 +1451,7 @@ namespace Draritix.Sql.V1
                                 rowOrdinal++;
 
                                 // Only 'break;'able.
-                                if (rowTapVerdict == SqlExecutionRowTapVerdict.END_OK)
+                                if (rowTapVerdict == SqlExecutionRowTapVerdict.Stop)
                                 {
                                     break;
                                 }
@@ -1484,11 +1484,11 @@ namespace Draritix.Sql.V1
         /// Cached default container: the active connection is resolved once and then reused for
         /// every write of this tree; with a rotator, the rotator is asked on every call.
         /// </summary>
-        private ProviderDataContainer GetNextProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        private RotatedDataContainer GetNextProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         {
             if (DataContainerRotator != null)
             {
-                return DataContainerRotator.GetProvider(owner, executionOptions, sqlExecutionStep, Manager);
+                return DataContainerRotator.GetNext(owner, executionOptions, sqlExecutionStep, Manager);
             }
 
             if (defaultRotatorDataContainer == null)
@@ -1501,8 +1501,8 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         "itgendid148",
-                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did148_user_message"),
-                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did148_hint")
+                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did148_user_message"),
+                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did148_hint")
                     );
                 }
 
@@ -1510,7 +1510,7 @@ namespace Draritix.Sql.V1
                 // differ from the active connection.
                 activeConnectionProvider = GetDefaultProviderOfWrite(owner, executionOptions, sqlExecutionStep, activeConnectionProvider, new ObjectSpecification(CatalogName, SchemaName, TableName));
 
-                defaultRotatorDataContainer = new ProviderDataContainer(activeConnectionProvider.DataContainerAliasNotNull, activeConnectionProvider);
+                defaultRotatorDataContainer = new RotatedDataContainer(activeConnectionProvider.DataContainerAliasNotNull, activeConnectionProvider);
             }
 
             return defaultRotatorDataContainer;
@@ -1543,7 +1543,7 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         "itgenlic756",
-                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic756_user_message"));
+                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic756_user_message"));
                 }
 
                 this.executionHints = new ExecutionHints();
@@ -1566,8 +1566,8 @@ namespace Draritix.Sql.V1
                     owner,
                     executionOptions,
                     "itgensql034",
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql034_user_message"),
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql034_hint")
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql034_user_message"),
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql034_hint")
                 );
             }
 
@@ -1590,9 +1590,9 @@ namespace Draritix.Sql.V1
                     owner,
                     executionOptions,
                     "itgendid184",
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did184_user_message"),
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did184_user_message"),
                     StringifyFormat.FormatSafe(
-                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did184_hint_par2"),
+                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did184_hint_par2"),
                         FullTableName,
                         StringifyFormat.JoinNull(", ", Manager
                         .GetActiveDataContainersWithAliasSortedByPreference(owner, executionOptions, sqlExecutionStep)
@@ -1633,7 +1633,7 @@ namespace Draritix.Sql.V1
                         executionOptions,
                         "itgensql147",
                         StringifyFormat.FormatSafe(
-                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql147_user_message_par1"),
+                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql147_user_message_par1"),
                             StringifyFormat.JoinNull(", ", duplicateColumns.Distinct())
                         )
                     );
@@ -1661,7 +1661,7 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         "itgensql106",
-                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql106_user_message")
+                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql106_user_message")
                     );
                 }
             }
@@ -1710,7 +1710,7 @@ namespace Draritix.Sql.V1
             
             foreach (DraritixSQL.ExpressionContext value in context.expression())
             {
-                ProjectionMeta p = expressionParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngineHost.DirectLogicalQualifier.NO_QUALIFIER, value);
+                ProjectionMeta p = expressionParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngine, value);
 
                 // A new ProjectionMeta is built from the parsed one with the fourth constructor
                 // argument false and the fifth null; the other parts are carried over unchanged.

@@ -1201,6 +1201,171 @@ public class InternetFetchResult
         IsOnHstsPreloadList = null;
     }
 
+    /// <summary>
+    /// Fetches the URL once, and again after a timeout or an HTTP 429 answer while retries are left
+    /// (the retries with 'TimeoutMaxOnRetryMs' instead of 'TimeoutInitialMs'). The answer fills the
+    /// status, headers, certificate and body. A failure leaves 'IsSuccessful' false with its message
+    /// code and text, and is thrown after that unless <paramref name="ignoreErrors"/>.
+    /// </summary>
+    /// <param name="keepResponseBlob">Whether the body is kept as bytes in 'ResponseBlob'.</param>
+    /// <param name="keepResponseString">Whether the body is kept decoded to text in 'ResponseString'.</param>
+    /// <param name="useCookies">Whether the cookies of the URL are sent and those of the answer kept in 'ResponseCookies'.</param>
+    /// <param name="isSessionMaintaining">Whether the connection is asked to stay open.</param>
+    /// <param name="includeDraritixSourceHeaders">Whether the module, language and request of the execution options are sent as Draritix headers.</param>
+    /// <param name="maximumRetries">Number of retries after a timeout or an HTTP 429 answer.</param>
+    /// <param name="acceptHeader">Accept header; null for none.</param>
+    /// <param name="referer">Referer header; null for the page that linked to the URL.</param>
+    /// <param name="userAgent">User agent; null for the one of the product.</param>
+    /// <param name="ignoreErrors">Whether a failure is only recorded on the result instead of thrown.</param>
+    internal static InternetFetchResult GetInternetFetchResult(
+        GlobalState owner,
+        ExecutionOptions executionOptions,
+        IBasicProviderManager manager,
+        InternetUrlToFetch urlToFetch,
+        bool keepResponseBlob,
+        bool keepResponseString,
+        bool useCookies,
+        bool isSessionMaintaining,
+        bool includeDraritixSourceHeaders,
+        int maximumRetries,
+        string acceptHeader,
+        string referer,
+        string userAgent,
+        bool ignoreErrors)
+    {
+        InternetFetchResult result = new InternetFetchResult(owner, executionOptions, urlToFetch);
+
+        result.UserAgent = userAgent ?? HttpHelper.GetDraritixProductUserAgent(owner, executionOptions);
+        result.RequestIncludeDraritixSourceHeaders = includeDraritixSourceHeaders;
+
+        for (int attempt = 0; ; attempt++)
+        {
+            try
+            {
+                IDraritixHttpRequest request = HttpHelper.GetHttpPostRequest(
+                    owner,
+                    executionOptions,
+                    manager,
+                    urlToFetch.Url,
+                    acceptHeader,
+                    result.UserAgent,
+                    attempt == 0 ? urlToFetch.TimeoutInitialMs : urlToFetch.TimeoutMaxOnRetryMs,
+                    attempt == 0 ? urlToFetch.TimeoutInitialMs : urlToFetch.TimeoutMaxOnRetryMs,
+                    null,
+                    useCookies,
+                    urlToFetch.ContentType,
+                    urlToFetch.Method,
+                    referer ?? urlToFetch.ParentUrl,
+                    isSessionMaintaining,
+                    maximumAutomaticRedirections: urlToFetch.MaxAutomaticRedirections);
+
+                if (urlToFetch.HeaderValues != null)
+                {
+                    foreach (KeyValuePair<string, object> header in urlToFetch.HeaderValues)
+                    {
+                        request.Headers[header.Key] = Convert.ToString(header.Value, System.Globalization.CultureInfo.InvariantCulture);
+                    }
+                }
+
+                if (includeDraritixSourceHeaders)
+                {
+                    AddHeaderWhenFilled(request, "X-Draritix-Module-Name", executionOptions.GuiModuleName);
+                    AddHeaderWhenFilled(request, "X-Draritix-Module-Version", executionOptions.GuiModuleVersion);
+                    AddHeaderWhenFilled(request, "X-Draritix-Language", executionOptions.GuiLanguage);
+                    AddHeaderWhenFilled(request, "X-Draritix-Request-Id", executionOptions.RequestId);
+                }
+
+                if (useCookies && urlToFetch.RequestCookies != null)
+                {
+                    foreach (Cookie cookie in urlToFetch.RequestCookies.Where(x => x != null))
+                    {
+                        request.CookieContainer.Add(request.RequestUri, cookie);
+                    }
+                }
+
+                if (urlToFetch.PayloadBlob != null)
+                {
+                    request.ContentLength = urlToFetch.PayloadBlob.Length;
+
+                    using (Stream requestStream = request.GetRequestStream(owner, executionOptions))
+                    {
+                        requestStream.Write(urlToFetch.PayloadBlob, 0, urlToFetch.PayloadBlob.Length);
+                    }
+
+                    urlToFetch.BytesSent = urlToFetch.PayloadBlob.Length;
+                }
+
+                using IDraritixHttpResponse response = request.GetResponse(owner, executionOptions);
+
+                byte[] body;
+
+                using (MemoryStream bodyStream = new MemoryStream())
+                {
+                    response.GetResponseStream(owner, executionOptions).CopyTo(bodyStream);
+                    body = bodyStream.ToArray();
+                }
+
+                result.HttpStatusCode = response.StatusCode;
+                result.MimeType = MediaTypeHeaderValue.TryParse(response.ContentType, out MediaTypeHeaderValue mediaType)
+                    ? mediaType.MediaType.Value
+                    : response.ContentType;
+                result.BytesRetrievedBody = body.Length;
+                result.ResponseBlob = keepResponseBlob ? body : null;
+                result.ResponseString = keepResponseString ? ExtractString(owner, executionOptions, body) : null;
+                result.ResponseCookies = useCookies ? response.GetCookies(owner, executionOptions).ToList() : null;
+                result.CompleteHeaders(owner, executionOptions, response, manager);
+                result.IsSuccessful = true;
+                result.ExceptionMessageCode = null;
+                result.ExceptionMessageText = null;
+                break;
+            }
+            catch (Exception exception) when (exception is DraritixHttpException or IOException or TimeoutException or InvalidOperationException or UriFormatException or ArgumentException
+                                              && !executionOptions.CancellationToken.IsCancellationRequested)
+            {
+                DraritixHttpException httpException = HttpHelper.TryTranslateTransportFailure(owner, executionOptions, exception);
+
+                result.ResetResponseHeaders();
+                result.IsSuccessful = false;
+                result.HttpStatusCode = httpException?.StatusCode;
+                result.ResponseBlob = null;
+                result.ResponseString = null;
+                result.ExceptionMessageCode = httpException?.StatusCode is System.Net.HttpStatusCode statusCode
+                    ? HttpHelper.GetHttpResponseMessageCode(owner, executionOptions, statusCode)
+                    : exception.GetMessageCode(owner, executionOptions, httpException?.TransportStatus == WebExceptionStatus.Timeout ? "itgenifr002" : "itgenifr001");
+                result.ExceptionMessageText = exception.Message;
+
+                bool retry = attempt < maximumRetries
+                             && (httpException?.StatusCode == System.Net.HttpStatusCode.TooManyRequests || httpException?.TransportStatus == WebExceptionStatus.Timeout);
+
+                DraritixTrace.WriteLine(owner, executionOptions, $"Retrieval of '{urlToFetch.Url}' failed with {result.ExceptionMessageCode}{(retry ? ", retry" : string.Empty)}: {exception.Message}", "itgenifr003", LoggingLevel.Debug);
+
+                if (retry)
+                {
+                    continue;
+                }
+
+                if (!ignoreErrors)
+                {
+                    throw;
+                }
+
+                break;
+            }
+        }
+
+        result.DurationMs = (DateTime.UtcNow - result.StartUtc).TotalMilliseconds;
+
+        return result;
+    }
+
+    private static void AddHeaderWhenFilled(IDraritixHttpRequest request, string name, string value)
+    {
+        if (!string.IsNullOrEmpty(value))
+        {
+            request.Headers[name] = HttpHelper.ToHeaderSafeValue(value);
+        }
+    }
+
     private static readonly Regex jsessionIdRegex = new Regex(";jsessionid=[0-9A-F]*", RegexOptions.Compiled);
 
     /// <summary>

@@ -196,7 +196,7 @@ internal sealed class JoinExpressionKeyIndex : IJoinCandidateIndex
             $"Join '{joinAlias}' is an index join on an expression: {rows.Count:N0} inner rows in {materialized.Count:N0} buckets.",
             "itgenjir291",
             LoggingLevel.Debug,
-            logValueNumeric: rows.Count);
+            quantity: rows.Count);
 
         // rows holds every inner row, including those with null keys, in fetch order.
         return new JoinExpressionKeyIndex(step, materialized, rows.ToArray(), evaluateOuterKey, keyClass);

@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using Draritix.Data;
 using Draritix.Basics;
-using Draritix.Data.SqlUtility;
 
 using static Draritix.Basics.Helpers;
 
@@ -18,6 +17,18 @@ namespace Draritix.Sql.V1
     internal partial class JoinIterator
         : FirehoseResultSet
     {
+        /// <summary>
+        /// A per-join side of a join term in the on clause.
+        /// </summary>
+        private enum TermSide
+        {
+            None,
+            Outer,
+            Inner,
+            Both,
+            Unknown
+        }
+
         private static object defaultMaxNumberRowsJoinSetLocker = new object();
         private static bool defaultMaxNumberRowsJoinSetSet = false;
 
@@ -106,6 +117,16 @@ namespace Draritix.Sql.V1
             /// The SQL execution step accumulating statistics.
             /// </summary>
             public SqlExecutionStep Step => sqlExecutionStep;
+
+            /// <summary>
+            /// Reads all rows of a side of the join with the execution state of this evaluator.
+            /// </summary>
+            public async System.Threading.Tasks.Task<IReadOnlyList<ISparseArray>> Materialize(FirehoseResultSet resultSet)
+            {
+                return await resultSet.GetDataEnumerator(owner, executionOptions, queryStatePerExecution, sqlExecutionStep, sparseArrayPool, pSqlVariableRow, oldNewTriggerFields, oldTriggerRow, newTriggerRow, sourceTriggerFields, sourceTriggerRow)
+                    .ToListAsync(executionOptions.CancellationToken)
+                    .ConfigureAwait(false);
+            }
 
             /// <summary>
             /// Evaluates the passed projection over the passed row.
@@ -259,7 +280,7 @@ namespace Draritix.Sql.V1
             FirehoseResultSet innerFirehoseResultSet = leftIsOuter ? rightFirehoseResultSet : leftFirehoseResultSet;
 
             // Terms of the predicate using only one side are evaluated once per row of that side instead of once per pair.
-            HoistingPlan? plan = TryPlanHoisting(owner, executionOptions, leftIsOuter, leftFirehoseResultSet.Columns.Count, rightFirehoseResultSet.Columns.Count);
+            HoistingPlan? plan = TryPlanHoisting(owner, executionOptions, leftIsOuter, leftFirehoseResultSet.FieldCount, rightFirehoseResultSet.FieldCount);
 
             PredicateEvaluator evaluator =
                 new PredicateEvaluator(
@@ -278,8 +299,8 @@ namespace Draritix.Sql.V1
             // Hoisted: only inner rows matching the inner only terms are retained.
             IReadOnlyList<ISparseArray> innerRows =
                 plan is not null
-                    ? FilterInnerRowsByHoistedTerms(plan, evaluator, owner, executionOptions, innerFirehoseResultSet.Materialize())
-                    : innerFirehoseResultSet.Materialize();
+                    ? FilterInnerRowsByHoistedTerms(plan, evaluator, owner, executionOptions, await evaluator.Materialize(innerFirehoseResultSet))
+                    : await evaluator.Materialize(innerFirehoseResultSet);
 
             // The inner side is counted once after materialization; the outer side is counted per
             // row inside the loop.
@@ -294,18 +315,18 @@ namespace Draritix.Sql.V1
 
             // Zero-valued row sized to the inner side; it pads unmatched outer rows and stands in
             // for the inner side when an outer key is computed.
-            ISparseArray emptyInnerRow = SparseArray.CreateWithPooling(owner, executionOptions, 0, innerFirehoseResultSet.Columns.Count, null);
+            ISparseArray emptyInnerRow = SparseArray.CreateWithPooling(owner, executionOptions, 0, innerFirehoseResultSet.Fields.Count, null);
 
             // Expression index: usually an equality predicate on a single key to a single key; the matching inner rows of an outer row
             // are located through a hash table over the materialized inner set instead of scanning the whole inner set.
             JoinExpressionKeyIndex? expressionKeyIndex =
-                TryBuildExpressionIndex(owner, executionOptions, evaluator, leftIsOuter, leftFirehoseResultSet.Columns.Count, rightFirehoseResultSet.Columns.Count, emptyInnerRow, innerRows);
+                TryBuildExpressionIndex(owner, executionOptions, evaluator, leftIsOuter, leftFirehoseResultSet.FieldCount, rightFirehoseResultSet.FieldCount, emptyInnerRow, innerRows);
 
             // Only created for a transparent predicate; otherwise every pair is concatenated into
             // a fresh row before evaluation.
             PairRow? pairRow = TryCreatePairRow(owner, executionOptions);
 
-            foreach (ISparseArray outerRow in outerFirehoseResultSet.Materialize())
+            foreach (ISparseArray outerRow in await evaluator.Materialize(outerFirehoseResultSet))
             {
                 cancellationToken.ThrowIfCancellationRequested();
 
@@ -327,7 +348,7 @@ namespace Draritix.Sql.V1
                     // With a key index only the key candidates of the outer row are evaluated, in inner row order.
                     IEnumerable<ISparseArray> candidateRows =
                         expressionKeyIndex is not null
-                            ? expressionKeyIndex.GetCandidates(owner, executionOptions, outerRow)
+                            ? expressionKeyIndex.GetMatchingInnerRows(owner, executionOptions, outerRow)
                             : innerRows;
 
                     foreach (ISparseArray innerRow in candidateRows)
@@ -937,11 +958,11 @@ namespace Draritix.Sql.V1
                                 owner,
                                 executionOptions,
                                 "itgenjir002",
-                                Translations
+                                StringifyFormat.FormatSafe(Helpers.Translations
                                     .GetTranslationOfKey(
                                         owner,
                                         executionOptions,
-                                        "itgenjir002_user_message",
+                                        "itgenjir002_user_message"),
                                         joinType.ToString()));
                 }
             }
@@ -949,7 +970,7 @@ namespace Draritix.Sql.V1
             {
                 // Statistics are reported also when the join throws, unless the whole execution is
                 // cancelled.
-                if (!owner.IsCancelled)
+                if (!executionOptions.CancellationToken.IsCancellationRequested)
                 {
                     SqlExecutionStep? analysisStep
                         = await GetAnalysisStep(
@@ -960,8 +981,8 @@ namespace Draritix.Sql.V1
 
                     if (analysisStep != null)
                     {
-                        joinStatistics.maxRealLeftColumnCount = Math.Max(joinStatistics.maxRealLeftColumnCount, leftFirehoseResultSet.Columns.Count);
-                        joinStatistics.maxRealRightColumnCount = Math.Max(joinStatistics.maxRealRightColumnCount, rightFirehoseResultSet.Columns.Count);
+                        joinStatistics.maxRealLeftColumnCount = Math.Max(joinStatistics.maxRealLeftColumnCount, leftFirehoseResultSet.Fields.Count);
+                        joinStatistics.maxRealRightColumnCount = Math.Max(joinStatistics.maxRealRightColumnCount, rightFirehoseResultSet.Fields.Count);
 
                         // For inner and cross joins the count comes from the real column counts of
                         // both sides; outer joins report the declared column count.
@@ -971,9 +992,9 @@ namespace Draritix.Sql.V1
                                 {
                                     JoinType.Cross => joinStatistics.maxRealLeftColumnCount + joinStatistics.maxRealRightColumnCount,
                                     JoinType.Inner => joinStatistics.maxRealLeftColumnCount + joinStatistics.maxRealRightColumnCount,
-                                    JoinType.LeftOuter => Columns.Count,
-                                    JoinType.RightOuter => Columns.Count,
-                                    JoinType.FullOuter => Columns.Count,
+                                    JoinType.LeftOuter => Fields.Count,
+                                    JoinType.RightOuter => Fields.Count,
+                                    JoinType.FullOuter => Fields.Count,
                                     _ => throw new ArgumentException($"Unexpected join type '{joinType}'.", nameof(joinType))
                                 };
 
@@ -981,49 +1002,45 @@ namespace Draritix.Sql.V1
                         // suffix when the other side can scroll backward.
                         string messageStart
                             = leftFirehoseResultSet.RowCountIsEstimated(owner, executionOptions) && rightFirehoseResultSet.RowCountIsEstimated(owner, executionOptions)
-                                ? Translations.GetTranslationOfKey(
+                                ? StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(
                                     owner,
                                     executionOptions,
-                                    "fenladex_sql_jir003_message_part_2_rows_estimated",
+                                    "fenladex_sql_jir003_message_part_2_rows_estimated"),
                                     usedColumnCount,
                                     joinStatistics.rowsInLeftResultSet,
                                     joinStatistics.rowsInRightResultSet)
                                 : leftFirehoseResultSet.RowCountIsEstimated(owner, executionOptions)
-                                    ? Translations.GetTranslationOfKey(
+                                    ? StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(
                                         owner,
                                         executionOptions,
-                                        $"fenladex_sql_jir003_message_part_2_left_rows_estimated{(rightFirehoseResultSet.CanScrollBackward ? "_scrollable_right_source" : null)}",
+                                        $"fenladex_sql_jir003_message_part_2_left_rows_estimated{(rightFirehoseResultSet.CanScrollBackward ? "_scrollable_right_source" : null)}"),
                                         usedColumnCount,
                                         joinStatistics.rowsInLeftResultSet,
                                         joinStatistics.rowsInRightResultSet)
                                     : rightFirehoseResultSet.RowCountIsEstimated(owner, executionOptions)
-                                        ? Translations.GetTranslationOfKey(
+                                        ? StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(
                                             owner,
                                             executionOptions,
-                                            $"fenladex_sql_jir003_message_part_2_right_rows_estimated{(leftFirehoseResultSet.CanScrollBackward ? "_scrollable_left_source" : null)}",
+                                            $"fenladex_sql_jir003_message_part_2_right_rows_estimated{(leftFirehoseResultSet.CanScrollBackward ? "_scrollable_left_source" : null)}"),
                                             usedColumnCount,
                                             joinStatistics.rowsInLeftResultSet,
                                             joinStatistics.rowsInRightResultSet)
-                                        : Translations.GetTranslationOfKey(
+                                        : StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(
                                             owner,
                                             executionOptions,
-                                            "fenladex_sql_jir003_message_part_2_rows",
+                                            "fenladex_sql_jir003_message_part_2_rows"),
                                             usedColumnCount,
                                             joinStatistics.rowsInLeftResultSet,
                                             joinStatistics.rowsInRightResultSet);
 
-                        analysisStep.SetStepInfo(
-                            owner,
-                            executionOptions,
-                            joinStatistics.columnsOut,
-                            joinStatistics.rowsOut,
-                            true);
+                        analysisStep.ColumnsOut = joinStatistics.columnsOut;
+                        analysisStep.RowsOut = joinStatistics.rowsOut;
 
-                        analysisStep.ReasonSummarized
+                        analysisStep.Description
                             = $"{messageStart}: {joinType.TranslatedJoinTypeDescription(this.GetSourceElementMessageGroupInformation(owner, executionOptions))}.";
 
-                        analysisStep.ReasonDetails
-                            = $"{analysisStep.ReasonSummarized} {JoinTerminologyExtensions.TranslatedJoinReasonDescription(join.Reason)}";
+                        analysisStep.Parameters
+                            = $"{analysisStep.Description} {JoinTerminologyExtensions.TranslatedJoinReasonDescription(join.Reason)}";
 
                         if (innerFilterWhole != null)
                         {
@@ -1162,7 +1179,7 @@ namespace Draritix.Sql.V1
                     // afterwards when present.
                     foreach (Tuple<int, int> indexes in predicateFieldCache)
                     {
-                        if (ValueComparer.Compare(row[indexes.Item1], row[indexes.Item2]) != 0)
+                        if (SqlUtility.ValueComparer.Compare(row[indexes.Item1], row[indexes.Item2]) != 0)
                         {
                             return false;
                         }
@@ -1226,7 +1243,7 @@ namespace Draritix.Sql.V1
                                     owner,
                                     executionOptions,
                                     "itgenjir006",
-                                    $"{Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_jir006_user_message_par2").FormatSafe(fieldEqualityComparison.LeftField.Name, Alias)}");
+                                    $"{Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_jir006_user_message_par2").FormatSafe(fieldEqualityComparison.LeftField.Name, Alias)}");
                         }
 
                         if (rightField == null)
@@ -1236,7 +1253,7 @@ namespace Draritix.Sql.V1
                                     owner,
                                     executionOptions,
                                     "itgenjir007",
-                                    $"{Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_jir007_user_message_par2").FormatSafe(fieldEqualityComparison.RightField?.Name, Alias)}");
+                                    $"{Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_jir007_user_message_par2").FormatSafe(fieldEqualityComparison.RightField?.Name, Alias)}");
                         }
 
                         // Indices are positions in the joined row, matching the row passed to the
@@ -1251,7 +1268,7 @@ namespace Draritix.Sql.V1
                                     owner,
                                     executionOptions,
                                     "itgenjir008",
-                                    $"{Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_jir008_user_message_par2").FormatSafe(leftField.Name, Alias)}");
+                                    $"{Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_jir008_user_message_par2").FormatSafe(leftField.Name, Alias)}");
                         }
 
                         if (columnIndexRight < 0)
@@ -1261,7 +1278,7 @@ namespace Draritix.Sql.V1
                                     owner,
                                     executionOptions,
                                     "itgenjir009",
-                                    $"{Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_jir009_user_message_par2").FormatSafe(rightField.Name, Alias)}");
+                                    $"{Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_jir009_user_message_par2").FormatSafe(rightField.Name, Alias)}");
                         }
 
                         predicateFieldCache.Add(Tuple.Create(columnIndexLeft, columnIndexRight));
@@ -1273,7 +1290,7 @@ namespace Draritix.Sql.V1
         private bool IsHintForRightSource(JoinSetExecutionHint hint)
         {
             return
-                ColumnNameComparer.Equals(
+                SqlUtility.ColumnNameComparer.Equals(
                     hint.JoinAlias,
                     rightFirehoseResultSet.Alias);
         }

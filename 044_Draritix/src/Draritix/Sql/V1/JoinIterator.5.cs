@@ -4,7 +4,6 @@ using Draritix.Data;
 using System.Linq;
 using System.Runtime;
 using System.Runtime.CompilerServices;
-using Draritix.Exceptions;
 
 namespace Draritix.Sql.V1;
 
@@ -67,7 +66,7 @@ internal partial class JoinIterator:FirehoseResultSet
         DraritixTrace.WriteLine(
             owner,
             executionOptions,
-            $"Retrieve for {join.join} join '{Alias}' the subsequent join data through table function.",
+            $"Retrieve for {join.JoinType} join '{Alias}' the subsequent join data through table function.",
             "itgenjir077",
             LoggingLevel.Debug);
 
@@ -116,7 +115,7 @@ internal partial class JoinIterator:FirehoseResultSet
 
             // For a right outer join the preserved side is outerRow, so it is placed second to
             // keep column order left then right; every other join type puts outerRow first.
-            if (join.join == JoinType.RightOuter)
+            if (join.JoinType == JoinType.RightOuter)
             {
                 candidateInnerRow =
                     MultiSparseArray
@@ -170,13 +169,13 @@ internal partial class JoinIterator:FirehoseResultSet
         // emits exactly one row padded with emptyInnerRow; inner joins emit nothing for this outer
         // row.
         if (!isAnyInnerRowYielded
-            && (join.join == JoinType.LeftOuter
-                || join.join == JoinType.RightOuter))
+            && (join.JoinType == JoinType.LeftOuter
+                || join.JoinType == JoinType.RightOuter))
         {
             joinStatistics.outerRowsYielded += 1;
             joinStatistics.rowsOut += 1;
 
-            if (join.join == JoinType.RightOuter)
+            if (join.JoinType == JoinType.RightOuter)
             {
                 yield return MultiSparseArray.ConcatRows(
                     owner,

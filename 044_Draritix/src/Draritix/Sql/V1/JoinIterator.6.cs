@@ -17,10 +17,10 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
   QueryStatePerExecution queryStatePerExecution,
   SparseArrayPool sparseArrayPool,
   ISparseArray pSqlVariableRow,
-  ResultSetFieldDefinitions oldNewTriggerFields,
+  SqlColumnDefinitionCollection oldNewTriggerFields,
   ISparseArray oldTriggerRow,
   ISparseArray newTriggerRow,
-  ResultSetFieldDefinitions sourceTriggerFields,
+  SqlColumnDefinitionCollection sourceTriggerFields,
   ISparseArray sourceTriggerRow,
   JoinStatistics joinStatistics)
 {
@@ -120,7 +120,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
 
     JoinOptimizationControl.RecordAlgorithm(
       sqlExecutionStep,
-      SqlExecutionCounterKind.HashJoin,
+      SqlExecutionCounterKind.JoinsByColumnIndex,
       "index join on columns");
 
     DraritixTrace.WriteLine(
@@ -288,7 +288,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
     DraritixTrace.WriteLine(
       owner,
       executionOptions,
-      $"{join.A} join '{Alias}' yielded {joinStatistics.innerRowsYielded:N0} rows matching all criteria (distribution: {joinStatistics.innerRowsYieldedFullOuter:N0} full outer, {joinStatistics.innerRowsYieldedOptimized:N0} optimized, {joinStatistics.innerRowsYieldedOnPredicateMatch:N0} predicate match), {joinStatistics.outerRowsYielded:N0} rows matching outer join. Left result set had {joinStatistics.rowsInLeftResultSet:N0} rows, right result set had {joinStatistics.rowsInRightResultSet:N0} rows. (shortcut)",
+      $"{join.JoinType} join '{Alias}' yielded {joinStatistics.innerRowsYielded:N0} rows matching all criteria (distribution: {joinStatistics.innerRowsYieldedFullOuter:N0} full outer, {joinStatistics.innerRowsYieldedOptimized:N0} optimized, {joinStatistics.innerRowsYieldedOnPredicateMatch:N0} predicate match), {joinStatistics.outerRowsYielded:N0} rows matching outer join. Left result set had {joinStatistics.rowsInLeftResultSet:N0} rows, right result set had {joinStatistics.rowsInRightResultSet:N0} rows. (shortcut)",
       "itgenjir064",
       LoggingLevel.Debug);
 
@@ -310,7 +310,7 @@ private async IAsyncEnumerable<ISparseArray> GetDataForFullOuterJoin(
 
     JoinOptimizationControl.RecordAlgorithm(
       sqlExecutionStep,
-      SqlExecutionCounterKind.NestedLoopJoin,
+      SqlExecutionCounterKind.JoinsByNestedLoop,
       Predicate?.UseFieldMatching ?? false
         ? "nested loop: the columns of the equality are of one side"
         : "nested loop: no equality of columns");

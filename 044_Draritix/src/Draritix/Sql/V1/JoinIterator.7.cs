@@ -2,9 +2,6 @@ using Antlr4.Runtime;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Sql.Internal;
-using Draritix.Sql.V1.Parser;
-using Draritix.Sql.V1.Visitors;
 
 using System;
 using System.Collections.Generic;

@@ -12,21 +12,9 @@ namespace Draritix.Sql.V1;
 internal partial class JoinIterator : FirehoseResultSet
 {
     /// <summary>
-    /// A per-join side of a join term in the on clause.
-    /// </summary>
-    private enum TermSide
-    {
-        None,
-        Outer,
-        Inner,
-        Both,
-        Unknown
-    }
-
-    /// <summary>
     /// Loops the result set.
     /// </summary>
-    public override async IAsyncEnumerable<ISparseArray> GetRowsAsync(
+    public async IAsyncEnumerable<ISparseArray> GetRowsAsync(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep parentStep,
@@ -41,7 +29,7 @@ internal partial class JoinIterator : FirehoseResultSet
     {
         // The join type and the on clause are shown as the expression of the execution step.
         string joinTypeLabelLocal =
-            join.Type switch
+            join.JoinType switch
             {
                 V1.JoinType.Inner => "inner",
                 V1.JoinType.FullOuter => "full outer",
@@ -79,7 +67,7 @@ internal partial class JoinIterator : FirehoseResultSet
             owner,
             executionOptions,
             parentStep,
-            $"{join.Type} join by",
+            $"{join.JoinType} join by",
             joinTypeLabelLocal + "; " + onClauseLocal,
             Alias,
             null,
@@ -130,7 +118,7 @@ internal partial class JoinIterator : FirehoseResultSet
             // A full outer natural join is rejected when the right side is a table function or the
             // join is a virtual function join; inner, left and right joins on table functions go
             // on.
-            if (joinOfTableFunction && join.Type == V1.JoinType.FullOuter && join.IsNaturalJoin)
+            if (joinOfTableFunction && join.JoinType == V1.JoinType.FullOuter && join.IsNaturalJoin)
             {
                 throw new ValidationException(
                     owner,
@@ -155,7 +143,7 @@ internal partial class JoinIterator : FirehoseResultSet
             // An unknown join type maps to null, and the null-coalescing throw below turns that
             // into a system error before any row is read.
             IAsyncEnumerable<ISparseArray> rows =
-                (join.Type switch
+                (join.JoinType switch
                 {
                     JoinType.Inner or JoinType.LeftOuter or JoinType.RightOuter =>
                         InnerLeftRightOuterJoin(
@@ -193,7 +181,7 @@ internal partial class JoinIterator : FirehoseResultSet
                     owner,
                     executionOptions,
                     "itgenjir003",
-                    StringifyFormat.FormatSafe("Unknown join type '{0}'.", join.Type)
+                    StringifyFormat.FormatSafe("Unknown join type '{0}'.", join.JoinType)
                 );
 
             // The caller's cancellation token is passed into the row stream, so cancelling stops
@@ -210,7 +198,7 @@ internal partial class JoinIterator : FirehoseResultSet
             DraritixTrace.WriteLine(
                 owner,
                 executionOptions,
-                $"{join.Type} join '{Alias}' yielded {joinStatistics.innerRowsYielded:N0} rows matching all criteria (distribution: {joinStatistics.innerRowsYieldedFullOuter:N0} full outer, {joinStatistics.innerRowsYieldedOptimized:N0} optimized, {joinStatistics.innerRowsYieldedOnPredicateMatch:N0} predicate match), {joinStatistics.outerRowsYielded:N0} rows matching outer join. Left result set had {joinStatistics.rowsInLeftResultSet:N0} rows, right result set had {joinStatistics.rowsInRightResultSet:N0} rows.",
+                $"{join.JoinType} join '{Alias}' yielded {joinStatistics.innerRowsYielded:N0} rows matching all criteria (distribution: {joinStatistics.innerRowsYieldedFullOuter:N0} full outer, {joinStatistics.innerRowsYieldedOptimized:N0} optimized, {joinStatistics.innerRowsYieldedOnPredicateMatch:N0} predicate match), {joinStatistics.outerRowsYielded:N0} rows matching outer join. Left result set had {joinStatistics.rowsInLeftResultSet:N0} rows, right result set had {joinStatistics.rowsInRightResultSet:N0} rows.",
                 "itgenjir031",
                 LoggingLevel.Debug
             );

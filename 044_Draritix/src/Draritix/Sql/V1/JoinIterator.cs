@@ -66,7 +66,7 @@ namespace Draritix.Sql.V1
 			GlobalState owner,
 			ExecutionOptions executionOptions)
 		{
-			return SqlExecutionStepKind.LogicalJoin;
+			return SqlExecutionStepKind.Join;
 		}
 
 		/// <inheritdoc />
@@ -123,7 +123,7 @@ namespace Draritix.Sql.V1
 			GlobalState owner,
 			ExecutionOptions executionOptions)
 		{
-			return ExecutionPlanEstimation.GetRowsCountEstimated(owner, executionOptions, this);
+			return leftFirehoseResultSet.GetEstimatedRows(owner, executionOptions) * rightFirehoseResultSet.GetEstimatedRows(owner, executionOptions);
 		}
 
 		/// <summary>
@@ -152,7 +152,7 @@ namespace Draritix.Sql.V1
 
 			// A missing counter set or a missing counter counts as zero refusals.
 			if ((sqlExecutionStep.CountersOrNull?[
-				SqlExecutionCounterKind.PredicateExpressionIndexRefuse] ?? 0) > 0)
+				SqlExecutionCounterKind.IndexJoinsRefused] ?? 0) > 0)
 			{
 				return
 					"nested loop: the index on expressions was refused on the rows";
@@ -556,8 +556,8 @@ namespace Draritix.Sql.V1
 		private static bool IsTransferableOverEquality(CompareOperator compareOperator) =>
 			compareOperator == CompareOperator.Equals
 			|| compareOperator == CompareOperator.NotDistinctFrom
-			|| compareOperator == CompareOperator.GreaterThan
-			|| compareOperator == CompareOperator.GreaterThanOrEqual
+			|| compareOperator == CompareOperator.MoreThan
+			|| compareOperator == CompareOperator.MoreThanOrEqual
 			|| compareOperator == CompareOperator.LessThan
 			|| compareOperator == CompareOperator.LessThanOrEqual
 			|| compareOperator == CompareOperator.DistinctFrom

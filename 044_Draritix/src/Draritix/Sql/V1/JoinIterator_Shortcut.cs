@@ -426,7 +426,7 @@ internal partial class JoinIterator : FirehoseResultSet
                             filterQueryObject,
                             FilterSource.Join);
 
-                        sqlExecutionStep.Counters.Increment(SqlExecutionCounterKind.JoinLeftDrivenByRightUnqualifiedRows);
+                        sqlExecutionStep.Counters.Increment(SqlExecutionCounterKind.JoinKeySetsPushed);
                     }
                 }
                 else
@@ -636,8 +636,8 @@ internal partial class JoinIterator : FirehoseResultSet
                 JoinOptimizationControl.RecordAlgorithm(
                     sqlExecutionStep,
                     joinCandidateIndex != null ?
-                        SqlExecutionCounterKind.JoinKeyIndexShortCutExpression :
-                        SqlExecutionCounterKind.JoinKeyIndexShortCut,
+                        SqlExecutionCounterKind.JoinsByExpressionIndex :
+                        SqlExecutionCounterKind.JoinsByColumnIndex,
                     joinCandidateIndex != null ?
                         "index join on expressions" :
                         "index join on columns");
@@ -885,7 +885,7 @@ internal partial class JoinIterator : FirehoseResultSet
 
                 JoinOptimizationControl.RecordAlgorithm(
                     sqlExecutionStep,
-                    SqlExecutionCounterKind.JoinNestedLoop,
+                    SqlExecutionCounterKind.JoinsByNestedLoop,
                     "nested loop: the columns of the equality are of one side");
 
                 if (reasonShortcutIsNotOk != null)
@@ -913,7 +913,7 @@ internal partial class JoinIterator : FirehoseResultSet
 
             JoinOptimizationControl.RecordAlgorithm(
                 sqlExecutionStep,
-                SqlExecutionCounterKind.JoinNestedLoop,
+                SqlExecutionCounterKind.JoinsByNestedLoop,
                 GetNestedLoopReason(isRhsTableFunctionOrNestedSql, sqlExecutionStep));
         }
 

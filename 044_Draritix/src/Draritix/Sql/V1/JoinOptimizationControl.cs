@@ -275,7 +275,7 @@ public static class JoinOptimizationControl
         AddWhenNotZero(ref pairsEvaluated, counters[SqlExecutionCounterKind.PairsEvaluated]);
         AddWhenNotZero(ref keyExpressionsEvaluated, counters[SqlExecutionCounterKind.KeyExpressionsEvaluated]);
         AddWhenNotZero(ref indexProbes, counters[SqlExecutionCounterKind.IndexProbes]);
-        AddWhenNotZero(ref indexJoinsBuilt, counters[SqlExecutionCounterKind.IndexJoinsBuilt]);
+        AddWhenNotZero(ref indexJoinsBuilt, counters[SqlExecutionCounterKind.JoinsByColumnIndex] + counters[SqlExecutionCounterKind.JoinsByExpressionIndex]);
         AddWhenNotZero(ref indexJoinsRefused, counters[SqlExecutionCounterKind.IndexJoinsRefused]);
         AddWhenNotZero(ref outerRowsProbedByScan, counters[SqlExecutionCounterKind.OuterRowsProbedByScan]);
         AddWhenNotZero(ref outerRowsSkippedByHoisting, counters[SqlExecutionCounterKind.OuterRowsSkippedByHoisting]);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1;
 
@@ -238,11 +238,12 @@ internal sealed class JoinPredicateAnalysis
             ,   out var _
             ,   out var isTriggerParameter
             ,   out var fieldsUsed
+            ,   out _
             );
 
         // The identifier count is taken from the parse tree, not from fieldsUsed, so unresolved
         // identifiers are counted too.
-        return new JoinPredicateOperand(lambda, expressionType, isConstant, fieldsUsed, CountFieldIdentifiers(context));
+        return new JoinPredicateOperand((System.Linq.Expressions.Expression<Projection>)lambda, expressionType, isConstant, fieldsUsed, CountFieldIdentifiers(context));
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using Draritix.Data;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1;
 

@@ -20,5 +20,21 @@ public enum JoinType
     /// <summary>
     /// Full outer join.
     /// </summary>
-    FullOuter
+    FullOuter,
+    /// <summary>
+    /// Cross join: every row of the left side with every row of the right side.
+    /// </summary>
+    Cross,
+    /// <summary>
+    /// Outer join without its side.
+    /// </summary>
+    Outer,
+    /// <summary>
+    /// Join without its kind, an inner join.
+    /// </summary>
+    Join,
+    /// <summary>
+    /// Kind not given; taken as an inner join.
+    /// </summary>
+    Undefined
 }

@@ -140,7 +140,7 @@ public static class LayerSkipControl
     {
         CountProjectionReadThrough();
         // There is no null check here, unlike the layer overload, so step must not be null.
-        StatementStepOf(step).Counters.Increment(Basics.SqlExecutionCounterKind.ProjectionReadThrough);
+        StatementStepOf(step).Counters.Increment(Basics.SqlExecutionCounterKind.ProjectionsReadThrough);
     }
 
     /// <summary>
@@ -153,7 +153,7 @@ public static class LayerSkipControl
         // A null step is counted only in the global counter.
         if (step != null)
         {
-            StatementStepOf(step).Counters.Increment(Basics.SqlExecutionCounterKind.LayerPassedThrough);
+            StatementStepOf(step).Counters.Increment(Basics.SqlExecutionCounterKind.LayersPassedThrough);
         }
     }
 

@@ -9,11 +9,11 @@ internal class MaterializeSparseArrayIterator: FirehoseResultSet
   {
   }
 
-  internal override FirehoseResultSet? F => o_?.f == true ? o_ : null;
+  internal override FirehoseResultSet? ProxyTargetNonNull => sourceResultSet?.IsProxyTarget == true ? sourceResultSet : null;
 
-  internal override bool f => true;
+  internal override bool IsProxyTarget => true;
 
-  internal override bool G => o_?.G == true;
+  internal override bool QualifiesFields => sourceResultSet?.QualifiesFields == true;
 
   protected override async IAsyncEnumerable<ISparseArray?> Iterator(GlobalState owner,
     ExecutionOptions executionOptions,
@@ -37,9 +37,10 @@ internal class MaterializeSparseArrayIterator: FirehoseResultSet
       // only plain rows. Any other row, including null, passes through unchanged.
       if (sourceRow is MultiSparseArray multiSparseArray)
       {
-        yield return multiSparseArray.ToSparseArray(
+        yield return SparseArray.CreateWithPooling(
           owner,
           executionOptions,
+          multiSparseArray,
           sparseArrayPool);
 
         // Runs only after the consumer asks for the next row, because the combined row goes back

@@ -1,6 +1,4 @@
 using System.Collections.Concurrent;
-using System.Data.BaseClient;
-using System.Data.BaseClient.MetaData;
 
 #if !NETSTANDARD2_1 && !NETCOREAPP3_1
 using Antlr4.Runtime;
@@ -8,10 +6,6 @@ using Antlr4.Runtime;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Diagnostics;
-using Draritix.Expressions;
-using Draritix.Parameters;
-using Draritix.Sql.Statements;
 
 namespace Draritix.Sql.V1;
 

@@ -7,14 +7,14 @@ using Antlr4.Runtime;
 using Antlr4.Runtime.Tree;
 using Draritix.Basics;
 using Draritix.Data;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1;
 
 /// <summary>
 /// Query tree implementation for the ngramtable table function.
 /// </summary>
-internal class NgramTableTree : ParseTreeRuleBase<NgramTableSpecContext>, IParsingTableTree, IDataSourceTree
+internal class NgramTableTree : QueryTree<NgramTableSpecContext>, IParsingTableTree, IDataSourceTree
 {
     /// <summary>
     /// Identifier of the data container used for session I/O registration.
@@ -82,7 +82,7 @@ internal class NgramTableTree : ParseTreeRuleBase<NgramTableSpecContext>, IParsi
     public NgramTableTree(
         GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager,
         ExecutionEnvironment executionEnvironment,
-        ParseTreeVisitAndPrepareState queryPlanState)
+        QueryPlanState queryPlanState)
         : base(owner, executionOptions, sqlExecutionStep, manager, executionEnvironment, queryPlanState)
     {
     }
@@ -158,7 +158,7 @@ internal class NgramTableTree : ParseTreeRuleBase<NgramTableSpecContext>, IParsi
     /// </summary>
     private static string Translate(GlobalState owner, ExecutionOptions executionOptions, string key)
     {
-        ITranslator translator = Helpers.Translations;
+        ITranslator translator = (ITranslator)Helpers.Translations;
 
         return translator.GetTranslationOfKey(owner, executionOptions, key);
     }
@@ -180,8 +180,8 @@ internal class NgramTableTree : ParseTreeRuleBase<NgramTableSpecContext>, IParsi
                     expressionTransform.Expression.Type.GetReadableName()));
         
         // Obtain an expression which collects the fields, convert it to a Projection, compile this and calculate the value.
-        var expression = expressionParser.Transform.ExpressionToLambda(
-            owner, executionOptions, sqlExecutionStep, new ExpressionAndFilter(owner, executionOptions, expressionTransform.Expression,
+        var expression = TransformToExpression.ExpressionToLambda(
+            owner, executionOptions, sqlExecutionStep, Manager, new ExpressionAndFilter(owner, executionOptions, expressionTransform.Expression,
                 null,
                 true,
                 false,
@@ -378,7 +378,7 @@ internal class NgramTableTree : ParseTreeRuleBase<NgramTableSpecContext>, IParsi
                     outputCount,
                     false, false, false,
                     null,
-                    null);
+                    null, null, null);
             }
         }
     }
@@ -466,7 +466,7 @@ internal class NgramTableTree : ParseTreeRuleBase<NgramTableSpecContext>, IParsi
     /// The parent is visited before the data and size contexts are read, so the base visitor sees
     /// the surrounding statement.
     /// </summary>
-    protected override ParseTreeRuleBase<NgramTableSpecContext> OnPrepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, NgramTableSpecContext input)
+    protected override QueryTree<NgramTableSpecContext> OnPrepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, NgramTableSpecContext input)
     {
         ngramTableSpecContext = input;
 

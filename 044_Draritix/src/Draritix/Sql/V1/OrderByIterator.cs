@@ -80,9 +80,7 @@ namespace Draritix.Sql.V1
             ) :
             base(owner, executionOptions, manager, sourceFirehoseResultSet.Alias, sourceFirehoseResultSet, false)
         {
-            // A vendor post-filter is looked through only to find out whether the real source
-            // projects or deduplicates. Column lookups by name still use the source as given.
-            var effectiveSource = (sourceFirehoseResultSet as VendorPostFilterIterator)?.Source ?? sourceFirehoseResultSet;
+            var effectiveSource = sourceFirehoseResultSet;
             var sli =  effectiveSource as SelectListIterator;
             var di = effectiveSource as DistinctIterator;
 
@@ -104,7 +102,7 @@ namespace Draritix.Sql.V1
                         }
 
                         // A column found in the output rows sorts on the projected values.
-                        index = sourceFirehoseResultSet.IndexOf(owner, executionOptions, d.Alias, d.Name);
+                        index = sourceFirehoseResultSet.IndexOf(owner, executionOptions, d.Alias, d.Name, false);
 
                         if (index >= 0)
                         {
@@ -294,7 +292,7 @@ namespace Draritix.Sql.V1
                 if (fromFirehoseResultSet is SelectListIterator iter
                     && (!usePartialSelect || rulesOrderBy.Any(d => d.SortOverFullSet)))
                 {
-                    combinedRows = iter.IteratorCombined(
+                    combinedRows = iter.GetIProviderManagerDetailStatementEnumerables(
                         owner,
                         executionOptions,
                         queryStatePerExecution,
@@ -457,7 +455,7 @@ namespace Draritix.Sql.V1
         {
             // The full sort materialises every input row in memory before ordering.
             var sortList = await fullDataAsync.ToListAsync(cancellationToken).ConfigureAwait(false);
-            sqlExecutionStep.Counters.Add(Basics.SqlExecutionCounterKind.SortRows, sortList.Count);
+            sqlExecutionStep.Counters.Add(Basics.SqlExecutionCounterKind.RowsSorted, sortList.Count);
 
             // LINQ OrderBy/ThenBy are stable, so rows with equal keys keep input order. This
             // matches the insertion tie-break used by the bounded sort.
@@ -708,7 +706,7 @@ namespace Draritix.Sql.V1
 
             // All input rows are recorded, including those dropped by the heap, not just the rows
             // kept.
-            sqlExecutionStep.Counters.Add(Basics.SqlExecutionCounterKind.SortRows, insertionCounter);
+            sqlExecutionStep.Counters.Add(Basics.SqlExecutionCounterKind.RowsSorted, insertionCounter);
 
             // The heap is only partially ordered, so a final sort is needed. It uses the same
             // comparison including the insertion tie-break, so output order matches what a full

@@ -107,13 +107,13 @@ namespace Draritix.Sql.V1
         {
             // This is derived from the local error, not from the target, so a concurrent write by
             // another worker to the shared state does not change this worker's code or message.
-            return QueryStatePerExecution.LastErrorCode(lastError);
+            return QueryStatePerExecution.GetLastErrorCode(lastError);
         }
 
 
         public string GetLastErrorMessage(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return QueryStatePerExecution.LastErrorMessage(owner, executionOptions, lastError);
+            return QueryStatePerExecution.GetLastErrorMessage(owner, executionOptions, lastError);
         }
 
 

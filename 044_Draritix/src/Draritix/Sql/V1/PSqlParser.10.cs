@@ -9,11 +9,8 @@ using Antlr4.Runtime;
 using Antlr4.Runtime.Misc;
 using Antlr4.Runtime.Tree;
 
-using Draritix.AntLRCommon;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Communication;
-using Draritix.Data.DataDictionary;
 using Draritix.Sql.V1;
 
 namespace Draritix.Sql.V1 {
@@ -35,30 +32,36 @@ namespace Draritix.Sql.V1 {
     /// AddCallStackFrame overload exactly, or GetMethod returns null.
     /// </summary>
     static readonly MethodInfo addCallStackFrameMethodInfo =
-        typeof(PSqlParser).GetMethod(
+        DefaultPSqlPackages.ThrowIfNull(typeof(PSqlParser).GetMethod(
             "AddCallStackFrame",
             BindingFlags.Public | BindingFlags.Static,
             null,
             new Type[] { typeof(Exception), typeof(string), typeof(int), typeof(int), typeof(string) },
             null
-        ).A("AddCallStackFrame");
+        ), "AddCallStackFrame");
 
     /// <summary>
     /// Throws on the first missing handle, so a run reports only one of the two codes.
     /// </summary>
     public static void CheckSpecialProperties(GlobalState owner, ExecutionOptions executionOptions) {
-      if (PSqlInterpreter.sparseArrayIndexPropertyInfo == null) {
+      if (SparseArrayReflection.sparseArrayIndexPropertyInfo == null) {
         throw new DraritixSystemException(
             owner, executionOptions, "itgensql310", "Sparse array index property missing."
         );
       }
 
-      if (PSqlInterpreter.sparseArrayConstructorInfo == null) {
+      if (SparseArrayReflection.sparseArrayConstructorInfo == null) {
         throw new DraritixSystemException(
             owner, executionOptions, "itgensql311", "Sparse array constructor missing."
         );
       }
     }
+
+    /// <summary>
+    /// <see cref="CreateValidationException"/>, the exception raised by RAISE and RAISE_APPLICATION_ERROR.
+    /// </summary>
+    static readonly MethodInfo createValidationExceptionMethodInfo =
+        DefaultPSqlPackages.ThrowIfNull(typeof(PSqlParser).GetMethod(nameof(CreateValidationException), BindingFlags.Public | BindingFlags.Static), nameof(CreateValidationException));
 
     #region PSQL
 
@@ -76,5 +79,31 @@ namespace Draritix.Sql.V1 {
 
     #endregion
     #endregion
+  }
+
+  /// <summary>
+  /// Reflected members of the sparse arrays which compiled PSQL and function code call.
+  /// </summary>
+  internal static class SparseArrayReflection {
+    /// <summary>
+    /// The indexer of a row.
+    /// </summary>
+    internal static readonly PropertyInfo sparseArrayIndexPropertyInfo =
+        DefaultPSqlPackages.ThrowIfNull(typeof(ISparseArray).GetProperty("Item"), nameof(sparseArrayIndexPropertyInfo));
+
+    /// <summary>
+    /// <see cref="Create"/>.
+    /// </summary>
+    internal static readonly MethodInfo sparseArrayConstructorInfo =
+        DefaultPSqlPackages.ThrowIfNull(typeof(SparseArrayReflection).GetMethod(nameof(Create), BindingFlags.Public | BindingFlags.Static), nameof(sparseArrayConstructorInfo));
+
+    /// <summary>
+    /// The variable row of a call of a procedure or function: its variables, the parameters first.
+    /// The row ids and pseudo columns concern rows read from a data container; a variable row has
+    /// neither, so both flags leave the row as it is.
+    /// </summary>
+    public static ISparseArray Create(GlobalState owner, ExecutionOptions executionOptions, int initialCapacity, int initialLength, bool getRowIds, bool skipPseudoColumns, SparseArrayPool sparseArrayPool, IEnumerable<object> items) {
+      return SparseArray.CreateWithPooling(owner, executionOptions, initialCapacity, initialLength, sparseArrayPool, items ?? Array.Empty<object>());
+    }
   }
 }

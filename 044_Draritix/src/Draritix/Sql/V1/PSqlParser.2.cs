@@ -5,7 +5,7 @@ using Antlr4.Runtime;
 using Draritix.Basics;
 using Draritix.Data;
 
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 using static Draritix.Data.AntlrExtensionMethods;
 
@@ -94,15 +94,15 @@ internal static partial class PSqlParser
                     {
                         // Standard-SQL.
                         psqlDefinedDataType =
-                            item
-                                .pSqlDataType()
-                                .sqlDataType()
-                                .GetDatabaseDataTypeName()
+                            TransformToExpression.GetDatabaseDataTypeName(
+                                item
+                                    .pSqlDataType()
+                                    .sqlDataType())
                                 .ToLower();
 
                         dotnetDefinedDataType =
                             DotnetDataType
-                                .DatabaseDataTypeToDotnetDataType(owner, executionOptions, psqlDefinedDataType, null);
+                                .DatabaseDataTypeToDotnetDataType(owner, executionOptions, psqlDefinedDataType, null, false);
                     }
                     else
                     {
@@ -120,7 +120,7 @@ internal static partial class PSqlParser
 
                     Type type =
                         DotnetDataType
-                            .GetType(owner, executionOptions, dotnetDefinedDataType);
+                            .GetType(owner, executionOptions, dotnetDefinedDataType, true);
 
                     string variableName =
                         TransformToExpression
@@ -186,13 +186,12 @@ internal static partial class PSqlParser
 
 
                             Expression<Projection> factory
-                                = variableScope
-                                    .ExpressionParser
-                                    .Transform
+                                = TransformToExpression
                                     .ExpressionToLambda(
                                         owner,
                                         executionOptions,
                                         sqlExecutionStep,
+                                        variableScope.Manager,
                                         new ExpressionAndFilter(
                                             owner, executionOptions,
                                             nonNullExpression,
@@ -246,12 +245,13 @@ internal static partial class PSqlParser
                         variableScope.Parameters.Add(
                             owner,
                             executionOptions,
+                            new Parameter(owner, executionOptions,
                             variableName,
                             dotnetDefinedDataType,
                             initValue,
-                            null,
                             false,
-                            false);
+                            null,
+                            false));
 
                         // Constants require no further initialization.
                     }

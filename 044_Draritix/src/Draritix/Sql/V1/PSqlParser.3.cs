@@ -1,15 +1,13 @@
 #nullable enable
 
 using JetBrains.Annotations;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 using Draritix.Basics;
 using Draritix.Data;
-using DraritixSQL.Common;
+using SqlParser = Draritix.Sql.DraritixSQL;
 using Antlr4.Runtime;
 using Antlr4.Runtime.Misc;
-using static DraritixSQL.Common.SqlParser;
 using static Draritix.Data.DataUtility;
-using static Draritix.Data.ExecutionContextExpressions;
 using Antlr4.Runtime.Tree;
 using System;
 using System.Collections.Concurrent;
@@ -19,7 +17,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Numerics;
 using System.Reflection;
-using Draritix.Data.Hqt;
 using Draritix.Sql.V1.Debugging;
 
 namespace Draritix.Sql.V1;
@@ -102,7 +99,7 @@ internal static partial class PSqlParser
                                     TransformToExpression.ExecutionOptionsParameterExpression,
                                     exceptionExpression,
                                     Expression.Constant(stepPoint),
-                                    DITimeExecutionContext),
+                                    PSqlRuntimeParameters.SparseArrayParameter),
                                 Expression.Call(
                                     addCallStackFrameMethodInfo,
                                     exceptionExpression,
@@ -150,7 +147,7 @@ internal static partial class PSqlParser
             TransformToExpression.ExecutionOptionsParameterExpression,
             TransformToExpression.SqlExecutionStepParameterExpression,
             Expression.Constant(stepPoint),
-            DITimeExecutionContext);
+            PSqlRuntimeParameters.SparseArrayParameter);
     }
 
     /// <summary>
@@ -405,7 +402,7 @@ internal static partial class PSqlParser
             // The function projection takes precedence over the procedure projection.
             MethodInfo? methodInfo =
                 (
-                        packageFunction.FunctionProjection ??
+                        (System.Delegate)packageFunction.FunctionProjection ??
                         packageFunction.ProcedureProjection
                     )?.
                     Method;
@@ -414,13 +411,13 @@ internal static partial class PSqlParser
             // delegate with no target leaves this null, which makes the call below static.
             Expression? dataProviderExpression =
                 (
-                        packageFunction.FunctionProjection ??
+                        (System.Delegate)packageFunction.FunctionProjection ??
                         packageFunction.ProcedureProjection
                     )?.
                     Target is not null
                     ? Expression.Constant(
                         (
-                                packageFunction.FunctionProjection ??
+                                (System.Delegate)packageFunction.FunctionProjection ??
                                 packageFunction.ProcedureProjection
                             )!.Target!)
                     : null;
@@ -569,7 +566,7 @@ internal static partial class PSqlParser
                     executionOptions,
                     sqlExecutionStep,
                     dataContainerAlias,
-                    requireActive: true);
+                    failWhenNotFound: true);
                 if (containerProvider is null)
                 {
                     throw
@@ -592,7 +589,7 @@ internal static partial class PSqlParser
                     executionOptions,
                     sqlExecutionStep,
                     providerAlias,
-                    requireActive: true);
+                    failWhenNotFound: true);
                 if (directProvider is null)
                 {
                     throw
@@ -772,7 +769,7 @@ internal static partial class PSqlParser
                 executionOptions,
                 "draritix-psql-parse-goto-label",
                 labelName,
-                alterInExecution: false);
+                logFindingAsError: false);
 
             throw;
         }
@@ -863,7 +860,7 @@ internal static partial class PSqlParser
                 executionOptions,
                 "draritix-psql-parse-label-label",
                 labelName,
-                alterInExecution: false);
+                logFindingAsError: false);
 
             throw;
         }

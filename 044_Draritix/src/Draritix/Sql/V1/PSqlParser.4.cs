@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 namespace Draritix.Sql.V1
 {
     internal static partial class PSqlParser
@@ -16,7 +16,7 @@ namespace Draritix.Sql.V1
         /// <summary>
         /// Returns an expression that executes the given function or procedure.
         /// </summary>
-        internal static Expression ParseFunctionOrProcedure(Draritix.Basics.GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, PSqlFunctionOrProcedureStatementNSContext ctx, PSqlScope scope, a.B queryPlanState)
+        internal static Expression ParseFunctionOrProcedure(Draritix.Basics.GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, PSqlFunctionOrProcedureStatementNSContext ctx, PSqlScope scope, QueryPlanState queryPlanState)
         {
             var procedureName = TransformToExpression.GetNameFromIdentifier(owner, executionOptions, sqlExecutionStep, ctx.name, true);
 
@@ -28,10 +28,10 @@ namespace Draritix.Sql.V1
                     $"No data dictionary provider found.");
             }
 
-            var procedure = dataDictionaryProvider.GetPSqlProcedureArbitraryCase(owner, executionOptions, sqlExecutionStep, procedureName);
+            var procedure = dataDictionaryProvider.GetProcedure(owner, executionOptions, sqlExecutionStep, procedureName);
             if (procedure != null)
             {
-                var inputParameters = procedure.InputParameters?.Select(x => new TableFunctionParameter(owner, executionOptions, x.Name, ProviderFactory.TransformDbTypeToStorageType(x.ExpressionParameter.Type), archetypeToString(x.Archetype), false, null, getDefaultDataDescription(x.Archetype), ProjectionMetaProperty.getDataFormatForType(x.ExpressionParameter.Type, x.Archetype, x.DataDescription), x.DefaultValue, x.Description, false)).ToList();
+                var inputParameters = ((IDmlObjectSpec)procedure).GetInputParameters(owner, executionOptions);
                 var expressions = scope.ExpressionParser.Transform.GetNumberedOrNamedExpressions(owner, executionOptions, sqlExecutionStep, ctx.numberedOrNamedExpressionList(), scope.ExpressionParser, procedureName, inputParameters).ToDictionarySafe(owner, executionOptions, k => k.Key, k => k.Value.Expression);
 
                 var invokeArguments = new List<Expression>(procedure.InputParameters?.Count ?? 0);
@@ -49,7 +49,7 @@ namespace Draritix.Sql.V1
                     Expression.Assign(
                         variableRowVariable,
                         Expression.Call(
-                            sparseArrayConstructorInfo,
+                            SparseArrayReflection.sparseArrayConstructorInfo,
                             TransformToExpression.OwnerParameterExpression,
                             TransformToExpression.ExecutionOptionsParameterExpression,
                             Expression.Constant(procedure.VariableIndex),
@@ -119,7 +119,7 @@ namespace Draritix.Sql.V1
                             Expression.Assign(
                                 Expression.Property(
                                     variableRowVariable,
-                                    SparseArraySetInfo,
+                                    SparseArrayReflection.sparseArrayIndexPropertyInfo,
                                     Expression.Constant(index)),
                                 Coerce.ConvertToObject(owner, executionOptions, sqlExecutionStep, targetExpression)));
 
@@ -216,12 +216,12 @@ namespace Draritix.Sql.V1
         internal static Expression ParseReturn(
             Draritix.Basics.GlobalState owner,
             ExecutionOptions executionOptions,
-            SqlExecutionStep sqlExecutionStep, DraritixSQL.PSqlReturnStatementContext ctx, PSqlScope scope, a.B queryPlanState)
+            SqlExecutionStep sqlExecutionStep, DraritixSQL.PSqlReturnStatementContext ctx, PSqlScope scope, QueryPlanState queryPlanState)
         {
             // A return is rejected inside a parallel worker body, since it would jump to the
             // enclosing return label from a separate worker.
             if (scope.IsInsideParallelWorkerParse)
-                throw new ValidationException(owner, executionOptions, "itgenpsp015", StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp015_msg_par1"), ExpressionUtility.GetPrefixForErrorMessage(owner, executionOptions, ctx)), hint: Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp015_hint"));
+                throw new ValidationException(owner, executionOptions, "itgenpsp015", StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp015_msg_par1"), ExpressionUtility.GetPrefixForErrorMessage(owner, executionOptions, ctx)), kindRequest: Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp015_hint"));
 
             Expression result = scope.ExpressionParser.Transform.VisitExpression(ctx.expression()).Expression;
 
@@ -242,7 +242,7 @@ namespace Draritix.Sql.V1
         internal static Expression ParseRaise(
             Draritix.Basics.GlobalState owner,
             ExecutionOptions executionOptions,
-            SqlExecutionStep sqlExecutionStep, DraritixSQL.PSqlRaiseStatementContext ctx, PSqlScope scope, a.B queryPlanState)
+            SqlExecutionStep sqlExecutionStep, DraritixSQL.PSqlRaiseStatementContext ctx, PSqlScope scope, QueryPlanState queryPlanState)
         {
             if (ctx.RAISE() != null)
             {
@@ -290,7 +290,15 @@ namespace Draritix.Sql.V1
                 var exceptionInfo = GetExceptionInfo(owner, executionOptions, ctx, exceptionType, scope);
 
                 return Expression.Throw(
-                    Coerce.A(sqlExecutionStep, exceptionInfo.messageCode, exceptionInfo.message));
+                    Expression.Call(
+                        createValidationExceptionMethodInfo,
+                        TransformToExpression.OwnerParameterExpression,
+                        TransformToExpression.ExecutionOptionsParameterExpression,
+                        TransformToExpression.SqlExecutionStepParameterExpression,
+                        Expression.Constant(exceptionInfo.messageCode, typeof(string)),
+                        Expression.Constant(exceptionInfo.message, typeof(string)),
+                        Expression.Constant(null, typeof(string)),
+                        Expression.Constant(null, typeof(string))));
             }
             else if (ctx.RAISE_APPLICATION_ERROR() != null)
             {

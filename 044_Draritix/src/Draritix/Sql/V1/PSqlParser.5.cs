@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using Antlr4.Runtime;
 using Draritix.Basics;
 using Draritix.Sql.V1.Debugging;
-using Draritix.Sql.V1.Optimizer;
 using static Draritix.Sql.V1.TransformToExpression;
 
 namespace Draritix.Sql.V1

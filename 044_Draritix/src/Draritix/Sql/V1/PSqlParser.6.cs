@@ -210,7 +210,7 @@ static partial class PSqlParser
             var loopVariable = AddVariable(
                 owner, executionOptions, sqlExecutionStep,
                 loop, subScope, rawItem,
-                fieldName, item.DotnetDataTypeChecked, item.DatabaseDataTypeChecked, DotnetDataType.GetType(owner, executionOptions, item.DotnetDataType))!;
+                fieldName, item.DotnetDataTypeChecked, item.DatabaseDataTypeChecked, DotnetDataType.GetType(owner, executionOptions, item.DotnetDataType, true))!;
 
             // A later field with the same position replaces the earlier entry in the map.
             positionToPSqlVariable[item.Position] = loopVariable;
@@ -318,7 +318,7 @@ static partial class PSqlParser
             var loopVariable = AddVariable(
                 owner, executionOptions, sqlExecutionStep,
                 loop, subScope, rawItem,
-                fieldName, item.DotnetDataTypeChecked, item.DatabaseDataTypeChecked, DotnetDataType.GetType(owner, executionOptions, item.DotnetDataType))!;
+                fieldName, item.DotnetDataTypeChecked, item.DatabaseDataTypeChecked, DotnetDataType.GetType(owner, executionOptions, item.DotnetDataType, true))!;
 
             positionToPSqlVariable[item.Position] = loopVariable;
           }
@@ -413,7 +413,7 @@ static partial class PSqlParser
           // The native SQL check runs before any metadata request is sent to the provider.
           DiscretionGuard.CheckNativeSql(owner, executionOptions, dataProvider);
 
-          var (status, metadata) = dataProvider.GetQueryMetadata(owner, executionOptions, sqlExecutionStep, null, nativeSqlExpressionString);
+          var (status, metadata) = dataProvider.GetQueryMetadata(owner, executionOptions, sqlExecutionStep, null, nativeSqlExpressionString, null);
 
           // Either a missing metadata result or a status that is not a success is treated as an
           // invalid statement.
@@ -440,7 +440,7 @@ static partial class PSqlParser
             var loopVariable = AddVariable(
                 owner, executionOptions, sqlExecutionStep,
                 loop, subScope, rawItem,
-                fieldName, item.DotnetDataTypeChecked, item.DatabaseDataTypeChecked, DotnetDataType.GetType(owner, executionOptions, item.DotnetDataType))!;
+                fieldName, item.DotnetDataTypeChecked, item.DatabaseDataTypeChecked, DotnetDataType.GetType(owner, executionOptions, item.DotnetDataType, true))!;
 
             positionToPSqlVariable[item.Position] = loopVariable;
           }
@@ -513,7 +513,7 @@ static partial class PSqlParser
             var loopVariable = AddVariable(
                 owner, executionOptions, sqlExecutionStep,
                 loop, subScope, rawItem,
-                fieldName, item.DotnetDataTypeChecked, item.DatabaseDataTypeChecked, DotnetDataType.GetType(owner, executionOptions, item.DotnetDataType))!;
+                fieldName, item.DotnetDataTypeChecked, item.DatabaseDataTypeChecked, DotnetDataType.GetType(owner, executionOptions, item.DotnetDataType, true))!;
 
             positionToPSqlVariable[item.Position] = loopVariable;
           }
@@ -726,7 +726,7 @@ static partial class PSqlParser
     {
       // Runs after a normal return, after an early parallel return and after any exception thrown
       // while building the tree, so the sub-scope is always released.
-      subScope?.Dispose();
+      ((IDisposable)subScope)?.Dispose();
     }
   }
 

@@ -166,7 +166,7 @@ internal static partial class PSqlParser
 		SqlExecutionStep sqlExecutionStep,
 		DraritixSQL.PSqlParallelStatementContext ctx,
 		PSqlScope parentScope,
-		DraritixSqlQueryPlanState queryPlanState)
+		QueryPlanState queryPlanState)
 	{
 		CheckParallelLicensed(
 			owner,
@@ -189,8 +189,8 @@ internal static partial class PSqlParser
 		var analysis =
 			new PSqlParallelParseAnalysis(
 				parentScope.VariableIndexSnapshot,
-				requireDistinctVariables: false,
-				keywordLocation: "the parallel statement");
+				isLoopBody: false,
+				sourceDescription: "the parallel statement");
 
 		var branchProjections =
 			new Projection[branchContexts.Length];
@@ -273,9 +273,7 @@ internal static partial class PSqlParser
 					null,
 					null,
 					sqlContext,
-					newGroup: true,
-					fromCrossApply: null,
-					itemParameterExpression: null);
+					resetTargets: true);
 
 			// Each branch parses in its own scope and records its ordinal, so the shared analysis
 			// can attribute variable accesses to the right branch.
@@ -345,7 +343,7 @@ internal static partial class PSqlParser
 					parentScope.Manager,
 					degree,
 					save,
-					keywordLocation: "the parallel statement");
+					sourceDescription: "the parallel statement");
 
 		// The spec and branch constants are appended after the runtime arguments, in the order
 		// ExecuteCompound expects.
@@ -374,7 +372,7 @@ internal static partial class PSqlParser
 		SqlExecutionStep sqlExecutionStep,
 		DraritixSQL.PSqlForNumberLoopStatementContext ctx,
 		PSqlScope scope,
-		DraritixSqlQueryPlanState queryPlanState,
+		QueryPlanState queryPlanState,
 		int startVariableIndex,
 		Expression lowerBound,
 		Expression upperBound,
@@ -418,8 +416,8 @@ internal static partial class PSqlParser
 		var analysis =
 			new PSqlParallelParseAnalysis(
 				startVariableIndex,
-				requireDistinctVariables: true,
-				keywordLocation: "the parallel numeric loop");
+				isLoopBody: true,
+				sourceDescription: "the parallel numeric loop");
 
 		string intendedIndexVariableName =
 			TransformToExpression
@@ -470,7 +468,7 @@ internal static partial class PSqlParser
 					scope.Manager,
 					degree,
 					save,
-					keywordLocation: "the parallel numeric loop");
+					sourceDescription: "the parallel numeric loop");
 
 		List<Expression> executeArguments =
 			GetParallelRuntimeArguments();
@@ -521,7 +519,7 @@ internal static partial class PSqlParser
 		SqlExecutionStep sqlExecutionStep,
 		DraritixSQL.PSqlForRecordLoopStatementContext ctx,
 		PSqlScope scope,
-		DraritixSqlQueryPlanState queryPlanState,
+		QueryPlanState queryPlanState,
 		int startVariableIndex,
 		Expression getDataSetExpression,
 		Dictionary<int, PSqlVariable> fieldsToVariables)
@@ -542,8 +540,8 @@ internal static partial class PSqlParser
 		var analysis =
 			new PSqlParallelParseAnalysis(
 				startVariableIndex,
-				requireDistinctVariables: true,
-				keywordLocation: "the parallel record loop");
+				isLoopBody: true,
+				sourceDescription: "the parallel record loop");
 
 		Projection loopBody =
 			ParseParallelLoopBody(
@@ -569,7 +567,7 @@ internal static partial class PSqlParser
 					scope.Manager,
 					degree,
 					save,
-					keywordLocation: "the parallel record loop");
+					sourceDescription: "the parallel record loop");
 
 		List<Expression> executeArguments =
 			GetParallelRuntimeArguments();
@@ -605,7 +603,7 @@ internal static partial class PSqlParser
 		SqlExecutionStep sqlExecutionStep,
 		DraritixSQL.PSqlBlockOrStatementsContext bodyContext,
 		PSqlScope scope,
-		DraritixSqlQueryPlanState queryPlanState,
+		QueryPlanState queryPlanState,
 		PSqlParallelParseAnalysis analysis,
 		string lambdaName)
 	{
@@ -653,9 +651,7 @@ internal static partial class PSqlParser
 				null,
 				null,
 				sqlContext,
-				newGroup: true,
-				fromCrossApply: null,
-				itemParameterExpression: null);
+				resetTargets: true);
 
 		bodyScope.ParallelAnalysis = analysis;
 		// A loop body is treated as a single branch, matching the branch count of 1 passed to
@@ -704,7 +700,7 @@ internal static partial class PSqlParser
 		SqlExecutionStep sqlExecutionStep,
 		PSqlScope scope,
 		DraritixSQL.SelectStatementContext ctx,
-		DraritixSqlQueryPlanState queryPlanState)
+		QueryPlanState queryPlanState)
 	{
 		var queryTree =
 			QueryTree
@@ -725,7 +721,7 @@ internal static partial class PSqlParser
 
 		var queryPlan =
 			QueryPlan
-				.Create(
+				.CreateFrom(
 					owner,
 					executionOptions,
 					sqlExecutionStep,
@@ -767,7 +763,7 @@ internal static partial class PSqlParser
 		SqlExecutionStep sqlExecutionStep,
 		DraritixSQL.PSqlExitStatementContext ctx,
 		PSqlScope scope,
-		DraritixSqlQueryPlanState queryPlanState)
+		QueryPlanState queryPlanState)
 	{
 		// Takes the innermost enclosing loop. Null means the statement is outside any loop, which
 		// is rejected at parse time.
@@ -849,7 +845,7 @@ internal static partial class PSqlParser
 		SqlExecutionStep sqlExecutionStep,
 		DraritixSQL.PSqlContinueStatementContext ctx,
 		PSqlScope scope,
-		DraritixSqlQueryPlanState queryPlanState)
+		QueryPlanState queryPlanState)
 	{
 		var continueTarget =
 			scope.ContinueLoopLabelTargets.PeekOrDefault();

@@ -42,10 +42,10 @@ namespace Draritix.Sql.V1
                             executionOptions,
                             "itgenpsp003",
                             Draritix.Basics.StringifyFormat.FormatSafe(
-                                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp003_msg_par2"),
+                                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp003_msg_par2"),
                                 ExpressionUtility.GetPrefixForErrorMessage(owner, executionOptions, ctx),
                                 forbiddenKind),
-                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp003_hint"),
+                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp003_hint"),
                             null,
                             null,
                             null,
@@ -84,7 +84,7 @@ namespace Draritix.Sql.V1
 
                 return
                     Expression.Call(
-                        PSqlExpressionCaches.ExecuteSynchronizeStatementTreeMethodInfo,
+                        PSqlMethodInfos.executeSynchronizeStatementTreeMethodInfo,
                         TransformToExpression.OwnerParameterExpression,
                         TransformToExpression.ExecutionOptionsParameterExpression,
                         TransformToExpression.SqlExecutionStepParameterExpression,
@@ -92,17 +92,17 @@ namespace Draritix.Sql.V1
                         Expression.Constant(synchronizeStatementTree),
                         Expression.Constant(scope.Parameters),
                         Expression.New(
-                            PSqlExpressionCaches.QueryStatePerExecutionCtor,
+                            PSqlMethodInfos.queryStateConstructorInfo,
                             TransformToExpression.OwnerParameterExpression,
                             TransformToExpression.ExecutionOptionsParameterExpression,
                             TransformToExpression.QueryStateParameterExpression,
                             Expression.Constant("ParseSqlStatement")),
-                        PSqlExpressionCaches.StaticEmptyDatabaseColumnArray,
-                        PSqlExpressionCaches.EnumerateCallMethodInfo,
-                        PSqlExpressionCaches.EnumerateNextMethodInfo,
-                        PSqlExpressionCaches.EnumerateFieldOffsetMethodInfo,
-                        PSqlExpressionCaches.EnumerateFieldsMethodInfo,
-                        PSqlExpressionCaches.EnumerateEndCallMethodInfo);
+                        PSqlRuntimeParameters.SparseArrayParameter,
+                        PSqlRuntimeParameters.JsonSchemasParameter,
+                        PSqlRuntimeParameters.ObjectArraysParameter,
+                        PSqlRuntimeParameters.AwsS3ClientParameter,
+                        PSqlRuntimeParameters.BufferPoolParameter,
+                        PSqlRuntimeParameters.CsvShimQueryStateParameter);
             }
 
             // Only a unique select statement is inspected for INTO targets here; other statement
@@ -142,7 +142,7 @@ namespace Draritix.Sql.V1
                                     executionOptions,
                                     "itgenpse017",
                                     Draritix.Basics.StringifyFormat.FormatSafe(
-                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse017_user_message_par2"),
+                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse017_user_message_par2"),
                                         ExpressionUtility.GetPrefixForErrorMessage(owner, executionOptions, ctx),
                                         nameToAssignTo),
                                     null,
@@ -170,9 +170,9 @@ namespace Draritix.Sql.V1
                                 executionOptions,
                                 "itgenpse062",
                                 Draritix.Basics.StringifyFormat.FormatSafe(
-                                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse062_user_message_par1"),
+                                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse062_user_message_par1"),
                                     ExpressionUtility.GetPrefixForErrorMessage(owner, executionOptions, ctx)),
-                                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse062_hint"));
+                                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse062_hint"));
                 }
 
                 placeholderDefinitions = placeholderDefinitionsList.ToArray();
@@ -328,7 +328,7 @@ namespace Draritix.Sql.V1
 
                     // The CREATE OR REPLACE and IF NOT EXISTS options decide how an existing
                     // compile-time table of the same name is treated.
-                    PSqlCompileTimeTableAction action =
+                    CreateOrReplaceAction action =
                         TransformToExpression.GetCreateOrReplaceAction(
                                 owner,
                                 executionOptions,
@@ -350,24 +350,24 @@ namespace Draritix.Sql.V1
             // placeholders, parameters and plan state are passed as constants for run time.
             return
                 Expression.Call(
-                    PSqlExpressionCaches.executeQueryTreeMethodInfo,
+                    PSqlMethodInfos.executeQueryTreeMethodInfo,
                     TransformToExpression.OwnerParameterExpression,
                     TransformToExpression.ExecutionOptionsParameterExpression,
                     TransformToExpression.SqlExecutionStepParameterExpression,
                     Expression.New(
-                        PSqlExpressionCaches.QueryStatePerExecutionCtor,
+                        PSqlMethodInfos.queryStateConstructorInfo,
                         TransformToExpression.OwnerParameterExpression,
                         TransformToExpression.ExecutionOptionsParameterExpression,
                         TransformToExpression.QueryStateParameterExpression,
                         Expression.Constant("ParseSqlStatement")),
                     Expression.Constant(scope),
                     Expression.Constant(ctx),
-                    PSqlExpressionCaches.StaticEmptyDatabaseColumnArray,
-                    PSqlExpressionCaches.EnumerateCallMethodInfo,
-                    PSqlExpressionCaches.EnumerateNextMethodInfo,
-                    PSqlExpressionCaches.EnumerateFieldOffsetMethodInfo,
-                    PSqlExpressionCaches.EnumerateFieldsMethodInfo,
-                    PSqlExpressionCaches.EnumerateEndCallMethodInfo,
+                    PSqlRuntimeParameters.SparseArrayParameter,
+                    PSqlRuntimeParameters.JsonSchemasParameter,
+                    PSqlRuntimeParameters.ObjectArraysParameter,
+                    PSqlRuntimeParameters.AwsS3ClientParameter,
+                    PSqlRuntimeParameters.BufferPoolParameter,
+                    PSqlRuntimeParameters.CsvShimQueryStateParameter,
                     Expression.Constant(placeholderDefinitions, typeof(DatabaseColumn[])),
                     Expression.Constant(scope.Parameters, typeof(ParameterList)),
                     Expression.Constant(queryPlanState, typeof(QueryPlanState)));
@@ -522,7 +522,7 @@ namespace Draritix.Sql.V1
                                     executionOptions,
                                     "itgenpse032",
                                     Draritix.Basics.StringifyFormat.FormatSafe(
-                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse032_user_message_par2"),
+                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse032_user_message_par2"),
                                         ExpressionUtility.GetPrefixForErrorMessage(owner, executionOptions, ctx),
                                         nameToAssignTo),
                                     null);
@@ -570,7 +570,7 @@ namespace Draritix.Sql.V1
                                 executionOptions,
                                 "itgenpse133",
                                 Draritix.Basics.StringifyFormat.FormatSafe(
-                                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_pse133_msg_par2"),
+                                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_pse133_msg_par2"),
                                     ExpressionUtility.GetPrefixForErrorMessage(owner, executionOptions, ctx),
                                     name),
                                 null,
@@ -600,13 +600,13 @@ namespace Draritix.Sql.V1
 
             return
                 Expression.Call(
-                    PSqlExpressionCaches.passthroughSqlActionTableMethodInfo,
+                    PSqlMethodInfos.passthroughSqlActionTableMethodInfo,
                     TransformToExpression.OwnerParameterExpression,
                     TransformToExpression.ExecutionOptionsParameterExpression,
                     TransformToExpression.SqlExecutionStepParameterExpression,
                     Expression.Constant(scope.Manager),
                     dynamicStatementExpression,
-                    PSqlExpressionCaches.StaticEmptyDatabaseColumnArray,
+                    PSqlRuntimeParameters.SparseArrayParameter,
                     Expression.Constant(intoVariableFieldDefinitions, typeof(DatabaseColumn[])),
                     Expression.Constant(parsedBindVariables, typeof(PSqlBindVariableDeclaration[])));
         }
@@ -728,7 +728,7 @@ namespace Draritix.Sql.V1
                                     executionOptions,
                                     "itgenpse040",
                                     Draritix.Basics.StringifyFormat.FormatSafe(
-                                        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse040_user_message_par2"),
+                                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse040_user_message_par2"),
                                         ExpressionUtility.GetPrefixForErrorMessage(owner, executionOptions, ctx),
                                         nameToAssignTo),
                                     null,
@@ -766,7 +766,7 @@ namespace Draritix.Sql.V1
 
             return
                 Expression.Call(
-                    PSqlExpressionCaches.passthroughSqlActionTableNativeMethodInfo,
+                    PSqlMethodInfos.passthroughSqlActionTableNativeMethodInfo,
                     TransformToExpression.OwnerParameterExpression,
                     TransformToExpression.ExecutionOptionsParameterExpression,
                     TransformToExpression.SqlExecutionStepParameterExpression,
@@ -774,7 +774,7 @@ namespace Draritix.Sql.V1
                     nativeStatementExpression,
                     Expression.Constant(nativeProvider, typeof(IDataProvider)),
                     Expression.Constant(null, typeof(ParameterList)),
-                    PSqlExpressionCaches.StaticEmptyDatabaseColumnArray,
+                    PSqlRuntimeParameters.SparseArrayParameter,
                     Expression.Constant(placeholderDefinitions, typeof(DatabaseColumn[])),
                     Expression.Constant(intoVariableFieldDefinitions, typeof(DatabaseColumn[])),
                     TransformToExpression.QueryStateParameterExpression);
@@ -829,7 +829,7 @@ namespace Draritix.Sql.V1
                                 owner,
                                 executionOptions,
                                 "itgenpse273",
-                                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse071_user_message"),
+                                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse071_user_message"),
                                 null,
                                 null,
                                 null,
@@ -865,7 +865,7 @@ namespace Draritix.Sql.V1
                                 owner,
                                 executionOptions,
                                 "itgenpse071",
-                                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse071_user_message"),
+                                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse071_user_message"),
                                 null,
                                 null,
                                 null,
@@ -909,8 +909,8 @@ namespace Draritix.Sql.V1
                             owner,
                             executionOptions,
                             "itgenpsp027",
-                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp003_msg"),
-                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp003_hint_2"));
+                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp003_msg"),
+                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp003_hint_2"));
                 }
 
                 DraritixSQL.TriggerRecordVariableExpressionContext triggerVariableNameContext =
@@ -954,7 +954,7 @@ namespace Draritix.Sql.V1
                                 owner,
                                 executionOptions,
                                 "itgenpse185",
-                                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse071_user_message"),
+                                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse071_user_message"),
                                 null,
                                 null,
                                 null,
@@ -1021,7 +1021,7 @@ namespace Draritix.Sql.V1
                             owner,
                             executionOptions,
                             "itgenpse186",
-                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse071_user_message"));
+                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse071_user_message"));
                 }
 
                 psqlTriggerVariable.RecordSetFields = recordSetFields;

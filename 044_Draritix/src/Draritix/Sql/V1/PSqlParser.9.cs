@@ -1,14 +1,13 @@
 using Antlr4.Runtime;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.PDO.DyMSA;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 using System.Threading;
 using Draritix.Data.Providers;
 
@@ -284,7 +283,7 @@ namespace Draritix.Sql.V1
                                                                             )
                                                        , queryPlanState);
 
-            return QueryPlan.Create(owner
+            return QueryPlan.CreateFrom(owner
                                      , executionOptions
                                      , sqlExecutionStep
                                      , subtree
@@ -415,7 +414,7 @@ namespace Draritix.Sql.V1
                                                        , queryPlanState);
 
                 QueryPlan queryPlanSubtree
-                    = QueryPlan.Create(owner
+                    = QueryPlan.CreateFrom(owner
                                   , executionOptions
                                   , sqlExecutionStep
                                   , subtree
@@ -466,7 +465,7 @@ namespace Draritix.Sql.V1
                         // example, with INTO (a, b), where a sits at slot 5 and b at slot 2 of the
                         // variables row, column 0 goes to slot 5 and column 1 to slot 2.
                         object value = resultRow[position];
-                        Type type = DotnetDataType.GetType(owner, executionOptions, target.DotnetDataType);
+                        Type type = DotnetDataType.GetType(owner, executionOptions, target.DotnetDataType, true);
                         // Each value is converted to the target's declared .NET type before it is
                         // stored, so the row keeps the variable's type and not the column's.
                         value = DataUtility.ConvertTo(owner, executionOptions, type, value);
@@ -498,8 +497,8 @@ namespace Draritix.Sql.V1
                                , executionOptions
                                , scope.Manager
                                , "itgenpse274"
-                               , QueryTreeType.Table
-                               , fields
+                               , QueryTreeType.Psql
+                               , new DatabaseColumnDefinitionCollection(owner, executionOptions, fields)
                                , list
                                , null
                                );
@@ -571,7 +570,7 @@ namespace Draritix.Sql.V1
         {
             // Only a Virtualizer can parse and run the statement. Any other manager is rejected
             // before anything else is done.
-            if (manager is not Virtualizer instance)
+            if ((manager as ConnectionManager)?.SqlEngine is not { } instance)
             {
                 throw new DraritixSystemException(owner, executionOptions, "itgenpse134", "Manager is not a SQL engine host.");
             }
@@ -628,7 +627,7 @@ namespace Draritix.Sql.V1
                     foreach (DatabaseColumn target in intoVariables)
                     {
                         object value = resultRow[position];
-                        Type type = DotnetDataType.GetType(owner, executionOptions, target.DotnetDataType);
+                        Type type = DotnetDataType.GetType(owner, executionOptions, target.DotnetDataType, true);
                         value = DataUtility.ConvertTo(owner, executionOptions, type, value);
 
                         variablesRow[target.Position] = value;
@@ -675,7 +674,7 @@ namespace Draritix.Sql.V1
 
             // An unsupported statement gets its own error, itgenpse063, separate from the general
             // failure itgenpse044 below.
-            if (actionResultStatus == ActionResultStatus.Unsupported)
+            if (actionResultStatus == ActionResultStatus.Incapable)
             {
                 throw new ValidationException(owner, executionOptions, "itgenpse063",
                     Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse063_user_message_par2")
@@ -713,7 +712,7 @@ namespace Draritix.Sql.V1
                     foreach (DatabaseColumn target in intoVariables)
                     {
                         object value = resultRow[position];
-                        Type type = DotnetDataType.GetType(owner, executionOptions, target.DotnetDataType);
+                        Type type = DotnetDataType.GetType(owner, executionOptions, target.DotnetDataType, true);
                         value = DataUtility.ConvertTo(owner, executionOptions, type, value);
 
                         variablesRow[target.Position] = value;

@@ -11,7 +11,7 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Sql.V1.Debugging;
 
-using DraritixSQL = Draritix.Data.DraritixSQL;
+using DraritixSQL = Draritix.Sql.DraritixSQL;
 
 using Expression = System.Linq.Expressions.Expression;
 
@@ -49,7 +49,7 @@ namespace Draritix.Sql.V1
         internal static void ParseProcedureSpec(
             GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
             IProviderManager manager, DraritixSQL.PSqlProcedureSpecContext procedureSpec, PSqlScope parentScope,
-            [NotNull] ref PSqlProcedureSpec spec, PSqlDdlAction action, QueryPlanState queryPlanState)
+            [System.Diagnostics.CodeAnalysis.NotNull] ref PSqlProcedureSpec spec, CreateOrReplaceAction action, QueryPlanState queryPlanState)
         {
             string context = DataUtility.GetSqlContext(owner, executionOptions, "ParseProcedure", procedureSpec.procedureName.GetText());
 
@@ -83,8 +83,8 @@ namespace Draritix.Sql.V1
                     foreach (DraritixSQL.PSqlArgumentContext argument in GetSqlArguments(procedureSpec.pSqlArgumentList()))
                     {
                         string dataType = argument.pSqlDataType().GetText();
-                        string dotnetDataType = DotnetDataType.DatabaseDataTypeToDotnetDataType(owner, executionOptions, dataType);
-                        System.Type systemType = DotnetDataType.GetType(owner, executionOptions, dotnetDataType);
+                        string dotnetDataType = DotnetDataType.DatabaseDataTypeToDotnetDataType(owner, executionOptions, dataType, null, false);
+                        System.Type systemType = DotnetDataType.GetType(owner, executionOptions, dotnetDataType, true);
                         string parameterName = TransformToExpression.ParseVariableName(owner, executionOptions, sqlExecutionStep, argument.variableName);
 
                         PSqlVariable variable =
@@ -204,7 +204,7 @@ namespace Draritix.Sql.V1
                 throw new DraritixSystemException(
                     owner, executionOptions, "itgendbg001",
                     $"The debug variant of '{name}' uses {debugVariableIndex:N0} variable slots where the unit uses {normalVariableIndex:N0}.",
-                    unit: name);
+                    naturalKey: name);
             }
 
             return projectionMeta;
@@ -227,8 +227,8 @@ namespace Draritix.Sql.V1
         /// <exception cref="DraritixSqlException">Problem during parsing.</exception>
         internal static void ParseFunctionSpec(
             GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
-            IProviderManager manager, DraritixSQL.PSqlFunctionSpecContext functionSpec, PSqlScope parentScope, PSqlDdlAction action,
-            [NotNull] ref PSqlFunctionSpec spec, QueryPlanState queryPlanState)
+            IProviderManager manager, DraritixSQL.PSqlFunctionSpecContext functionSpec, PSqlScope parentScope, CreateOrReplaceAction action,
+            [System.Diagnostics.CodeAnalysis.NotNull] ref PSqlFunctionSpec spec, QueryPlanState queryPlanState)
         {
             string context = DataUtility.GetSqlContext(owner, executionOptions, nameof(PSqlFunctionSpec), functionSpec.functionName?.GetText());
 
@@ -251,7 +251,7 @@ namespace Draritix.Sql.V1
                 functionScope.UnitName = nameLocal;
 
                 string returning = functionSpec.returnType.GetText();
-                string returningDotnetDataType = DotnetDataType.DatabaseDataTypeToDotnetDataType(owner, executionOptions, returning);
+                string returningDotnetDataType = DotnetDataType.DatabaseDataTypeToDotnetDataType(owner, executionOptions, returning, null, false);
 
                 List<PSqlVariable> inputParameters = new List<PSqlVariable>();
 
@@ -273,8 +273,8 @@ namespace Draritix.Sql.V1
                     foreach (DraritixSQL.PSqlArgumentContext argument in GetSqlArguments(functionSpec.pSqlArgumentList()))
                     {
                         string dataType = argument.pSqlDataType().GetText();
-                        string dotnetDataType = DotnetDataType.DatabaseDataTypeToDotnetDataType(owner, executionOptions, dataType);
-                        System.Type systemType = DotnetDataType.GetType(owner, executionOptions, dotnetDataType);
+                        string dotnetDataType = DotnetDataType.DatabaseDataTypeToDotnetDataType(owner, executionOptions, dataType, null, false);
+                        System.Type systemType = DotnetDataType.GetType(owner, executionOptions, dotnetDataType, true);
                         string parameterName = TransformToExpression.ParseVariableName(owner, executionOptions, sqlExecutionStep, argument.variableName);
 
                         PSqlVariable variable =
@@ -325,7 +325,7 @@ namespace Draritix.Sql.V1
                                && functionsUsed.All(
                                    c =>
                                    {
-                                       PSqlFunctionSpec udf = dataDictionaryProvider.GetPSqlFunctionUnit(owner, executionOptions, sqlExecutionStep, c);
+                                       PSqlFunctionSpec udf = dataDictionaryProvider.GetFunction(owner, executionOptions, sqlExecutionStep, c);
 
                                        // An unknown function, an impure one, or one returning a
                                        // table makes this function impure too.

@@ -9,9 +9,7 @@ using System.Threading;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Sql.V1.Debugging;
-using Draritix.Sql.V1.Expressions.Memo;
 
-using A = Draritix.Sql.V1.BinaryCodeBehind.Antlr;
 
 namespace Draritix.Sql.V1;
 
@@ -28,10 +26,10 @@ public class PSqlScope
     GlobalState        owner,
     ExecutionOptions   executionOptions,
     SqlExecutionStep   sqlExecutionStep,
-    A.Z                tree,
-    A.q                oldRecord,
-    A.q                newRecord,
-    A.q                sourceRecord,
+    IPSqlExecutionHost tree,
+    SqlColumnFieldBackedPSqlVariable                oldRecord,
+    SqlColumnFieldBackedPSqlVariable                newRecord,
+    SqlColumnFieldBackedPSqlVariable                sourceRecord,
     string             context,
     [CallerMemberName] string? origin = null)
   {
@@ -44,17 +42,17 @@ public class PSqlScope
 
     AssignObjectId();
     parseTree        = tree;
-    Parameters       = parseTree.E?.Clone(owner, executionOptions) ?? new ParameterList();
+    Parameters       = parseTree.Parameters?.Clone(owner, executionOptions) ?? new ParameterList();
     // Registers this scope as the current one on the shared parse tree, so symbol lookups made
     // through the tree resolve against it until Dispose restores the parent.
-    parseTree.c      = this;
+    parseTree.ActiveScope = this;
 
     ExpressionParser =
       ExpressionParser.CreateExpressionParser(
         owner,
         executionOptions,
         sqlExecutionStep,
-        parseTree.d,
+        parseTree.ProviderManager,
         new PSqlSymbolTable(owner, executionOptions, parseTree),
         Parameters,
         new ExecutionEnvironment(
@@ -63,9 +61,9 @@ public class PSqlScope
           sqlExecutionStep,
           QueryMode.PSQL,
           this),
-        tree.e);
+        tree.QueryPlanState);
 
-    Manager                   = tree.d;
+    Manager                   = tree.ProviderManager;
     ExitLoopLabelTargets      = new Stack<LabelTarget>();
     ContinueLoopLabelTargets  = new Stack<LabelTarget>();
     LoopMemoResetFrames       = new Stack<List<int>>();
@@ -86,9 +84,9 @@ public class PSqlScope
     ExecutionOptions   executionOptions,
     SqlExecutionStep   sqlExecutionStep,
     PSqlScope          parent,
-    A.q                oldRecord,
-    A.q                newRecord,
-    A.q                sourceRecord,
+    SqlColumnFieldBackedPSqlVariable                oldRecord,
+    SqlColumnFieldBackedPSqlVariable                newRecord,
+    SqlColumnFieldBackedPSqlVariable                sourceRecord,
     string             context,
     bool               resetTargets       = false,
     bool?              inExceptionBlock   = null,
@@ -105,7 +103,7 @@ public class PSqlScope
     parseTree           = parent.parseTree;
     // Order matters: the new scope must be current on the tree before the expression parser is
     // built, and Dispose must run to hand the slot back to the parent.
-    parseTree.c         = this;
+    parseTree.ActiveScope = this;
 
     // The parent keeps its children so VariablesForAllScopes can walk down the tree; scopes are
     // never removed from this list.
@@ -124,7 +122,7 @@ public class PSqlScope
         owner,
         executionOptions,
         sqlExecutionStep,
-        parseTree.d,
+        parseTree.ProviderManager,
         new PSqlSymbolTable(owner, executionOptions, parseTree),
         Parameters,
         new ExecutionEnvironment(
@@ -133,7 +131,7 @@ public class PSqlScope
           sqlExecutionStep,
           QueryMode.PSQL,
           this),
-        parseTree.e);
+        parseTree.QueryPlanState);
 
     Manager = parent.Manager;
 
@@ -241,7 +239,7 @@ public class PSqlScope
       // sibling or nested scopes never share a slot. For example, three declarations in the outer
       // scope followed by one in a child scope give indexes 0, 1, 2 and 3.
       int
-        variableIndex = parseTree.D++;
+        variableIndex = parseTree.VariableIndex++;
 
       PSqlVariable
         variable =
@@ -316,11 +314,11 @@ public class PSqlScope
 
   private string?           unitName;
   private PSqlDebugUnit?    debugUnit;
-  private readonly A.Z      parseTree;
+  private readonly IPSqlExecutionHost parseTree;
 
-  private readonly A.q      oldRecord;
-  private readonly A.q      newRecord;
-  private readonly A.q      sourceRecord;
+  private readonly SqlColumnFieldBackedPSqlVariable      oldRecord;
+  private readonly SqlColumnFieldBackedPSqlVariable      newRecord;
+  private readonly SqlColumnFieldBackedPSqlVariable      sourceRecord;
   private readonly string?  origin;
 
   internal IProviderManager Manager { get; }
@@ -392,9 +390,9 @@ public class PSqlScope
   }
 
   /// <summary>
-  ///     Current <c>parseTree.D</c> variable-index counter value.
+  ///     Current <c>parseTree.VariableIndex</c> variable-index counter value.
   /// </summary>
-  internal int VariableIndexSnapshot => parseTree.D;
+  internal int VariableIndexSnapshot => parseTree.VariableIndex;
 
   /// <summary>
   ///     Walks up the scope chain; for each parallel parse scope, records
@@ -628,7 +626,7 @@ public class PSqlScope
   /// <summary>
   /// Throws when the requested record is absent; TryGetTriggerRecord is the non-throwing form.
   /// </summary>
-  internal A.q GetTriggerRecord(GlobalState owner, ExecutionOptions executionOptions, TriggerVariableType triggerVariableType)
+  internal SqlColumnFieldBackedPSqlVariable GetTriggerRecord(GlobalState owner, ExecutionOptions executionOptions, TriggerVariableType triggerVariableType)
   {
     return
       triggerVariableType switch
@@ -641,7 +639,7 @@ public class PSqlScope
       };
   }
 
-  internal bool TryGetTriggerRecord(GlobalState owner, ExecutionOptions executionOptions, TriggerVariableType triggerVariableType, [NotNullWhen(true)] out A.q? triggerRecord)
+  internal bool TryGetTriggerRecord(GlobalState owner, ExecutionOptions executionOptions, TriggerVariableType triggerVariableType, [NotNullWhen(true)] out SqlColumnFieldBackedPSqlVariable? triggerRecord)
   {
     triggerRecord =
       triggerVariableType switch
@@ -715,25 +713,25 @@ public class PSqlScope
   /// <summary>
   ///     Keeps track of an in-memory table definition.
   /// </summary>
-  internal void AddOrReplaceDefinedInMemoryTable(GlobalState owner, ExecutionOptions executionOptions, string name, ObjectDefinition objectDefinition, A.Q action)
+  internal void AddOrReplaceDefinedInMemoryTable(GlobalState owner, ExecutionOptions executionOptions, string name, ObjectDefinition objectDefinition, CreateOrReplaceAction action)
   {
     try
     {
-      // The lookup includes parent scopes. A.Q.B leaves an existing definition in place, A.Q.C and
-      // A.Q.D overwrite it, and any other action on an existing name is a validation error.
+      // The lookup includes parent scopes. IF NOT EXISTS leaves an existing definition in place, OR REPLACE and
+      // REPLACE overwrite it, and any other action on an existing name is a validation error.
       if (TryGetDefinedInMemoryTableInternal(owner, executionOptions, name, out _))
       {
         switch (action)
         {
-          case A.Q.B:
+          case CreateOrReplaceAction.CreateIfNotExists:
             return;
 
-          case A.Q.C:
-          case A.Q.D:
+          case CreateOrReplaceAction.CreateOrReplace:
+          case CreateOrReplaceAction.Replace:
             break;
 
           default:
-            throw new ValidationException(owner, executionOptions, "itgenpse147", ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse147_msg_par1").FormatSafe(name), ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse147_hint"), additionalInformationWithName: name);
+            throw new ValidationException(owner, executionOptions, "itgenpse147", ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse147_msg_par1").FormatSafe(name), ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse147_hint"), naturalKey: name);
         }
       }
 
@@ -805,7 +803,7 @@ public class PSqlScope
 
     // Restores the parent as the current scope on the tree; a global scope sets the slot to null.
     // Scopes must be disposed in reverse order of creation.
-    parseTree.c = Parent;
+    parseTree.ActiveScope = Parent;
   }
 
   public override string ToString()

@@ -196,8 +196,8 @@ public static class PSqlSessionAtomicRegistry
         owner,
         executionOptions,
         "itgenpsp020",
-        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp020_msg"),
-        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp020_hint"));
+        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp020_msg"),
+        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp020_hint"));
     }
 
     return name;
@@ -221,8 +221,8 @@ public static class PSqlSessionAtomicRegistry
         owner,
         executionOptions,
         "itgenpsp022",
-        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp022_msg_par2").FormatSafe(MAX_NAMES, name),
-        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp022_hint"));
+        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp022_msg_par2").FormatSafe(MAX_NAMES, name),
+        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp022_hint"));
     }
 
     PSqlAtomicValue created = new PSqlAtomicValue(name, kind, DateTime.UtcNow);
@@ -251,8 +251,8 @@ public static class PSqlSessionAtomicRegistry
         owner,
         executionOptions,
         "itgenpsp021",
-        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp021_msg_par3").FormatSafe(value.Name, GetKindName(value.Kind), GetKindName(kind)),
-        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp021_hint"));
+        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp021_msg_par3").FormatSafe(value.Name, GetKindName(value.Kind), GetKindName(kind)),
+        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp021_hint"));
     }
   }
 
@@ -298,8 +298,8 @@ public static class PSqlSessionAtomicRegistry
           owner,
           executionOptions,
           "itgenpsp025",
-          Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp025_msg_par2").FormatSafe(delta, name),
-          Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp025_hint"),
+          Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp025_msg_par2").FormatSafe(delta, name),
+          Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp025_hint"),
           innerException: e);
       }
 
@@ -405,8 +405,8 @@ public static class PSqlSessionAtomicRegistry
           owner,
           executionOptions,
           "itgenpsp024",
-          Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp024_msg_par2").FormatSafe(name, MAX_TEXT_LENGTH),
-          Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp024_hint"));
+          Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp024_msg_par2").FormatSafe(name, MAX_TEXT_LENGTH),
+          Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp024_hint"));
       }
 
       // A null or empty separator adds nothing, matching the zero length counted in the projection
@@ -532,8 +532,8 @@ public static class PSqlSessionAtomicRegistry
         owner,
         executionOptions,
         "itgenpsp033",
-        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp024_msg_par2_2").FormatSafe(name, MAX_TEXT_LENGTH),
-        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp024_hint_2"));
+        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp024_msg_par2_2").FormatSafe(name, MAX_TEXT_LENGTH),
+        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp024_hint_2"));
     }
   }
 
@@ -554,8 +554,8 @@ public static class PSqlSessionAtomicRegistry
           owner,
           executionOptions,
           "itgenpsp023",
-          Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp023_msg_par2").FormatSafe(name, MAX_ELEMENTS_PER_LIST),
-          Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp023_hint"));
+          Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp023_msg_par2").FormatSafe(name, MAX_ELEMENTS_PER_LIST),
+          Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp023_hint"));
       }
 
       // Ordinals are 1-based and equal the new size, and remain dense because elements are never

@@ -7,15 +7,13 @@ using Draritix.Data;
 
 namespace Draritix.Sql.V1;
 
-using A = Draritix.Sql.V1.BinaryCodeBehind.Antlr;
-
 internal class PSqlSymbolTable
-  : A.y
+  : ISymbolTable
 {
-  private A.Z
+  private IPSqlExecutionHost
     tree;
 
-  public PSqlSymbolTable(GlobalState owner, ExecutionOptions executionOptions, A.Z tree)
+  public PSqlSymbolTable(GlobalState owner, ExecutionOptions executionOptions, IPSqlExecutionHost tree)
   {
     if (tree is null)
     {
@@ -31,7 +29,7 @@ internal class PSqlSymbolTable
   /// </summary>
   public ColumnInfo GetSymbol(GlobalState owner, ExecutionOptions executionOptions, string? alias, string? name)
   {
-    if (tree.c?.TryGetSymbol(owner, executionOptions, alias, name, out ColumnInfo symbol) ==
+    if (tree.ActiveScope?.TryGetSymbol(owner, executionOptions, alias, name, out ColumnInfo symbol) ==
          true)
     {
       return symbol;
@@ -45,7 +43,7 @@ internal class PSqlSymbolTable
   /// </summary>
   public bool HasSymbol(GlobalState owner, ExecutionOptions executionOptions, string? alias, string? name)
   {
-    if (tree.c?.TryGetSymbol(owner, executionOptions, alias, name, out _) ==
+    if (tree.ActiveScope?.TryGetSymbol(owner, executionOptions, alias, name, out _) ==
          true)
     {
       return true;
@@ -61,7 +59,7 @@ internal class PSqlSymbolTable
 
     // Only variables visible from the current scope are offered as suggestions; with no current
     // scope, the list is empty.
-    foreach (PSqlVariable variable in tree.c?.VariablesInScope ?? Array.Empty<PSqlVariable>())
+    foreach (PSqlVariable variable in tree.ActiveScope?.VariablesInScope ?? Array.Empty<PSqlVariable>())
     {
       SqlSymbolTable.AddQualifiedAlternative(available, variable.Name, variable.QualifiedName);
     }

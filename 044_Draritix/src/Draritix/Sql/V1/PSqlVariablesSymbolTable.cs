@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Draritix.Basics;
 using Draritix.Data;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 using System.Collections;
 
 namespace Draritix.Sql.V1;
@@ -295,7 +295,7 @@ public class PSqlVariablesSymbolTable : ISymbolTable, IEnumerable<(ColumnInfo co
                 "itgensql729",
                 userErrorMessage,
                 hints,
-                interpretation: qualifiedName);
+                naturalKey: qualifiedName);
     }
 
     [DoesNotReturn]
@@ -354,7 +354,7 @@ public class PSqlVariablesSymbolTable : ISymbolTable, IEnumerable<(ColumnInfo co
                 "itgensql728",
                 userErrorMessage,
                 hints,
-                interpretation: qualifiedName);
+                naturalKey: qualifiedName);
     }
 
     /// <summary>
@@ -393,9 +393,9 @@ public class PSqlVariablesSymbolTable : ISymbolTable, IEnumerable<(ColumnInfo co
                 executionOptions,
                 name,
                 qualifiedAlternatives,
-                quantityMaximum: 256,
-                quantityMaximumPerExpression: 8,                
-                prioritizeUnqualified: true);
+                256,
+                8,                
+                true);
 
         return
             alternatives;

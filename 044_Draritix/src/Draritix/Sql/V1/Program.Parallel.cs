@@ -137,8 +137,8 @@ namespace Draritix.Sql.V1
                 owner,
                 executionOptions,
                 "itgenpsp018",
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp018_msg"),
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp018_hint"));
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp018_msg"),
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp018_hint"));
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace Draritix.Sql.V1
                 return MAX_PARALLEL_WITHOUT_OS_COMMANDS;
             }
 
-            return 2 * Environment.ProcessorCount;
+            return 2 * System.Environment.ProcessorCount;
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace Draritix.Sql.V1
 
             // A degree set through the connection or the clause is never allowed above twice the
             // core count. Example: 4 cores caps a requested 32 at 8.
-            var clampBase = 2 * Environment.ProcessorCount;
+            var clampBase = 2 * System.Environment.ProcessorCount;
 
             if (clampBase < effectiveDegree)
             {
@@ -491,9 +491,9 @@ namespace Draritix.Sql.V1
                 owner,
                 executionOptions,
                 "itgenpsp001",
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp001_msg_par1").FormatSafe(
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp001_msg_par1").FormatSafe(
                     sqlStatement.CleanString(owner, executionOptions, 100)),
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp001_hint"));
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp001_hint"));
         }
 
         private static string[] GetLeadingKeywords(string sqlStatement, int maxWords)
@@ -575,7 +575,7 @@ namespace Draritix.Sql.V1
         private static ISparseArray CloneVariablesRow(GlobalState owner, ExecutionOptions executionOptions, ISparseArray variableRow)
         {
             // Only the used positions are copied, and the copy keeps the length of the source row.
-            var copy = SparseArray.CreateWithPooling(owner, executionOptions, variableRow.Length, variableRow.Length);
+            var copy = SparseArray.CreateWithPooling(owner, executionOptions, variableRow.Length, variableRow.Length, SparseArrayPool.NoPooling);
 
             foreach (var slot in variableRow.GetUsedPositions())
             {
@@ -817,13 +817,13 @@ namespace Draritix.Sql.V1
                     owner,
                     executionOptions,
                     "itgenpsp002",
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp002_msg_par5").FormatSafe(
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp002_msg_par5").FormatSafe(
                         failures.Count,
                         unitTotal,
                         spec.SourceDescription,
                         failures[0].InstanceDescription,
                         failures[0].Exception.Message),
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp002_hint"),
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp002_hint"),
                     innerException: failures[0].Exception);
 
                 // At most 8 failures are attached to the data of the aggregate, under keys 1
@@ -1363,8 +1363,8 @@ namespace Draritix.Sql.V1
                     owner,
                     executionOptions,
                     "itgenpsp006",
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp006_msg_par1").FormatSafe(step),
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp006_hint"));
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp006_msg_par1").FormatSafe(step),
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psp006_hint"));
             }
 
             long totalIterations;

@@ -87,8 +87,8 @@ namespace Draritix.Sql.V1
             var objectDefinitionFieldPositionsByName =
                 entityFields
                 .ToDictionary(
-                    k => k.Value.Name,
-                    v => v.Value.Position,
+                    k => k.Value.FieldName,
+                    v => v.Value.FieldId,
                     SqlUtility.ColumnNameComparer);
 
             var assignedTargetPositions = new Dictionary<int, string>(entityFields.Count);
@@ -109,7 +109,7 @@ namespace Draritix.Sql.V1
                             executionOptions,
                             $"Field '{resultField.Name}' not found in output.",
                             fieldNotInOutputMessageCode,
-                            logLevel: LoggingLevel.Debug);
+                            loggingLevel: LoggingLevel.Debug);
 
                         continue;
                     }

@@ -13,5 +13,10 @@ public enum QueryMode
     /// <summary>
     /// Procedural SQL.
     /// </summary>
-    PSQL
+    PSQL,
+
+    /// <summary>
+    /// Formatting of a query, without expanding the columns of '*'.
+    /// </summary>
+    QueryFormattingWithoutFieldExpansion
 }

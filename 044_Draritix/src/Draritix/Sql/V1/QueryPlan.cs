@@ -5,8 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.SqlQueryTexts;
-using Draritix.Data.Tokenizer;
 
 namespace Draritix.Sql.V1
 {
@@ -41,7 +39,7 @@ namespace Draritix.Sql.V1
 			IProviderManager providerManager,
 			ParameterList parameters, 
 			QueryObject additionalFilters,
-			SqlQueryText sqlQueryText,
+			string sqlQueryText,
 			IQueryStatePerExecution queryStatePerExecution)
 		{
 			try
@@ -65,6 +63,39 @@ namespace Draritix.Sql.V1
 			}
 		}
 
+		/// <summary>
+		/// Plan of the query tree for the state of planning of its statement.
+		/// </summary>
+		internal static QueryPlan
+		CreateFrom(
+			GlobalState owner,
+			ExecutionOptions executionOptions,
+			SqlExecutionStep sqlExecutionStep,
+			QueryTree queryTree,
+			IProviderManager providerManager,
+			ParameterList parameters,
+			QueryObject additionalFilters,
+			QueryPlanState queryPlanState,
+			IQueryStatePerExecution queryStatePerExecution)
+			=> FromSqlParse(owner, executionOptions, sqlExecutionStep, queryTree, providerManager, parameters, additionalFilters, null, queryStatePerExecution);
+
+		/// <summary>
+		/// Plan of the query tree for the state of planning of its statement, as
+		/// <see cref="CreateFrom"/>.
+		/// </summary>
+		internal static QueryPlan
+		CreateHopefullyOptimalPlan(
+			GlobalState owner,
+			ExecutionOptions executionOptions,
+			SqlExecutionStep sqlExecutionStep,
+			QueryTree queryTree,
+			IProviderManager providerManager,
+			ParameterList parameters,
+			QueryObject additionalFilters,
+			QueryPlanState queryPlanState,
+			IQueryStatePerExecution queryStatePerExecution)
+			=> CreateFrom(owner, executionOptions, sqlExecutionStep, queryTree, providerManager, parameters, additionalFilters, queryPlanState, queryStatePerExecution);
+
 		internal
 		QueryPlan(
 			GlobalState owner,
@@ -74,7 +105,7 @@ namespace Draritix.Sql.V1
 			IProviderManager providerManager,
 			ParameterList parameters,
 			QueryObject additionalFilters,
-			SqlQueryText sqlQueryText,
+			string sqlQueryText,
 			IQueryStatePerExecution queryStatePerExecution)
 		{
 			try
@@ -97,7 +128,7 @@ namespace Draritix.Sql.V1
 					new Lazy<FirehoseResultSet>(() => {
 						// The counter sits inside the factory, so it counts real query tree
 						// executions, not plan lookups.
-						sqlExecutionStep.Counters.Increment(SqlExecutionCounterKind.FetchPlanQueryTree);
+						sqlExecutionStep.Counters.Increment(SqlExecutionCounterKind.PlanBuilds);
 
 						return
 							_queryTree.Execute(
@@ -208,6 +239,17 @@ namespace Draritix.Sql.V1
 				throw;
 			}
 		}
+
+		/// <summary>
+		/// Runs the query tree when it has not run yet and gives the result set it produced.
+		/// </summary>
+		internal
+		FirehoseResultSet
+		RefreshCurrentFirehose(
+			GlobalState owner,
+			ExecutionOptions executionOptions,
+			SqlExecutionStep sqlExecutionStep)
+			=> GetFirehoseResultSetForTest(owner, executionOptions, sqlExecutionStep);
 
 		internal
 		FirehoseResultSet
@@ -343,7 +385,7 @@ namespace Draritix.Sql.V1
 						_queryStatePerExecution,
 						sqlExecutionStep,
 						sparseArrayPool)
-					.ToEnumerable(executionOptions.CancellationToken);
+					.ToBlockingEnumerable(executionOptions.CancellationToken);
 
 				// When the checked sequence ends, the Finally callback disposes the underlying
 				// data if it is disposable. This is on top of the enumerator disposal inside
@@ -364,7 +406,8 @@ namespace Draritix.Sql.V1
 						{
 							if (data is IDisposable disposable)
 							{
-								owner.WriteLine(
+								DraritixTrace.WriteLine(
+									owner,
 									executionOptions,
 									"Disposing the query plan data.",
 									"itgendsp009");
@@ -467,7 +510,8 @@ namespace Draritix.Sql.V1
 						// implements both interfaces from also being disposed synchronously.
 						if (data is IAsyncDisposable asyncDisposable)
 						{
-							owner.WriteLine(
+							DraritixTrace.WriteLine(
+								owner,
 								executionOptions,
 								"Disposing the query plan data.",
 								"itgendsp032");
@@ -480,7 +524,8 @@ namespace Draritix.Sql.V1
 
 						if (data is IDisposable disposable)
 						{
-							owner.WriteLine(
+							DraritixTrace.WriteLine(
+								owner,
 								executionOptions,
 								"Disposing the query plan data.",
 								"itgendsp033");
@@ -549,7 +594,7 @@ namespace Draritix.Sql.V1
 						newTriggerRow,
 						sourceTriggerFields,
 						sourceTriggerRow)
-							.ToEnumerable(executionOptions.CancellationToken);
+							.ToBlockingEnumerable(executionOptions.CancellationToken);
 
 				return
 					CorrectAndCheckData(
@@ -567,7 +612,8 @@ namespace Draritix.Sql.V1
 							{
 								if (data is IDisposable disposable)
 								{
-									owner.WriteLine(
+									DraritixTrace.WriteLine(
+										owner,
 										executionOptions,
 										"Disposing the query plan data.",
 										"itgendsp010");
@@ -667,9 +713,10 @@ namespace Draritix.Sql.V1
 								if (sparseArray is MultiSparseArray multiSparseArray)
 								{
 									frse01 =
-										multiSparseArray.ToSparseArray(
+										SparseArray.CreateWithPooling(
 											owner,
 											executionOptions,
+											multiSparseArray,
 											sparseArrayPool);
 								}
 								else
@@ -732,7 +779,8 @@ namespace Draritix.Sql.V1
 					{
 						if (dataEnumerator != null)
 						{
-							owner.WriteLine(
+							DraritixTrace.WriteLine(
+								owner,
 								executionOptions,
 								"Disposing the query plan enumerator.",
 								"itgendsp001");
@@ -821,9 +869,10 @@ namespace Draritix.Sql.V1
 								if (sparseArray is MultiSparseArray multiSparseArray)
 								{
 									frse01 =
-										multiSparseArray.ToSparseArray(
+										SparseArray.CreateWithPooling(
 											owner,
 											executionOptions,
+											multiSparseArray,
 											sparseArrayPool);
 								}
 								else
@@ -883,7 +932,8 @@ namespace Draritix.Sql.V1
 					{
 						if (dataEnumerator != null)
 						{
-							owner.WriteLine(
+							DraritixTrace.WriteLine(
+								owner,
 								executionOptions,
 								"Disposing the query plan enumerator.",
 								"itgendsp031");

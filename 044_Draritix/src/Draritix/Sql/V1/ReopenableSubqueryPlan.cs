@@ -65,7 +65,7 @@ namespace Draritix.Sql.V1
       GlobalState                  owner,
       ExecutionOptions             executionOptions,
       SqlExecutionStep             sqlExecutionStep,
-      QueryTreeState               queryState,
+      QueryState               queryState,
       QueryTree                    queryTree,
       IQueryStatePerExecution      queryStatePerExecution,
       ISparseArray?                enclosingRow,
@@ -180,7 +180,7 @@ namespace Draritix.Sql.V1
           (
             owner,
             executionOptions,
-            binding.QueryState.Context,
+            binding.QueryState.Manager,
             binding.QueryStatePerExecution,
             binding.EnclosingRow
           );
@@ -192,10 +192,10 @@ namespace Draritix.Sql.V1
             executionOptions,
             binding.SqlExecutionStep,
             binding.QueryTree,
-            binding.QueryState.Context,
             binding.QueryState.Manager,
-            null,
             binding.QueryState.Parameters,
+            null,
+            null,
             stateToBuild
           );
 
@@ -294,7 +294,7 @@ namespace Draritix.Sql.V1
             (
               owner,
               executionOptions,
-              binding.QueryState.Context,
+              binding.QueryState.Manager,
               fixedUtcNowDateTime,
               nameof (Reopen)
             ),
@@ -334,7 +334,7 @@ namespace Draritix.Sql.V1
         GlobalState                   owner,
         ExecutionOptions              executionOptions,
         SqlExecutionStep              sqlExecutionStep,
-        QueryTreeState                queryState,
+        QueryState                queryState,
         QueryTree                     queryTree,
         IQueryStatePerExecution       queryStatePerExecution,
         ISparseArray?                 enclosingRow,
@@ -364,7 +364,7 @@ namespace Draritix.Sql.V1
       internal GlobalState                    Owner                  { get; }
       internal ExecutionOptions               ExecutionOptions       { get; }
       internal SqlExecutionStep               SqlExecutionStep       { get; }
-      internal QueryTreeState                 QueryState             { get; }
+      internal QueryState                 QueryState             { get; }
       internal QueryTree                      QueryTree              { get; }
       internal IQueryStatePerExecution        QueryStatePerExecution { get; }
       internal ISparseArray?                  EnclosingRow           { get; }
@@ -406,7 +406,7 @@ namespace Draritix.Sql.V1
             (
               Owner,
               ExecutionOptions,
-              QueryState.Context,
+              QueryState.Manager,
               QueryStatePerExecution,
               EnclosingRow
             );
@@ -418,10 +418,10 @@ namespace Draritix.Sql.V1
               ExecutionOptions,
               SqlExecutionStep,
               QueryTree,
-              QueryState.Context,
               QueryState.Manager,
-              null,
               QueryState.Parameters,
+              null,
+              null,
               queryStatePerExecution
             );
 

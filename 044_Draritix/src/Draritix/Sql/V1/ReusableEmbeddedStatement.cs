@@ -3,7 +3,7 @@ using Antlr4.Runtime;
 using Antlr4.Runtime.Tree;
 using Draritix.Basics;
 using Draritix.Data;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1;
 
@@ -157,7 +157,7 @@ internal sealed class ReusableEmbeddedStatement
                     executionOptions,
                     queryStatePerExecution,
                     queryStatePerExecution,
-                    globalOptions: null);
+                    newRow: null);
 
                 reusable.snapshot!.Reopen();
 
@@ -252,7 +252,7 @@ internal sealed class ReusableEmbeddedStatement
                     null);
 
             var reusablePlan
-                = QueryPlan.Create(
+                = QueryPlan.CreateFrom(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -266,7 +266,7 @@ internal sealed class ReusableEmbeddedStatement
             // This fetch result serves only to create the snapshot, so the first execution opens
             // the plan exactly once.
             result
-                = reusablePlan.Fetch(
+                = reusablePlan.RefreshCurrentFirehose(
                     owner,
                     executionOptions,
                     sqlExecutionStep);
@@ -291,7 +291,7 @@ internal sealed class ReusableEmbeddedStatement
                 owner,
                 executionOptions,
                 $"The statement inside a PSQL block is built per execution, since its plan could not be built without the values of the variables: {ex.Message}",
-                issue: "itgensql952",
+                messageId: "itgensql952",
                 loggingLevel: LoggingLevel.Debug);
             
             status
@@ -499,4 +499,44 @@ internal sealed class ReusableEmbeddedStatement
     }
 
     #endregion Methods
+}
+
+/// <summary>
+/// Suppression of the sharing of operations between statements while a reusable plan is built: a
+/// plan which an operation asked to share is not reused. The suppression holds for the flow of
+/// the build until it is disposed.
+/// </summary>
+internal sealed class OperationSharingControl : System.IDisposable
+{
+    private static readonly System.Threading.AsyncLocal<OperationSharingControl> current = new();
+
+    private readonly OperationSharingControl previous;
+
+    private OperationSharingControl(OperationSharingControl previous)
+    {
+        this.previous = previous;
+    }
+
+    /// <summary>
+    /// Whether an operation asked to be shared while the suppression held.
+    /// </summary>
+    public bool SharingRequested { get; private set; }
+
+    /// <summary>
+    /// Suppresses sharing until the result is disposed.
+    /// </summary>
+    public static OperationSharingControl Suppress()
+    {
+        var suppression = new OperationSharingControl(current.Value);
+
+        current.Value = suppression;
+
+        return suppression;
+    }
+
+    /// <inheritdoc />
+    public void Dispose()
+    {
+        current.Value = previous;
+    }
 }

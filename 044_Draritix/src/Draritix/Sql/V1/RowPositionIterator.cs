@@ -75,7 +75,10 @@ namespace Draritix.Sql.V1
             this,
             owner,
             executionOptions,
-            Alias
+            Alias,
+            null,
+            null,
+            0
           );
     }
 
@@ -99,7 +102,7 @@ namespace Draritix.Sql.V1
       ExecutionOptions executionOptions
     )
     {
-      return PlanEstimation.ExportPlanEstimatedRows(owner, executionOptions, source);
+      return source.GetEstimatedRows(owner, executionOptions);
     }
 
     protected override
@@ -132,10 +135,15 @@ namespace Draritix.Sql.V1
             Alias,
             null,
             null,
-            DateTime.UtcNow
+            DateTime.UtcNow,
+            null,
+            null,
+            null,
+            null,
+            null
           )
           {
-            EstimatedRows = PlanEstimation.ExportPlanEstimatedRows(owner, executionOptions, source)
+            EstimatedRows = source.GetEstimatedRows(owner, executionOptions)
           };
 
       CurrentStep = currentStep;

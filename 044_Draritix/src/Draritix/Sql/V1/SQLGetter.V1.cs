@@ -40,7 +40,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner
                 , executionOptions
-                , queryState.ProviderManager
+                , queryState.Manager
                 , "itgenttn473"
                 , expressions
                 , 2
@@ -91,7 +91,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner
                 , executionOptions
-                , queryState.ProviderManager
+                , queryState.Manager
                 , "itgenttn474"
                 , expressions
                 , 1
@@ -136,7 +136,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner
                 , executionOptions
-                , queryState.ProviderManager
+                , queryState.Manager
                 , "itgenttn475"
                 , expressions
                 , 1
@@ -233,7 +233,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner
                 , executionOptions
-                , queryState.ProviderManager
+                , queryState.Manager
                 , "itgenttn056"
                 , expressions
                 , 2
@@ -271,7 +271,7 @@ namespace Draritix.Sql.V1
 
                 // The provider manager comes from queryState, not from the manager parameter, both
                 // here and in the runtime call.
-                constantValue = RegexpInstr(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, pattern, source, position, occurrence, returnOption, matchOptions);
+                constantValue = RegexpInstr(owner, executionOptions, sqlExecutionStep, queryState.Manager, pattern, source, position, occurrence, returnOption, matchOptions);
                 // Folding evaluates the function once, at build time, and embeds the result, so
                 // any error it raises surfaces while the query is being built.
                 enhancedExpression = System.Linq.Expressions.Expression.Constant(constantValue, enhancedDax);
@@ -300,7 +300,7 @@ namespace Draritix.Sql.V1
                             TransformToExpression.OwnerParameterExpression,
                             TransformToExpression.ExecutionOptionsParameterExpression,
                             TransformToExpression.SqlExecutionStepParameterExpression,
-                            System.Linq.Expressions.Expression.Constant(queryState.ProviderManager),
+                            System.Linq.Expressions.Expression.Constant(queryState.Manager),
                             expr0,
                             expr1,
                             expr2,
@@ -336,7 +336,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner
                 , executionOptions
-                , queryState.ProviderManager
+                , queryState.Manager
                 , "itgenttn057"
                 , expressions
                 , 2
@@ -373,7 +373,7 @@ namespace Draritix.Sql.V1
 
                 // Arguments are passed in the order occurrence then position, matching their
                 // positions in the SQL call.
-                constantValue = RegexpReplace(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, source, pattern, replaceString, occurrence, position, matchOptions);
+                constantValue = RegexpReplace(owner, executionOptions, sqlExecutionStep, queryState.Manager, source, pattern, replaceString, occurrence, position, matchOptions);
                 enhancedExpression = System.Linq.Expressions.Expression.Constant(constantValue, enhancedDax);
                 dynamicExpression = false;
             }
@@ -397,7 +397,7 @@ namespace Draritix.Sql.V1
                             TransformToExpression.OwnerParameterExpression,
                             TransformToExpression.ExecutionOptionsParameterExpression,
                             TransformToExpression.SqlExecutionStepParameterExpression,
-                            System.Linq.Expressions.Expression.Constant(queryState.ProviderManager),
+                            System.Linq.Expressions.Expression.Constant(queryState.Manager),
                             expr0,
                             expr1,
                             expr2,
@@ -433,7 +433,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner
                 , executionOptions
-                , queryState.ProviderManager
+                , queryState.Manager
                 , "itgenttn055"
                 , expressions
                 , 2
@@ -464,7 +464,7 @@ namespace Draritix.Sql.V1
 
                 // The folded value comes from the same RegexpSubstr that the runtime call binds
                 // through regexpSubstrMethodInfo.
-                constantValue = RegexpSubstr(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, source, pattern, position, occurrence, matchOptions);
+                constantValue = RegexpSubstr(owner, executionOptions, sqlExecutionStep, queryState.Manager, source, pattern, position, occurrence, matchOptions);
                 enhancedExpression = System.Linq.Expressions.Expression.Constant(constantValue, enhancedDax);
                 dynamicExpression = false;
             }
@@ -485,7 +485,7 @@ namespace Draritix.Sql.V1
                             TransformToExpression.OwnerParameterExpression,
                             TransformToExpression.ExecutionOptionsParameterExpression,
                             TransformToExpression.SqlExecutionStepParameterExpression,
-                            System.Linq.Expressions.Expression.Constant(queryState.ProviderManager),
+                            System.Linq.Expressions.Expression.Constant(queryState.Manager),
                             expr0,
                             expr1,
                             expr2,
@@ -520,7 +520,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner
                 , executionOptions
-                , queryState.ProviderManager
+                , queryState.Manager
                 , "itgenttn453"
                 , expressions
                 , 2
@@ -544,7 +544,7 @@ namespace Draritix.Sql.V1
 
                 // The folded value is computed once at build time, so an invalid constant pattern
                 // raises its error while the query is being built.
-                constantValue = RegexpLike(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, source, pattern, position, matchOptions);
+                constantValue = RegexpLike(owner, executionOptions, sqlExecutionStep, queryState.Manager, source, pattern, position, matchOptions);
                 enhancedExpression = System.Linq.Expressions.Expression.Constant(constantValue, enhancedDax);
                 dynamicExpression = false;
             }
@@ -563,7 +563,7 @@ namespace Draritix.Sql.V1
                             TransformToExpression.OwnerParameterExpression,
                             TransformToExpression.ExecutionOptionsParameterExpression,
                             TransformToExpression.SqlExecutionStepParameterExpression,
-                            System.Linq.Expressions.Expression.Constant(queryState.ProviderManager),
+                            System.Linq.Expressions.Expression.Constant(queryState.Manager),
                             expr0,
                             expr1,
                             expr2,
@@ -596,7 +596,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner
                 , executionOptions
-                , queryState.ProviderManager
+                , queryState.Manager
                 , "itgenttn454"
                 , expressions
                 , 2
@@ -619,7 +619,7 @@ namespace Draritix.Sql.V1
 
                 // The defaults are position 1 and empty options, the same values the runtime path
                 // supplies.
-                constantValue = RegexpCount(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, source, pattern, position, matchOptions);
+                constantValue = RegexpCount(owner, executionOptions, sqlExecutionStep, queryState.Manager, source, pattern, position, matchOptions);
                 enhancedExpression = System.Linq.Expressions.Expression.Constant(constantValue, enhancedDax);
                 dynamicExpression = false;
             }
@@ -639,7 +639,7 @@ namespace Draritix.Sql.V1
                             TransformToExpression.OwnerParameterExpression,
                             TransformToExpression.ExecutionOptionsParameterExpression,
                             TransformToExpression.SqlExecutionStepParameterExpression,
-                            System.Linq.Expressions.Expression.Constant(queryState.ProviderManager),
+                            System.Linq.Expressions.Expression.Constant(queryState.Manager),
                             expr0,
                             expr1,
                             expr2,

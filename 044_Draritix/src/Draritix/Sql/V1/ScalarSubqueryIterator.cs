@@ -237,7 +237,7 @@ internal class ScalarSubqueryIterator
             owner,
             "Scalar subquery",
             "universalsql",
-            fenladexTrn: "itgensql813");
+            originCode: "itgensql813");
 
         try
         {

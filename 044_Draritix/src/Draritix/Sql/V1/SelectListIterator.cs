@@ -274,7 +274,8 @@ namespace Draritix.Sql.V1
 
                             cc.SetName(
                                 owner, executionOptions,
-                                c.MayBeHandedDown ? c.Value.Name : c.Value.MostUnqualifiedName);
+                                c.MayBeHandedDown ? c.Value.Name : c.Value.MostUnqualifiedName,
+                                cc.SourceAlias);
 
                             cc.SourcePath = c.OriginPath;
 
@@ -308,7 +309,7 @@ namespace Draritix.Sql.V1
                     // column already called "id1".
                     foreach (var x in w.Skip(1))
                     {
-                        x.SetName(owner, executionOptions, $"{x.Name}{occurrenceCounter++}");
+                        x.SetName(owner, executionOptions, $"{x.Name}{occurrenceCounter++}", x.SourceAlias);
                     }
                 }
 

@@ -3,8 +3,6 @@ using Antlr4.Runtime.Tree;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.ManagedMain;
-using Draritix.Sql.V1.Properties;
 using Draritix.Sql.V1;
 
 using System;
@@ -190,7 +188,7 @@ internal partial class SelectStatementTree
         SqlExecutionStep sqlExecutionStep,
         SelectExpression expression,
         CorrelatedSubqueryRewrite.ScalarCandidate candidate,
-        DraritixSQL.ExpressionContext? onClausePredicate)
+        DraritixSQL.ExpressionContext? onClausePredicate = null)
     {
         // A widened scalar carries additional joins of its own. Unless every source, including
         // those, has a usable alias of its own, the subquery is correlated per row instead.
@@ -229,13 +227,13 @@ internal partial class SelectStatementTree
             expression.DecorrelatedOnClauseScalars.Count +
             expression.DecorrelatedOnClausePairScalars.Count;
 
-        IDataSource primaryDataSource = VisitDataSource(
+        SelectExpression.DataSource primaryDataSource = VisitDataSource(
             owner,
             executionOptions,
             sqlExecutionStep,
             candidate.DataSource);
 
-        List<IDataSource> joinDataSources =
+        List<SelectExpression.DataSource> joinDataSources =
             candidate.
             JoinStatements.
             Select(
@@ -298,13 +296,12 @@ internal partial class SelectStatementTree
             syntacticLeft.Add(expression.PrimaryDataSource.Alias);
         }
 
-        foreach (JoinSpecification join in expression.Joins)
+        foreach (JoinDefinition join in expression.Joins)
         {
             // The single-scalar rewrite needs an ON condition rather than USING, at least one left
             // alias, and an inner or left outer join.
             if (!CorrelatedRewriteControl.DisableOnClause &&
-                join.Condition is not null &&
-                join.UsingColumns is null &&
+                join.OnClausePredicate is not null &&
                 syntacticLeft.Count > 0 &&
                 (join.JoinType == JoinType.Inner || join.JoinType == JoinType.LeftOuter))
             {
@@ -314,7 +311,7 @@ internal partial class SelectStatementTree
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    join.Condition,
+                    join.OnClausePredicate,
                     syntacticLeft,
                     conjuncts);
 
@@ -343,7 +340,7 @@ internal partial class SelectStatementTree
                             sqlExecutionStep,
                             expression,
                             candidate,
-                            join.Condition);
+                            join.OnClausePredicate);
 
                         if (decorrelated is not null)
                         {
@@ -365,9 +362,9 @@ internal partial class SelectStatementTree
 
             // The right source is added only after both collectors ran, so neither sees the
             // current join's own alias as left side; a source without alias is never added.
-            if (!string.IsNullOrEmpty(join.DataSource?.Alias))
+            if (!string.IsNullOrEmpty(join.WithSource?.Alias))
             {
-                syntacticLeft.Add(join.DataSource.Alias);
+                syntacticLeft.Add(join.WithSource.Alias);
             }
         }
     }
@@ -383,16 +380,15 @@ internal partial class SelectStatementTree
        ExecutionOptions executionOptions,
        SqlExecutionStep sqlExecutionStep,
        SelectExpression expression,
-       JoinSpecification join,
+       JoinDefinition join,
        HashSet<string> leftAliases)
     {
-        string? rightAlias = join.DataSource?.Alias;
+        string? rightAlias = join.WithSource?.Alias;
 
         // The pair rewrite applies only to inner joins with an ON condition, at least one left
         // alias and an aliased right source.
         if (CorrelatedRewriteControl.DisableOnClauseRight ||
-            join.Condition is null ||
-            join.UsingColumns is not null ||
+            join.OnClausePredicate is null ||
             join.JoinType != JoinType.Inner ||
             leftAliases.Count == 0 ||
             string.IsNullOrEmpty(rightAlias))
@@ -410,7 +406,7 @@ internal partial class SelectStatementTree
             owner,
             executionOptions,
             sqlExecutionStep,
-            join.Condition,
+            join.OnClausePredicate,
             conjuncts,
             candidates);
 
@@ -458,7 +454,7 @@ internal partial class SelectStatementTree
             // Without the conjunct that holds the term the pair cannot be tied to one equality, so
             // the candidate is skipped.
             DraritixSQL.ExpressionContext? conjunct = CorrelatedSubqueryRewrite.GetConjunctHolding(
-                join.Condition,
+                join.OnClausePredicate,
                 candidate.Term);
 
             if (conjunct is null)
@@ -472,7 +468,7 @@ internal partial class SelectStatementTree
                 sqlExecutionStep,
                 expression,
                 candidate,
-                join.Condition);
+                join.OnClausePredicate);
 
             if (decorrelated is not null)
             {
@@ -532,7 +528,7 @@ internal partial class SelectStatementTree
                     "Sort on a column of the statement, or add the value as a column of the select list and sort on that.");
             }
 
-            string fieldQualifier = TransformToExpression.GetQualifierOfFieldIdentifier(fieldIdentifierContext);
+            var fieldQualifier = TransformToExpression.GetQualifierOfFieldIdentifier(fieldIdentifierContext);
 
             result.Add(
                 new SortingRule(
@@ -623,7 +619,7 @@ internal partial class SelectStatementTree
 
             if (fieldIdentifierContext is not null)
             {
-                string fieldQualifier =
+                var fieldQualifier =
                     TransformToExpression.GetQualifierOfFieldIdentifier(fieldIdentifierContext);
 
                 result.Add(new SortingRule(
@@ -903,7 +899,7 @@ internal partial class SelectStatementTree
                 executionOptions,
                 sqlExecutionStep,
                 Manager,
-                selectExpressions![0],
+                SqlEngine,
                 hiddenSortExpression);
 
             // The alias and the full name both carry the hidden column name, which the sorting

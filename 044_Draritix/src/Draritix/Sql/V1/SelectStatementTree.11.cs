@@ -13,9 +13,9 @@ using static System.StringComparer;
 
 namespace Draritix.Sql.V1;
 
-partial class SelectStatementTree : QueryTree<DraritixSQL.SelectStatementContext>
+partial class SelectStatementTree : StatementTree<DraritixSQL.SelectStatementContext>
 {
-    DataSourceWithAlias VisitDataSource(
+    SelectExpression.DataSource VisitDataSource(
             GlobalState                       owner
           , ExecutionOptions                  executionOptions
           , SqlExecutionStep                  sqlExecutionStep
@@ -47,12 +47,12 @@ partial class SelectStatementTree : QueryTree<DraritixSQL.SelectStatementContext
                       owner
                     , executionOptions
                     , "itgenlic334"
-                        , Translations.GetTranslationOfKey(
+                        , Helpers.Translations.GetTranslationOfKey(
                               owner
                             , executionOptions
                             , "fenladex_cloud_lic334_user_message"
                         )
-                    , Translations.GetTranslationOfKey(
+                    , Helpers.Translations.GetTranslationOfKey(
                                 owner
                             , executionOptions
                             , "fenladex_cloud_lic334_hint"
@@ -260,7 +260,7 @@ partial class SelectStatementTree : QueryTree<DraritixSQL.SelectStatementContext
             returnDataSourceTree.Alias = dataSourceAlias;
         }
 
-        return new DataSourceWithAlias(returnTree, dataSourceAlias);
+        return new SelectExpression.DataSource(returnTree, dataSourceAlias);
     }
 
     private static string GenerateAndCheckDataSourceAlias(
@@ -297,7 +297,7 @@ partial class SelectStatementTree : QueryTree<DraritixSQL.SelectStatementContext
                           owner
                         , executionOptions
                         , "itgensst015"
-                        , Translations.GetTranslationOfKey(
+                        , Helpers.Translations.GetTranslationOfKey(
                                     owner
                                 , executionOptions
                                 , "fenladex_sql_sst015_user_message_par1"
@@ -382,7 +382,7 @@ partial class SelectStatementTree : QueryTree<DraritixSQL.SelectStatementContext
             proj,
             Expression.Lambda(Expression.Constant(maskValue, safeType), Array.Empty<ParameterExpression>()),
             safeType,
-            false, null, maskValue == null
+            false, null, maskValue == null, false, null
         );
     }
 
@@ -402,7 +402,9 @@ partial class SelectStatementTree : QueryTree<DraritixSQL.SelectStatementContext
             , typeof(object)
             , false
             , null
-            , isNull: true
+            , isNullable: true
+            , false
+            , null
         );
     }
 
@@ -570,7 +572,7 @@ partial class SelectStatementTree : QueryTree<DraritixSQL.SelectStatementContext
                     , executionOptions
                     , sqlExecutionStep
                     , Manager
-                    , dataToReturn.SymbolTable ?? CreateInvokerTableSymbolTable(dataToReturn, owner, executionOptions, null, null, EnclosingSymbolTable)
+                    , dataToReturn.SymbolTable ?? SymbolTableFactory.Create(dataToReturn, owner, executionOptions, null, null, EnclosingSymbolTable, 0)
                     , parameters
                     , ExecutionEnvironment
                     , QueryPlanState
@@ -638,7 +640,7 @@ partial class SelectStatementTree : QueryTree<DraritixSQL.SelectStatementContext
                     , executionOptions
                     , sqlExecutionStep
                     , Manager
-                    , SqlEngineHost.Instance
+                    , SqlEngine
                     , context
                 );
 
@@ -793,7 +795,7 @@ partial class SelectStatementTree : QueryTree<DraritixSQL.SelectStatementContext
                   owner
                 , executionOptions
                 , "itgensql037"
-                , Translations.GetTranslationOfKey(
+                , Helpers.Translations.GetTranslationOfKey(
                               owner
                         , executionOptions
                         , "fenladex_sql_sql037_user_message_par1"

@@ -2,7 +2,6 @@ namespace Draritix.Sql.V1;
 
 using Antlr4.Runtime.Misc;
 using Antlr4.Runtime.Tree;
-using Draritix.Sql.V1.SqlExpression;
 using System.Runtime;
 
 using Antlr4.Runtime;
@@ -12,22 +11,7 @@ using Antlr4.Runtime.Sharpen;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.CodeAnalysis;
-using Draritix.Data.CodeAnalysis.DataDictionaries;
-using Draritix.Data.Notifications;
-using Draritix.Data.ObjectResolution;
-using Draritix.Data.ObjectResolution.Resolvers;
-using Draritix.Data.ObjectResolution.Resolvers.BuiltIn;
 using Draritix.Data.Providers;
-using Draritix.Data.QueryPlan;
-using Draritix.Data.QueryPlan.Accounting.Tracing;
-using Draritix.Data.QueryPlan.Events;
-using Draritix.Data.QueryPlan.Planners;
-using Draritix.Data.QueryPlan.Planners.Sql.Config;
-using Draritix.Data.QueryPlan.Stages;
-using Draritix.Data.QueryPlan.Tracing;
-using Draritix.Data.SqlUtility;
-using Draritix.Numerics;
 
 using System;
 using System.Collections.Concurrent;
@@ -36,8 +20,6 @@ using System.Data.SqlTypes;
 using System.Linq;
 using System.Reflection.Metadata;
 
-using Draritix.Data.QueryPlan.Planners.Sql;
-using Draritix.Sql.V1.SqlResolver;
 
 internal partial class SelectStatementTree
 {
@@ -55,17 +37,16 @@ internal partial class SelectStatementTree
             // Each of these comparisons is false or unknown for a null operand, so a row that
             // passes has every column involved filled, including a column on the right of the
             // comparison.
-            case Draritix.Data.CompareOperator.Operator:
-            case Draritix.Data.CompareOperator.Isequalto:
-            case Draritix.Data.CompareOperator.Isnotequalto:
-            case Draritix.Data.CompareOperator.Islessthan:
-            case Draritix.Data.CompareOperator.Isgreaterthan:
-            case Draritix.Data.CompareOperator.Islessthanorequalto:
-            case Draritix.Data.CompareOperator.Isgreaterthanorequalto:
+            case Draritix.Data.CompareOperator.Equals:
+            case Draritix.Data.CompareOperator.NotEqual:
+            case Draritix.Data.CompareOperator.LessThan:
+            case Draritix.Data.CompareOperator.MoreThan:
+            case Draritix.Data.CompareOperator.LessThanOrEqual:
+            case Draritix.Data.CompareOperator.MoreThanOrEqual:
             case Draritix.Data.CompareOperator.Contains:
-            case Draritix.Data.CompareOperator.Containsregex:
-            case Draritix.Data.CompareOperator.Notcontains:
-            case Draritix.Data.CompareOperator.Notcontainsregex:
+            case Draritix.Data.CompareOperator.ContainsRegex:
+            case Draritix.Data.CompareOperator.NotContains:
+            case Draritix.Data.CompareOperator.NotContainsRegex:
             case Draritix.Data.CompareOperator.Between:
                 rejectedColumns.Add(filter.Field);
                 if (filter.Value is Draritix.Data.DatabaseColumn rejectedRight) rejectedColumns.Add(rejectedRight);
@@ -97,11 +78,9 @@ internal partial class SelectStatementTree
         // left row. They reason about the field references within the statement around the join, and
         // about the probing keys of the right side. A correlated subquery does not expose that.
         if (!ExpressionSimplificationControl.IsEnabled("join-elimination")
-            || (join.Kind != JoinType.LeftOuter && join.Kind != JoinType.Inner)
-            || join.OnClause == null
-            || join.UsingColumns != null
+            || (join.JoinType != JoinType.LeftOuter && join.JoinType != JoinType.Inner)
+            || join.OnClausePredicate == null
             || select.Pivot != null
-            || join.IsCorrelated
             || rightFirehoseResultSet.IsTableFunction)
         {
             return LeftJoinElimination.Keep;
@@ -109,9 +88,9 @@ internal partial class SelectStatementTree
 
         // A table function has no object definition with keys, so the right side yields null and
         // the join stays.
-        ObjectDefinition rightObjectDefinition = (join.RightDataSource?.QueryTree as DataSourceOrFunctionWithRotatorTree) is { } rightDataSourceWithRotator
+        ObjectDefinition rightObjectDefinition = (join.WithSource?.QueryTree as DataSourceOrFunctionWithRotatorTree) is { } rightDataSourceWithRotator
             ? rightDataSourceWithRotator.IsTableFunction ? null : rightDataSourceWithRotator.ObjectDefinition
-            : (join.RightDataSource?.QueryTree as DataSourceTree)?.ObjectDefinition;
+            : (join.WithSource?.QueryTree as DataSourceTree)?.ObjectDefinition;
 
         if (rightObjectDefinition == null)
         {
@@ -132,7 +111,7 @@ internal partial class SelectStatementTree
 
         // Walk up from the on clause to the nearest enclosing select statement; the column reads
         // are looked up within it.
-        for (Antlr4.Runtime.Tree.IParseTree node = join.OnClause; node != null; node = node.Parent)
+        for (Antlr4.Runtime.Tree.IParseTree node = join.OnClausePredicate; node != null; node = node.Parent)
         {
             if (node is DraritixSQL.SelectStatementContext statementContext)
             {
@@ -154,9 +133,9 @@ internal partial class SelectStatementTree
         }
 
         bool traced = IsTraced(owner, executionOptions);
-        string rightName = join.RightDataSource?.DataContainerAlias;
+        string rightName = join.WithSource?.Alias;
 
-        if (join.Kind == JoinType.Inner)
+        if (join.JoinType == JoinType.Inner)
         {
             //
             // An inner join which reads its right side nowhere else discards left rows without a match,
@@ -167,7 +146,7 @@ internal partial class SelectStatementTree
 
             // For an inner join, any read of the right side elsewhere keeps the join, as does
             // failing to prove a foreign key match onto exactly one row.
-            if (statementNames.Names(join.OnClause, null, rightName, join.RightColumnAliases, rightFields, traced, out Antlr4.Runtime.Tree.IParseTree representativeReference)
+            if (statementNames.Names(join.OnClausePredicate, null, rightName, null, rightFields, traced, out Antlr4.Runtime.Tree.IParseTree representativeReference)
                 || !MatchesExactlyOneRowOverAForeignKey(
                     owner,
                     executionOptions,
@@ -185,7 +164,7 @@ internal partial class SelectStatementTree
             {
                 if (traced)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Keep the inner join '{rightName}': {(representativeReference != null ? DescribeNaming(representativeReference) : rightSideReason)}.", messageCategory: "itgensse252");
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Keep the inner join '{rightName}': {(representativeReference != null ? DescribeNaming(representativeReference) : rightSideReason)}.", messageId: "itgensse252");
                 }
 
                 // Columns found by a partial proof are cleared so the caller never filters on them
@@ -200,7 +179,7 @@ internal partial class SelectStatementTree
             //
             if (traced)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Leave out the inner join '{rightName}': no column of it is read and {rightSideReason}.", messageCategory: "itgensse253");
+                DraritixTrace.WriteLine(owner, executionOptions, $"Leave out the inner join '{rightName}': no column of it is read and {rightSideReason}.", messageId: "itgensse253");
             }
 
             ExpressionSimplificationControl.CountApplication("join-elimination");
@@ -215,7 +194,7 @@ internal partial class SelectStatementTree
         string leftOverMessage = null;
         LeftJoinElimination elimination;
 
-        if (!statementNames.Names(join.OnClause, null, rightName, join.RightColumnAliases, rightFields, traced, out Antlr4.Runtime.Tree.IParseTree readReference))
+        if (!statementNames.Names(join.OnClausePredicate, null, rightName, null, rightFields, traced, out Antlr4.Runtime.Tree.IParseTree readReference))
         {
             elimination = LeftJoinElimination.LeaveOut;
         }
@@ -226,7 +205,7 @@ internal partial class SelectStatementTree
             // Right side columns read only in select parts which the statement around it does not read
             // allow leaving out the join without its right side; any other read keeps the join.
             if (unreadParts.Count > 0
-                && !statementNames.Names(join.OnClause, unreadParts, rightName, join.RightColumnAliases, rightFields, false, out Antlr4.Runtime.Tree.IParseTree unleavableReference))
+                && !statementNames.Names(join.OnClausePredicate, unreadParts, rightName, null, rightFields, false, out Antlr4.Runtime.Tree.IParseTree unleavableReference))
             {
                 elimination = LeftJoinElimination.KeepWithoutRightSide;
             }
@@ -234,7 +213,7 @@ internal partial class SelectStatementTree
             {
                 if (traced)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Keep the left join '{rightName}': {DescribeNaming(readReference)}.", messageCategory: "itgensse252");
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Keep the left join '{rightName}': {DescribeNaming(readReference)}.", messageId: "itgensse252");
                 }
 
                 return LeftJoinElimination.Keep;
@@ -252,7 +231,7 @@ internal partial class SelectStatementTree
                     ? "no column of it is read"
                     : "only columns of it are read which the statement around the derived table does not read, so its right side is empty";
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Leave out the left join '{rightName}': {readDescription} and {leftOverMessage}.", messageCategory: "itgensse253");
+                DraritixTrace.WriteLine(owner, executionOptions, $"Leave out the left join '{rightName}': {readDescription} and {leftOverMessage}.", messageId: "itgensse253");
             }
 
             ExpressionSimplificationControl.CountApplication("join-elimination");
@@ -268,7 +247,7 @@ internal partial class SelectStatementTree
             {
                 if (traced)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, "Leave out the left join '" + rightName + "': no column of it is read and the select is distinct over columns only.", messageCategory: "itgensse253");
+                    DraritixTrace.WriteLine(owner, executionOptions, "Leave out the left join '" + rightName + "': no column of it is read and the select is distinct over columns only.", messageId: "itgensse253");
                 }
 
                 ExpressionSimplificationControl.CountApplication("join-elimination");
@@ -278,7 +257,7 @@ internal partial class SelectStatementTree
 
         if (traced)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Keep the left join '{rightName}': {leftOverMessage}.", messageCategory: "itgensse252");
+            DraritixTrace.WriteLine(owner, executionOptions, $"Keep the left join '{rightName}': {leftOverMessage}.", messageId: "itgensse252");
         }
 
         return LeftJoinElimination.Keep;
@@ -320,7 +299,7 @@ internal partial class SelectStatementTree
         // conditions are checked afterwards through the parse tree.
         var onClauseFilters = onClauseQueryObject.FilterGroups
             .SelectMany(GetAndedFilters)
-            .Where(filter => filter.CompareOperator == Draritix.Data.CompareOperator.Operator
+            .Where(filter => filter.CompareOperator == Draritix.Data.CompareOperator.Equals
                              && filter.EquationOperation == Draritix.Data.EquationOperation.None
                              && filter.SubQueryObject == null
                              && filter.Constant == null
@@ -334,7 +313,7 @@ internal partial class SelectStatementTree
 
             foreach (string keyColumnName in keyColumnNames)
             {
-                var keyColumn = fields.FirstOrDefault(f => ColumnNameComparer.Equals(f.Name, keyColumnName));
+                var keyColumn = fields.FirstOrDefault(f => SqlUtility.ColumnNameComparer.Equals(f.Name, keyColumnName));
 
                 if (keyColumn == null)
                 {
@@ -345,7 +324,7 @@ internal partial class SelectStatementTree
                 }
 
                 // A string key column counts only with a complete guarantee.
-                if (keyColumn.DotnetDataType == "string" && guarantee != KeyGuarantee.Complete)
+                if (keyColumn.DotnetDataType == "string" && guarantee != KeyGuarantee.EnforcedIgnoringTrailingBlanks)
                 {
                     break;
                 }
@@ -398,7 +377,7 @@ internal partial class SelectStatementTree
             // only when no other predicate of the on clause makes the result empty for another combination,
             // which is when the top level connective is an 'and' of equalities and nothing else.
             //
-            if (join.OnClause is null || !IsAndOfColumnEqualities(join.OnClause, out int equalities) || equalities != keyEqualities.Count)
+            if (join.OnClausePredicate is null || !IsAndOfColumnEqualities(join.OnClausePredicate, out int equalities) || equalities != keyEqualities.Count)
             {
                 reason = "the on clause holds more than the equalities of the foreign key";
                 return false;
@@ -411,18 +390,18 @@ internal partial class SelectStatementTree
             //
             string leftAlias = keyEqualities[0].Probing.SourceAlias;
 
-            if (!string.IsNullOrEmpty(leftAlias) && keyEqualities.All(pair => ColumnNameComparer.Equals(pair.Probing.SourceAlias, leftAlias)))
+            if (!string.IsNullOrEmpty(leftAlias) && keyEqualities.All(pair => SqlUtility.ColumnNameComparer.Equals(pair.Probing.SourceAlias, leftAlias)))
             {
                 // The primary source and every joined source are searched by alias, skipping the
                 // right side of this join itself.
-                var probingSource = new[] { select.PrimaryDataSource }.Concat(select.Joins.Select(joinDefinition => joinDefinition.RightDataSource))
-                    .FirstOrDefault(source => source != null && source != join.RightDataSource && ColumnNameComparer.Equals(source.DataContainerAlias, leftAlias));
+                var probingSource = new[] { select.PrimaryDataSource }.Concat(select.Joins.Select(joinDefinition => joinDefinition.WithSource))
+                    .FirstOrDefault(source => source != null && source != join.WithSource && SqlUtility.ColumnNameComparer.Equals(source.Alias, leftAlias));
 
                 if ((probingSource?.QueryTree as DataSourceOrFunctionWithRotatorTree is { } probingDataSourceWithRotator
                          ? probingDataSourceWithRotator.IsTableFunction ? null : probingDataSourceWithRotator.ObjectDefinition
                          : (probingSource?.QueryTree as DataSourceTree)?.ObjectDefinition) is { } probingObjectDefinition
                     && probingObjectDefinition.ForeignKeys is not null
-                    && IsSameDataContainer(owner, executionOptions, sqlExecutionStep, probingSource.QueryTree, join.RightDataSource?.QueryTree)
+                    && IsSameDataContainer(owner, executionOptions, sqlExecutionStep, probingSource.QueryTree, join.WithSource?.QueryTree)
                     )
                 {
                     foreach (var foreignKey in probingObjectDefinition.ForeignKeys)
@@ -430,12 +409,12 @@ internal partial class SelectStatementTree
                         // Only a logical foreign key with a guarantee, of the same column count,
                         // referencing this table is considered; the schema is compared only when
                         // both sides name one.
-                        if (foreignKey.Guarantee == KeyGuarantee.None
-                            || foreignKey.Kind != ForeignKeyKind.Logical
+                        if (foreignKey.Guarantee == KeyGuarantee.Declared
+                            || foreignKey.Kind != ForeignKeyKind.Key
                             || foreignKey.ColumnNames.Count != keyEqualities.Count
-                            || !ColumnNameComparer.Equals(foreignKey.ReferencedTableName, objectDefinition.TableName)
+                            || !SqlUtility.ColumnNameComparer.Equals(foreignKey.ReferencedTableName, objectDefinition.TableName)
                             || (foreignKey.ReferencedSchemaName != null && objectDefinition.SchemaName != null
-                                && !ColumnNameComparer.Equals(foreignKey.ReferencedSchemaName, objectDefinition.SchemaName)))
+                                && !SqlUtility.ColumnNameComparer.Equals(foreignKey.ReferencedSchemaName, objectDefinition.SchemaName)))
                         {
                             continue;
                         }
@@ -448,8 +427,8 @@ internal partial class SelectStatementTree
                         for (int keyPosition = 0; keyPosition < foreignKey.ColumnNames.Count && formsForeignKey; keyPosition++)
                         {
                             formsForeignKey = keyEqualities.Any(pair =>
-                                ColumnNameComparer.Equals(pair.Key.Name, foreignKey.ReferencedColumnNames[keyPosition])
-                                && ColumnNameComparer.Equals(pair.Field.MostUnqualifiedName, foreignKey.ColumnNames[keyPosition]));
+                                SqlUtility.ColumnNameComparer.Equals(pair.Key.Name, foreignKey.ReferencedColumnNames[keyPosition])
+                                && SqlUtility.ColumnNameComparer.Equals(pair.Field.MostUnqualifiedName, foreignKey.ColumnNames[keyPosition]));
                         }
 
                         if (formsForeignKey)
@@ -608,7 +587,7 @@ internal partial class SelectStatementTree
 
         // The primary key comes first and is used only when it has a guarantee and a single named
         // field.
-        if (objectDefinition.PrimaryKeyGuarantee != Draritix.Data.KeyGuarantee.None && !string.IsNullOrEmpty(objectDefinition.PrimaryKeyField))
+        if (objectDefinition.PrimaryKeyGuarantee != Draritix.Data.KeyGuarantee.Declared && !string.IsNullOrEmpty(objectDefinition.PrimaryKeyField))
         {
             // A composite primary key is not matched through PrimaryKeyField.
             if (objectDefinition.CompositePrimaryKeyFields is not { Length: > 1 })
@@ -622,7 +601,7 @@ internal partial class SelectStatementTree
             foreach (var uniqueKey in objectDefinition.UniqueKeys)
             {
                 // A unique key without a guarantee cannot prove uniqueness and is left out.
-                if (uniqueKey.Guarantee != Draritix.Data.KeyGuarantee.None)
+                if (uniqueKey.Guarantee != Draritix.Data.KeyGuarantee.Declared)
                 {
                     result.Add((uniqueKey, uniqueKey.ColumnNames, uniqueKey.Guarantee));
                 }

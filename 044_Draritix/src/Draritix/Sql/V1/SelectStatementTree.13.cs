@@ -280,7 +280,7 @@ namespace Draritix.Sql.V1
                     // Texts are compared with trailing blanks: two different texts can fetch the same row, unless the key
                     // guarantees otherwise.
 
-                    if (keyColumn.DotnetDataType == "string" && keyGuarantee != KeyGuarantee.NoBlanksInTexts)
+                    if (keyColumn.DotnetDataType == "string" && keyGuarantee != KeyGuarantee.EnforcedIgnoringTrailingBlanks)
                     {
                         if (describe && comparisonProblem == null)
                         {
@@ -450,33 +450,44 @@ namespace Draritix.Sql.V1
             GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
             SelectExpression select, DecorrelatedExists decorrelated, FirehoseResultSet dataToReturn)
         {
-            CorrelatedSubqueryRewrite candidate = decorrelated.Candidate;
+            CorrelatedSubqueryRewrite.Candidate candidate = decorrelated.Candidate;
 
             // A mark column, a join inside the subquery, or another mode than exists, not exists
             // and an equality in rules this rewrite out.
             if (!ExpressionSimplificationControl.IsEnabled("semi-join")
                 || decorrelated.MarkColumnName != null
                 || candidate.JoinStatements.Count > 0
-                || (candidate.Mode != CorrelatedSubqueryMode.Exists
-                    && candidate.Mode != CorrelatedSubqueryMode.NotExists
-                    && candidate.Mode != CorrelatedSubqueryMode.InEquals))
+                || (candidate.Mode != CorrelatedSubqueryRewrite.Candidate.CandidateShape.MarkedExists
+                    && candidate.Mode != CorrelatedSubqueryRewrite.Candidate.CandidateShape.MarkedNotExists
+                    && candidate.Mode != CorrelatedSubqueryRewrite.Candidate.CandidateShape.MarkedIn))
             {
                 return null;
             }
 
-            string innerAlias = decorrelated.DataSource.ActualAlias;
+            string innerAlias = decorrelated.DataSource.Alias;
 
             bool isTraced = IsTraced(owner, executionOptions);
 
+            // The semi join stays; the reason is traced when one is given.
+            FirehoseResultSet NoSemiJoinRetirement(string reason)
+            {
+                if (reason != null)
+                {
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Keep the semi join over '{innerAlias}': {reason}.", "itgensse290", LoggingLevel.Debug);
+                }
+
+                return null;
+            }
+
             // A table with a rotator resolves its definition before execution; other sources take
             // the definition already known.
-            ObjectDefinition innerObjectDefinition = decorrelated.DataSource.DataSourceTree is DataSourceOrFunctionWithRotatorTree asTable
+            ObjectDefinition innerObjectDefinition = decorrelated.DataSource.QueryTree is DataSourceOrFunctionWithRotatorTree asTable
                 ? asTable.ResolveObjectDefinitionBeforeExecution(owner, executionOptions, sqlExecutionStep)
-                : GetTableObjectDefinition(decorrelated.DataSource.DataSourceTree);
+                : GetTableObjectDefinition(decorrelated.DataSource.QueryTree);
 
             if (string.IsNullOrEmpty(innerAlias) || innerObjectDefinition is null)
             {
-                return NoSemiJoinRetirement(isTraced ? "the subquery does not read a table with an alias (" + decorrelated.DataSource.DataSourceTree?.GetType().Name + ")" : null);
+                return NoSemiJoinRetirement(isTraced ? "the subquery does not read a table with an alias (" + decorrelated.DataSource.QueryTree?.GetType().Name + ")" : null);
             }
 
             // The pairs of an outer and an inner column which the query compares with each other.
@@ -521,7 +532,7 @@ namespace Draritix.Sql.V1
 
             // An 'in' adds a pair when it tests a qualified column of the query around it against a column of the subquery.
 
-            if (candidate.Mode == CorrelatedSubqueryMode.InEquals)
+            if (candidate.Mode == CorrelatedSubqueryRewrite.Candidate.CandidateShape.MarkedIn)
             {
                 // For 'o.x in (select i.y from ...)' the tested column must carry a qualifier of
                 // the outer query, and the yielded column either none or the inner alias.
@@ -554,17 +565,17 @@ namespace Draritix.Sql.V1
                 return NoSemiJoinRetirement("it correlates with more than one table");
             }
 
-            SelectExpression.DataSource joinedDataSource = new[] { select.PrimaryDataSource }.Concat(select.Joins.Select(j => j.JoinedDataSource)).FirstOrDefault(d => SqlUtility.ColumnNameComparer.Equals(d.ActualAlias, outerAliasAll));
+            SelectExpression.DataSource joinedDataSource = new[] { select.PrimaryDataSource }.Concat(select.Joins.Select(j => j.WithSource)).FirstOrDefault(d => SqlUtility.ColumnNameComparer.Equals(d.ActualAlias, outerAliasAll));
 
-            ObjectDefinition outerObjectDefinition = GetTableObjectDefinition(joinedDataSource?.DataSourceTree);
+            ObjectDefinition outerObjectDefinition = GetTableObjectDefinition(joinedDataSource?.QueryTree);
 
             if (outerObjectDefinition?.ForeignKeys is null)
             {
-                return NoSemiJoinRetirement(isTraced ? $"'{outerAliasAll}' is no table with foreign keys ({joinedDataSource?.DataSourceTree?.GetType().Name})" : null);
+                return NoSemiJoinRetirement(isTraced ? $"'{outerAliasAll}' is no table with foreign keys ({joinedDataSource?.QueryTree?.GetType().Name})" : null);
             }
 
             // A foreign key says something only about tables in the same data container.
-            if (!IsSameDataContainer(owner, executionOptions, sqlExecutionStep, joinedDataSource.DataSourceTree, decorrelated.DataSource.DataSourceTree))
+            if (!IsSameDataContainer(owner, executionOptions, sqlExecutionStep, joinedDataSource.QueryTree, decorrelated.DataSource.QueryTree))
             {
                 return NoSemiJoinRetirement(isTraced ? $"'{outerAliasAll}' and '{innerAlias}' are not read from the same data container" : null);
             }
@@ -575,8 +586,8 @@ namespace Draritix.Sql.V1
             {
                 // Only a guaranteed optional foreign key with as many columns as pairs, to the
                 // inner table, qualifies; a schema is compared only when both sides name one.
-                if (foreignKey.Guarantee == KeyGuarantee.NotGuaranteed
-                    || foreignKey.Kind != ForeignKeyKind.Optional
+                if (foreignKey.Guarantee == KeyGuarantee.Declared
+                    || foreignKey.Kind != ForeignKeyKind.Key
                     || foreignKey.ColumnNames.Count != pairs.Count
                     || !SqlUtility.ColumnNameComparer.Equals(foreignKey.ReferencedTableName, innerObjectDefinition.TableName)
                     || (foreignKey.ReferencedSchemaName != null && innerObjectDefinition.SchemaName != null
@@ -616,7 +627,7 @@ namespace Draritix.Sql.V1
                 {
                     // An in over the key behaves like exists: it is true when the foreign key is
                     // filled.
-                    bool wantsExists = candidate.Mode != CorrelatedSubqueryMode.NotExists;
+                    bool wantsExists = candidate.Mode != CorrelatedSubqueryRewrite.Candidate.CandidateShape.MarkedNotExists;
 
                     if (isTraced)
                     {
@@ -688,24 +699,23 @@ namespace Draritix.Sql.V1
         /// </summary>
         private static bool CanExecuteLeftJoinAsInnerOverForeignKey(
             GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
-            SelectExpression select, SelectExpression.JoinStatement join, FirehoseResultSet leftFirehoseResultSet, FirehoseResultSet rightFirehoseResultSet, QueryObject onClauseQueryObject, bool describe, out string reason
+            SelectExpression select, JoinDefinition join, FirehoseResultSet leftFirehoseResultSet, FirehoseResultSet rightFirehoseResultSet, QueryObject onClauseQueryObject, bool describe, out string reason
             )
         {
             // This reason stands for every early exit of the first test.
             reason = "the outer-join rule group is off, or the join pivots or reads a table function";
 
             if (!ExpressionSimplificationControl.IsEnabled("outer-join")
-                || join.Type != JoinType.LeftOuter
-                || join.Condition == null
+                || join.JoinType != JoinType.LeftOuter
+                || join.OnClausePredicate == null
                 || join.Pivot != null
                 || select.Pivot != null
-                || join.IsApplyOperation
                 || rightFirehoseResultSet.IsTableFunction)
             {
                 return false;
             }
 
-            ObjectDefinition objectDefinition = GetTableObjectDefinition(join.JoinedDataSource?.DataSourceTree);
+            ObjectDefinition objectDefinition = GetTableObjectDefinition(join.WithSource?.QueryTree);
             DatabaseColumnDefinitionCollection fields = objectDefinition?.GetFields(owner, executionOptions, sqlExecutionStep);
 
             if (objectDefinition == null || fields == null || fields.Count == 0)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Linq;
-using A;
 using Antlr4.Runtime;
 using Antlr4.Runtime.Misc;
 using Draritix.Basics;
@@ -11,7 +10,7 @@ using Interfaces=Draritix.Data;
 
 namespace Draritix.Sql.V1;
 
-internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatementContext>
+internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectStatementContext>
 {
     #region Where conditions pushed below joins
 
@@ -126,7 +125,7 @@ internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatemen
                     // key value.
                     return keyColumn != null &&
                            (keyColumn.DotnetDataType != "string" ||
-                            guarantee == KeyGuarantee.ColumnUniquenessGuarantee);
+                            guarantee == KeyGuarantee.EnforcedIgnoringTrailingBlanks);
                 }))
             {
                 return true;
@@ -163,7 +162,7 @@ internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatemen
             var isPrimaryKey = columnNames.Count == 1 && SqlUtility.ColumnNameComparer.Equals(columnNames[0], objectDefinition.PrimaryKeyField) ||
                                objectDefinition.UniqueKeys?.Any(uk =>
                                    uk.IsPrimaryKey &&
-                                   uk.Kind == UniqueKeyKind.Flagged &&
+                                   uk.Kind == UniqueKeyKind.Key &&
                                    uk.ColumnNames.Count == columnNames.Count &&
                                    uk.ColumnNames.All(c => columnNames.Contains(c, SqlUtility.ColumnNameComparer))
                                ) == true;
@@ -180,7 +179,7 @@ internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatemen
                 }
 
                 if (column.DotnetDataType == "string" &&
-                    guarantee != KeyGuarantee.ColumnUniquenessGuarantee)
+                    guarantee != KeyGuarantee.EnforcedIgnoringTrailingBlanks)
                 {
                     nonNullable = false;
                     break;
@@ -333,7 +332,7 @@ internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatemen
         // including null, means no row can pass, so the input is replaced by an empty result.
         if (isConstant)
         {
-            if (compiledExpr.Projection(owner, executionOptions, sqlExecutionStep, sparseArrayPool, queryStatePerExecution, null, null, null, null, null, null, null) != true)
+            if (compiledExpr.Projection(owner, executionOptions, sqlExecutionStep, sparseArrayPool, queryStatePerExecution, null, null, null, null, null, null, null) is not true)
             {
                 return new EmptyResultSet(owner, executionOptions, this.Manager, dataToReturn);
             }
@@ -355,7 +354,7 @@ internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatemen
         // works on the joins in their final form.
         if (whereQueryObject != null)
         {
-            this.ConvertOuterJoinsRejectedByWhere(owner, executionOptions, whereQueryObject, dataToReturn);
+            ConvertOuterJoinsRejectedByWhere(owner, executionOptions, whereQueryObject, dataToReturn);
         }
 
         var whereConditionsPushedBelowJoins = this.PushWhereConditionsBelowJoins(owner, executionOptions, sqlExecutionStep, parameters, condition, dataToReturn);
@@ -378,7 +377,7 @@ internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatemen
         {
             try
             {
-                return compiledExpr.Projection(_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, _queryStatePerExecution, _row, _pSqlVariableRow, _oldNewTriggerFields, _oldTriggerRow, _newTriggerRow, _sourceTriggerFields, _sourceTriggerRow) == true;
+                return compiledExpr.Projection(_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, _queryStatePerExecution, _row, _pSqlVariableRow, _oldNewTriggerFields, _oldTriggerRow, _newTriggerRow, _sourceTriggerFields, _sourceTriggerRow) is true;
             }
             catch (Exception ex)
             {
@@ -391,8 +390,8 @@ internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatemen
 
         return new FilterIterator(owner, executionOptions, this.Manager, dataToReturn, filterFunction, condition.GetOriginalText().CleanString(owner, executionOptions), whereQueryObject)
         {
-            IsSimpleFiltersOnlyOnSingleEntity = whereIsSimpleFiltersOnly && whereQueryObject != null, // #1324, #1329, #1404.
-            IsWherePushedBelowJoins = whereConditionsPushedBelowJoins
+            RowCapBelowFilterAllowed = whereIsSimpleFiltersOnly && whereQueryObject != null, // #1324, #1329, #1404.
+            RowCapAboveFilterGuarded = whereConditionsPushedBelowJoins
         };
     }
     
@@ -442,7 +441,7 @@ internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatemen
                 executionOptions,
                 sqlExecutionStep,
                 this.Manager,
-                A.Extensions.CreateSqlSymbolTable(top, owner, executionOptions, null, null, EnclosingSymbolTable, 0),
+                SymbolTableFactory.Create(top, owner, executionOptions, null, null, EnclosingSymbolTable, 0),
                 parameters,
                 ExecutionEnvironment,
                 QueryPlanState);
@@ -551,7 +550,7 @@ internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatemen
             executionOptions,
             sqlExecutionStep,
             this.Manager,
-            A.Extensions.CreateSqlSymbolTable(input, owner, executionOptions),
+            SymbolTableFactory.Create(input, owner, executionOptions),
             parameters,
             ExecutionEnvironment,
             QueryPlanState);
@@ -659,7 +658,7 @@ internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatemen
                                 _oldTriggerRow,
                                 _newTriggerRow,
                                 _sourceTriggerFields,
-                                _sourceTriggerRow) == true;
+                                _sourceTriggerRow) is true;
                     }
                     catch (Exception ex) when (ex is not OperationCanceledException)
                     {
@@ -680,7 +679,7 @@ internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatemen
             WherePushDownDescriptionPrefix + string.Join(" and ", conditionTexts),
             null)
         {
-            QueryObjectConjunction = queryObjectFilterGroupsConjunction
+            AttachedQueryObject = queryObjectFilterGroupsConjunction
         };
 
         // The filter replaces the input on the same side it was built from, so the join sees the
@@ -735,7 +734,7 @@ internal partial class SelectStatementTree : Artifact<DraritixSQL.SelectStatemen
                 // Semi joins and scalar subqueries keep the rows of their first input,
                 // so the joins below are reached through that input.
 
-                result = result.GetInputs(owner, executionOptions).FirstOrDefault();
+                result = result.EnumeratePlanSources(owner, executionOptions).FirstOrDefault();
 
                 continue;
             }

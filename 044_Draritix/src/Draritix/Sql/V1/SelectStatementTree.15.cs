@@ -9,13 +9,12 @@ using Antlr4.Runtime.Misc;
 using Antlr4.Runtime.Tree;
 
 using Draritix.Data;
-using Draritix.Data.SqlUtility;
 
 using Draritix.Basics;
 
 namespace Draritix.Sql.V1;
 
-internal partial class SelectStatementTree : MyBaseTypedSqlParserVisitor<DraritixSQL.SelectStatementContext> {
+internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectStatementContext> {
     private bool Contains(
         GlobalState owner,
         ExecutionOptions executionOptions,
@@ -47,7 +46,7 @@ internal partial class SelectStatementTree : MyBaseTypedSqlParserVisitor<Drariti
                         TransformToExpression
                                .GetQualifierOfFieldIdentifier(
                                    fieldIdentifier),
-                        caseSensitive: true);
+                        toUpper: false);
 
                 var name =
                     TransformToExpression.GetNameFromIdentifier(
@@ -55,7 +54,7 @@ internal partial class SelectStatementTree : MyBaseTypedSqlParserVisitor<Drariti
                         executionOptions,
                         sqlExecutionStep,
                         fieldIdentifier.field,
-                        caseSensitive: true);
+                        toUpper: false);
 
                 if (name == null) {
                     return false;
@@ -88,9 +87,9 @@ internal partial class SelectStatementTree : MyBaseTypedSqlParserVisitor<Drariti
 
                 // An unqualified reference, or a group column without an alias, matches on the
                 // name alone. A group column that is itself an alias never matches.
-                if (!select.GroupByColumns.Any(gc => ColumnNameComparer.Equals(gc.Column, name) && !otherAliases.Contains(gc.Column) 
+                if (!select.GroupByColumns.Any(gc => SqlUtility.ColumnNameComparer.Equals(gc.Column, name) && !otherAliases.Contains(gc.Column) 
                                                 && (string.IsNullOrEmpty(qualifier) || string.IsNullOrEmpty(gc.Alias)
-                                                                                    || ColumnNameComparer.Equals(gc.Alias, qualifier)))) {
+                                                                                    || SqlUtility.ColumnNameComparer.Equals(gc.Alias, qualifier)))) {
                     // A reference outside the group by is not held by the key of a group.
                     //
                     return false;
@@ -104,10 +103,10 @@ internal partial class SelectStatementTree : MyBaseTypedSqlParserVisitor<Drariti
                         .Fields
                         .Where(
                             f =>
-                                ColumnNameComparer.Equals(f.Name, name)
+                                SqlUtility.ColumnNameComparer.Equals(f.Name, name)
                                 && (string.IsNullOrEmpty(qualifier)
                                     ||
-                                    ColumnNameComparer.Equals(f.SourceAlias, qualifier)))
+                                    SqlUtility.ColumnNameComparer.Equals(f.SourceAlias, qualifier)))
                         .Take(2)
                         .ToArray();
 

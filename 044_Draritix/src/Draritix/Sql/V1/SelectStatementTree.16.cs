@@ -5,7 +5,7 @@ using Draritix.Data;
 
 namespace Draritix.Sql.V1
 {
-    internal partial class SelectStatementTree : Subject<DraritixSQL.SelectStatementContext>
+    internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectStatementContext>
     {
         /// <summary>
         /// Options for leaving out a left join.
@@ -28,7 +28,7 @@ namespace Draritix.Sql.V1
         }
     }
 
-    internal class SetStatementTree : Subject<DraritixSQL.SetStatementContext>
+    internal class SetStatementTree : StatementTree<DraritixSQL.SetStatementContext>
     {
         private DraritixSQL.ExpressionContext? ExpressionValue;
 
@@ -47,7 +47,7 @@ namespace Draritix.Sql.V1
             // across statements.
             expressionParser ??= ExpressionParser.CreateExpressionParser(owner, executionOptions, sqlExecutionStep, Manager, null, parameters, ExecutionEnvironment, QueryPlanState, null, null);
 
-            ProjectionMeta compiledExpr = expressionParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngineHost.Engine, ExpressionValue);
+            ProjectionMeta compiledExpr = expressionParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngine, ExpressionValue);
 
             IDataProvider? provider;
 
@@ -72,7 +72,7 @@ namespace Draritix.Sql.V1
                     {
                         // With no provider found the setting is silently skipped, yet the
                         // statement still reports one affected row.
-                        provider?.ProviderAttributes.SetOneSetting(owner2, executionOptions2, sqlExecutionStep2, Manager, AttributeName, value, ProviderAttributeNewValueOrigin.Statement, true);
+                        provider?.ProviderAttributes.SetOneSetting(owner2, executionOptions2, sqlExecutionStep2, Manager, AttributeName, value, ProviderAttributeNewValueOrigin.SetStatement, true);
                     }
                     catch (Exception ex)
                     {
@@ -104,7 +104,7 @@ namespace Draritix.Sql.V1
         /// Captures the expression, attribute name and optional connection alias from the parse
         /// tree for use at execution.
         /// </summary>
-        protected override Subject<DraritixSQL.SetStatementContext> OnPrepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DraritixSQL.SetStatementContext input)
+        protected override StatementTree<DraritixSQL.SetStatementContext> OnPrepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DraritixSQL.SetStatementContext input)
         {
             ExpressionValue = input?.expression();
 

@@ -5,7 +5,7 @@ using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
 
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 #pragma warning disable 1591
 
@@ -92,7 +92,7 @@ namespace Draritix.Sql.V1
           _dataSource => ApplyOuterAlias(
             owner,
             executionOptions,
-            _dataSource.Source.Execute(
+            _dataSource.QueryTree.Execute(
               owner,
               executionOptions,
               sqlExecutionStep,
@@ -113,7 +113,7 @@ namespace Draritix.Sql.V1
         // passed above.
         var primaryResultSet = plan != null
                                ? plan.PrimaryResultSet
-                               : select.PrimaryDataSource?.Source?.Execute(
+                               : select.PrimaryDataSource?.QueryTree?.Execute(
                                  owner,
                                  executionOptions,
                                  sqlExecutionStep,
@@ -152,7 +152,7 @@ namespace Draritix.Sql.V1
         // Every time previous is replaced, the symbol table is rebuilt from its columns.
         // Expressions are then parsed against the columns that actually exist at that stage of the
         // pipeline.
-        var sqlSymbolTable = Columns.Create(
+        var sqlSymbolTable = SymbolTableFactory.Create(
           previous,
           owner,
           executionOptions,
@@ -185,7 +185,7 @@ namespace Draritix.Sql.V1
             expressionParser,
             previous);
 
-          sqlSymbolTable = Columns.Create(
+          sqlSymbolTable = SymbolTableFactory.Create(
             previous,
             owner,
             executionOptions,
@@ -277,7 +277,7 @@ namespace Draritix.Sql.V1
           if (onClauseFilterRightResultSet == null
               && join.WithSource != null)
           {
-            var withSource = join.WithSource.Source;
+            var withSource = join.WithSource.QueryTree;
 
             if (withSource == null)
             {
@@ -397,7 +397,7 @@ namespace Draritix.Sql.V1
             optimizerGoal);
 
           previous = iterator;
-          sqlSymbolTable = Columns.Create(
+          sqlSymbolTable = SymbolTableFactory.Create(
             previous,
             owner,
             executionOptions,
@@ -431,7 +431,7 @@ namespace Draritix.Sql.V1
               executionOptions,
               sqlExecutionStep,
               Manager,
-              SqlEngineHost.Current,
+              SqlEngine,
               join.OnClausePredicate,
               out var queryObject,
               out var fieldsInWhereClauseAreSimpleEnough,
@@ -625,11 +625,11 @@ namespace Draritix.Sql.V1
                                 onClauseFilter,
                                 ref statementNames,
                                 out joinedForeignKeys)
-                              : LeftJoinElimination.CannotBeLeftOut;
+                              : LeftJoinElimination.Keep;
 
           // If a left join cannot be dropped, it is checked whether it can run as an inner join
           // over a foreign key.
-          if (foreignKeys == LeftJoinElimination.CannotBeLeftOut
+          if (foreignKeys == LeftJoinElimination.Keep
               && previous == iterator
               && decorrelatedPairs == null
               && join.JoinType == JoinType.LeftOuter)
@@ -691,7 +691,7 @@ namespace Draritix.Sql.V1
               joinedForeignKeys,
               true);
 
-            sqlSymbolTable = Columns.Create(
+            sqlSymbolTable = SymbolTableFactory.Create(
                 previous,
                 owner,
                 executionOptions,
@@ -731,7 +731,7 @@ namespace Draritix.Sql.V1
             // re-registered so that later clauses cannot resolve the dropped side.
             previous = fromResultSet;
 
-            sqlSymbolTable = Columns.Create(
+            sqlSymbolTable = SymbolTableFactory.Create(
               previous,
               owner,
               executionOptions,
@@ -766,7 +766,7 @@ namespace Draritix.Sql.V1
               expressionParser,
               previous);
 
-            sqlSymbolTable = Columns.Create(
+            sqlSymbolTable = SymbolTableFactory.Create(
               previous,
               owner,
               executionOptions,
@@ -792,7 +792,7 @@ namespace Draritix.Sql.V1
               decorrelatedScalarValuePositions,
               previous);
 
-            sqlSymbolTable = Columns.Create(
+            sqlSymbolTable = SymbolTableFactory.Create(
               previous,
               owner,
               executionOptions,
@@ -833,7 +833,7 @@ namespace Draritix.Sql.V1
           };
         }
 
-        sqlSymbolTable = Columns.Create(
+        sqlSymbolTable = SymbolTableFactory.Create(
           previous,
           owner,
           executionOptions,
@@ -866,7 +866,7 @@ namespace Draritix.Sql.V1
               exists.Candidate.Term,
               -1);
 
-            sqlSymbolTable = Columns.Create(
+            sqlSymbolTable = SymbolTableFactory.Create(
               previous,
               owner,
               executionOptions,
@@ -917,7 +917,7 @@ namespace Draritix.Sql.V1
             exists.Candidate.Term,
             -1);
 
-          sqlSymbolTable = Columns.Create(
+          sqlSymbolTable = SymbolTableFactory.Create(
             previous,
             owner,
             executionOptions,
@@ -951,7 +951,7 @@ namespace Draritix.Sql.V1
             exists.Candidate.Term,
             okay.MarkPosition);
 
-          sqlSymbolTable = Columns.Create(
+          sqlSymbolTable = SymbolTableFactory.Create(
             previous,
             owner,
             executionOptions,
@@ -985,7 +985,7 @@ namespace Draritix.Sql.V1
             scalar.Candidate.Term,
             okay.ValuePosition);
 
-          sqlSymbolTable = Columns.Create(
+          sqlSymbolTable = SymbolTableFactory.Create(
             previous,
             owner,
             executionOptions,
@@ -1165,7 +1165,7 @@ namespace Draritix.Sql.V1
             transientMetadataMapping,
             out var _selectNameColumnMapping);
 
-          var transient = ViewFilterTransfer.TransferFilters(
+          var transient = QueryObjectTranslation.TranslateToSourceColumns(
             owner,
             executionOptions,
             additionalFilters,
@@ -1310,7 +1310,7 @@ namespace Draritix.Sql.V1
               // Don't add fields which have been mentioned in the explicit group by.
               //
               if (select.GroupByColumns.Any(
-                    gc => ColumnNameComparer.Equals(
+                    gc => SqlUtility.ColumnNameComparer.Equals(
                       gc.FullName,
                       fieldUsedInProjection.NameWithSourceAlias)))
               {
@@ -1373,7 +1373,7 @@ namespace Draritix.Sql.V1
                 // An unqualified GROUP BY entry with the same name covers the field.
                 if (select.GroupByColumns.Any(
                       gc => string.IsNullOrEmpty(gc.Alias)
-                            && ColumnNameComparer.Equals(
+                            && SqlUtility.ColumnNameComparer.Equals(
                               gc.Column,
                               fieldName)))
                 {
@@ -1576,7 +1576,7 @@ namespace Draritix.Sql.V1
             && primaryResultSet != null
             && select.GroupByColumns != null)
         {
-          if (select.PrimaryDataSource?.Source is IDataSourceTree fromDataSourceTree)
+          if (select.PrimaryDataSource?.QueryTree is IDataSourceTree fromDataSourceTree)
           {
             previous = TryPushGroupBy(
               owner,
@@ -1638,7 +1638,7 @@ namespace Draritix.Sql.V1
           && rawAggregateMapping.Length == projectionMetadata.Count
           && primaryResultSet != null)
         {
-          if (select.PrimaryDataSource?.Source is IDataSourceTree fromDataSourceTree)
+          if (select.PrimaryDataSource?.QueryTree is IDataSourceTree fromDataSourceTree)
           {
             var aggregates = new List<AggregateRequest>(projectionMetadata.Count);
             string pushdownFailure = null;
@@ -1658,28 +1658,28 @@ namespace Draritix.Sql.V1
               }
 
               // Only COUNT(*) is pushed. COUNT over an expression is not.
-              if (ColumnNameComparer.Equals(
+              if (SqlUtility.ColumnNameComparer.Equals(
                     aggregateMetadata.Aggregate,
                     SqlGroupFunction.CountAggregateName)
                   && aggregateMetadata.IsCountAll == true)
               {
                 aggregates.Add(
-                  new AggregateRequest(AggregateFunction.Count));
+                  new AggregateRequest(AggregateFunction.Count, null));
                 continue;
               }
 
               // MIN and MAX are pushed only over a bare column.
-              if ((ColumnNameComparer.Equals(
+              if ((SqlUtility.ColumnNameComparer.Equals(
                     aggregateMetadata.Aggregate,
                     SqlGroupFunction.MinAggregateName)
-                  || ColumnNameComparer.Equals(
+                  || SqlUtility.ColumnNameComparer.Equals(
                     aggregateMetadata.Aggregate,
                     SqlGroupFunction.MaxAggregateName))
                 && aggregateMetadata.Expr?.Data is DatabaseColumn)
               {
                 aggregates.Add(
                   new AggregateRequest(
-                    ColumnNameComparer.Equals(
+                    SqlUtility.ColumnNameComparer.Equals(
                       aggregateMetadata.Aggregate,
                       SqlGroupFunction.MinAggregateName)
                       ? AggregateFunction.Min
@@ -1689,7 +1689,7 @@ namespace Draritix.Sql.V1
               }
 
               // SUM is pushed only over a bare column of an exact numeric type.
-              if (ColumnNameComparer.Equals(
+              if (SqlUtility.ColumnNameComparer.Equals(
                     aggregateMetadata.Aggregate,
                     SqlGroupFunction.SumAggregateName)
                   && aggregateMetadata.Expr?.Data is DatabaseColumn sumColumn
@@ -1815,7 +1815,7 @@ namespace Draritix.Sql.V1
             }
             else
             {
-              setPartToCombine.Add(owner, executionOptions, sqlExecutionStep, previous);
+              setPartToCombine.Initialize(owner, executionOptions, sqlExecutionStep, previous);
             }
 
             selectResultSet = setPartToCombine;
@@ -1896,7 +1896,7 @@ namespace Draritix.Sql.V1
 
         if (result is OrderByIterator orderByIterator)
         {
-          orderByIterator.SetTopRows(globalMax.Value);
+          orderByIterator.SetLimit(globalMax.Value);
         }
 
         result = new TopIterator(

@@ -28,11 +28,11 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
 
         // Only a chain built for the same combine method is extended in place; an intersect always
         // gets its own iterator, even after another intersect.
-        if (resultSoFar is SetOperatorIterator chainIterator && chainIterator.CombineType == combineMethod && combineMethod != CombineMethod.Intersect)
+        if (resultSoFar is SetOperatorIterator chainIterator && chainIterator.Method == combineMethod && combineMethod != CombineMethod.Intersect)
         {
             // The chain is changed in place, so the caller must not still rely on the earlier
             // shape of resultSoFar.
-            chainIterator.AddNext(
+            chainIterator.Initialize(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -98,10 +98,10 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
         DraritixTrace.WriteLine(
             owner,
             executionOptions,
-            logMessage:
+            message:
             $"Filters '{additionalFilters}' of the reader of the view stay above its select: {blocker} in it " +
             $"answers other rows when fewer reach it.",
-            logTag: "itgensse047",
+            messageId: "itgensse047",
             level: LoggingLevel.Info);
 
         return false;
@@ -136,8 +136,8 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             throw new DraritixSystemException(
                 owner,
                 executionOptions,
-                logTag: "itgensql808",
-                message: "Could not parse the source of a correlated subquery.");
+                validationCode: "itgensql808",
+                errorMessage: "Could not parse the source of a correlated subquery.");
         }
 
         // The subquery source is executed under its own alias, so its columns resolve through that
@@ -150,7 +150,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 executionOptions,
                 sqlExecutionStep,
                 parameters,
-                outputCache: null,
+                additionalFilters: null,
                 expressionParser,
                 queryStatePerExecution),
             aliasedTable.Alias);
@@ -205,33 +205,31 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 owner,
                 executionOptions,
                 Manager,
-                leftResultSet: dataToReturn,
-                rightResultSet: resultSetOfSubquery,
+                leftFirehoseResultSet: dataToReturn,
+                rightFirehoseResultSet: resultSetOfSubquery,
                 mode: candidate.Mode,
                 new DatabaseColumn(
                     owner,
                     executionOptions,
                     decorrelated.MarkColumnName,
-                    dataType: "boolean",
-                    unit: null,
-                    hideColumn: true))
+                    dotnetDataType: "boolean"))
             : new SemiJoinIterator(
                 owner,
                 executionOptions,
                 Manager,
-                leftResultSet: dataToReturn,
-                rightResultSet: resultSetOfSubquery,
+                leftFirehoseResultSet: dataToReturn,
+                rightFirehoseResultSet: resultSetOfSubquery,
                 mode: candidate.Mode);
 
         // The outer symbol table becomes the enclosing scope of the subquery's symbol table, so
         // correlated names resolve to outer columns.
-        var localSymbolTable = dataToReturn.GetSymbolTable(
+        var localSymbolTable = SymbolTableFactory.Create(dataToReturn,
             owner,
             executionOptions);
 
         // The subquery columns start at LeftFieldCount. For example, with 5 outer columns the
         // first subquery column sits at position 5 of the joined row.
-        var symbolTableOfSubquery = resultSetOfSubquery.GetSymbolTable(
+        var symbolTableOfSubquery = SymbolTableFactory.Create(resultSetOfSubquery,
                 owner,
                 executionOptions,
                 enclosingSymbolTable: localSymbolTable,
@@ -253,8 +251,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             parameters,
             ExecutionEnvironment,
             QueryPlanState,
-            valuePositions2Terms: null,
-            varVersionNumber: null);
+            decorrelatedTerms: null);
 
         // The conjunction of the equalities between a correlated attribute of the local and the subquery query
         // becomes the predicate matching the local and the subquery query rows.
@@ -271,7 +268,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 executionOptions,
                 sqlExecutionStep,
                 Manager,
-                SqlEngineHost.Engine,
+                SqlEngine,
                 candidate.Predicate,
                 out additionalFilters,
                 out var _2,
@@ -296,7 +293,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 semiJoinIterator.OuterKeys = outerKeys;
                 semiJoinIterator.InnerKeys = innerKeys;
             }
-            else if (candidate.Mode == SubqueryComparisonType.Exists || candidate.Mode == SubqueryComparisonType.NotExists)
+            else if (candidate.Mode == CorrelatedSubqueryRewrite.Candidate.CandidateShape.MarkedExists || candidate.Mode == CorrelatedSubqueryRewrite.Candidate.CandidateShape.MarkedNotExists)
             {
                 // No equality: a correlated comparison is lifted into the access predicate instead.
 
@@ -334,7 +331,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 executionOptions,
                 sqlExecutionStep,
                 Manager,
-                SqlEngineHost.Engine,
+                SqlEngine,
                 candidate.CandidateExpression);
 
             // The test value belongs to the outer query, so it is parsed against the outer symbol
@@ -348,15 +345,14 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 parameters,
                 ExecutionEnvironment,
                 QueryPlanState,
-                valuePositions2Terms: null,
-                varVersionNumber: null);
+                decorrelatedTerms: null);
 
             semiJoinIterator.TestValue = expressionParserForTest.ParseExpression(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
                 Manager,
-                SqlEngineHost.Engine,
+                SqlEngine,
                 candidate.TestExpression);
         }
 
@@ -370,8 +366,8 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 throw new DraritixSqlException(
                     owner,
                     executionOptions,
-                    logTag: "itgensql932",
-                    message: "The correlation of a subquery over a join carries no equality to key the probe on.");
+                    validationCode: "itgensql932",
+                    errorMessage: "The correlation of a subquery over a join carries no equality to key the probe on.");
             }
 
             // Outer values are never pushed into a subquery over a join.
@@ -389,7 +385,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 owner,
                 executionOptions,
                 sqlExecutionStep,
-                SqlEngineHost.Engine.ForwardChildExistsFiltersToDataContainers,
+                SqlEngine.ForwardChildExistsFiltersToDataContainers,
                 candidate.Mode,
                 dataToReturn,
                 resultSetOfSubquery,
@@ -401,8 +397,8 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
         DraritixTrace.WriteLine(
             owner,
             executionOptions,
-            logMessage: $"Rewrote a correlated {candidate.Mode} over '{aliasedTable.Alias}' into a {(marking ? "join marking every outer row" : "join")}.",
-            logTag: "itgensql809",
+            message: $"Rewrote a correlated {candidate.Mode} over '{aliasedTable.Alias}' into a {(marking ? "join marking every outer row" : "join")}.",
+            messageId: "itgensql809",
             level: LoggingLevel.Info,
             logTags: LoggingTags.UniversalSqlTags);
 
@@ -449,8 +445,8 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             DraritixTrace.WriteLine(
                 owner,
                 executionOptions,
-                logMessage: $"The correlated {decorrelated.Candidate.Mode} over '{decorrelated.DataSource.Alias}' is evaluated per row, since its decorrelated plan could not be built: {ex.Message}",
-                logTag: "itgensql931",
+                message: $"The correlated {decorrelated.Candidate.Mode} over '{decorrelated.DataSource.Alias}' is evaluated per row, since its decorrelated plan could not be built: {ex.Message}",
+                messageId: "itgensql931",
                 level: LoggingLevel.Info,
                 logTags: LoggingTags.UniversalSqlTags);
 
@@ -461,7 +457,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
         // marked.
         CorrelatedRewriteControl.CountMarked();
 
-        if (decorrelated.Candidate.Mode == SubqueryComparisonType.In || decorrelated.Candidate.Mode == SubqueryComparisonType.NotIn)
+        if (decorrelated.Candidate.Mode == CorrelatedSubqueryRewrite.Candidate.CandidateShape.MarkedIn || decorrelated.Candidate.Mode == CorrelatedSubqueryRewrite.Candidate.CandidateShape.MarkedNotIn)
         {
             CorrelatedRewriteControl.CountMarkedIn();
         }
@@ -514,8 +510,8 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             DraritixTrace.WriteLine(
                 owner,
                 executionOptions,
-                logMessage: $"The correlated {decorrelated.Candidate.Mode} over '{decorrelated.DataSource.Alias}' is evaluated per row, since its decorrelated plan could not be built: {ex.Message}",
-                logTag: "itgensql931",
+                message: $"The correlated {decorrelated.Candidate.Mode} over '{decorrelated.DataSource.Alias}' is evaluated per row, since its decorrelated plan could not be built: {ex.Message}",
+                messageId: "itgensql931",
                 level: LoggingLevel.Info,
                 logTags: LoggingTags.UniversalSqlTags);
 
@@ -540,14 +536,14 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
         ExpressionParser expressionParser,
         IQueryStatePerExecution queryStatePerExecution,
         SelectStatementTree.SelectExpression select,
-        JoinClause join,
+        JoinDefinition join,
         ref FirehoseResultSet leftFirehoseResultSet)
     {
         System.Collections.Generic.Dictionary<DraritixSQL.ExpressionContext, int> computedValuePositions = null;
 
         // Without an on condition or decorrelated scalars, null tells the caller that no positions
         // were computed.
-        if (join.OnCondition == null || select.DecorrelatedOnClauseScalars.Count == 0)
+        if (join.OnClausePredicate == null || select.DecorrelatedOnClauseScalars.Count == 0)
         {
             return null;
         }
@@ -556,7 +552,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
         {
             // Scalars are matched by reference to this join's on condition node, so only the
             // subqueries selected for this very clause are placed.
-            if (decorrelatedScalar.OnClausePredicate != join.OnCondition)
+            if (decorrelatedScalar.OnClausePredicate != join.OnClausePredicate)
             {
                 continue;
             }
@@ -656,7 +652,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             executionOptions,
             sqlExecutionStep,
             Manager,
-            joined.GetSymbolTable(
+            SymbolTableFactory.Create(joined,
                 owner,
                 executionOptions,
                 enclosingSymbolTable: EnclosingSymbolTable,
@@ -674,7 +670,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 executionOptions,
                 sqlExecutionStep,
                 Manager,
-                SqlEngineHost.Engine,
+                SqlEngine,
                 onClauseConjunct,
                 out var _,
                 out var _2,
@@ -701,7 +697,8 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                             _newTriggerRow,
                             _sourceTriggerFields,
                             _sourceTriggerRow) ?? false,
-                onClauseConjunct.GetOriginalText()?.CleanString(owner, executionOptions));
+                onClauseConjunct.GetOriginalText()?.CleanString(owner, executionOptions),
+                null);
         }
 
         return joined;
@@ -767,8 +764,8 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             DraritixTrace.WriteLine(
                 owner,
                 executionOptions,
-                logMessage: $"The correlated scalar subquery over '{decorrelated.DataSource.Alias}' is evaluated per row, since its decorrelated plan could not be built: {ex.Message}",
-                logTag: "itgensql931",
+                message: $"The correlated scalar subquery over '{decorrelated.DataSource.Alias}' is evaluated per row, since its decorrelated plan could not be built: {ex.Message}",
+                messageId: "itgensql931",
                 level: LoggingLevel.Info,
                 logTags: LoggingTags.UniversalSqlTags);
 
@@ -822,8 +819,8 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             throw new DraritixSystemException(
                 owner,
                 executionOptions,
-                logTag: "itgensql879",
-                message: "Could not parse the source of a correlated scalar subquery.");
+                validationCode: "itgensql879",
+                errorMessage: "Could not parse the source of a correlated scalar subquery.");
         }
 
         var resultSetOfSubquery = ApplyOuterAlias(
@@ -834,7 +831,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 executionOptions,
                 sqlExecutionStep,
                 parameters,
-                outputCache: null,
+                additionalFilters: null,
                 expressionParser,
                 queryStatePerExecution),
             decorrelated.DataSource.Alias);
@@ -854,13 +851,13 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 resultSetOfSubquery);
         }
 
-        var localSymbolTable = dataToReturn.GetSymbolTable(
+        var localSymbolTable = SymbolTableFactory.Create(dataToReturn,
             owner,
             executionOptions);
 
         // Unlike the semi join, the offset is the outer FieldCount. For example, with 4 outer
         // columns the subquery columns start at 4.
-        var symbolTableOfSubquery = resultSetOfSubquery.GetSymbolTable(
+        var symbolTableOfSubquery = SymbolTableFactory.Create(resultSetOfSubquery,
             owner,
             executionOptions,
             enclosingSymbolTable: localSymbolTable,
@@ -880,8 +877,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             parameters,
             ExecutionEnvironment,
             QueryPlanState,
-            valuePositions2Terms: null,
-            varVersionNumber: null);
+            decorrelatedTerms: null);
 
         // Without a value expression, value stays null and the type stays int64, as for a count of
         // rows.
@@ -895,7 +891,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 executionOptions,
                 sqlExecutionStep,
                 Manager,
-                SqlEngineHost.Engine,
+                SqlEngine,
                 candidate.ValueExpression);
 
             // A count is always int64, whatever the type of its argument.
@@ -920,16 +916,14 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             owner,
             executionOptions,
             decorrelated.ColumnName,
-            dataType: dataType,
-            unit: null,
-            hideColumn: true);
+            dotnetDataType: dataType);
 
         var scalarSubqueryIterator = new ScalarSubqueryIterator(
             owner,
             executionOptions,
             Manager,
-            leftResultSet: dataToReturn,
-            rightResultSet: resultSetOfSubquery,
+            leftFirehoseResultSet: dataToReturn,
+            rightFirehoseResultSet: resultSetOfSubquery,
             valueColumn,
             aggregate: candidate.Aggregate,
             countsRows: candidate.CountsRows)
@@ -945,7 +939,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                 executionOptions,
                 sqlExecutionStep,
                 Manager,
-                SqlEngineHost.Engine,
+                SqlEngine,
                 candidate.Predicate,
                 out var _,
                 out var _2,
@@ -985,8 +979,8 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             throw new DraritixSqlException(
                 owner,
                 executionOptions,
-                logTag: "itgensql932",
-                message: "The correlation of a subquery over a join carries no equality to key the probe on.");
+                validationCode: "itgensql932",
+                errorMessage: "The correlation of a subquery over a join carries no equality to key the probe on.");
         }
 
         // Without sort terms the first row is simply the first one the subquery yields.
@@ -1003,14 +997,13 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                     executionOptions,
                     sqlExecutionStep,
                     Manager,
-                    resultSetOfSubquery.GetSymbolTable(
+                    SymbolTableFactory.Create(resultSetOfSubquery,
                         owner,
                         executionOptions),
                     parameters,
                     ExecutionEnvironment,
                     QueryPlanState,
-                    valuePositions2Terms: null,
-                    varVersionNumber: null);
+                    decorrelatedTerms: null);
 
                 // The sort keys and the direction flags are parallel lists: entry i of one belongs
                 // to entry i of the other.
@@ -1024,7 +1017,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                         executionOptions,
                         sqlExecutionStep,
                         Manager,
-                        SqlEngineHost.Engine,
+                        SqlEngine,
                         sortTerm.sortExpression));
 
                     sortDescending.Add(TransformToExpression.GetSortDirection(sortTerm) == SortDirection.Descending);
@@ -1038,8 +1031,8 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
         DraritixTrace.WriteLine(
             owner,
             executionOptions,
-            logMessage: $"Rewrote a correlated scalar subquery over '{decorrelated.DataSource.Alias}' into a join yielding one column.",
-            logTag: "itgensql880",
+            message: $"Rewrote a correlated scalar subquery over '{decorrelated.DataSource.Alias}' into a join yielding one column.",
+            messageId: "itgensql880",
             level: LoggingLevel.Info,
             logTags: LoggingTags.UniversalSqlTags);
 

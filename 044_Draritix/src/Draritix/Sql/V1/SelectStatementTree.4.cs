@@ -5,7 +5,7 @@ using System.Linq;
 using Antlr4.Runtime.Tree;
 using Draritix.Basics;
 using Draritix.Data;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 #pragma warning disable 1591
 #pragma warning disable 1573
@@ -23,7 +23,7 @@ namespace Draritix.Sql.V1
             IQueryStatePerExecution queryStatePerExecution,
             DraritixSQL.ExpressionContext predicate,
             IReadOnlyList<DraritixSQL.JoinStatementContext> joinStatements,
-            IReadOnlyList<SqlDataSource> joinDataSources,
+            IReadOnlyList<SelectExpression.DataSource> joinDataSources,
             FirehoseResultSet innerResultSet)
         {
             // The predicate is split into its AND-ed parts, which are pushed down one by one.
@@ -54,7 +54,7 @@ namespace Draritix.Sql.V1
             for (int joinIndex = 0; joinIndex < joinStatements.Count; joinIndex++)
                 {
                 DraritixSQL.JoinStatementContext joinStatement = joinStatements[joinIndex];
-                SqlDataSource right = joinDataSources[joinIndex];
+                SelectExpression.DataSource right = joinDataSources[joinIndex];
 
                 QueryTree joinedQueryTree = right.QueryTree;
 
@@ -101,14 +101,14 @@ namespace Draritix.Sql.V1
                             localConjuncts);
                     }
 
-                JoinedSource joinedSourceWithWhere =
-                    new JoinedSource(
+                JoinDefinition joinedSourceWithWhere =
+                    new JoinDefinition(
                         right.Alias,
                         right,
                         onClause,
                         isLeftOuterJoin
-                            ? JoinType.LeftOuterJoin
-                            : JoinType.InnerJoin,
+                            ? JoinType.LeftOuter
+                            : JoinType.Inner,
                         false,
                         null);
 
@@ -129,7 +129,7 @@ namespace Draritix.Sql.V1
                         executionOptions,
                         sqlExecutionStep,
                         Manager,
-                        inner.ToFieldSet(owner, executionOptions),
+                        SymbolTableFactory.Create(inner, owner, executionOptions),
                         parameters,
                         ExecutionEnvironment,
                         QueryPlanState);
@@ -140,7 +140,7 @@ namespace Draritix.Sql.V1
                         executionOptions,
                         sqlExecutionStep,
                         Manager,
-                        SqlEngineHost.A,
+                        SqlEngine,
                         onClause,
                         out var filterQueryObject,
                         out _,
@@ -232,7 +232,7 @@ namespace Draritix.Sql.V1
                     executionOptions,
                     sqlExecutionStep,
                     Manager,
-                    resultSet.ToFieldSet(owner, executionOptions),
+                    SymbolTableFactory.Create(resultSet, owner, executionOptions),
                     parameters,
                     ExecutionEnvironment,
                     QueryPlanState);
@@ -259,7 +259,7 @@ namespace Draritix.Sql.V1
                             executionOptions,
                             sqlExecutionStep,
                             Manager,
-                            SqlEngineHost.A,
+                            SqlEngine,
                             conjunct,
                             out extractedQueryObject,
                             out completelyInFilter,
@@ -326,12 +326,13 @@ namespace Draritix.Sql.V1
 
                     // The message is built in a lambda, so the text is only formatted when
                     // informational output is written.
-                    owner
-                        .WriteLineConditionalInformational(
+                    if (DraritixTrace.IsLevelWritten(owner, executionOptions, LoggingLevel.Info))
+                        DraritixTrace.WriteLine(
+                            owner,
                             executionOptions,
-                            () =>
                                 $"Hand the condition '{conjunct.GetOriginalText()}' of a decorrelated subquery to its source '{resultSet.Alias}'.",
-                            "itgensql935");
+                            "itgensql935",
+                            LoggingLevel.Info);
                     }
                 }
 
@@ -369,10 +370,10 @@ namespace Draritix.Sql.V1
                 }
 
             SqlSymbolTable outerScope =
-                outerResultSet.ToFieldSet(owner, executionOptions);
+                SymbolTableFactory.Create(outerResultSet, owner, executionOptions);
 
             SqlSymbolTable innerScope =
-                innerResultSet.ToFieldSet(owner, executionOptions);
+                SymbolTableFactory.Create(innerResultSet, owner, executionOptions);
 
             ExpressionParser outerParser =
                 ExpressionParser.CreateExpressionParser(
@@ -478,10 +479,10 @@ namespace Draritix.Sql.V1
                 }
 
             SqlSymbolTable outerScope =
-                outerResultSet.ToFieldSet(owner, executionOptions);
+                SymbolTableFactory.Create(outerResultSet, owner, executionOptions);
 
             SqlSymbolTable innerScope =
-                innerResultSet.ToFieldSet(owner, executionOptions);
+                SymbolTableFactory.Create(innerResultSet, owner, executionOptions);
 
             ExpressionParser outerParser =
                 ExpressionParser.CreateExpressionParser(
@@ -681,7 +682,7 @@ namespace Draritix.Sql.V1
                         executionOptions,
                         sqlExecutionStep,
                         Manager,
-                        SqlEngineHost.A,
+                        SqlEngine,
                         side );
                 }
             catch (Exception)
@@ -788,7 +789,7 @@ namespace Draritix.Sql.V1
             var castArgs = 
                     args?.Select(e =>
 
-                expressionParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngineHost.A, e)).ToArray();
+                expressionParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngine, e)).ToArray();
 
             ProjectionMeta parsedExpressionMetadata =
                 expressionParser
@@ -797,7 +798,7 @@ namespace Draritix.Sql.V1
                         executionOptions,
                         sqlExecutionStep,
                         Manager,
-                        SqlEngineHost.A,
+                        SqlEngine,
                         parsedExpression);
 
             // A field identifier only counts as a field if it really parses to a database column.

@@ -3,11 +3,7 @@ namespace Draritix.Sql.V1;
 using Antlr4.Runtime;
 
 using Draritix.Basics;
-using Draritix.Crypto;
 using Draritix.Data;
-using Draritix.Data.ProviderWrappers;
-using Draritix.Extensions.CollectionExtensions;
-using Draritix.Serialization;
 
 using System;
 using System.Collections.Generic;
@@ -18,7 +14,7 @@ using System.Numerics;
 using static Draritix.Basics.Helpers;
 
 /// <summary>An SQL Select statement.</summary>
-internal partial class SelectStatementTree : ParseTreeVisitor<DraritixSQL.SelectStatementContext>
+internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectStatementContext>
 {
   private void SubstituteFieldsOnQueryObject(
     GlobalState owner,
@@ -67,7 +63,7 @@ internal partial class SelectStatementTree : ParseTreeVisitor<DraritixSQL.Select
         {
           switch(simpleFilter.CompareOperator)
           {
-            case CompareOperator.Equal:
+            case CompareOperator.Equals:
             case CompareOperator.Like:
             case CompareOperator.NotEqual:
             case CompareOperator.NotLike:
@@ -77,10 +73,10 @@ internal partial class SelectStatementTree : ParseTreeVisitor<DraritixSQL.Select
               simpleFilter.Value = false;
               break;
 
-            case CompareOperator.GreaterThan:
-            case CompareOperator.GreaterThanOrEqual:
-            case CompareOperator.LesserThan:
-            case CompareOperator.LesserThanOrEqual:
+            case CompareOperator.MoreThan:
+            case CompareOperator.MoreThanOrEqual:
+            case CompareOperator.LessThan:
+            case CompareOperator.LessThanOrEqual:
               // Range comparisons of a column with itself stay as they are. Instead, the result
               // set is wrapped, which is why dataToReturn is passed by ref.
               dataToReturn = new ProviderFirehoseResultSetWrapper(owner, executionOptions, Manager, dataToReturn);
@@ -123,7 +119,7 @@ internal partial class SelectStatementTree : ParseTreeVisitor<DraritixSQL.Select
     // More than one entry is an error. The context names the clause in the message.
     if (list.Length > 1)
     {
-      throw new DraritixSqlException(owner, executionOptions, "itgensst022", StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sst022_msg_par1"), context));
+      throw new DraritixSqlException(owner, executionOptions, "itgensst022", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sst022_msg_par1"), context));
     }
 
     return list[0];

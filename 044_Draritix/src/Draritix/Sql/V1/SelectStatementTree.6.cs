@@ -2,14 +2,13 @@
 using Antlr4.Runtime.Tree;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.SqlUtility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Draritix.Sql.V1
 {
-  internal partial class SelectStatementTree : OperationTree<DraritixSQL.SelectStatementContext>
+  internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectStatementContext>
   {
     /// <summary>
     /// Gets the projection metadata.
@@ -44,6 +43,9 @@ namespace Draritix.Sql.V1
     {
       // Move bare columns following an unparenthesised except into the except parts.
       selectList = MoveBareColumnsIntoUnparenthesisedExcept(owner, executionOptions, sqlExecutionStep, selectList, sourceColumns, out var extendedExceptColumnNames);
+
+      // Labels generated for the select items are looked up among those of the source columns.
+      nameToLabelMapping = GetNameToLabelMapping(sourceColumns);
 
       // The capacity covers both the select items and the extra expressions added by the engine.
       var projectionMetadataItems = new List<ProjectionMetadata>((selectList?.Count ?? 0) +
@@ -150,12 +152,12 @@ namespace Draritix.Sql.V1
         // The ORDER BY inside an aggregate, such as LISTAGG ... WITHIN GROUP, is resolved into
         // sorted columns.
         var orderByInformationSortedColumns = part.orderByColumns == null ? null : GetSortedColumns(owner, executionOptions, sqlExecutionStep, part.orderByColumns);
-        var projectionMetadataArguments = part.arguments?.Select(e => exprParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngineHost.Instance, e)).ToArray();
+        var projectionMetadataArguments = part.arguments?.Select(e => exprParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngine, e)).ToArray();
         // A select item that also appears in GROUP BY takes the grouping key value through a
         // placeholder instead of being parsed again. For this reason it is never reported as
         // constant, and its discretion type is derived from the original expression.
         bool isGroupedConstant = part.part != null && groupExpressionParts != null && groupExpressionParts.Contains(part.part);
-        var projectionMetadata = isGroupedConstant ? CreatePlaceholderOfGroupExpression() : part.expr == null ? null : exprParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngineHost.Instance, part.expr);
+        var projectionMetadata = isGroupedConstant ? CreatePlaceholderOfGroupExpression() : part.expr == null ? null : exprParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngine, part.expr);
 
         bool isField = part.isField && projectionMetadata?.Data is DatabaseColumn;
         // A non-field expression over a masked column is passed through in masked form. Grouped
@@ -190,15 +192,15 @@ namespace Draritix.Sql.V1
         {
           // LISTAGG always yields a string and PRODUCT always yields a decimal, whatever the
           // argument type.
-          if (ColumnNameComparer.Equals(aggregateFunctionName, SqlGroupFunction.ListAggAggregateName))
+          if (SqlUtility.ColumnNameComparer.Equals(aggregateFunctionName, SqlGroupFunction.ListAggAggregateName))
           {
             exprType = typeof(string);
           }
-          else if (ColumnNameComparer.Equals(aggregateFunctionName, SqlGroupFunction.ProductAggregateName))
+          else if (SqlUtility.ColumnNameComparer.Equals(aggregateFunctionName, SqlGroupFunction.ProductAggregateName))
           {
             exprType = typeof(decimal);
           }
-          else if (ColumnNameComparer.Equals(aggregateFunctionName, SqlGroupFunction.AvgAggregateName))
+          else if (SqlUtility.ColumnNameComparer.Equals(aggregateFunctionName, SqlGroupFunction.AvgAggregateName))
           {
             // A null expression type, as for COUNT without an expression, leaves the type null.
             // The type of a nullable input is compared by its underlying type.
@@ -213,7 +215,7 @@ namespace Draritix.Sql.V1
               exprType = typeof(decimal);
             }
           }
-          else if (ColumnNameComparer.Equals(aggregateFunctionName, SqlGroupFunction.SumAggregateName))
+          else if (SqlUtility.ColumnNameComparer.Equals(aggregateFunctionName, SqlGroupFunction.SumAggregateName))
           {
             var underlyingType2 = exprType == null ? null : Nullable.GetUnderlyingType(exprType) ?? exprType;
 
@@ -227,7 +229,7 @@ namespace Draritix.Sql.V1
 
           // Every aggregate except COUNT is rebuilt with the aggregate flag set. All other fields
           // are copied, including IsLocalMoment, which is not a constructor argument.
-          if (projectionMetadata != null && !ColumnNameComparer.Equals(aggregateFunctionName, SqlGroupFunction.CountAggregateName))
+          if (projectionMetadata != null && !SqlUtility.ColumnNameComparer.Equals(aggregateFunctionName, SqlGroupFunction.CountAggregateName))
           {
             projectionMetadata = new ProjectionMeta(projectionMetadata.Projection, projectionMetadata.Expression, projectionMetadata.ExpressionType, projectionMetadata.IsConstant, projectionMetadata.Data, true, projectionMetadata.UsesFields, projectionMetadata.FieldsUsed)
             {

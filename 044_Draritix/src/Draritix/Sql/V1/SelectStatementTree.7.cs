@@ -10,7 +10,7 @@ namespace Draritix.Sql.V1;
 /// <summary>
 /// Draritix SQL select statement tree.
 /// </summary>
-internal partial class SelectStatementTree : GlobalBase<DraritixSQL.SelectStatementContext>
+internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectStatementContext>
 {
 	private String? GetProjectionFullName(
 		GlobalState owner,
@@ -98,7 +98,7 @@ internal partial class SelectStatementTree : GlobalBase<DraritixSQL.SelectStatem
 			fieldIdentifier != null
 				? TransformToExpression.GetNameFromIdentifier(owner, executionOptions,
 					sqlExecutionStep, fieldIdentifier.field, true)
-				: part.AsString();
+				: part.GetOriginalText();
 
 		// Null or empty names are returned unchanged, without bracket stripping or rewriting.
 		if (String.IsNullOrEmpty(baseName))
@@ -136,6 +136,12 @@ internal partial class SelectStatementTree : GlobalBase<DraritixSQL.SelectStatem
 	}
 
 	/// <summary>
+	/// Whether the character may stand in a column name without quoting: a letter, a digit or '_'.
+	/// </summary>
+	private static bool IsIdentifierChar(char c)
+		=> Char.IsLetterOrDigit(c) || c == '_';
+
+	/// <summary>
 	/// Generate a label.
 	/// </summary>
 	private string? GenerateLabel(
@@ -151,7 +157,7 @@ internal partial class SelectStatementTree : GlobalBase<DraritixSQL.SelectStatem
 			fieldIdentifier != null
 				? TransformToExpression.GetNameFromIdentifier(owner, executionOptions,
 					sqlExecutionStep, fieldIdentifier.field, true)
-				: part.AsString();
+				: part.GetOriginalText();
 
 		if (String.IsNullOrEmpty(baseName))
 		{

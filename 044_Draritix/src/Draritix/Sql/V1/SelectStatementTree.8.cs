@@ -6,11 +6,11 @@ using System.Text;
 using Draritix.Basics;
 using Draritix.Data;
 
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1;
 
-internal partial class SelectStatementTree : ParseTreeHandler<SelectStatementContext>
+internal partial class SelectStatementTree : StatementTree<SelectStatementContext>
 {
 	/// <summary>
 	/// Builds the output columns for a selection list. Each tuple holds the source index, the
@@ -510,7 +510,7 @@ internal partial class SelectStatementTree : ParseTreeHandler<SelectStatementCon
 						}
 
 						castToRegularColumn = new(owner, executionOptions, positionCnt++, details.name,
-							dotnetDataType, databaseDataType, displayName: details.displayName, isNullable: isNullable)
+							dotnetDataType, databaseDataType, labelSingular: details.displayName, nullable: isNullable)
 						{
 							HoldsLocalMoment = colData.Meta.Expr?.IsLocalMoment ?? false
 						};

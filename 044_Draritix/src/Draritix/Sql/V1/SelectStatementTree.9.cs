@@ -4,7 +4,7 @@ using System.Linq;
 using Antlr4.Runtime.Misc;
 using Draritix.Basics;
 using Draritix.Data;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1;
 
@@ -32,7 +32,7 @@ internal partial class SelectStatementTree
                 candidateName = $"{field.Name}{base_name_int2++}";
             } while (fieldNames.Contains(candidateName));
 
-            field.SetName(owner, executionOptions, candidateName);
+            field.SetName(owner, executionOptions, candidateName, field.SourceAlias);
         }
 
         // The name is added whether or not it was changed, so later columns are checked against
@@ -73,7 +73,7 @@ internal partial class SelectStatementTree
         {
             // Determine the connection alias.
             //
-            connectionAlias = TransformToExpression.ParseFullTableIdentifier(ownerVisitJoinStatementLocal, executionOptionsVisitJoinStatementLocal, sqlExecutionStepLocal, Manager, tableOrFunctionSpecWithRotator.fullTableIdentifier()).Item4;
+            connectionAlias = TransformToExpression.ParseFullTableIdentifier(ownerVisitJoinStatementLocal, executionOptionsVisitJoinStatementLocal, sqlExecutionStepLocal, Manager, tableOrFunctionSpecWithRotator.fullTableIdentifier(), null).Item4;
         }
         
         // A missing join category and CROSS both map to an inner join; a sub-category without
@@ -102,7 +102,7 @@ internal partial class SelectStatementTree
                           "itgensse007",
                           LoggingLevel.Debug);
 
-        var joinElement = new JoinElement(connectionAlias,
+        var joinElement = new JoinDefinition(connectionAlias,
                                                 dataSource,
                                                 expressionContext,
                                                 joinCategoryType,
@@ -125,7 +125,8 @@ internal partial class SelectStatementTree
     public override QueryTree VisitJoinStatements([NotNull] JoinStatementsContext context)
     {
         var executionOptions = ExecutionEnvironment.ExecutionOptions;
-        var licenseMaximumNumberOfJoins = SqlEngineHost.Instance.LicenseMaximumNumberOfJoins;
+        var ownerVisitJoinStatements = ExecutionEnvironment.Owner;
+        var licenseMaximumNumberOfJoins = SqlEngine.LicenseMaximumNumberOfJoins;
 
         // A licensed maximum of zero is reported with its own message, separate from the
         // over-limit check below, so a query with any join statements fails here before the joins
@@ -204,7 +205,7 @@ internal partial class SelectStatementTree
                              AdditionalExpression[] additionalExpressions)
     {
         // ReSharper disable once InconsistentNaming
-        x_ = parseTree;
+        Context = parseTree;
 
         this.additionalExpressions = additionalExpressions;
         
@@ -221,7 +222,7 @@ internal partial class SelectStatementTree
     {
         if (context == null)
         {
-            throw new Draritix.Basics.DraritixSystemException(owner: owner, options: executionOptions, code: "itgendid077", message: "No context.");
+            throw new Draritix.Basics.DraritixSystemException(owner: owner, executionOptions: executionOptions, validationCode: "itgendid077", errorMessage: "No context.");
         }
 
         ExtractSelectStatement(owner, executionOptions, sqlExecutionStep, context.uniqueSelectStatement(), CombineMethod.None, null);
@@ -248,6 +249,7 @@ internal partial class SelectStatementTree
 
                         distinctColumns = TransformToExpression
                                           .GetColumns(owner, executionOptions, sqlExecutionStep, distinctOnColumns)
+                                          .Select(column => new AliasedColumn(column))
                                           .ToArray();
                     }
                     else
@@ -269,7 +271,7 @@ internal partial class SelectStatementTree
                 }
                 else
                 {
-                    throw new Draritix.Basics.DraritixSystemException(owner: owner, options: executionOptions, code: "itgensql107", message: $"Unexpected combine method on '{setOperatorContext.GetOriginalText()}'.");
+                    throw new Draritix.Basics.DraritixSystemException(owner: owner, executionOptions: executionOptions, validationCode: "itgensql107", errorMessage: $"Unexpected combine method on '{setOperatorContext.GetOriginalText()}'.");
                 }
 
                 ExtractSelectStatement(owner, executionOptions, sqlExecutionStep, setOperatorContext.uniqueSelectStatement(), combineMethod, distinctColumns);
@@ -414,7 +416,7 @@ internal partial class SelectStatementTree
                 if (forJsonClauseContext.rootName != null &&
                     forJsonClauseContext.WITHOUT_ARRAY_WRAPPER() != null)
                 {
-                    throw new DraritixSqlException(owner: owner, options: executionOptions, code: "itgensst020", message: Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sst020_user_message"));
+                    throw new DraritixSqlException(owner: owner, executionOptions: executionOptions, validationCode: "itgensst020", errorMessage: Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sst020_user_message"));
                 }
 
                 string? rootName = forJsonClauseContext.ROOT() != null
@@ -466,7 +468,7 @@ internal partial class SelectStatementTree
                                       OmitArrayWrapper  = forJsonClauseContext.WITHOUT_ARRAY_WRAPPER() != null,
                                       RowsPerLine       = rowsPerLine,
                                   }
-                            : throw new Draritix.Basics.DraritixSystemException(owner: owner, options: executionOptions, code: "itgensst016", message: "Unexpected JSON mode.");
+                            : throw new Draritix.Basics.DraritixSystemException(owner: owner, executionOptions: executionOptions, validationCode: "itgensst016", errorMessage: "Unexpected JSON mode.");
             }
             else if (forXmlClauseContext != null)
             {
@@ -628,12 +630,12 @@ internal partial class SelectStatementTree
                 else
                 {
                     // An XML clause in none of the four modes raises a SQL error for the user.
-                    throw new DraritixSqlException(owner: owner, options: executionOptions, code: "itgensst017", message: Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sst017_user_message"));
+                    throw new DraritixSqlException(owner: owner, executionOptions: executionOptions, validationCode: "itgensst017", errorMessage: Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sst017_user_message"));
                 }
             }
             else
             {
-                throw new DraritixSqlException(owner: owner, options: executionOptions, code: "itgensst018", message: Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sst018_user_message"));
+                throw new DraritixSqlException(owner: owner, executionOptions: executionOptions, validationCode: "itgensst018", errorMessage: Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sst018_user_message"));
             }
 
             // ForSettings is set only when a FOR clause exists; otherwise it keeps its earlier
@@ -656,15 +658,15 @@ internal partial class SelectStatementTree
         selectExpression.DistinctColumnsOn = distinctOnColumns;
         
         // In formatting mode without field expansion, a non-empty INTO variable list is rejected.
-        if (ExecutionEnvironment.Mode == QueryOptimizationMode.QueryFormattingWithoutFieldExpansion &&
+        if (ExecutionEnvironment.Mode == QueryMode.QueryFormattingWithoutFieldExpansion &&
             context.intoVariableList != null &&
             context.intoVariableList.ChildCount > 0)
         {
             throw new DraritixSqlException(owner: owner,
-                                      options: executionOptions,
-                                      code: "itgensst021",
-                                      message: Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sst021_msg"),
-                                      hint: Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sst021_hint"));
+                                      executionOptions: executionOptions,
+                                      validationCode: "itgensst021",
+                                      errorMessage: Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sst021_msg"),
+                                      kindRequest: Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sst021_hint"));
         }
 
         if (context.executionHints() is { } executionHintsContext)
@@ -672,9 +674,9 @@ internal partial class SelectStatementTree
             if (!LicenseUtility.IsModuleLicensed(owner, executionOptions, "DraritixSqlHints"))
             {
                 throw new DraritixLicenceException(owner: owner,
-                                             options: executionOptions,
-                                             code: "itgenlic375",
-                                             message: Helpers.Translations.GetTranslationOfKey(owner,
+                                             executionOptions: executionOptions,
+                                             messageCode: "itgenlic375",
+                                             errorMessage: Helpers.Translations.GetTranslationOfKey(owner,
                                           executionOptions,
                                          "fenladex_sql_lic375_user_message"));
             }
@@ -710,7 +712,7 @@ internal partial class SelectStatementTree
         if (selectExpression.PrimaryDataSource == null)
         {
             selectExpression.PrimaryDataSource =
-                new DataSourceElement(new DualDataSourceTree(owner, executionOptions, sqlExecutionStep, Manager, ExecutionEnvironment, QueryPlanState), null);
+                new SelectExpression.DataSource(new DualDataSourceTree(owner, executionOptions, sqlExecutionStep, Manager, ExecutionEnvironment, QueryPlanState), null);
         }
         
         // Extract top.

@@ -1,7 +1,7 @@
 using Antlr4.Runtime;
 using Antlr4.Runtime.Tree;
 using Draritix.Basics;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 using Draritix.Data;
 using System;
 using System.Linq;
@@ -103,7 +103,7 @@ internal partial class SelectStatementTree
                                                                  executionOptions,
                                                                  sqlExecutionStep,
                                                                  Manager,
-                                                                 SqlEngineHost.ADOConnection,
+                                                                 SqlEngine,
                                                                  conjunctSegment,
                                                                  out var _,
                                                                  out var _,
@@ -198,7 +198,8 @@ internal partial class SelectStatementTree
                                           throw;
                                       }
                                   },
-                                  $"Having: {string.Join(" and ", conditionTexts)}");
+                                  $"Having: {string.Join(" and ", conditionTexts)}",
+                                  null);
     }
 
     /// <summary>
@@ -291,11 +292,9 @@ internal partial class SelectStatementTree
 
         void CollectConjuncts(ExpressionContext expression)
         {
-            var boolean = expression.boolean();
-
             // A node is split only when it is a plain and without or and without not; with a not,
             // splitting would apply the operands without their negation.
-            if (boolean?.predicate() != null && boolean.and_op() != null && boolean.or_op() == null && expression.not_op() == null)
+            if (expression.and() != null && expression.between() == null && expression.expression().Length == 2)
             {
                 CollectConjuncts(expression.expression(0)); CollectConjuncts(expression.expression(1));
 
@@ -399,8 +398,8 @@ internal partial class SelectStatementTree
                                                          expressionParser.IsPSqlVariable(
                                                                                          owner, executionOptions,
                                                                                          sqlExecutionStep,
-                                                                                         TransformToExpression.GetQualifierOfFieldIdentifier(fieldIdentifier),
-                                                                                         fieldIdentifier.field):
+                                                                                         TransformToExpression.GetNameFromIdentifier(owner, executionOptions, sqlExecutionStep, TransformToExpression.GetQualifierOfFieldIdentifier(fieldIdentifier), true),
+                                                                                         TransformToExpression.GetNameFromIdentifier(owner, executionOptions, sqlExecutionStep, fieldIdentifier.field, true)):
                     return true;
 
                 case ParserRuleContext:
@@ -412,8 +411,8 @@ internal partial class SelectStatementTree
 
             // These functions read the characters of their argument, so a conjunct with them is
             // kept above the grouping.
-            if (node is BuiltinFunctionContext builtinFunction &&
-                (builtinFunction.char_length() != null || builtinFunction.substring() != null || builtinFunction.position() != null))
+            if (node is FunctionExpressionContext builtinFunction &&
+                (builtinFunction.length() != null || builtinFunction.substr() != null || builtinFunction.instr() != null))
                 return false; // These functions read the characters of their argument.
 
             // A node is evaluable only when all of its children are; one failing child keeps the
@@ -561,7 +560,7 @@ internal partial class SelectStatementTree
         GlobalState                                     owner,
         ExecutionOptions                                executionOptions,
         SqlExecutionStep                                sqlExecutionStep,
-        IEnumerable<FromClauseTree.JoinDefinition>      joins,
+        IEnumerable<JoinDefinition>      joins,
         FirehoseResultSet                               joined)
     {
         if (joins == null || joined == null || !ExpressionSimplificationControl.IsEnabled("nullability"))
@@ -573,11 +572,11 @@ internal partial class SelectStatementTree
         {
             // Only inner joins remove rows whose compared columns are null; an outer join keeps
             // them padded, so its on clause proves nothing.
-            if (join.JoinType != JoinType.Inner || join.OnExpr == null) continue;
+            if (join.JoinType != JoinType.Inner || join.OnClausePredicate == null) continue;
 
             var conjuncts = new List<ExpressionContext>();
 
-            CorrelatedSubqueryRewrite.CollectConjuncts(join.OnExpr, conjuncts);
+            CorrelatedSubqueryRewrite.CollectConjuncts(join.OnClausePredicate, conjuncts);
 
             foreach (var conjunct in conjuncts)
             {
@@ -695,7 +694,7 @@ internal partial class SelectStatementTree
                         // A full outer join over an apply or a table function on the right is not
                         // reduced to a right outer join; only the left-driven shapes are taken as
                         // executable for these inputs, so the join stays full outer.
-                        if (possibleJoinType == JoinType.RightOuter && joinIterator.JoinDefinition.JoinType == JoinType.FullOuter && (joinIterator.JoinDefinition.IsApply || joinIterator.RightResultSet.IsTableFunction))
+                        if (possibleJoinType == JoinType.RightOuter && joinIterator.JoinDefinition.JoinType == JoinType.FullOuter && joinIterator.RightResultSet.IsTableFunction)
                             possibleJoinType = JoinType.FullOuter;
 
                         if (possibleJoinType != joinIterator.JoinDefinition.JoinType)
@@ -718,13 +717,13 @@ internal partial class SelectStatementTree
                 // These iterators keep the rows of their first input, so the walk passes through
                 // to it.
                 case SemiJoinIterator or ScalarSubqueryIterator:
-                    current = current.GetInputResultSets(owner, executionOptions).FirstOrDefault();
+                    current = current.EnumeratePlanSources(owner, executionOptions).FirstOrDefault();
                     break;
 
                 // A filter keeps the column layout of its input, so the joins below it are still
                 // reached.
                 case FilterIterator:
-                    current = current.GetInputResultSets(owner, executionOptions).FirstOrDefault();
+                    current = current.EnumeratePlanSources(owner, executionOptions).FirstOrDefault();
                     break;
 
                 // Any other iterator, such as a grouping or projection, ends the walk, because the

@@ -234,11 +234,11 @@ internal partial class SelectStatementTree
 
         var aliasesSelectList = new HashSet<string>(SqlUtility.ColumnNameComparer);
 
-        foreach (var dataSource in new[] { select.PrimaryDataSource }.Concat(select.Joins.Select(join => join.JoinTree)))
+        foreach (var dataSource in new[] { select.PrimaryDataSource }.Concat(select.Joins.Select(join => join.WithSource)))
         {
-          if (!String.IsNullOrEmpty(dataSource?.TableName))
+          if (!String.IsNullOrEmpty(dataSource?.Alias))
           {
-            aliasesSelectList.Add(dataSource.TableName);
+            aliasesSelectList.Add(dataSource.Alias);
           }
         }
 
@@ -368,13 +368,13 @@ internal partial class SelectStatementTree
       /// <returns>True when the column is one sortable value; false otherwise.</returns>
       private static bool IsFixedColumnSortable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SelectExpression select, SortingRule rule)
       {
-        foreach (var dataSource in new[] { select.PrimaryDataSource }.Concat(select.Joins.Select(join => join.JoinTree)))
+        foreach (var dataSource in new[] { select.PrimaryDataSource }.Concat(select.Joins.Select(join => join.WithSource)))
         {
           // Only the data source whose alias matches the term is examined; an alias which no data
           // source carries means the term is kept.
-          if (dataSource != null && SqlUtility.ColumnNameComparer.Equals(dataSource.TableName, rule.Alias))
+          if (dataSource != null && SqlUtility.ColumnNameComparer.Equals(dataSource.Alias, rule.Alias))
           {
-            var dataMember = GetTableObjectDefinition(dataSource.Tree)?.GetFields(owner, executionOptions, sqlExecutionStep)?.FirstOrDefault(f => SqlUtility.ColumnNameComparer.Equals(f.Name, rule.Name));
+            var dataMember = GetTableObjectDefinition(dataSource.QueryTree)?.GetFields(owner, executionOptions, sqlExecutionStep)?.FirstOrDefault(f => SqlUtility.ColumnNameComparer.Equals(f.Name, rule.Name));
 
             return dataMember != null && IsSortableAsOneValue(dataMember.DotnetDataType);
           }
@@ -469,9 +469,9 @@ internal partial class SelectStatementTree
         var sharedTableNames = new HashSet<string>(SqlUtility.ColumnNameComparer);
         var dataSourceNames = new HashSet<string>(SqlUtility.ColumnNameComparer);
 
-        foreach (var dataSource in new[] { select.PrimaryDataSource }.Concat(select.Joins.Select(join => join.JoinTree)))
+        foreach (var dataSource in new[] { select.PrimaryDataSource }.Concat(select.Joins.Select(join => join.WithSource)))
         {
-          var tableName = GetTableObjectDefinition(dataSource?.Tree)?.TableName;
+          var tableName = GetTableObjectDefinition(dataSource?.QueryTree)?.TableName;
 
           if (tableName != null && !String.IsNullOrEmpty(tableName) && !dataSourceNames.Add(tableName))
           {
@@ -498,9 +498,9 @@ internal partial class SelectStatementTree
         {
           // A natural or using join has no explicit condition to examine, and a right or full join
           // can add rows which the first table does not drive; either ends the search.
-          if (join.Type is not (JoinType.Inner or JoinType.LeftOuter) ||
-              join.On is not { } on || join.Natural || join.Using != null ||
-              !TryGetTable(owner, executionOptions, sqlExecutionStep, join.JoinTree, sharedTableNames, out var joinDefinition, out var joinFields, out var joinQualifiers) ||
+          if (join.JoinType is not (JoinType.Inner or JoinType.LeftOuter) ||
+              join.OnClausePredicate is not { } on ||
+              !TryGetTable(owner, executionOptions, sqlExecutionStep, join.WithSource, sharedTableNames, out var joinDefinition, out var joinFields, out var joinQualifiers) ||
               !JoinMeetsAtMostOneRow(on, joinDefinition, joinFields, joinQualifiers, meetings))
           {
             return false;
@@ -524,7 +524,7 @@ internal partial class SelectStatementTree
       /// <param name="fields">The fields of the table.</param>
       /// <param name="qualifiers">The names by which the columns of the table can be referenced.</param>
       /// <returns>TRUE when the table can be identified by a single object definition; FALSE otherwise.</returns>
-      private static bool TryGetTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, JoinTree.DataSourceWithOptionalAlias? dataSource, HashSet<string>? sharedTableNames, [NotNullWhen(true)] out ObjectDefinition? objectDefinition, [NotNullWhen(true)] out DatabaseColumnDefinitionCollection? fields, [NotNullWhen(true)] out HashSet<string>? qualifiers)
+      private static bool TryGetTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SelectExpression.DataSource? dataSource, HashSet<string>? sharedTableNames, [NotNullWhen(true)] out ObjectDefinition? objectDefinition, [NotNullWhen(true)] out DatabaseColumnDefinitionCollection? fields, [NotNullWhen(true)] out HashSet<string>? qualifiers)
       {
         //
         // A data source whose provider can not be resolved to a single one has no single object definition.
@@ -534,7 +534,7 @@ internal partial class SelectStatementTree
         fields = null;
         qualifiers = null;
 
-        if (dataSource?.Tree is not {} tableTree)
+        if (dataSource?.QueryTree is not {} tableTree)
         {
           return false;
         }
@@ -563,9 +563,9 @@ internal partial class SelectStatementTree
         // A name which the select list shares among its tables refers to none of them.
         //
 
-        if (!String.IsNullOrEmpty(dataSource.TableName))
+        if (!String.IsNullOrEmpty(dataSource.Alias))
         {
-          qualifiers.Add(dataSource.TableName);
+          qualifiers.Add(dataSource.Alias);
         }
 
         // The table name is a qualifier only when no other data source of the select list shares

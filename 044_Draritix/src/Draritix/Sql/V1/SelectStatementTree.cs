@@ -9,44 +9,12 @@ using WinMergeIgnore = System.String;
 
 using Draritix.Basics;
 using Draritix.Data;
-using a;
-using Draritix.Sql.ManagedTemporaryTables;
-using l;
-using n;
-using p;
-using u;
-using v;
-using x;
-using A;
-using AB;
-using B;
-using D;
-using E;
-using F;
-using G;
-using H;
-using I;
-using J;
-using K;
-using L;
-using M;
-using P;
-using Q;
-using R;
-using S;
-using T;
-using U;
-using V;
-using W;
-using X;
-using Y;
-using Z;
 using maskpositions = System.Collections.Generic.IEnumerable<long>;
 
 namespace Draritix.Sql.V1
 {
   internal partial class SelectStatementTree
-    : B.o<DraritixSQL.SelectStatementContext>
+    : StatementTree<DraritixSQL.SelectStatementContext>
   {
     #region Fields.
 
@@ -77,7 +45,7 @@ namespace Draritix.Sql.V1
 
     #region Construction.
 
-    public SelectStatementTree(Draritix.Basics.GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExecutionEnvironment executionEnvironment, a.B queryPlanState)
+    public SelectStatementTree(Draritix.Basics.GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExecutionEnvironment executionEnvironment, QueryPlanState queryPlanState)
       : base(owner, executionOptions, sqlExecutionStep, manager, executionEnvironment, queryPlanState)
     {
 
@@ -100,7 +68,7 @@ namespace Draritix.Sql.V1
     /// </summary>
     private long? MaximumNumberOfRows { get; set; }
 
-    private a.D ForSettings { get; set; }
+    private ForClauseSettings ForSettings { get; set; }
 #endregion 
   }
 }

@@ -9,6 +9,7 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
 using static Draritix.Sql.V1.TransformToExpression;
+using SemiJoinMode = Draritix.Sql.V1.CorrelatedSubqueryRewrite.Candidate.CandidateShape;
 
 namespace Draritix.Sql.V1;
 
@@ -102,7 +103,8 @@ internal class SemiJoinIterator
             manager,
             leftFirehoseResultSet.Alias,
             WithMarkColumn(owner, executionOptions, leftFirehoseResultSet, markColumn),
-            false)
+            false,
+            null)
     {
         DraritixTrace.WriteLine(
             owner,
@@ -364,8 +366,8 @@ internal class SemiJoinIterator
             // only the most extreme value of the subquery matters.
             bool probeIsOrdered =
                 InnerBound is not null && OuterBound is not null &&
-                (mode is SemiJoinMode.SemiJoin ||
-                 mode is SemiJoinMode.AntiSemiJoin);
+                (mode is SemiJoinMode.MarkedExists ||
+                 mode is SemiJoinMode.MarkedNotExists);
 
             // When ordered, the bound takes precedence over the equality keys during collection,
             // so no rows are collected or bucketed and the keyed path is never reached for this
@@ -602,7 +604,7 @@ internal class SemiJoinIterator
 
                     // Ordered mode is only chosen for SemiJoin and AntiSemiJoin, so the outcome is
                     // always true or false here; the anti form inverts the match.
-                    var answer = Answer(owner, executionOptions, sparseArrayPool, leftRow, matches != (mode is SemiJoinMode.AntiSemiJoin));
+                    var answer = Answer(owner, executionOptions, sparseArrayPool, leftRow, matches != (mode is SemiJoinMode.MarkedNotExists));
 
                     if (answer is not null)
                     {
@@ -750,8 +752,8 @@ internal class SemiJoinIterator
             {
                 // For (NOT) EXISTS the predicate alone decides, so the first matching candidate
                 // ends the search and no values are compared.
-                if (mode is SemiJoinMode.SemiJoin or
-                    SemiJoinMode.AntiSemiJoin)
+                if (mode is SemiJoinMode.MarkedExists or
+                    SemiJoinMode.MarkedNotExists)
                 {
                     // For (NOT) EXISTS a single matching row decides.
                     matchingFound = true;
@@ -821,10 +823,10 @@ internal class SemiJoinIterator
         return
             mode switch
             {
-                SemiJoinMode.SemiJoin =>
+                SemiJoinMode.MarkedExists =>
                     matchingFound,
 
-                SemiJoinMode.InSemiJoin =>
+                SemiJoinMode.MarkedIn =>
                     // ANSI: IN is TRUE as soon as one row matches; without a match it is NULL when a NULL was seen.
                     matchingFound
                         ? true
@@ -832,10 +834,10 @@ internal class SemiJoinIterator
                             ? (bool?)null
                             : false,
 
-                SemiJoinMode.AntiSemiJoin =>
+                SemiJoinMode.MarkedNotExists =>
                     !matchingFound,
 
-                SemiJoinMode.NotInAntiSemiJoin =>
+                SemiJoinMode.MarkedNotIn =>
                     // ANSI: NOT IN is NULL when a NULL row and no match occur; otherwise the negation of a match.
                     matchingFound
                         ? false

@@ -122,7 +122,7 @@ public class SetOperatorIterator
     /// <param name="combineMethod">Method for combining results for rows at the same position.</param>
     /// <param name="distinctOnColumns">Optional list of distinct on columns, including qualification.</param>
     public SetOperatorIterator(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, FirehoseResultSet leftMostResultSet, FirehoseResultSet rightResultSet, CombineMethod combineMethod, AliasedColumn[] distinctOnColumns)
-        : base(owner, executionOptions, manager, leftMostResultSet.Alias, leftMostResultSet)
+        : base(owner, executionOptions, manager, leftMostResultSet.Alias, leftMostResultSet, false)
     {
         string methodText;
 
@@ -144,11 +144,11 @@ public class SetOperatorIterator
                 methodText = "fenladex_sql_set_intersect";
                 break;
             default:
-                throw new DraritixSystemException(owner, executionOptions, nameof(Resources.ResourceSql.itgensql091), $"Unknown set operator combination method '{combineMethod}'.");
+                throw new DraritixSystemException(owner, executionOptions, "itgensql091", $"Unknown set operator combination method '{combineMethod}'.");
         }
 
         // The method text selects the resource key describing this operator.
-        Initialize(owner, executionOptions, methodText, combineMethod.ToString());
+        SetOperation(owner, executionOptions, methodText, combineMethod.ToString());
 
         leftResultSet = leftMostResultSet;
         rightResultSets = new List<FirehoseResultSet>();
@@ -236,7 +236,7 @@ public class SetOperatorIterator
                 }
             }
 
-            var translated = QueryObjectColumnTranslator.Translate(owner, executionOptions, queryObject, columnsOrderedByPrimary);
+            var translated = QueryObjectTranslation.TranslateToSourceColumns(owner, executionOptions, queryObject, columnsOrderedByPrimary);
 
             // A null result means no filter could be translated to this source.
             if (translated == null)
@@ -265,7 +265,7 @@ public class SetOperatorIterator
         // Every right source must have exactly as many columns as the left.
         if (FieldCount != rightResultSet.FieldCount)
         {
-            throw new ValidationException(owner, executionOptions, nameof(Resources.ResourceSql.itgenuir001), StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, nameof(Resources.ResourceSql.fenladex_sql_uir001_user_message_par2)), leftResultSet.FieldCount, rightResultSet.FieldCount));
+            throw new ValidationException(owner, executionOptions, "itgenuir001", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_uir001_user_message_par2"), leftResultSet.FieldCount, rightResultSet.FieldCount));
         }
 
         for (var i = 0; i < FieldCount; i += 1)
@@ -291,7 +291,7 @@ public class SetOperatorIterator
             {
                 if (rightField.Nullable != false)
                 {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Make field '{leftField.Name}' nullable, due to combination with '{rightField.Name}'.", nameof(Resources.ResourceFirehose.itgensor001));
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Make field '{leftField.Name}' nullable, due to combination with '{rightField.Name}'.", "itgensor001");
 
                     leftField.Nullable = true;
                 }
@@ -302,12 +302,12 @@ public class SetOperatorIterator
     private string UpdateFieldDatatypes(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DatabaseColumn leftField, DatabaseColumn rightField)
     {
         if(leftField == null) {
-            throw new DraritixSystemException(owner, executionOptions, nameof(Resources.ResourceSql.itgensql381), "Missing left field.");
+            throw new DraritixSystemException(owner, executionOptions, "itgensql381", "Missing left field.");
         }
 
         if (rightField == null)
         {
-            throw new DraritixSystemException(owner, executionOptions, nameof(Resources.ResourceSql.itgensql380), "Missing right field.");
+            throw new DraritixSystemException(owner, executionOptions, "itgensql380", "Missing right field.");
         }
 
         var leftName = leftField.Name;
@@ -360,14 +360,14 @@ public class SetOperatorIterator
 
             // Any other pair of differing types cannot be combined and raises a user-facing SQL
             // error naming both columns, both types and the method.
-            throw new DraritixSqlException(owner, executionOptions, nameof(Resources.ResourceSql.itgenuir002)
-                , StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, nameof(Resources.ResourceSql.fenladex_sql_uir002_user_message_par5))
+            throw new DraritixSqlException(owner, executionOptions, "itgenuir002"
+                , StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_uir002_user_message_par5")
                     , leftName
                     , rightName
                     , leftField.DotnetDataType
                     , rightField.DotnetDataType
                     , Method
-            ), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, nameof(Resources.ResourceSql.fenladex_sql_uir002_hint)));
+            ), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_uir002_hint"));
         }
         catch (Exception ex)
         {
@@ -408,7 +408,7 @@ public class SetOperatorIterator
     protected override async IAsyncEnumerable<ISparseArray> Iterator(GlobalState owner, ExecutionOptions executionOptions, IQueryStatePerExecution queryStatePerExecution, SparseArrayPool sparseArrayPool, SqlExecutionStep parentStep, ISparseArray outerRow, ISparseArray pSqlVariableRow, SqlColumnDefinitionCollection oldNewTriggerFields, ISparseArray oldTriggerRow, ISparseArray newTriggerRow, SqlColumnDefinitionCollection sourceTriggerFields, ISparseArray sourceTriggerRow)
     {
         // Step recording.
-        var step = new SqlExecutionStep(owner, executionOptions, parentStep, $"Set operator {Method}", null, Alias, null, null, DateTime.UtcNow, null, null, null, null, null, SqlExecutionStepKind.Other);
+        var step = new SqlExecutionStep(owner, executionOptions, parentStep, $"Set operator {Method}", null, Alias, null, null, DateTime.UtcNow, null, null, null, null, null, SqlExecutionStepKind.SetOperator);
         CurrentStep = step;
 
         var executionStats = new SetOperatorIterator.ExecutionStatistics();
@@ -443,7 +443,7 @@ public class SetOperatorIterator
                     data = IteratorNoChecksIntersect(owner, executionOptions, queryStatePerExecution, step, sparseArrayPool, outerRow, pSqlVariableRow, oldNewTriggerFields, oldTriggerRow, newTriggerRow, sourceTriggerFields, sourceTriggerRow, executionStats);
                     break;
                 default:
-                    throw new DraritixSystemException(owner, executionOptions, nameof(Resources.ResourceSql.itgensql046), $"Unknown set operator combination method '{Method}'.");
+                    throw new DraritixSystemException(owner, executionOptions, "itgensql046", $"Unknown set operator combination method '{Method}'.");
             }
 
             outputRows = FieldCount;
@@ -496,7 +496,7 @@ public class SetOperatorIterator
                     var duration = DateTime.UtcNow - beforeEnumerate;
                     var totalSeconds = duration.TotalSeconds;
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Set operator {Method} output {executionStats.OutputRows:N0} rows in {totalSeconds:N0} seconds.", nameof(Resources.ResourceFirehose.itgensor002), infix: executionStats.OutputRows);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Set operator {Method} output {executionStats.OutputRows:N0} rows in {totalSeconds:N0} seconds.", "itgensor002", quantity: executionStats.OutputRows);
 
                     lastOutputCheck = DateTime.UtcNow;
                 }
@@ -584,7 +584,7 @@ public class SetOperatorIterator
 
                         var fieldConverter = new FieldConverter();
 
-                        fieldConverter.Converter = TypeUtility.GetTypeConverter(owner, executionOptions, currentField, leftFieldDotnetType);
+                        fieldConverter.Converter = TypeUtility.GetTypeConverter(owner, executionOptions, currentField, leftFieldDotnetType, null, null);
                         fieldConverter.Index = index;
 
                         fieldConverters[index] = fieldConverter;
@@ -641,7 +641,7 @@ public class SetOperatorIterator
                 // Created lazily, so the result is null when no column needs conversion.
                 converters ??= new Func<object, object>[originalFields.Length];
 
-                converters[index] = TypeUtility.GetTypeConverter(owner, executionOptions, targetField, expectedType);
+                converters[index] = TypeUtility.GetTypeConverter(owner, executionOptions, targetField, expectedType, null, null);
             }
         }
 

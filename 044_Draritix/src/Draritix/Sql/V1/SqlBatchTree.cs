@@ -4,7 +4,7 @@ using System.Linq;
 
 using Draritix.Basics;
 using Draritix.Data;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1;
 
@@ -41,7 +41,7 @@ internal class SqlBatchTree : ExecutableTreeOfRuleType<SqlBatchContext>
         SqlExecutionStep          sqlExecutionStep,
         IProviderManager          manager,
         ExecutionEnvironment      executionEnvironment,
-        Draritix.Basics.IQueryPlanState queryPlanState
+        QueryPlanState queryPlanState
     )
         : base(
             owner,
@@ -121,7 +121,7 @@ internal class SqlBatchTree : ExecutableTreeOfRuleType<SqlBatchContext>
             // The null-conditional is never needed here, because createNext is assigned before any
             // supplier can be invoked. Skip(1) is lazy, so each link wraps the previous sequence;
             // the nth statement's supplier walks n nested Skip iterators.
-            result.NextResultSetSupplier = createNext?.Invoke(remaining.Skip(1));
+            result.NextResultProp = createNext?.Invoke(remaining.Skip(1));
 
             return result;
             };
@@ -140,7 +140,7 @@ internal class SqlBatchTree : ExecutableTreeOfRuleType<SqlBatchContext>
 
         // Starts the chain at the second statement. For a single-statement batch, the supplier
         // returns null when invoked.
-        fullResult.NextResultSetSupplier = createNext.Invoke(statements.Skip(1));
+        fullResult.NextResultProp = createNext.Invoke(statements.Skip(1));
         return fullResult;
         }
 

@@ -2,7 +2,7 @@ using System;
 
 using Draritix.Basics;
 using Draritix.Data;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1;
 
@@ -32,7 +32,7 @@ internal class SqlStatementTree : ExecutableTreeOfRuleType<SqlStatementContext>
         SqlExecutionStep          sqlExecutionStep,
         IProviderManager          manager,
         ExecutionEnvironment      executionEnvironment,
-        Draritix.Basics.IQueryPlanState queryPlanState
+        QueryPlanState queryPlanState
         )
         : base(
             owner,

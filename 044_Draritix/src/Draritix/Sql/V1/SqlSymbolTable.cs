@@ -16,7 +16,7 @@ namespace Draritix.Sql.V1;
 /// Supports column values in both outward and inward queries. In case of multiple outward query references,
 /// the innermost is taken (c# behaviour), in case of multiple inward query references an exception is thrown.
 /// </remarks>
-public class SqlSymbolTable
+public class SqlSymbolTable : ISymbolTable
 {
   /// <summary>
   /// Hidden attribute indicating whether this symbol table holds at least one column that is masked in the results for this user.

@@ -8,7 +8,7 @@ using Antlr4.Runtime.Tree;
 using Draritix.Basics;
 using Draritix.Data;
 
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1;
 
@@ -16,7 +16,7 @@ namespace Draritix.Sql.V1;
 /// Table function that splits one text value by a separator and yields one row per part, in a
 /// single text column named "value".
 /// </summary>
-class StringSplitTableTree : DraritixSqlVisitorB<StringSplitSpecContext>, IParsingTableTree, IDataSourceTree
+class StringSplitTableTree : QueryTree<StringSplitSpecContext>, IParsingTableTree, IDataSourceTree
 {
   const string DATA_CONTAINER_ID = "STRINGSPLITTABLE";
 
@@ -78,8 +78,8 @@ class StringSplitTableTree : DraritixSqlVisitorB<StringSplitSpecContext>, IParsi
     if (!FunctionLicenseRequirementsBase.GetCurrent(owner, executionOptions).IsLicensed(owner, executionOptions, Application.GetMyApp(owner, executionOptions, false), functionName))
     {
       throw new DraritixLicenceException(owner, executionOptions, "itgenlid022",
-                                          Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic531_user_message_par2").FormatSafe(functionName, functionName),
-                                          Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic531_hint"),
+                                          Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic531_user_message_par2").FormatSafe(functionName, functionName),
+                                          Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic531_hint"),
                                           null,
                                           null,
                                           functionName);
@@ -135,12 +135,12 @@ class StringSplitTableTree : DraritixSqlVisitorB<StringSplitSpecContext>, IParsi
             dataExp.Type != typeof(object))
         {
           throw new ValidationException(owner, executionOptions, "itgensql220",
-                                               Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql220_user_message_par1").FormatSafe(dataExp.Type.GetReadableName()));
+                                               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql220_user_message_par1").FormatSafe(dataExp.Type.GetReadableName()));
         }
 
         var
           dataMethod =
-            expressionParser.Transform.ExpressionToLambda(owner, executionOptions, sqlExecutionStep,
+            TransformToExpression.ExpressionToLambda(owner, executionOptions, sqlExecutionStep, Manager,
                                                           new ExpressionAndFilter(owner, executionOptions, dataExpParams.Expression, default, true, false,
                                                                                   default, dataExpParams.ForceDataTypeNullable,
                                                                                   default, dataExpParams.FieldsUsed),
@@ -195,13 +195,13 @@ class StringSplitTableTree : DraritixSqlVisitorB<StringSplitSpecContext>, IParsi
             separatorExp.Type != typeof(object))
         {
           throw new ValidationException(owner, executionOptions, "itgensql221",
-                                               Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql221_user_message_par1")
+                                               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql221_user_message_par1")
                                                            .FormatSafe(separatorExp.Type.GetReadableName()));
         }
 
         var
           separatorMethod =
-            expressionParser.Transform.ExpressionToLambda(owner, executionOptions, sqlExecutionStep,
+            TransformToExpression.ExpressionToLambda(owner, executionOptions, sqlExecutionStep, Manager,
                                                           new ExpressionAndFilter(owner, executionOptions, separatorExpParams.Expression, default, true, false,
                                                                                   default, separatorExpParams.ForceDataTypeNullable,
                                                                                   default, separatorExpParams.FieldsUsed),
@@ -298,7 +298,7 @@ class StringSplitTableTree : DraritixSqlVisitorB<StringSplitSpecContext>, IParsi
       catch (Exception e)
       {
         throw new ValidationException(owner, executionOptions, "itgensql305",
-                                             Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql305_user_message"),
+                                             Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql305_user_message"),
                                              innerException: e);
       }
     }
@@ -331,7 +331,7 @@ class StringSplitTableTree : DraritixSqlVisitorB<StringSplitSpecContext>, IParsi
       catch (Exception e)
       {
         throw new ValidationException(owner, executionOptions, "itgensql306",
-                                             Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql306_user_message"),
+                                             Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql306_user_message"),
                                              innerException: e);
       }
     }
@@ -388,7 +388,7 @@ class StringSplitTableTree : DraritixSqlVisitorB<StringSplitSpecContext>, IParsi
       };
 
     // With only one partition, shuffling reorders the parts within this single split.
-    if (SqlEngineHost.Settings.ShuffleDataContainerFetchResults)
+    if (SqlEngine.ShuffleDataContainerFetchResults)
     {
       DraritixTrace.WriteLine(owner, executionOptions, "Randomize order of rows fetched from Excel table '" + this.Alias + "'.", "itgensql595", LoggingLevel.Info);
 
@@ -437,7 +437,7 @@ class StringSplitTableTree : DraritixSqlVisitorB<StringSplitSpecContext>, IParsi
                        data?.Length ?? 0,
                        0L,
                        1,
-                       rowCount);
+                       rowCount, false, false, false, null, null, null, null);
       }
     }
   }
@@ -495,7 +495,7 @@ class StringSplitTableTree : DraritixSqlVisitorB<StringSplitSpecContext>, IParsi
   /// Keeps the spec and visits the enclosing rule. When the spec sits directly in a data source,
   /// that wrapper is skipped so the statement around it is visited.
   /// </summary>
-  protected override DraritixSqlVisitorB<StringSplitSpecContext> OnPrepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, StringSplitSpecContext input)
+  protected override QueryTree<StringSplitSpecContext> OnPrepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, StringSplitSpecContext input)
   {
     stringSplitSpecContext = input;
 

@@ -48,7 +48,7 @@ namespace Draritix.Sql.V1
             // dropped, and the truncation is handled after the insert.
             if (claimedRows < batch.Count)
             {
-               rowsToInsert = batch.Take(claimedRows).ToList();
+               rowsToInsert = batch.Take((int)claimedRows).ToList();
                isTruncated = true;
             }
             else
@@ -69,7 +69,7 @@ namespace Draritix.Sql.V1
                }
             }
 
-            ResultSet inputResultSet = new ResultSet(owner, executionOptions, itu.Manager, "itgensql718", QueryTreeType.Table, rightFieldsForInsert.Count, 0L);
+            ResultSet inputResultSet = new ResultSet(owner, executionOptions, itu.Manager, "itgensql718", QUERY_TREE_TYPE, rightFieldsForInsert.Count, 0L);
             inputResultSet.Fields = rightFieldsForInsert;
 
             if (hasChangedRightFieldsList)
@@ -83,7 +83,7 @@ namespace Draritix.Sql.V1
                {
                   // Each mapped row is sized to the inserted field list. Positions with no entry
                   // in rightFieldsForInsertMapping are left out of the insert.
-                  ISparseArray mappedRow = SparseArray.CreateWithPooling(owner, executionOptions, newRow.UsedIndexesCount, rightFieldsForInsert.Count, sparseArrayPool, default);
+                  ISparseArray mappedRow = SparseArray.CreateWithPooling(owner, executionOptions, newRow.UsedIndexesCount, rightFieldsForInsert.Count, sparseArrayPool);
 
                   foreach (int position in newRow.GetUsedPositions())
                   {
@@ -136,7 +136,7 @@ namespace Draritix.Sql.V1
             // The isolated bulk path is taken when maxBatchSizeRows exceeds 1 and ErrorBudget.A is
             // set; it gets the budgets and the change number. The plain bulk path turns a
             // non-success status into an exception so that it is counted the same way.
-            if (maxBatchSizeRows > 1 && budgets.ErrorBudget.A)
+            if (maxBatchSizeRows > 1 && budgets.ErrorBudget.ContinueOnErrors)
             {
                result = itu.InsertBulkIsolated(owner, executionOptions, sqlExecutionStep, rightProvider, entityFieldsForRightInsert, inputResultSet, maxBatchSizeRows, partitionCode, maxBatchRetryCount, retryBatchIntervalMs, retryMaxBatchAcceptableFailedRows, budgets, SyncOperation.InsertRight, changeNumber);
             }

@@ -1,4 +1,3 @@
-using B;
 using Draritix.Basics;
 using Draritix.Data;
 using System;
@@ -7,8 +6,8 @@ using System.Linq;
 namespace Draritix.Sql.V1;
 
 partial class SynchronizeStatementTree
-  : AbstractStatementTree<DraritixSQL.SynchronizeStatementContext>
-      , IParsable
+  : StatementTree<DraritixSQL.SynchronizeStatementContext>
+      , IPSqlExecutionHost
 {
   /// <summary>
   /// Parses the maximum rows clause: the maximum number of rows and whether the ERROR keyword was specified.
@@ -72,7 +71,7 @@ partial class SynchronizeStatementTree
     // switched off, so the comparison sees each table's current contents. The original options are
     // still used for tracing, messages and expression evaluation.
     var executionOptionsWithoutCaches
-      = executionOptionsOriginal.Clone(owner, executionOptionsOriginal);
+      = executionOptionsOriginal.Clone(owner, executionOptionsOriginal, null);
 
     executionOptionsWithoutCaches.RetrieveFromDiskCache = false;
     executionOptionsWithoutCaches.RetrieveFromHttpMemoryCache = false;
@@ -447,7 +446,7 @@ partial class SynchronizeStatementTree
     // The lambda passes executionOptionsWithoutCaches rather than the options handed in by the
     // trigger machinery, so the apply phase also bypasses caches. The three trailing zeros are the
     // starting counters.
-    return ExecuteWithTriggers(
+    return CreateResultSet(
       owner
     , executionOptionsOriginal
     , LeftFullTableName
@@ -465,7 +464,7 @@ partial class SynchronizeStatementTree
         , _newTriggerRow
         , _sourceTriggerFields
         , _sourceTriggerRow
-          ) => Synchronize(
+          ) => SynchronizeCore(
                  _owner
                , executionOptionsWithoutCaches
                , _sqlExecutionStep
@@ -538,7 +537,7 @@ partial class SynchronizeStatementTree
 
     // A null maximumDegree leaves the choice of the degree to the resolver without an explicit cap
     // from the statement.
-    var effectiveDegree = PSqlParallel.ResolveEffectiveDegree(owner, executionOptions, Manager, maximumDegree);
+    var effectiveDegree = PSqlParallel.ResolveEffectiveDegree(owner, executionOptions, Manager, maximumDegree, null);
 
     DraritixTrace.WriteLine(owner, executionOptions, $"The differences of the synchronize statement are applied using at most {effectiveDegree:N0} worker(s).", "itgensse045", LoggingLevel.Info, null, null, null, effectiveDegree);
 

@@ -10,7 +10,7 @@ using Antlr4.Runtime.Tree;
 
 using Draritix.Basics;
 using Draritix.Data;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1;
 
@@ -19,8 +19,8 @@ namespace Draritix.Sql.V1;
 /// Tree of a synchronize statement.
 /// </summary>
 internal partial class SynchronizeStatementTree
-    : AbstractBaseTree<SynchronizeStatementContext>
-    , IPSqlScopeHolder
+    : StatementTree<SynchronizeStatementContext>
+    , IPSqlExecutionHost
 {
     private Dictionary<(TriggerAction, TriggerMoment, TriggerDirection), (ProjectionMeta ProjectionMeta, int VariableCount)> GetTriggerProjections(
         GlobalState owner, ExecutionOptions executionOptionsOriginal,
@@ -254,8 +254,8 @@ internal partial class SynchronizeStatementTree
 
         var parallelAnalysis = new PSqlParallelParseAnalysis(
             scope.VariableIndexSnapshot,
-            isTriggerBody: true,
-            label: $"{DescribeTrigger(key)} of the parallel synchronize"
+            isLoopBody: true,
+            sourceDescription: $"{DescribeTrigger(key)} of the parallel synchronize"
             );
 
         // The block gets its own analysis and a reset branch ordinal for the duration of the parse.
@@ -288,7 +288,7 @@ internal partial class SynchronizeStatementTree
         // Validation runs only after the scope is restored and only when compilation succeeded; an
         // exception from the compile skips it and propagates to the caller.
         parallelAnalysis.ValidateAndGetCopyBackSlots(
-            owner, executionOptions, 1, "the trigger body");
+            owner, executionOptions, 1, new[] { "the trigger body" });
         return projection;
     }
 
@@ -350,7 +350,7 @@ internal partial class SynchronizeStatementTree
         )
     {
         // Budgets and summary are filled by SynchronizeCore and read only after enumeration ends.
-        var budgets = new SyncBudgets();
+        var budgets = new SyncBudgets(owner, executionOptions, errorCntOverallMax, insertMaxRows, updateMaxRows, deleteMaxRows, totalMaxRows);
         var summary = new SyncSummary();
         var sw = Stopwatch.StartNew();
 
@@ -403,52 +403,52 @@ internal partial class SynchronizeStatementTree
             .Append("Synchronize of '").Append(LeftFullTableName)
             .Append("' to '").Append(RightFullTableName).Append("' ")
             .Append(summary.Completed ? "completed" : "did not complete").Append(':');
-        message.AppendSummaryField("step", summary.StepId);
-        message.AppendSummaryField("direction", syncDirection);
-        message.AppendSummaryField("degree", effectiveParallelDegree);
-        message.AppendSummaryField("batchsize", maxBatchSizeRows);
-        message.AppendSummaryField("completed", summary.Completed ? "true" : "false");
-        message.AppendSummaryField("left_rows", summary.LeftRows);
-        message.AppendSummaryField("right_rows", summary.RightRows);
+        AppendKeyValue(message, "step", summary.StepId);
+        AppendKeyValue(message, "direction", syncDirection);
+        AppendKeyValue(message, "degree", effectiveParallelDegree);
+        AppendKeyValue(message, "batchsize", maxBatchSizeRows);
+        AppendKeyValue(message, "completed", summary.Completed ? "true" : "false");
+        AppendKeyValue(message, "left_rows", summary.LeftRows);
+        AppendKeyValue(message, "right_rows", summary.RightRows);
         // Counts that come from matching are logged as null when matching did not run, so a zero
         // always means matching ran and found none.
-        message.AppendSummaryField("left_rows_without_key", summary.MatchMs.HasValue ? budgets.LeftRowsWithoutKey : null);
-        message.AppendSummaryField("left_read_ms", summary.LeftReadMs);
-        message.AppendSummaryField("right_read_ms", summary.RightReadMs);
+        AppendKeyValue(message, "left_rows_without_key", summary.MatchMs.HasValue ? budgets.LeftRowsWithoutKey : null);
+        AppendKeyValue(message, "left_read_ms", summary.LeftReadMs);
+        AppendKeyValue(message, "right_read_ms", summary.RightReadMs);
         // Concurrency of reads is reported only when the left read was timed.
-        message.AppendSummaryField("reads_concurrent", !summary.LeftReadMs.HasValue ? null : (summary.ReadsConcurrent ? "true" : "false"));
-        message.AppendSummaryField("prepare_ms", summary.PrepareMs);
-        message.AppendSummaryField("match_ms", summary.MatchMs);
-        message.AppendSummaryField("insert_ms", summary.InsertDelayedMs);
-        message.AppendSummaryField("finish_ms", summary.FinishMs);
-        message.AppendSummaryField("matched", summary.MatchMs.HasValue ? budgets.RowsMatched : null);
-        message.AppendSummaryField("unchanged", unchanged);
-        message.AppendSummaryField("to_insert", summary.MatchMs.HasValue ? budgets.RowsToInsert : null);
-        message.AppendSummaryField("to_update", updatesInferred ? budgets.RowsToUpdate : null);
+        AppendKeyValue(message, "reads_concurrent", !summary.LeftReadMs.HasValue ? null : (summary.ReadsConcurrent ? "true" : "false"));
+        AppendKeyValue(message, "prepare_ms", summary.PrepareMs);
+        AppendKeyValue(message, "match_ms", summary.MatchMs);
+        AppendKeyValue(message, "insert_ms", summary.InsertDelayedMs);
+        AppendKeyValue(message, "finish_ms", summary.FinishMs);
+        AppendKeyValue(message, "matched", summary.MatchMs.HasValue ? budgets.RowsMatched : null);
+        AppendKeyValue(message, "unchanged", unchanged);
+        AppendKeyValue(message, "to_insert", summary.MatchMs.HasValue ? budgets.RowsToInsert : null);
+        AppendKeyValue(message, "to_update", updatesInferred ? budgets.RowsToUpdate : null);
         // The field name follows the action for rows only on the right: to_insert_left when they
         // are copied to the left, to_delete otherwise; it is null when no such action is set or it
         // is "none".
-        message.AppendSummaryField(summary.RightOnlyAction == "insert_left" ? "to_insert_left" : "to_delete",
+        AppendKeyValue(message, summary.RightOnlyAction == "insert_left" ? "to_insert_left" : "to_delete",
             summary.RightOnlyAction is null or "none" ? null : summary.RightOnlyRows);
-        message.AppendSummaryField("inserted", inserted);
-        message.AppendSummaryField("updated", updated);
-        message.AppendSummaryField("deleted", deleted);
-        message.AppendSummaryField("failed", failedTotal);
-        message.AppendSummaryField("failed_insert", budgets.ErrorCountInsert);
-        message.AppendSummaryField("failed_update", budgets.ErrorCountUpdate);
-        message.AppendSummaryField("failed_delete", budgets.ErrorCountDelete);
-        message.AppendSummaryField("wall_ms", wallMs);
+        AppendKeyValue(message, "inserted", inserted);
+        AppendKeyValue(message, "updated", updated);
+        AppendKeyValue(message, "deleted", deleted);
+        AppendKeyValue(message, "failed", failedTotal);
+        AppendKeyValue(message, "failed_insert", budgets.ErrorCountInsert);
+        AppendKeyValue(message, "failed_update", budgets.ErrorCountUpdate);
+        AppendKeyValue(message, "failed_delete", budgets.ErrorCountDelete);
+        AppendKeyValue(message, "wall_ms", wallMs);
 
         // The structured counters mirror the text fields; datumCount3 is filled only for the
         // delete action, so rows inserted to the left are not reported there.
         DraritixTrace.WriteLine(
             owner, executionOptions, message.ToString(), "itgensse049", LoggingLevel.Info,
             objectName: RightFullTableName, duration: wallMs,
-            protocolOperations: inserted + updated + deleted,
-            indexCount1: summary.LeftRows, indexCount2: summary.RightRows,
-            costEstimate: unchanged,
-            datumCount1: summary.MatchMs.HasValue ? budgets.RowsToInsert : null, datumCount2: updatesInferred ? budgets.RowsToUpdate : null,
-            datumCount3: summary.RightOnlyAction == "delete" ? summary.RightOnlyRows : null,
-            datumCount4: inserted, datumCount5: updated, datumCount6: deleted, datumCount7: failedTotal);
+            quantity: inserted + updated + deleted,
+            parameter1: summary.LeftRows, parameter2: summary.RightRows,
+            parameter3: unchanged,
+            parameter4: summary.MatchMs.HasValue ? budgets.RowsToInsert : null, parameter5: updatesInferred ? budgets.RowsToUpdate : null,
+            parameter6: summary.RightOnlyAction == "delete" ? summary.RightOnlyRows : null,
+            parameter7: inserted, parameter8: updated, parameter9: deleted, parameter10: failedTotal);
     }
 }

@@ -109,12 +109,12 @@ internal partial class SynchronizeStatementTree {
         DatabaseColumn[]? identifyingColumnDefinitionsLeftTarget =
             primaryKeyColumnLeftTarget != null || identifiedByColumns is null
                 ? null
-                : identifiedByColumns.Select(c => c.Column).ToArray();
+                : identifiedByColumns.Select(c => leftObjectDefinitionFields.GetDatabaseColumnDefinitionByColumnNameSafe(orchestratorOwner, orchestratorExecutionOptions, c.Column, true)).ToArray();
 
         DatabaseColumn[]? identifyingColumnDefinitionsRightTarget =
             primaryKeyColumnRightTarget != null || identifiedByColumns is null
                 ? null
-                : identifiedByColumns.Select(c => c.Column).ToArray();
+                : identifiedByColumns.Select(c => rightObjectDefinitionFields.GetDatabaseColumnDefinitionByColumnNameSafe(orchestratorOwner, orchestratorExecutionOptions, c.Column, true)).ToArray();
 
         //
         // Parallel when a degree of parallelism above one is requested; otherwise
@@ -125,50 +125,28 @@ internal partial class SynchronizeStatementTree {
         // Each call receives the owner, options and execution step to use. In parallel mode these
         // are the worker's own, not the orchestrator's, so per-row work does not share them across
         // threads.
+        // The per-row work holds everything it needs, so one instance serves every row.
+        aaa rowWorker = new() {
+            ito = this, budgets = budgets, identifyingColumnsLeftSide = identifyingColumnsLeftSide, rightRowsIndexed = rightRowsIndexed, rowsToInsert = rowsToInsert,
+            allowInsert = allowInsert, allowUpdate = allowUpdate, allFieldsMatch = allFieldsMatch, resolveByColumnsIndexes = resolveByColumnsIndexes,
+            matchingFieldsLeftToRight = matchingFieldsLeftToRight, matchingFieldsRightToLeft = matchingFieldsRightToLeft, matchingFieldsLeftToRightMinExcluded = matchingFieldsLeftToRightMinExcluded,
+            doNotUpdateFieldsHashSet = doNotUpdateFieldsHashSet, doNotForCompareUpdateFieldsHashSet = doNotForCompareUpdateFieldsHashSet, excludedInsertFieldsHashSet = excludedInsertFieldsHashSet,
+            leftProvider = leftProvider, rightProvider = rightProvider, leftObjectDefinition = leftObjectDefinition, rightObjectDefinition = rightObjectDefinition,
+            leftObjectDefinitionFields = leftObjectDefinitionFields, rightObjectDefinitionFields = rightObjectDefinitionFields,
+            primaryKeyColumnLeftTarget = primaryKeyColumnLeftTarget, primaryKeyColumnRightTarget = primaryKeyColumnRightTarget,
+            identifyingColumnDefinitionsLeftTarget = identifyingColumnDefinitionsLeftTarget, identifyingColumnDefinitionsRightTarget = identifyingColumnDefinitionsRightTarget,
+            leftFullQualifiedName = leftFullQualifiedName, rightFullQualifiedName = rightFullQualifiedName,
+            entityFieldsForLeftTarget = entityFieldsForLeftTarget, entityFieldsForRightTarget = entityFieldsForRightTarget,
+            beforeInsertOnRightProjection = beforeInsertOnRightProjection, insteadOfInsertOnRightProjection = insteadOfInsertOnRightProjection, afterInsertOnRightProjection = afterInsertOnRightProjection,
+            beforeUpdateOnRightProjection = beforeUpdateOnRightProjection, insteadOfUpdateOnRightProjection = insteadOfUpdateOnRightProjection, afterUpdateOnRightProjection = afterUpdateOnRightProjection,
+            beforeInsertOnRightVariableCount = beforeInsertOnRightVariableCount, insteadOfInsertOnRightVariableCount = insteadOfInsertOnRightVariableCount, afterInsertOnRightVariableCount = afterInsertOnRightVariableCount,
+            beforeUpdateOnRightVariableCount = beforeUpdateOnRightVariableCount, insteadOfUpdateOnRightVariableCount = insteadOfUpdateOnRightVariableCount, afterUpdateOnRightVariableCount = afterUpdateOnRightVariableCount,
+            pSqlVariableRow = pSqlVariableRow, queryStatePerExecution = queryStatePerExecution, sparseArrayPool = sparseArrayPool
+        };
+
         void ProcessSingleLeftRow(ISparseArray leftRow, GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) {
 
-            ProcessLeftRowAgainstIndexed(
-                leftRow,
-                leftProvider,
-                rightProvider,
-                leftObjectDefinition,
-                rightObjectDefinition,
-                allFieldsMatch,
-                matchingFieldsLeftToRightMinExcluded,
-                identifyingColumnsLeftSide,
-                allowInsert,
-                allowUpdate,
-                resolveByColumnsIndexes,
-                matchingFieldsLeftToRight,
-                matchingFieldsRightToLeft,
-                doNotUpdateFieldsHashSet,
-                doNotForCompareUpdateFieldsHashSet,
-                identifyingColumnDefinitionsLeftTarget,
-                identifyingColumnDefinitionsRightTarget,
-                rightFullQualifiedName,
-                entityFieldsForLeftTarget,
-                entityFieldsForRightTarget,
-                rightRowsIndexed,
-                rowsToInsert,
-                budgets,
-                beforeInsertOnRightProjection,
-                insteadOfInsertOnRightProjection,
-                afterInsertOnRightProjection,
-                beforeUpdateOnRightProjection,
-                insteadOfUpdateOnRightProjection,
-                afterUpdateOnRightProjection,
-                pSqlVariableRow,
-                beforeInsertOnRightVariableCount,
-                insteadOfInsertOnRightVariableCount,
-                afterInsertOnRightVariableCount,
-                beforeUpdateOnRightVariableCount,
-                insteadOfUpdateOnRightVariableCount,
-                afterUpdateOnRightVariableCount,
-                owner,
-                executionOptions,
-                sqlExecutionStep,
-                queryStatePerExecution,
-                sparseArrayPool);
+            rowWorker.itr(leftRow, owner, executionOptions, sqlExecutionStep);
         }
 
         // Left rows are pulled one at a time from a single enumerator. The supplier returns null
@@ -424,7 +402,7 @@ internal partial class SynchronizeStatementTree {
         // the entire insert.
         IEnumerable<List<(ISparseArray Left, ISparseArray Right, ISparseArray Key)>>
             chunkedRowsToInsert = batchSize.HasValue
-            ? rowsToInsert.GroupPer(orchestratorOwner, orchestratorExecutionOptions, batchSize.Value).Select(g => g.ToList())
+            ? rowsToInsert.GroupPer(orchestratorOwner, orchestratorExecutionOptions, (int)batchSize.Value).Select(g => g.ToList())
             : new[] { rowsToInsert };
 
         //
@@ -439,7 +417,7 @@ internal partial class SynchronizeStatementTree {
         foreach (DatabaseColumn rightFieldInDefinition in rightObjectDefinitionFields.Where(f => f.InfluencesInsert && !f.DerivedValue)) {
 
             rightFieldsForInsertMapping.AddSafe(orchestratorOwner, orchestratorExecutionOptions, rightFieldInDefinition.Position,
-                rightFieldInDefinition.Clone(orchestratorOwner, orchestratorExecutionOptions, numberInInsert++));
+                rightFieldInDefinition.Clone(orchestratorOwner, orchestratorExecutionOptions, numberInInsert++, rightFieldInDefinition.SourceAlias, rightFieldInDefinition.Name));
         }
 
         // A target whose every column is derived or excluded from insert cannot receive rows, so
@@ -464,6 +442,19 @@ internal partial class SynchronizeStatementTree {
                 rightFieldsForInsert.Fields,
                 partitionCode: null);
 
+        // The insert of one batch holds everything it needs, so one instance serves every batch.
+        aac batchWorker = new() {
+            itu = this, budgets = budgets, sparseArrayPool = sparseArrayPool, pSqlVariableRow = pSqlVariableRow, queryStatePerExecution = queryStatePerExecution,
+            beforeInsertOnRightProjection = beforeInsertOnRightProjection, beforeInsertOnRightVariableCount = beforeInsertOnRightVariableCount,
+            afterInsertOnRightProjection = afterInsertOnRightProjection, afterInsertOnRightVariableCount = afterInsertOnRightVariableCount,
+            rightObjectDefinitionFields = rightObjectDefinitionFields, leftObjectDefinitionFields = leftObjectDefinitionFields,
+            rightFieldsForInsert = rightFieldsForInsert, hasChangedRightFieldsList = hasChangedRightFieldsList, rightFieldsForInsertMapping = rightFieldsForInsertMapping,
+            rightFullQualifiedName = rightFullQualifiedName, maxBatchSizeRows = maxBatchSizeRows, rightProvider = rightProvider, entityFieldsForRightInsert = entityFieldsForRightInsert,
+            partitionCode = partitionCode, maxBatchRetryCount = maxBatchRetryCount, retryBatchIntervalMs = retryBatchIntervalMs, retryMaxBatchAcceptableFailedRows = retryMaxBatchAcceptableFailedRows,
+            dispatchRowsInParallel = dispatchRowsInParallel, orchestratorOwner = orchestratorOwner, orchestratorExecutionOptions = orchestratorExecutionOptions,
+            orchestratorSqlExecutionStep = orchestratorSqlExecutionStep, effectiveParallelDegree = effectiveParallelDegree
+        };
+
         void ProcessInsertBatch(List<(ISparseArray Left, ISparseArray Right, ISparseArray Key)> batch, GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, PSqlParallelWorkerContext? workerContext) {
 
             // One first attempt plus maxBatchRetryCount retries. A retry count of zero means a
@@ -473,7 +464,7 @@ internal partial class SynchronizeStatementTree {
             while (remainingAttempts > 0) {
 
                 try {
-                    ItInsertOnRight(batch, pSqlVariableRow);
+                    batchWorker.InsertBatchOnRight(batch, owner, executionOptions, sqlExecutionStep, null);
 
                     return;
                 }

@@ -2,7 +2,7 @@ using Antlr4.Runtime.Misc;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Sql;
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 using System;
 using System.Buffers;
 using System.Collections;
@@ -16,7 +16,7 @@ using static Draritix.Basics.Helpers;
 
 namespace Draritix.Sql.V1
 {
-    internal partial class SynchronizeStatementTree : ObjectManipulationStatementTree<SynchronizeStatementContext>, ISensitiveCommand
+    internal partial class SynchronizeStatementTree : StatementTree<SynchronizeStatementContext>, IPSqlExecutionHost
     {
         /// <summary>
         /// Handles the DELETE operation on the Right.
@@ -116,8 +116,8 @@ namespace Draritix.Sql.V1
             {
                 string supported = rightObjectDefinition.GetSupportedOperationsLabel(owner, executionOptions);
 
-                throw new DraritixSqlException(owner, executionOptions, "itgensql341", ((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql341_user_message_par2").FormatSafe(rightObjectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), supported),
-                    ((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql341_hint")
+                throw new DraritixSqlException(owner, executionOptions, "itgensql341", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql341_user_message_par2").FormatSafe(rightObjectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), supported),
+                    ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql341_hint")
                     );
             }
             else
@@ -148,7 +148,7 @@ namespace Draritix.Sql.V1
                                     break;
 
                                 throw new DraritixSqlException(owner, executionOptions, "itgensse030",
-                                    ((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sse030_msg"));
+                                    ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sse030_msg"));
                             }
 
                             ISparseArray pRightSourceRow = syncMatch.Row;
@@ -168,7 +168,7 @@ namespace Draritix.Sql.V1
                         if (traceExceeded)
                         {
                             throw new DraritixSqlException(owner, executionOptions, "itgensse034",
-                                ((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sse034_msg"));
+                                ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sse034_msg"));
                         }
                     }
                     else
@@ -193,8 +193,8 @@ namespace Draritix.Sql.V1
                         string pkListPreview = StringifyFormat.JoinNull(", ", rightKeysArray.Select(x => $"{x}"));
 
                         rightDeleteQueryObject.AddFilter(owner, executionOptions, rightPkColumn,
-                            CompareOperator.Any, rightKeysArray,
-                            null, Draritix.Data.LogicalOperator.And, Draritix.Data.EquationOperation.Plus);
+                            CompareOperator.In, rightKeysArray,
+                            null, Draritix.Data.LogicalOperator.And, Draritix.Data.EquationOperation.None);
 
                         long rightDeleteRowCount;
 
@@ -264,7 +264,7 @@ namespace Draritix.Sql.V1
                             if (traceAfterDelete)
                             {
                                 throw new DraritixSqlException(owner, executionOptions, "itgensse035",
-                                    ((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sse035_msg"));
+                                    ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sse035_msg"));
                             }
                         }
                     }
@@ -279,7 +279,7 @@ namespace Draritix.Sql.V1
                     if (identifiedByColumns == null)
                     {
                         throw new DraritixSqlException(owner, executionOptions, "itgensql592",
-                            ((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql592_msg"));
+                            ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql592_msg"));
                     }
 
                     DatabaseColumn[] identifyingColumnDefinitionsForDelete = identifiedByColumns
@@ -356,7 +356,7 @@ namespace Draritix.Sql.V1
                 if (stopSync)
                 {
                     throw new DraritixSqlException(owner, executionOptions, "itgensse029",
-                        ((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sse029_msg"));
+                        ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sse029_msg"));
                 }
                 else
                 {
@@ -418,7 +418,7 @@ namespace Draritix.Sql.V1
                 if (stopSync)
                 {
                     throw new DraritixSqlException(owner, executionOptions, "itgensse033",
-                        ((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sse033_msg"));
+                        ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sse033_msg"));
                 }
                 else
                 {
@@ -436,7 +436,7 @@ namespace Draritix.Sql.V1
             {
                 queryObject.AddFilter(owner, executionOptions,
                     column, CompareOperator.Equals, match.Row[column.Position],
-                    null, Draritix.Data.LogicalOperator.And, Draritix.Data.EquationOperation.Plus);
+                    null, Draritix.Data.LogicalOperator.And, Draritix.Data.EquationOperation.None);
             }
 
             long deletedRowCount;
@@ -515,7 +515,7 @@ namespace Draritix.Sql.V1
                 {
                     throw new DraritixSqlException(owner, executionOptions,
                         "itgensql589",
-                        ((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql251_user_message"));
+                        ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql251_user_message"));
                 }
 
                 // This returns 1 for success no matter what the provider reported, and 0 when a

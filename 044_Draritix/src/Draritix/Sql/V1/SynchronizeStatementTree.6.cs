@@ -105,7 +105,9 @@ partial class SynchronizeStatementTree
                         t.Value.TargetColumn.Clone(
                             owner
                             , executionOptions
-                            , t.Value.PositionInSource)));
+                            , t.Value.PositionInSource
+                            , t.Value.TargetColumn.SourceAlias
+                            , t.Value.TargetColumn.Name)));
 
 
           var partialBatchRowsNotInLeft = rightRowsNotInLeft;
@@ -135,7 +137,7 @@ partial class SynchronizeStatementTree
                 maximalBatchSize > 0)
           {
             partialBatchRowsNotInLeft =
-                partialBatchRowsNotInLeft.Take(maximalBatchSize).ToArray();
+                partialBatchRowsNotInLeft.Take((int)maximalBatchSize).ToArray();
           }
 
           // With an instead-of trigger the provider is never called. Each row goes through the
@@ -164,9 +166,8 @@ partial class SynchronizeStatementTree
                   owner
                   , executionOptions
                   , 0
-                  , sourceRow.Count
-                  , sparseArrayPool
-                  , []);
+                  , sourceRow.Length
+                  , sparseArrayPool);
 
               // The trigger gets its own pooled copy of the source row instead of match.Row
               // itself.
@@ -348,7 +349,7 @@ partial class SynchronizeStatementTree
                     , budgets.RowsInsertAttempted
                     , budgets)
                     is { } iMaximumBatchSize
-                ? insertRows.GroupPer(owner, executionOptions, iMaximumBatchSize).Select(
+                ? insertRows.GroupPer(owner, executionOptions, (int)iMaximumBatchSize).Select(
                     g => g.ToList())
                 : new[] { insertRows };
 
@@ -398,7 +399,7 @@ partial class SynchronizeStatementTree
               if (remainingRowBatchBudget is { } notNullRemainingRowBudget &&
                   notNullRemainingRowBudget < insertChunk.Count)
               {
-                chunkRows = insertChunk.Take(notNullRemainingRowBudget).ToList();
+                chunkRows = insertChunk.Take((int)notNullRemainingRowBudget).ToList();
                 shouldRestartBudget = true;
               }
 
@@ -438,7 +439,7 @@ partial class SynchronizeStatementTree
                     , executionOptions
                     , Manager
                     , "itgensql719"
-                    , QueryTreeType.Table
+                    , QUERY_TREE_TYPE
                     , leftColumnDefinitionCollection.Count
                     , matchingFieldsToLeft.Count);
 
@@ -497,8 +498,8 @@ partial class SynchronizeStatementTree
                   , sqlExecutionStep
                   , Manager
                   , inputResultSet
+                  , inputResultSet.Fields
                   , leftObjectDefinition
-                  , null
                   , true
                   , "insert"
                   , null
@@ -543,7 +544,7 @@ partial class SynchronizeStatementTree
               else
               {
                 (pResultInsert, response) =
-                  (ActionResultStatus.Success, new InsertResponse(null, 0, null));
+                  (ActionResultStatus.Successful, new InsertResponse(null, 0, null));
 
                 if (maxBatchSizeRows > 1)
                 {
@@ -723,7 +724,7 @@ partial class SynchronizeStatementTree
           }
 
           if (shouldRestartBudget &&
-              insertMaxRows.failOnMaximumInsertedRows)
+              insertMaxRows.Strict)
           {
             throw new DraritixSqlException(
                     owner
@@ -760,17 +761,17 @@ partial class SynchronizeStatementTree
               , executionOptions
               , 0
               , variableCount
-              , sparseArrayPool
-              , []);
+              , sparseArrayPool);
 
       // When the block already has variables, its row comes first and the trigger's own variables
       // follow it in one combined view. Without block variables, only the new row is used.
       var sqlVariableRow =
           pSqlVariableRow is not null
-          ? new MultiSparseArray(
+          ? MultiSparseArray.ConcatRows(
               owner
               , executionOptions
-              , sparseArrays: [pSqlVariableRow, newVariableRow])
+              , pSqlVariableRow
+              , newVariableRow)
           : newVariableRow;
 
       return sqlVariableRow;
@@ -803,7 +804,7 @@ partial class SynchronizeStatementTree
 
         // Walks the source positions and skips any position that has no entry in matchingFields.
         // The target value is read at the target column's own position, not at i.
-        for (int i = 0; i < sourceRow.Count; i++)
+        for (int i = 0; i < sourceRow.Length; i++)
         {
           if (matchingFields.TryGetValue(i, out var matchingRow))
           {
@@ -856,12 +857,13 @@ partial class SynchronizeStatementTree
                 result.Add(
                   owner
                   , executionOptions
+                  , new Parameter(owner, executionOptions
                   , matchingRow.TargetColumn.Name
                   , matchingRow.TargetColumn.DotnetDataType
                   , sourceValue
-                  , sourceFieldValueAsString
                   , false
-                  , false);
+                  , sourceFieldValueAsString
+                  , false));
               }
             }
           }
@@ -901,7 +903,7 @@ partial class SynchronizeStatementTree
         // This overload assumes sourceRow, targetRow and objectDefinitionFields share the same
         // position order, and that targetRow and the definitions have at least sourceRow.Count
         // entries. No cast is applied.
-        for (int i = 0; i < sourceRow.Count; i++)
+        for (int i = 0; i < sourceRow.Length; i++)
         {
           var matchingField =
               objectDefinitionFields[i];
@@ -942,12 +944,13 @@ partial class SynchronizeStatementTree
               result.Add(
                   owner
                   , executionOptions
+                  , new Parameter(owner, executionOptions
                   , matchingField.Name
                   , matchingField.DotnetDataType
                   , sourceValue
-                  , sourceFieldValueAsString
                   , false
-                  , false);
+                  , sourceFieldValueAsString
+                  , false));
             }
           }
         }

@@ -3,7 +3,7 @@ namespace Draritix.Sql.V1
     /// <summary>
     /// Statement tree for the synchronize statement.
     /// </summary>
-    internal partial class SynchronizeStatementTree : StatementTree<DraritixSQL.SynchronizeStatementContext>, IStatementDispatcher
+    internal partial class SynchronizeStatementTree : StatementTree<DraritixSQL.SynchronizeStatementContext>, IPSqlExecutionHost
     {
         /// <summary>
         /// This instance is shared by every user of the class and must stay empty.
@@ -14,16 +14,15 @@ namespace Draritix.Sql.V1
         /// Null values add nothing, not even the key. Otherwise " key=value" is appended.
         /// </summary>
         private static void AppendKeyValue(
+            System.Text.StringBuilder message,
             string key,
-            object value,
-            ref TraceMessageHandler handler)
+            object value)
         {
             if (value is not null)
             {
                 // The invariant culture keeps trace output the same on any thread culture. For
                 // example, 1.5 is written with a dot.
-                handler
-                    .message
+                message
                     .Append(' ')
                     .Append(key)
                     .Append('=')
@@ -193,8 +192,7 @@ namespace Draritix.Sql.V1
                     executionOptions,
                     sourceRow.UsedIndexesCount,
                     targetRowLength,
-                    sparseArrayPool,
-                    default);
+                    sparseArrayPool);
 
             // Only positions that hold a value are visited. Source columns left unset therefore
             // never reach the new row.
@@ -297,7 +295,7 @@ namespace Draritix.Sql.V1
                     owner,
                     executionOptions,
                     "itgensql266",
-                    Translations
+                    Helpers.Translations
                         .GetTranslationOfKey(
                             owner,
                             executionOptions,
@@ -342,6 +340,20 @@ namespace Draritix.Sql.V1
             {
                 get;
                 set;
+            }
+
+            /// <summary>
+            /// Reads all rows of the side into <see cref="Rows"/> and records the read time in <see cref="ElapsedMs"/>.
+            /// </summary>
+            internal async System.Threading.Tasks.Task ReadAsync(GlobalState owner, ExecutionOptions executionOptions, IQueryStatePerExecution queryStatePerExecution, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, ISparseArray pSqlVariableRow, SqlColumnDefinitionCollection oldNewTriggerFields, ISparseArray oldTriggerRow, ISparseArray newTriggerRow, SqlColumnDefinitionCollection sourceTriggerFields, ISparseArray sourceTriggerRow, CancellationToken cancellationToken)
+            {
+                long startTimestamp = System.Diagnostics.Stopwatch.GetTimestamp();
+
+                Rows = await Source.GetDataEnumerator(owner, executionOptions, queryStatePerExecution, sqlExecutionStep, sparseArrayPool, pSqlVariableRow, oldNewTriggerFields, oldTriggerRow, newTriggerRow, sourceTriggerFields, sourceTriggerRow)
+                    .ToArrayAsync(cancellationToken)
+                    .ConfigureAwait(false);
+
+                ElapsedMs = SynchronizeStatementTree.ElapsedMs(startTimestamp);
             }
         }
 
@@ -529,7 +541,7 @@ namespace Draritix.Sql.V1
                 // The budget is enabled whenever a maximum is given at all. A maximum of
                 // long.MaxValue is handed on as null while the budget stays enabled.
                 ErrorBudget =
-                    new LimitBudget(
+                    new BulkModificationBudget(
                         errorCntOverallMax.HasValue,
                         errorCntOverallMax == long.MaxValue
                             ? null
@@ -550,7 +562,7 @@ namespace Draritix.Sql.V1
                 get;
             }
 
-            internal LimitBudget ErrorBudget
+            internal BulkModificationBudget ErrorBudget
             {
                 get;
             }

@@ -8,8 +8,8 @@ namespace Draritix.Sql.V1;
 using Basics;
 using Data;
 
-internal partial class SynchronizeStatementTree : BaseContextTree<DraritixSQL.SynchronizeStatementContext>
-, DrabeDexTreeStatementExecutable {
+internal partial class SynchronizeStatementTree : StatementTree<DraritixSQL.SynchronizeStatementContext>
+, IPSqlExecutionHost {
 
     /// <summary>
     /// Executes the synchronize statement: reads source and target, orchestrates inserts and updates.

@@ -2,11 +2,6 @@ using Antlr4.Runtime;
 using Antlr4.Runtime.Misc;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
-using Draritix.Data.QueryTree;
-using Draritix.Sql.V1.Compile;
-using Draritix.Sql.V1.Diagram;
-using Draritix.Sql.V1.Parser;
 using PhoneNumbers;
 using System;
 using System.Collections.Concurrent;
@@ -17,17 +12,102 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using static Draritix.Data.DatabaseColumnDefinitionCollection;
-using static Draritix.Data.DataReferenceProviderUtility;
-using static Draritix.Data.DataReferenceUtility;
 using static Draritix.Data.SqlUtility;
-using static Draritix.Sql.V1.PSqlParallelUnitPool;
 
 namespace Draritix.Sql.V1
 {
-    internal partial class SynchronizeStatementTree : UnitStatementTree<DraritixSQL.SynchronizeStatementContext>, SqlTreeAlterable
+    internal partial class SynchronizeStatementTree : StatementTree<DraritixSQL.SynchronizeStatementContext>, IPSqlExecutionHost
     {
         private sealed partial class aaa
         {
+            public SynchronizeStatementTree ito;
+
+            public SyncBudgets budgets;
+
+            public int[] identifyingColumnsLeftSide;
+
+            public NullAcceptingDictionary<object, SyncMatch> rightRowsIndexed;
+
+            public List<(ISparseArray Left, ISparseArray Right, ISparseArray Key)> rowsToInsert;
+
+            public bool allowInsert;
+
+            public bool allowUpdate;
+
+            public bool allFieldsMatch;
+
+            public List<(int, int, SortDirection)> resolveByColumnsIndexes;
+
+            public Dictionary<int, (DatabaseColumn Left, DatabaseColumn Right, Func<object, object> Convert, int RightPosition)> matchingFieldsLeftToRight;
+
+            public Dictionary<int, (DatabaseColumn Left, DatabaseColumn Right, Func<object, object> Convert, int RightPosition)> matchingFieldsRightToLeft;
+
+            public Dictionary<int, (DatabaseColumn Left, DatabaseColumn Right, Func<object, object> Convert, int RightPosition)> matchingFieldsLeftToRightMinExcluded;
+
+            public HashSet<string> doNotUpdateFieldsHashSet;
+
+            public HashSet<string> doNotForCompareUpdateFieldsHashSet;
+
+            public HashSet<string> excludedInsertFieldsHashSet;
+
+            public IDataProvider leftProvider;
+
+            public IDataProvider rightProvider;
+
+            public ObjectDefinition leftObjectDefinition;
+
+            public ObjectDefinition rightObjectDefinition;
+
+            public SqlColumnDefinitionCollection leftObjectDefinitionFields;
+
+            public SqlColumnDefinitionCollection rightObjectDefinitionFields;
+
+            public DatabaseColumn primaryKeyColumnLeftTarget;
+
+            public DatabaseColumn primaryKeyColumnRightTarget;
+
+            public DatabaseColumn[] identifyingColumnDefinitionsLeftTarget;
+
+            public DatabaseColumn[] identifyingColumnDefinitionsRightTarget;
+
+            public string leftFullQualifiedName;
+
+            public string rightFullQualifiedName;
+
+            public DynamicEntityFieldCollection entityFieldsForLeftTarget;
+
+            public DynamicEntityFieldCollection entityFieldsForRightTarget;
+
+            public ProjectionMeta beforeInsertOnRightProjection;
+
+            public ProjectionMeta insteadOfInsertOnRightProjection;
+
+            public ProjectionMeta afterInsertOnRightProjection;
+
+            public ProjectionMeta beforeUpdateOnRightProjection;
+
+            public ProjectionMeta insteadOfUpdateOnRightProjection;
+
+            public ProjectionMeta afterUpdateOnRightProjection;
+
+            public int beforeInsertOnRightVariableCount;
+
+            public int insteadOfInsertOnRightVariableCount;
+
+            public int afterInsertOnRightVariableCount;
+
+            public int beforeUpdateOnRightVariableCount;
+
+            public int insteadOfUpdateOnRightVariableCount;
+
+            public int afterUpdateOnRightVariableCount;
+
+            public ISparseArray pSqlVariableRow;
+
+            public IQueryStatePerExecution queryStatePerExecution;
+
+            public SparseArrayPool sparseArrayPool;
+
             /// <summary>
             /// Handles a single left row: it is matched by identifying key against the indexed
             /// right rows, then updated in the chosen direction or queued for insert when no match
@@ -94,7 +174,7 @@ namespace Draritix.Sql.V1
                                     // and right is 7, the compare gives -1, so the flag is true
                                     // and the right side is updated. The same values on a DESC
                                     // column give +1, so the left side is updated instead.
-                                    num = ((num2 == 0) ? 0 : ((dir == SortDirection.DESC) ? (-1 * num2) : num2));
+                                    num = ((num2 == 0) ? 0 : ((dir == SortDirection.Descending) ? (-1 * num2) : num2));
                                     if (num != 0)
                                     {
                                         flag = num < 0;
@@ -203,7 +283,7 @@ namespace Draritix.Sql.V1
                                 var idVal = sourceRow[pkCol.Position];
                                 if (trace) logValues.Append(idVal);
                                 filter.AddFilter(owner, executionOptions, pkCol,
-                                    CompareOperator.Equal, idVal);
+                                    CompareOperator.Equals, idVal);
                             }
                             else
                             {
@@ -223,7 +303,7 @@ namespace Draritix.Sql.V1
                                     var idVal = sourceRow[idCol.Position];
                                     if (trace) logValues.AppendSeparated(idVal, ", ");
                                     filter.AddFilter(owner, executionOptions, idCol,
-                                        CompareOperator.Equal, idVal);
+                                        CompareOperator.Equals, idVal);
                                 }
                             }
 
@@ -241,7 +321,7 @@ namespace Draritix.Sql.V1
                                     Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql436_hint"));
                             }
 
-                            (ActionResultStatus status, long recordsAffected) = (ActionResultStatus.Unknown, 0);
+                            (ActionResultStatus status, long recordsAffected) = (ActionResultStatus.Error, 0);
 
                             try
                             {
@@ -298,7 +378,7 @@ namespace Draritix.Sql.V1
                                         matchedRow,
                                         leftRow1,
                                         sqlColumnDefinitionCollection2,
-                                        sharedInputRow: sparseArray);
+                                        sourceTriggerRow: sparseArray);
                                     (hasChanges, parameterList) = ito.CreateUpdateValues(
                                         owner,
                                         executionOptions,
@@ -332,7 +412,7 @@ namespace Draritix.Sql.V1
                                             matchedRow,
                                             leftRow1,
                                             sqlColumnDefinitionCollection2,
-                                            sharedInputRow: sparseArray);
+                                            sourceTriggerRow: sparseArray);
 
                                         // An instead-of trigger counts as exactly one affected
                                         // row, whatever it actually did.
@@ -345,8 +425,8 @@ namespace Draritix.Sql.V1
                                             executionOptions,
                                             leftProvider2.Manager,
                                             "itgensql717",
-                                            QueryTreeType.SELECT,
-                                            sqlColumnDefinitionCollection2,
+                                            QueryTreeType.Select,
+                                            new DatabaseColumnDefinitionCollection(owner, executionOptions, sqlColumnDefinitionCollection2),
                                             new List<ISparseArray> { sparseArray });
 
                                         // The new row is checked against the target definition
@@ -359,7 +439,7 @@ namespace Draritix.Sql.V1
                                             ito.Manager,
                                             leftRow1,
                                             rightObjectDefinition,
-                                            null,
+                                            0,
                                             null,
                                             true,
                                             "update",
@@ -405,7 +485,7 @@ namespace Draritix.Sql.V1
                                             matchedRow,
                                             leftRow1,
                                             sqlColumnDefinitionCollection2,
-                                            sharedInputRow: sparseArray);
+                                            sourceTriggerRow: sparseArray);
                                     }
                                 }
                             }
@@ -432,7 +512,7 @@ namespace Draritix.Sql.V1
                                         $"Change {changeNumber:N0}: updated {recordsAffected:N0} rows in '{tableName}' "
                                         + $"for identifying combination '{idStr}': {valStr}",
                                         "itgensse008", LoggingLevel.Debug,
-                                        numberOfRowsProcessed: recordsAffected);
+                                        rowsProcessed: recordsAffected);
                                 }
 
                                 // Attempted updates are added even if the write failed and the
@@ -533,7 +613,7 @@ namespace Draritix.Sql.V1
                                         sparseArray,
                                         rightRow,
                                         leftObjectDefinitionFields,
-                                        sharedInputRow: sharedInputRow);
+                                        sourceTriggerRow: sharedInputRow);
                                 }
 
                                 var outputRow = ito.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, insteadOfInsertOnRightVariableCount);
@@ -550,7 +630,7 @@ namespace Draritix.Sql.V1
                                     sparseArray,
                                     rightRow,
                                     leftObjectDefinitionFields,
-                                    sharedInputRow: sharedInputRow);
+                                    sourceTriggerRow: sharedInputRow);
 
                                 if (afterInsertOnRightProjection != null)
                                 {
@@ -568,7 +648,7 @@ namespace Draritix.Sql.V1
                                         sparseArray,
                                         rightRow,
                                         leftObjectDefinitionFields,
-                                        sharedInputRow: sharedInputRow);
+                                        sourceTriggerRow: sharedInputRow);
                                 }
                             }
                             catch (Exception e)

@@ -1,15 +1,5 @@
-using DecimalEx;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interface;
-using Draritix.Data.Types;
-using Draritix.Sql.V1.Execution;
-using Draritix.Sql.V1.PSql;
-using Draritix.Sql.V1.Trees;
-using Draritix.Sql.V1.Implementation;
-using Draritix.Sql.V2.Implementation;
-using Draritix.Sql.V4.Implementation;
-using Padi.DotNet.RefUtilAsync;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -51,7 +41,7 @@ namespace Draritix.Sql.V1
 
 		public ParameterList Parameters { get; private set; }
 
-		QueryPlanContext IPSqlExecutionHost.QueryPlanState
+		QueryPlanState IPSqlExecutionHost.QueryPlanState
 		{
 			get { return QueryPlanState; }
 		}
@@ -134,7 +124,7 @@ namespace Draritix.Sql.V1
 			SqlExecutionStep sqlExecutionStep,
 			IProviderManager manager,
 			ExecutionEnvironment executionEnvironment,
-			QueryPlanContext queryPlanState)
+			QueryPlanState queryPlanState)
 			: base(owner, executionOptions, sqlExecutionStep, manager, executionEnvironment, queryPlanState)
 		{
 			// Execution starts in the environment's procedural SQL scope. Through
@@ -451,9 +441,9 @@ namespace Draritix.Sql.V1
 
 			// The except and ignoring lists stay null when their clause is absent. A null list
 			// means no columns are excluded, which differs from an empty array.
-			doNotInsertFields           = TransformToExpression.GetColumns(owner, executionOptions, sqlExecutionStep, synchronizeInsertStatement?.insertExceptColumnList)?.ToArray();
-			doNotUpdateFields           = TransformToExpression.GetColumns(owner, executionOptions, sqlExecutionStep, synchronizeUpdateStatement?.updateExceptColumnList)?.ToArray();
-			doNotForCompareUpdateFields = TransformToExpression.GetColumns(owner, executionOptions, sqlExecutionStep, synchronizeUpdateStatement?.updateIgnoringColumnList)?.ToArray();
+			doNotInsertFields           = TransformToExpression.GetColumns(owner, executionOptions, sqlExecutionStep, synchronizeInsertStatement?.insertExceptColumnList)?.Select(column => new AliasedColumn(column)).ToArray();
+			doNotUpdateFields           = TransformToExpression.GetColumns(owner, executionOptions, sqlExecutionStep, synchronizeUpdateStatement?.updateExceptColumnList)?.Select(column => new AliasedColumn(column)).ToArray();
+			doNotForCompareUpdateFields = TransformToExpression.GetColumns(owner, executionOptions, sqlExecutionStep, synchronizeUpdateStatement?.updateIgnoringColumnList)?.Select(column => new AliasedColumn(column)).ToArray();
 
 			DraritixSQL.TableSpecContext leftTableSpec  = context.leftDataSource;
 			DraritixSQL.TableSpecContext rightTableSpec = context.rightDataSource;
@@ -630,7 +620,7 @@ namespace Draritix.Sql.V1
 				.OrderBy(_position => _position)
 				.ToArray();
 
-			long numberOfInsertedRows = BulkIsolatedExecutor.ExecuteBulkIsolatedWithFailures(
+			long numberOfInsertedRows = DmlBatchExecutor.Execute(
 				owner,
 				executionOptions,
 				inputRows,
@@ -682,7 +672,7 @@ namespace Draritix.Sql.V1
 					return insertReturnValue;
 				},
 				budgets.ErrorBudget,
-				_row => RowKeyFormatter.RowKeyColumnsAsCsv(
+				_row => BulkModificationBudget.RowValuesAsJson(
 					_row,
 					inputResultSet.Fields));
 
@@ -700,7 +690,7 @@ namespace Draritix.Sql.V1
 			// budget and the failure counts, and the count is what the executor reports as
 			// inserted.
 			return (
-				ActionResultStatus.Success,
+				ActionResultStatus.Successful,
 				new InsertResponse(
 					null,
 					numberOfInsertedRows,

@@ -17,7 +17,7 @@ public class TopIterator : FirehoseResultSet
     => "Top";
 
   protected override SqlExecutionStepKind GetPlanKind(GlobalState owner, ExecutionOptions executionOptions)
-    => SqlExecutionStepKind.TOP;
+    => SqlExecutionStepKind.Top;
 
   protected override String GetPlanParameters(GlobalState owner, ExecutionOptions executionOptions)
     => $"{maximumNumberOfRows}";
@@ -33,7 +33,7 @@ public class TopIterator : FirehoseResultSet
   /// <summary>
   /// Returning null means this iterator cannot be rebased onto another source.
   /// </summary>
-  internal override FirehoseResultSet? Rebase() => null;
+  internal FirehoseResultSet? Rebase() => null;
 
   private long maximumNumberOfRows;
 
@@ -51,17 +51,13 @@ public class TopIterator : FirehoseResultSet
       sourceFirehoseResultSet,
       false)
   {
-    SetExecutionVersion(
+    SetOperation(
       owner,
       executionOptions,
       "fenladex_sql_set_top",
       "top");
     this.maximumNumberOfRows = maximumNumberOfRows;
   }
-
-  internal override bool InSelectGroupByPartitionBy => BaseCatalog?.InSelectGroupByPartitionBy ?? false;
-
-  internal override bool InAccumulationGroupByPartitionBy => BaseCatalog?.InAccumulationGroupByPartitionBy ?? false;
 
   protected override async IAsyncEnumerable<ISparseArray> Iterator(
     GlobalState owner,
@@ -136,7 +132,7 @@ public class TopIterator : FirehoseResultSet
                        newTriggerRow,
                        sourceTriggerFields,
                        sourceTriggerRow)
-                       .TakeAsync(maximumNumberOfRows, executionOptions.CancellationToken)
+                       .Take(maximumNumberOfRows > int.MaxValue ? int.MaxValue : (int)maximumNumberOfRows)
                        .ConfigureAwait(false))
       {
         numberOfRowsProcessed++;

@@ -5,9 +5,8 @@ using System.Linq;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.ADO;
 
-using DraritixSql=GrammarSource.DraritixSQL;
+using DraritixSql=Draritix.Sql.DraritixSQL;
 
 #endregion
 
@@ -16,7 +15,7 @@ namespace Draritix.Sql.V1;
 /// <summary>
 /// Execution tree to execute transaction statements.
 /// </summary>
-internal class TransactionStatementTree : TransformationManyPrepareAndExecuteTree<DraritixSql.TransactionStatementContext>
+internal class TransactionStatementTree : QueryTree<DraritixSql.TransactionStatementContext>
 {
   private TransactionActionToTake action;
   private string dataContainerAlias;
@@ -28,13 +27,13 @@ internal class TransactionStatementTree : TransformationManyPrepareAndExecuteTre
     GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
     IProviderManager manager,
     ExecutionEnvironment executionEnvironment,
-    IQueryPlanState queryPlanState)
+    QueryPlanState queryPlanState)
     : base(owner, executionOptions, sqlExecutionStep, manager, executionEnvironment, queryPlanState)
   {
   }
 
   /// <inheritdoc />
-  protected override TransformationManyPrepareAndExecuteTree<DraritixSql.TransactionStatementContext> OnPrepare(
+  protected override QueryTree<DraritixSql.TransactionStatementContext> OnPrepare(
     GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
     DraritixSql.TransactionStatementContext input)
   {
@@ -75,7 +74,7 @@ internal class TransactionStatementTree : TransformationManyPrepareAndExecuteTre
     SparseArrayPool sparseArrayPool, ParameterList parameters, QueryObject additionalFilters,
     ExpressionParser expressionParser, IQueryStatePerExecution queryStatePerExecution)
   {
-    var transactionColumn = SqlEngine.CreateOutputColumn(owner, executionOptions, "transaction");
+    var transactionColumn = SqlEngine.CreateRowsAffectedColumn(owner, executionOptions, "transaction");
 
     // Used only in the step description text. The fallback keeps that text valid if a new enum
     // member is added.
@@ -112,7 +111,11 @@ internal class TransactionStatementTree : TransformationManyPrepareAndExecuteTre
             _sourceTriggerFields, _sourceTriggerRow)
             .ToAsyncEnumerable(),
         $"Transaction action '{actionVerbose}' ({dataContainerAlias})", 
-        SqlExecutionStepKind.Function
+        SqlExecutionStepKind.Statement,
+        null,
+        false,
+        null,
+        null
       );
   }
 
@@ -169,9 +172,9 @@ internal class TransactionStatementTree : TransformationManyPrepareAndExecuteTre
       // result is checked here, so failures are left to the manager.
       switch (action)
       {
-        case TransactionActionToTake.Begin    : Manager.BeginTransaction(owner, executionOptions, sqlExecutionStep, "itgentse066"); break;
-        case TransactionActionToTake.Commit   : Manager.EndTransaction(owner, executionOptions, sqlExecutionStep, TransactionCompletion.Commit, "itgentse067"); break;
-        case TransactionActionToTake.Rollback : Manager.EndTransaction(owner, executionOptions, sqlExecutionStep, TransactionCompletion.Rollback, "itgentse068"); break;
+        case TransactionActionToTake.Begin    : Manager.BeginTransaction(owner, executionOptions); break;
+        case TransactionActionToTake.Commit   : Manager.EndTransaction(owner, executionOptions, TransactionCompletion.Commit, "itgentse067"); break;
+        case TransactionActionToTake.Rollback : Manager.EndTransaction(owner, executionOptions, TransactionCompletion.Rollback, "itgentse068"); break;
         default               :
           throw new DraritixSystemException(owner, executionOptions, "itgentse002", $"Unknown transaction action to take. Action is '{action}'.");
       }

@@ -22,7 +22,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var usesField = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_year", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn435", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn435", expressions, 1, 1, sqlFunctionLowerCase);
 
         var type = typeof(int?);
 
@@ -45,7 +45,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                 Expression.Condition(
                     Expression.Equal(dateTimeParameter, Expression.Constant(null, dateTimeParameter.Type)),
                     Expression.Constant(null, type),
-                    Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager,
+                    Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager,
                         Expression.Property(Expression.Call(dateTimeParameter, nullableDateTimeGetValueOrDefaultMethodInfo), "Year"),
                         type)
                     );
@@ -58,7 +58,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExpressionAndFilter[] expressionAndFilters, Expression[] expressions, string sqlFunctionLowerCase)
     {
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_zero_blob", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn487", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn487", expressions, 1, 1, sqlFunctionLowerCase);
 
         var type = typeof(byte[]);
         object? expressionConstant = null;
@@ -87,7 +87,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExpressionAndFilter[] expressionAndFilters, Expression[] expressions, string sqlFunctionLowerCase)
     {
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_zlib_compress", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn488", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn488", expressions, 1, 1, sqlFunctionLowerCase);
 
         var type = typeof(byte[]);
         object? expressionConstant = null;
@@ -116,7 +116,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExpressionAndFilter[] expressionAndFilters, Expression[] expressions, string sqlFunctionLowerCase)
     {
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_zlib_decompress", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn489", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn489", expressions, 1, 1, sqlFunctionLowerCase);
 
         var type = typeof(byte[]);
         object? expressionConstant = null;
@@ -145,7 +145,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExpressionAndFilter[] expressionAndFilters, Expression[] expressions, string sqlFunctionLowerCase)
     {
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_zstd_compress", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn490", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn490", expressions, 1, 1, sqlFunctionLowerCase);
 
         var type = typeof(byte[]);
         object? expressionConstant = null;
@@ -172,7 +172,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExpressionAndFilter[] expressionAndFilters, Expression[] expressions, string sqlFunctionLowerCase)
     {
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_zstd_decompress", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn491", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn491", expressions, 1, 1, sqlFunctionLowerCase);
 
         var type = typeof(byte[]);
         object? expressionConstant = null;
@@ -432,7 +432,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         SqlExecutionStep sqlExecutionStep,
         DraritixSQL.AggregateFunctionContext aggregateFunction)
     {
-        var havingAggregates = queryState.ExecutionStep.HavingAggregates;
+        var havingAggregates = queryState.Parser.HavingAggregates;
         // The aggregate is looked up by its token text with single spaces. The key must match the
         // text stored when HavingAggregates was built.
         if (havingAggregates == null
@@ -473,7 +473,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                 OwnerParameterExpression,
                 ExecutionOptionsParameterExpression,
                 SqlExecutionStepParameterExpression,
-                Expression.Constant(queryState.ProviderManager),
+                Expression.Constant(queryState.Manager),
                 RowParameterExpression,
                 Expression.Constant(position, typeof(int))
             });
@@ -492,7 +492,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
          */
         if (codeType != typeof(object))
         {
-            expression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, expression, codeType);
+            expression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expression, codeType);
         }
 
         // neverNull is passed on as "known not NULL" (false). Otherwise the NULL state is left
@@ -507,7 +507,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     {
         // A correlated subquery is refused only while HAVING aggregates exist, that is while a
         // grouped step is being evaluated.
-        if (isCorrelated && queryState.ExecutionStep.HavingAggregates != null)
+        if (isCorrelated && queryState.Parser.HavingAggregates != null)
         {
             throw new ValidationException(
                 owner, executionOptions, "itgensql957",
@@ -556,7 +556,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         // operand unusable for implication.
         if (filter.Field is null
             || filter.SubQueryObject is not null
-            || filter.EquationOperation != EquationOperation.Default
+            || filter.EquationOperation != EquationOperation.None
             || (!IsComparison(filter.CompareOperator)
                 && filter.CompareOperator != CompareOperator.IsNull))
         {

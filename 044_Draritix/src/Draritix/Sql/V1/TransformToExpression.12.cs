@@ -67,8 +67,8 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                             owner,
                             executionOptions,
                             "itgenttn215",
-                            StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn215_user_message_par1"), text),
-                          inner: fex);
+                            StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn215_user_message_par1"), text),
+                          innerException: fex);
 
                     vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-transform-expression-to-date-string", text);
                     vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-transform-expression-to-date-dotnet", "none");
@@ -83,8 +83,8 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                             owner,
                             executionOptions,
                             "itgenttn176",
-                            StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn176_user_message_par1"), text),
-                          inner: ex);
+                            StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn176_user_message_par1"), text),
+                          innerException: ex);
 
                     vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-transform-expression-to-date-string", text);
                     vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-transform-expression-to-date-dotnet", "none");
@@ -103,7 +103,7 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                     owner,
                     executionOptions,
                     "itgenttn177",
-                    StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn177_user_message_par1"), value.GetType().FullName));
+                    StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn177_user_message_par1"), value.GetType().FullName));
         }
 
         return retval;
@@ -149,7 +149,7 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
 
                 // Mask information is only built when no fixed .NET pattern exists, so
                 // ParseDateByMask receives exactly one of the two.
-                MaskInformation maskInformation = netFormat == null ? MaskInformation.CreateFor(owner, executionOptions, oracleFormat) : null;
+                DateFormatMask maskInformation = netFormat == null ? DateFormatMask.Find(owner, executionOptions, oracleFormat) : null;
 
                 try
                 {
@@ -173,9 +173,9 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                             owner,
                             executionOptions,
                             "itgenttn174",
-                            StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn174_user_message_par2"), text, oracleFormat),
-                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn174_hint"),
-                            inner: ex);
+                            StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn174_user_message_par2"), text, oracleFormat),
+                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn174_hint"),
+                            innerException: ex);
 
                     vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-transform-expression-to-date-string", text);
                     vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-transform-expression-to-date-dotnet", netFormat ?? "none");
@@ -198,9 +198,9 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                             owner,
                             executionOptions,
                             "itgenttn264",
-                            StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn264_user_message_par1"), text),
-                            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn264_hint"),
-                            inner: ex);
+                            StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn264_user_message_par1"), text),
+                            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn264_hint"),
+                            innerException: ex);
 
                     vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-transform-expression-to-date-string", text);
                     vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-transform-expression-to-date-oracle", oracleFormat);
@@ -218,7 +218,7 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                     owner,
                     executionOptions,
                     "itgenttn175",
-                    StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn175_user_message_par1"), value.GetType().FullName));
+                    StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn175_user_message_par1"), value.GetType().FullName));
         }
 
         return retval;
@@ -466,9 +466,9 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                             owner,
                             executionOptions,
                             "fenladex" + idPart,
-                            StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn216_user_message_par1"), text),
-                            StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn216_hint_par1"), oracleFormat),
-                            inner: ex);
+                            StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn216_user_message_par1"), text),
+                            StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn216_hint_par1"), oracleFormat),
+                            innerException: ex);
 
                     vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-transform-expression-to-date-string", text);
                     vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-transform-expression-to-date-dotnet", "none");
@@ -500,7 +500,7 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                             "fenladex" + idPart,
                             $@"Could not parse '{text}' as number.",
                             $@"Please provide a text solely containing a number with a dot as optional decimal separator and comma as optional group separator.",
-                            inner: ex);
+                            innerException: ex);
 
                     vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-transform-expression-to-date-string", text);
                     vex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-transform-expression-to-date-dotnet", "none");
@@ -518,7 +518,7 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                     owner,
                     executionOptions,
                     "itgenttn116",
-                    StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn116_user_message_par1"), value.GetType().FullName));
+                    StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn116_user_message_par1"), value.GetType().FullName));
         }
 
         // Dividing by one with 28 decimal places normalizes the scale of the result, so trailing
@@ -667,8 +667,8 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                     owner,
                     executionOptions,
                     "itgenttn117",
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn117_user_message"),
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn117_hint")
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn117_user_message"),
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn117_hint")
                 );
         }
 
@@ -681,8 +681,8 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                     owner,
                     executionOptions,
                     "itgenttn118",
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn118_user_message"),
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn118_hint")
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn118_user_message"),
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn118_hint")
                 );
         }
 
@@ -937,7 +937,7 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                 owner,
                 executionOptions,
                 "itgenttn207",
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn207_user_message"));
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn207_user_message"));
     }
 
     /// <summary>
@@ -1095,7 +1095,7 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                     owner,
                     executionOptions,
                     "itgenttn498",
-                    StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn082_user_message_par1"), value.Value));
+                    StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn082_user_message_par1"), value.Value));
         }
 
         // C# remainder takes the sign of the dividend: -7 % 3 gives -1 and 7 % -3 gives 1. The

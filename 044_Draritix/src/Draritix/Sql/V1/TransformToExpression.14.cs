@@ -15,7 +15,7 @@ namespace Draritix.Sql.V1
         /// provider is resolved before the switch, so every lookup, even one that never uses the
         /// provider, pays for resolving the alias.
         /// </summary>
-        private static string SysContext(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, StatementParserHelper queryState, string namespaceName, string parameterName, string dataContainerAlias)
+        private static string SysContext(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, QueryState queryState, string namespaceName, string parameterName, string dataContainerAlias)
         {
             if (String.IsNullOrEmpty(namespaceName))
             {
@@ -39,20 +39,20 @@ namespace Draritix.Sql.V1
             // The database comes from the active connection provider, not from the alias-resolved
             // provider below. So the DATABASE_* cases and AUTHENTICATION_METHOD describe the
             // active connection even when a different data container alias was given.
-            var db = queryState.ProviderManager.ActiveConnectionProvider?.Database;
+            var db = queryState.Manager.ActiveConnectionProvider?.Database;
 
             // This checks the alias again after the fallback, because CallingProviderAlias may
             // itself be null or empty.
             if (String.IsNullOrEmpty(dataContainerAlias))
             {
-                localConnectionProvider = queryState.ProviderManager.ActiveConnectionProvider;
+                localConnectionProvider = queryState.Manager.ActiveConnectionProvider;
             }
             else
             {
                 // This passes true to the alias lookup, so a named container is looked up as an
                 // active provider. Every case that uses the result still checks it for null before
                 // use.
-                localConnectionProvider = queryState.ProviderManager.GetActiveProviderByConnectionAlias(owner, executionOptions, sqlExecutionStep, dataContainerAlias, true);
+                localConnectionProvider = queryState.Manager.GetActiveProviderByConnectionAlias(owner, executionOptions, sqlExecutionStep, dataContainerAlias, true);
             }
 
             // The licence check is evaluated once, up front. Every case that exposes
@@ -676,7 +676,7 @@ namespace Draritix.Sql.V1
                                 // This value belongs to the provider manager, not to the resolved
                                 // provider, so it needs no provider null check. It has the same
                                 // fourteen-digit UTC format as USER_LAST_LOG_ON.
-                                var lastLogonUtc = queryState.ProviderManager.LastAuthenticatedTimeUtc;
+                                var lastLogonUtc = queryState.Manager.LastAuthenticatedTimeUtc;
 
                                 return lastLogonUtc?.ToString("yyyyMMddHHmmss"); 
                             }
@@ -1031,16 +1031,16 @@ namespace Draritix.Sql.V1
                             // The billing and pool identity values come from the provider manager
                             // and do not depend on the resolved provider. They are not gated by
                             // the licence check.
-                            return queryState.ProviderManager.GetBillingId(owner, executionOptions);
+                            return queryState.Manager.GetBillingId(owner, executionOptions);
 
                         case "BILLING_POOL_IDENTITY_ID":
-                            return queryState.ProviderManager.GetBillingPoolIdentityId(owner, executionOptions);
+                            return queryState.Manager.GetBillingPoolIdentityId(owner, executionOptions);
 
                         case "POOL_IDENTITY_ID":
-                            return queryState.ProviderManager.GetPoolIdentity(owner, executionOptions);
+                            return queryState.Manager.GetPoolIdentity(owner, executionOptions);
 
                         case "BILLING_REFERENCE":
-                            return queryState.ProviderManager.GetBillingReference(owner, executionOptions);
+                            return queryState.Manager.GetBillingReference(owner, executionOptions);
 
                         case "LICENSE_CONTRACT_CODE":
                             {
@@ -1214,7 +1214,7 @@ namespace Draritix.Sql.V1
                         case "SESSIONID":
                             // The session id comes from the provider manager, so it is shared by
                             // every container the manager holds.
-                            return queryState.ProviderManager.SessionId;
+                            return queryState.Manager.SessionId;
 
                         case "DRARETRO":
                             {
@@ -1225,36 +1225,36 @@ namespace Draritix.Sql.V1
                                     return null;
                                 }
 
-                                return DraretroUtility.GetDraretro(owner, executionOptions);
+                                return Draritix.Basics.DraretroUtility.GetDraretro(owner, executionOptions);
                             }
 
                         case "IUID":
                             {
                                 // The IUID is derived from the DRARETRO, so the DRARETRO must be computed
                                 // first and passed in.
-                                string draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+                                string draretro = Draritix.Basics.DraretroUtility.GetDraretro(owner, executionOptions);
 
-                                return IuidUtility.GetIuid(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, draretro);
+                                return IuidUtility.GetIuid(owner, executionOptions, sqlExecutionStep, queryState.Manager, draretro);
                             }
 
                         case "IWID":
-                            return queryState.ProviderManager.GetIwid(owner, executionOptions);
+                            return queryState.Manager.GetIwid(owner, executionOptions);
 
                         case "SQL_LAST_STATEMENT":
                             // The last statement is kept in global statement state and may belong
                             // to an earlier statement in the same engine.
-                            return queryState.StatementContext.GlobalStatementState.LastSqlStatement;
+                            return queryState.SqlEngine.LastSqlStatement;
 
                         case "SQL_START":
                             // The engine start time is UTC, formatted as fourteen digits of year
                             // through seconds.
-                            return queryState.StatementContext.GlobalStatementState.EngineStartUtc.ToString("yyyyMMddHHmmss");
+                            return queryState.SqlEngine.EngineStartUtc.ToString("yyyyMMddHHmmss");
 
                         case "SQL_DURATION_SEC":
                             // The elapsed time is measured against UtcNow, which matches the UTC
                             // start time. The cast to long truncates toward zero, so 90.9 seconds
                             // gives "90".
-                            return ((long) (DateTime.UtcNow - queryState.StatementContext.GlobalStatementState.EngineStartUtc).TotalSeconds).ToString();
+                            return ((long) (DateTime.UtcNow - queryState.SqlEngine.EngineStartUtc).TotalSeconds).ToString();
 
                         case "CLR_VERSION_BUILD":
                             {
@@ -1324,7 +1324,7 @@ namespace Draritix.Sql.V1
 
                                 // The internal device address is converted with its own database
                                 // string form, not with ToString.
-                                var s = BaseSystemHelper.GetIpV6AddressDeviceInternal(owner, executionOptions, queryState.ProviderManager);
+                                var s = BaseSystemHelper.GetIpV6AddressDeviceInternal(owner, executionOptions, queryState.Manager);
 
                                 if (s == null)
                                 {
@@ -1353,11 +1353,11 @@ namespace Draritix.Sql.V1
                             {
                                 // The external client address needs both the DRARETRO and the IUID,
                                 // which are derived in that order.
-                                string draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+                                string draretro = Draritix.Basics.DraretroUtility.GetDraretro(owner, executionOptions);
 
-                                string iuid = IuidUtility.GetIuid(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, draretro);
+                                string iuid = IuidUtility.GetIuid(owner, executionOptions, sqlExecutionStep, queryState.Manager, draretro);
 
-                                var s = BaseSystemHelper.GetIpV6AddressDeviceExternal(owner, executionOptions, queryState.ProviderManager, draretro, iuid, false);
+                                var s = BaseSystemHelper.GetIpV6AddressDeviceExternal(owner, executionOptions, queryState.Manager, draretro, iuid, false);
 
                                 if (s == null)
                                 {

@@ -8,31 +8,10 @@ using System.Xml;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Functions;
-using Draritix.Data.Provider.Column;
-using Draritix.Data.Provider.Schema;
 
 using DecimalMath;
 
 using Draritix.Sql.V1;
-using Draritix.Sql.V1.Statement;
-using Draritix.Sql.V1.Statement.Other;
-using Draritix.Sql.V1.Statement.Schema;
-using Draritix.Sql.V1.Statement.Schema.Table;
-using Draritix.Sql.V1.Statement.Schema.Table.View;
-using Draritix.Sql.V1.Statement.Stream;
-using Draritix.Sql.V1.Statement.Stream.Column;
-using Draritix.Sql.V1.Statement.Stream.Column.Aggregate;
-using Draritix.Sql.V1.Statement.Stream.Column.Analytics;
-using Draritix.Sql.V1.Statement.Stream.Column.Calculations;
-using Draritix.Sql.V1.Statement.Stream.Column.Calculations.Function;
-using Draritix.Sql.V1.Statement.Stream.Column.Expression;
-using Draritix.Sql.V1.Statement.Stream.Column.Literal;
-using Draritix.Sql.V1.Statement.Stream.Database;
-using Draritix.Sql.V1.Statement.Stream.Schema;
-using Draritix.Sql.V1.Statement.Stream.Table;
-using Draritix.Sql.V1.Statement.Stream.Table.Join.Algorithm;
-using Draritix.Sql.V1.Statement.Stream.Table.Join.Condition;
 
 using Newtonsoft.Json;
 
@@ -132,7 +111,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                 , executionOptions
                                 , $"{sqlFunctionUpperCase} on '{url}' failed with {result.ExceptionMessageCode} and answers null, since web errors are ignored: {result.ExceptionMessageText}"
                                 , "itgenttn426"
-                                , LoggingLevel             .WARNING
+                                , LoggingLevel             .Warning
                                 , null
                                 , url
                                 , null
@@ -200,7 +179,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                 , executionOptions
                                 , "No data dictionary provider is active, so the retrieval of '" + internetFetchResult.Url + "' is not registered in the HTTP download history."
                                 , "itgenttn427"
-                                , LoggingLevel             .DEBUG
+                                , LoggingLevel             .Debug
                                 , null
                                 , internetFetchResult      .Url
                                  );
@@ -211,7 +190,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       // A clone is stored rather than the result itself, so the history entry is a separate object
       // from the one returned to the caller.
       dataDictionaryProvider
-         .RegisterFetchInHistory(owner
+         .AddInternetFetchResult(owner
                                , executionOptions
                                , internetFetchResult
                                   .Clone(owner
@@ -316,6 +295,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       return QrCodeUtility.GenerateQrForText(owner
                                            , executionOptions
                                            , widthAndHeightPerElement
+                                           , widthAndHeightPerElement
                                            , text
                                            , preferredVersion
                                            , eCCLevel);
@@ -345,6 +325,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       return QrCodeUtility.QrCodeEpc(owner
                                    , executionOptions
+                                   , widthAndHeightPerElement
                                    , widthAndHeightPerElement
                                    , currencyCode
                                    , amount

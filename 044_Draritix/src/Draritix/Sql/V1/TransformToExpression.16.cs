@@ -43,8 +43,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             $"Can not parse phone number {countryCode}-{phoneNumber}.",
             "itgensql750",
             LoggingLevel.Warning,
-            objectKey: phoneNumber,
-            propertyName: countryCode);
+            naturalKey: phoneNumber,
+            parameter1: countryCode);
 
          return null;
       }
@@ -77,8 +77,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             $"Can not parse phone number {countryCode}-{phoneNumber}.",
             "itgensql751",
             LoggingLevel.Warning,
-            objectKey: phoneNumber,
-            propertyName: countryCode);
+            naturalKey: phoneNumber,
+            parameter1: countryCode);
 
          return null;
       }
@@ -113,8 +113,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             $"Can not parse phone number {countryCode}-{phoneNumber}.",
             "itgensql752",
             LoggingLevel.Warning,
-            objectKey: phoneNumber,
-            propertyName: countryCode);
+            naturalKey: phoneNumber,
+            parameter1: countryCode);
 
          return PHONE_NUMBER_TYPE_UNKNOWN;
       }
@@ -139,7 +139,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             owner,
             executionOptions,
             "itgenttn250",
-            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn250_user_message"));
+            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn250_user_message"));
       }
 
       // Null counts as a number here, so SQL nulls pass the check.
@@ -374,7 +374,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                owner,
                executionOptions,
                "itgenttn258",
-               Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn258_user_message_par2")
+               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn258_user_message_par2")
                   .FormatSafe(oldTexts.Length, replacements.Length)
             );
       }
@@ -669,11 +669,11 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
             if (days == 1 || days == -1)
             {
-               totalText.Append(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_day"));
+               totalText.Append(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_day"));
             }
             else
             {
-               totalText.Append(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_days"));
+               totalText.Append(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_days"));
             }
 
             totalText.Append(' ');
@@ -697,7 +697,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       {
          totalText.Append(days);
          totalText.Append(' ');
-         totalText.Append(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_days"));
+         totalText.Append(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_days"));
          totalText.Append(' ');
       }
 
@@ -952,10 +952,10 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             owner,
             executionOptions,
             "itgenttn503",
-            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_base64_msg_par1")
+            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_base64_msg_par1")
                .FormatSafe("base64_decode"),
-            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_base64_hint"),
-            badValue: text.CutOutWithEllipsis(NanosecondsPerTick),
+            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_base64_hint"),
+            parameter1: text.CutOutWithEllipsis(NanosecondsPerTick),
             innerException: ex);
       }
    }
@@ -982,8 +982,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       Expression right,
       Expression ifEitherIsNull,
       Func<ParameterExpression, ParameterExpression, Expression>? ifNoneIsNull,
-      bool? isLeftNull,
-      bool? isRightNull)
+      bool? isLeftNull = null,
+      bool? isRightNull = null)
    {
       // The fixed null-result expression is wrapped in a lambda that ignores its operands, so it
       // can be passed to the overload that takes a builder.

@@ -12,7 +12,6 @@ using Antlr4.Runtime.Tree;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Models.Metadata;
 
 using static Draritix.Sql.V1.TransformToExpression;
 using static Draritix.Basics.Helpers;
@@ -341,7 +340,7 @@ namespace Draritix.Sql.V1
         {
             var owner         = queryState.Owner;
             var executionOptions = queryState.ExecutionOptions;
-            var sqlExecutionStep = queryState.Step.SqlExecutionStep;
+            var sqlExecutionStep = queryState.ExecutionEnvironment.SqlExecutionStep;
 
             var text = Coerce.ConvertToString(
                 owner,
@@ -356,8 +355,8 @@ namespace Draritix.Sql.V1
                     owner,
                     executionOptions,
                     "itgenttn012",
-                    StringifyFormat.FormatSafe(((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn012_msg_par2"), text, context.kind.Text.ToUpperInvariant()),
-                    ((ITranslator)Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn012_hint"));
+                    StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn012_msg_par2"), text, context.kind.Text.ToUpperInvariant()),
+                    ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn012_hint"));
             }
 
             var result = new ExpressionAndFilter(
@@ -488,11 +487,11 @@ namespace Draritix.Sql.V1
         {
             switch (compareOperator)
             {
-                case CompareOperator.Equal:
-                case CompareOperator.Less:
-                case CompareOperator.LessEqual:
-                case CompareOperator.Greater:
-                case CompareOperator.GreaterEqual:
+                case CompareOperator.Equals:
+                case CompareOperator.LessThan:
+                case CompareOperator.LessThanOrEqual:
+                case CompareOperator.MoreThan:
+                case CompareOperator.MoreThanOrEqual:
                 case CompareOperator.NotEqual:
                 case CompareOperator.In:
                 case CompareOperator.NotIn:
@@ -507,14 +506,14 @@ namespace Draritix.Sql.V1
 
         private static bool IsLowerBound(CompareOperator compareOperator)
         {
-            return compareOperator == CompareOperator.Greater ||
-                   compareOperator == CompareOperator.GreaterEqual;
+            return compareOperator == CompareOperator.MoreThan ||
+                   compareOperator == CompareOperator.MoreThanOrEqual;
         }
 
         private static bool IsUpperBound(CompareOperator compareOperator)
         {
-            return compareOperator == CompareOperator.Less ||
-                   compareOperator == CompareOperator.LessEqual;
+            return compareOperator == CompareOperator.LessThan ||
+                   compareOperator == CompareOperator.LessThanOrEqual;
         }
 
         /// <summary>
@@ -622,11 +621,11 @@ namespace Draritix.Sql.V1
         {
             switch (filter.CompareOperator)
             {
-                case CompareOperator.Equal:
-                case CompareOperator.Less:
-                case CompareOperator.Greater:
-                case CompareOperator.LessEqual:
-                case CompareOperator.GreaterEqual:
+                case CompareOperator.Equals:
+                case CompareOperator.LessThan:
+                case CompareOperator.MoreThan:
+                case CompareOperator.LessThanOrEqual:
+                case CompareOperator.MoreThanOrEqual:
                 case CompareOperator.NotEqual:
                     // A NULL comparand makes the result unknown, so no static answer is given.
                     return filter.Value is not null
@@ -653,8 +652,8 @@ namespace Draritix.Sql.V1
                         return null;
                     }
 
-                    var lower = Holds(CompareOperator.GreaterEqual, value, filter.Value);
-                    var upper = Holds(CompareOperator.LessEqual, value, filter.Value2);
+                    var lower = Holds(CompareOperator.MoreThanOrEqual, value, filter.Value);
+                    var upper = Holds(CompareOperator.LessThanOrEqual, value, filter.Value2);
 
                     // BETWEEN is inclusive at both ends, and the result is unknown if either bound
                     // cannot be compared.

@@ -17,9 +17,9 @@ namespace Draritix.Sql.V1;
         {
             // An always-true first filter counts as contradicting any comparison or an
             // always-false second filter. The caller is expected to pass the pair in this order.
-            if (a.CompareOperator == CompareOperator.True && a.Value is bool firstAlwaysHolds && firstAlwaysHolds)
+            if (a.CompareOperator == CompareOperator.Always && a.Value is bool firstAlwaysHolds && firstAlwaysHolds)
             {
-                return IsComparison(b.CompareOperator) || (b.CompareOperator == CompareOperator.True && b.Value is bool secondDoesNotHold && !secondDoesNotHold);
+                return IsComparison(b.CompareOperator) || (b.CompareOperator == CompareOperator.Always && b.Value is bool secondDoesNotHold && !secondDoesNotHold);
             }
 
             // Two comparisons with the same other column contradict each other when
@@ -78,7 +78,7 @@ namespace Draritix.Sql.V1;
                     // Only a pair of inclusive ends may meet: >= 5 and <= 5 still allows 5. Any
                     // exclusive end makes equal bounds disjoint, so gap 0 already counts as a
                     // contradiction.
-                    if (lowerOperator == CompareOperator.GreaterOrEquals && upperOperator == CompareOperator.LessOrEquals
+                    if (lowerOperator == CompareOperator.MoreThanOrEqual && upperOperator == CompareOperator.LessThanOrEqual
                             ? gap > 0
                             : gap >= 0)
                     {
@@ -149,12 +149,12 @@ namespace Draritix.Sql.V1;
             // GreaterOrEquals is left out, because equal values satisfy both.
             return a switch
             {
-                CompareOperator.Equals => b is CompareOperator.NotEquals or CompareOperator.Greater or CompareOperator.Less,
-                CompareOperator.NotEquals => b is CompareOperator.Equals,
-                CompareOperator.Less => b is CompareOperator.Equals || (b is CompareOperator.Greater or CompareOperator.GreaterOrEquals),
-                CompareOperator.LessOrEquals => b is CompareOperator.Greater,
-                CompareOperator.Greater => b is CompareOperator.Equals || (b is CompareOperator.Less or CompareOperator.LessOrEquals),
-                CompareOperator.GreaterOrEquals => b is CompareOperator.Less,
+                CompareOperator.Equals => b is CompareOperator.NotEqual or CompareOperator.MoreThan or CompareOperator.LessThan,
+                CompareOperator.NotEqual => b is CompareOperator.Equals,
+                CompareOperator.LessThan => b is CompareOperator.Equals || (b is CompareOperator.MoreThan or CompareOperator.MoreThanOrEqual),
+                CompareOperator.LessThanOrEqual => b is CompareOperator.MoreThan,
+                CompareOperator.MoreThan => b is CompareOperator.Equals || (b is CompareOperator.LessThan or CompareOperator.LessThanOrEqual),
+                CompareOperator.MoreThanOrEqual => b is CompareOperator.LessThan,
                 _ => false,
             };
         }
@@ -168,7 +168,7 @@ namespace Draritix.Sql.V1;
             else if (filter.CompareOperator == CompareOperator.Between)
             {
                 // BETWEEN contributes its first value as an inclusive lower bound.
-                yield return (CompareOperator.GreaterOrEquals, filter.Value);
+                yield return (CompareOperator.MoreThanOrEqual, filter.Value);
             }
         }
 
@@ -181,7 +181,7 @@ namespace Draritix.Sql.V1;
             else if (filter.CompareOperator == CompareOperator.Between)
             {
                 // BETWEEN contributes its second value, Value2, as an inclusive upper bound.
-                yield return (CompareOperator.LessOrEquals, filter.Value2);
+                yield return (CompareOperator.LessThanOrEqual, filter.Value2);
             }
         }
 
@@ -315,16 +315,16 @@ private static bool Implies(GlobalState owner, ExecutionOptions executionOptions
 /// <summary>Whether every row <paramref name="a"/> selects is also selected by <paramref name="b"/>.</summary>
 private static bool ImpliesCore(GlobalState owner, ExecutionOptions executionOptions, SimpleFilter a, SimpleFilter b)
 {
-    if (b.CompareOperator == CompareOperator.True && b.Value is bool bHolds)
+    if (b.CompareOperator == CompareOperator.Always && b.Value is bool bHolds)
     {
         if (!bHolds)
         {
             // An always-false b is implied only by filters that select nothing here: any
             // comparison, or another always-false filter.
-            return IsComparison(a.CompareOperator) || (a.CompareOperator == CompareOperator.True && a.Value is bool aHolds && !aHolds);
+            return IsComparison(a.CompareOperator) || (a.CompareOperator == CompareOperator.Always && a.Value is bool aHolds && !aHolds);
         }
 
-        return a.CompareOperator == CompareOperator.True && a.Value is bool aAlsoHolds && aAlsoHolds;
+        return a.CompareOperator == CompareOperator.Always && a.Value is bool aAlsoHolds && aAlsoHolds;
     }
 
     // Comparisons with another column are not evaluated here.
@@ -363,7 +363,7 @@ private static bool ImpliesCore(GlobalState owner, ExecutionOptions executionOpt
 
             // Example: a > 5 implies b >= 5 and b > 5. a >= 5 implies b >= 5 but not b > 5, since
             // 5 itself passes a and fails b.
-            if (gap > 0 || (gap == 0 && (b.CompareOperator == CompareOperator.GreaterOrEquals || operatorA == CompareOperator.Greater)))
+            if (gap > 0 || (gap == 0 && (b.CompareOperator == CompareOperator.MoreThanOrEqual || operatorA == CompareOperator.MoreThan)))
             {
                 return true;
             }
@@ -387,7 +387,7 @@ private static bool ImpliesCore(GlobalState owner, ExecutionOptions executionOpt
 
             // This mirrors the lower-bound case. a < 5 implies b <= 5 and b < 5, while a <= 5
             // implies only b <= 5.
-            if (gap < 0 || (gap == 0 && (b.CompareOperator == CompareOperator.LessOrEquals || operatorA == CompareOperator.Less)))
+            if (gap < 0 || (gap == 0 && (b.CompareOperator == CompareOperator.LessThanOrEqual || operatorA == CompareOperator.LessThan)))
             {
                 return true;
             }
@@ -417,14 +417,14 @@ private static bool ImpliesCore(GlobalState owner, ExecutionOptions executionOpt
 
     // Exclusions. <c><![CDATA[a <> x]]></c> drops exactly the rows that equal <c>x</c>, and <c>a NOT IN (…)</c> exactly those equal to one of its members;
     // <paramref name="a"/> implies <paramref name="b"/> when every value <paramref name="b"/> excludes is also excluded by <paramref name="a"/>.
-    if (a.CompareOperator is CompareOperator.NotEquals or CompareOperator.NotIn)
+    if (a.CompareOperator is CompareOperator.NotEqual or CompareOperator.NotIn)
     {
-        if (b.CompareOperator is CompareOperator.NotEquals or CompareOperator.NotIn)
+        if (b.CompareOperator is CompareOperator.NotEqual or CompareOperator.NotIn)
         {
             // A single NotEquals value is treated as a one-member exclusion list. A value that
             // cannot be ordered leaves the rule unused.
-            List<object>? excludedByA = a.CompareOperator == CompareOperator.NotEquals ? IsOrderableConstant(a.Value) ? [a.Value!] : null : GetOrderableListMembers(a);
-            List<object>? excludedByB = b.CompareOperator == CompareOperator.NotEquals ? IsOrderableConstant(b.Value) ? [b.Value!] : null : GetOrderableListMembers(b);
+            List<object>? excludedByA = a.CompareOperator == CompareOperator.NotEqual ? IsOrderableConstant(a.Value) ? [a.Value!] : null : GetOrderableListMembers(a);
+            List<object>? excludedByB = b.CompareOperator == CompareOperator.NotEqual ? IsOrderableConstant(b.Value) ? [b.Value!] : null : GetOrderableListMembers(b);
 
             // b must exclude at least one usable value. Each value it excludes must also be
             // excluded by a, so that a's rows are a subset of b's rows.
@@ -461,8 +461,8 @@ private bool TryReduceAndPair(GlobalState owner, ExecutionOptions executionOptio
 
     // <c>a >= b AND a &lt;= b</c> over the same two columns is <c>a = b</c>.
     if (leftFilter.Value is DatabaseColumn leftColumn && rightFilter.Value is DatabaseColumn rightColumn && ReferenceEquals(leftColumn, rightColumn) && leftFilter.Field != null
-            && (leftFilter.CompareOperator == CompareOperator.GreaterOrEquals && rightFilter.CompareOperator == CompareOperator.LessOrEquals
-                || leftFilter.CompareOperator == CompareOperator.LessOrEquals && rightFilter.CompareOperator == CompareOperator.GreaterOrEquals))
+            && (leftFilter.CompareOperator == CompareOperator.MoreThanOrEqual && rightFilter.CompareOperator == CompareOperator.LessThanOrEqual
+                || leftFilter.CompareOperator == CompareOperator.LessThanOrEqual && rightFilter.CompareOperator == CompareOperator.MoreThanOrEqual))
     {
         ExpressionAndFilter? leftExpression = NewFieldExpression(owner, executionOptions, sqlExecutionStep, leftFilter.Field);
 
@@ -600,7 +600,7 @@ private static bool HoldsNoInteger(SimpleFilter a, SimpleFilter b, CompareOperat
     // no integer at all. Only numeric constants compared without conversion are rounded.
     if (!ExpressionSimplificationControl.IsEnabled("range")
             || a.Field == null || !ReferenceEquals(a.Field, b.Field)
-            || a.EquationOperation != EquationOperation.StandardConversion || b.EquationOperation != EquationOperation.StandardConversion
+            || a.EquationOperation != EquationOperation.None || b.EquationOperation != EquationOperation.None
             || !IsIntegralDataType(a.Field.DotnetDataType) || lowerValue is null || upperValue is null
             || !IsNumericConstant(lowerValue) || !IsNumericConstant(upperValue))
     {
@@ -609,8 +609,8 @@ private static bool HoldsNoInteger(SimpleFilter a, SimpleFilter b, CompareOperat
 
     // Example: > 7.2 and < 8.1 give low 8 and high 8, which still leaves one value. > 7 and < 8
     // give low 8 and high 7, so the result is true.
-    decimal low = ToIntegralLowerBound(lowerOperator == CompareOperator.GreaterOrEquals, Convert.ToDecimal(lowerValue, CultureInfo.InvariantCulture));
-    decimal high = ToIntegralUpperBound(upperOperator == CompareOperator.LessOrEquals, Convert.ToDecimal(upperValue, CultureInfo.InvariantCulture));
+    decimal low = ToIntegralLowerBound(lowerOperator == CompareOperator.MoreThanOrEqual, Convert.ToDecimal(lowerValue, CultureInfo.InvariantCulture));
+    decimal high = ToIntegralUpperBound(upperOperator == CompareOperator.LessThanOrEqual, Convert.ToDecimal(upperValue, CultureInfo.InvariantCulture));
 
     return low > high;
 }
@@ -624,7 +624,7 @@ private static bool TryGetValueRange(SimpleFilter filter, out ValueRange range)
 
     // Bounds read after a conversion could order differently from the column, so they are not
     // used.
-    if (filter.EquationOperation != EquationOperation.StandardConversion
+    if (filter.EquationOperation != EquationOperation.None
             || filter.Value is DatabaseColumn || filter.Value2 is DatabaseColumn
             || !IsOrderableConstant(filter.Value))
     {
@@ -648,14 +648,14 @@ private static bool TryGetValueRange(SimpleFilter filter, out ValueRange range)
             range = new ValueRange(filter.Value, true, filter.Value2, true);
             return true;
 
-        case CompareOperator.Greater:
-        case CompareOperator.GreaterOrEquals:
-            range = new ValueRange(filter.Value, filter.CompareOperator == CompareOperator.GreaterOrEquals, null, false);
+        case CompareOperator.MoreThan:
+        case CompareOperator.MoreThanOrEqual:
+            range = new ValueRange(filter.Value, filter.CompareOperator == CompareOperator.MoreThanOrEqual, null, false);
             return true;
 
-        case CompareOperator.Less:
-        case CompareOperator.LessOrEquals:
-            range = new ValueRange(null, false, filter.Value, filter.CompareOperator == CompareOperator.LessOrEquals);
+        case CompareOperator.LessThan:
+        case CompareOperator.LessThanOrEqual:
+            range = new ValueRange(null, false, filter.Value, filter.CompareOperator == CompareOperator.LessThanOrEqual);
             return true;
 
         default:

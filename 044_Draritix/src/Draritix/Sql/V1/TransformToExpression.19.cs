@@ -10,8 +10,6 @@ using System.Reflection;
 using Antlr4.Runtime;
 using Antlr4.Runtime.Misc;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Parsing;
 using Draritix.Data.Providers;
 using Expression = System.Linq.Expressions.Expression;
 
@@ -334,8 +332,8 @@ namespace Draritix.Sql.V1
             // Only IN and NOT IN lists are united with a range.
 
             if ((
-                    listFilter.CompareOperator != CompareOperator.ModernAnyEquals
-                    && listFilter.CompareOperator != CompareOperator.ModernAllNotEquals
+                    listFilter.CompareOperator != CompareOperator.In
+                    && listFilter.CompareOperator != CompareOperator.NotIn
                 ))
             {
                 return false;
@@ -400,7 +398,7 @@ namespace Draritix.Sql.V1
             // x NOT IN list OR x in range: members inside the range need not be
             // excluded, only the members outside the range remain in the list.
 
-            if (listFilter.CompareOperator == CompareOperator.ModernAllNotEquals)
+            if (listFilter.CompareOperator == CompareOperator.NotIn)
             {
                 // The new set keeps the comparer of the original list so members are matched the
                 // same way.
@@ -758,8 +756,8 @@ namespace Draritix.Sql.V1
 
                     // x IN (1, 2) OR x IN (3): one IN list with members of one type.
 
-                    if (leftFilter.CompareOperator == CompareOperator.ModernAnyEquals
-                        && rightFilter.CompareOperator == CompareOperator.ModernAnyEquals
+                    if (leftFilter.CompareOperator == CompareOperator.In
+                        && rightFilter.CompareOperator == CompareOperator.In
                         && leftFilter.Value is HashSet<object> leftMembers
                         && rightFilter.Value is HashSet<object> rightMembers
                         && TransformToExpression.GetOrderableListMembers(
@@ -908,8 +906,8 @@ namespace Draritix.Sql.V1
         {
             // true and false cover every value of the field.
 
-            if (a.CompareOperator == CompareOperator.Is
-                && b.CompareOperator == CompareOperator.Is
+            if (a.CompareOperator == CompareOperator.IsNull
+                && b.CompareOperator == CompareOperator.IsNull
                 && a.Value is bool
                     one
                 && b.Value is bool
@@ -928,7 +926,7 @@ namespace Draritix.Sql.V1
 
             // p &lt;&gt; x covers every value except x; the other disjunct must accept x.
 
-            if (a.CompareOperator == CompareOperator.NotEquals
+            if (a.CompareOperator == CompareOperator.NotEqual
                 && TransformToExpression.IsOrderableConstant(
                     a.Value
                 ))
@@ -948,7 +946,7 @@ namespace Draritix.Sql.V1
 
                 // p <> x OR p <> y with x different from y accepts every non-null value, as no
                 // value equals both.
-                if (b.CompareOperator == CompareOperator.NotEquals
+                if (b.CompareOperator == CompareOperator.NotEqual
                     && b.Value != null
                     && TransformToExpression.Holds(
                             CompareOperator.Equals,
@@ -961,7 +959,7 @@ namespace Draritix.Sql.V1
 
                 // p <> x OR p NOT IN (list) accepts every non-null value when x is not in the
                 // list.
-                if (b.CompareOperator == CompareOperator.ModernAllNotEquals
+                if (b.CompareOperator == CompareOperator.NotIn
                     && (
                         TransformToExpression.GetOrderableListMembers(
                             b
@@ -978,7 +976,7 @@ namespace Draritix.Sql.V1
                 }
 
                 // p <> x OR p IN (list) accepts every non-null value when x is a list member.
-                if (b.CompareOperator == CompareOperator.ModernAnyEquals
+                if (b.CompareOperator == CompareOperator.In
                     && (
                         TransformToExpression.GetOrderableListMembers(
                             b
@@ -997,12 +995,12 @@ namespace Draritix.Sql.V1
 
             // A NOT IN list rejects only its members, so the other disjunct must accept each of
             // them.
-            if (a.CompareOperator == CompareOperator.ModernAllNotEquals
+            if (a.CompareOperator == CompareOperator.NotIn
                 && (TransformToExpression.GetOrderableListMembers(
                         a
                     ) is { Count: > 0 } outside))
             {
-                if (b.CompareOperator == CompareOperator.ModernAnyEquals
+                if (b.CompareOperator == CompareOperator.In
                     && (TransformToExpression.GetOrderableListMembers(
                             b
                         ) is { } acceptedOther)
@@ -1028,7 +1026,7 @@ namespace Draritix.Sql.V1
                 }
 
                 // Two NOT IN lists cover every non-null value when they have no member in common.
-                if (b.CompareOperator == CompareOperator.ModernAllNotEquals
+                if (b.CompareOperator == CompareOperator.NotIn
                     && (TransformToExpression.GetOrderableListMembers(
                             b
                         ) is { Count: > 0 } insideOther)
@@ -1065,8 +1063,8 @@ namespace Draritix.Sql.V1
 
                 // With two strict bounds a must be below c; if either bound includes its value,
                 // equality also suffices: p > 3 OR p < 3 misses 3, p >= 3 OR p < 3 does not.
-                if (a.CompareOperator == CompareOperator.Greater
-                    && b.CompareOperator == CompareOperator.Less
+                if (a.CompareOperator == CompareOperator.MoreThan
+                    && b.CompareOperator == CompareOperator.LessThan
                         ? compared < 0
                         : compared <= 0)
                 {
@@ -1076,8 +1074,8 @@ namespace Draritix.Sql.V1
 
             // p &gt;= 'b' OR p &lt;= 'b' holds for every string value.
 
-            if (a.CompareOperator == CompareOperator.GreaterOrEquals
-                && b.CompareOperator == CompareOperator.LessOrEquals
+            if (a.CompareOperator == CompareOperator.MoreThanOrEqual
+                && b.CompareOperator == CompareOperator.LessThanOrEqual
                 && a.Value is string
                     lowString
                 && b.Value is string
@@ -1297,7 +1295,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState.ProviderManager,
+                queryState.Manager,
                 "itgenttn492",
                 expressions,
                 1,
@@ -1353,7 +1351,7 @@ namespace Draritix.Sql.V1
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    queryState.ProviderManager,
+                    queryState.Manager,
                     argument,
                     true
                 );
@@ -1381,7 +1379,7 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        queryState.ProviderManager,
+                        queryState.Manager,
                         Expression.Call(
                             method,
                             val
@@ -1429,7 +1427,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState.ProviderManager,
+                queryState.Manager,
                 "itgenttn019",
                 expressions,
                 1,
@@ -1484,7 +1482,7 @@ namespace Draritix.Sql.V1
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    queryState.ProviderManager,
+                    queryState.Manager,
                     argument,
                     true
                 );
@@ -1512,7 +1510,7 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        queryState.ProviderManager,
+                        queryState.Manager,
                         Expression.Call(
                             method,
                             OwnerParameterExpression,

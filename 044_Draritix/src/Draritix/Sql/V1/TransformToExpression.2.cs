@@ -24,7 +24,7 @@ namespace Draritix.Sql.V1
         {
             var owner = queryState.Owner;
             var executionOptions = queryState.ExecutionOptions;
-            var sqlExecutionStep = queryState.ExecutionContext.SqlExecutionStep;
+            var sqlExecutionStep = queryState.ExecutionEnvironment.SqlExecutionStep;
 
             return
                 ParseSelectStatement(owner, executionOptions, sqlExecutionStep, selectStatement, true);
@@ -38,17 +38,17 @@ namespace Draritix.Sql.V1
             bool returnScalarWhenPossible)
         {
             var queryTree =
-                QueryTree.CreateFrom(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, selectStatement, queryState.ExecutionContext, queryState.Parameters, queryState.ParseResult.SymbolTable);
+                QueryTree.CreateFrom(owner, executionOptions, sqlExecutionStep, queryState.Manager, selectStatement, queryState.ExecutionEnvironment, queryState.QueryPlanState, queryState.SymbolTable);
 
             var plan =
-                QueryPlan.Create(owner,
+                new QueryPlan(owner,
                     executionOptions,
                     sqlExecutionStep,
                     queryTree,
-                    queryState.ProviderManager,
-                    queryState.QueryPlanOptions,
-                    null,
+                    queryState.Manager,
                     queryState.Parameters,
+                    null,
+                    null,
                     null);
 
             var fields = plan.GetFields(owner, executionOptions, sqlExecutionStep);
@@ -105,7 +105,7 @@ namespace Draritix.Sql.V1
                 {
                     IParseTree hintChild = executionHintsContext.GetChild(childIndex);
 
-                    executionHints.Add(ExpressionUtility.ParseExecutionHint(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, hintChild));
+                    executionHints.Add(ExpressionUtility.ParseExecutionHint(owner, executionOptions, sqlExecutionStep, queryState.Manager, hintChild));
                 }
             }
 
@@ -124,7 +124,7 @@ namespace Draritix.Sql.V1
             // refused here.
             RefuseCorrelatedSubqueryInHaving(owner, executionOptions, isCorrelated);
 
-            PSqlScope pSqlScope = queryState.ExecutionContext?.PSqlScope;
+            PSqlScope pSqlScope = queryState.ExecutionEnvironment?.PSqlScope;
 
             bool insideLoop = pSqlScope != null && pSqlScope.LoopMemoResetFrames.Count > 0;
 
@@ -179,7 +179,7 @@ namespace Draritix.Sql.V1
                     result =
                         new ExpressionAndFilter(owner,
                             executionOptions,
-                            Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, Expression.Constant(value), resultType),
+                            Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, Expression.Constant(value), resultType),
                             value,
                             true,
                             true,
@@ -195,14 +195,14 @@ namespace Draritix.Sql.V1
                     if (inSubqueryFilter != null)
                     {
                         plan =
-                            QueryPlan.Create(owner,
+                            new QueryPlan(owner,
                                 executionOptions,
                                 sqlExecutionStep,
                                 queryTree,
-                                queryState.ProviderManager,
-                                queryState.QueryPlanOptions,
-                                inSubqueryFilter,
+                                queryState.Manager,
                                 queryState.Parameters,
+                                inSubqueryFilter,
+                                null,
                                 null);
                     }
 
@@ -226,10 +226,10 @@ namespace Draritix.Sql.V1
                     var resultSet =
                         new ResultSet(owner,
                             executionOptions,
-                            queryState.ProviderManager,
+                            queryState.Manager,
                             "itgensql722",
-                            QueryTreeType.SELECT,
-                            fields,
+                            QueryTreeType.Select,
+                            fields.ToDatabaseColumnDefinitionCollection(owner, executionOptions),
                             rows);
 
                     result =
@@ -293,17 +293,17 @@ namespace Draritix.Sql.V1
                             (freshOwner, freshExecutionOptions, freshSqlExecutionStep) =>
                             {
                                 var freshQueryTree =
-                                    QueryTree.CreateFrom(freshOwner, freshExecutionOptions, freshSqlExecutionStep, queryState.ProviderManager, selectStatement, queryState.ExecutionContext, queryState.Parameters, queryState.ParseResult.SymbolTable);
+                                    QueryTree.CreateFrom(freshOwner, freshExecutionOptions, freshSqlExecutionStep, queryState.Manager, selectStatement, queryState.ExecutionEnvironment, queryState.QueryPlanState, queryState.SymbolTable);
 
                                 var freshPlan =
-                                    QueryPlan.Create(freshOwner,
+                                    new QueryPlan(freshOwner,
                                         freshExecutionOptions,
                                         freshSqlExecutionStep,
                                         freshQueryTree,
-                                        queryState.ProviderManager,
-                                        queryState.QueryPlanOptions,
-                                        null,
+                                        queryState.Manager,
                                         queryState.Parameters,
+                                        null,
+                                        null,
                                         null);
 
                                 var freshFields = freshPlan.GetFields(freshOwner, freshExecutionOptions, freshSqlExecutionStep);
@@ -333,7 +333,7 @@ namespace Draritix.Sql.V1
                     result =
                         new ExpressionAndFilter(owner,
                             executionOptions,
-                            Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, evaluation, resultType),
+                            Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, evaluation, resultType),
                             null,
                             true,
                             false);
@@ -442,10 +442,10 @@ namespace Draritix.Sql.V1
             return
                 new ResultSet(owner,
                     executionOptions,
-                    queryState.ProviderManager,
+                    queryState.Manager,
                     "itgensql723",
-                    QueryTreeType.SELECT,
-                    fields,
+                    QueryTreeType.Select,
+                    fields.ToDatabaseColumnDefinitionCollection(owner, executionOptions),
                     rows);
         }
 
@@ -504,7 +504,7 @@ namespace Draritix.Sql.V1
         {
             var owner = queryState.Owner;
             var executionOptions = queryState.ExecutionOptions;
-            var sqlExecutionStep = queryState.ExecutionContext.SqlExecutionStep;
+            var sqlExecutionStep = queryState.ExecutionEnvironment.SqlExecutionStep;
 
             ExpressionAndFilter[] exprs =
                 context.expression()
@@ -678,7 +678,7 @@ namespace Draritix.Sql.V1
         {
             var owner = queryState.Owner;
             var executionOptions = queryState.ExecutionOptions;
-            var sqlExecutionStep = queryState.ExecutionContext.SqlExecutionStep;
+            var sqlExecutionStep = queryState.ExecutionEnvironment.SqlExecutionStep;
 
             var value = Coerce.ConvertToString(owner, executionOptions, sqlExecutionStep, context);
 
@@ -707,13 +707,13 @@ namespace Draritix.Sql.V1
         {
             var owner = queryState.Owner;
             var executionOptions = queryState.ExecutionOptions;
-            var sqlExecutionStep = queryState.ExecutionContext.SqlExecutionStep;
+            var sqlExecutionStep = queryState.ExecutionEnvironment.SqlExecutionStep;
 
             // Milliseconds are turned into a fraction of a day. For example "12 hours" is 43200000
             // ms, which gives 0.5. The cast to decimal happens before the division, so the
             // fraction is kept.
             decimal value =
-                (decimal)VisitIntervalInMilliseconds(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, context) / MILLISECONDS_PER_DAY;
+                (decimal)VisitIntervalInMilliseconds(owner, executionOptions, sqlExecutionStep, queryState.Manager, context) / MILLISECONDS_PER_DAY;
 
             ExpressionAndFilter result =
                 new ExpressionAndFilter(owner,

@@ -4,11 +4,7 @@ using Antlr4.Runtime.Tree;
 using DecimalMath;
 
 using Draritix.Basics;
-using Draritix.Basics.ApiClient;
-using Draritix.Basics.DataModel;
-using Draritix.Basics.Security;
 using Draritix.Data;
-using Draritix.Data.License;
 
 using NJsonSchema.Infrastructure;
 

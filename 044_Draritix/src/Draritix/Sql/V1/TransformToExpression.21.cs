@@ -1,10 +1,6 @@
 using Antlr4.Runtime;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Factories.Conditions;
-using Draritix.Data.Factories.Hints;
-using Draritix.Servers;
-using Draritix.Sql.Antlr;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
@@ -23,7 +19,7 @@ namespace Draritix.Sql.V1
             object calculatedValue = null;
             bool evaluateAtRuntime = true;
 
-            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, LRC.fenladex_sql_func_base64_encode, sqlFunctionLowerCase);
+            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_base64_encode", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn190", expressions, 1, 1, sqlFunctionLowerCase);
 
@@ -67,7 +63,7 @@ namespace Draritix.Sql.V1
             object calculatedValue = null;
             bool evaluateAtRuntime = true;
 
-            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, LRC.fenladex_sql_func_basename, sqlFunctionLowerCase);
+            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_basename", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn235", expressions, 1, 2, sqlFunctionLowerCase);
 
@@ -126,7 +122,7 @@ namespace Draritix.Sql.V1
             object calculatedValue = null;
             bool evaluateAtRuntime = true;
 
-            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, LRC.fenladex_sql_func_bit_length, sqlFunctionLowerCase);
+            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_bit_length", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn142", expressions, 1, 1, sqlFunctionLowerCase);
 
@@ -179,7 +175,7 @@ namespace Draritix.Sql.V1
             object calculatedValue = null;
             bool evaluateAtRuntime = true;
 
-            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, LRC.fenladex_sql_func_blob_to_text, sqlFunctionLowerCase);
+            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_blob_to_text", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn459", expressions, 1, 2, sqlFunctionLowerCase);
 
@@ -233,7 +229,7 @@ namespace Draritix.Sql.V1
             // is passed into the runtime call so folded and runtime results match.
             var spacer = '_';
 
-            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, LRC.fenladex_sql_func_camel, sqlFunctionLowerCase);
+            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_camel", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn013", expressions, 1, 1, sqlFunctionLowerCase);
 
@@ -286,7 +282,7 @@ namespace Draritix.Sql.V1
             object calculatedValue = null;
             bool evaluateAtRuntime = true;
 
-            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, LRC.fenladex_sql_func_ceil, sqlFunctionLowerCase);
+            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_ceil", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn047", expressions, 1, 2, sqlFunctionLowerCase);
 
@@ -389,7 +385,7 @@ namespace Draritix.Sql.V1
             object calculatedValue = null;
             bool evaluateAtRuntime = true;
 
-            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, LRC.fenladex_sql_func_chr, sqlFunctionLowerCase);
+            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_chr", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn050", expressions, 1, 1, sqlFunctionLowerCase);
 
@@ -440,7 +436,7 @@ namespace Draritix.Sql.V1
             object calculatedValue = null;
             bool evaluateAtRuntime = true;
 
-            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, LRC.fenladex_sql_func_charindex, sqlFunctionLowerCase);
+            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_charindex", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn309", expressions, 2, 3, sqlFunctionLowerCase);
 
@@ -502,7 +498,7 @@ namespace Draritix.Sql.V1
             // at runtime" as "a constant was folded" here.
             const bool evaluateAtRuntime = false;
 
-            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, LRC.fenladex_sql_func_clock_offset_avg, sqlFunctionLowerCase);
+            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_clock_offset_avg", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn364", expressions, 0, 0, sqlFunctionLowerCase);
 
@@ -531,7 +527,7 @@ namespace Draritix.Sql.V1
             const object calculated = null;
             const bool evaluateAtRuntime = false;
 
-            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, LRC.fenladex_sql_func_clock_offset_last, sqlFunctionLowerCase);
+            CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_clock_offset_last", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn363", expressions, 0, 0, sqlFunctionLowerCase);
 

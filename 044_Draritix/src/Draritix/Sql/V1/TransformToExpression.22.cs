@@ -151,7 +151,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             owner,
             executionOptions,
             sqlExecutionStep,
-            queryState.IProviderManager,
+            queryState.Manager,
             expression);
 
           type = typeof(decimal?);
@@ -182,8 +182,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
           }
           else if (types
                      .Keys.All(
-                       t => owner.IsNumericType(
-                         executionOptions,
+                       t => DataUtility.IsNumericType(
+                         owner, executionOptions,
                          t)))
           {
             // Several distinct numeric types still fit in decimal?; any other mix is rejected
@@ -326,13 +326,13 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                   owner,
                   executionOptions,
                   sqlExecutionStep,
-                  queryState.IProviderManager,
+                  queryState.Manager,
                   conversion);
               }
 
               // Each block gets a fresh variable name so nested COALESCE blocks do not share a
               // local.
-              var localVarCounter = queryState.AllocateLocalVariableCounter();
+              var localVarCounter = queryState.NextQueryId();
 
               var localVariable = Expression.Variable(typeof(object), $"l{localVarCounter}");
 
@@ -371,7 +371,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                   i + 1,
                   nonNullExpressionAndFilters[i].Expression.Type.GetReadableName()),
               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn070_hint_par2").FormatSafe(i + 1, leftType?.GetReadableName()),
-              e: ae);
+              innerException: ae);
           }
 
           gotoNextExpression = gotoNextExpression && CanChangeByCoalesce(
@@ -420,7 +420,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         {
           // A runtime expression is object-typed after the block, so it is converted back to the
           // union type.
-          expression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.IProviderManager, expression, type);
+          expression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expression, type);
         }
       }
     }
@@ -525,7 +525,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
     CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_convertnumerictotime", sqlFunctionLowerCase);
 
-    ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.IProviderManager, "itgenttn311", expressions, 1, 5
+    ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn311", expressions, 1, 5
       , sqlFunctionLowerCase);
 
     var expressionEvaluatesToNull = typeof(string);
@@ -564,7 +564,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
           owner,
           executionOptions,
           sqlExecutionStep,
-          queryState.IProviderManager,
+          queryState.Manager,
           i1,
           b3,
           b4,
@@ -626,7 +626,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         OwnerParameterExpression,
         ExecutionOptionsParameterExpression,
         SqlExecutionStepParameterExpression,
-        Expression.Constant(queryState.IProviderManager),
+        Expression.Constant(queryState.Manager),
         param1,
         param2,
         param3,
@@ -663,7 +663,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     ExpressionUtility.CheckParametersMinMaxForFunction(
       owner,
       executionOptions,
-      queryState.IProviderManager,
+      queryState.Manager,
       "itgenttn018",
       expressions,
       1,
@@ -696,7 +696,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       var operand = expressions[0];
       MethodInfo? method = mathCosDecimalMethodInfo;
 
-      operand = Coerce.ConvertToDecimal(owner, executionOptions, sqlExecutionStep, queryState.IProviderManager, operand);
+      operand = Coerce.ConvertToDecimal(owner, executionOptions, sqlExecutionStep, queryState.Manager, operand);
 
       // GetValueOrDefault is only reached when the operand is non-null, because the condition
       // guards it.
@@ -709,7 +709,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
           owner,
           executionOptions,
           sqlExecutionStep,
-          queryState.IProviderManager,
+          queryState.Manager,
           Expression.Call(method, operandNullable),
           expressionEvaluatesToNull));
     }
@@ -741,7 +741,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     ExpressionUtility.CheckParametersMinMaxForFunction(
       owner,
       executionOptions,
-      queryState.IProviderManager,
+      queryState.Manager,
       "itgenttn167",
       expressions,
       1,
@@ -808,7 +808,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     ExpressionUtility.CheckParametersMinMaxForFunction(
       owner,
       executionOptions,
-      queryState.IProviderManager,
+      queryState.Manager,
       "itgenttn279",
       expressions,
       1,

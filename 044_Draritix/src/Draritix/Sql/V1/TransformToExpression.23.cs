@@ -1,12 +1,6 @@
 using Antlr4.Runtime.Tree;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Types;
-using Draritix.Security.V1;
-using Draritix.Sql.Evaluator.V1;
-using Draritix.Sql.NamedFunctions.V1;
-using Draritix.Sql.V1.Utility;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -166,7 +160,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         {
             throw new ValidationException(owner,  executionOptions, "itgenttn225",
                 StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner,  executionOptions, "fenladex_sql_ttn225_user_message_par1"), sqlFunctionLowerCase),
-                parameter2: null, parameter3: null, parameter4: null, ex);
+                parameter2: null, parameter3: null, parameter4: null, innerException: ex);
         }
 
         // The flag is set to false, which the other handlers leave null.
@@ -520,11 +514,11 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
         var tp = typeof(DateTime?);
 
-        var qsLocal = queryState.QueryState?.QueryStatePerExecutionOfThisTree;
+        var qsLocal = queryState.ExecutionEnvironment?.QueryStatePerExecutionOfThisTree;
 
         // In PSQL mode without a per-execution state, the date cannot be fixed at build time, so
         // it is read once per execution at run time instead.
-        if (queryState.QueryState?.Mode == QueryMode.PSQL && qsLocal == null)
+        if (queryState.ExecutionEnvironment?.Mode == QueryMode.PSQL && qsLocal == null)
         {
             expressionConstant = null;
 
@@ -537,13 +531,12 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         {
             // On sysdate function, force to have current time.
 
-            FixedEntities.ForceUpdate();
 
             // The per-execution fixed time takes precedence so every sysdate in one execution
             // returns the same value; otherwise the query-wide sysdate is used.
             expressionConstant = qsLocal != null
                 ? (DateTime?)qsLocal.GetFixedLocalNowDateTime(owner,  executionOptions)
-                : queryState.SysdateForSysdateAndFixedLocalNowExecution;
+                : queryState.UtcNow.ToLocalTime();
 
             expression = Expression.Constant(expressionConstant, tp);
         }

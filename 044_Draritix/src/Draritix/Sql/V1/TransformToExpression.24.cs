@@ -1,12 +1,8 @@
 using Antlr4.Runtime;
 using Antlr4.Runtime.Misc;
-using DecimalEx;
+using DecimalMath;
 using ICSharpCode.SharpZipLib.GZip;
-using Draritix.Data.Parse.Csv;
-using Draritix.Sql.Exceptions;
 using QRCoder;
-using static Draritix.Sql.Translate.TranslateToPredicates;
-using static Draritix.Sql.Translate.TranslateToPredicates.ColumnType;
 
 using System;
 using System.Buffers.Text;
@@ -18,11 +14,8 @@ namespace Draritix.Sql.V1;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Provider.Expressions;
-using Draritix.Data.Provider.SqlSession;
 using System.Security.Cryptography;
 
-using Padi.Vies.Model;
 
 internal partial class TransformToExpression : DraritixSQLBaseVisitor<ExpressionAndFilter>
 {
@@ -49,7 +42,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var isVariable = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_gzip", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn466", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn466", expressions, 1, 1, sqlFunctionLowerCase);
 
         var resultType = typeof(byte[]);
 
@@ -118,7 +111,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var isVariable = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_hex_to_blob", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn467", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn467", expressions, 1, 1, sqlFunctionLowerCase);
 
         var resultType = typeof(byte[]);
 
@@ -175,7 +168,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var isVariable = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_hour", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn038", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn038", expressions, 1, 1, sqlFunctionLowerCase);
 
         var resultType = typeof(int?);
 
@@ -212,7 +205,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        queryState.ProviderManager,
+                        queryState.Manager,
                         Expression.Property(Expression.Call(argument0Expression, nullableDateTimeGetValueOrDefaultMethodInfo), "Hour"),
                         resultType
                     )
@@ -242,7 +235,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var isVariable = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_htmldecode", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn286", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn286", expressions, 1, 1, sqlFunctionLowerCase);
 
         var resultType = typeof(string);
 
@@ -307,7 +300,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var isVariable = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_htmlencode", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn285", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn285", expressions, 1, 1, sqlFunctionLowerCase);
 
         var resultType = typeof(string);
 
@@ -333,7 +326,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             // stringHtmlEncodeMethodInfo. Comparing object to null then tests for a reference
             // null.
             var argument0Expression =
-                Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, expressions[0], typeof(object));
+                Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[0], typeof(object));
 
             expression =
                 Expression.Condition(
@@ -372,7 +365,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var isVariable = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_httpget", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn139", expressions, 1, 3, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn139", expressions, 1, 3, sqlFunctionLowerCase);
 
         var argument0Expression =
             Coerce.ConvertToString(owner, executionOptions, sqlExecutionStep, expressions[0]);
@@ -396,7 +389,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                 OwnerParameterExpression,
                 ExecutionOptionsParameterExpression,
                 SqlExecutionStepParameterExpression,
-                Expression.Constant(queryState.ProviderManager),
+                Expression.Constant(queryState.Manager),
                 argument0Expression,
                 argument1Expression,
                 argument2Expression
@@ -427,7 +420,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var isVariable = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_httpget_text", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn140", expressions, 1, 4, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn140", expressions, 1, 4, sqlFunctionLowerCase);
 
         var argument0Expression =
             Coerce.ConvertToString(owner, executionOptions, sqlExecutionStep, expressions[0]);
@@ -455,7 +448,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                 OwnerParameterExpression,
                 ExecutionOptionsParameterExpression,
                 SqlExecutionStepParameterExpression,
-                Expression.Constant(queryState.ProviderManager),
+                Expression.Constant(queryState.Manager),
                 argument0Expression,
                 argument1Expression,
                 argument2Expression,
@@ -487,7 +480,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var isVariable = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_httppost", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn163", expressions, 3, 5, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn163", expressions, 3, 5, sqlFunctionLowerCase);
 
         var argument0Expression =
             Coerce.ConvertToString(owner, executionOptions, sqlExecutionStep, expressions[0]);
@@ -516,7 +509,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                 OwnerParameterExpression,
                 ExecutionOptionsParameterExpression,
                 SqlExecutionStepParameterExpression,
-                Expression.Constant(queryState.ProviderManager),
+                Expression.Constant(queryState.Manager),
                 argument0Expression,
                 argument1Expression,
                 argument2Expression,
@@ -549,7 +542,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var isVariable = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_initcap", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn468", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn468", expressions, 1, 1, sqlFunctionLowerCase);
 
         var resultType =
             typeof(string);
@@ -609,7 +602,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var isVariable = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_instr", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn037", expressions, 2, 4, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn037", expressions, 2, 4, sqlFunctionLowerCase);
 
         var resultType = typeof(int?);
 
@@ -639,7 +632,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
             // The provider manager is passed to Instr, so folding uses the same call shape as the
             // runtime path.
-            constantValue = Instr(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, stringValue, valueToSearch, startPosition, nthAppearance);
+            constantValue = Instr(owner, executionOptions, sqlExecutionStep, queryState.Manager, stringValue, valueToSearch, startPosition, nthAppearance);
 
             expression =
                 Expression.Constant(constantValue, resultType);
@@ -676,7 +669,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                         OwnerParameterExpression,
                         ExecutionOptionsParameterExpression,
                         SqlExecutionStepParameterExpression,
-                        Expression.Constant(queryState.ProviderManager),
+                        Expression.Constant(queryState.Manager),
                         string1Expression,
                         string2Expression,
                         int1Expression,
@@ -715,7 +708,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var isVariable = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_is_boolean", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn251", expressions, 1, 1, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn251", expressions, 1, 1, sqlFunctionLowerCase);
 
         var resultType = typeof(bool?);
 
@@ -773,7 +766,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         var isVariable = true;
 
         CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_is_date", sqlFunctionLowerCase);
-        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn252", expressions, 1, 2, sqlFunctionLowerCase);
+        ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn252", expressions, 1, 2, sqlFunctionLowerCase);
 
         var resultType = typeof(bool?);
 
@@ -792,7 +785,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    queryState.ProviderManager,
+                    queryState.Manager,
                     parameter0Value,
                     parameter1Value
                 );
@@ -816,7 +809,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    queryState.ProviderManager,
+                    queryState.Manager,
                     parameter0Value,
                     parameter1Value
                 );
@@ -844,7 +837,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                     OwnerParameterExpression,
                     ExecutionOptionsParameterExpression,
                     SqlExecutionStepParameterExpression,
-                    Expression.Constant(queryState.ProviderManager),
+                    Expression.Constant(queryState.Manager),
                     argument0Expression,
                     argument1Expression
                 );

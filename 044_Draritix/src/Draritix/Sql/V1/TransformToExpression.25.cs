@@ -11,21 +11,9 @@ using Antlr4.Runtime.Misc;
 using Antlr4.Runtime.Tree;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Eventing;
-using Draritix.Scim.QueryLanguage;
-using Draritix.Security;
-using Draritix.Sql.Query.Q11;
-using Draritix.Sql.Query.Q11.Functions;
-using Draritix.Sql.Query.Q11.StreamOperation;
-using Draritix.Sql.Query.Q3;
-using Draritix.Sql.Query.Q3.Sql;
-using Draritix.Sql.Query.Q4;
-using AntlrParser = Draritix.Sql.Antlr4Sql11Parser;
-using Draritix.Sql.Query.Q26;
-using Draritix.Sql.Functions;
+using AntlrParser = Draritix.Sql.DraritixSQL;
 
 #if !OnPremise
-using Draritix.Sql.Query.Q11.Functions.DraritixCloudInformationSchema;
 #endif
 
 namespace Draritix.Sql.V1;
@@ -369,7 +357,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
         else
         {
           // Insert block to calculate first expression only once.
-          var index = queryState.AddSelectorPosition();
+          var index = queryState.NextQueryId();
 
           var varExpr = Expression.Variable(typeof(object), $"l{index}");
 

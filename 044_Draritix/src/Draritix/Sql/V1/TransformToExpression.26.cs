@@ -54,7 +54,7 @@ internal partial class TransformToExpression
         ExpressionUtility.CheckParametersMinMaxForFunction(
             owner,
             executionOptions,
-            queryState.manager,
+            queryState.Manager,
             "itgenttn476",
             expressions,
             2,
@@ -103,7 +103,7 @@ internal partial class TransformToExpression
             owner,
             executionOptions,
             sqlExecutionStep,
-            queryState.manager,
+            queryState.Manager,
             expressions[0],
             typeof(decimal?));
 
@@ -111,7 +111,7 @@ internal partial class TransformToExpression
             owner,
             executionOptions,
             sqlExecutionStep,
-            queryState.manager,
+            queryState.Manager,
             expressions[1],
             typeof(decimal?));
 
@@ -129,7 +129,7 @@ internal partial class TransformToExpression
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    queryState.manager,
+                    queryState.Manager,
                     Expression.Call(mathRemainderMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, l, r),
                     returnType));
 
@@ -168,7 +168,7 @@ internal partial class TransformToExpression
         ExpressionUtility.CheckParametersMinMaxForFunction(
             owner,
             executionOptions,
-            queryState.manager,
+            queryState.Manager,
             "itgenttn181",
             expressions,
             2,
@@ -268,7 +268,7 @@ internal partial class TransformToExpression
         ExpressionUtility.CheckParametersMinMaxForFunction(
             owner,
             executionOptions,
-            queryState.manager,
+            queryState.Manager,
             "itgenttn005",
             expressions,
             3,
@@ -364,7 +364,7 @@ internal partial class TransformToExpression
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    queryState.manager,
+                    queryState.Manager,
                     expressions[1],
                     typeof(string));
 
@@ -372,7 +372,7 @@ internal partial class TransformToExpression
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    queryState.manager,
+                    queryState.Manager,
                     expressions[2],
                     typeof(string));
 
@@ -486,7 +486,7 @@ internal partial class TransformToExpression
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    queryState.manager,
+                    queryState.Manager,
                     sourceTextTrimmed,
                     oldTexts,
                     newTexts);
@@ -548,7 +548,7 @@ internal partial class TransformToExpression
                         OwnerParameterExpression, 
                         ExecutionOptionsParameterExpression, 
                         SqlExecutionStepParameterExpression, 
-                        Expression.Constant(queryState.manager), 
+                        Expression.Constant(queryState.Manager), 
                         n1, from, to));
             }
         }
@@ -588,7 +588,7 @@ internal partial class TransformToExpression
         ExpressionUtility.CheckParametersMinMaxForFunction(
             owner,
             executionOptions,
-            queryState.manager,
+            queryState.Manager,
             "itgenttn052",
             expressions,
             1,
@@ -692,7 +692,7 @@ internal partial class TransformToExpression
         ExpressionUtility.CheckParametersMinMaxForFunction(
             owner,
             executionOptions,
-            queryState.manager,
+            queryState.Manager,
             "itgenttn058",
             expressions,
             2,
@@ -755,7 +755,7 @@ internal partial class TransformToExpression
             owner,
             executionOptions,
             sqlExecutionStep,
-            queryState.manager,
+            queryState.Manager,
             expressions[1],
             typeof(int?));
 
@@ -803,7 +803,7 @@ internal partial class TransformToExpression
         ExpressionUtility.CheckParametersMinMaxForFunction(
             owner,
             executionOptions,
-            queryState.manager,
+            queryState.Manager,
             "itgenttn009",
             expressions,
             1,
@@ -836,7 +836,7 @@ internal partial class TransformToExpression
                 // When the value is null, NullDataType is used instead, because a null constant
                 // carries no type of its own.
                 target =
-                   Round(owner, executionOptions, sqlExecutionStep, queryState.manager, xpcx, rndx);
+                   Round(owner, executionOptions, sqlExecutionStep, queryState.Manager, xpcx, rndx);
 
                 if (target != null)
                 {
@@ -861,7 +861,7 @@ internal partial class TransformToExpression
             owner,
             executionOptions, 
             sqlExecutionStep,
-            queryState.manager,
+            queryState.Manager,
             expressions[0],
             typeof(object));
 
@@ -885,7 +885,7 @@ internal partial class TransformToExpression
                 owner,
                 executionOptions,
                 sqlExecutionStep,
-                queryState.manager,
+                queryState.Manager,
                 defaultValue,
                 (decimal?)decimal.Zero);
         }
@@ -912,7 +912,7 @@ internal partial class TransformToExpression
                 owner,
                 executionOptions, 
                 sqlExecutionStep,
-                queryState.manager,
+                queryState.Manager,
                 expressions[1],
                 true)
             : Expression.Constant(decimal.Zero, typeof(decimal?));
@@ -934,7 +934,7 @@ internal partial class TransformToExpression
                         OwnerParameterExpression,
                         ExecutionOptionsParameterExpression,
                         SqlExecutionStepParameterExpression,
-                        Expression.Constant(queryState.manager),
+                        Expression.Constant(queryState.Manager),
                         v,
                         decimals),
                     returnType));
@@ -975,7 +975,7 @@ internal partial class TransformToExpression
         ExpressionUtility.CheckParametersMinMaxForFunction(
             owner,
             executionOptions,
-            queryState.manager,
+            queryState.Manager,
             "itgenttn477",
             expressions,
             0,

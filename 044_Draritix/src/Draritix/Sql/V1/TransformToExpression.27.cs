@@ -4,7 +4,6 @@ using Antlr4.Runtime;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers;
-using Draritix.Exceptions;
 using System.Linq.Expressions;
 using static Draritix.Sql.V1.ExpressionUtility;
 

@@ -26,7 +26,7 @@ namespace Draritix.Sql.V1
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_sin", sqlFunctionLowerCase);
             // Sine takes exactly one argument; any other count is rejected with itgenttn016 before
             // the arguments are read.
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn016", expressions, 1, 1, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn016", expressions, 1, 1, sqlFunctionLowerCase);
 
             Type constantType = typeof(decimal?);
 
@@ -46,7 +46,7 @@ namespace Draritix.Sql.V1
             {
                 Expression expression1 = expressions[0];
                 MethodInfo decimalMethodInfo = mathSinDecimalMethodInfo;
-                expression1 = Coerce.ConvertToDecimal(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, expression1);
+                expression1 = Coerce.ConvertToDecimal(owner, executionOptions, sqlExecutionStep, queryState.Manager, expression1);
 
                 // GetValueOrDefault is evaluated only when the value is not null, because the
                 // condition below returns null first; the zero default never reaches Sin.
@@ -55,7 +55,7 @@ namespace Draritix.Sql.V1
                 result = Expression.Condition(
                     Expression.Equal(expression1, Expression.Constant(null, expression1.Type)),
                     Expression.Constant(null, constantType),
-                    Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, Expression.Call(decimalMethodInfo, tryParseExpression), constantType)
+                    Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, Expression.Call(decimalMethodInfo, tryParseExpression), constantType)
                     );
             }
 
@@ -70,7 +70,7 @@ namespace Draritix.Sql.V1
             object? constantValue = null;
             bool definedLocal = true;
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_soundex", sqlFunctionLowerCase);
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn439", expressions, 1, 1, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn439", expressions, 1, 1, sqlFunctionLowerCase);
 
             // The argument is coerced before the constant check, but only the run-time branch uses
             // the coerced expression.
@@ -115,7 +115,7 @@ namespace Draritix.Sql.V1
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_split_part", sqlFunctionLowerCase);
             // Split part needs exactly three arguments: the string, the delimiter and the part
             // number.
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn291", expressions, 3, 3, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn291", expressions, 3, 3, sqlFunctionLowerCase);
 
             Type constantType = typeof(string);
             Expression result;
@@ -162,7 +162,7 @@ namespace Draritix.Sql.V1
             object? constantValue = null;
             bool definedLocal = true;
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_sql_variant", sqlFunctionLowerCase);
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn237", expressions, 2, 2, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn237", expressions, 2, 2, sqlFunctionLowerCase);
 
             // The target type must be known while the tree is built, because it fixes the result
             // type; a non-constant second argument is rejected with itgenttn238.
@@ -174,7 +174,7 @@ namespace Draritix.Sql.V1
             var postgresDataType = DataBasicUtility.ConvertToString(owner, executionOptions, postgresDataTypeParameterExpression.Value);
             // The return type follows from the type name, so both the folded and the run-time
             // branches give an expression of the same type.
-            Type constantType = SqlVariantReturnType(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, postgresDataType);
+            Type constantType = SqlVariantReturnType(owner, executionOptions, sqlExecutionStep, queryState.Manager, postgresDataType);
 
             Expression result;
 
@@ -184,7 +184,7 @@ namespace Draritix.Sql.V1
                 var constant0Type = constant0.Type;
 #pragma warning disable CA1304 // Gebruik de landinstelling ShouldBe in 'CultureInfo.CurrentCulture', of 'StringComparison.CurrentCulture' expliciet.
 #pragma warning disable CA1305 // Geef IFormatProvider op
-                constantValue = SqlVariant(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, constant0Value, constant0Type, postgresDataType);
+                constantValue = SqlVariant(owner, executionOptions, sqlExecutionStep, queryState.Manager, constant0Value, constant0Type, postgresDataType);
 #pragma warning restore CA1305 // Geef IFormatProvider op
 #pragma warning restore CA1304 // Gebruik de landinstelling ShouldBe in 'CultureInfo.CurrentCulture', of 'StringComparison.CurrentCulture' expliciet.
                 definedLocal = false;
@@ -198,8 +198,8 @@ namespace Draritix.Sql.V1
                 // The run-time call passes the provider manager and the static type of the first
                 // argument as constants, because the value is boxed to object and would otherwise
                 // lose its original type.
-                result = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager,
-                    Expression.Call(sqlVariantMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.ProviderManager), expression1, Expression.Constant(expression1.Type), expression2),
+                result = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager,
+                    Expression.Call(sqlVariantMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.Manager), expression1, Expression.Constant(expression1.Type), expression2),
                     constantType);
             }
 
@@ -223,7 +223,7 @@ namespace Draritix.Sql.V1
             object? constantValue = null;
             bool definedLocal = true;
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_sqlcode", sqlFunctionLowerCase);
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn267", expressions, 0, 0, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn267", expressions, 0, 0, sqlFunctionLowerCase);
 
             // Error code, message and row count describe the last statement run, so they are
             // always read at run time through the query state and never folded.
@@ -241,7 +241,7 @@ namespace Draritix.Sql.V1
             bool definedLocal = true;
 
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_sqlerrm", sqlFunctionLowerCase);
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn266", expressions, 0, 0, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn266", expressions, 0, 0, sqlFunctionLowerCase);
 
             Expression expression = Expression.Call(getLastErrorMessageMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, QueryStateParameterExpression);
             definedLocal = false;
@@ -257,7 +257,7 @@ namespace Draritix.Sql.V1
             object? constantValue = null;
             bool definedLocal = true;
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_sqlrowcount", sqlFunctionLowerCase);
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn265", expressions, 0, 0, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn265", expressions, 0, 0, sqlFunctionLowerCase);
 
             Expression expression = Expression.Call(getLastRowCountMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, QueryStateParameterExpression);
             definedLocal = false;
@@ -276,7 +276,7 @@ namespace Draritix.Sql.V1
             // Stappenplan
             // Verwerk alle opties en waar nodig verplichting alle expressions type conform.
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_sqrt", sqlFunctionLowerCase);
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn022", expressions, 1, 1, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn022", expressions, 1, 1, sqlFunctionLowerCase);
 
             Type constantType = typeof(decimal?);
 
@@ -287,7 +287,7 @@ namespace Draritix.Sql.V1
                 // The constant path passes the possibly null value straight to GetDecimalSqrt, so
                 // null and negative constants are handled there rather than by the run-time block
                 // below.
-                constantValue = GetDecimalSqrt(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, dVal);
+                constantValue = GetDecimalSqrt(owner, executionOptions, sqlExecutionStep, queryState.Manager, dVal);
                 result = Expression.Constant(constantValue, constantType);
                 definedLocal = false;
             }
@@ -295,7 +295,7 @@ namespace Draritix.Sql.V1
             {
                 Expression expression1 = expressions[0];
 
-                expression1 = Coerce.ConvertToDecimal(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, expression1);
+                expression1 = Coerce.ConvertToDecimal(owner, executionOptions, sqlExecutionStep, queryState.Manager, expression1);
 
                 // GetValueOrDefault is evaluated only in the non-null branch of the condition, so
                 // its default of zero is never used as a real argument.
@@ -307,14 +307,14 @@ namespace Draritix.Sql.V1
                     Coerce.Convert(
                         owner, executionOptions, 
                         sqlExecutionStep, 
-                        queryState.ProviderManager,
+                        queryState.Manager,
                         Expression.Call(
                             mathSqrtDecimalMethodInfo,
                             OwnerParameterExpression,
                             ExecutionOptionsParameterExpression,
                             SqlExecutionStepParameterExpression,
-                            Expression.Constant(queryState.ProviderManager),
-                            Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, tryParseExpression, typeof(decimal?))), constantType)
+                            Expression.Constant(queryState.Manager),
+                            Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, tryParseExpression, typeof(decimal?))), constantType)
                     );
 
                 // The negative check runs before the square root, so a negative non-null input
@@ -325,7 +325,7 @@ namespace Draritix.Sql.V1
                         Expression.AndAlso(
                             Expression.NotEqual(expression1, Expression.Constant(null, expression1.Type)),
                             Expression.LessThan(expression1, Expression.Constant(decimal.Zero, expression1.Type))),
-                        Expression.Throw(Coerce.CreateExceptionExpression(sqlExecutionStep, "itgenttn032", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn032_user_message")))
+                        Expression.Throw(sqlExecutionStep.CreateSqlExpressionError("itgenttn032", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn032_user_message")))
                         ),
                     result);
                     
@@ -344,7 +344,7 @@ namespace Draritix.Sql.V1
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_substr", sqlFunctionLowerCase);
             // Substring accepts two or three arguments: the string, the start position and an
             // optional length.
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn433", expressions, 2, 3, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn433", expressions, 2, 3, sqlFunctionLowerCase);
 
             Type constantType = typeof(string);
             Expression result;
@@ -404,14 +404,14 @@ namespace Draritix.Sql.V1
             bool definedLocal = true;
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_sys_context", sqlFunctionLowerCase);
             // The context call takes a namespace, a parameter name and an optional default value.
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn141", expressions, 2, 3, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn141", expressions, 2, 3, sqlFunctionLowerCase);
 
             Type constantType = typeof(string);
 
             // Folding into a constant is skipped in PSQL mode when there is no per-execution query
             // state, because the context value must then be read at run time rather than when the
             // tree is built.
-            if (queryState.ActiveProviderManager?.Mode != QueryMode.PSQL || queryState.ActiveProviderManager?.QueryStatePerExecutionOfThisTree != null)
+            if (queryState.ExecutionEnvironment?.Mode != QueryMode.PSQL || queryState.ExecutionEnvironment?.QueryStatePerExecutionOfThisTree != null)
             {
                 if (expressions.All(expression => expression is ConstantExpression))
                 {
@@ -462,28 +462,27 @@ namespace Draritix.Sql.V1
             bool definedLocal = true;
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_sysdate", sqlFunctionLowerCase);
             // The current date takes no arguments.
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn436", expressions, 0, 0, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn436", expressions, 0, 0, sqlFunctionLowerCase);
             Type constantType = typeof(DateTime?);
 
-            var queryStatePerExecution = queryState?.ActiveProviderManager?.QueryStatePerExecutionOfThisTree;
+            var queryStatePerExecution = queryState?.ExecutionEnvironment?.QueryStatePerExecutionOfThisTree;
 
             // In PSQL mode without a per-execution query state the date cannot be fixed at build
             // time, so the value is read when the tree runs; otherwise it is baked in as a
             // constant.
-            if (queryState?.ActiveProviderManager?.Mode == QueryMode.PSQL && queryStatePerExecution == null)
+            if (queryState?.ExecutionEnvironment?.Mode == QueryMode.PSQL && queryStatePerExecution == null)
             {
                 constantValue = null;
                 expression = Expression.Call(getUtcDateSinglePerExecutionMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, QueryStateParameterExpression);
             }
             else
             {
-                RuntimeGuard.Check();
                 // A per-execution query state supplies one fixed UTC moment for the whole
                 // execution, so every use of this function in the tree sees the same value;
                 // without it the query state's SysDateUtc is used.
                 constantValue = queryStatePerExecution != null
                     ? queryStatePerExecution.GetFixedUtcNowDateTime(owner, executionOptions)
-                    : queryState?.SysDateUtc;
+                    : queryState?.UtcNow;
 
                 expression = Expression.Constant(constantValue, constantType);
             }

@@ -25,7 +25,7 @@ namespace Draritix.Sql.V1
 
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_tan", sqlFunctionLowerCase);
 
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.manager, "itgenttn020", expressions, 1, 1, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn020", expressions, 1, 1, sqlFunctionLowerCase);
 
             var targetType = typeof(decimal?);
             ConstantExpression constantExpression;
@@ -66,7 +66,7 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        queryState.manager,
+                        queryState.Manager,
                         tannedExpression,
                         true);
 
@@ -88,7 +88,7 @@ namespace Draritix.Sql.V1
                             owner,
                             executionOptions,
                             sqlExecutionStep,
-                            queryState.manager,
+                            queryState.Manager,
                             Expression.Call(
                                 mathTanInfo,
                                 tanExpression
@@ -120,18 +120,18 @@ namespace Draritix.Sql.V1
 
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_to_array", sqlFunctionLowerCase);
 
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.manager, "itgenttn478", expressions, 1, 2, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn478", expressions, 1, 2, sqlFunctionLowerCase);
 
             var targetType = typeof(string[]);
             // The value is coerced to string before the constant test, so the folding below
             // depends on the coerced expression and not on the raw argument.
-            var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.manager, expressions[0], typeof(string));
+            var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[0], typeof(string));
 
             if (expressions.Length > 1)
             {
                 separatorExpr =
                     Coerce.Convert(
-                        owner, executionOptions, sqlExecutionStep, queryState.manager,
+                        owner, executionOptions, sqlExecutionStep, queryState.Manager,
                         expressions[1],
                         typeof(string));
             }
@@ -146,11 +146,11 @@ namespace Draritix.Sql.V1
             // computed separator forces the runtime call even for a constant value.
             if ((constantExpression = valuesExpression as ConstantExpression) != null && (separatorExpr == null || separatorExpr is ConstantExpression))
             {
-                var values = owner.ConvertToString(executionOptions, constantExpression.Value);
+                var values = DataBasicUtility.ConvertToString(owner, executionOptions, constantExpression.Value);
 
                 var separator =
                     (separatorExpr as ConstantExpression) != null ?
-                        owner.ConvertToString(executionOptions, (separatorExpr as ConstantExpression).Value) :
+                        DataBasicUtility.ConvertToString(owner, executionOptions, (separatorExpr as ConstantExpression).Value) :
                         null;
 
                 data =
@@ -209,10 +209,10 @@ namespace Draritix.Sql.V1
 
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_to_binary", sqlFunctionLowerCase);
 
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.manager, "itgenttn479", expressions, 1, 1, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn479", expressions, 1, 1, sqlFunctionLowerCase);
 
             var targetType = typeof(byte[]);
-            var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.manager, expressions[0], typeof(object));
+            var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[0], typeof(object));
 
             ConstantExpression constantExpression;
 
@@ -279,7 +279,7 @@ namespace Draritix.Sql.V1
 
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_to_boolean", sqlFunctionLowerCase);
 
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.manager, "itgenttn255", expressions, 1, 1, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn255", expressions, 1, 1, sqlFunctionLowerCase);
 
             var targetType = typeof(bool?);
             ConstantExpression constantExpression;
@@ -302,7 +302,7 @@ namespace Draritix.Sql.V1
             }
             else
             {
-                var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.manager, expressions[0], typeof(object));
+                var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[0], typeof(object));
 
                 // The result of the to-boolean method is coerced to bool? so both arms of the null
                 // condition share the target type.
@@ -318,7 +318,7 @@ namespace Draritix.Sql.V1
                             owner,
                             executionOptions,
                             sqlExecutionStep,
-                            queryState.manager,
+                            queryState.Manager,
                             Expression.Call(
                                 toBooleanMethodInfo,
                                 OwnerParameterExpression,
@@ -352,10 +352,10 @@ namespace Draritix.Sql.V1
 
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_to_char", sqlFunctionLowerCase);
 
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.manager, "itgenttn480", expressions, 1, 2, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn480", expressions, 1, 2, sqlFunctionLowerCase);
 
             var targetType = typeof(string);
-            var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.manager, expressions[0], typeof(object));
+            var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[0], typeof(object));
 
             // A format given as an argument is coerced to string up front, so the runtime path can
             // pass it whether or not it is constant; without a format a typed null string is
@@ -377,7 +377,7 @@ namespace Draritix.Sql.V1
                 // for ToChar.
                 var valuesFormat =
                     expressions.Length > 1 && (expressions[1] as ConstantExpression) != null
-                        ? owner.ConvertToString(executionOptions, (expressions[1] as ConstantExpression).Value)
+                        ? DataBasicUtility.ConvertToString(owner, executionOptions, (expressions[1] as ConstantExpression).Value)
                         : null;
 
                 data =
@@ -385,7 +385,7 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        queryState.manager,
+                        queryState.Manager,
                         values,
                         valuesFormat);
 
@@ -409,7 +409,7 @@ namespace Draritix.Sql.V1
                                 OwnerParameterExpression,
                                 ExecutionOptionsParameterExpression,
                                 SqlExecutionStepParameterExpression,
-                                Expression.Constant(queryState.manager),
+                                Expression.Constant(queryState.Manager),
                                 v,
                                 format)
                         ));
@@ -440,7 +440,7 @@ namespace Draritix.Sql.V1
 
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_to_date", sqlFunctionLowerCase);
 
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.manager, "itgenttn443", expressions, 1, 2, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn443", expressions, 1, 2, sqlFunctionLowerCase);
 
             var targetType = typeof(DateTime?);
 
@@ -450,21 +450,21 @@ namespace Draritix.Sql.V1
             // given format selects SqlToDate and no format selects SqlToDateDefaultFormat.
             if ((constantExpression = expressions[0] as ConstantExpression) != null && (expressions.Length == 1 || expressions[1] == null || expressions[1] is ConstantExpression))
             {
-                var value = owner.ConvertToString(executionOptions, constantExpression.Value);
+                var value = DataBasicUtility.ConvertToString(owner, executionOptions, constantExpression.Value);
                 DateTime? dataValue;
 
                 if (expressions.Length > 1)
                 {
                     // The guard above ensures that when a second argument exists it is a
                     // ConstantExpression, so this cast yields a value here.
-                    var format = owner.ConvertToString(executionOptions, (expressions[1] as ConstantExpression).Value);
+                    var format = DataBasicUtility.ConvertToString(owner, executionOptions, (expressions[1] as ConstantExpression).Value);
 
                     dataValue =
                         SqlToDate(
                             owner,
                             executionOptions,
                             sqlExecutionStep,
-                            queryState.manager,
+                            queryState.Manager,
                             value,
                             format);
                 }
@@ -475,7 +475,7 @@ namespace Draritix.Sql.V1
                             owner,
                             executionOptions,
                             sqlExecutionStep,
-                            queryState.manager,
+                            queryState.Manager,
                             value
                             );
                 }
@@ -489,7 +489,7 @@ namespace Draritix.Sql.V1
             }
             else
             {
-                var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.manager, expressions[0], typeof(object));
+                var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[0], typeof(object));
 
                 // The choice between the format method and the default-format method is fixed when
                 // the tree is built and not at run time.
@@ -510,7 +510,7 @@ namespace Draritix.Sql.V1
                                     OwnerParameterExpression,
                                     ExecutionOptionsParameterExpression,
                                     SqlExecutionStepParameterExpression,
-                                    Expression.Constant(queryState.manager),
+                                    Expression.Constant(queryState.Manager),
                                     v,
                                     format)
                             ));
@@ -531,7 +531,7 @@ namespace Draritix.Sql.V1
                                     OwnerParameterExpression,
                                     ExecutionOptionsParameterExpression,
                                     SqlExecutionStepParameterExpression,
-                                    Expression.Constant(queryState.manager),
+                                    Expression.Constant(queryState.Manager),
                                     v)
                             ));
                 }
@@ -543,7 +543,7 @@ namespace Draritix.Sql.V1
                 // non-constant value this stays unknown.
                 if ((constantExpression = expressions[0] as ConstantExpression) != null)
                 {
-                    var value = owner.ConvertToString(executionOptions, constantExpression.Value);
+                    var value = DataBasicUtility.ConvertToString(owner, executionOptions, constantExpression.Value);
 
                     expressionEvaluatesToNull = string.IsNullOrEmpty(value);
                 }
@@ -578,9 +578,9 @@ namespace Draritix.Sql.V1
 
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_to_guid", sqlFunctionLowerCase);
 
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.manager, "itgenttn481", expressions, 1, 1, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn481", expressions, 1, 1, sqlFunctionLowerCase);
 
-            var valuesExpression50 = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.manager, expressions[0], typeof(object));
+            var valuesExpression50 = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[0], typeof(object));
             var targetType = typeof(Guid?);
             ConstantExpression constantExpression;
 
@@ -647,7 +647,7 @@ namespace Draritix.Sql.V1
 
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_to_hex", sqlFunctionLowerCase);
 
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.manager, "itgenttn482", expressions, 1, 1, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn482", expressions, 1, 1, sqlFunctionLowerCase);
 
             var targetType = typeof(string);
             ConstantExpression constantExpression;
@@ -674,7 +674,7 @@ namespace Draritix.Sql.V1
             {
                 // The runtime result is coerced to string so it matches the string null arm of the
                 // null condition.
-                var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.manager, expressions[0], typeof(object));
+                var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[0], typeof(object));
 
                 expression =
                     OperandNullCondition(
@@ -717,7 +717,7 @@ namespace Draritix.Sql.V1
 
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_to_number", sqlFunctionLowerCase);
 
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.manager, "itgenttn061", expressions, 1, 2, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn061", expressions, 1, 2, sqlFunctionLowerCase);
 
             var targetType = typeof(decimal?);
             ConstantExpression constantExpression, formatConstantExpression;
@@ -727,14 +727,14 @@ namespace Draritix.Sql.V1
             if (expressions.Length == 2 && (constantExpression = expressions[0] as ConstantExpression) != null && (formatConstantExpression = expressions[1] as ConstantExpression) != null)
             {
                 var value = constantExpression.Value;
-                var format = owner.ConvertToString(executionOptions, formatConstantExpression.Value);
+                var format = DataBasicUtility.ConvertToString(owner, executionOptions, formatConstantExpression.Value);
 
                 var dataValue =
                     SqlToNumber(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        queryState.manager,
+                        queryState.Manager,
                         value,
                         format);
 
@@ -752,7 +752,7 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        queryState.manager,
+                        queryState.Manager,
                         value,
                         null);
 
@@ -763,7 +763,7 @@ namespace Draritix.Sql.V1
             }
             else
             {
-                var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.manager, expressions[0], typeof(object));
+                var valuesExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[0], typeof(object));
 
                 var format =
                     expressions.Length > 1
@@ -771,7 +771,7 @@ namespace Draritix.Sql.V1
                         : Expression.Constant(null, typeof(string));
 
                 // This lambda passes the method's manager parameter to Coerce, while the call
-                // itself gets queryState.manager as a constant; the result is coerced to decimal?
+                // itself gets queryState.Manager as a constant; the result is coerced to decimal?
                 // so both arms of the null condition share that type.
                 expression =
                     OperandNullCondition(
@@ -786,7 +786,7 @@ namespace Draritix.Sql.V1
                                 OwnerParameterExpression,
                                 ExecutionOptionsParameterExpression,
                                 SqlExecutionStepParameterExpression,
-                                Expression.Constant(queryState.manager),
+                                Expression.Constant(queryState.Manager),
                                 v,
                             format), true));
                 data = null;
@@ -818,7 +818,7 @@ namespace Draritix.Sql.V1
 
             CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_translate", sqlFunctionLowerCase);
 
-            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.manager, "itgenttn483", expressions, 3, 3, sqlFunctionLowerCase);
+            ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn483", expressions, 3, 3, sqlFunctionLowerCase);
 
             var targetType = typeof(string);
 
@@ -828,9 +828,9 @@ namespace Draritix.Sql.V1
             // into the runtime call.
             if ((constantExpression = expressions[0] as ConstantExpression) != null && (fromConstantExpression = expressions[1] as ConstantExpression) != null && (toConstantExpression = expressions[2] as ConstantExpression) != null)
             {
-                var value = owner.ConvertToString(executionOptions, constantExpression.Value);
-                var from = owner.ConvertToString(executionOptions, fromConstantExpression.Value);
-                var to = owner.ConvertToString(executionOptions, toConstantExpression.Value);
+                var value = DataBasicUtility.ConvertToString(owner, executionOptions, constantExpression.Value);
+                var from = DataBasicUtility.ConvertToString(owner, executionOptions, fromConstantExpression.Value);
+                var to = DataBasicUtility.ConvertToString(owner, executionOptions, toConstantExpression.Value);
 
                 data = Translate(owner, executionOptions, sqlExecutionStep, value, from, to);
                 expression = Expression.Constant(data, targetType);

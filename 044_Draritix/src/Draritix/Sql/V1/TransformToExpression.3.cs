@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Resources;
 using System.Runtime.CompilerServices;
 
-using Draritix.Sql.Grammar;
 
 using Draritix.Data;
 
@@ -13,7 +12,6 @@ using Antlr4.Runtime.Misc;
 
 using Draritix.Basics;
 
-using static Draritix.Basics.ExceptionLogging;
 using Antlr4.Runtime;
 using System.Linq;
 
@@ -30,6 +28,15 @@ internal partial class TransformToExpression
   {
     // Names are resolved lazily, once per enumeration of the result.
     return context?.columnNoAlias().Select(c => GetNameFromIdentifier(owner, executionOptions, sqlExecutionStep, c.identifier(), true));
+  }
+
+  /// <summary>
+  /// The columns of a column list, each with its optional table alias; a null list gives null.
+  /// </summary>
+  [return: NotNullIfNotNull("context")]
+  public static IEnumerable<AliasedColumn> GetColumns(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DraritixSQL.ColumnListContext context)
+  {
+    return context?.column().Select(c => GetColumn(owner, executionOptions, sqlExecutionStep, c));
   }
 
   internal static SortDirection GetSortDirection(DraritixSQL.SortedColumnContext sortedColumn)
@@ -477,7 +484,7 @@ internal partial class TransformToExpression
           outcome);
     }
 
-    return Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.C, outcome, returnType);
+    return Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, outcome, returnType);
   }
 
   internal static DateTime? ConvertToDateTimeKeepingLocal(GlobalState owner, ExecutionOptions executionOptions, object? value)

@@ -1,11 +1,9 @@
 using Antlr4.Runtime.Misc;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
-using static Draritix.Basics.BasicUtility;
 using static Draritix.Basics.Helpers;
 using static Draritix.Data.DataUtility;
 
@@ -28,7 +26,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       // on licensing even when its arguments are also wrong.
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_translate_resources", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn484", expressions, 1, 2, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn484", expressions, 1, 2, sqlFunctionLowerCase);
       
       Type returnType = typeof(string);
 
@@ -36,21 +34,21 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       // non-constant second argument falls through to the runtime call.
       if (expressions.Length == 2 && expressions[0] is ConstantExpression constantOperandExpression1 && expressions[1] is ConstantExpression constantOperandExpression2)
       {
-        string sourceValue = owner.ConvertToString(executionOptions, constantOperandExpression1.Value);
-        string targetValue = owner.ConvertToString(executionOptions, constantOperandExpression2.Value);
+        string sourceValue = DataBasicUtility.ConvertToString(owner, executionOptions, constantOperandExpression1.Value);
+        string targetValue = DataBasicUtility.ConvertToString(owner, executionOptions, constantOperandExpression2.Value);
 
-        value = TranslateResources(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, sourceValue, targetValue);
+        value = TranslateResources(owner, executionOptions, sqlExecutionStep, queryState.Manager, sourceValue, targetValue);
 
         result = Expression.Constant(value, returnType);
         newMatches = false;
       }
       else if (expressions.Length == 1 && expressions[0] is ConstantExpression constantOperandExpression)
       {
-        string containsValue = owner.ConvertToString(executionOptions, constantOperandExpression.Value);
+        string containsValue = DataBasicUtility.ConvertToString(owner, executionOptions, constantOperandExpression.Value);
 
         // With a single argument the second value passed on is null, the same value the runtime
         // branch supplies for a one-argument call.
-        value = TranslateResources(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, containsValue, null);
+        value = TranslateResources(owner, executionOptions, sqlExecutionStep, queryState.Manager, containsValue, null);
 
         result = Expression.Constant(value, returnType);
         newMatches = false;
@@ -77,7 +75,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             OwnerParameterExpression,
             ExecutionOptionsParameterExpression,
             SqlExecutionStepParameterExpression,
-            Expression.Constant(queryState.ProviderManager),
+            Expression.Constant(queryState.Manager),
             sourceValueExpression,
             targetValueExpression);
       }
@@ -99,7 +97,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_trim", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn008", expressions, 1, 2, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn008", expressions, 1, 2, sqlFunctionLowerCase);
       
       Type returnType = typeof(string);
 
@@ -107,14 +105,14 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       // that it is constant when present.
       if (expressions[0] is ConstantExpression constantOperandExpression && (expressions.Length == 1 || expressions[1] is ConstantExpression))
       {
-        string stringOperandValue = owner.ConvertToString(executionOptions, constantOperandExpression.Value);
+        string stringOperandValue = DataBasicUtility.ConvertToString(owner, executionOptions, constantOperandExpression.Value);
 
         string trimmedValue;
         if (expressions.Length == 2)
         {
           // A null characters argument is passed on as a null array rather than an empty one; the
           // shared trim helper decides what that means.
-          char[] characters = owner.ConvertToString(executionOptions, ((ConstantExpression)expressions[1]).Value)?.ToCharArray();
+          char[] characters = DataBasicUtility.ConvertToString(owner, executionOptions, ((ConstantExpression)expressions[1]).Value)?.ToCharArray();
 
           trimmedValue = TrimWithCharacters(owner, executionOptions, sqlExecutionStep, stringOperandValue, characters);
         }
@@ -140,7 +138,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
           // instead of on every row.
           if (expressions[1] is ConstantExpression constantCharsExpression)
           {
-            string charsValue = owner.ConvertToString(executionOptions, constantCharsExpression.Value);
+            string charsValue = DataBasicUtility.ConvertToString(owner, executionOptions, constantCharsExpression.Value);
             charsExpression = Expression.Constant(charsValue?.ToCharArray(), typeof(char[]));
           }
           else
@@ -196,7 +194,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_trunc", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn029", expressions, 1, 2, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn029", expressions, 1, 2, sqlFunctionLowerCase);
 
       Type returnType;
       
@@ -206,7 +204,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         // A constant decimals argument that does not convert gives null, and that null is passed
         // to SqlTrunc rather than replaced by the default of zero.
         decimal? decimals = expressions.Length > 1 ? DataUtility.ConvertToDecimal(owner, executionOptions, ((ConstantExpression)expressions[1]).Value) : decimal.Zero;
-        value = SqlTrunc(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, operand, decimals);
+        value = SqlTrunc(owner, executionOptions, sqlExecutionStep, queryState.Manager, operand, decimals);
       
         if (value != null)
         {
@@ -228,11 +226,11 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       {
         // The operand is boxed to object so that a single truncation method serves every operand
         // type at runtime.
-        Expression operandExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, expressions[0], typeof(object));
+        Expression operandExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[0], typeof(object));
 
         // The nullable flag lets a null decimals value travel through to the runtime call instead
         // of failing conversion.
-        Expression decimals = expressions.Length >= 2 ? Coerce.ConvertToDecimal(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, expressions[1], true) : Expression.Constant(decimal.Zero, typeof(decimal?));
+        Expression decimals = expressions.Length >= 2 ? Coerce.ConvertToDecimal(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[1], true) : Expression.Constant(decimal.Zero, typeof(decimal?));
 
         object zero;
         // The default value of string is null, which would give no type to probe, so string
@@ -247,7 +245,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
           // that input; for example, a default int operand gives back a value whose type becomes
           // the result type.
           zero =
-            SqlTrunc(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager,
+            SqlTrunc(owner, executionOptions, sqlExecutionStep, queryState.Manager,
               DataUtility.GetDefault(owner, executionOptions, expressions[0].Type),
               decimal.Zero);
         }
@@ -267,7 +265,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             owner, executionOptions, sqlExecutionStep,
             operandExpression,
             Expression.Constant(null, returnType),
-            v => ConvertArithmeticOutcome(owner, executionOptions, sqlExecutionStep, Expression.Call(truncMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.ProviderManager), v, decimals), returnType));
+            v => ConvertArithmeticOutcome(owner, executionOptions, sqlExecutionStep, Expression.Call(truncMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.Manager), v, decimals), returnType));
       }
 
       return (result, null, value, newMatches);
@@ -279,7 +277,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     /// </summary>
     private (Expression, bool?, object, bool) HandleFunctionUncompress(Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExpressionAndFilter[] expressionAndFilters, Expression[] expressions, string sqlFunctionLowerCase)
     {
-      throw new DraritixSqlException(owner, executionOptions, "itgenttn270", Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn270_user_message"));
+      throw new DraritixSqlException(owner, executionOptions, "itgenttn270", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn270_user_message"));
     }
 
     private (Expression, bool?, object, bool) HandleFunctionUngzip(Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExpressionAndFilter[] expressionAndFilters, Expression[] expressions, string sqlFunctionLowerCase)
@@ -292,7 +290,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       // Exactly one argument is accepted, so the All test below only ever checks that single
       // expression.
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn485", expressions, 1, 1, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn485", expressions, 1, 1, sqlFunctionLowerCase);
 
       Type returnType = typeof(byte[]);
 
@@ -324,11 +322,11 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_unicode_to_blob", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn486", expressions, 1, 1, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn486", expressions, 1, 1, sqlFunctionLowerCase);
       
       if (expressions.All(e => e is ConstantExpression))
       {
-        string stringOperandValue = owner.ConvertToString(executionOptions, ((ConstantExpression)expressions[0]).Value);
+        string stringOperandValue = DataBasicUtility.ConvertToString(owner, executionOptions, ((ConstantExpression)expressions[0]).Value);
         value = UnicodeToBlob(owner, executionOptions, sqlExecutionStep, stringOperandValue);
 
         result = Expression.Constant(value, typeof(byte[]));
@@ -354,13 +352,13 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_unistr", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn033", expressions, 1, 1, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn033", expressions, 1, 1, sqlFunctionLowerCase);
 
       Type returnType = typeof(string);
 
       if (expressions.Length == 1 && expressions[0] is ConstantExpression constantOperandExpression)
       {
-        string operand = owner.ConvertToString(executionOptions, constantOperandExpression.Value);
+        string operand = DataBasicUtility.ConvertToString(owner, executionOptions, constantOperandExpression.Value);
 
         // An empty string folds to null as well, whereas the runtime branch tests only for null,
         // so a non-constant empty string still reaches Unistr.
@@ -398,7 +396,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_unix_timestamp", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn228", expressions, 0, 1, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn228", expressions, 0, 1, sqlFunctionLowerCase);
 
       // The result is declared as nullable long so that folded nulls and runtime nulls share one
       // type.
@@ -408,11 +406,11 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       // per execution, so every row sees the same value.
       if (expressions.Length == 0)
       {
-        IQueryStatePerExecution? queryStatePerExecution = queryState.StatementState?.QueryStatePerExecutionOfThisTree;
+        IQueryStatePerExecution? queryStatePerExecution = queryState.ExecutionEnvironment?.QueryStatePerExecutionOfThisTree;
 
         // In PSQL mode without a per-execution state the time cannot be fixed while translating,
         // so it is looked up at runtime through the query state once per execution.
-        if (queryState.StatementState?.Mode == QueryMode.PSQL && queryStatePerExecution == null)
+        if (queryState.ExecutionEnvironment?.Mode == QueryMode.PSQL && queryStatePerExecution == null)
         {
           value = null;
           result = Expression.Call(getUnixEpochSinglePerExecutionMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, QueryStateParameterExpression);
@@ -421,7 +419,6 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         {
           // Every other case folds "now" into a constant, including the fallback to
           // queryState.UtcNow when there is no per-execution state.
-          QueryStatistics.SynchronizedInvocationCount();
 
           DateTime utcNow = queryStatePerExecution != null ? queryStatePerExecution.GetFixedUtcNowDateTime(owner, executionOptions) : queryState.UtcNow;
           value = DataUtility.ConvertToUnixEpoch(owner, executionOptions, utcNow);
@@ -478,13 +475,13 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_upper", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn010", expressions, 1, 1, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn010", expressions, 1, 1, sqlFunctionLowerCase);
       
       Type returnType = typeof(string);
 
       if (expressions.Length == 1 && expressions[0] is ConstantExpression constantOperandExpression)
       {
-        string stringOperandValue = owner.ConvertToString(executionOptions, constantOperandExpression.Value);
+        string stringOperandValue = DataBasicUtility.ConvertToString(owner, executionOptions, constantOperandExpression.Value);
 
         if (stringOperandValue == null)
         {
@@ -524,7 +521,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_urldecode", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn161", expressions, 1, 1, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn161", expressions, 1, 1, sqlFunctionLowerCase);
 
       Type returnType = typeof(string);
 
@@ -532,7 +529,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       {
         // Only null is mapped to null; an empty string is still passed to UrlDecode, in both the
         // folded and the runtime branches.
-        string stringOperandValue = owner.ConvertToString(executionOptions, constantOperandExpression.Value);
+        string stringOperandValue = DataBasicUtility.ConvertToString(owner, executionOptions, constantOperandExpression.Value);
 
         if (stringOperandValue == null)
         {

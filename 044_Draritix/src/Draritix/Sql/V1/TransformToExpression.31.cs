@@ -6,23 +6,13 @@ using Antlr4.Runtime.Misc;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Administration;
-using Draritix.Data.Indicators;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Notifications;
-using Draritix.Data.Tracing;
 
 using CsvHelper;
 
 using Antlr4.Runtime.Tree;
 
-using Draritix.Base.Repository;
-using Draritix.Communication.Messages;
 
-using Draritix.Objects;
 
-using Draritix.Sql.V1.Exceptions; 
-using Draritix.Sql.V1.Functions; 
 using Newtonsoft.Json;
 using Draritix.Sql.V1.Debugging;
 using System.Runtime;
@@ -51,7 +41,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState!.Owner,
+                queryState!.Manager,
                 "itgenttn160",
                 expressions,
                 1,
@@ -98,7 +88,7 @@ namespace Draritix.Sql.V1
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    queryState!.Owner,
+                    queryState!.Manager,
                     expressions[0],
                     typeof(object));
 
@@ -142,7 +132,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState!.Owner,
+                queryState!.Manager,
                 "itgenttn434",
                 expressions,
                 0,
@@ -152,7 +142,7 @@ namespace Draritix.Sql.V1
             Type stringType = typeof(string);
             // When there is no application user info, the code becomes null and the function
             // yields a null string.
-            string logonCode = queryState.Owner.GetApplicationUserInfo(owner, executionOptions)?.LogOnCode;
+            string logonCode = queryState.Manager.GetApplicationUserInfo(owner, executionOptions)?.LogOnCode;
 
             ConstantExpression queryStateExpression = Expression.Constant(logonCode, stringType);
             mayHaveEffect = false;
@@ -188,7 +178,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState!.Owner,
+                queryState!.Manager,
                 "itgenttn308",
                 expressions,
                 0,
@@ -201,8 +191,8 @@ namespace Draritix.Sql.V1
             // In PSQL mode without per-execution state, the fixed "now" for the run is not known
             // yet. The offset is then computed at run time through utcOffsetMethodInfo and nothing
             // is folded.
-            if (queryState?.LocalQueryState?.Mode == QueryMode.PSQL
-                && queryState?.LocalQueryState?.QueryStatePerExecutionOfThisTree == null
+            if (queryState?.ExecutionEnvironment?.Mode == QueryMode.PSQL
+                && queryState?.ExecutionEnvironment?.QueryStatePerExecutionOfThisTree == null
                 )
             {
                 constantValue = null;
@@ -217,13 +207,12 @@ namespace Draritix.Sql.V1
             }
             else
             {
-                QuickStopwatch.Continue();
 
                 // The instant is taken from the first available of: the per-execution fixed UTC
                 // time, the query's UtcNow, and the debug runtime clock. The offset is therefore
                 // taken for the same moment the query uses, which matters around daylight saving
                 // changes.
-                DateTime now = queryState?.LocalQueryState?.QueryStatePerExecutionOfThisTree?.GetFixedUtcNowDateTime(
+                DateTime now = queryState?.ExecutionEnvironment?.QueryStatePerExecutionOfThisTree?.GetFixedUtcNowDateTime(
                                    owner,
                                    executionOptions) ??
                                queryState?.UtcNow ??
@@ -269,7 +258,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState!.Owner,
+                queryState!.Manager,
                 "itgenttn379",
                 expressions,
                 1,
@@ -289,7 +278,7 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        queryState.Owner,
+                        queryState.Manager,
                         constantValueOfParameter);
 
                 queryStateExpression = Expression.Constant(constantValue, stringType);
@@ -306,7 +295,7 @@ namespace Draritix.Sql.V1
                     OwnerParameterExpression,
                     ExecutionOptionsParameterExpression,
                     SqlExecutionStepParameterExpression,
-                    Expression.Constant(queryState.Owner),
+                    Expression.Constant(queryState.Manager),
                     uncoercedExpression
                 );
             }
@@ -334,7 +323,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState!.Owner,
+                queryState!.Manager,
                 "itgenttn380",
                 expressions,
                 1,
@@ -352,7 +341,7 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        queryState.Owner,
+                        queryState.Manager,
                         constantValueOfParameter);
 
                 queryStateExpression = Expression.Constant(constantValue, stringType);
@@ -368,7 +357,7 @@ namespace Draritix.Sql.V1
                     OwnerParameterExpression,
                     ExecutionOptionsParameterExpression,
                     SqlExecutionStepParameterExpression,
-                    Expression.Constant(queryState.Owner),
+                    Expression.Constant(queryState.Manager),
                     uncoercedExpression
                 );
             }
@@ -396,7 +385,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState!.Owner,
+                queryState!.Manager,
                 "itgenttn381",
                 expressions,
                 1,
@@ -414,7 +403,7 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        queryState.Owner,
+                        queryState.Manager,
                         constantValueOfParameter);
 
                 queryStateExpression = Expression.Constant(constantValue, stringType);
@@ -430,7 +419,7 @@ namespace Draritix.Sql.V1
                     OwnerParameterExpression,
                     ExecutionOptionsParameterExpression,
                     SqlExecutionStepParameterExpression,
-                    Expression.Constant(queryState.Owner),
+                    Expression.Constant(queryState.Manager),
                     uncoercedExpression
                 );
             }
@@ -457,7 +446,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState!.Owner,
+                queryState!.Manager,
                 "itgenttn222",
                 expressions,
                 1,
@@ -533,7 +522,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState!.Owner,
+                queryState!.Manager,
                 "itgenttn430",
                 expressions,
                 1,
@@ -616,7 +605,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState!.Owner,
+                queryState!.Manager,
                 "itgenttn223",
                 expressions,
                 2,
@@ -659,7 +648,7 @@ namespace Draritix.Sql.V1
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        queryState.Owner,
+                        queryState.Manager,
                         constantValueOfNameParameter,
                         constantValueOfElementParameter,
                         constantValueClose
@@ -671,9 +660,9 @@ namespace Draritix.Sql.V1
             else
             {
                 Expression uncoercedExpressionName = Coerce.ConvertToString(owner, executionOptions, sqlExecutionStep, expressions[0]);
-                Expression uncoercedExpressionElement = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Owner, expressions[1], typeof(object));
+                Expression uncoercedExpressionElement = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[1], typeof(object));
                 Expression uncoercedExpressionClose = (expressions.Length > 2
-                    ? Coerce.ConvertToBoolean(owner, executionOptions, sqlExecutionStep, queryState.Owner, expressions[2], true)
+                    ? Coerce.ConvertToBoolean(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[2], true)
                     : Expression.Constant(null, typeof(bool?)));
 
                 // At run time only a null name short-circuits to null. A null element value or
@@ -689,7 +678,7 @@ namespace Draritix.Sql.V1
                             OwnerParameterExpression,
                             ExecutionOptionsParameterExpression,
                             SqlExecutionStepParameterExpression,
-                            Expression.Constant(queryState.Owner),
+                            Expression.Constant(queryState.Manager),
                             uncoercedExpressionName,
                             uncoercedExpressionElement,
                             uncoercedExpressionClose
@@ -719,7 +708,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState!.Owner,
+                queryState!.Manager,
                 "itgenttn031",
                 expressions,
                 1,
@@ -759,7 +748,7 @@ namespace Draritix.Sql.V1
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    queryState!.Owner,
+                    queryState!.Manager,
                     expressions[0],
                     typeof(object));
 
@@ -809,7 +798,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState!.Owner,
+                queryState!.Manager,
                 "itgenttn134",
                 expressions,
                 1,
@@ -874,7 +863,7 @@ namespace Draritix.Sql.V1
             ExpressionUtility.CheckParametersMinMaxForFunction(
                 owner,
                 executionOptions,
-                queryState!.Owner,
+                queryState!.Manager,
                 "itgenttn062",
                 expressions,
                 2,

@@ -13,7 +13,7 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Sql.V1;
 
-using DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1;
 
@@ -45,7 +45,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
   {
     if (left.SqlFunctionName != "to_char" ||
         arguments.Length != 1 ||
-        compareOperator != CompareOperator.EqualTo ||
+        compareOperator != CompareOperator.Equals ||
         constant is not string ||
         arguments[0].Data is not DatabaseColumn)
     {
@@ -162,7 +162,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         return CompareSimplified(owner, executionOptions, sqlExecutionStep, compareOperator, expressionValue, right, context);
 
       case "left" when arguments.Length == 2 &&
-                       compareOperator == CompareOperator.EqualTo:
+                       compareOperator == CompareOperator.Equals:
 
         if (!TryGetConstant(arguments[1],
               out var constantLength) ||
@@ -193,9 +193,9 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         return HandleLike(owner, executionOptions, sqlExecutionStep, expressionValue, NewConstant(owner, executionOptions, literal + "%", typeof(string)));
 
       case "trim" when arguments.Length == 1 &&
-                       compareOperator == CompareOperator.EqualTo:
+                       compareOperator == CompareOperator.Equals:
       case "ltrim" when arguments.Length == 1 &&
-                        compareOperator == CompareOperator.EqualTo:
+                        compareOperator == CompareOperator.Equals:
 
         if (literal.IndexOfAny(SqlUtility.LIKE_SPECIAL_CHARACTERS) >= 0 ||
             char.IsWhiteSpace(literal[0]))
@@ -240,7 +240,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
   {
     if (left.SqlOperator != SqlOperatorKind.Concat ||
         arguments.Length != 2 ||
-        compareOperator != CompareOperator.EqualTo ||
+        compareOperator != CompareOperator.Equals ||
         constant is not string literal  ||
         !SqlUtility.ValueComparer.CaseSensitive)
     {
@@ -287,7 +287,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         return null;
       }
 
-      return CompareSimplified(owner, executionOptions, sqlExecutionStep, CompareOperator.EqualTo, expressionField,
+      return CompareSimplified(owner, executionOptions, sqlExecutionStep, CompareOperator.Equals, expressionField,
                                 NewConstant(owner, executionOptions, textField, typeof(string)), context);
     }
 
@@ -549,8 +549,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     }
 
     var equivalent = ParseAnd(owner, executionOptions, sqlExecutionStep,
-                              CompareSimplified(owner, executionOptions, sqlExecutionStep, CompareOperator.GreaterOrEqual, testValue, lowBound, context),
-                              CompareSimplified(owner, executionOptions, sqlExecutionStep, CompareOperator.LessOrEqual, testValue, highBound, context),
+                              CompareSimplified(owner, executionOptions, sqlExecutionStep, CompareOperator.MoreThanOrEqual, testValue, lowBound, context),
+                              CompareSimplified(owner, executionOptions, sqlExecutionStep, CompareOperator.LessThanOrEqual, testValue, highBound, context),
                               context);
 
     return WithFilterOf(between, equivalent);
@@ -584,12 +584,12 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       return inList;
     }
 
-    var equivalent = CompareSimplified(owner, executionOptions, sqlExecutionStep, CompareOperator.EqualTo, testValue, values[0], context);
+    var equivalent = CompareSimplified(owner, executionOptions, sqlExecutionStep, CompareOperator.Equals, testValue, values[0], context);
 
     for (var valueIndex = 1; valueIndex < values.Length && equivalent.Data is not null; valueIndex++)
     {
       equivalent = ParseOr(owner, executionOptions, sqlExecutionStep, equivalent,
-                           CompareSimplified(owner, executionOptions, sqlExecutionStep, CompareOperator.EqualTo, testValue, values[valueIndex], context),
+                           CompareSimplified(owner, executionOptions, sqlExecutionStep, CompareOperator.Equals, testValue, values[valueIndex], context),
                            context);
     }
 

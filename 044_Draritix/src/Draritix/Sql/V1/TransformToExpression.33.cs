@@ -3,24 +3,11 @@ using Antlr4.Runtime.Misc;
 using Antlr4.Runtime.Tree;
 
 using CsvHelper;
-using CsvHelper.Configuration;
 
 using HtmlAgilityPack;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Formatter;
-using Draritix.Data.Functions;
-using Draritix.Data.Objects;
-using Draritix.Data.ResultFilter;
-using Draritix.Data.Setup;
-using Draritix.Data.SqlUtility;
-using Draritix.Driver;
-using Draritix.Sql.Expressions;
-using Draritix.Sql.Functions;
-using Draritix.Sql.V1.Antlr;
-using Draritix.Sql.V1.SetEvaluation;
-using Draritix.Stdlib;
 
 using Newtonsoft.Json;
 
@@ -37,7 +24,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 
-using static Draritix.Sql.V1.DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 using Convert = System.Convert;
 using DateTime = System.DateTime;
@@ -303,8 +290,8 @@ partial class TransformToExpression : DraritixSQLBaseVisitor<ExpressionAndFilter
                     OwnerParameterExpression,
                     ExecutionOptionsParameterExpression,
                     SqlExecutionStepParameterExpression,
-                    System.Linq.Expressions.Expression.Constant(queryState.Current),
-                    Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Current, fieldExpression.Expression, typeof(object)),
+                    System.Linq.Expressions.Expression.Constant(queryState.Manager),
+                    Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, fieldExpression.Expression, typeof(object)),
                     System.Linq.Expressions.Expression.Convert(leftValuesParameter, typeof(object)),
                     System.Linq.Expressions.Expression.Constant(notIn, typeof(bool))));
 
@@ -316,7 +303,7 @@ partial class TransformToExpression : DraritixSQLBaseVisitor<ExpressionAndFilter
                 owner,
                 executionOptions,
                 field,
-                notIn ? CompareOperator.NotWithIn : CompareOperator.WithIn,
+                notIn ? CompareOperator.NotIn : CompareOperator.In,
                 values),
             true,
             true,
@@ -337,10 +324,10 @@ partial class TransformToExpression : DraritixSQLBaseVisitor<ExpressionAndFilter
         {
             CompareOperator.Equals => VisitEquals(owner, executionOptions, sqlExecutionStep, left, right),
             CompareOperator.NotEqual => VisitNotEqual(owner, executionOptions, sqlExecutionStep, left, right),
-            CompareOperator.GreaterThan => VisitGreaterThan(owner, executionOptions, sqlExecutionStep, left, right),
-            CompareOperator.GreaterThanEquals => VisitGreaterThanEquals(owner, executionOptions, sqlExecutionStep, left, right),
+            CompareOperator.MoreThan => VisitGreaterThan(owner, executionOptions, sqlExecutionStep, left, right),
+            CompareOperator.MoreThanOrEqual => VisitGreaterThanEquals(owner, executionOptions, sqlExecutionStep, left, right),
             CompareOperator.LessThan => VisitLessThan(owner, executionOptions, sqlExecutionStep, left, right),
-            CompareOperator.LessThanOrEquals => VisitLessThanOrEquals(owner, executionOptions, sqlExecutionStep, left, right),
+            CompareOperator.LessThanOrEqual => VisitLessThanOrEquals(owner, executionOptions, sqlExecutionStep, left, right),
             _ => throw new DraritixSystemException(owner, executionOptions, "itgensql455", "Parse error on expression."),
         };
     }
@@ -357,10 +344,10 @@ partial class TransformToExpression : DraritixSQLBaseVisitor<ExpressionAndFilter
     {
         return compareOperator switch
         {
-            CompareOperator.GreaterThan => CompareOperator.LessThan,
-            CompareOperator.GreaterThanEquals => CompareOperator.LessThanOrEquals,
-            CompareOperator.LessThan => CompareOperator.GreaterThan,
-            CompareOperator.LessThanOrEquals => CompareOperator.GreaterThanEquals,
+            CompareOperator.MoreThan => CompareOperator.LessThan,
+            CompareOperator.MoreThanOrEqual => CompareOperator.LessThanOrEqual,
+            CompareOperator.LessThan => CompareOperator.MoreThan,
+            CompareOperator.LessThanOrEqual => CompareOperator.MoreThanOrEqual,
             _ => compareOperator,
         };
     }
@@ -388,7 +375,7 @@ partial class TransformToExpression : DraritixSQLBaseVisitor<ExpressionAndFilter
         int comparison;
         try
         {
-            comparison = ValueComparer.Compare(value, other);
+            comparison = SqlUtility.ValueComparer.Compare(value, other);
         }
         catch (Exception exception) when (exception is InvalidCastException or FormatException or ArgumentException or OverflowException)
         {
@@ -399,10 +386,10 @@ partial class TransformToExpression : DraritixSQLBaseVisitor<ExpressionAndFilter
         {
             CompareOperator.Equals => comparison == 0,
             CompareOperator.NotEqual => comparison != 0,
-            CompareOperator.GreaterThan => comparison > 0,
-            CompareOperator.GreaterThanEquals => comparison >= 0,
+            CompareOperator.MoreThan => comparison > 0,
+            CompareOperator.MoreThanOrEqual => comparison >= 0,
             CompareOperator.LessThan => comparison < 0,
-            CompareOperator.LessThanOrEquals => comparison <= 0,
+            CompareOperator.LessThanOrEqual => comparison <= 0,
             _ => (bool?)null,
         };
     }
@@ -555,7 +542,7 @@ partial class TransformToExpression : DraritixSQLBaseVisitor<ExpressionAndFilter
             // With identical deterministic operands, =, >= and <= hold exactly when the operand is
             // not null, because null compared to anything is unknown. <>, < and > can never hold,
             // which is why they become false.
-            if (compareOperator is CompareOperator.Equals or CompareOperator.GreaterThanEquals or CompareOperator.LessThanOrEquals)
+            if (compareOperator is CompareOperator.Equals or CompareOperator.MoreThanOrEqual or CompareOperator.LessThanOrEqual)
             {
                 result = Simplified(
                     "same-text",
@@ -732,7 +719,7 @@ partial class TransformToExpression : DraritixSQLBaseVisitor<ExpressionAndFilter
         {
             if (isText
                 && !(constant is string { Length: > 0 }
-                     && compareOperator is CompareOperator.Equals or CompareOperator.GreaterThan or CompareOperator.GreaterThanEquals))
+                     && compareOperator is CompareOperator.Equals or CompareOperator.MoreThan or CompareOperator.MoreThanOrEqual))
             {
                 return false;
             }

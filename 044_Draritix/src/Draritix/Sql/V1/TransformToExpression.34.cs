@@ -71,11 +71,11 @@ namespace Draritix.Sql.V1
                 // abs(x) < 0 is false and abs(x) > 3 is null.
                 bool? holds_always = compareOperator switch
                 {
-                    CompareOperator.GreaterThanEquals when constant_value <= 0 => true,
-                    CompareOperator.GreaterThan when constant_value < 0 => true,
-                    CompareOperator.NotEquals when constant_value < 0 => true,
+                    CompareOperator.MoreThanOrEqual when constant_value <= 0 => true,
+                    CompareOperator.MoreThan when constant_value < 0 => true,
+                    CompareOperator.NotEqual when constant_value < 0 => true,
                     CompareOperator.LessThan when constant_value <= 0 => false,
-                    CompareOperator.LessThanEquals when constant_value < 0 => false,
+                    CompareOperator.LessThanOrEqual when constant_value < 0 => false,
                     CompareOperator.Equals when constant_value < 0 => false,
                     _ => null
                 };
@@ -128,14 +128,14 @@ namespace Draritix.Sql.V1
                             return true;
 
                         case CompareOperator.LessThan:
-                        case CompareOperator.LessThanEquals:
+                        case CompareOperator.LessThanOrEqual:
 
                             // For example, abs(x) <= 5 becomes x >= -5 AND x <= 5. The operator
                             // picked for the lower bound keeps the strictness of the original
                             // comparison.
                             result = Simplified("function-range",
                                 ParseAnd(owner, executionOptions, sqlExecutionStep,
-                                    Compare(owner, executionOptions, sqlExecutionStep, compareOperator is CompareOperator.LessThan ? CompareOperator.GreaterThan : CompareOperator.GreaterThanEquals, argument, negated_constant),
+                                    Compare(owner, executionOptions, sqlExecutionStep, compareOperator is CompareOperator.LessThan ? CompareOperator.MoreThan : CompareOperator.MoreThanOrEqual, argument, negated_constant),
                                     Compare(owner, executionOptions, sqlExecutionStep, compareOperator, argument, right),
                                     context));
 
@@ -149,7 +149,7 @@ namespace Draritix.Sql.V1
                 {
                     /* abs(x) = 0 and abs(x) <= 0 only hold for x = 0. */
 
-                    if (compareOperator == CompareOperator.Equals || compareOperator == CompareOperator.LessThanEquals)
+                    if (compareOperator == CompareOperator.Equals || compareOperator == CompareOperator.LessThanOrEqual)
                     {
                         result = Simplified("function-range",
                             VisitEquals(owner, executionOptions, sqlExecutionStep, argument, right));
@@ -186,7 +186,7 @@ namespace Draritix.Sql.V1
                 // With zero, the comparison carries over unchanged. For example, sign(x) > 0
                 // becomes x > 0 and sign(x) <= 0 becomes x <= 0. NotEquals is left to the general
                 // path.
-                if (sign_constant_value == 0 && compareOperator != CompareOperator.NotEquals)
+                if (sign_constant_value == 0 && compareOperator != CompareOperator.NotEqual)
                 {
                     result = Simplified("function-range",
                         Compare(owner, executionOptions, sqlExecutionStep, compareOperator, argument, zero));
@@ -271,8 +271,8 @@ namespace Draritix.Sql.V1
                 // The substring is not empty, holds no LIKE special characters and the comparer is
                 // case sensitive, so the LIKE pattern matches the same rows as instr. For example,
                 // instr(x, 'ab') > 0 becomes x LIKE '%ab%'.
-                if (compareOperator == CompareOperator.GreaterThan && position_constant_value == 0 ||
-                    compareOperator == CompareOperator.GreaterThanEquals && position_constant_value == 1)
+                if (compareOperator == CompareOperator.MoreThan && position_constant_value == 0 ||
+                    compareOperator == CompareOperator.MoreThanOrEqual && position_constant_value == 1)
                 {
                     matching_like_pattern = "%" + substring_text + "%";
                 }
@@ -304,8 +304,8 @@ namespace Draritix.Sql.V1
                     // For example, greatest(a, b) <= 5 becomes a <= 5 AND b <= 5, and least(a, b)
                     // > 5 becomes a > 5 AND b > 5. The opposite directions would need an OR and
                     // are not rewritten.
-                    if (is_greatest && compareOperator is CompareOperator.LessThanEquals or CompareOperator.LessThan ||
-                        !is_greatest && compareOperator is CompareOperator.GreaterThanEquals or CompareOperator.GreaterThan)
+                    if (is_greatest && compareOperator is CompareOperator.LessThanOrEqual or CompareOperator.LessThan ||
+                        !is_greatest && compareOperator is CompareOperator.MoreThanOrEqual or CompareOperator.MoreThan)
                     {
                         // Each argument is compared with the same right hand side, and the results
                         // are chained with AND in argument order.
@@ -332,7 +332,7 @@ namespace Draritix.Sql.V1
                         /* greatest(x, c) = c holds exactly when x <= c, and least(x, c) = c when x >= c. */
 
                         result = Simplified("function-range",
-                            Compare(owner, executionOptions, sqlExecutionStep, is_greatest ? CompareOperator.LessThanEquals : CompareOperator.GreaterThanEquals, arguments[0], right));
+                            Compare(owner, executionOptions, sqlExecutionStep, is_greatest ? CompareOperator.LessThanOrEqual : CompareOperator.MoreThanOrEqual, arguments[0], right));
 
                         return true;
                     }
@@ -541,8 +541,8 @@ namespace Draritix.Sql.V1
             {
                 /* No value lies beyond the extremes of the date range. */
 
-                if (constant_date == DateTime.MaxValue && compareOperator == CompareOperator.LessThanEquals ||
-                    constant_date == DateTime.MinValue && compareOperator == CompareOperator.GreaterThanEquals)
+                if (constant_date == DateTime.MaxValue && compareOperator == CompareOperator.LessThanOrEqual ||
+                    constant_date == DateTime.MinValue && compareOperator == CompareOperator.MoreThanOrEqual)
                 {
                     // x <= the largest date holds for every non-null x, so only the NULL test
                     // remains.
@@ -552,7 +552,7 @@ namespace Draritix.Sql.V1
                     return true;
                 }
 
-                if (constant_date == DateTime.MaxValue && compareOperator == CompareOperator.GreaterThan ||
+                if (constant_date == DateTime.MaxValue && compareOperator == CompareOperator.MoreThan ||
                     constant_date == DateTime.MinValue && compareOperator == CompareOperator.LessThan)
                 {
                     result = Simplified("date-range",
@@ -570,7 +570,7 @@ namespace Draritix.Sql.V1
                 arguments[0].Data is not DatabaseColumn argument_column ||
                 argument_column.HoldsLocalMoment ||
                 !IsDateTimeType(arguments[0].Expression.Type) ||
-                compareOperator == CompareOperator.NotEquals)
+                compareOperator == CompareOperator.NotEqual)
             {
                 return false;
             }
@@ -622,13 +622,13 @@ namespace Draritix.Sql.V1
 
                     // trunc(x) > c for a day D means x lies on D+1 or later, whatever the time
                     // part of c.
-                    case CompareOperator.GreaterThan:
+                    case CompareOperator.MoreThan:
                         result = Simplified("date-range",
                             VisitGreaterThanEquals(owner, executionOptions, sqlExecutionStep, argument, NewConstant(owner, executionOptions, upper_bound, typeof(DateTime))));
 
                         return true;
 
-                    case CompareOperator.GreaterThanEquals:
+                    case CompareOperator.MoreThanOrEqual:
                         result = Simplified("date-range",
                             VisitGreaterThanEquals(owner, executionOptions, sqlExecutionStep, argument, NewConstant(owner, executionOptions, boundary, typeof(DateTime))));
 
@@ -641,7 +641,7 @@ namespace Draritix.Sql.V1
                         return true;
 
                     // trunc(x) <= c means x lies before D+1.
-                    case CompareOperator.LessThanEquals:
+                    case CompareOperator.LessThanOrEqual:
                         result = Simplified("date-range",
                             VisitLessThan(owner, executionOptions, sqlExecutionStep, argument, NewConstant(owner, executionOptions, upper_bound, typeof(DateTime))));
 
@@ -675,13 +675,13 @@ namespace Draritix.Sql.V1
                         break;
 
                     // year(x) > y means x is on or after the start of year y + 1.
-                    case CompareOperator.GreaterThan:
+                    case CompareOperator.MoreThan:
                         result = Simplified("date-range",
                             VisitGreaterThanEquals(owner, executionOptions, sqlExecutionStep, argument, NewConstant(owner, executionOptions, upper_bound, typeof(DateTime))));
 
                         return true;
 
-                    case CompareOperator.GreaterThanEquals:
+                    case CompareOperator.MoreThanOrEqual:
                         result = Simplified("date-range",
                             VisitGreaterThanEquals(owner, executionOptions, sqlExecutionStep, argument, NewConstant(owner, executionOptions, lower_bound, typeof(DateTime))));
 
@@ -693,7 +693,7 @@ namespace Draritix.Sql.V1
 
                         return true;
 
-                    case CompareOperator.LessThanEquals:
+                    case CompareOperator.LessThanOrEqual:
                         result = Simplified("date-range",
                             VisitLessThan(owner, executionOptions, sqlExecutionStep, argument, NewConstant(owner, executionOptions, upper_bound, typeof(DateTime))));
 
@@ -792,12 +792,12 @@ namespace Draritix.Sql.V1
             if (constant_value != decimal.Truncate(constant_value) &&
                 constant_value > integer_lower_bound &&
                 constant_value < integer_upper_bound &&
-                compareOperator != CompareOperator.Equals && compareOperator != CompareOperator.NotEquals)
+                compareOperator != CompareOperator.Equals && compareOperator != CompareOperator.NotEqual)
             {
                 /* No value is equal to the constant, so the comparison is moved to the enclosing
                  * integer value. */
 
-                bool is_lower_bound = compareOperator == CompareOperator.GreaterThan || compareOperator == CompareOperator.GreaterThanEquals;
+                bool is_lower_bound = compareOperator == CompareOperator.MoreThan || compareOperator == CompareOperator.MoreThanOrEqual;
 
                 // For an int column, x > 2.5 becomes x >= 3 and x < 2.5 becomes x <= 2. Ceiling
                 // and floor round toward the side the comparison admits.
@@ -808,8 +808,8 @@ namespace Draritix.Sql.V1
                 result = Simplified("type-range",
                     Compare(owner, executionOptions, sqlExecutionStep,
                         is_lower_bound
-                            ? CompareOperator.GreaterThanEquals
-                            : CompareOperator.LessThanEquals,
+                            ? CompareOperator.MoreThanOrEqual
+                            : CompareOperator.LessThanOrEqual,
                         left, NewConstant(owner, executionOptions, bound, typeof(decimal))));
 
                 return true;
@@ -818,19 +818,19 @@ namespace Draritix.Sql.V1
             // An integer column never equals 2.5, so = is false and <> holds for every non-null
             // value.
             if (constant_value != decimal.Truncate(constant_value) &&
-                (compareOperator == CompareOperator.Equals || compareOperator == CompareOperator.NotEquals))
+                (compareOperator == CompareOperator.Equals || compareOperator == CompareOperator.NotEqual))
             {
-                value_always = compareOperator == CompareOperator.NotEquals;
+                value_always = compareOperator == CompareOperator.NotEqual;
             }
             else if (constant_value > integer_upper_bound)
             {
                 // For example, a byte column compared with 300: x < 300 holds for every value,
                 // while x > 300 and x = 300 never do.
-                value_always = compareOperator is CompareOperator.LessThan or CompareOperator.LessThanEquals or CompareOperator.NotEquals;
+                value_always = compareOperator is CompareOperator.LessThan or CompareOperator.LessThanOrEqual or CompareOperator.NotEqual;
             }
             else if (constant_value < integer_lower_bound)
             {
-                value_always = compareOperator is CompareOperator.GreaterThan or CompareOperator.GreaterThanEquals or CompareOperator.NotEquals;
+                value_always = compareOperator is CompareOperator.MoreThan or CompareOperator.MoreThanOrEqual or CompareOperator.NotEqual;
             }
             else
             {

@@ -25,7 +25,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     }
 
     // The rewrite is taken only where literal evaluation of comparison and LIKE agree on case sensitivity.
-    if (left.Data is not DatabaseColumn || left.Expression.Type != typeof(string) || literal.Expression is not ConstantExpression { Value: string prefix } || prefix.Length == 0 || char.IsWhiteSpace(prefix[^1]) || SqlUtility.ValueComparer.CaseSensitive != queryState.Connection.SqlUnderlyingTextComparison.Value.CaseSensitive)
+    if (left.Data is not DatabaseColumn || left.Expression.Type != typeof(string) || literal.Expression is not ConstantExpression { Value: string prefix } || prefix.Length == 0 || char.IsWhiteSpace(prefix[^1]) || SqlUtility.ValueComparer.CaseSensitive != queryState.LikeIsCaseSensitive)
     {
       return false;
     }
@@ -379,7 +379,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     {
       case CompareOperator.IsNull:
         return true;
-      case CompareOperator.Equals or CompareOperator.NotEquals or CompareOperator.LessThan or CompareOperator.LessThanOrEqual or CompareOperator.GreaterThan or CompareOperator.GreaterThanOrEqual or CompareOperator.Like or CompareOperator.NotLike:
+      case CompareOperator.Equals or CompareOperator.NotEqual or CompareOperator.LessThan or CompareOperator.LessThanOrEqual or CompareOperator.MoreThan or CompareOperator.MoreThanOrEqual or CompareOperator.Like or CompareOperator.NotLike:
         // A comparison against a constant that is not null is null exactly when the column is
         // null; a null constant would make it null for every row.
         return filter.Value is not null and not DBNull;
@@ -603,7 +603,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     // The converted expression carries all of the operand's metadata, so later null and identity
     // checks still see the function name, arguments and operator.
     return new(owner, executionOptions,
-      Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.QueryContext, operand.Expression, type),
+      Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, operand.Expression, type),
       operand.Data, operand.UsesField, operand.SimpleFiltersOnly, operand.ExpressionEvaluatesToNull,
       operand.ForceDataTypeNullable, operand.FieldEqualityComparisons, operand.FieldsUsed)
     {

@@ -28,7 +28,7 @@ namespace Draritix.Sql.V1
         {
             GlobalState owner = queryState.Owner;
             ExecutionOptions executionOptions = queryState.ExecutionOptions;
-            SqlExecutionStep sqlExecutionStep = queryState.PostParsingContext.SqlExecutionStep;
+            SqlExecutionStep sqlExecutionStep = queryState.ExecutionEnvironment.SqlExecutionStep;
 
             ExpressionAndFilter result
                 = CreateStringConstant(
@@ -447,9 +447,9 @@ namespace Draritix.Sql.V1
             // NOT BETWEEN is rewritten as below the low bound OR above the high bound; BETWEEN as
             // at least low AND at most high.
             ExpressionAndFilter? fromComparison
-                = BuildTextDateComparison(owner, executionOptions, sqlExecutionStep, isNot ? CompareOperator.LessThan : CompareOperator.GreaterThanOrEqual, column, formats, day, from, context);
+                = BuildTextDateComparison(owner, executionOptions, sqlExecutionStep, isNot ? CompareOperator.LessThan : CompareOperator.MoreThanOrEqual, column, formats, day, from, context);
             ExpressionAndFilter? toComparison
-                = BuildTextDateComparison(owner, executionOptions, sqlExecutionStep, isNot ? CompareOperator.GreaterThan : CompareOperator.LessThanOrEqual, column, formats, day, to, context);
+                = BuildTextDateComparison(owner, executionOptions, sqlExecutionStep, isNot ? CompareOperator.MoreThan : CompareOperator.LessThanOrEqual, column, formats, day, to, context);
 
             if (fromComparison is null || toComparison is null)
             {
@@ -499,7 +499,7 @@ namespace Draritix.Sql.V1
                 }
 
                 ExpressionAndFilter? comparison
-                    = BuildTextDateComparison(owner, executionOptions, sqlExecutionStep, isNotIn ? CompareOperator.NotEqual : CompareOperator.Equal, column, formats, day, moment, context);
+                    = BuildTextDateComparison(owner, executionOptions, sqlExecutionStep, isNotIn ? CompareOperator.NotEqual : CompareOperator.Equals, column, formats, day, moment, context);
 
                 if (comparison is null)
                 {
@@ -556,7 +556,7 @@ namespace Draritix.Sql.V1
             }
 
             ExpressionAndFilter? primaryComparison
-                = BuildTextDateComparisonOfColumn(owner, executionOptions, sqlExecutionStep, primaryTest.CompareOperator, column, formats, primaryTest.Moment, context);
+                = BuildTextDateComparisonOfColumn(owner, executionOptions, sqlExecutionStep, primaryTest.Item1, column, formats, primaryTest.Item2, context);
 
             if (primaryComparison is null)
             {
@@ -569,7 +569,7 @@ namespace Draritix.Sql.V1
             }
 
             ExpressionAndFilter? secondaryComparison
-                = BuildTextDateComparisonOfColumn(owner, executionOptions, sqlExecutionStep, secondaryTest.Value.CompareOperator, column, formats, secondaryTest.Value.Moment, context);
+                = BuildTextDateComparisonOfColumn(owner, executionOptions, sqlExecutionStep, secondaryTest.Value.Item1, column, formats, secondaryTest.Value.Item2, context);
 
             if (secondaryComparison is null)
             {

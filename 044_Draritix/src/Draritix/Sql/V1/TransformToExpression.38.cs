@@ -4,9 +4,6 @@ using DecimalMath;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Diagnostics;
-using Draritix.Data.Parsers.Sql.V1.Visitor;
-using Draritix.Extensibility.Providers;
 
 using NSwag;
 
@@ -29,7 +26,7 @@ using System.Text;
 using System.Text.Encodings.Web;
 using System.Xml;
 
-using static ExpressionUtility;
+using static Draritix.Sql.V1.ExpressionUtility;
 using static Draritix.Data.ExtensionMethods;
 
 namespace Draritix.Sql.V1;
@@ -632,14 +629,12 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
 
     private static readonly MethodInfo metaphone3AltTextMethodInfo =
         A<MethodInfo>(
-            typeof(Metaphone3Utility)
-               .GetMethod(nameof(Metaphone3Utility.GetMetaphone3AltEncoding), BindingFlags.Public | BindingFlags.Static),
+            typeof(TransformToExpression).GetMethod(nameof(DoubleMetaphoneAlternativeText), BindingFlags.Public | BindingFlags.Static),
             nameof(metaphone3AltTextMethodInfo));
 
     private static readonly MethodInfo metaphone3TextMethodInfo =
         A<MethodInfo>(
-            typeof(Metaphone3Utility)
-               .GetMethod(nameof(Metaphone3Utility.GetMetaphone3Encoding), BindingFlags.Public | BindingFlags.Static),
+            typeof(TransformToExpression).GetMethod(nameof(DoubleMetaphoneText), BindingFlags.Public | BindingFlags.Static),
             nameof(metaphone3TextMethodInfo));
 
     private static readonly MethodInfo metaphoneTextMethodInfo =
@@ -1008,8 +1003,8 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// </summary>
     private static readonly MethodInfo stringToCamelMethodInfo =
         A<MethodInfo>(
-            typeof(ExtensionMethods).GetMethod(
-                nameof(ExtensionMethods.GetCamelCaseName),
+            typeof(Draritix.Basics.ExtensionMethods).GetMethod(
+                nameof(Draritix.Basics.ExtensionMethods.GetCamelCaseName),
                 BindingFlags.Public | BindingFlags.Static,
                 null,
                 [

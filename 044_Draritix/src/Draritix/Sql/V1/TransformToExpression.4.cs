@@ -11,7 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 
-using static Draritix.Sql.V1.DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 #endregion
 
 namespace Draritix.Sql.V1;
@@ -84,9 +84,9 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 				OwnerParameterExpression,
 				ExecutionOptionsParameterExpression,
 				SqlExecutionStepParameterExpression,
-				Expression.Constant(queryState.ComparisonContext),
-				Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, testValueExpression.Expression, typeof(object)),
-				Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, inSubSql.Expression, typeof(object)),
+				Expression.Constant(queryState.Manager),
+				Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, testValueExpression.Expression, typeof(object)),
+				Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, inSubSql.Expression, typeof(object)),
 				Expression.Constant(isNotIn, typeof(bool))
 			);
 
@@ -126,8 +126,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 								OwnerParameterExpression,
 								ExecutionOptionsParameterExpression,
 								SqlExecutionStepParameterExpression,
-								Expression.Constant(queryState.ComparisonContext),
-								Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, testValueExpression.Expression, typeof(object)),
+								Expression.Constant(queryState.Manager),
+								Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, testValueExpression.Expression, typeof(object)),
 								Expression.Constant(uniqueConvertedValues, typeof(object)),
 								Expression.Constant(isNotIn, typeof(bool))
 							),
@@ -261,7 +261,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 					resultCondition =
 						Expression.Constant(
 							SqlEqualsWithInExtended(
-								owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext,
+								owner, executionOptions, sqlExecutionStep, queryState.Manager,
 								testValueObj,
 								uniqueConstantValues,
 								isNotIn),
@@ -337,7 +337,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 							// none is pushed down.
 							if (value != null)
 							{
-								sequelFilters = new SimpleFilter(owner, executionOptions, testValueDatabaseColumns, isNotIn ? CompareOperator.NotEquals : CompareOperator.Equals, value);
+								sequelFilters = new SimpleFilter(owner, executionOptions, testValueDatabaseColumns, isNotIn ? CompareOperator.NotEqual : CompareOperator.Equals, value);
 							}
 							else
 							{
@@ -371,11 +371,11 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 				{
 					if (neededProcessingOfTestValueExpression)
 					{
-						resultCondition = Expression.Call(equalsExtendedMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.ComparisonContext), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, testValueExpression.Expression, typeof(object)), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, cachedComparisonValues[0].Expression, typeof(object)));
+						resultCondition = Expression.Call(equalsExtendedMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.Manager), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, testValueExpression.Expression, typeof(object)), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, cachedComparisonValues[0].Expression, typeof(object)));
 					}
 					else
 					{
-						resultCondition = Expression.Call(equalsWithInOneMemberMethod, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.ComparisonContext), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, testValueExpression.Expression, typeof(object)),
+						resultCondition = Expression.Call(equalsWithInOneMemberMethod, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.Manager), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, testValueExpression.Expression, typeof(object)),
 
 							Expression.Convert(ConvertInListConstant(owner, executionOptions, cachedComparisonValues[0].Expression, InListTargetType(owner, executionOptions, testValueExpression)), typeof(object)),
 
@@ -412,11 +412,11 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
 							// Each member is coerced to the test value's type before being added,
 							// so set lookups compare like types.
-							blockExpressionsElements.Add(Expression.Call(variableHashSet,hashSetOfObjectAddMethodInfo,Coerce.ConvertToObject(owner, executionOptions, sqlExecutionStep, Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, cv.Expression, testValueExpressionType))));
+							blockExpressionsElements.Add(Expression.Call(variableHashSet,hashSetOfObjectAddMethodInfo,Coerce.ConvertToObject(owner, executionOptions, sqlExecutionStep, Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, cv.Expression, testValueExpressionType))));
 						}
 					}
 
-					blockExpressionsElements.Add(Expression.Call(equalsWithInExtendedMethod, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.ComparisonContext), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, testValueExpression.Expression, typeof(object)), Expression.Convert(variableHashSet, typeof(object)), Expression.Constant(isNotIn, typeof(bool))));
+					blockExpressionsElements.Add(Expression.Call(equalsWithInExtendedMethod, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.Manager), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, testValueExpression.Expression, typeof(object)), Expression.Convert(variableHashSet, typeof(object)), Expression.Constant(isNotIn, typeof(bool))));
 
 					resultCondition = Expression.Block(
 						new[] { variableHashSet },
@@ -477,7 +477,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 			// ExpressionAndFilter need to be non-recursive - the filters are the SimpleFilters of subsets - don't tell we're probably a SimpleFilter or composed filter of only simple filters
 
 			return
-				new ExpressionAndFilter(owner, executionOptions, Expression.Call(notBetweenMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, testValue.Expression, typeof(object)), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, lowBound.Expression, typeof(object)), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, highBound.Expression, typeof(object))),
+				new ExpressionAndFilter(owner, executionOptions, Expression.Call(notBetweenMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, testValue.Expression, typeof(object)), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, lowBound.Expression, typeof(object)), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, highBound.Expression, typeof(object))),
 					GetNotBetweenFilter(
 						owner,
 						executionOptions,
@@ -515,7 +515,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 			}
 
 			return
-				new ExpressionAndFilter(owner, executionOptions, Expression.Call(betweenMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, testValue.Expression, typeof(object)), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, lowBound.Expression, typeof(object)), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ComparisonContext, highBound.Expression, typeof(object))),
+				new ExpressionAndFilter(owner, executionOptions, Expression.Call(betweenMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, testValue.Expression, typeof(object)), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, lowBound.Expression, typeof(object)), Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, highBound.Expression, typeof(object))),
 					sqlFilter, mayHaveBeenRewrittenTestValue,
 					testValue.SimpleFiltersOnly && lowBound.SimpleFiltersOnly && highBound.SimpleFiltersOnly,
 					null,
@@ -600,7 +600,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
 		GlobalState owner = queryState.Owner;
 		ExecutionOptions executionOptions = queryState.ExecutionOptions;
-		SqlExecutionStep sqlExecutionStep = queryState.Execution.SqlExecutionStep;
+		SqlExecutionStep sqlExecutionStep = queryState.ExecutionEnvironment.SqlExecutionStep;
 
 		return ParsePassingSourceOrPathExpression(owner, executionOptions, sqlExecutionStep, context, false, false);
 	}

@@ -189,8 +189,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                             Expression.Call(
                                                 Expression.Constant(valueComparerCaseSensitive),
                                                 valueComparerCompareMethodInfo,
-                                                Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.C, l, typeof(object)),
-                                                Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.C, r, typeof(object))),
+                                                Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, l, typeof(object)),
+                                                Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, r, typeof(object))),
                                             Expression.Constant(0)),
                                     leftNewExpressionAndFilter.ExpressionEvaluatesToNull,
                                     rightNewExpressionAndFilter.ExpressionEvaluatesToNull);
@@ -233,12 +233,12 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                     OwnerParameterExpression,
                                     ExecutionOptionsParameterExpression,
                                     SqlExecutionStepParameterExpression,
-                                    Expression.Constant(queryState.C), // [DataContext]
+                                    Expression.Constant(queryState.Manager), // [DataContext]
                                     Coerce.Convert(
                                         owner,
                                         executionOptions,
                                         sqlExecutionStep,
-                                        queryState.C,
+                                        queryState.Manager,
                                         leftFieldExpression,
                                         typeof(object)),
                                     Expression.Convert(variable1Expression, typeof(object)),
@@ -337,7 +337,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                                 owner,
                                                 executionOptions,
                                                 leftDatabaseColumn,
-                                                CompareOperator.HasValue, newValueDoNotConvert);
+                                                CompareOperator.IsNull, newValueDoNotConvert);
 
                                             optimizedExpressionAndFilter = new (owner, executionOptions,
                                                 Expression.NotEqual(Coerce.ConvertToObject(owner, executionOptions, sqlExecutionStep, left.Expression), Expression.Constant(null, typeof(object))),
@@ -433,14 +433,14 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                                 owner,
                                                 executionOptions,
                                                 sqlExecutionStep,
-                                                queryState.C,
+                                                queryState.Manager,
                                                 l,
                                                 typeof(object)),
                                             Coerce.Convert(
                                                 owner,
                                                 executionOptions,
                                                 sqlExecutionStep,
-                                                queryState.C,
+                                                queryState.Manager,
                                                 r,
                                                 typeof(object))),
                                         Expression.Constant(0)),
@@ -653,7 +653,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             filterGroup.Add(owner, executionOptions, simpleLeftFilter);
             // This changes the right filter object in place. Any other holder of this SimpleFilter
             // sees the Or operator from now on.
-            simpleRightFilter.LogicalOperator = LogicalOperator.Or;
+            simpleRightFilter.LogicalOperator = Draritix.Data.LogicalOperator.Or;
             filterGroup.Add(owner, executionOptions, simpleRightFilter);
 
             filterValue = filterGroup;
@@ -665,7 +665,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             // so its AND terms keep their precedence.
             if (leftFilterGroup.AllFiltersOr)
             {
-                simpleRightFilterFilter.LogicalOperator = LogicalOperator.Or;
+                simpleRightFilterFilter.LogicalOperator = Draritix.Data.LogicalOperator.Or;
                 ((List<SimpleFilter>)leftFilterGroup.SimpleFilters).Add(simpleRightFilterFilter);
 
                 filterValue = leftFilterGroup;
@@ -674,7 +674,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             {
                 var newFilterGroup = new FilterGroup(owner, executionOptions);
                 newFilterGroup.AddFilterGroup(leftFilterGroup);
-                simpleRightFilterFilter.LogicalOperator = LogicalOperator.Or;
+                simpleRightFilterFilter.LogicalOperator = Draritix.Data.LogicalOperator.Or;
                 newFilterGroup.Add(owner, executionOptions, simpleRightFilterFilter);
 
                 filterValue = newFilterGroup;
@@ -685,7 +685,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         {
             if (rightFilterGroup.AllFiltersOr)
             {
-                leftSimpleFilter.LogicalOperator = LogicalOperator.Or;
+                leftSimpleFilter.LogicalOperator = Draritix.Data.LogicalOperator.Or;
                 ((List<SimpleFilter>)rightFilterGroup.SimpleFilters).Add(leftSimpleFilter);
 
                 filterValue = rightFilterGroup;
@@ -694,7 +694,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             {
                 var newFilterGroup = new FilterGroup(owner, executionOptions);
                 newFilterGroup.AddFilterGroup(rightFilterGroup);
-                leftSimpleFilter.LogicalOperator = LogicalOperator.Or;
+                leftSimpleFilter.LogicalOperator = Draritix.Data.LogicalOperator.Or;
                 newFilterGroup.Add(owner, executionOptions, leftSimpleFilter);
 
                 filterValue = newFilterGroup;
@@ -707,7 +707,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             newFilterGroup.AddFilterGroup(leftFilterGroup2);
             // Both groups are nested inside a new group, with the right one joined by Or. Neither
             // input group is flattened.
-            newFilterGroup.AddFilterGroup(rightFilterGroup2, LogicalOperator.Or);
+            newFilterGroup.AddFilterGroup(rightFilterGroup2, Draritix.Data.LogicalOperator.Or);
 
             filterValue = newFilterGroup;
         }

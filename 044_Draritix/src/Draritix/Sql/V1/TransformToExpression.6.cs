@@ -101,8 +101,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                 owner,
                 executionOptions,
                 databaseColumn,
-                compareOperator: CompareOperator.GreaterThan,
-                value: value );
+                compareOperator: CompareOperator.MoreThan,
+                val: value );
         }
         else
         {
@@ -138,7 +138,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                     executionOptions,
                     databaseColumn,
                     compareOperator: CompareOperator.LessThan,
-                    value: value );
+                    val: value );
             }
             else
             {
@@ -150,8 +150,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                         owner,
                         executionOptions,
                         rightLeft,
-                        compareOperator: CompareOperator.GreaterThan,
-                        value: rightRight );
+                        compareOperator: CompareOperator.MoreThan,
+                        val: rightRight );
                 }
                 else
                 {
@@ -178,8 +178,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                         Expression.Constant(
                             comparer ),
                         valueComparerCompareMethodInfo,
-                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.CultureInfo, l, typeof( object ) ),
-                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.CultureInfo, r, typeof( object ) ) ),
+                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.Manager, l, typeof( object ) ),
+                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.Manager, r, typeof( object ) ) ),
                     Expression.Constant(
                         0 ) ),
             left.ExpressionEvaluatesToNull,
@@ -293,8 +293,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                 owner,
                 executionOptions,
                 databaseColumn,
-                compareOperator: CompareOperator.GreaterThanOrEquals,
-                value: value );
+                compareOperator: CompareOperator.MoreThanOrEqual,
+                val: value );
         }
         else
         {
@@ -331,8 +331,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                     owner,
                     executionOptions,
                     databaseColumn,
-                    compareOperator: CompareOperator.LessThanOrEquals,
-                    value: value );
+                    compareOperator: CompareOperator.LessThanOrEqual,
+                    val: value );
             }
             else
             {
@@ -342,8 +342,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                         owner,
                         executionOptions,
                         rightLeft,
-                        compareOperator: CompareOperator.GreaterThanOrEquals,
-                        value: rightRight );
+                        compareOperator: CompareOperator.MoreThanOrEqual,
+                        val: rightRight );
                 }
                 else
                 {
@@ -367,8 +367,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                         Expression.Constant(
                             comparer ),
                         valueComparerCompareMethodInfo,
-                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.CultureInfo, l, typeof( object ) ),
-                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.CultureInfo, r, typeof( object ) ) ),
+                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.Manager, l, typeof( object ) ),
+                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.Manager, r, typeof( object ) ) ),
                     Expression.Constant(
                         0 ) ),
             left.ExpressionEvaluatesToNull,
@@ -477,7 +477,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                 executionOptions,
                 databaseColumn,
                 compareOperator: CompareOperator.LessThan,
-                value: value );
+                val: value );
         }
         else if( right.Data is DatabaseColumn rightField && left.Expression is ConstantExpression cslleft )
         {
@@ -506,8 +506,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                 owner,
                 executionOptions,
                 databaseColumn,
-                compareOperator: CompareOperator.GreaterThan,
-                value: value );
+                compareOperator: CompareOperator.MoreThan,
+                val: value );
         }
         else if( left.Data is DatabaseColumn rightLeft && right.Data is DatabaseColumn rightRight )
         {
@@ -516,7 +516,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                 executionOptions,
                 rightLeft,
                 compareOperator: CompareOperator.LessThan,
-                value: rightRight );
+                val: rightRight );
         }
         else
         {
@@ -538,8 +538,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                         Expression.Constant(
                             comparer ),
                         valueComparerCompareMethodInfo,
-                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.CultureInfo, l, typeof( object ) ),
-                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.CultureInfo, r, typeof( object ) ) ),
+                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.Manager, l, typeof( object ) ),
+                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.Manager, r, typeof( object ) ) ),
                     Expression.Constant(
                         0 ) ),
             left.ExpressionEvaluatesToNull,
@@ -646,8 +646,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                 owner,
                 executionOptions,
                 databaseColumn,
-                compareOperator: CompareOperator.LessThanOrEquals,
-                value: value );
+                compareOperator: CompareOperator.LessThanOrEqual,
+                val: value );
         }
         else
         {
@@ -680,8 +680,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                     owner,
                     executionOptions,
                     databaseColumn,
-                    compareOperator: CompareOperator.GreaterThanOrEquals,
-                    value: value );
+                    compareOperator: CompareOperator.MoreThanOrEqual,
+                    val: value );
             }
             else
             {
@@ -691,8 +691,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                         owner,
                         executionOptions,
                         rightLeft,
-                        compareOperator: CompareOperator.LessThanOrEquals,
-                        value: rightRight );
+                        compareOperator: CompareOperator.LessThanOrEqual,
+                        val: rightRight );
                 }
                 else
                 {
@@ -716,8 +716,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                         Expression.Constant(
                             comparer ),
                         valueComparerCompareMethodInfo,
-                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.CultureInfo, l, typeof( object ) ),
-                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.CultureInfo, r, typeof( object ) ) ),
+                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.Manager, l, typeof( object ) ),
+                        Coerce.Convert( owner, executionOptions, sqlExecutionStep, queryState.Manager, r, typeof( object ) ) ),
                     Expression.Constant(
                         0 ) ),
             left.ExpressionEvaluatesToNull,

@@ -5,7 +5,6 @@ using Antlr4.Runtime.Misc;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Abstractions;
 
 namespace Draritix.Sql.V1;
 
@@ -61,7 +60,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                      false,
                                      true,
                                      isUnknownResult,
-                                     exactEqualsToUse: exactEqualsToUse);
+                                     fieldEqualityComparisons: exactEqualsToUse);
     }
     else if (left.Data is DatabaseColumn leftDatabaseColumn
              && right.Expression is ConstantExpression constRight)
@@ -83,13 +82,13 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                        false,
                                        true,
                                        true,
-                                       exactEqualsToUse: exactEqualsToUse);
+                                       fieldEqualityComparisons: exactEqualsToUse);
       }
 
       leftDataToUse = new SimpleFilter(owner,
                                        executionOptions,
                                        leftDatabaseColumn,
-                                       CompareOperator.Equal,
+                                       CompareOperator.Equals,
                                        rightValue);
 
       exactEqualsToUse = null;
@@ -112,13 +111,13 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                        false,
                                        true,
                                        true,
-                                       exactEqualsToUse: exactEqualsToUse);
+                                       fieldEqualityComparisons: exactEqualsToUse);
       }
 
       leftDataToUse = new SimpleFilter(owner,
                                        executionOptions,
                                        rightDatabaseColumn,
-                                       CompareOperator.Equal,
+                                       CompareOperator.Equals,
                                        leftValue);
 
       exactEqualsToUse = null;
@@ -142,7 +141,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                        false,
                                        false,
                                        false,
-                                       exactEqualsToUse: exactEqualsToUse,
+                                       fieldEqualityComparisons: exactEqualsToUse,
                                        fieldsUsed: ConcatUsedFields(owner, executionOptions, left.FieldsUsed, right.FieldsUsed));
       }
 
@@ -159,7 +158,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         leftDataToUse = new SimpleFilter(owner, 
                                          executionOptions,
                                          leftDatabaseColumnMeta,
-                                         CompareOperator.Equal, 
+                                         CompareOperator.Equals, 
                                          rightDatabaseColumnMeta);
 
         // Recorded as an exact column-to-column equality so later steps can use it, for example to
@@ -171,7 +170,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     {
       leftDataToUse    = new SimpleFilter(owner, executionOptions,
                                           leftDatabaseColumnMetaProjection,
-                                          CompareOperator.Equal, 
+                                          CompareOperator.Equals, 
                                           rightProjectionMeta.Data);
       
       exactEqualsToUse = null;
@@ -180,7 +179,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     {
       leftDataToUse          = new SimpleFilter(owner, executionOptions,
                                                 rightDatabaseColumnMetaProjection,
-                                                CompareOperator.Equal, 
+                                                CompareOperator.Equals, 
                                                 leftProjectionMeta.Data);
       
       exactEqualsToUse = null;
@@ -204,8 +203,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                                           Expression.Call(
                                                               Expression.Constant(valueComparer),
                                                               valueComparerCompareMethodInfo,
-                                                              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ContextType, l, typeof(object)),
-                                                              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ContextType, r, typeof(object))
+                                                              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, l, typeof(object)),
+                                                              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, r, typeof(object))
                                                           ),
                                                           Expression.Constant(0)  // compare == 0
                                                       ),
@@ -220,7 +219,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                    leftDataToUse,
                                    left.UsesField || right.UsesField,
                                    leftDataToUse != null,
-                                   exactEqualsToUse: exactEqualsToUse,
+                                   fieldEqualityComparisons: exactEqualsToUse,
                                    fieldsUsed: ConcatUsedFields(owner, executionOptions, left.FieldsUsed, right.FieldsUsed));
   }
 
@@ -377,8 +376,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                                           Expression.Call(
                                                               Expression.Constant(valueComparer),
                                                               valueComparerCompareMethodInfo,
-                                                              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ContextType, l, typeof(object)),
-                                                              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ContextType, r, typeof(object))
+                                                              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, l, typeof(object)),
+                                                              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, r, typeof(object))
                                                           ),
                                                           Expression.Constant(0)  // compare != 0
                                                       ),
@@ -457,7 +456,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         leftDataToUse    = new SimpleFilter(owner,
                                             executionOptions,
                                             leftDatabaseColumn,
-                                            CompareOperator.Is,
+                                            CompareOperator.IsNull,
                                             true);
         exactEqualsToUse = null;
       }
@@ -466,7 +465,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         leftDataToUse    = new SimpleFilter(owner,
                                             executionOptions,
                                             leftDatabaseColumn,
-                                            CompareOperator.Equal,
+                                            CompareOperator.Equals,
                                             rightValue);
         exactEqualsToUse = null;
       }
@@ -481,7 +480,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         leftDataToUse    = new SimpleFilter(owner,
                                             executionOptions,
                                             rightDatabaseColumn,
-                                            CompareOperator.Is,
+                                            CompareOperator.IsNull,
                                             true);
         exactEqualsToUse = null;
       }
@@ -489,7 +488,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       {
         leftDataToUse = new SimpleFilter(owner, executionOptions,
                                          rightDatabaseColumn,
-                                         CompareOperator.Equal,
+                                         CompareOperator.Equals,
                                          leftValue);
         exactEqualsToUse = null;
       }
@@ -503,12 +502,12 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       // group holds the both-null test and the equality filter is joined to it with Or.
       var filter1 = new FilterGroup(owner, executionOptions);
       var filter2 = new FilterGroup(owner, executionOptions);
-      filter2.Add(owner, executionOptions, leftDatabaseColumn,  CompareOperator.Is, true);
-      filter2.Add(owner, executionOptions, rightDatabaseColumn, CompareOperator.Is, true);
+      filter2.Add(owner, executionOptions, leftDatabaseColumn,  CompareOperator.IsNull, true);
+      filter2.Add(owner, executionOptions, rightDatabaseColumn, CompareOperator.IsNull, true);
 
       filter1.AddFilterGroup(filter2);
 
-      var filter3 = new SimpleFilter(owner, executionOptions, leftDatabaseColumn,  CompareOperator.Equal, rightDatabaseColumn, null, LogicalOperator.Or);
+      var filter3 = new SimpleFilter(owner, executionOptions, leftDatabaseColumn,  CompareOperator.Equals, rightDatabaseColumn, null, Draritix.Data.LogicalOperator.Or);
       filter1.SimpleFilters.Add(filter3);
 
       leftDataToUse    = filter1;
@@ -519,7 +518,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       leftDataToUse    = new SimpleFilter(owner,
                                           executionOptions,
                                           (DatabaseColumn)left.Data,
-                                          CompareOperator.Equal, 
+                                          CompareOperator.Equals, 
                                           right.Data);
       exactEqualsToUse = null;
     }
@@ -528,7 +527,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       leftDataToUse    = new SimpleFilter(owner,
                                           executionOptions,
                                           (DatabaseColumn)right.Data,
-                                          CompareOperator.Equal, 
+                                          CompareOperator.Equals, 
                                           left.Data);
       exactEqualsToUse = null;
     }
@@ -550,8 +549,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                                           Expression.Call(
                                                               Expression.Constant(valueComparer),
                                                               valueComparerCompareMethodInfo,
-                                                              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ContextType, l, typeof(object)),
-                                                              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ContextType, r, typeof(object))
+                                                              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, l, typeof(object)),
+                                                              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, r, typeof(object))
                                                           ),
                                                           Expression.Constant(0) // compare == 0
                                                       ),
@@ -564,7 +563,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                    leftDataToUse,
                                    left.UsesField || right.UsesField,
                                    leftDataToUse != null,
-                                   exactEqualsToUse: exactEqualsToUse,
+                                   fieldEqualityComparisons: exactEqualsToUse,
                                    fieldsUsed: ConcatUsedFields(owner, executionOptions, left.FieldsUsed, right.FieldsUsed));
   }
 
@@ -630,7 +629,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                                              owner,
                                              executionOptions,
                                              databaseColumn,  
-                                             CompareOperator.Is, 
+                                             CompareOperator.IsNull, 
                                              true);
     }
     else

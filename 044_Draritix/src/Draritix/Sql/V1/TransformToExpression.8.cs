@@ -85,7 +85,7 @@ namespace Draritix.Sql.V1
 
                 // Strip on the decimal product drops trailing scale zeros that multiplication
                 // adds. For example, 1.50 * 2.0 gives 3.000 before stripping.
-                return (leftAsDecimal  * rightAsDecimal).Strip();
+                return DecimalTrailingZeroes.Strip(leftAsDecimal  * rightAsDecimal);
             }
 
             // Mixed or other types fall back to decimal. If either side does not convert, the
@@ -97,7 +97,7 @@ namespace Draritix.Sql.V1
                 leftAsDecimalNullable   == null ||
                 rightAsDecimalNullable  == null
                     ? null as decimal?
-                    : (leftAsDecimalNullable.Value * rightAsDecimalNullable.Value).Strip();
+                    : DecimalTrailingZeroes.Strip(leftAsDecimalNullable.Value * rightAsDecimalNullable.Value);
         }
 
         /// <summary>
@@ -439,11 +439,11 @@ namespace Draritix.Sql.V1
             if (leftType == typeof(char) &&
                 rightType == typeof(string))
             {
-                string? leftAsString  = DataBasicUtility.ConvertToString(owner, executionOptions, left);
-                string? rightAsString = DataBasicUtility.ConvertToString(owner, executionOptions, right);
+                string? leftText  = DataBasicUtility.ConvertToString(owner, executionOptions, left);
+                string? rightText = DataBasicUtility.ConvertToString(owner, executionOptions, right);
 
                 return
-                    SqlTextComparison.AreEqual(leftAsString, rightAsString);
+                    SqlTextComparison.AreEqual(leftText, rightText);
             }
 
             return false;

@@ -507,12 +507,12 @@ namespace Draritix.Sql.V1
             }
 
             // OracleFormat op basis van mask.
-            if (!string.IsNullOrEmpty(oracleFormat) && SQLMaskUtility.SupportsMask(value))
+            if (!string.IsNullOrEmpty(oracleFormat) && NumberFormatMask.SupportsMask(value))
             {
                 // Non-date values with a format go through a mask only when the value type
                 // supports one. Otherwise the format is ignored and the plain conversions below
                 // apply.
-                return SQLMaskUtility.CreateMaskRegularExpression(owner, executionOptions, oracleFormat).FormatValue(owner, executionOptions, value);
+                return NumberFormatMask.Create(owner, executionOptions, oracleFormat).FormatValue(owner, executionOptions, value);
             }
 
             if (value is decimal valueAsDecimal)

@@ -52,8 +52,8 @@ internal
                 owner,
                 executionOptions,
                 "itgenttn210",
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn210_user_message"),
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn210_hint")
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn210_user_message"),
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn210_hint")
             );
         }
             
@@ -64,8 +64,8 @@ internal
                 owner,
                 executionOptions,
                 "itgenttn211",
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn211_user_message"),
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn211_hint")
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn211_user_message"),
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn211_hint")
             );
         }
 
@@ -178,8 +178,8 @@ internal
                 owner,
                 executionOptions,
                 "itgenttn148",
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn148_user_message"),
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn148_hint")
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn148_user_message"),
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn148_hint")
             );
         }
 
@@ -293,8 +293,8 @@ internal
                 owner,
                 executionOptions,
                 "itgenttn212",
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn212_user_message"),
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn212_hint")
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn212_user_message"),
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn212_hint")
             );
         }
             
@@ -305,8 +305,8 @@ internal
                 owner,
                 executionOptions,
                 "itgenttn213",
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn213_user_message"),
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn213_hint")
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn213_user_message"),
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn213_hint")
             );
         }
 
@@ -378,8 +378,8 @@ internal
                 owner,
                 executionOptions,
                 "itgenttn149",
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn149_user_message"),
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn149_hint")
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn149_user_message"),
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn149_hint")
             );
         }
 
@@ -705,7 +705,7 @@ internal
                 owner,
                 executionOptions,
                 "itgenttn241",
-                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn241_user_message")
+                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn241_user_message")
             );
         }
 
@@ -872,8 +872,8 @@ internal
                     owner,
                     executionOptions,
                     "itgenttn242",
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn242_user_message_par1").FormatSafe(propertyName),
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn242_hint")
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn242_user_message_par1").FormatSafe(propertyName),
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn242_hint")
                 );
         }
     }
@@ -895,7 +895,7 @@ internal
                     owner,
                     executionOptions,
                     "itgenttn239",
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn239_user_message")
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn239_user_message")
                 );
         }
 
@@ -924,8 +924,8 @@ internal
                     owner,
                     executionOptions,
                     "itgenttn240",
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn240_user_message_par1").FormatSafe(property),
-                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn240_hint")
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn240_user_message_par1").FormatSafe(property),
+                    Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ttn240_hint")
                 );
         }
     }
@@ -1120,7 +1120,7 @@ internal
             owner,
             executionOptions,
             "itgensql059",
-            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql059_user_message_par2")
+            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql059_user_message_par2")
                 .FormatSafe(
                     left.GetType().FullName,
                     right.GetType().FullName
@@ -1274,7 +1274,7 @@ internal
             owner,
             executionOptions,
             "itgensql060",
-            Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql060_user_message_par2")
+            Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql060_user_message_par2")
                 .FormatSafe(
                     left.GetType().FullName,
                     right.GetType().FullName

@@ -88,7 +88,8 @@ namespace Draritix.Sql.V1
         return null;
       }
 
-      return Metaphone.MetaphoneText(owner, executionOptions, manager, text, maxLength.Value);
+      var code = DoubleMetaphone.DoubleMetaphoneText(owner, executionOptions, text, manager);
+      return code.Length > maxLength.Value ? code.Substring(0, maxLength.Value) : code;
     }
 
     public static string DoubleMetaphoneText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, string text)
@@ -144,7 +145,7 @@ namespace Draritix.Sql.V1
       if (null != pExpr)
         // ReSharper disable once InvertIf
       {
-        setPartitionMode = SetPartitionMode.Value;
+        setPartitionMode = SetPartitionMode.SpecificList;
         partitionCode = null;
         parameterName = GetNameFromIdentifier(owner, executionOptions, sqlExecutionStep, pExpr.identifier(), true);
       }
@@ -162,7 +163,7 @@ namespace Draritix.Sql.V1
       }
       else
       {
-        setPartitionMode = SetPartitionMode.Value;
+        setPartitionMode = SetPartitionMode.SpecificList;
 
         if (!string.IsNullOrEmpty(piNameFromIdentifier))
         {
@@ -297,7 +298,7 @@ namespace Draritix.Sql.V1
     }
 
     [return: NotNullIfNotNull("context")]
-    internal static Rotator ParseRotator(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DraritixSQL.DistributedAliasOrRotatorDirectiveContext context)
+    internal static DataContainerRotator ParseRotator(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DraritixSQL.DistributedAliasOrRotatorDirectiveContext context)
     {
       if (context == null)
       {
@@ -317,7 +318,7 @@ namespace Draritix.Sql.V1
           throw new DraritixSqlException(owner, executionOptions, "itgensql664", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql664_msg"));
         }
 
-        return new Rotator.Single(owner, executionOptions, dataContainerAlias);
+        return new DataContainerRotatorFixed(owner, executionOptions, dataContainerAlias);
       }
 
       var rotatorDirectiveContext = context.rotatorDirective();
@@ -326,7 +327,7 @@ namespace Draritix.Sql.V1
       {
         // Aliases that resolve to null are dropped, so a Shared rotator can end up with fewer
         // entries than were written.
-        return new Rotator.Shared(owner, executionOptions, rotatorDirectiveContext.dataContainerAlias().Select(dca => ParseDataContainerAlias(owner, executionOptions, sqlExecutionStep, dca)).WhereNotNull().ToArray());
+        return new DataContainerRotatorShared(owner, executionOptions, rotatorDirectiveContext.dataContainerAlias().Select(dca => ParseDataContainerAlias(owner, executionOptions, sqlExecutionStep, dca)).WhereNotNull().ToArray());
       }
 
       throw new DraritixSystemException(owner, executionOptions, "itgensql605", "Unknown data container or rotator clause.");

@@ -549,7 +549,7 @@ internal partial class TransformToExpression
     {
       var value1 = DataBasicUtility.ConvertToString(owner, executionOptions, ((ConstantExpression)expressions[0]).Value);
 
-      literalResult = Metaphone3Utility.GetMetaphone3Encoding(owner, executionOptions, value1);
+      literalResult = DoubleMetaphoneText(owner, executionOptions, sqlExecutionStep, queryState.Manager, value1);
 
       result = Expression.Constant(literalResult, nativeType);
       isDynamic = false;
@@ -558,11 +558,12 @@ internal partial class TransformToExpression
     {
       var exp1 = Coerce.ConvertToString(owner, executionOptions, sqlExecutionStep, expressions[0]);
 
-      // Unlike the other run-time calls here, this call receives no execution step.
       result = Expression.Call(
         metaphone3TextMethodInfo,
         TransformToExpression.OwnerParameterExpression,
         TransformToExpression.ExecutionOptionsParameterExpression,
+        TransformToExpression.SqlExecutionStepParameterExpression,
+        Expression.Constant(queryState.Manager, typeof(IProviderManager)),
         exp1
         );
     }
@@ -612,7 +613,7 @@ internal partial class TransformToExpression
     {
       var value1 = DataBasicUtility.ConvertToString(owner, executionOptions, ((ConstantExpression)expressions[0]).Value);
 
-      literalResult = Metaphone3Utility.GetMetaphone3AltEncoding(owner, executionOptions, value1);
+      literalResult = DoubleMetaphoneAlternativeText(owner, executionOptions, sqlExecutionStep, queryState.Manager, value1);
 
       result = Expression.Constant(literalResult, nativeType);
       isDynamic = false;
@@ -625,6 +626,8 @@ internal partial class TransformToExpression
         metaphone3AltTextMethodInfo,
         TransformToExpression.OwnerParameterExpression,
         TransformToExpression.ExecutionOptionsParameterExpression,
+        TransformToExpression.SqlExecutionStepParameterExpression,
+        Expression.Constant(queryState.Manager, typeof(IProviderManager)),
         exp1
         );
     }

@@ -46,8 +46,8 @@ namespace Draritix.Sql.V1
         {
             GlobalState owner = queryState.Owner;
             ExecutionOptions executionOptions = queryState.ExecutionOptions;
-            SqlExecutionStep sqlExecutionStep = queryState.QueryStatePerExecution.SqlExecutionStep;
-            IProviderManager manager = queryState.ProviderManager;
+            SqlExecutionStep sqlExecutionStep = queryState.ExecutionEnvironment.SqlExecutionStep;
+            IProviderManager manager = queryState.Manager;
 
             string functionCode = context.GetChild(0)
                              .GetText();
@@ -219,7 +219,7 @@ namespace Draritix.Sql.V1
 
             // End of user-defined ones.
 
-            var dictionaryProvider = queryState.ProviderManager
+            var dictionaryProvider = queryState.Manager
                 .GetActiveDataProviderByType<DataDictionaryProvider>(
                     owner
                     , executionOptions
@@ -634,7 +634,7 @@ namespace Draritix.Sql.V1
             // the recorded expression node must not be reused.
             ExpressionNodeCache.Recorder.Current?.MarkNotReusable();
 
-            var dictionaryProvider = queryState.ProviderManager
+            var dictionaryProvider = queryState.Manager
                 .GetActiveDataProviderByType<DataDictionaryProvider>(owner, executionOptions, sqlExecutionStep);
 
             if (dictionaryProvider == null)
@@ -643,12 +643,12 @@ namespace Draritix.Sql.V1
                     owner
                     , executionOptions
                     , "itgenpse055", $"No data dictionary provider found on call to SQL function '{sqlFunction}'."
-                    , functionName: sqlFunction);
+                    , naturalKey: sqlFunction);
             }
 
             // A null result means no stored function of that name exists, and the method returns
             // null so the caller reports an unknown function.
-            PSqlFunctionSpec? function = dictionaryProvider.GetSqlFunctionBlocking(
+            PSqlFunctionSpec? function = dictionaryProvider.GetFunction(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -747,7 +747,7 @@ namespace Draritix.Sql.V1
                     owner
                     , executionOptions
                     , sqlExecutionStep
-                    , this.queryState.ProviderManager
+                    , this.queryState.Manager
                     , PSqlDebugRuntime.GetDebugContext(executionOptions) == null
                         ? Expression.Invoke(
                             projection,
@@ -893,7 +893,7 @@ namespace Draritix.Sql.V1
                     , "itgenlic364"
                     , StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic364_user_message_par2"), sqlFunction, functionCode)
                     , Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic364_hint")
-                    , functionName: functionCode);
+                    , naturalKey: functionCode);
             }
         }
     }

@@ -9,25 +9,10 @@ using Antlr4.Runtime.Misc;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Bdo.Base;
-using Draritix.Data.Bdo.Bedrock;
-using Draritix.Data.Bdo.Constraints;
-using Draritix.Data.Bdo.Sql;
-using Draritix.Data.Bdo.Sql.Expressions;
-using Draritix.Data.Bdo.Sql.ExpressionsBool;
-using Draritix.Data.Bdo.Sql.ExpressionsLiteral;
-using Draritix.Data.Bdo.Sql.ExpressionsUnary;
-using Draritix.Data.Bdo.Sql.ExpressionsCollection;
-using Draritix.Data.Bdo.Sql.ExpressionsNumeric;
-using Draritix.Data.Bdo.Sql.ExpressionsText;
-using Draritix.Data.Bdo.Sql.Extensions;
-using Draritix.Data.Bdo.Sql.Parser.v124;
-using Draritix.Data.Core;
-using Draritix.Sql.V1.PowerShell;
 using Draritix.Data.Providers;
 using Draritix.Sql.V1.Debugging;
 
-using DecimalEx;
+using DecimalMath;
 
 using Npgsql.TypeMapping;
 using System.Text.RegularExpressions;

@@ -10,7 +10,7 @@ using Antlr4.Runtime;
 using Antlr4.Runtime.Tree;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces.Query;
+using Draritix.Sql.V2;
 
 
 namespace Draritix.Sql.V1
@@ -31,7 +31,7 @@ namespace Draritix.Sql.V1
 
       // Query text is captured once at compile time and truncated in the middle to 400 characters
       // so error messages stay bounded for long queries.
-      var  stringExpression = Expression.Constant(originatingTree?.GetText()?.TruncateMiddleWithEllipsis(400, "..."), typeof(string));
+      var  stringExpression = Expression.Constant(originatingTree?.GetText()?.CutOutWithEllipsis(400, "..."), typeof(string));
       var  constantExpr     = expr.Expression as ConstantExpression;
       string? checksum;
 
@@ -71,7 +71,7 @@ namespace Draritix.Sql.V1
                                                                                                             SqlExecutionStepParameterExpression,
                                                                                                             ex,
                                                                                                             RowParameterExpression,
-                                                                                                            ProjectionParameterExpressions.Parameter7,
+                                                                                                            ExpressionParameters.PSqlVariableRow,
                                                                                                             stringExpression),
                                                                                             Expression.Rethrow(typeof(object)),
                                                                                             Expression.Constant(checksum, typeof(string))),
@@ -82,12 +82,12 @@ namespace Draritix.Sql.V1
                                       SparseArrayPoolParameterExpression,
                                       QueryStateParameterExpression,
                                       RowParameterExpression,
-                                      ProjectionParameterExpressions.Parameter7,
-                                      ProjectionParameterExpressions.Parameter8,
-                                      ProjectionParameterExpressions.Parameter9,
-                                      ProjectionParameterExpressions.Parameter10,
-                                      ProjectionParameterExpressions.Parameter11,
-                                      ProjectionParameterExpressions.Parameter12);
+                                      ExpressionParameters.PSqlVariableRow,
+                                      ExpressionParameters.OldNewTriggerFields,
+                                      ExpressionParameters.OldTriggerRow,
+                                      ExpressionParameters.NewTriggerRow,
+                                      ExpressionParameters.SourceTriggerFields,
+                                      ExpressionParameters.SourceTriggerRow);
 
       simpleFiltersOnly = IsExactFilter(expr);
 
@@ -193,7 +193,7 @@ namespace Draritix.Sql.V1
 
     [return: NotNullIfNotNull("expression")]
     private ExpressionAndFilter AddDebugInfo(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ParserRuleContext context, ExpressionAndFilter expression,
-                                             string    origin)
+                                             string    origin = null)
     {
       // All formatting work is skipped unless performance info is enabled for the trace, keeping
       // the normal path cheap.
@@ -204,7 +204,7 @@ namespace Draritix.Sql.V1
 
         if (expression != null)
         {
-          expressionString = expression.Expression.PrintString(owner, executionOptions);
+          expressionString = expression.Expression.GetDebugView();
           returnType       = DotnetDataType.GetDotnetDataTypeFromType(owner, executionOptions, expression.Expression.Type);
         }
         else
@@ -374,7 +374,7 @@ namespace Draritix.Sql.V1
           else
           {
             // Could be compatible with knowning only the low value.
-            sf = new SimpleFilter(owner, executionOptions, dc, CompareOperator.GreaterThanOrEqual, ce.Value);
+            sf = new SimpleFilter(owner, executionOptions, dc, CompareOperator.MoreThanOrEqual, ce.Value);
           }
         }
       }
@@ -423,7 +423,7 @@ namespace Draritix.Sql.V1
           if (lowIsNull)
           {
             // X not between null and 2013-01-01 --> X > 2013-01-01.
-            return new SimpleFilter(owner, executionOptions, dc, CompareOperator.GreaterThan, ce1.Value);
+            return new SimpleFilter(owner, executionOptions, dc, CompareOperator.MoreThan, ce1.Value);
           }
 
           if (highIsNull)

@@ -213,7 +213,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
 
                 if (constantExpression.numericConstant() != null)
                 {
-                    decimal? numericConstant = Coerce.ConvertToDecimal(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, constantExpression.numericConstant(), interpretIntegerAmountToo: true);
+                    decimal? numericConstant = Coerce.ConvertToDecimal(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, constantExpression.numericConstant());
 
                     // A numeric literal that converts to null contributes no text.
                     if (numericConstant != null)
@@ -380,7 +380,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     {
         // Without an enclosing symbol table there are no aliases to refer to, so the select is
         // treated as not correlated.
-        var enclosingSymbolTable = this.queryState.Scope.SymbolTable;
+        var enclosingSymbolTable = this.queryState.SymbolTable;
 
         if (enclosingSymbolTable == null)
         {
@@ -402,7 +402,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
         IParseTree tree)
     {
         // Outside PSQL mode nothing counts as PSQL state, so the subtree is not walked.
-        if (queryState.Options?.Mode != QueryMode.PSQL)
+        if (queryState.ExecutionEnvironment?.Mode != QueryMode.PSQL)
         {
             return false;
         }
@@ -417,10 +417,10 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
         if (tree is DraritixSQL.FieldIdentifierContext field)
         {
             var qualifier = GetNameFromIdentifier(
-                owner, executionOptions, sqlExecutionStep, GetQualifierOfFieldIdentifier(field), canBeIdentifier: true);
+                owner, executionOptions, sqlExecutionStep, GetQualifierOfFieldIdentifier(field), toUpper: true);
 
             var fieldName = GetNameFromIdentifier(
-                owner, executionOptions, sqlExecutionStep, field.field, canBeIdentifier: true);
+                owner, executionOptions, sqlExecutionStep, field.field, toUpper: true);
 
             return !string.IsNullOrEmpty(fieldName) &&
                 this.queryState.IsPSqlVariable(owner, executionOptions, sqlExecutionStep, qualifier, fieldName);
@@ -458,19 +458,19 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
             sqlExecutionStep,
             this.queryState.Manager,
             selectStatement,
-            this.queryState.Options,
-            this.queryState.QueryOptimizingLevel,
-            this.queryState.Scope.SymbolTable);
+            this.queryState.ExecutionEnvironment,
+            this.queryState.QueryPlanState,
+            this.queryState.SymbolTable);
 
-        var plan = QueryPlan.CreateQueryPlan(
+        var plan = new QueryPlan(
             owner,
             executionOptions,
             sqlExecutionStep,
             queryTree,
             this.queryState.Manager,
-            this.queryState.CachingMode,
+            this.queryState.Parameters,
             null,
-            this.queryState.QueryOptimizingLevel,
+            null,
             null);
 
         var fields = plan.GetFields(owner, executionOptions, sqlExecutionStep);
@@ -525,7 +525,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
         // here.
         RefuseCorrelatedSubqueryInHaving(owner, executionOptions, isCorrelated);
 
-        PSqlScope? bodyEvaluationPSqlScope = this.queryState.Options?.PSqlScope;
+        PSqlScope? bodyEvaluationPSqlScope = this.queryState.ExecutionEnvironment?.PSqlScope;
         var isInPSqlLoopBody =
             bodyEvaluationPSqlScope != null && bodyEvaluationPSqlScope.LoopMemoResetFrames.Count > 0;
 
@@ -577,7 +577,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
                     executionOptions,
                     Expression.Constant(result),
                     null,
-                    allowedInFilter: true,
+                    usesField: true,
                     true);
         }
         else
@@ -598,7 +598,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
             {
                 // PSQL loop body, non-low-cost, non-correlated: memoize the first fetch per run.
                 //
-                int corelationId = this.queryState.NextCorelationId();
+                int corelationId = this.queryState.NextNonCorrelatedSubqueryMemoId();
 
                 // Registering the id in the innermost loop frame lets the loop reset the memo, so
                 // each pass of the loop fetches again rather than reusing rows from an earlier
@@ -622,20 +622,20 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
                                 freshSqlExecutionStep,
                                 this.queryState.Manager,
                                 selectStatement,
-                                this.queryState.Options,
-                                this.queryState.QueryOptimizingLevel,
-                                this.queryState.Scope.SymbolTable);
+                                this.queryState.ExecutionEnvironment,
+                                this.queryState.QueryPlanState,
+                                this.queryState.SymbolTable);
 
                         var freshPlan =
-                            QueryPlan.CreateQueryPlan(
+                            new QueryPlan(
                                 freshOwner,
                                 freshExecutionOptions,
                                 freshSqlExecutionStep,
                                 freshQueryTree,
                                 this.queryState.Manager,
-                                this.queryState.CachingMode,
+                                this.queryState.Parameters,
                                 null,
-                                this.queryState.QueryOptimizingLevel,
+                                null,
                                 null);
 
                         var freshFields = freshPlan.GetFields(freshOwner, freshExecutionOptions, freshSqlExecutionStep);
@@ -685,12 +685,12 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
                         Expression.Constant(fields),
                         QueryStateParameterExpression,
                         RowParameterExpression,
-                        PSqlParameters.ParameterPSqlVariables,
-                        PSqlParameters.ParameterOldNewTriggerFields,
-                        PSqlParameters.ParameterOldTriggerRow,
-                        PSqlParameters.ParameterNewTriggerRow,
-                        PSqlParameters.ParameterSourceTriggerFields,
-                        PSqlParameters.ParameterSourceTriggerRow
+                        ExpressionParameters.PSqlVariableRow,
+                        ExpressionParameters.OldNewTriggerFields,
+                        ExpressionParameters.OldTriggerRow,
+                        ExpressionParameters.NewTriggerRow,
+                        ExpressionParameters.SourceTriggerFields,
+                        ExpressionParameters.SourceTriggerRow
                     );
             }
 
@@ -779,7 +779,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
                 queryState.Manager,
                 "itgensql724",
                 QueryTreeType.Subquery,
-                fields,
+                fields.ToDatabaseColumnDefinitionCollection(owner, executionOptions),
                 ThrowIfCancelledPerRow(executionOptions, rowsInSubquery),
                 null);
 
@@ -963,7 +963,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
                     queryStatePerExecution,
                     enclosingRow);
 
-        return new QueryPlan(owner, executionOptions, sqlExecutionStep, queryTree, queryState.Manager, queryState.CachingMode, null, queryState.QueryOptimizingLevel, effectiveQueryStatePerExecution);
+        return new QueryPlan(owner, executionOptions, sqlExecutionStep, queryTree, queryState.Manager, queryState.Parameters, null, null, effectiveQueryStatePerExecution);
     }
 
     /// <summary>

@@ -12,9 +12,6 @@ using Antlr4.Runtime.Misc;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Provider;
-using Draritix.Data.Provider.Dataset;
-using Draritix.Data.V1;
 using Draritix.Sql.V1;
 
 namespace Draritix.Sql.V1;

@@ -9,7 +9,6 @@ using Draritix.Data;
 
 using System.Linq;
 using System.Linq.Expressions;
-using Draritix.Sql.V1.Generated;
 
 namespace Draritix.Sql.V1
 {
@@ -44,7 +43,7 @@ namespace Draritix.Sql.V1
             // The function accepts one or two arguments: the number and, optionally, a second
             // string. Any other count fails here, before the first element of the array is read.
             ExpressionUtility.CheckParametersMinMaxForFunction(
-                owner, executionOptions, this.queryState.ConnectionOpen, "itgenttn356", expressions, 1, 2, sqlFunctionLowerCase);
+                owner, executionOptions, this.queryState.Manager, "itgenttn356", expressions, 1, 2, sqlFunctionLowerCase);
 
             var stringType = typeof(string);
 
@@ -60,7 +59,7 @@ namespace Draritix.Sql.V1
 
                 // The connection-open flag is read now and passed as a value, so the folded result
                 // and the built call both use the state at the time the tree is built.
-                result = PhoneNumberToE164(owner, executionOptions, sqlExecutionStep, this.queryState.ConnectionOpen, firstString, secondString);
+                result = PhoneNumberToE164(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, firstString, secondString);
                 // The constant is typed string even when the result is null, so the expression
                 // keeps a known type for later coercion.
                 resultExpression = Expression.Constant(result, stringType);
@@ -73,7 +72,7 @@ namespace Draritix.Sql.V1
             {
                 var firstString = DataBasicUtility.ConvertToString(owner, executionOptions, constantExpression.Value);
 
-                result = PhoneNumberToE164(owner, executionOptions, sqlExecutionStep, this.queryState.ConnectionOpen, firstString, null);
+                result = PhoneNumberToE164(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, firstString, null);
                 resultExpression = Expression.Constant(result, stringType);
 
                 isFunctionUnknown = false;
@@ -93,7 +92,7 @@ namespace Draritix.Sql.V1
                     OwnerParameterExpression,
                     ExecutionOptionsParameterExpression,
                     SqlExecutionStepParameterExpression,
-                    Expression.Constant(this.queryState.ConnectionOpen),
+                    Expression.Constant(this.queryState.Manager),
                     promotedFirstExpression,
                     promotedSecondExpression
                     );
@@ -127,7 +126,7 @@ namespace Draritix.Sql.V1
                 owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_phone_number_to_international", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(
-                owner, executionOptions, this.queryState.ConnectionOpen, "itgenttn451", expressions, 1, 2, sqlFunctionLowerCase);
+                owner, executionOptions, this.queryState.Manager, "itgenttn451", expressions, 1, 2, sqlFunctionLowerCase);
 
             var stringType = typeof(string);
 
@@ -141,7 +140,7 @@ namespace Draritix.Sql.V1
                 var firstString = DataBasicUtility.ConvertToString(owner, executionOptions, firstConstantExpression.Value);
                 var secondString = DataBasicUtility.ConvertToString(owner, executionOptions, secondConstantExpression.Value);
 
-                result = PhoneNumberToInternational(owner, executionOptions, sqlExecutionStep, this.queryState.ConnectionOpen, firstString, secondString);
+                result = PhoneNumberToInternational(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, firstString, secondString);
                 resultExpression = Expression.Constant(result, stringType);
 
                 isFunctionUnknown = false;
@@ -152,7 +151,7 @@ namespace Draritix.Sql.V1
             {
                 var firstString = DataBasicUtility.ConvertToString(owner, executionOptions, constantExpression.Value);
 
-                result = PhoneNumberToInternational(owner, executionOptions, sqlExecutionStep, this.queryState.ConnectionOpen, firstString, null);
+                result = PhoneNumberToInternational(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, firstString, null);
                 resultExpression = Expression.Constant(result, stringType);
 
                 isFunctionUnknown = false;
@@ -169,7 +168,7 @@ namespace Draritix.Sql.V1
                     OwnerParameterExpression,
                     ExecutionOptionsParameterExpression,
                     SqlExecutionStepParameterExpression,
-                    Expression.Constant(this.queryState.ConnectionOpen),
+                    Expression.Constant(this.queryState.Manager),
                     promotedFirstExpression,
                     promotedSecondExpression
                     );
@@ -201,7 +200,7 @@ namespace Draritix.Sql.V1
                 owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_phone_number_to_national", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(
-                owner, executionOptions, this.queryState.ConnectionOpen, "itgenttn452", expressions, 1, 2, sqlFunctionLowerCase);
+                owner, executionOptions, this.queryState.Manager, "itgenttn452", expressions, 1, 2, sqlFunctionLowerCase);
 
             var stringType = typeof(string);
 
@@ -215,7 +214,7 @@ namespace Draritix.Sql.V1
                 var firstString = DataBasicUtility.ConvertToString(owner, executionOptions, firstConstantExpression.Value);
                 var secondString = DataBasicUtility.ConvertToString(owner, executionOptions, secondConstantExpression.Value);
 
-                result = PhoneNumberToNational(owner, executionOptions, sqlExecutionStep, this.queryState.ConnectionOpen, firstString, secondString);
+                result = PhoneNumberToNational(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, firstString, secondString);
                 resultExpression = Expression.Constant(result, stringType);
 
                 isFunctionUnknown = false;
@@ -226,7 +225,7 @@ namespace Draritix.Sql.V1
             {
                 var firstString = DataBasicUtility.ConvertToString(owner, executionOptions, constantExpression.Value);
 
-                result = PhoneNumberToNational(owner, executionOptions, sqlExecutionStep, this.queryState.ConnectionOpen, firstString, null);
+                result = PhoneNumberToNational(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, firstString, null);
                 resultExpression = Expression.Constant(result, stringType);
 
                 isFunctionUnknown = false;
@@ -243,7 +242,7 @@ namespace Draritix.Sql.V1
                     OwnerParameterExpression,
                     ExecutionOptionsParameterExpression,
                     SqlExecutionStepParameterExpression,
-                    Expression.Constant(this.queryState.ConnectionOpen),
+                    Expression.Constant(this.queryState.Manager),
                     promotedFirstExpression,
                     promotedSecondExpression
                     );
@@ -275,7 +274,7 @@ namespace Draritix.Sql.V1
                 owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_phone_number_type", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(
-                owner, executionOptions, this.queryState.ConnectionOpen, "itgenttn357", expressions, 1, 2, sqlFunctionLowerCase);
+                owner, executionOptions, this.queryState.Manager, "itgenttn357", expressions, 1, 2, sqlFunctionLowerCase);
 
             var stringType = typeof(string);
 
@@ -289,7 +288,7 @@ namespace Draritix.Sql.V1
                 var firstString = DataBasicUtility.ConvertToString(owner, executionOptions, firstConstantExpression.Value);
                 var secondString = DataBasicUtility.ConvertToString(owner, executionOptions, secondConstantExpression.Value);
 
-                result = PhoneNumberType(owner, executionOptions, sqlExecutionStep, this.queryState.ConnectionOpen, firstString, secondString);
+                result = PhoneNumberType(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, firstString, secondString);
                 resultExpression = Expression.Constant(result, stringType);
 
                 isFunctionUnknown = false;
@@ -300,7 +299,7 @@ namespace Draritix.Sql.V1
             {
                 var firstString = DataBasicUtility.ConvertToString(owner, executionOptions, constantExpression.Value);
 
-                result = PhoneNumberType(owner, executionOptions, sqlExecutionStep, this.queryState.ConnectionOpen, firstString, null);
+                result = PhoneNumberType(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, firstString, null);
                 resultExpression = Expression.Constant(result, stringType);
 
                 isFunctionUnknown = false;
@@ -317,7 +316,7 @@ namespace Draritix.Sql.V1
                     OwnerParameterExpression,
                     ExecutionOptionsParameterExpression,
                     SqlExecutionStepParameterExpression,
-                    Expression.Constant(this.queryState.ConnectionOpen),
+                    Expression.Constant(this.queryState.Manager),
                     promotedFirstExpression,
                     promotedSecondExpression
                     );
@@ -353,7 +352,7 @@ namespace Draritix.Sql.V1
 
             // Exactly two arguments are required, so both indexes below are known to exist.
             ExpressionUtility.CheckParametersMinMaxForFunction(
-                owner, executionOptions, this.queryState.ConnectionOpen, "itgenttn429", expressions, 2, 2, sqlFunctionLowerCase);
+                owner, executionOptions, this.queryState.Manager, "itgenttn429", expressions, 2, 2, sqlFunctionLowerCase);
 
             // The nullable type is used both for the folded constant and for the built branch, so
             // both paths give the same expression type to the caller.
@@ -385,8 +384,8 @@ namespace Draritix.Sql.V1
             {
                 var fun = mathPowerDecimalMethodInfo;
 
-                var promotedFirstExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, this.queryState.ConnectionOpen, expressions[0], typeof(decimal?));
-                var promotedSecondExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, this.queryState.ConnectionOpen, expressions[1], typeof(decimal?));
+                var promotedFirstExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, expressions[0], typeof(decimal?));
+                var promotedSecondExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, expressions[1], typeof(decimal?));
 
                 // When the converted first argument is null, the result is a typed null decimal?
                 // and the power method is not called for that row. The second argument is not
@@ -437,7 +436,7 @@ namespace Draritix.Sql.V1
             // Exactly one argument is required, so the length test below always holds once this
             // check passes.
             ExpressionUtility.CheckParametersMinMaxForFunction(
-                owner, executionOptions, this.queryState.ConnectionOpen, "itgenttn044", expressions, 1, 1, sqlFunctionLowerCase);
+                owner, executionOptions, this.queryState.Manager, "itgenttn044", expressions, 1, 1, sqlFunctionLowerCase);
 
             var integerType = typeof(int?);
 
@@ -511,7 +510,7 @@ namespace Draritix.Sql.V1
                 owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_quote_ident", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(
-                owner, executionOptions, this.queryState.ConnectionOpen, "itgenttn182", expressions, 1, 1, sqlFunctionLowerCase);
+                owner, executionOptions, this.queryState.Manager, "itgenttn182", expressions, 1, 1, sqlFunctionLowerCase);
 
             var stringType = typeof(string);
 
@@ -568,7 +567,7 @@ namespace Draritix.Sql.V1
                 owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_quote_literal", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(
-                owner, executionOptions, this.queryState.ConnectionOpen, "itgenttn183", expressions, 1, 1, sqlFunctionLowerCase);
+                owner, executionOptions, this.queryState.Manager, "itgenttn183", expressions, 1, 1, sqlFunctionLowerCase);
 
             var stringType = typeof(string);
 
@@ -621,7 +620,7 @@ namespace Draritix.Sql.V1
                 owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_quote_nullable", sqlFunctionLowerCase);
 
             ExpressionUtility.CheckParametersMinMaxForFunction(
-                owner, executionOptions, this.queryState.ConnectionOpen, "itgenttn184", expressions, 1, 1, sqlFunctionLowerCase);
+                owner, executionOptions, this.queryState.Manager, "itgenttn184", expressions, 1, 1, sqlFunctionLowerCase);
 
             var stringType = typeof(string);
 
@@ -683,7 +682,7 @@ namespace Draritix.Sql.V1
             // Two to four arguments are accepted. The first two are required strings, and the
             // third and fourth become typed null strings when they are left out.
             ExpressionUtility.CheckParametersMinMaxForFunction(
-                owner, executionOptions, this.queryState.ConnectionOpen, "itgenttn227", expressions, 2, 4, sqlFunctionLowerCase);
+                owner, executionOptions, this.queryState.Manager, "itgenttn227", expressions, 2, 4, sqlFunctionLowerCase);
 
             var promotedFirstExpression = Coerce.ConvertToString(owner, executionOptions, sqlExecutionStep, expressions[0]);
 
@@ -739,14 +738,14 @@ namespace Draritix.Sql.V1
 
             // Zero or one argument is accepted, and the single argument is optional.
             ExpressionUtility.CheckParametersMinMaxForFunction(
-                owner, executionOptions, this.queryState.ConnectionOpen, "itgenttn472", expressions, 0, 1, sqlFunctionLowerCase);
+                owner, executionOptions, this.queryState.Manager, "itgenttn472", expressions, 0, 1, sqlFunctionLowerCase);
 
             // With no argument, an untyped null constant takes the argument's place. The
             // conversion below turns it into an int? null, so the random method always gets the
             // same parameter type whether or not an argument was given.
             var promotedFirstExpression = expressions.Length == 0
                 ? (Expression)Expression.Constant(null)
-                : Coerce.ConvertToDecimal(owner, executionOptions, sqlExecutionStep, this.queryState.ConnectionOpen, expressions[0], true, ccs: null);
+                : Coerce.ConvertToDecimal(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, expressions[0], true, context: null);
 
             // The argument is converted twice: first to decimal, then to int?, to match the
             // parameter type the random method expects. A fractional argument therefore passes
@@ -756,7 +755,7 @@ namespace Draritix.Sql.V1
                 OwnerParameterExpression,
                 ExecutionOptionsParameterExpression,
                 SqlExecutionStepParameterExpression,
-                Coerce.Convert(owner, executionOptions, sqlExecutionStep, this.queryState.ConnectionOpen, promotedFirstExpression, typeof(int?))
+                Coerce.Convert(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, promotedFirstExpression, typeof(int?))
             );
 
             return (resultExpression, null, result, isFunctionUnknown);

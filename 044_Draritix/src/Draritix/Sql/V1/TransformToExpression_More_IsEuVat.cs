@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 
 namespace Draritix.Sql.V1;
 
@@ -33,7 +32,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       // This function accepts between one and three arguments: the address, modeVatInsteadOfTax
       // and modeInternet. Calls outside that range are rejected here, before any expression is
       // built.
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.C, "itgenttn336", expressions, 1, 3, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn336", expressions, 1, 3, sqlFunctionLowerCase);
 
       #endregion Check
 
@@ -55,7 +54,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         // A null mode argument falls back to the defaults used when the argument is omitted: false
         // for modeVatInsteadOfTax and true for modeInternet. This keeps the constant path
         // consistent with the coalesce expressions built below.
-        returnValueForConstant =  IsEmail(owner, executionOptions, sqlExecutionStep, queryState.C, emailAddress, modeVatInsteadOfTax ?? false, modeInternet ?? true);
+        returnValueForConstant =  IsEmail(owner, executionOptions, sqlExecutionStep, queryState.Manager, emailAddress, modeVatInsteadOfTax ?? false, modeInternet ?? true);
 
         // The constant is typed bool? so that a null result from IsEmail still produces an
         // expression of the same type as the run-time call.
@@ -67,7 +66,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       else if (expressions.Length == 1 && expressions[0] is ConstantExpression valueExpression)
       {
         String? emailAddress = DataBasicUtility.ConvertToString(owner, executionOptions, valueExpression.Value);
-        returnValueForConstant =  IsEmail(owner, executionOptions, sqlExecutionStep, queryState.C, emailAddress, false, true);
+        returnValueForConstant =  IsEmail(owner, executionOptions, sqlExecutionStep, queryState.Manager, emailAddress, false, true);
 
         expression = Expression.Constant(returnValueForConstant, typeofResolved);
         notOwnedExpression = false;
@@ -81,7 +80,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         Expression modeVatInsteadOfTaxExpression =
           expressions.Length < 2
             ? Expression.Constant(false, typeof(bool))
-            : Expression.Coalesce(Coerce.ConvertToBoolean(owner, executionOptions, sqlExecutionStep, queryState.C, expressions[1]), Expression.Constant(false, typeof(bool)));
+            : Expression.Coalesce(Coerce.ConvertToBoolean(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[1]), Expression.Constant(false, typeof(bool)));
 
         // The same pattern applies to the third argument, with the default true. For example,
         // is_email(x, null) and is_email(x) both run with modeVatInsteadOfTax false and
@@ -89,7 +88,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         Expression modeInternetExpression =
           expressions.Length < 3
             ? Expression.Constant(true, typeof(bool))
-            : Expression.Coalesce(Coerce.ConvertToBoolean(owner, executionOptions, sqlExecutionStep, queryState.C, expressions[2]), Expression.Constant(true, typeof(bool)));
+            : Expression.Coalesce(Coerce.ConvertToBoolean(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[2]), Expression.Constant(true, typeof(bool)));
 
         expression =
           Expression.Call
@@ -98,7 +97,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             OwnerParameterExpression,
             ExecutionOptionsParameterExpression,
             SqlExecutionStepParameterExpression,
-            Expression.Constant(queryState.C),
+            Expression.Constant(queryState.Manager),
             emailAddressExpression,
             modeVatInsteadOfTaxExpression,
             modeInternetExpression
@@ -125,7 +124,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_is_eu_vat", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.C, "itgenttn365", expressions, 1, 1, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn365", expressions, 1, 1, sqlFunctionLowerCase);
 
       #endregion Check
 
@@ -141,7 +140,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       if (expressions.Length == 1 && expressions[0] is ConstantExpression valueExpression)
       {
         String? eu_vat = DataBasicUtility.ConvertToString(owner, executionOptions, valueExpression.Value);
-        returnValueForConstant =  IsEuVat(owner, executionOptions, sqlExecutionStep, queryState.C, eu_vat);
+        returnValueForConstant =  IsEuVat(owner, executionOptions, sqlExecutionStep, queryState.Manager, eu_vat);
 
         expression = Expression.Constant(returnValueForConstant, typeofResolved);
         notOwnedExpression = false;
@@ -157,7 +156,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             OwnerParameterExpression,
             ExecutionOptionsParameterExpression,
             SqlExecutionStepParameterExpression,
-            Expression.Constant(queryState.C),
+            Expression.Constant(queryState.Manager),
             eu_vatExpression
           );
       }
@@ -182,7 +181,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       // enables both.
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_is_eu_vat", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.C, "itgenttn378", expressions, 1, 1, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn378", expressions, 1, 1, sqlFunctionLowerCase);
 
       #endregion Check
 
@@ -200,7 +199,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         String? eu_vat = DataBasicUtility.ConvertToString(owner, executionOptions, valueExpression.Value);
         // The reason is computed once here for a constant VAT number; otherwise it is computed per
         // row through isEuVatReasonMethodInfo.
-        returnValueForConstant =  IsEuVatReason(owner, executionOptions, sqlExecutionStep, queryState.C, eu_vat);
+        returnValueForConstant =  IsEuVatReason(owner, executionOptions, sqlExecutionStep, queryState.Manager, eu_vat);
 
         expression = Expression.Constant(returnValueForConstant, typeofResolved);
         notOwnedExpression = false;
@@ -216,7 +215,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             OwnerParameterExpression,
             ExecutionOptionsParameterExpression,
             SqlExecutionStepParameterExpression,
-            Expression.Constant(queryState.C),
+            Expression.Constant(queryState.Manager),
             eu_vatExpression
           );
       }
@@ -238,7 +237,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_is_guid", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.C, "itgenttn253", expressions, 1, 1, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn253", expressions, 1, 1, sqlFunctionLowerCase);
 
       #endregion Check
 
@@ -266,7 +265,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         // value in its own type, as the constant path does.
         Expression objectWithGuidExpression = Coerce.ConvertToObject(owner, executionOptions, sqlExecutionStep, expressions[0]);
 
-        // This call passes no queryState.C constant, unlike the other validation calls in this
+        // This call passes no queryState.Manager constant, unlike the other validation calls in this
         // file.
         expression =
           Expression.Call
@@ -297,7 +296,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_is_iban", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.C, "itgenttn337", expressions, 1, 2, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn337", expressions, 1, 2, sqlFunctionLowerCase);
 
       #endregion Check
 
@@ -314,7 +313,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         String? iban    = DataBasicUtility.ConvertToString (owner, executionOptions, valueExpressionIban.Value);
         bool? strict =       DataUtility.ConvertToBoolean(owner, executionOptions, valueExpressionStrict.Value);
         // A null strict flag counts as false, the same as when the argument is omitted.
-        returnValueForConstant =  IsIban(owner, executionOptions, sqlExecutionStep, queryState.C, iban, strict ?? false);
+        returnValueForConstant =  IsIban(owner, executionOptions, sqlExecutionStep, queryState.Manager, iban, strict ?? false);
 
         expression = Expression.Constant(returnValueForConstant, typeofResolved);
         notOwnedExpression = false;
@@ -322,7 +321,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       else if (expressions.Length == 1 && expressions[0] is ConstantExpression valueExpression)
       {
         String? iban = DataBasicUtility.ConvertToString(owner, executionOptions, valueExpression.Value);
-        returnValueForConstant =  IsIban(owner, executionOptions, sqlExecutionStep, queryState.C, iban, false);
+        returnValueForConstant =  IsIban(owner, executionOptions, sqlExecutionStep, queryState.Manager, iban, false);
 
         expression = Expression.Constant(returnValueForConstant, typeofResolved);
         notOwnedExpression = false;
@@ -336,9 +335,9 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         Expression modeStrictExpression =
           expressions.Length != 2
             ? Expression.Constant(false, typeof(bool))
-            : Expression.Coalesce(Coerce.ConvertToBoolean(owner, executionOptions, sqlExecutionStep, queryState.C, expressions[1]), Expression.Constant(false, typeof(bool)));
+            : Expression.Coalesce(Coerce.ConvertToBoolean(owner, executionOptions, sqlExecutionStep, queryState.Manager, expressions[1]), Expression.Constant(false, typeof(bool)));
 
-        expression = Expression.Call(isIbanMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.C), ibanExpression, modeStrictExpression);
+        expression = Expression.Call(isIbanMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.Manager), ibanExpression, modeStrictExpression);
       }
 
       return (expression, null, returnValueForConstant, notOwnedExpression);
@@ -359,7 +358,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_is_number", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.C, "itgenttn249", expressions, 1, 2, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn249", expressions, 1, 2, sqlFunctionLowerCase);
 
       #endregion Check
 
@@ -376,7 +375,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       {
         Object numberWithFormat         =                   valueExpressionNumberWithFormat.Value;
         String? formatOfNumberWithFormat =  DataBasicUtility.ConvertToString(owner, executionOptions, valueExpressionFormat.Value);
-        returnValueForConstant          = IsNumber(owner, executionOptions, sqlExecutionStep, queryState.C, numberWithFormat, formatOfNumberWithFormat);
+        returnValueForConstant          = IsNumber(owner, executionOptions, sqlExecutionStep, queryState.Manager, numberWithFormat, formatOfNumberWithFormat);
 
         expression = Expression.Constant(returnValueForConstant, typeofResolved);
         notOwnedExpression = false;
@@ -384,7 +383,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       else if (expressions.Length == 1 && expressions[0] is ConstantExpression valueExpression)
       {
         Object numberWithFormat = valueExpression.Value;
-        returnValueForConstant =  IsNumber(owner, executionOptions, sqlExecutionStep, queryState.C, numberWithFormat, null);
+        returnValueForConstant =  IsNumber(owner, executionOptions, sqlExecutionStep, queryState.Manager, numberWithFormat, null);
 
         expression = Expression.Constant(returnValueForConstant, typeofResolved);
         notOwnedExpression = false;
@@ -408,7 +407,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             OwnerParameterExpression,
             ExecutionOptionsParameterExpression,
             SqlExecutionStepParameterExpression,
-            Expression.Constant(queryState.C),
+            Expression.Constant(queryState.Manager),
             numberWithFormatExpression,
             formatOfNumberWithFormatExpression
           );
@@ -432,7 +431,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_is_phone_number", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.C, "itgenttn355", expressions, 1, 2, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn355", expressions, 1, 2, sqlFunctionLowerCase);
 
       #endregion Check
 
@@ -449,7 +448,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       {
         String? phoneNumber = DataBasicUtility.ConvertToString(owner, executionOptions, valueExpressionNumber.Value);
         String? region = DataBasicUtility.ConvertToString(owner, executionOptions, valueExpressionRegion.Value);
-        returnValueForConstant = IsPhoneNumber(owner, executionOptions, sqlExecutionStep, queryState.C, phoneNumber, region);
+        returnValueForConstant = IsPhoneNumber(owner, executionOptions, sqlExecutionStep, queryState.Manager, phoneNumber, region);
 
         expression = Expression.Constant(returnValueForConstant, typeofResolved);
         notOwnedExpression = false;
@@ -457,7 +456,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       else if (expressions.Length == 1 && expressions[0] is ConstantExpression valueExpression)
       {
         String? phoneNumber = DataBasicUtility.ConvertToString(owner, executionOptions, valueExpression.Value);
-        returnValueForConstant = IsPhoneNumber(owner, executionOptions, sqlExecutionStep, queryState.C, phoneNumber, null);
+        returnValueForConstant = IsPhoneNumber(owner, executionOptions, sqlExecutionStep, queryState.Manager, phoneNumber, null);
 
         expression = Expression.Constant(returnValueForConstant, typeofResolved);
         notOwnedExpression = false;
@@ -481,7 +480,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             OwnerParameterExpression,
             ExecutionOptionsParameterExpression,
             SqlExecutionStepParameterExpression,
-            Expression.Constant(queryState.C),
+            Expression.Constant(queryState.Manager),
             phoneNumberExpression,
             regionExpression
           );
@@ -504,7 +503,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_is_uri", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.C, "itgenttn338", expressions, 1, 1, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn338", expressions, 1, 1, sqlFunctionLowerCase);
 
       #endregion Check
 
@@ -519,7 +518,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       {
         String? uri = DataBasicUtility.ConvertToString(owner, executionOptions, valueExpression.Value);
         // A constant URI is validated once at transform time and embedded as a bool? constant.
-        returnValueForConstant = IsUri(owner, executionOptions, sqlExecutionStep, queryState.C, uri);
+        returnValueForConstant = IsUri(owner, executionOptions, sqlExecutionStep, queryState.Manager, uri);
 
         expression = Expression.Constant(returnValueForConstant, typeofResolved);
         notOwnedExpression = false;
@@ -535,7 +534,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             OwnerParameterExpression,
             ExecutionOptionsParameterExpression,
             SqlExecutionStepParameterExpression,
-            Expression.Constant(queryState.C),
+            Expression.Constant(queryState.Manager),
             uriExpression
           );
       }
@@ -557,7 +556,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_is_vies_eu_vat", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.C, "itgenttn367", expressions, 1, 1, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn367", expressions, 1, 1, sqlFunctionLowerCase);
 
       #endregion Check
 
@@ -573,7 +572,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         String? eu_vat = DataBasicUtility.ConvertToString(owner, executionOptions, valueExpression.Value);
         // For a constant VAT number the VIES check runs once, while the statement is being
         // transformed, and not once per row.
-        returnValueForConstant = IsViesEuVat(owner, executionOptions, sqlExecutionStep, queryState.C, eu_vat);
+        returnValueForConstant = IsViesEuVat(owner, executionOptions, sqlExecutionStep, queryState.Manager, eu_vat);
 
         expression = Expression.Constant(returnValueForConstant, typeofResolved);
         notOwnedExpression = false;
@@ -589,7 +588,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             OwnerParameterExpression,
             ExecutionOptionsParameterExpression,
             SqlExecutionStepParameterExpression,
-            Expression.Constant(queryState.C),
+            Expression.Constant(queryState.Manager),
             eu_vatExpression
           );
       }
@@ -615,7 +614,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       CheckIsLicensed(owner, executionOptions, sqlExecutionStep, "fenladex_sql_func_jsondecode", sqlFunctionLowerCase);
 
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.C, "itgenttn166", expressions, 1, 1, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn166", expressions, 1, 1, sqlFunctionLowerCase);
 
       #endregion Check
 

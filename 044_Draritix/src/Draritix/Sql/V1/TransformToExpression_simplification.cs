@@ -54,16 +54,16 @@ namespace Draritix.Sql.V1
         // operand yields null either way, matching three-valued logic.
         var compareOperator
           = null != context.gt()
-            ? Draritix.Data.CompareOperator.LowerThanOrEqual
+            ? Draritix.Data.CompareOperator.LessThanOrEqual
             : null != context.ge()
-              ? Draritix.Data.CompareOperator.LowerThan
+              ? Draritix.Data.CompareOperator.LessThan
               : null != context.lt()
-                ? Draritix.Data.CompareOperator.GreaterThanOrEqual
+                ? Draritix.Data.CompareOperator.MoreThanOrEqual
                 : null != context.le()
-                  ? Draritix.Data.CompareOperator.GreaterThan
+                  ? Draritix.Data.CompareOperator.MoreThan
                   : null != context.eq()
                     ? Draritix.Data.CompareOperator.NotEqual
-                    : /* .neq */ Draritix.Data.CompareOperator.Equal;
+                    : /* .neq */ Draritix.Data.CompareOperator.Equals;
 
         // The complemented comparison is offered to the column rewrites first, so a negated
         // condition can still filter on the column directly.
@@ -231,10 +231,9 @@ namespace Draritix.Sql.V1
             owner,
             executionOptions,
             Expression.Constant(isNegated, typeof(bool?)),
-            Usage: true,
-            IsNotNull: true,
-            ExpressionEvaluatesToNull: null == isNegated,
-            FilterValue: null,
+            filter: null,
+            usesField: false,
+            expressionEvaluatesToNull: null == isNegated,
             fieldsUsed: null);
       }
 
@@ -251,10 +250,9 @@ namespace Draritix.Sql.V1
               => Expression.Convert(
                 Expression.Not(e),
                 typeof(bool?))),
-          Usage: true,
-          IsNotNull: false,
-          expression.ExpressionEvaluatesToNull,
-          FilterValue: null,
+          filter: null,
+          usesField: expression.UsesField,
+          expressionEvaluatesToNull: expression.ExpressionEvaluatesToNull,
           fieldsUsed: expression.FieldsUsed);
     }
 
@@ -270,7 +268,7 @@ namespace Draritix.Sql.V1
       Expression[] expressions,
       string sqlFunctionLowerCase)
     {
-      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.ProviderManager, "itgenttn523", expressions, minimumNumberOfArguments: 2, maximumNumberOfArguments: 2, sqlFunctionLowerCase);
+      ExpressionUtility.CheckParametersMinMaxForFunction(owner, executionOptions, queryState.Manager, "itgenttn523", expressions, min: 2, max: 2, sqlFunctionLowerCase);
 
       var first = expressionAndFilters[0];
       var second = expressionAndFilters[1];
@@ -376,26 +374,26 @@ namespace Draritix.Sql.V1
         // null, which is sound only because the arguments are constant.
         value
           = Expression.Lambda<Projection>(
-              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.ProviderManager, call, typeof(object)),
+              Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, call, typeof(object)),
               OwnerParameterExpression,
               ExecutionOptionsParameterExpression,
               SqlExecutionStepParameterExpression,
               SparseArrayPoolParameterExpression,
               QueryStateParameterExpression,
               RowParameterExpression,
-              Projections.SourceDeclaredParameterExpression,
-              Projections.SourceDeclaredSqlColumnDefinitionParameterExpression,
-              Projections.SourceActualParameterExpression,
-              Projections.SourceDeclaredFullNameParameterExpression,
-              Projections.TargetDeclaredSqlColumnDefinitionParameterExpression,
-              Projections.TargetDeclaredFullNameParameterExpression)
+              ExpressionParameters.PSqlVariableRow,
+              ExpressionParameters.OldNewTriggerFields,
+              ExpressionParameters.OldTriggerRow,
+              ExpressionParameters.NewTriggerRow,
+              ExpressionParameters.SourceTriggerFields,
+              ExpressionParameters.SourceTriggerRow)
             .Compile()
             .Invoke(
               owner,
               executionOptions,
               sqlExecutionStep,
               null,
-              new QueryStatePerExecution(owner, executionOptions, queryState.ProviderManager, "TryFoldPSqlFunctionCall"),
+              new QueryStatePerExecution(owner, executionOptions, queryState.Manager, "TryFoldPSqlFunctionCall"),
               null,
               null,
               null,
@@ -636,7 +634,7 @@ namespace Draritix.Sql.V1
 
       switch (compareOperator)
       {
-        case Draritix.Data.CompareOperator.Equal:
+        case Draritix.Data.CompareOperator.Equals:
           // A truncated value is always a bucket start, so equality with a moment inside a bucket
           // can never hold.
           result
@@ -653,21 +651,21 @@ namespace Draritix.Sql.V1
                 : NewBooleanConstant(owner, executionOptions, false));
           return true;
 
-        case Draritix.Data.CompareOperator.GreaterThanOrEqual:
+        case Draritix.Data.CompareOperator.MoreThanOrEqual:
           result = Simplified("sargable", VisitGreaterThanEquals(owner, executionOptions, sqlExecutionStep, date, NewConstant(owner, executionOptions, bound, typeof(DateTime))));
           return true;
 
-        case Draritix.Data.CompareOperator.GreaterThan:
+        case Draritix.Data.CompareOperator.MoreThan:
           // Greater-than and lower-than-or-equal always cut at the next bucket start, whether or
           // not the moment is itself a bucket start.
           result = Simplified("sargable", VisitGreaterThanEquals(owner, executionOptions, sqlExecutionStep, date, NewConstant(owner, executionOptions, bucketEnd, typeof(DateTime))));
           return true;
 
-        case Draritix.Data.CompareOperator.LowerThan:
+        case Draritix.Data.CompareOperator.LessThan:
           result = Simplified("sargable", VisitLessThan(owner, executionOptions, sqlExecutionStep, date, NewConstant(owner, executionOptions, bound, typeof(DateTime))));
           return true;
 
-        case Draritix.Data.CompareOperator.LowerThanOrEqual:
+        case Draritix.Data.CompareOperator.LessThanOrEqual:
           result = Simplified("sargable", VisitLessThan(owner, executionOptions, sqlExecutionStep, date, NewConstant(owner, executionOptions, bucketEnd, typeof(DateTime))));
           return true;
 
@@ -833,11 +831,11 @@ namespace Draritix.Sql.V1
         // comparisons reuse the same thresholds with the opposite operator.
         var comparator = holds
           ? needsAtLeast
-            ? Draritix.Data.CompareOperator.GreaterThanOrEqual
-            : Draritix.Data.CompareOperator.GreaterThan
+            ? Draritix.Data.CompareOperator.MoreThanOrEqual
+            : Draritix.Data.CompareOperator.MoreThan
           : needsAtLeast
-            ? Draritix.Data.CompareOperator.LowerThan
-            : Draritix.Data.CompareOperator.LowerThanOrEqual;
+            ? Draritix.Data.CompareOperator.LessThan
+            : Draritix.Data.CompareOperator.LessThanOrEqual;
 
         return
           CompareSimplified(owner, executionOptions, sqlExecutionStep, comparator, argument, NewConstant(owner, executionOptions, threshold, typeof(decimal)), context);
@@ -871,7 +869,7 @@ namespace Draritix.Sql.V1
         {
           // A bucketed value always equals a boundary, so a constant between boundaries can never
           // match; for floor(x) = 2 the rewrite is x >= 2 and x < 3.
-          case Draritix.Data.CompareOperator.Equal:
+          case Draritix.Data.CompareOperator.Equals:
             return
               atLeastConstant != bucketConstant
                 ? NewBooleanConstant(owner, executionOptions, false)
@@ -881,16 +879,16 @@ namespace Draritix.Sql.V1
                     AtLeast(bucketConstant + exactBoundaryDistance, false),
                     context);
 
-          case Draritix.Data.CompareOperator.GreaterThanOrEqual:
+          case Draritix.Data.CompareOperator.MoreThanOrEqual:
             return AtLeast(atLeastConstant, true);
 
-          case Draritix.Data.CompareOperator.GreaterThan:
+          case Draritix.Data.CompareOperator.MoreThan:
             return AtLeast(greaterThanConstant, true);
 
-          case Draritix.Data.CompareOperator.LowerThan:
+          case Draritix.Data.CompareOperator.LessThan:
             return AtLeast(atLeastConstant, false);
 
-          case Draritix.Data.CompareOperator.LowerThanOrEqual:
+          case Draritix.Data.CompareOperator.LessThanOrEqual:
             return AtLeast(greaterThanConstant, false);
 
           default:

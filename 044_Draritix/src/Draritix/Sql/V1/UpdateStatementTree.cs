@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Antlr4.Runtime;
 using Antlr4.Runtime.Misc;
 using Antlr4.Runtime.Tree;
-using DecimalMath;
 using Draritix.Basics;
 using Draritix.Data;
 
@@ -16,7 +15,7 @@ namespace Draritix.Sql.V1
   /// <summary>
   /// Implements a parse tree for the update statement.
   /// </summary>
-  internal class UpdateStatementTree : DataQuery<DraritixSQL.UpdateStatementContext>
+  internal class UpdateStatementTree : QueryTree<DraritixSQL.UpdateStatementContext>
   {
     private IDataSourceTree primaryDataSource;
     private string          targetAlias;
@@ -30,7 +29,7 @@ namespace Draritix.Sql.V1
     public          string                                   TableName              { get; private set; }
     public          string                                   FullTableName          { get; set; }
     private         DataContainerRotator                     DataContainerRotator   { get; set; }
-    private DataContainerStep defaultRotatorDataContainer;
+    private RotatedDataContainer defaultRotatorDataContainer;
 
     /// <summary>
     /// Creates a tree node for queries which operates on the specified owner and translation.
@@ -67,7 +66,7 @@ namespace Draritix.Sql.V1
 
       // This also resolves and caches the default provider when no rotator is given. That
       // resolution throws early if no data container is active.
-      DataContainerStep containerRotator = GetNextProvider(owner, executionOptions, sqlExecutionStep);
+      RotatedDataContainer containerRotator = GetNextProvider(owner, executionOptions, sqlExecutionStep);
 
       if (DataContainerRotator != null)
       {
@@ -101,15 +100,15 @@ namespace Draritix.Sql.V1
       try
       {
         var checkResult = containerRotator.Provider.GetObjectMetadata(owner, executionOptions, sqlExecutionStep, new ObjectSpecification(CatalogName, SchemaName, TableName), true);
-        objectsMetadata = checkResult.contents;
+        objectsMetadata = checkResult.Item2;
 
-        if (!checkResult.actionResultStatus.IsSuccessState())
+        if (!checkResult.Item1.IsSuccessState())
         {
           throw new ValidationException(
             owner,
             executionOptions,
             "itgendid106",
-            StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did106_user_message_par2"), ((IBasicProviderInfo)containerRotator.Provider).Name, checkResult.actionResultStatus),
+            StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did106_user_message_par2"), ((IBasicProviderInfo)containerRotator.Provider).Name, checkResult.Item1),
             null);
         }
       }
@@ -146,7 +145,7 @@ namespace Draritix.Sql.V1
           Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_did155_hint"));
       }
 
-      return Generate(
+      return CreateResultSet(
         owner,
         executionOptions,
         FullTableName,
@@ -157,7 +156,7 @@ namespace Draritix.Sql.V1
           QueryTree.DmlWriteProgress progress = new QueryTree.DmlWriteProgress();
           (bool auto, long? max) continueOnErrors = QueryTree.GetContinueOnErrors(
             _owner, _executionOptions, _sqlExecutionStep, Manager, ContinueOnErrorsClause);
-          progress.Budget = new DmlRowFailureBudget(
+          progress.Budget = new QueryTree.BulkModificationBudget(
             continueOnErrors.auto, continueOnErrors.max,
             _executionOptions.SqlExecutionId, ResultSetName, "update", null, FullTableName);
           progress.FailureLog = QueryTree.GetDmlRowFailureLog(Manager);
@@ -276,7 +275,7 @@ namespace Draritix.Sql.V1
             message,
             hint,
             null,
-            columnName: name);
+            naturalKey: name);
         }
       }
 
@@ -313,7 +312,7 @@ namespace Draritix.Sql.V1
       {
         ProjectionMeta compiledExpr =
           exprParserWithTableAliases.ParseWhere(
-            owner, executionOptions, sqlExecutionStep, Manager, SqlEngineHost.NoOperationMethods, whereClause,
+            owner, executionOptions, sqlExecutionStep, Manager, SqlEngine, whereClause,
             out QueryObject queryObject,
             out bool allSimpleAndSingleFieldEquations,
             out FieldEqualityComparisons fieldEqualityComparisons);
@@ -353,9 +352,7 @@ namespace Draritix.Sql.V1
                      {
                        SparseArray.CreateWithPooling(
                          owner, executionOptions,
-                         countOuter: 0,
-                         wrapSparseArray: sparseArrayPool,
-                         values: resultSetZero)
+                         1, sparseArrayPool, resultSetZero)
                      }.ToAsyncEnumerable();
           }
         }
@@ -670,7 +667,7 @@ namespace Draritix.Sql.V1
               message,
               hint,
               null,
-              columnName: name);
+              naturalKey: name);
           }
 
           dataType = dataField.DotnetDataTypeChecked;
@@ -716,12 +713,12 @@ namespace Draritix.Sql.V1
             owner, executionOptions, writeSqlExecutionStep,
             write, whereQueryObject,
             updateValuesParameterList, resultSetForUpdate);
-          updateResultStatus = stepResult.status;
-          updateRowCount = stepResult.rowsAffected;
+          updateResultStatus = stepResult.ResultStatus;
+          updateRowCount = stepResult.RowCount;
         }
         catch (Exception ex) when (
-          progress.Budget?.IsRowFailureEligible == true
-          && !DmlRowFailureBudget.IsNotSupported(owner, executionOptions, ex))
+          progress.Budget?.ContinueOnErrors == true
+          && !QueryTree.BulkModificationBudget.IsFatalFailure(owner, executionOptions, ex))
         {
           // The remote platform refuses the whole-filter update (commonly because
           // the filter contains fields / expressions only it can evaluate); retry
@@ -733,7 +730,7 @@ namespace Draritix.Sql.V1
             LoggingLevel.Warning,
             null, null, null, null, null, null,
             writeTableName);
-          updateResultStatus = ActionResultStatus.Failure;
+          updateResultStatus = ActionResultStatus.Error;
           updateRowCount = 0;
         }
 
@@ -745,15 +742,13 @@ namespace Draritix.Sql.V1
 
           progress.RowsAffected = result;
 
-          writeSqlExecutionStep.End(owner, executionOptions, result, result);
+          writeSqlExecutionStep.End(owner, executionOptions, result, result, null, null, null, null);
           queryStatePerExecution.SetLastRowsAffected(owner, executionOptions, result);
 
           updatedRowCountArray = 
             SparseArray.CreateWithPooling(
               owner, executionOptions,
-              countOuter: 1,
-              wrapSparseArray: sparseArrayPool,
-              values: result);
+              1, sparseArrayPool, result);
 
           yield return updatedRowCountArray;
         }
@@ -767,7 +762,7 @@ namespace Draritix.Sql.V1
 
           // The set-based write step is closed with 0 rows before the fallback. UpdatePrefetchRows
           // opens its own write step and replaces progress.WriteSqlExecutionStep.
-          writeSqlExecutionStep.End(owner, executionOptions, 0, 0);
+          writeSqlExecutionStep.End(owner, executionOptions, 0, 0, null, null, null, null);
 
           // One-by-one because the provider won't support set-based ones.
           await foreach (var updatedRowCountSparseArray
@@ -796,15 +791,13 @@ namespace Draritix.Sql.V1
           whereQueryObject,
           updateValuesParameterList, resultSetForUpdate);
 
-        writeSqlExecutionStep.End(owner, executionOptions, result, result);
+        writeSqlExecutionStep.End(owner, executionOptions, result, result, null, null, null, null);
         queryStatePerExecution.SetLastRowsAffected(owner, executionOptions, result);
 
         updatedRowCountArray = 
           SparseArray.CreateWithPooling(
             owner, executionOptions,
-            countOuter: 1,
-            wrapSparseArray: sparseArrayPool,
-            values: result);
+            1, sparseArrayPool, result);
 
         yield return updatedRowCountArray;
       }
@@ -1049,7 +1042,7 @@ namespace Draritix.Sql.V1
 
         // The provider is resolved again for every row. With a rotator, each call may return a
         // different step, so consecutive rows can go to different data containers.
-        DataContainerStep providerStep = GetNextProvider(owner, executionOptions, sqlExecutionStep);
+        RotatedDataContainer providerStep = GetNextProvider(owner, executionOptions, sqlExecutionStep);
 
         rowNumber++;
 
@@ -1068,9 +1061,9 @@ namespace Draritix.Sql.V1
           // exception and the 1-based rowNumber whether to stop or skip the row. A skipped row
           // adds nothing to result.
           if (progress.Budget == null
-              || progress.Budget.ShouldPropagateFailure(
+              || progress.Budget.RuleOutBreach(
                    owner, executionOptions, ex, rowNumber,
-                   () => DmlRowFailureBudget.DescribeRow(failedRow, rowsToUpdate.Fields),
+                   () => QueryTree.BulkModificationBudget.RowValuesAsJson(failedRow, rowsToUpdate.Fields),
                    "failed"))
           {
             throw;
@@ -1087,17 +1080,15 @@ namespace Draritix.Sql.V1
 
       // The budget is completed only after a normal end of the loop. A rethrown failure bypasses
       // it, and so do the End call and the row count.
-      progress.Budget?.Complete(owner, executionOptions);
+      progress.Budget?.RuleOutBreach(owner, executionOptions);
 
-      writeSqlExecutionStep.End(owner, executionOptions, result, result);
+      writeSqlExecutionStep.End(owner, executionOptions, result, result, null, null, null, null);
       queryStatePerExecution.SetLastRowsAffected(owner, executionOptions, result);
 
       yield return
         SparseArray.CreateWithPooling(
           owner, executionOptions,
-          countOuter: 1,
-          wrapSparseArray: sparseArrayPool,
-          values: result);
+          1, sparseArrayPool, result);
 
       (int, SortDirection)[] MapSortingRulesToSortColumnPositions(SortingRule[] sortingRules)
       {
@@ -1161,7 +1152,7 @@ namespace Draritix.Sql.V1
               message,
               hint,
               null,
-              columnName: name);
+              naturalKey: name);
           }
 
           // The unchecked DotnetDataType is used here, whereas UpdateDirect uses
@@ -1172,8 +1163,8 @@ namespace Draritix.Sql.V1
           value =
             DataUtility.ConvertTo(owner, executionOptions, targetType, value, null, false);
 
-          updateValuesParameterList.Add(owner, executionOptions, name,
-            dataType, value, null, false, false);
+          updateValuesParameterList.Add(owner, executionOptions, new Parameter(owner, executionOptions, name,
+            dataType, value, false, null, false));
 
           i++;
         }
@@ -1192,7 +1183,7 @@ namespace Draritix.Sql.V1
         queryObject.AddFilter(
           owner, executionOptions,
           pkField,
-          CompareOperator.Eq,
+          CompareOperator.Equals,
           pkValue);
 
         // The partition filter is added only when the column actually made it into the output.
@@ -1203,7 +1194,7 @@ namespace Draritix.Sql.V1
           queryObject.AddFilter(
             owner, executionOptions,
             partitionField,
-            CompareOperator.Eq,
+            CompareOperator.Equals,
             partitionValue);
         }
 
@@ -1229,8 +1220,8 @@ namespace Draritix.Sql.V1
             owner, executionOptions, writeSqlExecutionStep,
             entityFields, queryObject,
             updateValuesParameterList, resultSet);
-          ActionResultStatus updateStatus = updateResult.status;
-          rowsAffected = updateResult.rowsAffected;
+          ActionResultStatus updateStatus = updateResult.ResultStatus;
+          rowsAffected = updateResult.RowCount;
 
           // A non-success status becomes an exception, so the failure budget in the loop can count
           // or propagate it.
@@ -1257,14 +1248,14 @@ namespace Draritix.Sql.V1
       }
     }
 
-    private DataContainerStep GetNextProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    private RotatedDataContainer GetNextProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
-      DataContainerStep result;
+      RotatedDataContainer result;
 
       // With a rotator, a new step is requested on every call and nothing is cached.
       if (DataContainerRotator != null)
       {
-        result = DataContainerRotator.GetNextStep(
+        result = DataContainerRotator.GetNext(
           owner, executionOptions, sqlExecutionStep, Manager);
       }
       else
@@ -1294,7 +1285,7 @@ namespace Draritix.Sql.V1
               new ObjectSpecification(
                 CatalogName, SchemaName, TableName));
 
-          defaultRotatorDataContainer = new DataContainerStepForDefault(defaultActiveProvider.DataContainerAliasNotNull, defaultActiveProvider);
+          defaultRotatorDataContainer = new RotatedDataContainer(defaultActiveProvider.DataContainerAliasNotNull, defaultActiveProvider);
         }
 
         result = defaultRotatorDataContainer;
@@ -1311,7 +1302,7 @@ namespace Draritix.Sql.V1
     /// <param name="sqlExecutionStep">The SQL execution step within which this operation executes.</param>
     /// <param name="context">The context to parse.</param>
     /// <returns>Updated version of this tree.</returns>
-    protected override DataQuery<DraritixSQL.UpdateStatementContext> OnPrepare(
+    protected override QueryTree<DraritixSQL.UpdateStatementContext> OnPrepare(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,
@@ -1532,7 +1523,7 @@ namespace Draritix.Sql.V1
         // A SET item without an expression yields null metadata. UpdateDirect rejects that with
         // "Expression missing".
         ProjectionMeta meta = expressionContext != null ?
-          exprParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngineHost.NoOperationMethods,
+          exprParser.ParseExpression(owner, executionOptions, sqlExecutionStep, Manager, SqlEngine,
             expressionContext) : null;
 
         // An assignment is marked as a field only when it is syntactically a bare field identifier

@@ -13,7 +13,7 @@ using static Draritix.Basics.Helpers;
 
 namespace Draritix.Sql.V1;
 
-class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementContext>
+class UseStatementTree : QueryTree<DraritixSQL.UseStatementContext>
 {
     private SelectStatementTree selectStatementTree;
 
@@ -60,10 +60,10 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                 throw new DraritixLicenceException(owner,
                                                     executionOptions,
                                                     "itgenlic333",
-                                                    Translations.GetTranslationOfKey(owner,
+                                                    Helpers.Translations.GetTranslationOfKey(owner,
                                                                                      executionOptions,
                                                                                      "fenladex_cloud_lic333_user_message"),
-                                                    Translations.GetTranslationOfKey(owner,
+                                                    Helpers.Translations.GetTranslationOfKey(owner,
                                                                                      executionOptions,
                                                                                      "fenladex_cloud_lic333_hint"),
                                                     null);
@@ -95,10 +95,10 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                 throw new ValidationException(owner,
                                               executionOptions,
                                               "itgenuse003",
-                                              Translations.GetTranslationOfKey(owner,
+                                              Helpers.Translations.GetTranslationOfKey(owner,
                                                                                executionOptions,
                                                                                "fenladex_sql_use003_user_message"),
-                                              Translations.GetTranslationOfKey(owner,
+                                              Helpers.Translations.GetTranslationOfKey(owner,
                                                                                executionOptions,
                                                                                "fenladex_sql_use003_hint_par1").FormatSafe(results
                                                   .FieldCount));
@@ -109,10 +109,10 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                 throw new ValidationException(owner,
                                               executionOptions,
                                               "itgenuse004",
-                                              Translations.GetTranslationOfKey(owner,
+                                              Helpers.Translations.GetTranslationOfKey(owner,
                                                                                executionOptions,
                                                                                "fenladex_sql_use004_user_message"),
-                                              Translations.GetTranslationOfKey(owner,
+                                              Helpers.Translations.GetTranslationOfKey(owner,
                                                                                executionOptions,
                                                                                "fenladex_sql_use004_hint_par1").FormatSafe(results
                                                   .FieldCount));
@@ -126,7 +126,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
         
         // Need to defer execution of the data source function.
         return
-            MakeResultSet(owner,
+            CreateResultSet(owner,
                           executionOptions,
                           "use",
                           (_owner,
@@ -159,7 +159,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                                   _sourceTriggerRow);
                     },
                           GetPlanDescriptionOfUse(owner, executionOptions),
-                          SqlExecutionStepKind.Unknown,
+                          SqlExecutionStepKind.Unspecified,
                           GetDataContainerAliasesOfUse(owner, executionOptions));
     }
 
@@ -211,10 +211,10 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                 throw new DraritixSqlException(owner,
                                                 executionOptions,
                                                 "itgensql104",
-                                                Translations.GetTranslationOfKey(owner,
+                                                Helpers.Translations.GetTranslationOfKey(owner,
                                                                                  executionOptions,
                                                                                  "fenladex_sql_sql104_user_message"),
-                                                Translations.GetTranslationOfKey(owner,
+                                                Helpers.Translations.GetTranslationOfKey(owner,
                                                                                  executionOptions,
                                                                                  "fenladex_sql_sql104_hint"));
             }
@@ -247,7 +247,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                 useSpecifications
                     .Add(new UseSpecification(owner,
                                               executionOptions,
-                                              SetPartitionMode.SelectOne,
+                                              SetPartitionMode.SpecificList,
                                               dataContainerAlias,
                                               partitionCode,
                                               null));
@@ -360,7 +360,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
 
                     switch (useSpecification.SetPartitionMode)
                     {
-                        case SetPartitionMode.SelectAll:
+                        case SetPartitionMode.All:
                         {
                             // A provider that cannot work with zero selected partitions must know
                             // at least one partition, otherwise selecting all would leave it with
@@ -373,10 +373,10 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                                 throw new DraritixSqlException(owner,
                                                                 executionOptions,
                                                                 "itgenuse010",
-                                                                Translations.GetTranslationOfKey(owner,
+                                                                Helpers.Translations.GetTranslationOfKey(owner,
                                                                                                  executionOptions,
                                                                                                  "fenladex_sql_use010_user_message"),
-                                                                Translations.GetTranslationOfKey(owner,
+                                                                Helpers.Translations.GetTranslationOfKey(owner,
                                                                                                  executionOptions,
                                                                                                  "fenladex_sql_use010_hint"));
                             }
@@ -414,7 +414,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                             break;
                         }
 
-                        case SetPartitionMode.SelectDefault:
+                        case SetPartitionMode.Default:
                         {
                             // The same rule applies as for SelectAll. A provider that cannot work
                             // with zero selected partitions needs at least one known partition.
@@ -426,10 +426,10 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                                 throw new DraritixSqlException(owner,
                                                                 executionOptions,
                                                                 "itgenuse011",
-                                                                Translations.GetTranslationOfKey(owner,
+                                                                Helpers.Translations.GetTranslationOfKey(owner,
                                                                                                  executionOptions,
                                                                                                  "fenladex_sql_use011_user_message"),
-                                                                Translations.GetTranslationOfKey(owner,
+                                                                Helpers.Translations.GetTranslationOfKey(owner,
                                                                                                  executionOptions,
                                                                                                  "fenladex_sql_use011_hint"));
                             }
@@ -451,7 +451,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                             break;
                         }
 
-                        case SetPartitionMode.SelectOne:
+                        case SetPartitionMode.SpecificList:
                         {
                             string partitionCodeToSelect;
 
@@ -465,7 +465,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                                         new ValidationException(owner,
                                                                 executionOptions,
                                                                 "itgenuse005",
-                                                                Translations.GetTranslationOfKey(owner,
+                                                                Helpers.Translations.GetTranslationOfKey(owner,
                                                                                                  executionOptions,
                                                                                                  "fenladex_sql_use005_user_message"));
                                 }
@@ -473,18 +473,14 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                                 // A parameter that is missing or empty is rejected below, so an
                                 // unset parameter can never select nothing.
                                 partitionCodeToSelect =
-                                    parameters
-                                        .GetValueOrDefault<string>(owner,
-                                                                   executionOptions,
-                                                                   useSpecification
-                                                                       .ParameterName);
+                                    parameters.GetValueOrDefault(owner, executionOptions, useSpecification.ParameterName)?.ToString();
 
                                 if (string.IsNullOrEmpty(partitionCodeToSelect))
                                 {
                                     throw new ValidationException(owner,
                                                                   executionOptions,
                                                                   "itgenuse006",
-                                                                  Translations.GetTranslationOfKey(owner,
+                                                                  Helpers.Translations.GetTranslationOfKey(owner,
                                                                                                    executionOptions,
                                                                                                    "fenladex_sql_use006_user_message_par1").FormatSafe(useSpecification.ParameterName));
                                 }
@@ -572,7 +568,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                     .SetSelectedPartitions(owner,
                                            executionOptions,
                                            sqlExecutionStep,
-                                           SetPartitionMode.SelectOne,
+                                           SetPartitionMode.SpecificList,
                                            selectedPartitions);
 
                 if (astSetPartitionHasEffectOnProvider)
@@ -666,7 +662,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
             null;
     }
 
-    protected override DraritixExpressionTreeBase<DraritixSQL.UseStatementContext>
+    protected override QueryTree<DraritixSQL.UseStatementContext>
         OnPrepare(GlobalState owner,
                   ExecutionOptions executionOptions,
                   SqlExecutionStep sqlExecutionStep,
@@ -725,10 +721,10 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                     throw new ValidationException(owner,
                                                   executionOptions,
                                                   "itgendid190",
-                                                  Translations.GetTranslationOfKey(owner,
+                                                  Helpers.Translations.GetTranslationOfKey(owner,
                                                                                    executionOptions,
                                                                                    "fenladex_sql_did190_user_message"),
-                                                  Translations.GetTranslationOfKey(owner,
+                                                  Helpers.Translations.GetTranslationOfKey(owner,
                                                                                    executionOptions,
                                                                                    "fenladex_sql_did190_hint_par2").FormatSafe(identifierContext.GetOriginalText(),
                                                                                                                             availableContainers));
@@ -789,10 +785,10 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                         throw new ValidationException(owner,
                                                       executionOptions,
                                                       "itgendid279",
-                                                      Translations.GetTranslationOfKey(owner,
+                                                      Helpers.Translations.GetTranslationOfKey(owner,
                                                                                        executionOptions,
                                                                                        "fenladex_sql_did190_user_message"),
-                                                      Translations.GetTranslationOfKey(owner,
+                                                      Helpers.Translations.GetTranslationOfKey(owner,
                                                                                        executionOptions,
                                                                                        "fenladex_sql_did190_hint_par2").FormatSafe(identifierContext.GetOriginalText(),
                                                                                                                                 availableContainers));
@@ -809,7 +805,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
 
                     // Exclusions accept only single partition codes. Keywords that expand to many
                     // partitions, and parameters, are rejected here.
-                    if (setPartitionMode != SetPartitionMode.SelectOne)
+                    if (setPartitionMode != SetPartitionMode.SpecificList)
                     {
                         throw new DraritixSystemException(owner,
                                                            executionOptions,
@@ -880,7 +876,7 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
 
             // The rules apply only to SelectOne. SelectAll and SelectDefault ignore the partition
             // code and the parameter name.
-            if (setPartitionMode == SetPartitionMode.SelectOne)
+            if (setPartitionMode == SetPartitionMode.SpecificList)
             {
                 if (string.IsNullOrEmpty(partitionCode)
                     && string.IsNullOrEmpty(parameterName))
@@ -889,10 +885,10 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                         new DraritixSqlException(owner,
                                                    executionOptions,
                                                    "itgenuse007",
-                                                   Translations.GetTranslationOfKey(owner,
+                                                   Helpers.Translations.GetTranslationOfKey(owner,
                                                                                     executionOptions,
                                                                                     "fenladex_use007_msg"),
-                                                   Translations.GetTranslationOfKey(owner,
+                                                   Helpers.Translations.GetTranslationOfKey(owner,
                                                                                     executionOptions,
                                                                                     "fenladex_use007_hint"));
                 }
@@ -905,10 +901,10 @@ class UseStatementTree : DraritixExpressionTreeBase<DraritixSQL.UseStatementCont
                         new DraritixSqlException(owner,
                                                   executionOptions,
                                                   "itgenuse008",
-                                                  Translations.GetTranslationOfKey(owner,
+                                                  Helpers.Translations.GetTranslationOfKey(owner,
                                                                                    executionOptions,
                                                                                    "fenladex_use008_msg"),
-                                                  Translations.GetTranslationOfKey(owner,
+                                                  Helpers.Translations.GetTranslationOfKey(owner,
                                                                                    executionOptions,
                                                                                    "fenladex_use008_hint"));
                 }

@@ -8,7 +8,7 @@ using Antlr4.Runtime.Tree;
 using Antlr4.Runtime;
 using Draritix.Basics;
 using Draritix.Data;
-using static DraritixSQL;
+using static Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1;
 
@@ -91,12 +91,12 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         }
 
         CompareOperator? compareOperator =
-            conjunct.gt() != null ? CompareOperator.Gt
-            : conjunct.ge() != null ? CompareOperator.Ge
-            : conjunct.lt() != null ? CompareOperator.Lt
-            : conjunct.le() != null ? CompareOperator.Le
-            : conjunct.eq() != null ? CompareOperator.Eq
-            : conjunct.neq() != null ? CompareOperator.Neq
+            conjunct.gt() != null ? CompareOperator.MoreThan
+            : conjunct.ge() != null ? CompareOperator.MoreThanOrEqual
+            : conjunct.lt() != null ? CompareOperator.LessThan
+            : conjunct.le() != null ? CompareOperator.LessThanOrEqual
+            : conjunct.eq() != null ? CompareOperator.Equals
+            : conjunct.neq() != null ? CompareOperator.NotEqual
             : null;
 
         if (!compareOperator.HasValue)
@@ -247,7 +247,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     private ExpressionAndFilter ParseLikeEscape(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ExpressionAndFilter left, ExpressionAndFilter pattern, ExpressionAndFilter escape, bool isNot)
     {
         bool usesFields = left.UsesField || pattern.UsesField || escape.UsesField;
-        bool caseSensitive = queryState.SqlRuntimeBehavior.LikeIsCaseSensitive;
+        bool caseSensitive = queryState.LikeIsCaseSensitive;
 
         if (pattern.Expression is ConstantExpression patternConstant && escape.Expression is ConstantExpression escapeConstant)
         {
@@ -283,7 +283,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
             Expression expression = Expression.Call(Expression.Constant(likePattern, typeof(LikePattern)), likePatternMatchesMethodInfo,
                 OwnerParameterExpression, ExecutionOptionsParameterExpression,
-                Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Context, left.Expression, typeof(object)),
+                Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, left.Expression, typeof(object)),
                 Expression.Constant(caseSensitive, typeof(bool)));
 
             if (isNot)
@@ -307,7 +307,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                     // When it only contains wildcards, there is no filtering to the SQL operation but a check on null
                     // content, as that is treated separately in the data access.
                     pushDownFilter = onlyAnyWildcards
-                        ? new SimpleFilter(owner, executionOptions, likeColumn, CompareOperator.NoValue, false)
+                        ? new SimpleFilter(owner, executionOptions, likeColumn, CompareOperator.IsNull, false)
                         : new SimpleFilter(owner, executionOptions, likeColumn, CompareOperator.Like, pushDown);
 
                     // The pushed down pattern selects exactly the matching rows.
@@ -331,9 +331,9 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         Expression matchesValueLikeEscape = Expression.Call(matchesValueLikeEscapeMethodInfo,
             OwnerParameterExpression,
             ExecutionOptionsParameterExpression,
-            Coerce.Convert(owner, executionOptions, sqlExecutionStep, this.queryState.Context, left.Expression, typeof(object)),
-            Coerce.Convert(owner, executionOptions, sqlExecutionStep, this.queryState.Context, pattern.Expression, typeof(object)),
-            Coerce.Convert(owner, executionOptions, sqlExecutionStep, this.queryState.Context, escape.Expression, typeof(object)),
+            Coerce.Convert(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, left.Expression, typeof(object)),
+            Coerce.Convert(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, pattern.Expression, typeof(object)),
+            Coerce.Convert(owner, executionOptions, sqlExecutionStep, this.queryState.Manager, escape.Expression, typeof(object)),
             Expression.Constant(caseSensitive, typeof(bool)));
 
         if (isNot)
@@ -383,7 +383,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
         // A like on a null value is unknown.
         resultParseLike.Expression = Expression.Condition(
-            Expression.Equal(Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Context, left.Expression, typeof(object)), Expression.Constant(null)),
+            Expression.Equal(Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, left.Expression, typeof(object)), Expression.Constant(null)),
             Expression.Constant(null, typeof(bool?)), boolExpression);
 
         result = resultParseLike;
@@ -414,12 +414,12 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         {
             // A string constant longer than the maximum width of the column, disregarding trailing spaces,
             // never equals a value of the column.
-            if ((compareOperator is CompareOperator.Eq or CompareOperator.Neq) &&
+            if ((compareOperator is CompareOperator.Equals or CompareOperator.NotEqual) &&
                 CountCharacters(substring.TrimEnd(' ')) > width)
             {
                 // Neq becomes a presence test rather than true, so a null column value stays
                 // unknown; Eq becomes false.
-                resultBool = compareOperator == CompareOperator.Neq;
+                resultBool = compareOperator == CompareOperator.NotEqual;
                 decidedOperand = left;
             }
         }
@@ -435,15 +435,15 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             // only when the constant is above it. With a maximum of 20, "> 20" and "= 21" are both
             // false.
             bool isExceeded =
-                compareOperator == CompareOperator.Gt && constantNumeric >= byteMaximum ||
-                (compareOperator is CompareOperator.Eq || compareOperator is CompareOperator.Ge) && constantNumeric > byteMaximum;
+                compareOperator == CompareOperator.MoreThan && constantNumeric >= byteMaximum ||
+                (compareOperator is CompareOperator.Equals || compareOperator is CompareOperator.MoreThanOrEqual) && constantNumeric > byteMaximum;
 
             if (isExceeded)
             {
                 resultBool = false;
             }
-            else if (compareOperator == CompareOperator.Le && constantNumeric >= byteMaximum ||
-                compareOperator == CompareOperator.Lt && constantNumeric > byteMaximum)
+            else if (compareOperator == CompareOperator.LessThanOrEqual && constantNumeric >= byteMaximum ||
+                compareOperator == CompareOperator.LessThan && constantNumeric > byteMaximum)
             {
                 resultBool = true;
             }
@@ -547,7 +547,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     private Expression AsNullableCondition(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Expression value, ParserRuleContext context)
         => value.Type == typeof(bool) || value.Type == typeof(bool?)
             ? AsCondition(value)
-            : Coerce.ConvertToBoolean(owner, executionOptions, sqlExecutionStep, queryState.Context, value, true, context);
+            : Coerce.ConvertToBoolean(owner, executionOptions, sqlExecutionStep, queryState.Manager, value, true, context);
 
     /// <summary>
     /// SQL treats true and null - unknown - differently, so that the candidates of predicates with
@@ -584,7 +584,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
     /// </summary>
     private static bool KeepsUnknown(ExpressionAndFilter left, ExpressionAndFilter right, ExpressionAndFilter rewritten)
     {
-        bool IsNullTest(ExpressionAndFilter condition) => condition.Data is SimpleFilter { CompareOperator: CompareOperator.NoValue };
+        bool IsNullTest(ExpressionAndFilter condition) => condition.Data is SimpleFilter { CompareOperator: CompareOperator.IsNull };
 
         // A test on null never yields unknown, so a rewrite involving one would not keep the
         // unknown outcome.

@@ -1,4 +1,4 @@
-using DraritixSQL = Draritix.Antlr.Draritix.Generated.DraritixSQL;
+using DraritixSQL = Draritix.Sql.DraritixSQL;
 
 namespace Draritix.Sql.V1
 {
@@ -11,13 +11,11 @@ namespace Draritix.Sql.V1
   using Basics;
 
   using Data;
-  using Draritix.Antlr.Draritix.Generated;
 
-  using static QueryTree.Helpers;
 
   #nullable enable
 
-  internal partial class SynchronizeStatementTree : Element<DraritixSQL.SynchronizeStatementContext>, IAwaitableExecute
+  internal partial class SynchronizeStatementTree : StatementTree<DraritixSQL.SynchronizeStatementContext>, IPSqlExecutionHost
   {
 
 
@@ -27,32 +25,34 @@ namespace Draritix.Sql.V1
     /// Yields exactly one row holding the attempted row count, and only after every phase has
     /// finished and no collected error remains.
     /// </summary>
-    public async IAsyncEnumerable<ISparseArray> ExecuteAndUpdateStatistics (
+    private async IAsyncEnumerable<ISparseArray> SynchronizeCore (
       GlobalState owner,
       ExecutionOptions executionOptions,
-      QueryStatePerExecution queryStatePerExecution,
       SqlExecutionStep? sqlExecutionStep,
+      IQueryStatePerExecution queryStatePerExecution,
       SparseArrayPool sparseArrayPool,
-      PSqlVariableRow? pSqlVariableRow,
-      ISparseArray? _oldNewTriggerFields,
+      FirehoseResultSet leftRowsToSynchronize,
+      IDataProvider leftProvider,
+      ObjectDefinition leftObjectDefinition,
+      FirehoseResultSet rightRowsToSynchronize,
+      IDataProvider rightProvider,
+      ObjectDefinition rightObjectDefinition,
+      ParameterList parameters,
+      ISparseArray? pSqlVariableRow,
+      SqlColumnDefinitionCollection _oldNewTriggerFields,
       ISparseArray? _oldTriggerRow,
       ISparseArray? _newTriggerRow,
-      ISparseArray? _sourceTriggerFields,
+      SqlColumnDefinitionCollection _sourceTriggerFields,
       ISparseArray? _sourceTriggerRow,
-      QueryTree leftRowsToSynchronize,
-      QueryTree rightRowsToSynchronize,
-      IProvider leftProvider,
-      IProvider rightProvider,
-      ObjectDefinition leftObjectDefinition,
-      ObjectDefinition rightObjectDefinition,
+      long? maxBatchSizeRows,
+      long? errorCntOverallMax,
       int effectiveParallelDegree,
-      int maxBatchSizeRows,
       int maxBatchRetryCount,
       int retryBatchIntervalMs,
-      int retryMaxBatchAcceptableFailedRows,
+      long retryMaxBatchAcceptableFailedRows,
       Dictionary<(TriggerAction, TriggerMoment, TriggerDirection), (ProjectionMeta, int)> triggerProjections,
       SyncBudgets budgets,
-      SynchronizeSummary summary
+      SyncSummary summary
       )
     {
       var leftFields = leftRowsToSynchronize.Fields;
@@ -81,7 +81,7 @@ namespace Draritix.Sql.V1
           null,
           null,
           null,
-          SqlExecutionStepKind.ProcessData
+          SqlExecutionStepKind.Synchronize
         );
 
       sqlExecutionStep = _;
@@ -111,10 +111,10 @@ namespace Draritix.Sql.V1
           sqlExecutionStep,
           sideSpec,
           2,
-          nextWork: () => sideEnumerator.MoveNext () ? sideEnumerator.Current : null,
-          runOneAsync: (side, ownerInside, executionOptionsInside, sqlExecutionStepInside, workerContext, executionControl) =>
-            side.ReadAsync (ownerInside, executionOptionsInside, queryStatePerExecution, sqlExecutionStepInside, sparseArrayPool, pSqlVariableRow, _oldNewTriggerFields, _oldTriggerRow, _newTriggerRow, _sourceTriggerFields, _sourceTriggerRow, executionOptions.CancellationToken),
-          unitLabel: (side, ordinal) => side.SideName);
+          fetchNextUnit: () => sideEnumerator.MoveNext () ? sideEnumerator.Current : null,
+          unitBody: (side, ownerInside, executionOptionsInside, sqlExecutionStepInside, workerContext, executionControl) =>
+            side.ReadAsync (ownerInside, executionOptionsInside, queryStatePerExecution, sqlExecutionStepInside, sparseArrayPool, pSqlVariableRow, _oldNewTriggerFields, _oldTriggerRow, _newTriggerRow, _sourceTriggerFields, _sourceTriggerRow, executionOptions.CancellationToken).GetAwaiter ().GetResult (),
+          describeUnit: (side, ordinal) => side.SideName);
 
         // A side that produced no result is treated as empty rather than null. Later code takes
         // LongLength and builds a dictionary from these arrays without further null checks.
@@ -188,7 +188,7 @@ namespace Draritix.Sql.V1
                    (identifyingColumn, _) => leftRowsToSynchronize!.GetDataColumnOrdinalByName
                        (
                          identifyingColumn,
-                         StringifyFormat.FormatSafe (ATranslations.fenladex_sql_sql249_user_message_par1, identifyingColumn, leftRowsToSynchronize?.DisplayName)
+                         StringifyFormat.FormatSafe (Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql249_user_message_par1"), identifyingColumn, leftRowsToSynchronize?.DisplayName)
                        )
                      ?? -1
                  )
@@ -226,7 +226,7 @@ namespace Draritix.Sql.V1
                    (identifyingColumn, _) => rightRowsToSynchronize!.GetDataColumnOrdinalByName
                        (
                          identifyingColumn,
-                         StringifyFormat.FormatSafe (ATranslations.fenladex_sql_sql250_user_message_par1, identifyingColumn, rightRowsToSynchronize?.DisplayName)
+                         StringifyFormat.FormatSafe (Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql250_user_message_par1"), identifyingColumn, rightRowsToSynchronize?.DisplayName)
                        )
                      ?? -1
                  )
@@ -268,7 +268,7 @@ namespace Draritix.Sql.V1
                      (identifyingColumn, _) => leftRowsToSynchronize!.GetDataColumnOrdinalByName
                          (
                            identifyingColumn,
-                           StringifyFormat.FormatSafe (ATranslations.fenladex_sql_sql261_user_message_par1, identifyingColumn, leftRowsToSynchronize?.DisplayName)
+                           StringifyFormat.FormatSafe (Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql261_user_message_par1"), identifyingColumn, leftRowsToSynchronize?.DisplayName)
                          )
                        ?? -1
                    )
@@ -301,7 +301,7 @@ namespace Draritix.Sql.V1
                      (identifyingColumn, _) => rightRowsToSynchronize!.GetDataColumnOrdinalByName
                          (
                            identifyingColumn,
-                           StringifyFormat.FormatSafe (ATranslations.fenladex_sql_sql262_user_message_par1, identifyingColumn, rightRowsToSynchronize?.DisplayName)
+                           StringifyFormat.FormatSafe (Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql262_user_message_par1"), identifyingColumn, rightRowsToSynchronize?.DisplayName)
                          )
                        ?? -1
                    )
@@ -390,7 +390,7 @@ namespace Draritix.Sql.V1
          .Where (fds => fds.RightSideField != null!)
          .Select (fds => (fds.LeftSideField, RightSideField: fds.RightSideField!))
          .OrderBy (fds => fds.RightSideField.Position)
-         .Select ((fds, idx) => (LeftSideField: fds.LeftSideField, RightSideField: fds.RightSideField, DataConversion: leftObjectDefinition!.GetConverter (owner, executionOptions, fds.LeftSideField, rightObjectDefinition!, fds.RightSideField, null), RightSideIndex: idx))
+         .Select ((fds, idx) => (LeftSideField: fds.LeftSideField, RightSideField: fds.RightSideField, DataConversion: GetConverterForFields (owner, executionOptions, fds.LeftSideField, fds.RightSideField), RightSideIndex: idx))
          .ToDictionarySafe (owner, executionOptions, fds => fds.LeftSideField.Position, fds => fds);
 
       // This is the reverse map used when right rows are copied to the left. It is keyed by right
@@ -400,7 +400,7 @@ namespace Draritix.Sql.V1
          .Select (leftField => (LeftSideField: leftField, RightSideField: rightFields!.SingleOrDefault (rightField => rightField.Name == leftField.Name)))
          .Where (fds => fds.RightSideField != null!)
          .Select (fds => (RightSideField: fds.RightSideField!, fds.LeftSideField))
-         .Select ((fds, idx) => (RightSideField: fds.RightSideField, LeftSideField: fds.LeftSideField, DataConversion: rightObjectDefinition!.GetConverter (owner, executionOptions, fds.RightSideField, leftObjectDefinition!, fds.LeftSideField, null), LeftSideIndex: idx))
+         .Select ((fds, idx) => (RightSideField: fds.RightSideField, LeftSideField: fds.LeftSideField, DataConversion: GetConverterForFields (owner, executionOptions, fds.RightSideField, fds.LeftSideField), LeftSideIndex: idx))
          .ToDictionarySafe (owner, executionOptions, fds => fds.RightSideField.Position, fds => fds);
 
       // The sides count as identical only if every field on both sides is mapped, sits at the same
@@ -412,10 +412,10 @@ namespace Draritix.Sql.V1
       // as right-only. A duplicate key raises itgensql546 through the supplied factory. Keys
       // compare with the case-sensitive comparer, so values that differ only in case are treated
       // as different rows.
-      Dictionary<object, SyncMatch> rightRowsSynced =
+      NullAcceptingDictionary<object, SyncMatch> rightRowsSynced =
         rightRows
-         .Where (r => r.GetValue (identifyingColumnsRightSide) != null)
-         .Select (r => (Row: r, Value: r.GetValue (identifyingColumnsRightSide)))
+         .Where (r => CheckRowHasValidIdentifier (owner, executionOptions, r, identifyingColumnsRightSide, true))
+         .Select (r => (Row: r, Value: CreateIdentifyingKey (r, identifyingColumnsRightSide)))
          .ToNullAcceptingDictionarySafe
             (
               owner,
@@ -423,14 +423,14 @@ namespace Draritix.Sql.V1
               r => r.Value,
               r => new SyncMatch (r.Row, false),
               GenericDataComparer.CaseSensitiveVariant,
-              (k, _) => new SqlExecutionErrorException
+              (k, _) => new DraritixSqlException
                 (
                   owner,
                   executionOptions,
                   "itgensql546",
                   StringifyFormat.FormatSafe
                     (
-                      ATranslations.fenladex_sql546_user_message_par2,
+                      Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql546_user_message_par2"),
                       StringifyFormat.JoinNull (", ", rightRowsToSynchronize!.DisplayNameIdentification),
                       StringifyFormat.JoinNull (", ", identifiedByColumns.Select (ibyc => ibyc.FullName))
                     )
@@ -668,7 +668,7 @@ namespace Draritix.Sql.V1
 
       // The step is closed before errors are thrown, so a failed statement still records its end
       // and row count.
-      sqlExecutionStep!.End (owner, executionOptions, null, rowsTotalAttempted);
+      sqlExecutionStep!.End (owner, executionOptions, null, rowsTotalAttempted, null, null, null, null);
 
       // The row count is set before any error is rethrown, so callers see it even when the
       // statement then fails.

@@ -1,21 +1,22 @@
-using Expressions;
 using Draritix.Basics;
 using Draritix.Data;
 
-namespace Draritix.Sql.V2;
+namespace Draritix.Sql.V1;
 
 /// <summary>
 /// Holds the mode, scope, calling provider and options a procedural block runs with.
 /// </summary>
-class ExecutionEnvironment
+public class ExecutionEnvironment
 {
 
   /// <summary>
   /// Create a new PSQL program execution container.
   /// </summary>
   public ExecutionEnvironment(
-    QueryMode mode, SqlScope scope, ExecutionOptions executionOptions)
+    GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, QueryMode mode, PSqlScope? scope = null)
   {
+    Owner = owner;
+    SqlExecutionStep = sqlExecutionStep;
     Mode = mode;
     PSqlScope = scope;
     // No calling provider is known in this context.
@@ -28,15 +29,21 @@ class ExecutionEnvironment
   /// Create a new PSQL program execution container.
   /// </summary>
   public ExecutionEnvironment(
+    GlobalState owner,
+    ExecutionOptions executionOptions,
+    SqlExecutionStep sqlExecutionStep,
     QueryMode mode,
-    SqlScope scope,
-    IDataProvider callingProvider,
-    ExecutionOptions executionOptions)
+    PSqlScope? scope,
+    IDataProvider? callingProvider,
+    IQueryStatePerExecution? queryStatePerExecution = null)
   {
+    Owner = owner;
+    SqlExecutionStep = sqlExecutionStep;
     Mode = mode;
     PSqlScope = scope;
     CallingProvider = callingProvider;
     ExecutionOptions = executionOptions;
+    QueryStatePerExecutionOfThisTree = queryStatePerExecution;
   }
 
 
@@ -44,10 +51,14 @@ class ExecutionEnvironment
   /// Clone the provided execution environment.
   /// </summary>
   public ExecutionEnvironment(
+    GlobalState owner,
+    ExecutionOptions executionOptionsFallBack,
+    SqlExecutionStep sqlExecutionStep,
     ExecutionEnvironment executionEnvironment,
-    QueryMode mode,
-    ExecutionOptions executionOptionsFallBack)
+    QueryMode mode)
   {
+    Owner = owner;
+    SqlExecutionStep = sqlExecutionStep;
     Mode = mode;
     // A null source gives a null scope and provider; options then fall back to
     // executionOptionsFallBack.
@@ -58,11 +69,20 @@ class ExecutionEnvironment
   }
 
 
+  public GlobalState Owner { get; }
+
+  public SqlExecutionStep SqlExecutionStep { get; }
+
   public QueryMode Mode { get; set; }
 
   public ExecutionOptions ExecutionOptions { get; set; }
 
-  public SqlScope PSqlScope { get; set; }
+  public PSqlScope? PSqlScope { get; set; }
 
-  public IDataProvider CallingProvider { get; set; }
+  public IDataProvider? CallingProvider { get; set; }
+
+  /// <summary>
+  /// State of the one execution this tree runs in; null while it is only being compiled.
+  /// </summary>
+  public IQueryStatePerExecution? QueryStatePerExecutionOfThisTree { get; set; }
 }

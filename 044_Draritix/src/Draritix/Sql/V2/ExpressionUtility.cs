@@ -7,12 +7,12 @@ using System.Text;
 using Draritix.Basics;
 using Draritix.Data;
 
-namespace Draritix.Sql.V2;
+namespace Draritix.Sql.V1;
 
 /// <summary>
 /// Utility class for use when compiling expressions, like fetching generic methods.
 /// </summary>
-public static class ExpressionUtility
+public static partial class ExpressionUtility
 {
     /// <summary>
     /// Appended after every column value so that, for example, a row with values "a" and "bc" and a
@@ -39,16 +39,16 @@ public static class ExpressionUtility
     /// <summary>
     /// Combines the leading ISparseArray columns into an object for an in memory dictionary group operation.
     /// </summary>
-    public static object? CombineColumnValues(GlobalState owner, ExecutionOptions executionOptions, ISparseArray row, String splitter = ExpressionUtility.cSeperator)
+    public static object? CombineColumnValues(ISparseArray row, String splitter = ExpressionUtility.cSeperator)
     {
         var groupByColumns = Enumerable.Range(0, row.Length).ToArray();
-        return ExpressionUtility.CombineColumnValues(owner, executionOptions, row, groupByColumns, splitter);
+        return ExpressionUtility.CombineColumnValues(row, groupByColumns, splitter);
     }
 
     /// <summary>
     /// Combines the ISparseArray columns into an object for an in memory dictionary group operation.
     /// </summary>
-    public static object? CombineColumnValues(GlobalState owner, ExecutionOptions executionOptions, ISparseArray row, int[] groupByColumns, String splitter = ExpressionUtility.cSeperator)
+    public static object? CombineColumnValues(ISparseArray row, int[] groupByColumns, String splitter = ExpressionUtility.cSeperator)
     {
         // With no columns there is no key, and null is returned.
         if (groupByColumns is null || groupByColumns.Length == 0)
@@ -89,7 +89,7 @@ public static class ExpressionUtility
          {
              // Add succeeds only for unique items.
 
-             var key = ExpressionUtility.CombineColumnValues(owner, executionOptions, item);
+             var key = ExpressionUtility.CombineColumnValues(item);
 
              // A null key can be added once, so rows whose key is null collapse to the first of
              // them.
@@ -106,11 +106,11 @@ public static class ExpressionUtility
     public static IEnumerable<ISparseArray> Intersect(GlobalState owner, ExecutionOptions executionOptions, IEnumerable<ISparseArray> enumerable1, IEnumerable<ISparseArray> enumerable2)
     {
         // The second set is read in full before the first is enumerated.
-        var items = new HashSet<Object>(enumerable2.Select(t => ExpressionUtility.CombineColumnValues(owner, executionOptions, t)));
+        var items = new HashSet<Object>(enumerable2.Select(t => ExpressionUtility.CombineColumnValues(t)));
 
         foreach (var item in enumerable1)
         {
-            var key = ExpressionUtility.CombineColumnValues(owner, executionOptions, item);
+            var key = ExpressionUtility.CombineColumnValues(item);
 
             // Remove rather than Contains, so each key from the second set yields at most one row:
             // the result has no duplicates even when the first set repeats a row.

@@ -1,15 +1,18 @@
-using System.Linq.Expressions;
-
 using Draritix.Data;
-using Draritix.Data.Formatters;
 
-namespace Draritix.Sql.V2;
+namespace Draritix.Sql.V1;
 
 /// <summary>
 /// Class containing predicate information.
 /// </summary>
 internal class PredicateInformation
 {
+    public PredicateInformation(ProjectionMeta projectionMeta, FieldEqualityComparisons fieldsToMatch)
+    {
+        ProjectionMeta = projectionMeta;
+        FieldsToMatch = fieldsToMatch;
+    }
+
     /// <summary>
     /// Gets or sets the metadata (including expression) for the predicate.
     /// </summary>
@@ -19,7 +22,7 @@ internal class PredicateInformation
     /// <remarks>
     /// Used for reference and potentially not robust flat file access.
     /// </remarks>
-    public ExpressionMeta ExpressionMeta { get; set; }
+    public ProjectionMeta ProjectionMeta { get; set; }
 
     /// <summary>
     /// Gets or sets the set of field equalities of the predicate.
@@ -39,4 +42,14 @@ internal class PredicateInformation
     ///   <c>true</c> if field matching; otherwise, <c>false</c>.
     /// </value>
     public bool UseFieldMatching => FieldsToMatch != null && FieldsToMatch.Count > 0;
+
+    /// <summary>
+    /// Whether the predicate is a pure value expression over the joined rows (see <see cref="JoinPredicateAnalysis.IsTransparent"/>).
+    /// </summary>
+    public bool IsTransparent { get; set; }
+
+    /// <summary>
+    /// The predicate split into its terms, when it could be analysed; otherwise null.
+    /// </summary>
+    public JoinPredicateAnalysis Analysis { get; set; }
 }

@@ -5,10 +5,11 @@ using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
 
-namespace Draritix.Sql.V2;
+namespace Draritix.Sql.V1;
 
 /// <summary>
 /// Firehose that represents a projection, transforming, selecting or discarding columns from the preceding firehose in the query.
+/// The computed columns are appended after the columns of the source.
 /// </summary>
 public class ProjectionIterator : ChainedFirehose
 {
@@ -23,27 +24,41 @@ public class ProjectionIterator : ChainedFirehose
     private readonly int[] _positions;
 
     /// <summary>
+    /// Number of computed columns, which follow the source columns in a row.
+    /// </summary>
+    internal readonly int miProjectionFieldCount;
+
+    /// <summary>
+    /// Number of source columns, which lead a row.
+    /// </summary>
+    private readonly int _sourceFieldCount;
+
+    /// <summary>
+    /// For each computed column, the position in the source row of the field it passes on unchanged; -1 when it is computed otherwise.
+    /// </summary>
+    private readonly int[] _sourcePositions;
+
+    /// <summary>
     /// Initializes a new instance of the <see cref="ProjectionIterator"/> class.
     /// </summary>
     /// <param name="owner">The owning global state.</param>
     /// <param name="executionOptions">The execution options.</param>
     /// <param name="manager">The provider manager.</param>
     /// <param name="sourceFirehoseResultSet">The source firehose result set.</param>
-    /// <param name="ignoreDuplicateFields">Ignore duplicate columns.</param>
     /// <param name="selectParts">The list of columns to be projected.</param>
     public ProjectionIterator(
         GlobalState owner,
         ExecutionOptions executionOptions,
         IProviderManager manager,
         FirehoseResultSet sourceFirehoseResultSet,
-        bool ignoreDuplicateFields,
         AggregationMetadata[] selectParts)
         : base(
             owner,
             executionOptions,
             manager,
             sourceFirehoseResultSet,
-            CreateAdjustedColumnMeta(owner, executionOptions, selectParts, sourceFirehoseResultSet, ignoreDuplicateFields))
+            CreateAdjustedColumnMeta(owner, executionOptions, selectParts, sourceFirehoseResultSet),
+            true)
     {
         // Both arrays are indexed by the same i in ProduceRow, so they must stay the same length
         // and in selectParts order.
@@ -51,6 +66,12 @@ public class ProjectionIterator : ChainedFirehose
         // Only the count of positions is read in ProduceRow; it sets the result row width and the
         // loop bound.
         _positions = selectParts.Select(c => c.Position).ToArray();
+        miProjectionFieldCount = _positions.Length;
+        _sourceFieldCount = sourceFirehoseResultSet.FieldCount;
+        _sourcePositions =
+            selectParts
+                .Select(c => c.Meta.IsField ? sourceFirehoseResultSet.IndexOf(owner, executionOptions, c.Meta.SourceAlias, c.Meta.Name, false) : -1)
+                .ToArray();
     }
 
     /// <summary>
@@ -60,9 +81,8 @@ public class ProjectionIterator : ChainedFirehose
     /// <param name="executionOptions">The execution options.</param>
     /// <param name="selectParts">The select parts.</param>
     /// <param name="sourceFirehoseResultSet">The source result set to get the metadata from.</param>
-    /// <param name="ignoreDuplicateFields">Should duplicate fields be ignored or qualified?</param>
     /// <returns>The column metadata.</returns>
-    private static SqlColumnDefinitionCollection CreateAdjustedColumnMeta(GlobalState owner, ExecutionOptions executionOptions, AggregationMetadata[] selectParts, FirehoseResultSet sourceFirehoseResultSet, bool ignoreDuplicateFields)
+    private static SqlColumnDefinitionCollection CreateAdjustedColumnMeta(GlobalState owner, ExecutionOptions executionOptions, AggregationMetadata[] selectParts, FirehoseResultSet sourceFirehoseResultSet)
     {
         // Builds one column per select part, keeping the part's index so the column order matches
         // the projected row order.
@@ -80,7 +100,7 @@ public class ProjectionIterator : ChainedFirehose
                         // A clone is taken so renaming or relabelling below leaves the source
                         // firehose's column metadata unchanged. A field not found in the source
                         // falls through to the fresh-column path.
-                        result = sourceFirehoseResultSet.ColumnMetadata(c.Meta.FullName)?.Clone(owner, executionOptions);
+                        result = sourceFirehoseResultSet.TryGetColumnMetadata(owner, executionOptions, c.Meta.SourceAlias, c.Meta.Name)?.Clone(owner, executionOptions);
 
                         if (result != null)
                         {
@@ -116,19 +136,16 @@ public class ProjectionIterator : ChainedFirehose
                         }
                     }
 
-                    // Position is the index within selectParts, for example 0, 1, 2 for three
-                    // select parts, matching result[i] in ProduceRow.
-                    result.Position = p;
+                    // Position follows the source columns, for example 5, 6, 7 for three select
+                    // parts after five source columns, matching result[i] in ProduceRow.
+                    result.Position = sourceFirehoseResultSet.FieldCount + p;
 
                     return result;
                 })
                 .ToList();
 
-        // When duplicates are not ignored, QualifyFields is applied so columns with the same name
-        // can be told apart.
-        return ignoreDuplicateFields
-            ? new SqlColumnDefinitionCollection(owner, executionOptions, lcdm)
-            : FirehoseResultSet.QualifyFields(owner, executionOptions, null, lcdm);
+        // QualifyFields is applied so columns with the same name can be told apart.
+        return FirehoseResultSet.QualifyFields(owner, executionOptions, null, sourceFirehoseResultSet.Fields.Concat(lcdm));
     }
 
     /// <summary>
@@ -139,6 +156,7 @@ public class ProjectionIterator : ChainedFirehose
     /// <param name="sqlExecutionStep">The execution step.</param>
     /// <param name="queryStatePerExecution">The state of the query per execution.</param>
     /// <param name="sparseArrayPool">The sparse array pool to use for reusable objects.</param>
+    /// <param name="originalRow">The source row.</param>
     /// <param name="pSqlVariableRow">The SQL variable row.</param>
     /// <param name="oldNewTriggerFields">The old/new trigger fields.</param>
     /// <param name="oldTriggerRow">The old trigger row.</param>
@@ -152,6 +170,113 @@ public class ProjectionIterator : ChainedFirehose
         SqlExecutionStep sqlExecutionStep,
         IQueryStatePerExecution queryStatePerExecution,
         SparseArrayPool sparseArrayPool,
+        ISparseArray originalRow,
+        ISparseArray pSqlVariableRow,
+        SqlColumnDefinitionCollection oldNewTriggerFields,
+        ISparseArray oldTriggerRow,
+        ISparseArray newTriggerRow,
+        SqlColumnDefinitionCollection sourceTriggerFields,
+        ISparseArray sourceTriggerRow)
+    {
+        return ConstructProjectionRow(owner, executionOptions, sqlExecutionStep, queryStatePerExecution, sparseArrayPool, originalRow, 0, _positions.Length, pSqlVariableRow, oldNewTriggerFields, oldTriggerRow, newTriggerRow, sourceTriggerFields, sourceTriggerRow);
+    }
+
+    /// <summary>
+    /// Computes the values of the computed columns from <paramref name="start"/> on, <paramref name="count"/> of them, for a source row.
+    /// </summary>
+    internal ISparseArray ConstructProjectionRow(GlobalState owner, ExecutionOptions executionOptions, SparseArrayPool sparseArrayPool, ISparseArray originalRow, int start, int count)
+    {
+        return ConstructProjectionRow(owner, executionOptions, null, null, sparseArrayPool, originalRow, start, count, null, null, null, null, null, null);
+    }
+
+    /// <summary>
+    /// Computes the values of all computed columns without a source row, from SQL variables and trigger rows only.
+    /// </summary>
+    internal ISparseArray ConstructProjectionRow(
+        GlobalState owner,
+        ExecutionOptions executionOptions,
+        SparseArrayPool sparseArrayPool,
+        ISparseArray pSqlVariableRow,
+        SqlColumnDefinitionCollection oldNewTriggerFields,
+        ISparseArray oldTriggerRow,
+        ISparseArray newTriggerRow,
+        SqlColumnDefinitionCollection sourceTriggerFields,
+        ISparseArray sourceTriggerRow,
+        SqlExecutionStep sqlExecutionStep)
+    {
+        return ConstructProjectionRow(owner, executionOptions, sqlExecutionStep, null, sparseArrayPool, null, 0, _positions.Length, pSqlVariableRow, oldNewTriggerFields, oldTriggerRow, newTriggerRow, sourceTriggerFields, sourceTriggerRow);
+    }
+
+    /// <summary>
+    /// Projects a source row into a row of this firehose: the source columns followed by the computed ones.
+    /// </summary>
+    internal ISparseArray ProjectRow(
+        GlobalState owner,
+        ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        IQueryStatePerExecution queryStatePerExecution,
+        SparseArrayPool sparseArrayPool,
+        ISparseArray originalRow,
+        ISparseArray pSqlVariableRow,
+        SqlColumnDefinitionCollection oldNewTriggerFields,
+        ISparseArray oldTriggerRow,
+        ISparseArray newTriggerRow,
+        SqlColumnDefinitionCollection sourceTriggerFields,
+        ISparseArray sourceTriggerRow)
+    {
+        return Chain(owner, executionOptions, sqlExecutionStep, queryStatePerExecution, sparseArrayPool, originalRow, pSqlVariableRow, oldNewTriggerFields, oldTriggerRow, newTriggerRow, sourceTriggerFields, sourceTriggerRow);
+    }
+
+    /// <summary>
+    /// Maps columns of this firehose onto the columns of its source, so that the source can be read instead.
+    /// False, with null out values, when a column is computed and not a field of the source.
+    /// </summary>
+    internal bool TryGetSourceIndexer(int[] selectedOrdinals, out FirehoseResultSet sourceFirehoseResultSet, out int[] sourceOrdinals)
+    {
+        sourceFirehoseResultSet = null;
+        sourceOrdinals = new int[selectedOrdinals.Length];
+
+        for (int i = 0; i < selectedOrdinals.Length; i++)
+        {
+            int ordinal = selectedOrdinals[i];
+            int projection = ordinal - _sourceFieldCount;
+
+            if (ordinal >= 0 && ordinal < _sourceFieldCount)
+            {
+                sourceOrdinals[i] = ordinal;
+            }
+            else if (projection >= 0 && projection < _sourcePositions.Length && _sourcePositions[projection] >= 0)
+            {
+                sourceOrdinals[i] = _sourcePositions[projection];
+            }
+            else
+            {
+                sourceOrdinals = null;
+                return false;
+            }
+        }
+
+        sourceFirehoseResultSet = ChainedFirehoseResultSet;
+        return true;
+    }
+
+    /// <summary>
+    /// Gives the source and, for every column of this firehose, its position in the source row, when all computed columns are fields of the source.
+    /// </summary>
+    internal bool AcquireSource(out FirehoseResultSet sourceFirehoseResultSet, out int[] sourcePositions)
+    {
+        return TryGetSourceIndexer(Enumerable.Range(0, _sourceFieldCount + _positions.Length).ToArray(), out sourceFirehoseResultSet, out sourcePositions);
+    }
+
+    private ISparseArray ConstructProjectionRow(
+        GlobalState owner,
+        ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        IQueryStatePerExecution queryStatePerExecution,
+        SparseArrayPool sparseArrayPool,
+        ISparseArray originalRow,
+        int start,
+        int count,
         ISparseArray pSqlVariableRow,
         SqlColumnDefinitionCollection oldNewTriggerFields,
         ISparseArray oldTriggerRow,
@@ -160,11 +285,11 @@ public class ProjectionIterator : ChainedFirehose
         ISparseArray sourceTriggerRow)
     {
         // The pooled row has exactly one slot per projection.
-        SparseArray result = SparseArray.CreateWithPooling(owner, executionOptions, _positions.Length, sparseArrayPool);
+        SparseArray result = SparseArray.CreateWithPooling(owner, executionOptions, count, sparseArrayPool);
 
-        for (int i = 0; i < _positions.Length; i++)
+        for (int i = 0; i < count; i++)
         {
-            ProjectionMeta q = _projections[i];
+            ProjectionMeta q = _projections[start + i];
 
             try
             {
@@ -176,7 +301,7 @@ public class ProjectionIterator : ChainedFirehose
                         sqlExecutionStep,
                         sparseArrayPool,
                         queryStatePerExecution,
-                        OriginalRow,
+                        originalRow,
                         pSqlVariableRow,
                         oldNewTriggerFields,
                         oldTriggerRow,
@@ -187,14 +312,14 @@ public class ProjectionIterator : ChainedFirehose
             catch (Exception ex)
             {
                 // Make available important information for debugging purposes.
-                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-projection-iterator-produce-row-index", i);
+                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-projection-iterator-produce-row-index", start + i);
                 // AddOrKeepUntyped is used so details added by an inner projection that already
                 // failed are not overwritten as the exception passes outward.
                 ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-projection-iterator-produce-row-alias", Alias);
-                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-projection-iterator-produce-row-original-row", OriginalRow?.ToString());
+                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-projection-iterator-produce-row-original-row", originalRow?.ToString());
                 ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-projection-iterator-produce-row-query-object", MinimumFilterQueryObject?.ToString());
                 ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-projection-iterator-produce-row-fields", Fields?.ToString());
-                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-projection-iterator-produce-row-projection", q?.Expression?.GetDebugView());
+                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-sql-projection-iterator-produce-row-projection", q?.Expression?.ToString());
 
                 // A bare throw keeps the original stack trace, with the debug details attached in
                 // ex.Data.

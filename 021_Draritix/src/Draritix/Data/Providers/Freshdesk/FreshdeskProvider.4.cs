@@ -209,7 +209,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
 
   public override Boolean IsPublicDataSource => false;
 
-  public override IReadOnlyDictionary<String, DiscretionType> AssessedDiscretionTypes => EmptyAssessedDiscretionType.Value;
+  public override IReadOnlyDictionary<String, DiscretionType> AssessedDiscretionTypes => EmptyAssessedDiscretionType.CompanyFinancial;
 
   public override Boolean IsCommunityEdition => false;
 

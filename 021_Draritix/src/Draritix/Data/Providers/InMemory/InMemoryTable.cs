@@ -246,7 +246,7 @@ namespace Draritix.Data.Providers.InMemory
                 {
                     switch (filter.CompareOperator)
                     {
-                        case CompareOperator.EqualTo:
+                        case CompareOperator.Equals:
                             {
                                 object value = filter.Value;
                                 if (index.TryGetValue(value, out HashSet<long> candidateRows))
@@ -273,7 +273,7 @@ namespace Draritix.Data.Providers.InMemory
                                 }
                             }
                             break;
-                        case CompareOperator.NotEqualTo:
+                        case CompareOperator.NotEqual:
                             {
                                 object value = filter.Value;
                                 // A value absent from the index excludes nothing, so the set is
@@ -515,7 +515,7 @@ namespace Draritix.Data.Providers.InMemory
                 }
             }
         }
-        internal List<int> GetMatchingRowIndexesUnlocked(GlobalState owner, ExecutionOptions executionOptions, WhereFilter filter, int primaryKeyPosition)
+        internal List<int> GetMatchingRowIndexesUnlocked(GlobalState owner, ExecutionOptions executionOptions, SimpleFilterExpression filter, int primaryKeyPosition)
         {
             var rows = Data.Data;
             int rowCount = rows.Count;
@@ -532,7 +532,7 @@ namespace Draritix.Data.Providers.InMemory
             var result = new List<int>();
             if (simpleFilter != null && index != null)
             {
-                if (simpleFilter.CompareOperator == CompareOperator.EqualTo)
+                if (simpleFilter.CompareOperator == CompareOperator.Equals)
                 {
                     // The index only narrows candidates; each one is still checked against the
                     // whole filter.
@@ -588,7 +588,7 @@ namespace Draritix.Data.Providers.InMemory
         /// is tested in storage order. The row count is read once, so visit must not add or remove
         /// rows.
         /// </summary>
-        internal void VisitMatchingRowsUnlocked(GlobalState owner, ExecutionOptions executionOptions, WhereFilter filter, int primaryKeyPosition, Action<ISparseArray> visit)
+        internal void VisitMatchingRowsUnlocked(GlobalState owner, ExecutionOptions executionOptions, SimpleFilterExpression filter, int primaryKeyPosition, Action<ISparseArray> visit)
         {
             var rows = Data.Data;
             bool emptyFilter = filter.IsEmpty;
@@ -626,13 +626,13 @@ namespace Draritix.Data.Providers.InMemory
         /// on the primary key) and none of those columns has an index yet; this mirrors what
         /// GetLookupUnlocked accepts under a read lock.
         /// </summary>
-        internal bool LacksIndexForLookupUnlocked(WhereFilter filter, int primaryKeyPosition)
+        internal bool LacksIndexForLookupUnlocked(SimpleFilterExpression filter, int primaryKeyPosition)
         {
             bool written = false;
             for (int i = 0; i < filter.Count; i++)
             {
                 var simpleFilter = filter.GetFilter(i, out int columnIndex);
-                if (simpleFilter.CompareOperator == CompareOperator.EqualTo || (columnIndex == primaryKeyPosition && simpleFilter.CompareOperator == CompareOperator.In))
+                if (simpleFilter.CompareOperator == CompareOperator.Equals || (columnIndex == primaryKeyPosition && simpleFilter.CompareOperator == CompareOperator.In))
                 {
                     if (Indexes.ContainsKey(columnIndex))
                     {
@@ -643,7 +643,7 @@ namespace Draritix.Data.Providers.InMemory
             }
             return written;
         }
-        private (SimpleFilter filter, InMemoryTableIndex index) GetLookupUnlocked(WhereFilter filter, int primaryKeyPosition)
+        private (SimpleFilter filter, InMemoryTableIndex index) GetLookupUnlocked(SimpleFilterExpression filter, int primaryKeyPosition)
         {
             // Building an index mutates Indexes, so it happens only while this thread holds the
             // write lock; under a read lock only indexes that already exist are used.
@@ -657,7 +657,7 @@ namespace Draritix.Data.Providers.InMemory
             for (int i = 0; i < filter.Count; i++)
             {
                 var simpleFilter = filter.GetFilter(i, out int columnIndex);
-                if (simpleFilter.CompareOperator == CompareOperator.EqualTo || simpleFilter.CompareOperator == CompareOperator.In)
+                if (simpleFilter.CompareOperator == CompareOperator.Equals || simpleFilter.CompareOperator == CompareOperator.In)
                 {
                     if (columnIndex == primaryKeyPosition)
                     {
@@ -670,7 +670,7 @@ namespace Draritix.Data.Providers.InMemory
                             return (simpleFilter, existing);
                         }
                     }
-                    else if (simpleFilter.CompareOperator == CompareOperator.EqualTo && equalityFilter == null)
+                    else if (simpleFilter.CompareOperator == CompareOperator.Equals && equalityFilter == null)
                     {
                         equalityFilter = simpleFilter;
                         equalityColumnIndex = columnIndex;
@@ -680,7 +680,7 @@ namespace Draritix.Data.Providers.InMemory
             for (int i = 0; i < filter.Count; i++)
             {
                 var simpleFilter = filter.GetFilter(i, out int columnIndex);
-                if (simpleFilter.CompareOperator == CompareOperator.EqualTo && Indexes.TryGetValue(columnIndex, out var readIndex))
+                if (simpleFilter.CompareOperator == CompareOperator.Equals && Indexes.TryGetValue(columnIndex, out var readIndex))
                 {
                     return (simpleFilter, readIndex);
                 }
@@ -691,7 +691,7 @@ namespace Draritix.Data.Providers.InMemory
             }
             return (null, null);
         }
-        private void AddMatchingCandidatesUnlocked(GlobalState owner, ExecutionOptions executionOptions, WhereFilter filter, InMemoryTableIndex index, object value, List<int> result)
+        private void AddMatchingCandidatesUnlocked(GlobalState owner, ExecutionOptions executionOptions, SimpleFilterExpression filter, InMemoryTableIndex index, object value, List<int> result)
         {
             if (value == null || !index.TryGetValue(value, out HashSet<long> candidates))
             {

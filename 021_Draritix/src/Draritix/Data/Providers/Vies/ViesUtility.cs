@@ -171,9 +171,9 @@ public static class ViesUtility
             lockObject.Wait(
                 owner,
                 executionOptions,
-                timeoutInMs: timeout,
+                millisecondsTimeout: timeout,
                 cancellationToken: token,
-                codeLocation: "itgenduy051"
+                messageCode: "itgenduy051"
             )
         )
         {
@@ -216,10 +216,10 @@ public static class ViesUtility
                 var activity =
                     executionOptions.StartActivityExternalTransactionLocked(
                         owner,
-                        externalSystemName: "VIES",
+                        serviceName: "VIES",
                         type: "Lookup",
-                        subject: value,
-                        info: "request"
+                        naturalKey: value,
+                        name: "request"
                     );
 
                 Exception? exception = null;
@@ -268,7 +268,7 @@ public static class ViesUtility
                                     executionOptions,
                                     "fenladex_ttn369_msg"
                                 ),
-                                expressions: value
+                                parameter1: value
                             );
                     }
                 }
@@ -286,7 +286,7 @@ public static class ViesUtility
                         $"VIES check failed with service error: {exAgain.Message}.",
                         "itgenttn371",
                         LoggingLevel.Warning, // Only logged
-                        subject: value
+                        naturalKey: value
                     );
 
                     // With tryTimeout set, the next try starts immediately. Otherwise the wait
@@ -307,7 +307,7 @@ public static class ViesUtility
                                 secBeforeRetry,
                                 "itgenttn368",
                                 "retry vies api",
-                                expressions:
+                                null, consecutiveSleeps:
                                 amountExecuted
                             );
                         }
@@ -352,7 +352,7 @@ public static class ViesUtility
                         $"VIES check failed with type load exception: {eTypeLoad.Message}.",
                         "itgenttn375",
                         LoggingLevel.Warning, // Only logged
-                        subject: value
+                        naturalKey: value
                     );
 
                     return null;
@@ -371,7 +371,7 @@ public static class ViesUtility
                         $"VIES check failed with service error: {eService.Message}.",
                         "itgenttn374",
                         LoggingLevel.Warning, // Only logged
-                        subject: value
+                        naturalKey: value
                     );
 
                     return null;
@@ -390,7 +390,7 @@ public static class ViesUtility
                         $"VIES check failed with generic error: {eViesValidation.Message}.",
                         "itgenttn370",
                         LoggingLevel.Warning, // Only logged
-                        subject: value
+                        naturalKey: value
                     );
 
                     return null;
@@ -440,7 +440,7 @@ public static class ViesUtility
                         $"VIES check on {result.Value.Name}, {result.Value.Address} for {result.Value.CountryCode}{result.Value.VatNumber} at {result.Value.RequestDate}.",
                         "itgenttn366",
                         LoggingLevel.Info,
-                        subject: value
+                        naturalKey: value
                     );
                 }
                 else
@@ -451,7 +451,7 @@ public static class ViesUtility
                         $"VIES check FAILED on {result.Value.Name}, {result.Value.Address} for {result.Value.CountryCode}{result.Value.VatNumber} at {result.Value.RequestDate}.",
                         "itgenttn376",
                         LoggingLevel.Error,
-                        subject: value
+                        naturalKey: value
                     );
                 }
             }
@@ -465,7 +465,7 @@ public static class ViesUtility
             lockObject.Release(
                 owner,
                 executionOptions,
-                codeLocation: "itgenduy052"
+                messageCode: "itgenduy052"
             );
         }
     }

@@ -11,27 +11,16 @@ internal sealed class PSqlDebugParseTree : PSqlParseTree
   /// <summary>
   /// Creates an instance.
   /// </summary>
-  internal PSqlDebugParseTree(IProviderManager manager, ParameterList parameters, IManageQueryPlanState queryPlanState)
+  internal PSqlDebugParseTree(IProviderManager manager, ParameterList parameters, QueryPlanState queryPlanState)
   {
     Manager = manager;
     Parameters = parameters;
     QueryPlanState = queryPlanState;
   }
 
-  #region Mutable state used while parsing
+  public override IProviderManager Manager { get; }
 
-  /// <summary>
-  /// Set during parsing before use; null until then.
-  /// </summary>
-  public PSqlScope ActiveScope { get; set; } = null!;
+  public override ParameterList Parameters { get; }
 
-  public int VariableIndex { get; set; }
-
-  #endregion
-
-  public IProviderManager Manager { get; }
-
-  public ParameterList Parameters { get; }
-
-  public IManageQueryPlanState QueryPlanState { get; }
+  public override QueryPlanState QueryPlanState { get; }
 }

@@ -13,5 +13,7 @@ public enum PSqlStepPointKind
     Pass,
     Handler,
     Call,
-    EmbeddedSql
+    EmbeddedSql,
+    ExecuteImmediate,
+    FunctionCall
 }

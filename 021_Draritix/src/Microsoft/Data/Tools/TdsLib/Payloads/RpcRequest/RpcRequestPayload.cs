@@ -2,7 +2,6 @@ using System.Collections;
 using BusinessData;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Encryption;
 using Microsoft.Data.Tools.TdsLib.Buffer;
 using Microsoft.Data.Tools.TdsLib.Payloads.MessageStreams;
 using Microsoft.Data.Tools.TdsLib.Serialization;

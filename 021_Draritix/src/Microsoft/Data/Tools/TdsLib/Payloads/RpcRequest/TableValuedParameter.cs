@@ -1,6 +1,5 @@
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Encryption;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 using Microsoft.SqlServer.Server;
 
@@ -133,7 +132,7 @@ public class TableValuedParameters : List<TableValuedParameter>
 
                         var dotnetDataType = TdsDataModel.MapSystemDataTypeNameToDotnetDataTypeName(owner, executionOptions, databaseName);
 
-                        var parameterOther = new Parameter(owner, executionOptions, parameterName, dotnetDataType);
+                        var parameterOther = new Parameter(owner, executionOptions, parameterName, dotnetDataType, null);
                         parameterList.Add(owner, executionOptions, parameterOther);
                     }
                 }

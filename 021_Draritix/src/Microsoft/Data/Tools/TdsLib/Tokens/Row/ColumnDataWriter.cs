@@ -65,7 +65,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                     AppendBit(owner, executionOptions, pool, buffers, typeInfo, tdsVersion, value, cache, columnName);
                     break;
                 case ColumnDataType.CHAR:
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr069", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_char_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr069", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_char_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
                 case ColumnDataType.DATEN:
                     AppendDateN(owner, executionOptions, pool, buffers, typeInfo, tdsVersion, value, cache, columnName);
                     break;
@@ -85,7 +85,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                     AppendDateTimeOffsetN(owner, executionOptions, pool, buffers, typeInfo, tdsVersion, value, cache, columnName);
                     break;
                 case ColumnDataType.DECIMAL:
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr051", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_dec_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr051", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_dec_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
                 case ColumnDataType.DECIMALN:
                     AppendDecimaln(owner, executionOptions, pool, buffers, typeInfo, tdsVersion, value, cache, columnName);
                     break;
@@ -120,7 +120,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                     AppendIntN(owner, executionOptions, pool, buffers, typeInfo, tdsVersion, value, cache, columnName);
                     break;
                 case ColumnDataType.JSON:
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr052", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_json_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr052", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_json_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
                 case ColumnDataType.MONEY4:
                     AppendMoney4(owner, executionOptions, pool, buffers, typeInfo, tdsVersion, value, cache, columnName);
                     break;
@@ -137,7 +137,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                     AppendNText(owner, executionOptions, pool, buffers, typeInfo, tdsVersion, value, cache, columnName);
                     break;
                 case ColumnDataType.NUMERIC:
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr056", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_numeric_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr056", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_numeric_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
                 case ColumnDataType.NUMERICN:
                     AppendNumericN(owner, executionOptions, pool, buffers, typeInfo, tdsVersion, value, cache, columnName);
                     break;
@@ -159,17 +159,17 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                     AppendTimeN(owner, executionOptions, pool, buffers, typeInfo, tdsVersion, value, cache, columnName);
                     break;
                 case ColumnDataType.VARBINARY:
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr057", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_varbinary_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr057", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_varbinary_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
                 case ColumnDataType.VARCHAR:
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr058", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_varchar_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr058", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_varchar_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
                 case ColumnDataType.BINARY:
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr059", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_binary_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr059", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_binary_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
                 case ColumnDataType.XML:
                     AppendXml(owner, executionOptions, pool, buffers, tdsVersion, value, cache, columnName);
                     break;
                 case ColumnDataType.NULL:
                     break;
-                default:throw new DraritixTdsException(owner, executionOptions, "itgenrtr062", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
+                default:throw new DraritixTdsException(owner, executionOptions, "itgenrtr062", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unsupported_datatype_dot_par1}"), typeInfo.ColumnDataType), null, null, columnName);
             }
         }
 
@@ -209,7 +209,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                 // is thrown after the length byte is already in buffers.
                 if (typeInfo.LengthBytes == null)
                 {
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr066", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_length_dot}"), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr066", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_length_dot}"), null, null, columnName);
                 }
 
                 {
@@ -235,7 +235,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                     case 8:
                         AppendInt8(owner, executionOptions, pool, buffers, typeInfo, tdsVersion, value, cache, columnName);
                         break;
-                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr065", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_length_unsupported_dot_par1}"), typeInfo.LengthBytes), null, null, columnName);
+                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr065", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_length_unsupported_dot_par1}"), typeInfo.LengthBytes), null, null, columnName);
                 }
             }
             else
@@ -252,7 +252,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                 // 4 and 8 are accepted.
                 if (typeInfo.LengthBytes == null)
                 {
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr074", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_length_dot}"), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr074", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_length_dot}"), null, null, columnName);
                 }
 
                 {
@@ -272,7 +272,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                     case 8:
                         AppendFlt8(owner, executionOptions, pool, buffers, typeInfo, tdsVersion, value, cache, columnName);
                         break;
-                    default: throw new DraritixTdsException(owner, executionOptions, "itgenogn672", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_length_unsupported_dot_par1}"), typeInfo.LengthBytes), null, null, columnName);
+                    default: throw new DraritixTdsException(owner, executionOptions, "itgenogn672", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_length_unsupported_dot_par1}"), typeInfo.LengthBytes), null, null, columnName);
                 }
             }
             else
@@ -365,7 +365,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
             {
                 // The message names the type and the column. The extra detail is the value's text,
                 // cut to 256 characters.
-                throw new DraritixTdsException(owner, executionOptions, "itgenrtr049", StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr049_msg_par2"), typeInfo.ColumnDataType, columnName), null, null, $"{value}".CutOutWithEllipsis(256));
+                throw new DraritixTdsException(owner, executionOptions, "itgenrtr049", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr049_msg_par2"), typeInfo.ColumnDataType, columnName), null, null, $"{value}".CutOutWithEllipsis(256));
             }
 
             var columnLength = typeInfo.LengthBytes.Value;
@@ -440,7 +440,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
             // XML is only written in PLP form, so versions before 7.2 are rejected.
             if (!IsLargeType(tdsVersion))
             {
-                throw new DraritixTdsException(owner, executionOptions, "itgenrtr133", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_ctr003_msg_par1}"), tdsVersion), null, null, columnName);
+                throw new DraritixTdsException(owner, executionOptions, "itgenrtr133", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_ctr003_msg_par1}"), tdsVersion), null, null, columnName);
             }
 
             var data = GetString(owner, executionOptions, value);
@@ -452,7 +452,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
         {
             if (typeInfo.LengthBytes == null)
             {
-                throw new DraritixTdsException(owner, executionOptions, "itgenrtr072", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_length_dot}"), null, null, columnName);
+                throw new DraritixTdsException(owner, executionOptions, "itgenrtr072", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_length_dot}"), null, null, columnName);
             }
 
             var columnLength = typeInfo.LengthBytes.Value;
@@ -491,7 +491,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
         {
             if (typeInfo.LengthBytes == null)
             {
-                throw new DraritixTdsException(owner, executionOptions, "itgenrtr073", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_length_dot}"), null, null, columnName);
+                throw new DraritixTdsException(owner, executionOptions, "itgenrtr073", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_length_dot}"), null, null, columnName);
             }
 
             var columnLength = typeInfo.LengthBytes.Value;
@@ -770,7 +770,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
             {
                 // This type has a fixed width and no null marker, so a null value is rejected
                 // instead of being written.
-                throw new DraritixTdsException(owner, executionOptions, "itgenrtr107", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_null_not_supported_dot}"), null, null, columnName);
+                throw new DraritixTdsException(owner, executionOptions, "itgenrtr107", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_null_not_supported_dot}"), null, null, columnName);
             }
         }
 
@@ -800,7 +800,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
             }
             else
             {
-                throw new DraritixTdsException(owner, executionOptions, "itgenrtr108", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_null_not_supported_dot}"), null, null, columnName);
+                throw new DraritixTdsException(owner, executionOptions, "itgenrtr108", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_null_not_supported_dot}"), null, null, columnName);
             }
         }
 
@@ -815,7 +815,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                 // surface before a missing-length error.
                 if (typeInfo.LengthBytes == null)
                 {
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr103", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_length_dot}"), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr103", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_length_dot}"), null, null, columnName);
                 }
 
                 {
@@ -863,7 +863,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                             dataBuffer.WriteUInt32LE(owner, executionOptions, "itgenogn682", threeHundredths, index);
                         }
                         break;
-                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr104", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_length_unsupported_dot_par1}"), typeInfo.LengthBytes), null, null, columnName);
+                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr104", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_length_unsupported_dot_par1}"), typeInfo.LengthBytes), null, null, columnName);
                 }
 
             }
@@ -879,7 +879,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
             {
                 if (typeInfo.Scale == null)
                 {
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr109", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_scale_dot}"), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr109", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_scale_dot}"), null, null, columnName);
                 }
 
                 byte timeValueUnits;
@@ -901,7 +901,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                     case 7:
                         timeValueUnits = 5;
                         break;
-                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr110", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_scale_dot_par1}"), typeInfo.Scale), null, null, columnName);
+                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr110", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_scale_dot_par1}"), typeInfo.Scale), null, null, columnName);
                 }
 
                 var buffer = ByteBuffer.CreateWithPooling(owner, executionOptions, pool, 1 + timeValueUnits);
@@ -964,7 +964,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                             index = buffer.WriteUInt8(owner, executionOptions, "itgenogn392", value08, index);
                         }
                         break;
-                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr111", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_length_dot_par1}"), timeValueUnits), null, null, columnName);
+                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr111", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_length_dot_par1}"), timeValueUnits), null, null, columnName);
                 }
             }
             else
@@ -979,7 +979,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
             {
                 if (typeInfo.Scale == null)
                 {
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr112", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_scale_dot}"), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr112", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_scale_dot}"), null, null, columnName);
                 }
                 byte timeValueUnits;
                 switch (typeInfo.Scale.Value)
@@ -997,7 +997,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                     case 7:
                         timeValueUnits = 5;
                         break;
-                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr113", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_scale_dot_par1}"), typeInfo.Scale), null, null, columnName);
+                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr113", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_scale_dot_par1}"), typeInfo.Scale), null, null, columnName);
                 }
                 // The length byte covers the time bytes plus 3 date bytes, for example 8 for
                 // scales 5 to 7. The buffer is one byte larger to hold the length byte itself.
@@ -1064,7 +1064,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                                     index = buffer.WriteUInt8(owner, executionOptions, "itgenogn406", value08, index);
                                 }
                                 break;
-                            default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr114", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_length_dot_par1}"), length), null, null, columnName);
+                            default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr114", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_length_dot_par1}"), length), null, null, columnName);
                         }
                     }
 
@@ -1097,7 +1097,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
             {
                 if (typeInfo.Scale == null)
                 {
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr115", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_scale_dot}"), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr115", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_scale_dot}"), null, null, columnName);
                 }
                 byte timeValueUnits;
                 switch (typeInfo.Scale.Value)
@@ -1115,7 +1115,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                     case 7:
                         timeValueUnits = 5;
                         break;
-                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr116", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_scale_dot_par1}"), typeInfo.Scale), null, null, columnName);
+                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr116", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_scale_dot_par1}"), typeInfo.Scale), null, null, columnName);
                 }
                 // The length byte covers the time bytes, 3 date bytes and 2 offset bytes, for
                 // example 10 for scales 5 to 7.
@@ -1147,7 +1147,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                 }
                 else
                 {
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr135", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_type_dot_par1}"), value == null ? "nullable" : value.GetType().Name), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr135", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_type_dot_par1}"), value == null ? "nullable" : value.GetType().Name), null, null, columnName);
 
                 }
                 {
@@ -1200,7 +1200,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                                 index = buffer.WriteUInt8(owner, executionOptions, "itgenogn714", value08, index);
                             }
                             break;
-                        default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr134", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_length_dot_par1}"), length), null, null, columnName);
+                        default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr134", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_length_dot_par1}"), length), null, null, columnName);
                     }
                 }
 
@@ -1266,7 +1266,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
             }
             else
             {
-                throw new DraritixTdsException(owner, executionOptions, "itgenrtr101", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_null_not_supported_dot}"), null, null, columnName);
+                throw new DraritixTdsException(owner, executionOptions, "itgenrtr101", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_null_not_supported_dot}"), null, null, columnName);
             }
         }
 
@@ -1296,7 +1296,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
             }
             else
             {
-                throw new DraritixTdsException(owner, executionOptions, "itgenrtr102", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_null_not_supported_dot}"), null, null, columnName);
+                throw new DraritixTdsException(owner, executionOptions, "itgenrtr102", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_null_not_supported_dot}"), null, null, columnName);
             }
         }
 
@@ -1308,7 +1308,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                 // Null uses the shared ByteLengthNull.
                 if (typeInfo.LengthBytes == null)
                 {
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr075", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_length_dot}"), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr075", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_length_dot}"), null, null, columnName);
                 }
 
                 {
@@ -1353,7 +1353,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                             index = dataBuffer.WriteUInt32LE(owner, executionOptions, "itgenogn281", (uint)longValue, index);
                         }
                         break;
-                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr076", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_length_unsupported_dot_par1}"), typeInfo.LengthBytes), null, null, columnName);
+                    default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr076", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_length_unsupported_dot_par1}"), typeInfo.LengthBytes), null, null, columnName);
                 }
             }
             else
@@ -1395,11 +1395,11 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
             {
                 if (typeInfo.Precision == null)
                 {
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr119", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_precision_dot}"), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr119", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_precision_dot}"), null, null, columnName);
                 }
                 if (typeInfo.Scale == null)
                 {
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr120", Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_scale_dot}"), null, null, columnName);
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr120", Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_expected_scale_dot}"), null, null, columnName);
                 }
 
                 byte precision = typeInfo.Precision.Value;
@@ -1409,7 +1409,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                 // value is rejected.
                 if (precision < MinPrecision || precision > MaxPrecision)
                 {
-                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr121", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_precision_dot_par1}"), typeInfo.Precision));
+                    throw new DraritixTdsException(owner, executionOptions, "itgenrtr121", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_precision_dot_par1}"), typeInfo.Precision));
                 }
 
                 var isNegative = false;
@@ -1457,7 +1457,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                         case 8: index = dataBuffer.Write(owner, executionOptions, "itgenogn728", bytes, index); break;
                         case 12: index = dataBuffer.Write(owner, executionOptions, "itgenogn742", bytes, index); break;
                         case 16: index = dataBuffer.Write(owner, executionOptions, "itgenogn743", bytes, index); break;
-                        default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr117", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_length_dot_par1}"), length));
+                        default: throw new DraritixTdsException(owner, executionOptions, "itgenrtr117", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_length_dot_par1}"), length));
                     }
                 }
             }
@@ -1481,7 +1481,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
 
             if (sqlVariantValue == null || sqlVariantValue.RawData == null)
             {
-                throw new DraritixTdsException(owner, executionOptions, "itgenrtr068", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_type_dot_par1}"), value.GetType().Name), null, null, columnName);
+                throw new DraritixTdsException(owner, executionOptions, "itgenrtr068", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_type_dot_par1}"), value.GetType().Name), null, null, columnName);
             }
 
             // RawData is appended unchanged. Nothing here adds a length or type header, so RawData
@@ -1501,7 +1501,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
             // Only byte[], null and DBNull are accepted. Both null forms produce the NULL marker.
             if (value != null && value != DBNull.Value && !(value is byte[]))
             {
-                throw new DraritixTdsException(owner, executionOptions, "itgenrtr118", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_type_dot_par1}"), value.GetType().Name), null, null, columnName);
+                throw new DraritixTdsException(owner, executionOptions, "itgenrtr118", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_type_dot_par1}"), value.GetType().Name), null, null, columnName);
             }
 
             byte[] data = (value == null || value == DBNull.Value) ? null : (byte[])value;

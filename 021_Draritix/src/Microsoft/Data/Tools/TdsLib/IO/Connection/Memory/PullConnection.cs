@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Basics.Extensions;
 
 using Microsoft.Data.Tools.TdsLib.Buffer;
 using System;

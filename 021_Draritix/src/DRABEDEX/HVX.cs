@@ -1,0 +1,18 @@
+using System;
+
+namespace DRABEDEX
+{
+    /// <summary>
+    /// Marks a model class with a numeric flag value, kept for readers by reflection.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+    internal sealed class HVX : Attribute
+    {
+        public HVX(int value)
+        {
+            Value = value;
+        }
+
+        public int Value { get; }
+    }
+}

@@ -1,0 +1,564 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using Draritix.Basics;
+
+namespace Draritix.Data;
+
+/// <summary>
+/// The reading of the tables of the data dictionary: each table name leads to its columns and to the generator of its
+/// rows.
+/// </summary>
+public partial class DataDictionaryProvider
+{
+    /// <summary>
+    /// Number of rows kept for reuse while the rows of a table are generated.
+    /// </summary>
+    private const int DictionaryRowPoolSize = 100;
+
+    /// <summary>
+    /// The catalog of the tables of the data dictionary, under which its keys and columns look them up.
+    /// </summary>
+    protected override string MainCatalog => Name;
+
+    /// <summary>
+    /// Adds the columns of a table of the data dictionary, numbering them from the position given.
+    /// </summary>
+    private delegate void DictionaryColumnsDeclaration(GlobalState owner, ExecutionOptions executionOptions, DatabaseColumnDefinitionCollection columns, ref int position);
+
+    /// <summary>
+    /// What a generator of the rows of a table of the data dictionary is asked with.
+    /// </summary>
+    private sealed record DictionaryRequest(GlobalState Owner, ExecutionOptions Options, SqlExecutionStep Step, ObjectDefinition Definition, QueryObject Query, ParameterList Parameters, SparseArrayPool Pool);
+
+    /// <summary>
+    /// A table of the data dictionary: its columns, as name and .NET data type separated by a colon (string when no
+    /// type is given) in the order of the values of its rows, or the method which declares them; and the generator of
+    /// its rows.
+    /// </summary>
+    private sealed record DictionaryTable(string Columns, DictionaryColumnsDeclaration Declaration, Func<DictionaryRequest, IEnumerable<ISparseArray>> Rows)
+    {
+        public DictionaryTable(string columns, Func<DictionaryRequest, IEnumerable<ISparseArray>> rows)
+            : this(columns, null, rows)
+        {
+        }
+    }
+
+    /// <summary>
+    /// The columns describing a provider and its data container, with which many tables start.
+    /// </summary>
+    private const string ProviderColumns = "PROVIDER_NAME PROVIDER_DESCRIPTION PROVIDER_SHORT_NAME PROVIDER_DATA_CONTAINER_ALIAS PROVIDER_DATA_CONTAINER_ID PROVIDER_INSTANCE_UID:guid ";
+
+    /// <summary>
+    /// The provider columns of the tables on registered providers, whose instance is filtered as PROVIDER_UID.
+    /// </summary>
+    private const string ProviderUidColumns = "PROVIDER_NAME PROVIDER_DESCRIPTION PROVIDER_SHORT_NAME PROVIDER_DATA_CONTAINER_ALIAS PROVIDER_DATA_CONTAINER_ID PROVIDER_UID:guid ";
+
+    /// <summary>
+    /// The platform, support and documentation facts of a provider.
+    /// </summary>
+    private const string ProviderPlatformColumns = "IS_PRODUCTION_USE_ALLOWED:boolean IS_PUBLIC_DATA_SOURCE:boolean IS_COMMUNITY_EDITION:boolean IS_INFLUENCER_MAXIMUM_NUMBER_OF_JOINS:boolean "
+        + "PLATFORM_TECHNICAL_DOCUMENTATION_URL PLATFORM_TECHNICAL_SUPPORT_EMAIL_ADDRESS PLATFORM_TECHNICAL_SUPPORT_URL PLATFORM_TECHNICAL_SUPPORT_PHONE_NUMBER PLATFORM_TECHNICAL_SUPPORT_DISCORD_COMMUNITY "
+        + "PLATFORM_FUNCTIONAL_DOCUMENTATION_URL PLATFORM_FUNCTIONAL_SUPPORT_EMAIL_ADDRESS PLATFORM_FUNCTIONAL_SUPPORT_URL PLATFORM_FUNCTIONAL_SUPPORT_PHONE_NUMBER PLATFORM_FUNCTIONAL_SUPPORT_DISCORD_COMMUNITY "
+        + "DOWNLOAD_IMPLEMENTATION_URL DOCUMENTATION_URL PLATFORM_MARKETPLACE_URL ";
+
+    /// <summary>
+    /// The properties of a partition, from its short name on.
+    /// </summary>
+    private const string PartitionColumns = "SHORT_NAME NAME DESCRIPTION LABEL ALLOW_WRITE:boolean IS_SELECTED:boolean IS_USED:boolean FIRST_USE_DATE_UTC:datetime MASTER_ROLLUP ROLLUP IS_SELECTED_BY_DEFAULT:boolean ";
+
+    /// <summary>
+    /// The company running a partition.
+    /// </summary>
+    private const string PartitionCompanyColumns = "COMPANY_NAME COMPANY_ADDRESS_LINE1 COMPANY_CITY COMPANY_STATE COMPANY_POSTAL_CODE COMPANY_COUNTRY COMPANY_EMAIL_ADDRESS COMPANY_PHONE COMPANY_WEB_SITE COMPANY_SERVER_MOVE_DATE_UTC:datetime "
+        + "COMPANY_COC_NUMBER COMPANY_IBAN_NUMBER COMPANY_RSIN_NUMBER COMPANY_WAGE_TAX_NUMBER COMPANY_VAT_NUMBER COMPANY_TWITTER_ACCOUNT ";
+
+    /// <summary>
+    /// The moments of a partition.
+    /// </summary>
+    private const string PartitionMomentColumns = "CREATED_UTC:datetime MODIFIED_UTC:datetime OBJECT_ID:guid SELECTED_LAST_MODIFIED_UTC:datetime SELECTED_LAST_SET_UTC:datetime SELECTED_LAST_UNSET_UTC:datetime ";
+
+    /// <summary>
+    /// The input/output of a session, in total and for reads, writes and other actions.
+    /// </summary>
+    private const string SessionIOColumns = "IO_COUNT:int64 IO_BYTES_SENT:int64 IO_BYTES_RECEIVED:int64 IO_DURATION_CLOCK_MS:double "
+        + "READ_IO_COUNT:int64 READ_IO_BYTES_SENT:int64 READ_IO_BYTES_RECEIVED:int64 READ_IO_DURATION_CLOCK_MS:double "
+        + "WRITE_IO_COUNT:int64 WRITE_IO_BYTES_SENT:int64 WRITE_IO_BYTES_RECEIVED:int64 WRITE_IO_DURATION_CLOCK_MS:double "
+        + "OTHER_IO_COUNT:int64 OTHER_IO_BYTES_SENT:int64 OTHER_IO_BYTES_RECEIVED:int64 OTHER_IO_DURATION_CLOCK_MS:double ";
+
+    /// <summary>
+    /// The user interface from which an action came.
+    /// </summary>
+    private const string GuiColumns = "CALLING_PROVIDER_ALIAS BILLING_ID GUI_ACTION GUI_OS_USER GUI_EXTERNAL_IP_V6_ADDRESS GUI_EXTERNAL_IP_V6_PORT:uint16 GUI_USER GUI_MODULE_NAME GUI_MODULE_VERSION GUI_MACHINE ";
+
+    /// <summary>
+    /// The columns of the single row of DUAL and DOUBLE and of the empty table EMPTY: one value of each kind.
+    /// </summary>
+    private const string DummyColumns = "DUMMY_STRING DUMMY_INT16:int16 DUMMY_INT32:int32 DUMMY_INT64:int64 DUMMY_DATETIME:datetime DUMMY_DATE:datetime DUMMY_DOUBLE:double DUMMY_FLOAT:float DUMMY_DECIMAL:decimal "
+        + "DUMMY_GUID:guid DUMMY_BLOB:byte[] DUMMY_NULL_01 DUMMY_NULL_02 DUMMY_NULL_03 DUMMY_NULL_04 DUMMY_NULL_05 DUMMY_NULL_06 DUMMY_NULL_07 DUMMY_NULL_08 DUMMY_NULL_09 DUMMY_NULL_10 DUMMY_NULL_11 "
+        + "DUMMY_STRING_NUMBER DUMMY_BOOLEAN:boolean DUMMY_NULL_12 DUMMY_DOUBLE_2:double DUMMY_DOUBLE_3:double DUMMY_CHAR:char DUMMY_NULL_13 DUMMY_UINT16:uint16 DUMMY_UINT32:uint32 DUMMY_UINT64:uint64 "
+        + "DUMMY_IP_V6_ADDRESS DUMMY_IP_V4_MAPPED_ADDRESS DUMMY_NULL_14";
+
+    /// <summary>
+    /// The columns of a key of a table, one row per column of the key; foreign keys name the referenced columns.
+    /// </summary>
+    private static string GetKeyColumns(bool foreignKeys)
+        => "ID:int64 " + ProviderColumns + "TABLE_NAME TABLE_FULL_QUALIFIED_NAME TABLE_TYPE TABLE_CATALOG_NAME TABLE_SCHEMA_NAME KEY_NAME "
+           + (foreignKeys ? "" : "KEY_TYPE ")
+           + "KEY_GUARANTEE COLUMN_COUNT:int32 POSITION:int32 COLUMN_NAME "
+           + (foreignKeys ? "REFERENCED_SCHEMA_NAME REFERENCED_TABLE_NAME REFERENCED_COLUMN_NAME " : "")
+           + "KIND DESCRIPTION";
+
+    /// <summary>
+    /// The tables of the data dictionary whose rows are generated here, by upper-case table name.
+    /// </summary>
+    private Dictionary<string, DictionaryTable> GetDictionaryTables()
+    {
+        return new Dictionary<string, DictionaryTable>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["RANGE"] = new("VALUE:int64 GENERATED_UTC:datetime RANDOM_BLOB:byte[]",
+                r => GetRandomBlobSlices(r.Owner, r.Options, r.Definition, r.Step, r.Pool, r.Parameters)),
+
+            [DD_SYSTEM_DATA_CONTAINER_PROPERTIES_UC] = new("DATA_CONTAINER_ALIAS PROVIDER_NAME PROVIDER_INSTANCE_UID:guid PROPERTY_CODE PROPERTY_VALUE CLIENT_ID REDIRECT_URL",
+                r => GetVariantValueLists(Manager, r.Owner, r.Options, r.Step, r.Definition, r.Pool)),
+
+            [DD_SYSTEM_OAUTH_FLOW_EVENTS_UC] = new("ID:int64 UID:guid OCCURRENCE_UTC:datetime MESSAGE_CODE DESCRIPTION EVENT_URL ANONYMIZED_ACCESS_TOKEN ANONYMIZED_REFRESH_TOKEN CLIENT_ID ANONYMIZED_CLIENT_SECRET "
+                + "ANONYMIZED_AUTHORIZATION_CODE PROVIDER_NAME DATA_CONTAINER_ALIAS DATA_CONTAINER_ID PROVIDER_INSTANCE_UID:guid TOKEN_EXPIRY_DATE_UTC:datetime",
+                r => GetReadOnlyDataWithScalarUnobtainableFunctionParameters(r.Owner, r.Options, r.Step, Manager, r.Pool)),
+
+            [DD_SYSTEM_DATA_CONTAINERS_UC] = new("DATA_CONTAINER_ALIAS DATA_CONTAINER_ID PROVIDER_INSTANCE_UID:guid IS_DEFAULT_PROVIDER:boolean IS_SERVICE_PROVIDER:boolean PROVIDER_NAME PROVIDER_SHORT_NAME PROVIDER_DESCRIPTION "
+                + "DATABASE_VERSION DATABASE_VERSION_NUMBER DATABASE_SERVICE_TIER DATABASE_PRICING_TIER DATABASE_POOL_DESCRIPTION USER_LANGUAGE_CODE SESSION_TIME_UTC_OFFSET_SECONDS:int32 "
+                + "NUMBER_OF_AVAILABLE_PARTITIONS:int32 NUMBER_OF_SELECTED_PARTITIONS:int32 USER_LOG_ON_CODE USER_LANGUAGE USER_FULL_NAME USER_EMAIL_ADDRESS USER_PHONE_NUMBER USER_MOBILE_NUMBER "
+                + "USER_FIRST_NAME USER_MIDDLE_NAME USER_LAST_NAME USER_LINKED_IN USER_SKYPE USER_WEB_SITE USER_TWITTER USER_NATIONALITY USER_TITLE COMPANY_ID COMPANY_NAME COMPANY_PHONE COMPANY_BIC "
+                + "COMPANY_IBAN COMPANY_WEB_SITE COMPANY_SIRET_NUMBER COMPANY_RSIN_NUMBER COMPANY_VAT_NUMBER COMPANY_WAGE_TAX_NUMBER COMPANY_GLN_NUMBER COMPANY_CURRENCY_CODE COMPANY_CITY "
+                + "COMPANY_COC_NUMBER COMPANY_EMAIL_ADDRESS COMPANY_FULL_TIME_EMPLOYEES:int32 COMPANY_DATE_ESTABLISHED:datetime COMPANY_LEGAL_FORM COMPANY_PAYPAL_IDENTIFIER COMPANY_TRADENAMES "
+                + "COMPANY_ADDRESS_LINE1 COMPANY_ADDRESS_LINE2 COMPANY_ADDRESS_LINE3 COMPANY_POSTAL_CODE COMPANY_COUNTRY COMPANY_STATE USER_FULL_NAME_AND_COMPANY USER_GENDER USER_ID "
+                + "USER_PREFERRED_LANGUAGE USER_LAST_LOGON_UTC:datetime USER_PICTURE_BLOB:byte[] USER_PICTURE_MIME_TYPE USER_PICTURE_URL CONSUMPTION_LAST_CALL:int64 SECONDLY_LIMIT:int64 "
+                + "SECONDLY_LAST_REMAINING:int64 SECONDLY_RESET_DATE_UTC:datetime MINUTELY_LIMIT:int64 MINUTELY_LAST_REMAINING:int64 MINUTELY_RESET_DATE_UTC:datetime HOURLY_LIMIT:int64 "
+                + "HOURLY_LAST_REMAINING:int64 HOURLY_RESET_DATE_UTC:datetime DAILY_LIMIT:int64 DAILY_USED:int64 DAILY_LAST_REMAINING:int64 DAILY_RESET_DATE_UTC:datetime "
+                + "LAST_ESTABLISHED_UTC:datetime USER_COGNITO_USER_ID DRIVER_LAST_DISCRETION_REVIEW_ON:datetime DISCRETION_LEVEL DISCRETION_SET_BY DISCRETION_LEVEL_OF_DATA_CONTAINER "
+                + "DISCRETION_ORIGIN_OF_DATA_CONTAINER_LEVEL DISCRETION_LEVEL_OF_USER DISCRETION_LEVEL_OF_AI DISCRETION_LEVEL_OF_SESSION IS_PUBLIC_DATA:boolean HOLDS_LEGAL_ENTITIES_ONLY:boolean",
+                r => GetDataContainers(Manager, r.Owner, r.Options, r.Step, r.Pool)),
+
+            [DD_SYSTEM_COUNTRIES_UC] = new("NAME ISO_CODE COUNTRY_CALLING_CODE NATIONAL_DIALING_PLAN_PREFIX TOP_LEVEL_DOMAIN SINGLE_LANGUAGE_CODE NAME_RESOURCE_KEY IBAN_LENGTH:uint16 UTC_OFFSETS "
+                + "IS_EU_MEMBER:boolean IS_SEPA_MEMBER:boolean IS_SERVICE_AREA_COUNTRY:boolean",
+                r => GetServiceAreaCountries(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_LANGUAGES_UC] = new("CODE RESOURCE_CODE NAME IS_DISPLAY_LANGUAGE:boolean",
+                r => GetRowsGuiLanguages(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_SQL_EXECUTION_STEPS_UC] = new("QUERY_ID QUERY_PLAN_ID:guid AUDIT_ID:guid SQL_EXECUTION_STEP_ID:int64 ID:int64 PARENT_ID:int64 DEPTH:int32 DESCRIPTION PARAMETERS ROWS_IN:int64 ROWS_OUT:int64 "
+                + "BYTES_IN:int64 BYTES_OUT:int64 COLUMNS_IN:int32 COLUMNS_OUT:int32 STARTED_UTC:datetime ENDED_UTC:datetime DURATION_MS:double DURATION_TICKS:int64 DURATION_CPU_MS:double "
+                + "DURATION_IO_MS:double DURATION_SLEEP_MS:double STEP_DURATION_CLOCK_MS:double STEP_DURATION_CPU_MS:double STEP_DURATION_IO_MS:double STEP_DURATION_SLEEP_MS:double "
+                + "HEAP_BYTES_ALLOCATED:int64 THREAD_CPU_TIME_NS:int64 GC_COLLECTIONS_GENERATION0:int32 GC_COLLECTIONS_GENERATION1:int32 GC_COLLECTIONS_GENERATION2:int32 GC_PAUSE_MS:double ALIAS "
+                + "MANAGED_THREAD_ID:int32 TASK_ID:int32 REQUEST_ID TRACE_ID EXECUTION_OPTIONS_ID:guid API_CALLS_ACTUAL:int64 API_CALLS_FROM_DISK_CACHE:int64 API_CALLS_FROM_MEMORY_CACHE:int64 "
+                + "API_ROWS_ACTUAL:int64 API_ROWS_FROM_DISK_CACHE:int64 API_ROWS_FROM_MEMORY_CACHE:int64 TOTAL_API_CALLS_ACTUAL:int64 TOTAL_API_CALLS_FROM_DISK_CACHE:int64 "
+                + "TOTAL_API_CALLS_FROM_MEMORY_CACHE:int64 TOTAL_API_ROWS_ACTUAL:int64 TOTAL_API_ROWS_FROM_DISK_CACHE:int64 TOTAL_API_ROWS_FROM_MEMORY_CACHE:int64 "
+                + "SHARED_OBJECTS_BYTES_ADD_COUNT:int64 SHARED_OBJECTS_BYTES_ADD_LENGTH:int64 SHARED_OBJECTS_BYTES_ALREADY_SHARED_COUNT:int64 SHARED_OBJECTS_BYTES_ALREADY_SHARED_LENGTH:int64 "
+                + "SHARED_OBJECTS_BYTES_REUSE_COUNT:int64 SHARED_OBJECTS_BYTES_REUSE_LENGTH:int64 SHARED_OBJECTS_STRING_ADD_COUNT:int64 SHARED_OBJECTS_STRING_ADD_LENGTH:int64 "
+                + "SHARED_OBJECTS_STRING_ALREADY_SHARED_COUNT:int64 SHARED_OBJECTS_STRING_ALREADY_SHARED_LENGTH:int64 SHARED_OBJECTS_STRING_REUSE_COUNT:int64 SHARED_OBJECTS_STRING_REUSE_LENGTH:int64 "
+                + "TOTAL_SHARED_OBJECTS_BYTES_ADD_COUNT:int64 TOTAL_SHARED_OBJECTS_BYTES_ADD_LENGTH:int64 TOTAL_SHARED_OBJECTS_BYTES_ALREADY_SHARED_COUNT:int64 "
+                + "TOTAL_SHARED_OBJECTS_BYTES_ALREADY_SHARED_LENGTH:int64 TOTAL_SHARED_OBJECTS_BYTES_REUSE_COUNT:int64 TOTAL_SHARED_OBJECTS_BYTES_REUSE_LENGTH:int64 "
+                + "TOTAL_SHARED_OBJECTS_STRING_ADD_COUNT:int64 TOTAL_SHARED_OBJECTS_STRING_ADD_LENGTH:int64 TOTAL_SHARED_OBJECTS_STRING_ALREADY_SHARED_COUNT:int64 "
+                + "TOTAL_SHARED_OBJECTS_STRING_ALREADY_SHARED_LENGTH:int64 TOTAL_SHARED_OBJECTS_STRING_REUSE_COUNT:int64 TOTAL_SHARED_OBJECTS_STRING_REUSE_LENGTH:int64 KIND ALGORITHM "
+                + "ESTIMATED_ROWS:int64 COUNTERS",
+                r => GetMemorySqlExecutionSteps(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_LOCKS_UC] = new("LOCK_TYPE UID:guid SEMAPHORE_STYLE DATE_REGISTERED_UTC:datetime DATE_LAST_OPERATION_UTC:datetime LAST_OPERATION_CATEGORY_CODE DATE_FIRST_ACQUISITION_UTC:datetime "
+                + "DATE_LAST_ACQUISITION_UTC:datetime LAST_ACQUISITION_CATEGORY_CODE DATE_FIRST_RELEASE_UTC:datetime DATE_LAST_RELEASE_UTC:datetime LAST_RELEASE_CATEGORY_CODE "
+                + "DATE_LAST_FULL_RELEASE_UTC:datetime LAST_FULL_RELEASE_CATEGORY_CODE DATE_FIRST_TIMEOUT_UTC:datetime DATE_LAST_TIMEOUT_UTC:datetime LAST_TIMEOUT_CATEGORY_CODE CATEGORY_CODE CONTEXT "
+                + "INITIAL_COUNT:int32 MAX_COUNT:int32 USED_COUNT:int32 USED_READ_COUNT:int32 FREE_COUNT:int32 CURRENT_WAITING_COUNT:int32 WAITS_COMPLETED_COUNT:int64 WAIT_AVERAGE_DURATION_MS:double "
+                + "WAIT_STANDARD_DEVIATION_DURATION_MS:double ACTIVE_AVERAGE:decimal ACTIVE_STANDARD_DEVIATION:decimal LAST_WAIT_TIMEOUT_MS:double ACQUISITION_COUNTER:int64 RELEASE_COUNTER:int64 "
+                + "TIMEOUT_COUNTER:int64 POOL_IDENTITY_ID REQUEST_ID TRACE_ID " + GuiColumns + "PROCESS_ID:uint32 SESSION_ID PROVIDER_NAME DATA_CONTAINER_ID PARTITION_CODE TABLE_NAME SQL_STATEMENT "
+                + "SQL_EXECUTION_STEP_ID:int64 REQUEST_ID_LAST_TIMEOUT POOL_IDENTITY_ID_LAST_TIMEOUT GUI_EXTERNAL_IP_V6_ADDRESS_LAST_TIMEOUT GUI_EXTERNAL_IP_V6_PORT_LAST_TIMEOUT:uint16 "
+                + "BILLING_ID_LAST_TIMEOUT REQUEST_ID_LAST_ACQUISITION POOL_IDENTITY_ID_LAST_ACQUISITION GUI_EXTERNAL_IP_V6_ADDRESS_LAST_ACQUISITION GUI_EXTERNAL_IP_V6_PORT_LAST_ACQUISITION:uint16 "
+                + "BILLING_ID_LAST_ACQUISITION",
+                r => GetLocksSemaphore(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_PSQL_LOCKS_UC] = new("NAME OWNER_DESCRIPTION HOLD_COUNT:int32 WAITER_COUNT:int32 FIRST_ACQUIRED_UTC:datetime LAST_ACQUIRED_UTC:datetime FIRST_WAITER_UTC:datetime LAST_WAITER_UTC:datetime",
+                r => GetReadOnlyDataWithScalarSqlSessionsLocks(r.Owner, r.Options, Manager, r.Pool)),
+
+            [DD_SYSTEM_PREEMPTIVE_LOAD_CANDIDATES_UC] = new("ID:int64 DATA_CONTAINER_ALIAS CATALOG_NAME SCHEMA_NAME TABLE_NAME KIND PARTITION_SCOPE PARTITION_CODE ADVISOR ADVISOR_CONTEXT PRIORITY "
+                + "INCLUDE_ON_FIRST_USE:boolean MAXIMUM_NUMBER_OF_ROWS:int64 ESTIMATED_ROW_COUNT:int64 ESTIMATED_CALL_COUNT:int64 FRESHNESS_AGE_SEC:double SCORE:double SCORE_FROM_PRIOR:double "
+                + "SCORE_FROM_HINT:double SCORE_FROM_JOURNAL:double INTEREST_UNTIL_UTC:datetime",
+                r => grdd_candidates(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_PREEMPTIVE_LOAD_HINTS_UC] = new("DATA_CONTAINER_ALIAS CATALOG_NAME SCHEMA_NAME TABLE_NAME PARTITION_CODE PARTITION_SCOPE WITHIN_SEC:double MAXIMUM_NUMBER_OF_ROWS:int64 RECEIVED_UTC:datetime "
+                + "EXPIRED_UTC:datetime CONTEXT HONOURED:boolean CANDIDATE_ID:int64 LAST_ACTION LAST_ACTION_MESSAGE_CODE LAST_ACTION_UTC:datetime UID:guid",
+                r => grdd_hints(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_PREEMPTIVE_LOADING_PARTITIONS_UC] = new("ID:int64 DATA_CONTAINER_ALIAS CATALOG_NAME SCHEMA_NAME TABLE_NAME PARTITION_CODE STATE ROWS_LOADED:int64 CALLS_SPENT:int64 BYTES_WRITTEN:int64 "
+                + "PAUSE_COUNT:int32 FAILURE_COUNT:int32 ESTIMATED_ROW_COUNT:int64 STARTED_UTC:datetime FINISHED_UTC:datetime LAST_REASON",
+                r => grdd_work_items(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_PSQL_ATOMICS_UC] = new("NAME KIND NUMBER_VALUE:decimal ELEMENTS:int64 LENGTH:int64 OPERATIONS:int64 CONTENDED:int64 WAIT_MS:double CREATED_UTC:datetime LAST_MODIFIED_UTC:datetime LAST_INSTANCE",
+                r => GetReadOnlyDataWithScalarSqlLocks(r.Owner, r.Options, Manager, r.Pool)),
+
+            [DD_SYSTEM_MANAGED_FILE_ACTIONS_UC] = new("UID:guid DATE_REGISTERED:datetime POOL_IDENTITY_ID FILE_NAME ACTION TYPE MESSAGE_CODE LIFE_CYCLE_TYPE DATE_DO_NOT_REMOVE_BEFORE_UTC:datetime SIZE_BYTES:int64 "
+                + "SIZE_CHARACTERS:int64 EXCEPTION_CODE EXCEPTION_TEXT REQUEST_ID TRACE_ID " + GuiColumns + "PROVIDER_NAME DATA_CONTAINER_ID PARTITION_CODE CATALOG_NAME SCHEMA_NAME TABLE_NAME "
+                + "CALL_SAFE_NAME_OVERRULE PROCESS_ID:uint32 SESSION_ID SQL_EXECUTION_STEP_ID:int64",
+                r => GetStoreFileActions(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_MANAGED_FILES_UC] = new("UID:guid FILE_NAME EXISTS:boolean NUMBER_OF_ACTIONS:int32 NUMBER_OF_WRITES:int32 NUMBER_OF_READS:int32 NUMBER_OF_DELETES:int32 TOTAL_READ_BYTES:int64 "
+                + "TOTAL_WRITE_BYTES:int64 TOTAL_DELETE_BYTES:int64 TOTAL_READ_CHARACTERS:int64 TOTAL_WRITE_CHARACTERS:int64 TOTAL_DELETE_CHARACTERS:int64 "
+                + GetFileActionColumns("CREATE_") + GetFileActionColumns("MODIFIED_"),
+                r => GetFiles(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_SQL_AREA_UC] = new("QUERY_ID QUERY_PLAN_ID:guid EXECUTION_COUNT:int32 DURATION_TOTAL_MS:double SQL_STATEMENT PARAMETERS FIELD_COUNT:int32 FIRST_START_FETCH_UTC:datetime "
+                + "LAST_START_FETCH_UTC:datetime FIRST_END_FETCH_UTC:datetime LAST_END_FETCH_UTC:datetime NUMBER_OF_PROVIDERS:int32 NUMBER_OF_ROW_SIZES:int32 NUMBER_OF_ROW_COUNTS:int32 REQUEST_ID TRACE_ID "
+                + "MANAGED_THREAD_ID:int32 TASK_ID:int32",
+                r => GetQueryPlanCache(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_SQL_EXECUTIONS_UC] = new("QUERY_ID QUERY_PLAN_ID:guid SQL_STATEMENT SQL_EXECUTION_ID:guid ROW_COUNT:int64 NAME BILLING_ID DATA_CONTAINER_ID GUI_EXTERNAL_IP_V6_ADDRESS GUI_EXTERNAL_IP_V6_PORT:uint16 "
+                + "PARAMETER_VALUES NUMBER_OF_URIS:int32 BYTES_SENT:int64 BYTES_RECEIVED:int64 ROUND_TRIP_MS:double ROUND_TRIP_TICKS:int64 START_FETCH_UTC:datetime END_FETCH_UTC:datetime "
+                + "ELAPSED_MS:double ELAPSED_TICKS:int64 HEAP_BYTES_ALLOCATED:int64 THREAD_CPU_TIME_NS:int64 REQUEST_ID TRACE_ID INBOUND_CORRELATION_IDS MANAGED_THREAD_ID:int32 TASK_ID:int32",
+                r => ExecuteGetAuditHistory(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_SQL_PRECOMPILED_EXPRESSIONS_UC] = new("ID:int64 CACHE_KEY INITIAL_REGISTRATION_MOMENT_UTC:datetime LAST_USAGE_UTC:datetime USAGE_COUNTER:int64 FIRST_SOURCE_CODE DEBUG_VIEW",
+                r => EnumerateProjectionCache(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_PROVIDERS_ACTIVE_UC] = new("ROW_NUMBER:int32 NAME DESCRIPTION MAIN_CATEGORY SHORT_NAME DATA_CONTAINER_ALIAS DATA_CONTAINER_ID PROVIDER_INSTANCE_UID:guid " + ProviderPlatformColumns
+                + "IS_DEFAULT_PROVIDER:boolean IS_SERVICE_PROVIDER:boolean DOCUMENTATION CURRENT_MAXIMUM_NUMBER_OF_PARALLEL_NATIVE_CALL_REQUESTS:int32 DEFAULT_MAXIMUM_NUMBER_OF_PARALLEL_NATIVE_CALL_REQUESTS:int32 "
+                + "MAXIMUM_NUMBER_OF_USABLE_PARTITIONS:int32 ABBREVIATION BULK_INSERT_COUNT:int64 BULK_INSERT_DURATION_MAX_MS:double BULK_INSERT_DURATION_TOTAL_MS:double BULK_INSERT_PAGE_COUNT:int64 "
+                + "BULK_INSERT_ROW_COUNT:int64 CONNECTION_OPENED_AT_UTC:datetime DATABASE_POOL_DESCRIPTION DATABASE_PRICING_TIER DATABASE_SERVICE_TIER DATABASE_VERSION DATABASE_VERSION_NUMBER "
+                + "DEFAULT_CONNECTION_ID:guid DEFAULT_SLOTBASED_RATE_LIMIT_LENGTH_MS:int64 DEFAULT_SLOTBASED_RATE_LIMIT_SLOTS:int32 DISPLAY_NAME COMMERCIAL_NAME ICON_RESOURCE_NAME16 "
+                + "IS_CATALOG_USED_IN_FULL_QUALIFIED_NAME:boolean IS_SCHEMA_USED_IN_FULL_QUALIFIED_NAME:boolean PARTITION_CODE_COLUMN_NAME PARTITIONS_LABEL_SINGULAR SLOTBASED_RATE_LIMIT_LENGTH_MS:int64 "
+                + "SLOTBASED_RATE_LIMIT_SLOTS:int64 SQL_PREFIX_PARAMETER STRING_COMPARISON_IS_CASE_SENSITIVE:boolean SUPPORTS_COLUMN_FILTERING:boolean SUPPORTS_NATIVE_SCALAR_REQUESTS:boolean "
+                + "SUPPORTS_NATIVE_SQL:boolean SUPPORTS_ORDERING:boolean SUPPORTS_SIMPLE_FILTER_DELETE:boolean SUPPORTS_SIMPLE_FILTER_UPDATE:boolean CLIENT_ID REDIRECT_URL "
+                + "HTTP_REQUESTS_EXECUTED:int32 HTTP_DISK_CACHE_HITS:int32 HTTP_DISK_CACHE_INCORRECT_CONTENT_HITS:int32 HTTP_DISK_CACHE_MISSES:int32 HTTP_DISK_CACHE_READ_BYTES:int64 "
+                + "HTTP_DISK_CACHE_READ_DECOMPRESSED_BYTES:int64 HTTP_DISK_CACHE_READ_DECOMPRESS_OPERATIONS:int64 HTTP_DISK_CACHE_READ_DECRYPTED_BYTES:int64 HTTP_DISK_CACHE_READ_DECRYPT_OPERATIONS:int64 "
+                + "HTTP_DISK_CACHE_READ_DECRYPT_DURATION_MS:double HTTP_DISK_CACHE_READ_OPERATIONS:int64 HTTP_DISK_CACHE_UNSUPPORTED_ENCRYPTION_HITS:int32 HTTP_DISK_CACHE_UNSUPPORTED_FORMAT_HITS:int32 "
+                + "HTTP_DISK_CACHE_WRITE_BYTES:int64 HTTP_DISK_CACHE_WRITE_COMPRESSED_BYTES:int64 HTTP_DISK_CACHE_WRITE_COMPRESS_OPERATIONS:int64 HTTP_DISK_CACHE_WRITE_ENCRYPTED_BYTES:int64 "
+                + "HTTP_DISK_CACHE_WRITE_ENCRYPT_OPERATIONS:int64 HTTP_DISK_CACHE_WRITE_ENCRYPT_DURATION_MS:double HTTP_DISK_CACHE_WRITE_OPERATIONS:int64 HTTP_MEMORY_CACHE_COUNT:int32 "
+                + "HTTP_MEMORY_CACHE_HITS:int32 HTTP_MEMORY_CACHE_INCORRECT_CONTENT_HITS:int32 HTTP_MEMORY_CACHE_MISSES:int32 HTTP_MEMORY_CACHE_MISSES_FETCH_TIME_MS_MAX:double "
+                + "HTTP_MEMORY_CACHE_MISSES_FETCH_TIME_MS_MIN:double HTTP_MEMORY_CACHE_MISSES_FETCH_TIME_MS_TOTAL:double HTTP_MEMORY_CACHE_SIZE:int64 HTTP_MEMORY_CACHE_UNSUPPORTED_FORMAT_HITS:int32 "
+                + SessionIOColumns + "DRIVER_LAST_DISCRETION_REVIEW_ON:datetime",
+                r => GetSparseResults(r.Owner, r.Options, r.Step, Manager, r.Pool, r.Definition, r.Query)),
+
+            [DD_SYSTEM_LICENSES_UC] = new("LICENSE_DETAIL LICENSE_VALUE DESCRIPTION QUOTUM MODULES_PER_USER LEVEL USAGE UNLIMITED NOT_APPLICABLE STATUS MODULE",
+                r => GetRowsLicenseProperties(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_LICENSE_MODULES_UC] = new("MODULE CRYPTO_LICENSING_FEATURE:int32 PRODUCT_CODE UNIT_ID:int32 UNIT_SERIAL_NUMBER DESCRIPTION ICON_URL LABEL_I18N LABEL_FIXED LICENSE_DETAILS_TYPE "
+                + "PARTICIPATING:boolean LICENSED:boolean",
+                r => GetRowsLicenseModules(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_GLOSSARIES_UC] = new("CODE DESCRIPTION DESCRIPTION_I18N LANGUAGE_CODE COPYRIGHT DOCUMENTATION",
+                r => GetDictionaryDataGlossaries(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_GLOSSARY_TERMS_UC] = new("GLOSSARY_CODE TERM DEFINITION DEFINITION_I18N LANGUAGE_INDEPENDENT:boolean DOCUMENTATION RESOURCE_CODE TRANSLATION_I18N",
+                r => GetRowsGlossaryTerms(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_GLOSSARY_TERM_TRANSLATIONS_UC] = new("GLOSSARY_CODE TERM LANGUAGE_CODE TRANSLATION RESOURCE_CODE",
+                r => GetDictionaryDataTranslations(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_DATA_CONTAINER_ATTRIBUTES_UC] = new(ProviderColumns + "CODE DESCRIPTION VALUE ORIGIN DEFAULT_VALUE IS_SHOWN:boolean ALLOW_SET_FROM_CONNECTION_STRING:boolean ALLOW_SET_FROM_LOG_ON:boolean "
+                + "ALLOW_SET_FROM_PROVIDER_FILE:boolean ALLOW_SET_FROM_SET_STATEMENT:boolean HAS_GETTER:boolean HAS_SETTER:boolean OBSOLETED:boolean VALUE_KIND ALLOWED_VALUES REQUIRED:boolean LABEL "
+                + "IS_CHANGED:boolean CATEGORY_NAME CATEGORY_LABEL DATA_TYPE EXPLANATION",
+                r => GetActiveProviderAttributes(r.Owner, r.Options, r.Step, Manager, r.Definition, r.Query, r.Pool)),
+
+            [DD_SYSTEM_PROVIDER_ATTRIBUTES_UC] = new(ProviderUidColumns + ProviderPlatformColumns + "IS_DEFAULT_PROVIDER:boolean IS_SERVICE_PROVIDER:boolean DOCUMENTATION CODE DESCRIPTION EXPLANATION VALUE ORIGIN "
+                + "DEFAULT_VALUE IS_SHOWN:boolean ALLOW_SET_FROM_CONNECTION_STRING:boolean ALLOW_SET_FROM_LOG_ON:boolean ALLOW_SET_FROM_PROVIDER_FILE:boolean ALLOW_SET_FROM_SET_STATEMENT:boolean "
+                + "HAS_GETTER:boolean HAS_SETTER:boolean DISPLAY_ORDER:int32 CATEGORY_NAME VALUE_REVEALS_OS_PROPERTIES:boolean OBSOLETED:boolean DEFINING_CLASS_NAME DEFINING_CLASS_NAMESPACE "
+                + "DEFINING_CLASS_ASSEMBLY_QUALIFIED_NAME DEFINING_PROVIDER_NAME DEFINING_PROVIDER_DISPLAY_NAME DEFINING_PROVIDER_DESCRIPTION VALUE_KIND ALLOWED_VALUES REQUIRED:boolean",
+                r => GetProviderAttributeRows(r.Owner, r.Options, r.Step, Manager, r.Pool, r.Definition, r.Query)),
+
+            [DD_SYSTEM_PROVIDER_GLOSSARY_TERMS_UC] = new(null, AddProviderColumns,
+                r => GetProviderGlossaryTermRows(r.Owner, r.Options, r.Step, Manager, r.Pool, r.Definition, r.Query)),
+
+            [DD_SYSTEM_PROVIDER_SAMPLE_QUERIES_UC] = new(ProviderUidColumns + ProviderPlatformColumns + "SAMPLE_SQL_STATEMENT",
+                r => ExecuteTableDataProviders(r.Owner, r.Options, r.Step, Manager, r.Pool, r.Definition, r.Query)),
+
+            [DD_SYSTEM_DATA_CONTAINER_SLOT_BASED_RATE_LIMITER_SLOTS_UC] = new(ProviderColumns + "RATE_LIMITER_TYPE RATE_LIMITER_CODE RATE_LIMITER_LABEL NUMBER_OF_SLOTS_IN_PERIOD:int64 "
+                + "DURATION_PERIOD_MS:double FIRST_FREE_SLOT:int64 LAST_CONTEXT POSITION:int64 START_OF_SLOT_UTC:datetime",
+                r => ExecuteTableDataProviderRateLimits(r.Owner, r.Options, r.Step, Manager, r.Pool, r.Definition, r.Query)),
+
+            [DD_SYSTEM_PARTITIONS_UC] = new(ProviderColumns + "CODE " + PartitionColumns + "IS_ACTIVE:boolean IS_ARCHIVED:boolean " + PartitionCompanyColumns
+                + "OWNER_COMPANY_CODE OWNER_COMPANY_GUID:guid OWNER_COMPANY_ID OWNER_COMPANY_NAME OWNER_COMPANY_COUNTRY OWNER_COMPANY_VAT_NUMBER OWNER_COMPANY_CITY OWNER_COMPANY_WEB_SITE "
+                + "OWNER_COMPANY_POSTAL_CODE OWNER_COMPANY_EMAIL_ADDRESS OWNER_COMPANY_COC_NUMBER OWNER_COMPANY_PHONE OWNER_COMPANY_ADDRESS_LINE1 OWNER_COMPANY_ADDRESS_LINE2 "
+                + "OWNER_COMPANY_ADDRESS_LINE3 OWNER_COMPANY_SBI_CODE OWNER_COMPANY_LEGAL_FORM " + PartitionMomentColumns + SessionIOColumns
+                + "CONSUMPTION_LAST_CALL:int64 DAILY_LIMIT:int64 DAILY_USED:int64 DAILY_LAST_REMAINING:int64 DAILY_RESET_DATE_UTC:datetime MINUTELY_LIMIT:int64 MINUTELY_LAST_REMAINING:int64 "
+                + "MINUTELY_RESET_DATE_UTC:datetime LAST_ESTABLISHED_UTC:datetime FIRST_DAILY_LIMIT_REMAINING:int64 FIRST_MINUTELY_LIMIT_REMAINING:int64 FIRST_ESTABLISHED_UTC:datetime UPDATE_COUNT:int64 "
+                + "UPDATE_WITH_CHANGE_COUNT:int64 PREVIOUS_DAILY_LIMIT_REMAINING:int64 PREVIOUS_MINUTELY_LIMIT_REMAINING:int64 PREVIOUS_ESTABLISHED_UTC:datetime "
+                + "PREVIOUS_MINUTE_DAILY_LIMIT_REMAINING:int64 PREVIOUS_MINUTE_DAILY_LIMIT_TIMESTAMP_UTC:datetime PREVIOUS_HOUR_DAILY_LIMIT_REMAINING:int64 "
+                + "PREVIOUS_HOUR_DAILY_LIMIT_TIMESTAMP_UTC:datetime PREVIOUS_DAY_DAILY_LIMIT_REMAINING:int64 PREVIOUS_DAY_DAILY_LIMIT_TIMESTAMP_UTC:datetime LAST_UPDATE_REQUEST_ID "
+                + "LAST_UPDATE_REMOTE_CORRELATION_IDS COMPANY_ADDRESS_LINE2 COMPANY_ADDRESS_LINE3 COMPANY_BIC_CODE COMPANY_CURRENCY_CODE COMPANY_GLN_NUMBER COMPANY_ID COMPANY_LEGAL_FORM "
+                + "COMPANY_PAYPAL_IDENTIFIER COMPANY_TRADENAMES OWNER_COMPANY_BIC OWNER_COMPANY_CURRENCY_CODE OWNER_COMPANY_GLN_NUMBER OWNER_COMPANY_IBAN_NUMBER OWNER_COMPANY_PAYPAL_IDENTIFIER "
+                + "OWNER_COMPANY_RSIN_NUMBER OWNER_COMPANY_SIRET_NUMBER OWNER_COMPANY_WAGE_TAX_NUMBER",
+                r => Enumerate(r.Owner, r.Options, r.Step, r.Definition, Manager, r.Pool, r.Query)),
+
+            [DD_SYSTEM_PARTITION_TAGS_UC] = new(ProviderColumns + "PARTITION_CODE TAG_DOMAIN_CODE TAG_CODE TAG_DESCRIPTION TAG_CODE_TYPE_NAME TAG_SEQUENCE_NUMBER:int32 TAG_CREATED:datetime "
+                + "TAG_CREATOR_NAME TAG_MODIFIED:datetime TAG_MODIFIER_NAME " + PartitionColumns + PartitionCompanyColumns + PartitionMomentColumns,
+                r => GetRows(r.Definition, r.Owner, r.Options, r.Step, Manager, r.Query, r.Pool)),
+
+            [DD_SYSTEM_PARTITION_STATISTICS_UC] = new(ProviderColumns + "PARTITION_CODE IS_STANDARD:boolean STATISTIC_CODE STATISTIC_DESCRIPTION STATISTIC_VALUE STATISTIC_VALUE_REDUCED_ACCURACY "
+                + "STATISTIC_DATA_TYPE STATISTIC_CREATED_UTC:datetime " + PartitionColumns + PartitionCompanyColumns + PartitionMomentColumns,
+                r => GetFetchEnumerable(r.Owner, r.Options, r.Step, Manager, r.Query, r.Pool, r.Definition)),
+
+            [DD_SESSION_GALVODOR_UC] = new("DATA_CONTAINER_ALIAS ID:int64 ACTION EXECUTION_DATE_UTC:datetime END_DATE_UTC:datetime DURATION_ON_CLOCK_MS:double DURATION_ON_CPU_MS:double DURATION_ON_IO_MS:double "
+                + "DURATION_ON_SLEEP_MS:double SUCCESSFUL:boolean PARTITION BYTES_RECEIVED:int64 BYTES_SENT:int64 ROUND_TRIPS:int32 ROW_COUNT:int64 ERROR_MESSAGE ERROR_MESSAGE_CODE URL "
+                + "RECURSION_LEVEL:int32 CALL_SAFE_NAME DATA_CONTAINER_ID PROVIDER_INSTANCE_UID:guid LICENSE_CONTRACT_CODE LICENSE_KEY_IDENTIFIER PROVIDER_NAME MANAGED_THREAD_ID:int32 TASK_ID:int32 "
+                + "REQUEST_ID TRACE_ID FORWARDED_TO_CUSTOMER_SERVICE:boolean PARAMETER_LIST_TEXT PUBLIC_QUERY_PARAMETERS UID:guid SQL_EXECUTION_ID:guid SQL_EXECUTION_STEP_ID:int64 "
+                + "SQL_STATEMENT_ID:guid FROM_CACHE:boolean FROM_MEMORY_CACHE:boolean FROM_DISK_CACHE:boolean FROM_APPLICATION_CACHE:boolean PROCESS_ID:uint32 DRARETRO IUID SESSION_ID BILLING_ID "
+                + "BILLING_POOL_IDENTITY_ID BILLING_REFERENCE POOL_IDENTITY CLIENT_ID GUI_MODULE_NAME GUI_MODULE_VERSION GUI_ACTION CACHE_ID REMOTE_CORRELATION_IDS ORIGIN PROTOCOL_KIND PROTOCOL_FORM "
+                + "REMOTE_HOST_NAME",
+                r => GetTrace(r.Owner, r.Options, Manager, r.Pool)),
+
+            [DD_AUDIT_EVENTS_UC] = new("TIME_OCCURRED_UTC:datetime LEVEL MESSAGE_CODE DATA_CONTAINER_ID PROVIDER_INSTANCE_UID:guid BILLING_ID BILLING_POOL_IDENTITY_ID BILLING_REFERENCE POOL_IDENTITY PARTITION "
+                + "SESSION_ID USER_MESSAGE LAST_NK APPLICATION_NAME_VERSION APPLICATION_USER GUI_ACTION GUI_IP_V6_ADDRESS_EXTERNAL GUI_IP_V6_ADDRESS_INTERNAL GUI_MACHINE GUI_MODULE GUI_MODULE_NAME "
+                + "GUI_MODULE_VERSION GUI_OS_USER REF_KEY REF_TABLE_CODE IS_APPLICATION_MANAGED:boolean SHOWN_TO_USER:boolean LICENSE_CODE LICENSE_KEY_IDENTIFIER DRARETRO IUID PROVIDER_NAME "
+                + "SQL_STATEMENT PARAMETERS LOGON_TIME_UTC:datetime MESSAGE_UID:guid MANAGED_THREAD_ID:int32 TASK_ID:int32 REQUEST_ID TRACE_ID IS_MONITORING:boolean METRIC_NAME METRIC_VALUE "
+                + "UNIT_OF_MEASURE SERVICE_NAME SERVICE_STATE " + string.Concat(Enumerable.Range(1, 20).Select(i => $"DIMENSION{i}_NAME DIMENSION{i}_VALUE ")),
+                r => GetRows_WithoutFiltering_WithoutOrdering(r.Owner, r.Options, Manager, r.Pool)),
+
+            ["CALENDAR"] = new("ID:int32 DAY_DATE:datetime DAY_IN_WEEK_NUMBER:int32 WEEK_NUMBER:int32 MONTH_NUMBER:int32 DAY_IN_MONTH_NUMBER:int32 FIRST_DAY_MONTH_NUMBER:int32 SEVENTH_DAY_MONTH_NUMBER:int32 "
+                + "ISO_WEEK_NUMBER:int32 DAY_IN_YEAR_NUMBER:int32 YEAR_NUMBER:int32 FIRST_DAY_YEAR_NUMBER:int32 SEVENTH_DAY_YEAR_NUMBER:int32 CALENDAR_YEAR_NUMBER:int32 "
+                + "DAY_SINCE_19000101_NUMBER:int64 CENTURY_NUMBER:int32 ERA_NUMBER:int32",
+                r => EnumerateDateGeneration(r.Owner, r.Options, Manager, r.Pool, r.Query)),
+
+            ["EMPTY"] = new(DummyColumns, r => Array.Empty<ISparseArray>()),
+
+            ["DUAL"] = new(DummyColumns, r => EnumerateTestData(r.Owner, r.Options, r.Pool)),
+
+            ["DOUBLE"] = new(DummyColumns, r => EnumerateTestData(r.Owner, r.Options, r.Pool)),
+
+            ["TIPSBYTERM"] = new("LANGUAGE_CODE TITLE READ_MORE_URL CREATED_UTC:datetime MODIFIED_UTC:datetime TAGS IS_QUESTION:boolean HAS_ANSWER:boolean INTERACTION_COUNT:int32",
+                r => GetOnlineHelpTipRows(r.Owner, r.Options, r.Step, Manager, r.Pool, r.Parameters)),
+
+            [DD_PERFORMANCE_MEASUREMENTS_LIVE_UC] = new(ProviderColumns + "TEST_NUMBER:int32 CATALOG_NAME SCHEMA_NAME TABLE_NAME ROW_COUNT:int64 DURATION_MS:double ERROR_MESSAGE SUCCESSFUL:boolean "
+                + "START_UTC:datetime PARTITION_CODES",
+                r => GetRows(r.Owner, r.Options, r.Parameters, r.Definition, r.Step, Manager, r.Query, r.Pool)),
+
+            [DD_SYSTEM_TABLE_KEYS_UC] = new(GetKeyColumns(false),
+                r => GetItems(r.Owner, r.Options, r.Step, Manager, r.Pool, r.Definition, r.Query, false)),
+
+            [DD_SYSTEM_TABLE_FOREIGN_KEYS_UC] = new(GetKeyColumns(true),
+                r => GetItems(r.Owner, r.Options, r.Step, Manager, r.Pool, r.Definition, r.Query, true)),
+
+            [DD_SYSTEM_FILTER_TO_TABLE_FUNCTION_PARAMETERS_UC] = new(ProviderColumns + "PROVIDER_FUNCTION_NAME PROVIDER_FUNCTION_PARAMETER_FROM PROVIDER_FUNCTION_PARAMETER_TO "
+                + "PROVIDER_FUNCTION_PARAMETER_DOCUMENTATION PROVIDER_FUNCTION_PARAMETER_ADDITIONAL_INFORMATION",
+                r => GetDictionaryDataObjectFieldRows(r.Owner, r.Options, r.Pool, r.Definition, r.Step, Manager, r.Query)),
+
+            [DD_JSON_RECORD_TYPES_UC] = new(null, GenerateDataDictionaryAssemblyTypeViewsExamples,
+                r => GetHarvestedSourceFiles(r.Owner, r.Options, r.Pool)),
+
+            [DD_JSON_RECORD_TYPE_COLUMNS_UC] = new(null, FillFenladexDataDictionaryColumnDefinition,
+                r => GetNdjsonSchemaColumnRows(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_CATALOGS_UC] = new(ProviderColumns + "CATALOG_NAME",
+                r => StreamFromDataSources(r.Definition, r.Owner, r.Options, r.Step, Manager, r.Query, r.Pool)),
+
+            [DD_SYSTEM_USERS_UC] = new("LOG_ON_CODE FULL_NAME LAST_LOGON_UTC:datetime EMAIL_ADDRESS LANGUAGE",
+                r => Me(r.Owner, r.Options, Manager, r.Pool)),
+
+            [DD_SYSTEM_DATABASES_UC] = new("DRIVER_TYPE ID:guid NAME PARENT_NAME FULL_NAME DESCRIPTION COMMENT SHORT_DESCRIPTION SORTING_ORDER:int32 LAST_AUTHENTICATED_UTC:datetime REGISTRATION_MOMENT_UTC:datetime "
+                + "SOURCE_FILE_NAME_PATH SOURCE_FILE_LAST_MODIFIED_UTC:datetime IS_DISTRIBUTED_DATABASE:boolean REQUIRE_DRARITIX_SQL_ENGINE:boolean ALLOW_SQL_TRACE:boolean AUTHENTICATION_MODE "
+                + "REMOTE_AUTHENTICATION_MODE HAS_DATA_CACHE:boolean HAS_DATA_DICTIONARY:boolean FORCE_NATIVE:boolean MANUAL:boolean STARRED:boolean CREATED_BY CREATED_ON CREATION_DATE_UTC:datetime",
+                r => GetSystemDrivers(Manager, r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_RECENT_LOGGING_MESSAGES_UC] = new("MESSAGE_UID:guid LEVEL MESSAGE_CODE USER_MESSAGE REQUEST_ID TRACE_ID POOL_IDENTITY",
+                r => GetRecentErrors(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_LOGGING_MESSAGE_COUNTER_STATISTICS_UC] = new("LEVEL TIMESTAMP NUMBER_OF_MESSAGES:int64",
+                r => GetRecentLogging(r.Owner, r.Options, r.Pool)),
+
+            [DD_USER_MESSAGES_UC] = new("ID:decimal LABEL LEVEL FATAL:boolean INSTANTIATED_UTC:datetime MESSAGE_CODE TEXT KIND_REQUEST NATURAL_KEY MAX_NUMBER_OF_SHOWS:int32 TIME_BETWEEN_SHOWS_SEC:int32 "
+                + "ACTION1_TEXT ACTION1_URL",
+                r => UserMessages(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_FUNCTIONS_UC] = new("FUNCTION_NAME IS_LICENSED:boolean IS_PART_OF_LICENSE:boolean",
+                r => GetDictionaryDataFunctionRows(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_ANONYMIZATION_MAPS_UC] = new("MAP_TYPE CODE DESCRIPTION NUMBER_OF_MAPPINGS:int32 NUMBER_OF_ANONYMIZATIONS:int32 DURATION_TOTAL_TICKS:int64 DURATION_MIN_TICKS:int64 DURATION_MAX_TICKS:int64 "
+                + "NUMBER_OF_MAPPING_GENERATION_RETRIES:int32",
+                r => StreamFromAnonymizationMapStatistics(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_ANONYMIZATION_PREDEFINED_MAPS_UC] = new("MAP_TYPE CODE DESCRIPTION",
+                r => StreamFromPredefinedAnonymizationMaps(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_ANONYMIZATION_MAP_VALUES_UC] = new("VALUE ANONYMIZED_VALUE MAP_TYPE CODE DESCRIPTION NUMBER_OF_MAPPINGS:int32 NUMBER_OF_ANONYMIZATIONS:int32 DURATION_TOTAL_TICKS:int64 "
+                + "DURATION_MIN_TICKS:int64 DURATION_MAX_TICKS:int64 NUMBER_OF_MAPPING_GENERATION_RETRIES:int32",
+                r => StreamFromAnonymizationMaps(r.Owner, r.Options, r.Pool)),
+
+            [DD_SYSTEM_VIEWS_UC] = new(ProviderColumns + "ID:int32 NAME CATALOG_NAME SCHEMA_NAME QUERY LABEL_PLURAL CAN_SELECT:boolean CAN_INSERT:boolean CAN_UPDATE:boolean CAN_DELETE:boolean DOCUMENTATION "
+                + "TECHNICAL_DOCUMENTATION IS_PARTITION_SPECIFIC:boolean CLIENT_SIDE_CACHEABLE:boolean EXAMPLE STATIC_AVERAGE_ACCESS_LATENCY_MS:double STATIC_AVERAGE_FULL_SCAN_ROWS_PER_MINUTE:int32 "
+                + "STATIC_AVERAGE_POINT_QUERY_ROWS_PER_MINUTE:int32 STATIC_AVERAGE_WRITE_ROWS_PER_MINUTE:int32",
+                r => GetViewRows(r.Owner, r.Options, r.Step, r.Definition, Manager, r.Pool, r.Query)),
+
+            [DD_SYSTEM_PACKAGE_FUNCTIONS_UC] = new("PROVIDER_NAME PROVIDER_DATA_CONTAINER_ALIAS PROVIDER_INSTANCE_UID:guid PACKAGE_NAME PACKAGE_DESCRIPTION PACKAGE_DOCUMENTATION FUNCTION_NAME FUNCTION_DESCRIPTION "
+                + "FUNCTION_DOCUMENTATION AVAILABLE_SINCE",
+                r => GetPackageFunctionsWithNullDomainClass(r.Owner, r.Options, r.Definition, r.Step, Manager, r.Query, r.Pool)),
+
+            [DD_SYSTEM_PACKAGE_FUNCTION_ARGUMENTS_UC] = new("PROVIDER_NAME PROVIDER_DATA_CONTAINER_ALIAS PROVIDER_INSTANCE_UID:guid PACKAGE_NAME PACKAGE_DESCRIPTION PACKAGE_DOCUMENTATION FUNCTION_NAME "
+                + "FUNCTION_DESCRIPTION FUNCTION_DOCUMENTATION SEQUENCE_NUMBER:int32 ARGUMENT_NAME DOTNET_DATA_TYPE IS_PRESENCE_REQUIRED:boolean DEFAULT_VALUE ARGUMENT_DOCUMENTATION",
+                r => GetPackageFunctionParametersWithNullDomainClass(r.Owner, r.Options, r.Definition, r.Step, Manager, r.Query, r.Pool)),
+
+            [DD_SYSTEM_PACKAGES_UC] = new("PROVIDER_NAME PROVIDER_DATA_CONTAINER_ALIAS PROVIDER_INSTANCE_UID:guid PACKAGE_NAME PACKAGE_DESCRIPTION PACKAGE_DOCUMENTATION",
+                r => GetPsqlPackageRows(r.Owner, r.Options, r.Step, Manager, r.Pool, r.Definition, r.Query)),
+
+            [DD_SYSTEM_DOMAINS_UC] = new(ProviderColumns + "ID:int32 DOMAIN_CODE CATALOG_NAME SCHEMA_NAME TABLE_NAME LABEL_PLURAL DESCRIPTION EXAMPLE",
+                r => _predefinedDomainsProvider(r.Definition, r.Owner, r.Options, r.Step, Manager, r.Query, r.Pool)),
+
+            [DD_SYSTEM_DOMAIN_VALUES_UC] = new(ProviderColumns + "ID:int32 DOMAIN_CODE CODE VALUE RESOURCE_CODE",
+                r => _predefinedDomainValuesProvider(r.Definition, r.Owner, r.Options, r.Step, Manager, r.Query, r.Pool)),
+
+            [DD_SYSTEM_TABLE_COLUMNS_UC] = new("ID:int32 " + ProviderColumns + "COLUMN_NAME NULLABLE:boolean DATABASE_DATA_TYPE LABEL_SINGULAR LABEL_SINGULAR_I18N DOCUMENTATION PRECISION:int32 SCALE:int32 "
+                + "MAXIMUM_LENGTH_CHARACTERS:int32 DOTNET_DATA_TYPE SOURCE_PATH SOURCE_ADDITIONAL_INFO1 SOURCE_ADDITIONAL_INFO2 SOURCE_ADDITIONAL_INFO3 CAN_FILTER_SERVER_SIDE:boolean "
+                + "CHECK_SPELLING:boolean DERIVED_VALUE:boolean DISPLAY_CONTROL DISPLAY_IN_FILTER:boolean DISPLAY_IN_LOV:boolean DISPLAY_IN_RECORD:boolean DISPLAY_IN_RESULTS:boolean "
+                + "DISPLAY_LENGTH_AVERAGE:int32 DISPLAY_LENGTH_SD:int32 DISPLAY_ORDER:int32 EXAMPLE FETCH_BY_DEFAULT:boolean INFLUENCES_INSERT:boolean LABEL_HEADING LABEL_PLURAL LABEL_PLURAL_COMPOSED "
+                + "LABEL_PLURAL_POSTFIX LABEL_PLURAL_PREFIX LABEL_SINGULAR_COMPOSED LABEL_SINGULAR_POSTFIX LABEL_SINGULAR_PREFIX MINIMUM_LENGTH_CHARACTERS:int32 MINIMUM_LENGTH_PADDING "
+                + "MOST_UNQUALIFIED_NAME POSITION:int32 USER_CHANGEABLE:boolean CAN_FILTER_SERVER_SIDE_LESS_THAN:boolean CAN_FILTER_SERVER_SIDE_LESS_THAN_OR_EQUAL:boolean "
+                + "CAN_FILTER_SERVER_SIDE_EQUALS:boolean CAN_FILTER_SERVER_SIDE_NOT_EQUALS:boolean CAN_FILTER_SERVER_SIDE_GREATER_THAN:boolean CAN_FILTER_SERVER_SIDE_GREATER_THAN_OR_EQUAL:boolean "
+                + "CAN_FILTER_SERVER_SIDE_CONTAINS:boolean CAN_FILTER_SERVER_SIDE_ADJACENT_TERMS:boolean CAN_FILTER_SERVER_SIDE_ALL_TERMS:boolean CAN_FILTER_SERVER_SIDE_ANY_TERM:boolean "
+                + "CAN_SCAN_SERVER_SIDE:boolean CAN_SORT_SERVER_SIDE:boolean TABLE_NAME TABLE_TYPE TABLE_DESCRIPTION TABLE_DOCUMENTATION TABLE_EXAMPLE TABLE_ESTIMATED_NUMBER_OF_ROWS:int64 "
+                + "TABLE_ESTIMATED_SIZE_BYTES:int64 TABLE_CALL_SAFE_NAME TABLE_FULL_QUALIFIED_NAME TABLE_CAN_SELECT:boolean TABLE_CAN_INSERT:boolean TABLE_CAN_UPDATE:boolean TABLE_CAN_DELETE:boolean "
+                + "TABLE_CATALOG_NAME TABLE_CREATION_DATE_UTC:datetime TABLE_IS_PARTITION_SPECIFIC:boolean TABLE_LABEL_LIST TABLE_LABEL_PLURAL TABLE_LABEL_SINGULAR TABLE_LAST_UPDATE_DATE_UTC:datetime "
+                + "TABLE_SCHEMA_NAME TABLE_SHORT_NAME TABLE_VALID:boolean TABLE_FULL_TABLE_SCAN_ROW_RETRIEVAL_TOTAL_CLOCK_TIME_MS:double TABLE_FULL_TABLE_SCAN_ROWS_RETRIEVED:int64 "
+                + "TABLE_FULL_TABLE_SCANS_EXECUTED:int32 TABLE_MEASURED_AVERAGE_ACCESS_LATENCY_MS:double TABLE_FUNCTION_PARAMETERS TABLE_POINT_QUERIES_EXECUTED:int32 "
+                + "TABLE_POINT_QUERIES_EXECUTION_TOTAL_CLOCK_TIME_MS:double TABLE_CONSIDERED_CLIENT_CACHEABLE:boolean TABLE_ROWS_WRITE_TOTAL_CLOCK_TIME_MS:double TABLE_ROWS_WRITTEN:int64 "
+                + "TABLE_STATIC_AVERAGE_ACCESS_LATENCY_MS:double TABLE_STATIC_AVERAGE_FULL_SCAN_ROWS_PER_MINUTE:int32 TABLE_STATIC_AVERAGE_POINT_QUERY_ROWS_PER_MINUTE:int32 "
+                + "TABLE_STATIC_AVERAGE_WRITE_ROWS_PER_MINUTE:int32 TABLE_WRITES_EXECUTED:int32 TABLE_CLIENT_SIDE_CACHEABLE:boolean ORIGINAL_DATABASE_DATA_TYPE IS_PSEUDO_COLUMN:boolean "
+                + "PRESENCE_REQUIRED_ON_UPDATE:boolean DISCRETION_TYPE DISCRETION_LEVEL",
+                r => DataBetween(r.Owner, r.Options, r.Step, Manager, r.Query, r.Definition, r.Pool)),
+
+            [DD_SESSION_ROWS_CHANGED_UC] = new(ProviderColumns + "ID:int64 TRANSACTION_ID:int64 TABLE_NAME PARTITION EXECUTION_DATE_UTC:datetime DURATION_MS:double SUCCESSFUL:boolean UNIQUE_KEY1 UNIQUE_KEY2 "
+                + "UNIQUE_KEY3 UNIQUE_KEY4 UNIQUE_KEY5 UNIQUE_KEY6 COLUMN1 OLD_VALUE_TEXT1 NEW_VALUE_TEXT1 SQL_REVERT ERROR_MESSAGE",
+                r => GetActiveDataContainers(r.Owner, r.Options, Manager, r.Pool, r.Definition, r.Step, r.Query)),
+
+            ["WEEKDAYS"] = new("DAY:int32 DAY_NAME",
+                r => DaysOfWeek(r.Owner, r.Options, r.Pool)),
+
+            ["HTTPDOWNLOADHISTORY"] = new("UID:guid URL RETURNED_URL MIME_TYPE HTTP_STATUS_CODE:int32 START_UTC:datetime DURATION_MS:double BYTES_RETRIEVED_BODY:int64 CURRENT_DEPTH:int32 IS_SUCCESSFUL:boolean "
+                + "LAST_MODIFIED_UTC:datetime HEADER_ETAG HEADER_CONTENT_DISPOSITION HEADER_CACHE_CONTROL HEADER_EXPIRES_UTC:datetime EXCEPTION_MESSAGE_CODE EXCEPTION_MESSAGE_TEXT PARENT_URL "
+                + "REQUEST_INCLUDE_DRARITIX_SOURCE_HEADERS:boolean REQUEST_TIMEOUT_INITIAL_MS:int64 REQUEST_TIMEOUT_MAX_ON_RETRY_MS:int64 MAX_AUTOMATIC_REDIRECTIONS:int32 REQUEST_METHOD USER_AGENT "
+                + "REQUEST_PAYLOAD_BLOB_LENGTH:int64 REQUEST_CONTENT_TYPE REQUEST_HEADERS REQUEST_COOKIES SOURCE MANAGED_THREAD_ID:int32 TASK_ID:int32 REQUEST_ID HEADER_CONTENT_LENGTH:int64 "
+                + "HEADER_CONTENT_LANGUAGE HEADER_AGE_SEC:int32 HEADER_CONTENT_MD5 HEADER_CONTENT_SECURITY_POLICY HEADER_DATE_UTC:datetime HEADER_CONNECTION HEADER_KEEP_ALIVE HEADER_SERVER "
+                + "HEADER_STRICT_TRANSPORT_SECURITY HEADER_TRANSFER_ENCODING HEADER_VIA HEADER_X_CONTENT_TYPE_OPTIONS HEADER_X_FRAME_OPTIONS HEADER_X_POWERED_BY HEADER_X_ASPNET_VERSION "
+                + "HEADER_X_ROBOTS_TAG HEADER_X_XSS_PROTECTION HEADER_REFERRER_POLICY HEADER_PERMISSIONS_POLICY HEADER_X_ASPNET_MVC_VERSION HEADER_X_CACHE HEADER_EXPECT_CT HEADER_FEATURE_POLICY "
+                + "CERTIFICATE_SUBJECT CERTIFICATE_NOT_AFTER:datetime CERTIFICATE_NOT_BEFORE:datetime CERTIFICATE_SIGNATURE_ALGORITHM CERTIFICATE_ISSUER CERTIFICATE_SERIAL_NUMBER "
+                + "IS_ON_HSTS_PRELOAD_LIST:boolean",
+                r => GetInternetFetchResultRows(r.Owner, r.Options, r.Pool)),
+
+            ["HTTPDOWNLOADCOOKIESHISTORY"] = new("UID:guid URL NAME VALUE PATH DOMAIN COMMENT HTTP_ONLY:boolean DISCARD:boolean SECURE:boolean TIME_STAMP:datetime EXPIRED:boolean EXPIRES_UTC:datetime VERSION:int32",
+                r => GetInternetFetchCookieRows(r.Owner, r.Options, r.Pool)),
+        };
+    }
+
+    /// <summary>
+    /// The columns of the first or last action on a managed file, named with the prefix given.
+    /// </summary>
+    private static string GetFileActionColumns(string prefix)
+        => string.Concat(("DATE_REGISTERED:datetime POOL_IDENTITY_ID ACTION TYPE MESSAGE_CODE LIFE_CYCLE_TYPE DATE_DO_NOT_REMOVE_BEFORE_UTC:datetime SIZE_BYTES:int64 SIZE_CHARACTERS:int64 EXCEPTION_CODE "
+            + "EXCEPTION_TEXT REQUEST_ID CALLING_PROVIDER_ALIAS BILLING_ID GUI_ACTION GUI_OS_USER GUI_EXTERNAL_IP_V6_ADDRESS GUI_EXTERNAL_IP_V6_PORT:uint16 GUI_USER GUI_MODULE_NAME GUI_MODULE_VERSION "
+            + "GUI_MACHINE PROVIDER_NAME DATA_CONTAINER_ID PARTITION_CODE CATALOG_NAME SCHEMA_NAME TABLE_NAME CALL_SAFE_NAME_OVERRULE PROCESS_ID:uint32 SESSION_ID SQL_EXECUTION_STEP_ID:int64")
+            .Split(' ').Select(column => prefix + column + " "));
+
+    /// <summary>
+    /// Database data type of a column of the data dictionary by its .NET data type.
+    /// </summary>
+    private static string GetDictionaryDatabaseDataType(string dotnetDataType)
+    {
+        switch (dotnetDataType)
+        {
+            case "string":
+            case "char":
+                return "varchar2";
+            case "int16":
+            case "int32":
+            case "int64":
+            case "uint16":
+            case "uint32":
+            case "uint64":
+            case "decimal":
+            case "double":
+            case "float":
+                return "number";
+            case "datetime":
+                return "date";
+            case "byte[]":
+                return "blob";
+            default:
+                return dotnetDataType;
+        }
+    }
+
+    /// <summary>
+    /// The columns of a table of the data dictionary, numbered in the order of the values of its rows.
+    /// </summary>
+    private static List<DatabaseColumn> GetDictionaryColumns(GlobalState owner, ExecutionOptions executionOptions, DictionaryTable table)
+    {
+        if (table.Declaration != null)
+        {
+            var declared = new DatabaseColumnDefinitionCollection();
+            int position = 0;
+
+            table.Declaration(owner, executionOptions, declared, ref position);
+
+            return declared.ToList();
+        }
+
+        return table.Columns
+            .Split(' ', StringSplitOptions.RemoveEmptyEntries)
+            .Select(column => column.Split(':'))
+            .Select(column => (Name: column[0], DotnetDataType: column.Length > 1 ? column[1] : "string"))
+            .Select(column => new DatabaseColumn(owner, executionOptions, 0, column.Name, column.DotnetDataType, GetDictionaryDatabaseDataType(column.DotnetDataType), fetchByDefault: true))
+            .ToList();
+    }
+
+    /// <summary>
+    /// Gives the tables of the data dictionary whose rows are generated here their columns, and the fixed keys of the
+    /// system tables. Runs after the tables are registered.
+    /// </summary>
+    private void CompleteDictionaryTables(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata)
+    {
+        foreach (KeyValuePair<string, DictionaryTable> table in GetDictionaryTables())
+        {
+            ObjectDefinition objectDefinition = dataContainerMetadata.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, MainCatalog, "Draritix", table.Key);
+
+            if (objectDefinition == null || objectDefinition.HasFetchedDelayedFields)
+            {
+                continue;
+            }
+
+            objectDefinition.AddFields(owner, executionOptions, GetDictionaryColumns(owner, executionOptions, table.Value));
+        }
+
+        SetMissingPrimaryKeys(owner, executionOptions, sqlExecutionStep, dataContainerMetadata);
+
+        AddForeignKeyDefinitions(owner, executionOptions, sqlExecutionStep, dataContainerMetadata);
+    }
+
+    /// <inheritdoc/>
+    /// <remarks>
+    /// The rows of a table of the data dictionary come from its generator; the values of columns that describe the
+    /// company of a data container are masked above the discretion level allowed. A table without a generator here is
+    /// left to the engine (<see cref="ActionResultStatus.Incapable"/>).
+    /// </remarks>
+    public override (ActionResultStatus ResultStatus, YieldedResultSet ResultSet) FetchYieldUnfiltered(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+    {
+        if (entityFields == null)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenddr002", "The list of fields to retrieve is missing.");
+        }
+
+        ObjectDefinition objectDefinition = GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep)
+            .GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, entityFields.GetFullQualifiedName(owner, executionOptions));
+
+        string tableName = objectDefinition?.TableName;
+
+        if (tableName == null || !GetDictionaryTables().TryGetValue(tableName, out DictionaryTable table))
+        {
+            return base.FetchYieldUnfiltered(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount);
+        }
+
+        DatabaseColumnDefinitionCollection fields = objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
+
+        var sparseArrayPool = new SparseArrayPool(DictionaryRowPoolSize);
+
+        var request = new DictionaryRequest(owner, executionOptions, sqlExecutionStep, objectDefinition, queryObject, parameters, sparseArrayPool);
+
+        IEnumerable<ISparseArray> rows = GetRowsForDataDictionaryTable(owner, executionOptions, tableName.ToUpperInvariant(), fields, table.Rows(request));
+
+        return (ActionResultStatus.Successful, new YieldedResultSet(owner, executionOptions, this, fields, rows.ToAsyncEnumerable()));
+    }
+}

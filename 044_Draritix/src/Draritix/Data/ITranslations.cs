@@ -1,0 +1,12 @@
+namespace Draritix.Data;
+
+/// <summary>
+/// The translations of a data context, as shown to the user.
+/// </summary>
+public interface ITranslations
+{
+    /// <summary>
+    /// Gets the translation of the key.
+    /// </summary>
+    string GetTranslation(string key);
+}

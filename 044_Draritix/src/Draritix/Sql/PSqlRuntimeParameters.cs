@@ -1,0 +1,50 @@
+namespace Draritix.Sql.V1;
+
+using System.Linq.Expressions;
+
+using Draritix.Data;
+
+/// <summary>
+/// The parameters of compiled PSQL code after the ones it shares with every compiled expression
+/// (owner up to the row), in the order of <see cref="Projection"/>: the row of variables and the
+/// fields and rows of the trigger records. The code refers to these very objects, so every lambda
+/// of PSQL code declares them.
+/// </summary>
+internal static class PSqlRuntimeParameters
+{
+    /// <summary>
+    /// Row holding the variables of the code.
+    /// </summary>
+    internal static readonly ParameterExpression SparseArrayParameter =
+        Expression.Parameter(typeof(ISparseArray), "$variableRow");
+
+    /// <summary>
+    /// Fields of the :old and :new records of a trigger.
+    /// </summary>
+    internal static readonly ParameterExpression JsonSchemasParameter =
+        Expression.Parameter(typeof(SqlColumnDefinitionCollection), "$oldNewTriggerFields");
+
+    /// <summary>
+    /// Row of the :old record of a trigger.
+    /// </summary>
+    internal static readonly ParameterExpression ObjectArraysParameter =
+        Expression.Parameter(typeof(ISparseArray), "$oldTriggerRow");
+
+    /// <summary>
+    /// Row of the :new record of a trigger.
+    /// </summary>
+    internal static readonly ParameterExpression AwsS3ClientParameter =
+        Expression.Parameter(typeof(ISparseArray), "$newTriggerRow");
+
+    /// <summary>
+    /// Fields of the :source record of a trigger.
+    /// </summary>
+    internal static readonly ParameterExpression BufferPoolParameter =
+        Expression.Parameter(typeof(SqlColumnDefinitionCollection), "$sourceTriggerFields");
+
+    /// <summary>
+    /// Row of the :source record of a trigger.
+    /// </summary>
+    internal static readonly ParameterExpression CsvShimQueryStateParameter =
+        Expression.Parameter(typeof(ISparseArray), "$sourceTriggerRow");
+}
