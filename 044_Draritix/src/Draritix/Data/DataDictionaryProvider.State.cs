@@ -11,6 +11,17 @@ namespace Draritix.Data;
 public partial class DataDictionaryProvider
 {
     /// <summary>
+    /// After the log on: the data dictionary holds the data of this device, so its data container is the
+    /// device's default one, as the other providers set theirs after their log on.
+    /// </summary>
+    protected override void OnAfterOpenInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string context)
+    {
+        base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep, context);
+
+        SetDataContainerId(owner, executionOptions, DraretroBasicUtility.GetDefaultDataContainerId(owner, executionOptions));
+    }
+
+    /// <summary>
     /// Number of recent internet fetches the data dictionary keeps; older ones go first.
     /// </summary>
     private const int aO = 100;

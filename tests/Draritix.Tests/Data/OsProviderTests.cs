@@ -1,0 +1,77 @@
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.Data.Core.Providers.Os;
+using Draritix.Tests.Sql;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Draritix.Tests.Data;
+
+/// <summary>
+/// The OS provider, registered as the provider registration of the data core registers it once access to the
+/// operating system is allowed, lists files through the files table function. The rows are read behind the licence
+/// check of a SELECT (see <see cref="DataDictionaryQueryTests"/>), as the select tree reads a data source.
+/// </summary>
+[TestClass]
+public class OsProviderTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(OsProviderTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(OsProviderTests));
+
+    private static ConnectionManager CreateConnectionManagerWithOsProvider()
+    {
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+
+        connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["Os"] = typeof(OsProvider) }));
+
+        return connectionManager;
+    }
+
+    private static ResultSet ListFiles(ConnectionManager connectionManager, string path, string searchPattern)
+    {
+        var parameters = new ParameterList();
+        parameters.Add(owner, executionOptions, "path", "string", path);
+        parameters.Add(owner, executionOptions, "search_pattern", "string", searchPattern);
+
+        return DataDictionaryQueryTests.FetchFromService(connectionManager, "Os", "files", parameters);
+    }
+
+    /// <summary>
+    /// The files of a folder matching the pattern are listed, those of its sub folders not.
+    /// </summary>
+    [TestMethod]
+    public void FilesTableFunctionListsFilesOfFolder()
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-os").FullName;
+        File.WriteAllText(Path.Combine(folder, "a.txt"), "a");
+        File.WriteAllText(Path.Combine(folder, "b.txt"), "b");
+        File.WriteAllText(Path.Combine(folder, "c.csv"), "c");
+        Directory.CreateDirectory(Path.Combine(folder, "sub"));
+        File.WriteAllText(Path.Combine(folder, "sub", "d.txt"), "d");
+
+        try
+        {
+            ResultSet resultSet = ListFiles(CreateConnectionManagerWithOsProvider(), folder, "*.txt");
+
+            CollectionAssert.AreEquivalent(new[] { Path.Combine(folder, "a.txt"), Path.Combine(folder, "b.txt") }, resultSet.Data.Select(c => (string)c[0]).ToArray());
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+
+    /// <summary>
+    /// A folder that does not exist has no files; an empty path is refused.
+    /// </summary>
+    [TestMethod]
+    public void MissingFolderHasNoFilesAndEmptyPathIsRefused()
+    {
+        ConnectionManager connectionManager = CreateConnectionManagerWithOsProvider();
+        string missing = Path.Combine(Path.GetTempPath(), "draritix-os-" + Guid.NewGuid().ToString("N"));
+
+        Assert.AreEqual(0, ListFiles(connectionManager, missing, "*").Data.Count);
+
+        var ex = Assert.ThrowsExactly<ValidationException>(() => ListFiles(connectionManager, "", "*"));
+        Assert.AreEqual("itgenrest007", ex.MessageCode);
+    }
+}
