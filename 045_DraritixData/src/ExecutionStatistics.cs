@@ -50,6 +50,31 @@ public class ExecutionStatistics
         CreationDateUtc = creationDateUtc;
         LoggedSessionIO = loggedSessionIO;
     }
+
+    /// <summary>
+    /// As above, with the correlation ids the remote service gave the request.
+    /// </summary>
+    public ExecutionStatistics(
+        string returnUrl,
+        Dictionary<string, string> headers,
+        bool fromMemoryCache,
+        bool fromDiskCache,
+        string cacheKey,
+        long retrievedBytes,
+        string responseContentType,
+        HttpStatusCode? responseStatusCode,
+        DateTime creationDateUtc,
+        string remoteCorrelationIds,
+        LoggedSessionIO loggedSessionIO
+    ) : this(returnUrl, headers, fromMemoryCache, fromDiskCache, cacheKey, retrievedBytes, responseContentType, responseStatusCode, creationDateUtc, loggedSessionIO)
+    {
+        RemoteCorrelationIds = remoteCorrelationIds;
+    }
+
+    /// <summary>
+    /// Correlation ids the remote service gave the request, as logged with the native call.
+    /// </summary>
+    public string RemoteCorrelationIds { get; set; }
     
     /// <summary>
     /// Date-time in UTC format when the request was processed.

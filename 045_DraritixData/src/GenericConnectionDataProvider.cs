@@ -95,6 +95,11 @@ namespace Draritix.Data
         public virtual long RowsBetweenCancellationChecks => ROWS_BETWEEN_CANCELLATION_CHECKS_BULK;
 
         /// <summary>
+        /// Whether the native calls of this provider wait for its native call semaphore; false unless a provider says so.
+        /// </summary>
+        protected virtual bool RespectsNativeCallSemaphore => false;
+
+        /// <summary>
         /// When consuming bulk data retrieved earlier, things go rapidly resulting in memory load periodically. When other than 1, every X rows there is a check.
         /// </summary>
         public const long ROWS_BETWEEN_CANCELLATION_CHECKS_BULK = 1_000L;

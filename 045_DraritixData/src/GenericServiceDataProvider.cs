@@ -29,6 +29,25 @@ public abstract class GenericServiceDataProvider : GenericProvider, IServiceData
     /// </summary>
     public override bool IsServiceProvider => true;
 
+    /// <summary>
+    /// Checks that a table function is given every parameter that must be present and has no default value.
+    /// </summary>
+    protected static void CheckRequiredTableParameter(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, ParameterList parameters)
+    {
+        if (objectDefinition?.TableFunctionParameters == null)
+        {
+            return;
+        }
+
+        foreach (TableFunctionParameter parameter in objectDefinition.TableFunctionParameters)
+        {
+            if (parameter.IsPresenceRequired && parameter.DefaultValue == null && (parameters == null || !parameters.Contains(parameter.Name)))
+            {
+                throw new ValidationException(owner, executionOptions, "itgenddr061", $"The parameter '{parameter.Name}' of '{objectDefinition.TableName}' must be given a value.");
+            }
+        }
+    }
+
     #region Life cycle
 
     /// <inheritdoc/>

@@ -62,7 +62,8 @@ public partial class ConnectionManager : IProviderManager
         SqlEngine = new SqlEngine(owner, executionOptions);
         ApplicationName = Application.GetApplicationName(owner, executionOptions, ignoreErrors: true);
 
-        RegisterDataDictionary(owner, executionOptions);
+        // Opening the data dictionary needs options; code handed none uses those of the process.
+        RegisterDataDictionary(owner, executionOptions ?? ExecutionOptions.Current);
     }
 
     #region Events

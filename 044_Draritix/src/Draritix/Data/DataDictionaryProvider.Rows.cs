@@ -43,25 +43,6 @@ public partial class DataDictionaryProvider
     private static readonly ProviderGlossary mcx = new ProviderGlossary();
 
     /// <summary>
-    /// Checks that a table function is given every parameter that must be present and has no default value.
-    /// </summary>
-    private static void CheckRequiredTableParameter(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, ParameterList parameters)
-    {
-        if (objectDefinition?.TableFunctionParameters == null)
-        {
-            return;
-        }
-
-        foreach (TableFunctionParameter parameter in objectDefinition.TableFunctionParameters)
-        {
-            if (parameter.IsPresenceRequired && parameter.DefaultValue == null && (parameters == null || !parameters.Contains(parameter.Name)))
-            {
-                throw new ValidationException(owner, executionOptions, "itgenddr061", $"The parameter '{parameter.Name}' of '{objectDefinition.TableName}' must be given a value.");
-            }
-        }
-    }
-
-    /// <summary>
     /// The properties of the active licence contract key and their values, as the licence system lists them for the
     /// user: the rubric in LICENSE_DETAIL, the property in LICENSE_VALUE and its value in DESCRIPTION. Empty without a
     /// licence.

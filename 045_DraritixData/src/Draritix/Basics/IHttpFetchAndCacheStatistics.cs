@@ -98,4 +98,7 @@ public interface IHttpFetchAndCacheStatistics
 
     /// <summary>Returns the estimated size in bytes of the HTTP memory response cache.</summary>
     long GetHttpMemoryCacheSize(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>Empties the HTTP memory response cache, so the next request fetches again.</summary>
+    void ResetHttpMemoryCache(GlobalState owner, ExecutionOptions executionOptions);
 }

@@ -460,18 +460,18 @@ public sealed class FileManagementTree
                     
             if (changed.HasValue)
             {
-                if (changed.Value.Folders.Count > 0)
+                if (changed.Value.Paths.Count > 0)
                 {
                     // Cached source responses are dropped only when folders actually changed.
                     source.ForgetCachedResponses(owner, executionOptions);
                 }
 
-                result.UnionWith(changed.Value.Folders);
+                result.UnionWith(changed.Value.Paths);
                 
                 // The cursor moves to the newest modification reported, never before 'since' and
                 // not to now. Changes after that time are asked for again.
-                maxModified = changed.Value.MaximumModifiedUtc > since
-                    ? changed.Value.MaximumModifiedUtc
+                maxModified = changed.Value.AskedUtc > since
+                    ? changed.Value.AskedUtc
                     : since;
 
                 return new FileManagementChanges(result.ToList(), maxModified.ToString("o", global::System.Globalization.CultureInfo.InvariantCulture));

@@ -330,7 +330,7 @@ namespace Draritix.Data.Providers.FileManagement
 
             if (selectColumns)
             {
-                var selectFields = new DatabaseColumnList();
+                var selectFields = new DatabaseColumnList(columns.Count);
 
                 foreach (var column in columns)
                 {
@@ -588,7 +588,7 @@ namespace Draritix.Data.Providers.FileManagement
             if (partition != null)
             {
                 // Exactly one partition is selected.
-                Provider.SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SingleTable, new[] { partition });
+                Provider.SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, new[] { partition });
             }
         }
 

@@ -5,9 +5,6 @@ using System.Net.Http;
 using System.Net.Http.Json;
 using System.Web;
 
-using Draritix.Data.Objects;
-using Draritix.Data.Providers.Common;
-using Draritix.Data.Providers.Expressions;
 
 using Microsoft.OData.Edm;
 
@@ -15,8 +12,6 @@ using Newtonsoft.Json;
 
 using Padi.Vies;
 
-using HttpRequest = Draritix.Data.Cq.Http.HttpRequest;
-using HttpResponse = Draritix.Data.Cq.Http.HttpResponse;
 using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using XmlException = System.Xml.XmlException;
 

@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using System;
 using System.Data.Common;
 

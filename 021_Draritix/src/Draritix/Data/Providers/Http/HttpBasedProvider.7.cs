@@ -4,18 +4,6 @@ using System.Net.Mail;
 using System.Timers;
 using System.Web;
 using Draritix.Basics;
-using Draritix.Data.CommonLanguageSystem;
-using Draritix.Data.Dml;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.Executors;
-using Draritix.Data.Providers.Query;
-using Draritix.Data.Providers.Reporting;
-using Draritix.Data.Querying.ColumnValues;
-using Draritix.Data.Querying.ReadStatement;
-using Draritix.Data.Querying.SqlExecution.Steps;
-using Draritix.Data.Traffic;
-using Draritix.Diagnostics.System;
-using Draritix.TimeManagement;
 using Newtonsoft.Json;
 
 namespace Draritix.Data.Providers.Http;

@@ -24,6 +24,44 @@ namespace Draritix.Data.Providers.Http
         private DateTime jfs;
         private long jfv;
         private double jfw;
+        private int jbs = 2;
+        private long jcn = 10 * 1000;
+        private long jco = 10 * 1000;
+        private long jdd = 500;
+        private long jde = 10 * 1000;
+        private long jdf = 10 * 1000;
+        private long jdg = 10 * 1000;
+        private long jdh = 10 * 1000;
+        private long jdj = 10 * 1000;
+        private long jdk = 10 * 1000;
+        private long jdl = 10 * 1000;
+        private long jdn = 5 * 60 * 1000;
+        private long jdm = 5 * 60 * 1000;
+        private long jdo = 5 * 60 * 1000;
+        private long jdp = 5 * 1000;
+        private long jdq = 5 * 60 * 1000;
+        private long jdr = 5 * 60 * 1000;
+        private long jds = 5 * 60 * 1000;
+        private long jdt = 5 * 60 * 1000;
+        private long jdu = 30 * 1000;
+        private long jdv = 5 * 60 * 1000;
+        private long jdw = 5 * 60 * 1000;
+        private long jdx = 5 * 60 * 1000;
+        private double jdy = 2;
+        private double jdz = 2;
+        private double jea = 2;
+        private double jeb = 2;
+        private double jec = 2;
+        private double jed = 2;
+        private double jee = 2;
+        private double jef = 2;
+        private double jeg = 2;
+        private double jeh = 2;
+        private double jei = 2;
+        private int jeo = 10;
+        private int jep = 30;
+        private int jeq = 3;
+        private int jer = 3;
 
         /// <summary>
         ///     Called to get the error instructions relative to the current data provider for an HTTP web response.

@@ -70,11 +70,11 @@ public static class HttpFailureDescriptor
                 HttpWebResponsePayload response = httpException.ResponsePayload;
                 // A payload without a status code yields null just like a missing payload, so
                 // callers cannot tell the two apart.
-                if (response == null || !response.StatusCode.HasValue)
+                if (response == null || !httpException.StatusCode.HasValue)
                         return null;
 
                 return new HttpFailureResponseFacts(
-                        response.StatusCode.Value,
+                        httpException.StatusCode.Value,
                         response.GetResponseHeader("Reason"),
                         httpException.Message);
         }

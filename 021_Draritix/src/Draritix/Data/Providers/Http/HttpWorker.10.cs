@@ -371,7 +371,7 @@ public static partial class HttpWorker
                         false,
                         false,
                         cacheId,
-                        responseBytes: answerData != null ? answerData.Length : 0,
+                        retrievedBytes: answerData != null ? answerData.Length : 0,
                         executionStatistics?.ResponseContentType,
                         executionStatistics?.ResponseStatusCode ?? 0,
                         executionStatistics?.CreationDateUtc ?? DateTime.UtcNow,

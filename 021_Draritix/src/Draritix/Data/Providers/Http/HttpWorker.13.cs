@@ -117,7 +117,7 @@ public static partial class HttpWorker
          )
       {
         // The cached body and statistics are returned as they are.
-        return new HttpWorkerResult<byte[]> (memoryCacheObject.GetResponseBinaryBody(owner, executionOptions), executionStatistics);
+        return new HttpWorkerResult<byte[]> (memoryCacheObject.GetResponseBinaryBody(owner, executionOptions), executionStatistics, null);
       }
       else
       {
@@ -159,7 +159,7 @@ public static partial class HttpWorker
                          )
          )
       {
-        return new HttpWorkerResult<byte[]> (diskCacheObject.GetResponseBinaryBody(owner, executionOptions), executionStatistics);
+        return new HttpWorkerResult<byte[]> (diskCacheObject.GetResponseBinaryBody(owner, executionOptions), executionStatistics, null);
       }
       else
       {
@@ -436,7 +436,7 @@ public static partial class HttpWorker
           }
         }
 
-        return new HttpWorkerResult<byte[]> (httpResponseBytes, executionStatistics);
+        return new HttpWorkerResult<byte[]> (httpResponseBytes, executionStatistics, null);
       }
       catch (Exception originalException)
       {
@@ -569,7 +569,7 @@ public static partial class HttpWorker
           // above.
           switch (failureDescriptor)
           {
-            case HttpFailureKind.SocketInternal :
+            case HttpFailureKind.Socket :
               DraritixTrace.WriteLine(owner, executionOptions, $"A socket exception occurred: {(retryException as System.Net.Sockets.SocketException)?.SocketErrorCode}.", "itgenoda650", LoggingLevel.Warning, correlationIds: executionStatistics?.RemoteCorrelationIds);
 
               break;

@@ -16,7 +16,6 @@ using System.Web;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Web;
 
 using Microsoft.Data.SqlClient;
 
@@ -119,12 +118,12 @@ namespace Draritix.Data.Providers.Http
                         executionOptions,
                         executionOptions.PoolIdentityId,
                         "itgengpr277",
-                        ManagedFileTypes.Permanent,
+                        ManagedFileTypes.ExternalApiCalls,
                         new ManagedFileLifeCycle(
                             owner,
                             executionOptions,
                             "permanent-generic",
-                            ManagedFileLifeCycleTypes.AbsoluteTimeout,
+                            ManagedFileLifeCycleTypes.Permanent,
                             absoluteTimeout
                         )
                     );
@@ -542,7 +541,8 @@ namespace Draritix.Data.Providers.Http
                             httpResponseCacheObject.ResponseContentType,
                             httpResponseCacheObject.ResponseStatusCode,
                             httpResponseCacheObject.CreationDateUtc,
-                            httpResponseCacheObject.RemoteCorrelationIds
+                            httpResponseCacheObject.RemoteCorrelationIds,
+                            null
                         );
 
                         var loggedSessionIo = self.RegisterSessionIO(

@@ -172,7 +172,7 @@ public static partial class HttpWorker
     // request placed. The replayed failure message quotes request.Position and request.Key.
     recorder.Position(request);
 
-    if (recorder.IoRecordingMode == PSqlDebugIoRecordingMode.Play)
+    if (recorder.IoRecordingMode == PSqlDebugIoRecordingMode.PlayBack)
     {
       // In Play mode run is never called, so no network request is made. The answer comes only
       // from the recording.

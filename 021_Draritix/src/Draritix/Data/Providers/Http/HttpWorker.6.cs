@@ -7,6 +7,44 @@ public static partial class HttpWorker
     private sealed partial class AttributeHandlers
     {
         /// <summary>
+        /// Reads the on/off switch for simulated timeouts; its percentage is a separate setting.
+        /// </summary>
+        internal bool GetSimulateHttpTimeoutErrors
+            (
+                GlobalState       c
+            ,   ExecutionOptions  d
+            ,   SqlExecutionStep? _sqlExecutionStep
+            )
+        {
+          return
+                config.SimulateHttpTimeoutErrors;
+        }
+
+        internal void SetSimulateHttpTimeoutErrors
+            (
+                GlobalState       c
+            ,   ExecutionOptions  d
+            ,   SqlExecutionStep? _sqlExecutionStep
+            ,   bool              simulateHttpTimeoutErrors
+            )
+        {
+            config.SimulateHttpTimeoutErrors
+                =
+               simulateHttpTimeoutErrors;
+        }
+
+        internal ushort GetSimulateHttpTimeoutPercentage
+            (
+                GlobalState       c
+            ,   ExecutionOptions  d
+            ,   SqlExecutionStep? _sqlExecutionStep
+            )
+        {
+          return
+                config.SimulateHttpTimeoutPercentage;
+        }
+
+        /// <summary>
         /// Stores the timeout percentage exactly as given. A ushort admits 0 to 65535, and nothing
         /// here clamps the value to 100, so any upper bound has to be enforced where the percentage
         /// is read. The write goes to config only; the options and the execution step passed in are

@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Diagnostics;
 using System.Net.Http;
 using System.Net.Sockets;
 

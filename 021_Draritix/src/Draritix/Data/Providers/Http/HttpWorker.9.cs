@@ -11,7 +11,7 @@ public static partial class HttpWorker
     /// have a default usually come as three handlers: a read-only default getter, a current-value
     /// getter and a setter.
     /// </summary>
-    private sealed class AttributeHandlers
+    private sealed partial class AttributeHandlers
     {
         /// <summary>
         /// Every handler dereferences this field, so it must be assigned before any handler is

@@ -1,6 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Diagnostics;
-using Draritix.Util;
 
 namespace Draritix.Data.Providers.Http
 {

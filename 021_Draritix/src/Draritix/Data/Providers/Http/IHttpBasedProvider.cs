@@ -100,7 +100,7 @@ public interface IHttpBasedProvider : IConnectionDataProvider, IDataProvider, Dr
     /// <summary>
     /// Get recovery information from an exception.
     /// </summary>
-    (bool, Exception) GetRecoveryInformationFromException(GlobalState owner, ExecutionOptions executionOptions, Exception ex, bool allowRetryOnConnectionLoss);
+    (bool retryPossible, Exception exceptionToRecover) GetRecoveryInformationFromException(GlobalState owner, ExecutionOptions executionOptions, Exception ex, bool allowRetryOnConnectionLoss);
 
     /// <summary>
     /// Get the error from response content.

@@ -4,6 +4,7 @@ using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Kdbx;
+using String = System.String;
 
 namespace Draritix.Data.Providers.Kdbx;
 
@@ -128,7 +129,7 @@ public class KeePassProvider : GenericServiceDataProvider
     /// <summary>
     /// Driver technical documentation, shown to the user in the edit connections window.
     /// </summary>
-    public override string TechnicalDocumentationURL
+    public override string PlatformTechnicalDocumentationURL
     {
         get { return Constants.DocumentationMicrosoftDataSqlClient; }
     }
@@ -148,7 +149,7 @@ public class KeePassProvider : GenericServiceDataProvider
     /// </summary>
     public override Editability UserLogonCodeMode
     {
-        get { return Editability.Optional; }
+        get { return Editability.Auto; }
     }
 
     /// <summary>
@@ -156,7 +157,7 @@ public class KeePassProvider : GenericServiceDataProvider
     /// </summary>
     public override Editability PasswordMode
     {
-        get { return Editability.Optional; }
+        get { return Editability.Auto; }
     }
 
     /// <summary>
@@ -286,10 +287,11 @@ public class KeePassProvider : GenericServiceDataProvider
     OnAfterOpenInternal(
       GlobalState owner,
       ExecutionOptions executionOptions,
-      SqlExecutionStep sqlExecutionStep
+      SqlExecutionStep sqlExecutionStep,
+      string? context
     )
     {
-      base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep);
+      base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep, context);
 
       DraritixTrace.WriteLine(owner, executionOptions, "Retrieve post login info on KeePass provider.", "itgenkpa020");
 
@@ -313,7 +315,7 @@ public class KeePassProvider : GenericServiceDataProvider
     /// <param name="pagingSteps">Limit the size of the page to the specified number of steps.</param>
     /// <param name="fetchCount">Flag to request the total number of rows respecting any restrictions, stored in the output argument recordCount.</param>
     /// <returns>The returned data as a list of field sets and the total number of rows, of which only a subset can be returned.</returns>
-    protected override (ActionResultStatus result, ResultSet? resultSet, long recordCount) FetchInternal(
+    protected override (ActionResultStatus, ResultSet?, long) FetchInternal(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,
@@ -338,7 +340,7 @@ public class KeePassProvider : GenericServiceDataProvider
       // per fully qualified table name, before the file is touched.
       if (!SoftLicenseValidation.AllowDraritixSqlSelect)
       {
-        if (SoftLicenseValidation.DoesSelectRequireLicense(owner, executionOptions, entityFields.FullQualifiedName))
+        if (LicenseUtility.DoesSelectRequireLicense(owner, executionOptions, entityFields.FullQualifiedName))
         {
           throw
             new DraritixLicenseException(
@@ -361,7 +363,7 @@ public class KeePassProvider : GenericServiceDataProvider
 
       var objectDefinition = metadata.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, entityFields.FullQualifiedName);
 
-      base.CheckRequiredTableParameter(owner, executionOptions, objectDefinition, parameters);
+      CheckRequiredTableParameter(owner, executionOptions, objectDefinition, parameters);
 
       ActionResultStatus result;
 
@@ -432,31 +434,31 @@ public class KeePassProvider : GenericServiceDataProvider
               // Loop through groups to flatten the list
               foreach (var entity in kdbx.Entities)
               {
-                var row = new SparseArray(owner, executionOptions, 16);
+                var row = SparseArray.CreateWithPooling(owner, executionOptions, 16, 0, null);
 
                 // Values are added by position, so this order must match the 17 columns that
                 // GetObjectDefinitionFields declares for keepass_entities: id, parent_entry_id,
                 // IconId, name, type, title, username, password, url, notes, Expires, ExpiryTime,
                 // the two colours, Tags, OverrideUrl and AutoType. Reordering either side shifts
                 // values into the wrong columns without any error.
-                row.Add(entity.Id);
-                row.Add(entity.ParentEntryId);
-                row.Add(entity.IconId);
-                row.Add(entity.Name);
+                row.Add(owner, executionOptions, entity.Id);
+                row.Add(owner, executionOptions, entity.ParentEntryId);
+                row.Add(owner, executionOptions, entity.IconId);
+                row.Add(owner, executionOptions, entity.Name);
                 // Type is converted with ToString because the type column is declared as a string.
-                row.Add(entity.Type.ToString());
-                row.Add(entity.Title);
-                row.Add(entity.Username);
-                row.Add(entity.Password);
-                row.Add(entity.URL);
-                row.Add(entity.Notes);
-                row.Add(entity.Expires);
-                row.Add(entity.ExpiryTime);
-                row.Add(entity.CustomForegroundColor);
-                row.Add(entity.CustomBackgroundColor);
-                row.Add(entity.Tags);
-                row.Add(entity.OverrideUrl);
-                row.Add(entity.AutoType);
+                row.Add(owner, executionOptions, entity.Type.ToString());
+                row.Add(owner, executionOptions, entity.Title);
+                row.Add(owner, executionOptions, entity.Username);
+                row.Add(owner, executionOptions, entity.Password);
+                row.Add(owner, executionOptions, entity.URL);
+                row.Add(owner, executionOptions, entity.Notes);
+                row.Add(owner, executionOptions, entity.Expires);
+                row.Add(owner, executionOptions, entity.ExpiryTime);
+                row.Add(owner, executionOptions, entity.CustomForegroundColor);
+                row.Add(owner, executionOptions, entity.CustomBackgroundColor);
+                row.Add(owner, executionOptions, entity.Tags);
+                row.Add(owner, executionOptions, entity.OverrideUrl);
+                row.Add(owner, executionOptions, entity.AutoType);
 
                 resultSet.Data.Add(row);
               }
@@ -465,7 +467,7 @@ public class KeePassProvider : GenericServiceDataProvider
               // pagingSteps and fetchCount are not consulted for this table, so every entity is
               // returned.
               recordCount = resultSet.Data.Count;
-              result = ActionResultStatus.OK;
+              result = ActionResultStatus.Successful;
               break;
             }
           case OtTablesStringFields:
@@ -515,10 +517,10 @@ public class KeePassProvider : GenericServiceDataProvider
                   // yields nothing.
                   foreach (KeyValuePair<string, string> kvp in entity.StringFields)
                   {
-                    var row = new SparseArray(owner, executionOptions, 2);
+                    var row = SparseArray.CreateWithPooling(owner, executionOptions, 2, 0, null);
 
-                    row.Add(kvp.Key);
-                    row.Add(kvp.Value);
+                    row.Add(owner, executionOptions, kvp.Key);
+                    row.Add(owner, executionOptions, kvp.Value);
 
                     resultSet.Data.Add(row);
                   }
@@ -526,7 +528,7 @@ public class KeePassProvider : GenericServiceDataProvider
               }
 
               recordCount = resultSet.Data.Count;
-              result = ActionResultStatus.OK;
+              result = ActionResultStatus.Successful;
               break;
             }
           case OtTablesFileAttachments:
@@ -571,9 +573,9 @@ public class KeePassProvider : GenericServiceDataProvider
                   // One row per attachment name, with a single file column.
                   foreach (String file in entity.FileAttachments)
                   {
-                    var row = new SparseArray(owner, executionOptions, 1);
+                    var row = SparseArray.CreateWithPooling(owner, executionOptions, 1, 0, null);
 
-                    row.Add(file);
+                    row.Add(owner, executionOptions, file);
 
                     resultSet.Data.Add(row);
                   }
@@ -581,7 +583,7 @@ public class KeePassProvider : GenericServiceDataProvider
               }
 
               recordCount = resultSet.Data.Count;
-              result = ActionResultStatus.OK;
+              result = ActionResultStatus.Successful;
               break;
             }
           case OtTablesCustomSequences:
@@ -627,10 +629,10 @@ public class KeePassProvider : GenericServiceDataProvider
                 {
                   foreach (var kvp in entity.CustomSequences)
                   {
-                    var row = new SparseArray(owner, executionOptions, 2);
+                    var row = SparseArray.CreateWithPooling(owner, executionOptions, 2, 0, null);
 
-                    row.Add(kvp.Key);
-                    row.Add(kvp.Value);
+                    row.Add(owner, executionOptions, kvp.Key);
+                    row.Add(owner, executionOptions, kvp.Value);
 
                     resultSet.Data.Add(row);
                   }
@@ -638,7 +640,7 @@ public class KeePassProvider : GenericServiceDataProvider
               }
 
               recordCount = resultSet.Data.Count;
-              result = ActionResultStatus.OK;
+              result = ActionResultStatus.Successful;
               break;
             }
           case OtTablesHistory:
@@ -684,28 +686,28 @@ public class KeePassProvider : GenericServiceDataProvider
                   // The entity's own current values are not included as a row.
                   foreach (Entity historyEntry in entity.HistoryEntries)
                   {
-                    var row = new SparseArray(owner, executionOptions, 17);
+                    var row = SparseArray.CreateWithPooling(owner, executionOptions, 17, 0, null);
 
                     // Same positional contract as the main entities table. History rows use the
                     // identical 17-column layout declared for keepass_entry_history, so a change
                     // to one list must be made to the entry loop, this loop and both column lists.
-                    row.Add(historyEntry.Id);
-                    row.Add(historyEntry.ParentEntryId);
-                    row.Add(historyEntry.IconId);
-                    row.Add(historyEntry.Name);
-                    row.Add(historyEntry.Type.ToString());
-                    row.Add(historyEntry.Title);
-                    row.Add(historyEntry.Username);
-                    row.Add(historyEntry.Password);
-                    row.Add(historyEntry.URL);
-                    row.Add(historyEntry.Notes);
-                    row.Add(historyEntry.Expires);
-                    row.Add(historyEntry.ExpiryTime);
-                    row.Add(historyEntry.CustomForegroundColor);
-                    row.Add(historyEntry.CustomBackgroundColor);
-                    row.Add(historyEntry.Tags);
-                    row.Add(historyEntry.OverrideUrl);
-                    row.Add(historyEntry.AutoType);
+                    row.Add(owner, executionOptions, historyEntry.Id);
+                    row.Add(owner, executionOptions, historyEntry.ParentEntryId);
+                    row.Add(owner, executionOptions, historyEntry.IconId);
+                    row.Add(owner, executionOptions, historyEntry.Name);
+                    row.Add(owner, executionOptions, historyEntry.Type.ToString());
+                    row.Add(owner, executionOptions, historyEntry.Title);
+                    row.Add(owner, executionOptions, historyEntry.Username);
+                    row.Add(owner, executionOptions, historyEntry.Password);
+                    row.Add(owner, executionOptions, historyEntry.URL);
+                    row.Add(owner, executionOptions, historyEntry.Notes);
+                    row.Add(owner, executionOptions, historyEntry.Expires);
+                    row.Add(owner, executionOptions, historyEntry.ExpiryTime);
+                    row.Add(owner, executionOptions, historyEntry.CustomForegroundColor);
+                    row.Add(owner, executionOptions, historyEntry.CustomBackgroundColor);
+                    row.Add(owner, executionOptions, historyEntry.Tags);
+                    row.Add(owner, executionOptions, historyEntry.OverrideUrl);
+                    row.Add(owner, executionOptions, historyEntry.AutoType);
 
                     resultSet.Data.Add(row);
                   }
@@ -713,7 +715,7 @@ public class KeePassProvider : GenericServiceDataProvider
               }
 
               recordCount = resultSet.Data.Count;
-              result = ActionResultStatus.OK;
+              result = ActionResultStatus.Successful;
               break;
             }
           case OtTablesFileMetadata:
@@ -749,43 +751,43 @@ public class KeePassProvider : GenericServiceDataProvider
               resultSet = new ResultSet(owner, executionOptions, base.Manager, 25);
               resultSet.Fields = new DatabaseColumnDefinitionCollection(owner, executionOptions, sparseFields);
 
-              var row = new SparseArray(owner, executionOptions, 25);
+              var row = SparseArray.CreateWithPooling(owner, executionOptions, 25, 0, null);
 
               // The 25 values must follow the column order declared for keepass_file_metadata,
               // from Generator through LastTopVisibleGroup. This table always yields exactly one
               // row, so recordCount is 1 whenever the file opens.
-              row.Add(kdbx.Metadata.Generator);
-              row.Add(kdbx.Metadata.HeaderHash);
-              row.Add(kdbx.Metadata.DatabaseName);
-              row.Add(kdbx.Metadata.DatabaseNameChanged);
-              row.Add(kdbx.Metadata.DatabaseDescription);
-              row.Add(kdbx.Metadata.DefaultUserName);
-              row.Add(kdbx.Metadata.DefaultUserNameChanged);
-              row.Add(kdbx.Metadata.MaintenanceHistoryDays);
-              row.Add(kdbx.Metadata.Color);
-              row.Add(kdbx.Metadata.MasterKeyChanged);
-              row.Add(kdbx.Metadata.MasterKeyChangeRec);
-              row.Add(kdbx.Metadata.MasterKeyChangeForce);
+              row.Add(owner, executionOptions, kdbx.Metadata.Generator);
+              row.Add(owner, executionOptions, kdbx.Metadata.HeaderHash);
+              row.Add(owner, executionOptions, kdbx.Metadata.DatabaseName);
+              row.Add(owner, executionOptions, kdbx.Metadata.DatabaseNameChanged);
+              row.Add(owner, executionOptions, kdbx.Metadata.DatabaseDescription);
+              row.Add(owner, executionOptions, kdbx.Metadata.DefaultUserName);
+              row.Add(owner, executionOptions, kdbx.Metadata.DefaultUserNameChanged);
+              row.Add(owner, executionOptions, kdbx.Metadata.MaintenanceHistoryDays);
+              row.Add(owner, executionOptions, kdbx.Metadata.Color);
+              row.Add(owner, executionOptions, kdbx.Metadata.MasterKeyChanged);
+              row.Add(owner, executionOptions, kdbx.Metadata.MasterKeyChangeRec);
+              row.Add(owner, executionOptions, kdbx.Metadata.MasterKeyChangeForce);
               // The four memory-protection flags are read from the nested MemoryProtection object
               // and fill the Protect columns in order.
-              row.Add(kdbx.Metadata.MemoryProtection.ProtectUserNameBoolean);
-              row.Add(kdbx.Metadata.MemoryProtection.ProtectPasswordBoolean);
-              row.Add(kdbx.Metadata.MemoryProtection.ProtectURLBoolean);
-              row.Add(kdbx.Metadata.MemoryProtection.ProtectNotesBoolean);
-              row.Add(kdbx.Metadata.RecycleBinEnabledBoolean);
-              row.Add(kdbx.Metadata.RecycleBinUUID);
-              row.Add(kdbx.Metadata.RecycleBinChanged);
-              row.Add(kdbx.Metadata.EntryTemplatesGroup);
-              row.Add(kdbx.Metadata.EntryTemplatesGroupChanged);
-              row.Add(kdbx.Metadata.HistoryMaxItems);
-              row.Add(kdbx.Metadata.HistoryMaxSize);
-              row.Add(kdbx.Metadata.LastSelectedGroup);
-              row.Add(kdbx.Metadata.LastTopVisibleGroup);
+              row.Add(owner, executionOptions, kdbx.Metadata.MemoryProtection.ProtectUserNameBoolean);
+              row.Add(owner, executionOptions, kdbx.Metadata.MemoryProtection.ProtectPasswordBoolean);
+              row.Add(owner, executionOptions, kdbx.Metadata.MemoryProtection.ProtectURLBoolean);
+              row.Add(owner, executionOptions, kdbx.Metadata.MemoryProtection.ProtectNotesBoolean);
+              row.Add(owner, executionOptions, kdbx.Metadata.RecycleBinEnabledBoolean);
+              row.Add(owner, executionOptions, kdbx.Metadata.RecycleBinUUID);
+              row.Add(owner, executionOptions, kdbx.Metadata.RecycleBinChanged);
+              row.Add(owner, executionOptions, kdbx.Metadata.EntryTemplatesGroup);
+              row.Add(owner, executionOptions, kdbx.Metadata.EntryTemplatesGroupChanged);
+              row.Add(owner, executionOptions, kdbx.Metadata.HistoryMaxItems);
+              row.Add(owner, executionOptions, kdbx.Metadata.HistoryMaxSize);
+              row.Add(owner, executionOptions, kdbx.Metadata.LastSelectedGroup);
+              row.Add(owner, executionOptions, kdbx.Metadata.LastTopVisibleGroup);
 
               resultSet.Data.Add(row);
 
               recordCount = resultSet.Data.Count;
-              result = ActionResultStatus.OK;
+              result = ActionResultStatus.Successful;
               break;
             }
           case OtTablesFileMetadataBinaries:
@@ -823,20 +825,20 @@ public class KeePassProvider : GenericServiceDataProvider
 
               foreach (KeePassFileMeta.Binary binary in kdbx.Metadata.Binaries)
               {
-                var row = new SparseArray(owner, executionOptions, 3);
+                var row = SparseArray.CreateWithPooling(owner, executionOptions, 3, 0, null);
 
                 // Order must match the Id, Compressed, Value columns declared for
                 // keepass_file_metadata_binaries. There is one row per binary, and an empty
                 // binaries list gives zero rows.
-                row.Add(binary.ID);
-                row.Add(binary.CompressedBoolean);
-                row.Add(binary.Value);
+                row.Add(owner, executionOptions, binary.ID);
+                row.Add(owner, executionOptions, binary.CompressedBoolean);
+                row.Add(owner, executionOptions, binary.Value);
 
                 resultSet.Data.Add(row);
               }
 
               recordCount = resultSet.Data.Count;
-              result = ActionResultStatus.OK;
+              result = ActionResultStatus.Successful;
               break;
             }
           default:
@@ -895,7 +897,6 @@ public class KeePassProvider : GenericServiceDataProvider
             sizeInBytes, sizeOfMetadataInBytes,
             1, recordCount,
             null, Manager.ConcurrentActions, tableName,
-            null, null, null, null,
             parameters
           );
         }

@@ -1,8 +1,6 @@
 using System;
 
 using Draritix.Basics;
-using Draritix.Data.Merge.ProviderAgnostic.Select;
-using Draritix.Helpers;
 
 namespace Draritix.Data.Providers.OData
 {

@@ -282,9 +282,9 @@ namespace Draritix.Data.Providers.Script
           null,
           "{res:fenladex_pae_script_profiling_enabled_desc}",
           null,
-          defaultValue: (_owner, _executionOptions, _sqlExecutionStep) => true,
-          getPredicate: (_owner, _executionOptions, _sqlExecutionStep) => ScriptExecutionProfile.Enabled,
-          setPredicate: (_owner, _executionOptions, _sqlExecutionStep, value) => { ScriptExecutionProfile.Enabled = value; }));
+          defaultValueGetter: (_owner, _executionOptions, _sqlExecutionStep) => true,
+          getter: (_owner, _executionOptions, _sqlExecutionStep) => ScriptExecutionProfile.Enabled,
+          setter: (_owner, _executionOptions, _sqlExecutionStep, value) => { ScriptExecutionProfile.Enabled = value; }));
 
       // The getter and setter go straight to the static ScriptExecutionProfile. The cap is shared
       // by every provider instance in the process, and any change is visible to all of them at
@@ -297,9 +297,9 @@ namespace Draritix.Data.Providers.Script
           null,
           "{res:fenladex_pae_script_max_statement_executions_retained_desc}",
           null,
-          defaultValue: (_owner, _executionOptions, _sqlExecutionStep) => 10000,
-          getPredicate: (_owner, _executionOptions, _sqlExecutionStep) => ScriptExecutionProfile.MaxRetained,
-          setPredicate: (_owner, _executionOptions, _sqlExecutionStep, value) => { ScriptExecutionProfile.MaxRetained = value; }));
+          defaultValueGetter: (_owner, _executionOptions, _sqlExecutionStep) => 10000,
+          getter: (_owner, _executionOptions, _sqlExecutionStep) => ScriptExecutionProfile.MaxRetained,
+          setter: (_owner, _executionOptions, _sqlExecutionStep, value) => { ScriptExecutionProfile.MaxRetained = value; }));
 
       return result;
     }
@@ -369,12 +369,8 @@ namespace Draritix.Data.Providers.Script
       var sessionIOScope = BeginSessionIO(owner, executionOptions, sqlExecutionStep,
         "READ",
         "Fetch",
-        queryPlanRaw: null,
-        executionDefinitionRaw: objectDefinition,
-        authenticationResultRaw: null,
-        executionParameters: parameters,
-        subRequestExecutionStatistics: null,
-        traceText: null);
+        objectDefinition: objectDefinition,
+        parameters: parameters);
 
       // The outer try/finally disposes the scope even when the inner catch rethrows.
       try
@@ -394,7 +390,7 @@ namespace Draritix.Data.Providers.Script
 
         // One pool is obtained per fetch and shared by every row built by the Fetch_ helper for
         // that table.
-        var sparseArrayPool = ExtensionMethods.GetSparseArrayObjectPool(executionOptions);
+        var sparseArrayPool = executionOptions.GetSparseArrayObjectPool();
         try
         {
           // A null object definition or a table name outside the four constants matches no case
@@ -412,12 +408,12 @@ namespace Draritix.Data.Providers.Script
 
               resultSet = new ResultSet(owner, executionOptions, Manager, "itgenscp004",
                 queryTreeType: QueryTreeType.Local,
-                fieldInfos: objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep),
+                fields: objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep),
                 data: collectedList);
 
               electableFetchCount = collectedList.Count;
               success = true;
-              actionResultStatus = ActionResultStatus.Success;
+              actionResultStatus = ActionResultStatus.Successful;
 
               // Returning here still runs the inner finally block, which sees Success and
               // completes the scope. The outer finally block then disposes it.
@@ -432,12 +428,12 @@ namespace Draritix.Data.Providers.Script
 
               resultSet = new ResultSet(owner, executionOptions, Manager, "itgenscp005",
                 queryTreeType: QueryTreeType.Local,
-                fieldInfos: objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep),
+                fields: objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep),
                 data: collectedList);
 
               electableFetchCount = collectedList.Count;
               success = true;
-              actionResultStatus = ActionResultStatus.Success;
+              actionResultStatus = ActionResultStatus.Successful;
 
               return (actionResultStatus, resultSet, electableFetchCount);
             }
@@ -450,12 +446,12 @@ namespace Draritix.Data.Providers.Script
 
               resultSet = new ResultSet(owner, executionOptions, Manager, "itgenscp006",
                 queryTreeType: QueryTreeType.Local,
-                fieldInfos: objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep),
+                fields: objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep),
                 data: collectedList);
 
               electableFetchCount = collectedList.Count;
               success = true;
-              actionResultStatus = ActionResultStatus.Success;
+              actionResultStatus = ActionResultStatus.Successful;
 
               return (actionResultStatus, resultSet, electableFetchCount);
             }
@@ -468,12 +464,12 @@ namespace Draritix.Data.Providers.Script
 
               resultSet = new ResultSet(owner, executionOptions, Manager, "itgenscp007",
                 queryTreeType: QueryTreeType.Local,
-                fieldInfos: objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep),
+                fields: objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep),
                 data: collectedList);
 
               electableFetchCount = collectedList.Count;
               success = true;
-              actionResultStatus = ActionResultStatus.Success;
+              actionResultStatus = ActionResultStatus.Successful;
 
               return (actionResultStatus, resultSet, electableFetchCount);
             }
@@ -539,9 +535,8 @@ namespace Draritix.Data.Providers.Script
             sessionIOScope.Complete(owner, executionOptions,
               durationMs, durationCpuMs, durationIoMs, durationLocalMs,
               success,
-              httpStatusCode: null,
-              messageText, messageCode,
-              url: url,
+              url,
+              messageText, messageCode, null,
               estimateSizeBytes, downloadSizeBytes,
               rows, rowsAffected);
           }
@@ -743,10 +738,10 @@ namespace Draritix.Data.Providers.Script
         null,
         SCRIPT_TABLE_STATEMENT_EXECUTIONS,
         "table",
-        driverId: null,
-        driverDataType: SCRIPT_TABLE_STATEMENT_EXECUTIONS,
+        null,
+        SCRIPT_TABLE_STATEMENT_EXECUTIONS,
         null, null, null,
-        "Statement executions");
+        "Statement executions", null);
 
       // The table is added to the metadata under its fully qualified name before its fields.
       // FetchInternal looks up definitions by that same name.
@@ -811,10 +806,10 @@ namespace Draritix.Data.Providers.Script
         null,
         SCRIPT_TABLE_RUNS,
         "table",
-        driverId: null,
-        driverDataType: SCRIPT_TABLE_RUNS,
+        null,
+        SCRIPT_TABLE_RUNS,
         null, null, null,
-        "Runs");
+        "Runs", null);
 
       dataContainerMetadata.Add(owner, executionOptions, sqlExecutionStep,
         objectDefinitionRuns.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
@@ -842,10 +837,10 @@ namespace Draritix.Data.Providers.Script
         null,
         SCRIPT_TABLE_OS_COMMANDS,
         "table",
-        driverId: null,
-        driverDataType: SCRIPT_TABLE_OS_COMMANDS,
+        null,
+        SCRIPT_TABLE_OS_COMMANDS,
         null, null, null,
-        "Operating-system commands");
+        "Operating-system commands", null);
 
       dataContainerMetadata.Add(owner, executionOptions, sqlExecutionStep,
         objectDefinitionOsCommands.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
@@ -877,10 +872,10 @@ namespace Draritix.Data.Providers.Script
         null,
         SCRIPT_TABLE_VARIABLES,
         "table",
-        driverId: null,
-        driverDataType: SCRIPT_TABLE_VARIABLES,
+        null,
+        SCRIPT_TABLE_VARIABLES,
         null, null, null,
-        "Scripting variables");
+        "Scripting variables", null);
 
       dataContainerMetadata.Add(owner, executionOptions, sqlExecutionStep,
         objectDefinitionVariables.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
@@ -916,10 +911,10 @@ namespace Draritix.Data.Providers.Script
         .Select(f => (f.FromTable, ForeignKey: new ForeignKeyDefinition(
           name: f.FromTable + "_" + f.FromColumn + "_fk",
           columnNames: [f.FromColumn],
-          toSchemaName: null,
-          toTableName: f.ToTable,
-          toColumnNames: [f.ToColumn],
-          keyGuarantee: KeyGuarantee.FullEnforcement)))
+          referencedSchemaName: null,
+          referencedTableName: f.ToTable,
+          referencedColumnNames: [f.ToColumn],
+          guarantee: KeyGuarantee.Enforced)))
         .GroupBy(f => f.FromTable);
 
       foreach (var group in foreignKeysPerTable)
