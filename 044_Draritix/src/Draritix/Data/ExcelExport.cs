@@ -30,7 +30,6 @@ namespace Draritix.Data
             DateTimeExcel;
 
         private static readonly object _balanceEPPlusLock = new object();
-        private const string DRARITIX_EPPLUS_LICENSE_KEY = "DRARITIX_EPPLUS_LICENSE_KEY";
 
         /// <summary>
         /// Whether the EPPlus commercial licensing has been initialized.
@@ -291,17 +290,6 @@ namespace Draritix.Data
                 {
                     if (!ExcelExport.EPPlusInitialized)
                     {
-                        string licenseKey =
-                            BaseEnvironmentHelper.GetMostAccurateValueOfEnvironmentVariable(
-                                owner,
-                                executionOptions,
-                                ExcelExport.DRARITIX_EPPLUS_LICENSE_KEY);
-
-                        string effectiveLicenseKey =
-                            !string.IsNullOrEmpty(licenseKey)
-                                ? licenseKey
-                                : "EPPLUS_LICENSE_KEY_PLACEHOLDER";
-
                         ExcelExport.EPPlusInitialized = true;
                     }
                 }
