@@ -172,7 +172,7 @@ public static class ApplicationHelper
     {
         // The license info may be null; the contract code then formats as an empty value in the
         // last slot.
-        LicenseInfo licenseInfo = LicenseUtility.GetLicenseInfo(owner, executionOptions);
+        LicenseInfo licenseInfo = Basics.LicenseUtility.GetLicenseInfo(owner, executionOptions);
 
         return StringifyFormat.FormatSafe(
             "{0}{1} ({2}, {3})",
@@ -583,7 +583,7 @@ public static class ApplicationHelper
     /// <param name="executionOptions">Options how the function must be executed.</param>
     public static string GetLicenseeUrlPath(GlobalState owner, ExecutionOptions executionOptions)
     {
-        LicenseInfo licenseInfo = LicenseUtility.GetLicenseInfo(owner, executionOptions);
+        LicenseInfo licenseInfo = Basics.LicenseUtility.GetLicenseInfo(owner, executionOptions);
 
         // Country and name are rewritten to path-safe text; a missing license yields empty parts
         // around the fixed dashes.
@@ -655,7 +655,7 @@ public static class ApplicationHelper
     /// <param name="executionOptions">Options how the function must be executed.</param>
     public static string GetSupportWebsite(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return LicenseUtility.GetLicenseInfo(owner, executionOptions)?.Supporter.Website;
+        return Basics.LicenseUtility.GetLicenseInfo(owner, executionOptions)?.Supporter.Website;
     }
 
     /// <summary>
@@ -665,7 +665,7 @@ public static class ApplicationHelper
     /// <param name="executionOptions">Options how the function must be executed.</param>
     public static string GetSupportEmail(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return LicenseUtility.GetLicenseInfo(owner, executionOptions)?.Supporter.EmailAddress;
+        return Basics.LicenseUtility.GetLicenseInfo(owner, executionOptions)?.Supporter.EmailAddress;
     }
 
     /// <summary>

@@ -33,7 +33,7 @@ namespace Draritix.Producer{
       , DataContext.Current.Translations.fenladex_discovering_ellipsis
       , null
       , null
-      , MessageType.Info
+      , MessageType.Information
       , "itgenadm001"
       );
 
@@ -152,7 +152,7 @@ namespace Draritix.Producer{
       , DataContext.Current.Translations.fenladex_discovery_completed
       , null
       , null
-      , MessageType.Info
+      , MessageType.Information
       , "itgenadm008"
       ) ;
 
@@ -218,7 +218,7 @@ namespace Draritix.Producer{
           )
           , null
           , null
-          , MessageType.Info
+          , MessageType.Information
           , "itgenadm009"
           ) ;
         }
@@ -234,7 +234,7 @@ namespace Draritix.Producer{
           )
           , null
           , null
-          , MessageType.Info
+          , MessageType.Information
           , "itgenadm010"
           ) ;
         }
@@ -250,7 +250,7 @@ namespace Draritix.Producer{
           )
           , null
           , null
-          , MessageType.Info
+          , MessageType.Information
           , "itgenadm003"
           ) ;
         }

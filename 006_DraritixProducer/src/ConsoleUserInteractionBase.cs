@@ -438,7 +438,7 @@ namespace Draritix.Producer
             string title = null,
             int width = 200,
             int height = 70,
-            MessageType messageType = MessageType.QuestionMessage,
+            MessageType messageType = MessageType.Question,
             string messageCode = null);
 
         public abstract
@@ -450,7 +450,7 @@ namespace Draritix.Producer
             string title = null,
             int width = 200,
             int height = 70,
-            MessageType messageType = MessageType.QuestionMessage,
+            MessageType messageType = MessageType.Question,
             string messageCode = null,
             bool secureInput = false,
             Func<string, bool> validationFunction = null);

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
+using JetBrains.Annotations;
 using Draritix.Data;
 using Draritix.Data.Providers.DataCache;
 using Draritix.Producer.Data;
@@ -50,13 +50,13 @@ public class DataCacheTextForm : ConsoleMenuForm
     // Licence and permission flags are read once here and only displayed by HandlerStatus; they do
     // not gate any menu entry on this screen.
     _isLicensedForTrickleLoading =
-      LicenseUtility.IsModuleLicensed(owner
+      Basics.LicenseUtility.IsModuleLicensed(owner
                                     , executionOptions
                                     , "DraritixSqlDCTrickleLoader"
                                     );
 
     _isLicensedForTimeTravel =
-      LicenseUtility.IsModuleLicensed(owner
+      Basics.LicenseUtility.IsModuleLicensed(owner
                                     , executionOptions
                                     , "DraritixSqlDCTimeTravel"
                                     );
@@ -64,7 +64,7 @@ public class DataCacheTextForm : ConsoleMenuForm
     // The incremental flag is read from the logical view module licence, and the status screen
     // labels it as the logical view.
     _isLicensedIncremental =
-      LicenseUtility.IsModuleLicensed(owner
+      Basics.LicenseUtility.IsModuleLicensed(owner
                                     , executionOptions
                                     , "DraritixSqlDCLogicalView"
                                     );

@@ -71,7 +71,7 @@ public static class DataContainerLists
         // A provider is hidden only when it is operating-system level and the licence denies
         // access to operating system properties; every row loader below returns an empty list when
         // this is false.
-        return LicenseUtility.AllowAccessToOsProperties(owner, executionOptions)
+        return Basics.LicenseUtility.AllowAccessToOsProperties(owner, executionOptions)
                 || !KnownProviders.IsOsLevelProvider(owner, executionOptions, provider.Name);
     }
 
@@ -120,7 +120,7 @@ public static class DataContainerLists
 
         // Even when the provider itself may be shown, individual attributes whose value reveals
         // operating system properties are still dropped without that licence.
-        var allowOsProperties = LicenseUtility.AllowAccessToOsProperties(owner, executionOptions);
+        var allowOsProperties = Basics.LicenseUtility.AllowAccessToOsProperties(owner, executionOptions);
 
         // Iterates over a snapshot so that attributes added or removed meanwhile do not break the
         // enumeration.

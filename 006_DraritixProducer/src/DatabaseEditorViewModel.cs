@@ -600,7 +600,7 @@ namespace Draritix.Producer
                     DataContext.Current.Translations.fenladex_dde_side_ok_par1.FormatSafe(what),
                     null,
                     null,
-                    MessageType.Info,
+                    MessageType.Information,
                     "itgendle009");
             }
             catch (Exception exc)
@@ -1177,7 +1177,7 @@ namespace Draritix.Producer
                             ]),
                         null,
                         null,
-                        MessageType.Info,
+                        MessageType.Information,
                         "itgendle003");
                 }
 

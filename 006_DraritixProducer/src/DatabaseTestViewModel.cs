@@ -10,7 +10,6 @@ using System.Windows.Input;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Cloud;
-using Draritix.Data.Providers.OAuth;
 using Draritix.Producer;
 using Draritix.Producer.Data;
 
@@ -484,7 +483,7 @@ public class DatabaseTestViewModel
                  {
                    var connectionManager= DataContext.Current.GetConnectionManager(Owner, ExecutionOptions);
 
-                   var draretro= DraretroUtility.GetDraretro(Owner, ExecutionOptions);
+                   var draretro= Basics.DraretroUtility.GetDraretro(Owner, ExecutionOptions);
                    var iuid= IuidUtility.GetIuid(Owner, ExecutionOptions, null, connectionManager, draretro);
 
                    var response= CustomerServiceClientUtility.GetOnlineHelpTips(Owner, ExecutionOptions, null, connectionManager, draretro, iuid, null, messageCode, languageCode, languageCode, "en", false, 3, true, true, true, null, null, null, "itgendbt014");

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
+using JetBrains.Annotations;
 using Draritix.Producer.Data;
 
 namespace Draritix.Producer;

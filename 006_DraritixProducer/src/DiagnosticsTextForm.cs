@@ -71,7 +71,7 @@ namespace Draritix.Producer
                           ),
                         new Tuple<string, string>(
                             DataContext.Current.Translations.fenladex_draretro,
-                            DraretroUtility.GetDraretro(owner, executionOptions)
+                            Basics.DraretroUtility.GetDraretro(owner, executionOptions)
                           ),
                         new Tuple<string, string>(
                             DataContext.Current.Translations.fenladex_user,
@@ -229,30 +229,30 @@ namespace Draritix.Producer
                     new ConsoleMenuItem(
                         owner,
                         executionOptions,
-                        menuItemId: "1",
-                        menuItemText: DataContext.Current.Translations.fenladex_system_information,
-                        clickFunction: menuItemSystemInformation_Click
+                        key: "1",
+                        label: DataContext.Current.Translations.fenladex_system_information,
+                        action: menuItemSystemInformation_Click
                       ),
                     new ConsoleMenuItem(
                         owner,
                         executionOptions,
-                        menuItemId: "2",
-                        menuItemText: DataContext.Current.Translations.fenladex_authorizations,
-                        clickFunction: menuItemAuthorizations_Click
+                        key: "2",
+                        label: DataContext.Current.Translations.fenladex_authorizations,
+                        action: menuItemAuthorizations_Click
                       ),
                     new ConsoleMenuItem(
                         owner,
                         executionOptions,
-                        menuItemId: "3",
-                        menuItemText: DataContext.Current.Translations.fenladex_data,
-                        clickFunction: menuItemDiagnosticsData_Click
+                        key: "3",
+                        label: DataContext.Current.Translations.fenladex_data,
+                        action: menuItemDiagnosticsData_Click
                       ),
                     new ConsoleMenuItem(
                         owner,
                         executionOptions,
-                        menuItemId: "4",
-                        menuItemText: DataContext.Current.Translations.fenladex_action_garbage_collection,
-                        clickFunction: menuItemGarbageCollection_Click
+                        key: "4",
+                        label: DataContext.Current.Translations.fenladex_action_garbage_collection,
+                        action: menuItemGarbageCollection_Click
                       )
                 ];
 

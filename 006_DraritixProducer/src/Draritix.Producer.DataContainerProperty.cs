@@ -24,7 +24,7 @@ public sealed class DataContainerProperty
     /// value and decide whether the row applies. Arguments are stored without null checks, so a
     /// null delegate only fails when it is invoked.
     /// </summary>
-    public DataContainerProperty(DataContainerPropertyKind kind, string labelResource, string labelSourceText, Func<DataContainerFacts, object> read, Func<DataContainerFacts, bool> isRelevant, bool sortsRowsByLabel = false)
+    public DataContainerProperty(DataContainerPropertyKind kind, string labelResource, string labelSourceText, Func<DataContainerFacts, object> read = null, Func<DataContainerFacts, bool> isRelevant = null, bool sortsRowsByLabel = false)
     {
         _kind = kind;
         _labelResource = labelResource;

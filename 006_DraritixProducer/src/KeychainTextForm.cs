@@ -287,37 +287,37 @@ namespace Draritix.Producer
           new ConsoleMenuItem(
             owner,
             executionOptions,
-            menuItemId   : "1",
-            menuItemText : DataContext.Current.Translations.fenladex_export_all_keepass_xml_2,
-            clickFunction: menuItemExportAllToXml_Click
+            key   : "1",
+            label : DataContext.Current.Translations.fenladex_export_all_keepass_xml_2,
+            action: menuItemExportAllToXml_Click
           ),
           new ConsoleMenuItem(
             owner,
             executionOptions,
-            menuItemId   : "2",
-            menuItemText : DataContext.Current.Translations.fenladex_export_current_keepass_xml_2,
-            clickFunction: menuItemExportSpecificToXml_Click
+            key   : "2",
+            label : DataContext.Current.Translations.fenladex_export_current_keepass_xml_2,
+            action: menuItemExportSpecificToXml_Click
           ),
           new ConsoleMenuItem(
             owner,
             executionOptions,
-            menuItemId   : "3",
-            menuItemText : DataContext.Current.Translations.fenladex_import_keepass_xml_2,
-            clickFunction: menuItemImportFromXml_Click
+            key   : "3",
+            label : DataContext.Current.Translations.fenladex_import_keepass_xml_2,
+            action: menuItemImportFromXml_Click
           ),
           new ConsoleMenuItem(
             owner,
             executionOptions,
-            menuItemId   : "4",
-            menuItemText : DataContext.Current.Translations.fenladex_set_export_password,
-            clickFunction: menuItemSetPassword_Click
+            key   : "4",
+            label : DataContext.Current.Translations.fenladex_set_export_password,
+            action: menuItemSetPassword_Click
           ),
           new ConsoleMenuItem(
             owner,
             executionOptions,
-            menuItemId   : "5",
-            menuItemText : DataContext.Current.Translations.fenladex_keychain_statistics,
-            clickFunction: menuItemStatistics_Click
+            key   : "5",
+            label : DataContext.Current.Translations.fenladex_keychain_statistics,
+            action: menuItemStatistics_Click
           ),
         ];
 

@@ -6,6 +6,7 @@ using System.Security.Cryptography;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using LicenseUtility = Draritix.Basics.LicenseUtility;
 using Convert = System.Convert;
 
 namespace Draritix.Producer;
@@ -988,7 +989,7 @@ public static class LicenseHelper
         // The encryption approach is stored alongside the key.
         UserSettings.SetEncryptedLicenseKey(owner, executionOptions, new SerializableByteArray(LicenseUtility.EncryptLicenseKey(owner, executionOptions, licenseKey, true)), encryptionApproach);
         // The settings are saved right away, so the key persists even if the run ends early.
-        UtilityBaseCore.Current.SaveApplicationSettings(owner, executionOptions);
+        UtilityBaseCore.Current.SaveApplicationSettings(owner, executionOptions, false);
 
         // Success is passed through the error handler as a licence message with its last flag
         // false, the same as the other success reports in this file.
@@ -1033,7 +1034,7 @@ public static class LicenseHelper
     {
       var installationSettings = ProductInstallationUserSettings.GetCurrent(owner, executionOptions);
 
-      var statusText = LicenseUtility.GetLicenseStatusText(owner, executionOptions, licenseKey, installationSettings.DateTimeLicenseAcceptedUtc);
+      var statusText = Data.LicenseUtility.GetLicenseStatusText(owner, executionOptions, licenseKey, installationSettings.DateTimeLicenseAcceptedUtc);
 
       var exceptionToThrow = validationResult.Exception;
 

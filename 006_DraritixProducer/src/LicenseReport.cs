@@ -79,7 +79,7 @@ public static class LicenseReport
 
                 // Keys from the command line or environment have no origin detail worth passing
                 // on, so null is passed for them instead of a path.
-                LicenseUtility.CheckNewLicense(
+                Basics.LicenseUtility.CheckNewLicense(
                     owner,
                     executionOptions,
                     manager,
@@ -107,7 +107,7 @@ public static class LicenseReport
                     problem = $"{reason} {reasonDetail}".Trim();
                 }
 
-                licenseInfo = LicenseUtility.GetLicenseInfo(
+                licenseInfo = Basics.LicenseUtility.GetLicenseInfo(
                     owner,
                     executionOptions);
             }
@@ -137,13 +137,13 @@ public static class LicenseReport
         // written as JSON null.
         string licenseText = licenseInfo == null
             ? null
-            : LicenseUtility.GetLicenseText(
+            : Basics.LicenseUtility.GetLicenseText(
                 owner,
                 executionOptions);
 
         string licenseTitle = licenseInfo == null
             ? null
-            : LicenseUtility.GetLicenseTitle(
+            : Basics.LicenseUtility.GetLicenseTitle(
                 owner,
                 executionOptions)?.Trim();
 
@@ -315,7 +315,7 @@ public static class LicenseReport
                         return null;
                     }
 
-                    string key = LicenseUtility.DecryptLicenseKey(
+                    string key = Basics.LicenseUtility.DecryptLicenseKey(
                         owner,
                         executionOptions,
                         encrypted.Bytes,

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using Draritix.Basics;
 using Draritix.Producer.Data;
-using Draritix.Producer.Data.Base;
+using LicenseUtility = Draritix.Basics.LicenseUtility;
 
 namespace Draritix.Producer;
 
@@ -38,7 +38,7 @@ public class LicenseTextForm : ConsoleMenuForm
     // Status is built from the stored encrypted key decrypted here, not from GetLicenseInfo, so it
     // still prints when no licence info can be produced. A missing stored key passes null bytes
     // onward.
-    Console.WriteLine(LicenseUtility.GetLicenseStatusText(owner, executionOptions, LicenseUtility.DecryptLicenseKey(owner, executionOptions, UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes, true), productInstallationUserSettings.DateTimeLicenseAcceptedUtc));
+    Console.WriteLine(Data.LicenseUtility.GetLicenseStatusText(owner, executionOptions, LicenseUtility.DecryptLicenseKey(owner, executionOptions, UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes, true), productInstallationUserSettings.DateTimeLicenseAcceptedUtc));
 
     if (productInstallationUserSettings.DateTimeLicenseAcceptedUtc.HasValue)
     {
@@ -133,7 +133,7 @@ public class LicenseTextForm : ConsoleMenuForm
         GenericUIHelper.ReportMessage(owner,
           executionOptions,
           null,
-          LicenseUtility.GetLicenseStatusText(owner, executionOptions, licenseInfo.LicenseContractCode, productInstallationUserSettings.DateTimeLicenseAcceptedUtc),
+          Data.LicenseUtility.GetLicenseStatusText(owner, executionOptions, licenseInfo.LicenseContractCode, productInstallationUserSettings.DateTimeLicenseAcceptedUtc),
           messageCode: "itgenltf010");
 
       }
@@ -159,7 +159,7 @@ public class LicenseTextForm : ConsoleMenuForm
                                                                                                   true)),
                                                                                                   encryptionApproach);
 
-    UtilityBaseCore.Current.SaveApplicationSettings(owner, executionOptions);
+    UtilityBaseCore.Current.SaveApplicationSettings(owner, executionOptions, false);
 
     GenericUIHelper.ReportMessage(owner, executionOptions, null, DataContext.Current.Translations.fenladex_successfully_loaded_trial_license_key, messageCode: "itgenltf004");
 
@@ -181,7 +181,7 @@ public class LicenseTextForm : ConsoleMenuForm
             true)),
       encryptionApproach);
     
-    UtilityBaseCore.Current.SaveApplicationSettings(owner, executionOptions);
+    UtilityBaseCore.Current.SaveApplicationSettings(owner, executionOptions, false);
     GenericUIHelper.ReportMessage(owner, executionOptions, null, DataContext.Current.Translations.fenladex_successfully_loaded_free_license_key, messageCode: "itgenltf005");
     SignalIfValidityExpires(owner, executionOptions);
   }
@@ -200,7 +200,7 @@ public class LicenseTextForm : ConsoleMenuForm
             true)),
       encryptionApproach);
     
-    UtilityBaseCore.Current.SaveApplicationSettings(owner, executionOptions);
+    UtilityBaseCore.Current.SaveApplicationSettings(owner, executionOptions, false);
     GenericUIHelper.ReportMessage(owner, executionOptions, null, DataContext.Current.Translations.fenladex_successfully_loaded_public_data_license_key, messageCode: "itgenltf006");
     SignalIfValidityExpires(owner, executionOptions);
   }

@@ -12,10 +12,8 @@ using ICSharpCode.SharpZipLib.Zip;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Core;
-using Draritix.Data.Interfaces;
 using Draritix.Producer.Base;
 using Draritix.Producer.Data;
-using Draritix.Producer.Data.Provider;
 using Draritix.Producer.DraritixScriptLanguage;
 using Draritix.Sql.V1;
 using Newtonsoft.Json;
@@ -629,7 +627,7 @@ public class LocalQueryProcessor
               || logOnStatement.PasswordUnexpanded != null
               || logOnStatement.EncryptedPasswordUnexpanded != null;
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.LogOn);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.LogOn);
 
             TraceStart(
               owner,
@@ -844,7 +842,7 @@ public class LocalQueryProcessor
 
           case DiscoverConnectionsStatement:
           {
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.DiscoverDatabases);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.DiscoverDatabases);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -878,7 +876,7 @@ public class LocalQueryProcessor
 
           case PreferencesStatement:
           {
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.Preferences);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.Preferences);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -910,7 +908,7 @@ public class LocalQueryProcessor
                 loadLicenseStatement.LicenseFileUnexpanded,
                 resultSet);
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.LoadLicense);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.LoadLicense);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -924,7 +922,7 @@ public class LocalQueryProcessor
                 inputFile);
 
             var licenseActivationCode =
-              LicenseUtility.ExtractLicenseKeyFromText(
+              Basics.LicenseUtility.ExtractLicenseKeyFromText(
                 owner,
                 executionOptions,
                 content);
@@ -941,7 +939,7 @@ public class LocalQueryProcessor
 
           case ConfigureLicenseStatement:
           {
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.ConfigureLicense);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.ConfigureLicense);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -956,7 +954,7 @@ public class LocalQueryProcessor
 
           case DiagnosticsStatement:
           {
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.Diagnostics);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.Diagnostics);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -973,7 +971,7 @@ public class LocalQueryProcessor
 
           case DataCacheStatement:
           {
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.DataCache);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.DataCache);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -1003,7 +1001,7 @@ public class LocalQueryProcessor
                              resultSet)) ??
               1;
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.Wait);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.Wait);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, $"{durationSeconds:N0}");
 
@@ -1036,7 +1034,7 @@ public class LocalQueryProcessor
               case OnErrorApproach.Default:
                 onErrorBehavior =
                   new ScriptingLanguageNextStepSpecification(
-                    ScriptingLanguageNextStep.None,
+                    ScriptingLanguageNextStep.Unspecified,
                     null,
                     null,
                     ScriptingLanguageStatementType.OnErrorDefault);
@@ -1101,7 +1099,7 @@ public class LocalQueryProcessor
             // The trace entry carries the chosen on-error variant (default, ignore, continue or
             // exit), not the generic OnError type, so the diagnostic code matches the option
             // actually set.
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, onErrorBehavior.LastStatementType);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, onErrorBehavior.LastStatementType);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -1123,7 +1121,7 @@ public class LocalQueryProcessor
                 defineVariableStatement.ValueUnexpanded,
                 resultSet);
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.DefineVariable);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.DefineVariable);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, defineVariableStatement.Name);
 
@@ -1141,7 +1139,7 @@ public class LocalQueryProcessor
 
           case UndefineVariableStatement undefineVariableStatement:
           {
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.UndefineVariable);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.UndefineVariable);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, undefineVariableStatement.Name);
 
@@ -1176,7 +1174,7 @@ public class LocalQueryProcessor
             // result is then stored as it is.
             var width = DataUtility.ConvertToInt32(owner, executionOptions, widthString);
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.ColumnSpecification);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.ColumnSpecification);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, columnName);
 
@@ -1248,7 +1246,7 @@ public class LocalQueryProcessor
                 createDirectoryStatement.DirectoryNameUnexpanded,
                 resultSet);
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.CreateDirectory);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.CreateDirectory);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, directoryName);
 
@@ -1281,7 +1279,7 @@ public class LocalQueryProcessor
                 moveFilesStatement.TargetSpecificationUnexpanded,
                 resultSet);
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.MoveFiles);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.MoveFiles);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -1306,7 +1304,7 @@ public class LocalQueryProcessor
                 deleteFilesStatement.SourceSpecificationUnexpanded,
                 resultSet);
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.DeleteFiles);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.DeleteFiles);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -1332,7 +1330,7 @@ public class LocalQueryProcessor
                 openFileStatement.FileNameUnexpanded,
                 resultSet);
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.OpenFile);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.OpenFile);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, fileName);
 
@@ -1358,7 +1356,7 @@ public class LocalQueryProcessor
                 showMessageStatement.MessageUnexpanded,
                 resultSet);
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.ShowMessage);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.ShowMessage);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -1387,7 +1385,7 @@ public class LocalQueryProcessor
                 checkSqlStatement.SqlUnexpanded,
                 resultSet);
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.CheckSql);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.CheckSql);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -1422,7 +1420,7 @@ public class LocalQueryProcessor
                   traceStatement.FolderUnexpanded,
                   resultSet);
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.Trace);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.Trace);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -1466,7 +1464,7 @@ public class LocalQueryProcessor
 
           case ExecuteLastSqlStatement:
           {
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.ExecuteLastSql);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.ExecuteLastSql);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -1510,7 +1508,7 @@ public class LocalQueryProcessor
                 openUrlStatement.UrlUnexpanded,
                 resultSet);
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.OpenUrl);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.OpenUrl);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, uri);
 
@@ -1560,7 +1558,7 @@ public class LocalQueryProcessor
             var maximumDurationMs =
               DataUtility.ConvertToInt32(owner, executionOptions, maximumDurationMsString);
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.RunOsCommand);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.RunOsCommand);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, command);
 
@@ -1614,7 +1612,7 @@ public class LocalQueryProcessor
 
           case RemarkStatement:
           {
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.Remark);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.Remark);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, null);
 
@@ -1651,7 +1649,7 @@ public class LocalQueryProcessor
             var actions =
               exportDocumentsStatement.Actions?.ToArray();
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.ExportDocuments);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.ExportDocuments);
 
             TraceStart(owner, executionOptions, stepSpecification, null, null, null, directoryName);
 
@@ -2134,7 +2132,7 @@ public class LocalQueryProcessor
                 ? exportResultsStatement.RecordSeparatorReplacementUnexpanded
                 : null;
 
-            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.None, null, false, ScriptingLanguageStatementType.ExportResults);
+            stepSpecification = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.ExportResults);
 
             TraceStart(
               owner,
@@ -2474,7 +2472,7 @@ public class LocalQueryProcessor
       // This statement is not handled client-side, so skip but specify default continuation.
       stepSpecification =
         new ScriptingLanguageNextStepSpecification(
-          ScriptingLanguageNextStep.None,
+          ScriptingLanguageNextStep.Unspecified,
           null,
           false,
           ScriptingLanguageStatementType.None);

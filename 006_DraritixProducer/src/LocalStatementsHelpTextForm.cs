@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Draritix.Basics;
 using Draritix.Producer.Data;
-using Draritix.Producer.Data.Base;
 
 namespace Draritix.Producer;
 

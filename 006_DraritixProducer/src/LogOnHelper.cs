@@ -35,7 +35,7 @@ public static class LogOnHelper
                     duration.TotalMilliseconds),
                 null,
                 null,
-                MessageType.Info,
+                MessageType.Information,
                 "itgenlom016");
         }
         catch (FormatException)
@@ -53,7 +53,7 @@ public static class LogOnHelper
                     manager.GetSqlEngineVersion(owner, executionOptions)),
                 null,
                 null,
-                MessageType.Info,
+                MessageType.Information,
                 "itgenlom035");
         }
         else
@@ -65,7 +65,7 @@ public static class LogOnHelper
                 DataContext.Current.Translations.fenladex_lom036_user_message,
                 null,
                 null,
-                MessageType.Info,
+                MessageType.Information,
                 "itgenlom036");
         }
 
@@ -86,7 +86,7 @@ public static class LogOnHelper
                 infoText,
                 null,
                 null,
-                MessageType.Info,
+                MessageType.Information,
                 "itgenlom037");
         }
     }

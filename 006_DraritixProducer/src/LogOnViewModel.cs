@@ -82,7 +82,7 @@ namespace Draritix.Producer
             DateTime startStamp = DateTime.UtcNow;
             Utility.CheckFormFunctionAccess(owner, executionOptions, "fenladex_connect", false, null);
 
-            LicenseInfo licenseInfo = LicenseUtility.GetLicenseInfo(owner, executionOptions);
+            LicenseInfo licenseInfo = Basics.LicenseUtility.GetLicenseInfo(owner, executionOptions);
             double elapsedMilliseconds = (DateTime.UtcNow - startStamp).TotalMilliseconds;
             // The timing is traced so slow licence checks show up in verbose logs.
             DraritixTrace.WriteLine(owner, executionOptions, $"Form function access check and license info retrieval took {elapsedMilliseconds:N0} ms.", "itgenlol059", LoggingLevel.Debug, elapsedMilliseconds: elapsedMilliseconds);
@@ -124,7 +124,7 @@ namespace Draritix.Producer
             LogOnProgressStatus                          = ApplicationCopyright;
             LicensedLogonToText                          = licenseInfo?.OneLineDescription;
 
-            IsLicenseExpiringSoon = LicenseUtility.GetIsCurrentLicenseExpiringSoon(owner, executionOptions);
+            IsLicenseExpiringSoon = Basics.LicenseUtility.GetIsCurrentLicenseExpiringSoon(owner, executionOptions);
 
             ProductInstallationUserSettings productInstallationUserSettings = ProductInstallationUserSettings.GetCurrent(owner, executionOptions);
 
@@ -132,10 +132,10 @@ namespace Draritix.Producer
             // stays null.
             LicenseCodeStatusText = !IsLicenseExpiringSoon
                 ? null
-                : LicenseUtility.GetLicenseStatusText(
+                : Data.LicenseUtility.GetLicenseStatusText(
                     owner
                     , executionOptions
-                    , LicenseUtility.DecryptLicenseKey(
+                    , Basics.LicenseUtility.DecryptLicenseKey(
                         owner
                         , executionOptions
                         , UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes
@@ -1333,7 +1333,7 @@ namespace Draritix.Producer
                         invariantAssemblyName = "itgenlic055";
                     }
 
-                    LicenseInfo licenseInfo = LicenseUtility.GetLicenseInfo(owner, executionOptions);
+                    LicenseInfo licenseInfo = Basics.LicenseUtility.GetLicenseInfo(owner, executionOptions);
 
                     throw new DraritixLicenceException(owner, executionOptions, invariantAssemblyName
                         , Data.DataContext.Current.Translations.fenladex_license_only_allowed_after_approval_text

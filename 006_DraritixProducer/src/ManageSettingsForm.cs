@@ -1,7 +1,6 @@
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
-using Draritix.Producer.ExceptionHandling;
 
 namespace Draritix.Producer;
 

@@ -39,17 +39,17 @@ public static class ProviderAttributeEditors
         {
             switch (providerAttribute.ValueDisplaySecurityLevel)
             {
-                case ProviderAttributeValueDisplaySecurityLevel.Clear:
+                case ProviderAttributeValueDisplaySecurityLevel.Show:
                     return ProviderAttributeEditorKind.Boolean;
 
-                case ProviderAttributeValueDisplaySecurityLevel.Obfuscated:
+                case ProviderAttributeValueDisplaySecurityLevel.Obfuscate:
                     throw new DraritixSystemException(owner, executionOptions, "itgenpwr001", "Obfuscated boolean not supported.");
             }
         }
 
         // Numeric types skip the path and choice editors even when their ValueKind asks for one,
         // so they reach the fractional or integer editors below.
-        if (providerAttribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Clear
+        if (providerAttribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Show
             && !IsIntegerLike(providerAttribute.Type))
         {
             switch (providerAttribute.ValueKind)
@@ -93,7 +93,7 @@ public static class ProviderAttributeEditors
         // otherwise route to the integer editor and hide the fractional value.
         if (isOffered == null || isOffered(ProviderAttributeEditorKind.Fraction))
         {
-            if (providerAttribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Clear &&
+            if (providerAttribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Show &&
                 FractionTextUtility.IsFractional(providerAttribute.Type))
             {
                 return ProviderAttributeEditorKind.Fraction;
@@ -106,18 +106,18 @@ public static class ProviderAttributeEditors
         {
             switch (providerAttribute.ValueDisplaySecurityLevel)
             {
-                case ProviderAttributeValueDisplaySecurityLevel.Clear:
+                case ProviderAttributeValueDisplaySecurityLevel.Show:
                     return ProviderAttributeEditorKind.Integer;
 
-                case ProviderAttributeValueDisplaySecurityLevel.Obfuscated:
+                case ProviderAttributeValueDisplaySecurityLevel.Obfuscate:
                     throw new DraritixSystemException(owner, executionOptions, "itgenpwr002", "Obfuscated integer not supported.");
             }
         }
 
         return providerAttribute.ValueDisplaySecurityLevel switch
         {
-            ProviderAttributeValueDisplaySecurityLevel.Clear => ProviderAttributeEditorKind.Text,
-            ProviderAttributeValueDisplaySecurityLevel.Obfuscated => ProviderAttributeEditorKind.Password,
+            ProviderAttributeValueDisplaySecurityLevel.Show => ProviderAttributeEditorKind.Text,
+            ProviderAttributeValueDisplaySecurityLevel.Obfuscate => ProviderAttributeEditorKind.Password,
             _ => ProviderAttributeEditorKind.None
         };
     }

@@ -2,7 +2,6 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
 
-using Environment = Draritix.Basics.Helpers.Environment;
 
 namespace Draritix.Producer;
 
@@ -36,8 +35,8 @@ public static class SettingsFileServiceFactory
             owner,
             executionOptions,
             DataContext.Current?.GetConnectionManager(owner, executionOptions),
-            Environment.GetDatabasesFolder(owner, executionOptions),
-            Environment.GetConfigurationFolder(owner, executionOptions),
-            Environment.GetBackupFolder(owner, executionOptions));
+            Helpers.Environment.GetDatabasesFolder(owner, executionOptions),
+            Helpers.Environment.GetConfigurationFolder(owner, executionOptions),
+            Helpers.Environment.GetBackupFolder(owner, executionOptions));
     }
 }

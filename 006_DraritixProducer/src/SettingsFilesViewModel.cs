@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Input;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.UI;
 
 namespace Draritix.Producer;
 

@@ -7,6 +7,7 @@ using System.Xml.Serialization;
 
 using Draritix.Basics;
 using Draritix.Data;
+using LicenseUtility = Draritix.Basics.LicenseUtility;
 
 namespace Draritix.Producer
 {
@@ -1082,7 +1083,7 @@ namespace Draritix.Producer
                                 .GetConnectionManager(owner, executionOptions);
 
                         var draretro =
-                            DraretroUtility.GetDraretro(owner, executionOptions);
+                            Basics.DraretroUtility.GetDraretro(owner, executionOptions);
 
                         var iuid =
                             IuidUtility

@@ -3,21 +3,10 @@ using System.IO;
 using System.Linq;
 using System.Resources;
 using Draritix.Basics;
-using Draritix.Batch.Data;
 using Draritix.Data;
 using Draritix.Producer.Data;
-using Draritix.Producer.Enhancements;
-using Draritix.Producer.Rest.Rest;
-using Draritix.Producer.SecureStorage;
-using Draritix.Producer.Triggering;
-using Draritix.Resources;
-using Draritix.SqlEnhancements;
-using Draritix.Test;
-using Draritix.Tester;
 using System.Security.Principal;
-using Draritix.Producer.Com;
 using System.Security.Cryptography;
-using Draritix.Producer.Security;
 using Newtonsoft.Json;
 using System.Text.Json;
 using System.Runtime.InteropServices;
@@ -413,7 +402,7 @@ public abstract partial class UtilityBaseCore
                  {
                    ConnectionManager providerManager = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                   string draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+                   string draretro = Basics.DraretroUtility.GetDraretro(owner, executionOptions);
                    string iuid = IuidUtility.GetIuid(owner, executionOptions, null, providerManager, draretro);
 
                    value = Draritix.Basics.BaseSystemHelper.GetIpV6AddressDeviceExternal(owner, executionOptions, providerManager, draretro, iuid, false);

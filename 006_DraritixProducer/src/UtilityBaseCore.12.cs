@@ -62,9 +62,9 @@ namespace Draritix.Producer
                     // at the time it is set, not when it is read.
                     string value = EvaluateScriptingExpression(owner, executionOptions, variableValue);
 
-                    // The value is kept in bkn and also passed to the script execution session;
+                    // The value is kept in resolvedValues and also passed to the script execution session;
                     // UnsetScriptingVariable removes it from both to keep them in step.
-                    bkn[name] = value;
+                    resolvedValues[name] = value;
 
                     ScriptExecutionSession.SetVariable(name, value, false, "DEFINE");
                 }
@@ -87,9 +87,9 @@ namespace Draritix.Producer
             string name = variableName?.ToLower();
 
             // Unsetting a name that is not present does nothing, so repeated calls are harmless.
-            if (!string.IsNullOrEmpty(name) && bkn.ContainsKey(name))
+            if (!string.IsNullOrEmpty(name) && resolvedValues.ContainsKey(name))
             {
-                bkn.Remove(name);
+                resolvedValues.Remove(name);
 
                 ScriptExecutionSession.UnsetVariable(name);
             }
@@ -111,13 +111,13 @@ namespace Draritix.Producer
             bool raiseErrorOnUndefined,
             ResultSet resultSet)
         {
-            // The value from bkn wins over every prefix rule below, so a variable set with a name
+            // The value from resolvedValues wins over every prefix rule below, so a variable set with a name
             // such as "stat:x" hides the built-in value.
             string lowerCaseName = variableName.ToLower();
 
             // Has been set.
 
-            if (bkn.TryGetValue(lowerCaseName, out string mapValue))
+            if (resolvedValues.TryGetValue(lowerCaseName, out string mapValue))
             {
                 return mapValue;
             }
@@ -324,7 +324,7 @@ namespace Draritix.Producer
             // substituted value that itself contains "${" is expanded in turn.
             while (replacedText.Contains("${"))
             {
-                Match m = bkr.Match(replacedText);
+                Match m = variableRegex.Match(replacedText);
 
                 if (m != null && m.Success)
                 {
@@ -388,7 +388,7 @@ namespace Draritix.Producer
             {
                 // Checks run from cheapest to most specific; the database fetch is done only when
                 // the licence and provider checks pass.
-                if (!LicenseUtility.GetIsLicenseValid(owner, executionOptions))
+                if (!Basics.LicenseUtility.GetIsLicenseValid(owner, executionOptions))
                 {
                     return false;
                 }
@@ -430,13 +430,13 @@ namespace Draritix.Producer
                 // equal to the one it was fetched with; an empty code always queries again.
                 if (issueAuthorizationCode.Length > 0)
                 {
-                    // Reads and writes of bka and bkb happen under the same lock so a licence is
+                    // Reads and writes of license and bkb happen under the same lock so a licence is
                     // never paired with another code.
                     lock (bkc)
                     {
                         if (string.Equals(issueAuthorizationCode, bkb))
                         {
-                            return bka;
+                            return license;
                         }
                     }
                 }
@@ -454,7 +454,7 @@ namespace Draritix.Producer
 
                 lock (bkc)
                 {
-                    bka = licensesVEntity;
+                    license = licensesVEntity;
                     bkb = issueAuthorizationCode;
 
                     return licensesVEntity;
@@ -877,10 +877,10 @@ namespace Draritix.Producer
         /// </summary>
         public Dictionary<string, AddInCache> AddIns
         {
-            // Returns the current bks dictionary directly; the setter is private so only this
+            // Returns the current addInCaches dictionary directly; the setter is private so only this
             // class can replace it.
-            get { return bks; }
-            private set { bks = value; }
+            get { return addInCaches; }
+            private set { addInCaches = value; }
         }
 
         /// <summary>
@@ -900,11 +900,11 @@ namespace Draritix.Producer
         {
             // Double-checked locking: the field is tested again inside the lock so only one caller
             // loads the file.
-            if (this.bku == null)
+            if (this.addInList == null)
             {
-                lock (bkt)
+                lock (addInCacheLock)
                 {
-                    if (this.bku == null)
+                    if (this.addInList == null)
                     
                     {
                         // A missing file and a file that cannot be parsed both leave an empty
@@ -924,7 +924,7 @@ namespace Draritix.Producer
                             {
                                 // A parse failure is reported without rethrowing so startup
                                 // continues with no add-ins.
-                                this.bku = cacheContent.FromJson<SerializableAddInList>(owner, executionOptions);
+                                this.addInList = cacheContent.FromJson<SerializableAddInList>(owner, executionOptions);
                             }
                             catch (Exception e)
                             {
@@ -937,7 +937,7 @@ namespace Draritix.Producer
                                     "itgenube301",
                                     LoggingLevel.Warning);
 
-                                this.bku = new SerializableAddInList();
+                                this.addInList = new SerializableAddInList();
                             }
                         }
                         else
@@ -948,13 +948,13 @@ namespace Draritix.Producer
                                 "The add-in cache file '{0}' does not exist to load add-ins from.".FormatSafe(FileLocations.GetAddInCacheFile(owner, executionOptions)),
                                 "itgenube302");
 
-                            this.bku = new SerializableAddInList();
+                            this.addInList = new SerializableAddInList();
                         }
                     }
                 }
             }
 
-            return this.bku;
+            return this.addInList;
         }
     }
 }

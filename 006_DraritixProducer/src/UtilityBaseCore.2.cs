@@ -2,7 +2,6 @@
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers;
 using Draritix.Producer.Data;
 using System;
@@ -236,13 +235,13 @@ namespace Draritix.Producer
 
                 try
                 {
-                    if (!LicenseUtility.IsUserInterfaceLanguageCodeSupported(owner, executionOptions, language))
+                    if (!Basics.LicenseUtility.IsUserInterfaceLanguageCodeSupported(owner, executionOptions, language))
                     {
                         DraritixTrace.WriteLine(owner, executionOptions, "The language '" + language +
                                                   "' is not allowed according to the license. Falling back.", "itgenube247",
                             LoggingLevel.Warning);
 
-                        string fallBackLanguage = LicenseUtility.GetPreferredUserInterfaceLanguage(owner,
+                        string fallBackLanguage = Basics.LicenseUtility.GetPreferredUserInterfaceLanguage(owner,
                             executionOptions);
 
                         DraritixTrace.WriteLine(owner, executionOptions,
@@ -260,7 +259,7 @@ namespace Draritix.Producer
                                     owner, executionOptions, "itgenlic116",
                                     DataContext.Current.Translations.fenladex_lic116_user_message);
 
-                            UserSettings.LastLanguage = LicenseUtility.NoLicenseAvailableLanguage;
+                            UserSettings.LastLanguage = Basics.LicenseUtility.NoLicenseAvailableLanguage;
 
                             ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception);
                         }
@@ -485,7 +484,7 @@ namespace Draritix.Producer
                 try
                 {
                     // Initializes the ALE.IID as well
-                    DraretroUtility.GetDraretro(owner, executionOptions);
+                    Basics.DraretroUtility.GetDraretro(owner, executionOptions);
 
                     // The status handler is attached only after the IID call succeeds; if that
                     // call throws, the handler stays detached.
@@ -501,13 +500,13 @@ namespace Draritix.Producer
 
                 try
                 {
-                    // The handler from an earlier Initialize call is removed before bjx is given a
+                    // The handler from an earlier Initialize call is removed before processedSettingsFileEventHandler is given a
                     // new lambda, so only one handler stays attached.
-                    cm.ProcessedSettingsFile -= bjx;
+                    cm.ProcessedSettingsFile -= processedSettingsFileEventHandler;
 
                     // The handler returns false only when building or reporting the message itself
                     // throws; a failed settings load still returns true.
-                    bjx = (f, g) =>
+                    processedSettingsFileEventHandler = (f, g) =>
                     {
                         try
                         {
@@ -587,7 +586,7 @@ namespace Draritix.Producer
                         return true;
                     };
 
-                    cm.ProcessedSettingsFile += bjx;
+                    cm.ProcessedSettingsFile += processedSettingsFileEventHandler;
                 }
                 catch (Exception e)
                 {

@@ -316,7 +316,7 @@ public abstract partial class UtilityBaseCore
           )
           , null
           , null
-          , MessageType.Info
+          , MessageType.Information
           , QuestionResult.Yes
           , "itgenuty312"
         );
@@ -375,7 +375,7 @@ public abstract partial class UtilityBaseCore
           )
           , null
           , null
-          , MessageType.Info
+          , MessageType.Information
           , QuestionResult.Yes
           , "itgenuty313"
         );
@@ -431,7 +431,7 @@ public abstract partial class UtilityBaseCore
           )
           , null
           , null
-          , MessageType.Info
+          , MessageType.Information
           , QuestionResult.Yes
           , "itgenuty314"
         );

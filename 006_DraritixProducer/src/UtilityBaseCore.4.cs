@@ -129,7 +129,7 @@ public abstract partial class UtilityBaseCore
                 // and user. It is cleared under the same bkc lock that LoadUserPrivileges reads it
                 // with.
                 bjz = null;
-                bka = null;
+                license = null;
                 bkb = null;
             }
         }
@@ -154,7 +154,7 @@ public abstract partial class UtilityBaseCore
         GlobalState    owner,
         ExecutionOptions executionOptions)
     {
-        bku    = null;
+        addInList    = null;
         AddIns = null;
     }
 
@@ -608,10 +608,10 @@ public abstract partial class UtilityBaseCore
         // key saved below reflects the state after cleanup.
         if (isOnExit)
         {
-            LicenseUtility.Cleanup(owner, executionOptions);
+            Basics.LicenseUtility.Cleanup(owner, executionOptions);
         }
 
-        var lastLicenseValidation = LicenseUtility.GetLastValidationResult(owner, executionOptions);
+        var lastLicenseValidation = Basics.LicenseUtility.GetLastValidationResult(owner, executionOptions);
 
         // An empty or missing prolongation key leaves the stored activation key unchanged.
         // Settings are saved either way.

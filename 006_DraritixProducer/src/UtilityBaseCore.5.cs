@@ -581,13 +581,13 @@ public abstract partial class UtilityBaseCore
         bool privileged =
             IsUserPrivilegedInternal(owner, executionOptions, functionCode, out allowEdit, out licensed, firstCallAfterLogOnOfFunction);
 
-        if (!bkj.ContainsKey(functionCode))
+        if (!nameCounts.ContainsKey(functionCode))
         {
-            bkj[functionCode] = 0;
+            nameCounts[functionCode] = 0;
             return privileged;
         }
 
-        bkj[functionCode]++;
+        nameCounts[functionCode]++;
 
         return privileged;
     }
@@ -597,7 +597,7 @@ public abstract partial class UtilityBaseCore
     /// </summary>
     protected Dictionary<string, FenladexMyFunctionsREntity> MyFunctionAuthorizations
     {
-        get => bkl;
-        private set => bkl = value;
+        get => myFunctions;
+        private set => myFunctions = value;
     }
 }

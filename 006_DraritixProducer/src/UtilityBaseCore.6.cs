@@ -12,7 +12,6 @@ using Draritix.Data.Providers;
 using Draritix.Data;
 using Draritix.Data.Core;
 using Draritix.Data.Core.Providers;
-using Draritix.Producer.Data.Provider;
 using System.Reflection;
 
 namespace Draritix.Producer
@@ -501,8 +500,8 @@ namespace Draritix.Producer
                             UserSettings.LastLanguage,
                             ApplicationHelper.GetApplicationNameVersion(owner, executionOptions),
                             Application.GetApplicationVersionShort(owner, executionOptions),
-                            DraretroUtility.GetDraretro(owner, executionOptions),
-                            IuidUtility.GetIuid(owner, executionOptions, null, pm, DraretroUtility.GetDraretro(owner, executionOptions)),
+                            Basics.DraretroUtility.GetDraretro(owner, executionOptions),
+                            IuidUtility.GetIuid(owner, executionOptions, null, pm, Basics.DraretroUtility.GetDraretro(owner, executionOptions)),
                             cdp?.GetUserInformation(owner, executionOptions)?.EmailAddress,
                             phoneNumber,
                             null,

@@ -8,12 +8,6 @@ using Antlr4.Runtime;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
-using Draritix.Producer.ExecutionSource;
-using Draritix.Producer.Extensibility.Generator;
-using Draritix.Producer.ProducerSource;
-using Draritix.Producer.Utility;
-using Draritix.Repository;
-using Draritix.StartupOverview;
 
 using Microsoft.VisualBasic;
 

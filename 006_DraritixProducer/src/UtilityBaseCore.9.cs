@@ -262,7 +262,7 @@ namespace Draritix.Producer
 
                 // Display license status.
                 dtbFrom = DateTime.UtcNow;
-                bool isCurrentLicenseExpiringSoon = LicenseUtility.GetIsCurrentLicenseExpiringSoon(owner, executionOptions);
+                bool isCurrentLicenseExpiringSoon = Basics.LicenseUtility.GetIsCurrentLicenseExpiringSoon(owner, executionOptions);
                 itlElapsedMilliseconds = (DateTime.UtcNow - dtbFrom).TotalMilliseconds;
                 DraritixTrace.WriteLine(
                     owner
@@ -282,10 +282,10 @@ namespace Draritix.Producer
                     GenericUIHelper.ReportMessage(
                         owner
                       , executionOptions
-                      , LicenseUtility.GetLicenseStatusText(
+                      , Data.LicenseUtility.GetLicenseStatusText(
                             owner
                             , executionOptions
-                          , LicenseUtility.DecryptLicenseKey(
+                          , Basics.LicenseUtility.DecryptLicenseKey(
                                 owner
                               , executionOptions
                               , UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes

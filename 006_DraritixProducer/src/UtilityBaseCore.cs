@@ -295,6 +295,18 @@ namespace Draritix.Producer
         private readonly object resolvedValuesLock = new();
 
         private Dictionary<string, string> resolvedValues = new();
+
+        private string bjy;
+        private string bjz;
+        private string bkb;
+        private readonly object bkc = new();
+        private readonly object bke = new();
+        private bool? bkf;
+        private bool? bkg;
+        private bool? bkh;
+        private bool? bki;
+        private string bkk;
+        private readonly object bkm = new();
         #endregion
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace Draritix.Producer
 
         public static string GetFirstNameHint(GlobalState owner, ExecutionOptions executionOptions, string firstName)
         {
-            if (!LicenseUtility.RequiresUserInformation)
+            if (!Basics.LicenseUtility.RequiresUserInformation)
             {
                 return null;
             }
@@ -95,7 +95,7 @@ namespace Draritix.Producer
             string firstName, 
             bool failOnInvalid)
         {
-            if (!LicenseUtility.RequiresUserInformation)
+            if (!Basics.LicenseUtility.RequiresUserInformation)
             {
                 return true;
             }
@@ -171,7 +171,7 @@ namespace Draritix.Producer
 
         public static string GetLastNameHint(GlobalState owner, ExecutionOptions executionOptions, string lastName)
         {
-            if (!LicenseUtility.RequiresUserInformation)
+            if (!Basics.LicenseUtility.RequiresUserInformation)
             {
                 return null;
             }
@@ -204,7 +204,7 @@ namespace Draritix.Producer
             string lastName, 
             bool failOnInvalid)
         {
-            if (!LicenseUtility.RequiresUserInformation)
+            if (!Basics.LicenseUtility.RequiresUserInformation)
             {
                 return true;
             }
@@ -285,7 +285,7 @@ namespace Draritix.Producer
 
         public static string GetPhoneNumberHint(GlobalState owner, ExecutionOptions executionOptions, string phoneNumber)
         {
-            if (!LicenseUtility.RequiresUserInformation)
+            if (!Basics.LicenseUtility.RequiresUserInformation)
             {
                 return null;
             }
@@ -330,7 +330,7 @@ namespace Draritix.Producer
             string phoneNumber,
             bool failOnInvalid)
         {
-            if (!LicenseUtility.RequiresUserInformation)
+            if (!Basics.LicenseUtility.RequiresUserInformation)
             {
                 return true;
             }
@@ -656,7 +656,7 @@ namespace Draritix.Producer
             
             if (foundInCache == null)
             {
-                string draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+                string draretro = Basics.DraretroUtility.GetDraretro(owner, executionOptions);
                 string iuid = IuidUtility.GetIuid(owner, executionOptions, null, DataContext.Current.GetConnectionManager(owner, executionOptions), draretro);
                 string dataContainerId = DraretroBasicUtility.GetDefaultDataContainerId(owner, executionOptions);
 

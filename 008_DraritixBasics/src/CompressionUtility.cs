@@ -172,6 +172,26 @@ public static class CompressionUtility
     }
 
     /// <summary>
+    /// Decompresses a segment as <see cref="DecompressBytes(GlobalState, ExecutionOptions, byte[], ref bool)"/> does; null for null.
+    /// </summary>
+    public static byte[] DecompressSegment(GlobalState owner, ExecutionOptions executionOptions, ArraySegment<byte>? segment, ref bool wasCompressed)
+    {
+        return DecompressBytes(owner, executionOptions, segment?.ToArray(), ref wasCompressed);
+    }
+
+    /// <summary>
+    /// A stream reading a segment decompressed, see <see cref="DecompressSegment"/>; null for null.
+    /// </summary>
+    /// <param name="bytesDecompressed">Set to the length of the decompressed bytes.</param>
+    public static Stream OpenReadDecompressedSegment(GlobalState owner, ExecutionOptions executionOptions, ArraySegment<byte>? segment, ref bool wasCompressed, ref long? bytesDecompressed)
+    {
+        byte[] decompressed = DecompressSegment(owner, executionOptions, segment, ref wasCompressed);
+        bytesDecompressed = decompressed?.LongLength;
+
+        return decompressed == null ? null : new MemoryStream(decompressed, false);
+    }
+
+    /// <summary>
     /// Compresses a file with Zstandard into a new file, replacing that file when it exists.
     /// </summary>
     public static void ZstdCompressFile(GlobalState owner, ExecutionOptions executionOptions, string sourceFileNamePath, string targetFileNamePath, int level = DEFAULT_ZSTD_COMPRESSION_LEVEL)

@@ -753,6 +753,11 @@ namespace Draritix.Basics
         public static readonly CountryInfo Kiribati;
 
         /// <summary>
+        /// Kosovo.
+        /// </summary>
+        public static readonly CountryInfo Kosovo;
+
+        /// <summary>
         /// Korea, North.
         /// </summary>
         public static readonly CountryInfo NorthKorea;
@@ -1578,6 +1583,7 @@ namespace Draritix.Basics
             Kazakhstan = new CountryInfo("Kazakhstan", "KZ", 20, "7", "8", "kz", "kk", "fenladex_country_kazakhstan", new[] { UtcOffset.UtcPlus0500, UtcOffset.UtcPlus0600 } );
             Kenya = new CountryInfo("Kenya", "KE", null, "254", "0", "ke", "sw", "fenladex_country_kenya", new[] { UtcOffset.UtcPlus0300 } );
             Kiribati = new CountryInfo("Kiribati", "KI", null, "686", null, "ki", "en", "fenladex_country_kiribati", new[] { UtcOffset.UtcPlus1200, UtcOffset.UtcPlus1300, UtcOffset.UtcPlus1400 } );
+            Kosovo = new CountryInfo("Kosovo", "XK", 20, "383", "0", null, "sq", "fenladex_country_kosovo", new[] { UtcOffset.UtcPlus0100 } );
             NorthKorea = new CountryInfo("Korea, North", "KP", null, "850", "0", "kp", "ko", "fenladex_country_korea_north", new[] { UtcOffset.UtcPlus0900 } );
             SouthKorea = new CountryInfo("Korea, South", "KR", null, "82", "0", "kr", "ko", "fenladex_country_korea_south", new[] { UtcOffset.UtcPlus0900 } );
             Kuwait = new CountryInfo("Kuwait", "KW", 30, "965", null, "kw", "ar", "fenladex_country_kuwait", new[] { UtcOffset.UtcPlus0300 } );

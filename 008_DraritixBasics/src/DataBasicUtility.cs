@@ -8,6 +8,11 @@ namespace Draritix.Basics;
 public static class DataBasicUtility
 {
     /// <summary>
+    /// Culture in which values are read and written: the invariant culture.
+    /// </summary>
+    public static readonly CultureInfo DefaultCulture = CultureInfo.InvariantCulture;
+
+    /// <summary>
     /// Converts a text to a boolean: true, yes, y, on or 1 give true and false, no, n, off or 0 give
     /// false, ignoring case and surrounding white space. Any other text raises an error.
     /// </summary>

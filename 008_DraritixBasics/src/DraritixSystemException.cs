@@ -37,8 +37,9 @@ public class DraritixSystemException
         string? parameter3 = null,
         string? parameter4 = null,
         string? parameter5 = null,
-        string? clientId = null)
-        : base(owner, executionOptions, validationCode, errorMessage, kindRequest, stackTrace, naturalKey, innerException, inheritMessageCodeWhenPresent, uid, isRecoverable,  poolIdentityId, null, null, partitionCode, tableName, parameter1, parameter2, parameter3, parameter4, parameter5, clientId)
+        string? clientId = null,
+        string? url = null)
+        : base(owner, executionOptions, validationCode, errorMessage, kindRequest, stackTrace, naturalKey, innerException, inheritMessageCodeWhenPresent, uid, isRecoverable,  poolIdentityId, url, null, partitionCode, tableName, parameter1, parameter2, parameter3, parameter4, parameter5, clientId)
     {
     }
 

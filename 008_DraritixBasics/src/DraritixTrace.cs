@@ -441,6 +441,85 @@ public static partial class DraritixTrace
                                  object urlProvider = null,
                                  object partitionId = null,
                                  object positionNumber = null,
+                                 object chapter = null,
+                                 object value2 = null,
+                                 object logName = null,
+                                 object executionMilliSecondsAsLong = null,
+                                 object toBeMaskedValue = null,
+                                 object tag10 = null,
+                                 object reference = null,
+                                 object numeric = null,
+                                 object counter = null,
+                                 object options = null,
+                                 object ipAddress = null,
+                                 object durationMilliseconds = null,
+                                 object data = null,
+                                 object Data = null,
+                                 object urlDurationMillis = null,
+                                 object productName = null,
+                                 object iterations = null,
+                                 object executionMilliSeconds = null,
+                                 object bytesProcessed = null,
+                                 object RecordsProcessed = null,
+                                 object iteration = null,
+                                 object queryExecution = null,
+                                 object sharedCallToken = null,
+                                 object objectOrAction = null,
+                                 object bytes = null,
+                                 object emailAddress = null,
+                                 object label = null,
+                                 object additionalData = null,
+                                 object references = null,
+                                 object time = null,
+                                 object timeout = null,
+                                 object itemCount = null,
+                                 object score = null,
+                                 object recordCount = null,
+                                 object messageText = null,
+                                 object callerIpV6AddressExternal = null,
+                                 object value3 = null,
+                                 object eventSeverity = null,
+                                 object CalculationDurationMs = null,
+                                 object addInfo = null,
+                                 object addInfoLong = null,
+                                 object callingFrom = null,
+                                 object contextIdentifier1 = null,
+                                 object dataPartition = null,
+                                 object errorException = null,
+                                 object execTimeInMs = null,
+                                 object fqn = null,
+                                 object i0 = null,
+                                 object itemsRetrieved = null,
+                                 object @long = null,
+                                 object numberOfRecordsBytes = null,
+                                 object numericValue1 = null,
+                                 object objectOfOperation = null,
+                                 object procedureName = null,
+                                 object processInformation = null,
+                                 object processed = null,
+                                 object providerFactory = null,
+                                 object rowsModified = null,
+                                 object sourceSystemName = null,
+                                 object statementNodeCallName = null,
+                                 object sysParamTotalFilterLength = null,
+                                 object totalBytes = null,
+                                 object valueNumber = null,
+                                 object totalRows = null,
+                                 object perfMetricEachCall = null,
+                                 object catalog = null,
+                                 object httpAcceptEncoding = null,
+                                 object httpContentEncoding = null,
+                                 object httpMethod = null,
+                                 object httpStatusCode = null,
+                                 object label2 = null,
+                                 object label3 = null,
+                                 object short0 = null,
+                                 object short1 = null,
+                                 object timestamp1 = null,
+                                 object value4 = null,
+                                 object value5 = null,
+                                 object value6 = null,
+                                 object value9 = null,
                                  object propertyValues = null)
     {
         TraceLine line = new TraceLine(messageId);
@@ -583,6 +662,85 @@ public static partial class DraritixTrace
         line.AddName(nameof(urlProvider), urlProvider);
         line.AddName(nameof(partitionId), partitionId);
         line.AddName(nameof(positionNumber), positionNumber);
+        line.AddName(nameof(chapter), chapter);
+        line.AddName(nameof(value2), value2);
+        line.AddName(nameof(logName), logName);
+        line.AddName(nameof(executionMilliSecondsAsLong), executionMilliSecondsAsLong);
+        line.AddName(nameof(toBeMaskedValue), toBeMaskedValue);
+        line.AddName(nameof(tag10), tag10);
+        line.AddName(nameof(reference), reference);
+        line.AddName(nameof(numeric), numeric);
+        line.AddName(nameof(counter), counter);
+        line.AddName(nameof(options), options);
+        line.AddName(nameof(ipAddress), ipAddress);
+        line.AddName(nameof(durationMilliseconds), durationMilliseconds);
+        line.AddName(nameof(data), data);
+        line.AddName(nameof(Data), Data);
+        line.AddName(nameof(urlDurationMillis), urlDurationMillis);
+        line.AddName(nameof(productName), productName);
+        line.AddName(nameof(iterations), iterations);
+        line.AddName(nameof(executionMilliSeconds), executionMilliSeconds);
+        line.AddName(nameof(bytesProcessed), bytesProcessed);
+        line.AddName(nameof(RecordsProcessed), RecordsProcessed);
+        line.AddName(nameof(iteration), iteration);
+        line.AddName(nameof(queryExecution), queryExecution);
+        line.AddName(nameof(sharedCallToken), sharedCallToken);
+        line.AddName(nameof(objectOrAction), objectOrAction);
+        line.AddName(nameof(bytes), bytes);
+        line.AddName(nameof(emailAddress), emailAddress);
+        line.AddName(nameof(label), label);
+        line.AddName(nameof(additionalData), additionalData);
+        line.AddName(nameof(references), references);
+        line.AddName(nameof(time), time);
+        line.AddName(nameof(timeout), timeout);
+        line.AddName(nameof(itemCount), itemCount);
+        line.AddName(nameof(score), score);
+        line.AddName(nameof(recordCount), recordCount);
+        line.AddName(nameof(messageText), messageText);
+        line.AddName(nameof(callerIpV6AddressExternal), callerIpV6AddressExternal);
+        line.AddName(nameof(value3), value3);
+        line.AddName(nameof(eventSeverity), eventSeverity);
+        line.AddName(nameof(CalculationDurationMs), CalculationDurationMs);
+        line.AddName(nameof(addInfo), addInfo);
+        line.AddName(nameof(addInfoLong), addInfoLong);
+        line.AddName(nameof(callingFrom), callingFrom);
+        line.AddName(nameof(contextIdentifier1), contextIdentifier1);
+        line.AddName(nameof(dataPartition), dataPartition);
+        line.AddName(nameof(errorException), errorException);
+        line.AddName(nameof(execTimeInMs), execTimeInMs);
+        line.AddName(nameof(fqn), fqn);
+        line.AddName(nameof(i0), i0);
+        line.AddName(nameof(itemsRetrieved), itemsRetrieved);
+        line.AddName(nameof(@long), @long);
+        line.AddName(nameof(numberOfRecordsBytes), numberOfRecordsBytes);
+        line.AddName(nameof(numericValue1), numericValue1);
+        line.AddName(nameof(objectOfOperation), objectOfOperation);
+        line.AddName(nameof(procedureName), procedureName);
+        line.AddName(nameof(processInformation), processInformation);
+        line.AddName(nameof(processed), processed);
+        line.AddName(nameof(providerFactory), providerFactory);
+        line.AddName(nameof(rowsModified), rowsModified);
+        line.AddName(nameof(sourceSystemName), sourceSystemName);
+        line.AddName(nameof(statementNodeCallName), statementNodeCallName);
+        line.AddName(nameof(sysParamTotalFilterLength), sysParamTotalFilterLength);
+        line.AddName(nameof(totalBytes), totalBytes);
+        line.AddName(nameof(valueNumber), valueNumber);
+        line.AddName(nameof(totalRows), totalRows);
+        line.AddName(nameof(perfMetricEachCall), perfMetricEachCall);
+        line.AddName(nameof(catalog), catalog);
+        line.AddName(nameof(httpAcceptEncoding), httpAcceptEncoding);
+        line.AddName(nameof(httpContentEncoding), httpContentEncoding);
+        line.AddName(nameof(httpMethod), httpMethod);
+        line.AddName(nameof(httpStatusCode), httpStatusCode);
+        line.AddName(nameof(label2), label2);
+        line.AddName(nameof(label3), label3);
+        line.AddName(nameof(short0), short0);
+        line.AddName(nameof(short1), short1);
+        line.AddName(nameof(timestamp1), timestamp1);
+        line.AddName(nameof(value4), value4);
+        line.AddName(nameof(value5), value5);
+        line.AddName(nameof(value6), value6);
+        line.AddName(nameof(value9), value9);
         line.AddPropertyValues(propertyValues);
 
         if (!IsLevelWritten(owner, executionOptions, line.Level) && !IsCollectingTraceContexts)
@@ -621,11 +779,13 @@ public static partial class DraritixTrace
                                    string tableName = null,
                                    string partitionCode = null,
                                    string dataContainerAlias = null,
-                                   object logLevel = null)
+                                   object logLevel = null,
+                                   object tag10 = null,
+                                   string emailAddress = null)
     {
         if (condition)
         {
-            WriteLine(owner, executionOptions, message, messageId, loggingLevel, occurredUtc, naturalKey, durationMs, quantity, tags, providerName, tableName, partitionCode, dataContainerAlias, logLevel: logLevel);
+            WriteLine(owner, executionOptions, message, messageId, loggingLevel, occurredUtc, naturalKey, durationMs, quantity, tags, providerName, tableName, partitionCode, dataContainerAlias, logLevel: logLevel, tag10: tag10, userEmailAddress: emailAddress);
         }
     }
 

@@ -260,6 +260,36 @@ public static class ExtensionMethods
     }
 
     /// <summary>
+    /// The text cut to at most the given number of characters; null stays null.
+    /// </summary>
+    public static string Truncate(this string value, int maxLength)
+        => value == null || value.Length <= maxLength ? value : value.Substring(0, maxLength);
+
+    /// <summary>
+    /// The text cut to at most <paramref name="maxLength"/> characters, ending with
+    /// <paramref name="suffix"/> when it was cut, such as "A long na (fitted)"; null stays null.
+    /// </summary>
+    public static string Truncate(this string value, int maxLength, string suffix)
+        => value == null || value.Length <= maxLength
+            ? value
+            : value.Substring(0, Math.Max(0, maxLength - (suffix ?? string.Empty).Length)) + (suffix ?? string.Empty).Substring(0, Math.Min(maxLength, (suffix ?? string.Empty).Length));
+
+    /// <summary>
+    /// Whether an offered secret equals this secret, compared in constant time so the time taken
+    /// tells nothing; false when this secret is empty.
+    /// </summary>
+    public static bool IsSecretMatch(this string secret, string offered)
+        => !string.IsNullOrEmpty(secret)
+           && offered != null
+           && System.Security.Cryptography.CryptographicOperations.FixedTimeEquals(Encoding.UTF8.GetBytes(secret), Encoding.UTF8.GetBytes(offered));
+
+    /// <summary>
+    /// The text without the white space at its end, such as the line breaks after a message; null stays null.
+    /// </summary>
+    public static string TrimEndAllWhitespaces(this string value)
+        => value?.TrimEnd();
+
+    /// <summary>
     /// The moment cut down to a whole multiple of <paramref name="interval"/>, such as a whole
     /// second for an interval of one second; the kind stays. An interval of zero or less leaves
     /// the moment as it is.
@@ -303,6 +333,14 @@ public static class ExtensionMethods
     public static StringBuilder AppendFormatSeparated(this StringBuilder sb, string format, string separator, params object[] args)
     {
         return sb.AppendSeparated(StringifyFormat.FormatSafe(format, args), separator);
+    }
+
+    /// <summary>
+    /// Appends the value followed by a Windows line end (CR LF), whatever the platform's line end is.
+    /// </summary>
+    public static StringBuilder AppendLineWindows(this StringBuilder sb, string value = null)
+    {
+        return sb.Append(value).Append("\r\n");
     }
 
     #endregion
@@ -593,6 +631,64 @@ public static class ExtensionMethods
     }
 
     /// <summary>
+    /// Starts a trace span for the handling of a call made to this program, such as a web request,
+    /// as <see cref="ExecutionOptions.StartActivityExternalTransactionLocked"/> does for calls made
+    /// by it. Span attributes are not localized.
+    /// </summary>
+    public static TraceActivityScope StartActivityTransactionLocked(this ExecutionOptions executionOptions, GlobalState owner, string name, string naturalKey, string type, string subType)
+    {
+        TraceActivityScope scope = TraceActivity.Start(owner, executionOptions, name, System.Diagnostics.ActivityKind.Server);
+        scope.SetLabel("naturalKey", naturalKey);
+        scope.SetLabel("type", type);
+        scope.SetLabel("subType", subType);
+        return scope;
+    }
+
+    /// <summary>
+    /// Ends a span started by <see cref="StartActivityTransactionLocked"/>, with the exception that
+    /// ended the handling and whether it was handled, when known; nothing happens without a span.
+    /// </summary>
+    public static void EndActivityTransactionLocked(this ExecutionOptions executionOptions, GlobalState owner, TraceActivityScope transaction, Exception transactionException, bool? transactionExceptionHandled)
+    {
+        if (transaction == null)
+        {
+            return;
+        }
+
+        if (transactionException != null)
+        {
+            transaction.CaptureException(transactionException, transactionExceptionHandled ?? false);
+        }
+
+        transaction.Dispose();
+    }
+
+    /// <summary>
+    /// The text without any white space, such as "+31 88 00 99 444" as "+31880099444"; null stays null.
+    /// </summary>
+    public static string RemoveWhitespaces(this string text)
+        => text == null ? null : string.Concat(text.Where(character => !char.IsWhiteSpace(character)));
+
+    /// <summary>
+    /// The text with each run of white space as one space, such as "a  \t b" as "a b"; null stays null.
+    /// </summary>
+    public static string RemoveDuplicateWhiteSpaces(this string text)
+        => text == null ? null : System.Text.RegularExpressions.Regex.Replace(text, @"\s+", " ");
+
+    /// <summary>
+    /// The exception as text with its data: the messages, data and stack traces of it and of the
+    /// exceptions inside it.
+    /// </summary>
+    public static string ToStringWithData(this Exception exception, GlobalState owner, ExecutionOptions executionOptions)
+        => exception.GetAllMessages(owner, executionOptions, includeStackTrace: true, includeData: true);
+
+    /// <summary>
+    /// The messages of the exception and of the exceptions inside it, with their data.
+    /// </summary>
+    public static string GetMessageWithData(this Exception exception, GlobalState owner, ExecutionOptions executionOptions)
+        => exception.GetAllMessages(owner, executionOptions, includeData: true);
+
+    /// <summary>
     /// Key in the data of an exception of its unique identifier, for exceptions that do not have
     /// one of their own.
     /// </summary>
@@ -728,6 +824,32 @@ public static class ExtensionMethods
         }
 
         return null;
+    }
+
+    /// <summary>
+    /// Marks the exception with the HTTP status its answer is to get (read as draritix-exception-http-status-code).
+    /// </summary>
+    public static Exception WithHttpStatusCode(this Exception exception, GlobalState owner, ExecutionOptions executionOptions, int statusCode)
+    {
+        exception.Data["draritix-exception-http-status-code"] = statusCode;
+
+        return exception;
+    }
+
+    /// <summary>
+    /// The exception and the exceptions inside it, the ones of an aggregate exception included,
+    /// outer first; each once.
+    /// </summary>
+    public static List<Exception> GetExceptionsInTree(this Exception exception, GlobalState owner, ExecutionOptions executionOptions) => GetExceptionChain(exception);
+
+    /// <summary>
+    /// Reads the rest of the stream into memory.
+    /// </summary>
+    public static async Task<byte[]> ReadToEndAsync(this Stream stream, CancellationToken cancellationToken)
+    {
+        using MemoryStream memoryStream = new MemoryStream();
+        await stream.CopyToAsync(memoryStream, cancellationToken).ConfigureAwait(false);
+        return memoryStream.ToArray();
     }
 
     /// <summary>

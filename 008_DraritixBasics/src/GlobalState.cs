@@ -85,5 +85,10 @@ public sealed class GlobalState
 
     public static GlobalState ForWinForms(object control, string name) => new GlobalState(GlobalStateType.WindowsForms, null, name, null, null, control);
 
+    /// <summary>
+    /// The same global state for another session.
+    /// </summary>
+    public GlobalState Clone(string sessionId) => new GlobalState(Kind, Source, Name, sessionId, WpfOwner, WindowsFormsOwner);
+
     public override string ToString() => string.IsNullOrEmpty(Source) ? $"{Kind} {Name}" : $"{Kind} {Source}.{Name}";
 }

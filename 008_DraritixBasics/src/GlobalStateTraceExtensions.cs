@@ -17,6 +17,21 @@ public static class GlobalStateTraceExtensions
     }
 
     /// <summary>
+    /// Writes a line to the trace, see <see cref="DraritixTrace.WriteLine"/>; the message and its context are
+    /// made only when the level is written.
+    /// </summary>
+    public static void WriteTrace(this GlobalState owner, ExecutionOptions executionOptions, Func<string> message, string messageCode, LoggingLevel level, Func<LogParameters>? parameters = null)
+    {
+        if (!DraritixTrace.IsLevelWritten(owner, executionOptions, level) && !DraritixTrace.IsCollectingTraceContexts)
+        {
+            return;
+        }
+
+        LogParameters? context = parameters?.Invoke();
+        DraritixTrace.WriteLine(owner, executionOptions, message(), messageCode, level, providerName: context?.DataContainerId, dataContainerAlias: context?.DataContainerAlias, partitionCode: context?.PartitionCode, remoteCorrelationIds: context?.BackendCorrelationId, callSafeName: context?.CallSafeName, parameter5: context?.DataOperation5, parameter8: context?.DataOperation8, parameter10: context?.DataOperation10);
+    }
+
+    /// <summary>
     /// Writes an informational line to the trace.
     /// </summary>
     public static void TraceInformation(this GlobalState owner, ExecutionOptions executionOptions, string message, string messageCode)

@@ -78,6 +78,11 @@ public static class Helpers
     public static bool DraretroIsResolved => DependencyInjectionContainer.IsResolved<IDraretroHelper>();
 
     /// <summary>
+    /// The working directories of the scripts being run.
+    /// </summary>
+    public static Draritix.Data.IScriptingHelper Scripting => Resolve<Draritix.Data.IScriptingHelper>(nameof(Scripting));
+
+    /// <summary>
     /// Resolves a helper with an owner named after the property asked for.
     /// </summary>
     private static T Resolve<T>(string name)

@@ -6,7 +6,7 @@ namespace Draritix.Basics;
 /// An HTTP answer kept in a response cache, with the context of the call that retrieved it, so a
 /// later answer from the cache can be logged as session I/O.
 /// </summary>
-public class HttpResponseCacheObject
+public partial class HttpResponseCacheObject
 {
     /// <summary>
     /// Identifier of the cache entry.

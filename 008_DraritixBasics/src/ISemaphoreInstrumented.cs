@@ -74,4 +74,24 @@ public interface ISemaphoreInstrumented
     /// One-line description of the lock and its statistics.
     /// </summary>
     string GetLabel(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Request for which the lock was made.
+    /// </summary>
+    string RequestId { get; }
+
+    /// <summary>
+    /// Pool identity for which the lock was made.
+    /// </summary>
+    string PoolIdentityId { get; }
+
+    /// <summary>
+    /// Partition for which the lock was made.
+    /// </summary>
+    string PartitionCode { get; }
+
+    /// <summary>
+    /// The latest actions on the lock, oldest first.
+    /// </summary>
+    IEnumerable<SemaphoreSlimInstrumentedAction> GetLastActions(GlobalState owner, ExecutionOptions executionOptions);
 }

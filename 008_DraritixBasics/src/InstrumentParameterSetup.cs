@@ -18,6 +18,26 @@ public sealed class InstrumentParameterSetup
         TagFlags = tagFlags ?? Array.Empty<bool>();
     }
 
+    /// <param name="instrumentType">Kind of instrument.</param>
+    /// <param name="displayName">Name of the instrument as shown.</param>
+    /// <param name="unit">Unit, such as "ms", "bytes" or "count".</param>
+    /// <param name="onlyMinimumMaximumAverage">Whether only the minimum, maximum and average of the values are reported, rather than every value.</param>
+    /// <param name="immediate">Whether each value is published at once.</param>
+    /// <param name="postMessage">Whether the trace message is posted as well.</param>
+    public InstrumentParameterSetup(InstrumentType instrumentType, string displayName, string unit, bool onlyMinimumMaximumAverage = true, bool immediate = false, bool postMessage = false)
+        : this(instrumentType, displayName, unit, Array.Empty<bool>())
+    {
+        OnlyMinimumMaximumAverage = onlyMinimumMaximumAverage;
+        Immediate                 = immediate;
+        PostMessage               = postMessage;
+    }
+
+    public bool OnlyMinimumMaximumAverage { get; } = true;
+
+    public bool Immediate { get; }
+
+    public bool PostMessage { get; }
+
     public InstrumentType Type { get; }
 
     public string Name { get; }

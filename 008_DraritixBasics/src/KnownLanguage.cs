@@ -34,6 +34,11 @@ public sealed class KnownLanguage
     public string Name { get; }
 
     /// <summary>
+    /// Culture of the language.
+    /// </summary>
+    public System.Globalization.CultureInfo CultureInfo => System.Globalization.CultureInfo.GetCultureInfo(Code);
+
+    /// <summary>
     /// Resource key of the name of the language, such as fenladex_dutch (<see cref="TranslationKeys"/>):
     /// the last word of the English name in lower case.
     /// </summary>

@@ -46,4 +46,23 @@ public static class KnownLanguages
     {
         return !string.IsNullOrEmpty(languageCode) && DisplayLanguages.ContainsKey(languageCode);
     }
+
+    /// <summary>
+    /// The display language of a language or locale text such as "nl", "NL-be" or "en_US"; the
+    /// default when the text names no display language.
+    /// </summary>
+    /// <param name="text">The language or locale text.</param>
+    /// <param name="ignoreRegion">Whether a region after the language, such as "-BE", is dropped; else only a bare language code is recognised.</param>
+    /// <param name="defaultLanguageCode">Returned when the text names no display language.</param>
+    public static string ExtractDisplayLanguageCode(GlobalState owner, ExecutionOptions executionOptions, string text, bool ignoreRegion, string defaultLanguageCode = null)
+    {
+        string languageCode = text?.Trim().ToLowerInvariant();
+
+        if (ignoreRegion && !string.IsNullOrEmpty(languageCode))
+        {
+            languageCode = languageCode.Split('-', '_')[0];
+        }
+
+        return IsValidDisplayLanguage(owner, executionOptions, languageCode) ? languageCode : defaultLanguageCode;
+    }
 }

@@ -35,7 +35,15 @@ public static class LoggingMaps
                                         string messageCode,
                                         LoggingLevel level,
                                         string naturalKey = null,
-                                        string[] tags = null)
+                                        string[] tags = null,
+                                        string path = null,
+                                        object tag1 = null,
+                                        object tag2 = null,
+                                        object tag3 = null,
+                                        object tag4 = null,
+                                        object tag5 = null,
+                                        object tag6 = null,
+                                        object tag10 = null)
     {
         if (LoggedSubjects.Count >= MAXIMUM_SUBJECTS)
         {
@@ -47,7 +55,7 @@ public static class LoggingMaps
             return false;
         }
 
-        DraritixTrace.WriteLine(owner, executionOptions, message, messageCode, level, null, naturalKey, null, null, tags);
+        DraritixTrace.WriteLine(owner, executionOptions, message, messageCode, level, null, naturalKey, null, null, tags, path: path, tag1: tag1, parameter2: tag2, parameter3: tag3, parameter4: tag4, parameter5: tag5, parameter6: tag6, tag10: tag10);
 
         return true;
     }

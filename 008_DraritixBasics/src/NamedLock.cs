@@ -64,6 +64,39 @@ public class NamedLock
     }
 
     /// <summary>
+    /// Runs <paramref name="action"/> while holding the semaphore of the name, see <see cref="GetLock"/>;
+    /// returns its result. A task returned by the action is handed back without awaiting it.
+    /// </summary>
+    public async Task<T> RunWithLockAsync<T>(
+        GlobalState owner,
+        ExecutionOptions executionOptions,
+        SqlExecutionStep? sqlExecutionStep,
+        string semaphoreStyle,
+        string name,
+        string? providerName,
+        string? dataContainerId,
+        string? dataContainerAlias,
+        string? partitionCode,
+        string? tableName,
+        string? sqlStatement,
+        Func<T> action,
+        CancellationToken cancellationToken)
+    {
+        SemaphoreSlimInstrumented semaphore = GetLock(owner, executionOptions, sqlExecutionStep, semaphoreStyle, name, providerName, dataContainerId, dataContainerAlias, partitionCode, tableName, sqlStatement);
+
+        await semaphore.WaitAsync(owner, executionOptions, cancellationToken, CollectionCode).ConfigureAwait(false);
+
+        try
+        {
+            return action();
+        }
+        finally
+        {
+            semaphore.Release(owner, executionOptions, CollectionCode);
+        }
+    }
+
+    /// <summary>
     /// Forgets the semaphore of a name; a holder can still release it.
     /// </summary>
     public void RemoveLock(GlobalState owner, ExecutionOptions executionOptions, string name)

@@ -76,4 +76,31 @@ public static class ParallelUtility
             throw new AggregateException(exceptions);
         }
     }
+
+    /// <summary>
+    /// Runs <paramref name="body"/> for each element of <paramref name="source"/> with at most <paramref name="maximumWorkers"/>
+    /// at once and returns when all have run, as <see cref="ForEachWithAggregatedExceptions"/>. With a <paramref name="weight"/>
+    /// the heaviest elements are started first (before any shuffle). With one worker and <paramref name="synchronousExecutionSingleWorker"/>
+    /// the elements run one after another on the calling thread. With <paramref name="maintainTransactionContext"/> the workers keep
+    /// the execution context of the caller.
+    /// </summary>
+    public static void ForEachBlocking<T>(GlobalState owner, ExecutionOptions executionOptions, IEnumerable<T> source, int maximumWorkers, Action<T, long> body, Func<T, long> weight = null, bool synchronousExecutionSingleWorker = false, bool maintainTransactionContext = false, bool shufflePartitions = false)
+    {
+        IEnumerable<T> elements = weight == null ? source : source.OrderByDescending(weight);
+
+        if (synchronousExecutionSingleWorker && maximumWorkers == 1)
+        {
+            long index = 0;
+
+            foreach (T element in shufflePartitions ? elements.OrderBy(_ => Random.Shared.Next()) : elements)
+            {
+                executionOptions?.CancellationToken.ThrowIfCancellationRequested();
+                body(element, index++);
+            }
+
+            return;
+        }
+
+        ForEachWithAggregatedExceptions(owner, executionOptions, elements, new ParallelOptions { MaxDegreeOfParallelism = maximumWorkers > 0 ? maximumWorkers : -1, CancellationToken = executionOptions?.CancellationToken ?? CancellationToken.None }, (element, _, index) => body(element, index), shufflePartitions, true, maintainTransactionContext);
+    }
 }

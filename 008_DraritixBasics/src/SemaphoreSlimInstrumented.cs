@@ -245,6 +245,27 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
     }
 
     /// <summary>
+    /// Waits asynchronously until the semaphore is entered, the timeout in milliseconds passes or
+    /// the token is cancelled. Returns whether the semaphore was entered.
+    /// </summary>
+    public async Task<bool> WaitAsync(GlobalState owner, ExecutionOptions executionOptions, string messageCode, int millisecondsTimeout, CancellationToken cancellationToken)
+    {
+        DateTime started = BeginWait(messageCode, millisecondsTimeout);
+        bool entered = false;
+
+        try
+        {
+            entered = await semaphore.WaitAsync(millisecondsTimeout, cancellationToken).ConfigureAwait(false);
+        }
+        finally
+        {
+            EndWait(owner, executionOptions, started, entered, messageCode);
+        }
+
+        return entered;
+    }
+
+    /// <summary>
     /// Waits asynchronously until the semaphore is entered.
     /// </summary>
     public Task WaitAsync(GlobalState owner, ExecutionOptions executionOptions, string messageCode)
@@ -255,7 +276,8 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
     /// <summary>
     /// Waits asynchronously until the semaphore is entered or the token is cancelled.
     /// </summary>
-    public async Task WaitAsync(GlobalState owner, ExecutionOptions executionOptions, CancellationToken cancellationToken, string messageCode)
+    /// <param name="text">Description of this wait, such as the request it is for, kept with the action.</param>
+    public async Task WaitAsync(GlobalState owner, ExecutionOptions executionOptions, CancellationToken cancellationToken, string messageCode, string text = null)
     {
         DateTime started = BeginWait(messageCode, Timeout.Infinite);
         bool entered = false;
@@ -267,14 +289,15 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
         }
         finally
         {
-            EndWait(owner, executionOptions, started, entered, messageCode);
+            EndWait(owner, executionOptions, started, entered, messageCode, text);
         }
     }
 
     /// <summary>
-    /// Leaves the semaphore once.
+    /// Leaves the semaphore once; returns the number of entries still in use.
     /// </summary>
-    public void Release(GlobalState owner, ExecutionOptions executionOptions, string messageCode)
+    /// <param name="text">Description of this release, such as the request it is for, kept with the action.</param>
+    public int Release(GlobalState owner, ExecutionOptions executionOptions, string messageCode, string text = null)
     {
         semaphore.Release();
 
@@ -293,7 +316,9 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
             LastFullReleaseCategoryCode = messageCode;
         }
 
-        RegisterAction(owner, executionOptions, messageCode, "release");
+        RegisterAction(owner, executionOptions, messageCode, text == null ? "release" : $"release: {text}");
+
+        return UsedCount;
     }
 
     private DateTime BeginWait(string messageCode, int millisecondsTimeout)
@@ -312,7 +337,7 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
         return now;
     }
 
-    private void EndWait(GlobalState owner, ExecutionOptions executionOptions, DateTime started, bool entered, string messageCode)
+    private void EndWait(GlobalState owner, ExecutionOptions executionOptions, DateTime started, bool entered, string messageCode, string text = null)
     {
         Interlocked.Decrement(ref waitCounter);
 
@@ -338,7 +363,7 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
             GuiExternalIpV6AddressLastAcquisition = executionOptions?.GuiExternalIpV6Address;
             GuiExternalIpV6PortLastAcquisition = executionOptions?.GuiExternalIpV6Port;
             BillingIdLastAcquisition = executionOptions?.BillingId;
-            RegisterAction(owner, executionOptions, messageCode, $"acquired after {durationMs:N0} ms");
+            RegisterAction(owner, executionOptions, messageCode, $"acquired after {durationMs:N0} ms" + (text == null ? string.Empty : $": {text}"));
         }
         else
         {

@@ -8,5 +8,10 @@ public enum SessionTicketKind
     /// <summary>
     /// Request which went out to the system.
     /// </summary>
-    Request = 10
+    Request = 10,
+
+    /// <summary>
+    /// Session of the state helper of an ASP.NET Core program, carried over to work outside the request.
+    /// </summary>
+    AspNetCoreStateHelperBase = 20
 }

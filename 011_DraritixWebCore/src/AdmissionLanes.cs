@@ -136,7 +136,7 @@ public static class AdmissionLanes {
         if (String.Equals(settings.Mode, COUNTRY_BLOCK_OUTSIDE_SERVICE_AREA, StringComparison.OrdinalIgnoreCase)) {
             (bool accepted, string reason, _) = IpValidationUtility.DetermineCountryOnlyAcceptance(
                 new IpValidationOutcome(owner, executionOptions, IpAddressLists.Normalize(ipAddress), "mmd", "itgenivn229") { CountryIsoCode = country.IsoCode },
-                trustMaxMind: false);
+                rejectUnknownCountry: false);
 
             code = accepted ? null : reason;
         } else if (String.Equals(settings.Mode, COUNTRY_BLOCK_LIST, StringComparison.OrdinalIgnoreCase)) {

@@ -133,7 +133,7 @@ public sealed class AspNetCoreCustomStateHelper
       ? throw new DraritixSystemException(
           owner,
           executionOptions,
-          messageKey: "itgenacs001",
+          validationCode: "itgenacs001",
           $"This ASP.NET Core is not configured to supply a session ID.",
           "Please ensure the ASP.NET Core state helper is correctly registered.")
       : CustomSessionIdResolver(owner, executionOptions);

@@ -47,6 +47,8 @@ public sealed class AspNetCoreGlobalStateHelper
             globalState
             , executionOptions
             , $"GLOBAL-{Guid.NewGuid()}"
+            , null
+            , null
             );
     }
 
@@ -89,7 +91,8 @@ public sealed class AspNetCoreGlobalStateHelper
                     owner,
                     executionOptions,
                     null,
-                    key
+                    key,
+                    null, null, null, null, null, null
                 );
     }
 
@@ -139,7 +142,8 @@ public sealed class AspNetCoreGlobalStateHelper
                     null,
                     null,
                     null,
-                    creator
+                    creator,
+                    null
                     );
     }
 

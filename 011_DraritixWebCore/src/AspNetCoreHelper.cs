@@ -154,7 +154,7 @@ public static class AspNetCoreHelper
                                                       , string?                          userEmailAddress
                                                       )
   {
-    var draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+    var draretro = Basics.DraretroUtility.GetDraretro(owner, executionOptions);
     var iuid = IuidUtility.GetIuid(owner, executionOptions, null, manager, draretro);
     // No party IUID is passed, so tips are looked up for the installation and user only.
     var partyIuid = null as string;
@@ -313,7 +313,7 @@ public static class AspNetCoreHelper
     }
 
     public static ExecutionOptions GetDefaultExecutionOptions(GlobalState     owner,
-                                                              HttpContext?    httpContext,
+                                                              HttpContext?    httpContext = null,
                                                               [CallerMemberName] string? origin = null,
                                                               Assembly?       assembly = null,
                                                               bool            excludeIpV6AddressLookup = false,
@@ -478,7 +478,7 @@ public static class AspNetCoreHelper
         // This is done before any other start-up step, so nothing later reads OS properties.
         LicenseUtility.DisableAccessToOsProperties(owner, executionOptions);
 
-        var draretro                = DraretroUtility       .GetDraretro (owner, executionOptions);
+        var draretro                = Basics.DraretroUtility.GetDraretro (owner, executionOptions);
         var iuid                = IuidUtility       .GetIuid (owner, executionOptions, null, null, draretro);
 
         try
@@ -1939,7 +1939,7 @@ public static class AspNetCoreHelper
 
         try
         {
-            var draretro          = DraretroUtility.GetDraretro(owner, executionOptions);
+            var draretro          = Basics.DraretroUtility.GetDraretro(owner, executionOptions);
             var iuid          = IuidUtility.GetIuid(owner, executionOptions, null, null, draretro);
             var dataContainerId = DraretroBasicUtility.GetDefaultDataContainerId(owner, executionOptions);
             // The background work gets fresh execution options, so it does not hold on to the

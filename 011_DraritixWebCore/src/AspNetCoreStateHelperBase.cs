@@ -72,6 +72,15 @@ namespace Draritix.Web.Core
         protected abstract string GetFrontendUserName(GlobalState owner, ExecutionOptions executionOptions);
         protected abstract string GetSessionId(GlobalState owner, ExecutionOptions executionOptions);
 
+        /// <summary>
+        /// Refuses the use of the state of the session when the request has no session to keep it in.
+        /// </summary>
+        /// <param name="messageCode">Code telling which part of the session is missing.</param>
+        protected static void RaiseSessionStateUnavailableError(GlobalState owner, ExecutionOptions executionOptions, string messageCode)
+        {
+            throw new DraritixSystemException(owner, executionOptions, messageCode, "The state of the session is not available.", "Please ensure that session state is configured in the request pipeline before the state helper is used.");
+        }
+
         protected AspNetCoreStateHelperBase(
             IHttpContextAccessor? httpContextAccessor,
             Action<GlobalState, ExecutionOptions, string, Guid, HttpContext, AspNetCoreSessionVariables>? onSessionStart,

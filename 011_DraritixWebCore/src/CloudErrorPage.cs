@@ -113,12 +113,12 @@ public static class CloudErrorPage
         b.Append("</div></div>");
 
         // Ways to go on: the localized start page and support links.
-        string supportPhrase = ErrorAnswer.Xlation(owner, executionOptions, "fenladex_cloud_go_to_support_page_dot_par1",
+        string supportPhrase = ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, "fenladex_cloud_go_to_support_page_dot_par1",
             "Please contact our <a href=\"{0}\">support</a> when you think this page should work.");
 
         b.Append("<div class=\"errorways\"><p><a id=\"error-start\" href=\"")
             .Append(Encode(options.StartUrl)).Append("\">")
-            .Append(Encode(ErrorAnswer.Xlation(owner, executionOptions, "fenladex_wpt_core_error_start_page", "Start page")))
+            .Append(Encode(ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, "fenladex_wpt_core_error_start_page", "Start page")))
             .Append("</a></p>");
         // The translated phrase is inserted unencoded because it carries its own anchor markup;
         // only the URL argument is HTML-encoded. When FormatSafe returns null, the unformatted
@@ -139,7 +139,7 @@ public static class CloudErrorPage
         b.Append("</tbody></table>");
         b.Append("</div>");
 
-        b.Append("<p class=\"errorquote\" id=\"error-quote\">").Append(Encode(ErrorAnswer.Xlation(owner, executionOptions, "fenladex_wpt_core_error_quote_trace",
+        b.Append("<p class=\"errorquote\" id=\"error-quote\">").Append(Encode(ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, "fenladex_wpt_core_error_quote_trace",
             "Quote the trace ID to Draritix when you report this error."))).Append("</p>");
 
         // The copy button is hidden when requested, until a script reveals it.
@@ -194,7 +194,7 @@ public static class CloudErrorPage
         {
             // The forum phrase is appended without encoding because it is markup containing a
             // link, so its translation must be valid HTML.
-            b.Append(ErrorAnswer.Xlation(owner, executionOptions, "fenladex_cloud_visit_forum_tips",
+            b.Append(ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, "fenladex_cloud_visit_forum_tips",
                 "Visit <a href=\"https://forums.draritix.eu\" target=\"_blank\">forums.draritix.eu</a> for tips."));
         }
 

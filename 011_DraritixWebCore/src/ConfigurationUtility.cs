@@ -125,10 +125,10 @@ public static class ConfigurationUtility
       throw new DraritixSystemException(
         owner,
         executionOptions,
-        messageKey: "itgencnu011",
-        messageText: $"The known proxy '{normalized}' is not a complete IP address.",
-        messageAdvice: "Specify each known proxy as one complete IPv4 or IPv6 address, such as '192.0.2.10' or '2001:db8::10'; a network such as '192.0.2.0/24' is not supported.",
-        additionalMessage: normalized);
+        validationCode: "itgencnu011",
+        errorMessage: $"The known proxy '{normalized}' is not a complete IP address.",
+        kindRequest: "Specify each known proxy as one complete IPv4 or IPv6 address, such as '192.0.2.10' or '2001:db8::10'; a network such as '192.0.2.0/24' is not supported.",
+        parameter1: normalized);
     }
 
     // Known proxies are stored as plain IPv4 so they compare equal to the IPv4 remote addresses

@@ -2,7 +2,6 @@ using Draritix.Basics;
 
 using Microsoft.AspNetCore.Http;
 
-using Draritix.Web.Core.Http;
 
 namespace Draritix.Web.Core;
 

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 using Draritix.Web.Core.CentralizedMonitoring;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
@@ -115,7 +114,7 @@ namespace Draritix.Web.Core
                 // Elastic
                 try
                 { 
-                    WebExtensionMethods.RegisterElasticApmExceptionUnlocked(executionOptions, owner, executionOptions.GetActivityTransactionUnlocked(owner), httpContext, ex, handled);
+                    WebExtensionMethods.RegisterElasticApmExceptionUnlocked(executionOptions, owner, null, httpContext, ex, handled);
                 }
                 catch (System.Exception ex2)
                 {

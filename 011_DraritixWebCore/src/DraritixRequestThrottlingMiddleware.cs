@@ -26,7 +26,7 @@ public class DraritixRequestThrottlingMiddleware
 	/// One throttler per middleware instance, so its semaphores are shared by every request passing
 	/// this middleware.
 	/// </summary>
-	private readonly ConcurrentRequestThrottler throttler = new();
+	private readonly ConcurrentRequestThrottleCache throttler = new();
 
 	/// <summary>
 	/// CTor.
@@ -140,7 +140,7 @@ public class DraritixRequestThrottlingMiddleware
 						{
 							var currentThrottle = await this
 								.throttler
-								.GetThrottleAsync(
+								.GetThrottle(
 									owner,
 									executionOptions,
 									context,
@@ -223,8 +223,8 @@ public class DraritixRequestThrottlingMiddleware
 						"itgentmm020",
 						context,
 						PHASE_THROTTLE,
-						userMessage: userMessage,
-						licenseContractCode: licenseContractCode,
+						description: userMessage,
+						featureValue1: licenseContractCode,
 						resourceParameter1: resourceParameter1);
 			}
 
@@ -252,8 +252,8 @@ public class DraritixRequestThrottlingMiddleware
 						"itgentmm021",
 						context,
 						PHASE_THROTTLE,
-						userMessage: userMessage,
-						licenseContractCode: licenseContractCode);
+						description: userMessage,
+						featureValue1: licenseContractCode);
 			}
 		}
 		catch (Exception)

@@ -33,9 +33,9 @@ internal static class DraritixTraceLoggerSetup
                         Setup =
                         {
                             {
-                                InstrumentParameterType.Request,
+                                InstrumentParameterType.Quantity,
                                 new InstrumentParameterSetup(
-                                    InstrumentType.Cumulative, 
+                                    InstrumentType.Counter, 
                                     "Sessions",
                                     "count")
                             }
@@ -54,9 +54,9 @@ internal static class DraritixTraceLoggerSetup
                         Setup =
                         {
                             {
-                                InstrumentParameterType.Application,
+                                InstrumentParameterType.Quantity,
                                 new InstrumentParameterSetup(
-                                    InstrumentType.Cumulative, 
+                                    InstrumentType.Counter, 
                                     "Login Failure",
                                     "count")
                             }
@@ -74,9 +74,9 @@ internal static class DraritixTraceLoggerSetup
                         Setup =
                         {
                             {
-                                InstrumentParameterType.Application,
+                                InstrumentParameterType.Quantity,
                                 new InstrumentParameterSetup(
-                                    InstrumentType.Cumulative, 
+                                    InstrumentType.Counter, 
                                     "Login Success",
                                     "count")
                             }
@@ -96,9 +96,9 @@ internal static class DraritixTraceLoggerSetup
                         Setup =
                         {
                             {
-                                InstrumentParameterType.Request,
+                                InstrumentParameterType.Quantity,
                                 new InstrumentParameterSetup(
-                                    instrumentType: InstrumentType.RealTime, 
+                                    instrumentType: InstrumentType.UpDownCounter, 
                                     displayName: "Throttle Instance-wide Current Free",
                                     unit: "count",
                                     onlyMinimumMaximumAverage: false,
@@ -119,9 +119,9 @@ internal static class DraritixTraceLoggerSetup
                         Setup =
                         {
                             {
-                                InstrumentParameterType.Request,
+                                InstrumentParameterType.Quantity,
                                 new InstrumentParameterSetup(
-                                    instrumentType: InstrumentType.RealTime, 
+                                    instrumentType: InstrumentType.UpDownCounter, 
                                     displayName: "Application Throttles Free",
                                     unit: "count",
                                     postMessage: true,

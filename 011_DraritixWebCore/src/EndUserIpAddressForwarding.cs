@@ -87,7 +87,7 @@ public static class EndUserIpAddressForwarding
                     executionOptions,
                     $"Ignored the end-user address '{forwardingHeaderIpAddress}' sent by '{senderIpAddress}', which is no own server.",
                     "itgenach095",
-                    sender: senderIpAddress
+                    naturalKey: senderIpAddress?.ToString()
                 );
             }
 
@@ -102,7 +102,7 @@ public static class EndUserIpAddressForwarding
                 executionOptions,
                     $"Ignored the end-user address '{forwardingHeaderIpAddress}' sent by '{senderIpAddress}', which is no IP address.",
                     "itgenach096",
-                sender: senderIpAddress
+                naturalKey: senderIpAddress?.ToString()
             );
 
             return;
@@ -112,13 +112,14 @@ public static class EndUserIpAddressForwarding
 
         executionOptions.Data[DataKey] = forwardedIpV6Address.ToString();
 
-        DraritixTrace.TraceVerbose(
+        DraritixTrace.WriteLine(
             owner,
             executionOptions,
             $"Request of own server '{senderIpAddress}' on behalf of end user '{forwardedIpV6Address}'.",
             "itgenach094",
-            sender: senderIpAddress,
-            datum: forwardedIpV6Address
+            LoggingLevel.Debug,
+            naturalKey: senderIpAddress,
+            value: forwardedIpV6Address
         );
     }
 

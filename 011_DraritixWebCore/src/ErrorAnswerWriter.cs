@@ -620,8 +620,8 @@ public static class ErrorAnswerWriter
             var value = diagnosticField.Key switch
             {
                 "IsRecoverable" => diagnosticField.Value == "true"
-                    ? ErrorAnswer.GetTranslationOrDefault(owner, executionOptions, "fenladex_yes", "Yes")
-                    : ErrorAnswer.GetTranslationOrDefault(owner, executionOptions, "fenladex_no", "No"),
+                    ? ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, "fenladex_yes", "Yes")
+                    : ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, "fenladex_no", "No"),
 
                 "TraceParent" => TraceActivity.GetTraceId(diagnosticField.Value) ?? diagnosticField.Value,
 
@@ -631,7 +631,7 @@ public static class ErrorAnswerWriter
             };
 
             var label = DisplayFieldLabels.TryGetValue(diagnosticField.Key, out var labelStore)
-                ? ErrorAnswer.GetTranslationOrDefault(owner, executionOptions, labelStore.LabelTranslationCode, labelStore.EnglishName)
+                ? ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, labelStore.LabelTranslationCode, labelStore.EnglishName)
                 : SplitPascalCase(diagnosticField.Key);
 
             result.Add(new KeyValuePair<string, string>(label, value));
@@ -697,7 +697,7 @@ public static class ErrorAnswerWriter
 
         // The reason phrase is the fallback text. For an unknown status it is empty, and TrimEnd
         // removes the trailing space, so 599 gives "599".
-        return (statusText + " " + ErrorAnswer.GetTranslationOrDefault(owner, executionOptions,
+        return (statusText + " " + ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions,
             $"fenladex_http_status_{statusText}_name",
             reasonPhrase)).TrimEnd();
     }
@@ -777,7 +777,7 @@ public static class ErrorAnswerWriter
         string translationCode,
         string defaultText)
     {
-        return ErrorAnswer.GetTranslationOrDefault(owner, executionOptions, translationCode, defaultText);
+        return ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, translationCode, defaultText);
     }
 
     /// <summary>

@@ -169,7 +169,7 @@ public static class IpAddressListClient
             throw new DraritixSystemException(owner, executionOptions, "itgengip026", "Missing HTTP client.");
         }
 
-        var path = CustomerServiceClientUtility.ConstructPath(owner, executionOptions, LISTS_PATH);
+        var path = CustomerServiceClientUtility.ConstructPath(owner, executionOptions, LISTS_PATH, null);
 
         // Without a watermark the full lists are asked for. With one, only the changes since then
         // are asked for.
@@ -270,7 +270,7 @@ public static class IpAddressListClient
             throw new DraritixSystemException(owner, executionOptions, "itgengip026", "Missing HTTP client.");
         }
 
-        using var request = new HttpRequestMessage(HttpMethod.Post, CustomerServiceClientUtility.ConstructPath(owner, executionOptions, BLOCKS_PATH));
+        using var request = new HttpRequestMessage(HttpMethod.Post, CustomerServiceClientUtility.ConstructPath(owner, executionOptions, BLOCKS_PATH, null));
 
         request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", secret);
         request.Headers.Accept.ParseAdd("application/json");
@@ -470,7 +470,7 @@ public static class IpAddressListClient
         settings            = addressListSettings;
         reportedUntilByAddress.Clear();
 
-        fetchTracker.Reset();
+        fetchTracker.TestingReset();
 
         // Drains blocks that are still waiting, so they are never sent.
         while (reportedQueue.TryDequeue(out _))

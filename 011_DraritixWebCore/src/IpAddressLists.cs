@@ -183,7 +183,7 @@ public static class IpAddressLists {
     ) {
         MergeRows(
             customerEntries,
-            blockedEntries.Select(_block => new BlockedAddressRow(_block.ipAddress, _block.validUntilMomentUtc, origin: null, reasonCode: null, utcNow: utcNow)),
+            blockedEntries.Select(_block => new BlockedAddressRow(_block.ipAddress, _block.validUntilMomentUtc, Origin: null, ReasonCode: null, ChangedUtc: utcNow)),
             replace,
             utcNow);
     }
@@ -296,7 +296,7 @@ public static class IpAddressLists {
 
         MergeRows(
             [],
-            [new BlockedAddressRow(ipAddress, untilUtc, origin: IpAddressListClient.GetOwnOrigin(owner, executionOptions), reasonCode: reasonCode, utcNow: utcNow)],
+            [new BlockedAddressRow(ipAddress, untilUtc, Origin: IpAddressListClient.GetOwnOrigin(owner, executionOptions), ReasonCode: reasonCode, ChangedUtc: utcNow)],
             replace: false,
             utcNow);
     }

@@ -32,7 +32,7 @@ public static class LaterReleaseRouteExtensions
                 var executionOptions = AspNetCoreHelper.GetExecutionOptions(owner, httpContext);
 
                 var currentRelease =
-                    Draritix.Basics.AssemblyInfo.GetApplicationAssemblyInfoVersionShort(owner, executionOptions)
+                    Draritix.Basics.AssemblyInfo.GetApplicationAssemblyInfo(owner, executionOptions)?.VersionThreeDigits
                     ?? "unknown";
 
                 var absolutePath = httpContext.Request.Path.Value ?? string.Empty;

@@ -1,3 +1,4 @@
+using Draritix.Web.Core.Logging;
 using Microsoft.Extensions.Logging;
 
 namespace Draritix.Web.Core;

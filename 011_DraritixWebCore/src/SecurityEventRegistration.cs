@@ -97,7 +97,7 @@ public static class SecurityEventRegistration
         string applicationName = Application.GetApplicationName(owner, executionOptions);
         string applicationVersion = Application.GetApplicationVersion(owner, executionOptions);
 
-        string draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+        string draretro = Basics.DraretroUtility.GetDraretro(owner, executionOptions);
         string iuid = DeviceInfoUtility.GetIuid(owner, executionOptions, draretro);
 
         return new CustomerServiceLoggingMessage

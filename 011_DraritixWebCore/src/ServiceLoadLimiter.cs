@@ -477,7 +477,7 @@ public static partial class ServiceLoadLimiter
             return false;
         }
 
-        var refusal = await IpValidationFlow.CreateRequest(context.TraceIdentifier, normalizedIpAddress.GetDatabaseString(false)).GetIpRefusalAsync(owner, executionOptions, context).ConfigureAwait(false);
+        var refusal = await IpValidationFlow.Refuse(normalizedIpAddress.ToString(), normalizedIpAddress.GetDatabaseString(false)).GetIpRefusalAsync(owner, executionOptions, context).ConfigureAwait(false);
 
         RequestRefusal.Set(context, "ip_range", "disallowed_address", refusal.MessageCode);
         await WriteIpRefusalAsync(context, owner, executionOptions, refusal.StatusCode, refusal.MessageCode, refusal.RetryAfterSec, refusal.Message, refusal.Hint).ConfigureAwait(false);
@@ -503,13 +503,13 @@ public static partial class ServiceLoadLimiter
                 statusCode,
                 code,
                 message ?? (isCountryRefusal
-                    ? ErrorAnswer.Translate(owner, executionOptions, "fenladex_ivn233_msg", "This service is not available in the country of your connection.")
-                    : ErrorAnswer.Translate(owner, executionOptions, "fenladex_ack007_msg", "Your address is blocked for a while after a series of suspicious requests.")),
+                    ? ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, "fenladex_ivn233_msg", "This service is not available in the country of your connection.")
+                    : ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, "fenladex_ack007_msg", "Your address is blocked for a while after a series of suspicious requests.")),
                 message is not null
                     ? hint
                     : isCountryRefusal
-                        ? ErrorAnswer.Translate(owner, executionOptions, "fenladex_ivn233_hint", "Please contact Draritix when you believe this is wrong.")
-                        : ErrorAnswer.Translate(owner, executionOptions, "fenladex_ack007_hint", "Please try again later."),
+                        ? ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, "fenladex_ivn233_hint", "Please contact Draritix when you believe this is wrong.")
+                        : ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, "fenladex_ack007_hint", "Please try again later."),
                 new List<OnlineHelpTip>());
 
             if (retryAfterSec.HasValue)
@@ -581,9 +581,9 @@ public static partial class ServiceLoadLimiter
         return Random.Shared.Next(MIN_RETRY_AFTER_SEC, MAX_RETRY_AFTER_SEC + 1);
     }
 
-    internal static string PreloadedBusyMessage(GlobalState owner, ExecutionOptions executionOptions) => ErrorAnswer.Translate(owner, executionOptions, "fenladex_wea006_msg", "The service receives more requests at this moment than it can answer.");
+    internal static string PreloadedBusyMessage(GlobalState owner, ExecutionOptions executionOptions) => ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, "fenladex_wea006_msg", "The service receives more requests at this moment than it can answer.");
 
-    internal static string PreloadedRetryHint(GlobalState owner, ExecutionOptions executionOptions) => ErrorAnswer.Translate(owner, executionOptions, "fenladex_wea006_hint", "Your request was not processed; please try again in a few seconds.");
+    internal static string PreloadedRetryHint(GlobalState owner, ExecutionOptions executionOptions) => ErrorAnswer.GetTranslationOfKeyOrDefault(owner, executionOptions, "fenladex_wea006_hint", "Your request was not processed; please try again in a few seconds.");
 
     /// <summary>
     /// The refusal answer of the load limiter as a <see cref="ErrorAnswer"/>.
@@ -661,6 +661,25 @@ public static partial class ServiceLoadLimiter
             httpContext.Request.Path.Value,
             null,
             number);
+    }
+
+    /// <summary>
+    /// Answers a refused request with <paramref name="write"/>; when that fails before the answer
+    /// has started, as when a refusal is needed because the process is overloaded, the plain-text
+    /// refusal is written instead.
+    /// </summary>
+    static async Task RefuseAsync(HttpContext httpContext, Func<HttpContext, Task> write)
+    {
+        try
+        {
+            await write(httpContext).ConfigureAwait(false);
+        }
+        catch (Exception) when (!httpContext.Response.HasStarted && !httpContext.RequestAborted.IsCancellationRequested)
+        {
+            httpContext.Response.Clear();
+
+            await WritePlainRefusalAsync(httpContext).ConfigureAwait(false);
+        }
     }
 
     /// <summary>

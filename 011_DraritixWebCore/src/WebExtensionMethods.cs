@@ -335,8 +335,8 @@ namespace Draritix.Web.Core
             {
 
                 messageCode = "itgenwea006";
-                message = ServiceLoadLimiter.GetTooBusyMessage(owner, executionOptions);
-                hint = ServiceLoadLimiter.PleaseRetryLater(owner, executionOptions);
+                message = ServiceLoadLimiter.PreloadedBusyMessage(owner, executionOptions);
+                hint = ServiceLoadLimiter.PreloadedRetryHint(owner, executionOptions);
                 httpStatusCode = HttpStatusCode.TooManyRequests;
                 retryAfterSec = ServiceLoadLimiter.NextRetryAfterSec();
 
@@ -537,7 +537,7 @@ namespace Draritix.Web.Core
                         owner,
                         executionOptions,
                         "itgenwed004", $"Missing HTTP context.",
-                        callContextCode: callContextCode
+                        parameter1: callContextCode
                     );
 
                 }
@@ -611,7 +611,7 @@ namespace Draritix.Web.Core
                         owner,
                         executionOptions,
                         "itgenwed086", $"Missing IP address.",
-                        callContextCode: callContextCode
+                        parameter1: callContextCode
                     );
 
                 }
@@ -710,9 +710,9 @@ namespace Draritix.Web.Core
                     (ipValidationConfig?.UseCustomerService ?? true))
                 {
 
-                    var draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+                    var draretro = Basics.DraretroUtility.GetDraretro(owner, executionOptions);
                     var iuid = IuidUtility.GetIuid(owner, executionOptions, null, null, draretro);
-                    var defaultDataContainerId = owner.GetDefaultDataContainerId(executionOptions);
+                    var defaultDataContainerId = DraretroBasicUtility.GetDefaultDataContainerId(owner, executionOptions);
                     var language = executionOptions.GuiLanguage;
 
                     try
@@ -722,7 +722,7 @@ namespace Draritix.Web.Core
                             owner,
                             executionOptions,
                             null,
-                            DraretroUtility.GetDraretro(owner, executionOptions),
+                            Basics.DraretroUtility.GetDraretro(owner, executionOptions),
                             iuid,
                             defaultDataContainerId,
                             concernsPublicContent,
@@ -1022,8 +1022,8 @@ namespace Draritix.Web.Core
                                 executionOptions,
                                 reasonCode,
                                 reasonText,
-                                hint: reasonHint,
-                                displayContext: ipDisplayContext
+                                kindRequest: reasonHint,
+                                parameter1: ipDisplayContext
                             );
 
                             exception.Data.AddOrKeepUntyped(

@@ -72,7 +72,7 @@ public static class ConnectUserTokens
         string responseText;
         try
         {
-            using (var httpClient = DataGuardHelper.GetHttpClientCognito(owner, executionOptions))
+            using (var httpClient = DataGuardHelper.GetHttpClientCognito(owner, executionOptions, 0))
             {
                 response = await SendWhenNotBusyAsync(owner, executionOptions, httpClient, () =>
                     {
@@ -149,7 +149,7 @@ public static class ConnectUserTokens
                                    && !string.Equals(failureCode, "provider-down", StringComparison.Ordinal);
 
             return new ConnectUserTokenResult(
-                wrongCredentials ? ConnectUserTokenOutcome.Wrong : ConnectUserTokenOutcome.Unavailable,
+                wrongCredentials ? ConnectUserTokenOutcome.Refused : ConnectUserTokenOutcome.Unavailable,
                 null, failureCode);
         }
         finally

@@ -3,6 +3,7 @@ using System;
 using Draritix.Basics;
 using Draritix.Web.Core;
 
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Filters;
 using Microsoft.Net.Http.Headers;
 
@@ -184,8 +185,8 @@ public class CustomResponseCacheAttribute : ActionFilterAttribute
 
                 throw new DraritixSystemException(
                     owner, executionOptions,
-                    message: $"Unsupported cache profile '{effectiveCacheProfileName}'.",
-                    messageCode: "itgencre001");
+                    errorMessage: $"Unsupported cache profile '{effectiveCacheProfileName}'.",
+                    validationCode: "itgencre001");
         }
 
         base.OnActionExecuting(context);

@@ -299,7 +299,7 @@ public static class DataGuardHelper
             , TimeSpan.FromMilliseconds (sleepMillis)
             , "itgenchr274"
             , "retry Open ID api retrieval"
-            , consecutiveSleeps: consecutiveSleeps
+            , null, null, consecutiveSleeps: consecutiveSleeps
             ) != 0)            
           {
             consecutiveSleeps++;
@@ -348,7 +348,7 @@ public static class DataGuardHelper
             , TimeSpan.FromMilliseconds (sleepMillis)
             , "itgenchr276"
             , "retry Open ID api retrieval"
-            , consecutiveSleeps: consecutiveSleeps
+            , null, null, consecutiveSleeps: consecutiveSleeps
             ) != 0)            
           {
             consecutiveSleeps++;
@@ -545,7 +545,7 @@ public static class DataGuardHelper
             , TimeSpan.FromMilliseconds (sleepMillis)
             , "itgenchr052"
             , "retry Open ID api retrieval"
-            , consecutiveSleeps: consecutiveSleeps
+            , null, null, consecutiveSleeps: consecutiveSleeps
             ) != 0)            
           {
             consecutiveSleeps++;
@@ -592,7 +592,7 @@ public static class DataGuardHelper
             , TimeSpan.FromMilliseconds (sleepMillis)
             , "itgenchr054"
             , "retry Open ID api retrieval"
-            , consecutiveSleeps: consecutiveSleeps
+            , null, null, consecutiveSleeps: consecutiveSleeps
             ) != 0)            
           {
             consecutiveSleeps++;
@@ -833,7 +833,7 @@ public static class DataGuardHelper
             , TimeSpan.FromMilliseconds (sleepMillis)
             , "itgenchr278"
             , "retry Open ID api retrieval"
-            , consecutiveSleeps: consecutiveSleeps
+            , null, null, consecutiveSleeps: consecutiveSleeps
             ) != 0)            
           {
             consecutiveSleeps++;
@@ -880,7 +880,7 @@ public static class DataGuardHelper
             , TimeSpan.FromMilliseconds (sleepMillis)
             , "itgenchr280"
             , "retry Open ID api retrieval"
-            , consecutiveSleeps: consecutiveSleeps
+            , null, null, consecutiveSleeps: consecutiveSleeps
             ) != 0)            
           {
             consecutiveSleeps++;

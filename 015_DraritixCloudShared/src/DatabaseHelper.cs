@@ -200,7 +200,7 @@ public static class DatabaseHelper
         var hasRateLimited = failedDataContainers.Any(a =>
             a.UserErrorUpstreamStatusCode.HasValue
             && FailureClassifier.ClassifyHttpStatus((HttpStatusCode?)a.UserErrorUpstreamStatusCode.Value)
-                == FailureKind.UpstreamRateLimited);
+                == FailureKind.Throttled);
 
         // Max ignores null values; if every container lacks a value the default of 45 seconds is
         // used. Example: values 10, null and 30 give 30.

@@ -16,7 +16,7 @@ namespace Draritix.Cloud.Shared
     [DebuggerNonUserCode]
     [GeneratedCode("Manual", null)]
     [Localizable(false)]
-    public class DefaultCloudTranslations : DefaultTranslations
+    public partial class DefaultCloudTranslations : DefaultTranslations
     {
 
         /// <summary>

@@ -9,11 +9,7 @@ using Draritix.Data;
 
 namespace Draritix.Cloud.Shared
 {
-	[System.CodeDom.Compiler.GeneratedCode("Manual", null)]
-	[System.Diagnostics.DebuggerNonUserCode()]
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
-	[System.ComponentModel.Localizable(false)]
-	public class DefaultCloudTranslations : Draritix.Data.DefaultTranslations
+	public partial class DefaultCloudTranslations : Draritix.Data.DefaultTranslations
 	{
 		/// <summary>
 		/// Tip for using MCP for connection '%1' 

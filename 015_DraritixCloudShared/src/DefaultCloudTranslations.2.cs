@@ -10,11 +10,7 @@ namespace Draritix.Cloud.Shared;
 /// <summary>
 /// Class containing the English translations of keys.
 /// </summary>
-[GeneratedCode( "Manual", null )]
-[DebuggerNonUserCode()]
-[ExcludeFromCodeCoverage]
-[ Localizable( false ) ]
-public class DefaultCloudTranslations : DefaultTranslations
+public partial class DefaultCloudTranslations : DefaultTranslations
 {
     /// <summary>
     /// Tooltip of the retry-failed button on the release detail page.

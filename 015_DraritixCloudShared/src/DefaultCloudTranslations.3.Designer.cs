@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 
 /// <summary>
 /// Strongly-typed and parameterized string resources.
@@ -20,125 +19,29 @@ using Draritix.Data.Interfaces;
 
 public partial class DefaultCloudTranslations : DefaultTranslations {
 
-   public new static string fenladex_data_discretion_level_dd0(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_level_dd0");
-   }
 
-   public new static string fenladex_data_discretion_level_dd1(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_level_dd1");
-   }
 
-   public new static string fenladex_data_discretion_level_dd2(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_level_dd2");
-   }
 
-   public new static string fenladex_data_discretion_level_dd3(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_level_dd3");
-   }
 
-   public new static string fenladex_data_discretion_level_dd4(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_level_dd4");
-   }
 
-   public new static string fenladex_data_discretion_level_dd5(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_level_dd5");
-   }
 
-   public new static string fenladex_data_discretion_level_dd6(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_level_dd6");
-   }
 
-   public new static string fenladex_data_discretion_level_dd7(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_level_dd7");
-   }
 
-   public new static string fenladex_data_discretion_masked_columns(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_masked_columns");
-   }
 
-   public new static string fenladex_data_discretion_name(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_name");
-   }
 
-   public new static string fenladex_data_discretion_no_limit(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_no_limit");
-   }
 
-   public new static string fenladex_data_discretion_notice_text(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_notice_text");
-   }
 
-   public new static string fenladex_data_discretion_notice_title(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_notice_title");
-   }
 
-   public new static string fenladex_data_discretion_parties(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_parties");
-   }
 
-   public new static string fenladex_data_discretion_parties_no(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_parties_no");
-   }
 
-   public new static string fenladex_data_discretion_parties_saved(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_parties_saved");
-   }
 
-   public new static string fenladex_data_discretion_parties_tip(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_parties_tip");
-   }
 
-   public new static string fenladex_data_discretion_parties_yes(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_parties_yes");
-   }
 
-   public new static string fenladex_data_discretion_suggest_improvement(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_suggest_improvement");
-   }
 
-   public new static string fenladex_data_discretion_tip(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_data_discretion_tip");
-   }
 
-   public new static string fenladex_ddv_ribbon(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_ddv_ribbon");
-   }
 
-   public new static string fenladex_discretion_contradicted_par2(GlobalState owner, ExecutionOptions executionOptions, object misfits, object filled)
-   {
-      return StringifyFormat.FormatSafe(TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_discretion_contradicted_par2"), misfits, filled);
-   }
 
-   public new static string fenladex_versions(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_versions");
-   }
 
-   public static string fenladex_cloud_appstore_database_par1(GlobalState owner, ExecutionOptions executionOptions)
-   {
-      return TranslationsBase.GetTranslationOfKeyOrSourceText(owner, executionOptions, "fenladex_cloud_appstore_database_par1", "Database \"{0}\"");
-   }
 
    public static string GetLogonStateText(GlobalState owner, ExecutionOptions executionOptions, string logonState)
    {

@@ -5,11 +5,7 @@ namespace Draritix.Cloud.Shared {
 	/// <summary>
 	/// <para>DefaultCloudTranslations</para>
 	/// </summary>
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Manual", null)]
-	[System.Diagnostics.DebuggerNonUserCodeAttribute()]
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
-	[System.ComponentModel.LocalizableAttribute(false)]
-	public class DefaultCloudTranslations: DefaultTranslations {
+	public partial class DefaultCloudTranslations: DefaultTranslations {
 		/// <summary>
 		/// <para>Service revenues</para>
 		/// </summary>

@@ -3,11 +3,7 @@ using Draritix.Data;
 
 namespace Draritix.Cloud.Shared
 {
-  [System.CodeDom.Compiler.GeneratedCode("Manual", null)]
-  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-  [System.Diagnostics.DebuggerNonUserCode]
-  [System.ComponentModel.Localizable(false)]
-  public class DefaultCloudTranslations : Draritix.Data.DefaultTranslations
+  public partial class DefaultCloudTranslations : Draritix.Data.DefaultTranslations
   {
     public static string fenladex_cloud_pay(GlobalState owner, ExecutionOptions executionOptions) { return DefaultTranslations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_pay"); }
     public static string fenladex_cloud_pay_days_par1(GlobalState owner, ExecutionOptions executionOptions) { return DefaultTranslations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_pay_days_par1"); }

@@ -12,10 +12,6 @@ namespace Draritix.Cloud.Shared
     /// .NET translations for default culture.
     /// </summary>
     // ReSharper disable once PartialTypeWithSinglePart
-    [GeneratedCode("Manual", null)]
-    [DebuggerNonUserCode]
-	[ExcludeFromCodeCoverage]
-	[Localizable(false)]
     public partial class DefaultCloudTranslations : Draritix.Data.DefaultTranslations
 	{
 		/// <summary>

@@ -5,7 +5,6 @@ using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
-using Draritix.Data.Interfaces;
 using Draritix.Basics;
 
 namespace Draritix.Cloud.Shared
@@ -13,11 +12,7 @@ namespace Draritix.Cloud.Shared
 	/// <summary>
 	/// DefaultCloudTranslations.
     /// </summary>
-	[GeneratedCode("Manual", null)]
-	[DebuggerNonUserCode]
-	[ExcludeFromCodeCoverage]
-	[Localizable(false)]
-	public class DefaultCloudTranslations : DefaultTranslations
+	public partial class DefaultCloudTranslations : DefaultTranslations
     {
 		/// <summary>
 		///　Return translation of "Unmapped iuid license key identifier" from entity "fenladex_cloud_unmapped_iuid".

@@ -2,8 +2,6 @@ using System.CodeDom.Compiler;
 
 using Draritix.Basics;
 using Draritix.Data;
-using ADC=Draritix.Data.DefaultConstants;
-using ADML=Draritix.Data.DefaultMessagesLocalized;
 
 #nullable enable
 

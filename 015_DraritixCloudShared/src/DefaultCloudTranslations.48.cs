@@ -15,11 +15,7 @@ using Draritix.Data;
 /// <remarks>
 /// These are the defaults, they can be overridden as explained in the Draritix Data Hub Knowledge Center.
 /// </remarks>
-[GeneratedCode("Manual", null)]
-[DebuggerNonUserCode]
-[ExcludeFromCodeCoverage]
-[Localizable(false)]
-public class DefaultCloudTranslations : DefaultTranslations
+public partial class DefaultCloudTranslations : DefaultTranslations
 {
     /// <summary>
     /// Translation for "Cloud with Access and Refresh Token".<br />

@@ -11,18 +11,6 @@ namespace Draritix.Cloud.Shared;
 /// </summary>
 public partial class DefaultCloudTranslations : DefaultTranslations
 {
-    /// <summary>
-    /// Each method returns the text stored under a key that is identical to the method name.
-    /// Renaming a method without renaming its key string, or the other way round, silently
-    /// separates the two.
-    /// </summary>
-    public static string fenladex_cloud_appstore_badge_private(GlobalState owner,
-        ExecutionOptions executionOptions)
-    {
-        // These lookups have no English source text in the call. The translation store must
-        // therefore hold the key, unlike the discretion texts further down.
-        return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_appstore_badge_private");
-    }
 
     public static string fenladex_cloud_appstore_badge_customers(GlobalState owner,
         ExecutionOptions executionOptions)
@@ -98,16 +86,6 @@ public partial class DefaultCloudTranslations : DefaultTranslations
             "fenladex_cloud_appstore_values_installation");
     }
 
-    /// <summary>
-    /// {0} is the name of an organisation.
-    /// </summary>
-    public static string fenladex_cloud_appstore_install_for_par1(GlobalState owner,
-        ExecutionOptions executionOptions)
-    {
-        // This method returns the raw text with {0} still in it. The caller fills in the
-        // organisation name.
-        return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_appstore_install_for_par1");
-    }
 
     /// <summary>
     /// {0} is the name of an organisation.
@@ -352,11 +330,6 @@ public partial class DefaultCloudTranslations : DefaultTranslations
         return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_appstore_price_unknown");
     }
 
-    public static string fenladex_cloud_mail_templates(GlobalState owner,
-        ExecutionOptions executionOptions)
-    {
-        return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_mail_templates");
-    }
 
     /// <summary>
     /// {0} is the internal culture name.
@@ -426,11 +399,6 @@ public partial class DefaultCloudTranslations : DefaultTranslations
         return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_draritix_statuspage");
     }
 
-    public static string fenladex_cloud_database_sts_url(GlobalState owner,
-        ExecutionOptions executionOptions)
-    {
-        return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_database_sts_url");
-    }
 
     public static string fenladex_cloud_database_sts_url_tip(GlobalState owner,
         ExecutionOptions executionOptions)
@@ -462,12 +430,6 @@ public partial class DefaultCloudTranslations : DefaultTranslations
         return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_database_sts_tenant_tip");
     }
 
-    public static string fenladex_cloud_database_wpt_api_token(GlobalState owner,
-        ExecutionOptions executionOptions)
-    {
-        return TranslationsBase.GetTranslationOfKey(owner, executionOptions,
-            "fenladex_cloud_database_wpt_api_token");
-    }
 
     /// <summary>
     /// From here on, the lookups also pass an English source text. That text serves as the English

@@ -14,10 +14,6 @@ namespace Draritix.Cloud.Shared;
 /// <summary>
 ///   A strongly-typed resource class, for looking up localized strings, etc.
 /// </summary>
-[GeneratedCode("Manual", null),
- DebuggerNonUserCode,
- ExcludeFromCodeCoverage,
- Localizable(false)]
 public partial class DefaultCloudTranslations : DefaultTranslations
 {
   #region C:/i/Draritix.Cloud.Shared/Resource/Server/C/Translations/DownloadAdministrationTranslations.xml

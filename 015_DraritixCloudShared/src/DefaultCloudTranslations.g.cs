@@ -6,7 +6,6 @@ using System.ComponentModel;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 
 namespace Draritix.Cloud.Shared
 {

@@ -42,7 +42,7 @@ public abstract class DraritixController
             "Redirect to action '" + actionName + "' using route values.",
             "itgenice003",
             LoggingLevel.Debug,
-            addOnValue: actionName
+            value: actionName
         );
         
         return base.RedirectToAction(actionName, routeValues);
@@ -72,7 +72,7 @@ public abstract class DraritixController
             $"Redirect to action '{actionName}' using controller '{controllerName}' using route values.",
             "itgenice004",
             LoggingLevel.Debug,
-            addOnValue: actionName
+            value: actionName
         );
 
         // Routing and URL generation stay with the base class; the override adds only the trace
@@ -125,7 +125,7 @@ public abstract class DraritixController
             $"Redirect to action '{actionName}' using controller '{controllerName}'.",
             "itgenice005",
             LoggingLevel.Debug,
-            addOnValue: actionName
+            value: actionName
         );
 
         return base.RedirectToAction(actionName, controllerName);
@@ -153,7 +153,7 @@ public abstract class DraritixController
             "Redirect to action '" + actionName + "'.",
             "itgenice006",
             LoggingLevel.Debug,
-            addOnValue: actionName
+            value: actionName
         );
         
         return base.RedirectToAction(actionName);

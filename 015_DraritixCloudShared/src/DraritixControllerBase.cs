@@ -41,7 +41,7 @@ public abstract class DraritixControllerBase
             "Redirect to action '" + actionName + "' using route values.",
             "itgenice009",
             LoggingLevel.Debug,
-            addOnValue: actionName
+            value: actionName
         );
         
         return base.RedirectToAction(actionName, routeValues);
@@ -73,7 +73,7 @@ public abstract class DraritixControllerBase
             $"Redirect to action '{actionName}' using controller '{controllerName}' using route values.",
             "itgenice010",
             LoggingLevel.Debug,
-            addOnValue: actionName
+            value: actionName
         );
 
         return base.RedirectToAction(actionName, controllerName, routeValues);
@@ -128,7 +128,7 @@ public abstract class DraritixControllerBase
             $"Redirect to action '{actionName}' using controller '{controllerName}'.",
             "itgenice013",
             LoggingLevel.Debug,
-            addOnValue: actionName
+            value: actionName
         );
 
         return base.RedirectToAction(actionName, controllerName);
@@ -156,7 +156,7 @@ public abstract class DraritixControllerBase
             "Redirect to action '" + actionName + "'.",
             "itgenice014",
             LoggingLevel.Debug,
-            addOnValue: actionName
+            value: actionName
         );
         
         return base.RedirectToAction(actionName);

@@ -149,7 +149,7 @@ namespace Draritix.Cloud.Shared
 
       // The answer body is built from the original exception. The translated model only supplies
       // the status and the log text.
-      var payload = new ApiErrorResponse(owner, executionOptions, null, ex, tips, path);
+      var payload = new Web.Core.ApiErrorResponse(owner, executionOptions, null, ex, tips, path);
 
       var sc = AspNetCoreHelper.GetDefaultJsonSerializerOptionsComplete(owner, executionOptions);
       var rsp = JsonSerializer.Serialize(payload, sc);
@@ -291,7 +291,7 @@ namespace Draritix.Cloud.Shared
 
       var path = controller.HttpContext.Request.GetDisplayUrl();
       // Up to five tips are fetched, but at most three are put in the answer.
-      var errorAnswerObject = new ApiErrorResponse(owner, executionOptions, null, ex, helpTips?.Take(3).ToList(), path);
+      var errorAnswerObject = new Web.Core.ApiErrorResponse(owner, executionOptions, null, ex, helpTips?.Take(3).ToList(), path);
       var rsp = controller.HttpContext.SerializeAsMvcJson(errorAnswerObject);
 
       var errorAnswer = ErrorAnswer.FromApiErrorResponse(
@@ -408,7 +408,7 @@ namespace Draritix.Cloud.Shared
         CssClass = "error",
         RequestId = controller.HttpContext.TraceIdentifier,
         TraceId = TraceActivity.GetTraceId(),
-        SessionId = TraceActivity.GetSessionIdToQuote(owner, null),
+        SessionId = TraceActivity.GetSessionIdToQuote(owner),
         Tips = helpTips,
         SearchForHints = true,
         UserEmailAddress = userEmailAddress,
@@ -670,7 +670,7 @@ namespace Draritix.Cloud.Shared
         // request. A ValidationException whose code is in this set is treated as "item not found"
         // instead of an error.
         return warningCodesCache ??= new HashSet<string>(
-          SharedUtility.DataGuardFetchFailedTableNameToMessageCodes.Values.Concat("itgendby001"));
+          SharedUtility.DataGuardFetchFailedTableNameToMessageCodes.Values.Append("itgendby001"));
       }
     }
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using Draritix.Basics;
 using Draritix.Web.Core;
-using Draritix.Web.Core.Extensions;
 using Microsoft.AspNetCore.Http;
 
 namespace Draritix.Cloud.Shared;

@@ -5,7 +5,6 @@ using System.Text;
 using Draritix.Basics;
 using Draritix.Cloud.Shared.Models;
 using Draritix.Data;
-using Microsoft.Data.OData;
 using Microsoft.OData.UriParser;
 
 namespace Draritix.Cloud.Shared

@@ -1,8 +1,6 @@
 using System.Text.Json;
 using Draritix.Basics;
 using Draritix.Cloud.Shared.Models;
-using Draritix.Connection.Shared;
-using Draritix.Data.DatabaseMetadata;
 using Draritix.Sql.V1;
 using Draritix.Web.Core;
 using Microsoft.OData.Edm;
@@ -33,7 +31,7 @@ public static partial class ODataEdmUtility
   /// <param name="edmCacheUserDirectory">Directory for the metadata file.</param>
   /// <param name="isObjectIncluded">Optional filter on the objects to include when building the model.</param>
   /// <param name="cancellationToken">Cancellation token.</param>
-  public static async Task<(EdmModel,Dictionary<string, EdmModelMappings>)> ReadOrCreateEdmModelAsync(
+  internal static async Task<(EdmModel,Dictionary<string, EdmModelMappings>)> ReadOrCreateEdmModelAsync(
     GlobalState                                     owner,
     ExecutionOptions                                executionOptions,
     SqlExecutionStep?                               sqlExecutionStep,

@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
 using Draritix.Cloud.Shared.Models;
 using Draritix.Data;
 using Draritix.Sql.V1;

@@ -1,7 +1,6 @@
 using Draritix.Basics;
 using Draritix.Cloud.Shared.Models;
 using Draritix.Data;
-using Draritix.Web.Core.Api;
 using Draritix.Web.Core.CentralizedMonitoring;
 using Draritix.Web.Core.RequestStatistics;
 using Draritix.Web.Core.ResponseCache;
@@ -110,7 +109,7 @@ public static class SharedUtility
             // and the null check below throws itgencsu001.
             if (String.IsNullOrEmpty(timeZone))
             {
-                var draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+                var draretro = Basics.DraretroUtility.GetDraretro(owner, executionOptions);
 
                 var iuid = IuidUtility.GetIuid(
                     owner,
@@ -178,7 +177,7 @@ public static class SharedUtility
                     "itgencsu003",
                     ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_csu003_msg"),
                     ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_csu003_hint"),
-                    tyDescription: databaseConnectionInfo.License?.BillingId);
+                    parameter1: databaseConnectionInfo.License?.BillingId);
             }
 
             // Use is rejected only when the time is strictly greater than 22:00:00, that is, above
@@ -192,7 +191,7 @@ public static class SharedUtility
                     "itgencsu004",
                     ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_csu004_msg"),
                     ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_csu004_hint"),
-                    tyDescription: databaseConnectionInfo.License?.BillingId);
+                    parameter1: databaseConnectionInfo.License?.BillingId);
             }
         }
     }
@@ -1109,7 +1108,7 @@ public static class SharedUtility
                     $"Ignoring exception when handling finally on data retrieval: {ex}. Original exception: {exception}",
                     "itgencsu016",
                     LoggingLevel.Warning,
-                    ackSeqNo: ackSeqNo.ToString()
+                    value: ackSeqNo.ToString()
                 );
 
                 manager.HandleUnexpectedException(

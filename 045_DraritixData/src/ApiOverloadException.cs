@@ -23,6 +23,16 @@ public class ApiOverloadException
     public double MaximumBackoffTimeMs { get; set; }
 
     /// <summary>
+    /// Initialize, with the time to wait before a new connection attempt.
+    /// </summary>
+    public ApiOverloadException(GlobalState owner, ExecutionOptions executionOptions, string messageCode, string errorMessage, string kindRequest, string localStackTrace, string naturalKey, Exception innerException, double minimumBackoffTimeMs, double maximumBackoffTimeMs)
+        : base(owner, executionOptions, messageCode, errorMessage, kindRequest, localStackTrace, naturalKey, innerException)
+    {
+        MinimumBackoffTimeMs = minimumBackoffTimeMs;
+        MaximumBackoffTimeMs = maximumBackoffTimeMs;
+    }
+
+    /// <summary>
     /// Initialize.
     /// </summary>
     /// <param name="info">Serialization information.</param>

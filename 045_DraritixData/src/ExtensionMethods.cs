@@ -16,6 +16,28 @@ namespace Draritix.Data
         /// </summary>
         public static readonly char[] PositiveIntegerCharacters = "0123456789".ToCharArray();
 
+        /// <summary>
+        /// Whether the exception, or one of its inner exceptions, is an <see cref="OAuthException"/>.
+        /// </summary>
+        public static bool IsSelfOrInnerOAuthException(this Exception exception)
+        {
+            for (Exception current = exception; current != null; current = current.InnerException)
+            {
+                if (current is OAuthException)
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Whether trying again may succeed: as the exception says, else by <see cref="Basics.FailureClassifier"/>; null when unknown.
+        /// </summary>
+        public static bool? IsRecoverable(this Exception exception)
+            => (exception as Basics.ValidationException)?.IsRecoverable ?? Basics.FailureClassifier.ToIsRecoverable(Basics.FailureClassifier.Classify(null, null, exception));
+
         private static readonly System.Text.Json.JsonSerializerOptions jsonSerializerOptions = new System.Text.Json.JsonSerializerOptions
         {
             WriteIndented = true,

@@ -35,6 +35,11 @@ namespace Draritix.Data
 
     public ForeignKeyDeleteAction OnDelete { get; set; }
 
+    /// <summary>
+    /// What the key does when the referenced key changes; nothing by default.
+    /// </summary>
+    public ForeignKeyDeleteAction OnUpdate { get; set; }
+
     public override string ToString()
     {
       return $"{Name} ({StringifyFormat.JoinNull(", ", Columns)}) references {ReferencedTableName} ({StringifyFormat.JoinNull(", ", ReferencedColumns)})";

@@ -120,6 +120,11 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   /// </summary>
   public string LastActionSql { get; protected set; }
 
+  /// <summary>
+  /// How many times in a row before <see cref="LastActionSql"/> the same statement ran.
+  /// </summary>
+  public long LastActionSqlIdenticalCount { get; protected set; }
+
   /// <inheritdoc/>
   public ProviderAttributes ProviderAttributes { get; protected set; }
 
@@ -280,6 +285,13 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   {
     Manager = manager ?? throw new DraritixSystemException(owner, executionOptions, "itgengpr003", "The connection manager is required to initialize a provider.");
 
+    // The attributes the provider offers (its GetProviderAttributes adds them to ProviderAttributes) are
+    // registered once, so the values of a connection string or SET statement find them.
+    if (!ProviderAttributes.Any())
+    {
+      GetProviderAttributes(owner, executionOptions, sqlExecutionStep);
+    }
+
     if (attributeValues != null)
     {
       ProviderAttributes.MergeSettings(owner, executionOptions, sqlExecutionStep, manager, attributeValues, ProviderAttributeNewValueOrigin.ConnectionString, true);
@@ -383,6 +395,35 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   /// </summary>
   public virtual char SqlPrefixParameter => ':';
 
+  /// <summary>
+  /// The letters A to Z, from which providers build the characters legal in an identifier.
+  /// </summary>
+  public const string ALL_UPPERCASE_LETTERS = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+
+  /// <summary>
+  /// The letters a to z.
+  /// </summary>
+  public const string ALL_LOWERCASE_LETTERS = "abcdefghijklmnopqrstuvwxyz";
+
+  /// <summary>
+  /// The digits 0 to 9.
+  /// </summary>
+  public const string ALL_DIGITS = "0123456789";
+
+  /// <summary>
+  /// The value as a SQL literal of the source: null, a number as it stands, any other value as quoted text.
+  /// </summary>
+  public virtual string ValueAsSqlValue(GlobalState owner, ExecutionOptions executionOptions, object value, string columnDataType)
+  {
+    // Quotes are doubled, so it's becomes 'it''s'.
+    return value switch
+    {
+      null => "null",
+      sbyte or byte or short or ushort or int or uint or long or ulong or decimal or double or float => Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture),
+      _ => "'" + Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture).Replace("'", "''") + "'"
+    };
+  }
+
   /// <inheritdoc/>
   public virtual IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes => null;
 
@@ -398,17 +439,17 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   /// <summary>
   /// Service tier of the database; null when unknown.
   /// </summary>
-  public virtual string DatabaseServiceTier => null;
+  public virtual string DatabaseServiceTier { get; protected set; }
 
   /// <summary>
   /// Pricing tier of the database; null when unknown.
   /// </summary>
-  public virtual string DatabasePricingTier => null;
+  public virtual string DatabasePricingTier { get; protected set; }
 
   /// <summary>
   /// Description of the pool of the database; null when unknown.
   /// </summary>
-  public virtual string DatabasePoolDescription => null;
+  public virtual string DatabasePoolDescription { get; protected set; }
 
   /// <inheritdoc/>
   public virtual int GetSessionTimeUtcOffsetSeconds(GlobalState owner, ExecutionOptions executionOptions) => sessionTimeUtcOffsetSeconds;

@@ -28,6 +28,11 @@ public abstract partial class GenericProvider
   public virtual string ShortNameResource => null;
 
   /// <summary>
+  /// <see cref="ShortNameResource"/> in lower case, as resource keys use it.
+  /// </summary>
+  public string ShortNameResourceLower => ShortNameResource?.ToLowerInvariant();
+
+  /// <summary>
   /// Name under which the provider is sold; the display name by default.
   /// </summary>
   public virtual string CommercialName => DisplayName;
@@ -150,6 +155,11 @@ public abstract partial class GenericProvider
   public virtual bool SupportsColumnFiltering => false;
 
   /// <summary>
+  /// Whether the source can filter on the existence of child rows.
+  /// </summary>
+  public virtual bool SupportsChildExistsFilters => false;
+
+  /// <summary>
   /// Whether the object may be used under the licence; providers with licensed objects override it.
   /// </summary>
   public virtual bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => true;
@@ -185,6 +195,11 @@ public abstract partial class GenericProvider
   public virtual RowCountCost GetRowCountCost(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, bool withFilter) => RowCountCost.Statement;
 
   /// <summary>
+  /// Kind of the date and time values the source gives without stating one; unspecified unless a provider knows better.
+  /// </summary>
+  public virtual DateTimeKind DateTimeKindWhenPlatformStatesNone => DateTimeKind.Unspecified;
+
+  /// <summary>
   /// Number of rows the source returns per call; by default as the object definition states, null when not known.
   /// </summary>
   public virtual int? GetRowsPerCall(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition) => objectDefinition?.RowsPerCall;
@@ -205,6 +220,11 @@ public abstract partial class GenericProvider
   /// Code of the partition used when no partition is chosen.
   /// </summary>
   public virtual string DefaultPartitionCode => "DEFAULT";
+
+  /// <summary>
+  /// The partition code, or the default partition code when none is given.
+  /// </summary>
+  public string GetPartitionCodeNotNull(string partitionCode, ObjectDefinition objectDefinition) => string.IsNullOrEmpty(partitionCode) ? DefaultPartitionCode : partitionCode;
 
   /// <summary>
   /// Partitions selected when the connection was opened; null for all.
@@ -259,6 +279,53 @@ public abstract partial class GenericProvider
   public virtual int? GetMaximumNumberOfUsablePartitions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string partitionCode, string billingId, string dataContainerId, IProviderManager manager, ObjectDefinition objectDefinition, string clientId, string redirectUrl) => null;
 
   /// <summary>
+  /// Codes of the partitions used since the provider was created; the maximum of <see cref="GetMaximumNumberOfUsablePartitions"/> counts them.
+  /// </summary>
+  private readonly ConcurrentDictionary<string, bool> partitionCodesInUse = new ConcurrentDictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+
+  /// <summary>
+  /// Checks that a statement on the object may use the partition: a provider that knows its partitions must know it, and its
+  /// first use must be allowed by <see cref="ValidateNewPartitionUseForBillingId"/>. Returns the partition (null when the provider
+  /// knows no partitions); a refusal throws, or gives null without <paramref name="exceptionOnFail"/>.
+  /// </summary>
+  public virtual Partition ValidatePartitionUse(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string partitionCode, ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters, bool exceptionOnFail = true)
+  {
+    Partition partition = null;
+    PartitionCollection partitions = SupportsPartitions ? GetPartitionInfo(owner, executionOptions, sqlExecutionStep, true)?.Partitions : null;
+
+    if (partitions != null && (string.IsNullOrEmpty(partitionCode) || !partitions.TryGet(owner, executionOptions, partitionCode, out partition)))
+    {
+      return exceptionOnFail ? throw new DraritixSqlException(owner, executionOptions, "itgengpr421", $"The partition '{partitionCode}' is not available.", partitionCode: partitionCode) : null;
+    }
+
+    if (!partitionCodesInUse.ContainsKey(partitionCode ?? string.Empty))
+    {
+      var oAuth = this as ISupportsOAuth;
+      string reason = ValidateNewPartitionUseForBillingId(owner, executionOptions, sqlExecutionStep, partition, partitionCode, null, null, DataContainerId, null, Manager, objectDefinition, queryObject, parameters, oAuth?.GetClientId(owner, executionOptions, sqlExecutionStep), oAuth?.GetRedirectUrl(owner, executionOptions, sqlExecutionStep));
+
+      if (reason != null)
+      {
+        return exceptionOnFail ? throw new DraritixLicenceException(owner, executionOptions, "itgengpr422", reason, partitionCode: partitionCode) : null;
+      }
+
+      partitionCodesInUse.TryAdd(partitionCode ?? string.Empty, true);
+    }
+
+    return partition;
+  }
+
+  /// <summary>
+  /// The reason the partition can not be used for the first time; null when it can. Refused once as many partitions are in use as
+  /// <see cref="GetMaximumNumberOfUsablePartitions"/> allows.
+  /// </summary>
+  public virtual string ValidateNewPartitionUseForBillingId(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Partition partition, string partitionCode, string billingId, string billingReference, string dataContainerId, string billingName, IProviderManager manager, ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters, string clientId, string redirectUri)
+  {
+    int? maximum = GetMaximumNumberOfUsablePartitions(owner, executionOptions, sqlExecutionStep, partitionCode, billingId, dataContainerId, manager, objectDefinition, clientId, redirectUri);
+
+    return maximum != null && partitionCodesInUse.Count >= maximum ? $"At most {maximum:N0} partitions can be used; the partition '{partitionCode}' would exceed that." : null;
+  }
+
+  /// <summary>
   /// The object definition as read for a select on the partition of the code (null for none); the definition itself
   /// by default.
   /// </summary>
@@ -304,6 +371,22 @@ public abstract partial class GenericProvider
   /// Rate limits per partition; null when none apply.
   /// </summary>
   public PartitionSlotbasedRateLimit PartitionSlotbasedRateLimits { get; protected set; }
+
+  /// <summary>
+  /// Number of calls allowed per period by the rate limit per partition; null for no limit.
+  /// </summary>
+  public long? PartitionSlotbasedRateLimitSlots => PartitionSlotbasedRateLimits?.NumberOfSlotsInPeriod;
+
+  /// <summary>
+  /// Creates the rate limit of the provider from its defaults when it has a default number of slots and none exists yet.
+  /// </summary>
+  protected void ReconcileRateLimitsWhenNeeded(GlobalState owner, ExecutionOptions executionOptions)
+  {
+    if (SlotbasedRateLimit == null && DefaultSlotbasedRateLimitSlots != null)
+    {
+      SlotbasedRateLimit = new SlotbasedRateLimit(owner, executionOptions, SlotbasedRateLimitType.ProviderInstance, $"slots-{Name}", DefaultSlotbasedRateLimitLengthMs, DefaultSlotbasedRateLimitLengthSpecificationMs, DefaultSlotbasedRateLimitSlots, DefaultSlotbasedRateLimitSlots, null);
+    }
+  }
 
   /// <summary>
   /// The partition whose statistics carry the rate limit information of the provider; null when none.
@@ -428,6 +511,11 @@ public abstract partial class GenericProvider
   /// The rows of the system table of the columns of the source, as they are now; none by default.
   /// </summary>
   public virtual IEnumerable<ISparseArray> GetSystemColumnsLive(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => Enumerable.Empty<ISparseArray>();
+
+  /// <summary>
+  /// The rows of the system table of the table function parameters of the source, as they are now; none by default.
+  /// </summary>
+  public virtual IEnumerable<ISparseArray> GetSystemTableFunctionParametersLiveRows(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => Enumerable.Empty<ISparseArray>();
 
   /// <summary>
   /// The protocol over which the web address is reached.

@@ -414,7 +414,7 @@ public abstract partial class GenericProvider
 
   private int sessionTimeUtcOffsetSeconds;
 
-  private UserInformation userInformation;
+  protected UserInformation userInformation;
 
   /// <summary>
   /// Language of the user as the source tells it; null when not known.
@@ -563,5 +563,23 @@ public abstract partial class GenericProvider
         "Correct the web address in the settings of the data container.");
     }
   }
+
+  /// <summary>
+  /// Whether an answer may be kept in a cache: a successful one, or one without a status.
+  /// </summary>
+  public virtual bool CanStoreAnswerInHttpCache(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, object answer, ExecutionStatistics executionStatistics)
+    => executionStatistics?.ResponseStatusCode is null or >= System.Net.HttpStatusCode.OK and < System.Net.HttpStatusCode.MultipleChoices;
+
+  /// <summary>
+  /// Whether an answer may be kept in the memory cache, see <see cref="CanStoreAnswerInHttpCache"/>.
+  /// </summary>
+  public virtual bool CanStoreAnswerInHttpMemoryCache(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, object answer, ExecutionStatistics executionStatistics)
+    => CanStoreAnswerInHttpCache(owner, executionOptions, sqlExecutionStep, answer, executionStatistics);
+
+  /// <summary>
+  /// Whether an answer may be kept in the disk cache, see <see cref="CanStoreAnswerInHttpCache"/>.
+  /// </summary>
+  public virtual bool CanStoreAnswerInHttpDiskCache(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, object answer, ExecutionStatistics executionStatistics)
+    => CanStoreAnswerInHttpCache(owner, executionOptions, sqlExecutionStep, answer, executionStatistics);
   #endregion
 }

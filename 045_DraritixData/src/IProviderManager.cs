@@ -121,6 +121,15 @@ public interface IProviderManager : IBasicProviderManager
     /// <summary>Writes a line to the DBMS output of a channel.</summary>
     void WriteLineToDbmsOutput(GlobalState owner, ExecutionOptions executionOptions, string channel, string txt, DateTime occurrenceTimeUtc);
 
+    /// <summary>Whether anything listens to the text written to the DBMS output.</summary>
+    bool HasDbmsOutputWrittenHandlers(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>The registrations of the provider types by name that are not registered yet, in the order given.</summary>
+    ProviderRegistrations GetProviderRegistrations(GlobalState owner, ExecutionOptions executionOptions, Dictionary<string, Type> providers);
+
+    /// <summary>Registers the providers; an essential provider that cannot be registered stops the registration.</summary>
+    void RegisterProviders(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ProviderRegistrations registrations);
+
     /// <summary>Refreshes the OAuth token of a provider.</summary>
     /// <returns>Whether the token was refreshed.</returns>
     bool RefreshOAuthToken(GlobalState owner, ExecutionOptions executionOptions, IConnectionDataProvider provider);

@@ -246,6 +246,14 @@ public class JsonDatabaseColumnDefinition
   { get; set; }
 
   /// <summary>
+  /// Name under which the source filters on the column: the filter name, or else the column's name.
+  /// </summary>
+  [JsonIgnore]
+  [System.Text.Json.Serialization.JsonIgnore]
+  [XmlIgnore]
+  public string FilterNameNn => FilterName ?? Name;
+
+  /// <summary>
   /// Whether this is a virtual field, to be calculated on the client side.
   /// </summary>
   [JsonProperty("IsVirtualField")]

@@ -94,7 +94,7 @@ namespace Draritix.Data
         /// <param name="naturalKey">Natural key related to the message.</param>
         public LogMessageEventArgs(
             GlobalState owner, ExecutionOptions executionOptions,
-            string code, MessageType type, string messageText, string kindRequest, string naturalKey)
+            string code, MessageType type, string messageText, string kindRequest = null, string naturalKey = null)
         {
             // Owner and ExecutionOptions are only set here and are private to change later, unlike
             // the message fields.

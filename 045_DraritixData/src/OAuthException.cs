@@ -45,6 +45,43 @@ public class OAuthException : ValidationException
 
 
 
+    /// <summary>
+    /// Failure of the OAuth flow of the provider <paramref name="providerName"/>, on the object and partition given.
+    /// </summary>
+    public OAuthException(
+        GlobalState      owner,
+        ExecutionOptions executionOptions,
+        SqlExecutionStep sqlExecutionStep,
+        IProviderManager manager,
+        string           messageCode,
+        string           providerName,
+        string           providerDisplayName,
+        bool             isUsingCodeGrantFlow,
+        Guid?            uid,
+        string           errorMessage,
+        string           kindRequest,
+        string           localStackTrace,
+        string           naturalKey,
+        Exception        innerException,
+        string           url,
+        ObjectDefinition objectDefinition,
+        string           partitionCode,
+        string           poolIdentityId,
+        string           parameter1,
+        string           parameter2,
+        string           parameter3,
+        string           parameter4,
+        string           parameter5,
+        string           clientId)
+        : base(owner, executionOptions, messageCode, errorMessage, kindRequest, localStackTrace, naturalKey, innerException
+             , uid: uid, poolIdentityId: poolIdentityId, url: url, partitionCode: partitionCode
+             , tableName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
+             , parameter1: parameter1, parameter2: parameter2, parameter3: parameter3, parameter4: parameter4, parameter5: parameter5, clientId: clientId)
+    {
+        ProviderName     = providerName;
+        ObjectDefinition = objectDefinition;
+    }
+
     [Obsolete]
     public OAuthException(SerializationInfo info, StreamingContext context) : base(info, context)
     {

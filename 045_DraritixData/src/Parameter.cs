@@ -39,7 +39,7 @@ public class Parameter
     }
 
     /// <summary>Name of the parameter.</summary>
-    public string Name { get; }
+    public string Name { get; set; }
 
     /// <summary>.NET data type name of the value.</summary>
     public string DotnetDataType { get; set; }

@@ -72,6 +72,14 @@ public class ParameterList : IEnumerable<Parameter>
     }
 
     /// <summary>
+    /// Adds a list of parameter lists (such as the lines of an order) as one parameter; a parameter of the same name may not be in the list.
+    /// </summary>
+    public void AddList(GlobalState owner, ExecutionOptions executionOptions, string name, string listType, ParameterList[] list)
+    {
+        Add(owner, executionOptions, new ListParameter(owner, executionOptions, name, listType, list));
+    }
+
+    /// <summary>
     /// Adds a parameter from its values; a parameter of the same name may not be in the list.
     /// </summary>
     public void Add(GlobalState owner, ExecutionOptions executionOptions, string name, string dotnetDataType, object value, bool excludeFromLogging = false)

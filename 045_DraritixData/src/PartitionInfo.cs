@@ -61,7 +61,7 @@ namespace Draritix.Data
             {
                 // Partitions are matched by code; new partitions without an earlier counterpart
                 // keep their own statistics.
-                if (partitionCollectionBootstrap.TryGet(owner, executionOptions, partitionNew.Code, out Partition? partitionOld))
+                if (partitionCollectionBootstrap != null && partitionCollectionBootstrap.TryGet(owner, executionOptions, partitionNew.Code, out Partition? partitionOld))
                 {
                     // Only rate limit information is carried over, so throttling state is not
                     // reset to zero when the container is rebuilt.

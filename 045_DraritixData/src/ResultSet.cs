@@ -261,6 +261,42 @@ public class ResultSet : IAuditable
     }
 
     /// <summary>
+    /// The rows as objects of <typeparamref name="T"/>: each public settable property takes the value of the
+    /// column of the same name, converted to the type of the property; properties without such a column keep
+    /// their default.
+    /// </summary>
+    public IEnumerable<T> MapTo<T>(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition? sourceObjectDefinition, EntityFieldCollection? sourceEntityFieldCollection)
+        where T : new()
+    {
+        var properties = typeof(T).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)
+            .Where(p => p.CanWrite && p.GetIndexParameters().Length == 0)
+            .Select(p => (Property: p, Position: Fields.GetPositionByColumnNameSafe(owner, executionOptions, p.Name)))
+            .Where(p => p.Position >= 0)
+            .ToArray();
+
+        foreach (var row in Data)
+        {
+            var item = new T();
+
+            foreach (var (property, position) in properties)
+            {
+                var value = position < row.Length ? row[position] : null;
+
+                if (value == null || value is DBNull)
+                {
+                    continue;
+                }
+
+                var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+
+                property.SetValue(item, type.IsInstanceOfType(value) ? value : type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture));
+            }
+
+            yield return item;
+        }
+    }
+
+    /// <summary>
     /// The number of a row as an index in the rows in memory, which hold at most <see cref="int.MaxValue"/> rows.
     /// </summary>
     public static int MapLongRowNumberToIntRowNumber(GlobalState owner, ExecutionOptions executionOptions, long rowNumber)

@@ -24,6 +24,41 @@ public class SerializableDatabaseGroup
     /// </summary>
     public static readonly Guid GroupVariousDefaultId = new Guid("8d0c4f1e-2b7a-4e39-9a51-6c3f0e2d7b10");
 
+    /// <summary>
+    /// Identifier of the group of ODBC data sources.
+    /// </summary>
+    public static readonly Guid GroupMicrosoftOdbcDefaultId = new Guid("5b7e1c42-9d3a-4f60-8e21-a4c9f07d3b58");
+
+    /// <summary>
+    /// Identifier of the group of IBM DB2 databases.
+    /// </summary>
+    public static readonly Guid GroupDb2DefaultId = new Guid("5b1e7c3a-9d24-4f60-8a13-2c7e4b9f0d51");
+
+    /// <summary>
+    /// Identifier of the group of PostgreSQL databases.
+    /// </summary>
+    public static readonly Guid GroupPostgreSqlDefaultId = new Guid("7e3d9b52-0a61-4c8f-9f27-b6d41e8a35c9");
+
+    /// <summary>
+    /// Identifier of the group of Oracle databases.
+    /// </summary>
+    public static readonly Guid GroupOracleDefaultId = new Guid("c2a84f17-6e3b-4d95-b071-8f5d1a2e6c34");
+
+    /// <summary>
+    /// Identifier of the group of Microsoft SQL Server databases.
+    /// </summary>
+    public static readonly Guid GroupMicrosoftSqlServerDefaultId = new Guid("4a9c2e71-3b58-4f06-9d1e-7c2b5a80e4f3");
+
+    /// <summary>
+    /// Identifier of the group of Draritix UniversalSQL Server databases.
+    /// </summary>
+    public static readonly Guid GroupDraritixUniversalSqlServerDefaultId = new Guid("e61f0b38-72d4-4c9a-a5e3-1d8b6f274c05");
+
+    /// <summary>
+    /// Identifier of the group of business applications.
+    /// </summary>
+    public static readonly Guid GroupBusinessAppsDefaultId = new Guid("3f6b2a90-5c1d-4e87-b2a4-9d0e7c51f863");
+
     private ObservableCollection<SerializableDatabase> databases;
 
     /// <summary>

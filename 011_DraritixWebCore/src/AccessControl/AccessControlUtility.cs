@@ -4,7 +4,6 @@ using System.Text;
 using System.Threading.Tasks;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Web.Core.Security;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Http.Extensions;
 
@@ -23,13 +22,13 @@ namespace Draritix.Web.Core.AccessControl
             if (webApplicationSetting != null)
             {
                 DataContextBase dataContext = DataContextBase.GetCurrent(owner, executionOptions);
-                IDatabaseConnectionManager databaseConnectionManager = dataContext.GetConnectionManager(owner, executionOptions);
+                ConnectionManager databaseConnectionManager = dataContext.GetConnectionManager(owner, executionOptions);
 
                 // The client address comes from the execution options, not from the HTTP
                 // connection, so whatever filled those options decides which address the rules
                 // see.
                 IPAddress ipAddressClient = executionOptions.GuiExternalIpV6Address;
-                int ipPort = executionOptions.GuiExternalIpV6Port;
+                int ipPort = executionOptions.GuiExternalIpV6Port ?? 0;
 
                 string receivingUrl  = httpContext.Request.GetDisplayUrl();
                 string httpVerb      = httpContext.Request.Method;

@@ -7,6 +7,7 @@ using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using Draritix.Basics;
+using Draritix.Web.Core.Middleware;
 using Draritix.Web.Core.Refusals;
 using Draritix.Web.Core.Site;
 using Microsoft.AspNetCore.HttpOverrides;
@@ -35,7 +36,7 @@ namespace Draritix.Web.Core.AttackPrevention
         private static readonly int DefaultBlockDurationInSec    = 300;
         private static readonly int DefaultMaxHitsBeforeBlock    = 10;
 
-        private static readonly ConcurrentDictionary<IPAddress, AttackingIpAddress>                attackingIpAddressStates      = new ConcurrentDictionary<IPAddress, AttackingIpAddress>();
+        private static readonly ConcurrentDictionary<IPAddress, AttackerRegistration>                attackingIpAddressStates      = new ConcurrentDictionary<IPAddress, AttackerRegistration>();
 
         /// <summary>
         /// Mutable burst state per remote address, as opposed to <see cref="attackingIpAddressStates"/> which holds the
@@ -278,11 +279,11 @@ namespace Draritix.Web.Core.AttackPrevention
 
             // Enumerating a ConcurrentDictionary while removing from it does not throw; entries
             // added or removed meanwhile may or may not be seen, which is acceptable for a sweep.
-            foreach (KeyValuePair<IPAddress, AttackingIpAddress> item in attackingIpAddressStates)
+            foreach (KeyValuePair<IPAddress, AttackerRegistration> item in attackingIpAddressStates)
             {
                 // TryRemove removes only when the entry still holds the item found above.
 
-                if (item.Value.ExpireBlockAfterUtc < now && attackingIpAddressStates.TryRemove(item))
+                if (item.Value.Expiration < now && attackingIpAddressStates.TryRemove(item))
                 {
                     removedCount++;
                 }
@@ -375,7 +376,7 @@ namespace Draritix.Web.Core.AttackPrevention
                 }
                 else
                 {
-                    string  headersAsString = AspNetCoreHelper.GetHeadersAsString(state, xo, httpContext);
+                    string  headersAsString = AspNetCoreHelper.GetHeadersAsString(state, xo, httpContext, null);
 
                     WriteTrace(state, xo, $"The IP address '{ipAddressRequester}' is a proxy, but the originating IP address could not be determined.", "itgenack019", LoggingLevel.Warning, argument1: headersAsString, ipAddress: ipAddressRequester);
                 }
@@ -386,38 +387,38 @@ namespace Draritix.Web.Core.AttackPrevention
             // Always true after the throw above.
             if (ipAddressRequester != null)
             {
-                if (attackingIpAddressStates.TryGetValue(ipAddressRequester, out AttackingIpAddress? addressState))
+                if (attackingIpAddressStates.TryGetValue(ipAddressRequester, out AttackerRegistration? addressState))
                 {
                     bool   blockAddress = false;
 
                     // An expired block is removed lazily on the next request from that address;
                     // the request then continues through the probe checks as from a fresh address.
-                    if (addressState.ExpireBlockAfterUtc < DateTime.UtcNow)
+                    if (addressState.Expiration < DateTime.UtcNow)
                     {
                         blockAddress = false;
 
                         // Removing twice by two concurrent requests would otherwise report the attack twice.
 
-                        if (attackingIpAddressStates.TryRemove(ipAddressRequester, out AttackingIpAddress? _))
+                        if (attackingIpAddressStates.TryRemove(ipAddressRequester, out AttackerRegistration? _))
                         {
                             string ip = ipAddressRequester.ToString();
 
-                            WriteTrace(state, xo, $"Removed block on IP address {ip}: original path '{addressState.MatchingFirstPath}' hit {addressState.NumberOfHits}, expiry block when applied at {addressState.ExpireBlockAfterUtc}, first hit {addressState.CreationDateTimeUtc}, last hit {addressState.LastHitDateTimeUtc} for attack registration ID '{addressState.AttackRegistrationId}'.",
+                            WriteTrace(state, xo, $"Removed block on IP address {ip}: original path '{addressState.LastPath}' hit {addressState.HitCount}, expiry block when applied at {addressState.Expiration}, first hit {addressState.Registered}, last hit {addressState.LastHit} for attack registration ID '{addressState.Id}'.",
                                 "itgenack015",
                                 LoggingLevel.Debug,
-                                addressState.NumberOfHits,
-                                argument1: addressState.MessageCode,
+                                addressState.HitCount,
+                                argument1: addressState.Location,
                                 ipAddress: ipAddressRequester);
                         }
                     }
-                    else if (addressState.NumberOfHits >= (this._options.MaxHitsBeforeBlock >= 0 ? this._options.MaxHitsBeforeBlock : DefaultMaxHitsBeforeBlock))
+                    else if (addressState.HitCount >= (this._options.MaxHitsBeforeBlock >= 0 ? this._options.MaxHitsBeforeBlock : DefaultMaxHitsBeforeBlock))
                     {
                         blockAddress = true;
                     }
 
                     if (blockAddress)
                     {
-                        IpAddressListClient.ReportBlock(ipAddressRequester, addressState.ExpireBlockAfterUtc, "itgenack007", DateTime.UtcNow);
+                        IpAddressListClient.ReportBlock(ipAddressRequester, addressState.Expiration, "itgenack007", DateTime.UtcNow);
 
                         await this.OnAttackPreventionMiddlewareBlockedIpAddressAsync(state, xo, httpContext, "itgenack007", ipAddressRequester, path, addressState);
                         return;
@@ -576,10 +577,10 @@ namespace Draritix.Web.Core.AttackPrevention
 
             // An existing registration is kept as is, so its earlier expiry and first path stay;
             // only a new one gets a fresh expiry.
-            AttackingIpAddress addressState =
+            AttackerRegistration addressState =
             attackingIpAddressStates.AddOrUpdate(
                 ipAddressRequester,
-                (i) => new AttackingIpAddress(
+                (i) => new AttackerRegistration(
                         state,
                         xo,
                         ipAddressRequester,
@@ -590,12 +591,12 @@ namespace Draritix.Web.Core.AttackPrevention
 
             // This overload is passed the threshold, so the block applies from the very next
             // request.
-            addressState.AddHit(effectiveMaxHitsBeforeBlock);
+            addressState.RaiseHitCount(effectiveMaxHitsBeforeBlock);
 
             WriteTrace(
                 state,
                 xo,
-                $"Blocked IP address '{ipAddressRequester}' until {addressState.ExpireBlockAfterUtc:yyyy-MM-dd HH:mm:ss} UTC after more than {maximumDistinctPaths:N0} distinct paths answered 404 or refused by an IP gate within one minute, the last '{path}'.",
+                $"Blocked IP address '{ipAddressRequester}' until {addressState.Expiration:yyyy-MM-dd HH:mm:ss} UTC after more than {maximumDistinctPaths:N0} distinct paths answered 404 or refused by an IP gate within one minute, the last '{path}'.",
                 "itgenack031",
                 LoggingLevel.Error,
                 distinctPathCount,
@@ -690,10 +691,10 @@ namespace Draritix.Web.Core.AttackPrevention
 
             // The first probe creates the registration with its block expiry fixed then; later
             // probes only add hits and do not extend it.
-            AttackingIpAddress addressState =
+            AttackerRegistration addressState =
             attackingIpAddressStates.AddOrUpdate(
                 ipAddressRequester,
-                (i) => new AttackingIpAddress(
+                (i) => new AttackerRegistration(
                         state,
                         xo,
                         ipAddressRequester,
@@ -702,23 +703,23 @@ namespace Draritix.Web.Core.AttackPrevention
                         path),
                 (p, existingState) =>
                 {
-                    existingState.AddHit(state, xo, path);
+                    existingState.RegisterHit(state, xo, path);
                     return existingState;
                 });
 
-            string message = addressState.IsDraritixLoadBalancer
-                ? $"Registered security issue on the OWN LOAD BALANCER address '{ipAddressRequester}': path '{path}' hit {addressState.NumberOfHits}, expiry block when applied at {addressState.ExpireBlockAfterUtc}, first hit {addressState.CreationDateTimeUtc}, last hit {addressState.LastHitDateTimeUtc} for attack registration ID '{addressState.AttackRegistrationId}'. Once the hits reach the threshold, every client behind this load balancer is refused, including the health check that keeps this node in rotation."
-                : $"Registered security issue IP address '{ipAddressRequester}': path '{path}' hit {addressState.NumberOfHits}, expiry block when applied at {addressState.ExpireBlockAfterUtc}, first hit {addressState.CreationDateTimeUtc}, last hit {addressState.LastHitDateTimeUtc} for attack registration ID '{addressState.AttackRegistrationId}'.";
+            string message = addressState.IsOwnLoadBalancerAddress
+                ? $"Registered security issue on the OWN LOAD BALANCER address '{ipAddressRequester}': path '{path}' hit {addressState.HitCount}, expiry block when applied at {addressState.Expiration}, first hit {addressState.Registered}, last hit {addressState.LastHit} for attack registration ID '{addressState.Id}'. Once the hits reach the threshold, every client behind this load balancer is refused, including the health check that keeps this node in rotation."
+                : $"Registered security issue IP address '{ipAddressRequester}': path '{path}' hit {addressState.HitCount}, expiry block when applied at {addressState.Expiration}, first hit {addressState.Registered}, last hit {addressState.LastHit} for attack registration ID '{addressState.Id}'.";
 
             WriteTrace(
                 state,
                 xo,
                 message,
-                addressState.IsDraritixLoadBalancer ? "itgenack023" : "itgenack014",
-                addressState.IsDraritixLoadBalancer || addressState.NumberOfHits == 1 ? LoggingLevel.Error : LoggingLevel.Debug,
-                addressState.NumberOfHits,
-                argument1: addressState.MessageCode,
-                argument2: addressState.MatchingFirstPath,
+                addressState.IsOwnLoadBalancerAddress ? "itgenack023" : "itgenack014",
+                addressState.IsOwnLoadBalancerAddress || addressState.HitCount == 1 ? LoggingLevel.Error : LoggingLevel.Debug,
+                addressState.HitCount,
+                argument1: addressState.Location,
+                argument2: addressState.LastPath,
                 ipAddress: ipAddressRequester);
 
             httpContext.Response.StatusCode = 404;
@@ -726,7 +727,7 @@ namespace Draritix.Web.Core.AttackPrevention
             return Task.CompletedTask;
         }
 
-        private async Task OnAttackPreventionMiddlewareBlockedIpAddressAsync(GlobalState state, ExecutionOptions xo, HttpContext httpContext, string? messageCode, IPAddress ipAddressRequester, string path, AttackingIpAddress? attackingIpAddress)
+        private async Task OnAttackPreventionMiddlewareBlockedIpAddressAsync(GlobalState state, ExecutionOptions xo, HttpContext httpContext, string? messageCode, IPAddress ipAddressRequester, string path, AttackerRegistration? attackingIpAddress)
         {
             // Counts blocked requests of this middleware instance only; not shared between
             // instances.
@@ -735,26 +736,26 @@ namespace Draritix.Web.Core.AttackPrevention
             RequestRefusal.Set(
                 httpContext,
                 "blocked",
-                attackingIpAddress?.IsDraritixLoadBalancer == true ? "own_load_balancer" : attackingIpAddress?.MessageCode,
+                attackingIpAddress?.IsOwnLoadBalancerAddress == true ? "own_load_balancer" : attackingIpAddress?.Location,
                 messageCode);
 
             // A block on an own load balancer address refuses every client behind it, including the health check
             // before which the node is put back in rotation, so an operator has to know at once.
 
-            if (attackingIpAddress?.IsDraritixLoadBalancer == true)
+            if (attackingIpAddress?.IsOwnLoadBalancerAddress == true)
             {
                 // The Mark methods tell whether this is the first announcement, so errors and
                 // security events are written once per block and repeated requests are traced at
                 // fine detail.
-                bool ownLoadBalancerBlockIsNew = attackingIpAddress.MarkAsOwnLoadBalancerBlockAnnounced();
+                bool ownLoadBalancerBlockIsNew = attackingIpAddress.TryTripCircuitBreaker();
 
                 WriteTrace(
                     state,
                     xo,
-                    $"FAIL request from the OWN LOAD BALANCER address '{ipAddressRequester}', blocked till at least {attackingIpAddress.ExpireBlockAfterUtc} since too many hits on for instance '{attackingIpAddress.MatchingFirstPath}' for attack registration ID '{attackingIpAddress.AttackRegistrationId}'. Every client behind this load balancer is refused for as long as the block lasts.",
+                    $"FAIL request from the OWN LOAD BALANCER address '{ipAddressRequester}', blocked till at least {attackingIpAddress.Expiration} since too many hits on for instance '{attackingIpAddress.LastPath}' for attack registration ID '{attackingIpAddress.Id}'. Every client behind this load balancer is refused for as long as the block lasts.",
                     "itgenack024",
                     ownLoadBalancerBlockIsNew ? LoggingLevel.Error : LoggingLevel.Debug,
-                    attackingIpAddress.NumberOfHits,
+                    attackingIpAddress.HitCount,
                     messageCode,
                     path,
                     this._blockCount,
@@ -766,19 +767,19 @@ namespace Draritix.Web.Core.AttackPrevention
                         state,
                         xo,
                         "itgenack029",
-                        $"Own load balancer blocked till at least {attackingIpAddress.ExpireBlockAfterUtc:yyyy-MM-dd HH:mm:ss} UTC after hits on '{attackingIpAddress.MatchingFirstPath}'; every client behind it is refused.",
+                        $"Own load balancer blocked till at least {attackingIpAddress.Expiration:yyyy-MM-dd HH:mm:ss} UTC after hits on '{attackingIpAddress.LastPath}'; every client behind it is refused.",
                         ipAddressRequester?.ToString(),
-                        attackingIpAddress.NumberOfHits);
+                        attackingIpAddress.HitCount);
                 }
             }
             else
             {
-                bool   blockIsNew = attackingIpAddress?.MarkAsBlockAnnounced() ?? false;
+                bool   blockIsNew = attackingIpAddress?.TryMarkStoredWithBackend() ?? false;
 
-                WriteTrace(state, xo, $"FAIL request since IP address '{ipAddressRequester}' is blocked till at least {attackingIpAddress?.ExpireBlockAfterUtc} since too many hits on for instance '{attackingIpAddress?.MatchingFirstPath}' for attack registration ID '{attackingIpAddress?.AttackRegistrationId}'.",
+                WriteTrace(state, xo, $"FAIL request since IP address '{ipAddressRequester}' is blocked till at least {attackingIpAddress?.Expiration} since too many hits on for instance '{attackingIpAddress?.LastPath}' for attack registration ID '{attackingIpAddress?.Id}'.",
                     "itgenack011",
                     blockIsNew ? LoggingLevel.Error : LoggingLevel.Debug,
-                    attackingIpAddress?.NumberOfHits,
+                    attackingIpAddress?.HitCount,
                     messageCode,
                     path,
                     this._blockCount,
@@ -790,9 +791,9 @@ namespace Draritix.Web.Core.AttackPrevention
                         state,
                         xo,
                         "itgenack028",
-                        $"Blocked till at least {attackingIpAddress?.ExpireBlockAfterUtc:yyyy-MM-dd HH:mm:ss} UTC after hits on '{attackingIpAddress?.MatchingFirstPath}' ({attackingIpAddress?.MessageCode}).",
+                        $"Blocked till at least {attackingIpAddress?.Expiration:yyyy-MM-dd HH:mm:ss} UTC after hits on '{attackingIpAddress?.LastPath}' ({attackingIpAddress?.Location}).",
                         ipAddressRequester?.ToString(),
-                        attackingIpAddress?.NumberOfHits);
+                        attackingIpAddress?.HitCount);
                 }
             }
             
@@ -806,7 +807,7 @@ namespace Draritix.Web.Core.AttackPrevention
                                 messageCode,
                                 ((ITranslator)Helpers.Translations).GetTranslationOfKey(state, xo, "fenladex_web_ack007_msg"),
                                 ((ITranslator)Helpers.Translations).GetTranslationOfKey(state, xo, "fenladex_web_ack007_hint"),
-                                attackingIpAddress?.AttackRegistrationId.ToString(),
+                                attackingIpAddress?.Id.ToString(),
                                 null,
                                 path);
 
@@ -840,35 +841,35 @@ namespace Draritix.Web.Core.AttackPrevention
 
             List<AttackingAddressState> active = new List<AttackingAddressState>();
 
-            foreach (KeyValuePair<IPAddress, AttackingIpAddress> item in attackingIpAddressStates)
+            foreach (KeyValuePair<IPAddress, AttackerRegistration> item in attackingIpAddressStates)
             {
-                AttackingIpAddress member = item.Value;
+                AttackerRegistration member = item.Value;
 
-                if (member.ExpireBlockAfterUtc < utcNow)
+                if (member.Expiration < utcNow)
                 {
                     continue; // Expired, so removed on its next hit and not of current interest.
                 }
 
-                int hits = member.NumberOfHits;
+                int hits = member.HitCount;
 
                 active.Add(new AttackingAddressState(
                     item.Key.MapToIPv6().ToString(),
-                    member.CreationDateTimeUtc,
-                    member.LastHitDateTimeUtc,
-                    member.ExpireBlockAfterUtc,
+                    member.Registered,
+                    member.LastHit,
+                    member.Expiration,
                     hits,
                     hits >= blockThreshold,
-                    member.MessageCode,
-                    member.MatchingFirstPath,
-                    member.IsDraritixLoadBalancer));
+                    member.Location,
+                    member.LastPath,
+                    member.IsOwnLoadBalancerAddress));
             }
 
             return new AttackPreventionState(
-                Attackers: active.Count,
-                BlockedAddresses: active.Count(item => item.Blocked),
-                OwnLoadBalancerBlocked: active.Any(item => item.Blocked && item.IsDraritixLoadBalancer),
-                Entries: AdminSite.EntriesOf(ipAddressHitStates),
-                BlockThreshold: blockThreshold,
+                Registered: active.Count,
+                Blocked: active.Count(item => item.Blocked),
+                LoadBalancerBlocked: active.Any(item => item.Blocked && item.IsDraritixLoadBalancer),
+                NotFoundWindows: AdminSite.EntriesOf(ipAddressHitStates),
+                MaxHitsBeforeBlock: blockThreshold,
                 Top: active
                     .OrderByDescending(item => item.Blocked)
                     .ThenByDescending(item => item.Hits)

@@ -315,7 +315,7 @@ public static class BotScorer
     if (ua.IsChromium)
     {
       supported |= (ua.Major >= chromiumMajorWithBrotliHttps
-                      ? (AcceptEncodings.Gzip | AcceptEncodings.Brotli)
+                      ? (AcceptEncodings.Gzip | AcceptEncodings.Br)
                       : AcceptEncodings.Gzip)
                    | (ua.Major >= chromiumMajorWithZstd
                         ? AcceptEncodings.Zstd
@@ -324,7 +324,7 @@ public static class BotScorer
     else if (ua.Family == UserAgentFamily.Firefox && !ua.EngineIsWebKitOnly)
     {
       supported |= (ua.Major >= firefoxMajorWithBrotliHttps
-                      ? (AcceptEncodings.Gzip | AcceptEncodings.Brotli)
+                      ? (AcceptEncodings.Gzip | AcceptEncodings.Br)
                       : AcceptEncodings.Gzip)
                    | (ua.Major >= firefoxMajorWithZstd
                         ? AcceptEncodings.Zstd
@@ -332,7 +332,7 @@ public static class BotScorer
     }
     else if (ua.Family == UserAgentFamily.Safari)
     {
-      supported |= ua.Major >= safariMajorWithBrotli ? (AcceptEncodings.Gzip | AcceptEncodings.Brotli) : AcceptEncodings.Gzip;
+      supported |= ua.Major >= safariMajorWithBrotli ? (AcceptEncodings.Gzip | AcceptEncodings.Br) : AcceptEncodings.Gzip;
     }
     else
     {

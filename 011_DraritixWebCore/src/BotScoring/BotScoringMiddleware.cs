@@ -33,7 +33,7 @@ public sealed class BotScoringMiddleware
         var gs = GlobalState.ForMethod(nameof(BotScoringMiddleware));
 
         // Only the next delegate is checked; state and product are stored as given.
-        if (next == null) { throw new DraritixSystemException(gs, gs.GetDefaultExecutionOptions(), "itgenbsc009", "Missing next request delegate."); }
+        if (next == null) { throw new DraritixSystemException(gs, AspNetCoreHelper.GetDefaultExecutionOptions(gs), "itgenbsc009", "Missing next request delegate."); }
 
         _next = next;
         _state = state;
@@ -92,7 +92,7 @@ public sealed class BotScoringMiddleware
     {
         var record = Evaluate(rs.State, rs.HttpContext, rs.Product, rs.StartTimestamp);
         var gs = GlobalState.ForMethod(nameof(BotScoringMiddleware) + "." + nameof(ScoreAndTrace));
-        var options = gs.GetDefaultExecutionOptions();
+        var options = AspNetCoreHelper.GetDefaultExecutionOptions(gs);
 
         DraritixTrace.WriteLine(gs, options, record.ToTraceText(), "itgenbsc001", LoggingLevel.Warning,
             null, record.Path, record.DurationMs, record.Status,
@@ -138,7 +138,7 @@ public sealed class BotScoringMiddleware
         var signals = RequestSignals.Read(request, config.ApiPathPrefixes);
         var path = request.Path;
         var fingerprintKey = NormalisePath(path.Value);
-        var pathHash = RequestSignals.Hash(RequestSignals.FnvOffsetBasis, fingerprintKey.AsSpan());
+        var pathHash = RequestSignals.Fold(RequestSignals.SeedAccumulator, fingerprintKey.AsSpan());
         var statusCode = httpContext.Response.StatusCode;
         var errored = statusCode >= 400 && statusCode < 500;
         var remoteAddress = httpContext.Connection.RemoteIpAddress;
@@ -158,28 +158,28 @@ public sealed class BotScoringMiddleware
         var userAgent = signals.UserAgent;
         var familyName = userAgent.FamilyName;
         // Hash of the product family and the major version.
-        var familyVersionHash = RequestSignals.Hash(RequestSignals.Hash(RequestSignals.FnvOffsetBasis, familyName.AsSpan()), (ulong)userAgent.Major);
+        var familyVersionHash = RequestSignals.Fold(RequestSignals.Fold(RequestSignals.SeedAccumulator, familyName.AsSpan()), (ulong)userAgent.Major);
         // Seen count of the product family with major version.
         var family = state.Fingerprints.Add(familyVersionHash ^ 0x5bd1e995_5bd1e995);
         // Seen count of the product family with major version plus the rest of the HTTP fingerprint.
-        var fingerprint = state.Fingerprints.Add(RequestSignals.Hash(familyVersionHash, signals.FingerprintHash));
+        var fingerprint = state.Fingerprints.Add(RequestSignals.Fold(familyVersionHash, signals.FingerprintHash));
 
         var acceptEncodingSignature = AsSignature(signals.AcceptEncoding);
         // This equals the key of the full fingerprint count above; it seeds the cluster chain so
         // that level 1 groups by exactly that fingerprint.
-        var campaignHash = RequestSignals.Hash(familyVersionHash, signals.FingerprintHash);
+        var campaignHash = RequestSignals.Fold(familyVersionHash, signals.FingerprintHash);
 
         // Three hierarchical clusters: fingerprint, request header profile and network kind.
-        var campaignBase = RequestSignals.Hash(campaignHash, signals.AcceptClass.AsSpan());
+        var campaignBase = RequestSignals.Fold(campaignHash, signals.AcceptClass.AsSpan());
         // Each level extends the previous hash, so a level 2 key is only shared by requests that
         // also share the level 1 fingerprint and accept class.
-        var distributedCampaignBase = RequestSignals.Hash(campaignBase, acceptEncodingSignature.AsSpan());
-        var distributedCampaignVolume = RequestSignals.Hash(distributedCampaignBase, signals.AcceptLanguagePrimary.AsSpan());
-        var distributedCampaignPlatform = RequestSignals.Hash(distributedCampaignVolume, signals.SecChUaPlatformName.AsSpan());
+        var distributedCampaignBase = RequestSignals.Fold(campaignBase, acceptEncodingSignature.AsSpan());
+        var distributedCampaignVolume = RequestSignals.Fold(distributedCampaignBase, signals.AcceptLanguagePrimary.AsSpan());
+        var distributedCampaignPlatform = RequestSignals.Fold(distributedCampaignVolume, signals.SecChUaPlatformName.AsSpan());
 
         // Level 3 adds the kind of network, so it splits a level 2 cluster by origin type without
         // reaching down to single addresses.
-        var distributedCampaignNetwork = RequestSignals.Hash(distributedCampaignPlatform, asn.KindName.AsSpan());
+        var distributedCampaignNetwork = RequestSignals.Fold(distributedCampaignPlatform, asn.KindName.AsSpan());
 
         var cluster1 = state.GetCluster(state.ClustersL1, campaignHash, now);
         var cluster2 = state.GetCluster(state.ClustersL2, distributedCampaignPlatform, now);
@@ -406,7 +406,7 @@ public sealed class BotScoringMiddleware
         {
             if (headers.Length > 0) { headers.Append(','); }
 
-            headers.Append(RequestSignals.HeaderName(header.Key));
+            headers.Append(RequestSignals.capForFingerprint(header.Key));
 
             if (header.Value.Count > 1)
             {
@@ -437,7 +437,7 @@ public sealed class BotScoringMiddleware
         try
         {
             var gs = GlobalState.ForMethod(nameof(BotScoringMiddleware) + "." + nameof(TraceFailure));
-            var options = gs.GetDefaultExecutionOptions();
+            var options = AspNetCoreHelper.GetDefaultExecutionOptions(gs);
 
             // The path is normalised for the message text, the same way as in score records, so
             // failure traces group by resource.

@@ -390,7 +390,7 @@ public sealed class BotScoringState : IDisposable
             length = 0;
         }
 
-        ulong hash = RequestSignals.bh_;
+        ulong hash = RequestSignals.SeedAccumulator;
 
         for (int i = 0; i < length; i++)
         {

@@ -42,4 +42,63 @@ public sealed class BoundedTable<TEntry>
     /// The maximum number of entries.
     /// </summary>
     public int Capacity => entries.Length;
+
+    /// <summary>
+    /// The entry of the key, marked as seen now; when the key is absent a new entry from
+    /// <paramref name="create" /> takes an empty place in the probe window of the key, or else the
+    /// place of the least recently seen entry there. Two threads adding the same key at once may
+    /// each create an entry; one of them stays.
+    /// </summary>
+    /// <param name="key"> The key, a well distributed hash. </param>
+    /// <param name="nowTicks"> The current moment in ticks. </param>
+    /// <param name="create"> Creates the entry of a key. </param>
+    /// <param name="created"> Whether the entry was created by this call. </param>
+    public TEntry GetOrAdd(
+        ulong key,
+        long nowTicks,
+        Func<ulong, TEntry> create,
+        out bool created)
+    {
+        int start = (int)(key & (ulong)bucketMask) * BucketSize;
+        int victim = start;
+        bool victimIsEmpty = false;
+        long oldestTicks = long.MaxValue;
+
+        for (int i = start; i < start + BucketSize; i++)
+        {
+            TEntry? entry = System.Threading.Volatile.Read(ref entries[i]);
+
+            if (entry is null)
+            {
+                if (!victimIsEmpty)
+                {
+                    victim = i;
+                    victimIsEmpty = true;
+                }
+
+                continue;
+            }
+
+            if (entry.Key == key)
+            {
+                entry.Touch(nowTicks);
+                created = false;
+
+                return entry;
+            }
+
+            if (!victimIsEmpty && entry.LastSeenTicks < oldestTicks)
+            {
+                oldestTicks = entry.LastSeenTicks;
+                victim = i;
+            }
+        }
+
+        TEntry fresh = create(key);
+        fresh.Touch(nowTicks);
+        System.Threading.Volatile.Write(ref entries[victim], fresh);
+        created = true;
+
+        return fresh;
+    }
 }

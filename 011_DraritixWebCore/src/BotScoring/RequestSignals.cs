@@ -690,9 +690,9 @@ public sealed class RequestSignals
 
 			result |= token.Equals("gzip", StringComparison.OrdinalIgnoreCase) ? AcceptEncodings.Gzip
 				: token.Equals("deflate", StringComparison.OrdinalIgnoreCase) ? AcceptEncodings.Deflate
-				: token.Equals("br", StringComparison.OrdinalIgnoreCase) ? AcceptEncodings.Brotli
+				: token.Equals("br", StringComparison.OrdinalIgnoreCase) ? AcceptEncodings.Br
 				: token.Equals("zstd", StringComparison.OrdinalIgnoreCase) ? AcceptEncodings.Zstd
-				: AcceptEncodings.Wildcard;
+				: AcceptEncodings.Other;
 		}
 
 		return result;
@@ -729,7 +729,7 @@ public sealed class RequestSignals
 			}
 
 			// The offset eq + 3 points just past v=" to the first digit of the version.
-			best = Math.Max(best, UserAgentParser.parseMajorAt(brand, eq + 3));
+			best = Math.Max(best, UserAgentParser.ReadMajor(brand, eq + 3));
 		}
 
 		return best;

@@ -103,7 +103,7 @@ public sealed class WindowCounters
         // Unique-path estimate is the OR of per-bucket bitmaps rather than the sum
         // of per-bucket distinct counts, so a path visited in three different
         // buckets is counted once - that is the point of the feature.
-        Interlocked.Or(ref pathBits[slot], 1L << (int)(HyperLogLog.A(pathHash) & 63));
+        Interlocked.Or(ref pathBits[slot], 1L << (int)(HyperLogLog.Mix(pathHash) & 63));
     }
 
     /// <summary>

@@ -2,12 +2,8 @@ using System;
 using System.Net.WebSockets;
 using System.Threading.Tasks;
 using Draritix.Basics;
-using Draritix.Basics.Common;
 using Draritix.Web.Core;
 using Draritix.Web.Core.Authentication.Basic;
-using Draritix.Web.Core.Authentication.Oidc;
-using Draritix.Web.Core.UI;
-using Draritix.Web.Core.UI.Html;
 using Draritix.Web.Core.WebSockets;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
@@ -81,6 +77,11 @@ namespace Draritix.Web.Core.CentralizedMonitoring
             get => _clientWebSocketSignUp;
             set => _clientWebSocketSignUp = value;
         }
+
+        /// <summary>
+        /// Whether the client has shown a valid token; until then it gets no monitoring data.
+        /// </summary>
+        public bool IsAuthenticated { get; set; }
 
         public bool CanSeeAllRequests
         {

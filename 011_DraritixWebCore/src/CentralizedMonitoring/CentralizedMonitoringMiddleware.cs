@@ -43,9 +43,9 @@ namespace Draritix.Web.Core.CentralizedMonitoring
             {
                 throw new DraritixSystemException(
                     owner: gsExec
-                    , options: execTransBase
-                    , remoteCode: "itgenmme004"
-                    , message: "Missing next request delegate."
+                    , executionOptions: execTransBase
+                    , validationCode: "itgenmme004"
+                    , errorMessage: "Missing next request delegate."
                 );
             }
 
@@ -53,9 +53,9 @@ namespace Draritix.Web.Core.CentralizedMonitoring
             {
                 throw new DraritixSystemException(
                     owner: gsExec
-                    , options: execTransBase
-                    , remoteCode: "itgenmme005"
-                    , message: "Missing options for next request delegate."
+                    , executionOptions: execTransBase
+                    , validationCode: "itgenmme005"
+                    , errorMessage: "Missing options for next request delegate."
                 );
             }
 
@@ -64,21 +64,21 @@ namespace Draritix.Web.Core.CentralizedMonitoring
 
             // Phase is tested as flags further down, so Undefined is refused here; otherwise the
             // middleware would be registered but record nothing.
-            if (CentralizedMonitoringMiddlewarePhase.Undefined == _options.Phase)
+            if (CentralizedMonitoringMiddlewarePhase.Unset == _options.Phase)
             {
                 throw new DraritixSystemException(
                     owner: gsExec
-                    , options: execTransBase
-                    , remoteCode: "itgenmme012"
-                    , message: $"Invalid middleware phase '{options.Phase}'."
+                    , executionOptions: execTransBase
+                    , validationCode: "itgenmme012"
+                    , errorMessage: $"Invalid middleware phase '{options.Phase}'."
                 );
             }
 
             DraritixTrace.WriteLine(
                 level: LoggingLevel.Debug
                 , owner: gsExec
-                , options: execTransBase
-                , remoteCode: "itgenmme009"
+                , executionOptions: execTransBase
+                , messageId: "itgenmme009"
                 , message: $"Configured monitoring of requests."
                 );
         }
@@ -281,8 +281,8 @@ namespace Draritix.Web.Core.CentralizedMonitoring
                 // rethrow above, and it is then rethrown again.
                 DraritixTrace.WriteLine(
                     owner: gsExec
-                    , options: execTransBase
-                    , remoteCode: "itgenmme032"
+                    , executionOptions: execTransBase
+                    , messageId: "itgenmme032"
                     , level: LoggingLevel.Error
                     , message: $"Invocation of centralized monitoring middleware failed: {ex}");
 

@@ -42,9 +42,9 @@ namespace Draritix.Web.Core.CentralizedMonitoring
             var httpContextAccessor = app.ApplicationServices.GetRequiredService<IHttpContextAccessor>();
 
             execTransBase = AspNetCoreHelper.GetDefaultExecutionOptions(
-                gsExec:gsExec
+                owner:gsExec
                 , httpContext:httpContextAccessor.HttpContext
-                , nameMethod:nameof(UseDraritixCentralizedMonitoring)
+                , origin:nameof(UseDraritixCentralizedMonitoring)
                 );
 
             // This check comes after app.ApplicationServices has already been read, so a null app
@@ -53,9 +53,9 @@ namespace Draritix.Web.Core.CentralizedMonitoring
             {
                 throw new DraritixSystemException(
                     owner: gsExec
-                    , options: execTransBase
-                    , remoteCode: "itgencmy017"
-                    , message: "Missing application builder.");
+                    , executionOptions: execTransBase
+                    , validationCode: "itgencmy017"
+                    , errorMessage: "Missing application builder.");
             }
 
             // The options instance is passed as a constructor argument to the middleware, and the
@@ -96,27 +96,27 @@ namespace Draritix.Web.Core.CentralizedMonitoring
             var httpContextAccessor = app.ApplicationServices.GetRequiredService<IHttpContextAccessor>();
 
             execTransBase = AspNetCoreHelper.GetDefaultExecutionOptions(
-                gsExec:gsExec
+                owner:gsExec
                 , httpContext:httpContextAccessor.HttpContext
-                , nameMethod:nameof(UseDraritixCentralizedMonitoring)
+                , origin:nameof(UseDraritixCentralizedMonitoring)
                 );
             
             if (null == app)
             {
                 throw new DraritixSystemException(
                     owner: gsExec
-                    , options: execTransBase
-                    , remoteCode: "itgencmy018"
-                    , message: "Missing application builder.");
+                    , executionOptions: execTransBase
+                    , validationCode: "itgencmy018"
+                    , errorMessage: "Missing application builder.");
             }
 
             if (null == configure)
             {
                 throw new DraritixSystemException(
                     owner: gsExec
-                    , options: execTransBase
-                    , remoteCode: "itgencmy019"
-                    , message: "Missing configure."
+                    , executionOptions: execTransBase
+                    , validationCode: "itgencmy019"
+                    , errorMessage: "Missing configure."
                     );
             }
 
@@ -150,18 +150,18 @@ namespace Draritix.Web.Core.CentralizedMonitoring
             var httpContextAccessor = app.ApplicationServices.GetRequiredService<IHttpContextAccessor>();
 
             execTransBase = AspNetCoreHelper.GetDefaultExecutionOptions(
-                gsExec:gsExec
+                owner:gsExec
                 , httpContext:httpContextAccessor.HttpContext
-                , nameMethod:nameof(UseDraritixCentralizedMonitoringClientWebSocket)
+                , origin:nameof(UseDraritixCentralizedMonitoringClientWebSocket)
                 );
 
             if (null == app)
             {
                 throw new DraritixSystemException(
                     owner: gsExec
-                    , options: execTransBase
-                    , remoteCode: "itgencmy030"
-                    , message: "Missing application builder.");
+                    , executionOptions: execTransBase
+                    , validationCode: "itgencmy030"
+                    , errorMessage: "Missing application builder.");
             }
 
             // Only turns on the websocket middleware; the endpoint itself is added by
@@ -193,27 +193,27 @@ namespace Draritix.Web.Core.CentralizedMonitoring
             var httpContextAccessor = app.ApplicationServices.GetRequiredService<IHttpContextAccessor>();
 
             execTransBase = AspNetCoreHelper.GetDefaultExecutionOptions(
-                gsExec:gsExec
+                owner:gsExec
                 , httpContext:httpContextAccessor.HttpContext
-                , nameMethod:nameof(UseDraritixCentralizedMonitoringClientWebSocket)
+                , origin:nameof(UseDraritixCentralizedMonitoringClientWebSocket)
                 );
 
             if (null == app)
             {
                 throw new DraritixSystemException(
                     owner: gsExec
-                    , options: execTransBase
-                    , remoteCode: "itgencmy031"
-                    , message: "Missing application builder.");
+                    , executionOptions: execTransBase
+                    , validationCode: "itgencmy031"
+                    , errorMessage: "Missing application builder.");
             }
 
             if (null == configure)
             {
                 throw new DraritixSystemException(
                     owner: gsExec
-                    , options: execTransBase
-                    , remoteCode: "itgencmy032"
-                    , message: "Missing configure."
+                    , executionOptions: execTransBase
+                    , validationCode: "itgencmy032"
+                    , errorMessage: "Missing configure."
                     );
             }
 

@@ -1,4 +1,3 @@
-using Draritix.Basics.Common;
 
 using System.Collections.Generic;
 using System.Linq;

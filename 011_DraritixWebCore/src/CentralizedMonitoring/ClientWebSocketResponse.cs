@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Web.Core.Authentication.Oidc;
 using Draritix.Web.Core.CentralizedMonitoring.Shared;
 using Draritix.Web.Core.WebSockets;
 

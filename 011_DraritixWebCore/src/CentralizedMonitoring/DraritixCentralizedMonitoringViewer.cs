@@ -18,7 +18,7 @@ public class DraritixCentralizedMonitoringViewer
     private const char SessionIdChannelSeparator = ':';
 
     private readonly ConcurrentDictionary<string, ConcurrentDictionary<string, TokenRegistryEntry>> _clientWebSocketTokenToSessionIdAndMultiOrg = new();
-    private readonly SynchronizedCollection<ClientToProductWebSocket> _monitoringSockets = [];
+    private readonly SynchronizedCollection<ClientWebSocket> _monitoringSockets = [];
     private readonly SemaphoreSlimInstrumented _monitoredRequestSemaphoreSlim;
     private readonly DraritixCentralizedMonitoringViewerOptions _options;
     private readonly CancellationToken _cancellationToken;
@@ -211,7 +211,7 @@ public class DraritixCentralizedMonitoringViewer
                 "Missing web socket to register.");
         }
 
-        ClientToProductWebSocket clientToProductWebSocket = new(
+        ClientWebSocket clientToProductWebSocket = new(
             globalState,
             executionOptions,
             webSocket,
@@ -254,7 +254,7 @@ public class DraritixCentralizedMonitoringViewer
         GlobalState owner,
         ExecutionOptions executionOptions,
         HttpContext httpContext,
-        ClientToProductWebSocket clientToProductWebSocket,
+        ClientWebSocket clientToProductWebSocket,
         TaskCompletionSource<object> socketFinishedTcs)
     {
         string centralizedMonitoringWebSocketUri = _options.CentralizedMonitoringWebSocketUri;
@@ -325,7 +325,7 @@ public class DraritixCentralizedMonitoringViewer
                 ClientWebSocketRequest clientWebSocketRequest in
                     clientToProductWebSocket.ReceiveAsync(owner, executionOptions, cancellationToken))
             {
-                clientToProductWebSocket.LastPongbackReceivedUtcDt = DateTime.UtcNow;
+                clientToProductWebSocket.LastCommunicationUtc = DateTime.UtcNow;
 
                 // Timeout is done from the other side / sender over there.
 
@@ -356,7 +356,7 @@ public class DraritixCentralizedMonitoringViewer
                         case "PNG":
                             // Pingback.
 
-                            clientToProductWebSocket.LastPongbackReceivedUtcDt = DateTime.UtcNow;
+                            clientToProductWebSocket.LastCommunicationUtc = DateTime.UtcNow;
 
                             first = true;
                             break;
@@ -455,7 +455,7 @@ public class DraritixCentralizedMonitoringViewer
                                     cancellationToken);
                             }
                         }
-                        else if (clientToProductWebSocket.IsCommandingHostToPush)
+                        else if (clientToProductWebSocket.SignedUp)
                         {
                             switch (clientWebSocketRequest.Type)
                             {
@@ -663,7 +663,7 @@ public class DraritixCentralizedMonitoringViewer
         ExecutionOptions executionOptions,
         HttpContext httpContext,
         ProductToServerSocket productToServerSocket,
-        ClientToProductWebSocket clientToProductSocket,
+        ClientWebSocket clientToProductSocket,
         ConnectionSubscription receivedMonitoredRequestsCache,
         CancellationToken cancellationToken)
     {
@@ -746,7 +746,7 @@ public class DraritixCentralizedMonitoringViewer
                             typeof(IEnumerable<MonitoredRequest>),
                             _jsonSerializerOptions);
 
-                        if (clientToProductSocket.IsCommandingHostToPush)
+                        if (clientToProductSocket.SignedUp)
                         {
                             await clientToProductSocket.SendAsync(
                                 owner,
@@ -877,7 +877,7 @@ public class DraritixCentralizedMonitoringViewer
                             typeof(IEnumerable<MonitoredRequest>),
                             _jsonSerializerOptions);
 
-                        if (clientToProductSocket.IsCommandingHostToPush)
+                        if (clientToProductSocket.SignedUp)
                         {
                             await clientToProductSocket.SendAsync(
                                 owner,
@@ -899,7 +899,7 @@ public class DraritixCentralizedMonitoringViewer
                         executionOptions,
                         "itgencmy010",
                         $"Unexpected message response type '{productToServerWebSocketResponse.Type}'.",
-                        correlationsRequestId: sequenceRef);
+                        parameter1: sequenceRef);
             }
         }
     }
@@ -1067,6 +1067,8 @@ public class DraritixCentralizedMonitoringViewer
                         _cancellationToken,
                         "itgencmy038",
                         "maintenance sockets monitoring",
+                        null,
+                        null,
                         consecutiveSleeps: consecutiveSleeps,
                         tags: LoggingTags.CentralizedMonitoringTags);
 
@@ -1100,17 +1102,17 @@ public class DraritixCentralizedMonitoringViewer
                         numeric: _monitoringSockets.Count,
                         tags: LoggingTags.CentralizedMonitoringTags);
 
-                    foreach (ClientToProductWebSocket monitoringSocket in _monitoringSockets.ToArray())
+                    foreach (ClientWebSocket monitoringSocket in _monitoringSockets.ToArray())
                     {
                         if (
-                            monitoringSocket.LastPongbackReceivedUtcDt < dateTooOldUtc
+                            monitoringSocket.LastCommunicationUtc < dateTooOldUtc
                             || monitoringSocket.State == WebSocketState.Closed
                             || monitoringSocket.State == WebSocketState.Aborted)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"Closing the died monitoring socket from which the last pingback was received at {monitoringSocket.LastPongbackReceivedUtcDt} (UTC) and created at {monitoringSocket.CreatedDateTimeUtc}.",
+                                $"Closing the died monitoring socket from which the last pingback was received at {monitoringSocket.LastCommunicationUtc} (UTC) and created at {monitoringSocket.CreationUtc}.",
                                 "itgencmy040",
                                 LoggingLevel.Debug,
                                 tags: LoggingTags.CentralizedMonitoringTags);
@@ -1132,7 +1134,7 @@ public class DraritixCentralizedMonitoringViewer
                                     tags: LoggingTags.CentralizedMonitoringTags);
                             }
 
-                            monitoringSocket.SocketClosedTaskCompletionSource?.TrySetResult(null);
+                            monitoringSocket.SocketFinishedTcs?.TrySetResult(null);
                             _monitoringSockets.Remove(monitoringSocket);
                         }
                     }

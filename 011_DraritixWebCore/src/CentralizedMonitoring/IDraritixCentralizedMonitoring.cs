@@ -103,7 +103,7 @@ public interface IDraritixCentralizedMonitoring
                                                          HttpContext       httpContext                   ,
                                                          string            phase                         ,
                                                          string            description                   ,
-                                                         string?           resourceCode                  ,
+                                                         string?           resourceCode                  = null,
                                                          object?           resourceParameter1            = null,
                                                          object?           resourceParameter2            = null,
                                                          object?           resourceParameter3            = null,

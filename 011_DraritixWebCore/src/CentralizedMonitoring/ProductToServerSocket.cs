@@ -25,7 +25,7 @@ public class ProductToServerSocket : DraritixWebSocket<ProductToServerWebSocketR
     public static async Task<ProductToServerSocket> New(GlobalState owner, ExecutionOptions executionOptions, string centralizedMonitoringUri, CancellationToken cancellationToken)
     {
         var handler = new SocketsHttpHandler();
-        var ws = new ClientWebSocket();
+        var ws = new System.Net.WebSockets.ClientWebSocket();
 
         // HTTP/2 is asked for first, and RequestVersionOrHigher lets the handshake fall back only
         // upward, so the server must accept HTTP/2 or later.

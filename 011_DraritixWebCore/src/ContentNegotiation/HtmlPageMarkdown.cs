@@ -214,7 +214,7 @@ public static class HtmlPageMarkdown
             MetaContent(document, "meta[property='og:updated_time']"));
 
         // Every declared facet, multi-valued ones as sequences.
-        foreach (var (metaName, yamlKey, multiValued) in PageFacets.MetaNames)
+        foreach (var (metaName, yamlKey, multiValued) in PageFacets.MetaElements)
         {
             // Meta names are matched case-insensitively by hand because the CSS attribute selector
             // compares case-sensitively; repeated equal values appear once.

@@ -423,7 +423,7 @@ public class MarkdownTwinMiddleware
         // written.
         context.Response.Clear();
 
-        var problem = ErrorAnswer.FromStatus(owner, executionOptions, context, StatusCodes.Status406NotAcceptable, "itgenmdt003");
+        var problem = ErrorAnswer.FromStatus(owner, executionOptions, context, StatusCodes.Status406NotAcceptable, "itgenmdt003", null, null);
 
         problem.Details.Add(new("offered", string.Join(", ", PageRepresentation.OfferedMediaTypes)));
 

@@ -14,7 +14,7 @@ using Draritix.Basics;
 /// <summary>
 /// Static API to the custom Geo IP ASN database.
 /// </summary>
-public static class GeoIpAsnDatabase
+public static partial class GeoIpAsnDatabase
 {
   /// <summary>
   /// Path on which the database is distributed over HTTP.
@@ -35,8 +35,8 @@ public static class GeoIpAsnDatabase
 , "GeoLite2-ASN"
 , DISTRIBUTION_PATH
 ,  build => 
-            (((Build)build).Lookup(GeoIpEdition.VALIDATION_IP_ADDRESS)?.Number ?? 0) <= 0
-        ? $"The check address {GeoIpEdition.VALIDATION_IP_ADDRESS} has no autonomous system in the build."
+            (((Build)build).Lookup(GeoIpEdition.SMOKE_IP_ADDRESS)?.Number ?? 0) <= 0
+        ? $"The check address {GeoIpEdition.SMOKE_IP_ADDRESS} has no autonomous system in the build."
         : null
 , (
 	reader,
@@ -158,43 +158,11 @@ public static class GeoIpAsnDatabase
   }
 
   /// <summary>
-  /// The outcome string is passed straight from the shared instance. The force and attempt
-  /// arguments are also handed on unchanged.
-  /// </summary>
-  internal static string Refresh(
-    GlobalState owner
-  , ExecutionOptions executionOptions
-  , GeoIpDatabaseConfig config
-  , string location
-  , bool force
-  , int attempt
-  )
-  {
-    return
-      Instance.Refresh(
-        owner
-      , executionOptions
-      , config
-      , location
-      , force
-      , attempt
-      );
-  }
-
-  /// <summary>
-  /// Once stopped, lookups return null until the database is started again.
-  /// </summary>
-  internal static void Stop()
-  {
-    Instance.Stop();
-  }
-
-  /// <summary>
   /// Resets the state of the shared instance, which all callers of this class use.
   /// </summary>
   internal static void Reset()
   {
-    Instance.Reset();
+    Instance.ResetForTest();
   }
 
   /// <summary>

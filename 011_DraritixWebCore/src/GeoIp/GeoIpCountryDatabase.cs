@@ -12,7 +12,7 @@ namespace Draritix.Web.Core.GeoIp;
 ///  Everything specific to the Country edition -- name, file prefix, distribution path, build check --
 ///  is referenced from <see cref="Edition" />.
 /// </summary>
-public static class GeoIpCountryDatabase
+public static partial class GeoIpCountryDatabase
 {
     /// <summary>
     /// Source marker for a database obtained through the customer service.
@@ -140,13 +140,7 @@ public static class GeoIpCountryDatabase
         return true;
     }
 
-    internal static bool JudgeBuild(GeoIpDatabaseBuild build, GeoIpDatabaseConfig? config, DateTime nowUtc) => GeoIpDatabase.JudgeBuild(build, config, nowUtc);
-
-    internal static string? StoragePathErrorString(GlobalState owner, ExecutionOptions executionOptions) => GeoIpDatabase.StoragePathErrorString(owner, executionOptions);
-
-    internal static string? Abbreviate(string text, string rest) => Instance.Abbreviate(text, rest);
-
-    internal static List<(string FilePath, string Stamp)> SortedByNewerStamp(string stage1, string stage2) => Instance.SortedByNewerStamp(stage1, stage2);
+    internal static bool JudgeBuild(GeoIpDatabaseBuild build, GeoIpDatabaseConfig? config, DateTime nowUtc) => GeoIpDatabase.IsUsable(build, config, nowUtc);
 
     /// <summary>
     /// Describes the stored builds: file name, size in bytes, whether it is the current build and whether it is usable.
@@ -155,30 +149,18 @@ public static class GeoIpCountryDatabase
 
     internal static (Build? Candidate, string? Diagnostics) EvaluateUpgradeFile(GlobalState owner, ExecutionOptions executionOptions, string filePath)
     {
-        var (candidate, diagnostics) = Instance.EvaluateUpgradeFile(owner, executionOptions, filePath);
+        var (candidate, diagnostics) = Instance.DescribeDatabase(owner, executionOptions, filePath);
         // The shared lifecycle builds candidates through Edition.CreateBuild, which always returns
         // this edition's Build, so the cast holds.
         return ((Build?)candidate, diagnostics);
     }
 
-    internal static string StatusFolderString(string? folder, long folderSize, (string Stamp, long Size)? newestFull, double firstThreshold, double secondThreshold) => GeoIpDatabase.StatusFolderString(folder, folderSize, newestFull, firstThreshold, secondThreshold);
-
-    internal static void ApplyUpgrade(GlobalState owner, ExecutionOptions executionOptions, Build candidate) => Instance.ApplyUpgrade(owner, executionOptions, candidate);
-
-    internal static void LogCountryAvailabilityLevel(GlobalState owner, ExecutionOptions executionOptions, string report) => Instance.LogCountryAvailabilityLevel(owner, executionOptions, report);
-
-    internal static void LogCountryAvailabilityLevel(GlobalState owner, ExecutionOptions executionOptions, string message, int level) => Instance.LogCountryAvailabilityLevel(owner, executionOptions, message, level);
-
-    internal static string? StoreDistributionFile(GlobalState owner, ExecutionOptions executionOptions, GeoIpDatabaseConfig config, string filePath, bool smokeCheck, int fetchStage) => Instance.StoreDistributionFile(owner, executionOptions, config, filePath, smokeCheck, fetchStage);
+    internal static void ApplyUpgrade(GlobalState owner, ExecutionOptions executionOptions, Build candidate) => Instance.Install(owner, executionOptions, candidate);
 
     /// <summary>
     /// Called from the distribution endpoint request handling; see <see cref="GeoIpDatabase.RefreshAsync" />.
     /// </summary>
     public static Task<string?> RefreshAsync(GlobalState owner, ExecutionOptions executionOptions, GeoIpDatabaseConfig? config, CancellationToken cancellationToken) => Instance.RefreshAsync(owner, executionOptions, config, cancellationToken);
-
-    internal static string DestinationDirectory(string? filePath) => GeoIpDatabase.DestinationDirectory(filePath);
-
-    internal static Task<bool> TryReadTimestampAsync(string filePath, string stamp, CancellationToken cancellationToken) => GeoIpDatabase.TryReadTimestampAsync(filePath, stamp, cancellationToken);
 
     /// <summary>
     /// The stamp and path of the build to distribute; <see langword="null"/> when none can be served
@@ -197,8 +179,6 @@ public static class GeoIpCountryDatabase
     /// </summary>
     public static void TraceDistributionRefusal(GlobalState owner, ExecutionOptions executionOptions, string path, IPAddress? clientIpAddress) => Instance.TraceDistributionRefusal(owner, executionOptions, path, clientIpAddress);
 
-    internal static bool IsGzipAccepted(string? accept, string path) => GeoIpDatabase.IsGzipAccepted(accept, path);
-
     /// <summary>
     /// Writes the distribution response for the request.
     /// </summary>
@@ -209,9 +189,7 @@ public static class GeoIpCountryDatabase
     /// </summary>
     public static void Start(GlobalState owner, ExecutionOptions executionOptions, GeoIpDatabaseConfig config) => Instance.Start(owner, executionOptions, config);
 
-    internal static void Stop() => Instance.Stop();
-
-    internal static void Reset() => Instance.Reset();
+    internal static void Reset() => Instance.ResetForTest();
 
     /// <summary>
     /// This is declared after FILE_PREFIX and the other constants, but it is read lazily inside the

@@ -1342,7 +1342,8 @@ public sealed class GeoIpDatabase
             CustomerServiceClientUtility.ConstructPath (
                 owner,
                 executionOptions,
-                edition.DistributionPath);
+                edition.DistributionPath,
+                null);
 
         string stagingFileName =
             Path.Combine (

@@ -109,7 +109,7 @@ public static class IpValidationFlow
 
         // The status monitor passes only on a path with the per-path monitor proof; on other paths
         // it falls through to the range, break-glass and customer checks.
-        if (isCrispStatusMonitor && WebExtensionMethods.HasPerPathMonitorProof(path))
+        if (isCrispStatusMonitor && WebExtensionMethods.IsHeartbeatOrTestRequest(path))
         {
             return false;
         }
@@ -176,7 +176,7 @@ public static class IpValidationFlow
 
         // This acceptance is path-bound, so it must not be reused for other paths of the same
         // address.
-        if (isCrispStatusMonitor && input.Path != null && WebExtensionMethods.HasPerPathMonitorProof(new PathString(input.Path)))
+        if (isCrispStatusMonitor && input.Path != null && WebExtensionMethods.IsHeartbeatOrTestRequest(new PathString(input.Path)))
         {
             return new IpValidationDecision
             {
@@ -207,7 +207,7 @@ public static class IpValidationFlow
         if (input.EarlierIsAccepted == true ||
             (input.EarlierIsAccepted == false && !isBreakGlass && !isIpWhitelisted && whitelistedRange == null))
         {
-            return IpValidationDecision.Unchanged;
+            return IpValidationDecision.UseEarlier;
         }
 
         // A white listed address is accepted before the SpamHaus and disallowed-range checks, so
@@ -385,6 +385,6 @@ public static class IpValidationFlow
         }
 
         // No rule accepted the address: the caller decides, which is not the same as Unchanged.
-        return IpValidationDecision.Declined;
+        return IpValidationDecision.Continue;
     }
 }

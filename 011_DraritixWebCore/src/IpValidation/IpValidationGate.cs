@@ -60,7 +60,7 @@ public static class IpValidationGate
 
             var owner = GlobalState.ForMethod(nameof(IpValidationGate));
 
-            var executionOptions = ServiceLoadLimiter.ExecutionOptionsFor(owner, context);
+            var executionOptions = ServiceLoadLimiter.GetCheapExecutionOptions(owner, context);
 
             var refused = await context.ValidateIpAddress(
                 owner,
@@ -198,7 +198,7 @@ public static class IpValidationGate
         // The refusal is recorded on the context before the response is written.
         RequestRefusal.Set(context, "ip_range", "ip_validation", refusal.MessageCode);
 
-        await ServiceLoadLimiter.WriteProblem(
+        await ServiceLoadLimiter.WriteIpRefusalAsync(
             context,
             owner,
             executionOptions,

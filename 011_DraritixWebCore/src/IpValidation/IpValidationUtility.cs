@@ -49,7 +49,7 @@ public static partial class IpValidationUtility
                                           .IsoCode,
               Draritix.Basics.CountryInfo.Chile
                                           .IsoCode,
-              Draritix.Basics.CountryInfo.China
+              Draritix.Basics.CountryInfo.PeoplesRepublicOfChina
                                           .IsoCode,
               Draritix.Basics.CountryInfo.Algeria
                                           .IsoCode,
@@ -59,7 +59,7 @@ public static partial class IpValidationUtility
                                           .IsoCode,
               Draritix.Basics.CountryInfo.Kuwait
                                           .IsoCode,
-              Draritix.Basics.CountryInfo.RussianFederation
+              Draritix.Basics.CountryInfo.Russia
                                           .IsoCode,
               Draritix.Basics.CountryInfo.SaudiArabia
                                           .IsoCode,
@@ -180,7 +180,7 @@ public static partial class IpValidationUtility
                                             .IsoCode, (67, 1.88m) },
               { Draritix.Basics.CountryInfo.Seychelles
                                             .IsoCode, (66, 3.08m) },
-              { Draritix.Basics.CountryInfo.Bahamas
+              { Draritix.Basics.CountryInfo.Bahamas_The
                                             .IsoCode, (65, 5.39m) },
               { Draritix.Basics.CountryInfo.Portugal
                                             .IsoCode, (64, 2.14m) },
@@ -200,7 +200,7 @@ public static partial class IpValidationUtility
                                             .IsoCode, (60, 2.37m) },
               { Draritix.Basics.CountryInfo.Cyprus
                                             .IsoCode, (59, 3.54m) },
-              { Draritix.Basics.CountryInfo.Czechia
+              { Draritix.Basics.CountryInfo.CzechRepublic
                                             .IsoCode, (59, 2.28m) },
               { Draritix.Basics.CountryInfo.Lithuania
                                             .IsoCode, (59, 2.3m) },
@@ -208,7 +208,7 @@ public static partial class IpValidationUtility
                                             .IsoCode, (58, 3.92m) },
               { Draritix.Basics.CountryInfo.Grenada
                                             .IsoCode, (52, 3.0m) },
-              { Draritix.Basics.CountryInfo.StVincentAndTheGrenadines
+              { Draritix.Basics.CountryInfo.SaintVincentAndTheGrenadines
                                             .IsoCode, (58, 3.39m) },
               { Draritix.Basics.CountryInfo.Spain
                                             .IsoCode, (58, 4.33m) },
@@ -284,7 +284,7 @@ public static partial class IpValidationUtility
                                             .IsoCode, (41, 3.47m) },
               { Draritix.Basics.CountryInfo.Lesotho
                                             .IsoCode, (41, 3.67m) },
-              { Draritix.Basics.CountryInfo.TrinidadandTobago
+              { Draritix.Basics.CountryInfo.TrinidadAndTobago
                                             .IsoCode, (41, 5.8m) },
               { Draritix.Basics.CountryInfo.Turkey
                                             .IsoCode, (41, 3.03m) },
@@ -292,11 +292,11 @@ public static partial class IpValidationUtility
                                             .IsoCode, (40, 2.7m) },
               { Draritix.Basics.CountryInfo.Benin
                                             .IsoCode, (40, 3.14m) },
-              { Draritix.Basics.CountryInfo.China
+              { Draritix.Basics.CountryInfo.PeoplesRepublicOfChina
                                             .IsoCode, (39, 2.02m) },
               { Draritix.Basics.CountryInfo.Serbia
                                             .IsoCode, (39, 2.89m) },
-              { Draritix.Basics.CountryInfo.BosniaandHerzegovina
+              { Draritix.Basics.CountryInfo.BosniaAndHerzegovina
                                             .IsoCode, (38, 1.86m) },
               { Draritix.Basics.CountryInfo.Indonesia
                                             .IsoCode, (38, 3.35m) },
@@ -304,14 +304,14 @@ public static partial class IpValidationUtility
                                             .IsoCode, (38, 1.85m) },
               { Draritix.Basics.CountryInfo.Eswatini
                                             .IsoCode, (38, 4.48m) },
-              { Draritix.Basics.CountryInfo.TheGambia
+              { Draritix.Basics.CountryInfo.Gambia
                                             .IsoCode, (37, 9.44m) },
               { Draritix.Basics.CountryInfo.Guyana
                                             .IsoCode, (37, 0.77m) },
               { Draritix.Basics.CountryInfo.Kosovo
                                             .IsoCode, (37, 1.49m) },
               { Draritix.Basics.CountryInfo.
-                                            NorthMacedonia
+                                            Macedonia
                                             .IsoCode, (37, 3.38m) },
               { Draritix.Basics.CountryInfo.Mongolia
                                             .IsoCode, (37, 1.94m) },
@@ -335,7 +335,7 @@ public static partial class IpValidationUtility
                                             .IsoCode, (35, 4m) },
               { Draritix.Basics.CountryInfo.Brazil
                                             .IsoCode, (35, 4.05m) },
-              { Draritix.Basics.CountryInfo.CotedIvoire
+              { Draritix.Basics.CountryInfo.CoteDIvoire_IvoryCoast
                                             .IsoCode, (35, 2.05m) },
               { Draritix.Basics.CountryInfo.Egypt
                                             .IsoCode, (35, 4.59m) },
@@ -343,7 +343,7 @@ public static partial class IpValidationUtility
                                             .IsoCode, (35, 2.59m) },
               { Draritix.Basics.CountryInfo.Peru
                                             .IsoCode, (35, 3.1m) },
-              { Draritix.Basics.CountryInfo.TimorLeste
+              { Draritix.Basics.CountryInfo.TimorLesta_EastTimor
                                             .IsoCode, (35, 4.81m) },
               { Draritix.Basics.CountryInfo.Zambia
                                             .IsoCode, (35, 1.93m) },
@@ -357,7 +357,7 @@ public static partial class IpValidationUtility
                                             .IsoCode, (33, 2.13m) },
               { Draritix.Basics.CountryInfo.Pakistan
                                             .IsoCode, (33, 2.06m) },
-              { Draritix.Basics.CountryInfo.VietNam
+              { Draritix.Basics.CountryInfo.Vietnam
                                             .IsoCode, (33, 2.84m) },
               { Draritix.Basics.CountryInfo.Liberia
                                             .IsoCode, (32, 3.31m) },
@@ -391,7 +391,7 @@ public static partial class IpValidationUtility
                                             .IsoCode, (29, 2.37m) },
               { Draritix.Basics.CountryInfo.Laos
                                             .IsoCode, (29, 5.7m) },
-              { Draritix.Basics.CountryInfo.Myanmar
+              { Draritix.Basics.CountryInfo.Myanmar_Burma
                                             .IsoCode, (29, 3.94m) },
               { Draritix.Basics.CountryInfo.Paraguay
                                             .IsoCode, (29, 3.05m) },
@@ -445,7 +445,7 @@ public static partial class IpValidationUtility
               { Draritix.Basics.CountryInfo.
                                             Cambodia
                                             .IsoCode, (20, 2.58m) },
-              { Draritix.Basics.CountryInfo.DemocraticRepublicoftheCongo
+              { Draritix.Basics.CountryInfo.Congo_CongoKinshasa
                                             .IsoCode, (20, 2.13m) },
               { Draritix.Basics.CountryInfo.Haiti
                                             .IsoCode, (20, 2.47m) },
@@ -455,7 +455,7 @@ public static partial class IpValidationUtility
                                             .IsoCode, (19, 1.31m) },
               { Draritix.Basics.CountryInfo.Chad
                                             .IsoCode, (19, 2.94m) },
-              { Draritix.Basics.CountryInfo.RepublicoftheCongo
+              { Draritix.Basics.CountryInfo.Congo_CongoBrazzaville
                                             .IsoCode, (19, 1.04m) },
               { Draritix.Basics.CountryInfo.Iraq
                                             .IsoCode, (18, 2.63m) },
@@ -474,13 +474,13 @@ public static partial class IpValidationUtility
               { Draritix.Basics.CountryInfo.Sudan
                                             .IsoCode, (16, 2.51m) },
               { Draritix.Basics.CountryInfo.
-                                            DemocraticPeoplesRepublicofKorea
+                                            NorthKorea
                                             .IsoCode, (14, 1.39m) },
               { Draritix.Basics.CountryInfo.Yemen
                                             .IsoCode, (14, 1.45m) },
               { Draritix.Basics.CountryInfo.SouthSudan
                                             .IsoCode, (13, 1.86m) },
-              { Draritix.Basics.CountryInfo.SyrianArabRepublic
+              { Draritix.Basics.CountryInfo.Syria
                                             .IsoCode, (13, 1.92m) },
               { Draritix.Basics.CountryInfo.Somalia
                                             .IsoCode, (10, 3.08m) }
@@ -2573,9 +2573,9 @@ public static partial class IpValidationUtility
                         executionOptions,
                         new[]
                         {
-                            new SimpleFilter(owner, executionOptions, ipAddressField, CompareOperator.Equal, externalIpV6Address.GetDatabaseString(false)),
-                            new SimpleFilter(owner, executionOptions, dateQueryField, CompareOperator.GreaterThanOrEqual, oldestDateToConsider),
-                            new SimpleFilter(owner, executionOptions, queryTypeField, CompareOperator.Equal, queryType)
+                            new SimpleFilter(owner, executionOptions, ipAddressField, CompareOperator.Equals, externalIpV6Address.GetDatabaseString(false)),
+                            new SimpleFilter(owner, executionOptions, dateQueryField, CompareOperator.MoreThanOrEqual, oldestDateToConsider),
+                            new SimpleFilter(owner, executionOptions, queryTypeField, CompareOperator.Equals, queryType)
                         }
                     );
 
@@ -3210,7 +3210,7 @@ public static partial class IpValidationUtility
                                                                       owner,
                                                                       executionOptions,
                                                                       csIpValidationsIdentificationField,
-                                                                      CompareOperator.Equal,
+                                                                      CompareOperator.Equals,
                                                                       recordId
                                                                       )
                                                      );

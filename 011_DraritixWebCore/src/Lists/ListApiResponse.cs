@@ -68,7 +68,7 @@ public class ListApiResponse
     public static ListApiResponse FromRowsApplyFilteringAndSorting<T>(
         GlobalState owner,
         ExecutionOptions executionOptions,
-        ListRequest request,
+        DataTablesRequest request,
         T[] rows,
         Func<T, string?> actionUrlGenerator,
         Func<T, string?> cssClassGenerator,
@@ -133,7 +133,7 @@ public class ListApiResponse
             IOrderedEnumerable<T>? orderedRows =
                 filteredRows.OrderBy(b => "X");
 
-            foreach (ListRequestOrder listRequestOrder in request.order)
+            foreach (DataTablesRequestOrder listRequestOrder in request.order)
             {
                 // The column index comes from the request and is used unchecked; an out-of-range
                 // index throws.

@@ -208,7 +208,7 @@ public static class PagingQuery
     public static Draritix.Data.QueryObject Compose(
         GlobalState owner,
         ExecutionOptions executionOptions,
-        ListRequest request,
+        DataTablesRequest request,
         Func<string, Draritix.Data.DatabaseColumn> resolveColumn,
         IEnumerable<Draritix.Data.DatabaseColumn> searchColumns)
     {
@@ -234,7 +234,7 @@ public static class PagingQuery
                 var columnName = request.columns != null && ordering.column >= 0 && ordering.column < request.columns.Count ? request.columns[ordering.column].data : null;
                 var databaseColumn = string.IsNullOrEmpty(columnName) ? null : resolveColumn(columnName);
                 if (databaseColumn != null)
-                    result.AddSort(owner, executionOptions, databaseColumn, ordering.dir == "desc" ? SortDirection.DESC : SortDirection.ASC);
+                    result.AddSort(owner, executionOptions, databaseColumn, ordering.dir == "desc" ? SortDirection.Descending : SortDirection.Ascending);
             }
         }
 
@@ -273,7 +273,7 @@ public static class PagingQuery
             return;
 
         // Richting van de laatste sortering overnemen.
-        var sortDirection = sortings != null && sortings.Count > 0 ? sortings[sortings.Count - 1].SortDirection : SortDirection.ASC;
+        var sortDirection = sortings != null && sortings.Count > 0 ? sortings[sortings.Count - 1].SortDirection : SortDirection.Ascending;
         // The key is added last, so rows with equal values in earlier sort columns keep a stable
         // order between pages.
         queryObject.AddSort(owner, executionOptions, key, sortDirection);
@@ -302,7 +302,7 @@ public static class PagingQuery
             var databaseColumn = resolveColumn(columnName);
             if (databaseColumn != null)
                 queryObject.AddSort(owner, executionOptions, databaseColumn,
-                    items.Length == 2 && items[1] != "asc" ? SortDirection.DESC : SortDirection.ASC);
+                    items.Length == 2 && items[1] != "asc" ? SortDirection.Descending : SortDirection.Ascending);
         }
     }
 
@@ -332,8 +332,8 @@ public static class PagingQuery
 
             var compareOperator = filter.Operator switch
             {
-                "eq" => CompareOperator.EQUAL,
-                "neq" => CompareOperator.NOTEQUAL,
+                "eq" => CompareOperator.Equals,
+                "neq" => CompareOperator.NotEqual,
                 _ => throw new DraritixSystemException(
                     owner,
                     executionOptions,
@@ -346,8 +346,8 @@ public static class PagingQuery
             // always AND-ed with the rest of the query.
             var logicalOperator = filter.LogicalOperator switch
             {
-                null or "and" => LogicalOperator.AND,
-                "or" => LogicalOperator.OR,
+                null or "and" => LogicalOperator.And,
+                "or" => LogicalOperator.Or,
                 _ => throw new DraritixSystemException(
                     owner,
                     executionOptions,
@@ -365,7 +365,9 @@ public static class PagingQuery
                 owner,
                 executionOptions,
                 databaseColumn,
-                type);
+                type,
+                null,
+                filter.Value?.GetType() ?? typeof(string));
 
             filterGroup.SimpleFilters.Add(new SimpleFilter(
                 owner,
@@ -377,7 +379,7 @@ public static class PagingQuery
                 logicalOperator
             ));
         }
-        queryObject.AddFilterGroup(filterGroup, LogicalOperator.AND);
+        queryObject.AddFilterGroup(filterGroup, LogicalOperator.And);
     }
 
     /// <summary>
@@ -423,12 +425,12 @@ public static class PagingQuery
                             owner,
                             executionOptions,
                             databaseColumn,
-                            CompareOperator.LIKE,
+                            CompareOperator.Like,
                             valueString.ToLowerInvariant() + "%",
                             null,
-                            LogicalOperator.AND,
+                            LogicalOperator.And,
                             null,
-                            EquationOperation.Lower
+                            EquationOperation.ToLower
                         ));
                         continue;
                     }
@@ -438,12 +440,12 @@ public static class PagingQuery
                             owner,
                             executionOptions,
                             databaseColumn,
-                            CompareOperator.LIKE,
+                            CompareOperator.Like,
                             "%" + valueString.ToLowerInvariant() + "%",
                             null,
-                            LogicalOperator.AND,
+                            LogicalOperator.And,
                             null,
-                            EquationOperation.Lower
+                            EquationOperation.ToLower
                         ));
                         continue;
                     }
@@ -455,9 +457,9 @@ public static class PagingQuery
                             owner,
                             executionOptions,
                             databaseColumn,
-                            CompareOperator.NOTLIKE,
+                            CompareOperator.NotLike,
                             "%" + valueString.ToLowerInvariant() + "%"
-                        ), LogicalOperator.AND);
+                        ), LogicalOperator.And);
                         continue;
                     }
             }
@@ -466,12 +468,12 @@ public static class PagingQuery
             // other operator throws, even when its value is present.
             var compareOperator = filter.Operator switch
             {
-                "eq" => CompareOperator.EQUAL,
-                "neq" => CompareOperator.NOTEQUAL,
-                "gt" => CompareOperator.GREATERTHEN,
-                "ge" => CompareOperator.GREATEROREQUALTHEN,
-                "lt" => CompareOperator.LESSTHEN,
-                "le" => CompareOperator.LESSOREQUALTHEN,
+                "eq" => CompareOperator.Equals,
+                "neq" => CompareOperator.NotEqual,
+                "gt" => CompareOperator.MoreThan,
+                "ge" => CompareOperator.MoreThanOrEqual,
+                "lt" => CompareOperator.LessThan,
+                "le" => CompareOperator.LessThanOrEqual,
                 _ => throw new DraritixSystemException(
                     owner,
                     executionOptions,
@@ -489,7 +491,9 @@ public static class PagingQuery
                 owner,
                 executionOptions,
                 databaseColumn,
-                type);
+                type,
+                null,
+                filter.Value?.GetType() ?? typeof(string));
 
             filterGroup.SimpleFilters.Add(new SimpleFilter(
                 owner,
@@ -499,7 +503,7 @@ public static class PagingQuery
                 converter != null ? converter(valueString) : valueString
             ));
         }
-        queryObject.AddFilterGroup(filterGroup, LogicalOperator.AND);
+        queryObject.AddFilterGroup(filterGroup, LogicalOperator.And);
     }
 
     //<summary>
@@ -565,13 +569,13 @@ public static class PagingQuery
                 if (!isPhrase && searchColumn.Mode == "contains" && term.Length < MinimumContainsWordLength) continue;
 
                 // Every mode compares against the lowercased term. The filters use
-                // EquationOperation.Lower, so matching ignores case on both sides. Any mode other
+                // EquationOperation.ToLower, so matching ignores case on both sides. Any mode other
                 // than exact or prefix, including unknown ones, falls back to contains.
                 var (compareOperator, compareNotOperator, compareValue) = searchColumn.Mode switch
                 {
-                    "exact" => (CompareOperator.EQUAL, CompareOperator.NOTEQUAL, normalized),
-                    "prefix" => (CompareOperator.LIKE, CompareOperator.NOTLIKE, normalized + "%"),
-                    _ => (CompareOperator.LIKE, CompareOperator.NOTLIKE, "%" + normalized + "%")
+                    "exact" => (CompareOperator.Equals, CompareOperator.NotEqual, normalized),
+                    "prefix" => (CompareOperator.Like, CompareOperator.NotLike, normalized + "%"),
+                    _ => (CompareOperator.Like, CompareOperator.NotLike, "%" + normalized + "%")
                 };
 
                 // An excluded term must not match, yet rows where the column is NULL still pass.
@@ -592,9 +596,9 @@ public static class PagingQuery
                         compareOperator,
                         compareValue,
                         null,
-                        LogicalOperator.OR,
+                        LogicalOperator.Or,
                         null,
-                        EquationOperation.Lower
+                        EquationOperation.ToLower
                     ));
                 }
                 anyColumnAdded = true;
@@ -632,7 +636,7 @@ public static class PagingQuery
                 owner,
                 executionOptions,
                 searchDocument,
-                CompareOperator.LIKE,
+                CompareOperator.Like,
                 "%" + term.ToLowerInvariant() + "%"));
         }
 
@@ -715,19 +719,19 @@ public static class PagingQuery
             compareNotOperator,
             compareValue,
             null,
-            LogicalOperator.AND,
+            LogicalOperator.And,
             null,
-            EquationOperation.Lower));
+            EquationOperation.ToLower));
         // This NULL check is OR-ed with the NOT comparison, so the group matches either no match
         // or no value.
         filterGroup.SimpleFilters.Add(new SimpleFilter(
             owner,
             executionOptions,
             searchColumn,
-            CompareOperator.ISNULL,
+            CompareOperator.IsNull,
             null,
             null,
-            LogicalOperator.OR));
+            LogicalOperator.Or));
 
         return filterGroup;
     }

@@ -305,7 +305,7 @@ public static class AdminConfigurationPage
         
         // The page's lead and when the figures were read.
         result.Append("<p class=\"lead\">").Append(HtmlEncoder.Default.Encode(AdminConfigurationPage.Texts.Lead.In(Language))).Append("</p>")
-              .Append(AdminMonitoringPages.Updated(dataOfUtc));
+              .Append(AdminMonitoringPages.Updated(dataOfUtc, 0));
 
         // The column headings, in the same order as each row's cells.
         var headings = new[]
@@ -362,7 +362,7 @@ public static class AdminConfigurationPage
                                 AdminState.Ok,
                                 AdminConfigurationPage.Texts.SetNotShown.In(Language))
                             : AdminSite.StateCell(
-                                row.MissingInUse ? AdminState.Bad : AdminState.Idle,
+                                row.MissingInUse ? AdminState.Bad : AdminState.None,
                                 AdminConfigurationPage.Texts.NotSet.In(Language))
                         : row.Value,
 

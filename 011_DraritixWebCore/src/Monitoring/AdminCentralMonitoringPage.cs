@@ -580,7 +580,7 @@ public static class AdminCentralMonitoringPage {
         StringBuilder b = new StringBuilder();
 
         b.Append(Lead(Texts.CentralMonitoringLead))
-            .Append(Updated(now));
+            .Append(Updated(now, 0));
 
         // Loops are classified through CentralMonitoringState.LoopStateOf and compared with its
         // exact strings "stopped" and "late". If those strings change there, these counts silently
@@ -721,14 +721,14 @@ public static class AdminCentralMonitoringPage {
         // rendered.
         if (client == null) {
             b.Append(Lead(Texts.NotConfiguredLead))
-                .Append(Updated(now));
+                .Append(Updated(now, 0));
             // No figures were registered here, so no help is passed along.
             b.Append(CopyAsJson(new NotConfiguredSnapshot(), null));
             return b.ToString();
         }
 
         b.Append(Lead(Texts.ClientLead))
-            .Append(Updated(now));
+            .Append(Updated(now, 0));
 
         AdminExplanations explanations = new AdminExplanations();
 

@@ -303,9 +303,9 @@ public static class AdminMonitoringPages
             current,
             path,
             Texts.Period.In(CurrentLanguage),
-            Texts.Hours24.In(CurrentLanguage),
+            [Texts.Hours24.In(CurrentLanguage),
             Texts.Days7.In(CurrentLanguage),
-            Texts.Days30.In(CurrentLanguage));
+            Texts.Days30.In(CurrentLanguage)]);
     }
 
     /// <summary>
@@ -326,7 +326,7 @@ public static class AdminMonitoringPages
         }
 
         // An unknown code, or one whose country has no name resource, is shown as the bare code.
-        if (!CountryInfo.AllMapping.TryGetValue(code, out CountryInfo? info) ||
+        if (!CountryInfo.AllMapping.TryGetValue(code, out CountryInfo info) ||
             string.IsNullOrEmpty(info.NameResourceKey))
         {
             return code;
@@ -999,7 +999,7 @@ public static class AdminMonitoringPages
                  .Append(html.Encode(AdminPageKit.Text(row[2])))
                  .Append("</td><td class=\"cc\">")
                  .Append(
-                     AdminCharts.StateWord(level == "warning" ? AdminState.Warning : AdminState.Failure, level))
+                     AdminCharts.StateWord(level == "warning" ? AdminState.Warning : AdminState.Bad, level))
                  .Append("</td><td class=\"cc\"><a href=\"/admin/events?code=")
                  .Append(Uri.EscapeDataString(code))
                  .Append("\">")

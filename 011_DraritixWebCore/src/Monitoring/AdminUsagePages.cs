@@ -133,7 +133,7 @@ public static class AdminUsagePages
                 // The progress is read afresh for each execution, from its root and its own start
                 // time.
                 var snapshot = new ProgressSnapshotReader().Read(
-                    owner, executionOptions, execution.Root, null, execution.StartedUtc);
+                    owner, executionOptions, execution.Root, null, execution.StartedUtc, null, null);
                 result.Add(new ExecutionIntensity(
                     execution, seconds, snapshot.Calls, snapshot.CallsInFlight, snapshot.CallsFailed,
                     snapshot.BytesReceived, snapshot.BytesSent, snapshot.BytesPerSecond, snapshot.RowsOut));

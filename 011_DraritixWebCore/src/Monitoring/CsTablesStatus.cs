@@ -69,7 +69,7 @@ public static class CsTablesStatus
 
     // The SQL text is formatted with the node condition before the parameters are set; a literal
     // brace in the text must therefore be doubled, as in Events.
-    return RowsAsync(host, string.Format(CultureInfo.InvariantCulture, sql, nodeId), LastHourOf(host), notices, MISSING).GetAwaiter().GetResult();
+    return RowsAsync(host, string.Format(CultureInfo.InvariantCulture, sql, nodeId), LastHourOf(host), notices, MISSING, CancellationToken.None).GetAwaiter().GetResult();
   }
 
   /// <summary>
@@ -91,7 +91,7 @@ public static class CsTablesStatus
                                 {
                                   lastHour(command);
                                   Parameter(command, "productcode", host.ProductCode);
-                                }, notices, MISSING).GetAwaiter().GetResult()
+                                }, notices, MISSING, CancellationToken.None).GetAwaiter().GetResult()
                                                     .Select(row => new Dictionary<string, object>
                                                                    {
                                                                      { "Machine", row[0] },

@@ -74,10 +74,10 @@ public static readonly SiteText PerBucketHelp = new ("fenladex_web_adm_daemon_pi
             AdminState.None, string.Empty, Of(KEY_SENT), null, explained.Of(Sent, SentHelp)));
         // Any failure turns the figure into a warning; only zero reads as all right.
         html.Append(AdminCharts.Figure(AdminSite.T(Failed), AdminPageKit.Number(failed), string.Empty,
-            failed == 0 ? AdminState.Ok : AdminState.Warn, failed == 0 ? AdminSite.T(AllRight) : AdminSite.T(Look),
+            failed == 0 ? AdminState.Ok : AdminState.Warning, failed == 0 ? AdminSite.T(AllRight) : AdminSite.T(Look),
             Of(KEY_FAILED), null, explained.Of(Failed, FailedHelp)));
         html.Append(AdminCharts.Figure(AdminSite.T(Skipped), AdminPageKit.Number(skipped), string.Empty,
-            skipped == 0 ? AdminState.Ok : AdminState.Warn,
+            skipped == 0 ? AdminState.Ok : AdminState.Warning,
             skipped == 0 ? AdminSite.T(AllRight) : AdminSite.T(Look), Of(KEY_SKIPPED), null, explained.Of(Skipped, SkippedHelp)));
         html.Append("</div><div class=\"cards\">");
         // The three series are stacked, so a bar's height is the total of pings handled in that

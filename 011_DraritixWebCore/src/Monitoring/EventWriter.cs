@@ -225,7 +225,7 @@ public sealed class EventWriter
       return;
     }
 
-    await using var command = connection.Command(
+    await using var command = MonitoringSql.Command(connection,
       "insert into " + _table + " (occurred_at, " + _host.ProcessReferenceColumn + ", level, message_code, message, origin, path, request_id, trace_id, exception_id) " +
       "values (@at, @node, @level, @code, @message, @origin, @path, @request, @trace, @exception) returning " + _host.EventKeyColumn,
       ("at", line.OccurredUtc),
@@ -250,7 +250,7 @@ public sealed class EventWriter
 
   private async Task AddSuppressedAsync(DbConnection connection, long eventId, int suppressed, CancellationToken cancellationToken)
   {
-    await using var command = connection.Command(
+    await using var command = MonitoringSql.Command(connection,
       "update " + _table + " set suppressed = suppressed + @n where " + _host.EventKeyColumn + " = @id",
       ("n", suppressed),
       ("id", eventId));

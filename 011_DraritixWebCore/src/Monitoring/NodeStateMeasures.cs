@@ -93,9 +93,9 @@ public sealed class NodeStateMeasures<TMinute>
         var m = Of(nowUtc);
         var global = ServiceLoadLimiter.GlobalStatistics();
         var reserved = ServiceLoadLimiter.ReservedStatistics();
-        NodeStateMinute.Max(ref m.InProgressMax, global.InProgress);
+        NodeStateMinute.Max(ref m.InProgressMax, global.Concurrent);
         NodeStateMinute.Max(ref m.QueuedMax, global.Queued);
-        NodeStateMinute.Max(ref m.ReservedInUseMax, reserved.InUse);
+        NodeStateMinute.Max(ref m.ReservedInUseMax, reserved.ConcurrentNow);
         // Memory figures keep the latest reading of the minute, matching the Last merge of their
         // columns.
         Interlocked.Exchange(ref m.WorkingSetBytes, Environment.WorkingSet);

@@ -101,7 +101,7 @@ public static partial class ProcessResourceHistory
 
   private static long exceptionCount;
 
-  private static global::A.c? meters;
+  private static RuntimeMeters? meters;
 
   /// <summary>
   /// The horizon named by the request's "horizon" query parameter, or the first one when
@@ -240,13 +240,13 @@ public static partial class ProcessResourceHistory
       var hosts = new Dictionary<string, HostPoint>(StringComparer.Ordinal);
       // Covers every host that either reports meter values or has open connections, so a host with
       // connections but no requests still shows up.
-      foreach (var host in afterMeters.F.Keys.Concat(hostConnections.Keys).Distinct(StringComparer.Ordinal))
+      foreach (var host in afterMeters.Hosts.Keys.Concat(hostConnections.Keys).Distinct(StringComparer.Ordinal))
       {
-        var afterHost = afterMeters.F.TryGetValue(host, out var afterValue) ? afterValue : default;
-        var beforeHost = beforeMeters.F.TryGetValue(host, out var beforeValue) ? beforeValue : default;
+        var afterHost = afterMeters.Hosts.TryGetValue(host, out var afterValue) ? afterValue : default;
+        var beforeHost = beforeMeters.Hosts.TryGetValue(host, out var beforeValue) ? beforeValue : default;
         hosts[host] = new HostPoint(
-            PerMinute(beforeHost.A, afterHost.A),
-            AverageMs(beforeHost.a, afterHost.a, beforeHost.A, afterHost.A),
+            PerMinute(beforeHost.Requests, afterHost.Requests),
+            AverageMs(beforeHost.Seconds, afterHost.Seconds, beforeHost.Requests, afterHost.Requests),
             hostConnections.TryGetValue(host, out var open) ? open : 0);
       }
       return new RuntimePoint
@@ -276,10 +276,10 @@ public static partial class ProcessResourceHistory
         Threads = gauges.Threads,
         KestrelActive = gauges.KestrelActive,
         KestrelQueued = gauges.KestrelQueued,
-        KestrelRejectedPerMinute = PerMinute(beforeMeters.b, afterMeters.b),
-        TlsHandshakeMs = AverageMs(beforeMeters.c, afterMeters.c, beforeMeters.C, afterMeters.C),
-        HttpQueueMs = AverageMs(beforeMeters.d, afterMeters.d, beforeMeters.D, afterMeters.D),
-        DnsMs = AverageMs(beforeMeters.e, afterMeters.e, beforeMeters.E, afterMeters.E),
+        KestrelRejectedPerMinute = PerMinute(beforeMeters.KestrelRejected, afterMeters.KestrelRejected),
+        TlsHandshakeMs = AverageMs(beforeMeters.TlsHandshakeSeconds, afterMeters.TlsHandshakeSeconds, beforeMeters.TlsHandshakes, afterMeters.TlsHandshakes),
+        HttpQueueMs = AverageMs(beforeMeters.HttpQueueSeconds, afterMeters.HttpQueueSeconds, beforeMeters.HttpQueued, afterMeters.HttpQueued),
+        DnsMs = AverageMs(beforeMeters.DnsSeconds, afterMeters.DnsSeconds, beforeMeters.DnsLookups, afterMeters.DnsLookups),
         Hosts = hosts,
       };
 
@@ -531,6 +531,13 @@ public static partial class ProcessResourceHistory
   }
 
   /// <summary>
+  /// The size of a generation of the heap after the last collection (0, 1 and 2, 3 the large and
+  /// 4 the pinned object heap); 0 when the runtime reports fewer generations.
+  /// </summary>
+  internal static long GenerationSizeBytes(GCMemoryInfo info, int generation)
+    => generation < info.GenerationInfo.Length ? info.GenerationInfo[generation].SizeAfterBytes : 0L;
+
+  /// <summary>
   /// The value under a key, when the file was read and holds it.
   /// </summary>
   internal static long? ValueOf(
@@ -581,9 +588,9 @@ public static partial class ProcessResourceHistory
       long? MemoryHighEvents,
       long? MemoryMaxEvents,
       long? OomKills,
-      global::A.c.a Meters)
+      RuntimeMeters.Totals Meters)
   {
-    public static readonly RuntimeCounters Empty = new(0, 0, 0, 0, 0, 0, 0, null, null, null, null, global::A.c.a.dhc);
+    public static readonly RuntimeCounters Empty = new(0, 0, 0, 0, 0, 0, 0, null, null, null, null, RuntimeMeters.Totals.Empty);
   }
 
   /// <summary>
@@ -778,7 +785,7 @@ public static partial class ProcessResourceHistory
   private static void SubscribeExceptions()
   {
     AppDomain.CurrentDomain.FirstChanceException += (_, args) => CountException(args.Exception);
-    meters = new global::A.c();
+    meters = new RuntimeMeters();
   }
 
   /// <summary>
@@ -832,7 +839,7 @@ public static partial class ProcessResourceHistory
     var info = GC.GetGCMemoryInfo();
     var cpuStat = InCgroupV2 ? ReadKeyValues(CPU_STAT_PATH) : null;
     var memoryEvents = InCgroupV2 ? ReadKeyValues(MEMORY_EVENTS_PATH) : null;
-    var meterValues = meters?.A() ?? global::A.c.a.dhc;
+    var meterValues = meters?.Snapshot() ?? RuntimeMeters.Totals.Empty;
     var counters = new RuntimeCounters(
         ThreadPool.CompletedWorkItemCount,
         GC.CollectionCount(0),
@@ -857,9 +864,9 @@ public static partial class ProcessResourceHistory
         info.FragmentedBytes,
         Math.Max(0L, handles),
         Math.Max(0L, threads),
-        Math.Max(0L, meterValues.fmp),
-        Math.Max(0L, meterValues.B));
-    return (counters, gauges, meterValues.f);
+        Math.Max(0L, meterValues.KestrelActive),
+        Math.Max(0L, meterValues.KestrelQueued));
+    return (counters, gauges, meterValues.HostConnections);
   }
 
   /// <summary>

@@ -331,8 +331,8 @@ public class DraritixRequestFilteringMiddleware
         BlockedRequestResponse answer = new BlockedRequestResponse(owner, executionOptions,
             messageCode: messageCode,
             messageText: messageText,
-            timestampUtc: DateTime.UtcNow,
-            traceIdentifier: context.TraceIdentifier);
+            nowUtc: DateTime.UtcNow,
+            requestId: context.TraceIdentifier);
 
         // Without a configured status the response's current status is kept, which is usually
         // still 200 at this point, so a refusal could go out as success.
@@ -340,7 +340,7 @@ public class DraritixRequestFilteringMiddleware
 
         System.Text.Json.JsonSerializerOptions json = AspNetCoreHelper.GetDefaultJsonSerializerOptions(owner, executionOptions);
 
-        ErrorAnswer errorAnswer = ErrorAnswer.FromStatus(owner, executionOptions, context, statusCode, messageCode, messageText);
+        ErrorAnswer errorAnswer = ErrorAnswer.FromStatus(owner, executionOptions, context, statusCode, messageCode, messageText, null);
 
         // The body is serialized with System.Text.Json under the shared defaults and replaces
         // whatever body the error answer built from the status.

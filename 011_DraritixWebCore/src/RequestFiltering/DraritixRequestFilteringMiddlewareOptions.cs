@@ -60,3 +60,105 @@ public class RequestFilterConfig
     [ConfigurationKeyName(@"Patterns")]
     public RequestFilterPatternConfig[] Patterns { get; set; }
 }
+
+/// <summary>
+/// Configuration of one pattern of request filtering, see <see cref="RequestFilterPattern"/>.
+/// </summary>
+public class RequestFilterPatternConfig
+{
+    /// <summary>
+    /// Regular expression that a request must match to be filtered.
+    /// </summary>
+    [JsonProperty(@"RegexPattern")]
+    [System.Text.Json.Serialization.JsonPropertyName(@"RegexPattern")]
+    [ConfigurationKeyName(@"RegexPattern")]
+    public string RegexPattern { get; set; }
+
+    /// <summary>
+    /// Code of the pattern, as recorded with each refusal.
+    /// </summary>
+    [JsonProperty(@"PatternCode")]
+    [System.Text.Json.Serialization.JsonPropertyName(@"PatternCode")]
+    [ConfigurationKeyName(@"PatternCode")]
+    public string PatternCode { get; set; }
+
+    /// <summary>
+    /// Message code of the answer to a filtered request.
+    /// </summary>
+    [JsonProperty(@"MessageCode")]
+    [System.Text.Json.Serialization.JsonPropertyName(@"MessageCode")]
+    [ConfigurationKeyName(@"MessageCode")]
+    public string MessageCode { get; set; }
+
+    /// <summary>
+    /// Message of the answer to a filtered request.
+    /// </summary>
+    [JsonProperty(@"MessageText")]
+    [System.Text.Json.Serialization.JsonPropertyName(@"MessageText")]
+    [ConfigurationKeyName(@"MessageText")]
+    public string MessageText { get; set; }
+
+    /// <summary>
+    /// Notes for the operators; never shown to the client.
+    /// </summary>
+    [JsonProperty(@"InternalNotes")]
+    [System.Text.Json.Serialization.JsonPropertyName(@"InternalNotes")]
+    [ConfigurationKeyName(@"InternalNotes")]
+    public string InternalNotes { get; set; }
+
+    /// <summary>
+    /// Whether the expression is matched against the path of the request.
+    /// </summary>
+    [JsonProperty(@"MatchOnPath")]
+    [System.Text.Json.Serialization.JsonPropertyName(@"MatchOnPath")]
+    [ConfigurationKeyName(@"MatchOnPath")]
+    public bool MatchOnPath { get; set; }
+
+    /// <summary>
+    /// Whether the expression is matched against the IP address of the client.
+    /// </summary>
+    [JsonProperty(@"MatchOnIpAddress")]
+    [System.Text.Json.Serialization.JsonPropertyName(@"MatchOnIpAddress")]
+    [ConfigurationKeyName(@"MatchOnIpAddress")]
+    public bool MatchOnIpAddress { get; set; }
+
+    /// <summary>
+    /// Whether the expression is matched against the user agent of the client.
+    /// </summary>
+    [JsonProperty(@"MatchOnUserAgent")]
+    [System.Text.Json.Serialization.JsonPropertyName(@"MatchOnUserAgent")]
+    [ConfigurationKeyName(@"MatchOnUserAgent")]
+    public bool MatchOnUserAgent { get; set; }
+
+    /// <summary>
+    /// Share of the matching requests that is filtered, from 0 to 1; all when absent.
+    /// </summary>
+    [JsonProperty(@"Probability")]
+    [System.Text.Json.Serialization.JsonPropertyName(@"Probability")]
+    [ConfigurationKeyName(@"Probability")]
+    public decimal? Probability { get; set; }
+
+    /// <summary>
+    /// HTTP status of the answer to a filtered request; 403 Forbidden when absent.
+    /// </summary>
+    [JsonProperty(@"HttpStatusCode")]
+    [System.Text.Json.Serialization.JsonPropertyName(@"HttpStatusCode")]
+    [ConfigurationKeyName(@"HttpStatusCode")]
+    public System.Net.HttpStatusCode? HttpStatusCode { get; set; }
+
+    /// <summary>
+    /// Moment (UTC) from which the pattern applies; always when absent.
+    /// </summary>
+    [JsonProperty(@"DateStartUtc")]
+    [System.Text.Json.Serialization.JsonPropertyName(@"DateStartUtc")]
+    [ConfigurationKeyName(@"DateStartUtc")]
+    public DateTime? DateStartUtc { get; set; }
+
+    /// <summary>
+    /// Moment (UTC) until which the pattern applies; always when absent.
+    /// </summary>
+    [JsonProperty(@"DateEndUtc")]
+    [System.Text.Json.Serialization.JsonPropertyName(@"DateEndUtc")]
+    [ConfigurationKeyName(@"DateEndUtc")]
+    public DateTime? DateEndUtc { get; set; }
+}

@@ -38,19 +38,19 @@ public class DraritixResponseCacheService : IDraritixResponseCache, DraritixResp
   /// </summary>
   void IDraritixResponseCache.AddAdditionalProperty(GlobalState owner, ExecutionOptions executionOptions, string name, string value)
   {
-    _additionalProperties.AddOrReplace(owner, executionOptions, name, value);
+    _additionalProperties[name] = value;
   }
 
   /// <summary>
   /// Adds the key/value pairs to return in the response header of a response stored separately (when chunked).
   /// </summary>
-  void IDraritixResponseCache.AddAdditionalProperties(GlobalState owner, ExecutionOptions executionOptions, params (string Name, string Value)[] data)
+  void IDraritixResponseCache.AddAdditionalProperties(GlobalState owner, ExecutionOptions executionOptions, params (string Key, string Value)[] data)
   {
     // Entries are applied in array order, so when the same name appears more than once, the later
     // pair is the one processed last.
     foreach (var (name, value) in data)
     {
-      _additionalProperties.AddOrReplace(owner, executionOptions, name, value);
+      _additionalProperties[name] = value;
     }
   }
 

@@ -129,7 +129,7 @@ public class DraritixResponseCacheV2Middleware
                 nameof(DraritixResponseCacheV2Middleware) + "." + nameof(Invoke));
 
         var executionOptions =
-            await AspNetCoreHelper.GetExecutionOptions(
+            AspNetCoreHelper.GetExecutionOptions(
                 globalState,
                 httpContext);
 
@@ -356,9 +356,9 @@ public class DraritixResponseCacheV2Middleware
                 responseCacheInfo);
 
         // Only this one cache implementation receives the result summary.
-        if (responseCacheService is DraritixResponseCacheFusionHybridLocal cacheImplementation)
+        if (responseCacheService is DraritixResponseCacheMiddleware.IDraritixResponseCache cacheImplementation)
         {
-            cacheImplementation.MarkInterestingResult(responseCacheResponseInfo);
+            cacheImplementation.SetResult(responseCacheResponseInfo);
         }
 
         if (onCompleted is not null)
@@ -1811,7 +1811,7 @@ public class DraritixResponseCacheV2Middleware
                     $"\"{metadata.ETagValue}\"";
             }
 
-            ElasticApmUtility.AddTransactionResponseHeaders(owner, executionOptions, httpContext);
+            Tracing.TraceResponse.Apply(httpContext);
 
             if (notModified)
             {
@@ -1892,20 +1892,20 @@ public class DraritixResponseCacheV2Middleware
                     // numberOfFilesRead, but the loop still moves on to the next part number.
                     if (contents.Length != 0)
                     {
-                        var tuple = AesTuple.Decode(
+                        var tuple = AesTuple.DecodeInPlace(
                             owner,
                             executionOptions,
                             contents,
                             "response cache middleware");
 
                         var decrypted =
-                            StrongAsymmetricKey.DecryptAesLongMessageToBytes(
+                            StrongAsymmetricKey.DecryptAesLongMessageToSegment(
                                 owner,
                                 executionOptions,
                                 tuple,
                                 responseCacheFileEncryptionKey,
                                 null,
-                                null);
+                                null).ToArray();
 
                         // A null decryption result writes nothing and leaves the checksum
                         // unchanged. The final checksum compare is what catches the missing bytes.
@@ -2184,7 +2184,7 @@ public class DraritixResponseCacheV2Middleware
             httpContext.Response.Headers["ETag"] =
                 $"\"{etag}\"";
 
-            ElasticApmUtility.AddTransactionResponseHeaders(owner, executionOptions, httpContext);
+            Tracing.TraceResponse.Apply(httpContext);
 
             //
             //  Pessimistic estimation of report size.
@@ -2274,11 +2274,12 @@ public class DraritixResponseCacheV2Middleware
                                             "await take chunk to write response to output",
                                             null,
                                             null,
-                                            numberOfSleepsSinceLastChunk);
+                                            numberOfSleepsSinceLastChunk,
+                                            null);
 
                                     numberOfSleepsSinceLastChunk++;
                                     numberOfSleeps++;
-                                    durationInSleeps += durationMs;
+                                    durationInSleeps += (long)durationMs;
                                 }
                             }
 
@@ -2295,6 +2296,8 @@ public class DraritixResponseCacheV2Middleware
                 {
                     using var chunkedStream =
                         new ChunkedStream(
+                            owner,
+                            executionOptions,
                             stream,
                             (index, chunk, offset, count) =>
                             {
@@ -2355,9 +2358,7 @@ public class DraritixResponseCacheV2Middleware
                                                 owner,
                                                 executionOptions,
                                                 chunk2,
-                                                key,
-                                                null,
-                                                null);
+                                                key);
 
                                         var encoded =
                                             AesTuple.Encode(
@@ -2454,7 +2455,7 @@ public class DraritixResponseCacheV2Middleware
                     additionalProperties =
                         responseCacheService
                             .GetAdditionalProperties(owner, executionOptions)
-                            .ToDictionary(owner, executionOptions);
+                            .ToDictionarySafe(owner, executionOptions, _property => _property.Key, _property => _property.Value);
                 }
                 else
                 {
@@ -2491,7 +2492,7 @@ public class DraritixResponseCacheV2Middleware
                         OsUserFullName = DeviceInfoUtility.UserLogonCodeWithDomain,
                         MachineFullName = DeviceInfoUtility.MachineNameFull,
                         ApplicationUserId = userFolder,
-                        ApplicationUserIpV6AddressExternal = AspNetCoreHelper.GetRemoteIpV6Address(owner, executionOptions, null, httpContext, true),
+                        ApplicationUserIpV6AddressExternal = AspNetCoreHelper.GetRemoteIpV6Address(owner, executionOptions, null, httpContext, null),
                         ApplicationUserIpV6PortExternal = AspNetCoreHelper.GetRemoteIpV6Port(owner, executionOptions, null, httpContext),
                         DataFilePrefix = dataFilePrefix,
                         ByteXorChecksum = byteXorChecksum,

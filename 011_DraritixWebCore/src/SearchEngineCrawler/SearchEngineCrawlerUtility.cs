@@ -1,5 +1,5 @@
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
+using static Draritix.Basics.Helpers;
 using Draritix.Web.Core.IpValidation;
 
 using Newtonsoft.Json;
@@ -215,7 +215,7 @@ namespace Draritix.Web.Core.SearchEngineCrawler
       }
       catch (Exception downloadException)
       {
-        DraritixTrace.CompleteExecutionOptionData(owner, executionOptions, downloadException.GetNoExecutionOptionsHandlerId());
+        DraritixTrace.CompleteExecutionOptionData(owner, executionOptions, downloadException.GetNoExecutionOptionsHandlerId(), false);
 
         DraritixTrace.WriteLine(
           owner,

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Net;
 using Draritix.Basics;
-using Draritix.Web.Core.Cloud;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 

@@ -730,7 +730,7 @@ public sealed class AdminSite
       explanations[_title] = _help;
     }
 
-    return AdminCharts.TableCard(_title, AdminPageKit.RichTable(new[] { T(AdminPageKit.ProcessTexts.Folder), T(AdminPageKit.ProcessTexts.Path), T(AdminPageKit.ProcessTexts.Mount), T(AdminPageKit.ProcessTexts.FreeGib), T(AdminPageKit.ProcessTexts.SizeGib), T(AdminPageKit.ProcessTexts.FreePercent) }, _rows), false, _help);
+    return AdminCharts.TableCard(_title, AdminPageKit.RichTable(new[] { T(AdminPageKit.ProcessTexts.Folder), T(AdminPageKit.ProcessTexts.Path), T(AdminPageKit.ProcessTexts.Mount), T(AdminPageKit.ProcessTexts.FreeGib), T(AdminPageKit.ProcessTexts.SizeGib), T(AdminPageKit.ProcessTexts.FreePercent) }, _rows, "full"), false, _help);
   }
 
   private static DriveInfo? DriveOf(string path)
@@ -762,7 +762,7 @@ public sealed class AdminSite
       explanations[_title] = _help;
     }
 
-    return AdminCharts.TableCard(_title, AdminPageKit.RichTable(new[] { T(AdminPageKit.ProcessTexts.ExceptionType), T(AdminPageKit.ProcessTexts.Count) }, ProcessResourceHistory.ExceptionTypes(10).Select(_t => new object?[] { _t.Type, _t.Count })), false, _help);
+    return AdminCharts.TableCard(_title, AdminPageKit.RichTable(new[] { T(AdminPageKit.ProcessTexts.ExceptionType), T(AdminPageKit.ProcessTexts.Count) }, ProcessResourceHistory.ExceptionTypes(10).Select(_t => new object?[] { _t.Item1, _t.Item2 }), "full"), false, _help);
   }
 
   /// <summary>

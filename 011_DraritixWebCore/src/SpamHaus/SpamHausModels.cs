@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 
 using System.Net;
 using System.Text.Json.Serialization;
-using static Draritix.Web.Core.AspNetCore.AspNetCoreHelper;
+using static Draritix.Web.Core.AspNetCoreHelper;
 
 namespace Draritix.Web.Core.SpamHaus;
 

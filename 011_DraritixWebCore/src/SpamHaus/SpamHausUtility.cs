@@ -180,7 +180,7 @@ public static class SpamHausUtility
     {
       // This runs before the trace line, so the trace carries the execution option data of the
       // handler.
-      Basics.DraritixTrace.CompleteExecutionOptionData(owner, executionOptions, ex.GetNoExecutionOptionsHandlerId());
+      Basics.DraritixTrace.CompleteExecutionOptionData(owner, executionOptions, ex.GetNoExecutionOptionsHandlerId(), false);
 
       Basics.DraritixTrace.WriteLine(owner, executionOptions, $"{listDescription} can not be downloaded, use the previous download or else the static fallback. Cause: {ex.ToStringWithData(owner, executionOptions)}", "itgenshy017", LoggingLevel.Warning);
 

@@ -261,7 +261,7 @@ public static class DraritixTestEndpointExtensions
           string messageText  = await TranslationsHelper.GetTranslationUsingTranslatorService(com, com1, context, "fenladex_cloud_tte033_msg");
           string messageHint  = await TranslationsHelper.GetTranslationUsingTranslatorService(com, com1, context, "fenladex_cloud_tte033_hint");
 
-          throw new ValidationException(com, com1, "itgentte033", messageText, messageHint, rejectionReasonCode: ipValidationOutcome.RejectionReasonCode);
+          throw new ValidationException(com, com1, "itgentte033", messageText, messageHint, parameter1: ipValidationOutcome.RejectionReasonCode);
         }
 
         ipValidationOutcome = null;

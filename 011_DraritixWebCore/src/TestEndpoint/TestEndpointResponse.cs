@@ -6,7 +6,7 @@ using System.Text.Json.Serialization;
 using Draritix.Basics;
 
 using Newtonsoft.Json;
-using static Draritix.Web.Core.AspNetCore.AspNetCoreHelper;
+using static Draritix.Web.Core.AspNetCoreHelper;
 
 namespace Draritix.Web.Core.TestEndpoint;
 

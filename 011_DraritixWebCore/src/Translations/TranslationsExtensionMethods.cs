@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
 using Microsoft.Extensions.DependencyInjection;
 using Draritix.Basics;
-using Draritix.Web.Core.KnowledgePool.Authentication;
 using System.Text;
 using System.Text.Json;
 using System.Security.Cryptography;
@@ -189,7 +188,7 @@ namespace Draritix.Web.Core.Translations
                         owner,
                         executionOptions,
                         translationKey,
-                        translator.GetTranslationOfKey(owner, executionOptions, translationKey, languageCode) ??
+                        translator.GetTranslationOfKey(owner, executionOptions, translationKey, languageCode, out _) ??
                         translationKey);
                 }
                 

@@ -208,7 +208,7 @@ public sealed class DataGuardClient
                                         $"The service remains unavailable after maximum number of {maxTriesHttp503:N0} tries.",
                                         traceCode: "itgencac002",
                                         loggingLevel: LoggingLevel.Error,
-                                        processingId: maxTriesHttp503,
+                                        count: maxTriesHttp503,
                                         url: url,
                                         tags: LoggingTags.DataGuardTags);
 
@@ -277,7 +277,7 @@ public sealed class DataGuardClient
                                         $"The service could not be queried even after maximum number of {maxTries:N0} tries. Last error has HTTP status code {responseStatusCode}.",
                                         traceCode: "itgencac010",
                                         loggingLevel: LoggingLevel.Error,
-                                        processingId: maxTries,
+                                        count: maxTries,
                                         url: url,
                                         tags: LoggingTags.DataGuardTags);
 
@@ -330,7 +330,7 @@ public sealed class DataGuardClient
                                     $"The service could not be queried even after maximum number of {maxTries:N0} tries. Last error has HTTP error {e.Message}.",
                                     traceCode: "itgencac014",
                                     loggingLevel: LoggingLevel.Error,
-                                    processingId: maxTries,
+                                    count: maxTries,
                                     url: url,
                                     tags: LoggingTags.DataGuardTags);
 
@@ -371,7 +371,7 @@ public sealed class DataGuardClient
                         $"Retrieval of data failed on try #{tryCount:N0} with canceled task.",
                         traceCode: "itgencac017",
                         loggingLevel: LoggingLevel.Warning,
-                        processingId: tryCount,
+                        count: tryCount,
                         url: url,
                         tags: LoggingTags.DataGuardTags);
 
@@ -405,7 +405,7 @@ public sealed class DataGuardClient
                             $"No retry after the answer did not arrive within {clientTimeout.TotalSeconds:N0} seconds on try #{tryCount:N0}: Draritix Data Guard may still be working on the request.",
                             traceCode: "itgencac041",
                             loggingLevel: LoggingLevel.Warning,
-                            processingId: tryCount,
+                            count: tryCount,
                             url: url,
                             tags: LoggingTags.DataGuardTags);
 
@@ -450,7 +450,7 @@ public sealed class DataGuardClient
                     owner,
                     executionOptions,
                     "itgencac001",
-                    message: "Response missing.");
+                    errorMessage: "Response missing.");
             }
 
             if (response.IsSuccessStatusCode)
@@ -583,7 +583,7 @@ public sealed class DataGuardClient
             "itgencac042",
             message,
             hintTranslation,
-            httpRequestIdentifier: pathDisplay,
+            url: pathDisplay,
             innerException: innerException,
             isRecoverable: true);
 
@@ -712,13 +712,13 @@ public sealed class DataGuardClient
                         "itgencac021",
                         validationMessageCode,
                         details,
-                        httpRequestIdentifier: $"{validationErrorMessageModel.Uid}",
-                        exceptionId: validationErrorMessageModel.Uid,
+                        url: $"{validationErrorMessageModel.Uid}",
+                        uid: validationErrorMessageModel.Uid,
                         isRecoverable: SharedUtility.IsDataGuardExceptionRecoverable(owner, executionOptions, "itgencac021"));
             }
 
-            ApiErrorResponse? apiErrorResponse =
-                System.Text.Json.JsonSerializer.Deserialize<ApiErrorResponse>(content, jsonSerializerOptions);
+            Models.ApiErrorResponse? apiErrorResponse =
+                System.Text.Json.JsonSerializer.Deserialize<Models.ApiErrorResponse>(content, jsonSerializerOptions);
 
             // A JSON null body gives null and only logs a warning. The caller then goes on to
             // MapRecoverableStatus.
@@ -759,8 +759,8 @@ public sealed class DataGuardClient
                 remoteMessageCode,
                 remoteMessage,
                 apiErrorResponse.KindRequest,
-                httpRequestIdentifier: $"{apiErrorResponse.Uid}",
-                exceptionId: apiErrorResponse.Uid);
+                url: $"{apiErrorResponse.Uid}",
+                uid: apiErrorResponse.Uid);
 
             remoteException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-remote-request-id", apiErrorResponse.RequestId);
 

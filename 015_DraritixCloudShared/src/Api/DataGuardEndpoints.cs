@@ -1,6 +1,5 @@
 using Draritix.Basics;
 using Draritix.Cloud.Shared.Models;
-using Draritix.Web.Core.Lists;
 
 using System;
 using System.Net;
@@ -291,7 +290,7 @@ namespace Draritix.Cloud.Shared.Api
                 call: () => transport.PostAsync(
                     route: $"/api/setup/databases/{id}/logonattempts",
                     value: logOnAttempt,
-                    fireAndForget: false),
+                    allowAnonymous: false),
                 data: ("id", id));
         }
 
@@ -324,7 +323,7 @@ namespace Draritix.Cloud.Shared.Api
                 call: () => transport.PostAsync(
                     route: $"/api/setup/datacontainers/{id}/logonattempts",
                     value: logOnAttempt,
-                    fireAndForget: false),
+                    allowAnonymous: false),
                 data: ("id", id));
         }
 
@@ -556,7 +555,7 @@ namespace Draritix.Cloud.Shared.Api
                 call: () => transport.PostAsync(
                     route: "/api/events/audit",
                     value: auditEventModel,
-                    fireAndForget: true),
+                    allowAnonymous: true),
                 data: ("message-code", auditEventModel.MessageCode));
         }
 
@@ -587,7 +586,7 @@ namespace Draritix.Cloud.Shared.Api
                 call: () => transport.PostAsync(
                     route: "/api/events/marketing",
                     value: marketingEventModel,
-                    fireAndForget: false),
+                    allowAnonymous: false),
                 data: ("message-code", marketingEventModel.MessageCode));
         }
 
@@ -618,7 +617,7 @@ namespace Draritix.Cloud.Shared.Api
                 call: () => transport.PostAsync(
                     route: "/api/events/security",
                     value: securityEventModel,
-                    fireAndForget: false),
+                    allowAnonymous: false),
                 data: ("message-code", securityEventModel.MessageCode));
         }
 
@@ -649,7 +648,7 @@ namespace Draritix.Cloud.Shared.Api
                 call: () => transport.PostAsync(
                     route: "/api/events/system",
                     value: systemEventModel,
-                    fireAndForget: false),
+                    allowAnonymous: false),
                 data: ("message-code", systemEventModel.MessageCode));
         }
 

@@ -8,16 +8,16 @@ namespace Draritix.Cloud.Shared.Api
         /// <summary>
         /// Performs a GET operation.
         /// </summary>
-        Task<T> GetAsync<T>(string url);
+        Task<T> GetAsync<T>(string route);
 
         /// <summary>
         /// Performs a POST operation.
         /// </summary>
-        Task PostAsync<T>(string url, T model, bool allowAnonymous);
+        Task PostAsync<T>(string route, T value, bool allowAnonymous);
 
         /// <summary>
         /// Performs a PUT operation and returns the result.
         /// </summary>
-        Task<T> PutWithResultAsync<T>(string url, T model);
+        Task<T> PutWithResultAsync<T>(string route, T value);
     }
 }

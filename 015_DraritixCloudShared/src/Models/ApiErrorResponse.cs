@@ -53,7 +53,7 @@ namespace Draritix.Cloud.Shared.Models
                 Message = vex.ErrorMessage;
                 KindRequest = vex.KindRequest;
                 Uid = vex.Uid;
-                NK = vex.NK;
+                NK = vex.NaturalKey;
                 IsRecoverable = vex.IsRecoverable;
                 Parameter1 = vex.Parameter1;
                 Parameter2 = vex.Parameter2;

@@ -4,7 +4,6 @@ using Draritix.Data;
 
 using Newtonsoft.Json;
 using System.Text.Json.Serialization;
-using Microsoft.Extensions.Features;
 
 namespace Draritix.Cloud.Shared.Models;
 

@@ -74,14 +74,14 @@ public class CognitoConfig
         if (string.IsNullOrEmpty(ClientId))
         {
             throw new DraritixSystemException(owner, executionOptions,
-            messageCode: "itgencgf001",
+            validationCode: "itgencgf001",
             "Missing Cognito client ID in configuration.");
         }
 
         if (string.IsNullOrEmpty(ClientSecret))
         {
             throw new DraritixSystemException(owner, executionOptions,
-            messageCode: "itgencgf002",
+            validationCode: "itgencgf002",
             "Missing Cognito client secret in configuration.");
         }
 
@@ -89,7 +89,7 @@ public class CognitoConfig
         if (string.IsNullOrEmpty(MetadataAddress))
         {
             throw new DraritixSystemException(owner, executionOptions,
-            messageCode: "itgencgf003",
+            validationCode: "itgencgf003",
             "Missing Cognito metadata address URL in configuration.");
         }
     }

@@ -5,7 +5,6 @@ using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
 
-using Draritix.Web.Abstractions;
 
 namespace Draritix.Cloud.Shared.Models;
 

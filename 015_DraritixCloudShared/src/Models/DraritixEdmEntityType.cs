@@ -110,7 +110,7 @@ namespace Draritix.Cloud.Shared.Models
                         {
                             var lockTime = endTimeWaitForLock - startTimeWaitForLock;
                         
-                            DraritixTrace.WriteLine(owner, executionOptions, $"Acquired lock for declared EDM properties in {lockTime.TotalMilliseconds:N0} ms on table '{Name}' ({lockObjectCounter:N0}).", "itgenedm079", LoggingLevel.Info, durationMs: lockTime.TotalMilliseconds, tableOrEntityName: Name);
+                            DraritixTrace.WriteLine(owner, executionOptions, $"Acquired lock for declared EDM properties in {lockTime.TotalMilliseconds:N0} ms on table '{Name}' ({lockObjectCounter:N0}).", "itgenedm079", LoggingLevel.Info, durationMs: lockTime.TotalMilliseconds, table: Name);
                         }
                         
                         // Checked again inside the lock because another thread may have loaded the
@@ -129,7 +129,7 @@ namespace Draritix.Cloud.Shared.Models
                             {
                                 var readTime = DateTime.UtcNow - endTimeWaitForLock;
 
-                                DraritixTrace.WriteLine(owner, executionOptions, $"Loaded EDM properties in {readTime.TotalMilliseconds:N0} ms on table '{Name}' ({lockObjectCounter:N0}).", "itgenedm080", LoggingLevel.Info, durationMs: readTime.TotalMilliseconds, tableOrEntityName: Name);
+                                DraritixTrace.WriteLine(owner, executionOptions, $"Loaded EDM properties in {readTime.TotalMilliseconds:N0} ms on table '{Name}' ({lockObjectCounter:N0}).", "itgenedm080", LoggingLevel.Info, durationMs: readTime.TotalMilliseconds, table: Name);
                             }
                         }
                     }

@@ -60,8 +60,8 @@ namespace Draritix.Cloud.Shared.Models
                 // Replacing an existing key can leave a stale reverse entry: if "a" mapped to "A"
                 // and "a" is then mapped to "B", the second map still holds "A" to "a" besides "B"
                 // to "a".
-                m_FieldMappingsNormalizedToProposed.AddOrReplace(owner, executionOptions, normalizedPropertyName, propertyName);
-                m_FieldMappingsProposedToNormalized.AddOrReplace(owner, executionOptions, propertyName, normalizedPropertyName);
+                m_FieldMappingsNormalizedToProposed.AddOrReplaceUntyped(owner, executionOptions, normalizedPropertyName, propertyName);
+                m_FieldMappingsProposedToNormalized.AddOrReplaceUntyped(owner, executionOptions, propertyName, normalizedPropertyName);
             }
             else
             {

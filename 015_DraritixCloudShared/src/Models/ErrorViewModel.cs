@@ -181,7 +181,7 @@ public class ErrorViewModel
         // The message code and request identifier travel as separate arguments besides the text,
         // so the trace entry can be matched to the request even though the text also holds the
         // code.
-        DraritixTrace.WriteLine(owner, executionOptions, messageText, OriginMessageCode, requestId: RequestId, par1: "itgenevl001");
+        DraritixTrace.WriteLine(owner, executionOptions, messageText, OriginMessageCode, correlationId: RequestId, parameter1: "itgenevl001");
         #pragma warning restore CS0618
     }
 }

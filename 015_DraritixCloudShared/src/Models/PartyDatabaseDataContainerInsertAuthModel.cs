@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Text.Json.Serialization;
 using Draritix.Basics;
-using Draritix.Cloud.Shared.Dtos;
 using Newtonsoft.Json;
 
 namespace Draritix.Cloud.Shared.Models

@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using System.Text.Json.Serialization;
 using Draritix.Basics;
-using Draritix.Cloud.Shared.Dtos;
 using Newtonsoft.Json;
 
 namespace Draritix.Cloud.Shared.Models

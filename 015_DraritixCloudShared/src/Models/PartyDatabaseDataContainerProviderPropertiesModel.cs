@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text.Json.Serialization;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces.Capabilities;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 using Newtonsoft.Json;
 

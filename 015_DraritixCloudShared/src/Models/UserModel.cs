@@ -1136,7 +1136,7 @@ public class UserModel
             {
             // This is the only exception this method raises itself. The message code identifies
             // this check in support reports.
-            throw new DraritixSystemException(owner, executionOptions, "itgenuml001", "Missing exception to decorate.", userEmailAddress: CognitoUserId);
+            throw new DraritixSystemException(owner, executionOptions, "itgenuml001", "Missing exception to decorate.", parameter1: CognitoUserId);
             }
 
         if (this is not null)

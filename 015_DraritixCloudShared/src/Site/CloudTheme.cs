@@ -209,7 +209,7 @@ public static class CloudTheme
         string sprites = !imagesPath.StartsWith('/') || !System.Linq.Enumerable.All(imagesPath, c => char.IsAsciiLetterOrDigit(c) || c is '-' or '.' or '/' or '_') ? string.Empty : $":root{{--app-sprite:url({imagesPath.TrimEnd('/')}/cloud-apps-sprite.svg);--icon-sprite:url({imagesPath.TrimEnd('/')}/cloud-icon-sprite.svg);--icon-sprite-4:url({imagesPath.TrimEnd('/')}/cloud-icon-sprite-4.svg)}}";
         // Read once so the lang attribute, the direction, the skip link and the footer all use the
         // same language.
-        var language = SiteLanguage.Current;
+        var language = Web.Core.Site.SiteLanguage.Current;
         // Arabic is the only language given right-to-left direction here.
         return "<!DOCTYPE html>\n<html lang=\"" + encoder.Encode(language) + "\"" + (language == "ar" ? " dir=\"rtl\"" : string.Empty) + ">\n<head>\n<meta charset=\"utf-8\">\n<meta name=\"viewport\" content=\"width=device-width, initial-scale=1\">\n<meta name=\"robots\" content=\"noindex\">\n"
             // Browser chrome colour following the system colour scheme.
@@ -222,7 +222,7 @@ public static class CloudTheme
             + (userMenuHtml.Length > 0 ? userMenuHtml : operatorName.Length == 0 ? string.Empty : "<span class=\"who\">" + encoder.Encode(operatorName) + "</span>")
             + "</div></header>\n<div class=\"shell\">\n" + navHtml + "<main id=\"main\">\n"
             + mainHtml
-            + "\n</main>\n</div>\n" + Footer(Draritix.Web.Core.Footer.DraritixFooterLinks.ToDraritixCloud(logoDataUri.Value, language == "nl" ? "nl" : "en"), SiteText.Translator(language), string.Empty)
+            + "\n</main>\n</div>\n" + Footer(Draritix.Web.Core.Footer.DraritixFooterLinks.ToDraritixCloud(logoDataUri.Value, language == "nl" ? "nl" : "en"), Web.Core.Site.SiteText.Translator(language), string.Empty)
             + Script + "</body>\n</html>\n";
     }
 
@@ -415,7 +415,7 @@ public static class CloudTheme
     /// <summary>
     /// English fallback for the skip link when the language has no translation.
     /// </summary>
-    private static readonly SiteText skipToContent = new("fenladex_cdc_skip_to_content", "Skip to content");
+    private static readonly Web.Core.Site.SiteText skipToContent = new("fenladex_cdc_skip_to_content", "Skip to content");
 
     /// <summary>
     /// Ordinal comparison: codes must match exactly, including case.

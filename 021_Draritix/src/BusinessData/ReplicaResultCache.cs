@@ -447,7 +447,7 @@ internal static class ReplicaResultCache
             ISparseArray sparse = SparseArray.CreateWithPooling(
                 context.Owner,
                 context.ExecutionOptions,
-                data.Fields.Count);
+                data.Fields.Count, null, []);
 
             // Null values leave their slot unset, so columns emptied by enrichment stay empty in
             // the result.
@@ -459,7 +459,7 @@ internal static class ReplicaResultCache
                 }
             }
 
-            sparse.MarkAsBorrowed(context.Owner, context.ExecutionOptions);
+            sparse.Borrow();
 
             computed.Data.Add(sparse);
         }

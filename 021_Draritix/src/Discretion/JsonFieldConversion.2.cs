@@ -1282,8 +1282,8 @@ internal static class JsonFieldConversion
                                                         executionOptions,
                                                         ve.MessageCode,
                                                         ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_could_not_retrieve_the_value_par2").FormatSafe(fieldName, jo),
-                                                        inner: ve,
-                                                        dataContext: newRow.ToString().CutOutWithEllipsis(256)
+                                                        innerException: ve,
+                                                        parameter1: newRow.ToString().CutOutWithEllipsis(256)
                                                        );
                         }
                         catch (Exception ex)
@@ -1301,8 +1301,8 @@ internal static class JsonFieldConversion
                                                         executionOptions,
                                                         msgCode,
                                                         ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_could_not_retrieve_value_par2").FormatSafe(fieldName, jo),
-                                                        inner: ex,
-                                                        dataContext: newRow.ToString().CutOutWithEllipsis(256)
+                                                        innerException: ex,
+                                                        parameter1: newRow.ToString().CutOutWithEllipsis(256)
                                                        );
                         }
                     }
@@ -1405,7 +1405,7 @@ internal static class JsonFieldConversion
             {
                 switch (fieldType.DataFormat.Value)
                 {
-                    case DataFormat.UnixEpochSeconds:
+                    case DataFormat.DateTimeAsUnixEpoch:
                     {
                         // An empty string means "no value" and gives null rather than a conversion
                         // error. The date formats below follow the same rule.
@@ -1429,7 +1429,7 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.UnixEpochMillis:
+                    case DataFormat.DateTimeAsUnixMilliEpoch:
                     {
                         var value =
                             token is JsonValue jv &&
@@ -1451,7 +1451,7 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.Date:
+                    case DataFormat.DateTimeAsDDMMYYYY:
                     {
                         var str =
                             token is JsonValue jv &&
@@ -1476,7 +1476,7 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.DateMdy:
+                    case DataFormat.DateTimeAsMMDDYYYY:
                     {
                         var str =
                             token is JsonValue jv &&
@@ -1501,7 +1501,7 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.DateYmd:
+                    case DataFormat.DateTimeAsYYYYMMDD:
                     {
                         var str =
                             token is JsonValue jv &&
@@ -1542,7 +1542,7 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.DateTimeRfc3339:
+                    case DataFormat.DateTimeAsRfc3339:
                     {
                         var str =
                             token is JsonValue jv &&
@@ -1610,7 +1610,7 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.PriceDefinition:
+                    case DataFormat.DecimalCommaAsSeparator:
                     {
                         var str =
                             token.ValueOrDefault<String>(owner, executionOptions);
@@ -1630,7 +1630,7 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.HtmlCoded:
+                    case DataFormat.HtmlDecode:
                     {
                         var str =
                             token.ValueOrDefault<String>(owner, executionOptions);
@@ -1645,7 +1645,7 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.BinaryBase64:
+                    case DataFormat.Base64Decode:
                     {
                         var str =
                             token.ValueOrDefault<String>(owner, executionOptions);
@@ -1660,8 +1660,8 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.StringCommaSeparatedListSorted:
-                    case DataFormat.StringCommaSeparatedList:
+                    case DataFormat.ArrayAsSortedCommaSeparatedString:
+                    case DataFormat.ArrayAsCommaSeparatedString:
                     {
                         // Only arrays are converted; a scalar or an object given for a list column
                         // gives null, not an error.
@@ -1673,7 +1673,7 @@ internal static class JsonFieldConversion
                                 .Select(aa => aa is null ? null : aa.ToString())
                                 .ToList();
 
-                            if (fieldType.DataFormat == DataFormat.StringCommaSeparatedListSorted)
+                            if (fieldType.DataFormat == DataFormat.ArrayAsSortedCommaSeparatedString)
                             {
                                 // List<String>.Sort uses the default comparer, which is
                                 // culture-sensitive and puts nulls first.
@@ -1692,8 +1692,8 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.LongCommaSeparatedListSorted:
-                    case DataFormat.LongCommaSeparatedList:
+                    case DataFormat.ArrayAsSortedCommaSeparatedInt64:
+                    case DataFormat.ArrayAsCommaSeparatedInt64:
                     {
                         if (token is JsonArray)
                         {
@@ -1709,7 +1709,7 @@ internal static class JsonFieldConversion
                                            )
                                     .ToList();
 
-                            if (fieldType.DataFormat == DataFormat.LongCommaSeparatedListSorted)
+                            if (fieldType.DataFormat == DataFormat.ArrayAsSortedCommaSeparatedInt64)
                             {
                                 resultingList.Sort();
                             }
@@ -1726,7 +1726,7 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.Bool01:
+                    case DataFormat.BooleanAs01String:
                     {
                         var str =
                             token.ValueOrDefault<String>(owner, executionOptions);
@@ -1763,7 +1763,7 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.PriceDefinition2:
+                    case DataFormat.CentsToDecimal:
                     {
                         decimal? decimalResult;
                         // A string is parsed as a decimal, an Int64 raw value is read as Int32,
@@ -1820,7 +1820,7 @@ internal static class JsonFieldConversion
                         break;
                     }
 
-                    case DataFormat.OdataDurationSeconds:
+                    case DataFormat.DurationToSeconds:
                     {
                         // TimeSpan.TryParse uses the current culture and accepts forms such as
                         // "01:30:00", which gives 5400 seconds; anything else gives null. The cast
@@ -2077,9 +2077,9 @@ internal static class JsonFieldConversion
                         ((ITranslator)Helpers.Translations)
                             .GetTranslationOfKey(owner, executionOptions, "fenladex_sql_juy020_msg_par2")
                             .FormatSafe(fieldType.Name, typeName),
-                        inner:
+                        innerException:
                         exc,
-                        dataElement:
+                        parameter1:
                         value
                             ?.CutOutWithEllipsis(128)
                     );
@@ -2100,7 +2100,7 @@ internal static class JsonFieldConversion
                                                  executionOptions,
                                                  "itgenjuy022",
                                                  $"Can't convert field '{fieldType.Name}' with non-parseable value to type '{typeName}'.",
-                                                 inner:
+                                                 innerException:
                                                  exc);
 
                 throwable.Data
@@ -2274,7 +2274,7 @@ internal static class JsonFieldConversion
                     {
                         switch (dataFormat.Value)
                         {
-                            case DataFormat.StringCommaSeparatedList:
+                            case DataFormat.ArrayAsCommaSeparatedString:
                             {
                                 if (parameter.Value != null)
                                 {
@@ -2296,8 +2296,8 @@ internal static class JsonFieldConversion
                                 break;
                             }
 
-                            case DataFormat.LongCommaSeparatedListSorted:
-                            case DataFormat.LongCommaSeparatedList:
+                            case DataFormat.ArrayAsSortedCommaSeparatedInt64:
+                            case DataFormat.ArrayAsCommaSeparatedInt64:
                             {
                                 if (parameter.Value != null)
                                 {
@@ -2317,7 +2317,7 @@ internal static class JsonFieldConversion
                                                 .Select(aa => DataUtility.ConvertToLong(owner, executionOptions, aa))
                                                 .ToList();
 
-                                        if (field.DataFormat == DataFormat.LongCommaSeparatedListSorted)
+                                        if (field.DataFormat == DataFormat.ArrayAsSortedCommaSeparatedInt64)
                                         {
                                             lst.Sort();
                                         }
@@ -2340,7 +2340,7 @@ internal static class JsonFieldConversion
                                 break;
                             }
 
-                            case DataFormat.PriceDefinition2:
+                            case DataFormat.CentsToDecimal:
                             {
                                 if (parameter.Value != null)
                                 {
@@ -2500,15 +2500,13 @@ internal static class JsonFieldConversion
 
                         List<Tree<String, Object>?> lowerTreeList;
 
-                        if (!tree.TryGetValue(owner, executionOptions, property, out var lowerTree))
+                        if (!tree.TryGetValue(property, out var lowerTree))
                         {
                             lowerTree =
                                 new Tree<String, Object>();
 
                             tree
-                                .Add(owner,
-                                     executionOptions,
-                                     property,
+                                .Add(property,
                                      lowerTree);
 
                             lowerTreeList =
@@ -2556,14 +2554,12 @@ internal static class JsonFieldConversion
                     {
                         // Plain segments reuse an existing child, so "Address.City" and
                         // "Address.Zip" share one Address object.
-                        if (!tree.TryGetValue(owner, executionOptions, fieldPathPart, out var lowerTree))
+                        if (!tree.TryGetValue(fieldPathPart, out var lowerTree))
                         {
                             lowerTree = new Tree<String, Object>();
 
                             tree
-                                .Add(owner,
-                                     executionOptions,
-                                     fieldPathPart,
+                                .Add(fieldPathPart,
                                      lowerTree);
                         }
 
@@ -2614,13 +2610,13 @@ internal static class JsonFieldConversion
 
                     List<Object?> lowerTreeList;
 
-                    if (!tree.TryGetValue(owner, executionOptions, property, out var lowerTree))
+                    if (!tree.TryGetValue(property, out var lowerTree))
                     {
                         lowerTree =
                             new Tree<String, Object>();
 
                         tree
-                            .Add(owner, executionOptions, property, lowerTree);
+                            .Add(property, lowerTree);
 
                         lowerTreeList =
                             new List<Object?>();
@@ -2669,9 +2665,7 @@ internal static class JsonFieldConversion
                 {
                     // A plain last segment adds the value under its name in the current subtree.
                     tree
-                        .Add(owner,
-                             executionOptions,
-                             fieldPathPart2,
+                        .Add(fieldPathPart2,
                              value);
                 }
             }
@@ -2815,7 +2809,7 @@ internal static class JsonFieldConversion
                     {
                         switch (dataFormat.Value)
                         {
-                            case DataFormat.StringCommaSeparatedList:
+                            case DataFormat.ArrayAsCommaSeparatedString:
                             {
                                 if (parameter.Value != null)
                                 {
@@ -2836,8 +2830,8 @@ internal static class JsonFieldConversion
                                 break;
                             }
 
-                            case DataFormat.LongCommaSeparatedListSorted:
-                            case DataFormat.LongCommaSeparatedList:
+                            case DataFormat.ArrayAsSortedCommaSeparatedInt64:
+                            case DataFormat.ArrayAsCommaSeparatedInt64:
                             {
                                 if (parameter.Value != null)
                                 {
@@ -2855,7 +2849,7 @@ internal static class JsonFieldConversion
                                                 .Select(aa => DataUtility.ConvertToLong(owner, executionOptions, aa))
                                                 .ToList();
 
-                                        if (field.DataFormat == DataFormat.LongCommaSeparatedListSorted)
+                                        if (field.DataFormat == DataFormat.ArrayAsSortedCommaSeparatedInt64)
                                         {
                                             lst.Sort();
                                         }
@@ -2878,7 +2872,7 @@ internal static class JsonFieldConversion
                                 break;
                             }
 
-                            case DataFormat.PriceDefinition2:
+                            case DataFormat.CentsToDecimal:
                             {
                                 if (parameter.Value != null)
                                 {
@@ -2923,7 +2917,7 @@ internal static class JsonFieldConversion
                                 break;
                             }
 
-                            case DataFormat.DateYmd:
+                            case DataFormat.DateTimeAsYYYYMMDD:
                             {
                                 if (parameter.Value != null)
                                 {
@@ -2955,7 +2949,7 @@ internal static class JsonFieldConversion
                                 break;
                             }
 
-                            case DataFormat.DateIso8601:
+                            case DataFormat.DateTimeAsYYYYMMDDDashed:
                             {
                                 if (parameter.Value != null)
                                 {
@@ -2987,7 +2981,7 @@ internal static class JsonFieldConversion
                                 break;
                             }
 
-                            case DataFormat.DateTimeRfc3339:
+                            case DataFormat.DateTimeAsRfc3339:
                             {
                                 if (parameter.Value != null)
                                 {
@@ -3110,15 +3104,13 @@ internal static class JsonFieldConversion
 
                         List<Tree<String, Object>?> lowerTreeList;
 
-                        if (!tree.TryGetValue(owner, executionOptions, property, out var lowerTree))
+                        if (!tree.TryGetValue(property, out var lowerTree))
                         {
                             lowerTree =
                                 new Tree<String, Object>();
 
                             tree
-                                .Add(owner,
-                                     executionOptions,
-                                     property,
+                                .Add(property,
                                      lowerTree);
 
                             lowerTreeList =
@@ -3162,15 +3154,13 @@ internal static class JsonFieldConversion
                     }
                     else
                     {
-                        if (!tree.TryGetValue(owner, executionOptions, fieldPathPart, out var lowerTree))
+                        if (!tree.TryGetValue(fieldPathPart, out var lowerTree))
                         {
                             lowerTree =
                                 new Tree<String, Object>();
 
                             tree
-                                .Add(owner,
-                                     executionOptions,
-                                     fieldPathPart,
+                                .Add(fieldPathPart,
                                      lowerTree);
                         }
 
@@ -3221,13 +3211,13 @@ internal static class JsonFieldConversion
 
                     List<Object?> lowerTreeList;
 
-                    if (!tree.TryGetValue(owner, executionOptions, property, out var lowerTree))
+                    if (!tree.TryGetValue(property, out var lowerTree))
                     {
                         lowerTree =
                             new Tree<String, Object>();
 
                         tree
-                            .Add(owner, executionOptions, property, lowerTree);
+                            .Add(property, lowerTree);
 
                         lowerTreeList =
                             new List<Object?>();
@@ -3273,9 +3263,7 @@ internal static class JsonFieldConversion
                 else
                 {
                     tree
-                        .Add(owner,
-                             executionOptions,
-                             fieldPathPart2,
+                        .Add(fieldPathPart2,
                              result3);
                 }
             }
@@ -3350,7 +3338,7 @@ internal static class JsonFieldConversion
                                              executionOptions,
                                              "itgenjuy034",
                                              "To type can't be determined.",
-                                             dataElement:
+                                             parameter1:
                                              fieldType.DotnetDataTypeChecked);
             }
 
@@ -3360,7 +3348,9 @@ internal static class JsonFieldConversion
                                       owner,
                                       executionOptions,
                                       fieldType,
-                                      type
+                                      type,
+                                      null,
+                                      null
                                      );
 
             result

@@ -1247,10 +1247,10 @@ internal static class ParameterTreeBuilder
                                             "fenladex_sql_could_not_retrieve_the_value_par2"),
                                         fieldName,
                                         objectName),
-                                    parameterValueNullableStringWithEllipsis:
+                                    parameter1:
                                     newRow.ToString()!.CutOutWithEllipsis(
                                         256),
-                                    cause: vex);
+                                    innerException: vex);
                         }
                         catch (Exception ex)
                         {
@@ -1272,10 +1272,10 @@ internal static class ParameterTreeBuilder
                                         "fenladex_sql_could_not_retrieve_value_par2"),
                                     fieldName,
                                     objectName),
-                                parameterValueNullableStringWithEllipsis:
+                                parameter1:
                                 newRow.ToString()!.CutOutWithEllipsis(
                                     256),
-                                cause: ex);
+                                innerException: ex);
                         }
                     }
                 }
@@ -1376,7 +1376,7 @@ internal static class ParameterTreeBuilder
             {
                 switch (fieldType.DataFormat)
                 {
-                    case DataFormat.EpochSeconds:
+                    case DataFormat.DateTimeAsUnixEpoch:
                         {
                             // An empty string gives null instead of a conversion error. Numeric
                             // text such as "123" is converted by ToObject like a number.
@@ -1391,7 +1391,7 @@ internal static class ParameterTreeBuilder
                             newValue = self.ConvertUnixEpochToDateTime(owner, executionOptions, epochSeconds);
                         }
                         break;
-                    case DataFormat.EpochMillis:
+                    case DataFormat.DateTimeAsUnixMilliEpoch:
                         {
                             long? epochMilliseconds =
                                 token is JValue jsv
@@ -1404,7 +1404,7 @@ internal static class ParameterTreeBuilder
                             newValue = self.ConvertUnixEpochMilliToDateTime(owner, executionOptions, epochMilliseconds);
                         }
                         break;
-                    case DataFormat.DayMonthYear:
+                    case DataFormat.DateTimeAsDDMMYYYY:
                         {
                             // A non-string token, such as a number, is turned into text by
                             // ToObject before the date format is applied.
@@ -1427,7 +1427,7 @@ internal static class ParameterTreeBuilder
                                 : null;
                         }
                         break;
-                    case DataFormat.MonthDayYear:
+                    case DataFormat.DateTimeAsMMDDYYYY:
                         {
                             string? stringValue =
                                 token is JValue jsv
@@ -1448,7 +1448,7 @@ internal static class ParameterTreeBuilder
                                 : null;
                             break;
                         }
-                    case DataFormat.YearMonthDay:
+                    case DataFormat.DateTimeAsYYYYMMDD:
                         {
                             string? stringValue =
                                 token is JValue jsv
@@ -1478,7 +1478,7 @@ internal static class ParameterTreeBuilder
                                 : null;
                             break;
                         }
-                    case DataFormat.Rfc3339:
+                    case DataFormat.DateTimeAsRfc3339:
                         {
                             string? stringValue = token is JValue jsv
                                     && jsv.Value is string jsvs
@@ -1525,7 +1525,7 @@ internal static class ParameterTreeBuilder
                             }
                         }
                         break;
-                    case DataFormat.Currency:
+                    case DataFormat.DecimalCommaAsSeparator:
                         {
                             string? stringValue = token.ToObject<string>();
 
@@ -1539,7 +1539,7 @@ internal static class ParameterTreeBuilder
                                 : null;
                         }
                         break;
-                    case DataFormat.HtmlEncoded:
+                    case DataFormat.HtmlDecode:
                         {
                             string? stringValue = token.ToObject<string>();
 
@@ -1551,7 +1551,7 @@ internal static class ParameterTreeBuilder
                                 : null;
                         }
                         break;
-                    case DataFormat.Base64:
+                    case DataFormat.Base64Decode:
                         {
                             string? stringValue = token.ToObject<string>();
 
@@ -1564,8 +1564,8 @@ internal static class ParameterTreeBuilder
                                 : null;
                         }
                         break;
-                    case DataFormat.CommaSeparatedStringList:
-                    case DataFormat.CommaSeparatedSortedStringList:
+                    case DataFormat.ArrayAsCommaSeparatedString:
+                    case DataFormat.ArrayAsSortedCommaSeparatedString:
                         {
                             // Anything other than a JSON array, including a single scalar, gives
                             // null for these list formats.
@@ -1581,7 +1581,7 @@ internal static class ParameterTreeBuilder
                                 // The default string comparer for the current culture is used, so
                                 // the order can differ between cultures. Example: ["b","a"]
                                 // becomes "a,b".
-                                if (fieldType.DataFormat == DataFormat.CommaSeparatedSortedStringList)
+                                if (fieldType.DataFormat == DataFormat.ArrayAsSortedCommaSeparatedString)
                                 {
                                     listAsStringList.Sort();
                                 }
@@ -1596,8 +1596,8 @@ internal static class ParameterTreeBuilder
                             }
                         }
                         break;
-                    case DataFormat.CommaSeparatedNumbers:
-                    case DataFormat.CommaSeparatedSortedNumbers:
+                    case DataFormat.ArrayAsCommaSeparatedInt64:
+                    case DataFormat.ArrayAsSortedCommaSeparatedInt64:
                         {
                             if (token is JArray jta)
                             {
@@ -1609,7 +1609,7 @@ internal static class ParameterTreeBuilder
 
                                 // Nullable longs sort with nulls first. Example: [3,1,2] becomes
                                 // "1,2,3".
-                                if (fieldType.DataFormat == DataFormat.CommaSeparatedSortedNumbers)
+                                if (fieldType.DataFormat == DataFormat.ArrayAsSortedCommaSeparatedInt64)
                                 {
                                     listAsLongs.Sort();
                                 }
@@ -1624,7 +1624,7 @@ internal static class ParameterTreeBuilder
                             }
                         }
                         break;
-                    case DataFormat.MinutesSinceSunday:
+                    case DataFormat.BooleanAs01String:
                         {
                             string? stringValue = token.ToObject<string>();
 
@@ -1655,7 +1655,7 @@ internal static class ParameterTreeBuilder
                             }
                         }
                         break;
-                    case DataFormat.PercentageWithDecimals2:
+                    case DataFormat.CentsToDecimal:
                         {
                             decimal? pd = token.Type switch
                             {
@@ -1689,7 +1689,7 @@ internal static class ParameterTreeBuilder
                                 : null;
                             break;
                         }
-                    case DataFormat.TimeSpanAsTotalSeconds:
+                    case DataFormat.DurationToSeconds:
                         if (token is not null
                             && token.Type == JTokenType.String)
                         {
@@ -1920,11 +1920,11 @@ internal static class ParameterTreeBuilder
                                 "fenladex_sql_juy020_msg_par2"),
                             fieldType.Name,
                             fieldTypeName),
-                        parameterValueNullableStringWithEllipsis:
+                        parameter1:
                         jsonContent is null
                             ? null
                             : jsonContent.CutOutWithEllipsis(128),
-                        cause: ex);
+                        innerException: ex);
             }
             catch (Exception tex)
             {
@@ -1943,7 +1943,7 @@ internal static class ParameterTreeBuilder
                         executionOptions,
                         "itgenjuy065",
                         $"Can't convert field '{fieldType.Name}' with non-parseable value to type '{fieldTypeName}'.",
-                        cause: ex);
+                        innerException: ex);
 
                 wrappingException.Data.AddOrKeepUntyped(
                     owner, executionOptions,
@@ -2033,13 +2033,12 @@ internal static class ParameterTreeBuilder
                     // the first entry is used, and a null entry fails with "Can't find".
                     string childListType = lp.ListType;
 
-                    var childMetadata = self.GetObjectMetadata(
+                    (ActionResultStatus actionResultStatus, DataContainerColumnMetadata columns, string, string, string) childMetadata = self.GetObjectMetadata(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
                         childListType,
-                        onlyWritable:
-                        true);
+                        false);
 
                     // A failed metadata status, or missing columns, stops the write before any
                     // child tree is built.
@@ -2148,7 +2147,7 @@ internal static class ParameterTreeBuilder
                     {
                         switch (field.DataFormat)
                         {
-                            case DataFormat.CommaSeparatedStringList:
+                            case DataFormat.ArrayAsCommaSeparatedString:
                                 {
                                     string? commaSeparatedString = parameter.Value is not null
                                         ? DataBasicUtility.ConvertToString(
@@ -2165,8 +2164,8 @@ internal static class ParameterTreeBuilder
                                         : null;
                                 }
                                 break;
-                            case DataFormat.CommaSeparatedNumbers
-                                or DataFormat.CommaSeparatedSortedNumbers:
+                            case DataFormat.ArrayAsCommaSeparatedInt64
+                                or DataFormat.ArrayAsSortedCommaSeparatedInt64:
                                 {
                                     string? commaSeparatedString = parameter.Value is not null
                                         ? DataBasicUtility.ConvertToString(
@@ -2190,7 +2189,7 @@ internal static class ParameterTreeBuilder
                                                         aa))
                                             .ToList();
 
-                                        if (field.DataFormat is DataFormat.CommaSeparatedSortedNumbers)
+                                        if (field.DataFormat is DataFormat.ArrayAsSortedCommaSeparatedInt64)
                                         {
                                             longs.Sort();
                                         }
@@ -2203,7 +2202,7 @@ internal static class ParameterTreeBuilder
                                     }
                                 }
                                 break;
-                            case DataFormat.PercentageWithDecimals2:
+                            case DataFormat.CentsToDecimal:
                                 {
                                     if (parameter.Value is not null)
                                     {
@@ -2347,12 +2346,12 @@ internal static class ParameterTreeBuilder
 
                         List<Tree<string, object?>> items;
 
-                        if (!node.TryGetValue(owner, executionOptions, arrayProperty, out var itemsTree))
+                        if (!node.TryGetValue(arrayProperty, out var itemsTree))
                         {
                             itemsTree =
                                 new Tree<string, object?>();
 
-                            node.Add(owner, executionOptions, arrayProperty, itemsTree);
+                            node.Add(arrayProperty, itemsTree);
                             items =
                                 new List<Tree<string, object?>>();
 
@@ -2421,12 +2420,12 @@ internal static class ParameterTreeBuilder
                         // Intermediate plain parts create or reuse one object node. Example:
                         // "a.b.c" nests c under b under a, and a later "a.b.d" adds d to that same
                         // b.
-                        if (!node.TryGetValue(owner, executionOptions, arrayPart, out var subNode))
+                        if (!node.TryGetValue(arrayPart, out var subNode))
                         {
                             subNode =
                                 new Tree<string, object?>();
 
-                            node.Add(owner, executionOptions, arrayPart, subNode);
+                            node.Add(arrayPart, subNode);
                         }
 
                         node =
@@ -2476,12 +2475,12 @@ internal static class ParameterTreeBuilder
 
                     List<object?> items;
 
-                    if (!node.TryGetValue(owner, executionOptions, arrayProperty, out var itemsTree))
+                    if (!node.TryGetValue(arrayProperty, out var itemsTree))
                     {
                         itemsTree =
                             new Tree<string, object?>();
 
-                        node.Add(owner, executionOptions, arrayProperty, itemsTree);
+                        node.Add(arrayProperty, itemsTree);
 
                         items =
                             new List<object?>();
@@ -2528,7 +2527,7 @@ internal static class ParameterTreeBuilder
                 {
                     // A path without brackets stores the value under its last part in the node
                     // reached so far.
-                    node.Add(owner, executionOptions, lastPathPart, subResult);
+                    node.Add(lastPathPart, subResult);
                 }
             }
             catch (Exception ex)
@@ -2583,13 +2582,12 @@ internal static class ParameterTreeBuilder
                 {
                     string childListType = lp.ListType;
 
-                    var childMetadata = self.GetObjectMetadata(
+                    (ActionResultStatus actionResultStatus, DataContainerColumnMetadata columns, string, string, string) childMetadata = self.GetObjectMetadata(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
                         childListType,
-                        onlyWritable:
-                        true);
+                        false);
 
                     if (childMetadata.columns is null
                         || !childMetadata.actionResultStatus.IsSuccessState())
@@ -2685,7 +2683,7 @@ internal static class ParameterTreeBuilder
                     {
                         switch (tableFunctionParameter.DataFormat)
                         {
-                            case DataFormat.CommaSeparatedStringList:
+                            case DataFormat.ArrayAsCommaSeparatedString:
                                 {
                                     string? commaSeparatedString = parameter.Value is not null
                                         ? DataBasicUtility.ConvertToString(
@@ -2699,8 +2697,8 @@ internal static class ParameterTreeBuilder
                                         : null;
                                 }
                                 break;
-                            case DataFormat.CommaSeparatedNumbers
-                                or DataFormat.CommaSeparatedSortedNumbers:
+                            case DataFormat.ArrayAsCommaSeparatedInt64
+                                or DataFormat.ArrayAsSortedCommaSeparatedInt64:
                                 {
                                     string? commaSeparatedString = parameter.Value is not null
                                         ? DataBasicUtility.ConvertToString(
@@ -2721,7 +2719,7 @@ internal static class ParameterTreeBuilder
                                                         aa))
                                             .ToList();
 
-                                        if (tableFunctionParameter.DataFormat is DataFormat.CommaSeparatedSortedNumbers)
+                                        if (tableFunctionParameter.DataFormat is DataFormat.ArrayAsSortedCommaSeparatedInt64)
                                         {
                                             longs.Sort();
                                         }
@@ -2734,7 +2732,7 @@ internal static class ParameterTreeBuilder
                                     }
                                 }
                                 break;
-                            case DataFormat.PercentageWithDecimals2:
+                            case DataFormat.CentsToDecimal:
                                 {
                                     if (parameter.Value is not null)
                                     {
@@ -2768,7 +2766,7 @@ internal static class ParameterTreeBuilder
                                     }
                                 }
                                 break;
-                            case DataFormat.YearMonthDay:
+                            case DataFormat.DateTimeAsYYYYMMDD:
                                 {
                                     if (parameter.Value is not null)
                                     {
@@ -2801,7 +2799,7 @@ internal static class ParameterTreeBuilder
                                     }
                                 }
                                 break;
-                            case DataFormat.IsoDate:
+                            case DataFormat.DateTimeAsYYYYMMDDDashed:
                                 {
                                     if (parameter.Value is not null)
                                     {
@@ -2831,7 +2829,7 @@ internal static class ParameterTreeBuilder
                                     }
                                 }
                                 break;
-                            case DataFormat.Rfc3339:
+                            case DataFormat.DateTimeAsRfc3339:
                                 {
                                     if (parameter.Value is not null)
                                     {
@@ -2945,12 +2943,12 @@ internal static class ParameterTreeBuilder
 
                         List<Tree<string, object?>> items;
 
-                        if (!node.TryGetValue(owner, executionOptions, arrayProperty, out var itemsTree))
+                        if (!node.TryGetValue(arrayProperty, out var itemsTree))
                         {
                             itemsTree =
                                 new Tree<string, object?>();
 
-                            node.Add(owner, executionOptions, arrayProperty, itemsTree);
+                            node.Add(arrayProperty, itemsTree);
                             items =
                                 new List<Tree<string, object?>>();
 
@@ -3009,12 +3007,12 @@ internal static class ParameterTreeBuilder
                     }
                     else
                     {
-                        if (!node.TryGetValue(owner, executionOptions, arrayPart, out var subNode))
+                        if (!node.TryGetValue(arrayPart, out var subNode))
                         {
                             subNode =
                                 new Tree<string, object?>();
 
-                            node.Add(owner, executionOptions, arrayPart, subNode);
+                            node.Add(arrayPart, subNode);
                         }
 
                         node =
@@ -3064,12 +3062,12 @@ internal static class ParameterTreeBuilder
 
                     List<object?> items;
 
-                    if (!node.TryGetValue(owner, executionOptions, arrayProperty, out var itemsTree))
+                    if (!node.TryGetValue(arrayProperty, out var itemsTree))
                     {
                         itemsTree =
                             new Tree<string, object?>();
 
-                        node.Add(owner, executionOptions, arrayProperty, itemsTree);
+                        node.Add(arrayProperty, itemsTree);
 
                         items =
                             new List<object?>();
@@ -3110,7 +3108,7 @@ internal static class ParameterTreeBuilder
                 }
                 else
                 {
-                    node.Add(owner, executionOptions, lastPathPart, subResult);
+                    node.Add(lastPathPart, subResult);
                 }
             }
             catch (Exception ex)
@@ -3226,14 +3224,16 @@ internal static class ParameterTreeBuilder
                     executionOptions,
                     "itgenjuy097",
                     $"To type can't be determined.",
-                    parameterValueNullableString: field.DotnetDataTypeChecked);
+                    parameter1: field.DotnetDataTypeChecked);
             }
 
             var converter = TypeUtility.GetTypeConverter(
                 owner,
                 executionOptions,
                 field,
-                fieldType
+                fieldType,
+                null,
+                null
             );
 
             JsonWalkInfo fi = new JsonWalkInfo(

@@ -57,7 +57,7 @@ static class TranslationExport
         string availableHash;
         // The hash has the form "de|<32 hex digits>|", so identical texts in two languages still
         // give different hashes.
-        using (MD5 md5 = MD5.Create()) availableHash = requestedLanguage + '|' + Encryption.ByteArrayToHexLower(md5.ComputeHash(Encoding.UTF8.GetBytes(fold.ToString()))) + '|';
+        using (MD5 md5 = MD5.Create()) availableHash = requestedLanguage + '|' + Encryption.ByteArrayToHex(context.Owner, context.ExecutionOptions, md5.ComputeHash(Encoding.UTF8.GetBytes(fold.ToString()))).ToLowerInvariant() + '|';
 
         ResultSet result = context.NewResultSet(("hash", "string"), ("status", "string"), ("translations", "string"));
         // When the client hash matches, only the hash and status are sent and the translations

@@ -1,6 +1,18 @@
 using Draritix.Basics;
 using Draritix.Data.Core.Providers.Os;
+using Draritix.Data.Providers.Dummy;
+using Draritix.Data.Providers.IbmDb2;
+using Draritix.Data.Providers.Kdbx;
+using Draritix.Data.Providers.Mkg;
+using Draritix.Data.Providers.MySql;
+using Draritix.Data.Providers.Odbc;
 using Draritix.Data.Providers.Oracle;
+using Draritix.Data.Providers.PostgreSql;
+using Draritix.Data.Providers.Script;
+using Draritix.Data.Providers.SqlServer;
+using Draritix.Data.Providers.Swift;
+using Draritix.Data.Providers.UniversalSqlMsTds;
+using Draritix.Data.Providers.UniversalSqlPostgreSql;
 using System;
 using System.Collections.Generic;
 
@@ -11,6 +23,28 @@ namespace Draritix.Data.Core.Providers;
 /// </summary>
 public static class Providers
 {
+    /// <summary>
+    /// The provider classes of the program by the name that data containers give them (the names of KnownProviders);
+    /// each is registered unless the caller loads a provider of that name itself.
+    /// </summary>
+    private static readonly Dictionary<string, Type> ProviderTypes = new Dictionary<string, Type>
+    {
+        ["Dummy"] = typeof(DummyProvider),
+        ["IbmDb2Udb"] = typeof(IbmDb2Provider),
+        ["InMemoryStorage"] = typeof(InMemoryStorageProvider),
+        ["KeePass"] = typeof(KeePassProvider),
+        ["Mkg"] = typeof(MkgProvider),
+        ["MySql"] = typeof(MySqlProvider),
+        ["Odbc"] = typeof(OdbcProvider),
+        ["PostgreSql"] = typeof(PostgreSqlProvider),
+        ["Script"] = typeof(DraritixScriptProvider),
+        ["SqlServer"] = typeof(SqlServerProvider),
+        ["SwiftMt940Rabo"] = typeof(SwiftMt940RaboProvider),
+        ["UniversalSqlMsTds"] = typeof(UniversalSqlMsTdsProvider),
+        ["UniversalSqlMySql"] = typeof(UniversalSqlMySqlProvider),
+        ["UniversalSqlPostgreSql"] = typeof(UniversalSqlPostgreSqlProvider),
+    };
+
     /// <summary>
     /// Register all providers that can be loaded but are not (yet) loaded.
     /// </summary>
@@ -51,6 +85,11 @@ public static class Providers
 
         // The Oracle provider is always added, under the key OracleManaged.
         actualProvidersToLoad.AddSafe(owner, executionOptions, "OracleManaged", typeof(OracleCoreProvider));
+
+        foreach (KeyValuePair<string, Type> providerType in ProviderTypes)
+        {
+            actualProvidersToLoad.AddOrKeep(owner, executionOptions, providerType.Key, providerType.Value);
+        }
 
         // The OS provider is registered only outside shared environments, so even an allowed cloud
         // administrator does not get it in a shared one.

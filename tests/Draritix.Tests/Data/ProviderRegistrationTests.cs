@@ -1,6 +1,11 @@
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Core.Providers.Os;
+using Draritix.Data.Providers.Dummy;
+using Draritix.Data.Providers.MySql;
+using Draritix.Data.Providers.Odbc;
+using Draritix.Data.Providers.Oracle;
+using Draritix.Data.Providers.PostgreSql;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace Draritix.Tests.Data;
@@ -28,6 +33,24 @@ public class ProviderRegistrationTests
 
         Assert.IsInstanceOfType<OsProvider>(connectionManager.GetActiveDataProviderByName(owner, executionOptions, "os"));
         Assert.IsInstanceOfType<DataDictionaryProvider>(connectionManager.GetActiveDataProviderByName(owner, executionOptions, "DataDictionary"));
+    }
+
+    /// <summary>
+    /// The program's registration of the data core registers the provider classes of the build under the names that
+    /// data containers give, so that a connection of such a type opens its provider.
+    /// </summary>
+    [TestMethod]
+    public void ProgramRegistrationFindsProvidersByConnectionType()
+    {
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+
+        Draritix.Data.Core.Providers.Providers.Register(owner, executionOptions, null, connectionManager, false, null);
+
+        Assert.IsInstanceOfType<OracleCoreProvider>(connectionManager.InstantiateProvider(owner, executionOptions, "OracleManaged"));
+        Assert.IsInstanceOfType<DummyProvider>(connectionManager.InstantiateProvider(owner, executionOptions, "Dummy"));
+        Assert.IsInstanceOfType<OdbcProvider>(connectionManager.InstantiateProvider(owner, executionOptions, "odbc"));
+        Assert.IsInstanceOfType<PostgreSqlProvider>(connectionManager.InstantiateProvider(owner, executionOptions, "PostgreSql"));
+        Assert.IsInstanceOfType<MySqlProvider>(connectionManager.InstantiateProvider(owner, executionOptions, "MySql"));
     }
 
     /// <summary>

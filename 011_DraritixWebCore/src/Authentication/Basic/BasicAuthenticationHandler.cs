@@ -70,7 +70,7 @@ public class BasicAuthenticationHandler : AuthenticationHandler<BasicAuthenticat
         uid ??= Guid.NewGuid();
         var failMessage = $"{message} ({code}, {uid})";
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Return authentication failure: {failMessage}", LoggingLevel.Debug);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Return authentication failure: {failMessage}", null, LoggingLevel.Debug);
 
         // Headers cannot be changed once the response has started, so Retry-After is skipped
         // rather than throwing in that case.
@@ -81,7 +81,7 @@ public class BasicAuthenticationHandler : AuthenticationHandler<BasicAuthenticat
             // culture-formatted "120,0" or "1.200".
             httpContext.Response.Headers[HeaderNames.RetryAfter] = ((int)retryAfterSec).ToString(CultureInfo.InvariantCulture);
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Answering the authentication failure with '{HeaderNames.RetryAfter}: {retryAfterSec:N0}'.", LoggingLevel.Debug, null, null, retryAfterSec * 1000d, retryAfterSec);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Answering the authentication failure with '{HeaderNames.RetryAfter}: {retryAfterSec:N0}'.", null, LoggingLevel.Debug, null, null, retryAfterSec * 1000d, retryAfterSec);
         }
 
         // Monitoring is optional; when no service is registered the failure is only traced.
@@ -166,7 +166,7 @@ public class BasicAuthenticationHandler : AuthenticationHandler<BasicAuthenticat
                     info = await TranslationsHelper.GetTranslationUsingTranslatorService(owner, executionOptions, Context, "fenladex_web_authentication_failed_dot");
                 }
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Rewrote authentication error '{e.GetMessageWithData(owner, executionOptions)}' to {info}.", LoggingLevel.Debug, null, userName);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Rewrote authentication error '{e.GetMessageWithData(owner, executionOptions)}' to {info}.", null, LoggingLevel.Debug, null, userName);
                 // Logging happens in the ReturnAuthenticationFail.
 
                 RetryAfterUtility.TryGetRetryAfterSeconds(owner, executionOptions, e, out var actualRetryAfter);
@@ -183,7 +183,7 @@ public class BasicAuthenticationHandler : AuthenticationHandler<BasicAuthenticat
         {
             var reason = context.AuthenticationFailMessageLabel;
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Basic authentication failed for user '{userName}': {reason}", LoggingLevel.Info);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Basic authentication failed for user '{userName}': {reason}", null, LoggingLevel.Info);
 
             return ReturnAuthenticationFail(owner, executionOptions, Context, context.AuthenticationFailMessageCode, context.AuthenticationFailMessageText, context.AuthenticationFailMessageId, context.AuthenticationFailRetryAfterSec);
         }

@@ -592,7 +592,7 @@ namespace Draritix.Web.Core.RequestThrottling.ConcurrentRequests
                 DraritixSqlException ex = new(owner, executionOptions,
                     "itgentmm007",
                     cantAcquireMessage,
-                    requestUrl: requestUrl);
+                    parameter1: requestUrl);
 
                 ex.Data.AddOrKeepUntyped(owner, executionOptions,
                     "draritix-throttle-name", RequestThrottleConfiguration.Name);
@@ -867,7 +867,7 @@ namespace Draritix.Web.Core.RequestThrottling.ConcurrentRequests
                             "itgentmm076",
                             abandonedMessage,
                             abandonedHint,
-                            requestUrl: requestUrl);
+                            parameter1: requestUrl);
 
                         // This exception carries no free-count data, since the slot is still held
                         // when it is thrown.

@@ -114,7 +114,7 @@ internal class ConcurrentRequestThrottleCache
         {
           ConcurrentRequestThrottle throttle = throttleTask.Result;
 
-          TimeSpan throttleInactive = utcNow - throttle.LastRequestStartUtc;
+          TimeSpan throttleInactive = utcNow - throttle.LastTouchUtc;
           // Both conditions are needed: 30 minutes since the last request start, and nothing in
           // flight, so a long-running request keeps its throttle.
           if (throttleInactive.TotalSeconds >= InactiveThrottleRetentionSeconds && throttle.IsIdle)
@@ -125,7 +125,7 @@ internal class ConcurrentRequestThrottleCache
             {
               // The returned task is not awaited; shutdown continues in the background while the
               // request proceeds.
-              throttle.ShutdownAsync(owner, executionOptions);
+              throttle.UnregisterSemaphore(owner, executionOptions);
             }
           }
         }

@@ -409,7 +409,7 @@ internal static class RowExtractor
                     "itgenjuy051",
                     $"The {self.Name} API returned no values for any of the {allFieldTypes.Count:N0} fields.",
                     $"Contact {self.Name} Support regarding the payload '{displayPayload}'.",
-                    sourceObjectName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+                    naturalKey: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
 
                 errorNoValues.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-extract-row-payload", payload, false);
 

@@ -93,6 +93,10 @@ namespace Draritix.Data
                 // A null credentials object leaves the password null.
                 Password = credentials?.Password;
 
+                // Name is passed as a delegate, so it is read when the delegate is invoked and not
+                // at this point. It is set before the first log on, whose session I/O names it.
+                SetDataContainerId(owner, executionOptions, () => Name);
+
                 pooledConnection = AcquirePooledConnection(
                     owner,
                     executionOptions,
@@ -111,10 +115,6 @@ namespace Draritix.Data
                 }
 
                 PrepareMetadataStructure(owner, executionOptions, sqlExecutionStep, pooledConnection);
-
-                // Name is passed as a delegate, so it is read when the delegate is invoked and not
-                // at this point.
-                SetDataContainerId(owner, executionOptions, () => Name);
 
                 // Version, language and time offset are all queried on the one connection acquired
                 // above.

@@ -227,7 +227,8 @@ public abstract partial class AnsiSqlProviderBase
         var providerAttributeCodes = new HashSet<string>(ProviderAttributes.UniqueCodes, StringComparer.OrdinalIgnoreCase);
         var providerAttributes = structured?.Where(attribute => providerAttributeCodes.Contains(attribute.Name)).ToList() ?? new List<ConnectionStringAttribute>(0);
 
-        foreach (ConnectionStringAttribute attribute in providerAttributes)
+        // An attribute that also belongs in the connection string of the database (such as its database) stays in it.
+        foreach (ConnectionStringAttribute attribute in providerAttributes.Where(attribute => !(ProviderAttributes.TryGetAttributeByCode(attribute.Name, out IProviderAttribute providerAttribute) && providerAttribute.IncludeInDatabaseConnectionString)))
         {
             structured.Remove(attribute.Name);
         }

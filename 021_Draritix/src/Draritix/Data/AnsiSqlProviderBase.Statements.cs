@@ -41,9 +41,24 @@ public abstract partial class AnsiSqlProviderBase
     protected virtual string SqlGetNativeRoutineParameters => null;
 
     /// <summary>
+    /// Statement giving the source of a native routine; none by default.
+    /// </summary>
+    protected virtual string SqlGetNativeRoutineBodySource => null;
+
+    /// <summary>
+    /// Arguments of the statement giving the source of a native routine; those of its parameters by default.
+    /// </summary>
+    protected virtual ParameterList GetNativeRoutineSourceArguments(GlobalState owner, ExecutionOptions executionOptions, NativeRoutine routine) => GetNativeRoutineParameterArguments(owner, executionOptions, routine);
+
+    /// <summary>
     /// Whether the column layout of a statement may be remembered; not by default.
     /// </summary>
     protected virtual bool ColumnMappingCacheSupported => false;
+
+    /// <summary>
+    /// The layout of the columns of a result as the driver reports it; null when the driver reports none (by default).
+    /// </summary>
+    protected virtual ColumnSchemaInfo[] GetColumnSchemaInfo(IDataReader dataReader) => null;
 
     /// <summary>
     /// Whether the layout of a statement can be asked with a describing statement; not by default.
@@ -172,6 +187,16 @@ public abstract partial class AnsiSqlProviderBase
 
             throw HandleException(owner, executionOptions, sqlExecutionStep, connection, exception, sql, parameters);
         }
+    }
+
+    /// <summary>
+    /// Runs a query on the connection and gives the first value of its first row; null when it has no row.
+    /// </summary>
+    protected object RetrieveSimpleScalar(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IConnection connection, string sql, ParameterList parameters, string description)
+    {
+        ResultSet resultSet = RetrieveSimpleResultSet(owner, executionOptions, sqlExecutionStep, connection, sql, parameters, description);
+
+        return resultSet.Data.Count == 0 ? null : resultSet.Data[0][0];
     }
 
     /// <summary>

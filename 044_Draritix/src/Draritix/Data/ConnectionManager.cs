@@ -326,6 +326,13 @@ public partial class ConnectionManager : IProviderManager
     public PreemptiveLoader PreemptiveLoader => Volatile.Read(ref preemptiveLoader);
 
     /// <summary>
+    /// Whether the loader of this session still has work worth continuing for, shortly after the
+    /// user left at <paramref name="leftUtc"/>; false when the session has no loader.
+    /// </summary>
+    public bool PreemptiveLoaderWantsToContinueAfterLeave(DateTime leftUtc)
+        => PreemptiveLoader?.WantsToContinueAfterLeave(leftUtc) == true;
+
+    /// <summary>
     /// The loader which fetches ahead the tables the session is expected to read; created on first use.
     /// </summary>
     public PreemptiveLoader GetPreemptiveLoader(GlobalState owner, ExecutionOptions executionOptions)
@@ -555,6 +562,9 @@ public partial class ConnectionManager : IProviderManager
 
         DbmsOutputWritten?.Invoke(this, arguments);
     }
+
+    /// <inheritdoc/>
+    public bool HasDbmsOutputWrittenHandlers(GlobalState owner, ExecutionOptions executionOptions) => DbmsOutputWritten != null;
 
     /// <summary>
     /// Writes text without ending the line to the DBMS output of a channel.

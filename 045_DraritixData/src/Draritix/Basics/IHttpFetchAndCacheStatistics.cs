@@ -101,4 +101,7 @@ public interface IHttpFetchAndCacheStatistics
 
     /// <summary>Empties the HTTP memory response cache, so the next request fetches again.</summary>
     void ResetHttpMemoryCache(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>Response cache per URL.</summary>
+    System.Collections.Concurrent.ConcurrentDictionary<string, HttpResponseCacheObject> HttpMemoryResponseCache { get; }
 }

@@ -1,6 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Providers.Base;
-using Draritix.Data.Providers.Utility;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -8,7 +6,6 @@ using System.Data.SqlClient;
 using System.Dynamic;
 using System.Linq;
 using System.Security.Cryptography;
-using Utils = Draritix.Data.Providers.Utility.Utils;
 
 namespace Draritix.Data.Providers.DataCache;
 

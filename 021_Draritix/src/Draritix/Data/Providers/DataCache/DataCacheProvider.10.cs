@@ -4,7 +4,6 @@ using System;
 using System.Text;
 using System.Threading.Tasks;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using static Draritix.Basics.Helpers;
 
 namespace Draritix.Data.Providers.DataCache;

@@ -3,8 +3,6 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Draritix.Basics;
-using Draritix.Data.Providers.AnsiSql;
-using Draritix.Data.Query;
 
 namespace Draritix.Data.Providers.DataCache;
 

@@ -1,8 +1,6 @@
 using Draritix.Basics;
 
 using Draritix.Data;
-using Draritix.Data.DataCache;
-using Draritix.Data.DataCache.EventLogModel;
 using Npgsql;
 using System;
 using System.Collections.Generic;

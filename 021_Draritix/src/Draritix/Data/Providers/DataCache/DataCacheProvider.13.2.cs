@@ -983,7 +983,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           owner,
           executionOptions,
           idDatabaseColumnDefinition,
-          CompareOperator.Equal,
+          CompareOperator.Equals,
           dcTable.Id);
       ParameterList
         parameterList =
@@ -1207,7 +1207,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           owner,
           executionOptions,
           idDatabaseColumnDefinition,
-          CompareOperator.Equal,
+          CompareOperator.Equals,
           dcTable.Id);
       ParameterList
         parameterList =
@@ -1448,7 +1448,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           owner,
           executionOptions,
           idDatabaseColumnDefinition,
-          CompareOperator.Equal,
+          CompareOperator.Equals,
           dcDataContainer.Id);
       ParameterList
         parameterList =

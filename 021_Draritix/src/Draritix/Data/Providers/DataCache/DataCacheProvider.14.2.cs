@@ -3,16 +3,8 @@ using System.Collections.Generic;
 using System.Data.Common;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.Database;
-using Draritix.Data.Providers.Database.Ansi;
-using Draritix.Data.Providers.Sql;
-using Draritix.Data.Providers.Streams;
 
 using static Draritix.Basics.Helpers;
-using static Draritix.Data.Providers.DataCache.DataCacheDatabaseColumns;
-using static Draritix.Data.Providers.DataCache.DataCacheDatabaseTables;
-using static Draritix.Data.Providers.DataCache.DataCacheDatabaseViews;
-using static Draritix.Data.Providers.DataCache.DataCacheUtil;
 
 using RowType = System.Collections.Generic.IDictionary<string, object?>;
 using static Draritix.Basics.StringifyFormat;

@@ -173,8 +173,8 @@ namespace Draritix.Data.Providers.DataCache
                                         tablePartitionVersionTableFieldCollection.Add(owner, executionOptions, tablePartitionIdColumn);
 
                                         QueryObject deleteTablePartitionVersionQueryObject = new QueryObject();
-                                        deleteTablePartitionVersionQueryObject.AddFilter(owner, executionOptions, tableIdColumn, CompareOperator.Equal, table.Id);
-                                        deleteTablePartitionVersionQueryObject.AddFilter(owner, executionOptions, tablePartitionIdColumn, CompareOperator.Equal, tablePartition.Partition.Id);
+                                        deleteTablePartitionVersionQueryObject.AddFilter(owner, executionOptions, tableIdColumn, CompareOperator.Equals, table.Id);
+                                        deleteTablePartitionVersionQueryObject.AddFilter(owner, executionOptions, tablePartitionIdColumn, CompareOperator.Equals, tablePartition.Partition.Id);
 
                                         // Partition version rows are deleted before the partition
                                         // row they belong to. This count only goes into the event
@@ -198,8 +198,8 @@ namespace Draritix.Data.Providers.DataCache
                                         tablePartitionTableFieldCollection.Add(owner, executionOptions, tablePartitionIdColumn);
 
                                         QueryObject deleteTablePartitionQueryObject = new QueryObject();
-                                        deleteTablePartitionQueryObject.AddFilter(owner, executionOptions, tableIdColumn, CompareOperator.Equal, table.Id);
-                                        deleteTablePartitionQueryObject.AddFilter(owner, executionOptions, tablePartitionIdColumn, CompareOperator.Equal, tablePartition.Partition.Id);
+                                        deleteTablePartitionQueryObject.AddFilter(owner, executionOptions, tableIdColumn, CompareOperator.Equals, table.Id);
+                                        deleteTablePartitionQueryObject.AddFilter(owner, executionOptions, tablePartitionIdColumn, CompareOperator.Equals, tablePartition.Partition.Id);
 
                                         result =
                                             m_providerOptimized
@@ -494,8 +494,8 @@ namespace Draritix.Data.Providers.DataCache
                         {
                             QueryObject tablePartitionQuery = new QueryObject();
 
-                            tablePartitionQuery.AddFilter(owner, executionOptions, DcField.TablePartition.Table, CompareOperator.Equal, dcTable.Id);
-                            tablePartitionQuery.AddFilter(owner, executionOptions, DcField.TablePartition.Partition, CompareOperator.Equal, partitionCodeToAssign,
+                            tablePartitionQuery.AddFilter(owner, executionOptions, DcField.TablePartition.Table, CompareOperator.Equals, dcTable.Id);
+                            tablePartitionQuery.AddFilter(owner, executionOptions, DcField.TablePartition.Partition, CompareOperator.Equals, partitionCodeToAssign,
                                 dataProvider: dataProvider);
 
                             var queryResult = m_providerOptimized.Query(owner, executionOptions, sqlExecutionStep, DcField.DcFields[C_DC_SCHEMA_NAME][C_DC_TABLE_PARTITION_NAME], tablePartitionQuery);

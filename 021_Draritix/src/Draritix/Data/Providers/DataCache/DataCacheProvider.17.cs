@@ -124,11 +124,11 @@ namespace Draritix.Data.Providers.DataCache
           );
 
         var queryObject = new QueryObject();
-        queryObject.AddFilter(owner, executionOptions, entitiesWithRequiredFields["type"], CompareOperator.Equal, "WEBHOOK");
+        queryObject.AddFilter(owner, executionOptions, entitiesWithRequiredFields["type"], CompareOperator.Equals, "WEBHOOK");
         // Only rows not yet forwarded are updated, whatever maxIncomingMessageId is, so marking
         // the same range twice updates 0 rows the second time.
-        queryObject.AddFilter(owner, executionOptions, entitiesWithRequiredFields["forwarded_flag"], CompareOperator.Equal, 'N');
-        queryObject.AddFilter(owner, executionOptions, entitiesWithRequiredFields["appl_partition_c"], CompareOperator.Equal, partitionCode);
+        queryObject.AddFilter(owner, executionOptions, entitiesWithRequiredFields["forwarded_flag"], CompareOperator.Equals, 'N');
+        queryObject.AddFilter(owner, executionOptions, entitiesWithRequiredFields["appl_partition_c"], CompareOperator.Equals, partitionCode);
 
         // Without an id every matching row is marked; with one, rows with ids up to and including
         // it.
@@ -140,14 +140,14 @@ namespace Draritix.Data.Providers.DataCache
         }
 
         var filterTableFullName = new FilterGroup(owner, executionOptions);
-        filterTableFullName.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "table_full_qualified_name", "string"), CompareOperator.Equal, fullQualifiedName);
+        filterTableFullName.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "table_full_qualified_name", "string"), CompareOperator.Equals, fullQualifiedName);
         queryObject.AddFilterGroup(filterTableFullName);
 
         // The OR between object and sub-object entity sits in its own group, so it does not loosen
         // the other filters, which are all combined.
         var filterWebhookTopic = new FilterGroup(owner, executionOptions);
-        filterWebhookTopic.Add(owner, executionOptions, entitiesWithRequiredFields["object_entity"], CompareOperator.Equal, webhookTopic);
-        filterWebhookTopic.Add(owner, executionOptions, entitiesWithRequiredFields["subobject_entity"], CompareOperator.Equal, webhookTopic, LogicalOperator.Or);
+        filterWebhookTopic.Add(owner, executionOptions, entitiesWithRequiredFields["object_entity"], CompareOperator.Equals, webhookTopic);
+        filterWebhookTopic.Add(owner, executionOptions, entitiesWithRequiredFields["subobject_entity"], CompareOperator.Equals, webhookTopic, LogicalOperator.Or);
         queryObject.AddFilterGroup(filterWebhookTopic);
 
         var parameterList = new ParameterList();
@@ -247,7 +247,7 @@ namespace Draritix.Data.Providers.DataCache
             DraritixTrace.WriteLine(owner, executionOptions, $"Delete handled incoming messages older than {metadata_forwarded_incoming_messages_can_be_deleted_before} (retention period is {SecondsRetentionForwardedIncomingMessagesDefaulted} seconds).", "itgendch944", LoggingLevel.Warning);
 
             var queryObject = new QueryObject();
-            queryObject.AddFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "forwarded_flag", "char"), CompareOperator.Equal, 'Y');
+            queryObject.AddFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "forwarded_flag", "char"), CompareOperator.Equals, 'Y');
             queryObject.AddFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_forwarded", "datetime"), CompareOperator.LessThan, metadata_forwarded_incoming_messages_can_be_deleted_before);
             // Caps each delete at one batch, which the loop's end condition depends on.
             queryObject.NumberOfRows = _MAXIMUM_SINGLE_RUN_DELETION_ROWS;

@@ -1,5 +1,4 @@
 using System;
-using Draritix.Data.Interfaces;
 using Draritix.Basics;
 using Draritix.Data.Providers;
 using static Draritix.Basics.Helpers;
@@ -207,7 +206,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             var dateCopyActivatedColumn           = metadataUpdatedEntityCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_copy_activated", "datetime"));
             var dateSmartActivatedColumn          = metadataUpdatedEntityCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_smart_activated", "datetime"));
             var queryObject                       = new QueryObject();
-            queryObject.AddFilter(owner, executionOptions, resourceProperty, CompareOperator.Equal, dataCacheTablePartition.Id, null, LogicalOperator.None, EquationOperation.None);
+            queryObject.AddFilter(owner, executionOptions, resourceProperty, CompareOperator.Equals, dataCacheTablePartition.Id, null, LogicalOperator.None, EquationOperation.None);
 
             var metadataUpdatedParameterList      = new ParameterList();
             metadataUpdatedParameterList.Add(owner, executionOptions, seedingApproachColumn.Name, "char", targetSeedingApproach);

@@ -129,7 +129,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     executionOptions,
                     "type",
                     "string"),
-                CompareOperator.Equal,
+                CompareOperator.Equals,
                 "WEBHOOK");
 
             incomingMessages.AddFilter(
@@ -140,7 +140,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     executionOptions,
                     "appl_partition_c",
                     "string"),
-                CompareOperator.Equal,
+                CompareOperator.Equals,
                 partitionCode);
 
             incomingMessages.AddFilter(
@@ -151,7 +151,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     executionOptions,
                     "forwarded_flag",
                     "char"),
-                CompareOperator.Equal,
+                CompareOperator.Equals,
                 'N');
 
             FilterGroup fg1 = new FilterGroup(owner, executionOptions);
@@ -164,7 +164,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     executionOptions,
                     "table_full_qualified_name",
                     "string"),
-                CompareOperator.Equal,
+                CompareOperator.Equals,
                 fullQualifiedName,
                 EquationOperation.None);
 
@@ -180,7 +180,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     executionOptions,
                     "object_entity",
                     "string"),
-                CompareOperator.Equal,
+                CompareOperator.Equals,
                 /* object entity name in webhook */ objectDefinition.WebhookTopic,
                 EquationOperation.None);
 
@@ -194,7 +194,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     executionOptions,
                     "subobject_entity",
                     "string"),
-                CompareOperator.Equal,
+                CompareOperator.Equals,
                 /* object entity name in webhook */ objectDefinition.WebhookTopic,
                 LogicalOperator.Or,
                 EquationOperation.None);
@@ -521,7 +521,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                 executionOptions,
                                 GetPartitionTablePartitionIdColumnName(owner, executionOptions),
                                 "decimal"),
-                            CompareOperator.Equal,
+                            CompareOperator.Equals,
                             currentlyActiveTablePartitionVersion.Id);
 
                         (ActionResultStatus Status,
@@ -655,7 +655,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                 owner,
                                 executionOptions,
                                 primaryKeyDbColumnDefinition,
-                                CompareOperator.Equal,
+                                CompareOperator.Equals,
                                 primaryKeyValuesChanged.First());
                             incrementalDataFetchOnLowerHigher.AddFilter(
                                 owner,

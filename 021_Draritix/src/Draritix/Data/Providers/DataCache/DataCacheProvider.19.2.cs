@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Reflection;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers;
 
 namespace Draritix.Data.Providers.DataCache;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using Draritix.Basics;
 using static Draritix.Basics.Helpers;
-using Draritix.Data.Query;
 
 namespace Draritix.Data.Providers.DataCache;
 

@@ -10,8 +10,6 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.Generic;
 
 using Newtonsoft.Json;
 

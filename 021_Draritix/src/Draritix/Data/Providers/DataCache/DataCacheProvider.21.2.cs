@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.CloudServiceProvider;
 
 namespace Draritix.Data.Providers.DataCache;
 

@@ -1097,7 +1097,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 owner,
                 executionOptions,
                 codeColumn,
-                CompareOperator.Equal,
+                CompareOperator.Equals,
                 sessionHeartBeat.Code
             );
 

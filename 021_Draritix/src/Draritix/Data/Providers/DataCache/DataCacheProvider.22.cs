@@ -1,13 +1,10 @@
 using Draritix.Basics;
-using Draritix.OData;
 
 using System;
 using System.Data.Common;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
 
-using Draritix.Data.Performance;
-using Draritix.Query;
 
 namespace Draritix.Data.Providers.DataCache;
 
@@ -83,7 +80,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             queryObject.AddFilter(owner
                                 , executionOptions
                                 , idDatabaseColumn
-                                , CompareOperator.Equal
+                                , CompareOperator.Equals
                                 , found.Id
                                  );
 
@@ -195,7 +192,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             queryObject.AddFilter(owner
                                 , executionOptions
                                 , idDatabaseColumn
-                                , CompareOperator.Equal
+                                , CompareOperator.Equals
                                 , found.Id
                                  );
 
@@ -298,7 +295,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             queryObject.AddFilter(owner
                                 , executionOptions
                                 , idDatabaseColumn
-                                , CompareOperator.Equal
+                                , CompareOperator.Equals
                                 , found.Id
                                  );
 
@@ -415,7 +412,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             queryObject.AddFilter(owner
                                 , executionOptions
                                 , idDatabaseColumn
-                                , CompareOperator.Equal
+                                , CompareOperator.Equals
                                 , found.Id
                                  );
 
@@ -530,7 +527,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             queryObject.AddFilter(owner
                                 , executionOptions
                                 , idDatabaseColumn
-                                , CompareOperator.Equal
+                                , CompareOperator.Equals
                                 , found.Id
                                  );
 
@@ -645,7 +642,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             queryObject.AddFilter(owner
                                 , executionOptions
                                 , idDatabaseColumn
-                                , CompareOperator.Equal
+                                , CompareOperator.Equals
                                 , found.Id
                                  );
 

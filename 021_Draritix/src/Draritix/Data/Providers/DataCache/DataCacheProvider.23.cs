@@ -1,9 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Querying;
-using Draritix.Data.Providers.DataCache.Model;
-using Draritix.Data.Providers.Sql;
-using Draritix.Data.Providers.Sql.Hashing;
-using Draritix.Data.Providers.Sql.Model.MetaData;
 
 namespace Draritix.Data.Providers.DataCache;
 

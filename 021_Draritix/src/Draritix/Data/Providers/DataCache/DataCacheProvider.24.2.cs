@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Expressions.Query;
-using Draritix.Data.QueryOptimization;
-using Draritix.Data.Replication;
 
 namespace Draritix.Data.Providers.DataCache;
 

@@ -1,4 +1,3 @@
-using Draritix.Data.Providers.FileSystem;
 using Draritix.Basics;
 
 namespace Draritix.Data.Providers.DataCache;

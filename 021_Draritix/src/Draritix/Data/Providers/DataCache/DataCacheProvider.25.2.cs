@@ -141,7 +141,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     var mainViewPostfixColumn = columns.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "lv_overall_view_name_postfix", "string"));
 
                     var queryObject = new QueryObject();
-                    queryObject.AddFilter(owner, executionOptions, nameColumn, CompareOperator.Equal, sourceDataContainerId);
+                    queryObject.AddFilter(owner, executionOptions, nameColumn, CompareOperator.Equals, sourceDataContainerId);
                     (ActionResultStatus returnValue, ResultSet? returnValue2, _) = provider.Fetch(owner, executionOptions, sqlExecutionStep, columns, queryObject);
                     // Each metadata request is counted once, both here and after the insert and
                     // read-back.
@@ -313,8 +313,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 var nameColumn = columns.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "name", "string"));
 
                 var queryObject = new QueryObject();
-                queryObject.AddFilter(owner, executionOptions, dataContainerIdColumn, CompareOperator.Equal, dataContainer.Id);
-                queryObject.AddFilter(owner, executionOptions, nameColumn, CompareOperator.Equal, partitionName);
+                queryObject.AddFilter(owner, executionOptions, dataContainerIdColumn, CompareOperator.Equals, dataContainer.Id);
+                queryObject.AddFilter(owner, executionOptions, nameColumn, CompareOperator.Equals, partitionName);
                 (ActionResultStatus returnValue, ResultSet? returnValue2, _) = provider.Fetch(owner, executionOptions, sqlExecutionStep, columns, queryObject);
                 AddAmountOfRequestsForLevel(owner, executionOptions, sqlExecutionStep, "count-metadata-partitions-select", 1);
                 var result = returnValue;

@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers;
 using JetBrains.Annotations;
 using System;

@@ -153,11 +153,11 @@ public partial class DataCacheProvider :
         // Together with the ptn_id filter, this must narrow the update to the single partition row
         // checked below.
         queryObject.AddFilter(bs, executionOptions
-            , tbe_id, CompareOperator.Equal
+            , tbe_id, CompareOperator.Equals
             , tpv.TbeId
             );
         queryObject.AddFilter(bs, executionOptions
-            , ptn_id, CompareOperator.Equal
+            , ptn_id, CompareOperator.Equals
             , tpv.PtnId
             );
 

@@ -2,12 +2,7 @@ using System;
 using System.Collections.Concurrent;
 
 using Draritix.Basics;
-using Draritix.Data.BatchUtils;
-using Draritix.Data.DataLabs;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.DataCache.Domain;
 using Draritix.Data.Providers.OData;
-using Draritix.Interface.Data.Model.ServiceDescription;
 
 namespace Draritix.Data.Providers.DataCache
 {
@@ -93,7 +88,7 @@ namespace Draritix.Data.Providers.DataCache
             //
             var updateQueryObject = new QueryObject();
             // The row is matched by comparing its id column with the partition's Id.
-            updateQueryObject.AddFilter(bs, executionOptions, fieldId, CompareOperator.Equal, currentTablePartition.Id);
+            updateQueryObject.AddFilter(bs, executionOptions, fieldId, CompareOperator.Equals, currentTablePartition.Id);
 
             // The count comes from the version being recorded. A version with no row count counts
             // as 0 rows in first, last, max and total.
@@ -309,7 +304,7 @@ namespace Draritix.Data.Providers.DataCache
             // Query definition object to identify the row to change.
             //
             var updateQueryObject                       = new QueryObject();
-            updateQueryObject.AddFilter(bs, executionOptions, fieldId, CompareOperator.Equal, currentTable.Id);
+            updateQueryObject.AddFilter(bs, executionOptions, fieldId, CompareOperator.Equals, currentTable.Id);
 
             var insertParameters = new ParameterList();
 

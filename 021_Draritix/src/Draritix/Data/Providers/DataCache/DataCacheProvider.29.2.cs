@@ -1,7 +1,5 @@
 using System;
 using Draritix.Basics;
-using Draritix.Data.Providers.CData;
-using Draritix.Data.Providers.Parser;
 
 namespace Draritix.Data.Providers.DataCache
 {
@@ -28,7 +26,7 @@ namespace Draritix.Data.Providers.DataCache
             QueryObject filter = new QueryObject();
             // Only the partition's Id is used in the filter, so exactly one row is expected to
             // match.
-            filter.AddFilter(bs, executionOptions, dbcIdentifier, CompareOperator.Equal, tablePartition.Id);
+            filter.AddFilter(bs, executionOptions, dbcIdentifier, CompareOperator.Equals, tablePartition.Id);
 
             ParameterList primaryValues = new ParameterList();
             primaryValues.Add(bs, executionOptions, dbcViewName.Name, "string", tablePartition.LogicalPartitionViewName);
@@ -91,7 +89,7 @@ namespace Draritix.Data.Providers.DataCache
             SetDataModelUpdateSwitches(bs, executionOptions, sqlExecutionStep, sp, entityFieldCollection, primaryValues, "itgendch741");
             SetFieldEncryption(bs, executionOptions, sqlExecutionStep, sp, entityFieldCollection, primaryValues, true);
 
-            filter.AddFilter(bs, executionOptions, dbcIdentifier, CompareOperator.Equal, tablePartitionVersion.Id);
+            filter.AddFilter(bs, executionOptions, dbcIdentifier, CompareOperator.Equals, tablePartitionVersion.Id);
 
             ResultSet resultSet = null;
             var dmlReturn = sp.Update(bs, executionOptions, sqlExecutionStep, entityFieldCollection, filter, primaryValues, resultSet);

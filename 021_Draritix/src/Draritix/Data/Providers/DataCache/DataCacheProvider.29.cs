@@ -1,8 +1,6 @@
 using System.Data.Common;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.Expression;
-using Draritix.Data.Providers.Objects;
 
 using Microsoft.OData.Edm;
 
@@ -105,7 +103,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
           // This name filter is reused for the re-select after the insert, so that fetch returns
           // the newly inserted row.
-          metadataFilter.AddFilter(owner, executionOptions, fieldName, CompareOperator.Equal, sourceDataContainerId);
+          metadataFilter.AddFilter(owner, executionOptions, fieldName, CompareOperator.Equals, sourceDataContainerId);
 
           tuple =
             engine.Fetch(
@@ -359,8 +357,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         QueryObject metadataFilter = new QueryObject();
 
-        metadataFilter.AddFilter(owner, executionOptions, dcrId, CompareOperator.Equal, dataContainer.Id);
-        metadataFilter.AddFilter(owner, executionOptions, name, CompareOperator.Equal, partitionName);
+        metadataFilter.AddFilter(owner, executionOptions, dcrId, CompareOperator.Equals, dataContainer.Id);
+        metadataFilter.AddFilter(owner, executionOptions, name, CompareOperator.Equals, partitionName);
 
         ActionResultStatus retrievedResultStatus;
         (retrievedResultStatus, resultSet, _) =

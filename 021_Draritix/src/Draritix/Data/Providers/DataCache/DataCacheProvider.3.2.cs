@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 
 
 namespace Draritix.Data.Providers.DataCache;

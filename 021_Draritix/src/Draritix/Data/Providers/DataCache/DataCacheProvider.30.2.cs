@@ -1,13 +1,10 @@
 #nullable enable
 
 using Draritix.Basics;
-using Draritix.Data.Providers.Ansi;
-using Draritix.Infra.Performance;
 using System;
 using System.Data.Odbc;
 using System.Net.Http.Headers;
 using System.Text.Json;
-using Draritix.Infra.Conversion;
 
 namespace Draritix.Data.Providers.DataCache
 {

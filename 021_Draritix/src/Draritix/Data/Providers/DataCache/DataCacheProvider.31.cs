@@ -1,58 +1,11 @@
-using Draritix.Basics.DataCache.DataModel;
-using Draritix.Basics.Providers;
-using Draritix.Data.Providers.InformationSchema;
-using Draritix.Data.Providers.Registries;
 using Microsoft.OData.Edm;
 using System.Data;
 using System.Linq.Expressions;
 using static Draritix.Basics.StringifyFormat;
 
-using static Draritix.Basics.DataCache.DataModel.Column;
-using static Draritix.Basics.DataCache.DataModel.DcDcr;
-using static Draritix.Basics.DataCache.DataModel.DcDefLd;
-using static Draritix.Basics.DataCache.DataModel.DcDefSt;
-using static Draritix.Basics.DataCache.DataModel.DcDx;
-using static Draritix.Basics.DataCache.DataModel.DcMe;
-using static Draritix.Basics.DataCache.DataModel.DcModifiedRow;
-using static Draritix.Basics.DataCache.DataModel.DcMtd;
-using static Draritix.Basics.DataCache.DataModel.DcParRow;
-using static Draritix.Basics.DataCache.DataModel.DcPurgeModifiedRows;
-using static Draritix.Basics.DataCache.DataModel.PtnDataSql;
-using static Draritix.Basics.DataCache.DataModel.PtnModifiedRowsSql;
-using static Draritix.Basics.DataCache.DataModel.PtnObSql;
-using static Draritix.Basics.DataCache.DataModel.PtnRecSql;
-using static Draritix.Basics.DataCache.DataModel.PtnSql;
-using static Draritix.Basics.DataCache.DataModel.PtnTrSql;
-using static Draritix.Basics.DataCache.DataModel.PtnUpdMdSql;
-using static Draritix.Basics.DataCache.DataModel.PtnUpdSql;
-using static Draritix.Basics.DataCache.DataModel.PtnViewCreateSql;
-using static Draritix.Basics.DataCache.DataModel.PtnViewDropSql;
-using static Draritix.Basics.DataCache.DataModel.T;
-using static Draritix.Basics.DataCache.DataModel.TableOrView;
-using static Draritix.Basics.DataCache.DataModel.TPar;
-using static Draritix.Basics.DataCache.DataModel.TPdlDat;
-using static Draritix.Basics.DataCache.DataModel.TPmdlDat;
-using static Draritix.Basics.DataCache.DataModel.TPmdlDel;
-using static Draritix.Basics.DataCache.DataModel.TPmdlDro;
-using static Draritix.Basics.DataCache.DataModel.TPmdlIns;
-using static Draritix.Basics.DataCache.DataModel.TPmdlUpd;
-using static Draritix.Basics.DataCache.DataModel.TRec;
-using static Draritix.Basics.DataCache.DataModel.TrFkDemand;
-using static Draritix.Basics.DataCache.DataModel.TrPkDemand;
-using static Draritix.Basics.DataCache.DataModel.TrRowChange;
-using static Draritix.Basics.DataCache.DataModel.TTap;
-using static Draritix.Basics.DataCache.DataModel.TTcrt;
-using static Draritix.Basics.DataCache.DataModel.TTtap;
-using static Draritix.Basics.DataCache.DataModel.TttMdlDat;
-using static Draritix.Basics.DataCache.DataModel.TUpds;
-using static Draritix.Basics.DataDefinition.ParquetDataDefinition;
 using static Draritix.Basics.Helpers;
 using static Draritix.Basics.DraritixTrace;
-using static Draritix.Data.Providers.PreShared.Hash;
-using static Draritix.Logic.Parquet.Exec;
-using static Draritix.Trace.Client.Exec;
 using DataColumn=System.Data.DataColumn;
-using MetadataTableFunctionRegistry=Draritix.Data.Providers.Registries.MetadataTableFunctionRegistry;
 
 // ReSharper disable All
 
@@ -89,7 +42,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             pr,
             pv,
             idColumn,
-            CompareOperator.Equal,
+            CompareOperator.Equals,
             tp.Id);
 
         var pw = new ParameterList();
@@ -251,7 +204,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             pr,
             pv,
             idColumn,
-            CompareOperator.Equal,
+            CompareOperator.Equals,
             tpv.Id);
 
         ResultSet jg = null;

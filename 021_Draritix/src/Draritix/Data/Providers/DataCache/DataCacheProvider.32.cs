@@ -4,15 +4,7 @@ using System.Net.Http;
 using System.Xml.XPath;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Persistence;
-using Draritix.Producer.ExecutionPlan;
-using Draritix.Producer.Progress;
-using Draritix.Producer.Provider;
-using Draritix.Producer.Detect;
 
-using Draritix.Data.Interfaces;
-using Draritix.Producer.Query.DynamicData;
-using Draritix.Util;
 
 using static Draritix.Basics.DraretroBasicUtility;
 

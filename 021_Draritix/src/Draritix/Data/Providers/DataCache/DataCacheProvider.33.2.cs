@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 
 namespace Draritix.Data.Providers.DataCache
 {
@@ -2452,7 +2451,7 @@ namespace Draritix.Data.Providers.DataCache
 
                     // Restricts the copied query to rows of this table partition version by ID, on
                     // top of whatever filters the caller's query already had.
-                    clone.AddFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, WantedFactDcTpnColumnName(), "decimal"), CompareOperator.Equal, tablePartitionVersion.Id);
+                    clone.AddFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, WantedFactDcTpnColumnName(), "decimal"), CompareOperator.Equals, tablePartitionVersion.Id);
 
                     YieldedResultSet replacementDetails = null;
 

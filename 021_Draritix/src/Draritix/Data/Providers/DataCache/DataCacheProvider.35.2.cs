@@ -5,13 +5,6 @@ using System.Linq;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Five;
-using Draritix.Five.ProviderSupport;
-using Draritix.QueryProcessing.Endpoints;
-using Draritix.Scheduling;
-using Draritix.Sql.Render;
-using Draritix.Util;
-using Draritix.Util.Trial;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.Providers.Utility;
-using QueryAssist.Interfaces;
 
 namespace Draritix.Data.Providers.DataCache
 {

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Manipulation;
-using Draritix.Data.Metadata;
-using Draritix.Data.Querying;
-using Draritix.Data.Storage;
-using Draritix.Interfaces;
 
 // ReSharper disable NotResolvedInText
 
@@ -384,7 +379,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           var columns          = CreateEntityFieldCollection(gs, eo, sqlExecutionStep, dcEntityObjectDefinition.TableName, dcEntityObjectDefinition.GetFields(gs, eo, sqlExecutionStep), DataCacheFieldSource(gs, eo));
           var filter           = new QueryObject();
 
-          filter.AddFilter(gs, eo, TableIdColumnName(gs, eo), CompareOperator.Equal, table.Id);
+          filter.AddFilter(gs, eo, TableIdColumnName(gs, eo), CompareOperator.Equals, table.Id);
 
           var queryParameters = new ParameterList();
 

@@ -7,10 +7,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.Abstract;
-using Draritix.Data.Providers.Ansi;
-using Draritix.Data.Providers.Plan.Concrete;
-using Draritix.Interface.Providers.Parameters;
 
 namespace Draritix.Data.Providers.DataCache;
 

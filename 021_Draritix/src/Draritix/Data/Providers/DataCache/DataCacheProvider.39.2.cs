@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Presentation;
 using System;
 using System.Collections.Concurrent;
 using System.Text.Json;

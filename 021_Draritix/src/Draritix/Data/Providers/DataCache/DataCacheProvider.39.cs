@@ -6,9 +6,7 @@ using System.Data.Common;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.Generic;
 
-using Draritix.Data.Interfaces;
 
 namespace Draritix.Data.Providers.DataCache
 {

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers.OData;
-using Draritix.SqlExecution;
 
 using System;
 using System.Collections.Concurrent;

@@ -1,10 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Common.Compression;
-using Draritix.Data.Common.Entity;
-using Draritix.Data.Connections.FileSystem;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Draritix;
-using Draritix.Data.Providers.Network;
 using System;
 using System.Buffers;
 using System.Collections.Concurrent;
@@ -13,7 +7,6 @@ using System.Data.Common;
 using System.Dynamic;
 using System.Linq;
 using System.Threading;
-using static Draritix.Data.Providers.DataCache.ODataEndpointMetadata;
 using Expression = System.Linq.Expressions.Expression;
 
 

@@ -4,10 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using Draritix.Basics;
-using Draritix.Data.ADO;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.DataCache.TableDefinitions;
-using Draritix.Data.Providers.DataCache.Utility;
 
 namespace Draritix.Data.Providers.DataCache;
 

@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using Draritix.Basics;
-using Draritix.Data.Providers.DataCache.Classes;
 
 namespace Draritix.Data.Providers.DataCache;
 

@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Linq;
 using System.Threading.Tasks;
 using Draritix.Basics;
-using Draritix.Data.Generic;
 using Newtonsoft.Json;
 using Npgsql.PostgresTypes;
 

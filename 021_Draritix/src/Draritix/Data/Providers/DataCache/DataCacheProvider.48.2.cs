@@ -7,14 +7,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO.Compression;
 
 using Draritix.Basics;
-using Draritix.Data.ADO;
-using Draritix.Data.Expressions;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.DataCache.Telemetry;
-using Draritix.Data.Providers.Orchestra.Settings;
-using Draritix.Data.SqlServer.Customization;
-using Draritix.Data.TransactionProcessing;
-using Draritix.Telemetry;
 
 using Npgsql;
 

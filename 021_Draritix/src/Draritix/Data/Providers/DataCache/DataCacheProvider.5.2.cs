@@ -9,40 +9,14 @@ using System.Reflection;
 using System.Security.Principal;
 using System.Threading;
 using System.Threading.Tasks;
-using Draritix.Prague.Security;
-using Draritix.Data.Diagnostics;
-using Draritix.Data.Diagnostics.Telemetry;
-using Draritix.Data.Fundamentals.Generic;
-using Draritix.Data.Marketplace;
-using Draritix.Data.Providers.Functionality;
-using Draritix.Data.Providers.DraritixCloudy;
 using Draritix.Data.Providers.Oracle;
-using Draritix.Data.Providers.Postgres;
 using Draritix.Data.Providers.SqlServer;
-using Draritix.Data.Providers.System;
 
 using Draritix.Basics;
 
 using Draritix;
 using Draritix.Data;
-using Draritix.Data.DataSource;
-using Draritix.Data.Diagnostics.Wellknown;
-using Draritix.Data.Diagnostics.Api;
-using Draritix.Data.Expressions;
-using Draritix.Data.Log;
-using Draritix.Data.Parsing;
-using Draritix.Data.Parsing.Condition;
-using Draritix.Data.Parsing.FromHelpers;
-using Draritix.Data.Parsing.Statements;
-using Draritix.Data.Providers.Generic;
-using Draritix.Data.Queries;
-using Draritix.Data.Providers.DataLoading;
-using Draritix.Data.Providers.Interfaces;
-using Draritix.Data.Transaction;
-using Draritix.Data.Types;
-using Draritix.Products;
 
-using static Draritix.Prague.Helpers;
 
 namespace Draritix.Data.Providers.DataCache
 {

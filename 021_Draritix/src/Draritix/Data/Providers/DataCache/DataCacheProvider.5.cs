@@ -1064,7 +1064,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                                     // The update targets only the row whose Id was read inside
                                     // this lock.
-                                    queryObjectToRegister.AddFilter(owner, executionOptions, idColumn, CompareOperator.Equal, existingStatistics.Id, null, LogicalOperator.And, EquationOperation.None);
+                                    queryObjectToRegister.AddFilter(owner, executionOptions, idColumn, CompareOperator.Equals, existingStatistics.Id, null, LogicalOperator.And, EquationOperation.None);
 
                                     var updateParameters = new ParameterList();
 

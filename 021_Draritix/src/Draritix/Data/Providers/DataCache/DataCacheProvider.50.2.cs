@@ -1,11 +1,5 @@
 using System.Data.Common;
 using Draritix.Basics;
-using Draritix.Data.Informatics;
-using Draritix.Data.Providers.DataCache.Mappings;
-using Draritix.Data.Providers.DataCache.Tables;
-using Draritix.Data.Providers.DataCache.Using;
-using Draritix.Data.Providers.Types;
-using Draritix.Data.Types;
 
 namespace Draritix.Data.Providers.DataCache
 {

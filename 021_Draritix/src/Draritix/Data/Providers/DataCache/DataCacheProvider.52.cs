@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.Interface;
-using Draritix.DataCaching.Interface;
 
 namespace Draritix.Data.Providers.DataCache;
 
@@ -121,7 +119,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     // Rows in other states are left untouched.
                     QueryObject query = new QueryObject();
 
-                    query.AddFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "state", "char"), CompareOperator.Equal, "R");
+                    query.AddFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "state", "char"), CompareOperator.Equals, "R");
 
                     UpdateField(owner, executionOptions, backingDatabaseProvider, partitionVersionTable, "active_flag", 'Y', query, "char", sqlExecutionStep);
 

@@ -11,25 +11,14 @@ using System.Text.Json;
 using Microsoft.Data.SqlClient;
 
 using Draritix.Data;
-using Draritix.Data.ProviderFramework;
-using Draritix.Data.Simple.ExpressionEvaluator;
-using Draritix.SqlParser.Dcl;
-using Draritix.Util;
-using Draritix.Data.Providers.Access;
 
 using Draritix.Data.Providers.Rest;
 
 using Draritix.Basics;
-using Draritix.SqlParser.Dml;
-using Draritix.SqlParser.Ddl;
 
 using Npgsql;
-using Draritix.SqlParser;
 using ExecutionOptions = Draritix.Basics.ExecutionOptions;
-using Draritix.Util.Jdbc;
-using Draritix.Data.Schema;
 using Microsoft.OData.Edm;
-using ExpressionAnalysis = Draritix.SqlParser.Dml.ExpressionAnalysis;
 
 using BusinessData;
 

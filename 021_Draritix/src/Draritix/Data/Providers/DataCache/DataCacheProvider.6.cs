@@ -5,15 +5,10 @@ using System.Data.Common;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 
-using Draritix.Data.Diagnostics.Exceptions;
 using Draritix.Data.Providers.DataCache;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.InformationSchema;
-using Draritix.Data.Providers.DataCache.DcXsdDto;
-using Draritix.Data.Query.ADO.Factory;
-using Draritix.Host.ObtaRelRemoteHost;
 
 using Newtonsoft.Json;
 using NJsonSchema;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Connector.Cs;
-using Draritix.Data.Interfaces.Connections;
 
 namespace Draritix.Data.Providers.DataCache;
 

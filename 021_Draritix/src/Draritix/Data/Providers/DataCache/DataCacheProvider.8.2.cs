@@ -2,13 +2,9 @@ using System;
 using System.Collections.Concurrent;
 using System.Net.Http.Json;
 using System.Text.Json;
-using Draritix.Data.Providers.DataCache.Models.AST;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.DataCache;
 
-using FilterGroup = Draritix.Data.Interfaces.FilterGroup;
-using Draritix.Providers.DataCache;
 using ObfuscationAttribute = System.Reflection.ObfuscationAttribute;
 
 // ReSharper disable All

@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Utilities;
 
 // ReSharper disable StringLiteralTypo
 // ReSharper disable InlineOutVariableDeclaration

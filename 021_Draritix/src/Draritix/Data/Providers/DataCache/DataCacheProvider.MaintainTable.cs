@@ -5,8 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using Draritix.Basics;
-using Draritix.Data.Merge;
-using Draritix.Data.MetadataModel;
 
 // ReSharper disable ConvertClosureToMethodGroup
 

@@ -5,10 +5,6 @@ using System.Linq;
 using System.Reflection;
 
 using Draritix.Basics;
-using Draritix.Data.Insight;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.AnsiSql;
-using Draritix.Data.Providers.GenericService;
 
 namespace Draritix.Data.Providers.DataCache;
 
@@ -133,9 +129,9 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           new QueryObject();
         // Table, partition and version together identify one version row. The same query reads
         // that row back after the insert.
-        query.AddFilter(owner, executionOptions, tgeIdField, CompareOperator.Equal, dcTable.Id);
-        query.AddFilter(owner, executionOptions, ptnIdField, CompareOperator.Equal, partitionId);
-        query.AddFilter(owner, executionOptions, versionField, CompareOperator.Equal, version);
+        query.AddFilter(owner, executionOptions, tgeIdField, CompareOperator.Equals, dcTable.Id);
+        query.AddFilter(owner, executionOptions, ptnIdField, CompareOperator.Equals, partitionId);
+        query.AddFilter(owner, executionOptions, versionField, CompareOperator.Equals, version);
 
         // The in-memory lookup can miss a row the store already holds, so the store is queried
         // before anything is inserted.
@@ -349,8 +345,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
           var query =
             new QueryObject();
-          query.AddFilter(owner, executionOptions, tgeIdField, CompareOperator.Equal, dcTable.Id);
-          query.AddFilter(owner, executionOptions, ptnIdField, CompareOperator.Equal, partitionId);
+          query.AddFilter(owner, executionOptions, tgeIdField, CompareOperator.Equals, dcTable.Id);
+          query.AddFilter(owner, executionOptions, ptnIdField, CompareOperator.Equals, partitionId);
 
           var (actionResult, tableStructuresDefinitionPartitions, _) = dataCacheProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null);
 

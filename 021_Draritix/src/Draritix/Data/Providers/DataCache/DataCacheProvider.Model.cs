@@ -1,7 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Customizations;
-using Draritix.Data.DataRetrieval.Sql.Queryable;
-using Draritix.Models;
 
 using System.Threading.Tasks;
 

@@ -1,4 +1,3 @@
-using Draritix.Basics.Control.Options;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -7,8 +6,6 @@ using System.Data.Common;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
-using DataColumn = Draritix.Data.DataColumn;
-using DataTable = Draritix.Data.DataTable;
 
 namespace Draritix.Data.Providers.DataCache;
 

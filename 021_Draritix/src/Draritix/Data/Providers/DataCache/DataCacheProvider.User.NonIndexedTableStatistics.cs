@@ -15,7 +15,6 @@ using Microsoft.Extensions.ObjectPool;
 
 using Npgsql;
 
-using Renci.SshNet.Common;
 
 using ExtensionMethods = Draritix.Basics.ExtensionMethods;
 

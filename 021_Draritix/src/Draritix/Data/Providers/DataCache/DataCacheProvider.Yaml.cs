@@ -1,18 +1,10 @@
-using Draritix.Data.Providers.Code;
-using Draritix.Data.Providers.File;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Query;
-using Draritix.Data.Providers.Sdk;
-using Draritix.Data.Providers.String;
-using Draritix.Data.Providers.Web;
 using NSwag;
 
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
-using Draritix.Data.Interfaces;
-using static Draritix.Basics.Constants;
 
 namespace Draritix.Data.Providers.DataCache;
 

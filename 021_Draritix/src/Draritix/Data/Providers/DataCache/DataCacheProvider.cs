@@ -1,6 +1,6 @@
 using System;
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
+using static Draritix.Basics.Helpers;
 using Draritix.Data;
 
 namespace Draritix.Data.Providers.DataCache

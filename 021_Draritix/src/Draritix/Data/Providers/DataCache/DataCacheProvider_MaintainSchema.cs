@@ -1,26 +1,8 @@
-using Draritix.Data.Providers.ODataV2;
 using System;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Draritix.Basics;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Providers.SqlBase;
-using Draritix.Data.Query.Execution.Attribute;
-using Draritix.Data.Query.Query;
-using Draritix.Data.Query.Query.Attribute;
-using Draritix.Data.Query.Query.Execution;
-using Draritix.Data.Query.Security;
-using Draritix.Data.Query.Stats;
-using Draritix.Data.Query.Utility;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Query.Columns;
-using Draritix.Data.Query.Table;
-using Draritix.Data.Query.Parameters;
-using Draritix.Doc;
-using Draritix.Data.ExtensionMethodsProvider;
-using Draritix.Data.Query.Graph;
-using Draritix.Data.Query.Query.Statements.Statement.DML.Execution;
 
 namespace Draritix.Data.Providers.DataCache
 {

@@ -5,7 +5,6 @@ namespace Draritix.Data.Providers.DataCache
     using System.Diagnostics.CodeAnalysis;
 
     using Draritix.Basics;
-    using Draritix.Data.Production;
 
     /// <summary>
     /// This class encapsulates an event log for which the reference objects are filled.

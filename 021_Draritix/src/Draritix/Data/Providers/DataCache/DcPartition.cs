@@ -4,7 +4,6 @@ namespace Draritix.Data.Providers.DataCache
     using System.Diagnostics.CodeAnalysis;
 
     using Draritix.Basics;
-    using Draritix.Data.Production;
 
     /// <summary>
     /// Partition for storage of filtered data.

@@ -292,6 +292,16 @@ public class DcTablePartitionVersion
 
   internal DcTablePartition? TablePartition { get; set; }
 
+  /// <summary>
+  /// The table partition the version belongs to, once linked.
+  /// </summary>
+  internal DcTablePartition GetTablePartition() => TablePartition!;
+
+  /// <summary>
+  /// Links the version to the table partition it belongs to.
+  /// </summary>
+  internal void SetTablePartition(DcTablePartition tablePartition) => TablePartition = tablePartition;
+
 
   /// <summary>
   /// Every part after the id is null-tolerant, so the label can still be built while the links are

@@ -4,8 +4,6 @@ using Draritix.Basics;
 
 namespace Draritix.Data.Providers.DataCache
 {
-    using Providers.Ansi;
-    using SqlStructures;
 
     /// <summary>
     /// Data cache data provider for credentials, data containers, partitions, tables, table partitions, table partition versions and table pages.
@@ -76,8 +74,8 @@ namespace Draritix.Data.Providers.DataCache
             // The table id and partition id pair together select the table partition row to
             // update.
             var query = new QueryObject();
-            query.AddFilter(gs, eo, tbe_id, CompareOperator.Equal, dcTablePartitionVersion.TbeId);
-            query.AddFilter(gs, eo, ptn_id, CompareOperator.Equal, dcTablePartitionVersion.PtnId);
+            query.AddFilter(gs, eo, tbe_id, CompareOperator.Equals, dcTablePartitionVersion.TbeId);
+            query.AddFilter(gs, eo, ptn_id, CompareOperator.Equals, dcTablePartitionVersion.PtnId);
 
             var values = new ParameterList();
             values.Add(gs, eo, version_last.Name, "int32", dcTablePartitionVersion.Version);

@@ -485,7 +485,7 @@ public static class DummyNdjsonTables
       {
       sparseArray.MarkReadOnly();
       }
-    column.MarkAsBorrowed(owner, executionOptions);
+    column.Borrow();
     }
 
   /// <summary>
@@ -617,7 +617,7 @@ public static class DummyNdjsonTables
       int? length = null;
       short? precision = null;
       short? scale = null;
-      DotnetDataType.DotnetDataTypeToDatabaseDataType(dotnetType, ref dbType, ref length, ref precision, ref scale);
+      DotnetDataType.DotnetDataTypeToDatabaseDataType(dotnetType, out dbType, out length, out precision, out scale);
 
       // The defaults derived from the type apply first; each value given in the header then
       // overrides its default.
@@ -775,7 +775,7 @@ public static class DummyNdjsonTables
           }
 
         previousStartLineNumber = lastLineNumber;
-        ISparseArray values = SparseArray.CreateWithPooling(owner, executionOptions, fields.Count, null, default);
+        ISparseArray values = SparseArray.CreateWithPooling(owner, executionOptions, fields.Count, null, []);
 
         while (true)
           {

@@ -25,13 +25,13 @@ namespace Draritix.Data.Providers.Dummy
             bool withFilter)
         {
             // Every table is costed as small, whatever the step, definition or filter flag.
-            return RowCountCost.Small;
+            return RowCountCost.None;
         }
 
         /// <summary>
         /// Counts matching rows of the row level security test table.
         /// </summary>
-        protected override (ActionResultStatus Status, object[] IntermediateResults) FetchAggregatesInternal(
+        protected override (ActionResultStatus status, object[] values) FetchAggregatesInternal(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
@@ -47,7 +47,7 @@ namespace Draritix.Data.Providers.Dummy
             {
                 // Any other shape returns NotSupported instead of throwing. This includes several
                 // aggregates, COUNT(column), SUM and the rest.
-                return (ActionResultStatus.NotSupported, null);
+                return (ActionResultStatus.Incapable, null);
             }
 
             // The definition is looked up by the entity's fully qualified name in this provider's
@@ -59,7 +59,7 @@ namespace Draritix.Data.Providers.Dummy
             // null definition and also lands here as NotSupported.
             if (!string.Equals(objectDefinition?.TableName, "rls_test", StringComparison.OrdinalIgnoreCase))
             {
-                return (ActionResultStatus.NotSupported, null);
+                return (ActionResultStatus.Incapable, null);
             }
 
             // The fetch gets no query object, so every row of the table is read. The filter from
@@ -79,7 +79,7 @@ namespace Draritix.Data.Providers.Dummy
             // A failed fetch or a missing result set is reported as NotSupported, not as an error.
             if (!selectStatus.IsSuccessState() || resultSet is null)
             {
-                return (ActionResultStatus.NotSupported, null);
+                return (ActionResultStatus.Incapable, null);
             }
 
             // The full result set is filtered here with the query's criteria. The fetched field
@@ -99,7 +99,7 @@ namespace Draritix.Data.Providers.Dummy
 
             // The result is a single long, which matches the single COUNT(*) request accepted
             // above. For example, 3 rows passing the filter give [3L].
-            return (ActionResultStatus.Success, [(long)filteredData.Count]);
+            return (ActionResultStatus.Successful, [(long)filteredData.Count]);
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace Draritix.Data.Providers.Dummy
                 // This runs before the null and emptiness checks below. A non-empty check is
                 // therefore not applied on this path, and an empty, non-null list is handed to
                 // InsertRow as is.
-                return (ActionResultStatus.Success, new InsertResponse(null, InsertRow(owner, executionOptions, replicaTable, parameterList), null));
+                return (ActionResultStatus.Successful, new InsertResponse(null, InsertRow(owner, executionOptions, replicaTable, parameterList), null));
             }
 
             // This is reached only for tables that are not writable replicas, or when the list is
@@ -186,7 +186,7 @@ namespace Draritix.Data.Providers.Dummy
                 "itgendmy009");
 
             // Zero affected rows are reported because the insert was dropped.
-            return (ActionResultStatus.Success, new InsertResponse(null, 0, null));
+            return (ActionResultStatus.Successful, new InsertResponse(null, 0, null));
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace Draritix.Data.Providers.Dummy
                 executionOptions,
                 $"Dummy commit simply ignores the {actionCount:N0} postponed insert action(s) it collected.",
                 "itgendmy037",
-                values: actionCount);
+                quantity: actionCount);
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace Draritix.Data.Providers.Dummy
             // parameter list throws even for a writable replica table.
             if (TryGetWritableTable(owner, executionOptions, sqlExecutionStep, entityFields, out var replicaTable))
             {
-                return (ActionResultStatus.Success, new InsertResponse(null, InsertRow(owner, executionOptions, replicaTable, parameterList), null));
+                return (ActionResultStatus.Successful, new InsertResponse(null, InsertRow(owner, executionOptions, replicaTable, parameterList), null));
             }
 
             // The base implementation is tried first for non-replica tables. Its response is
@@ -295,7 +295,7 @@ namespace Draritix.Data.Providers.Dummy
 
             // Nothing is stored on this path, yet one affected row is reported. Insert reports 0
             // for the same ignored case.
-            return (ActionResultStatus.Success, new InsertResponse(null, 1, null));
+            return (ActionResultStatus.Successful, new InsertResponse(null, 1, null));
         }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace Draritix.Data.Providers.Dummy
             // included.
             if (TryGetWritableTable(owner, executionOptions, sqlExecutionStep, entityFields, out var replicaTable))
             {
-                return (ActionResultStatus.Success, UpdateRows(owner, executionOptions, replicaTable, queryObject, parameterList));
+                return (ActionResultStatus.Successful, UpdateRows(owner, executionOptions, replicaTable, queryObject, parameterList));
             }
 
             // This check applies only to non-replica tables, after the replica branch has
@@ -354,7 +354,7 @@ namespace Draritix.Data.Providers.Dummy
 
             // The ignored update reports -1 rather than 0 affected records. Delete returns the
             // same value.
-            return (ActionResultStatus.Success, -1);
+            return (ActionResultStatus.Successful, -1);
         }
 
         /// <summary>
@@ -383,7 +383,7 @@ namespace Draritix.Data.Providers.Dummy
             {
                 // A delete goes through UpdateRows with no parameter values, so it shares one code
                 // path with Update on the replica table.
-                return (ActionResultStatus.Success, UpdateRows(owner, executionOptions, replicaTable, queryObject, null));
+                return (ActionResultStatus.Successful, UpdateRows(owner, executionOptions, replicaTable, queryObject, null));
             }
 
             // As in Update, only non-replica deletes reach this license check.
@@ -409,7 +409,7 @@ namespace Draritix.Data.Providers.Dummy
                 "Dummy delete simply ignores changes.",
                 "itgendmy012");
 
-            return (ActionResultStatus.Success, affectedRecords);
+            return (ActionResultStatus.Successful, affectedRecords);
         }
 
         /// <summary>
@@ -587,7 +587,7 @@ namespace Draritix.Data.Providers.Dummy
         /// <param name="partitionCode">The partition to use.</param>
         /// <param name="tableName">The table to use.</param>
         /// <returns>Action result status.</returns>
-        protected override ActionResultStatus ExecuteNativeRequestScalarResult(
+        public override ActionResultStatus ExecuteNativeRequestScalarResult(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
@@ -608,10 +608,10 @@ namespace Draritix.Data.Providers.Dummy
                     "itgendmy030");
 
                 // A closed provider returns CannotOpen instead of throwing.
-                return ActionResultStatus.CannotOpen;
+                return ActionResultStatus.Disconnected;
             }
 
-            return ActionResultStatus.Success;
+            return ActionResultStatus.Successful;
         }
     }
 }

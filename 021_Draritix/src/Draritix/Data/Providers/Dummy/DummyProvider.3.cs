@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Automatic;
 
 using static Draritix.Basics.StringifyFormat;
 
@@ -36,7 +35,7 @@ public partial class DummyProvider
          // The current partition comes first, with the first saved name as fallback. With no saved
          // names either, the default may be null, and the next step handles that case.
          string defaultPartitionCode =
-            ExtensionMethods.IfNullOrEmpty(
+            Basics.ExtensionMethods.IfNullOrEmpty(
                CurrentPartition,
                SavedNames?.FirstOrDefault());
          PartitionCollection partitionCollection =
@@ -498,7 +497,7 @@ public partial class DummyProvider
                new[] { "1" });
 
          return
-            (ActionResultStatus.Success,
+            (ActionResultStatus.Successful,
              pi);
       }
       else
@@ -512,7 +511,7 @@ public partial class DummyProvider
 
          // Callers must check the status before using the info, which is null here.
          return
-            (ActionResultStatus.Failure,
+            (ActionResultStatus.Error,
              null);
       }
    }
@@ -588,7 +587,7 @@ public partial class DummyProvider
          }
 
          return
-            ActionResultStatus.Success;
+            ActionResultStatus.Successful;
       }
       else
       {
@@ -600,7 +599,7 @@ public partial class DummyProvider
             LoggingLevel.Warning);
 
          return
-            ActionResultStatus.Failure;
+            ActionResultStatus.Error;
       }
    }
 
@@ -661,7 +660,7 @@ public partial class DummyProvider
             false,
             null);
       activitySectors.PrimaryKeyGuarantee =
-         KeyGuarantee.Unique;
+         KeyGuarantee.Enforced;
       activitySectors.UniqueKeys =
          new[]
          {
@@ -669,12 +668,12 @@ public partial class DummyProvider
                "activitysectors_pk",
                new[] { "CODE_ATTR" },
                true,
-               KeyGuarantee.Unique),
+               KeyGuarantee.Enforced),
             new UniqueKeyDefinition(
                "activitysectors_uk1",
                new[] { "id", "rownum" },
                false,
-               KeyGuarantee.Unique)
+               KeyGuarantee.Enforced)
          };
       // This is a self-reference: parent_code_attr points at another row of the same table, so
       // sectors can form a hierarchy.
@@ -687,7 +686,7 @@ public partial class DummyProvider
                "Demo",
                "activitysectors",
                new[] { "code_attr" },
-               KeyGuarantee.Unique)
+               KeyGuarantee.Enforced)
          };
 
       // This uses the same key column as activitysectors. Only the three flags that are true here
@@ -762,7 +761,7 @@ public partial class DummyProvider
             false,
             null);
       documents.PrimaryKeyGuarantee =
-         KeyGuarantee.Unique;
+         KeyGuarantee.Enforced;
       // Besides the id, both the MD5 value and the file name are declared unique, so no two
       // documents can share either one.
       documents.UniqueKeys =
@@ -772,17 +771,17 @@ public partial class DummyProvider
                "documents_pk",
                new[] { "documents_id" },
                true,
-               KeyGuarantee.Unique),
+               KeyGuarantee.Enforced),
             new UniqueKeyDefinition(
                "documents_uk_md5",
                new[] { "document_md5" },
                false,
-               KeyGuarantee.Unique),
+               KeyGuarantee.Enforced),
             new UniqueKeyDefinition(
                "documents_uk_filename",
                new[] { "document_filename" },
                false,
-               KeyGuarantee.Unique)
+               KeyGuarantee.Enforced)
          };
 
       var documentPaths =
@@ -828,12 +827,12 @@ public partial class DummyProvider
                "documentpaths_uk",
                new[] { "documents_id", "document_path" },
                false,
-               KeyGuarantee.Unique),
+               KeyGuarantee.Enforced),
             new UniqueKeyDefinition(
                "documentpaths_uk_path",
                new[] { "document_path" },
                false,
-               KeyGuarantee.Unique)
+               KeyGuarantee.Enforced)
          };
       documentPaths.ForeignKeys =
          new[]
@@ -844,7 +843,7 @@ public partial class DummyProvider
                "Demo",
                "documents",
                new[] { "documents_id" },
-               KeyGuarantee.Unique)
+               KeyGuarantee.Enforced)
          };
 
       // The primary key column name contains a space, unlike DUMMY_INT32 in the next table, so
@@ -992,13 +991,13 @@ public partial class DummyProvider
             null);
 
       identifierTest.PrimaryKeyGuarantee =
-         KeyGuarantee.Unique;
+         KeyGuarantee.Enforced;
       complexNameTable.PrimaryKeyGuarantee =
-         KeyGuarantee.Unique;
+         KeyGuarantee.Enforced;
       binaryTestTable.PrimaryKeyGuarantee =
-         KeyGuarantee.Unique;
+         KeyGuarantee.Enforced;
       rlsTest.PrimaryKeyGuarantee =
-         KeyGuarantee.Unique;
+         KeyGuarantee.Enforced;
 
       // The capacity of one fits the single "in" parameter. The function gets no primary key, and
       // the parameter list takes the slot that tables leave null.
@@ -1175,7 +1174,7 @@ public partial class DummyProvider
                         view.PrimaryKeyField =
                            demoPkColumn;
                         view.PrimaryKeyGuarantee =
-                           KeyGuarantee.Unique;
+                           KeyGuarantee.Enforced;
                         // The key name is the lower-cased table name plus "_pk", so "Invoices"
                         // gives "invoices_pk".
                         view.UniqueKeys =
@@ -1185,7 +1184,7 @@ public partial class DummyProvider
                                  tableName.ToLowerInvariant() + "_pk",
                                  new[] { demoPkColumn },
                                  true,
-                                 KeyGuarantee.Unique)
+                                 KeyGuarantee.Enforced)
                            };
                      }
                   }

@@ -51,7 +51,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             DatabaseColumn.DataTypeNumber,
                             precision: DotnetDataType.Int32Precision,
                             scale    : DotnetDataType.Int32Scale,
-                            nvqtExpression: "{res:fenladex_dummy_in32}"
+                            labelSingular: "{res:fenladex_dummy_in32}"
                         )
                     );
 
@@ -66,7 +66,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             "dummy string",
                             "string",
                             DatabaseColumn.DataTypeString,
-                            nvqtExpression: "{res:fenladex_dummy_string}"
+                            labelSingular: "{res:fenladex_dummy_string}"
                         )
                     );
                 }
@@ -91,7 +91,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             "string",
                             DatabaseColumn.DataTypeString,
                             1,
-                            nvqtExpression: "{res:fenladex_dummy_string}"
+                            labelSingular: "{res:fenladex_dummy_string}"
                         )
                     );
 
@@ -108,7 +108,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             DatabaseColumn.DataTypeNumber,
                             precision: 10,
                             scale    : 0,
-                            nvqtExpression: "{res:fenladex_dummy_int32}"
+                            labelSingular: "{res:fenladex_dummy_int32}"
                         )
                     );
 
@@ -125,8 +125,8 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             "dummy_datetime",
                             "datetime",
                             DatabaseColumn.DataTypeDateTime,
-                            description: "A timestamp in UTC timezone.",
-                            nvqtExpression: "{res:fenladex_dummy_datetime}"
+                            documentation: "A timestamp in UTC timezone.",
+                            labelSingular: "{res:fenladex_dummy_datetime}"
                         )
                     );
 
@@ -140,8 +140,8 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             idCounter++,
                             "dummy_double",
                             "double",
-                            DatabaseColumn.DataTypeDouble,
-                            nvqtExpression: "{res:fenladex_dummy_double}"
+                            DatabaseDataType._double,
+                            labelSingular: "{res:fenladex_dummy_double}"
                         )
                     );
 
@@ -155,8 +155,8 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             idCounter++,
                             "dummy_decimal",
                             "decimal",
-                            DatabaseColumn.DataTypeDecimal,
-                            nvqtExpression: "{res:fenladex_dummy_decimal}"
+                            DatabaseDataType._decimal,
+                            labelSingular: "{res:fenladex_dummy_decimal}"
                         )
                     );
 
@@ -172,7 +172,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             "dummy_guid",
                             "guid",
                             DatabaseColumn.DataTypeString,
-                            nvqtExpression: "{res:fenladex_dummy_guid}"
+                            labelSingular: "{res:fenladex_dummy_guid}"
                         )
                     );
                 }
@@ -206,7 +206,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             idCounter++,
                             "documents_content",
                             "byte[]",
-                            DatabaseColumn.DataTypeBlob
+                            DatabaseDataType.blob
                         )
                     );
 
@@ -301,7 +301,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             2
                         )
                         {
-                            IsRequired = true
+                            Nullable = false
                         }
                     );
 
@@ -319,7 +319,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             240
                         )
                         {
-                            IsRequired = true
+                            Nullable = false
                         }
                     );
 
@@ -338,7 +338,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             1
                         )
                         {
-                            IsRequired = true
+                            Nullable = false
                         }
                     );
 
@@ -356,7 +356,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             240
                         )
                         {
-                            IsRequired = true
+                            Nullable = false
                         }
                     );
 
@@ -373,7 +373,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             DatabaseColumn.DataTypeDateTime
                         )
                         {
-                            IsRequired = true
+                            Nullable = false
                         }
                     );
 
@@ -410,7 +410,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             DatabaseColumn.DataTypeNumber
                         )
                         {
-                            IsRequired = true
+                            Nullable = false
                         }
                     );
 
@@ -424,10 +424,10 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             idCounter++,
                             "example_byte",
                             "byte[]",
-                            DatabaseColumn.DataTypeBlob
+                            DatabaseDataType.blob
                         )
                         {
-                            IsRequired = true
+                            Nullable = false
                         }
                     );
 
@@ -446,7 +446,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             scale    : 0
                         )
                         {
-                            IsRequired = true
+                            Nullable = false
                         }
                     );
                 }
@@ -467,7 +467,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             "dummy_string",
                             "string",
                             DatabaseColumn.DataTypeString,
-                            nvqtExpression: "{res:fenladex_dummy_string}"
+                            labelSingular: "{res:fenladex_dummy_string}"
                         )
                     );
                 }
@@ -493,7 +493,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                                     DatabaseColumn.DataTypeNumber
                                 )
                             {
-                                NvqtExpression = "{res:fenladex_id}"
+                                LabelSingular = "{res:fenladex_id}"
                             }
                         );
 
@@ -508,10 +508,10 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                                     idCounter++,
                                     "val",
                                     "byte[]",
-                                    DatabaseColumn.DataTypeBlob
+                                    DatabaseDataType.blob
                                 )
                                 {
-                                    NvqtExpression = "{res:fenladex_value}"
+                                    LabelSingular = "{res:fenladex_value}"
                                 }
                         );
                 }
@@ -536,7 +536,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                                     DatabaseColumn.DataTypeNumber
                                 )
                                 {
-                                    NvqtExpression = "{res:fenladex_id}"
+                                    LabelSingular = "{res:fenladex_id}"
                                 }
                         );
 
@@ -556,7 +556,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                                     DatabaseColumn.DataTypeString
                                 )
                                 {
-                                    NvqtExpression = "{res:fenladex_access_control_list}"
+                                    LabelSingular = "{res:fenladex_access_control_list}"
                                 }
                         );
 
@@ -574,7 +574,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                                     DatabaseColumn.DataTypeString
                                 )
                                 {
-                                    NvqtExpression = "{res:fenladex_value}"
+                                    LabelSingular = "{res:fenladex_value}"
                                 }
                         );
                 }

@@ -366,7 +366,7 @@ public partial class DummyProvider
 
   public override ProviderGlossary GetGlossary(Draritix.Basics.GlobalState owner, Basics.ExecutionOptions executionOptions)
   {
-    return adke;
+    return DummyProviderGlossary;
   }
 
   #region Sorting and paging
@@ -575,7 +575,7 @@ public partial class DummyProvider
         true,
         false,
         false,
-        ProviderAttributeValueKind.Absolute,
+        ProviderAttributeValueKind.DirectoryList,
         null,
         false
       )
@@ -588,7 +588,7 @@ public partial class DummyProvider
   private void LoadReferenceTables(Draritix.Basics.GlobalState owner, 
     Basics.ExecutionOptions executionOptions,
     Basics.SqlExecutionStep sqlExecutionStep,
-    Basics.DataContainerMetadata dataContainerMetadata)
+    DataContainerMetadata dataContainerMetadata)
   {
     var referenceFolders = ReferenceFolders;
 
@@ -735,7 +735,7 @@ public partial class DummyProvider
       return null;
     }
 
-    var cached = wrapper.adll;
+    var cached = wrapper.table;
 
     // Fast path without the lock; only a table not yet loaded or a changed file takes the lock and
     // reloads.
@@ -783,7 +783,7 @@ public partial class DummyProvider
     // Replica tables are looked up before generated tables.
     if (replicaTables.TryGetValue(tableName, out var wrapper))
     {
-      return wrapper.adll.PrimaryKey;
+      return wrapper.table.PrimaryKey;
     }
 
     return !generatedTables.TryGetValue(tableName, out var viewDefinition) ? null : viewDefinition.PrimaryKey;
@@ -795,7 +795,7 @@ public partial class DummyProvider
   private DummyNdjsonTables.ReplicaTable? FindReplicaTable(string? tableName)
   {
     // Gives the table as last read, without reloading or checking the file.
-    return tableName != null && replicaTables.TryGetValue(tableName, out var wrapper) ? wrapper.adll : null;
+    return tableName != null && replicaTables.TryGetValue(tableName, out var wrapper) ? wrapper.table : null;
   }
 
   /// <summary>
@@ -808,7 +808,7 @@ public partial class DummyProvider
       , executionOptions
       , tableName =>
       {
-        return GetReplicaTableData(owner, executionOptions, tableName, null);
+        return GetReplicaTableByName(owner, executionOptions, tableName);
       }
       , FindReplicaTable
       , () => replicaTables.Keys)
@@ -833,7 +833,7 @@ public partial class DummyProvider
       return null;
     }
 
-    var cached = wrapper.adll;
+    var cached = wrapper.table;
 
     // Fast path without the lock; only a table not yet loaded or a changed file takes the lock and
     // reloads.
@@ -864,7 +864,7 @@ public partial class DummyProvider
   {
     try
     {
-      return DummyNdjsonTables.GetLastWriteTimeUtc(table.FilePath) != table.FileLastWriteTimeUtc;
+      return DummyNdjsonTables.GetFileLastWriteTimeUtc(table.FilePath) != table.FileLastWriteTimeUtc;
     }
     catch (Exception)
     {
@@ -878,13 +878,13 @@ public partial class DummyProvider
   /// </summary>
   private DummyNdjsonTables.ReplicaTable LoadReplicaTable(Draritix.Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, CachedPartition wrapper, ref LoadMessage loadMessage)
   {
-    var cached = wrapper.adll;
+    var cached = wrapper.table;
 
     DateTime fileLastWriteTimeUtc;
 
     try
     {
-      fileLastWriteTimeUtc = DummyNdjsonTables.GetLastWriteTimeUtc(cached.FilePath);
+      fileLastWriteTimeUtc = DummyNdjsonTables.GetFileLastWriteTimeUtc(cached.FilePath);
     }
     catch (Exception)
     {
@@ -907,7 +907,7 @@ public partial class DummyProvider
     // The same refused file is only read again after it changes.
     if (!cached.IsLoaded && wrapper.sourcePath != null && wrapper.loadedAt == fileLastWriteTimeUtc)
     {
-      throw DummyNdjsonTables.NewLoadException(owner, executionOptions, wrapper.sourcePath);
+      throw DummyNdjsonTables.CreateValidationException(owner, executionOptions, wrapper.sourcePath);
     }
 
     DummyNdjsonTables.ReplicaTable loaded;
@@ -923,17 +923,17 @@ public partial class DummyProvider
         throw new DraritixSystemException(owner, executionOptions, "itgendmy073", "The columns of a replica table cannot change while the driver runs.");
       }
 
-      wrapper.adll = loaded;
+      wrapper.table = loaded;
       // A successful load clears any remembered refusal.
       wrapper.sourcePath = null;
 
       loadMessage = new LoadMessage
       {
-        adlo = cached.IsLoaded
+        Text = cached.IsLoaded
           ? $"Replica table '{cached.Name}' read again from '{cached.FilePath}': {loaded.ResultSet.Data.Count:N0} rows."
           : $"Replica table '{cached.Name}' read from '{cached.FilePath}': {loaded.ResultSet.Data.Count:N0} rows.",
         Category = "itgendmy044",
-        adlp = cached.IsLoaded ? LoggingLevel.Info : LoggingLevel.Info
+        Level = cached.IsLoaded ? LoggingLevel.Info : LoggingLevel.Info
       };
 
       return loaded;
@@ -966,16 +966,16 @@ public partial class DummyProvider
 
       loadMessage = new LoadMessage
       {
-        adlo = $"Replica table '{cached.Name}' not read again from '{cached.FilePath}', the previous rows stay in use: {exception.Message}",
+        Text = $"Replica table '{cached.Name}' not read again from '{cached.FilePath}', the previous rows stay in use: {exception.Message}",
         Category = "itgendmy045",
-        adlp = LoggingLevel.Warning
+        Level = LoggingLevel.Warning
       };
 
       // The new write time is stored with the old rows, so IsStale reports the file as current.
       // The broken file is then not read again on every access, only after it changes again.
-      var stale = cached.WithFileLastWriteTimeUtc(fileLastWriteTimeUtc);
+      var stale = cached.WithLastWriteTimeUtc(fileLastWriteTimeUtc);
 
-      wrapper.adll = stale;
+      wrapper.table = stale;
 
       return stale;
     }
@@ -995,7 +995,7 @@ public partial class DummyProvider
 
     foreach (var generatedRow in resultSet.Data)
     {
-      generatedRow.MarkAsBorrowed(owner, executionOptions);
+      generatedRow.Borrow();
     }
 
     return resultSet;
@@ -1021,7 +1021,7 @@ public partial class DummyProvider
       GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
 
       // A handled action always reports SUCCESS, so a failure can only surface as an exception.
-      return new System.ValueTuple<ActionResultStatus, ResultSet>(ActionResultStatus.SUCCESS, actionHandler(CreateReplicaContext(owner, executionOptions, false), parameters));
+      return new System.ValueTuple<ActionResultStatus, ResultSet>(ActionResultStatus.Successful, actionHandler(CreateReplicaContext(owner, executionOptions, false), parameters));
     }
 
     return base.ExecuteTable(owner, executionOptions, sqlExecutionStep, action, parameters, fullQualifiedNameOverrule);

@@ -52,7 +52,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
         // Missing folders only produce a warning; nothing is thrown for them.
         foreach (var dataFolder in DummyReplicaSettings.GetMissingFolders(dataFolderSetting))
         {
-            DraritixTrace.WriteLine(owner, executionOptions, "The folder '" + dataFolder + "' of the attribute 'dummy-data-folders' does not exist and is left out.", "itgendmy090", LoggingLevel.Warning, fileName: dataFolder);
+            DraritixTrace.WriteLine(owner, executionOptions, "The folder '" + dataFolder + "' of the attribute 'dummy-data-folders' does not exist and is left out.", "itgendmy090", LoggingLevel.Warning, parameter1: dataFolder);
         }
 
         // Without replica, the original demo data.
@@ -95,7 +95,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                 DraritixTrace.WriteLine(
                     owner, executionOptions,
                     "Replica file '" + replicaFile.Value + "' left out, since its header cannot be read: " + e.Message,
-                    "itgendmy087", LoggingLevel.Warning, fileName: replicaFile.Value);
+                    "itgendmy087", LoggingLevel.Warning, parameter1: replicaFile.Value);
 
                 continue;
             }
@@ -244,7 +244,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
             executionOptions,
             ReplicaKeyStore.ReadKeyFiles(owner, executionOptions, dataFolders),
             ReplicaViews,
-            replicaTables.ToDictionary(v => v.Key, v => v.Value.Table.FilePath, StringComparer.OrdinalIgnoreCase),
+            replicaTables.ToDictionary(v => v.Key, v => v.Value.table.FilePath, StringComparer.OrdinalIgnoreCase),
             checkedCache.Keys.ToList());
     }
 
@@ -301,7 +301,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
         var resultSet = new ResultSet(owner, executionOptions, null, "itgendmy070", null, table.ResultSet.Fields, data, null);
 
         // Callers hold the partition lock while replacing the table.
-        cachedPartition.Table = table.WithResultSet(resultSet);
+        cachedPartition.table = table.WithResultSet(resultSet);
     }
 
 
@@ -382,7 +382,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                     newRow[primaryKeyColumnIndex] = DataUtility.ConvertTo(owner, executionOptions, fields[primaryKeyColumnIndex].DotnetDataTypeChecked, (maximumPrimaryKey + decimal.One).ToString(CultureInfo.InvariantCulture));
                 }
 
-                DummyNdjsonTables.ValidateRow(owner, executionOptions, newRow);
+                DummyNdjsonTables.SealSharedRecord(owner, executionOptions, newRow);
 
                 // A new list is built and assigned, so the old result set is never modified in
                 // place.
@@ -429,7 +429,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                 // row, so every row of the table is updated or deleted.
                 foreach (var filter in queryObject?.GetAllFilters() ?? Enumerable.Empty<SimpleFilter>())
                 {
-                    if (filter.Field is null || filter.CompareOperator != CompareOperator.Equal)
+                    if (filter.Field is null || filter.CompareOperator != CompareOperator.Equals)
                     {
                         throw new ValidationException(owner, executionOptions, "itgendmy075", StringifyFormat.FormatSafe(TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions, "fenladex_dmy075_msg_par1", "The replica table '{0}' can only change rows selected by equality on columns."), replica.Name));
                     }
@@ -485,7 +485,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
                             updatedRow[columnIndex] = value.GetFieldValue(owner, executionOptions, fields[columnIndex]);
                         }
 
-                        DummyNdjsonTables.ValidateRow(owner, executionOptions, updatedRow);
+                        DummyNdjsonTables.SealSharedRecord(owner, executionOptions, updatedRow);
 
                         data.Add(updatedRow);
                     }
@@ -531,7 +531,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
             true,
             false,
             false,
-            ProviderAttributeValueKind.FolderList,
+            ProviderAttributeValueKind.DirectoryList,
             null,
             false));
 
@@ -587,7 +587,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
     }
 
 
-    public override (ActionResultStatus status, long rowCount) ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string fullQualifiedNameOverrule = null)
+    public override (ActionResultStatus, long) ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string fullQualifiedNameOverrule = null)
     {
         // The copy is handled here only with replica folders in use and an applications table
         // present; otherwise the base class handles the action.
@@ -657,7 +657,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
 
         var idColumns = new Dictionary<string, Dictionary<decimal, decimal>>(StringComparer.OrdinalIgnoreCase);
 
-        var applicationTable = DoReplicaTable(owner, executionOptions, "fenladex_applications_v", null);
+        var applicationTable = GetReplicaTableByName(owner, executionOptions, "fenladex_applications_v");
 
         if (applicationTable == null)
         {

@@ -9,19 +9,7 @@ using System.Security.Cryptography;
 using System.Text;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Connectivity;
-using Draritix.Data.Diagnostics;
-using Draritix.Data.Exceptions;
 using Draritix.Data.Providers;
-using Draritix.Data.Providers.Common;
-using Draritix.Data.Providers.Dummy.Schema;
-using Draritix.Data.Selectivity.Parser;
-using Draritix.Data.Shared;
-using Draritix.Data.Shared.Connectivity;
-using Draritix.Data.Shared.Gdpr;
-using Draritix.Data.Shared.Template;
-using Draritix.Data.SqlParser;
-using Draritix.Data.SqlParser.Interfaces;
 using Newtonsoft.Json;
 
 namespace Draritix.Data.Providers.Dummy;
@@ -129,7 +117,7 @@ public partial class DummyProvider
                             newRow = SparseArray.CreateWithPooling(
                                 gs,
                                 eo,
-                                viewFields.Count
+                                viewFields.Count, null, []
                                 );
 
                         var
@@ -185,7 +173,7 @@ public partial class DummyProvider
                                     );
                         }
 
-                        DummyNdjsonTables.A(gs, eo, newRow);
+                        DummyNdjsonTables.SealSharedRecord(gs, eo, newRow);
 
                         newRows.Add(newRow);
                     }

@@ -105,23 +105,6 @@ public partial class DummyProvider
         }
     }
 
-    private sealed class ColumnLookupState
-    {
-        public DatabaseColumnDefinitionCollection fields;
-    }
-
-    private sealed class ColumnNameMatcher
-    {
-        public int ColumnIndex;
-        public ColumnLookupState lookupState;
-
-        internal bool MatchesColumnName(ExpressionEvaluator.ColumnFilter filter)
-        {
-            // Ordinal case-insensitive, so "Name" matches "NAME".
-            return string.Equals(filter.ColumnName, lookupState.fields[ColumnIndex].Name, StringComparison.OrdinalIgnoreCase);
-        }
-    }
-
     /// <summary>
     /// The actual asynchonrous query. Irrespectively of the indexed sql execution step, the actual query is stored
     /// here to allow for paging.

@@ -44,7 +44,7 @@ public partial class DummyProvider : GenericConnectionDataProvider
         // allow flag is off.
         if (!SoftLicenseValidation.AllowDraritixSqlSelect
             &&
-            SoftLicenseValidation.DoesSelectRequireLicense(
+            LicenseUtility.DoesSelectRequireLicense(
                 owner,
                 executionOptions,
                 entityFields.FullQualifiedName
@@ -67,14 +67,14 @@ public partial class DummyProvider : GenericConnectionDataProvider
                     executionOptions,
                     "fenladex_sql_lic314_hint"
                 ),
-                entityFieldsName: entityFields.FullQualifiedName
+                naturalKey: entityFields.FullQualifiedName
             );
         }
 
         // The event is raised before the table is resolved and outside the try. Subscribers see
         // every fetch that passed the licence check, including ones that later return NotFound or
         // throw. An exception from a handler skips the catch and the finally.
-        FetchEvent?.Invoke(
+        BeginFetch?.Invoke(
             this,
             new FetchEventArgs(owner, executionOptions, queryObject)
         );
@@ -162,8 +162,7 @@ public partial class DummyProvider : GenericConnectionDataProvider
                     // initializer, and there are 109 rows.
                     data = new ConcurrentBag<ISparseArray>
                            {
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "A",
                                    "Landbouw, bosbouw en visserij",
                                    null,
@@ -173,9 +172,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "B",
                                    "Winning van delfstoffen",
                                    null,
@@ -185,9 +183,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "C",
                                    "Industrie",
                                    null,
@@ -197,9 +194,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "D",
                                    "Productie en distributie van elektriciteit, gas, stoom en gekoelde lucht",
                                    null,
@@ -209,9 +205,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    1.5M,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "E",
                                    "Distributie van water; afval- en afval-waterbeheer en sanering",
                                    null,
@@ -221,9 +216,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "F",
                                    "Bouwnijverheid",
                                    null,
@@ -233,9 +227,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "G",
                                    "Groot- en detailhandel; reparatie van auto's en motorfietsen",
                                    null,
@@ -245,9 +238,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "H",
                                    "Vervoer en opslag",
                                    null,
@@ -257,9 +249,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "I",
                                    "Verschaffen van accommodatie en maaltijden",
                                    null,
@@ -269,9 +260,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "J",
                                    "Informatie en communicatie",
                                    null,
@@ -281,9 +271,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "K",
                                    "Financiële activiteiten en verzekeringen",
                                    null,
@@ -293,9 +282,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "L",
                                    "Exploitatie van en handel in onroerend goed",
                                    null,
@@ -305,9 +293,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "M",
                                    "Vrije beroepen en wetenschappelijke en technische activiteiten",
                                    null,
@@ -317,9 +304,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "N",
                                    "Administratieve en ondersteunende diensten",
                                    null,
@@ -329,9 +315,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "O",
                                    "Openbaar bestuur en defensie; verplichte sociale verzekeringen",
                                    null,
@@ -341,9 +326,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "P",
                                    "Onderwijs",
                                    null,
@@ -353,9 +337,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "Q",
                                    "Menselijke gezondheidszorg en maatschap-pelijke dienstverlening",
                                    null,
@@ -365,9 +348,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "R",
                                    "Kunst, amusement en recreatie",
                                    null,
@@ -377,9 +359,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "S",
                                    "Overige diensten",
                                    null,
@@ -389,9 +370,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "T",
                                    "Huishoudens als werkgever; niet-gediffe-rentieerde productie van goederen en diensten door  huishou",
                                    null,
@@ -401,9 +381,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "U",
                                    "Extraterritoriale organisaties en lichamen",
                                    null,
@@ -413,9 +392,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "1",
                                    "Landbouw, jacht en dienstverlening voor de landbouw en jacht",
                                    "A",
@@ -425,9 +403,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "2",
                                    "Bosbouw, exploitatie van bossen en dienstverlening voor de bosbouw",
                                    "A",
@@ -437,9 +414,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "3",
                                    "Visserij en kweken van vis en schaaldieren",
                                    "A",
@@ -449,9 +425,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "5",
                                    "Winning van steenkool en bruinkool",
                                    "B",
@@ -461,9 +436,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "6",
                                    "Winning van aardolie en aardgas",
                                    "B",
@@ -473,9 +447,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "7",
                                    "Winning van metaalertsen",
                                    "B",
@@ -485,9 +458,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "8",
                                    "Winning van delfstoffen (geen olie en gas)",
                                    "B",
@@ -497,9 +469,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "9",
                                    "Dienstverlening voor de winning van delfstoffen",
                                    "B",
@@ -509,9 +480,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "10",
                                    "Vervaardiging van voedingsmiddelen",
                                    "C",
@@ -521,9 +491,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "11",
                                    "Vervaardiging van dranken",
                                    "C",
@@ -533,9 +502,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "12",
                                    "Vervaardiging van tabaksproducten",
                                    "C",
@@ -545,9 +513,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "13",
                                    "Vervaardiging van textiel",
                                    "C",
@@ -557,9 +524,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "14",
                                    "Vervaardiging van kleding",
                                    "C",
@@ -569,9 +535,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "15",
                                    "Vervaardiging van leer, lederwaren en schoenen",
                                    "C",
@@ -581,9 +546,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "16",
                                    "Primaire houtbewerking en vervaardiging van artikelen van hout, kurk, riet en vlechtwerk ( geen meubels)",
                                    "C",
@@ -593,9 +557,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "17",
                                    "Vervaardiging van papier, karton en papier- en kartonwaren",
                                    "C",
@@ -605,9 +568,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "18",
                                    "Drukkerijen, reproductie van opgenomen media",
                                    "C",
@@ -617,9 +579,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "19",
                                    "Vervaardiging van cokesovenproducten en aardolieverwerking",
                                    "C",
@@ -629,9 +590,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "20",
                                    "Vervaardiging van chemische producten",
                                    "C",
@@ -641,9 +601,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "21",
                                    "Vervaardiging van farmaceutische grondstoffen en producten",
                                    "C",
@@ -653,9 +612,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "22",
                                    "Vervaardiging van producten van rubber en kunststof",
                                    "C",
@@ -665,9 +623,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "23",
                                    "Vervaardiging van overige niet-metaalhoudende minerale producten",
                                    "C",
@@ -677,9 +634,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "24",
                                    "Vervaardiging van metalen in primaire vorm",
                                    "C",
@@ -689,9 +645,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "25",
                                    "Vervaardiging van producten van metaal (geen machines en apparaten)",
                                    "C",
@@ -701,9 +656,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "26",
                                    "Vervaardiging van computers en van elektronische en optische apparatuur",
                                    "C",
@@ -713,9 +667,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "27",
                                    "Vervaardiging van elektrische apparatuur",
                                    "C",
@@ -725,9 +678,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "28",
                                    "Vervaardiging van overige machines en apparaten",
                                    "C",
@@ -737,9 +689,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "29",
                                    "Vervaardiging van auto's, aanhangwagens en opleggers",
                                    "C",
@@ -749,9 +700,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "30",
                                    "Vervaardiging van overige transportmiddelen",
                                    "C",
@@ -761,9 +711,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "31",
                                    "Vervaardiging van meubels",
                                    "C",
@@ -773,9 +722,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "32",
                                    "Vervaardiging van overige goederen",
                                    "C",
@@ -785,9 +733,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "33",
                                    "Reparatie en installatie van machines en apparaten",
                                    "C",
@@ -797,9 +744,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "35",
                                    "Productie en distributie van en handel in elektriciteit, aardgas, stoom en gekoelde lucht",
                                    "D",
@@ -809,9 +755,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "36",
                                    "Winning en distributie van water",
                                    "E",
@@ -821,9 +766,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "37",
                                    "Afvalwaterinzameling en -behandeling",
                                    "E",
@@ -833,9 +777,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "38",
                                    "Afvalinzameling en -behandeling; voorbereiding tot recycling",
                                    "E",
@@ -845,9 +788,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "39",
                                    "Sanering en overig afvalbeheer",
                                    "E",
@@ -857,9 +799,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "41",
                                    "Algemene burgerlijke en utiliteitsbouw en projectontwikkeling",
                                    "F",
@@ -869,9 +810,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "42",
                                    "Grond-, water- en wegenbouw (geen grondverzet)",
                                    "F",
@@ -881,9 +821,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "43",
                                    "Gespecialiseerde werkzaamheden in de bouw",
                                    "F",
@@ -893,9 +832,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "45",
                                    "Handel in en reparatie van auto's, motorfietsen en aanhangers",
                                    "G",
@@ -905,9 +843,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "46",
                                    "Groothandel en handelsbemiddeling (niet in auto's en motorfietsen)",
                                    "G",
@@ -917,9 +854,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "47",
                                    "Detailhandel (niet in auto's)",
                                    "G",
@@ -929,9 +865,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "49",
                                    "Vervoer over land",
                                    "H",
@@ -941,9 +876,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "50",
                                    "Vervoer over water",
                                    "H",
@@ -953,9 +887,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "51",
                                    "Luchtvaart",
                                    "H",
@@ -965,9 +898,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "52",
                                    "Opslag en dienstverlening voor vervoer",
                                    "H",
@@ -977,9 +909,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "53",
                                    "Post en koeriers",
                                    "H",
@@ -989,9 +920,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "55",
                                    "Logiesverstrekking",
                                    "I",
@@ -1001,9 +931,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "56",
                                    "Eet- en drinkgelegenheden",
                                    "I",
@@ -1013,9 +942,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "58",
                                    "Uitgeverijen",
                                    "J",
@@ -1025,9 +953,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "59",
                                    "Productie en distributie van films en televisieprogrammas; maken en uitgeven van geluidsopnamen",
                                    "J",
@@ -1037,9 +964,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "60",
                                    "Verzorgen en uitzenden van radio- en televisieprogramma's",
                                    "J",
@@ -1049,9 +975,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "61",
                                    "Telecommunicatie",
                                    "J",
@@ -1061,9 +986,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "62",
                                    "Dienstverlenende activiteiten op het gebied van informatietechnologie",
                                    "J",
@@ -1073,9 +997,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "63",
                                    "Dienstverlenende activiteiten op het gebied van informatie",
                                    "J",
@@ -1085,9 +1008,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "64",
                                    "Financiële instellingen (geen verzekeringen en pensioenfondsen)",
                                    "K",
@@ -1097,9 +1019,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "65",
                                    "Verzekeringen en pensioenfondsen (geen verplichte sociale verzekeringen)",
                                    "K",
@@ -1109,9 +1030,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "66",
                                    "Overige financiële dienstverlening",
                                    "K",
@@ -1121,9 +1041,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "68",
                                    "Verhuur van en handel in onroerend goed",
                                    "L",
@@ -1133,9 +1052,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "69",
                                    "Rechtskundige dienstverlening, accountancy, belastingadvisering en administratie",
                                    "M",
@@ -1145,9 +1063,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "70",
                                    "Holdings (geen financiële), concerndiensten binnen eigen concern en managementadvisering",
                                    "M",
@@ -1157,9 +1074,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "71",
                                    "Architecten, ingenieurs en technisch ontwerp en advies; keuring en controle",
                                    "M",
@@ -1169,9 +1085,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "72",
                                    "Speur- en ontwikkelingswerk",
                                    "M",
@@ -1181,9 +1096,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "73",
                                    "Reclame en marktonderzoek",
                                    "M",
@@ -1193,9 +1107,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "74",
                                    "Industrieel ontwerp en vormgeving, fotografie, vertaling en overige consultancy",
                                    "M",
@@ -1205,9 +1118,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "75",
                                    "Veterinaire dienstverlening",
                                    "M",
@@ -1217,9 +1129,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "77",
                                    "Verhuur en lease van auto's, consumentenartikelen, machines en overige roerende goederen",
                                    "N",
@@ -1229,9 +1140,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "78",
                                    "Arbeidsbemiddeling, uitzendbureaus en personeelsbeheer",
                                    "N",
@@ -1241,9 +1151,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "79",
                                    "Reisbemiddeling, reisorganisatie, toeristische informatie en reserveringsbureaus",
                                    "N",
@@ -1253,9 +1162,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "80",
                                    "Beveiliging en opsporing",
                                    "N",
@@ -1265,9 +1173,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "81",
                                    "Facility management, reiniging en landschapsverzorging",
                                    "N",
@@ -1277,9 +1184,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "82",
                                    "Overige zakelijke dienstverlening",
                                    "N",
@@ -1289,9 +1195,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "84",
                                    "Openbaar bestuur, overheidsdiensten en verplichte sociale verzekeringen",
                                    "O",
@@ -1301,9 +1206,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "85",
                                    "Onderwijs",
                                    "P",
@@ -1313,9 +1217,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "86",
                                    "Gezondheidszorg",
                                    "Q",
@@ -1325,9 +1228,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "87",
                                    "Verpleging, verzorging en begeleiding met overnachting",
                                    "Q",
@@ -1337,9 +1239,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "88",
                                    "Maatschappelijke dienstverlening zonder overnachting",
                                    "Q",
@@ -1349,9 +1250,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "90",
                                    "Kunst",
                                    "R",
@@ -1361,9 +1261,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "91",
                                    "Culturele uitleencentra, openbare archieven, musea, dieren- en plantentuinen, natuurbehoud",
                                    "R",
@@ -1373,9 +1272,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "92",
                                    "Loterijen en kansspelen",
                                    "R",
@@ -1385,9 +1283,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "93",
                                    "Sport en recreatie",
                                    "R",
@@ -1397,9 +1294,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "94",
                                    "Levensbeschouwelijke en politieke organisaties, belangen- en ideële organisaties, hobbyclubs",
                                    "S",
@@ -1409,9 +1305,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "95",
                                    "Reparatie van computers en consumentenartikelen",
                                    "S",
@@ -1421,9 +1316,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "96",
                                    "Wellness en overige dienstverlening; uitvaartbranche",
                                    "S",
@@ -1433,9 +1327,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "97",
                                    "Huishoudens als werkgever van huishoudelijk personeel",
                                    "T",
@@ -1445,9 +1338,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "98",
                                    "Niet-gespecificeerde productie van goederen en diensten door particuliere huishoudens voor eigen gebruik",
                                    "T",
@@ -1457,9 +1349,8 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               },
-                               new SparseArray(owner, executionOptions, 9)
-                               {
+                               ),
+                               SparseArray.CreateWithPooling(owner, executionOptions, null,
                                    "99",
                                    "Extraterritoriale organisaties en lichamen",
                                    "U",
@@ -1469,10 +1360,10 @@ public partial class DummyProvider : GenericConnectionDataProvider
                                    null,
                                    activitySector1IconBase64,
                                    activitySectorIdentifier++
-                               }
+                               )
                            };
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
 
                     break;
                 }
@@ -1486,8 +1377,7 @@ public partial class DummyProvider : GenericConnectionDataProvider
                     data =
                     new()
                     {
-                        new SparseArray(owner, executionOptions, 9)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             "D",
                             "Dummy",
                             null,
@@ -1497,10 +1387,10 @@ public partial class DummyProvider : GenericConnectionDataProvider
                             null,
                             null,
                             identifier++
-                        }
+                        )
                     };
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
 
                     break;
                 }
@@ -1511,13 +1401,12 @@ public partial class DummyProvider : GenericConnectionDataProvider
                     data =
                     new()
                     {
-                        new SparseArray(owner, executionOptions, 2)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             1, "A"
-                        },
+                        ),
                     };
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
 
                     break;
                 }
@@ -1529,7 +1418,7 @@ public partial class DummyProvider : GenericConnectionDataProvider
                 {
                     data = [];
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
 
                     break;
                 }
@@ -1575,30 +1464,27 @@ public partial class DummyProvider : GenericConnectionDataProvider
                     // describe the same three documents.
                     data =
                     [
-                        new SparseArray(owner, executionOptions, 3)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             "nl-12-34",
                             pdf01,
                             md5SumPdf01,
                             "mypdf1.pdf"
-                        },
-                        new SparseArray(owner, executionOptions, 3)
-                        {
+                        ),
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             "be-12-35",
                             pdf02,
                             md5SumPdf02,
                             "mypdf2.pdf"
-                        },
-                        new SparseArray(owner, executionOptions, 3)
-                        {
+                        ),
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             "fr-12-35",
                             pdf03,
                             md5SumPdf03,
                             "mypdf3.pdf"
-                        },
+                        ),
                     ];
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
 
                     break;
                 }
@@ -1625,38 +1511,33 @@ public partial class DummyProvider : GenericConnectionDataProvider
                     // relatie, the fifth under a backup folder.
                     data =
                     [
-                        new SparseArray(owner, executionOptions, 2)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             "nl-12-34",
                             fileName1
-                        },
+                        ),
 
-                        new SparseArray(owner, executionOptions, 2)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             "be-12-35",
                             fileName2
-                        },
+                        ),
 
-                        new SparseArray(owner, executionOptions, 2)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             "be-12-35",
                             fileName3
-                        },
+                        ),
 
-                        new SparseArray(owner, executionOptions, 2)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             "fr-12-35",
                             fileName4
-                        },
+                        ),
 
-                        new SparseArray(owner, executionOptions, 2)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             "fr-12-35",
                             fileName5
-                        }
+                        )
                     ];
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
 
                     break;
                 }
@@ -1672,13 +1553,12 @@ public partial class DummyProvider : GenericConnectionDataProvider
 
                     data =
                     [
-                        new SparseArray(owner, executionOptions, 1)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             login
-                        }
+                        )
                     ];
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
 
                     break;
                 }
@@ -1687,15 +1567,14 @@ public partial class DummyProvider : GenericConnectionDataProvider
                 {
                     data =
                     [
-                        new SparseArray(owner, executionOptions, 2)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             // An integer and a five-byte array holding 0 to 4, created fresh on
                             // each call.
                             1, new byte[] { 0, 1, 2, 3, 4 }
-                        }
+                        )
                     ];
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
 
                     break;
                 }
@@ -1704,38 +1583,33 @@ public partial class DummyProvider : GenericConnectionDataProvider
                 {
                     data =
                     [
-                        new SparseArray(owner, executionOptions, 3)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             // The middle values are semicolon-separated group lists covering two
                             // groups, a trailing semicolon that leaves an empty last segment, a
                             // single group, null, and a group that occurs once. Split on ';',
                             // group1 appears in rows 1 and 2, group2 in rows 1 and 3, and group3
                             // only in row 5. Row 4 belongs to no group.
                             1, "group1;group2", "a"
-                        },
+                        ),
 
-                        new SparseArray(owner, executionOptions, 3)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             2, "group1;", "b"
-                        },
+                        ),
 
-                        new SparseArray(owner, executionOptions, 3)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             3, "group2", "c"
-                        },
+                        ),
 
-                        new SparseArray(owner, executionOptions, 3)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             4, null, "d"
-                        },
+                        ),
 
-                        new SparseArray(owner, executionOptions, 3)
-                        {
+                        SparseArray.CreateWithPooling(owner, executionOptions, null,
                             5, "group3", "e"
-                        }
+                        )
                     ];
 
-                    actionResultStatus = ActionResultStatus.Success;
+                    actionResultStatus = ActionResultStatus.Successful;
 
                     break;
                 }
@@ -1758,7 +1632,7 @@ public partial class DummyProvider : GenericConnectionDataProvider
                         // with the override.
                         data    = new(resultSet.Data);
 
-                        actionResultStatus = ActionResultStatus.Success;
+                        actionResultStatus = ActionResultStatus.Successful;
 
                         break;
                     }
@@ -1803,13 +1677,13 @@ public partial class DummyProvider : GenericConnectionDataProvider
             // names.
             var columnNames = queryObject?.SelectFields is not { Count: not 0 }
                 ? null
-                : queryObject.SelectFields.Select(x => x.ColumnName).ToArray();
+                : queryObject.SelectFields.Select(x => x.Name).ToArray();
 
             // The fixed tables never set columns, so their shape always comes from the table
             // definitions. Their row values must match those definitions in number and order.
             if (columns == null && !string.IsNullOrEmpty(tableName))
             {
-                columns = GetColumnDefinitionsByTableName(
+                columns = GetObjectColumns(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -1826,7 +1700,7 @@ public partial class DummyProvider : GenericConnectionDataProvider
             if (columns == null)
             {
                 return (
-                    ActionResultStatus.NotFound,
+                    ActionResultStatus.Incapable,
                     null,
                     -1
                 );
@@ -1945,7 +1819,7 @@ public partial class DummyProvider : GenericConnectionDataProvider
                 $"memory-{tableName}",
                 exceptionMessage,
                 exceptionCode,
-                _driverUri,
+                CurrentPartition,
                 bytesRead,
                 outBytes,
                 1,
@@ -1953,19 +1827,7 @@ public partial class DummyProvider : GenericConnectionDataProvider
                 fetchObjectDefinition,
                 Manager.ConcurrentActions,
                 null,
-                null,
-                null,
-                null,
-                null,
-                parameters,
-                null,
-                null,
-                false,
-                false,
-                false,
-                null,
-                null,
-                null);
+                parameters);
         }
     }
 }

@@ -5,19 +5,15 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
 using System.Threading;
 
-using Core.Util;
 
 using Discretion2;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.Properties;
-using Draritix.Exceptions;
-using Draritix.Util;
 
-using Protocol;
 
 using Timeout = System.Threading.Timeout;
 
@@ -238,9 +234,9 @@ public partial class DummyProvider
 
   public override string DefaultPassword => null;
 
-  public override Editability UserLogonCodeMode => Editability.NotVisible;
+  public override Editability UserLogonCodeMode => Editability.Hidden;
 
-  public override Editability PasswordMode => Editability.NotVisible;
+  public override Editability PasswordMode => Editability.Hidden;
 
   public override Guid DefaultConnectionId => new("8BB60D85-018F-4095-80F5-9525D9D425C5");
 
@@ -304,6 +300,37 @@ public partial class DummyProvider
   private readonly ConcurrentDictionary<string, DummyReplicaRegistry.DummyReplicaViewDefinition>
     generatedTables = new(StringComparer.OrdinalIgnoreCase);
 
+  // Names of the sample tables that FetchInternal serves in memory (lowercase, as the switch compares them).
+  private const string DeleteFilesBase = "documentpaths";
+  private const string TestAccount = "func";
+  private const string TestTable = "binarytesttable";
+  private const string TestTablePivotArrayFilter = "rls_test";
+
+  private readonly MD5 _md5Crypto = MD5.Create();
+
+  private string[] adjs;
+  private string currentPartition;
+  private PredefinedPackages psqlPackages;
+  private long callCounter;
+
+  // Values of the provider attributes (see the getters and setters beside CachedTable).
+  private int? refuseEveryNthCall;
+  private string fileStoreName;
+  private string folderPath;
+  private string dataFolderSetting;
+  private bool? allTablesWritableSetting;
+  private string fileStore;
+  private IReadOnlyList<string> activeDataFolders;
+
+  private int? RequestedPartitionCount { get; set; }
+
+  private string[] SelectedPartitionNames { get; set; }
+
+  /// <summary>
+  /// Result sets served instead of a table's own rows, by table name; null for none.
+  /// </summary>
+  public ConcurrentDictionary<string, ResultSet> FetchTableOverride { get; set; }
+
   public DummyProvider(global::Draritix.Basics.GlobalState owner, ExecutionOptions executionOptions,
     SqlExecutionStep sqlExecutionStep)
     : base(owner, executionOptions, sqlExecutionStep)
@@ -322,82 +349,82 @@ public partial class DummyProvider
         switch (action)
         {
           case "GetCurrentUserLogonCode":
-            return (ActionResultStatus.Ok, GetUserLogOnCode(owner, executionOptions));
+            return (ActionResultStatus.Successful, GetUserLogOnCode(owner, executionOptions));
 
           case "GetCurrentUserFullName":
-            return (ActionResultStatus.Ok, UserFullName);
+            return (ActionResultStatus.Successful, UserFullName);
 
           case "GetCurrentUserPhoneNumber":
             // Optional contact fields report Unsupported when empty rather than Ok with null.
             return string.IsNullOrEmpty(UserPhoneNumber)
-              ? (ActionResultStatus.Unsupported, null)
-              : (ActionResultStatus.Ok, UserPhoneNumber);
+              ? (ActionResultStatus.Incapable, null)
+              : (ActionResultStatus.Successful, UserPhoneNumber);
 
           case "GetCurrentCompanyId":
           {
             global::Draritix.Basics.UserInformation ui = GetUserInformation(owner, executionOptions);
             return string.IsNullOrEmpty(ui?.CompanyId)
-              ? (ActionResultStatus.Unsupported, null)
-              : (ActionResultStatus.Ok, ui?.CompanyId);
+              ? (ActionResultStatus.Incapable, null)
+              : (ActionResultStatus.Successful, ui?.CompanyId);
           }
 
           case "GetCurrentCompanyName":
           {
             global::Draritix.Basics.UserInformation ui = GetUserInformation(owner, executionOptions);
             return string.IsNullOrEmpty(ui?.CompanyName)
-              ? (ActionResultStatus.Unsupported, null)
-              : (ActionResultStatus.Ok, ui?.CompanyName);
+              ? (ActionResultStatus.Incapable, null)
+              : (ActionResultStatus.Successful, ui?.CompanyName);
           }
 
           case "GetCurrentUserMobileNumber":
           {
             global::Draritix.Basics.UserInformation ui = GetUserInformation(owner, executionOptions);
             return string.IsNullOrEmpty(ui?.MobileNumber)
-              ? (ActionResultStatus.Unsupported, null)
-              : (ActionResultStatus.Ok, ui?.MobileNumber);
+              ? (ActionResultStatus.Incapable, null)
+              : (ActionResultStatus.Successful, ui?.MobileNumber);
           }
 
           case "GetCurrentUserTwitter":
           {
             global::Draritix.Basics.UserInformation ui = GetUserInformation(owner, executionOptions);
             return string.IsNullOrEmpty(ui?.Twitter)
-              ? (ActionResultStatus.Unsupported, null)
-              : (ActionResultStatus.Ok, ui?.Twitter);
+              ? (ActionResultStatus.Incapable, null)
+              : (ActionResultStatus.Successful, ui?.Twitter);
           }
 
           case "GetCurrentUserLinkedIn":
           {
             global::Draritix.Basics.UserInformation ui = GetUserInformation(owner, executionOptions);
             return string.IsNullOrEmpty(ui?.LinkedIn)
-              ? (ActionResultStatus.Unsupported, null)
-              : (ActionResultStatus.Ok, ui?.LinkedIn);
+              ? (ActionResultStatus.Incapable, null)
+              : (ActionResultStatus.Successful, ui?.LinkedIn);
           }
 
           case "GetCurrentUserWebSite":
           {
             global::Draritix.Basics.UserInformation ui = GetUserInformation(owner, executionOptions);
             return string.IsNullOrEmpty(ui?.WebSite)
-              ? (ActionResultStatus.Unsupported, null)
-              : (ActionResultStatus.Ok, ui?.WebSite);
+              ? (ActionResultStatus.Incapable, null)
+              : (ActionResultStatus.Successful, ui?.WebSite);
           }
 
           case "GetCurrentUserSkype":
           {
             global::Draritix.Basics.UserInformation ui = GetUserInformation(owner, executionOptions);
             return string.IsNullOrEmpty(ui?.Skype)
-              ? (ActionResultStatus.Unsupported, null)
-              : (ActionResultStatus.Ok, ui?.Skype);
+              ? (ActionResultStatus.Incapable, null)
+              : (ActionResultStatus.Successful, ui?.Skype);
           }
 
           case "GetDatabaseVersion":
-            return (ActionResultStatus.Ok, GetDatabaseVersion(owner, executionOptions));
+            return (ActionResultStatus.Successful, GetDatabaseVersion(owner, executionOptions));
 
           case "GetDatabaseVersionNumber":
-            return (ActionResultStatus.Ok, GetDatabaseVersionNumber(owner, executionOptions));
+            return (ActionResultStatus.Successful, GetDatabaseVersionNumber(owner, executionOptions));
 
           // Unlike the contact fields above, this returns Ok even when the address is null.
           case "GetCurrentUserEmailAddress":
-            return (ActionResultStatus.Ok, UserEmailAddress);
+            return (ActionResultStatus.Successful, UserEmailAddress);
 
           case "GetCurrentUserLanguage":
           {
@@ -408,14 +435,14 @@ public partial class DummyProvider
               result = result.ToLower();
             }
 
-            return (ActionResultStatus.Ok, result);
+            return (ActionResultStatus.Successful, result);
           }
 
           case "GetDataContainerId":
-            return (ActionResultStatus.Ok, DataContainerId);
+            return (ActionResultStatus.Successful, DataContainerId);
 
           default:
-            return (ActionResultStatus.Unsupported, null);
+            return (ActionResultStatus.Incapable, null);
         }
       }
       else
@@ -424,7 +451,7 @@ public partial class DummyProvider
           "Execute scalar not possible since provider not open.",
           "itgendmy018", LoggingLevel.Error);
 
-        return (ActionResultStatus.Fail, null);
+        return (ActionResultStatus.Error, null);
       }
     }
     catch (Exception ex)
@@ -440,7 +467,7 @@ public partial class DummyProvider
   }
 
   protected override
-    (ActionResultStatus actionResultStatus, YieldedResultSet resultSet) FetchYieldUnfilteredInternal(
+    (ActionResultStatus status, YieldedResultSet result) FetchYieldUnfilteredInternal(
       GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
       EntityFieldCollection entityFields,
       QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst,
@@ -513,7 +540,7 @@ public partial class DummyProvider
 
     DraritixTrace.WriteLine(owner, executionOptions,
       $"Fanned the read of '{entityFields.GetFullQualifiedName(owner, executionOptions)}' out over {connectionIds.Length:N0} partitions with at most {maximumPartitionWorkers:N0} at a time.",
-      "itgendmy035", LoggingLevel.Debug, number1: connectionIds.Length);
+      "itgendmy035", LoggingLevel.Debug, quantity: connectionIds.Length);
 
     // The status returned is that of the first partition alone.
     return (firstActionResultStatus, result);
@@ -614,7 +641,7 @@ public partial class DummyProvider
       DraritixTrace.WriteLine(owner, executionOptions,
         $"Refused call {callNumber:N0} of partition '{connectionId}' as asked for by 'dummy-refuse-every-nth-call' = {refuseEveryNthCall.Value:N0}; waiting 250 ms and trying again.",
         "itgendmy036", LoggingLevel.Error,
-        optionalInformationIdentifier: connectionId, number1: callNumber);
+        partitionCode: connectionId, quantity: callNumber);
 
       // A refusal only adds this 250 ms pause and the log line. Nothing is thrown, and the
       // caller's fetch goes ahead afterwards.

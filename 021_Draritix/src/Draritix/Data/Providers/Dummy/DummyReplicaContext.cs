@@ -115,7 +115,7 @@ public sealed class DummyReplicaContext
 
         foreach ((string name, string dataType) in columns)
         {
-            DotnetDataType.DotnetDataTypeToDatabaseDataType(dataType, ref databaseDataType, ref maximumLength, ref precision, ref scale);
+            DotnetDataType.DotnetDataTypeToDatabaseDataType(dataType, out databaseDataType, out maximumLength, out precision, out scale);
 
             definitions.Add(
                 Owner,
@@ -155,7 +155,7 @@ public sealed class DummyReplicaContext
                     false,
                     false,
                     0,
-                    TextPadding.NoPadding,
+                    TextPadding.None,
                     null,
                     null,
                     null,
@@ -183,7 +183,7 @@ public sealed class DummyReplicaContext
     {
         // Values fill positions from 0 in column order. Columns beyond the values given stay
         // unset.
-        ISparseArray row = SparseArray.CreateWithPooling(Owner, ExecutionOptions, resultSet.Fields.Count, null, default);
+        ISparseArray row = SparseArray.CreateWithPooling(Owner, ExecutionOptions, resultSet.Fields.Count, null, []);
         for (int index = 0; index < values.Length; index++)
             row[index] = values[index];
 

@@ -1,5 +1,3 @@
-using Draritix.Data.Query;
-using Draritix.Data.ReportingModel.Documentation;
 using Draritix.Basics;
 
 namespace Draritix.Data.Providers.Foxpro;
@@ -184,7 +182,7 @@ public class FoxproDatabaseColumn : DatabaseColumn
         owner: owner,
         executionOptions: executionOptions,
         position: position,
-        columnName: columnName,
+        name: columnName,
         dotnetDataType: dotnetDataType,
         databaseDataType: databaseDataType,
         maximumLengthCharacters: maximumLengthCharacters,
@@ -222,8 +220,7 @@ public class FoxproDatabaseColumn : DatabaseColumn
         minimumLengthPadding: minimumLengthPadding,
 
         sourcePath: sourcePath,
-        origin: origin,
-        mandatoryCharacters: null)
+        origin: origin)
 
   {
     // Only this constructor sets the label; both shorter constructors chain into it. A column

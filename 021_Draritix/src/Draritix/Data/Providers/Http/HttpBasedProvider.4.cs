@@ -14,7 +14,7 @@ public abstract partial class HttpBasedProvider
         GlobalState       owner,
         ExecutionOptions  executionOptions,
         SqlExecutionStep  sqlExecutionStep,
-        HttpWebRequest    request)
+        IDraritixHttpRequest request)
     {}
 
     /// <summary>
@@ -30,5 +30,32 @@ public abstract partial class HttpBasedProvider
         ProviderAttributes result = base.GetProviderAttributes(owner, executionOptions, sqlExecutionStep);
         HttpWorker.RegisterProviderAttributes(owner, executionOptions, sqlExecutionStep, result, typeof(HttpBasedProvider), HttpWorkerConfig);
         return result;
+    }
+
+    /// <inheritdoc/>
+    public override void Close(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    {
+        // The provider specific work runs while the provider still counts as opened.
+        if (IsOpened)
+        {
+            OnClose(owner, executionOptions, sqlExecutionStep);
+        }
+
+        base.Close(owner, executionOptions, sqlExecutionStep);
+    }
+
+    /// <summary>
+    /// Invoked when an opened provider is closed, before it counts as closed.
+    /// </summary>
+    protected virtual void OnClose(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    {
+    }
+
+    /// <summary>
+    /// Empties the HTTP memory response cache of the provider, so the next request fetches again.
+    /// </summary>
+    protected virtual void ResetHttpMemoryCache(GlobalState owner, ExecutionOptions? executionOptions)
+    {
+        HttpFetchAndCacheStatistics.ResetHttpMemoryCache(owner, executionOptions);
     }
 }

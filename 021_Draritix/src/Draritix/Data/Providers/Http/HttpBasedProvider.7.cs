@@ -270,7 +270,7 @@ public abstract partial class HttpBasedProvider : GenericConnectionDataProvider
     /// </summary>
     private long GetDefaultHttpGetTimeoutMs(GlobalState owner, ExecutionOptions options, SqlExecutionStep step)
     {
-        return this.DefaultHttpGetTimeoutMs;
+        return HttpWorkerConfig.DefaultHttpGetTimeoutMs;
     }
 
     private long GetHttpGetTimeoutMs(GlobalState owner, ExecutionOptions options, SqlExecutionStep step)
@@ -287,7 +287,7 @@ public abstract partial class HttpBasedProvider : GenericConnectionDataProvider
 
     private long GetDefaultHttpPostTimeoutMs(GlobalState owner, ExecutionOptions options, SqlExecutionStep step)
     {
-        return this.DefaultHttpPostTimeoutMs;
+        return HttpWorkerConfig.DefaultHttpPostTimeoutMs;
     }
 
     private long GetHttpPostTimeoutMs(GlobalState owner, ExecutionOptions options, SqlExecutionStep step)
@@ -306,7 +306,7 @@ public abstract partial class HttpBasedProvider : GenericConnectionDataProvider
     /// </summary>
     private long GetDefaultHttpGetTimeoutMaxOnRetryMs(GlobalState owner, ExecutionOptions options, SqlExecutionStep step)
     {
-        return this.DefaultHttpGetTimeoutMaxOnRetryMs;
+        return HttpWorkerConfig.DefaultHttpGetTimeoutMaxOnRetryMs;
     }
 
     private long GetHttpGetTimeoutMaxOnRetryMs(GlobalState owner, ExecutionOptions options, SqlExecutionStep step)
@@ -321,7 +321,7 @@ public abstract partial class HttpBasedProvider : GenericConnectionDataProvider
 
     private long GetDefaultHttpPostTimeoutMaxOnRetryMs(GlobalState owner, ExecutionOptions options, SqlExecutionStep step)
     {
-        return this.DefaultHttpPostTimeoutMaxOnRetryMs;
+        return HttpWorkerConfig.DefaultHttpPostTimeoutMaxOnRetryMs;
     }
 
     private long GetHttpPostTimeoutMaxOnRetryMs(GlobalState owner, ExecutionOptions options, SqlExecutionStep step)

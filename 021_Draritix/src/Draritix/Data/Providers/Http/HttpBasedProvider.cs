@@ -14,7 +14,7 @@ namespace Draritix.Data.Providers.Http
     /// Base class for data providers that retrieve data over HTTP.
     /// </summary>
     public abstract partial class HttpBasedProvider :
-        GenericConnectionDataProvider
+        GenericConnectionDataProvider, IHttpBasedProvider
     {
         private const int jbm = 256;
         private int jfc;
@@ -110,7 +110,7 @@ namespace Draritix.Data.Providers.Http
             ObjectDefinition    objectDefinition      ,
             QueryObject         queryObject           ,
             string              partitionCode         ,
-            HttpWebResponse     httpWebResponse       ,
+            HttpWebResponsePayload httpWebResponse       ,
             ParameterList       parameters            ,
             string              url                   ,
             DateTime            occurredUtc

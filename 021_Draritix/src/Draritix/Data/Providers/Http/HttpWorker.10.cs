@@ -311,7 +311,7 @@ public static partial class HttpWorker
 
                 // Both caches are filled before the statistics are stripped, so cached objects
                 // keep the full headers and statistics. A null payload is never cached.
-                if (answerData != null && executionStatistics != null && cacheSettings.StoreAnswerInHttpMemoryCache && ((IDataProvider)self).CanStoreAnswerInHttpMemoryCache(owner, executionOptions, sqlExecutionStep, answerData, executionStatistics))
+                if (answerData != null && executionStatistics != null && cacheSettings.StoreAnswerInHttpMemoryCache && self.CanStoreAnswerInHttpMemoryCache(owner, executionOptions, sqlExecutionStep, answerData, executionStatistics))
                 {
                     HttpResponseCacheObject memoryStorableResponseCacheObject =
                         new 
@@ -338,7 +338,7 @@ public static partial class HttpWorker
 
                 // The disk store is independent of the memory store. An answer may land in either,
                 // both or neither, depending on settings and provider checks.
-                if (answerData != null && executionStatistics != null && cacheSettings.StoreAnswerInDiskCache && ((IDataProvider)self).CanStoreAnswerInHttpDiskCache(owner, executionOptions, sqlExecutionStep, answerData, executionStatistics))
+                if (answerData != null && executionStatistics != null && cacheSettings.StoreAnswerInDiskCache && self.CanStoreAnswerInHttpDiskCache(owner, executionOptions, sqlExecutionStep, answerData, executionStatistics))
                 {
                     HttpResponseCacheObject earlyResponseCacheObject =
                         new
@@ -466,7 +466,7 @@ public static partial class HttpWorker
                                  "unauthorized oauth http api",
                                  partitionCode,
                                  objectFullName,
-                                 tryCount)
+                                 tryCount, null)
                              .ConfigureAwait(false);
 
                     currentSleepMs = HttpWorker.NextBackoffSleepMs(currentSleepMs.Value, backoffMaxMs);
@@ -688,7 +688,7 @@ public static partial class HttpWorker
                             DataBasicUtility.GetSimplifiedTypeName(
                                 owner,
                                 executionOptions,
-                                exceptionType: e.GetType());
+                                type: e.GetType());
 
                         owner.WriteTrace(
                             executionOptions,
@@ -798,7 +798,7 @@ public static partial class HttpWorker
                                        "retry odata api",
                                     partitionCode,
                                     objectFullName,
-                                    tryCount)
+                                    tryCount, null)
                                 .ConfigureAwait(false);
                         
                         // The next base sleep grows from the wait actually used, capped at
@@ -850,7 +850,7 @@ public static partial class HttpWorker
                                 executionOptions,
                                 message,
                                 StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_msg_par1"), DateTime.UtcNow),
-                                StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_hint_par3"), tryCount, (int)((DateTime.UtcNow - startedUtc).TotalSeconds), Translations.GetTranslation(owner, executionOptions, self.CommercialName)),
+                                StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_hint_par3"), tryCount, (int)((DateTime.UtcNow - startedUtc).TotalSeconds), Helpers.Translations.GetTranslation(owner, executionOptions, self.CommercialName)),
                                 null,
                                 absoluteUrl,
                                 e);

@@ -575,7 +575,7 @@ public static partial class HttpWorker
                 "unauthorized oauth http api",
                 partitionCode,
                 null,
-                tryCounter
+                tryCounter, null
               )
               .ConfigureAwait(false);
 
@@ -873,7 +873,7 @@ public static partial class HttpWorker
               // Both exception types wrap the original exception. The classification only decides
               // whether the failure is reported as a system fault or as a data source failure.
               var tryFailed = (mightBeDraritixBug
-                ? new DraritixSystemException(owner, executionOptions,
+                ? (Exception)new DraritixSystemException(owner, executionOptions,
                   sleepInMs,
                    messageFailTillNow,
                    null,
@@ -954,7 +954,7 @@ public static partial class HttpWorker
                 "retry odata api",
                 partitionCode,
                 null,
-                tryCounter
+                tryCounter, null
                 )
                 .ConfigureAwait(false);
 
@@ -1024,7 +1024,7 @@ public static partial class HttpWorker
               null,
               absoluteUrlByIteration,
               exception, false, partitionCode: partitionCode,
-              fullQualifiedObjectName: fullQualifiedObjectName);
+              tableName: fullQualifiedObjectName);
 
             validationException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-http-get-source"
               , errorClassification.SourceOfTriesMessageCode, false);

@@ -183,12 +183,11 @@ namespace Draritix.Data.Providers.Http
 
             IDraritixHttpRequest httpRequest = HttpHelper.GetHttpPostRequest(owner, executionOptions,
               self.Manager as IBasicProviderManager, url,
-              acceptMimeType, null, hwc.HttpPostTimeoutMs,
-              hwc.HttpPostTimeoutMaxOnRetryMs,
-              tryCurrent, false,
+              acceptMimeType, null, tryCurrent > 1 ? hwc.HttpPostTimeoutMaxOnRetryMs : hwc.HttpPostTimeoutMs,
+              tryCurrent > 1 ? hwc.HttpPostTimeoutMaxOnRetryMs : hwc.HttpPostTimeoutMs,
+              null, false,
               contentType,
-              "POST", null, true, false,
-              hwc.MaxAcceptedUrlLength, null, false, self.GetHttpClient(owner, executionOptions), self.Name);
+              "POST", null, true, false);
 
             // The configured body read timeout is used only when it is positive and fits in an
             // int. Otherwise the request keeps its own default, which also makes the cast safe.
@@ -394,7 +393,7 @@ namespace Draritix.Data.Providers.Http
 
               await ThreadUtility.Delay(owner, executionOptions, sqlExecutionStep, sleepMsExceptionToApply,
                 executionOptions.CancellationToken, DataGppKeyValues.FenlaDexOda795,
-                "unauthorized oauth http api", partitionCode, callSafeNameOrOverrule, try_).ConfigureAwait(false);
+                "unauthorized oauth http api", partitionCode, callSafeNameOrOverrule, try_, null).ConfigureAwait(false);
 
               // Grows only after the sleep, so the first wait is the jittered initial value.
               // Example: 1200 ms with multiplicator 2 becomes 2400 ms, then is cut to
@@ -558,10 +557,10 @@ namespace Draritix.Data.Providers.Http
                     new DraritixSystemException(owner, executionOptions,
                       tryMessageCode,
                       message,
-                      tryCount: try_.ToString(),
-                      messageId: messageId,
+                      naturalKey: try_.ToString(),
+                      uid: messageId,
                       innerException: ottf),
-                    writeStackTrace: false, loggingLevel: LoggingLevel.Warning, providerManager: self);
+                    showErrorToUser: false, level: LoggingLevel.Warning, originatingProvider: self);
 
                   // Uses the regular retry wait unless this is an API overload and connection-loss
                   // retries are disallowed. In that case the overload-specific wait applies,
@@ -582,7 +581,7 @@ namespace Draritix.Data.Providers.Http
 
                   await ThreadUtility.Delay(owner, executionOptions, sqlExecutionStep, sleepMs,
                     executionOptions.CancellationToken, DataGppKeyValues.FenlaDexOda796,
-                    "retry odata api", partitionCode, callSafeNameOrOverrule, try_).ConfigureAwait(false);
+                    "retry odata api", partitionCode, callSafeNameOrOverrule, try_, null).ConfigureAwait(false);
 
                   // The next backoff is derived from the wait actually slept, not from the planned
                   // one. It is capped at sleepMaxMs.

@@ -264,20 +264,15 @@ public static partial class HttpWorker
             , actualAbsoluteUrl
             , acceptMimeType
             , null
-            , httpPostTimeoutMs
-            , httpPostTimeoutMaxOnRetryMs
-            , attempt
+            , attempt > 1 ? httpPostTimeoutMaxOnRetryMs : httpPostTimeoutMs
+            , attempt > 1 ? httpPostTimeoutMaxOnRetryMs : httpPostTimeoutMs
+            , null
             , false
             , contentType
             , "POST"
             , null
             , true
             , false
-            , httpWorkerConfig.MaxAcceptedUrlLength
-            , null
-            , false
-            , self.GetHttpClient(owner, executionOptions)
-            , self.Name
             );
 
         // The configured body read timeout is used only when it fits a positive int. Zero,
@@ -488,7 +483,7 @@ public static partial class HttpWorker
           actualSleepBeforeRetryMs = actualSleepOnExceptionMs.GetValueOrDefault ();
 
           DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OAuth unauthorized for {actualSleepBeforeRetryMs:N0} ms.", "itgenoda649", LoggingLevel.Debug, durationMs: actualSleepBeforeRetryMs, queryExecution: callSafeNameOverrule ?? objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), sharedCallToken: partitionCode, correlationIds: executionStatistics?.RemoteCorrelationIds);
-          await ThreadUtility.Delay (owner, executionOptions, sqlExecutionStep, actualSleepBeforeRetryMs, cancellationToken: executionOptions.CancellationToken, processingMode: "itgenoda797", callReason: "unauthorized oauth http api", partition: partitionCode, objectOrDataSource: useCallSafeName, unauthorized: attempt).ConfigureAwait (false);
+          await ThreadUtility.Delay (owner, executionOptions, sqlExecutionStep, actualSleepBeforeRetryMs, cancellationToken: executionOptions.CancellationToken, messageCodeOrigin: "itgenoda797", descriptionOrigin: "unauthorized oauth http api", partitionCode: partitionCode, tableName: useCallSafeName, consecutiveSleeps: attempt, tags: null).ConfigureAwait (false);
 
           // The next OAuth sleep is derived from the one just taken and capped at sleepMaxMs.
           actualSleepOnExceptionMs =
@@ -679,13 +674,11 @@ public static partial class HttpWorker
                                             , executionOptions
                                             , messageCode
                                             , s
-                                            , attempt:
+                                            , naturalKey:
                                               attempt.ToString()
-                                            , exception:
+                                            , innerException:
                                               originalException
-                                            , isUnexpected:
-                                              false
-                                            , eventLogId:
+                                            , uid:
                                               droppedMessageLogId
                                              )
               , false
@@ -714,7 +707,7 @@ public static partial class HttpWorker
                                                 );
 
             DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OData post bytes for {overloadWaitWithoutRetryMs:N0} ms.", "itgenoda662", LoggingLevel.Debug, durationMs: overloadWaitWithoutRetryMs, queryExecution: callSafeNameOverrule ?? objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), sharedCallToken: partitionCode, correlationIds: executionStatistics?.RemoteCorrelationIds);
-            await ThreadUtility.Delay (owner, executionOptions, sqlExecutionStep, overloadWaitWithoutRetryMs, cancellationToken: executionOptions.CancellationToken, processingMode: "itgenoda798", callReason: "retry odata api", partition: partitionCode, objectOrDataSource: useCallSafeName, unauthorized: attempt).ConfigureAwait (false);
+            await ThreadUtility.Delay (owner, executionOptions, sqlExecutionStep, overloadWaitWithoutRetryMs, cancellationToken: executionOptions.CancellationToken, messageCodeOrigin: "itgenoda798", descriptionOrigin: "retry odata api", partitionCode: partitionCode, tableName: useCallSafeName, consecutiveSleeps: attempt, tags: null).ConfigureAwait (false);
 
             // The next sleep grows from the wait actually taken, times the multiplier, truncated
             // to whole milliseconds and capped at the maximum. Example: 2,000 ms waited with

@@ -66,7 +66,7 @@ public static partial class HttpWorker
         HttpWorkerResult<string> result = ExecuteWithDebugRecording<string>(owner, executionOptions, sqlExecutionStep, self, sessionIOAction, request . Method, url, requestBody, partitionCode, objectDefinition, callSafeNameOverrule, () => ExecuteRequestTextAsync(owner, executionOptions, sqlExecutionStep, self, sessionIOAction, request, url, objectDefinition, queryObject, partitionCode, callSafeNameOverrule, anonymizedPostText, allowRetryOnNoConnectionMade, allowRetryOnConnectionLoss, parameters, nativeCallUid, throwExceptionOnNonSuccessfulStatusCode, requestBody, timeoutInitialMs, timeoutMaxOnRetryMs, resultCacheId, publicQueryParameters, responseEncoding) . GetAwaiter() . GetResult());
         // Every public entry point throws with its own id when statistics are missing, so the
         // failing path can be told apart from the id alone.
-        var executionStatistics = result.ExecutionStatistics ?? throw new DraritixSystemException(owner, executionOptions, id: "itgenhbr257", "Missing execution statistics.");
+        var executionStatistics = result.ExecutionStatistics ?? throw new DraritixSystemException(owner, executionOptions, "itgenhbr257", "Missing execution statistics.");
         // The out value is assigned only after the null check has passed, so callers never receive
         // null statistics from this method.
         executionStatisticsOut = executionStatistics;
@@ -106,7 +106,7 @@ public static partial class HttpWorker
         HttpWorkerResult<byte[]> result = ExecuteWithDebugRecording<byte[]>(owner, executionOptions, sqlExecutionStep, self, sessionIOAction, request . Method, url, requestBody, partitionCode, objectDefinition, callSafeNameOverrule, () => ExecuteRequestBytesAsync(owner, executionOptions, sqlExecutionStep, self, sessionIOAction, request, url, objectDefinition, queryObject, partitionCode, callSafeNameOverrule, anonymizedPostData, allowRetryOnNoConnectionMade, allowRetryOnConnectionLoss, parameters, nativeCallUid, throwExceptionOnNonSuccessfulStatusCode, requestBody, timeoutInitialMs, timeoutMaxOnRetryMs, resultCacheId, publicQueryParameters) . GetAwaiter() . GetResult());
         // This uses a separate error id from the text variant so the two paths stay
         // distinguishable.
-        var executionStatistics = result.ExecutionStatistics ?? throw new DraritixSystemException(owner, executionOptions, id: "itgenhbr258", "Missing execution statistics.");
+        var executionStatistics = result.ExecutionStatistics ?? throw new DraritixSystemException(owner, executionOptions, "itgenhbr258", "Missing execution statistics.");
         executionStatisticsOut = executionStatistics;
         oDataErrorProcessingInstructions = result . ODataErrorProcessingInstructions;
         return result . Payload;
@@ -123,8 +123,8 @@ public static partial class HttpWorker
     {
         // The recording wrapper gets a fixed "GET", no session IO action and no body. The relative
         // URL is recorded as passed in.
-        HttpWorkerResult<string> result = ExecuteWithDebugRecording<string>(owner, executionOptions, sqlExecutionStep, self, null, "GET", relativeUrl, null, partitionCode, objectDefinition, callSafeNameOverrule, () => GetInternalTextAsync(owner, executionOptions, sqlExecutionStep, self, relativeUrl, headers, mimeType, objectDefinition, queryObject, partitionCode, cacheSettings, callSafeNameOverrule, allowRetryOnConnectionLoss, preventRetryOnAuthenticationFailure, parameters, dataContainerIdOverrule, dataContainerAliasOverrule, throwExceptionOnNonSuccessfulStatusCode, publicQueryParameters, authenticate) . GetAwaiter() . GetResult());
-        var executionStatistics = result.ExecutionStatistics ?? throw new DraritixSystemException(owner, executionOptions, id: "itgenhbr259", "Missing execution statistics.");
+        HttpWorkerResult<string> result = ExecuteWithDebugRecording<string>(owner, executionOptions, sqlExecutionStep, self, null, "GET", relativeUrl, null, partitionCode, objectDefinition, callSafeNameOverrule, () => GetRelativeUrlToTextPayloadAsync(owner, executionOptions, cacheSettings, dataContainerIdOverrule, dataContainerAliasOverrule, self, relativeUrl, objectDefinition, sqlExecutionStep, partitionCode, callSafeNameOverrule, parameters, publicQueryParameters, mimeType, headers, authenticate, queryObject, allowRetryOnConnectionLoss, throwExceptionOnNonSuccessfulStatusCode, preventRetryOnAuthenticationFailure) . GetAwaiter() . GetResult());
+        var executionStatistics = result.ExecutionStatistics ?? throw new DraritixSystemException(owner, executionOptions, "itgenhbr259", "Missing execution statistics.");
         executionStatisticsOut = executionStatistics;
         oDataErrorProcessingInstructions = result . ODataErrorProcessingInstructions;
         return result . Payload;
@@ -139,7 +139,7 @@ public static partial class HttpWorker
         // There is no OData out value here. timeoutInitialMs is nullable and is forwarded to the
         // worker unchanged.
         HttpWorkerResult<byte[]> result = ExecuteWithDebugRecording<byte[]>(owner, executionOptions, sqlExecutionStep, self, null, "GET", relativeUrl, null, partitionCode, objectDefinition, callSafeNameOverrule, () => GetBytesInternalAsync(owner, executionOptions, sqlExecutionStep, self, relativeUrl, mimeType, objectDefinition, queryObject, partitionCode, cacheSettings, callSafeNameOverrule, authenticate, allowRetryOnConnectionLoss, preventRetryOnAuthenticationFailure, parameters, throwExceptionOnNonSuccessfulStatusCode, timeoutInitialMs, publicQueryParameters) . GetAwaiter() . GetResult());
-        var executionStatistics = result.ExecutionStatistics ?? throw new DraritixSystemException(owner, executionOptions, id: "itgenhbr260", "Missing execution statistics.");
+        var executionStatistics = result.ExecutionStatistics ?? throw new DraritixSystemException(owner, executionOptions, "itgenhbr260", "Missing execution statistics.");
         executionStatisticsOut = executionStatistics;
         return result . Payload;
     }
@@ -156,8 +156,8 @@ public static partial class HttpWorker
     {
         // The recording is labelled with method ?? "POST", while PostTextAsync receives the raw
         // method, which may be null. Both sides must agree that null means POST.
-        HttpWorkerResult<string> result = ExecuteWithDebugRecording<string>(owner, executionOptions, sqlExecutionStep, self, sessionIOAction, method ?? "POST", relativeUrl, postData, partitionCode, objectDefinition, callSafeNameOverrule, () => PostTextAsync(owner, executionOptions, sqlExecutionStep, self, sessionIOAction, relativeUrl, inHeaders, postData, anonymizedPostText, cacheSettings, objectDefinition, queryObject, allowRetryOnConnectionLoss, parameters, acceptMimeType, contentType, authenticate, preventRetryOnAuthenticationFailure, partitionCode, method, callSafeNameOverrule, throwExceptionOnNonSuccessfulStatusCode, publicQueryParameters, postDataCacheKey) . GetAwaiter() . GetResult());
-        var executionStatistics = result.ExecutionStatistics ?? throw new DraritixSystemException(owner, executionOptions, id: "itgenhbr261", "Missing execution statistics.");
+        HttpWorkerResult<string> result = ExecuteWithDebugRecording<string>(owner, executionOptions, sqlExecutionStep, self, sessionIOAction, method ?? "POST", relativeUrl, postData, partitionCode, objectDefinition, callSafeNameOverrule, () => PostTextAsync(owner, executionOptions, sqlExecutionStep, self, sessionIOAction, relativeUrl, inHeaders, postData, postDataCacheKey, cacheSettings, objectDefinition, queryObject, authenticate, parameters, partitionCode, callSafeNameOverrule, allowRetryOnConnectionLoss, throwExceptionOnNonSuccessfulStatusCode, contentType, acceptMimeType, method, preventRetryOnAuthenticationFailure, anonymizedPostText, publicQueryParameters) . GetAwaiter() . GetResult());
+        var executionStatistics = result.ExecutionStatistics ?? throw new DraritixSystemException(owner, executionOptions, "itgenhbr261", "Missing execution statistics.");
         executionStatisticsOut = executionStatistics;
         oDataErrorProcessingInstructions = result . ODataErrorProcessingInstructions;
         return result . Payload;
@@ -173,7 +173,7 @@ public static partial class HttpWorker
     public static byte[] PostReturningBytes(Draritix.Basics . GlobalState owner, Draritix.Basics . ExecutionOptions executionOptions, Draritix.Basics . SqlExecutionStep sqlExecutionStep, IHttpBasedProvider self, string sessionIOAction, string relativeUrl, Dictionary<string, string> inHeaders, byte[] postData, string anonymizedPostText, CacheSettings cacheSettings, ObjectDefinition objectDefinition, QueryObject queryObject, bool allowRetryOnConnectionLoss, ParameterList parameters, out ExecutionStatistics executionStatistics, string acceptMimeType = "application/json", string contentType = null, bool authenticate = true, bool preventRetryOnAuthenticationFailure = false, string partitionCode = null, string method = null, string callSafeNameOverrule = null, bool throwExceptionOnNonSuccessfulStatusCode = true, string publicQueryParameters = null)
     {
         // This mirrors Post but returns bytes and does not expose OData error instructions.
-        HttpWorkerResult<byte[]> result = ExecuteWithDebugRecording<byte[]>(owner, executionOptions, sqlExecutionStep, self, sessionIOAction, method ?? "POST", relativeUrl, postData, partitionCode, objectDefinition, callSafeNameOverrule, () => PostBytesAsync(owner, executionOptions, sqlExecutionStep, self, sessionIOAction, relativeUrl, inHeaders, postData, anonymizedPostText, cacheSettings, objectDefinition, queryObject, allowRetryOnConnectionLoss, parameters, acceptMimeType, contentType, authenticate, preventRetryOnAuthenticationFailure, partitionCode, method, callSafeNameOverrule, throwExceptionOnNonSuccessfulStatusCode, publicQueryParameters) . GetAwaiter() . GetResult());
+        HttpWorkerResult<byte[]> result = ExecuteWithDebugRecording<byte[]>(owner, executionOptions, sqlExecutionStep, self, sessionIOAction, method ?? "POST", relativeUrl, postData, partitionCode, objectDefinition, callSafeNameOverrule, () => PostBytesAsync(owner, executionOptions, self, relativeUrl, objectDefinition, method, postData, sqlExecutionStep, cacheSettings, partitionCode, callSafeNameOverrule, parameters, publicQueryParameters, contentType, acceptMimeType, inHeaders, authenticate, sessionIOAction, queryObject, allowRetryOnConnectionLoss, throwExceptionOnNonSuccessfulStatusCode, preventRetryOnAuthenticationFailure) . GetAwaiter() . GetResult());
         executionStatistics = result.ExecutionStatistics;
         return result . Payload;
     }
@@ -190,5 +190,18 @@ public static partial class HttpWorker
         // The explicit cast to IDataProvider throws InvalidCastException when self does not also
         // implement that interface.
         return TryGetHttpFromMemoryCache(owner, executionOptions, sqlExecutionStep, (IDataProvider)self, statistics, objectDefinition, parameters, callSafeNameOverrule, publicQueryParameters, resultCacheId, maxAgeSec, expectedUrl, dataContainerId, out httpResponseCacheObject, out executionStatistics);
+    }
+
+    /// <summary>
+    /// Asks the provider for the error a response text (or the faulting part of it) holds. Gives the exception that
+    /// error describes, else <paramref name="exception"/>; the processing instructions (null when the text holds no
+    /// error); whether to retry (the instructions' recoverability, else <paramref name="retryOnFailure"/>); and whether
+    /// an error was found.
+    /// </summary>
+    public static (Exception exception, ODataErrorProcessingInstructions oDataErrorProcessingInstructions, bool? retryOnFailure, bool errorFound) GetExceptionFromResponseContent(Draritix.Basics . GlobalState owner, Draritix.Basics . ExecutionOptions executionOptions, Draritix.Basics . SqlExecutionStep sqlExecutionStep, IHttpBasedProvider self, string htmlText, string url, ObjectDefinition objectDefinition, QueryObject queryObject, string partitionCode, ParameterList parameters, HttpWebResponsePayload httpWebResponse, DateTime occurredUtc, string naturalKey, Exception exception, string mimeType, string content, bool? retryOnFailure)
+    {
+        var instructions = self.GetErrorFromResponseContent(owner, executionOptions, sqlExecutionStep, htmlText ?? content, objectDefinition, queryObject, partitionCode, httpWebResponse, parameters, url, occurredUtc);
+
+        return (instructions?.GetException(owner, executionOptions, naturalKey) ?? exception, instructions, instructions != null ? instructions.IsRecoverable : retryOnFailure, instructions != null);
     }
 }

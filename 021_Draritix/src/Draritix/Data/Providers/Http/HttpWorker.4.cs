@@ -175,7 +175,7 @@ namespace Draritix.Data.Providers.Http
 
                         DraritixTrace.WriteLine(owner, executionOptions, fullInformation, "itgengpr171");
 
-                        throw new DraritixSystemException(owner, executionOptions, "itgengpr290", $"Access denied on file '{diskCacheFilePath}'.", null, null, LicenseUtility.AnonymizeFilePath(owner, executionOptions, diskCacheFilePath), ex, partitionCode: partitionCode, objectName: safeObjectName);
+                        throw new DraritixSystemException(owner, executionOptions, "itgengpr290", $"Access denied on file '{diskCacheFilePath}'.", null, null, LicenseUtility.AnonymizeFilePath(owner, executionOptions, diskCacheFilePath), ex, partitionCode: partitionCode, tableName: safeObjectName);
                     }
 
                     throw;

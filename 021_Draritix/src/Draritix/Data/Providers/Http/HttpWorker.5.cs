@@ -277,11 +277,9 @@ public static partial class HttpWorker
         executionOptions,
         sqlExecutionStep,
         sessionIOAction ?? "READ",
-        DateTime.UtcNow,
         request.Url,
         partitionCode,
         objectDefinition,
-        executionOptions.GetOrAddConcurrentActions(),
         callSafeNameOverrule);
 
     try
@@ -296,7 +294,7 @@ public static partial class HttpWorker
       {
         // A playback failure still completes the session IO as failed before it propagates. The
         // finally block then disposes the scope.
-        scope.Complete(owner, executionOptions, false, exception.Message, exception.GetMessageCode(owner, executionOptions, "itgendbg013"));
+        scope.Complete(owner, executionOptions, false, exception.Message, exception.GetMessageCode(owner, executionOptions, "itgendbg013"), null);
 
         throw;
       }
@@ -306,7 +304,7 @@ public static partial class HttpWorker
       if (answer.FailureCode != null)
       {
         // A failing recorded request is reproduced as the failure it was recorded for.
-        scope.Complete(owner, executionOptions, false, answer.FailureMessage, answer.FailureCode);
+        scope.Complete(owner, executionOptions, false, answer.FailureMessage, answer.FailureCode, null);
 
         throw new ValidationException(
           owner,
@@ -334,7 +332,7 @@ public static partial class HttpWorker
 
       // The session IO is completed as successful before the result is built. The scope is
       // disposed afterwards in the finally block.
-      scope.Complete(owner, executionOptions, true);
+      scope.Complete(owner, executionOptions, true, null, null, null);
 
       // The payload is restored to the shape the requesting caller expects.
       object payload =

@@ -393,6 +393,28 @@ public class HttpWorkerConfig
   public bool UseHttpMemoryCacheWrite { get; set; }
   public int? HttpMemoryCacheCompressionLevel { get; set; }
   public int? RetrieveFromHttpMemoryCacheMaxAgeSec { get; set; }
+
+  /// <summary>
+  /// Cache settings of one call: a cache is read or written only when both the execution options and these settings allow
+  /// it; the maximum ages of the execution options win over these; folders and prefix come from the execution options.
+  /// </summary>
+  public CacheSettings GetCacheSettingsFromExecutionOptions(GlobalState owner, ExecutionOptions executionOptions, bool isPublicDataSource)
+  {
+    return new CacheSettings(
+        executionOptions.RetrieveFromHttpMemoryCache && UseHttpMemoryCacheRead,
+        executionOptions.StoreInHttpMemoryCache && UseHttpMemoryCacheWrite,
+        executionOptions.RetrieveFromHttpMemoryCacheMaxAgeSec ?? RetrieveFromHttpMemoryCacheMaxAgeSec,
+        executionOptions.RetrieveFromDiskCache && UseHttpDiskCacheRead,
+        executionOptions.StoreInDiskCache && UseHttpDiskCacheWrite,
+        executionOptions.RetrieveFromDiskCacheMaxAgeSec ?? RetrieveFromHttpDiskCacheMaxAgeSec,
+        executionOptions.StoreAnswerInDiskCacheMaxAgeSec,
+        EncryptHttpDiskCache,
+        UserHttpDiskCacheDirectory,
+        null,
+        HttpDiskCacheCompressionLevel is null ? null : HttpDiskCacheCompressionLevel > 0,
+        isPublicDataSource)
+      .CloneAndMerge(owner, executionOptions, CacheType.Temporary, isPublicDataSource);
+  }
   #endregion Caches
 
   #region Errors to ignore or simulate

@@ -123,6 +123,21 @@ public interface IHttpBasedProvider : IConnectionDataProvider, IDataProvider, Dr
     void AddPartitionPropertiesToException(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Exception ex, string partitionCode, ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters);
 
     /// <summary>
+    /// Begins the registration of an I/O of the provider in the session.
+    /// </summary>
+    SessionIOScope BeginSessionIO(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, string url, string scopeResourceName = null, ObjectDefinition objectDefinition = null, string scopeOperationStatistics = null, ParameterList parameters = null, ExecutionStatistics executionStatistics = null, string scopeFilter = null);
+
+    /// <summary>
+    /// Whether an answer may be kept in the memory cache.
+    /// </summary>
+    bool CanStoreAnswerInHttpMemoryCache(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, object answer, ExecutionStatistics executionStatistics);
+
+    /// <summary>
+    /// Whether an answer may be kept in the disk cache.
+    /// </summary>
+    bool CanStoreAnswerInHttpDiskCache(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, object answer, ExecutionStatistics executionStatistics);
+
+    /// <summary>
     /// Get the result cache identifier.
     /// </summary>
     string GetResultCacheId(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, CacheSettings cacheSettings, string absoluteUrl, ObjectDefinition objectDefinition, string partitionCode, string dataContainerId, string prefix, string postfix, string fullQualifiedNameOverrule, string originalAbsoluteUrl, bool eatIdenticalPrefixes);

@@ -537,7 +537,12 @@ namespace Draritix.Data.Providers.IbmDb2
                             null,
                             null,
                             true,
-                            aliasInDataDictionary);
+                            aliasInDataDictionary,
+                            null,
+                            null,
+                            null,
+                            null,
+                            null);
 
                         dataContainerMetadata.Add(
                             owner,
@@ -560,7 +565,7 @@ namespace Draritix.Data.Providers.IbmDb2
                 if (exceptions.Count != 0)
                 {
                     throw new DraritixSystemException(owner, executionOptions, "itgenidr001", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_gpr_could_not_load_metadata_dot"),
-                        exceptions: ErrorConstants.SimplifyAggregateExceptions(owner, executionOptions, exceptions));
+                        innerException: ErrorConstants.SimplifyAggregateExceptions(owner, executionOptions, exceptions));
                 }
             }
         }
@@ -592,7 +597,7 @@ namespace Draritix.Data.Providers.IbmDb2
             // exception.
             if (connection == null)
             {
-                owner.TraceDebug("Not connected.", "itgenidr004");
+                DraritixTrace.WriteLine(owner, executionOptions, "Not connected.", "itgenidr004", LoggingLevel.Debug);
             }
             else
             {
@@ -607,7 +612,7 @@ namespace Draritix.Data.Providers.IbmDb2
                 {
                     var fromTable = SplitObjectName(owner, executionOptions, objectSpecification);
 
-                    var catalog = fromTable.namespaceName;
+                    var catalog = fromTable.catalogName;
                     var schema = fromTable.schemaName;
                     var name = fromTable.objectName;
 
@@ -679,7 +684,12 @@ namespace Draritix.Data.Providers.IbmDb2
                                             simpleTableName,
                                             "table",
                                             null,
-                                            GetCallSafeTableName(owner, executionOptions, sqlExecutionStep, objectSpecification, false)
+                                            GetCallSafeTableName(owner, executionOptions, sqlExecutionStep, objectSpecification, false),
+                                            null,
+                                            null,
+                                            null,
+                                            null,
+                                            null
                                         );
                                         GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep, connection).Add(owner, executionOptions, sqlExecutionStep, objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), objectDefinition);
                                     }
@@ -771,7 +781,7 @@ namespace Draritix.Data.Providers.IbmDb2
                                 var fromTableEncoded = objectSpecification.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep);
 
                                 throw new DraritixSystemException(owner, executionOptions, "itgenidr002", "The columns of the table '" + fromTableEncoded + "' could not be determined.",
-                                    context: fromTableEncoded);
+                                    tableName: fromTableEncoded);
                             }
                         }
                     }
@@ -819,7 +829,7 @@ namespace Draritix.Data.Providers.IbmDb2
             // DB2 is treated as unpartitioned, so no partition lists are returned.
             var result = new PartitionInfo(owner, executionOptions, Manager, this, null, null);
 
-            return (ActionResultStatus.Succeeded, result);
+            return (ActionResultStatus.Successful, result);
         }
 
         /// <inheritdoc />
@@ -867,7 +877,7 @@ namespace Draritix.Data.Providers.IbmDb2
                         // version as "service_level - fixpack_num".
                         cmd.CommandText = @"select client_ipaddr ip, current user logoncode, vi.service_level || ' - ' || vi.fixpack_num version from table(sysproc.env_get_inst_info()) vi";
 
-                        owner.TraceDebug("Execute SQL command: " + cmd.CommandText, "itgenidr005");
+                        DraritixTrace.WriteLine(owner, executionOptions, "Execute SQL command: " + cmd.CommandText, "itgenidr005", LoggingLevel.Debug);
 
                         using (var scope = BeginSessionIO(owner, executionOptions, sqlExecutionStep, "READ", cmd.CommandText, null, null, "Session environment"))
                         {
@@ -888,18 +898,12 @@ namespace Draritix.Data.Providers.IbmDb2
                                         DbSessionUser  = dr.GetString(1);
 
                                         SetDatabaseVersion(owner, executionOptions, dr.GetString(2));
-                                        DatabaseServiceTier = null;
-                                        DatabasePricingTier = null;
-                                        DatabasePoolDescription = null;
                                     }
                                     else
                                     {
                                         ClientIpV6Address = null;
                                         DbSessionUser = null;
                                         SetDatabaseVersion(owner, executionOptions,null);
-                                        DatabaseServiceTier = null;
-                                        DatabasePricingTier = null;
-                                        DatabasePoolDescription = null;
                                     }
                                 }
                             }
@@ -921,7 +925,7 @@ namespace Draritix.Data.Providers.IbmDb2
                     // Every failure in the query is swallowed. Session fields that were not yet
                     // assigned keep their previous values, and the method continues to the
                     // fallback below.
-                    owner.TraceDebug("Ignore exception, might not be supported on the connected database version.", "itgenidr006");
+                    DraritixTrace.WriteLine(owner, executionOptions, "Ignore exception, might not be supported on the connected database version.", "itgenidr006", LoggingLevel.Debug);
                 }
             }
 
@@ -1107,7 +1111,7 @@ namespace Draritix.Data.Providers.IbmDb2
                         var msg = new DatabaseMessage(
                             _sGlobalState,
                             _sExecutionOptions,
-                            DatabaseMessageType.Info,
+                            DatabaseMessageType.Notification,
                             sqlState,
                             nativeError,
                             messageText);
@@ -1152,8 +1156,8 @@ namespace Draritix.Data.Providers.IbmDb2
         private Delegate _handler = null;
         private readonly string _documentation = HelperProvider.GetSharedResourceAsString("IbmDb2Udb.md");
         private readonly Guid _defaultConnectionId = Guid.Parse("0E614B44-EC32-4405-9CED-AB0538B12D2D");
-        private readonly Editability _emailEditability = Editability.Optional;
-        private readonly Editability _passwordEditability = Editability.Required;
+        private readonly Editability _emailEditability = Editability.Auto;
+        private readonly Editability _passwordEditability = Editability.Auto;
         private readonly string _defaultUserLogonCode = null;
         private readonly string _defaultPassword = null;
         private readonly string _emailLabel = "{res:fenladex_ibm_db2_logon_code}";

@@ -18,14 +18,14 @@ namespace Draritix.Data.Providers.MySql
         /// Tries to insert a result set into the table/view of an entity.
         /// </summary>
         /// <returns>Results indicating whether the insert has been executed properly.</returns>
-        public override (ActionResultStatus result, InsertResponse insertResponse) InsertBulk(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ResultSet inputResultSet, long? maxBatchSizeRows, string partitionCode, int maxBatchRetryCount, int retryBatchIntervalMs, long retryMaxBatchAcceptableFailedRows)
+        public override (ActionResultStatus ResultStatus, InsertResponse InsertResponse) InsertBulk(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ResultSet inputResultSet, long? maxBatchSizeRows, string partitionCode, int maxBatchRetryCount, int retryBatchIntervalMs, long retryMaxBatchAcceptableFailedRows)
         {
             // A closed provider yields a failed result instead of an exception, unlike the
             // missing-argument checks below.
             if (!IsOpened)
             {
                 DraritixTrace.WriteLine(owner, executionOptions, "Insert bulk not possible since provider not open.", "itgenmsr079", LoggingLevel.Warning);
-                return(ActionResultStatus.ACTION_FAILED, InsertResponse.ACTION_FAILED);
+                return(ActionResultStatus.Error, InsertResponse.ACTION_FAILED);
             }
 
             if (entityFields is null)
@@ -58,12 +58,12 @@ namespace Draritix.Data.Providers.MySql
 
             var recordCount = inputResultSet.Data.Count;
 
-            InsertResponse insertResponse = new InsertResponse();
+            InsertResponse insertResponse = new InsertResponse(null, 0L, null);
 
             // Empty input succeeds with zero rows before any metadata is read.
             if (recordCount == 0)
             {
-                return (ActionResultStatus.SUCCESS, insertResponse);
+                return (ActionResultStatus.Successful, insertResponse);
             }
 
             // Get all used columns of the input result set.
@@ -82,12 +82,12 @@ namespace Draritix.Data.Providers.MySql
             // zero rows.
             if (usedColumnCount == 0)
             {
-                return (ActionResultStatus.SUCCESS, insertResponse);
+                return (ActionResultStatus.Successful, insertResponse);
             }
 
             // Get escaped table name.
 
-            var dataContainerColumnMetadata = GetObjectMetadata(owner, executionOptions, sqlExecutionStep, entityFields.GetFullQualifiedName(owner, executionOptions), true).columnMetadata;
+            var dataContainerColumnMetadata = GetObjectMetadata(owner, executionOptions, sqlExecutionStep, entityFields.GetFullQualifiedName(owner, executionOptions), true).Item2;
 
             if (dataContainerColumnMetadata is null)
             {
@@ -158,7 +158,7 @@ namespace Draritix.Data.Providers.MySql
             }
 
             var pagePrefix =
-                GetSqlPrefixInsert(owner, executionOptions)
+                GetSqlPrefixInsert(owner, executionOptions, null)
                 + " "
                 + escapedTableName
                 + " ("
@@ -167,8 +167,8 @@ namespace Draritix.Data.Providers.MySql
 
             int pageNumber = 0;
 
-            // This is counted before any page runs, so it includes loads that fail later.
-            BulkInsertCount++;
+            // The duration of the pages, counted with the rows and pages once every page succeeded.
+            double durationTotalMs = 0;
 
             int nextFreeRecordId = 0;
 
@@ -265,9 +265,9 @@ namespace Draritix.Data.Providers.MySql
                     // A non-success result ends the load without an exception. The returned
                     // response counts only the rows of earlier pages, and the provider totals
                     // below are not updated.
-                    if (!actionResult.result.IsSuccessState())
+                    if (!actionResult.resultStatus.IsSuccessState())
                     {
-                        return (actionResult.result, insertResponse);
+                        return (actionResult.resultStatus, insertResponse);
                     }
                 }
                 catch (Exception exc) when (exc is not OperationCanceledException)
@@ -301,18 +301,16 @@ namespace Draritix.Data.Providers.MySql
                 // Page duration covers building the statement as well as executing it.
                 var durationMilliseconds = (DateTime.UtcNow - startOfThisPage).TotalMilliseconds;
 
-                BulkInsertDurationTotalMs += durationMilliseconds;
-                if (durationMilliseconds > BulkInsertDurationMaxMs) BulkInsertDurationMaxMs = durationMilliseconds;
+                durationTotalMs += durationMilliseconds;
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Bulk inserted page #{pageNumber:N0} with {actualRecordsPerPage:N0} rows into '{tableFullQualifiedName}'; {insertResponse.RowsInserted:N0} of {recordCount:N0} rows done.", "itgenmsr077",
                                          LoggingLevel.Debug, numberOfRows: insertResponse.RowsInserted, sqlStatement: tableFullQualifiedName);
             }
 
             // Row and page totals are only added when every page succeeded.
-            BulkInsertRowCount += insertResponse.RowsInserted;
-            BulkInsertPageCount += pageNumber;
+            RegisterBulkInsert(insertResponse.RowsInserted, pageNumber, (long)durationTotalMs);
 
-            return (ActionResultStatus.SUCCESS, insertResponse);
+            return (ActionResultStatus.Successful, insertResponse);
         }
 
         /// <summary>
@@ -364,7 +362,7 @@ namespace Draritix.Data.Providers.MySql
                     , connection
                     , "select engine from information_schema.tables where table_schema = coalesce(" + parameterSchemaName + ", database()) and table_name = " + parameterTableName
                     , parameters
-                    , metadataKey: "information_schema.tables"
+                    , description: "information_schema.tables"
                 );
 
                 // When no row matches, for example because the table was not found, the engine is
@@ -485,10 +483,10 @@ where  stc.non_unique   = 0
 and    tbl.table_type   = 'BASE TABLE'
 and    stc.table_schema not in ('information_schema', 'performance_schema')
 ",
-                metadataKey: "information_schema.statistics");
+                parameters: null, description: "information_schema.statistics");
 
                 // Rows of one index are combined into a single composite key per table.
-                var uniqueKeysPerTable = CatalogUniqueKeyUtility.GetUniqueKeys(owner, executionOptions, rsDefinitions.Data, combineToCompositeKeys: true, enforcementForUnconfirmedColumns: KeyGuarantee.GUARANTEED);
+                var uniqueKeysPerTable = CatalogUniqueKeyUtility.GetUniqueKeys(owner, executionOptions, rsDefinitions.Data, catalogKeysAreEnforced: true, enforcedGuarantee: KeyGuarantee.Enforced);
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Read {uniqueKeysPerTable.Values.Sum(w => w.Count):N0} primary and unique keys of {uniqueKeysPerTable.Count:N0} MySQL tables.", "itgenmsr086", LoggingLevel.Debug);
 
@@ -537,10 +535,10 @@ where  kcu.referenced_table_name is not null
 and    tbl.table_type   = 'BASE TABLE'
 and    kcu.table_schema not in ('information_schema', 'performance_schema')
 ",
-                metadataKey: "information_schema.key_column_usage");
+                parameters: null, description: "information_schema.key_column_usage");
 
                 // The unique keys read before are passed in, so they must be read first.
-                var foreignKeysPerTable = CatalogForeignKeyUtility.GetForeignKeys(owner, executionOptions, rsDefinitions.Data, enforceConstraints: false, uniqueKeysPerTable);
+                var foreignKeysPerTable = CatalogForeignKeyUtility.GetForeignKeys(owner, executionOptions, rsDefinitions.Data, catalogTellsEnforcement: false, uniqueKeysPerTable);
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Read {foreignKeysPerTable.Values.Sum(w => w.Count):N0} foreign keys of {foreignKeysPerTable.Count:N0} MySQL tables.", "itgenmsr088", LoggingLevel.Debug);
 

@@ -166,7 +166,7 @@ public partial class MySqlProvider : AnsiSqlProviderBase
                      false,
                      null,
                      GenericProvider.STATIC_AVG_LATENCY_MS, GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
-                     GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE, GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE
+                     GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE, GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE, null
                   );
 
                 // The new definition is registered so that later lookups of the same name reuse
@@ -589,7 +589,8 @@ public partial class MySqlProvider : AnsiSqlProviderBase
          executionOptions,
          Manager,
          this,
-         result);
+         result,
+         null);
   }
 
   /// <summary>
@@ -606,13 +607,14 @@ public partial class MySqlProvider : AnsiSqlProviderBase
     Boolean failWhenPartitionListNotAvailable)
     =>
        (
-         ActionResultStatus.Success,
+         ActionResultStatus.Successful,
          new PartitionInfo(
            owner,
            executionOptions,
            Manager,
            this,
-           default)
+           default,
+           null)
        );
 
   /// <summary>
@@ -958,7 +960,7 @@ public partial class MySqlProvider : AnsiSqlProviderBase
          tableSpecification);
 
       return
-        ActionResultStatus.Success;
+        ActionResultStatus.Successful;
     }
     catch (Exception ex)
     {
@@ -972,7 +974,7 @@ public partial class MySqlProvider : AnsiSqlProviderBase
         ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_msr004_user_message_par1")
           .FormatSafe(tableSpecification.Name),
         innerException: ex,
-        documentation: tableSpecification.Context);
+        naturalKey: tableSpecification.Context);
     }
   }
 }

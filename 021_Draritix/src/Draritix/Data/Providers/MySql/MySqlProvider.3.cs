@@ -60,7 +60,7 @@ public partial class MySqlProvider : AnsiSqlProviderBase
         using (KeyedLock.Enter("lock for any ddl"))
         using (KeyedLock.Enter("ddl" + columnName))
         {
-            ActionResultStatus result = ActionResultStatus.Succeeded;
+            ActionResultStatus result = ActionResultStatus.Successful;
 
             try
             {
@@ -242,9 +242,9 @@ public partial class MySqlProvider : AnsiSqlProviderBase
         string createForeignKey =
             $"alter /* {"itgenmsr099"} */ table {escapedTableName} add constraint {escapedFkName} foreign key ({columnList}) references {escapedReferencedTableName} ({referencedColumnList})"
             +
-            this.BuildForeignKeyDeleteClause("delete", foreignKeySpecification.OnDelete)
+            BuildForeignKeyDeleteClause("delete", foreignKeySpecification.OnDelete)
             +
-            this.BuildForeignKeyDeleteClause("update", foreignKeySpecification.OnUpdate);
+            BuildForeignKeyDeleteClause("update", foreignKeySpecification.OnUpdate);
 
         string result =
             this.BuildEnsureConstraintScript(owner, executionOptions, tableName, standardizedFkName, "FOREIGN KEY", createForeignKey);
@@ -643,7 +643,7 @@ public partial class MySqlProvider : AnsiSqlProviderBase
         if (IsOpened)
         {
             rowsAffected = -1;
-            result = ActionResultStatus.SucceededUncommitted;
+            result = ActionResultStatus.Successful;
 
             string standardizedViewName = GetStandardizedIdentifier(owner, executionOptions, nonStandardizedViewName, true);
             string escapedViewName = GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, standardizedViewName, false, false);
@@ -687,7 +687,7 @@ public partial class MySqlProvider : AnsiSqlProviderBase
         {
             DraritixTrace.WriteLine(owner, executionOptions, "Maintain view not possible since provider not open.", "itgenmsr067", LoggingLevel.Error);
             rowsAffected = -1;
-            result = ActionResultStatus.Failed;
+            result = ActionResultStatus.Error;
         }
 
         return result;

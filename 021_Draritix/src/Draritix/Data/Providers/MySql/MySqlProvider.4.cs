@@ -131,7 +131,7 @@ public partial class
             , LoggingLevel.Debug
         );
 
-        return ActionResultStatus.NothingDone;
+        return ActionResultStatus.Successful;
     }
 
     /// <summary>
@@ -240,7 +240,7 @@ public partial class
             , LoggingLevel.Debug
         );
 
-        return ActionResultStatus.NothingDone;
+        return ActionResultStatus.Successful;
     }
 
     /// <summary>
@@ -268,7 +268,7 @@ public partial class
     /// <summary>
     ///     The backend identity: the server thread of the MySQL connection.
     /// </summary>
-    protected override (string kind, long id)? GetBackendIdentity(DbConnection nativeConnection)
+    protected override (string Id, long Pid)? GetBackendIdentity(DbConnection nativeConnection)
     {
         // A thread id of zero or less yields no backend identity.
         if (nativeConnection is not MySqlConnection native
@@ -429,7 +429,7 @@ public partial class
         {
             // The connection broke during the log on; after a brief pause the
             // log on is run once more on a new connection.
-            owner.WriteLine(executionOptions
+            owner.Trace(executionOptions
                           , "The connection to MySQL broke during the log on; it is tried once more: "
                             + ex.Message
                           , "itgenmsr096"
@@ -450,7 +450,7 @@ public partial class
             }
             catch (Exception closeException) when (closeException is not OperationCanceledException)
             {
-                owner.WriteLine(executionOptions
+                owner.Trace(executionOptions
                               , "The broken MySQL connection could not be closed: "
                                 + closeException.Message
                               , "itgenmsr095"
@@ -555,7 +555,7 @@ public partial class
         {
             foreach (var serverMessage in eventArgs.errors)
             {
-                ambientState.WriteLine(fs_
+                DraritixTrace.WriteLine(ambientState, fs_
                                   , $"MySQL server message with level '{serverMessage.Level}', code '{serverMessage.Code}' and message '{serverMessage.Message}'."
                                   , "itgenmsr090"
                                   , LoggingLevel.Debug
@@ -566,7 +566,7 @@ public partial class
                 // and the numeric code are kept as reported.
                 var registeredMessage =
                     new DatabaseMessage(ambientState, fs_
-                                      , DatabaseMessageType.Information
+                                      , DatabaseMessageType.Print
                                       , serverMessage.Level
                                       , serverMessage.Code.ToString()
                                       , serverMessage.Message);
@@ -887,7 +887,7 @@ public partial class
             }
             catch (Exception closeException) when (closeException is not OperationCanceledException)
             {
-                owner.WriteLine(executionOptions
+                owner.Trace(executionOptions
                               , "The lost MySQL connection could not be closed: "
                                 + closeException.Message
                               , "itgenmsr095"
@@ -900,7 +900,7 @@ public partial class
             if (ActiveTransaction == null
                     && (statement == catalogReadLabel || IsReadOnlyStatement(statement)))
             {
-                owner.WriteLine(executionOptions
+                owner.Trace(executionOptions
                               , "The connection to MySQL was lost; the read is run once more on a new connection: "
                                 + ex.Message
                               , "itgenmsr096"
@@ -1072,7 +1072,7 @@ public partial class
                                               , false
                                               , ex.GetAllMessages(owner
                                                                 , executionOptions
-                                                                , detailed: false)
+                                                                , includeTypeName: false)
                                               , ex.GetMessageCode(owner, executionOptions, "itgenmsr066")
                                               , statementResultRowCount);
 

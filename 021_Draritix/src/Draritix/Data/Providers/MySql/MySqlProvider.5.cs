@@ -516,11 +516,11 @@ namespace Draritix.Data.Providers.MySql
 
         private static class StaticThroughputHolder2
         {
-            internal static readonly StaticThroughputTable DefaultThroughput = new StaticThroughputTable(new StaticThroughputFigures(MaxConnectionsPerSecond: 20,
-                                                                                                                                     MaxCallsPerSecondNoConnectionFewData: 5140,
-                                                                                                                                     MaxCallsPerSecondNoConnectionMostData: 3000,
-                                                                                                                                     MaxCallsPerSecondConnectionMostData: 2500
-                                                                                                                                    ));
+            internal static readonly StaticThroughputTable DefaultThroughput = new StaticThroughputTable(new StaticThroughputFigures(20,
+                                                                                                                                     5140,
+                                                                                                                                     3000,
+                                                                                                                                     2500
+                                                                                                                                    ), "");
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 #pragma warning disable CS8618
 
-using Draritix.Data.Impl;
 using Draritix.Data.Providers;
 using Draritix.Basics;
 

@@ -163,7 +163,7 @@ public partial class MySqlProvider : AnsiSqlProviderBase
         PredefinedDomains.DefaultCatalogName,
         domainName,
         new[] { "code" },
-        KeyGuarantee.NotGuaranteed));
+        KeyGuarantee.Declared));
     }
 
     return result;
@@ -329,7 +329,7 @@ public partial class MySqlProvider : AnsiSqlProviderBase
               else
               {
                 singlePrimaryKeyField = null;
-                primaryKeyGuarantee = KeyGuarantee.NotGuaranteed;
+                primaryKeyGuarantee = KeyGuarantee.Declared;
               }
               ObjectDefinition od = new(
                 owner, executionOptions,
@@ -342,7 +342,7 @@ public partial class MySqlProvider : AnsiSqlProviderBase
                 parallelQueryModeEscaped, sqlPatternWrite, isSqlPatternWrite, supportsOptimizedInsert,
                 fullTableNameOriginal,
                 GenericProvider.STATIC_AVG_LATENCY_MS, GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
-                GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE, GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE)
+                GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE, GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE, null)
               {
                 CompositePrimaryKeyFields = CatalogUniqueKeyUtility.GetCompositePrimaryKeyFields(uniqueKeys),
                 PrimaryKeyGuarantee = primaryKeyGuarantee,
@@ -446,7 +446,7 @@ public partial class MySqlProvider : AnsiSqlProviderBase
                 parallelQueryModeEscaped, sqlPatternWrite, isSqlPatternWrite, supportsOptimizedInsert,
                 fullTableNameOriginal,
                 GenericProvider.STATIC_AVG_LATENCY_MS, GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
-                GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE, GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE);
+                GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE, GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE, null);
 
               dataContainerMetadata.Add(owner, executionOptions, sqlExecutionStep,
                 od.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), od);

@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.Http;
 using System;
 using System.Collections.Generic;
@@ -17,7 +16,7 @@ namespace Draritix.Data.Providers.OData
         {
             try
             {
-                if (ConstantsProviderBase.TraceLowLevel)
+                if (DraritixTrace.DebugTrace)
                 {
                     DraritixTrace.WriteLine(
                         owner,
@@ -92,7 +91,7 @@ namespace Draritix.Data.Providers.OData
                     );
                 }
 
-                if (ConstantsProviderBase.TraceLowLevel)
+                if (DraritixTrace.DebugTrace)
                 {
                     DraritixTrace.WriteLine(
                         owner,
@@ -132,18 +131,18 @@ namespace Draritix.Data.Providers.OData
                     derivedValue,
                     false,
                    null,
-                    null,
-                    null,
-                    null,
-                    null,
-                    null,
-                    null,
-                    null,
-                    null,
-                    null,
-                    null,
-                    null,
-                    null,
+                    canFilterServerSideLessThan ?? false,
+                    canFilterServerSideLessThanOrEqual ?? false,
+                    canFilterServerSideEquals ?? false,
+                    canFilterServerSideNotEquals ?? false,
+                    canFilterServerSideGreaterThan ?? false,
+                    canFilterServerSideGreaterThanOrEqual ?? false,
+                    canFilterServerSideContains ?? false,
+                    canFilterServerSideAdjacentTerms ?? false,
+                    canFilterServerSideAllTerms ?? false,
+                    canFilterServerSideAnyTerm ?? false,
+                    canScanServerSide ?? false,
+                    canSortServerSide ?? false,
                     tag
                 )
                 {
@@ -155,7 +154,7 @@ namespace Draritix.Data.Providers.OData
                     PresenceRequiredOnUpdate = presenceRequiredOnUpdate ?? false
                     };
 
-                if (ConstantsProviderBase.TraceLowLevel)
+                if (DraritixTrace.DebugTrace)
                 {
                     DraritixTrace.WriteLine(
                         owner,

@@ -26,7 +26,7 @@ namespace Draritix.Data.Providers.OData
         /// that fails returns ExpectationUnfulfilled with no rows, and the caller then reads the
         /// rows instead. No exception leaves this method.
         /// </summary>
-        protected override ( ActionResultStatus outcome, IReadOnlyList<object[]> rows) FetchGroupedAggregatesInternal(
+        protected override ( ActionResultStatus status, IReadOnlyList<object[]> rows) FetchGroupedAggregatesInternal(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep? sqlExecutionStep,
@@ -39,7 +39,7 @@ namespace Draritix.Data.Providers.OData
             if (groupingColumns == null || groupingColumns.Length == 0
                                         || aggregateRequests == null || aggregateRequests.Length == 0)
             {
-                return (ActionResultStatus.ExpectationUnfulfilled, null);
+                return (ActionResultStatus.Error, null);
             }
 
             string fullObject = entityFields.GetFullQualifiedName(
@@ -53,7 +53,7 @@ namespace Draritix.Data.Providers.OData
                 // A question as of a point in time is not grouped at the platform.
                 if (queryObject?.PointInTime != null)
                 {
-                    return (ActionResultStatus.ExpectationUnfulfilled, null);
+                    return (ActionResultStatus.Error, null);
                 }
 
                 long maximumGroups = GetMaximumGroupsPushedDown(
@@ -70,7 +70,7 @@ namespace Draritix.Data.Providers.OData
                         dataProviderName: Name,
                         objectName: fullObject);
 
-                    return (ActionResultStatus.ExpectationUnfulfilled, null);
+                    return (ActionResultStatus.Error, null);
                 }
 
                 string[] groupingNames = new string[groupingColumns.Length];
@@ -87,7 +87,7 @@ namespace Draritix.Data.Providers.OData
                             dataProviderName: Name,
                             objectName: fullObject);
 
-                        return (ActionResultStatus.ExpectationUnfulfilled, null);
+                        return (ActionResultStatus.Error, null);
                     }
 
                     // Grouping text with the comparer of the platform may fold values which the engine
@@ -101,7 +101,7 @@ namespace Draritix.Data.Providers.OData
                             dataProviderName: Name,
                             objectName: fullObject);
 
-                        return (ActionResultStatus.ExpectationUnfulfilled, null);
+                        return (ActionResultStatus.Error, null);
                     }
                     groupingNames[i] = groupingColumns[i].Name;
                 }
@@ -142,13 +142,13 @@ namespace Draritix.Data.Providers.OData
                                 dataProviderName: Name,
                                 objectName: fullObject);
 
-                            return (ActionResultStatus.ExpectationUnfulfilled, null);
+                            return (ActionResultStatus.Error, null);
                         }
 
                         // Only a column declared not nullable passes. A column whose nullability
                         // is unknown (null) is refused as well, because a group holding only nulls
                         // could total zero on the platform.
-                        if (request.Function == AggregateFunction.Total
+                        if (request.Function == AggregateFunction.Sum
                             && request.Column.Nullable != false)
                         {
                             DraritixTrace.WriteLine(owner, executionOptions,
@@ -157,7 +157,7 @@ namespace Draritix.Data.Providers.OData
                                 dataProviderName: Name,
                                 objectName: fullObject);
 
-                            return (ActionResultStatus.ExpectationUnfulfilled, null);
+                            return (ActionResultStatus.Error, null);
                         }
 
                         // This builds "Name with function as alias", percent-encoded. The function
@@ -184,7 +184,7 @@ namespace Draritix.Data.Providers.OData
                 if (objectDefinition is not ODataObjectDefinition
                     || string.IsNullOrEmpty(((ODataObjectDefinition)objectDefinition).ServiceUrlForSelect))
                 {
-                    return (ActionResultStatus.ExpectationUnfulfilled, null);
+                    return (ActionResultStatus.Error, null);
                 }
 
                 // Grouping over text compares the text the way the platform chooses, which may
@@ -203,7 +203,7 @@ namespace Draritix.Data.Providers.OData
                         dataProviderName: Name,
                         objectName: fullObject);
 
-                    return (ActionResultStatus.ExpectationUnfulfilled, null);
+                    return (ActionResultStatus.Error, null);
                 }
 
                 JsonDatabaseColumnDefinitionCollection fields = GetFieldsForObject(
@@ -240,7 +240,7 @@ namespace Draritix.Data.Providers.OData
                         objectName: fullObject,
                         recordsAffected: unexpressedFilters.Count);
 
-                    return (ActionResultStatus.ExpectationUnfulfilled, null);
+                    return (ActionResultStatus.Error, null);
                 }
 
                 // A filter cut to a prefix, or left out because the url must not grow longer,
@@ -253,7 +253,7 @@ namespace Draritix.Data.Providers.OData
                         dataProviderName: Name,
                         objectName: fullObject);
 
-                    return (ActionResultStatus.ExpectationUnfulfilled, null);
+                    return (ActionResultStatus.Error, null);
                 }
 
                 // Exactly one request is required. Zero requests or several possibly overlapping
@@ -269,7 +269,7 @@ namespace Draritix.Data.Providers.OData
                         dataProviderName: Name,
                         objectName: fullObject);
 
-                    return (ActionResultStatus.ExpectationUnfulfilled, null);
+                    return (ActionResultStatus.Error, null);
                 }
 
                 ( string urlAgg, string urlFilterForApply) = SplitUrlIntoBaseAndFilterForApply(
@@ -290,7 +290,7 @@ namespace Draritix.Data.Providers.OData
                         dataProviderName: Name,
                         objectName: fullObject);
 
-                    return (ActionResultStatus.ExpectationUnfulfilled, null);
+                    return (ActionResultStatus.Error, null);
                 }
 
                 // Partitions set in the execution options take precedence over those derived from
@@ -326,7 +326,7 @@ namespace Draritix.Data.Providers.OData
                 // the rows are read instead.
                 if (partitionsToQuery.Length == 0)
                 {
-                    return (ActionResultStatus.ExpectationUnfulfilled, null);
+                    return (ActionResultStatus.Error, null);
                 }
 
                 CacheSettings cacheSettings = HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(
@@ -384,7 +384,7 @@ namespace Draritix.Data.Providers.OData
                         // rows are read instead.
                         if (String.IsNullOrEmpty(jsonEncoded))
                         {
-                            return (ActionResultStatus.ExpectationUnfulfilled, null);
+                            return (ActionResultStatus.Error, null);
                         }
 
                         JObject responseDocument = JObject.Parse(jsonEncoded);
@@ -404,7 +404,7 @@ namespace Draritix.Data.Providers.OData
                                 objectName: fullObject,
                                 recordsAffected: count.Value);
 
-                            return (ActionResultStatus.ExpectationUnfulfilled, null);
+                            return (ActionResultStatus.Error, null);
                         }
 
                         JArray values = responseDocument["value"] as JArray;
@@ -419,7 +419,7 @@ namespace Draritix.Data.Providers.OData
                                 dataProviderName: Name,
                                 objectName: fullObject);
 
-                            return (ActionResultStatus.ExpectationUnfulfilled, null);
+                            return (ActionResultStatus.Error, null);
                         }
 
                         foreach (JToken value in values)
@@ -441,7 +441,7 @@ namespace Draritix.Data.Providers.OData
                                     dataProviderName: Name,
                                     objectName: fullObject);
 
-                                return (ActionResultStatus.ExpectationUnfulfilled, null);
+                                return (ActionResultStatus.Error, null);
                             }
 
                             // The grouping values take the first slots and the aggregates follow,
@@ -474,7 +474,7 @@ namespace Draritix.Data.Providers.OData
                                         dataProviderName: Name,
                                         objectName: fullObject);
 
-                                    return (ActionResultStatus.ExpectationUnfulfilled, null);
+                                    return (ActionResultStatus.Error, null);
                                 }
 
                                 output[i] = converted;
@@ -504,7 +504,7 @@ namespace Draritix.Data.Providers.OData
                                 // answered null or left the value out.
                                 if (converted == null)
                                 {
-                                    return (ActionResultStatus.ExpectationUnfulfilled, null);
+                                    return (ActionResultStatus.Error, null);
                                 }
 
                                 output[groupingColumns.Length + i] = converted;
@@ -531,7 +531,7 @@ namespace Draritix.Data.Providers.OData
                                     objectName: fullObject,
                                     recordsAffected: maximumGroups);
 
-                                return (ActionResultStatus.ExpectationUnfulfilled, null);
+                                return (ActionResultStatus.Error, null);
                             }
                         }
 
@@ -546,7 +546,7 @@ namespace Draritix.Data.Providers.OData
                     objectName: fullObject,
                     recordsAffected: answeredRows.Count);
 
-                return (ActionResultStatus.Success, answeredRows);
+                return (ActionResultStatus.Successful, answeredRows);
             }
             catch (Exception ex)
             {
@@ -556,7 +556,7 @@ namespace Draritix.Data.Providers.OData
                     dataProviderName: Name,
                     objectName: fullObject);
 
-                return (ActionResultStatus.ExpectationUnfulfilled, null);
+                return (ActionResultStatus.Error, null);
             }
         }
         #endregion Overrides of HttpBasedProvider

@@ -34,7 +34,7 @@ public abstract partial class JsonProviderFromHttpBase: HttpBasedProvider, IJson
             var currentId = DataUtility.ConvertToInt32(
                 owner,
                 executionOptions,
-                sparseArray[SchemaColumnEnum.Id]);
+                sparseArray[2]); // the id, third value of a system column row (after prefix and object id)
 
             // currentId is read before the yield, so the id used for numbering does not depend on
             // what the consumer does with the array after receiving it.
@@ -109,7 +109,7 @@ public abstract partial class JsonProviderFromHttpBase: HttpBasedProvider, IJson
                                 .CloneAndMerge(
                                     owner,
                                     executionOptions,
-                                    CacheType.MemoryCache,
+                                    CacheType.Temporary,
                                     IsPublicDataSource),
                             GetTableNameFuncs(owner, executionOptions),
                             5)

@@ -122,12 +122,11 @@ public abstract partial class JsonProviderFromHttpBase
                 var  objectName = new ObjectSpecification(catalogName, schemaName, tableName);
 
                 var  hintsForTables =
-                    GetHintsForObject(owner, executionOptions, sqlExecutionStep,
-                                                   dataContainerMetadata,
-                                                   GetFullQualifiedTableName(
+                    dataContainerMetadata.GetHintsForTable(owner, executionOptions, sqlExecutionStep,
+                                                   objectName.GetFullQualifiedName(
                                                                              owner,
                                                                              executionOptions,
-                                                                             objectName),
+                                                                             sqlExecutionStep),
                                                    128);
 
                 var  extraTip =
@@ -344,19 +343,19 @@ public abstract partial class JsonProviderFromHttpBase
                                                      canFilterServerSide, sourceAdditionalInfo1,
                                                      sourceAdditionalInfo2,
                                                      sourceAdditionalInfo3, filterName,
-                                                     derivedValue,
-                                                     canFilterServerSideLessThan: canFilterServerSideLessThan,
-                                                     canFilterServerSideLessThanOrEqual: canFilterServerSideLessThanOrEqual,
-                                                     canFilterServerSideEquals: canFilterServerSideEquals,
-                                                     canFilterServerSideNotEquals: canFilterServerSideNotEquals,
-                                                     canFilterServerSideGreaterThan: canFilterServerSideGreaterThan,
-                                                     canFilterServerSideGreaterThanOrEqual: canFilterServerSideGreaterThanOrEqual,
-                                                     canFilterServerSideContains: canFilterServerSideContains,
-                                                     canFilterServerSideAdjacentTerms: canFilterServerSideAdjacentTerms,
-                                                     canFilterServerSideAllTerms: canFilterServerSideAllTerms,
-                                                     canFilterServerSideAnyTerm: canFilterServerSideAnyTerm,
-                                                     canScanServerSide: canScanServerSide,
-                                                     canSortServerSide: canSortServerSide,
+                                                     derivedValue, influencesInsert: false, sourceAlias: null,
+                                                     canFilterServerSideLessThan: canFilterServerSideLessThan ?? false,
+                                                     canFilterServerSideLessThanOrEqual: canFilterServerSideLessThanOrEqual ?? false,
+                                                     canFilterServerSideEquals: canFilterServerSideEquals ?? false,
+                                                     canFilterServerSideNotEquals: canFilterServerSideNotEquals ?? false,
+                                                     canFilterServerSideGreaterThan: canFilterServerSideGreaterThan ?? false,
+                                                     canFilterServerSideGreaterThanOrEqual: canFilterServerSideGreaterThanOrEqual ?? false,
+                                                     canFilterServerSideContains: canFilterServerSideContains ?? false,
+                                                     canFilterServerSideAdjacentTerms: canFilterServerSideAdjacentTerms ?? false,
+                                                     canFilterServerSideAllTerms: canFilterServerSideAllTerms ?? false,
+                                                     canFilterServerSideAnyTerm: canFilterServerSideAnyTerm ?? false,
+                                                     canScanServerSide: canScanServerSide ?? false,
+                                                     canSortServerSide: canSortServerSide ?? false,
                                                      tag: tag)
             {
                 // Defaults when the caller leaves these null: no minimum length, padding on the

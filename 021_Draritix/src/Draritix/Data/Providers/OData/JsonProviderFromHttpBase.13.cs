@@ -5,9 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Draritix.Basics;
-using Draritix.Basics.KeyProtection;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Template;
 using Newtonsoft.Json;
 
 namespace Draritix.Data.Providers.OData
@@ -131,17 +129,17 @@ namespace Draritix.Data.Providers.OData
 
                             // This is the compact date form: eight digits with no separators, no
                             // quotes and no time part.
-                            if (dataFormat == DataFormat.DateAndTimeIso8901)
+                            if (dataFormat == DataFormat.DateTimeAsYYYYMMDD)
                             {
                                 return $"{converted.Value:yyyyMMdd}";
                             }
-                            else if (dataFormat == DataFormat.DateAndTimeIso8601)
+                            else if (dataFormat == DataFormat.DateTimeAsYYYYMMDDDashed)
                             {
                                 // This gives the date only, with hyphens, and any time of day is
                                 // dropped.
                                 return $"{converted.Value:yyyy-MM-dd}";
                             }
-                            else if (dataFormat == DataFormat.DateAndTimeIso8601Wt0)
+                            else if (dataFormat == DataFormat.DateTimeAsRfc3339)
                             {
                                 // The offset from zzz can start with a plus, which a URL query
                                 // reads as a space, so only the plus is written as %2B.
@@ -182,15 +180,15 @@ namespace Draritix.Data.Providers.OData
                                 return "null";
                             }
 
-                            if (dataFormat == DataFormat.DateAndTimeIso8901)
+                            if (dataFormat == DataFormat.DateTimeAsYYYYMMDD)
                             {
                                 return $"{converted.Value:yyyyMMdd}";
                             }
-                            else if (dataFormat == DataFormat.DateAndTimeIso8601)
+                            else if (dataFormat == DataFormat.DateTimeAsYYYYMMDDDashed)
                             {
                                 return $"{converted.Value:yyyy-MM-dd}";
                             }
-                            else if (dataFormat == DataFormat.DateAndTimeIso8601Wt0)
+                            else if (dataFormat == DataFormat.DateTimeAsRfc3339)
                             {
                                 return $"{converted.Value:yyyy-MM-ddTHH:mm:sszzz}".Replace("+", "%2B");
                             }
@@ -239,7 +237,7 @@ namespace Draritix.Data.Providers.OData
                                         owner,
                                         executionOptions,
                                         "itgenoda287",
-                                        Stringify.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_conversion_to_some_type_par2"), value, "float"),
+                                        StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_conversion_to_some_type_par2"), value, "float"),
                                         naturalKey: naturalKey);
                                 }
                             }
@@ -275,7 +273,7 @@ namespace Draritix.Data.Providers.OData
                                         owner,
                                         executionOptions,
                                         "itgenoda287",
-                                        Stringify.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_conversion_to_some_type_par2"), value, "float"),
+                                        StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_conversion_to_some_type_par2"), value, "float"),
                                         naturalKey: naturalKey);
                                 }
                             }
@@ -310,7 +308,7 @@ namespace Draritix.Data.Providers.OData
                                     owner,
                                     executionOptions,
                                     "itgenoda288",
-                                    Stringify.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_conversion_to_some_type_par2"), value, "GUID"),
+                                    StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_conversion_to_some_type_par2"), value, "GUID"),
                                     naturalKey: naturalKey);
                             }
                         }
@@ -381,7 +379,7 @@ namespace Draritix.Data.Providers.OData
                                 owner,
                                 executionOptions,
                                 "itgenoda289",
-                                Stringify.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unsupported_data_type_par1"), dotnetDataType),
+                                StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unsupported_data_type_par1"), dotnetDataType),
                                 naturalKey: naturalKey);
                         }
 
@@ -391,7 +389,7 @@ namespace Draritix.Data.Providers.OData
                                 owner,
                                 executionOptions,
                                 "itgenoda291",
-                                Stringify.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unsupported_data_type_par1"), dotnetDataType),
+                                StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unsupported_data_type_par1"), dotnetDataType),
                                 naturalKey: naturalKey);
                         }
                 }
@@ -402,7 +400,7 @@ namespace Draritix.Data.Providers.OData
                                 owner,
                                 executionOptions,
                                 "itgenoda292",
-                                Stringify.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unsupported_data_type_par1"), dotnetDataType),
+                                StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unsupported_data_type_par1"), dotnetDataType),
                                 naturalKey: naturalKey);
             }
             catch (Exception e)
@@ -526,7 +524,7 @@ namespace Draritix.Data.Providers.OData
                                     owner,
                                     executionOptions,
                                     "itgenoda506",
-                                    Stringify.FormatSafe(
+                                    StringifyFormat.FormatSafe(
                                         Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda506_user_message_par2"),
                                         httpMemoryCacheKey,
                                         String.Empty),
@@ -625,7 +623,7 @@ namespace Draritix.Data.Providers.OData
                                     owner,
                                     executionOptions,
                                     "itgenoda506",
-                                    Stringify.FormatSafe(
+                                    StringifyFormat.FormatSafe(
                                         Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda506_user_message_par2"),
                                         httpMemoryCacheKey,
                                         faultingPart),
@@ -636,7 +634,7 @@ namespace Draritix.Data.Providers.OData
                                 owner,
                                 executionOptions,
                                 "itgenoda506",
-                                Stringify.FormatSafe(
+                                StringifyFormat.FormatSafe(
                                     Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda506_user_message_par2"),
                                     httpMemoryCacheKey,
                                     String.Empty),
@@ -688,7 +686,7 @@ namespace Draritix.Data.Providers.OData
                                 owner,
                                 executionOptions,
                                 "itgenoda506",
-                                Stringify.FormatSafe(
+                                StringifyFormat.FormatSafe(
                                     Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda506_user_message_par2"),
                                     httpMemoryCacheKey,
                                     String.Empty),

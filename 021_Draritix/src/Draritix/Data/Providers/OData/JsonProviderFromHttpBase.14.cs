@@ -9,7 +9,6 @@ using Draritix.Basics;
 using Draritix.Data.Providers.Http;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using YamlDotNet.Serialization;
 
 namespace Draritix.Data.Providers.OData;
 using Discretion;
@@ -166,6 +165,16 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
                 => (row.Item1, JsonValueRef.Of(owner, executionOptions, row.Item2) ?? throw new DraritixSystemException(owner, executionOptions, "itgenoda912", $"Missing place of row."))
             );
     }
+
+    /// <summary>
+    /// Are the partitions read in a random order, so that the same partition is not always served last?
+    /// </summary>
+    protected virtual bool ShufflePartitions => YieldedResultSet.Shuffle;
+
+    /// <summary>
+    /// Prefix of the translation keys of the labels of columns without a label of their own: "{res:" + prefix + lower case column name + "}".
+    /// </summary>
+    protected virtual string ColumnLabelPrefix => "fenladex_";
 
     /// <summary>
     /// Is the future supporting unmapped JSON values logged?

@@ -130,13 +130,13 @@ namespace Draritix.Data.Providers.OData
                                 var invalidJsonMessage = $"Try again on receiving invalid JSON: try #{tries:N0}, maximum tries {httpWorkerConfig.invalidJsonOnGetMaxTries:N0}.";
                                 // This exception is only logged as a warning and never thrown. The
                                 // try number is passed as tryAgainTime.
-                                Exception loggingException = new DraritixSystemException(owner, executionOptions, "itgenoda336", invalidJsonMessage, abortProcessing: false, tryAgainTime: tries.ToString(), innerException: exc, partitionCode: partitionCode, statementNodeCallName: callSafeName);
+                                Exception loggingException = new DraritixSystemException(owner, executionOptions, "itgenoda336", invalidJsonMessage, innerException: exc, partitionCode: partitionCode, tableName: callSafeName, parameter1: tries.ToString());
 
                                 ((IBasicProviderManager)Manager).HandleUnexpectedException(owner, executionOptions, null, loggingException, false, null, false, null, LoggingLevel.Warning, null, null, null, this);
                                 // The pause is the current base times one plus a variation factor.
                                 // For example, a 1000 ms base with a factor of 0.25 gives 1250 ms,
                                 // so parallel callers do not retry in step.
-                                ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep, (int)(invalidJsonOnGetSleepMs * (1 + NextTimeVariationOnExceptionFactor())), "itgenoda789", "invalid json rate limit odata api", partitionCode, callSafeName, tries);
+                                ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep, (int)(invalidJsonOnGetSleepMs * (1 + HttpWorker.NextTimeVariationOnExceptionFactor())), "itgenoda789", "invalid json rate limit odata api", partitionCode, callSafeName, tries);
 
                                 // The base grows per try and is capped below. With an initial
                                 // 1000, a multiplier of 2 and a maximum of 5000, the pauses run
@@ -207,7 +207,7 @@ namespace Draritix.Data.Providers.OData
                             if (tries < httpWorkerConfig.invalidJsonOnGetMaxTries)
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions, $"Try again on receiving an empty answer with HTTP {(int?)executionStatistics?.ResponseStatusCode}: try #{tries:N0}, maximum tries {httpWorkerConfig.invalidJsonOnGetMaxTries:N0}.", "itgenhbr268", LoggingLevel.Warning, providerAlias: this.Name, dataContainerAlias: DataContainerAlias, partitionCode: partitionCode, statementNodeCallName: callSafeName);
-                                ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep, (int)(invalidJsonOnGetSleepMs * (1 + NextTimeVariationOnExceptionFactor())), "itgenhbr269", "empty answer odata api", partitionCode, callSafeName, tries);
+                                ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep, (int)(invalidJsonOnGetSleepMs * (1 + HttpWorker.NextTimeVariationOnExceptionFactor())), "itgenhbr269", "empty answer odata api", partitionCode, callSafeName, tries);
 
                                 // This is the same growth and cap as the invalid JSON path,
                                 // written as a single Math.Min.
@@ -219,7 +219,7 @@ namespace Draritix.Data.Providers.OData
                             {
                                 // Once the retries are used up, an empty answer becomes a
                                 // user-facing error naming the relative URL.
-                                throw new DraritixSqlException(owner, executionOptions, "itgenoda020", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda020_user_message_par1"), relativeUrl), partitionCode: partitionCode, statementNodeCallName: callSafeName);
+                                throw new DraritixSqlException(owner, executionOptions, "itgenoda020", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda020_user_message_par1"), relativeUrl), partitionCode: partitionCode, tableName: callSafeName);
                             }
 
                             continue;
@@ -253,6 +253,41 @@ namespace Draritix.Data.Providers.OData
 
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Gets the XML answer to a relative URL as a document, as <see cref="GetAndDeserializeJson{T}"/> does for
+        /// JSON; null when the answer is empty or has another status than 200 OK.
+        /// </summary>
+        protected internal System.Xml.XmlDocument GetAndDeserializeXml(
+            GlobalState owner,
+            ExecutionOptions executionOptions,
+            SqlExecutionStep sqlExecutionStep,
+            string relativeUrl,
+            ParameterList parameters,
+            out ExecutionStatistics executionStatistics,
+            out ODataErrorProcessingInstructions oDataErrorProcessingInstructions,
+            ObjectDefinition objectDefinition,
+            QueryObject queryObject,
+            string partitionCode,
+            CacheSettings cacheSettings,
+            bool allowRetryOnConnectionLoss,
+            bool preventRetryOnAuthenticationFailure,
+            string mimeType = "application/xml",
+            string callSafeNameOverrule = null)
+        {
+            string xml = HttpWorker.GetInternal(owner, executionOptions, sqlExecutionStep, this, relativeUrl, null, mimeType, objectDefinition, queryObject, partitionCode, cacheSettings, callSafeNameOverrule, allowRetryOnConnectionLoss, preventRetryOnAuthenticationFailure, parameters, null, null, true, out executionStatistics, out oDataErrorProcessingInstructions, null, true);
+
+            if (string.IsNullOrEmpty(xml) || (executionStatistics?.ResponseStatusCode ?? HttpStatusCode.OK) != HttpStatusCode.OK)
+            {
+                return null;
+            }
+
+            var document = new System.Xml.XmlDocument { XmlResolver = null };
+
+            document.LoadXml(xml);
+
+            return document;
         }
     }
 }

@@ -4,9 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Net;
 using Draritix.Basics;
-using Draritix.Data.Providers.Gateway;
 using Draritix.Data.Providers.Http;
-using Draritix.Security;
 using Newtonsoft.Json;
 
 namespace Draritix.Data.Providers.OData;
@@ -422,7 +420,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider,
                   tryCounter.ToString(),
                   exception,
                   false,
-                  traceId: traceId),
+                  uid: traceId),
                 false,
                 null,
                 false,
@@ -436,7 +434,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider,
               // Each wait is stretched by a variation factor so that callers which failed at the
               // same moment do not all retry in lockstep.
               ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep,
-                (int) (sleepMs * (1 + NextTimeVariationOnExceptionFactor())),
+                (int) (sleepMs * (1 + HttpWorker.NextTimeVariationOnExceptionFactor())),
                 "itgenoda794", "invalid json rate limit odata api", partitionCode, objectDefinitionFullQualifiedName, tryCounter);
 
               // The base wait grows by the multiplicator and is capped at the maximum. For

@@ -329,16 +329,16 @@ namespace Draritix.Data.Providers.OData
                     // last segment carries the value.
                     foreach (var segment in segments.Take (segments.Length - 1))
                     {
-                        if (!segmentTree.TryGetValue (owner, executionOptions, segment, out var childSegmentTree))
+                        if (!segmentTree.TryGetValue(segment, out var childSegmentTree))
                         {
                             childSegmentTree = new Tree<string, object> ();
-                            segmentTree.Add (owner, executionOptions, segment, childSegmentTree);
+                            segmentTree.Add(segment, childSegmentTree);
                         }
 
                         segmentTree = childSegmentTree;
                     }
 
-                    segmentTree.Add (owner, executionOptions, segments.Last (), databaseValue);
+                    segmentTree.Add(segments.Last (), databaseValue);
                 }
             }
 
@@ -533,5 +533,11 @@ namespace Draritix.Data.Providers.OData
             // Null when neither source applies, or when there is no query object.
             return null;
         }
+
+        /// <summary>
+        /// Names of columns like the one that was not found, to suggest instead; empty without.
+        /// </summary>
+        protected static string GetHintsForColumn(GlobalState owner, ExecutionOptions executionOptions, IEnumerable<DatabaseColumn> fields, string fieldName, int maxLengthHints = 128)
+            => fieldName.GetSimilarAlternatives(owner, executionOptions, fields?.Select(f => f.Name).ToArray(), maxLengthHints);
     }
 }

@@ -123,10 +123,10 @@ namespace Draritix.Data.Providers.OData
                             .SelectMany(i => i
                                                .Field
                                                .Yield()
-                                               .Concat(i
+                                               .Append(i
                                                         .Value as DatabaseColumn
                                                      )
-                                               .Concat(i
+                                               .Append(i
                                                         .Value2 as DatabaseColumn
                                                     )
                                                .WhereNotNull()
@@ -291,7 +291,7 @@ namespace Draritix.Data.Providers.OData
                                     }
                                     else
                                     {
-                                        string hintsForColumn = this.GetHintsForColumn(owner, executionOptions, fields, field.Name);
+                                        string hintsForColumn = GetHintsForColumn(owner, executionOptions, fields, field.Name);
                                         string tip = string.IsNullOrEmpty(hintsForColumn)
                                               ? string.Empty
                                               : " " + ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_column_tip_par1").FormatSafe(hintsForColumn);
@@ -480,7 +480,7 @@ namespace Draritix.Data.Providers.OData
                     if (oDataFilters?.Count > 1)
                     {
                         oDataFilters.FlattenAndDeduplicateODataFilters(owner, executionOptions);
-                        oDataFilters.NormalizeODataFilters(owner, executionOptions);
+                        oDataFilters.SimplifyODataFilters(owner, executionOptions);
                     }
 
                     // No filters, or only zero-length ones: a single URL without $filter is used
@@ -618,6 +618,36 @@ namespace Draritix.Data.Providers.OData
         /// Split in more URLs is needed when the URL in too long for the OData server.
         /// Excess filters are just truncated: these are evaluated also on the client side.
         /// </summary>
+        /// <summary>
+        /// Writes the OData filter text of the filters, each joined to the one before by its own logical operator, and
+        /// the children of a filter without text between brackets.
+        /// </summary>
+        private static void WriteODataFilters(GlobalState owner, ExecutionOptions executionOptions, ODataFilterCollection oDataFilters, StringBuilder builder)
+        {
+            var isFirst = true;
+
+            foreach (var filter in oDataFilters)
+            {
+                if (!isFirst)
+                {
+                    builder.Append(filter.LogicalOperator == LogicalOperator.And ? " and " : " or ");
+                }
+
+                isFirst = false;
+
+                if (!string.IsNullOrEmpty(filter.FilterText))
+                {
+                    builder.Append(filter.FilterText);
+                }
+                else if (filter.ChildFilters != null)
+                {
+                    builder.Append('(');
+                    WriteODataFilters(owner, executionOptions, filter.ChildFilters, builder);
+                    builder.Append(')');
+                }
+            }
+        }
+
         private string[] ConstructUrlsForFilters(
             GlobalState owner, ExecutionOptions executionOptions,
             ODataFilterCollection oDataFilters,
@@ -646,7 +676,7 @@ namespace Draritix.Data.Providers.OData
 
                 // Calculate space needed outside the filter.
                 int minimumNumberOfCharactersForReuse
-                    = HttpWorkerConfig.MaxConstructionUrlLength
+                    = HttpWorkerConfig.MaxDesiredUrlLengthDefaulted
                     - (ApiBaseUrl?.Length ?? 0)
                     - urlBeforeFilters.Length
                     - 1

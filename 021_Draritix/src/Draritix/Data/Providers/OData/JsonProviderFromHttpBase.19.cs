@@ -6,7 +6,6 @@ using System.Text;
 using System.Text.Json;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.Http;
 
 
@@ -191,6 +190,27 @@ public abstract partial class JsonProviderFromHttpBase
         }
 
         return result;
+    }
+
+    /// <summary>
+    /// Prepares the OData filters of the filter groups of a query, combined as the groups are; null when none can be
+    /// sent to the server. Filters that cannot be sent are added to the client-side filters.
+    /// </summary>
+    private ODataFilterCollection? PrepareODataFilters(
+        GlobalState       owner,
+        ExecutionOptions  executionOptions,
+        QueryObject       queryObject,
+        JsonDatabaseColumnDefinitionCollection fields,
+        string            dataObject,
+        Dictionary<string, List<SimpleFilter>> clientSideFilters
+        )
+    {
+        var filter = CombineFilters(
+            LogicalOperator.And,
+            queryObject.FilterGroups.Select(i => (i.LogicalOperator, PrepareODataFilterRecursive(owner, executionOptions, i, fields, dataObject, clientSideFilters))).ToList(),
+            out _);
+
+        return IsEmptyFilter(filter) ? null : new ODataFilterCollection(1) { filter };
     }
 
     private static bool IsEmptyFilter([System.Diagnostics.CodeAnalysis.NotNullWhen(false)] ODataFilter? filter)
@@ -459,7 +479,7 @@ public abstract partial class JsonProviderFromHttpBase
         GlobalState          owner,
         ExecutionOptions     executionOptions,
         ODataObjectDefinition objectDefinition,
-        Draritix.Data.Providers.ParameterList parameters,
+        ParameterList parameters,
         string[]             parametersThatMaybeMissing = null
     )
     {
@@ -798,7 +818,7 @@ public abstract partial class JsonProviderFromHttpBase
             exSource.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-get-server-side-filters-recursive-filter-builder"    , filterBuilder.ToString()                               , false);
             exSource.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-get-server-side-filters-recursive-data-object"        , dataObject                                             , false);
             exSource.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-get-server-side-filters-recursive-filter-group"       , filterGroup?.ToString()                                , false);
-            exSource.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-get-server-side-filters-recursive-client-side-filters", clientSideFilters.JoinNull(", ", i => $"{i.Key}: {i.Value.JoinNull(" / ", i => $"{i}" )}"), false);
+            exSource.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-get-server-side-filters-recursive-client-side-filters", StringifyFormat.JoinNull(", ", clientSideFilters.Select(i => $"{i.Key}: {StringifyFormat.JoinNull(" / ", i.Value)}")), false);
 
             throw;
         }

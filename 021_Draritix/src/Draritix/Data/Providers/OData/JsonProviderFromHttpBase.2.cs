@@ -41,8 +41,6 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
         get { return "Cloud"; }
     }
 
-    protected abstract bool Login(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, Credentials credentials);
-
     protected int MinimumNumberPartitionApiCallsRemainingHardLimit
     {
         get { return pagingRetryCount; }
@@ -119,7 +117,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
             // which subclasses may override.
             if (!Login(owner, executionOptions, sqlExecutionStep, credentials!))
             {
-                throw new ValidationException(owner, executionOptions, "itgenoda005", owner.GetTranslationOfKey(executionOptions, GetInvalidPasswordMessage()));
+                throw new ValidationException(owner, executionOptions, "itgenoda005", Translations.GetTranslationOfKey(owner, executionOptions, GetInvalidPasswordMessage()));
             }
         }
         catch (Exception e)
@@ -138,7 +136,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
         }
     }
 
-    protected override void OnAfterInitializeConnectionString(
+    protected virtual void OnAfterInitializeConnectionString(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep? sqlExecutionStep
@@ -293,7 +291,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
             // reached.
             if (objectDefinition == null)
             {
-                throw new ValidationException(owner, executionOptions, "itgenoda021", owner.GetTranslationOfKey(executionOptions, "fenladex_sql_oda021_user_message"), null, null, null, null, false, null, null, null,
+                throw new ValidationException(owner, executionOptions, "itgenoda021", Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda021_user_message"), null, null, null, null, false, null, null, null,
                     null, null, null, objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
                 );
             }
@@ -304,9 +302,9 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
                 LicenseInfo licenseInfo = LicenseUtility.GetLicenseInfo(owner, executionOptions);
 
                 throw new DraritixLicenceException(owner, executionOptions, "itgenoda022",
-                    StringifyFormat.FormatSafe(owner.GetTranslationOfKey(executionOptions, "fenladex_oda220_msg_par2"), objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), licenseInfo?.LicenseContractCode),
-                    owner.GetTranslationOfKey(executionOptions, "fenladex_oda220_hint"), null, null, null,
-                    null, null, null, objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
+                    StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_oda220_msg_par2"), objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), licenseInfo?.LicenseContractCode),
+                    Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_oda220_hint"),
+                    naturalKey: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
                 );
             }
         }
@@ -331,7 +329,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
     {
         if (lastServiceUrl != value)
         {
-            owner.WriteLineLog(executionOptions, $"Set API base URL to '{value}'.", "itgenoda387");
+            owner.Trace(executionOptions, $"Set API base URL to '{value}'.", "itgenoda387");
 
             // Check valid URL syntax.
 
@@ -339,7 +337,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
             {
                 // The throw comes before the assignment, so a rejected value leaves the previous
                 // address in place.
-                throw new ValidationException(owner, executionOptions, "itgenoda479", owner.GetTranslationOfKey(executionOptions, "fenladex_sql_oda479_user_message"), owner.GetTranslationOfKey(executionOptions, "fenladex_sql_oda479_hint"),
+                throw new ValidationException(owner, executionOptions, "itgenoda479", Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda479_user_message"), Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda479_hint"),
                     null, value
                 );
             }
@@ -457,19 +455,6 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
     private static bool? threadLocalLicenseState;
     private int pageSizeOverride;
 
-    public abstract int? SupportedEdmVersion { get; }
-
-    public abstract bool IsObjectUseLicensed(
-        GlobalState owner,
-        ExecutionOptions executionOptions,
-        ObjectDefinition objectDefinition,
-        QueryObject queryObject
-    );
-
-    /// <summary>
-    /// "1 eq 1" is true for every row, so this filter selects everything.
-    /// </summary>
-    private const string AlwaysTrueFilter = "$filter=1 eq 1";
     private const string NullLiteral = "null";
     private const int DefaultBufferLength = 256;
 

@@ -7,8 +7,6 @@ using System.Security;
 using Draritix.Basics;
 
 using Draritix.Data.Core;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Json;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.Http;
 
@@ -41,8 +39,8 @@ namespace Draritix.Data.Providers.OData
 
             // These operators have no comparison value, so a null edmValue still counts as ready.
             if (filter.CompareOperator == CompareOperator.IsNull ||
-                filter.CompareOperator == CompareOperator.IsNotNull ||
-                filter.CompareOperator == CompareOperator.IsEmpty)
+                filter.CompareOperator == CompareOperator.IsNull ||
+                filter.CompareOperator == CompareOperator.NullOrWhiteSpace)
             {
                 edmValue   = null;
                 valueReady = true;

@@ -5,9 +5,7 @@ using System.Diagnostics;
 using System.Dynamic;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.ProviderBase;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.OData.Metadata;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using DateTime = System.DateTime;
@@ -634,6 +632,18 @@ public abstract partial class JsonProviderFromHttpBase
             executionOptions, 
             milliSecondsSince01011970);
     }
+
+    /// <summary>
+    /// The moment, in UTC, a number of seconds after 1 January 1970 UTC; null for null.
+    /// </summary>
+    protected virtual DateTime? ConvertUnixEpochToDateTime(GlobalState owner, ExecutionOptions executionOptions, long? secondsSince01011970)
+        => secondsSince01011970 == null ? null : DateTime.UnixEpoch.AddSeconds(secondsSince01011970.Value);
+
+    /// <summary>
+    /// The moment, in UTC, a number of milliseconds after 1 January 1970 UTC; null for null.
+    /// </summary>
+    protected virtual DateTime? ConvertUnixEpochMilliToDateTime(GlobalState owner, ExecutionOptions executionOptions, long? milliSecondsSince01011970)
+        => milliSecondsSince01011970 == null ? null : DateTime.UnixEpoch.AddMilliseconds(milliSecondsSince01011970.Value);
 
     bool IJsonConsumingProvider.CanCleanFieldValueProviderSpecific(
         GlobalState owner,

@@ -11,7 +11,6 @@ using System.Text.Json;
 using System.Threading;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.Http;
 
 using Microsoft.Extensions.ObjectPool;
@@ -121,7 +120,7 @@ public abstract partial class JsonProviderFromHttpBase
       new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
     foreach (var dataContainerBaseApplicationField in
-             fields.As<DatabaseColumn>()
+             fields.Cast<DatabaseColumn>()
                .Where(r => r.DataContainerBase is not null && string.Equals
                  (r.DataContainerBase.TableName, objectDefinition.TableName)))
     {
@@ -135,7 +134,7 @@ public abstract partial class JsonProviderFromHttpBase
     if (selectFields.Count == 0)
     {
       foreach (var dataContainerBaseApplicationField in
-               fields.As<DatabaseColumn>()
+               fields.Cast<DatabaseColumn>()
                  .Where(r => r.DataContainerBase is null))
       {
         selectFields.Add(dataContainerBaseApplicationField.Name);
@@ -144,7 +143,7 @@ public abstract partial class JsonProviderFromHttpBase
     else
     {
       foreach (var dataContainerBaseApplicationField in
-               fields.As<DatabaseColumn>()
+               fields.Cast<DatabaseColumn>()
                  .Where(r => r.DataContainerBase is null))
       {
         var fieldExists =
@@ -424,7 +423,7 @@ public abstract partial class JsonProviderFromHttpBase
       new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
     foreach (var dataContainerBaseApplicationField in
-             fields.As<DatabaseColumn>()
+             fields.Cast<DatabaseColumn>()
                .Where(r => r.DataContainerBase is not null && string.Equals
                  (r.DataContainerBase.TableName, objectDefinition.TableName)))
     {
@@ -434,7 +433,7 @@ public abstract partial class JsonProviderFromHttpBase
     if (selectFields.Count == 0)
     {
       foreach (var dataContainerBaseApplicationField in
-               fields.As<DatabaseColumn>()
+               fields.Cast<DatabaseColumn>()
                  .Where(r => r.DataContainerBase is null))
       {
         selectFields.Add(dataContainerBaseApplicationField.Name);
@@ -443,7 +442,7 @@ public abstract partial class JsonProviderFromHttpBase
     else
     {
       foreach (var dataContainerBaseApplicationField in
-               fields.As<DatabaseColumn>()
+               fields.Cast<DatabaseColumn>()
                  .Where(r => r.DataContainerBase is null))
       {
         var fieldExists =

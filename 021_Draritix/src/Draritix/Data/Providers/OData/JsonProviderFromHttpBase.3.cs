@@ -2,7 +2,6 @@ using Draritix.Basics;
 using Draritix.Data.Providers.Http;
 using NJsonSchema.Validation;
 
-using Renci.SshNet;
 
 using System;
 using System.Data;
@@ -24,7 +23,7 @@ namespace Draritix.Data.Providers.OData
   public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJsonConsumingProvider
   {
     /// <summary>
-    /// Executes the specified action, if supported. Else ActionResultStatus.Unsupported is returned.
+    /// Executes the specified action, if supported. Else ActionResultStatus.Incapable is returned.
     /// </summary>
     /// <param name="owner">Statement.</param>
     /// <param name="executionOptions">Execution options for the action.</param>
@@ -36,7 +35,7 @@ namespace Draritix.Data.Providers.OData
     [SuppressMessage("Maintainability",
                      "MA0051:Method is too long",
                      Justification = "Reviewed.")]
-    public override (ActionResultStatus ActionResultStatus, object ResultValue) ExecuteScalar(
+    public override (ActionResultStatus, object) ExecuteScalar(
       GlobalState                 owner,
       ExecutionOptions            executionOptions,
       SqlExecutionStep            sqlExecutionStep,
@@ -85,8 +84,8 @@ namespace Draritix.Data.Providers.OData
               // field below.
               return
                 string.IsNullOrEmpty(userInformation?.LogOnCode)
-                  ? (ActionResultStatus.Unsupported, null)
-                  : (ActionResultStatus.Ok, userInformation?.LogOnCode);
+                  ? (ActionResultStatus.Incapable, null)
+                  : (ActionResultStatus.Successful, userInformation?.LogOnCode);
             }
 
           case "GetCurrentUserFullName":
@@ -98,8 +97,8 @@ namespace Draritix.Data.Providers.OData
 
               return
                 string.IsNullOrEmpty(userInformation?.FullName)
-                  ? (ActionResultStatus.Unsupported, null)
-                  : (ActionResultStatus.Ok, userInformation?.FullName);
+                  ? (ActionResultStatus.Incapable, null)
+                  : (ActionResultStatus.Successful, userInformation?.FullName);
             }
 
           case "GetCurrentUserEmailAddress":
@@ -111,8 +110,8 @@ namespace Draritix.Data.Providers.OData
 
               return
                 string.IsNullOrEmpty(userInformation?.EmailAddress)
-                  ? (ActionResultStatus.Unsupported, null)
-                  : (ActionResultStatus.Ok, userInformation?.EmailAddress);
+                  ? (ActionResultStatus.Incapable, null)
+                  : (ActionResultStatus.Successful, userInformation?.EmailAddress);
             }
 
           case "GetCurrentUserPhoneNumber":
@@ -124,8 +123,8 @@ namespace Draritix.Data.Providers.OData
 
               return
                 string.IsNullOrEmpty(userInformation?.PhoneNumber)
-                  ? (ActionResultStatus.Unsupported, null)
-                  : (ActionResultStatus.Ok, userInformation?.PhoneNumber);
+                  ? (ActionResultStatus.Incapable, null)
+                  : (ActionResultStatus.Successful, userInformation?.PhoneNumber);
             }
 
           case "GetCurrentCompanyId":
@@ -137,8 +136,8 @@ namespace Draritix.Data.Providers.OData
 
               return
                 string.IsNullOrEmpty(userInformation?.CompanyId)
-                  ? (ActionResultStatus.Unsupported, null)
-                  : (ActionResultStatus.Ok, userInformation?.CompanyId);
+                  ? (ActionResultStatus.Incapable, null)
+                  : (ActionResultStatus.Successful, userInformation?.CompanyId);
             }
 
           case "GetCurrentCompanyName":
@@ -150,8 +149,8 @@ namespace Draritix.Data.Providers.OData
 
               return
                 string.IsNullOrEmpty(userInformation?.CompanyName)
-                  ? (ActionResultStatus.Unsupported, null)
-                  : (ActionResultStatus.Ok, userInformation?.CompanyName);
+                  ? (ActionResultStatus.Incapable, null)
+                  : (ActionResultStatus.Successful, userInformation?.CompanyName);
             }
 
           case "GetCurrentUserMobileNumber":
@@ -163,8 +162,8 @@ namespace Draritix.Data.Providers.OData
 
               return
                 string.IsNullOrEmpty(userInformation?.MobileNumber)
-                  ? (ActionResultStatus.Unsupported, null)
-                  : (ActionResultStatus.Ok, userInformation?.MobileNumber);
+                  ? (ActionResultStatus.Incapable, null)
+                  : (ActionResultStatus.Successful, userInformation?.MobileNumber);
             }
 
           case "GetCurrentUserTwitter":
@@ -176,8 +175,8 @@ namespace Draritix.Data.Providers.OData
 
               return
                 string.IsNullOrEmpty(userInformation?.Twitter)
-                  ? (ActionResultStatus.Unsupported, null)
-                  : (ActionResultStatus.Ok, userInformation?.Twitter);
+                  ? (ActionResultStatus.Incapable, null)
+                  : (ActionResultStatus.Successful, userInformation?.Twitter);
             }
 
           case "GetCurrentUserLinkedIn":
@@ -189,8 +188,8 @@ namespace Draritix.Data.Providers.OData
 
               return
                 string.IsNullOrEmpty(userInformation?.LinkedIn)
-                  ? (ActionResultStatus.Unsupported, null)
-                  : (ActionResultStatus.Ok, userInformation?.LinkedIn);
+                  ? (ActionResultStatus.Incapable, null)
+                  : (ActionResultStatus.Successful, userInformation?.LinkedIn);
             }
 
           case "GetCurrentUserWebSite":
@@ -202,8 +201,8 @@ namespace Draritix.Data.Providers.OData
 
               return
                 string.IsNullOrEmpty(userInformation?.WebSite)
-                  ? (ActionResultStatus.Unsupported, null)
-                  : (ActionResultStatus.Ok, userInformation?.WebSite);
+                  ? (ActionResultStatus.Incapable, null)
+                  : (ActionResultStatus.Successful, userInformation?.WebSite);
             }
 
           case "GetCurrentUserSkype":
@@ -215,8 +214,8 @@ namespace Draritix.Data.Providers.OData
 
               return
                 string.IsNullOrEmpty(userInformation?.Skype)
-                  ? (ActionResultStatus.Unsupported, null)
-                  : (ActionResultStatus.Ok, userInformation?.Skype);
+                  ? (ActionResultStatus.Incapable, null)
+                  : (ActionResultStatus.Successful, userInformation?.Skype);
             }
 
           case "GetCurrentUserLanguage":
@@ -239,8 +238,8 @@ namespace Draritix.Data.Providers.OData
 
               return
                   string.IsNullOrEmpty(userInformation?.Language)
-                    ? (ActionResultStatus.Unsupported, null)
-                    : (ActionResultStatus.Ok, language);
+                    ? (ActionResultStatus.Incapable, null)
+                    : (ActionResultStatus.Successful, language);
             }
 
           // An empty or null data container id is reported as Unsupported rather than Ok.
@@ -248,24 +247,24 @@ namespace Draritix.Data.Providers.OData
             {
               return
                 !string.IsNullOrEmpty(DataContainerId)
-                  ? (ActionResultStatus.Ok, DataContainerId)
-                  : (ActionResultStatus.Unsupported, null);
+                  ? (ActionResultStatus.Successful, DataContainerId)
+                  : (ActionResultStatus.Incapable, null);
             }
 
           // This always returns Ok, even when the version lookup gives null. Unlike the user
           // fields, there is no Unsupported fallback.
           case "GetDatabaseVersion":
             {
-              return (ActionResultStatus.Ok, GetDatabaseVersion(owner, executionOptions));
+              return (ActionResultStatus.Successful, GetDatabaseVersion(owner, executionOptions));
             }
 
           case "GetDatabaseVersionNumber":
             {
-              return (ActionResultStatus.Ok, GetDatabaseVersionNumber(owner, executionOptions));
+              return (ActionResultStatus.Successful, GetDatabaseVersionNumber(owner, executionOptions));
             }
 
           default:
-            return (ActionResultStatus.Unsupported, null);
+            return (ActionResultStatus.Incapable, null);
         }
       }
       catch (Exception e)
@@ -291,7 +290,7 @@ namespace Draritix.Data.Providers.OData
     /// <param name="partitionCode">Partition code of the current table field definition.</param>
     /// <param name="tableName">Fully qualified table name of the current table field definition or null.</param>
     /// <returns>Result status and value.</returns>
-    protected override ActionResultStatus ExecuteNativeRequestScalarResult(
+    public override ActionResultStatus ExecuteNativeRequestScalarResult(
       GlobalState                 owner,
       ExecutionOptions            executionOptions,
       SqlExecutionStep            sqlExecutionStep,
@@ -487,8 +486,7 @@ namespace Draritix.Data.Providers.OData
                 parameters,
                 faulty,
                 null,
-                out executionStatisticsFromHttpRequest,
-                contentEncoding);
+                out executionStatisticsFromHttpRequest);
             }
             catch (Exception)
             {
@@ -527,8 +525,7 @@ namespace Draritix.Data.Providers.OData
                 parameters,
                 out executionStatisticsFromHttpRequest,
                 fullQualifiedNameOverrule,
-                faulty: faulty,
-                contentEncoding: contentEncoding);
+                throwExceptionOnNonSuccessfulStatusCode: faulty);
             }
             catch (Exception)
             {
@@ -574,9 +571,9 @@ namespace Draritix.Data.Providers.OData
                 true,
                 false,
                 null,
-                methodOverrule: method,
+                method: method,
                 fullQualifiedNameOverrule,
-                failOnError: faulty);
+                throwExceptionOnNonSuccessfulStatusCode: faulty);
             }
             catch (Exception)
             {
@@ -613,7 +610,7 @@ namespace Draritix.Data.Providers.OData
                 null,
                 method,
                 fullQualifiedNameOverrule,
-                failOnError: faulty);
+                throwExceptionOnNonSuccessfulStatusCode: faulty);
             }
             catch (Exception)
             {
@@ -786,7 +783,7 @@ namespace Draritix.Data.Providers.OData
       // HTTP.
       IncreaseLogicalSessionIORows(owner, executionOptions, sqlExecutionStep, executionStatisticsFromMemoryCache, 1);
 
-      return ActionResultStatus.Ok;
+      return ActionResultStatus.Successful;
     }
   }
 }

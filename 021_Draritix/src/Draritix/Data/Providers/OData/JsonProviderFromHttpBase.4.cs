@@ -6,9 +6,7 @@ using System.Web;
 using System.Xml;
 
 using Draritix.Basics;
-using Draritix.Connectivity.Http;
 using Draritix.Data;
-using Draritix.Types;
 
 using Newtonsoft.Json.Linq;
 
@@ -147,13 +145,8 @@ public abstract partial class JsonProviderFromHttpBase
                             cacheSettings,
                             allowRetry,
                             preventRetryOnAuthenticationFailure,
-                            acceptMimeType: "application/xml",
-                            callSafeNameOverrule: callSafeNameOverrule,
-                            lockableString: null,
-                            onResultOfOData40ErrorRetry: null,
-                            extraHeaders: null,
-                            supportsJsonErrorResponses: true,
-                            oDataObjectsToProcess: null
+                            mimeType: "application/xml",
+                            callSafeNameOverrule: callSafeNameOverrule
                         );
 
                     // Only the second item of the reader result is kept. A null document yields
@@ -208,12 +201,8 @@ public abstract partial class JsonProviderFromHttpBase
                                 cacheSettings,
                                 allowRetry,
                                 preventRetryOnAuthenticationFailure,
-                                acceptMimeType: "application/json",
-                                callSafeNameOverrule: callSafeNameOverrule,
-                                lockableString: null,
-                                onResultOfOData40ErrorRetry: null,
-                                extraHeaders: null,
-                                supportsJsonErrorResponses: true
+                                mimeType: "application/json",
+                                callSafeNameOverrule: callSafeNameOverrule
                             );
 
                         // The null check is needed because reading RootElement from a null
@@ -237,12 +226,8 @@ public abstract partial class JsonProviderFromHttpBase
                          cacheSettings,
                          allowRetry,
                          preventRetryOnAuthenticationFailure,
-                         acceptMimeType: "application/json",
-                         callSafeNameOverrule: callSafeNameOverrule,
-                         lockableString: null,
-                         onResultOfOData40ErrorRetry: null,
-                         extraHeaders: null,
-                         supportsJsonErrorResponses: true
+                         mimeType: "application/json",
+                         callSafeNameOverrule: callSafeNameOverrule
                         ));
                     }
                     else
@@ -262,12 +247,8 @@ public abstract partial class JsonProviderFromHttpBase
                             cacheSettings,
                             allowRetry,
                             preventRetryOnAuthenticationFailure,
-                            acceptMimeType: "application/json",
-                            callSafeNameOverrule: callSafeNameOverrule,
-                            lockableString: null,
-                            onResultOfOData40ErrorRetry: null,
-                            extraHeaders: null,
-                            supportsJsonErrorResponses: true
+                            mimeType: "application/json",
+                            callSafeNameOverrule: callSafeNameOverrule
                         ));
                     }
 
@@ -522,7 +503,7 @@ public abstract partial class JsonProviderFromHttpBase
                                     partitionCode,
                                     null,
                                     acceptMimeType,
-                                    acceptCharset: "application/json; charset=utf-8",
+                                    contentType: "application/json; charset=utf-8",
                                     callSafeNameOverrule: callSafeNameOverrule,
                                     preventRetryOnAuthenticationFailure: preventRetryOnAuthenticationFailure,
                                     publicQueryParameters
@@ -762,7 +743,7 @@ public abstract partial class JsonProviderFromHttpBase
 
             // The next link is read from the top level of the response, never from inside "value".
             // An empty link counts as absent.
-            nextLink = token?["@odata.nextLink"]?.Value<string>();
+            nextLink = token?["@odata.nextLink"]?.ToObject<string>();
             DraritixTrace.WriteLine(
                                      owner,
                                      executionOptions,

@@ -10,14 +10,11 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Xml;
 
-using Draritix.Data.Providers.Http.Authentication;
 
 using Draritix.Basics;
 
 using Draritix.Data;
 
-using Draritix.Data.DisplayProviders.InMemoryTable;
-using Draritix.Data.InMemoryProviders.Accessor.RunningSelect;
 
 using Newtonsoft.Json;
 
@@ -32,7 +29,6 @@ using Draritix.Data.Providers.Http;
 
 using Newtonsoft.Json.Linq;
 
-using Oracle.ManagedDataAccess.Client;
 
 namespace Draritix.Data.Providers.OData;
 
@@ -128,7 +124,7 @@ public abstract partial class JsonProviderFromHttpBase
                                                selectFields,
                                                fullQualifiedNameOverrule);
               rows.Add(rowTuple.Item1);
-              IncreaseLogicalSessionIORows(owner, executionOptions, sqlExecutionStep, executionStatistics);
+              IncreaseLogicalSessionIORows(owner, executionOptions, sqlExecutionStep, executionStatistics, 1);
               // Rows are counted one at a time here, matching the per-row statistics update above.
               rowsRetrieved++;
             }
@@ -191,7 +187,7 @@ public abstract partial class JsonProviderFromHttpBase
 
             if (nextToken.IsScalar)
             {
-              var nextUrlPart = nextToken.Value<string>();
+              var nextUrlPart = nextToken.ToObject<string>();
 
               // An empty link is treated as the end of paging, so the caller never requests an
               // empty URL.
@@ -230,7 +226,7 @@ public abstract partial class JsonProviderFromHttpBase
               // without a location.
               var runCode = objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep);
 
-              var ex = new DraritixSystemException(owner, executionOptions, errorCode: errorCode, message: message, userHint: hint, where: runCode);
+              var ex = new DraritixSystemException(owner, executionOptions, errorCode, message, kindRequest: hint, naturalKey: runCode);
               // The raw "__next" payload is kept on the exception so the service error can be
               // inspected.
               ex.Data.AddOrKeepUntyped(owner, executionOptions, key: "draritix-odata-read-json-text", nextTokenText);
@@ -337,7 +333,7 @@ public abstract partial class JsonProviderFromHttpBase
 
             rows.Add(rowTuple.Item1);
           
-            IncreaseLogicalSessionIORows(owner, executionOptions, sqlExecutionStep, executionStatistics);
+            IncreaseLogicalSessionIORows(owner, executionOptions, sqlExecutionStep, executionStatistics, 1);
             rowsRetrieved++;
           }
         }
@@ -584,7 +580,7 @@ public abstract partial class JsonProviderFromHttpBase
     // is rejected.
     if (!string.IsNullOrEmpty(basePath))
     {
-      throw new DraritixSystemException(owner, executionOptions, errorCode: "itgenoda842", $"Non-empty base path '{basePath}' not supported.");
+      throw new DraritixSystemException(owner, executionOptions, "itgenoda842", $"Non-empty base path '{basePath}' not supported.");
     }
 
     var baseXmlNode = xmlNode;
@@ -601,7 +597,7 @@ public abstract partial class JsonProviderFromHttpBase
 
         if (fieldType.Path.Contains('/'))
         {
-          throw new DraritixSystemException(owner, executionOptions, errorCode: "itgenoda787", $"The column path '{fieldType.Path}' is not supported.");
+          throw new DraritixSystemException(owner, executionOptions, "itgenoda787", $"The column path '{fieldType.Path}' is not supported.");
         }
 
         // The lookup uses the path when one is given, but the value is always stored under the
@@ -695,18 +691,18 @@ public abstract partial class JsonProviderFromHttpBase
   {
     if (entityFields == null)
     {
-      throw new DraritixSystemException(owner, executionOptions, errorCode: "itgenoda083", message: "The list of fields to insert is missing.");
+      throw new DraritixSystemException(owner, executionOptions, "itgenoda083", "The list of fields to insert is missing.");
     }
 
     if (values == null)
     {
-      throw new DraritixSystemException(owner, executionOptions, errorCode: "itgenoda741", $"Missing parameter values.");
+      throw new DraritixSystemException(owner, executionOptions, "itgenoda741", $"Missing parameter values.");
     }
 
     // An empty list is rejected as well, so an insert always carries at least one value.
     if (!values.Any())
     {
-      throw new DraritixSystemException(owner, executionOptions, errorCode: "itgenoda742", $"The list with parameter values is empty.");
+      throw new DraritixSystemException(owner, executionOptions, "itgenoda742", $"The list with parameter values is empty.");
     }
 
     // The licence is checked before any metadata lookup, so an unlicensed call fails even for an
@@ -716,7 +712,7 @@ public abstract partial class JsonProviderFromHttpBase
       throw new DraritixLicenceException(owner, executionOptions, "itgenlic285",
                                           ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic285_user_message"),
                                           ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic285_hint"),
-                                          where: entityFields.GetFullQualifiedName(owner, executionOptions)
+                                          naturalKey: entityFields.GetFullQualifiedName(owner, executionOptions)
       );
     }
 
@@ -730,8 +726,8 @@ public abstract partial class JsonProviderFromHttpBase
       if (objectDefinition == null)
       {
         throw new DraritixSystemException(owner, executionOptions,
-                                           errorCode: "itgenoda199",
-                                           message: $"Can't find object information for '{tableName}'.");
+                                           "itgenoda199",
+                                           $"Can't find object information for '{tableName}'.");
       }
 
       // The object is validated before the insert is either postponed or posted, so a postponed
@@ -742,7 +738,7 @@ public abstract partial class JsonProviderFromHttpBase
       // Do not drop for InsertList.
       if (RegisterPostponedInsertAction(owner, executionOptions, sqlExecutionStep, entityFields, values, partitionCode, identifiedBy, attachTo))
       {
-        return (ActionResultStatus.Success, new InsertResponse(null, 1L, null));
+        return (ActionResultStatus.Successful, new InsertResponse(null, 1L, null));
       }
 
       // Postponement has already been declined above, so InsertReturningMessage must post right
@@ -782,17 +778,17 @@ public abstract partial class JsonProviderFromHttpBase
   {
     if (entityFields == null)
     {
-      throw new DraritixSystemException(owner, executionOptions, errorCode: "itgenoda743", message: "The list with entity fields is null.");
+      throw new DraritixSystemException(owner, executionOptions, "itgenoda743", "The list with entity fields is null.");
     }
 
     if (parameterList == null)
     {
-      throw new DraritixSystemException(owner, executionOptions, errorCode: "itgenoda744", message: "The list with parameter values is null.");
+      throw new DraritixSystemException(owner, executionOptions, "itgenoda744", "The list with parameter values is null.");
     }
 
     if (!parameterList.Any())
     {
-      throw new DraritixSystemException(owner, executionOptions, errorCode: "itgenoda745", $"The list with parameter values is empty.");
+      throw new DraritixSystemException(owner, executionOptions, "itgenoda745", $"The list with parameter values is empty.");
     }
 
     if (IsOpened)
@@ -808,8 +804,8 @@ public abstract partial class JsonProviderFromHttpBase
         if (objectDefinition == null)
         {
           throw new DraritixSystemException(owner, executionOptions,
-                                             errorCode: "itgenoda200",
-                                             message: $"Can't find object information for '{tableName}'.");
+                                             "itgenoda200",
+                                             $"Can't find object information for '{tableName}'.");
         }
 
         ValidateObjectUse(owner, executionOptions, sqlExecutionStep, objectDefinition, queryObject: null);
@@ -828,7 +824,7 @@ public abstract partial class JsonProviderFromHttpBase
         // Do not warn for error.
         if (RegisterPostponedInsertAction(owner, executionOptions, sqlExecutionStep, entityFields, parameterList, partitionCode, identifiedBy, attachTo))
         {
-          return (ActionResultStatus.Success, new InsertResponse(null, 1L, null));
+          return (ActionResultStatus.Successful, new InsertResponse(null, 1L, null));
         }
 
         // The message-based insert must not postpone, because postponement was just declined.

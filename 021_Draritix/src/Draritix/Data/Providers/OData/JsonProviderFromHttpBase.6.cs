@@ -8,7 +8,6 @@ using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
 using Draritix.Basics;
-using Draritix.Basics.Help;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
 using Microsoft.Net.Http.Headers;
@@ -96,12 +95,12 @@ public abstract partial class JsonProviderFromHttpBase
                             }
                             else
                             {
-                                partitions = GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, objectDefinition);
+                                partitions = GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, objectDefinition).ToArray();
                             }
                         }
                         else
                         {
-                            partitions = GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, objectDefinition);
+                            partitions = GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, objectDefinition).ToArray();
                         }
 
                         // This is computed before the partition check so that an empty input never
@@ -247,7 +246,7 @@ public abstract partial class JsonProviderFromHttpBase
                             }
                         }
 
-                        status = ActionResultStatus.Succeeded;
+                        status = ActionResultStatus.Successful;
                     }
                     else
                     {
@@ -256,7 +255,7 @@ public abstract partial class JsonProviderFromHttpBase
                 }
                 else
                 {
-                    status = ActionResultStatus.NotSupported;
+                    status = ActionResultStatus.Incapable;
                     insertResponse = new InsertResponse(null, 0L, null);
                 }
             }
@@ -276,7 +275,7 @@ public abstract partial class JsonProviderFromHttpBase
         {
             DraritixTrace.WriteLine(owner, executionOptions, "Insert bulk not possible since provider not open.", "itgenoda728", LoggingLevel.Debug, null, null, null, null, null, Name);
 
-            status = ActionResultStatus.Failed;
+            status = ActionResultStatus.Error;
             insertResponse = new InsertResponse(null, 0L, null);
         }
 
@@ -335,7 +334,7 @@ public abstract partial class JsonProviderFromHttpBase
         // partition is never held as text at once.
         IEnumerable<string> rowsAsJson = rows.Select(row => SparseArrayToPostJson(owner, executionOptions, sqlExecutionStep, oDataObjectDefinition, inputResultSet.Fields, row, allFields, allFieldTypes));
 
-        foreach (IEnumerable<string> batch in rowsAsJson.GroupPer(owner, executionOptions, batchSizeRows))
+        foreach (IEnumerable<string> batch in rowsAsJson.GroupPer(owner, executionOptions, (int)batchSizeRows))
         {
             HttpWebResponsePayload httpWebResponse;
             // Fresh boundaries per batch keep a boundary string from colliding with row content in

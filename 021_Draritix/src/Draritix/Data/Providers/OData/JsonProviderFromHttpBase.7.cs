@@ -105,12 +105,12 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
         }
         else
         {
-          partitions = this.GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, objectDefinition);
+          partitions = this.GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, objectDefinition).ToArray();
         }
       }
       else
       {
-        partitions = this.GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, objectDefinition);
+        partitions = this.GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, objectDefinition).ToArray();
       }
 
       // No resolvable partition means there is nowhere to write the row.
@@ -148,7 +148,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
       if (oDataObjectDefinition is not null &&
           !string.IsNullOrEmpty(oDataObjectDefinition.ServiceUrlForInsert))
       {
-        var insertResponse = new InsertResponse();
+        var insertResponse = new InsertResponse(null, 0, null);
 
         try
         {
@@ -163,7 +163,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
 
               var result =
                 InsertDataOnePartition(owner, executionOptions, sqlExecutionStep, oDataObjectDefinition.ServiceUrlForInsert, objectDefinition, queryObject,
-                                       allowRetryOnConnectionLoss, partition, values.ToJson(AdministrativeValueHandling.LeaveAsIs), "application/json; odata=verbose",
+                                       allowRetryOnConnectionLoss, partition, values.ToJson(owner, executionOptions), "application/json; odata=verbose",
                                        "ODataInsertData", values);
 
               // NativeAnswer is only stored when there is exactly one partition, because several
@@ -187,7 +187,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
                                                             {
                                                               var result =
                                                                 InsertDataOnePartition(owner, executionOptions, sqlExecutionStep, oDataObjectDefinition.ServiceUrlForInsert,
-                                                                                       objectDefinition, queryObject, allowRetryOnConnectionLoss, partition, values.ToJson(AdministrativeValueHandling.LeaveAsIs), null,
+                                                                                       objectDefinition, queryObject, allowRetryOnConnectionLoss, partition, values.ToJson(owner, executionOptions), null,
                                                                                        "ODataInsertDataParallel", values);
                                                             },
                                                             ShufflePartitions);
@@ -200,7 +200,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
           ExceptionDispatchInfo.Capture(ErrorConstants.SimplifyAggregateException(owner, executionOptions, ex)).Throw();
         }
 
-        var actionResultStatus = ActionResultStatus.Success;
+        var actionResultStatus = ActionResultStatus.Successful;
 
         // One row per partition, so the reported count equals the number of partitions written.
         insertResponse.RowsInserted = partitions.Length;
@@ -225,7 +225,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
                                                       {
                                                         var result =
                                                           InsertDataOnePartition(owner, executionOptions, sqlExecutionStep, oDataObjectDefinition.ServiceUrlForInsert,
-                                                                                 objectDefinition, queryObject, allowRetryOnConnectionLoss, partition, values.ToJson(AdministrativeValueHandling.LeaveAsIs), null,
+                                                                                 objectDefinition, queryObject, allowRetryOnConnectionLoss, partition, values.ToJson(owner, executionOptions), null,
                                                                                  "ODataInsertDataParallel", values);
 
                                                         // The delegate can run on several threads at once,
@@ -240,13 +240,13 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
       // than an exception.
       if (successfulCount > 0)
       {
-        var actionResultStatus = ActionResultStatus.Success;
+        var actionResultStatus = ActionResultStatus.Successful;
 
-        var insertResponse = new InsertResponse(null, successfulCount);
+        var insertResponse = new InsertResponse(null, successfulCount, null);
         return (actionResultStatus, insertResponse);
       }
 
-      return (ActionResultStatus.UnexpectedResult, new InsertResponse());
+      return (ActionResultStatus.Error, new InsertResponse(null, 0, null));
     }
     catch (Exception exception)
     {
@@ -305,7 +305,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
     // merged for native calls and for whether this source is public.
     var cacheSettings =
       PredefinedCacheSettings.AllUserDisabledSettings.
-        ClonePredefinedAndMerge(owner, executionOptions, CacheType.Native, IsPublicDataSource);
+        ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
     var result =
       HttpWorker.Post(owner, executionOptions, sqlExecutionStep,

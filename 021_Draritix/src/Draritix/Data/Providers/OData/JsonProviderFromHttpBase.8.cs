@@ -4,19 +4,11 @@ using System.Linq;
 
 using Discretion;
 using Draritix.Basics;
-using Draritix.Data.Entities;
-using Draritix.Data.Providers.Entities;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Json;
-using Draritix.Data.Providers.JSON;
-using Draritix.Data.Providers.Odb1;
-using Draritix.Interfaces;
 using Microsoft.OData.Edm;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Draritix.Data.Providers.Models;
-using Draritix.Data.Providers.OData.util;
 
 namespace Draritix.Data.Providers.OData
 {
@@ -31,12 +23,12 @@ namespace Draritix.Data.Providers.OData
         /// aggregateRequests. NotApplicable means the engine reads the rows and aggregates them
         /// itself.
         /// </summary>
-        protected override (ActionResultStatus status, object[] result) FetchAggregatesInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, AggregateRequest[] aggregateRequests)
+        protected override (ActionResultStatus status, object[] values) FetchAggregatesInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, AggregateRequest[] aggregateRequests)
         {
             // With nothing requested, the method declines.
             if (aggregateRequests == null || aggregateRequests.Length == 0)
             {
-                return (ActionResultStatus.NotApplicable, null);
+                return (ActionResultStatus.Incapable, null);
             }
 
             string tableFunctionName = entityFields.GetFullQualifiedName(owner, executionOptions);
@@ -46,7 +38,7 @@ namespace Draritix.Data.Providers.OData
                 // Queries at a point in time are never pushed.
                 if (queryObject?.PointInTime != null)
                 {
-                    return (ActionResultStatus.NotApplicable, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 // A lone row count may be answered by probing offsets, but only where a subclass
@@ -75,14 +67,14 @@ namespace Draritix.Data.Providers.OData
                     {
                         DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': '{aggregateRequest}' is not answered over HTTP.", "itgenagg022", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
-                        return (ActionResultStatus.NotApplicable, null);
+                        return (ActionResultStatus.Incapable, null);
                     }
 
                     if (aggregateRequest.Column is { CanSortServerSide: false })
                     {
                         DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the column of '{aggregateRequest}' is declared not sortable at the platform.", "itgenagg023", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
-                        return (ActionResultStatus.NotApplicable, null);
+                        return (ActionResultStatus.Incapable, null);
                     }
                 }
 
@@ -91,7 +83,7 @@ namespace Draritix.Data.Providers.OData
                 if (objectDefinition is not ODataObjectDefinition odataObjectDefinition
                     || string.IsNullOrEmpty(odataObjectDefinition.ServiceUrlForSelect))
                 {
-                    return (ActionResultStatus.NotApplicable, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 /*
@@ -106,7 +98,7 @@ namespace Draritix.Data.Providers.OData
                     {
                         DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the filter on '{firstFilterOnText.Field?.Name}' compares text, which the platform may compare otherwise, such as without regard to case.", "itgenagg102", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
-                        return (ActionResultStatus.NotApplicable, null);
+                        return (ActionResultStatus.Incapable, null);
                     }
                 }
 
@@ -120,7 +112,7 @@ namespace Draritix.Data.Providers.OData
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': {unusedFilters.Count:N0} filter(s) could not be expressed for the platform, so it would answer over more rows than were asked for.", "itgenagg049", LoggingLevel.Info, null, null, null, unusedFilters.Count, null, Name, tableFunctionName);
 
-                    return (ActionResultStatus.NotApplicable, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 /*
@@ -131,7 +123,7 @@ namespace Draritix.Data.Providers.OData
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': a filter was cut to a prefix or left out for the length of the URL, so the platform would answer over more rows than were asked for.", "itgenagg101", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
-                    return (ActionResultStatus.NotApplicable, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 /*
@@ -141,7 +133,7 @@ namespace Draritix.Data.Providers.OData
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the filters fan out over several requests, which may overlap.", "itgenagg024", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
-                    return (ActionResultStatus.NotApplicable, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 (string serviceUrlForSelect, string filterExpression) = SplitUrlAndFilter(splitCodeNames [ 0 ]);
@@ -152,7 +144,7 @@ namespace Draritix.Data.Providers.OData
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the count request of '{Name}' does not carry the values of the table function parameters.", "itgenagg025", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
-                    return (ActionResultStatus.NotApplicable, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 string urlForCount = GetUrlForCount(serviceUrlForSelect, filterExpression, splitCodeNames [ 0 ]);
@@ -161,7 +153,7 @@ namespace Draritix.Data.Providers.OData
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': '{Name}' declares no request for a count.", "itgenagg025", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
-                    return (ActionResultStatus.NotApplicable, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 // Partitions from the execution options take precedence over those found in the
@@ -186,7 +178,7 @@ namespace Draritix.Data.Providers.OData
                 // With no partition to ask, the method declines rather than answer zero or null.
                 if (allPartitionCodes.Length == 0)
                 {
-                    return (ActionResultStatus.NotApplicable, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 CacheSettings cacheSettings = HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(owner, executionOptions, IsPublicDataSource);
@@ -215,19 +207,20 @@ namespace Draritix.Data.Providers.OData
                                                                     : urlForCount.Replace(ServiceUrlPartitionPlaceHolder, partitionCodeNotNull);
 
                             string rowCountAnswer;
+                            ExecutionStatistics executionStatisticsForOperationForGet;
 
                             // Only failures that IsAggregateRefusalAnsweredByReadingRows accepts
                             // turn into a decline. Any other failure reaches the outer catch and
                             // is rethrown.
                             try
                             {
-                                rowCountAnswer = Get(owner, executionOptions, sqlExecutionStep, urlForCountOnThisPartition, AcceptHeaderForCount, objectDefinition, null, partitionCodeNotNull, cacheSettings, true, false, null, out ExecutionStatistics executionStatisticsForOperationForGet, tableFunctionName + "/$count", null, null, true);
+                                rowCountAnswer = Get(owner, executionOptions, sqlExecutionStep, urlForCountOnThisPartition, AcceptHeaderForCount, objectDefinition, null, partitionCodeNotNull, cacheSettings, true, false, null, out executionStatisticsForOperationForGet, tableFunctionName + "/$count", null, null, true);
                             }
                             catch (Exception e) when (IsAggregateRefusalAnsweredByReadingRows(owner, executionOptions, e))
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the platform refused the count in partition '{partitionCodeNotNull}' with '{e.GetMessageCode(owner, executionOptions, "itgenoda771")}'. The rows are read instead.", "itgenagg028", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName, partitionCodeNotNull);
 
-                                return (ActionResultStatus.NotApplicable, null);
+                                return (ActionResultStatus.Incapable, null);
                             }
 
                             long? rowCountOnThisPartition = GetCountFromAnswer(owner, executionOptions, rowCountAnswer);
@@ -236,7 +229,7 @@ namespace Draritix.Data.Providers.OData
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the platform answered a count request with something other than a number.", "itgenagg026", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
-                                return (ActionResultStatus.NotApplicable, null);
+                                return (ActionResultStatus.Incapable, null);
                             }
 
                             // Each count request adds one row to the logical session IO.
@@ -266,7 +259,7 @@ namespace Draritix.Data.Providers.OData
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': '{Name}' declares no request for '{aggregateRequest}'.", "itgenagg027", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
-                                return (ActionResultStatus.NotApplicable, null);
+                                return (ActionResultStatus.Incapable, null);
                             }
 
                             jsonWalkInfoList ??= ParameterTreeBuilder.GetJsonWalkInfoList(owner, executionOptions, dbColumns);
@@ -286,7 +279,7 @@ namespace Draritix.Data.Providers.OData
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{tableFunctionName}': the platform refused '{aggregateRequest}' with '{e.GetMessageCode(owner, executionOptions, "itgenoda771")}'. The rows are read instead.", "itgenagg028", LoggingLevel.Info, null, null, null, null, null, Name, tableFunctionName);
 
-                                return (ActionResultStatus.NotApplicable, null);
+                                return (ActionResultStatus.Incapable, null);
                             }
 
                             // A partition without a non-null value leaves the slot as it was. If
@@ -304,7 +297,7 @@ namespace Draritix.Data.Providers.OData
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Pushed {aggregateRequests.Length:N0} aggregate(s) to '{Name}' over {allPartitionCodes.Length:N0} partition(s) for '{tableFunctionName}'.", "itgenagg009", LoggingLevel.Info, null, null, null, aggregateRequests.Length, null, Name, tableFunctionName);
 
-                return (ActionResultStatus.Ok, aggregates);
+                return (ActionResultStatus.Successful, aggregates);
             }
             catch (Exception e)
             {
@@ -334,7 +327,7 @@ namespace Draritix.Data.Providers.OData
             if (objectDefinition is not ODataObjectDefinition odataObjectDefinition
                 || String.IsNullOrEmpty(odataObjectDefinition.ServiceUrlForSelect))
             {
-                return RowCountCost.Unknown;
+                return RowCountCost.Statement;
             }
 
             (string serviceUrlForSelect, string filterExpression) = SplitUrlAndFilter(odataObjectDefinition.ServiceUrlForSelect);
@@ -348,16 +341,16 @@ namespace Draritix.Data.Providers.OData
 
             if (GetUrlForCount(serviceUrlForSelect, filterExpressionTrue, odataObjectDefinition.ServiceUrlForSelect) != null)
             {
-                return RowCountCost.OneRequestPerPartition;
+                return RowCountCost.OneRequest;
             }
 
             // Offset probes are rated only for a count without a filter.
             if (!withFilter && CanCountRowsByOffsetProbe(owner, executionOptions, sqlExecutionStep, odataObjectDefinition, null, null))
             {
-                return RowCountCost.OffsetProbes;
+                return RowCountCost.SeveralRequests;
             }
 
-            return RowCountCost.Unknown;
+            return RowCountCost.Statement;
         }
 
         /// <summary>

@@ -6,15 +6,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Draritix.Basics;
-using Draritix.Data.ADO.Performance;
-using Draritix.Data.ADO.Sniffing;
-using Draritix.Data.ADO.Statistics;
-using Draritix.Data.Performance;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Query.Logical;
-using Draritix.Data.Query.Physical;
-using Draritix.Data.Query.Physical.Threading;
-using Draritix.Data.Source;
 using Microsoft.Data.SqlClient;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -93,7 +85,7 @@ namespace Draritix.Data.Providers.OData
         }
 
         /// <summary>
-        /// Returns a row count determined by probing rows per offset when this source offers nothing better; else <c>ActionResultStatus.UnknownResult</c>.
+        /// Returns a row count determined by probing rows per offset when this source offers nothing better; else <c>ActionResultStatus.Error</c>.
         /// </summary>
         /// <param name="owner">Global context.</param>
         /// <param name="executionOptions">Options while executing.</param>
@@ -149,7 +141,7 @@ namespace Draritix.Data.Providers.OData
 
                     return
                         (
-                            ActionResultStatus.UnknownResult,
+                            ActionResultStatus.Error,
                             null
                         );
                 }
@@ -182,7 +174,7 @@ namespace Draritix.Data.Providers.OData
                 {
                     return
                         (
-                            ActionResultStatus.UnknownResult,
+                            ActionResultStatus.Error,
                             null
                         );
                 }
@@ -294,7 +286,7 @@ namespace Draritix.Data.Providers.OData
 
                         return
                             (
-                                ActionResultStatus.UnknownResult,
+                                ActionResultStatus.Error,
                                 null
                             );
                     }
@@ -322,7 +314,7 @@ namespace Draritix.Data.Providers.OData
 
                 return
                     (
-                        ActionResultStatus.SuccessWithResults,
+                        ActionResultStatus.Successful,
                         new object[]
                             {
                                 totalRowCount
@@ -342,7 +334,7 @@ namespace Draritix.Data.Providers.OData
 
                 return
                     (
-                        ActionResultStatus.UnknownResult,
+                        ActionResultStatus.Error,
                         null
                     );
             }

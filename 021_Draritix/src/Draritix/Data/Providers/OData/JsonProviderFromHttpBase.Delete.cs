@@ -1,6 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Providers.OData.Parser;
-using Draritix.Data.Providers.Schema;
 
 using System;
 using System.Collections.Concurrent;
@@ -17,7 +15,6 @@ using System.Threading;
 using static System.Net.Mime.MediaTypeNames;
 using static Draritix.Basics.ErrorConstants;
 
-using Draritix.Data.Providers.Crm;
 using Draritix.Data.Providers.Http;
 
 namespace Draritix.Data.Providers.OData;
@@ -36,7 +33,7 @@ partial class JsonProviderFromHttpBase
     /// <param name="queryObject">Parsed query.</param>
     /// <param name="entityFields">Filled list of entity fields (columns) to return.</param>
     /// <returns>Status.</returns>
-    public sealed override (ActionResultStatus status, long affected) Delete(
+    public sealed override (ActionResultStatus ResultStatus, long RowCount) Delete(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,
@@ -76,7 +73,7 @@ partial class JsonProviderFromHttpBase
                             "fenladex_sql_lic286_hint"),
                         null,
                         null,
-                        i0: entityFields.GetFullQualifiedName(owner, executionOptions)
+                        naturalKey: entityFields.GetFullQualifiedName(owner, executionOptions)
                     );
             }
 
@@ -181,7 +178,7 @@ partial class JsonProviderFromHttpBase
                         executionOptions,
                         sqlExecutionStep,
                         objectDefinition
-                    );
+                    ).ToArray();
             }
 
             // An empty list from all three sources is a validation error. Each entry becomes a
@@ -232,7 +229,7 @@ partial class JsonProviderFromHttpBase
                     0;
 
                 status =
-                    ActionResultStatus.Failure;
+                    ActionResultStatus.Error;
             }
             else
             {
@@ -247,7 +244,7 @@ partial class JsonProviderFromHttpBase
                     $"Delete for {primaryKeysByPartition.Count:N0} partition groups across {relevantPartitions.Length:N0} available partitions.",
                     "itgenoda409",
                     traceLevel: LoggingLevel.Debug,
-                    i0: Name
+                    naturalKey: Name
                 );
 
                 // A single partition is handled on the calling thread, without the parallel
@@ -255,7 +252,7 @@ partial class JsonProviderFromHttpBase
                 if (primaryKeysByPartition.Count == 0)
                 {
                     status =
-                        ActionResultStatus.Success;
+                        ActionResultStatus.Successful;
 
                     affected =
                         0;
@@ -292,7 +289,7 @@ partial class JsonProviderFromHttpBase
                         $"Delete OData data with at most {maximumPartitionWorkers:N0} partition workers and {maximumConnectionRequests:N0} active native call requests.",
                         "itgenoda410",
                         traceLevel: LoggingLevel.Debug,
-                        i0: Name
+                        naturalKey: Name
                     );
 
                     try
@@ -306,7 +303,7 @@ partial class JsonProviderFromHttpBase
                             0;
 
                         status =
-                            ActionResultStatus.Success;
+                            ActionResultStatus.Successful;
 
                         // Partitions are weighted by their number of primary key filters
                         // (Value.Count), and at most maximumPartitionWorkers run at once. Every
@@ -420,7 +417,7 @@ partial class JsonProviderFromHttpBase
 
         ActionResultStatus
             rowsStatus =
-                ActionResultStatus.Success;
+                ActionResultStatus.Successful;
 
         foreach (var rowObject in rowsPerPartition.Value)
         {
@@ -562,7 +559,7 @@ partial class JsonProviderFromHttpBase
             // The answer of the call is discarded. Reaching this point always counts exactly one
             // deleted row for this query object.
             return (
-                ActionResultStatus.Success,
+                ActionResultStatus.Successful,
                 1
             );
         }
@@ -571,7 +568,7 @@ partial class JsonProviderFromHttpBase
             // Objects that are not OData definitions, or that have no delete URL, return Failure
             // with zero rows instead of throwing. The caller records this as a failed status.
             return (
-                ActionResultStatus.Failure,
+                ActionResultStatus.Error,
                 0
             );
         }
@@ -840,7 +837,7 @@ partial class JsonProviderFromHttpBase
                     .ClonePredefinedAndMerge(
                         owner,
                         executionOptions,
-                        CacheType.Underlying,
+                        CacheType.Temporary,
                         IsPublicDataSource);
 
         // The call is tagged "WRITE" and iterated as "DELETE". It is excluded from web call
@@ -864,11 +861,9 @@ partial class JsonProviderFromHttpBase
                     parameters,
                     out _,
                     out _,
-                    acceptMimeTypeOther: "application/json",
-                    skipWebCallRecording: true,
-                    safeForConcurrentExecution: false,
+                    acceptMimeType: "application/json",
                     partitionCode: partitionCode,
-                    iterationType: "DELETE",
+                    method: "DELETE",
                     callSafeNameOverrule: callSafeNameOverrule
                 );
     }

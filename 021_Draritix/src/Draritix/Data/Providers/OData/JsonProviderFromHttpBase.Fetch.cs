@@ -1,8 +1,7 @@
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
 using Discretion;
-using Draritix.Data.Core.Proprietary;
-using Draritix.Transports.Http;
+using JetBrains.Annotations;
 
 namespace Draritix.Data.Providers.OData;
 

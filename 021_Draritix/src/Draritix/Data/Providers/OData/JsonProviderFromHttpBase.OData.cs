@@ -34,7 +34,7 @@ namespace Draritix.Data.Providers.OData
             int idMax = 0;
 
             // First take the existing, they might collide with the dynamically added paramters.
-            foreach (ISparseArray row in GetLiveSystemTableFunctionRows(
+            foreach (ISparseArray row in base.GetSystemTableFunctionParametersLiveRows(
                          owner,
                          executionOptions,
                          sqlExecutionStep))
@@ -122,8 +122,8 @@ namespace Draritix.Data.Providers.OData
                              .CloneAndMerge(
                                  owner,
                                  executionOptions,
-                                 newCacheType: CacheType.Orthogonal,
-                                 isPublicDataSourceOverrule: IsPublicDataSource),
+                                 CacheType.Temporary,
+                                 IsPublicDataSource),
                              GetTableNameFuncs(
                                  owner,
                                  executionOptions)

@@ -166,7 +166,7 @@ namespace Draritix.Data.Providers.OData
                                              , executionOptions
                                              , Manager
                                              , "itgenoda847"
-                                             , QueryTreeType.SelectStatement
+                                             , QueryTreeType.Select
                                              );
 
                         // Object use is validated before any partition is resolved or request is
@@ -495,7 +495,7 @@ namespace Draritix.Data.Providers.OData
                             // rowsAffected is the number of rows actually fetched over all
                             // partitions.
                             rowsAffected = result.Data.Count;
-                            state        = ActionResultStatus.Ok;
+                            state        = ActionResultStatus.Successful;
                         }
                         else
                         {
@@ -548,14 +548,14 @@ namespace Draritix.Data.Providers.OData
                                                          , executionOptions
                                                          , Manager
                                                          , "itgenoda850"
-                                                         , QueryTreeType.SelectStatement
+                                                         , QueryTreeType.Select
                                                          , objectDefinitionFields
                                                          , rowQueuesListNpsr
                                                          );
 
                                     rowsAffected = rowQueuesListNpsr.Count;
 
-                                    return ( ActionResultStatus.Ok, result, rowsAffected );
+                                    return ( ActionResultStatus.Successful, result, rowsAffected );
                                 }
 
                                 // The name matched but the platform cannot serve it, so an error
@@ -601,11 +601,12 @@ namespace Draritix.Data.Providers.OData
                                                                                     , viewSelectOptions
                                                                                     , sqlExecutionStep
                                                                                     , view.Query
+                                                                                    , null, null, null
                                                                                     );
 
                                     // A null result from the passthrough call counts as zero rows.
                                     rowsAffected = result?.Data.Count ?? 0;
-                                    state        = ActionResultStatus.Ok;
+                                    state        = ActionResultStatus.Successful;
                                 }
                                 else
                                 {
@@ -627,20 +628,20 @@ namespace Draritix.Data.Providers.OData
                                 {
                                     // Code table rows are built from the shared sparse array pool
                                     // of these execution options.
-                                    var sparseArrayPool = ExtensionMethods.GetSparseArrayObjectPool(executionOptions);
+                                    var sparseArrayPool = SparseArrayPoolExtensions.GetSparseArrayObjectPool(executionOptions);
 
                                     result = new ResultSet(
                                                            owner
                                                          , executionOptions
                                                          , Manager
                                                          , "itgenoda848"
-                                                         , QueryTreeType.SelectStatement
+                                                         , QueryTreeType.Select
                                                          , objectDefinitionFields
                                                          , GetDataCopy()
                                                          );
 
                                     rowsAffected = result.Data.Count;
-                                    state        = ActionResultStatus.Ok;
+                                    state        = ActionResultStatus.Successful;
 
                                     // Turn predefined domains into sparse arrays.
                                     //
@@ -698,7 +699,7 @@ namespace Draritix.Data.Providers.OData
                                                      , executionOptions
                                                      , Manager
                                                      , "itgenoda849"
-                                                     , QueryTreeType.SelectStatement
+                                                     , QueryTreeType.Select
                                                      );
 
                                 ValidateObjectUse(
@@ -925,7 +926,7 @@ namespace Draritix.Data.Providers.OData
                                 ];
 
                                 rowsAffected = result.Data.Count;
-                                state        = ActionResultStatus.Ok;
+                                state        = ActionResultStatus.Successful;
                             }
                         }
                         else
@@ -961,7 +962,7 @@ namespace Draritix.Data.Providers.OData
                     // apart from an empty result with zero rows.
                     result       = null;
                     rowsAffected = -1;
-                    state        = ActionResultStatus.Fail;
+                    state        = ActionResultStatus.Error;
                 }
 
                 return ( state, result, rowsAffected );
@@ -1082,7 +1083,7 @@ namespace Draritix.Data.Providers.OData
                                                  , fullQualifiedTableName2
                                                   );
 
-                    var sparseArrayPool = ExtensionMethods.GetSparseArrayObjectPool(executionOptions);
+                    var sparseArrayPool = SparseArrayPoolExtensions.GetSparseArrayObjectPool(executionOptions);
 
                     var oDataObjectDefinition = objectDefinition as ODataObjectDefinition;
 
@@ -1369,7 +1370,7 @@ namespace Draritix.Data.Providers.OData
                                                            }
                                                           )
                             ];
-                            state        = ActionResultStatus.Ok;
+                            state        = ActionResultStatus.Successful;
                         }
                         else
                         {
@@ -1427,7 +1428,7 @@ namespace Draritix.Data.Providers.OData
                                                          , rowQueuesListNpsr.ToAsyncEnumerable()
                                                           );
 
-                                    return ( ActionResultStatus.Ok, fetchResult2 );
+                                    return ( ActionResultStatus.Successful, fetchResult2 );
                                 }
 
                                 throw new DraritixSystemException(
@@ -1473,7 +1474,7 @@ namespace Draritix.Data.Providers.OData
 
                                     // The inline view result is returned straight away. No
                                     // partitions or filters of this provider are applied to it.
-                                    return ( ActionResultStatus.Ok, inlineView );
+                                    return ( ActionResultStatus.Successful, inlineView );
                                 }
 
                                 throw new DraritixLicenceException(
@@ -1521,7 +1522,7 @@ namespace Draritix.Data.Providers.OData
                                                                            };
                                     fetchResult = fetchResult2;
 
-                                    state = ActionResultStatus.Ok;
+                                    state = ActionResultStatus.Successful;
 
                                     List<ISparseArray> GetDataCopy()
                                     {
@@ -1807,7 +1808,7 @@ namespace Draritix.Data.Providers.OData
                                                                             }
                                                                            )
                                 ];
-                                state = ActionResultStatus.Ok;
+                                state = ActionResultStatus.Successful;
                             }
                         }
                         else
@@ -1840,7 +1841,7 @@ namespace Draritix.Data.Providers.OData
                                            );
 
                     fetchResult = null;
-                    state        = ActionResultStatus.Fail;
+                    state        = ActionResultStatus.Error;
                 }
 
                 // The Fail result with null data is only reached when the provider is not open.
@@ -1905,6 +1906,92 @@ namespace Draritix.Data.Providers.OData
         private static char[] likeWildcards;
 
         private static readonly Dictionary<string, decimal?> defaultProbabilities;
+
+        /// <summary>
+        /// Whether a filter is an in-list of at least two values, which can be cut into several IN filters.
+        /// </summary>
+        private static bool IsSuitableForIn(ODataFilter oDataFilter)
+            => !string.IsNullOrEmpty(oDataFilter.InListFieldName) && oDataFilter.InListValueTexts is { Count: >= 2 };
+
+        /// <summary>
+        /// Cuts OR alternatives, in order, into groups of at most <paramref name="maxUrlLengthPerGroup"/> characters
+        /// (" or " included) and <paramref name="maxFiltersPerGroup"/> filters; each group holds at least one filter.
+        /// </summary>
+        private static IEnumerable<ODataFilterCollection> SplitOrFilter(
+                                                                      GlobalState           owner
+                                                                    , ExecutionOptions      executionOptions
+                                                                    , ODataFilterCollection oDataFilters
+                                                                    , int                   maxUrlLengthPerGroup
+                                                                    , int                   maxFiltersPerGroup
+                                                                     )
+        {
+            var group       = new ODataFilterCollection();
+            var groupLength = 0;
+
+            foreach (var oDataFilter in oDataFilters)
+            {
+                var length = oDataFilter.TotalFilterLength + (group.Count == 0 ? 0 : " or ".Length);
+
+                if (group.Count != 0 && (groupLength + length > maxUrlLengthPerGroup || group.Count >= maxFiltersPerGroup))
+                {
+                    yield return group;
+
+                    group       = new ODataFilterCollection();
+                    length      = oDataFilter.TotalFilterLength;
+                    groupLength = 0;
+                }
+
+                oDataFilter.LogicalOperator = LogicalOperator.Or;
+                group.Add(oDataFilter);
+                groupLength += length;
+            }
+
+            if (group.Count != 0)
+            {
+                yield return group;
+            }
+        }
+
+        /// <summary>
+        /// A wider version of a contains, startswith or endswith filter on a fixed word whose text exceeds
+        /// <paramref name="maxLength"/>: the word is cut (a part of it for contains, its start for startswith, its end
+        /// for endswith) so the filter fits; null when the filter is no such clause or cannot be cut to fit.
+        /// </summary>
+        private static ODataFilter? ModifyODataFixedWordRegularExpressionClauseForMaxUrlLength(ODataFilter oDataFilter, int maxLength)
+        {
+            var match = System.Text.RegularExpressions.Regex.Match(oDataFilter.FilterText ?? string.Empty, "^(contains|startswith|endswith)\\(([^,]+),'((?:[^']|'')*)'\\)$");
+
+            if (!match.Success)
+            {
+                return null;
+            }
+
+            var function  = match.Groups[1].Value;
+            var word      = match.Groups[3].Value;
+            var keep      = maxLength - (oDataFilter.FilterText!.Length - word.Length);
+
+            if (keep < 1 || keep >= word.Length)
+            {
+                return null;
+            }
+
+            // A doubled apostrophe is one character in OData; a cut may not split it.
+            var cutWord = function == "endswith" ? word.Substring(word.Length - keep) : word.Substring(0, keep);
+
+            if (cutWord.Replace("''", string.Empty).Contains('\''))
+            {
+                cutWord = function == "endswith" ? cutWord.Substring(1) : cutWord.Substring(0, cutWord.Length - 1);
+            }
+
+            var filterText = $"{function}({match.Groups[2].Value},'{cutWord}')";
+
+            return new ODataFilter
+                   {
+                       LogicalOperator   = oDataFilter.LogicalOperator,
+                       FilterText        = filterText,
+                       TotalFilterLength = filterText.Length
+                   };
+        }
 
         /// <summary>
         /// Creates a filter based on multiple filters in an OR relationship and puts it together with subsequent AND.
@@ -2002,7 +2089,7 @@ namespace Draritix.Data.Providers.OData
                     {
                         // Rewrite to acceptable IN filter.
 
-                        var rewritten = ODataFilterCollection.CreateInFilterActual(
+                        var rewritten = ODataFilterCollection.SplitInList(
                                                                     owner
                                                                   , executionOptions
                                                                   , oDataFiltersCopy[0]
@@ -2035,7 +2122,7 @@ namespace Draritix.Data.Providers.OData
                     // allows beyond the construction limit. For example, a budget of 1,000 with
                     // 8,000 accepted and 2,000 for construction gives 7,000. Math.Max stops a
                     // smaller accepted length from reducing the budget.
-                    var maxAcceptedUrlLength = maxUrlLengthPerGroup + Math.Max(0, HttpWorkerConfig.MaxAcceptedUrlLengthDefaulted - HttpWorkerConfig.MaxConstructionUrlLength);
+                    var maxAcceptedUrlLength = maxUrlLengthPerGroup + Math.Max(0, HttpWorkerConfig.MaxAcceptedUrlLengthDefaulted - HttpWorkerConfig.MaxDesiredUrlLengthDefaulted);
 
                     // This check only applies when exactly one filter remains. With none, the list
                     // is returned unchanged.
@@ -2195,7 +2282,7 @@ namespace Draritix.Data.Providers.OData
                         // Only 1 filter remaining.
                         //
                         remainingFilters2 = 1;
-                        oDataFiltersOr    = ODataFilterCollection.CreateInFilterActual(
+                        oDataFiltersOr    = ODataFilterCollection.SplitInList(
                                                                                      owner
                                                                                    , executionOptions
                                                                                    , oDataFiltersOther
@@ -2453,7 +2540,7 @@ namespace Draritix.Data.Providers.OData
 
                         if (queryOnly && compareOperator == CompareOperator.In && first != null && !(first is DBNull))
                         {
-                            compareOperator = CompareOperator.Equal;
+                            compareOperator = CompareOperator.Equals;
                             query           = first;
 
                             value = ConvertValueToEdmTypeValue(
@@ -2527,7 +2614,7 @@ namespace Draritix.Data.Providers.OData
                              , Probability     = probability
                            };
                 }
-                case CompareOperator.Equal:
+                case CompareOperator.Equals:
                 {
                     var filterx = $"{fieldDefinition.FilterNameNn}%20eq%20{value}";
 
@@ -2577,7 +2664,7 @@ namespace Draritix.Data.Providers.OData
                              , Probability     = probability
                            };
                 }
-                case CompareOperator.SmallerThan:
+                case CompareOperator.LessThan:
                 {
                     // A comparison with null is never true in SQL, so no server filter is made and
                     // the condition is left to local evaluation.
@@ -2607,7 +2694,7 @@ namespace Draritix.Data.Providers.OData
 
                     return null;
                 }
-                case CompareOperator.SmallerThanOrEqual:
+                case CompareOperator.LessThanOrEqual:
                 {
                     if (value != NullValueString)
                     {
@@ -2635,7 +2722,7 @@ namespace Draritix.Data.Providers.OData
 
                     return null;
                 }
-                case CompareOperator.GreaterThan:
+                case CompareOperator.MoreThan:
                 {
                     if (value != NullValueString)
                     {
@@ -2663,7 +2750,7 @@ namespace Draritix.Data.Providers.OData
 
                     return null;
                 }
-                case CompareOperator.GreaterThanOrEqual:
+                case CompareOperator.MoreThanOrEqual:
                 {
                     if (value != NullValueString)
                     {

@@ -14,6 +14,11 @@ namespace Draritix.Data.Providers.OData;
 public abstract partial class JsonProviderFromHttpBase
 {
   /// <summary>
+  /// Cancelled by the first partition worker of an update that fails, so the workers not yet started return.
+  /// </summary>
+  private readonly System.Threading.CancellationTokenSource cancelPartitionRangeWorkersSource = new();
+
+  /// <summary>
   /// Updates all adherent rows of a queryable with a service URL and a where condition.
   /// </summary>
   /// <param name="owner">Statement owner.</param>
@@ -40,7 +45,7 @@ public abstract partial class JsonProviderFromHttpBase
     // call fails even when the provider is closed.
     if (!LicenseUtility.IsModuleLicensed(owner, executionOptions, "DraritixSqlUpdate"))
     {
-      throw new DraritixLicenceException(owner, executionOptions, "itgenlic288", Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic288_user_message"), Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic288_hint"), innerException: null, hint: null, affectedDataObjectName: entityFields.GetFullQualifiedName(owner, executionOptions));
+      throw new DraritixLicenceException(owner, executionOptions, "itgenlic288", Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic288_user_message"), Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic288_hint"), innerException: null, naturalKey: entityFields.GetFullQualifiedName(owner, executionOptions));
     }
 
     // A closed provider hands the whole call to the base implementation.
@@ -96,7 +101,7 @@ public abstract partial class JsonProviderFromHttpBase
       {
         // No specific partitions from query - we query some or all partitions.
         
-        partitions = GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, objectDefinition);
+        partitions = GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, objectDefinition).ToArray();
       }
 
       if (partitions is not { Length: > 0})
@@ -117,17 +122,17 @@ public abstract partial class JsonProviderFromHttpBase
       if (values.Any(i => ParameterCodeUtility.IsParameterUnusedInTsql(owner, executionOptions, values, (string)i.Name)))
       {
         affectedCount = 0;
-        status = ActionResultStatus.DidNotComplete;
+        status = ActionResultStatus.Error;
       }
       else if (!TryGetPrimaryKeyFiltersFromQueryObject(owner, executionOptions, queryObject, objectDefinition, entityFields, requestedObjectDefinitionFQN, partitions, out var pkQueryObjects, sqlExecutionStep))
       {
         affectedCount = 0;
-        status = ActionResultStatus.DidNotComplete;
+        status = ActionResultStatus.Error;
       }
       else if (pkQueryObjects == null)
       {
         affectedCount = 0;
-        status = ActionResultStatus.Ok;
+        status = ActionResultStatus.Successful;
       }
       else
       {
@@ -138,7 +143,7 @@ public abstract partial class JsonProviderFromHttpBase
         if (pkQueryObjects.Count == 0)
         {
           affectedCount = 0;
-          status = ActionResultStatus.Ok;
+          status = ActionResultStatus.Successful;
         }
         else if (pkQueryObjects.Count == 1)
         {
@@ -156,7 +161,7 @@ public abstract partial class JsonProviderFromHttpBase
           {
             affectedCount = 0;
 
-            status = ActionResultStatus.Ok;
+            status = ActionResultStatus.Successful;
 
             ParallelUtility.ForEachBlocking(owner, executionOptions,
               pkQueryObjects, numberOfPartitionWorkers,
@@ -189,7 +194,7 @@ public abstract partial class JsonProviderFromHttpBase
                 {
                   DraritixTrace.WriteLine(owner, executionOptions, $"Error while updating partition code '{rowsPerPartition.Key}': {e.Message}", "fenladex199", errorException: e, callingFrom: Name);
                   
-                  partitionStatus = ActionResultStatus.Errors;
+                  partitionStatus = ActionResultStatus.Error;
                 }
                 
                 // Status precedence across partitions is Errors, then DidNotComplete, then Ok. A
@@ -197,15 +202,15 @@ public abstract partial class JsonProviderFromHttpBase
                 // first partition error also cancels the workers that have not yet started.
                 lock (this)
                 {
-                  if (partitionStatus == ActionResultStatus.Errors)
+                  if (partitionStatus == ActionResultStatus.Error)
                   {
-                    status = ActionResultStatus.Errors;
+                    status = ActionResultStatus.Error;
 
                     cancelPartitionRangeWorkersSource.Cancel();
                   }
-                  else if (status == ActionResultStatus.Ok && partitionStatus == ActionResultStatus.DidNotComplete)
+                  else if (status == ActionResultStatus.Successful && partitionStatus == ActionResultStatus.Error)
                   {
-                    status = ActionResultStatus.DidNotComplete;
+                    status = ActionResultStatus.Error;
                   }
                 }
               },
@@ -365,7 +370,7 @@ public abstract partial class JsonProviderFromHttpBase
         primaryKeyFilter is not null &&
         (allFilters.Length == 1 || (allFilters.Length == 2 && partitionFilter != null)))
     {
-      if (primaryKeyFilter.CompareOperator == CompareOperator.Equal)
+      if (primaryKeyFilter.CompareOperator == CompareOperator.Equals)
       {
         // The whole where clause, including any partition filter, is reused as the single row
         // query.
@@ -390,7 +395,7 @@ public abstract partial class JsonProviderFromHttpBase
             foreach (object? pkValue in pkValues)
             {
               var query = new QueryObject();
-              query.AddFilter(owner, executionOptions, dbCol, CompareOperator.Equal, pkValue);
+              query.AddFilter(owner, executionOptions, dbCol, CompareOperator.Equals, pkValue);
               queries.Add(query);
             }
 
@@ -428,7 +433,7 @@ public abstract partial class JsonProviderFromHttpBase
     // Otherwise the matching rows are fetched first so their key values can be collected. A failed
     // or empty fetch gives up the optimisation.
     var (status, fetchResult) = FetchYieldUnfiltered(owner, executionOptions, sqlExecutionStep, entityFields, 
-      whereQueryObject, null, withStatistics: false, allowRemoteCustomizationFilters: false, timeoutInSec: 0, autoFlipMapAndHybridCaseForSeedingOrFinding: false);
+      whereQueryObject, null, false, false, 0, false);
 
     if (!status.IsSuccessState() || fetchResult == null)
     {
@@ -477,7 +482,7 @@ public abstract partial class JsonProviderFromHttpBase
       // filter on A and one on B, taking the row's values.
       foreach (var (i, position) in fetchPrimaryKeyFieldPositions)
       {
-        pkQuery.AddFilter(owner, executionOptions, i!, CompareOperator.Equal, sparseArray[position]);
+        pkQuery.AddFilter(owner, executionOptions, i!, CompareOperator.Equals, sparseArray[position]);
       }
 
       var partitionValue = fetchPartitionFieldPosition is not null
@@ -523,7 +528,7 @@ public abstract partial class JsonProviderFromHttpBase
 
     var rowsUpdated = 0L;
 
-    var status = ActionResultStatus.Ok;
+    var status = ActionResultStatus.Successful;
       
     // Rows are sent one at a time. A failed row is not counted, and its status replaces the
     // overall status. A later successful row does not restore Ok. Exceptions are not caught here.
@@ -607,7 +612,7 @@ public abstract partial class JsonProviderFromHttpBase
 
         // Each successful request counts as exactly one updated row, whatever the response
         // contains. The response text is not read.
-        return (ActionResultStatus.Ok, 1);
+        return (ActionResultStatus.Successful, 1);
       }
       else
       {
@@ -615,7 +620,7 @@ public abstract partial class JsonProviderFromHttpBase
         
         var updateResult = UpdateDataForAddedApplicationTables(owner, executionOptions, sqlExecutionStep, objectDefinition, allFieldsInMetadata, partition, queryObject, parameters);
 
-        return updateResult ? (ActionResultStatus.Ok, 1) : (ActionResultStatus.DidNotComplete, 0);
+        return updateResult ? (ActionResultStatus.Successful, 1) : (ActionResultStatus.Error, 0);
       }
     }
     catch (Exception e)
@@ -701,7 +706,7 @@ public abstract partial class JsonProviderFromHttpBase
     string? accessToken = null;
     Dictionary<string, string>? headers = null;
     var dataCacheSettings = PredefinedCacheSettings.AllUserDisabledSettings
-      .ClonePredefinedAndMerge(owner, executionOptions, CacheType.DiskFile, IsPublicDataSource);
+      .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
     // The request is sent with the PUT method even though it goes through the Post helper.
     string text = HttpWorker.Post(owner, executionOptions, sqlExecutionStep, this, "WRITE", serviceUrlEffective,

@@ -2,10 +2,6 @@ using System;
 using System.Linq;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData4;
-using Draritix.SqlRestrictions;
-using Draritix.SqlRestrictions.Sql;
-using Draritix.Url;
 using FFSql = System.FormattableString;
 using System.Collections.Immutable;
 using NJsonSchema;
@@ -181,7 +177,8 @@ namespace Draritix.Data.Providers.OData
                     clientSecret,
                     redirectUrl,
                     logOffUrl: GetAuthenticationLogOffUrl(),
-                    totpSecret: totpSecret);
+                    totpSecret: totpSecret,
+                    totpPassword: null);
 
                 return oAuthInformation;
             }

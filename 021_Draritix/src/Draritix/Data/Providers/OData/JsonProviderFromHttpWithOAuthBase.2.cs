@@ -3,7 +3,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
 
-using Credentials = Draritix.Basics.Credentials;
 using HttpUtility = System.Web.HttpUtility;
 
 using Draritix.Basics;
@@ -11,7 +10,6 @@ using Draritix.Data.Providers;
 using Newtonsoft.Json;
 
 using NSwag;
-using OAuthToken = Draritix.Basics.OAuthToken;
 
 namespace Draritix.Data.Providers.OData
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.Querying;
 using Newtonsoft.Json;
-using Draritix.Data.Providers.Exceptions;
 
 namespace Draritix.Data.Providers.OData;
 
@@ -501,7 +499,7 @@ public abstract partial class
       // If the user is not present, the connection fails as there is no postback for the
       // authorization code.
 
-      return Manager.RefreshOAuthToken(owner, executionOptions, sqlExecutionStep, this);
+      return Manager.RefreshOAuthToken(owner, executionOptions, this);
     }
     else
     {
@@ -544,7 +542,7 @@ public abstract partial class
         // Several connections may share one refresh token. When another connection has already
         // renewed it, this connection takes over the tokens that connection stored, instead of
         // spending the old refresh token a second time.
-        if (TryUseSuccessorOAuthTokens(owner,
+        if (TryTakeOverNewerRegistration(owner,
                executionOptions,
                oauthEndpoint))
         {
@@ -576,7 +574,7 @@ public abstract partial class
 
           // Reached with the lock held, either when no successor exists or after four retries.
           // Only one connection at a time renews a given refresh token here.
-          return RefreshOAuthAccessTokenUsingRefreshToken(owner, executionOptions, sqlExecutionStep, connectionAttributes, oauthEndpoint);
+          return TryRefreshOAuthAccessToken(owner, executionOptions, sqlExecutionStep, connectionAttributes, oauthEndpoint);
         }
       }
     }

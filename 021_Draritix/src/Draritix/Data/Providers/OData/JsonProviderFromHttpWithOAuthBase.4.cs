@@ -54,7 +54,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase
     // the newer refresh token even when the method returns false.
     SetOAuthRefreshToken(state, options, successor.RefreshToken);
 
-    int expirationMargin = GetOauthExpirationMargin();
+    int expirationMargin = GetBeforeExpirationRefreshMarginInSeconds();
 
     // The null test also guarantees a non-null access token for the OAuthToken built below.
     if (successor.AccessToken == null

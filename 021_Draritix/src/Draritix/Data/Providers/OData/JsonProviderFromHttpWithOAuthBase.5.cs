@@ -262,7 +262,7 @@ namespace Draritix.Data.Providers.OData
                     PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
                           globalState
                         , executionOptions
-                        , CacheType.Response
+                        , CacheType.Temporary
                         , IsPublicDataSource
                         );
 #pragma warning restore IDE0022
@@ -299,14 +299,15 @@ namespace Draritix.Data.Providers.OData
                         , cacheSettings
                         , objectDefinition
                         , queryObject
-                        , false
+                        , true
+                        , null
+                        , "DEFAULT"
                         , out var httpStatisticsUpdated
                         , out var odataProcessingInstructionsUpdated
-                        , false
-                        , true
-                        , "DEFAULT"
-                        , null
                         , "application/json"
+                        , false
+                        , false
+                        , null
                         , "Token"
                         , true
                         );

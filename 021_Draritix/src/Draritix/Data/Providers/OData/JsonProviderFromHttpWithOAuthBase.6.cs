@@ -49,8 +49,8 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
 
         // Anonymized once, before the try block, so the trace lines and the catch block can show
         // the URLs and the secret without exposing them.
-        string? anonymizedTokenUrl = HttpHelper.AnonymizeUrl(owner, executionOptions, tokenUrl, anonymizeQueryString: false);
-        string? anonymizedRedirectUri = HttpHelper.AnonymizeUrl(owner, executionOptions, redirectUri, anonymizeQueryString: false);
+        string? anonymizedTokenUrl = HttpHelper.AnonymizeUrl(owner, executionOptions, tokenUrl);
+        string? anonymizedRedirectUri = HttpHelper.AnonymizeUrl(owner, executionOptions, redirectUri);
         string? anonymizedClientSecret = HttpHelper.AnonymizeSecret(owner, executionOptions, clientSecret);
 
         DateTime requestSent = DateTime.UtcNow;
@@ -140,7 +140,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
 
                 // Caching is disabled for this request, so each exchange reaches the token
                 // endpoint and a response is not reused for a later code.
-                CacheSettings cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.NoProviderCaching, IsPublicDataSource);
+                CacheSettings cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
                 try
                 {
@@ -163,12 +163,12 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                         sqlExecutionStep,
                         "READ",
                         tokenUrl,
-                        headers: null,
-                        postParameters: postParameters,
+                        inHeaders: null,
+                        postValues: postParameters,
                         cacheSettings: cacheSettings,
                         objectDefinition: objectDefinition,
                         queryObject: queryObject,
-                        forceReload: false,
+                        allowRetryOnConnectionLoss: true, parameters: null, partitionCode: null,
                         out var _,
                         out var _);
                 }
@@ -227,7 +227,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 
                 QueryObject? queryObject = null;
 
-                CacheSettings cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.NoProviderCaching, IsPublicDataSource);
+                CacheSettings cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
                 try
                 {
@@ -248,12 +248,12 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                         sqlExecutionStep,
                         "READ",
                         tokenUrl,
-                        headers: headers,
-                        postParameters: postParameters,
+                        inHeaders: headers,
+                        postValues: postParameters,
                         cacheSettings: cacheSettings,
                         objectDefinition: objectDefinition,
                         queryObject: queryObject,
-                        forceReload: false,
+                        allowRetryOnConnectionLoss: true, parameters: null, partitionCode: null,
                         out var _,
                         out var _);
                 }
@@ -368,7 +368,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                         accessToken,
                         newRefreshToken,
                         authorizationCode,
-                        tokenExpiration: accessTokenExpiresAtUtcTime);
+                        tokenExpiryDateUtc: accessTokenExpiresAtUtcTime);
                 }
                 else
                 {
@@ -421,7 +421,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                     clientSecret,
                     accessToken,
                     authorizationCode: authorizationCode,
-                    tokenExpiration: accessTokenExpiresAtUtcTime);
+                    tokenExpiryDateUtc: accessTokenExpiresAtUtcTime);
 
                 // The elapsed time runs from the send time to now, so it includes parsing and
                 // storing the tokens, not only the HTTP round trip.
@@ -462,25 +462,25 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 executionOptions,
                 "draritix-odata-exchange-oauth-code-token-redirect-uri",
                 anonymizedRedirectUri,
-                checkForMatch: false);
+                logFindingAsError: false);
             ex.Data.AddOrKeepUntyped(
                 owner,
                 executionOptions,
                 "draritix-odata-exchange-oauth-code-token-client-id",
                 clientId,
-                checkForMatch: false);
+                logFindingAsError: false);
             ex.Data.AddOrKeepUntyped(
                 owner,
                 executionOptions,
                 "draritix-odata-exchange-oauth-code-token-has-client-secret",
                 !string.IsNullOrEmpty(clientSecret),
-                checkForMatch: false);
+                logFindingAsError: false);
             ex.Data.AddOrKeepUntyped(
                 owner,
                 executionOptions,
                 "draritix-odata-exchange-oauth-code-token-token-url",
                 anonymizedTokenUrl,
-                checkForMatch: false);
+                logFindingAsError: false);
 
             // Rethrows the same exception, so callers see the original type and stack with the
             // added data.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Transactions;
 
 using Newtonsoft.Json.Linq;
 
@@ -150,7 +149,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
 
     // Caching is off so the token endpoint is always called and its reply is never served from a
     // cache.
-    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.None, IsPublicDataSource);
+    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
     string getResult;
 
@@ -183,14 +182,15 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
         cacheSettings                  ,
         objectDefinition               ,
         queryObject                    ,
-        false                          ,
-        out _                          ,
-        out _                          ,
-        false                          ,  // Logging output of depagination.
         true                           ,
+        null                          ,
         "DEFAULT"                      , // Resiliency.
-        null                           ,
+        out _                          ,
+        out _                          ,
         "application/json"             ,
+        false                          ,
+        false                          ,  // Logging output of depagination.
+        null                           ,
         "Token"                        ,
         true                           );
     }
@@ -407,7 +407,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
     var merged                                                 = baseDataContainer.GetConnectionAttributes(owner, executionOptions, true, out _);
         // Only attributes that can be both read and written, and that were not injected, are
         // merged into the connection string.
-        merged.Merge(owner, executionOptions, sqlExecutionStep, ProviderAttributes.Where(i => { return i is { HasGetter: true, HasSetter: true } and { Origin: not ProviderAttributeNewValueOrigin.INJECT }; }));
+        merged.Merge(owner, executionOptions, sqlExecutionStep, ProviderAttributes.Where(i => { return i is { HasGetter: true, HasSetter: true } and { Origin: not ProviderAttributeNewValueOrigin.InternalCode }; }));
 
     var composedConnectionString                               = merged.ComposedConnectionString;
 

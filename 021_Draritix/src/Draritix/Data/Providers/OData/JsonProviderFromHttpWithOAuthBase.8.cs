@@ -7,7 +7,6 @@ using System.Net;
 
 using Draritix.Basics;
 
-using Draritix.Data.Interfaces.Providers.OData;
 
 using Newtonsoft.Json.Linq;
 
@@ -112,7 +111,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
 
     // The token request uses cache type None, since a stored token response would hand back an
     // already used or expired token.
-    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.None, IsPublicDataSource);
+    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
     try
     {
@@ -122,14 +121,15 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
       result = PostFormUrlEncoded(owner, executionOptions, sqlExecutionStep, "READ", tokenUrl, null, body, cacheSettings,
         objectDefinition,
         queryObject,
-        false,
+        true,
+        null,
+        "DEFAULT",
         out ExecutionStatistics accumulatedStatistics,
         out ODataErrorProcessingInstructions instructions,
-        false,
-        true,
-        "DEFAULT",
-        null,
         "application/json",
+        false,
+        false,
+        null,
         "Token",
         true);
     }
@@ -203,18 +203,18 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
        */
       SetOAuthToken(owner, executionOptions, new OAuthToken(owner, executionOptions,
         newAccessCredentials,
-        type             : OAuthTokenType.AccessToken,
-        expires          : expiresUtc,
+        tokenType        : OAuthTokenType.AccessToken,
+        expiresUtc       : expiresUtc,
         clientId         : oauthToken.ClientId,
         clientSecret     : originalClientSecret,
         redirectUri      : oauthToken.RedirectUri,
         provider         : this,
-        innerObject      : dict));
+        additionalData   : dict));
 
       OAuthFlowEvents.RegisterEvent(owner, executionOptions, this, "itgenoda374", "Acquired new access token.", tokenUrl, originalClientId, originalClientSecret,
         accessToken  : newAccessCredentials,
         refreshToken : originalClientCredentials,
-        expires: expiresUtc);
+        tokenExpiryDateUtc: expiresUtc);
 
       if (OAuthRefreshToken != newRefreshCredentials)
       {
@@ -227,7 +227,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
         OAuthFlowEvents.RegisterEvent(owner, executionOptions, this, "itgenoda375", "Received new " + DisplayName + " refresh token when acquiring access token.", tokenUrl, originalClientId, originalClientSecret,
           accessToken  : newAccessCredentials,
           refreshToken : newRefreshCredentials,
-          expires: expiresUtc);
+          tokenExpiryDateUtc: expiresUtc);
       }
       else
       {
@@ -260,7 +260,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
       if (oauthToken == null)
       {
         throw new ValidationException(owner, executionOptions, "itgenoda044",
-          Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_oda044_msg_par1").FormatSafe(Translations.GetTranslation(owner, executionOptions, this.DisplayName)),
+          Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_oda044_msg_par1").FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, this.DisplayName)),
           Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_oda044_hint"),
           url: request.RequestUri?.ToString());
       }
@@ -270,7 +270,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
       {
         // The margin is in seconds. With ExpiresUtc 12:00:00 and a margin of 60, renewal starts
         // with the first request after 11:59:00.
-        var margin       = D();
+        var margin       = GetBeforeExpirationRefreshMarginInSeconds();
         var reloadMoment = DateTime.UtcNow;
 
         if (reloadMoment > oauthToken.ExpiresUtc.Value.AddSeconds(-margin))
@@ -343,7 +343,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
       // The shared cookie container is attached only when the provider asks for it.
       if (AddCookieContainerToRequest)
       {
-        request.CookieContainer = raq;
+        request.CookieContainer = _cookieContainer;
       }
     }
     catch (Exception e)
@@ -356,15 +356,15 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
   }
 
   /// <summary>
-  /// Tells the compiler that raq is non-null after this call.
+  /// Tells the compiler that _cookieContainer is non-null after this call.
   /// </summary>
-  [MemberNotNull(nameof(raq))]
+  [MemberNotNull(nameof(_cookieContainer))]
   protected override void ResetHttpMemoryCache(GlobalState owner, ExecutionOptions? executionOptions)
   {
     // The base cache is reset first, and then a new cookie container replaces the old one, so
     // cookies from before the reset are no longer sent.
     base.ResetHttpMemoryCache(owner, executionOptions);
 
-    raq = new CookieContainer();
+    _cookieContainer = new CookieContainer();
   }
 }

@@ -15,7 +15,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
     /// <summary>
     /// Check and validates that the URLs are set correctly.
     /// </summary>
-    protected override void CheckUrls(
+    public override void CheckUrls(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep? sqlExecutionStep)
@@ -208,7 +208,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
             DraritixTrace.WriteLine(
                 owner,
                 executionOptions,
-                $"Re-authenticating { DisplayName } OAuth; last renewal attempt was { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")}.",
+                $"Re-authenticating { DisplayName } OAuth; last renewal attempt was { myLastOAuthRefreshAttemptUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")}.",
                 "itgenoda520",
                 LoggingLevel.Debug,
                 tags: LoggingTags.OAuthTags,
@@ -216,25 +216,25 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 connection: DataContainerAlias);
 
             // The cooldown is 2 * 2.5 = 5 seconds after the last attempt, whether it succeeded,
-            // failed or threw. Before any attempt rbu is null, and GetValueOrDefault yields
+            // failed or threw. Before any attempt myLastOAuthRefreshAttemptUtc is null, and GetValueOrDefault yields
             // DateTime.MinValue, so the first call always gets through. For example, if the last
             // attempt was at 10:00:00 UTC, calls before 10:00:05 return the stored result without
             // asking for a new token.
-            if (rbu.GetValueOrDefault()
+            if (myLastOAuthRefreshAttemptUtc.GetValueOrDefault()
                     .AddSeconds(2 * 2.5d)
                 <= DateTime.UtcNow)
             {
-                // Renewal attempts are serialized on rbt. The condition is checked again inside so
+                // Renewal attempts are serialized on myOAuthLock. The condition is checked again inside so
                 // that threads queued behind a renewal don't each fetch their own token in turn.
-                lock (rbt)
+                lock (myOAuthLock)
                 {
                     // Try again while we were awaiting the lock.
 
-                    if (rbu.GetValueOrDefault()
+                    if (myLastOAuthRefreshAttemptUtc.GetValueOrDefault()
                             .AddSeconds(2 * 2.5d)
                         <= DateTime.UtcNow)
                     {
-                        if (rbu == null)
+                        if (myLastOAuthRefreshAttemptUtc == null)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
@@ -251,7 +251,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"{ DisplayName } OAuth access token renewed at '{rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")}' (UTC) expired. Try to get a new one.",
+                                $"{ DisplayName } OAuth access token renewed at '{myLastOAuthRefreshAttemptUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")}' (UTC) expired. Try to get a new one.",
                                 "itgenoda587",
                                 LoggingLevel.Debug,
                                 tags: LoggingTags.OAuthTags,
@@ -268,13 +268,13 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                             {
                                 // On success the time and the success flag are recorded together
                                 // while the lock is held.
-                                rbu = DateTime.UtcNow;
-                                rbv = true;
+                                myLastOAuthRefreshAttemptUtc = DateTime.UtcNow;
+                                myOAuthFlowActive = true;
 
                                 DraritixTrace.WriteLine(
                                     owner,
                                     executionOptions,
-                                    $"{ DisplayName } OAuth access token refreshed on { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
+                                    $"{ DisplayName } OAuth access token refreshed on { myLastOAuthRefreshAttemptUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                                     "itgenoda588",
                                     LoggingLevel.Debug,
                                     tags: LoggingTags.OAuthTags,
@@ -286,13 +286,13 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                                 // A failed attempt is timestamped like a successful one, so for
                                 // the next 5 seconds other callers get false from the cooldown
                                 // branches instead of retrying.
-                                rbu = DateTime.UtcNow;
-                                rbv = false;
+                                myLastOAuthRefreshAttemptUtc = DateTime.UtcNow;
+                                myOAuthFlowActive = false;
 
                                 DraritixTrace.WriteLine(
                                     owner,
                                     executionOptions,
-                                    $"Failed to refresh { DisplayName } OAuth access token last refreshed on { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
+                                    $"Failed to refresh { DisplayName } OAuth access token last refreshed on { myLastOAuthRefreshAttemptUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                                     "itgenoda589",
                                     LoggingLevel.Debug,
                                     tags: LoggingTags.OAuthTags,
@@ -300,12 +300,12 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                                     connection: DataContainerAlias);
                             }
 
-                            return rbv;
+                            return myOAuthFlowActive;
                         }
                         catch (Exception reAuthenticateException)
                         {
-                            // An exception also stamps rbu, so the cooldown applies after it too,
-                            // but rbv keeps the outcome of the attempt before it. Calls during the
+                            // An exception also stamps myLastOAuthRefreshAttemptUtc, so the cooldown applies after it too,
+                            // but myOAuthFlowActive keeps the outcome of the attempt before it. Calls during the
                             // next 5 seconds therefore return that older result. The exception is
                             // rethrown after logging.
                             DraritixTrace.WriteLine(
@@ -320,19 +320,19 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
 
                             // This cooldown period is to prevent indefinite immediate attempts, e.g. when a user is deactivated.
 
-                            rbu = DateTime.UtcNow;
+                            myLastOAuthRefreshAttemptUtc = DateTime.UtcNow;
 
                             throw;
                         }
                     }
                     else
                     {
-                        if (rbv)
+                        if (myOAuthFlowActive)
                         {
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"No need to refresh the { DisplayName } OAuth access token from OAuth provider since a request for a new access token was very recently SUCCESSFULLY tried by another thread at { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
+                                $"No need to refresh the { DisplayName } OAuth access token from OAuth provider since a request for a new access token was very recently SUCCESSFULLY tried by another thread at { myLastOAuthRefreshAttemptUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                                 "itgenoda590",
                                 LoggingLevel.Debug,
                                 tags: LoggingTags.OAuthTags,
@@ -344,7 +344,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                             DraritixTrace.WriteLine(
                                 owner,
                                 executionOptions,
-                                $"No need to refresh the { DisplayName } OAuth access token from OAuth provider since a request for a new access token was very recently tried WITHOUT success by another thread at { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
+                                $"No need to refresh the { DisplayName } OAuth access token from OAuth provider since a request for a new access token was very recently tried WITHOUT success by another thread at { myLastOAuthRefreshAttemptUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                                 "itgenoda778",
                                 LoggingLevel.Debug,
                                 tags: LoggingTags.OAuthTags,
@@ -353,20 +353,20 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                         }
 
                         // Here this thread made no attempt itself. The returned value is the
-                        // outcome another thread stored in rbv, so false means the earlier attempt
+                        // outcome another thread stored in myOAuthFlowActive, so false means the earlier attempt
                         // failed.
-                        return rbv;
+                        return myOAuthFlowActive;
                     }
                 }
             }
             else
             {
-                if (rbv)
+                if (myOAuthFlowActive)
                 {
                     DraritixTrace.WriteLine(
                         owner,
                         executionOptions,
-                        $"No need to refresh the { DisplayName } OAuth access token since a request for a new access token was recently successfully tried by another thread at { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
+                        $"No need to refresh the { DisplayName } OAuth access token since a request for a new access token was recently successfully tried by another thread at { myLastOAuthRefreshAttemptUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                         "itgenoda591",
                         LoggingLevel.Debug,
                         tags: LoggingTags.OAuthTags,
@@ -378,7 +378,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                     DraritixTrace.WriteLine(
                         owner,
                         executionOptions,
-                        $"No need to refresh the { DisplayName } OAuth access token since a request for a new access token was recently tried WITHOUT success by another thread at { rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
+                        $"No need to refresh the { DisplayName } OAuth access token since a request for a new access token was recently tried WITHOUT success by another thread at { myLastOAuthRefreshAttemptUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")} (UTC).",
                         "itgenoda777",
                         LoggingLevel.Debug,
                         tags: LoggingTags.OAuthTags,
@@ -386,7 +386,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                         connection: DataContainerAlias);
                 }
 
-                return rbv;
+                return myOAuthFlowActive;
             }
         }
         catch (Exception reAuthenticateException)
@@ -398,14 +398,14 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 owner,
                 executionOptions,
                 "draritix-odata-reauthenticate-last-attempt-utc",
-                rbu?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff"),
+                myLastOAuthRefreshAttemptUtc?.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff"),
                 false);
 
             reAuthenticateException.Data.AddOrKeepUntyped(
                 owner,
                 executionOptions,
                 "draritix-odata-reauthenticate-last-attempt-success",
-                rbv,
+                myOAuthFlowActive,
                 false);
 
             throw;
@@ -420,7 +420,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
     /// <summary>
     /// Grant flow to use.
     /// </summary>
-    protected virtual OAuthTokenResponseType ImplicitGrantFlow => rbw;
+    protected virtual OAuthTokenResponseType ImplicitGrantFlow => myGrantType;
 
     /// <summary>
     /// Returns the TOTP secret.

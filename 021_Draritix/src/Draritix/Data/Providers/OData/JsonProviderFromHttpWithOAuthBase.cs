@@ -270,6 +270,16 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
     private bool myOAuthFlowActive;
 
     /// <summary>
+    /// Client ID and redirect URL of the OAuth information taken on log on; the code of the code grant flow, if any.
+    /// </summary>
+    private string? rbq, rbr, rbk;
+
+    /// <summary>
+    /// Number of changes of the client ID, redirect URL, token URL and pre-expiry refresh settings.
+    /// </summary>
+    private long ClientIdOverrideCount, RedirectUrlOverrideCount, TokenUrlOverrideCount, OverrideRefreshOAuthTokenBeforeExpirationSecCount;
+
+    /// <summary>
     /// Gets the OAuth endpoint for authentication.
     /// </summary>
     /// <param name="owner">Global state.</param>
@@ -364,7 +374,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           true,
           true,
           true,
-          ProviderAttributeValueDisplaySecurityLevel.Normal,
+          ProviderAttributeValueDisplaySecurityLevel.Show,
           new[] { "client-id", "client_id" },
           100,
           ProviderAttributeCategories.Advanced
@@ -393,7 +403,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           true,
           true,
           true,
-          ProviderAttributeValueDisplaySecurityLevel.Sensitive,
+          ProviderAttributeValueDisplaySecurityLevel.Obfuscate,
           new[] { "client-secret", "client_secret" },
           110,
           ProviderAttributeCategories.Advanced
@@ -420,7 +430,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           true,
           true,
           true,
-          ProviderAttributeValueDisplaySecurityLevel.Sensitive,
+          ProviderAttributeValueDisplaySecurityLevel.Obfuscate,
           null,
           120,
           ProviderAttributeCategories.Advanced
@@ -448,7 +458,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           true,
           true,
           true,
-          ProviderAttributeValueDisplaySecurityLevel.Sensitive,
+          ProviderAttributeValueDisplaySecurityLevel.Obfuscate,
           null,
           120,
           ProviderAttributeCategories.Advanced
@@ -496,7 +506,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           true,
           true,
           true,
-          ProviderAttributeValueDisplaySecurityLevel.Normal,
+          ProviderAttributeValueDisplaySecurityLevel.Show,
           null,
           130,
           ProviderAttributeCategories.Advanced
@@ -543,7 +553,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           true,
           true,
           false,
-          ProviderAttributeValueDisplaySecurityLevel.Advanced
+          ProviderAttributeValueDisplaySecurityLevel.Show
           )
         );
 
@@ -568,7 +578,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           true,
           true,
           false,
-          ProviderAttributeValueDisplaySecurityLevel.Advanced
+          ProviderAttributeValueDisplaySecurityLevel.Show
           )
         );
 
@@ -593,7 +603,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           true,
           true,
           true,
-          ProviderAttributeValueDisplaySecurityLevel.Sensitive,
+          ProviderAttributeValueDisplaySecurityLevel.Obfuscate,
           null,
           140,
           ProviderAttributeCategories.Advanced
@@ -616,12 +626,12 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           "{res:fenladex_pae_api_pre_expiry_refresh_sec}",
           null,
           ( o, e, s ) => DefaultPreTokenExpiryRefreshSec,
-          GetOverrideRefreshOAuthTokenBeforeExpirationSec,
+          RefreshOAuthTokenBeforeExpirationSec_Get,
           ( o, e, s, value ) =>
             {
             // Only a differing value is logged and counted. The log line carries the count as it
             // was before the change.
-            if ( OverrideRefreshOAuthTokenBeforeExpirationSec != value )
+            if ( RefreshOAuthTokenBeforeExpirationSec != value )
               {
               DraritixTrace.WriteLine(
                 o,
@@ -635,7 +645,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                 connectionName: DataContainerAlias
                 );
 
-              OverrideRefreshOAuthTokenBeforeExpirationSec = value;
+              RefreshOAuthTokenBeforeExpirationSec = value;
               OverrideRefreshOAuthTokenBeforeExpirationSecCount++;
               }
             },
@@ -643,7 +653,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
           true,
           true,
           false,
-          ProviderAttributeValueDisplaySecurityLevel.Advanced
+          ProviderAttributeValueDisplaySecurityLevel.Show
           )
         );
 

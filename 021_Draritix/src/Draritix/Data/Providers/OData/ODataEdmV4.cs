@@ -1194,7 +1194,9 @@ public static class ODataEdmV4
                             ? (short)scale
                             : null,
                         fieldLabel, null, null, null, null, null,
-                        parentIsNavigationPropertyForChildren, null, true));
+                        parentIsNavigationPropertyForChildren, null, true,
+                        null, null, null, null, false, false, null,
+                        false, false, false, false, false, false, false, false, false, false, false, false, null));
 
             return;
         }

@@ -222,7 +222,7 @@ namespace Draritix.Data.Providers.OData
             {
                 // Children must be measured first, because the sum below reads their
                 // TotalFilterLength.
-                ChildFilters.SetIndividualLengthsAndDetermineProbability(owner, executionOptions);
+                ChildFilters.CalculateLengthAndProbability(owner, executionOptions);
                 length = ChildFilters.Sum(child => child.TotalFilterLength);
                 // For a node with children, its own Probability is replaced by the combined
                 // probability of the children.

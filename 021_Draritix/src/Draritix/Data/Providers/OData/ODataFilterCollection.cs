@@ -78,14 +78,14 @@ public class ODataFilterCollection: List<ODataFilter>
         var probabilityOfMatch = 0M;
         foreach(var filter in this)
         {
-            filter.A(owner, executionOptions);
+            filter.DetermineFilterTotalLength(owner, executionOptions);
         }
 
         // BracketsLength adds 2 for the enclosing pair. Example: filters of lengths 10 and 12 give
         // 24.
         TotalFilterLength = this.Sum(i => i.TotalFilterLength) + BracketsLength;
 
-        probabilityOfMatch = ODataFilter.A(this);
+        probabilityOfMatch = ODataFilter.DetermineCollectionProbability(this);
         Probability = probabilityOfMatch;
 
         string route;
@@ -548,7 +548,7 @@ public class ODataFilterCollection: List<ODataFilter>
         }
 
         // Taken before Clear, while the original filters are still in the list.
-        var foldedProbability = ODataFilter.A([.. this]);
+        var foldedProbability = ODataFilter.DetermineCollectionProbability([.. this]);
 
         // The field and values are kept apart from the text so SplitInList can rebuild smaller
         // lists later.
@@ -655,7 +655,7 @@ public class ODataFilterCollection: List<ODataFilter>
                                        (valuesOfPiece.Count == 0 ? 0 : valueSeparatorLength);
             // Length is checked before the value count, so a value that does not fit always opens
             // a new piece.
-            if (ODataFilter.A(pieceLengthWithValue) > maximumLength)
+            if (ODataFilter.TotalLengthOperatorByLength(pieceLengthWithValue) > maximumLength)
             {
                 // Pieces built so far are discarded, and the caller gets null instead of a partial
                 // split.
@@ -732,7 +732,7 @@ public class ODataFilterCollection: List<ODataFilter>
                     Probability = pieceProbability,
                     InListFieldName = fieldName,
                     InListValueTexts = [.. valuesOfPiece],
-                    TotalFilterLength = ODataFilter.A(filterText)
+                    TotalFilterLength = ODataFilter.TotalLengthOperatorByString(filterText)
                 });
 
             // The list is reused for the next piece, which is why each piece above got its own

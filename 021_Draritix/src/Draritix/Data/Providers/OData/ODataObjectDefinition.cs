@@ -9,6 +9,78 @@ namespace Draritix.Data.Providers.OData;
 public class ODataObjectDefinition : ObjectDefinition
 {
     /// <summary>
+    /// Describes an OData object with its service URLs, server side filters, field selection method and base path, on top of the object definition.
+    /// </summary>
+    public ODataObjectDefinition(
+        GlobalState                 owner,
+        ExecutionOptions            executionOptions,
+        string?                     serviceUrlForSelect,
+        string?                     serviceUrlForInsert,
+        string?                     serviceUrlForUpdate,
+        string?                     serviceUrlForDelete,
+        string?                     metadataUrl,
+        ServerSideFilters?          serverSideFilterFields,
+        Dictionary<string, string>? defaultFilters,
+        ODataFieldSelectionMethod   fieldSelectionMethod,
+        string?                     basePath,
+        string                      catalogName,
+        string                      schemaName,
+        string                      tableName,
+        string                      tableType,
+        string?                     description,
+        string                      callSafeName,
+        string?                     primaryKeyField,
+        string?                     documentation,
+        string?                     labelSingular,
+        string?                     labelPlural,
+        DateTime?                   creationDateUtc,
+        DateTime?                   lastUpdateDateUtc,
+        long?                       estimatedNumberOfRows,
+        long?                       estimatedSizeBytes,
+        bool                        canSelect,
+        bool                        canInsert,
+        bool                        canUpdate,
+        bool                        canDelete,
+        string?                     shortName,
+        string?                     example,
+        bool?                       valid,
+        bool                        isPartitionSpecific,
+        string?                     labelList,
+        double?                     staticAverageAccessLatencyMs,
+        int?                        staticAverageFullScanRowsPerMinute,
+        int?                        staticAveragePointQueryRowsPerMinute,
+        int?                        staticAverageWriteRowsPerMinute,
+        TableFunctionParameterList? tableFunctionParameterList,
+        string?                     webhookTopic,
+        string?                     technicalDocumentation,
+        bool                        clientSideCacheable,
+        bool                        supportsBatchInsert,
+        bool                        supportsFiltering,
+        bool?                       serviceReturnsXml = null,
+        object?                     tag               = null
+    )
+        : base(
+               owner, executionOptions, catalogName, schemaName, tableName, tableType, description, callSafeName, primaryKeyField, documentation, labelSingular, labelPlural
+             , creationDateUtc, lastUpdateDateUtc, estimatedNumberOfRows, estimatedSizeBytes, canSelect, canInsert, canUpdate, canDelete, shortName, example, valid, isPartitionSpecific, labelList
+             , staticAverageAccessLatencyMs, staticAverageFullScanRowsPerMinute, staticAveragePointQueryRowsPerMinute, staticAverageWriteRowsPerMinute, tableFunctionParameterList
+             , technicalDocumentation: technicalDocumentation, clientSideCacheable: clientSideCacheable, webhookTopic: webhookTopic, tag: tag
+              )
+    {
+        ServiceUrlForSelect    = serviceUrlForSelect;
+        ServiceUrlForInsert    = serviceUrlForInsert;
+        ServiceUrlForUpdate    = serviceUrlForUpdate;
+        ServiceUrlForDelete    = serviceUrlForDelete;
+        MetadataUrl            = metadataUrl;
+        ServerSideFilterFields = serverSideFilterFields;
+        DefaultFilters         = defaultFilters;
+        FieldSelectionMethod   = fieldSelectionMethod;
+        BasePath               = basePath;
+        SupportsBatchInsert    = supportsBatchInsert;
+        SupportsFiltering      = supportsFiltering;
+        ServiceReturnsXml      = serviceReturnsXml;
+    }
+
+    /// <summary>
     /// URL for metadata. To be replaced by schema definition.
     /// </summary>
     public string? MetadataUrl
@@ -164,8 +236,8 @@ public class ODataObjectDefinition : ObjectDefinition
             // between the base text and the filter section. The {res:...} tokens are written
             // literally at this point.
             sb
-                .AppendSeparated(pieceToAppend: null, separator: Environment.NewLine)
-                .AppendSeparated(pieceToAppend: null, separator: Environment.NewLine)
+                .AppendSeparated(value: null, separator: Environment.NewLine)
+                .AppendSeparated(value: null, separator: Environment.NewLine)
                 .Append("{res:fenladex_additional_where_clause_columns_supported}")
                 .Append("{res:fenladex_colon_as_separator}");
 

@@ -48,7 +48,7 @@ public abstract class ODataV4ProviderBase(
     /// <param name="selectFields">Names of fields to select.</param>
     /// <param name="fullQualifiedNameOverrule">Override for the full name of the table or view, if deviating from <paramref name="objectDefinition"/>.</param> 
     /// <param name="namedArrayPool">Pool to get empty instances from.</param>
-    protected override (bool resultProcessed, string? errorMessage) ReadDataFromJsonToken(
+    protected override (bool, string?) ReadDataFromJsonToken(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,

@@ -105,7 +105,7 @@ public abstract class
   /// <param name="namedArrayPool">Object pool for memory and reference efficiency.</param>
   /// <returns>Indicator if to continue and the next URL to retrieve.</returns>
 
-  protected override (bool continueNext, string nextUrl) ReadDataFromJsonToken(GlobalState owner,
+  protected override (bool, string) ReadDataFromJsonToken(GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep sqlExecutionStep, JsonValueRef token,
     ExecutionStatistics executionStatistics,

@@ -3,7 +3,6 @@ namespace Draritix.Data.Providers.Odbc;
 using System.Diagnostics;
 using System.Text;
 using Basics;
-using Host;
 
 public class OdbcDataSources
 {
@@ -12,7 +11,7 @@ public class OdbcDataSources
   /// process. When it is set, DSNs whose connection string is longer than MaxConnectionStringLength
   /// are rejected.
   /// </summary>
-  private static readonly bool isConnectionStringLengthValidated = DataUtility.IsTrue(null, null, EnvironmentUtility.GetVariableValue("INVIPC_ODBC_VALIDATION_UNICODECONNECTIONSTRING"), flag1binaryValueUndefined: false);
+  private static readonly bool isConnectionStringLengthValidated = DataUtility.IsTrue(null, null, BaseEnvironmentHelper.GetMostAccurateValueOfEnvironmentVariable(null, null, "INVIPC_ODBC_VALIDATION_UNICODECONNECTIONSTRING"), flag1binaryValueUndefined: false);
   /// <summary>
   /// The limit is counted in characters of the whole built string, including the Driver entry.
   /// </summary>

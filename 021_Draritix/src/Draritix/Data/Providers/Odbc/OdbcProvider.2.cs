@@ -80,8 +80,8 @@ public class OdbcProvider
   {
     return
       new SessionIOProtocol(
-        SessionIOProtocolKind.StaticDataSet,
-        SessionIOProtocolForm.HierarchicalObjectModel,
+        SessionIOProtocolKind.Unknown,
+        SessionIOProtocolForm.Other,
         GetConnectionHostName()
       );
   }
@@ -166,8 +166,8 @@ public class OdbcProvider
               odbcDataSource.ConnectionDescription,
               null, // parent
               priority,
-              AuthenticationMode.NoEditAnyAuthenticationAllowed,
-              AuthenticationMode.NoEditAnyAuthenticationAllowed,
+              AuthenticationMode.Default,
+              AuthenticationMode.Default,
               false,
               false,
               new List<DataContainer>
@@ -182,9 +182,11 @@ public class OdbcProvider
                   false,
                   null,
                   null,
-                  Editability.NotEditable,
-                  Editability.NotEditable,
+                  Editability.Never,
+                  Editability.Never,
+                  null,
                   userLogOnCodeHint,
+                  null,
                   passwordHint
                 )
               },
@@ -357,10 +359,10 @@ public class OdbcProvider
   public override string? DefaultPassword => null;
 
   /// <inheritdoc />
-  public override Editability UserLogonCodeMode => Editability.NotEditable;
+  public override Editability UserLogonCodeMode => Editability.Never;
 
   /// <inheritdoc />
-  public override Editability PasswordMode => Editability.NotEditable;
+  public override Editability PasswordMode => Editability.Never;
 
   /// <inheritdoc />
   public override Guid DefaultConnectionId => Guid.Parse("39214133-649F-4519-A57E-826461D41E4C");
@@ -524,6 +526,13 @@ public class OdbcProvider
       );
     }
 
+    // The driver is looked up in the registry, which only Windows has (as in the discovery of
+    // OdbcDataSources); elsewhere the driver manager (unixODBC) reports a missing driver on connect.
+    if (!OperatingSystem.IsWindows())
+    {
+      return true;
+    }
+
     var dataSources = new OdbcDataSources(Manager);
 
 #pragma warning disable CA1416
@@ -648,7 +657,7 @@ public class OdbcProvider
           new DatabaseMessage(
             _owner,
             _executionOptions,
-            DatabaseMessageType.Info,
+            DatabaseMessageType.Notification,
             error.Source,
             error.SQLState,
             error.Message
@@ -765,7 +774,7 @@ public class OdbcProvider
   {
     return
       (
-        ActionResultStatus.Succeeded,
+        ActionResultStatus.Successful,
         new PartitionInfo(
           owner,
           executionOptions,
@@ -987,7 +996,8 @@ public class OdbcProvider
                   STATIC_AVG_LATENCY_MS,
                   STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
                   STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE,
-                  STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE
+                  STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE,
+                  null
                 );
 
               dataContainerMetadata.Add(
@@ -1191,7 +1201,8 @@ public class OdbcProvider
                 STATIC_AVG_LATENCY_MS,
                 STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
                 STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE,
-                STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE
+                STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE,
+                null
               );
 
               dataContainerMetadata.Add(
@@ -1444,7 +1455,8 @@ public class OdbcProvider
                       STATIC_AVG_LATENCY_MS,
                       STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
                       STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE,
-                      STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE
+                      STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE,
+                      null
                     );
 
                   GetDataContainerMetadata(

@@ -601,7 +601,7 @@ namespace Draritix.Data.Providers.Oracle
                                                                    null,
                                                                    nullable, false, true, true, null /*category*/,
                                                                    null, null, null,false,false,false,false,
-                                                                   false,false, 0, TextPadding.RightPadding,null,null, null, null);
+                                                                   false,false, 0, TextPadding.Right,null,null, null, null);
 
                                             // This keeps the original spelling, such as
                                             // "TIMESTAMP(6)", while DatabaseDataType holds

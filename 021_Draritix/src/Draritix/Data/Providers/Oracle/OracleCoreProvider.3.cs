@@ -105,9 +105,9 @@ namespace Draritix.Data.Providers.Oracle
                     owner, executionOptions, sqlExecutionStep,
                     typeof(OracleCoreProvider),
                     "bulk-insert-timeout-sec",
-                    category: null,
+                    null,
                     "{res:fenladex_pae_bulk_insert_timeout_sec_desc}",
-                    validationRegularExpression: null,
+                    null,
                     (w,x,_sqlExecutionStep) => 300,
                     GetRowPrefetchCount,
                     SetRowPrefetchCount));
@@ -118,9 +118,9 @@ namespace Draritix.Data.Providers.Oracle
                     owner, executionOptions, sqlExecutionStep,
                     typeof(OracleCoreProvider),
                     "client-id-as-draritix-session-id",
-                    category: null,
+                    null,
                     "{res:fenladex_pae_client_id_as_draritix_session_id_desc}",
-                    validationRegularExpression: null,
+                    null,
                     (w,x,_sqlExecutionStep) => true,
                     GetClientIdAsSessionId,
                     SetClientIdAsSessionId));
@@ -131,9 +131,9 @@ namespace Draritix.Data.Providers.Oracle
                     owner, executionOptions, sqlExecutionStep,
                     typeof(OracleCoreProvider),
                     "client-info-as-draritix-application",
-                    category: null,
+                    null,
                     "{res:fenladex_pae_client_info_as_draritix_application_desc}",
-                    validationRegularExpression: null,
+                    null,
                     (w,x,_sqlExecutionStep) => true,
                     GetClientInfoAsApplication,
                     SetClientInfoAsApplication));
@@ -144,9 +144,9 @@ namespace Draritix.Data.Providers.Oracle
                     owner, executionOptions, sqlExecutionStep,
                     typeof(OracleCoreProvider),
                     "connection-string-self-tuning-add",
-                    category: null,
+                    null,
                     "{res:fenladex_pae_connection_string_self_tuning_add_desc}",
-                    validationRegularExpression: null,
+                    null,
                     (w,x,_sqlExecutionStep) => true,
                     GetAddSelfTuningToConnectionString,
                     SetAddSelfTuningToConnectionString));
@@ -157,9 +157,9 @@ namespace Draritix.Data.Providers.Oracle
                     owner, executionOptions, sqlExecutionStep,
                     typeof(OracleCoreProvider),
                     "connection-string-self-tuning-value",
-                    category: null,
+                    null,
                     "{res:fenladex_pae_connection_string_self_tuning_value_desc}",
-                    validationRegularExpression: null,
+                    null,
                     (w,x,_sqlExecutionStep) => true,
                     GetSelfTuningValueToConnectionString,
                     SetSelfTuningValueToConnectionString));
@@ -170,9 +170,9 @@ namespace Draritix.Data.Providers.Oracle
                     owner, executionOptions, sqlExecutionStep,
                     typeof(OracleCoreProvider),
                     "connection-string-statement-cache-size-add",
-                    category: null,
+                    null,
                     "{res:fenladex_pae_connection_string_statement_cache_size_add_desc}",
-                    validationRegularExpression: null,
+                    null,
                     (w,x,_sqlExecutionStep) => true,
                     GetAddStatementCacheSizeToConnectionString,
                     SetAddStatementCacheSizeToConnectionString));
@@ -185,9 +185,9 @@ namespace Draritix.Data.Providers.Oracle
                     owner, executionOptions, sqlExecutionStep,
                     typeof(OracleCoreProvider),
                     "connection-string-statement-cache-size-value",
-                    category: null,
+                    null,
                     "{res:fenladex_pae_connection_string_statement_cache_size_value_desc}",
-                    validationRegularExpression: null,
+                    null,
                     (w,x,_sqlExecutionStep) => 250,
                     GetStatementCacheSizeInConnectionString,
                     SetStatementCacheSizeInConnectionString));
@@ -198,9 +198,9 @@ namespace Draritix.Data.Providers.Oracle
                     owner, executionOptions, sqlExecutionStep,
                     typeof(OracleCoreProvider),
                     "data-reader-fetch-size-bytes",
-                    category: null,
+                    null,
                     "{res:fenladex_pae_data_reader_fetch_size_bytes_desc}",
-                    validationRegularExpression: null,
+                    null,
                     (w,x,_sqlExecutionStep) => 5242880, // 5 MB
                     GetDataReaderFetchSizeBytes,
                     SetDataReaderFetchSizeBytes));
@@ -213,9 +213,9 @@ namespace Draritix.Data.Providers.Oracle
                     owner, executionOptions, sqlExecutionStep,
                     typeof(OracleCoreProvider),
                     "ddl-lock-timeout-sec",
-                    category: null,
+                    null,
                     "{res:fenladex_pae_ddl_lock_timeout_sec_desc}",
-                    validationRegularExpression: null,
+                    null,
                     (w,x,_sqlExecutionStep) => 30, // 30 sec
                     GetDdlLockTimeoutSec,
                     SetDdlLockTimeoutSec));
@@ -228,9 +228,9 @@ namespace Draritix.Data.Providers.Oracle
                     owner, executionOptions, sqlExecutionStep,
                     typeof(OracleCoreProvider),
                     "return-null-on-ora-22288",
-                    category: null,
+                    null,
                     "{res:fenladex_pae_return_null_on_ora_22288_desc}",
-                    validationRegularExpression: null,
+                    null,
                     (w,x,_sqlExecutionStep) => false,
                     GetReturnNullOnOra22288,
                     SetReturnNullOnOra22288));
@@ -350,7 +350,8 @@ namespace Draritix.Data.Providers.Oracle
                             executionOptions,
                             false,
                             ex2.GetAllMessages(owner, executionOptions),
-                            ex2.GetMessageCode(owner, executionOptions, "itgenora810"));
+                            ex2.GetMessageCode(owner, executionOptions, "itgenora810"),
+                            null);
 
                         throw;
                     }
@@ -360,7 +361,10 @@ namespace Draritix.Data.Providers.Oracle
                     sessionIoScopeSession.Complete(
                         owner,
                         executionOptions,
-                        true);
+                        true,
+                        null,
+                        null,
+                        null);
                 }
 
                 using (var setStateCommand = oracleDbConnection.CreateCommand())
@@ -393,7 +397,8 @@ namespace Draritix.Data.Providers.Oracle
                             executionOptions,
                             false,
                             ex2.GetAllMessages(owner, executionOptions),
-                            ex2.GetMessageCode(owner, executionOptions, "itgenora811"));
+                            ex2.GetMessageCode(owner, executionOptions, "itgenora811"),
+                            null);
 
                         throw;
                     }
@@ -401,7 +406,10 @@ namespace Draritix.Data.Providers.Oracle
                     sessionIoScopeSession.Complete(
                         owner,
                         executionOptions,
-                        true);
+                        true,
+                        null,
+                        null,
+                        null);
                 }
             }
 
@@ -459,14 +467,14 @@ namespace Draritix.Data.Providers.Oracle
                     logMessage,
                     messageCode: "itgenora869",
                     loggingLevel: LoggingLevel.Warning,
-                    activeProvider: Name);
+                    providerName: Name);
 
                 // The message type is Error only when compilation-error evidence was found,
                 // otherwise Informational.
                 var databaseMessage = new DatabaseMessage(
                     globalState,
                     ei_,
-                    compilationErrorEvidence != null ? DatabaseMessageType.Error : DatabaseMessageType.Informational,
+                    compilationErrorEvidence != null ? DatabaseMessageType.Error : DatabaseMessageType.Notification,
                     e.Source,
                     null,
                     e.Message);

@@ -344,7 +344,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
 	}
 
 	/// <inheritdoc/>
-	public override (string SqlStatement, ParameterList Parameters, string? Assumption)? BuildPassthroughPagedStatement(
+	public override (string sqlStatement, ParameterList parameterList, string addPagingClauseDebugInfo)? BuildPassthroughPagedStatement(
 		[NotNull]
         GlobalState owner,
 		[NotNull]
@@ -365,7 +365,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
 	/// <inheritdoc/>
 	protected override
 		(
-			string SqlStatement, ParameterList Parameters
+			string, ParameterList
 			)[]
 		BuildSqlStatementWithPaging(
 		[NotNull]
@@ -523,7 +523,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
 				owner, executionOptions,
 				"itgenora730", Helpers.Translations.GetTranslationOfKey(
 					owner, executionOptions, "fenladex_incorrect_user_pwd"
-				), exceptionInner: ex
+				), innerException: ex
 			);
 		}
 
@@ -538,7 +538,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
 					)
 					.FormatSafe(
 						DataContainer == null ? "(no provider name)" : ProviderInvariantName, "OracleManaged"
-					), exceptionInner: ex
+					), innerException: ex
 			);
 		}
 
@@ -676,7 +676,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
 	}
 
 	/// <inheritdoc/>
-	protected override (int Mayor, int Minor)? MinimumSupportedDatabaseVersion =>
+	protected override (int Release, int Update)? MinimumSupportedDatabaseVersion =>
 		OracleProviderUtility.MINIMUM_SUPPORTED_VERSION;
 
 	/// <inheritdoc/>

@@ -439,7 +439,7 @@ begin
                 ClearFieldsCache(owner, executionOptions, sqlExecutionStep, nonStandardTableName);
                 ValidateTableSpecificationPresent(owner, executionOptions, sqlExecutionStep, tableSpecification);
 
-                return ActionResultStatus.Okay;
+                return ActionResultStatus.Successful;
             }
         }
         catch (Exception e)
@@ -449,7 +449,7 @@ begin
                                 executionOptions,
                                 "itgenora740",
                                 StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ora031_user_message_par1"), tableSpecification.Name),
-                                context: tableSpecification.Context,
+                                parameter1: tableSpecification.Context,
                                 innerException: e
                             );
         }
@@ -562,7 +562,7 @@ end;
                                 executionOptions,
                                 sqlExecutionStep,
                                 nonStandardSqlStatement,
-                                parameterList: parameterList,
+                                parameterList,
                                 standardizedTableName
                             ).Item1;
             }
@@ -570,7 +570,7 @@ end;
 
         DraritixTrace.WriteLine(owner, executionOptions, $"Ensure table dropped not possible since provider not open.", "itgenora799", LoggingLevel.Error);
 
-        return ActionResultStatus.Failure;
+        return ActionResultStatus.Error;
     }
 
     /// <summary>
@@ -648,7 +648,7 @@ end;
         using (KeyedLock.Enter("ddl" + nonStandardTableName))
         using (KeyedLock.Enter("ddl" + nonStandardColumnNameName))
         {
-            ActionResultStatus databaseActionResultStatus  = ActionResultStatus.Okay;
+            ActionResultStatus databaseActionResultStatus  = ActionResultStatus.Successful;
 
             try
             {
@@ -675,7 +675,7 @@ end;
                                     executionOptions,
                                     sqlExecutionStep,
                                     nonStandardColumnDdl,
-                                    parameterList: nonStandardIndexDdlParameterList,
+                                    nonStandardIndexDdlParameterList,
                                     $"{nonStandardTableName}.{nonStandardColumnNameName}"
                                 ).Item1;
 

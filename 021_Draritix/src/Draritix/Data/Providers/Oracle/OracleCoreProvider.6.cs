@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Draritix.Basics;
-using Draritix.Data.Types;
 using Draritix.Data;
 using Oracle.ManagedDataAccess.Client;
 
@@ -20,7 +19,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
     /// Fixes the wrong data type for a column like a number of 38 and a scale of 127.
     /// These will be adjusted to more common values.
     /// </summary>
-    protected override (short? precision, short? scale, bool nullable) FixWrongMetadataColumnDataType(
+    protected override (short? newPrecision, short? newScale, bool newNullable) FixWrongMetadataColumnDataType(
         GlobalState owner,
         ExecutionOptions executionOptions,
         String dotnetDataType,
@@ -143,7 +142,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
 
             // The row count of the DDL is not reported; callers always get -1.
             rowsAffected = -1;
-            ActionResultStatus subResult = ActionResultStatus.Unspecified;
+            ActionResultStatus subResult = ActionResultStatus.Incapable;
 
             // The lock key uses the standardized name, so differently spelled references to the
             // same view share one lock while the DDL runs.
@@ -175,7 +174,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
             DraritixTrace.WriteLine(owner, executionOptions, $"Maintain view not possible since provider not open.", "itgenora800", LoggingLevel.Debug);
 
             rowsAffected = -1;
-            return ActionResultStatus.NonFatalError;
+            return ActionResultStatus.Error;
         }
     }
 
@@ -193,7 +192,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
         | SlowStatementCapabilities.AfterCancelCheck;
 
     /// <inheritdoc/>
-    protected override (string backendId, long backendPid)? GetBackendIdentityByAsking(
+    protected override (string Id, long Pid)? GetBackendIdentityByAsking(
         DbConnection nativeConnection, int timeoutSec)
     {
         // The session id of the connection.

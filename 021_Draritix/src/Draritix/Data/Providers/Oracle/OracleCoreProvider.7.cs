@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 using Oracle.ManagedDataAccess.Client;
 
 namespace Draritix.Data.Providers.Oracle;
@@ -100,7 +99,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
         // Empty input returns before any metadata lookup or connection.
         if (nrRowsInResultSet == 0)
         {
-            return (ActionResultStatus.Done, result);
+            return (ActionResultStatus.Successful, result);
         }
 
         // If the result set does not list its positions, they are the union of the positions used
@@ -114,7 +113,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
         // Rows with no used positions insert nothing.
         if (nrColumns == 0)
         {
-            return (ActionResultStatus.Done, result);
+            return (ActionResultStatus.Successful, result);
         }
 
         // The page size is the first value set, in this order: the argument, the provider setting,
@@ -129,7 +128,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
                 entityFields.GetFullQualifiedName(owner, executionOptions),
                 true
             )
-            .dataContainerColumnMetadata;
+            .Item2;
 
         if (dataContainerColumnMetadata == null)
         {
@@ -165,7 +164,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
             "itgenora771",
             LoggingLevel.Debug,
             rows: nrRowsInResultSet,
-            objectFullName: escapedTableName
+            tableName: escapedTableName
         );
 
         // Build the column list once (values vary per batch).
@@ -182,7 +181,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
         {
             DatabaseColumn inputData = inputResultSet.Fields[usedPositionsInResultSet[iColumn]];
 
-            DatabaseColumnDefinition databaseColumnDefinition = databaseColumnDefinitions.GetDatabaseColumnDefinitionByColumnNameUnsafe(
+            DatabaseColumn databaseColumnDefinition = databaseColumnDefinitions.GetDatabaseColumnDefinitionByColumnNameUnsafe(
                 owner,
                 executionOptions,
                 inputData.Name,
@@ -225,7 +224,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
             $"Bulk insert into '{escapedTableName}' binds the columns as: {string.Join(", ", columnTypeInfos)}.",
             "itgenora856",
             LoggingLevel.Debug,
-            objectFullName: escapedTableName
+            tableName: escapedTableName
         );
 
         // The statement is built once and reused unchanged for every page. Only the bound arrays
@@ -290,7 +289,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
                     $"Bulk insert into '{escapedTableName}', page #{pagesInserted:N0} with {pageRows:N0} rows.",
                     "itgenora773",
                     LoggingLevel.Debug,
-                    objectFullName: escapedTableName,
+                    tableName: escapedTableName,
                     rows: pagesInserted
                 );
 
@@ -453,6 +452,8 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
                                 "itgenora854",
                                 $"Could not bind the values of column '{databaseColumn.Name}' with type '{dotnetDataType}' for rows {rowsInsertedTotal + 1:N0} to {rowsInsertedTotal + pageRows:N0}.",
                                 null,
+                                null,
+                                null,
                                 ex
                             );
                         }
@@ -583,6 +584,8 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
                 "itgenora777",
                 $"Could not bulk insert {affectedRows} into the table '{escapedTableName}'{timeoutDuration}{rowsKeptInserted}.",
                 null,
+                null,
+                null,
                 rowFailures is not null ?
                     new AggregateException(rowFailures) :
                     e
@@ -630,16 +633,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
             double durationExternal = 0; // All used by the database server locally.
 
             // Statistics are updated on failure too, with the rows of completed pages only.
-            BulkInsertRowCount += result.RowsInserted;
-            BulkInsertDurationTotalMs += durationTotalMs;
-
-            if (durationTotalMs > BulkInsertDurationMaxMs)
-            {
-                BulkInsertDurationMaxMs = durationTotalMs;
-            }
-
-            BulkInsertCount++;
-            BulkInsertPageCount += pagesInserted;
+            RegisterBulkInsert(result.RowsInserted, pagesInserted, (long)durationTotalMs);
 
             long tablesInserted = 0;
             int pages = pagesInserted;
@@ -665,7 +659,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
 
         // Reached only on success; every failure inside the loop is rethrown as a wrapped
         // exception.
-        return (ActionResultStatus.Done, result);
+        return (ActionResultStatus.Successful, result);
     }
         
     /// <summary>
@@ -798,7 +792,7 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
                 sql,
                 parameters,
                 $"{standardizedTableName}.{standardizedColumnName}"
-            ).actionResultStatus;
+            ).resultStatus;
         }
         finally
         {

@@ -12,7 +12,6 @@ using System.Text;
 using System.Transactions;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.Discovery;
 
 using Oracle.ManagedDataAccess.Client;
@@ -86,7 +85,7 @@ public partial class OracleCoreProvider
   /// thread run the factory.
   /// </summary>
   static readonly Lazy<StaticThroughputTable> staticThroughputOfOracleCoreProvider = new Lazy<StaticThroughputTable>(() => new StaticThroughputTable(
-                                                                                                                        new StaticThroughputFigures(MaximumConcurrentQueries: 21, MaximumStatementLength: 62400, MaximumNumberOfValues: 2857, MaximumNumberOfSetValues: 2860), ""));
+                                                                                                                        new StaticThroughputFigures(21, 62400, 2857, 2860), ""));
 
   public override StaticThroughputTable StaticThroughput => StaticThroughputOfOracleCoreProvider;
 

@@ -645,10 +645,11 @@ and    not exists
                                     isValid,
                                     hasLatestMetadata,
                                     qualifiedName,
-                                    AvgLatencyMs: GenericProvider.STATIC_AVG_LATENCY_MS,
-                                    AvgFullScanRowsPerMinute: GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
-                                    AvgPointQueryRowsPerMinute: GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE,
-                                    AvgPointWriteRowsPerMinute: GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE)
+                                    staticAverageAccessLatencyMs: GenericProvider.STATIC_AVG_LATENCY_MS,
+                                    staticAverageFullScanRowsPerMinute: GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
+                                    staticAveragePointQueryRowsPerMinute: GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE,
+                                    staticAverageWriteRowsPerMinute: GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE,
+                                    tableFunctionParameterList: null)
                                     {
                                         // The guarantee combines the single-column name with
                                         // pk_enforced_flag. CompositePrimaryKeyFields is taken
@@ -733,7 +734,7 @@ and    not exists
                                 break;
                             }
 
-                            if (simpleFilter.CompareOperator == CompareOperator.Equal
+                            if (simpleFilter.CompareOperator == CompareOperator.Equals
                                 &&
                                 simpleFilter.Field == entityFields.GetPrimaryKeyField(owner, executionOptions))
                             {
@@ -741,7 +742,7 @@ and    not exists
                                 break;
                             }
 
-                            if (simpleFilter.CompareOperator == CompareOperator.Equal)
+                            if (simpleFilter.CompareOperator == CompareOperator.Equals)
                             {
                                 var naturalKeyFields =
                                     entityFields.GetNaturalKeyFields(owner, executionOptions);

@@ -95,7 +95,7 @@ public static class OracleErrorUtility
 
         if (dynEx == null)
         {
-            return ("itgenora808", ex.Message, null);
+            return ("itgenora808", ex?.Message, null);
         }
 
         StringBuilder     sb         = new StringBuilder(256);

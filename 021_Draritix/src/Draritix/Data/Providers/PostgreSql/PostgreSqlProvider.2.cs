@@ -423,13 +423,13 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
   public override Editability
     UserLogonCodeMode
   {
-    get { return Editability.Mandatory; }
+    get { return Editability.Auto; }
   }
 
   public override Editability
     PasswordMode
   {
-    get { return Editability.Mandatory; }
+    get { return Editability.Auto; }
   }
 
   public override Guid
@@ -536,7 +536,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
   }
 
   /// <see cref="DataProviderBase.GetWideningForSumOfNarrowIntegral()" />
-  protected override (Boolean success, String targetDataType)
+  protected override (Boolean widen, String type)
     GetWideningForSumOfNarrowIntegral()
   {
     // Sums of narrow integer columns are widened to bigint before summing.
@@ -544,7 +544,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
   }
 
   /// <see cref="DataProviderBase.GetTextGroupingStrategy()" />
-  protected override (Boolean success, String? query)
+  protected override (Boolean, String?)
     GetTextGroupingStrategy()
   {
     return (true, null);
@@ -555,7 +555,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
     IsSupportedAsDataCacheBackingDatabase
   => true;
 
-  protected override (Int32 version, Int32 release)?
+  protected override (Int32 Release, Int32 Update)?
     MinimumSupportedDatabaseVersion
   => (15, 0);
 
@@ -704,12 +704,12 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
 
     // VerifyFull requires an encrypted connection whose server certificate is validated and
     // matches the host name; "ssl mode" is accepted as another spelling of the key.
-    var setting10 = new ConnectionStringSetting("SslMode", "VerifyFull", "ssl mode");
+    var setting10 = new ConnectionStringSetting("SslMode", "VerifyFull", ["ssl mode"]);
     result.AddSafe(owner, executionOptions, setting10.Key, setting10);
 
     // GSS encryption is disabled, so encryption is left to the SSL settings above;
     // "GssEncryptionMode" is accepted as another spelling of the key.
-    var setting20 = new ConnectionStringSetting("GSS Encryption Mode", "Disable", "GssEncryptionMode");
+    var setting20 = new ConnectionStringSetting("GSS Encryption Mode", "Disable", ["GssEncryptionMode"]);
     result.AddSafe(owner, executionOptions, setting20.Key, setting20);
 
     return result;
@@ -850,8 +850,8 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
   /// <param name="executionOptions">Options for execution.</param>
   /// <param name="sqlExecutionStep">Callstep executing the query, providing additional context.</param>
   /// <returns>Partition information.</returns>
-  public override (ActionResultStatus  actionResultStatus
-                  ,PartitionInfo?      partitionList
+  public override (ActionResultStatus
+                  ,PartitionInfo?
                   )
     GetPartitionsUncached(GlobalState               owner
                          ,ExecutionOptions          executionOptions
@@ -860,12 +860,12 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
   {
     // Always reports success and builds the partition info without querying the server, regardless
     // of failWhenPartitionListNotAvailable.
-    return (ActionResultStatus.SuccessfullyCompleted
+    return (ActionResultStatus.Successful
            ,new PartitionInfo(
              owner, 
              executionOptions, 
              Manager, 
-             this)
+             this, null, null)
            );
   }
 
@@ -922,7 +922,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
         , new Partition(owner, executionOptions, partitionName, null, null, null, true, isSelectedPartition, isSelectedPartition, null
           , null, null, null, null, null, null, null, null, null
           , null, null, null, null, null, 
-          isVisible: true
+          isActive: true
           ));
     }
 

@@ -86,7 +86,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
                     ,   executionOptions
                     ,   catalogUniqueKeys.Data
                     ,   CatalogPrimaryKeysAreEnforced
-                    ,   KeyGuarantee.Intended
+                    ,   KeyGuarantee.Declared
                     );
 
             DraritixTrace.WriteLine(
@@ -175,7 +175,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
         // PostgreSQL creates on each partition.
         var sql
             = $"""
-               select /* {nameof(PSR.itgenpsr192)} */ sma.nspname schemaname
+               select /* itgenpsr192 */ sma.nspname schemaname
                ,      tbe.relname tablename
                ,      con.conname constraintname
                ,      pos.n key_position

@@ -220,7 +220,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
 								// column.
 								var updatable = DataBasicUtility.ConvertToString(owner, executionOptions, row[columnPositionUpdatable]) == "YES";
 
-								currentObjectDefinition.GetFields(owner, executionOptions, sqlExecutionStep).AddOrComplete(owner, executionOptions, new DatabaseColumn(owner, executionOptions, positionInTable++, columnName, columnDotnetDataType, columnDatabaseDataTypeLowerCase, charLength, false, null, null, null, subType, scale, null, null, null, null, null, null, nullable, false, updatable, updatable, null, null, null, null, false, false, false, false, false, false, 0, TextPadding.BeginOfString, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null) { OriginalDatabaseDataType = columnDatabaseDataType });
+								currentObjectDefinition.GetFields(owner, executionOptions, sqlExecutionStep).AddOrComplete(owner, executionOptions, new DatabaseColumn(owner, executionOptions, positionInTable++, columnName, columnDotnetDataType, columnDatabaseDataTypeLowerCase, charLength, false, null, null, null, subType, scale, null, null, null, null, null, null, nullable, false, updatable, updatable, null, null, null, null, false, false, false, false, false, false, 0, TextPadding.Right, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null) { OriginalDatabaseDataType = columnDatabaseDataType });
 							}
 							catch (Exception ex)
 							{
@@ -410,7 +410,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
 			// options are used for tracing and registration.
 			DraritixTrace.WriteLine(globalState, DefaultExecutionOptions, $"PostgreSQL notice with severity '{notice.Severity}' (invariant '{notice.InvariantSeverity}'), SQLSTATE '{notice.SqlState}', message '{notice.MessageText}', raised by routine '{notice.Routine}' in file '{notice.File}' line '{notice.Line}'. Fails the statement: {causesFailure}.", "itgenpsr219", LoggingLevel.Info, null, null, null, null, null, Name);
 
-			var note = new DatabaseMessage(globalState, DefaultExecutionOptions, causesFailure ? DatabaseMessageType.Error : DatabaseMessageType.Information, null, notice.SqlState, notice.MessageText);
+			var note = new DatabaseMessage(globalState, DefaultExecutionOptions, causesFailure ? DatabaseMessageType.Error : DatabaseMessageType.Print, null, notice.SqlState, notice.MessageText);
 
 			RegisterDatabaseMessage(globalState, DefaultExecutionOptions, note);
 
@@ -469,7 +469,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
 		if (e != null)
 		{
 			// The backend process id is stored as text together with the channel and payload.
-			var notification = new DatabaseMessage(globalState, DefaultExecutionOptions, DatabaseMessageType.Information, $"{e.PID}", e.Channel, e.Payload);
+			var notification = new DatabaseMessage(globalState, DefaultExecutionOptions, DatabaseMessageType.Print, $"{e.PID}", e.Channel, e.Payload);
 
 			RegisterDatabaseMessage(globalState, DefaultExecutionOptions, notification);
 		}

@@ -56,7 +56,7 @@ public partial class PostgreSqlProvider
     try
     {
       var primaryKeyConstraintName =
-        tableSpecification.GetPreferredPkConstraintName(GetSqlIdentifierMaximumLength(owner, executionOptions));
+        tableSpecification.GetPreferredPkConstraintName(GetSqlIdentifierMaximumLength(owner, executionOptions), null);
       var sequenceName = tableSpecification.GetPreferredSequenceName(owner, executionOptions, GetSqlIdentifierMaximumLength(owner, executionOptions));
 
       var standardizedTableName = GetStandardizedIdentifier(owner, executionOptions, tableSpecification.Name, true);
@@ -96,7 +96,7 @@ public partial class PostgreSqlProvider
           null,
           this.PrimaryKeyFieldPrecision,
           this.PrimaryKeyFieldScale,
-          false);
+          false, null, null, null, null, null, null);
       }
 
       // Every key type other than "guid" gets a sequence-backed default.
@@ -108,7 +108,7 @@ public partial class PostgreSqlProvider
         // The sequence is created before the table because the key column's default calls nextval
         // on it.
         var sqlDdlSequence = $"create /* {"itgenpsr055"} */ sequence if not exists {escapedSequenceName} increment by 1;";
-        var (result0, _, _, _) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sqlDdlSequence, parameterList, standardizedTableName);
+        var (result0, _) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sqlDdlSequence, parameterList, standardizedTableName);
 
         if (!result0.IsSuccessState())
         {
@@ -126,7 +126,7 @@ public partial class PostgreSqlProvider
       // key column and constraint.
       var sqlDdlTable = $"create /* {"itgenpsr056"} */ table if not exists {escapedTableName} ({escapedPrimaryKeyFieldName} {primaryKeyDatatype} not null{defaultExpression}, constraint {escapedPrimaryKeyConstraintName} primary key ({escapedPrimaryKeyFieldName}));";
 
-      var (result1, _, _, _) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sqlDdlTable, parameterList, standardizedSequenceName);
+      var (result1, _) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sqlDdlTable, parameterList, standardizedSequenceName);
 
       if (!result1.IsSuccessState())
       {
@@ -134,7 +134,7 @@ public partial class PostgreSqlProvider
       }
 
       var sqlPkComment = $"COMMENT ON COLUMN {escapedTableName}.{escapedPrimaryKeyFieldName} is {ValueAsSqlValue(owner, executionOptions, "Primary key.", "varchar2")};";
-      var (result1a, _, _, _) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sqlPkComment, parameterList, standardizedTableName);
+      var (result1a, _) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sqlPkComment, parameterList, standardizedTableName);
 
       if (!result1a.IsSuccessState())
       {
@@ -144,7 +144,7 @@ public partial class PostgreSqlProvider
       if (!string.IsNullOrEmpty(tableSpecification.Documentation))
       {
         var sqlTableComment = $"COMMENT ON TABLE {escapedTableName} IS {ValueAsSqlValue(owner, executionOptions, tableSpecification.Documentation, "varchar2")};";
-        var (result1b, _, _, _) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sqlTableComment, parameterList, standardizedTableName);
+        var (result1b, _) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sqlTableComment, parameterList, standardizedTableName);
 
         if (!result1b.IsSuccessState())
         {
@@ -190,7 +190,7 @@ public partial class PostgreSqlProvider
           // A batch that held only the primary-key column yields no script.
           if (!string.IsNullOrEmpty(script))
           {
-            var (result2, _, _, _) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, script, parameterList, standardizedTableName);
+            var (result2, _) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, script, parameterList, standardizedTableName);
 
             if (!result2.IsSuccessState())
             {
@@ -214,7 +214,7 @@ public partial class PostgreSqlProvider
             sb.AppendLine();
           }
 
-          var (result3, _, _, _) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sb.ToString(), parameterList, standardizedTableName);
+          var (result3, _) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sb.ToString(), parameterList, standardizedTableName);
 
           if (!result3.IsSuccessState())
           {
@@ -242,7 +242,7 @@ public partial class PostgreSqlProvider
             sbc.AppendLine();
           }
 
-          var (result4, _, _, _) =
+          var (result4, _) =
             PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sbc.ToString(), parameterList, standardizedTableName);
 
           if (!result4.IsSuccessState())
@@ -263,7 +263,7 @@ public partial class PostgreSqlProvider
         sqlExecutionStep,
         tableSpecification);
 
-      return ActionResultStatus.Ok;
+      return ActionResultStatus.Successful;
     }
     catch (Exception e)
     {
@@ -345,13 +345,13 @@ public partial class PostgreSqlProvider
 
     using var @lock = KeyedLock.Enter("ddl" + standardizedTableName);
 
-    var result = ActionResultStatus.Ok;
+    var result = ActionResultStatus.Successful;
 
     try
     {
       foreach (var sql in CreateTableFieldDdls(owner, executionOptions, sqlExecutionStep, standardizedTableName, column, columnNumber, ref parameterList))
       {
-        (result,_,_,_) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sql, parameterList, standardizedTableName + "." + nonDelimitedColumnName);
+        (result,_) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sql, parameterList, standardizedTableName + "." + nonDelimitedColumnName);
 
         if (!result.IsSuccessState())
         {

@@ -39,8 +39,6 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
 
     private bool cachedValueDKnown;
 
-    private const string IdColumnName = "id";
-
     private const int FirstIndex = 0;
 
     private const string PagesProcessedDataKey = "draritix-postgresql-insert-bulk-pages-processed";
@@ -75,8 +73,8 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
         string query = "select /* itgenpsr045 */ sma.nspname schemaname\r\n,      tbe.relname\r\n,      a.attname\r\n,      con.condeferrable is false and idx.indisvalid and not tbe.relhassubclass pk_enforced\r\nfrom   pg_catalog.pg_class tbe\r\njoin   pg_catalog.pg_namespace sma\r\non     sma.oid = tbe.relnamespace\r\nand    sma.nspname not in ('pg_catalog')\r\njoin   pg_catalog.pg_index idx\r\non     idx.indisprimary\r\nand    idx.indrelid = tbe.oid\r\njoin   pg_catalog.pg_attribute a\r\non     a.attrelid = idx.indrelid\r\nand    a.attnum = ANY(idx.indkey)\r\nleft\r\nouter\r\njoin   pg_catalog.pg_constraint con\r\non     con.conindid = idx.indexrelid\r\nand    con.conrelid = tbe.oid\r\nand    con.contype  = 'p'\r\nwhere  tbe.relkind = 'r'\r\n";
         ResultSet resultSet = RetrieveSimpleResultSet(owner, executionOptions, sqlExecutionStep, connection, query, null, "pg_catalog.pg_attribute");
         Dictionary<(string SchemaName, string TableName), IReadOnlyList<UniqueKeyDefinition>> uniqueKeys = GetUniqueKeys(owner, executionOptions, sqlExecutionStep, connection);
-        Dictionary<(string SchemaName, string TableName), IReadOnlyList<ForeignKeyDefinition>> foreignKeys = GetForeignKeys(owner, executionOptions, sqlExecutionStep, connection, uniqueKeys);
-        Dictionary<(string SchemaName, string TableName), long> tableSizes = GetTableSizes(owner, executionOptions, sqlExecutionStep, connection);
+        Dictionary<(string SchemaName, string TableName), IReadOnlyList<ForeignKeyDefinition>> foreignKeys = ReadForeignKeys(owner, executionOptions, sqlExecutionStep, connection, uniqueKeys);
+        Dictionary<(string SchemaName, string TableName), long> tableSizes = ReadEstimatedRowCounts(owner, executionOptions, sqlExecutionStep, connection);
         List<object> definitions = new List<object>();
         Dictionary<string, Dictionary<string, List<string>>> primaryKeyColumns = new Dictionary<string, Dictionary<string, List<string>>>();
         Dictionary<string, Dictionary<string, bool>> primaryKeyTablesFound = new Dictionary<string, Dictionary<string, bool>>();
@@ -192,13 +190,13 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
                     // "hr.public.orders".
                     if (!string.Equals(catalogName, currentDatabase))
                     {
-                        stringBuilder.Append(GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, catalogName, addDelimiters: false));
+                        stringBuilder.Append(GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, catalogName, allowStandardize: false));
                     }
 
                     stringBuilder.Append('.');
-                    stringBuilder.Append(GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, schemaName, addDelimiters: false));
+                    stringBuilder.Append(GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, schemaName, allowStandardize: false));
                     stringBuilder.Append('.');
-                    stringBuilder.Append(GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, tableName, addDelimiters: false));
+                    stringBuilder.Append(GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, tableName, allowStandardize: false));
                     string objectName = stringBuilder.ToString().TrimStart('.');
                     string additionalInformation = null;
                     string statusDescription = null;
@@ -232,13 +230,13 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
                     // Guaranteed only for a single-column key, when catalog keys are enforced, the
                     // table is in the current database, and none of its key rows reported the key
                     // as unenforced.
-                    KeyGuarantee primaryKeyGuarantee = ((primaryKeyColumnName != null && CatalogPrimaryKeysAreEnforced && string.Equals(catalogName, currentDatabase) && !unenforcedPrimaryKeys.Contains((schemaName, tableName))) ? KeyGuarantee.Guaranteed : KeyGuarantee.None);
+                    KeyGuarantee primaryKeyGuarantee = ((primaryKeyColumnName != null && CatalogPrimaryKeysAreEnforced && string.Equals(catalogName, currentDatabase) && !unenforcedPrimaryKeys.Contains((schemaName, tableName))) ? KeyGuarantee.Enforced : KeyGuarantee.Declared);
                     // Key lookups are keyed by schema and table only, so keys are attached only
                     // for the current database. This keeps a same-named table in another catalog
                     // from picking them up.
                     IReadOnlyList<UniqueKeyDefinition> uniqueKeysOfObject = (string.Equals(catalogName, currentDatabase) ? CatalogUniqueKeyUtility.GetUniqueKeysOfObject(uniqueKeys, schemaName, tableName) : null);
                     IReadOnlyList<ForeignKeyDefinition> foreignKeysOfObject = (string.Equals(catalogName, currentDatabase) ? CatalogForeignKeyUtility.GetForeignKeysOfObject(foreignKeys, schemaName, tableName) : null);
-                    definitions.Add(new ObjectDefinition(owner, executionOptions, catalogName, schemaName, tableName, tableType, null, objectName, primaryKeyColumnName, additionalInformation, statusDescription, logonUrl, lastInformationUpdateTimeUtc, lastStructuralUpdateTimeUtc, sizeBytes, sizeBytesCompressed, variableNumberOfColumns, connectedInAllContexts, containerReadable, containerWriteable, fieldSemanticIdentifier, managedByUri, containerTransactional, canIgnoreAlreadyExisting, objectId)
+                    definitions.Add(new ObjectDefinition(owner, executionOptions, catalogName, schemaName, tableName, tableType, null, objectName, primaryKeyColumnName, additionalInformation, statusDescription, logonUrl, lastInformationUpdateTimeUtc, lastStructuralUpdateTimeUtc, sizeBytes, sizeBytesCompressed, variableNumberOfColumns, connectedInAllContexts, containerReadable, containerWriteable, fieldSemanticIdentifier, managedByUri, containerTransactional, canIgnoreAlreadyExisting, objectId, null, null, null, null, null)
                     {
                         PrimaryKeyGuarantee = primaryKeyGuarantee,
                         UniqueKeys = uniqueKeysOfObject,
@@ -288,13 +286,13 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
                     StringBuilder stringBuilder = new StringBuilder(32);
                     if (!string.Equals(catalogName, currentDatabase))
                     {
-                        stringBuilder.Append(GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, catalogName, addDelimiters: false));
+                        stringBuilder.Append(GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, catalogName, allowStandardize: false));
                     }
 
                     stringBuilder.Append('.');
-                    stringBuilder.Append(GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, schemaName, addDelimiters: false));
+                    stringBuilder.Append(GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, schemaName, allowStandardize: false));
                     stringBuilder.Append('.');
-                    stringBuilder.Append(GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, viewName, addDelimiters: false));
+                    stringBuilder.Append(GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, viewName, allowStandardize: false));
                     string objectName = stringBuilder.ToString().TrimStart('.');
                     string additionalInformation = null;
                     string statusDescription = null;
@@ -311,7 +309,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
                     string managedByUri = null;
                     bool? containerTransactional = null;
                     bool canIgnoreAlreadyExisting = true;
-                    definitions.Add(new ObjectDefinition(owner, executionOptions, catalogName, schemaName, viewName, objectType, null, objectName, null, additionalInformation, statusDescription, logonUrl, lastInformationUpdateTimeUtc, lastStructuralUpdateTimeUtc, sizeBytes, sizeBytesCompressed, variableNumberOfColumns, connectedInAllContexts, containerReadable, containerWriteable, fieldSemanticIdentifier, managedByUri, containerTransactional, canIgnoreAlreadyExisting, objectId));
+                    definitions.Add(new ObjectDefinition(owner, executionOptions, catalogName, schemaName, viewName, objectType, null, objectName, null, additionalInformation, statusDescription, logonUrl, lastInformationUpdateTimeUtc, lastStructuralUpdateTimeUtc, sizeBytes, sizeBytesCompressed, variableNumberOfColumns, connectedInAllContexts, containerReadable, containerWriteable, fieldSemanticIdentifier, managedByUri, containerTransactional, canIgnoreAlreadyExisting, objectId, null, null, null, null, null));
                     viewCount++;
                 }
                 catch (Exception exception)
@@ -324,7 +322,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
 
         // Tables that have primary key rows but never appeared in the tables pass are reported. A
         // single missing table and several missing tables use different messages.
-        if (checkDataDictionaryTableColumnsCompleteness)
+        if (FailWhenMissingTables)
         {
             List<string> missingTables = new List<string>();
             foreach (KeyValuePair<string, Dictionary<string, List<string>>> schemaEntry in primaryKeyColumns)
@@ -361,7 +359,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
         {
             DraritixSystemException metadataException = new DraritixSystemException(owner, executionOptions, "itgenpsr003", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_gpr_could_not_load_metadata_dot"), null, null, null, ErrorConstants.SimplifyAggregateExceptions(owner, executionOptions, exceptions));
             // Exceptions without their own message code are listed as itgenpsr182.
-            string innerMessageCodes = StringifyFormat.JoinNull(", ", exceptions.Select((Exception innerException) => innerException.GetMissingMessageCode(owner, executionOptions, "itgenpsr182")));
+            string innerMessageCodes = StringifyFormat.JoinNull(", ", exceptions.Select((Exception innerException) => innerException.GetMessageCode(owner, executionOptions, "itgenpsr182")));
             metadataException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-postgresql-inner-message-codes", innerMessageCodes);
             throw metadataException;
         }
@@ -385,10 +383,10 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
         }
 
         string columnName = column.Name;
-        string standardizedTableName = GetStandardizedIdentifier(owner, executionOptions, tableName, mandatory: true);
-        string standardizedColumnName = GetStandardizedIdentifier(owner, executionOptions, columnName, mandatory: true);
-        string escapedTableName = GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, standardizedTableName, addDelimiters: false);
-        string escapedColumnName = GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, standardizedColumnName, addDelimiters: false);
+        string standardizedTableName = GetStandardizedIdentifier(owner, executionOptions, tableName, true);
+        string standardizedColumnName = GetStandardizedIdentifier(owner, executionOptions, columnName, true);
+        string escapedTableName = GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, standardizedTableName, allowStandardize: false);
+        string escapedColumnName = GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, standardizedColumnName, allowStandardize: false);
         // Quotes are doubled because these names are placed inside single-quoted literals in the
         // generated script. For example, o'hara becomes o''hara.
         string tableNameLiteral = standardizedTableName?.Replace("'", "''");
@@ -402,11 +400,11 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
         }
 
         parameters.Add(owner, executionOptions, $"column_name{columnIndex}", "string", standardizedColumnName);
-        string dataType = ConvertToDatabaseDatatype(owner, executionOptions, tableName, column, onlyActual: true);
+        string dataType = ConvertToDatabaseDatatype(owner, executionOptions, tableName, column, true);
         // Two definitions are built: one with the column's nullability, and one that ignores it.
         // The second is used to add a non-null column that still has to be filled.
-        string columnDefinition = GetColumnDefinition(owner, executionOptions, column, dataType, evaluateNullable: true);
-        string columnDefinitionAllowingNulls = GetColumnDefinition(owner, executionOptions, column, dataType, evaluateNullable: false);
+        string columnDefinition = CreateTableFieldDdlHandleCreateColumnDefinition(owner, executionOptions, column, dataType, true);
+        string columnDefinitionAllowingNulls = CreateTableFieldDdlHandleCreateColumnDefinition(owner, executionOptions, column, dataType, false);
         string addColumnStatement = $"alter /* {"itgenpsr047"} */ table {escapedTableName} add {escapedColumnName} {columnDefinition}";
         string addColumnLiteral = (string.IsNullOrEmpty(addColumnStatement) ? null : ValueAsSqlValue(owner, executionOptions, addColumnStatement, "varchar2"));
         string setNotNullStatement = $"alter /* {"itgenpsr048"} */ table {escapedTableName} alter {escapedColumnName} set not null";
@@ -533,7 +531,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
             // onlyActual false gives the type name as information_schema reports it, for the
             // comparison. The DDL above uses the onlyActual true form. The type is changed only
             // when the reported type differs or is narrower than wanted.
-            string actualDataType = ConvertToDatabaseDatatype(owner, executionOptions, tableName, column, onlyActual: false);
+            string actualDataType = ConvertToDatabaseDatatype(owner, executionOptions, tableName, column, false);
             script.AppendLine("    if not exists");
             script.AppendLine("    ( select 1");
             script.AppendLine("      from   information_schema.columns cln");
@@ -590,7 +588,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
         if (!IsOpened)
         {
             DraritixTrace.WriteLine(owner, executionOptions, "Insert bulk not possible since provider not open.", "itgenpsr130", LoggingLevel.Debug, null, null, null, null);
-            return (ActionResultStatus.Aborted, InsertResponse.ACTION_FAILED);
+            return (ActionResultStatus.Error, InsertResponse.ACTION_FAILED);
         }
 
         if (fields == null)
@@ -620,7 +618,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
 
         long rowCount = inputResultSet.Data.Count;
         string fullQualifiedName = fields.GetFullQualifiedName(owner, executionOptions);
-        DataContainerColumnMetadata objectMetadata = GetObjectMetadata(owner, executionOptions, sqlExecutionStep, fullQualifiedName, canUseCache: true).Item2;
+        DataContainerColumnMetadata objectMetadata = GetObjectMetadata(owner, executionOptions, sqlExecutionStep, fullQualifiedName, true).Item2;
         if (objectMetadata == null)
         {
             throw new DraritixSystemException(owner, executionOptions, "itgenpsr058", "Data container with column data could not be determined of table '" + fullQualifiedName + "'.");
@@ -705,7 +703,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
                     copyBuilder.Append(", ");
                 }
 
-                string escapedIdentifier = GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, fieldName, addDelimiters: true);
+                string escapedIdentifier = GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, fieldName, allowStandardize: true);
                 copyBuilder.AppendLine(escapedIdentifier);
             }
 
@@ -731,7 +729,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
                 DateTime pageStartedUtc = DateTime.UtcNow;
                 try
                 {
-                    npgsqlConnection = GetNativeDatabaseConnection<NpgsqlConnection>(owner, executionOptions, sqlExecutionStep, connection);
+                    npgsqlConnection = GetNativeDatabaseConnection(owner, executionOptions, sqlExecutionStep, connection) as NpgsqlConnection;
                     if (npgsqlConnection == null)
                     {
                         throw new DraritixSystemException(owner, executionOptions, "itgenpsr166", "The database connection is missing.");
@@ -742,7 +740,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
                     if (npgsqlConnection.FullState == ConnectionState.Broken || npgsqlConnection.FullState == ConnectionState.Closed)
                     {
                         RepairPooledConnection(owner, executionOptions, sqlExecutionStep, connection, npgsqlConnection.FullState);
-                        npgsqlConnection = GetNativeDatabaseConnection<NpgsqlConnection>(owner, executionOptions, sqlExecutionStep, connection);
+                        npgsqlConnection = GetNativeDatabaseConnection(owner, executionOptions, sqlExecutionStep, connection) as NpgsqlConnection;
                         if (npgsqlConnection == null)
                         {
                             throw new DraritixSystemException(owner, executionOptions, "itgenpsr166", "The database connection is missing.");
@@ -1022,16 +1020,8 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
             double durationCpuMs = durationMs * BaseSystemHelper.DurationCpuMultiplierDb;
             double durationIoMs = durationMs - durationCpuMs;
             double durationOtherMs = 0.0;
-            base.BulkInsertRowCount += insertResponse.RowsInserted;
-            base.BulkInsertDurationTotalMs += durationMs;
-            if (durationMs > base.BulkInsertDurationMaxMs)
-            {
-                base.BulkInsertDurationMaxMs = durationMs;
-            }
-
-            base.BulkInsertCount++;
             // Only completed pages are added.
-            base.BulkInsertPageCount += pageNumber;
+            RegisterBulkInsert(insertResponse.RowsInserted, pageNumber, (long)durationMs);
             long bytesReceived = 0L;
             int pagesProcessed = pageNumber;
             sessionIOScope.Complete(owner, executionOptions, durationMs, durationCpuMs, durationIoMs, durationOtherMs, successful, null, messageText, messageCode, null, bytesReceived, bytesSent, pagesProcessed, insertResponse.RowsInserted);

@@ -103,7 +103,7 @@ public partial class SqlServerProvider
             sqlExecutionStep,
             connection,
             "select /* itgenspr067 */ @@langid",
-            parameterList: null,
+            parameters: null,
             "langid")
           ) switch
       {
@@ -164,7 +164,7 @@ public partial class SqlServerProvider
             sqlExecutionStep,
             connection,
             "select /* itgenspr127 */ coalesce(cast(SERVERPROPERTY('ServerName') as varchar), '') + '-' + coalesce(db_name(), '')",
-            parameterList: null,
+            parameters: null,
             "servername")
           )
         ?.ToLower();
@@ -195,7 +195,7 @@ public partial class SqlServerProvider
             sqlExecutionStep,
             connection,
             "select /* itgenspr069 */ coalesce(@@servername, serverproperty('servername'))",
-            parameterList: null,
+            parameters: null,
             "servername")
           )
         ?.ToLower();
@@ -252,7 +252,7 @@ public partial class SqlServerProvider
         sqlExecutionStep,
         connection,
         "select /* itgenspr070 */ @@version",
-        parameterList: null,
+        parameters: null,
         "version"));
   }
 
@@ -276,7 +276,7 @@ public partial class SqlServerProvider
         sqlExecutionStep,
         connection,
         "select /* itgenspr071 */ cast(serverproperty('ProductVersion') as varchar)",
-        parameterList: null,
+        parameters: null,
         "version"));
   }
 
@@ -297,7 +297,7 @@ public partial class SqlServerProvider
   /// A value of zero or below yields null rather than an identity. Casting fails for any connection
   /// that is not a SqlConnection, so GetBackendIdentityByAsking serves as the fallback.
   /// </summary>
-  protected override (string Method, long Value)? GetBackendIdentity(
+  protected override (string Id, long Pid)? GetBackendIdentity(
     DbConnection nativeConnection)
     => nativeConnection is SqlConnection sqlConnection
        && sqlConnection.ServerProcessId > 0
@@ -308,7 +308,7 @@ public partial class SqlServerProvider
   /// Fallback identity query when the SPID is not directly accessible by
   /// casting. Asks the connection what its SPID is.
   /// </summary>
-  protected override (string Method, long Value)? GetBackendIdentityByAsking(
+  protected override (string Id, long Pid)? GetBackendIdentityByAsking(
     DbConnection nativeConnection,
     int timeoutSec)
   {
@@ -544,7 +544,7 @@ public partial class SqlServerProvider
   /// <param name="nonStandardizedPartitionCode">Partition code of the table.</param>
   /// <param name="tableSpecification">Target table specification.</param>
   /// <param name="preferredSqlDdlPerBatch">Maximum number of SQL DDL statements in a batch.</param>
-  /// <returns>Action result, <c>ActionResultStatus.Success</c> when successful; otherwise error.</returns>
+  /// <returns>Action result, <c>ActionResultStatus.Successful</c> when successful; otherwise error.</returns>
   // ReSharper disable once UnusedMethodReturnValue.Global
   public override ActionResultStatus EnsureTableExists(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string? nonStandardizedPartitionCode, TableSpecification tableSpecification, int preferredSqlDdlPerBatch)
   {
@@ -554,11 +554,11 @@ public partial class SqlServerProvider
     // The value is used as a divisor when grouping statements into batches, so zero or a negative
     // value is refused.
     if (preferredSqlDdlPerBatch < 1)
-      throw new DraritixSystemException(owner, executionOptions, "itgenspr030", "Maximum SQL DDL pre batch must be a positive.", detail: $"Choose a value different from {preferredSqlDdlPerBatch:N0}.");
+      throw new DraritixSystemException(owner, executionOptions, "itgenspr030", "Maximum SQL DDL pre batch must be a positive.", kindRequest: $"Choose a value different from {preferredSqlDdlPerBatch:N0}.");
 
     tableSpecification.Check(owner, executionOptions, this);
 
-    var escapedPrimaryKeyColumnName = GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, tableSpecification.PrimaryKeyFieldName, forceQuote: true);
+    var escapedPrimaryKeyColumnName = GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, tableSpecification.PrimaryKeyFieldName);
 
     // An empty escaped primary key name falls back to IdentityColumnName. The key column and the
     // constraint below are then built on that name.
@@ -579,7 +579,7 @@ public partial class SqlServerProvider
       // returns or throws. All DDL batches for one table therefore run under it.
       using var ddlLock = KeyedLock.Enter(DdlLockPrefix + standardizedTableName);
 
-      var escapedPrimaryKeyConstraintName = GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, tableSpecification.GetPreferredPkConstraintName(GetSqlIdentifierMaximumLength(owner, executionOptions))!, forceQuote: true);
+      var escapedPrimaryKeyConstraintName = GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, tableSpecification.GetPreferredPkConstraintName(GetSqlIdentifierMaximumLength(owner, executionOptions), null)!);
 
       var createTableBuilder = new StringBuilder(512);
 
@@ -598,7 +598,7 @@ public partial class SqlServerProvider
         $"begin{nl}" +
         $"  execute sp_executesql N'{createTableBuilder}';{nl}" +
         $"end{nl}" +
-        $"if not exists (select * from {GetInformationSchemaIdentifier(owner, executionOptions, nonStandardizedPartitionCode)}.{EscapeSqlObjectIdentifier(owner, executionOptions, nonStandardizedPartitionCode, "table_constraints")} where constraint_type = 'PRIMARY KEY' and table_name = '{standardizedTableName}'  and table_schema ='dbo' )" +
+        $"if not exists (select * from {GetTableIdentifier(owner, executionOptions, nonStandardizedPartitionCode)}.{GetTenantedObjectName(owner, executionOptions, nonStandardizedPartitionCode, "table_constraints")} where constraint_type = 'PRIMARY KEY' and table_name = '{standardizedTableName}'  and table_schema ='dbo' )" +
         $"{nl}" +
         $"{nl}" +
         $"begin{nl}" +
@@ -754,7 +754,7 @@ public partial class SqlServerProvider
         ClearFieldsCache(owner, executionOptions, sqlExecutionStep, standardizedTableName);
         ValidateTableSpecificationPresent(owner, executionOptions, sqlExecutionStep, tableSpecification);
 
-        return ActionResultStatus.Success;
+        return ActionResultStatus.Successful;
       }
     }
     catch (Exception ex)
@@ -770,8 +770,8 @@ public partial class SqlServerProvider
           StringifyFormat.FormatSafe(
             ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_spr029_user_message_par1"),
             tableSpecification.Name),
-          detail: null,
-          hint: null, tableSpecification.Context, innerException: ex);
+          kindRequest: null,
+          localStackTrace: null, tableSpecification.Context, innerException: ex);
 #pragma warning restore CS0618 // Type or member is obsolete.
     }
   }

@@ -238,7 +238,7 @@ public partial class SqlServerProvider
     // The existence check matches on the index name alone, so an index with that name on any table
     // in the database counts as present and creation is skipped. The catalog prefix appears only
     // when the partition code escapes to a non-empty name.
-    var sqlLastPart = $"if not exists ( select 'x' c from {(!string.IsNullOrEmpty(catalogName) ? catalogName + "." : "")}{GetObjectQualifier(owner, executionOptions)}.{AppendSqlName(owner, executionOptions, "indexes")} idx where idx.name = {AsTextLiteral(standardizedName)}) create {nonStandardizedUnique}index {standardizedEscapedName} on {standardizedEscapedNonQualifiedTableName} ({columnList}){includedColumns}{predicate};";
+    var sqlLastPart = $"if not exists ( select 'x' c from {(!string.IsNullOrEmpty(catalogName) ? catalogName + "." : "")}{GetEscapedSchemaIdentifierSpecification(owner, executionOptions)}.{GetRegularObjectName(owner, executionOptions, "indexes")} idx where idx.name = {AsTextLiteral(standardizedName)}) create {nonStandardizedUnique}index {standardizedEscapedName} on {standardizedEscapedNonQualifiedTableName} ({columnList}){includedColumns}{predicate};";
 
     return sqlLastPart;
   }
@@ -321,7 +321,7 @@ public partial class SqlServerProvider
     var standardizedColumnName =
       GetStandardizedIdentifier(owner, executionOptions, nonStandardizedColumnName, true);
 
-    var catalogName = GetObjectQualifier(owner, executionOptions);
+    var catalogName = GetEscapedSchemaIdentifierSpecification(owner, executionOptions);
 
     var ddl = new StringBuilder(512);
 
@@ -333,7 +333,7 @@ public partial class SqlServerProvider
     // would fail to compile.
     ddl.AppendLineWindows($"if not exists");
     ddl.AppendLineWindows($"  ( select 1");
-    ddl.AppendLineWindows($"    from   " + catalogName + "." + AppendSqlName(owner, executionOptions, "columns") + "");
+    ddl.AppendLineWindows($"    from   " + catalogName + "." + GetRegularObjectName(owner, executionOptions, "columns") + "");
     ddl.AppendLineWindows($"    where  name       = " + AsTextLiteral(standardizedColumnName));
     ddl.AppendLineWindows($"    and    object_id  = object_id(" + AsTextLiteral(standardizedTableName) + ")");
     ddl.AppendLineWindows($"  )");
@@ -380,7 +380,7 @@ public partial class SqlServerProvider
     // gives max_length 50 < 100 and is altered, while a varchar(200) column passes and is left
     // alone.
     ddl.AppendLineWindows($"      ( select 1");
-    ddl.AppendLineWindows($"        from   " + catalogName + "." + AppendSqlName(owner, executionOptions, "columns") + " cln");
+    ddl.AppendLineWindows($"        from   " + catalogName + "." + GetRegularObjectName(owner, executionOptions, "columns") + " cln");
     ddl.AppendLineWindows($"        where  cln.name        = " + AsTextLiteral(standardizedColumnName));
     ddl.AppendLineWindows($"        and    cln.object_id   = object_id(" + AsTextLiteral(standardizedTableName) + ")");
 
@@ -681,7 +681,7 @@ public partial class SqlServerProvider
     {
       // rowsAffected is -1 on every path.
       rowsAffected = -1;
-      var result = ActionResultStatus.Succeeded;
+      var result = ActionResultStatus.Successful;
 
       bool success = true;
 
@@ -730,10 +730,10 @@ public partial class SqlServerProvider
       return result;
     }
 
-    // When the provider is not open nothing is executed, and the call reports FailedUnknownReason.
+    // When the provider is not open nothing is executed, and the call reports Error.
     DraritixTrace.WriteLine(owner, executionOptions, "Maintain view not possible since provider not open.", "itgenspr123");
 
     rowsAffected = -1;
-    return ActionResultStatus.FailedUnknownReason;
+    return ActionResultStatus.Error;
   }
 }

@@ -7,28 +7,12 @@ using System.Linq;
 using System.Text;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Logic.Sql;
-using Draritix.Data.Logic.Sql.Queries.Selection;
-using Draritix.Data.Plugin;
-using Draritix.Data.ProviderVersions;
-using Draritix.Data.Query.Schema;
-using Draritix.Data.Source;
-using Draritix.Data.Source.Table.Artificial;
-using Draritix.Interfaces.Connection;
-using Draritix.Interfaces.Query;
-using Draritix.Interfaces.Query.Statement;
-using Draritix.Interfaces.Query.Table;
-using Draritix.Security.Cryptography;
 using Draritix.Sql;
-using Draritix.Types.Security.Cryptography;
-using Draritix.Util;
 
-using Expression = Draritix.Data.Expression.Expression;
 
 namespace Draritix.Data.Providers.SqlServer;
 
-public partial class SqlServerProvider : AnsiSqlProviderBase
+public partial class SqlServerProvider : AnsiSqlProviderBase, IDmlProvider
 {
   /// <summary>
   /// Returns one SQL text with its parameters per generated WHERE clause. The first page uses TOP,
@@ -208,5 +192,5 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
   /// <summary>
   /// A failing row in a bulk insert does not stop the remaining rows.
   /// </summary>
-  public override DmlBatchFailureMode InsertBulkFailureMode => DmlBatchFailureMode.Continue;
+  public DmlBatchFailureMode InsertBulkFailureMode => DmlBatchFailureMode.Unknown;
 }

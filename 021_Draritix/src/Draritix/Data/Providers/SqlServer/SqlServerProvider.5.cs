@@ -37,7 +37,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
     /// <exception cref="DraritixSystemException">When no fields specified or the result set describing the source for 
     /// the insert is not complete, a standardized exception will be thrown.</exception>
     [SuppressMessage("Style", "IDE1006:Naming Styles", Justification = "Case as in ADO.NET.")]
-    public override (ActionResultStatus actionResultStatus, InsertResponse insertResponse) InsertBulk(
+    public override (ActionResultStatus ResultStatus, InsertResponse InsertResponse) InsertBulk(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,
@@ -112,7 +112,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
 
                 // Determine metadata.
                 //
-                var dataContainerColumnMetadata = GetObjectMetadata(owner, executionOptions, sqlExecutionStep, escapedTableName, true).metadata;
+                var dataContainerColumnMetadata = GetObjectMetadata(owner, executionOptions, sqlExecutionStep, escapedTableName, true).Item2;
 
                 if (dataContainerColumnMetadata == null)
                 {
@@ -188,7 +188,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                             $"with at most {maximumBatchSizeRows:N0} rows " +
                             $"and at most {MaxSizeBytesInBatchedInsert:N0} bytes.",
                             "itgenspr107", LoggingLevel.Info,
-                            databaseTableName: fullQualifiedName);
+                            tableName: fullQualifiedName);
 
                         // The table and its column set are rebuilt for every page. Column names
                         // must match the target columns, because the mappings below are by name.
@@ -218,7 +218,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
 
                         // Skip and Take avoids 'List' to preserve memory.
                         //
-                        var sareaInputTodo = inputResultSet.Data.Skip(lastStart).Take(maximumBatchSizeRows);
+                        var sareaInputTodo = inputResultSet.Data.Skip(lastStart).Take((int)maximumBatchSizeRows);
 
                         // Reset per page. On failure these describe only the page being written,
                         // not the whole load.
@@ -269,7 +269,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                                     $"limited to {MaxSizeBytesInBatchedInsert:N0} bytes. " +
                                     $"Only {insertion.Rows.Count:N0} rows included.",
                                     "itgenspr108", LoggingLevel.Info,
-                                    databaseTableName: fullQualifiedName,
+                                    tableName: fullQualifiedName,
                                     rows: insertion.Rows.Count);
                                 break;
                             }
@@ -330,7 +330,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                                         owner, executionOptions,
                                         $"Error #{e.Number:N0} on bulk insert: {e}",
                                         "itgenspr109", LoggingLevel.Error,
-                                        databaseTableName: fullQualifiedName);
+                                        tableName: fullQualifiedName);
 
                                     switch (e.Number)
                                     {
@@ -409,7 +409,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                                             throw new DraritixSqlException(owner, executionOptions, "itgenspr017",
                                                 StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_spr017_user_message_par2"), column, length),
                                                 StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_spr017_hint_par1"), length),
-                                                null, null, e, displaysAsSource: false);
+                                                null, null, e);
 
                                         case 515:
                                             // Group 1 captures the column name and group 2 the
@@ -434,7 +434,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                                                 throw new DraritixSqlException(owner, executionOptions, "itgenspr092",
                                                     StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_spr092_user_message_par1"), sqlColumn),
                                                     ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_spr092_hint"),
-                                                    null, sqlColumn, e, displaysAsSource: false);
+                                                    null, sqlColumn, e);
                                             }
 
                                             throw;
@@ -528,7 +528,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                             $"Estimated size of page is {lastSizeEstimateBytes:N0} bytes.",
                             "itgenspr112", LoggingLevel.Info,
                             rows: insertion.Rows.Count,
-                            databaseTableName: fullQualifiedName);
+                            tableName: fullQualifiedName);
 
                         // Advancing by the rows actually included means rows cut off by the byte
                         // limit start the next page.
@@ -617,7 +617,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                         ? new ValidationException(
                             owner, executionOptions,
                             messageCode, message, messageHints,
-                            innerException: ex, displaysAsSource: displaysAsSource)
+                            innerException: ex)
                         : new DraritixSystemException(
                             owner, executionOptions,
                             messageCode, message, messageHints,
@@ -712,30 +712,21 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
 
                     // Provider totals accumulate across calls. A failed call still adds its
                     // completed rows and pages, and it counts as one bulk insert.
-                    this.BulkInsertRowCount += insertResponse.RowsInserted;
-                    this.BulkInsertDurationTotalMs += executionDurationMilliseconds;
-
-                    if (executionDurationMilliseconds > this.BulkInsertDurationMaxMs)
-                    {
-                        this.BulkInsertDurationMaxMs = executionDurationMilliseconds;
-                    }
-
-                    this.BulkInsertCount++;
-                    this.BulkInsertPageCount += allPageCount;
+                    this.RegisterBulkInsert(insertResponse.RowsInserted, allPageCount, (long)executionDurationMilliseconds);
 
                     sessionIOScope.Complete(
                         owner, executionOptions,
                         executionDurationMilliseconds,
                         executionDurationMillisecondsCpu, executionDurationMillisecondsWait, executionDurationMillisecondsUser,
                         success, null, excMessage, excMessageCode, null,
-                        byCount: 0,
-                        withBytes: allBytesTransferred,
-                        withPageCount: allPageCount, insertResponse.RowsInserted);
+                        bytesReceived: 0,
+                        bytesSent: allBytesTransferred,
+                        roundTrips: allPageCount, insertResponse.RowsInserted);
                 }
             }
 
             // Also returned when there were no rows to insert.
-            return (ActionResultStatus.Succeeded, insertResponse);
+            return (ActionResultStatus.Successful, insertResponse);
         }
 
         DraritixTrace.WriteLine(
@@ -743,6 +734,6 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
             $"Insert bulk not possible since provider not open.",
             "itgenspr124", LoggingLevel.Info);
 
-        return (ActionResultStatus.Failed, InsertResponse.ACTION_FAILED);
+        return (ActionResultStatus.Error, InsertResponse.ACTION_FAILED);
     }
 }

@@ -295,7 +295,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
       // A closed provider logs a warning and reports SUCCESS without touching the database.
       // Callers cannot tell this result apart from an actual drop.
       return
-        ActionResultStatus.SUCCESS;
+        ActionResultStatus.Successful;
     }
   }
 
@@ -399,7 +399,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
         LoggingLevel.Warning);
 
       return
-        ActionResultStatus.SUCCESS;
+        ActionResultStatus.Successful;
     }
   }
 
@@ -502,7 +502,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
     // The partition code selects the catalog whose columns view is queried, so the existence check
     // looks in the partition's database.
     sql0.AppendLineWindows(
-        "  from   " + CatalogName(owner, executionOptions, nonStandardizedPartitionCode) + "." + CatalogView(owner, executionOptions, nonStandardizedPartitionCode, "columns") + " cln");
+        "  from   " + GetTableIdentifier(owner, executionOptions, nonStandardizedPartitionCode) + "." + GetTenantedObjectName(owner, executionOptions, nonStandardizedPartitionCode, "columns") + " cln");
 
     sql0.AppendLineWindows(
       "  where  cln.table_name   = " + ValueAsSqlValue(owner, executionOptions, standardizedTableName, "varchar2"));
@@ -860,7 +860,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                                                           fullQualifiedTableName,
                                                           dateTime,
                                                           DateTimeMinText),
-              hint: Draritix.Basics.StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_spr011_hint_par2"), DateTimeMinText, DateTimeMaxText));
+              kindRequest: Draritix.Basics.StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_spr011_hint_par2"), DateTimeMinText, DateTimeMaxText));
         }
       }
 
@@ -880,7 +880,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
                                                         fullQualifiedTableName,
                                                         dateTime,
                                                         DateTimeMaxText),
-            hint: Draritix.Basics.StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_spr012_hint_par2"), DateTimeMinText, DateTimeMaxText));
+            kindRequest: Draritix.Basics.StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_spr012_hint_par2"), DateTimeMinText, DateTimeMaxText));
       }
     }
 

@@ -1,7 +1,6 @@
 #region Using directives
 
 using Draritix.Basics;
-using Draritix.Data.Providers.AnsiSql.Util;
 
 using System;
 using System.Collections;
@@ -340,13 +339,13 @@ and    pk_cln.object_id       = st.object_id
                   {
                     primaryKeyFieldToUse = null;
                     primaryKeyFieldsToUse = null;
-                    primaryKeyGuarantee = KeyGuarantee.NONE;
+                    primaryKeyGuarantee = KeyGuarantee.Declared;
                   }
                   else if (pkDataOfTable.columnNames.Values.Any(w => String.IsNullOrEmpty(w)))
                   {
                     primaryKeyFieldToUse = null;
                     primaryKeyFieldsToUse = null;
-                    primaryKeyGuarantee = KeyGuarantee.NONE;
+                    primaryKeyGuarantee = KeyGuarantee.Declared;
                   }
                   else if (pkDataOfTable.columnNames.Count == 1)
                   {
@@ -356,8 +355,8 @@ and    pk_cln.object_id       = st.object_id
                     // generation is switched on and the key index is not disabled.
                     primaryKeyGuarantee
                       = (generatePkUkConstraints && pkDataOfTable.pkIsEnforced)
-                          ? KeyGuarantee.GENERATED
-                          : KeyGuarantee.NONE;
+                          ? KeyGuarantee.Enforced
+                          : KeyGuarantee.Declared;
                   }
                   else
                   {
@@ -365,7 +364,7 @@ and    pk_cln.object_id       = st.object_id
                     // Composite key names come out in key ordinal order, and this key is never
                     // given a guarantee.
                     primaryKeyFieldsToUse = pkDataOfTable.columnNames.Values.OfType<String>().ToArray();
-                    primaryKeyGuarantee = KeyGuarantee.NONE;
+                    primaryKeyGuarantee = KeyGuarantee.Declared;
                   }
                 }
                 else
@@ -375,7 +374,7 @@ and    pk_cln.object_id       = st.object_id
                   primaryKeyFieldToUse
                     = DataBasicUtility.ConvertToString(owner, executionOptions, informationSchemaTablesResultRow[4]);
                   primaryKeyFieldsToUse = null;
-                  primaryKeyGuarantee = KeyGuarantee.NONE;
+                  primaryKeyGuarantee = KeyGuarantee.Declared;
                 }
 
                 String? schemaNameCode = null;
@@ -596,7 +595,7 @@ and    ( ik.is_disabled = 0 or ik.is_primary_key = 1 )
             , executionOptions
             , informationSchemaTableUkResult.Data
             , generatePkUkConstraints
-            , KeyGuarantee.GENERATED
+            , KeyGuarantee.Enforced
             );
       
       DraritixTrace.WriteLine(
@@ -752,7 +751,7 @@ and    rcl.column_id            = fkc.referenced_column_id
             foreignKeysPerTable[tableKey]
               = foreignKeysPerTable[tableKey]
                   .Select(
-                    (u) => u.Guarantee == KeyGuarantee.NONE || !filteredTables.Contains((u.ReferencedSchemaName ?? tableKey.schemaName, u.ReferencedTableName))
+                    (u) => u.Guarantee == KeyGuarantee.Declared || !filteredTables.Contains((u.ReferencedSchemaName ?? tableKey.schemaName, u.ReferencedTableName))
                              ? u
                              : new ForeignKeyDefinition(
                                  u.Name
@@ -760,7 +759,7 @@ and    rcl.column_id            = fkc.referenced_column_id
                                , u.ReferencedSchemaName
                                , u.ReferencedTableName
                                , u.ReferencedColumnNames
-                               , KeyGuarantee.NONE
+                               , KeyGuarantee.Declared
                                )
                   )
                   .ToArray();
@@ -770,7 +769,7 @@ and    rcl.column_id            = fkc.referenced_column_id
       DraritixTrace.WriteLine(
         owner
       , executionOptions
-      , $"Read {foreignKeysPerTable.Values.Sum((x) => x.Count):N0} foreign keys of {foreignKeysPerTable.Count:N0} tables of SQL Server database '{partitionCode}', of which {foreignKeysPerTable.Values.Sum((x) => x.Count((u) => u.Guarantee != KeyGuarantee.NONE)):N0} enforced."
+      , $"Read {foreignKeysPerTable.Values.Sum((x) => x.Count):N0} foreign keys of {foreignKeysPerTable.Count:N0} tables of SQL Server database '{partitionCode}', of which {foreignKeysPerTable.Values.Sum((x) => x.Count((u) => u.Guarantee != KeyGuarantee.Declared)):N0} enforced."
       , "itgenspr161"
       );
 

@@ -66,7 +66,7 @@ public static class SqlServerSlowStatementSupport
 
         // When the connection's last handle has several stats rows, the most recently executed one
         // wins. The plan XML comes back as text.
-        return FormattableString.Invariant(
+        return string.Create(System.Globalization.CultureInfo.InvariantCulture, 
             $"select top (1) cast(qp.query_plan as nvarchar(max)) " +
             $"from sys.dm_exec_connections c " +
             $"join sys.dm_exec_query_stats qs on qs.sql_handle = c.most_recent_sql_handle " +
@@ -92,7 +92,7 @@ public static class SqlServerSlowStatementSupport
 
         // 'gone' covers a dropped connection as well. The UTC bound is shifted by the server's current UTC offset
         // before comparing it with the request start time.
-        return FormattableString.Invariant(
+        return string.Create(System.Globalization.CultureInfo.InvariantCulture, 
             $"select coalesce((select top (1) case when r.status in ('running', 'runnable', 'suspended') then 'active' else r.status end " +
             $"from sys.dm_exec_requests r " +
             $"where r.session_id = {sessionId} " +

@@ -318,7 +318,7 @@ public class SwiftMt940RaboProvider
    {
       get
       {
-         return Editability.Required;
+         return Editability.Auto;
       }
    }
 
@@ -328,7 +328,7 @@ public class SwiftMt940RaboProvider
    {
       get
       {
-         return Editability.Required;
+         return Editability.Auto;
       }
    }
 
@@ -511,14 +511,14 @@ public class SwiftMt940RaboProvider
 
       AddGenericEntity(owner: owner, executionOptions: executionOptions, sqlExecutionStep: sqlExecutionStep,
                        dataContainerMetadata: dataContainerMetadata,
-                       objectSchemaName: "Swift", schemaFriendlyName: "Swift",
+                       objectSchemaName: "Swift",
                        name: TABLE_BANK_STATEMENTS, objectType: "table",
-                       description: "{res:fenladex_som_bank_statements}");
+                       label: "{res:fenladex_som_bank_statements}");
       AddGenericEntity(owner: owner, executionOptions: executionOptions, sqlExecutionStep: sqlExecutionStep,
                        dataContainerMetadata: dataContainerMetadata,
-                       objectSchemaName: "Swift", schemaFriendlyName: "Swift",
+                       objectSchemaName: "Swift",
                        name: TABLE_BANK_STATEMENT_LINES, objectType: "table",
-                       description: "{res:fenladex_som_bank_statement_lines}");
+                       label: "{res:fenladex_som_bank_statement_lines}");
    }
 
    /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Draritix.Basics;
-using Draritix.Data.Interfaces.MetadataModel.Collections;
 using static Draritix.Basics.Helpers;
 
 namespace Draritix.Data.Providers.UniversalSqlMsTds;
@@ -299,6 +298,7 @@ public class UniversalSqlMsTdsProvider
                     10
                     , Name
                     , "xxx=false"
+                    , true, false, null, null, Editability.Auto, Editability.Auto, null, null, null, null
                 )
             ];
 
@@ -310,16 +310,17 @@ public class UniversalSqlMsTdsProvider
                 owner,
                 executionOptions,
                 DefaultConnectionId,
-                Translations.GetTranslation(owner, executionOptions, DisplayName),
+                Helpers.Translations.GetTranslation(owner, executionOptions, DisplayName),
                 Description,
+                label: null,
                 sortingOrder: DiscoveryDatabaseSortingOrder,
-                serviceLevel: AuthenticationMode.Automatic,
-                validationLevel: AuthenticationMode.Automatic,
-                primaryKeysEnforced: false,
-                foreignKeysEnforced: false,
+                authenticationMode: AuthenticationMode.Default,
+                remoteAuthenticationMode: AuthenticationMode.Default,
+                starred: false,
+                manual: false,
                 dataContainers: netList,
                 iconResourceName16: IconResourceName16,
-                discoverySettingsFileNamePath: SerializableDefinedDatabases.GetDiscoverySettingsFileNamePath(owner, executionOptions)
+                sourceFileNamePath: SerializableDefinedDatabases.GetDiscoverySettingsFileNamePath(owner, executionOptions)
             );
 
         // Only one database is added, so the group built below always holds a single entry.
@@ -335,6 +336,8 @@ public class UniversalSqlMsTdsProvider
                 DiscoveryGroupId,
                 DiscoveryGroupName,
                 DiscoveryGroupSortingOrder,
+                shortDescription: null,
+                comment: null,
                 description: Description,
                 iconResourceName16: DiscoveryGroupIconResourceName16,
                 iconResourceName32: DiscoveryGroupIconResourceName32,

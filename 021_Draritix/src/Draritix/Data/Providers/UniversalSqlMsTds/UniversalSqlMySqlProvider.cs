@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Providers.Database;
 using Draritix.Data.Providers.MySql;
 using System;
 using System.Collections.ObjectModel;
@@ -274,8 +273,8 @@ public class UniversalSqlMySqlProvider : MySqlProvider
         Description,
         null,
         DiscoveryDatabaseSortingOrder,
-        AuthenticationMode.AuthenticationModeUnknown,
-        AuthenticationMode.AuthenticationModeUnknown,
+        AuthenticationMode.Default,
+        AuthenticationMode.Default,
         false,
         false,
         [

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Draritix.Basics;
-using Draritix.Data.Interfaces.MetadataModel.Collections;
 using static Draritix.Basics.Helpers;
 
 namespace Draritix.Data.Providers.UniversalSqlPostgreSql;
@@ -222,6 +221,7 @@ public class UniversalSqlPostgreSqlProvider
                     10
                     , Name
                     , "xxx=false"
+                    , true, false, null, null, Editability.Auto, Editability.Auto, null, null, null, null
                 )
             ];
 
@@ -233,16 +233,17 @@ public class UniversalSqlPostgreSqlProvider
                 owner,
                 executionOptions,
                 DefaultConnectionId,
-                Translations.GetTranslation(owner, executionOptions, DisplayName),
+                Helpers.Translations.GetTranslation(owner, executionOptions, DisplayName),
                 Description,
+                label: null,
                 sortingOrder: DiscoveryDatabaseSortingOrder,
-                serviceLevel: AuthenticationMode.Automatic,
-                validationLevel: AuthenticationMode.Automatic,
-                primaryKeysEnforced: false,
-                foreignKeysEnforced: false,
+                authenticationMode: AuthenticationMode.Default,
+                remoteAuthenticationMode: AuthenticationMode.Default,
+                starred: false,
+                manual: false,
                 dataContainers: netList,
                 iconResourceName16: IconResourceName16,
-                discoverySettingsFileNamePath: SerializableDefinedDatabases.GetDiscoverySettingsFileNamePath(owner, executionOptions)
+                sourceFileNamePath: SerializableDefinedDatabases.GetDiscoverySettingsFileNamePath(owner, executionOptions)
             );
 
         list.Add(comparatime);
@@ -256,6 +257,8 @@ public class UniversalSqlPostgreSqlProvider
                 DiscoveryGroupId,
                 DiscoveryGroupName,
                 DiscoveryGroupSortingOrder,
+                shortDescription: null,
+                comment: null,
                 description: Description,
                 iconResourceName16: DiscoveryGroupIconResourceName16,
                 iconResourceName32: DiscoveryGroupIconResourceName32,

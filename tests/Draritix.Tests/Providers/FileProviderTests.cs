@@ -1,0 +1,165 @@
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.Data.Providers.Swift;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Draritix.Tests.Providers;
+
+/// <summary>
+/// The file providers, registered and instantiated by name as the program does with the providers it is handed. Opening
+/// a data container and a select of its rows are refused without a licence (itgenlic545, itgenlic307; as a SELECT is, see
+/// the SQL tests), so the tests begin behind those checks: they hand the provider the connection string values, the
+/// active state and the steps after opening that its open gives, and read the files as its select does.
+/// </summary>
+[TestClass]
+public class FileProviderTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(FileProviderTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(FileProviderTests));
+
+    private const string Mt940 =
+        ":940:\r\n" +
+        ":20:940S170725\r\n" +
+        ":25:NL12RABO0123456789 EUR\r\n" +
+        ":28C:00001\r\n" +
+        ":60F:C170724EUR1000,00\r\n" +
+        ":61:170725C25,50N541NONREF\r\n" +
+        ":86:/EREF/E2E-1/REMI/Invoice 42\r\n" +
+        ":61:1707250726RD10,00NMSCREF-2//BANK-9\r\n" +
+        ":86:/REMI/Rent July\r\n" +
+        " part two\r\n" +
+        ":62F:C170725EUR1015,50\r\n";
+
+    /// <summary>
+    /// The SWIFT MT940 provider with its read of the files of its directories, which a select reaches after its licence
+    /// check.
+    /// </summary>
+    private sealed class Mt940Provider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        : SwiftMt940RaboProvider(owner, executionOptions, sqlExecutionStep)
+    {
+        public PartitionData[] Read(ObjectDefinition objectDefinition) => FetchData(owner, executionOptions, null, objectDefinition, new QueryObject(), null);
+    }
+
+    /// <summary>
+    /// Registers the provider by name and instantiates it as the program does, and gives it what its open gives after the
+    /// licence check.
+    /// </summary>
+    private static IConnectionDataProvider OpenBehindLicenceCheck(string name, Type type, Dictionary<string, object> settings)
+    {
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+        connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { [name] = type }));
+
+        IConnectionDataProvider provider = connectionManager.InstantiateProvider(owner, executionOptions, name);
+
+        var attributes = new ConnectionStringAttributes(owner, executionOptions);
+        foreach (KeyValuePair<string, object> setting in settings)
+        {
+            attributes.AddOrReplace(owner, executionOptions, setting.Key, setting.Value, nameof(FileProviderTests), nameof(FileProviderTests), false);
+        }
+
+        provider.ProviderAttributes.MergeSettings(owner, executionOptions, null, connectionManager, attributes, ProviderAttributeNewValueOrigin.ConnectionString, true);
+        connectionManager.RegisterAsActiveConnectionProvider(owner, executionOptions, provider);
+        ((GenericProvider)provider).OnAfterOpen(owner, executionOptions, null, "log on");
+
+        return provider;
+    }
+
+    /// <summary>
+    /// The rows of the table read from the files of one folder, each as its values by column name.
+    /// </summary>
+    private static List<Dictionary<string, object>> ReadMt940(string tableName, params string[] files)
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-mt940").FullName;
+
+        try
+        {
+            for (int i = 0; i < files.Length; i++)
+            {
+                File.WriteAllText(Path.Combine(folder, $"statement{i}.swi"), files[i]);
+            }
+
+            var provider = (Mt940Provider)OpenBehindLicenceCheck("SwiftMt940Rabo", typeof(Mt940Provider), new Dictionary<string, object> { ["directories"] = folder, ["extension"] = "*.swi" });
+
+            ObjectDefinition objectDefinition = provider.GetObjectMetadata(owner, executionOptions, null, tableName, true).Item2.Values.Single();
+            IReadOnlyList<DatabaseColumn> columns = objectDefinition.GetFields(owner, executionOptions, null).Fields;
+
+            return provider.Read(objectDefinition)
+                .SelectMany(c => c.Data.ToBlockingEnumerable())
+                .Select(row => columns.Select((column, position) => (column.Name, Value: row[position])).ToDictionary(c => c.Name, c => c.Value))
+                .ToList();
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+
+    /// <summary>
+    /// The statement lines of an MT940 file are served with the values of their statement and of their :86: tags.
+    /// </summary>
+    [TestMethod]
+    public void Mt940FileServesItsStatementLines()
+    {
+        List<Dictionary<string, object>> lines = ReadMt940("BankStatementLines", Mt940);
+
+        Assert.AreEqual(2, lines.Count);
+        Assert.AreEqual("NL12RABO0123456789", lines[0]["StatementAccountIdentification"]);
+        Assert.AreEqual(25.50m, lines[0]["Amount"]);
+        Assert.AreEqual("C", lines[0]["DebitCredit"]);
+        Assert.AreEqual("E2E-1", lines[0]["EndToEndReference"]);
+        Assert.AreEqual("Invoice 42", lines[0]["RemittanceInformation"]);
+    }
+
+    /// <summary>
+    /// A :61: line reads its optional entry date and reversal mark, and the text lines after an :86: line belong to it.
+    /// </summary>
+    [TestMethod]
+    public void Mt940LineReadsReversalEntryDateAndContinuedInformation()
+    {
+        Dictionary<string, object> line = ReadMt940("BankStatementLines", Mt940)[1];
+
+        Assert.AreEqual(726, line["EntryDateMmDd"]);
+        Assert.AreEqual(true, line["ReverseDebitCredit"]);
+        Assert.AreEqual("D", line["DebitCredit"]);
+        Assert.AreEqual(10.00m, line["Amount"]);
+        Assert.AreEqual("REF-2", line["ReferenceAccountOwner"]);
+        Assert.AreEqual("//BANK-9", line["AccountServicingInstitutionsReference"]);
+        Assert.AreEqual("/REMI/Rent July part two", line["InformationToAccountOwner"]);
+    }
+
+    /// <summary>
+    /// Each :20: line starts a statement with its balances; a statement number 0 is no number.
+    /// </summary>
+    [TestMethod]
+    public void Mt940StatementsStartAtEachTransactionReference()
+    {
+        List<Dictionary<string, object>> statements = ReadMt940("BankStatements",
+            Mt940 + ":20:940S170726\r\n:25:NL12RABO0123456789 EUR\r\n:28C:0\r\n:60F:C170725EUR1015,50\r\n:62F:D170726EUR5,00\r\n");
+
+        Assert.AreEqual(2, statements.Count);
+        Assert.AreEqual(new DateTime(2017, 7, 25), statements[0]["TransactionReferenceNumberEntryDate"]);
+        Assert.AreEqual(1, statements[0]["StatementNumber"]);
+        Assert.AreEqual(1000.00m, statements[0]["OpeningBalanceAmount"]);
+        Assert.AreEqual(1015.50m, statements[0]["ClosingBalanceAmount"]);
+        Assert.IsNull(statements[1]["StatementNumber"]);
+        Assert.AreEqual("D", statements[1]["ClosingBalanceDebitCredit"]);
+    }
+
+    /// <summary>
+    /// A malformed line fails the read with its error and the line it stands on; a record before the first :20: has no
+    /// statement.
+    /// </summary>
+    [TestMethod]
+    public void MalformedMt940LineIsRefused()
+    {
+        var unknown = Assert.ThrowsExactly<ValidationException>(() => ReadMt940("BankStatements", ":20:940S170725\r\n:99:nothing\r\n"));
+        Assert.AreEqual("itgensmo018", unknown.MessageCode);
+        StringAssert.StartsWith((string)unknown.Data["draritix-exception-natural-key"], "1 - :99:nothing - ");
+
+        var tooShort = Assert.ThrowsExactly<ValidationException>(() => ReadMt940("BankStatements", ":20:940S170725\r\n:61:170725C1\r\n"));
+        Assert.AreEqual("itgensmo014", tooShort.MessageCode);
+
+        var noStatement = Assert.ThrowsExactly<DraritixSqlException>(() => ReadMt940("BankStatements", ":25:NL12RABO0123456789 EUR\r\n"));
+        Assert.AreEqual("itgensmo026", noStatement.MessageCode);
+    }
+}
