@@ -63,6 +63,11 @@ public class ExecutionOptions
     public CancellationToken CancellationToken { get; set; }
 
     /// <summary>
+    /// The maximum discretion level of the user the call runs for; null when unknown.
+    /// </summary>
+    public int? DiscretionLevelOfUser { get; set; }
+
+    /// <summary>
     /// Maximum duration in seconds of a statement; null for the default.
     /// </summary>
     public int? TimeoutSec { get; set; }

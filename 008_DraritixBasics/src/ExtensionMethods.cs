@@ -829,7 +829,7 @@ public static class ExtensionMethods
     /// <summary>
     /// Marks the exception with the HTTP status its answer is to get (read as draritix-exception-http-status-code).
     /// </summary>
-    public static Exception WithHttpStatusCode(this Exception exception, GlobalState owner, ExecutionOptions executionOptions, int statusCode)
+    public static Exception WithHttpStatusCode(this Exception exception, GlobalState owner, ExecutionOptions executionOptions, int? statusCode)
     {
         exception.Data["draritix-exception-http-status-code"] = statusCode;
 

@@ -165,7 +165,7 @@ public static class AppsHelper
 				(int)httpStatusCode
 			);
 
-			errorAnswer.JsonProfile = ErrorAnswerJsonProfile.RFC7807;
+			errorAnswer.JsonProfile = ErrorAnswerJsonProfile.ApiErrorResponse;
 
 			ExtendErrorAnswer(
 				errorAnswer,
@@ -419,7 +419,7 @@ public static class AppsHelper
 									  httpContext,
 									  applicationModule.SourceCode)
 									:
-								  null
+								  null, null, null
 						 );
 					 },
 					 executionOptions.CancellationToken,
@@ -680,9 +680,9 @@ public static class AppsHelper
 				executionOptions,
 				sqlExecutionStep,
 				manager.SessionGalvoDor,
-				baseDataProvider: null,
-				dataProvider: manager,
-				actionType: "READ",
+				provider: null,
+				manager: manager,
+				action: "READ",
 				fetchStartUtc,
 				duration,
 				wait,
@@ -692,20 +692,21 @@ public static class AppsHelper
 				requestUrl,
 				errorMessage,
 				errorCode,
-				requestBodyText: null,
-				contentLength: requestUrlLength,
-				contentLengthImplemented: resultLength,
-				pages: 1,
+				partition: null,
+				bytesReceived: resultLength,
+				bytesSent: requestUrlLength,
+				roundTrips: 1,
 				iterations,
 				objectDefinitionDevelopment,
 				executionOptions.GetOrAddConcurrentActions(),
-				entityName: entityNameMock,
-				cancel: null,
-				remark: "AppOnlineData",
+				ioObject: entityNameMock,
+				cacheId: null,
+				providerName: "AppOnlineData",
 				baseUrl,
 				requestUrlAsImplemented,
 				parameters,
-				requestBodyFilled
+				requestBodyFilled,
+				false, false, false, null, null, null, null, default
 			);
 		}
 
@@ -744,13 +745,13 @@ public static class AppsHelper
 		}
 
 		return new AppModuleResponse(
-			StatusCode: httpStatusCode,
-			ContentType: contentType,
-			Headers: headers,
-			UseTemplate: useTemplate,
-			StepName: stepName,
-			Text: resultAsText,
-			Binary: resultAsBinary,
-			LastException: lastException);
+			statusCode: httpStatusCode,
+			contentType: contentType,
+			headers: headers,
+			useTemplate: useTemplate,
+			stepName: stepName,
+			text: resultAsText,
+			binary: resultAsBinary,
+			lastException: lastException);
 	}
 }

@@ -1915,7 +1915,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
             executionOptions,
             step,
             sourceCode,
-            ExecuteApplicationModuleToParameterList(owner, executionOptions, parameters)
+            ExecuteApplicationModuleToParameterList(owner, executionOptions, parameters), null, null
           );
 
         // Static content modules run nothing here and report 1. This keeps the count-style return
@@ -2144,7 +2144,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
             executionOptions,
             step,
             sourceCode,
-            ExecuteApplicationModuleToParameterList(owner, executionOptions, parameters)
+            ExecuteApplicationModuleToParameterList(owner, executionOptions, parameters), null, null
             );
 
         case "HTML":

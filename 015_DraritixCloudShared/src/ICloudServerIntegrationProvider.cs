@@ -36,4 +36,21 @@ public interface ICloudServerIntegrationProvider: ICloudIntegrationProvider
         ApplicationModuleModel applicationModule,
         PartyDatabaseModel databaseModel
     );
+
+    /// <summary>
+    /// The response that the module's script has set; null or false where it set none.
+    /// </summary>
+    System.Net.HttpStatusCode? GetResponseStatusCode(GlobalState owner, ExecutionOptions executionOptions);
+
+    string? GetResponseBodyText(GlobalState owner, ExecutionOptions executionOptions);
+
+    byte[]? GetResponseBodyBinary(GlobalState owner, ExecutionOptions executionOptions);
+
+    string? GetResponseContentType(GlobalState owner, ExecutionOptions executionOptions);
+
+    List<(string key, string value)>? GetResponseHeaderValues(GlobalState owner, ExecutionOptions executionOptions);
+
+    bool GetResponseUseTemplate(GlobalState owner, ExecutionOptions executionOptions);
+
+    string? GetTemplateStepName(GlobalState owner, ExecutionOptions executionOptions);
 }

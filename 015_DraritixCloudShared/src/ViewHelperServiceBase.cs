@@ -69,7 +69,7 @@ public abstract class ViewHelperServiceBase
 
         // Uses the current Owner and ExecutionOptions, so the result depends on whether Initialize
         // has run.
-        return Helpers.Translations.GetTranslation(Owner, ExecutionOptions, text, args);
+        return Helpers.Translations.GetTranslation(Owner, ExecutionOptions, text).FormatSafe(args);
     }
 
     /// <summary>

@@ -90,6 +90,50 @@ namespace Draritix.Data
         }
 
         /// <summary>
+        /// The items of <paramref name="source"/>; once the enumeration ends, <paramref name="callback"/> runs with the
+        /// number of items, their estimated size and the exception, if any.
+        /// </summary>
+        public static IEnumerable<T> Finally<T>(this IEnumerable<T> source, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, Func<FinallyResult, ValueTask> callback)
+        {
+            long itemCount = 0;
+            long estimatedSizeBytes = 0;
+            DateTime? dateExceptionUtc = null;
+
+            foreach (T item in source.Finally(owner, executionOptions, (Action<Exception>)(ex =>
+            {
+                if (ex != null)
+                {
+                    dateExceptionUtc = DateTime.UtcNow;
+                }
+
+                callback?.Invoke(new FinallyResult(itemCount, estimatedSizeBytes, ex, dateExceptionUtc)).AsTask().GetAwaiter().GetResult();
+            })))
+            {
+                itemCount++;
+                estimatedSizeBytes += Basics.SizeUtility.GetEstimateSizeBytes(owner, executionOptions, item);
+                yield return item;
+            }
+        }
+
+        /// <summary>
+        /// The items of <paramref name="source"/>; once the enumeration ends, <paramref name="callback"/> runs with the
+        /// number of items, their estimated size and the exception, if any.
+        /// </summary>
+        public static async IAsyncEnumerable<T> Finally<T>(this IAsyncEnumerable<T> source, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, Func<FinallyResult, ValueTask> callback, [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken cancellationToken = default)
+        {
+            long itemCount = 0;
+            long estimatedSizeBytes = 0;
+
+            await foreach (T item in source.Finally(owner, executionOptions, (Func<Exception, Task>)(ex =>
+                callback == null ? Task.CompletedTask : callback(new FinallyResult(itemCount, estimatedSizeBytes, ex, ex == null ? null : DateTime.UtcNow)).AsTask()), cancellationToken).ConfigureAwait(false))
+            {
+                itemCount++;
+                estimatedSizeBytes += Basics.SizeUtility.GetEstimateSizeBytes(owner, executionOptions, item);
+                yield return item;
+            }
+        }
+
+        /// <summary>
         /// One shared instance per T, which is enumerable, enumerator and disposable at the same
         /// time.
         /// </summary>

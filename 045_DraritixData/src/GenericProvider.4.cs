@@ -447,6 +447,24 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   public virtual string DatabasePricingTier { get; protected set; }
 
   /// <summary>
+  /// Features of the subscription as the driver reports them; null when unknown.
+  /// </summary>
+  public virtual string Feature1 => null;
+
+  public virtual string Feature2 => null;
+
+  public virtual string Feature3 => null;
+
+  public virtual string Feature4 => null;
+
+  public virtual string Feature5 => null;
+
+  /// <summary>
+  /// Id of the owner of the subscription; null when unknown.
+  /// </summary>
+  public virtual string SubscriptionOwnerId => null;
+
+  /// <summary>
   /// Description of the pool of the database; null when unknown.
   /// </summary>
   public virtual string DatabasePoolDescription { get; protected set; }

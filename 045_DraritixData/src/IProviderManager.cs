@@ -218,6 +218,12 @@ public interface IProviderManager : IBasicProviderManager
     /// <summary>Passes an SQL statement returning rows to the database of the data container; the rows are read at once.</summary>
     ResultSet PassthroughSqlActionTable(GlobalState owner, ExecutionOptions executionOptions, string actionSql, ParameterList parameters, string dataContainerAlias = null, string callSafeNameOverrule = null);
 
+    /// <summary>Passes an SQL statement to the database of the data container; the first value of its result.</summary>
+    object PassthroughSqlActionScalar(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string actionSql, ParameterList parameters, string dataContainerAlias, string callSafeNameOverrule);
+
+    /// <summary>Passes an SQL statement to the database of the data container; the number of rows it touched.</summary>
+    long PassthroughSqlAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string actionSql, ParameterList parameters, string dataContainerAlias, string callSafeNameOverrule);
+
     /// <summary>Executes a native action on the first active provider that knows it; -1 when none does.</summary>
     long ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string callSafeNameOverrule = null);
 

@@ -51,7 +51,7 @@ public sealed class CloudAppTokenProvider
   {
     _appTokenLock = new(
       owner, executionOptions, null, "Static", 1, 1
-      , $"{name}.AppAccessToken", "itgencac024", null, null, null, null, null, null, false
+      , $"{name}.AppAccessToken", "itgencac024", null, null, null, null, null, null
     );
   }
 

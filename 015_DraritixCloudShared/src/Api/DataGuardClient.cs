@@ -69,7 +69,7 @@ public sealed class DataGuardClient
         int maxTries = (call.CanRetry ? _settings.MaxTries : 1);
         int maxTriesHttp503 = _settings.MaxTriesHttp503;
 
-        int baseSleepIntervalMs = _settings.InitialMightBeBusySleepIntervalMs();
+        int baseSleepIntervalMs = _settings.DeriveInterval();
 
         bool finished = false;
 
@@ -606,7 +606,7 @@ public sealed class DataGuardClient
                 owner,
                 executionOptions,
                 exception.GetNoExecutionOptionsHandlerId(),
-                executionOptionsCloneUsed: false);
+                overwrite: false);
         }
 
         exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-api-execute-http-step", step);

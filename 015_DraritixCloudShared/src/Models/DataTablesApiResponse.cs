@@ -64,6 +64,23 @@ public partial class DataTablesApiResponse
         return FromRows<T>(owner, executionOptions, draw, model, actionUrlGenerator, cssClassGenerator, columns);
     }
 
+    /// <summary>
+    ///     Creates a DataTableApiResponse from a list of objects, each row with the CSS class that
+    ///     <paramref name="cssClassGenerator"/> gives it.
+    /// </summary>
+    public static DataTablesApiResponse FromRows<T>(GlobalState owner, ExecutionOptions executionOptions, int? draw, ListModel<T> model, Func<T, string> actionUrlGenerator, Func<T, string> cssClassGenerator, IEnumerable<DataTablesColumn<T>> columns)
+      where T : new()
+    {
+        return new DataTablesApiResponse
+        {
+            Draw = draw,
+            Columns = columns.Cast<IDataTablesColumn>().ToArray(),
+            Data = model.Data.Select(x => FromRow(owner, executionOptions, x, actionUrlGenerator, cssClassGenerator, columns)),
+            RecordsTotal = model.NumberOfRows,
+            RecordsFiltered = model.NumberOfRows
+        };
+    }
+
     private static Dictionary<string, object> FromRow<T>(GlobalState owner, ExecutionOptions executionOptions, T x, Func<T, string> actionUrlGenerator, Func<T, string> cssClassGenerator, IEnumerable<DataTablesColumn<T>> columns)
     {
         var dict = new Dictionary<string, object>();

@@ -597,9 +597,9 @@ namespace Draritix.Cloud.Shared.Models
           = ConnectionString.GetConnectionAttributes( owner
                                                     , executionOptions
                                                     , dataContainerConnectionInformation.ProviderName
-                                                    , alias          : null
+                                                    , null
                                                     , dataContainerConnectionInformation.ConnectionString
-                                                    , excludedSource : null
+                                                    , null
                                                     );
 
         // When no attributes come back, the container contributes only its alias, provider name
@@ -629,9 +629,9 @@ namespace Draritix.Cloud.Shared.Models
       // The method name is passed along with the values. Renaming the method changes this argument
       // and therefore every fingerprint built here.
       String fingerprint
-        = owner.GetFingerprint( executionOptions
-                              , nameof( GetSessionDefinitionFingerprint )
-                              , fingerprintContributingValues.ToArray( )
+        = StringifyFormat.GetFingerprint( owner
+                              , executionOptions
+                              , fingerprintContributingValues.Prepend( nameof( GetSessionDefinitionFingerprint ) ).ToArray( )
                               );
 
       // The caller receives the checksum of the fingerprint, not the fingerprint itself.

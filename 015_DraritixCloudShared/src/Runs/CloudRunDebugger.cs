@@ -119,7 +119,7 @@ public sealed class CloudRunDebugger : IDisposable
 
 			case PSqlDebugEventKind.Resumed:
 			// Terminating while paused also resumes the clock, so the run is never left held.
-			case PSqlDebugEventKind.Terminated:
+			case PSqlDebugEventKind.Ended:
 				if (Interlocked.Exchange(ref _holding, 0) == 1)
 				{
 					_run.Resume();

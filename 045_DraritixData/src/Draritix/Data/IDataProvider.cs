@@ -369,6 +369,24 @@ public interface IDataProvider : DrabeDexProvider, IBasicProviderInfo, IDmlProvi
 
     string DatabasePoolDescription { get; }
 
+    /// <summary>
+    /// Features of the subscription as the driver reports them; null when unknown.
+    /// </summary>
+    string Feature1 { get; }
+
+    string Feature2 { get; }
+
+    string Feature3 { get; }
+
+    string Feature4 { get; }
+
+    string Feature5 { get; }
+
+    /// <summary>
+    /// Id of the owner of the subscription; null when unknown.
+    /// </summary>
+    string SubscriptionOwnerId { get; }
+
     long DefaultSlotbasedRateLimitLengthMs { get; }
 
     int? DefaultSlotbasedRateLimitSlots { get; }

@@ -504,7 +504,7 @@ namespace Draritix.Sql.V1
 				.Finally(
 					owner,
 					executionOptions,
-					async _ =>
+					async (Exception _) =>
 					{
 						// IAsyncDisposable is preferred, and the return stops an object that
 						// implements both interfaces from also being disposed synchronously.
