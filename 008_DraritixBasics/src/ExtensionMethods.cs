@@ -270,9 +270,16 @@ public static class ExtensionMethods
     /// <paramref name="suffix"/> when it was cut, such as "A long na (fitted)"; null stays null.
     /// </summary>
     public static string Truncate(this string value, int maxLength, string suffix)
-        => value == null || value.Length <= maxLength
-            ? value
-            : value.Substring(0, Math.Max(0, maxLength - (suffix ?? string.Empty).Length)) + (suffix ?? string.Empty).Substring(0, Math.Min(maxLength, (suffix ?? string.Empty).Length));
+    {
+        if (value == null || value.Length <= maxLength)
+        {
+            return value;
+        }
+
+        string tail = suffix ?? string.Empty;
+
+        return value.Substring(0, Math.Max(0, maxLength - tail.Length)) + tail.Substring(0, Math.Min(maxLength, tail.Length));
+    }
 
     /// <summary>
     /// Whether an offered secret equals this secret, compared in constant time so the time taken

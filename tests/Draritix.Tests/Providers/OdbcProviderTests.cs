@@ -1,6 +1,5 @@
 using System.Data.Odbc;
 using System.Reflection;
-using System.Reflection.Emit;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers.Odbc;
@@ -31,10 +30,7 @@ public class OdbcProviderTests
     [ClassInitialize]
     public static void StartAsDataHub(TestContext context)
     {
-        if (!AssemblyInfo.IsInitialized)
-        {
-            AssemblyInfo.SetApplicationAssembly(owner, executionOptions, AssemblyBuilder.DefineDynamicAssembly(new AssemblyName("Draritix.Producer.Data.Hub"), AssemblyBuilderAccess.Run));
-        }
+        Draritix.Tests.Data.DataLayerStart.NameTestHostAsDataHub(owner, executionOptions);
     }
 
     private static void Execute(string sql, params object[] values)

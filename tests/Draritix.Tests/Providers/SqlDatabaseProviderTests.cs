@@ -1,5 +1,3 @@
-using System.Reflection;
-using System.Reflection.Emit;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers.MySql;
@@ -31,10 +29,7 @@ public class SqlDatabaseProviderTests
     [ClassInitialize]
     public static void StartAsDataHub(TestContext context)
     {
-        if (!AssemblyInfo.IsInitialized)
-        {
-            AssemblyInfo.SetApplicationAssembly(owner, executionOptions, AssemblyBuilder.DefineDynamicAssembly(new AssemblyName("Draritix.Producer.Data.Hub"), AssemblyBuilderAccess.Run));
-        }
+        Draritix.Tests.Data.DataLayerStart.NameTestHostAsDataHub(owner, executionOptions);
     }
 
     private static string ConnectionString(string variable, string fallback)
