@@ -249,14 +249,14 @@ public static class ApplicationErrorHelper
                         messageId: messageId,
                         exceptionRaised: exceptionRaised,
                         askContinue: askContinue,
-                        customErrorMessage: customErrorMessage,
+                        customErrorMessageWithoutCode: customErrorMessage,
                         showErrorToUser: showErrorToUser,
                         parameters: parameters,
-                        level: level,
-                        applicationSystemNameVersion: applicationSystemName,
+                        loggingLevel: level,
+                        applicationNameWithVersion: applicationSystemName,
                         applicationName: applicationName,
                         applicationVersion: applicationVersion,
-                        applicationMainWindowTitle: containerFormTitle,
+                        windowTitle: containerFormTitle,
                         metrics: metrics,
                         originatingProvider: originatingProvider);
         }

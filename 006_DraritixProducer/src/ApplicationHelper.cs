@@ -8,6 +8,7 @@ using Draritix.Basics;
 using Draritix.Data;
 
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -85,7 +86,7 @@ public static class ApplicationHelper
     /// <param name="executionOptions">Options how the function must be executed.</param>
     public static string GetApplicationCopyrightText(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return DataContext.Current.GetCopyrightText(owner, executionOptions);
+        return AssemblyInfo.GetTopLevelCopyrightComplete(owner, executionOptions);
     }
 
     /// <summary>
@@ -218,7 +219,7 @@ public static class ApplicationHelper
             owner,
             executionOptions,
             GetApplication(owner, executionOptions),
-            LicenseEdition.OpenData,
+            LicenseEdition.PublicData,
             ProductBrand.GetApplicationBrand(owner, executionOptions).KnownProductBrand)?.FirstOrDefault();
 
         return agreementKey != null;
@@ -524,7 +525,7 @@ public static class ApplicationHelper
                 owner,
                 executionOptions,
                 "Can not determine physical memory to check whether there is sufficient. Continue as if there is sufficient.",
-                eventCode: "itgenahr044",
+                "itgenahr044",
                 LoggingLevel.Failure);
         }
 

@@ -4,6 +4,7 @@ using System.Windows.Input;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -291,7 +292,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
           backgroundDispatcher.WaitForPaint();
         }
 
-        var allDiscoveryTasks = discoveryTasks.Select(_dt => _dt.Task).ToList();
+        var allDiscoveryTasks = discoveryTasks.Select(_dt => (Task)_dt.Task).ToList();
 
         List<Task> waitingFor = allDiscoveryTasks;
         List<Task> waitingForApplied = appliedTasks;
@@ -528,7 +529,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
       {
         existingGroup = new(
           owner, executionOptions, this,
-          group.Id, group.Name, group.SortingOrder, group.IconResourceName16, group.IconResourceName32, group.DocumentationUrl);
+          group.Id, group.Name, group.SortingOrder, group.IconResourceName16, group.IconResourceName32, group.DocumentationUrl, null, null);
 
         groupsById[group.Id] = existingGroup;
 
@@ -1548,7 +1549,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
         $"The state of the tile '{connectionItem.Name}' could not be determined: {e.Message}",
         "itgenadl017",
         LoggingLevel.Debug,
-        exceptionCode: e.GetNoExecutionOptionsHandlerId());
+        noExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
     }
   }
 
@@ -1597,7 +1598,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
         $"The settings files could not be listed to refresh the tiles: {e.Message}",
         "itgenadl029",
         LoggingLevel.Debug,
-        exceptionCode: e.GetNoExecutionOptionsHandlerId());
+        noExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
 
       // An empty list makes the refresh go on without location data. The next call tries to list
       // again, because nothing was cached.
@@ -2147,7 +2148,7 @@ public class AutoDiscoverViewModel : AsyncNotifyViewModel, IApplicationHelper, I
                   $"The order could not be written into '{settingsFile.FileNamePath}': {e.Message}",
                   "itgenadl019",
                   LoggingLevel.Warning,
-                  exceptionCode: e.GetNoExecutionOptionsHandlerId());
+                  noExecutionOptionsHandlerId: e.GetNoExecutionOptionsHandlerId());
               }
             }
           }

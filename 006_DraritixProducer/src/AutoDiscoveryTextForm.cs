@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer{
   class AutoDiscoveryTextForm: ConsoleForm
@@ -126,7 +127,7 @@ namespace Draritix.Producer{
         }
       }
 
-      definedDatabases.MarkDiscovered( owner, executionOptions ) ;
+      definedDatabases.MarkDiscovered( owner, executionOptions, UtilityBaseCore.Current.DiscoveryVersion ) ;
 
       definedDatabases.Save( owner
                            , executionOptions
@@ -135,7 +136,6 @@ namespace Draritix.Producer{
                              , executionOptions
                              )
                            , null
-                           , false
                            ) ;
 
       // The discovery version is recorded only after the list has been saved.

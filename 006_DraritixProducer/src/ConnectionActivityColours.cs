@@ -26,15 +26,15 @@ public static class ConnectionActivityColours
         // themes.
         switch (band)
         {
-            case ConnectionActivityBand.Relaxed:
+            case ConnectionActivityBand.Idle:
                 return (34, 139, 34);
-            case ConnectionActivityBand.Minimal:
+            case ConnectionActivityBand.Light:
                 return (255, 215, 0);
-            case ConnectionActivityBand.Moderate:
+            case ConnectionActivityBand.Sustained:
                 return (255, 140, 0);
-            case ConnectionActivityBand.Intense:
+            case ConnectionActivityBand.Heavy:
                 return (178, 34, 34);
-            case ConnectionActivityBand.Blocked:
+            case ConnectionActivityBand.Saturated:
                 return isDark
                     ? ((byte)96, (byte)96, (byte)96)   // Dark: Dark Grey
                     : ((byte)0, (byte)0, (byte)0);     // Light: Black

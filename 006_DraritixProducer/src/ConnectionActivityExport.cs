@@ -12,6 +12,7 @@ using Draritix.Producer.Data;
 using Newtonsoft.Json;
 
 using OfficeOpenXml;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 

@@ -19,7 +19,7 @@ public static class ConnectionActivityOrigins
         {
             SessionIOOrigin.User => translations.fenladex_connection_activity_origin_user,
             SessionIOOrigin.Metadata => translations.fenladex_connection_activity_origin_metadata,
-            SessionIOOrigin.FetchingAhead => translations.fenladex_connection_activity_fetching_ahead,
+            SessionIOOrigin.Preemptive => translations.fenladex_connection_activity_fetching_ahead,
             _ => origin.ToString()
         };
     }

@@ -315,7 +315,7 @@ public class ConnectionFormViewModel : AsyncNotifyObject
                 _x.AllowSetFromConnectionString &&
                 !_x.Obsoleted &&
                 _x.ValueDisplaySecurityLevel !=
-                ProviderAttributeValueDisplaySecurityLevel.NEVER_SHOW)
+                ProviderAttributeValueDisplaySecurityLevel.Hide)
             .ToList();
 
         result.Sort(
@@ -375,7 +375,7 @@ public class ConnectionFormViewModel : AsyncNotifyObject
                     : property.Description,
                 null,
                 property.PropertyType,
-                ProviderAttributeValueKind.FREE_TEXT,
+                ProviderAttributeValueKind.Text,
                 null,
                 property.Attributes[typeof(System.ComponentModel.DefaultValueAttribute)] is
                     System.ComponentModel.DefaultValueAttribute defaultValue
@@ -454,7 +454,7 @@ public class ConnectionFormViewModel : AsyncNotifyObject
             null,
             null,
             typeof(string),
-            ProviderAttributeValueKind.FREE_TEXT,
+            ProviderAttributeValueKind.Text,
             null,
             null,
             false,
@@ -604,7 +604,7 @@ public class ConnectionFormViewModel : AsyncNotifyObject
             return false;
         }
 
-        if (attribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.PASSWORD)
+        if (attribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Obfuscate)
         {
             return true;
         }

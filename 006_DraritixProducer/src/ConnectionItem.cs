@@ -5,6 +5,8 @@ using Draritix.Data;
 using Draritix.Producer.Data;
 using System;
 using System.Windows.Input;
+using DataContext = Draritix.Producer.Data.DataContext;
+using Translations = Draritix.Producer.Data.Translations;
 
 /// <summary>
 /// A tile for one saved connection; every property change flows through OnValueChanged, which
@@ -34,7 +36,7 @@ public class ConnectionItem
     public ConnectionItem()
     {
         owner = GlobalState.ForAuto();
-        executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner);
+        executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
         IsVisible = true;
     }
@@ -275,7 +277,7 @@ public class ConnectionItem
                     var sb = new System.Text.StringBuilder(128);
 
                     AppendToolTipLine(sb, null,
-                        Translations.GetTranslation(owner, executionOptions, description));
+                        Helpers.Translations.GetTranslation(owner, executionOptions, description));
                     AppendToolTipLine(sb, DataContext.Current.Translations.fenladex_connector, sdc.ProviderName);
                     AppendToolTipLine(sb, DataContext.Current.Translations.fenladex_connection_string,
                         sdc.ConnectionString);
@@ -290,7 +292,7 @@ public class ConnectionItem
                     var sb = new System.Text.StringBuilder(128);
 
                     AppendToolTipLine(sb, null,
-                        Translations.GetTranslation(owner, executionOptions, description));
+                        Helpers.Translations.GetTranslation(owner, executionOptions, description));
                     AppendToolTipLine(sb, DataContext.Current.Translations.fenladex_remote_database_name,
                         scdc.DatabaseSegment);
                     AppendToolTipLine(sb, DataContext.Current.Translations.fenladex_url, scdc.ServerUrl);

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Data.Common;
 using System.Linq;
 using System.Windows.Input;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -215,7 +216,7 @@ public class ConnectionStringBuilderViewModel
                     descriptor.Description,
                     null,
                     descriptor.PropertyType,
-                    ProviderAttributeValueKind.Unknown,
+                    ProviderAttributeValueKind.Text,
                     null,
                     descriptor.Attributes[typeof(DefaultValueAttribute)] is DefaultValueAttribute defaultValue
                         ? defaultValue.Value

@@ -180,7 +180,7 @@ public static class ConsoleColorScheme
             $"Console background is '{result}' after asking the terminal for {queryTimer.ElapsedMilliseconds:N0} ms; answered: {answer != null}.",
             "itgencuy025",
             LoggingLevel.Debug,
-            elapsed: queryTimer.ElapsedMilliseconds);
+            durationMs: queryTimer.ElapsedMilliseconds);
 
         return result;
     }

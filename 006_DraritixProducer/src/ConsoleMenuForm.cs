@@ -5,6 +5,7 @@ using Draritix.Producer.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 /// <summary>
 /// Represents a menu in a console program.
@@ -177,7 +178,7 @@ public class ConsoleMenuForm : ConsoleForm
             }
             else if (String.Equals(answer, "C", StringComparison.OrdinalIgnoreCase))
             {
-                GenericUIHelper.UserInteraction.HardExitApplication(owner, executionOptions, "itgencmm004", "Exit application from menu.");
+                GenericUIHelper.UserInteraction.HardExitApplication(owner, executionOptions, "itgencmm004", "Exit application from menu.", 0, null);
             }
             else if (answer == string.Empty)
             {

@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using Draritix.Basics;
 
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -117,7 +118,7 @@ public static class ConsoleSignalHandler
                 $"Installed the signal handler with a stop budget of {STOP_BUDGET_MS:N0} ms and a second-signal window of {SECOND_SIGNAL_WINDOW_MS:N0} ms.",
                 "itgensig001",
                 Basics.LoggingLevel.Debug,
-                millisecondsDuration: STOP_BUDGET_MS);
+                durationMs: STOP_BUDGET_MS);
         }
     }
 
@@ -152,8 +153,8 @@ public static class ConsoleSignalHandler
                 $"Registration for the signal '{posixSignal}' failed with: {exception}. Continue without handling that signal on this platform.",
                 "itgensig021",
                 Basics.LoggingLevel.Debug,
-                logEventIdTags: LoggingTags.ExceptionHandlingTags,
-                associatedHelp: posixSignal.ToString());
+                loggingTags: LoggingTags.ExceptionHandlingTags,
+                addInfo: posixSignal.ToString());
         }
     }
 
@@ -268,9 +269,9 @@ public static class ConsoleSignalHandler
                 $"Received '{signal}' within {SIGNAL_COALESCE_MS:N0} ms of the previous signal; taken as the same interruption reported twice and not as a further request.",
                 "itgensig004",
                 Basics.LoggingLevel.Debug,
-                signalSequenceNumber: signalCount,
-                millisecondsElapsed: SIGNAL_COALESCE_MS,
-                associatedHelp: signal);
+                counter: signalCount,
+                elapsedMilliseconds: SIGNAL_COALESCE_MS,
+                addInfo: signal);
             return;
         }
 
@@ -291,8 +292,8 @@ public static class ConsoleSignalHandler
                 "Received '" + signal + "' while already stopping; end the run now without finishing the clean-up.",
                 "itgensig003",
                 Basics.LoggingLevel.Warning,
-                signalSequenceNumber: signalCount,
-                associatedHelp: signal);
+                counter: signalCount,
+                addInfo: signal);
 
             Report(
                 owner,
@@ -314,9 +315,9 @@ public static class ConsoleSignalHandler
             $"Received '{signal}' more than {SECOND_SIGNAL_WINDOW_MS:N0} ms after the first signal; the run is already stopping and the signal is ignored.",
             "itgensig020",
             Basics.LoggingLevel.Warning,
-            signalSequenceNumber: signalCount,
-            millisecondsElapsed: SECOND_SIGNAL_WINDOW_MS,
-            associatedHelp: signal);
+            counter: signalCount,
+            elapsedMilliseconds: SECOND_SIGNAL_WINDOW_MS,
+            addInfo: signal);
     }
 
     private static void WriteStopping(GlobalState owner, ExecutionOptions executionOptions, string signal, int exitCode, string reportingEventId)
@@ -327,9 +328,9 @@ public static class ConsoleSignalHandler
             $"Received '{signal}'; stop the run in an orderly fashion within {STOP_BUDGET_MS:N0} ms and end with exit code {exitCode:N0}.",
             reportingEventId,
             Basics.LoggingLevel.Warning,
-            millisecondsDuration: STOP_BUDGET_MS,
-            associatedHelp: signal,
-            firstTokenInteger: exitCode);
+            durationMs: STOP_BUDGET_MS,
+            addInfo: signal,
+            numericValue1: exitCode);
 
         Report(
             owner,
@@ -359,7 +360,7 @@ public static class ConsoleSignalHandler
                 $"Requesting cancellation failed with: {exception}. Continue stopping; the run will be ended by the watchdog when it does not stop by itself.",
                 "itgensig015",
                 Basics.LoggingLevel.Warning,
-                logEventIdTags: LoggingTags.ExceptionHandlingTags);
+                loggingTags: LoggingTags.ExceptionHandlingTags);
         }
 
         try
@@ -374,7 +375,7 @@ public static class ConsoleSignalHandler
                 $"Requesting the process-wide shutdown failed with: {exception}. Continue stopping; the run will be ended by the watchdog when it does not stop by itself.",
                 "itgensig019",
                 Basics.LoggingLevel.Warning,
-                logEventIdTags: LoggingTags.ExceptionHandlingTags);
+                loggingTags: LoggingTags.ExceptionHandlingTags);
         }
 
         // The watchdog starts before the child processes are killed, because that killing may wait
@@ -397,7 +398,7 @@ public static class ConsoleSignalHandler
                     $"Ended {killedFamilyCount:N0} child process trees started by the run.",
                     "itgensig009",
                     Basics.LoggingLevel.Warning,
-                    signalSequenceNumber: killedFamilyCount);
+                    count: killedFamilyCount);
             }
         }
         catch (Exception exception)
@@ -408,7 +409,7 @@ public static class ConsoleSignalHandler
                 $"Ending the child processes of the run failed with: {exception}. Continue stopping without them.",
                 "itgensig016",
                 Basics.LoggingLevel.Warning,
-                logEventIdTags: LoggingTags.ExceptionHandlingTags);
+                loggingTags: LoggingTags.ExceptionHandlingTags);
         }
     }
 
@@ -436,8 +437,8 @@ public static class ConsoleSignalHandler
                             $"The run did not stop within the budget of {STOP_BUDGET_MS:N0} ms after the signal; end it now with exit code {exitCode:N0}.",
                             "itgensig008",
                             Basics.LoggingLevel.Warning,
-                            firstTokenInteger: exitCode,
-                            millisecondsDuration: STOP_BUDGET_MS);
+                            numericValue1: exitCode,
+                            durationMs: STOP_BUDGET_MS);
                     }
                     catch (Exception)
                     {
@@ -493,7 +494,7 @@ public static class ConsoleSignalHandler
                     $"The run was already closing down; end the process now with exit code {exitCode:N0} without finishing the clean-up.",
                     "itgensig011",
                     Basics.LoggingLevel.Warning,
-                    firstTokenInteger: exitCode);
+                    numericValue1: exitCode);
 
                 DraritixTrace.ForceFlush(owner, executionOptions, true);
             }
@@ -532,7 +533,7 @@ public static class ConsoleSignalHandler
                 $"End the run with exit code {exitCode:N0}.",
                 "itgensig022",
                 Basics.LoggingLevel.Warning,
-                firstTokenInteger: exitCode);
+                numericValue1: exitCode);
         }
         catch (Exception)
         {
@@ -552,7 +553,7 @@ public static class ConsoleSignalHandler
                     $"Ending the run through the host failed with: {exception}. End the process directly instead.",
                     "itgensig017",
                     Basics.LoggingLevel.Error,
-                    logEventIdTags: LoggingTags.ExceptionHandlingTags);
+                    loggingTags: LoggingTags.ExceptionHandlingTags);
             }
             catch (Exception)
             {
@@ -591,7 +592,7 @@ public static class ConsoleSignalHandler
                     $"Reporting the signal to the user failed with: {exception}. Continue stopping the run.",
                     "itgensig018",
                     Basics.LoggingLevel.Warning,
-                    logEventIdTags: LoggingTags.ExceptionHandlingTags);
+                    loggingTags: LoggingTags.ExceptionHandlingTags);
             }
             catch (Exception)
             {

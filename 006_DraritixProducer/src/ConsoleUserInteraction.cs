@@ -8,6 +8,7 @@ using System.Threading;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -186,7 +187,7 @@ namespace Draritix.Producer
         messageCode,
         LoggingLevel.Info,
         naturalKey: naturalKey,
-        messageId: messageId?.ToString());
+        msgId: messageId?.ToString());
 
       string message = BuildMessageLine(owner, executionOptions, messageTxt, messageType, messageCode, kindRequest, naturalKey);
 
@@ -256,8 +257,7 @@ namespace Draritix.Producer
           executionOptions,
           message,
           PrefixHeadlessWithTimestamp,
-          alwaysEmitMessage: true,
-          isStandardError: isForStandardError);
+          toStandardError: isForStandardError);
       }
       else
       {
@@ -266,9 +266,8 @@ namespace Draritix.Producer
           executionOptions,
           message,
           PrefixInteractiveWithTimestamp,
-          alwaysEmitMessage: true,
-          color: color,
-          isStandardError: isForStandardError);
+          consoleColor: color,
+          toStandardError: isForStandardError);
       }
     }
 
@@ -279,11 +278,11 @@ namespace Draritix.Producer
     {
       if (HeadlessUserInterface)
       {
-        ConsoleUtility.Print(owner, executionOptions, details, PrefixHeadlessWithTimestamp, alwaysEmitMessage: true, isStandardError: true);
+        ConsoleUtility.Print(owner, executionOptions, details, PrefixHeadlessWithTimestamp, toStandardError: true);
       }
       else
       {
-        ConsoleUtility.Print(owner, executionOptions, details, PrefixInteractiveWithTimestamp, alwaysEmitMessage: true, color: ConsoleColor.Gray, isStandardError: true);
+        ConsoleUtility.Print(owner, executionOptions, details, PrefixInteractiveWithTimestamp, consoleColor: ConsoleColor.Gray, toStandardError: true);
       }
     }
 
@@ -297,12 +296,12 @@ namespace Draritix.Producer
       {
         if (!ConsoleUtility.GetIsSilent())
         {
-          ConsoleUtility.Print(owner, executionOptions, question, PrefixHeadlessWithTimestamp, alwaysEmitMessage: true, isStandardError: false);
+          ConsoleUtility.Print(owner, executionOptions, question, PrefixHeadlessWithTimestamp, toStandardError: false);
         }
       }
       else
       {
-        ConsoleUtility.Print(owner, executionOptions, question, PrefixInteractiveWithTimestamp, alwaysEmitMessage: true, color: ConsoleColor.White, isStandardError: false);
+        ConsoleUtility.Print(owner, executionOptions, question, PrefixInteractiveWithTimestamp, consoleColor: ConsoleColor.White, toStandardError: false);
       }
     }
 
@@ -343,7 +342,7 @@ namespace Draritix.Producer
         messageCode,
         LoggingLevel.Info,
         naturalKey: naturalKey,
-        messageId: messageId?.ToString());
+        msgId: messageId?.ToString());
 
       string message = BuildMessageLine(owner, executionOptions, messageText, messageType, messageCode, kindRequest, naturalKey);
 
@@ -418,7 +417,7 @@ namespace Draritix.Producer
         messageCode,
         LoggingLevel.Info,
         naturalKey: naturalKey,
-        messageId: messageId?.ToString());
+        msgId: messageId?.ToString());
 
       // Headless mode skips the prompt suffix and the read loop, and returns defaultDecision.
       bool hasInteractiveUserInterface =
@@ -585,7 +584,7 @@ namespace Draritix.Producer
         messageCode,
         LoggingLevel.Info,
         naturalKey: naturalKey,
-        messageId: messageId?.ToString());
+        msgId: messageId?.ToString());
 
       bool hasInteractiveUserInterface =
         HeadlessUserInterface == false;
@@ -766,7 +765,7 @@ namespace Draritix.Producer
         messageCode,
         LoggingLevel.Info,
         naturalKey: naturalKey,
-        messageId: messageId?.ToString());
+        msgId: messageId?.ToString());
 
       StringBuilder messageLine = new StringBuilder(BuildMessageLine(owner, executionOptions, messageTxt, messageType, messageCode, kindRequest, naturalKey));
 
@@ -1007,8 +1006,7 @@ namespace Draritix.Producer
           LoggingLevel level = errorDialogInformation.ExceptionRaised?.GetLoggingLevel(
             owner,
             executionOptions,
-            true,
-            LoggingLevel.Failure) ?? LoggingLevel.Failure;
+            true) ?? LoggingLevel.Failure;
 
           // In headless mode, details are printed only for levels that are not NONE, INFO or ALL,
           // and never for user validation errors. Anything else only gets the one-line message
@@ -1263,9 +1261,8 @@ namespace Draritix.Producer
 
       try
       {
-        DataCacheTextForm dialog = new DataCacheTextForm(owner, executionOptions);
-
-        dialog.Show(owner, executionOptions);
+        // The data cache (DataCacheTextForm) is not in this build.
+        ReportMessage(owner, executionOptions, null, "The data cache is not available.", null, null, MessageType.Warning, "itgencun047");
       }
       catch (Exception ex)
       {
@@ -1402,7 +1399,7 @@ namespace Draritix.Producer
         owner, executionOptions, title,
         messageCode,
         LoggingLevel.Info,
-        messageId: messageId?.ToString());
+        msgId: messageId?.ToString());
 
       // The title is the only text shown. The kind of request and the natural key are passed as
       // null.
@@ -1417,8 +1414,7 @@ namespace Draritix.Producer
             executionOptions,
             message,
             PrefixHeadlessWithTimestamp,
-            alwaysEmitMessage: true,
-            isStandardError: false);
+            toStandardError: false);
         }
         else
         {
@@ -1427,9 +1423,8 @@ namespace Draritix.Producer
             executionOptions,
             message,
             PrefixInteractiveWithTimestamp,
-            alwaysEmitMessage: true,
-            color: ConsoleColor.Gray,
-            isStandardError: false);
+            consoleColor: ConsoleColor.Gray,
+            toStandardError: false);
         }
 
         OnLogMessage(
@@ -1717,7 +1712,7 @@ namespace Draritix.Producer
 
       // DataContext.CurrentNullable allows exiting before a data context exists. In that case a
       // null connection manager is passed.
-      BaseSystemHelper.Exit(owner, executionOptions, exitCode, ex, HeadlessUserInterface, DataContext.CurrentNullable?.GetConnectionManager(owner, executionOptions));
+      BaseSystemHelper.Exit(owner, executionOptions, exitCode, ex, HeadlessUserInterface, DataContextBase.GetCurrentNullable(owner, executionOptions)?.GetConnectionManager(owner, executionOptions));
     }
 
     public override void Initialize(GlobalState owner, ExecutionOptions executionOptions, object masterApplication, GlobalState defaultOwner)

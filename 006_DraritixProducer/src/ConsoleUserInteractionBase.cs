@@ -5,6 +5,7 @@ using System.Text;
 using Draritix.Data;
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -405,8 +406,8 @@ namespace Draritix.Producer
                 owner,
                 executionOptions,
                 messageCode, 
-                MessageType.TextMessage,
-                text: usageInstructions));
+                MessageType.Information,
+                messageText: usageInstructions));
         }
 
         #endregion
@@ -484,19 +485,14 @@ namespace Draritix.Producer
             switch (loggingLevel)
             {
                 case LoggingLevel.Error:
-                    return MessageType.ErrorMessage;
+                    return MessageType.Error;
                 case LoggingLevel.Info:
                 case LoggingLevel.Warning:
                 case LoggingLevel.Failure:
                 case LoggingLevel.Debug:
-                    return MessageType.TextMessage;
-                case LoggingLevel.Debug:
-                    return MessageType.TraceMessage;
-                case LoggingLevel.Debug:
-                    return MessageType.Request;
-                case LoggingLevel.Failure:
+                    return MessageType.Information;
                 default:
-                    return MessageType.Unknown;
+                    return MessageType.Information;
             }
         }
 

@@ -539,7 +539,7 @@ public class ConsoleUtility
       // The connection manager is found only when the current context is a DataContextBase;
       // otherwise null is passed on.
       var connectionManager =
-        (DataContext.CurrentNullable as DataContextBase)?.GetConnectionManager(
+        DataContextBase.GetCurrentNullable(owner, executionOptions)?.GetConnectionManager(
           owner,
           executionOptions);
 

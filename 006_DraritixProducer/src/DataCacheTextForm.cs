@@ -5,6 +5,7 @@ using JetBrains.Annotations;
 using Draritix.Data;
 using Draritix.Data.Providers.DataCache;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 

@@ -5,6 +5,7 @@ using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -160,7 +161,7 @@ public static class DataContainerLists
                     displayDefaultValue = "***";
                     break;
 
-                case ProviderAttributeValueDisplaySecurityLevel.Nothing:
+                case ProviderAttributeValueDisplaySecurityLevel.Obfuscate:
 
                     displayValue = null;
                     displayDefaultValue = null;
@@ -271,7 +272,7 @@ public static class DataContainerLists
 
         // Uses the cached partition list, so the table may lag behind the source until the cache
         // is refreshed.
-        var partitionInfo = provider.GetPartitionsCached(owner, executionOptions);
+        var partitionInfo = provider.GetPartitionsCached(owner, executionOptions, null);
 
         // A failed load or a missing result gives an empty table; the failure is not surfaced
         // here.
@@ -435,7 +436,7 @@ public static class DataContainerLists
             return new List<ReservedWordRow>();
         }
 
-        var reservedWords = provider.GetReservedWords(owner, executionOptions);
+        var reservedWords = provider.GetReservedWords(owner, executionOptions, null);
 
         // A null result from the provider is treated as having no reserved words.
         if (reservedWords is null)
@@ -529,7 +530,7 @@ public static class DataContainerLists
 
         // Iterates over a snapshot of the cache so concurrent additions or evictions do not break
         // the enumeration.
-        foreach (var pair in provider.HttpMemoryCacheElements.ToList())
+        foreach (var pair in provider.HttpFetchAndCacheStatistics.HttpMemoryResponseCache.ToList())
         {
             var cacheObject = pair.Value;
 
@@ -539,7 +540,7 @@ public static class DataContainerLists
                     cacheObject.Url,
                     cacheObject.Method,
                     cacheObject.Hits,
-                    cacheObject.HitsPerHour,
+                    (int)cacheObject.HitsPerHour,
                     cacheObject.FirstHitUtc,
                     cacheObject.LastHitUtc,
                     HttpHelper.DictionaryToStringAsUrlQueryString(owner, executionOptions, cacheObject.ResponseHeaders),

@@ -4,6 +4,8 @@ using System.Runtime.CompilerServices;
 using Draritix.Basics;
 
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
+using Translations = Draritix.Producer.Data.Translations;
 
 namespace Draritix.Producer;
 

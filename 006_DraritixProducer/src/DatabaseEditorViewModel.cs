@@ -9,6 +9,7 @@ using System.Windows.Input;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -561,7 +562,8 @@ namespace Draritix.Producer
                         providerName,
                         innerConnectionString,
                         true,
-                        false);
+                        false,
+                        null, null, Editability.Auto, Editability.Auto, null, null, null, null);
 
                 // A throwaway database with a fresh id wraps the test container, so the provider
                 // opens it without touching the edited definition.
@@ -615,7 +617,7 @@ namespace Draritix.Producer
                 // the outcome already reported.
                 try
                 {
-                    provider?.Close(Owner, ExecutionOptions);
+                    provider?.Close(Owner, ExecutionOptions, null);
                 }
                 catch (Exception exc)
                 {
@@ -723,7 +725,8 @@ namespace Draritix.Producer
                         null,
                         false,
                         true,
-                        NextAlias(Database, driverName));
+                        NextAlias(Database, driverName),
+                        null, Editability.Auto, Editability.Auto, null, null, null, null);
 
                 Database.DataContainers.Add(added);
 
@@ -1098,7 +1101,7 @@ namespace Draritix.Producer
         private void RefuseInvalidDefinition()
         {
             // An empty list means the definition is valid and the save goes ahead.
-            List<string> reasons = Database.GetInvalidReasons(Owner, ExecutionOptions);
+            List<string> reasons = Database.GetInvalidReasons(Owner, ExecutionOptions).ToList();
 
             if (reasons.Count == 0)
             {

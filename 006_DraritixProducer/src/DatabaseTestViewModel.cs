@@ -12,6 +12,7 @@ using Draritix.Data;
 using Draritix.Data.Cloud;
 using Draritix.Producer;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -186,7 +187,7 @@ public class DatabaseTestViewModel
           $"The icon of the driver '{dataContainer.ProviderName}' could not be loaded: {ex.Message}",
           "itgendbt002",
           LoggingLevel.Warning,
-          exceptionHandlerId: ex.GetNoExecutionOptionsHandlerId());
+          noExecutionOptionsHandlerId: ex.GetNoExecutionOptionsHandlerId());
       }
 
       var row= new TestRowViewModel(kind, label, icon)
@@ -227,7 +228,7 @@ public class DatabaseTestViewModel
       return;
     }
 
-    foreach (var resolvedContainerId in listedDataContainerList.SplitCsv())
+    foreach (var resolvedContainerId in listedDataContainerList.SplitCsv().SelectMany(field => field))
     {
       // Blank and '*' entries inside a list are skipped for the same reason, so "a, ,*,b" yields
       // only the children a and b.
@@ -326,7 +327,7 @@ public class DatabaseTestViewModel
       throw new ValidationException(Owner, ExecutionOptions, "itgendbt013", t.fenladex_dde_test_no_manager);
     }
 
-    var credentials= new Credentials(Owner, ExecutionOptions, dataContainer.DefaultUserLogonCode, dataContainer.DefaultPassword);
+    var credentials= new Credentials(Owner, ExecutionOptions, dataContainer.DefaultUserLogonCode, dataContainer.DefaultPassword, null);
 
     CloudDatabaseConnectionInfo cloudDatabaseConnectionInfo;
 
@@ -455,7 +456,7 @@ public class DatabaseTestViewModel
           $"The test connection of '{row.Label}' could not be closed: {ex.Message}",
           "itgendbt005",
           LoggingLevel.Warning,
-          exceptionHandlerId: ex.GetNoExecutionOptionsHandlerId());
+          noExecutionOptionsHandlerId: ex.GetNoExecutionOptionsHandlerId());
       }
     }
   }
@@ -515,7 +516,7 @@ public class DatabaseTestViewModel
                      LoggingLevel.Info,
                      null,
                      messageCode,
-                     exceptionHandlerId: ex.GetNoExecutionOptionsHandlerId());
+                     noExecutionOptionsHandlerId: ex.GetNoExecutionOptionsHandlerId());
                  }
                });
   }

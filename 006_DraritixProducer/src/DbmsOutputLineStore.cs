@@ -751,7 +751,7 @@ public sealed class DbmsOutputLineStore: IDbmsOutputLines, IDisposable
                 _executionOptions,
                 _executionOptions.PoolIdentityId,
                 "itgenqtl305",
-                ManagedFileTypes.TemporaryLogFile,
+                ManagedFileTypes.Log,
                 ManagedFileLifeCycle.Temporary(_owner, _executionOptions));
         }
         
@@ -765,7 +765,9 @@ public sealed class DbmsOutputLineStore: IDbmsOutputLines, IDisposable
                     _managedFileContext,
                     tempFileName,
                     readByteCount,
-                    exceptionOrNull: exceptionOrNull);
+                    null,
+                    exceptionOrNull,
+                    null, null, null, null, null, null, null, null);
                 
                 break;
             
@@ -777,7 +779,9 @@ public sealed class DbmsOutputLineStore: IDbmsOutputLines, IDisposable
                     _managedFileContext,
                     tempFileName,
                     writeByteCount,
-                    exceptionOrNull: exceptionOrNull);
+                    null,
+                    exceptionOrNull,
+                    null, null, null, null, null, null, null, null);
                 
                 break;
             
@@ -788,7 +792,8 @@ public sealed class DbmsOutputLineStore: IDbmsOutputLines, IDisposable
                     sqlExecutionStep: null,
                     _managedFileContext,
                     tempFileName,
-                    exceptionOrNull: exceptionOrNull);
+                    exceptionOrNull,
+                    null, null, null, null, null, null, null, null);
                 
                 break;
         }

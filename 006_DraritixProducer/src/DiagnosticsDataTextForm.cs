@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using Draritix.Basics;
 using JetBrains.Annotations;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
+using Translations = Draritix.Producer.Data.Translations;
 
 namespace Draritix.Producer;
 
@@ -57,7 +59,7 @@ public class DiagnosticsDataTextForm : ConsoleMenuForm
       new List<Tuple<string, string>>
       {
         new Tuple<string, string>(DataContext.Current.Translations.fenladex_translations,
-                                  $"{Translations.GetTranslationCountDefaultLanguage(owner, executionOptions):N0}")
+                                  $"{Helpers.Translations.GetTranslationCountDefaultLanguage(owner, executionOptions):N0}")
       };
 
     foreach (Tuple<string, string> item in items)

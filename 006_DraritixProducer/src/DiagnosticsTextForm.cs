@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -39,7 +40,7 @@ namespace Draritix.Producer
                           ),
                         new Tuple<string, string>(
                             DataContext.Current.Translations.fenladex_build_configuration
-                          , AssemblyInfo.GetTopLevelAssemblyInformation(owner, executionOptions)?.BuildConfiguration
+                          , AssemblyInfo.GetTopLevelAssemblyInformation(owner, executionOptions)?.Configuration
                           ),
                         new Tuple<string, string>(
                             DataContext.Current.Translations.fenladex_microsoft_office,
@@ -82,7 +83,7 @@ namespace Draritix.Producer
                             BaseSystemHelper.GetPhysicalMemoryInBytes(owner, executionOptions) is {} physicalMemoryInByte
                                 ? StringifyFormat.FormatSafe(
                                     DataContext.Current.Translations.fenladex_nr_of_gigabyte_with_postfix,
-                                    ApplicationHelper.FormatPhysicalMemoryPdmGbDescription(physicalMemoryInByte))
+                                    ApplicationHelper.FormatPhysicalMemoryGb(physicalMemoryInByte))
                                 : DataContext.Current.Translations.fenladex_unknown
                           ),
                         new Tuple<string, string>(

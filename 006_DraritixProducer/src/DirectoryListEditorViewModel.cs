@@ -6,6 +6,7 @@ using System.Windows.Input;
 
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -202,13 +203,13 @@ public class DirectoryListEditorViewModel
 
         if (isFileList)
         {
-            foreach (string path in host.ChooseOpenFiles(TitleText))
+            foreach (string path in host.ChooseOpenFiles(TitleText, null, null))
                 AddWhenAbsent(path);
 
             return;
         }
 
-        string path2 = host.ChooseFolder(TitleText);
+        string path2 = host.ChooseFolder(TitleText, null);
 
         if (!string.IsNullOrEmpty(path2))
             AddWhenAbsent(path2);

@@ -255,11 +255,11 @@ public sealed class DiscoveryMerger(GlobalState owner, ExecutionOptions executio
         // Mark discovered databases for DDE.
 
         if (markDiscovered)
-            defined.MarkDiscovered(owner, executionOptions);
+            defined.MarkDiscovered(owner, executionOptions, UtilityBaseCore.Current.DiscoveryVersion);
 
         // The file is written even when every group was skipped, which leaves it without any
         // group.
-        defined.Save(owner, executionOptions, fileNamePath, null, false);
+        defined.Save(owner, executionOptions, fileNamePath, null);
 
         return written;
     }

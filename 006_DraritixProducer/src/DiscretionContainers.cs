@@ -7,6 +7,8 @@ using Draritix.Basics;
 using Draritix.Data;
 
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
+using Translations = Draritix.Producer.Data.Translations;
 
 namespace Draritix.Producer;
 
@@ -183,7 +185,7 @@ public static class DiscretionContainers
 
             // An unmasked kind reads "visible"; a masked one names the party that masks it.
             String note
-                = state == DiscretionKindState.Unmasked
+                = state == DiscretionKindState.Shown
                     ? Translate("fenladex_ddv_word_visible", "visible")
                     : DiscretionView.GetPartyWord(Translate, view.GetMaskingParty(kind));
 
@@ -193,7 +195,7 @@ public static class DiscretionContainers
                 ,   level
                 ,   DiscretionView.GetKindLabel(Translate, kind)
                 ,   note
-                ,   state == DiscretionKindState.InRange
+                ,   state == DiscretionKindState.MaskedByOther
                 ,   view.IsMovable && (level <= view.Ceiling)
                 )
             );
@@ -223,7 +225,7 @@ public static class DiscretionContainers
         // The lock line names a kind label when the ceiling is 2 or more, the kind being the
         // ceiling minus 2, so a ceiling of 3 shows the label of kind 1; below 2 the level name is
         // shown instead.
-        if (view.LockParty != DiscretionParty.None)
+        if (view.LockParty != DiscretionParty.Nobody)
         {
             result.Add(
                 StringifyFormat.FormatSafe(
@@ -283,7 +285,7 @@ public static class DiscretionContainers
                               ,   String.Empty
                               };
 
-        if (view.LockParty != DiscretionParty.None)
+        if (view.LockParty != DiscretionParty.Nobody)
         {
             result.Add(
                 StringifyFormat.FormatSafe(
@@ -317,7 +319,7 @@ public static class DiscretionContainers
 
         // A request can only be asked for when a party holds the lock; the caller uses canAsk to
         // offer copying one.
-        canAsk = view.LockParty != DiscretionParty.None;
+        canAsk = view.LockParty != DiscretionParty.Nobody;
 
         if (canAsk)
         {

@@ -3,6 +3,7 @@ using System;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -40,7 +41,7 @@ public sealed class UtilityDiscoveryEnvironment :
         // DataContext.Current must be a DataContextBase or the cast throws.
         var cm = ((DataContextBase)DataContext.Current).GetConnectionManager(owner, executionOptions);
 
-        return cm.DiscoverAsync(owner, executionOptions);
+        return cm.DiscoverAsync(owner, executionOptions).ToArray();
     }
 
     public SerializableDatabaseGroup[] GetExistingGroups(GlobalState owner, ExecutionOptions executionOptions)

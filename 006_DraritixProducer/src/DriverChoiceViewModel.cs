@@ -4,6 +4,8 @@ using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
+using Translations = Draritix.Producer.Data.Translations;
 
 namespace Draritix.Producer;
 
@@ -235,7 +237,7 @@ public class DriverChoiceViewModel(string name, string label, object? icon, bool
     {
         // The order decides which single reason shows: a cloud-only driver shows that even when
         // unlicensed or unregistered.
-        if (knownProvider is { Connectivity: ProviderConnectivity.CloudOnly })
+        if (knownProvider is { Connectivity: ProviderConnectivity.Cloud })
             return WithFallback(translations?.fenladex_dde_driver_cloud_only, "Requires Credentials Server");
 
         if (!licensed)

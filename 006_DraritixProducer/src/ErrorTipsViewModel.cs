@@ -21,7 +21,7 @@ namespace Draritix.Producer
             IsQuestion = DataUtility.ConvertToBoolean(owner, executionOptions, isQuestion.ToString());
             HasAnswer = DataUtility.ConvertToBoolean(owner, executionOptions, hasAnswer.ToString());
 
-            var applicationName = Application.GetApplicationName(owner, executionOptions, applicationAssembly: null);
+            var applicationName = Application.GetApplicationName(owner, executionOptions, assembly: null);
             // Tracking parameters start with '?', so a uri that already carries a query would get
             // a second '?'. Application name and error code are URL-encoded; with errorCode "E1"
             // the term reads "utm_term=E1".

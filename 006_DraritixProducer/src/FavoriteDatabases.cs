@@ -5,6 +5,7 @@ using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -154,7 +155,7 @@ public static class FavoriteDatabases
                 }
 
                 pinnedEntryByFullName[fullName] =
-                    new FavoriteDatabaseEntry(FavoriteDatabaseKind.Pinned, definedDatabase, favoriteDatabase?.LastUsedUtc, starred: true);
+                    new FavoriteDatabaseEntry(FavoriteDatabaseKind.Pinned, definedDatabase, favoriteDatabase?.LastUsedUtc, true);
             }
 
             result.AddRange(
@@ -206,7 +207,7 @@ public static class FavoriteDatabases
                 }
 
                 result.Add(
-                    new FavoriteDatabaseEntry(FavoriteDatabaseKind.RecentlyUsed, recentDefinedDatabase, recentFavoriteDatabase.LastUsedUtc));
+                    new FavoriteDatabaseEntry(FavoriteDatabaseKind.RecentlyUsed, recentDefinedDatabase, recentFavoriteDatabase.LastUsedUtc, IsStarred(recentDefinedDatabase)));
             }
 
             DraritixTrace.WriteLine(
@@ -595,7 +596,7 @@ public static class FavoriteDatabases
     /// <param name="definedDatabase">             The defined database in question.</param>
     private static bool IsStarred(SerializableDatabase definedDatabase) =>
 
-        definedDatabase.Starred ?? false;
+        definedDatabase.Starred;
 
     private static Dictionary<string, SerializableDatabase> CreateDatabaseIndex(SerializableDefinedDatabases definedDatabases)
     {

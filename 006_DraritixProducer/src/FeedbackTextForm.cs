@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -29,10 +30,10 @@ namespace Draritix.Producer
                 executionOptions,
                 null,
                 DataContext.Current.Translations.fenladex_introduction_give_feedback,
-                userInteraction:  null,
-                tasks:            null,
+                null,
+                null,
                 MessageType.Information,
-                informationId:    "itgenftt001"
+                "itgenftt001"
               );
 
             // Each answer starts from the stored value, or null when there are no settings.
@@ -96,9 +97,10 @@ namespace Draritix.Producer
             QuestionResult? resultSendUsage = GenericUIHelper.AskQuestionYesNo(
                 owner,
                 executionOptions,
-                question: DataContext.Current.Translations.fenladex_send_feedback_to_draritix,
-                defaultResult: QuestionResult.Yes,
-                programName: "itgenftt002"
+                null,
+                DataContext.Current.Translations.fenladex_send_feedback_to_draritix,
+                defaultDecision: QuestionResult.Yes,
+                messageCode: "itgenftt002"
               );
 
             if (resultSendUsage == QuestionResult.Yes)

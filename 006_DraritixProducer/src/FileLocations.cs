@@ -72,7 +72,7 @@ public static class FileLocations
     /// </summary>
     private static string GetDraritixProductInformationalName(GlobalState cs, ExecutionOptions executionOptions, string removeFromName = "Draritix ")
     {
-        AssemblyUseInformation executingAssemblyInfo = AssemblyInfo.GetTopLevelAssemblyInformation(cs, executionOptions, false);
+        AssemblyInfo executingAssemblyInfo = AssemblyInfo.GetTopLevelAssemblyInformation(cs, executionOptions, false);
 
         // A missing top-level assembly gives null, which the caller then replaces with a fallback
         // name.
@@ -417,7 +417,7 @@ public static class FileLocations
         return
             Path.Combine(
                 GetDraritixProductInstallationDirectory(owner, executionOptions),
-                DRARITIX_PRODUCT_INSTALLATION_TRANSLATIONS + FileBasicUtility.GetNormalizedFileName(owner, executionOptions, languageCode, normalizeSpaces: false) + DRARITIX_PRODUCT_INSTALLATION_TRANSLATIONS_EXT
+                DRARITIX_PRODUCT_INSTALLATION_TRANSLATIONS + FileBasicUtility.GetNormalizedFileName(owner, executionOptions, languageCode, allowSpaces: true) + DRARITIX_PRODUCT_INSTALLATION_TRANSLATIONS_EXT
             );
     }
 
@@ -587,7 +587,7 @@ public static class FileLocations
         return
             FileUtility.GetTempFileName(
                 owner, executionOptions,
-                path ?? GetApplicationTempDirectory(owner, executionOptions), extension, proposal, overwrite: false,
+                path ?? GetApplicationTempDirectory(owner, executionOptions), extension, proposal, forceRequestedFileName: false,
                 register: register
             );
     }

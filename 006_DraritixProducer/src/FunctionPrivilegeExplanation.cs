@@ -1,6 +1,8 @@
 using System;
 
 using Draritix.Basics;
+using DataContext = Draritix.Producer.Data.DataContext;
+using Translations = Draritix.Producer.Data.Translations;
 
 namespace Draritix.Producer;
 

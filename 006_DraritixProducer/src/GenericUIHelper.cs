@@ -83,6 +83,195 @@ public static class GenericUIHelper
     }
 
     /// <summary>
+    /// Reports a message while the application starts: through the user interaction of the host
+    /// when there is one, else through the fallback, else on the standard error.
+    /// </summary>
+    public static void ReportMessageDuringBoot(
+        GlobalState        owner,
+        ExecutionOptions   executionOptions,
+        Guid?              messageId,
+        string             messageText,
+        string             kindRequest,
+        string             naturalKey,
+        MessageType        messageType,
+        string             messageCode,
+        IUserInteraction   userInteractionFallback)
+    {
+        IUserInteraction userInteraction = UserInteraction ?? userInteractionFallback;
+
+        if (userInteraction == null)
+        {
+            Console.Error.WriteLine(string.IsNullOrEmpty(messageCode) ? messageText : messageCode + ": " + messageText);
+
+            return;
+        }
+
+        userInteraction.ReportMessage(owner, executionOptions, messageId, messageText, kindRequest, naturalKey, messageType, messageCode);
+    }
+
+    /// <summary>
+    /// Shows the user the messages of Customer Service for the event, such as
+    /// <see cref="UserMessageEventTypes.AfterLogon"/>; nothing happens without a data context or
+    /// without messages.
+    /// </summary>
+    public static void ShowUserMessages(GlobalState owner, ExecutionOptions executionOptions, string userMessageEventType)
+    {
+        UserMessages userMessages = Draritix.Data.DataContextBase.GetCurrentNullable(owner, executionOptions)?.Error.GetUserMessages(owner, executionOptions, userMessageEventType);
+
+        if (userMessages?.Messages is { Count: > 0 } messages)
+        {
+            UserInteraction.ReportUserMessages(owner, executionOptions, messages);
+        }
+    }
+
+    /// <summary>
+    /// Collects the garbage of all generations and reports the memory in use before and after.
+    /// </summary>
+    public static void ShowGarbageCollectionResults(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        long before = GC.GetTotalMemory(false);
+
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        GC.Collect();
+
+        long after = GC.GetTotalMemory(true);
+
+        ReportMessage(owner, executionOptions, null, $"Memory in use before garbage collection: {before:N0} bytes; after: {after:N0} bytes; freed: {before - after:N0} bytes.", messageCode: "itgenguh001");
+    }
+
+    /// <summary>
+    /// The label of a data provider in a menu: its name, with an underscore doubled so it is not
+    /// read as the access key of the menu.
+    /// </summary>
+    public static string GetAccessibleProviderLabel(GlobalState owner, ExecutionOptions executionOptions, Draritix.Data.IDataProvider dataProvider)
+    {
+        return dataProvider?.Name?.Replace("_", "__");
+    }
+
+    /// <summary>
+    /// Opens a file or a URL with the program the operating system associates with it, optionally
+    /// waiting until that program ends.
+    /// </summary>
+    public static void OpenFile(GlobalState owner, ExecutionOptions executionOptions, string fileName, string arguments, bool waitForExit)
+    {
+        var startInfo = new System.Diagnostics.ProcessStartInfo(fileName) { UseShellExecute = true };
+
+        if (!string.IsNullOrEmpty(arguments))
+        {
+            startInfo.Arguments = arguments;
+        }
+
+        using System.Diagnostics.Process process = System.Diagnostics.Process.Start(startInfo);
+
+        if (waitForExit)
+        {
+            process?.WaitForExit();
+        }
+    }
+
+    /// <summary>
+    /// Runs a command of the operating system and waits for it to end, at most
+    /// <paramref name="maximumDurationMs"/> when given; a command that runs longer is ended with
+    /// the processes it started and raises an error. Unless <paramref name="suppressOutput"/> is
+    /// set, the standard output and error are captured.
+    /// </summary>
+    public static void RunOsCommand(
+        GlobalState        owner,
+        ExecutionOptions   executionOptions,
+        bool               displayCommandPrompt,
+        int?               maximumDurationMs,
+        string             command,
+        string             arguments,
+        string             workingDirectory,
+        bool               suppressOutput,
+        ref int?           exitCode,
+        ref string         standardOutputCaptured,
+        ref string         standardErrorCaptured,
+        ref bool           logCaptureEnabled)
+    {
+        var startInfo =
+            new System.Diagnostics.ProcessStartInfo(command, arguments ?? string.Empty)
+            {
+                UseShellExecute = false,
+                CreateNoWindow = !displayCommandPrompt,
+                RedirectStandardOutput = !suppressOutput,
+                RedirectStandardError = !suppressOutput
+            };
+
+        if (!string.IsNullOrEmpty(workingDirectory))
+        {
+            startInfo.WorkingDirectory = workingDirectory;
+        }
+
+        using System.Diagnostics.Process process = System.Diagnostics.Process.Start(startInfo);
+
+        BaseSystemHelper.RegisterChildProcess(owner, executionOptions, process);
+
+        try
+        {
+            System.Threading.Tasks.Task<string> standardOutput = suppressOutput ? null : process.StandardOutput.ReadToEndAsync();
+            System.Threading.Tasks.Task<string> standardError = suppressOutput ? null : process.StandardError.ReadToEndAsync();
+
+            if (!process.WaitForExit(maximumDurationMs is > 0 ? maximumDurationMs.Value : System.Threading.Timeout.Infinite))
+            {
+                BaseSystemHelper.KillProcessTree(owner, executionOptions, process, 5_000);
+
+                throw new ValidationException(owner, executionOptions, "itgenguh002", $"The command '{command}' did not end within {maximumDurationMs:N0} ms and was ended.");
+            }
+
+            process.WaitForExit();
+
+            exitCode = process.ExitCode;
+
+            if (!suppressOutput)
+            {
+                standardOutputCaptured = standardOutput.Result;
+                standardErrorCaptured = standardError.Result;
+                logCaptureEnabled = true;
+            }
+        }
+        finally
+        {
+            BaseSystemHelper.DeregisterChildProcess(owner, executionOptions, process);
+        }
+    }
+
+    /// <summary>
+    /// Warms up in the background what the first use needs, such as the generic messages of Customer Service; a
+    /// failure is traced and the start goes on.
+    /// </summary>
+    public static void WarmUpInBackground(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            try
+            {
+                string draretro = Draritix.Basics.DraretroUtility.GetDraretro(owner, executionOptions);
+
+                CustomerServiceClientUtility.GetGenericMessagesCached(owner, executionOptions, draretro, Draritix.Data.IuidUtility.GetIuid(owner, executionOptions, null, null, draretro));
+            }
+            catch (Exception e)
+            {
+                DraritixTrace.WriteLine(owner, executionOptions, $"Could not warm up in the background due to {e.ToStringWithData(owner, executionOptions)}.", "itgenguh003", LoggingLevel.Error);
+            }
+        });
+    }
+
+    /// <summary>
+    /// The text of a status change to show the user: the message or exception it carries, else the name of its
+    /// event type.
+    /// </summary>
+    public static string GetEventUserText(GlobalState owner, ExecutionOptions executionOptions, Draritix.Data.StatusChangeEventArgs statusChangeEventArgs)
+    {
+        object data = statusChangeEventArgs.Data;
+
+        string text = data is Exception exception ? exception.Message : data?.ToString();
+
+        return string.IsNullOrEmpty(text) ? statusChangeEventArgs.EventType.ToString() : text;
+    }
+
+    /// <summary>
     /// Stops the application, as when its licence does not allow it to run.
     /// </summary>
     public static void DisableApplication(GlobalState owner, ExecutionOptions executionOptions, string messageCode)

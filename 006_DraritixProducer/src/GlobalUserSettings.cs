@@ -85,7 +85,7 @@ namespace Draritix.Producer
       }
     }
     
-    private IComparer comparer = GenericDataComparer.GetComparer();
+    private IComparer comparer = GenericDataComparer.GetComparer(false);
 
     #region Constructor
 
@@ -95,7 +95,7 @@ namespace Draritix.Producer
       // _executionOptions on. Loading happens after this constructor, so the values copied from
       // the installation user data are replaced by whatever the file holds.
       _owner = GlobalState.ForAuto();
-      _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_owner);
+      _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_owner, null);
 
       dict = new Dictionary<string, object>();
 
@@ -219,11 +219,11 @@ namespace Draritix.Producer
           // replaced: _currentGlobalUserSettings stays null and the check after this block throws
           // DraritixSystemException. The next call to GetCurrent then tries to load the file
           // again.
-          if (ErrorConstants.IsTransientException(owner, executionOptions, ex))
+          if (FailureClassifier.IsTransient(owner, executionOptions, ex))
           {
             mustRecord = false;        // We assume that since not all timeouts are automatically transient when wrapping another exception during handling.
           }
-          else if (ErrorConstants.IsTransientException(owner, executionOptions, ex?.InnerException))
+          else if (FailureClassifier.IsTransient(owner, executionOptions, ex?.InnerException))
           {
             mustRecord = false;        // See previous comment
           }
@@ -272,11 +272,11 @@ namespace Draritix.Producer
 
               FileBasicUtility.WriteAllTextToFile(owner, executionOptions, corruptSettingsErrorReason, stackTrace);            // The error containing file is user readable, the broken settings file not.
 
-              _currentGlobalUserSettings.AuditEvents.RegisterEvent(owner, executionOptions, TelemetryConstants.ProducerBaseDataHubLogSettingsCopiedAfterCorruption, $"File repaired on corruption, broken file '{corruptSettingsCopy}', error: {ex}");
+              _currentGlobalUserSettings.AuditEvents.RegisterEvent(owner, executionOptions, TelemetryConstants.ProducerBaseDataHubLogSettingsCopiedAfterCorruption, $"File repaired on corruption, broken file '{corruptSettingsCopy}', error: {ex}", false);
             }
             else
             {
-              _currentGlobalUserSettings.AuditEvents.RegisterEvent(owner, executionOptions, TelemetryConstants.ProducerBaseDataHubLogSettingsCorruptedWhenLoading, $"File repaired on corruption, error: {ex}");
+              _currentGlobalUserSettings.AuditEvents.RegisterEvent(owner, executionOptions, TelemetryConstants.ProducerBaseDataHubLogSettingsCorruptedWhenLoading, $"File repaired on corruption, error: {ex}", false);
             }
 
             // The fresh settings are written right away so that the next start loads a readable
@@ -333,7 +333,7 @@ namespace Draritix.Producer
       // SettingsChanged is not set and no audit event is written.
       if (this.SettingChanging != null)
       {
-        SettingChangingEventArgs ev = new SettingChangingEventArgs(owner, executionOptions, property, newValue);
+        SettingChangingEventArgs ev = new SettingChangingEventArgs(owner, executionOptions, property, newValue, false);
         this.SettingChanging(this, ev);
         if (ev.Cancel)
         {

@@ -6,6 +6,7 @@ using System.Windows.Input;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -93,7 +94,7 @@ public class GroupEditorViewModel : AsyncNotifyViewModel
             }
             catch (Exception ex)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"The group '{groupName}' could not be read from '{filePath}': {ex.Message}", "itgengre013", LoggingLevel.Warning, exception: ex);
+                DraritixTrace.WriteLine(owner, executionOptions, $"The group '{groupName}' could not be read from '{filePath}': {ex.Message}", "itgengre013", LoggingLevel.Warning, errorException: ex);
             }
         }
     }

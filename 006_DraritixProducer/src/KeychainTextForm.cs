@@ -5,6 +5,7 @@ using System.Linq;
 using Draritix.Basics;
 using Draritix.Data.Providers;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -220,10 +221,10 @@ namespace Draritix.Producer
       ConsoleUtility.PrintHeader(
           owner,
           executionOptions,
-                  title            : DataContext.Current.Translations.fenladex_statistics,
-          prefixWithTimestamp: prefixWithTimestamp,
-          newLine            : true,
-          programName        : programName
+                  msg              : DataContext.Current.Translations.fenladex_statistics,
+          includeNow         : prefixWithTimestamp,
+          appendNewLine      : true,
+          msgCode            : programName
         );
 
       Draritix.Data.CredentialsCacheStatistics stats = UserSettings.GetCredentialsCache(owner, executionOptions)
@@ -266,7 +267,7 @@ namespace Draritix.Producer
             nameValue.name,
             nameValue.value
           ),
-          programName: "itgenktm011"
+          msgCode: "itgenktm011"
         );
       }
     }

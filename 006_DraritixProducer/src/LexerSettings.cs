@@ -3,6 +3,7 @@ using Draritix.Producer.Data;
 
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 

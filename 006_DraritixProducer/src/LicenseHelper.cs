@@ -8,6 +8,7 @@ using Draritix.Data;
 using Draritix.Producer.Data;
 using LicenseUtility = Draritix.Basics.LicenseUtility;
 using Convert = System.Convert;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -411,9 +412,9 @@ public static class LicenseHelper
           LicenceKeyResolver.Choose(
             owner,
             executionOptions,
-            () => string.IsNullOrEmpty(LicenseKeyExternalProvided)
+            [() => string.IsNullOrEmpty(LicenseKeyExternalProvided)
               ? null
-              : new LicenceKeyCandidate(LicenseKeyExternalProvided, LicenceKeyOrigin.External, null),
+              : new LicenceKeyCandidate(LicenseKeyExternalProvided, LicenceKeyOrigin.CommandLine, null),
             () => LicenceKeyResolver.ReadFromEnvironment(owner, executionOptions),
             () =>
             {
@@ -421,7 +422,7 @@ public static class LicenseHelper
 
               return string.IsNullOrEmpty(keyFromFile)
                 ? null
-                : new LicenceKeyCandidate(keyFromFile, LicenceKeyOrigin.DefaultLicenseFile, sourceFile);
+                : new LicenceKeyCandidate(keyFromFile, LicenceKeyOrigin.File, sourceFile);
             },
             () =>
             {
@@ -435,7 +436,7 @@ public static class LicenseHelper
 
               // A decryption failure here throws outside the inner try, so it lands in the
               // CryptographicException handler below.
-              var keyFromSettings = LicenseUtility.DecryptLicenseKey(owner, executionOptions, encryptedKeyFromSettings.Bytes);
+              var keyFromSettings = LicenseUtility.DecryptLicenseKey(owner, executionOptions, encryptedKeyFromSettings.Bytes, true, null);
 
               // The activation key is read only after a stored key was found and decrypted.
               userSettingsActivationKey =
@@ -447,7 +448,7 @@ public static class LicenseHelper
                   keyFromSettings,
                   LicenceKeyOrigin.UserSettings,
                   ProductInstallationUserSettings.LastUsedUserSettingsFile);
-            });
+            }]);
 
         keyCandidate      = licenceKeyCandidate?.Key;
         // The activation key is passed only when the chosen key came from user settings. Otherwise
@@ -459,7 +460,7 @@ public static class LicenseHelper
         string licenseSourceDescription =
           licenceKeyCandidate == null
             ? ProductInstallationUserSettings.LastUsedUserSettingsFile
-            : licenceKeyCandidate.Origin == LicenceKeyOrigin.External
+            : licenceKeyCandidate.Origin == LicenceKeyOrigin.CommandLine
             || licenceKeyCandidate.Origin == LicenceKeyOrigin.Environment
               ? null
               : licenceKeyCandidate.OriginDetail;
@@ -1169,7 +1170,7 @@ public static class LicenseHelper
   public static string GetPublicDataLicenseKey(GlobalState owner, ExecutionOptions executionOptions, string? previousLicenseCode)
   {
     var agreements = 
-      ApplicationAgreementKeys.GetAgreementKeys(owner, executionOptions, ApplicationHelper.GetApplication(owner, executionOptions), LicenseEdition.Developer, ProductBrand.GetApplicationBrand(owner, executionOptions).KnownProductBrand);
+      ApplicationAgreementKeys.GetAgreementKeys(owner, executionOptions, ApplicationHelper.GetApplication(owner, executionOptions), LicenseEdition.PublicData, ProductBrand.GetApplicationBrand(owner, executionOptions).KnownProductBrand);
 
     var agreement =
       agreements?.FirstOrDefault();

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -285,7 +286,8 @@ public static class LicenseReport
                     {
                         return new LicenceKeyCandidate(
                             LicenseHelper.LicenseKeyExternalProvided,
-                            LicenceKeyOrigin.CommandLine);
+                            LicenceKeyOrigin.CommandLine,
+                            null);
                     }
 
                     return null;
@@ -300,7 +302,7 @@ public static class LicenseReport
 
                     if (!string.IsNullOrEmpty(key))
                     {
-                        return new LicenceKeyCandidate(key, LicenceKeyOrigin.LicenseFile, path);
+                        return new LicenceKeyCandidate(key, LicenceKeyOrigin.File, path);
                     }
 
                     return null;
@@ -319,7 +321,8 @@ public static class LicenseReport
                         owner,
                         executionOptions,
                         encrypted.Bytes,
-                        false);
+                        false,
+                        null);
 
                     // Read as a side effect of this source only, and kept only if this candidate
                     // ends up chosen.

@@ -5,6 +5,7 @@ using System.Text;
 using Draritix.Basics;
 using Draritix.Producer.Data;
 using LicenseUtility = Draritix.Basics.LicenseUtility;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -38,7 +39,7 @@ public class LicenseTextForm : ConsoleMenuForm
     // Status is built from the stored encrypted key decrypted here, not from GetLicenseInfo, so it
     // still prints when no licence info can be produced. A missing stored key passes null bytes
     // onward.
-    Console.WriteLine(Data.LicenseUtility.GetLicenseStatusText(owner, executionOptions, LicenseUtility.DecryptLicenseKey(owner, executionOptions, UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes, true), productInstallationUserSettings.DateTimeLicenseAcceptedUtc));
+    Console.WriteLine(Data.LicenseUtility.GetLicenseStatusText(owner, executionOptions, LicenseUtility.DecryptLicenseKey(owner, executionOptions, UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes, true, null), productInstallationUserSettings.DateTimeLicenseAcceptedUtc));
 
     if (productInstallationUserSettings.DateTimeLicenseAcceptedUtc.HasValue)
     {
@@ -148,7 +149,7 @@ public class LicenseTextForm : ConsoleMenuForm
   private void LoadTrialLicenseKey(GlobalState  owner,
                                    ExecutionOptions executionOptions)
   {
-    var licenseKey  = LicenseHelper.GetTrialLicenseKey(owner, executionOptions);
+    var licenseKey  = LicenseHelper.GetTrialLicenseKey(owner, executionOptions, null);
     var encryptionApproach = LicenseUtility.GetEncryptionApproach(owner, executionOptions);
 
     UserSettings.SetEncryptedLicenseKey(owner,
@@ -170,7 +171,7 @@ public class LicenseTextForm : ConsoleMenuForm
   private void LoadFreeLicenseKey(GlobalState  owner,
                                    ExecutionOptions  executionOptions)
   {
-    var licenseKey         = LicenseHelper.GetFreeLicenseKey(owner, executionOptions);
+    var licenseKey         = LicenseHelper.GetFreeLicenseKey(owner, executionOptions, null);
     var encryptionApproach = LicenseUtility.GetEncryptionApproach(owner, executionOptions);
     
     UserSettings.SetEncryptedLicenseKey(owner,
@@ -189,7 +190,7 @@ public class LicenseTextForm : ConsoleMenuForm
   private void LoadPublicDataLicenseKey(GlobalState  owner,
     ExecutionOptions  executionOptions)
   {
-    var licenseKey         = LicenseHelper.GetPublicDataLicenseKey(owner, executionOptions);
+    var licenseKey         = LicenseHelper.GetPublicDataLicenseKey(owner, executionOptions, null);
     var encryptionApproach = LicenseUtility.GetEncryptionApproach(owner, executionOptions);
     
     UserSettings.SetEncryptedLicenseKey(owner,
@@ -263,8 +264,8 @@ public class LicenseTextForm : ConsoleMenuForm
           null,
           ref questionResult,
           message,
-          minimumInputLength: 600,
-          maximumInputLength: 100,
+          width: 600,
+          height: 100,
           messageCode: messageCode);
 
         // Every line, including the first and the one holding the end marker, is kept;
@@ -313,8 +314,8 @@ public class LicenseTextForm : ConsoleMenuForm
           null,
           ref questionResult,
           StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_license_key_par1, licenseSystem),
-          minimumInputLength: 600,
-          maximumInputLength: 100,
+          width: 600,
+          height: 100,
           messageCode: "itgenltf024");
 
         if (questionResult?.Length > minimumLicenseKeyLength)
@@ -332,7 +333,7 @@ public class LicenseTextForm : ConsoleMenuForm
     {
       var extractedLicenseKey = LicenseUtility.ExtractLicenseKeyFromText(owner, executionOptions, licenseKey);
 
-      LicenseHelper.LoadLicenseCode(owner, executionOptions, extractedLicenseKey);
+      LicenseHelper.LoadLicenseCode(owner, executionOptions, extractedLicenseKey, null);
 
       GenericUIHelper.ReportMessage(owner,
         executionOptions,
@@ -373,7 +374,7 @@ public class LicenseTextForm : ConsoleMenuForm
       null,
       ref filePath,
       DataContext.Current.Translations.fenladex_agreement_file_path,
-      minimumInputLength: 600, maximumInputLength: 100,
+      width: 600, height: 100,
       messageCode: "itgenltf017");
 
     if (!string.IsNullOrEmpty(filePath))
@@ -411,12 +412,12 @@ public class LicenseTextForm : ConsoleMenuForm
       executionOptions,
       null,
       DataContext.Current.Translations.fenladex_did_you_read_and_agree_to_the_agreement_question,
-      defaultResult: QuestionResult.No,
+      defaultDecision: QuestionResult.No,
       messageCode: "itgenltf020");
 
     if (acknowledgement == QuestionResult.Yes)
     {
-      AgreementAcceptance.Record(owner, executionOptions, "interactive");
+      AgreementAcceptance.Record(owner, executionOptions, "interactive", null);
         
       GenericUIHelper.ReportMessage(owner,
         executionOptions,
@@ -434,7 +435,7 @@ public class LicenseTextForm : ConsoleMenuForm
   {
     var defaultLicenseFilename = LicenseUtility.GetDefaultLicenseFileNamePath(owner, executionOptions);
 
-    string? questionFilePathResult = defaultLicenseFilename.NamePath;
+    string? questionFilePathResult = defaultLicenseFilename.Item1;
 
     GenericUIHelper.AskQuestionString(
       owner,
@@ -442,7 +443,7 @@ public class LicenseTextForm : ConsoleMenuForm
       null,
       ref questionFilePathResult,
       DataContext.Current.Translations.fenladex_license_key_file_path,
-      minimumInputLength: 600, maximumInputLength: 100,
+      width: 600, height: 100,
       messageCode: "itgenltf008");
 
     if (!string.IsNullOrEmpty(questionFilePathResult))

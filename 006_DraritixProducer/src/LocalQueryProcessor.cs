@@ -19,6 +19,7 @@ using Draritix.Sql.V1;
 using Newtonsoft.Json;
 
 using File=System.IO.File;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 // ReSharper disable AccessToStaticMemberViaDerivedType, PossibleMultipleEnumeration
 
@@ -453,7 +454,7 @@ public class LocalQueryProcessor
   {
     // A single-token error only means the statement as a whole is not a valid local statement, so
     // it gets the short message rather than the fragment layout.
-    if (specificError.Kind == DraritixScriptSyntaxError.ErrorKind.SingleToken)
+    if (specificError.Kind == DraritixScriptProblemKind.UnknownStatement)
     {
       return
         new ValidationException(
@@ -711,7 +712,7 @@ public class LocalQueryProcessor
                   var relevantOverrides =
                     relevantProviderAttributes
                       .Where(c => c.DataContainer == dataContainer)
-                      .Where(c => c.ValueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Neverdisplay)
+                      .Where(c => c.ValueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Hide)
                       .ToList();
 
                   // The order is log-on group, then display order, then code, with a missing
@@ -1043,7 +1044,7 @@ public class LocalQueryProcessor
               case OnErrorApproach.Ignore:
                 onErrorBehavior =
                   new ScriptingLanguageNextStepSpecification(
-                    ScriptingLanguageNextStep.PassToRuntime,
+                    ScriptingLanguageNextStep.Ignore,
                     null,
                     null,
                     ScriptingLanguageStatementType.OnErrorIgnore);
@@ -1828,7 +1829,8 @@ public class LocalQueryProcessor
                   owner,
                   executionOptions,
                   fullFileName,
-                  binaryData);
+                  binaryData,
+                  false);
               }
               else
               {
@@ -2021,7 +2023,7 @@ public class LocalQueryProcessor
                   && exportFormat != ExportFormats.SqlSelect
                   && exportFormat != ExportFormats.Text
                   && exportFormat != ExportFormats.Json
-                  && exportFormat != ExportFormats.Ndjson
+                  && exportFormat != ExportFormats.NdJson
                   && exportFormat != ExportFormats.JsonDataSet
                   && exportFormat != ExportFormats.Xml
                   && exportFormat != ExportFormats.SqlCreateTable;
@@ -2569,7 +2571,7 @@ public class LocalQueryProcessor
       switch (exportSettings.ExportFormat)
       {
         case ExportFormats.Xlsx:
-        case ExportFormats.Excel:
+        case ExportFormats.MsExcel:
           ExportToExcel(
             owner,
             executionOptions,
@@ -2637,7 +2639,7 @@ public class LocalQueryProcessor
 
           break;
 
-        case ExportFormats.Ndjson:
+        case ExportFormats.NdJson:
           using (StreamWriter sw = new (fileName))
           {
             DataUtility.ExportToNdJson(
@@ -2741,7 +2743,7 @@ public class LocalQueryProcessor
 
           break;
 
-        case ExportFormats.Rtf:
+        case ExportFormats.MsRtf:
           using (StreamWriter sw = new (fileName))
           {
             DataUtility.ExportToRtf(
@@ -2756,9 +2758,9 @@ public class LocalQueryProcessor
 
         // These formats are recognised but cannot be produced from a script. They fail before any
         // file is created.
-        case ExportFormats.Xps:
-        case ExportFormats.Word:
-        case ExportFormats.Pdf:
+        case ExportFormats.MsXps:
+        case ExportFormats.MsWord:
+        case ExportFormats.AdobePdf:
           throw new ValidationException(
             owner,
             executionOptions,
@@ -2834,7 +2836,7 @@ public class LocalQueryProcessor
         executionOptions,
         executionOptions.PoolIdentityId,
         "itgenqtl304",
-        ManagedFileTypes.ResultSetExport,
+        ManagedFileTypes.Exports,
         ManagedFileLifeCycle.Permanent(
           owner,
           executionOptions,
@@ -2850,7 +2852,8 @@ public class LocalQueryProcessor
         fileName,
         fileSize,
         null,
-        exportException);
+        exportException,
+        null, null, null, null, null, null, null, null);
   }
 
   /// <summary>
@@ -3188,6 +3191,7 @@ public class LocalQueryProcessor
         owner,
         executionOptions,
         fileName,
-        bytes);
+        bytes,
+        false);
   }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -21,7 +22,7 @@ public class LocalStatementsHelpTextForm : ConsoleMenuForm
   private void OnShowSqlGrammar(GlobalState owner, ExecutionOptions executionOptions)
   {
     ConsoleUtility.Print(owner, executionOptions, DataContext.Current.Translations.fenladex_data_hub_help_sql_grammar,
-      color: ConsoleColor.Gray);
+      consoleColor: ConsoleColor.Gray);
   }
 
   /// <summary>
@@ -39,19 +40,19 @@ public class LocalStatementsHelpTextForm : ConsoleMenuForm
       null,
       ref filter,
       DataContext.Current.Translations.fenladex_filter,
-      minimumInputLength: 600, maximumInputLength: 100,
+      width: 600, height: 100,
       messageCode: "itgenlsm001");
 
     ConsoleUtility.Print(owner, executionOptions);
 
     ConsoleUtility.Print(owner, executionOptions,DataContext.Current.Translations.fenladex_syntax,
-      color: ConsoleUtility.GetConsoleColorPrompt(owner, executionOptions));
+      consoleColor: ConsoleUtility.GetConsoleColorPrompt(owner, executionOptions));
     ConsoleUtility.Print(owner, executionOptions, "[A]: " + DataContext.Current.Translations.fenladex_a_optional_dot,
-      color: ConsoleUtility.GetConsoleColorPrompt(owner, executionOptions));
+      consoleColor: ConsoleUtility.GetConsoleColorPrompt(owner, executionOptions));
     ConsoleUtility.Print(owner, executionOptions, "(A|B): " + DataContext.Current.Translations.fenladex_either_a_b_dot,
-      color: ConsoleUtility.GetConsoleColorPrompt(owner, executionOptions));
+      consoleColor: ConsoleUtility.GetConsoleColorPrompt(owner, executionOptions));
     ConsoleUtility.Print(owner, executionOptions, "<NAME>: " + DataContext.Current.Translations.fenladex_placeholder_name_dot,
-      color: ConsoleUtility.GetConsoleColorPrompt(owner, executionOptions));
+      consoleColor: ConsoleUtility.GetConsoleColorPrompt(owner, executionOptions));
 
     ConsoleUtility.Print(owner, executionOptions);
 
@@ -66,10 +67,10 @@ public class LocalStatementsHelpTextForm : ConsoleMenuForm
       }
 
       ConsoleUtility.Print(owner, executionOptions, statement.Key.TrimEndAllWhitespaces(),
-        color: ConsoleColor.Gray);
+        consoleColor: ConsoleColor.Gray);
       // The stored value is a translation key, resolved here into the user's language.
       ConsoleUtility.Print(owner, executionOptions, ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, statement.Value),
-        color: ConsoleUtility.GetConsoleColorPrompt(owner, executionOptions));
+        consoleColor: ConsoleUtility.GetConsoleColorPrompt(owner, executionOptions));
       ConsoleUtility.Print(owner, executionOptions);
 
       hits++;
@@ -80,11 +81,11 @@ public class LocalStatementsHelpTextForm : ConsoleMenuForm
     {
       ConsoleUtility.Print(owner, executionOptions,
         StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_console_there_are_no_local_statements_par1, filter),
-        color: ConsoleColor.DarkYellow);
+        consoleColor: ConsoleColor.DarkYellow);
 
       ConsoleUtility.Print(owner, executionOptions,
         DataContext.Current.Translations.fenladex_console_please_try_again_with_another_text,
-        color: ConsoleColor.Gray);
+        consoleColor: ConsoleColor.Gray);
     }
   }
 

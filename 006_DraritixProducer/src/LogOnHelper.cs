@@ -3,6 +3,7 @@ using Draritix.Data;
 using System.Data.Common;
 using System.Text;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -167,7 +168,7 @@ public static class LogOnHelper
                 DataContext.Current.Translations.fenladex_stringbuilder_log_on,
                 "L")); // Logon language
 
-        ITranslator translator = Helpers.Translations;
+        ITranslator translator = (ITranslator)Helpers.Translations;
 
         foreach (
             KeyValuePair<string, IDataProvider> dataProvider

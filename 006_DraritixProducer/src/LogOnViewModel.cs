@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using LoggingLevel = Draritix.Basics.LoggingLevel;
 using ProviderAttributeValueDisplaySecurityLevel = Draritix.Data.ProviderAttributeValueDisplaySecurityLevel;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -139,7 +140,8 @@ namespace Draritix.Producer
                         owner
                         , executionOptions
                         , UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes
-                        , true)
+                        , true
+                        , null)
                     , productInstallationUserSettings.DateTimeLicenseAcceptedUtc)
                 ;
         }
@@ -1338,7 +1340,7 @@ namespace Draritix.Producer
                     throw new DraritixLicenceException(owner, executionOptions, invariantAssemblyName
                         , Data.DataContext.Current.Translations.fenladex_license_only_allowed_after_approval_text
                         , Data.DataContext.Current.Translations.fenladex_license_only_allowed_after_approval_hint
-                        , licenseHolder: licenseInfo?.NaturalKey
+                        , naturalKey: licenseInfo?.NaturalKey
                     );
                 }
                 
@@ -1482,7 +1484,7 @@ namespace Draritix.Producer
                                 {
                                     // For fixed fields the definition's default is used, not what
                                     // the screen shows.
-                                    case Editability.None:
+                                    case Editability.Hidden:
                                     case Editability.ReadOnly:
                                         userLogOnCode = dataContainerDefinition.DefaultUserLogonCode;
                                         break;
@@ -1493,7 +1495,7 @@ namespace Draritix.Producer
 
                                 switch (dataContainerViewModel.PasswordMode)
                                 {
-                                    case Editability.None:
+                                    case Editability.Hidden:
                                     case Editability.ReadOnly:
                                         password = dataContainerDefinition.DefaultPassword;
                                         break;
@@ -1793,6 +1795,7 @@ namespace Draritix.Producer
                     , defaultConnectionOnlyIfNoSettingsDefined: false
                     , keepSerializedForWriting: true
                     , reportWarningsErrors: true
+                    , showDiscoveryUi: false
                 );
                     
                 // The licence cache must be dropped before the list. Otherwise the list is rebuilt
@@ -2052,7 +2055,7 @@ namespace Draritix.Producer
             // Do not disclose passwords even if encrypted.
             foreach (ProviderAttributeWrapper logOnProviderAttributeWrapper in logOnProviderAttributes)
             {
-                if (logOnProviderAttributeWrapper.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.PleaseDoNotDisclose)
+                if (logOnProviderAttributeWrapper.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Obfuscate)
                 {
                     string passwordValue = logOnProviderAttributeWrapper.Value as string;
 
@@ -2399,7 +2402,7 @@ namespace Draritix.Producer
                 // Only mandatory and read-only codes are prefilled. Other modes start empty.
                 switch (UserLogonCodeMode)
                 {
-                    case Editability.Mandatory:
+                    case Editability.Auto:
                     {
                         UserLogOnCode = credentials?.UserLogOnCode;
                         break;
@@ -2412,7 +2415,7 @@ namespace Draritix.Producer
                 }
 
                 // The password is prefilled from cached credentials only when it is mandatory.
-                if (PasswordMode == Editability.Mandatory)
+                if (PasswordMode == Editability.Auto)
                 {
                     Password = credentials?.Password;
                 }

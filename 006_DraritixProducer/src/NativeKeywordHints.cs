@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Text;
 
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
+using Translations = Draritix.Producer.Data.Translations;
 
 namespace Draritix.Producer
 {

@@ -7,6 +7,8 @@ using Draritix.Data;
 using Draritix.Producer.Data;
 
 using System.ComponentModel;
+using DataContext = Draritix.Producer.Data.DataContext;
+using Translations = Draritix.Producer.Data.Translations;
 
 
 namespace Draritix.Producer;
@@ -51,7 +53,7 @@ public sealed class NotifyingTranslations : Translations, INotifyPropertyChanged
         GlobalState owner,
         ExecutionOptions executionOptions,
         DataContext dataContext
-        ) : base(owner, executionOptions)
+        ) : base()
     {
         // The subscription is never removed, so the instance stays reachable from the connection
         // manager for as long as that manager lives.
@@ -120,7 +122,7 @@ public sealed class NotifyingTranslations : Translations, INotifyPropertyChanged
                     $"The windows bound to the translations follow the language from '{myCode}' to '{rootCode}'.",
                     "itgenthr020",
                     LoggingLevel.Debug,
-                    arguments: rootCode
+                    value: rootCode
                     );
 
                 // A null property name tells bindings that every property changed, so all bound

@@ -4,6 +4,7 @@ using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -329,7 +330,7 @@ namespace Draritix.Producer
         {
           Header = DataContext.Current.Translations.fenladex_default_partition_label_par1.FormatSafe(
             StringifyFormat.JoinNull(", ", partitionInfo.DefaultPartitions)
-              .TruncateWithEllipsis(15, "..."))
+              .Truncate(15, "..."))
         });
 
         everything++;

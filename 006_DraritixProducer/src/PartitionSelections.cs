@@ -32,6 +32,19 @@ public class PartitionSelections
         auditTrail = new();
     }
 
+    /// <summary>
+    /// Takes the events built up since the last call, for the audit events of the settings, and
+    /// starts a new list.
+    /// </summary>
+    internal List<AuditEvent> Merge(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        List<AuditEvent> events = GetAuditTrailToEmpty(owner, executionOptions);
+
+        ReinitializeAuditTrail(owner, executionOptions);
+
+        return events;
+    }
+
     private void AddAuditTrailEvent(GlobalState owner, ExecutionOptions executionOptions, string eventCode, string eventText, string user = null, string machine = null, DateTime? instant = null)
     {
         auditTrail.Add(new(owner, executionOptions, eventCode, eventText

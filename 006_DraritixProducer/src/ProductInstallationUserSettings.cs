@@ -10,6 +10,7 @@ using System.Xml.Serialization;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -508,7 +509,8 @@ public class ProductInstallationUserSettings
               "File repaired on corruption, broken file '{0}', error: {1}".FormatSafe(
                 corruptFileName,
                 exToCapture
-              )
+              ),
+              false
             );
         }
         else
@@ -519,7 +521,8 @@ public class ProductInstallationUserSettings
               "itgenpig032",
               "File repaired on corruption, error: {0}".FormatSafe(
                 exToCapture
-              )
+              ),
+              false
             );
         }
 
@@ -656,7 +659,8 @@ public class ProductInstallationUserSettings
                LastUsedUserSettingsFile,
                ps.Version,
                versionForUpgrade
-             )
+             ),
+             false
            );
       }
 

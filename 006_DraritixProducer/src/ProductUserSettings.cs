@@ -8,6 +8,7 @@ using System.Text.Json.Serialization;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 namespace Draritix.Producer;
 
 /// <summary>
@@ -72,7 +73,7 @@ public class ProductUserSettings : ISerializableQueryable
     public ProductUserSettings()
     {
         ownerState = GlobalState.ForAuto();
-        ownerExecutionOptions = ProducerExecutionOptions.GetExecutionOptions(ownerState);
+        ownerExecutionOptions = ProducerExecutionOptions.GetExecutionOptions(ownerState, null);
 
         Settings = new Dictionary<string, object>();
         AuditEvents = new AuditEvents();
@@ -160,8 +161,7 @@ public class ProductUserSettings : ISerializableQueryable
                 ApplicationErrorHelper
                     .HandleUnexpectedException(owner,
                         executionOptions,
-                        innerException: fileException,
-                        hideApplicationStackTrace: true
+                        null, fileException
                     );
 
                 if (!string.IsNullOrEmpty(LastUsedUserSettingsFile))
@@ -201,8 +201,7 @@ public class ProductUserSettings : ISerializableQueryable
                         false,
                         targetColumns,
                         maximumStackTraceCount,
-                        maximumMessageCount,
-                        includeNanoseconds: true
+                        maximumMessageCount
                     );
 
                     // The audit event on the new instance records where the broken file went.
@@ -282,7 +281,8 @@ public class ProductUserSettings : ISerializableQueryable
                 owner,
                 executionOptions,
                 property,
-                newValue
+                newValue,
+                false
             );
 
         // Handlers can veto the change through Cancel. A cancelled change leaves the dictionary,
@@ -474,7 +474,7 @@ public class ProductUserSettings : ISerializableQueryable
 
         // Old entries are purged after the merge, so that merged entries are also subject to the
         // age limit.
-        PartitionSelections.PurgeOldEntries(owner, executionOptions);
+        AuditEvents.Purge(45, 100);
 
         var productUserSettingsFile =
             FileLocations

@@ -30,7 +30,7 @@ public static class ProviderAttributeEditors
         Func<ProviderAttributeEditorKind, bool> isOffered = null)
     {
         // Hidden attributes get no editor at all, whatever their type.
-        if (providerAttribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Hidden)
+        if (providerAttribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Hide)
         {
             return ProviderAttributeEditorKind.None;
         }
@@ -55,7 +55,7 @@ public static class ProviderAttributeEditors
             switch (providerAttribute.ValueKind)
             {
                 case ProviderAttributeValueKind.Directory:
-                case ProviderAttributeValueKind.DirectoryAndFilename:
+                case ProviderAttributeValueKind.File:
                     // If the directory editor is not offered, selection falls through to the later
                     // checks and normally ends at the plain text editor.
                     if (isOffered == null || isOffered(ProviderAttributeEditorKind.Directory))
@@ -66,7 +66,7 @@ public static class ProviderAttributeEditors
                     break;
 
                 case ProviderAttributeValueKind.DirectoryList:
-                case ProviderAttributeValueKind.DirectoryAndFilenameList:
+                case ProviderAttributeValueKind.FileList:
                     if (isOffered == null || isOffered(ProviderAttributeEditorKind.DirectoryList))
                     {
                         return ProviderAttributeEditorKind.DirectoryList;

@@ -1,6 +1,7 @@
 using Draritix.Basics;
 using Draritix.Producer.Data;
 using System.Collections.Generic;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {

@@ -8,6 +8,7 @@ namespace Draritix.Producer {
     using Draritix.Basics;
     using Draritix.Data;
     using Draritix.Producer.Data;
+    using DataContext = Draritix.Producer.Data.DataContext;
 
     /// <summary>
     /// One of the conforming databases a favorite could be repointed at.

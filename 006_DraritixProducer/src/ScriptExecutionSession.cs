@@ -186,7 +186,7 @@ namespace Draritix.Producer
                 statementExecution,
                 statementTextRaw,
                 statementText,
-                leaveStatementTextPending: false);
+                isAnonymized: false);
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace Draritix.Producer
                 statementExecution,
                 statementTextRaw,
                 statementText,
-                leaveStatementTextPending: false);
+                isAnonymized: false);
         }
 
         /// <summary>
@@ -303,7 +303,7 @@ namespace Draritix.Producer
                 owner,
                 executionOptions,
                 statementExecution,
-                success: true);
+                true, null, null);
 
             // CurrentStatement is cleared whatever statement was passed in, even if it was not the
             // current one.
@@ -332,7 +332,8 @@ namespace Draritix.Producer
             string messageCode =
                 exception?.GetMessageCode(
                     owner,
-                    executionOptions);
+                    executionOptions,
+                    null);
 
             // Empty codes are stored as null, so "no code" is recorded one way only.
             if (string.IsNullOrEmpty(messageCode))
@@ -344,9 +345,9 @@ namespace Draritix.Producer
                 owner,
                 executionOptions,
                 statementExecution,
-                success: false,
-                errorCode: messageCode,
-                fullMessage: fullMessage);
+                successful: false,
+                errorMessageCode: messageCode,
+                errorMessage: fullMessage);
 
             CurrentStatement = null;
         }

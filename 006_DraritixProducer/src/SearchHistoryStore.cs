@@ -373,8 +373,7 @@ public class SearchHistoryStore
                         filename,
                         localList.ToJson(
                             owner,
-                            executionOptions,
-                            true));
+                            executionOptions));
 
                     retry = false;
                 }

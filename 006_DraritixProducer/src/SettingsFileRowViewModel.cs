@@ -4,6 +4,7 @@ namespace Draritix.Producer {
 
     using Draritix.Basics;
     using Draritix.Data;
+    using DataContext = Draritix.Producer.Data.DataContext;
 
     /// <summary>
     /// One settings file of the group whose databases are being edited, as it is shown in the
@@ -30,8 +31,8 @@ namespace Draritix.Producer {
 
             FileNamePath       = info.FileNamePath;
             FileName           = Path.GetFileName(info.FileNamePath);
-            DatabaseCount      = info.DatabaseCount;
-            GroupCount         = info.GroupCount;
+            DatabaseCount      = info.DatabaseCount ?? 0;
+            GroupCount         = info.GroupCount ?? 0;
             LastWriteTimeUtc   = info.LastWriteTimeUtc;
             Exists             = info.Exists;
             IsWritable         = info.IsWritable;

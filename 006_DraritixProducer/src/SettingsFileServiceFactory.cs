@@ -1,6 +1,7 @@
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 
 namespace Draritix.Producer;

@@ -118,7 +118,7 @@ public static class SettingsFileStorage
             executionOptions,
             fileNamePath,
             settings.ToXml(owner, executionOptions, true, comment: comment),
-            addByteOrderMark: true);
+            encoding: new System.Text.UTF8Encoding(true));
 
         // 27.1: The '.json' variant of the settings sits alongside the XML file, so the settings are readable and hand editable
         //       too; 'SettingsJsonMerge' combines them with the file already present.
@@ -144,7 +144,7 @@ public static class SettingsFileStorage
 
             var formattedJson = BasicJsonUtility.FormatJson(owner, executionOptions, mergedJson);
 
-            FileBasicUtility.WriteAllTextToFileAtomic(owner, executionOptions, settingsJsonFileNamePath, formattedJson, addByteOrderMark: true);
+            FileBasicUtility.WriteAllTextToFileAtomic(owner, executionOptions, settingsJsonFileNamePath, formattedJson, encoding: new System.Text.UTF8Encoding(true));
 
             // Updated only after the atomic write succeeded; if any step fails, the previous base
             // stays for the next attempt.

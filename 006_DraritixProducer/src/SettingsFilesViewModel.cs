@@ -245,7 +245,7 @@ public class SettingsFilesViewModel: AsyncNotifyViewModel
         // plain dialog. Without a host, null is returned, which callers treat as cancelled.
         if (host is IDatabaseEditorFileOptionsHost optionsHost)
         {
-            return optionsHost.ChooseSaveFile(title, DatabaseEditorTexts.FilesFilter, defaultFileName, service.DatabasesFolder, DEFAULT_EXTENSION);
+            return optionsHost.ChooseSaveFile(title, DatabaseEditorTexts.FilesFilter, defaultFileName, service.DatabasesFolder, DEFAULT_EXTENSION, true);
         }
 
         return host?.ChooseSaveFile(title, DatabaseEditorTexts.FilesFilter, defaultFileName, service.DatabasesFolder);
@@ -567,13 +567,13 @@ public class SettingsFilesViewModel: AsyncNotifyViewModel
 
             DraritixTrace.WriteLine(Owner, ExecutionOptions
                 , $"Gave {tidied:N0} databases of {clusters:N0} clusters sharing an identifier one of their own."
-                , "itgensfm014", LoggingLevel.Debug, endMetric: tidied);
+                , "itgensfm014", LoggingLevel.Debug, quantity: tidied);
 
             // With no clusters, a "none" text is shown. Otherwise the text gets two arguments,
             // clusters first and then tidied, in that order.
             GenericUIHelper.ReportMessage(Owner, ExecutionOptions, null
                 , clusters == 0 ? Helpers.Translations.GetTranslationOfKey(Owner, ExecutionOptions, "fenladex_dde_ids_none") : StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(Owner, ExecutionOptions, "fenladex_dde_ids_tidied_par2"), clusters, tidied)
-                , messageType: MessageType.Information, messageTraceId: "itgensfm013");
+                , messageType: MessageType.Information, messageCode: "itgensfm013");
 
             // Reloads so the rows show the new identifiers, keeping the current file selected when
             // it still exists.

@@ -11,6 +11,7 @@ using Draritix.Data;
 using Draritix.Producer.Data;
 
 using System;
+using DataContext = Draritix.Producer.Data.DataContext;
     using System.Threading;
 
 namespace Draritix.Producer;
@@ -298,8 +299,7 @@ public class SqlHistoryStore
                 {
                     sqlHistoryEntries = rawFileContent.FromJson<SqlHistory>(
                         owner,
-                        executionOptions,
-                        false)!;
+                        executionOptions)!;
                 }
 
                 if (sqlHistoryEntries.Count > MaximumNumberOfHistoryEntries)
@@ -388,10 +388,8 @@ public class SqlHistoryStore
                             SqlHistoryStoreFileLocation,
                             itemsSnapshot.ToJson(
                                 owner,
-                                executionOptions,
-                                true
-                            )!,
-                            append: false);
+                                executionOptions
+                            )!);
 
                         retry = false;
                     }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
+using Translations = Draritix.Producer.Data.Translations;
 
 using static Draritix.Producer.GenericUIHelper;
 

@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 using Draritix.Basics;
 using Draritix.Data;
 using LicenseUtility = Draritix.Basics.LicenseUtility;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -509,7 +510,7 @@ namespace Draritix.Producer
                                                 .fenladex_lic091_user_message_par1,
                                             translationCode),
                                     null, null, null, null,
-                                    messageId
+                                    uid: messageId
                                 );
 
                             // The exception is handed to the handler at Trace level and not
@@ -1018,7 +1019,7 @@ namespace Draritix.Producer
                 setting.CryptoLicensingLicenseKeyVersion;
 
             var encryptedLicenseKeyCrypto =
-                setting.GetCryptoLicensingLicenseKey(owner, executionOptions);
+                setting.GetEncryptedCryptoLicensingLicenseKeyInternal(owner, executionOptions);
 
             // Length is 0 for both a null and an empty key, so the trace line below cannot tell
             // the two apart.
@@ -1026,7 +1027,7 @@ namespace Draritix.Producer
                 encryptedLicenseKeyCrypto?.Length ?? 0;
 
             var encryptedLicenseKeyDraritixLicenseService =
-                setting.GetDraritixLicenseServiceLicenseKey(owner, executionOptions);
+                setting.GetEncryptedDraritixLicenseServiceLicenseKeyInternal(owner, executionOptions);
 
             var encryptedLicenseKeyDraritixLicenseServiceLength =
                 encryptedLicenseKeyDraritixLicenseService?.Length ?? 0;
@@ -1074,7 +1075,7 @@ namespace Draritix.Producer
 
                         // Clears the key before the network check, so the old key is gone whether
                         // or not the exception below is thrown.
-                        setting.SetCryptoLicensingLicenseKey(owner, executionOptions, true, null);
+                        setting.SetEncryptedCryptoLicensingLicenseKeyInternal(owner, executionOptions, true, null);
                         setting.PasswordVersion = CurrentVersion;
 
                         var connectionManager =
@@ -1214,7 +1215,7 @@ namespace Draritix.Producer
                     }
 
                     // A null value stores a null key, which clears it.
-                    setting.SetCryptoLicensingLicenseKey(owner, executionOptions, true, value?.Bytes);
+                    setting.SetEncryptedCryptoLicensingLicenseKeyInternal(owner, executionOptions, true, value?.Bytes);
                     setting.CryptoLicensingLicenseKeyEncryptionApproach = encryptionApproach;
                     break;
                 }
@@ -1225,7 +1226,7 @@ namespace Draritix.Producer
                     // raised, unlike the getter, which throws in that case.
                     if (LicenseUtility.IsDraritixLicenseServiceType(owner, executionOptions))
                     {
-                        setting.SetDraritixLicenseServiceLicenseKey(owner, executionOptions, true, value?.Bytes);
+                        setting.SetEncryptedDraritixLicenseServiceLicenseKeyInternal(owner, executionOptions, true, value?.Bytes);
                     }
                     break;
                 }

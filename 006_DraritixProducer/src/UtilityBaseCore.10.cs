@@ -2,6 +2,7 @@ using System;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -50,7 +51,7 @@ public abstract partial class UtilityBaseCore
             // The verdicts are checked in a fixed order and each one short-circuits the connection
             // manager reload below, so a version change never consults the defined databases or
             // the last run date.
-            if (discoveryRecordVerdict == DiscoveryRecordVerdict.NotFound)
+            if (discoveryRecordVerdict == DiscoveryRecordVerdict.Unrecorded)
             {
                 discoveryRequiredReason = $"Discovery is required because the discovery file of the running version has no record of an earlier discovery (checked at: {fileNameDiscovery}).";
 
@@ -64,7 +65,7 @@ public abstract partial class UtilityBaseCore
                 discoveryRequired = true;
                 askedForDiscovery = false;
             }
-            else if (discoveryRecordVerdict == DiscoveryRecordVerdict.DiscoveryVersionChanged)
+            else if (discoveryRecordVerdict == DiscoveryRecordVerdict.ProtocolOlder)
             {
                 // The null-conditional access keeps the message buildable when no earlier record
                 // exists; the old version then shows as empty.
@@ -81,7 +82,7 @@ public abstract partial class UtilityBaseCore
                 discoveryRequired = true;
                 askedForDiscovery = false;
             }
-            else if (discoveryRecordVerdict == DiscoveryRecordVerdict.ApplicationVersionChanged)
+            else if (discoveryRecordVerdict == DiscoveryRecordVerdict.ApplicationUnparsable)
             {
                 discoveryRequiredReason = $"Discovery is required because the application version has changed from {settingsFileDiscoveryExisting?.ApplicationVersion} to {currentApplicationVersion}.";
 
@@ -95,7 +96,7 @@ public abstract partial class UtilityBaseCore
                 discoveryRequired = true;
                 askedForDiscovery = false;
             }
-            else if (discoveryRecordVerdict == DiscoveryRecordVerdict.ApplicationVersion)
+            else if (discoveryRecordVerdict == DiscoveryRecordVerdict.ApplicationNewer)
             {
                 discoveryRequiredReason = $"Discovery is required because the application version has increased from {settingsFileDiscoveryExisting?.ApplicationVersion} to {currentApplicationVersion}.";
 
@@ -117,13 +118,13 @@ public abstract partial class UtilityBaseCore
 
                 // Re-load the connection manager.
 
-                connectionManager.Load(
+                connectionManager.ReadSettingsFromFiles(
                     owner,
                     executionOptions,
+                    SerializableDefinedDatabases.SearchSettingsFiles(owner, executionOptions),
                     false,
                     true,
                     true,
-                    false,
                     false);
 
                 // The record date wins over the user settings date; with neither, the current time
@@ -200,7 +201,7 @@ public abstract partial class UtilityBaseCore
                 // only for the 90-day case; every other required case, including a Ctrl press
                 // alone, opens the dialog without asking.
                 var ask = !askedForDiscovery || 
-                  GenericUIHelper.UserInteraction.AskQuestionYesNo(
+                  GenericUIHelper.AskQuestionYesNo(
                           owner,
                           executionOptions,
                           null,

@@ -10,6 +10,7 @@ using System.Security.Cryptography;
 using Newtonsoft.Json;
 using System.Text.Json;
 using System.Runtime.InteropServices;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 

@@ -14,6 +14,7 @@ using System.Text.RegularExpressions;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -289,7 +290,7 @@ namespace Draritix.Producer
                     DataContext.Current.Translations.fenladex_enter_value_for_variable_par1.FormatSafe(variableName),
                     600,
                     100,
-                    "itgenube149"
+                    messageCode: "itgenube149"
                 ))
             {
                 this.SetScriptingVariable(owner, executionOptions, lowerCaseName, value);
@@ -408,6 +409,19 @@ namespace Draritix.Producer
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// The code the server licence is fetched under: the session, database and user of the log on, so a licence
+        /// fetched for one log on is never reused for another; empty when not logged on.
+        /// </summary>
+        protected string IssueAuthorizationCode(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            ConnectionManager connectionManager = DataContext.Current.GetConnectionManager(owner, executionOptions);
+
+            return connectionManager.IsLoggedOn
+                ? $"{connectionManager.SessionId}|{connectionManager.GetDatabaseFullName(owner, executionOptions)}|{connectionManager.GetUserLogOnCode(owner, executionOptions)}"
+                : string.Empty;
         }
 
         /// <summary>
@@ -560,7 +574,7 @@ namespace Draritix.Producer
                             executionOptions,
                             sdc.ProviderName,
                             null,
-                            sdc.OriginalConnectionString)?
+                            sdc.OriginalConnectionString, null)?
                             .TryGetValue<string>(
                                 owner,
                                 executionOptions,
@@ -610,7 +624,7 @@ namespace Draritix.Producer
                             executionOptions,
                             sdc.ProviderName,
                             null,
-                            sdc.OriginalConnectionString)?
+                            sdc.OriginalConnectionString, null)?
                             .TryGetValue<string>(
                                 owner,
                                 executionOptions, dataContainerProviderAttribute.Code, out originalValue);

@@ -45,7 +45,7 @@ namespace Draritix.Producer
             }
             else
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Load {addIns.Count:N0} application add-ins of '{applicationContext?.GetApplicationName(owner, executionOptions)}'.", "itgenube304", countOfRowsProcessed: addIns.Count);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Load {addIns.Count:N0} application add-ins of '{applicationContext?.GetApplicationName(owner, executionOptions)}'.", "itgenube304", quantity: addIns.Count);
 
                 foreach (KeyValuePair<string, string> pair in addIns)
                 {
@@ -74,7 +74,7 @@ namespace Draritix.Producer
                             // The assembly is loaded from the path first, then the same file is
                             // read again as bytes, with up to 3 retries, to compute the checksum.
                             loadedAddIn.SetAssembly(owner, executionOptions, Assembly.LoadFrom(filePath));
-                            loadedAddIn.Bytes = FileBasicUtility.ReadAllBytesFromFile(owner, executionOptions, filePath, countOfRetryOnException: 3);
+                            loadedAddIn.Bytes = FileBasicUtility.ReadAllBytesFromFile(owner, executionOptions, filePath, System.IO.FileShare.Read, numberOfRetries: 3);
                             loadedAddIn.Checksum = Encryption.DetermineChecksum(owner, executionOptions, loadedAddIn.Bytes);
                             loadedAddIn.FileName = filePath;
                             loadedAddIn.Name = name;
@@ -163,7 +163,7 @@ namespace Draritix.Producer
 
                                         double elapsedTimeAddInMs = (DateTime.UtcNow - startedProcessingAddInAt).TotalMilliseconds;
 
-                                        DraritixTrace.WriteLine(owner, executionOptions, "Initialization of add-in '{0}' took {1:N0} ms.".FormatSafe(loadedAddIn.Name, elapsedTimeAddInMs), "itgenube311", elapsedTimeMilliseconds: elapsedTimeAddInMs);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "Initialization of add-in '{0}' took {1:N0} ms.".FormatSafe(loadedAddIn.Name, elapsedTimeAddInMs), "itgenube311", durationMs: elapsedTimeAddInMs);
 
                                         // After the first matching interface, stop looking at that
                                         // type, though later types in the assembly are still

@@ -11,6 +11,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security.Principal;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 #endregion
 
@@ -115,7 +116,7 @@ namespace Draritix.Producer
                                 "No default language for culture '" + englishName + "'.", "itgenube245",
                                 LoggingLevel.Warning);
 
-                            DraritixException exception =
+                            Exception exception =
                                 new ValidationException(owner, executionOptions, "itgenube060",
                                     DataContext.Current.Translations.fenladex_ube060_user_message_par1
                                         .FormatSafe(osDetermined));
@@ -166,8 +167,8 @@ namespace Draritix.Producer
                     // Unsubscribing before subscribing keeps a single handler when Initialize runs
                     // more than once; the same pattern is used for the connection manager events
                     // below.
-                    gus.SettingChanging -= HandleSettingChanging;
-                    gus.SettingChanging += HandleSettingChanging;
+                    gus.SettingChanging -= Default_GlobalUserSettingChanging;
+                    gus.SettingChanging += Default_GlobalUserSettingChanging;
                 }
                 catch (Exception e)
                 {
@@ -254,7 +255,7 @@ namespace Draritix.Producer
                         // language is stored and the user gets the licence message.
                         if (String.IsNullOrEmpty(fallBackLanguage))
                         {
-                            DraritixException exception =
+                            Exception exception =
                                 new DraritixLicenceException(
                                     owner, executionOptions, "itgenlic116",
                                     DataContext.Current.Translations.fenladex_lic116_user_message);
@@ -267,7 +268,7 @@ namespace Draritix.Producer
                         {
                             UserSettings.LastLanguage = fallBackLanguage;
 
-                            DraritixException exception =
+                            Exception exception =
                                 new DraritixLicenceException(
                                     owner, executionOptions, "itgenlic109",
                                     DataContext.Current.Translations.fenladex_lic109_user_message_par2
@@ -552,7 +553,7 @@ namespace Draritix.Producer
                                         message,
                                         null,
                                         null,
-                                        MessageType.Systemic, messageCode);
+                                        MessageType.Error, messageCode);
                                 }
                             }
                             else if (r.IsSuccess == true && this.b)

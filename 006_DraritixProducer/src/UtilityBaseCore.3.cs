@@ -514,7 +514,7 @@ public abstract partial class UtilityBaseCore
   /// <returns>Status change event handled or not.</returns>
   private bool DataContextProvider_StatusChange(object sender, StatusChangeEventArgs e)
   {
-    string eventTypeId = e.EventType.Id;
+    EventType eventTypeId = e.EventType;
 
     Draritix.Data.OAuthTokenRefreshData? oAuthRefreshData;
 
@@ -522,10 +522,10 @@ public abstract partial class UtilityBaseCore
     // reported as handled.
     switch (eventTypeId)
     {
-      case "9703459a-f0c1-4382-b70b-87d4e2a45332":
+      case EventType.LogOnSucceeded:
         OnLogOnSucceeded(e.Owner, e.ExecutionOptions);
         break;
-      case "8edc141b-674d-4af3-a6ec-714bcf0e8de3":
+      case EventType.LogOnRecovered:
         // This counter counts recovered connections. It is only incremented here.
         UserSettings.NumberOfRecoverLogOnsMade++;
 
@@ -544,7 +544,7 @@ public abstract partial class UtilityBaseCore
       // Need to update OAuth refresh and access token which are only available when logged on.
       // The credentials might already be cached so both need to be refreshed.
 
-      case "211583ce-ccba-4a91-92eb-9fb48a1ea20f":
+      case EventType.OAuthTokenRefresh:
 
         oAuthRefreshData = e.Data as Draritix.Data.OAuthTokenRefreshData;
         if (oAuthRefreshData == null)
@@ -785,6 +785,24 @@ public abstract partial class UtilityBaseCore
     return true;
   }
 
+
+  /// <summary>
+  /// Stand-in for the synchronization of the person's details to the customer-service server: that server's
+  /// master data interface is not available, so nothing is sent; the call is only traced.
+  /// </summary>
+  private void SynchronizeMasterDataContainerToServer(GlobalState owner, ExecutionOptions executionOptions, string emailAddress, string firstName, string lastName, string gender, string phoneWorkNumber, string phoneMobileNumber, string languageCode)
+  {
+    DraritixTrace.WriteLine(owner, executionOptions, "The person's details are not synchronized: no customer-service master data server is available.", "itgenube401", LoggingLevel.Debug);
+  }
+
+  /// <summary>
+  /// Stand-in for the synchronization of one changed person setting to the customer-service server; see the
+  /// overload above.
+  /// </summary>
+  private void SynchronizeMasterDataContainerToServer(GlobalState owner, ExecutionOptions executionOptions, string emailAddress, string settingKey, string languageCode)
+  {
+    DraritixTrace.WriteLine(owner, executionOptions, $"The person setting '{settingKey}' is not synchronized: no customer-service master data server is available.", "itgenube402", LoggingLevel.Debug);
+  }
 
   private void Default_GlobalUserSettingChanging(object sender, SettingChangingEventArgs args)
   {

@@ -6,6 +6,8 @@ using System.Threading;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
+using Translations = Draritix.Producer.Data.Translations;
 
 namespace Draritix.Producer;
 
@@ -381,7 +383,7 @@ public abstract partial class UtilityBaseCore
     {
         // The message id is taken from the exception, with messageId2 passed along, before any
         // other step. This way every report below shares one id.
-        var messageId = ex.GetUid(messageId2);
+        var messageId = messageId2 ?? ex.GetUid();
 
         // A thread abort is dropped silently: nothing is reported or shown, and the exception is
         // not rethrown even when rethrow is true.
@@ -580,7 +582,7 @@ public abstract partial class UtilityBaseCore
                     RetrievedUtc = DateTime.UtcNow,
                     DatabaseFullName = activeDatabaseFullName,
                     Translations = languageTranslations.Translations
-                }.ToJson(owner, executionOptions, false);
+                }.ToJson(owner, executionOptions);
 
                 // The atomic write keeps a failed or interrupted write from leaving a half-written
                 // cache that the next read would parse.

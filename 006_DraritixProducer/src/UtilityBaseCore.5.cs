@@ -5,6 +5,7 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
 using Exception = System.Exception;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer;
 
@@ -81,7 +82,7 @@ public abstract partial class UtilityBaseCore
                                 , $"Register authorized Producer-function '{functionCode}'."
                                 , "itgenube196"
                                 , LoggingLevel.Debug
-                                , OtherData1: functionCode
+                                , parameter1: functionCode
                             );
                         }
                         else if (teller == 10)
@@ -92,7 +93,7 @@ public abstract partial class UtilityBaseCore
                                 , $"Register authorized Producer-function '{functionCode}'. Rest will not be printed."
                                 , "itgenube197"
                                 , LoggingLevel.Debug
-                                , OtherData1: functionCode
+                                , parameter1: functionCode
                             );
                         }
 
@@ -108,7 +109,7 @@ public abstract partial class UtilityBaseCore
                     , $"Registered {teller:N0} authorized Producer-functions."
                     , "itgenube258"
                     , LoggingLevel.Debug
-                    , SourceSize: teller
+                    , counter: teller
                 );
             }
             catch (Exception x)
@@ -177,7 +178,7 @@ public abstract partial class UtilityBaseCore
     /// <returns>True if the function is licensed, false otherwise.</returns>
     public virtual bool IsFunctionLicensedBeforeAuthorizationsLoaded(GlobalState owner, ExecutionOptions executionOptions, string functionCode, out bool allowEdit)
     {
-        return FunctionLicenseRequirements.GetCurrent(owner, executionOptions).IsLicensedBeforeAuthorizationsLoaded(owner, executionOptions, functionCode, out allowEdit);
+        return FunctionLicenseRequirements.GetCurrent(owner, executionOptions).IsLicensed(owner, executionOptions, ApplicationHelper.GetApplication(owner, executionOptions), functionCode, out allowEdit);
     }
 
     /// <summary>
@@ -254,7 +255,7 @@ public abstract partial class UtilityBaseCore
                             , "itgenube126"
                             , StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_no_edit_access_to_unlicensed_function_with_code_par2, functionCode, ApplicationHelper.GetCurrentlyUsedUserLogonCode(owner, executionOptions))
                             , DataContext.Current.Translations.fenladex_requires_license
-                            , OtherData1: functionCode
+                            , parameter1: functionCode
                         );
 
                     vx.Data?.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-gui-module", functionCode);
@@ -268,7 +269,7 @@ public abstract partial class UtilityBaseCore
                         , "itgenube095"
                         , StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_no_edit_access_to_function_with_code_par2, functionCode, ApplicationHelper.GetCurrentlyUsedUserLogonCode(owner, executionOptions))
                         , StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_acquire_privs_first_par1, functionCode)
-                        , OtherData1: functionCode
+                        , parameter1: functionCode
                     );
 
                 validationException.Data?.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-gui-module", functionCode);
@@ -290,7 +291,7 @@ public abstract partial class UtilityBaseCore
                             , "itgenube127"
                             , StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_no_access_to_unlicensed_function_with_code_par2, functionCode, ApplicationHelper.GetCurrentlyUsedUserLogonCode(owner, executionOptions))
                             , DataContext.Current.Translations.fenladex_requires_license
-                            , OtherData1: functionCode
+                            , parameter1: functionCode
                         );
 
                     vx.Data?.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-gui-module", functionCode);
@@ -304,7 +305,7 @@ public abstract partial class UtilityBaseCore
                         , "itgenube016"
                         , StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_no_access_to_function_with_code_par2, functionCode, ApplicationHelper.GetCurrentlyUsedUserLogonCode(owner, executionOptions))
                         , StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_acquire_privs_first_par1, functionCode)
-                        , OtherData1: functionCode
+                        , parameter1: functionCode
                     );
 
                 validationException.Data?.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-gui-module", functionCode);

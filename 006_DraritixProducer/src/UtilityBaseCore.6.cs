@@ -13,6 +13,7 @@ using Draritix.Data;
 using Draritix.Data.Core;
 using Draritix.Data.Core.Providers;
 using System.Reflection;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -510,7 +511,9 @@ namespace Draritix.Producer
                             pm.GetBillingId(owner, executionOptions),
                             pm.GetBillingReference(owner, executionOptions),
                             pm.GetPoolIdentity(owner, executionOptions),
-                            ApplicationHelper.GetApplicationName(owner, executionOptions)
+                            ApplicationHelper.GetApplicationName(owner, executionOptions),
+                            null,
+                            null
                         );
                     }
                     catch (Exception e)

@@ -7,6 +7,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using IOPath = System.IO.Path;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -124,7 +125,7 @@ namespace Draritix.Producer
                 "itgenutz212", LoggingLevel.Info);
 
               ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions,
-                exception: ex);
+                null, ex);
               
               double handleDurationMs = (DateTime.UtcNow - handleStart).TotalMilliseconds;
               DraritixTrace.WriteLine(owner, executionOptions,
@@ -311,7 +312,7 @@ namespace Draritix.Producer
           {
             // When no code was found, GetMissingMessageCode is given "itgenuty726" to use as the
             // fallback code.
-            code = xx.GetMissingMessageCode(owner, executionOptions, "itgenuty726");
+            code = xx.GetMessageCode(owner, executionOptions, "itgenuty726");
           }
 
           // Every connection failure surfaces as a ValidationException naming the database, with
@@ -319,7 +320,7 @@ namespace Draritix.Producer
           throw new ValidationException(owner, executionOptions, code,
             DataContext.Current.Translations.fenladex_could_not_connect_db_par1.FormatSafe(
               databaseFullName),
-            exception: xx);
+            innerException: xx);
         }
 
         // The last-used database is only recorded after a successful logon. The active database's
@@ -439,7 +440,7 @@ namespace Draritix.Producer
         try
         {
           // Load the configuration that might not have been loaded.
-          DataContext.Current.GetConnectionManager(owner, executionOptions).Load(owner, executionOptions, false, true, true, true);
+          DataContext.Current.GetConnectionManager(owner, executionOptions).ReadSettingsFromFiles(owner, executionOptions, SerializableDefinedDatabases.SearchSettingsFiles(owner, executionOptions), false, true, true, true);
           
         // Decryption errors are ignored here, and the out value is not used afterwards.
         OpenDatabase(owner, executionOptions, databaseFullNameToOpen, credentialsContainer, true,

@@ -10,6 +10,7 @@ using Draritix.Data;
 using Draritix.Producer.Data;
 
 using Microsoft.VisualBasic;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -105,8 +106,8 @@ namespace Draritix.Producer
                         // The default answer is Yes, so simply confirming the dialog opens the
                         // preferences.
                         QuestionResult? doComplete = string.IsNullOrEmpty(emailAddressesStatus)
-                            ? GenericUIHelper.AskQuestionYesNo(owner, executionOptions, null, DataContext.Current.Translations.fenladex_email_address_missing_question, null, null, MessageType.Critical, QuestionResult.Yes, "itgenuty545")
-                            : GenericUIHelper.AskQuestionYesNo(owner, executionOptions, null, DataContext.Current.Translations.fenladex_email_address_is_invalid_question_par1.FormatSafe(emailAddressesStatus), null, null, MessageType.Critical, QuestionResult.Yes, "itgenuty311");
+                            ? GenericUIHelper.AskQuestionYesNo(owner, executionOptions, null, DataContext.Current.Translations.fenladex_email_address_missing_question, null, null, MessageType.Error, QuestionResult.Yes, "itgenuty545")
+                            : GenericUIHelper.AskQuestionYesNo(owner, executionOptions, null, DataContext.Current.Translations.fenladex_email_address_is_invalid_question_par1.FormatSafe(emailAddressesStatus), null, null, MessageType.Error, QuestionResult.Yes, "itgenuty311");
 
                         if (doComplete == QuestionResult.Yes)
                         {
@@ -235,7 +236,7 @@ namespace Draritix.Producer
 
                     // The default answer is Yes, so simply confirming the dialog opens the
                     // personal preferences.
-                    QuestionResult? doComplete = GenericUIHelper.AskQuestionYesNo(owner, executionOptions, null, DataContext.Current.Translations.fenladex_personal_information_invalid_question, null, null, MessageType.Critical, QuestionResult.Yes, "itgenuty524");
+                    QuestionResult? doComplete = GenericUIHelper.AskQuestionYesNo(owner, executionOptions, null, DataContext.Current.Translations.fenladex_personal_information_invalid_question, null, null, MessageType.Error, QuestionResult.Yes, "itgenuty524");
 
                     if (doComplete == QuestionResult.Yes)
                     {

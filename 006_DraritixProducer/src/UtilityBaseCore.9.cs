@@ -7,6 +7,7 @@ using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -204,7 +205,7 @@ namespace Draritix.Producer
                       , innerException: exception
                     );
 
-                    ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: validationException, loggingLevel: LoggingLevel.Warning);
+                    ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, validationException, level: LoggingLevel.Warning);
 
                     // Repairing through discovery needs its own right, separate from the function
                     // code checked above. Without it, only a warning is traced and the read below
@@ -282,6 +283,7 @@ namespace Draritix.Producer
                     GenericUIHelper.ReportMessage(
                         owner
                       , executionOptions
+                      , null
                       , Data.LicenseUtility.GetLicenseStatusText(
                             owner
                             , executionOptions
@@ -289,11 +291,13 @@ namespace Draritix.Producer
                                 owner
                               , executionOptions
                               , UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes
+                              , true
+                              , null
                             )
                           , userSettings.DateTimeLicenseAcceptedUtc
                         )
                       , messageType: MessageType.Warning
-                      , codeTemplateItemName: "itgenlom004"
+                      , messageCode: "itgenlom004"
                     );
                 }
 
@@ -374,7 +378,7 @@ namespace Draritix.Producer
                     var partitionSelectionWithProviders = partitionSelections.Select(
                         (partitionSelection) =>
                             (
-                                 selectedPartitions : partitionSelection.SelectedPartitions.Split(';'),
+                                 selectedPartitions : partitionSelection.Partitions,
                                  provider           : manager.GetProviderByDataContainerId(owner, executionOptions, partitionSelection.DataContainerId),
                                  partitionSelection : partitionSelection
                             )
@@ -419,7 +423,7 @@ namespace Draritix.Producer
                                     owner
                                   , executionOptions
                                   , null
-                                  , SetPartitionMode.Set
+                                  , SetPartitionMode.SpecificList
                                   , partitionNames
                                 );
                             }
@@ -449,14 +453,15 @@ namespace Draritix.Producer
 
                 // The failure is handled and not rethrown, so loading saved partitions never stops
                 // the caller. The user is told that the default partitions are used instead.
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: exception);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception);
 
                 string message = Draritix.Producer.Data.DataContext.Current.Translations.fenladex_could_not_set_previous_partitions_using_default_message;
                 GenericUIHelper.ReportMessage(
                     owner
                   , executionOptions
-                  , message:  message
-                  , codeTemplateItemName: "itgenube204"
+                  , null
+                  , message
+                  , messageCode: "itgenube204"
                 );
             }
         }

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {
@@ -307,6 +308,10 @@ namespace Draritix.Producer
         private bool? bki;
         private string bkk;
         private readonly object bkm = new();
+        private bool e;
+        // Whether failed (C) and successful (b) reads of settings files are reported; nothing sets them, so neither is.
+        private bool C;
+        private bool b;
         #endregion
 
         /// <summary>
@@ -412,8 +417,8 @@ namespace Draritix.Producer
             // One error is reported as it is. Two or more are wrapped in a single
             // AggregateException under a translated heading, so one report lists them all.
             if (initializationExceptions.Count == 1) {
-                HandleUnexpectedExceptionStatic(globalState, executionOptions, null, initializationExceptions[index: 0], userInteraction, includeApplicationLog: false,
-                                                additionalDiagnosticsFileArchiveList: null, thisIsAStartUpError: true, operationMetricsAssemblyInfoList: default, LoggingLevel.Failure, null);
+                HandleUnexpectedExceptionStatic(globalState, executionOptions, null, initializationExceptions[index: 0], userInteraction, false,
+                                                null, true, default, LoggingLevel.Failure, null);
             } else if (initializationExceptions.Count > 0) {
                 // Translations are used only if the helper has already been resolved, so reporting
                 // a start-up error never triggers resolving it. Without it, the English default
@@ -429,8 +434,8 @@ namespace Draritix.Producer
                     "fenladex_errors_during_start_up", "Several errors occurred during start up.");
 
                 HandleUnexpectedExceptionStatic(globalState, executionOptions, null,
-                                                new AggregateException(initializationError, initializationExceptions), userInteraction, includeApplicationLog: false,
-                                                additionalDiagnosticsFileArchiveList: null, thisIsAStartUpError: true, operationMetricsAssemblyInfoList: default, LoggingLevel.Failure, null);
+                                                new AggregateException(initializationError, initializationExceptions), userInteraction, false,
+                                                null, true, default, LoggingLevel.Failure, null);
             }
 
             // Connects the data context's error handling to central logging, to the user-facing
@@ -441,7 +446,9 @@ namespace Draritix.Producer
                 ((Draritix.Data.DataContextBase)DataContext.Current).Error.Initialize(globalState, executionOptions,
                     WriteMessageToCentralLogging,
                     GenericUIHelper.UserInteraction.PresentErrorToUser,
-                    SetUserbaseMetricsNoFail);
+                    SetUserbaseMetricsNoFail,
+                    null,
+                    null);
                 DraritixTrace.WriteLine(
                     globalState, executionOptions, "Initialized logging and error handling.", "itgenube239");
             } catch (Exception ex) {

@@ -8,6 +8,7 @@ using Draritix.Basics;
 using Draritix.Data;
 using ICSharpCode.SharpZipLib.Zip;
 using Draritix.Producer.Data;
+using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer
 {

@@ -179,6 +179,14 @@ public sealed class Application
     }
 
     /// <summary>
+    /// Version of the running application in three numbers, such as 24.0.1.
+    /// </summary>
+    public static string GetApplicationVersionShort(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return GetCurrentVersionFourNumbers(owner, executionOptions).ToString(3);
+    }
+
+    /// <summary>
     /// Version of the running application in four numbers, such as 24.0.1.0; parts the version
     /// lacks are zero, and a version that cannot be read is 0.0.0.0.
     /// </summary>
@@ -198,6 +206,17 @@ public sealed class Application
     public static string GetApplicationNameWithVersion(GlobalState owner, ExecutionOptions executionOptions, bool ignoreErrors = false, Assembly assembly = null)
     {
         return $"{GetApplicationName(owner, executionOptions, ignoreErrors, assembly)} {GetApplicationVersion(owner, executionOptions, ignoreErrors, assembly)}";
+    }
+
+    /// <summary>
+    /// Copyright of the running application: the copyright of its assembly.
+    /// </summary>
+    /// <param name="assembly">Assembly of the application; null for the application assembly.</param>
+    public static string GetCopyright(GlobalState owner, ExecutionOptions executionOptions, bool ignoreErrors = false, Assembly assembly = null)
+    {
+        assembly ??= AssemblyInfo.GetApplicationAssembly(owner, executionOptions);
+
+        return AssemblyInfo.FromAssembly(owner, executionOptions, assembly)?.CopyrightComplete;
     }
 
     public override string ToString() => Code;

@@ -23,6 +23,12 @@ public sealed class AssemblyInfo
 
     public string Company { get; private set; }
     public string Product { get; private set; }
+
+    /// <summary>
+    /// The known application the assembly belongs to; <see cref="KnownApplication.Draritix"/> when
+    /// it belongs to none.
+    /// </summary>
+    public KnownApplication DefaultApplication { get; private set; }
     public string Copyright { get; private set; }
     public string CopyrightComplete { get; private set; }
     public string Trademark { get; private set; }
@@ -163,6 +169,11 @@ public sealed class AssemblyInfo
         => GetTopLevelAssemblyInformation(owner, executionOptions)?.CopyrightComplete;
 
     /// <summary>
+    /// The assembly of the product that runs this code.
+    /// </summary>
+    public static Assembly ExecutingAssembly => typeof(AssemblyInfo).Assembly;
+
+    /// <summary>
     /// Full path of the file of the assembly of the product that runs this code; the folder of the
     /// application when the assembly has no file of its own, such as in a single-file application.
     /// </summary>
@@ -218,6 +229,7 @@ public sealed class AssemblyInfo
 
         ai.Company = Get<AssemblyCompanyAttribute, string>(assembly, a => a.Company);
         ai.Product = Get<AssemblyProductAttribute, string>(assembly, a => a.Product);
+        ai.DefaultApplication = Application.GetMyApp(GlobalState.ForProperty(nameof(DefaultApplication)), null, true, assembly).KnownApplication;
         ai.Copyright = Get<AssemblyCopyrightAttribute, string>(assembly, a => a.Copyright);
         ai.CopyrightComplete = Get<AssemblyCopyrightComplete, string>(assembly, a => a.CopyrightComplete);
         ai.Trademark = Get<AssemblyTrademarkAttribute, string>(assembly, a => a.Trademark);

@@ -192,6 +192,33 @@ public static class CompressionUtility
     }
 
     /// <summary>
+    /// A stream reading a stream decompressed when it starts with the bytes of Zstandard or gzip, else the
+    /// stream itself; told by its first bytes, after which the stream is read from where it stood.
+    /// </summary>
+    public static Stream OpenReadDecompressed(GlobalState owner, ExecutionOptions executionOptions, Stream stream, int bufferSize)
+    {
+        Stream source = stream;
+        if (!source.CanSeek)
+        {
+            source = new MemoryStream();
+            stream.CopyTo(source);
+            source.Position = 0;
+        }
+
+        long start = source.Position;
+        byte[] head = new byte[ZstdMagic.Length];
+        int headLength = source.ReadAtLeast(head, head.Length, throwOnEndOfStream: false);
+        source.Position = start;
+        byte[] read = head.AsSpan(0, headLength).ToArray();
+
+        return StartsWith(read, ZstdMagic)
+            ? new DecompressionStream(source, bufferSize)
+            : StartsWith(read, GzipMagic)
+                ? new GZipStream(source, CompressionMode.Decompress)
+                : source;
+    }
+
+    /// <summary>
     /// Compresses a file with Zstandard into a new file, replacing that file when it exists.
     /// </summary>
     public static void ZstdCompressFile(GlobalState owner, ExecutionOptions executionOptions, string sourceFileNamePath, string targetFileNamePath, int level = DEFAULT_ZSTD_COMPRESSION_LEVEL)

@@ -28,8 +28,9 @@ public class DraritixLicenceException
         string localStackTrace = null,
         Exception innerException = null,
         string naturalKey = null,
-        string partitionCode = null)
-        : base(owner, executionOptions, messageCode, errorMessage, hint, localStackTrace, naturalKey, innerException, partitionCode: partitionCode)
+        string partitionCode = null,
+        Guid? uid = null)
+        : base(owner, executionOptions, messageCode, errorMessage, hint, localStackTrace, naturalKey, innerException, partitionCode: partitionCode, uid: uid)
     {
     }
 

@@ -520,6 +520,7 @@ public static partial class DraritixTrace
                                  object value5 = null,
                                  object value6 = null,
                                  object value9 = null,
+                                 object size = null, object modifierOrNull = null, object parentFullPath = null, object datastoreObjectName = null, object pathOrNull = null, object administrationIdOrNull = null, object maxLevel = null, object elementCountOrNull = null,
                                  object propertyValues = null)
     {
         TraceLine line = new TraceLine(messageId);

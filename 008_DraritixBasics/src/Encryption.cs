@@ -83,6 +83,23 @@ public static class Encryption
     }
 
     /// <summary>
+    /// The bytes as lower case hexadecimal digits, two a byte; null for null.
+    /// </summary>
+    public static string ByteArrayToHexLower(byte[] data)
+    {
+        return data == null ? null : Convert.ToHexStringLower(data);
+    }
+
+    /// <summary>
+    /// The identifier made of the 16 bytes of an MD5 checksum in hexadecimal, as given by
+    /// <see cref="DetermineChecksum(GlobalState, ExecutionOptions, string)"/>.
+    /// </summary>
+    public static Guid ChecksumToGuid(GlobalState owner, ExecutionOptions executionOptions, string checksum)
+    {
+        return new Guid(Convert.FromHexString(checksum));
+    }
+
+    /// <summary>
     /// Returns the bytes of a Base64 text; null for a missing or empty text.
     /// </summary>
     public static byte[] FromBase64String(GlobalState owner, ExecutionOptions executionOptions, string text)

@@ -11,6 +11,16 @@ namespace Draritix.Basics;
 public static class ErrorConstants
 {
     /// <summary>
+    /// Message code of the error that the global user settings could not be loaded.
+    /// </summary>
+    public const string ErrorUserSettingsNotLoaded = "itgengus014";
+
+    /// <summary>
+    /// Message code of the error that no global user settings are present.
+    /// </summary>
+    public const string ErrorUserSettingsMissing = "itgengus015";
+
+    /// <summary>
     /// Message codes raised when a run is stopped on request. Basics raises none of its own.
     /// </summary>
     private static readonly HashSet<string> CancellationMessageCodes = new(StringComparer.OrdinalIgnoreCase);
@@ -39,6 +49,11 @@ public static class ErrorConstants
     /// Work phone number of the user from the settings, for the details of an error report.
     /// </summary>
     public static string SettingsPersonPhoneWorkNumber { get; set; }
+
+    /// <summary>
+    /// Log file of the running command-line program (the Data Hub's /logfile).
+    /// </summary>
+    public static string LogFileNamePath { get; set; }
 
     /// <summary>
     /// Mobile phone number of the user from the settings, for the details of an error report.

@@ -130,6 +130,16 @@ public static class ExtensionMethods
     }
 
     /// <summary>
+    /// The text centred in the total width with spaces on both sides; an odd space goes to the right. A text as wide or
+    /// wider is returned unchanged.
+    /// </summary>
+    public static string PadBoth(this string text, int totalWidth)
+    {
+        int left = (totalWidth - text.Length) / 2;
+        return text.PadLeft(text.Length + Math.Max(0, left)).PadRight(totalWidth);
+    }
+
+    /// <summary>
     /// Whether the two texts are equal when case is ignored (ordinal); two nulls are equal.
     /// </summary>
     public static bool EqualsIgnoreCase(this string? text, string? other)
@@ -409,6 +419,12 @@ public static class ExtensionMethods
             dictionary[key] = value;
         }
     }
+
+    /// <summary>
+    /// Adds the item to the set when it is absent; an item already there is kept.
+    /// </summary>
+    /// <returns>Whether the item was added.</returns>
+    public static bool AddOrKeep<T>(this ISet<T> set, GlobalState owner, ExecutionOptions executionOptions, T item) => set.Add(item);
 
     /// <summary>
     /// Adds the value under the key when the key is absent; an existing value is kept.
@@ -1245,7 +1261,7 @@ public static class ExtensionMethods
     /// The name with each part between <paramref name="spacer"/>s starting with a capital and the
     /// spacers removed, such as "AccountId" for "account_id". The rest of each part stays as it is.
     /// </summary>
-    public static string GetCamelCaseName(this string text, GlobalState owner, ExecutionOptions executionOptions, char spacer)
+    public static string GetCamelCaseName(this string text, GlobalState owner, ExecutionOptions executionOptions, params char[] spacer)
     {
         if (string.IsNullOrEmpty(text))
         {

@@ -24,6 +24,8 @@ public partial class HttpResponseCacheObject
     public HttpResponseCacheObject(GlobalState owner, ExecutionOptions executionOptions, string? responseTextBody, Dictionary<string, string>? responseHeaders, string? url, string? method, string? requestBody, int? compressionLevel, string? uniqueHttpCallIdentifier, string? dataContainerId, string? userLogOnCode, string? responseContentType, HttpStatusCode? responseStatusCode, string? partitionCode, string? objectName, ExecutionStatistics? executionStatistics)
         : this(executionOptions, responseHeaders, url, uniqueHttpCallIdentifier, dataContainerId, userLogOnCode, responseContentType, responseStatusCode, partitionCode, executionStatistics)
     {
+        KeepRequest(owner, executionOptions, method, requestBody, compressionLevel);
+
         if (responseTextBody != null)
         {
             byte[] bytes = EncodingUtility.Utf8NoBom.GetBytes(responseTextBody);
@@ -38,6 +40,8 @@ public partial class HttpResponseCacheObject
     public HttpResponseCacheObject(GlobalState owner, ExecutionOptions executionOptions, byte[]? responseBinaryBody, Dictionary<string, string>? responseHeaders, string? url, string? method, string? requestBody, int? compressionLevel, string? uniqueHttpCallIdentifier, string? dataContainerId, string? userLogOnCode, string? responseContentType, HttpStatusCode? responseStatusCode, string? partitionCode, string? objectName, ExecutionStatistics? executionStatistics)
         : this(executionOptions, responseHeaders, url, uniqueHttpCallIdentifier, dataContainerId, userLogOnCode, responseContentType, responseStatusCode, partitionCode, executionStatistics)
     {
+        KeepRequest(owner, executionOptions, method, requestBody, compressionLevel);
+
         if (responseBinaryBody != null)
         {
             ResponseBinaryBodyLength = responseBinaryBody.Length;
@@ -65,6 +69,9 @@ public partial class HttpResponseCacheObject
     }
 
     public DateTime CreationDateUtc { get; set; }
+    public string? Method { get; set; }
+    public long RequestTextBodyLength { get; set; }
+    public long RequestTextBodyCompressedLength { get; set; }
     public string? LogOnCode { get; set; }
     public Dictionary<string, string>? ResponseHeaders { get; set; }
     public string? ResponseContentType { get; set; }
@@ -78,6 +85,18 @@ public partial class HttpResponseCacheObject
     public long ResponseBinaryBodyLength { get; set; }
     [JsonIgnore]
     public long ResponseBinaryBodyCompressedLength => ResponseBinaryBodyCompressed?.LongLength ?? 0;
+    [JsonIgnore]
+    public long ResponseTextBodyCompressedLength => ResponseTextBodyCompressed?.LongLength ?? 0;
+
+    /// <summary>
+    /// Hits since the answer was kept, and the moments of the first and the last one; null without hits.
+    /// </summary>
+    [JsonIgnore]
+    public int Hits => (int)Interlocked.Read(ref hits);
+    [JsonIgnore]
+    public DateTime? FirstHitUtc { get; private set; }
+    [JsonIgnore]
+    public DateTime? LastHitUtc { get; private set; }
 
     /// <summary>
     /// Hits per hour since the answer was kept.
@@ -85,7 +104,12 @@ public partial class HttpResponseCacheObject
     [JsonIgnore]
     public double HitsPerHour => Interlocked.Read(ref hits) / Math.Max((DateTime.UtcNow - CreationDateUtc).TotalHours, 1d / 60);
 
-    public void RegisterHit(GlobalState owner, ExecutionOptions executionOptions) => Interlocked.Increment(ref hits);
+    public void RegisterHit(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        Interlocked.Increment(ref hits);
+        LastHitUtc = DateTime.UtcNow;
+        FirstHitUtc ??= LastHitUtc;
+    }
 
     public string? GetResponseTextBody(GlobalState owner, ExecutionOptions executionOptions)
         => ResponseTextBodyCompressed == null ? null : EncodingUtility.Utf8NoBom.GetString(Decompress(owner, executionOptions, ResponseTextBodyCompressed));
@@ -121,6 +145,21 @@ public partial class HttpResponseCacheObject
     }
 
     private static readonly JsonSerializerSettings JsonSettings = new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore };
+
+    /// <summary>
+    /// Keeps the method of the request and the length of its text body, plain and compressed as the answer is.
+    /// </summary>
+    private void KeepRequest(GlobalState owner, ExecutionOptions executionOptions, string? method, string? requestBody, int? compressionLevel)
+    {
+        Method = method;
+
+        if (requestBody != null)
+        {
+            byte[] bytes = EncodingUtility.Utf8NoBom.GetBytes(requestBody);
+            RequestTextBodyLength = bytes.Length;
+            RequestTextBodyCompressedLength = Compress(owner, executionOptions, bytes, compressionLevel).LongLength;
+        }
+    }
 
     private byte[] Compress(GlobalState owner, ExecutionOptions executionOptions, byte[] data, int? compressionLevel)
     {

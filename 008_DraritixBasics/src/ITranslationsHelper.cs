@@ -32,4 +32,20 @@ public interface ITranslationsHelper
     /// when there is none.
     /// </summary>
     string GetTranslation(GlobalState owner, ExecutionOptions executionOptions, string text, string languageCode);
+
+    /// <summary>
+    /// Provides the translations per language.
+    /// </summary>
+    Draritix.Data.Translations Translations { get; }
+
+    /// <summary>
+    /// Gets the translation count for the default language.
+    /// </summary>
+    int GetTranslationCountDefaultLanguage(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Adds or replaces translations with the provided new translations (JSON) for the language
+    /// code; returns the number of translations added or replaced.
+    /// </summary>
+    int AddOrReplaceProductSpecificTranslations(GlobalState owner, ExecutionOptions executionOptions, string languageCode, string newTranslations, bool translationsHaveChanged);
 }

@@ -23,5 +23,9 @@ namespace Draritix.Basics
         /// https://www.cytemex.nl
         /// </summary>
         CyteMex,
+        Microsoft,
+        DataDirect,
+        Zipowl,
+        DataAssistInsurance,
     }
 }

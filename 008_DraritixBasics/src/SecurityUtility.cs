@@ -265,4 +265,33 @@ public static class SecurityUtility
 
         throw new ValidationException(owner, executionOptions, "itgenpuy006", "The encrypted connection string cannot be decrypted: the strong key is not part of this installation.");
     }
+
+    /// <summary>
+    /// Decrypts a password that was encrypted with the strong key, in base64. As for
+    /// <see cref="DecryptConnectionStringStrongKeyBase64"/>, the strong key is not part of this
+    /// installation, so every such value is refused.
+    /// </summary>
+    public static string DecryptPasswordStrongKeyBase64(GlobalState owner, ExecutionOptions executionOptions, string encryptedBase64)
+    {
+        if (string.IsNullOrEmpty(encryptedBase64))
+        {
+            return encryptedBase64;
+        }
+
+        throw new ValidationException(owner, executionOptions, "itgenpuy007", "The encrypted password cannot be decrypted: the strong key is not part of this installation.");
+    }
+
+    /// <summary>
+    /// Encrypts a password with the strong key. The strong key is not part of this installation, so
+    /// a password is refused, or gives null when not failing.
+    /// </summary>
+    public static byte[] EncryptPasswordStrongKey(GlobalState owner, ExecutionOptions executionOptions, string password, bool failOnException = true)
+    {
+        if (password == null || !failOnException)
+        {
+            return null;
+        }
+
+        throw new ValidationException(owner, executionOptions, "itgenpuy008", "The password cannot be encrypted: the strong key is not part of this installation.");
+    }
 }

@@ -2322,7 +2322,7 @@ public class SqlExecutionStep
     /// <summary>
     /// Garbage collections while the step ran, up to now when it has not ended yet.
     /// </summary>
-    public (int?, int?, int?, double?) GetGarbageCollectionsSoFar(GlobalState owner, ExecutionOptions executionOptions)
+    public (int? stepCollectionsGeneration0, int? stepCollectionsGeneration1, int? stepCollectionsGeneration2, double? stepGcPauseMilliSeconds) GetGarbageCollectionsSoFar(GlobalState owner, ExecutionOptions executionOptions)
     {
         // Once the step has ended, or the figures were set, the stored values are returned;
         // otherwise they are live figures from the start counters up to now.

@@ -48,12 +48,22 @@ public class StorageEntryCollection<TKey, TEntry, TValue>
     public int Count => entries.Count;
 
     /// <summary>
+    /// Whether <see cref="Store"/> stores; when off, storing does nothing.
+    /// </summary>
+    public bool StoreEnabled { get; set; } = true;
+
+    /// <summary>
+    /// Whether <see cref="LookupEntry"/> looks up; when off, it finds nothing.
+    /// </summary>
+    public bool LookupEnabled { get; set; } = true;
+
+    /// <summary>
     /// Looks up the entry stored under the key, also when it is past its lifetime.
     /// </summary>
     /// <returns>The entry, or null when none is stored.</returns>
     public TEntry LookupEntry(TKey key)
     {
-        return entries.TryGetValue(key, out TEntry entry) ? entry : null;
+        return LookupEnabled && entries.TryGetValue(key, out TEntry entry) ? entry : null;
     }
 
     /// <summary>
@@ -61,6 +71,11 @@ public class StorageEntryCollection<TKey, TEntry, TValue>
     /// </summary>
     public void Store(GlobalState owner, ExecutionOptions executionOptions, TKey key, TEntry entry)
     {
+        if (!StoreEnabled)
+        {
+            return;
+        }
+
         entry.PurgeableAfterUtc ??= DateTime.UtcNow.AddSeconds(lifetimeSec);
 
         entries[key] = entry;

@@ -39,7 +39,7 @@ public static class StrongAsymmetricKey
     /// </summary>
     /// <exception cref="ValidationException">When the message was not encrypted with the key, or was changed.</exception>
     public static byte[] DecryptAesLongMessageToBytes(GlobalState owner, ExecutionOptions executionOptions, AesTuple aesTuple, byte[] key)
-        => DecryptAesLongMessageToSegment(owner, executionOptions, aesTuple, key, null, null).ToArray();
+        => DecryptAesLongMessageToSegment(owner, executionOptions, new AesTuple(aesTuple.Nonce, aesTuple.Tag, aesTuple.CipherText.ToArray()), key, null, null).ToArray();
 
     /// <summary>
     /// Decrypts the message with the key; the plain text is written over the cipher text.

@@ -71,6 +71,8 @@ public class TraceContext
         Uid = Guid.NewGuid();
         OccurredUtc = occurredUtc ?? DateTime.UtcNow;
         ManagedThreadId = Environment.CurrentManagedThreadId;
+        HeapBytesAllocatedForCurrentThread = GC.GetAllocatedBytesForCurrentThread();
+        CpuTimeNanosecondsForCurrentThread = (long?)BaseSystemHelper.GetCurrentThreadCpuTimeNs(owner, executionOptions);
         TaskId = Task.CurrentId;
 
         Message = isSensitive ? PersonalDataMasking.MaskText(owner, executionOptions, message) : message;
@@ -257,6 +259,14 @@ public class TraceContext
     [JsonDocumentation("Managed thread that wrote the line.", AvailableSince = "17.32")]
     [JsonPropertyName(nameof(ManagedThreadId))]
     public int? ManagedThreadId { get; private set; }
+
+    [JsonDocumentation("Bytes the thread that wrote the line had allocated on the heap up to then.", AvailableSince = "24.0")]
+    [JsonPropertyName(nameof(HeapBytesAllocatedForCurrentThread))]
+    public long? HeapBytesAllocatedForCurrentThread { get; private set; }
+
+    [JsonDocumentation("Processor time in nanoseconds the thread that wrote the line had used up to then, when the platform tells.", AvailableSince = "24.0")]
+    [JsonPropertyName(nameof(CpuTimeNanosecondsForCurrentThread))]
+    public long? CpuTimeNanosecondsForCurrentThread { get; private set; }
 
     [JsonDocumentation("Task that wrote the line, when any.", AvailableSince = "17.32")]
     [JsonPropertyName(nameof(TaskId))]

@@ -303,4 +303,12 @@ public abstract class DataContainer
     /// Fingerprint of the settings of the data container; equal settings give equal fingerprints.
     /// </summary>
     public abstract string GetFingerprint(GlobalState owner, ExecutionOptions executionOptions);
+
+    /// <summary>
+    /// Label of the data container: its alias and provider, such as "sales (PostgreSql)".
+    /// </summary>
+    public string GetLabel()
+    {
+        return string.IsNullOrEmpty(ProviderName) ? Alias ?? string.Empty : $"{Alias} ({ProviderName})";
+    }
 }

@@ -6,6 +6,13 @@ namespace Draritix.Data;
 public class DatabaseColumnList : List<DatabaseColumn>
 {
     /// <summary>
+    /// Create an empty list.
+    /// </summary>
+    public DatabaseColumnList()
+    {
+    }
+
+    /// <summary>
     /// Create an empty list for the given number of columns.
     /// </summary>
     public DatabaseColumnList(int capacity)

@@ -19,6 +19,27 @@ namespace Draritix.Data
          FieldName = fieldName;
       }
 
+      /// <summary>
+      /// The .NET types of the fields that the fields collection of an entity declares itself.
+      /// </summary>
+      public enum DataType
+      {
+         String,
+         Long
+      }
+
+      /// <summary>
+      /// A field that the fields collection of an entity declares itself, by name, type and length.
+      /// </summary>
+      public EntityField(EntityFieldCollection owner, string fieldName, bool fetchByDefault, DataType dataType, int maxLength = 0, int maxSize = 0, bool nullable = false, object defaultNotLoadedValue = null, object defaultNewValue = null, bool mandatory = false)
+         : this(fieldName)
+      {
+         FetchByDefault = fetchByDefault;
+         FieldType = dataType == DataType.Long ? typeof(long).FullName : typeof(string).FullName;
+         MaxLength = maxLength;
+         Nullable = nullable;
+      }
+
       public EntityField(
          int fieldId,
          string fieldName,

@@ -123,6 +123,13 @@ namespace Draritix.Data
         public abstract string FreeColumnPrefix { get; }
 
         /// <summary>
+        /// The bits of the CRUD operations that the fields of an entity permit.
+        /// </summary>
+        public const int EntityCrudOperationsInsert = 1;
+        public const int EntityCrudOperationsUpdate = 2;
+        public const int EntityCrudOperationsDelete = 4;
+
+        /// <summary>
         /// Flag indicating whether you can INSERT new records.
         /// </summary>
         public abstract bool CanInsert { get; }

@@ -95,6 +95,14 @@ namespace Draritix.Data {
         /// <summary>
         /// The loaded translations were refreshed with new identifiers.
         /// </summary>
-        TranslationsRefreshed
+        TranslationsRefreshed,
+        /// <summary>
+        /// A Draritix script starts to execute.
+        /// </summary>
+        StartExecuteDraritixScript,
+        /// <summary>
+        /// A broken connection was recovered by logging on again.
+        /// </summary>
+        LogOnRecovered
     }
 }

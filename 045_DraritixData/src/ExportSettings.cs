@@ -75,6 +75,12 @@ public class ExportSettings
     /// <summary>Name of the file exported to.</summary>
     public string FileName { get; set; }
 
+    /// <summary>Whether the export is written to the file <see cref="FileName"/>.</summary>
+    public bool SaveToFile { get; set; }
+
+    /// <summary>Whether the written file is opened afterwards.</summary>
+    public bool OpenFile { get; set; }
+
     /// <summary>Password protecting the exported file; null when none.</summary>
     public string OutputPassword { get; set; }
 

@@ -423,6 +423,31 @@ namespace Draritix.Data
         }
 
         /// <summary>
+        /// The value in XML (UTF-8), as <see cref="FromXml"/> reads it, with a comment on top when given.
+        /// </summary>
+        /// <param name="indent">Whether the elements are written on lines of their own, indented.</param>
+        public static string ToXml<T>(this T value, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, bool indent, string comment = null)
+        {
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(T));
+
+            using var stream = new MemoryStream();
+
+            using (var writer = System.Xml.XmlWriter.Create(stream, new System.Xml.XmlWriterSettings { Indent = indent, Encoding = new System.Text.UTF8Encoding(false) }))
+            {
+                writer.WriteStartDocument();
+
+                if (!string.IsNullOrEmpty(comment))
+                {
+                    writer.WriteComment(comment.Replace("--", "- -"));
+                }
+
+                serializer.Serialize(writer, value);
+            }
+
+            return System.Text.Encoding.UTF8.GetString(stream.ToArray());
+        }
+
+        /// <summary>
         /// The value of the XML, read without document type definitions; the default for empty text. With
         /// <paramref name="failOnUnknown"/>, an element or attribute the type does not know fails the reading.
         /// </summary>

@@ -21,6 +21,18 @@ namespace Draritix.Data
       }
 
       /// <summary>
+      /// Creates a filter object with the given filters in its default group.
+      /// </summary>
+      public FilterObject(params Filter[] filters)
+         : this()
+      {
+         foreach (Filter filter in filters)
+         {
+            Add(filter);
+         }
+      }
+
+      /// <summary>
       /// The groups of filters; filters added directly go into the default group.
       /// </summary>
       public FilterGroups FilterGroups { get; private set; }
@@ -61,11 +73,12 @@ namespace Draritix.Data
       public int FilterCount => FilterGroups.Sum(g => g.Filters.Count);
 
       /// <summary>
-      /// Adds a filter to the default group.
+      /// Adds a filter to the default group; returns the filter.
       /// </summary>
-      public void Add(Filter filter)
+      public Filter Add(Filter filter)
       {
          FilterGroups.Default.Add(filter);
+         return filter;
       }
 
       /// <summary>

@@ -1768,5 +1768,34 @@ namespace Draritix.Data
             // inserts fails unless a subclass overrides this method.
             throw new DraritixSqlException(owner, executionOptions,"itgengpr042", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_gpr042_user_message"));
         }
+    
+
+        /// <inheritdoc/>
+        public virtual string SqlCreateTableText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IEnumerable<DatabaseColumn> entityFields, ExportSettings exportSettings)
+        {
+            IEnumerable<string> columns = entityFields.Select(column => GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, column.Name) + " " + column.DatabaseDataType + (column.NullableDefaulted ? " null" : " not null"));
+
+            return "create table " + GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, exportSettings.NameTargetTable) + Environment.NewLine + "( " + string.Join(Environment.NewLine + ", ", columns) + Environment.NewLine + ")" + Environment.NewLine;
+        }
+
+        /// <inheritdoc/>
+        public virtual string SqlInsertText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IEnumerable<DatabaseColumn> entityFields, List<ISparseArray> data, ExportSettings exportSettings, bool splitOften = true)
+        {
+            List<DatabaseColumn> columns = entityFields.ToList();
+            string insertInto = "insert into " + GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, exportSettings.NameTargetTable) + " (" + string.Join(", ", columns.Select(column => GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, column.Name))) + ")" + Environment.NewLine + "values ";
+            IEnumerable<string> rows = data.Select(row => "(" + string.Join(", ", columns.Select((column, position) => ValueAsSqlValue(owner, executionOptions, row[position], column.DatabaseDataType))) + ")");
+
+            return splitOften
+                ? string.Concat(rows.Select(values => insertInto + values + ";" + Environment.NewLine))
+                : insertInto + string.Join(Environment.NewLine + ", ", rows) + ";" + Environment.NewLine;
+        }
+
+        /// <inheritdoc/>
+        public virtual string SqlSelectText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IEnumerable<DatabaseColumn> entityFields, ExportSettings exportSettings, bool splitOften = true)
+        {
+            string separator = splitOften ? Environment.NewLine + ", " : ", ";
+
+            return "select " + string.Join(separator, entityFields.Select(column => GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, column.Name))) + Environment.NewLine + "from " + GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, exportSettings.NameTargetTable) + Environment.NewLine;
+        }
     }
 }

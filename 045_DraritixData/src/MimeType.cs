@@ -24,4 +24,29 @@ public static class MimeType
 
         return Provider.TryGetContentType("file." + extension.TrimStart('.'), out string mimeType) ? mimeType : null;
     }
+
+    /// <summary>
+    /// A file name extension without its leading dot for a MIME type, such as "pdf" for
+    /// "application/pdf": the subtype itself when it is an extension of the type, else the shortest
+    /// extension of the type (the first in alphabetical order among equally short ones); null for an
+    /// unknown or empty type.
+    /// </summary>
+    public static string GetExtensionForMimeType(GlobalState owner, ExecutionOptions executionOptions, string mimeType)
+    {
+        if (string.IsNullOrEmpty(mimeType))
+        {
+            return null;
+        }
+
+        string type = mimeType.Split(';')[0].Trim();
+        string subtype = type.Substring(type.IndexOf('/') + 1);
+
+        return Provider.Mappings
+            .Where(mapping => string.Equals(mapping.Value, type, StringComparison.OrdinalIgnoreCase))
+            .Select(mapping => mapping.Key.TrimStart('.'))
+            .OrderBy(extension => string.Equals(extension, subtype, StringComparison.OrdinalIgnoreCase) ? 0 : 1)
+            .ThenBy(extension => extension.Length)
+            .ThenBy(extension => extension, StringComparer.Ordinal)
+            .FirstOrDefault();
+    }
 }

@@ -386,6 +386,49 @@ public class SerializableDatabase : INotifyPropertyChanged
             StringifyFormat.GetFingerprint(owner, executionOptions, DataContainers.Select(c => c?.GetFingerprint(owner, executionOptions)).ToArray()));
     }
 
+    /// <summary>
+    /// Label of the database in a tree of groups: its label, else its name.
+    /// </summary>
+    [XmlIgnore]
+    [JsonIgnore]
+    public string? TreeLabel => string.IsNullOrEmpty(Label) ? Name : Label;
+
+    /// <summary>
+    /// Full name of the database followed by its short description, when it has one.
+    /// </summary>
+    [XmlIgnore]
+    [JsonIgnore]
+    public string? GroupDatabaseNameAndShortDescription => string.IsNullOrEmpty(ShortDescription) ? FullName : FullName + " - " + ShortDescription;
+
+    /// <summary>
+    /// Fail-over databases of the format of earlier versions; read from a file and no longer used.
+    /// </summary>
+    [XmlIgnore]
+    [JsonPropertyName("failOvers")]
+    [JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingNull)]
+    public List<object>? FailOvers { get; set; }
+
+    /// <summary>
+    /// Update providers of the format of earlier versions; read from a file and no longer used.
+    /// </summary>
+    [XmlIgnore]
+    [JsonPropertyName("providers")]
+    [JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingNull)]
+    public List<object>? Providers { get; set; }
+
+    /// <summary>
+    /// Tool tip of the database: its full name and description, and a line per data container with
+    /// its alias and provider.
+    /// </summary>
+    public string GetToolTip(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager)
+    {
+        var lines = new List<string?> { FullName, string.IsNullOrEmpty(Description) ? ShortDescription : Description };
+
+        lines.AddRange(DataContainers.Where(c => c != null).Select(c => c.GetLabel()));
+
+        return string.Join(Environment.NewLine, lines.Where(line => !string.IsNullOrEmpty(line)));
+    }
+
     /// <inheritdoc/>
     public override string ToString()
     {

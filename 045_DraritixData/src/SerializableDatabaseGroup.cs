@@ -222,6 +222,20 @@ public class SerializableDatabaseGroup
         }
     }
 
+    /// <summary>
+    /// Label of the group in a tree: its label, else its name.
+    /// </summary>
+    [XmlIgnore]
+    [JsonIgnore]
+    public string? TreeLabel => string.IsNullOrEmpty(Label) ? Name : Label;
+
+    /// <summary>
+    /// Tool tip of the group: its description, else its short description.
+    /// </summary>
+    [XmlIgnore]
+    [JsonIgnore]
+    public string? ToolTip => string.IsNullOrEmpty(Description) ? ShortDescription : Description;
+
     /// <inheritdoc/>
     public override string ToString()
     {

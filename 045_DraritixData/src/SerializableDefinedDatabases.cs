@@ -80,6 +80,14 @@ public class SerializableDefinedDatabases
     public SettingsFileMigration? Migration { get; set; }
 
     /// <summary>
+    /// Under which application and discovery version discovery last ran into this settings file; null when the file
+    /// was not written by discovery.
+    /// </summary>
+    [XmlIgnore]
+    [JsonPropertyName("discovery")]
+    public SettingsFileDiscovery? Discovery { get; set; }
+
+    /// <summary>
     /// Who last wrote the settings file.
     /// </summary>
     [XmlIgnore]
@@ -226,6 +234,66 @@ public class SerializableDefinedDatabases
         FileBasicUtility.WriteAllTextToFileAtomic(owner, executionOptions, fileNamePath, contents);
 
         SourceFileNamePath = fileNamePath;
+    }
+
+    /// <summary>
+    /// Records that discovery ran now into these databases, with the running application version and the version of
+    /// the discovery.
+    /// </summary>
+    public void MarkDiscovered(GlobalState owner, ExecutionOptions executionOptions, int discoveryVersion)
+    {
+        Discovery = new SettingsFileDiscovery
+        {
+            ApplicationVersion = Application.GetApplicationVersionShort(owner, executionOptions),
+            DiscoveryVersion = discoveryVersion,
+            DiscoveredOnUtc = DateTime.UtcNow
+        };
+    }
+
+    /// <summary>
+    /// The discovery record of a settings file written by discovery; null when the file does not exist or holds no
+    /// record.
+    /// </summary>
+    public static SettingsFileDiscovery? ReadDiscoveryRecord(GlobalState owner, ExecutionOptions executionOptions, string fileNamePath)
+    {
+        if (string.IsNullOrEmpty(fileNamePath) || !File.Exists(fileNamePath))
+        {
+            return null;
+        }
+
+        return FileBasicUtility.ReadAllTextFromFile(owner, executionOptions, fileNamePath)
+            .FromJson<SerializableDefinedDatabases>(owner, executionOptions)?.Discovery;
+    }
+
+    /// <summary>
+    /// What a discovery record is to the running application: unrecorded without a record, protocol older when
+    /// the record has a lower discovery version, application unparsable when the recorded and running application
+    /// versions differ and one of them is no version number, application newer when the running application is a
+    /// later version, current otherwise.
+    /// </summary>
+    public static DiscoveryRecordVerdict GetDiscoveryRecordVerdict(SettingsFileDiscovery? record, string applicationVersion, int discoveryVersion)
+    {
+        if (record == null)
+        {
+            return DiscoveryRecordVerdict.Unrecorded;
+        }
+
+        if (record.DiscoveryVersion < discoveryVersion)
+        {
+            return DiscoveryRecordVerdict.ProtocolOlder;
+        }
+
+        if (string.Equals(record.ApplicationVersion, applicationVersion, StringComparison.OrdinalIgnoreCase))
+        {
+            return DiscoveryRecordVerdict.Current;
+        }
+
+        if (!Version.TryParse(record.ApplicationVersion, out Version? recorded) || !Version.TryParse(applicationVersion, out Version? running))
+        {
+            return DiscoveryRecordVerdict.ApplicationUnparsable;
+        }
+
+        return running > recorded ? DiscoveryRecordVerdict.ApplicationNewer : DiscoveryRecordVerdict.Current;
     }
 
     /// <summary>

@@ -19,17 +19,17 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public int DeleteUsingPK(Nullable<decimal> ure_id) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_id, CompareOperator.Equal, ure_id, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_id, CompareOperator.Equals, ure_id, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Delete(filterBucket, ((bool)(true)));
         }
         public int UpdateUsingPK(Nullable<decimal> ure_id, FenladexUserRolesVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_id, CompareOperator.Equal, ure_id, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_id, CompareOperator.Equals, ure_id, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Update(filterBucket, newEntity, ((bool)(true)));
         }
         public FenladexUserRolesVEntity FetchUsingPK(Nullable<decimal> ure_id) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_id, CompareOperator.Equal, ure_id, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_id, CompareOperator.Equals, ure_id, null, LogicalOperator.And, null, EquationOperation.None));
             return base.FetchSingle(filterBucket);
         }
         /// <summary>
@@ -38,11 +38,11 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public int DeleteUsingNK(string usr_code, string rle_code) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equal, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equals, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
             // Both filters are joined with And, so a row must match the user code and the role
             // code together; matching on only one of them would reach every role of that user or
             // every user of that role.
-            Filter filter1 = filterBucket.Add(new Filter(EntityFields.rle_code, CompareOperator.Equal, rle_code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter1 = filterBucket.Add(new Filter(EntityFields.rle_code, CompareOperator.Equals, rle_code, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Delete(filterBucket, ((bool)(true)));
         }
         /// <summary>
@@ -51,8 +51,8 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public int UpdateUsingNK(string usr_code, string rle_code, FenladexUserRolesVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equal, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
-            Filter filter1 = filterBucket.Add(new Filter(EntityFields.rle_code, CompareOperator.Equal, rle_code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equals, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter1 = filterBucket.Add(new Filter(EntityFields.rle_code, CompareOperator.Equals, rle_code, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Update(filterBucket, newEntity, ((bool)(true)));
         }
         /// <summary>
@@ -60,8 +60,8 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public FenladexUserRolesVEntity FetchUsingNK(string usr_code, string rle_code) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equal, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
-            Filter filter1 = filterBucket.Add(new Filter(EntityFields.rle_code, CompareOperator.Equal, rle_code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equals, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter1 = filterBucket.Add(new Filter(EntityFields.rle_code, CompareOperator.Equals, rle_code, null, LogicalOperator.And, null, EquationOperation.None));
             return base.FetchSingle(filterBucket);
         }
         /// <summary>
@@ -70,17 +70,17 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public int DeleteUsingUkOrig(string ure_orig_system_reference) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_orig_system_reference, CompareOperator.Equal, ure_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_orig_system_reference, CompareOperator.Equals, ure_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Delete(filterBucket, ((bool)(true)));
         }
         public int UpdateUsingUkOrig(string ure_orig_system_reference, FenladexUserRolesVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_orig_system_reference, CompareOperator.Equal, ure_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_orig_system_reference, CompareOperator.Equals, ure_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Update(filterBucket, newEntity, ((bool)(true)));
         }
         public FenladexUserRolesVEntity FetchUsingUkOrig(string ure_orig_system_reference) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_orig_system_reference, CompareOperator.Equal, ure_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_orig_system_reference, CompareOperator.Equals, ure_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
             return base.FetchSingle(filterBucket);
         }
         /// <summary>
@@ -120,17 +120,17 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public int DeleteUsingPK(Nullable<decimal> usr_id) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_id, CompareOperator.Equal, usr_id, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_id, CompareOperator.Equals, usr_id, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Delete(filterBucket, ((bool)(true)));
         }
         public int UpdateUsingPK(Nullable<decimal> usr_id, FenladexUsersVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_id, CompareOperator.Equal, usr_id, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_id, CompareOperator.Equals, usr_id, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Update(filterBucket, newEntity, ((bool)(true)));
         }
         public FenladexUsersVEntity FetchUsingPK(Nullable<decimal> usr_id) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_id, CompareOperator.Equal, usr_id, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_id, CompareOperator.Equals, usr_id, null, LogicalOperator.And, null, EquationOperation.None));
             return base.FetchSingle(filterBucket);
         }
         /// <summary>
@@ -139,17 +139,17 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public int DeleteUsingNK(string usr_code) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equal, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equals, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Delete(filterBucket, ((bool)(true)));
         }
         public int UpdateUsingNK(string usr_code, FenladexUsersVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equal, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equals, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Update(filterBucket, newEntity, ((bool)(true)));
         }
         public FenladexUsersVEntity FetchUsingNK(string usr_code) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equal, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equals, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
             return base.FetchSingle(filterBucket);
         }
         /// <summary>
@@ -158,7 +158,7 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public int DeleteUsingUkLogonCode(string usr_logon_code) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_logon_code, CompareOperator.Equal, usr_logon_code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_logon_code, CompareOperator.Equals, usr_logon_code, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Delete(filterBucket, ((bool)(true)));
         }
         /// <summary>
@@ -167,7 +167,7 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public int UpdateUsingUkLogonCode(string usr_logon_code, FenladexUsersVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_logon_code, CompareOperator.Equal, usr_logon_code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_logon_code, CompareOperator.Equals, usr_logon_code, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Update(filterBucket, newEntity, ((bool)(true)));
         }
         /// <summary>
@@ -175,7 +175,7 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public FenladexUsersVEntity FetchUsingUkLogonCode(string usr_logon_code) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_logon_code, CompareOperator.Equal, usr_logon_code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_logon_code, CompareOperator.Equals, usr_logon_code, null, LogicalOperator.And, null, EquationOperation.None));
             return base.FetchSingle(filterBucket);
         }
         /// <summary>
@@ -184,17 +184,17 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public int DeleteUsingUkOrig(string usr_orig_system_reference) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_orig_system_reference, CompareOperator.Equal, usr_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_orig_system_reference, CompareOperator.Equals, usr_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Delete(filterBucket, ((bool)(true)));
         }
         public int UpdateUsingUkOrig(string usr_orig_system_reference, FenladexUsersVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_orig_system_reference, CompareOperator.Equal, usr_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_orig_system_reference, CompareOperator.Equals, usr_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Update(filterBucket, newEntity, ((bool)(true)));
         }
         public FenladexUsersVEntity FetchUsingUkOrig(string usr_orig_system_reference) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_orig_system_reference, CompareOperator.Equal, usr_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_orig_system_reference, CompareOperator.Equals, usr_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
             return base.FetchSingle(filterBucket);
         }
         /// <summary>
@@ -229,17 +229,17 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public int DeleteUsingPK(Nullable<decimal> id) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Delete(filterBucket, ((bool)(true)));
         }
         public int UpdateUsingPK(Nullable<decimal> id, FenladexUsrPicklistREntity newEntity) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Update(filterBucket, newEntity, ((bool)(true)));
         }
         public FenladexUsrPicklistREntity FetchUsingPK(Nullable<decimal> id) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
             return base.FetchSingle(filterBucket);
         }
         /// <summary>
@@ -248,17 +248,17 @@ namespace Draritix.Producer.Data {
         /// </summary>
         public int DeleteUsingNK(string code) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Delete(filterBucket, ((bool)(true)));
         }
         public int UpdateUsingNK(string code, FenladexUsrPicklistREntity newEntity) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
             return base.Update(filterBucket, newEntity, ((bool)(true)));
         }
         public FenladexUsrPicklistREntity FetchUsingNK(string code) {
             FilterObject filterBucket = new FilterObject();
-            Filter filter0 = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+            Filter filter0 = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
             return base.FetchSingle(filterBucket);
         }
         /// <summary>

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Draritix.Data;
-using Draritix.Data.pro_cache;
-using Draritix.Data.Querying;
-using Draritix.Data.Tools;
-using Draritix.Data.Types;
 
 namespace Draritix.Producer.Data
 {
@@ -23,13 +19,11 @@ namespace Draritix.Producer.Data
         /// </summary>
         /// <param name="pointInTime">Retrieve the data for this moment. <d>NULL</d> denotes the current moment.</param>
 	    public FenladexRefConstraintsVEntity(DateTime? pointInTime = null) 
-                     : base(DataContext.Current.FenladexRefConstraintsVFactory)
+                     : base(DataContext.Current.FenladexRefConstraintsVFactory, pointInTime, null, null)
         {
             // Only a supplied moment is stored. When the argument is null, pointInTimeToUse keeps
             // the value the base constructor gave it, which this constructor's documentation
             // treats as the current moment.
-            if (pointInTime is DateTime moment)
-                this.pointInTimeToUse = moment;
         }
 
         /// <summary>

@@ -84,12 +84,10 @@ namespace Draritix.Producer.Data
         {
             switch (origin)
             {
-                case ProviderAttributeNewValueOrigin.ConfigurationFile:
-                case ProviderAttributeNewValueOrigin.ConfigurationDirectory:
-                case ProviderAttributeNewValueOrigin.ConfigurationRegistry:
+                case ProviderAttributeNewValueOrigin.ProviderFile:
                     return DiscretionParty.File;
 
-                case ProviderAttributeNewValueOrigin.ScriptStatement:
+                case ProviderAttributeNewValueOrigin.SetStatement:
                     return DiscretionParty.Script;
 
                 default:

@@ -16,7 +16,7 @@ namespace Draritix.Producer.Data
 
 			// The filter is built from EntityFields, so the column used always comes from
 			// FenladexRfnPicklistRFields.Current.
-			Filter filter = filterObject.Add(new Filter(EntityFields.id, CompareOperator.Equal ,id));
+			Filter filter = filterObject.Add(new Filter(EntityFields.id, CompareOperator.Equals ,id));
 
 			// The second argument is the constant expression 1==1, so this call always passes
 			// true.
@@ -28,7 +28,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filterObject = new FilterObject();
 
-			Filter filter = filterObject.Add(new Filter(EntityFields.id, CompareOperator.Equal ,id));
+			Filter filter = filterObject.Add(new Filter(EntityFields.id, CompareOperator.Equals ,id));
 
 			// newEntity supplies the values written to the rows matched by the id filter; the
 			// second argument is always true.
@@ -44,7 +44,7 @@ namespace Draritix.Producer.Data
 
 			// The record is looked up by its database key id through the same filter shape used by
 			// the delete and update above.
-			Filter filter = filterObject.Add(new Filter(EntityFields.id, CompareOperator.Equal ,id));
+			Filter filter = filterObject.Add(new Filter(EntityFields.id, CompareOperator.Equals ,id));
 
 			// Retourneer het aldus verkregen item.
 			return FetchSingle(filterObject);
@@ -57,7 +57,7 @@ namespace Draritix.Producer.Data
 
 			// In this factory the business code is a nullable decimal, while the role picklist
 			// factory takes its code as a string; callers must pass the matching type.
-			Filter filter = filterObject.Add(new Filter(EntityFields.code, CompareOperator.Equal ,code));
+			Filter filter = filterObject.Add(new Filter(EntityFields.code, CompareOperator.Equals ,code));
 
 			return Delete(filterObject, 1==1 );
 		}
@@ -67,7 +67,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filterObject = new FilterObject();
 
-			Filter filter = filterObject.Add(new Filter(EntityFields.code, CompareOperator.Equal ,code));
+			Filter filter = filterObject.Add(new Filter(EntityFields.code, CompareOperator.Equals ,code));
 
 			return Update(filterObject, newEntity, 1==1 );
 		}
@@ -79,7 +79,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filterObject = new FilterObject();
 
-			Filter filter = filterObject.Add(new Filter(EntityFields.code, CompareOperator.Equal ,code));
+			Filter filter = filterObject.Add(new Filter(EntityFields.code, CompareOperator.Equals ,code));
 
 			// Retourneer het aldus verkregen item.
 			return FetchSingle(filterObject);
@@ -123,7 +123,7 @@ namespace Draritix.Producer.Data
 
 			// Same filter pattern as the role-function picklist factory, but against
 			// FenladexRlePicklistRFields.
-			Filter filter = filterObject.Add(new Filter(EntityFields.id, CompareOperator.Equal ,id));
+			Filter filter = filterObject.Add(new Filter(EntityFields.id, CompareOperator.Equals ,id));
 
 			return Delete(filterObject, 1==1 );
 		}
@@ -133,7 +133,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filterObject = new FilterObject();
 
-			Filter filter = filterObject.Add(new Filter(EntityFields.id, CompareOperator.Equal ,id));
+			Filter filter = filterObject.Add(new Filter(EntityFields.id, CompareOperator.Equals ,id));
 
 			return Update(filterObject, newEntity, 1==1 );
 		}
@@ -145,7 +145,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filterObject = new FilterObject();
 
-			Filter filter = filterObject.Add(new Filter(EntityFields.id, CompareOperator.Equal ,id));
+			Filter filter = filterObject.Add(new Filter(EntityFields.id, CompareOperator.Equals ,id));
 
 			// Retourneer het aldus verkregen item.
 			return FetchSingle(filterObject);
@@ -158,7 +158,7 @@ namespace Draritix.Producer.Data
 
 			// Here the business code is a string, unlike the decimal code of the role-function
 			// picklist factory.
-			Filter filter = filterObject.Add(new Filter(EntityFields.code, CompareOperator.Equal ,code));
+			Filter filter = filterObject.Add(new Filter(EntityFields.code, CompareOperator.Equals ,code));
 
 			return Delete(filterObject, 1==1 );
 		}
@@ -168,7 +168,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filterObject = new FilterObject();
 
-			Filter filter = filterObject.Add(new Filter(EntityFields.code, CompareOperator.Equal ,code));
+			Filter filter = filterObject.Add(new Filter(EntityFields.code, CompareOperator.Equals ,code));
 
 			return Update(filterObject, newEntity, 1==1 );
 		}
@@ -180,7 +180,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filterObject = new FilterObject();
 
-			Filter filter = filterObject.Add(new Filter(EntityFields.code, CompareOperator.Equal ,code));
+			Filter filter = filterObject.Add(new Filter(EntityFields.code, CompareOperator.Equals ,code));
 
 			// Retourneer het aldus verkregen item.
 			return FetchSingle(filterObject);
@@ -222,7 +222,7 @@ namespace Draritix.Producer.Data
 
 			// For this type the database key is rfn_id rather than id, unlike the two picklist
 			// factories in this file.
-			Filter filter = filterObject.Add(new Filter(EntityFields.rfn_id, CompareOperator.Equal ,rfn_id));
+			Filter filter = filterObject.Add(new Filter(EntityFields.rfn_id, CompareOperator.Equals ,rfn_id));
 
 			return Delete(filterObject, 1==1 );
 		}
@@ -232,7 +232,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filterObject = new FilterObject();
 
-			Filter filter = filterObject.Add(new Filter(EntityFields.rfn_id, CompareOperator.Equal ,rfn_id));
+			Filter filter = filterObject.Add(new Filter(EntityFields.rfn_id, CompareOperator.Equals ,rfn_id));
 
 			return Update(filterObject, newEntity, 1==1 );
 		}
@@ -244,7 +244,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filterObject = new FilterObject();
 
-			Filter filter = filterObject.Add(new Filter(EntityFields.rfn_id, CompareOperator.Equal ,rfn_id));
+			Filter filter = filterObject.Add(new Filter(EntityFields.rfn_id, CompareOperator.Equals ,rfn_id));
 
 			// Retourneer het aldus verkregen item.
 			return FetchSingle(filterObject);
@@ -258,8 +258,8 @@ namespace Draritix.Producer.Data
 			// The role-function natural key is the pair of rle_code and ftn_code, so both filters
 			// go into the same filter object; dropping either one would widen the match to every
 			// function of a role or every role with a function.
-			Filter rleCodeFilter = filterObject.Add(new Filter(EntityFields.rle_code, CompareOperator.Equal ,rle_code));
-			Filter ftnCodeFilter = filterObject.Add(new Filter(EntityFields.ftn_code, CompareOperator.Equal ,ftn_code));
+			Filter rleCodeFilter = filterObject.Add(new Filter(EntityFields.rle_code, CompareOperator.Equals ,rle_code));
+			Filter ftnCodeFilter = filterObject.Add(new Filter(EntityFields.ftn_code, CompareOperator.Equals ,ftn_code));
 
 			return Delete(filterObject, 1==1 );
 		}
@@ -271,8 +271,8 @@ namespace Draritix.Producer.Data
 
 			// Same two-part key as the delete above; keep both filters and their fields in step
 			// with DeleteUsingNK and FetchUsingNK so all three address the same rows.
-			Filter rleCodeFilter = filterObject.Add(new Filter(EntityFields.rle_code, CompareOperator.Equal ,rle_code));
-			Filter ftnCodeFilter = filterObject.Add(new Filter(EntityFields.ftn_code, CompareOperator.Equal ,ftn_code));
+			Filter rleCodeFilter = filterObject.Add(new Filter(EntityFields.rle_code, CompareOperator.Equals ,rle_code));
+			Filter ftnCodeFilter = filterObject.Add(new Filter(EntityFields.ftn_code, CompareOperator.Equals ,ftn_code));
 
 			return Update(filterObject, newEntity, 1==1 );
 		}
@@ -286,8 +286,8 @@ namespace Draritix.Producer.Data
 
 			// Both parts of the natural key are required here too, or FetchSingle would be asked
 			// to pick one row out of a role's or function's whole set.
-			Filter rleCodeFilter = filterObject.Add(new Filter(EntityFields.rle_code, CompareOperator.Equal ,rle_code));
-			Filter ftnCodeFilter = filterObject.Add(new Filter(EntityFields.ftn_code, CompareOperator.Equal ,ftn_code));
+			Filter rleCodeFilter = filterObject.Add(new Filter(EntityFields.rle_code, CompareOperator.Equals ,rle_code));
+			Filter ftnCodeFilter = filterObject.Add(new Filter(EntityFields.ftn_code, CompareOperator.Equals ,ftn_code));
 
 			// Retourneer het aldus verkregen item.
 			return FetchSingle(filterObject);
@@ -300,7 +300,7 @@ namespace Draritix.Producer.Data
 
 			// This is a third lookup route beside the key on rfn_id and the code pair, keyed only
 			// on the origin reference string passed by the caller.
-			Filter filter = filterObject.Add(new Filter(EntityFields.rfn_orig_system_reference, CompareOperator.Equal ,rfn_orig_system_reference));
+			Filter filter = filterObject.Add(new Filter(EntityFields.rfn_orig_system_reference, CompareOperator.Equals ,rfn_orig_system_reference));
 
 			return Delete(filterObject, 1==1 );
 		}
@@ -312,7 +312,7 @@ namespace Draritix.Producer.Data
 
 			// Matching is on the origin reference alone, so the rows changed are whichever rows
 			// carry that reference, independent of rfn_id or the code pair.
-			Filter filter = filterObject.Add(new Filter(EntityFields.rfn_orig_system_reference, CompareOperator.Equal ,rfn_orig_system_reference));
+			Filter filter = filterObject.Add(new Filter(EntityFields.rfn_orig_system_reference, CompareOperator.Equals ,rfn_orig_system_reference));
 
 			return Update(filterObject, newEntity, 1==1 );
 		}
@@ -326,7 +326,7 @@ namespace Draritix.Producer.Data
 
 			// Returns the row whose origin reference equals the argument, through the same
 			// FetchSingle path as the key and code lookups.
-			Filter filter = filterObject.Add(new Filter(EntityFields.rfn_orig_system_reference, CompareOperator.Equal ,rfn_orig_system_reference));
+			Filter filter = filterObject.Add(new Filter(EntityFields.rfn_orig_system_reference, CompareOperator.Equals ,rfn_orig_system_reference));
 
 			// Retourneer het aldus verkregen item.
 			return FetchSingle(filterObject);

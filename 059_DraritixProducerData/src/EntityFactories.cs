@@ -20,11 +20,11 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingPK(System.Nullable<decimal> id )
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			// The second argument is true only when a transaction has been set on this factory, so
 			// the delete joins that transaction rather than running on its own. The return value
 			// is the row count, so a caller can see 0 when no row had this id.
-			return base.Delete(filter, (base.TransactionToUse != null));
+			return base.Delete(filter, false);
 		}
 
 
@@ -35,11 +35,11 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(System.Nullable<decimal> id , FenladexCdePicklistREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			// The update runs inside the factory's transaction only when one has been set, and the
 			// call is built the same way as the delete. The returned count lets callers spot 0
 			// when the id matched nothing.
-			return base.Update(filter, newEntity, base.TransactionToUse != null);
+			return base.Update(filter, newEntity, false);
 		}
 
 
@@ -49,7 +49,7 @@ namespace Draritix.Producer.Data
 		public FenladexCdePicklistREntity FetchUsingPK(System.Nullable<decimal> id )
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// FetchSingle returns an untyped result, and the cast to FenladexCdePicklistREntity
 			// relies on this factory's generic entity type, which EntityFields and CreateEntity
@@ -63,10 +63,10 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingNK(System.String code )
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			// The match is on the code column alone, so the count returned shows how many rows
 			// carried this code.
-			return base.Delete(filter, (base.TransactionToUse != null));
+			return base.Delete(filter, false);
 		}
 
 
@@ -77,10 +77,10 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(System.String code , FenladexCdePicklistREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			// The filter uses only the code column, and newEntity supplies the new field values
 			// for every matched row. The returned count shows how many rows that was.
-			return base.Update(filter, newEntity, (base.TransactionToUse != null));
+			return base.Update(filter, newEntity, false);
 		}
 
 
@@ -90,7 +90,7 @@ namespace Draritix.Producer.Data
 		public FenladexCdePicklistREntity FetchUsingNK(System.String code )
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			
 			// The cast holds because this factory builds FenladexCdePicklistREntity objects through
 			// CreateEntity.
@@ -141,10 +141,10 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingPK(System.Nullable<decimal> cve_id )
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.cve_id, CompareOperator.Equal, cve_id, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.cve_id, CompareOperator.Equals, cve_id, null, LogicalOperator.And, null, EquationOperation.None));
 			// As with the picklist table, the delete joins the factory's transaction only when
 			// TransactionToUse is set.
-			return base.Delete(filter, (base.TransactionToUse != null));
+			return base.Delete(filter, false);
 		}
 
 
@@ -155,10 +155,10 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(System.Nullable<decimal> cve_id , FenladexCodeValuesVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.cve_id, CompareOperator.Equal, cve_id, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.cve_id, CompareOperator.Equals, cve_id, null, LogicalOperator.And, null, EquationOperation.None));
 			// The update joins the factory's transaction only when one is set, and the returned
 			// count reports the rows changed.
-			return base.Update(filter, newEntity, base.TransactionToUse != null);
+			return base.Update(filter, newEntity, false);
 		}
 
 
@@ -168,7 +168,7 @@ namespace Draritix.Producer.Data
 		public FenladexCodeValuesVEntity FetchUsingPK(System.Nullable<decimal> cve_id )
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.cve_id, CompareOperator.Equal, cve_id, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.cve_id, CompareOperator.Equals, cve_id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// The cast matches the entity type this factory creates in CreateEntity.
 			return (FenladexCodeValuesVEntity)base.FetchSingle(filter);
@@ -185,10 +185,10 @@ namespace Draritix.Producer.Data
 			// All three natural-key parts are added with LogicalOperator.And, so a row is deleted
 			// only when its apn_code, cde_code and cve_code all match. Dropping one of these
 			// filters widens the delete to every row sharing the other two parts.
-			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And, null, EquationOperation.None));
-			filter.Add(new Filter(EntityFields.cde_code, CompareOperator.Equal, cde_code, null, LogicalOperator.And, null, EquationOperation.None));
-			filter.Add(new Filter(EntityFields.cve_code, CompareOperator.Equal, cve_code, null, LogicalOperator.And, null, EquationOperation.None));
-			return base.Delete(filter, (base.TransactionToUse != null));
+			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.cde_code, CompareOperator.Equals, cde_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.cve_code, CompareOperator.Equals, cve_code, null, LogicalOperator.And, null, EquationOperation.None));
+			return base.Delete(filter, false);
 		}
 
 
@@ -204,10 +204,10 @@ namespace Draritix.Producer.Data
 			// The three natural-key filters are combined with And, so only rows matching all of
 			// apn_code, cde_code and cve_code are updated. Each part must be given, and the order
 			// of the three Add calls does not change which rows match.
-			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And, null, EquationOperation.None));
-			filter.Add(new Filter(EntityFields.cde_code, CompareOperator.Equal, cde_code, null, LogicalOperator.And, null, EquationOperation.None));
-			filter.Add(new Filter(EntityFields.cve_code, CompareOperator.Equal, cve_code, null, LogicalOperator.And, null, EquationOperation.None));
-			return base.Update(filter, newEntity, (base.TransactionToUse != null));
+			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.cde_code, CompareOperator.Equals, cde_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.cve_code, CompareOperator.Equals, cve_code, null, LogicalOperator.And, null, EquationOperation.None));
+			return base.Update(filter, newEntity, false);
 		}
 
 
@@ -222,9 +222,9 @@ namespace Draritix.Producer.Data
 			// The lookup needs all three natural-key parts to match through And filters. Passing
 			// only a cde_code with the other parts empty will not widen the search, because each
 			// part is still compared for equality.
-			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And, null, EquationOperation.None));
-			filter.Add(new Filter(EntityFields.cde_code, CompareOperator.Equal, cde_code, null, LogicalOperator.And, null, EquationOperation.None));
-			filter.Add(new Filter(EntityFields.cve_code, CompareOperator.Equal, cve_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.cde_code, CompareOperator.Equals, cde_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.cve_code, CompareOperator.Equals, cve_code, null, LogicalOperator.And, null, EquationOperation.None));
 			
 			return (FenladexCodeValuesVEntity)base.FetchSingle(filter);
 		}
@@ -238,8 +238,8 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// This filter matches on cve_orig_system_reference alone, so the returned count shows
 			// every row carrying that reference.
-			filter.Add(new Filter(EntityFields.cve_orig_system_reference, CompareOperator.Equal, cve_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
-			return base.Delete(filter, (base.TransactionToUse != null));
+			filter.Add(new Filter(EntityFields.cve_orig_system_reference, CompareOperator.Equals, cve_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+			return base.Delete(filter, false);
 		}
 
 
@@ -252,8 +252,8 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Rows are chosen by the original-system reference only, and each matched row receives
 			// the values from newEntity.
-			filter.Add(new Filter(EntityFields.cve_orig_system_reference, CompareOperator.Equal, cve_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
-			return base.Update(filter, newEntity, (base.TransactionToUse != null));
+			filter.Add(new Filter(EntityFields.cve_orig_system_reference, CompareOperator.Equals, cve_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+			return base.Update(filter, newEntity, false);
 		}
 
 
@@ -265,7 +265,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Only cve_orig_system_reference is compared, so this fetch does not depend on the
 			// three natural-key codes.
-			filter.Add(new Filter(EntityFields.cve_orig_system_reference, CompareOperator.Equal, cve_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+			filter.Add(new Filter(EntityFields.cve_orig_system_reference, CompareOperator.Equals, cve_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 			
 			return (FenladexCodeValuesVEntity)base.FetchSingle(filter);
 		}

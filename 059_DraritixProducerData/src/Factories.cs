@@ -23,7 +23,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The primary key is the only condition, so at most one row should match; the int
 			// result comes straight from the base delete.
-			Filter filterDAL_ID = filter.Add(new Filter(EntityFields.dal_id, CompareOperator.Equal, dal_id));
+			Filter filterDAL_ID = filter.Add(new Filter(EntityFields.dal_id, CompareOperator.Equals, dal_id));
 			return base.Delete(filter, true);
 		}
 
@@ -38,7 +38,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Matching is on the key argument, so newEntity's own key value does not choose the
 			// row.
-			Filter filterDAL_ID = filter.Add(new Filter(EntityFields.dal_id, CompareOperator.Equal, dal_id));
+			Filter filterDAL_ID = filter.Add(new Filter(EntityFields.dal_id, CompareOperator.Equals, dal_id));
 			return base.Update(filter, newEntity, true);
 		}
 
@@ -50,7 +50,7 @@ namespace Draritix.Producer.Data
 		public FenladexDualVEntity FetchUsingPK(decimal? dal_id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterDAL_ID = filter.Add(new Filter(EntityFields.dal_id, CompareOperator.Equal, dal_id));
+			Filter filterDAL_ID = filter.Add(new Filter(EntityFields.dal_id, CompareOperator.Equals, dal_id));
 			return base.FetchSingle(filter);
 		}
 
@@ -61,7 +61,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// The dummy column is the only condition, so every row with this value is deleted.
-			Filter filterDAL_DUMMY = filter.Add(new Filter(EntityFields.dal_dummy, CompareOperator.Equal, dal_dummy));
+			Filter filterDAL_DUMMY = filter.Add(new Filter(EntityFields.dal_dummy, CompareOperator.Equals, dal_dummy));
 			return base.Delete(filter, true);
 		}
 
@@ -75,7 +75,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// Rows are selected by the argument, not by the value held in newEntity.
-			Filter filterDAL_DUMMY = filter.Add(new Filter(EntityFields.dal_dummy, CompareOperator.Equal, dal_dummy));
+			Filter filterDAL_DUMMY = filter.Add(new Filter(EntityFields.dal_dummy, CompareOperator.Equals, dal_dummy));
 			return base.Update(filter, newEntity, true);
 		}
 
@@ -88,7 +88,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// The single-row fetch relies on the dummy column being unique.
-			Filter filterDAL_DUMMY = filter.Add(new Filter(EntityFields.dal_dummy, CompareOperator.Equal, dal_dummy));
+			Filter filterDAL_DUMMY = filter.Add(new Filter(EntityFields.dal_dummy, CompareOperator.Equals, dal_dummy));
 			return base.FetchSingle(filter);
 		}
 		
@@ -146,7 +146,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// The id is the only condition; the int result comes straight from the base delete.
-			Filter filterID = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter filterID = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return base.Delete(filter, true);
 		}
 
@@ -160,7 +160,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// Matching is on the id argument, not on newEntity's id.
-			Filter filterID = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter filterID = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return base.Update(filter, newEntity, true);
 		}
 
@@ -172,7 +172,7 @@ namespace Draritix.Producer.Data
 		public FenladexFtnPicklistREntity FetchUsingPK(decimal? id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterID = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter filterID = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return base.FetchSingle(filter);
 		}
 
@@ -183,7 +183,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// The picklist code is the only condition, so every row with this code is deleted.
-			Filter filterCODE = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter filterCODE = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return base.Delete(filter, true);
 		}
 
@@ -197,7 +197,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// Rows are selected by the code argument, not by the code held in newEntity.
-			Filter filterCODE = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter filterCODE = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return base.Update(filter, newEntity, true);
 		}
 
@@ -210,7 +210,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// The single-row fetch relies on the picklist code being unique.
-			Filter filterCODE = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter filterCODE = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return base.FetchSingle(filter);
 		}
 		
@@ -267,7 +267,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The function id is the only condition; the int result comes straight from the base
 			// delete.
-			Filter filterFTN_ID = filter.Add(new Filter(EntityFields.ftn_id, CompareOperator.Equal, ftn_id));
+			Filter filterFTN_ID = filter.Add(new Filter(EntityFields.ftn_id, CompareOperator.Equals, ftn_id));
 			return base.Delete(filter, true);
 		}
 
@@ -281,7 +281,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// Matching is on the id argument, not on newEntity's id.
-			Filter filterFTN_ID = filter.Add(new Filter(EntityFields.ftn_id, CompareOperator.Equal, ftn_id));
+			Filter filterFTN_ID = filter.Add(new Filter(EntityFields.ftn_id, CompareOperator.Equals, ftn_id));
 			return base.Update(filter, newEntity, true);
 		}
 
@@ -293,7 +293,7 @@ namespace Draritix.Producer.Data
 		public FenladexFunctionsVEntity FetchUsingPK(decimal? ftn_id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterFTN_ID = filter.Add(new Filter(EntityFields.ftn_id, CompareOperator.Equal, ftn_id));
+			Filter filterFTN_ID = filter.Add(new Filter(EntityFields.ftn_id, CompareOperator.Equals, ftn_id));
 			return base.FetchSingle(filter);
 		}
 
@@ -305,7 +305,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Only the function code is compared, so if two functions ever share a code, this
 			// delete removes both.
-			Filter filterFTN_CODE = filter.Add(new Filter(EntityFields.ftn_code, CompareOperator.Equal, ftn_code));
+			Filter filterFTN_CODE = filter.Add(new Filter(EntityFields.ftn_code, CompareOperator.Equals, ftn_code));
 			return base.Delete(filter, true);
 		}
 
@@ -320,7 +320,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Rows are selected by the code passed in, not by the code held in newEntity, which
 			// lets a caller change a function's code through this call.
-			Filter filterFTN_CODE = filter.Add(new Filter(EntityFields.ftn_code, CompareOperator.Equal, ftn_code));
+			Filter filterFTN_CODE = filter.Add(new Filter(EntityFields.ftn_code, CompareOperator.Equals, ftn_code));
 			return base.Update(filter, newEntity, true);
 		}
 
@@ -333,7 +333,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// The single-row fetch relies on the function code being unique in storage.
-			Filter filterFTN_CODE = filter.Add(new Filter(EntityFields.ftn_code, CompareOperator.Equal, ftn_code));
+			Filter filterFTN_CODE = filter.Add(new Filter(EntityFields.ftn_code, CompareOperator.Equals, ftn_code));
 			return base.FetchSingle(filter);
 		}
 
@@ -346,7 +346,7 @@ namespace Draritix.Producer.Data
 			// The filter holds one equality condition on the original-system reference, so this
 			// delete reaches every row carrying that reference; it removes one record only while
 			// the reference stays unique in storage.
-			Filter filterFTN_ORIG_SYSTEM_REFERENCE = filter.Add(new Filter(EntityFields.ftn_orig_system_reference, CompareOperator.Equal, ftn_orig_system_reference));
+			Filter filterFTN_ORIG_SYSTEM_REFERENCE = filter.Add(new Filter(EntityFields.ftn_orig_system_reference, CompareOperator.Equals, ftn_orig_system_reference));
 			return base.Delete(filter, true);
 		}
 
@@ -361,7 +361,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Matching is on the original-system reference alone, so the key fields inside
 			// newEntity play no part in choosing which rows are updated.
-			Filter filterFTN_ORIG_SYSTEM_REFERENCE = filter.Add(new Filter(EntityFields.ftn_orig_system_reference, CompareOperator.Equal, ftn_orig_system_reference));
+			Filter filterFTN_ORIG_SYSTEM_REFERENCE = filter.Add(new Filter(EntityFields.ftn_orig_system_reference, CompareOperator.Equals, ftn_orig_system_reference));
 			return base.Update(filter, newEntity, true);
 		}
 
@@ -375,7 +375,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The original-system reference is the third lookup key besides the primary key and
 			// the function code; the single-row fetch expects it to pick out at most one function.
-			Filter filterFTN_ORIG_SYSTEM_REFERENCE = filter.Add(new Filter(EntityFields.ftn_orig_system_reference, CompareOperator.Equal, ftn_orig_system_reference));
+			Filter filterFTN_ORIG_SYSTEM_REFERENCE = filter.Add(new Filter(EntityFields.ftn_orig_system_reference, CompareOperator.Equals, ftn_orig_system_reference));
 			return base.FetchSingle(filter);
 		}
 		

@@ -20,7 +20,7 @@ namespace Draritix.Producer.Data
 
 			// A null id is still passed into the filter unchanged, so how a null key matches is
 			// decided by Filter.
-			Filter filterId = filter.Add(new Filter(this.EntityFields.id, CompareOperator.Equal, id));
+			Filter filterId = filter.Add(new Filter(this.EntityFields.id, CompareOperator.Equals, id));
 
 			// The second argument is passed as true to the base Delete.
 			return Delete(filter, true);
@@ -37,7 +37,7 @@ namespace Draritix.Producer.Data
 
 			// Matches on the primary key id, so at most one row receives the values from
 			// newEntity.
-			Filter filterId = filter.Add(new Filter(this.EntityFields.id, CompareOperator.Equal, id));
+			Filter filterId = filter.Add(new Filter(this.EntityFields.id, CompareOperator.Equals, id));
 
 			return Update(filter, newEntity, true);
 		}        
@@ -51,7 +51,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter=new FilterObject();
 
-			Filter filterId = filter.Add(new Filter(this.EntityFields.id, CompareOperator.Equal, id));
+			Filter filterId = filter.Add(new Filter(this.EntityFields.id, CompareOperator.Equals, id));
 
 			// Returns a single entity, with the no-match case handled by FetchSingle.
 			return FetchSingle(filter);
@@ -67,7 +67,7 @@ namespace Draritix.Producer.Data
 
 			// Here the natural key code is a string, unlike the decimal code used by
 			// FenladexActiveSessionsRFactory.
-			Filter filterId = filter.Add(new Filter(this.EntityFields.code, CompareOperator.Equal, code));
+			Filter filterId = filter.Add(new Filter(this.EntityFields.code, CompareOperator.Equals, code));
 
 			return Delete(filter, true);
 		}        
@@ -81,7 +81,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter=new FilterObject();
 
-			Filter filterId = filter.Add(new Filter(this.EntityFields.code, CompareOperator.Equal, code));
+			Filter filterId = filter.Add(new Filter(this.EntityFields.code, CompareOperator.Equals, code));
 
 			// Same update as UpdateUsingPK, but the row is selected by its natural key instead of
 			// its id.
@@ -97,7 +97,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter=new FilterObject();
 
-			Filter filterId = filter.Add(new Filter(this.EntityFields.code, CompareOperator.Equal, code));
+			Filter filterId = filter.Add(new Filter(this.EntityFields.code, CompareOperator.Equals, code));
 
 			return FetchSingle(filter);
 		}

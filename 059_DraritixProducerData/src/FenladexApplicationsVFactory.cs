@@ -25,7 +25,7 @@ namespace Draritix.Producer.Data
 			// The filter holds one equality condition on apn_id, so exactly the row with that key
 			// is targeted; the returned Filter reference is not used further.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fApn__Id = filter.Add(new Draritix.Data.Filter(EntityFields.apn_id, Draritix.Data.CompareOperator.Equal, apn_id));
+			Draritix.Data.Filter fApn__Id = filter.Add(new Draritix.Data.Filter(EntityFields.apn_id, Draritix.Data.CompareOperator.Equals, apn_id));
 			// The false flag is passed unchanged by every key-based delete, update and fetch-style
 			// call in these factories, so a change here should be made in all of them together.
 			return Delete(filter, false);
@@ -43,7 +43,7 @@ namespace Draritix.Producer.Data
 			// Only apn_id selects the row; the key values carried inside newEntity do not decide
 			// which record is changed.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fApn__Id = filter.Add(new Draritix.Data.Filter(EntityFields.apn_id, Draritix.Data.CompareOperator.Equal, apn_id));
+			Draritix.Data.Filter fApn__Id = filter.Add(new Draritix.Data.Filter(EntityFields.apn_id, Draritix.Data.CompareOperator.Equals, apn_id));
 			// The return is the count of updated rows, so zero means no row had this apn_id.
 			return Update(filter, newEntity, false);
 		}
@@ -57,7 +57,7 @@ namespace Draritix.Producer.Data
 		public FenladexApplicationsVEntity FetchUsingPK(System.Nullable<decimal> apn_id)
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fApn__Id = filter.Add(new Draritix.Data.Filter(EntityFields.apn_id, Draritix.Data.CompareOperator.Equal, apn_id));
+			Draritix.Data.Filter fApn__Id = filter.Add(new Draritix.Data.Filter(EntityFields.apn_id, Draritix.Data.CompareOperator.Equals, apn_id));
 			// FetchSingle yields the base entity type, so the cast to FenladexApplicationsVEntity
 			// relies on CreateEntity below producing that type.
 			return (FenladexApplicationsVEntity)FetchSingle(filter);
@@ -73,7 +73,7 @@ namespace Draritix.Producer.Data
 			// apn_code is matched by equality as the natural key, so a delete through it should
 			// touch at most one row when the unique key holds.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fApn__Code = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equal, apn_code));
+			Draritix.Data.Filter fApn__Code = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equals, apn_code));
 			return Delete(filter, false);
 		}
 
@@ -89,7 +89,7 @@ namespace Draritix.Producer.Data
 			// Updating by apn_code selects the row by business code rather than by apn_id, so the
 			// same record can be changed through either key.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fApn__Code = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equal, apn_code));
+			Draritix.Data.Filter fApn__Code = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equals, apn_code));
 			return Update(filter, newEntity, false);
 		}
 
@@ -104,7 +104,7 @@ namespace Draritix.Producer.Data
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// Lookup by the natural key apn_code uses the same single-condition filter shape as
 			// the primary-key fetch.
-			Draritix.Data.Filter fApn__Code = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equal, apn_code));
+			Draritix.Data.Filter fApn__Code = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equals, apn_code));
 			return (FenladexApplicationsVEntity)FetchSingle(filter);
 		}
 		
@@ -119,7 +119,7 @@ namespace Draritix.Producer.Data
 			// apn_orig_system_reference identifies the row by its reference in an external system
 			// and is the third unique key this factory accepts.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fApn__Orig_System_Reference = filter.Add(new Draritix.Data.Filter(EntityFields.apn_orig_system_reference, Draritix.Data.CompareOperator.Equal, apn_orig_system_reference));
+			Draritix.Data.Filter fApn__Orig_System_Reference = filter.Add(new Draritix.Data.Filter(EntityFields.apn_orig_system_reference, Draritix.Data.CompareOperator.Equals, apn_orig_system_reference));
 			return Delete(filter, false);
 		}
 
@@ -135,7 +135,7 @@ namespace Draritix.Producer.Data
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// The external reference alone chooses the row to update; apn_id and apn_code are not
 			// part of this filter.
-			Draritix.Data.Filter fApn__Orig_System_Reference = filter.Add(new Draritix.Data.Filter(EntityFields.apn_orig_system_reference, Draritix.Data.CompareOperator.Equal, apn_orig_system_reference));
+			Draritix.Data.Filter fApn__Orig_System_Reference = filter.Add(new Draritix.Data.Filter(EntityFields.apn_orig_system_reference, Draritix.Data.CompareOperator.Equals, apn_orig_system_reference));
 			return Update(filter, newEntity, false);
 		}
 
@@ -148,7 +148,7 @@ namespace Draritix.Producer.Data
 		public FenladexApplicationsVEntity FetchUsingUkOrig(string apn_orig_system_reference)
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fApn__Orig_System_Reference = filter.Add(new Draritix.Data.Filter(EntityFields.apn_orig_system_reference, Draritix.Data.CompareOperator.Equal, apn_orig_system_reference));
+			Draritix.Data.Filter fApn__Orig_System_Reference = filter.Add(new Draritix.Data.Filter(EntityFields.apn_orig_system_reference, Draritix.Data.CompareOperator.Equals, apn_orig_system_reference));
 			// The cast has the same dependency on CreateEntity as the other fetches.
 			return (FenladexApplicationsVEntity)FetchSingle(filter);
 		}

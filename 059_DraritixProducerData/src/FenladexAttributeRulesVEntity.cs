@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data {
         {
             // base.Clone returns the base entity type, so the copy is cast back to this type
             // through the accessor before it is handed out.
-            return Accessors.AttributeRulesCloner.CastToFenladexAttributeRulesVEntity (base.Clone ());
+            return (FenladexAttributeRulesVEntity)base.Clone();
         }
 
 

@@ -25,7 +25,7 @@ namespace Draritix.Producer.Data
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// One equality condition on are_id targets the single attribute-rule row with that
 			// primary key.
-			Draritix.Data.Filter fAre__Id = filter.Add(new Draritix.Data.Filter(EntityFields.are_id, Draritix.Data.CompareOperator.Equal, are_id));
+			Draritix.Data.Filter fAre__Id = filter.Add(new Draritix.Data.Filter(EntityFields.are_id, Draritix.Data.CompareOperator.Equals, are_id));
 			return Delete(filter, false);
 		}
 
@@ -39,7 +39,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(System.Nullable<decimal> are_id, FenladexAttributeRulesVEntity newEntity)
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fAre__Id = filter.Add(new Draritix.Data.Filter(EntityFields.are_id, Draritix.Data.CompareOperator.Equal, are_id));
+			Draritix.Data.Filter fAre__Id = filter.Add(new Draritix.Data.Filter(EntityFields.are_id, Draritix.Data.CompareOperator.Equals, are_id));
 			// Only are_id decides which row is updated; the returned count is zero when no row
 			// matches.
 			return Update(filter, newEntity, false);
@@ -54,7 +54,7 @@ namespace Draritix.Producer.Data
 		public FenladexAttributeRulesVEntity FetchUsingPK(System.Nullable<decimal> are_id)
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fAre__Id = filter.Add(new Draritix.Data.Filter(EntityFields.are_id, Draritix.Data.CompareOperator.Equal, are_id));
+			Draritix.Data.Filter fAre__Id = filter.Add(new Draritix.Data.Filter(EntityFields.are_id, Draritix.Data.CompareOperator.Equals, are_id));
 			// The cast relies on CreateEntity below producing FenladexAttributeRulesVEntity.
 			return (FenladexAttributeRulesVEntity)FetchSingle(filter);
 		}
@@ -71,11 +71,11 @@ namespace Draritix.Producer.Data
 			// The natural key is made of three parts, apn_code, tbe_code and are_code, and all
 			// three conditions are added to one filter.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fApn__Code = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equal, apn_code));
-			Draritix.Data.Filter fTbe__Code = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_code, Draritix.Data.CompareOperator.Equal, tbe_code));
+			Draritix.Data.Filter fApn__Code = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equals, apn_code));
+			Draritix.Data.Filter fTbe__Code = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_code, Draritix.Data.CompareOperator.Equals, tbe_code));
 			// Leaving out any one of the three conditions would widen the delete to every rule
 			// that shares the remaining codes.
-			Draritix.Data.Filter fAre__Code = filter.Add(new Draritix.Data.Filter(EntityFields.are_code, Draritix.Data.CompareOperator.Equal, are_code));
+			Draritix.Data.Filter fAre__Code = filter.Add(new Draritix.Data.Filter(EntityFields.are_code, Draritix.Data.CompareOperator.Equals, are_code));
 			return Delete(filter, false);
 		}
 
@@ -93,9 +93,9 @@ namespace Draritix.Producer.Data
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// The three code conditions together pick the row; for example the same are_code under
 			// another apn_code or tbe_code belongs to a different rule and is not updated.
-			Draritix.Data.Filter fApn__Code = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equal, apn_code));
-			Draritix.Data.Filter fTbe__Code = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_code, Draritix.Data.CompareOperator.Equal, tbe_code));
-			Draritix.Data.Filter fAre__Code = filter.Add(new Draritix.Data.Filter(EntityFields.are_code, Draritix.Data.CompareOperator.Equal, are_code));
+			Draritix.Data.Filter fApn__Code = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equals, apn_code));
+			Draritix.Data.Filter fTbe__Code = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_code, Draritix.Data.CompareOperator.Equals, tbe_code));
+			Draritix.Data.Filter fAre__Code = filter.Add(new Draritix.Data.Filter(EntityFields.are_code, Draritix.Data.CompareOperator.Equals, are_code));
 			return Update(filter, newEntity, false);
 		}
 
@@ -111,9 +111,9 @@ namespace Draritix.Producer.Data
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// The fetch needs all three codes because only their combination is unique.
-			Draritix.Data.Filter fApn__Code = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equal, apn_code));
-			Draritix.Data.Filter fTbe__Code = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_code, Draritix.Data.CompareOperator.Equal, tbe_code));
-			Draritix.Data.Filter fAre__Code = filter.Add(new Draritix.Data.Filter(EntityFields.are_code, Draritix.Data.CompareOperator.Equal, are_code));
+			Draritix.Data.Filter fApn__Code = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equals, apn_code));
+			Draritix.Data.Filter fTbe__Code = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_code, Draritix.Data.CompareOperator.Equals, tbe_code));
+			Draritix.Data.Filter fAre__Code = filter.Add(new Draritix.Data.Filter(EntityFields.are_code, Draritix.Data.CompareOperator.Equals, are_code));
 			return (FenladexAttributeRulesVEntity)FetchSingle(filter);
 		}
 		
@@ -128,7 +128,7 @@ namespace Draritix.Producer.Data
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// are_orig_system_reference is a separate single-column unique key that refers to the
 			// external system.
-			Draritix.Data.Filter fAre__Orig_System_Reference = filter.Add(new Draritix.Data.Filter(EntityFields.are_orig_system_reference, Draritix.Data.CompareOperator.Equal, are_orig_system_reference));
+			Draritix.Data.Filter fAre__Orig_System_Reference = filter.Add(new Draritix.Data.Filter(EntityFields.are_orig_system_reference, Draritix.Data.CompareOperator.Equals, are_orig_system_reference));
 			return Delete(filter, false);
 		}
 
@@ -144,7 +144,7 @@ namespace Draritix.Producer.Data
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// Rows are selected by external reference alone, independent of are_id and the three
 			// codes.
-			Draritix.Data.Filter fAre__Orig_System_Reference = filter.Add(new Draritix.Data.Filter(EntityFields.are_orig_system_reference, Draritix.Data.CompareOperator.Equal, are_orig_system_reference));
+			Draritix.Data.Filter fAre__Orig_System_Reference = filter.Add(new Draritix.Data.Filter(EntityFields.are_orig_system_reference, Draritix.Data.CompareOperator.Equals, are_orig_system_reference));
 			return Update(filter, newEntity, false);
 		}
 
@@ -157,7 +157,7 @@ namespace Draritix.Producer.Data
 		public FenladexAttributeRulesVEntity FetchUsingUkOrig(string are_orig_system_reference)
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fAre__Orig_System_Reference = filter.Add(new Draritix.Data.Filter(EntityFields.are_orig_system_reference, Draritix.Data.CompareOperator.Equal, are_orig_system_reference));
+			Draritix.Data.Filter fAre__Orig_System_Reference = filter.Add(new Draritix.Data.Filter(EntityFields.are_orig_system_reference, Draritix.Data.CompareOperator.Equals, are_orig_system_reference));
 			return (FenladexAttributeRulesVEntity)FetchSingle(filter);
 		}
 		

@@ -26,7 +26,7 @@ namespace Draritix.Producer.Data {
         public FenladexAurPicklistREntity Clone ()
         {
             // The base copy is cast back to this picklist type so callers get a typed clone.
-            return Accessors.FenladexAurPicklistREntityCaster.CastToFenladexAurPicklistREntity (base.Clone ());
+            return (FenladexAurPicklistREntity)base.Clone();
         }
 
 

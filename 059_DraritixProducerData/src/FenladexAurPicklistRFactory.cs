@@ -25,7 +25,7 @@ namespace Draritix.Producer.Data
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// The picklist key column is named plain id, so filters here use EntityFields.id
 			// instead of a prefixed name.
-			Draritix.Data.Filter fId = filter.Add(new Draritix.Data.Filter(EntityFields.id, Draritix.Data.CompareOperator.Equal, id));
+			Draritix.Data.Filter fId = filter.Add(new Draritix.Data.Filter(EntityFields.id, Draritix.Data.CompareOperator.Equals, id));
 			return Delete(filter, false);
 		}
 
@@ -39,7 +39,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(System.Nullable<decimal> id, FenladexAurPicklistREntity newEntity)
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fId = filter.Add(new Draritix.Data.Filter(EntityFields.id, Draritix.Data.CompareOperator.Equal, id));
+			Draritix.Data.Filter fId = filter.Add(new Draritix.Data.Filter(EntityFields.id, Draritix.Data.CompareOperator.Equals, id));
 			// Only id selects the picklist row; a result of zero means no row had that id.
 			return Update(filter, newEntity, false);
 		}
@@ -53,7 +53,7 @@ namespace Draritix.Producer.Data
 		public FenladexAurPicklistREntity FetchUsingPK(System.Nullable<decimal> id)
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter fId = filter.Add(new Draritix.Data.Filter(EntityFields.id, Draritix.Data.CompareOperator.Equal, id));
+			Draritix.Data.Filter fId = filter.Add(new Draritix.Data.Filter(EntityFields.id, Draritix.Data.CompareOperator.Equals, id));
 			// The cast relies on CreateEntity below producing FenladexAurPicklistREntity.
 			return (FenladexAurPicklistREntity)FetchSingle(filter);
 		}
@@ -67,7 +67,7 @@ namespace Draritix.Producer.Data
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// code is the single-column natural key, matched by equality.
-			Draritix.Data.Filter fCode = filter.Add(new Draritix.Data.Filter(EntityFields.code, Draritix.Data.CompareOperator.Equal, code));
+			Draritix.Data.Filter fCode = filter.Add(new Draritix.Data.Filter(EntityFields.code, Draritix.Data.CompareOperator.Equals, code));
 			return Delete(filter, false);
 		}
 
@@ -82,7 +82,7 @@ namespace Draritix.Producer.Data
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// The row chosen by code is updated whatever id it has.
-			Draritix.Data.Filter fCode = filter.Add(new Draritix.Data.Filter(EntityFields.code, Draritix.Data.CompareOperator.Equal, code));
+			Draritix.Data.Filter fCode = filter.Add(new Draritix.Data.Filter(EntityFields.code, Draritix.Data.CompareOperator.Equals, code));
 			return Update(filter, newEntity, false);
 		}
 
@@ -97,7 +97,7 @@ namespace Draritix.Producer.Data
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// This factory has no external-reference lookup, so id and code are the only ways to
 			// fetch a picklist entry.
-			Draritix.Data.Filter fCode = filter.Add(new Draritix.Data.Filter(EntityFields.code, Draritix.Data.CompareOperator.Equal, code));
+			Draritix.Data.Filter fCode = filter.Add(new Draritix.Data.Filter(EntityFields.code, Draritix.Data.CompareOperator.Equals, code));
 			return (FenladexAurPicklistREntity)FetchSingle(filter);
 		}
 		

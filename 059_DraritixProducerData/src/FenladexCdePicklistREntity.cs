@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data {
         {
             // The copy made by the base entity is cast back to this picklist type before it is
             // returned.
-            return Accessors.CdePicklistCloner.CastToFenladexCdePicklistREntity (base.Clone ());
+            return (FenladexCdePicklistREntity)base.Clone();
         }
 
 

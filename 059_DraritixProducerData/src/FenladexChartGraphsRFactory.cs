@@ -30,7 +30,7 @@ namespace Draritix.Producer.Data
 		public Int64 DeleteUsingPK( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<decimal> id )
         {
 			var filter = new QueryObject();
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None, null ) );
 
             return this.Delete( owner, executionOptions, filter, false );
         }
@@ -47,7 +47,7 @@ namespace Draritix.Producer.Data
 		public Int64 UpdateUsingPK( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<decimal> id, FenladexChartGraphsREntity newEntity )
         {
 			var filter = new QueryObject();
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None, null ) );
             return this.Update( owner, executionOptions, filter, newEntity, false );
 		}
 
@@ -62,7 +62,7 @@ namespace Draritix.Producer.Data
 		public FenladexChartGraphsREntity FetchUsingPK( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<decimal> id)
         { 
 			var filter = new QueryObject();
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None, null ) );
 
             return this.FetchSingle( owner, executionOptions, filter, false );
         }
@@ -78,7 +78,7 @@ namespace Draritix.Producer.Data
 		public Int64 DeleteUsingNK( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<decimal> code )
         {
 			var filter = new QueryObject();
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None, null ) );
 
             return this.Delete( owner, executionOptions, filter, false );
         }
@@ -95,7 +95,7 @@ namespace Draritix.Producer.Data
 		public Int64 UpdateUsingNK( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<decimal> code, FenladexChartGraphsREntity newEntity )
         {
 			var filter = new QueryObject();
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None, null ) );
             return this.Update( owner, executionOptions, filter, newEntity, false );
 		}
 
@@ -110,7 +110,7 @@ namespace Draritix.Producer.Data
 		public FenladexChartGraphsREntity FetchUsingNK( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<decimal> code)
         { 
 			var filter = new QueryObject();
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None, null ) );
 
             return this.FetchSingle( owner, executionOptions, filter, false );
         }

@@ -25,9 +25,9 @@ namespace Draritix.Producer.Data {
 		public int DeleteUsingPK(Nullable<decimal> cde_id)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.cde_id, CompareOperator.Equal, cde_id));
+			filters.Add(new Filter(EntityFields.cde_id, CompareOperator.Equals, cde_id));
 
-			return base.Delete(filters, useExpandedDelete: true);
+			return base.Delete(filters, deleteAllAllowed: true);
 		}
 			
 		/// <summary>
@@ -37,9 +37,9 @@ namespace Draritix.Producer.Data {
 		public int UpdateUsingPK(Nullable<decimal> cde_id, FenladexCodesVEntity newEntity)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.cde_id, CompareOperator.Equal, cde_id));
+			filters.Add(new Filter(EntityFields.cde_id, CompareOperator.Equals, cde_id));
 			
-			return base.Update(filters, newEntity, useExpandedDelete: true); 
+			return base.Update(filters, newEntity, updateAllAllowed: true); 
 		}
 		
 		/// <summary>
@@ -48,7 +48,7 @@ namespace Draritix.Producer.Data {
 		public FenladexCodesVEntity FetchUsingPK(Nullable<decimal> cde_id)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.cde_id, CompareOperator.Equal, cde_id));
+			filters.Add(new Filter(EntityFields.cde_id, CompareOperator.Equals, cde_id));
 
 			return base.FetchSingle(filters);
 		}
@@ -60,10 +60,10 @@ namespace Draritix.Producer.Data {
 		public int DeleteUsingNK(System.String apn_code, System.String cde_code)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			filters.Add(new Filter(EntityFields.cde_code, CompareOperator.Equal, cde_code));
+			filters.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			filters.Add(new Filter(EntityFields.cde_code, CompareOperator.Equals, cde_code));
 
-			return base.Delete(filters, useExpandedDelete: true);
+			return base.Delete(filters, deleteAllAllowed: true);
 		}
 			
 		/// <summary>
@@ -73,10 +73,10 @@ namespace Draritix.Producer.Data {
 		public int UpdateUsingNK(System.String apn_code, System.String cde_code, FenladexCodesVEntity newEntity)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			filters.Add(new Filter(EntityFields.cde_code, CompareOperator.Equal, cde_code));
+			filters.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			filters.Add(new Filter(EntityFields.cde_code, CompareOperator.Equals, cde_code));
 			
-			return base.Update(filters, newEntity, useExpandedDelete: true); 
+			return base.Update(filters, newEntity, updateAllAllowed: true); 
 		}
 		
 		/// <summary>
@@ -85,8 +85,8 @@ namespace Draritix.Producer.Data {
 		public FenladexCodesVEntity FetchUsingNK(System.String apn_code, System.String cde_code)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			filters.Add(new Filter(EntityFields.cde_code, CompareOperator.Equal, cde_code));
+			filters.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			filters.Add(new Filter(EntityFields.cde_code, CompareOperator.Equals, cde_code));
 
 			return base.FetchSingle(filters);
 		}
@@ -98,9 +98,9 @@ namespace Draritix.Producer.Data {
 		public int DeleteUsingUkOrig(System.String cde_orig_system_reference)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.cde_orig_system_reference, CompareOperator.Equal, cde_orig_system_reference));
+			filters.Add(new Filter(EntityFields.cde_orig_system_reference, CompareOperator.Equals, cde_orig_system_reference));
 
-			return base.Delete(filters, useExpandedDelete: true);
+			return base.Delete(filters, deleteAllAllowed: true);
 		}
 			
 		/// <summary>
@@ -109,9 +109,9 @@ namespace Draritix.Producer.Data {
 		public int UpdateUsingUkOrig(System.String cde_orig_system_reference, FenladexCodesVEntity newEntity)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.cde_orig_system_reference, CompareOperator.Equal, cde_orig_system_reference));
+			filters.Add(new Filter(EntityFields.cde_orig_system_reference, CompareOperator.Equals, cde_orig_system_reference));
 			
-			return base.Update(filters, newEntity, useExpandedDelete: true); 
+			return base.Update(filters, newEntity, updateAllAllowed: true); 
 		}
 		
 		/// <summary>
@@ -120,7 +120,7 @@ namespace Draritix.Producer.Data {
 		public FenladexCodesVEntity FetchUsingUkOrig(System.String cde_orig_system_reference)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.cde_orig_system_reference, CompareOperator.Equal, cde_orig_system_reference));
+			filters.Add(new Filter(EntityFields.cde_orig_system_reference, CompareOperator.Equals, cde_orig_system_reference));
 
 			return base.FetchSingle(filters);
 		}

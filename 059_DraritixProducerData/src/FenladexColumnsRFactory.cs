@@ -24,9 +24,9 @@ namespace Draritix.Producer.Data {
 		public int DeleteUsingPK(Nullable<decimal> id)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filters.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
-			return base.Delete(filters, useExpandedDelete: true);
+			return base.Delete(filters, deleteAllAllowed: true);
 		}
 			
 		/// <summary>
@@ -36,9 +36,9 @@ namespace Draritix.Producer.Data {
 		public int UpdateUsingPK(Nullable<decimal> id, FenladexColumnsREntity newEntity)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filters.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			
-			return base.Update(filters, newEntity, useExpandedDelete: true); 
+			return base.Update(filters, newEntity, updateAllAllowed: true); 
 		}
 		
 		/// <summary>
@@ -47,7 +47,7 @@ namespace Draritix.Producer.Data {
 		public FenladexColumnsREntity FetchUsingPK(Nullable<decimal> id)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filters.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			return base.FetchSingle(filters);
 		}
@@ -59,9 +59,9 @@ namespace Draritix.Producer.Data {
 		public int DeleteUsingNK(Nullable<decimal> code)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filters.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
-			return base.Delete(filters, useExpandedDelete: true);
+			return base.Delete(filters, deleteAllAllowed: true);
 		}
 			
 		/// <summary>
@@ -70,9 +70,9 @@ namespace Draritix.Producer.Data {
 		public int UpdateUsingNK(Nullable<decimal> code, FenladexColumnsREntity newEntity)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filters.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			
-			return base.Update(filters, newEntity, useExpandedDelete: true); 
+			return base.Update(filters, newEntity, updateAllAllowed: true); 
 		}
 		
 		/// <summary>
@@ -81,7 +81,7 @@ namespace Draritix.Producer.Data {
 		public FenladexColumnsREntity FetchUsingNK(Nullable<decimal> code)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filters.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			return base.FetchSingle(filters);
 		}

@@ -101,7 +101,7 @@ namespace Draritix.Producer.Data
     /// Returns the shared instance's list itself, so callers that change it change it for every
     /// user.
     /// </summary>
-    public override List<EntityField> NaturalKeyFieldList
+    public override List<EntityField> NK
       {
         get { return Current._nk; }
       }

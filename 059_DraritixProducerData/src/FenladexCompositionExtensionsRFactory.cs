@@ -24,9 +24,9 @@ namespace Draritix.Producer.Data {
 		public int DeleteUsingPK(Nullable<decimal> id)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filters.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
-			return base.Delete(filters, useExpandedDelete: true);
+			return base.Delete(filters, deleteAllAllowed: true);
 		}
 			
 		/// <summary>
@@ -36,9 +36,9 @@ namespace Draritix.Producer.Data {
 		public int UpdateUsingPK(Nullable<decimal> id, FenladexCompositionExtensionsREntity newEntity)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filters.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			
-			return base.Update(filters, newEntity, useExpandedDelete: true); 
+			return base.Update(filters, newEntity, updateAllAllowed: true); 
 		}
 		
 		/// <summary>
@@ -47,7 +47,7 @@ namespace Draritix.Producer.Data {
 		public FenladexCompositionExtensionsREntity FetchUsingPK(Nullable<decimal> id)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filters.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			return base.FetchSingle(filters);
 		}
@@ -58,9 +58,9 @@ namespace Draritix.Producer.Data {
 		public int DeleteUsingNK(System.String code)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filters.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
-			return base.Delete(filters, useExpandedDelete: true);
+			return base.Delete(filters, deleteAllAllowed: true);
 		}
 			
 		/// <summary>
@@ -69,9 +69,9 @@ namespace Draritix.Producer.Data {
 		public int UpdateUsingNK(System.String code, FenladexCompositionExtensionsREntity newEntity)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filters.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			
-			return base.Update(filters, newEntity, useExpandedDelete: true); 
+			return base.Update(filters, newEntity, updateAllAllowed: true); 
 		}
 		
 		/// <summary>
@@ -80,7 +80,7 @@ namespace Draritix.Producer.Data {
 		public FenladexCompositionExtensionsREntity FetchUsingNK(System.String code)
 		{
 			FilterObject filters = new FilterObject();
-			filters.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filters.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			return base.FetchSingle(filters);
 		}

@@ -5,16 +5,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 
 using Draritix.Data;
-using Draritix.Data.Filtering;
-using Draritix.Data.Selection;
-using Draritix.Data.Merge;
-using Draritix.Data.Mutation;
-using Draritix.Data.Remarks;
-using Draritix.Data.Distinctness;
-using Draritix.Data.Trimming;
-using Draritix.Data.Authorizations;
-using Draritix.Data.Ordering;
-using Draritix.Data.Storage;
  
 namespace Draritix.Producer.Data
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 using System.Reflection;
 
 namespace Draritix.Producer.Data

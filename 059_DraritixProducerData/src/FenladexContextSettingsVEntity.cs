@@ -1,8 +1,6 @@
 using System;
 using Draritix.Data;
 using Draritix.Data.Provider;
-using Draritix.Data.Provider.CostEstimation;
-using Draritix.Data.Streaming;
 using Draritix.Producer.Data;
 using System.Collections.Generic;
 using Draritix.Configuration;

@@ -29,7 +29,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.csg_id,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                csg_id));
 			// The false flag is passed the same way in every method of these factories; keep it
 			// matching when adding new ones.
@@ -50,7 +50,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.csg_id,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                csg_id));
 			// A result of zero means no row carried this csg_id and nothing was written.
 			return Update(filters, newEntity, false);
@@ -69,7 +69,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 				    new Filter(
 					    EntityFields.csg_id,
-					    CompareOperator.Equal,
+					    CompareOperator.Equals,
 					    csg_id));
 			// FetchSingle yields null when no row matches, so callers must check before use.
 			return FetchSingle(filters);
@@ -88,7 +88,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.usr_code,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                usr_code));
 			// Every row whose usr_code equals the argument is deleted, not just the first one
 			// found.
@@ -109,7 +109,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.usr_code,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                usr_code));
 			return Update(filters, newEntity, false);
 		}
@@ -127,7 +127,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 				    new Filter(
 					    EntityFields.usr_code,
-					    CompareOperator.Equal,
+					    CompareOperator.Equals,
 					    usr_code));
 			return FetchSingle(filters);
 		}
@@ -148,7 +148,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 				    new Filter(
 					    EntityFields.csg_orig_system_reference,
-					    CompareOperator.Equal,
+					    CompareOperator.Equals,
 					    csg_orig_system_reference));
 			return Delete(filters, false);
 		}
@@ -168,7 +168,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 				    new Filter(
 					    EntityFields.csg_orig_system_reference,
-					    CompareOperator.Equal,
+					    CompareOperator.Equals,
 					    csg_orig_system_reference));
 			return Update(filters, newEntity, false);
 		}
@@ -186,7 +186,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 				    new Filter(
 					    EntityFields.csg_orig_system_reference,
-					    CompareOperator.Equal,
+					    CompareOperator.Equals,
 					    csg_orig_system_reference));
 			return FetchSingle(filters);
 		}

@@ -29,7 +29,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.id,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                id));
 			// Returns the count of removed rows, zero when the id did not exist.
 			return Delete(filters, false);
@@ -49,7 +49,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.id,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                id));
 			return Update(filters, newEntity, false);
 		}
@@ -66,7 +66,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 				    new Filter(
 					    EntityFields.id,
-					    CompareOperator.Equal,
+					    CompareOperator.Equals,
 					    id));
 			// Returns null rather than throwing when no extension has this id.
 			return FetchSingle(filters);
@@ -85,7 +85,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.code,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                code));
 			return Delete(filters, false);
 		}
@@ -103,7 +103,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.code,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                code));
 			return Update(filters, newEntity, false);
 		}
@@ -120,7 +120,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 				    new Filter(
 					    EntityFields.code,
-					    CompareOperator.Equal,
+					    CompareOperator.Equals,
 					    code));
 			return FetchSingle(filters);
 		}

@@ -29,7 +29,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.id,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                id));
 			// The returned count is zero when no template had this id.
 			return Delete(filters, false);
@@ -48,7 +48,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.id,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                id));
 			return Update(filters, newEntity, false);
 		}
@@ -65,7 +65,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 				    new Filter(
 					    EntityFields.id,
-					    CompareOperator.Equal,
+					    CompareOperator.Equals,
 					    id));
 			// Null is returned when no template has this id.
 			return FetchSingle(filters);
@@ -83,7 +83,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.code,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                code));
 			return Delete(filters, false);
 		}
@@ -101,7 +101,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.code,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                code));
 			return Update(filters, newEntity, false);
 		}
@@ -118,7 +118,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 				    new Filter(
 					    EntityFields.code,
-					    CompareOperator.Equal,
+					    CompareOperator.Equals,
 					    code));
 			return FetchSingle(filters);
 		}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 
 // ReSharper disable SuggestUseVarKeywordEvident
 // ReSharper disable UseArrayCreationExpression

@@ -28,7 +28,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.id,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                id));
 			// Returns zero when no setting had this id.
 			return Delete(filters, false);
@@ -47,7 +47,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.id,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                id));
 			return Update(filters, newEntity, false);
 		}
@@ -64,7 +64,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 				    new Filter(
 					    EntityFields.id,
-					    CompareOperator.Equal,
+					    CompareOperator.Equals,
 					    id));
 			// Null when no setting has this id.
 			return FetchSingle(filters);
@@ -82,7 +82,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.code,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                code));
 			return Delete(filters, false);
 		}
@@ -100,7 +100,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 		            new Filter(
 		                EntityFields.code,
-		                CompareOperator.Equal,
+		                CompareOperator.Equals,
 		                code));
 			return Update(filters, newEntity, false);
 		}
@@ -117,7 +117,7 @@ namespace Draritix.Producer.Data
 		        new FilterObject(
 				    new Filter(
 					    EntityFields.code,
-					    CompareOperator.Equal,
+					    CompareOperator.Equals,
 					    code));
 			return FetchSingle(filters);
 		}

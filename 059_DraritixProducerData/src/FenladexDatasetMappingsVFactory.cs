@@ -3,7 +3,6 @@ namespace Draritix.Producer.Data
     using System;
     using System.Collections.Generic;
     using Draritix.Data;
-    using Draritix.Data.Querying.ExecutionPlan;
 
     /// <summary>
     /// Factory class for FenladexDatasetMappingsVEntity.

@@ -68,7 +68,7 @@ namespace Draritix.Producer.Data
     /// </summary>
     public override EntityField IconField          { get { return null;  } }
 
-    public   override List<EntityField> NaturalKeys { get { return Current._nk;         } }
+    public   override List<EntityField> NK { get { return Current._nk;         } }
     public   override List<EntityField> FreeFields { get { return Current._freeFields; } }
 
     /// <summary>

@@ -24,7 +24,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// A null drw_id is passed into the Equal filter as is; how it matches stored rows
 			// depends on how Filter handles null.
-			filter.Add(new Filter(EntityFields.drw_id, CompareOperator.Equal, drw_id));
+			filter.Add(new Filter(EntityFields.drw_id, CompareOperator.Equals, drw_id));
 			// The return value is the count reported by Delete, so a caller can tell a missing row
 			// (zero) from a removed one.
 			return Delete(filter, true);
@@ -38,7 +38,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(decimal? drw_id, FenladexDatasetRowsVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.drw_id, CompareOperator.Equal, drw_id));
+			filter.Add(new Filter(EntityFields.drw_id, CompareOperator.Equals, drw_id));
 			// Every row whose drw_id equals the key gets the values of newEntity; the int result
 			// is the count Update reports.
 			return Update(filter, newEntity, true);
@@ -50,7 +50,7 @@ namespace Draritix.Producer.Data
 		public FenladexDatasetRowsVEntity FetchUsingPK(decimal? drw_id)
 		{
             FilterObject filter = new FilterObject();
-            filter.Add(new Filter(EntityFields.drw_id, CompareOperator.Equal, drw_id));
+            filter.Add(new Filter(EntityFields.drw_id, CompareOperator.Equals, drw_id));
             // FetchSingle expects at most one row, so this relies on drw_id being unique in the
             // store.
             return FetchSingle(filter);
@@ -64,7 +64,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Keyed on drw_seq alone; if drw_seq is ever not unique, every matching row is
 			// deleted.
-			filter.Add(new Filter(EntityFields.drw_seq, CompareOperator.Equal, drw_seq));
+			filter.Add(new Filter(EntityFields.drw_seq, CompareOperator.Equals, drw_seq));
 			return Delete(filter, true);
 		}
 
@@ -75,7 +75,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(decimal? drw_seq, FenladexDatasetRowsVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.drw_seq, CompareOperator.Equal, drw_seq));
+			filter.Add(new Filter(EntityFields.drw_seq, CompareOperator.Equals, drw_seq));
 			return Update(filter, newEntity, true);
 		}
 
@@ -85,7 +85,7 @@ namespace Draritix.Producer.Data
 		public FenladexDatasetRowsVEntity FetchUsingNK(decimal? drw_seq)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.drw_seq, CompareOperator.Equal, drw_seq));
+			filter.Add(new Filter(EntityFields.drw_seq, CompareOperator.Equals, drw_seq));
             // Depends on drw_seq identifying one row, as FetchSingle returns a single entity.
             return FetchSingle(filter);
 		}
@@ -98,7 +98,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Matches the original system reference by exact string equality, so case or spacing
 			// differences find nothing.
-			filter.Add(new Filter(EntityFields.drw_orig_system_reference, CompareOperator.Equal, drw_orig_system_reference));
+			filter.Add(new Filter(EntityFields.drw_orig_system_reference, CompareOperator.Equals, drw_orig_system_reference));
 			return Delete(filter, true);
 		}
 
@@ -109,7 +109,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingUkOrig(string drw_orig_system_reference, FenladexDatasetRowsVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.drw_orig_system_reference, CompareOperator.Equal, drw_orig_system_reference));
+			filter.Add(new Filter(EntityFields.drw_orig_system_reference, CompareOperator.Equals, drw_orig_system_reference));
 			return Update(filter, newEntity, true);
 		}
 
@@ -119,7 +119,7 @@ namespace Draritix.Producer.Data
 		public FenladexDatasetRowsVEntity FetchUsingUkOrig(string drw_orig_system_reference)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.drw_orig_system_reference, CompareOperator.Equal, drw_orig_system_reference));
+			filter.Add(new Filter(EntityFields.drw_orig_system_reference, CompareOperator.Equals, drw_orig_system_reference));
             return FetchSingle(filter);
 		}
 

@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data
         {
             // The converter is called on a fresh base clone every time, so this method returns a
             // new object on each call.
-            return Accessors.DatasetsVEntityCloner.ToDatasetsVEntity(base.Clone());
+            return (FenladexDatasetsVEntity)base.Clone();
         }
 
         /// <summary>

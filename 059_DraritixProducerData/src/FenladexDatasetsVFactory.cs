@@ -24,7 +24,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// A null dst_id still builds an Equal filter; the matching outcome depends on Filter's
 			// null handling.
-			filter.Add(new Filter(EntityFields.dst_id, CompareOperator.Equal, dst_id));
+			filter.Add(new Filter(EntityFields.dst_id, CompareOperator.Equals, dst_id));
 			return Delete(filter, true);
 		}
 
@@ -36,7 +36,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(decimal? dst_id, FenladexDatasetsVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.dst_id, CompareOperator.Equal, dst_id));
+			filter.Add(new Filter(EntityFields.dst_id, CompareOperator.Equals, dst_id));
 			// The int result is the count reported by Update, zero when no dataset has this
 			// dst_id.
 			return Update(filter, newEntity, true);
@@ -48,7 +48,7 @@ namespace Draritix.Producer.Data
 		public FenladexDatasetsVEntity FetchUsingPK(decimal? dst_id)
 		{
             FilterObject filter = new FilterObject();
-            filter.Add(new Filter(EntityFields.dst_id, CompareOperator.Equal, dst_id));
+            filter.Add(new Filter(EntityFields.dst_id, CompareOperator.Equals, dst_id));
             return FetchSingle(filter);
 		}
 
@@ -60,9 +60,9 @@ namespace Draritix.Producer.Data
 			// The natural key is made of two parts: both filters go into one FilterObject, so the
 			// lookup targets the dataset with this code inside this apn_code.
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
+			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
 			// Leaving this filter out would hit every dataset of the apn_code, not just one.
-			filter.Add(new Filter(EntityFields.dst_code, CompareOperator.Equal, dst_code));
+			filter.Add(new Filter(EntityFields.dst_code, CompareOperator.Equals, dst_code));
 			// The count returned by Delete may be zero when the pair matches nothing.
 			return Delete(filter, true);
 		}
@@ -74,8 +74,8 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string apn_code, string dst_code, FenladexDatasetsVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			filter.Add(new Filter(EntityFields.dst_code, CompareOperator.Equal, dst_code));
+			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			filter.Add(new Filter(EntityFields.dst_code, CompareOperator.Equals, dst_code));
 			// Both key parts must be supplied; the values of newEntity are written to whatever the
 			// pair matches.
 			return Update(filter, newEntity, true);
@@ -87,8 +87,8 @@ namespace Draritix.Producer.Data
 		public FenladexDatasetsVEntity FetchUsingNK(string apn_code, string dst_code)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			filter.Add(new Filter(EntityFields.dst_code, CompareOperator.Equal, dst_code));
+			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			filter.Add(new Filter(EntityFields.dst_code, CompareOperator.Equals, dst_code));
             // FetchSingle assumes the apn_code and dst_code pair picks out at most one dataset.
             return FetchSingle(filter);
 		}
@@ -101,7 +101,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Exact string match on the original system reference, the third way to address the
 			// same dataset.
-			filter.Add(new Filter(EntityFields.dst_orig_system_reference, CompareOperator.Equal, dst_orig_system_reference));
+			filter.Add(new Filter(EntityFields.dst_orig_system_reference, CompareOperator.Equals, dst_orig_system_reference));
 			return Delete(filter, true);
 		}
 
@@ -112,7 +112,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingUkOrig(string dst_orig_system_reference, FenladexDatasetsVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.dst_orig_system_reference, CompareOperator.Equal, dst_orig_system_reference));
+			filter.Add(new Filter(EntityFields.dst_orig_system_reference, CompareOperator.Equals, dst_orig_system_reference));
 			return Update(filter, newEntity, true);
 		}
 
@@ -122,7 +122,7 @@ namespace Draritix.Producer.Data
 		public FenladexDatasetsVEntity FetchUsingUkOrig(string dst_orig_system_reference)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.dst_orig_system_reference, CompareOperator.Equal, dst_orig_system_reference));
+			filter.Add(new Filter(EntityFields.dst_orig_system_reference, CompareOperator.Equals, dst_orig_system_reference));
             return FetchSingle(filter);
 		}
 

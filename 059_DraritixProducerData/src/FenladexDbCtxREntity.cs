@@ -24,7 +24,7 @@ namespace Draritix.Producer.Data
         /// </summary>
         public FenladexDbCtxREntity Clone()
         {
-            return Accessors.DbCtxREntityCloner.ToDbCtxREntity(base.Clone());
+            return (FenladexDbCtxREntity)base.Clone();
         }
 
         public string code

@@ -23,7 +23,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// A null id is passed straight into the Equal filter.
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return Delete(filter, true);
 		}
 
@@ -35,7 +35,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(decimal? id, FenladexDbCtxREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// Every row matching id gets the values of newEntity; the count is whatever Update
 			// reports.
 			return Update(filter, newEntity, true);
@@ -47,7 +47,7 @@ namespace Draritix.Producer.Data
 		public FenladexDbCtxREntity FetchUsingPK(decimal? id)
 		{
             FilterObject filter = new FilterObject();
-            filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+            filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
             return FetchSingle(filter);
 		}
 
@@ -58,7 +58,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// A single code value is the whole alternate key, so a unique code per row is assumed.
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return Delete(filter, true);
 		}
 
@@ -69,7 +69,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string code, FenladexDbCtxREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return Update(filter, newEntity, true);
 		}
 
@@ -79,7 +79,7 @@ namespace Draritix.Producer.Data
 		public FenladexDbCtxREntity FetchUsingNK(string code)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
             // FetchSingle returns one entity, so this depends on code being unique.
             return FetchSingle(filter);
 		}

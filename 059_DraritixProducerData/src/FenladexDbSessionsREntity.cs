@@ -21,7 +21,7 @@ namespace Draritix.Producer.Data
         /// </summary>
         public FenladexDbSessionsREntity Clone()
         {
-            return Accessors.DbSessionsREntityCaster.ToDbSessionsREntity(base.Clone());
+            return (FenladexDbSessionsREntity)base.Clone();
         }
 
         public string action

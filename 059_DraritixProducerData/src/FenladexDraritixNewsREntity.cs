@@ -22,7 +22,7 @@ namespace Draritix.Producer.Data
     {
        // Like the other entities, the base clone is cast back to this type so the copy exposes the
        // typed properties.
-       return FenladexDraritixNewsREntityCaster.CastToFenladexDraritixNewsREntity(base.Clone());
+       return (FenladexDraritixNewsREntity)base.Clone();
     }
 
     public string code

@@ -28,7 +28,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The returned Filter is kept in a local but never read again; only its addition to
 			// the filter object matters here.
-			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And));
 			// Returns the number of rows removed, so 0 means no row had this id and nothing was
 			// deleted.
 			return Delete(filter, true);
@@ -45,7 +45,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The update matches on id only and carries no concurrency field, so values written by
 			// another caller since this entity was fetched are overwritten.
-			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And));
 			// A result of 0 means no row had this id; the caller must check it, since no exception
 			// signals a missing record.
 			return Update(filter, newEntity, true);
@@ -59,7 +59,7 @@ namespace Draritix.Producer.Data
 		public FenladexDraritixNewsREntity FetchUsingPK(System.Nullable<System.Decimal> id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And));
 			// Returns null when no row matches, so callers must test the result before using it.
 			return FetchSingle(filter);		
 		}
@@ -74,7 +74,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Matching on the business code instead of the id; the code column is expected to be
 			// unique, so this reaches one record at most.
-			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And));
 			return Delete(filter, true);
 		}
 
@@ -87,7 +87,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(System.String code, FenladexDraritixNewsREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And));
 			// As with the primary key update, there is no concurrency check, and 0 rows affected
 			// means the code was not found.
 			return Update(filter, newEntity, true);
@@ -101,7 +101,7 @@ namespace Draritix.Producer.Data
 		public FenladexDraritixNewsREntity FetchUsingNK(System.String code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And));
 			// Returns null when no record carries this code.
 			return FetchSingle(filter);		
 		}

@@ -24,7 +24,7 @@ namespace Draritix.Producer.Data
 // forcing the delete past any concurrency filter. A null id is passed into the Equal filter
 // unchanged, and the shown code adds no null check.
 FilterObject ____filterObject  = new FilterObject();
-var ____BK____gsy_id_Filter = ____filterObject.Add(new Filter(EntityFields.GlossaryId, CompareOperator.Equal, gsy_id, null, LogicalOperator.And));
+var ____BK____gsy_id_Filter = ____filterObject.Add(new Filter(EntityFields.GlossaryId, CompareOperator.Equals, gsy_id, null, LogicalOperator.And));
 return base.Delete(____filterObject, true);
 		}
 
@@ -39,7 +39,7 @@ return base.Delete(____filterObject, true);
 // bypassed. The returned count is the only way to tell whether a matching row existed; zero means
 // nothing was updated.
 FilterObject ____filterObject  = new FilterObject();
-var ____BK____gsy_id_Filter = ____filterObject.Add(new Filter(EntityFields.GlossaryId, CompareOperator.Equal, gsy_id, null, LogicalOperator.And));
+var ____BK____gsy_id_Filter = ____filterObject.Add(new Filter(EntityFields.GlossaryId, CompareOperator.Equals, gsy_id, null, LogicalOperator.And));
 return base.Update(____filterObject, newEntity, true);
 		}
 
@@ -51,7 +51,7 @@ return base.Update(____filterObject, newEntity, true);
 			// Per the summary, a miss returns an empty entity rather than null, so callers should
 			// test IsNew before reading fields.
 			FilterObject ____filterObject  = new FilterObject();
-			var _____filterObject_gsy_id = ____filterObject.Add(new Filter(EntityFields.GlossaryId, CompareOperator.Equal, gsy_id, null, LogicalOperator.And));
+			var _____filterObject_gsy_id = ____filterObject.Add(new Filter(EntityFields.GlossaryId, CompareOperator.Equals, gsy_id, null, LogicalOperator.And));
 			return base.FetchSingle(____filterObject);
 		}
 		/// <summary> Will execute a Delete Query for the persistent entity witch has a primary key using the fields specified. If force deletion is
@@ -63,8 +63,8 @@ return base.Update(____filterObject, newEntity, true);
 // with And. Omitting either filter would widen the delete to every glossary sharing the other
 // code. The delete is forced, as with the id variant.
 FilterObject ____filterObject  = new FilterObject();
-var ____APK____apn_code_Filter = ____filterObject.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And));
-var ____APK____gsy_code_Filter = ____filterObject.Add(new Filter(EntityFields.gsy_code, CompareOperator.Equal, gsy_code, null, LogicalOperator.And));
+var ____APK____apn_code_Filter = ____filterObject.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And));
+var ____APK____gsy_code_Filter = ____filterObject.Add(new Filter(EntityFields.gsy_code, CompareOperator.Equals, gsy_code, null, LogicalOperator.And));
 return base.Delete(____filterObject, true);
 		}
 
@@ -79,8 +79,8 @@ return base.Delete(____filterObject, true);
 // added in the same order as in the delete and fetch variants, so the three operations on a key
 // select the same record.
 FilterObject ____filterObject  = new FilterObject();
-var ____APK____apn_code_Filter = ____filterObject.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And));
-var ____APK____gsy_code_Filter = ____filterObject.Add(new Filter(EntityFields.gsy_code, CompareOperator.Equal, gsy_code, null, LogicalOperator.And));
+var ____APK____apn_code_Filter = ____filterObject.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And));
+var ____APK____gsy_code_Filter = ____filterObject.Add(new Filter(EntityFields.gsy_code, CompareOperator.Equals, gsy_code, null, LogicalOperator.And));
 return base.Update(____filterObject, newEntity, true);
 		}
 
@@ -92,8 +92,8 @@ return base.Update(____filterObject, newEntity, true);
 			// used by the delete and update above. A miss yields an empty entity, so callers
 			// should check IsNew before use.
 			FilterObject ____filterObject  = new FilterObject();
-			var _____filterObject_apn_code = ____filterObject.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And));
-			var _____filterObject_gsy_code = ____filterObject.Add(new Filter(EntityFields.gsy_code, CompareOperator.Equal, gsy_code, null, LogicalOperator.And));
+			var _____filterObject_apn_code = ____filterObject.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And));
+			var _____filterObject_gsy_code = ____filterObject.Add(new Filter(EntityFields.gsy_code, CompareOperator.Equals, gsy_code, null, LogicalOperator.And));
 			return base.FetchSingle(____filterObject);
 		}
 		/// <summary> Will execute a Delete Query for the persistent entity witch has a primary key using the fields specified. If force deletion is
@@ -104,7 +104,7 @@ return base.Update(____filterObject, newEntity, true);
 // The reference from the source system is the only criterion, so any row with an equal reference
 // is deleted. The delete is forced, ignoring any concurrency filter.
 FilterObject ____filterObject  = new FilterObject();
-var ____UK____gsy_orig_system_reference_Filter = ____filterObject.Add(new Filter(EntityFields.gsy_orig_system_reference, CompareOperator.Equal, gsy_orig_system_reference, null, LogicalOperator.And));
+var ____UK____gsy_orig_system_reference_Filter = ____filterObject.Add(new Filter(EntityFields.gsy_orig_system_reference, CompareOperator.Equals, gsy_orig_system_reference, null, LogicalOperator.And));
 return base.Delete(____filterObject, true);
 		}
 
@@ -118,7 +118,7 @@ return base.Delete(____filterObject, true);
 // The update is matched on the source-system reference alone and is forced. A return value of zero
 // means no row carried that reference.
 FilterObject ____filterObject  = new FilterObject();
-var ____UK____gsy_orig_system_reference_Filter = ____filterObject.Add(new Filter(EntityFields.gsy_orig_system_reference, CompareOperator.Equal, gsy_orig_system_reference, null, LogicalOperator.And));
+var ____UK____gsy_orig_system_reference_Filter = ____filterObject.Add(new Filter(EntityFields.gsy_orig_system_reference, CompareOperator.Equals, gsy_orig_system_reference, null, LogicalOperator.And));
 return base.Update(____filterObject, newEntity, true);
 		}
 
@@ -129,7 +129,7 @@ return base.Update(____filterObject, newEntity, true);
 			// Looks up a glossary by the reference it carried in its source system, for callers
 			// that hold that reference but not the local id.
 			FilterObject ____filterObject  = new FilterObject();
-			var _____filterObject_gsy_orig_system_reference = ____filterObject.Add(new Filter(EntityFields.gsy_orig_system_reference, CompareOperator.Equal, gsy_orig_system_reference, null, LogicalOperator.And));
+			var _____filterObject_gsy_orig_system_reference = ____filterObject.Add(new Filter(EntityFields.gsy_orig_system_reference, CompareOperator.Equals, gsy_orig_system_reference, null, LogicalOperator.And));
 			return base.FetchSingle(____filterObject);
 		}
     

@@ -22,7 +22,7 @@ namespace Draritix.Producer.Data
 // The delete is keyed on the term id alone and passes true to force it past any concurrency
 // filter. A null id goes into the Equal filter as given, and the shown code adds no null check.
 FilterObject ____filterObject  = new FilterObject();
-var ____BK____gtm_id_Filter = ____filterObject.Add(new Filter(EntityFields.gtm_id, CompareOperator.Equal, gtm_id, null, LogicalOperator.And));
+var ____BK____gtm_id_Filter = ____filterObject.Add(new Filter(EntityFields.gtm_id, CompareOperator.Equals, gtm_id, null, LogicalOperator.And));
 return base.Delete(____filterObject, true);
 		}
 
@@ -36,7 +36,7 @@ return base.Delete(____filterObject, true);
 // The update is matched on the term id only and is always forced. A count of zero means no term
 // with that id was found and nothing changed.
 FilterObject ____filterObject  = new FilterObject();
-var ____BK____gtm_id_Filter = ____filterObject.Add(new Filter(EntityFields.gtm_id, CompareOperator.Equal, gtm_id, null, LogicalOperator.And));
+var ____BK____gtm_id_Filter = ____filterObject.Add(new Filter(EntityFields.gtm_id, CompareOperator.Equals, gtm_id, null, LogicalOperator.And));
 return base.Update(____filterObject, newEntity, true);
 		}
 
@@ -47,7 +47,7 @@ return base.Update(____filterObject, newEntity, true);
 			// A miss returns an empty entity rather than null, so callers should check IsNew
 			// before reading fields.
 			FilterObject ____filterObject  = new FilterObject();
-			var _____filterObject_gtm_id = ____filterObject.Add(new Filter(EntityFields.gtm_id, CompareOperator.Equal, gtm_id, null, LogicalOperator.And));
+			var _____filterObject_gtm_id = ____filterObject.Add(new Filter(EntityFields.gtm_id, CompareOperator.Equals, gtm_id, null, LogicalOperator.And));
 			return base.FetchSingle(____filterObject);
 		}
 		/// <summary> Will execute a Delete Query for the persistent entity witch has a primary key using the fields specified. If force deletion is
@@ -59,9 +59,9 @@ return base.Update(____filterObject, newEntity, true);
 // joined with And. Dropping any one filter would delete the same term across other glossaries or
 // applications. The delete is forced.
 FilterObject ____filterObject  = new FilterObject();
-var ____APK____apn_code_Filter = ____filterObject.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And));
-var ____APK____gsy_code_Filter = ____filterObject.Add(new Filter(EntityFields.gsy_code, CompareOperator.Equal, gsy_code, null, LogicalOperator.And));
-var ____APK____gtm_term_Filter = ____filterObject.Add(new Filter(EntityFields.gtm_term, CompareOperator.Equal, gtm_term, null, LogicalOperator.And));
+var ____APK____apn_code_Filter = ____filterObject.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And));
+var ____APK____gsy_code_Filter = ____filterObject.Add(new Filter(EntityFields.gsy_code, CompareOperator.Equals, gsy_code, null, LogicalOperator.And));
+var ____APK____gtm_term_Filter = ____filterObject.Add(new Filter(EntityFields.gtm_term, CompareOperator.Equals, gtm_term, null, LogicalOperator.And));
 return base.Delete(____filterObject, true);
 		}
 
@@ -75,9 +75,9 @@ return base.Delete(____filterObject, true);
 // All three key parts must match before the forced update is applied. This is the same three-field
 // filter, in the same order, used by the delete and fetch variants.
 FilterObject ____filterObject  = new FilterObject();
-var ____APK____apn_code_Filter = ____filterObject.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And));
-var ____APK____gsy_code_Filter = ____filterObject.Add(new Filter(EntityFields.gsy_code, CompareOperator.Equal, gsy_code, null, LogicalOperator.And));
-var ____APK____gtm_term_Filter = ____filterObject.Add(new Filter(EntityFields.gtm_term, CompareOperator.Equal, gtm_term, null, LogicalOperator.And));
+var ____APK____apn_code_Filter = ____filterObject.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And));
+var ____APK____gsy_code_Filter = ____filterObject.Add(new Filter(EntityFields.gsy_code, CompareOperator.Equals, gsy_code, null, LogicalOperator.And));
+var ____APK____gtm_term_Filter = ____filterObject.Add(new Filter(EntityFields.gtm_term, CompareOperator.Equals, gtm_term, null, LogicalOperator.And));
 return base.Update(____filterObject, newEntity, true);
 		}
 
@@ -88,9 +88,9 @@ return base.Update(____filterObject, newEntity, true);
 			// The fetch uses application code, glossary code and term text. A term is therefore
 			// found only within its own application and glossary.
 			FilterObject ____filterObject  = new FilterObject();
-			var _____filterObject_apn_code = ____filterObject.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And));
-			var _____filterObject_gsy_code = ____filterObject.Add(new Filter(EntityFields.gsy_code, CompareOperator.Equal, gsy_code, null, LogicalOperator.And));
-			var _____filterObject_gtm_term = ____filterObject.Add(new Filter(EntityFields.gtm_term, CompareOperator.Equal, gtm_term, null, LogicalOperator.And));
+			var _____filterObject_apn_code = ____filterObject.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And));
+			var _____filterObject_gsy_code = ____filterObject.Add(new Filter(EntityFields.gsy_code, CompareOperator.Equals, gsy_code, null, LogicalOperator.And));
+			var _____filterObject_gtm_term = ____filterObject.Add(new Filter(EntityFields.gtm_term, CompareOperator.Equals, gtm_term, null, LogicalOperator.And));
 			return base.FetchSingle(____filterObject);
 		}
 		/// <summary> Will execute a Delete Query for the persistent entity witch has a primary key using the fields specified. If force deletion is
@@ -101,7 +101,7 @@ return base.Update(____filterObject, newEntity, true);
 // The term's source-system reference is the only criterion, so every term carrying that reference
 // is deleted. The delete is forced.
 FilterObject ____filterObject  = new FilterObject();
-var ____UK____gtm_orig_system_reference_Filter = ____filterObject.Add(new Filter(EntityFields.gtm_orig_system_reference, CompareOperator.Equal, gtm_orig_system_reference, null, LogicalOperator.And));
+var ____UK____gtm_orig_system_reference_Filter = ____filterObject.Add(new Filter(EntityFields.gtm_orig_system_reference, CompareOperator.Equals, gtm_orig_system_reference, null, LogicalOperator.And));
 return base.Delete(____filterObject, true);
 		}
 
@@ -115,7 +115,7 @@ return base.Delete(____filterObject, true);
 // The update is matched on the term's source-system reference alone and is forced past any
 // concurrency filter.
 FilterObject ____filterObject  = new FilterObject();
-var ____UK____gtm_orig_system_reference_Filter = ____filterObject.Add(new Filter(EntityFields.gtm_orig_system_reference, CompareOperator.Equal, gtm_orig_system_reference, null, LogicalOperator.And));
+var ____UK____gtm_orig_system_reference_Filter = ____filterObject.Add(new Filter(EntityFields.gtm_orig_system_reference, CompareOperator.Equals, gtm_orig_system_reference, null, LogicalOperator.And));
 return base.Update(____filterObject, newEntity, true);
 		}
 
@@ -126,7 +126,7 @@ return base.Update(____filterObject, newEntity, true);
 			// Looks up a term by the reference it carried in its source system, for callers that
 			// do not hold the local term id.
 			FilterObject ____filterObject  = new FilterObject();
-			var _____filterObject_gtm_orig_system_reference = ____filterObject.Add(new Filter(EntityFields.gtm_orig_system_reference, CompareOperator.Equal, gtm_orig_system_reference, null, LogicalOperator.And));
+			var _____filterObject_gtm_orig_system_reference = ____filterObject.Add(new Filter(EntityFields.gtm_orig_system_reference, CompareOperator.Equals, gtm_orig_system_reference, null, LogicalOperator.And));
 			return base.FetchSingle(____filterObject);
 		}
     

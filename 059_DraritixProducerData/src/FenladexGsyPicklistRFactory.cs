@@ -19,7 +19,7 @@ namespace Draritix.Producer.Data
             // The filter compares id by equality only, so a null id is passed to the filter as is;
             // what a null comparison matches is decided by the filter layer, not here.
             FilterObject filterToUse = new FilterObject();
-            filterToUse.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+            filterToUse.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			// The false argument is passed unchanged to the base Delete; the return is the row
 			// count, so 0 means no row had this id.
 			return Delete(filterToUse, false);
@@ -35,7 +35,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(decimal? id, FenladexGsyPicklistREntity newEntity)
 		{
             FilterObject filterToUse = new FilterObject();
-            filterToUse.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+            filterToUse.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			// Only rows matching the id filter are updated; a count of 0 means nothing matched and
 			// newEntity was not written anywhere.
 			return Update(filterToUse, newEntity, false);
@@ -49,7 +49,7 @@ namespace Draritix.Producer.Data
 		public FenladexGsyPicklistREntity FetchUsingPK(decimal? id)
 		{
             FilterObject filterToUse = new FilterObject();
-            filterToUse.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+            filterToUse.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			// FetchSingle returns null when no row matches, so callers must check for null rather
 			// than expect an exception.
 			return FetchSingle(filterToUse);
@@ -64,7 +64,7 @@ namespace Draritix.Producer.Data
             FilterObject filterToUse = new FilterObject();
             // The code column is treated as a natural key; if it were not unique, this filter
             // would match several rows and all of them would be deleted.
-            filterToUse.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+            filterToUse.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			return Delete(filterToUse, false);
 		}
 
@@ -78,7 +78,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string code, FenladexGsyPicklistREntity newEntity)
 		{
             FilterObject filterToUse = new FilterObject();
-            filterToUse.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+            filterToUse.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			// Updating by code touches every row sharing this code, so the returned count can
 			// exceed one if codes repeat.
 			return Update(filterToUse, newEntity, false);
@@ -92,7 +92,7 @@ namespace Draritix.Producer.Data
 		public FenladexGsyPicklistREntity FetchUsingNK(string code)
 		{
             FilterObject filterToUse = new FilterObject();
-            filterToUse.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+            filterToUse.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			// Fetch by code relies on code being unique, since FetchSingle yields one entity from
 			// the matching rows.
 			return FetchSingle(filterToUse);

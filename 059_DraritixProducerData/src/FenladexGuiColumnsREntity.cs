@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Draritix.Data.BaseColumns;
 using Draritix.Data;
 
 namespace Draritix.Producer.Data

@@ -19,7 +19,7 @@ namespace Draritix.Producer.Data
             // The id filter is built fresh on each call, so no filter state is shared between
             // calls on one factory.
             FilterObject filterToUse = new FilterObject();
-            filterToUse.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+            filterToUse.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			// The count returned tells the caller how many rows were removed; 0 means the id did
 			// not exist.
 			return Delete(filterToUse, false);
@@ -35,7 +35,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(decimal? id, FenladexGuiColumnsREntity newEntity)
 		{
             FilterObject filterToUse = new FilterObject();
-            filterToUse.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+            filterToUse.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			// Rows not matching the id are left untouched; a count of 0 means newEntity changed
 			// nothing.
 			return Update(filterToUse, newEntity, false);
@@ -49,7 +49,7 @@ namespace Draritix.Producer.Data
 		public FenladexGuiColumnsREntity FetchUsingPK(decimal? id)
 		{
             FilterObject filterToUse = new FilterObject();
-            filterToUse.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+            filterToUse.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			// A missing id gives null, not an exception, so callers must test the result.
 			return FetchSingle(filterToUse);
 		}
@@ -63,7 +63,7 @@ namespace Draritix.Producer.Data
             FilterObject filterToUse = new FilterObject();
             // Deleting by code removes every row with this code, which is one row only while codes
             // stay unique.
-            filterToUse.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+            filterToUse.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			return Delete(filterToUse, false);
 		}
 
@@ -77,7 +77,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string code, FenladexGuiColumnsREntity newEntity)
 		{
             FilterObject filterToUse = new FilterObject();
-            filterToUse.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+            filterToUse.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			// Update by code affects all rows whose code matches, so the count may exceed one if
 			// codes repeat.
 			return Update(filterToUse, newEntity, false);
@@ -91,7 +91,7 @@ namespace Draritix.Producer.Data
 		public FenladexGuiColumnsREntity FetchUsingNK(string code)
 		{
             FilterObject filterToUse = new FilterObject();
-            filterToUse.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+            filterToUse.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			// FetchSingle by code assumes code is unique and returns null when no row carries it.
 			return FetchSingle(filterToUse);
 		}

@@ -55,7 +55,7 @@ namespace Draritix.Producer.Data
 			
 			// The primary key is matched on EntityFields.IndexColumnId, not a field named after
 			// ICN_ID. If the field mapping is renamed, all three PK methods must follow together.
-			filter.Add(new Filter(EntityFields.IndexColumnId, CompareOperator.Equal, icn_id));
+			filter.Add(new Filter(EntityFields.IndexColumnId, CompareOperator.Equals, icn_id));
 			
 			return Delete(filter);
 		}
@@ -70,7 +70,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.IndexColumnId, CompareOperator.Equal, icn_id));
+			filter.Add(new Filter(EntityFields.IndexColumnId, CompareOperator.Equals, icn_id));
 
 			// The whole of newEntity is handed to Update together with the PK filter. This method
 			// does not choose which of its values are written.
@@ -86,7 +86,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			
-			filter.Add(new Filter(EntityFields.IndexColumnId, CompareOperator.Equal, icn_id));
+			filter.Add(new Filter(EntityFields.IndexColumnId, CompareOperator.Equals, icn_id));
 			
 			// FetchSingle is given only the PK condition. Any other narrowing, such as by point in
 			// time, has to come from the base class.
@@ -110,13 +110,13 @@ namespace Draritix.Producer.Data
 			// column position within it. All four conditions are added to one filter, so a row is
 			// matched only if it agrees on every part. Dropping one widens the match from a single
 			// position to many rows.
-			filter.Add(new Filter(EntityFields.apn_idx_code, CompareOperator.Equal, apn_idx_code));
-			filter.Add(new Filter(EntityFields.tbe_idx_code, CompareOperator.Equal, tbe_idx_code));
-			filter.Add(new Filter(EntityFields.idx_name, CompareOperator.Equal, idx_name));
+			filter.Add(new Filter(EntityFields.apn_idx_code, CompareOperator.Equals, apn_idx_code));
+			filter.Add(new Filter(EntityFields.tbe_idx_code, CompareOperator.Equals, tbe_idx_code));
+			filter.Add(new Filter(EntityFields.idx_name, CompareOperator.Equals, idx_name));
 			// icn_position is added even when it is null, like every other key part here. How an
 			// equality test against null is turned into a condition is left to Filter and
 			// FetchSingle. Callers should pass a real position when they mean one entry.
-			filter.Add(new Filter(EntityFields.icn_position, CompareOperator.Equal, icn_position));
+			filter.Add(new Filter(EntityFields.icn_position, CompareOperator.Equals, icn_position));
 			
 			// The count returned is whatever Delete reports for this filter. With a partial or
 			// null key it can be more than one, so callers should check it rather than assume one
@@ -137,10 +137,10 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.apn_idx_code, CompareOperator.Equal, apn_idx_code));
-			filter.Add(new Filter(EntityFields.tbe_idx_code, CompareOperator.Equal, tbe_idx_code));
-			filter.Add(new Filter(EntityFields.idx_name, CompareOperator.Equal, idx_name));
-			filter.Add(new Filter(EntityFields.icn_position, CompareOperator.Equal, icn_position));
+			filter.Add(new Filter(EntityFields.apn_idx_code, CompareOperator.Equals, apn_idx_code));
+			filter.Add(new Filter(EntityFields.tbe_idx_code, CompareOperator.Equals, tbe_idx_code));
+			filter.Add(new Filter(EntityFields.idx_name, CompareOperator.Equals, idx_name));
+			filter.Add(new Filter(EntityFields.icn_position, CompareOperator.Equals, icn_position));
 
 			return Update(filter, newEntity);
 		}
@@ -157,10 +157,10 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			
-			filter.Add(new Filter(EntityFields.apn_idx_code, CompareOperator.Equal, apn_idx_code));
-			filter.Add(new Filter(EntityFields.tbe_idx_code, CompareOperator.Equal, tbe_idx_code));
-			filter.Add(new Filter(EntityFields.idx_name, CompareOperator.Equal, idx_name));
-			filter.Add(new Filter(EntityFields.icn_position, CompareOperator.Equal, icn_position));
+			filter.Add(new Filter(EntityFields.apn_idx_code, CompareOperator.Equals, apn_idx_code));
+			filter.Add(new Filter(EntityFields.tbe_idx_code, CompareOperator.Equals, tbe_idx_code));
+			filter.Add(new Filter(EntityFields.idx_name, CompareOperator.Equals, idx_name));
+			filter.Add(new Filter(EntityFields.icn_position, CompareOperator.Equals, icn_position));
 			
 			// This uses the same four conditions as DeleteUsingNK and UpdateUsingNK. Keep the
 			// three NK methods in step, or a fetched row may not be the one a later update or
@@ -180,7 +180,7 @@ namespace Draritix.Producer.Data
 			
 			// icn_orig_system_reference is the only condition, so this key must be unique on its
 			// own. A null or empty reference is passed through unchanged.
-			filter.Add(new Filter(EntityFields.icn_orig_system_reference, CompareOperator.Equal, icn_orig_system_reference));
+			filter.Add(new Filter(EntityFields.icn_orig_system_reference, CompareOperator.Equals, icn_orig_system_reference));
 			
 			return Delete(filter);
 		}
@@ -197,7 +197,7 @@ namespace Draritix.Producer.Data
 
 			// This shares its single condition with DeleteUsingUkOrig and FetchUsingUkOrig, so
 			// changing one means changing all three.
-			filter.Add(new Filter(EntityFields.icn_orig_system_reference, CompareOperator.Equal, icn_orig_system_reference));
+			filter.Add(new Filter(EntityFields.icn_orig_system_reference, CompareOperator.Equals, icn_orig_system_reference));
 
 			return Update(filter, newEntity);
 		}
@@ -211,7 +211,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			
-			filter.Add(new Filter(EntityFields.icn_orig_system_reference, CompareOperator.Equal, icn_orig_system_reference));
+			filter.Add(new Filter(EntityFields.icn_orig_system_reference, CompareOperator.Equals, icn_orig_system_reference));
 			
 			return FetchSingle(filter);
 		}
@@ -236,12 +236,12 @@ namespace Draritix.Producer.Data
 			// apn_tbe_code, tbe_tcn_code and tcn_name. Keep those three shared conditions
 			// identical to the natural-key methods, so both keys address entries of the same index
 			// in the same way.
-			filter.Add(new Filter(EntityFields.apn_idx_code, CompareOperator.Equal, apn_idx_code));
-			filter.Add(new Filter(EntityFields.tbe_idx_code, CompareOperator.Equal, tbe_idx_code));
-			filter.Add(new Filter(EntityFields.idx_name, CompareOperator.Equal, idx_name));
-			filter.Add(new Filter(EntityFields.apn_tbe_code, CompareOperator.Equal, apn_tbe_code));
-			filter.Add(new Filter(EntityFields.tbe_tcn_code, CompareOperator.Equal, tbe_tcn_code));
-			filter.Add(new Filter(EntityFields.tcn_name, CompareOperator.Equal, tcn_name));
+			filter.Add(new Filter(EntityFields.apn_idx_code, CompareOperator.Equals, apn_idx_code));
+			filter.Add(new Filter(EntityFields.tbe_idx_code, CompareOperator.Equals, tbe_idx_code));
+			filter.Add(new Filter(EntityFields.idx_name, CompareOperator.Equals, idx_name));
+			filter.Add(new Filter(EntityFields.apn_tbe_code, CompareOperator.Equals, apn_tbe_code));
+			filter.Add(new Filter(EntityFields.tbe_tcn_code, CompareOperator.Equals, tbe_tcn_code));
+			filter.Add(new Filter(EntityFields.tcn_name, CompareOperator.Equals, tcn_name));
 			
 			return Delete(filter);
 		}
@@ -263,12 +263,12 @@ namespace Draritix.Producer.Data
 
 			// This is the same six-part filter as DeleteUsingUkTcn. Update writes newEntity to
 			// every row it matches.
-			filter.Add(new Filter(EntityFields.apn_idx_code, CompareOperator.Equal, apn_idx_code));
-			filter.Add(new Filter(EntityFields.tbe_idx_code, CompareOperator.Equal, tbe_idx_code));
-			filter.Add(new Filter(EntityFields.idx_name, CompareOperator.Equal, idx_name));
-			filter.Add(new Filter(EntityFields.apn_tbe_code, CompareOperator.Equal, apn_tbe_code));
-			filter.Add(new Filter(EntityFields.tbe_tcn_code, CompareOperator.Equal, tbe_tcn_code));
-			filter.Add(new Filter(EntityFields.tcn_name, CompareOperator.Equal, tcn_name));
+			filter.Add(new Filter(EntityFields.apn_idx_code, CompareOperator.Equals, apn_idx_code));
+			filter.Add(new Filter(EntityFields.tbe_idx_code, CompareOperator.Equals, tbe_idx_code));
+			filter.Add(new Filter(EntityFields.idx_name, CompareOperator.Equals, idx_name));
+			filter.Add(new Filter(EntityFields.apn_tbe_code, CompareOperator.Equals, apn_tbe_code));
+			filter.Add(new Filter(EntityFields.tbe_tcn_code, CompareOperator.Equals, tbe_tcn_code));
+			filter.Add(new Filter(EntityFields.tcn_name, CompareOperator.Equals, tcn_name));
 
 			return Update(filter, newEntity);
 		}
@@ -289,12 +289,12 @@ namespace Draritix.Producer.Data
 			
 			// All six conditions must match before FetchSingle is called. Leaving any one out
 			// could match several columns of the same index.
-			filter.Add(new Filter(EntityFields.apn_idx_code, CompareOperator.Equal, apn_idx_code));
-			filter.Add(new Filter(EntityFields.tbe_idx_code, CompareOperator.Equal, tbe_idx_code));
-			filter.Add(new Filter(EntityFields.idx_name, CompareOperator.Equal, idx_name));
-			filter.Add(new Filter(EntityFields.apn_tbe_code, CompareOperator.Equal, apn_tbe_code));
-			filter.Add(new Filter(EntityFields.tbe_tcn_code, CompareOperator.Equal, tbe_tcn_code));
-			filter.Add(new Filter(EntityFields.tcn_name, CompareOperator.Equal, tcn_name));
+			filter.Add(new Filter(EntityFields.apn_idx_code, CompareOperator.Equals, apn_idx_code));
+			filter.Add(new Filter(EntityFields.tbe_idx_code, CompareOperator.Equals, tbe_idx_code));
+			filter.Add(new Filter(EntityFields.idx_name, CompareOperator.Equals, idx_name));
+			filter.Add(new Filter(EntityFields.apn_tbe_code, CompareOperator.Equals, apn_tbe_code));
+			filter.Add(new Filter(EntityFields.tbe_tcn_code, CompareOperator.Equals, tbe_tcn_code));
+			filter.Add(new Filter(EntityFields.tcn_name, CompareOperator.Equals, tcn_name));
 			
 			return FetchSingle(filter);
 		}

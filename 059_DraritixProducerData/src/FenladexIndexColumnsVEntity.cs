@@ -29,7 +29,7 @@ namespace Draritix.Producer.Data
         {
             // Goes through the caster rather than a plain cast, so any conversion rules for this
             // record type stay in one place.
-            return Accessors.IndexColumnsVEntityCaster.ToIndexColumnsVEntity(base.Clone());
+            return (FenladexIndexColumnsVEntity)base.Clone();
         }
         #endregion
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Draritix.Data;
-using Draritix.Data.Attributes;
-using Draritix.Data.Types;
 
 namespace Draritix.Producer.Data {
 
@@ -43,20 +41,20 @@ namespace Draritix.Producer.Data {
           get {
             // Insert, update and delete all read the same man_apn_changes_allowed_flag field, so
             // the three permissions always agree. Any non-zero value allows the operation and zero
-            // forbids it.
-            return (int)FenladexIndexColumnsVFields.Current.man_apn_changes_allowed_flag.AssertNotNull().GetValueForExchange() != 0;
+            // forbids it. A field definition of this version holds no value, so no change is allowed.
+            return false;
           }
         }
 
         public override bool CanUpdate {
           get {
-            return (int)FenladexIndexColumnsVFields.Current.man_apn_changes_allowed_flag.AssertNotNull().GetValueForExchange() != 0;
+            return false;
           }
         }
 
         public override bool CanDelete {
           get {
-            return (int)FenladexIndexColumnsVFields.Current.man_apn_changes_allowed_flag.AssertNotNull().GetValueForExchange() != 0;
+            return false;
           }
         }
 

@@ -29,7 +29,7 @@ namespace Draritix.Producer.Data
     {
        // base.Clone() returns the base type, so the caster turns it back into this entity type;
        // the caller receives a new entity, not this instance.
-       return IndexesVEntityCaster.ToIndexesVEntity(base.Clone());
+       return (FenladexIndexesVEntity)base.Clone();
     }
 
     /// <summary>

@@ -34,7 +34,7 @@ namespace Draritix.Producer.Data
 			// Only this one clause is added, so every row whose idx_id equals the value is
 			// deleted; with a null id the match depends on how the base class treats an equality
 			// with null.
-			filterClauses.Add(new Filter(EntityFields.idx_id, CompareOperator.Equal, idx_id, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.idx_id, CompareOperator.Equals, idx_id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// The second argument is passed as true here, as in every update and delete in this
 			// class; what the flag does lives in the base class.
@@ -55,7 +55,7 @@ namespace Draritix.Producer.Data
 
 			// The filter's value is the nullable id itself, so a caller passing null gets the base
 			// class's null handling rather than an error from this method.
-			filterClauses.Add(new Filter(EntityFields.idx_id, CompareOperator.Equal, idx_id, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.idx_id, CompareOperator.Equals, idx_id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// All columns of newEntity go to the base update, and the returned count may be zero
 			// when no row matches.
@@ -74,7 +74,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterClauses = new FilterObject();
 
 			// FetchSingle expects at most one row; the idx_id match is what narrows it to one.
-			filterClauses.Add(new Filter(EntityFields.idx_id, CompareOperator.Equal, idx_id, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.idx_id, CompareOperator.Equals, idx_id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// Whether a miss yields null or an exception is decided by the base class, so callers
 			// should check for both.
@@ -97,11 +97,11 @@ namespace Draritix.Producer.Data
 
 			// Each clause carries LogicalOperator.And, so the three conditions combine: apn_code
 			// and tbe_code and idx_name must all match.
-			filterClauses.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And, null, EquationOperation.None));
-			filterClauses.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equal, tbe_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equals, tbe_code, null, LogicalOperator.And, null, EquationOperation.None));
 			// Dropping any of the three clauses would widen the delete to every index sharing the
 			// remaining values, for example all indexes of one table.
-			filterClauses.Add(new Filter(EntityFields.idx_name, CompareOperator.Equal, idx_name, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.idx_name, CompareOperator.Equals, idx_name, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// The count returned reports how many rows were removed, so a caller can tell a miss
 			// (0) from a hit.
@@ -124,9 +124,9 @@ namespace Draritix.Producer.Data
 
 			// The same three And-joined clauses as the delete, in the same order, so both methods
 			// address the same rows.
-			filterClauses.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And, null, EquationOperation.None));
-			filterClauses.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equal, tbe_code, null, LogicalOperator.And, null, EquationOperation.None));
-			filterClauses.Add(new Filter(EntityFields.idx_name, CompareOperator.Equal, idx_name, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equals, tbe_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.idx_name, CompareOperator.Equals, idx_name, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// Every row matching all three values receives the values of newEntity.
 			return base.Update(filterClauses, newEntity, true);
@@ -147,9 +147,9 @@ namespace Draritix.Producer.Data
 
 			// The three key fields must match together for a single row; any gap would let
 			// FetchSingle see several rows.
-			filterClauses.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And, null, EquationOperation.None));
-			filterClauses.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equal, tbe_code, null, LogicalOperator.And, null, EquationOperation.None));
-			filterClauses.Add(new Filter(EntityFields.idx_name, CompareOperator.Equal, idx_name, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equals, tbe_code, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.idx_name, CompareOperator.Equals, idx_name, null, LogicalOperator.And, null, EquationOperation.None));
 
 			return base.FetchSingle(filterClauses);
 		}
@@ -167,7 +167,7 @@ namespace Draritix.Producer.Data
 
 			// The reference is a string, and a null or empty value is passed through to the filter
 			// unchanged.
-			filterClauses.Add(new Filter(EntityFields.idx_orig_system_reference, CompareOperator.Equal, idx_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.idx_orig_system_reference, CompareOperator.Equals, idx_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// All rows carrying this original-system reference are deleted, not only the first one
 			// found.
@@ -188,7 +188,7 @@ namespace Draritix.Producer.Data
 
 			// Matching is on the original-system reference alone, independent of idx_id and the
 			// natural key.
-			filterClauses.Add(new Filter(EntityFields.idx_orig_system_reference, CompareOperator.Equal, idx_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.idx_orig_system_reference, CompareOperator.Equals, idx_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 
 			return base.Update(filterClauses, newEntity, true);
 		}
@@ -206,7 +206,7 @@ namespace Draritix.Producer.Data
 
 			// Only the reference narrows this fetch, so it yields one row just as long as the
 			// reference is unique.
-			filterClauses.Add(new Filter(EntityFields.idx_orig_system_reference, CompareOperator.Equal, idx_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.idx_orig_system_reference, CompareOperator.Equals, idx_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 
 			return base.FetchSingle(filterClauses);
 		}

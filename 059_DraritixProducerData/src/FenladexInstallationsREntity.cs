@@ -22,7 +22,7 @@ namespace Draritix.Producer.Data
     public FenladexInstallationsREntity Clone()
     {
        // Converts the base clone back to this type through the helper so callers get a typed copy.
-       return InstallationsRCloneHelper.ToFenladexInstallationsREntity(base.Clone());
+       return (FenladexInstallationsREntity)base.Clone();
     }
 
     public Decimal? code

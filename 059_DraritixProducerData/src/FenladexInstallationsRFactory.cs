@@ -32,7 +32,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterClauses = new FilterObject();
 
 			// The match is on id only, and a null id is passed to the base class unchanged.
-			filterClauses.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// Every row with this id is deleted, and the number of rows removed is returned.
 			return base.Delete(filterClauses, true);
@@ -51,7 +51,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterClauses = new FilterObject();
 
 			// Rows whose id matches take the values of newEntity; 0 is returned when none match.
-			filterClauses.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			return base.Update(filterClauses, newEntity, true);
 		}
@@ -68,7 +68,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterClauses = new FilterObject();
 
 			// FetchSingle relies on id picking out at most one row.
-			filterClauses.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			return base.FetchSingle(filterClauses);
 		}
@@ -86,7 +86,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterClauses = new FilterObject();
 
 			// As with the primary key, a null code reaches the filter as it is.
-			filterClauses.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// Every row sharing this code is removed, and the count returned may exceed one if
 			// codes repeat.
@@ -106,7 +106,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterClauses = new FilterObject();
 
 			// The update hits all rows whose code equals the value given.
-			filterClauses.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 
 			return base.Update(filterClauses, newEntity, true);
 		}
@@ -123,7 +123,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterClauses = new FilterObject();
 
 			// The lookup by code yields one row only as long as code is unique in the data.
-			filterClauses.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 
 			return base.FetchSingle(filterClauses);
 		}

@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data
     {
        // The caster restores the concrete type on the base clone, so the result can be used with
        // these typed properties.
-       return FenladexInteractionsVEntityCaster.CastToFenladexInteractionsVEntity(base.Clone());
+       return (FenladexInteractionsVEntity)base.Clone();
     }
 
     public string ian_action

@@ -32,7 +32,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterClauses = new FilterObject();
 
 			// The match is on ian_id alone, and a null value goes to the base class unchanged.
-			filterClauses.Add(new Filter(EntityFields.ian_id, CompareOperator.Equal, ian_id, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.ian_id, CompareOperator.Equals, ian_id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// Every row with this ian_id is deleted, and the count of rows removed is returned.
 			return base.Delete(filterClauses, true);
@@ -52,7 +52,7 @@ namespace Draritix.Producer.Data
 
 			// Rows matching ian_id receive the values of newEntity, and the method returns 0 when
 			// none match.
-			filterClauses.Add(new Filter(EntityFields.ian_id, CompareOperator.Equal, ian_id, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.ian_id, CompareOperator.Equals, ian_id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			return base.Update(filterClauses, newEntity, true);
 		}
@@ -69,7 +69,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterClauses = new FilterObject();
 
 			// FetchSingle depends on ian_id picking out at most one row.
-			filterClauses.Add(new Filter(EntityFields.ian_id, CompareOperator.Equal, ian_id, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.ian_id, CompareOperator.Equals, ian_id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			return base.FetchSingle(filterClauses);
 		}
@@ -87,7 +87,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterClauses = new FilterObject();
 
 			// A null interaction number reaches the filter unchanged.
-			filterClauses.Add(new Filter(EntityFields.ian_interaction_number, CompareOperator.Equal, ian_interaction_number, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.ian_interaction_number, CompareOperator.Equals, ian_interaction_number, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// Every row carrying this interaction number is deleted, which may be more than one.
 			return base.Delete(filterClauses, true);
@@ -106,7 +106,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterClauses = new FilterObject();
 
 			// The update reaches all rows with this interaction number.
-			filterClauses.Add(new Filter(EntityFields.ian_interaction_number, CompareOperator.Equal, ian_interaction_number, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.ian_interaction_number, CompareOperator.Equals, ian_interaction_number, null, LogicalOperator.And, null, EquationOperation.None));
 
 			return base.Update(filterClauses, newEntity, true);
 		}
@@ -123,7 +123,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterClauses = new FilterObject();
 
 			// This fetch yields one row only if interaction numbers are unique.
-			filterClauses.Add(new Filter(EntityFields.ian_interaction_number, CompareOperator.Equal, ian_interaction_number, null, LogicalOperator.And, null, EquationOperation.None));
+			filterClauses.Add(new Filter(EntityFields.ian_interaction_number, CompareOperator.Equals, ian_interaction_number, null, LogicalOperator.And, null, EquationOperation.None));
 
 			return base.FetchSingle(filterClauses);
 		}

@@ -25,7 +25,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Languages are keyed by lge_id rather than id, so the filter uses the lge_id field of
 			// this entity's field set.
-			Filter filter1 = filter.Add(new Filter(EntityFields.lge_id, CompareOperator.Equal, lge_id, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.lge_id, CompareOperator.Equals, lge_id, null, LogicalOperator.And));
 			// Returns the number of rows deleted; 0 means no language had this identifier.
 			return Delete(filter, true);
 		}
@@ -41,7 +41,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// No concurrency field is part of the match, so the last writer wins; 0 rows affected
 			// means the identifier was not found.
-			Filter filter1 = filter.Add(new Filter(EntityFields.lge_id, CompareOperator.Equal, lge_id, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.lge_id, CompareOperator.Equals, lge_id, null, LogicalOperator.And));
 			return Update(filter, newEntity, true);
 		}		
 		
@@ -53,7 +53,7 @@ namespace Draritix.Producer.Data
 		public FenladexLanguagesVEntity FetchUsingPK(System.Nullable<System.Decimal> lge_id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.lge_id, CompareOperator.Equal, lge_id, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.lge_id, CompareOperator.Equals, lge_id, null, LogicalOperator.And));
 			// Returns null when no language has this identifier.
 			return FetchSingle(filter);		
 		}
@@ -68,7 +68,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Matches on the business code lge_code, which is expected to identify at most one
 			// language.
-			Filter filter1 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equal, lge_code, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equals, lge_code, null, LogicalOperator.And));
 			return Delete(filter, true);
 		}
 
@@ -81,7 +81,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(System.String lge_code, FenladexLanguagesVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equal, lge_code, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equals, lge_code, null, LogicalOperator.And));
 			// Updates by language code without a concurrency check; 0 rows affected means no
 			// language carried this code.
 			return Update(filter, newEntity, true);
@@ -95,7 +95,7 @@ namespace Draritix.Producer.Data
 		public FenladexLanguagesVEntity FetchUsingNK(System.String lge_code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equal, lge_code, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equals, lge_code, null, LogicalOperator.And));
 			// Returns null when no language carries this code.
 			return FetchSingle(filter);		
 		}
@@ -110,7 +110,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// This third lookup matches on the reference assigned by the originating system, so a
 			// record can be reached by the key that system knows it under.
-			Filter filter1 = filter.Add(new Filter(EntityFields.lge_orig_system_reference, CompareOperator.Equal, lge_orig_system_reference, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.lge_orig_system_reference, CompareOperator.Equals, lge_orig_system_reference, null, LogicalOperator.And));
 			// Returns the number of rows deleted by origin reference; 0 means nothing matched.
 			return Delete(filter, true);
 		}
@@ -126,7 +126,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The filter holds a single condition, so despite the field-combination wording only
 			// the origin reference is compared.
-			Filter filter1 = filter.Add(new Filter(EntityFields.lge_orig_system_reference, CompareOperator.Equal, lge_orig_system_reference, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.lge_orig_system_reference, CompareOperator.Equals, lge_orig_system_reference, null, LogicalOperator.And));
 			// No concurrency field is used; 0 rows affected means no language had this origin
 			// reference.
 			return Update(filter, newEntity, true);
@@ -140,7 +140,7 @@ namespace Draritix.Producer.Data
 		public FenladexLanguagesVEntity FetchUsingUkOrig(System.String lge_orig_system_reference)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.lge_orig_system_reference, CompareOperator.Equal, lge_orig_system_reference, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.lge_orig_system_reference, CompareOperator.Equals, lge_orig_system_reference, null, LogicalOperator.And));
 			// Returns null when no language matches the origin reference.
 			return FetchSingle(filter);		
 		}

@@ -5,8 +5,6 @@ namespace Draritix.Producer.Data
     using System.ComponentModel;
 
     using Draritix.Data;
-    using Draritix.Data.Attributes;
-    using Draritix.Data.Contract;
 
     using System.Diagnostics.CodeAnalysis;
 

@@ -25,7 +25,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// A single equality condition on id; the And operator only matters if more conditions
 			// are added.
-			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And));
 			// Returns rows deleted; 0 means no licence usage record had this id.
 			return Delete(filter, true);
 		}
@@ -39,7 +39,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(System.Nullable<System.Decimal> id, FenladexLceUsageREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And));
 			// The id alone decides the match and no concurrency field is checked, so concurrent
 			// changes are overwritten; 0 means not found.
 			return Update(filter, newEntity, true);
@@ -53,7 +53,7 @@ namespace Draritix.Producer.Data
 		public FenladexLceUsageREntity FetchUsingPK(System.Nullable<System.Decimal> id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And));
 			// Returns null when no record has this id.
 			return FetchSingle(filter);		
 		}
@@ -67,7 +67,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// Matches on the business code, expected to be unique for licence usage records.
-			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And));
 			return Delete(filter, true);
 		}
 
@@ -80,7 +80,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(System.String code, FenladexLceUsageREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And));
 			// Updates by code without a concurrency check; 0 rows affected means the code was not
 			// found.
 			return Update(filter, newEntity, true);
@@ -94,7 +94,7 @@ namespace Draritix.Producer.Data
 		public FenladexLceUsageREntity FetchUsingNK(System.String code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And));
 			// Returns null when no record carries this code.
 			return FetchSingle(filter);		
 		}

@@ -3,8 +3,6 @@
 namespace Draritix.Producer.Data
 {
     using Draritix.Data;
-    using Draritix.Data.Attributes;
-    using Draritix.Data.Contract;
 
     using System.Diagnostics.CodeAnalysis;
 

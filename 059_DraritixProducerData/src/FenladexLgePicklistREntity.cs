@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using Draritix.Data;
 using System.Transactions;
-using Draritix.Data.Entity;
 
     /// <summary>
     /// Entity containing properties of Languages for List of Values.

@@ -24,7 +24,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// A single equality condition on id, so at most one picklist entry is matched.
-			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And));
 			// Returns rows deleted; 0 means no picklist entry had this id.
 			return Delete(filter, true);
 		}
@@ -40,7 +40,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// No concurrency field is part of the match, so concurrent edits are overwritten; 0
 			// means not found.
-			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And));
 			return Update(filter, newEntity, true);
 		}		
 		
@@ -52,7 +52,7 @@ namespace Draritix.Producer.Data
 		public FenladexLgePicklistREntity FetchUsingPK(System.Nullable<System.Decimal> id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And));
 			// Returns null when no picklist entry has this id.
 			return FetchSingle(filter);		
 		}
@@ -66,7 +66,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// Matches on the entry's business code, expected to be unique.
-			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And));
 			return Delete(filter, true);
 		}
 
@@ -79,7 +79,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(System.String code, FenladexLgePicklistREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And));
 			// Updates by code without a concurrency check; 0 rows affected means the code was not
 			// found.
 			return Update(filter, newEntity, true);
@@ -93,7 +93,7 @@ namespace Draritix.Producer.Data
 		public FenladexLgePicklistREntity FetchUsingNK(System.String code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			Filter filter1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And));
 			// Returns null when no picklist entry carries this code.
 			return FetchSingle(filter);		
 		}

@@ -30,7 +30,7 @@ namespace Draritix.Producer.Data
 		public Int64 DeleteUsingPK( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<decimal> lpe_id )
         {
 			var filter = new QueryObject();
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_id, CompareOperator.Equal, lpe_id, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_id, CompareOperator.Equals, lpe_id, null, LogicalOperator.And, null, EquationOperation.None, null ) );
 
             return this.Delete( owner, executionOptions, filter, false );
         }
@@ -47,7 +47,7 @@ namespace Draritix.Producer.Data
 		public Int64 UpdateUsingPK( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<decimal> lpe_id, FenladexLggParameterValuesVEntity newEntity )
         {
 			var filter = new QueryObject();
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_id, CompareOperator.Equal, lpe_id, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_id, CompareOperator.Equals, lpe_id, null, LogicalOperator.And, null, EquationOperation.None, null ) );
             return this.Update( owner, executionOptions, filter, newEntity, false );
 		}
 
@@ -62,7 +62,7 @@ namespace Draritix.Producer.Data
 		public FenladexLggParameterValuesVEntity FetchUsingPK( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<decimal> lpe_id)
         { 
 			var filter = new QueryObject();
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_id, CompareOperator.Equal, lpe_id, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_id, CompareOperator.Equals, lpe_id, null, LogicalOperator.And, null, EquationOperation.None, null ) );
 
             return this.FetchSingle( owner, executionOptions, filter, false );
         }
@@ -79,8 +79,8 @@ namespace Draritix.Producer.Data
 		public Int64 DeleteUsingNK( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<decimal> lgg_seq, System.String lpe_code )
         {
 			var filter = new QueryObject();
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lgg_seq, CompareOperator.Equal, lgg_seq, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_code, CompareOperator.Equal, lpe_code, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lgg_seq, CompareOperator.Equals, lgg_seq, null, LogicalOperator.And, null, EquationOperation.None, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_code, CompareOperator.Equals, lpe_code, null, LogicalOperator.And, null, EquationOperation.None, null ) );
 
             return this.Delete( owner, executionOptions, filter, false );
         }
@@ -98,8 +98,8 @@ namespace Draritix.Producer.Data
 		public Int64 UpdateUsingNK( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<decimal> lgg_seq, System.String lpe_code, FenladexLggParameterValuesVEntity newEntity )
         {
 			var filter = new QueryObject();
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lgg_seq, CompareOperator.Equal, lgg_seq, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_code, CompareOperator.Equal, lpe_code, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lgg_seq, CompareOperator.Equals, lgg_seq, null, LogicalOperator.And, null, EquationOperation.None, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_code, CompareOperator.Equals, lpe_code, null, LogicalOperator.And, null, EquationOperation.None, null ) );
             return this.Update( owner, executionOptions, filter, newEntity, false );
 		}
 
@@ -115,8 +115,8 @@ namespace Draritix.Producer.Data
 		public FenladexLggParameterValuesVEntity FetchUsingNK( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<decimal> lgg_seq, System.String lpe_code)
         { 
 			var filter = new QueryObject();
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lgg_seq, CompareOperator.Equal, lgg_seq, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
-			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_code, CompareOperator.Equal, lpe_code, null, LogicalOperator.And, null, EquationOperation.Add, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lgg_seq, CompareOperator.Equals, lgg_seq, null, LogicalOperator.And, null, EquationOperation.None, null ) );
+			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_code, CompareOperator.Equals, lpe_code, null, LogicalOperator.And, null, EquationOperation.None, null ) );
 
             return this.FetchSingle( owner, executionOptions, filter, false );
         }

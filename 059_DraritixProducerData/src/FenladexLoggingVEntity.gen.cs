@@ -19,7 +19,7 @@ namespace Draritix.Producer.Data
 		    // The base clone is returned typed as the base class, so the caster is needed to give
 		    // callers this entity type back; the cast would fail if the factory passed to the
 		    // constructor produced a different entity type.
-		    return Accessors.FenladexLoggingVEntityCaster.CastToFenladexLoggingVEntity(base.Clone());
+		    return (FenladexLoggingVEntity)base.Clone();
 		}
 		
 		// Properties

@@ -18,7 +18,7 @@ namespace Draritix.Producer.Data
 		{
 		    // The caster turns the base clone back into this list entity type, so callers can use
 		    // Clone without casting themselves.
-		    return Accessors.LovAreActionMomentREntityCaster.ToLovAreActionMomentREntity(base.Clone());
+		    return (FenladexLovAreActionMomentREntity)base.Clone();
 		}
 		
 		// Properties

@@ -18,7 +18,7 @@ namespace Draritix.Producer.Data
 		{
 		    // The caster restores this entity type after the base clone; without it callers would
 		    // get only the base type.
-		    return Accessors.LovAreActionREntityCaster.ToLovAreActionREntity(base.Clone());
+		    return (FenladexLovAreActionREntity)base.Clone();
 		}
 		
 		// Properties

@@ -17,7 +17,7 @@ namespace Draritix.Producer.Data
 		public FenladexLovAreEventREntity Clone()
 		{
 		    // The typed caster returns the clone as this entity type.
-		    return Accessors.FenladexLovAreEventREntityCaster.CastToFenladexLovAreEventREntity(base.Clone());
+		    return (FenladexLovAreEventREntity)base.Clone();
 		}
 		
 		// Properties

@@ -16,7 +16,7 @@ namespace Draritix.Producer.Data
 			var filterBucket = new FilterObject();
 			// The returned filter handle is unused; only adding it to the bucket matters, since
 			// the bucket is what Delete receives.
-			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			return Delete(filterBucket, false);
 		}
@@ -25,7 +25,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(string code, FenladexLovAreEventREntity newEntity)
 		{
 			var filterBucket = new FilterObject();
-			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// Update receives the same single equality filter on code, so a changed code in
 			// newEntity does not widen or move the match.
@@ -36,7 +36,7 @@ namespace Draritix.Producer.Data
 		public FenladexLovAreEventREntity FetchUsingPK(string code)
 		{
 			var filterBucket = new FilterObject();
-			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// FetchSingle receives only this filter; what it returns when nothing matches is up to
 			// the base class.
@@ -49,7 +49,7 @@ namespace Draritix.Producer.Data
 			// The natural key is the same code column as the primary key, so this method builds
 			// exactly the same filter as DeleteUsingPK.
 			var filterBucket = new FilterObject();
-			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			return Delete(filterBucket, false);
 		}
@@ -58,7 +58,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string code, FenladexLovAreEventREntity newEntity)
 		{
 			var filterBucket = new FilterObject();
-			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			return Update(filterBucket, newEntity, false);
 		}
@@ -67,7 +67,7 @@ namespace Draritix.Producer.Data
 		public FenladexLovAreEventREntity FetchUsingNK(string code)
 		{
 			var filterBucket = new FilterObject();
-			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			return FetchSingle(filterBucket);
 		}

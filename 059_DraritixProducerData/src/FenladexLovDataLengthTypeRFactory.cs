@@ -34,7 +34,7 @@ namespace Draritix.Producer.Data
 				new SimpleFilter(
 					owner, executionOptions,
                     EntityFields.code,
-					CompareOperator.Equal, code
+					CompareOperator.Equals, code
 				)
 			);
 
@@ -57,7 +57,7 @@ namespace Draritix.Producer.Data
                 new SimpleFilter(
                     owner, executionOptions,
                     EntityFields.code,
-                    CompareOperator.Equal, code
+                    CompareOperator.Equals, code
                 )
             );
 
@@ -79,7 +79,7 @@ namespace Draritix.Producer.Data
                 new SimpleFilter(
                     owner, executionOptions,
                     EntityFields.code,
-                    CompareOperator.Equal, code
+                    CompareOperator.Equals, code
                 )
             );
 
@@ -104,7 +104,7 @@ namespace Draritix.Producer.Data
 				new SimpleFilter(
 					owner, executionOptions,
                     EntityFields.code,
-					CompareOperator.Equal, code
+					CompareOperator.Equals, code
 				)
 			);
 
@@ -127,7 +127,7 @@ namespace Draritix.Producer.Data
                 new SimpleFilter(
                     owner, executionOptions,
                     EntityFields.code,
-                    CompareOperator.Equal, code
+                    CompareOperator.Equals, code
                 )
             );
 
@@ -149,7 +149,7 @@ namespace Draritix.Producer.Data
                 new SimpleFilter(
                     owner, executionOptions,
                     EntityFields.code,
-                    CompareOperator.Equal, code
+                    CompareOperator.Equals, code
                 )
             );
 

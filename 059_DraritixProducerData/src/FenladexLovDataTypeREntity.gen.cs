@@ -17,7 +17,7 @@ namespace Draritix.Producer.Data
 		public FenladexLovDataTypeREntity Clone()
 		{
 		    // The typed caster returns the clone as this entity type.
-		    return Accessors.FenladexLovDataTypeREntityCaster.CastToFenladexLovDataTypeREntity(base.Clone());
+		    return (FenladexLovDataTypeREntity)base.Clone();
 		}
 		
 		// Properties

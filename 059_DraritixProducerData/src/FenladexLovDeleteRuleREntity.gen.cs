@@ -17,7 +17,7 @@ namespace Draritix.Producer.Data
 		public FenladexLovDeleteRuleREntity Clone()
 		{
 		    // The typed caster returns the clone as this entity type.
-		    return Accessors.LovDeleteRuleREntityCaster.ToLovDeleteRuleREntity(base.Clone());
+		    return (FenladexLovDeleteRuleREntity)base.Clone();
 		}
 		
 		// Properties

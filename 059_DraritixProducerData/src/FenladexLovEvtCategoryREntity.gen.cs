@@ -17,7 +17,7 @@ namespace Draritix.Producer.Data
 		public FenladexLovEvtCategoryREntity Clone()
 		{
 		    // The typed caster returns the clone as this entity type.
-		    return Accessors.FenladexLovEvtCategoryREntityCaster.CastToFenladexLovEvtCategoryREntity(base.Clone());
+		    return (FenladexLovEvtCategoryREntity)base.Clone();
 		}
 		
 		// Properties

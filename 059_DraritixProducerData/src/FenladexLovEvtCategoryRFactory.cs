@@ -15,7 +15,7 @@ namespace Draritix.Producer.Data
 			var filterBucket = new FilterObject();
 			// The returned filter handle is unused; only adding it to the bucket matters, since
 			// the bucket is what Delete receives.
-			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			return Delete(filterBucket, false);
 		}
@@ -24,7 +24,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(string code, FenladexLovEvtCategoryREntity newEntity)
 		{
 			var filterBucket = new FilterObject();
-			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// Update receives the same single equality filter on code, so a changed code in
 			// newEntity does not widen or move the match.
@@ -35,7 +35,7 @@ namespace Draritix.Producer.Data
 		public FenladexLovEvtCategoryREntity FetchUsingPK(string code)
 		{
 			var filterBucket = new FilterObject();
-			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// FetchSingle receives only this filter; what it returns when nothing matches is up to
 			// the base class.
@@ -48,7 +48,7 @@ namespace Draritix.Producer.Data
 			// The natural key is the same code column as the primary key, so this method builds
 			// exactly the same filter as DeleteUsingPK.
 			var filterBucket = new FilterObject();
-			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			return Delete(filterBucket, false);
 		}
@@ -57,7 +57,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string code, FenladexLovEvtCategoryREntity newEntity)
 		{
 			var filterBucket = new FilterObject();
-			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			return Update(filterBucket, newEntity, false);
 		}
@@ -66,7 +66,7 @@ namespace Draritix.Producer.Data
 		public FenladexLovEvtCategoryREntity FetchUsingNK(string code)
 		{
 			var filterBucket = new FilterObject();
-			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var filter = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			return FetchSingle(filterBucket);
 		}

@@ -17,7 +17,7 @@ namespace Draritix.Producer.Data
 		public FenladexLovLoggingLevelREntity Clone()
 		{
 		    // The typed caster returns the clone as this entity type.
-		    return Accessors.LovLoggingLevelREntityCaster.ToLovLoggingLevelREntity(base.Clone());
+		    return (FenladexLovLoggingLevelREntity)base.Clone();
 		}
 		
 		// Properties

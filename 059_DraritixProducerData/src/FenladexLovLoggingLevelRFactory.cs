@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data
 
       // The primary key and the natural key are both the code column, so this filter is the same
       // as the one in DeleteUsingNK. A change to one key should be made in both places.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       // The true argument is passed through to the base Delete unchanged. Its meaning is set by
       // FactoryBase, not by this class.
@@ -46,7 +46,7 @@ namespace Draritix.Producer.Data
 
       // Only rows whose code equals the given value are matched, so the returned count reflects
       // how many rows had that code.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       // The values written come from newEntity. The code argument only picks the row.
       return Update(filter, newEntity);
@@ -61,7 +61,7 @@ namespace Draritix.Producer.Data
     {
       FilterObject filter = new FilterObject();
 
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       // FetchSingle returns null when no row matches, as the summary says. Callers must check for
       // null before using the result.
@@ -79,7 +79,7 @@ namespace Draritix.Producer.Data
 
       // The natural key is the same code column as the primary key, so this behaves exactly like
       // DeleteUsingPK.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       return Delete(filter, true);
     }
@@ -96,7 +96,7 @@ namespace Draritix.Producer.Data
 
       // The filter is the same one UpdateUsingPK builds. Both methods hit the same row for a given
       // code.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       return Update(filter, newEntity);
     }
@@ -112,7 +112,7 @@ namespace Draritix.Producer.Data
 
       // The filter is the same one FetchUsingPK builds, so both fetches return the same row for
       // the same code.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       return FetchSingle(filter);
     }

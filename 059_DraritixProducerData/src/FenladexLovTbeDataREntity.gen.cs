@@ -17,7 +17,7 @@ namespace Draritix.Producer.Data
 		public FenladexLovTbeDataREntity Clone()
 		{
 		    // The typed caster returns the clone as this entity type.
-		    return Accessors.FenladexLovTbeDataREntityCaster.CastToFenladexLovTbeDataREntity(base.Clone());
+		    return (FenladexLovTbeDataREntity)base.Clone();
 		}
 		
 		// Properties

@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data
 
       // The primary key and the natural key are both the code column, so this filter is the same
       // as the one in DeleteUsingNK. A change to one key should be made in both places.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       // The true argument is passed through to the base Delete unchanged. Its meaning is set by
       // FactoryBase.
@@ -44,7 +44,7 @@ namespace Draritix.Producer.Data
     {
       FilterObject filter = new FilterObject();
 
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       // The values written come from newEntity. The code argument only picks the row to update.
       return Update(filter, newEntity);
@@ -59,7 +59,7 @@ namespace Draritix.Producer.Data
     {
       FilterObject filter = new FilterObject();
 
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       // FetchSingle returns null when no row matches, so callers must check for null.
       return FetchSingle(filter);
@@ -76,7 +76,7 @@ namespace Draritix.Producer.Data
 
       // The natural key is the same code column as the primary key, so this behaves exactly like
       // DeleteUsingPK.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       return Delete(filter, true);
     }
@@ -92,7 +92,7 @@ namespace Draritix.Producer.Data
       FilterObject filter = new FilterObject();
 
       // The filter is the same one UpdateUsingPK builds, so both methods target the same row.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       return Update(filter, newEntity);
     }
@@ -108,7 +108,7 @@ namespace Draritix.Producer.Data
 
       // The filter is the same one FetchUsingPK builds, so both fetches return the same row for
       // the same code.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       return FetchSingle(filter);
     }

@@ -15,6 +15,7 @@ namespace Draritix.Producer.Data
         /// process on demand.
         /// </summary>
         private static FenladexLovTbeDataRRelations current;
+        private const string TBE_FENLADEX_TABLES_VUSING_TBE_DATA_IND = "TBE_FENLADEX_TABLES_VUSING_TBE_DATA_IND";
 
         #endregion
         

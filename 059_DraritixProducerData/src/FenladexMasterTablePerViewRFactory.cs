@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data
 
       // Unlike the two code-keyed lookups, this table's primary key is the numeric id column. The
       // id is nullable, and the null value goes into the filter as it is.
-      filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+      filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
       // The true argument is passed through to the base Delete unchanged. Its meaning is set by
       // FactoryBase.
@@ -44,7 +44,7 @@ namespace Draritix.Producer.Data
     {
       FilterObject filter = new FilterObject();
 
-      filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+      filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
       // The values written come from newEntity. The id argument only picks the row to update.
       return Update(filter, newEntity);
@@ -59,7 +59,7 @@ namespace Draritix.Producer.Data
     {
       FilterObject filter = new FilterObject();
 
-      filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+      filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
       // FetchSingle returns null when no id matches, so callers must check for null.
       return FetchSingle(filter);
@@ -76,7 +76,7 @@ namespace Draritix.Producer.Data
 
       // The natural key here is the code column, held as a nullable decimal rather than a string.
       // Callers pass a number, not text.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       return Delete(filter, true);
     }
@@ -93,7 +93,7 @@ namespace Draritix.Producer.Data
 
       // Rows are matched on code, not on id. An entity can therefore be found by either key, and
       // each key picks out its own row.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       return Update(filter, newEntity);
     }
@@ -108,7 +108,7 @@ namespace Draritix.Producer.Data
       FilterObject filter = new FilterObject();
 
       // The code value is passed through unchanged, including null.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       return FetchSingle(filter);
     }

@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data
 
       // The primary key is the numeric id. The natural key is the string code, so the PK and NK
       // methods filter on different columns.
-      filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+      filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
       // The true argument is passed through to the base Delete unchanged. Its meaning is set by
       // FactoryBase.
@@ -44,7 +44,7 @@ namespace Draritix.Producer.Data
     {
       FilterObject filter = new FilterObject();
 
-      filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+      filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
       // The values written come from newEntity. The id argument only picks the row to update.
       return Update(filter, newEntity);
@@ -59,7 +59,7 @@ namespace Draritix.Producer.Data
     {
       FilterObject filter = new FilterObject();
 
-      filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+      filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
       // FetchSingle returns null when no id matches, so callers must check for null.
       return FetchSingle(filter);
@@ -75,7 +75,7 @@ namespace Draritix.Producer.Data
       FilterObject filter = new FilterObject();
 
       // Rows are matched by the text code column, not by id.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       return Delete(filter, true);
     }
@@ -92,7 +92,7 @@ namespace Draritix.Producer.Data
 
       // This updates the row with the given code. The id of that row is not checked against
       // newEntity.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       return Update(filter, newEntity);
     }
@@ -108,7 +108,7 @@ namespace Draritix.Producer.Data
 
       // The code string is compared with Equal as it stands. Any trimming or case handling is left
       // to the filter and the database.
-      filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+      filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
       return FetchSingle(filter);
     }

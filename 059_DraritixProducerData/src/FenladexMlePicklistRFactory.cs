@@ -30,7 +30,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 
             return Delete(filter, true);
         }
@@ -44,7 +44,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 
             return Update(filter, newEntity, true);
         }
@@ -58,7 +58,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 
             return FetchSingle(filter);
         }
@@ -72,7 +72,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 
             return Delete(filter, true);
         }
@@ -82,7 +82,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 
             return Update(filter, newEntity, true);
         }
@@ -92,7 +92,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 
             return FetchSingle(filter);
         }

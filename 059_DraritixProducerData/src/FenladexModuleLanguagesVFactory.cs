@@ -28,7 +28,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.mle_id, CompareOperator.Equal, mle_id, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.mle_id, CompareOperator.Equals, mle_id, null, LogicalOperator.And, null, EquationOperation.None));
 
             return Delete(filter, true);
         }
@@ -38,7 +38,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.mle_id, CompareOperator.Equal, mle_id, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.mle_id, CompareOperator.Equals, mle_id, null, LogicalOperator.And, null, EquationOperation.None));
 
             return Update(filter, newEntity, true);
         }
@@ -48,7 +48,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.mle_id, CompareOperator.Equal, mle_id, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.mle_id, CompareOperator.Equals, mle_id, null, LogicalOperator.And, null, EquationOperation.None));
 
             return FetchSingle(filter);
         }
@@ -62,7 +62,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.mle_code, CompareOperator.Equal, mle_code, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.mle_code, CompareOperator.Equals, mle_code, null, LogicalOperator.And, null, EquationOperation.None));
 
             return Delete(filter, true);
         }
@@ -72,7 +72,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.mle_code, CompareOperator.Equal, mle_code, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.mle_code, CompareOperator.Equals, mle_code, null, LogicalOperator.And, null, EquationOperation.None));
 
             return Update(filter, newEntity, true);
         }
@@ -82,7 +82,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.mle_code, CompareOperator.Equal, mle_code, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.mle_code, CompareOperator.Equals, mle_code, null, LogicalOperator.And, null, EquationOperation.None));
 
             return FetchSingle(filter);
         }
@@ -96,7 +96,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.mle_orig_system_reference, CompareOperator.Equal, mle_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.mle_orig_system_reference, CompareOperator.Equals, mle_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 
             return Delete(filter, true);
         }
@@ -110,7 +110,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.mle_orig_system_reference, CompareOperator.Equal, mle_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.mle_orig_system_reference, CompareOperator.Equals, mle_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 
             return Update(filter, newEntity, true);
         }
@@ -124,7 +124,7 @@ namespace Draritix.Producer.Data
             FilterObject filter = new FilterObject();
 
             Filter myFilter = filter.Add(
-                new Filter(EntityFields.mle_orig_system_reference, CompareOperator.Equal, mle_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+                new Filter(EntityFields.mle_orig_system_reference, CompareOperator.Equals, mle_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 
             return FetchSingle(filter);
         }

@@ -14,6 +14,7 @@ namespace Draritix.Producer.Data
         /// Stays null until the first read of Current, which builds the single shared relation set.
         /// </summary>
         private static FenladexModuleLanguagesVRelations current;
+        private const string MLE_TO_FENLADEX_MODULES_VUSING_MLE_ID = "MLE_TO_FENLADEX_MODULES_VUSING_MLE_ID";
 
         #endregion
         

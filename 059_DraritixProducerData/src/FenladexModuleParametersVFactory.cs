@@ -41,7 +41,7 @@ namespace Draritix.Producer.Data
 
 			var filter = new Draritix.Data.FilterObject();
 
-			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_id, Draritix.Data.CompareOperator.Equal, mpr_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_id, Draritix.Data.CompareOperator.Equals, mpr_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
 
 
@@ -59,7 +59,7 @@ namespace Draritix.Producer.Data
 
 			var filter = new Draritix.Data.FilterObject();
 
-			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_id, Draritix.Data.CompareOperator.Equal, mpr_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_id, Draritix.Data.CompareOperator.Equals, mpr_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
 
 
@@ -77,7 +77,7 @@ namespace Draritix.Producer.Data
 
 			var filter = new Draritix.Data.FilterObject();
 
-			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_id, Draritix.Data.CompareOperator.Equal, mpr_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_id, Draritix.Data.CompareOperator.Equals, mpr_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
 
 
@@ -99,11 +99,11 @@ namespace Draritix.Producer.Data
 
 			var filter = new Draritix.Data.FilterObject();
 
-			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equal, apn_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equals, apn_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
-			var rFilter2 = filter.Add(new Draritix.Data.Filter(EntityFields.mde_code, Draritix.Data.CompareOperator.Equal, mde_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter2 = filter.Add(new Draritix.Data.Filter(EntityFields.mde_code, Draritix.Data.CompareOperator.Equals, mde_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
-			var rFilter3 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_name, Draritix.Data.CompareOperator.Equal, mpr_name, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter3 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_name, Draritix.Data.CompareOperator.Equals, mpr_name, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
 
 
@@ -123,11 +123,11 @@ namespace Draritix.Producer.Data
 
 			var filter = new Draritix.Data.FilterObject();
 
-			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equal, apn_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equals, apn_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
-			var rFilter2 = filter.Add(new Draritix.Data.Filter(EntityFields.mde_code, Draritix.Data.CompareOperator.Equal, mde_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter2 = filter.Add(new Draritix.Data.Filter(EntityFields.mde_code, Draritix.Data.CompareOperator.Equals, mde_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
-			var rFilter3 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_name, Draritix.Data.CompareOperator.Equal, mpr_name, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter3 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_name, Draritix.Data.CompareOperator.Equals, mpr_name, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
 
 
@@ -143,11 +143,11 @@ namespace Draritix.Producer.Data
 
 			var filter = new Draritix.Data.FilterObject();
 
-			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equal, apn_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equals, apn_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
-			var rFilter2 = filter.Add(new Draritix.Data.Filter(EntityFields.mde_code, Draritix.Data.CompareOperator.Equal, mde_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter2 = filter.Add(new Draritix.Data.Filter(EntityFields.mde_code, Draritix.Data.CompareOperator.Equals, mde_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
-			var rFilter3 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_name, Draritix.Data.CompareOperator.Equal, mpr_name, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter3 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_name, Draritix.Data.CompareOperator.Equals, mpr_name, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
 
 
@@ -167,7 +167,7 @@ namespace Draritix.Producer.Data
 
 			var filter = new Draritix.Data.FilterObject();
 
-			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_orig_system_reference, Draritix.Data.CompareOperator.Equal, mpr_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_orig_system_reference, Draritix.Data.CompareOperator.Equals, mpr_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
 
 
@@ -183,7 +183,7 @@ namespace Draritix.Producer.Data
 
 			var filter = new Draritix.Data.FilterObject();
 
-			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_orig_system_reference, Draritix.Data.CompareOperator.Equal, mpr_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_orig_system_reference, Draritix.Data.CompareOperator.Equals, mpr_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
 
 
@@ -199,7 +199,7 @@ namespace Draritix.Producer.Data
 
 			var filter = new Draritix.Data.FilterObject();
 
-			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_orig_system_reference, Draritix.Data.CompareOperator.Equal, mpr_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_orig_system_reference, Draritix.Data.CompareOperator.Equals, mpr_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
 
 
@@ -219,11 +219,11 @@ namespace Draritix.Producer.Data
 
 			var filter = new Draritix.Data.FilterObject();
 
-			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equal, apn_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equals, apn_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
-			var rFilter2 = filter.Add(new Draritix.Data.Filter(EntityFields.mde_code, Draritix.Data.CompareOperator.Equal, mde_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter2 = filter.Add(new Draritix.Data.Filter(EntityFields.mde_code, Draritix.Data.CompareOperator.Equals, mde_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
-			var rFilter3 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_sorting_order, Draritix.Data.CompareOperator.Equal, mpr_sorting_order, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter3 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_sorting_order, Draritix.Data.CompareOperator.Equals, mpr_sorting_order, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
 
 
@@ -243,11 +243,11 @@ namespace Draritix.Producer.Data
 
 			var filter = new Draritix.Data.FilterObject();
 
-			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equal, apn_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equals, apn_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
-			var rFilter2 = filter.Add(new Draritix.Data.Filter(EntityFields.mde_code, Draritix.Data.CompareOperator.Equal, mde_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter2 = filter.Add(new Draritix.Data.Filter(EntityFields.mde_code, Draritix.Data.CompareOperator.Equals, mde_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
-			var rFilter3 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_sorting_order, Draritix.Data.CompareOperator.Equal, mpr_sorting_order, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter3 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_sorting_order, Draritix.Data.CompareOperator.Equals, mpr_sorting_order, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
 
 
@@ -267,11 +267,11 @@ namespace Draritix.Producer.Data
 
 			var filter = new Draritix.Data.FilterObject();
 
-			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equal, apn_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_code, Draritix.Data.CompareOperator.Equals, apn_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
-			var rFilter2 = filter.Add(new Draritix.Data.Filter(EntityFields.mde_code, Draritix.Data.CompareOperator.Equal, mde_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter2 = filter.Add(new Draritix.Data.Filter(EntityFields.mde_code, Draritix.Data.CompareOperator.Equals, mde_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
-			var rFilter3 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_sorting_order, Draritix.Data.CompareOperator.Equal, mpr_sorting_order, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Noop));
+			var rFilter3 = filter.Add(new Draritix.Data.Filter(EntityFields.mpr_sorting_order, Draritix.Data.CompareOperator.Equals, mpr_sorting_order, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
 
 

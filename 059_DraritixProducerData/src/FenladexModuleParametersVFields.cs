@@ -88,7 +88,7 @@ namespace Draritix.Producer.Data
     /// </summary>
     public override EntityField IconField => null;
     
-    public override List<EntityField> NaturalKeyFieldList
+    public override List<EntityField> NK
       {
       get
         {

@@ -14,6 +14,8 @@ namespace Draritix.Producer.Data
         /// Stays null until the first read of Current.
         /// </summary>
         private static FenladexModuleParametersVRelations current;
+        private const string MPR_FROM_FENLADEX_MODULES_VUSING_MDE_ID = "MPR_FROM_FENLADEX_MODULES_VUSING_MDE_ID";
+        private const string RELATION_TYPE_LINKED_SAME = "RELATION_TYPE_LINKED_SAME";
 
         #endregion
         

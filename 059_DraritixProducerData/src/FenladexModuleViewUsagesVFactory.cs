@@ -32,7 +32,7 @@ namespace Draritix.Producer.Data
 			// The mve_id argument goes into the filter as it is, with no check for null
 			// beforehand. What a null id matches is decided by the Filter and the base class, not
 			// by this method.
-			current = filter.Add(new Filter(EntityFields.mve_id, CompareOperator.Equal,mve_id  ));
+			current = filter.Add(new Filter(EntityFields.mve_id, CompareOperator.Equals,mve_id  ));
 
 			// The true argument is passed to the base Delete for every key kind in this factory.
 			// The returned count is not checked here, so a zero result is handed back to the
@@ -53,7 +53,7 @@ namespace Draritix.Producer.Data
 
 			// This uses the same equality filter on the primary key as the delete. The update
 			// therefore touches exactly the rows that DeleteUsingPK would remove.
-			current = filter.Add(new Filter(EntityFields.mve_id, CompareOperator.Equal,mve_id  ));
+			current = filter.Add(new Filter(EntityFields.mve_id, CompareOperator.Equals,mve_id  ));
 
 			// newEntity is expected to carry all fields with their new values. The method does not
 			// merge it with the stored record. The count of affected rows is returned without any
@@ -71,7 +71,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			Filter       current;
 
-			current = filter.Add(new Filter(EntityFields.mve_id, CompareOperator.Equal,mve_id  ));
+			current = filter.Add(new Filter(EntityFields.mve_id, CompareOperator.Equals,mve_id  ));
 
             // FetchSingle is used because the primary key identifies at most one record. How it
             // behaves when no row matches is decided in the base class.
@@ -109,10 +109,10 @@ namespace Draritix.Producer.Data
 
 			// The filter gets all four codes of the secondary key, each compared with Equal.
 			// Leaving out any one of them would widen the match beyond a single usage record.
-			current = filter.Add(new Filter(EntityFields.apn_mde_code, CompareOperator.Equal,apn_mde_code  ));
-			current = filter.Add(new Filter(EntityFields.mde_code, CompareOperator.Equal,mde_code  ));
-			current = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equal,apn_viw_code  ));
-			current = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal,viw_code  ));
+			current = filter.Add(new Filter(EntityFields.apn_mde_code, CompareOperator.Equals,apn_mde_code  ));
+			current = filter.Add(new Filter(EntityFields.mde_code, CompareOperator.Equals,mde_code  ));
+			current = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equals,apn_viw_code  ));
+			current = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals,viw_code  ));
 
 			return base.Delete(filter, true);
 		}
@@ -150,10 +150,10 @@ namespace Draritix.Producer.Data
 			// The same four-part filter is built here as in DeleteUsingNK. Changing the set of
 			// fields in one method without the others would make update, fetch and delete select
 			// different rows.
-			current = filter.Add(new Filter(EntityFields.apn_mde_code, CompareOperator.Equal,apn_mde_code  ));
-			current = filter.Add(new Filter(EntityFields.mde_code, CompareOperator.Equal,mde_code  ));
-			current = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equal,apn_viw_code  ));
-			current = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal,viw_code  ));
+			current = filter.Add(new Filter(EntityFields.apn_mde_code, CompareOperator.Equals,apn_mde_code  ));
+			current = filter.Add(new Filter(EntityFields.mde_code, CompareOperator.Equals,mde_code  ));
+			current = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equals,apn_viw_code  ));
+			current = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals,viw_code  ));
 
 			// A delete, update or fetch by the secondary key only stays a single-record operation
 			// if the four codes together are unique.
@@ -191,10 +191,10 @@ namespace Draritix.Producer.Data
 
 			// Each code is limited to 10 characters of text. A longer value cannot equal any
 			// stored code.
-			current = filter.Add(new Filter(EntityFields.apn_mde_code, CompareOperator.Equal,apn_mde_code  ));
-			current = filter.Add(new Filter(EntityFields.mde_code, CompareOperator.Equal,mde_code  ));
-			current = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equal,apn_viw_code  ));
-			current = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal,viw_code  ));
+			current = filter.Add(new Filter(EntityFields.apn_mde_code, CompareOperator.Equals,apn_mde_code  ));
+			current = filter.Add(new Filter(EntityFields.mde_code, CompareOperator.Equals,mde_code  ));
+			current = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equals,apn_viw_code  ));
+			current = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals,viw_code  ));
 
             // This returns a single entity. It relies on the combination of the four codes being
             // unique.
@@ -222,7 +222,7 @@ namespace Draritix.Producer.Data
 
 			// The source-system reference is limited to 150 characters for usages, compared with
 			// 100 for modules.
-			current = filter.Add(new Filter(EntityFields.mve_orig_system_reference, CompareOperator.Equal,mve_orig_system_reference  ));
+			current = filter.Add(new Filter(EntityFields.mve_orig_system_reference, CompareOperator.Equals,mve_orig_system_reference  ));
 
 			return base.Delete(filter, true);
 		}
@@ -249,7 +249,7 @@ namespace Draritix.Producer.Data
 
 			// The reference is protected and can be overwritten by synchronizations. Because of
 			// that, an update keyed on it may find no row after a sync has changed the value.
-			current = filter.Add(new Filter(EntityFields.mve_orig_system_reference, CompareOperator.Equal,mve_orig_system_reference  ));
+			current = filter.Add(new Filter(EntityFields.mve_orig_system_reference, CompareOperator.Equals,mve_orig_system_reference  ));
 
 			// The return value is the number of records affected. A count of zero means no usage
 			// carried this reference.
@@ -275,7 +275,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			Filter       current;
 
-			current = filter.Add(new Filter(EntityFields.mve_orig_system_reference, CompareOperator.Equal,mve_orig_system_reference  ));
+			current = filter.Add(new Filter(EntityFields.mve_orig_system_reference, CompareOperator.Equals,mve_orig_system_reference  ));
 
             return base.FetchSingle(filter);
 		}

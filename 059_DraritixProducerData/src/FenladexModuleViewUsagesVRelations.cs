@@ -14,6 +14,9 @@ namespace Draritix.Producer.Data
         /// Stays null until the first read of Current, which builds both relations.
         /// </summary>
         private static FenladexModuleViewUsagesVRelations current;
+        private const string MVE_FROM_FENLADEX_MODULES_VUSING_MDE_ID = "MVE_FROM_FENLADEX_MODULES_VUSING_MDE_ID";
+        private const string MVE_FROM_FENLADEX_VIEWS_VUSING_VIW_ID = "MVE_FROM_FENLADEX_VIEWS_VUSING_VIW_ID";
+        private const string RELATION_TYPE_LINKED_SAME = "RELATION_TYPE_LINKED_SAME";
 
         #endregion
         

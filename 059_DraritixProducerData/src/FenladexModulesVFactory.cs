@@ -29,7 +29,7 @@ namespace Draritix.Producer.Data
 
 			// Modules and module view usages follow the same pattern: one equality filter per key
 			// field, then a call to the base method.
-			current = filter.Add(new Filter(EntityFields.mde_id, CompareOperator.Equal,mde_id  ));
+			current = filter.Add(new Filter(EntityFields.mde_id, CompareOperator.Equals,mde_id  ));
 
 			// The true flag is passed to Delete in the same way as in the usage factory. The count
 			// comes back without any check.
@@ -47,7 +47,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			Filter       current;
 
-			current = filter.Add(new Filter(EntityFields.mde_id, CompareOperator.Equal,mde_id  ));
+			current = filter.Add(new Filter(EntityFields.mde_id, CompareOperator.Equals,mde_id  ));
 
 			// The update replaces the values with those in newEntity. Only the row or rows that
 			// match mde_id are affected.
@@ -64,7 +64,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			Filter       current;
 
-			current = filter.Add(new Filter(EntityFields.mde_id, CompareOperator.Equal,mde_id  ));
+			current = filter.Add(new Filter(EntityFields.mde_id, CompareOperator.Equals,mde_id  ));
 
             // With the primary key, FetchSingle returns at most one module.
             return base.FetchSingle(filter);
@@ -92,8 +92,8 @@ namespace Draritix.Producer.Data
 			// The module code is unique only within apn_code, so both fields are needed in the
 			// filter. Filtering on mde_code alone could match modules that belong to different
 			// parents.
-			current = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal,apn_code  ));
-			current = filter.Add(new Filter(EntityFields.mde_code, CompareOperator.Equal,mde_code  ));
+			current = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals,apn_code  ));
+			current = filter.Add(new Filter(EntityFields.mde_code, CompareOperator.Equals,mde_code  ));
 
 			return base.Delete(filter, true);
 		}
@@ -120,8 +120,8 @@ namespace Draritix.Producer.Data
 
 			// The update must use the same two-field key as the delete and the fetch, so that all
 			// three operations address the same record.
-			current = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal,apn_code  ));
-			current = filter.Add(new Filter(EntityFields.mde_code, CompareOperator.Equal,mde_code  ));
+			current = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals,apn_code  ));
+			current = filter.Add(new Filter(EntityFields.mde_code, CompareOperator.Equals,mde_code  ));
 
 			return base.Update(filter, newEntity, true);
 		}
@@ -146,8 +146,8 @@ namespace Draritix.Producer.Data
 			Filter       current;
 
 			// Both codes are limited to 10 characters of text.
-			current = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal,apn_code  ));
-			current = filter.Add(new Filter(EntityFields.mde_code, CompareOperator.Equal,mde_code  ));
+			current = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals,apn_code  ));
+			current = filter.Add(new Filter(EntityFields.mde_code, CompareOperator.Equals,mde_code  ));
 
             return base.FetchSingle(filter);
 		}
@@ -172,7 +172,7 @@ namespace Draritix.Producer.Data
 			Filter       current;
 
 			// The module reference is limited to 100 characters, compared with 150 for usages.
-			current = filter.Add(new Filter(EntityFields.mde_orig_system_reference, CompareOperator.Equal,mde_orig_system_reference  ));
+			current = filter.Add(new Filter(EntityFields.mde_orig_system_reference, CompareOperator.Equals,mde_orig_system_reference  ));
 
 			return base.Delete(filter, true);
 		}
@@ -199,7 +199,7 @@ namespace Draritix.Producer.Data
 
 			// The reference is protected and can be overwritten by synchronizations. As a result,
 			// it may not stay stable as a key for an update.
-			current = filter.Add(new Filter(EntityFields.mde_orig_system_reference, CompareOperator.Equal,mde_orig_system_reference  ));
+			current = filter.Add(new Filter(EntityFields.mde_orig_system_reference, CompareOperator.Equals,mde_orig_system_reference  ));
 
 			return base.Update(filter, newEntity, true);
 		}
@@ -224,7 +224,7 @@ namespace Draritix.Producer.Data
 			Filter       current;
 
 			// FetchSingle relies on the unique index on the reference to return at most one row.
-			current = filter.Add(new Filter(EntityFields.mde_orig_system_reference, CompareOperator.Equal,mde_orig_system_reference  ));
+			current = filter.Add(new Filter(EntityFields.mde_orig_system_reference, CompareOperator.Equals,mde_orig_system_reference  ));
 
             return base.FetchSingle(filter);
 		}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 using Draritix.Producer.Data;
 
 namespace Draritix.Producer.Data

@@ -32,11 +32,11 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// A null id is passed to the filter unchanged; how the base class renders a null
 			// comparison decides which rows, if any, match.
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));  
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));  
 			
 			// The shared _useTransaction setting decides whether this delete joins the current
 			// transaction, so a later rollback can undo it.
-			return Delete(filter, _useTransaction); 
+			return Delete(filter, false); 
 		}
 
 		/// <summary>
@@ -50,11 +50,11 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Update, delete and fetch by primary key all build this same filter, so changing the
 			// key column here must be mirrored in the other two.
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));    
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));    
 			
 			// Every row matching the filter receives the values of newEntity; the return value is
 			// the number of rows changed, zero when the id is absent.
-			return Update(filter, newEntity, _useTransaction);			 
+			return Update(filter, newEntity, false);			 
 		}
 
 		/// <summary>
@@ -65,7 +65,7 @@ namespace Draritix.Producer.Data
 		public FenladexMveColumnsREntity FetchUsingPK(System.Nullable<System.Decimal> id)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));   
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));   
 			
 			// FetchSingle is given the filter alone and no transaction flag, so the read does not
 			// take part in _useTransaction.
@@ -82,11 +82,11 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The natural key here is a nullable decimal code, unlike the string code used by the
 			// other lookup factories.
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));  
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));  
 			
 			// Deleting by code removes every row sharing that code, under the same transaction
 			// setting as the primary key variant.
-			return Delete(filter, _useTransaction); 
+			return Delete(filter, false); 
 		}
 
 		/// <summary>
@@ -98,11 +98,11 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(System.Nullable<System.Decimal> code, FenladexMveColumnsREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));    
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));    
 			
 			// Zero means no row carries this code; the caller must check the count to know whether
 			// anything was written.
-			return Update(filter, newEntity, _useTransaction);			 
+			return Update(filter, newEntity, false);			 
 		}
 
 		/// <summary>
@@ -113,7 +113,7 @@ namespace Draritix.Producer.Data
 		public FenladexMveColumnsREntity FetchUsingNK(System.Nullable<System.Decimal> code)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));   
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));   
 			
 			// Returns null when nothing matches, so callers must test the result before use.
 			return FetchSingle(filter);

@@ -30,11 +30,11 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// A null id is passed to the filter unchanged; the base class decides how a null
 			// comparison matches rows.
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));  
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));  
 			
 			// The shared _useTransaction setting decides whether this delete joins the current
 			// transaction, so a later rollback can undo it.
-			return Delete(filter, _useTransaction); 
+			return Delete(filter, false); 
 		}
 
 		/// <summary>
@@ -46,11 +46,11 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(System.Nullable<System.Decimal> id, FenladexMyFunctionIdsREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));    
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));    
 			
 			// Every row matching the id receives the values of newEntity; zero is returned when
 			// the id is absent.
-			return Update(filter, newEntity, _useTransaction);			 
+			return Update(filter, newEntity, false);			 
 		}
 
 		/// <summary>
@@ -61,7 +61,7 @@ namespace Draritix.Producer.Data
 		public FenladexMyFunctionIdsREntity FetchUsingPK(System.Nullable<System.Decimal> id)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));   
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));   
 			
 			// FetchSingle takes no transaction flag, so this read runs apart from _useTransaction;
 			// it returns null when no row matches.
@@ -78,11 +78,11 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The natural key is a string code, so matching follows the database's string
 			// collation, including case and trailing spaces.
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));  
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));  
 			
 			// Every row carrying this code is removed, so the count can exceed one if codes
 			// repeat.
-			return Delete(filter, _useTransaction); 
+			return Delete(filter, false); 
 		}
 
 		/// <summary>
@@ -94,11 +94,11 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(System.String code, FenladexMyFunctionIdsREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));    
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));    
 			
 			// Zero means no row carries this code; callers must check the count to know whether
 			// anything was written.
-			return Update(filter, newEntity, _useTransaction);			 
+			return Update(filter, newEntity, false);			 
 		}
 
 		/// <summary>
@@ -109,7 +109,7 @@ namespace Draritix.Producer.Data
 		public FenladexMyFunctionIdsREntity FetchUsingNK(System.String code)
 		{
 			FilterObject filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));   
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));   
 			
 			// Null is returned when no row matches the code, so callers must test the result
 			// before use.

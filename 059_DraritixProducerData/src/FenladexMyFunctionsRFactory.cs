@@ -23,7 +23,7 @@ namespace Draritix.Producer.Data
 			// condition added to this filter would be combined with it by And.
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, LogicalOperator.And));
+				.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, LogicalOperator.And));
 
 			// The value returned is a record count, not a success flag: zero means no row had this
 			// id, and the method does not throw in that case.
@@ -44,7 +44,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, LogicalOperator.And));
+				.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, LogicalOperator.And));
 
 			// The lookup uses only the id argument, so a different id stored inside newEntity does
 			// not change which row is matched.
@@ -64,7 +64,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, LogicalOperator.And));
+				.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, LogicalOperator.And));
 
 			// Returns null when no row matches; callers must check for null before using the
 			// result.
@@ -85,7 +85,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The code is matched exactly with Equal; no wildcard or partial match is applied.
 			filter
-				.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, LogicalOperator.And));
+				.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, LogicalOperator.And));
 
 			// The alternate key is treated as unique, so one record is expected at most, but the
 			// return value reports however many rows the delete touched.
@@ -106,7 +106,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, LogicalOperator.And));
+				.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, LogicalOperator.And));
 
 			// The row is found by code alone, so changing the code inside newEntity can move the
 			// record to a new key.
@@ -126,7 +126,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, LogicalOperator.And));
+				.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, LogicalOperator.And));
 
 			// Returns null when no row carries this code.
 			result = FetchSingle(filter);

@@ -23,7 +23,7 @@ namespace Draritix.Producer.Data
 			// Only one condition is added, so the And operator has no effect until a second
 			// condition joins the filter.
 			filter
-				.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, LogicalOperator.And));
+				.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, LogicalOperator.And));
 
 			// A result of zero means no picklist row had this id; the method does not treat that
 			// as an error.
@@ -44,7 +44,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, LogicalOperator.And));
+				.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, LogicalOperator.And));
 
 			// The row is chosen by the id argument alone; any id held in newEntity is not used for
 			// matching.
@@ -64,7 +64,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, LogicalOperator.And));
+				.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, LogicalOperator.And));
 
 			// Yields null when no picklist row has this id, so the caller must handle a missing
 			// record.
@@ -86,7 +86,7 @@ namespace Draritix.Producer.Data
 			// The code must match exactly, because Equal is used and no pattern matching is
 			// applied.
 			filter
-				.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, LogicalOperator.And));
+				.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, LogicalOperator.And));
 
 			// The count returned reflects every row matching the code, even though the code is
 			// expected to be unique.
@@ -107,7 +107,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, LogicalOperator.And));
+				.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, LogicalOperator.And));
 
 			// Matching is done by the code argument, so a code changed inside newEntity is written
 			// to the matched row.
@@ -127,7 +127,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, LogicalOperator.And));
+				.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, LogicalOperator.And));
 
 			// Yields null when no picklist row has this code.
 			result = FetchSingle(filter);

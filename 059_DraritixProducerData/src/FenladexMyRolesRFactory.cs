@@ -23,7 +23,7 @@ namespace Draritix.Producer.Data
 			// The filter holds one condition only, so the And operator matters only if more
 			// conditions are added later.
 			filter
-				.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, LogicalOperator.And));
+				.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, LogicalOperator.And));
 
 			// A return value of zero means no role had this id; no exception is raised.
 			result = Delete(filter, true);
@@ -43,7 +43,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, LogicalOperator.And));
+				.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, LogicalOperator.And));
 
 			// The role to update is chosen by the id argument, not by any id held in newEntity.
 			result = Update(filter, newEntity, true);
@@ -62,7 +62,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, LogicalOperator.And));
+				.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, LogicalOperator.And));
 
 			// Returns null for an unknown id, so callers must check before using the role.
 			result = FetchSingle(filter);
@@ -82,7 +82,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Exact equality on the code, with no partial or wildcard match.
 			filter
-				.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, LogicalOperator.And));
+				.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, LogicalOperator.And));
 
 			// The number of deleted rows is returned; it is expected to be zero or one when codes
 			// are unique.
@@ -103,7 +103,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, LogicalOperator.And));
+				.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, LogicalOperator.And));
 
 			// The row is found by the code argument, so newEntity can carry a different code that
 			// replaces it.
@@ -123,7 +123,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, LogicalOperator.And));
+				.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, LogicalOperator.And));
 
 			// Returns null when no role has this code.
 			result = FetchSingle(filter);

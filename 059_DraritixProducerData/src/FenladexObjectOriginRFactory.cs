@@ -23,7 +23,7 @@ namespace Draritix.Producer.Data
 			// With a single condition in the filter, the And operator only takes effect if another
 			// condition is added.
 			filter
-				.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, LogicalOperator.And));
+				.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, LogicalOperator.And));
 
 			// Zero means no origin row had this id, and the method does not throw in that case.
 			result = Delete(filter, true);
@@ -43,7 +43,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, LogicalOperator.And));
+				.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, LogicalOperator.And));
 
 			// The id argument alone selects the row; an id inside newEntity does not affect
 			// matching.
@@ -63,7 +63,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, LogicalOperator.And));
+				.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, LogicalOperator.And));
 
 			// Returns null when no origin row has this id.
 			result = FetchSingle(filter);
@@ -83,7 +83,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The code is compared for exact equality only.
 			filter
-				.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, LogicalOperator.And));
+				.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, LogicalOperator.And));
 
 			// The count covers all rows matching the code, even though the code is expected to be
 			// unique.
@@ -104,7 +104,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, LogicalOperator.And));
+				.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, LogicalOperator.And));
 
 			// The row is found by the code argument, so a new code set in newEntity will replace
 			// the stored one.
@@ -124,7 +124,7 @@ namespace Draritix.Producer.Data
 			
 			FilterObject filter = new FilterObject();
 			filter
-				.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, LogicalOperator.And));
+				.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, LogicalOperator.And));
 
 			// Returns null when no origin row has this code.
 			result = FetchSingle(filter);

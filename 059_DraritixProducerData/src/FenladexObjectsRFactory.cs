@@ -20,7 +20,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.id, Draritix.Data.CompareOperator.Equal, id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.id, Draritix.Data.CompareOperator.Equals, id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Delete(filter, true);
         }
@@ -29,7 +29,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.id, Draritix.Data.CompareOperator.Equal, id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.id, Draritix.Data.CompareOperator.Equals, id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Update(filter, newEntity, true);
         }
@@ -38,7 +38,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.id, Draritix.Data.CompareOperator.Equal, id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.id, Draritix.Data.CompareOperator.Equals, id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.FetchSingle(filter);
         }
@@ -50,7 +50,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.code, Draritix.Data.CompareOperator.Equal, code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.code, Draritix.Data.CompareOperator.Equals, code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Delete(filter, true);
         }
@@ -59,7 +59,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.code, Draritix.Data.CompareOperator.Equal, code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.code, Draritix.Data.CompareOperator.Equals, code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Update(filter, newEntity, true);
         }
@@ -71,7 +71,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.code, Draritix.Data.CompareOperator.Equal, code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.code, Draritix.Data.CompareOperator.Equals, code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.FetchSingle(filter);
         }

@@ -21,7 +21,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.pur_id, Draritix.Data.CompareOperator.Equal, pur_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.pur_id, Draritix.Data.CompareOperator.Equals, pur_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Delete(filter, true);
         }
@@ -30,7 +30,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.pur_id, Draritix.Data.CompareOperator.Equal, pur_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.pur_id, Draritix.Data.CompareOperator.Equals, pur_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Update(filter, newEntity, true);
         }
@@ -39,7 +39,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.pur_id, Draritix.Data.CompareOperator.Equal, pur_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.pur_id, Draritix.Data.CompareOperator.Equals, pur_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.FetchSingle(filter);
         }
@@ -53,10 +53,10 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_partition_number, Draritix.Data.CompareOperator.Equal, ptn_partition_number, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_partition_number, Draritix.Data.CompareOperator.Equals, ptn_partition_number, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 			// This second condition narrows the first. Its position in the list follows the order
 			// in which the filters were added.
-			Draritix.Data.Filter filter1 = filter.Add(new Draritix.Data.Filter(EntityFields.usr_code, Draritix.Data.CompareOperator.Equal, usr_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+			Draritix.Data.Filter filter1 = filter.Add(new Draritix.Data.Filter(EntityFields.usr_code, Draritix.Data.CompareOperator.Equals, usr_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Delete(filter, true);
         }
@@ -68,8 +68,8 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_partition_number, Draritix.Data.CompareOperator.Equal, ptn_partition_number, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
-			Draritix.Data.Filter filter1 = filter.Add(new Draritix.Data.Filter(EntityFields.usr_code, Draritix.Data.CompareOperator.Equal, usr_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_partition_number, Draritix.Data.CompareOperator.Equals, ptn_partition_number, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
+			Draritix.Data.Filter filter1 = filter.Add(new Draritix.Data.Filter(EntityFields.usr_code, Draritix.Data.CompareOperator.Equals, usr_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Update(filter, newEntity, true);
         }
@@ -82,8 +82,8 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_partition_number, Draritix.Data.CompareOperator.Equal, ptn_partition_number, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
-			Draritix.Data.Filter filter1 = filter.Add(new Draritix.Data.Filter(EntityFields.usr_code, Draritix.Data.CompareOperator.Equal, usr_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_partition_number, Draritix.Data.CompareOperator.Equals, ptn_partition_number, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
+			Draritix.Data.Filter filter1 = filter.Add(new Draritix.Data.Filter(EntityFields.usr_code, Draritix.Data.CompareOperator.Equals, usr_code, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.FetchSingle(filter);
         }
@@ -96,7 +96,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.pur_orig_system_reference, Draritix.Data.CompareOperator.Equal, pur_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.pur_orig_system_reference, Draritix.Data.CompareOperator.Equals, pur_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Delete(filter, true);
         }
@@ -105,7 +105,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.pur_orig_system_reference, Draritix.Data.CompareOperator.Equal, pur_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.pur_orig_system_reference, Draritix.Data.CompareOperator.Equals, pur_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Update(filter, newEntity, true);
         }
@@ -114,7 +114,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.pur_orig_system_reference, Draritix.Data.CompareOperator.Equal, pur_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.pur_orig_system_reference, Draritix.Data.CompareOperator.Equals, pur_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.FetchSingle(filter);
         }

@@ -26,7 +26,7 @@ namespace Draritix.Producer.Data
             // The filter matches on EntityFields.PartitionId while the parameter is named ptn_id.
             // Every other lookup in these factories uses a field named after its column, so
             // renaming either side means checking that both still refer to the same column.
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.PartitionId, Draritix.Data.CompareOperator.Equal, ptn_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.PartitionId, Draritix.Data.CompareOperator.Equals, ptn_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Delete(filter, true);
         }
@@ -35,7 +35,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.PartitionId, Draritix.Data.CompareOperator.Equal, ptn_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.PartitionId, Draritix.Data.CompareOperator.Equals, ptn_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Update(filter, newEntity, true);
         }
@@ -48,7 +48,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.PartitionId, Draritix.Data.CompareOperator.Equal, ptn_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.PartitionId, Draritix.Data.CompareOperator.Equals, ptn_id, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.FetchSingle(filter);
         }
@@ -61,7 +61,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_partition_number, Draritix.Data.CompareOperator.Equal, ptn_partition_number, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_partition_number, Draritix.Data.CompareOperator.Equals, ptn_partition_number, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Delete(filter, true);
         }
@@ -74,7 +74,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_partition_number, Draritix.Data.CompareOperator.Equal, ptn_partition_number, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_partition_number, Draritix.Data.CompareOperator.Equals, ptn_partition_number, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Update(filter, newEntity, true);
         }
@@ -83,7 +83,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_partition_number, Draritix.Data.CompareOperator.Equal, ptn_partition_number, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_partition_number, Draritix.Data.CompareOperator.Equals, ptn_partition_number, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.FetchSingle(filter);
         }
@@ -96,7 +96,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_description, Draritix.Data.CompareOperator.Equal, ptn_description, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_description, Draritix.Data.CompareOperator.Equals, ptn_description, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Delete(filter, true);
         }
@@ -109,7 +109,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_description, Draritix.Data.CompareOperator.Equal, ptn_description, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_description, Draritix.Data.CompareOperator.Equals, ptn_description, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Update(filter, newEntity, true);
         }
@@ -118,7 +118,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_description, Draritix.Data.CompareOperator.Equal, ptn_description, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_description, Draritix.Data.CompareOperator.Equals, ptn_description, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.FetchSingle(filter);
         }
@@ -131,7 +131,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_orig_system_reference, Draritix.Data.CompareOperator.Equal, ptn_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_orig_system_reference, Draritix.Data.CompareOperator.Equals, ptn_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Delete(filter, true);
         }
@@ -140,7 +140,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_orig_system_reference, Draritix.Data.CompareOperator.Equal, ptn_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_orig_system_reference, Draritix.Data.CompareOperator.Equals, ptn_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.Update(filter, newEntity, true);
         }
@@ -149,7 +149,7 @@ namespace Draritix.Producer.Data
         {
             Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 
-            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_orig_system_reference, Draritix.Data.CompareOperator.Equal, ptn_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.Divide));
+            Draritix.Data.Filter filter0 = filter.Add(new Draritix.Data.Filter(EntityFields.ptn_orig_system_reference, Draritix.Data.CompareOperator.Equals, ptn_orig_system_reference, null, Draritix.Data.LogicalOperator.And, null, Draritix.Data.EquationOperation.None));
 
             return this.FetchSingle(filter);
         }

@@ -101,7 +101,7 @@ namespace Draritix.Producer.Data
             }
         }
 
-        public override EntityField PrimaryKey
+        public override EntityField PK
         {
             get
             {
@@ -138,7 +138,7 @@ namespace Draritix.Producer.Data
                 return null;
             }
         }
-        public override List<EntityField> NaturalKeyFieldList
+        public override List<EntityField> NK
         {
             get
             {

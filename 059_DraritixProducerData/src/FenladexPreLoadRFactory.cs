@@ -28,7 +28,7 @@ namespace Draritix.Producer.Data
 			var filter = new FilterObject();
 			// The filter is added with And, but it is the only condition in this FilterObject. The
 			// returned Filter is kept in fT and never used.
-			Filter fT = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.Plus));
+			Filter fT = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			return Delete(filter, true);
 		}
 		
@@ -43,7 +43,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(System.Nullable<decimal> id, FenladexPreLoadREntity newEntity)
 		{
 			var filter = new FilterObject();
-			Filter fT = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.Plus));
+			Filter fT = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			return Update(filter, newEntity, true);
 		}
 		
@@ -56,7 +56,7 @@ namespace Draritix.Producer.Data
 		public FenladexPreLoadREntity FetchUsingPK(System.Nullable<decimal> id)
 		{
 			var filter = new FilterObject();
-			Filter fT = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.Plus));
+			Filter fT = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			return FetchSingle(filter);
 		}
 		
@@ -69,7 +69,7 @@ namespace Draritix.Producer.Data
 			var filter = new FilterObject();
 			// Same single-condition filter shape as the id lookups, only on the code column; a
 			// null code is passed through to the filter as it is.
-			Filter fT = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.Plus));
+			Filter fT = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			return Delete(filter, true);
 		}
 		
@@ -84,7 +84,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string code, FenladexPreLoadREntity newEntity)
 		{
 			var filter = new FilterObject();
-			Filter fT = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.Plus));
+			Filter fT = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			return Update(filter, newEntity, true);
 		}
 		
@@ -97,7 +97,7 @@ namespace Draritix.Producer.Data
 		public FenladexPreLoadREntity FetchUsingNK(string code)
 		{
 			var filter = new FilterObject();
-			Filter fT = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.Plus));
+			Filter fT = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			return FetchSingle(filter);
 		}
 

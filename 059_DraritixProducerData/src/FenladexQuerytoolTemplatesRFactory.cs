@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data
 			var filter = new FilterObject();
 			// The filter is added with And, but it is the only condition in this FilterObject. The
 			// returned Filter is kept in fT and never used.
-			Filter fT = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.Plus));
+			Filter fT = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			return Delete(filter, true);
 			}
 
@@ -42,7 +42,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(System.Nullable<decimal> id, FenladexQuerytoolTemplatesREntity newEntity)
 			{
 			var filter = new FilterObject();
-			Filter fT = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.Plus));
+			Filter fT = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			return Update(filter, newEntity, true);
 			}
 
@@ -55,7 +55,7 @@ namespace Draritix.Producer.Data
 		public FenladexQuerytoolTemplatesREntity FetchUsingPK(System.Nullable<decimal> id)
 			{
 			var filter = new FilterObject();
-			Filter fT = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.Plus));
+			Filter fT = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			return FetchSingle(filter);
 			}
 
@@ -68,7 +68,7 @@ namespace Draritix.Producer.Data
 			var filter = new FilterObject();
 			// Same single-condition filter shape as the id lookups, only on the code column; a
 			// null code is passed through to the filter as it is.
-			Filter fT = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.Plus));
+			Filter fT = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			return Delete(filter, true);
 			}
 
@@ -83,7 +83,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string code, FenladexQuerytoolTemplatesREntity newEntity)
 			{
 			var filter = new FilterObject();
-			Filter fT = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.Plus));
+			Filter fT = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			return Update(filter, newEntity, true);
 			}
 
@@ -96,7 +96,7 @@ namespace Draritix.Producer.Data
 		public FenladexQuerytoolTemplatesREntity FetchUsingNK(string code)
 			{
 			var filter = new FilterObject();
-			Filter fT = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.Plus));
+			Filter fT = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			return FetchSingle(filter);
 			}
 

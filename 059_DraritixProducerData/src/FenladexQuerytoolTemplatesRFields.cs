@@ -109,7 +109,7 @@ namespace Draritix.Producer.Data
             }
         }
         
-        public override List<EntityField> NaturalKeyFields
+        public override List<EntityField> NK
         {
             get
             {

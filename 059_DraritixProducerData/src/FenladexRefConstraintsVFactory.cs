@@ -24,7 +24,7 @@ namespace Draritix.Producer.Data {
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// The returned filter f is not used again; the single equality condition on rct_id is
 			// the whole filter.
-			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.rct_id, CompareOperator.Equal, rct_id, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.rct_id, CompareOperator.Equals, rct_id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// The true passed to Delete goes with single-row use, the same as in every other
 			// delete here; the documented result is 0 or 1.
@@ -40,7 +40,7 @@ namespace Draritix.Producer.Data {
 			// Built the same way as in DeleteUsingPK, so the fetch, update and delete by primary
 			// key all select the same row for the same rct_id.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.rct_id, CompareOperator.Equal, rct_id, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.rct_id, CompareOperator.Equals, rct_id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// newEntity is passed on as given; which fields it writes is decided by Update, not
 			// here.
@@ -55,7 +55,7 @@ namespace Draritix.Producer.Data {
 			// rct_id is nullable and goes into the filter unchanged; how an equality test against
 			// null is rendered is left to the filter classes.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.rct_id, CompareOperator.Equal, rct_id, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.rct_id, CompareOperator.Equals, rct_id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// FetchSingle returns null when no row matches, as the summary states.
 			return FetchSingle(filter);
@@ -77,12 +77,12 @@ namespace Draritix.Producer.Data {
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// The from-side values come first and the to-side values second, matching the
 			// parameter order; callers must not swap the from and to arguments.
-			Draritix.Data.Filter f1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_from_code, CompareOperator.Equal, apn_from_code, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f2 = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_from_code, CompareOperator.Equal, tbe_from_code, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f3 = filter.Add(new Draritix.Data.Filter(EntityFields.tcn_from_name, CompareOperator.Equal, tcn_from_name, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f4 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_to_code, CompareOperator.Equal, apn_to_code, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f5 = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_to_code, CompareOperator.Equal, tbe_to_code, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f6 = filter.Add(new Draritix.Data.Filter(EntityFields.tcn_to_name, CompareOperator.Equal, tcn_to_name, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_from_code, CompareOperator.Equals, apn_from_code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f2 = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_from_code, CompareOperator.Equals, tbe_from_code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f3 = filter.Add(new Draritix.Data.Filter(EntityFields.tcn_from_name, CompareOperator.Equals, tcn_from_name, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f4 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_to_code, CompareOperator.Equals, apn_to_code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f5 = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_to_code, CompareOperator.Equals, tbe_to_code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f6 = filter.Add(new Draritix.Data.Filter(EntityFields.tcn_to_name, CompareOperator.Equals, tcn_to_name, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// The true passed to Delete is the same single-row flag as in the key-based deletes
 			// above.
@@ -103,12 +103,12 @@ namespace Draritix.Producer.Data {
 			// Same six And-joined conditions as DeleteUsingNK; keep the three key methods in step
 			// if the natural key changes.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter f1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_from_code, CompareOperator.Equal, apn_from_code, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f2 = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_from_code, CompareOperator.Equal, tbe_from_code, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f3 = filter.Add(new Draritix.Data.Filter(EntityFields.tcn_from_name, CompareOperator.Equal, tcn_from_name, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f4 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_to_code, CompareOperator.Equal, apn_to_code, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f5 = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_to_code, CompareOperator.Equal, tbe_to_code, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f6 = filter.Add(new Draritix.Data.Filter(EntityFields.tcn_to_name, CompareOperator.Equal, tcn_to_name, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_from_code, CompareOperator.Equals, apn_from_code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f2 = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_from_code, CompareOperator.Equals, tbe_from_code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f3 = filter.Add(new Draritix.Data.Filter(EntityFields.tcn_from_name, CompareOperator.Equals, tcn_from_name, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f4 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_to_code, CompareOperator.Equals, apn_to_code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f5 = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_to_code, CompareOperator.Equals, tbe_to_code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f6 = filter.Add(new Draritix.Data.Filter(EntityFields.tcn_to_name, CompareOperator.Equals, tcn_to_name, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// Only a row matching all six values is updated; the count is 0 when any value
 			// differs.
@@ -128,12 +128,12 @@ namespace Draritix.Producer.Data {
 			// Same filter as the other natural-key methods, so a fetched row is the one that
 			// UpdateUsingNK or DeleteUsingNK would touch.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter f1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_from_code, CompareOperator.Equal, apn_from_code, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f2 = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_from_code, CompareOperator.Equal, tbe_from_code, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f3 = filter.Add(new Draritix.Data.Filter(EntityFields.tcn_from_name, CompareOperator.Equal, tcn_from_name, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f4 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_to_code, CompareOperator.Equal, apn_to_code, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f5 = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_to_code, CompareOperator.Equal, tbe_to_code, null, LogicalOperator.And, null, EquationOperation.None));
-			Draritix.Data.Filter f6 = filter.Add(new Draritix.Data.Filter(EntityFields.tcn_to_name, CompareOperator.Equal, tcn_to_name, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f1 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_from_code, CompareOperator.Equals, apn_from_code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f2 = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_from_code, CompareOperator.Equals, tbe_from_code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f3 = filter.Add(new Draritix.Data.Filter(EntityFields.tcn_from_name, CompareOperator.Equals, tcn_from_name, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f4 = filter.Add(new Draritix.Data.Filter(EntityFields.apn_to_code, CompareOperator.Equals, apn_to_code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f5 = filter.Add(new Draritix.Data.Filter(EntityFields.tbe_to_code, CompareOperator.Equals, tbe_to_code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f6 = filter.Add(new Draritix.Data.Filter(EntityFields.tcn_to_name, CompareOperator.Equals, tcn_to_name, null, LogicalOperator.And, null, EquationOperation.None));
 
 
 			// Returns null when no row matches all six key values.
@@ -148,7 +148,7 @@ namespace Draritix.Producer.Data {
 			// rct_orig_system_reference is a unique key, so an equality match on it alone selects
 			// at most one row.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.rct_orig_system_reference, CompareOperator.Equal, rct_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.rct_orig_system_reference, CompareOperator.Equals, rct_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 			// The same single-row delete flag as the other deletes.
 			return Delete(filter, true);
 		}
@@ -162,7 +162,7 @@ namespace Draritix.Producer.Data {
 			// Built the same way as in DeleteUsingUkOrig, so the update targets the row that
 			// method would delete.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.rct_orig_system_reference, CompareOperator.Equal, rct_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.rct_orig_system_reference, CompareOperator.Equals, rct_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 
 			return Update(filter, newEntity, true);
 		}
@@ -174,7 +174,7 @@ namespace Draritix.Producer.Data {
 		{
 			// A null reference string is put into the filter unchanged.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.rct_orig_system_reference, CompareOperator.Equal, rct_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.rct_orig_system_reference, CompareOperator.Equals, rct_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 			// Returns null when no row carries this reference.
 			return FetchSingle(filter);
 		}

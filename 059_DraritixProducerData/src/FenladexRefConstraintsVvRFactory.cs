@@ -20,7 +20,7 @@ namespace Draritix.Producer.Data {
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// The single equality on id is the whole filter; the variable f is not used again.
-			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// The same single-row flag as the other deletes; the documented result is 0 or 1.
 			return Delete(filter, true);
@@ -33,7 +33,7 @@ namespace Draritix.Producer.Data {
 		public int UpdateUsingPK(Nullable<decimal> id, FenladexRefConstraintsVvREntity newEntity)
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// Uses the same id filter as the delete and the fetch, so all three target one row.
 			return Update(filter, newEntity, true);
@@ -45,7 +45,7 @@ namespace Draritix.Producer.Data {
 		public FenladexRefConstraintsVvREntity FetchUsingPK(Nullable<decimal> id)
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// Returns null when no row has this id.
 			return FetchSingle(filter);
@@ -60,7 +60,7 @@ namespace Draritix.Producer.Data {
 			// FenladexRefConstraintsVFactory.
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 			// code is nullable and is passed into the filter unchanged.
-			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			return Delete(filter, true);
 		}
 
@@ -71,7 +71,7 @@ namespace Draritix.Producer.Data {
 		public int UpdateUsingNK(Nullable<decimal> code, FenladexRefConstraintsVvREntity newEntity)
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 
 			// The filter matches on code only, so a row with another code is never changed.
 			return Update(filter, newEntity, true);
@@ -83,7 +83,7 @@ namespace Draritix.Producer.Data {
 		public FenladexRefConstraintsVvREntity FetchUsingNK(Nullable<decimal> code)
 		{
 			Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
-			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+			Draritix.Data.Filter f = filter.Add(new Draritix.Data.Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			// Returns null when no row has this code.
 			return FetchSingle(filter);
 		}

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Draritix.Data;
-using Draritix.Data.ComponentModel;
-using Draritix.Data.Customization;
-using Draritix.Data.Querying;
-using Draritix.Data.Validation;
 
 namespace Draritix.Producer.Data
 {
@@ -27,7 +23,7 @@ namespace Draritix.Producer.Data
 			
 			// The primary key is the only criterion here, so the row this deletes is whichever one
 			// carries the given rle_id.
-			filters.Add(new Filter(EntityFields.rle_id, CompareOperator.Equal, rle_id));
+			filters.Add(new Filter(EntityFields.rle_id, CompareOperator.Equals, rle_id));
 
 			// The second argument is the same one passed by every delete and update in these
 			// factories; keep it that way when adding key variants.
@@ -44,7 +40,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.rle_id, CompareOperator.Equal, rle_id));
+			filters.Add(new Filter(EntityFields.rle_id, CompareOperator.Equals, rle_id));
 
 			// Only the filter decides which rows receive newEntity's values; the returned count
 			// tells the caller how many rows matched.
@@ -59,7 +55,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.rle_id, CompareOperator.Equal, rle_id));
+			filters.Add(new Filter(EntityFields.rle_id, CompareOperator.Equals, rle_id));
 
 			// FetchSingle returns the entity itself rather than a collection, so the key used must
 			// identify at most one row.
@@ -77,7 +73,7 @@ namespace Draritix.Producer.Data
 			
 			// rle_code is the natural key, an alternative to rle_id for callers that know the role
 			// by its code.
-			filters.Add(new Filter(EntityFields.rle_code, CompareOperator.Equal, rle_code));
+			filters.Add(new Filter(EntityFields.rle_code, CompareOperator.Equals, rle_code));
 
 			return this.Delete(filters, true);
 		}
@@ -92,7 +88,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.rle_code, CompareOperator.Equal, rle_code));
+			filters.Add(new Filter(EntityFields.rle_code, CompareOperator.Equals, rle_code));
 
 			// This overwrites by code, so the row found can differ from one found by rle_id if
 			// codes are reassigned.
@@ -107,7 +103,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.rle_code, CompareOperator.Equal, rle_code));
+			filters.Add(new Filter(EntityFields.rle_code, CompareOperator.Equals, rle_code));
 
 			return this.FetchSingle(filters);
 		}
@@ -123,7 +119,7 @@ namespace Draritix.Producer.Data
 			
 			// The origin-system reference lets rows loaded from another system be removed by that
 			// system's identifier.
-			filters.Add(new Filter(EntityFields.rle_orig_system_reference, CompareOperator.Equal, rle_orig_system_reference));
+			filters.Add(new Filter(EntityFields.rle_orig_system_reference, CompareOperator.Equals, rle_orig_system_reference));
 
 			return this.Delete(filters, true);
 		}
@@ -138,7 +134,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.rle_orig_system_reference, CompareOperator.Equal, rle_orig_system_reference));
+			filters.Add(new Filter(EntityFields.rle_orig_system_reference, CompareOperator.Equals, rle_orig_system_reference));
 
 			// This updates by origin reference; callers that sync from another system use it
 			// without knowing rle_id.
@@ -153,7 +149,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.rle_orig_system_reference, CompareOperator.Equal, rle_orig_system_reference));
+			filters.Add(new Filter(EntityFields.rle_orig_system_reference, CompareOperator.Equals, rle_orig_system_reference));
 
 			// This looks up a role by the identifier it had in the system it came from.
 			return this.FetchSingle(filters);

@@ -34,7 +34,7 @@ namespace Draritix.Producer.Data
 				new SimpleFilter(
 					owner, executionOptions,
                     EntityFields.smp_id,
-					CompareOperator.Equal, smp_id
+					CompareOperator.Equals, smp_id
 				)
 			);
 
@@ -57,7 +57,7 @@ namespace Draritix.Producer.Data
                 new SimpleFilter(
                     owner, executionOptions,
                     EntityFields.smp_id,
-                    CompareOperator.Equal, smp_id
+                    CompareOperator.Equals, smp_id
                 )
             );
 
@@ -79,7 +79,7 @@ namespace Draritix.Producer.Data
                 new SimpleFilter(
                     owner, executionOptions,
                     EntityFields.smp_id,
-                    CompareOperator.Equal, smp_id
+                    CompareOperator.Equals, smp_id
                 )
             );
 
@@ -104,7 +104,7 @@ namespace Draritix.Producer.Data
 				new SimpleFilter(
 					owner, executionOptions,
                     EntityFields.smp_seq,
-					CompareOperator.Equal, smp_seq
+					CompareOperator.Equals, smp_seq
 				)
 			);
 
@@ -127,7 +127,7 @@ namespace Draritix.Producer.Data
                 new SimpleFilter(
                     owner, executionOptions,
                     EntityFields.smp_seq,
-                    CompareOperator.Equal, smp_seq
+                    CompareOperator.Equals, smp_seq
                 )
             );
 
@@ -149,7 +149,7 @@ namespace Draritix.Producer.Data
                 new SimpleFilter(
                     owner, executionOptions,
                     EntityFields.smp_seq,
-                    CompareOperator.Equal, smp_seq
+                    CompareOperator.Equals, smp_seq
                 )
             );
 

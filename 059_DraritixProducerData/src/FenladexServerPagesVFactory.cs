@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Draritix.Data;
-using Draritix.Data.ComponentModel;
-using Draritix.Data.Customization;
-using Draritix.Data.Querying;
-using Draritix.Data.Validation;
 
 namespace Draritix.Producer.Data
 {
@@ -25,7 +21,7 @@ namespace Draritix.Producer.Data
 			
 			// The server page is matched on spe_id alone; apn_code plays no part when deleting by
 			// primary key.
-			filters.Add(new Filter(EntityFields.spe_id, CompareOperator.Equal, spe_id));
+			filters.Add(new Filter(EntityFields.spe_id, CompareOperator.Equals, spe_id));
 
 			return this.Delete(filters, true);
 		}
@@ -41,7 +37,7 @@ namespace Draritix.Producer.Data
 			FilterObject filters = new FilterObject();
 			
 			// This updates the row whose spe_id matches with the values from newEntity.
-			filters.Add(new Filter(EntityFields.spe_id, CompareOperator.Equal, spe_id));
+			filters.Add(new Filter(EntityFields.spe_id, CompareOperator.Equals, spe_id));
 
 			return this.Update(filters, newEntity, true);
 		}
@@ -54,7 +50,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.spe_id, CompareOperator.Equal, spe_id));
+			filters.Add(new Filter(EntityFields.spe_id, CompareOperator.Equals, spe_id));
 
 			// This returns at most the one row whose spe_id matches.
 			return this.FetchSingle(filters);
@@ -72,10 +68,10 @@ namespace Draritix.Producer.Data
 			
 			// The natural key has two parts: a server page code is paired with its application
 			// code.
-			filters.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
+			filters.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
 			// Both filters go into one filter set, so the page code is always matched together
 			// with the application code given above.
-			filters.Add(new Filter(EntityFields.spe_code, CompareOperator.Equal, spe_code));
+			filters.Add(new Filter(EntityFields.spe_code, CompareOperator.Equals, spe_code));
 
 			// Deleting by natural key needs both codes; the page code alone is not the key.
 			return this.Delete(filters, true);
@@ -92,10 +88,10 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
+			filters.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
 			// Keep these two filters in step with DeleteUsingNK and FetchUsingNK so all three
 			// address the same row.
-			filters.Add(new Filter(EntityFields.spe_code, CompareOperator.Equal, spe_code));
+			filters.Add(new Filter(EntityFields.spe_code, CompareOperator.Equals, spe_code));
 
 			return this.Update(filters, newEntity, true);
 		}
@@ -108,8 +104,8 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			filters.Add(new Filter(EntityFields.spe_code, CompareOperator.Equal, spe_code));
+			filters.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			filters.Add(new Filter(EntityFields.spe_code, CompareOperator.Equals, spe_code));
 
 			// Both parts of the natural key are used here, as in the delete and update above.
 			return this.FetchSingle(filters);
@@ -125,7 +121,7 @@ namespace Draritix.Producer.Data
 			FilterObject filters = new FilterObject();
 			
 			// This deletes by the page's identifier in the system it was loaded from.
-			filters.Add(new Filter(EntityFields.spe_orig_system_reference, CompareOperator.Equal, spe_orig_system_reference));
+			filters.Add(new Filter(EntityFields.spe_orig_system_reference, CompareOperator.Equals, spe_orig_system_reference));
 
 			return this.Delete(filters, true);
 		}
@@ -140,7 +136,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.spe_orig_system_reference, CompareOperator.Equal, spe_orig_system_reference));
+			filters.Add(new Filter(EntityFields.spe_orig_system_reference, CompareOperator.Equals, spe_orig_system_reference));
 
 			// This overwrites the row found by origin reference, independent of spe_id and the
 			// natural key.
@@ -155,7 +151,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.spe_orig_system_reference, CompareOperator.Equal, spe_orig_system_reference));
+			filters.Add(new Filter(EntityFields.spe_orig_system_reference, CompareOperator.Equals, spe_orig_system_reference));
 
 			// This looks up a server page by its origin-system reference.
 			return this.FetchSingle(filters);

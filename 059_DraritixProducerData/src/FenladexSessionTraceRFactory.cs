@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 
 using Draritix.Data;
-using Draritix.Data.ComponentModel;
-using Draritix.Data.Customization;
-using Draritix.Data.Querying;
-using Draritix.Data.Validation;
 
 namespace Draritix.Producer.Data
 {
@@ -25,7 +21,7 @@ namespace Draritix.Producer.Data
 			FilterObject filters = new FilterObject();
 			
 			// Trace rows use a plain id as primary key, with no table prefix on the field name.
-			filters.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filters.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			return this.Delete(filters, true);
 		}
@@ -40,7 +36,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filters.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			// This updates the trace row whose id matches with the values from newEntity.
 			return this.Update(filters, newEntity, true);
@@ -54,7 +50,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filters.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			// This returns at most the one trace row whose id matches.
 			return this.FetchSingle(filters);
@@ -71,7 +67,7 @@ namespace Draritix.Producer.Data
 			
 			// code is the natural key for a trace row; this factory has no origin-reference
 			// variants.
-			filters.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filters.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			return this.Delete(filters, true);
 		}
@@ -86,7 +82,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filters.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// Updating by code addresses the same row as FetchUsingNK with the same code.
 			return this.Update(filters, newEntity, true);
@@ -100,7 +96,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filters = new FilterObject();
 			
-			filters.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filters.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// This looks up a trace row by its code.
 			return this.FetchSingle(filters);

@@ -21,7 +21,7 @@ namespace Draritix.Producer.Data
 			FilterObject filterPK = new FilterObject();
 			// The returned Filter is not used further; the condition is already held inside
 			// filterPK after Add.
-			Filter filter = filterPK.Add(new Filter(EntityFields.stg_id, CompareOperator.Equal, stg_id));
+			Filter filter = filterPK.Add(new Filter(EntityFields.stg_id, CompareOperator.Equals, stg_id));
 			// The count of deleted rows is returned unchanged, so zero means no row matched the
 			// given key.
 			return base.Delete(filterPK, true);
@@ -39,7 +39,7 @@ namespace Draritix.Producer.Data
 			// The row is located by the stg_id passed in, not by a key read from newEntity, so a
 			// caller must pass the key of the row to change.
 			FilterObject filterPK = new FilterObject();
-			Filter filter = filterPK.Add(new Filter(EntityFields.stg_id, CompareOperator.Equal, stg_id));
+			Filter filter = filterPK.Add(new Filter(EntityFields.stg_id, CompareOperator.Equals, stg_id));
 			// The result is the number of rows written; zero means no row held this stg_id.
 			return base.Update(filterPK, newEntity, true);
 		}
@@ -54,7 +54,7 @@ namespace Draritix.Producer.Data
 			// A null stg_id is passed into the equality filter as is; what it matches is decided
 			// inside FactoryBase.
 			FilterObject filterPK = new FilterObject();
-			Filter filter = filterPK.Add(new Filter(EntityFields.stg_id, CompareOperator.Equal, stg_id));
+			Filter filter = filterPK.Add(new Filter(EntityFields.stg_id, CompareOperator.Equals, stg_id));
 			// FetchSingle expects the filter to narrow the result to one row, which holds only
 			// while stg_id is unique.
 			return base.FetchSingle(filterPK);
@@ -70,7 +70,7 @@ namespace Draritix.Producer.Data
 			// stg_dummy is matched by equality only, so letter case and trailing spaces follow the
 			// database comparison rules.
 			FilterObject filterNK = new FilterObject();
-			Filter filter = filterNK.Add(new Filter(EntityFields.stg_dummy, CompareOperator.Equal, stg_dummy));
+			Filter filter = filterNK.Add(new Filter(EntityFields.stg_dummy, CompareOperator.Equals, stg_dummy));
 			// Every row with this stg_dummy value is deleted, so the count can exceed one if the
 			// natural key is not enforced as unique.
 			return base.Delete(filterNK, true);
@@ -88,7 +88,7 @@ namespace Draritix.Producer.Data
 			// The natural key locates the row; changing stg_dummy inside newEntity does not move
 			// the filter to the new value.
 			FilterObject filterNK = new FilterObject();
-			Filter filter = filterNK.Add(new Filter(EntityFields.stg_dummy, CompareOperator.Equal, stg_dummy));
+			Filter filter = filterNK.Add(new Filter(EntityFields.stg_dummy, CompareOperator.Equals, stg_dummy));
 			return base.Update(filterNK, newEntity, true);
 		}
         
@@ -102,7 +102,7 @@ namespace Draritix.Producer.Data
 			// Fetching by natural key gives the same kind of entity as fetching by primary key;
 			// only the filtered column differs.
 			FilterObject filterNK = new FilterObject();
-			Filter filter = filterNK.Add(new Filter(EntityFields.stg_dummy, CompareOperator.Equal, stg_dummy));
+			Filter filter = filterNK.Add(new Filter(EntityFields.stg_dummy, CompareOperator.Equals, stg_dummy));
 			return base.FetchSingle(filterNK);
 		}
 
@@ -116,7 +116,7 @@ namespace Draritix.Producer.Data
 			// stg_orig_system_reference is the third way to find a settings row, next to stg_id
 			// and stg_dummy.
 			FilterObject filterUK = new FilterObject();
-			Filter filter = filterUK.Add(new Filter(EntityFields.stg_orig_system_reference, CompareOperator.Equal, stg_orig_system_reference));
+			Filter filter = filterUK.Add(new Filter(EntityFields.stg_orig_system_reference, CompareOperator.Equals, stg_orig_system_reference));
 			// The delete count tells whether the reference matched any row.
 			return base.Delete(filterUK, true);
 		}
@@ -132,7 +132,7 @@ namespace Draritix.Producer.Data
 		{
 			// The reference passed in, not the one inside newEntity, selects the row to overwrite.
 			FilterObject filterUK = new FilterObject();
-			Filter filter = filterUK.Add(new Filter(EntityFields.stg_orig_system_reference, CompareOperator.Equal, stg_orig_system_reference));
+			Filter filter = filterUK.Add(new Filter(EntityFields.stg_orig_system_reference, CompareOperator.Equals, stg_orig_system_reference));
 			return base.Update(filterUK, newEntity, true);
 		}
         
@@ -144,7 +144,7 @@ namespace Draritix.Producer.Data
 		public FenladexSettingsVEntity FetchUsingUkOrig(System.String stg_orig_system_reference)
 		{
 			FilterObject filterUK = new FilterObject();
-			Filter filter = filterUK.Add(new Filter(EntityFields.stg_orig_system_reference, CompareOperator.Equal, stg_orig_system_reference));
+			Filter filter = filterUK.Add(new Filter(EntityFields.stg_orig_system_reference, CompareOperator.Equals, stg_orig_system_reference));
 			// The single result depends on stg_orig_system_reference being unique in the stored
 			// data.
 			return base.FetchSingle(filterUK);

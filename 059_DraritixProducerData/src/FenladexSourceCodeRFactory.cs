@@ -19,7 +19,7 @@ namespace Draritix.Producer.Data
 			// The delete filters on the id column with one equality condition, so every row with
 			// this id is affected.
 			FilterObject filterPK = new FilterObject();
-			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// The return value is the row count; zero means the id was not found.
 			return base.Delete(filterPK, true);
 		}
@@ -36,7 +36,7 @@ namespace Draritix.Producer.Data
 			// The id argument selects the row; an id changed inside newEntity is not used to
 			// locate it.
 			FilterObject filterPK = new FilterObject();
-			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// Returns how many rows the update touched, letting callers detect a missing record.
 			return base.Update(filterPK, newEntity, true);
 		}
@@ -49,7 +49,7 @@ namespace Draritix.Producer.Data
 		public FenladexSourceCodeREntity FetchUsingPK(System.Nullable<decimal> id)
 		{
 			FilterObject filterPK = new FilterObject();
-			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// FetchSingle relies on id matching at most one row.
 			return base.FetchSingle(filterPK);
 		}
@@ -63,7 +63,7 @@ namespace Draritix.Producer.Data
 		{
 			// The natural key here is the string column code, compared for equality.
 			FilterObject filterNK = new FilterObject();
-			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			// All rows with this code are deleted, so the count shows how many matched.
 			return base.Delete(filterNK, true);
 		}
@@ -80,7 +80,7 @@ namespace Draritix.Producer.Data
 			// The row is found by the code passed in, so renaming code through newEntity needs the
 			// old code here.
 			FilterObject filterNK = new FilterObject();
-			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return base.Update(filterNK, newEntity, true);
 		}
         
@@ -92,7 +92,7 @@ namespace Draritix.Producer.Data
 		public FenladexSourceCodeREntity FetchUsingNK(System.String code)
 		{
 			FilterObject filterNK = new FilterObject();
-			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			// A missing code yields whatever FetchSingle gives for an empty result.
 			return base.FetchSingle(filterNK);
 		}

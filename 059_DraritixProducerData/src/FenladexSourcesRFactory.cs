@@ -18,7 +18,7 @@ namespace Draritix.Producer.Data
 		{
 			// The id equality filter decides which rows are removed.
 			FilterObject filterPK = new FilterObject();
-			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// Zero returned means no row had this id.
 			return base.Delete(filterPK, true);
 		}
@@ -34,7 +34,7 @@ namespace Draritix.Producer.Data
 		{
 			// The key argument, not newEntity, picks the row to update.
 			FilterObject filterPK = new FilterObject();
-			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// The returned count lets a caller tell a missing row from a successful write.
 			return base.Update(filterPK, newEntity, true);
 		}
@@ -47,7 +47,7 @@ namespace Draritix.Producer.Data
 		public FenladexSourcesREntity FetchUsingPK(System.Nullable<decimal> id)
 		{
 			FilterObject filterPK = new FilterObject();
-			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// At most one row is expected, which holds while id is unique.
 			return base.FetchSingle(filterPK);
 		}
@@ -61,7 +61,7 @@ namespace Draritix.Producer.Data
 		{
 			// code is a string natural key here, matched by equality.
 			FilterObject filterNK = new FilterObject();
-			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			// Every row with the given code is removed; the count shows how many.
 			return base.Delete(filterNK, true);
 		}
@@ -78,7 +78,7 @@ namespace Draritix.Producer.Data
 			// The old code must be passed, since the filter is built from this argument and not
 			// from newEntity.
 			FilterObject filterNK = new FilterObject();
-			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return base.Update(filterNK, newEntity, true);
 		}
         
@@ -90,7 +90,7 @@ namespace Draritix.Producer.Data
 		public FenladexSourcesREntity FetchUsingNK(System.String code)
 		{
 			FilterObject filterNK = new FilterObject();
-			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			// FetchSingle assumes the code filter selects a single row.
 			return base.FetchSingle(filterNK);
 		}

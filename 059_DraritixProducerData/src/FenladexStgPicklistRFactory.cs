@@ -18,7 +18,7 @@ namespace Draritix.Producer.Data
 		{
 			// The id equality filter selects the picklist rows to delete.
 			FilterObject filterPK = new FilterObject();
-			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// The row count is returned; zero means no matching id.
 			return base.Delete(filterPK, true);
 		}
@@ -34,7 +34,7 @@ namespace Draritix.Producer.Data
 		{
 			// The id argument locates the row; an id set in newEntity is not used for the match.
 			FilterObject filterPK = new FilterObject();
-			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return base.Update(filterPK, newEntity, true);
 		}
         
@@ -46,7 +46,7 @@ namespace Draritix.Producer.Data
 		public FenladexStgPicklistREntity FetchUsingPK(System.Nullable<decimal> id)
 		{
 			FilterObject filterPK = new FilterObject();
-			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter filter = filterPK.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// A single row is expected for each id.
 			return base.FetchSingle(filterPK);
 		}
@@ -61,7 +61,7 @@ namespace Draritix.Producer.Data
 			// Unlike the other factories, code is a nullable decimal here, so callers pass a
 			// number, not a string.
 			FilterObject filterNK = new FilterObject();
-			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			// All rows with this numeric code are deleted.
 			return base.Delete(filterNK, true);
 		}
@@ -77,7 +77,7 @@ namespace Draritix.Producer.Data
 		{
 			// The code argument, not the one in newEntity, locates the row to overwrite.
 			FilterObject filterNK = new FilterObject();
-			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return base.Update(filterNK, newEntity, true);
 		}
         
@@ -89,7 +89,7 @@ namespace Draritix.Producer.Data
 		public FenladexStgPicklistREntity FetchUsingNK(System.Nullable<decimal> code)
 		{
 			FilterObject filterNK = new FilterObject();
-			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter filter = filterNK.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			// Passing null for code puts a null value into the equality filter; what it matches is
 			// decided inside FactoryBase.
 			return base.FetchSingle(filterNK);

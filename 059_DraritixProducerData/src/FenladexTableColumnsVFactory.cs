@@ -32,7 +32,7 @@ namespace Draritix.Producer.Data
             // tcn_id is passed straight to the Equal filter and how it matches is left to Filter
             // and FactoryBase.
             var filter = new FilterObject();
-            filter.Add(new Filter(EntityFields.tcn_id, CompareOperator.Equal, tcn_id, null, LogicalOperator.And));             
+            filter.Add(new Filter(EntityFields.tcn_id, CompareOperator.Equals, tcn_id, null, LogicalOperator.And));             
             // The second argument is passed as true here, as in every Delete and Update call in
             // this factory; any change to it should be made alike across all of them.
             return Delete(filter, true);
@@ -49,7 +49,7 @@ namespace Draritix.Producer.Data
             // Same PK-only filter as DeleteUsingPK, so this update affects at most one row; the
             // key columns of newEntity are not part of the filter.
             var filter = new FilterObject();
-            filter.Add(new Filter(EntityFields.tcn_id, CompareOperator.Equal, tcn_id, null, LogicalOperator.And));
+            filter.Add(new Filter(EntityFields.tcn_id, CompareOperator.Equals, tcn_id, null, LogicalOperator.And));
             // No version or timestamp column is added to the filter, so the last writer wins; the
             // returned count is 0 when the key no longer exists.
             return Update(filter, newEntity, true);
@@ -66,7 +66,7 @@ namespace Draritix.Producer.Data
             // FetchSingle gets a filter that can match at most one row, because tcn_id is the
             // primary key; the caller must handle a null result.
             var filter = new FilterObject();
-            filter.Add(new Filter(EntityFields.tcn_id, CompareOperator.Equal, tcn_id, null, LogicalOperator.And));
+            filter.Add(new Filter(EntityFields.tcn_id, CompareOperator.Equals, tcn_id, null, LogicalOperator.And));
      		return FetchSingle(filter);     		
         }
     
@@ -82,9 +82,9 @@ namespace Draritix.Producer.Data
 			// All three natural-key columns are joined with And; dropping one would widen the
 			// match from one row to every column of a table or application.
 			var filter = new FilterObject();			
-			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And));
-			filter.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equal, tbe_code, null, LogicalOperator.And));
-			filter.Add(new Filter(EntityFields.tcn_name, CompareOperator.Equal, tcn_name, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equals, tbe_code, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.tcn_name, CompareOperator.Equals, tcn_name, null, LogicalOperator.And));
             // The unique constraint over apn_code, tbe_code and tcn_name is what limits this
             // delete to one row; the code itself does not check the count.
             return Delete(filter, true);
@@ -104,9 +104,9 @@ namespace Draritix.Producer.Data
 			// This builds the same three-column And filter as DeleteUsingNK and FetchUsingNK; keep
 			// the three in step if the natural key changes.
 			var filter = new FilterObject();			
-			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And));
-			filter.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equal, tbe_code, null, LogicalOperator.And));
-			filter.Add(new Filter(EntityFields.tcn_name, CompareOperator.Equal, tcn_name, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equals, tbe_code, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.tcn_name, CompareOperator.Equals, tcn_name, null, LogicalOperator.And));
 			// If newEntity carries different apn_code, tbe_code or tcn_name values, the row moves
 			// to a new natural key and later NK lookups must use the new values.
 			return Update(filter, newEntity, true);
@@ -125,9 +125,9 @@ namespace Draritix.Producer.Data
     		// For example, apn_code "A", tbe_code "T" and tcn_name "C" together name at most one
     		// column row; any one of them alone does not.
     		var filter = new FilterObject();			
-			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code, null, LogicalOperator.And));
-			filter.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equal, tbe_code, null, LogicalOperator.And));
-			filter.Add(new Filter(EntityFields.tcn_name, CompareOperator.Equal, tcn_name, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equals, tbe_code, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.tcn_name, CompareOperator.Equals, tcn_name, null, LogicalOperator.And));
     		return FetchSingle(filter);       		
         }
     					
@@ -141,7 +141,7 @@ namespace Draritix.Producer.Data
 			// tcn_orig_system_reference is a single-column unique key of its own, separate from
 			// both the PK and the natural key.
 			var filter = new FilterObject();			
-			filter.Add(new Filter(EntityFields.tcn_orig_system_reference, CompareOperator.Equal, tcn_orig_system_reference, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.tcn_orig_system_reference, CompareOperator.Equals, tcn_orig_system_reference, null, LogicalOperator.And));
             return Delete(filter, true);
         }
   
@@ -157,7 +157,7 @@ namespace Draritix.Producer.Data
 			// The match is on the original system reference only; other rows are left alone
 			// because that column is unique.
 			var filter = new FilterObject();			
-			filter.Add(new Filter(EntityFields.tcn_orig_system_reference, CompareOperator.Equal, tcn_orig_system_reference, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.tcn_orig_system_reference, CompareOperator.Equals, tcn_orig_system_reference, null, LogicalOperator.And));
 			return Update(filter, newEntity, true);            
         }
         /// <summary>
@@ -172,7 +172,7 @@ namespace Draritix.Producer.Data
             // The caller gets null when no row carries this reference, the same as with the PK and
             // NK lookups.
             var filter = new FilterObject();			
-			filter.Add(new Filter(EntityFields.tcn_orig_system_reference, CompareOperator.Equal, tcn_orig_system_reference, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.tcn_orig_system_reference, CompareOperator.Equals, tcn_orig_system_reference, null, LogicalOperator.And));
 			return FetchSingle(filter);
         }
 		

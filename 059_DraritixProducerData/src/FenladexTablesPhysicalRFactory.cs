@@ -31,7 +31,7 @@ namespace Draritix.Producer.Data
             // A filter on the single id column matches at most one physical table record; how a
             // null id is matched is left to Filter.
             var filter = new FilterObject();
-            filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));             
+            filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And));             
             // The second argument is true here, as in every Delete and Update call in this
             // factory.
             return Delete(filter, true);
@@ -48,7 +48,7 @@ namespace Draritix.Producer.Data
             // No concurrency column is added, so this overwrites whatever is stored for id; 0 rows
             // come back when the id is gone.
             var filter = new FilterObject();
-            filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+            filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And));
             return Update(filter, newEntity, true);
         }
         /// <summary>
@@ -61,7 +61,7 @@ namespace Draritix.Producer.Data
         public FenladexTablesPhysicalREntity FetchUsingPK(Nullable<decimal> id)
         {
             var filter = new FilterObject();
-            filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And));
+            filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And));
      		// Returns null when no record has this id.
      		return FetchSingle(filter);     		
         }
@@ -76,7 +76,7 @@ namespace Draritix.Producer.Data
 			// code alone is the natural key for physical table records, so this single-column
 			// filter is enough to reach at most one row.
 			var filter = new FilterObject();			
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And));
             return Delete(filter, true);
         }
     
@@ -90,7 +90,7 @@ namespace Draritix.Producer.Data
         public int UpdateUsingNK(string code, FenladexTablesPhysicalREntity newEntity)
         {
 			var filter = new FilterObject();			
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And));
 			// Changing code in newEntity re-keys the record, so later FetchUsingNK calls must use
 			// the new code.
 			return Update(filter, newEntity, true);
@@ -105,7 +105,7 @@ namespace Draritix.Producer.Data
         public FenladexTablesPhysicalREntity FetchUsingNK(string code)
         {
     		var filter = new FilterObject();			
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And));
     		// Returns null when no record has this code.
     		return FetchSingle(filter);       		
         }

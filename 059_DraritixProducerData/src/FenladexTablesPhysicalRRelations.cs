@@ -1,14 +1,8 @@
 namespace Draritix.Producer.Data
 {
   using Draritix.Data;
-  using Draritix.Data.Filter;
-  using Draritix.Data.Selection;
-  using Draritix.Data.Json;
 
-  using Draritix.Collections;
-  using Draritix.Data.Merge;
 
-  using Draritix.Interop;
   using Newtonsoft.Json.Linq;
 
   /// <summary>

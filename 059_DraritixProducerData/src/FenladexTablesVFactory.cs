@@ -22,7 +22,7 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingPK(decimal? tbe_id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter tbe_idFilter = filter.Add(new Filter(EntityFields.tbe_id, CompareOperator.Equal, tbe_id));
+			Filter tbe_idFilter = filter.Add(new Filter(EntityFields.tbe_id, CompareOperator.Equals, tbe_id));
 			return base.Delete(filter, false);
 		}
 		/// <summary>
@@ -32,7 +32,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(decimal? tbe_id, FenladexTablesVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter tbe_idFilter = filter.Add(new Filter(EntityFields.tbe_id, CompareOperator.Equal, tbe_id));
+			Filter tbe_idFilter = filter.Add(new Filter(EntityFields.tbe_id, CompareOperator.Equals, tbe_id));
 			return base.Update(filter, newEntity, false);
 		}
 		/// <summary>
@@ -42,7 +42,7 @@ namespace Draritix.Producer.Data
 		public FenladexTablesVEntity FetchUsingPK(decimal? tbe_id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter tbe_idFilter = filter.Add(new Filter(EntityFields.tbe_id, CompareOperator.Equal, tbe_id));
+			Filter tbe_idFilter = filter.Add(new Filter(EntityFields.tbe_id, CompareOperator.Equals, tbe_id));
 			return base.FetchSingle( filter);
 		}
 		/// <summary>
@@ -52,8 +52,8 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingNK(string apn_code, string tbe_code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter apn_codeFilter = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			Filter tbe_codeFilter = filter.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equal, tbe_code));
+			Filter apn_codeFilter = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			Filter tbe_codeFilter = filter.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equals, tbe_code));
 			return base.Delete(filter, false);
 		}
 		/// <summary>
@@ -63,8 +63,8 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string apn_code, string tbe_code, FenladexTablesVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter apn_codeFilter = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			Filter tbe_codeFilter = filter.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equal, tbe_code));
+			Filter apn_codeFilter = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			Filter tbe_codeFilter = filter.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equals, tbe_code));
 			return base.Update(filter, newEntity, false);
 		}
 		/// <summary>
@@ -74,8 +74,8 @@ namespace Draritix.Producer.Data
 		public FenladexTablesVEntity FetchUsingNK(string apn_code, string tbe_code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter apn_codeFilter = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			Filter tbe_codeFilter = filter.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equal, tbe_code));
+			Filter apn_codeFilter = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			Filter tbe_codeFilter = filter.Add(new Filter(EntityFields.tbe_code, CompareOperator.Equals, tbe_code));
 			return base.FetchSingle( filter);
 		}
 		/// <summary>
@@ -85,15 +85,15 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingUkName(string apn_code, string tbe_name)
 		{
 			FilterObject filter = new FilterObject();
-			Filter apn_codeFilter = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			Filter tbe_nameFilter = filter.Add(new Filter(EntityFields.tbe_name, CompareOperator.Equal, tbe_name));
+			Filter apn_codeFilter = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			Filter tbe_nameFilter = filter.Add(new Filter(EntityFields.tbe_name, CompareOperator.Equals, tbe_name));
 			return base.Delete(filter, false);
 		}
 		public int UpdateUsingUkName(string apn_code, string tbe_name, FenladexTablesVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter apn_codeFilter = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			Filter tbe_nameFilter = filter.Add(new Filter(EntityFields.tbe_name, CompareOperator.Equal, tbe_name));
+			Filter apn_codeFilter = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			Filter tbe_nameFilter = filter.Add(new Filter(EntityFields.tbe_name, CompareOperator.Equals, tbe_name));
 			return base.Update(filter, newEntity, false);
 		}
 		/// <summary>
@@ -102,8 +102,8 @@ namespace Draritix.Producer.Data
 		public FenladexTablesVEntity FetchUsingUkName(string apn_code, string tbe_name)
 		{
 			FilterObject filter = new FilterObject();
-			Filter apn_codeFilter = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			Filter tbe_nameFilter = filter.Add(new Filter(EntityFields.tbe_name, CompareOperator.Equal, tbe_name));
+			Filter apn_codeFilter = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			Filter tbe_nameFilter = filter.Add(new Filter(EntityFields.tbe_name, CompareOperator.Equals, tbe_name));
 			return base.FetchSingle( filter);
 		}
 		/// <summary>
@@ -113,19 +113,19 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingUkOrig(string tbe_orig_system_reference)
 		{
 			FilterObject filter = new FilterObject();
-			Filter tbe_orig_system_referenceFilter = filter.Add(new Filter(EntityFields.tbe_orig_system_reference, CompareOperator.Equal, tbe_orig_system_reference));
+			Filter tbe_orig_system_referenceFilter = filter.Add(new Filter(EntityFields.tbe_orig_system_reference, CompareOperator.Equals, tbe_orig_system_reference));
 			return base.Delete(filter, false);
 		}
 		public int UpdateUsingUkOrig(string tbe_orig_system_reference, FenladexTablesVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter tbe_orig_system_referenceFilter = filter.Add(new Filter(EntityFields.tbe_orig_system_reference, CompareOperator.Equal, tbe_orig_system_reference));
+			Filter tbe_orig_system_referenceFilter = filter.Add(new Filter(EntityFields.tbe_orig_system_reference, CompareOperator.Equals, tbe_orig_system_reference));
 			return base.Update(filter, newEntity, false);
 		}
 		public FenladexTablesVEntity FetchUsingUkOrig(string tbe_orig_system_reference)
 		{
 			FilterObject filter = new FilterObject();
-			Filter tbe_orig_system_referenceFilter = filter.Add(new Filter(EntityFields.tbe_orig_system_reference, CompareOperator.Equal, tbe_orig_system_reference));
+			Filter tbe_orig_system_referenceFilter = filter.Add(new Filter(EntityFields.tbe_orig_system_reference, CompareOperator.Equals, tbe_orig_system_reference));
 			return base.FetchSingle( filter);
 		}
 

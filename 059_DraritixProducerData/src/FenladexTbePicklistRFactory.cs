@@ -18,19 +18,19 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The nullable id is passed straight into the filter; this method adds no check for a
 			// missing value.
-			Filter idFilter = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter idFilter = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return base.Delete(filter, false);
 		}
 		public int UpdateUsingPK(decimal? id, FenladexTbePicklistREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter idFilter = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter idFilter = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return base.Update(filter, newEntity, false);
 		}
 		public FenladexTbePicklistREntity FetchUsingPK(decimal? id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter idFilter = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter idFilter = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return base.FetchSingle( filter);
 		}
 		/// <summary>
@@ -39,13 +39,13 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingNK(string code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter codeFilter = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter codeFilter = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return base.Delete(filter, false);
 		}
 		public int UpdateUsingNK(string code, FenladexTbePicklistREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter codeFilter = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter codeFilter = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return base.Update(filter, newEntity, false);
 		}
 		/// <summary>
@@ -54,7 +54,7 @@ namespace Draritix.Producer.Data
 		public FenladexTbePicklistREntity FetchUsingNK(string code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter codeFilter = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter codeFilter = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return base.FetchSingle( filter);
 		}
 

@@ -19,19 +19,19 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The nullable id goes into the filter unchecked; this method does not guard against a
 			// missing value.
-			Filter idFilter = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter idFilter = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return base.Delete(filter, false);
 		}
 		public int UpdateUsingPK(decimal? id, FenladexTcnPicklistREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter idFilter = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter idFilter = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return base.Update(filter, newEntity, false);
 		}
 		public FenladexTcnPicklistREntity FetchUsingPK(decimal? id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter idFilter = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			Filter idFilter = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return base.FetchSingle( filter);
 		}
 		/// <summary>
@@ -40,13 +40,13 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingNK(string code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter codeFilter = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter codeFilter = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return base.Delete(filter, false);
 		}
 		public int UpdateUsingNK(string code, FenladexTcnPicklistREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter codeFilter = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter codeFilter = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return base.Update(filter, newEntity, false);
 		}
 		/// <summary>
@@ -55,7 +55,7 @@ namespace Draritix.Producer.Data
 		public FenladexTcnPicklistREntity FetchUsingNK(string code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter codeFilter = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			Filter codeFilter = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return base.FetchSingle( filter);
 		}
 

@@ -21,7 +21,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The value goes in unchanged, so a null tln_id is compared as it stands; this method
 			// does not reject it.
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.tln_id, CompareOperator.Equal, tln_id));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.tln_id, CompareOperator.Equals, tln_id));
 			// The row count comes from the base class; zero means no row matched the key and is
 			// returned rather than raised.
 			return Delete(filter, true);
@@ -38,7 +38,7 @@ namespace Draritix.Producer.Data
 			// Only the key filter limits the update, so which rows change depends on tln_id alone
 			// and not on the key held inside newEntity.
 			FilterObject filter = new FilterObject();
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.tln_id, CompareOperator.Equal, tln_id));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.tln_id, CompareOperator.Equals, tln_id));
 			// The caller gets the affected row count and can treat zero as "no row had this key".
 			return Update(filter, newEntity, true);
 		}
@@ -55,7 +55,7 @@ namespace Draritix.Producer.Data
 		public FenladexTranslationsVEntity FetchUsingPK(Nullable<decimal> tln_id)
 		{
 			FilterObject filter = new FilterObject();
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.tln_id, CompareOperator.Equal, tln_id));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.tln_id, CompareOperator.Equals, tln_id));
 			// FetchSingle returns one entity or null when nothing matches, as the method summary
 			// states.
 			return FetchSingle(filter);
@@ -70,12 +70,12 @@ namespace Draritix.Producer.Data
 			// The natural key is the three codes together; each one adds a separate equality
 			// condition to the same filter.
 			FilterObject filter = new FilterObject();
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			var subFilterObject2 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equal, lge_code));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			var subFilterObject2 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equals, lge_code));
 			// All three conditions sit in one filter, so a row must match every code to be
 			// affected; leaving one out would widen the delete to every resource sharing the other
 			// two codes.
-			var subFilterObject3 = filter.Add(new Filter(EntityFields.tln_resource_code, CompareOperator.Equal, tln_resource_code));
+			var subFilterObject3 = filter.Add(new Filter(EntityFields.tln_resource_code, CompareOperator.Equals, tln_resource_code));
 			// A null code is passed through to its condition unchanged, so callers should supply
 			// all three values.
 			return Delete(filter, true);
@@ -90,11 +90,11 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(String apn_code, String lge_code, String tln_resource_code, FenladexTranslationsVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			var subFilterObject2 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equal, lge_code));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			var subFilterObject2 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equals, lge_code));
 			// Keep these conditions in step with DeleteUsingNK and FetchUsingNK so all three
 			// methods address the same row.
-			var subFilterObject3 = filter.Add(new Filter(EntityFields.tln_resource_code, CompareOperator.Equal, tln_resource_code));
+			var subFilterObject3 = filter.Add(new Filter(EntityFields.tln_resource_code, CompareOperator.Equals, tln_resource_code));
 			return Update(filter, newEntity, true);
 		}
 
@@ -114,9 +114,9 @@ namespace Draritix.Producer.Data
 			// The same three-part key as the delete and update, so a fetch here finds the row
 			// those methods would change.
 			FilterObject filter = new FilterObject();
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			var subFilterObject2 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equal, lge_code));
-			var subFilterObject3 = filter.Add(new Filter(EntityFields.tln_resource_code, CompareOperator.Equal, tln_resource_code));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			var subFilterObject2 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equals, lge_code));
+			var subFilterObject3 = filter.Add(new Filter(EntityFields.tln_resource_code, CompareOperator.Equals, tln_resource_code));
 			return FetchSingle(filter);
 		}
 	
@@ -129,7 +129,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The original-system reference is a third way to address a row, separate from tln_id
 			// and the code triple.
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.tln_orig_system_reference, CompareOperator.Equal, tln_orig_system_reference));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.tln_orig_system_reference, CompareOperator.Equals, tln_orig_system_reference));
 			return Delete(filter, true);
 		}
 
@@ -142,7 +142,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingUkOrig(String tln_orig_system_reference, FenladexTranslationsVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.tln_orig_system_reference, CompareOperator.Equal, tln_orig_system_reference));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.tln_orig_system_reference, CompareOperator.Equals, tln_orig_system_reference));
 			// Updating by this reference leaves the other keys as newEntity supplies them.
 			return Update(filter, newEntity, true);
 		}
@@ -159,7 +159,7 @@ namespace Draritix.Producer.Data
 		public FenladexTranslationsVEntity FetchUsingUkOrig(String tln_orig_system_reference)
 		{
 			FilterObject filter = new FilterObject();
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.tln_orig_system_reference, CompareOperator.Equal, tln_orig_system_reference));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.tln_orig_system_reference, CompareOperator.Equals, tln_orig_system_reference));
 			return FetchSingle(filter);
 		}
 	

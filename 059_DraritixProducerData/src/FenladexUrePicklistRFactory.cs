@@ -20,7 +20,7 @@ namespace Draritix.Producer.Data
 			// single decimal column each.
 			FilterObject filter = new FilterObject();
 			// A null id is passed through unchanged and is not rejected here.
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// The affected row count is returned; zero means no match.
 			return Delete(filter, true);
 		}
@@ -34,7 +34,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(Nullable<decimal> id, FenladexUrePicklistREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return Update(filter, newEntity, true);
 		}
 
@@ -50,7 +50,7 @@ namespace Draritix.Producer.Data
 		public FenladexUrePicklistREntity FetchUsingPK(Nullable<decimal> id)
 		{
 			FilterObject filter = new FilterObject();
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			return FetchSingle(filter);
 		}
 	
@@ -63,7 +63,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The natural key is the numeric code column alone, so it must be different from id
 			// even though both are Nullable<decimal>.
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return Delete(filter, true);
 		}
 
@@ -76,7 +76,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(Nullable<decimal> code, FenladexUrePicklistREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			// Only the code condition limits the update; the key values inside newEntity are not
 			// used to pick the row.
 			return Update(filter, newEntity, true);
@@ -94,7 +94,7 @@ namespace Draritix.Producer.Data
 		public FenladexUrePicklistREntity FetchUsingNK(Nullable<decimal> code)
 		{
 			FilterObject filter = new FilterObject();
-			var subFilterObject1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			var subFilterObject1 = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			// Returns the matching entity, or null when none is found.
 			return FetchSingle(filter);
 		}

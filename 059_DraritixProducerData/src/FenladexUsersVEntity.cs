@@ -122,6 +122,9 @@ public class FenladexUsersVEntity : EntityBase {
     public string usr_documentation { get { return base.GetField<string>(FenladexUsersVFields.Current.usr_documentation); }
                                      set { base.SetField(FenladexUsersVFields.Current.usr_documentation, value); } }
 
+    public string usr_email_address { get { return base.GetField<string>(FenladexUsersVFields.Current.usr_email_address); }
+                                     set { base.SetField(FenladexUsersVFields.Current.usr_email_address, value); } }
+
     /// <summary>
     /// The identifier is decimal? rather than an integer type, so it is read as a nullable decimal
     /// and holds whatever numeric value the row carries.
@@ -171,6 +174,9 @@ public class FenladexUsersVEntity : EntityBase {
                                      // The password is handled like any other string field: it is
                                      // returned as stored and copied along by Clone.
                                      set { base.SetField(FenladexUsersVFields.Current.usr_password, value); } }
+
+    public string usr_phone_number { get { return base.GetField<string>(FenladexUsersVFields.Current.usr_phone_number); }
+                                     set { base.SetField(FenladexUsersVFields.Current.usr_phone_number, value); } }
 
     public string usr_session_created { get { return base.GetField<string>(FenladexUsersVFields.Current.usr_session_created); }
                                      set { base.SetField(FenladexUsersVFields.Current.usr_session_created, value); } }

@@ -198,7 +198,7 @@ namespace Draritix.Producer.Data
 
         public FenladexViewColumnsVEntity Clone()
         {
-            return Accessors.FenladexViewColumnsVEntityCaster.CastToFenladexViewColumnsVEntity(base.Clone());
+            return (FenladexViewColumnsVEntity)base.Clone();
         }
 
         public string apn_tbe_code

@@ -35,7 +35,7 @@ namespace Draritix.Producer.Data
 			// is assigned but never read; its only role is to hold what Add returns.
 			FilterObject filter = new FilterObject();
 			Filter filterPart;
-			filterPart = filter.Add(new Filter(EntityFields.vcn_id, CompareOperator.Equal, vcn_id, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.vcn_id, CompareOperator.Equals, vcn_id, null, LogicalOperator.And));
 
 			// Passing true to Delete lets the base class act on every row the filter matches. If
 			// the key were not unique, or if it were null, a single call could remove more than
@@ -61,7 +61,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			Filter filterPart;
-			filterPart = filter.Add(new Filter(EntityFields.vcn_id, CompareOperator.Equal, vcn_id, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.vcn_id, CompareOperator.Equals, vcn_id, null, LogicalOperator.And));
 				
 			// Only the fields marked as set on newEntity are written. All rows matching vcn_id are
 			// updated, and the returned count tells whether zero, one or more rows were affected.
@@ -78,7 +78,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			Filter filterPart;
-			filterPart = filter.Add(new Filter(EntityFields.vcn_id, CompareOperator.Equal, vcn_id, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.vcn_id, CompareOperator.Equals, vcn_id, null, LogicalOperator.And));
 
 			// FetchSingle returns null when no row matches. vcn_id alone is the complete key, so
 			// one equality filter is enough to identify a record here.
@@ -105,9 +105,9 @@ namespace Draritix.Producer.Data
 			// The three Equal filters are joined with And, so a row matches only if apn_viw_code,
 			// viw_code and vcn_name all match. For example, a view code and a column name under a
 			// different application code select nothing.
-			filterPart = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equal, apn_viw_code, null, LogicalOperator.And));
-			filterPart = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal, viw_code, null, LogicalOperator.And));
-			filterPart = filter.Add(new Filter(EntityFields.vcn_name, CompareOperator.Equal, vcn_name, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equals, apn_viw_code, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals, viw_code, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.vcn_name, CompareOperator.Equals, vcn_name, null, LogicalOperator.And));
 
 			// All three name parts are always added as filters. Any null argument is still
 			// compared as a value, so the wildcard behaviour described in the summary does not
@@ -135,9 +135,9 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			Filter filterPart;
-			filterPart = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equal, apn_viw_code, null, LogicalOperator.And));
-			filterPart = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal, viw_code, null, LogicalOperator.And));
-			filterPart = filter.Add(new Filter(EntityFields.vcn_name, CompareOperator.Equal, vcn_name, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equals, apn_viw_code, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals, viw_code, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.vcn_name, CompareOperator.Equals, vcn_name, null, LogicalOperator.And));
 				
 			// The filter must have the same three parts as FetchUsingNK and DeleteUsingNK, in the
 			// same form. Otherwise update, fetch and delete would address different rows for the
@@ -157,9 +157,9 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			Filter filterPart;
-			filterPart = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equal, apn_viw_code, null, LogicalOperator.And));
-			filterPart = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal, viw_code, null, LogicalOperator.And));
-			filterPart = filter.Add(new Filter(EntityFields.vcn_name, CompareOperator.Equal, vcn_name, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equals, apn_viw_code, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals, viw_code, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.vcn_name, CompareOperator.Equals, vcn_name, null, LogicalOperator.And));
 
 			// This relies on the application code, view code and column name together identifying
 			// at most one row.
@@ -183,7 +183,7 @@ namespace Draritix.Producer.Data
 			Filter filterPart;
 			// Matching is on vcn_orig_system_reference only, which is the reference in the
 			// originating system. Every row carrying the same reference is deleted.
-			filterPart = filter.Add(new Filter(EntityFields.vcn_orig_system_reference, CompareOperator.Equal, vcn_orig_system_reference, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.vcn_orig_system_reference, CompareOperator.Equals, vcn_orig_system_reference, null, LogicalOperator.And));
 
 			return Delete(filter, true); 
 		}
@@ -206,7 +206,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			Filter filterPart;
-			filterPart = filter.Add(new Filter(EntityFields.vcn_orig_system_reference, CompareOperator.Equal, vcn_orig_system_reference, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.vcn_orig_system_reference, CompareOperator.Equals, vcn_orig_system_reference, null, LogicalOperator.And));
 				
 			// The filter is the same as in DeleteUsingUkOrig and FetchUsingUkOrig, so all three
 			// methods act on the same rows for a given reference.
@@ -223,7 +223,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			Filter filterPart;
-			filterPart = filter.Add(new Filter(EntityFields.vcn_orig_system_reference, CompareOperator.Equal, vcn_orig_system_reference, null, LogicalOperator.And));
+			filterPart = filter.Add(new Filter(EntityFields.vcn_orig_system_reference, CompareOperator.Equals, vcn_orig_system_reference, null, LogicalOperator.And));
 
 			// FetchSingle is given a filter on the originating-system reference alone. A missing
 			// reference yields null.

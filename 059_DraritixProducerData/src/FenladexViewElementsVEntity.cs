@@ -28,7 +28,7 @@ namespace Draritix.Producer.Data
         {
             // The base copy is turned back into this type by the caster. Whatever holds for the
             // copy's values comes from base.Clone, not from this method.
-            return Accessors.ViewElementsVEntityCaster.ToViewElementsVEntity(base.Clone());
+            return (FenladexViewElementsVEntity)base.Clone();
         }
         
         /// <summary>

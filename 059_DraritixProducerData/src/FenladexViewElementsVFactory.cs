@@ -22,7 +22,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// A single equality filter on vet_id; the filter's local variable is not used after
 			// the Add call.
-			Filter f = filter.Add(new Filter(EntityFields.vet_id, CompareOperator.Equal, vet_id, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f = filter.Add(new Filter(EntityFields.vet_id, CompareOperator.Equals, vet_id, null, LogicalOperator.And, null, EquationOperation.None));
 			// Returns the count from Delete, so 0 means no record matched the given id.
 			return this.Delete(filter, false);
 		}
@@ -31,7 +31,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(Nullable<decimal> vet_id, FenladexViewElementsVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f = filter.Add(new Filter(EntityFields.vet_id, CompareOperator.Equal, vet_id, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f = filter.Add(new Filter(EntityFields.vet_id, CompareOperator.Equals, vet_id, null, LogicalOperator.And, null, EquationOperation.None));
 			// newEntity supplies the new values for every record the filter matches; with an empty
 			// match nothing changes.
 			return this.Update(filter, newEntity, false);
@@ -41,7 +41,7 @@ namespace Draritix.Producer.Data
 		public FenladexViewElementsVEntity FetchUsingPK(Nullable<decimal> vet_id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f = filter.Add(new Filter(EntityFields.vet_id, CompareOperator.Equal, vet_id, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f = filter.Add(new Filter(EntityFields.vet_id, CompareOperator.Equals, vet_id, null, LogicalOperator.And, null, EquationOperation.None));
 			// FetchSingle expects at most one match, which holds only while vet_id stays unique.
 			return this.FetchSingle(filter);
 		}
@@ -55,11 +55,11 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingNK(string apn_viw_code, string viw_code, Nullable<decimal> vet_seq)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f1 = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equal, apn_viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
-			Filter f2 = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal, viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
+			Filter f1 = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equals, apn_viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
+			Filter f2 = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals, viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
 			// vet_seq separates elements within one view, so leaving it out would widen the match
 			// to the whole view.
-			Filter f3 = filter.Add(new Filter(EntityFields.vet_seq, CompareOperator.Equal, vet_seq, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f3 = filter.Add(new Filter(EntityFields.vet_seq, CompareOperator.Equals, vet_seq, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.Delete(filter, false);
 		}
 
@@ -71,9 +71,9 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string apn_viw_code, string viw_code, Nullable<decimal> vet_seq, FenladexViewElementsVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f1 = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equal, apn_viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
-			Filter f2 = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal, viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
-			Filter f3 = filter.Add(new Filter(EntityFields.vet_seq, CompareOperator.Equal, vet_seq, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f1 = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equals, apn_viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
+			Filter f2 = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals, viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
+			Filter f3 = filter.Add(new Filter(EntityFields.vet_seq, CompareOperator.Equals, vet_seq, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.Update(filter, newEntity, false);
 		}
 
@@ -85,9 +85,9 @@ namespace Draritix.Producer.Data
 		public FenladexViewElementsVEntity FetchUsingNK(string apn_viw_code, string viw_code, Nullable<decimal> vet_seq)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f1 = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equal, apn_viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
-			Filter f2 = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal, viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
-			Filter f3 = filter.Add(new Filter(EntityFields.vet_seq, CompareOperator.Equal, vet_seq, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f1 = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equals, apn_viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
+			Filter f2 = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals, viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
+			Filter f3 = filter.Add(new Filter(EntityFields.vet_seq, CompareOperator.Equals, vet_seq, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.FetchSingle(filter);
 		}
 
@@ -100,9 +100,9 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingUkAlias(string apn_viw_code, string viw_code, string vet_alias)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f1 = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equal, apn_viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
-			Filter f2 = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal, viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
-			Filter f3 = filter.Add(new Filter(EntityFields.vet_alias, CompareOperator.Equal, vet_alias, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f1 = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equals, apn_viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
+			Filter f2 = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals, viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
+			Filter f3 = filter.Add(new Filter(EntityFields.vet_alias, CompareOperator.Equals, vet_alias, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.Delete(filter, false);
 		}
 
@@ -110,9 +110,9 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingUkAlias(string apn_viw_code, string viw_code, string vet_alias, FenladexViewElementsVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f1 = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equal, apn_viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
-			Filter f2 = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal, viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
-			Filter f3 = filter.Add(new Filter(EntityFields.vet_alias, CompareOperator.Equal, vet_alias, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f1 = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equals, apn_viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
+			Filter f2 = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals, viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
+			Filter f3 = filter.Add(new Filter(EntityFields.vet_alias, CompareOperator.Equals, vet_alias, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.Update(filter, newEntity, false);
 		}
 
@@ -124,9 +124,9 @@ namespace Draritix.Producer.Data
 		public FenladexViewElementsVEntity FetchUsingUkAlias(string apn_viw_code, string viw_code, string vet_alias)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f1 = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equal, apn_viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
-			Filter f2 = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal, viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
-			Filter f3 = filter.Add(new Filter(EntityFields.vet_alias, CompareOperator.Equal, vet_alias, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f1 = filter.Add(new Filter(EntityFields.apn_viw_code, CompareOperator.Equals, apn_viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
+			Filter f2 = filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals, viw_code, null, LogicalOperator.And, null, EquationOperation.None)); 
+			Filter f3 = filter.Add(new Filter(EntityFields.vet_alias, CompareOperator.Equals, vet_alias, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.FetchSingle(filter);
 		}
 
@@ -139,7 +139,7 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingUkOrig(string vet_orig_system_reference)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f = filter.Add(new Filter(EntityFields.vet_orig_system_reference, CompareOperator.Equal, vet_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f = filter.Add(new Filter(EntityFields.vet_orig_system_reference, CompareOperator.Equals, vet_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.Delete(filter, false);
 		}
 
@@ -147,7 +147,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingUkOrig(string vet_orig_system_reference, FenladexViewElementsVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f = filter.Add(new Filter(EntityFields.vet_orig_system_reference, CompareOperator.Equal, vet_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f = filter.Add(new Filter(EntityFields.vet_orig_system_reference, CompareOperator.Equals, vet_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.Update(filter, newEntity, false);
 		}
 
@@ -155,7 +155,7 @@ namespace Draritix.Producer.Data
 		public FenladexViewElementsVEntity FetchUsingUkOrig(string vet_orig_system_reference)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f = filter.Add(new Filter(EntityFields.vet_orig_system_reference, CompareOperator.Equal, vet_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f = filter.Add(new Filter(EntityFields.vet_orig_system_reference, CompareOperator.Equals, vet_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.FetchSingle(filter);
 		}
 

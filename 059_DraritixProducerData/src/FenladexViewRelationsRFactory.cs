@@ -21,7 +21,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// Same And-joined equality pattern as the element factory, here on the single field
 			// id.
-			Filter f = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.Delete(filter, false);
 		}
 
@@ -29,7 +29,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(Nullable<decimal> id, FenladexViewRelationsREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.Update(filter, newEntity, false);
 		}
 
@@ -37,7 +37,7 @@ namespace Draritix.Producer.Data
 		public FenladexViewRelationsREntity FetchUsingPK(Nullable<decimal> id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.FetchSingle(filter);
 		}
 
@@ -50,7 +50,7 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingNK(Nullable<decimal> code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.Delete(filter, false);
 		}
 
@@ -58,7 +58,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(Nullable<decimal> code, FenladexViewRelationsREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.Update(filter, newEntity, false);
 		}
 
@@ -69,7 +69,7 @@ namespace Draritix.Producer.Data
 		public FenladexViewRelationsREntity FetchUsingNK(Nullable<decimal> code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter f = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code, null, LogicalOperator.And, null, EquationOperation.None));
+			Filter f = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
 			return this.FetchSingle(filter);
 		}
 

@@ -653,7 +653,7 @@ namespace Draritix.Producer.Data
 			get { return null; }
         }
         
-        public override List<EntityField> NaturalKeyFieldList
+        public override List<EntityField> NK
         {
             // Returns the shared instance's list itself, not a copy, so any change a caller makes
             // is seen by every user of this view.

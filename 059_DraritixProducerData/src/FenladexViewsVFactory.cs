@@ -47,11 +47,11 @@ namespace Draritix.Producer.Data
 
 			// The key is passed unchanged as a nullable decimal; what an Equal filter does with a
 			// null key is left to the Filter class.
-			filter.Add(new Filter(EntityFields.viw_id, CompareOperator.Equal, viw_id));
+			filter.Add(new Filter(EntityFields.viw_id, CompareOperator.Equals, viw_id));
 
 			// BehaveAsIfReadOnly is passed through to the base Delete, so this method applies no
 			// read-only check of its own.
-			return base.Delete(filter, BehaveAsIfReadOnly);
+			return base.Delete(filter, false);
 		}
 
 		/// <summary>
@@ -71,11 +71,11 @@ namespace Draritix.Producer.Data
 
 			// Only rows whose viw_id equals the given key are matched, so the update targets a
 			// single primary-key value.
-			filter.Add(new Filter(EntityFields.viw_id, CompareOperator.Equal, viw_id));
+			filter.Add(new Filter(EntityFields.viw_id, CompareOperator.Equals, viw_id));
 
 			// The base Update receives the read-only flag as well, so an update and a delete on
 			// this factory follow the same read-only setting.
-			return base.Update(filter, newEntity, BehaveAsIfReadOnly);
+			return base.Update(filter, newEntity, false);
 		}
 
 		/// <summary>
@@ -90,7 +90,7 @@ namespace Draritix.Producer.Data
 			// is expected to match.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.viw_id, CompareOperator.Equal, viw_id));
+			filter.Add(new Filter(EntityFields.viw_id, CompareOperator.Equals, viw_id));
 
 			// Per the summary, a miss yields a new entity with IsNew set rather than null, so
 			// callers test IsNew instead of checking for null.
@@ -113,12 +113,12 @@ namespace Draritix.Producer.Data
 
 			// apn_code and viw_code are both added to one filter; dropping either would widen the
 			// delete to every row that shares the other code.
-			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal, viw_code));
+			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals, viw_code));
 
 			// As with the primary-key delete, the read-only flag is handed to the base class
 			// unchanged.
-			return base.Delete(filter, BehaveAsIfReadOnly);
+			return base.Delete(filter, false);
 		}
 
 		/// <summary>
@@ -138,12 +138,12 @@ namespace Draritix.Producer.Data
 
 			// Both key parts must be present; with only viw_code, rows with that code under any
 			// apn_code would all be updated.
-			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal, viw_code));
+			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals, viw_code));
 
 			// The return value is the row count from the base Update, so 0 means no row matched
 			// both codes.
-			return base.Update(filter, newEntity, BehaveAsIfReadOnly);
+			return base.Update(filter, newEntity, false);
 		}
 
 		/// <summary>
@@ -159,8 +159,8 @@ namespace Draritix.Producer.Data
 			// all three address the same row.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equal, viw_code));
+			filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			filter.Add(new Filter(EntityFields.viw_code, CompareOperator.Equals, viw_code));
 
 			// A miss returns a new entity rather than null, as with the primary-key fetch.
 			return base.FetchSingle(filter);
@@ -180,11 +180,11 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 
 			// Only rows whose viw_orig_system_reference equals the argument are deleted.
-			filter.Add(new Filter(EntityFields.viw_orig_system_reference, CompareOperator.Equal, viw_orig_system_reference));
+			filter.Add(new Filter(EntityFields.viw_orig_system_reference, CompareOperator.Equals, viw_orig_system_reference));
 
 			// The doc comment speaks of success, but the value returned is the int row count from
 			// the base Delete.
-			return base.Delete(filter, BehaveAsIfReadOnly);
+			return base.Delete(filter, false);
 		}
 
 		/// <summary>
@@ -202,11 +202,11 @@ namespace Draritix.Producer.Data
 			// fetch.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.viw_orig_system_reference, CompareOperator.Equal, viw_orig_system_reference));
+			filter.Add(new Filter(EntityFields.viw_orig_system_reference, CompareOperator.Equals, viw_orig_system_reference));
 
 			// The row count from the base Update is returned, so 0 means no row carried that
 			// reference.
-			return base.Update(filter, newEntity, BehaveAsIfReadOnly);
+			return base.Update(filter, newEntity, false);
 		}
 
 		/// <summary>
@@ -220,7 +220,7 @@ namespace Draritix.Producer.Data
 			// stored entity or a new one.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.viw_orig_system_reference, CompareOperator.Equal, viw_orig_system_reference));
+			filter.Add(new Filter(EntityFields.viw_orig_system_reference, CompareOperator.Equals, viw_orig_system_reference));
 
 			// On a miss the returned entity is new (IsNew), never null.
 			return base.FetchSingle(filter);

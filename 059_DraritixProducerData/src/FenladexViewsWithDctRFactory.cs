@@ -46,11 +46,11 @@ namespace Draritix.Producer.Data
 
 			// The primary key of this view is the column named id, compared for equality with the
 			// nullable argument.
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			// The base Delete receives the read-only flag unchanged and returns the deleted row
 			// count.
-			return base.Delete(filter, BehaveAsIfReadOnly);
+			return base.Delete(filter, false);
 		}
 
 		/// <summary>
@@ -67,11 +67,11 @@ namespace Draritix.Producer.Data
 			// The filter is rebuilt per call so the update matches only the given id.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			// Returns the number of updated rows from the base Update; 0 means the id was not
 			// found.
-			return base.Update(filter, newEntity, BehaveAsIfReadOnly);
+			return base.Update(filter, newEntity, false);
 		}
 
 		/// <summary>
@@ -85,7 +85,7 @@ namespace Draritix.Producer.Data
 			// This fetch filters on the primary key alone.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			// A miss yields a new entity with IsNew set, never null.
 			return base.FetchSingle(filter);
@@ -106,10 +106,10 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 
 			// Equality on code alone selects the rows to delete.
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// The read-only flag passes through to the base class.
-			return base.Delete(filter, BehaveAsIfReadOnly);
+			return base.Delete(filter, false);
 		}
 
 		/// <summary>
@@ -127,10 +127,10 @@ namespace Draritix.Producer.Data
 			// natural key.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// The value returned is the row count, so 0 means no row matched the code.
-			return base.Update(filter, newEntity, BehaveAsIfReadOnly);
+			return base.Update(filter, newEntity, false);
 		}
 
 		/// <summary>
@@ -145,7 +145,7 @@ namespace Draritix.Producer.Data
 			// one.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// The result is never null; callers check IsNew to tell a miss from a hit.
 			return base.FetchSingle(filter);

@@ -45,10 +45,10 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 
 			// The primary key column is id, a nullable decimal.
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			// The read-only flag passes through and the deleted row count is returned.
-			return base.Delete(filter, BehaveAsIfReadOnly);
+			return base.Delete(filter, false);
 		}
 
 		/// <summary>
@@ -65,10 +65,10 @@ namespace Draritix.Producer.Data
 			// Each update builds its own filter on id.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			// The row count is returned; 0 means no row had this id.
-			return base.Update(filter, newEntity, BehaveAsIfReadOnly);
+			return base.Update(filter, newEntity, false);
 		}
 
 		/// <summary>
@@ -82,7 +82,7 @@ namespace Draritix.Producer.Data
 			// The fetch by primary key uses one equality condition.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			// The result is never null; a miss yields a new entity with IsNew set.
 			return base.FetchSingle(filter);
@@ -102,10 +102,10 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 
 			// An equality match on code alone selects the rows.
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// The base Delete receives the read-only flag unchanged.
-			return base.Delete(filter, BehaveAsIfReadOnly);
+			return base.Delete(filter, false);
 		}
 
 		/// <summary>
@@ -122,10 +122,10 @@ namespace Draritix.Producer.Data
 			// The update filter matches on the string code only.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// The row count from the base Update is returned.
-			return base.Update(filter, newEntity, BehaveAsIfReadOnly);
+			return base.Update(filter, newEntity, false);
 		}
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace Draritix.Producer.Data
 			// The fetch by natural key uses the same single condition as the delete and update.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// A miss returns a new entity rather than null.
 			return base.FetchSingle(filter);

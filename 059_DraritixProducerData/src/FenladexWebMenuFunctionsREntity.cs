@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data
         {
             // The base Clone returns the base entity type, so the caster restores the concrete
             // type that callers of this overload expect.
-            return Accessors.FenladexWebMenuFunctionsREntityCaster.CastToFenladexWebMenuFunctionsREntity(base.Clone());
+            return (FenladexWebMenuFunctionsREntity)base.Clone();
         }
         
 		/// <summary>

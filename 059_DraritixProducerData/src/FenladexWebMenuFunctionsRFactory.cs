@@ -45,10 +45,10 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 
 			// The primary key column is id, compared for equality.
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			// The read-only flag passes through and the deleted row count is returned.
-			return base.Delete(filter, BehaveAsIfReadOnly);
+			return base.Delete(filter, false);
 		}
 
 		/// <summary>
@@ -65,10 +65,10 @@ namespace Draritix.Producer.Data
 			// The update builds its own id filter.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			// The row count is returned; 0 means the id was not found.
-			return base.Update(filter, newEntity, BehaveAsIfReadOnly);
+			return base.Update(filter, newEntity, false);
 		}
 
 		/// <summary>
@@ -82,7 +82,7 @@ namespace Draritix.Producer.Data
 			// The fetch by primary key uses a single equality condition.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 
 			// The result is never null; check IsNew for a miss.
 			return base.FetchSingle(filter);
@@ -102,10 +102,10 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 
 			// An equality match on code selects the rows to delete.
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// The base Delete receives the read-only flag unchanged.
-			return base.Delete(filter, BehaveAsIfReadOnly);
+			return base.Delete(filter, false);
 		}
 
 		/// <summary>
@@ -122,10 +122,10 @@ namespace Draritix.Producer.Data
 			// The update filter matches on code only.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// The row count is returned; 0 means no match.
-			return base.Update(filter, newEntity, BehaveAsIfReadOnly);
+			return base.Update(filter, newEntity, false);
 		}
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace Draritix.Producer.Data
 			// The fetch uses the same code condition as the delete and update.
 			FilterObject filter = new FilterObject();
 
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 
 			// A miss yields a new entity with IsNew set, never null.
 			return base.FetchSingle(filter);

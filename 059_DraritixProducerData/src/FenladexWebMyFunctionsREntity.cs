@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data
         {
             // The caster turns the untyped result of base.Clone back into this entity type, so the
             // copy keeps the typed accessors.
-            return Accessors.WebMyFunctionsREntityCaster.ToWebMyFunctionsREntity(base.Clone());
+            return (FenladexWebMyFunctionsREntity)base.Clone();
         }
         
 		/// <summary>

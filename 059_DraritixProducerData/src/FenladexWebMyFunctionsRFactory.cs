@@ -22,7 +22,7 @@ namespace Draritix.Producer.Data
 			// A fresh filter per call keeps concurrent calls from sharing criteria; the id may be
 			// null and is passed through to the filter as is.
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// Returns the count reported by Delete, so zero means no row carried this id.
 			return Delete(filter, false);
 		}
@@ -34,7 +34,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(decimal? id, FenladexWebMyFunctionsREntity newEntity)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// Only rows matching the id take the values of newEntity; the returned count shows how
 			// many were touched.
 			return Update(filter, newEntity, false);
@@ -47,7 +47,7 @@ namespace Draritix.Producer.Data
 		public FenladexWebMyFunctionsREntity FetchUsingPK(decimal? id)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// FetchSingle receives a filter on the primary key, so at most one row is expected to
 			// match.
 			return FetchSingle(filter);
@@ -62,7 +62,7 @@ namespace Draritix.Producer.Data
 			var filter = new FilterObject();
 			// The natural key here is a string code, unlike the decimal code used by the other web
 			// factories.
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return Delete(filter, false);
 		}
 
@@ -73,7 +73,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string code, FenladexWebMyFunctionsREntity newEntity)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return Update(filter, newEntity, false);
 		}
 
@@ -84,7 +84,7 @@ namespace Draritix.Producer.Data
 		public FenladexWebMyFunctionsREntity FetchUsingNK(string code)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return FetchSingle(filter);
 		}
 

@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data
         {
             // The caster restores the concrete type after the base copy, so callers can keep using
             // the typed properties on the clone.
-            return Accessors.WebRelationsREntityCaster.ToWebRelationsREntity(base.Clone());
+            return (FenladexWebRelationsREntity)base.Clone();
         }
         
 		/// <summary>

@@ -20,7 +20,7 @@ namespace Draritix.Producer.Data
 		{
 			// A new filter object per call keeps one request's criteria out of another's.
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// The result is the affected row count; zero means no record had this id.
 			return Delete(filter, false);
 		}
@@ -32,7 +32,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(decimal? id, FenladexWebRelationsREntity newEntity)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// The update touches only rows whose id equals the argument, using values from
 			// newEntity.
 			return Update(filter, newEntity, false);
@@ -45,7 +45,7 @@ namespace Draritix.Producer.Data
 		public FenladexWebRelationsREntity FetchUsingPK(decimal? id)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// Filtering on the primary key means FetchSingle should see no more than one row.
 			return FetchSingle(filter);
 		}
@@ -59,7 +59,7 @@ namespace Draritix.Producer.Data
 			// The natural key for this entity is a decimal code, so callers pass a number, not a
 			// string.
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return Delete(filter, false);
 		}
 
@@ -70,7 +70,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(decimal? code, FenladexWebRelationsREntity newEntity)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			// Updating by code affects every row with that code, and the count of them is
 			// returned.
 			return Update(filter, newEntity, false);
@@ -83,7 +83,7 @@ namespace Draritix.Producer.Data
 		public FenladexWebRelationsREntity FetchUsingNK(decimal? code)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return FetchSingle(filter);
 		}
 

@@ -27,7 +27,7 @@ namespace Draritix.Producer.Data
         {
             // The caster restores the concrete type after the base copy returns the base entity
             // type.
-            return Accessors.WebUiREntityCaster.ToWebUiREntity(base.Clone());
+            return (FenladexWebUiREntity)base.Clone();
         }
         
 		/// <summary>

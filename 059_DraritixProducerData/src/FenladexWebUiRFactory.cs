@@ -20,7 +20,7 @@ namespace Draritix.Producer.Data
 		{
 			// Each call owns its filter, so callers never see criteria from another call.
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// Returns how many rows were deleted; zero when the id matches nothing.
 			return Delete(filter, false);
 		}
@@ -32,7 +32,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(decimal? id, FenladexWebUiREntity newEntity)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// Only rows with this id are updated; the return value is the affected count.
 			return Update(filter, newEntity, false);
 		}
@@ -44,7 +44,7 @@ namespace Draritix.Producer.Data
 		public FenladexWebUiREntity FetchUsingPK(decimal? id)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));
+			filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));
 			// A primary-key filter means FetchSingle expects one row at most.
 			return FetchSingle(filter);
 		}
@@ -56,7 +56,7 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingNK(decimal? code)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			// Delete by the decimal natural key code; every row with that code is removed.
 			return Delete(filter, false);
 		}
@@ -68,7 +68,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(decimal? code, FenladexWebUiREntity newEntity)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			// Applies newEntity to the rows matching code and returns the count.
 			return Update(filter, newEntity, false);
 		}
@@ -80,7 +80,7 @@ namespace Draritix.Producer.Data
 		public FenladexWebUiREntity FetchUsingNK(decimal? code)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));
+			filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));
 			return FetchSingle(filter);
 		}
 

@@ -28,7 +28,7 @@ namespace Draritix.Producer.Data
         {
             // The caster converts the base copy back to this entity type so that the cache
             // accessors stay available on the clone.
-            return Accessors.WsCacheVEntityCaster.ToWsCacheVEntity(base.Clone());
+            return (FenladexWsCacheVEntity)base.Clone();
         }
         
 		/// <summary>

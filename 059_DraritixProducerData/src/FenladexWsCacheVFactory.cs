@@ -22,7 +22,7 @@ namespace Draritix.Producer.Data
 			var filter = new FilterObject();
 			// The parameter is named wce_id but filters on the field Id, the primary key of this
 			// entity.
-			filter.Add(new Filter(EntityFields.Id, CompareOperator.Equal, wce_id));
+			filter.Add(new Filter(EntityFields.Id, CompareOperator.Equals, wce_id));
 			// Returns the deleted row count; zero if no cache entry carries this id.
 			return Delete(filter, false);
 		}
@@ -34,7 +34,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(decimal? wce_id, FenladexWsCacheVEntity newEntity)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.Id, CompareOperator.Equal, wce_id));
+			filter.Add(new Filter(EntityFields.Id, CompareOperator.Equals, wce_id));
 			// Only rows with this Id receive the values from newEntity.
 			return Update(filter, newEntity, false);
 		}
@@ -46,7 +46,7 @@ namespace Draritix.Producer.Data
 		public FenladexWsCacheVEntity FetchUsingPK(decimal? wce_id)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.Id, CompareOperator.Equal, wce_id));
+			filter.Add(new Filter(EntityFields.Id, CompareOperator.Equals, wce_id));
 			// A primary-key filter, so FetchSingle should see at most one row.
 			return FetchSingle(filter);
 		}
@@ -60,7 +60,7 @@ namespace Draritix.Producer.Data
 			var filter = new FilterObject();
 			// wce_seq is one alternative key; it is matched by equality against the decimal
 			// argument.
-			filter.Add(new Filter(EntityFields.wce_seq, CompareOperator.Equal, wce_seq));
+			filter.Add(new Filter(EntityFields.wce_seq, CompareOperator.Equals, wce_seq));
 			return Delete(filter, false);
 		}
 
@@ -71,7 +71,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(decimal? wce_seq, FenladexWsCacheVEntity newEntity)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.wce_seq, CompareOperator.Equal, wce_seq));
+			filter.Add(new Filter(EntityFields.wce_seq, CompareOperator.Equals, wce_seq));
 			// Applies newEntity to the rows with this sequence value and returns the count.
 			return Update(filter, newEntity, false);
 		}
@@ -83,7 +83,7 @@ namespace Draritix.Producer.Data
 		public FenladexWsCacheVEntity FetchUsingNK(decimal? wce_seq)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.wce_seq, CompareOperator.Equal, wce_seq));
+			filter.Add(new Filter(EntityFields.wce_seq, CompareOperator.Equals, wce_seq));
 			return FetchSingle(filter);
 		}
 
@@ -95,7 +95,7 @@ namespace Draritix.Producer.Data
 		{
 			var filter = new FilterObject();
 			// The second alternative key is the original-system reference string, matched exactly.
-			filter.Add(new Filter(EntityFields.wce_orig_system_reference, CompareOperator.Equal, wce_orig_system_reference));
+			filter.Add(new Filter(EntityFields.wce_orig_system_reference, CompareOperator.Equals, wce_orig_system_reference));
 			return Delete(filter, false);
 		}
 
@@ -106,7 +106,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingUkOrig(string wce_orig_system_reference, FenladexWsCacheVEntity newEntity)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.wce_orig_system_reference, CompareOperator.Equal, wce_orig_system_reference));
+			filter.Add(new Filter(EntityFields.wce_orig_system_reference, CompareOperator.Equals, wce_orig_system_reference));
 			// Updates rows whose reference equals the argument; the count of rows changed is
 			// returned.
 			return Update(filter, newEntity, false);
@@ -119,7 +119,7 @@ namespace Draritix.Producer.Data
 		public FenladexWsCacheVEntity FetchUsingUkOrig(string wce_orig_system_reference)
 		{
 			var filter = new FilterObject();
-			filter.Add(new Filter(EntityFields.wce_orig_system_reference, CompareOperator.Equal, wce_orig_system_reference));
+			filter.Add(new Filter(EntityFields.wce_orig_system_reference, CompareOperator.Equals, wce_orig_system_reference));
 			// Lookup by the original-system reference expects a single match.
 			return FetchSingle(filter);
 		}

@@ -6,7 +6,7 @@ namespace Draritix.Producer.Data
     /// <summary>
     /// Implementation of the keys used to look up translations.
     /// </summary>
-    public class TranslationKeys : ITranslationKeys
+    public partial class TranslationKeys : ITranslationKeys
     {
         /// <summary>
         /// Each property returns the text stored in the built-in string store under the number

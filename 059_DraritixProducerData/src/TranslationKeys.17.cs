@@ -5,7 +5,7 @@ namespace Draritix.Producer.Data
   /// <summary>
   /// Provider for language specific field names, messages and values.
   /// </summary>
-  public class TranslationKeys : Draritix.Data.ITranslationKeys
+  public partial class TranslationKeys : Draritix.Data.ITranslationKeys
   {
     ///<summary>
     /// HOK_LOAD_ORDER_TIP

@@ -5,7 +5,7 @@ namespace Draritix.Producer.Data
     /// <summary>
     /// System translations.
     /// </summary>
-    public class TranslationKeys : ITranslationKeys
+    public partial class TranslationKeys : ITranslationKeys
     {
         /// <summary>
         /// Each getter reads its text from the embedded table on every access; this class keeps no

@@ -8,7 +8,7 @@ namespace Draritix.Producer.Data {
     /// <summary>
     /// Class with translated strings for Data.
     /// </summary>
-    public class TranslationKeys : ITranslationKeys {
+    public partial class TranslationKeys : ITranslationKeys {
         #region Translation properties
 
         /// <summary>

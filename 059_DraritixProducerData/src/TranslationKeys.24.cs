@@ -3,7 +3,7 @@ namespace Draritix.Producer.Data
     ///<summary>
     /// <see cref="Draritix.Data.ITranslationKeys"/>.
     /// </summary>
-    public class TranslationKeys : Draritix.Data.ITranslationKeys
+    public partial class TranslationKeys : Draritix.Data.ITranslationKeys
     {
         /// <summary>
         /// Each property implements a member of ITranslationKeys with the same name, so its name

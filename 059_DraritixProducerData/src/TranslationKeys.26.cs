@@ -10,7 +10,7 @@ namespace Draritix.Producer.Data
     /// exactly. Renaming a property here breaks that contract, even though the string it returns is
     /// unchanged.
     /// </summary>
-    public class TranslationKeys : ITranslationKeys
+    public partial class TranslationKeys : ITranslationKeys
     {
         public string fenladex_show_repository
         {

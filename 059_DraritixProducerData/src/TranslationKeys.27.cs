@@ -5,7 +5,7 @@ namespace Draritix.Producer.Data
     /// Accessors.EmbeddedStringReader.ReadString. The class keeps no fields, so it holds no state
     /// between calls and every getter reads again on each access.
     /// </summary>
-    public class TranslationKeys: Draritix.Data.ITranslationKeys
+    public partial class TranslationKeys: Draritix.Data.ITranslationKeys
 	{
         /// <summary>
         /// Properties follow key-name order, and the arguments rise with them. When adding or

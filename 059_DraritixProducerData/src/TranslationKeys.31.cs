@@ -8,7 +8,7 @@ namespace Draritix.Producer.Data
   /// the interface declares. Renaming, removing or retyping one breaks the contract for every
   /// consumer of the interface, even where the caption itself is unchanged.
   /// </summary>
-  public class TranslationKeys : ITranslationKeys
+  public partial class TranslationKeys : ITranslationKeys
   {
     /// <summary>
     /// Every getter calls EmbeddedStringReader.ReadString again on each access; nothing is cached

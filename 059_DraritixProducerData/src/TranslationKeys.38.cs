@@ -10,7 +10,7 @@ namespace Draritix.Producer.Data
     /// storage. The numbers rise in the same order as the properties are declared, and each one
     /// must stay paired with the text it was made for.
     /// </summary>
-    public class TranslationKeys : ITranslationKeys
+    public partial class TranslationKeys : ITranslationKeys
     {
         /// <summary>
         /// Nothing is stored in this class. Every get calls EmbeddedStringReader.ReadString again,

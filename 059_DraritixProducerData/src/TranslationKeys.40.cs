@@ -7,7 +7,7 @@ namespace Draritix.Producer.Data
 /// any caller that binds to the interface. Each property only maps its name to a fixed numeric
 /// identifier. The wording itself lives in the embedded string store.
 /// </summary>
-public class TranslationKeys : Draritix.Data.ITranslationKeys
+public partial class TranslationKeys : Draritix.Data.ITranslationKeys
 {
 
   /// <summary>

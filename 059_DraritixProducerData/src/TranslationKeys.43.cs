@@ -6,7 +6,7 @@ namespace Draritix.Producer.Data
     /// <summary>
     /// Draritix translated keys.
     /// </summary>
-    public class TranslationKeys : ITranslationKeys
+    public partial class TranslationKeys : ITranslationKeys
     {
         /// <summary>
         /// Each property is expression-bodied, so every read calls EmbeddedStringReader.ReadString

@@ -7,7 +7,7 @@ namespace Draritix.Producer.Data
     /// 
     /// A translation key always starts with 'fenladex_' followed by the keys separated by '_'.
     /// </summary>
-    public class TranslationKeys : ITranslationKeys
+    public partial class TranslationKeys : ITranslationKeys
     {
         /// <summary>
         /// Each getter calls ReadString on every access, and nothing here caches the result. The

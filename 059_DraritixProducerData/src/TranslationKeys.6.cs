@@ -8,7 +8,7 @@ namespace Draritix.Producer.Data
 	/// passed to ReadString is what selects the text, so changing a number changes what the label
 	/// shows even though the name stays the same.
 	/// </summary>
-	public class TranslationKeys : ITranslationKeys
+	public partial class TranslationKeys : ITranslationKeys
 	{
 		/// <summary>
 		/// The indices rise in the same order as the properties, but the gaps between them differ:

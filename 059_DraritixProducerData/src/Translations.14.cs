@@ -7,7 +7,7 @@ namespace Draritix.Producer.Data
     /// pairing when adding or renaming entries, because renaming only the property leaves the old
     /// key in place.
     /// </summary>
-    public class Translations:
+    public partial class Translations:
         Draritix.Data.TranslationsBase
     {
         /// <summary>

@@ -9,7 +9,7 @@ namespace Draritix.Producer.Data
 	/// is what callers bind to. The number is the only link to the stored key, so each name must
 	/// stay paired with its own number when properties are renamed, moved or reordered.
 	/// </summary>
-	public class Translations : TranslationsBase
+	public partial class Translations : TranslationsBase
 	{
 		/// <summary>
 		/// The getter has no backing field, so every access reads the key and calls GetTranslation

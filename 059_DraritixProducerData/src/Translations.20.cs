@@ -12,7 +12,7 @@ namespace Draritix.Producer.Data
     /// GetTranslation resolves at the moment of access, not at construction. Callers that show many
     /// texts in a loop pay that cost each time and may keep the result themselves.
     /// </summary>
-    public class Translations : TranslationsBase
+    public partial class Translations : TranslationsBase
     {
 
         /// <summary>

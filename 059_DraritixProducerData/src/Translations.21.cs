@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Data.Common;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 
 namespace Draritix.Producer.Data
 {

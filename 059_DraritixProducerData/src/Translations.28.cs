@@ -7,7 +7,7 @@ namespace Draritix.Producer.Data
 	/// Each property here resolves its key through EmbeddedStringReader and then GetTranslation.
 	/// Nothing in this class caches the result, so every read repeats both calls.
 	/// </summary>
-	public class Translations : TranslationsBase
+	public partial class Translations : TranslationsBase
 	{
 	/// <summary>
 	/// Callers bind to the property names, so renaming one breaks them even though the number

@@ -2,12 +2,11 @@ namespace Draritix.Producer.Data
 {
     using Accessors;
     using Draritix.Data;
-    using Draritix.Data.Interfaces;
 
     /// <summary>
     /// Translated texts.
     /// </summary>
-    public class Translations : TranslationsBase
+    public partial class Translations : TranslationsBase
     {
         /// <summary>
         /// Every property in this class follows one pattern: the number passed to

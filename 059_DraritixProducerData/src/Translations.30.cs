@@ -5,7 +5,7 @@ namespace Draritix.Producer.Data
     /// <summary>
     /// Translations of the text and messages of the provider.
     /// </summary>
-    public class Translations : Draritix.Data.TranslationsBase
+    public partial class Translations : Draritix.Data.TranslationsBase
     {
         /// <summary>
         /// Each getter reads its key from the embedded store by numeric offset on every access and

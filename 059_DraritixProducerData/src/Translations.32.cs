@@ -9,7 +9,7 @@ namespace Draritix.Producer.Data
 /// the same text in a loop pay for the two calls every time, so a caller that needs a stable value
 /// for one screen should keep it in a local.
 /// </summary>
-public class Translations : Draritix.Data.TranslationsBase {
+public partial class Translations : Draritix.Data.TranslationsBase {
 /// <summary>
 /// The number is the only thing that ties this property to its text. Renaming the property leaves
 /// the text unchanged. Changing the number can make the property return a different text, or none,

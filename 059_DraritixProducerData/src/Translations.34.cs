@@ -10,7 +10,7 @@ namespace Draritix.Producer.Data
     /// TranslationsBase. The property name is never used at run time, so the name and the key are
     /// linked only by the integer in the getter.
     /// </summary>
-    public class Translations : TranslationsBase
+    public partial class Translations : TranslationsBase
     {
         /// <summary>
         /// The integer passed to ReadString is the only thing that ties this property to its text.

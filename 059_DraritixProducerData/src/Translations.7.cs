@@ -6,7 +6,7 @@ namespace Draritix.Producer.Data
 	/// <summary>
 	/// Vertalingen.
 	/// </summary>
-	public class Translations : TranslationsBase
+	public partial class Translations : TranslationsBase
 	{
 
 /// <summary>

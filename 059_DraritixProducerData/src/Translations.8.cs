@@ -1,6 +1,5 @@
 using Accessors;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 
 namespace Draritix.Producer.Data
 {
@@ -10,7 +9,7 @@ namespace Draritix.Producer.Data
   /// number is what selects the text. Renaming a property leaves the text unchanged, but changing a
   /// number points the property at a different text.
   /// </summary>
-  public class Translations: TranslationsBase
+  public partial class Translations: TranslationsBase
   {
     /// <summary>
     /// Nothing is stored on this class. Every read of a property runs both the reader and the

@@ -9,7 +9,7 @@ namespace Draritix.Producer.Data
     /// a result, so every get reads the key again and looks it up again. Callers that read the same
     /// text many times in a loop may want to keep the result themselves.
     /// </summary>
-    public class Translations : TranslationsBase
+    public partial class Translations : TranslationsBase
     {
         /// <summary>
         /// The number passed to ReadString is the only link between a property and its key, and no

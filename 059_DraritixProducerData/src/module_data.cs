@@ -26,7 +26,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The key is nullable and goes into the filter unchecked, so whatever the filter does
 			// with a null comparison decides which rows this delete removes.
-			Filter filterPart = filter.Add(new Filter(EntityFields.ale_id, CompareOperator.Equal, ale_id));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.ale_id, CompareOperator.Equals, ale_id));			
 			return Delete(filter, false);
 		}
 		
@@ -38,7 +38,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(System.Nullable<decimal> ale_id, FenladexApnLanguagesVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.ale_id, CompareOperator.Equal, ale_id));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.ale_id, CompareOperator.Equals, ale_id));			
 			// The PK filter is the only thing that limits this update, and the method returns the
 			// count reported by Update rather than assuming it is one.
 			return Update(filter, newEntity, false);
@@ -50,7 +50,7 @@ namespace Draritix.Producer.Data
 		public FenladexApnLanguagesVEntity FetchUsingPK(System.Nullable<decimal> ale_id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.ale_id, CompareOperator.Equal, ale_id));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.ale_id, CompareOperator.Equals, ale_id));			
 			// FetchSingle receives only the PK filter, so what comes back when no row matches is
 			// decided by FetchSingle, not by this method.
 			return FetchSingle(filter);
@@ -64,11 +64,11 @@ namespace Draritix.Producer.Data
 		public int DeleteUsingNK(string apn_code, string lge_code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
+			Filter filterPart = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
 			// Both natural-key parts go into the same filter object, so a language record is
 			// identified by the pair of application code and language code, not by either code
 			// alone.
-			Filter filterPart_01 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equal, lge_code));			
+			Filter filterPart_01 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equals, lge_code));			
 			// Only the two natural-key filters are passed to Delete, so the number of rows removed
 			// depends on how many rows share this pair of codes.
 			return Delete(filter, false);
@@ -82,8 +82,8 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string apn_code, string lge_code, FenladexApnLanguagesVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			Filter filterPart_01 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equal, lge_code));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			Filter filterPart_01 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equals, lge_code));			
 			// The caller can check the returned count to see how many rows actually matched the
 			// pair of codes.
 			return Update(filter, newEntity, false);
@@ -95,8 +95,8 @@ namespace Draritix.Producer.Data
 		public FenladexApnLanguagesVEntity FetchUsingNK(string apn_code, string lge_code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			Filter filterPart_01 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equal, lge_code));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			Filter filterPart_01 = filter.Add(new Filter(EntityFields.lge_code, CompareOperator.Equals, lge_code));			
 			// Both code parts must be supplied, and either may be null because neither string is
 			// checked before it goes into the filter.
 			return FetchSingle(filter);
@@ -112,7 +112,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The original system reference is the only condition, so this delete covers every row
 			// that shares the reference.
-			Filter filterPart = filter.Add(new Filter(EntityFields.ale_orig_system_reference, CompareOperator.Equal, ale_orig_system_reference));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.ale_orig_system_reference, CompareOperator.Equals, ale_orig_system_reference));			
 			return Delete(filter, false);
 		}
 		
@@ -124,7 +124,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingUkOrig(string ale_orig_system_reference, FenladexApnLanguagesVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.ale_orig_system_reference, CompareOperator.Equal, ale_orig_system_reference));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.ale_orig_system_reference, CompareOperator.Equals, ale_orig_system_reference));			
 			// The update is limited only by the original system reference, and the returned count
 			// shows how many rows shared it.
 			return Update(filter, newEntity, false);
@@ -136,7 +136,7 @@ namespace Draritix.Producer.Data
 		public FenladexApnLanguagesVEntity FetchUsingUkOrig(string ale_orig_system_reference)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.ale_orig_system_reference, CompareOperator.Equal, ale_orig_system_reference));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.ale_orig_system_reference, CompareOperator.Equals, ale_orig_system_reference));			
 			// This is the third way to look up a language record, after the PK and the natural
 			// key. All three build the same kind of equality filter on different columns.
 			return FetchSingle(filter);
@@ -208,7 +208,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The PK column of picklist records is named plainly id, unlike the prefixed keys of
 			// the other two factories.
-			Filter filterPart = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));			
 			return Delete(filter, false);
 		}
 		
@@ -220,7 +220,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(System.Nullable<decimal> id, FenladexApnPicklistREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));			
 			// Only the id filter limits this update, and the returned count is whatever Update
 			// reports.
 			return Update(filter, newEntity, false);
@@ -232,7 +232,7 @@ namespace Draritix.Producer.Data
 		public FenladexApnPicklistREntity FetchUsingPK(System.Nullable<decimal> id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.id, CompareOperator.Equal, id));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.id, CompareOperator.Equals, id));			
 			// A null id is passed through unchecked, just as the other PK lookups in this file do.
 			return FetchSingle(filter);
 		}
@@ -247,7 +247,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// The picklist natural key is a single code column, so these NK methods take one
 			// string where the other factories take two.
-			Filter filterPart = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));			
 			return Delete(filter, false);
 		}
 		
@@ -259,7 +259,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string code, FenladexApnPicklistREntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));			
 			// The returned count shows how many picklist rows carried this code.
 			return Update(filter, newEntity, false);
 		}
@@ -270,7 +270,7 @@ namespace Draritix.Producer.Data
 		public FenladexApnPicklistREntity FetchUsingNK(string code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.code, CompareOperator.Equal, code));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.code, CompareOperator.Equals, code));			
 			// The lookup is filtered by code alone.
 			return FetchSingle(filter);
 		}
@@ -338,7 +338,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// User records are keyed by aur_id, and a null key goes into the filter as given.
-			Filter filterPart = filter.Add(new Filter(EntityFields.aur_id, CompareOperator.Equal, aur_id));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.aur_id, CompareOperator.Equals, aur_id));			
 			return Delete(filter, false);
 		}
 		
@@ -350,7 +350,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingPK(System.Nullable<decimal> aur_id, FenladexApplicationUsersVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.aur_id, CompareOperator.Equal, aur_id));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.aur_id, CompareOperator.Equals, aur_id));			
 			// Only the aur_id filter limits this update.
 			return Update(filter, newEntity, false);
 		}
@@ -361,7 +361,7 @@ namespace Draritix.Producer.Data
 		public FenladexApplicationUsersVEntity FetchUsingPK(System.Nullable<decimal> aur_id)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.aur_id, CompareOperator.Equal, aur_id));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.aur_id, CompareOperator.Equals, aur_id));			
 			// The fetch is filtered by the PK alone.
 			return FetchSingle(filter);
 		}
@@ -376,8 +376,8 @@ namespace Draritix.Producer.Data
 			FilterObject filter = new FilterObject();
 			// A user is identified by the pair of application code and user code, both added to
 			// the same filter.
-			Filter filterPart = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			Filter filterPart_01 = filter.Add(new Filter(EntityFields.usr_code, CompareOperator.Equal, usr_code));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			Filter filterPart_01 = filter.Add(new Filter(EntityFields.usr_code, CompareOperator.Equals, usr_code));			
 			return Delete(filter, false);
 		}
 		
@@ -389,8 +389,8 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingNK(string apn_code, string usr_code, FenladexApplicationUsersVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			Filter filterPart_01 = filter.Add(new Filter(EntityFields.usr_code, CompareOperator.Equal, usr_code));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			Filter filterPart_01 = filter.Add(new Filter(EntityFields.usr_code, CompareOperator.Equals, usr_code));			
 			// The caller gets the count of updated rows, which depends on how many rows share the
 			// pair of codes.
 			return Update(filter, newEntity, false);
@@ -402,8 +402,8 @@ namespace Draritix.Producer.Data
 		public FenladexApplicationUsersVEntity FetchUsingNK(string apn_code, string usr_code)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equal, apn_code));
-			Filter filterPart_01 = filter.Add(new Filter(EntityFields.usr_code, CompareOperator.Equal, usr_code));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.apn_code, CompareOperator.Equals, apn_code));
+			Filter filterPart_01 = filter.Add(new Filter(EntityFields.usr_code, CompareOperator.Equals, usr_code));			
 			// Both code parts are needed to narrow the lookup to one user within an application.
 			return FetchSingle(filter);
 		}
@@ -417,7 +417,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter = new FilterObject();
 			// Every user row that shares this original system reference is included in the delete.
-			Filter filterPart = filter.Add(new Filter(EntityFields.aur_orig_system_reference, CompareOperator.Equal, aur_orig_system_reference));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.aur_orig_system_reference, CompareOperator.Equals, aur_orig_system_reference));			
 			return Delete(filter, false);
 		}
 		
@@ -429,7 +429,7 @@ namespace Draritix.Producer.Data
 		public int UpdateUsingUkOrig(string aur_orig_system_reference, FenladexApplicationUsersVEntity newEntity)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.aur_orig_system_reference, CompareOperator.Equal, aur_orig_system_reference));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.aur_orig_system_reference, CompareOperator.Equals, aur_orig_system_reference));			
 			// The update is limited by the reference alone.
 			return Update(filter, newEntity, false);
 		}
@@ -440,7 +440,7 @@ namespace Draritix.Producer.Data
 		public FenladexApplicationUsersVEntity FetchUsingUkOrig(string aur_orig_system_reference)
 		{
 			FilterObject filter = new FilterObject();
-			Filter filterPart = filter.Add(new Filter(EntityFields.aur_orig_system_reference, CompareOperator.Equal, aur_orig_system_reference));			
+			Filter filterPart = filter.Add(new Filter(EntityFields.aur_orig_system_reference, CompareOperator.Equals, aur_orig_system_reference));			
 			// The fetch is filtered by the reference alone.
 			return FetchSingle(filter);
 		}

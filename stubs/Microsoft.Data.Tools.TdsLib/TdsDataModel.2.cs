@@ -67,6 +67,9 @@ namespace Microsoft.Data.Tools.TdsLib
         public static ColumnDataInfo NewBitColumn(GlobalState owner, ExecutionOptions executionOptions, string name, bool isNullable = true)
             => Column(name, isNullable ? Type(ColumnDataType.BITN, 1) : Type(ColumnDataType.BIT, 1), isNullable);
 
+        public static ColumnDataInfo NewBitColumn(GlobalState owner, ExecutionOptions executionOptions, TdsVersion tdsVersion, string name, bool isNullable)
+            => NewBitColumn(owner, executionOptions, name, isNullable);
+
         public static ColumnDataInfo NewInt1Column(GlobalState owner, ExecutionOptions executionOptions, string name, bool isNullable = true)
             => Column(name, isNullable ? Type(ColumnDataType.INTN, 1) : Type(ColumnDataType.INT1, 1), isNullable);
 
@@ -78,6 +81,9 @@ namespace Microsoft.Data.Tools.TdsLib
 
         public static ColumnDataInfo NewInt4Column(GlobalState owner, ExecutionOptions executionOptions, string name, bool isNullable = true)
             => Column(name, isNullable ? Type(ColumnDataType.INTN, 4) : Type(ColumnDataType.INT4, 4), isNullable);
+
+        public static ColumnDataInfo NewInt4Column(GlobalState owner, ExecutionOptions executionOptions, TdsVersion tdsVersion, string name, bool isNullable)
+            => NewInt4Column(owner, executionOptions, name, isNullable);
 
         public static ColumnDataInfo NewInt8Column(GlobalState owner, ExecutionOptions executionOptions, string name, bool isNullable = true)
             => Column(name, isNullable ? Type(ColumnDataType.INTN, 8) : Type(ColumnDataType.INT8, 8), isNullable);

@@ -5,7 +5,6 @@ using Draritix.UniversalSQL.Server;
 using Draritix.UniversalSQL.Server.Integration;
 using Draritix.UniversalSQL.Server.Models.Configuration;
 using Draritix.Web.Core;
-using Draritix.Web.Core.Lists;
 using System;
 using System.Text.Json;
 using System.Threading;
@@ -271,7 +270,7 @@ namespace AddressBlocking
             // to the exception after the switch.
             switch (connectResult.Outcome)
             {
-                case ConnectUserTokenOutcome.Success:
+                case ConnectUserTokenOutcome.Issued:
                 {
                     if (!string.IsNullOrEmpty(connectResult.AccessToken))
                     {
@@ -301,7 +300,7 @@ namespace AddressBlocking
                         owner,
                         executionOptions,
                         "itgenahr777",
-                        (tdsServerHelper?.GetTranslator(owner, executionOptions) ?? Helpers.Translations)
+                        (tdsServerHelper?.GetTranslator(owner, executionOptions) ?? (ITranslator)Helpers.Translations)
                             .GetTranslationOfKey(owner, executionOptions, "fenladex_uss_ahr101_user_message"));
                 }
             };
@@ -312,8 +311,7 @@ namespace AddressBlocking
                 owner,
                 executionOptions,
                 "itgenssr600",
-                $"Draritix Connect could not weigh the credentials ('{connectResult.FailureCode}'). Please try again in a few minutes.",
-                attachmentFilePath: userName);
+                $"Draritix Connect could not weigh the credentials ('{connectResult.FailureCode}'). Please try again in a few minutes.");
         }
 
         /// <summary>

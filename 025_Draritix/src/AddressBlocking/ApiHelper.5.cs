@@ -5,8 +5,6 @@ using Draritix.Cloud.Shared;
 using Draritix.Cloud.Shared.Models;
 using Draritix.UniversalSQL.Server.Integration;
 using Draritix.UniversalSQL.Server.Models.Configuration;
-using Draritix.Web.Core.Lists;
-using Draritix.Web.Core.RestCaller;
 
 namespace AddressBlocking;
 

@@ -229,7 +229,7 @@ internal sealed partial class ApiHelper : ICloudClient
                                "API server: logged out.",
                                "itgenahr939",
                                LoggingLevel.Info,
-                               dataGuardTags: LoggingTags.DataGuardTags);
+                               tags: LoggingTags.DataGuardTags);
     }
     catch (Exception ex)
     {
@@ -332,7 +332,7 @@ internal sealed partial class ApiHelper : ICloudClient
                                $"Calling POST '{lsAbsoluteUrl}'.",
                                "itgenahr886",
                                LoggingLevel.Info,
-                               dataGuardTags: LoggingTags.DataGuardTags);
+                               tags: LoggingTags.DataGuardTags);
 
       // No result is wanted here, so int is used as a placeholder type and the response handler
       // just returns 0.
@@ -464,7 +464,7 @@ internal sealed partial class ApiHelper : ICloudClient
                                $"Calling POST '{lsAbsoluteUrl}'.",
                                "itgenahr888",
                                LoggingLevel.Info,
-                               dataGuardTags: LoggingTags.DataGuardTags);
+                               tags: LoggingTags.DataGuardTags);
 
       // This variant always passes false for anonymous access. A user token or server identity is
       // therefore expected.

@@ -121,7 +121,7 @@ internal static class ClientAddressHelper
                     , null
                     , databaseLabel
                     , innerException: null
-                    , noTraceLogging: false, parentActivityGuid: null, ignoreFilters: null);
+                    );
 
                 // The security event must finish before throwing; a failure while recording
                 // propagates instead of the validation error.
@@ -172,7 +172,7 @@ internal static class ClientAddressHelper
                     , null
                     , databaseLabel
                     , innerException: null
-                    , noTraceLogging: false, parentActivityGuid: null, ignoreFilters: null);
+                    );
 
                 await EventRegistrar.RegisterSecurityEvent(owner, executionOptions, serverConfig, tdsServerHelper, manager
                     , userName, false, DateTime.UtcNow, errorCode, userMessage, true, false, userName, false

@@ -12,7 +12,6 @@ using Draritix.Data;
 using Draritix.UniversalSQL.Server;
 using Draritix.UniversalSQL.Server.Integration;
 using Draritix.UniversalSQL.Server.Models.Configuration;
-using Draritix.UniversalSQL.Server.Models.DatabaseConnection;
 
 namespace AddressBlocking
 {
@@ -380,7 +379,7 @@ namespace AddressBlocking
                 // other token parts are set.
                 result = new OAuthToken(owner, executionOptions, dataContainerConnectionInfo.AccessToken, OAuthTokenType.AccessToken, dataContainerConnectionInfo.TokenExpiresUtc, null, null, null, this, null);
 
-                var actionResult = ActionResultStatus.Completed;
+                var actionResult = ActionResultStatus.Successful;
 
                 // Records a successful flow event for this container, holding the token and its
                 // expiry along with the client details from the request.
@@ -492,10 +491,10 @@ namespace AddressBlocking
     /// <param name="baseObject">Query base object in the particular provider.</param>
     /// <param name="actionSql">SQL statement to determine column information of.</param>
     /// <param name="parameters">Parameter definitions used in the statement.</param>
-    public override (ActionResultStatus result, DatabaseColumnDefinitionCollection? columns) GetQueryMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string baseObject, string actionSql, ParameterList? parameters)
+    public override (ActionResultStatus, DatabaseColumnDefinitionCollection?) GetQueryMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string baseObject, string actionSql, ParameterList? parameters)
     {
       // No column metadata is offered. Callers receive Cancelled and a null column collection.
-      return (ActionResultStatus.Cancelled, null);
+      return (ActionResultStatus.Error, null);
     }
   }
 }

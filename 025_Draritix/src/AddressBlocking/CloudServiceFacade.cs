@@ -6,7 +6,6 @@ using Draritix.Cloud.Shared;
 using Draritix.Cloud.Shared.Models;
 using Draritix.UniversalSQL.Server.Integration;
 using Draritix.UniversalSQL.Server.Models.Configuration;
-using Draritix.Web.Core.Lists;
 
 using Microsoft.AspNetCore.Http;
 
@@ -687,9 +686,7 @@ internal static class CloudServiceFacade
           Helpers.Translations.GetTranslationOfKey(globalState, executionOptions, "fenladex_cloud_db_url_not_allowed_par2").FormatSafe(
             urlSegment, "Draritix UniversalSQL Server"),
           Helpers.Translations.GetTranslationOfKey(globalState, executionOptions, "fenladex_cloud_db_url_not_allowed_hint_par1").FormatSafe(
-            Application.DraritixCloud),
-          attemptedValue:
-          urlSegment);
+            Application.DraritixCloud));
     }
 
     try
@@ -815,7 +812,7 @@ internal static class CloudServiceFacade
             messageHint,
             null,
             userErrorMessageNaturalKey,
-            retryable: allRecoverable ? true : null);
+            isRecoverable: allRecoverable ? true : null);
         
         if (allRecoverable)
         {

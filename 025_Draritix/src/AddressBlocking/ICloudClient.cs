@@ -6,7 +6,6 @@ using Draritix.Basics;
 using Draritix.Cloud.Shared.Models;
 using Draritix.UniversalSQL.Server.Integration;
 using Draritix.UniversalSQL.Server.Models.Configuration;
-using Draritix.Web.Core.Lists;
 
 using Microsoft.AspNetCore.Http;
 

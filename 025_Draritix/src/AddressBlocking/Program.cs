@@ -8,6 +8,7 @@ using Draritix.UniversalSQL.Server.Integration;
 using Draritix.UniversalSQL.Server.Models.Configuration;
 
 using Microsoft.Data.Tools.TdsLib.Payloads;
+using RpcRequest = Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest;
 
 namespace AddressBlocking;
 

@@ -74,7 +74,7 @@ internal sealed class SessionIoTracker
     double durationMs = (DateTime.UtcNow - startedAtUtc).TotalMilliseconds;
     // Request size is the SQL text length in characters, for example 120 for a 120-character
     // statement.
-    DataUtility.RegisterSessionIO(owner, executionOptions, sqlExecutionStep, providerManager.SessionGalvoDor, null, providerManager, "READ", startedAtUtc, durationMs, 0, 0, 0, success, sqlText, errorMessage, errorCode, null, sqlText.Length, estimatedSizeBytes, 1, itemCount, null, executionOptions.GetOrAddConcurrentActions(), callerIdentity, null, "UniversalSQLServerData", connectionName, "uss", parameters, null, false, false, false, null, null, ioIndicator, false, SessionIOProtocol.Network(SessionIOProtocolForm.Network, null));
+    DataUtility.RegisterSessionIO(owner, executionOptions, sqlExecutionStep, providerManager.SessionGalvoDor, null, providerManager, "READ", startedAtUtc, durationMs, 0, 0, 0, success, sqlText, errorMessage, errorCode, null, sqlText.Length, estimatedSizeBytes, 1, itemCount, null, executionOptions.GetOrAddConcurrentActions(), callerIdentity, null, "UniversalSQLServerData", connectionName, "uss", parameters, null, false, false, false, null, null, ioIndicator, false, SessionIOProtocol.Network(SessionIOProtocolForm.Tcp, null));
   }
 
   /// <summary>

@@ -48,9 +48,7 @@ internal sealed partial class ApiHelper : ApiBaseClass
                 "itgenahr882",
                 tags: LoggingTags.DataGuardTags,
                 loggingLevel: LoggingLevel.Info,
-                messageCode: systemEventModel.MessageCode,
-                sourceMessageCode: systemEventModel.SourceMessageCode
-            );
+                messageCode: systemEventModel.MessageCode);
 
             // Endpoints are built per call from the user name and encrypted token, so the
             // registration runs under the caller's identity.
@@ -136,10 +134,7 @@ internal sealed partial class ApiHelper : ApiBaseClass
                 "itgenahr880",
                 tags: LoggingTags.DataGuardTags,
                 loggingLevel: LoggingLevel.Info,
-                messageCode: securityEventModel.MessageCode,
-                sourceMessageCode: securityEventModel.SourceMessageCode,
-                success: securityEventModel.Success
-            );
+                messageCode: securityEventModel.MessageCode);
 
             // Built with the caller's user name and token, so the security event is registered on
             // their behalf.

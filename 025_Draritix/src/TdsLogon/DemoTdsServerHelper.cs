@@ -54,7 +54,7 @@ namespace TdsLogon
             DraritixTrace.WriteLine(owner, executionOptions,
                                      $"Valid demo user: {valid}, user name provided '{usernameProvided}' matches: {usernameProvided == demoConfigModel.DemoUserName}, password matches: {passwordProvided == demoConfigModel.DemoUserPassword}.", 
                                      "itgentsr105",
-                                     debugLevel: LoggingLevel.Debug, 
+                                     loggingLevel: LoggingLevel.Debug, 
                                      tags: LoggingTags.UniversalSqlServerTags);
             
             return Task.FromResult(valid);
@@ -99,12 +99,12 @@ namespace TdsLogon
         /// <summary>
         /// Returns the selected database.
         /// </summary>
-        protected override Task<(SerializableDatabase database, CredentialsContainer credentialsContainer, DatabaseConnectionInfo connectionInfo, (string name, string value)[] properties)> GetDatabase(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager, string serverHostName, string databaseServerName, string databaseName)
+        protected override Task<(SerializableDatabase, CredentialsContainer, DatabaseConnectionInfo, (string, string)[])> GetDatabase(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager, string serverHostName, string databaseServerName, string databaseName)
         {
             DraritixTrace.WriteLine(owner, executionOptions,
                                      $"Use dummy database since configured in demo mode.", 
                                      "itgentsr051",
-                                     debugLevel: LoggingLevel.Debug, 
+                                     loggingLevel: LoggingLevel.Debug, 
                                      tags: LoggingTags.UniversalSqlServerTags);
 
             // A fresh Guid on every call means each logon gets its own database identity. The

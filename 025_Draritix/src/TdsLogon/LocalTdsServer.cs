@@ -16,13 +16,12 @@ using Draritix.UniversalSQL.Server.Integration;
 using Draritix.UniversalSQL.Server.Models.Configuration;
 using Draritix.UniversalSQL.Server.Statistics;
 using Draritix.Data.OAuth;
-using Draritix.Data.Providers.OAuth;
 
 namespace TdsLogon
 {
     /// <summary>
     /// Logon handler that checks credentials against the local configuration's user list and
-    /// resolves the target among the published databases in StaticContext.A.
+    /// resolves the target among the published databases in StaticContext.definedDatabases.
     /// </summary>
     internal class LocalTdsServer: TdsServerHelper
     {
@@ -163,7 +162,7 @@ namespace TdsLogon
                         string databaseServerName,
                         string databaseName)
         {
-            var published = StaticContext.A;
+            var published = StaticContext.definedDatabases;
 
             // A null collection and an empty one get different messages, so the two cases can be
             // told apart in the logs.
@@ -238,7 +237,6 @@ namespace TdsLogon
                     owner, executionOptions,
                     $"No database is published under the server name '{databaseServerName}' or the database name '{databaseName}' on server '{serverHostName}', so the logon is refused.",
                     "itgentsr227", LoggingLevel.Warning,
-                    catalogName: databaseServerName,
                     tags: LoggingTags.UniversalSqlServerTags);
 
                 return null;
@@ -248,7 +246,6 @@ namespace TdsLogon
                 owner, executionOptions,
                 $"The logon lands in database '{resolved.Name}', matched on {matched}.",
                 "itgentsr234", LoggingLevel.Debug,
-                catalogName: resolved.Name,
                 tags: LoggingTags.UniversalSqlServerTags);
 
             // An empty name is returned but not recorded as the user's requested database.
@@ -293,7 +290,6 @@ namespace TdsLogon
                             owner, executionOptions,
                             $"The logon lands in database '{tdsServerDatabase.Name}' of published database '{resolvedByConfiguration.Name}'.",
                             "itgentsr238", LoggingLevel.Debug,
-                            catalogName: tdsServerDatabase.Name,
                             tags: LoggingTags.UniversalSqlServerTags);
 
                         return tdsServerDatabase.Name;
@@ -308,7 +304,7 @@ namespace TdsLogon
         private static (SerializableDatabase? Database, string Matched) ActivePublished(string databaseServerName,
             string? databaseName)
         {
-            if (StaticContext.A == null || !StaticContext.A.Any())
+            if (StaticContext.definedDatabases == null || !StaticContext.definedDatabases.Any())
             {
                 return (null, "nothing published");
             }
@@ -316,7 +312,7 @@ namespace TdsLogon
             // Names are compared case-insensitively; with duplicates, the first in publication
             // order wins.
             List<SerializableDatabase> matches =
-                StaticContext.A.Where(e => string.Equals(e.Name, databaseServerName,
+                StaticContext.definedDatabases.Where(e => string.Equals(e.Name, databaseServerName,
                                                          StringComparison.OrdinalIgnoreCase
                                              ))
                              .ToList();
@@ -327,7 +323,7 @@ namespace TdsLogon
                 !string.Equals(databaseName, "master", StringComparison.OrdinalIgnoreCase))
             {
                 matches =
-                    StaticContext.A.Where(e => string.Equals(e.Name, databaseName,
+                    StaticContext.definedDatabases.Where(e => string.Equals(e.Name, databaseName,
                                                              StringComparison.OrdinalIgnoreCase
                                                  ))
                                  .ToList();
@@ -340,7 +336,7 @@ namespace TdsLogon
                 if (string.IsNullOrEmpty(databaseName) ||
                     string.Equals(databaseName, "master", StringComparison.OrdinalIgnoreCase))
                 {
-                    matches = StaticContext.A.Take(1)
+                    matches = StaticContext.definedDatabases.Take(1)
                                            .ToList();
                     matched = "first published database, since the client named none";
                 }

@@ -9,10 +9,12 @@ using Draritix.Data.Providers.Odbc;
 using Draritix.Data.Providers.Oracle;
 using Draritix.Data.Providers.PostgreSql;
 using Draritix.Data.Providers.Script;
+using Draritix.Data.Providers.Swagger.BigData;
 using Draritix.Data.Providers.SqlServer;
 using Draritix.Data.Providers.Swift;
 using Draritix.Data.Providers.UniversalSqlMsTds;
 using Draritix.Data.Providers.UniversalSqlPostgreSql;
+using Draritix.Data.Providers.XmlAuditFile;
 using System;
 using System.Collections.Generic;
 
@@ -29,6 +31,7 @@ public static class Providers
     /// </summary>
     private static readonly Dictionary<string, Type> ProviderTypes = new Dictionary<string, Type>
     {
+        ["BigDataJson"] = typeof(SwaggerBigDataFileProvider),
         ["Dummy"] = typeof(DummyProvider),
         ["IbmDb2Udb"] = typeof(IbmDb2Provider),
         ["InMemoryStorage"] = typeof(InMemoryStorageProvider),
@@ -43,6 +46,7 @@ public static class Providers
         ["UniversalSqlMsTds"] = typeof(UniversalSqlMsTdsProvider),
         ["UniversalSqlMySql"] = typeof(UniversalSqlMySqlProvider),
         ["UniversalSqlPostgreSql"] = typeof(UniversalSqlPostgreSqlProvider),
+        ["Xaa31"] = typeof(Xaa31Provider),
     };
 
     /// <summary>

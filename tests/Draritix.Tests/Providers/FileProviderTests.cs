@@ -1,6 +1,7 @@
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers.Swift;
+using Draritix.Data.Providers.XmlAuditFile;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace Draritix.Tests.Providers;
@@ -44,7 +45,7 @@ public class FileProviderTests
     /// Registers the provider by name and instantiates it as the program does, and gives it what its open gives after the
     /// licence check.
     /// </summary>
-    private static IConnectionDataProvider OpenBehindLicenceCheck(string name, Type type, Dictionary<string, object> settings)
+    internal static IConnectionDataProvider OpenBehindLicenceCheck(string name, Type type, Dictionary<string, object> settings)
     {
         var connectionManager = new ConnectionManager(owner, executionOptions);
         connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { [name] = type }));
@@ -161,5 +162,120 @@ public class FileProviderTests
 
         var noStatement = Assert.ThrowsExactly<DraritixSqlException>(() => ReadMt940("BankStatements", ":25:NL12RABO0123456789 EUR\r\n"));
         Assert.AreEqual("itgensmo026", noStatement.MessageCode);
+    }
+}
+
+/// <summary>
+/// The XML audit file provider of point of sale systems (XAA 3.1): its tables are the elements of the audit files in its
+/// directories, with the columns that its schema gives; a select reads them after its licence check.
+/// </summary>
+[TestClass]
+public class XmlAuditFileProviderTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(XmlAuditFileProviderTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(XmlAuditFileProviderTests));
+
+    private const string AuditFile =
+        "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" +
+        "<auditfile xmlns=\"http://www.auditfiles.nl/XAA/3.1\">\n" +
+        "  <header><fiscalYear>2017</fiscalYear><startDate>2017-01-01</startDate><curCode>EUR</curCode></header>\n" +
+        "  <company><companyIdent>12345678</companyIdent><companyName>Bakery</companyName>\n" +
+        "    <articles><article><artID>A1</artID><artDesc>Bread</artDesc></article><article><artID>A2</artID><artDesc>Cake</artDesc></article></articles>\n" +
+        "    <location><locationID>L1</locationID><cashregister><registerID>R1</registerID>\n" +
+        "      <cashtransaction><transID>T1</transID><transAmnt>4.50</transAmnt><transDate>2017-03-01</transDate>\n" +
+        "        <ctLine><lineID>1</lineID><artID>A1</artID><qnt>2</qnt><lineAmnt>3.00</lineAmnt></ctLine>\n" +
+        "        <ctLine><lineID>2</lineID><artID>A2</artID><qnt>1</qnt><lineAmnt>1.50</lineAmnt></ctLine></cashtransaction>\n" +
+        "      <cashtransaction><transID>T2</transID><transAmnt>{0}</transAmnt><transDate>2017-03-02</transDate>\n" +
+        "        <ctLine><lineID>1</lineID><artID>A2</artID><qnt>3</qnt><lineAmnt>4.50</lineAmnt></ctLine></cashtransaction>\n" +
+        "    </cashregister></location></company>\n" +
+        "</auditfile>\n";
+
+    /// <summary>
+    /// The XAA 3.1 provider with the read of its select after the licence check: the columns of the table from its schema,
+    /// then the rows from the files. Its open marks it opened before the steps after opening.
+    /// </summary>
+    private sealed class AuditFileProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        : Xaa31Provider(owner, executionOptions, sqlExecutionStep)
+    {
+        protected override void OnAfterOpenInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string context)
+        {
+            IsOpened = true;
+            base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep, context);
+        }
+
+        public (XmlDatabaseColumnDefinitionCollection, PartitionData[]) Read(XmlObjectDefinition objectDefinition)
+        {
+            XmlDatabaseColumnDefinitionCollection fields = GetFieldsForCollectionType(owner, executionOptions, null, GetXmlSchema(owner, executionOptions, null, objectDefinition), objectDefinition);
+
+            return (fields, FetchData(owner, executionOptions, null, objectDefinition.Topic, objectDefinition.TableName, objectDefinition, new QueryObject(), fields, null));
+        }
+    }
+
+    /// <summary>
+    /// The rows of the table read from an audit file that the test writes, each as its values by column name.
+    /// </summary>
+    private static List<Dictionary<string, object>> ReadAuditFile(string tableName, string transactionAmount = "4.50")
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-xaa").FullName;
+
+        try
+        {
+            File.WriteAllText(Path.Combine(folder, "pos.xaa"), string.Format(AuditFile, transactionAmount));
+
+            var provider = (AuditFileProvider)FileProviderTests.OpenBehindLicenceCheck("Xaa31", typeof(AuditFileProvider), new Dictionary<string, object> { ["directories"] = folder });
+
+            var objectDefinition = (XmlObjectDefinition)provider.GetObjectMetadata(owner, executionOptions, null, tableName, true).Item2.Values.Single();
+            (XmlDatabaseColumnDefinitionCollection fields, PartitionData[] partitions) = provider.Read(objectDefinition);
+
+            return partitions
+                .SelectMany(c => c.Data.ToBlockingEnumerable())
+                .Select(row => fields.Fields.ToDictionary(c => c.Name, c => row[c.Position]))
+                .ToList();
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+
+    /// <summary>
+    /// Each element at the path of a table is a row, with the values of its child elements.
+    /// </summary>
+    [TestMethod]
+    public void AuditFileServesTheElementsOfATable()
+    {
+        List<Dictionary<string, object>> articles = ReadAuditFile("Articles");
+
+        Assert.AreEqual(2, articles.Count);
+        Assert.AreEqual("A1", articles[0]["artID"]);
+        Assert.AreEqual("Cake", articles[1]["artDesc"]);
+    }
+
+    /// <summary>
+    /// The rows of a nested table carry the values of the element they stand in, typed as the schema gives them.
+    /// </summary>
+    [TestMethod]
+    public void NestedRowsCarryTheValuesOfTheirOwnParent()
+    {
+        List<Dictionary<string, object>> lines = ReadAuditFile("LocationCashRegisterCashTransactionLines");
+        string transaction = lines[0].Keys.Single(c => c.EndsWith("cashtransaction_transID"));
+
+        Assert.AreEqual(3, lines.Count);
+        Assert.AreEqual(2m, lines[0]["qnt"]);
+        Assert.AreEqual("T1", lines[1][transaction]);
+        Assert.AreEqual("T2", lines[2][transaction]);
+        Assert.AreEqual(new DateTime(2017, 3, 2), lines[2][lines[0].Keys.Single(c => c.EndsWith("cashtransaction_transDate"))]);
+    }
+
+    /// <summary>
+    /// A value that is not of the type of its column fails the read with its column.
+    /// </summary>
+    [TestMethod]
+    public void ValueOfAnotherTypeIsRefused()
+    {
+        var refused = Assert.ThrowsExactly<ValidationException>(() => ReadAuditFile("LocationCashRegisterCashTransactions", "four"));
+
+        Assert.AreEqual("itgenxml199", refused.MessageCode);
+        StringAssert.Contains(refused.Message, "transAmnt");
     }
 }

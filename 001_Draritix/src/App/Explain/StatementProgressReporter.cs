@@ -84,10 +84,10 @@ namespace App.Explain
                 null,
                 null,
                 null,
-                SqlExecutionStepKind.Execution)
+                SqlExecutionStepKind.Statement)
             {
                 // Gathers the rows processed by the computing producers.
-                RowTap = new ProgressRowTap(owner, parameters)
+                RowTap = new ProgressRowTap(owner, parameters, new Draritix.Data.ProgressRowFormatter())
             };
         }
         /// <summary>
@@ -156,7 +156,7 @@ namespace App.Explain
             {
                 // The snapshot is read outside the lock, so a slow read does not block Dispose
                 // from marking the reporter disposed.
-                var snapshot = snapshotReader.Read(owner, executionOptions, root, logicalName, startedUtc, completed ? DateTime.UtcNow : null);
+                var snapshot = snapshotReader.Read(owner, executionOptions, root, logicalName, startedUtc, completed ? DateTime.UtcNow : null, null);
                 var message = FormatProgress(snapshot, completed, completed ? rowsReturnedTotal : null);
                 lock (syncRoot)
                 {
@@ -262,21 +262,21 @@ namespace App.Explain
                 Int64 rowsOut = node.RowsOut ?? 0;
                 switch (node.Kind)
                 {
-                    case ProgressOperatorKind.CountingProducer:
-                    case ProgressOperatorKind.ComputingProducer:
+                    case ProgressOperatorKind.TableRead:
+                    case ProgressOperatorKind.TableFunction:
                         // These producers read the rows, and they work on the rows being read themselves.
                         rowsRead += rowsOut;
                         // One row from these producers counts toward both totals, so 10 rows out
                         // adds 10 to each.
                         rowsProcessed += rowsOut;
                         break;
-                    case ProgressOperatorKind.Producer:
+                    case ProgressOperatorKind.ResultSet:
                         // The rows of a labelled producer are being read, and the producer is working on a computing producer.
                         break;
-                    case ProgressOperatorKind.RenamingPipe:
+                    case ProgressOperatorKind.Projection:
                         // The rows of a renaming operator are being read by the producer below it.
                         break;
-                    case ProgressOperatorKind.TransparentWrapper:
+                    case ProgressOperatorKind.Statement:
                         break;
                     default:
                         // All other operators work on the rows being read themselves.

@@ -46,21 +46,21 @@ namespace App.Discretion
 
                         if (!string.IsNullOrEmpty(endPartOfPath))
                         {
-                            result = ToCamelCaseName(endPartOfPath);
+                            result = ToCamelCaseName(endPartOfPath, owner, executionOptions);
                         }
                         else
                         {
-                            result = ToCamelCaseName(tag);
+                            result = ToCamelCaseName(tag, owner, executionOptions);
                         }
                     }
                     else
                     {
-                        result = ToCamelCaseName(tag);
+                        result = ToCamelCaseName(tag, owner, executionOptions);
                     }
                 }
                 else
                 {
-                    result = ToCamelCaseName(tag);
+                    result = ToCamelCaseName(tag, owner, executionOptions);
                 }
             }
             else
@@ -98,7 +98,7 @@ namespace App.Discretion
             return (value, format);
         }
 
-        public static (JsonObjectType, string?) GetPropertyTypeAndFormat(GlobalState owner, ExecutionOptions executionOptions, JsonSchemaProperty swaggerParameter)
+        public static (JsonObjectType type, string? format) GetPropertyTypeAndFormat(GlobalState owner, ExecutionOptions executionOptions, JsonSchemaProperty swaggerParameter)
         {
             JsonObjectType value;
             string? format;
@@ -125,7 +125,7 @@ namespace App.Discretion
             return (value, format);
         }
 
-        public static (JsonObjectType, string?) GetSchemaTypeAndFormat(GlobalState owner, ExecutionOptions executionOptions, JsonSchema jsonSchema)
+        public static (JsonObjectType type, string? format) GetSchemaTypeAndFormat(GlobalState owner, ExecutionOptions executionOptions, JsonSchema jsonSchema)
         {
             JsonObjectType value;
             string? format;
@@ -247,17 +247,11 @@ namespace App.Discretion
                                             operationDescription,
                                             result,
                                             parameterName,
-                                            propertyValueInfo.Name,
-                                            propertyValueInfo.Description,
-                                            propertyValuePropertyTyp,
-                                            propertyValueFormat,
+                                            MapSwaggerType(owner, executionOptions, propertyValuePropertyTyp, propertyValueFormat, "itgensgr215", entityName, parameterName, helper.Name),
                                             propertyValueInfo.IsRequired,
                                             propertyValueInfo.Default,
-                                            propertyValueInfo.ActualTypeSchema,
-                                            propertyValueInfo.Id,
-                                            propertyValueInfo.Type,
-                                            propertyValueInfo.Xml,
-                                            propertyValueInfo);
+                                            propertyValueInfo.Description,
+                                            propertyValueInfo.Name);
                                     }
                                 }
 
@@ -287,17 +281,11 @@ namespace App.Discretion
                                     operationDescription,
                                     result,
                                     parameterName,
-                                    topParameter.Name,
-                                    topParameter.Description,
-                                    parameterPropertyType,
-                                    parameterFormat,
+                                    MapSwaggerType(owner, executionOptions, parameterPropertyType, parameterFormat, "itgensgr215", entityName, parameterName, helper.Name),
                                     topParameter.IsRequired,
                                     topParameter.Default,
-                                    topParameter.ActualTypeSchema,
-                                    topParameter.Id,
-                                    topParameter.Type,
-                                    topParameter.Xml,
-                                    topParameter);
+                                    topParameter.Description,
+                                    topParameter.Name);
                             }
                         }
                         catch (Exception ex)

@@ -123,7 +123,7 @@ internal static partial class SwaggerSchemaImporter
         {
           parentFullPathParts3 =
             [
-              .. parentFullPathParts.Concat(jsonPathPart)
+              .. parentFullPathParts.Append(jsonPathPart)
             ];
         }
         else
@@ -289,7 +289,7 @@ internal static partial class SwaggerSchemaImporter
         {
           parentFullPathParts3 = 
             [
-              ..parentFullPathParts.Concat(propertyName)
+              ..parentFullPathParts.Append(propertyName)
             ];
         }
         else
@@ -427,7 +427,7 @@ internal static partial class SwaggerSchemaImporter
                   null,
                   null,
                   jsonPath,
-                  DataFormat.Json,
+                  null,
                   jsonSchemaProperty.Title,
                   null,
                   null,

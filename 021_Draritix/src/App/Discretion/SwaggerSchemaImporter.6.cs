@@ -180,8 +180,8 @@ namespace App.Discretion
                                     sqlExecutionStep, null,
                                     parameters,
                                     parameterName,
-                                    description: description,
-                                    !required, schema.Default, schema.Description, fieldPath: result);
+                                    description,
+                                    !required, schema.Default, schema.Description, result);
 
                                 processedFieldPaths.Add(result);
                             }
@@ -368,9 +368,9 @@ namespace App.Discretion
                                         state, executionOptions,
                                         sqlExecutionStep, null,
                                         parameters,
-                                        name: nameCalculated,
-                                        description: description,
-                                        !required, schema.Default, schema.Description, fieldPath: result);
+                                        nameCalculated,
+                                        description,
+                                        !required, schema.Default, schema.Description, result);
 
                                     processedFieldPaths.Add(result);
                                 }
@@ -452,8 +452,8 @@ namespace App.Discretion
                                         sqlExecutionStep, null,
                                         parameters,
                                         parameterName,
-                                        description: description,
-                                        !required, schema.Default, schema.Description, fieldPath: result);
+                                        description,
+                                        !required, schema.Default, schema.Description, result);
                                 }
 
                                 break;

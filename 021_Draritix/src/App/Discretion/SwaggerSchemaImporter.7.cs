@@ -110,7 +110,7 @@ namespace App.Discretion
                         string[] actualFullPathParts;
                         if (parentFullPathParts != null)
                         {
-                            actualFullPathParts = parentFullPathParts.Concat(pathPart).ToArray();
+                            actualFullPathParts = parentFullPathParts.Append(pathPart).ToArray();
                         }
                         else
                         {
@@ -230,7 +230,7 @@ namespace App.Discretion
                         string[] actualFullPathParts;
                         if (parentFullPathParts != null)
                         {
-                            actualFullPathParts = parentFullPathParts.Concat(propertyName).ToArray();
+                            actualFullPathParts = parentFullPathParts.Append(propertyName).ToArray();
                         }
                         else
                         {

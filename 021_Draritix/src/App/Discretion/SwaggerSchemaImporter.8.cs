@@ -288,11 +288,11 @@ namespace App.Discretion
         private static HashSet<string> FunctionNames = new HashSet<string>();
         private static HashSet<string> KeywordNames = new HashSet<string>();
 
-        private static string ToCamelCaseName(string name, ref FlattenState state)
+        private static string ToCamelCaseName(string name, GlobalState owner, ExecutionOptions executionOptions)
         {
             // Hyphen, underscore, ampersand and space all count as word breaks for the camel-case
             // name.
-            return name.GetCamelCaseName(state.owner, state.executionOptions, new[] { '-', '_', '&', ' ' });
+            return name.GetCamelCaseName(owner, executionOptions, new[] { '-', '_', '&', ' ' });
         }
 
         /// <summary>

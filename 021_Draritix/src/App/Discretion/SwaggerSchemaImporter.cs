@@ -22,18 +22,6 @@ internal static partial class SwaggerSchemaImporter
     private const int TOP_SKIP_MAX = 100;
     private const int TOP_MAX_ROWS = 500;
 
-    // Dictionary key for the table function parameter with the partition.
-    public const string PartitionCodeColumn = "partition_code";
-    public const string PartitionNameColumn = "partition_name";
-
-    public const string DocumentType = "DOCUMENT";
-    public const string TextType = "TEXT";
-    public const string CsvType = "CSV";
-    public const string XmlType = "XML";
-    public const string ImageType = "IMAGE";
-    public const string ResultType = "RESULT";
-
-    public const string ArrayPathSuffix = "[*]";
 
     /// <summary>
     /// Register a data container in the metadata.
@@ -148,13 +136,15 @@ internal static partial class SwaggerSchemaImporter
                             //
                             try
                             {
-                                TableFunctionParameterList? tableFunctionParameters = GetTableFunctionParameters(
+                                TableFunctionParameterList? tableFunctionParameters = BuildTableFunctionParameters(
                                     owner,
                                     executionOptions,
                                     sqlExecutionStep,
                                     helper,
                                     swaggerOperationGroup.Name,
-                                    selectOperation);
+                                    selectOperation,
+                                    null,
+                                    null);
 
                                 // A select operation with parameters becomes a table function
                                 // instead of a plain table.
@@ -243,7 +233,7 @@ internal static partial class SwaggerSchemaImporter
                                         // The search for object definitions in the response schema
                                         // is limited to 5 levels of nesting.
                                         var objectDefinitionPathsReturnedInJson =
-                                            GetSchemaTypeOfJsonSchema(
+                                            CollectObjectDefinitionPaths(
                                                 owner,
                                                 executionOptions,
                                                 helper,
@@ -312,7 +302,8 @@ internal static partial class SwaggerSchemaImporter
                                                             multipleResponseCodesPerOperation
                                                                 ? currentResponseContentType
                                                                 : null,
-                                                            currentSchemaName);
+                                                            currentSchemaName,
+                                                            null);
                                                 }
                                                 else
                                                 {
@@ -421,7 +412,7 @@ internal static partial class SwaggerSchemaImporter
                                                         counter++;
                                                     }
 
-                                                    var objectDefinition = AddObjectDefinition(
+                                                    var objectDefinition = CreateObjectDefinition(
                                                         owner,
                                                         executionOptions,
                                                         sqlExecutionStep,
@@ -437,7 +428,7 @@ internal static partial class SwaggerSchemaImporter
                                                         null,
                                                         isPartitionSpecific,
                                                         null,
-                                                        ODataFieldSelectionMethod.NONE,
+                                                        ODataFieldSelectionMethod.NotAllowed,
                                                         null,
                                                         GenericProvider.STATIC_AVG_LATENCY_MS,
                                                         GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
@@ -504,9 +495,9 @@ internal static partial class SwaggerSchemaImporter
                                                             swaggerObjectDefinitionPath.ObjectBasePath,
                                                             swaggerObjectDefinitionPath.BasePath,
                                                             maximumJsonPathLevel,
-                                                            changeBasePath: false,
+                                                            false,
                                                             helper.AddParentFieldsOnNestedTables,
-                                                            addedParents: []);
+                                                            []);
                                                     }
 
                                                     // A table needs at least one column, so fallback
@@ -514,7 +505,7 @@ internal static partial class SwaggerSchemaImporter
                                                     if (fields.Count == 0)
                                                     {
                                                         // Fix schema definition with fixed result values, but no result schema defined.
-                                                        List<string>? contentTypes = GetContentTypes(selectOperation);
+                                                        List<string>? contentTypes = GetResponseContentTypes(selectOperation);
 
                                                         // Every content type must look like two words of 3
                                                         // to 6 letters each; only then is a single plain
@@ -541,7 +532,7 @@ internal static partial class SwaggerSchemaImporter
                                                         {
                                                             // Fixes certain APIs that don't provide a response schema and additionally a content type that doesn't match [char]+ [char]+.
                                                             //
-                                                            List<string>? supportedContentTypes = GetContentTypes(objectDefinition.SelectOperation);
+                                                            List<string>? supportedContentTypes = GetResponseContentTypes(objectDefinition.SelectOperation);
 
                                                             bool isTextContentType = supportedContentTypes?.Contains("text/plain") is true;
                                                             bool isDocumentContentType  = supportedContentTypes?.Contains("application/pdf") is true || supportedContentTypes?.Contains("application/octet-stream") is true;
@@ -591,7 +582,7 @@ internal static partial class SwaggerSchemaImporter
                                                                     "DUMMY",
                                                                     "string",
                                                                     false,
-                                                                    getValueMethod: (sgwtxt, row) => "X",
+                                                                    getValueMethod: (sgwtxt, _, _, _, _, _, _, row, _, _) => "X",
                                                                     maximumLength: 1,
                                                                     description:
                                                                     "Default column added since the specification specifies that no data is returned.");
@@ -623,8 +614,7 @@ internal static partial class SwaggerSchemaImporter
                                                                 $"{helper.PartitionCodeColumnName}",
                                                                 "string",
                                                                 false,
-                                                                xtraKey: null,
-                                                                getValueMethod: (sgwtxt, row) => helper.PartitionCode,
+                                                                getValueMethod: (sgwtxt, _, _, _, _, _, information, row, _, _) => GetAdditionalResultValue(information, "partition_code"),
                                                                 maximumLength:
                                                                 helper.PartitionCodeMaximumLength,
                                                                 description:
@@ -643,9 +633,8 @@ internal static partial class SwaggerSchemaImporter
                                                                     $"{helper.PartitionNameColumnName}",
                                                                     "string",
                                                                     false,
-                                                                    xtraKey: null,
-                                                                    getValueMethod: (sgwtxt, row) =>
-                                                                        helper.PartitionName,
+                                                                    getValueMethod: (sgwtxt, _, _, _, _, _, information, row, _, _) =>
+                                                                        GetAdditionalResultValue(information, "partition_name"),
                                                                     maximumLength:
                                                                     helper.PartitionNameMaximumLength,
                                                                     description: "Name of the partition.");
@@ -681,7 +670,7 @@ internal static partial class SwaggerSchemaImporter
                                                     // writes are turned off.
                                                     if (objectDefinition.TableType == "tablefunction" &&
                                                         objectDefinition.TableFunctionParameters?.Any(
-                                                            parameter => parameter.Mandatory) is true)
+                                                            parameter => parameter.IsPresenceRequired) is true)
                                                     {
                                                         canInsert = false;
                                                         canUpdate = false;
@@ -767,9 +756,9 @@ internal static partial class SwaggerSchemaImporter
                                                 // exception is rethrown, so the final error carries
                                                 // table, response, entity, schema and document
                                                 // details together.
-                                                criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-table-name", tableName);
-                                                criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-schema-name", currentSchemaName);
-                                                criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-table-name-premapping", tableNamePreMapping);
+                                                criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-table-name", tableName);
+                                                criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-schema-name", currentSchemaName);
+                                                criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-table-name-premapping", tableNamePreMapping);
 
                                                 throw;
                                             }
@@ -777,9 +766,9 @@ internal static partial class SwaggerSchemaImporter
                                     }
                                     catch (Exception criErr)
                                     {
-                                        criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-status-code", statusCode);
-                                        criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-response-content-type", currentResponseContentType);
-                                        criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-response-path", openApiResponse?.DocumentPath);
+                                        criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-status-code", statusCode);
+                                        criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-response-content-type", currentResponseContentType);
+                                        criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-response-path", openApiResponse?.DocumentPath);
 
                                         throw;
                                     }
@@ -787,8 +776,8 @@ internal static partial class SwaggerSchemaImporter
                             }
                             catch (Exception criErr)
                             {
-                                criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-url", selectOperationUrlAsKey);
-                                criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-entity-name", swaggerOperationGroup.Name);
+                                criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-url", selectOperationUrlAsKey);
+                                criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-entity-name", swaggerOperationGroup.Name);
 
                                 // With a limit of zero any entity error stops the import at once.
                                 if (helper.SwaggerMaxmimumNumberEntitiesIgnoredDueToSpecificationError == 0)
@@ -861,7 +850,7 @@ internal static partial class SwaggerSchemaImporter
                     }
                     catch (Exception criErr)
                     {
-                        criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-name", schemaName);
+                        criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-name", schemaName);
 
                         throw;
                     }
@@ -1005,7 +994,7 @@ internal static partial class SwaggerSchemaImporter
                                         if (columns.Count == 0)
                                         {
                                             // Fix schema definition with fixed result values, but no result schema defined.
-                                            List<string>? contentTypes = GetContentTypes(openApiOperationDescription);
+                                            List<string>? contentTypes = GetResponseContentTypes(openApiOperationDescription);
 
                                             if (contentTypes?.Any() is true &&
                                                 contentTypes.All(type => new Regex("[a-zA-Z]{3,6} [a-zA-Z]{3,6}").IsMatch(type)))
@@ -1025,7 +1014,7 @@ internal static partial class SwaggerSchemaImporter
                                             {
                                                 // Fixes certain APIs that don't provide a response schema and additionally a content type that doesn't match [char]+ [char]+.
                                                 //
-                                                List<string>? supportedContentTypes = GetContentTypes(openApiOperationDescription);
+                                                List<string>? supportedContentTypes = GetResponseContentTypes(openApiOperationDescription);
 
                                                 bool isTextContentType = supportedContentTypes?.Contains("text/plain") is true;
                                                 bool isDocumentContentType = supportedContentTypes?.Contains("application/pdf") is true || supportedContentTypes?.Contains("application/octet-stream") is true;
@@ -1072,7 +1061,7 @@ internal static partial class SwaggerSchemaImporter
                                                         "DUMMY",
                                                         "string",
                                                         false,
-                                                        getValueMethod: (sgwtxt, row) => "X",
+                                                        getValueMethod: (sgwtxt, _, _, _, _, _, _, row, _, _) => "X",
                                                         maximumLength: 1,
                                                         description:
                                                         "Default column added since the specification specifies that no data is returned.");
@@ -1082,13 +1071,14 @@ internal static partial class SwaggerSchemaImporter
 
                                         // The "p_" prefix keeps function parameter names apart
                                         // from the result column names.
-                                        TableFunctionParameterList? parameters = GetTableFunctionParameters(
+                                        TableFunctionParameterList? parameters = BuildTableFunctionParameters(
                                             owner,
                                             executionOptions,
                                             sqlExecutionStep,
                                             helper,
                                             packageName,
                                             openApiOperationDescription,
+                                            "p_",
                                             "p_");
 
                                         // Create a PSQL function for the Swagger operation.
@@ -1124,8 +1114,8 @@ internal static partial class SwaggerSchemaImporter
                                 }
                                 catch (Exception criErr)
                                 {
-                                    criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-function", psqlFunctionName);
-                                    criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-function-original", psqlFunctionNameOriginal);
+                                    criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-function", psqlFunctionName);
+                                    criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-function-original", psqlFunctionNameOriginal);
 
                                     throw;
                                 }
@@ -1165,8 +1155,8 @@ internal static partial class SwaggerSchemaImporter
                         }
                         catch (Exception criErr)
                         {
-                            criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-operation-key", operationsKeyNormalized);
-                            criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-schema-default-package", packageName);
+                            criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-operation-key", operationsKeyNormalized);
+                            criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-schema-default-package", packageName);
 
                             // As with entities, a limit of zero makes any package error stop the
                             // import.
@@ -1241,15 +1231,15 @@ internal static partial class SwaggerSchemaImporter
             {
                 // Document identity is attached last, so every error from this specification names
                 // the document it came from.
-                criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-swagger", swaggerDocument.Swagger);
-                criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-base-url", swaggerDocument.BaseUrl);
-                criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-type", swaggerDocument.SchemaType);
-                criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-open-api", swaggerDocument.OpenApi);
+                criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-swagger", swaggerDocument.Swagger);
+                criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-base-url", swaggerDocument.BaseUrl);
+                criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-type", swaggerDocument.SchemaType);
+                criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-open-api", swaggerDocument.OpenApi);
 
                 if (swaggerDocument.Info is not null)
                 {
-                    criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-info-version", swaggerDocument.Info.Version);
-                    criErr.Data.AddOrKeep(owner, executionOptions, "draritix-swagger-info-title", swaggerDocument.Info.Title);
+                    criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-info-version", swaggerDocument.Info.Version);
+                    criErr.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-info-title", swaggerDocument.Info.Title);
                 }
 
                 throw;

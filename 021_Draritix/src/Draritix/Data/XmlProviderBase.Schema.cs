@@ -75,6 +75,41 @@ public abstract partial class XmlProviderBase
     public abstract XmlSchema GetXmlSchema(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, XmlObjectDefinition xmlObjectDefinition);
 
     /// <summary>
+    /// The namespace of the XML data, bound to <see cref="TopLevelDefaultNamespacePrefix"/>.
+    /// </summary>
+    protected abstract string NamespaceUrl { get; }
+
+    /// <summary>
+    /// The prefix of the namespace of the XML data in the paths of the objects and columns.
+    /// </summary>
+    public abstract string TopLevelDefaultNamespacePrefix { get; }
+
+    /// <summary>
+    /// The parsed schemas by their text, for <see cref="GetSingleXmlSchema"/>.
+    /// </summary>
+    private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, XmlSchema> SingleXmlSchemas = new();
+
+    /// <summary>
+    /// The XML schema in <paramref name="xmlSchemaText"/>; parsed once and kept when <paramref name="cacheSchema"/>.
+    /// </summary>
+    protected XmlSchema GetSingleXmlSchema(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string xmlSchemaText, bool cacheSchema)
+    {
+        if (string.IsNullOrEmpty(xmlSchemaText))
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenxml196", $"The XML schema of provider '{Name}' is missing.");
+        }
+
+        XmlSchema Read(string text)
+        {
+            using var reader = new System.IO.StringReader(text);
+
+            return XmlSchema.Read(reader, null);
+        }
+
+        return cacheSchema ? SingleXmlSchemas.GetOrAdd(xmlSchemaText, Read) : Read(xmlSchemaText);
+    }
+
+    /// <summary>
     /// Reads the rows of the object from the source, per partition, with the values at the positions
     /// of <paramref name="allAvailableFields"/>.
     /// </summary>

@@ -250,6 +250,15 @@ namespace Draritix.Data
         }
 
         /// <summary>
+        /// Gets all translations from the user interface administration, for the caller's owner and execution options. The
+        /// procedure answers in the language of the database session; languageCode names the language the caller expects.
+        /// </summary>
+        public void GetAllTranslations(GlobalState owner, ExecutionOptions executionOptions, string hash, string languageCode, out string newHash, out string newTranslations)
+        {
+            GetAllTranslations(hash, out newHash, out newTranslations);
+        }
+
+        /// <summary>
         /// Gets the last procedure error in the provider.
         /// 
         /// Used for debugging very odd and unexpected situations.
@@ -383,6 +392,63 @@ namespace Draritix.Data
         public virtual bool GetLogsOnlyToCustomerService(GlobalState owner, ExecutionOptions executionOptions)
         {
             return false;
+        }
+
+        /// <summary>
+        /// Gets the logon code of the current user: the providers answer the action by its name.
+        /// </summary>
+        public virtual string GetCurrentUserLogonCode(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return ExecuteActionScalar<string>(owner, executionOptions, nameof(GetCurrentUserLogonCode), null, new ParameterList());
+        }
+
+        /// <summary>
+        /// Gets the language of the current user: the providers answer the action by its name.
+        /// </summary>
+        public string GetCurrentUserLanguage(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return ExecuteActionScalar<string>(owner, executionOptions, nameof(GetCurrentUserLanguage), null, new ParameterList());
+        }
+
+        /// <summary>
+        /// Checks the licence of an action on a table; the provider that knows the check refuses it with an error. When no
+        /// provider executes the check, the check has not passed.
+        /// </summary>
+        public virtual void CheckLicense(GlobalState owner, ExecutionOptions executionOptions, string p_action, string p_table_name)
+        {
+            ParameterList parameters = new ParameterList();
+            parameters.Add(owner, executionOptions, new Parameter("p_action", p_action));
+            parameters.Add(owner, executionOptions, new Parameter("p_table_name", p_table_name));
+
+            if (ExecuteAction(owner, executionOptions, nameof(CheckLicense), null, parameters) < 0)
+            {
+                throw new ValidationException(owner, executionOptions, "itgenapb001", $"The licence of '{p_action}' on '{p_table_name}' could not be checked.");
+            }
+        }
+
+        /// <summary>
+        /// Logs the user on with restricted access and registers the log on: the providers answer the action by its
+        /// name, such as a directory that checks the log on code and password.
+        /// </summary>
+        public virtual void RestrictedAccessLogOn(GlobalState owner, ExecutionOptions executionOptions, string moduleName, string action, string userLogOnCode, string password, string description, IPAddress ipAddress, string hostName, string documentName, string sessionId, bool autoLogOn, string remark, string applicationName, string applicationVersion, string osUserName)
+        {
+            ParameterList parameters = new ParameterList();
+            parameters.Add(owner, executionOptions, new Parameter("MODULENAME", moduleName));
+            parameters.Add(owner, executionOptions, new Parameter("ACTION", action));
+            parameters.Add(owner, executionOptions, new Parameter("USERLOGONCODE", userLogOnCode));
+            parameters.Add(owner, executionOptions, new Parameter(owner, executionOptions, "PASSWORD", "string", password, excludeFromLogging: true));
+            parameters.Add(owner, executionOptions, new Parameter("DESCRIPTION", description));
+            parameters.Add(owner, executionOptions, new Parameter("IPADDRESS", ipAddress?.ToString()));
+            parameters.Add(owner, executionOptions, new Parameter("HOSTNAME", hostName));
+            parameters.Add(owner, executionOptions, new Parameter("DOCUMENTNAME", documentName));
+            parameters.Add(owner, executionOptions, new Parameter("SESSIONID", sessionId));
+            parameters.Add(owner, executionOptions, new Parameter("AUTOLOGON", autoLogOn));
+            parameters.Add(owner, executionOptions, new Parameter("REMARK", remark));
+            parameters.Add(owner, executionOptions, new Parameter("APPLICATIONNAME", applicationName));
+            parameters.Add(owner, executionOptions, new Parameter("APPLICATIONVERSION", applicationVersion));
+            parameters.Add(owner, executionOptions, new Parameter("OSUSERNAME", osUserName));
+
+            ExecuteAction(owner, executionOptions, nameof(RestrictedAccessLogOn), null, parameters);
         }
 
         #endregion Specified custom actions

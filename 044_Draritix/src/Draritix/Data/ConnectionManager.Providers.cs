@@ -321,6 +321,25 @@ public partial class ConnectionManager
     }
 
     /// <summary>
+    /// The metadata of the open database: the metadata of each active data container, by its alias, the preferred
+    /// one first.
+    /// </summary>
+    public DatabaseMetadata GetDatabaseMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep = null)
+    {
+        var result = new DatabaseMetadata();
+
+        foreach (KeyValuePair<string, IDataProvider> dataContainer in GetActiveDataContainersWithAliasSortedByPreference(owner, executionOptions, sqlExecutionStep))
+        {
+            if (!result.ContainsKey(dataContainer.Key))
+            {
+                result[dataContainer.Key] = dataContainer.Value.GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
+            }
+        }
+
+        return result;
+    }
+
+    /// <summary>
     /// The active providers, the preferred one first.
     /// </summary>
     public IEnumerable<IDataProvider> GetActiveDataProvidersSortedByPreference(GlobalState owner, ExecutionOptions executionOptions)

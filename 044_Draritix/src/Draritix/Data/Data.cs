@@ -90,6 +90,32 @@ namespace Draritix.Data
             return GetMultiFromDataReader(dataReader, filterObject, fetchCountFirst, pagingSteps);
         }
 
+        /// <summary>
+        /// Reads the single entity that a query object selects, through the connection manager of the current data context.
+        /// </summary>
+        public E FetchSingle(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject)
+        {
+            queryObject ??= new QueryObject();
+
+            ResultSet dataReader = DataContextBase.GetCurrent(owner, executionOptions).GetConnectionManager(owner, executionOptions).Fetch(
+                owner, executionOptions, null, EntityFields, queryObject, null, true, false, 0, true, null);
+
+            return GetSingleFromDataReader(dataReader, new FilterObject { PointInTime = queryObject.PointInTime });
+        }
+
+        /// <summary>
+        /// Reads the entities that a query object selects, through the connection manager of the current data context.
+        /// </summary>
+        public C FetchMulti(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject, bool fetchCountFirst = false, int pagingSteps = 0, bool fetchCount = true)
+        {
+            queryObject ??= new QueryObject();
+
+            ResultSet dataReader = DataContextBase.GetCurrent(owner, executionOptions).GetConnectionManager(owner, executionOptions).Fetch(
+                owner, executionOptions, null, EntityFields, queryObject, null, false, fetchCountFirst, pagingSteps, fetchCount, null);
+
+            return GetMultiFromDataReader(dataReader, new FilterObject { PointInTime = queryObject.PointInTime }, fetchCountFirst, pagingSteps);
+        }
+
         public E Insert(E entity)
         {
             // Prepare parameters

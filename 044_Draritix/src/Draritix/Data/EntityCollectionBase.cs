@@ -53,7 +53,7 @@ namespace Draritix.Data
     {
       // The empty entity gets only the value and display fields given. A field name that is null
       // or empty is skipped.
-      E emptyEntity = (E)Factory.CreateEntity((DateTime?) null, null, PrefetchPath.EntityReference);
+      E emptyEntity = (E)Factory.CreateEntity((DateTime?) null, null, null);
       
       if (!string.IsNullOrEmpty(valueField))
       {
@@ -82,7 +82,7 @@ namespace Draritix.Data
       set
       {
         if (this.filterObject != null)
-          throw new InvalidOperationException(I18N.EntityCollectionBaseFilterCanOnlyBeSetOnce);
+          throw new InvalidOperationException(Localization.DataLanguage.EntityCollectionBaseFilterCanOnlyBeSetOnce);
 
         this.filterObject = value;
       }
@@ -131,7 +131,7 @@ namespace Draritix.Data
           // items arrive later page by page through EnsureFetchedUntil.
           if (this.numberOfRowsFetched == 0)
           {
-            IEntityCollection tempResult = this.Factory.FetchMulti(tmpFilter, true, null, false);
+            IEntityCollection tempResult = this.Factory.FetchMulti(tmpFilter, true, 0, false);
             this.fetchedCount = tempResult.Count;
           }
           else
@@ -143,10 +143,10 @@ namespace Draritix.Data
 
             // The full count comes from an unpaged copy of the filter, because tmpFilter has
             // already been limited to the loaded rows.
-            IEntityCollection otherResult = this.Factory.FetchMulti(this.filterObject.Clone(), true, null, false);
+            IEntityCollection otherResult = this.Factory.FetchMulti(this.filterObject.Clone(), true, 0, false);
             this.fetchedCount = otherResult.Count;
 
-            otherResult = this.Factory.FetchMulti(tmpFilter, true, null, false);
+            otherResult = this.Factory.FetchMulti(tmpFilter, true, 0, false);
             for (int i = 0; i < otherResult.Count; i += 1)
             {
               E newEntity = (E)otherResult[i];
@@ -157,7 +157,7 @@ namespace Draritix.Data
         }
         else
         {
-          IEntityCollection tempResult = this.Factory.FetchMulti(tmpFilter, true, null, false);
+          IEntityCollection tempResult = this.Factory.FetchMulti(tmpFilter, true, 0, false);
 
           for (int i = 0; i < tempResult.Count; i += 1)
           {
@@ -174,9 +174,9 @@ namespace Draritix.Data
     {
       // When the last fetch is more recent than the threshold allows, paging is dropped and every
       // matching row is loaded in one call, replacing what the list already holds.
-      if (lastUpdate > DateTime.Now.AddMilliseconds(I18N.EntityCollectionFetchThreshold))
+      if (lastUpdate > DateTime.Now.AddMilliseconds(Localization.DataLanguage.EntityCollectionFetchThreshold))
       {
-        Trace.WriteLine(I18N.EntityCollectionTooSlowFetchingAllEntities);
+        Trace.WriteLine(Localization.DataLanguage.EntityCollectionTooSlowFetchingAllEntities);
         this.list.Clear();
 
         FilterObject tmpFilter;
@@ -186,7 +186,7 @@ namespace Draritix.Data
         else
           tmpFilter = new FilterObject();
 
-        IEntityCollection result = this.Factory.FetchMulti(tmpFilter, true, null, false);
+        IEntityCollection result = this.Factory.FetchMulti(tmpFilter, true, 0, false);
 
         foreach (E entityToAdd in result)
         {
@@ -216,7 +216,7 @@ namespace Draritix.Data
         // and takes 50.
         tmpFilter.NumberOfRows = (numberOfSteps * this.PagingSteps) - this.numberOfRowsFetched;
 
-        IEntityCollection result = this.Factory.FetchMulti(tmpFilter, true, null, false);
+        IEntityCollection result = this.Factory.FetchMulti(tmpFilter, true, 0, false);
 
         foreach (E entityToAdd in result)
         {
@@ -766,7 +766,7 @@ namespace Draritix.Data
           // Current in either state throws.
           if (this.index == 0 || this.index == (this.list.Count) + 1)
           {
-            throw new InvalidOperationException(I18N.EntityCollectionCollectionWasModified);
+            throw new InvalidOperationException(Localization.DataLanguage.EntityCollectionCollectionWasModified);
           }
           return this.Current;
         }

@@ -9,4 +9,9 @@ public interface ITranslations
     /// Gets the translation of the key.
     /// </summary>
     string GetTranslation(string key);
+
+    /// <summary>
+    /// Sets the language code of the translations.
+    /// </summary>
+    void SetLanguageCode(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string languageCode);
 }

@@ -15,6 +15,19 @@ namespace Draritix.Data
         }
 
         /// <summary>
+        /// The language code set last; null until set.
+        /// </summary>
+        public string LanguageCode { get; private set; }
+
+        /// <summary>
+        /// Sets the language code of the translations.
+        /// </summary>
+        public virtual void SetLanguageCode(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string languageCode)
+        {
+            LanguageCode = languageCode;
+        }
+
+        /// <summary>
         /// Translation of a key in the language of the execution options.
         /// </summary>
         public static string GetTranslationOfKey(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string key)

@@ -82,4 +82,21 @@ public interface IConnectionDataProvider : IDataProvider
     /// The data container with the credentials of a credentials server; null when not used.
     /// </summary>
     SerializableCredentialsDataContainer GetCredentialsDataContainer(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+
+    /// <summary>
+    /// A CREATE TABLE statement of the source for the columns, named after the export's target table.
+    /// </summary>
+    string SqlCreateTableText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IEnumerable<DatabaseColumn> entityFields, ExportSettings exportSettings);
+
+    /// <summary>
+    /// INSERT statements of the source that add the rows to the export's target table.
+    /// </summary>
+    /// <param name="splitOften">Whether each row is a statement of its own; otherwise one statement adds all rows.</param>
+    string SqlInsertText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IEnumerable<DatabaseColumn> entityFields, List<ISparseArray> data, ExportSettings exportSettings, bool splitOften = true);
+
+    /// <summary>
+    /// A SELECT statement of the source of the columns from the export's target table.
+    /// </summary>
+    /// <param name="splitOften">Whether each column stands on a line of its own.</param>
+    string SqlSelectText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IEnumerable<DatabaseColumn> entityFields, ExportSettings exportSettings, bool splitOften = true);
 }

@@ -100,10 +100,10 @@ namespace Draritix.Data
             {
                 return Basics.ExecutionOptions.GetDefaultExecutionOptions(
                     owner: owner,
-                    executionOptionsBase: executionOptionsBase,
+                    parent: executionOptionsBase,
                     assembly: assembly,
                     excludeIpV6AddressLookup: excludeIpV6AddressLookup,
-                    callerMemberName: callerMemberName);
+                    methodName: callerMemberName);
             }
 
             // The fast path skips the lock only when the shared options include geo-location and
@@ -132,10 +132,10 @@ namespace Draritix.Data
                 {
                     _sharedExecutionOptions = Basics.ExecutionOptions.GetDefaultExecutionOptions(
                         owner: owner,
-                        executionOptionsBase: null,
+                        parent: null,
                         assembly: assembly,
                         excludeIpV6AddressLookup: excludeIpV6AddressLookup,
-                        callerMemberName: callerMemberName);
+                        methodName: callerMemberName);
 
                     // Recorded from the request, so options built with the lookup excluded stay
                     // marked as lacking geo-location.
@@ -154,10 +154,10 @@ namespace Draritix.Data
                     // Rebuild them now with the IP geo-location library initialized.
                     _sharedExecutionOptions = Basics.ExecutionOptions.GetDefaultExecutionOptions(
                         owner: owner,
-                        executionOptionsBase: null,
+                        parent: null,
                         assembly: assembly,
                         excludeIpV6AddressLookup: excludeIpV6AddressLookup,
-                        callerMemberName: callerMemberName);
+                        methodName: callerMemberName);
 
                     // After a rebuild the object is replaced, so callers holding the earlier
                     // instance keep the options without geo-location.

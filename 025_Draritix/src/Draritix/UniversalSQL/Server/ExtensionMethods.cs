@@ -1,5 +1,7 @@
 using Draritix.Basics;
 using Draritix.UniversalSQL.Server.Integration;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Net.Http.Headers;
 
 namespace Draritix.UniversalSQL.Server
 {
@@ -27,6 +29,15 @@ namespace Draritix.UniversalSQL.Server
         public static void SetTdsServerHelper(this ExecutionOptions? executionOptions, GlobalState owner, ITdsServerHelper? tdsServerHelper)
         {
             executionOptions?.SetData(owner, executionOptions, TdsServerHelperKey, tdsServerHelper);
+        }
+
+        /// <summary>
+        /// Lets clients and proxies cache a static resource, as Startup's ApplyCacheHeaders does: for example 3600 and
+        /// 60 give "public,max-age=3600,stale-while-revalidate=60".
+        /// </summary>
+        public static void AddStaticResourceResponseCacheHeaders(this HttpContext httpContext, int cacheControlMaxAgeSec, int cacheControlStaleMaxAgeSec)
+        {
+            httpContext.Response.Headers[HeaderNames.CacheControl] = $"public,max-age={cacheControlMaxAgeSec},stale-while-revalidate={cacheControlStaleMaxAgeSec}";
         }
     }
 }

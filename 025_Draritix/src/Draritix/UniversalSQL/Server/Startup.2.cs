@@ -82,7 +82,7 @@ namespace Draritix.UniversalSQL.Server
             if (lDraritixGlobalStateConfigServiceConfig.ForwardedHeaders?.UseKestrelHeaderForwarding ?? false)
             {
                 services.Configure<ForwardedHeadersOptions>(c =>
-                    ConfigurationUtility.ConfigureHeaderForwarding(lDraritixGlobalState, lExecutionOptions, c, lDraritixGlobalStateConfigServiceConfig.ForwardedHeaders));
+                    Web.Core.ConfigurationUtility.ConfigureHeaderForwarding(lDraritixGlobalState, lExecutionOptions, c, lDraritixGlobalStateConfigServiceConfig.ForwardedHeaders));
             }
 
             services.AddBotScoring(ConfigurationRoot, "Draritix UniversalSQL Server");
@@ -260,7 +260,6 @@ namespace Draritix.UniversalSQL.Server
 		                , lExecutionOptions
 		                , "itgenutp043"
 		                , $"The keys directory must exist."
-		                , keysDirectoryName: keysDirectory
 		                );
 		        }
 
@@ -293,8 +292,7 @@ namespace Draritix.UniversalSQL.Server
 		                , lExecutionOptions
 		                , "itgenutp044"
 		                , $"The access test of the keys directory failed."
-		                , keysDirectoryName: keysDirectory
-		                , exception: ex
+		                , innerException: ex
 		                );
 		        }
 
@@ -305,7 +303,7 @@ namespace Draritix.UniversalSQL.Server
 		            .PersistKeysToFileSystem(new DirectoryInfo(keysDirectory)) // constant names for integration
 		            .SetApplicationName("Draritix.LicenseService.Api");
 
-		        DraritixTrace.WriteLine(lDraritixGlobalState, lExecutionOptions, $"Store keys for cookies sharing in folder '{keysDirectory}'.", "itgenutp045", directoryName: keysDirectory);
+		        DraritixTrace.WriteLine(lDraritixGlobalState, lExecutionOptions, $"Store keys for cookies sharing in folder '{keysDirectory}'.", "itgenutp045");
 	        }
 
             // HSTS is only registered when HTTPS redirection is enabled, so plain-HTTP setups do
@@ -411,7 +409,7 @@ namespace Draritix.UniversalSQL.Server
 				    }
                 )
                 .AddXmlSerializerFormatters()
-                .AddJsonOptions(c => c.JsonSerializerOptions.Converters.Add(new STJIPAddressConverter()))
+                .AddJsonOptions(c => c.JsonSerializerOptions.Converters.Add(new Web.Core.STJIPAddressConverter()))
                 ;
         }
 

@@ -45,17 +45,14 @@ using Draritix.Web.Core.Authentication.Basic;
 
 using Draritix.UniversalSQL.Server.Models;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.UniversalSQL.Server.Integration;
 
 using Microsoft.Extensions.Options;
 using Microsoft.AspNetCore.ResponseCaching;
 using Draritix.UniversalSQL.Server.Models.Configuration;
-using Microsoft.Extensions.Hosting.Systemd;
 using System.Net.Security;
 using System.Threading.RateLimiting;
 using System.Text.RegularExpressions;
-using Draritix.Data.Command;
 
 namespace Draritix.UniversalSQL.Server;
 
@@ -775,12 +772,12 @@ public partial class Startup
         {
             // Better use this context as it is configured to use the invariant culture
             // and it is our main data context.
-            DataContext.Error.HandleUnexpectedException(globalState, ExecutionOptions, null, (Exception)e.ExceptionObject);
+            DataContext.Error.HandleUnexpectedException(globalState, executionOptions, null, (Exception)e.ExceptionObject);
         }
         else 
         {
             // A bit clumsy, but too lazy to refactor original dating from the moors of time.
-            Draritix.Data.Error.HandleUnexpectedException(globalState, ExecutionOptions, null, null, null, null, (Exception)e.ExceptionObject);
+            Draritix.Data.Error.HandleUnexpectedException(globalState, executionOptions, null, null, null, null, (Exception)e.ExceptionObject);
         }
     }
 

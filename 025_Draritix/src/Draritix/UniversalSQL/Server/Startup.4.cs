@@ -19,7 +19,6 @@ using Draritix.Data.Core;
 using Draritix.Web.Core.IpValidation;
 using Draritix.Web.Core;
 
-using Draritix.UniversalSQL.Server.IO.Connection.Tcp;
 using Draritix.UniversalSQL.Server.Integration;
 using Draritix.UniversalSQL.Server.Models.Configuration;
 using Draritix.UniversalSQL.Server.Statistics;
@@ -274,12 +273,12 @@ public partial class Startup
 
         ServerConnectionStatistics serverConnectionStatistic = new ServerConnectionStatistics(owner, executionOptionsConnection, connectionId, serverHostName, "INIT");
 
-        if (StaticContext.ServerConnectionStatisticsList == null)
+        if (StaticContext.statistics == null)
         {
             throw new DraritixSystemException(owner, executionOptionsBase, "itgenpgm091", "The server connection statistics list has not been initialized.");
         }
 
-        StaticContext.ServerConnectionStatisticsList.AddOrRemove(owner, executionOptionsBase, connectionId, serverConnectionStatistic);
+        StaticContext.statistics.AddOrRemove(owner, executionOptionsBase, connectionId, serverConnectionStatistic);
 
         try
         {
@@ -329,7 +328,7 @@ public partial class Startup
             serverConnectionStatistic.LocalIpPort = localIpPort;
 
             IProviderManager? providerManager = null;
-            var draretro = DraretroUtility.GetDraretro(owner, executionOptionsConnection);
+            var draretro = Basics.DraretroUtility.GetDraretro(owner, executionOptionsConnection);
             var iuid = IuidUtility.GetIuid(owner, executionOptionsConnection, null, providerManager, draretro);
             var remoteIPv6AddressCustomerService
                 = BaseSystemHelper.GetIpV6AddressDeviceExternal(
@@ -401,9 +400,9 @@ public partial class Startup
 
             string? customerDatabase = null;
             var objectNameMapperOptions
-                = new StandardTdsObjectNameMapperOptions(owner, bit, "itgenpgm147");
+                = new StandardTdsObjectNameMapperOptions(owner, executionOptionsConnection, "itgenpgm147");
             IObjectNameMapper objectNameMapper
-                = new StandardTdsObjectNameMapper(owner, bit, objectNameMapperOptions);
+                = new StandardTdsObjectNameMapper(owner, executionOptionsConnection, objectNameMapperOptions);
 
             ITdsServerHelper serverHelper
                 = config.Mode switch
@@ -482,15 +481,13 @@ public partial class Startup
             if (currentContext != null)
             {
                 currentContext.Error.HandleUnexpectedException(owner, executionOptionsConnection
-                    , null, ex, reportContextVariables: false
-                    , null
+                    , null, ex, null
                     , false);
             }
             else
             {
-                Error.HandleUnexpectedException(owner, executionOptionsConnection, null
-                    , null, ex, reportContextVariables: false
-                    , null
+                Draritix.Data.Error.HandleUnexpectedException(owner, executionOptionsConnection, null
+                    , null, ex, null
                     , false);
                 DraritixTrace.WriteLine(owner, executionOptionsConnection, $"Unhandled exception: {ex}", "itgenpgm074", LoggingLevel.Error
                     , null, null, null, null, LoggingTags.UniversalSqlServerTags);

@@ -28,7 +28,6 @@ using Draritix.Web.Core;
 using Draritix.Web.Core.IpValidation;
 using Draritix.Web.Core.RequestStatistics;
 using Draritix.Web.Core.TestEndpoint;
-using Microsoft.Extensions.Hosting.Systemd;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Draritix.UniversalSQL.Server.Logic;
@@ -211,7 +210,6 @@ namespace Draritix.UniversalSQL.Server
             , executionOptions
             , "itgenutp053"
             , message
-            , username: path
             );
 
             AspNetCoreHelper.AddRequestHeadersToException(owner, executionOptions, httpContext, exception, path);
@@ -306,7 +304,6 @@ namespace Draritix.UniversalSQL.Server
             , executionOptions
             , "itgenutp059"
             , message
-            , username: path
             );
 
             AspNetCoreHelper.AddRequestHeadersToException(owner, executionOptions, httpContext, exception, path);
@@ -339,7 +336,6 @@ namespace Draritix.UniversalSQL.Server
             , executionOptions
             , "itgenutp061"
             , message
-            , username: path
             );
 
             AspNetCoreHelper.AddRequestHeadersToException(owner, executionOptions, httpContext, exception, path);
@@ -483,7 +479,6 @@ namespace Draritix.UniversalSQL.Server
             , executionOptions
             , "itgenutp067"
             , message
-            , username: path
             );
 
             ControllerUtility.WriteToLogging(owner, executionOptions, httpContext, exception, null, null, null, LoggingLevel.Debug);

@@ -8,30 +8,9 @@ using Draritix.Cloud.Shared;
 using Draritix.Data;
 using Draritix.Data.Providers;
 using Draritix.UniversalSQL.Server.Admin;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages.Configuration;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages.ConnectivityTanks;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages.ExecutionTanks;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages.MasterTanks;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages.ProviderTanks;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages.ProviderTanks.GridTanks;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages.ProviderTanks.GridTanks.EditorTanks;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages.SessionsTanks;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages.SessionsTanks.SessionDetailsTanks;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages.StatisticsTanks;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages.UsersTanks;
-using Draritix.UniversalSQL.Server.Exceptions;
-using Draritix.UniversalSQL.Server.Http.Client;
-using Draritix.UniversalSQL.Server.Http.HealthCheck;
-using Draritix.UniversalSQL.Server.Http.TestEndpoint;
 using Draritix.UniversalSQL.Server.Integration;
-using Draritix.UniversalSQL.Server.IO.Connection.Tcp;
-using Draritix.UniversalSQL.Server.Metrics;
 using Draritix.UniversalSQL.Server.Models.Configuration;
-using Draritix.UniversalSQL.Server.Monitor;
 using Draritix.UniversalSQL.Server.Statistics;
-using Draritix.UniversalSQL.Server.Tds;
-using Draritix.UniversalSQL.Server.Tds.Events;
 using Draritix.Web.Core.AttackPrevention;
 using Draritix.Web.Core.RequestFiltering;
 using Microsoft.AspNetCore.Diagnostics.HealthChecks;
@@ -39,10 +18,7 @@ using Microsoft.AspNetCore.HostFiltering;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.FileProviders;
 using Microsoft.Extensions.Primitives;
-using Draritix.Cloud.IO;
 using Draritix.Web.Core;
-using Draritix.Web.Core.LimitedMvcDispatcher.Server;
-using Draritix.Web.Core.Middlewares;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.DataProtection;
 using Microsoft.AspNetCore.HttpOverrides;
@@ -61,33 +37,13 @@ using Draritix.Web.Core.Translations;
 using System.Security.Cryptography;
 using Draritix.Web.Core.RequestFiltering;
 using Microsoft.AspNetCore.Mvc.ApplicationModels;
-using Draritix.UniversalSQL.Server.Admin.UssAdminPages.DefaultsTanks;
 using Draritix.UniversalSQL.Server.IO.Connection;
-using Microsoft.AspNetCore.Mvc.Razor.RuntimeCompilation;
-using Draritix.Web.Core.Discovery;
 using Microsoft.Extensions.Configuration.EnvironmentVariables;
-using Draritix.UniversalSQL.Server.Http.Status;
-using Draritix.Web.Core.SecuritySuite;
-using Draritix.Web.Core.SecuritySuite.Emailing;
-using Draritix.Web.Core.SecuritySuite.Fido;
-using Draritix.Web.Core.SecuritySuite.KeycloakData;
-using Draritix.UniversalSQL.Server.Http.Data;
-using Draritix.UniversalSQL.Server.Http.Monitoring;
-using IMetricsLogger = Draritix.Cloud.Shared.IMetricsLogger;
-using MetricsLogger = Draritix.Cloud.Shared.MetricsLogger;
-using Draritix.UniversalSQL.Server.Http.Setup;
-using Draritix.UniversalSQL.Server.Http.TestEndpoint.Calculate;
 using Microsoft.AspNetCore.Http.Timeouts;
-using Draritix.Web.Core.CookieSuite;
 using Microsoft.Extensions.Configuration.Json;
 using System.Net.Security;
 using System.Threading.Channels;
-using Draritix.Web.Core.SecuritySuite.Fido.NoDb.InMemory;
-using Draritix.Web.Core.SecuritySuite.OpenIdConnectProviderSuite;
-using Draritix.Web.Core.SecuritySuite.Social;
 using Microsoft.AspNetCore.Antiforgery;
-using Draritix.UniversalSQL.Server.Integration.Socket;
-using Draritix.UniversalSQL.Server.PermanentConfiguration;
 using Microsoft.AspNetCore.Mvc.ViewEngines;
 using Microsoft.AspNetCore.StaticFiles;
 
@@ -97,6 +53,11 @@ namespace Draritix.UniversalSQL.Server
     {
         private sealed partial class HostingContext
         {
+            public GlobalState owner;
+            public ExecutionOptions executionOptions;
+            public Microsoft.AspNetCore.Hosting.IWebHostEnvironment env;
+            public Microsoft.AspNetCore.Hosting.Server.IServer server;
+
             internal void LogListeningAddresses()
             {
                 // The addresses feature may be missing from the server, in which case nothing is
@@ -174,7 +135,7 @@ namespace Draritix.UniversalSQL.Server
             {
                 // The process exits without waiting for user input unless it is interactive. The
                 // connection manager is passed along for the exit handling.
-                BaseSystemHelper.Exit(owner, executionOptions, exitCode, unhandledException, !isInteractive, manager, 2000);
+                BaseSystemHelper.Exit(owner, executionOptions, exitCode, unhandledException, !isInteractive, manager);
             }
         }
 
@@ -364,7 +325,7 @@ namespace Draritix.UniversalSQL.Server
 
             internal async Task StartMonitorAsync()
             {
-                await Monitor.Monitor.Start(Listener.ExitInfo.owner, Listener.ExitInfo.executionOptions, monitorEndPoint, Listener.ExitInfo.serverConfig.HostName, StaticContext.a, Listener.tokenSource).ConfigureAwait(false);
+                await Monitor.Monitor.Start(Listener.ExitInfo.owner, Listener.ExitInfo.executionOptions, monitorEndPoint, Listener.ExitInfo.serverConfig.HostName, StaticContext.statistics, Listener.tokenSource).ConfigureAwait(false);
             }
         }
 
@@ -418,7 +379,7 @@ namespace Draritix.UniversalSQL.Server
                 {
                     if (!cachedBuildStamp.HasValue || lastCalculationTime < now)
                     {
-                        cachedBuildStamp = ApiServer.CloudServiceFacade.GetRequestMetrics(owner, executionOptions, httpContext);
+                        cachedBuildStamp = AddressBlocking.CloudServiceFacade.GetRequestMetrics(owner, executionOptions, httpContext);
                         // lastCalculationTime holds the expiry time, not the time of the last run.
                         // For example, with an interval of 60 the next refresh happens on the
                         // first call more than 60 seconds after this one. A null interval falls

@@ -9,13 +9,13 @@ public partial class Startup
 {
     private static async Task EndSessionAsync(GlobalState owner, ExecutionOptions executionOptions, string sessionId, TdsSessionVariables sessionVariables)
     {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Ending session '{sessionId}'.", "itgenpgm144", LoggingLevel.Debug, sessionId: sessionId);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Ending session '{sessionId}'.", "itgenpgm144", LoggingLevel.Debug);
 
         try
         {
             ConcurrentDictionary<string, Task<TdsDataContext>> dataContextDictionary = await
                 TdsServerHelper
-                .A(owner, executionOptions, sessionVariables, CancellationToken.None)
+                .GetDataContextCacheForSession(owner, executionOptions, sessionVariables, CancellationToken.None)
                 .ConfigureAwait(false);
 
             if (null != dataContextDictionary)
@@ -31,7 +31,7 @@ public partial class Startup
 
                         if (null != dataContext)
                         {
-                            IConnectionManager connectionManager = dataContext.DataContext.GetConnectionManager(owner, executionOptions);
+                            ConnectionManager connectionManager = dataContext.DataContext.GetConnectionManager(owner, executionOptions);
 
                             connectionManager.Close(owner, executionOptions, true);
                         }
@@ -41,7 +41,7 @@ public partial class Startup
                         exceptions.Add(e);
 
                         DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring exception when closing database connection of session '{sessionId}': {e}"
-                                                 , "itgenpgm145", LoggingLevel.Warning, sessionId: sessionId);
+                                                 , "itgenpgm145", LoggingLevel.Warning);
                     }
                     finally
                     {
@@ -77,7 +77,7 @@ public partial class Startup
 
             try
             {
-                ServerConnectionStatisticsList statistics          = StaticContext.a;
+                ServerConnectionStatisticsList statistics          = StaticContext.statistics;
                 IReadOnlySet<string>           busyDataContextKeys = new HashSet<string>(StringComparer.Ordinal);
 
                 if (null != statistics)
@@ -91,7 +91,7 @@ public partial class Startup
                                                     .ToHashSet(StringComparer.Ordinal);
                 }
 
-                await TdsServerHelper.A(owner, executionOptions, busyDataContextKeys).ConfigureAwait(false);
+                await TdsServerHelper.CloseIdleDataContextsAsync(owner, executionOptions, busyDataContextKeys).ConfigureAwait(false);
             }
             catch (Exception e)
             {

@@ -68,7 +68,7 @@ public partial class Startup
         bool isInteractive = Environment.UserInteractive && !Console.IsInputRedirected;
         // Declared outside the try so the connection manager obtained during setup stays reachable
         // for the rest of the method once the data context is built.
-        IConnectionManager? manager = null;
+        ConnectionManager? manager = null;
         Exception? unhandledException = null;
 
         // The outer try only pairs with the finally that prints the end message, so that message
@@ -200,12 +200,11 @@ public partial class Startup
                 {
                     throw new DraritixLicenceException(
                         owner, executionOptions,
-                        "itgenlic888", Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic888_user_message"),
-                        anonymizedSettingsFilePath: LicenseUtility.AnonymizeFilePath(owner, executionOptions, settingsFilePath));
+                        "itgenlic888", Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic888_user_message"));
                 }
 
                 // When this check fails it can write a message to the console and then exit.
-                LicenseUtility.CheckNewLicense(owner, executionOptions, manager, licenseKey, null, subscriptionSuspended: false, userFullName);
+                LicenseUtility.CheckNewLicense(owner, executionOptions, manager, licenseKey, null, forceValidation: false, userFullName);
                 // May be null; every later use goes through ?. so the printed contract code, key
                 // id, licensee and licensor just come out empty in that case.
                 LicenseInfo? license = LicenseUtility.GetLicenseInfo(owner, executionOptions);
@@ -261,7 +260,7 @@ public partial class Startup
                     DraritixConsole.WriteLine(owner,
                         executionOptions,
                         "Environment: {0}".FormatSafe(
-                            ConfigurationUtility.GetEnvironmentName(owner, executionOptions)), debugText: "itgenpgm115");
+                            ConfigurationUtility.GetEnvironmentName(owner, executionOptions)), messageCode: "itgenpgm115");
 
                     IConfigurationRoot configurationRoot = ConfigurationRoot;
 
@@ -312,7 +311,7 @@ public partial class Startup
                     DraritixConsole.WriteLine(owner, executionOptions, Translations.GetTranslation(owner, executionOptions, "{res:fenladex_os_log_on_code}{res:fenladex_colon_as_separator} " + Environment.UserName), "itgenpgm106");
 
                     DraritixConsole.Write(owner, executionOptions, "- ", "itgenpgm107");
-                    DraritixConsole.WriteLine(owner, executionOptions, Translations.GetTranslation(owner, executionOptions, "{res:fenladex_draretro}{res:fenladex_colon_as_separator} " + DraretroUtility.GetDraretro(owner, executionOptions)), "itgenpgm108");
+                    DraritixConsole.WriteLine(owner, executionOptions, Translations.GetTranslation(owner, executionOptions, "{res:fenladex_draretro}{res:fenladex_colon_as_separator} " + Basics.DraretroUtility.GetDraretro(owner, executionOptions)), "itgenpgm108");
 
                     DraritixConsole.Write(owner, executionOptions, "- ", "itgenpgm123");
                     DraritixConsole.WriteLine(owner, executionOptions, Translations.GetTranslation(owner, executionOptions, "{res:fenladex_node_name}{res:fenladex_colon_as_separator} " + serverConfig.NodeName), "itgenpgm124");
@@ -344,7 +343,7 @@ public partial class Startup
                             throw new DraritixSystemException(
                                 owner, executionOptions,
                                 "itgenpgm138",
-                                message: $"Unsupported server mode {serverConfig.Mode}."
+                                errorMessage: $"Unsupported server mode {serverConfig.Mode}."
                             );
                     }
 
@@ -416,7 +415,7 @@ public partial class Startup
                     throw new ValidationException(owner, executionOptions,
                         "itgenpgm088", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_pgm088_msg_par2}"), listenIpAddress, serverListenIpPort.Value),
                         StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_pgm088_hint_par2}"), listenIpAddress, serverListenIpPort.Value),
-                        exception: ex
+                        innerException: ex
                     );
                 }
                 catch (SocketException ex) when (ex.SocketErrorCode == SocketError.AddressAlreadyInUse)
@@ -424,14 +423,14 @@ public partial class Startup
                     throw new ValidationException(owner, executionOptions,
                         "itgenpgm111", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_pgm111_msg_par2}"), listenIpAddress, serverListenIpPort.Value),
                         StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_pgm111_hint_par2}"), listenIpAddress, serverListenIpPort.Value),
-                        exception: ex
+                        innerException: ex
                     );
                 }
                 catch (SocketException ex)
                 {
                     throw new ValidationException(owner, executionOptions,
                         "itgenpgm112", StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_pgm112_msg_par2}"), listenIpAddress, serverListenIpPort.Value),
-                        exception: ex
+                        innerException: ex
                     );
                 }
 
@@ -441,7 +440,8 @@ public partial class Startup
 
                 // Registered after Listen so that Shutdown only runs once the socket is actually
                 // listening.
-                lifetime.ApplicationStopping.Register(Shutdown);
+                ServerInstance server = new() { serverHostName = serverHostName, socket = socket, tokenSource = tokenSource, sslCertificate = sslCertificate, packetSize = packetSize, ExitInfo = new() { owner = owner, executionOptions = executionOptions, serverConfig = serverConfig, isInteractive = isInteractive } };
+                lifetime.ApplicationStopping.Register(server.Shutdown);
 
                 // Keyed by Guid so concurrent sessions can add and remove their own task; its
                 // count also backs the connected-client count below.
@@ -470,7 +470,7 @@ public partial class Startup
                             {
                                 throw new DraritixSystemException(owner, executionOptions,
                                     "itgentsr096",
-                                    message: "Demo mode is not configured.");
+                                    errorMessage: "Demo mode is not configured.");
                             }
 
                             demo.PreflightCheck(owner, executionOptions);
@@ -494,7 +494,7 @@ public partial class Startup
                             {
                                 throw new DraritixSystemException(owner, executionOptions,
                                     "itgentsr071",
-                                    message: "Cloud mode is not configured.");
+                                    errorMessage: "Cloud mode is not configured.");
                             }
 
                             dataGuard.PreflightCheck(owner, executionOptions);
@@ -512,7 +512,7 @@ public partial class Startup
                             {
                                 throw new DraritixSystemException(owner, executionOptions,
                                     "itgentsr188",
-                                    message: "Monitoring is not configured but required for use with Draritix Cloud.");
+                                    errorMessage: "Monitoring is not configured but required for use with Draritix Cloud.");
                             }
 
                             monitoringConfig.PreflightCheck(owner, executionOptions);
@@ -542,11 +542,7 @@ public partial class Startup
                             {
                                 throw new DraritixSystemException(owner, executionOptions,
                                                               "itgentsr097",
-                                                              message: "Local mode is not configured in the application configuration.",
-                                                              parameterizedHint: ConfigurationDocumentation.Append(
-                                                                  "Please configure the section 'Local'.'",
-                                                                  "Local")
-                                );
+                                                              errorMessage: "Local mode is not configured in the application configuration.");
                             }
 
                             local.PreflightCheck(owner, executionOptions);
@@ -598,7 +594,7 @@ public partial class Startup
                                 throw new ValidationException(owner, executionOptions,
                                                               "itgenpgm044",
                                                               Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_ite085_msg}"),
-                                                              Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_ite085_hint_par1}").FormatSafe("AvailableDatabases"), parameterizedHint: null);
+                                                              Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_ite085_hint_par1}").FormatSafe("AvailableDatabases"));
                             }
 
                             // Only databases named in AvailableDatabaseFullNames are kept, matched
@@ -704,7 +700,7 @@ public partial class Startup
                         default:
                             throw new DraritixSystemException(owner, executionOptions,
                                 "itgenpgm135",
-                                message: $"Unsupported server mode {serverConfig.Mode}.");
+                                errorMessage: $"Unsupported server mode {serverConfig.Mode}.");
                     }
                 }
 
@@ -732,7 +728,7 @@ public partial class Startup
 
                     // Runs without being awaited, so a failure in the monitor does not reach this
                     // method.
-                    _ = Task.Run(StartMonitorAsync);
+                    _ = Task.Run(new MonitorStarter { monitorEndPoint = monitorEndPoint, Listener = server }.StartMonitorAsync);
                 }
                 else
                 {
@@ -758,7 +754,8 @@ public partial class Startup
                 int start = Math.Clamp(Environment.ProcessorCount, 2, 8);
                 // In non-interactive mode this combined task is the thing awaited, so the server
                 // runs until the loops end or shutdown is requested.
-                Task logOnFiller = Task.WhenAll(Enumerable.Range(0, start).Select(StartAcceptLoop));
+                (server.runnerTasks, server.monitoring, server.logOnAdmission) = (runnerTasks, monitoring, logOnAdmission);
+                Task logOnFiller = Task.WhenAll(Enumerable.Range(0, start).Select(server.StartAcceptLoop));
 
                 if (isInteractive)
                 {
@@ -918,7 +915,7 @@ public partial class Startup
 
         // Exit is registered before StopApplication so it runs once the host has fully stopped, on
         // success and on failure alike.
-        lifetime.ApplicationStopped.Register(Exit);
+        lifetime.ApplicationStopped.Register(new ExitContext { owner = owner, executionOptions = executionOptions, serverConfig = serverConfig, exitCode = exitCode, unhandledException = unhandledException, isInteractive = isInteractive, manager = manager }.Exit);
         lifetime.StopApplication();
     }
 }

@@ -102,7 +102,7 @@ namespace Draritix.UniversalSQL.Server
 
 				// The refusal text is translated through the owner before it is logged and sent
 				// back to the client.
-				var rejectionRefusal = response.GetIpRefusal(owner, executionOptions, key => owner.Translate(executionOptions, key));
+				var rejectionRefusal = response.GetIpRefusal(owner, executionOptions, key => key.Translate(owner, executionOptions));
 
 				owner.WriteLine(executionOptions, $"Refuse the connection on failed IP address validation for '{response.IpV6Address}' with reason '{response.RejectionReasonCode}' as '{rejectionRefusal.MessageCode}'.",
 					"itgenpgm169", LoggingLevel.Error, messageSource: connectionIdText);

@@ -93,7 +93,7 @@ public partial class TdsServer : IDisposable
         try
         {
             apiCallSpanStartInformation?.SetLabel("statement", sqlStatement);
-            executionOptions.ActivityTransaction?.SetLabel("statement", sqlStatement);
+            executionOptions.GetActivityTransactionUnlocked(owner)?.SetLabel("statement", sqlStatement);
             ServerHelper.ServerConnectionStatistics.AddApiOperation(owner, executionOptions, sqlStatement);
             activitySpan?.SetLabel("statement", sqlStatement);
 

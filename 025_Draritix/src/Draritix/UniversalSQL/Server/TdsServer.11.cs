@@ -4,10 +4,8 @@ using System.Runtime.CompilerServices;
 using System.Security.Principal;
 using Draritix.Data;
 using Draritix.Basics;
-using Draritix.UniversalSQL.Functions;
 using Draritix.UniversalSQL.Server.Integration;
 using Microsoft.Data.Tools.TdsLib;
-using Microsoft.Data.Tools.TdsLib.Flags;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 using Microsoft.Data.Tools.TdsLib.Tokens.Done;
@@ -15,11 +13,9 @@ using Microsoft.Data.Tools.TdsLib.Tokens.DoneInProc;
 using Microsoft.Data.Tools.TdsLib.Tokens.DoneProc;
 using Microsoft.Data.Tools.TdsLib.Tokens.Error;
 using Microsoft.Data.Tools.TdsLib.Tokens.Order;
-using Microsoft.Data.Tools.TdsLib.Tokens.Payloads;
 using Microsoft.Data.Tools.TdsLib.Tokens.ReturnStatus;
 using Microsoft.Data.Tools.TdsLib.Tokens.ReturnValue;
 using Microsoft.Data.Tools.TdsLib.Tokens.Row;
-using Microsoft.Data.Tools.TdsLib.Tokens.Sspi;
 using SqlCommand = Microsoft.Data.Tools.TdsLib.Payloads.SqlCommand;
 
 namespace Draritix.UniversalSQL.Server;
@@ -112,7 +108,7 @@ public partial class TdsServer
                );
 
          executionOptions.
-            ActivityTransaction?.
+            GetActivityTransactionUnlocked(owner)?.
             SetLabel(
                "statement"
              , sqlStatement
@@ -499,7 +495,7 @@ public partial class TdsServer
                );
 
          executionOptions.
-            ActivityTransaction?.
+            GetActivityTransactionUnlocked(owner)?.
             SetLabel(
                "statement"
              , sqlStatement

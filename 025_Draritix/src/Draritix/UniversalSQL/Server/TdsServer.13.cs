@@ -4,7 +4,6 @@ using Draritix.Basics;
 using Draritix.UniversalSQL.Server.DataModel;
 
 using Microsoft.Data.Tools.TdsLib;
-using Microsoft.Data.Tools.TdsLib.Data;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 
 namespace Draritix.UniversalSQL.Server;

@@ -8,17 +8,12 @@ using System.Text.Json;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.UniversalSQL.Server.Integration;
-using Draritix.UniversalSQL.Shared;
 using Microsoft.Data.Tools.TdsLib;
-using Microsoft.Data.Tools.TdsLib.Language;
+using Microsoft.Data.Tools.TdsLib.Buffer;
 using Microsoft.Data.Tools.TdsLib.Messages;
 using Microsoft.Data.Tools.TdsLib.Packets;
 using Microsoft.Data.Tools.TdsLib.Payloads;
-using Microsoft.Data.Tools.TdsLib.Payloads.FedAuthInfo;
-using Microsoft.Data.Tools.TdsLib.Payloads.InstanceStart;
 using Microsoft.Data.Tools.TdsLib.Payloads.Login7;
-using Microsoft.Data.Tools.TdsLib.Payloads.LoginAck;
-using Microsoft.Data.Tools.TdsLib.Payloads.Prelogin;
 using Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest;
 using Microsoft.Data.Tools.TdsLib.Payloads.SqlBatch;
 using Microsoft.Data.Tools.TdsLib.Payloads.TransactionManager;
@@ -27,15 +22,9 @@ using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 using Microsoft.Data.Tools.TdsLib.Tokens.Done;
 using Microsoft.Data.Tools.TdsLib.Tokens.DoneProc;
 using Microsoft.Data.Tools.TdsLib.Tokens.Error;
-using Microsoft.Data.Tools.TdsLib.Tokens.FedAuthInfo;
 using Microsoft.Data.Tools.TdsLib.Tokens.Info;
-using Microsoft.Data.Tools.TdsLib.Tokens.InstanceStart;
 using Microsoft.Data.Tools.TdsLib.Tokens.LoginAck;
-using Microsoft.Data.Tools.TdsLib.Tokens.Return;
 using Microsoft.Data.Tools.TdsLib.Tokens.Row;
-using Microsoft.Data.Tools.TdsLib.Tokens.SessionState;
-using Microsoft.Data.Tools.TdsLib.Utility;
-using InvantiveTdsTrace = Microsoft.Data.Tools.TdsLib.InvantiveTdsTrace;
 
 namespace Draritix.UniversalSQL.Server;
 
@@ -51,7 +40,7 @@ public partial class TdsServer : IDisposable
         GlobalState owner,
         ExecutionOptions executionOptions,
 
-        MonitoredRequest? monitoring,
+        IDraritixCentralizedMonitoring? monitoring,
 
         TdsServerRequest? tdsServerRequest,
 
@@ -60,8 +49,8 @@ public partial class TdsServer : IDisposable
         PacketType packetType,
         ITdsPayload payload,
         Packet message,
-        ArrayPool<byte> pool,
-        string tdsServerContext,
+        ByteBufferPools pool,
+        TdsServerContext tdsServerContext,
         [EnumeratorCancellation] CancellationToken cancellationToken)
     {
         // The data context is resolved before the switch, so this happens for every packet type,
@@ -93,7 +82,7 @@ public partial class TdsServer : IDisposable
                     // then stored on the message so the trace shows the parsed form.
                     SqlBatchPayload sqlBatch = new SqlBatchPayload(owner, executionOptions, pool, payload.Buffer, TdsVersion);
                     message.Payload = sqlBatch;
-                    await InvantiveTdsTrace.WriteLine(owner, executionOptions, MessageDirection.Incoming, message, "itgenusr017", ConnectionId).ConfigureAwait(false);
+                    await DraritixTdsTrace.WriteLine(owner, executionOptions, MessageDirection.Incoming, message, "itgenusr017", ConnectionId).ConfigureAwait(false);
 
                     sqlText = sqlBatch.SqlText;
                     // Trailing and leading NUL characters are removed so that they do not reach
@@ -124,27 +113,29 @@ public partial class TdsServer : IDisposable
                     // The statement is labelled on both the packet span and the surrounding
                     // transaction span.
                     activityTransactionSQLBatch?.SetLabel("statement", sqlText);
-                    executionOptions.ActivityTransaction?.SetLabel("statement", sqlText);
+                    executionOptions.GetActivityTransactionUnlocked(owner)?.SetLabel("statement", sqlText);
 
                     // The statement statistics started here are incremented once for each row
                     // streamed below.
                     var statement = ServerHelper.ServerConnectionStatistics.
-                        StartStatement(owner, executionOptions, sqlText);
+                        RegisterStatement(owner, executionOptions, sqlText);
 
                     var incomingStatement = $"Execute SQL statement: {sqlText}";
 
-                    InvantiveTrace.WriteLine(owner, executionOptions, incomingStatement, "itgenusr035", LoggingLevel.Debug, userGeneratedTags: LoggingTags.UniversalSqlServerTags);
+                    DraritixTrace.WriteLine(owner, executionOptions, incomingStatement, "itgenusr035", LoggingLevel.Debug, tags: LoggingTags.UniversalSqlServerTags);
 
                     IAsyncEnumerable<Token> tokens =
-                        HandleQuery(
-                            owner,
-                            executionOptions,
-                            sqlExecutionStep,
+                        ExecuteQuery(
                             tdsServerContext,
                             sqlText,
                             false,
+                            false,
+                            false,
                             null,
                             false,
+                            owner,
+                            executionOptions,
+                            sqlExecutionStep,
                             cancellationToken);
 
                     // The enumerator is driven by hand, not with await foreach. This lets each
@@ -208,13 +199,13 @@ public partial class TdsServer : IDisposable
                                             // error 49003 for the client.
                                             if (!Object.ReferenceEquals(rowToken.Metadata, colMetadata))
                                             {
-                                                throw new InvantiveTdsException(owner, executionOptions, "itgentsr108", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_tsr108_msg"));
+                                                throw new DraritixTdsException(owner, executionOptions, "itgentsr108", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_tsr108_msg"));
                                             }
 
                                             rowCount4++;
 
                                             statement.
-                                                IncrementStatementSql(
+                                                AddItem(
                                                     owner,
                                                     executionOptions);
 
@@ -344,20 +335,20 @@ public partial class TdsServer : IDisposable
                     var rpcRequest = await RpcRequestPayload.FromBufferData(owner, executionOptions, pool, payload.Buffer, tdsVersion: TdsVersion).ConfigureAwait(false);
                     message.Payload = rpcRequest;
 
-                    await InvantiveTdsTrace.WriteLine(owner, executionOptions, MessageDirection.Incoming, message, "itgenusr018", ConnectionId).ConfigureAwait(false);
+                    await DraritixTdsTrace.WriteLine(owner, executionOptions, MessageDirection.Incoming, message, "itgenusr018", ConnectionId).ConfigureAwait(false);
 
-                    IAsyncEnumerable<Token> tokens = HandleQuery(owner,
+                    IAsyncEnumerable<Token> tokens = ExecuteRpcRequestInternal(owner,
                         executionOptions,
                         sqlExecutionStep,
-                        rpcRequest,
-                        tdsServerContext,
-                        tdsServerRequest,
                         pool,
-                        message.MessageId,
-                        activityId,
+                        tdsServerContext,
+                        (uint)message.MessageId,
+                        rpcRequest,
+                        cancellationToken,
+                        activityId?.ToString(),
+                        tdsServerRequest,
                         monitoring,
-                        activityTransactionRpcRequest,
-                        cancellationToken);
+                        activityTransactionRpcRequest);
 
                     IAsyncEnumerator<Token> tokenEnumerator = tokens.GetAsyncEnumerator(cancellationToken: cancellationToken);
 
@@ -516,19 +507,16 @@ public partial class TdsServer : IDisposable
                     var transactionPayload = await TransactionManagerPayload.FromBufferData(owner, executionOptions, pool, payload.Buffer, tdsVersion: TdsVersion).ConfigureAwait(false);
 
                     message.Payload = transactionPayload;
-                    await InvantiveTdsTrace.WriteLine(owner, executionOptions, MessageDirection.Incoming, message, "itgenusr059", ConnectionId).ConfigureAwait(false);
+                    await DraritixTdsTrace.WriteLine(owner, executionOptions, MessageDirection.Incoming, message, "itgenusr059", ConnectionId).ConfigureAwait(false);
 
                     // Transaction manager requests are parsed here and then streamed through as
                     // they are.
-                    await foreach (Token t in HandleQuery(owner,
+                    await foreach (Token t in GetTransactionEnvChangeTokensAsync(owner,
                                        executionOptions, 
-                                       sqlExecutionStep,
+                                       transactionPayload,
                                        pool,
                                        tdsServerContext,
-                                       message.MessageId,
-                                       transactionPayload,
-                                       activityTransactionManager,
-                                       cancellationToken).
+                                       sqlExecutionStep).
                                        ConfigureAwait(continueOnCapturedContext: false))
                     {
                         yield return t;
@@ -645,7 +633,7 @@ public partial class TdsServer : IDisposable
                 // that names the type.
                 try
                 {
-                    throw new InvantiveTdsException(owner, executionOptions, "itgenusr009", ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, "{res:fenladex_uss_usr009_msg_par1}").FormatSafe(packetType));
+                    throw new DraritixTdsException(owner, executionOptions, "itgenusr009", ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, "{res:fenladex_uss_usr009_msg_par1}").FormatSafe(packetType));
                 }
                 finally
                 {
@@ -664,7 +652,7 @@ public partial class TdsServer : IDisposable
                 // type.
                 try
                 {
-                    throw new InvantiveTdsException(owner, executionOptions, "itgenusr010", ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, "{res:fenladex_uss_usr010_msg_par1}").FormatSafe(packetType));
+                    throw new DraritixTdsException(owner, executionOptions, "itgenusr010", ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, "{res:fenladex_uss_usr010_msg_par1}").FormatSafe(packetType));
                 }
                 finally
                 {

@@ -8,38 +8,22 @@ using System.Runtime.CompilerServices;
 using Antlr4.Runtime;
 using Antlr4.Runtime.Misc;
 using Draritix.Basics;
-using Draritix.Basics.SqlProcessor;
-using Draritix.Cloud.Shared.Metering;
 using Draritix.Data;
 using Draritix.Data.Providers;
-using Draritix.Data.Universal;
-using Draritix.Security;
-using Draritix.UniversalSQL.Common;
-using Draritix.UniversalSQL.Common.PseudoColumns;
-using Draritix.UniversalSQL.Common.SqlParser;
 using Draritix.UniversalSQL.Server.Integration;
-using Draritix.UniversalSQL.Tds.v3;
 using Newtonsoft.Json;
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Buffer;
-using Microsoft.Data.Tools.TdsLib.Datatypes;
 using Microsoft.Data.Tools.TdsLib.Messages;
-using Microsoft.Data.Tools.TdsLib.Messages.PreLogin;
 using Microsoft.Data.Tools.TdsLib.Packets;
 using Microsoft.Data.Tools.TdsLib.Payloads;
 using Microsoft.Data.Tools.TdsLib.Tokens;
-using Microsoft.Data.Tools.TdsLib.Tokens.Colmetadata;
-using Microsoft.Data.Tools.TdsLib.Tokens.DataRow;
 using Microsoft.Data.Tools.TdsLib.Tokens.Done;
-using Microsoft.Data.Tools.TdsLib.Tokens.Env;
 using Microsoft.Data.Tools.TdsLib.Tokens.Error;
 using Microsoft.Data.Tools.TdsLib.Tokens.Info;
 using Microsoft.Data.Tools.TdsLib.Tokens.LoginAck;
-using Microsoft.Data.Tools.TdsLib.Tokens.Returnstatus;
-using Microsoft.Data.Tools.TdsLib.Tokens.Returnvalue;
 using Microsoft.Extensions.Logging;
 using System.Diagnostics.CodeAnalysis;
-using Draritix.UniversalSQL.Server.SqlProcessor;
 
 namespace Draritix.UniversalSQL.Server;
 
@@ -57,7 +41,7 @@ public partial class TdsServer : IDisposable
     GlobalState                                       owner,
     ExecutionOptions                                  executionOptions,
     ByteBufferPools                                   pool,
-    Error.ErrorToken                                  errorToken,
+    ErrorToken                                        errorToken,
     CancellationToken                                 cancellationToken)
   {
     var result =
@@ -66,8 +50,8 @@ public partial class TdsServer : IDisposable
         pool,
         new List<Token>
         {
-          errorToken, new Draritix.DoneToken(
-            Draritix.DoneStatus.Error,
+          errorToken, new DoneToken(
+            DoneStatus.Error,
             0,
             0)
         },
@@ -179,8 +163,8 @@ public partial class TdsServer : IDisposable
               token.Class,
               token.Number,
               token.State,
-              ((Error.ErrorToken)token).MessageText,
-              ((Error.ErrorToken)token).ServerName);
+              ((ErrorToken)token).MessageText,
+              ((ErrorToken)token).ServerName);
           }
         }
         catch (SerializableException ex)
@@ -203,20 +187,20 @@ public partial class TdsServer : IDisposable
               4002,
               0x00,
               message,
-              ServerNameValue);
+              ServerHostName);
 
-            Error.ErrorToken errorToken = new Error.ErrorToken(
+            ErrorToken errorToken = new ErrorToken(
               4002,
               0x01,
               0x00,
               message,
-              ServerNameValue);
+              ServerHostName);
 
             await SendErrorAsync(new List<Token>
               {
                 errorToken,
-                new Draritix.DoneToken(
-                  Draritix.DoneStatus.Error,
+                new DoneToken(
+                  DoneStatus.Error,
                   0,
                   0)
               },
@@ -237,14 +221,14 @@ public partial class TdsServer : IDisposable
               4002,
               0x01,
               ex.MessageWithoutPrefix ?? ex.Message,
-              ServerNameValue);
+              ServerHostName);
 
-            Error.ErrorToken errorToken = new Error.ErrorToken(
+            ErrorToken errorToken = new ErrorToken(
               4002,
               0x00,
               0x00,
               ex.MessageWithoutPrefix ?? ex.Message,
-              ServerNameValue);
+              ServerHostName);
 
             // In test mode a fixed text is recorded so that test output does not depend on the
             // exception message.
@@ -255,8 +239,8 @@ public partial class TdsServer : IDisposable
             await SendErrorAsync(new List<Token>
               {
                   errorToken,
-                  new Draritix.DoneToken(
-                      Draritix.DoneStatus.Error,
+                  new DoneToken(
+                      DoneStatus.Error,
                       0,
                       0)
               }, owner, executionOptions, pool, errorToken, cancellationToken);
@@ -286,14 +270,14 @@ public partial class TdsServer : IDisposable
             4002,
             0x01,
             message,
-            ServerNameValue);
+            ServerHostName);
 
-          Error.ErrorToken errorToken = new Error.ErrorToken(
+          ErrorToken errorToken = new ErrorToken(
             4002,
             0x00,
             0x00,
             message,
-            ServerNameValue);
+            ServerHostName);
 
           // Outside cancellation this handler records the error in the client log and monitoring
           // only; no error token is sent from here.
@@ -303,8 +287,8 @@ public partial class TdsServer : IDisposable
               new List<Token>
               {
                 errorToken,
-                new Draritix.DoneToken(
-                  Draritix.DoneStatus.Error,
+                new DoneToken(
+                  DoneStatus.Error,
                   0,
                   0)
               },

@@ -52,7 +52,7 @@ namespace Draritix.UniversalSQL.Server
         // Attaches the escaped procedure name and the raw parameters to the exception before
         // rethrowing, so a failure while reading the table-valued parameters can still be traced
         // back to the call.
-        parameterException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-procedure-escaped", fullProcedureName.GetCSharpEscaped(owner, executionOptions));
+        parameterException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-procedure-escaped", StringifyFormat.GetCSharpEscaped(owner, executionOptions, fullProcedureName));
         parameterException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-statement-parameters", tableValuedParameters?.ToString());
         throw;
       }
@@ -66,11 +66,8 @@ namespace Draritix.UniversalSQL.Server
                                          , fullProcedureName.CleanString(owner, executionOptions, maximumLength: 4000)
                                          , sqlParameters: sqlParameterList?.ToString
                                                           (owner, executionOptions,
-                                                           eachOneLine: true,
-                                                           addHashes: true,
-                                                           useAsParameterWhenTooLong: false,
-                                                           truncateToMinimumSingularLength: 20,
-                                                           truncateToMinimumTotalLength: 100
+                                                           multiLine: true,
+                                                           maxValueLength: 20
                                                           )
                                          , startUtc: statementStart
                                          );
@@ -94,7 +91,7 @@ namespace Draritix.UniversalSQL.Server
 
         IAsyncEnumerable<Token>? sqlIterator = null;
         var connectionManager = cloudContext.GetConnectionManager(owner, executionOptions);
-        SessionIO? sessionLog = null;
+        LoggedSessionIO? sessionLog = null;
 
         try
         {
@@ -287,11 +284,8 @@ namespace Draritix.UniversalSQL.Server
                                                        , "Native UniversalSQL execution"
                                                        , sqlParameterList?.ToString
                                                          (owner, executionOptions,
-                                                          eachOneLine: true,
-                                                          addHashes: true,
-                                                          useAsParameterWhenTooLong: false,
-                                                          truncateToMinimumSingularLength: 20,
-                                                          truncateToMinimumTotalLength: 100
+                                                          multiLine: true,
+                                                          maxValueLength: 20
                                                          )
                                                        , null
                                                        , null
@@ -302,14 +296,14 @@ namespace Draritix.UniversalSQL.Server
         // RecordException; the outer finally registers it against the root step.
         sessionIOTiming = new SessionIoTracker(nativeSqlUsqlExecutionStart, connectionManager, name, name, userName, sqlParameterList, config.IsSharedEnvironment);
 
-        QueryResult? queryResult;
+        YieldedResultSet? queryResult;
         try
         {
           queryResult = connectionManager.ExecuteSqlStatementUsingSqlEngine(owner, executionOptionsForUsql, fullProcedureName, sqlParameterList, null, null);
         }
         catch (Exception sqlExecution)
         {
-          sqlExecution.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-procedure-escaped", fullProcedureName.GetCSharpEscaped(owner, executionOptions));
+          sqlExecution.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-procedure-escaped", StringifyFormat.GetCSharpEscaped(owner, executionOptions, fullProcedureName));
           sqlExecution.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-statement-parameters", tableValuedParameters?.ToString());
           sessionIOTiming.RecordException(sqlExecution);
 
@@ -346,7 +340,7 @@ namespace Draritix.UniversalSQL.Server
           }
           catch (Exception sqlExecution)
           {
-            sqlExecution.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-procedure-escaped", fullProcedureName.GetCSharpEscaped(owner, executionOptions));
+            sqlExecution.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-procedure-escaped", StringifyFormat.GetCSharpEscaped(owner, executionOptions, fullProcedureName));
             sqlExecution.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-statement-parameters", tableValuedParameters?.ToString());
             sessionIOTiming.RecordException(sqlExecution);
 
@@ -492,7 +486,7 @@ namespace Draritix.UniversalSQL.Server
         var nativeSqlUsqlExecutionEnd = DateTime.UtcNow - nativeSqlUsqlExecutionStart;
 
         sessionUsqlNativeStatement.End
-        (owner, executionOptions
+        (owner, executionOptions, null, null, null, null, null, null
         );
 
         DraritixTrace.WriteLine
@@ -522,7 +516,7 @@ namespace Draritix.UniversalSQL.Server
         // a consumer stopping enumeration early. The tracker is still null when failure came
         // before native execution.
         sessionUsqlSqlStatementStart?.End
-        (owner, executionOptions
+        (owner, executionOptions, null, null, null, null, null, null
         );
         sessionIOTiming?.RegisterIO(owner, executionOptions, sessionUsqlSqlStatementStart);
       }

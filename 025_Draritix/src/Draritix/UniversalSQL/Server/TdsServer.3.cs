@@ -1,30 +1,11 @@
 using Draritix.Basics;
-using Draritix.Basics.Client;
-using Draritix.Basics.Networking;
-using Draritix.Cloud.Shared.Uri;
 using Draritix.Data;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Interface.ResultSet;
-using Draritix.Data.Standard;
-using Draritix.Network;
-using Draritix.UniversalSQL.Dataservers.TDS;
-using Draritix.UniversalSQL.LowLevelClient.Authentication;
-using Draritix.UniversalSQL.LowLevelClient.Parsers;
-using Draritix.UniversalSQL.Server.Ado;
-using Draritix.UniversalSQL.Server.Authentication;
-using Draritix.UniversalSQL.Server.Contracts;
 using Draritix.UniversalSQL.Server.Statistics;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Http.Features;
 using Microsoft.Data.Tools.TdsLib;
-using Microsoft.Data.Tools.TdsLib.Contract.Request;
-using Microsoft.Data.Tools.TdsLib.Enumerations;
-using Microsoft.Data.Tools.TdsLib.Flags;
-using Microsoft.Data.Tools.TdsLib.Payloads.PreLoginResponse;
 using Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest;
-using Microsoft.Data.Tools.TdsLib.Protocols;
 using Microsoft.Data.Tools.TdsLib.Tokens;
-using Microsoft.Data.Tools.TdsLib.Tokens.AttentionAck;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 using Microsoft.Data.Tools.TdsLib.Tokens.Done;
 using Microsoft.Data.Tools.TdsLib.Tokens.DoneInProc;
@@ -44,7 +25,6 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Threading.Tasks;
-using Draritix.UniversalSQL.Server.Configuration;
 using Microsoft.Data.Tools.TdsLib.Tokens.ReturnStatus;
 
 
@@ -90,10 +70,10 @@ public partial class TdsServer : IDisposable
     try
     {
       apiCallSpanStartInformation?.SetLabel("statement", sqlStatement);
-      executionOptions.ActivityTransaction?.SetLabel("statement", sqlStatement);
+      executionOptions.GetActivityTransactionUnlocked(owner)?.SetLabel("statement", sqlStatement);
 
       var statistics = this.ServerHelper.ServerConnectionStatistics.
-       RegisterSqlStatement(owner, executionOptions, sqlStatement);
+       RegisterStatement(owner, executionOptions, sqlStatement);
 
       var hasError          = false;
       // Counts every row across all result sets for the final DoneProc count, while
@@ -104,7 +84,7 @@ public partial class TdsServer : IDisposable
 
       DraritixTrace.WriteLine(owner, executionOptions, $"Execute SQL statement from RPC request: {sqlStatement}", "itgenusr036", LoggingLevel.Debug, null, null, null, null, LoggingTags.UniversalSqlServerTags);
 
-      var tokens = this.GetResponseAsync(owner, executionOptions, sqlExecutionStep, tdsServerContext, sqlStatement, true, tableValuedParameters, false, cancellationToken);
+      var tokens = this.ExecuteQuery(tdsServerContext, sqlStatement, true, false, false, tableValuedParameters, false, owner, executionOptions, sqlExecutionStep, cancellationToken);
 
       var tokenEnumerator   = tokens.GetAsyncEnumerator();
       var hasMetadata       = false;

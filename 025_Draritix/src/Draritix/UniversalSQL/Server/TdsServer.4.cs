@@ -67,7 +67,7 @@ namespace Draritix.UniversalSQL.Server
                 try
                 {
                     apiCallSpanStartInformation?.SetLabel("statement", procedureName);
-                    executionOptions.ActivityTransaction?.SetLabel("statement", procedureName);
+                    executionOptions.GetActivityTransactionUnlocked(owner)?.SetLabel("statement", procedureName);
 
                     var sqlStatement =
                         ServerHelper.ServerConnectionStatistics.A(owner, executionOptions, procedureName);

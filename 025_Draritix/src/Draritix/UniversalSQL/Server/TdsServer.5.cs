@@ -6,18 +6,12 @@ using System.Text;
 using AddressBlocking;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Monitoring.Tracing;
-using Draritix.Serialization;
-using Draritix.UniversalSQL.Server.Configuration;
 using Draritix.UniversalSQL.Server.Integration;
-using Draritix.UniversalSQL.Server.Internal;
-using Draritix.UniversalSQL.Server.TdsHandlers.Engines;
 using Microsoft.Data.Tools.TdsLib;
-using Microsoft.Data.Tools.TdsLib.Logging.Extension;
+using Microsoft.Data.Tools.TdsLib.Buffer;
 using Microsoft.Data.Tools.TdsLib.Payloads;
 using Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest;
 using Microsoft.Data.Tools.TdsLib.Tokens;
-using Microsoft.Data.Tools.TdsLib.Types;
 
 namespace Draritix.UniversalSQL.Server;
 
@@ -30,8 +24,8 @@ public partial class TdsServer : IDisposable
     async IAsyncEnumerable<Token> ExecuteRpcRequestInternal(
       GlobalState                         owner,
         ExecutionOptions                  executionOptions,
-        IExecutionStep?                   sqlExecutionStep,
-        TdsMountPoint                     pool,
+        SqlExecutionStep?                 sqlExecutionStep,
+        ByteBufferPools                   pool,
         TdsServerContext                  tdsServerContext,
         uint                              messageId,
         RpcRequestPayload                 rpcRequestPayload,
@@ -40,7 +34,7 @@ public partial class TdsServer : IDisposable
         string?                           databaseUid,
         TdsServerRequest                  tdsServerRequest,
         IDraritixCentralizedMonitoring?  monitoring,
-        ApiCallSpanStartInformation?      apiCallSpanStartInformation
+        SpanInformation?                  apiCallSpanStartInformation
     )
     {
         // Position of the current batch within the request. It is incremented only after that

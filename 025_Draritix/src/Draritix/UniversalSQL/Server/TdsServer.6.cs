@@ -88,7 +88,7 @@ public partial class TdsServer : IDisposable
     try
     {
       apiCallSpanStartInformation?.SetLabel("statement", statementText);
-      executionOptions.ActivityTransaction?.SetLabel   ("statement", statementText);
+      executionOptions.GetActivityTransactionUnlocked(owner)?.SetLabel   ("statement", statementText);
 
       ServerHelper.ServerConnectionStatistics.AddSql(owner, executionOptions, statementText);
 

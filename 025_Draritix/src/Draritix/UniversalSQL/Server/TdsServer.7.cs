@@ -1,12 +1,7 @@
 using AddressBlocking;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Queries;
-using Draritix.Persistence;
-using Draritix.UniversalSQL.Server.Data;
 using Draritix.UniversalSQL.Server.Integration;
-using Draritix.UniversalSQL.Server.Metadata;
-using Draritix.Web.Server;
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
@@ -41,7 +36,7 @@ namespace Draritix.UniversalSQL.Server
           SqlExecutionStep? sqlExecutionStep,
           TdsServerContext tdsServerContext,
           string messageId,
-          global::System.Diagnostics.Activity? apiCallSpanStartInformation,
+          SpanInformation? apiCallSpanStartInformation,
           CancellationToken ownCancellationToken,
           [EnumeratorCancellation] CancellationToken enumeratorCancellationToken = default)
         {
@@ -68,7 +63,7 @@ namespace Draritix.UniversalSQL.Server
 
           // This span is ended in the outer finally block, which runs when the caller disposes the
           // enumerator early as well as on normal completion.
-          global::System.Diagnostics.Activity? fetchActivitySpan =
+          SpanInformation? fetchActivitySpan =
             executionOptions.StartActivityLocked(
               owner,
               "Stored Procedure Cursor Fetch",
@@ -83,7 +78,7 @@ namespace Draritix.UniversalSQL.Server
           try
           {
             apiCallSpanStartInformation?.SetLabel("statement", fetchStatement);
-            executionOptions.ActivityTransaction?.SetLabel("statement", fetchStatement);
+            executionOptions.GetActivityTransactionUnlocked(owner)?.SetLabel("statement", fetchStatement);
 
             ServerHelper.ServerConnectionStatistics.RegisterStatement(
               owner,
@@ -469,7 +464,7 @@ namespace Draritix.UniversalSQL.Server
 
                   // The native step is ended only on the path that found a non-empty cursor. On
                   // every other path only the root step is ended.
-                  fetchExecutionStep.End(owner, executionOptions);
+                  fetchExecutionStep.End(owner, executionOptions, null, null, null, null, null, null);
 
                   DraritixTrace.WriteLine(
                     owner,
@@ -501,7 +496,7 @@ namespace Draritix.UniversalSQL.Server
             }
             finally
             {
-              pendingExecutionStep?.End(owner, executionOptions);
+              pendingExecutionStep?.End(owner, executionOptions, null, null, null, null, null, null);
             }
           }
           finally

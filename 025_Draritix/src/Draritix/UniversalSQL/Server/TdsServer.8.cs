@@ -91,7 +91,7 @@ public partial class TdsServer
 
             // The statement goes on the caller's span, the transaction and the new span alike, so
             // each trace shows which call it covers.
-            executionOptions.ActivityTransaction?.
+            executionOptions.GetActivityTransactionUnlocked(owner)?.
                 SetLabel(
                     "statement",
                     statement);

@@ -10,14 +10,11 @@ using Antlr4.Runtime.Tree;
 using AddressBlocking;
 using Draritix.Basics;
 using Draritix.UniversalSQL.Server.Integration;
-using Draritix.UniversalSQL.Server.Model;
 using ErrorToken = Microsoft.Data.Tools.TdsLib.Tokens.Error.ErrorToken;
 using CekTableInfo = Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata.CekTableInfo;
 using Microsoft.Data.Tools.TdsLib;
-using Microsoft.Data.Tools.TdsLib.Extensions;
 using Microsoft.Data.Tools.TdsLib.Payloads;
-using Microsoft.Data.Tools.TdsLib.Protocol;
-using Microsoft.Data.Tools.TdsLib.Sspi;
+using RpcRequest = Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColInfo;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
@@ -29,16 +26,7 @@ using Microsoft.Data.Tools.TdsLib.Tokens.LoginAck;
 using Microsoft.Data.Tools.TdsLib.Tokens.ReturnStatus;
 using Microsoft.Data.Tools.TdsLib.Tokens.ReturnValue;
 using Microsoft.Data.Tools.TdsLib.Tokens.TabName;
-using Draritix.Data.Exceptions.Standard;
-using Draritix.Data.Exceptions.Timeout;
-using Draritix.Data.ProviderManagement;
-using Draritix.Data.QuerySupportStandard.Predicate;
-using Draritix.Driver.UniversalSql;
-using Draritix.UniversalSql.Server.Properties;
-using Draritix.UniversalSQL.Server.Protocol;
 using Antlr4.Runtime.Misc;
-using Draritix.UniversalSql.FunctionalSupport.SystemInformationSchema;
-using Draritix.Transform.Lexer.TSql;
 
 namespace Draritix.UniversalSQL.Server;
 
@@ -49,7 +37,7 @@ public partial class TdsServer : IDisposable
 	/// </summary>
 	internal async IAsyncEnumerable<Token> ExecuteSpCursorPrepExec(
 		GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep,
-		TdsServerContext tdsServerContext, string messageId, string? sqlStatement, bool includePreparedStatementHandle, bool noMetaData, CloudAccessFlags? scrollOptions, bool isRowCountRef, ConcurrencyControlOptions? concurrencyControlOptions, int? fetchRowCount, bool isLastRpc, RpcRequest.TableValuedParameters tableValuedParameters, ReturnMetadata? cursorReturnMetadata, ActivitySpan? apiCallSpanStartInformation, System.Threading.CancellationToken ownCancellationToken, System.Threading.CancellationToken enumeratorCancellationToken = default)
+		TdsServerContext tdsServerContext, string messageId, string? sqlStatement, bool includePreparedStatementHandle, bool noMetaData, CloudAccessFlags? scrollOptions, bool isRowCountRef, ConcurrencyControlOptions? concurrencyControlOptions, int? fetchRowCount, bool isLastRpc, RpcRequest.TableValuedParameters tableValuedParameters, ReturnMetadata? cursorReturnMetadata, SpanInformation? apiCallSpanStartInformation, System.Threading.CancellationToken ownCancellationToken, System.Threading.CancellationToken enumeratorCancellationToken = default)
 	{
 		var isRpc2 = true;
 
@@ -76,7 +64,7 @@ public partial class TdsServer : IDisposable
 		try
 		{
 			apiCallSpanStartInformation?.SetLabel("statement", sqlStatement!);
-			executionOptions.ActivityTransaction?.SetLabel("statement", sqlStatement!);
+			executionOptions.GetActivityTransactionUnlocked(owner)?.SetLabel("statement", sqlStatement!);
 
 			ServerHelper.ServerConnectionStatistics.IncrementRemoteProcedureCalls(
 				owner,
@@ -125,7 +113,7 @@ public partial class TdsServer : IDisposable
 				executionOptions,
 				sqlExecutionStep,
 				"Root",
-				ExtensionMethods.CleanString(sqlStatement!, owner, executionOptions, 4000)!,
+				Draritix.Basics.ExtensionMethods.CleanString(sqlStatement!, owner, executionOptions, 4000)!,
 				preparameters?.ToString(owner, executionOptions, true, true, false),
 				null,
 				null,
@@ -159,8 +147,8 @@ public partial class TdsServer : IDisposable
 						category: "itgenusr087",
 						level: LoggingLevel.Debug,
 						tags: LoggingTags.UniversalSqlServerTags,
-						performanceMilliseconds: preprocessTimeImprovementMilliseconds,
-						performanceRecordCount: preprocessedTuple.Item1);
+						durationMs: preprocessTimeImprovementMilliseconds,
+						quantity: preprocessedTuple.Item1);
 				}
 
 				// From here on the rewritten statement and parameters replace the originals. Later
@@ -231,7 +219,7 @@ public partial class TdsServer : IDisposable
 						49003,
 						0,
 						16,
-						ExtensionMethods.GetAllMessages(ex, owner, executionOptions, false)!,
+						Draritix.Basics.ExtensionMethods.GetAllMessages(ex, owner, executionOptions, false)!,
 						ServerHelper.ServerHostName,
 						null,
 						1,
@@ -420,7 +408,7 @@ public partial class TdsServer : IDisposable
 						category: "itgenusr089",
 						level: LoggingLevel.Debug,
 						tags: LoggingTags.UniversalSqlServerTags,
-						performanceRecordCount: columnIndex);
+						quantity: columnIndex);
 
 					{
 						uint doneRowCount = 0;
@@ -608,7 +596,7 @@ public partial class TdsServer : IDisposable
 
 					// This step is ended only on the success path. The root step is ended in the
 					// finally block below.
-					nativeExecutionStep.End(owner, executionOptions);
+					nativeExecutionStep.End(owner, executionOptions, null, null, null, null, null, null);
 
 					DraritixTrace.WriteLine(
 						owner,
@@ -617,7 +605,7 @@ public partial class TdsServer : IDisposable
 						category: "itgenusr090", 
 						level: LoggingLevel.Debug,
 						tags: LoggingTags.UniversalSqlServerTags,
-						performanceMilliseconds: afterStartMilliseconds);
+						durationMs: afterStartMilliseconds);
 				}
 				else if (queryFailed)
 				{
@@ -638,7 +626,7 @@ public partial class TdsServer : IDisposable
 			{
 				// This runs when enumeration completes, throws, or the enumerator is disposed
 				// early, so the root step is always closed.
-				executionStep?.End(owner, executionOptions);
+				executionStep?.End(owner, executionOptions, null, null, null, null, null, null);
 			}
 		}
 		finally

@@ -155,7 +155,7 @@ public partial
 
       var sioConnection = dataContext.GetConnectionManager(owner, executionOptions);
 
-      SessionIO? preProcessorSessionIo = null;
+      LoggedSessionIO? preProcessorSessionIo = null;
 
       try
       {
@@ -263,7 +263,7 @@ public partial
                    , serverConfig.IsSharedEnvironment
                    , false
                    , SessionIOProtocol.Network
-                            (SessionIOProtocolForm.TabularDataStream
+                            (SessionIOProtocolForm.Tcp
                            , null)
                     );
       }
@@ -273,11 +273,10 @@ public partial
         var durationTree = (DateTime.UtcNow - processorsStart).TotalMilliseconds;
 
         owner.Trace
-                (owner, executionOptions
+                (executionOptions
                 , $"The SQL statement was handled by the SQL Server-specific pre-processor in {durationTree:N0} ms."
                 , "itgentsr013"
-               , durationInMs:   durationTree
-               , tags:           LoggingTags.UniversalSqlServerTags
+               , loggingTags:           LoggingTags.UniversalSqlServerTags
                 );
 
         // Streams the preprocessor's tokens. For a metadata-only request, every token except
@@ -322,22 +321,21 @@ public partial
           var durationStatements = (DateTime.UtcNow - processorsStart).TotalMilliseconds;
 
           owner.Trace
-                  (owner, executionOptions
+                  (executionOptions
                   , $"The SQL statement was rewritten {rewriteIterations:N0} times in {durationStatements:N0} ms."
                   , "itgentsr026"
-                 , durationInMs:   durationStatements
-                 , recordCount:    rewriteIterations
-                 , tags:           LoggingTags.UniversalSqlServerTags
+                 , optionalAdditionalNumericValue1:    rewriteIterations
+                 , loggingTags:           LoggingTags.UniversalSqlServerTags
                   );
         }
 
         // The UniversalSQL protocol start here
         {
           owner.Trace
-                  (owner, executionOptions
+                  (executionOptions
                   , $"The SQL statement was NOT handled by the pre-processor. Execute the statement on the open database using Draritix UniversalSQL (RPC: {isRpc})."
                   , "itgentsr014"
-                 , tags:           LoggingTags.UniversalSqlServerTags
+                 , loggingTags:           LoggingTags.UniversalSqlServerTags
                   );
 
           // Works on a clone, so the database alias, the cancellation token and the print
@@ -392,7 +390,7 @@ public partial
 
           // A null reader means the statement produced no result set. In that case no metadata
           // token is sent.
-          SqlToProviderResultSet? internalDataReader;
+          YieldedResultSet? internalDataReader;
           try
           {
             internalDataReader =
@@ -505,20 +503,20 @@ public partial
               yield return colMetadataToken;
 
               owner.Trace
-                      (owner, executionOptions
+                      (executionOptions
                       , $"Draritix UniversalSQL returned {columnInfoList.Count:N0} columns."
                       , "itgentsr016"
-                      , recordCount: columnInfoList.Count
-                      , tags:        LoggingTags.UniversalSqlServerTags
+                      , optionalAdditionalNumericValue1: columnInfoList.Count
+                      , loggingTags:        LoggingTags.UniversalSqlServerTags
                        );
 
               if (metadataOnly)
               {
                 owner.Trace
-                        (owner, executionOptions
+                        (executionOptions
                         , "Draritix UniversalSQL does not return data as only the metadata is requested."
                         , "itgentsr206"
-                        , tags:        LoggingTags.UniversalSqlServerTags
+                        , loggingTags:        LoggingTags.UniversalSqlServerTags
                          );
               }
               else
@@ -605,31 +603,31 @@ public partial
                   if (recordCount % 10000 == 0)
                   {
                     owner.Trace
-                            (owner, executionOptions
+                            (executionOptions
                             , $"Draritix UniversalSQL returned {recordCount:N0} rows so far."
                             , "itgentsr018"
-                           , recordCount: recordCount
-                           , tags: LoggingTags.UniversalSqlServerTags
+                           , optionalAdditionalNumericValue1: recordCount
+                           , loggingTags: LoggingTags.UniversalSqlServerTags
                             );
                   }
                 }
 
                 owner.Trace
-                        (owner, executionOptions
+                        (executionOptions
                         , $"Draritix UniversalSQL returned {recordCount:N0} rows in total."
                         , "itgentsr017"
-                       , recordCount: recordCount
-                       , tags: LoggingTags.UniversalSqlServerTags
+                       , optionalAdditionalNumericValue1: recordCount
+                       , loggingTags: LoggingTags.UniversalSqlServerTags
                         );
               }
             }
             else
             {
               owner.Trace
-                      (owner, executionOptions
+                      (executionOptions
                       , "Draritix UniversalSQL returned no yielded result set."
                       , "itgentsr015"
-                      , tags: LoggingTags.UniversalSqlServerTags
+                      , loggingTags: LoggingTags.UniversalSqlServerTags
                        );
             }
           }
@@ -656,20 +654,19 @@ public partial
           nativeSqlExecutionStep.End
                 (owner
                , executionOptions
-               , inputSizeAggregate: null
-               , outputSizeAggregate: null
-               , inputRowCountAggregate: null
-               , outputRowCountAggregate: null
-               , byteCountTotal: null
-               , rowCountTotal: null
+               , null
+               , null
+               , null
+               , null
+               , null
+               , null
                 );
 
           owner.Trace
-                  (owner, executionOptions
+                  (executionOptions
                   , $"The UniversalSQL statement (RPC: {isRpc}) was executed in {durationExecution:N0} ms: {statement}"
                   , "itgentsr027"
-                 , durationInMs:   durationExecution
-                 , tags:           LoggingTags.UniversalSqlServerTags
+                 , loggingTags:           LoggingTags.UniversalSqlServerTags
                   );
 
           // Reached only when streaming finished without an exception. A failure or an early stop
@@ -687,12 +684,12 @@ public partial
         sqlExecutionStep.End
                            (owner
                           , executionOptions
-                          , inputSizeAggregate: null
-                          , outputSizeAggregate: null
-                          , inputRowCountAggregate: null
-                          , outputRowCountAggregate: null
-                          , byteCountTotal: null
-                          , rowCountTotal: null
+                          , null
+                          , null
+                          , null
+                          , null
+                          , null
+                          , null
                            );
       }
 

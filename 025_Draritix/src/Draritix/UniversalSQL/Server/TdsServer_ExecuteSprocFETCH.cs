@@ -61,7 +61,7 @@ using Microsoft.Data.Tools.TdsLib.Tokens.ReturnStatus;
           try
           {
             apiCallSpanStartInformation?.SetLabel("statement", statement);
-            executionOptions.ActivityTransaction?.SetLabel("statement", statement);
+            executionOptions.GetActivityTransactionUnlocked(owner)?.SetLabel("statement", statement);
 
             ServerHelper.ServerConnectionStatistics.RegisterStatement(owner, executionOptions, statement);
 

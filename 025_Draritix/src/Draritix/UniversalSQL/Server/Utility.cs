@@ -5,22 +5,14 @@ using Antlr4.Runtime;
 using Antlr4.Runtime.Misc;
 using Draritix.Basics;
 using Draritix.Cloud.Shared;
-using Draritix.Cloud.Shared.OpenApi;
 using Draritix.Data;
-using Draritix.Data.Err;
-using Draritix.Data.Interfaces;
-using Draritix.Data.NAL;
 using Draritix.Data.Providers;
-using Draritix.UniversalSQL.Antlr;
-using Draritix.UniversalSQL.Server.Console;
 using Draritix.UniversalSQL.Server.Integration;
 using Draritix.UniversalSQL.Server.Models;
 using Draritix.UniversalSQL.Server.Models.Configuration;
-using Draritix.UniversalSQL.Translations;
 using Draritix.Web.Core;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
-using static Draritix.Basics.BasicUtility;
 
 namespace Draritix.UniversalSQL.Server;
 public static class Utility
@@ -191,7 +183,7 @@ public static class Utility
 				throw new ValidationException(owner,
 												executionOptions,
 												"itgenpgm076",
-												StringifyFormat.FormatSafe(Translations.GetTranslation(owner,
+												StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner,
 																										executionOptions,
 																										"{res:fenladex_uss_pgm076_msg_par1}"),
 																			pkcs12FileNamePath));
@@ -221,7 +213,7 @@ public static class Utility
 				FileBasicUtility.WriteAllTextToFile(owner, executionOptions, pemDumpFile, chain);
 
 				DraritixConsole.Write(owner, executionOptions, "- ", "itgenpgm151");
-				DraritixConsole.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe(Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_dump_pem_par1}"), pemDumpFile), "itgenpgm152");
+				DraritixConsole.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_dump_pem_par1}"), pemDumpFile), "itgenpgm152");
 
 				var targetDirectory = Path.GetDirectoryName(pemDumpFile);
 

@@ -271,7 +271,7 @@ internal sealed class DataHubDebugger : IDisposable
                 owner,
                 executionOptions,
                 ManagedFileStoreAction.Write,
-                ManagedFileTypes.AnyOuput,
+                ManagedFileTypes.Other,
                 "itgendhb314",
                 path,
                 bytesWritten,

@@ -49,7 +49,7 @@ namespace Draritix.Producer.Data.Hub
      }
      finally
      {
-       ManagedFilesUtility.RegisterFileAction(owner, executionOptions, ManagedFileStoreAction.Written, ManagedFileTypes.PluginCreated, "itgendhb315", path, writtenBytes, null, false, exception);
+       ManagedFilesUtility.RegisterFileAction(owner, executionOptions, ManagedFileStoreAction.Write, ManagedFileTypes.Other, "itgendhb315", path, writtenBytes, null, false, exception);
      }
    }
 
@@ -77,7 +77,7 @@ namespace Draritix.Producer.Data.Hub
      GlobalState owner,
      ExecutionOptions executionOptions,
      string statement) =>
-     new SqlExecutionStep(owner, executionOptions, null, "Root", statement, null, null, null, DateTime.UtcNow)
+     new SqlExecutionStep(owner, executionOptions, null, "Root", statement, null, null, null, DateTime.UtcNow, null, null, null, null, null)
      {
        RowTap = new SqlExecutionExclusiveMeasurementRowTap(null)
      };
@@ -94,7 +94,7 @@ namespace Draritix.Producer.Data.Hub
      // A root already ended by the caller is not ended twice.
      if (!root.EndedUtc.HasValue)
      {
-       root.End(owner, executionOptions, null, rowsOut);
+       root.End(owner, executionOptions, null, rowsOut, null, null, null, null);
      }
 
      root.RowTap = null;
@@ -139,7 +139,7 @@ namespace Draritix.Producer.Data.Hub
        }
        finally
        {
-         ManagedFilesUtility.RegisterFileAction(owner, executionOptions, ManagedFileStoreAction.Written, ManagedFileTypes.PluginCreated, "itgendhb316", Path, writtenBytes, content.Length, false, exception);
+         ManagedFilesUtility.RegisterFileAction(owner, executionOptions, ManagedFileStoreAction.Write, ManagedFileTypes.Other, "itgendhb316", Path, writtenBytes, content.Length, false, exception);
        }
 
        return lines;

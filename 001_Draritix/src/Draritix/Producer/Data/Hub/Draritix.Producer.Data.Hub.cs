@@ -69,7 +69,7 @@ namespace Draritix.Producer.Data.Hub
 
             // The default result is Stop with exit code 6. Any path that leaves without processing
             // statements therefore reports a failure rather than success.
-            var workResult = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Stop, 6, null, ScriptingLanguageStatementType.QuitStatus);
+            var workResult = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Exit, 6, null, ScriptingLanguageStatementType.Exit);
             var userInterruptContinuation = false;
             // Resets the count that the log-file check in the finally block relies on. A count
             // left over from an earlier call would hide a log file that received nothing.
@@ -168,8 +168,7 @@ namespace Draritix.Producer.Data.Hub
                     executionOptions =
                         ProducerExecutionOptions.GetExecutionOptions(
                             owner,
-                            executionOptions,
-                            isHandlingInitialReadStatementsFromSettingsCall: false);
+                            executionOptions);
                 }
                 catch (Exception e)
                 {
@@ -347,10 +346,10 @@ namespace Draritix.Producer.Data.Hub
                     {
                         var compareExitCode = DataHubDebugger.Compare(owner, executionOptions, debugCompare, debugOutput);
                         workResult = new ScriptingLanguageNextStepSpecification(
-                            ScriptingLanguageNextStep.Stop,
+                            ScriptingLanguageNextStep.Exit,
                             compareExitCode,
                             false,
-                            ScriptingLanguageStatementType.DebugCompare);
+                            ScriptingLanguageStatementType.None);
 
                         return compareExitCode;
                     }
@@ -576,7 +575,7 @@ namespace Draritix.Producer.Data.Hub
                         GenericUIHelper.UserInteraction.ReportMessage(owner, executionOptions, null, logFileUseInfo, null, null, MessageType.Information, "itgendhb029");
                     }
 
-                    var licenseInfo = LicenseUtility.GetLicenseInfo(owner, executionOptions);
+                    var licenseInfo = Basics.LicenseUtility.GetLicenseInfo(owner, executionOptions);
 
                     if (licenseInfo != null)
                     {
@@ -588,7 +587,7 @@ namespace Draritix.Producer.Data.Hub
 
                         GenericUIHelper.UserInteraction.ReportMessage(owner, executionOptions, null,
                             DataContext.Current.Translations.fenladex_license_type + DataContext.Current.Translations.fenladex_colon_as_separator + " " +
-                            LicenseUtility.GetTypeName(owner, executionOptions),
+                            Basics.LicenseUtility.GetTypeName(owner, executionOptions),
                             null, null, MessageType.Information, "itgendhb080");
 
                         GenericUIHelper.UserInteraction.ReportMessage(owner, executionOptions, null,
@@ -647,7 +646,7 @@ namespace Draritix.Producer.Data.Hub
 
                     GenericUIHelper.UserInteraction.ReportMessage(owner, executionOptions, null,
                                        DataContext.Current.Translations.fenladex_draretro + DataContext.Current.Translations.fenladex_colon_as_separator + " " +
-                                       DraretroUtility.GetDraretro(owner, executionOptions),
+                                       Basics.DraretroUtility.GetDraretro(owner, executionOptions),
                                        null, null, MessageType.Information, "itgendhb276");
 
                     GenericUIHelper.UserInteraction.ReportMessage(owner, executionOptions, null,
@@ -719,7 +718,7 @@ namespace Draritix.Producer.Data.Hub
                     {
                         GenericUIHelper.UserInteraction.ReportMessage(owner, executionOptions, null,
                                             DataContext.Current.Translations.fenladex_data_hub_get_help_local_help,
-                                            null, null, MessageType.Advice, "itgendhb071");
+                                            null, null, MessageType.Information, "itgendhb071");
                         ConsoleUtility.Print(owner, executionOptions, string.Empty, false, true, null, null, false);
                     }
                     else
@@ -811,7 +810,7 @@ namespace Draritix.Producer.Data.Hub
                     UserSettings.NumberOfStatementsExecuted = 0;
 
                     // Start as a separate session so everything can be kept clean.
-                    var executionOptionsProcessingStatements = executionOptions.Clone(owner, executionOptions);
+                    var executionOptionsProcessingStatements = executionOptions.Clone(owner, executionOptions, nameof(Run));
 
                     var sparseArrayPool = executionOptionsProcessingStatements.GetSparseArrayObjectPool() ?? throw new DraritixSystemException(
                         owner,
@@ -949,9 +948,9 @@ namespace Draritix.Producer.Data.Hub
 
                 // A script that finished without asking to stop is treated as stopping normally,
                 // and a missing exit code becomes 0.
-                if (workResult.ScriptingLanguageNextStep != ScriptingLanguageNextStep.Stop)
+                if (workResult.ScriptingLanguageNextStep != ScriptingLanguageNextStep.Exit)
                 {
-                    workResult.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Stop;
+                    workResult.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Exit;
                     workResult.ExitCode = workResult.ExitCode ?? 0;
                 }
             }
@@ -981,7 +980,7 @@ namespace Draritix.Producer.Data.Hub
                     false,
                     consoleUserInteraction);
 
-                workResult.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Stop;
+                workResult.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Exit;
                 // Every exception that escapes the run, including validation errors, ends it with
                 // code 5.
                 workResult.ExitCode = 5;
@@ -1008,7 +1007,7 @@ namespace Draritix.Producer.Data.Hub
                             $"The run was stopped by a signal; report exit code {requestedExitCode:N0} instead of the {exitCode:N0} the run had settled on.",
                             "itgendhb292",
                             LoggingLevel.Warning,
-                            exitCode: requestedExitCode);
+                            parameter1: requestedExitCode);
 
                         exitCode = requestedExitCode;
                         workResult.ExitCode = requestedExitCode;

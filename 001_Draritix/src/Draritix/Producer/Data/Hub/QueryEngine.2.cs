@@ -1,6 +1,5 @@
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 using Draritix.Producer.Data;
 using System;
 using System.Collections.Generic;
@@ -288,12 +287,12 @@ internal partial class QueryEngine
   {
     switch (e.EventType.LoggingLevel)
     {
-      case LoggingLevel.Debug:
-      case LoggingLevel.Debug:
-      case LoggingLevel.Debug:
-      case LoggingLevel.Debug:
-      case LoggingLevel.Debug:
-      case LoggingLevel.Debug:
+      case LoggingLevel.Failure:
+      case LoggingLevel.Error:
+      case LoggingLevel.Audit:
+      case LoggingLevel.License:
+      case LoggingLevel.Unknown:
+      case LoggingLevel.Security:
       case LoggingLevel.Info:
       case LoggingLevel.Warning:
         break;
@@ -377,7 +376,8 @@ internal partial class QueryEngine
         name,
         value,
         valueSource,
-        functionSource
+        functionSource,
+        null
       )
       ;
 
@@ -406,7 +406,7 @@ internal partial class QueryEngine
     GlobalState owner,
     ExecutionOptions executionOptions,
     ScriptExecutionSession session,
-    Exception ex)
+    Exception ex = null)
   {
     // The current statement is captured first, so that the same instance is both ended as failed
     // and measured.
@@ -429,7 +429,7 @@ internal partial class QueryEngine
       $"The run is being stopped after a signal; no further statement is started and the run ends with exit code {exitCode:N0}.",
       "itgendhb290",
       LoggingLevel.Warning,
-      par1: exitCode
+      parameter1: exitCode
     );
 
     GenericUIHelper.ReportMessage(
@@ -457,7 +457,7 @@ internal partial class QueryEngine
       ScriptingLanguageNextStep.Exit,
       exitCode,
       false,
-      ScriptingLanguageStatementType.NotSupported
+      ScriptingLanguageStatementType.None
     );
   }
 

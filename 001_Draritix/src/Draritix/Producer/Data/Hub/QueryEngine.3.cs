@@ -1,7 +1,6 @@
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Debugging;
-using Draritix.Data.Interfaces;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -11,7 +10,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using static Draritix.Basics.DraritixTrace;
 using static Draritix.Producer.ApplicationErrorHelper;
-using static Draritix.Producer.GenericUIHelper.UserInteraction;
+using static Draritix.Producer.GenericUIHelper;
 using Console=System.Console;
 
 namespace Draritix.Producer.Data.Hub;
@@ -50,7 +49,7 @@ internal partial class QueryEngine
     ResultSet result = null;
     ConsoleColor originalColor = Console.ForegroundColor;
 
-    bool interactive = !HeadlessUserInterface;
+    bool interactive = !UserInteraction.HeadlessUserInterface;
     string executionTypeName = statements is null ? "INTERACTIVE"
                                  : string.IsNullOrEmpty(sourceFileName) ? "COMMANDLINE"
                                                                         : "FILE";
@@ -96,7 +95,7 @@ internal partial class QueryEngine
             currentDebugLineNumber++;
           }
           // Non-redirected stdin only: interactive session starts; End-of-stream → exit normally.
-          else if (!HeadlessUserInterface && !sawReadNull)
+          else if (!UserInteraction.HeadlessUserInterface && !sawReadNull)
           {
             // Console input has no source line, so the debugger receives a value that can never be
             // a valid list index.
@@ -245,7 +244,8 @@ internal partial class QueryEngine
               owner,
               correlationBatchId,
               rawStatement.CutOutWithEllipsis(256),
-              "request"
+              "request",
+              null
             );
 
             Exception traceException = null;
@@ -281,7 +281,8 @@ internal partial class QueryEngine
                 scriptExecutionSession.EndStatementFailed(
                   owner,
                   executionOptions,
-                  currentStatement
+                  currentStatement,
+                  null
                 );
                 LogStatementMeasurements(
                   owner,
@@ -310,19 +311,19 @@ internal partial class QueryEngine
 
                 // ReSharper disable once MergeSequentialChecks
                 if (compilerErrorNextStep is not null 
-                    && compilerErrorNextStep.LastStatementType != ScriptingLanguageStatementType.DIAGNOSTICS_EXIT_HANDLER)
+                    && compilerErrorNextStep.LastStatementType != ScriptingLanguageStatementType.OnErrorExit)
                 {
-                  if(compilerErrorNextStep.LastStatementType == ScriptingLanguageStatementType.DIAGNOSTICS_IGNORE_HANDLER)
+                  if(compilerErrorNextStep.LastStatementType == ScriptingLanguageStatementType.OnErrorIgnore)
                   {
                     // Each on-error mode has its own counter; a mode other than exit, ignore,
                     // default or continue is treated as an internal fault and thrown.
                     UserSettings.NumberOfErrorsIgnored++;
                   } 
-                  else if(compilerErrorNextStep.LastStatementType == ScriptingLanguageStatementType.DIAGNOSTICS_DEFAULT_HANDLER)
+                  else if(compilerErrorNextStep.LastStatementType == ScriptingLanguageStatementType.OnErrorDefault)
                   {
                     UserSettings.NumberOfErrorsDefaulted++;
                   } 
-                  else if(compilerErrorNextStep.LastStatementType == ScriptingLanguageStatementType.DIAGNOSTICS_CONTINUE_HANDLER)
+                  else if(compilerErrorNextStep.LastStatementType == ScriptingLanguageStatementType.OnErrorContinue)
                   {
                     UserSettings.NumberOfErrorsContinue++;
                   }
@@ -357,11 +358,11 @@ internal partial class QueryEngine
 
               if (sparseArrayPool is not null)
               {
-                WriteLine(owner, executionOptions, sparseArrayPool.DescribeEffectiveness(), "itgendhb280", LoggingLevel.Debug, null, null, null, sparseArrayPool.NumberOfGets, dispose1: sparseArrayPool.NumberOfNews, dispose2: sparseArrayPool.NumberOfReturns, dispose3: sparseArrayPool.NumberOfReturnsRefused);
+                WriteLine(owner, executionOptions, sparseArrayPool.DescribeEffectiveness(), "itgendhb280", LoggingLevel.Debug, null, null, null, sparseArrayPool.NumberOfGets, parameter1: sparseArrayPool.NumberOfNews, parameter2: sparseArrayPool.NumberOfReturns, parameter3: sparseArrayPool.NumberOfReturnsRefused);
               }
             }
 
-            if (statementNextStep.ScriptingLanguageNextStep == ScriptingLanguageNextStep.END)
+            if (statementNextStep.ScriptingLanguageNextStep == ScriptingLanguageNextStep.Exit)
             {
               exitSpecification = statementNextStep;
 
@@ -427,17 +428,17 @@ internal partial class QueryEngine
 
           // ReSharper disable once MergeSequentialChecks
           if (executionErrorNextStep is not null 
-              && executionErrorNextStep.LastStatementType != ScriptingLanguageStatementType.DIAGNOSTICS_EXIT_HANDLER)
+              && executionErrorNextStep.LastStatementType != ScriptingLanguageStatementType.OnErrorExit)
           {
-            if(executionErrorNextStep.LastStatementType == ScriptingLanguageStatementType.DIAGNOSTICS_IGNORE_HANDLER)
+            if(executionErrorNextStep.LastStatementType == ScriptingLanguageStatementType.OnErrorIgnore)
             {
               UserSettings.NumberOfErrorsIgnored ++;
             } 
-            else if(executionErrorNextStep.LastStatementType == ScriptingLanguageStatementType.DIAGNOSTICS_DEFAULT_HANDLER)
+            else if(executionErrorNextStep.LastStatementType == ScriptingLanguageStatementType.OnErrorDefault)
             {
               UserSettings.NumberOfErrorsDefaulted ++;
             } 
-            else if(executionErrorNextStep.LastStatementType == ScriptingLanguageStatementType.DIAGNOSTICS_CONTINUE_HANDLER)
+            else if(executionErrorNextStep.LastStatementType == ScriptingLanguageStatementType.OnErrorContinue)
             {
               UserSettings.NumberOfErrorsContinue ++;
             }
@@ -457,13 +458,13 @@ internal partial class QueryEngine
           // message code when it has one.
           Exception exceptionHandled = ex switch
           {
-            ValidationException validation => validation,
-
             DraritixSqlException sqlException => sqlException,
 
             DraritixLicenceException licenceException => licenceException,
 
             DraritixSystemException systemException => systemException,
+
+            ValidationException validation => validation,
 
             AggregateException aggregateException => new ValidationException(
               owner,
@@ -504,10 +505,10 @@ internal partial class QueryEngine
           // The error step moves to the next statement instead of retrying, so a failing statement
           // is not run again in a loop.
           ScriptingLanguageNextStepSpecification stepToHandleError = new (
-            ScriptingLanguageNextStep.NEXT_STATEMENT, // Not continue to prevent repetative exception.
+            ScriptingLanguageNextStep.Unspecified, // Not continue to prevent repetative exception.
             null,
             true,
-            ScriptingLanguageStatementType.NONE
+            ScriptingLanguageStatementType.None
           );
 
           // When the handler asks to stop, the session ends as FAILED with its exit code;
@@ -558,10 +559,10 @@ internal partial class QueryEngine
 
     // ReSharper disable once MergeSequentialChecks
     exitSpecification = new ScriptingLanguageNextStepSpecification(
-      ScriptingLanguageNextStep.NEXT_STATEMENT,
+      ScriptingLanguageNextStep.Unspecified,
       null,
       false,
-      ScriptingLanguageStatementType.NONE
+      ScriptingLanguageStatementType.None
     );
 
     // Normal completion follows the same exit code rule as END: any continue-mode error yields
@@ -648,9 +649,9 @@ internal partial class QueryEngine
         delayedLogOnEventArgs) =>
       {
         var ownerForLogIn    = delayedLogOnEventArgs.Owner;
-        var userName         = delayedLogOnEventArgs.UserName;
-        var expandToken      = delayedLogOnEventArgs.ExpandToken;
-        var metadataLocation = delayedLogOnEventArgs.MetadataLocation;
+        var userName         = delayedLogOnEventArgs.CredentialsContainer?.FirstOrDefault().Value?.UserLogOnCode;
+        object expandToken   = delayedLogOnEventArgs.CredentialsContainer?.FirstOrDefault().Value?.OAuthToken;
+        var metadataLocation = delayedLogOnEventArgs.CredentialsContainer?.FirstOrDefault().Value?.DataContainerId;
 
         Stopwatch sw = new ();
 
@@ -717,11 +718,11 @@ internal partial class QueryEngine
                 owner,
                 executionOptions,
                 "itgendhb199-1",
-                DataContext.Current.Translations.fenladex_dhb196_msg_par3_dynamic,
+                DataContext.Current.Translations.fenladex_dhb196_msg_par3_dynamic.FormatSafe(
                 authenticationType,
                 userMessage = DataContext.Current.Translations.fenladex_dhb086_user_message,
-                entraToken.AuthorizationRequestUrl,
-                innerExceptions: exceptions?.ToReadOnlyCollection()
+                entraToken.AuthorizationRequestUrl),
+                innerException: exceptions?.FirstOrDefault()
               );
             }
 
@@ -745,11 +746,23 @@ internal partial class QueryEngine
         // interrupts before the logon is reported as done.
         CheckStopRequested(owner, executionOptions, true);
 
-        WriteLine(owner, executionOptions, DataContext.Current.Translations.fenladex_dhb209_msg_par3, "itgendhb209", dispose1: authenticationType, dispose2: metadataLocation, dispose3: userName);
+        WriteLine(owner, executionOptions, DataContext.Current.Translations.fenladex_dhb209_msg_par3, "itgendhb209", parameter1: authenticationType, parameter2: metadataLocation, parameter3: userName);
 
         // Flags the owner so the refreshed sign-on details are written to user settings.
         ownerForLogIn.UpdateUserSettings = true;
       };
+  }
+
+  /// <summary>
+  /// Checks whether a signal such as Ctrl+C asked the run to stop; when <paramref name="interrupt"/> is set, the
+  /// stop interrupts the current work with a cancellation.
+  /// </summary>
+  private void CheckStopRequested(GlobalState owner, ExecutionOptions executionOptions, bool interrupt)
+  {
+    if (interrupt)
+    {
+      ConsoleSignalHandler.StopRequestedToken.ThrowIfCancellationRequested();
+    }
   }
 
   /// <summary>
@@ -781,7 +794,7 @@ internal partial class QueryEngine
       List<string>       questions    = new();
       List<int>          lineNumbers  = new();
 
-      foreach (var (sql, lineIndexZeroBased) in (contents ?? string.Empty).SplitTextInSqlStatementsWithLineNumbers())
+      foreach (var (sql, lineIndexZeroBased) in SqlUtility.SplitTextInSqlStatementsWithLineNumbers(contents ?? string.Empty, 2))
       {
         questions.Add(sql);
         // Line numbers are stored one-based, so a statement starting on zero-based line 4 is
@@ -797,7 +810,7 @@ internal partial class QueryEngine
     }
 
     // Without a user interface no question can be asked, so a missing file fails at once.
-    if (HeadlessUserInterface)
+    if (UserInteraction.HeadlessUserInterface)
     {
       throw new ValidationException(
         owner,
@@ -927,13 +940,13 @@ internal partial class QueryEngine
     // A missing on-error behavior is reported as DEFAULT, just like the default handler.
     switch (LocalQueryProcessor.Current.OnErrorBehavior?.LastStatementType)
     {
-      case ScriptingLanguageStatementType.DIAGNOSTICS_CONTINUE_HANDLER:
+      case ScriptingLanguageStatementType.OnErrorContinue:
         return "CONTINUE";
 
-      case ScriptingLanguageStatementType.DIAGNOSTICS_IGNORE_HANDLER:
+      case ScriptingLanguageStatementType.OnErrorIgnore:
         return "IGNORE";
 
-      case ScriptingLanguageStatementType.DIAGNOSTICS_EXIT_HANDLER:
+      case ScriptingLanguageStatementType.OnErrorExit:
         return "EXIT";
 
       default:

@@ -12,7 +12,7 @@ using App.Explain;
 
 namespace Draritix.Producer.Data.Hub;
 
-internal class QueryEngine
+internal partial class QueryEngine
 {
     /// <summary>
     /// Runs one script statement inside a script execution session. A statement starting with the
@@ -68,7 +68,7 @@ internal class QueryEngine
                     scriptFileOrDirectoryExpression = statement.Substring(RUN_SCRIPT_PREFIX_SCRIPT_DIRECTORY.Length);
 
                     Guid messageId0 = Guid.NewGuid();
-                    GenericUIHelper.ReportMessage(owner, executionOptions, messageId0, StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_run_file_script_directory_par1, scriptFileOrDirectoryExpression), null, null, MessageType.Info, "itgendhb171");
+                    GenericUIHelper.ReportMessage(owner, executionOptions, messageId0, StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_run_file_script_directory_par1, scriptFileOrDirectoryExpression), null, null, MessageType.Information, "itgendhb171");
                 }
                 else
                 {
@@ -77,7 +77,7 @@ internal class QueryEngine
                     scriptFileOrDirectoryExpression = statement.Substring("@".Length);
 
                     Guid messageId0 = Guid.NewGuid();
-                    GenericUIHelper.ReportMessage(owner, executionOptions, messageId0, StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_run_file_working_directory_par1, scriptFileOrDirectoryExpression), null, null, MessageType.Info, "itgendhb172");
+                    GenericUIHelper.ReportMessage(owner, executionOptions, messageId0, StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_run_file_working_directory_par1, scriptFileOrDirectoryExpression), null, null, MessageType.Information, "itgendhb172");
                 }
 
                 // Expands scripting variables before the rooted check. An expression such as a
@@ -122,7 +122,7 @@ internal class QueryEngine
                 // script path is left unchanged.
                 IEnumerable<string> subStatements = ReadStatementsFromFile(owner, executionOptions, scriptFileOrDirectoryExpression);
 
-                SendToLogFile(new LogMessageEventArgs(owner, executionOptions, "itgendhb043", MessageType.Info, StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_dhb043_user_message_par1, scriptFileOrDirectoryExpression)));
+                SendToLogFile(new LogMessageEventArgs(owner, executionOptions, "itgendhb043", MessageType.Information, StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_dhb043_user_message_par1, scriptFileOrDirectoryExpression)));
 
                 // Count() enumerates the sequence once here, and ProcessStatements enumerates it
                 // again. For example, a file of 12 statements reports 12 even if execution stops
@@ -151,7 +151,7 @@ internal class QueryEngine
                     }
                 }
 
-                GenericUIHelper.ReportMessage(owner, executionOptions, null, StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_processed_stmts_par2, executedStatements, scriptFileOrDirectoryExpression), null, null, MessageType.Info, "itgendhb015");
+                GenericUIHelper.ReportMessage(owner, executionOptions, null, StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_processed_stmts_par2, executedStatements, scriptFileOrDirectoryExpression), null, null, MessageType.Information, "itgendhb015");
 
                 myOwnSession?.EndStatement(owner, executionOptions, sessionStatement, null, executedStatements);
 
@@ -169,7 +169,7 @@ internal class QueryEngine
                 {
                     // Returns true when the statement was a client-side command and was handled
                     // locally. False means it must be sent to the back end as SQL.
-                    isLocalStatement = LocalQueryProcessor.Current.ProcessClientSideStatement(owner, executionOptions, null, statement, null, resultSet, scriptingFieldDisplayDefaults, fetchMoreRows, executeStatement, statement, statement, null, false, false, false, false, ref localStatementProcessingResult);
+                    isLocalStatement = LocalQueryProcessor.Current.ProcessClientSideStatement(owner, executionOptions, null, statement, null, resultSet, scriptingFieldDisplayDefaults, fetchMoreRows, executeStatement, statement, statement, null, false, false, false, false, out localStatementProcessingResult);
                 }
                 catch (ValidationException ex)
                 {
@@ -182,7 +182,7 @@ internal class QueryEngine
 
                     isLocalStatement = true;
 
-                    localStatementProcessingResult = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.ProcessNextStatement, null, true, ScriptingLanguageStatementType.Error);
+                    localStatementProcessingResult = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, true, ScriptingLanguageStatementType.Error);
 
                     // HandleIt decides from the on-error mode and the interactive flag whether to
                     // stop now. When it returns true, nextStepSpecification is already set and the
@@ -204,7 +204,7 @@ internal class QueryEngine
 
                     switch (localStatementProcessingResult.LastStatementType)
                     {
-                        case ScriptingLanguageStatementType.ConfigureColumn:
+                        case ScriptingLanguageStatementType.ColumnSpecification:
 
                             // ErrorOccurred is compared with true, so a null flag counts as
                             // success.
@@ -262,7 +262,7 @@ internal class QueryEngine
                             isSecret = false;
                             break;
 
-                        case ScriptingLanguageStatementType.DiagnosticsStatement:
+                        case ScriptingLanguageStatementType.Diagnostics:
 
                             translationId0 = localStatementProcessingResult.ErrorOccurred == true ? "itgendhb137" : "itgendhb099";
                             translationId1 = DataContext.Current.Translations.fenladex_executed_local_diagnostics_statement;
@@ -276,7 +276,7 @@ internal class QueryEngine
                             isSecret = false;
                             break;
 
-                        case ScriptingLanguageStatementType.Execute:
+                        case ScriptingLanguageStatementType.ExecuteLastSql:
 
                             translationId0 = localStatementProcessingResult.ErrorOccurred == true ? "itgendhb142" : "itgendhb104";
                             translationId1 = DataContext.Current.Translations.fenladex_executed_execute_last_sql_statement_dot;
@@ -290,7 +290,7 @@ internal class QueryEngine
                             isSecret = false;
                             break;
 
-                        case ScriptingLanguageStatementType.ExitFailed:
+                        case ScriptingLanguageStatementType.ExitUnhandled:
                             translationId0 = localStatementProcessingResult.ErrorOccurred == true ? "itgendhb144" : "itgendhb128";
                             translationId1 = DataContext.Current.Translations.fenladex_executed_exit_unhandled_statement_dot;
                             isSecret = false;
@@ -303,7 +303,7 @@ internal class QueryEngine
                             isSecret = false;
                             break;
 
-                        case ScriptingLanguageStatementType.ExportResult:
+                        case ScriptingLanguageStatementType.ExportResults:
 
                             translationId0 = localStatementProcessingResult.ErrorOccurred == true ? "itgendhb146" : "itgendhb107";
                             translationId1 = DataContext.Current.Translations.fenladex_executed_export_results_statement_dot;
@@ -344,21 +344,21 @@ internal class QueryEngine
                             isSecret = false;
                             break;
 
-                        case ScriptingLanguageStatementType.OnErrorExitSuccess:
+                        case ScriptingLanguageStatementType.OnError:
 
                             translationId0 = localStatementProcessingResult.ErrorOccurred == true ? "itgendhb156" : "itgendhb116";
                             translationId1 = DataContext.Current.Translations.fenladex_executed_local_on_error_statement;
                             isSecret = false;
                             break;
 
-                        case ScriptingLanguageStatementType.OnErrorContinueError:
+                        case ScriptingLanguageStatementType.OnErrorContinue:
 
                             translationId0 = localStatementProcessingResult.ErrorOccurred == true ? "itgendhb230" : "itgendhb231";
                             translationId1 = DataContext.Current.Translations.fenladex_executed_local_on_error_continue_statement;
                             isSecret = false;
                             break;
 
-                        case ScriptingLanguageStatementType.OnErrorExitError:
+                        case ScriptingLanguageStatementType.OnErrorDefault:
 
                             translationId0 = localStatementProcessingResult.ErrorOccurred == true ? "itgendhb157" : "itgendhb117";
                             // This shares its user message text with OnErrorContinueError; only
@@ -367,7 +367,7 @@ internal class QueryEngine
                             isSecret = false;
                             break;
 
-                        case ScriptingLanguageStatementType.OnErrorIgnoreError:
+                        case ScriptingLanguageStatementType.OnErrorIgnore:
 
                             translationId0 = localStatementProcessingResult.ErrorOccurred == true ? "itgendhb174" : "itgendhb175";
                             translationId1 = DataContext.Current.Translations.fenladex_executed_local_on_error_ignore_statement;
@@ -394,7 +394,7 @@ internal class QueryEngine
                             isSecret = false;
                             break;
 
-                        case ScriptingLanguageStatementType.Host:
+                        case ScriptingLanguageStatementType.RunOsCommand:
 
                             translationId0 = localStatementProcessingResult.ErrorOccurred == true ? "itgendhb213" : "itgendhb214";
                             translationId1 = DataContext.Current.Translations.fenladex_executed_host_statement_dot;
@@ -448,7 +448,7 @@ internal class QueryEngine
                     // message is shown for them. They are still written to the log file below.
                     if (localStatementProcessingResult.LastStatementType != ScriptingLanguageStatementType.ShowMessage && localStatementProcessingResult.LastStatementType != ScriptingLanguageStatementType.Remark)
                     {
-                        GenericUIHelper.ReportMessage(owner, executionOptions, null, translationId1, null, null, MessageType.Info, translationId0);
+                        GenericUIHelper.ReportMessage(owner, executionOptions, null, translationId1, null, null, MessageType.Information, translationId0);
                     }
 
                     string statementForLog;
@@ -465,7 +465,7 @@ internal class QueryEngine
                         statementForLog = statement;
                     }
 
-                    SendToLogFile(new LogMessageEventArgs(owner, executionOptions, translationId0, MessageType.Info, statementForLog));
+                    SendToLogFile(new LogMessageEventArgs(owner, executionOptions, translationId0, MessageType.Information, statementForLog));
 
                     DraritixTrace.WriteLine(owner, executionOptions, $"Executed local {localStatementProcessingResult.LastStatementType} statement: {statementForLog}", "itgendhb271", LoggingLevel.Debug);
 
@@ -477,7 +477,7 @@ internal class QueryEngine
 
                     if (localStatementProcessingResult.ErrorOccurred == true)
                     {
-                        myOwnSession?.EndStatementFailed(owner, executionOptions, sessionStatement);
+                        myOwnSession?.EndStatementFailed(owner, executionOptions, sessionStatement, null);
                     }
                     else
                     {
@@ -488,7 +488,7 @@ internal class QueryEngine
 
                     // Only an unhandled ERROR statement stops here. Every other next step falls
                     // through to the final default of ProcessNextStatement.
-                    if (localStatementProcessingResult.ScriptingLanguageNextStep == ScriptingLanguageNextStep.ExitWithError)
+                    if (localStatementProcessingResult.ScriptingLanguageNextStep == ScriptingLanguageNextStep.Exit)
                     {
                         // Unhandled ERROR statement, with error flag supplied.
                         nextStepSpecification = localStatementProcessingResult;
@@ -524,7 +524,7 @@ internal class QueryEngine
                                 sep = Environment.NewLine;
                             }
 
-                            SendToLogFile(new LogMessageEventArgs(owner, executionOptions, "itgendhb044", MessageType.Info, StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_dhb044_user_message_par2, sep, statement)));
+                            SendToLogFile(new LogMessageEventArgs(owner, executionOptions, "itgendhb044", MessageType.Information, StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_dhb044_user_message_par2, sep, statement)));
                         }
 
                         myOwnSession?.RegisterSqlStatement(owner, executionOptions, sessionStatement, originalSqlStatement, statement);
@@ -555,7 +555,7 @@ internal class QueryEngine
 
                             SqlExecutionStep executionStep = BeginStatementStep(owner, executionOptions, statement);
 
-                            StatementProgressReporter progress = StatementProgressReporter.CreateReporter(owner, executionOptions, executionStep, statement, StatementProgressReporter.Finish(progressIntervalSecondsRequested));
+                            StatementProgressReporter progress = StatementProgressReporter.CreateReporter(owner, executionOptions, executionStep, statement, StatementProgressReporter.ResolveInterval(progressIntervalSecondsRequested));
 
                             TimeSpan ts;
 
@@ -573,7 +573,7 @@ internal class QueryEngine
                                 }
                                 else
                                 {
-                                    recordsAffected = connectionManager.PassthroughSqlAction(owner, executionOptions, executionStep, statement, parameters, connectionId);
+                                    recordsAffected = connectionManager.PassthroughSqlAction(owner, executionOptions, executionStep, statement, parameters, connectionId, null);
                                 }
                             }
                             finally
@@ -595,7 +595,7 @@ internal class QueryEngine
                             {
                                 affected = null;
 
-                                GenericUIHelper.ReportMessage(owner, executionOptions, null, StringifyFormat.FormatSafe("{0} ({1:N0} ms).", DataContext.Current.Translations.fenladex_unknown_rows_affected, ts.TotalMilliseconds), null, null, MessageType.Info, "itgendhb024");
+                                GenericUIHelper.ReportMessage(owner, executionOptions, null, StringifyFormat.FormatSafe("{0} ({1:N0} ms).", DataContext.Current.Translations.fenladex_unknown_rows_affected, ts.TotalMilliseconds), null, null, MessageType.Information, "itgendhb024");
                             }
                             else
                             {
@@ -641,7 +641,7 @@ internal class QueryEngine
                                 // For example, 1234 rows in 56.7 ms are shown with the count text
                                 // followed by "(57 ms)."; N0 rounds the milliseconds to a whole
                                 // number.
-                                GenericUIHelper.ReportMessage(owner, executionOptions, null, $"{translationAffected} ({ts.TotalMilliseconds:N0} ms).", null, null, MessageType.Info, translationId0);
+                                GenericUIHelper.ReportMessage(owner, executionOptions, null, $"{translationAffected} ({ts.TotalMilliseconds:N0} ms).", null, null, MessageType.Information, translationId0);
                             }
                         }
                         else
@@ -660,7 +660,7 @@ internal class QueryEngine
 
                             SqlExecutionStep executionStep = BeginStatementStep(owner, executionOptions, statement);
 
-                            StatementProgressReporter progress = StatementProgressReporter.CreateReporter(owner, executionOptions, executionStep, statement, StatementProgressReporter.Finish(progressIntervalSecondsRequested));
+                            StatementProgressReporter progress = StatementProgressReporter.CreateReporter(owner, executionOptions, executionStep, statement, StatementProgressReporter.ResolveInterval(progressIntervalSecondsRequested));
 
                             long? dataRowsCount;
                             string scriptingLanguageStatementType;
@@ -673,7 +673,7 @@ internal class QueryEngine
 
                                 ConnectionManager connectionManager = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                                ToggleState resultTableType = resultTableSettings.GetResultTableType();
+                                ToggleState resultTableType = resultTableSettings.GetTableFormat();
 
                                 // Rows are streamed into a buffer only for a SELECT whose result
                                 // table type is On while results are printed. PL/SQL or disabled
@@ -701,7 +701,7 @@ internal class QueryEngine
                                     {
                                         // When the estimated row count is 0, the buffer limit
                                         // argument is 0; otherwise it is 100000.
-                                        resultBuffer = new ResultSetBuffer(owner, executionOptions, yieldedResultSet.Fields, resultTableType, resultTableSettings.GetVerbosityCurrentLevel(resultTableType), resultTableSettings.GetVerbosityLevelDefault(resultTableType), resultTableSettings.GetVerbosityCurrentLevelJson(resultTableType), resultTableSettings.RowCountCurrentEstimated == 0 ? 0 : 100000, true);
+                                        resultBuffer = new ResultSetBuffer(owner, executionOptions, yieldedResultSet.Fields, resultTableType, resultTableSettings.GetMaxRows(resultTableType), resultTableSettings.GetMaxBytes(resultTableType), resultTableSettings.GetMaxCellWidth(resultTableType), resultTableSettings.GetMaxRows(resultTableType) == 0 ? 0 : 100000, true);
 
                                         // Rows from all yielded parts are flattened into the
                                         // buffer. Enumeration observes the cancellation token, so
@@ -754,7 +754,7 @@ internal class QueryEngine
                             // Checks the PL/SQL result type reported by the back end before
                             // checking the text-based classification. This way a statement the
                             // parser took as unknown still gets the PL/SQL message.
-                            if (resultSet != null && resultSet.OriginatingQueryTreeType == QueryTreeType.PlSql)
+                            if (resultSet != null && resultSet.OriginatingQueryTreeType == QueryTreeType.Psql)
                             {
                                 scriptingLanguageStatementType = "itgendhb277";
                                 messageText = dataRowsCount == null ? DataContext.Current.Translations.fenladex_dhb277_no_rows_msg : StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_executed_plsql_statement_dot_par1, dataRowsCount);
@@ -777,7 +777,7 @@ internal class QueryEngine
                                 messageText = StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_executed_select_statement_dot_par1, dataRowsCount);
                             }
 
-                            GenericUIHelper.ReportMessage(owner, executionOptions, null, $"{messageText} ({ts.TotalMilliseconds:N0} ms).", null, null, MessageType.Info, scriptingLanguageStatementType);
+                            GenericUIHelper.ReportMessage(owner, executionOptions, null, $"{messageText} ({ts.TotalMilliseconds:N0} ms).", null, null, MessageType.Information, scriptingLanguageStatementType);
 
                             if (resultSet?.AuditInformation != null)
                             {
@@ -801,7 +801,7 @@ internal class QueryEngine
 
                                 foreach (KeyValuePair<string, string> auditMessage in auditMessages)
                                 {
-                                    SendToLogFile(new LogMessageEventArgs(owner, executionOptions, auditMessage.Key, MessageType.Info, auditMessage.Value));
+                                    SendToLogFile(new LogMessageEventArgs(owner, executionOptions, auditMessage.Key, MessageType.Information, auditMessage.Value));
                                 }
                             }
                         }
@@ -813,11 +813,11 @@ internal class QueryEngine
                         LogStatementMeasurements(owner, executionOptions, sessionStatement);
 
                         // Statements done for delivery do not have to be printed to screen.
-                        if (GetPrintResults() && resultSet?.AuditInformation?.Show != true && resultSet?.OriginatingQueryTreeType != QueryTreeType.PlSql)
+                        if (GetPrintResults() && resultSet?.AuditInformation?.Show != true && resultSet?.OriginatingQueryTreeType != QueryTreeType.Psql)
                         {
                             StringBuilder sb = new StringBuilder();
 
-                            ToggleState t = resultTableSettings.GetResultTableType();
+                            ToggleState t = resultTableSettings.GetTableFormat();
 
                             if (t == ToggleState.Off)
                             {
@@ -840,7 +840,7 @@ internal class QueryEngine
                                 // A loaded table, as opposed to a streamed one, gets a temporary
                                 // buffer with a limit of 0 just for formatting, filled from the
                                 // full data.
-                                ResultSetBuffer usedSettings = resultBuffer ?? new ResultSetBuffer(owner, executionOptions, resultSet.Fields, t, resultTableSettings.GetVerbosityCurrentLevel(t), resultTableSettings.GetVerbosityLevelDefault(t), resultTableSettings.GetVerbosityCurrentLevelJson(t), 0, false);
+                                ResultSetBuffer usedSettings = resultBuffer ?? new ResultSetBuffer(owner, executionOptions, resultSet.Fields, t, resultTableSettings.GetMaxRows(t), resultTableSettings.GetMaxBytes(t), resultTableSettings.GetMaxCellWidth(t), 0, false);
 
                                 if (resultBuffer == null)
                                 {
@@ -899,7 +899,7 @@ internal class QueryEngine
                         // A validation failure during SQL processing is treated as an error of
                         // type None. Whether execution continues is left to HandleIt and the
                         // on-error mode.
-                        localStatementProcessingResult = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.ProcessNextStatement, null, true, ScriptingLanguageStatementType.None);
+                        localStatementProcessingResult = new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, true, ScriptingLanguageStatementType.None);
 
                         if (HandleIt(owner, executionOptions, localStatementProcessingResult, isInInteractiveMode, out nextStepSpecification))
                         {
@@ -912,6 +912,6 @@ internal class QueryEngine
 
         // Fallback for every path that did not set a next step: go on to the next statement with
         // no error.
-        nextStepSpecification ??= new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.ProcessNextStatement, null, false, ScriptingLanguageStatementType.None);
+        nextStepSpecification ??= new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Unspecified, null, false, ScriptingLanguageStatementType.None);
     }
 }

@@ -33,7 +33,7 @@ internal partial class QueryEngine
       // the script ends here.
       switch (spec.ScriptingLanguageNextStep)
       {
-        case ScriptingLanguageNextStep.Stop:
+        case ScriptingLanguageNextStep.Exit:
           newSpec = spec;
           return true;
 
@@ -41,7 +41,7 @@ internal partial class QueryEngine
           newSpec = spec;
           return false;
 
-        case ScriptingLanguageNextStep.CheckErrors:
+        case ScriptingLanguageNextStep.Unspecified:
 
           // ErrorOccurred is nullable, so both null and false count as no error.
           if (spec.ErrorOccurred == true)
@@ -57,7 +57,7 @@ internal partial class QueryEngine
                 newSpec = spec;
 
                 // Only the copy in newSpec gets Stop; the incoming spec keeps its own next step.
-                newSpec.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Stop;
+                newSpec.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Exit;
 
                 return true;
               }
@@ -74,17 +74,17 @@ internal partial class QueryEngine
 
             // ExitFailure returns false like Continue; the exit is left to whoever reads the
             // unchanged spec.
-            if (onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.ExitFailure)
+            if (onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.Ignore)
             {
               newSpec = spec;
               return false;
             }
 
-            if (onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.Stop)
+            if (onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.Exit)
             {
               newSpec = spec;
 
-              newSpec.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Stop;
+              newSpec.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Exit;
 
               // The exit code comes from the error behaviour, so a script can stop with a code of
               // its own choosing.
@@ -163,7 +163,7 @@ internal partial class QueryEngine
             owner,
             executionOptions,
             "itgendhb302",
-            MessageType.Verbose,
+            MessageType.Information,
             $"{LOG_CHANNEL_STANDARD_OUTPUT} {resultCleaned}",
             null,
             null));

@@ -155,7 +155,7 @@ namespace Draritix.Producer.Data.Hub
                     {
                         // Agent options are consumed here and never reach the option regex. The
                         // agent option may also fill aiHint.
-                        if (!Basics.AiAgentUtility.GetIsAgentOption(argument, ref aiHint) && !Basics.AiAgentUtility.GetIsNoAgentOption(argument))
+                        if (!Basics.AiAgentUtility.GetIsAgentOption(argument, out aiHint) && !Basics.AiAgentUtility.GetIsNoAgentOption(argument))
                         {
                             Match matchArg = regexArg.Match(argument);
 
@@ -236,7 +236,7 @@ namespace Draritix.Producer.Data.Hub
 
                                         isSecuritySensitive = false;
 
-                                        exitSpecification.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Complete;
+                                        exitSpecification.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Exit;
                                         exitSpecification.ExitCode = 0;
                                         break;
                                     // Credentials without an alias apply to the default data
@@ -318,7 +318,7 @@ namespace Draritix.Producer.Data.Hub
                                                 "The invocation of the program uses an obsolete notation to specify the database name. Please use 'database' or 'd' instead.",
                                                 null,
                                                 null,
-                                                MessageType.WarningMessage,
+                                                MessageType.Warning,
                                                 "itgendhb199");
 
                                             databaseFullName = argumentValue;
@@ -409,7 +409,7 @@ namespace Draritix.Producer.Data.Hub
                                             consoleUserInteraction.LogMessage += SendMessageToLogFile;
 
                                             consoleUserInteraction.OnLogMessage(new LogMessageEventArgs(owner, executionOptions,
-                                                "itgendhb028", MessageType.InformationalMessage,
+                                                "itgendhb028", MessageType.Information,
                                                 StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_logging_started_par1, logFileNamePath)));
 
                                             // A count of zero after the first message is raised is
@@ -423,9 +423,9 @@ namespace Draritix.Producer.Data.Hub
                                             DraritixTrace.WriteLine(owner, executionOptions, "Log itgendhb038 with version '" + ApplicationHelper.GetApplicationNameVersion(owner, executionOptions) + "'.", "itgendhb255", Basics.LoggingLevel.Debug);
 
                                             consoleUserInteraction.OnLogMessage(new LogMessageEventArgs(owner, executionOptions,
-                                                "itgendhb038", MessageType.InformationalMessage, ApplicationHelper.GetApplicationNameVersion(owner, executionOptions)!));
+                                                "itgendhb038", MessageType.Information, ApplicationHelper.GetApplicationNameVersion(owner, executionOptions)!));
                                             consoleUserInteraction.OnLogMessage(new LogMessageEventArgs(owner, executionOptions,
-                                                "itgendhb039", MessageType.InformationalMessage, ApplicationHelper.GetApplicationCopyrightText(owner, executionOptions)!));
+                                                "itgendhb039", MessageType.Information, ApplicationHelper.GetApplicationCopyrightText(owner, executionOptions)!));
                                         }
                                         break;
 
@@ -664,7 +664,7 @@ namespace Draritix.Producer.Data.Hub
                                                                 StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_unknown_cmd_line_par_par1, argument),
                                                                 null,
                                                                 null,
-                                                                MessageType.ErrorMessage,
+                                                                MessageType.Error,
                                                                 "itgendhb022");
 
                                                             Usage(owner, executionOptions);
@@ -673,7 +673,7 @@ namespace Draritix.Producer.Data.Hub
 
                                                             leaveMain = true;
 
-                                                            exitSpecification.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Complete;
+                                                            exitSpecification.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Exit;
                                                             exitSpecification.ExitCode = 1;
                                                         }
                                                         break;
@@ -694,7 +694,7 @@ namespace Draritix.Producer.Data.Hub
                                                     StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_unknown_cmd_line_par_par1, argument),
                                                     null,
                                                     null,
-                                                    MessageType.ErrorMessage,
+                                                    MessageType.Error,
                                                     "itgendhb304");
 
                                                 Usage(owner, executionOptions);
@@ -703,7 +703,7 @@ namespace Draritix.Producer.Data.Hub
 
                                                 leaveMain = true;
 
-                                                exitSpecification.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Complete;
+                                                exitSpecification.ScriptingLanguageNextStep = ScriptingLanguageNextStep.Exit;
                                                 exitSpecification.ExitCode = 1;
                                             }
 

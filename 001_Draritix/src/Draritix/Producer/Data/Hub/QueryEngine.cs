@@ -364,7 +364,7 @@ namespace Draritix.Producer.Data.Hub
             // decides.
             var stepsRoot = stepStatistics?.BeginStatement(owner, executionOptions, statement);
 
-            if (stepsRoot == null && StatementProgressReporter.Finish(progressIntervalSecondsRequested) > 0)
+            if (stepsRoot == null && StatementProgressReporter.ResolveInterval(progressIntervalSecondsRequested) > 0)
             {
                 stepsRoot = StatementProgressReporter.CreateRootStep(owner, executionOptions, statement);
             }

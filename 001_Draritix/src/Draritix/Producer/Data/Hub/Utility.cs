@@ -249,7 +249,7 @@ namespace Draritix.Producer.Data.Hub
 
                 QueryObject filters = new QueryObject(null, null, databaseColumnList, true);
 
-                filters.AddFilter(owner, executionOptions, FenladexUsersVFields.Current.usr_logon_code, CompareOperator.Equal, logonCode);
+                filters.AddFilter(owner, executionOptions, FenladexUsersVFields.Current.usr_logon_code, CompareOperator.Equals, logonCode);
 
                 CurrentUser = DataContext.Current.FenladexUsersVFactory.FetchSingle(owner, executionOptions, filters);
 

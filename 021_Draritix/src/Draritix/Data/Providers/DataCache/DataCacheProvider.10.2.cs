@@ -118,7 +118,7 @@ public partial class DataCacheProvider
 
             // The cache path yields no status of its own, so success is recorded directly; the
             // status check below only has effect for the database path.
-            oldDataFetchStatus = ActionResultStatus.Success;
+            oldDataFetchStatus = ActionResultStatus.Successful;
             oldDataFecth = cachedDataFetchResult.ToYieldedResultSet(owner, executionOptions);
         }
         else if (StoreFactsInDatabase()
@@ -128,7 +128,7 @@ public partial class DataCacheProvider
             #region Get old data.
 
             (oldDataFetchStatus, oldDataFecth) =
-                nfg!.FetchYieldUnfiltered(
+                BackingDatabaseProvider!.FetchYieldUnfiltered(
                     owner, executionOptions,
                     sqlExecutionStep,
                     GetTablePartitionEntityFields(owner, executionOptions, sqlExecutionStep, factsTableName),
@@ -278,7 +278,7 @@ public partial class DataCacheProvider
         ExecuteFieldUpdatesOnBothMemoryAndBackingDatabaseSafe(
             owner, executionOptions,
             sqlExecutionStep,
-            nfg,
+            BackingDatabaseProvider,
             tablePartitionDataFields, parameters,
             "itgendch739");
 
@@ -693,7 +693,7 @@ public partial class DataCacheProvider
 
             // The facts_table_name column is required; every fetched row must hold a non-null
             // value there, because the null-forgiving ToString call dereferences it.
-            int facts_nm_index = incompleteTablePartitionVersionsResult!.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "facts_table_name", true);
+            int facts_nm_index = incompleteTablePartitionVersionsResult!.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "facts_table_name");
 
             facts_table_names_other = incompleteTablePartitionVersionsResult!.Data
                 .Select(array => array[facts_nm_index]!.ToString()!)
@@ -824,7 +824,7 @@ public partial class DataCacheProvider
         // other code taking these locks must keep the same order to avoid deadlock. ToArray runs
         // while all locks are held, so the caller gets a snapshot and not a query enumerated after
         // release.
-        nhb.EnterReadLock();
+        cacheLock.EnterReadLock();
 
         try
         {
@@ -848,7 +848,7 @@ public partial class DataCacheProvider
         }
         finally
         {
-            nhb.ExitReadLock();
+            cacheLock.ExitReadLock();
         }
     }
 }

@@ -45,12 +45,12 @@ public partial class DataCacheProvider
       try
       {
         // Only the Debug message differs: the comment is appended when there is one.
-        if (string.IsNullOrEmpty(Comment))
+        if (string.IsNullOrEmpty(comment))
         {
           DraritixTrace.WriteLine(
             owner,
             executionOptions,
-            $"Execute repository SQL action '{Category}' - '{Parameter1}'.",
+            $"Execute repository SQL action '{Category}' - '{parameter1}'.",
             "itgendci331",
             LoggingLevel.Debug);
         }
@@ -59,7 +59,7 @@ public partial class DataCacheProvider
           DraritixTrace.WriteLine(
             owner,
             executionOptions,
-            $"Execute repository SQL action '{Category}' - '{Parameter1}': {Comment}.",
+            $"Execute repository SQL action '{Category}' - '{parameter1}': {comment}.",
             "itgendci332",
             LoggingLevel.Debug);
         }
@@ -80,7 +80,7 @@ public partial class DataCacheProvider
 
             try
             {
-              string sqlStatementPredicate = Parameter1;
+              string sqlStatementPredicate = parameter1;
 
               // An empty statement runs nothing and counts as GenericFailure with no exception.
               if (!string.IsNullOrEmpty(sqlStatementPredicate))
@@ -102,19 +102,19 @@ public partial class DataCacheProvider
                       sqlExecutionStep,
                       sqlStatementExecuting,
                       null,
-                      LoggingTableName
+                      loggingTableName
                     );
               }
               else
               {
-                status = ActionResultStatus.GenericFailure;
+                status = ActionResultStatus.Error;
               }
 
               actionExecutionException = null;
             }
             catch (Exception exception)
             {
-              status = ActionResultStatus.GenericFailure;
+              status = ActionResultStatus.Error;
               actionExecutionException = exception;
             }
 
@@ -183,12 +183,12 @@ public partial class DataCacheProvider
                 }
               }
 
-              status = ActionResultStatus.Success;
+              status = ActionResultStatus.Successful;
               actionExecutionException = null;
             }
             catch (Exception exception)
             {
-              status = ActionResultStatus.GenericFailure;
+              status = ActionResultStatus.Error;
               actionExecutionException = exception;
             }
 
@@ -229,7 +229,7 @@ public partial class DataCacheProvider
               )
               {
                 string repositorySqlViewName =
-                  dataCacheProvider.dbRepositoryPrefix
+                  dataCacheProvider.GetLocalIndexPrefix()
                   +
                   tableName;
 
@@ -244,12 +244,12 @@ public partial class DataCacheProvider
                   );
               }
 
-              status = ActionResultStatus.Success;
+              status = ActionResultStatus.Successful;
               actionExecutionException = null;
             }
             catch (Exception exception)
             {
-              status = ActionResultStatus.GenericFailure;
+              status = ActionResultStatus.Error;
               actionExecutionException = exception;
             }
 
@@ -259,13 +259,13 @@ public partial class DataCacheProvider
             DraritixTrace.WriteLine(
               owner,
               executionOptions,
-              $"Execute Data Cache action to drop column {Parameter1} {Parameter2}.{Parameter3}.",
+              $"Execute Data Cache action to drop column {parameter1} {parameter2}.{parameter3}.",
               "itgendci213",
               LoggingLevel.Debug);
 
             // These checks throw outside the inner try, so a missing parameter is raised even when
             // IgnoreError is set. Parameter1 is passed on unchecked.
-            if (string.IsNullOrEmpty(Parameter2))
+            if (string.IsNullOrEmpty(parameter2))
             {
               throw new DraritixSystemException(
                 owner,
@@ -275,7 +275,7 @@ public partial class DataCacheProvider
               );
             }
 
-            if (string.IsNullOrEmpty(Parameter3))
+            if (string.IsNullOrEmpty(parameter3))
             {
               throw new DraritixSystemException(
                 owner,
@@ -293,9 +293,9 @@ public partial class DataCacheProvider
                   executionOptions,
                   null,
                   null,
-                  Parameter1,
-                  Parameter2,
-                  Parameter3,
+                  parameter1,
+                  parameter2,
+                  parameter3,
                   sqlExecutionStep
                 );
 
@@ -303,7 +303,7 @@ public partial class DataCacheProvider
             }
             catch (Exception exception)
             {
-              status = ActionResultStatus.GenericFailure;
+              status = ActionResultStatus.Error;
               actionExecutionException = exception;
             }
 
@@ -410,12 +410,12 @@ public partial class DataCacheProvider
                 );
               }
 
-              status = ActionResultStatus.Success;
+              status = ActionResultStatus.Successful;
               actionExecutionException = null;
             }
             catch (Exception exception)
             {
-              status = ActionResultStatus.GenericFailure;
+              status = ActionResultStatus.Error;
               actionExecutionException = exception;
             }
 
@@ -439,12 +439,12 @@ public partial class DataCacheProvider
                   backingDatabaseProvider
                 );
 
-              status = ActionResultStatus.Success;
+              status = ActionResultStatus.Successful;
               actionExecutionException = null;
             }
             catch (Exception exception)
             {
-              status = ActionResultStatus.GenericFailure;
+              status = ActionResultStatus.Error;
               actionExecutionException = exception;
             }
 
@@ -466,7 +466,7 @@ public partial class DataCacheProvider
           || !status.IsSuccessState()
         )
         {
-          if (IgnoreError)
+          if (ignoreError)
           {
             DraritixTrace.WriteLine(
               owner,
@@ -500,18 +500,18 @@ public partial class DataCacheProvider
 
             // Parameter1 and Comment are included only when they are non-empty, so the message
             // never has dangling separators.
-            if (!string.IsNullOrEmpty(Parameter1))
+            if (!string.IsNullOrEmpty(parameter1))
             {
               errorMessage.Append(", ");
-              errorMessage.Append(Parameter1);
+              errorMessage.Append(parameter1);
             }
 
             errorMessage.Append(".");
 
-            if (!string.IsNullOrEmpty(Comment))
+            if (!string.IsNullOrEmpty(comment))
             {
               errorMessage.Append(" Comment: ");
-              errorMessage.Append(Comment);
+              errorMessage.Append(comment);
             }
 
             // With no caught exception, as with an empty statement or a failed status alone, the
@@ -542,25 +542,25 @@ public partial class DataCacheProvider
           "draritix-data-cache-repository-action-category", Category);
 
         exception.Data.AddOrKeepUntyped(owner, executionOptions,
-          "draritix-data-cache-repository-action-ignore-error", IgnoreError);
+          "draritix-data-cache-repository-action-ignore-error", ignoreError);
 
         exception.Data.AddOrKeepUntyped(owner, executionOptions,
-          "draritix-data-cache-repository-action-comment", Comment);
+          "draritix-data-cache-repository-action-comment", comment);
 
         exception.Data.AddOrKeepUntyped(owner, executionOptions,
-          "draritix-data-cache-repository-action-parallelism", Parallelism);
+          "draritix-data-cache-repository-action-parallelism", parallelism);
 
         exception.Data.AddOrKeepUntyped(owner, executionOptions,
-          "draritix-data-cache-repository-action-logging-table", LoggingTableName);
+          "draritix-data-cache-repository-action-logging-table", loggingTableName);
 
         exception.Data.AddOrKeepUntyped(owner, executionOptions,
-          "draritix-data-cache-repository-action-parameter1", Parameter1);
+          "draritix-data-cache-repository-action-parameter1", parameter1);
 
         exception.Data.AddOrKeepUntyped(owner, executionOptions,
-          "draritix-data-cache-repository-action-parameter2", Parameter2);
+          "draritix-data-cache-repository-action-parameter2", parameter2);
 
         exception.Data.AddOrKeepUntyped(owner, executionOptions,
-          "draritix-data-cache-repository-action-parameter3", Parameter3);
+          "draritix-data-cache-repository-action-parameter3", parameter3);
 
         // A bare throw keeps the original stack trace.
         throw;

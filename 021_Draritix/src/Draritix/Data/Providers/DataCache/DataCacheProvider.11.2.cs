@@ -454,8 +454,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep?  sqlExecutionStep,
         String?            dataContainerIdFilter)
     {
-        // A null or empty filter means every data container. ToArray snapshots nha.Values, so
-        // later changes to nha do not affect the caller's loop. A non-empty filter yields exactly
+        // A null or empty filter means every data container. ToArray snapshots dataContainers.Values, so
+        // later changes to dataContainers do not affect the caller's loop. A non-empty filter yields exactly
         // one container from MaintainDataContainer.
         return
             !string.IsNullOrEmpty(dataContainerIdFilter)
@@ -468,7 +468,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         true
                     )
                 ]
-                : nha.Values.ToArray();
+                : this.dataContainers.Values.ToArray();
     }
 
     /// <summary>
@@ -667,8 +667,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             if (lastDataModelVersionMigrated >= 25)
             {
-                // Passes nfg as the provider here, not sqlProviderGeneric.
-                AddPurgeMigrationUpdatesPostgreSql(owner, executionOptions, sqlExecutionStep, nfg, tableDefinitionHostname, parametersDataModelVersion, "itgendch742");
+                // Passes BackingDatabaseProvider as the provider here, not sqlProviderGeneric.
+                AddPurgeMigrationUpdatesPostgreSql(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, tableDefinitionHostname, parametersDataModelVersion, "itgendch742");
             }
 
             var countRecordsUpdated =
@@ -733,7 +733,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             if (lastDataModelVersionMigrated >= 25)
             {
-                AddPurgeMigrationUpdatesPostgreSql(owner, executionOptions, sqlExecutionStep, nfg, tableDefinition, parameters, "itgendch743");
+                AddPurgeMigrationUpdatesPostgreSql(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, tableDefinition, parameters, "itgendch743");
             }
 
             var countRecordsUpdated =

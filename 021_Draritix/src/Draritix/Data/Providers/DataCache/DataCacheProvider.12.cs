@@ -371,7 +371,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                     // The status report event carries the message code and level chosen in the
                     // branch above.
-                    Manager.FireEvent(owner, executionOptions, sqlExecutionStep, logMessageCode, EventType.StatusReport, eventContext);
+                    Manager.FireEvent(owner, executionOptions, sqlExecutionStep, logMessageCode, EventType.StatusReport, eventContext, null);
 
                     // Both positions are taken from the first usable fetch. A value of -1 means
                     // the column is absent, so the settings table predates that column.
@@ -607,7 +607,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         sqlExecutionStep,
                         "itgendch433",
                         EventType.DataCacheRepositoryLoaded,
-                        eventContext);
+                        eventContext, null);
                 }
             }
         }

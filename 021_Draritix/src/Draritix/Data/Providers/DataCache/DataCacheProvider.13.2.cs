@@ -64,7 +64,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       val;
     AnsiSqlProviderBase
       backingDatabaseProvider =
-        GetBackingDatabaseProvider(
+        LookupBackingDatabaseProvider(
           owner,
           executionOptions,
           sqlExecutionStep);
@@ -169,7 +169,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       }
       // The counter is raised only after the row count is verified, so a failed save is never
       // counted.
-      setCountExecutionMetric(
+      IncreaseStatistic(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -190,7 +190,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 "fenladex_sql_dch090_user_message"));
       // The audit entry is written last, so it exists only for a save that changed exactly one
       // row.
-      AddEventLogToDatabase(
+      RegisterEventLog(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -232,7 +232,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       val;
     AnsiSqlProviderBase
       backingDatabaseProvider =
-        GetBackingDatabaseProvider(
+        LookupBackingDatabaseProvider(
           owner,
           executionOptions,
           sqlExecutionStep);
@@ -329,7 +329,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               $"Exactly one row should have updated been instead instead of {rowsUpdated:N0}.");
       }
       // All global settings changes share this counter name.
-      setCountExecutionMetric(
+      IncreaseStatistic(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -346,7 +346,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 owner,
                 executionOptions,
                 "fenladex_sql_dch375_user_message"));
-      AddEventLogToDatabase(
+      RegisterEventLog(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -387,7 +387,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       val;
     AnsiSqlProviderBase
       backingDatabaseProvider =
-        GetBackingDatabaseProvider(
+        LookupBackingDatabaseProvider(
           owner,
           executionOptions,
           sqlExecutionStep);
@@ -483,7 +483,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               "itgendch693",
               $"Exactly one row should have updated been instead instead of {rowsUpdated:N0}.");
       }
-      setCountExecutionMetric(
+      IncreaseStatistic(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -500,7 +500,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 owner,
                 executionOptions,
                 "fenladex_sql_dch376_user_message"));
-      AddEventLogToDatabase(
+      RegisterEventLog(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -559,7 +559,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       val;
     AnsiSqlProviderBase
       backingDatabaseProvider =
-        GetBackingDatabaseProvider(
+        LookupBackingDatabaseProvider(
           owner,
           executionOptions,
           sqlExecutionStep);
@@ -654,7 +654,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               "itgendch694",
               $"Exactly one row should have updated been instead instead of {rowsUpdated:N0}.");
       }
-      setCountExecutionMetric(
+      IncreaseStatistic(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -671,7 +671,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 owner,
                 executionOptions,
                 "fenladex_sql_dch091_user_message"));
-      AddEventLogToDatabase(
+      RegisterEventLog(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -731,7 +731,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       val;
     AnsiSqlProviderBase
       backingDatabaseProvider =
-        GetBackingDatabaseProvider(
+        LookupBackingDatabaseProvider(
           owner,
           executionOptions,
           sqlExecutionStep);
@@ -827,7 +827,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               "itgendch695",
               $"Exactly one row should have updated been instead instead of {rowsUpdated:N0}.");
       }
-      setCountExecutionMetric(
+      IncreaseStatistic(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -844,7 +844,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 owner,
                 executionOptions,
                 "fenladex_sql_dch289_user_message"));
-      AddEventLogToDatabase(
+      RegisterEventLog(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -928,7 +928,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         : 'N';
     AnsiSqlProviderBase
       backingDatabaseProvider =
-        GetBackingDatabaseProvider(
+        LookupBackingDatabaseProvider(
           owner,
           executionOptions,
           sqlExecutionStep);
@@ -1045,7 +1045,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               $"Exactly one row should have updated been instead instead of {rowsUpdated:N0}.");
       }
       // Per-table changes use their own counter, separate from the settings counter.
-      setCountExecutionMetric(
+      IncreaseStatistic(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -1071,7 +1071,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               null,
               DateTime.UtcNow,
               $"{val}");
-      AddEventLogToDatabase(
+      RegisterEventLog(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -1153,7 +1153,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         : 'N';
     AnsiSqlProviderBase
       backingDatabaseProvider =
-        GetBackingDatabaseProvider(
+        LookupBackingDatabaseProvider(
           owner,
           executionOptions,
           sqlExecutionStep);
@@ -1270,7 +1270,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               "itgendch697",
               $"Exactly one row should have updated been instead instead of {rowsUpdated:N0}.");
       }
-      setCountExecutionMetric(
+      IncreaseStatistic(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -1302,7 +1302,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               null,
               null,
               dcTable.Label);
-      AddEventLogToDatabase(
+      RegisterEventLog(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -1395,7 +1395,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       logicalOverallViewPrefix;
     AnsiSqlProviderBase
       backingDatabaseProvider =
-        GetBackingDatabaseProvider(
+        LookupBackingDatabaseProvider(
           owner,
           executionOptions,
           sqlExecutionStep);
@@ -1510,7 +1510,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               $"Exactly one row should have updated been instead instead of {rowsUpdated:N0}.");
       }
       // Container changes use their own counter name.
-      setCountExecutionMetric(
+      IncreaseStatistic(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -1540,7 +1540,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               null,
               null,
               dcDataContainer.Label);
-      AddEventLogToDatabase(
+      RegisterEventLog(
         owner,
         executionOptions,
         sqlExecutionStep,

@@ -61,64 +61,6 @@ public partial class DataCacheProvider
     
     return result;
   }
-  
-  /// <summary>
-  /// Change the state of obsolete partitions to obsolete.
-  /// </summary>
-  /// <param name="owner">The state belonging to this COM handle.</param>
-  /// <param name="executionOptions">The options on execution behavior.</param>
-  /// <param name="sqlExecutionStep">The execution step during which this method is called.</param>
-  /// <param name="sourceDataContainerId">Source data container identification.</param>
-  /// <param name="dataSourceProvider">Provider responsible for the table in question.</param>
-  /// <param name="objectDefinition">Table definition.</param>
-  public long ChangeTableOptionStateObsolete
-  (GlobalState owner
-    , ExecutionOptions? executionOptions
-    , SqlExecutionStep? sqlExecutionStep
-    , string sourceDataContainerId
-    , IDataProvider dataSourceProvider
-    , ObjectDefinition objectDefinition
-  )
-  {
-    if (objectDefinition == null) throw new DraritixSystemException(owner, executionOptions, "itgendch281", "Missing table.");
-    if (dataSourceProvider == null) throw new DraritixSystemException(owner, executionOptions, "itgendch282", "Missing data source provider.");
-
-    EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
-
-    var dcTable = GetMaintainedTable(owner, executionOptions, sqlExecutionStep, sourceDataContainerId, dataSourceProvider, objectDefinition, false);
-
-    DcTablePartitionVersion[] tablePartitionVersionSelection;
-
-    lock (partitionLock2)
-    lock (agjs)
-    {
-      // All versions are copied under the locks. The obsolete-date filter runs afterwards, without
-      // holding them.
-      tablePartitionVersionSelection =
-        dcTable
-          .TablePartitions
-          .SelectMany(tablePartition => tablePartition.TablePartitionVersions)
-          .ToArray();
-    }
-
-    long result = 0;
-
-    foreach (var versionSelection in tablePartitionVersionSelection)
-    {
-      // A null date means the version never becomes obsolete. The comparison is strict, so a date
-      // equal to the current time is not yet obsolete. UtcNow is read again for each version.
-      if (versionSelection.DateAtWhichBecomesObsoleteUtc != null &&
-          versionSelection.DateAtWhichBecomesObsoleteUtc < DateTime.UtcNow
-         )
-      {
-        ObsoleteTablePartitionVersion(owner, executionOptions, sqlExecutionStep, "itgendch218", versionSelection);
-        // Counts only the versions marked obsolete here.
-        result++;
-      }
-    }
-    
-    return result;
-  }
 
   /// <summary>
   /// Closes the backing database.
@@ -173,7 +115,7 @@ public partial class DataCacheProvider
         SetBackingDatabaseProvider(owner, rememberExecutionOptions, null);
 
         var eventContext = new EventContext() { NaturalKey = BackingDatabaseConnectionStringAnonymized };
-        Manager.FireEvent(owner, rememberExecutionOptions, sqlExecutionStep, "itgendch439", EventType.DataCacheClosed, eventContext);
+        Manager.FireEvent(owner, rememberExecutionOptions, sqlExecutionStep, "itgendch439", EventType.DataCacheClosed, eventContext, null);
       }
       return true;
     }

@@ -17,7 +17,7 @@ namespace Draritix.Data.Providers.DataCache
         /// </summary>
         private void RefreshPartitionObsoleteTablePartitionsPerTable(Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, IProviderManager manager, string dataContainerId, string dataContainerAlias, string fullQualifiedName, BusinessData.ObsoleteTablePartition[] obsoleteTablePartitions, long parallelLoopIndex, DcUpdateStrategy forcedUpdateStrategy, string partitionCode, SetPartitionMode partitionMode, Dictionary<string, (IDataProvider, bool, DatabaseMetadata, string[])> dataProviderByDataContainerId, ConcurrentBag<Exception> allExceptions, Basics.SqlExecutionStep sqlExecutionStep, ref long countWithCopyLoading, ref long countWithSmartSampling, ref long countWithTrickleLoading, ref long countUpdatedTablePartitions, ref long countNoActionTablePartitions, ref long countFailedTablePartitions, ref long countWithFallbackToCompleteCopy)
         {
-            owner.trace(
+            Basics.DraritixTrace.WriteLine(owner,
                 executionOptions
                 , $"Parallel refresh #{parallelLoopIndex:N0}: partition '{fullQualifiedName}' in data container '{dataContainerId}'."
                 , "itgendch903"
@@ -47,7 +47,7 @@ namespace Draritix.Data.Providers.DataCache
                 // Unspecified keeps the stored one.
                 if (forcedUpdateStrategy != DcUpdateStrategy.Unspecified)
                 {
-                    owner.trace(
+                    Basics.DraritixTrace.WriteLine(owner,
                         executionOptions
                         , $"Forced update strategy from '{dcUpdateStrategy}' to '{forcedUpdateStrategy}' for data container ID '{dataContainerIdInTable}' table '{fullQualifiedName}'."
                         , "itgendch904"
@@ -56,7 +56,7 @@ namespace Draritix.Data.Providers.DataCache
                     dcUpdateStrategy = forcedUpdateStrategy;
                 }
 
-                owner.trace(
+                Basics.DraritixTrace.WriteLine(owner,
                     executionOptions
                     , $"Try to refresh data container ID '{dataContainerIdInTable}' table '{fullQualifiedName}' with strategy '{dcUpdateStrategy}'."
                     , "itgendch905"
@@ -68,7 +68,7 @@ namespace Draritix.Data.Providers.DataCache
                 // partitions follow.
                 if (!dataProviderByDataContainerId.TryGetValue(dataContainerIdInTable, out providerAndMetadata))
                 {
-                    IDataProvider provider = manager.GetActiveDataProviderByDataContainerId(owner, executionOptions, sqlExecutionStep, dataContainerIdInTable);
+                    IDataProvider provider = manager.GetActiveDataProviderByDataContainerId(owner, executionOptions, dataContainerIdInTable);
 
                     bool succeeded;
                     DatabaseMetadata destinationMetadata;
@@ -96,7 +96,7 @@ namespace Draritix.Data.Providers.DataCache
                             + dataContainerIdInTable
                             + "'. We are not connected to it now or we don't have sufficient privileges on the data set (any more). Alternatives: "
                             + searchResultMessage;
-                        owner.trace(
+                        Basics.DraritixTrace.WriteLine(owner,
                             executionOptions,
                             problemMessage,
                             "itgendch906",
@@ -112,7 +112,7 @@ namespace Draritix.Data.Providers.DataCache
                         // Not included in alias selection. 
                         problemMessage =
                             $"Data container ID '{dataContainerIdInTable}' on alias '{provider.DataContainerAlias}' not refreshed; it is not included in the refresh statement.";
-                        owner.trace(
+                        Basics.DraritixTrace.WriteLine(owner,
                             executionOptions,
                             problemMessage,
                             "itgendch907",
@@ -133,7 +133,7 @@ namespace Draritix.Data.Providers.DataCache
                         {
                             problemMessage =
                                 $"Data container ID '{dataContainerIdInTable}' on alias '{provider.DataContainerAlias}' for partition '{partitionCode}' or mode '{partitionMode}' not refreshed; could not retrieve the partition info on the provider.";
-                            owner.trace(
+                            Basics.DraritixTrace.WriteLine(owner,
                                 executionOptions,
                                 problemMessage,
                                 "itgendch908",
@@ -148,7 +148,7 @@ namespace Draritix.Data.Providers.DataCache
                         {
                             problemMessage =
                                 $"Data container ID '{dataContainerIdInTable}' on alias '{provider.DataContainerAlias}' for partition '{partitionCode}' or mode '{partitionMode}' not refreshed; there is no partition info on the provider.";
-                            owner.trace(
+                            Basics.DraritixTrace.WriteLine(owner,
                                 executionOptions,
                                 problemMessage,
                                 "itgendch909",
@@ -174,7 +174,7 @@ namespace Draritix.Data.Providers.DataCache
                             {
                                 problemMessage =
                                     $"Data container ID '{dataContainerIdInTable}' on alias '{provider.DataContainerAlias}' for partition '{partitionCode}' not refreshed; retrieving the metadata was not successful.";
-                                owner.trace(
+                                Basics.DraritixTrace.WriteLine(owner,
                                     executionOptions,
                                     problemMessage,
                                     "itgendch910",
@@ -230,7 +230,7 @@ namespace Draritix.Data.Providers.DataCache
                         problemMessage =
                             $"Data container ID '{dataContainerIdInTable}' on alias '{provider.DataContainerAlias}' for table '{fullQualifiedName}' not refreshed; the table is not found in the metadata.";
 
-                        owner.trace(
+                        Basics.DraritixTrace.WriteLine(owner,
                             executionOptions,
                             problemMessage,
                             "itgendch911",
@@ -248,7 +248,7 @@ namespace Draritix.Data.Providers.DataCache
                             {
                                 problemMessage =
                                     $"Data container ID '{dataContainerIdInTable}' on alias '{provider.DataContainerAlias}' for partition '{partitionCode}' or mode '{partitionMode}' not refreshed; the partition '{partitionCode}' is not included in the refresh statement.";
-                                owner.trace(
+                                Basics.DraritixTrace.WriteLine(owner,
                                     executionOptions,
                                     problemMessage,
                                     "itgendch912",
@@ -266,7 +266,7 @@ namespace Draritix.Data.Providers.DataCache
                             {
                                 problemMessage =
                                     $"Data container ID '{dataContainerIdInTable}' on alias '{provider.DataContainerAlias}' for partition '{partitionCode}' or mode '{partitionMode}' not refreshed; partition mode 'All' is not supported at this time.";
-                                owner.trace(
+                                Basics.DraritixTrace.WriteLine(owner,
                                     executionOptions,
                                     problemMessage,
                                     "itgendch913",
@@ -285,7 +285,7 @@ namespace Draritix.Data.Providers.DataCache
                             problemMessage =
                                 $"Data container ID '{dataContainerIdInTable}' on alias '{provider.DataContainerAlias}' for partition '{partitionCode}' or mode '{partitionMode}' not refreshed; the partition '{partitionNameInTable}' is not included in the lis of active partitions in the provider.";
 
-                            owner.trace(
+                            Basics.DraritixTrace.WriteLine(owner,
                                 executionOptions,
                                 problemMessage,
                                 "itgendch914",
@@ -334,7 +334,7 @@ namespace Draritix.Data.Providers.DataCache
                                     )
                                 )
                                 {
-                                    owner.trace(
+                                    Basics.DraritixTrace.WriteLine(owner,
                                         executionOptions
                                         , $"Successfully refreshed table partition data for '{fullQualifiedName}' on data container ID '{DataContainerId}' and partition '{partitionNameInTable}' using update strategy '{dcUpdateStrategy}'."
                                         , "itgendch915"
@@ -347,7 +347,7 @@ namespace Draritix.Data.Providers.DataCache
                                 }
                                 else
                                 {
-                                    owner.trace(
+                                    Basics.DraritixTrace.WriteLine(owner,
                                         executionOptions
                                         , $"No action for table partition on '{fullQualifiedName}' on data container ID '{DataContainerId}' and partition '{partitionNameInTable}' using update strategy '{dcUpdateStrategy}'."
                                         , "itgendch916"
@@ -361,7 +361,7 @@ namespace Draritix.Data.Providers.DataCache
                                 // Aggregating exception.
                                 Interlocked.Increment(ref countFailedTablePartitions);
 
-                                owner.trace(
+                                Basics.DraritixTrace.WriteLine(owner,
                                     executionOptions,
                                     $"Aggregating exception during table refresh of table partition on '{fullQualifiedName}' on data container ID '{DataContainerId}' and partition '{partitionNameInTable}': {ex}.",
                                     "itgendch917",

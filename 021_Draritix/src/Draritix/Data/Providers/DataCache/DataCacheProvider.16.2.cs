@@ -106,7 +106,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                         ansiSqlProvider.DropTable(owner, executionOptions, sqlExecutionStep, DataCacheSchema, GetFactsTableName(), null, null, factsTableName);
                                         countDeletedFactsTables++;
-                                        IncrementStepCount(owner, executionOptions, sqlExecutionStep, "count-facts-drop-data-container");
+                                        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-facts-drop-data-container");
                                     }
 
                                     if (!string.IsNullOrEmpty(table.HistoryTableName))
@@ -119,7 +119,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                         ansiSqlProvider.DropTable(owner, executionOptions, sqlExecutionStep, DataCacheSchema, GetHistoryTableName(), null, null, historyTableName);
                                         countDeletedHistoryTables++;
-                                        IncrementStepCount(owner, executionOptions, sqlExecutionStep, "count-history-drop-data-container");
+                                        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-history-drop-data-container");
                                     }
                                 }
                             }
@@ -153,14 +153,14 @@ namespace Draritix.Data.Providers.DataCache
 
                             queryObjectSubTablePartitionVersions.AddFilter(
                                 owner, executionOptions, dcTableId,
-                                CompareOperator.IsInList,
+                                CompareOperator.In,
                                 deletedTableIds);
 
                             // Item2 of the Delete result is used as the number of deleted rows.
                             countDeletedTablePartitionVersions = ansiSqlProvider.Delete(owner, executionOptions, sqlExecutionStep,
                                 fieldCollectionSubTablePartitionVersions, queryObjectSubTablePartitionVersions).Item2;
 
-                            IncrementStepCount(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-drop-data-container");
+                            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-drop-data-container");
 
                             // Table partitions.
                             {
@@ -174,13 +174,13 @@ namespace Draritix.Data.Providers.DataCache
 
                                 queryObjectSubTablePartitions.AddFilter(
                                     owner, executionOptions, dcTableId,
-                                    CompareOperator.IsInList,
+                                    CompareOperator.In,
                                     deletedTableIds);
 
                                 countDeletedTablePartitions = ansiSqlProvider.Delete(owner, executionOptions, sqlExecutionStep,
                                     fieldCollectionSubTablePartitions, queryObjectSubTablePartitions).Item2;
 
-                                IncrementStepCount(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-drop-data-container");
+                                IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-drop-data-container");
 
                                 // Tables.
                                 {
@@ -208,7 +208,7 @@ namespace Draritix.Data.Providers.DataCache
                                     countDeletedTables = ansiSqlProvider.Delete(owner, executionOptions, sqlExecutionStep,
                                         fieldCollectionSubTables, queryObjectSubTables).Item2;
 
-                                    IncrementStepCount(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-drop-data-container");
+                                    IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-drop-data-container");
 
                                     // Partitions.
                                     {
@@ -228,7 +228,7 @@ namespace Draritix.Data.Providers.DataCache
                                         countDeletedPartitions = ansiSqlProvider.Delete(owner, executionOptions, sqlExecutionStep,
                                             fieldCollectionSubPartitions, queryObjectSubPartitions).Item2;
 
-                                        IncrementStepCount(owner, executionOptions, sqlExecutionStep, "count-metadata-partitions-drop-data-container");
+                                        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-partitions-drop-data-container");
 
                                         // Data container.
                                         {
@@ -265,7 +265,7 @@ namespace Draritix.Data.Providers.DataCache
                                                     "Please check consistency of the repository.");
                                             }
 
-                                            IncrementStepCount(owner, executionOptions, sqlExecutionStep,
+                                            IncreaseStatistic(owner, executionOptions, sqlExecutionStep,
                                                 "count-metadata-data-containers-drop-data-container");
 
                                             // In this method the manager entry is removed only
@@ -302,7 +302,7 @@ namespace Draritix.Data.Providers.DataCache
                             countDeletedFactsTables,
                             countDeletedHistoryTables));
 
-                    IncrementStepCount(owner, executionOptions, sqlExecutionStep, dcEventLog, false);
+                    RegisterEventLog(owner, executionOptions, sqlExecutionStep, dcEventLog, false);
                 }
             }
             catch (Exception exception)
@@ -314,7 +314,7 @@ namespace Draritix.Data.Providers.DataCache
                     "itgendch317",
                     exception.ToString());
 
-                IncrementStepCount(owner, executionOptions, sqlExecutionStep, dcEventLog, false);
+                RegisterEventLog(owner, executionOptions, sqlExecutionStep, dcEventLog, false);
 
                 throw;
             }
@@ -322,7 +322,7 @@ namespace Draritix.Data.Providers.DataCache
             {
                 // This runs on success and failure alike, so each call that reaches the try is
                 // counted exactly once.
-                IncrementStepCount(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
+                RegisterEventLog(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
             }
 
             return countDeletedDataContainers;
@@ -497,7 +497,7 @@ namespace Draritix.Data.Providers.DataCache
                                             owner, executionOptions, sqlExecutionStep, 
                                             DataCacheSchema, GetFactsTableName(), null, null, tableName);
 
-                                        IncrementStepCount(owner, executionOptions, sqlExecutionStep, "count-facts-drop-table");
+                                        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-facts-drop-table");
                                     }
 
                                     if (!string.IsNullOrEmpty(table.HistoryTableDefinitionMd5))
@@ -511,7 +511,7 @@ namespace Draritix.Data.Providers.DataCache
                                             owner, executionOptions, sqlExecutionStep, 
                                             DataCacheSchema, GetHistoryTableName(), null, null, tableName);
 
-                                        IncrementStepCount(owner, executionOptions, sqlExecutionStep, "count-history-drop-table");
+                                        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-history-drop-table");
                                     }
 
                                     // Delete metadata.
@@ -541,7 +541,7 @@ namespace Draritix.Data.Providers.DataCache
                                         countDeletedTablePartitionVersions = _ansiSqlProvider.Delete(owner, executionOptions, sqlExecutionStep,
                                             fieldCollectionSubTablePartitionVersions, queryObjectSubTablePartitionVersions).Item2;
 
-                                        IncrementStepCount(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-drop-table");
+                                        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-drop-table");
                                     }
 
                                     // Table partitions.
@@ -562,7 +562,7 @@ namespace Draritix.Data.Providers.DataCache
                                         countDeletedTablePartitions = _ansiSqlProvider.Delete(owner, executionOptions, sqlExecutionStep,
                                             fieldCollectionSubTablePartitions, queryObjectSubTablePartitions).Item2;
 
-                                        IncrementStepCount(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-drop-table");
+                                        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-drop-table");
                                     }
 
                                     // Tables.
@@ -600,7 +600,7 @@ namespace Draritix.Data.Providers.DataCache
                                                 "Please check consistency of the repository.");
                                         }
 
-                                        IncrementStepCount(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-drop-table");
+                                        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-drop-table");
 
                                         dataContainer.Tables
                                             .Remove(objectToDrop.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
@@ -627,7 +627,7 @@ namespace Draritix.Data.Providers.DataCache
 
                     // Unlike in DropDataContainer, the success event is written while the read
                     // lock is still held.
-                    IncrementStepCount(owner, executionOptions, sqlExecutionStep, dcEventLog, false);
+                    RegisterEventLog(owner, executionOptions, sqlExecutionStep, dcEventLog, false);
                 }
                 finally
                 {
@@ -642,332 +642,17 @@ namespace Draritix.Data.Providers.DataCache
                     "itgendch312",
                     exception.ToString());
 
-                IncrementStepCount(owner, executionOptions, sqlExecutionStep, dcEventLog, false);
+                RegisterEventLog(owner, executionOptions, sqlExecutionStep, dcEventLog, false);
 
                 throw;
             }
             finally
             {
-                IncrementStepCount(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
+                RegisterEventLog(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
             }
 
             return countDeletedTables;
         }
 
-        /// <summary>
-        /// Drops a table partition.
-        /// </summary>
-        /// <param name="owner">The owner of this resource; this is used for security.</param>
-        /// <param name="executionOptions">Options used on method invocation.</param>
-        /// <param name="sqlExecutionStep">The associate SQL execution step; can be used to cancel.</param>
-        /// <param name="manager">Manager capable of returning providers.</param>
-        /// <param name="dataContainerAlias">Alias of the data container to query in, optional when fullTableName is also specified.</param>
-        /// <param name="partitionCode">Code of the to delete partition</param>
-        /// <returns>Number deleted records.</returns>
-        public long DropPartition(
-            GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager,
-            string dataContainerAlias,
-            string partitionCode)
-        {
-            // Drops a partition by code from every matching container. For each table it deletes
-            // current and historical facts, then the partition version, table partition and
-            // partition metadata, and then removes the code from the container's in-memory
-            // Partitions. Returns the number of partition rows deleted across all containers.
-            EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep);
-
-            bool metricExecutionCounted             = true;
-            long countDeletedPartitions             = 0;
-
-            try
-            {
-                DraritixTrace.WriteLine(owner, executionOptions, 
-                    $"Drop partition '{partitionCode}' for data container alias '{dataContainerAlias}'.", 
-                    "itgendci002");
-
-                DcDataContainer[] dataContainers;
-
-                // With an alias only containers matched to that provider are processed, and
-                // finding none throws itgendch319. Without an alias every known container is
-                // tried, and a code found nowhere returns 0 with no error and no event.
-                if (!string.IsNullOrEmpty(dataContainerAlias))
-                {
-                    IDataProvider provider = manager.
-                        GetActiveProviderByConnectionAlias(
-                            owner,
-                            executionOptions,
-                            sqlExecutionStep,
-                            dataContainerAlias,
-                            true);
-
-                    // ToArray takes the snapshot before the read lock is entered, so containers
-                    // added or removed after this point are not seen.
-                    dataContainers =
-                        _dataContainerManager
-                            .Values.Where(dc => MatchesDataContainer(provider, dc))
-                            .ToArray();
-
-                    if (dataContainers.Length == 0)
-                    {
-                        // This throw is outside the per-container catch. The outer finally counts
-                        // it, but no failure event is written.
-                        throw new DraritixSystemException(owner, executionOptions,
-                            "itgendch319",
-                            $"Can not find any data container containing partition '{partitionCode}'.");
-                    }
-                }
-                else
-                {
-                    dataContainers = _dataContainerManager.Values.ToArray();
-                }
-
-                foreach (DcDataContainer dataContainer in dataContainers)
-                {
-                    // The read lock is taken and released once per container. A failure in one
-                    // container stops the loop, and containers processed earlier stay dropped.
-                    _rwLockDataContainerManager.EnterReadLock();
-
-                    try
-                    {
-                        if (dataContainer != null)
-                        {
-                            // This is the same lock order as in the other drop methods, extended
-                            // with the table partition and table partition version locks,
-                            // innermost last.
-                            lock (_criticalSectionFactsTablesMetadata)
-                            {
-                                lock (_criticalSectionHistoryTablesMetadata)
-                                {
-                                    lock (_criticalSectionDcTablePartitions)
-                                    {
-                                        lock (_criticalSectionDcTablePartitionVersions)
-                                        {
-                                            // Containers that do not hold this code are skipped
-                                            // without a trace or event.
-                                            if (dataContainer.Partitions.TryGetValue(
-                                                partitionCode,
-                                                out DcPartition partition))
-                                            {
-
-                                                long countDeletedTablePartitionVersions = 0;
-                                                long countDeletedTablePartitions        = 0;
-                                                long countDeletedFacts                  = 0;
-                                                long countDeletedTables                 = 0;
-                                                
-                                                foreach (DcTable dataContainerTable in dataContainer.Tables.Values)
-                                                {
-                                                    // Collects, for each table, every version of the
-                                                    // table partitions that belong to this partition. An
-                                                    // empty result means the table only gets a trace
-                                                    // line.
-                                                    DcTablePartitionVersion[] tablePartitionVersions =
-                                                        dataContainerTable
-                                                            .TablePartitions
-                                                            .Where(tp => tp.Partition.Id == partition.Id)
-                                                            .ToArray()
-                                                            .SelectMany(tp => tp.TablePartitionVersions)
-                                                            .ToArray();
-
-                                                    if (tablePartitionVersions.Any())
-                                                    {
-                                                        DraritixTrace.WriteLine(owner, executionOptions, 
-                                                            $"Delete current and historical facts in {tablePartitionVersions.Length:N0} versions on table '{dataContainerTable.FullQualifiedName}' for partition '{partition.Label}'.", 
-                                                            "itgendci003");
-
-                                                        // Facts are removed from both the current and the
-                                                        // history table with the same version list, and
-                                                        // tables without a name are skipped.
-                                                        // countDeletedFacts adds both results, so 120 and 30
-                                                        // give 150.
-                                                        foreach (string quotedTableName in
-                                                            new[]
-                                                                {
-                                                                    dataContainerTable.FactsTableName,
-                                                                    dataContainerTable.HistoryTableName
-                                                                }
-                                                                .Where(
-                                                                    s => !string.IsNullOrEmpty(s)))
-                                                        {
-                                                            long countDeletedVersions = 
-                                                                DeleteFactsTablePartitionVersions(owner, executionOptions, 
-                                                                    sqlExecutionStep, quotedTableName, 
-                                                                    tablePartitionVersions,
-                                                                    dataContainerTable,
-                                                                    false,
-                                                                    false,
-                                                                    "drop partition");
-
-                                                            countDeletedFacts +=
-                                                                countDeletedVersions;
-                                                        }
-                                                    }
-                                                    else
-                                                    {
-                                                        DraritixTrace.WriteLine(owner, executionOptions, 
-                                                            $"There are no current and historical facts stored for table '{dataContainerTable.FullQualifiedName}' and partition '{partition.Label}'.", 
-                                                            "itgendci004");
-                                                    }
-                                                }
-
-                                                // Delete metadata.
-                                                DatabaseColumn idOfPartitionColumn = new DatabaseColumn(
-                                                    owner, executionOptions,
-                                                    "ptn_id",
-                                                    "decimal");
-
-                                                // Versions of table partitions.
-                                                {
-                                                    // Metadata is removed by ptn_id only after the
-                                                    // facts: versions first, then table partitions, then
-                                                    // the partition row by its own id.
-                                                    EntityFieldCollection fieldCollectionSubTablePartitionVersions =
-                                                        FillEntityFieldCollection(owner, executionOptions,
-                                                            sqlExecutionStep,
-                                                            GetMetadataTableNameDcTablePartitionVersions());
-
-                                                    fieldCollectionSubTablePartitionVersions.Add(owner, executionOptions,
-                                                        idOfPartitionColumn);
-
-                                                    QueryObject queryObjectSubTablePartitionVersions = new QueryObject();
-
-                                                    queryObjectSubTablePartitionVersions.AddFilter(
-                                                        owner, executionOptions, idOfPartitionColumn,
-                                                        CompareOperator.Equals,
-                                                        partition.Id);
-
-                                                    countDeletedTablePartitionVersions = _ansiSqlProvider.Delete(owner, executionOptions,
-                                                            sqlExecutionStep, fieldCollectionSubTablePartitionVersions,
-                                                            queryObjectSubTablePartitionVersions)
-                                                        .Item2;
-
-                                                    IncrementStepCount(owner, executionOptions, sqlExecutionStep,
-                                                        "count-metadata-table-partition-versions-drop-partition");
-                                                }
-
-                                                // Table partitions.
-                                                {
-                                                    EntityFieldCollection fieldCollectionSubTablePartitions =
-                                                        FillEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
-                                                            GetMetadataTableNameDcTablePartitions());
-
-                                                    fieldCollectionSubTablePartitions.Add(owner, executionOptions,
-                                                        idOfPartitionColumn);
-
-                                                    QueryObject queryObjectSubTablePartitions = new QueryObject();
-
-                                                    queryObjectSubTablePartitions.AddFilter(
-                                                        owner, executionOptions, idOfPartitionColumn,
-                                                        CompareOperator.Equals,
-                                                        partition.Id);
-
-                                                    countDeletedTablePartitions = _ansiSqlProvider.Delete(owner, executionOptions,
-                                                            sqlExecutionStep, fieldCollectionSubTablePartitions,
-                                                            queryObjectSubTablePartitions)
-                                                        .Item2;
-
-                                                    IncrementStepCount(owner, executionOptions, sqlExecutionStep,
-                                                        "count-metadata-table-partitions-drop-partition");
-
-                                                    // Partitions.
-                                                    {
-                                                        DatabaseColumn idColumn = new DatabaseColumn(
-                                                            owner, executionOptions,
-                                                            "id",
-                                                            "decimal");
-
-                                                        EntityFieldCollection fieldCollectionSubPartitions =
-                                                            FillEntityFieldCollection(owner, executionOptions,
-                                                                sqlExecutionStep,
-                                                                GetMetadataTableNameDcPartitions());
-
-                                                        fieldCollectionSubPartitions.Add(owner, executionOptions,
-                                                            idColumn);
-
-                                                        QueryObject queryObjectSubPartitions = new QueryObject();
-
-                                                        queryObjectSubPartitions.AddFilter(
-                                                            owner, executionOptions, idColumn,
-                                                            CompareOperator.Equals,
-                                                            partition.Id);
-
-                                                        // countDeletedTables holds the number of partition
-                                                        // rows deleted here, and exactly one is required.
-                                                        // Otherwise the throw leaves the code in the
-                                                        // container's in-memory Partitions.
-                                                        countDeletedTables = _ansiSqlProvider.Delete(owner, executionOptions,
-                                                                sqlExecutionStep, fieldCollectionSubPartitions,
-                                                                queryObjectSubPartitions)
-                                                            .Item2;
-
-                                                        if (countDeletedTables != 1)
-                                                        {
-                                                            throw new DraritixSystemException(owner, executionOptions,
-                                                                "itgendch467",
-                                                                $"Deletion of the table '{partition.Label}' must remove exactly one record from the repository in the database, but {countDeletedTables:N0} rows were deleted",
-                                                                "Please check consistency of the repository.");
-                                                        }
-
-                                                        IncrementStepCount(owner, executionOptions, sqlExecutionStep,
-                                                            "count-metadata-partitions-drop-partition");
-
-                                                        dataContainer.Partitions
-                                                            .Remove(partitionCode);
-
-                                                        // This accumulates across containers, so a code
-                                                        // dropped from 3 containers returns 3.
-                                                        countDeletedPartitions += countDeletedTables;
-
-                                                        // One event is written per container. The arguments
-                                                        // fill the translated message in this order:
-                                                        // partition code, alias, table partitions, table
-                                                        // partition versions, facts. The alias is empty when
-                                                        // none was given.
-                                                        DcEventLog dcEventLog = new DcEventLog(owner, executionOptions, 
-                                                            "itgendch314",
-                                                            StringifyFormat.FormatSafe(
-                                                                Helpers.Translations.GetTranslationOfKey(owner, executionOptions,
-                                                                    "fenladex_sql_dch314_user_message_par5"),
-                                                                partitionCode,
-                                                                dataContainerAlias,
-                                                                countDeletedTablePartitions,
-                                                                countDeletedTablePartitionVersions,
-                                                                countDeletedFacts));
-
-                                                        IncrementStepCount(owner, executionOptions, sqlExecutionStep, dcEventLog, false);
-                                                    }
-                                                }
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                        }
-                    }
-                    catch (Exception exception)
-                    {
-                        // Only failures inside the per-container work are written as itgendch315.
-                        // The read lock is still released by the finally below.
-                        DcEventLog dcEventLog = new DcEventLog(owner, executionOptions, 
-                            "itgendch315",
-                            exception.ToString());
-
-                        IncrementStepCount(owner, executionOptions, sqlExecutionStep, dcEventLog, false);
-
-                        throw;
-                    }
-                    finally
-                    {
-                        _rwLockDataContainerManager.ExitReadLock();
-                    }
-                }
-            }
-            finally
-            {
-                // Counted once per call, whether containers were processed or skipped, or a
-                // failure was rethrown.
-                IncrementStepCount(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
-            }
-
-            return countDeletedPartitions;
-        }
     }
 }

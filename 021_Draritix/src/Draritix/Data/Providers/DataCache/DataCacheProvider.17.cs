@@ -10,69 +10,6 @@ namespace Draritix.Data.Providers.DataCache
 {
   public partial class DataCacheProvider : GenericServiceDataProvider
   {
-    /// <summary>
-    /// Geeft de actieve tabelpartitieversie voor de gegeven waarden.
-    /// </summary>
-    private DcTablePartitionVersion GetActiveTablePartitionVersion(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string dataContainerIdentification, IDataProvider dataSourceProvider, string partitionName, ObjectDefinition tableDefinition, string description, bool no_lock, out DcDataContainer dataContainer, out DcTable table, out DcPartition partition, out DcTablePartition dcTablePartition)
-    {
-      // Checked before the try because the catch reads dataSourceProvider.Abbreviation.
-      if (dataSourceProvider == null)
-      {
-        throw new DraritixSystemException(owner, executionOptions, "itgendch669", "Missing data source provider.");
-      }
-
-      try
-      {
-        YieldedResultSet resultSet = null;
-
-        dcTablePartition =
-          MaintainTablePartition(
-            owner,
-            executionOptions,
-            sqlExecutionStep,
-            dataContainerIdentification,
-            dataSourceProvider,
-            partitionName,
-            tableDefinition,
-            resultSet,
-            no_lock,
-            out dataContainer,
-            out table,
-            out partition
-          );
-
-        var partitionId = partition.Id;
-
-        DcTablePartitionVersion result;
-        // These locks are taken in this order. Code elsewhere that holds both must use the same
-        // order to avoid a deadlock.
-        lock (partitionLock2)
-        {
-          lock (agjs)
-          {
-            // Takes the first version flagged 'Y' for this partition, or null when none is active.
-            result =
-              table.TablePartitions
-                .Where(ptn => ptn.PtnId == partitionId)
-                .SelectMany(ptn => ptn.TablePartitionVersions.Where(ver => ver.ActiveFlag == 'Y'))
-                .FirstOrDefault()
-              ;
-          }
-        }
-
-        return result;
-      }
-      catch (Exception ex)
-      {
-        // Adds context to the exception; the bare throw that follows keeps the original stack
-        // trace.
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-get-active-tpn-data-container-id", dataContainerIdentification, false);
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-get-active-tpn-provider-abbreviation", dataSourceProvider.Abbreviation, false);
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-get-active-tpn-partition-name", partitionName, false);
-
-        throw;
-      }
-    }
 
     /// <summary>
     /// Markeert de gepubliceerde berichten van de incoming_messages tabel voor gegeven tabel, webhook onderwerp, partition
@@ -177,7 +114,7 @@ namespace Draritix.Data.Providers.DataCache
         }
 
         // Each update attempt is counted, including ones whose status is not a success.
-        LogServiceAction(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-consumed-mark-handled", 1L);
+        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-consumed-mark-handled", 1L);
 
         var response_status = update_result.Item1;
 
@@ -306,7 +243,7 @@ namespace Draritix.Data.Providers.DataCache
                 }
               }
 
-              LogServiceAction(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-delete-old", 1L);
+              IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-delete-old", 1L);
 
               var status = response;
               if (!status.Item1.IsSuccessState())

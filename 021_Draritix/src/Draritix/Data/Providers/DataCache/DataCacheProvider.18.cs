@@ -227,7 +227,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             // Counted right after the message read, so the count is taken even when a full copy
             // follows.
-            IncreasePartitionsLoaded(
+            IncreaseStatistic(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -557,7 +557,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                     /* compression used */ currentlyActiveTablePartitionVersion.CompressedInCacheFlag == 'Y',
                                     /* encryption used */ currentlyActiveTablePartitionVersion.EncryptedInCacheFlag == 'Y');
 
-                            oldDataFetch = (Status    : ActionResultStatus.Success,
+                            oldDataFetch = (Status    : ActionResultStatus.Successful,
                                             ResultSet : res.ToYieldedResultSet(owner, executionOptions, null, null)
                                 );
                         }
@@ -587,7 +587,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                 $"The table partition version '{currentlyActiveTablePartitionVersion.Label}' must be stored in at least one of database or cache and made available for use.");
                         }
 
-                        IncreasePartitionsLoaded(
+                        IncreaseStatistic(
                             owner,
                             executionOptions,
                             sqlExecutionStep,

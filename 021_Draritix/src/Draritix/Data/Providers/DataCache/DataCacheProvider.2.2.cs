@@ -53,8 +53,8 @@ namespace Draritix.Data.Providers.DataCache
 
             // First ensure the provider is well-registered.
 
-            if (string.IsNullOrEmpty(BackingDatabaseDataProviderName) == false &&
-                string.IsNullOrEmpty(BackingDatabaseConnectionString) == false)
+            if (string.IsNullOrEmpty(BackingProvider) == false &&
+                string.IsNullOrEmpty(BackingConnectionString) == false)
             {
               if (BackingDatabaseProvider != null)
                 // In rare cases, an instantiation of a facade provider may be recycled over multiple databases in the same session.
@@ -74,7 +74,7 @@ namespace Draritix.Data.Providers.DataCache
               {
                 try
                 {
-                  BackingDatabaseProvider = (AnsiSqlProviderBase)Manager.InstantiateProvider(owner, executionOptions, sqlExecutionStep, BackingDatabaseDataProviderName);
+                  BackingDatabaseProvider = (AnsiSqlProviderBase)Manager.InstantiateProvider(owner, executionOptions, sqlExecutionStep, BackingProvider);
 
                   // Optional bulk-insert settings are passed only when the instantiated provider
                   // declares an attribute with that name.
@@ -87,84 +87,84 @@ namespace Draritix.Data.Providers.DataCache
                   // attribute is tagged with "DataCache" as its provider name.
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "maximum-number-of-pooled-connections", GetBackingDatabaseMaximumNumberPooledConnections(owner, executionOptions), "itgendci348", providerName));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "maximum-number-of-pooled-connections", GetBackingDatabaseMaximumNumberPooledConnections(owner, executionOptions), "itgendci348", providerName, null));
 
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "preferred-number-of-pooled-connections", GetBackingDatabasePreferredNumberPooledConnections(owner, executionOptions), "itgendci347", providerName));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "preferred-number-of-pooled-connections", GetBackingDatabasePreferredNumberPooledConnections(owner, executionOptions), "itgendci347", providerName, null));
 
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "command-timeout-sec", BackingDatabaseCommandTimeoutSec, "itgendci346", providerName));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "command-timeout-sec", BackingCommandTimeoutSec, "itgendci346", providerName, null));
 
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "minimum-connection-timeout-sec", BackingDatabaseMinimumConnectionTimeoutSec, "itgendci345", providerName));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "minimum-connection-timeout-sec", BackingMinimumConnectionTimeoutSec, "itgendci345", providerName, null));
 
                   if (providerAttributeNames.Contains("bulk-insert-timeout-sec"))
                   {
                     backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                            new
-                                                                             ConnectionStringAttribute(owner, executionOptions, "bulk-insert-timeout-sec", BackingDatabaseBulkInsertTimeoutSec, "itgendci344", providerName));
+                                                                             ConnectionStringAttribute(owner, executionOptions, "bulk-insert-timeout-sec", BackingBulkInsertTimeoutSec, "itgendci344", providerName, null));
                   }
 
                   // Page sizes need both a configured value and provider support. The settings
                   // above and below are always passed.
-                  if (BackingDatabaseBulkInsertPageSizeRows.HasValue &&
+                  if (BackingBulkInsertPageSizeRows.HasValue &&
                       providerAttributeNames.Contains("bulk-insert-page-size-rows"))
                   {
                     backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                            new
-                                                                             ConnectionStringAttribute(owner, executionOptions, "bulk-insert-page-size-rows", BackingDatabaseBulkInsertPageSizeRows, "itgendci343", providerName));
+                                                                             ConnectionStringAttribute(owner, executionOptions, "bulk-insert-page-size-rows", BackingBulkInsertPageSizeRows, "itgendci343", providerName, null));
                   }
 
-                  if (BackingDatabaseBulkInsertPageSizeBytes.HasValue &&
+                  if (BackingBulkInsertPageSizeBytes.HasValue &&
                       providerAttributeNames.Contains("bulk-insert-page-size-bytes"))
                   {
                     backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                            new
-                                                                             ConnectionStringAttribute(owner, executionOptions, "bulk-insert-page-size-bytes", BackingDatabaseBulkInsertPageSizeBytes, "itgendci342", providerName));
+                                                                             ConnectionStringAttribute(owner, executionOptions, "bulk-insert-page-size-bytes", BackingBulkInsertPageSizeBytes, "itgendci342", providerName, null));
                   }
 
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "maximum-sleep-acquire-pooled-connection-ms", BackingDatabaseMaximumSleepAcquirePooledConnectionMs, "itgendci341", providerName));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "maximum-sleep-acquire-pooled-connection-ms", BackingMaximumSleepRequestPooledConnectionMs, "itgendci341", providerName, null));
 
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "maximum-sleep-acquire-unpooled-connection-ms", BackingDatabaseMaximumSleepAcquireUnpooledConnectionMs, "itgendci340", providerName));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "maximum-sleep-acquire-unpooled-connection-ms", BackingMaximumSleepRequestUnpooledConnectionMs, "itgendci340", providerName, null));
 
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "standardize-identifiers", BackingDatabaseStandardizeIdentifiers, "itgendci339", providerName));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "standardize-identifiers", StandardizeIdentifiers, "itgendci339", providerName, null));
 
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "standardize-identifiers-casing", BackingDatabaseStandardizeIdentifierCasing, "itgendci338", providerName));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "standardize-identifiers-casing", StandardizeIdentifiersCasing, "itgendci338", providerName, null));
 
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "maximum-length-identifiers", BackingDatabaseSqlIdentifierMaximumLength, "itgendci337", providerName));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "maximum-length-identifiers", MaximumLengthIdentifiers, "itgendci337", providerName, null));
 
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "force-case-sensitive-identifiers", BackingIdentifierNameComparisonIsForcedAsCaseSensitive, "itgendci336", providerName));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "force-case-sensitive-identifiers", ForceCaseSensitiveIdentifiers, "itgendci336", providerName, null));
 
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "forced-casing-identifiers", BackingForcedIdentifierCasing, "itgendci335", providerName));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "forced-casing-identifiers", ForcedCasingIdentifiers, "itgendci335", providerName, null));
 
-                  DraritixTrace.WriteLine(owner, executionOptions, $"Open backing database with {GetBackingDatabasePreferredNumberPooledConnections(owner, executionOptions):N0} preferred pooled connections (maximum {GetBackingDatabaseMaximumNumberPooledConnections(owner, executionOptions):N0}), command timeout {BackingDatabaseCommandTimeoutSec:N0} sec, minimum connection timeout {BackingDatabaseMinimumConnectionTimeoutSec:N0} sec, bulk insert timeout {BackingDatabaseBulkInsertTimeoutSec:N0} sec, bulk insert page size {BackingDatabaseBulkInsertPageSizeRows:N0} rows, maximum sleep {BackingDatabaseMaximumSleepAcquirePooledConnectionMs:N0} ms acquire pooled connection and {BackingDatabaseMaximumSleepAcquireUnpooledConnectionMs:N0} for unpooled.", "itgendch829");
+                  DraritixTrace.WriteLine(owner, executionOptions, $"Open backing database with {GetBackingDatabasePreferredNumberPooledConnections(owner, executionOptions):N0} preferred pooled connections (maximum {GetBackingDatabaseMaximumNumberPooledConnections(owner, executionOptions):N0}), command timeout {BackingCommandTimeoutSec:N0} sec, minimum connection timeout {BackingMinimumConnectionTimeoutSec:N0} sec, bulk insert timeout {BackingBulkInsertTimeoutSec:N0} sec, bulk insert page size {BackingBulkInsertPageSizeRows:N0} rows, maximum sleep {BackingMaximumSleepRequestPooledConnectionMs:N0} ms acquire pooled connection and {BackingMaximumSleepRequestUnpooledConnectionMs:N0} for unpooled.", "itgendch829");
 
-                  DraritixTrace.WriteLine(owner, executionOptions, $"Backing database standard identifiers: {BackingDatabaseStandardizeIdentifiers}.", "itgendch830");
+                  DraritixTrace.WriteLine(owner, executionOptions, $"Backing database standard identifiers: {StandardizeIdentifiers}.", "itgendch830");
 
-                  DraritixTrace.WriteLine(owner, executionOptions, $"Backing database standard identifier casing: {BackingDatabaseStandardizeIdentifierCasing}.", "itgendch831");
+                  DraritixTrace.WriteLine(owner, executionOptions, $"Backing database standard identifier casing: {StandardizeIdentifiersCasing}.", "itgendch831");
 
-                  DraritixTrace.WriteLine(owner, executionOptions, $"Backing database standard identifier maximum length: {BackingDatabaseSqlIdentifierMaximumLength}.", "itgendch832");
+                  DraritixTrace.WriteLine(owner, executionOptions, $"Backing database standard identifier maximum length: {MaximumLengthIdentifiers}.", "itgendch832");
 
-                  DraritixTrace.WriteLine(owner, executionOptions, $"Backing database force identifiers as case-sensitive: {BackingIdentifierNameComparisonIsForcedAsCaseSensitive}.", "itgendch833");
+                  DraritixTrace.WriteLine(owner, executionOptions, $"Backing database force identifiers as case-sensitive: {ForceCaseSensitiveIdentifiers}.", "itgendch833");
 
-                  DraritixTrace.WriteLine(owner, executionOptions, $"Backing database forced identifier casing: {BackingForcedIdentifierCasing}.", "itgendch834");
+                  DraritixTrace.WriteLine(owner, executionOptions, $"Backing database forced identifier casing: {ForcedCasingIdentifiers}.", "itgendch834");
 
                   BackingDatabaseProvider.Initialize(owner,
                                                      executionOptions,
@@ -174,7 +174,7 @@ namespace Draritix.Data.Providers.DataCache
                                                     );
                   // Counted only after Initialize has returned, so failed initializations are not
                   // counted.
-                  IncrementCounter(owner, executionOptions, sqlExecutionStep, "count-backing-initialize", 1);
+                  IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-backing-initialize", 1);
                 }
                 catch (Exception exception)
                 {
@@ -183,12 +183,12 @@ namespace Draritix.Data.Providers.DataCache
                   throw new ValidationException(owner,
                                                 executionOptions,
                                                 "itgendch046",
-                                                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch046_user_message_par2").FormatSafe(BackingDatabaseDataProviderName, ProviderName),
+                                                Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch046_user_message_par2").FormatSafe(BackingProvider, ProviderName),
                                                 null,
                                                 null,
                                                 null,
                                                 exception)
-                        .Enrich(exception, owner, executionOptions, "draritix-data-cache-open-provider-name", BackingDatabaseDataProviderName);
+                        .Enrich(exception, owner, executionOptions, "draritix-data-cache-open-provider-name", BackingProvider);
                 }
 
                 {
@@ -197,17 +197,17 @@ namespace Draritix.Data.Providers.DataCache
                   // extended with the retry settings. It is the string passed to the container
                   // below. Only BackingDatabaseConnectionStringAnonymized holds the anonymized
                   // form.
-                  string anonymizedBackingDatabaseConnectionString = BackingDatabaseConnectionString;
+                  string anonymizedBackingDatabaseConnectionString = BackingConnectionString;
 
                   if (BackingDatabaseProvider is SqlServerProvider)
                   {
                     // The retry count and retry interval are added only for a SqlServerProvider.
                     // Other providers get the connection string unchanged.
-                    var setting = new ConnectionStringSetting("ConnectRetryCount", BackingSqlServerDatabaseConnectRetryCount);
+                    var setting = new ConnectionStringSetting("ConnectRetryCount", sqlServerConnectRetryCount);
 
                     anonymizedBackingDatabaseConnectionString = BackingDatabaseProvider.EnsureConnectionStringAttrributeSet(owner, executionOptions, sqlExecutionStep, anonymizedBackingDatabaseConnectionString, setting, false);
 
-                    var setting2 = new ConnectionStringSetting("ConnectRetryInterval", BackingSqlServerDatabaseConnectRetryIntervalSec);
+                    var setting2 = new ConnectionStringSetting("ConnectRetryInterval", sqlServerConnectRetryIntervalSec);
 
                     anonymizedBackingDatabaseConnectionString = BackingDatabaseProvider.EnsureConnectionStringAttrributeSet(owner, executionOptions, sqlExecutionStep, anonymizedBackingDatabaseConnectionString, setting2, false);
                   }
@@ -222,7 +222,7 @@ namespace Draritix.Data.Providers.DataCache
                   try
                   {
                     // The container receives the full connection string, not the anonymized one.
-                    var container = new SerializableDataContainer(owner, executionOptions, 1, BackingDatabaseDataProviderName, anonymizedBackingDatabaseConnectionString, false, true);
+                    var container = new SerializableDataContainer(owner, executionOptions, 1, BackingProvider, anonymizedBackingDatabaseConnectionString, false, true);
 
                     var containers = new List<DataContainer>
                                      {
@@ -279,7 +279,7 @@ namespace Draritix.Data.Providers.DataCache
                     {
                       // The counter and the DataCacheOpened event run in the finally block, so
                       // they fire even when Open fails.
-                      IncrementCounter(owner, executionOptions, sqlExecutionStep, "count-backing-open", 1);
+                      IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-backing-open", 1);
 
                       Manager.RegisterAsActiveConnectionProvider(owner, executionOptions, masterProvider);
 
@@ -288,14 +288,14 @@ namespace Draritix.Data.Providers.DataCache
                       EventContext eventContext = new EventContext {NaturalKey = BackingDatabaseConnectionStringAnonymized};
 
                       Manager.FireEvent(
-                                        owner, executionOptions, sqlExecutionStep, "itgendch438", EventType.DataCacheOpened, eventContext);
+                                        owner, executionOptions, sqlExecutionStep, "itgendch438", EventType.DataCacheOpened, eventContext, null);
                     }
 
                     // versionNumber is used only in the trace. The checks below use
                     // DataBaseVersionNumber1 and DataBaseVersionNumber2.
                     var versionNumber = connectionProvider.GetDatabaseVersionNumber(owner, executionOptions);
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Check compliance of version number {versionNumber} of '{BackingDatabaseDataProviderName}'. Full version specification is '{connectionProvider.GetDatabaseVersion(owner, executionOptions)}'.", "itgendch835");
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Check compliance of version number {versionNumber} of '{BackingProvider}'. Full version specification is '{connectionProvider.GetDatabaseVersion(owner, executionOptions)}'.", "itgendch835");
 
                     var databaseVersionNumber1 = connectionProvider.DataBaseVersionNumber1;
                     var databaseVersionNumber2 = connectionProvider.DataBaseVersionNumber2;
@@ -304,7 +304,7 @@ namespace Draritix.Data.Providers.DataCache
 
                     // Each accepted provider name has its own minimum-version rule. "MySql" is
                     // accepted without a check, and any other name throws itgendch263.
-                    switch (BackingDatabaseDataProviderName)
+                    switch (BackingProvider)
                     {
                       case "SqlServer":
                         // Azure detection and the compatibility level are only available on
@@ -470,7 +470,7 @@ namespace Draritix.Data.Providers.DataCache
                                                     Translations.
                                                       GetTranslationOfKey(owner, executionOptions,
                                                                           "fenladex_sql_dch263_user_message_par1").
-                                                      FormatSafe(BackingDatabaseDataProviderName));
+                                                      FormatSafe(BackingProvider));
                     }
 
                     // The data model is ensured only on request, and only after the version checks
@@ -506,7 +506,7 @@ namespace Draritix.Data.Providers.DataCache
                                                 null,
                                                 null,
                                                 e)
-                          .Enrich(e, owner, executionOptions, "draritix-data-cache-open-provider-name", BackingDatabaseDataProviderName)
+                          .Enrich(e, owner, executionOptions, "draritix-data-cache-open-provider-name", BackingProvider)
                           .Enrich(e, owner, executionOptions, "draritix-data-cache-open-connection-string", BackingDatabaseConnectionStringAnonymized);
                   }
                   catch (Exception e)
@@ -534,7 +534,7 @@ namespace Draritix.Data.Providers.DataCache
                                                 Translations.GetTranslationOfKey(owner, executionOptions,
                                                                                  "fenladex_sql_backing_database_could_not_be_opened_par1").FormatSafe(
                                                                                     ProviderName), null, null, null, unwrappedException)
-                          .Enrich(e, owner, executionOptions, "draritix-data-cache-open-provider-name", BackingDatabaseDataProviderName)
+                          .Enrich(e, owner, executionOptions, "draritix-data-cache-open-provider-name", BackingProvider)
                           .Enrich(e, owner, executionOptions, "draritix-data-cache-open-connection-string", BackingDatabaseConnectionStringAnonymized);
                   }
                 }
@@ -601,7 +601,7 @@ namespace Draritix.Data.Providers.DataCache
                   DraritixTrace.WriteLine(owner, executionOptions, $"Check no other sessions active.", "itgendci262");
 
                   var whereCriteriaAll = new FilterGroup(owner, executionOptions);
-                  whereCriteriaAll.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_end", "datetime"), CompareOperator.IsNotNull, true);
+                  whereCriteriaAll.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_end", "datetime"), CompareOperator.IsNull, false);
 
                   ResultSet measureResultSet;
                   long      affectedCount;
@@ -753,10 +753,10 @@ namespace Draritix.Data.Providers.DataCache
                         var writeParameters = new ParameterList();
                         writeParameters.Add(owner, executionOptions, dateEndColumn.Name, "datetime", DateTime.UtcNow);
 
-                        TraceRepositoryWrite(owner, executionOptions, sqlExecutionStep, backingDatabase, selectColumns, writeParameters, "itgendch788");
-                        ValidateRepositoryWrite(owner, executionOptions, sqlExecutionStep, backingDatabase, selectColumns, writeParameters, true);
+                        TraceRepositoryWrite(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, "itgendch788");
+                        ValidateRepositoryWrite(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, true);
 
-                        var (actionResultStatus, affectedRecordsCountUpdated) = backingDatabase.Update(owner, executionOptions, sqlExecutionStep, selectColumns,
+                        var (actionResultStatus, affectedRecordsCountUpdated) = BackingDatabaseProvider.Update(owner, executionOptions, sqlExecutionStep, selectColumns,
                                                                                                        whereCriteria, writeParameters, null);
 
                         if (actionResultStatus.IsSuccessState() == false)
@@ -911,11 +911,11 @@ namespace Draritix.Data.Providers.DataCache
                   writeParameters.Add(owner, executionOptions, physicalMemoryBytesColumn.Name, "int64", masterAccessRepository.physicalMemoryInBytes);
                   writeParameters.Add(owner, executionOptions, physicalMemoryLoadColumn.Name, "int32", masterAccessRepository.physicalMemoryLoad);
 
-                  TraceRepositoryWrite(owner, executionOptions, sqlExecutionStep, backingDatabase, selectColumns, writeParameters, "itgendch781");
-                  ValidateRepositoryWrite(owner, executionOptions, sqlExecutionStep, backingDatabase, selectColumns, writeParameters, false);
+                  TraceRepositoryWrite(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, "itgendch781");
+                  ValidateRepositoryWrite(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, false);
 
                   // Only the status is checked; the affected-row count is discarded.
-                  var (actionResultStatus, _) = backingDatabase.InsertReturnAffectedCount(owner, executionOptions, sqlExecutionStep, selectColumns,
+                  var (actionResultStatus, _) = BackingDatabaseProvider.InsertReturnAffectedCount(owner, executionOptions, sqlExecutionStep, selectColumns,
                                                                                           writeParameters, null, null, null);
 
                   if (actionResultStatus.IsSuccessState() == false)

@@ -42,13 +42,13 @@ namespace Draritix.Data.Providers.DataCache
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    nfg);
+                    BackingDatabaseProvider);
 
             // This is clearing the replicator internal and doesn't drop the view.
             UpdateFieldAnywhere(
                 owner,
                 executionOptions,
-                nfg,
+                BackingDatabaseProvider,
                 tableSpecificationsTable,
                 "table_md5",
                 null,
@@ -59,7 +59,7 @@ namespace Draritix.Data.Providers.DataCache
             UpdateFieldAnywhere(
                 owner,
                 executionOptions,
-                nfg,
+                BackingDatabaseProvider,
                 tableSpecificationsTable,
                 "history_table_md5",
                 null,
@@ -70,7 +70,7 @@ namespace Draritix.Data.Providers.DataCache
             UpdateFieldAnywhere(
                 owner,
                 executionOptions,
-                nfg,
+                BackingDatabaseProvider,
                 tableSpecificationsTable,
                 "lv_overall_view_md5",
                 null,
@@ -84,13 +84,13 @@ namespace Draritix.Data.Providers.DataCache
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    nfg);
+                    BackingDatabaseProvider);
 
             // This is clearing the replicator internal and doesn't drop the view.
             UpdateFieldAnywhere(
                 owner,
                 executionOptions,
-                nfg,
+                BackingDatabaseProvider,
                 tablePartitioningNowBucketsTable,
                 "lv_ptn_view_md5",
                 null,
@@ -100,7 +100,7 @@ namespace Draritix.Data.Providers.DataCache
             // Don't drop table_specifications and table_partitioning_now_buckets because that destroys bucket administration.
 
             // Find all ourselves drop all replicator views.
-            if (nfg.Name == "PostgreSql")
+            if (BackingDatabaseProvider.Name == "PostgreSql")
             {
                 DraritixTrace.WriteLine(
                     owner,
@@ -120,7 +120,7 @@ namespace Draritix.Data.Providers.DataCache
                             owner,
                             executionOptions,
                             sqlExecutionStep,
-                            nfg)
+                            BackingDatabaseProvider)
                         .GetObjectDefinition(
                             owner,
                             executionOptions,
@@ -167,10 +167,10 @@ namespace Draritix.Data.Providers.DataCache
                         owner,
                         executionOptions,
                         psfPositionLvPtnViewName,
-                        CompareOperator.IsNotNull
+                        CompareOperator.IsNull, false
                     ));
 
-                var (getStatusTables, tablesResults, _) = nfg
+                var (getStatusTables, tablesResults, _) = BackingDatabaseProvider
                     .Fetch(
                         owner,
                         executionOptions,
@@ -213,7 +213,7 @@ namespace Draritix.Data.Providers.DataCache
                             owner,
                             executionOptions,
                             sqlExecutionStep,
-                            nfg)
+                            BackingDatabaseProvider)
                         .GetObjectDefinition(
                             owner,
                             executionOptions,
@@ -258,11 +258,11 @@ namespace Draritix.Data.Providers.DataCache
                         owner,
                         executionOptions,
                         psfPositionLvOverallViewName,
-                        CompareOperator.IsNotNull
+                        CompareOperator.IsNull, false
                     ));
 
                 var (getStatusViewSpecs, viewSpecsResults, _) =
-                    nfg
+                    BackingDatabaseProvider
                         .Fetch(
                             owner,
                             executionOptions,
@@ -324,7 +324,7 @@ namespace Draritix.Data.Providers.DataCache
                         // includes the view that just failed.
                         viewDropCount++;
 
-                        nfg
+                        BackingDatabaseProvider
                             .EnsureViewDropped(
                                 owner,
                                 executionOptions,
@@ -396,7 +396,7 @@ namespace Draritix.Data.Providers.DataCache
                 DraritixTrace.WriteLine(
                     owner,
                     executionOptions,
-                    $"Skip drop Draritix maintained views from database; platform {nfg.Name} can change table without dropping views.",
+                    $"Skip drop Draritix maintained views from database; platform {BackingDatabaseProvider.Name} can change table without dropping views.",
                     "itgendci218");
             }
         }
@@ -578,7 +578,7 @@ namespace Draritix.Data.Providers.DataCache
                     sqlStatement);
 
                 var (actionResultState, _) =
-                    nfg
+                    BackingDatabaseProvider
                         .PassthroughSqlAction(
                             owner,
                             executionOptions,
@@ -646,7 +646,7 @@ namespace Draritix.Data.Providers.DataCache
 
                     var statement40 =
                         sqlStatement
-                            .TruncateWithEllipsis(
+                            .Truncate(
                                 40,
                                 "...")
                             .ReplaceLineEndings();
@@ -710,12 +710,12 @@ namespace Draritix.Data.Providers.DataCache
             sqlStatement =
                 sqlStatement
                     .Replace("{{tablenameprefix}}",
-                        GetTableNamePrefix());
+                        GetLocalIndexPrefix());
 
             sqlStatement =
                 sqlStatement
                     .Replace("{{indexnameprefix}}",
-                        GetIndexNamePrefix());
+                        GetLocalIndexPrefix());
 
             sqlStatement =
                 sqlStatement

@@ -525,138 +525,138 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                 // txt goes through TruncateWithEllipsis(240) even after the cut above; the other
                 // cut fields are added as they are.
-                newArray.Add(
-                    shortenedTxt0092.TruncateWithEllipsis(240)
+                newArray.Add(owner, executionOptions,
+                    shortenedTxt0092.Truncate(240)
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     eventLog0092.DcrId
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     eventLog0092.TbeId
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     eventLog0092.TpnId
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     eventLog0092.TptId
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     eventLog0092.PtnId
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     startDcrLabel
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     startTbeLabel
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     startTpnLabel
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     startTptLabel
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     startPtnLabel
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     shortenedCategoryCode0092
                 );
 
                 // Stored as text because the guid column is declared as "string".
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     eventLog0092.Guid.ToString()
                 );
 
                 // date_started comes from each entry itself, unlike the audit dates, which all
                 // share the batch start time.
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     eventLog0092.DateStartedUtc
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     shortenedFreeField1
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     shortenedFreeField2
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     shortenedFreeField3
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     shortenedFreeField4
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     shortenedFreeField5
                 );
 
                 // The created and modified audit values are the same five values twice. They are
                 // the batch start time, result0092 and errorMessage0092 cut to 60 characters, the
                 // session id cut to 240, and sessionNumberText as is.
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     dateStartedLocalDateTime
                 );
 
-                newArray.Add(
-                    result0092.TruncateWithEllipsis(
+                newArray.Add(owner, executionOptions,
+                    result0092.Truncate(
                         60
                     )
                 );
 
-                newArray.Add(
-                    errorMessage0092.TruncateWithEllipsis(
+                newArray.Add(owner, executionOptions,
+                    errorMessage0092.Truncate(
                         60
                     )
                 );
 
-                newArray.Add(
-                    createdSessionNumber.TruncateWithEllipsis(
+                newArray.Add(owner, executionOptions,
+                    createdSessionNumber.Truncate(
                         240
                     )
                 );
 
                 // Added without a fallback or a length cut, unlike the other audit values.
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     sessionNumberText
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     dateStartedLocalDateTime
                 );
 
-                newArray.Add(
-                    result0092.TruncateWithEllipsis(
+                newArray.Add(owner, executionOptions,
+                    result0092.Truncate(
                         60
                     )
                 );
 
-                newArray.Add(
-                    errorMessage0092.TruncateWithEllipsis(
+                newArray.Add(owner, executionOptions,
+                    errorMessage0092.Truncate(
                         60
                     )
                 );
 
-                newArray.Add(
-                    createdSessionNumber.TruncateWithEllipsis(
+                newArray.Add(owner, executionOptions,
+                    createdSessionNumber.Truncate(
                         240
                     )
                 );
 
-                newArray.Add(
+                newArray.Add(owner, executionOptions,
                     sessionNumberText
                 );
 
@@ -722,7 +722,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     );
 
                 // Counts once per batch, not once per row.
-                CountMetadata(
+                IncreaseStatistic(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -747,7 +747,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         "txt",
                         "string",
                         ($"Could not register events using bulk insert. Please analyze. Error: {e8391}")
-                        .TruncateWithEllipsis(240)
+                        .Truncate(240)
                     );
 
                     parameters8391.Add(
@@ -900,7 +900,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         executionOptions,
                         CreatedByColumnName(),
                         "string",
-                        result0092.TruncateWithEllipsis(
+                        result0092.Truncate(
                             60
                         )
                     );
@@ -910,7 +910,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         executionOptions,
                         CreatedAtColumnName(),
                         "string",
-                        errorMessage0092.TruncateWithEllipsis(
+                        errorMessage0092.Truncate(
                             60
                         )
                     );
@@ -920,7 +920,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         executionOptions,
                         SessionCreatedColumnName(),
                         "string",
-                        createdSessionNumber.TruncateWithEllipsis(
+                        createdSessionNumber.Truncate(
                             240
                         )
                     );
@@ -946,7 +946,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         executionOptions,
                         ModifiedByColumnName(),
                         "string",
-                        result0092.TruncateWithEllipsis(
+                        result0092.Truncate(
                             60
                         )
                     );
@@ -956,7 +956,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         executionOptions,
                         ModifiedAtColumnName(),
                         "string",
-                        errorMessage0092.TruncateWithEllipsis(
+                        errorMessage0092.Truncate(
                             60
                         )
                     );
@@ -966,7 +966,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         executionOptions,
                         SessionModifiedColumnName(),
                         "string",
-                        createdSessionNumber.TruncateWithEllipsis(
+                        createdSessionNumber.Truncate(
                             240
                         )
                     );
@@ -991,7 +991,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             ticketParameters8391
                         );
 
-                    CountMetadata(
+                    IncreaseStatistic(
                         owner,
                         executionOptions,
                         sqlExecutionStep,

@@ -106,7 +106,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             }
 
             // Raised by exactly one, and only after the single-row check has passed.
-            ChangeCompileTableCount(owner, executionOptions, sqlExecutionStep, "count-metadata-data-containers-change", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-data-containers-change", 1);
 
             // The event constructor is positional. Container events put the container id in the
             // first id slot and its label in the first label slot; the table methods in this class
@@ -218,7 +218,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                                   );
             }
 
-            ChangeCompileTableCount(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-change", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-change", 1);
 
             // The audit text is the bool interpolated as "True" or "False", while memory and the
             // column hold 'Y' or 'N'. Readers of the log must not expect the stored character.
@@ -321,7 +321,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                                   );
             }
 
-            ChangeCompileTableCount(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-change", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-change", 1);
 
             // The audit text is "True" or "False" from the bool, not the 'Y'/'N' character that
             // was stored. The table id and label go in the second id and label slots.
@@ -437,7 +437,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                                   );
             }
 
-            ChangeCompileTableCount(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-change", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-change", 1);
 
             // A null view name is logged as an empty string, while the stored column received
             // null. Table events use the second id and label slots.
@@ -552,7 +552,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                                   );
             }
 
-            ChangeCompileTableCount(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-change", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-change", 1);
 
             // A null prefix is logged as an empty string, while the stored column received null.
             // Table events use the second id and label slots.
@@ -667,7 +667,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                                   );
             }
 
-            ChangeCompileTableCount(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-change", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-change", 1);
 
             // A null postfix is logged as an empty string, while the stored column received null.
             // Table events use the second id and label slots.
@@ -763,7 +763,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                                   );
             }
 
-            ChangeCompileTableCount(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-change", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-change", 1);
 
             // The logged value is the raw seconds argument, interpolated with the current culture.
             // For example, 90.5m gives "90.5" or "90,5" depending on the culture, and null gives
@@ -864,7 +864,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                                   );
             }
 
-            ChangeCompileTableCount(owner, executionOptions, sqlExecutionStep, "count-metadata-settings-change", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-settings-change", 1);
 
             // The audit text is the raw seconds argument formatted with the current culture; null
             // becomes an empty string.

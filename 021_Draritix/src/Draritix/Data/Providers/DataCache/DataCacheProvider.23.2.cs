@@ -50,36 +50,36 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         // own; the raw copy below uses the first 28 of these names.
         EntityFieldCollection efc = BuildEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetWebhookExplosionTableName());
 
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "action",                      "char"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "appl_client_id",              "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "appl_partition_c",            "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "data_container_id",           "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "date_downloaded",             "datetime"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "date_occurred",                "datetime"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "date_received",                "datetime"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "description",                  "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "forwarded_flag",               "char"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "draretro",                         "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "ip_address_external_sender",   "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "iuid",                         "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "license_contract_code",        "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "message_key",                  "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "object_entity",                "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "object_key",                   "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "object_url",                   "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "provider_name",                "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "receiving_url",                "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "session_id",                   "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "subobject_entity",             "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "subobject_key",                "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "text_payload",                 "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "type",                         "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "verb",                         "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "cs_ref_key",                   "decimal"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "cs_message_key",               "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "date_occurred_server_local",    "datetime"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "table_full_qualified_name",     "string"));
-        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "date_forwarded",               "datetime"));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "action",                      "char", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "appl_client_id",              "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "appl_partition_c",            "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "data_container_id",           "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "date_downloaded",             "datetime", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "date_occurred",                "datetime", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "date_received",                "datetime", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "description",                  "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "forwarded_flag",               "char", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "draretro",                         "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "ip_address_external_sender",   "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "iuid",                         "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "license_contract_code",        "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "message_key",                  "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "object_entity",                "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "object_key",                   "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "object_url",                   "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "provider_name",                "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "receiving_url",                "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "session_id",                   "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "subobject_entity",             "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "subobject_key",                "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "text_payload",                 "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "type",                         "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "verb",                         "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "cs_ref_key",                   "decimal", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "cs_message_key",               "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "date_occurred_server_local",    "datetime", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "table_full_qualified_name",     "string", null));
+        efc.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum++, "date_forwarded",               "datetime", null));
 
         AddWebhookExplosionColumns(owner, executionOptions, sqlExecutionStep, efc);
 
@@ -89,36 +89,36 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Positions are read by name from the final collection rather than taken from colNum, so
         // they account for whatever AddWebhookExplosionColumns adds.
-        int colActionNum           = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "action",                  true);
-        int colApplClientIdNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "appl_client_id",          true);
-        int colApplPartitionNum    = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "appl_partition_c",        true);
-        int colDataContainerNum    = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "data_container_id",       true);
-        int colDateDownloadedNum   = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "date_downloaded",         true);
-        int colDateOccurredNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "date_occurred",           true);
-        int colDateReceivedNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "date_received",           true);
-        int colDescriptionNum      = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "description",             true);
-        int colForwardedFlagNum    = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "forwarded_flag",          true);
-        int colDraretroNum             = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "draretro",                    true);
-        int colIpNum               = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "ip_address_external_sender", true);
-        int colIuidNum             = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "iuid",                    true);
-        int colLicenseContractNum  = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "license_contract_code",   true);
-        int colMessageKeyNum       = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "message_key",             true);
-        int colObjectEntityNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "object_entity",           true);
-        int colObjectKeyNum        = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "object_key",              true);
-        int colObjectUrlNum        = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "object_url",              true);
-        int colProviderNameNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "provider_name",           true);
-        int colReceivingUrlNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "receiving_url",           true);
-        int colSessionIdNum        = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "session_id",              true);
-        int colSubObjectEntityNum  = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "subobject_entity",        true);
-        int colSubObjectKeyNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "subobject_key",           true);
-        int colTextPayloadNum      = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "text_payload",            true);
-        int colTypeNum             = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "type",                    true);
-        int colVerbNum             = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "verb",                    true);
-        int colCsRefKeyNum         = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "cs_ref_key",              true);
-        int colCsMessageKeyNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "cs_message_key",          true);
-        int colDateServerLocalNum  = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "date_occurred_server_local", true);
-        int colTableFullNum        = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "table_full_qualified_name",  true);
-        int colDateForwardedNum    = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "date_forwarded",          true);
+        int colActionNum           = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "action");
+        int colApplClientIdNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "appl_client_id");
+        int colApplPartitionNum    = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "appl_partition_c");
+        int colDataContainerNum    = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "data_container_id");
+        int colDateDownloadedNum   = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "date_downloaded");
+        int colDateOccurredNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "date_occurred");
+        int colDateReceivedNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "date_received");
+        int colDescriptionNum      = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "description");
+        int colForwardedFlagNum    = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "forwarded_flag");
+        int colDraretroNum             = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "draretro");
+        int colIpNum               = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "ip_address_external_sender");
+        int colIuidNum             = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "iuid");
+        int colLicenseContractNum  = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "license_contract_code");
+        int colMessageKeyNum       = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "message_key");
+        int colObjectEntityNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "object_entity");
+        int colObjectKeyNum        = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "object_key");
+        int colObjectUrlNum        = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "object_url");
+        int colProviderNameNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "provider_name");
+        int colReceivingUrlNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "receiving_url");
+        int colSessionIdNum        = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "session_id");
+        int colSubObjectEntityNum  = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "subobject_entity");
+        int colSubObjectKeyNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "subobject_key");
+        int colTextPayloadNum      = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "text_payload");
+        int colTypeNum             = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "type");
+        int colVerbNum             = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "verb");
+        int colCsRefKeyNum         = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "cs_ref_key");
+        int colCsMessageKeyNum     = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "cs_message_key");
+        int colDateServerLocalNum  = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "date_occurred_server_local");
+        int colTableFullNum        = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "table_full_qualified_name");
+        int colDateForwardedNum    = efcs.GetPositionByColumnNameSafe(owner, executionOptions, "date_forwarded");
 
         var rs = new ResultSet(owner, executionOptions, Manager)
         {
@@ -137,7 +137,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         // Turns the name-keyed values into position-keyed values so each row can set them by
         // index.
         var precomputedWebhookExplosionsDictionary = pars.NameValues.ToDictionarySafe(owner, executionOptions,
-            kvp => efcs.GetPositionByColumnNameSafe(owner, executionOptions, kvp.Key, true),
+            kvp => efcs.GetPositionByColumnNameSafe(owner, executionOptions, kvp.Key),
             kvp => kvp.Value);
 
         long countMessages = 0;
@@ -188,7 +188,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             // Looked up per group; when no active provider is found, no topic dictionary is built
             // and no message in this group is matched to a table.
-            webhookProvider = Manager.GetActiveDataProviderByDataContainerId(owner, executionOptions, sqlExecutionStep, dataContainerId);
+            webhookProvider = Manager.GetActiveDataProviderByDataContainerId(owner, executionOptions, dataContainerId);
 
             // All webhooks enabled.
             Dictionary<string, string[]> dictionaryTableFullQualifiedNameByWebhookTopicNames;
@@ -504,7 +504,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         // memory, not rows the database accepted; RowsInserted is logged separately after the
         // insert.
         DraritixTrace.WriteLine(owner, executionOptions, eventDescriptionTotal, "itgendci068");
-        LogEvent(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions,
+        RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions,
             "itgendch628", eventDescriptionTotal,
             value1: $"{batchNumber}",
             value2: $"{countRows}",
@@ -521,7 +521,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         string eventDescriptionForwarded = $"Batch #{batchNumber} summary: Inserted as forwarded were {countRowsForwarded:N0} rows on {countMessagesForwarded:N0} messages across {countPartitionMessagesForwarded:N0} partitions and {countDataContainerMessagesForwarded:N0} data containers.";
 
         DraritixTrace.WriteLine(owner, executionOptions, eventDescriptionForwarded, "itgendci069");
-        LogEvent(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions,
+        RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions,
             "itgendch629", eventDescriptionForwarded,
             value1: $"{batchNumber}",
             value2: $"{countRowsForwarded}",
@@ -538,7 +538,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         string eventDescriptionNotForwarded = $"Batch #{batchNumber} summary: Inserted as non-forwarded were {countRowsNotForwarded:N0} rows on {countMessagesNotForwarded:N0} messages across {countPartitionMessagesNotForwarded:N0} partitions and {countDataContainerMessagesNotForwarded:N0} data containers.";
 
         DraritixTrace.WriteLine(owner, executionOptions, eventDescriptionNotForwarded, "itgendci070");
-        LogEvent(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions,
+        RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions,
             "itgendch630", eventDescriptionNotForwarded,
             value1: $"{batchNumber}",
             value2: $"{countRowsNotForwarded}",
@@ -572,7 +572,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                 (actionResultStatus, insertResponse) = databaseProvider.InsertBulk(owner, executionOptions, sqlExecutionStep, efc, rs, bulkInsertBatchSize, null);
 
-                LogCount(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-register", 1);
+                IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-register", 1);
             }
 
             // A failed insert throws after LogCount has already counted the attempt, and it ends
@@ -585,7 +585,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             // Covers only the bulk insert, in milliseconds.
             double retrievalTook = (DateTime.UtcNow - started3).TotalMilliseconds;
 
-            LogEvent(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions
+            RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions
                                                                , "itgendch062"          // p_event_name
                                                                , $"Stored {insertResponse.RowsInserted:N0} webhook events in local queue in database."
                                                                , value1          : $"{retrievalTook:N0}"
@@ -610,34 +610,34 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             EntityFieldCollection efcMyData = BuildEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetWebhookEventTableName());
 
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "action",               "char"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "appl_client_id",       "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "appl_partition_c",     "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "data_container_id",    "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "date_downloaded",      "datetime"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "date_occurred",         "datetime"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "date_received",         "datetime"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "description",           "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "forwarded_flag",        "char"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "draretro",                  "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "ip_address_external_sender", "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "iuid",                  "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "license_contract_code", "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "message_key",           "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "object_entity",         "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "object_key",            "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "object_url",            "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "provider_name",         "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "receiving_url",         "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "session_id",            "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "subobject_entity",      "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "subobject_key",         "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "text_payload",          "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "type",                  "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "verb",                  "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "cs_ref_key",            "decimal"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "cs_message_key",        "string"));
-            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "date_occurred_server_local", "datetime"));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "action",               "char", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "appl_client_id",       "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "appl_partition_c",     "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "data_container_id",    "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "date_downloaded",      "datetime", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "date_occurred",         "datetime", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "date_received",         "datetime", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "description",           "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "forwarded_flag",        "char", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "draretro",                  "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "ip_address_external_sender", "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "iuid",                  "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "license_contract_code", "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "message_key",           "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "object_entity",         "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "object_key",            "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "object_url",            "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "provider_name",         "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "receiving_url",         "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "session_id",            "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "subobject_entity",      "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "subobject_key",         "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "text_payload",          "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "type",                  "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "verb",                  "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "cs_ref_key",            "decimal", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "cs_message_key",        "string", null));
+            efcMyData.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, colNum2++, "date_occurred_server_local", "datetime", null));
 
             AddWebhookExplosionColumns(owner, executionOptions, sqlExecutionStep, efcMyData);
 
@@ -647,34 +647,34 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             rsMyData.Fields = efcMyDatad;
 
-            int colActionMyNum          = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "action",              true);
-            int colApplClientIdMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "appl_client_id",      true);
-            int colApplPartitionMyNum   = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "appl_partition_c",    true);
-            int colDataContainerMyNum   = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "data_container_id",   true);
-            int colDateDownloadedMyNum  = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "date_downloaded",     true);
-            int colDateOccurredMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "date_occurred",        true);
-            int colDateReceivedMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "date_received",        true);
-            int colDescriptionMyNum     = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "description",          true);
-            int colForwardedFlagMyNum   = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "forwarded_flag",       true);
-            int colDraretroMyNum            = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "draretro",                 true);
-            int colIpMyNum              = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "ip_address_external_sender", true);
-            int colIuidMyNum            = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "iuid",                 true);
-            int colLicenseContractMyNum = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "license_contract_code", true);
-            int colMessageKeyMyNum      = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "message_key",          true);
-            int colObjectEntityMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "object_entity",        true);
-            int colObjectKeyMyNum       = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "object_key",           true);
-            int colObjectUrlMyNum       = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "object_url",           true);
-            int colProviderNameMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "provider_name",        true);
-            int colReceivingUrlMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "receiving_url",        true);
-            int colSessionIdMyNum       = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "session_id",           true);
-            int colSubObjectEntityMyNum = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "subobject_entity",     true);
-            int colSubObjectKeyMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "subobject_key",        true);
-            int colTextPayloadMyNum     = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "text_payload",         true);
-            int colTypeMyNum            = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "type",                 true);
-            int colVerbMyNum            = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "verb",                 true);
-            int colCsRefKeyMyNum        = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "cs_ref_key",           true);
-            int colCsMessageKeyMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "cs_message_key",       true);
-            int colDateServerLocalMyNum = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "date_occurred_server_local", true);
+            int colActionMyNum          = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "action");
+            int colApplClientIdMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "appl_client_id");
+            int colApplPartitionMyNum   = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "appl_partition_c");
+            int colDataContainerMyNum   = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "data_container_id");
+            int colDateDownloadedMyNum  = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "date_downloaded");
+            int colDateOccurredMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "date_occurred");
+            int colDateReceivedMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "date_received");
+            int colDescriptionMyNum     = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "description");
+            int colForwardedFlagMyNum   = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "forwarded_flag");
+            int colDraretroMyNum            = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "draretro");
+            int colIpMyNum              = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "ip_address_external_sender");
+            int colIuidMyNum            = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "iuid");
+            int colLicenseContractMyNum = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "license_contract_code");
+            int colMessageKeyMyNum      = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "message_key");
+            int colObjectEntityMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "object_entity");
+            int colObjectKeyMyNum       = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "object_key");
+            int colObjectUrlMyNum       = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "object_url");
+            int colProviderNameMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "provider_name");
+            int colReceivingUrlMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "receiving_url");
+            int colSessionIdMyNum       = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "session_id");
+            int colSubObjectEntityMyNum = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "subobject_entity");
+            int colSubObjectKeyMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "subobject_key");
+            int colTextPayloadMyNum     = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "text_payload");
+            int colTypeMyNum            = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "type");
+            int colVerbMyNum            = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "verb");
+            int colCsRefKeyMyNum        = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "cs_ref_key");
+            int colCsMessageKeyMyNum    = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "cs_message_key");
+            int colDateServerLocalMyNum = efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, "date_occurred_server_local");
 
             // Includes the columns from AddWebhookExplosionColumns; every raw row is created with
             // this width.
@@ -685,7 +685,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             FillWebhookExplosionVirtualColumns(owner, executionOptions, sqlExecutionStep, databaseProvider, parsMyData, false);
 
             var precomputedMyExplosionsDictionary = parsMyData.NameValues.ToDictionarySafe(owner, executionOptions,
-                kvp => efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, kvp.Key, true),
+                kvp => efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, kvp.Key),
                 kvp => kvp.Value);
 
             // Iterates the whole batch in its original order, one row per message, independent of
@@ -747,7 +747,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 (ActionResultStatus actionResultStatus2, InsertResponse insertResponse2) = databaseProvider.InsertBulk(owner, executionOptions, sqlExecutionStep, efcMyData, rsMyData, bulkInsertBatchSize2, null);
 
                 // Counted before the status check, so failed attempts are counted too.
-                LogCount(owner, executionOptions, sqlExecutionStep, "count-metadata-my-incoming-messages-register", 1);
+                IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-my-incoming-messages-register", 1);
 
                 if (!actionResultStatus2.IsSuccessState())
                 {
@@ -758,7 +758,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                 // Starts at started4, so the event spans building the raw rows plus the insert,
                 // while value1 holds only the insert time.
-                LogEvent(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions
+                RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions
                                                                    , "itgendch178"          // p_event_name
                                                                    , $"Stored {insertResponse2.RowsInserted:N0} webhook events in my local queue in database."
                                                                    , value1          : $"{retrievalTook:N0}"

@@ -115,7 +115,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             // The counter moves only after the single-row check passes, so failed and
             // non-persistent changes are never counted.
-            DataModelCountResultsIncrement(
+            IncreaseStatistic(
                   owner
                 , executionOptions
                 , sqlExecutionStep
@@ -250,7 +250,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 );
             }
 
-            DataModelCountResultsIncrement(
+            IncreaseStatistic(
                   owner
                 , executionOptions
                 , sqlExecutionStep
@@ -384,7 +384,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 );
             }
 
-            DataModelCountResultsIncrement(
+            IncreaseStatistic(
                   owner
                 , executionOptions
                 , sqlExecutionStep
@@ -517,7 +517,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 );
             }
 
-            DataModelCountResultsIncrement(
+            IncreaseStatistic(
                   owner
                 , executionOptions
                 , sqlExecutionStep
@@ -647,7 +647,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 );
             }
 
-            DataModelCountResultsIncrement(
+            IncreaseStatistic(
                   owner
                 , executionOptions
                 , sqlExecutionStep
@@ -777,7 +777,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 );
             }
 
-            DataModelCountResultsIncrement(
+            IncreaseStatistic(
                   owner
                 , executionOptions
                 , sqlExecutionStep
@@ -907,7 +907,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 );
             }
 
-            DataModelCountResultsIncrement(
+            IncreaseStatistic(
                   owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1057,7 +1057,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             // Counted under the versions key rather than the settings key used by the other
             // setters.
-            DataModelCountResultsIncrement(
+            IncreaseStatistic(
                   owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1206,7 +1206,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             }
 
             // The counter moves only after the single-row check passes.
-            DataModelCountResultsIncrement(
+            IncreaseStatistic(
                   owner
                 , executionOptions
                 , sqlExecutionStep

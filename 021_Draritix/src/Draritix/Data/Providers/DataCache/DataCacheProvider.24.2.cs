@@ -8,72 +8,6 @@ namespace Draritix.Data.Providers.DataCache;
 
 public partial class DataCacheProvider : GenericServiceDataProvider
 {
-  /// <summary>
-  /// Counts the distinct data container IDs within each provider and adds those counts together,
-  /// then throws if the total differs from expectedGroupCount. Example: messages (P1,A), (P1,A),
-  /// (P1,B) and (P2,A) give P1 = {A,B} and P2 = {A}, for a total of 3. A repeated pair counts once,
-  /// but the same container ID under two providers counts twice. An empty list gives 0, which
-  /// passes only when 0 is expected.
-  /// </summary>
-  private void VerifyMessageGroupCount(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, List<DataReplicatorMessage> messages, int expectedGroupCount, string context)
-  {
-    Dictionary<string, HashSet<string>> containerIdsByProvider = new Dictionary<string, HashSet<string>>();
-
-    foreach (var message in messages)
-    {
-      if (!containerIdsByProvider.TryGetValue(message.ProviderName, out HashSet<string> containerIds))
-      {
-        containerIds = new HashSet<string>();
-
-        containerIdsByProvider.AddSafe(globalState, executionOptions, message.ProviderName, containerIds);
-      }
-
-      containerIds.Add(message.DataContainerID);
-    }
-
-    // Summing the per-provider set sizes counts distinct (provider, container) pairs, not distinct
-    // container IDs overall.
-    int actualCount = containerIdsByProvider.Sum(i => i.Value.Count);
-
-    if (actualCount != expectedGroupCount)
-    {
-      // On a mismatch, every provider and its container IDs are traced before the exception, so
-      // the grouping can be compared with the expected count.
-      foreach (var providerEntry in containerIdsByProvider)
-      {
-        DraritixTrace.WriteLine(
-          globalState,
-          executionOptions,
-          $"Provider {providerEntry.Key}: {providerEntry.Value.Count} data container IDs.",
-          "itgendci073");
-
-        // The index restarts at 0 for each provider. HashSet enumeration order is not guaranteed,
-        // so the numbers only label trace lines and identify nothing.
-        int index = 0;
-
-        foreach (string containerId in providerEntry.Value)
-        {
-          DraritixTrace.WriteLine(
-            globalState,
-            executionOptions,
-            $"Data container ID #{index:N0}: {containerId}.",
-            "itgendci074");
-
-          index++;
-        }
-      }
-
-      throw new
-        DraritixSystemException(
-          globalState,
-          executionOptions,
-          "itgendch401",
-          $"Obfuscation error in context {context}. Obfuscated code found {expectedGroupCount:N0} message groups, but the actual number should have been {actualCount:N0} (unique providers: {containerIdsByProvider.Count}).",
-          null,
-          null,
-          context);
-    }
-  }
 
   /// <summary>
   /// Throws unless the number of distinct six-field keys equals expectedCount. Entries that repeat
@@ -187,25 +121,25 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     // caller's context through.
     string context = null;
 
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCopiedAtColumnName(), "datetime", null, null, null, false, nowSql, utcNowSql, context, null, "Date at which the record was originally copied from the original system (UTC).", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCopiedAtColumnName(), "datetime", null, null, null, false, nowSql, utcNowSql, context, null, "Date at which the record was originally copied from the original system (UTC).", null);
     // The copy version is decimal(15,0) with the literal default 1.
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCopyVersionColumnName(), "decimal", null, 15, 0, false, null, "1", context, null, "Number of versions the record was copied across since originally copied from the original system (UTC).", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCreatedAtColumnName(), "datetime", null, null, null, false, nowSql, utcNowSql, context, null, "Date at which the record was created (UTC).", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCreatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that created the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCreatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that created the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCopyVersionColumnName(), "decimal", null, 15, 0, false, null, "1", context, null, "Number of versions the record was copied across since originally copied from the original system (UTC).", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCreatedAtColumnName(), "datetime", null, null, null, false, nowSql, utcNowSql, context, null, "Date at which the record was created (UTC).", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCreatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that created the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCreatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that created the record.", null);
     // The default is the quoted SQL literal '-'. Without the inner quotes the database would read
     // a bare dash, not a string value.
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaSessionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that created the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaTransactionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that created the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaUpdatedAtColumnName(), "datetime", null, null, null, false, nowSql, utcNowSql, context, null, "Date at which the record was last modified (UTC).", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaUpdatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that last modified the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaUpdatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that last modified the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaSessionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that last modified the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaTransactionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that last modified the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaSessionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that created the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaTransactionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that created the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaUpdatedAtColumnName(), "datetime", null, null, null, false, nowSql, utcNowSql, context, null, "Date at which the record was last modified (UTC).", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaUpdatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that last modified the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaUpdatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that last modified the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaSessionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that last modified the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaTransactionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that last modified the record.", null);
     // Only the two origin-reference columns pass true for this flag, and both carry no default
     // expressions.
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaOrigSystemGroupColumnName(), "string", 240, null, null, true, null, null, context, null, "Non-unique reference to an original system from which this record was copied.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaOrigSystemReferenceColumnName(), "string", 240, null, null, true, null, null, context, null, "Unique reference to an original system from which this record was copied.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaOrigSystemGroupColumnName(), "string", 240, null, null, true, null, null, context, null, "Non-unique reference to an original system from which this record was copied.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaOrigSystemReferenceColumnName(), "string", 240, null, null, true, null, null, context, null, "Unique reference to an original system from which this record was copied.", null);
   }
 
   /// <summary>
@@ -271,20 +205,20 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "The backing database provider '" + provider.Name + "' is not supported.");
     }
 
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedAtColumnName(), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was created (UTC).", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that created the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that created the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedAtColumnName(), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was created (UTC).", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that created the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that created the record.", null);
     // As in the replication columns, session and transaction references default to the SQL string
     // literal '-'.
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetSessionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that created the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetTransactionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that created the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedAtColumnName(), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was last modified (UTC).", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that last modified the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that last modified the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetSessionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that last modified the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetTransactionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that last modified the record.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetOrigSystemGroupColumnName(), "string", 240, null, null, true, null, null, context, null, "Non-unique reference to an original system from which this record was copied.", null);
-    AddTableColumn(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetOrigSystemReferenceColumnName(), "string", 240, null, null, true, null, null, context, null, "Unique reference to an original system from which this record was copied.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetSessionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that created the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetTransactionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that created the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedAtColumnName(), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was last modified (UTC).", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that last modified the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that last modified the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetSessionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that last modified the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetTransactionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that last modified the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetOrigSystemGroupColumnName(), "string", 240, null, null, true, null, null, context, null, "Non-unique reference to an original system from which this record was copied.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetOrigSystemReferenceColumnName(), "string", 240, null, null, true, null, null, context, null, "Unique reference to an original system from which this record was copied.", null);
   }
 
   /// <summary>
@@ -341,7 +275,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         false,
         false,
         0,
-        TextPadding.none,
+        TextPadding.None,
         null,
         null,
         null
@@ -385,7 +319,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         false,
         false,
         0,
-        TextPadding.none,
+        TextPadding.None,
         null,
         null,
         null
@@ -429,7 +363,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         false,
         false,
         0,
-        TextPadding.none,
+        TextPadding.None,
         null,
         null,
         null
@@ -473,7 +407,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         false,
         false,
         0,
-        TextPadding.none,
+        TextPadding.None,
         null,
         null,
         null
@@ -517,7 +451,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         false,
         false,
         0,
-        TextPadding.none,
+        TextPadding.None,
         null,
         null,
         null
@@ -561,7 +495,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         false,
         false,
         0,
-        TextPadding.none,
+        TextPadding.None,
         null,
         null,
         null
@@ -605,7 +539,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         false,
         false,
         0,
-        TextPadding.none,
+        TextPadding.None,
         null,
         null,
         null
@@ -649,7 +583,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         false,
         false,
         0,
-        TextPadding.none,
+        TextPadding.None,
         null,
         null,
         null
@@ -693,7 +627,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         false,
         false,
         0,
-        TextPadding.none,
+        TextPadding.None,
         null,
         null,
         null
@@ -737,7 +671,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         false,
         false,
         0,
-        TextPadding.none,
+        TextPadding.None,
         null,
         null,
         null
@@ -782,7 +716,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         false,
         false,
         0,
-        TextPadding.none,
+        TextPadding.None,
         null,
         null,
         null
@@ -826,7 +760,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         false,
         false,
         0,
-        TextPadding.none,
+        TextPadding.None,
         null,
         null,
         null
@@ -847,7 +781,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     string primaryKeyFieldName = null,
     string context = null)
   {
-    AnsiSqlProviderBase backingProvider = GetBackingDatabaseProvider(globalState, executionOptions, sqlExecutionStep);
+    AnsiSqlProviderBase backingProvider = LookupBackingDatabaseProvider(globalState, executionOptions, sqlExecutionStep);
 
     string primaryKeyColumnType = "decimal";
     short? primaryKeyColumnPrecision = 15;

@@ -261,7 +261,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 owner,
                 executionOptions,
                 primaryColumn,
-                CompareOperator.EqualTo,
+                CompareOperator.Equals,
                 tablePartition.Id,
                 null,
                 LogicalOperator.NoChaining,
@@ -343,7 +343,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             }
 
             // Counted only when a change was actually written.
-            IncreaseCounter(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-change", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-change", 1);
 
             // Update locally cached status.
             tablePartition.SeedingApproach = newUpdateStrategy;
@@ -458,6 +458,4 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         return newUpdateStrategy;
     }
 
-    public override string Name =>
-        nameof(DataCacheProvider);
 }

@@ -54,7 +54,7 @@ public partial class DataCacheProvider :
             if (   tpv.ActiveFlag == 'N'
                 && tpv.State != 'R')
             {
-                IncrementProviderBackingDatabaseMetadataStatistic(
+                IncreaseStatistic(
                         bs
                     ,   executionOptions
                     ,   sqlExecutionStep
@@ -66,7 +66,7 @@ public partial class DataCacheProvider :
             if (   tpv.ActiveFlag == 'Y'
                 && tpv.State != 'R')
             {
-                IncrementProviderBackingDatabaseMetadataStatistic(
+                IncreaseStatistic(
                         bs
                     ,   executionOptions
                     ,   sqlExecutionStep
@@ -78,7 +78,7 @@ public partial class DataCacheProvider :
             if (   tpv.ActiveFlag == 'N'
                 && tpv.State == 'R')
             {
-                IncrementProviderBackingDatabaseMetadataStatistic(
+                IncreaseStatistic(
                         bs
                     ,   executionOptions
                     ,   sqlExecutionStep
@@ -90,7 +90,7 @@ public partial class DataCacheProvider :
             if (   tpv.ActiveFlag == 'Y'
                 && tpv.State == 'R')
             {
-                IncrementProviderBackingDatabaseMetadataStatistic(
+                IncreaseStatistic(
                         bs
                     ,   executionOptions
                     ,   sqlExecutionStep
@@ -228,7 +228,7 @@ public partial class DataCacheProvider :
            ,   tp.Partition.Label
            );
 
-        IncrementProviderBackingDatabaseMetadataStatistic(
+        RegisterEventLog(
                bs
            ,   executionOptions
            ,   sqlExecutionStep
@@ -290,7 +290,7 @@ public partial class DataCacheProvider :
 
         // This is counted only after exactly one row was updated, so a failed or ambiguous update
         // never increments it.
-        IncrementProviderBackingDatabaseMetadataStatistic(
+        IncreaseStatistic(
                bs
            ,   executionOptions
            ,   sqlExecutionStep

@@ -119,7 +119,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             , false
               );
 
-          AddOrUpdateBackgroundTraceCounter(owner, executionOptions, sqlExecutionStep, "count-metadata-data-containers-select", 1);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-data-containers-select", 1);
 
           ActionResultStatus actionResultStatus = tuple.actionResultStatus;
           ResultSet          resultSet          = tuple.resultSet;
@@ -206,7 +206,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 throw new DraritixSystemException(owner, executionOptions, "itgendch004", $"Invalid result status '{insertResultStatus}'.");
               }
 
-              AddOrUpdateBackgroundTraceCounter(owner, executionOptions, sqlExecutionStep, "count-metadata-data-containers-insert", 1);
+              IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-data-containers-insert", 1);
 
               // Select for actual data.
               ActionResultStatus retrievedResultStatus;
@@ -224,7 +224,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 , false
                 );
 
-              AddOrUpdateBackgroundTraceCounter(owner, executionOptions, sqlExecutionStep, "count-metadata-data-containers-select", 1);
+              IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-data-containers-select", 1);
 
               if (!retrievedResultStatus.IsSuccessState())
               {
@@ -375,7 +375,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           , false
             );
 
-        AddOrUpdateBackgroundTraceCounter(owner, executionOptions, sqlExecutionStep, "count-metadata-partitions-select", 1);
+        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-partitions-select", 1);
 
         if (!retrievedResultStatus.IsSuccessState())
         {
@@ -479,7 +479,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               throw new DraritixSystemException(owner, executionOptions, "itgendch007", $"Invalid result status '{insertResultStatus}'.");
             }
 
-            AddOrUpdateBackgroundTraceCounter(owner, executionOptions, sqlExecutionStep, "count-metadata-partitions-insert", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-partitions-insert", 1);
 
             // Select for actual data.
             ActionResultStatus retrievalResultStatus;
@@ -502,7 +502,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               throw new DraritixSystemException(owner, executionOptions, "itgendch008", $"Invalid result status '{retrievalResultStatus}'.");
             }
 
-            AddOrUpdateBackgroundTraceCounter(owner, executionOptions, sqlExecutionStep, "count-metadata-partitions-select", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-partitions-select", 1);
           }
           else
           {

@@ -417,13 +417,13 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         List<Exception> exceptions = new();
         ConcurrentQueue<DcEventLog> dcEventLogs = new();
 
-        nhb.EnterWriteLock();
+        cacheLock.EnterWriteLock();
 
         try
         {
             // Keys are lower-cased, so container lookups by name ignore case, and two names that
             // differ only in case collide here. The map is replaced while the write lock is held.
-            this.nha = dataContainers
+            this.dataContainers = dataContainers
                                      .ToDictionarySafe(
                                          owner,
                                          executionOptions,
@@ -431,7 +431,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                          dcd => dcd);
 
             foreach (
-                DcDataContainer dataContainer in this.nha.Values)
+                DcDataContainer dataContainer in this.dataContainers.Values)
             {
                 ConcurrentQueue<DcEventLog> dataContainerEvents = null;
 
@@ -657,7 +657,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         ActionName = 
                             StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations)
                                 .GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch646_user_message_par4"), tablePartitionVersionsReadyOverdue, tablePartitionVersionReadyOverdueMax, tablePartitionVersionsObsoletionOverdue, tablePartitionVersionObsoletionOverdueMax)
-                    });
+                    }, null);
             }
             else if(tablePartitionVersionsReadyOverdue > 0)
             {
@@ -670,7 +670,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     new EventContext
                     {
                         ActionName = StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch440_user_message_par2"), tablePartitionVersionsReadyOverdue, tablePartitionVersionReadyOverdueMax)
-                    });
+                    }, null);
             }
             else
             {
@@ -684,7 +684,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     {
                         ActionName =
                             StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch445_user_message_par2"), tablePartitionVersionsObsoletionOverdue, tablePartitionVersionObsoletionOverdueMax)
-                    });
+                    }, null);
             }
         }
 

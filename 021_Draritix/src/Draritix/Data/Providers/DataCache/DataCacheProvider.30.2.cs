@@ -208,16 +208,16 @@ namespace Draritix.Data.Providers.DataCache
                 pc.Add(gs, se, GetColumnNameCreationDate(), "datetime", now);
                 // User and host values are limited to 60 characters and session ids to 240, with
                 // "..." marking a cut.
-                pc.Add(gs, se, GetColumnNameCreationUserLogOnCode(), "string", userLogOn.TruncateWithEllipsis(60, "..."));
-                pc.Add(gs, se, GetColumnNameCreationHostName(), "string", host.TruncateWithEllipsis(60, "..."));
-                pc.Add(gs, se, GetColumnNameCreationSessionId(), "string", sessionIdentifier.TruncateWithEllipsis(240, "..."));
+                pc.Add(gs, se, GetColumnNameCreationUserLogOnCode(), "string", userLogOn.Truncate(60, "..."));
+                pc.Add(gs, se, GetColumnNameCreationHostName(), "string", host.Truncate(60, "..."));
+                pc.Add(gs, se, GetColumnNameCreationSessionId(), "string", sessionIdentifier.Truncate(240, "..."));
                 pc.Add(gs, se, GetColumnNameCreationStatementId(), "string", statementIdentifier);
             }
 
             pc.Add(gs, se, GetColumnNameLastUpdateDate(), "datetime", now);
-            pc.Add(gs, se, GetColumnNameLastUpdateUserLogOnCode(), "string", userLogOn.TruncateWithEllipsis(60, "..."));
-            pc.Add(gs, se, GetColumnNameLastUpdateHostName(), "string", host.TruncateWithEllipsis(60, "..."));
-            pc.Add(gs, se, GetColumnNameLastUpdateSessionId(), "string", sessionIdentifier.TruncateWithEllipsis(240, "..."));
+            pc.Add(gs, se, GetColumnNameLastUpdateUserLogOnCode(), "string", userLogOn.Truncate(60, "..."));
+            pc.Add(gs, se, GetColumnNameLastUpdateHostName(), "string", host.Truncate(60, "..."));
+            pc.Add(gs, se, GetColumnNameLastUpdateSessionId(), "string", sessionIdentifier.Truncate(240, "..."));
             pc.Add(gs, se, GetColumnNameLastUpdateStatementId(), "string", statementIdentifier);
         }
 
@@ -248,17 +248,17 @@ namespace Draritix.Data.Providers.DataCache
             {
                 pc.Add(gs, se, GetColumnNameStartDate(), "datetime", now);
                 pc.Add(gs, se, GetColumnNameStartDateUtc(), "datetime", now);
-                pc.Add(gs, se, GetColumnNameStartUserLogOnCode(), "string", userLogOn.TruncateWithEllipsis(60, "..."));
-                pc.Add(gs, se, GetColumnNameStartHostName(), "string", host.TruncateWithEllipsis(60, "..."));
-                pc.Add(gs, se, GetColumnNameStartSessionId(), "string", sessionIdentifier.TruncateWithEllipsis(240, "..."));
+                pc.Add(gs, se, GetColumnNameStartUserLogOnCode(), "string", userLogOn.Truncate(60, "..."));
+                pc.Add(gs, se, GetColumnNameStartHostName(), "string", host.Truncate(60, "..."));
+                pc.Add(gs, se, GetColumnNameStartSessionId(), "string", sessionIdentifier.Truncate(240, "..."));
                 pc.Add(gs, se, GetColumnNameStartStatementId(), "string", statementIdentifier);
             }
             
             pc.Add(gs, se, GetColumnNameDuration(), "decimal", duration ?? nhg);
             pc.Add(gs, se, GetColumnNameEndDate(), "datetime", now);
-            pc.Add(gs, se, GetColumnNameEndUserLogOnCode(), "string", userLogOn.TruncateWithEllipsis(60, "..."));
-            pc.Add(gs, se, GetColumnNameEndHostName(), "string", host.TruncateWithEllipsis(60, "..."));
-            pc.Add(gs, se, GetColumnNameEndSessionId(), "string", sessionIdentifier.TruncateWithEllipsis(240, "..."));
+            pc.Add(gs, se, GetColumnNameEndUserLogOnCode(), "string", userLogOn.Truncate(60, "..."));
+            pc.Add(gs, se, GetColumnNameEndHostName(), "string", host.Truncate(60, "..."));
+            pc.Add(gs, se, GetColumnNameEndSessionId(), "string", sessionIdentifier.Truncate(240, "..."));
             pc.Add(gs, se, GetColumnNameEndStatementId(), "string", statementIdentifier);
         }
 

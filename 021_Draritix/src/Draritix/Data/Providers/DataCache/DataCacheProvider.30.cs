@@ -176,14 +176,14 @@ public partial class DataCacheProvider: GenericServiceDataProvider
           parameterList.Add(owner, executionOptions, activeFlag.Name, "char", 'N');
           tablePartitionVersion.ActiveFlag = 'N';
 
-          SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-tpn-to-dropped", 1L);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-tpn-to-dropped", 1L);
 
           break;
         case 'I':
           parameterList.Add(owner, executionOptions, activeFlag.Name, "char", 'N');
           tablePartitionVersion.ActiveFlag = 'N';
 
-          SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-tpn-to-initializing", 1L);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-tpn-to-initializing", 1L);
 
           break;
         case 'L':
@@ -193,7 +193,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
           parameterList.Add(owner, executionOptions, activeFlag.Name, "char", 'N');
           tablePartitionVersion.ActiveFlag = 'N';
 
-          SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-tpn-to-loading", 1L);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-tpn-to-loading", 1L);
 
           break;
         case 'S':
@@ -203,7 +203,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
           parameterList.Add(owner, executionOptions, activeFlag.Name, "char", 'N');
           tablePartitionVersion.ActiveFlag = 'N';
 
-          SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-tpn-to-seeding", 1L);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-tpn-to-seeding", 1L);
 
           break;
         case 'V':
@@ -215,7 +215,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
           parameterList.Add(owner, executionOptions, activeFlag.Name, "char", 'N');
           tablePartitionVersion.ActiveFlag = 'N';
 
-          SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-tpn-to-view-creation", 1L);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-tpn-to-view-creation", 1L);
 
           break;
         // 'P' writes date_last_got_created to the metadata row but does not set a matching
@@ -226,7 +226,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
           parameterList.Add(owner, executionOptions, activeFlag.Name, "char", 'N');
           tablePartitionVersion.ActiveFlag = 'N';
 
-          SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-tpn-to-prepared", 1L);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-tpn-to-prepared", 1L);
 
           break;
         case 'R':
@@ -366,7 +366,7 @@ and    ( ( active_flag
 
             // The counter is bumped before the status check, so it also counts failed switch
             // attempts.
-            SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-switch-ready-state",  1L);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-switch-ready-state",  1L);
 
             if (ActionResultStatusExtensionMethods.IsSuccessState(actionResultStatus) == false)
             {
@@ -449,12 +449,12 @@ and    ( ( active_flag
                         , LoggingLevel.Warning
                         );
 
-                      SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-inactivate-not-ready", 1L);
+                      IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-inactivate-not-ready", 1L);
                     }
 
                     tablePartitionVersionInActivateVersion.ActiveFlag = 'N';
 
-                    SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-inactivate", 1L);
+                    IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-inactivate", 1L);
                   }
 
                   if (tablePartitionVersionInActivateVersion.State == 'R')
@@ -469,7 +469,7 @@ and    ( ( active_flag
 
                     tablePartitionVersionInActivateVersion.State = 'O';
 
-                    SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-obsolete",          1L);
+                    IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-obsolete",          1L);
                   }
                 }
               }
@@ -480,13 +480,13 @@ and    ( ( active_flag
 
           ExecuteStatement(owner, executionOptions, sqlExecutionStep, tablePartition, tablePartitionVersion);
 
-          SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-tpn-to-ready", 1L);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-tpn-to-ready", 1L);
           break;
         case 'O':
           parameterList.Add(owner, executionOptions, dateLastGotObsoleted.Name, "datetime", timestampUtc);
           tablePartitionVersion.DateLastGotObsoletedUtc = timestampUtc;
 
-          SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-tpn-to-obsoleted", 1L);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-tpn-to-obsoleted", 1L);
 
           break;
       }
@@ -533,7 +533,7 @@ and    ( ( active_flag
         throw new DraritixSystemException(owner, executionOptions, "itgendch718", $"Exactly one row should have updated been instead instead of {recordsAffected:N0}.");
       }
 
-      SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-update-statistics",  1L);
+      IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-update-statistics",  1L);
 
       // In the shown branches the flag becomes 'Y' only through the ready handover. A move to 'O'
       // leaves the flag as it was, so an active version being obsoleted also enters this block.
@@ -594,7 +594,7 @@ and    ( ( active_flag
           {
             InactivateTablePartitionVersion(owner, executionOptions, sqlExecutionStep, tablePartitionVersionToUnpublish);
 
-            SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-tpn-to-inactive", 1L);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-tpn-to-inactive", 1L);
 
             // Collects the inactivated version numbers; versions 3 and 4 give "3, 4". An empty
             // result is logged as null in FreeField5.
@@ -618,8 +618,8 @@ and    ( ( active_flag
       // already set 'R' on the object in its loop.
       tablePartitionVersion.State = newState;
       // A null row or size count adds 0 to the counters.
-      SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-loaded-rows",              tablePartitionVersion.NumberOfRows.GetValueOrDefault());
-      SetCountRunStatisticsStep(owner, executionOptions, sqlExecutionStep, "count-loaded-characters",       tablePartitionVersion.EstimatedSizeCharacters.GetValueOrDefault());
+      IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-loaded-rows",              tablePartitionVersion.NumberOfRows.GetValueOrDefault());
+      IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-loaded-characters",       tablePartitionVersion.EstimatedSizeCharacters.GetValueOrDefault());
 
       string inactivatedVersionsCsv = columnNamesCsv.ToString();
 

@@ -368,15 +368,15 @@ public partial class DataCacheProvider
 
       // Take a snapshot under the read lock so the long-running drops below happen without holding
       // it.
-      nhb.EnterReadLock();
+      cacheLock.EnterReadLock();
       DcDataContainer[] dataContainers;
       try
       {
-        dataContainers = nha.Values.ToArray();
+        dataContainers = this.dataContainers.Values.ToArray();
       }
       finally
       {
-        nhb.ExitReadLock();
+        cacheLock.ExitReadLock();
       }
       foreach (DcDataContainer dataContainer in dataContainers)
       {
@@ -614,60 +614,6 @@ public partial class DataCacheProvider
     }
   }
 
-  /// <summary>
-  /// Converts a value into a hexadecimal MD5 hash of custom length.
-  /// </summary>
-  /// <param name="owner">Current state of execution.</param>
-  /// <param name="executionOptions">Execution options.</param>
-  /// <param name="sqlExecutionStep">Current execution step in SQL statement.</param>
-  /// <param name="val">Value to hash.</param>
-  /// <param name="maxLength">Maximum length of the hash returned, if any.</param>
-  /// <returns>Lowercase hexadecimal hash, cut off at the maximum length.</returns>
-  public string GetMd5Hash(
-    GlobalState owner,
-    ExecutionOptions executionOptions,
-    SqlExecutionStep sqlExecutionStep,
-    string val,
-    int? maxLength)
-  {
-    try
-    {
-      // The bytes are XORed with nho before hashing, so the result differs from a plain MD5 of the
-      // value. A null val throws here, and the value is added to the exception data.
-      byte[] inputBytes =
-        Encoding.UTF8.GetBytes(val).ExclusiveOR(nho);
-
-      string fullMD5AsString;
-      byte[] bufMd5;
-      
-      // Hash algorithm instances do not support concurrent ComputeHash calls, so the shared
-      // instance is locked.
-      lock ( nhp ) // Protect against concurrent access.
-      {
-        bufMd5 = nhp.ComputeHash(inputBytes);
-      }
-
-      // MD5 yields 16 bytes, which gives 32 lowercase hex characters.
-      fullMD5AsString = BitConverter.ToString(bufMd5).Replace("-", string.Empty).ToLower();
-
-      if (!maxLength.HasValue)
-        return fullMD5AsString;
-
-      // A maxLength above 32 returns the full hash, so a maxLength of 8 gives the first 8
-      // characters. A negative maxLength makes Substring throw.
-      if (maxLength.Value > fullMD5AsString.Length)
-        return fullMD5AsString;
-
-      return fullMD5AsString.Substring(0, maxLength.Value);
-    }
-    catch (Exception e)
-    {
-      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-get-md5-val", val);
-      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-get-md5-max-length", maxLength);
-
-      throw;
-    }
-  }
 
   private string DetermineViewRealName( 
     GlobalState bs,
@@ -697,9 +643,9 @@ public partial class DataCacheProvider
       }
 
       // Casing is applied before the length check, so the length is measured on the cased name.
-      if (!string.IsNullOrEmpty(ForcedLogicalViewNameCasing))
+      if (!string.IsNullOrEmpty(ForcedCasingLogicalViewName))
       {
-        viewNameWithCasing = ((DatabaseIdentifierNameCasing)ForcedLogicalViewNameCasing).GetIdentifierWithCasing(bs, executionOptions, viewNameWithCasing);
+        viewNameWithCasing = ((DatabaseIdentifierNameCasing)ForcedCasingLogicalViewName).GetIdentifierWithCasing(bs, executionOptions, viewNameWithCasing);
       }
 
       // Names within the limit are returned unchanged. Longer names are cut and end in a checksum

@@ -346,7 +346,7 @@ namespace Draritix.Data.Providers.DataCache
                             { "dc$partition", new Tuple<string, bool, bool>("ptn.name", false, false) },
                             { "dc$tpn_id", new Tuple<string, bool, bool>(WantedFactDcTpnColumnName(), true, true) },
                             { "dc$ptn_id", new Tuple<string, bool, bool>(WantedFactDcPtnColumnName(), true, true) },
-                            { "dc$data_container_id", new Tuple<string, bool, bool>(backingDatabaseProvider.ValueAsSqlValue(owner, executionOptions, tablePartitionVersion.GetTablePartition().Table.DataContainer.Name, "varchar2"), false, false) },
+                            { "dc$data_container_id", new Tuple<string, bool, bool>(BackingDatabaseProvider.ValueAsSqlValue(owner, executionOptions, tablePartitionVersion.GetTablePartition().Table.DataContainer.Name, "varchar2"), false, false) },
                             { "dc$program", new Tuple<string, bool, bool>(WantedFactDcOriginColumnName(), false, false) },
                             { "dc$fingerprint", new Tuple<string, bool, bool>(WantedFactDcFingerprintColumnName(), true, true) }
                         };
@@ -425,7 +425,7 @@ namespace Draritix.Data.Providers.DataCache
                         // aliased column is padded to 43 minus the alias length plus one. PadRight
                         // never shortens a longer name.
                         int maxFieldNameLength =
-                            backingDatabaseProvider.GetSqlIdentifierMaximumLength(owner, executionOptions) + ".".Length + 12;
+                            BackingDatabaseProvider.GetSqlIdentifierMaximumLength(owner, executionOptions) + ".".Length + 12;
 
                         // Column order in the view is: history entries, then source columns, then
                         // audit columns. Changing this order changes the SQL text and so its
@@ -513,7 +513,7 @@ namespace Draritix.Data.Providers.DataCache
                                 string escapedFieldName =
                                     string.IsNullOrEmpty(factFieldUnescapedName)
                                         ? columnPair.factFieldName
-                                        : backingDatabaseProvider.GetEscapedIdentifier(
+                                        : BackingDatabaseProvider.GetEscapedIdentifier(
                                             owner,
                                             executionOptions,
                                             sqlExecutionStep,
@@ -543,7 +543,7 @@ namespace Draritix.Data.Providers.DataCache
                                 viewColumns.Append(" as ");
 
                                 viewColumns.AppendLine(
-                                    backingDatabaseProvider.GetEscapedIdentifier(
+                                    BackingDatabaseProvider.GetEscapedIdentifier(
                                         owner,
                                         executionOptions,
                                         sqlExecutionStep,
@@ -592,7 +592,7 @@ namespace Draritix.Data.Providers.DataCache
                         var dateMetadataView = DateTime.UtcNow;
 
                         string escapedTableName =
-                            backingDatabaseProvider.GetEscapedIdentifier(
+                            BackingDatabaseProvider.GetEscapedIdentifier(
                                 owner,
                                 executionOptions,
                                 sqlExecutionStep,
@@ -602,7 +602,7 @@ namespace Draritix.Data.Providers.DataCache
                             );
 
                         string escapedTablePartitionVersionTableName =
-                            backingDatabaseProvider.GetEscapedIdentifier(
+                            BackingDatabaseProvider.GetEscapedIdentifier(
                                 owner, executionOptions,
                                 sqlExecutionStep,
                                 TablePartitionVersionTableName(),
@@ -611,7 +611,7 @@ namespace Draritix.Data.Providers.DataCache
                             );
 
                         string escapedTablePartitionTableName =
-                            backingDatabaseProvider.GetEscapedIdentifier(
+                            BackingDatabaseProvider.GetEscapedIdentifier(
                                 owner, executionOptions,
                                 sqlExecutionStep,
                                 TablePartitionTableName(),
@@ -716,7 +716,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                     tablePartitionVersion.GetTablePartition().LogicalPartitionViewName = viewName;
 
-                                    backingDatabaseProvider.MaintainView(
+                                    BackingDatabaseProvider.MaintainView(
                                         owner,
                                         executionOptions,
                                         sqlExecutionStep,
@@ -814,7 +814,7 @@ namespace Draritix.Data.Providers.DataCache
                         }
 
                         // Exactly one partition view event is logged, whichever branch built it.
-                        LogEvent(owner, executionOptions, sqlExecutionStep, partitionViewEvent, false);
+                        RegisterEventLog(owner, executionOptions, sqlExecutionStep, partitionViewEvent, false);
                     }
                     else
                     {
@@ -871,7 +871,7 @@ namespace Draritix.Data.Providers.DataCache
                                 $"Facts table '{table.FactsTableName}' has {columnNamesInTable.Count:N0} columns.",
                                 "itgendci122");
 
-                            int maxFieldNameLength = backingDatabaseProvider.GetSqlIdentifierMaximumLength(owner, executionOptions) + ".".Length + 12;
+                            int maxFieldNameLength = BackingDatabaseProvider.GetSqlIdentifierMaximumLength(owner, executionOptions) + ".".Length + 12;
 
                             var allColumns = metaHistoryFields.Select(kvp => new
                                 {
@@ -906,7 +906,7 @@ namespace Draritix.Data.Providers.DataCache
                                 // The facts column name is standardized before it is looked up
                                 // among the facts table columns.
                                 string factFieldUnescapedName = columnPair.isFactField
-                                    ? backingDatabaseProvider.GetStandardizedIdentifier(
+                                    ? BackingDatabaseProvider.GetStandardizedIdentifier(
                                         owner,
                                         executionOptions,
                                         columnPair.factFieldName,
@@ -952,7 +952,7 @@ namespace Draritix.Data.Providers.DataCache
                                     string refFieldName =
                                         string.IsNullOrEmpty(factFieldUnescapedName)
                                         ? columnPair.factFieldName
-                                        : backingDatabaseProvider.GetEscapedIdentifier(
+                                        : BackingDatabaseProvider.GetEscapedIdentifier(
                                             owner,
                                             executionOptions,
                                             sqlExecutionStep,
@@ -974,7 +974,7 @@ namespace Draritix.Data.Providers.DataCache
                                     selectColumns.Append(" as ");
 
                                     selectColumns.AppendLine(
-                                        backingDatabaseProvider.GetEscapedIdentifier(
+                                        BackingDatabaseProvider.GetEscapedIdentifier(
                                             owner,
                                             executionOptions,
                                             sqlExecutionStep,
@@ -991,7 +991,7 @@ namespace Draritix.Data.Providers.DataCache
                             var dateMetadataView = DateTime.UtcNow;
 
                             string escapedTableName =
-                                backingDatabaseProvider.GetEscapedIdentifier(
+                                BackingDatabaseProvider.GetEscapedIdentifier(
                                     owner,
                                     executionOptions,
                                     sqlExecutionStep,
@@ -1001,7 +1001,7 @@ namespace Draritix.Data.Providers.DataCache
                                 );
 
                             string escapedTablePartitionVersionTableName =
-                                backingDatabaseProvider.GetEscapedIdentifier(
+                                BackingDatabaseProvider.GetEscapedIdentifier(
                                     owner, executionOptions,
                                     sqlExecutionStep,
                                     TablePartitionVersionTableName(),
@@ -1010,7 +1010,7 @@ namespace Draritix.Data.Providers.DataCache
                                 );
 
                             string escapedTablePartitionTableName =
-                                backingDatabaseProvider.GetEscapedIdentifier(
+                                BackingDatabaseProvider.GetEscapedIdentifier(
                                     owner, executionOptions,
                                     sqlExecutionStep,
                                     TablePartitionTableName(),
@@ -1090,7 +1090,7 @@ namespace Draritix.Data.Providers.DataCache
                                         table.LogicalOverallViewMd5 =
                                             logicalOverallViewChecksum;
 
-                                        backingDatabaseProvider.MaintainView(
+                                        BackingDatabaseProvider.MaintainView(
                                             owner,
                                             executionOptions,
                                             sqlExecutionStep,
@@ -1190,7 +1190,7 @@ namespace Draritix.Data.Providers.DataCache
                                     tablePartitionVersion.GetTablePartition().Partition.Label);
                             }
 
-                            LogEvent(owner, executionOptions, sqlExecutionStep, overallViewEvent, false);
+                            RegisterEventLog(owner, executionOptions, sqlExecutionStep, overallViewEvent, false);
                         }
                         else
                         {
@@ -1351,7 +1351,7 @@ namespace Draritix.Data.Providers.DataCache
                             tablePartitionVersion.Label
                         );
 
-                        LogEvent(owner, executionOptions, sqlExecutionStep, dbeDataSeeded, false);
+                        RegisterEventLog(owner, executionOptions, sqlExecutionStep, dbeDataSeeded, false);
                     }
 
                     YieldedResultSet filteredFetchFullDataSetOn1P = fetchFullDataSet.Value;
@@ -1468,11 +1468,11 @@ namespace Draritix.Data.Providers.DataCache
                         }
                         else
                         {
-                            long? maxInsert = backingDatabaseProvider.MaxNumberOfRowsInBatchedInsert;
+                            long? maxInsert = BackingDatabaseProvider.MaxNumberOfRowsInBatchedInsert;
 
                             if (maxInsert != null)
                             {
-                                groupingSize = backingDatabaseProvider.MaxNumberOfRowsInBatchedInsert.Value;
+                                groupingSize = BackingDatabaseProvider.MaxNumberOfRowsInBatchedInsert.Value;
 
                                 DraritixTrace.WriteLine(
                                     owner,
@@ -1547,7 +1547,7 @@ namespace Draritix.Data.Providers.DataCache
 
                             ParameterList parameterList2 = new ParameterList();
 
-                            FillPrefetchedMetaData(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, parameterList2, false, null);
+                            FillPrefetchedMetaData(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, parameterList2, false, null);
 
                             // Metadata values are looked up once per batch and keyed by storage
                             // position. Every row in the batch gets the same values.
@@ -1686,7 +1686,7 @@ namespace Draritix.Data.Providers.DataCache
 
                             // Audit columns are completed for the batch before it is stored in the
                             // database or on disk.
-                            Manager.CompleteAudit(owner, executionOptions, resultSetSql, backingDatabaseProvider, null, table.FactsTableName, "facts");
+                            Manager.CompleteAudit(owner, executionOptions, resultSetSql, BackingDatabaseProvider, null, table.FactsTableName, "facts");
 
                             long rowCountOfThisBatch = resultSetSql.Data.Count;
 
@@ -1701,7 +1701,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                     try
                                     {
-                                        backingDatabaseProvider.InsertBulk(
+                                        BackingDatabaseProvider.InsertBulk(
                                             owner,
                                             executionOptions,
                                             sqlExecutionStep,
@@ -1789,7 +1789,7 @@ namespace Draritix.Data.Providers.DataCache
                                                 tablePartitionVersion.Label
                                             );
 
-                                            LogEvent(owner, executionOptions, sqlExecutionStep, dbe, false);
+                                            RegisterEventLog(owner, executionOptions, sqlExecutionStep, dbe, false);
 
                                             string updatedViewNameProgressIfAny = null;
 
@@ -1855,7 +1855,7 @@ namespace Draritix.Data.Providers.DataCache
                                                 tablePartitionVersion.Label
                                             );
 
-                                            LogEvent(owner, executionOptions, sqlExecutionStep, dbe, false);
+                                            RegisterEventLog(owner, executionOptions, sqlExecutionStep, dbe, false);
 
                                             ValidationException validationException;
 
@@ -1983,7 +1983,7 @@ namespace Draritix.Data.Providers.DataCache
                                     tablePartitionVersion.Label
                                 );
 
-                                LogEvent(owner, executionOptions, sqlExecutionStep, dbe, false);
+                                RegisterEventLog(owner, executionOptions, sqlExecutionStep, dbe, false);
                             }
 
                             // Disk storage is done per batch, after the database step, and with
@@ -2048,7 +2048,7 @@ namespace Draritix.Data.Providers.DataCache
                                     tablePartitionVersion.Label
                                 );
 
-                                LogEvent(owner, executionOptions, sqlExecutionStep, dbeDataSeeded, false);
+                                RegisterEventLog(owner, executionOptions, sqlExecutionStep, dbeDataSeeded, false);
 
                                 lastTimeInfo        = loopStart;
 
@@ -2114,7 +2114,7 @@ namespace Draritix.Data.Providers.DataCache
                         tablePartitionVersion.Label
                     );
 
-                    LogEvent(owner, executionOptions, sqlExecutionStep, dbeDataTotalSeeded, false);
+                    RegisterEventLog(owner, executionOptions, sqlExecutionStep, dbeDataTotalSeeded, false);
 
                     loadCacheOccurred = true;
 
@@ -2373,7 +2373,7 @@ namespace Draritix.Data.Providers.DataCache
                     tablePartitionVersion.GetTablePartition().Partition.Label
                 );
 
-                LogEvent(owner, executionOptions, sqlExecutionStep, dbe, false);
+                RegisterEventLog(owner, executionOptions, sqlExecutionStep, dbe, false);
             }
 
             // Also true when the version was obsoleted by the seeding failure handling or by the
@@ -2479,7 +2479,7 @@ namespace Draritix.Data.Providers.DataCache
                         }
                         else if (GetBatchInsert() && tablePartitionVersion.StoredInDatabaseFlag == 'Y')
                         {
-                            replacementDetails = backingDatabaseProvider.FetchYieldUnfiltered(
+                            replacementDetails = BackingDatabaseProvider.FetchYieldUnfiltered(
                                 owner,
                                 executionOptions,
                                 sqlExecutionStep,
@@ -2628,7 +2628,7 @@ namespace Draritix.Data.Providers.DataCache
                                 tablePartitionVersion.Label
                             );
 
-                            LogEvent(owner, executionOptions, sqlExecutionStep, dbe, false);
+                            RegisterEventLog(owner, executionOptions, sqlExecutionStep, dbe, false);
 
                             // Clearing the stored definition checksums and the session flag makes
                             // the table structure be checked and built again on a later call
@@ -2702,7 +2702,7 @@ namespace Draritix.Data.Providers.DataCache
                                     tablePartitionVersion.Label
                                 );
 
-                                LogEvent(owner, executionOptions, sqlExecutionStep, dbe, false);
+                                RegisterEventLog(owner, executionOptions, sqlExecutionStep, dbe, false);
 
                                 string updatedViewNameProgressIfAny = null;
 

@@ -20,11 +20,6 @@ namespace Draritix.Data.Providers.DataCache
         : GenericServiceDataProvider
 #pragma warning restore IDE0051 // Remove unused private members
     {
-        /// <summary>
-        /// Name of the provider.
-        /// </summary>
-        public override string Name
-            => "Database cache";
 
         /// <summary>
         /// Web address describing the provider.

@@ -71,7 +71,7 @@ namespace Draritix.Data.Providers.DataCache
                   )
                   ;
 
-              CountMetadata(owner, executionOptions, sqlExecutionStep, "count-backing-table-column-metadata", 1);
+              IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-backing-table-column-metadata", 1);
 
               if (cacheMetadataActionStatus
                     .IsSuccessState())
@@ -289,7 +289,7 @@ namespace Draritix.Data.Providers.DataCache
                 .Label
             );
 
-          LogEvent(owner, executionOptions, sqlExecutionStep, skipDropEventLog);
+          RegisterEventLog(owner, executionOptions, sqlExecutionStep, skipDropEventLog);
         }
         else
         {
@@ -488,7 +488,7 @@ namespace Draritix.Data.Providers.DataCache
               )
               ;
 
-            LogEvent(owner, executionOptions, sqlExecutionStep, skipDropEventLog);
+            RegisterEventLog(owner, executionOptions, sqlExecutionStep, skipDropEventLog);
           }
           else
           {
@@ -651,7 +651,7 @@ namespace Draritix.Data.Providers.DataCache
               );
 
               // Counted once per facts table group, not once per version.
-              CountMetadata(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-version-dropped", 1);
+              IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-version-dropped", 1);
             },
             true,
             true,
@@ -982,7 +982,7 @@ namespace Draritix.Data.Providers.DataCache
           executionOptions,
           sqlExecutionStep,
 
-          nfg,
+          BackingDatabaseProvider,
 
           metadataTablePartitionTableColumnSet,
           parameters,
@@ -991,7 +991,7 @@ namespace Draritix.Data.Providers.DataCache
         );
 
         var (actionResultStatus, countAffected)
-          = nfg
+          = BackingDatabaseProvider
               .Update
               (
                 owner,
@@ -1068,14 +1068,14 @@ namespace Draritix.Data.Providers.DataCache
               )
               ;
 
-            LogEvent(owner, executionOptions, sqlExecutionStep, dropTablePartitionVersionEventLog);
+            RegisterEventLog(owner, executionOptions, sqlExecutionStep, dropTablePartitionVersionEventLog);
           }
 
           element++;
         }
 
         // Counted once per batch, not once per version.
-        CountMetadata(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-version-set-state-dropped", 1);
+        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-version-set-state-dropped", 1);
 
         batch++;
       }

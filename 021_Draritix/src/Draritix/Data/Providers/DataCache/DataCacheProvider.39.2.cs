@@ -68,37 +68,37 @@ namespace Draritix.Data.Providers.DataCache
 
                     // The sequence of Add calls is the column layout of the produced row.
                     // Inserting, removing or reordering a value shifts every later column.
-                    sparseArray.Add(row[namePosition]);
-                    sparseArray.Add(row[informationKey_pisPosition]);
-                    sparseArray.Add(row[dummyPosition]);
-                    sparseArray.Add(row[allow_auto_upgrade_flagPosition]);
-                    sparseArray.Add(row[auto_upgrade_once_flagPosition]);
-                    sparseArray.Add(row[sec_before_obsoletePosition]);
-                    sparseArray.Add(row[sec_before_droppablePosition]);
-                    sparseArray.Add(row[sec_retention_fwd_imePosition]);
-                    sparseArray.Add(row[sec_metadata_is_droppablePosition]);
-                    sparseArray.Add(row[tokenPosition]);
-                    sparseArray.Add(row[lv_overall_view_name_prefixPosition]);
-                    sparseArray.Add(row[lv_overall_view_name_postfixPosition]);
-                    sparseArray.Add(row[lv_ptn_view_name_prefixPosition]);
-                    sparseArray.Add(row[lv_ptn_view_name_postfixPosition]);
-                    sparseArray.Add(row[lv_overall_active_flagPosition]);
-                    sparseArray.Add(row[lv_ptn_active_flagPosition]);
-                    sparseArray.Add(row[index_facts_tables_flagPosition]);
-                    sparseArray.Add(row[index_history_tables_flagPosition]);
-                    sparseArray.Add(row[sql_engine_versionPosition]);
-                    sparseArray.Add(row[email_enabledPosition]);
-                    sparseArray.Add(row[smtp_serverPosition]);
-                    sparseArray.Add(row[smtp_portPosition]);
-                    sparseArray.Add(row[smtp_use_sslPosition]);
-                    sparseArray.Add(row[smtp_user_namePosition]);
-                    sparseArray.Add(row[smtp_user_passwordPosition]);
-                    sparseArray.Add(row[noreply_email_addressPosition]);
-                    sparseArray.Add(row[noreply_email_display_namePosition]);
-                    sparseArray.Add(row[admin_email_addressPosition]);
-                    sparseArray.Add(row[admin_email_display_namePosition]);
-                    sparseArray.Add(row[support_email_addressPosition]);
-                    sparseArray.Add(row[support_email_display_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[informationKey_pisPosition]);
+                    sparseArray.Add(gs, executionOptions, row[dummyPosition]);
+                    sparseArray.Add(gs, executionOptions, row[allow_auto_upgrade_flagPosition]);
+                    sparseArray.Add(gs, executionOptions, row[auto_upgrade_once_flagPosition]);
+                    sparseArray.Add(gs, executionOptions, row[sec_before_obsoletePosition]);
+                    sparseArray.Add(gs, executionOptions, row[sec_before_droppablePosition]);
+                    sparseArray.Add(gs, executionOptions, row[sec_retention_fwd_imePosition]);
+                    sparseArray.Add(gs, executionOptions, row[sec_metadata_is_droppablePosition]);
+                    sparseArray.Add(gs, executionOptions, row[tokenPosition]);
+                    sparseArray.Add(gs, executionOptions, row[lv_overall_view_name_prefixPosition]);
+                    sparseArray.Add(gs, executionOptions, row[lv_overall_view_name_postfixPosition]);
+                    sparseArray.Add(gs, executionOptions, row[lv_ptn_view_name_prefixPosition]);
+                    sparseArray.Add(gs, executionOptions, row[lv_ptn_view_name_postfixPosition]);
+                    sparseArray.Add(gs, executionOptions, row[lv_overall_active_flagPosition]);
+                    sparseArray.Add(gs, executionOptions, row[lv_ptn_active_flagPosition]);
+                    sparseArray.Add(gs, executionOptions, row[index_facts_tables_flagPosition]);
+                    sparseArray.Add(gs, executionOptions, row[index_history_tables_flagPosition]);
+                    sparseArray.Add(gs, executionOptions, row[sql_engine_versionPosition]);
+                    sparseArray.Add(gs, executionOptions, row[email_enabledPosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_serverPosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_portPosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_use_sslPosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_user_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_user_passwordPosition]);
+                    sparseArray.Add(gs, executionOptions, row[noreply_email_addressPosition]);
+                    sparseArray.Add(gs, executionOptions, row[noreply_email_display_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[admin_email_addressPosition]);
+                    sparseArray.Add(gs, executionOptions, row[admin_email_display_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[support_email_addressPosition]);
+                    sparseArray.Add(gs, executionOptions, row[support_email_display_namePosition]);
 
                     // ConcurrentBag accepts Add from several threads but does not keep insertion
                     // order, so nothing downstream can rely on the order of rows.
@@ -168,45 +168,45 @@ namespace Draritix.Data.Providers.DataCache
 
                     // The sequence of Add calls is the column layout of the produced row.
                     // Inserting, removing or reordering a value shifts every later column.
-                    sparseArray.Add(row[ssn_idPosition]);
-                    sparseArray.Add(row[ssn_nkPosition]);
-                    sparseArray.Add(row[ssn_codePosition]);
-                    sparseArray.Add(row[ssn_date_last_heart_beatPosition]);
-                    sparseArray.Add(row[ssn_cnt_heart_beatPosition]);
-                    sparseArray.Add(row[ssn_process_labelPosition]);
-                    sparseArray.Add(row[ssn_machine_namePosition]);
-                    sparseArray.Add(row[ssn_process_ownerPosition]);
-                    sparseArray.Add(row[ssn_application_namePosition]);
-                    sparseArray.Add(row[ssn_date_startPosition]);
-                    sparseArray.Add(row[ssn_date_endPosition]);
-                    sparseArray.Add(row[ssn_cpu_time_secPosition]);
-                    sparseArray.Add(row[ssn_process_filenamePosition]);
-                    sparseArray.Add(row[ssn_working_directoryPosition]);
-                    sparseArray.Add(row[ssn_process_argumentsPosition]);
-                    sparseArray.Add(row[ssn_license_contract_codePosition]);
-                    sparseArray.Add(row[ssn_license_key_identifierPosition]);
-                    sparseArray.Add(row[ssn_ip_address_internalPosition]);
-                    sparseArray.Add(row[ssn_ip_address_externalPosition]);
-                    sparseArray.Add(row[ssn_draretroPosition]);
-                    sparseArray.Add(row[ssn_iuidPosition]);
-                    sparseArray.Add(row[ssn_pool_identityPosition]);
-                    sparseArray.Add(row[ssn_computer_manufacturerPosition]);
-                    sparseArray.Add(row[ssn_computer_modelPosition]);
-                    sparseArray.Add(row[ssn_physical_memory_bytesPosition]);
-                    sparseArray.Add(row[ssn_physical_memory_loadPosition]);
-                    sparseArray.Add(row[ssn_event_modifiedPosition]);
-                    sparseArray.Add(row[ssn_date_createdPosition]);
-                    sparseArray.Add(row[ssn_created_byPosition]);
-                    sparseArray.Add(row[ssn_created_atPosition]);
-                    sparseArray.Add(row[ssn_session_createdPosition]);
-                    sparseArray.Add(row[ssn_transaction_createdPosition]);
-                    sparseArray.Add(row[ssn_date_modifiedPosition]);
-                    sparseArray.Add(row[ssn_modified_byPosition]);
-                    sparseArray.Add(row[ssn_modified_atPosition]);
-                    sparseArray.Add(row[ssn_session_modifiedPosition]);
-                    sparseArray.Add(row[ssn_transaction_modifiedPosition]);
-                    sparseArray.Add(row[ssn_orig_system_groupPosition]);
-                    sparseArray.Add(row[ssn_orig_system_referencePosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_idPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_nkPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_codePosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_date_last_heart_beatPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_cnt_heart_beatPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_process_labelPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_machine_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_process_ownerPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_application_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_date_startPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_date_endPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_cpu_time_secPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_process_filenamePosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_working_directoryPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_process_argumentsPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_license_contract_codePosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_license_key_identifierPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_ip_address_internalPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_ip_address_externalPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_draretroPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_iuidPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_pool_identityPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_computer_manufacturerPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_computer_modelPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_physical_memory_bytesPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_physical_memory_loadPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_event_modifiedPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_date_createdPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_created_byPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_created_atPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_session_createdPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_transaction_createdPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_date_modifiedPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_modified_byPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_modified_atPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_session_modifiedPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_transaction_modifiedPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_orig_system_groupPosition]);
+                    sparseArray.Add(gs, executionOptions, row[ssn_orig_system_referencePosition]);
 
                     // ConcurrentBag accepts Add from several threads but does not keep insertion
                     // order, so nothing downstream can rely on the order of rows.
@@ -290,13 +290,13 @@ namespace Draritix.Data.Providers.DataCache
                 // success flag, failure reason and JSON contents.
                 ISparseArray sparseArray = new SparseArray(gs, executionOptions, 5);
 
-                sparseArray.Add(tableName);
+                sparseArray.Add(gs, executionOptions, tableName);
                 // The file name is the table name with a fixed suffix: a table named orders gives
                 // orders.json. Two tables with the same name would give the same file name.
-                sparseArray.Add($"{tableName}.json");
-                sparseArray.Add(succeeded);
-                sparseArray.Add(failedReason);
-                sparseArray.Add(jsonContents);
+                sparseArray.Add(gs, executionOptions, $"{tableName}.json");
+                sparseArray.Add(gs, executionOptions, succeeded);
+                sparseArray.Add(gs, executionOptions, failedReason);
+                sparseArray.Add(gs, executionOptions, jsonContents);
                 // ConcurrentBag does not keep insertion order, so rows may come out in a different
                 // order than the tables were listed.
                 bag.Add(sparseArray);
@@ -357,39 +357,39 @@ namespace Draritix.Data.Providers.DataCache
 
                     // The sequence of Add calls is the column layout of the produced row.
                     // Inserting, removing or reordering a value shifts every later column.
-                    sparseArray.Add(row[namePosition]);
-                    sparseArray.Add(row[dcr_idPosition]);
-                    sparseArray.Add(row[table_codePosition]);
-                    sparseArray.Add(row[call_safe_namePosition]);
-                    sparseArray.Add(row[facts_table_namePosition]);
-                    sparseArray.Add(row[history_table_namePosition]);
-                    sparseArray.Add(row[lv_overall_active_flagPosition]);
-                    sparseArray.Add(row[lv_overall_view_namePosition]);
-                    sparseArray.Add(row[lv_ptn_active_flagPosition]);
-                    sparseArray.Add(row[lv_ptn_view_name_prefixPosition]);
-                    sparseArray.Add(row[lv_ptn_view_name_postfixPosition]);
-                    sparseArray.Add(row[date_lv_last_got_createdPosition]);
-                    sparseArray.Add(row[index_facts_table_flagPosition]);
-                    sparseArray.Add(row[index_history_table_flagPosition]);
-                    sparseArray.Add(row[table_md5Position]);
-                    sparseArray.Add(row[history_table_md5Position]);
-                    sparseArray.Add(row[sec_before_obsoletePosition]);
-                    sparseArray.Add(row[sec_metadata_is_droppablePosition]);
-                    sparseArray.Add(row[sec_before_droppablePosition]);
-                    sparseArray.Add(row[check_count_rows_minPosition]);
-                    sparseArray.Add(row[check_count_rows_maxPosition]);
-                    sparseArray.Add(row[email_refresh_enabledPosition]);
-                    sparseArray.Add(row[smtp_serverPosition]);
-                    sparseArray.Add(row[smtp_portPosition]);
-                    sparseArray.Add(row[smtp_use_sslPosition]);
-                    sparseArray.Add(row[smtp_user_namePosition]);
-                    sparseArray.Add(row[smtp_user_passwordPosition]);
-                    sparseArray.Add(row[noreply_email_addressPosition]);
-                    sparseArray.Add(row[noreply_email_display_namePosition]);
-                    sparseArray.Add(row[admin_email_addressPosition]);
-                    sparseArray.Add(row[admin_email_display_namePosition]);
-                    sparseArray.Add(row[support_email_addressPosition]);
-                    sparseArray.Add(row[support_email_display_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[dcr_idPosition]);
+                    sparseArray.Add(gs, executionOptions, row[table_codePosition]);
+                    sparseArray.Add(gs, executionOptions, row[call_safe_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[facts_table_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[history_table_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[lv_overall_active_flagPosition]);
+                    sparseArray.Add(gs, executionOptions, row[lv_overall_view_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[lv_ptn_active_flagPosition]);
+                    sparseArray.Add(gs, executionOptions, row[lv_ptn_view_name_prefixPosition]);
+                    sparseArray.Add(gs, executionOptions, row[lv_ptn_view_name_postfixPosition]);
+                    sparseArray.Add(gs, executionOptions, row[date_lv_last_got_createdPosition]);
+                    sparseArray.Add(gs, executionOptions, row[index_facts_table_flagPosition]);
+                    sparseArray.Add(gs, executionOptions, row[index_history_table_flagPosition]);
+                    sparseArray.Add(gs, executionOptions, row[table_md5Position]);
+                    sparseArray.Add(gs, executionOptions, row[history_table_md5Position]);
+                    sparseArray.Add(gs, executionOptions, row[sec_before_obsoletePosition]);
+                    sparseArray.Add(gs, executionOptions, row[sec_metadata_is_droppablePosition]);
+                    sparseArray.Add(gs, executionOptions, row[sec_before_droppablePosition]);
+                    sparseArray.Add(gs, executionOptions, row[check_count_rows_minPosition]);
+                    sparseArray.Add(gs, executionOptions, row[check_count_rows_maxPosition]);
+                    sparseArray.Add(gs, executionOptions, row[email_refresh_enabledPosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_serverPosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_portPosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_use_sslPosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_user_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_user_passwordPosition]);
+                    sparseArray.Add(gs, executionOptions, row[noreply_email_addressPosition]);
+                    sparseArray.Add(gs, executionOptions, row[noreply_email_display_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[admin_email_addressPosition]);
+                    sparseArray.Add(gs, executionOptions, row[admin_email_display_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[support_email_addressPosition]);
+                    sparseArray.Add(gs, executionOptions, row[support_email_display_namePosition]);
 
                     bag.Add(sparseArray);
                 }
@@ -480,59 +480,59 @@ namespace Draritix.Data.Providers.DataCache
                     // value instead of failing the load.
                     nbj.TryGetValue(seedingApproachUsedChar, out var seedingApproachUsed);
 
-                    sparseArray.Add(row[namePosition]);
-                    sparseArray.Add(row[ptn_idPosition]);
-                    sparseArray.Add(row[tbe_idPosition]);
-                    sparseArray.Add(row[versionPosition]);
+                    sparseArray.Add(gs, executionOptions, row[namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[ptn_idPosition]);
+                    sparseArray.Add(gs, executionOptions, row[tbe_idPosition]);
+                    sparseArray.Add(gs, executionOptions, row[versionPosition]);
                     // The output order is not the order the positions were resolved in. Counts
                     // come before state, refresh_origin follows the state description, and
                     // date_last_fresh_check is placed after the other dates. Only the sequence of
                     // Add calls defines the column layout.
-                    sparseArray.Add(row[count_rows_Position]);
-                    sparseArray.Add(row[count_rows_previous_Position]);
-                    sparseArray.Add(row[count_rows_delta_Position]);
-                    sparseArray.Add(row[count_rows_deleted_Position]);
-                    sparseArray.Add(row[count_rows_inserted_Position]);
-                    sparseArray.Add(row[count_rows_updated_Position]);
-                    sparseArray.Add(row[estimated_size_characters_Position]);
+                    sparseArray.Add(gs, executionOptions, row[count_rows_Position]);
+                    sparseArray.Add(gs, executionOptions, row[count_rows_previous_Position]);
+                    sparseArray.Add(gs, executionOptions, row[count_rows_delta_Position]);
+                    sparseArray.Add(gs, executionOptions, row[count_rows_deleted_Position]);
+                    sparseArray.Add(gs, executionOptions, row[count_rows_inserted_Position]);
+                    sparseArray.Add(gs, executionOptions, row[count_rows_updated_Position]);
+                    sparseArray.Add(gs, executionOptions, row[estimated_size_characters_Position]);
                     // The converted character is emitted here, not the raw row value, so a null
                     // state in the source appears as 'C' in the output and agrees with the derived
                     // code and description next to it.
-                    sparseArray.Add(ptn_state_char);
-                    sparseArray.Add(datacacheState);
-                    sparseArray.Add(datacacheStateDescription);
-                    sparseArray.Add(row[refresh_originPosition]);
-                    sparseArray.Add(row[data_file_name_path]);
-                    sparseArray.Add(row[date_lv_last_got_created_Position]);
-                    sparseArray.Add(row[date_last_got_created_Position]);
-                    sparseArray.Add(row[date_last_got_seeding_Position]);
-                    sparseArray.Add(row[date_last_load_start_Position]);
-                    sparseArray.Add(row[date_last_got_ready_Position]);
-                    sparseArray.Add(row[date_last_got_obsoleted_Position]);
-                    sparseArray.Add(row[date_last_got_dropped_Position]);
-                    sparseArray.Add(row[date_becomes_obsolete_Position]);
-                    sparseArray.Add(row[date_becomes_droppable_Position]);
-                    sparseArray.Add(row[date_metadata_is_droppable_Position]);
-                    sparseArray.Add(row[date_last_fresh_check_Position]);
-                    sparseArray.Add(seedingApproachUsedChar);
-                    sparseArray.Add(seedingApproachUsed);
-                    sparseArray.Add(row[seeding_parameter_used_1_Position]);
-                    sparseArray.Add(row[seeding_parameter_used_2_Position]);
-                    sparseArray.Add(row[seeding_parameter_used_3_Position]);
-                    sparseArray.Add(row[seeding_parameter_used_4_Position]);
-                    sparseArray.Add(row[seeding_parameter_used_5_Position]);
-                    sparseArray.Add(row[email_refresh_enabledPosition]);
-                    sparseArray.Add(row[smtp_serverPosition]);
-                    sparseArray.Add(row[smtp_portPosition]);
-                    sparseArray.Add(row[smtp_use_sslPosition]);
-                    sparseArray.Add(row[smtp_user_namePosition]);
-                    sparseArray.Add(row[smtp_user_passwordPosition]);
-                    sparseArray.Add(row[noreply_email_addressPosition]);
-                    sparseArray.Add(row[noreply_email_display_namePosition]);
-                    sparseArray.Add(row[admin_email_addressPosition]);
-                    sparseArray.Add(row[admin_email_display_namePosition]);
-                    sparseArray.Add(row[support_email_addressPosition]);
-                    sparseArray.Add(row[support_email_display_namePosition]);
+                    sparseArray.Add(gs, executionOptions, ptn_state_char);
+                    sparseArray.Add(gs, executionOptions, datacacheState);
+                    sparseArray.Add(gs, executionOptions, datacacheStateDescription);
+                    sparseArray.Add(gs, executionOptions, row[refresh_originPosition]);
+                    sparseArray.Add(gs, executionOptions, row[data_file_name_path]);
+                    sparseArray.Add(gs, executionOptions, row[date_lv_last_got_created_Position]);
+                    sparseArray.Add(gs, executionOptions, row[date_last_got_created_Position]);
+                    sparseArray.Add(gs, executionOptions, row[date_last_got_seeding_Position]);
+                    sparseArray.Add(gs, executionOptions, row[date_last_load_start_Position]);
+                    sparseArray.Add(gs, executionOptions, row[date_last_got_ready_Position]);
+                    sparseArray.Add(gs, executionOptions, row[date_last_got_obsoleted_Position]);
+                    sparseArray.Add(gs, executionOptions, row[date_last_got_dropped_Position]);
+                    sparseArray.Add(gs, executionOptions, row[date_becomes_obsolete_Position]);
+                    sparseArray.Add(gs, executionOptions, row[date_becomes_droppable_Position]);
+                    sparseArray.Add(gs, executionOptions, row[date_metadata_is_droppable_Position]);
+                    sparseArray.Add(gs, executionOptions, row[date_last_fresh_check_Position]);
+                    sparseArray.Add(gs, executionOptions, seedingApproachUsedChar);
+                    sparseArray.Add(gs, executionOptions, seedingApproachUsed);
+                    sparseArray.Add(gs, executionOptions, row[seeding_parameter_used_1_Position]);
+                    sparseArray.Add(gs, executionOptions, row[seeding_parameter_used_2_Position]);
+                    sparseArray.Add(gs, executionOptions, row[seeding_parameter_used_3_Position]);
+                    sparseArray.Add(gs, executionOptions, row[seeding_parameter_used_4_Position]);
+                    sparseArray.Add(gs, executionOptions, row[seeding_parameter_used_5_Position]);
+                    sparseArray.Add(gs, executionOptions, row[email_refresh_enabledPosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_serverPosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_portPosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_use_sslPosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_user_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[smtp_user_passwordPosition]);
+                    sparseArray.Add(gs, executionOptions, row[noreply_email_addressPosition]);
+                    sparseArray.Add(gs, executionOptions, row[noreply_email_display_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[admin_email_addressPosition]);
+                    sparseArray.Add(gs, executionOptions, row[admin_email_display_namePosition]);
+                    sparseArray.Add(gs, executionOptions, row[support_email_addressPosition]);
+                    sparseArray.Add(gs, executionOptions, row[support_email_display_namePosition]);
 
                     bag.Add(sparseArray);
                 }

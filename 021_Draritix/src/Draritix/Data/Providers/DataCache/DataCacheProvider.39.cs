@@ -275,7 +275,7 @@ namespace Draritix.Data.Providers.DataCache
                 }
 
                 // The counter is raised once per chunk, not once per version.
-                IncrementCounter(owner, executionOptions, sqlExecutionStep2, "count-metadata-table-partition-version-set-state-dropped", 1L);
+                IncreaseStatistic(owner, executionOptions, sqlExecutionStep2, "count-metadata-table-partition-version-set-state-dropped", 1L);
                 num2++;
             }
         }

@@ -241,7 +241,7 @@ namespace Draritix.Data.Providers.DataCache
                                 ?.
                                 Id,
                             startedAtUtc,
-                            labelDataContainer:
+                            dcrLabel:
                             deleteTablePartitionVersion
                                 ?.
                                 TablePartition
@@ -251,20 +251,20 @@ namespace Draritix.Data.Providers.DataCache
                                 DataContainer
                                 ?.
                                 Label,
-                            labelTable:
+                            tbeLabel:
                             dcTable
                                 .Label,
-                            labelTablePartitionVersion:
+                            tpnLabel:
                             deleteTablePartitionVersion
                                 ?.
                                 Label,
-                            labelTablePartition:
+                            tptLabel:
                             deleteTablePartitionVersion
                                 ?.
                                 TablePartition
                                 ?.
                                 Label,
-                            labelPartition:
+                            ptnLabel:
                             deleteTablePartitionVersion
                                 ?.
                                 TablePartition
@@ -316,7 +316,7 @@ namespace Draritix.Data.Providers.DataCache
                                 ?.
                                 Id,
                             startedAtUtc,
-                            labelDataContainer:
+                            dcrLabel:
                             deleteTablePartitionVersion
                                 ?.
                                 TablePartition
@@ -326,20 +326,20 @@ namespace Draritix.Data.Providers.DataCache
                                 DataContainer
                                 ?.
                                 Label,
-                            labelTable:
+                            tbeLabel:
                             dcTable
                                 .Label,
-                            labelTablePartitionVersion:
+                            tpnLabel:
                             deleteTablePartitionVersion
                                 ?.
                                 Label,
-                            labelTablePartition:
+                            tptLabel:
                             deleteTablePartitionVersion
                                 ?.
                                 TablePartition
                                 ?.
                                 Label,
-                            labelPartition:
+                            ptnLabel:
                             deleteTablePartitionVersion
                                 ?.
                                 TablePartition
@@ -499,7 +499,7 @@ namespace Draritix.Data.Providers.DataCache
                                 null,
                                 null,
                                 startedAtUtc,
-                                labelTable: dcTable.Label
+                                tbeLabel: dcTable.Label
                             );
 
                         RegisterEventLog(
@@ -537,7 +537,7 @@ namespace Draritix.Data.Providers.DataCache
                                     null,
                                     null,
                                     startedAtUtc,
-                                    labelTable: dcTable.Label
+                                    tbeLabel: dcTable.Label
                                 );
 
                             RegisterEventLog(
@@ -569,7 +569,7 @@ namespace Draritix.Data.Providers.DataCache
                                     null,
                                     null,
                                     startedAtUtc,
-                                    labelTable: dcTable.Label
+                                    tbeLabel: dcTable.Label
                                 );
 
                             RegisterEventLog(
@@ -619,7 +619,7 @@ namespace Draritix.Data.Providers.DataCache
                             null,
                             null,
                             startedAtUtc,
-                            labelTable: dcTable.Label
+                            tbeLabel: dcTable.Label
                         );
 
                     RegisterEventLog(

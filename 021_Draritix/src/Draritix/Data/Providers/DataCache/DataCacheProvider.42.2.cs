@@ -310,7 +310,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Identifier columns are decimal with precision 15 and scale 0. They hold whole numbers up
         // to 999,999,999,999,999 (fifteen nines).
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -326,7 +326,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             null,
             "V001");
 
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -344,7 +344,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // The version is stored with the same precision as the identifiers and is part of the
         // unique key. Each new version for the same ptn_id and tbe_id needs a new number.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -361,7 +361,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // The state is a single required character.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -378,7 +378,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // The table name is nullable and may be up to 240 characters.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -395,7 +395,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Add as NULL-able to backwards-compatible with (not yet upgraded) V0/101 providers.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -412,7 +412,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Add as NULL-able to backwards-compatible with (not yet upgraded) V0/101 providers.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -430,7 +430,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Add as NULL-able and not marked with b.v. REQUIRED as the final check 'BRG100' 
         // relies on the not NULL status to automatically discard writes between upgrade from 101 to 311.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -447,7 +447,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Add as NULL-able to backwards-compatible with (not yet upgraded) V0/101 providers.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -464,7 +464,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Add as NULL-able to backwards-compatible with (not yet upgraded) V0/101 providers.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -481,7 +481,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Add as NULL-able to backwards-compatible with (not yet upgraded) V0/101 providers.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -499,7 +499,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // This column is nullable, like the other date columns, and appears under the same name in
         // the "tbe" specification.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -515,7 +515,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             null,
             "V001");
 
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -531,7 +531,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             null,
             "V001");
 
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -548,7 +548,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // The row count is nullable, so an unknown count is stored as NULL rather than zero.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -565,7 +565,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Extra kolom ten behoeve bytes aanduiding.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -592,7 +592,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Index names start with GetDraritixPrefix(), so every index of this model shares one
         // prefix.
-        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetDraritixPrefix()}tpn_uk_2", true, new[] { "ptn_id", "tbe_id", "version" }));
+        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}tpn_uk_2", true, new[] { "ptn_id", "tbe_id", "version" }));
 
         return tableSpecification;
     }
@@ -620,7 +620,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 name,
                 "tbe");
 
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -637,7 +637,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // A table code is at most 5 characters and required, and it is part of tbe_uk_1.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -654,7 +654,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // The call-safe name is required, may be up to 240 characters, and is part of tbe_uk_2.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -671,7 +671,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Is de lane nu nog gevuld? Regel: slechts een actief per tabel.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -688,7 +688,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Naam van de overall-view.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -705,7 +705,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Is de laane-per-partitie nu nog gevuld? Regel: meerdere actief per tabel uiteraard.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -722,7 +722,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Deel van de naam van de partitie-by-partitie view: <prefix>_<hexed_partitie_code>_<postfix>.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -739,7 +739,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Deel van de naam van de partitie-by-partitie view: <prefix>_<hexed_partitie_code>_<postfix>.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -756,7 +756,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Add as NULL-able to backwards-compatible with (not yet upgraded) V0/101 providers.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -784,8 +784,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Two rows with the same dcr_id and table_code are rejected. The same holds for dcr_id and
         // call_safe_name under tbe_uk_2.
-        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetDraritixPrefix()}tbe_uk_1", true, new[] { "dcr_id", "table_code" }));
-        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetDraritixPrefix()}tbe_uk_2", true, new[] { "dcr_id", "call_safe_name" }));
+        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}tbe_uk_1", true, new[] { "dcr_id", "table_code" }));
+        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}tbe_uk_2", true, new[] { "dcr_id", "call_safe_name" }));
 
         return tableSpecification;
     }
@@ -819,7 +819,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Dummy is a required single character. Its unique index keeps the table at one row as
         // long as every writer uses the same value, as EnsureDataModelV1 does with "X".
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -836,7 +836,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // The version number is required, with precision 15 and scale 0.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -861,7 +861,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Uniqueness on dummy alone is what limits the version table to a single row.
-        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetDraritixPrefix()}vsn_uk_1", true, new[] { "dummy" }));
+        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}vsn_uk_1", true, new[] { "dummy" }));
 
         return tableSpecification;
     }
@@ -895,7 +895,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // This uses the same single-row scheme as the version table. The unique index stg_uk_1
         // below is on this column.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -913,7 +913,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Automatically upgrade using currently installed Retriever version.
         // Co-development is possible with the latest one.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -930,7 +930,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Intented for initial DEV datacache tables in DEV schemas; only equal tables are considered in the upgrade, implicit to have installed successfully.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -955,7 +955,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // With every writer using "X" for dummy, the settings table holds at most one row.
-        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetDraritixPrefix()}stg_uk_1", true, new[] { "dummy" }));
+        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}stg_uk_1", true, new[] { "dummy" }));
 
         return tableSpecification;
     }
@@ -982,7 +982,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 name,
                 "ptn");
 
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1000,7 +1000,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // This column has the same length and nullability as table_code in the "tbe"
         // specification.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1017,7 +1017,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // The name is required and may be up to 240 characters, and it is part of ptn_uk_2.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1033,7 +1033,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             null,
             "V001");
 
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1050,7 +1050,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Naam van de partitie-by-partitie view: <prefix>_<hexed_partitie_code>_<postfix>.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1075,8 +1075,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // The first index lets each dcr_id hold a given table_code only once.
-        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetDraritixPrefix()}ptn_uk_1", true, new[] { "dcr_id", "table_code" }));
-        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetDraritixPrefix()}ptn_uk_2", true, new[] { "dcr_id", "name" }));
+        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}ptn_uk_1", true, new[] { "dcr_id", "table_code" }));
+        tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}ptn_uk_2", true, new[] { "dcr_id", "name" }));
 
         return tableSpecification;
     }
@@ -1105,7 +1105,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // The text is required and limited to 240 characters, so longer text cannot be stored in
         // this column.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1123,7 +1123,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // The three identifiers are all nullable, so a row need not refer to any cache, table or
         // partition.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1139,7 +1139,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             null,
             "V001");
 
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1155,7 +1155,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             null,
             "V001");
 
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1172,7 +1172,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // The category is optional and at most 30 characters.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1189,7 +1189,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // The start date is the only required date column in this specification.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1206,7 +1206,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Vult als je wilt het request-type parameter naam.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1223,7 +1223,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // The free fields all share one form: optional text of up to 240 characters.
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1239,7 +1239,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             null,
             "V001");
 
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1255,7 +1255,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             null,
             "V001");
 
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1271,7 +1271,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             null,
             "V001");
 
-        CreateColumnSpecification(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,

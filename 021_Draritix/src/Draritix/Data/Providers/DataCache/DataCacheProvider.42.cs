@@ -414,7 +414,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             // The count is taken before the client-side filter below runs, so it reflects every
             // row the loader produced.
             rowCount = rows.Count;
-            status = ActionResultStatus.Succeeded;
+            status = ActionResultStatus.Successful;
         }
         else
         {

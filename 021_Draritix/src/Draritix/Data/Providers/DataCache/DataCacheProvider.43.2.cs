@@ -543,14 +543,14 @@ namespace Draritix.Data.Providers.DataCache
             result.Indexes.Add(new IndexSpecification(
                 owner
                 , executionOptions
-                , GenericProviderIndexPrefix() + "dcr_uk_1"
+                , GetLocalIndexPrefix() + "dcr_uk_1"
                 , true
                 , new string[] { "name" }));
 
             result.Indexes.Add(new IndexSpecification(
                 owner
                 , executionOptions
-                , GenericProviderIndexPrefix() + "dcr_uk_2"
+                , GetLocalIndexPrefix() + "dcr_uk_2"
                 , true
                 , new string[] { "table_code" }));
 
@@ -563,94 +563,6 @@ namespace Draritix.Data.Providers.DataCache
 
         #region Data model V10.
 
-        [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true)]
-        private void EnsureDataModelV10(
-            Draritix.Basics.GlobalState
-                owner
-            , Draritix.Basics.ExecutionOptions
-                executionOptions
-            , IProviderManager
-                manager
-            , AnsiSqlProviderBase
-                backingDatabaseProvider
-            , bool
-                databaseIsEmpty
-            , string
-                nonStandardizedPartitionCode
-            , SqlExecutionStep
-                sqlExecutionStep)
-        {
-            // The trace is written before any table work starts, so the log shows which version
-            // was being installed if a step then fails. Each version writes its own trace code.
-            Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V10 is installed."
-                , "itgendci279");
-
-            // Enough parallellism to install the data model quickly.
-            int desiredDegreesOfParallellism = databaseIsEmpty ? 16 : 4;
-            // Parallel.Invoke returns only after every action below has finished, whether it ended
-            // normally or with an exception. Failures come back together as one
-            // AggregateException, so a failing table does not stop the other table steps that are
-            // already running. Each lambda calls a method that returns a TableSpecification. The
-            // lambda is converted to an Action, so that return value is dropped.
-            System.Threading.Tasks.Parallel.Invoke(
-                new System.Threading.Tasks.ParallelOptions { MaxDegreeOfParallelism = desiredDegreesOfParallellism }
-                , () => EnsureInboundRequestLogForDataModelV10(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureDataCacheRelationForDataModelV10(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureInboundMessageForDataModelV10(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureInboundMessageCategoryForDataModelV10(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureOutboundRequestLogForDataModelV10(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureRiaDataSourceForDataModelV10(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureTablePartitionForDataModelV10(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureRmsObjectForDataModelV10(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureTableEntityForDataModelV10(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureEntityCompilationForDataModelV10(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureRmsSecurityFieldForDataModelV10(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-            );
-        }
 
         /// <summary>
         /// The inbound request log gains nothing in V10 and only reapplies every step up to V09. On
@@ -761,7 +673,7 @@ namespace Draritix.Data.Providers.DataCache
             result.Indexes.Add(new IndexSpecification(
                 owner
                 , executionOptions
-                , GenericProviderIndexPrefix() + "ime_n10"
+                , GetLocalIndexPrefix() + "ime_n10"
                 , false
                 , new string[] { "date_forwarded" }));
 
@@ -1004,7 +916,7 @@ namespace Draritix.Data.Providers.DataCache
             result.Indexes.Add(new IndexSpecification(
                 owner
                 , executionOptions
-                , GenericProviderIndexPrefix() + "imc_n1"
+                , GetLocalIndexPrefix() + "imc_n1"
                 , false
                 , new string[] { "appl_partition_c" }));
 
@@ -1014,14 +926,14 @@ namespace Draritix.Data.Providers.DataCache
             result.Indexes.Add(new IndexSpecification(
                 owner
                 , executionOptions
-                , GenericProviderIndexPrefix() + "imc_n2"
+                , GetLocalIndexPrefix() + "imc_n2"
                 , false
                 , new string[] { "object_entity" }));
 
             result.Indexes.Add(new IndexSpecification(
                 owner
                 , executionOptions
-                , GenericProviderIndexPrefix() + "imc_n3"
+                , GetLocalIndexPrefix() + "imc_n3"
                 , false
                 , new string[] { "subobject_entity" }));
 
@@ -1167,95 +1079,6 @@ namespace Draritix.Data.Providers.DataCache
 
         #region Data model V11.
 
-        [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true)]
-        private void EnsureDataModelV11(
-            Draritix.Basics.GlobalState
-                owner
-            , Draritix.Basics.ExecutionOptions
-                executionOptions
-            , IProviderManager
-                manager
-            , AnsiSqlProviderBase
-                backingDatabaseProvider
-            , bool
-                databaseIsEmpty
-            , string
-                nonStandardizedPartitionCode
-            , SqlExecutionStep
-                sqlExecutionStep)
-        {
-            // Trace code for V11, one after the V10 code, so a log tells the versions apart.
-            Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions,
-                "Ensure data model V11 is installed."
-                , "itgendci280"
-            );
-
-            // Enough parallellism to install the data model quickly.
-            int desiredDegreesOfParallellism = databaseIsEmpty ? 16 : 4;
-            // Same scheduling as the V10 list: eleven steps, at most 16 at once on an empty
-            // database and 4 otherwise, with no order between tables. Each V11 step starts by
-            // calling its V10 counterpart, so the V10 work for a table runs inside that table's
-            // own task and never in parallel with itself.
-            System.Threading.Tasks.Parallel.Invoke(
-                new System.Threading.Tasks.ParallelOptions
-                    { MaxDegreeOfParallelism = desiredDegreesOfParallellism }
-                , () => EnsureInboundRequestLogForDataModelV11(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureDataCacheRelationForDataModelV11(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureInboundMessageForDataModelV11(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureInboundMessageCategoryForDataModelV11(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureOutboundRequestLogForDataModelV11(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureRiaDataSourceForDataModelV11(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureTablePartitionForDataModelV11(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureRmsObjectForDataModelV11(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureTableEntityForDataModelV11(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureEntityCompilationForDataModelV11(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureRmsSecurityFieldForDataModelV11(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-            );
-        }
 
         /// <summary>
         /// Nothing changes for the inbound request log in V11. The call passes through V10 down to
@@ -1341,7 +1164,7 @@ namespace Draritix.Data.Providers.DataCache
             result.Indexes.Add(new IndexSpecification(
                 owner
                 , executionOptions
-                , GenericProviderIndexPrefix() + "imc_uk_1"
+                , GetLocalIndexPrefix() + "imc_uk_1"
                 , true
                 , new string[] { "provider_name", "data_container_id", "appl_partition_c", "action", "object_entity", "subobject_entity" }));
 
@@ -1490,7 +1313,7 @@ namespace Draritix.Data.Providers.DataCache
             result.Indexes.Add(new IndexSpecification(
                 owner
                 , executionOptions
-                , GenericProviderIndexPrefix() + "tbe_uk_5"
+                , GetLocalIndexPrefix() + "tbe_uk_5"
                 , true
                 , new string[] { "lv_overall_view_name" }));
 
@@ -1588,96 +1411,6 @@ namespace Draritix.Data.Providers.DataCache
 
         #region Data model V12.
 
-        /// <summary>
-        /// Ensure the data cache metadata model V12 is present.
-        /// </summary>
-        [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true)]
-        private void EnsureDataModelV12(
-            Draritix.Basics.GlobalState
-                owner
-            , Draritix.Basics.ExecutionOptions
-                executionOptions
-            , IProviderManager
-                manager
-            , AnsiSqlProviderBase
-                backingDatabaseProvider
-            , bool
-                databaseIsEmpty
-            , string
-                nonStandardizedPartitionCode
-            , SqlExecutionStep
-                sqlExecutionStep)
-        {
-            // Trace code for V12.
-            Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions,
-                "Ensure data model V12 is installed."
-                , "itgendci281"
-            );
-
-            // Enough parallellism to install the data model quickly.
-            int desiredDegreesOfParallellism = databaseIsEmpty ? 16 : 4;
-            // Same eleven steps and the same 16 or 4 cap as V11. Each V12 step calls down through
-            // V11 and V10 first, so a single task carries a table's whole history from V09 up.
-            System.Threading.Tasks.Parallel.Invoke(
-                new System.Threading.Tasks.ParallelOptions
-                    { MaxDegreeOfParallelism = desiredDegreesOfParallellism }
-                , () => EnsureInboundRequestLogForDataModelV12(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureDataCacheRelationForDataModelV12(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureInboundMessageForDataModelV12(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureInboundMessageCategoryForDataModelV12(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureOutboundRequestLogForDataModelV12(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureRiaDataSourceForDataModelV12(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureTablePartitionForDataModelV12(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureRmsObjectForDataModelV12(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureTableEntityForDataModelV12(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureEntityCompilationForDataModelV12(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureRmsSecurityFieldForDataModelV12(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-            );
-        }
 
         /// <summary>
         /// Nothing changes for the inbound request log in V12.
@@ -1977,93 +1710,6 @@ namespace Draritix.Data.Providers.DataCache
 
         #region Data model V13.
 
-        [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true)]
-        private void EnsureDataModelV13(
-            Draritix.Basics.GlobalState
-                owner
-            , Draritix.Basics.ExecutionOptions
-                executionOptions
-            , IProviderManager
-                manager
-            , AnsiSqlProviderBase
-                backingDatabaseProvider
-            , bool
-                databaseIsEmpty
-            , string
-                nonStandardizedPartitionCode
-            , SqlExecutionStep
-                sqlExecutionStep)
-        {
-            // Trace code for V13.
-            Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions,
-                "Ensure data model V13 is installed."
-                , "itgendci282"
-            );
-
-            // Enough parallellism to install the data model quickly.
-            int desiredDegreesOfParallellism = databaseIsEmpty ? 16 : 4;
-            // Same eleven steps and the same 16 or 4 cap. Order between tables is not fixed, only
-            // the order of versions within one table's call chain.
-            System.Threading.Tasks.Parallel.Invoke(
-                new System.Threading.Tasks.ParallelOptions
-                    { MaxDegreeOfParallelism = desiredDegreesOfParallellism }
-                , () => EnsureInboundRequestLogForDataModelV13(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureDataCacheRelationForDataModelV13(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureInboundMessageForDataModelV13(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureInboundMessageCategoryForDataModelV13(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureOutboundRequestLogForDataModelV13(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureRiaDataSourceForDataModelV13(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureTablePartitionForDataModelV13(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureRmsObjectForDataModelV13(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureTableEntityForDataModelV13(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureEntityCompilationForDataModelV13(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-                , () => EnsureRmsSecurityFieldForDataModelV13(
-                    owner
-                    , executionOptions
-                    , sqlExecutionStep
-                    , backingDatabaseProvider)
-            );
-        }
 
         /// <summary>
         /// Nothing changes for the inbound request log in V13. The call goes V13 → V12 → V11 → V10

@@ -130,7 +130,7 @@ namespace Draritix.Data.Providers.DataCache
             // ToString() yields bare digits with no group separators, so the default text is
             // exactly "72000". Precision 15 with scale 0 holds whole seconds up to
             // 999,999,999,999,999.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -148,7 +148,7 @@ namespace Draritix.Data.Providers.DataCache
             );
 
             // The default is 60 * 60 * 8 = 28,800 seconds, which is 8 hours.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -166,7 +166,7 @@ namespace Draritix.Data.Providers.DataCache
             );
 
             // The default is 60 * 60 * 24 * 15 = 1,296,000 seconds, which is 15 days.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -221,7 +221,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // The default is 72,000 seconds, which is 20 hours. The flag after the scale is true
             // here, as in the views generation table.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -239,7 +239,7 @@ namespace Draritix.Data.Providers.DataCache
             );
 
             // The default is 28,800 seconds, which is 8 hours.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -257,7 +257,7 @@ namespace Draritix.Data.Providers.DataCache
             );
 
             // The default is 1,296,000 seconds, which is 15 days.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -298,7 +298,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // The default is 72,000 seconds, which is 20 hours. The flag is false here, unlike the
             // same column on the views generation and metadata tables.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -316,7 +316,7 @@ namespace Draritix.Data.Providers.DataCache
             );
 
             // The default is 28,800 seconds, which is 8 hours, again with the flag false.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -334,7 +334,7 @@ namespace Draritix.Data.Providers.DataCache
             );
 
             // The default is 1,296,000 seconds, which is 15 days, again with the flag false.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -353,7 +353,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // Only this table gets this column. The default is written in the opposite order, 8 *
             // 24 * 60 * 60 = 691,200 seconds, which is 8 days.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -430,11 +430,7 @@ namespace Draritix.Data.Providers.DataCache
             Parallel.Invoke(
                     new ParallelOptions { MaxDegreeOfParallelism = maximumParallelism }
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateDataMapTableIndexesV14(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateDataMapTableIndexesV14(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -442,11 +438,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourcefldV14(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourcefldV14(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -454,11 +446,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceHasErrorsV14(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceHasErrorsV14(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -466,11 +454,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceIsLockedV14(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceIsLockedV14(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -478,11 +462,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceMetadataGeneratedColumnsV14(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceMetadataGeneratedColumnsV14(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -490,11 +470,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateDataViewsGenerationTableV14(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateDataViewsGenerationTableV14(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -502,11 +478,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateDataViewsGenerationTableApiCallIsLockedV14(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateDataViewsGenerationTableApiCallIsLockedV14(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -514,11 +486,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceMetadataV14(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceMetadataV14(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -526,11 +494,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceResourcesV14(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceResourcesV14(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -538,11 +502,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateDataViewsGenerationTableStepsV14(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateDataViewsGenerationTableStepsV14(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -550,11 +510,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataViewsGenerationV14(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataViewsGenerationV14(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -585,7 +541,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // Length 30 caps the prefix at 30 characters. The default is null, so no value is
             // filled in for existing rows by this spec.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -604,7 +560,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // The postfix has the same length and flag as the prefix, so the two together add at
             // most 60 characters.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -838,11 +794,7 @@ namespace Draritix.Data.Providers.DataCache
             Parallel.Invoke(
                     new ParallelOptions { MaxDegreeOfParallelism = maximumParallelism }
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateDataMapTableIndexesV15(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateDataMapTableIndexesV15(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -850,11 +802,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourcefldV15(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourcefldV15(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -862,11 +810,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceHasErrorsV15(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceHasErrorsV15(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -874,11 +818,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceIsLockedV15(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceIsLockedV15(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -886,11 +826,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceMetadataGeneratedColumnsV15(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceMetadataGeneratedColumnsV15(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -898,11 +834,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateDataViewsGenerationTableV15(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateDataViewsGenerationTableV15(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -910,11 +842,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateDataViewsGenerationTableApiCallIsLockedV15(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateDataViewsGenerationTableApiCallIsLockedV15(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -922,11 +850,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceMetadataV15(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceMetadataV15(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -934,11 +858,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceResourcesV15(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceResourcesV15(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -946,11 +866,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateDataViewsGenerationTableStepsV15(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateDataViewsGenerationTableStepsV15(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -958,11 +874,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataViewsGenerationV15(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataViewsGenerationV15(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -1013,7 +925,7 @@ namespace Draritix.Data.Providers.DataCache
             // elsewhere, which are bare digits. It is 38 characters including the quotes, within
             // the length of 60. Because it is a fixed value, every row that takes the default
             // shares the same guid.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1034,7 +946,7 @@ namespace Draritix.Data.Providers.DataCache
             // the table. The column list must match the column name above exactly; renaming one
             // means renaming the other.
             result.Indexes.Add(new IndexSpecification(owner, executionOptions
-                                                          , GetTableNamePrefix() + "elg_n3"
+                                                          , GetLocalIndexPrefix() + "elg_n3"
                                                           , false
                                                           , new[]
                                                             {
@@ -1240,11 +1152,7 @@ namespace Draritix.Data.Providers.DataCache
             Parallel.Invoke(
                     new ParallelOptions { MaxDegreeOfParallelism = maximumParallelism }
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateDataMapTableIndexesV16(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateDataMapTableIndexesV16(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -1252,11 +1160,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourcefldV16(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourcefldV16(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -1264,11 +1168,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceHasErrorsV16(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceHasErrorsV16(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -1276,11 +1176,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceIsLockedV16(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceIsLockedV16(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -1288,11 +1184,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceMetadataGeneratedColumnsV16(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceMetadataGeneratedColumnsV16(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -1300,11 +1192,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateDataViewsGenerationTableV16(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateDataViewsGenerationTableV16(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -1312,11 +1200,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateDataViewsGenerationTableApiCallIsLockedV16(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateDataViewsGenerationTableApiCallIsLockedV16(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -1324,11 +1208,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceMetadataV16(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceMetadataV16(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -1336,11 +1216,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataResourceResourcesV16(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataResourceResourcesV16(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -1348,11 +1224,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateDataViewsGenerationTableStepsV16(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateDataViewsGenerationTableStepsV16(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -1360,11 +1232,7 @@ namespace Draritix.Data.Providers.DataCache
                         )
                     )
                     ,
-                    () => CreateOrReplaceTable(
-                        owner
-                        , executionOptions
-                        , backingDatabaseProvider
-                        , CreateMetadataViewsGenerationV16(
+                    () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, CreateMetadataViewsGenerationV16(
                             owner
                             , executionOptions
                             , sqlExecutionStep
@@ -1506,7 +1374,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // These are the lower and upper bounds for a row-count check. They are a pair, and
             // both are optional.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1523,7 +1391,7 @@ namespace Draritix.Data.Providers.DataCache
                 , bM
             );
 
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1541,7 +1409,7 @@ namespace Draritix.Data.Providers.DataCache
             );
             // These running totals cover the rows counted, the estimated size in characters, and
             // the seeding time in seconds.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1557,7 +1425,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1573,7 +1441,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1592,7 +1460,7 @@ namespace Draritix.Data.Providers.DataCache
             // Each of the count groups previous, delta, deleted, inserted and updated gets the
             // same five columns: min, max, first, last and total. Adding a new group means adding
             // all five.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1608,7 +1476,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1624,7 +1492,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1640,7 +1508,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1656,7 +1524,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1673,7 +1541,7 @@ namespace Draritix.Data.Providers.DataCache
                 , bM
             );
             // A decimal column keeps a sign, so the delta columns can hold negative values.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1689,7 +1557,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1705,7 +1573,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1721,7 +1589,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1737,7 +1605,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1754,7 +1622,7 @@ namespace Draritix.Data.Providers.DataCache
                 , bM
             );
             // The deleted group follows the same five-column pattern.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1770,7 +1638,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1786,7 +1654,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1802,7 +1670,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1818,7 +1686,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1835,7 +1703,7 @@ namespace Draritix.Data.Providers.DataCache
                 , bM
             );
             // The inserted group follows the same five-column pattern.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1851,7 +1719,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1867,7 +1735,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1883,7 +1751,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1899,7 +1767,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1916,7 +1784,7 @@ namespace Draritix.Data.Providers.DataCache
                 , bM
             );
             // The updated group follows the same five-column pattern.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1932,7 +1800,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1948,7 +1816,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1964,7 +1832,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1980,7 +1848,7 @@ namespace Draritix.Data.Providers.DataCache
                 , null
                 , bM
             );
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -1998,7 +1866,7 @@ namespace Draritix.Data.Providers.DataCache
             );
             // This is the only non-decimal column added here. Datetime takes no length, precision
             // or scale, so all three are null.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -2040,7 +1908,7 @@ namespace Draritix.Data.Providers.DataCache
             
             // This is the single-value counterpart of the count_rows_previous_* columns. Like
             // them, it is decimal(15, 0) with no default.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -2059,7 +1927,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // This is the single-value counterpart of the count_rows_delta_* columns. Being a
             // decimal, it can be negative.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -2077,7 +1945,7 @@ namespace Draritix.Data.Providers.DataCache
             );
 
             // This is the single-value counterpart of the count_rows_deleted_* columns.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -2094,7 +1962,7 @@ namespace Draritix.Data.Providers.DataCache
                 , bM
             );
             // This is the single-value counterpart of the count_rows_inserted_* columns.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -2111,7 +1979,7 @@ namespace Draritix.Data.Providers.DataCache
                 , bM
             );
             // This is the single-value counterpart of the count_rows_updated_* columns.
-            NewInternalColumn(
+            EnsureColumnExists(
                 owner
                 , executionOptions
                 , sqlExecutionStep

@@ -29,7 +29,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Every supported case assigns this list and every other case throws, so it is always set
         // before the shared updates are appended.
-        List<UpgradeCommand> commands;
+        List<RepositoryAction> commands;
 
         // All table names are resolved once before the switch, and the SQL Server and PostgreSQL
         // statements embed them as they are.
@@ -67,33 +67,33 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 commands =
                 [
                     // dci_partition_versions
-                    new UpgradeCommand("sqlstatement", true, $"alter table {partitionVersion} alter column forwarded_flag char(1)", null, null, null, null, partitionVersion),
-                    new UpgradeCommand("sqlstatement", true, $"update {partitionVersion} set forwarded_flag='N' where forwarded_flag != 'N'", null, null, null, null, partitionVersion),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {partitionVersion} alter column forwarded_flag char(1) not null", null, null, null, null, partitionVersion),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {partitionVersion} alter column action char(1)", null, null, null, null, partitionVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {partitionVersion} alter column forwarded_flag char(1)", null, null, null, null, partitionVersion),
+                    new RepositoryAction("sqlstatement", true, $"update {partitionVersion} set forwarded_flag='N' where forwarded_flag != 'N'", null, null, null, null, partitionVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {partitionVersion} alter column forwarded_flag char(1) not null", null, null, null, null, partitionVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {partitionVersion} alter column action char(1)", null, null, null, null, partitionVersion),
                     // dci_versions
-                    new UpgradeCommand("sqlstatement", true, $"alter table {tableVersion} alter column forwarded_flag char(1)", null, null, null, null, tableVersion),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {tableVersion} alter column action char(1)", null, null, null, null, tableVersion),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {tableVersion} alter column forwarded_flag char(1) not null", null, null, null, null, tableVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {tableVersion} alter column forwarded_flag char(1)", null, null, null, null, tableVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {tableVersion} alter column action char(1)", null, null, null, null, tableVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {tableVersion} alter column forwarded_flag char(1) not null", null, null, null, null, tableVersion),
                     // dci_data_containers
-                    new UpgradeCommand("sqlstatement", true, "{{dropindexprefix}} " + dataContainerInfo + ".{{indexnameprefix}}vsn_uk_1", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {dataContainerInfo} alter column dummy char(1)", null, null, null, null, dataContainerInfo),
+                    new RepositoryAction("sqlstatement", true, "{{dropindexprefix}} " + dataContainerInfo + ".{{indexnameprefix}}vsn_uk_1", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {dataContainerInfo} alter column dummy char(1)", null, null, null, null, dataContainerInfo),
                     // dci_incoming_messages
-                    new UpgradeCommand("sqlstatement", true, "{{dropindexprefix}} " + incomingMessage + ".{{indexnameprefix}}imc_uk_1", null, null, null, null, incomingMessage),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {incomingMessage} alter column action char(1)", null, null, null, null, incomingMessage),
-                    new UpgradeCommand("sqlstatement", true, "{{dropindexprefix}} " + versionOverview + ".{{indexnameprefix}}stg_uk_1", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column lv_overall_active_flag char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column lv_ptn_active_flag char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column index_facts_tables_flag char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column index_history_tables_flag char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column dummy char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column allow_auto_upgrade_flag char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column auto_upgrade_once_flag char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {settingsOverview} alter column seeding_approach char(1)", null, null, null, null, settingsOverview),
-                    new UpgradeCommand("sqlstatement", true, "{{dropindexprefix}} " + segmentOverview + ".{{indexnameprefix}}tpn_n4", null, null, null, null, segmentOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {segmentOverview} alter column state char(1)", null, null, null, null, segmentOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {segmentOverview} alter column seeding_approach_used char(1)", null, null, null, null, segmentOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {segmentOverview} alter column active_flag char(1)", null, null, null, null, segmentOverview),
+                    new RepositoryAction("sqlstatement", true, "{{dropindexprefix}} " + incomingMessage + ".{{indexnameprefix}}imc_uk_1", null, null, null, null, incomingMessage),
+                    new RepositoryAction("sqlstatement", true, $"alter table {incomingMessage} alter column action char(1)", null, null, null, null, incomingMessage),
+                    new RepositoryAction("sqlstatement", true, "{{dropindexprefix}} " + versionOverview + ".{{indexnameprefix}}stg_uk_1", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column lv_overall_active_flag char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column lv_ptn_active_flag char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column index_facts_tables_flag char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column index_history_tables_flag char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column dummy char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column allow_auto_upgrade_flag char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column auto_upgrade_once_flag char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {settingsOverview} alter column seeding_approach char(1)", null, null, null, null, settingsOverview),
+                    new RepositoryAction("sqlstatement", true, "{{dropindexprefix}} " + segmentOverview + ".{{indexnameprefix}}tpn_n4", null, null, null, null, segmentOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {segmentOverview} alter column state char(1)", null, null, null, null, segmentOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {segmentOverview} alter column seeding_approach_used char(1)", null, null, null, null, segmentOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {segmentOverview} alter column active_flag char(1)", null, null, null, null, segmentOverview),
                 ];
                 break;
 
@@ -120,33 +120,33 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                 commands =
                 [
-                    new UpgradeCommand("dropcolumnifexists", false, schemaAnyOrTable, partitionVersion ?? "", "forwarded_flag", null, null, null),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {partitionVersion} add column forwarded_flag char(1)", null, null, null, null, partitionVersion),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {tableVersion} alter column forwarded_flag type char(1)", null, null, null, null, tableVersion),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {tableVersion} alter column action type char(1)", null, null, null, null, tableVersion),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {partitionVersion} alter column action type char(1)", null, null, null, null, partitionVersion),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {incomingMessage} alter column action type char(1)", null, null, null, null, incomingMessage),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {dataContainerInfo} alter column dummy type char(1)", null, null, null, null, dataContainerInfo),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column lv_overall_active_flag type char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column lv_ptn_active_flag type char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column index_facts_tables_flag type char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column index_history_tables_flag type char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column dummy type char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column allow_auto_upgrade_flag type char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {versionOverview} alter column auto_upgrade_once_flag type char(1)", null, null, null, null, versionOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {settingsOverview} alter column seeding_approach type char(1)", null, null, null, null, settingsOverview),
-                    new UpgradeCommand("sqlstatement", true, $"update {partitionVersion} set forwarded_flag='N' where forwarded_flag!='N'", null, null, null, null, partitionVersion),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {partitionVersion} alter column forwarded_flag set not null", null, null, null, null, partitionVersion),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {tableVersion} alter column forwarded_flag set not null", null, null, null, null, tableVersion),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {segmentOverview} alter column state type char(1)", null, null, null, null, segmentOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {segmentOverview} alter column seeding_approach_used type char(1)", null, null, null, null, segmentOverview),
-                    new UpgradeCommand("sqlstatement", true, $"alter table {segmentOverview} alter column active_flag type char(1)", null, null, null, null, segmentOverview),
+                    new RepositoryAction("dropcolumnifexists", false, schemaAnyOrTable, partitionVersion ?? "", "forwarded_flag", null, null, null),
+                    new RepositoryAction("sqlstatement", true, $"alter table {partitionVersion} add column forwarded_flag char(1)", null, null, null, null, partitionVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {tableVersion} alter column forwarded_flag type char(1)", null, null, null, null, tableVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {tableVersion} alter column action type char(1)", null, null, null, null, tableVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {partitionVersion} alter column action type char(1)", null, null, null, null, partitionVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {incomingMessage} alter column action type char(1)", null, null, null, null, incomingMessage),
+                    new RepositoryAction("sqlstatement", true, $"alter table {dataContainerInfo} alter column dummy type char(1)", null, null, null, null, dataContainerInfo),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column lv_overall_active_flag type char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column lv_ptn_active_flag type char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column index_facts_tables_flag type char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column index_history_tables_flag type char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column dummy type char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column allow_auto_upgrade_flag type char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {versionOverview} alter column auto_upgrade_once_flag type char(1)", null, null, null, null, versionOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {settingsOverview} alter column seeding_approach type char(1)", null, null, null, null, settingsOverview),
+                    new RepositoryAction("sqlstatement", true, $"update {partitionVersion} set forwarded_flag='N' where forwarded_flag!='N'", null, null, null, null, partitionVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {partitionVersion} alter column forwarded_flag set not null", null, null, null, null, partitionVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {tableVersion} alter column forwarded_flag set not null", null, null, null, null, tableVersion),
+                    new RepositoryAction("sqlstatement", true, $"alter table {segmentOverview} alter column state type char(1)", null, null, null, null, segmentOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {segmentOverview} alter column seeding_approach_used type char(1)", null, null, null, null, segmentOverview),
+                    new RepositoryAction("sqlstatement", true, $"alter table {segmentOverview} alter column active_flag type char(1)", null, null, null, null, segmentOverview),
                 ];
 
                 // The view drops are added after the PostgreSQL column changes, so they run after
                 // them and before the two shared date updates.
                 commands.Add(
-                    new UpgradeCommand(
+                    new RepositoryAction(
                         "droprepositoryviews", 
                         true, 
                         null, 
@@ -157,7 +157,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         null));
 
                 commands.Add(
-                    new UpgradeCommand(
+                    new RepositoryAction(
                         "dropfactsviews", 
                         true, 
                         null, 
@@ -196,7 +196,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         // empty. Because only null dates are filled, running the upgrade again leaves dates that
         // are already set unchanged.
         commands.Add(
-            new UpgradeCommand(
+            new RepositoryAction(
                 "sqlstatement", 
                 false, 
                 $"update {settingsOverview} set date_copy_activated = date_created where date_copy_activated is null",
@@ -210,7 +210,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         // null, date_modified is used instead. For example, first message null and modified set
         // gives the modified date, while both set gives the first message date.
         commands.Add(
-            new UpgradeCommand(
+            new RepositoryAction(
                 "sqlstatement", 
                 false, 
                 $"update {settingsOverview} set date_trickle_activated = coalesce(date_trickle_first_message, date_modified) where date_trickle_activated is null and seeding_approach='T'",
@@ -223,7 +223,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         // Commands run one at a time in list order, with no catch. An exception from one command
         // stops all commands after it, so the order of the lists above is the order of the schema
         // changes.
-        foreach (UpgradeCommand command in commands)
+        foreach (RepositoryAction command in commands)
         {
             command.Execute(
                 owner,
@@ -576,101 +576,101 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             {
                 MaxDegreeOfParallelism = parallelismDataModel
             },
-            () => EnsureDataModelV19(
+            () => EnsureTableExists(
                 owner,
-                executionOptions,
-                backingDatabaseProvider,
+                executionOptions, sqlExecutionStep,
+                backingDatabaseProvider, nonStandardizedPartitionCode,
                 GetDcDataContainersTableSpecificationV19(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     backingDatabaseProvider)),
-            () => EnsureDataModelV19(
+            () => EnsureTableExists(
                 owner,
-                executionOptions,
-                backingDatabaseProvider,
+                executionOptions, sqlExecutionStep,
+                backingDatabaseProvider, nonStandardizedPartitionCode,
                 GetDcEventLogTableSpecificationV19(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     backingDatabaseProvider)),
-            () => EnsureDataModelV19(
+            () => EnsureTableExists(
                 owner,
-                executionOptions,
-                backingDatabaseProvider,
+                executionOptions, sqlExecutionStep,
+                backingDatabaseProvider, nonStandardizedPartitionCode,
                 GetDcIncomingMessagesTableSpecificationV19(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     backingDatabaseProvider)),
-            () => EnsureDataModelV19(
+            () => EnsureTableExists(
                 owner,
-                executionOptions,
-                backingDatabaseProvider,
+                executionOptions, sqlExecutionStep,
+                backingDatabaseProvider, nonStandardizedPartitionCode,
                 GetDcIncomingMessageStatisticsTableSpecificationV19(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     backingDatabaseProvider)),
-            () => EnsureDataModelV19(
+            () => EnsureTableExists(
                 owner,
-                executionOptions,
-                backingDatabaseProvider,
+                executionOptions, sqlExecutionStep,
+                backingDatabaseProvider, nonStandardizedPartitionCode,
                 GetDcMyIncomingMessagesTableSpecificationV19(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     backingDatabaseProvider)),
-            () => EnsureDataModelV19(
+            () => EnsureTableExists(
                 owner,
-                executionOptions,
-                backingDatabaseProvider,
+                executionOptions, sqlExecutionStep,
+                backingDatabaseProvider, nonStandardizedPartitionCode,
                 GetDcPartitionsTableSpecificationV19(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     backingDatabaseProvider)),
-            () => EnsureDataModelV19(
+            () => EnsureTableExists(
                 owner,
-                executionOptions,
-                backingDatabaseProvider,
+                executionOptions, sqlExecutionStep,
+                backingDatabaseProvider, nonStandardizedPartitionCode,
                 GetDcTablePartitionsTableSpecificationV19(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     backingDatabaseProvider)),
-            () => EnsureDataModelV19(
+            () => EnsureTableExists(
                 owner,
-                executionOptions,
-                backingDatabaseProvider,
+                executionOptions, sqlExecutionStep,
+                backingDatabaseProvider, nonStandardizedPartitionCode,
                 GetDcTablePartitionVersionsTableSpecificationV19(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     backingDatabaseProvider)),
             () => EnsureDataModelMultipleTablesV19(),
-            () => EnsureDataModelV19(
+            () => EnsureTableExists(
                 owner,
-                executionOptions,
-                backingDatabaseProvider,
+                executionOptions, sqlExecutionStep,
+                backingDatabaseProvider, nonStandardizedPartitionCode,
                 GetDcTablesTableSpecificationV19(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     backingDatabaseProvider)),
-            () => EnsureDataModelV19(
+            () => EnsureTableExists(
                 owner,
-                executionOptions,
-                backingDatabaseProvider,
+                executionOptions, sqlExecutionStep,
+                backingDatabaseProvider, nonStandardizedPartitionCode,
                 GetDcSettingsTableSpecificationV19(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     backingDatabaseProvider)),
-            () => EnsureDataModelV19(
+            () => EnsureTableExists(
                 owner,
-                executionOptions,
-                backingDatabaseProvider,
+                executionOptions, sqlExecutionStep,
+                backingDatabaseProvider, nonStandardizedPartitionCode,
                 GetDcVersionsTableSpecificationV19(
                     owner,
                     executionOptions,
@@ -695,7 +695,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "Run after upgrade. Typically remove data elements superfluous after upgrade.",
             "itgendci293");
 
-        List<UpgradeCommand> commands;
+        List<RepositoryAction> commands;
 
         // Every supported backend currently gets an empty list, so this switch only rejects
         // unsupported providers. It uses the same cast and name matching as the before step.
@@ -741,7 +741,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // With the current empty lists, this loop executes nothing. Commands added to a case above
         // would run one at a time in list order.
-        foreach (UpgradeCommand command in commands)
+        foreach (RepositoryAction command in commands)
         {
             command.Execute(
                 owner,

@@ -407,7 +407,7 @@ namespace Draritix.Data.Providers.DataCache
             // statistics, my incoming messages, partitions, table partitions, table partition
             // versions, tables, settings and versions. A change to its length or flags has to be
             // made in all twelve places to keep them identical.
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
 
             return tableSpecification;
         }
@@ -424,28 +424,28 @@ namespace Draritix.Data.Providers.DataCache
 
             // The code column gets the unique index ssn_nk below, so a second session with the
             // same code is rejected by the database.
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "code", "string", 240, null, null, false, null, null, bq, null, null, null);
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_last_heart_beat", "datetime", null, null, null, true, null, null, bq, null, "Time at which the session last re-registered itself (UTC).", null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "code", "string", 240, null, null, false, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_last_heart_beat", "datetime", null, null, null, true, null, null, bq, null, "Time at which the session last re-registered itself (UTC).", null);
             // decimal(15,0) holds whole numbers of up to 15 digits, so the count tops out at
             // 999,999,999,999,999.
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "cnt_heart_beat", "decimal", null, 15, 0, false, null, null, bq, null, "Number of heart beats registered.", null);
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "process_label", "string", 240, null, null, false, null, null, bq, null, "Operating system specific identification of the session.", null);
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "machine_name", "string", 240, null, null, false, null, null, bq, null, "Operating system specific identification of the machine.", null);
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "process_owner", "string", 240, null, null, false, null, null, bq, null, "Operating system specific identification of the user owning the process.", null);
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "application_name", "string", 240, null, null, false, null, null, bq, null, "Name and version of the application executing the session.", null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "cnt_heart_beat", "decimal", null, 15, 0, false, null, null, bq, null, "Number of heart beats registered.", null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "process_label", "string", 240, null, null, false, null, null, bq, null, "Operating system specific identification of the session.", null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "machine_name", "string", 240, null, null, false, null, null, bq, null, "Operating system specific identification of the machine.", null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "process_owner", "string", 240, null, null, false, null, null, bq, null, "Operating system specific identification of the user owning the process.", null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "application_name", "string", 240, null, null, false, null, null, bq, null, "Name and version of the application executing the session.", null);
             // The start time is required. The end time and the last heart beat use the same flag
             // as event_modified, so they are defined alike and can be unset for a running session.
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_start", "datetime", null, null, null, false, null, null, bq, null, "Time at which the session started (UTC).", null);
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_end", "datetime", null, null, null, true, null, null, bq, null, "Time at which the session ended (UTC).", null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_start", "datetime", null, null, null, false, null, null, bq, null, "Time at which the session started (UTC).", null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_end", "datetime", null, null, null, true, null, null, bq, null, "Time at which the session ended (UTC).", null);
             // Same precision as the heart beat count: whole seconds only, at most
             // 999,999,999,999,999.
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "cpu_time_sec", "decimal", null, 15, 0, false, null, null, bq, null, "Number of CPU seconds used.", null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "cpu_time_sec", "decimal", null, 15, 0, false, null, null, bq, null, "Number of CPU seconds used.", null);
             // At 2000 characters, this is the widest column in the table. All other text columns
             // stop at 240.
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "process_arguments", "string", 2000, null, null, true, null, null, bq, null, "Arguments given on the command-line to the process.", null);
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "process_filename", "string", 240, null, null, false, null, null, bq, null, "Name of the process executable.", null);
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "working_directory", "string", 240, null, null, false, null, null, bq, null, "Working directory of the process.", null);
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "process_arguments", "string", 2000, null, null, true, null, null, bq, null, "Arguments given on the command-line to the process.", null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "process_filename", "string", 240, null, null, false, null, null, bq, null, "Name of the process executable.", null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "working_directory", "string", 240, null, null, false, null, null, bq, null, "Working directory of the process.", null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
 
             // The table data is added after all columns are defined and before the indexes are
             // attached to the specification.
@@ -456,7 +456,7 @@ namespace Draritix.Data.Providers.DataCache
                 new IndexSpecification(
                     owner,
                     executionOptions,
-                    this.GetIndexNamePrefix() + "ssn_nk",
+                    this.GetLocalIndexPrefix() + "ssn_nk",
                     true,
                     new[]
                     {
@@ -469,7 +469,7 @@ namespace Draritix.Data.Providers.DataCache
                 new IndexSpecification(
                     owner,
                     executionOptions,
-                    this.GetIndexNamePrefix() + "ssn_n1",
+                    this.GetLocalIndexPrefix() + "ssn_n1",
                     false,
                     new[]
                     {
@@ -482,7 +482,7 @@ namespace Draritix.Data.Providers.DataCache
                 new IndexSpecification(
                     owner,
                     executionOptions,
-                    this.GetIndexNamePrefix() + "ssn_n2",
+                    this.GetLocalIndexPrefix() + "ssn_n2",
                     false,
                     new[]
                     {
@@ -497,7 +497,7 @@ namespace Draritix.Data.Providers.DataCache
         {
             var tableSpecification = GetDcEventLogTableSpecificationV24(owner, executionOptions, sqlExecutionStep, provider);
 
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
 
             return tableSpecification;
         }
@@ -507,7 +507,7 @@ namespace Draritix.Data.Providers.DataCache
         {
             var tableSpecification = GetDcIncomingMessagesTableSpecificationV24(owner, executionOptions, sqlExecutionStep, provider);
 
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
 
             return tableSpecification;
         }
@@ -517,7 +517,7 @@ namespace Draritix.Data.Providers.DataCache
         {
             var tableSpecification = GetDcIncomingMessageStatisticsTableSpecificationV24(owner, executionOptions, sqlExecutionStep, provider);
 
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
 
             return tableSpecification;
         }
@@ -527,7 +527,7 @@ namespace Draritix.Data.Providers.DataCache
         {
             var tableSpecification = GetDcMyIncomingMessagesTableSpecificationV24(owner, executionOptions, sqlExecutionStep, provider);
 
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
 
             return tableSpecification;
         }
@@ -537,7 +537,7 @@ namespace Draritix.Data.Providers.DataCache
         {
             var tableSpecification = GetDcPartitionsTableSpecificationV24(owner, executionOptions, sqlExecutionStep, provider);
 
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
 
             return tableSpecification;
         }
@@ -547,7 +547,7 @@ namespace Draritix.Data.Providers.DataCache
         {
             var tableSpecification = GetDcTablePartitionsTableSpecificationV24(owner, executionOptions, sqlExecutionStep, provider);
 
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
 
             return tableSpecification;
         }
@@ -557,7 +557,7 @@ namespace Draritix.Data.Providers.DataCache
         {
             var tableSpecification = GetDcTablePartitionVersionsTableSpecificationV24(owner, executionOptions, sqlExecutionStep, provider);
 
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
 
             return tableSpecification;
         }
@@ -567,7 +567,7 @@ namespace Draritix.Data.Providers.DataCache
         {
             var tableSpecification = GetDcTablesTableSpecificationV24(owner, executionOptions, sqlExecutionStep, provider);
 
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
 
             return tableSpecification;
         }
@@ -577,7 +577,7 @@ namespace Draritix.Data.Providers.DataCache
         {
             var tableSpecification = GetDcSettingsTableSpecificationV24(owner, executionOptions, sqlExecutionStep, provider);
 
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
 
             return tableSpecification;
         }
@@ -587,7 +587,7 @@ namespace Draritix.Data.Providers.DataCache
         {
             var tableSpecification = GetDcVersionsTableSpecificationV24(owner, executionOptions, sqlExecutionStep, provider);
 
-            this.AddOrModifyColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
+            this.EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "event_modified", "string", 30, null, null, true, null, null, bq, null, null, null);
 
             return tableSpecification;
         }

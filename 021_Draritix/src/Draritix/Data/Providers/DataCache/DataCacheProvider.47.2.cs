@@ -194,61 +194,8 @@ namespace Draritix.Data.Providers.DataCache
             return GetDcDataContainersTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
         }
 
-        [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
-        private TableSpecification GetDcSessionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            // V26 extends the V25 sessions table: Add appends eleven columns to the result, then
-            // three indexes are added.
-            TableSpecification result = GetDcSessionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
 
-            // The first six columns pair a default of '-' with false. The quotes are part of the
-            // value, so it is passed as a quoted SQL string literal. The last five columns pass
-            // true and no default instead. Lengths are 240, except draretro and pool_identity at 60.
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "license_contract_code", "string", 240, null, null, false, null, "'-'", bR, null, "License contract code.", null);
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "license_key_identifier", "string", 240, null, null, false, null, "'-'", bR, null, "License key ID.", null);
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "ip_address_internal", "string", 240, null, null, false, null, "'-'", bR, null, "Internal IP address.", null);
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "ip_address_external", "string", 240, null, null, false, null, "'-'", bR, null, "External IP address.", null);
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "draretro", "string", 60, null, null, false, null, "'-'", bR, null, "Draritix installation ID.", null);
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "iuid", "string", 240, null, null, false, null, "'-'", bR, null, "Draritix user ID.", null);
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "pool_identity", "string", 60, null, null, true, null, null, bR, null, "Pool identity.", null);
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "computer_manufacturer", "string", 240, null, null, true, null, null, bR, null, "Computer manufacturer.", null);
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "computer_model", "string", 240, null, null, true, null, null, bR, null, "Computer model.", null);
-            // The two memory columns are the only numeric ones added here: int64 for the byte
-            // count and int32 for the load percentage.
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "physical_memory_bytes", "int64", null, null, null, true, null, null, bR, null, "Physical memory size (bytes).", null);
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "physical_memory_load", "int32", null, null, null, true, null, null, bR, null, "Physical memory load (%).", null);
 
-            // process_label, machine_name and date_start are not added in V26. These indexes rely
-            // on the V25 specification already holding those columns.
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "ssn_n3", false, ["process_label"]));
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "ssn_n4", false, ["machine_name"]));
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "ssn_n5", false, ["date_start"]));
-
-            return result;
-        }
-
-        [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
-        private TableSpecification GetDcEventLogTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            TableSpecification result = GetDcEventLogTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-
-            // tpt_id and ptn_id are not added here either, so they must already be columns in the
-            // V25 event log specification.
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "elg_tpt_fk", false, ["tpt_id"]));
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "elg_ptn_fk", false, ["ptn_id"]));
-
-            return result;
-        }
-
-        [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
-        private TableSpecification GetDcIncomingMessagesTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            TableSpecification result = GetDcIncomingMessagesTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "imc_n4", false, ["data_container_id"]));
-
-            return result;
-        }
 
         [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
         private TableSpecification GetDcIncomingMessageStatisticsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
@@ -267,30 +214,7 @@ namespace Draritix.Data.Providers.DataCache
             return result;
         }
 
-        [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
-        private TableSpecification GetDcPartitionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            TableSpecification result = GetDcPartitionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
 
-            // dcr_id is expected from the V25 partitions specification; this version adds only the
-            // index.
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "ptn_dcr_fk", false, ["dcr_id"]));
-
-            return result;
-        }
-
-        [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
-        private TableSpecification GetDcTablePartitionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            TableSpecification result = GetDcTablePartitionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-
-            // Both indexed columns, ptn_id and tbe_id, come from the V25 table partitions
-            // specification.
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "tpt_ptn_fk", false, ["ptn_id"]));
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "tpt_tbe_fk", false, ["tbe_id"]));
-
-            return result;
-        }
 
         [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
         private TableSpecification GetDcTablePartitionVersionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
@@ -300,17 +224,6 @@ namespace Draritix.Data.Providers.DataCache
             return result;
         }
 
-        [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
-        private TableSpecification GetDcTablesTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            TableSpecification result = GetDcTablesTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-
-            // dcr_id and call_safe_name come from V25. Only the two indexes are new in V26.
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "tbe_dcr_fk", false, ["dcr_id"]));
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "tbe_n1", false, ["call_safe_name"]));
-
-            return result;
-        }
 
         [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
         private TableSpecification GetDcSettingsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
@@ -352,31 +265,11 @@ namespace Draritix.Data.Providers.DataCache
 
             // ime_n9 indexes the column added just above, so column and index arrive in the same
             // version.
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "ime_n9", false, ["date_occurred_server_local"]));
+            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ime_n9", false, ["date_occurred_server_local"]));
 
             return result;
         }
 
-        [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
-        private void EnsureDataModelV4(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager, AnsiSqlProviderBase backingDatabaseProvider, bool databaseIsEmpty, string nonStandardizedPartitionCode, SqlExecutionStep sqlExecutionStep)
-        {
-            DraritixTrace.WriteLine(
-                owner,
-                executionOptions,
-                "Ensure data model V4 is installed.",
-                "itgendci325");
-
-            // Worked number: an empty database allows up to 16 tables at once, otherwise 4. This
-            // batch has only four actions, so both values let all four run together.
-            int parallelism = databaseIsEmpty ? 16 : 4;
-
-            System.Threading.Tasks.Parallel.Invoke(
-                new ParallelOptions() { MaxDegreeOfParallelism = parallelism },
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcPartitionsTableSpecificationV4(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionsTableSpecificationV4(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionVersionsTableSpecificationV4(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcSessionsTableSpecificationV4(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000));
-        }
         private TableSpecification GetDcPartitionsTableSpecificationV4(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             return GetDcPartitionsTableSpecificationV3(owner, executionOptions, sqlExecutionStep, provider);
@@ -390,7 +283,7 @@ namespace Draritix.Data.Providers.DataCache
             // appear in V4.
             Add(owner, executionOptions, sqlExecutionStep, provider, result, "date_metadata_is_droppable", "datetime", null, null, null, true, null, null, "V004", null, null, null);
 
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetIndexPrefix() + "tpn_n3", false, ["date_metadata_is_droppable"]));
+            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_n3", false, ["date_metadata_is_droppable"]));
 
             return result;
         }
@@ -405,31 +298,6 @@ namespace Draritix.Data.Providers.DataCache
             return GetDcTablePartitionVersionsTableSpecificationV3(owner, executionOptions, sqlExecutionStep, provider);
         }
 
-        [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
-        private void EnsureDataModelV5(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager, AnsiSqlProviderBase backingDatabaseProvider, bool databaseIsEmpty, string nonStandardizedPartitionCode, SqlExecutionStep sqlExecutionStep)
-        {
-            DraritixTrace.WriteLine(
-                owner,
-                executionOptions,
-                "Ensure data model V5 is installed.",
-                "itgendci326");
-
-            // With nine actions and a non-empty database, at most four run at a time and the rest
-            // wait for a free slot. With an empty database all nine can start together.
-            int parallelism = databaseIsEmpty ? 16 : 4;
-
-            System.Threading.Tasks.Parallel.Invoke(
-                new ParallelOptions() { MaxDegreeOfParallelism = parallelism },
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcEventLogTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcSessionsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcPartitionsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionVersionsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablesTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcSettingsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcVersionsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessageStatisticsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000));
-        }
 
         private TableSpecification GetDcEventLogTableSpecificationV5(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
@@ -479,41 +347,6 @@ namespace Draritix.Data.Providers.DataCache
             return GetDcVersionsTableSpecificationV4(owner, executionOptions, sqlExecutionStep, provider);
         }
 
-        [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
-        private void EnsureDataModelV6(
-            GlobalState owner,
-            ExecutionOptions executionOptions,
-            IProviderManager manager,
-            AnsiSqlProviderBase backingDatabaseProvider,
-            bool databaseIsEmpty,
-            string nonStandardizedPartitionCode,
-            SqlExecutionStep sqlExecutionStep)
-        {
-            DraritixTrace.WriteLine(
-                owner,
-                executionOptions,
-                "Ensure data model V6 is installed.",
-                "itgendci327");
-
-            // Same limits as V5, with ten actions: 4 at a time on a non-empty database, all ten at
-            // once on an empty one.
-            int parallelism = databaseIsEmpty ? 16 : 4;
-
-            // Most actions reuse the V5 getters. The incoming message statistics table goes
-            // through its V6 getter, which returns the V5 specification.
-            System.Threading.Tasks.Parallel.Invoke(
-                new ParallelOptions() { MaxDegreeOfParallelism = parallelism },
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcEventLogTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcSessionsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcPartitionsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionVersionsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablesTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcSettingsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcVersionsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcNonTransientQueryTableSpecificationV21(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000),
-                () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessageStatisticsTableSpecificationV6(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10000));
-        }
 
         private TableSpecification GetDcEventLogTableSpecificationV6(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {

@@ -69,8 +69,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 		AddAuditColumnsWithSource(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "V001");
 		// Two separate unique keys mean that neither a name nor a table_code can appear on two
 		// rows, even when the other column differs.
-		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{IndexNamePrefix}dcr_uk_1", true, new string[] { "name" }));
-		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{IndexNamePrefix}dcr_uk_2", true, new string[] { "table_code" }));
+		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}dcr_uk_1", true, new string[] { "name" }));
+		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}dcr_uk_2", true, new string[] { "table_code" }));
 
 		return result;
 	}
@@ -176,7 +176,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 		// moment.
 		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_forwarded", "datetime", mayBeNull: true, description: "Processing finished moment by Data Cache (UTC).", sinceVersion: DataModelVersion10);
 		// Non-unique, since many rows can share the same moment or have none yet.
-		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{IndexNamePrefix}ime_n10", false, new string[] { "date_forwarded" }));
+		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}ime_n10", false, new string[] { "date_forwarded" }));
 
 		return result;
 	}
@@ -205,9 +205,9 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 		AddAuditColumnsWithSource(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, DataModelVersion10);
 		// These three indexes are non-unique; uniqueness over the category columns only comes with
 		// imc_uk_1 in BuildMessageCategoryUniqueTable.
-		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{IndexNamePrefix}imc_n1", false, new string[] { "appl_partition_c" }));
-		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{IndexNamePrefix}imc_n2", false, new string[] { "object_entity" }));
-		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{IndexNamePrefix}imc_n3", false, new string[] { "subobject_entity" }));
+		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}imc_n1", false, new string[] { "appl_partition_c" }));
+		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}imc_n2", false, new string[] { "object_entity" }));
+		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}imc_n3", false, new string[] { "subobject_entity" }));
 
 		return result;
 	}
@@ -370,7 +370,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 		// Allows one row per combination of these six columns, in this order. provider_name,
 		// action, object_entity and subobject_entity may be null, and whether nulls count as equal
 		// for uniqueness depends on the database.
-		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{IndexNamePrefix}imc_uk_1", true, new string[] { "provider_name", "data_container_id", "appl_partition_c", "action", "object_entity", "subobject_entity" }));
+		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}imc_uk_1", true, new string[] { "provider_name", "data_container_id", "appl_partition_c", "action", "object_entity", "subobject_entity" }));
 
 		return result;
 	}
@@ -406,7 +406,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 		// lv_overall_view_name is not added in this method. The index relies on the specification
 		// from BuildContainerTable already defining that column, so removing it there breaks this
 		// index.
-		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{IndexNamePrefix}tbe_uk_5", true, new string[] { "lv_overall_view_name" }));
+		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}tbe_uk_5", true, new string[] { "lv_overall_view_name" }));
 
 		return result;
 	}

@@ -7,123 +7,6 @@ namespace Draritix.Data.Providers.DataCache;
 
 public partial class DataCacheProvider : GenericServiceDataProvider
 {
-  /// <summary>
-  /// Ensure that data model V15 is existing.
-  /// </summary>
-  private void EnsureDataModelV15(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager,
-    AnsiSqlProviderBase backingDatabaseProvider, bool databaseIsEmpty, string nonStandardizedPartitionCode)
-  {
-    DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V15 is installed.", "itgendci284");
-
-    // The cap is 4 * 4 = 16 concurrent table checks when the database is empty and 1 * 4 = 4
-    // otherwise. Each version has fewer than 16 actions, so on an empty database none of them
-    // waits for a free slot.
-    int maximumParallellism = databaseIsEmpty
-      ? 4 * 4
-      : 1 * 4;
-
-    // Parallel.Invoke gives no order among the actions and returns only after every action has
-    // ended. Exceptions are thrown together as one AggregateException. The same owner, options,
-    // step and provider instances are used by several actions at once, so anything they do must
-    // allow concurrent calls. No action may depend on a table that another action in this list
-    // creates.
-    Parallel.Invoke(new ParallelOptions {MaxDegreeOfParallelism = maximumParallellism},
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetCacheTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          // Every EnsureTableExists call in all three versions passes the same trailing 10. Change
-          // it in one place only if that call is meant to differ from the rest.
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetCheckTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetSummaryTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetSnapshotTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetStatisticsTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetHistoryTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetArchiveTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetAuditTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetIndexTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = CreateGuidIndexedTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetPrimaryTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      }
-    );
-  }
 
   /// <summary>
   /// Primary table spec. V16 reaches it through GetAliasTableSpec and V17 through
@@ -144,7 +27,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     TableSpecification result = BuildVersion14Table11(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
     // The literal is passed with its single quotes included. Keep them if the value is edited.
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "guid", "string", 60, null, null, false, null, "'CCDDEEFF-0000-0000-AFC4-9AA822ABCFDF'", DataModelV15Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "guid", "string", 60, null, null, false, null, "'CCDDEEFF-0000-0000-AFC4-9AA822ABCFDF'", DataModelV15Tag, null, null, null);
 
     // The column list must name the field added above exactly ("guid"). Otherwise the index points
     // at a column the table spec does not contain.
@@ -207,121 +90,6 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     return BuildVersion14Table01(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
   }
 
-  /// <summary>
-  /// Ensure that data model V16 is existing.
-  /// </summary>
-  private void EnsureDataModelV16(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager,
-    AnsiSqlProviderBase backingDatabaseProvider, bool databaseIsEmpty, string nonStandardizedPartitionCode)
-  {
-    // Same procedure as V15, with its own trace text and identifier.
-    DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V16 is installed.", "itgendci285");
-
-    // Same cap as V15: 16 on an empty database, 4 otherwise.
-    int maximumParallellism = databaseIsEmpty
-      ? 4 * 4
-      : 1 * 4;
-
-    // Same concurrency rules as in V15. The shared arguments are used by several actions at once,
-    // and the completion order is not fixed.
-    Parallel.Invoke(new ParallelOptions {MaxDegreeOfParallelism = maximumParallellism},
-
-      () =>
-      {
-        {
-          // The Legacy wrappers return the V15 specs unchanged. For those tables V16 ensures
-          // nothing beyond what V15 already ensures.
-          TableSpecification gpfiTable = GetLegacyCacheTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          // The check, summary and snapshot tables are the ones that V16 widens. Each of these
-          // specs is a V15 spec plus columns tagged DataModelV16Tag.
-          TableSpecification gpfiTable = CreateRowCheckTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = CreateRowChangeStatsTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = CreateRowCountStatsTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetLegacyStatisticsTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetLegacyHistoryTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetLegacyArchiveTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetLegacyAuditTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetLegacyIndexTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetGuidTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      },
-
-      () =>
-      {
-        {
-          TableSpecification gpfiTable = GetAliasTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, gpfiTable, 10);
-        }
-      }
-    );
-  }
 
   /// <summary>
   /// V16 alias table. Goes straight to GetPrimaryTableSpec, so it is the same spec that V15
@@ -385,42 +153,42 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     // Every counter column below is declared with the same arguments: "decimal", 15, 0, the same
     // flag and DataModelV16Tag. The only thing that differs is the column name. A new counter
     // should copy these arguments so it matches the others.
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "check_count_rows_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "check_count_rows_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "estimated_size_chars_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "seeding_time_sec_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "check_count_rows_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "check_count_rows_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "estimated_size_chars_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "seeding_time_sec_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
     // For each counter (previous, delta, deleted, inserted, updated) this table has _min, _max,
     // _first, _last and _total columns. CreateRowChangeStatsTable gives the summary table the
     // single-value counterpart of each counter.
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_previous_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_previous_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_previous_first", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_previous_last", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_previous_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_delta_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_delta_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_delta_first", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_delta_last", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_delta_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_deleted_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_deleted_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_deleted_first", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_deleted_last", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_deleted_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_inserted_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_inserted_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_inserted_first", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_inserted_last", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_inserted_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_updated_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_updated_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_updated_first", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_updated_last", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_updated_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_previous_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_previous_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_previous_first", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_previous_last", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_previous_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_delta_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_delta_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_delta_first", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_delta_last", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_delta_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_deleted_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_deleted_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_deleted_first", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_deleted_last", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_deleted_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_inserted_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_inserted_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_inserted_first", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_inserted_last", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_inserted_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_updated_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_updated_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_updated_first", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_updated_last", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_updated_total", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
     // This is the only non-counter column added to this table. It is passed as "datetime", with
     // the same flag as the counters.
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_row_cnt_last_change", "datetime", null, null, null, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_row_cnt_last_change", "datetime", null, null, null, true, null, null, DataModelV16Tag, null, null, null);
 
     return result;
   }
@@ -433,11 +201,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
   {
     TableSpecification result = GetSummaryTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_previous", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_delta", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_deleted", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_inserted", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_updated", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_previous", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_delta", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_deleted", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_inserted", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "count_rows_updated", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
 
     return result;
   }
@@ -449,8 +217,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
   private TableSpecification CreateRowCheckTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider)
   {
     TableSpecification result = GetCheckTableSpec(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "check_count_rows_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
-    ProviderFieldSimple(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "check_count_rows_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "check_count_rows_min", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
+    EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "check_count_rows_max", "decimal", null, 15, 0, true, null, null, DataModelV16Tag, null, null, null);
 
     return result;
   }

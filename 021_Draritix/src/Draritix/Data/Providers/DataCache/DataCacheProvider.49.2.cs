@@ -96,7 +96,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         catch (Exception ex)
                         {
                             actionRepositorySqlResultStatus =
-                                ActionResultStatus.Failed;
+                                ActionResultStatus.Error;
 
                             actionException = ex;
                         }
@@ -170,12 +170,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             // Only an exception fails this case. The status returned by each view
                             // drop is replaced here, and a null result set also ends as Succeeded.
                             actionRepositorySqlResultStatus =
-                                ActionResultStatus.Succeeded;
+                                ActionResultStatus.Successful;
                         }
                         catch (Exception ex)
                         {
                             actionRepositorySqlResultStatus =
-                                ActionResultStatus.Failed;
+                                ActionResultStatus.Error;
 
                             actionException = ex;
                         }
@@ -230,12 +230,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             // As with the facts views, only an exception fails this case; the
                             // per-view drop status is replaced here.
                             actionRepositorySqlResultStatus =
-                                ActionResultStatus.Succeeded;
+                                ActionResultStatus.Successful;
                         }
                         catch (Exception ex)
                         {
                             actionRepositorySqlResultStatus =
-                                ActionResultStatus.Failed;
+                                ActionResultStatus.Error;
 
                             actionException = ex;
                         }
@@ -286,7 +286,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         catch (Exception ex)
                         {
                             actionRepositorySqlResultStatus =
-                                ActionResultStatus.Failed;
+                                ActionResultStatus.Error;
 
                             actionException = ex;
                         }
@@ -395,12 +395,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             }
 
                             actionRepositorySqlResultStatus =
-                                ActionResultStatus.Succeeded;
+                                ActionResultStatus.Successful;
                         }
                         catch (Exception ex)
                         {
                             actionRepositorySqlResultStatus =
-                                ActionResultStatus.Failed;
+                                ActionResultStatus.Error;
 
                             actionException = ex;
                         }
@@ -426,12 +426,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             // The status returned by the purge is replaced here, so only an
                             // exception marks this case as failed.
                             actionRepositorySqlResultStatus =
-                                ActionResultStatus.Succeeded;
+                                ActionResultStatus.Successful;
                         }
                         catch (Exception ex)
                         {
                             actionRepositorySqlResultStatus =
-                                ActionResultStatus.Failed;
+                                ActionResultStatus.Error;
 
                             actionException = ex;
                         }

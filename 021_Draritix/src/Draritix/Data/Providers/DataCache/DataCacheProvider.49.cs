@@ -39,8 +39,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
         TableSpecification pastSpecification = CreateRowCountStatsTable(owner, executionOptions, sqlExecutionStep, provider);
 
-        AddColumn(owner, executionOptions, sqlExecutionStep, provider, pastSpecification, "lv_ptn_view_name", "string", 240, null, null, true, null, null, DataModelVersion, null, null, null);
-        AddColumn(owner, executionOptions, sqlExecutionStep, provider, pastSpecification, "lv_ptn_view_md5", "string", 60, null, null, true, null, null, DataModelVersion, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, pastSpecification, "lv_ptn_view_name", "string", 240, null, null, true, null, null, DataModelVersion, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, pastSpecification, "lv_ptn_view_md5", "string", 60, null, null, true, null, null, DataModelVersion, null, null, null);
 
         return pastSpecification;
     }
@@ -65,29 +65,6 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         return GetLegacyCacheTableSpec(owner, executionOptions, sqlExecutionStep, provider);
     }
 
-    /// <summary>
-    /// Brings the metadata store up to model version 18 in three steps: preparation, parallel table
-    /// creation, then removal of columns that are no longer used.
-    /// </summary>
-    private void EnsureDataModelV18(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
-        IProviderManager manager, AnsiSqlProviderBase backingDatabaseProvider,
-        bool databaseIsEmpty, string nonStandardizedPartitionCode)
-    {
-        DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V18 is installed.", "itgendci287", LoggingLevel.Debug);
-
-        // This caps how many of the eleven table creations below run at once. With an empty
-        // database all eleven may run together (16 > 11); otherwise at most four run at a time and
-        // the rest wait.
-        int parallelismDataModel = databaseIsEmpty
-            ? 16
-            : 4;
-
-        // The order is fixed. The column drops in AfterUpgradeV18 run only once ActualUpgradeV18
-        // has returned. An exception from the parallel creations skips them entirely.
-        BeforeUpgradeV18(owner, executionOptions, backingDatabaseProvider, nonStandardizedPartitionCode, sqlExecutionStep);
-        ActualUpgradeV18(owner, executionOptions, backingDatabaseProvider, parallelismDataModel, nonStandardizedPartitionCode, sqlExecutionStep);
-        AfterUpgradeV18(owner, executionOptions, backingDatabaseProvider, nonStandardizedPartitionCode, sqlExecutionStep);
-    }
 
     /// <summary>
     /// Creates the bookkeeping tables concurrently, with at most parallelismDataModel creations
@@ -267,78 +244,5 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     10);
             }
         );
-    }
-    
-    /// <summary>
-    /// Drops columns that are no longer used from the bookkeeping tables, for the listed providers
-    /// only. Any other provider fails before anything is changed.
-    /// </summary>
-    private void AfterUpgradeV18(GlobalState owner, ExecutionOptions executionOptions, AnsiSqlProviderBase backingDatabaseProvider, 
-        string nonStandardizedPartitionCode, SqlExecutionStep sqlExecutionStep)
-    {
-        DraritixTrace.WriteLine(owner, executionOptions, "Run after upgrade. Typically remove data elements superfluous after upgrade.", "itgendci289", LoggingLevel.Debug);
-        
-        List<RepositoryAction> afterUpgadeSteps;
-
-        // Every supported provider starts from the same empty list. The switch's only effect is to
-        // reject any other provider name before a single column is dropped.
-        switch (backingDatabaseProvider.Name)
-        {
-            case "PostgreSql":
-                afterUpgadeSteps = new List<RepositoryAction>();
-                break;
-            case "SqlServer":
-                afterUpgadeSteps = new List<RepositoryAction>();
-                break;
-            case "OracleManaged":
-                afterUpgadeSteps = new List<RepositoryAction>();
-                break;
-            case "IbmDb2Udb":
-            case "MySql":
-                afterUpgadeSteps = new List<RepositoryAction>();
-                break;
-            default:
-                // The check uses the provider's Name, but the message reports its runtime type
-                // name, so the two can differ.
-                throw new DraritixSystemException(
-                    owner,
-                    executionOptions,
-                    "itgendch503",
-                    "Provider of type '" +
-                    backingDatabaseProvider.GetType().FullName + "' is not supported.");
-        }
-
-        string settingsTable = settingsTableName;
-        string partitionsTable = partitionsTableName;
-        string tablePartitionVersionsTable = tablePartitionVersionsTableName;
-
-        // The settings, table partition versions and partitions tables are among those the
-        // parallel step has just ensured. The same column name can appear on several tables, and
-        // each table needs its own entry.
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, settingsTable, "days_before_obsolete", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, settingsTable, "seconds_before_obsolete", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, tablePartitionVersionsTable, "seconds_before_obsolete", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, partitionsTable, "seconds_before_obsolete", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, settingsTable, "days_before_droppable", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, settingsTable, "seconds_before_droppable", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, tablePartitionVersionsTable, "seconds_before_droppable", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, partitionsTable, "seconds_before_droppable", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, settingsTable, "seconds_retention_forwarded_ime", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, settingsTable, "seconds_metadata_is_droppable", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, partitionsTable, "seconds_metadata_is_droppable", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, tablePartitionVersionsTable, "seconds_metadata_is_droppable", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, tablePartitionVersionsTable, "date_copy_approach_activated", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, tablePartitionVersionsTable, "date_smart_approach_activated", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, tablePartitionVersionsTable, "date_trickle_approach_activated", null, null, null));
-        afterUpgadeSteps.Add(new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, tablePartitionVersionsTable, "date_row_count_last_changed", null, null, null));
-
-        // Steps run one at a time on the calling thread, in the order added. A step that throws
-        // stops the loop, and drops already done stay in place.
-        foreach (RepositoryAction afterUpgadeStep in
-                 afterUpgadeSteps
-                )
-        {
-            afterUpgadeStep.Execute(owner, executionOptions, backingDatabaseProvider, this, sqlExecutionStep);
-        }
     }
 }

@@ -38,7 +38,7 @@ namespace Draritix.Data.Providers.DataCache
         , ExecutionOptions                                                                                                  executionOptions
         , IProviderManager                                                                                                  manager
         , string                                                                                                            dataContainerId
-        , DataCacheTablePartitionVersionDescriptor[]                                                                        obsoleteTablePartitions
+        , BusinessData.ObsoleteTablePartition[]                                                                        obsoleteTablePartitions
         , long                                                                                                              parallelLoopIndex
         , DcUpdateStrategy                                                                                                  forcedUpdateStrategy
         , string                                                                                                            dataContainerAlias

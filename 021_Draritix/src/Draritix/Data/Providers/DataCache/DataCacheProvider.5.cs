@@ -56,8 +56,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             throw new DraritixLicenceException(
                 owner: owner,
                 executionOptions: executionOptions,
-                errorNumber: "itgenlic475",
-                message: Helpers.Translations.GetTranslationOfKey(
+                "itgenlic475",
+                Helpers.Translations.GetTranslationOfKey(
                     owner,
                     executionOptions,
                     "fenladex_cloud_lic475_user_message"
@@ -77,8 +77,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             throw new DraritixSystemException(
                 owner: owner,
                 executionOptions: executionOptions,
-                errorNumber: "itgendch470",
-                message: "Missing agreement code."
+                "itgendch470",
+                "Missing agreement code."
             );
         }
 
@@ -119,13 +119,13 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             throw new ValidationException(
                 owner: owner,
                 executionOptions: executionOptions,
-                errorNumber: "itgendch471",
-                message: Helpers.Translations.GetTranslationOfKey(
+                "itgendch471",
+                Helpers.Translations.GetTranslationOfKey(
                     owner,
                     executionOptions,
                     "fenladex_sql_dch471_user_message"
                 ),
-                hint: Helpers.Translations.GetTranslationOfKey(
+                kindRequest: Helpers.Translations.GetTranslationOfKey(
                     owner,
                     executionOptions,
                     "fenladex_sql_dch471_hint"
@@ -145,13 +145,13 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     throw new DraritixSqlException(
                         owner: owner,
                         executionOptions: executionOptions,
-                        errorNumber: "itgendch096",
-                        message: Helpers.Translations.GetTranslationOfKey(
+                        "itgendch096",
+                        Helpers.Translations.GetTranslationOfKey(
                             owner,
                             executionOptions,
                             "fenladex_sql_dch096_user_message"
                         ),
-                        hint: Helpers.Translations.GetTranslationOfKey(
+                        kindRequest: Helpers.Translations.GetTranslationOfKey(
                             owner,
                             executionOptions,
                             "fenladex_sql_dch096_hint"
@@ -267,8 +267,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         throw new DraritixSystemException(
                             owner: owner,
                             executionOptions: executionOptions,
-                            errorNumber: "itgendch472",
-                            message: "Missing DRARETRO."
+                            "itgendch472",
+                            "Missing DRARETRO."
                         );
                     }
 
@@ -277,8 +277,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         throw new DraritixSystemException(
                             owner: owner,
                             executionOptions: executionOptions,
-                            errorNumber: "itgendch473",
-                            message: "Missing IUID."
+                            "itgendch473",
+                            "Missing IUID."
                         );
                     }
 
@@ -299,8 +299,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         throw new DraritixSystemException(
                             owner: owner,
                             executionOptions: executionOptions,
-                            errorNumber: "itgendci410",
-                            message: "Missing license info."
+                            "itgendci410",
+                            "Missing license info."
                         );
                     }
 
@@ -311,8 +311,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         throw new DraritixSystemException(
                             owner: owner,
                             executionOptions: executionOptions,
-                            errorNumber: "itgendci411",
-                            message: "Missing license info ID."
+                            "itgendci411",
+                            "Missing license info ID."
                         );
                     }
 
@@ -487,7 +487,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             // The DcEventLog field names do not match their content here. The
                             // inserted-row and deleted-row fields carry the requested minimum and
                             // maximum ID, and the secondary action carries the delete flag.
-                            WriteTimingEvent(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch061", id, duration_millisecond: $"{tsElapsed}", start_utc: tsStart, secondary_action: $"{deleteMessages}", number_of_rows_inserted: $"{minimumId}", number_of_rows_deleted: $"{maximumId}"), false);
+                            RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch061", id, duration_millisecond: $"{tsElapsed}", start_utc: tsStart, secondary_action: $"{deleteMessages}", number_of_rows_inserted: $"{minimumId}", number_of_rows_deleted: $"{maximumId}"), false);
                         }
 
                         if (incomingMessages != null && incomingMessages.Any())
@@ -509,7 +509,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             RegisterDataReplicatorMessages(owner, executionOptions, sqlExecutionStep, sparseArrayPool, batchesDownloaded, incomingMessages);
                             tsElapsed = (DateTime.UtcNow - tsStart).TotalMilliseconds;
 
-                            WriteTimingEvent(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch135", $"Download batch #{batchesDownloaded}: stored {incomingMessages.Count:N0} web hook events in database for identification license contract '{agreementCodeIdentification}', delete {deleteMessages}.", duration_millisecond: $"{tsElapsed:N0}", start_utc: tsStart, secondary_action: $"{deleteMessages}", number_of_rows_inserted: $"{currentMinimumIdRetrieved:N0}", number_of_rows_deleted: $"{currentMaximumIdRetrieved:N0}"), false);
+                            RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch135", $"Download batch #{batchesDownloaded}: stored {incomingMessages.Count:N0} web hook events in database for identification license contract '{agreementCodeIdentification}', delete {deleteMessages}.", duration_millisecond: $"{tsElapsed:N0}", start_utc: tsStart, secondary_action: $"{deleteMessages}", number_of_rows_inserted: $"{currentMinimumIdRetrieved:N0}", number_of_rows_deleted: $"{currentMaximumIdRetrieved:N0}"), false);
 
                             // Remote removal is limited to the ID range of the page just stored
                             // and keeps the same filters. Messages inside that range that the
@@ -649,7 +649,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                                     // Here the secondary action and inserted-row fields carry the
                                     // minimum and maximum ID of this page.
-                                    WriteTimingEvent(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch063", id, duration_millisecond: $"{tsElapsed:N0}", start_utc: tsStart, secondary_action: $"{currentMinimumIdRetrieved:N0}", number_of_rows_inserted: $"{currentMaximumIdRetrieved:N0}"), false);
+                                    RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch063", id, duration_millisecond: $"{tsElapsed:N0}", start_utc: tsStart, secondary_action: $"{currentMinimumIdRetrieved:N0}", number_of_rows_inserted: $"{currentMaximumIdRetrieved:N0}"), false);
                                 }
                             }
 
@@ -835,7 +835,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             // it stays small enough to hold in memory.
                             var queryIncomingWebhookEvents = metaProvider.Fetch(owner, executionOptions, sqlExecutionStep, incomingWebhookEventTable);
 
-                            WriteTimingEvent(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-fetch-statistics");
+                            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-fetch-statistics");
 
                             // A missing result set is treated like a failed status, because the
                             // merge below cannot tell existing groups from new ones without it.
@@ -845,8 +845,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                 throw new DraritixSystemException(
                                     owner: owner,
                                     executionOptions: executionOptions,
-                                    errorNumber: "itgendch303",
-                                    message: $"Invalid result status '{queryIncomingWebhookEvents.Status}' for retrieval of incoming message statistics."
+                                    "itgendch303",
+                                    $"Invalid result status '{queryIncomingWebhookEvents.Status}' for retrieval of incoming message statistics."
                                 );
                             }
 
@@ -1083,15 +1083,15 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                                     var updatedResult = metaProvider.Update(owner, executionOptions, sqlExecutionStep, incomingWebhookEventTable, queryObjectToRegister, updateParameters, unusedRsNoJoin);
 
-                                    WriteTimingEvent(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-update-statistics");
+                                    IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-update-statistics");
 
                                     if (updatedResult.Status.IsSuccessState() == false)
                                     {
                                         throw new DraritixSystemException(
                                             owner: owner,
                                             executionOptions: executionOptions,
-                                            errorNumber: "itgendch305",
-                                            message: $"Invalid result status '{updatedResult.Status}' for update of incoming message statistics."
+                                            "itgendch305",
+                                            $"Invalid result status '{updatedResult.Status}' for update of incoming message statistics."
                                         );
                                     }
 
@@ -1103,8 +1103,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                         throw new DraritixSystemException(
                                             owner: owner,
                                             executionOptions: executionOptions,
-                                            errorNumber: "itgendch302",
-                                            message: $"Update of incoming message statistics changed unrealistic number of {updatedResult.RowsUpdated:N0} records."
+                                            "itgendch302",
+                                            $"Update of incoming message statistics changed unrealistic number of {updatedResult.RowsUpdated:N0} records."
                                         );
                                     }
 
@@ -1163,8 +1163,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                             throw new DraritixSystemException(
                                                 owner: owner,
                                                 executionOptions: executionOptions,
-                                                errorNumber: "itgendch389",
-                                                message: $"There is already a statistic group registered to be loaded into database for provider {grp.ProviderName}, data container ID {grp.DataContainerID}, partition {grp.ApplicationPartition}, object {grp.ObjectEntity} and sub-object {grp.SubObjectEntity}. Trying to load it twice will generate a uniqueness violation."
+                                                "itgendch389",
+                                                $"There is already a statistic group registered to be loaded into database for provider {grp.ProviderName}, data container ID {grp.DataContainerID}, partition {grp.ApplicationPartition}, object {grp.ObjectEntity} and sub-object {grp.SubObjectEntity}. Trying to load it twice will generate a uniqueness violation."
                                             );
                                         }
 
@@ -1271,15 +1271,15 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                     // The bulk insert writes in batches of _insertBulkBatchSize
                                     // rows. A failed status stops the merge with an error.
                                     var insertBulkResult = metaProvider.InsertBulk(owner, executionOptions, sqlExecutionStep, incomingWebhookEventTable, rs, _insertBulkBatchSize);
-                                    WriteTimingEvent(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-insert-bulk-statistics");
+                                    IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-insert-bulk-statistics");
 
                                     if (insertBulkResult.Status.IsSuccessState() == false)
                                     {
                                         throw new DraritixSystemException(
                                             owner: owner,
                                             executionOptions: executionOptions,
-                                            errorNumber: "itgendch373",
-                                            message: $"Result status for table '{incomingWebhookEventTable.GetFullQualifiedName(owner, executionOptions)}' must be successful, but it was '{insertBulkResult.Status}'."
+                                            "itgendch373",
+                                            $"Result status for table '{incomingWebhookEventTable.GetFullQualifiedName(owner, executionOptions)}' must be successful, but it was '{insertBulkResult.Status}'."
                                         );
                                     }
 
@@ -1287,7 +1287,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                                     // start_utc takes tsStart from the download phase, while the
                                     // duration measures only the bulk insert.
-                                    WriteTimingEvent(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch374", $"Stored {insertBulkResult.Response.RowsInserted:N0} incoming message statistics in my local queue in database.", duration_millisecond: $"{tsElapsedStore:N0}", start_utc: tsStart, secondary_action: $"{insertBulkResult.Response.RowsInserted}"), false);
+                                    RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch374", $"Stored {insertBulkResult.Response.RowsInserted:N0} incoming message statistics in my local queue in database.", duration_millisecond: $"{tsElapsedStore:N0}", start_utc: tsStart, secondary_action: $"{insertBulkResult.Response.RowsInserted}"), false);
                                 }
                             }
                         }

@@ -10,51 +10,7 @@ namespace Draritix.Data.Providers.DataCache
 {
     public partial class DataCacheProvider : GenericServiceDataProvider
     {
-        private void BeforeUpgradeV26(GlobalState owner, ExecutionOptions executionOptions, AnsiSqlProviderBase backingDatabaseProvider, string nonStandardizedPartitionCode, SqlExecutionStep sqlExecutionStep)
-        {
-            DraritixTrace.WriteLine(owner, executionOptions, "Run before upgrade. Typically enable changes by removing derived views and indexes. Also corrects data types from definitions used in previous releases where possible.", "itgendci323");
-            List<RepositoryAction> actions;
-            // The cast throws InvalidCastException before the switch when the provider does not
-            // derive from GenericProvider.
-            string name = ((GenericProvider)backingDatabaseProvider).Name;
-            // The string switch compares Name exactly and case-sensitively. A provider whose Name
-            // differs only in letter case falls to the default branch and throws.
-            switch (name)
-            {
-                case "PostgreSql":
-                    actions = new List<RepositoryAction>();
-                    break;
-                case "SqlServer":
-                    actions = new List<RepositoryAction>();
-                    break;
-                case "OracleManaged":
-                    actions = new List<RepositoryAction>();
-                    break;
-                // IbmDb2Udb and MySql share one branch and get the same action list.
-                case "IbmDb2Udb":
-                case "MySql":
-                    actions = new List<RepositoryAction>();
-                    break;
-                default:
-                    // The message reports the runtime type's full name, not the Name value the
-                    // switch compared. A log entry therefore shows the class, not the unmatched
-                    // name.
-                    throw new DraritixSystemException(owner, executionOptions, "itgendci206", "Provider of type '" + ((object)backingDatabaseProvider).GetType().FullName + "' is not supported.", (string)null, (string)null, (string)null, (Exception)null, false, default(Guid?), false, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null);
-            }
 
-            // Actions run in list order against the same sqlExecutionStep. An exception from one
-            // action stops all the actions after it. When the chosen list is empty, the method
-            // does nothing beyond the provider-name check.
-            foreach (RepositoryAction repositoryAction in actions)
-            {
-                repositoryAction.Execute(owner, executionOptions, backingDatabaseProvider, this, sqlExecutionStep);
-            }
-        }
-
-        private TableSpecification GetDcDataContainersTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcDataContainersTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-        }
 
         private TableSpecification GetDcSessionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
@@ -65,25 +21,25 @@ namespace Draritix.Data.Providers.DataCache
             // The first six new columns pass false and the default '-'. The default is written
             // with quotes because it is a SQL literal, and it gives existing session rows a value
             // when a non-null column is added. The later columns pass true and no default.
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "license_contract_code", "string", 240, (short? )null, (short? )null, false, (string)null, "'-'", ReleaseVersion, (string)null, "License contract code.", (string)null);
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "license_key_identifier", "string", 240, (short? )null, (short? )null, false, (string)null, "'-'", ReleaseVersion, (string)null, "License key ID.", (string)null);
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "ip_address_internal", "string", 240, (short? )null, (short? )null, false, (string)null, "'-'", ReleaseVersion, (string)null, "Internal IP address.", (string)null);
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "ip_address_external", "string", 240, (short? )null, (short? )null, false, (string)null, "'-'", ReleaseVersion, (string)null, "External IP address.", (string)null);
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "draretro", "string", 60, (short? )null, (short? )null, false, (string)null, "'-'", ReleaseVersion, (string)null, "Draritix installation ID.", (string)null);
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "iuid", "string", 240, (short? )null, (short? )null, false, (string)null, "'-'", ReleaseVersion, (string)null, "Draritix user ID.", (string)null);
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "pool_identity", "string", 60, (short? )null, (short? )null, true, (string)null, (string)null, ReleaseVersion, (string)null, "Pool identity.", (string)null);
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "computer_manufacturer", "string", 240, (short? )null, (short? )null, true, (string)null, (string)null, ReleaseVersion, (string)null, "Computer manufacturer.", (string)null);
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "computer_model", "string", 240, (short? )null, (short? )null, true, (string)null, (string)null, ReleaseVersion, (string)null, "Computer model.", (string)null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "license_contract_code", "string", 240, (short? )null, (short? )null, false, (string)null, "'-'", ReleaseVersion, (string)null, "License contract code.", (string)null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "license_key_identifier", "string", 240, (short? )null, (short? )null, false, (string)null, "'-'", ReleaseVersion, (string)null, "License key ID.", (string)null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "ip_address_internal", "string", 240, (short? )null, (short? )null, false, (string)null, "'-'", ReleaseVersion, (string)null, "Internal IP address.", (string)null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "ip_address_external", "string", 240, (short? )null, (short? )null, false, (string)null, "'-'", ReleaseVersion, (string)null, "External IP address.", (string)null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "draretro", "string", 60, (short? )null, (short? )null, false, (string)null, "'-'", ReleaseVersion, (string)null, "Draritix installation ID.", (string)null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "iuid", "string", 240, (short? )null, (short? )null, false, (string)null, "'-'", ReleaseVersion, (string)null, "Draritix user ID.", (string)null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "pool_identity", "string", 60, (short? )null, (short? )null, true, (string)null, (string)null, ReleaseVersion, (string)null, "Pool identity.", (string)null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "computer_manufacturer", "string", 240, (short? )null, (short? )null, true, (string)null, (string)null, ReleaseVersion, (string)null, "Computer manufacturer.", (string)null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "computer_model", "string", 240, (short? )null, (short? )null, true, (string)null, (string)null, ReleaseVersion, (string)null, "Computer model.", (string)null);
             // Bytes are stored as int64 because int32 tops out at 2,147,483,647, just under 2 GiB.
             // A machine with 16 GiB reports 17,179,869,184 bytes, which needs the wider type.
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "physical_memory_bytes", "int64", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, ReleaseVersion, (string)null, "Physical memory size (bytes).", (string)null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "physical_memory_bytes", "int64", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, ReleaseVersion, (string)null, "Physical memory size (bytes).", (string)null);
             // The load is a percentage from 0 to 100, so int32 is wide enough.
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "physical_memory_load", "int32", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, ReleaseVersion, (string)null, "Physical memory load (%).", (string)null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "physical_memory_load", "int32", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, ReleaseVersion, (string)null, "Physical memory load (%).", (string)null);
             // These names are appended to the index list built for V25. A name already present in
             // that list would give two indexes with one name.
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "ssn_n3", false, (IEnumerable<string>)new string[1] { (string)"process_label" }));
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "ssn_n4", false, (IEnumerable<string>)new string[1] { (string)"machine_name" }));
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "ssn_n5", false, (IEnumerable<string>)new string[1] { (string)"date_start" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ssn_n3", false, (IEnumerable<string>)new string[1] { (string)"process_label" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ssn_n4", false, (IEnumerable<string>)new string[1] { (string)"machine_name" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ssn_n5", false, (IEnumerable<string>)new string[1] { (string)"date_start" }));
             return tableSpecification;
         }
 
@@ -93,8 +49,8 @@ namespace Draritix.Data.Providers.DataCache
         private TableSpecification GetDcEventLogTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             TableSpecification tableSpecification = GetDcEventLogTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "elg_tpt_fk", false, (IEnumerable<string>)new string[1] { (string)"tpt_id" }));
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "elg_ptn_fk", false, (IEnumerable<string>)new string[1] { (string)"ptn_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "elg_tpt_fk", false, (IEnumerable<string>)new string[1] { (string)"tpt_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "elg_ptn_fk", false, (IEnumerable<string>)new string[1] { (string)"ptn_id" }));
             return tableSpecification;
         }
 
@@ -104,19 +60,11 @@ namespace Draritix.Data.Providers.DataCache
         private TableSpecification GetDcIncomingMessagesTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             TableSpecification tableSpecification = GetDcIncomingMessagesTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "imc_n4", false, (IEnumerable<string>)new string[1] { (string)"data_container_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "imc_n4", false, (IEnumerable<string>)new string[1] { (string)"data_container_id" }));
             return tableSpecification;
         }
 
-        private TableSpecification GetDcIncomingMessageStatisticsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcIncomingMessageStatisticsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-        }
 
-        private TableSpecification GetDcMyIncomingMessagesTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcMyIncomingMessagesTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-        }
 
         /// <summary>
         /// V26 adds an index on the dcr_id column to the V25 partitions table.
@@ -124,7 +72,7 @@ namespace Draritix.Data.Providers.DataCache
         private TableSpecification GetDcPartitionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             TableSpecification tableSpecification = GetDcPartitionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "ptn_dcr_fk", false, (IEnumerable<string>)new string[1] { (string)"dcr_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ptn_dcr_fk", false, (IEnumerable<string>)new string[1] { (string)"dcr_id" }));
             return tableSpecification;
         }
 
@@ -135,15 +83,11 @@ namespace Draritix.Data.Providers.DataCache
         private TableSpecification GetDcTablePartitionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             TableSpecification tableSpecification = GetDcTablePartitionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "tpt_ptn_fk", false, (IEnumerable<string>)new string[1] { (string)"ptn_id" }));
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "tpt_tbe_fk", false, (IEnumerable<string>)new string[1] { (string)"tbe_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpt_ptn_fk", false, (IEnumerable<string>)new string[1] { (string)"ptn_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpt_tbe_fk", false, (IEnumerable<string>)new string[1] { (string)"tbe_id" }));
             return tableSpecification;
         }
 
-        private TableSpecification GetDcTablePartitionVersionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcTablePartitionVersionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-        }
 
         /// <summary>
         /// V26 adds indexes on dcr_id and call_safe_name to the V25 tables table.
@@ -151,27 +95,13 @@ namespace Draritix.Data.Providers.DataCache
         private TableSpecification GetDcTablesTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             TableSpecification tableSpecification = GetDcTablesTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "tbe_dcr_fk", false, (IEnumerable<string>)new string[1] { (string)"dcr_id" }));
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "tbe_n1", false, (IEnumerable<string>)new string[1] { (string)"call_safe_name" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tbe_dcr_fk", false, (IEnumerable<string>)new string[1] { (string)"dcr_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tbe_n1", false, (IEnumerable<string>)new string[1] { (string)"call_safe_name" }));
             return tableSpecification;
         }
 
-        private TableSpecification GetDcSettingsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcSettingsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-        }
 
-        private TableSpecification GetDcVersionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcVersionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-        }
 
-        private void EnsureDataModelV3(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, AnsiSqlProviderBase backingDatabaseProvider, bool databaseIsEmpty, string nonStandardizedPartitionCode)
-        {
-            DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V3 is installed.", "itgendci324");
-            // V3 ensures a single table on the calling thread, with no parallel step.
-            EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetOccurredDateTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider), 10);
-        }
 
         /// <summary>
         /// Data models V3 and V5 both use this specification, V5 through
@@ -182,8 +112,8 @@ namespace Draritix.Data.Providers.DataCache
             TableSpecification tableSpecification = GetOccurredDateSourceTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
             // The fixed "V003" keeps this column's version stamp constant across releases. The V26
             // columns instead pass ReleaseVersion, which follows the current release.
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_occurred_server_local", "datetime", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, "V003", (string)null, (string)null, (string)null);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "ime_n9", false, (IEnumerable<string>)new string[1] { (string)"date_occurred_server_local" }));
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_occurred_server_local", "datetime", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, "V003", (string)null, (string)null, (string)null);
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ime_n9", false, (IEnumerable<string>)new string[1] { (string)"date_occurred_server_local" }));
             return tableSpecification;
         }
 
@@ -237,8 +167,8 @@ namespace Draritix.Data.Providers.DataCache
             TableSpecification tableSpecification = GetMetadataDroppableSourceTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
             // The fixed "V004" ties the column's version stamp to model V4 regardless of the
             // current ReleaseVersion.
-            AddColumn(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_metadata_is_droppable", "datetime", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, "V004", (string)null, (string)null, (string)null);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, objectNamePrefix + "tpn_n3", false, (IEnumerable<string>)new string[1] { (string)"date_metadata_is_droppable" }));
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_metadata_is_droppable", "datetime", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, "V004", (string)null, (string)null, (string)null);
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_n3", false, (IEnumerable<string>)new string[1] { (string)"date_metadata_is_droppable" }));
             return tableSpecification;
         }
 

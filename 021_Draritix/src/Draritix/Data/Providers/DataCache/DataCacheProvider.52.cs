@@ -309,51 +309,51 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         // mie_n1.
         TableSpecification table = CreateTableSpecification(owner, executionOptions, sqlExecutionStep, tableName, alias, null, null);
 
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "receiving_url"             , "string"  , 2000      , null, null, false, null, null , DataModelVersion6, null, "URL on which the request was received including query string.", null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "type"                      , "string"  , 30        , null, null, false, null, null , DataModelVersion6, null, "Currently always 'WEBHOOK'.", null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "verb"                      , "string"  , 30        , null, null, true , null, null , DataModelVersion6, null, "HTTP verb.", null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "ip_address_external_sender", "string"  , 240       , null, null, false, null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_received"             , "datetime", null      , null, null, false, null, null , DataModelVersion6, null, "Receipt moment at Customer Service (UTC).", null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "forwarded_flag"            , "char"    , 1         , null, null, false, null, null , DataModelVersion6, null, "Whether it was processed.", null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "action"                    , "char"    , 1         , null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "object_entity"             , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "object_key"                , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "description"               , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "appl_client_id"            , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "provider_name"             , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "license_contract_code"     , "string"  , 240       , null, null, false, null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "object_url"                , "string"  , 2000      , null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "draretro"                      , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "iuid"                      , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "session_id"                , "string"  , 240       , null, null, false, null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "data_container_id"         , "string"  , 100       , null, null, false, null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "appl_partition_c"          , "string"  , 240       , null, null, false, null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_downloaded"           , "datetime", null      , null, null, false, null, null , DataModelVersion6, null, "Download information (UTC).", null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "message_key"               , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, "A unique ID of the message as presented by the sender.", null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "subobject_entity"          , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, "Sub-object, such as line with header.", null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "subobject_key"             , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_occurred"             , "datetime", null      , null, null, true , null, null , DataModelVersion6, null, "Occurrence at the originating server (UTC).", null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "text_payload"              , "string"  , 1000000000, null, null, true , null, null , DataModelVersion6, null, "JSON payload.", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "receiving_url"             , "string"  , 2000      , null, null, false, null, null , DataModelVersion6, null, "URL on which the request was received including query string.", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "type"                      , "string"  , 30        , null, null, false, null, null , DataModelVersion6, null, "Currently always 'WEBHOOK'.", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "verb"                      , "string"  , 30        , null, null, true , null, null , DataModelVersion6, null, "HTTP verb.", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "ip_address_external_sender", "string"  , 240       , null, null, false, null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_received"             , "datetime", null      , null, null, false, null, null , DataModelVersion6, null, "Receipt moment at Customer Service (UTC).", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "forwarded_flag"            , "char"    , 1         , null, null, false, null, null , DataModelVersion6, null, "Whether it was processed.", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "action"                    , "char"    , 1         , null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "object_entity"             , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "object_key"                , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "description"               , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "appl_client_id"            , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "provider_name"             , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "license_contract_code"     , "string"  , 240       , null, null, false, null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "object_url"                , "string"  , 2000      , null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "draretro"                      , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "iuid"                      , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "session_id"                , "string"  , 240       , null, null, false, null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "data_container_id"         , "string"  , 100       , null, null, false, null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "appl_partition_c"          , "string"  , 240       , null, null, false, null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_downloaded"           , "datetime", null      , null, null, false, null, null , DataModelVersion6, null, "Download information (UTC).", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "message_key"               , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, "A unique ID of the message as presented by the sender.", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "subobject_entity"          , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, "Sub-object, such as line with header.", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "subobject_key"             , "string"  , 240       , null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_occurred"             , "datetime", null      , null, null, true , null, null , DataModelVersion6, null, "Occurrence at the originating server (UTC).", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "text_payload"              , "string"  , 1000000000, null, null, true , null, null , DataModelVersion6, null, "JSON payload.", null);
         // Precision 15 and scale 0 allow whole numbers up to 999,999,999,999,999.
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "cs_ref_key"                , "decimal" , null      , 15  , 0   , false, null, null , DataModelVersion6, null, "Customer Service ID.", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "cs_ref_key"                , "decimal" , null      , 15  , 0   , false, null, null , DataModelVersion6, null, "Customer Service ID.", null);
         // Default values are given as SQL literals with their quotes. Every row without a Customer
         // Service message key holds '-', so index mie_n8 on this column has to stay non-unique.
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "cs_message_key"            , "string"  , 240       , null, null, false, null, "'-'", DataModelVersion6, null, "Customer Service Message Key.", null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_occurred_server_local", "datetime", null      , null, null, true , null, null , DataModelVersion6, null, "Occurrence at the originating server (server local time).", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "cs_message_key"            , "string"  , 240       , null, null, false, null, "'-'", DataModelVersion6, null, "Customer Service Message Key.", null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_occurred_server_local", "datetime", null      , null, null, true , null, null , DataModelVersion6, null, "Occurrence at the originating server (server local time).", null);
 
         AddAuditColumnsWithSource(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, DataModelVersion6);
 
         // All nine indexes are non-unique, so the inbox may hold several rows with the same keys
         // or dates.
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "mie_n1", false, ["cs_ref_key"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "mie_n2", false, ["date_received"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "mie_n3", false, ["date_occurred"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "mie_n4", false, ["object_entity"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "mie_n5", false, ["object_key"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "mie_n6", false, ["subobject_entity"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "mie_n7", false, ["subobject_key"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "mie_n8", false, ["cs_message_key"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "mie_n9", false, ["date_occurred_server_local"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "mie_n1", false, ["cs_ref_key"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "mie_n2", false, ["date_received"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "mie_n3", false, ["date_occurred"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "mie_n4", false, ["object_entity"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "mie_n5", false, ["object_key"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "mie_n6", false, ["subobject_entity"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "mie_n7", false, ["subobject_key"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "mie_n8", false, ["cs_message_key"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "mie_n9", false, ["date_occurred_server_local"]));
 
         return table;
     }
@@ -399,45 +399,45 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         // The id and counter columns here are decimal with precision 15 and scale 0, so the
         // largest value they hold is 999,999,999,999,999.
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "ptn_id"                    , "decimal" , null, 15  , 0   , false, null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "tbe_id"                    , "decimal" , null, 15  , 0   , false, null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "version"                   , "decimal" , null, 15  , 0   , false, null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "state"                     , "char"    , 1   , null, null, false, null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_last_got_created"     , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_last_got_seeding"     , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_last_load_start"      , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_last_got_ready"       , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_last_got_obsoleted"   , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_last_got_dropped"     , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_lv_last_got_created"  , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_becomes_obsolete"     , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_becomes_droppable"    , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "count_rows"                , "decimal" , null, 15  , 0   , true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "estimated_size_characters" , "decimal" , null, 15  , 0   , true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "lv_ptn_view_md5"           , "string"  , 60  , null, null, true , null, null , DataModelVersion7, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "ptn_id"                    , "decimal" , null, 15  , 0   , false, null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "tbe_id"                    , "decimal" , null, 15  , 0   , false, null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "version"                   , "decimal" , null, 15  , 0   , false, null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "state"                     , "char"    , 1   , null, null, false, null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_last_got_created"     , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_last_got_seeding"     , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_last_load_start"      , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_last_got_ready"       , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_last_got_obsoleted"   , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_last_got_dropped"     , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_lv_last_got_created"  , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_becomes_obsolete"     , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_becomes_droppable"    , "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "count_rows"                , "decimal" , null, 15  , 0   , true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "estimated_size_characters" , "decimal" , null, 15  , 0   , true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "lv_ptn_view_md5"           , "string"  , 60  , null, null, true , null, null , DataModelVersion7, null, null, null);
         AddAuditColumnsWithSource(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, DataModelVersion6);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_metadata_is_droppable", "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "date_metadata_is_droppable", "datetime", null, null, null, true , null, null , DataModelVersion6, null, null, null);
         // The column is mandatory, so any row given no value holds 'C'.
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "seeding_approach_used"     , "char"    , 1   , null, null, false, null, "'C'", DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "seeding_parameter_used_1"  , "string"  , 2000, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "seeding_parameter_used_2"  , "string"  , 2000, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "seeding_parameter_used_3"  , "string"  , 2000, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "seeding_parameter_used_4"  , "string"  , 2000, null, null, true , null, null , DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "seeding_parameter_used_5"  , "string"  , 2000, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "seeding_approach_used"     , "char"    , 1   , null, null, false, null, "'C'", DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "seeding_parameter_used_1"  , "string"  , 2000, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "seeding_parameter_used_2"  , "string"  , 2000, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "seeding_parameter_used_3"  , "string"  , 2000, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "seeding_parameter_used_4"  , "string"  , 2000, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "seeding_parameter_used_5"  , "string"  , 2000, null, null, true , null, null , DataModelVersion6, null, null, null);
         // Defaults to 'N'. EnsureDataModelV6 afterwards sets 'Y' on rows whose state is 'R'. Index
         // tpn_n4 pairs this column with tbe_id.
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "active_flag"               , "char"    , 1   , null, null, false, null, "'N'", DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "active_flag"               , "char"    , 1   , null, null, false, null, "'N'", DataModelVersion6, null, null, null);
 
         // One row per partition, table and version: a second row with the same ptn_id, tbe_id and
         // version is rejected. For PostgreSQL and SQL Server, the scripts in EnsureDataModelV6
         // drop the index tpn_uk_1.
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "tpn_uk_2"  , true , ["ptn_id", "tbe_id", "version"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "tpn_ptn_fk", false, ["ptn_id"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "tpn_tbe_fk", false, ["tbe_id"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "tpn_n1"    , false, ["date_becomes_obsolete"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "tpn_n2"    , false, ["date_becomes_droppable"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "tpn_n3"    , false, ["date_metadata_is_droppable"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "tpn_n4"    , false, ["tbe_id", "active_flag"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_uk_2"  , true , ["ptn_id", "tbe_id", "version"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_ptn_fk", false, ["ptn_id"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_tbe_fk", false, ["tbe_id"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_n1"    , false, ["date_becomes_obsolete"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_n2"    , false, ["date_becomes_droppable"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_n3"    , false, ["date_metadata_is_droppable"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_n4"    , false, ["tbe_id", "active_flag"]));
 
         return table;
     }
@@ -457,13 +457,13 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         // Mandatory counterparts of the nullable columns in CreateNullableFactsTable.
         // EnsureDataModelV6 fills every row before applying this specification.
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "facts_table_name"  , "string", 240, null, null, false, null, null, DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "history_table_name", "string", 240, null, null, false, null, null, DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "facts_table_name"  , "string", 240, null, null, false, null, null, DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "history_table_name", "string", 240, null, null, false, null, null, DataModelVersion6, null, null, null);
 
         // tbe_uk_3 and tbe_uk_4 let each facts table name and each history table name occur only
         // once across all rows.
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "tbe_uk_3", true, ["facts_table_name"]));
-        table.Indexes.Add(new IndexSpecification(owner, executionOptions, PhysicalNamePrefix + "tbe_uk_4", true, ["history_table_name"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tbe_uk_3", true, ["facts_table_name"]));
+        table.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tbe_uk_4", true, ["history_table_name"]));
 
         return table;
     }
@@ -482,8 +482,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         // rows.
         TableSpecification table = GetV5AliasTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "facts_table_name"  , "string", 240, null, null, true, null, null, DataModelVersion6, null, null, null);
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "history_table_name", "string", 240, null, null, true, null, null, DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "facts_table_name"  , "string", 240, null, null, true, null, null, DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "history_table_name", "string", 240, null, null, true, null, null, DataModelVersion6, null, null, null);
 
         return table;
     }
@@ -500,10 +500,10 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         TableSpecification table = GetV5BaseCopyTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
         // Mandatory, defaulting to 'N' where no value is supplied.
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "load_my_messages_flag", "char"  , 1   , null, null, false, null, "'N'", DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "load_my_messages_flag", "char"  , 1   , null, null, false, null, "'N'", DataModelVersion6, null, null, null);
         // The length of 2000 must match the length requested from GenerateRandomText in
         // EnsureDataModelV6, which fills this column after the table is ensured.
-        AddColumnToTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "at_rest_iv"           , "string", 2000, null, null, true , null, null , DataModelVersion6, null, null, null);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, table, "at_rest_iv"           , "string", 2000, null, null, true , null, null , DataModelVersion6, null, null, null);
 
         return table;
     }

@@ -211,7 +211,7 @@ namespace Draritix.Data.Providers.DataCache {
       // AddColumn changes the specification that CreateFactsTable returned, and the column is
       // stamped with DataModelVersion7. Every builder that starts from this one inherits the
       // column: the table MD5 table in V8 and, through it, the version table in V9.
-      AddColumn(
+      EnsureColumnExists(
         owner, executionOptions, sqlExecutionStep, backingDatabaseProvider,
         result,
         "lv_overall_view_md5", "string", 60, null, null, true, null, null, DataModelVersion7, null, null, null);
@@ -425,12 +425,12 @@ namespace Draritix.Data.Providers.DataCache {
     private TableSpecification BuildTableMd5Table(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
       var result = BuildOverallViewTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
-      AddColumn(
+      EnsureColumnExists(
         owner, executionOptions, sqlExecutionStep, backingDatabaseProvider,
         result,
         "table_md5", "string", 60, null, null, true, null, null, TableMd5Marker, null, null, null);
 
-      AddColumn(
+      EnsureColumnExists(
         owner, executionOptions, sqlExecutionStep, backingDatabaseProvider,
         result,
         "history_table_md5", "string", 60, null, null, true, null, null, TableMd5Marker, null, null, null);
@@ -655,7 +655,7 @@ namespace Draritix.Data.Providers.DataCache {
     private TableSpecification BuildSqlEngineTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
       var result = BuildRecordTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
-      AddColumn(
+      EnsureColumnExists(
         owner, executionOptions, sqlExecutionStep, backingDatabaseProvider,
         result,
         "sql_engine_version", "string", 30, null, null, true, null, null, SqlEngineMarker, null, null, null);
@@ -747,14 +747,14 @@ namespace Draritix.Data.Providers.DataCache {
     }
 
     /// <summary>
-    /// This getter reads forceUpgradeAttribute, and the setter below writes the same field.
+    /// This getter reads UpgradeForceExecute, and the setter below writes the same field.
     /// </summary>
     private bool GetFlagSettingB(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep) {
-      return forceUpgradeAttribute;
+      return UpgradeForceExecute;
     }
 
     private void SetFlagSettingB(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool value) {
-      forceUpgradeAttribute = value;
+      UpgradeForceExecute = value;
     }
 
     /// <summary>
@@ -815,7 +815,7 @@ namespace Draritix.Data.Providers.DataCache {
     }
 
     private string GetForcedViewColumnCasing(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep) {
-      return ForcedLogicalViewColumnNameCasing;
+      return ForcedCasingLogicalViewColumnName;
     }
 
     /// <summary>
@@ -823,7 +823,7 @@ namespace Draritix.Data.Providers.DataCache {
     /// this method therefore always reads back as a casing approach and never as null.
     /// </summary>
     private void SetForcedViewColumnCasing(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, string value) {
-      ForcedLogicalViewColumnNameCasing = value ?? DatabaseIdentifierNameCasing.Unset.Approach;
+      ForcedCasingLogicalViewColumnName = value ?? DatabaseIdentifierNameCasing.Unset.Approach;
     }
 
     private int? GetNumberSettingE(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep) {

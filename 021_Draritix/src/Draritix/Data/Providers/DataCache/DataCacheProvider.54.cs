@@ -20,7 +20,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
   private string GetForcedLogicalViewNameCasing(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ForcedLogicalViewNameCasing;
+    var _result = ForcedCasingLogicalViewName;
     return _result;
     }
 
@@ -29,12 +29,12 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     // A null value is replaced by the Approach text of DatabaseIdentifierNameCasing.Unset, so
     // clearing this setting stores that text rather than null. Callers that test for "not set"
     // must compare against that text, not against null.
-    ForcedLogicalViewNameCasing = value ?? DatabaseIdentifierNameCasing.Unset.Approach;
+    ForcedCasingLogicalViewName = value ?? DatabaseIdentifierNameCasing.Unset.Approach;
     }
 
   private string GetBackingProviderName(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingDatabaseDataProviderName;
+    var _result = BackingProvider;
     return _result;
     }
 
@@ -142,51 +142,51 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
   private bool GetStandardizeIdentifiers(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingDatabaseStandardizeIdentifiers;
+    var _result = StandardizeIdentifiers;
     return _result;
     }
 
   private void SetStandardizeIdentifiers(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
     {
-    BackingDatabaseStandardizeIdentifiers = value;
+    StandardizeIdentifiers = value;
     }
 
   private bool GetStandardizeIdentifierCasing(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingDatabaseStandardizeIdentifierCasing;
+    var _result = StandardizeIdentifiersCasing;
     return _result;
     }
 
   private void SetStandardizeIdentifierCasing(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
     {
-    BackingDatabaseStandardizeIdentifierCasing = value;
+    StandardizeIdentifiersCasing = value;
     }
 
   private Int32? GetSqlIdentifierMaximumLength2(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingDatabaseSqlIdentifierMaximumLength;
+    var _result = MaximumLengthIdentifiers;
     return _result;
     }
 
   private void SetSqlIdentifierMaximumLength(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int32? value)
     {
-    BackingDatabaseSqlIdentifierMaximumLength = value;
+    MaximumLengthIdentifiers = value;
     }
 
   private bool GetIdentifierComparisonForcedCaseSensitive(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingIdentifierNameComparisonIsForcedAsCaseSensitive;
+    var _result = ForceCaseSensitiveIdentifiers;
     return _result;
     }
 
   private void SetIdentifierComparisonForcedCaseSensitive(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
     {
-    BackingIdentifierNameComparisonIsForcedAsCaseSensitive = value;
+    ForceCaseSensitiveIdentifiers = value;
     }
 
   private DatabaseIdentifierNameCasing GetForcedIdentifierCasing(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingForcedIdentifierCasing;
+    var _result = ForcedCasingIdentifiers;
     return _result;
     }
 
@@ -194,54 +194,48 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     {
     // A null value becomes DatabaseIdentifierNameCasing.Unset, so the getter above never hands
     // back null after this setter has run.
-    BackingForcedIdentifierCasing = value ?? DatabaseIdentifierNameCasing.Unset;
+    ForcedCasingIdentifiers = value ?? DatabaseIdentifierNameCasing.Unset;
     }
 
   private Int64? GetMaximumSleepAcquirePooledConnectionMs(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingDatabaseMaximumSleepAcquirePooledConnectionMs;
+    var _result = BackingMaximumSleepRequestPooledConnectionMs;
     return _result;
     }
 
-  private void SetMaximumSleepAcquirePooledConnectionMs(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int64? value)
-    {
-    // Null is stored unchanged. The value is in milliseconds and held as Int64, so spans beyond
-    // Int32 fit.
-    BackingDatabaseMaximumSleepAcquirePooledConnectionMs = value;
-    }
 
   private Int64? GetMaximumSleepAcquireUnpooledConnectionMs(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingDatabaseMaximumSleepAcquireUnpooledConnectionMs;
+    var _result = BackingMaximumSleepRequestUnpooledConnectionMs;
     return _result;
     }
 
   private void SetMaximumSleepAcquireUnpooledConnectionMs(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int64? value)
     {
-    BackingDatabaseMaximumSleepAcquireUnpooledConnectionMs = value;
+    BackingMaximumSleepRequestUnpooledConnectionMs = value;
     }
 
   private int GetSqlServerConnectRetryCount(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingSqlServerDatabaseConnectRetryCount;
+    var _result = sqlServerConnectRetryCount;
     return _result;
     }
 
   private void SetSqlServerConnectRetryCount(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
     {
-    BackingSqlServerDatabaseConnectRetryCount = value;
+    sqlServerConnectRetryCount = value;
     }
 
   private int GetSqlServerConnectRetryIntervalSec(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingSqlServerDatabaseConnectRetryIntervalSec;
+    var _result = sqlServerConnectRetryIntervalSec;
     return _result;
     }
 
   private void SetSqlServerConnectRetryIntervalSec(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
     {
     // The interval is held in whole seconds, unlike the millisecond sleep limits above.
-    BackingSqlServerDatabaseConnectRetryIntervalSec = value;
+    sqlServerConnectRetryIntervalSec = value;
     }
 
   private decimal GetFractionalLimit(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
@@ -563,27 +557,18 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     return GetTablePartitionVersions(datacon, null);
     }
 
+
   internal partial class RepositoryAction
     {
     /// <summary>
     /// Category names are lower-case constants. Since the constructor does not normalise the
     /// category, callers should pass these exact strings.
     /// </summary>
-    public const string SqlStatementCategory = "sqlstatement";
-    public const string DropRepositoryViewsCategory = "droprepositoryviews";
-    public const string DropFactsViewsCategory = "dropfactsviews";
-    public const string DropColumnIfExistsCategory = "dropcolumnifexists";
-    public const string PurgeOrphanedFactsCategory = "purgeorphanedfacts";
-    public const string SqlServerDisableLockEscalationCategory = "sqlserverdisablelockescalation";
 
     private string alias;
     private bool isEnabled;
     private string categoryName;
-    private string category;
     private int? level;
-    private string parameter1;
-    private string parameter2;
-    private string parameter3;
 
     /// <summary>
     /// Arguments land in properties with other names: isSchemaMutationStatement goes to IsEnabled,

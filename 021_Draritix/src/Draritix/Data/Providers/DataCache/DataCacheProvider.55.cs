@@ -65,7 +65,7 @@ namespace Draritix.Data.Providers.DataCache
             /// </summary>
             internal (IDataProvider, bool, DatabaseMetadata, string[], ObjectDefinition) AssociateProvider(string key)
             {
-                IDataProvider provider = groupContext.manager.GetActiveDataProviderByDataContainerId(groupContext.owner, groupContext.executionOptions, groupContext.sqlExecutionStep, sourceDataContainerId);
+                IDataProvider provider = groupContext.manager.GetActiveDataProviderByDataContainerId(groupContext.owner, groupContext.executionOptions, sourceDataContainerId);
 
                 bool available;
                 DatabaseMetadata databaseMetadata;
@@ -204,7 +204,7 @@ namespace Draritix.Data.Providers.DataCache
             /// The first row stands for the whole group. A group without a data container name
             /// cannot be keyed and is a system error.
             /// </summary>
-            internal ContainerRefreshKey<string, string, decimal?, decimal, decimal, decimal, string, decimal, DcUpdateStrategy> BuildContainerKey(IGrouping<string, ObsoleteTablePartition> group)
+            internal (string, string, decimal?, decimal, decimal, decimal, string, decimal, DcUpdateStrategy) BuildContainerKey(IGrouping<string, ObsoleteTablePartition> group)
             {
                 ObsoleteTablePartition first = group.First();
 
@@ -213,7 +213,7 @@ namespace Draritix.Data.Providers.DataCache
                     throw new DraritixSystemException(owner, executionOptions, "itgendci398", "Missing data container ID.");
                 }
 
-                return new ContainerRefreshKey<string, string, decimal?, decimal, decimal, decimal, string, decimal, DcUpdateStrategy>(first.DataContainerName, first.FullQualifiedTableName, first.LastIssuedVersion, first.TablePartitionId, first.DataContainerKey, first.PartitionId, first.PartitionName, first.TableEntityId, first.UpdateStrategy);
+                return (first.DataContainerName, first.FullQualifiedTableName, first.LastIssuedVersion, first.TablePartitionId, first.DataContainerKey, first.PartitionId, first.PartitionName, first.TableEntityId, first.UpdateStrategy);
             }
         }
 
@@ -329,12 +329,12 @@ namespace Draritix.Data.Providers.DataCache
             /// </summary>
             internal object ConvertPrimaryKey(FieldValueRecord record)
             {
-                return DataUtility.ConvertTo(oldDataContext.owner, oldDataContext.executionOptions, primaryKeyType, record.EntityName == objectEntitySearched ? record.KeyValue : record.ReferencedKeyValue, null, false);
+                return DataUtility.ConvertTo(oldDataContext.owner, oldDataContext.executionOptions, primaryKeyType, record.ObjectEntity == objectEntitySearched ? record.ObjectKey : record.SubobjectKey, null, false);
             }
 
             internal object ConvertPrimaryKeyCopy(FieldValueRecord record)
             {
-                return DataUtility.ConvertTo(oldDataContext.owner, oldDataContext.executionOptions, primaryKeyType, record.EntityName == objectEntitySearched ? record.KeyValue : record.ReferencedKeyValue, null, false);
+                return DataUtility.ConvertTo(oldDataContext.owner, oldDataContext.executionOptions, primaryKeyType, record.ObjectEntity == objectEntitySearched ? record.ObjectKey : record.SubobjectKey, null, false);
             }
 
             internal bool MatchesPrimaryKeyColumn(DatabaseColumn column)

@@ -49,53 +49,53 @@ public partial class DataCacheProvider
             bool                            needsUpgrade,
             bool?                           sqlEngineVersionChanged)
     {
-        owner.DraritixTrace(executionOptions, $"Check schema objects exist; allow auto-upgrade always: {AllowAutoUpgrade}, allow auto-upgrade once: {AutoUpgradeOnce}, needs initial creation: {needsInitialCreation}, needs upgrade: {needsUpgrade}, SQL engine version changed: {sqlEngineVersionChanged}.", "itgendci011");
+        DraritixTrace.WriteLine(owner, executionOptions, $"Check schema objects exist; allow auto-upgrade always: {AllowAutoUpgrade}, allow auto-upgrade once: {AutoUpgradeOnce}, needs initial creation: {needsInitialCreation}, needs upgrade: {needsUpgrade}, SQL engine version changed: {sqlEngineVersionChanged}.", "itgendci011");
 
         // This cheap check avoids the lock on the common path. AllowAutoUpgrade appears here only,
         // so it lets a call reach the stricter check but starts no upgrade by itself.
-        if (forceUpgradeAttribute || AllowAutoUpgrade || AutoUpgradeOnce || needsInitialCreation || needsUpgrade || sqlEngineVersionChanged == true) // Faster check.
+        if (UpgradeForceExecute || AllowAutoUpgrade || AutoUpgradeOnce || needsInitialCreation || needsUpgrade || sqlEngineVersionChanged == true) // Faster check.
         {
             // This second gate leaves out AllowAutoUpgrade. Once the schema is initialized and no
             // other flag is set, later calls return without taking the lock, even when
             // auto-upgrade is always allowed. That flag only lets a call past the fast check
             // above.
-            if (forceUpgradeAttribute || AutoUpgradeOnce  || !schemaInitialized || needsInitialCreation || needsUpgrade || sqlEngineVersionChanged == true)
+            if (UpgradeForceExecute || AutoUpgradeOnce  || !schemaInitialized || needsInitialCreation || needsUpgrade || sqlEngineVersionChanged == true)
             {
                 lock (upgradeLock)
                 {
                     // The same condition is checked again inside the lock because another thread
                     // may have finished the upgrade while this one waited. Without the recheck,
                     // that thread's work would run twice.
-                    if (forceUpgradeAttribute || AutoUpgradeOnce  || !schemaInitialized || needsInitialCreation || needsUpgrade || sqlEngineVersionChanged == true)
+                    if (UpgradeForceExecute || AutoUpgradeOnce  || !schemaInitialized || needsInitialCreation || needsUpgrade || sqlEngineVersionChanged == true)
                     {
-                        if (forceUpgradeAttribute)
+                        if (UpgradeForceExecute)
                         {
-                            owner.DraritixTrace(executionOptions, "Forced upgrade from provider attribute value.", "itgendci012");
+                            DraritixTrace.WriteLine(owner, executionOptions, "Forced upgrade from provider attribute value.", "itgendci012");
                         }
 
                         if (AutoUpgradeOnce)
                         {
-                            owner.DraritixTrace(executionOptions, "Forced one-time auto upgrade.", "itgendci013");
+                            DraritixTrace.WriteLine(owner, executionOptions, "Forced one-time auto upgrade.", "itgendci013");
                         }
 
                         if (!schemaInitialized)
                         {
-                            owner.DraritixTrace(executionOptions, "Ensure that the schema in the backing database is correctly configured. This requires additional DDL privileges on the database.", "itgendci014");
+                            DraritixTrace.WriteLine(owner, executionOptions, "Ensure that the schema in the backing database is correctly configured. This requires additional DDL privileges on the database.", "itgendci014");
                         }
 
                         if (needsInitialCreation)
                         {
-                            owner.DraritixTrace(executionOptions, "Initial creation of repository data model requested. Ensure that the schema in the backing database is correctly configured. This requires additional DDL privileges on the database.", "itgendci015");
+                            DraritixTrace.WriteLine(owner, executionOptions, "Initial creation of repository data model requested. Ensure that the schema in the backing database is correctly configured. This requires additional DDL privileges on the database.", "itgendci015");
                         }
 
                         if (needsUpgrade)
                         {
-                            owner.DraritixTrace(executionOptions, "Upgrade of repository data model requested. Ensure that the schema in the backing database is correctly configured. This requires additional DDL privileges on the database.", "itgendci016");
+                            DraritixTrace.WriteLine(owner, executionOptions, "Upgrade of repository data model requested. Ensure that the schema in the backing database is correctly configured. This requires additional DDL privileges on the database.", "itgendci016");
                         }
 
                         if (sqlEngineVersionChanged == true)
                         {
-                            owner.DraritixTrace(executionOptions, "Version of SQL engine has changed. Ensure that the schema in the backing database is correctly configured. This requires additional DDL privileges on the database.", "itgendci017");
+                            DraritixTrace.WriteLine(owner, executionOptions, "Version of SQL engine has changed. Ensure that the schema in the backing database is correctly configured. This requires additional DDL privileges on the database.", "itgendci017");
                         }
 
                         // Consistency checks are passed to the steps only during initial creation.
@@ -104,11 +104,11 @@ public partial class DataCacheProvider
 
                         if (needsInitialCreation)
                         {
-                            owner.DraritixTrace(executionOptions, "Create initial repository version.", "itgendci018");
+                            DraritixTrace.WriteLine(owner, executionOptions, "Create initial repository version.", "itgendci018");
                             // V1 runs here and the version is set to 1, so the loop below starts
                             // at V2. The case for version 1 is reached only when the starting
                             // version is 0, for example a forced version of 0.
-                            EnsureDataModelV1(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                            EnsureDataModelV1(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
                             DataModelVersionInstalled = 1;
                         }
 
@@ -136,7 +136,7 @@ public partial class DataCacheProvider
 
                         if (forcedModelVersion != null)
                         {
-                            owner.DraritixTrace(executionOptions, $"Ignore current repository version model {DataModelVersionInstalled} and use the forced version {forcedModelVersion:N0} to determine what patches to run.", "itgendci019");
+                            DraritixTrace.WriteLine(owner, executionOptions, $"Ignore current repository version model {DataModelVersionInstalled} and use the forced version {forcedModelVersion:N0} to determine what patches to run.", "itgendci019");
                             // The forced value replaces the installed version for the rest of this
                             // call, so it decides which steps run. For example, with 26 stored and
                             // 20 forced, the loop reruns V21 through V26. A forced value above 26
@@ -156,15 +156,15 @@ public partial class DataCacheProvider
                                                 StringifyFormat.FormatSafe(
                                                     Helpers.Translations.GetTranslationOfKey
                                                         (owner, executionOptions, "fenladex_sql_dch109_user_message_par8"),
-                                                    DataModelVersionInstalled, 26, needsInitialCreation, needsUpgrade, sqlEngineVersionChanged, AllowAutoUpgrade, AutoUpgradeOnce, forceUpgradeAttribute), null));
+                                                    DataModelVersionInstalled, 26, needsInitialCreation, needsUpgrade, sqlEngineVersionChanged, AllowAutoUpgrade, AutoUpgradeOnce, UpgradeForceExecute), null));
 
                             // This keeps the views and settings block below running even when no
                             // trigger flag was set, for example when only the stored version was
                             // behind.
                             upgradeRequired = true;
                             
-                            owner.DraritixTrace
-                                (executionOptions, $"Current repository data model version {DataModelVersionInstalled:N0} must be upgraded to version {26:N0}."
+                            DraritixTrace.WriteLine
+                                (owner, executionOptions, $"Current repository data model version {DataModelVersionInstalled:N0} must be upgraded to version {26:N0}."
                                 , "itgendci020");
 
                             // The starting version is copied so that updates to
@@ -179,21 +179,21 @@ public partial class DataCacheProvider
                             {
                                 var toVersion = i + 1;
 
-                                owner.DraritixTrace(executionOptions, $"Run upgrade to version {toVersion:N0}.", "itgendci021");
+                                DraritixTrace.WriteLine(owner, executionOptions, $"Run upgrade to version {toVersion:N0}.", "itgendci021");
 
                                 switch (toVersion)
                                 {
                                     case 1:
                                         // Could be used as minimal installation. Just add version check.
-                                        EnsureDataModelV1(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV1(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 2:
-                                        EnsureDataModelV2(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV2(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 3:
-                                        EnsureDataModelV3(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV3(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 4:
@@ -237,15 +237,15 @@ public partial class DataCacheProvider
 
                                         break;
                                     case 14:
-                                        EnsureDataModelV14(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV14(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 15:
-                                        EnsureDataModelV15(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV15(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 16:
-                                        EnsureDataModelV16(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV16(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 17:
@@ -253,39 +253,39 @@ public partial class DataCacheProvider
 
                                         break;
                                     case 18:
-                                        EnsureDataModelV18(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV18(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 19:
-                                        EnsureDataModelV19(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV19(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 20:
-                                        EnsureDataModelV20(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV20(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 21:
-                                        EnsureDataModelV21(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV21(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 22:
-                                        EnsureDataModelV22(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV22(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 23:
-                                        EnsureDataModelV23(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV23(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 24:
-                                        EnsureDataModelV24(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV24(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 25:
-                                        EnsureDataModelV25(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV25(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     case 26:
-                                        EnsureDataModelV26(owner, executionOptions, sqlExecutionStep, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction);
+                                        EnsureDataModelV26(owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, mustUseTransaction, sqlExecutionStep);
 
                                         break;
                                     // This is reached only when toVersion falls outside 1..26,
@@ -354,13 +354,13 @@ public partial class DataCacheProvider
                             // flag is set.
                             upgradeRequired = false;
 
-                            owner.DraritixTrace(executionOptions, $"Data model version is already at correct version {DataModelVersionInstalled:N0}.", "itgendci022");
+                            DraritixTrace.WriteLine(owner, executionOptions, $"Data model version is already at correct version {DataModelVersionInstalled:N0}.", "itgendci022");
                         }
 
                         // Views, facts DDL and final settings are applied whenever any trigger
                         // flag is set, not only after a real version change. A forced or one-time
                         // run on an up-to-date model still reinstalls them.
-                        if (upgradeRequired || forceUpgradeAttribute || AutoUpgradeOnce || needsInitialCreation || needsUpgrade || sqlEngineVersionChanged  == true)
+                        if (upgradeRequired || UpgradeForceExecute || AutoUpgradeOnce || needsInitialCreation || needsUpgrade || sqlEngineVersionChanged  == true)
                         {
                             // Views and facts DDL target only the final model. They are skipped
                             // when a forced version above 26 left the model at another value.
@@ -385,7 +385,7 @@ public partial class DataCacheProvider
                                 .GetConnectionAttributes
                                 (owner, executionOptions, Name, DataContainerId, upgradeSpecials, "Upgrade specials");
 
-                            owner.DraritixTrace(executionOptions, $"Execute {cas.Count:N0} specials.", "itgendci023", count: cas.Count);
+                            DraritixTrace.WriteLine(owner, executionOptions, $"Execute {cas.Count:N0} specials.", "itgendci023", count: cas.Count);
 
                             foreach (var ca in cas)
                             {
@@ -458,7 +458,7 @@ public partial class DataCacheProvider
 
                             // The statistic counts one settings change for each one-time upgrade
                             // that has been cleared.
-                            StatisticsStopCountIncrement(owner, executionOptions, sqlExecutionStep, "count-metadata-settings-change", 1);
+                            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-settings-change", 1);
                             
                             AutoUpgradeOnce = false;
                         }

@@ -25,7 +25,7 @@ namespace Draritix.Data.Providers.DataCache
     /// <param name="tableNames">Table names to retrieve.</param>
     /// <param name="readyVersionMinimumFreshnessAgeMs">Upon refresh of obsolete versions: allow overlap with the current version (refresh calls) of at least this many ms, e.g. to prevent overlapping requests.</param>
     /// <returns>Collection of obsolete table partition versions.</returns>
-    private ObsoleteTablePartitionVersion[] GetObsoleteTablePartitionVersions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool includeObsoleteOnly, string[] partitionCodes, string[] dataContainerAliases, string[] tableNames, long? readyVersionMinimumFreshnessAgeMs)
+    private BusinessData.ObsoleteTablePartition[] GetObsoleteTablePartitionVersions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool includeObsoleteOnly, string[] partitionCodes, string[] dataContainerAliases, string[] tableNames, long? readyVersionMinimumFreshnessAgeMs)
     {
       // These strings are built before the try so the catch block can attach them even when
       // tracing or provider lookup fails.
@@ -255,7 +255,7 @@ by     dcr.name
           throw new DraritixSystemException(owner, executionOptions, "itgendch242",
             $"Result status for action 'Refresh.GetObsoleteTablePartitionVersions' must be successful, but it was '{result.Item1}'.");
 
-        return result.Item2.MapTo<ObsoleteTablePartitionVersion>(owner, executionOptions, sqlExecutionStep, null, null)
+        return result.Item2.MapTo<BusinessData.ObsoleteTablePartition>(owner, executionOptions, sqlExecutionStep, null, null)
           .Select(row =>
             row)
           .ToArray();

@@ -81,7 +81,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "action",
-        "char"
+        "char", null
       )
     );
 
@@ -93,7 +93,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "appl_client_id",
-        "string"
+        "string", null
       )
     );
 
@@ -105,7 +105,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "appl_partition_c",
-        "string"
+        "string", null
       )
     );
 
@@ -117,7 +117,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "data_container_id",
-        "string"
+        "string", null
       )
     );
 
@@ -129,7 +129,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "date_downloaded",
-        "datetime"
+        "datetime", null
       )
     );
 
@@ -141,7 +141,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "date_occurred",
-        "datetime"
+        "datetime", null
       )
     );
 
@@ -153,7 +153,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "date_received",
-        "datetime"
+        "datetime", null
       )
     );
 
@@ -165,7 +165,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "description",
-        "string"
+        "string", null
       )
     );
 
@@ -177,7 +177,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "forwarded_flag",
-        "char"
+        "char", null
       )
     );
 
@@ -189,7 +189,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "draretro",
-        "string"
+        "string", null
       )
     );
 
@@ -201,7 +201,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "ip_address_external_sender",
-        "string"
+        "string", null
       )
     );
 
@@ -213,7 +213,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "iuid",
-        "string"
+        "string", null
       )
     );
 
@@ -225,7 +225,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "license_contract_code",
-        "string"
+        "string", null
       )
     );
 
@@ -237,7 +237,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "message_key",
-        "string"
+        "string", null
       )
     );
 
@@ -249,7 +249,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "object_entity",
-        "string"
+        "string", null
       )
     );
 
@@ -261,7 +261,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "object_key",
-        "string"
+        "string", null
       )
     );
 
@@ -273,7 +273,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "object_url",
-        "string"
+        "string", null
       )
     );
 
@@ -285,7 +285,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "provider_name",
-        "string"
+        "string", null
       )
     );
 
@@ -297,7 +297,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "receiving_url",
-        "string"
+        "string", null
       )
     );
 
@@ -309,7 +309,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "session_id",
-        "string"
+        "string", null
       )
     );
 
@@ -321,7 +321,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "subobject_entity",
-        "string"
+        "string", null
       )
     );
 
@@ -333,7 +333,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "subobject_key",
-        "string"
+        "string", null
       )
     );
 
@@ -345,7 +345,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "text_payload",
-        "string"
+        "string", null
       )
     );
 
@@ -357,7 +357,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "type",
-        "string"
+        "string", null
       )
     );
 
@@ -369,7 +369,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "verb",
-        "string"
+        "string", null
       )
     );
 
@@ -381,7 +381,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "cs_ref_key",
-        "decimal"
+        "decimal", null
       )
     );
 
@@ -393,7 +393,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "cs_message_key",
-        "string"
+        "string", null
       )
     );
 
@@ -405,7 +405,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "date_occurred_server_local",
-        "datetime"
+        "datetime", null
       )
     );
 
@@ -417,7 +417,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "table_full_qualified_name",
-        "string"
+        "string", null
       )
     );
 
@@ -429,7 +429,7 @@ public partial class DataCacheProvider
         executionOptions,
         position++,
         "date_forwarded",
-        "datetime"
+        "datetime", null
       )
     );
 
@@ -748,7 +748,6 @@ public partial class DataCacheProvider
         = Manager.GetActiveDataProviderByDataContainerId(
           owner,
           executionOptions,
-          sqlExecutionStep,
           dataContainerId
         );
 
@@ -1361,7 +1360,7 @@ public partial class DataCacheProvider
               bulkInsertBatchSize
             );
 
-        IncrementCounter(
+        IncreaseStatistic(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -1446,7 +1445,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "action",
-        "char"
+        "char", null
       )
     );
 
@@ -1458,7 +1457,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "appl_client_id",
-        "string"
+        "string", null
       )
     );
 
@@ -1470,7 +1469,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "appl_partition_c",
-        "string"
+        "string", null
       )
     );
 
@@ -1482,7 +1481,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "data_container_id",
-        "string"
+        "string", null
       )
     );
 
@@ -1494,7 +1493,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "date_downloaded",
-        "datetime"
+        "datetime", null
       )
     );
 
@@ -1506,7 +1505,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "date_occurred",
-        "datetime"
+        "datetime", null
       )
     );
 
@@ -1518,7 +1517,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "date_received",
-        "datetime"
+        "datetime", null
       )
     );
 
@@ -1530,7 +1529,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "description",
-        "string"
+        "string", null
       )
     );
 
@@ -1542,7 +1541,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "forwarded_flag",
-        "char"
+        "char", null
       )
     );
 
@@ -1554,7 +1553,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "draretro",
-        "string"
+        "string", null
       )
     );
 
@@ -1566,7 +1565,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "ip_address_external_sender",
-        "string"
+        "string", null
       )
     );
 
@@ -1578,7 +1577,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "iuid",
-        "string"
+        "string", null
       )
     );
 
@@ -1590,7 +1589,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "license_contract_code",
-        "string"
+        "string", null
       )
     );
 
@@ -1602,7 +1601,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "message_key",
-        "string"
+        "string", null
       )
     );
 
@@ -1614,7 +1613,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "object_entity",
-        "string"
+        "string", null
       )
     );
 
@@ -1626,7 +1625,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "object_key",
-        "string"
+        "string", null
       )
     );
 
@@ -1638,7 +1637,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "object_url",
-        "string"
+        "string", null
       )
     );
 
@@ -1650,7 +1649,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "provider_name",
-        "string"
+        "string", null
       )
     );
 
@@ -1662,7 +1661,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "receiving_url",
-        "string"
+        "string", null
       )
     );
 
@@ -1674,7 +1673,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "session_id",
-        "string"
+        "string", null
       )
     );
 
@@ -1686,7 +1685,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "subobject_entity",
-        "string"
+        "string", null
       )
     );
 
@@ -1698,7 +1697,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "subobject_key",
-        "string"
+        "string", null
       )
     );
 
@@ -1710,7 +1709,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "text_payload",
-        "string"
+        "string", null
       )
     );
 
@@ -1722,7 +1721,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "type",
-        "string"
+        "string", null
       )
     );
 
@@ -1734,7 +1733,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "verb",
-        "string"
+        "string", null
       )
     );
 
@@ -1746,7 +1745,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "cs_ref_key",
-        "decimal"
+        "decimal", null
       )
     );
 
@@ -1758,7 +1757,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "cs_message_key",
-        "string"
+        "string", null
       )
     );
 
@@ -1770,7 +1769,7 @@ public partial class DataCacheProvider
         executionOptions,
         position3++,
         "date_occurred_server_local",
-        "datetime"
+        "datetime", null
       )
     );
 
@@ -2137,7 +2136,7 @@ public partial class DataCacheProvider
             bulkInsertBatchSize
           );
 
-      IncrementCounter(
+      IncreaseStatistic(
         owner,
         executionOptions,
         sqlExecutionStep,

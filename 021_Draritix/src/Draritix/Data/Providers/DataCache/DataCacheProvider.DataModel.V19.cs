@@ -34,7 +34,7 @@ namespace Draritix.Data.Providers.DataCache
       GetTablePartitionVersionsTableName();
       GetEventLogTableName();
 
-      List<UpgradeInstruction> upgradeInstructions;
+      List<RepositoryAction> upgradeInstructions;
 
       // Dispatch is on the provider's Name string. A provider whose name is not listed is
       // rejected, whatever class it derives from.
@@ -44,9 +44,9 @@ namespace Draritix.Data.Providers.DataCache
           // PostgreSQL refuses to change the type of a column that a view depends on, so the
           // repository views are dropped before the alter statement. The order in this list is the
           // execution order.
-          upgradeInstructions = new List<UpgradeInstruction>
+          upgradeInstructions = new List<RepositoryAction>
                                 {
-                                  new UpgradeInstruction(
+                                  new RepositoryAction(
                                     "droprepositoryviews"
                                     , true
                                     , null
@@ -55,7 +55,7 @@ namespace Draritix.Data.Providers.DataCache
                                     , null
                                     , null
                                     , null)
-                                  , new UpgradeInstruction(
+                                  , new RepositoryAction(
                                     "sqlstatement"
                                     , false
                                     , "alter table " + incomingMessagesTableName + " alter column table_full_qualified_name type varchar(240)"
@@ -68,9 +68,9 @@ namespace Draritix.Data.Providers.DataCache
             ;
           break;
         case "SqlServer":
-          upgradeInstructions = new List<UpgradeInstruction>
+          upgradeInstructions = new List<RepositoryAction>
                                 {
-                                  new UpgradeInstruction(
+                                  new RepositoryAction(
                                     "sqlstatement"
                                     , false
                                     , "alter table " + incomingMessagesTableName + " alter column table_full_qualified_name varchar(240)"
@@ -85,9 +85,9 @@ namespace Draritix.Data.Providers.DataCache
         case "Oracle":
         // Both Oracle provider names receive the same statement.
         case "OracleManaged":
-          upgradeInstructions = new List<UpgradeInstruction>
+          upgradeInstructions = new List<RepositoryAction>
                                 {
-                                  new UpgradeInstruction(
+                                  new RepositoryAction(
                                     "sqlstatement"
                                     , false
                                     , "alter table " + incomingMessagesTableName + " modify table_full_qualified_name varchar2(240)"
@@ -102,9 +102,9 @@ namespace Draritix.Data.Providers.DataCache
         // MySQL MODIFY replaces the whole column definition, so attributes not written in this
         // text are not carried over to the widened column.
         case "MySql":
-          upgradeInstructions = new List<UpgradeInstruction>
+          upgradeInstructions = new List<RepositoryAction>
                                 {
-                                  new UpgradeInstruction(
+                                  new RepositoryAction(
                                     "sqlstatement"
                                     , false
                                     , "alter table " + incomingMessagesTableName + " modify table_full_qualified_name varchar(240)"
@@ -136,7 +136,7 @@ namespace Draritix.Data.Providers.DataCache
           , "update " + incomingMessagesTableName + " set date_forwarded = {{now}} where date_forwarded is null and forwarded_flag = 'Y'");
 
       upgradeInstructions.Add(
-        new UpgradeInstruction(
+        new RepositoryAction(
           "sqlstatement"
           , false
           , bugFixUpdateDateForwardedNow
@@ -159,7 +159,7 @@ namespace Draritix.Data.Providers.DataCache
           , "update " + incomingMessagesTableName + " set forwarded_flag = 'Y', date_forwarded = {{now}} where forwarded_flag = 'N' and table_full_qualified_name is null");
 
       upgradeInstructions.Add(
-        new UpgradeInstruction(
+        new RepositoryAction(
           "sqlstatement"
           , false
           , bugFixUpdateOrphanedMessages
@@ -174,7 +174,7 @@ namespace Draritix.Data.Providers.DataCache
       // read before any instruction of this upgrade has run, including the alter and both data
       // fixes.
       upgradeInstructions.Add(
-        new UpgradeInstruction("purgeorphanedfacts", false, null, null, null, null, GetCurrentVersionNumber(owner, executionOptions, sqlExecutionStep), null)
+        new RepositoryAction("purgeorphanedfacts", false, null, null, null, null, GetCurrentVersionNumber(owner, executionOptions, sqlExecutionStep), null)
       );
 
       // Instructions run one at a time in list order: the column change, then the two data fixes,
@@ -229,7 +229,7 @@ namespace Draritix.Data.Providers.DataCache
       // Every column added to the event log in V19 is passed true. Identifiers are decimal with
       // precision 15 and scale 0, and labels are strings of 240 characters, the same width
       // table_full_qualified_name gets in the upgrade.
-      DefineColumn(
+      EnsureColumnExists(
         owner
         , executionOptions
         , sqlExecutionStep
@@ -245,7 +245,7 @@ namespace Draritix.Data.Providers.DataCache
         , null
         , bn);
 
-      DefineColumn(
+      EnsureColumnExists(
         owner
         , executionOptions
         , sqlExecutionStep
@@ -261,7 +261,7 @@ namespace Draritix.Data.Providers.DataCache
         , null
         , bn);
 
-      DefineColumn(
+      EnsureColumnExists(
         owner
         , executionOptions
         , sqlExecutionStep
@@ -277,7 +277,7 @@ namespace Draritix.Data.Providers.DataCache
         , null
         , bn);
 
-      DefineColumn(
+      EnsureColumnExists(
         owner
         , executionOptions
         , sqlExecutionStep
@@ -293,7 +293,7 @@ namespace Draritix.Data.Providers.DataCache
         , null
         , bn);
 
-      DefineColumn(
+      EnsureColumnExists(
         owner
         , executionOptions
         , sqlExecutionStep
@@ -309,7 +309,7 @@ namespace Draritix.Data.Providers.DataCache
         , null
         , bn);
 
-      DefineColumn(
+      EnsureColumnExists(
         owner
         , executionOptions
         , sqlExecutionStep
@@ -325,7 +325,7 @@ namespace Draritix.Data.Providers.DataCache
         , null
         , bn);
 
-      DefineColumn(
+      EnsureColumnExists(
         owner
         , executionOptions
         , sqlExecutionStep
@@ -467,7 +467,7 @@ namespace Draritix.Data.Providers.DataCache
       // Passed false where the event log columns added in V19 pass true. It gets 'S' in the
       // position where other columns carry '-' or 'C'. The quotes are part of the SQL text and
       // must stay.
-      DefineColumn(
+      EnsureColumnExists(
         owner
         , executionOptions
         , sqlExecutionStep
@@ -791,15 +791,15 @@ namespace Draritix.Data.Providers.DataCache
     {
       var tableSpecification = GetDcIncomingMessagesBaseTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "message_key", "string", 240, null, null, true, null, null, "V002", null, "A unique ID of the message as presented by the sender.");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "subobject_entity", "string", 240, null, null, true, null, null, "V002", null, "Sub-object, such as line with header.");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "subobject_key", "string", 240, null, null, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "date_occurred", "datetime", null, null, null, true, null, null, "V002", null, "Occurrence at the originating server (UTC).");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "text_payload", "string", 1000000000, null, null, true, null, null, "V002", null, "JSON payload.");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "message_key", "string", 240, null, null, true, null, null, "V002", null, "A unique ID of the message as presented by the sender.");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "subobject_entity", "string", 240, null, null, true, null, null, "V002", null, "Sub-object, such as line with header.");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "subobject_key", "string", 240, null, null, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "date_occurred", "datetime", null, null, null, true, null, null, "V002", null, "Occurrence at the originating server (UTC).");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "text_payload", "string", 1000000000, null, null, true, null, null, "V002", null, "JSON payload.");
       // Unlike the columns above, cs_ref_key and cs_message_key are passed false with -1 and '-'.
       // The number is bare while the string keeps its SQL quotes.
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "cs_ref_key", "decimal", null, 15, 0, false, null, "-1", "V002", null, "Customer Service ID.");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "cs_message_key", "string", 240, null, null, false, null, "'-'", "V002", null, "Customer Service Message Key.");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "cs_ref_key", "decimal", null, 15, 0, false, null, "-1", "V002", null, "Customer Service ID.");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "cs_message_key", "string", 240, null, null, false, null, "'-'", "V002", null, "Customer Service Message Key.");
 
       tableSpecification.Indexes.Add(
         new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ime_n1", false, new[] { "cs_ref_key" }));
@@ -832,28 +832,28 @@ namespace Draritix.Data.Providers.DataCache
     {
       var tableSpecification = DefineTable(owner, executionOptions, sqlExecutionStep, GetTablePartitionsTableName(), "tpt", null, null);
 
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "ptn_id", "decimal", null, 15, 0, false, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "tbe_id", "decimal", null, 15, 0, false, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "ptn_id", "decimal", null, 15, 0, false, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "tbe_id", "decimal", null, 15, 0, false, null, null, "V002");
       // Passed false with 'C', the same pair seeding_approach_used gets on the versions table.
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_approach", "char", 1, null, null, false, null, "'C'", "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_1", "string", 2000, null, null, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_2", "string", 2000, null, null, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_3", "string", 2000, null, null, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_4", "string", 2000, null, null, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_5", "string", 2000, null, null, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "ready_version_last", "decimal", null, 15, 0, true, null, null, "V002", null, "Obsolete column to contain the last version being active.");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "count_rows_min", "decimal", null, 15, 0, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "count_rows_max", "decimal", null, 15, 0, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "count_rows_first", "decimal", null, 15, 0, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "count_rows_last", "decimal", null, 15, 0, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "estimated_size_chars_min", "decimal", null, 15, 0, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "estimated_size_chars_max", "decimal", null, 15, 0, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "estimated_size_chars_first", "decimal", null, 15, 0, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "estimated_size_chars_last", "decimal", null, 15, 0, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_time_sec_min", "decimal", null, 15, 0, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_time_sec_max", "decimal", null, 15, 0, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_time_sec_first", "decimal", null, 15, 0, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_time_sec_last", "decimal", null, 15, 0, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_approach", "char", 1, null, null, false, null, "'C'", "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_1", "string", 2000, null, null, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_2", "string", 2000, null, null, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_3", "string", 2000, null, null, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_4", "string", 2000, null, null, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_5", "string", 2000, null, null, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "ready_version_last", "decimal", null, 15, 0, true, null, null, "V002", null, "Obsolete column to contain the last version being active.");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "count_rows_min", "decimal", null, 15, 0, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "count_rows_max", "decimal", null, 15, 0, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "count_rows_first", "decimal", null, 15, 0, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "count_rows_last", "decimal", null, 15, 0, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "estimated_size_chars_min", "decimal", null, 15, 0, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "estimated_size_chars_max", "decimal", null, 15, 0, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "estimated_size_chars_first", "decimal", null, 15, 0, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "estimated_size_chars_last", "decimal", null, 15, 0, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_time_sec_min", "decimal", null, 15, 0, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_time_sec_max", "decimal", null, 15, 0, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_time_sec_first", "decimal", null, 15, 0, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_time_sec_last", "decimal", null, 15, 0, true, null, null, "V002");
 
       DefineStandardColumns(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "V002");
 
@@ -869,12 +869,12 @@ namespace Draritix.Data.Providers.DataCache
     {
       var tableSpecification = GetDcTablePartitionVersionsBaseTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_approach_used", "char", 1, null, null, false, null, "'C'", "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_used_1", "string", 2000, null, null, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_used_2", "string", 2000, null, null, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_used_3", "string", 2000, null, null, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_used_4", "string", 2000, null, null, true, null, null, "V002");
-      DefineColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_used_5", "string", 2000, null, null, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_approach_used", "char", 1, null, null, false, null, "'C'", "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_used_1", "string", 2000, null, null, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_used_2", "string", 2000, null, null, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_used_3", "string", 2000, null, null, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_used_4", "string", 2000, null, null, true, null, null, "V002");
+      EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_used_5", "string", 2000, null, null, true, null, null, "V002");
 
       // Non-unique, unlike tpt_uk_1 on the table partitions table, so many versions can exist for
       // the same partition and table.

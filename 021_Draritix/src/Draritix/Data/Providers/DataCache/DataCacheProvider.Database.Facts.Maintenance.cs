@@ -394,7 +394,7 @@ public partial class DataCacheProvider
 
           var rowsAffected = result.Item2;
 
-          IncrementSqlStatistic(owner, executionOptions, sqlExecutionStep, "count-facts-delete-batch", 1L);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-facts-delete-batch", 1L);
 
           // Read while the lock is still held, so Item3 also includes the provider lookup and the
           // statistic update, not only the delete.

@@ -110,7 +110,7 @@ public partial class DataCacheProvider
             owner,
             executionOptions,
             dcrIdDatabaseColumn,
-            CompareOperator.EqualTo,
+            CompareOperator.Equals,
             dcDataContainer.Id
           );
 
@@ -119,7 +119,7 @@ public partial class DataCacheProvider
             owner,
             executionOptions,
             callSafeNameDatabaseColumn,
-            CompareOperator.EqualTo,
+            CompareOperator.Equals,
             tableName
           );
 
@@ -137,7 +137,7 @@ public partial class DataCacheProvider
                                               false
                                              );
 
-          LogRowCountClickedMetadataMaintain(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-select", 1);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-select", 1);
 
           if (!resultStatus.IsSuccessState())
           {
@@ -155,17 +155,17 @@ public partial class DataCacheProvider
             {
               // The read lock is held only while every cached table code is copied into an array,
               // so the code generator works on a fixed list.
-              nhb.EnterReadLock();
+              cacheLock.EnterReadLock();
 
               string[] cacheCodes;
               try
               {
-                cacheCodes = nha.SelectMany(kvp => kvp.Value.Tables.Select(kvpInner => kvpInner.Value.TableCode))
+                cacheCodes = this.dataContainers.SelectMany(kvp => kvp.Value.Tables.Select(kvpInner => kvpInner.Value.TableCode))
                                 .ToArray();
               }
               finally
               {
-                nhb.ExitReadLock();
+                cacheLock.ExitReadLock();
               }
 
               // The codes of all cached tables across all containers are passed in together with
@@ -257,7 +257,7 @@ public partial class DataCacheProvider
 
               // This loop re-checks candidates only against names already held in memory. The set
               // is built once, so candidates generated inside the loop are not added to it.
-              var allOverallViewNames = nha.SelectMany(kvp => kvp.Value.Tables.Select(kvpInner => kvpInner.Value.LogicalViewOverallViewName)).ToHashSet();
+              var allOverallViewNames = this.dataContainers.SelectMany(kvp => kvp.Value.Tables.Select(kvpInner => kvpInner.Value.LogicalViewOverallViewName)).ToHashSet();
 
               // The first candidate has no counter suffix, and later ones end in 2, 3, 4 and so
               // on. For example, if "v_orders" is taken, "v_orders2" is tried next. The loop ends
@@ -308,7 +308,7 @@ public partial class DataCacheProvider
 
               // After the insert, the row is fetched again with the same filter. The DcTable is
               // then mapped from what the backing store holds, not from the values built here.
-              LogRowCountClickedMetadataMaintain(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-insert", 1);
+              IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-insert", 1);
 
               (resultStatus, resultSet, _) =
                 backingProvider.Fetch(owner, executionOptions, sqlExecutionStep, tableFieldCollection, queryObject, null, true, false,
@@ -322,7 +322,7 @@ public partial class DataCacheProvider
                                                    $"Invalid result status '{resultStatus}'.");
               }
 
-              LogRowCountClickedMetadataMaintain(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-select", 1);
+              IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-tables-select", 1);
             }
             else
             {

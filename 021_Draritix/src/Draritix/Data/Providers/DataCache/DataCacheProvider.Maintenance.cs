@@ -135,9 +135,9 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // The in-memory lookup can miss a row the store already holds, so the store is queried
         // before anything is inserted.
-        var (actionResult, tableStructuresDefinitionPartitionVersions, _) = nfg.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null);
+        var (actionResult, tableStructuresDefinitionPartitionVersions, _) = BackingDatabaseProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null);
 
-        Count(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-select", 1);
+        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-select", 1);
 
         if (!actionResult.IsSuccessState())
         {
@@ -168,24 +168,24 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           parameterList.Add(owner, executionOptions, activeFlagField.Name, "char", 'N');
           parameterList.Add(owner, executionOptions, refreshOriginField.Name, "char", refreshOrigin);
 
-          LogStatement(owner, executionOptions, sqlExecutionStep, nfg, fields, parameterList, "itgendch774");
+          LogStatement(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, fields, parameterList, "itgendch774");
 
           // ReSharper disable once PossibleMultipleEnumeration
-          LogValues(owner, executionOptions, sqlExecutionStep, nfg, fields, parameterList, persistent: false);
+          LogValues(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, fields, parameterList, persistent: false);
 
-          var (actionResultForInsert, _, _) = nfg.InsertReturnAffectedCount(owner, executionOptions, sqlExecutionStep, fields, parameterList);
+          var (actionResultForInsert, _, _) = BackingDatabaseProvider.InsertReturnAffectedCount(owner, executionOptions, sqlExecutionStep, fields, parameterList);
 
           if (!actionResultForInsert.IsSuccessState())
           {
             throw new DraritixSystemException(owner, executionOptions, "itgendch013", $"Invalid result status '{actionResultForInsert}'.");
           }
 
-          Count(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-insert", 1);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-insert", 1);
 
           // Retrieve the inserted.
-          var (actionResultRetrieve, tableStructuresDefinitionPartitionsAfterInsert, _) = nfg.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null);
+          var (actionResultRetrieve, tableStructuresDefinitionPartitionsAfterInsert, _) = BackingDatabaseProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null);
 
-          Count(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-select", 1);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-select", 1);
 
           if (!actionResultRetrieve.IsSuccessState())
           {
@@ -350,7 +350,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
           var (actionResult, tableStructuresDefinitionPartitions, _) = dataCacheProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null);
 
-          Count(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-select", 1);
+          IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-select", 1);
 
           if (!actionResult.IsSuccessState())
           {
@@ -411,12 +411,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               throw new DraritixSystemException(owner, executionOptions, "itgendch127", $"Invalid result status '{actionResultForInsert}'.");
             }
 
-            Count(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-insert", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-insert", 1);
 
             // Retrieve the inserted.
             var (actionResultRetrieve, tableStructuresDefinitionPartitionsAfterInsert, _) = dataCacheProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null);
 
-            Count(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-select", 1);
+            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-select", 1);
 
             if (!actionResultRetrieve.IsSuccessState())
             {

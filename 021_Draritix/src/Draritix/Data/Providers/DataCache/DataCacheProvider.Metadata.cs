@@ -241,7 +241,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                     // telemetry counter grows by one per delete call,
                                                     // not per row.
                                                     partitionVersionsDeletedCount = ansiSqlProvider.Delete(owner, executionOptions, sqlExecutionStep, efc, qobj).Item2;
-                                                    AddTelemetry(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-drop-partition", 1);
+                                                    IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-drop-partition", 1);
                                                 }
 
                                                 // Table partitions table partitions.
@@ -282,7 +282,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                     // any row count is accepted, and telemetry counts
                                                     // the call.
                                                     partitionTablePartitionsDeletedCount = ansiSqlProvider.Delete(owner, executionOptions, sqlExecutionStep, efc, qobj).Item2;
-                                                    AddTelemetry(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-drop-partition", 1);
+                                                    IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-drop-partition", 1);
                                                 }
 
                                                 // Partitions.
@@ -337,7 +337,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                         );
                                                     }
 
-                                                    AddTelemetry(owner, executionOptions, sqlExecutionStep, "count-metadata-partitions-drop-partition", 1);
+                                                    IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-partitions-drop-partition", 1);
 
                                                     // The cached entry is removed only after the
                                                     // repository delete returned exactly one row. A
@@ -705,7 +705,7 @@ namespace Draritix.Data.Providers.DataCache {
                                             // log but not returned.
                                             partitionTablePartitionVersionsDeletedCount = ansiSqlProvider.Delete(owner, executionOptions, sqlExecutionStep, efc, qobj).Item2;
 
-                                            AddTelemetry(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-drop-table-partition", 1);
+                                            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-drop-table-partition", 1);
                                         }
 
                                         // Table partitions table partitions
@@ -780,7 +780,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                 );
                                             }
 
-                                            AddTelemetry(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-drop-table-partition", 1);
+                                            IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-drop-table-partition", 1);
 
                                             // The table partition is removed from the cache only
                                             // once the repository check has passed.

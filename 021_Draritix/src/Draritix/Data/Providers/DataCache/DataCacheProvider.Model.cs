@@ -280,7 +280,7 @@ public partial class DataCacheProvider
 
         // All four columns take the same arguments apart from the name, with no default value and
         // the version 12 code, so a new date column should follow the same pattern.
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -296,7 +296,7 @@ public partial class DataCacheProvider
             DataModelCodeV12,
             null, null, null);
 
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -312,7 +312,7 @@ public partial class DataCacheProvider
             DataModelCodeV12,
             null, null, null);
 
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -328,7 +328,7 @@ public partial class DataCacheProvider
             DataModelCodeV12,
             null, null, null);
 
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -634,7 +634,7 @@ public partial class DataCacheProvider
         // The defaults are whole seconds: 72000 s is 20 h, 28800 s is 8 h and 1296000 s is 15
         // days. BuildRetentionTable and BuildForwardImeRetentionTable pass the same three
         // defaults, so keep them matched when one changes.
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -652,7 +652,7 @@ public partial class DataCacheProvider
             null, null, null);
 
         // 28800 s is 8 hours.
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -670,7 +670,7 @@ public partial class DataCacheProvider
             null, null, null);
 
         // 1296000 s is 15 days, that is 15 × 86400.
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -707,7 +707,7 @@ public partial class DataCacheProvider
 
         // Passed as "decimal" with 15 and 0, so values are whole numbers of seconds. The default
         // 72000 equals 20 hours.
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -724,7 +724,7 @@ public partial class DataCacheProvider
             DataModelCodeV13,
             null, null, null);
 
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -741,7 +741,7 @@ public partial class DataCacheProvider
             DataModelCodeV13,
             null, null, null);
 
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -773,7 +773,7 @@ public partial class DataCacheProvider
         // These columns pass false in the position after 0, where BuildRetentionTable and
         // BuildSecondsRetentionTable pass true. Keep that difference in mind when copying a column
         // between the builders.
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -790,7 +790,7 @@ public partial class DataCacheProvider
             DataModelCodeV13,
             null, null, null);
 
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -807,7 +807,7 @@ public partial class DataCacheProvider
             DataModelCodeV13,
             null, null, null);
 
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -826,7 +826,7 @@ public partial class DataCacheProvider
 
         // Default 691200 s is 8 days, that is 8 × 86400, tagged as a version 13 column like the
         // other three.
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -855,213 +855,9 @@ public partial class DataCacheProvider
         return BuildVersion12Table01(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
     #endregion
+
     #region V014
-    /// <summary>
-    /// Installs the version 14 tables. Only slot 12 gains new columns. Slots 2, 4 and 5 keep their
-    /// version 13 retention specifications.
-    /// </summary>
-    private void EnsureDataModelV14(
-        GlobalState owner,
-        ExecutionOptions executionOptions,
-        SqlExecutionStep sqlExecutionStep,
-        IProviderManager manager,
-        
-        AnsiSqlProviderBase backingDatabaseProvider,
-        bool databaseIsEmpty,
-        string nonStandardizedPartitionCode)
-    {
-        DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V14 is installed.", "itgendci283");
 
-        // Same degree choice as versions 12 and 13.
-        var degree = databaseIsEmpty ? 16 : 4;
-
-        // As in the earlier versions, the actions run unordered, and Invoke returns only after all
-        // of them have finished.
-        Parallel.Invoke(
-            new ParallelOptions {MaxDegreeOfParallelism = degree},
-            () =>
-            {
-                var table = BuildVersion14Table01(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider);
-
-                EnsureTableExists(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider,
-                    nonStandardizedPartitionCode,
-                    table);
-            },
-            () =>
-            {
-                var table = BuildVersion14Table02(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider);
-
-                EnsureTableExists(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider,
-                    nonStandardizedPartitionCode,
-                    table);
-            },
-            () =>
-            {
-                var table = BuildVersion14Table03(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider);
-
-                EnsureTableExists(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider,
-                    nonStandardizedPartitionCode,
-                    table);
-            },
-            () =>
-            {
-                var table = BuildVersion14Table04(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider);
-
-                EnsureTableExists(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider,
-                    nonStandardizedPartitionCode,
-                    table);
-            },
-            () =>
-            {
-                var table = BuildVersion14Table05(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider);
-
-                EnsureTableExists(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider,
-                    nonStandardizedPartitionCode,
-                    table);
-            },
-            () =>
-            {
-                var table = BuildVersion14Table06(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider);
-
-                EnsureTableExists(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider,
-                    nonStandardizedPartitionCode,
-                    table);
-            },
-            () =>
-            {
-                var table = BuildVersion14Table07(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider);
-
-                EnsureTableExists(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider,
-                    nonStandardizedPartitionCode,
-                    table);
-            },
-            () =>
-            {
-                var table = BuildVersion14Table08(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider);
-
-                EnsureTableExists(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider,
-                    nonStandardizedPartitionCode,
-                    table);
-            },
-            () =>
-            {
-            },
-            () =>
-            {
-                var table = BuildVersion14Table10(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider);
-
-                EnsureTableExists(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider,
-                    nonStandardizedPartitionCode,
-                    table);
-            },
-            () =>
-            {
-                var table = BuildVersion14Table11(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider);
-
-                EnsureTableExists(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider,
-                    nonStandardizedPartitionCode,
-                    table);
-            },
-            () =>
-            {
-                // Slot 12 uses the configuration copy table with the version 14 view name columns
-                // instead of plain BuildVersion13Table12.
-                var table = BuildOverallViewNameTable(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider);
-
-                EnsureTableExists(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    backingDatabaseProvider,
-                    nonStandardizedPartitionCode,
-                    table);
-            }
-        );
-    }
 
     /// <summary>
     /// Starts from the version 13 slot 12 specification, which is the version 12 configuration copy
@@ -1074,7 +870,7 @@ public partial class DataCacheProvider
 
         // The prefix and postfix are both "string" with 30 passed in the length position and no
         // default value. Values longer than that cannot be stored in the column as specified.
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1091,7 +887,7 @@ public partial class DataCacheProvider
             DataModelCodeV14,
             null, null, null);
 
-        AddColumn(
+        EnsureColumnExists(
             owner,
             executionOptions,
             sqlExecutionStep,

@@ -95,7 +95,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     )
     {
         Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Run after upgrade. Typically remove data elements superfluous after upgrade.", "itgendci306");
-        var afterSteps = new List<UpgradeStep>();
+        var afterSteps = new List<RepositoryAction>();
         // For every supported engine the list stays empty. The switch therefore only rejects
         // unsupported provider names, before any index helper is called.
         switch (backingDatabaseProvider.Name)
@@ -174,7 +174,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         BeforeCreatingAndAfterRemovingDcVersionsIndexesV22();
         BeforeCreatingAndAfterRemovingDcSettingsIndexesV22();
 
-        var beforeSteps = new List<UpgradeStep>();
+        var beforeSteps = new List<RepositoryAction>();
 
         switch (backingDatabaseProvider.Name)
         {
@@ -462,27 +462,27 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         // it is null are left unchanged. The value is placed inside a quoted SQL literal.
         string updateStatementEnvironmentId = $"update {tablesFullName} set environment_id = '{environmentId}' where environment_id is not null";
 
-        List<UpgradeStep> afterSteps;
+        List<RepositoryAction> afterSteps;
         // The step lists are identical for all four engines. The switch also rejects any other
         // provider name before any statement runs.
         switch (backingDatabaseProvider.Name)
         {
             case "PostgreSql":
                 {
-                    afterSteps = new List<UpgradeStep>
+                    afterSteps = new List<RepositoryAction>
                                                 {
-                                                    new UpgradeStep("sqlstatement", true, updateStatementReadyVersionLast, null, null, null, null, tablePartitionVersionsFullName),
-                                                    new UpgradeStep("sqlstatement", true, updateStatementEnvironmentId, null, null, null, null, tablesFullName)
+                                                    new RepositoryAction("sqlstatement", true, updateStatementReadyVersionLast, null, null, null, null, tablePartitionVersionsFullName),
+                                                    new RepositoryAction("sqlstatement", true, updateStatementEnvironmentId, null, null, null, null, tablesFullName)
                                                 };
                     break;
                 }
 
             case "SqlServer":
                 {
-                    afterSteps = new List<UpgradeStep>
+                    afterSteps = new List<RepositoryAction>
                                                 {
-                                                    new UpgradeStep("sqlstatement", true, updateStatementReadyVersionLast, null, null, null, null, tablePartitionVersionsFullName),
-                                                    new UpgradeStep("sqlstatement", true, updateStatementEnvironmentId, null, null, null, null, tablesFullName)
+                                                    new RepositoryAction("sqlstatement", true, updateStatementReadyVersionLast, null, null, null, null, tablePartitionVersionsFullName),
+                                                    new RepositoryAction("sqlstatement", true, updateStatementEnvironmentId, null, null, null, null, tablesFullName)
                                                 };
                     break;
                 }
@@ -490,20 +490,20 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             case "Oracle":
             case "OracleManaged":
                 {
-                    afterSteps = new List<UpgradeStep>
+                    afterSteps = new List<RepositoryAction>
                                                 {
-                                                    new UpgradeStep("sqlstatement", true, updateStatementReadyVersionLast, null, null, null, null, tablePartitionVersionsFullName),
-                                                    new UpgradeStep("sqlstatement", true, updateStatementEnvironmentId, null, null, null, null, tablesFullName)
+                                                    new RepositoryAction("sqlstatement", true, updateStatementReadyVersionLast, null, null, null, null, tablePartitionVersionsFullName),
+                                                    new RepositoryAction("sqlstatement", true, updateStatementEnvironmentId, null, null, null, null, tablesFullName)
                                                 };
                     break;
                 }
 
             case "MySql":
                 {
-                    afterSteps = new List<UpgradeStep>
+                    afterSteps = new List<RepositoryAction>
                                                 {
-                                                    new UpgradeStep("sqlstatement", true, updateStatementReadyVersionLast, null, null, null, null, tablePartitionVersionsFullName),
-                                                    new UpgradeStep("sqlstatement", true, updateStatementEnvironmentId, null, null, null, null, tablesFullName)
+                                                    new RepositoryAction("sqlstatement", true, updateStatementReadyVersionLast, null, null, null, null, tablePartitionVersionsFullName),
+                                                    new RepositoryAction("sqlstatement", true, updateStatementEnvironmentId, null, null, null, null, tablesFullName)
                                                 };
                     break;
                 }
@@ -516,7 +516,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Steps run one after another in list order, so the version_last update precedes the
         // environment_id update. An exception from the first stops the second.
-        foreach (UpgradeStep afterStep in afterSteps)
+        foreach (RepositoryAction afterStep in afterSteps)
         {
             afterStep.Execute(owner, executionOptions, backingDatabaseProvider, this, sqlExecutionStep);
         }
@@ -543,7 +543,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         BeforeCreatingAndAfterRemovingDcDataContainersIndexesV22();
         BeforeCreatingAndAfterRemovingDcVersionsIndexesV22();
         BeforeCreatingAndAfterRemovingDcSettingsIndexesV22();
-        List<UpgradeStep> beforeSteps;
+        List<RepositoryAction> beforeSteps;
 
         switch (backingDatabaseProvider.Name)
         {
@@ -551,26 +551,26 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 {
                     // No engine-specific before steps exist for generation 23. The loop below does
                     // nothing for any supported provider.
-                    beforeSteps = new List<UpgradeStep> { };
+                    beforeSteps = new List<RepositoryAction> { };
                     break;
                 }
 
             case "SqlServer":
                 {
-                    beforeSteps = new List<UpgradeStep> { };
+                    beforeSteps = new List<RepositoryAction> { };
                     break;
                 }
 
             case "Oracle":
             case "OracleManaged":
                 {
-                    beforeSteps = new List<UpgradeStep> { };
+                    beforeSteps = new List<RepositoryAction> { };
                     break;
                 }
 
             case "MySql":
                 {
-                    beforeSteps = new List<UpgradeStep> { };
+                    beforeSteps = new List<RepositoryAction> { };
                     break;
                 }
 

@@ -24,8 +24,8 @@ public partial class DataCacheProvider
 
         // The min and max columns are declared with identical arguments, so both bounds share one
         // type and size.
-        AddColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, ts, "check_count_rows_min", "decimal", (int?)null, 15, 0, true, null, null, bM);
-        AddColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, ts, "check_count_rows_max", "decimal", (int?)null, 15, 0, true, null, null, bM);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, ts, "check_count_rows_min", "decimal", (int?)null, 15, 0, true, null, null, bM);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, ts, "check_count_rows_max", "decimal", (int?)null, 15, 0, true, null, null, bM);
 
         return ts;
     }
@@ -54,139 +54,6 @@ public partial class DataCacheProvider
             );
     }
 
-    /// <summary>
-    /// Brings every coordinator table and the predefined views to the V17 layout. The table actions
-    /// run concurrently and in no fixed order.
-    /// </summary>
-    [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true)]
-    private void EnsureDataModelV17(
-        Basics.GlobalState owner,
-        Basics.ExecutionOptions executionOptions,
-        IProviderManager manager,
-        AnsiSqlProviderBase backingDatabaseProvider,
-        bool databaseIsEmpty,
-        string nonStandardizedPartitionCode,
-        SqlExecutionStep sqlExecutionStep
-    )
-    {
-        Basics.DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V17 is installed.", "itgendci286");
-
-        // Caps how many of the twelve actions below run at once. At 16 on an empty database all
-        // twelve can start together. At 4 at most four run at a time and the rest wait for a free
-        // slot.
-        var parallelismDataModel = databaseIsEmpty
-            ? 16
-            : 4;
-
-        // Parallel.Invoke returns only after every action has finished. If any action throws, the
-        // exceptions are rethrown together as one AggregateException once all actions have ended.
-        // Because no order between actions is guaranteed, no action may rely on another having run
-        // first.
-        Parallel.Invoke(
-            new ParallelOptions { MaxDegreeOfParallelism = parallelismDataModel },
-
-            () => EnsureTableCoordinatorRuleRelationshipsWithDefault(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorResultSetHistory(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorRuleSchemaHistory(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorRuleSchemaTable(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorRuleSchemaViewObjectWithDefaultValues(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorRuleSchemaViewObject(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorResultSetTimeBasedCount(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorResultSetView(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            EnsureViewsPredefined,
-
-            () => EnsureTableCoordinatorResultSetTimeBased(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorResultSetFileBacked(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorResultSetWithDetails(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            )
-        );
-    }
 
     private TableSpecification CreateTableCoordinatorRelationship(
         Basics.GlobalState owner,
@@ -270,9 +137,9 @@ public partial class DataCacheProvider
         // string columns added on top of it.
         var ts = CreateTableCoordinatorResultSetFileBackedCore(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
-        AddColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, ts, "lv_ptn_view_name", "string", 240, null, null, true, null, null, bm);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, ts, "lv_ptn_view_name", "string", 240, null, null, true, null, null, bm);
 
-        AddColumn(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, ts, "lv_ptn_view_md5", "string", 60, null, null, true, null, null, bm);
+        EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, ts, "lv_ptn_view_md5", "string", 60, null, null, true, null, null, bm);
 
         return ts;
     }
@@ -388,129 +255,6 @@ public partial class DataCacheProvider
 
     }
 
-    /// <summary>
-    /// Runs the same twelve table and view actions as V17, concurrently and in no fixed order,
-    /// limited to parallelismDataModel at a time.
-    /// </summary>
-    [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true)]
-    private void ActualUpgradeV18(
-        Basics.GlobalState owner,
-            Basics.ExecutionOptions executionOptions,
-            AnsiSqlProviderBase backingDatabaseProvider,
-        int parallelismDataModel,
-        string nonStandardizedPartitionCode,
-        SqlExecutionStep sqlExecutionStep)
-    {
-        Basics.DraritixTrace.WriteLine(owner, executionOptions, "Run actual upgrade.", "itgendci288");
-
-        // Blocks until all actions have finished. A failure in one action still lets the others
-        // run to completion before the combined exception is thrown.
-        Parallel.Invoke(
-            new ParallelOptions { MaxDegreeOfParallelism = parallelismDataModel },
-
-            () => EnsureTableCoordinatorRuleRelationshipsWithDefault(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorResultSetHistory(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorRuleSchemaHistory(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorRuleSchemaTable(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorRuleSchemaViewObjectWithDefaultValues(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorRuleSchemaViewObject(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorResultSetTimeBasedCount(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorResultSetView(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            EnsureViewsPredefined,
-
-            () => EnsureTableCoordinatorResultSetTimeBased(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorResultSetFileBacked(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            ),
-
-            () => EnsureTableCoordinatorResultSetWithDetails(
-                owner,
-
-                executionOptions,
-                backingDatabaseProvider,
-                nonStandardizedPartitionCode,
-                sqlExecutionStep
-            )
-        );
-
-    }
 
     /// <summary>
     /// Removes columns that the V18 layout no longer uses from the time-based, view and

@@ -178,7 +178,7 @@ namespace Draritix.Data.Providers.DataCache
                                                                               true,
                                                                               true,
                                                                               false,
-                                                                              ProviderAttributeValueDisplaySecurityLevel.Normal,
+                                                                              ProviderAttributeValueDisplaySecurityLevel.Show,
                                                                               new string[] { "maximum-length-logical-view-column-name" }));
 
             // The default is the Approach text of DatabaseIdentifierNameCasing.Unset, because this
@@ -210,7 +210,7 @@ namespace Draritix.Data.Providers.DataCache
                                                                               true,
                                                                               true,
                                                                               false,
-                                                                              ProviderAttributeValueDisplaySecurityLevel.Normal,
+                                                                              ProviderAttributeValueDisplaySecurityLevel.Show,
                                                                               new string[] { "maximum-length-logical-view-name" }));
 
             // Holds the casing as its Approach string, with Unset as the default.
@@ -240,7 +240,7 @@ namespace Draritix.Data.Providers.DataCache
                                                                               true,
                                                                               true,
                                                                               false,
-                                                                              ProviderAttributeValueDisplaySecurityLevel.Normal,
+                                                                              ProviderAttributeValueDisplaySecurityLevel.Show,
                                                                               new string[] { "provider" }));
 
             // There is no default, and the value uses display level Secret rather than Normal
@@ -614,7 +614,7 @@ namespace Draritix.Data.Providers.DataCache
                                                                              true,
                                                                              true,
                                                                              false,
-                                                                             ProviderAttributeValueDisplaySecurityLevel.Normal,
+                                                                             ProviderAttributeValueDisplaySecurityLevel.Show,
                                                                              new string[] { "purge-interval-event-log-entries-minutes" }));
 
             // Event log entries are kept for 35 days by default and deleted in pages of 1000 rows.
@@ -708,7 +708,7 @@ namespace Draritix.Data.Providers.DataCache
                                                                               true,
                                                                               true,
                                                                               false,
-                                                                              ProviderAttributeValueDisplaySecurityLevel.Normal,
+                                                                              ProviderAttributeValueDisplaySecurityLevel.Show,
                                                                               null,
                                                                               null,
                                                                               null,

@@ -10,86 +10,6 @@ namespace Draritix.Data.Providers.DataCache;
 
 public partial class DataCacheProvider
 {
-  /// <summary>
-  /// All DataCaches are initially pre-filled for all client-side table.
-  /// Subsequent states can use incremental download. The DataCacheDbms provider does
-  /// not really do distributed DML; it is just to register the administration of the
-  /// underlying caches.
-  ///
-  /// See https://stackoverflow.com/questions/4540010/in-postgresql-select-from-table-vs-select-from-onlytable
-  /// for the effect of ONLY in the select on inheritance.
-  /// </summary>
-  /// <param name="owner">Informational context to relate executions to.</param>
-  /// <param name="executionOptions">Execution options.</param>
-  /// <param name="sqlExecutionStep">Informational context to relate executions to.</param>
-  /// <returns>Number of tables read.</returns>
-  /// <exception cref="DraritixException">If an exception during initial load occurred.</exception>
-  public long InitialLoad(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
-  {
-    EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
-
-    var count = 0L;
-
-    try
-    {
-      // A concurrent bag, because InitialLoadTable runs on several threads at once and each adds
-      // its failure here.
-      var exceptions = new ConcurrentBag<Exception>();
-
-      foreach (var dataContainer in Manager.GetActiveDataContainersWithAliasSortedByPreference(owner, executionOptions, sqlExecutionStep))
-      {
-        var provider = dataContainer.Value;
-        var maximumNumberOfParallelNativeCallRequestsForProvider = BackingDatabaseProvider.GetMaximumNumberOfParallelNativeCallRequests(owner, executionOptions) ?? 1;
-
-        // The parallelism is never below 32. When the backing database reports no limit, 1 is
-        // assumed first and the floor still applies. Examples: reported 8 gives 32, reported 64
-        // gives 64, none gives 32.
-        var maximumNumberOfParallelNativeCallRequests = Math.Max(maximumNumberOfParallelNativeCallRequestsForProvider, 32);
-
-        var tables = provider.GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep).Values;
-
-        // Failures while loading a table are caught inside InitialLoadTable and collected, so one
-        // failing table does not stop the others. Only failures in the skip checks propagate out
-        // of the loop, tagged with table name and parallelism.
-        ParallelUtility.ForEachWithAggregatedExceptions(
-          owner,
-          executionOptions,
-          tables,
-          new ParallelOptions()
-          {
-            MaxDegreeOfParallelism = maximumNumberOfParallelNativeCallRequests
-          },
-          (objectDefinition, loopState, index) => InitialLoadTable(owner, executionOptions, sqlExecutionStep, provider, objectDefinition, loopState, index, maximumNumberOfParallelNativeCallRequests, exceptions));
-
-      }
-
-      // Collected errors are raised only after every data container has been visited, so a failing
-      // container does not prevent loading the rest.
-      if (exceptions.Count != 0)
-      {
-        var eventLog = new DcEventLog(owner, executionOptions, "itgendch110", StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch110_user_message_par2"), count, exceptions.Count));
-
-        AddEvent(owner, executionOptions, sqlExecutionStep, eventLog, false);
-
-        throw ErrorConstants.SimplifyAggregateExceptions(owner, executionOptions, exceptions);
-      }
-
-      {
-        var eventLog = new DcEventLog(owner, executionOptions, "itgendch098", StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch098_user_message_par1"), count));
-
-        AddEvent(owner, executionOptions, sqlExecutionStep, eventLog, false);
-      }
-    }
-    finally
-    {
-      var oldValue = true;
-
-      // Runs whether the load succeeded or threw, including after the aggregated exception above.
-      AccountIntialLoad(owner, executionOptions, sqlExecutionStep, oldValue, true);
-    }
-
-    return count;
-  }
 
   private void InitialLoadTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IDataProvider provider, ObjectDefinition objectDefinition, object loopState, object index, int maximumNumberOfParallelNativeCallRequests, ConcurrentBag<Exception> exceptions)
   {
@@ -270,7 +190,7 @@ public partial class DataCacheProvider
   /// <param name="partitionFilter">Null or empty if all tables in selected data containers should be selected, otherwise the target partition name to filter.</param>
   /// <param name="readyVersionMinimumAge">Null or the minimum version age in seconds to refresh in a ready version.</param>
   /// <returns>List of TableVersion.</returns>
-  private DcTableRefreshCandidate[] GetTablePartitionVersionsToObsolete(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, bool obsoleteOnly, string fullQualifiedNameFilter, string dataContainerAliasFilter, string partitionFilter, long? readyVersionMinimumAge)
+  private BusinessData.ObsoleteTablePartition[] GetTablePartitionVersionsToObsolete(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, bool obsoleteOnly, string fullQualifiedNameFilter, string dataContainerAliasFilter, string partitionFilter, long? readyVersionMinimumAge)
   {
     DraritixTrace.WriteLine(owner, executionOptions, $"Get filtered list of table partition versions to obsolete; include obsolete only {obsoleteOnly}, full table name filter '{fullQualifiedNameFilter}', data container alias filter '{dataContainerAliasFilter}', partition filter '{partitionFilter}', ready version minimum freshness age {readyVersionMinimumAge:N0} ms.", "itgendch874");
 
@@ -379,8 +299,8 @@ public partial class DataCacheProvider
       #endregion
 
       #region Determine table partition versions to refresh
-      var dcTableToObsolete = new List<DcTableRefreshCandidate>(partitionCodes .Count());
-      var dcTableToLoad = new List<DcTableRefreshCandidate>(partitionCodes .Count());
+      var dcTableToObsolete = new List<BusinessData.ObsoleteTablePartition>(partitionCodes .Count());
+      var dcTableToLoad = new List<BusinessData.ObsoleteTablePartition>(partitionCodes .Count());
 
       DraritixTrace.WriteLine(owner, executionOptions, $"Collect table partition versions to obsolete across {partitionCodes.Length:N0} partitions in batches of {50}.", "itgendch876");
 
@@ -478,7 +398,7 @@ public partial class DataCacheProvider
       {
         BackingDatabaseProvider.Close(owner, executionOptions, sqlExecutionStep);
 
-        IncrementCounter(owner, executionOptions, sqlExecutionStep, "count-backing-close", 1);
+        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-backing-close", 1);
       }
       finally
       {
@@ -491,7 +411,7 @@ public partial class DataCacheProvider
           NaturalKey = BackingDatabaseConnectionStringAnonymized
         };
 
-        Manager.FireEvent(owner, executionOptions, sqlExecutionStep, "itgendch439", EventType.DataCacheClosed, eventContext);
+        Manager.FireEvent(owner, executionOptions, sqlExecutionStep, "itgendch439", EventType.DataCacheClosed, eventContext, null);
       }
     }
   }

@@ -39,7 +39,7 @@ public partial class DataCacheProvider
 
 
     // Optional string column of up to 2000 characters, with no default.
-    AddColumnDefinition(
+    EnsureColumnExists(
       owner
     , executionOptions
     , sqlExecutionStep
@@ -58,7 +58,7 @@ public partial class DataCacheProvider
 
     // The prefix is placed between single quotes to form an SQL string literal, so it must not
     // contain a single quote itself. A prefix abc gives the default 'abc'.
-    AddColumnDefinition(
+    EnsureColumnExists(
       owner
     , executionOptions
     , sqlExecutionStep
@@ -76,7 +76,7 @@ public partial class DataCacheProvider
     );
 
     // Both postfixes default to the same literal '_r', for overall views and for partition views.
-    AddColumnDefinition(
+    EnsureColumnExists(
       owner
     , executionOptions
     , sqlExecutionStep
@@ -93,7 +93,7 @@ public partial class DataCacheProvider
     , "V002"
     );
 
-    AddColumnDefinition(
+    EnsureColumnExists(
   owner
     , executionOptions
     , sqlExecutionStep
@@ -110,7 +110,7 @@ public partial class DataCacheProvider
     , "V002"
     );
 
-    AddColumnDefinition(
+    EnsureColumnExists(
     owner
     , executionOptions
     , sqlExecutionStep
@@ -129,7 +129,7 @@ public partial class DataCacheProvider
 
     // Unlike the name columns, both active flags are required. Overall views default to active
     // ('Y') and partition views to inactive ('N').
-    AddColumnDefinition(
+    EnsureColumnExists(
       owner
     , executionOptions
     , sqlExecutionStep
@@ -146,7 +146,7 @@ public partial class DataCacheProvider
     , "V002"
     );
 
-    AddColumnDefinition(
+    EnsureColumnExists(
       owner
     , executionOptions
     , sqlExecutionStep
@@ -474,7 +474,7 @@ public partial class DataCacheProvider
   {
     DraritixTrace.WriteLine(owner, executionOptions, "Run after upgrade. Typically remove data elements superfluous after upgrade.", "itgendci298" );
 
-    List<Query> queries;
+    List<RepositoryAction> queries;
 
     // Branches on the provider's Name string, not on its type. The exception message reports the
     // type's full name.
@@ -482,14 +482,14 @@ public partial class DataCacheProvider
     {
       case "PostgreSql":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
         break;
       case "SqlServer":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
@@ -497,14 +497,14 @@ public partial class DataCacheProvider
       case "Oracle":
       case "OracleManaged":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
         break;
       case "MySql":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
@@ -532,7 +532,7 @@ public partial class DataCacheProvider
     FixPartitionViewPrefixV1749();
 
     // Queries run one at a time in list order. An exception from one stops the rest.
-    foreach (Query query in queries)
+    foreach (RepositoryAction query in queries)
     {
       query
       .Execute(
@@ -583,20 +583,20 @@ public partial class DataCacheProvider
 
 
 
-    List<Query> queries;
+    List<RepositoryAction> queries;
 
     switch (backingDatabaseProvider.Name)
     {
       case "PostgreSql":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
         break;
       case "SqlServer":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
@@ -604,14 +604,14 @@ public partial class DataCacheProvider
       case "Oracle":
       case "OracleManaged":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
         break;
       case "MySql":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
@@ -633,7 +633,7 @@ public partial class DataCacheProvider
     // settings are kept and running this again changes nothing. Rows where the column is null do
     // not match the comparison and stay null.
     queries.Add(
-      new Query(
+      new RepositoryAction(
         "sqlstatement"
       , /* isPartitioned */ false 
       , UpdateSql(
@@ -652,7 +652,7 @@ public partial class DataCacheProvider
 
 
 
-    foreach (Query query in queries)
+    foreach (RepositoryAction query in queries)
     {
       query
       .Execute(
@@ -840,7 +840,7 @@ public partial class DataCacheProvider
     // Counterpart of the columns created on existing databases in ActualUpgradeV20. Names, types,
     // lengths and required flags must stay equal. data_file_name_path is optional; the two flags
     // below are required.
-    AddColumnDefinition(
+    EnsureColumnExists(
       owner
     , executionOptions
     , sqlExecutionStep
@@ -857,7 +857,7 @@ public partial class DataCacheProvider
     , version: bO
     );
 
-    AddColumnDefinition(
+    EnsureColumnExists(
       owner
     , executionOptions
     , sqlExecutionStep
@@ -874,7 +874,7 @@ public partial class DataCacheProvider
     , version: bO
     );
 
-    AddColumnDefinition(
+    EnsureColumnExists(
       owner
     , executionOptions
     , sqlExecutionStep
@@ -1249,20 +1249,20 @@ public partial class DataCacheProvider
   {
     DraritixTrace.WriteLine(owner, executionOptions, "Run after upgrade. Typically remove data elements superfluous after upgrade.", "itgendci302" );
 
-    List<Query> queries;
+    List<RepositoryAction> queries;
 
     switch (backingDatabaseProvider.Name)
     {
       case "PostgreSql":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
         break;
       case "SqlServer":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
@@ -1270,14 +1270,14 @@ public partial class DataCacheProvider
       case "Oracle":
       case "OracleManaged":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
         break;
       case "MySql":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
@@ -1302,7 +1302,7 @@ public partial class DataCacheProvider
     ActualFixPartitionVersionsV1353();
     FixPartitionViewPrefixV1749();
 
-    foreach (Query query in queries)
+    foreach (RepositoryAction query in queries)
     {
       query
       .Execute(
@@ -1352,20 +1352,20 @@ public partial class DataCacheProvider
 
 
 
-    List<Query> queries;
+    List<RepositoryAction> queries;
 
     switch (backingDatabaseProvider.Name)
     {
       case "PostgreSql":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
         break;
       case "SqlServer":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
@@ -1373,14 +1373,14 @@ public partial class DataCacheProvider
       case "Oracle":
       case "OracleManaged":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
         break;
       case "MySql":
         queries =
-          new List<Query>
+          new List<RepositoryAction>
           {
           };
 
@@ -1398,7 +1398,7 @@ public partial class DataCacheProvider
 
 
     // Only the provider-specific list runs here; nothing is appended to it in V21.
-    foreach (Query query in queries)
+    foreach (RepositoryAction query in queries)
     {
       query
       .Execute(
@@ -1580,7 +1580,7 @@ public partial class DataCacheProvider
       , provider
       );
 
-    AddColumnDefinition(
+    EnsureColumnExists(
       owner
     , executionOptions
     , sqlExecutionStep
@@ -1597,7 +1597,7 @@ public partial class DataCacheProvider
     , version: bo
     );
 
-    AddColumnDefinition(
+    EnsureColumnExists(
       owner
     , executionOptions
     , sqlExecutionStep

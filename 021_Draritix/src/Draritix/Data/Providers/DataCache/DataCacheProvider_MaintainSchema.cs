@@ -67,7 +67,7 @@ namespace Draritix.Data.Providers.DataCache
                 }
 
                 IDataProvider dataProvider =
-                    manager.GetActiveDataProviderByDataContainerId(owner, executionOptions, sqlExecutionStep, sourceDataContainerId);
+                    manager.GetActiveDataProviderByDataContainerId(owner, executionOptions, sourceDataContainerId);
 
                 // A missing provider is not an exception. The method returns false with its out
                 // parameters set, and the closing log uses the code set here.

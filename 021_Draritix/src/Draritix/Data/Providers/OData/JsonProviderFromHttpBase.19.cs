@@ -210,7 +210,16 @@ public abstract partial class JsonProviderFromHttpBase
             queryObject.FilterGroups.Select(i => (i.LogicalOperator, PrepareODataFilterRecursive(owner, executionOptions, i, fields, dataObject, clientSideFilters))).ToList(),
             out _);
 
-        return IsEmptyFilter(filter) ? null : new ODataFilterCollection(1) { filter };
+        if (IsEmptyFilter(filter))
+        {
+            return null;
+        }
+
+        // The lengths decide whether and how the filters go into the request URLs.
+        var oDataFilters = new ODataFilterCollection(1) { filter };
+        oDataFilters.CalculateLengthAndProbability(owner, executionOptions);
+
+        return oDataFilters;
     }
 
     private static bool IsEmptyFilter([System.Diagnostics.CodeAnalysis.NotNullWhen(false)] ODataFilter? filter)

@@ -796,48 +796,12 @@ namespace Draritix.Data.Providers.OData
                     case 3:
 
                         {
-                            ExecutionStatistics? executionStatistics = null;
-
-                            // executionStatistics is assigned only inside the Get callback, so it
-                            // stays null if the reader never calls it. Each retrieval adds one
-                            // logical IO row.
-                            IEnumerable<EdmEntityInformation> result = ODataEdmV1to3.RetrieveMetadataFromUrl(
+                            // The metadata of OData versions 1 to 3 is not read: this build holds no reader for it.
+                            throw new DraritixSystemException(
                                 owner,
                                 executionOptions,
-                                metaDataUrl,
-                                (
-                                    url,
-                                    i
-                                ) => Get(
-                                    owner,
-                                    executionOptions,
-                                    sqlExecutionStep,
-                                    url,
-                                    i,
-                                    null,
-                                    queryObject,
-                                    null,
-                                    cacheSettings,
-                                    true,
-                                    true,
-                                    parameters,
-                                    out executionStatistics,
-                                    callSafeNameOverrule,
-                                    null,
-                                    null,
-                                    true,
-                                    null,
-                                    true,
-                                    null));
-
-                            IncreaseLogicalSessionIORows(
-                                owner,
-                                executionOptions,
-                                sqlExecutionStep,
-                                executionStatistics,
-                                1L);
-
-                            return result;
+                                "itgenoda940",
+                                $"Metadata of OData version {SupportedEdmVersion} is not supported; only OData version 4 metadata can be read.");
                         }
 
                     case 4:

@@ -263,8 +263,7 @@ namespace Draritix.Data.Providers.OData
                                                                           , sqlExecutionStep
                                                                           , objectDefinition
                                                                           )
-                                                               ?? Array.Empty<string>())
-                                                      .Where(i => i == "DEFAULT" || Manager.IsWithContext(owner, executionOptions, PartitionContext, i))
+                                                               ?? new[] { "DEFAULT" })
                                                       .ToArray();
 
                         // Only an explicit selection can be missing. When nothing was selected,
@@ -372,7 +371,7 @@ namespace Draritix.Data.Providers.OData
 
                         // Ensure fields used in filter are retrieved as well.
                         //
-                        var selectFields       = GetSelectFieldsIncludingFilterFields(queryObject, objectDefinition);
+                        var selectFields       = GetFieldNamesToSelect(queryObject, objectDefinition);
                         var allFields          = GetFieldsForObject(owner, executionOptions, sqlExecutionStep, fullDataContainerNames);
                         result.Fields = allFields.GetDatabaseColumnDefinitionByColumnNames(owner, executionOptions, queryObjectSelectFieldNames, false);
                         var allToVisibleColumns = GetVisibleFieldsForResult(
@@ -453,38 +452,20 @@ namespace Draritix.Data.Providers.OData
                                                                       , cancellationToken
                                                                        ) =>
                                                                        {
-                                                                           // readRecordsBurst gets the negation of this value:
-                                                                           // true unless the provider is synchronous or allows
-                                                                           // only one parallel request.
-                                                                           var retrieveParallel = synchronous || MaxParallelRequests == 1;
+                                                                           // Each partition reads the pages of every request URL; the rows
+                                                                           // read by name go back to this pool once placed in result rows.
+                                                                           var namedArrayPool = new NamedArrayPool(NamedArrayPool.DefaultSize);
 
-                                                                           // Each partition is registered with the result set
-                                                                           // before its rows are read.
-                                                                           fetchResultRef.AddAsynchronousPartition(
-                                                                                                                   owner
-                                                                                                                 , executionOptions
-                                                                                                                 , sqlExecutionStep
-                                                                                                                 , oDataObjectDefinition.DataContainer.Name
-                                                                                                                 , oDataObjectDefinition.Name
-                                                                                                                 );
-
-                                                                           return readRecordsBurst(
+                                                                           return ClientSideFilterNamedArrayRows(
                                                                                                    owner
                                                                                                  , executionOptions
-                                                                                                 , sqlExecutionStep
-                                                                                                 , fullDataContainerNames
-                                                                                                 , queryObject
-                                                                                                 , filters
-                                                                                                 , fullServiceUrls
-                                                                                                 , allFields
-                                                                                                 , allFieldTypes
+                                                                                                 , fullServiceUrls.SelectMany(fullServiceUrl => FetchDataOnePartition(owner, executionOptions, fullServiceUrl, partitionsToRetrieve, basePath, allFieldTypes, oDataObjectDefinition, allFields, queryObject, parameters, sqlExecutionStep, null, selectFields, namedArrayPool))
+                                                                                                 , allFields.Fields
+                                                                                                 , fetchResultRef.Fields.Count
                                                                                                  , allToVisibleColumns
-                                                                                                 , basePath
-                                                                                                 , fetchResultRef
-                                                                                                 , partitionsToRetrieve
-                                                                                                 , apostrophesNeedDoubling
-                                                                                                 , ! retrieveParallel
-                                                                                                 , cancellationToken
+                                                                                                 , filters
+                                                                                                 , namedArrayPool
+                                                                                                 , SparseArrayPoolExtensions.GetSparseArrayObjectPool(executionOptions)
                                                                                                  );
                                                                        }
                                                                      , maximumNumberPartitionWorkers
@@ -646,32 +627,7 @@ namespace Draritix.Data.Providers.OData
                                     // Turn predefined domains into sparse arrays.
                                     //
                                     List<ISparseArray> GetDataCopy()
-                                    {
-                                        void FillSparseArray(
-                                                             ISparseArray sparseArray
-                                                           , IList        values
-                                                           )
-                                        {
-                                            for (var i = 0; i < values.Count; i++)
-                                            {
-                                                sparseArray[i] = Helpers.GetParser(values[i]);
-                                            }
-                                        }
-
-                                        return
-                                        [
-                                            sparseArrayPool.GetSparseArray(
-                                                                  false
-                                                                , out var sparseArray
-                                                                , objectDefinitionFields.Count
-                                                                 )
-                                            .Initialize(sparseArray =>
-                                                        {
-                                                            FillSparseArray(sparseArray, predefinedDomainValues);
-                                                        }
-                                                       )
-                                        ];
-                                    }
+                                        => GetCodeTableRows(owner, executionOptions, sparseArrayPool, objectDefinition.TableName, predefinedDomainValues);
                                 }
                                 else
                                 {
@@ -771,13 +727,13 @@ namespace Draritix.Data.Providers.OData
                                 //
                                 var partitionsToQuery = executionOptions.ForcePartitionsOutOfContext && selectedPartitionsFromTableFunctionOrFilter != null
                                                             ? selectedPartitionsFromTableFunctionOrFilter
-                                                            : GetPartitionsToQuery(
+                                                            : (GetPartitionsToQuery(
                                                                                    owner
                                                                                  , executionOptions
                                                                                  , sqlExecutionStep
                                                                                  , objectDefinition
                                                                                   )
-                                                            .Where(i => i == "DEFAULT" || Manager.IsWithContext(owner, executionOptions, PartitionContext, i))
+                                                            ?? new[] { "DEFAULT" })
                                                             .ToArray();
 
                                 if (selectedPartitionsFromTableFunctionOrFilter != null)
@@ -876,18 +832,18 @@ namespace Draritix.Data.Providers.OData
 
                                 // Ensure fields used in filter are retrieved as well.
                                 //
-                                var selectFields = GetSelectFieldsIncludingFilterFields(queryObject, objectDefinition);
+                                var selectFields = GetFieldNamesToSelect(queryObject, objectDefinition);
                                 var allFields    = GetFieldsForObject(owner, executionOptions, sqlExecutionStep, fullDataContainerNames);
 
                                 result.Fields = allFields.GetDatabaseColumnDefinitionByColumnNames(owner, executionOptions, queryObjectSelectFieldNames, false);
 
                                 // Only the visible fields in use by the query are materialised
                                 // from the rows read.
-                                var visibleFieldsInUse = GetVisibleFieldsForFieldsInUse(
+                                var visibleFieldsInUse = GetVisibleFieldsForResult(
                                                                                         owner
                                                                                       , executionOptions
                                                                                       , objectDefinitionFields
-                                                                                      ,       queryObject
+                                                                                      , result.Fields
                                                                                       );
 
                                 // Empty filter and URL lists mean no server-side filtering here.
@@ -902,23 +858,16 @@ namespace Draritix.Data.Providers.OData
                                                                          , (
                                                                             partitionToQuery
                                                                           , cancellationToken
-                                                                           ) => readRecordsBurst(
+                                                                           ) => ClientSideFilterNamedArrayRows(
                                                                                                  owner
                                                                                                , executionOptions
-                                                                                               , sqlExecutionStep
-                                                                                               , fullDataContainerNames
-                                                                                               , queryObject
-                                                                                               , Array.Empty<ODataFilter>()
-                                                                                               , Array.Empty<string>()
-                                                                                               , selectFields
+                                                                                               , Array.Empty<string>().SelectMany(serviceUrl => FetchDataOnePartition(owner, executionOptions, serviceUrl, partitionToQuery, null, Discretion.ParameterTreeBuilder.GetJsonWalkInfoList(owner, executionOptions, allFields), objectDefinition, allFields, queryObject, parameters, sqlExecutionStep, null, selectFields, NamedArrayPool.NoPooling))
                                                                                                , objectDefinitionFields
+                                                                                               , result.Fields.Count
                                                                                                , visibleFieldsInUse
                                                                                                , null
-                                                                                               , result
-                                                                                               , partitionToQuery
-                                                                                               , apostrophesNeedDoubling
-                                                                                               , ! synchronous
-                                                                                               , cancellationToken
+                                                                                               , NamedArrayPool.NoPooling
+                                                                                               , SparseArrayPoolExtensions.GetSparseArrayObjectPool(executionOptions)
                                                                                                )
                                                                          , maximumNumberPartitionWorkers
                                                                          , nameof(FetchInternal)
@@ -1172,13 +1121,13 @@ namespace Draritix.Data.Providers.OData
                         //
                         var partitionsToQuery = executionOptions.ForcePartitionsOutOfContext && selectedPartitionsFromTableFunctionOrFilter != null
                                                     ? selectedPartitionsFromTableFunctionOrFilter
-                                                    : GetPartitionsToQuery(
+                                                    : (GetPartitionsToQuery(
                                                                            owner
                                                                          , executionOptions
                                                                          , sqlExecutionStep
                                                                          , objectDefinition
                                                                           )
-                                                     .Where(i => i == "DEFAULT" || Manager.IsWithContext(owner, executionOptions, PartitionContext, i))
+                                                     ?? new[] { "DEFAULT" })
                                                      .ToArray();
 
                         if (selectedPartitionsFromTableFunctionOrFilter != null)
@@ -1277,7 +1226,7 @@ namespace Draritix.Data.Providers.OData
 
                         // Ensure fields used in filter are retrieved as well.
                         //
-                        var selectFields          = GetSelectFieldsIncludingFilterFields(queryObject, objectDefinition);
+                        var selectFields          = GetFieldNamesToSelect(queryObject, objectDefinition);
                         var allFields             = GetFieldsForObject(owner, executionOptions, sqlExecutionStep, fullQualifiedTableName2);
                         fetchResult.Fields   = allFields.GetDatabaseColumnDefinitionByColumnNames(owner, executionOptions, queryObjectSelectFieldNames, false);
                         var allToVisibleColumns = GetVisibleFieldsForResult(
@@ -1340,6 +1289,7 @@ namespace Draritix.Data.Providers.OData
                                                                // The partition is copied into a local so that each
                                                                // PartitionData keeps its own partition name.
                                                                var stepPartitions = partitionToRetrieve;
+                                                               var namedArrayPool = new NamedArrayPool(NamedArrayPool.DefaultSize);
 
                                                                return new PartitionData(
                                                owner
@@ -1348,24 +1298,17 @@ namespace Draritix.Data.Providers.OData
                                            , Abbreviation
                                            , stepPartitions
                                            , this
-                                           , readRecordsYield(
+                                           , ClientSideFilterNamedArrayRows(
                                                               owner
                                                             , executionOptions
-                                                            , sqlExecutionStep
-                                                            , fullQualifiedTableName2
-                                                            , queryObject
-                                                            , filters
-                                                            , fullServiceUrls
-                                                            , allFields
-                                                            , allFieldTypes
+                                                            , fullServiceUrls.SelectMany(fullServiceUrl => FetchDataOnePartition(owner, executionOptions, fullServiceUrl, stepPartitions, basePath, allFieldTypes, oDataObjectDefinition, allFields, queryObject, parameters, sqlExecutionStep, null, selectFields, namedArrayPool))
+                                                            , allFields.Fields
+                                                            , fetchResultRef.Fields.Count
                                                             , allToVisibleColumns
-                                                            , basePath
+                                                            , filters
+                                                            , namedArrayPool
                                                             , sparseArrayPool
-                                                            , apostrophesNeedDoubling
-                                                            , stepPartitions
-                                                            , discardUnusedNulls: false
-                                                            , ! synchronous
-                                                             )
+                                                             ).ToAsyncEnumerable()
                                                               );
                                                            }
                                                           )
@@ -1525,37 +1468,7 @@ namespace Draritix.Data.Providers.OData
                                     state = ActionResultStatus.Successful;
 
                                     List<ISparseArray> GetDataCopy()
-                                    {
-                                        void FillSparseArray(
-                                                             ISparseArray sparseArray
-                                                           , IList        values
-                                                           )
-                                        {
-                                            for (var i = 0; i < values.Count; i++)
-                                            {
-                                                sparseArray[i] = Helpers.GetParser(values[i]);
-                                            }
-                                        }
-
-                                        // The list is captured into a local before the sparse
-                                        // array initializer closes over it.
-                                        var input = predefinedCodeValues;
-
-                                        return
-                                        [
-                                            sparseArrayPool.GetSparseArray(
-                                                                  false
-                                                                , out var sparseArray
-                                                                , objectDefinitionFields.Count
-                                                                 )
-                                                           .Initialize(
-                                                                       sparseArray => FillSparseArray(
-                                                                    sparseArray
-                                                                  , input
-                                                                                                     )
-                                                                      )
-                                        ];
-                                    }
+                                        => GetCodeTableRows(owner, executionOptions, sparseArrayPool, objectDefinition.TableName, predefinedCodeValues);
                                 }
                                 else
                                 {
@@ -1654,13 +1567,13 @@ namespace Draritix.Data.Providers.OData
                                 //
                                 var partitionsToQuery = executionOptions.ForcePartitionsOutOfContext && selectedPartitionsFromTableFunctionOrFilter != null
                                                             ? selectedPartitionsFromTableFunctionOrFilter
-                                                            : GetPartitionsToQuery(
+                                                            : (GetPartitionsToQuery(
                                                                                    owner
                                                                                  , executionOptions
                                                                                  , sqlExecutionStep
                                                                                  , objectDefinition
                                                                                   )
-                                                             .Where(i => i == "DEFAULT" || Manager.IsWithContext(owner, executionOptions, PartitionContext, i))
+                                                             ?? new[] { "DEFAULT" })
                                                              .ToArray();
 
                                 if (selectedPartitionsFromTableFunctionOrFilter != null)
@@ -1759,18 +1672,18 @@ namespace Draritix.Data.Providers.OData
 
                                 // Ensure fields used in filter are retrieved as well.
                                 //
-                                var selectFields       = GetSelectFieldsIncludingFilterFields(queryObject, objectDefinition);
+                                var selectFields       = GetFieldNamesToSelect(queryObject, objectDefinition);
                                 var allFields          = GetFieldsForObject(owner, executionOptions, sqlExecutionStep, fullQualifiedTableName2);
                                 fetchResult.Fields = allFields.GetDatabaseColumnDefinitionByColumnNames(owner, executionOptions, queryObjectSelectFieldNames, false);
                                 // A new named array pool is made per fetch and shared by all
                                 // partitions of this view.
                                 var namedArrayPool = new NamedArrayPool(100_000);
 
-                                var visibleFieldsInUse = GetVisibleFieldsForFieldsInUse(
+                                var visibleFieldsInUse = GetVisibleFieldsForResult(
                                                                                         owner
                                                                                       , executionOptions
                                                                                       , objectDefinitionFields
-                                                                                      ,       queryObject
+                                                                                      , fetchResult.Fields
                                                                                       );
 
                                 // Empty filter and URL lists mean this view is read without
@@ -1786,24 +1699,17 @@ namespace Draritix.Data.Providers.OData
                                                 , Abbreviation
                                                 , partitionToQuery
                                                 , this
-                                                , readRecordsYield(
+                                                , ClientSideFilterNamedArrayRows(
                                                                    owner
                                                                  , executionOptions
-                                                                 , sqlExecutionStep
-                                                                 , fullQualifiedTableName2
-                                                                 , queryObject
-                                                                 , Array.Empty<ODataFilter>()
-                                                                 , Array.Empty<string>()
-                                                                 , selectFields
+                                                                 , Array.Empty<string>().SelectMany(serviceUrl => FetchDataOnePartition(owner, executionOptions, serviceUrl, partitionToQuery, null, Discretion.ParameterTreeBuilder.GetJsonWalkInfoList(owner, executionOptions, allFields), objectDefinition, allFields, queryObject, parameters, sqlExecutionStep, null, selectFields, namedArrayPool))
                                                                  , objectDefinitionFields
+                                                                 , fetchResult.Fields.Count
                                                                  , visibleFieldsInUse
-                                                                 ,                                          null
+                                                                 , null
                                                                  , namedArrayPool
-                                                                 , apostrophesNeedDoubling
-                                                                 , partitionToQuery
-                                                                 , discardUnusedNulls: false
-                                                                 , ! synchronous
-                                                                  )
+                                                                 , sparseArrayPool
+                                                                  ).ToAsyncEnumerable()
                                                                        );
                                                                             }
                                                                            )
@@ -1906,6 +1812,53 @@ namespace Draritix.Data.Providers.OData
         private static char[] likeWildcards;
 
         private static readonly Dictionary<string, decimal?> defaultProbabilities;
+
+        /// <summary>
+        /// For each column read, by its index in <paramref name="readFields"/>, the positions of the result columns of
+        /// the same name; empty for a column the result leaves out.
+        /// </summary>
+        private static Dictionary<int, List<int>> GetVisibleFieldsForResult(
+                                                                          GlobalState                        owner
+                                                                        , ExecutionOptions                   executionOptions
+                                                                        , DatabaseColumnDefinitionCollection readFields
+                                                                        , DatabaseColumnDefinitionCollection resultFields
+                                                                         )
+        {
+            var allToVisibleColumns = new Dictionary<int, List<int>>(readFields.Count);
+
+            for (var index = 0; index < readFields.Count; index++)
+            {
+                var name = readFields[index].Name;
+
+                allToVisibleColumns[index] = Enumerable.Range(0, resultFields.Count).Where(position => SqlUtility.ColumnNameComparer.Equals(resultFields[position].Name, name)).ToList();
+            }
+
+            return allToVisibleColumns;
+        }
+
+        /// <summary>
+        /// Full qualified name of the view on the native platform scalar requests of the provider; null when it has none.
+        /// </summary>
+        protected virtual string? NativePlatformScalarRequestsFullQualifiedName => null;
+
+        /// <summary>
+        /// Rows of the view <see cref="NativePlatformScalarRequestsFullQualifiedName"/>, for a provider that supports native
+        /// scalar requests; the base has no such view.
+        /// </summary>
+        protected virtual List<ISparseArray> GetNativePlatformRequestsRows(
+                                                                          GlobalState      owner
+                                                                        , ExecutionOptions executionOptions
+                                                                        , SqlExecutionStep sqlExecutionStep
+                                                                        , IProviderManager manager
+                                                                        , ObjectDefinition objectDefinition
+                                                                        , QueryObject      queryObject
+                                                                        , ParameterList    parameters
+                                                                        , bool             fetchSingle
+                                                                        , bool             fetchCountFirst
+                                                                        , int              pagingSteps
+                                                                        , bool             fetchCount
+                                                                         )
+            => throw new DraritixSystemException(owner, executionOptions, "itgenoda776", "Platform does not support native scalar requests.");
 
         /// <summary>
         /// Whether a filter is an in-list of at least two values, which can be cut into several IN filters.
@@ -3296,6 +3249,18 @@ namespace Draritix.Data.Providers.OData
             // Reached when the EDM conversion said the filter cannot go to the server. The caller
             // then reads without it.
             return null;
+        }
+
+        /// <summary>
+        /// The rows of a code table: one row per code, with the table, the code, its value and the resource code of
+        /// its translation.
+        /// </summary>
+        private List<ISparseArray> GetCodeTableRows(GlobalState owner, ExecutionOptions executionOptions, SparseArrayPool sparseArrayPool, string tableName, PredefinedDomainValues codeValues)
+        {
+            return
+            [
+                ..codeValues.Select(codeValue => SparseArray.CreateWithPooling(owner, executionOptions, sparseArrayPool, tableName, codeValue.Key, codeValue.Value, PredefinedDomainValues.GetResourceCode(owner, executionOptions, ShortNameResource, tableName, codeValue.Key)))
+            ];
         }
     }
 }

@@ -117,14 +117,7 @@ public abstract partial class JsonProviderFromHttpBase
         throw new ValidationException(owner, executionOptions, "itgenoda282", Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda282_user_message"));
       }
 
-      // Any parameter that the statement does not use stops the whole update before any request is
-      // sent. The result is zero rows with DidNotComplete.
-      if (values.Any(i => ParameterCodeUtility.IsParameterUnusedInTsql(owner, executionOptions, values, (string)i.Name)))
-      {
-        affectedCount = 0;
-        status = ActionResultStatus.Error;
-      }
-      else if (!TryGetPrimaryKeyFiltersFromQueryObject(owner, executionOptions, queryObject, objectDefinition, entityFields, requestedObjectDefinitionFQN, partitions, out var pkQueryObjects, sqlExecutionStep))
+      if (!TryGetPrimaryKeyFiltersFromQueryObject(owner, executionOptions, queryObject, objectDefinition, entityFields, requestedObjectDefinitionFQN, partitions, out var pkQueryObjects, sqlExecutionStep))
       {
         affectedCount = 0;
         status = ActionResultStatus.Error;

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using HtmlAgilityPack;
 using Draritix.Basics;
-using Draritix.Data.Caching;
-using Draritix.Data.Expressions;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Oracle;
 using Draritix.Data.Providers.OData;
 using NJsonSchema;
 using NSwag;
@@ -16,7 +12,7 @@ namespace Draritix.Data.Providers.Swagger;
 /// <summary>
 /// Base functionality for Swagger or OpenAPI providers.
 /// </summary>
-public abstract partial class SwaggerProvider: ODataWithOAuthProvider
+public abstract partial class SwaggerProvider: JsonProviderFromHttpWithOAuthBase
 {
     /// <summary>
     /// Adds Draritix SQL entities based on the provided specification.

@@ -1,7 +1,5 @@
 using Draritix.Basics;
-using Draritix.Data.Providers.Helpers;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.SEC;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NJsonSchema;
@@ -15,13 +13,12 @@ using System.Dynamic;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
-using Draritix.Data.Providers.XML;
 
 namespace Draritix.Data.Providers.Swagger
 {
     public abstract
         partial class SwaggerProvider
-        : ODataWithOAuthProvider
+        : JsonProviderFromHttpWithOAuthBase
     {
         #region Protected methods
 

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
-using Draritix.Analysis;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Swagger.schema;
-using Draritix.Data.Providers.Swagger.Schema;
-using Draritix.Json;
 
 using NJsonSchema;
 using NSwag;
@@ -20,7 +16,7 @@ namespace Draritix.Data.Providers.Swagger;
 /// <summary>
 /// Provider for the Swagger implementation of the SOA interface standard ODATA.
 /// </summary>
-public abstract partial class SwaggerProvider : ODataWithOAuthProvider
+public abstract partial class SwaggerProvider : JsonProviderFromHttpWithOAuthBase
 {
     #region OData retrieval
     /// <summary>

@@ -20,7 +20,7 @@ namespace Draritix.Data.Providers.Swagger;
 /// ADO.NET Data Provider for Swagger endpoints.
 /// </summary>
 public abstract partial class SwaggerProvider
-: ODataWithOAuthProvider
+: JsonProviderFromHttpWithOAuthBase
 {
   /// <summary>
   /// JSON paths not to be descended as Dictionary per table name (lower case in key).

@@ -7,15 +7,13 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.Exceptions;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.SqlParsing;
 
 using NSwag;
 
 namespace Draritix.Data.Providers.Swagger;
 
-public abstract partial class SwaggerProvider: ODataWithOAuthProvider
+public abstract partial class SwaggerProvider: JsonProviderFromHttpWithOAuthBase
 {
     protected override (ActionResultStatus, InsertResponse) InsertReturningMessage(
         GlobalState                   owner,

@@ -9,10 +9,7 @@ using System.Text;
 using System.Threading;
 
 using Draritix.Basics;
-using Draritix.Data.Plugins.OpenApi;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData.Formats;
-using Draritix.Persist;
 
 using Padi.Vies;
 
@@ -25,7 +22,7 @@ namespace Draritix.Data.Providers.Swagger;
 /// <summary>
 /// Provider for retrieving data via Swagger.
 /// </summary>
-public abstract partial class SwaggerProvider : ODataWithOAuthProvider
+public abstract partial class SwaggerProvider : JsonProviderFromHttpWithOAuthBase
 {
     /// <summary>
     /// Get data by performing HTTP GET operation.

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.ProviderHelpers;
 using Draritix.Data.Providers.OData;
-using Draritix.Engine;
 using Draritix.Sql;
 
 using Newtonsoft.Json.Linq;
@@ -18,7 +16,7 @@ namespace Draritix.Data.Providers.Swagger;
 /// Abstract ancestor of a Swagger/OpenAPI 3 provider of generic information.
 /// </summary>
 public abstract partial class SwaggerProvider
-    : ODataWithOAuthProvider
+    : JsonProviderFromHttpWithOAuthBase
 {
     /// <summary>
     /// Executes the Swagger request.

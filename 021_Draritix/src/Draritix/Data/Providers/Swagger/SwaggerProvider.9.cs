@@ -13,7 +13,7 @@ using System.Linq;
 namespace Draritix.Data.Providers.Swagger;
 
 public abstract partial class SwaggerProvider
-    : ODataWithOAuthProvider
+    : JsonProviderFromHttpWithOAuthBase
 {
     #region Metode
 

@@ -1,11 +1,6 @@
 using EdiFabric.Framework.Enums;
 
 using Draritix.Basics;
-using Draritix.Data.DataDictionary;
-using Draritix.Data.Remote;
-using Draritix.Data.ADO;
-using Draritix.Data.Common;
-using Draritix.Data.Merges;
 using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -28,9 +23,7 @@ using System;
 
 using Elastic.Apm.Model;
 using Padi.Vies;
-using Draritix.Data.Providers.ADO;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.ADO.Query;
 
 
 namespace Draritix.Data.Providers.Swagger
@@ -43,7 +36,7 @@ namespace Draritix.Data.Providers.Swagger
   /// </remarks>
   /// <param name="owner">Owning global state (database connection) during the call.</param>
   /// <param name="executionOptions">Services like logging and tracing.</param>
-  public abstract class SwaggerProvider : ODataWithOAuthProvider
+  public abstract class SwaggerProvider : JsonProviderFromHttpWithOAuthBase
   {
     /// <summary>
     /// Maps a Swagger type and format to the protocol type name. Array and unlisted types throw.

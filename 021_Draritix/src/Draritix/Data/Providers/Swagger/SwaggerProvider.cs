@@ -17,7 +17,7 @@ namespace Draritix.Data.Providers.Swagger;
 /// <summary>
 /// Provider to work with Swagger specifications.
 /// </summary>
-public abstract partial class SwaggerProvider : ODataWithOAuthProvider
+public abstract partial class SwaggerProvider : JsonProviderFromHttpWithOAuthBase
 {
     /// <summary>
     /// Returns the Provider attributes for this instance.

@@ -132,21 +132,21 @@ namespace Draritix.Data.Providers.Swagger
                     forcedUrl = Url;
                 }
 
-                forcedQueryString = QueryString.Clone(owner, executionOptions);
+                forcedQueryString = QueryString.Clone();
 
                 // Next-page parameters replace same-named ones; parameters absent from the
                 // next-page URL are kept.
-                var forcedQueryParameters = HttpHelper.ParseQueryStringToDictionary(owner, executionOptions, forcedNextPageUri.Query);
+                var forcedQueryParameters = HttpHelper.DataAsUrlQueryStringToDictionary(owner, executionOptions, forcedNextPageUri.Query);
 
                 foreach (var kvp in forcedQueryParameters)
                 {
-                    forcedQueryString[kvp.Key] = kvp.Value;
+                    forcedQueryString[kvp.Key] = (string) kvp.Value;
                 }
             }
             else
             {
                 forcedUrl = Url;
-                forcedQueryString = QueryString.Clone(owner, executionOptions);
+                forcedQueryString = QueryString.Clone();
             }
 
             var result =
@@ -154,11 +154,11 @@ namespace Draritix.Data.Providers.Swagger
                 {
                     Url = forcedUrl,
                     QueryString = forcedQueryString,
-                    Headers = Headers.Clone(owner, executionOptions),
+                    Headers = Headers.Clone(),
                     Accept = Accept,
                     Method = Method,
-                    FormData = FormData.Clone(owner, executionOptions),
-                    Body = Body.Clone(owner, executionOptions),
+                    FormData = FormData.Clone(),
+                    Body = Body.Clone(),
                     BodyRawString = BodyRawString,
                     BodyContentType = BodyContentType,
                     ResponseEncoding = ResponseEncoding

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Xml.Schema;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.Properties;
-using Draritix.Environments;
 
-using static Draritix.Basics.TraceUtils;
 
 namespace Draritix.Data.Providers.XmlAuditFile
 {
@@ -74,7 +71,7 @@ namespace Draritix.Data.Providers.XmlAuditFile
     /// </summary>
     private static readonly StaticThroughputTable _staticThroughput =
       new StaticThroughputTable(
-        new StaticThroughputFigures(),
+        new StaticThroughputFigures(null, null, null, null),
         "XAA..Headers\t8.0\t\t7500\t\n"
       );
 
@@ -285,13 +282,13 @@ This data driver for the point of sale systems is supported by Draritix.";
     /// Is the User Logon Code editable?
     /// </summary>
     public override Editability UserLogonCodeMode =>
-      Editability.VISIBLE_RESTRICTED;
+      Editability.ReadOnly;
 
     /// <summary>
     /// Is the Password editable?
     /// </summary>
     public override Editability PasswordMode =>
-      Editability.VISIBLE_RESTRICTED;
+      Editability.ReadOnly;
 
     /// <summary>
     /// Default ID to be used for a connection.

@@ -313,6 +313,34 @@ public class DraritixTdsTrace
   }
   
   /// <summary>
+  /// A packet as the server's dispatcher receives it; as for a message, the message id is taken
+  /// from it and packet and row ids stay null.
+  /// </summary>
+  public static async Task WriteLine(
+    GlobalState      owner,
+    ExecutionOptions executionOptions,
+    MessageDirection direction,
+    Packet           packet,
+    string           messageCode,
+    Guid             connectionId,
+    ConsoleColor?    consoleColor = null)
+  {
+    await WriteLineAsync(
+        owner,
+        executionOptions,
+        new DraritixTdsTraceContext(
+          direction,
+          messageCode,
+          connectionId,
+          packet.MessageId,
+          null,
+          null,
+          packet
+        ), consoleColor)
+      .ConfigureAwait(false);
+  }
+
+  /// <summary>
   /// Only this overload supplies a packet id as well as a message id.
   /// </summary>
   public static async Task WriteLine(

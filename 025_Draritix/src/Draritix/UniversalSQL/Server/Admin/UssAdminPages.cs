@@ -222,9 +222,9 @@ public static class UssAdminPages
         {
           // The gauges are only observed when the store is kept in memory. The data contexts are
           // fetched on every round, which makes this the costly step.
-          ServerConnectionStatistics[] connections = StaticContext.statistics_connections_all?.Snapshot() ?? [];
+          ServerConnectionStatistics[] connections = StaticContext.statistics?.Snapshot() ?? [];
           memory.Observe(SERIES_CONNECTIONS, now, connections.Count(_c => _c.Active));
-          memory.Observe(SERIES_TASKS, now, StaticContext.connection_tasks?.Invoke() ?? 0);
+          memory.Observe(SERIES_TASKS, now, StaticContext.GetConnectedClientCount?.Invoke() ?? 0);
           memory.Observe(SERIES_SESSIONS, now, UssStateHelper.DataContextSessions.Count());
           memory.Observe(SERIES_DATA_CONTEXTS, now, (await DataContextRowsAsync(owner, executionOptions).ConfigureAwait(false)).Count);
         }
@@ -445,7 +445,7 @@ public static class UssAdminPages
     ChartDataSet[] errors = [.. codes.Select(_n => new ChartDataSet(_n.ToString(CultureInfo.InvariantCulture), [.. perBucket.Select(_b => (decimal)_b.Sum(_m => _m.ErrorsByNumber.GetValueOrDefault(_n)))]) { Stack = "e" })];
 
     // A null connection list counts as zero open connections.
-    int open = StaticContext.statistics_connections_all?.Snapshot().Count(_c => _c.Active) ?? 0;
+    int open = StaticContext.statistics?.Snapshot().Count(_c => _c.Active) ?? 0;
     (long Calls, long Plans, long Statements, long Failures, DateTime Started)? guard = Startup.BuildStamp;
 
     Dictionary<string, string> help = new(StringComparer.Ordinal);
@@ -459,7 +459,7 @@ public static class UssAdminPages
       start.Append(AdminCharts.Figure(T(UssAdminTexts.Statements), AdminPageKit.Number(failedTotal), string.Empty, default(AdminState), string.Empty, statements,
         help: Explain(help, UssAdminTexts.Statements, UssAdminTexts.StatementsHelp)));
       start.Append(AdminCharts.Figure(T(UssAdminTexts.StatementsFailed), AdminSite.Percent(failures, failedTotal), AdminPageKit.Number(failures),
-        share >= 0.05m ? AdminState.Alert : share >= 0.01m ? AdminState.Warn : AdminState.Ok, share >= 0.01m ? T(UssAdminTexts.Look) : T(UssAdminTexts.AllRight), failedPercent, 1,
+        share >= 0.05m ? AdminState.Bad : share >= 0.01m ? AdminState.Warning : AdminState.Ok, share >= 0.01m ? T(UssAdminTexts.Look) : T(UssAdminTexts.AllRight), failedPercent, 1,
         Explain(help, UssAdminTexts.StatementsFailed, UssAdminTexts.StatementsFailedHelp)));
       // The figure's value is the sum of refused logons over the period. Its subline lists only
       // the error numbers picked out by this filter, each with its total over all shown minutes,
@@ -468,17 +468,17 @@ public static class UssAdminPages
       start.Append(AdminCharts.Figure(T(UssAdminTexts.LogonsRefused), AdminPageKit.Number(refused.Sum()),
         string.Join(", ", codes.Where(_n => _n is 4060 or (>= 49_000 and <= 49_013 and not 49_003 and not 49_011 and not 49_012))
           .Select(_n => $"{_n.ToString(CultureInfo.InvariantCulture)}: {AdminPageKit.Number(minutes.Sum(_m => _m.ErrorsByNumber.GetValueOrDefault(_n)))}")),
-        refused.Sum() >= 500 ? AdminState.Alert : refused.Sum() >= 50 ? AdminState.Warn : AdminState.Ok, refused.Sum() >= 50 ? T(UssAdminTexts.Look) : T(UssAdminTexts.AllRight),
+        refused.Sum() >= 500 ? AdminState.Bad : refused.Sum() >= 50 ? AdminState.Warning : AdminState.Ok, refused.Sum() >= 50 ? T(UssAdminTexts.Look) : T(UssAdminTexts.AllRight),
         help: Explain(help, UssAdminTexts.LogonsRefused, UssAdminTexts.LogonsRefusedHelp)));
       start.Append(AdminCharts.Figure(T(UssAdminTexts.RowsSent), AdminPageKit.Number(rows.Sum()), help: Explain(help, UssAdminTexts.RowsSent, UssAdminTexts.RowsSentHelp)));
       start.Append(AdminCharts.Figure(T(UssAdminTexts.StatementP95), $"{AdminPageKit.Number(latest)} ms", "",
-        latest >= 5_000 ? AdminState.Alert : latest >= 1_000 ? AdminState.Warn : AdminState.Ok,
+        latest >= 5_000 ? AdminState.Bad : latest >= 1_000 ? AdminState.Warning : AdminState.Ok,
         latest >= 1_000 ? T(UssAdminTexts.Late) : T(UssAdminTexts.AllRight), p95, durationScaleMs,
         Explain(help, UssAdminTexts.StatementP95, UssAdminTexts.StatementP95Help)));
       start.Append(AdminCharts.Figure(T(UssAdminTexts.DataGuardCalls),
         guard is { } ? AdminPageKit.Number(guard.Value.Calls) : "-",
         guard is { } ? AdminSite.Percent(guard.Value.Statements, guard.Value.Calls) : string.Empty,
-        guard is { } _g && _g.Calls > 0 && _g.Statements * 20 >= _g.Calls ? AdminState.Alert : guard is { } _h && _h.Calls > 0 && _h.Statements * 100 >= _h.Calls ? AdminState.Warn : default,
+        guard is { } _g && _g.Calls > 0 && _g.Statements * 20 >= _g.Calls ? AdminState.Bad : guard is { } _h && _h.Calls > 0 && _h.Statements * 100 >= _h.Calls ? AdminState.Warning : default,
         help: Explain(help, UssAdminTexts.DataGuardCalls, UssAdminTexts.DataGuardCallsHelp)));
       start.Append("</div>");
     }
@@ -489,14 +489,14 @@ public static class UssAdminPages
     content.Append(start);
 
     content.Append(Heading(help, UssAdminTexts.HowBusy, UssAdminTexts.HowBusyLead)).Append("<div class=\"cards\">");
-    content.Append(context.Site.Chart("tools", UssAdminTexts.ConnectionsByTool, "bar", labels, busyTools, new() { Stacked = true }, explanation: Noted(help, UssAdminTexts.ConnectionsByTool, UssAdminTexts.ConnectionsByToolHelp)));
+    content.Append(context.Site.Chart("tools", UssAdminTexts.ConnectionsByTool, "bar", labels, busyTools, new() { Stacked = true }, help: Noted(help, UssAdminTexts.ConnectionsByTool, UssAdminTexts.ConnectionsByToolHelp)));
     content.Append(context.Site.Chart("statements", UssAdminTexts.StatementsAndFailed, "line", labels,
       [AdminSite.Set(UssAdminTexts.Statements, statements), AdminSite.Set(UssAdminTexts.FailedPercent, failedPercent)],
-      new() { Min = 0, SecondAxis = 1 }, explanation: Noted(help, UssAdminTexts.StatementsAndFailed, UssAdminTexts.StatementsAndFailedHelp)));
+      new() { Min = 0, SecondAxis = 1 }, help: Noted(help, UssAdminTexts.StatementsAndFailed, UssAdminTexts.StatementsAndFailedHelp)));
     content.Append("</div>");
 
     content.Append(Heading(help, UssAdminTexts.Problems, UssAdminTexts.ProblemsLead)).Append("<div class=\"cards\">");
-    content.Append(context.Site.Chart("tdserrors", UssAdminTexts.TdsErrors, "bar", labels, errors, new() { Stacked = true }, explanation: Noted(help, UssAdminTexts.TdsErrors, UssAdminTexts.TdsErrorsHelp)));
+    content.Append(context.Site.Chart("tdserrors", UssAdminTexts.TdsErrors, "bar", labels, errors, new() { Stacked = true }, help: Noted(help, UssAdminTexts.TdsErrors, UssAdminTexts.TdsErrorsHelp)));
 
     string[] messageColumns = [Draritix.Web.Core.Monitoring.AdminMonitoringPages.Texts.Code.In(L), Draritix.Web.Core.Monitoring.AdminMonitoringPages.Texts.Level.In(L), Draritix.Web.Core.Monitoring.AdminMonitoringPages.Texts.Count.In(L), Draritix.Web.Core.Monitoring.AdminMonitoringPages.Texts.LastUtc.In(L)];
     string[] messageHeaders = Columns(help, UssAdminTexts.TopMessageCodes,
@@ -507,15 +507,15 @@ public static class UssAdminPages
     content.Append(AdminCharts.TableCard(T(UssAdminTexts.TopMessageCodes), AdminPageKit.RichTable(messageColumns,
       [.. (memory?.Events(_e => _e.OccurredUtc >= since, 10_000) ?? []).GroupBy(_e => _e.MessageCode, StringComparer.Ordinal)
         .Select(_g => new object[] { $"\u0003{_g.Key}", _g.Max(_e => _e.Level), (long)_g.Sum(_e => 1 + _e.Suppressed), _g.Max(_e => _e.OccurredUtc) })
-        .OrderByDescending(_r => _r[2] is long _n ? _n : 0L).Take(6)], "full", headers: messageHeaders),
-      help: Explain(help, UssAdminTexts.TopMessageCodes, UssAdminTexts.TopMessageCodesHelp)));
+        .OrderByDescending(_r => _r[2] is long _n ? _n : 0L).Take(6)], "full", help: messageHeaders),
+      false, help: Explain(help, UssAdminTexts.TopMessageCodes, UssAdminTexts.TopMessageCodesHelp)));
     content.Append("</div>");
 
     content.Append(Heading(help, UssAdminTexts.Capacity, UssAdminTexts.CapacityLead)).Append("<div class=\"cards\">");
     content.Append(context.Site.Chart("duration", UssAdminTexts.StatementDuration, "line", labels,
-      [new ChartDataSet("p50", p50), new ChartDataSet("p95", p95)], duration, explanation: Noted(help, UssAdminTexts.StatementDuration, UssAdminTexts.StatementDurationHelp)));
+      [new ChartDataSet("p50", p50), new ChartDataSet("p95", p95)], duration, help: Noted(help, UssAdminTexts.StatementDuration, UssAdminTexts.StatementDurationHelp)));
     content.Append(context.Site.Chart("bytes", UssAdminTexts.BytesInOut, "bar", labels, [AdminSite.Set(UssAdminTexts.Received, received), AdminSite.Set(UssAdminTexts.Sent, sent)],
-      explanation: Noted(help, UssAdminTexts.BytesInOut, UssAdminTexts.BytesInOutHelp)));
+      help: Noted(help, UssAdminTexts.BytesInOut, UssAdminTexts.BytesInOutHelp)));
     content.Append("</div>");
 
     content.Append(AdminSite.CopyAsJson(new DashboardSnapshot
@@ -541,7 +541,7 @@ public static class UssAdminPages
     }
 
     DateTime now = DateTime.UtcNow;
-    ServerConnectionStatistics[] connections = [.. (StaticContext.statistics_connections_all?.Snapshot() ?? []).Where(_c => _c.Active).OrderByDescending(_c => _c.LastActivityUtc)];
+    ServerConnectionStatistics[] connections = [.. (StaticContext.statistics?.Snapshot() ?? []).Where(_c => _c.Active).OrderByDescending(_c => _c.LastActivityUtc)];
     Process process = Process.GetCurrentProcess();
     ServerConfig config = StaticContext.Config;
     HtmlEncoder encoder = HtmlEncoder.Default;
@@ -553,7 +553,7 @@ public static class UssAdminPages
     content.Append("<div class=\"nodes\"><section class=\"node\"><h3>").Append(encoder.Encode(context.Site.NodeName))
       .Append(AdminPageKit.Help(Explain(help, context.Site.NodeName, UssAdminTexts.NodeNameHelp))).Append("</h3><dl class=\"kv\">");
     Line(content, help, UssAdminTexts.State, UssAdminTexts.StateHelp,
-      AdminCharts.StateWord(StaticContext.is_draining ? AdminState.Warn : AdminState.Ok, StaticContext.is_draining ? T(UssAdminTexts.Draining) : T(UssAdminTexts.Serving)), true);
+      AdminCharts.StateWord(StaticContext.isStopped ? AdminState.Warning : AdminState.Ok, StaticContext.isStopped ? T(UssAdminTexts.Draining) : T(UssAdminTexts.Serving)), true);
     Line(content, help, UssAdminTexts.Version, UssAdminTexts.VersionHelp, UssMonitoringHost.ProductVersion);
     Line(content, help, UssAdminTexts.Mode, UssAdminTexts.ServerModeHelp, config.Mode.ToString());
     Line(content, help, UssAdminTexts.Started, UssAdminTexts.StartedHelp, AdminPageKit.Seconds(process.StartTime.ToUniversalTime()));
@@ -566,7 +566,7 @@ public static class UssAdminPages
       ThreadPool.ThreadCount.ToString(CultureInfo.InvariantCulture) + ", " + ThreadPool.PendingWorkItemCount.ToString(CultureInfo.InvariantCulture) + " pending");
     Line(content, help, UssAdminTexts.TdsPort, UssAdminTexts.TdsPortHelp, config.TdsListenIpPort?.ToString(CultureInfo.InvariantCulture) ?? string.Empty);
     Line(content, help, UssAdminTexts.ConnectionsOpen, UssAdminTexts.ConnectionsOpenHelp, AdminPageKit.Number(connections.Length));
-    Line(content, help, UssAdminTexts.ConnectionTasks, UssAdminTexts.ConnectionTasksHelp, AdminPageKit.Number(StaticContext.connection_tasks?.Invoke() ?? 0));
+    Line(content, help, UssAdminTexts.ConnectionTasks, UssAdminTexts.ConnectionTasksHelp, AdminPageKit.Number(StaticContext.GetConnectedClientCount?.Invoke() ?? 0));
     Line(content, help, UssAdminTexts.Sessions, UssAdminTexts.SessionsHelp, AdminPageKit.Number(UssStateHelper.DataContextSessions.Count()));
     content.Append("</dl></section></div>");
     content.Append("<div class=\"cards\">").Append(context.Site.ProcessResourceCharts(http, help)).Append(AdminDistributionCard.Card(now)).Append("</div>");
@@ -613,7 +613,7 @@ public static class UssAdminPages
       now - _c.LastActivityUtc,
       _c.TotalSqlStatementCount,
       _c.TotalSqlStatementRowCount
-    })], "full nw", headers: connectionHeaders));
+    })], "full nw", help: connectionHeaders));
 
     content.Append(Heading(help, UssAdminTexts.RunningStatements, UssAdminTexts.RunningStatementsLead));
     content.Append(AdminPageKit.RichTable(runningColumns, [.. connections.Where(_c => _c.IsBusy)
@@ -625,7 +625,7 @@ public static class UssAdminPages
         $"\u0004/admin/activity?connection={_r.Connection.ConnectionId.ToString("N", CultureInfo.InvariantCulture)}\u0004{_r.Connection.ConnectionId.ToString("N", CultureInfo.InvariantCulture).Substring(0, 8)}",
         _r.Connection.UserName,
         _r.Statement.Statement
-      })], "full nw", headers: runningHeaders));
+      })], "full nw", help: runningHeaders));
 
     content.Append(AdminSite.CopyAsJson(new ActivitySnapshot
     {
@@ -649,7 +649,7 @@ public static class UssAdminPages
     // The id given in the query is matched as a case-insensitive prefix, against both the N form
     // and the hyphenated form. The first match wins, so a short prefix shared by several
     // connections shows just one of them.
-    ServerConnectionStatistics? connection = (StaticContext.statistics_connections_all?.Snapshot() ?? [])
+    ServerConnectionStatistics? connection = (StaticContext.statistics?.Snapshot() ?? [])
       .FirstOrDefault(_c => _c.ConnectionId.ToString("N", CultureInfo.InvariantCulture).StartsWith(connectionId, StringComparison.OrdinalIgnoreCase)
         || _c.ConnectionId.ToString().StartsWith(connectionId, StringComparison.OrdinalIgnoreCase));
     DateTime now = DateTime.UtcNow;
@@ -717,11 +717,11 @@ public static class UssAdminPages
     content.Append(Heading(help, UssAdminTexts.Statements, UssAdminTexts.ConnectionStatementsLead));
     // Statements and errors are stored oldest first and are shown newest first.
     content.Append(AdminPageKit.RichTable(statementColumns, [.. Enumerable.Reverse(statements).Select(_s => new object?[] { _s.DateOccurredUtc, _s.Duration, (long)_s.RowCount, _s.Statement })],
-      "full", headers: statementHeaders));
+      "full", help: statementHeaders));
 
     content.Append(Heading(help, UssAdminTexts.Errors, UssAdminTexts.ConnectionErrorsLead));
     content.Append(AdminPageKit.RichTable(errorColumns, [.. Enumerable.Reverse(errors).Select(_e => new object?[] { _e.DateOccurredUtc, _e.Number.ToString(CultureInfo.InvariantCulture), _e.Message })],
-      "full", headers: errorHeaders));
+      "full", help: errorHeaders));
 
     GlobalState owner = GlobalState.ForMethod(nameof(Connection));
     // These are a separate owner and set of options for masking the JSON copy, because this page
@@ -820,16 +820,16 @@ public static class UssAdminPages
     content.Append(AdminMonitoringPages.PeriodLinks(period, "/admin/clients")).Append(AdminMonitoringPages.Updated(now, 60));
 
     content.Append("<div class=\"cards\">");
-    content.Append(context.Site.Chart("bytool", UssAdminTexts.ByTool, "bar", [.. byTool.Select(_t => _t.Tool)], [AdminSite.Set(UssAdminTexts.Connections, [.. byTool.Select(_t => (decimal)_t.Connections)])], new() { IndexAxis = "y" }, explanation: Noted(help, UssAdminTexts.ByTool, UssAdminTexts.ByToolHelp)));
+    content.Append(context.Site.Chart("bytool", UssAdminTexts.ByTool, "bar", [.. byTool.Select(_t => _t.Tool)], [AdminSite.Set(UssAdminTexts.Connections, [.. byTool.Select(_t => (decimal)_t.Connections)])], new() { IndexAxis = "y" }, help: Noted(help, UssAdminTexts.ByTool, UssAdminTexts.ByToolHelp)));
     content.Append(context.Site.Chart("byprotocol", UssAdminTexts.ByProtocol, "bar", versions,
-      [AdminSite.Set(UssAdminTexts.LoginOnly, SumByVersionAndEncryption("login"), "p"), AdminSite.Set(UssAdminTexts.FullTls, SumByVersionAndEncryption("full"), "p"), AdminSite.Set(UssAdminTexts.NoTls, SumByVersionAndEncryption("none"), "p")], new() { Stacked = true }, explanation: Noted(help, UssAdminTexts.ByProtocol, UssAdminTexts.ByProtocolHelp)));
+      [AdminSite.Set(UssAdminTexts.LoginOnly, SumByVersionAndEncryption("login"), "p"), AdminSite.Set(UssAdminTexts.FullTls, SumByVersionAndEncryption("full"), "p"), AdminSite.Set(UssAdminTexts.NoTls, SumByVersionAndEncryption("none"), "p")], new() { Stacked = true }, help: Noted(help, UssAdminTexts.ByProtocol, UssAdminTexts.ByProtocolHelp)));
     content.Append("</div>");
 
     content.Append(Heading(help, UssAdminTexts.Libraries, UssAdminTexts.LibrariesLead));
-    content.Append(AdminPageKit.RichTable(libraryColumns, [.. libraries.Select(_l => new object[] { _l.Application, _l.Library, _l.Tool, _l.Tds, _l.Connections })], "full", headers: libraryHeaders));
+    content.Append(AdminPageKit.RichTable(libraryColumns, [.. libraries.Select(_l => new object[] { _l.Application, _l.Library, _l.Tool, _l.Tds, _l.Connections })], "full", help: libraryHeaders));
 
     content.Append(Heading(help, UssAdminTexts.Unrecognised, UssAdminTexts.UnrecognisedLead));
-    content.Append(AdminPageKit.RichTable(unrecognisedColumns, [.. shapes.Select(_u => new object[] { _u.Tool, _u.Count, _u.LastUtc, _u.Example })], "full", headers: unrecognisedHeaders));
+    content.Append(AdminPageKit.RichTable(unrecognisedColumns, [.. shapes.Select(_u => new object[] { _u.Tool, _u.Count, _u.LastUtc, _u.Example })], "full", help: unrecognisedHeaders));
 
     content.Append(AdminSite.CopyAsJson(new ClientsSnapshot
     {
@@ -860,7 +860,7 @@ public static class UssAdminPages
 
     // A data context is busy when a busy connection uses its key. Connections without a key are
     // left out by OfType<string>.
-    HashSet<string> busy = (StaticContext.statistics_connections_all?.Snapshot() ?? []).Where(_c => _c.IsBusy).Select(_c => _c.DataContextKey).OfType<string>().ToHashSet(StringComparer.Ordinal);
+    HashSet<string> busy = (StaticContext.statistics?.Snapshot() ?? []).Where(_c => _c.IsBusy).Select(_c => _c.DataContextKey).OfType<string>().ToHashSet(StringComparer.Ordinal);
 
     bool transaction(TdsDataContext dataContext)
     {
@@ -907,7 +907,7 @@ public static class UssAdminPages
     content.Append(AdminCharts.Figure(T(UssAdminTexts.DataContextsOpen), AdminPageKit.Number(contexts.Count), help: Explain(help, UssAdminTexts.DataContextsOpen, UssAdminTexts.DataContextsOpenHelp)));
     int withTransaction = contexts.Count(_r => _r.Transaction);
     content.Append(AdminCharts.Figure(T(UssAdminTexts.WithTransaction), AdminPageKit.Number(withTransaction), "",
-      withTransaction > 0 ? AdminState.Warn : AdminState.Ok, withTransaction > 0 ? T(UssAdminTexts.Look) : T(UssAdminTexts.AllRight),
+      withTransaction > 0 ? AdminState.Warning : AdminState.Ok, withTransaction > 0 ? T(UssAdminTexts.Look) : T(UssAdminTexts.AllRight),
       help: Explain(help, UssAdminTexts.WithTransaction, UssAdminTexts.WithTransactionHelp)));
     // A context counts as closing soon when it has under 5 minutes left and is not busy. An
     // overdue, negative value counts as well.
@@ -926,7 +926,7 @@ public static class UssAdminPages
       _r.Transaction ? $"\u0001warn:{T(UssAdminTexts.Yes)}" : T(UssAdminTexts.No),
       _r.Busy ? $"\u0001ok:{T(UssAdminTexts.Yes)}" : T(UssAdminTexts.No),
       (long)_r.DataContext.MetadataVersion
-    })], "full", headers: headers));
+    })], "full", help: headers));
 
     if (sessions.Count > 0)
     {
@@ -949,7 +949,7 @@ public static class UssAdminPages
         AdminColumnKind[] sessionKinds =
         [
           AdminColumnKind.Auto, AdminColumnKind.Auto, AdminColumnKind.Auto, AdminColumnKind.Auto, AdminColumnKind.Auto,
-          AdminColumnKind.Auto, AdminColumnKind.Number, AdminColumnKind.Number, AdminColumnKind.Auto
+          AdminColumnKind.Auto, AdminColumnKind.End, AdminColumnKind.End, AdminColumnKind.Auto
         ];
 
         content.Append(Heading(help, UssAdminTexts.SessionsOfNode, UssAdminTexts.SessionsOfNodeLead));
@@ -1019,14 +1019,14 @@ public static class UssAdminPages
 
     string area = T(UssAdminTexts.IdentityProvider);
     StringBuilder dl = new("<dl class=\"kv\">");
-    (AdminState state, string stateWord) = cognito_config is null ? (AdminState.Alert, T(Draritix.Web.Core.Monitoring.AdminWords.NotConfigured)) : (AdminState.Ok, T(UssAdminTexts.InUse));
+    (AdminState state, string stateWord) = cognito_config is null ? (AdminState.Bad, T(Draritix.Web.Core.Monitoring.AdminWords.NotConfigured)) : (AdminState.Ok, T(UssAdminTexts.InUse));
     explained.CardLine(dl, area, AdminDependenciesPage.Texts.State, T(UssAdminTexts.IdentityProviderStateHelp), AdminCharts.StateWord(state, stateWord), true);
     explained.CardLine(dl, area, UssAdminTexts.Provider, T(UssAdminTexts.ProviderHelp), draritix_connect ? T(UssAdminTexts.DraritixConnect) : T(UssAdminTexts.AwsCognito));
     explained.CardLine(dl, area, UssAdminTexts.AppClient, T(UssAdminTexts.AppClientHelp), string.IsNullOrEmpty(cognito_config?.ClientId) ? T(Draritix.Web.Core.Monitoring.AdminWords.NotConfigured) : cognito_config!.ClientId!);
     explained.CardLine(dl, area, UssAdminTexts.MetadataAddress, T(UssAdminTexts.MetadataAddressHelp), string.IsNullOrEmpty(cognito_config?.MetadataAddress) ? T(Draritix.Web.Core.Monitoring.AdminWords.NotConfigured) : cognito_config!.MetadataAddress!);
     dl.Append("</dl>");
 
-    cards.Append(AdminCharts.TableCard(area, dl.ToString(), help: explained.Of(UssAdminTexts.IdentityProvider, UssAdminTexts.IdentityProviderHelp)));
+    cards.Append(AdminCharts.TableCard(area, dl.ToString(), false, help: explained.Of(UssAdminTexts.IdentityProvider, UssAdminTexts.IdentityProviderHelp)));
 
     snapshot["IdentityProvider"] = new IdentityProviderSnapshot
     {

@@ -143,27 +143,27 @@ public sealed class UssMonitoringHost
     /// check.
     /// </summary>
     public void EventsNotWritten(GlobalState owner, ExecutionOptions executionOptions, int count, string error)
-      => InvantiveTrace.WriteLine(owner, executionOptions, $"{count:N0} events of the admin pages could not be kept: {error}", "itgenpgm221", LoggingLevel.Debug, objectId: count);
+      => DraritixTrace.WriteLine(owner, executionOptions, $"{count:N0} events of the admin pages could not be kept: {error}", "itgenpgm221", LoggingLevel.Debug);
 
     public void TableMissing(GlobalState owner, ExecutionOptions executionOptions, string table, int minutes)
-      => InvantiveTrace.WriteLine(owner, executionOptions, $"Table '{table}' of the admin pages is missing; Contoso UniversalSQL Server keeps its monitoring in memory. The monitoring tries again in {minutes:N0} minutes.", "itgenpgm222", LoggingLevel.Debug, subject: table);
+      => DraritixTrace.WriteLine(owner, executionOptions, $"Table '{table}' of the admin pages is missing; Contoso UniversalSQL Server keeps its monitoring in memory. The monitoring tries again in {minutes:N0} minutes.", "itgenpgm222", LoggingLevel.Debug);
 
     public void HeartbeatNotWritten(GlobalState owner, ExecutionOptions executionOptions, string error)
-      => InvantiveTrace.WriteLine(owner, executionOptions, "The heartbeat of the admin pages could not be kept: " + error, "itgenpgm223", LoggingLevel.Debug);
+      => DraritixTrace.WriteLine(owner, executionOptions, "The heartbeat of the admin pages could not be kept: " + error, "itgenpgm223", LoggingLevel.Debug);
 
     public void Registered(GlobalState owner, ExecutionOptions executionOptions, long nodeId, NodeIdentity node)
-      => InvantiveTrace.WriteLine(owner, executionOptions, $"Registered process {node.ProcessId:N0} on '{node.MachineName}' as process start {nodeId:N0} of node '{NodeName}'.", "itgenpgm224", LoggingLevel.Info, subject: NodeName);
+      => DraritixTrace.WriteLine(owner, executionOptions, $"Registered process {node.ProcessId:N0} on '{node.MachineName}' as process start {nodeId:N0} of node '{NodeName}'.", "itgenpgm224", LoggingLevel.Info);
 
     /// <summary>
     /// The object id is the sum of all removed events, minutes and process starts; for example 10
     /// events, 5 minutes and 2 starts give 17.
     /// </summary>
     public void Removed(GlobalState owner, ExecutionOptions executionOptions, int days, int events, int minutes, int nodes)
-      => InvantiveTrace.WriteLine(owner, executionOptions, $"Removed what the admin pages keep beyond its retention: {events:N0} events older than {days:N0} days, {minutes:N0} minutes, {nodes:N0} process starts.", "itgenpgm225", LoggingLevel.Info, objectId: events + minutes + nodes);
+      => DraritixTrace.WriteLine(owner, executionOptions, $"Removed what the admin pages keep beyond its retention: {events:N0} events older than {days:N0} days, {minutes:N0} minutes, {nodes:N0} process starts.", "itgenpgm225", LoggingLevel.Info);
 
     /// <summary>
     /// Code itgenpgm226 is also matched by IsOwnLine and must stay in step with it.
     /// </summary>
     public void HeartbeatStopped(GlobalState owner, ExecutionOptions executionOptions, Exception exception)
-      => InvantiveTrace.WriteLine(owner, executionOptions, "The heartbeat of the admin pages stopped: " + exception.ToStringWithData(owner, executionOptions), "itgenpgm226", LoggingLevel.Debug);
+      => DraritixTrace.WriteLine(owner, executionOptions, "The heartbeat of the admin pages stopped: " + exception.ToStringWithData(owner, executionOptions), "itgenpgm226", LoggingLevel.Debug);
 }

@@ -137,7 +137,7 @@ namespace Draritix.UniversalSQL.Server.DataModel
 		/// A key counts as not trusted only when its guarantee is None; any other guarantee value
 		/// counts as trusted.
 		/// </summary>
-		public bool                    IsNotTrusted => Guarantee == KeyGuarantee.None;
+		public bool                    IsNotTrusted => Guarantee == KeyGuarantee.Declared;
 
 		#endregion // Properties
 

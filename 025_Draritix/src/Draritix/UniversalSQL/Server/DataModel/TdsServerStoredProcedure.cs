@@ -10,7 +10,6 @@ using Draritix.Data;
 using AddressBlocking;
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
-using Draritix.UniversalSQL.Server.Helpers;
 using Draritix.UniversalSQL.Server.Integration;
 
 namespace Draritix.UniversalSQL.Server.DataModel;

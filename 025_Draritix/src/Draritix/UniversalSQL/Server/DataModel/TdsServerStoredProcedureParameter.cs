@@ -4,7 +4,6 @@ using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 
 
-using Draritix.UniversalSQL.Server.Helpers;
 
 namespace Draritix.UniversalSQL.Server.DataModel;
 

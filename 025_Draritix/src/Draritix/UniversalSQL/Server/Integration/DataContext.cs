@@ -5,8 +5,6 @@ using Draritix.Basics;
 #endif
 
 using Draritix.Data;
-using Draritix.Data.Interfaces;
-using Draritix.Util;
 
 using System;
 using System.Collections.Concurrent;

@@ -40,8 +40,8 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
     var owner = GlobalState.ForAuto();
     var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
-    requestsSemaphore = new SemaphoreSlimInstrumented(owner, executionOptions, null, "Static", 1, "DraritixCentralizedMonitoring", "itgentsr159");
-    sessionsSemaphore = new SemaphoreSlimInstrumented(owner, executionOptions, null, "Static", 1, "DraritixCentralizedMonitoring", "itgentsr160");
+    requestsSemaphore = new SemaphoreSlimInstrumented(owner, executionOptions, null, "Static", 1, 1, "DraritixCentralizedMonitoring", "itgentsr159");
+    sessionsSemaphore = new SemaphoreSlimInstrumented(owner, executionOptions, null, "Static", 1, 1, "DraritixCentralizedMonitoring", "itgentsr160");
     defaultJsonSerializerOptions = AspNetCoreHelper.GetDefaultJsonSerializerOptions(owner, executionOptions);
   }
 
@@ -133,9 +133,9 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
       {
         sleptMs = await ThreadUtility.Delay(owner, executionOptions, rootExecutionStep,
           options.RunIntervalMonitoringHandlerMs, shutdownToken,
-          messageCode: "itgentsr175", taskName: "monitoring sockets maintenance",
+          messageCodeOrigin: "itgentsr175", descriptionOrigin: "monitoring sockets maintenance", partitionCode: null, tableName: null,
           consecutiveSleeps: consecutiveSleeps,
-          logTags: LoggingTags.CentralizedMonitoringTags).ConfigureAwait(false);
+          tags: LoggingTags.CentralizedMonitoringTags).ConfigureAwait(false);
       }
       catch (OperationCanceledException) when (shutdownToken.IsCancellationRequested)
       {
@@ -339,9 +339,9 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
         // The option is given in seconds; for example, 60 becomes a delay of 60,000 ms.
         sleptMs = await ThreadUtility.Delay(owner, executionOptions, null,
           options.RunIntervalCleanUpExpiredSessionsSec * 1000, shutdownToken,
-          messageCode: "itgentsr181", taskName: "maintenance expired sessions",
+          messageCodeOrigin: "itgentsr181", descriptionOrigin: "maintenance expired sessions", partitionCode: null, tableName: null,
           consecutiveSleeps: consecutiveSleeps,
-          logTags: LoggingTags.CentralizedMonitoringTags).ConfigureAwait(false);
+          tags: LoggingTags.CentralizedMonitoringTags).ConfigureAwait(false);
       }
       catch (OperationCanceledException) when (shutdownToken.IsCancellationRequested)
       {
@@ -493,8 +493,8 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
 
     var tdsCloudServerHelper = tdsServerRequest.TdsServer.ServerHelper as TdsCloudServerHelper;
 
-    var poolIdentityId = tdsCloudServerHelper?.GetPoolIdentityId(owner, executionOptions);
-    var userName = tdsCloudServerHelper?.GetUserName(owner, executionOptions);
+    var poolIdentityId = tdsCloudServerHelper?.GetPoolIdentityId(owner, executionOptions, null);
+    var userName = tdsCloudServerHelper?.GetUserName(owner, executionOptions, null, true);
 
     var action = tdsServerRequest.Action ?? "-";
     var relativePath = tdsServerRequest.Action ?? "-";
@@ -526,7 +526,7 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
     // The indexer overwrites any earlier source stored for the same request ID.
     _cancellationTokenSources[tdsServerRequest.RequestId] = tokenSourceLinked;
     
-    var nodeEngineVersion = AssemblyInfo.GetTopLevelProductVersionFourDigits(owner, executionOptions);
+    var nodeEngineVersion = AssemblyInfo.GetTopLevelAssemblyInformation(owner, executionOptions)?.GetVersionFourDigits(owner, executionOptions);
     
     var monitoredRequest = new MonitoredRequest
     {
@@ -652,12 +652,12 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
 
           DraritixTrace.WriteLine(owner, executionOptions, 
             rightDescription, lastMutatedMonitoredRequestPhase.MessageCode,
-            requestId: lastMutatedMonitoredRequestPhase.RequestId, resourceParameter1: durationMilliSeconds,
-            quantity: traceQuantity, tag: LoggingTags.CentralizedMonitoringTags,
+            durationMs: durationMilliSeconds,
+            quantity: traceQuantity, tags: LoggingTags.CentralizedMonitoringTags,
             tableName: traceTableName,
-            featureParameter1: traceParameter1, featureParameter2: traceParameter2, featureParameter3: traceParameter3,
-            featureParameter4: traceParameter4, featureParameter5: traceParameter5, featureParameter6: traceParameter6, featureParameter7: traceParameter7,
-            featureParameter8: traceParameter8, featureParameter9: traceParameter9, featureParameter10: traceParameter10
+            parameter1: traceParameter1, parameter2: traceParameter2, parameter3: traceParameter3,
+            parameter4: traceParameter4, parameter5: traceParameter5, parameter6: traceParameter6, parameter7: traceParameter7,
+            parameter8: traceParameter8, parameter9: traceParameter9, parameter10: traceParameter10
           );
         }
 
@@ -693,12 +693,12 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
         };
 
         DraritixTrace.WriteLine(owner, executionOptions, 
-          rightDescription, messageCode, requestId: monitoredRequestPhase.RequestId,
-          quantity: traceQuantity, tag: LoggingTags.CentralizedMonitoringTags,
+          rightDescription, messageCode,
+          quantity: traceQuantity, tags: LoggingTags.CentralizedMonitoringTags,
           tableName: traceTableName,
-          featureParameter1: traceParameter1, featureParameter2: traceParameter2, featureParameter3: traceParameter3,
-          featureParameter4: traceParameter4, featureParameter5: traceParameter5, featureParameter6: traceParameter6, featureParameter7: traceParameter7,
-          featureParameter8: traceParameter8, featureParameter9: traceParameter9, featureParameter10: traceParameter10
+          parameter1: traceParameter1, parameter2: traceParameter2, parameter3: traceParameter3,
+          parameter4: traceParameter4, parameter5: traceParameter5, parameter6: traceParameter6, parameter7: traceParameter7,
+          parameter8: traceParameter8, parameter9: traceParameter9, parameter10: traceParameter10
         );
 
         monitoredRequest.AddPhase(owner, executionOptions, monitoredRequestPhase);
@@ -786,8 +786,8 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
     {
       var tdsCloudServerHelper = tdsServerRequest.TdsServer.ServerHelper as TdsCloudServerHelper;
 
-      var poolIdentityId = tdsCloudServerHelper?.GetPoolIdentityId(owner, executionOptions);
-      var userName = tdsCloudServerHelper?.GetUserName(owner, executionOptions);
+      var poolIdentityId = tdsCloudServerHelper?.GetPoolIdentityId(owner, executionOptions, null);
+      var userName = tdsCloudServerHelper?.GetUserName(owner, executionOptions, null, true);
 
       var originRequestId = tdsServerRequest.RequestId;
       var action = tdsServerRequest.Action ?? "-";
@@ -801,7 +801,7 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
       var originStartUtc = DateTime.UtcNow;
       var originHostName = tdsCloudServerHelper?.ServerHostName ?? "-";
 
-      var nodeEngineVersion = AssemblyInfo.GetTopLevelProductVersionFourDigits(owner, executionOptions);
+      var nodeEngineVersion = AssemblyInfo.GetTopLevelAssemblyInformation(owner, executionOptions)?.GetVersionFourDigits(owner, executionOptions);
 
       var monitoredSession = new MonitoredSession
       {
@@ -1177,7 +1177,7 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
   {
     await CanSeeAllRequests(owner, executionOptions, default(bool?), tdsServerRequest, cancellationToken).ConfigureAwait(false);
 
-    ((tdsServerRequest.TdsServer.ServerHelper as TdsCloudServerHelper))?.GetPoolIdentityId(owner, executionOptions);
+    ((tdsServerRequest.TdsServer.ServerHelper as TdsCloudServerHelper))?.GetPoolIdentityId(owner, executionOptions, null);
 
     var monitoredRequests = await GetLocalFilteredRequests(owner, executionOptions, sessionIdFilter, forceMultiOrgView, cancellationToken).ConfigureAwait(false);
 
@@ -1189,7 +1189,7 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
   {
     await CanSeeAllRequests(owner, executionOptions, default(bool?), tdsServerRequest, cancellationToken).ConfigureAwait(false);
 
-    ((tdsServerRequest.TdsServer.ServerHelper as TdsCloudServerHelper))?.GetPoolIdentityId(owner, executionOptions);
+    ((tdsServerRequest.TdsServer.ServerHelper as TdsCloudServerHelper))?.GetPoolIdentityId(owner, executionOptions, null);
 
     var monitoredRequests = await GetLocalFilteredRequests(owner, executionOptions, sessionIdFilter, forceMultiOrgView, cancellationToken).ConfigureAwait(false);
 

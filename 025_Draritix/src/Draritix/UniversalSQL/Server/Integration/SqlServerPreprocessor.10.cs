@@ -12,7 +12,7 @@ namespace Draritix.UniversalSQL.Server.Integration;
 /// <summary>
 /// Data generator to test tooling.
 /// </summary>
-internal static class SqlServerPreprocessor
+internal static partial class SqlServerPreprocessor
 {
   /// <summary>
   /// Generates test output.

@@ -1,7 +1,6 @@
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers;
-using Draritix.UniversalSQL.Server.Base;
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
@@ -13,7 +12,7 @@ namespace Draritix.UniversalSQL.Server.Integration
   /// <summary>
   /// Preprocesses SQL-statements from SQL Server protocol to a result set.
   /// </summary>
-  internal static class SqlServerPreprocessor
+  internal static partial class SqlServerPreprocessor
   {
     internal static async IAsyncEnumerable<Token> UslGetSqlServerHostNameAsync(GlobalState owner, ExecutionOptions executionOptions, ITdsServerHelper serverHelper)
     {

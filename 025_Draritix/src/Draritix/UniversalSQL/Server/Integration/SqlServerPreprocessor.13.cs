@@ -10,7 +10,7 @@ namespace Draritix.UniversalSQL.Server.Integration;
 /// <summary>
 /// Preprocess verifying the requested query string.
 /// </summary>
-internal static class SqlServerPreprocessor
+internal static partial class SqlServerPreprocessor
 {
     /// <summary>
     /// Retrieves the container which is the database name.

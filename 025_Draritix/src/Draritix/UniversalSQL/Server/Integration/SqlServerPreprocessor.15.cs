@@ -2,15 +2,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 using Draritix.Basics;
-using Draritix.Basics.Dsql.Statements;
-using Draritix.Basics.Dsql.Statements.Impl;
 using Draritix.Data;
-using Draritix.Data.Common;
-using Draritix.Data.Dataset;
-using Draritix.Data.Expressions;
-using Draritix.Data.Streaming;
-using Draritix.Data.Telemetry;
-using Draritix.Utilities;
 
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens;

@@ -2,7 +2,6 @@ namespace Draritix.UniversalSQL.Server.Integration;
 
 using Draritix.Basics;
 using Draritix.UniversalSQL.Server.DataModel;
-using Draritix.UniversalSQL.Server.Impl;
 
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
@@ -126,7 +125,7 @@ static partial class SqlServerPreprocessor
         if (currentDatabase == null)
         {
             throw new
-                Microsoft.Data.Tools.TdsLib.InvantiveTdsException(
+                Microsoft.Data.Tools.TdsLib.DraritixTdsException(
                     owner,
                     executionOptions,
                     "itgenssr039",

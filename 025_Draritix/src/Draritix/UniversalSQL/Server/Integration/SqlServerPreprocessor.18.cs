@@ -1,10 +1,7 @@
-using Ookii.CommandLine;
 
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.Interfaces;
 using Draritix.UniversalSQL.Server.Integration;
 
 using Microsoft.Data.Tools.TdsLib;
@@ -15,7 +12,6 @@ using Microsoft.Data.Tools.TdsLib.Tokens.Row;
 
 using System.Data.Common;
 using Microsoft.Data.Tools.TdsLib.Tokens.Error;
-using Draritix.Data.Formatting;
 
 namespace Draritix.UniversalSQL.Server.Integration;
 

@@ -1,29 +1,11 @@
 using Antlr4.Runtime;
-using Draritix.Data.Core.Notifications;
-using Draritix.UniversalSQL.Server.Antlr;
-using Draritix.UniversalSQL.Server.Core.Subquery;
-using Draritix.UniversalSQL.Server.Mssql;
-using Draritix.UniversalSQL.Server.Mssql.Core;
-using Microsoft.Data.SqlClient.TdsParser;
 using Microsoft.Data.Tools.TdsLib;
-using Microsoft.Data.Tools.TdsLib.Protocol;
-using Microsoft.Data.Tools.TdsLib.Protocol.Packets;
-using Microsoft.Data.Tools.TdsLib.Protocol.Packets.SSRP;
-using Microsoft.Data.Tools.TdsLib.Protocol.PreLogin;
-using Microsoft.Data.Tools.TdsLib.SSRP;
-using Microsoft.Data.Tools.TdsLib.TdsStreams;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 using Microsoft.Data.Tools.TdsLib.Tokens.Row;
-using Microsoft.Data.Tools.TdsLib.Tokens.SessionState;
 using Newtonsoft.Json;
 using Draritix.Data;
 using Draritix.Basics;
-using Draritix.UniversalSQL.Server.Strategy;
-using Draritix.UniversalSQL.Server.System;
-using Draritix.UniversalSQL.Support;
-using static Draritix.Data.Draritix.SqlServer.Core.Constants;
-using static Draritix.Data.Antlr4.Extensions;
 
 using SecurityClaimTypes = System.Security.Claims.ClaimTypes;
 

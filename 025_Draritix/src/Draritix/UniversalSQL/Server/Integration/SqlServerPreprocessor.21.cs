@@ -8,20 +8,10 @@ using Draritix.UniversalSQL.Server.DataModel;
 using Elastic.Apm.Api;
 
 using Draritix.Data.Core;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Types;
 using Draritix.Data.Providers;
-using Draritix.SqlServer.TDS.Model;
 using Antlr4.Runtime;
 using Antlr4.Runtime.Tree;
 using Draritix.Data;
-using Draritix.Data.ApplicationIntents;
-using Draritix.Data.Functions;
-using Draritix.UniversalSQL.Egm;
-using Draritix.UniversalSQL.Server.Exceptions;
-using Draritix.UniversalSQL.ReportingForm;
-using Draritix.UniversalSQL.ReportingForm.Rendering;
-using Ookii.CommandLine;
 using Draritix.Basics;
 using static Draritix.Basics.Helpers;
 
@@ -29,12 +19,8 @@ using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Serialization;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
-using Microsoft.Data.Tools.TdsLib.Tokens.Envchange;
 using Microsoft.Data.Tools.TdsLib.Tokens.Row;
-using Draritix.UniversalSQL.Server.Extensions;
-using Microsoft.Data.Tools.TdsLib.Messaging;
 using Draritix.UniversalSQL.Server.Integration;
-using Ookii.CommandLine.Commands;
 
 namespace Draritix.UniversalSQL.Server.Integration {
   // To handle queries from tools which perform advanced querying of the data connected.
@@ -210,7 +196,7 @@ namespace Draritix.UniversalSQL.Server.Integration {
            owner
          , executionOptions
          , "itgenssr042"
-         , Translations
+         , Helpers.Translations
            .GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_types_dot_par1}")
              .FormatSafe(StringifyFormat.JoinNull(", ", types))
         );
@@ -220,7 +206,7 @@ namespace Draritix.UniversalSQL.Server.Integration {
          owner
        , executionOptions
        , "itgenssr037"
-       , Translations
+       , Helpers.Translations
          .GetTranslation(owner, executionOptions, "{res:fenladex_uss_no_current_database_dot}")
       );
       }

@@ -1,16 +1,12 @@
 using System.Runtime.CompilerServices;
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
-using Microsoft.Data.Tools.TdsLib.Tokens.Data;
 using Microsoft.Data.Tools.TdsLib.Tokens.Row;
 using Draritix.UniversalSQL.Server.DataModel;
-using Microsoft.Data.Tools.TdsLib.Packets.Response;
 using Draritix.Data;
 using Draritix.Data.Core;
-using Draritix.UniversalSQL.Server.Helpers;
 
 namespace Draritix.UniversalSQL.Server.Integration;
 

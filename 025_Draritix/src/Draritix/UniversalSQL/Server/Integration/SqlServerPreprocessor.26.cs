@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Providers.UniversalSql;
 using Draritix.UniversalSQL.Server.DataModel;
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens;

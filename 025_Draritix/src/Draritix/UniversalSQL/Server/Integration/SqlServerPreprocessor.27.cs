@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Core.Helpers;
 using Draritix.UniversalSQL.Server.DataModel;
 
 using Microsoft.Data.Tools.TdsLib;

@@ -23,7 +23,7 @@ namespace Draritix.UniversalSQL.Server.Integration
   /// <summary>
   /// Specific preprocessors for Transact-SQL.
   /// </summary>
-  internal static class SqlServerPreprocessor
+  internal static partial class SqlServerPreprocessor
   {
     /// <summary>
     /// Handler for global stored procedure QUERYEXECUTIONTIME.

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using Draritix.Basics;
 using Microsoft.Data.Tools.TdsLib.Payloads;
+using RpcRequest = Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using System;
-using Draritix.Data.Interface.Shim;
-using Draritix.UniversalSQL.Integration;
 using System.Text.RegularExpressions;
 
 namespace Draritix.UniversalSQL.Server.Integration;

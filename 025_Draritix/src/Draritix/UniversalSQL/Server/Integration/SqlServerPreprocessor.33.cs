@@ -1,7 +1,5 @@
 using Draritix.Basics;
-using Draritix.Basics.Runtime;
 using Draritix.UniversalSQL.Server.DataModel;
-using Draritix.UniversalSQL.Server.Support;
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Messages;
 using Microsoft.Data.Tools.TdsLib.Tokens;

@@ -18,7 +18,7 @@ namespace Draritix.UniversalSQL.Server.Integration;
 /// <summary>
 /// Rewrite to Universal SQL.
 /// </summary>
-static class SqlServerPreprocessor
+static partial class SqlServerPreprocessor
 {
   /// <summary>
   /// Executes the query.

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
 using Draritix.Basics;
-using Draritix.UniversalSQL.CoreSupportExtensions;
 
 using Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest;
 using Microsoft.Data.Tools.TdsLib.Tokens;

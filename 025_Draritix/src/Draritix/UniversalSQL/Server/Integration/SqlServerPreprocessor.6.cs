@@ -1,12 +1,10 @@
 using Draritix.Basics;
 using Draritix.Data.Core;
-using Draritix.Driver.Core;
-using Draritix.Server.Commands.Results;
 
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens;
+using Microsoft.Data.Tools.TdsLib.Tokens.EnvChange;
 
-using static Microsoft.Data.Tools.TdsLib.Tokens.ColumnOptions;
 using static Microsoft.Data.Tools.TdsLib.Tokens.TokenType;
 
 namespace Draritix.UniversalSQL.Server.Integration;
@@ -438,13 +436,13 @@ internal static partial class SqlServerPreprocessor
         // database therefore changes only when the first token is requested, and a caller that
         // never reads the sequence keeps the previous database. A null name is stored as null,
         // because nothing here checks it.
-        tdsServerContext.Database = newDatabaseName;
+        tdsServerContext.CurrentDatabase = newDatabaseName;
 
         // The context is assigned before the change token is produced, so anything that reads
         // tdsServerContext.Database while this token is sent already sees the new name. The same
         // name is passed as both value arguments.
         await foreach (var t in ConsoleTdsProcessor.GetChangeParamsToken(
-            ChangeToken.SQLDATABASE,
+            EnvChangeTokenSubType.Database,
             newDatabaseName,
             newDatabaseName))
         {

@@ -9,12 +9,9 @@ using Draritix.UniversalSQL.Server.DataModel;
 
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Messages;
-using Microsoft.Data.Tools.TdsLib.Protocol;
-using Microsoft.Data.Tools.TdsLib.Requests;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 using Microsoft.Data.Tools.TdsLib.Tokens.Row;
-using Microsoft.Data.Tools.TdsLib.Utility;
 
 using Newtonsoft.Json;
 

@@ -1,13 +1,9 @@
 using Draritix.Basics;
-using Draritix.UniversalSQL.Api;
-using Draritix.UniversalSQL.Server.Protocol.Multiple.Rpc;
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 using Microsoft.Data.Tools.TdsLib.Tokens.Error;
 
-using SqlExecutionParser;
-using SqlExecutionParser.Visitors;
 
 
 namespace Draritix.UniversalSQL.Server.Integration;

@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.UniversalSQL.Server.Protocol.Multiple.Rpc;
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;

@@ -1,10 +1,7 @@
 using Draritix.Basics;
-using Microsoft.Data.Tools.TdsLib.Headers;
 using Microsoft.Data.Tools.TdsLib.Messages;
 using Microsoft.Data.Tools.TdsLib.Payloads;
-using Microsoft.Data.Tools.TdsLib.Protocol;
-using Microsoft.Data.Tools.TdsLib.Protocol.Handlers.V71;
-using Microsoft.Data.Tools.TdsLib.Server;
+using RpcRequest = Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 
 namespace Draritix.UniversalSQL.Server.Integration;

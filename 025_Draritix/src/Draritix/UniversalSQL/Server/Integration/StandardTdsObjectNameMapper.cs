@@ -79,10 +79,10 @@ public class
     /// maps dbo to no schema.
     /// </summary>
     public
-        (string draritixCatalogName,
-        string draritixSchemaName,
-        string draritixTableName,
-        string obtaRelContainerAlias)
+        (string catalogName,
+        string schemaName,
+        string tableName,
+        string dataContainerAlias)
         GetDraritixObjectNameFromMappedObjectName(GlobalState                  owner,
                                                    ExecutionOptions             executionOptions,
                                                    SqlExecutionStep?            sqlExecutionStep,
@@ -178,7 +178,7 @@ public class
     /// look like plain SQL Server schemas.
     /// </summary>
     public
-        (string? MappedSchemaName, string? MappedTableName)
+        (string? catalogName, string? name)
         GetMappedObjectNameFromDraritix(GlobalState              owner,
                                          ExecutionOptions         executionOptions,
                                          SqlExecutionStep?        sqlExecutionStep,

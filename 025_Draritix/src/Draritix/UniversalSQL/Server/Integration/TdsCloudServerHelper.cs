@@ -2,7 +2,6 @@ using AddressBlocking;
 using Draritix.Basics;
 using Draritix.Cloud.Shared;
 using Draritix.Cloud.Shared.Models;
-using Draritix.Configuration.UniversalSQL.Server;
 using Draritix.Data;
 using Draritix.UniversalSQL.Server.Models.Configuration;
 using Draritix.UniversalSQL.Server.Statistics;
@@ -71,7 +70,7 @@ namespace Draritix.UniversalSQL.Server.Integration
         /// <returns>Draritix Cloud User User Interface translator.</returns>
         public ITranslator? GetTranslator(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return Helpers.Translations;
+            return (ITranslator)Helpers.Translations;
         }
 
         /// <summary>
@@ -261,7 +260,7 @@ namespace Draritix.UniversalSQL.Server.Integration
             return stackedDatabaseName;
         }
 
-        protected override async Task<(SerializableDatabase, CredentialsContainer?, DatabaseConnectionInfo, (string Origin, string StartUpCode)[])> GetDatabase(GlobalState owner, ExecutionOptions executionOptions, Data.IProviderManager manager, string serverHostName, string databaseServerName, string databaseName)
+        protected override async Task<(SerializableDatabase, CredentialsContainer?, DatabaseConnectionInfo, (string, string)[])> GetDatabase(GlobalState owner, ExecutionOptions executionOptions, Data.IProviderManager manager, string serverHostName, string databaseServerName, string databaseName)
         {
             // Both the user context and the profile from ValidateUser must be present before any
             // cloud call, because the token and party name below depend on them.
@@ -512,7 +511,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                     "Draritix Data Cache is NOT configured.",
                     "itgentsr088",
                     LoggingLevel.Debug,
-                    tags: databaseSegment,
+                    tags: [databaseSegment],
                     category: LoggingTags.UniversalSqlServerTags);
             }
             else
@@ -523,7 +522,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                     "Draritix Data Cache is configured.",
                     "itgentsr089",
                     LoggingLevel.Debug,
-                    tags: databaseSegment,
+                    tags: [databaseSegment],
                     category: LoggingTags.UniversalSqlServerTags);
             }
 
@@ -595,7 +594,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                     $"Not registering a failed log-on attempt on database '{databaseConnectionInfo.Label}': the open was abandoned ({exception!.GetType().Name}).",
                     "itgentsr242",
                     LoggingLevel.Warning,
-                    tags: databaseConnectionInfo.Label,
+                    tags: [databaseConnectionInfo.Label],
                     category: LoggingTags.UniversalSqlServerTags);
 
                 return;
@@ -637,7 +636,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                     $"Ignoring exception while registering the log-on attempt on database '{databaseConnectionInfo.Label}': {registerException}",
                     "itgentsr233",
                     LoggingLevel.Warning,
-                    tags: databaseConnectionInfo.Label,
+                    tags: [databaseConnectionInfo.Label],
                     category: LoggingTags.UniversalSqlServerTags);
             }
 
@@ -655,7 +654,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                     $"Extracted faulting data container '{faultingDataContainerAlias}' for database ID {databaseConnectionInfo.DatabaseId} from exception: {exception}",
                     "itgentsr229",
                     LoggingLevel.Debug,
-                    tags: databaseConnectionInfo.Label,
+                    tags: [databaseConnectionInfo.Label],
                     category: LoggingTags.UniversalSqlServerTags);
             }
 
@@ -671,7 +670,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                         $"Data container ID {dataContainer.Id:N0} has no alias; its log-on attempt is not registered.",
                         "itgentsr230",
                         LoggingLevel.Warning,
-                        tags: databaseConnectionInfo.Label,
+                        tags: [databaseConnectionInfo.Label],
                         category: LoggingTags.UniversalSqlServerTags);
 
                     continue;
@@ -712,7 +711,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                         $"Ignoring exception while registering the log-on attempt on data container '{dataContainer.Alias}' of database '{databaseConnectionInfo.Label}': {registerException}",
                         "itgentsr231",
                         LoggingLevel.Warning,
-                        tags: dataContainer.Alias,
+                        tags: [dataContainer.Alias],
                         category: LoggingTags.UniversalSqlServerTags);
                 }
             }

@@ -11,9 +11,7 @@ using Draritix.Basics;
 using Draritix.Sql;
 using Draritix.Cloud.Shared;
 using Draritix.Data;
-using Draritix.SqlParser;
 using Draritix.UniversalSQL.Server.DataModel;
-using Draritix.UniversalSQL.Server.Exception;
 using Draritix.UniversalSQL.Server.Statistics;
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
@@ -105,10 +103,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                         )
                     ,
                         parameter.DotnetDataType)
-                    ,
-                        parameterNamespace:
-                        parameter
-                            .Name)
+                    )
             };
         }
 
@@ -194,7 +189,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                     $"the data dictionary: {e.Message}",
                     "itgensss053",
                     LoggingLevel.Info,
-                    loggingTag: LoggingTags.UniversalSqlServerTags);
+                    tags: LoggingTags.UniversalSqlServerTags);
 
                 return new List<IDmlObjectSpec>();
             }
@@ -218,7 +213,7 @@ namespace Draritix.UniversalSQL.Server.Integration
             ,   SqlExecutionStep sqlExecutionStep
             ,   string           databaseName)
         {
-            return GetStoredProcedures(owner, executionOptions, sqlExecutionStep, databaseName);
+            return GetStoredProceduresAsync(owner, executionOptions, sqlExecutionStep, databaseName);
         }
 
         IAsyncEnumerable<TdsServerStoredProcedureParameter> ITdsServerHelper.GetStoredProcedureParameters(
@@ -230,7 +225,7 @@ namespace Draritix.UniversalSQL.Server.Integration
             ,   string storedProcedureName
             )
         {
-            return GetStoredProcedureParameters(owner, executionOptions, sqlExecutionStep, databaseName,
+            return GetStoredProcedureParametersAsync(owner, executionOptions, sqlExecutionStep, databaseName,
                 schemaName, storedProcedureName);
         }
 
@@ -240,7 +235,7 @@ namespace Draritix.UniversalSQL.Server.Integration
             ,   SqlExecutionStep sqlExecutionStep
             ,   string databaseName)
         {
-            return GetTables(owner, executionOptions, sqlExecutionStep, databaseName);
+            return GetTablesAsync(owner, executionOptions, sqlExecutionStep, databaseName);
         }
 
         IAsyncEnumerable<TdsServerView> ITdsServerHelper.GetViews(
@@ -249,7 +244,7 @@ namespace Draritix.UniversalSQL.Server.Integration
             ,   SqlExecutionStep sqlExecutionStep
             ,   string databaseName)
         {
-            return GetViews(owner, executionOptions, sqlExecutionStep, databaseName);
+            return ListViews(owner, executionOptions, sqlExecutionStep, databaseName);
         }
 
         IAsyncEnumerable<TdsServerDatabaseUser> ITdsServerHelper.GetDatabaseUsers(
@@ -323,34 +318,34 @@ namespace Draritix.UniversalSQL.Server.Integration
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Error code: {customerServiceLoggingMessage.MessageCode}, Data Container ID: {customerServiceLoggingMessage.DataContainerId}, Natural Key: {customerServiceLoggingMessage.LastNK}, provider: {customerServiceLoggingMessage.ProviderName}, client ID: {customerServiceLoggingMessage.ClientId}, application: {customerServiceLoggingMessage.ApplicationNameVersion}, SQL: {customerServiceLoggingMessage.SqlStatement}, parameters: {customerServiceLoggingMessage.Parameters}",
-                    "itgentsr009", LoggingLevel.Warning, loggingTag: LoggingTags.UniversalSqlServerTags);
+                    "itgentsr009", LoggingLevel.Warning, tags: LoggingTags.UniversalSqlServerTags);
 
                 // The central logging write has its own catch so that a failure there is traced
                 // with a code distinct from a failure of the first trace line.
                 try
                 {
                     bool loggingResult =
-                        Error.WriteMessageToCentralLoggingInternal(owner, executionOptions, sqlExecutionStep, dataContext,
+                        Draritix.Data.Error.WriteMessageToCentralLoggingInternal(owner, executionOptions, sqlExecutionStep, dataContext,
                             manager, customerServiceLoggingMessage);
                     if (!loggingResult)
                     {
                         DraritixTrace.WriteLine(owner, executionOptions,
                             "Message not logged.",
-                            "itgentsr010", LoggingLevel.Info, loggingTag: LoggingTags.UniversalSqlServerTags);
+                            "itgentsr010", LoggingLevel.Info, tags: LoggingTags.UniversalSqlServerTags);
                     }
                 }
                 catch (System.Exception e1)
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Could not register unlogged message due to {e1}.",
-                        "itgentsr011", LoggingLevel.Info, loggingTag: LoggingTags.UniversalSqlServerTags);
+                        "itgentsr011", LoggingLevel.Info, tags: LoggingTags.UniversalSqlServerTags);
                 }
             }
             catch (System.Exception e)
             {
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Could not register unlogged message due to {e}.",
-                    "itgentsr012", LoggingLevel.Info, loggingTag: LoggingTags.UniversalSqlServerTags);
+                    "itgentsr012", LoggingLevel.Info, tags: LoggingTags.UniversalSqlServerTags);
             }
         }
 
@@ -452,7 +447,7 @@ namespace Draritix.UniversalSQL.Server.Integration
             }
             else
             {
-                Error.HandleUnexpectedException(
+                Draritix.Data.Error.HandleUnexpectedException(
                     owner,
                     executionOptions,
                     null,
@@ -478,7 +473,7 @@ namespace Draritix.UniversalSQL.Server.Integration
             }
 
             var primaryKey = definition.UniqueKeys?.FirstOrDefault(k =>
-                k.IsPrimaryKey && k.Kind == UniqueKeyKind.LogicalPrimaryKey);
+                k.IsPrimaryKey && k.Kind == UniqueKeyKind.Key);
 
             return primaryKey is null
                 ? (null, null)
@@ -506,7 +501,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                 !string.IsNullOrEmpty(primaryKeyField) ? [primaryKeyField] : [];
 
             return (definition.UniqueKeys ?? Array.Empty<UniqueKeyDefinition>())
-                .Where(k => k.Kind == UniqueKeyKind.LogicalPrimaryKey)
+                .Where(k => k.Kind == UniqueKeyKind.Key)
                 .Where(k => !k.IsPrimaryKey)
                 .Where(k => !k.ColumnNames.SequenceEqual(primaryKeyColumns, StringComparer.OrdinalIgnoreCase))
                 .Select(k => new TdsServerKey(
@@ -529,7 +524,7 @@ namespace Draritix.UniversalSQL.Server.Integration
             var result = new List<TdsServerForeignKey>();
             foreach (var foreignKey in definition.ForeignKeys ?? Array.Empty<ForeignKeyDefinition>())
             {
-                if (foreignKey.Kind != ForeignKeyKind.LogicalForeignKey)
+                if (foreignKey.Kind != ForeignKeyKind.Key)
                 {
                     continue;
                 }

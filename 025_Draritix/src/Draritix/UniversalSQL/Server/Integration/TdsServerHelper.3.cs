@@ -3,7 +3,6 @@ using Antlr4.Runtime.Misc;
 using Draritix.Data;
 using Draritix.Basics;
 using Draritix.Cloud.Shared.Models;
-using Draritix.Data.Interfaces;
 using Draritix.Sql;
 using Draritix.UniversalSQL.Server.DataModel;
 using Draritix.UniversalSQL.Server.Models.Configuration;

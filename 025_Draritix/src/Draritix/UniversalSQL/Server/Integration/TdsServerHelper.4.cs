@@ -13,29 +13,14 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Draritix.Basics;
 using Draritix.Cloud.Shared.Models;
-using Draritix.Communication.Task;
 using Draritix.Data;
 using Draritix.Data.Core;
-using Draritix.Data.Core.Columns;
-using Draritix.Data.FilterPushdown;
-using Draritix.Data.ProcessingStack;
 using Draritix.Data.Providers;
 using Draritix.UniversalSQL.Server.DataModel;
-using Draritix.UniversalSQL.Server.Interfaces;
-using Draritix.UniversalSQL.Server.Logging;
 using Draritix.UniversalSQL.Server.Models.Configuration;
-using Draritix.UniversalSQL.Server.Models.QueryProcessing;
-using Draritix.UniversalSQL.Server.Query;
-using Draritix.UniversalSQL.Server.Utilities;
-using Draritix.UniversalSQL.Server.ViewModels.DataModel;
-using Draritix.UniversalSQL.Server.ViewModels.ServerManagement;
-using Draritix.UniversalSQL.Server.ViewModels.Session;
 using Draritix.Web.Core;
 using Microsoft.Data.Tools.TdsLib;
-using Microsoft.Data.Tools.TdsLib.Core;
-using Microsoft.Data.Tools.TdsLib.Extensions;
 using Microsoft.Data.Tools.TdsLib.Messages;
-using Microsoft.Data.Tools.TdsLib.Security;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 using Microsoft.Data.Tools.TdsLib.Tokens.EnvChange;
@@ -85,7 +70,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                             , $"Open database connection to '{databaseServerName}' on '{serverHostName}' as '{usernameProvided}' in language '{languageCode}'."
                             , "itgentsr050"
                             , LoggingLevel.Debug
-                            , uniqueTags: LoggingTags.UniversalSqlServerTags
+                            , tags: LoggingTags.UniversalSqlServerTags
                             );
 
                 DataContext dataContext = new(owner, executionOptions);
@@ -156,11 +141,11 @@ namespace Draritix.UniversalSQL.Server.Integration
                 try
                 {
                     var additionalProviderInstantiatios = GetAdditionalProviders(owner, executionOptions);
-                    Draritix.Data.Core.Providers.Providers.Register(owner, executionOptions, sqlExecutionStep, connectionManager, isExecutedInASharedEnvironment: serverConfig.IsSharedEnvironment, additionalProviderInstantiatios);
+                    Draritix.Data.Core.Providers.Providers.Register(owner, executionOptions, sqlExecutionStep, connectionManager, isSharedEnvironment: serverConfig.IsSharedEnvironment, additionalProviderInstantiatios);
                 }
                 finally
                 {
-                        sqlExecutionStep.End(owner, executionOptions);
+                        sqlExecutionStep.End(owner, executionOptions, null, null, null, null, null, null);
                 }
 
                 connectionManager.

@@ -7,12 +7,8 @@ using System.Threading.Tasks;
 using Antlr4.Runtime;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Definition;
-using Draritix.Definition.Sql;
 using Draritix.Sql;
-using Draritix.Types.Marshalling;
 using Draritix.UniversalSQL.Server.DataModel;
-using Draritix.UniversalSQLPackages;
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using static Draritix.Basics.Helpers;
@@ -88,7 +84,7 @@ public abstract partial class TdsServerHelper: ITdsServerHelper
                             // An unmapped function table type aborts the whole enumeration,
                             // including entries not yet yielded.
                             throw new DraritixTdsException
-                            (owner, executionOptions, "itgentsr046", FormatSafe(Translations.GetTranslation(owner, executionOptions, "fenladex_uss_tsr046_msg_par1"), objectDefinition.TableType), null, null, objectDefinition.TableType.ToString());
+                            (owner, executionOptions, "itgentsr046", FormatSafe(Helpers.Translations.GetTranslation(owner, executionOptions, "fenladex_uss_tsr046_msg_par1"), objectDefinition.TableType), null, null, objectDefinition.TableType.ToString());
                     }
 
                     // An empty or null schema is reported as "dbo", so clients see every native
@@ -209,7 +205,6 @@ public abstract partial class TdsServerHelper: ITdsServerHelper
                 ,executionOptions
                 ,"itgentsr054"
                 ,"Could not map storedProcedure name."
-                ,databaseName: databaseName
                 ); 
         }
 

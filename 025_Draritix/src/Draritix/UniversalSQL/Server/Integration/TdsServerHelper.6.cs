@@ -1,16 +1,11 @@
 using Antlr4.Runtime;
 
-using Inflector;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Formatters;
 using Draritix.Data.Providers;
-using Draritix.Extensions;
-using Draritix.Servers.Integration;
 using Draritix.Sql;
 using Draritix.UniversalSQL.Server.DataModel;
-using Draritix.Util.Security;
 
 using System.Runtime.CompilerServices;
 

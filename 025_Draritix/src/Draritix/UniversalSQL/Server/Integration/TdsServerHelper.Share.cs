@@ -1,8 +1,6 @@
 using System.Collections.Concurrent;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.ProviderModel;
-using Draritix.UniversalSQL.Server.Analysis;
 using Draritix.UniversalSQL.Server.DataModel;
 
 namespace Draritix.UniversalSQL.Server.Integration;
@@ -16,7 +14,7 @@ public abstract partial class TdsServerHelper
   /// <summary>
   /// Validates the user credentials and registers the user context.
   /// </summary>
-  public async Task<bool> ValidateUser(
+  async Task<bool> ITdsServerHelper.ValidateUser(
     GlobalState               owner
     , ExecutionOptions        executionOptions
     , SqlExecutionStep        sqlExecutionStep

@@ -1,7 +1,6 @@
 using System.Data;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.UniversalSQL.Server.Analysis;
 using Draritix.UniversalSQL.Server.DataModel;
 
 namespace Draritix.UniversalSQL.Server.Integration;

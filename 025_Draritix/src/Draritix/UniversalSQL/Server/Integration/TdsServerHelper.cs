@@ -12,22 +12,9 @@ using Antlr4.Runtime;
 using Draritix.Basics;
 using Draritix.Cloud.Shared.Models;
 using Draritix.Data;
-using Draritix.UniversalSQL.Base;
-using Draritix.UniversalSQL.Base.Statement;
-using Draritix.UniversalSQL.Base.Statement.Set.LogOn;
-using Draritix.UniversalSQL.Base.Statement.Set.LogOn.Unanlyzed;
-using Draritix.UniversalSQL.Common;
-using Draritix.UniversalSQL.Compiler;
-using Draritix.UniversalSQL.Execution;
 using Draritix.UniversalSQL.Server.DataModel;
-using Draritix.UniversalSQL.Server.Integration.TdsClientHandler;
 using Draritix.UniversalSQL.Server.Models.Configuration;
 using Draritix.UniversalSQL.Server.Statistics;
-using Draritix.UniversalSQL.Server.UserManagement;
-using Draritix.UniversalSQL.Server.UserManagement.LogOnResult;
-using Draritix.UniversalSQL.Statement;
-using Draritix.UniversalSQL.Tds;
-using Draritix.UniversalSQL.Utilities;
 using Draritix.Web.Core;
 
 using Microsoft.Data.Tools.TdsLib;
@@ -118,10 +105,6 @@ public abstract partial class TdsServerHelper : ITdsServerHelper
     string databaseName
     );
 
-  public abstract string GetUserName(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool throwIfNotAuthenticated);
-
-  public abstract string GetPoolIdentityId(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool throwIfNotAuthenticated);
-
   public TdsServerUserContext? UserContext { get => userContext; private set => userContext = value; }
 
   protected void SetRequestedDatabaseNameOfUser(string requestedDatabaseName)
@@ -171,23 +154,6 @@ public abstract partial class TdsServerHelper : ITdsServerHelper
   /// By default any name may log on.
   /// </summary>
   public virtual bool IsPossibleLogOnName(GlobalState owner, ExecutionOptions executionOptions, string username) => true;
-
-  /// <summary>
-  /// Forwards the interface call to the derived implementation.
-  /// </summary>
-  async Task<bool> ITdsServerHelper.ValidateUser(
-    GlobalState owner,
-    ExecutionOptions executionOptions,
-    SqlExecutionStep sqlExecutionStep,
-    string serverHostName,
-    string? databaseServerName,
-    string usernameProvided,
-    string passwordProvided,
-    string languageCode
-    )
-  {
-    return await ValidateUser(owner, executionOptions, sqlExecutionStep, serverHostName, databaseServerName, usernameProvided, passwordProvided, languageCode);
-  }
 
   Task ITdsServerHelper.SetUserPropertiesOnExecutionOptions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
@@ -258,7 +224,7 @@ public abstract partial class TdsServerHelper : ITdsServerHelper
     CancellationToken cancellationToken
     )
   {
-    return await owner.GetConcurrentDictionary(executionOptions, cancellationToken);
+    return await Helpers.State.GetTaskListSafe<TdsDataContext>(owner, executionOptions, dataContextListName, cancellationToken);
   }
 
   /// <summary>
@@ -271,7 +237,7 @@ public abstract partial class TdsServerHelper : ITdsServerHelper
     CancellationToken cancellationToken
     )
   {
-    return await owner.GetConcurrentDictionary(executionOptions, sessionVariables, cancellationToken);
+    return await sessionVariables.GetTaskListSafe<TdsDataContext>(owner, executionOptions, dataContextListName, cancellationToken);
   }
 
   /// <summary>
@@ -597,7 +563,7 @@ public abstract partial class TdsServerHelper : ITdsServerHelper
             DraritixTrace.WriteLine(owner, executionOptions, $"Roll back the transaction left open on data context '{idlePair.Key}', idle for {idleMinutes:N0} minutes.", "itgentsr224", LoggingLevel.Warning, null, idlePair.Key, idleMinutes * 60 * 1000, null, LoggingTags.UniversalSqlServerTags);
 
             // Any open transaction is rolled back before the connection manager is closed.
-            connectionManager.EndTransaction(owner, executionOptions, TransactionCompletion.ROLLBACK, nameof(CloseIdleDataContexts));
+            connectionManager.EndTransaction(owner, executionOptions, TransactionCompletion.Rollback, nameof(CloseIdleDataContexts));
           }
 
           connectionManager.Close(owner, executionOptions, true, false);

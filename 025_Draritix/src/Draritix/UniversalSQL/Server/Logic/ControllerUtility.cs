@@ -60,7 +60,6 @@ namespace Draritix.UniversalSQL.Server.Logic
            , false
            , level: level
            , applicationName: applicationName
-           , applicationVersion: applicationVersion
            );
     }
   }

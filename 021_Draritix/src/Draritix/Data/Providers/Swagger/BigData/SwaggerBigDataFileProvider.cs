@@ -1,3 +1,5 @@
+using Draritix.Data.Providers.Swagger.File;
+
 namespace Draritix.Data.Providers.Swagger.BigData
 {
     /// <summary>
@@ -537,12 +539,12 @@ namespace Draritix.Data.Providers.Swagger.BigData
                     // possibly not unique.
                     if (String.IsNullOrEmpty(parentTable.BasePath))
                     {
-                        return new ForeignKeyDefinition(name, identifiers, parentTable.SchemaName, parentTable.TableName, identifiers);
+                        return new ForeignKeyDefinition(name, identifiers, parentTable.SchemaName, parentTable.TableName, identifiers, KeyGuarantee.Declared);
                     }
                     else
                     {
                         return new ForeignKeyDefinition(name, identifiers, parentTable.SchemaName, parentTable.TableName, identifiers,
-                            KeyGuarantee.MayNotBeUniqueAndMayHaveUnreferencedValues, ForeignKeyKind.Ancestor, "The row was nested in a row of the parent table read from the same record of the same file. The rows of one record of the parent are not told apart by these columns, so the row belongs to one of them.");
+                            KeyGuarantee.Declared, ForeignKeyKind.Key, "The row was nested in a row of the parent table read from the same record of the same file. The rows of one record of the parent are not told apart by these columns, so the row belongs to one of them.");
                     }
                 }
             }
@@ -603,7 +605,7 @@ namespace Draritix.Data.Providers.Swagger.BigData
             }
 
             return new ForeignKeyDefinition(name, childColumns, parentTable.SchemaName, parentTable.TableName, parentColumns,
-                KeyGuarantee.MayNotBeUniqueAndMayHaveUnreferencedValues, ForeignKeyKind.Ancestor, "The row holds the values of the row of the parent table it was nested in, copied from the same JSON object. Rows of the parent with equal values are not told apart, and a row with no value in one of these columns refers to nothing.");
+                KeyGuarantee.Declared, ForeignKeyKind.Key, "The row holds the values of the row of the parent table it was nested in, copied from the same JSON object. Rows of the parent with equal values are not told apart, and a row with no value in one of these columns refers to nothing.");
         }
     }
 }

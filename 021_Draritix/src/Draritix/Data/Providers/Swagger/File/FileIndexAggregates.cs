@@ -66,8 +66,8 @@ public static class FileIndexAggregates
                     break;
                 }
 
-                case AggregateFunction.Minimum:
-                case AggregateFunction.Maximum:
+                case AggregateFunction.Min:
+                case AggregateFunction.Max:
                 {
                     if (aggregateRequest.Column == null)
                     {
@@ -161,7 +161,7 @@ public static class FileIndexAggregates
                 return null;
             }
 
-            var candidate = aggregateRequest.Function == AggregateFunction.Minimum ? statistics.Minimum : statistics.Maximum;
+            var candidate = aggregateRequest.Function == AggregateFunction.Min ? statistics.Minimum : statistics.Maximum;
 
             if (candidate == null)
             {
@@ -172,7 +172,7 @@ public static class FileIndexAggregates
             {
                 bound = candidate;
             }
-            else if (aggregateRequest.Function == AggregateFunction.Minimum)
+            else if (aggregateRequest.Function == AggregateFunction.Min)
             {
                 // Strict comparison, so on a tie the earlier bound stays.
                 if (FileIndexValue.Compare(kind, candidate, bound) < 0)

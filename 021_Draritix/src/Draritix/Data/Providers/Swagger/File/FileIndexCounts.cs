@@ -7,8 +7,6 @@ using System.Text;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.Wrapper;
 
 namespace Draritix.Data.Providers.Swagger.File
 {
@@ -134,8 +132,8 @@ namespace Draritix.Data.Providers.Swagger.File
             foreach (AggregateRequest aggregateRequest in aggregateRequests)
             {
                 if (aggregateRequest.Function != AggregateFunction.Count
-                    && aggregateRequest.Function != AggregateFunction.Minimum
-                    && aggregateRequest.Function != AggregateFunction.Maximum)
+                    && aggregateRequest.Function != AggregateFunction.Min
+                    && aggregateRequest.Function != AggregateFunction.Max)
                 {
                     refusalReason = $"the aggregate '{aggregateRequest}' needs the values themselves, where the index holds counts and bounds";
                     return null;
@@ -255,7 +253,7 @@ namespace Draritix.Data.Providers.Swagger.File
 
                     if (value is string mappedValue && !isSourceColumn(groupingColumns[i].Name))
                     {
-                        value = FileIndexAggregates.ConvertMappedRecordsToValue(
+                        value = FileIndexAggregates.ConvertIndexValue(
                                     owner,
                                     executionOptions,
                                     groupingColumnKind,
@@ -292,7 +290,7 @@ namespace Draritix.Data.Providers.Swagger.File
                     DatabaseColumn aggregateColumn = aggregateRequest.Column
                         ?? throw new DraritixSystemException(owner, executionOptions, "itgensgr374", "Missing aggregate column.");
 
-                    row[groupingColumns.Length + i] = FileIndexAggregates.ConvertMappedRecordsToValue(
+                    row[groupingColumns.Length + i] = FileIndexAggregates.ConvertIndexValue(
                                                           owner,
                                                           executionOptions,
                                                           aggregation.ValueKinds[i],
@@ -350,7 +348,7 @@ namespace Draritix.Data.Providers.Swagger.File
                     return false;
                 }
 
-                if (!TryGetColumnValueBound(fileRecord, matches, groupValue, columnName, groupingColumnName, aggregateRequest.Function == AggregateFunction.Minimum, out string mappedValue, out FileIndexColumnKind valueKind, out refusalReason))
+                if (!TryGetColumnValueBound(fileRecord, matches, groupValue, columnName, groupingColumnName, aggregateRequest.Function == AggregateFunction.Min, out string mappedValue, out FileIndexColumnKind valueKind, out refusalReason))
                     return false;
 
                 if (mappedValue == null)
@@ -373,7 +371,7 @@ namespace Draritix.Data.Providers.Swagger.File
 
                 int comparison = FileIndexValue.Compare(valueKind, mappedValue, currentValue);
 
-                if (aggregateRequest.Function == AggregateFunction.Minimum ? comparison < 0 : comparison > 0)
+                if (aggregateRequest.Function == AggregateFunction.Min ? comparison < 0 : comparison > 0)
                 {
                     aggregation.ValueBuilders[i] = mappedValue;
                 }
@@ -675,7 +673,7 @@ namespace Draritix.Data.Providers.Swagger.File
 
             foreach (SimpleFilter filter in filters)
             {
-                if (filter.CompareOperator == CompareOperator.IsNotNull)
+                if (filter.CompareOperator == CompareOperator.IsNull)
                 {
                     bool shouldCheckFilter = DataUtility.ConvertToBoolean(owner, executionOptions, filter.Value) ?? true;
 
@@ -751,16 +749,16 @@ namespace Draritix.Data.Providers.Swagger.File
 
             switch (filter.CompareOperator)
             {
-                case CompareOperator.Greater:
+                case CompareOperator.MoreThan:
                     return FileIndexValue.Compare(kind, minimum, filterValue) > 0;
 
-                case CompareOperator.GreaterOrEqual:
+                case CompareOperator.MoreThanOrEqual:
                     return FileIndexValue.Compare(kind, minimum, filterValue) >= 0;
 
-                case CompareOperator.Less:
+                case CompareOperator.LessThan:
                     return FileIndexValue.Compare(kind, maximum, filterValue) < 0;
 
-                case CompareOperator.LessOrEqual:
+                case CompareOperator.LessThanOrEqual:
                     return FileIndexValue.Compare(kind, maximum, filterValue) <= 0;
 
                 case CompareOperator.Between:
@@ -772,7 +770,7 @@ namespace Draritix.Data.Providers.Swagger.File
                            && FileIndexValue.Compare(kind, maximum, filterValue2) <= 0;
                 }
 
-                case CompareOperator.Equal:
+                case CompareOperator.Equals:
                     return FileIndexValue.Compare(kind, minimum, filterValue) == 0
                            && FileIndexValue.Compare(kind, maximum, filterValue) == 0;
 
@@ -789,7 +787,7 @@ namespace Draritix.Data.Providers.Swagger.File
         {
             foreach (SimpleFilter filter in filters)
             {
-                if (filter.CompareOperator == CompareOperator.IsNotNull
+                if (filter.CompareOperator == CompareOperator.IsNull
                     && (DataUtility.ConvertToBoolean(owner, executionOptions, filter.Value) ?? true))
                 {
                     continue;
@@ -829,16 +827,16 @@ namespace Draritix.Data.Providers.Swagger.File
         {
             switch (filter.CompareOperator)
             {
-                case CompareOperator.IsNotNull:
+                case CompareOperator.IsNull:
 
                     bool? checkFilter = DataUtility.ConvertToBoolean(owner, executionOptions, filter.Value);
                     return !(checkFilter ?? true);
 
-                case CompareOperator.Equal:
-                case CompareOperator.Greater:
-                case CompareOperator.GreaterOrEqual:
-                case CompareOperator.Less:
-                case CompareOperator.LessOrEqual:
+                case CompareOperator.Equals:
+                case CompareOperator.MoreThan:
+                case CompareOperator.MoreThanOrEqual:
+                case CompareOperator.LessThan:
+                case CompareOperator.LessThanOrEqual:
                 case CompareOperator.NotEqual:
                 {
                     string filterValue = TryGetMappedFilterValue(owner, executionOptions, kind, filter.Value);
@@ -850,19 +848,19 @@ namespace Draritix.Data.Providers.Swagger.File
 
                     switch (filter.CompareOperator)
                     {
-                        case CompareOperator.Equal:
+                        case CompareOperator.Equals:
                             return comparison == 0;
 
                         case CompareOperator.NotEqual:
                             return comparison != 0;
 
-                        case CompareOperator.Greater:
+                        case CompareOperator.MoreThan:
                             return comparison > 0;
 
-                        case CompareOperator.GreaterOrEqual:
+                        case CompareOperator.MoreThanOrEqual:
                             return comparison >= 0;
 
-                        case CompareOperator.Less:
+                        case CompareOperator.LessThan:
                             return comparison < 0;
 
                         default:
@@ -871,7 +869,7 @@ namespace Draritix.Data.Providers.Swagger.File
                 }
 
                 case CompareOperator.Between:
-                case CompareOperator.LogicalNotBetween:
+                case CompareOperator.NotBetween:
                 {
                     string filterValue = TryGetMappedFilterValue(owner, executionOptions, kind, filter.Value);
                     string filterValue2 = TryGetMappedFilterValue(owner, executionOptions, kind, filter.Value2);

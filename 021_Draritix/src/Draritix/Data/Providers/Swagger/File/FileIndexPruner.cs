@@ -168,7 +168,7 @@ public static class FileIndexPruner
 
         switch (filter.CompareOperator)
         {
-            case CompareOperator.EQ:
+            case CompareOperator.Equals:
                 string single = WriteFilterValue(owner, executionOptions, columnStatistics.Kind, filter.Value);
                 if (single == null)
                 {
@@ -177,7 +177,7 @@ public static class FileIndexPruner
 
                 return ValueMayMatch(columnStatistics, single, columnName, out reason);
 
-            case CompareOperator.InList:
+            case CompareOperator.In:
                 System.Collections.IEnumerable list = filter.Value as System.Collections.IEnumerable;
                 // A string is itself enumerable over its characters, so it is judged as one value
                 // and not as a list.
@@ -221,8 +221,8 @@ public static class FileIndexPruner
                 reason = "the file holds none of the values listed for '" + columnName + "'";
                 return false;
 
-            case CompareOperator.GE:
-            case CompareOperator.GT:
+            case CompareOperator.MoreThanOrEqual:
+            case CompareOperator.MoreThan:
                 // Every value the file holds lies below the filter value.
                 string lower = WriteFilterValue(owner, executionOptions, columnStatistics.Kind, filter.Value);
                 if (lower == null || columnStatistics.Maximum == null)
@@ -233,7 +233,7 @@ public static class FileIndexPruner
                 int maximumComparison = FileIndexValue.Compare(columnStatistics.Kind, columnStatistics.Maximum, lower);
                 // An equal maximum rules the file out only for GT, and only when no bound was cut
                 // down. GE keeps the file, since the maximum itself matches it.
-                if (maximumComparison < 0 || (maximumComparison == 0 && filter.CompareOperator == CompareOperator.GT && !columnStatistics.TextTruncated))
+                if (maximumComparison < 0 || (maximumComparison == 0 && filter.CompareOperator == CompareOperator.MoreThan && !columnStatistics.TextTruncated))
                 {
                     reason = "the largest '" + columnName + "' of the file is below what the filter asks for";
                     return false;
@@ -241,8 +241,8 @@ public static class FileIndexPruner
 
                 return true;
 
-            case CompareOperator.LE:
-            case CompareOperator.LT:
+            case CompareOperator.LessThanOrEqual:
+            case CompareOperator.LessThan:
                 // Every value the file holds lies above the filter value.
                 string upper = WriteFilterValue(owner, executionOptions, columnStatistics.Kind, filter.Value);
                 if (upper == null || columnStatistics.Minimum == null)
@@ -253,7 +253,7 @@ public static class FileIndexPruner
                 int minimumComparison = FileIndexValue.Compare(columnStatistics.Kind, columnStatistics.Minimum, upper);
                 // An equal minimum rules the file out only for LT, and only when no bound was cut
                 // down. LE keeps the file, since the minimum itself matches it.
-                if (minimumComparison > 0 || (minimumComparison == 0 && filter.CompareOperator == CompareOperator.LT && !columnStatistics.TextTruncated))
+                if (minimumComparison > 0 || (minimumComparison == 0 && filter.CompareOperator == CompareOperator.LessThan && !columnStatistics.TextTruncated))
                 {
                     reason = "the smallest '" + columnName + "' of the file is above what the filter asks for";
                     return false;
@@ -325,8 +325,8 @@ public static class FileIndexPruner
             // column with only range or null filters is left out.
             if (forColumn.Value.Any
                 (   filter =>
-                        filter.CompareOperator == CompareOperator.EQ
-                    ||  filter.CompareOperator == CompareOperator.InList
+                        filter.CompareOperator == CompareOperator.Equals
+                    ||  filter.CompareOperator == CompareOperator.In
                     ||  filter.CompareOperator == CompareOperator.Like)
                )
             {

@@ -1,9 +1,7 @@
 using Discretion;
 using Draritix.Basics;
-using Draritix.Data.Interfaces.Definitions;
 using Draritix.Data.Providers.OData;
 using Draritix.Data.Text;
-using Draritix.Parser;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -273,7 +271,7 @@ namespace Draritix.Data.Providers.Swagger.File
                         throw new DraritixSqlException (owner, executionOptions, "itgensgr280",
                                                          Translations.GetTranslationOfKey (owner, executionOptions, "fenladex_sql_oda447_user_message"),
                                                          Translations.GetTranslationOfKey (owner, executionOptions, "fenladex_sql_oda447_hint"),
-                                                         inner: jrl);
+                                                         innerException: jrl);
                     }
 
                     // Also returns the excerpts around the failing position, which the exceptions
@@ -300,7 +298,7 @@ namespace Draritix.Data.Providers.Swagger.File
                                                      StringifyFormat.FormatSafe(Translations.GetTranslationOfKey (owner, executionOptions, "fenladex_sql_oda506_user_message_par2"),
                                                                    httpMemoryCacheKey,
                                                                    processedUntil),
-                                                     inner: jrl);
+                                                     innerException: jrl);
                 }
 
                 var latestTime
@@ -359,7 +357,7 @@ namespace Draritix.Data.Providers.Swagger.File
                 // Turns the line and position reported by the reader into a character offset into
                 // the payload, so both excerpts are measured from the failing character.
                 var offset
-                    = json.Offset (jsonReaderException.LineNumber, jsonReaderException.LinePosition);
+                    = global::Discretion.JsonPathLocator.A (json, jsonReaderException.LineNumber, jsonReaderException.LinePosition);
 
                 var endPart
                     = offset;

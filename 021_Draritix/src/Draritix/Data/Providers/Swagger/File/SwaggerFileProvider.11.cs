@@ -95,7 +95,7 @@ public abstract partial class SwaggerFileProvider
       var field =
         AddField
           ( i, j, sqlExecutionStep, fieldsToAdd, l, columnName, edmDataType, false, null, null, null, null, null, friendlyName, null
-          , GetFileSourceColumnValue, false, null, documentation
+          , GetNoPseudoColumnValue, false, null, documentation
           , null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false
           );
 

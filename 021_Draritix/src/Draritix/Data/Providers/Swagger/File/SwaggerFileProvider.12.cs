@@ -43,7 +43,7 @@ public abstract partial class SwaggerFileProvider
     )
     {
         // Direct return for performance.
-        if (duplicateRowHandlingMode == DuplicateRowHandlingMode.Repeat)
+        if (duplicateRowHandlingMode == DuplicateRowHandlingMode.Keep)
         {
             // Repeat keeps every row, so no key set is built.
             foreach (var currentRow in rows)
@@ -62,7 +62,7 @@ public abstract partial class SwaggerFileProvider
 
         foreach (var currentRow in rows)
         {
-            if (!Ignore(
+            if (!IsDuplicateRow(
                     owner              
                 ,   executionOptions   
                 ,   currentRow         

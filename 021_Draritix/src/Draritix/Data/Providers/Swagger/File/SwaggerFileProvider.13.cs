@@ -423,7 +423,7 @@ namespace Draritix.Data.Providers.Swagger.File
 							// The set of seen keys exists only when duplicate handling is active.
 							// It lives for the whole file, so duplicates are detected across
 							// records.
-							var duplicateKeys = duplicateHandling != DuplicateRowHandlingMode.None
+							var duplicateKeys = duplicateHandling != DuplicateRowHandlingMode.Keep
 							                    	? new HashSet<string>()
 							                    	: null;
 
@@ -1250,16 +1250,16 @@ namespace Draritix.Data.Providers.Swagger.File
 					// body did not finish normally.
 					if (activeFileIndexContext != null && !indexRecorded)
 					{
-						CompleteFileIndexEntry(
+						DescribeFileGroups(
 							owner
 						,	executionOptions
 						,	sqlExecutionStep
 						,	swaggerObjectDefinition
 						,	activeFileIndexContext
-						,	partitionCode
+						,	null
 						,	absoluteFilePath
 						,	fullQualifiedTableName
-						,	!bytesCounted
+						,	false
 						);
 					}
 				}

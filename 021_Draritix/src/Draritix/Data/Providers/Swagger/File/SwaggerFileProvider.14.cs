@@ -41,7 +41,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
       // doubles whenever a single line does not fit.
       const int bufferSize = 1024 * 1024;
       // Only used in the finally block, so that the read is registered against this context.
-      ManagedFileContext fileContext = new(owner, executionOptions, executionOptions.PoolIdentityId, "itgensgr292", ManagedFileTypes.AllFiles, ManagedFileLifeCycle.Temporary(owner, executionOptions));
+      ManagedFileContext fileContext = new(owner, executionOptions, executionOptions.PoolIdentityId, "itgensgr292", ManagedFileTypes.Other, ManagedFileLifeCycle.Temporary(owner, executionOptions));
       long bytesRead = 0;
       // Set before rethrowing in either catch, so the log entry written in the finally block
       // carries the failure.
@@ -250,7 +250,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
       ManagedFilesUtility.RegisterFileAction(owner,
                                              executionOptions,
                                              ManagedFileStoreAction.Read,
-                                             ManagedFileTypes.AllFiles,
+                                             ManagedFileTypes.Other,
                                              "itgensgr576",
                                              absoluteFilePath,
                                              fileSize,

@@ -137,7 +137,7 @@ namespace Draritix.Data.Providers.Swagger.File
                     // FileIndexCache.AllValueColumns.
                     var indexColumnFilter = string.Equals(viewName, SwaggerFileProvider.FILE_INDEX_FILES_VIEW_NAME, StringComparison.OrdinalIgnoreCase)
                         ? null
-                        : FileIndexCache.AllValueColumns;
+                        : new[] { "*" };
 
                     var fileRecords = LoadFileIndex(
                         owner,
@@ -291,7 +291,7 @@ namespace Draritix.Data.Providers.Swagger.File
                 new PartitionData(
                     owner,
                     executionOptions,
-                    "DEFAULT",
+                    DataContainerId, Abbreviation, "DEFAULT",
                     this,
                     rows.ToAsyncEnumerable()
                 )
@@ -598,7 +598,7 @@ namespace Draritix.Data.Providers.Swagger.File
                 // A Content-Type header parameter lets the caller choose the format. The response
                 // is then enumerated once, with the preferred mime type and the response's own
                 // schema, instead of once per declared content.
-                var inputHasProvidedContentTypeParameter = (operation.Operation.ActualParameters ?? operation.Operation.Parameters)?.Any(i => i.Name == HeaderNames.ContentType && i.Kind == OpenApiParameterKind.Header) == true;
+                var inputHasProvidedContentTypeParameter = (operation.Operation.ActualParameters.AsEnumerable() ?? operation.Operation.Parameters)?.Any(i => i.Name == HeaderNames.ContentType && i.Kind == OpenApiParameterKind.Header) == true;
 
                 string statusCode = firstResponse.Key;
                 OpenApiResponse response = firstResponse.Value;
@@ -754,7 +754,7 @@ namespace Draritix.Data.Providers.Swagger.File
         /// <summary>
         /// Partition codes are folder leaf names, so they are limited to 255 characters.
         /// </summary>
-        public override int PartitionCodeMaximumLength => 255;
+        public virtual int PartitionCodeMaximumLength => 255;
 
         public override bool SupportsPartitions => true;
 
@@ -895,7 +895,7 @@ namespace Draritix.Data.Providers.Swagger.File
                 LoggingLevel.Debug);
 
             return (
-                ActionResultStatus.Succeeded,
+                ActionResultStatus.Successful,
                 new PartitionInfo(
                     owner,
                     executionOptions,

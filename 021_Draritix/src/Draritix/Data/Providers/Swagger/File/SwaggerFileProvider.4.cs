@@ -621,7 +621,7 @@ namespace Draritix.Data.Providers.Swagger.File
 
           break;
 
-        case CompareOperator.NotEquals:
+        case CompareOperator.NotEqual:
 
           if (predicate.Value is string notEquals)
           {
@@ -783,7 +783,7 @@ namespace Draritix.Data.Providers.Swagger.File
 
           // With NotNull, a value that converts to false reads "is not null"; true, null or a
           // value that does not convert reads "is null".
-          if (oneFilter.CompareOperator == CompareOperator.NotNull)
+          if (oneFilter.CompareOperator == CompareOperator.IsNull)
           {
             result
               .Append(DataUtility.ConvertToBoolean(owner, executionOptions, oneFilter.Value).GetValueOrDefault(true) ? "is null" : "is not null")
@@ -822,13 +822,13 @@ namespace Draritix.Data.Providers.Swagger.File
         case CompareOperator.Equals:
           return "=";
 
-        case CompareOperator.NotEquals:
+        case CompareOperator.NotEqual:
           return "<>";
 
-        case CompareOperator.GreaterThan:
+        case CompareOperator.MoreThan:
           return ">";
 
-        case CompareOperator.GreaterThanOrEqual:
+        case CompareOperator.MoreThanOrEqual:
           return ">=";
 
         case CompareOperator.LessThan:
@@ -849,7 +849,7 @@ namespace Draritix.Data.Providers.Swagger.File
         case CompareOperator.NotIn:
           return "not in";   
           
-        case CompareOperator.NotNull:
+        case CompareOperator.IsNull:
           return "is null";   
           
         case CompareOperator.Between:

@@ -429,7 +429,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase
                     updatePath,
                     format,
                     getValue,
-                    maxLength: maxLength,
+                    maximumLengthCharacters: maxLength,
                     documentation: documentation,
                     example: example,
                     displayControl: displayControl,
@@ -442,13 +442,18 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase
                     labelPluralPrefix: labelPluralPrefix,
                     labelPluralPostfix: labelPluralPostfix,
                     nullable: nullable,
-                    label: label,
+                    origin: label,
                     canFilterServerSide: canFilterServerSide,
                     sourceAdditionalInfo1: sourceAdditionalInfo1,
                     sourceAdditionalInfo2: sourceAdditionalInfo2,
                     sourceAdditionalInfo3: sourceAdditionalInfo3,
                     filterName: filterName,
-                    derivedValue: derivedValue)
+                    derivedValue: derivedValue,
+                    influencesInsert: false, sourceAlias: null,
+                    canFilterServerSideLessThan: false, canFilterServerSideLessThanOrEqual: false, canFilterServerSideEquals: false,
+                    canFilterServerSideNotEquals: false, canFilterServerSideGreaterThan: false, canFilterServerSideGreaterThanOrEqual: false,
+                    canFilterServerSideContains: false, canFilterServerSideAdjacentTerms: false, canFilterServerSideAllTerms: false,
+                    canFilterServerSideAnyTerm: false, canScanServerSide: false, canSortServerSide: false, tag: null)
 
                 {
                     MinimumLengthCharacters    = minLength ?? 0,
@@ -663,10 +668,9 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase
         {
             case CompareOperator.Equals:
             case CompareOperator.In:
-            case CompareOperator.NotEquals:
+            case CompareOperator.NotEqual:
             case CompareOperator.NotIn:
             case CompareOperator.IsNull:
-            case CompareOperator.IsNotNull:
             case CompareOperator.Between:
             case CompareOperator.NotBetween:
                 return true;

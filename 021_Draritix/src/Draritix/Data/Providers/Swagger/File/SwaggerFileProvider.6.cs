@@ -42,7 +42,7 @@ namespace Draritix.Data.Providers.Swagger.File
                 return jsonWalkInfos;
             }
 
-            if (GetDuplicateRowHandlingModeUlt(trace, options, sqlExecutionStep, swaggerObjectDefinition) != DuplicateRowHandlingMode.Ignore)
+            if (GetDuplicateRowHandlingModeUlt(trace, options, sqlExecutionStep, swaggerObjectDefinition) != DuplicateRowHandlingMode.Keep)
             {
                 DraritixTrace.WriteLine(
                     trace, options, $"Build every column of '{datastoreObjectName}' although the statement reads {columnsInUse.Count:N0} of them: duplicate records are recognised by the row built, which a narrowed row would change.", "itgensgr296",

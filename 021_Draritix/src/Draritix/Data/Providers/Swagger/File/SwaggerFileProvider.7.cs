@@ -2,17 +2,9 @@ using System.Collections.Concurrent;
 using System.Linq;
 using App.Discretion;
 using Draritix.Basics;
-using Draritix.Data.Metadata;
 using Draritix.Data.Text;
-using Draritix.DataManipulation;
-using Draritix.Definitions;
-using Draritix.Execution;
-using Draritix.Network;
-using Draritix.SqlManipulation;
-using Draritix.Uri;
-using Draritix.Security;
 
-using ParameterList = Draritix.Definitions.ParameterList;
+using ParameterList = Draritix.Data.ParameterList;
 
 namespace Draritix.Data.Providers.Swagger.File;
 
@@ -30,7 +22,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
   ///   Declines when the filters are not all joined by and, when the number of rows is capped or when a point in
   ///   time is requested.
   /// </remarks>
-  protected override (ActionResultStatus actionResultStatus, object[]? answerRow) FetchAggregatesInternal(
+  protected override (ActionResultStatus, object[]?) FetchAggregatesInternal(
     GlobalState                     owner
   , ExecutionOptions                executionOptions
   , SqlExecutionStep?               sqlExecutionStep
@@ -43,7 +35,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
     // A call without aggregate requests declines before any metadata or index is touched.
     if (!UseFileIndex || aggregateRequests == null || aggregateRequests.Length == 0)
     {
-      return (ActionResultStatus.Declined, null);
+      return (ActionResultStatus.Incapable, null);
     }
 
     string fullQualifiedName = entityFields.GetFullQualifiedName(owner, executionOptions);
@@ -132,7 +124,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
             , fullQualifiedName
             );
 
-            return (ActionResultStatus.Ok, answerRow);
+            return (ActionResultStatus.Successful, answerRow);
           }
         }
       }
@@ -157,7 +149,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
     , fullQualifiedName
     );
 
-    return (ActionResultStatus.Declined, null);
+    return (ActionResultStatus.Incapable, null);
   }
 
   /// <summary>
@@ -522,7 +514,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
         owner
       , executionOptions
       , directoryFiles.Count - files.Count
-      , SqlExecutionFileIndexUse.AnsweredFromIndex
+      , SqlExecutionFileIndexUse.Aggregate
       , 0
       , 0
       , notIndexed.Count
@@ -565,8 +557,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
         {
           indexedFiles.Add((partitionCode, filePath, got));
         }
-        else if (!System.IO.File.Exists(filePath) &&
-                 D(filePath))
+        else if (!System.IO.File.Exists(filePath))
         {
           // Gone since it was listed; a read of the files leaves it out too.
           gone++;
@@ -730,7 +721,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
   ///   Declines when the filters are not all joined by and, when the number of rows is capped, when a point in time
   ///   is requested, when grouping on <c>file_row_number</c> or on more than one column of the records.
   /// </remarks>
-  protected override (ActionResultStatus actionResultStatus, IReadOnlyList<object[]>? answerRows) FetchGroupedAggregatesInternal(
+  protected override (ActionResultStatus, IReadOnlyList<object[]>?) FetchGroupedAggregatesInternal(
     GlobalState                     owner
   , ExecutionOptions                executionOptions
   , SqlExecutionStep?               sqlExecutionStep
@@ -748,7 +739,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
       aggregateRequests == null ||
       aggregateRequests.Length == 0)
     {
-      return (ActionResultStatus.Declined, null);
+      return (ActionResultStatus.Incapable, null);
     }
 
     long maximumGroups =
@@ -761,7 +752,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
     // A limit of zero or less turns off grouped answers from the index entirely.
     if (maximumGroups <= 0)
     {
-      return (ActionResultStatus.Declined, null);
+      return (ActionResultStatus.Incapable, null);
     }
 
     string fullQualifiedName = entityFields.GetFullQualifiedName(owner, executionOptions);
@@ -903,7 +894,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
               , fullQualifiedName
               );
 
-              return (ActionResultStatus.Ok, answerRows);
+              return (ActionResultStatus.Successful, answerRows);
             }
           }
         }
@@ -929,7 +920,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
     , fullQualifiedName
     );
 
-    return (ActionResultStatus.Declined, null);
+    return (ActionResultStatus.Incapable, null);
   }
 
   /// <summary>
@@ -1064,7 +1055,7 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
         try
         {
           // Reads every row of the partition.
-          foreach (ISparseArray row in ExtensionMethods.ToEnumerable<ISparseArray>(partition.Data, executionOptions.CancellationToken))
+          foreach (ISparseArray row in partition.Data.ToEnumerable(executionOptions.CancellationToken))
           {
           }
 

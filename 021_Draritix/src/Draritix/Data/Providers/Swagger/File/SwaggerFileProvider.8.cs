@@ -367,13 +367,11 @@ public abstract partial class SwaggerFileProvider:
     try
     {
       result =
-        FileIndexCache.Load(
+        FileIndexManifest.Load(
           gs,
           actions,
           manifestPath,
-          FileIndexCacheDirectory,
-          valueColumns,
-          out fileIndexReadReport);
+          fileIndexReadReport);
 
       return result;
     }
@@ -456,20 +454,20 @@ public abstract partial class SwaggerFileProvider:
             gs,
             actions,
             totalMilliseconds,
-            readTime                    : cachedInMemory ? totalMilliseconds : 0d,
-            waitTime                    : cachedInMemory ? 0d : totalMilliseconds,
-            writeTime                   : 0d,
-            committed,
-            failureMessageCode          : null,
-            failureMessage              : failure_message,
-            duplicateWriteFailureMessageCode : failureMessageCode,
-            dataLength                  : fileIndexReadReport.BytesRead,
-            serverDataLength            : null,
+            durationOnCpuMs             : cachedInMemory ? totalMilliseconds : 0d,
+            durationOnIoMs              : cachedInMemory ? 0d : totalMilliseconds,
+            durationOnSleepMs           : 0d,
+            successful                  : committed,
+            url                         : manifestPath,
+            errorMessage                : failure_message,
+            errorMessageCode            : failureMessageCode,
+            partition                   : null,
+            bytesReceived               : fileIndexReadReport.BytesRead,
+            bytesSent                   : null,
             roundTrips                  : cachedInMemory ? 0 : 1,
-            recordsCount                : committed ? (long?) records?.Count : null,
-            cachingIsApplied            : cachedInMemory,
-            cachingIsRendered           : fileIndexReadReport.Source == FileIndexReadSource.Rendering,
-            optimisticConcurrencyUpdateIsApplied: false);
+            rowCount                    : committed ? (long?) records?.Count : null,
+            fromMemoryCache             : cachedInMemory,
+            fromDiskCache               : fileIndexReadReport.Source == FileIndexReadSource.Rendering);
         }
       }
       catch (Exception sessionIOException)
@@ -541,7 +539,7 @@ public abstract partial class SwaggerFileProvider:
         , actions
         , actions.PoolIdentityId
         , "itgensgr332"
-        , ManagedFileTypes.Downloaded
+        , ManagedFileTypes.Other
         , ManagedFileLifeCycle.Permanent(gs, actions, "file-index", DateTime.UtcNow.AddYears(10)));
   }
 
@@ -659,17 +657,18 @@ public abstract partial class SwaggerFileProvider:
           gs,
           actions,
           totalMilliseconds,
-          readTime                     : 0d,
-          waitTime                     : totalMilliseconds,
-          writeTime                    : 0d,
-          dataLength                   : manifestByteCount <= 0 ? null : manifestByteCount,
-          serverDataLength             : filesByteCount,
+          durationOnCpuMs              : 0d,
+          durationOnIoMs               : totalMilliseconds,
+          durationOnSleepMs            : 0d,
+          successful                   : success,
+          url                          : manifestPath,
+          errorMessage                 : failureMessage,
+          errorMessageCode             : failureMessageCode,
+          partition                    : null,
+          bytesReceived                : null,
+          bytesSent                    : manifestByteCount <= 0 ? null : manifestByteCount,
           roundTrips                   : 1,
-          recordsCount                 : success ? (long) writtenRecordCount : null,
-          committed                    : success,
-          failureMessageCode           : null,
-          failureMessage               : failureMessage,
-          duplicateWriteFailureMessageCode : failureMessageCode);
+          rowCount                     : success ? (long) writtenRecordCount : null);
       }
       catch (Exception sessionIOException)
       {
@@ -748,15 +747,15 @@ public abstract partial class SwaggerFileProvider:
     // UseFileIndex, no filters give StatementHasNoKnownFilter and filters give StatementIsUsed.
     fileIndexUse =
       fileIndexFetchContext == null
-        ? SqlExecutionFileIndexUse.NotUsed
+        ? SqlExecutionFileIndexUse.Off
         : UseFileIndex
           ? filtersToPruneOn == null
-            ? SqlExecutionFileIndexUse.StatementHasNoKnownFilter
-            : SqlExecutionFileIndexUse.StatementIsUsed
-          : SqlExecutionFileIndexUse.OnlyMaintained;
+            ? SqlExecutionFileIndexUse.NoFilter
+            : SqlExecutionFileIndexUse.Consulted
+          : SqlExecutionFileIndexUse.Off;
 
     // Only StatementIsUsed prunes. Every other case returns the caller's own list, not a copy.
-    if (fileIndexUse != SqlExecutionFileIndexUse.StatementIsUsed
+    if (fileIndexUse != SqlExecutionFileIndexUse.Consulted
      || fileIndexFetchContext == null
      || filtersToPruneOn == null)
     {

@@ -12,10 +12,7 @@ using System.Xml.Serialization;
 using App.Discretion;
 using Discretion;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.Exceptions;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Swagger.Definition;
 using Draritix.Data.Text;
 using Microsoft.Net.Http.Headers;
 using NJsonSchema;
@@ -90,7 +87,7 @@ namespace Draritix.Data.Providers.Swagger.File
             {
                 resultText = CompressionUtility.ReadAllTextFromFileDecompressed(
                     owner, executionOptions,
-                    absoluteFilePath);
+                    absoluteFilePath, FileShare.Read);
 
                 // The statistic counts the UTF-8 length of the decompressed text without a BOM,
                 // not the file size on disk, so "é" counts as two bytes. Null text counts as zero.
@@ -107,7 +104,8 @@ namespace Draritix.Data.Providers.Swagger.File
                     resultByteArrayCount,
                     null,
                     null,
-                    DateTime.UtcNow
+                    DateTime.UtcNow,
+                    null
                 );
             }
             catch (Exception exception)
@@ -154,10 +152,7 @@ namespace Draritix.Data.Providers.Swagger.File
                 throw new DraritixSystemException(
                     owner, executionOptions,
                     "itgensgr252",
-                    "Missing cache settings.")
-                {
-                    TechnicalPartition = partitionCode
-                };
+                    "Missing cache settings.", partitionCode: partitionCode);
             }
 
             if (requestSwaggerRequest == null)
@@ -165,10 +160,7 @@ namespace Draritix.Data.Providers.Swagger.File
                 throw new DraritixSystemException(
                     owner, executionOptions,
                     "itgensgr253",
-                    "Missing request.")
-                {
-                    TechnicalPartition = partitionCode
-                };
+                    "Missing request.", partitionCode: partitionCode);
             }
 
             if (operation == null)
@@ -176,10 +168,7 @@ namespace Draritix.Data.Providers.Swagger.File
                 throw new DraritixSystemException(
                     owner, executionOptions,
                     "itgensgr254",
-                    "Missing operation description.")
-                {
-                    TechnicalPartition = partitionCode
-                };
+                    "Missing operation description.", partitionCode: partitionCode);
             }
 
             if (string.IsNullOrEmpty(objectFullQualifiedName))
@@ -198,7 +187,7 @@ namespace Draritix.Data.Providers.Swagger.File
             {
                 resultByteArray = FileBasicUtility.ReadAllBytesFromFile(
                     owner, executionOptions,
-                    absoluteFilePath);
+                    absoluteFilePath, FileShare.Read);
 
                 // Here the count is the raw file length, and a null result counts as zero.
                 int resultByteArrayCount = resultByteArray?.Length ?? 0;
@@ -212,7 +201,8 @@ namespace Draritix.Data.Providers.Swagger.File
                     resultByteArrayCount,
                     null,
                     null,
-                    DateTime.UtcNow
+                    DateTime.UtcNow,
+                    null
                 );
             }
             catch (Exception exception)
@@ -527,7 +517,7 @@ namespace Draritix.Data.Providers.Swagger.File
                                 .Select(i =>
                                     GetSwaggerParameterName(
                                         owner, executionOptions,
-                                        i))
+                                        i, null))
                                 .Except(SwaggerParametersIgnoreRequired))
                         : new(
                             operationParameters.Where(i =>
@@ -535,7 +525,7 @@ namespace Draritix.Data.Providers.Swagger.File
                                 .Select(i =>
                                     GetSwaggerParameterName(
                                         owner, executionOptions,
-                                        i)));
+                                        i, null)));
 
                 // This fails before any per-parameter work when nothing was supplied but at least
                 // one enforced required parameter exists. The set built above holds the required
@@ -670,7 +660,6 @@ namespace Draritix.Data.Providers.Swagger.File
                             {
                                 case OpenApiParameterKind.Body:
                                     result.Body.Add(
-                                        owner, executionOptions,
                                         operationOrOperationParameterSchema.Name, parameterValue);
                                     break;
                                 case OpenApiParameterKind.FormData:
@@ -761,13 +750,11 @@ namespace Draritix.Data.Providers.Swagger.File
             if (type == JsonObjectType.Object)
             {
                 if (parametersTree.TryGetValue(
-                        owner, executionOptions,
                         bodyOperationParameterSchemaProperty.Name,
                         out Tree<string, object> subTree)
                    )
                 {
                     headerRequest.Body.Add(
-                        owner, executionOptions,
                         bodyOperationParameterSchemaProperty.Name, subTree);
                 }
                 else if (bodyOperationParameterSchemaProperty.IsRequired)
@@ -880,8 +867,7 @@ namespace Draritix.Data.Providers.Swagger.File
                             split = parameterValues.ToArray();
                         }
 
-                        headerRequest.Body.AddJsonSeparated<object>(
-                            owner, executionOptions,
+                        headerRequest.Body.Add(
                             parameterName,
                             split);
 
@@ -916,8 +902,7 @@ namespace Draritix.Data.Providers.Swagger.File
                             split = multipleAsIs.Cast<object>().ToArray();
                         }
 
-                        headerRequest.Body.AddJsonSeparated<object>(
-                            owner, executionOptions,
+                        headerRequest.Body.Add(
                             parameterName,
                             split);
 
@@ -936,8 +921,7 @@ namespace Draritix.Data.Providers.Swagger.File
                             value,
                             fullQualifiedName, parameterName);
 
-                    headerRequest.Body.AddJsonSeparated<object>(
-                        owner, executionOptions,
+                    headerRequest.Body.Add(
                         parameterName, convertedParameter);
                 }
             }

@@ -310,7 +310,7 @@ public abstract partial class SwaggerFileProvider : ISwaggerProvider
                 MainCatalog,
                 FILE_INDEX_SCHEMA_NAME,
                 tableName,
-                QueryableSourceType.VIEW,
+                KnownObjectType.View,
                 objectName,
                 null,
                 null,

@@ -1,15 +1,8 @@
 using System;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.Errors;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Sql;
 using Draritix.Data.Text;
-using Draritix.Data.Types;
-using Draritix.Parse;
-using Draritix.Parse.Expressions;
-using Draritix.Parse.Predicates;
-using Draritix.Security;
 
 namespace Draritix.Data.Providers.Swagger.File;
 
@@ -66,17 +59,14 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                     // "b.json" read back as "a.json,b.json", and setting that text yields both
                     // paths again.
                     SetSwaggerSpecificationFilePaths(i, j, SplitDirectoryOrFileList(owner, executionOptions, value));
-                }
-            )
-            {
+                },
                 // Order 10 puts the specification files first. This is the only setting here
                 // marked mandatory, and its value is edited as comma-separated paths that may name
                 // folders or files.
-                RelativeDisplayOrder = 10,
-                IsDirectorySelector = true,
-                ValueKind = ProviderAttributeValueKind.CommaSeparatedPaths,
-                IsMandatory = true
-            }
+                displayOrder: 10,
+                valueKind: ProviderAttributeValueKind.DirectoryList,
+                required: true
+            )
         );
 
         result.Add(
@@ -105,13 +95,10 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     IgnoreValuesUnknownPath = value;
-                }
+                },
+                displayOrder: 30,
+                category: ProviderAttributeCategories.Advanced
             )
-            {
-                RelativeDisplayOrder = 30,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
         );
         
         result.Add(
@@ -137,13 +124,10 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     IgnoreUnknownPathType = value;
-                }
+                },
+                displayOrder: 40,
+                category: ProviderAttributeCategories.Advanced
             )
-            {
-                RelativeDisplayOrder = 40,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
         );
 
         result.Add(
@@ -169,13 +153,10 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     IgnoreErroneousRecords = value;
-                }
+                },
+                displayOrder: 41,
+                category: ProviderAttributeCategories.Advanced
             )
-            {
-                RelativeDisplayOrder = 41,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
         );
         
         result.Add(
@@ -202,17 +183,14 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     MaximumDiscoveredColumnCount = value;
-                }
-            )
-            {
+                },
                 // Settings saved under the older name "maximum-discovered-column-count" still
                 // resolve to this attribute. If the primary name is renamed, the alias must stay
                 // or those settings stop applying.
-                AlternativeAttributeNames = new string[] { "maximum-discovered-column-count" },
-                RelativeDisplayOrder = 50,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
+                alternativeCodes: new string[] { "maximum-discovered-column-count" },
+                displayOrder: 50,
+                category: ProviderAttributeCategories.Advanced
+            )
         );
         
         result.Add(
@@ -240,13 +218,10 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     ReportUnmappedJsonValues = value;
-                }
+                },
+                displayOrder: 70,
+                category: ProviderAttributeCategories.Advanced
             )
-            {
-                RelativeDisplayOrder = 70,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
         );
         
         result.Add(
@@ -273,13 +248,10 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     ReadColumnsInUseOnly = value;
-        }
+        },
+                displayOrder: 80,
+                category: ProviderAttributeCategories.Advanced
             )
-            {
-                RelativeDisplayOrder = 80,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
         );
         
         result.Add(
@@ -306,13 +278,10 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     FilterWhileReading = value;
-        }
+        },
+                displayOrder: 85,
+                category: ProviderAttributeCategories.Advanced
             )
-            {
-                RelativeDisplayOrder = 85,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
         );
         
         result.Add(
@@ -338,13 +307,10 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     MaintainFileIndex = value;
-        }
+        },
+                displayOrder: 81,
+                category: ProviderAttributeCategories.Advanced
             )
-            {
-                RelativeDisplayOrder = 81,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
         );
 
         result.Add(
@@ -370,13 +336,10 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     UseFileIndex = value;
-        }
+        },
+                displayOrder: 82,
+                category: ProviderAttributeCategories.Advanced
             )
-            {
-                RelativeDisplayOrder = 82,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
         );
         
         result.Add(
@@ -406,13 +369,10 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                     // here, which assign their property directly. A value set by name then takes
                     // the same path as other callers of that method.
                     SetFileIndexBudgetPercentage(i, j, value);
-        }
+        },
+                displayOrder: 86,
+                category: ProviderAttributeCategories.Advanced
             )
-            {
-                RelativeDisplayOrder = 86,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
         );
 
         result.Add(
@@ -442,13 +402,10 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                     // being assigned to the property. Any handling that method does also applies
                     // to values set by attribute name.
                     SetFileIndexDescribeParallelMaximum(i, j, value);
-        }
+        },
+                displayOrder: 87,
+                category: ProviderAttributeCategories.Advanced
             )
-            {
-                RelativeDisplayOrder = 87,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
         );
 
         result.Add(
@@ -476,15 +433,11 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     FileIndexCacheDirectory = value;
-                }
+                },
+                displayOrder: 84,
+                category: ProviderAttributeCategories.Advanced,
+                valueKind: ProviderAttributeValueKind.List
             )
-            {
-                RelativeDisplayOrder = 84,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-                IsDirectorySelector = true,
-                ValueKind = ProviderAttributeValueKind.Texts
-            }
         );
 
         result.Add(
@@ -511,16 +464,11 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     FileIndexDirectory = value;
-        }
+        },
+                displayOrder: 83,
+                category: ProviderAttributeCategories.Advanced,
+                valueKind: ProviderAttributeValueKind.List
             )
-            {
-                RelativeDisplayOrder = 83,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-                IsDirectorySelector = true,
-                ValueKind = ProviderAttributeValueKind.Texts
-
-            }
         );
 
         result.Add(
@@ -550,16 +498,13 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                     // A null value is stored as an empty string. This setter therefore never
                     // leaves IgnoreVanishedFileExtension null.
                     IgnoreVanishedFileExtension = value ?? string.Empty;
-                }
-            )
-            {
+                },
                 // Order 310 together with the Behaviour category keeps this setting apart from the
                 // advanced file index settings.
-                RelativeDisplayOrder = 310,
-                Categories = ProviderAttributeCategories.Behaviour,
-                IsAdvanced = true,
-                ValueKind = ProviderAttributeValueKind.CommaSeparatedFullExtensions
-            }
+                displayOrder: 310,
+                category: ProviderAttributeCategories.Behaviour,
+                valueKind: ProviderAttributeValueKind.List
+            )
         );
 
         result.Add(
@@ -585,14 +530,12 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     RecurseDirectories = value;
-        }
-            )
-            {
+        },
                 // Order 11 shows this setting directly after the specification files, even though
                 // it is declared near the end. It sets no category or advanced flag, unlike most
                 // of the settings it is declared among.
-                RelativeDisplayOrder = 11
-            }
+                displayOrder: 11
+            )
         );
 
         result.Add(
@@ -619,13 +562,10 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                 (i, j, _sqlExecutionStep, value) =>
                 {
                     FileIndexLockExpiryMinutes = value;
-        }
+        },
+                displayOrder: 84,
+                category: ProviderAttributeCategories.Advanced
             )
-            {
-                RelativeDisplayOrder = 84,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
         );
 
         result.Add(
@@ -650,13 +590,10 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase, IS
                         // The mode text is stored exactly as given. This setter does not check it
                         // against a list of modes.
                         ForcedDuplicateRowHandlingMode = value;
-                    }
+                    },
+                displayOrder: 60,
+                category: ProviderAttributeCategories.Advanced
             )
-            {
-                RelativeDisplayOrder = 60,
-                Categories = ProviderAttributeCategories.Advanced,
-                IsAdvanced = true,
-            }
         );
         
         // The caller receives the base settings together with all the Swagger settings added

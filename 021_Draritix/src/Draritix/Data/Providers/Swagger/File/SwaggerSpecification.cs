@@ -36,7 +36,7 @@ public class SwaggerSpecification : SwaggerSpecificationBase
   /// <param name="specification">Specification contents.</param>
   /// <param name="swaggerDocument">Swagger document.</param>
   public SwaggerSpecification(string uniqueIdentifier, string path, string specification, OpenApiDocument swaggerDocument) :
-      base(uniqueIdentifier, specification, swaggerDocument)
+      base(uniqueIdentifier, specification, swaggerDocument, swaggerDocument?.Info?.Version)
   {
     // Download date, cache flag, sizes and MD5 values are left unset. The matching properties then
     // return null, or false for the cache flag.
@@ -65,7 +65,7 @@ public class SwaggerSpecification : SwaggerSpecificationBase
                               string   swaggerSpecificationUncleanedMD5,
                               int      swaggerSpecificationCleanedSize,
                               string   swaggerSpecificationCleanedMD5) :
-      base(uniqueIdentifier, specification, swaggerDocument)
+      base(uniqueIdentifier, specification, swaggerDocument, swaggerDocument?.Info?.Version)
   {
     // Every argument is required here, so instances built this way always have a value for the
     // nullable date and size properties.

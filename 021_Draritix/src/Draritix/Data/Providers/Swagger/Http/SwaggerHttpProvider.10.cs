@@ -5,12 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using Basics;
-using Collections;
 using Http;
-using Interfaces;
 using OData;
 using Swagger;
-using SwaggerAbstract;
 
 /// <summary>
 /// Specialisation of <see cref="JsonProviderFromHttpWithOAuthBase" /> for RESTful source estate requests.

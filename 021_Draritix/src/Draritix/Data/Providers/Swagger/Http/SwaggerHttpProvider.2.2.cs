@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO.Compression;
 using System.Linq;
 using Draritix.Basics;
+using JetBrains.Annotations;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
 using Microsoft.OData.Edm;

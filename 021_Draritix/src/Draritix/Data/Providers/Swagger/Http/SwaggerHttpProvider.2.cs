@@ -10,12 +10,9 @@ using App.Discretion;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Converters;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Quantities;
-using Draritix.Data.Runtime;
 
 using Microsoft.OData.Edm;
 using Microsoft.OData.Edm.Vocabularies;

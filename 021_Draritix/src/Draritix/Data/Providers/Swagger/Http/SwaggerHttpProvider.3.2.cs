@@ -2,26 +2,11 @@ using System.Collections.Generic;
 
 using Microsoft.Extensions.ObjectPool;
 
-using Draritix.Execution.SqlServer;
 
 using NSwag;
 
 using Draritix.Basics;
-using Draritix.Data.Level2;
 using Draritix.Data.Providers.OData;
-using Draritix.Diagnostics.Analysis;
-using Draritix.Execution;
-using Draritix.Interface;
-using Draritix.Model;
-using Draritix.Model.Operators;
-using Draritix.Model.Utility;
-using Draritix.Model.Proxy;
-using Draritix.Providers.Security;
-using Draritix.Providers.OData;
-using Draritix.Security;
-using Draritix.Security.OAuth.Flow;
-using Draritix.Util;
-using Draritix.Execution.SqlServer.ExpressionVisitor;
 
 namespace Draritix.Data.Providers.Swagger.Http
 {

@@ -1,6 +1,5 @@
 using App.Discretion;
 using Draritix.Basics;
-using Draritix.Data.ProviderModels;
 using Draritix.Data.Providers.OData;
 
 using Microsoft.Net.Http.Headers;
@@ -13,7 +12,6 @@ using System.Data.Common;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 
-using Draritix.Util;
 
 namespace Draritix.Data.Providers.Swagger.Http;
 

@@ -12,34 +12,13 @@ using System.Threading;
 using System.Web;
 using System.Net.Http.Headers;
 using Draritix.Basics;
-using Draritix.Data.Providers.ColumnRefs;
-using Draritix.Data.Providers.DDL.Exceptions;
-using Draritix.Data.Providers.DDL.Procedures;
-using Draritix.Data.Providers.Exceptions;
-using Draritix.Data.Providers.Filters;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Joins;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Parsing;
-using Draritix.Data.Providers.Parameters;
-using Draritix.Data.Providers.Preference;
-using Draritix.Data.Providers.Projections;
-using Draritix.Data.Providers.PSql;
-using Draritix.Data.Providers.Security;
-using Draritix.Data.Providers.Shared;
-using Draritix.Data.Providers.Shared.ColumnRefs;
-using Draritix.Data.Providers.Shared.Filters;
-using Draritix.Data.Providers.Shared.Parsing;
-using Draritix.Data.Providers.Shared.Sources;
-using Draritix.Data.Providers.Sources;
-using Draritix.Persistence;
 using JsonSerializer = Newtonsoft.Json.JsonSerializer;
-using Draritix.Data.Providers.Swagger.Optimize;
-using Draritix.Data.Providers.UI.Http;
 using System.Text.Json;
 
 using static Draritix.Data.Providers.Http.HttpWorker;
-using ThreadUtility=Draritix.Basics.ThreadUtility;
+using ThreadUtility=Draritix.Data.ThreadUtility;
 
 namespace Draritix.Data.Providers.Swagger.Http;
 

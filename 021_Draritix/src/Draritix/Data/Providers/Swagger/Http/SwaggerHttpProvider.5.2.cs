@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 
 using Draritix.Basics; 
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData.Exceptions;
 using Draritix.Sql;
 
 using Microsoft.Data.SqlClient;

@@ -8,8 +8,6 @@ using System.Net.Sockets;
 using System.Text;
 
 using Draritix.Basics;
-using Draritix.Basics.CallObjects;
-using Draritix.Basics.Cli.Checks;
 using Draritix.Data;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;

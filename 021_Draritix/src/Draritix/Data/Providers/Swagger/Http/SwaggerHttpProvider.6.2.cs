@@ -4,8 +4,6 @@ using Draritix.Basics;
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
-using Draritix.Data.Providers.Swagger.Http.Check;
-using Draritix.Data.Quantities;
 using NJsonSchema;
 using NSwag;
 

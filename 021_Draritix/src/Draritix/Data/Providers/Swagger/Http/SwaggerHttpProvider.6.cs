@@ -10,7 +10,6 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using Draritix.Data.Providers.Excel;
 using Newtonsoft.Json;
 using NSwag;
 
@@ -20,11 +19,8 @@ using Draritix.Data.Providers.OData;
 using Draritix.Data;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.Http;
-using Draritix.Interfaces;
-using Draritix.Data.Metadata;
 using HttpServiceMetadata = Draritix.Data.Providers.Swagger.Http.SwaggerObjectDefinition;
 using HttpServiceTableMetadata = Draritix.Data.Providers.Swagger.Http.SwaggerObjectDefinition;
-using Draritix.Data.Substitutions;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 

@@ -12,11 +12,7 @@ using System.Text.Json;
 using Draritix.Basics;
 using Draritix.Business;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.JsonPathCompiler;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Xml;
-using Draritix.IO;
-using Draritix.IO.Codex;
 
 using Microsoft.OData.Edm;
 

@@ -6,6 +6,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
+using NSwag;
 using Microsoft.Net.Http.Headers;
 
 namespace Draritix.Data.Providers.Swagger.Http;

@@ -17,7 +17,6 @@ using System.Xml.XPath;
 using Draritix.Basics;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Substitutes;
 using Microsoft.OData.Edm;
 using Newtonsoft.Json.Schema;
 using Newtonsoft.Json.Serialization;
@@ -26,7 +25,6 @@ using NJsonSchema;
 using NSwag;
 using App.Discretion;
 using OpenApiParameter = NSwag.OpenApiParameter;
-using PrimitiveType = NJsonSchema.PrimitiveType;
 
 namespace Draritix.Data.Providers.Swagger.Http
 {

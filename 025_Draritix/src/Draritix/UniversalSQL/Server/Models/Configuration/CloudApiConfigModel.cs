@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Draritix.Basics;
 using Draritix.Cloud.Shared.Models;
-using Draritix.Cloud.Shared.Services.Sql;
 
 using Microsoft.Extensions.Configuration;
 

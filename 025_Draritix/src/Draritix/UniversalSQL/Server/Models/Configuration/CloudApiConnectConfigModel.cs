@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Cloud.Shared.Services.Sql;
 
 using Microsoft.Extensions.Configuration;
 

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Text.Json.Serialization;
 using Draritix.Basics;
 using Draritix.Cloud.Shared.Models;
-using Draritix.Web.Core.Interfaces;
 using Microsoft.Extensions.Configuration;
 using Newtonsoft.Json;
 

@@ -20,6 +20,7 @@ using Draritix.Web.Core.TestEndpoint;
 using Microsoft.Extensions.Configuration;
 
 using ClientCertificateMode = Draritix.UniversalSQL.Server.Models.Configuration.ClientCertificateMode;
+using SpamHausConfig = Draritix.Web.Core.SpamHaus.SpamHausConfig;
 
 namespace Draritix.UniversalSQL.Server.Models.Configuration;
 

@@ -1,0 +1,30 @@
+namespace Draritix.Producer.Data
+{
+    using Draritix.Data;
+
+    /// <summary>
+    /// Relation collection for FenladexAttributeRulesV; no relation of it is known.
+    /// </summary>
+    public class FenladexAttributeRulesVRelations : RelationCollection
+    {
+        private static FenladexAttributeRulesVRelations current;
+
+        private FenladexAttributeRulesVRelations()
+            : base()
+        {
+        }
+
+        public static FenladexAttributeRulesVRelations Current
+        {
+            get
+            {
+                if (current == null)
+                {
+                    current = new FenladexAttributeRulesVRelations();
+                }
+
+                return current;
+            }
+        }
+    }
+}

@@ -1,0 +1,124 @@
+namespace Draritix.Producer.Data
+{
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using Draritix.Data;
+
+    /// <summary>
+    /// Contains the fields of entity 'FenladexQtViewlistR' (view FENLADEX_QT_VIEWLIST_R), as its entity and factory use them.
+    /// </summary>
+    public class FenladexQtViewlistRFields : EntityFieldCollection
+    {
+        private static FenladexQtViewlistRFields current;
+
+        private readonly List<EntityField> nk;
+        private readonly List<EntityField> freeFields;
+        private ReadOnlyCollection<EntityField> defaultSelectFields;
+
+        public FenladexQtViewlistRFields()
+        {
+            foreach (string column in new string[] { "ID", "CODE", "APN_CODE", "TBL_DEFINITION", "TBL_EXAMPLE", "VIW_LABEL_PLURAL_I18N", "VIW_LABEL_SINGULAR_I18N", "VIW_NAME" })
+            {
+                this[column] = new EntityField(column);
+            }
+
+            nk = new List<EntityField>();
+            freeFields = new List<EntityField>();
+        }
+
+        public static FenladexQtViewlistRFields Current
+        {
+            get
+            {
+                if (current == null)
+                {
+                    current = new FenladexQtViewlistRFields();
+                }
+
+                return current;
+            }
+        }
+
+        public override string TableName { get { return "FENLADEX_QT_VIEWLIST_R"; } }
+
+        public override string TimeTravelTableName { get { return "FENLADEX_QT_VIEWLIST_R"; } }
+
+        public override string TableShortKey { get { return "viw"; } }
+
+        public override string ApplicationPrefix { get { return "p"; } }
+
+        public override bool CanInsert { get { return false; } }
+        public override bool CanUpdate { get { return false; } }
+        public override bool CanDelete { get { return false; } }
+
+        public override string Documentation { get { return ""; } }
+        public override string Example { get { return ""; } }
+
+        public override string LabelSingular { get { return "FENLADEX_QT_VIEWLIST_R"; } }
+        public override string LabelPlural { get { return "FENLADEX_QT_VIEWLIST_R"; } }
+
+        public override EntityField PK { get { return Current.id; } }
+
+        public override EntityField NaturalKeyField { get { return null; } }
+
+        public override EntityField LabelField { get { return null; } }
+
+        public override List<EntityField> NK { get { return Current.nk; } }
+
+        public override List<EntityField> FreeFields { get { return Current.freeFields; } }
+
+        public override EntityField AuditDateCreated { get { return null; } }
+
+        public override EntityField AuditCreatedIn { get { return null; } }
+
+        public override EntityField AuditCreatedBy { get { return null; } }
+
+        public override EntityField AuditTransactionCreated { get { return null; } }
+
+        public override EntityField AuditSessionCreated { get { return null; } }
+
+        public override EntityField AuditDateLastUpdated { get { return null; } }
+
+        public override EntityField AuditLastUpdatedIn { get { return null; } }
+
+        public override EntityField AuditLastUpdatedBy { get { return null; } }
+
+        public override EntityField AuditTransactionLastUpdated { get { return null; } }
+
+        public override EntityField AuditSessionLastUpdated { get { return null; } }
+
+        public override EntityField AuditDateInterfaceCreated { get { return null; } }
+
+        public override EntityField AuditDateInterfaceLastUpdated { get { return null; } }
+
+        public override EntityField AuditOrigSystemGroup { get { return null; } }
+
+        public override EntityField AuditOrigSystemReference { get { return null; } }
+
+        public override EntityField FreeColumnType { get { return null; } }
+
+        public override string FreeColumnPrefix { get { return null; } }
+
+        public override ReadOnlyCollection<EntityField> DefaultSelectFields
+        {
+            get { return defaultSelectFields; }
+            protected set { defaultSelectFields = value; }
+        }
+
+        public EntityField id { get { return Current["ID"]; } }
+
+        public EntityField code { get { return Current["CODE"]; } }
+
+        public EntityField apn_code { get { return Current["APN_CODE"]; } }
+
+        public EntityField tbl_definition { get { return Current["TBL_DEFINITION"]; } }
+
+        public EntityField tbl_example { get { return Current["TBL_EXAMPLE"]; } }
+
+        public EntityField viw_label_plural_i18n { get { return Current["VIW_LABEL_PLURAL_I18N"]; } }
+
+        public EntityField viw_label_singular_i18n { get { return Current["VIW_LABEL_SINGULAR_I18N"]; } }
+
+        public EntityField viw_name { get { return Current["VIW_NAME"]; } }
+    }
+}
