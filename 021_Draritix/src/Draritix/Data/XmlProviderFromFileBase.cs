@@ -70,18 +70,12 @@ public abstract class XmlProviderFromFileBase : XmlProviderBase
     {
         ProviderAttributes result = base.GetProviderAttributes(owner, executionOptions, sqlExecutionStep);
 
-        result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(XmlProviderFromFileBase), "directories", "{res:fenladex_input_directories}", "{res:fenladex_provider_attribute_directories_description}", null, (c, d, _sqlExecutionStep) => "c:\\temp", (c, d, _sqlExecutionStep) => StringifyFormat.JoinNull(",", DirectoryList), (c, d, _sqlExecutionStep, value) => { DirectoryList = SplitDirectoryList(value); }, true, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, null, 10, null, true, false, true, false, false, ProviderAttributeValueKind.DirectoryList, null, false));
+        result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(XmlProviderFromFileBase), "directories", "{res:fenladex_input_directories}", "{res:fenladex_provider_attribute_directories_description}", null, (c, d, _sqlExecutionStep) => "c:\\temp", (c, d, _sqlExecutionStep) => StringifyFormat.JoinNull(",", DirectoryList), (c, d, _sqlExecutionStep, value) => { DirectoryList = Text.TextProviderFromFileBase.SplitDirectoryOrFileList(owner, executionOptions, value); }, true, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, null, 10, null, true, false, true, false, false, ProviderAttributeValueKind.DirectoryList, null, false));
         result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(XmlProviderFromFileBase), "extension", "{res:fenladex_file_extension}", "{res:fenladex_provider_attribute_extension_description}", null, (c, d, _sqlExecutionStep) => DefaultXmlExtension, (c, d, _sqlExecutionStep) => FileNameSearchPattern, (c, d, _sqlExecutionStep, value) => { FileNameSearchPattern = value; }, true, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, null, 20, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
         result.Add(owner, executionOptions, new ProviderAttribute<int>(owner, executionOptions, sqlExecutionStep, typeof(XmlProviderFromFileBase), "max-erroneous-files", "{res:fenladex_max_erronerous_files}", "{res:fenladex_max_erronerous_files_description}", null, (c, d, _sqlExecutionStep) => 0, (c, d, _sqlExecutionStep) => MaxErroneousFilesCount, (c, d, _sqlExecutionStep, value) => { MaxErroneousFilesCount = value; }, true, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, null, 20, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
         return result;
     }
-
-    /// <summary>
-    /// The trimmed directories of a comma-separated list, each once.
-    /// </summary>
-    private static string[] SplitDirectoryList(string value)
-        => string.IsNullOrEmpty(value) ? Array.Empty<string>() : value.Split(',').Select(c => c.Trim()).Distinct().ToArray();
 
     /// <summary>
     /// Retrieves the available partitions.

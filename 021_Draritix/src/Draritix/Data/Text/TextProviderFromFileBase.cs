@@ -79,7 +79,7 @@ public abstract class TextProviderFromFileBase : TextProviderBase
     /// <summary>
     /// Gets the file list for a set of paths or wildcards.
     /// </summary>
-    protected static string[] SplitDirectoryOrFileList(GlobalState?      owner,
+    protected internal static string[] SplitDirectoryOrFileList(GlobalState?      owner,
                                                        ExecutionOptions? executionOptions,
                                                        string?           value)
     {
