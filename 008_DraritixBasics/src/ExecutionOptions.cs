@@ -361,12 +361,33 @@ public class ExecutionOptions
     }
 
     /// <summary>
+    /// Makes the activity of <paramref name="transaction"/> the trace span of these options; none
+    /// without a transaction.
+    /// </summary>
+    public void SetActivityTransactionLocked(GlobalState owner, TraceActivityScope transaction)
+    {
+        TraceSpan = transaction?.Activity;
+    }
+
+    /// <summary>
     /// The Elastic APM transaction of the call kept by <see cref="SetElasticApmTransactionLocked"/>;
     /// null when there is none.
     /// </summary>
     public Elastic.Apm.Api.ITransaction GetActivityTransactionUnlocked(GlobalState owner)
     {
         return Data.TryGetValue(nameof(Elastic.Apm.Api.ITransaction), out object transaction) ? transaction as Elastic.Apm.Api.ITransaction : null;
+    }
+
+    /// <summary>
+    /// Registers the exception on the Elastic APM transaction when it is to be sent with the error;
+    /// nothing happens without a transaction.
+    /// </summary>
+    public void RegisterActivityExceptionUnlocked(GlobalState owner, Elastic.Apm.Api.ITransaction transaction, Exception exception, bool sendTransactionOnError)
+    {
+        if (transaction != null && sendTransactionOnError)
+        {
+            transaction.CaptureException(exception);
+        }
     }
 
     private static ExecutionOptions current;

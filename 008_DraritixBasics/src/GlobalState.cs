@@ -51,6 +51,16 @@ public sealed class GlobalState
     /// </summary>
     public object WindowsFormsOwner { get; }
 
+    /// <summary>
+    /// The Entra ID refresh token of the sign-in, as user@tenant:token, to keep in the user settings.
+    /// </summary>
+    public string EntraRefreshToken { get; set; }
+
+    /// <summary>
+    /// Whether the user settings are to be written because a sign-in changed them.
+    /// </summary>
+    public bool UpdateUserSettings { get; set; }
+
     public static GlobalState ForAuto() => ForAuto(null, null);
 
     public static GlobalState ForAuto(string name) => ForAuto(null, name);

@@ -40,6 +40,15 @@ public static class KnownLanguages
         .ToDictionary(language => language.Code, StringComparer.Ordinal);
 
     /// <summary>
+    /// The writing direction of the language, as HTML names it: "rtl" for a language written from
+    /// right to left, such as Arabic, else "ltr".
+    /// </summary>
+    public static string GetLanguageDirection(GlobalState owner, ExecutionOptions executionOptions, string languageCode)
+    {
+        return System.Globalization.CultureInfo.GetCultureInfo(languageCode).TextInfo.IsRightToLeft ? "rtl" : "ltr";
+    }
+
+    /// <summary>
     /// Whether the language code is one of the display languages.
     /// </summary>
     public static bool IsValidDisplayLanguage(GlobalState owner, ExecutionOptions executionOptions, string languageCode)

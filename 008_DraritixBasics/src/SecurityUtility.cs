@@ -294,4 +294,15 @@ public static class SecurityUtility
 
         throw new ValidationException(owner, executionOptions, "itgenpuy008", "The password cannot be encrypted: the strong key is not part of this installation.");
     }
+
+    /// <summary>
+    /// Encrypts a password with the strong key, in base64, as <see cref="EncryptPasswordStrongKey"/>
+    /// does: refused, or null when not failing.
+    /// </summary>
+    public static string EncryptPasswordStrongKeyBase64(GlobalState owner, ExecutionOptions executionOptions, string password, bool failOnException = true)
+    {
+        byte[] encrypted = EncryptPasswordStrongKey(owner, executionOptions, password, failOnException);
+
+        return encrypted == null ? null : Convert.ToBase64String(encrypted);
+    }
 }

@@ -105,4 +105,30 @@ namespace Draritix.Data {
         /// </summary>
         LogOnRecovered
     }
+
+    /// <summary>
+    /// The code and the logging level under which an event is reported.
+    /// </summary>
+    public static class EventTypeExtensions
+    {
+        extension(EventType eventType)
+        {
+            /// <summary>
+            /// Code of the event: the name of the member.
+            /// </summary>
+            public string EventCode => eventType.ToString();
+
+            /// <summary>
+            /// Level at which the event is reported: a failed log on is an error, an overdue data cache a warning, a
+            /// status report information and the other routine status changes debug.
+            /// </summary>
+            public LoggingLevel LoggingLevel => eventType switch
+            {
+                EventType.LogOnFailed => LoggingLevel.Error,
+                EventType.DataCacheReadyOverdueWarning or EventType.DataCacheObsoletionOverdueWarning or EventType.DataCacheReadyAndObsoletionOverdueWarning => LoggingLevel.Warning,
+                EventType.StatusReport => LoggingLevel.Info,
+                _ => LoggingLevel.Debug
+            };
+        }
+    }
 }

@@ -95,6 +95,33 @@ public abstract partial class GenericProvider
   public virtual IEnumerable<string> GetSampleSqlStatements(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, long? productBasedLimit) => Enumerable.Empty<string>();
 
   /// <summary>
+  /// A sample statement that selects the rows of one table: its description, message and links as comments, then the
+  /// select, limited to the given number of rows.
+  /// </summary>
+  /// <param name="maxRows">Maximum number of rows; null for no limit.</param>
+  protected string ConstructSampleSqlStatement(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string catalogName, string schemaName, string tableName, string transientMessage, long? maxRows, string description, string documentationUrl, string forumUrl = null)
+  {
+    var result = new System.Text.StringBuilder();
+
+    foreach (string comment in new[] { description, transientMessage, documentationUrl, forumUrl })
+    {
+      if (!string.IsNullOrEmpty(comment))
+      {
+        result.Append("-- ").Append(comment).Append('\n');
+      }
+    }
+
+    result.Append("select t.*\nfrom   ").Append(string.Join(".", new[] { catalogName, schemaName, tableName }.Where(part => !string.IsNullOrEmpty(part)))).Append(" t");
+
+    if (maxRows != null)
+    {
+      result.Append("\nlimit  ").Append(maxRows.Value);
+    }
+
+    return result.ToString();
+  }
+
+  /// <summary>
   /// Message shown when the password is refused; null for the general one.
   /// </summary>
   public virtual string GetInvalidPasswordMessage() => null;

@@ -332,6 +332,12 @@ public abstract partial class GenericProvider
   public long? MaxNumberOfRowsInBatchedInsert { get; set; }
 
   /// <summary>
+  /// Maximum number of rows in one batch of a batched delete as configured for the data container; null when not
+  /// configured.
+  /// </summary>
+  public long? MaxNumberOfRowsInBatchedDelete { get; set; }
+
+  /// <summary>
   /// Maximum number of rows in one batch of a batched insert that the source accepts; null for no maximum.
   /// </summary>
   public virtual long? DefaultMaxNumberOfRowsInBatchedInsert => null;

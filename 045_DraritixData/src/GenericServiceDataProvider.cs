@@ -32,7 +32,7 @@ public abstract class GenericServiceDataProvider : GenericProvider, IServiceData
     /// <summary>
     /// Checks that a table function is given every parameter that must be present and has no default value.
     /// </summary>
-    protected static void CheckRequiredTableParameter(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, ParameterList parameters)
+    protected internal static void CheckRequiredTableParameter(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, ParameterList parameters)
     {
         if (objectDefinition?.TableFunctionParameters == null)
         {

@@ -181,6 +181,14 @@ public class ParameterList : IEnumerable<Parameter>
     }
 
     /// <summary>
+    /// The name and value of each parameter, in the order they were added.
+    /// </summary>
+    public IEnumerable<KeyValuePair<string, object>> GetNameValues(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return parameters.Select(p => new KeyValuePair<string, object>(p.Name, p.Value));
+    }
+
+    /// <summary>
     /// A row with the value of each parameter at the position of the column of the same name; columns without a
     /// parameter stay empty.
     /// </summary>

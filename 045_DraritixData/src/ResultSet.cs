@@ -261,6 +261,22 @@ public class ResultSet : IAuditable
     }
 
     /// <summary>
+    /// The value of the named field in the row as <typeparamref name="T"/>; the default value when the result set
+    /// has no such field or the row holds no value for it.
+    /// </summary>
+    public T GetFieldValueFromRow<T>(GlobalState owner, ExecutionOptions executionOptions, string fieldName, ISparseArray row, T defaultValue = default!)
+    {
+        var value = GetFieldValueFromRow(owner, executionOptions, fieldName, row, null);
+
+        if (value == null || value is DBNull)
+        {
+            return defaultValue;
+        }
+
+        return value is T typed ? typed : (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
     /// The rows as objects of <typeparamref name="T"/>: each public settable property takes the value of the
     /// column of the same name, converted to the type of the property; properties without such a column keep
     /// their default.
@@ -279,6 +295,37 @@ public class ResultSet : IAuditable
             var item = new T();
 
             foreach (var (property, position) in properties)
+            {
+                var value = position < row.Length ? row[position] : null;
+
+                if (value == null || value is DBNull)
+                {
+                    continue;
+                }
+
+                var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+
+                property.SetValue(item, type.IsInstanceOfType(value) ? value : type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture));
+            }
+
+            yield return item;
+        }
+    }
+
+    /// <summary>
+    /// The rows as objects of <typeparamref name="T"/> through the column aliases its properties carry
+    /// (<see cref="TypeUtility.GetTypeMapping{T}"/>, which refuses a model whose aliases the columns lack).
+    /// </summary>
+    public IEnumerable<T> MapTo<T>(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition? sourceObjectDefinition = null, EntityFieldCollection? sourceEntityFieldCollection = null)
+        where T : new()
+    {
+        var mapping = TypeUtility.GetTypeMapping<T>(owner, executionOptions, sqlExecutionStep, Fields, sourceObjectDefinition!, sourceEntityFieldCollection!);
+
+        foreach (var row in Data)
+        {
+            var item = new T();
+
+            foreach (var (position, (_, property)) in mapping)
             {
                 var value = position < row.Length ? row[position] : null;
 

@@ -17,6 +17,7 @@ public sealed class MemoryMonitoringStore
     private readonly Dictionary<(DateTime Minute, string Kind), MinuteBucket> minutes = new();
     private readonly Dictionary<(DateTime Hour, string Reason, string Pattern, string Code), long> refusals = new();
     private readonly LinkedList<(DateTime MomentUtc, long WorkingSetBytes, decimal CpuPercent)> processes = new();
+    private readonly LinkedList<(DateTime MomentUtc, string Series, long Value)> gauges = new();
     private readonly TimeSpan minutesKept;
     private readonly TimeSpan hoursKept;
     private readonly int eventsKept;
@@ -145,7 +146,18 @@ public sealed class MemoryMonitoringStore
     }
 
     /// <summary>
-    /// Forgets the minutes and process samples older than the hours kept, and the refusals older
+    /// Adds a sample of a gauge series of the product, such as the connections open at that moment.
+    /// </summary>
+    public void Observe(string series, DateTime momentUtc, long value)
+    {
+        lock (gate)
+        {
+            gauges.AddLast((momentUtc, series, value));
+        }
+    }
+
+    /// <summary>
+    /// Forgets the minutes, process and gauge samples older than the hours kept, and the refusals older
     /// than the days kept.
     /// </summary>
     public void Trim(DateTime nowUtc)
@@ -165,6 +177,11 @@ public sealed class MemoryMonitoringStore
             while (processes.First is not null && processes.First.Value.MomentUtc < nowUtc - minutesKept)
             {
                 processes.RemoveFirst();
+            }
+
+            while (gauges.First is not null && gauges.First.Value.MomentUtc < nowUtc - minutesKept)
+            {
+                gauges.RemoveFirst();
             }
         }
     }

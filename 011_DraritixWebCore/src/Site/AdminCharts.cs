@@ -72,6 +72,16 @@ public static class AdminCharts
     /// <param name="spark">The values over time, drawn as a small line; none when null or empty.</param>
     /// <param name="href">The page that tells more; no link when null.</param>
     public static string Figure(string title, string value, string detail, AdminState state, string stateWord, decimal[]? spark, string? href, string? help)
+        => Figure(title, value, detail, state, stateWord, spark, 0, href, help);
+
+    /// <summary>
+    /// A figure whose line of values is drawn from zero against a top of at least
+    /// <paramref name="scale"/>, so that small values stay small.
+    /// </summary>
+    public static string Figure(string title, string value, string detail = "", AdminState state = default, string stateWord = "", decimal[]? spark = null, decimal scale = 0, string? help = null)
+        => Figure(title, value, detail, state, stateWord, spark, scale, null, help);
+
+    private static string Figure(string title, string value, string detail, AdminState state, string stateWord, decimal[]? spark, decimal scale, string? href, string? help)
     {
         StringBuilder b = new StringBuilder("<div class=\"fig\"><div class=\"k\">")
             .Append(html.Encode(title ?? string.Empty)).Append(AdminPageKit.Help(help)).Append("</div><div class=\"v\">");
@@ -80,7 +90,7 @@ public static class AdminCharts
 
         if (spark is { Length: > 1 })
         {
-            b.Append(Spark(spark));
+            b.Append(Spark(spark, scale));
         }
 
         if (!string.IsNullOrEmpty(detail))
@@ -133,10 +143,10 @@ public static class AdminCharts
         _ => null
     };
 
-    private static string Spark(decimal[] values)
+    private static string Spark(decimal[] values, decimal scale)
     {
-        decimal minimum = values.Min();
-        decimal range = values.Max() - minimum;
+        decimal minimum = scale > 0 ? 0 : values.Min();
+        decimal range = scale > 0 ? Math.Max(scale, values.Max()) : values.Max() - minimum;
         StringBuilder points = new StringBuilder();
 
         for (int i = 0; i < values.Length; i++)

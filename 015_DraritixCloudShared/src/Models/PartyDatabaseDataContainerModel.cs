@@ -42,5 +42,39 @@ namespace Draritix.Cloud.Shared.Models
         [JsonProperty ("UserErrorMessageCode")]
         [JsonPropertyName ("UserErrorMessageCode")]
         public string UserErrorMessageCode { get; set; }
+
+        /// <summary>
+        /// The record of an attempt to open the data container <paramref name="alias"/>: succeeded
+        /// without an exception; failed elsewhere when another data container of the database
+        /// (<paramref name="faultingDataContainerAlias"/>) raised it; else failed, with the code and
+        /// text that <see cref="PartyDatabaseModel.CreateLogOnAttempt"/> gives the exception. The
+        /// driver's properties are those of <paramref name="provider"/>, none without one.
+        /// </summary>
+        public static PartyDatabaseDataContainerLogOnAttemptModel CreateLogOnAttempt(GlobalState owner, ExecutionOptions executionOptions, string alias, Draritix.Data.IDataProvider provider, Exception exception, string faultingDataContainerAlias)
+        {
+            var result = new PartyDatabaseDataContainerLogOnAttemptModel
+            {
+                ProviderProperties = provider == null ? null : new PartyDatabaseDataContainerProviderPropertiesModel { DataContainerId = provider.DataContainerId }
+            };
+
+            if (exception == null)
+            {
+                result.Outcome = PartyDatabaseDataContainerLogOnAttemptModel.Outcomes.Succeeded;
+            }
+            else if (faultingDataContainerAlias != null && !string.Equals(faultingDataContainerAlias, alias, StringComparison.OrdinalIgnoreCase))
+            {
+                result.Outcome = PartyDatabaseDataContainerLogOnAttemptModel.Outcomes.FailedElsewhere;
+            }
+            else
+            {
+                var attempt = PartyDatabaseModel.CreateLogOnAttempt(owner, executionOptions, DateTime.UtcNow, exception);
+
+                result.Outcome = PartyDatabaseDataContainerLogOnAttemptModel.Outcomes.Failed;
+                result.ExceptionCode = attempt.ExceptionCode;
+                result.ExceptionMessage = attempt.ExceptionMessage;
+            }
+
+            return result;
+        }
     }
 }

@@ -218,7 +218,7 @@ internal sealed partial class ApiHelper : ApiBaseClass
                 DraritixTrace.WriteLine(
                     owner,
                     executionOptions,
-                    $"API server: retrieved party database data container with ID {id:N0}: {result.Label}.",
+                    $"API server: retrieved party database data container with ID {id:N0}: {result.Alias}.",
                     "itgenahr850",
                     LoggingLevel.Debug,
                     null,

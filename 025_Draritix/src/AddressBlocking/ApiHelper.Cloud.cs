@@ -21,6 +21,13 @@ internal sealed partial class ApiHelper
     private static DraritixSystemException CloudServiceUnreachable(GlobalState owner, ExecutionOptions executionOptions, string member)
         => new DraritixSystemException(owner, executionOptions, "itgenahr999", $"The cloud service is not reachable from this server, so '{member}' is not available.");
 
+    /// <summary>
+    /// Would exchange the user's credentials for a bearer token at Draritix Connect, the maker's
+    /// sign-in service; it is not reachable here, so this refuses.
+    /// </summary>
+    private static Task<string> EncryptCredentialsAsync(GlobalState owner, ExecutionOptions executionOptions, ServerConfig config, TdsCloudServerHelper tdsServerHelper, string userName, string password)
+        => throw CloudServiceUnreachable(owner, executionOptions, nameof(EncryptCredentialsAsync));
+
     Task<UserModel> ICloudClient.GetUser(GlobalState owner, ExecutionOptions executionOptions, ServerConfig serverConfig, TdsCloudServerHelper serverHelper, string userName, string encryptedUserToken, CancellationToken cancellationToken)
         => throw CloudServiceUnreachable(owner, executionOptions, nameof(ICloudClient.GetUser));
 

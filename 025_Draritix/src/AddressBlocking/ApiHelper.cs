@@ -152,7 +152,7 @@ internal sealed partial class ApiHelper : ICloudClient
     string encryptedUserToken,
     CancellationToken cancellationToken)
   {
-    return await RunModelRequestAsync<T, T>(owner, executionOptions, config, url, tdsServerHelper, model, userName, encryptedUserToken, cancellationToken);
+    return await RunModelRequestAsync<T, T>(owner, executionOptions, config, url, tdsServerHelper, model, userName, encryptedUserToken, cancellationToken, null);
   }
 
   private static async Task<T> RequestModelNoTranslatorAsync<T>(
@@ -166,7 +166,7 @@ internal sealed partial class ApiHelper : ICloudClient
     string encryptedUserToken,
     CancellationToken cancellationToken)
   {
-    return await RunTranslatedModelRequestAsync<T, T>(owner, executionOptions, config, url, tdsServerHelper, model, userName, encryptedUserToken, cancellationToken);
+    return await RunModelRequestAsync<T, T>(owner, executionOptions, config, url, tdsServerHelper, model, userName, encryptedUserToken, cancellationToken, null);
   }
 
   /// <summary>
@@ -573,7 +573,7 @@ internal sealed partial class ApiHelper : ICloudClient
         "Missing token for decryption.");
     }
 
-    return SecurityUtility.DecryptPasswordStrongKeyBase64(owner, executionOptions, encryptedUserToken, "token");
+    return SecurityUtility.DecryptPasswordStrongKeyBase64(owner, executionOptions, encryptedUserToken);
   }
 
   /// <summary>

@@ -125,7 +125,7 @@ internal static class ClientAddressHelper
 
                 // The security event must finish before throwing; a failure while recording
                 // propagates instead of the validation error.
-                await EventRegistrar.RegisterSecurityEvent(owner, executionOptions, serverConfig, tdsServerHelper, manager
+                await EventRegistrar.RegisterAsync(owner, executionOptions, serverConfig, tdsServerHelper, manager
                     , userName, false, DateTime.UtcNow, errorCode, userMessage, true, false, userName, false
                     , temporaryErrorCounterKey, rateLimitingInSeconds
                     , null, null, null, null
@@ -174,7 +174,7 @@ internal static class ClientAddressHelper
                     , innerException: null
                     );
 
-                await EventRegistrar.RegisterSecurityEvent(owner, executionOptions, serverConfig, tdsServerHelper, manager
+                await EventRegistrar.RegisterAsync(owner, executionOptions, serverConfig, tdsServerHelper, manager
                     , userName, false, DateTime.UtcNow, errorCode, userMessage, true, false, userName, false
                     , temporaryErrorCounterKey, rateLimitingInSeconds
                     , null, null, null, null
@@ -212,7 +212,7 @@ internal static class ClientAddressHelper
 
             var userDatabases = await CloudServiceFacade
                 .ListPartyDatabases(owner, executionOptions, config
-                    , tdsServerHelper, Paging.CreateExternalItems(false)
+                    , tdsServerHelper, Draritix.Cloud.Shared.Models.Paging.CreateExternalItems(false)
                     , userName, null, cancellationToken).ConfigureAwait(false);
 
             // A null result is treated as a system failure, not as an empty list; an empty list

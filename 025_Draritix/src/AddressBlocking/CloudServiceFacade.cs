@@ -126,7 +126,7 @@ internal static class CloudServiceFacade
     string?          userName,
     string?          encryptedUserToken,
     CancellationToken                cancellationToken)
-    => GetGlobalIntegration(globalState, executionOptions).GetPartyByUidAsync(
+    => GetGlobalIntegration(globalState, executionOptions).GetPartyById(
              globalState,
              executionOptions,
              partyUid,
@@ -511,13 +511,13 @@ internal static class CloudServiceFacade
     string?          userName,
     string?          encryptedUserToken,
     CancellationToken                cancellationToken)
-    => GetGlobalIntegration(globalState, executionOptions).GetApplicationModuleByApplicationUrlUidAsync(
+    => GetGlobalIntegration(globalState, executionOptions).GetApplicationModuleByKey(
              globalState,
              executionOptions,
     serverConfig,
              sqlServerHelper,
-             applicationModuleUid,
              applicationUid,
+             applicationModuleUid,
              userName,
              encryptedUserToken,
              cancellationToken);
@@ -756,11 +756,10 @@ internal static class CloudServiceFacade
 
         // Hints are joined only from data containers that have one. JoinNull is used here rather
         // than String.Join, so that the case with no hints at all is passed on as it returns it.
-        var messageHint =
+        var messageHint = StringifyFormat.JoinNull(Environment.NewLine,
           allDataContainerInfoHavingErrorMessage
             .Select(static x => x.UserErrorMessageHint)
-            .Where(static x => !String.IsNullOrEmpty(x))
-            .JoinNull(Environment.NewLine);
+            .Where(static x => !String.IsNullOrEmpty(x)));
 
         // The natural key is taken from the first erroring data container even when that one has
         // no message code. So it can come from a different data container than the code chosen

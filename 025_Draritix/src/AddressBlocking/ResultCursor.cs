@@ -304,6 +304,26 @@ internal class ResultCursor
   }
 
   /// <summary>
+  ///   Number of rows in the result set once the end has been read, -1 before.
+  /// </summary>
+  public int RowCount { get; private set; } = -1;
+
+  /// <summary>
+  ///   Reads forward up to row <paramref name="maxRows" /> and provides the
+  ///   number of the last row read; when the result set ends first, that is
+  ///   its number of rows.
+  /// </summary>
+  public int EstimateTotalRowsAvailable(int maxRows)
+  {
+    var total = RowNumber + Advance(maxRows - RowNumber);
+
+    if (total < maxRows)
+        RowCount = total;
+
+    return total;
+  }
+
+  /// <summary>
   ///   Moves cursor to the next position.
   /// </summary>
   [System.Diagnostics.CodeAnalysis.MemberNotNullWhen(true, "Current")]

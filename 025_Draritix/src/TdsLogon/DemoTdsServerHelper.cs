@@ -113,8 +113,8 @@ namespace TdsLogon
             return Task.FromResult(
                 (
                     new SerializableDatabase(owner, executionOptions, Guid.NewGuid(), "Demo dummy database " + databaseServerName + " on " + serverHostName, null, null, 1,
-                                             AuthenticationMode.Windows, 
-                                             AuthenticationMode.Windows,
+                                             AuthenticationMode.Default, 
+                                             AuthenticationMode.Default,
                                              null,
                                              false,
                                              new List<DataContainer>

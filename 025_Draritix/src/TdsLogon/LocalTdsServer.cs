@@ -16,6 +16,7 @@ using Draritix.UniversalSQL.Server.Integration;
 using Draritix.UniversalSQL.Server.Models.Configuration;
 using Draritix.UniversalSQL.Server.Statistics;
 using Draritix.Data.OAuth;
+using Draritix.Data.Providers.OAuth;
 
 namespace TdsLogon
 {

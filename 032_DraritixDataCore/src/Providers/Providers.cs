@@ -8,6 +8,7 @@ using Draritix.Data.Providers.MySql;
 using Draritix.Data.Providers.Odbc;
 using Draritix.Data.Providers.Oracle;
 using Draritix.Data.Providers.PostgreSql;
+using Draritix.Data.Providers.Postman;
 using Draritix.Data.Providers.Script;
 using Draritix.Data.Providers.Swagger.BigData;
 using Draritix.Data.Providers.SqlServer;
@@ -40,6 +41,7 @@ public static class Providers
         ["MySql"] = typeof(MySqlProvider),
         ["Odbc"] = typeof(OdbcProvider),
         ["PostgreSql"] = typeof(PostgreSqlProvider),
+        ["Postman"] = typeof(PostmanProvider),
         ["Script"] = typeof(DraritixScriptProvider),
         ["SqlServer"] = typeof(SqlServerProvider),
         ["SwiftMt940Rabo"] = typeof(SwiftMt940RaboProvider),

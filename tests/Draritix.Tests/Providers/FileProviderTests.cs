@@ -1,6 +1,7 @@
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers.Swift;
+using Draritix.Data.Providers.Postman;
 using Draritix.Data.Providers.XmlAuditFile;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -277,5 +278,119 @@ public class XmlAuditFileProviderTests
 
         Assert.AreEqual("itgenxml199", refused.MessageCode);
         StringAssert.Contains(refused.Message, "transAmnt");
+    }
+}
+
+/// <summary>
+/// The provider of API collection files: its tables are the collections of the files in its directories, with their
+/// folders, requests, headers and scripts; a select reads them after its licence check.
+/// </summary>
+[TestClass]
+public class PostmanProviderTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(PostmanProviderTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(PostmanProviderTests));
+
+    private const string Schema = "https://schema.getpostman.com/json/collection/v2.1.0/collection.json";
+
+    private const string Collection =
+        "{ \"info\": { \"name\": \"Shop\", \"schema\": \"" + Schema + "\" },\n" +
+        "  \"item\": [\n" +
+        "    { \"name\": \"Customers\", \"item\": [\n" +
+        "      { \"name\": \"List customers\", \"request\": { \"method\": \"GET\", \"url\": { \"raw\": \"https://api.example/customers?page=2\" },\n" +
+        "        \"header\": \"Accept: application/json\\nX-Trace: on\" },\n" +
+        "        \"event\": [ { \"listen\": \"test\", \"script\": { \"exec\": \"pm.test('ok');\" } } ] } ] },\n" +
+        "    { \"name\": \"Ping\", \"request\": \"https://api.example/ping\" }\n" +
+        "  ] }";
+
+    /// <summary>
+    /// The rows of a table read from the collection files that the test writes, each as its values by column name.
+    /// </summary>
+    private static List<Dictionary<string, object>> ReadCollections(string tableName, params string[] files)
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-postman").FullName;
+
+        try
+        {
+            for (int i = 0; i < files.Length; i++)
+            {
+                File.WriteAllText(Path.Combine(folder, $"collection{i}.json"), files[i]);
+            }
+
+            IConnectionDataProvider provider = FileProviderTests.OpenBehindLicenceCheck("Postman", typeof(PostmanProvider), new Dictionary<string, object> { ["directories"] = folder });
+
+            ObjectDefinition objectDefinition = provider.GetObjectMetadata(owner, executionOptions, null, tableName, true).Item2.Values.Single();
+            (ActionResultStatus status, YieldedResultSet result) = ((GenericProvider)provider).FetchYieldUnfiltered(owner, executionOptions, null, new DynamicEntityFieldCollection(owner, executionOptions, null, objectDefinition), new QueryObject(), null, false, false, 0, false);
+
+            Assert.AreEqual(ActionResultStatus.Successful, status);
+
+            return result.Data
+                .SelectMany(c => c.Data.ToBlockingEnumerable())
+                .Select(row => result.Fields.Fields.Select((column, position) => (column.Name, Value: row[position])).ToDictionary(c => c.Name, c => c.Value))
+                .OrderBy(row => (string)row["collection_path"], StringComparer.Ordinal)
+                .ToList();
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+
+    /// <summary>
+    /// Each request of a collection file is a row, with the folder it stands in; a request given as a URL text is a GET
+    /// of that URL.
+    /// </summary>
+    [TestMethod]
+    public void CollectionFileServesItsRequests()
+    {
+        List<Dictionary<string, object>> items = ReadCollections("Items", Collection);
+
+        Assert.AreEqual(2, items.Count);
+        Assert.AreEqual("/Customers", items[0]["parent_path"]);
+        Assert.AreEqual("List customers", items[0]["name"]);
+        Assert.AreEqual("https://api.example/customers?page=2", items[0]["request_url"]);
+        Assert.IsNull(items[1]["parent_path"]);
+        Assert.AreEqual("GET", items[1]["request_method"]);
+        Assert.AreEqual("https://api.example/ping", items[1]["request_url"]);
+        StringAssert.EndsWith((string)items[1]["collection_path"], "collection0.json");
+    }
+
+    /// <summary>
+    /// Headers given as one text are a header a line, and a script given as one text is one line.
+    /// </summary>
+    [TestMethod]
+    public void HeadersAndScriptGivenAsTextAreRead()
+    {
+        List<Dictionary<string, object>> headers = ReadCollections("RequestHeaders", Collection);
+        List<Dictionary<string, object>> lines = ReadCollections("ItemEventExecs", Collection);
+
+        Assert.AreEqual(2, headers.Count);
+        Assert.AreEqual("Accept", headers[0]["key"]);
+        Assert.AreEqual("application/json", headers[0]["value"]);
+        Assert.AreEqual("X-Trace", headers[1]["key"]);
+        Assert.AreEqual(1, lines.Count);
+        Assert.AreEqual("pm.test('ok');", lines.Single()["exec"]);
+    }
+
+    /// <summary>
+    /// A file that is no collection of a known schema is a collection row with its error, and the other files are read.
+    /// </summary>
+    [TestMethod]
+    public void FileThatIsNoKnownCollectionIsServedWithItsError()
+    {
+        List<Dictionary<string, object>> collections = ReadCollections("Collections",
+            Collection,
+            Collection.Replace(Schema, "https://schema.example/v9/collection.json"),
+            Collection.Replace(Schema, ""),
+            "{ \"info\": ");
+
+        Assert.AreEqual(4, collections.Count);
+        Assert.AreEqual("Shop", collections[0]["info_name"]);
+        Assert.IsNull(collections[0]["error_message_code"]);
+        Assert.AreEqual("itgenpmn014", collections[1]["error_message_code"]);
+        Assert.AreEqual("Shop", collections[1]["info_name"]);
+        Assert.AreEqual("itgenpmn013", collections[2]["error_message_code"]);
+        Assert.AreEqual("itgenpmn007", collections[3]["error_message_code"]);
+        Assert.IsNull(collections[3]["info_name"]);
     }
 }

@@ -136,3 +136,148 @@ public class SwaggerProviderTests
         Assert.ThrowsExactly<DraritixSystemException>(() => ReadOrders(ordersWithRepeat, new Dictionary<string, object> { ["duplicate-row-mode"] = "Sometimes" }));
     }
 }
+
+/// <summary>
+/// The Swagger HTTP provider: its tables come from an OpenAPI specification file and its rows from the GET operations
+/// of the API, here a web server on 127.0.0.1 that the test starts. The program's class is abstract (its subclasses are
+/// the SaaS providers), so the provider here is its smallest subclass, registered and instantiated by name as the
+/// program does and granted no licence: the rows are read behind the licence check, with the per-partition reader.
+/// </summary>
+[TestClass]
+public class SwaggerHttpProviderTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(SwaggerHttpProviderTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(SwaggerHttpProviderTests));
+
+    public sealed class LoopbackSwaggerProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        : Draritix.Data.Providers.Swagger.Http.SwaggerHttpProvider(owner, executionOptions, sqlExecutionStep)
+    {
+        public override Guid DiscoveryGroupId => Guid.Empty;
+        public override string DiscoveryGroupName => nameof(LoopbackSwaggerProvider);
+        public override int DiscoveryGroupSortingOrder => 0;
+        public override string DiscoveryGroupIconResourceName16 => null;
+        public override string DiscoveryGroupIconResourceName32 => null;
+        public override int DiscoveryDatabaseSortingOrder => 0;
+
+        public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => false;
+
+        protected override bool Login(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Credentials credentials) => true;
+
+        /// <summary>
+        /// The rows of a table as the fetch reads one partition.
+        /// </summary>
+        internal List<NamedArray> Read(ObjectDefinition table)
+        {
+            string name = table.GetFullQualifiedName(owner, executionOptions, null);
+            JsonDatabaseColumnDefinitionCollection fields = GetFieldsForObject(owner, executionOptions, null, name);
+            var walkInfos = (List<Draritix.Data.Providers.OData.JsonWalkInfo>)typeof(Draritix.Data.Providers.OData.JsonWalkInfo).Assembly.GetType("Discretion.ParameterTreeBuilder")!
+                .GetMethod("GetJsonWalkInfoList")!.Invoke(null, [owner, executionOptions, fields]);
+
+            return FetchDataOnePartition(owner, executionOptions, null, "DEFAULT", ((Draritix.Data.Providers.OData.ODataObjectDefinition)table).BasePath, walkInfos,
+                table, fields, new QueryObject(), new ParameterList(), null, null, null, NamedArrayPool.NoPooling).ToList();
+        }
+    }
+
+    private const string Specification = """
+        {
+          "openapi": "3.0.1",
+          "info": { "title": "Shop", "version": "1.0" },
+          "paths": {
+            "/orders": {
+              "get": {
+                "operationId": "Orders",
+                "responses": {
+                  "200": {
+                    "description": "The orders.",
+                    "content": { "application/json": { "schema": { "type": "array", "items": { "$ref": "#/components/schemas/Order" } } } }
+                  }
+                }
+              }
+            }
+          },
+          "components": {
+            "schemas": {
+              "Order": {
+                "type": "object",
+                "properties": { "id": { "type": "integer", "format": "int64" }, "customer": { "type": "string" } }
+              }
+            }
+          }
+        }
+        """;
+
+    /// <summary>
+    /// Answers one request on the listener with the JSON body; returns the request line.
+    /// </summary>
+    private static async Task<string> Serve(System.Net.Sockets.TcpListener listener, string body)
+    {
+        try
+        {
+            using System.Net.Sockets.TcpClient client = await listener.AcceptTcpClientAsync();
+            using System.Net.Sockets.NetworkStream stream = client.GetStream();
+            using StreamReader reader = new StreamReader(stream, System.Text.Encoding.ASCII, false, 1024, true);
+
+            string requestLine = await reader.ReadLineAsync();
+            while (!string.IsNullOrEmpty(await reader.ReadLineAsync()))
+            {
+            }
+
+            byte[] content = System.Text.Encoding.UTF8.GetBytes(body);
+            await stream.WriteAsync(System.Text.Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: {content.Length}\r\nConnection: close\r\n\r\n"));
+            await stream.WriteAsync(content);
+
+            return requestLine;
+        }
+        finally
+        {
+            listener.Stop();
+        }
+    }
+
+    /// <summary>
+    /// The GET operation of the specification becomes a table with the properties of its response items as columns, and
+    /// the answer of the API to the GET on its path gives its rows.
+    /// </summary>
+    [TestMethod]
+    public async Task SpecificationGivesTableAndGetGivesRows()
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        Task<string> server = Serve(listener, """[ { "id": 1, "customer": "Jansen" }, { "id": 2, "customer": "De Vries" } ]""");
+
+        string folder = Directory.CreateTempSubdirectory("draritix-swagger-http").FullName;
+
+        try
+        {
+            string specificationPath = Path.Combine(folder, "shop.json");
+            File.WriteAllText(specificationPath, Specification);
+
+            var connectionManager = new ConnectionManager(owner, executionOptions);
+            connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["LoopbackSwagger"] = typeof(LoopbackSwaggerProvider) }));
+            var provider = (LoopbackSwaggerProvider)connectionManager.InstantiateProvider(owner, executionOptions, "LoopbackSwagger");
+
+            var attributes = new ConnectionStringAttributes(owner, executionOptions);
+            attributes.AddOrReplace(owner, executionOptions, "swagger-specification-file", specificationPath, nameof(SwaggerHttpProviderTests), nameof(SwaggerHttpProviderTests), false);
+            attributes.AddOrReplace(owner, executionOptions, "api-url", $"http://127.0.0.1:{port}", nameof(SwaggerHttpProviderTests), nameof(SwaggerHttpProviderTests), false);
+            provider.ProviderAttributes.MergeSettings(owner, executionOptions, null, connectionManager, attributes, ProviderAttributeNewValueOrigin.ConnectionString, true);
+            connectionManager.RegisterAsActiveConnectionProvider(owner, executionOptions, provider);
+            provider.OnAfterOpen(owner, executionOptions, null, "log on");
+            provider.SetOAuthToken(owner, executionOptions, new OAuthToken(owner, executionOptions, "token-of-the-connection", OAuthTokenType.AccessToken, null, null, null, null, provider));
+
+            ObjectDefinition table = provider.GetObjectMetadata(owner, executionOptions, null, "Orders", true).Item2.Values.Single();
+            CollectionAssert.IsSubsetOf(new[] { "id", "customer" }, table.GetFields(owner, executionOptions, null).Fields.Select(f => f.Name).ToArray());
+
+            List<NamedArray> rows = await Task.Run(() => provider.Read(table));
+
+            CollectionAssert.AreEqual(new object[] { "Jansen", "De Vries" }, rows.Select(r => r["customer"]).ToArray());
+            Assert.AreEqual(2L, Convert.ToInt64(rows[1]["id"]));
+            Assert.AreEqual("GET /orders HTTP/1.1", await server);
+        }
+        finally
+        {
+            listener.Stop();
+            Directory.Delete(folder, true);
+        }
+    }
+}

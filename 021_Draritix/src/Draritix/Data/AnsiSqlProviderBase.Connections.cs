@@ -231,7 +231,7 @@ public abstract partial class AnsiSqlProviderBase
     /// Sets a connection string setting: always when it is required, else only when neither its key
     /// nor one of its alternative keys is present.
     /// </summary>
-    protected string EnsureConnectionStringAttrributeSet(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string connectionString, ConnectionStringSetting setting, bool required)
+    protected internal string EnsureConnectionStringAttrributeSet(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string connectionString, ConnectionStringSetting setting, bool required)
     {
         var builder = new DbConnectionStringBuilder { ConnectionString = connectionString ?? string.Empty };
 

@@ -502,6 +502,6 @@ public abstract partial class AnsiSqlProviderBase
     /// <summary>
     /// The identifier in the casing the database gives unquoted identifiers.
     /// </summary>
-    protected string GetIdentifierWithStandardizedCasing(GlobalState owner, ExecutionOptions executionOptions, string identifier)
+    protected internal string GetIdentifierWithStandardizedCasing(GlobalState owner, ExecutionOptions executionOptions, string identifier)
         => GetStandardizedIdentifier(owner, executionOptions, identifier, true);
 }

@@ -241,7 +241,7 @@ namespace Draritix.Data
                     languageCode;
 
                 // Translations are switched after both options objects carry the new code.
-                DataContext
+                Producer.Data.DataContext
                     .GetCurrent(owner, executionOptions)
                     .Translations.SetLanguageCode(owner, executionOptions, languageCode);
             }

@@ -39,5 +39,12 @@ namespace Draritix.UniversalSQL.Server
         {
             httpContext.Response.Headers[HeaderNames.CacheControl] = $"public,max-age={cacheControlMaxAgeSec},stale-while-revalidate={cacheControlStaleMaxAgeSec}";
         }
+
+        /// <summary>
+        /// The capitals of the exception's type name, which tell the type without its message: for
+        /// example "IOE" for an InvalidOperationException.
+        /// </summary>
+        public static string GetTypeAbbrevation(this Exception exception, GlobalState owner, ExecutionOptions executionOptions)
+            => string.Concat(exception.GetType().Name.Where(char.IsUpper));
     }
 }

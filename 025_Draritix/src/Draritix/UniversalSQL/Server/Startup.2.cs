@@ -364,7 +364,7 @@ namespace Draritix.UniversalSQL.Server
             services.AddSingleton(new ErrorAnswerOptions
             {
                 ApiPathPrefixes = { "/database.pem" },
-                JsonProfile = ErrorAnswerJsonProfile.Default
+                JsonProfile = ErrorAnswerJsonProfile.OData
             });
 
             services.AddDefaultCompression();

@@ -177,7 +177,7 @@ public partial class Startup
         var owner = GlobalState.FromBootState();
         var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
-        var activityScope = executionOptions.StartActivityTransactionLocked(owner,nameof(Configure));
+        var activityScope = executionOptions.StartActivityTransactionLocked(owner,nameof(Configure), null, null, null);
         Exception? caughtEx = null;
         bool? result = null;
         
@@ -376,7 +376,7 @@ public partial class Startup
             {
                 app.MapDraritixTestEndpoint(
                     StaticContext.Config.NodeName,
-                    StaticContext.Config.TestEndpoint);
+                    StaticContext.Config.TestEndpoint, null);
             }
 
             #region Admin pages and background execution
@@ -433,7 +433,7 @@ public partial class Startup
                 {
                     var owner = GlobalState.FromBootState();
                     var executionOptions = Utility.GetExecutionOptions(owner, context, "getOS endpoint");
-                    await context.Response.WriteAsJsonAsync(new { operatingSystem = OsPlatformUtility.SimpleClientOperatingSystemName(OsPlatformUtility.GetOperatingSystemPlatform(owner, executionOptions)) });
+                    await context.Response.WriteAsJsonAsync(new { operatingSystem = OsPlatformUtility.GetClientHintOSPlatformName(owner, executionOptions) });
                     context.AddStaticResourceResponseCacheHeaders(cacheControlMaxAgeSec, cacheControlStaleMaxAgeSec);
                 });
 
@@ -525,7 +525,7 @@ public partial class Startup
         Exception ex
         )
     {
-        await ServerUtility.WriteExceptionResponseInJson(owner, executionOptions, httpContext, dataContext, ex);
+        await ConfigureFailedHosting(httpContext, owner, executionOptions, ex);
     }
 
     /// <summary>

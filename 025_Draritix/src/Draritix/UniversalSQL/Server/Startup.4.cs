@@ -420,7 +420,7 @@ public partial class Startup
 
             transaction
                 = executionOptionsConnection.StartActivityTransactionLocked(owner
-                    , "TDS Connection", requestId, "request");
+                    , "TDS Connection", requestId, "request", null);
 
             transaction?.SetLabel("tdsconnectionid", connectionId.ToString());
             transaction?.SetLabel("tdsserverhostname", serverHostName);
@@ -481,13 +481,13 @@ public partial class Startup
             if (currentContext != null)
             {
                 currentContext.Error.HandleUnexpectedException(owner, executionOptionsConnection
-                    , null, ex, null
+                    , null, ex
                     , false);
             }
             else
             {
                 Draritix.Data.Error.HandleUnexpectedException(owner, executionOptionsConnection, null
-                    , null, ex, null
+                    , null, ex
                     , false);
                 DraritixTrace.WriteLine(owner, executionOptionsConnection, $"Unhandled exception: {ex}", "itgenpgm074", LoggingLevel.Error
                     , null, null, null, null, LoggingTags.UniversalSqlServerTags);
@@ -509,7 +509,7 @@ public partial class Startup
                 , "itgenpgm075", connectionId).ConfigureAwait(false);
 
             executionOptionsConnection.EndActivityTransactionLocked(owner, transaction
-                , null);
+                , null, null);
         }
     }
 

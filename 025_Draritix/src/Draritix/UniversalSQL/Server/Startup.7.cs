@@ -31,9 +31,9 @@ public partial class Startup
 
                         if (null != dataContext)
                         {
-                            ConnectionManager connectionManager = dataContext.DataContext.GetConnectionManager(owner, executionOptions);
+                            Draritix.Data.ConnectionManager connectionManager = dataContext.DataContext.GetConnectionManager(owner, executionOptions);
 
-                            connectionManager.Close(owner, executionOptions, true);
+                            connectionManager.Close(owner, executionOptions, true, true);
                         }
                     }
                     catch (Exception e)

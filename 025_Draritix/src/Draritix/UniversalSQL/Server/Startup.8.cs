@@ -582,7 +582,7 @@ public partial class Startup
                                 .ReadSettingsFromFiles(
                                     owner, executionOptions,
                                     settingsFilesConfiguration,
-                                    overriding: true, clearing: true, caseSensitiveOnObjectNames: true, caseSensitiveOnContentNames: true
+                                    false, false, true, false
                                     );
 
                             List<string>? databaseFullNamesToMakeAvailable = local.AvailableDatabaseFullNames;

@@ -104,8 +104,8 @@ namespace Draritix.UniversalSQL.Server
 				// back to the client.
 				var rejectionRefusal = response.GetIpRefusal(owner, executionOptions, key => key.Translate(owner, executionOptions));
 
-				owner.WriteLine(executionOptions, $"Refuse the connection on failed IP address validation for '{response.IpV6Address}' with reason '{response.RejectionReasonCode}' as '{rejectionRefusal.MessageCode}'.",
-					"itgenpgm169", LoggingLevel.Error, messageSource: connectionIdText);
+				DraritixTrace.WriteLine(owner, executionOptions, $"Refuse the connection on failed IP address validation for '{response.IpV6Address}' with reason '{response.RejectionReasonCode}' as '{rejectionRefusal.MessageCode}'.",
+					"itgenpgm169", LoggingLevel.Error);
 
 				throw new DraritixTdsException(owner, executionOptions, rejectionRefusal.MessageCode, rejectionRefusal.Message);
 			}

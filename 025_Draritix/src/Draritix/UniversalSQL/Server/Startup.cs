@@ -116,7 +116,7 @@ namespace Draritix.UniversalSQL.Server
                 // throws, the later steps keep using the boot options.
                 o = ExecutionOptions.GetDefaultExecutionOptions(
                     gs,
-                    o);
+                    o, false);
             }
             catch (Exception e)
             {
@@ -211,7 +211,7 @@ namespace Draritix.UniversalSQL.Server
             {
                 // The node name may be absent from the configuration, in which case the indexer
                 // yields null.
-                ErrorToTrace.Initialize(
+                Draritix.Data.ErrorToTrace.Initialize(
                     gs, o,
                     configuration["Server:NodeName"]);
             }

@@ -111,7 +111,7 @@ public partial class TdsServer : IDisposable
             if
             (
                 tdsServerContext
-                    .RemoveHandle(
+                    .EndPreparedStatementInformation(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -160,7 +160,7 @@ public partial class TdsServer : IDisposable
                     null);
                 // The error is reported through the global handler before it is yielded, so it is
                 // recorded even if the consumer stops enumerating after receiving the error token.
-                HandleExceptionGlobal(owner, executionOptions, manager, error, null);
+                HandleError(owner, executionOptions, manager, error, null);
                 token = error;
 
                 yield return token;

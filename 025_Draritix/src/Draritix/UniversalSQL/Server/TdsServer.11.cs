@@ -16,7 +16,6 @@ using Microsoft.Data.Tools.TdsLib.Tokens.Order;
 using Microsoft.Data.Tools.TdsLib.Tokens.ReturnStatus;
 using Microsoft.Data.Tools.TdsLib.Tokens.ReturnValue;
 using Microsoft.Data.Tools.TdsLib.Tokens.Row;
-using SqlCommand = Microsoft.Data.Tools.TdsLib.Payloads.SqlCommand;
 
 namespace Draritix.UniversalSQL.Server;
 
@@ -115,7 +114,7 @@ public partial class TdsServer
                );
 
          ServerHelper.ServerConnectionStatistics.
-            IncrementQueries(
+            RegisterStatement(
                owner
              , executionOptions
              , sqlStatement
@@ -145,15 +144,17 @@ public partial class TdsServer
             );
 
          var stream =
-            HandleSqlStatement(
-               owner
-             , executionOptions
-             , sqlExecutionStep
-             , tdsServerContext
+            ExecuteQuery(
+               tdsServerContext
              , sqlStatement
              , true
-             , tableValuedParameters
              , true
+             , false
+             , tableValuedParameters
+             , false
+             , owner
+             , executionOptions
+             , sqlExecutionStep
              , linkedCancellationToken
                );
 
@@ -231,7 +232,7 @@ public partial class TdsServer
                    , executionOptions
                    , "draritix-exception-sql-statement"
                    , sqlStatement
-                   , errorToCompleteContext:
+                   , logFindingAsError:
                      false
                      );
 
@@ -255,7 +256,7 @@ public partial class TdsServer
                        , e
                          );
 
-                  HandleSqlStatementException(
+                  HandleError(
                      owner
                    , executionOptions
                    , connectionManager
@@ -502,7 +503,7 @@ public partial class TdsServer
                );
 
          ServerHelper.ServerConnectionStatistics.
-            IncrementQueries(
+            RegisterStatement(
                owner
              , executionOptions
              , sqlStatement
@@ -580,7 +581,7 @@ public partial class TdsServer
 
             // Passes the error through the same reporting path as failures in the statement
             // stream. There is no exception here, so null is passed in its place.
-            HandleSqlStatementException(
+            HandleError(
                owner
              , executionOptions
              , connectionManager

@@ -82,12 +82,12 @@ public partial class TdsServer: IDisposable
         yield return new DoneToken(DoneStatus.Final, 0, 0);
     }
 
-    public static async IAsyncEnumerable<Token> ReadCursorData(
+    internal static async IAsyncEnumerable<Token> ReadCursorData(
         GlobalState                            owner
     ,   ExecutionOptions                       executionOptions
         , TdsVersion tdsVersion
         , int nrows
-        , ApiServer.ResultCursor       cursor
+        , AddressBlocking.ResultCursor       cursor
         , CursorResultSource           cursorRowCount
     )
     {
@@ -151,7 +151,7 @@ public partial class TdsServer: IDisposable
 
                 // The extra last column is set to 1 on every reordered row, so the array is sized
                 // ColumnMap.Count + 1 to leave room for it.
-                reorderedPailArray[reorderedPailArray.Count - 1] = 1;
+                reorderedPailArray[reorderedPailArray.Length - 1] = 1;
 
                 // The source row is returned to the pool only on this path, because its cells have
                 // already been copied into reorderedPailArray; with no pool it is left as is.

@@ -22,7 +22,7 @@ public partial class TdsServer
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,
-        ApiServer.ResultCursor cursor,
+        AddressBlocking.ResultCursor cursor,
         int firstRowWanted,
         int nrows,
         CursorResultSource cursorRowCount,
@@ -51,7 +51,7 @@ public partial class TdsServer
 
         // nrows counts from the positioned row, so the skip must finish before any row token is
         // produced.
-        await foreach (Token token in GetCursorRowTokens(owner, executionOptions, cursor, nrows, cursorRowCount, tdsVersion).ConfigureAwait(false))
+        await foreach (Token token in ReadCursorData(owner, executionOptions, tdsVersion, nrows, cursor, cursorRowCount).ConfigureAwait(false))
         {
             yield return token;
         }
@@ -70,13 +70,13 @@ public partial class TdsServer
         string sqlStatement)
     {
         MatchCollection searchMatch =
-            ApiServer.ReferenceParser.SqlSearchRegex.Matches(sqlStatement);
+            AddressBlocking.ReferenceParser.SqlSearchRegex.Matches(sqlStatement);
 
         // Only a statement with exactly one reference is resolved; none or several fall through to
         // the placeholder result.
         if (searchMatch.Count == 1)
         {
-            string[] buildingBlocks = ApiServer.ReferenceParser.ParseReference(searchMatch[0].Groups["reference"].Value);
+            string[] buildingBlocks = AddressBlocking.ReferenceParser.ParseReference(searchMatch[0].Groups["reference"].Value);
 
             if (buildingBlocks.Length > 0)
             {
@@ -153,7 +153,7 @@ public partial class TdsServer
     {
         if (!string.IsNullOrEmpty(qualifiedName))
         {
-            string[] buildingBlocks = ApiServer.ReferenceParser.ParseReference(qualifiedName);
+            string[] buildingBlocks = AddressBlocking.ReferenceParser.ParseReference(qualifiedName);
 
             if (buildingBlocks.Length > 0)
             {

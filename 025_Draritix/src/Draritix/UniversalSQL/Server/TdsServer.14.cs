@@ -41,17 +41,17 @@ public partial class TdsServer : IDisposable
       // Not awaited here; whatever GetResultAsync returns is passed as is to SendTokensAsync,
       // which produces the bytes.
       var tokens=
-        GetResultAsync(
+        HandleQuery(
             owner
           , executionOptions
+          , monitoring
+          , tdsServerRequest
           , sqlExecutionStep
-          , pool
-          , tdsServerContext
           , packetType
           , payload
           , tdsMessageTrace
-          , monitoring
-          , tdsServerRequest
+          , pool
+          , tdsServerContext
           , cancellationToken
           );
 
@@ -61,7 +61,7 @@ public partial class TdsServer : IDisposable
 
       long bytesSent=
         await
-          TokenStreamHandler.
+          tokenStreamHandler.
             SendTokensAsync(owner, executionOptions, pool, tokens, ConnectionId, cancellationToken).
             ConfigureAwait(false);
 

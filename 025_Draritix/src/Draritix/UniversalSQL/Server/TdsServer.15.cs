@@ -238,7 +238,7 @@ public partial class TdsServer : IDisposable
                                     nextToken = null;
                                 }
                             }
-                            catch (OperationCanceledException) when (IsCancellationRequested)
+                            catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
                             {
                                 nextToken = null;
 
@@ -345,7 +345,7 @@ public partial class TdsServer : IDisposable
                         (uint)message.MessageId,
                         rpcRequest,
                         cancellationToken,
-                        activityId?.ToString(),
+                        activityId,
                         tdsServerRequest,
                         monitoring,
                         activityTransactionRpcRequest);
@@ -375,7 +375,7 @@ public partial class TdsServer : IDisposable
 
                                 nextToken = hasColumns ? tokenEnumerator.Current : null;
                             }
-                            catch (OperationCanceledException) when (IsCancellationRequested)
+                            catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
                             {
                                 nextToken = null;
                                 isDone = true;

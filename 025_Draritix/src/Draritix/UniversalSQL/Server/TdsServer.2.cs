@@ -64,12 +64,9 @@ namespace Draritix.UniversalSQL.Server
                                          , sqlExecutionStep
                                          , "Root"
                                          , fullProcedureName.CleanString(owner, executionOptions, maximumLength: 4000)
-                                         , sqlParameters: sqlParameterList?.ToString
-                                                          (owner, executionOptions,
-                                                           multiLine: true,
-                                                           maxValueLength: 20
-                                                          )
-                                         , startUtc: statementStart
+                                         , null, null, null
+                                         , statementStart
+                                         , null, null, null, null, null
                                          );
 
       SessionIoTracker? sessionIOTiming = null;
@@ -98,14 +95,14 @@ namespace Draritix.UniversalSQL.Server
           // Offered first to the pre-processor; a non-null iterator means it takes over and
           // produces all tokens itself. fullProcedureName is passed by ref, so the text it leaves
           // behind is what the rewriter sees when it declines.
-          sqlIterator = ReferenceParser.TryProcess                        // First attempt to handle certain special or N'th order cases.
+          sqlIterator = SqlServerPreprocessor.Run                        // First attempt to handle certain special or N'th order cases.
                         ( owner
                         , executionOptions
                         , sessionUsqlSqlStatementStart
                         , ServerHelper
                         , tdsServerContext
-                        , tdsServerVersion
                         , ref fullProcedureName
+                        , true
                         , tableValuedParameters
                         );
 
@@ -176,7 +173,7 @@ namespace Draritix.UniversalSQL.Server
           , null
           , config.IsSharedEnvironment
           , false
-          , SessionIOProtocol.Network(SessionIOProtocolForm.Client, null)
+          , SessionIOProtocol.Network(SessionIOProtocolForm.Tcp, null)
           );
         }
 
@@ -221,7 +218,7 @@ namespace Draritix.UniversalSQL.Server
           yield break;
         }
 
-        var (count, modifiedSql, updatedTableValuedParameters) = QueryRewriter.QueryRewriting(owner, executionOptions, ServerHelper, tdsServerContext, fullProcedureName, rewriteMain: true, tableValuedParameters: tableValuedParameters);
+        var (count, modifiedSql, updatedTableValuedParameters) = QueryRewriter.QueryRewriting(owner, executionOptions, ServerHelper, tdsServerContext, fullProcedureName, true, tableValuedParameters);
         // Both the statement text and the parameters are replaced; the engine call and the
         // diagnostic data attached to later exceptions use the rewritten forms.
         fullProcedureName = modifiedSql;
@@ -291,6 +288,7 @@ namespace Draritix.UniversalSQL.Server
                                                        , null
                                                        , null
                                                        , nativeSqlUsqlExecutionStart
+                                                       , null, null, null, null, null
                                                        );
         // Created before execution so a failing engine call can still be recorded through
         // RecordException; the outer finally registers it against the root step.
@@ -379,7 +377,7 @@ namespace Draritix.UniversalSQL.Server
           // The Finally step calls RecordResult once the engine stream is finished, so row totals
           // are recorded by the tracker and not by this loop.
           await using var concreteIterator = queryResult
-                                             .SelectManyParallelAsync(owner, executionOptions, sessionUsqlNativeStatement, allowMultiForAllWindowOperators: false, cancellationToken: cancellationToken, cacheId: "ExecuteProcedure")
+                                             .SelectManyParallelAsync(owner, executionOptions, sessionUsqlNativeStatement, false, cancellationToken: cancellationToken, origin: "ExecuteProcedure")
                                              .Finally(owner, executionOptions, sessionIOTiming.RecordResult)
                                              .ConfigureAwait(false)
                                              .GetAsyncEnumerator();

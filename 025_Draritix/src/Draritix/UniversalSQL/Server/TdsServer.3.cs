@@ -152,7 +152,7 @@ public partial class TdsServer : IDisposable
 
             var errorToken = new ErrorToken(owner, executionOptions, 49012, 0, 16, ex.GetAllMessages(owner, executionOptions, false, null, true, true, true, true), this.ServerHelper.ServerHostName, null, 1, sqlStatement, ex);
 
-            this.RegisterError(owner, executionOptions, providerManager, errorToken, ex);
+            this.HandleError(owner, executionOptions, providerManager, errorToken, ex);
 
             token        = errorToken;
             hasError     = true;

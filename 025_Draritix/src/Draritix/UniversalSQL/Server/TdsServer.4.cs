@@ -70,7 +70,7 @@ namespace Draritix.UniversalSQL.Server
                     executionOptions.GetActivityTransactionUnlocked(owner)?.SetLabel("statement", procedureName);
 
                     var sqlStatement =
-                        ServerHelper.ServerConnectionStatistics.A(owner, executionOptions, procedureName);
+                        ServerHelper.ServerConnectionStatistics.RegisterStatement(owner, executionOptions, procedureName);
 
                     bool errorFound = false;
 
@@ -93,8 +93,8 @@ namespace Draritix.UniversalSQL.Server
                     // because a yield return may not sit inside a try block that has a catch
                     // clause.
                     IAsyncEnumerable<Token> tokens =
-                        ExecuteSpRpcInProving(owner, executionOptions, sqlExecutionStep, tdsServerContext,
-                                              procedureName, tableValuedParameters, cancellationToken);
+                        ExecuteProcedure(owner, executionOptions, sqlExecutionStep, tdsServerContext, TdsVersion,
+                                              procedureName, cancellationToken, tableValuedParameters);
 
                     IAsyncEnumerator<Token> tokenEnumerator = tokens.GetAsyncEnumerator();
 
@@ -130,7 +130,7 @@ namespace Draritix.UniversalSQL.Server
                                         rowCount += 1;
                                         // Each row also updates the statistics entry obtained for
                                         // this procedure, which keeps it in step with rowCount.
-                                        sqlStatement.A(owner, executionOptions);
+                                        sqlStatement.AddItem(owner, executionOptions);
                                     }
                                 }
                                 else
@@ -152,7 +152,7 @@ namespace Draritix.UniversalSQL.Server
                                                        executionOptions), ServerHelper.ServerHostName, null, 1,
                                                    procedureName, e);
 
-                                AddLog(owner, executionOptions, providerManager, errorToken, e);
+                                HandleError(owner, executionOptions, providerManager, errorToken, e);
 
                                 token = errorToken;
 

@@ -31,7 +31,7 @@ public partial class TdsServer : IDisposable
         RpcRequestPayload                 rpcRequestPayload,
         [EnumeratorCancellation]
         CancellationToken                 cancellationToken,
-        string?                           databaseUid,
+        Guid?                             databaseUid,
         TdsServerRequest                  tdsServerRequest,
         IDraritixCentralizedMonitoring?  monitoring,
         SpanInformation?                  apiCallSpanStartInformation

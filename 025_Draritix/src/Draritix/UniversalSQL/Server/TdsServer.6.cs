@@ -121,7 +121,7 @@ public partial class TdsServer : IDisposable
 
           // A missing row number defaults to 1 here, unlike the refresh branch, which rejects a
           // missing one.
-          await foreach (var token in ExecuteCursorTableOperation(owner,
+          await foreach (var token in ExecutePositionedUpdate(owner,
                                                                   executionOptions,
                                                                   sqlExecutionStep,
                                                                   tdsServerContext,
@@ -138,9 +138,9 @@ public partial class TdsServer : IDisposable
 
           // The row count is read only after the enumeration above has finished, because the fetch
           // request fills it while tokens are produced.
-          yield return new DoneInProcToken(DoneStatus.More | DoneStatus.Count, 125, (ulong) fetchRequest.RowCount);
+          yield return new DoneInProcToken(DoneStatus.More | DoneStatus.Count, 125, (ulong) fetchRequest.RowsAffected);
 
-          yield return new DoneInProcToken(DoneStatus.More | DoneStatus.Count, 125, (ulong) fetchRequest.RowCount);
+          yield return new DoneInProcToken(DoneStatus.More | DoneStatus.Count, 125, (ulong) fetchRequest.RowsAffected);
 
           yield return new ReturnStatusToken(0);
         }
@@ -193,18 +193,18 @@ public partial class TdsServer : IDisposable
 
           // Passing the TDS version lets the row tokens be encoded for the version the connection
           // negotiated.
-          await foreach (var token in GetCursorRowTokens(owner,
+          await foreach (var token in ReadCursorData(owner,
                                                          executionOptions,
-                                                         cursorEntry,
+                                                         tdsVersion4,
                                                          resolvedRowNumber,
-                                                         fetchRequest,
-                                                         tdsVersion4
+                                                         cursorEntry,
+                                                         fetchRequest
                                                         ).ConfigureAwait(false))
           {
             yield return token;
           }
 
-          yield return new DoneInProcToken(DoneStatus.More | DoneStatus.Count, 193, (ulong) fetchRequest.RowCount);
+          yield return new DoneInProcToken(DoneStatus.More | DoneStatus.Count, 193, (ulong) fetchRequest.A);
 
           yield return new ReturnStatusToken(0);
         }
@@ -248,7 +248,7 @@ public partial class TdsServer : IDisposable
 
         // The error is logged before it is yielded, so it is recorded even if the consumer stops
         // enumerating at this token.
-        LogServerError(owner, executionOptions, providerManager, serverError, null);
+        HandleError(owner, executionOptions, providerManager, serverError, null);
 
         yield return serverError;
 

@@ -24,7 +24,7 @@ namespace Draritix.UniversalSQL.Server
         /// cursorId. The fetchType selects how the start row is computed. When the cursor cannot be
         /// found, or is empty, no tokens are yielded at all, not even a DoneProc token.
         /// </summary>
-        public async IAsyncEnumerable<Token> CursorFetch(
+        internal async IAsyncEnumerable<Token> CursorFetch(
           int cursorId,
           CloudRecordKind fetchType,
           int? rowNumber,
@@ -99,7 +99,7 @@ namespace Draritix.UniversalSQL.Server
               null,
               LoggingTags.UniversalSqlServerTags);
 
-            int protocolVersion =
+            var protocolVersion =
               ServerHelper.ServerConnectionStatistics.GetTdsVersion(
                 owner,
                 executionOptions);
@@ -122,8 +122,8 @@ namespace Draritix.UniversalSQL.Server
                 null,
                 null,
                 null,
-                null,
-                processStartedUtc);
+                processStartedUtc,
+                null, null, null, null, null);
 
             try
             {
@@ -140,17 +140,18 @@ namespace Draritix.UniversalSQL.Server
                   null,
                   null,
                   null,
-                  startTime);
+                  startTime,
+                  null, null, null, null, null);
 
               // The lookup passes the caller's sqlExecutionStep, not the new root step.
-              if (tdsServerContext.FindExecutionRpcCursor(
+              if (tdsServerContext.FindCursorData(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     cursorId,
-                    out UsqlsrvCursor? scrollOption))
+                    out ResultCursor? scrollOption))
               {
-                if (scrollOption.Empty)
+                if (scrollOption.IsClosed)
                 {
                   DraritixTrace.WriteLine(
                     owner,
@@ -174,13 +175,13 @@ namespace Draritix.UniversalSQL.Server
                     // The caller's noMetaData flag and the cursor's own IncludeMetadata setting
                     // can each suppress the metadata. When either does, the no-metadata token is
                     // sent instead.
-                    if (noMetaData || !scrollOption.IncludeMetadata)
+                    if (noMetaData || !scrollOption.SchemaMatched)
                     {
                       yield return ColMetadataToken.ForNoMetadata();
                     }
                     else
                     {
-                      yield return scrollOption.TdsColumnMetadata;
+                      yield return scrollOption.ColMetadata;
                     }
                   }
 
@@ -197,22 +198,21 @@ namespace Draritix.UniversalSQL.Server
                       {
                         // An offset of -1 means there is no offset, so the command is not stopped
                         // before the forward read.
-                        if (scrollOption.offset != -1)
+                        if (scrollOption.RowIndex != -1)
                         {
-                          scrollOption.StopCommandExecution(
+                          scrollOption.Restart(
                             owner,
                             executionOptions,
-                            sqlExecutionStep,
-                            scrollOption.offset);
+                            sqlExecutionStep);
                         }
 
-                        await foreach (Token token in FetchCursorRows(
+                        await foreach (Token token in ReadCursorData(
                           owner,
                           executionOptions,
-                          scrollOption,
+                          protocolVersion,
                           nrows,
-                          resultSource,
-                          protocolVersion).ConfigureAwait(false))
+                          scrollOption,
+                          resultSource).ConfigureAwait(false))
                         {
                           yield return token;
                         }
@@ -223,28 +223,27 @@ namespace Draritix.UniversalSQL.Server
                         yield return new DoneInProcToken(
                           DoneStatus.More | DoneStatus.Count,
                           193,
-                          (ulong)resultSource.RowsRead);
+                          (ulong)resultSource.A);
 
                         yield return new ReturnStatusToken(0);
                       }
                       else
                       {
-                        scrollOption.StopCommandExecution(
+                        scrollOption.Restart(
                           owner,
                           executionOptions,
-                          sqlExecutionStep,
-                          scrollOption.offset);
+                          sqlExecutionStep);
                       }
 
                       break;
                     case CloudRecordKind.PartyLite:
-                      await foreach (Token token in FetchCursorRows(
+                      await foreach (Token token in ReadCursorData(
                         owner,
                         executionOptions,
-                        scrollOption,
+                        protocolVersion,
                         nrows,
-                        resultSource,
-                        protocolVersion).ConfigureAwait(false))
+                        scrollOption,
+                        resultSource).ConfigureAwait(false))
                       {
                         yield return token;
                       }
@@ -252,7 +251,7 @@ namespace Draritix.UniversalSQL.Server
                       yield return new DoneInProcToken(
                         DoneStatus.More | DoneStatus.Count,
                         193,
-                        (ulong)resultSource.RowsRead);
+                        (ulong)resultSource.A);
 
                       yield return new ReturnStatusToken(0);
 
@@ -263,9 +262,9 @@ namespace Draritix.UniversalSQL.Server
                       // Position 21 and nrows 10 the fetch starts at row 1. The result can go to
                       // zero or below when the cursor is near its beginning.
                       int otherStart =
-                        scrollOption.Position - nrows - nrows;
+                        scrollOption.RowNumber - nrows - nrows;
 
-                      await foreach (Token token in FetchCursorRows(
+                      await foreach (Token token in CursorTokenEnumerator2(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -281,7 +280,7 @@ namespace Draritix.UniversalSQL.Server
                       yield return new DoneInProcToken(
                         DoneStatus.More | DoneStatus.Count,
                         193,
-                        (ulong)resultSource.RowsRead);
+                        (ulong)resultSource.A);
 
                       yield return new ReturnStatusToken(0);
 
@@ -289,7 +288,7 @@ namespace Draritix.UniversalSQL.Server
                     case CloudRecordKind.DatabaseLite:
                       // The command is stopped before the total is estimated, so the estimate
                       // covers every row available rather than only those read so far.
-                      scrollOption.StopCommandExecution(
+                      scrollOption.Restart(
                         owner,
                         executionOptions,
                         sqlExecutionStep);
@@ -299,7 +298,7 @@ namespace Draritix.UniversalSQL.Server
                       int lastStart =
                         scrollOption.EstimateTotalRowsAvailable(int.MaxValue);
 
-                      await foreach (Token token in FetchCursorRows(
+                      await foreach (Token token in CursorTokenEnumerator2(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -315,7 +314,7 @@ namespace Draritix.UniversalSQL.Server
                       yield return new DoneInProcToken(
                         DoneStatus.More | DoneStatus.Count,
                         193,
-                        (ulong)resultSource.RowsRead);
+                        (ulong)resultSource.A);
 
                       yield return new ReturnStatusToken(0);
 
@@ -329,7 +328,7 @@ namespace Draritix.UniversalSQL.Server
                       // case, the command is stopped first so that the estimate is complete.
                       if (firstStart < 0)
                       {
-                        scrollOption.StopCommandExecution(
+                        scrollOption.Restart(
                           owner,
                           executionOptions,
                           sqlExecutionStep);
@@ -340,7 +339,7 @@ namespace Draritix.UniversalSQL.Server
                           1;
                       }
 
-                      await foreach (Token token in FetchCursorRows(
+                      await foreach (Token token in CursorTokenEnumerator2(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -356,7 +355,7 @@ namespace Draritix.UniversalSQL.Server
                       yield return new DoneInProcToken(
                         DoneStatus.More | DoneStatus.Count,
                         193,
-                        (ulong)resultSource.RowsRead);
+                        (ulong)resultSource.A);
 
                       yield return new ReturnStatusToken(0);
 
@@ -365,9 +364,9 @@ namespace Draritix.UniversalSQL.Server
                       // A missing rowNumber counts as 0, so the fetch starts at the current
                       // position.
                       int relativeStart =
-                        scrollOption.Position + rowNumber.GetValueOrDefault();
+                        scrollOption.RowNumber + rowNumber.GetValueOrDefault();
 
-                      await foreach (Token token in FetchCursorRows(
+                      await foreach (Token token in CursorTokenEnumerator2(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -383,7 +382,7 @@ namespace Draritix.UniversalSQL.Server
                       yield return new DoneInProcToken(
                         DoneStatus.More | DoneStatus.Count,
                         193,
-                        (ulong)resultSource.RowsRead);
+                        (ulong)resultSource.A);
 
                       yield return new ReturnStatusToken(0);
 
@@ -418,7 +417,7 @@ namespace Draritix.UniversalSQL.Server
                           columnInfo.Encrypted,
                           columnInfo.TypeInfo,
                           columnInfo.CryptoMetadata,
-                          scrollOption.Empty ? 0 : scrollOption.Position);
+                          scrollOption.IsClosed ? 0 : scrollOption.RowNumber);
 
                       yield return token0;
 
@@ -437,7 +436,7 @@ namespace Draritix.UniversalSQL.Server
                           columnInfo.Encrypted,
                           columnInfo.TypeInfo,
                           columnInfo.CryptoMetadata,
-                          scrollOption.Empty ? 0 : scrollOption.RowCount);
+                          scrollOption.IsClosed ? 0 : scrollOption.RowCount);
 
                       yield return tokenCount;
 

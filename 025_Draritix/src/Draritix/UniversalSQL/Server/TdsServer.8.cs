@@ -97,7 +97,7 @@ public partial class TdsServer
                     statement);
 
             ServerHelper.ServerConnectionStatistics.
-                AddSqlStep(
+                AddSql(
                     owner,
                     executionOptions,
                     statement);

@@ -37,7 +37,7 @@ public partial class TdsServer : IDisposable
 	/// </summary>
 	internal async IAsyncEnumerable<Token> ExecuteSpCursorPrepExec(
 		GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep,
-		TdsServerContext tdsServerContext, string messageId, string? sqlStatement, bool includePreparedStatementHandle, bool noMetaData, CloudAccessFlags? scrollOptions, bool isRowCountRef, ConcurrencyControlOptions? concurrencyControlOptions, int? fetchRowCount, bool isLastRpc, RpcRequest.TableValuedParameters tableValuedParameters, ReturnMetadata? cursorReturnMetadata, SpanInformation? apiCallSpanStartInformation, System.Threading.CancellationToken ownCancellationToken, System.Threading.CancellationToken enumeratorCancellationToken = default)
+		TdsServerContext tdsServerContext, string messageId, string? sqlStatement, bool includePreparedStatementHandle, bool noMetaData, CloudAccessFlags? scrollOptions, bool isRowCountRef, CloudArea? concurrencyControlOptions, int? fetchRowCount, bool isLastRpc, RpcRequest.TableValuedParameters tableValuedParameters, bool cursorReturnMetadata, SpanInformation? apiCallSpanStartInformation, System.Threading.CancellationToken ownCancellationToken, System.Threading.CancellationToken enumeratorCancellationToken = default)
 	{
 		var isRpc2 = true;
 
@@ -114,11 +114,11 @@ public partial class TdsServer : IDisposable
 				sqlExecutionStep,
 				"Root",
 				Draritix.Basics.ExtensionMethods.CleanString(sqlStatement!, owner, executionOptions, 4000)!,
-				preparameters?.ToString(owner, executionOptions, true, true, false),
 				null,
 				null,
 				null,
-				start);
+				start,
+				null, null, null, null, null);
 
 			try
 			{
@@ -190,9 +190,10 @@ public partial class TdsServer : IDisposable
 					null,
 					null,
 					null,
-					nativeStartTime);
+					nativeStartTime,
+					null, null, null, null, null);
 
-				Draritix.Data.IQueryResult queryResult;
+				Draritix.Data.YieldedResultSet queryResult;
 				bool queryFailed;
 
 				try
@@ -202,7 +203,9 @@ public partial class TdsServer : IDisposable
 							owner,
 							localExecutionOptions,
 							sqlStatement!,
-							preparameters);
+							preparameters,
+							null,
+							null);
 
 					queryFailed = false;
 				}
@@ -226,7 +229,7 @@ public partial class TdsServer : IDisposable
 						sqlStatement!,
 						ex);
 
-					TransmitToken(
+					HandleError(
 						owner,
 						executionOptions,
 						connectionManager,
@@ -244,7 +247,7 @@ public partial class TdsServer : IDisposable
 				// only a trace line is written and no done token is sent.
 				if (queryResult is not null)
 				{
-					var statement = FromDataToStatementTsql(
+					var statement = ResolveDatabaseObjectKeys(
 						owner,
 						executionOptions,
 						sqlExecutionStep,
@@ -468,9 +471,9 @@ public partial class TdsServer : IDisposable
 
 						// The parsed schema, table and key columns are stored on the cursor for
 						// later operations on it.
-						cursorResult.PreprocessIdentifierSchemaName = schemaName;
-						cursorResult.PreprocessIdentifierObjectName = tableName;
-						cursorResult.PreprocessKeyColumns = requestedColumnNames;
+						cursorResult.CursorName = schemaName;
+						cursorResult.CursorDescription = tableName;
+						cursorResult.ColumnNames = requestedColumnNames;
 
 						// Every return value below has an empty name, so the client can only tell
 						// them apart by order. The optional prepared handle comes first, then the
@@ -493,7 +496,7 @@ public partial class TdsServer : IDisposable
 									rowCountColumn.Encrypted,
 									rowCountColumn.TypeInfo,
 									rowCountColumn.CryptoMetadata,
-									cursorResult.PreparedStatementHandle);
+									cursorResult.HandleId);
 						}
 
 						yield return new ReturnValueToken(
@@ -510,7 +513,7 @@ public partial class TdsServer : IDisposable
 							rowCountColumn.Encrypted,
 							rowCountColumn.TypeInfo,
 							rowCountColumn.CryptoMetadata,
-							cursorResult.CursorHandle);
+							cursorResult.CursorId);
 						
 						// A null value for the scroll options is sent as -1. Otherwise the raw
 						// flag value is cast to int.
@@ -553,7 +556,7 @@ public partial class TdsServer : IDisposable
 							// A real row count is fetched only when the Premium flag is set.
 							// Otherwise -1 is returned.
 							int rowCount = scrollOptions.HasValue && scrollOptions.Value.HasFlag(CloudAccessFlags.Premium)
-								? cursorResult.FetchRows(owner, executionOptions, sqlExecutionStep)
+								? cursorResult.FetchBatch(owner, executionOptions, sqlExecutionStep)
 								: -1;
 
 							yield return new ReturnValueToken(

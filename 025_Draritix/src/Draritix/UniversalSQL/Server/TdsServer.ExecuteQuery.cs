@@ -118,11 +118,11 @@ public partial
                           , 4000
                           , true
                           , true)
-           , currentTableValuedParameters?.ToString(owner, executionOptions, true, true, false, 20, 100)
            , null
            , null
            , null
            , rootStart
+           , null, null, null, null, null
             );
 
     // Stays null when the preprocessor handles the statement. The outer finally therefore
@@ -165,28 +165,28 @@ public partial
         if (isRpc)
         {
           tokenListFromPreprocessor =
-            ReferenceParser.TryExecuteRpcFromPreprocessor
+            SqlServerPreprocessor.Run
                                     (owner
                                    , executionOptions
                                    , sqlExecutionStep
                                    , this.ServerHelper
                                    , tdsServerContext
-                                   , tdsVersion
                                    , ref statement
+                                   , true
                                    , tableValuedParameters
                                     );
         }
         else
         {
           tokenListFromPreprocessor =
-            ReferenceParser.TryExecuteQueryFromPreprocessor
+            SqlServerPreprocessor.Run
                                     (owner
                                    , executionOptions
                                    , sqlExecutionStep
                                    , this.ServerHelper
                                    , tdsServerContext
-                                   , tdsVersion
                                    , ref statement
+                                   , false
                                    , tableValuedParameters
                                     );
         }
@@ -376,6 +376,7 @@ public partial
                  , null
                  , null
                  , start
+                 , null, null, null, null, null
                   );
 
           sessionIo
@@ -407,7 +408,7 @@ public partial
           {
             e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-is-rpc", isRpc);
             e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-statement-escaped", StringifyFormat.GetCSharpEscaped(owner, executionOptions, statement));
-            e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-statement-parameters", currentTableValuedParameters?.ToString(owner, executionOptions, true, true, true, null, null));
+            e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-statement-parameters", currentTableValuedParameters?.ToString(owner, executionOptions, true, true, true));
 
             sessionIo.RecordException(e);
 
@@ -420,7 +421,7 @@ public partial
               // Lists the names of fields that have a known source. A field counts as sourced when
               // its name matches one in the list, ignoring case.
               var fieldsAndAvailableFlag =
-                await this.GetResultSetFieldsAndAvailable
+                await this.ResolveDatabaseObjectKeys
                             (owner
                            , executionOptions
                            , parentSqlExecutionStep
@@ -481,7 +482,7 @@ public partial
               {
                 e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-is-rpc", isRpc);
                 e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-statement-escaped", StringifyFormat.GetCSharpEscaped(owner, executionOptions, statement));
-                e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-statement-parameters", currentTableValuedParameters?.ToString(owner, executionOptions, true, true, true, null, null));
+                e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tds-sql-statement-parameters", currentTableValuedParameters?.ToString(owner, executionOptions, true, true, true));
 
                 sessionIo.RecordException(e);
 
@@ -538,7 +539,7 @@ public partial
                        , nativeSqlExecutionStep
                        , false
                        , cancellationToken
-                       , callingProvider: "ExecuteQuery"
+                       , origin: "ExecuteQuery"
                         ).
                     Finally(owner
                           , executionOptions
@@ -569,8 +570,7 @@ public partial
                                    , executionOptions
                                    , 0
                                    , columnMapping.Count
-                                   , sparseArrayPool
-                                   , default);
+                                   , sparseArrayPool);
 
                     // Only used positions are copied, and positions with no mapping, meaning
                     // dropped columns, are skipped. The source row goes back to the pool once it

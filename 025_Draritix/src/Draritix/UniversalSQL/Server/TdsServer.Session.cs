@@ -134,9 +134,7 @@ public partial class TdsServer : IServerConnection
 
       try
       {
-        IAsyncEnumerable<Token> tokens = HandleQuery(owner, executionOptions, monitoring, null, sqlExecutionStep, message.PacketType, (ITdsPayload)message.Payload, message, pool, tdsServerContext!, cancellationToken);
-
-        await tokenStreamHandler.SendTokensAsync(owner, executionOptions, pool, tokens, ConnectionId, cancellationToken).ConfigureAwait(false);
+        await GetResultTokensAsync(owner, executionOptions, sqlExecutionStep, pool, tdsServerContext!, message.PacketType, (RawPayload)message.Payload, monitoring, null, cancellationToken).ConfigureAwait(false);
       }
       finally
       {
@@ -270,6 +268,15 @@ public partial class TdsServer : IServerConnection
   {
     ServerHelper.ServerConnectionStatistics.RegisterError((int)error.Number, error.Message);
     ServerHelper.RegisterError(owner, executionOptions, manager, error, originalException);
+  }
+
+  /// <summary>
+  /// Keeps the alias of the client's host on the options of its connection (Startup gives the pool
+  /// identity); nothing in the server reads it back.
+  /// </summary>
+  public static void SetCustomerHostAlias(GlobalState owner, ExecutionOptions executionOptions, string hostAlias)
+  {
+    executionOptions.Data["CustomerHostAlias"] = hostAlias;
   }
 
   public void Dispose()

@@ -80,7 +80,7 @@ public partial class TdsServer : IDisposable
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,
         TdsServerContext tdsServerContext,
-        ApiServer.ResultCursor cursor,
+        AddressBlocking.ResultCursor cursor,
         int rowNumber,
         string table,
         TableValuedParameters values,
@@ -105,7 +105,7 @@ public partial class TdsServer : IDisposable
         else
         {
             (catalog, layer, primaryKeyColumns) =
-                await CatalogLayerAndPrimaryKeyColumns(
+                await ResolveSchemaObjectKeys(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -279,19 +279,21 @@ public partial class TdsServer : IDisposable
 
         // The parameters are passed with the assigned ones first and the key ones after, which
         // matches the order of their placeholders in the statement.
-        await foreach (Token token in ExecuteSqlStatement(
-                               owner,
-                               executionOptions,
-                               sqlExecutionStep,
+        await foreach (Token token in ExecuteQuery(
                                tdsServerContext,
                                positioned,
                                true,
+                               false,
+                               false,
                                new TableValuedParameters(
                                    remainingParameters.Concat(
                                        keyParameters
                                    )
                                ),
                                false,
+                               owner,
+                               executionOptions,
+                               sqlExecutionStep,
                                cancellationToken
                            )
                            .ConfigureAwait(false))

@@ -6,6 +6,9 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.UniversalSQL.Server.DataModel;
 using Draritix.UniversalSQL.Server.Integration;
+using AddressBlocking;
+using Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest;
+using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 
 namespace Draritix.UniversalSQL.Server;
 
@@ -24,6 +27,16 @@ public class TdsServerContext
   private ulong transactionDescriptor;
 
   private ulong lastTransactionDescriptor;
+
+  private readonly object handleLock = new();
+
+  private readonly HashSet<int> preparedHandles = new();
+
+  private readonly Dictionary<int, ResultCursor> cursors = new();
+
+  private int lastHandle;
+
+  private int lastCursorId;
 
   public TdsServerContext(string serverName, string? userName, string? appName, string? currentDatabase)
   {
@@ -142,5 +155,77 @@ public class TdsServerContext
 
       return result;
     }
+  }
+
+  /// <summary>
+  /// Gives a new handle to a statement prepared by the client.
+  /// </summary>
+  public int StartPreparedStatementInformation(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string sqlStatement, TableValuedParameters tableValuedParameters)
+  {
+    lock (handleLock)
+    {
+      preparedHandles.Add(++lastHandle);
+
+      return lastHandle;
+    }
+  }
+
+  /// <summary>
+  /// Releases a prepared statement handle; false when the session does not hold it.
+  /// </summary>
+  public bool EndPreparedStatementInformation(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, int handle)
+  {
+    lock (handleLock)
+    {
+      return preparedHandles.Remove(handle);
+    }
+  }
+
+  /// <summary>
+  /// Opens a server cursor over the result set, with a prepared handle and a cursor id of its own.
+  /// </summary>
+  internal ResultCursor MakeDataRows(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, YieldedResultSet resultSet, string sqlStatement, TableValuedParameters tableValuedParameters, int fetchSize, ColMetadataToken colMetadata, bool allColumnsMatch, Dictionary<int, int> columnMap, bool includeMetadata)
+  {
+    var handle = StartPreparedStatementInformation(owner, executionOptions, sqlExecutionStep, sqlStatement, tableValuedParameters);
+
+    lock (handleLock)
+    {
+      var cursor = new ResultCursor(owner, executionOptions, sqlExecutionStep, handle, ++lastCursorId, resultSet, sqlStatement, tableValuedParameters, fetchSize, colMetadata, allColumnsMatch, columnMap, includeMetadata);
+
+      cursors[cursor.CursorId] = cursor;
+
+      return cursor;
+    }
+  }
+
+  /// <summary>
+  /// The open cursor with the id; false when the session has none.
+  /// </summary>
+  internal bool FindCursorData(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, int cursorId, out ResultCursor cursor)
+  {
+    lock (handleLock)
+    {
+      return cursors.TryGetValue(cursorId, out cursor);
+    }
+  }
+
+  /// <summary>
+  /// Closes the cursor with the id; false when the session has none.
+  /// </summary>
+  public bool CloseCursor(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, int cursorId)
+  {
+    ResultCursor cursor;
+
+    lock (handleLock)
+    {
+      if (!cursors.Remove(cursorId, out cursor))
+      {
+        return false;
+      }
+    }
+
+    cursor.Close(owner, executionOptions, sqlExecutionStep);
+
+    return true;
   }
 }

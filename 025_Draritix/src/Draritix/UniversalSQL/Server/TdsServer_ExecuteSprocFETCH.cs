@@ -100,7 +100,7 @@ using Microsoft.Data.Tools.TdsLib.Tokens.ReturnStatus;
             else
             { // No cursor with given identification.
               var tokenError = new ErrorToken(owner, executionOptions, 49012, 0, 16, "Cursor not found.", ServerHelper.ServerHostName, null, 1, statement, null);
-              LogErrorToken(owner, executionOptions, connectionManager, tokenError, null);
+              HandleError(owner, executionOptions, connectionManager, tokenError, null);
 
               yield return tokenError;
 

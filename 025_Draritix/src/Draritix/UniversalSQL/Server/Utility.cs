@@ -32,7 +32,7 @@ public static class Utility
 		var executionOptions = AspNetCoreHelper.GetDefaultExecutionOptions(
 			owner,
 			// Cannot access HTTP Context from here as within constructor.
-			ctx: null);
+			httpContext: null);
 
 		Initialize(owner, executionOptions);
 	}

@@ -310,7 +310,7 @@ internal partial class QueryEngine
 
     string text = GenericUIHelper.GetEventUserText(e.Owner, e.ExecutionOptions, e);
 
-    GenericUIHelper.UserInteraction.ReportMessage(e.Owner, e.ExecutionOptions, messageIdentifier: null, text, null, null,
+    GenericUIHelper.UserInteraction.ReportMessage(e.Owner, e.ExecutionOptions, messageId: null, text, null, null,
       Error.GetMessageTypeFromLoggingLevel(e.EventType.LoggingLevel),
       e.MessageCode.IfNullOrEmpty(e.EventType.EventCode)
     );

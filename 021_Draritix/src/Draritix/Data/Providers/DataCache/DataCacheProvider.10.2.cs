@@ -106,7 +106,7 @@ public partial class DataCacheProvider
         // The cache is tried before the database, so when both flags are 'Y' the cached copy wins.
         // When the matching store is switched off or its flag is not 'Y', the version falls
         // through to the next branch and finally to the exception.
-        if (StoreFactsInCache()
+        if (BetaUseFactsOnDisk
             && currentlyActiveTablePartitionVersion.StoredInCacheFlag == 'Y')
         {
             ResultSet cachedDataFetchResult = Fetch(
@@ -121,7 +121,7 @@ public partial class DataCacheProvider
             oldDataFetchStatus = ActionResultStatus.Successful;
             oldDataFecth = cachedDataFetchResult.ToYieldedResultSet(owner, executionOptions);
         }
-        else if (StoreFactsInDatabase()
+        else if (BetaUseFactsInDatabase
             && currentlyActiveTablePartitionVersion.StoredInDatabaseFlag == 'Y')
         {
             // DCH-572: Space after DCH-654, get the old data from the database instead of keeping it in very large stream queue in memory.
@@ -148,7 +148,7 @@ public partial class DataCacheProvider
         }
 
         // Counted before the status check, so failed reads are counted as well.
-        IncrementSystemCounter(
+        IncreaseStatistic(
             owner, executionOptions,
             sqlExecutionStep,
             "count-fetch-old-facts", 1L);
@@ -314,7 +314,7 @@ public partial class DataCacheProvider
                 $"The date of the first trickle message should have been updated exactly once instead of {recordsAffected:N0} times.");
         }
 
-        IncrementSystemCounter(
+        IncreaseStatistic(
             owner, executionOptions,
             sqlExecutionStep,
             "count-metadata-set-date-trickle-first-message", 1L);
@@ -368,7 +368,7 @@ public partial class DataCacheProvider
                     null, null, null, null, null, null, null,
                     tablePartition.Label);
 
-            InsertEventLogRecord(
+            RegisterEventLog(
                 owner, executionOptions,
                 sqlExecutionStep,
                 communicateDateFirstMessage,
@@ -392,7 +392,7 @@ public partial class DataCacheProvider
                     null, null, null, null, null, null, null,
                     tablePartition.Label);
 
-            InsertEventLogRecord(
+            RegisterEventLog(
                 owner, executionOptions,
                 sqlExecutionStep,
                 communicateDateFirstMessage,
@@ -411,7 +411,7 @@ public partial class DataCacheProvider
         SqlExecutionStep sqlExecutionStep,
         string tableName, bool isTableCatalogNameSupported)
     {
-        return GetAnsiRelatedProvider(owner, executionOptions, sqlExecutionStep)
+        return LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep)
             .GetCallSafeTableName(
                 owner, executionOptions,
                 sqlExecutionStep,
@@ -433,7 +433,7 @@ public partial class DataCacheProvider
     {
         // Same wrapping as above, but returns the provider's standardized identifier for
         // comparisons and lookups.
-        return GetAnsiRelatedProvider(owner, executionOptions, sqlExecutionStep)
+        return LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep)
             .GetStandardizedIdentifier(owner, executionOptions, new ObjectSpecification(PseudoSchemaInferredFromTable, PseudoCatalogInferredFromSchema, tableName));
     }
 
@@ -600,10 +600,10 @@ public partial class DataCacheProvider
         // translationDictionary are written; all other positions keep whatever SparseArray holds
         // when unset.
         ISparseArray originalDataRow =
-            new SparseArray(
+            SparseArray.CreateWithPooling(
                 owner, executionOptions,
                 obfuscatedData.Capacity,
-                obfuscatedData.Length);
+                obfuscatedData.Length, null);
 
         foreach (KeyValuePair<int, int> columnPosition in translationDictionary)
         {
@@ -635,7 +635,7 @@ public partial class DataCacheProvider
             true, true);
 
         long result = 0L;
-        AnsiSqlProviderBase backingDatabaseAnsiProvider = GetAnsiRelatedProvider(owner, executionOptions, sqlExecutionStep);
+        AnsiSqlProviderBase backingDatabaseAnsiProvider = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
 
         try
         {
@@ -672,7 +672,7 @@ public partial class DataCacheProvider
                     tablePartitionSchemaFields,
                     fetchIncompleteTablePartitionVersionsFilter);
 
-            IncrementSystemCounter(
+            IncreaseStatistic(
                 owner, executionOptions,
                 sqlExecutionStep,
                 "count-metadata-tables-facts-purge-unknown", 1L);
@@ -709,7 +709,7 @@ public partial class DataCacheProvider
             (ActionResultStatus backingSchemaFetchStatus, DatabaseMetadata databaseMetadata) =
                 backingDatabaseAnsiProvider.GetDatabaseMetadata(owner, executionOptions, sqlExecutionStep);
 
-            IncrementSystemCounter(
+            IncreaseStatistic(
                 owner, executionOptions,
                 sqlExecutionStep,
                 "count-backing-database-metadata", 1L);
@@ -740,7 +740,7 @@ public partial class DataCacheProvider
                         tableSchema.CatalogName, tableSchema.SchemaName, tableSchema.TableName,
                         sqlExecutionStep);
 
-                    IncrementSystemCounter(
+                    IncreaseStatistic(
                         owner, executionOptions,
                         sqlExecutionStep,
                         "count-backing-drop-facts-table", 1L);
@@ -761,7 +761,7 @@ public partial class DataCacheProvider
                             tableSchema.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
                             null, null, null, null, null, null, null, null, null);
 
-                    InsertEventLogRecord(
+                    RegisterEventLog(
                         owner, executionOptions,
                         sqlExecutionStep,
                         communicateDueToStale,
@@ -789,7 +789,7 @@ public partial class DataCacheProvider
                     null,
                     null, null, null, null, null, null, null, null, null, null);
 
-            InsertEventLogRecord(
+            RegisterEventLog(
                 owner, executionOptions,
                 sqlExecutionStep,
                 communicate,

@@ -113,7 +113,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 null,
                 objId);
 
-            LogExecutionMessage(
+            RegisterEventLog(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -152,7 +152,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     null,
                     objId);
 
-                LogExecutionMessage(
+                RegisterEventLog(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -173,7 +173,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     null,
                     objId);
 
-                LogExecutionMessage(
+                RegisterEventLog(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -248,7 +248,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 // was selected. Otherwise the value is null.
                 decimal? ndpId = tablePartitionVersionsFailed.Length == 1 ? (decimal?) tablePartitionVersionsFailed[0].Id : null;
 
-                LogExecutionMessage(
+                RegisterEventLog(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -340,7 +340,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     "purge all",
                     maxRuntimeDatabaseSec);
 
-            LogExecutionMessage(
+            RegisterEventLog(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -433,7 +433,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         countdpMarkedForPurge,
                         dataContainerIdFilter));
 
-                LogExecutionMessage(
+                RegisterEventLog(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -531,7 +531,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     "purge droppable",
                     maxRuntimeDatabaseSec);
 
-            LogExecutionMessage(
+            RegisterEventLog(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -698,7 +698,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         // failed single-row check there throws before this point.
         if (lastDataModelVersionMigrated >= 9)
         {
-            var sqlEngineVersion = SqlEngineVersionCurrentlyExecuting;
+            var sqlEngineVersion = Sql.V1.SqlEngine.GetVersion(owner, executionOptions);
 
             DraritixTrace.WriteLine(owner, executionOptions, "Update registered SQL engine version to " + sqlEngineVersion + ".", "itgendch971");
 

@@ -41,7 +41,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     AnsiSqlProviderBase backingProvider = RequireBackingProvider(owner, executionOptions, sqlExecutionStep);
 
                     ObjectDefinition settingsDefinition =
-                        BuildSettingsTable(owner, executionOptions, sqlExecutionStep, provider).GetObjectDefinition(owner, executionOptions, true);
+                        DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, provider).GetObjectDefinition(owner, executionOptions, true);
 
                     string tableNameSettings = GetStandardizedTableName(owner, executionOptions, sqlExecutionStep, settingsDefinition.TableName);
 
@@ -55,7 +55,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             owner, executionOptions,
                             tableNameSettings,
                             settingsDefinition.GetFields(owner, executionOptions, sqlExecutionStep),
-                            GetIdentifierNameCasing(owner, executionOptions));
+                            CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
                     // The same empty query object is reused for every refetch of the settings
                     // table below.
@@ -150,18 +150,18 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         AllowAutoUpgrade =
                             false;
 
-                        SetSecondsObsolete(owner, executionOptions, null);
+                        SetSettingsSecondsBeforeObsolete(owner, executionOptions, null);
 
                         SqlEngineVersionLastUsed =
                             null;
 
                         EnvironmentId           = null;
                         AutoUpgradeOnce         = false;
-                        SetSecondsRetentionDroppable(owner, executionOptions, null);
+                        SetSettingsSecondsBeforeDroppable(owner, executionOptions, null);
 
-                        SetSecondsRetentionForwardedIncomingMessages(owner, executionOptions, (long?)null);
+                        SetSettingsSecondsRetentionForwardedIncomingMessages(owner, executionOptions, (long?)null);
 
-                        SetSecondsRetentionMetadataIsDroppable(owner, executionOptions, (decimal?)null);
+                        SetSettingsSecondsMetadataIsDroppable(owner, executionOptions, (decimal?)null);
 
                         SetToken(owner, executionOptions, null);
 
@@ -467,26 +467,26 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         resultSet.GetFieldValueFromRow(owner, executionOptions, "auto_upgrade_once_flag", sparseArray, false);
 
                     // A null column falls back to 72000 seconds (20 hours).
-                    SetSecondsObsolete(
+                    SetSettingsSecondsBeforeObsolete(
                         owner, executionOptions,
                         resultSet.GetFieldValueFromRow<decimal?>(owner, executionOptions, "sec_before_obsolete", sparseArray, 72000m));
 
                     // A null column falls back to 28800 seconds (8 hours).
-                    SetSecondsRetentionDroppable(
+                    SetSettingsSecondsBeforeDroppable(
                         owner, executionOptions,
                         resultSet.GetFieldValueFromRow<decimal?>(
                             owner, executionOptions, "sec_before_droppable",
                             sparseArray, 28800m));
 
                     // A null column falls back to 691200 seconds (8 days).
-                    SetSecondsRetentionForwardedIncomingMessages(
+                    SetSettingsSecondsRetentionForwardedIncomingMessages(
                         owner, executionOptions,
                         resultSet.GetFieldValueFromRow<long?>(
                             owner, executionOptions, "sec_retention_fwd_ime",
                             sparseArray, 691200L));
 
                     // A null column falls back to 1296000 seconds (15 days).
-                    SetSecondsRetentionMetadataIsDroppable(
+                    SetSettingsSecondsMetadataIsDroppable(
                         owner, executionOptions,
                         resultSet.GetFieldValueFromRow<decimal?>(
                             owner, executionOptions, "sec_metadata_is_droppable",
@@ -537,7 +537,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     DraritixTrace.WriteLine(owner, executionOptions, $"Auto upgrade always: {AllowAutoUpgrade}", "itgendch865");
                     DraritixTrace.WriteLine(owner, executionOptions, $"Auto upgrade once: {AutoUpgradeOnce}", "itgendch866");
 
-                    if (!string.IsNullOrEmpty(SqlEngineVersionLastUsed) && SqlEngineVersionLastUsed != GetSqlEngineVersionCurrentlyExecuting(owner, executionOptions))
+                    if (!string.IsNullOrEmpty(SqlEngineVersionLastUsed) && SqlEngineVersionLastUsed != Sql.V1.SqlEngine.GetVersion(owner, executionOptions))
                     {
                         Version? currentDataModelVersion = DataModelVersionMinimum;
                         Version? currentSqlEngineVersion = GetSqlEngineVersionLastUsedAsVersion(owner, executionOptions);
@@ -558,14 +558,14 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                 Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch510_user_message"),
                                 FormatSafe(
                                     Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch510_hint_par2"),
-                                    SqlEngineVersionLastUsed, GetSqlEngineVersionCurrentlyExecuting(owner, executionOptions)));
+                                    SqlEngineVersionLastUsed, Sql.V1.SqlEngine.GetVersion(owner, executionOptions)));
                         }
                     }
 
                     // This is also true when no version was recorded yet, as long as the current
                     // version is not null. The final ensure step below then treats it as a change.
                     bool sqlEngineVersionChanged =
-                        SqlEngineVersionLastUsed != GetSqlEngineVersionCurrentlyExecuting(owner, executionOptions);
+                        SqlEngineVersionLastUsed != Sql.V1.SqlEngine.GetVersion(owner, executionOptions);
 
                     // This must run before the comparison below, which reads
                     // DataModelVersionInstalled.

@@ -74,7 +74,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
       ObjectDefinition
         objectDefinition =
-          getDataCacheInformationSchemaTableDefinitionMetadataSettings(
+          DC8E03CF_GetDcSettingsTableSpecification(
               owner,
               executionOptions,
               sqlExecutionStep,
@@ -86,7 +86,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               true);
       EntityFieldCollection
         entityFieldCollection =
-          getDataTableTypedColumns(
+          CreateEntityFieldCollection(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -95,7 +95,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               owner,
               executionOptions,
               sqlExecutionStep),
-            this.GetDataOwner());
+            CC_METADATA_PRIMARY_KEY_FIELD_NAME);
       QueryObject
         queryObject =
           new
@@ -119,7 +119,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           null;
       // Both calls take the parameter list, which already holds the flag value, and both run
       // before Update uses that same list.
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddStringParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -127,7 +127,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           entityFieldCollection,
           parameterList,
           "itgendch745");
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddBoolParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -241,7 +241,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
       ObjectDefinition
         objectDefinition =
-          getDataCacheInformationSchemaTableDefinitionMetadataSettings(
+          DC8E03CF_GetDcSettingsTableSpecification(
               owner,
               executionOptions,
               sqlExecutionStep,
@@ -253,7 +253,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               true);
       EntityFieldCollection
         entityFieldCollection =
-          getDataTableTypedColumns(
+          CreateEntityFieldCollection(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -262,7 +262,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               owner,
               executionOptions,
               sqlExecutionStep),
-            this.GetDataOwner());
+            CC_METADATA_PRIMARY_KEY_FIELD_NAME);
       QueryObject
         queryObject =
           new
@@ -284,7 +284,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       ResultSet
         resultSetInformation =
           null;
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddStringParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -292,7 +292,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           entityFieldCollection,
           parameterList,
           "itgendch746");
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddBoolParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -396,7 +396,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
       ObjectDefinition
         objectDefinition =
-          getDataCacheInformationSchemaTableDefinitionMetadataSettings(
+          DC8E03CF_GetDcSettingsTableSpecification(
               owner,
               executionOptions,
               sqlExecutionStep,
@@ -408,7 +408,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               true);
       EntityFieldCollection
         entityFieldCollection =
-          getDataTableTypedColumns(
+          CreateEntityFieldCollection(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -417,7 +417,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               owner,
               executionOptions,
               sqlExecutionStep),
-            this.GetDataOwner());
+            CC_METADATA_PRIMARY_KEY_FIELD_NAME);
       QueryObject
         queryObject =
           new
@@ -439,7 +439,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       ResultSet
         resultSetInformation =
           null;
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddStringParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -447,7 +447,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           entityFieldCollection,
           parameterList,
           "itgendch747");
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddBoolParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -568,7 +568,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
       ObjectDefinition
         objectDefinition =
-          getDataCacheInformationSchemaTableDefinitionMetadataSettings(
+          DC8E03CF_GetDcSettingsTableSpecification(
               owner,
               executionOptions,
               sqlExecutionStep,
@@ -580,7 +580,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               true);
       EntityFieldCollection
         entityFieldCollection =
-          getDataTableTypedColumns(
+          CreateEntityFieldCollection(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -589,7 +589,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               owner,
               executionOptions,
               sqlExecutionStep),
-            this.GetDataOwner());
+            CC_METADATA_PRIMARY_KEY_FIELD_NAME);
       QueryObject
         queryObject =
           new
@@ -611,7 +611,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       ResultSet
         resultSetInformation =
           null;
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddStringParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -619,7 +619,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           entityFieldCollection,
           parameterList,
           "itgendch748");
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddBoolParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -740,7 +740,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
       ObjectDefinition
         objectDefinition =
-          getDataCacheInformationSchemaTableDefinitionMetadataSettings(
+          DC8E03CF_GetDcSettingsTableSpecification(
               owner,
               executionOptions,
               sqlExecutionStep,
@@ -752,7 +752,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               true);
       EntityFieldCollection
         entityFieldCollection =
-          getDataTableTypedColumns(
+          CreateEntityFieldCollection(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -761,7 +761,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               owner,
               executionOptions,
               sqlExecutionStep),
-            this.GetDataOwner());
+            CC_METADATA_PRIMARY_KEY_FIELD_NAME);
       QueryObject
         queryObject =
           new
@@ -783,7 +783,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       ResultSet
         resultSetInformation =
           null;
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddStringParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -791,7 +791,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           entityFieldCollection,
           parameterList,
           "itgendch749");
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddBoolParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -913,7 +913,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     // the flag is set on this record before any save.
     DcTable
       dcTable =
-        getSingleDcTableOpenSchemaInformation(
+        MaintainTable(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -939,7 +939,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       // per-table rows.
       ObjectDefinition
         objectDefinition2 =
-          getDataCacheInformationSchemaTableDefinitionTables(
+          DC791555_GetDcTablesTableSpecification(
               owner,
               executionOptions,
               sqlExecutionStep,
@@ -951,7 +951,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               true);
       EntityFieldCollection
         entityFieldCollection =
-          getDataTableTypedColumns(
+          CreateEntityFieldCollection(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -960,7 +960,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               owner,
               executionOptions,
               sqlExecutionStep),
-            this.GetDataOwner());
+            CC_METADATA_PRIMARY_KEY_FIELD_NAME);
       QueryObject
         queryObject =
           new
@@ -1001,7 +1001,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       ResultSet
         resultSetInformation =
           null;
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddStringParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -1009,7 +1009,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           entityFieldCollection,
           parameterList,
           "itgendch750");
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddBoolParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -1139,7 +1139,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     // The table record is loaded and its flag is changed in memory before the optional save.
     DcTable
       dcTable =
-        getSingleDcTableOpenSchemaInformation(
+        MaintainTable(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -1162,7 +1162,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
       ObjectDefinition
         objectDefinition2 =
-          getDataCacheInformationSchemaTableDefinitionTables(
+          DC791555_GetDcTablesTableSpecification(
               owner,
               executionOptions,
               sqlExecutionStep,
@@ -1182,13 +1182,13 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             sqlExecutionStep);
       EntityFieldCollection
         entityFieldCollection =
-          getDataTableTypedColumns(
+          CreateEntityFieldCollection(
             owner,
             executionOptions,
             sqlExecutionStep,
             objectDefinition2.TableName,
             databaseColumnDefinitionCollection,
-            this.GetDataOwner());
+            CC_METADATA_PRIMARY_KEY_FIELD_NAME);
       QueryObject
         queryObject =
           new
@@ -1226,7 +1226,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       ResultSet
         resultSetInformation =
           null;
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddStringParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -1234,7 +1234,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           entityFieldCollection,
           parameterList,
           "itgendch751");
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddBoolParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -1364,7 +1364,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     // is touched, so the change applies only to a uniquely identified container.
     DcDataContainer[]
       dcDataContainers =
-        GetDcDataContainers(
+        DataContainersFiltered(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -1405,7 +1405,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       // The data containers metadata table is updated here, keyed by the container id.
       ObjectDefinition
         objectDefinition2 =
-          getDataCacheInformationSchemaTableDefinitionDataContainers(
+          DC273399_GetDcDataContainersTableSpecification(
               owner,
               executionOptions,
               sqlExecutionStep,
@@ -1423,13 +1423,13 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             sqlExecutionStep);
       EntityFieldCollection
         entityFieldCollection =
-          getDataTableTypedColumns(
+          CreateEntityFieldCollection(
             owner,
             executionOptions,
             sqlExecutionStep,
             objectDefinition2.TableName,
             databaseColumnDefinitionCollection,
-            this.GetDataOwner());
+            CC_METADATA_PRIMARY_KEY_FIELD_NAME);
       QueryObject
         queryObject =
           new
@@ -1466,7 +1466,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       ResultSet
         resultSetInformation =
           null;
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddStringParameter(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -1474,7 +1474,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           entityFieldCollection,
           parameterList,
           "itgendch752");
-      addDataTableSourceInformationToQueryObject(
+      EnsureColumnsAndAddBoolParameter(
           owner,
           executionOptions,
           sqlExecutionStep,

@@ -36,7 +36,7 @@ public partial class DataCacheProvider
 
     EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
 
-    var dcTable = GetMaintainedTable(owner, executionOptions, sqlExecutionStep, sourceDataContainerId, dataSourceProvider, objectDefinition, false);
+    var dcTable = MaintainTable(owner, executionOptions, sqlExecutionStep, sourceDataContainerId, dataSourceProvider, objectDefinition, false);
 
     DcTablePartitionVersion[] tablePartitionVersionSelection;
 
@@ -78,7 +78,7 @@ public partial class DataCacheProvider
     // provider.
     CleanupBackingDatabaseInstanceParametersAfterUnexpectedError(owner, rememberExecutionOptions, sqlExecutionStep);
 
-    if (!IsBackingDatabaseOpened)
+    if (!BackingDatabaseProviderOpened)
     {
       DraritixTrace.WriteLine(owner
         , rememberExecutionOptions
@@ -91,7 +91,7 @@ public partial class DataCacheProvider
       return false;
     }
 
-    var generic = GetBackingDatabaseProvider(owner, rememberExecutionOptions);
+    var generic = LookupBackingDatabaseProvider(owner, rememberExecutionOptions, null);
 
     if (generic != null)
     {
@@ -106,7 +106,7 @@ public partial class DataCacheProvider
         generic.Close(owner, rememberExecutionOptions, sqlExecutionStep);
         
         // Skipped when Close throws. The finally block still runs.
-        UpdateStatistics(owner, rememberExecutionOptions, sqlExecutionStep, "count-backing-close", 1);
+        IncreaseStatistic(owner, rememberExecutionOptions, sqlExecutionStep, "count-backing-close", 1);
       }
       finally
       {

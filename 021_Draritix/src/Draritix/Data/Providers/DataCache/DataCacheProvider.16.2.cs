@@ -59,7 +59,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // This call is also outside the try, so a failure here is neither logged as an event
             // nor counted.
-            AnsiSqlProviderBase ansiSqlProvider = GetAnsiSqlProviderInstance(owner, executionOptions, sqlExecutionStep);
+            AnsiSqlProviderBase ansiSqlProvider = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
 
             try
             {
@@ -80,7 +80,7 @@ namespace Draritix.Data.Providers.DataCache
                     // facts lock before the history lock. DropTable and DropPartition take them in
                     // the same order, and that order must be kept so the methods cannot deadlock
                     // against each other.
-                    _rwLockDataContainerManager.EnterReadLock();
+                    cacheLock.EnterReadLock();
 
                     try
                     {
@@ -144,7 +144,7 @@ namespace Draritix.Data.Providers.DataCache
                             // finally the container row. This way no row goes before the rows
                             // keyed by its ids through tbe_id or dcr_id.
                             EntityFieldCollection fieldCollectionSubTablePartitionVersions =
-                                FillEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
+                                CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
                                     GetMetadataTableNameDcTablePartitionVersions());
 
                             fieldCollectionSubTablePartitionVersions.Add(owner, executionOptions, dcTableId);
@@ -165,7 +165,7 @@ namespace Draritix.Data.Providers.DataCache
                             // Table partitions.
                             {
                                 EntityFieldCollection fieldCollectionSubTablePartitions =
-                                    FillEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
+                                    CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
                                         GetMetadataTableNameDcTablePartitions());
 
                                 fieldCollectionSubTablePartitions.Add(owner, executionOptions, dcTableId);
@@ -190,7 +190,7 @@ namespace Draritix.Data.Providers.DataCache
                                         "decimal");
 
                                     EntityFieldCollection fieldCollectionSubTables =
-                                        FillEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
+                                        CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
                                             GetMetadataTableNameDcDataContainerTables());
 
                                     fieldCollectionSubTables.Add(owner, executionOptions, dcrId);
@@ -213,7 +213,7 @@ namespace Draritix.Data.Providers.DataCache
                                     // Partitions.
                                     {
                                         EntityFieldCollection fieldCollectionSubPartitions =
-                                            FillEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
+                                            CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
                                                 GetMetadataTableNameDcPartitions());
 
                                         fieldCollectionSubPartitions.Add(owner, executionOptions, dcrId);
@@ -238,7 +238,7 @@ namespace Draritix.Data.Providers.DataCache
                                                 "decimal");
 
                                             EntityFieldCollection fieldCollectionDataContainers =
-                                                FillEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
+                                                CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
                                                     GetMetadataTableNameDcDataContainers());
 
                                             fieldCollectionDataContainers.Add(owner, executionOptions, idColumn);
@@ -282,7 +282,7 @@ namespace Draritix.Data.Providers.DataCache
                     }
                     finally
                     {
-                        _rwLockDataContainerManager.ExitReadLock();
+                        cacheLock.ExitReadLock();
                     }
 
                     // This is built after the read lock is released. The arguments fill the
@@ -458,7 +458,7 @@ namespace Draritix.Data.Providers.DataCache
                         owner, executionOptions, sqlExecutionStep,
                         dataContainerId, false);
 
-                _rwLockDataContainerManager.EnterReadLock();
+                cacheLock.EnterReadLock();
 
                 try
                 {
@@ -493,7 +493,7 @@ namespace Draritix.Data.Providers.DataCache
                                         DraritixTrace.WriteLine(owner, executionOptions, "Dropping table " + tableName + ".", 
                                             "itgendch999");
 
-                                        _ansiSqlProvider.DropTable(
+                                        BackingDatabaseProvider.DropTable(
                                             owner, executionOptions, sqlExecutionStep, 
                                             DataCacheSchema, GetFactsTableName(), null, null, tableName);
 
@@ -507,7 +507,7 @@ namespace Draritix.Data.Providers.DataCache
                                         DraritixTrace.WriteLine(owner, executionOptions, "Dropping table " + tableName + ".", 
                                             "itgendci001");
 
-                                        _ansiSqlProvider.DropTable(
+                                        BackingDatabaseProvider.DropTable(
                                             owner, executionOptions, sqlExecutionStep, 
                                             DataCacheSchema, GetHistoryTableName(), null, null, tableName);
 
@@ -523,7 +523,7 @@ namespace Draritix.Data.Providers.DataCache
                                     // Versions of table partitions.
                                     {
                                         EntityFieldCollection fieldCollectionSubTablePartitionVersions =
-                                            FillEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
+                                            CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
                                                 GetMetadataTableNameDcTablePartitionVersions());
 
                                         fieldCollectionSubTablePartitionVersions.Add(owner, executionOptions, dcTableId);
@@ -538,7 +538,7 @@ namespace Draritix.Data.Providers.DataCache
                                             CompareOperator.Equals,
                                             table.Id);
 
-                                        countDeletedTablePartitionVersions = _ansiSqlProvider.Delete(owner, executionOptions, sqlExecutionStep,
+                                        countDeletedTablePartitionVersions = BackingDatabaseProvider.Delete(owner, executionOptions, sqlExecutionStep,
                                             fieldCollectionSubTablePartitionVersions, queryObjectSubTablePartitionVersions).Item2;
 
                                         IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-drop-table");
@@ -547,7 +547,7 @@ namespace Draritix.Data.Providers.DataCache
                                     // Table partitions.
                                     {
                                         EntityFieldCollection fieldCollectionSubTablePartitions =
-                                            FillEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
+                                            CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
                                                 GetMetadataTableNameDcTablePartitions());
 
                                         fieldCollectionSubTablePartitions.Add(owner, executionOptions, dcTableId);
@@ -559,7 +559,7 @@ namespace Draritix.Data.Providers.DataCache
                                             CompareOperator.Equals,
                                             table.Id);
 
-                                        countDeletedTablePartitions = _ansiSqlProvider.Delete(owner, executionOptions, sqlExecutionStep,
+                                        countDeletedTablePartitions = BackingDatabaseProvider.Delete(owner, executionOptions, sqlExecutionStep,
                                             fieldCollectionSubTablePartitions, queryObjectSubTablePartitions).Item2;
 
                                         IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-drop-table");
@@ -573,7 +573,7 @@ namespace Draritix.Data.Providers.DataCache
                                             "decimal");
 
                                         EntityFieldCollection fieldCollectionSubTables =
-                                            FillEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
+                                            CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
                                                 GetMetadataTableNameDcDataContainerTables());
 
                                         fieldCollectionSubTables.Add(owner, executionOptions, idColumn);
@@ -585,7 +585,7 @@ namespace Draritix.Data.Providers.DataCache
                                             CompareOperator.Equals,
                                             table.Id);
 
-                                        countDeletedTables = _ansiSqlProvider.Delete(owner, executionOptions, sqlExecutionStep,
+                                        countDeletedTables = BackingDatabaseProvider.Delete(owner, executionOptions, sqlExecutionStep,
                                             fieldCollectionSubTables, queryObjectSubTables).Item2;
 
                                         // Exactly one table row must go. Any other count throws
@@ -631,7 +631,7 @@ namespace Draritix.Data.Providers.DataCache
                 }
                 finally
                 {
-                    _rwLockDataContainerManager.ExitReadLock();
+                    cacheLock.ExitReadLock();
                 }
             }
             catch (Exception exception)

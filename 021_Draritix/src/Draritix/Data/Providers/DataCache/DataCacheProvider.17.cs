@@ -72,7 +72,7 @@ namespace Draritix.Data.Providers.DataCache
         if (maxIncomingMessageId != null)
         {
           var filterById = new FilterGroup(owner, executionOptions);
-          filterById.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "id", "decimal"), CompareOperator.LessOrEqual, maxIncomingMessageId.Value);
+          filterById.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "id", "decimal"), CompareOperator.LessThanOrEqual, maxIncomingMessageId.Value);
           queryObject.AddFilterGroup(filterById);
         }
 
@@ -179,7 +179,7 @@ namespace Draritix.Data.Providers.DataCache
             var metadata_forwarded_incoming_messages_can_be_deleted_before =
               startTime
                 .AddSeconds(-SecondsRetentionForwardedIncomingMessagesDefaulted)
-                .Floor(TimeSpan.FromDays(1));
+                .Truncate(TimeSpan.FromDays(1));
 
             DraritixTrace.WriteLine(owner, executionOptions, $"Delete handled incoming messages older than {metadata_forwarded_incoming_messages_can_be_deleted_before} (retention period is {SecondsRetentionForwardedIncomingMessagesDefaulted} seconds).", "itgendch944", LoggingLevel.Warning);
 

@@ -530,7 +530,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         // When both are enabled and flagged, the cached file wins over the
                         // database. If neither is available, there is no old data to merge and the
                         // call throws.
-                        if (EnableFetchVersionDataFromCacheIfPresent
+                        if (BetaUseFactsOnDisk
                             &&
                             currentlyActiveTablePartitionVersion.StoredInCacheFlag =='Y'
                            )
@@ -561,7 +561,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                             ResultSet : res.ToYieldedResultSet(owner, executionOptions, null, null)
                                 );
                         }
-                        else if (EnableFetchVersionDataFromDatabaseIfPresent
+                        else if (BetaUseFactsInDatabase
                             &&
                             currentlyActiveTablePartitionVersion.StoredInDatabaseFlag =='Y'
                            )
@@ -618,7 +618,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                 executionOptions,
                                 $"Retrieve current values from source for {primaryKeyValuesOnChangedAndStillExistingRows.Length:N0} recently updated rows of '{fullQualifiedName}' with deviating table name '{oldDataDeviatingSourceTableName}'.",
                                 "itgendch962",
-                                rowsRead: primaryKeyValuesOnChangedAndStillExistingRows.Length);
+                                quantity: primaryKeyValuesOnChangedAndStillExistingRows.Length);
                         }
                         else
                         {
@@ -627,7 +627,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                 executionOptions,
                                 $"Retrieve current values from source for {primaryKeyValuesOnChangedAndStillExistingRows.Length:N0} recently updated rows of '{fullQualifiedName}'.",
                                 "itgendch963",
-                                rowsRead: primaryKeyValuesOnChangedAndStillExistingRows.Length);
+                                quantity: primaryKeyValuesOnChangedAndStillExistingRows.Length);
 
                             oldDataDeviatingSourceTableName =
                                 fullQualifiedName;
@@ -661,7 +661,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                 owner,
                                 executionOptions,
                                 primaryKeyDbColumnDefinition,
-                                CompareOperator.LowerThan,
+                                CompareOperator.LessThan,
                                 primaryKeyValuesChanged.First());
                         }
 
@@ -869,7 +869,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                 executionOptions,
                                 $"Combine old and incremental data into the new result with {outputFields.Count:N0} fields.",
                                 "itgendch965",
-                                rowsRead: outputFields.Count);
+                                quantity: outputFields.Count);
 
                             // SingleOrDefault accepts at most one partition in the old data; a
                             // second partition throws InvalidOperationException instead of being

@@ -65,7 +65,7 @@ namespace Draritix.Data.Providers.DataCache
               }
               // The data model is marked for rebuilding before a new provider instance replaces
               // the old one.
-              EnsureDataModelToBeRebuilt(owner, executionOptions, sqlExecutionStep);
+              CleanupBackingDatabaseInstanceParametersAfterUnexpectedError(owner, executionOptions, sqlExecutionStep);
               // If InstantiateProvider throws, the provider stays null, so the outer catch skips
               // Close.
               BackingDatabaseProvider = null;  // If we do not set it to null, the Visual Studio provider gets flip-flapped between databases.
@@ -78,20 +78,20 @@ namespace Draritix.Data.Providers.DataCache
 
                   // Optional bulk-insert settings are passed only when the instantiated provider
                   // declares an attribute with that name.
-                  var providerAttributeNames = new HashSet<string>(BackingDatabaseProvider.ProviderAttributes.Select(x => x.Name));
+                  var providerAttributeNames = new HashSet<string>(BackingDatabaseProvider.ProviderAttributes.Select(x => x.Code));
 
-                  var backingDatabaseConnectionStringAttributes = new ConnectionStringAttributes();
+                  var backingDatabaseConnectionStringAttributes = new ConnectionStringAttributes(owner, executionOptions);
                   var providerName                              = "DataCache";
 
                   // AddOrReplace means a repeated attribute name keeps only the last value. Every
                   // attribute is tagged with "DataCache" as its provider name.
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "maximum-number-of-pooled-connections", GetBackingDatabaseMaximumNumberPooledConnections(owner, executionOptions), "itgendci348", providerName, null));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "maximum-number-of-pooled-connections", BackingMaximumNumberOfPooledConnections, "itgendci348", providerName, null));
 
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
-                                                                           ConnectionStringAttribute(owner, executionOptions, "preferred-number-of-pooled-connections", GetBackingDatabasePreferredNumberPooledConnections(owner, executionOptions), "itgendci347", providerName, null));
+                                                                           ConnectionStringAttribute(owner, executionOptions, "preferred-number-of-pooled-connections", BackingPreferredNumberOfPooledConnections, "itgendci347", providerName, null));
 
                   backingDatabaseConnectionStringAttributes.AddOrReplace(owner, executionOptions,
                                                                          new
@@ -154,7 +154,7 @@ namespace Draritix.Data.Providers.DataCache
                                                                          new
                                                                            ConnectionStringAttribute(owner, executionOptions, "forced-casing-identifiers", ForcedCasingIdentifiers, "itgendci335", providerName, null));
 
-                  DraritixTrace.WriteLine(owner, executionOptions, $"Open backing database with {GetBackingDatabasePreferredNumberPooledConnections(owner, executionOptions):N0} preferred pooled connections (maximum {GetBackingDatabaseMaximumNumberPooledConnections(owner, executionOptions):N0}), command timeout {BackingCommandTimeoutSec:N0} sec, minimum connection timeout {BackingMinimumConnectionTimeoutSec:N0} sec, bulk insert timeout {BackingBulkInsertTimeoutSec:N0} sec, bulk insert page size {BackingBulkInsertPageSizeRows:N0} rows, maximum sleep {BackingMaximumSleepRequestPooledConnectionMs:N0} ms acquire pooled connection and {BackingMaximumSleepRequestUnpooledConnectionMs:N0} for unpooled.", "itgendch829");
+                  DraritixTrace.WriteLine(owner, executionOptions, $"Open backing database with {BackingPreferredNumberOfPooledConnections:N0} preferred pooled connections (maximum {BackingMaximumNumberOfPooledConnections:N0}), command timeout {BackingCommandTimeoutSec:N0} sec, minimum connection timeout {BackingMinimumConnectionTimeoutSec:N0} sec, bulk insert timeout {BackingBulkInsertTimeoutSec:N0} sec, bulk insert page size {BackingBulkInsertPageSizeRows:N0} rows, maximum sleep {BackingMaximumSleepRequestPooledConnectionMs:N0} ms acquire pooled connection and {BackingMaximumSleepRequestUnpooledConnectionMs:N0} for unpooled.", "itgendch829");
 
                   DraritixTrace.WriteLine(owner, executionOptions, $"Backing database standard identifiers: {StandardizeIdentifiers}.", "itgendch830");
 
@@ -222,7 +222,7 @@ namespace Draritix.Data.Providers.DataCache
                   try
                   {
                     // The container receives the full connection string, not the anonymized one.
-                    var container = new SerializableDataContainer(owner, executionOptions, 1, BackingProvider, anonymizedBackingDatabaseConnectionString, false, true);
+                    var container = new SerializableDataContainer(owner, executionOptions, 1, BackingProvider, anonymizedBackingDatabaseConnectionString, false, true, null, null, Editability.ReadOnly, Editability.ReadOnly, null, null, null, null);
 
                     var containers = new List<DataContainer>
                                      {
@@ -236,29 +236,15 @@ namespace Draritix.Data.Providers.DataCache
                                                             "Backing Database",
                                                             "Backing Database",
                                                             null,
-                                                            Editability.ReadAndWrite,
-                                                            null,
-                                                            Editability.ReadAndWrite,
-                                                            null,
                                                             1,
                                                             AuthenticationMode.Impersonated,
                                                             AuthenticationMode.Impersonated,
                                                             false,
                                                             true,
                                                             containers,
-                                                            null,
-                                                            null,
-                                                            null,
-                                                            null,
-                                                            null,
-                                                            null,
-                                                            null,
-                                                            null,
-                                                            null,
-                                                            true,
-                                                            $"Backing database for {Manager.ActiveDatabase.Label} instantiated on {DateTime.UtcNow}.",
-                                                            null,
-                                                            Manager.ActiveDatabase.SourceFileNamePath);
+                                                            allowSqlTrace: true,
+                                                            comment: $"Backing database for {Manager.GetActiveDatabase(owner, executionOptions).Label} instantiated on {DateTime.UtcNow}.",
+                                                            sourceFileNamePath: Manager.GetActiveDatabase(owner, executionOptions).SourceFileNamePath);
 
                     // Currently needed to correctly release the connection, even in our bootstrapping situation.
 
@@ -269,11 +255,11 @@ namespace Draritix.Data.Providers.DataCache
                     // back, even when Open throws.
                     IConnectionDataProvider masterProvider = Manager.ActiveConnectionProvider;
 
-                    var connectionProvider = GetAnsiSqlConnectionProvider(owner, executionOptions, sqlExecutionStep);
+                    var connectionProvider = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
 
                     try
                     {
-                      connectionProvider.Open(owner, executionOptions, sqlExecutionStep, database, container, null, false, out var fakeBackingClosed);
+                      connectionProvider.Open(owner, executionOptions, sqlExecutionStep, database, container, null, null, false, out var fakeBackingClosed);
                     }
                     finally
                     {
@@ -297,8 +283,8 @@ namespace Draritix.Data.Providers.DataCache
 
                     DraritixTrace.WriteLine(owner, executionOptions, $"Check compliance of version number {versionNumber} of '{BackingProvider}'. Full version specification is '{connectionProvider.GetDatabaseVersion(owner, executionOptions)}'.", "itgendch835");
 
-                    var databaseVersionNumber1 = connectionProvider.DataBaseVersionNumber1;
-                    var databaseVersionNumber2 = connectionProvider.DataBaseVersionNumber2;
+                    var databaseVersionNumber1 = connectionProvider.GetDataBaseVersionNumber1(owner, executionOptions);
+                    var databaseVersionNumber2 = connectionProvider.GetDataBaseVersionNumber2(owner, executionOptions);
                     var databaseServiceTier    = connectionProvider.DatabaseServiceTier;
                     var databasePricingTier    = connectionProvider.DatabasePricingTier;
 
@@ -542,7 +528,7 @@ namespace Draritix.Data.Providers.DataCache
                 // The user and machine are read on every call. They fill the session record and
                 // identify sessions started from this machine by this user.
                 var backingDatabaseUserAtMachine = DeviceInfoUtility.GetUserLogonCodeWithDomainWhenAccessible(owner, executionOptions);
-                var backingDatabaseMachineName   = GetComputerNameWithDnsAndDomain(owner, executionOptions, sqlExecutionStep);
+                var backingDatabaseMachineName   = DeviceInfoUtility.GetMachineNameFullWhenAccessible(owner, executionOptions);
                 var sessionId                    = Manager.SessionId;
 
                 if (bypassInitialChecksToPreventRecursion == false)
@@ -551,7 +537,7 @@ namespace Draritix.Data.Providers.DataCache
 
                   var now                 = DateTime.UtcNow;
                   var assemblyLocation    = AssemblyInfo.GetTopLevelAssemblyLocation(owner, executionOptions);
-                  var applicationArguments= Environment.CommandLine;
+                  var applicationArguments= System.Environment.CommandLine;
                   var directory           = Directory.GetCurrentDirectory();
                   var draretro                = DraretroUtility.Draretro;
                   var iuid                = IuidUtility.GetIuid(owner, executionOptions, sqlExecutionStep, Manager, draretro);
@@ -562,7 +548,7 @@ namespace Draritix.Data.Providers.DataCache
                                            {
                                              processOwner                 = backingDatabaseUserAtMachine,
                                              machineName                  = backingDatabaseMachineName,
-                                             processId                    = DataUtility.ConvertToString(owner, executionOptions, BaseSystemHelper.CurrentProcessId),
+                                             processId                    = DataUtility.ConvertToString(owner, executionOptions, BaseSystemHelper.GetCurrentProcessId(owner, executionOptions)),
                                              applicationName              = Application.GetApplicationNameWithVersion(owner, executionOptions),
                                              dateStart                    = now,
                                              processFilename              = assemblyLocation,
@@ -574,10 +560,10 @@ namespace Draritix.Data.Providers.DataCache
                                              ipAddressExternal            = BaseSystemHelper.GetIpV6AddressUserExternal(owner, executionOptions, Manager, draretro, iuid),
                                              draretro                         = draretro,
                                              iuid                         = iuid,
-                                             poolIdentity                 = Manager.PoolIdentity,
-                                             computerManufacturer         = BaseSystemHelper.ComputerSystemManufacturer,
-                                             computerModel                = BaseSystemHelper.ComputerSystemModel,
-                                             physicalMemoryInBytes        = (long?)BaseSystemHelper.PhysicalMemoryInBytes,
+                                             poolIdentity                 = Manager.GetPoolIdentity(owner, executionOptions),
+                                             computerManufacturer         = BaseSystemHelper.GetComputerSystemManufacturer(owner, executionOptions),
+                                             computerModel                = BaseSystemHelper.GetComputerSystemModel(owner, executionOptions),
+                                             physicalMemoryInBytes        = (long?)BaseSystemHelper.GetPhysicalMemoryInBytes(owner, executionOptions),
                                              physicalMemoryLoad           = BaseSystemHelper.PhysicalMemoryLoad,
                                            };
 
@@ -620,7 +606,7 @@ namespace Draritix.Data.Providers.DataCache
                     // Sessions started before this moment are hard closed whatever their process
                     // state. With an invalidation value of 12, a session started 13 hours ago is
                     // closed, and one started 11 hours ago is checked further.
-                    var cutOffAt = DateTime.UtcNow.AddHours(-1 * GetDataCacheSessionInvalidationHour());
+                    var cutOffAt = DateTime.UtcNow.AddHours(-1 * SessionTerminatedThresholdHours);
 
                     foreach (var kvp in ends)
                     {
@@ -663,7 +649,7 @@ namespace Draritix.Data.Providers.DataCache
                             // A row from this very process id is not marked active, so it is hard
                             // closed below along with exited processes. A row carrying our own
                             // session id has already thrown above.
-                            if (processId == BaseSystemHelper.CurrentProcessId)
+                            if (processId == BaseSystemHelper.GetCurrentProcessId(owner, executionOptions))
                             {
                               // That's us.
                             }
@@ -742,7 +728,7 @@ namespace Draritix.Data.Providers.DataCache
 
                         // Hard close means setting date_end to now on the row whose code equals
                         // the session id, compared case-sensitively.
-                        var selectColumns = GetRepositoryFields(owner, executionOptions, sqlExecutionStep, RepositoryName);
+                        var selectColumns = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, RepositoryName);
 
                         var codeColumn    = selectColumns.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "code", "string"));
                         var dateEndColumn = selectColumns.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_end", "datetime"));
@@ -784,7 +770,7 @@ namespace Draritix.Data.Providers.DataCache
                                                       kvp.processOwner,
                                                       $"{kvp.dateStart}");
 
-                        WriteLog(owner, executionOptions, sqlExecutionStep, logEntry, false);
+                        RegisterEventLog(owner, executionOptions, sqlExecutionStep, logEntry, false);
                       }
                     }
 
@@ -808,7 +794,7 @@ namespace Draritix.Data.Providers.DataCache
                                                     Translations.
                                                       GetTranslationOfKey(owner, executionOptions,
                                                                           "fenladex_sql_dch786_hint_par1").
-                                                      FormatSafe(GetDataCacheSessionInvalidationHour()),
+                                                      FormatSafe(SessionTerminatedThresholdHours),
                                                     null,
                                                     idsLongRunning);
                       }
@@ -822,7 +808,7 @@ namespace Draritix.Data.Providers.DataCache
                                                   Translations.
                                                     GetTranslationOfKey(owner, executionOptions,
                                                                         "fenladex_sql_dch787_hint_par1").
-                                                    FormatSafe(GetDataCacheSessionInvalidationHour()),
+                                                    FormatSafe(SessionTerminatedThresholdHours),
                                                   null,
                                                   idsLongRunning);
                     }
@@ -837,7 +823,7 @@ namespace Draritix.Data.Providers.DataCache
 
                   masterAccessRepository.PreSave(owner, executionOptions);
 
-                  var selectColumns = GetRepositoryFields(owner, executionOptions, sqlExecutionStep, RepositoryName);
+                  var selectColumns = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, RepositoryName);
 
                   var codeColumn                  = selectColumns.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "code", "string"));
                   var dateLastHeartBeatColumn     = selectColumns.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_last_heart_beat", "datetime"));
@@ -944,7 +930,7 @@ namespace Draritix.Data.Providers.DataCache
                 // Mark the data model for rebuilding and close the provider on a best-effort
                 // basis. An exception from Close is only traced, so it cannot replace the original
                 // failure.
-                EnsureDataModelToBeRebuilt(owner, executionOptions, sqlExecutionStep);
+                CleanupBackingDatabaseInstanceParametersAfterUnexpectedError(owner, executionOptions, sqlExecutionStep);
 
                 if (BackingDatabaseProvider != null)
                 {

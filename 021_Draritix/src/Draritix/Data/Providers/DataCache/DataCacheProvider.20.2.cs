@@ -146,7 +146,7 @@ namespace Draritix.Data.Providers.DataCache
                         executionOptions,
                         tableName0,
                         tablePartitioningNowBucketsFields,
-                        GetFieldNamesCaseSensitive());
+                        CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
                 var psfPositionLvPtnViewName =
                     tablePartitioningNowBucketsFields
@@ -239,7 +239,7 @@ namespace Draritix.Data.Providers.DataCache
                         executionOptions,
                         tableName1,
                         tableSpecificationsFields,
-                        GetFieldNamesCaseSensitive());
+                        CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
                 var psfPositionLvOverallViewName =
                     tableSpecificationsFields
@@ -421,7 +421,7 @@ namespace Draritix.Data.Providers.DataCache
                 "itgendci026");
 
             var backingDataProvider =
-                getBacking(
+                LookupBackingDatabaseProvider(
                     owner,
                     executionOptions,
                     sqlExecutionStep);
@@ -589,7 +589,7 @@ namespace Draritix.Data.Providers.DataCache
 
                 // Progress is counted before the status check, so a statement that returns an
                 // unsuccessful status still advances the counter.
-                ProgressStepActionDone(
+                IncreaseStatistic(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -821,7 +821,7 @@ namespace Draritix.Data.Providers.DataCache
                 SqlExecutionStep sqlExecutionStep)
         {
             var backingDataProvider =
-                getBacking(
+                LookupBackingDatabaseProvider(
                     owner,
                     executionOptions,
                     sqlExecutionStep);
@@ -869,11 +869,11 @@ namespace Draritix.Data.Providers.DataCache
                         booleanFalse: "0",
                         booleanTrue: "1",
                         dropViewPrefix:
-                            backingDataProvider.DataBaseVersionNumber1 >= 13
+                            backingDataProvider.GetDataBaseVersionNumber1(owner, executionOptions) >= 13
                                 ? "drop view if exists"
                                 : "drop view",
                         dropIndexPrefix:
-                            backingDataProvider.DataBaseVersionNumber1 >= 13
+                            backingDataProvider.GetDataBaseVersionNumber1(owner, executionOptions) >= 13
                                 ? "drop index if exists"
                                 : "drop index",
                         special1: "cast(cast(tpnb.date_becomes_obsolete as datetime) + (cast(tpnb.date_becomes_obsolete as datetime) - cast(tpnb.date_last_got_ready as datetime)) as datetime2)",
@@ -950,7 +950,7 @@ namespace Draritix.Data.Providers.DataCache
                 "itgendci029");
 
             var repoDataSettingsObjectDefinition =
-                GetRepositoryDataSettingsObjectDefinition(
+                DC8E03CF_GetDcSettingsTableSpecification(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -961,7 +961,7 @@ namespace Draritix.Data.Providers.DataCache
                         true);
 
             EntityFieldCollection entityFieldCollection =
-                GetEntityFieldCollection(
+                CreateEntityFieldCollection(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -970,7 +970,7 @@ namespace Draritix.Data.Providers.DataCache
                         owner,
                         executionOptions,
                         sqlExecutionStep),
-                    GetFieldNamesCaseSensitive());
+                    CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
             var queryObject = new QueryObject();
 
@@ -983,11 +983,11 @@ namespace Draritix.Data.Providers.DataCache
                         entityFieldCollection,
                         queryObject,
                         null,
-                        true);
+                        true, false, 0, false);
 
             // Progress is counted before the row count is checked, so it also advances when the
             // method throws.
-            ProgressStepActionDone(
+            IncreaseStatistic(
                 owner,
                 executionOptions,
                 sqlExecutionStep,

@@ -82,7 +82,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
   )
   {
     // Despite its name, this value is in seconds and is at least 1.
-    int minuteRefreshInterval = Math.Max(EventLogAncientCheckRefreshIntervalMinutes * 60, 1);
+    int minuteRefreshInterval = Math.Max(PurgeIntervalEventLogEntriesMinutes * 60, 1);
 
     DateTime now = DateTime.UtcNow;
 
@@ -101,9 +101,9 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             // does not block the thread that already holds it.
             _ancientCheckingDataCacheEvents = true;
 
-            AnsiSqlProviderBase ansiBackingDatabaseProvider = GetBackingDataBaseProvider(owner, executionOptions, sqlExecutionStep);
+            AnsiSqlProviderBase ansiBackingDatabaseProvider = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Remove event log entries registered more than {EventLogMaxDays:N0} days ago.", "itgendci034");
+            DraritixTrace.WriteLine(owner, executionOptions, $"Remove event log entries registered more than {RetentionEventLogEntriesDays:N0} days ago.", "itgendci034");
 
             DateTime deleteStartUtc = DateTime.UtcNow;
 
@@ -112,16 +112,16 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             deleteEntities.Add(owner, executionOptions, colDateStarted);
 
             // The cutoff is rounded down to a whole day and is at least one day back. For example,
-            // with EventLogMaxDays at 30, a purge at 15:00 keeps everything from midnight 30 days
+            // with RetentionEventLogEntriesDays at 30, a purge at 15:00 keeps everything from midnight 30 days
             // earlier onward.
             DateTime outdatedDateTime = deleteStartUtc
-              .AddDays(-1 * Math.Max(EventLogMaxDays, 1))
-              .Floor(TimeSpan.FromDays(1));
+              .AddDays(-1 * Math.Max(RetentionEventLogEntriesDays, 1))
+              .Truncate(TimeSpan.FromDays(1));
 
             var qo = new QueryObject();
             qo.AddFilter(owner, executionOptions, colDateStarted, CompareOperator.LessThan, outdatedDateTime);
             // Each purge deletes at most one batch, and a batch is never smaller than 100 rows.
-            qo.NumberOfRows = Math.Max(EventLogPurgeBatchSize, 100);
+            qo.NumberOfRows = Math.Max(EventLogEntriesDeletePageSizeRows, 100);
 
             ActionResultStatus actionResultStatus;
             long numberDeleted;
@@ -149,7 +149,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               throw;
             }
 
-            RegisterEventLogEvent(
+            IncreaseStatistic(
               owner,
               executionOptions,
               sqlExecutionStep,
@@ -235,10 +235,10 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     // Persistence is skipped unless it is forced, the queue is full, nothing has been persisted
     // yet, or the interval has passed.
     if (!force
-        && _eventLogEvents.Count < MaximumPersistenceQueueSize
+        && _eventLogEvents.Count < EventLogMemoryCacheSize
         && _lastEventLogPersistedUtc != null
         && (DateTime.UtcNow - (DateTime)_lastEventLogPersistedUtc).TotalSeconds <=
-        MaximumEventLogPersistenceIntervalSeconds)
+        EventLogMemoryCacheFlushIntervalSec)
     {
       return;
     }

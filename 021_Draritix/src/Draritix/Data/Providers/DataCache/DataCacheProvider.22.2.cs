@@ -240,7 +240,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     owner,
                     executionOptions,
                     columnOrdinal0092++,
-                    DateCreatedColumnName(),
+                    GetDateCreatedColumnName(owner, executionOptions),
                     "datetime",
                     null,
                     nullable: false
@@ -249,7 +249,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     owner,
                     executionOptions,
                     columnOrdinal0092++,
-                    CreatedByColumnName(),
+                    GetCreatedByColumnName(owner, executionOptions),
                     "string",
                     null,
                     nullable: false
@@ -258,7 +258,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     owner,
                     executionOptions,
                     columnOrdinal0092++,
-                    CreatedAtColumnName(),
+                    GetCreatedAtColumnName(owner, executionOptions),
                     "string",
                     null,
                     nullable: false
@@ -267,7 +267,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     owner,
                     executionOptions,
                     columnOrdinal0092++,
-                    SessionCreatedColumnName(),
+                    GetSessionCreatedColumnName(owner, executionOptions),
                     "string",
                     null,
                     nullable: false
@@ -276,7 +276,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     owner,
                     executionOptions,
                     columnOrdinal0092++,
-                    SessionNumberCreatedColumnName(),
+                    GetTransactionCreatedColumnName(owner, executionOptions),
                     "string",
                     null,
                     nullable: false
@@ -285,7 +285,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     owner,
                     executionOptions,
                     columnOrdinal0092++,
-                    DateModifiedColumnName(),
+                    GetDateModifiedColumnName(owner, executionOptions),
                     "datetime",
                     null,
                     nullable: false
@@ -294,7 +294,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     owner,
                     executionOptions,
                     columnOrdinal0092++,
-                    ModifiedByColumnName(),
+                    GetModifiedByColumnName(owner, executionOptions),
                     "string",
                     null,
                     nullable: false
@@ -303,7 +303,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     owner,
                     executionOptions,
                     columnOrdinal0092++,
-                    ModifiedAtColumnName(),
+                    GetModifiedAtColumnName(owner, executionOptions),
                     "string",
                     null,
                     nullable: false
@@ -312,7 +312,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     owner,
                     executionOptions,
                     columnOrdinal0092++,
-                    SessionModifiedColumnName(),
+                    GetSessionModifiedColumnName(owner, executionOptions),
                     "string",
                     null,
                     nullable: false
@@ -321,7 +321,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     owner,
                     executionOptions,
                     columnOrdinal0092++,
-                    SessionNumberModifiedColumnName(),
+                    GetTransactionModifiedColumnName(owner, executionOptions),
                     "string",
                     null,
                     nullable: false
@@ -346,7 +346,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    EventLogTableName(),
+                    GetEventLogTableName(),
                     eventFlowDatabaseColumnDefinition,
                     null
                 );
@@ -678,7 +678,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     null,
                     true,
                     "insert",
-                    EventLogTableName()
+                    GetEventLogTableName()
                 );
 
                 resultSet0092.Data.Add(
@@ -696,7 +696,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 resultSet0092,
                 backingDatabaseProvider,
                 null,
-                EventLogTableName(),
+                GetEventLogTableName(),
                 "repository"
             );
 
@@ -890,7 +890,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     parameters8391.Add(
                         owner,
                         executionOptions,
-                        DateCreatedColumnName(),
+                        GetDateCreatedColumnName(owner, executionOptions),
                         "datetime",
                         dateStartedUtcDateTime
                     );
@@ -898,7 +898,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     parameters8391.Add(
                         owner,
                         executionOptions,
-                        CreatedByColumnName(),
+                        GetCreatedByColumnName(owner, executionOptions),
                         "string",
                         result0092.Truncate(
                             60
@@ -908,7 +908,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     parameters8391.Add(
                         owner,
                         executionOptions,
-                        CreatedAtColumnName(),
+                        GetCreatedAtColumnName(owner, executionOptions),
                         "string",
                         errorMessage0092.Truncate(
                             60
@@ -918,7 +918,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     parameters8391.Add(
                         owner,
                         executionOptions,
-                        SessionCreatedColumnName(),
+                        GetSessionCreatedColumnName(owner, executionOptions),
                         "string",
                         createdSessionNumber.Truncate(
                             240
@@ -928,7 +928,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     parameters8391.Add(
                         owner,
                         executionOptions,
-                        SessionNumberCreatedColumnName(),
+                        GetTransactionCreatedColumnName(owner, executionOptions),
                         "string",
                         sessionNumberText
                     );
@@ -936,7 +936,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     parameters8391.Add(
                         owner,
                         executionOptions,
-                        DateModifiedColumnName(),
+                        GetDateModifiedColumnName(owner, executionOptions),
                         "datetime",
                         dateStartedUtcDateTime
                     );
@@ -944,7 +944,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     parameters8391.Add(
                         owner,
                         executionOptions,
-                        ModifiedByColumnName(),
+                        GetModifiedByColumnName(owner, executionOptions),
                         "string",
                         result0092.Truncate(
                             60
@@ -954,7 +954,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     parameters8391.Add(
                         owner,
                         executionOptions,
-                        ModifiedAtColumnName(),
+                        GetModifiedAtColumnName(owner, executionOptions),
                         "string",
                         errorMessage0092.Truncate(
                             60
@@ -964,7 +964,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     parameters8391.Add(
                         owner,
                         executionOptions,
-                        SessionModifiedColumnName(),
+                        GetSessionModifiedColumnName(owner, executionOptions),
                         "string",
                         createdSessionNumber.Truncate(
                             240
@@ -974,7 +974,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     parameters8391.Add(
                         owner,
                         executionOptions,
-                        SessionNumberModifiedColumnName(),
+                        GetTransactionModifiedColumnName(owner, executionOptions),
                         "string",
                         sessionNumberText
                     );
@@ -1055,11 +1055,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             // Only the four columns needed here are defined. code serves only as the filter, and
             // the other three are the updated values.
             EntityFieldCollection sessionEntityFields =
-                NewEntityFieldCollection(
+                CreateEntityFieldCollection(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    SessionTableName()
+                    RepositoryName
                 );
 
             DatabaseColumn codeColumn =

@@ -41,7 +41,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
 
-        var containers = GetTargetDataContainers(owner, executionOptions, sqlExecutionStep, sourceDataContainerId);
+        var containers = DataContainersFiltered(owner, executionOptions, sqlExecutionStep, sourceDataContainerId);
 
         // Zero matches and duplicate matches both throw, so the assignment below only ever touches
         // a container whose ID matched exactly one entry.
@@ -65,10 +65,10 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if (persistent)
         {
-            var backingDbDefinition = CreateDataContainersEntity(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
+            var backingDbDefinition = DC273399_GetDcDataContainersTableSpecification(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
 
             var databaseColumnDefinitionsMetadata = backingDbDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
-            var fieldCollection = CreateMetadataFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, databaseColumnDefinitionsMetadata, this.GetActiveBackingDatabaseLimitation(owner, executionOptions));
+            var fieldCollection = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, databaseColumnDefinitionsMetadata, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
             var queryObject = new QueryObject();
 
@@ -161,7 +161,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     {
         EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
 
-        var found = GetMaintainedTable(owner
+        var found = MaintainTable(owner
                                      , executionOptions
                                      , sqlExecutionStep
                                      , sourceDataContainerId
@@ -178,10 +178,10 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if (persistent)
         {
-            var backingDbDefinition = CreateTablesEntity(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
+            var backingDbDefinition = DC791555_GetDcTablesTableSpecification(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
 
             var databaseColumnDefinitionsMetadata = backingDbDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
-            var fieldCollection = CreateMetadataFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, databaseColumnDefinitionsMetadata, this.GetActiveBackingDatabaseLimitation(owner, executionOptions));
+            var fieldCollection = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, databaseColumnDefinitionsMetadata, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
             var queryObject = new QueryObject();
 
@@ -266,7 +266,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     {
         EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
 
-        var found = GetMaintainedTable(owner
+        var found = MaintainTable(owner
                                      , executionOptions
                                      , sqlExecutionStep
                                      , sourceDataContainerId
@@ -283,10 +283,10 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if (persistent)
         {
-            var backingDbDefinition = CreateTablesEntity(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
+            var backingDbDefinition = DC791555_GetDcTablesTableSpecification(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
 
             var databaseColumnDefinitionsMetadata = backingDbDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
-            var fieldCollection = CreateMetadataFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, databaseColumnDefinitionsMetadata, this.GetActiveBackingDatabaseLimitation(owner, executionOptions));
+            var fieldCollection = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, databaseColumnDefinitionsMetadata, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
             var queryObject = new QueryObject();
 
@@ -383,7 +383,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
 
-        var found = GetMaintainedTable(owner
+        var found = MaintainTable(owner
                                      , executionOptions
                                      , sqlExecutionStep
                                      , sourceDataContainerId
@@ -400,10 +400,10 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if (persistent)
         {
-            var backingDbDefinition = CreateTablesEntity(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
+            var backingDbDefinition = DC791555_GetDcTablesTableSpecification(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
 
             var databaseColumnDefinitionsMetadata = backingDbDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
-            var fieldCollection = CreateMetadataFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, databaseColumnDefinitionsMetadata, this.GetActiveBackingDatabaseLimitation(owner, executionOptions));
+            var fieldCollection = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, databaseColumnDefinitionsMetadata, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
             var queryObject = new QueryObject();
 
@@ -498,7 +498,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
 
-        var found = GetMaintainedTable(owner
+        var found = MaintainTable(owner
                                      , executionOptions
                                      , sqlExecutionStep
                                      , sourceDataContainerId
@@ -515,10 +515,10 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if (persistent)
         {
-            var backingDbDefinition = CreateTablesEntity(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
+            var backingDbDefinition = DC791555_GetDcTablesTableSpecification(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
 
             var databaseColumnDefinitionsMetadata = backingDbDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
-            var fieldCollection = CreateMetadataFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, databaseColumnDefinitionsMetadata, this.GetActiveBackingDatabaseLimitation(owner, executionOptions));
+            var fieldCollection = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, databaseColumnDefinitionsMetadata, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
             var queryObject = new QueryObject();
 
@@ -613,7 +613,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
 
-        var found = GetMaintainedTable(owner
+        var found = MaintainTable(owner
                                      , executionOptions
                                      , sqlExecutionStep
                                      , sourceDataContainerId
@@ -630,10 +630,10 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if (persistent)
         {
-            var backingDbDefinition = CreateTablesEntity(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
+            var backingDbDefinition = DC791555_GetDcTablesTableSpecification(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
 
             var databaseColumnDefinitionsMetadata = backingDbDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
-            var fieldCollection = CreateMetadataFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, databaseColumnDefinitionsMetadata, this.GetActiveBackingDatabaseLimitation(owner, executionOptions));
+            var fieldCollection = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, databaseColumnDefinitionsMetadata, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
             var queryObject = new QueryObject();
 
@@ -731,8 +731,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if (persistent)
         {
-            var backingDbDefinition = CreateSettingsEntity(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
-            var fieldCollection = CreateMetadataFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, backingDbDefinition.GetFields(owner, executionOptions, sqlExecutionStep), this.GetActiveBackingDatabaseLimitation(owner, executionOptions));
+            var backingDbDefinition = DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
+            var fieldCollection = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, backingDbDefinition.GetFields(owner, executionOptions, sqlExecutionStep), CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
             // The query object gets no filter, so this update targets every row of the settings
             // table. The row-count check below passes only when that table holds exactly one row;
@@ -836,8 +836,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         if (persistent)
         {
-            var backingDbDefinition = CreateSettingsEntity(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
-            var fieldCollection = CreateMetadataFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, backingDbDefinition.GetFields(owner, executionOptions, sqlExecutionStep), this.GetActiveBackingDatabaseLimitation(owner, executionOptions));
+            var backingDbDefinition = DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, ansiSqlProvider).GetObjectDefinition(owner, executionOptions, true);
+            var fieldCollection = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, backingDbDefinition.TableName, backingDbDefinition.GetFields(owner, executionOptions, sqlExecutionStep), CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
             // No filter is added, so the update targets every settings row. The single-row check
             // below passes only if the settings table holds exactly one row.

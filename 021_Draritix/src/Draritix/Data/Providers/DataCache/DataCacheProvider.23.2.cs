@@ -34,7 +34,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         DraritixTrace.WriteLine(owner, executionOptions, $"Batch #{batchNumber}: Register {messages.Count:N0} messages.", "itgendci049");
 
         // The same provider serves the virtual columns, both audits and both inserts.
-        AnsiSqlProviderBase databaseProvider = GetAnsiSqlProvider(owner, executionOptions, sqlExecutionStep);
+        AnsiSqlProviderBase databaseProvider = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
 
         #region Load the webhook explosion dictionary
 
@@ -136,7 +136,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Turns the name-keyed values into position-keyed values so each row can set them by
         // index.
-        var precomputedWebhookExplosionsDictionary = pars.NameValues.ToDictionarySafe(owner, executionOptions,
+        var precomputedWebhookExplosionsDictionary = pars.GetNameValues(owner, executionOptions).ToDictionarySafe(owner, executionOptions,
             kvp => efcs.GetPositionByColumnNameSafe(owner, executionOptions, kvp.Key),
             kvp => kvp.Value);
 
@@ -395,7 +395,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             // it in step when a column is added to or removed from the list above.
                             int colCnt = precomputedWebhookExplosionsDictionary.Count + 18 + 12;
 
-                            ISparseArray sa = new SparseArray(owner, executionOptions, colCnt, cnt);
+                            ISparseArray sa = SparseArray.CreateWithPooling(owner, executionOptions, colCnt, cnt, null);
 
                             // Precomputed virtual values are written first, so if one of them
                             // shares a position with an explicitly set column, the message value
@@ -684,7 +684,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             FillWebhookExplosionVirtualColumns(owner, executionOptions, sqlExecutionStep, databaseProvider, parsMyData, false);
 
-            var precomputedMyExplosionsDictionary = parsMyData.NameValues.ToDictionarySafe(owner, executionOptions,
+            var precomputedMyExplosionsDictionary = parsMyData.GetNameValues(owner, executionOptions).ToDictionarySafe(owner, executionOptions,
                 kvp => efcMyDatad.GetPositionByColumnNameSafe(owner, executionOptions, kvp.Key),
                 kvp => kvp.Value);
 
@@ -697,7 +697,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 // with 4 precomputed values it is 32.
                 int colMyCnt = precomputedMyExplosionsDictionary.Count + 28;
 
-                ISparseArray sa = new SparseArray(owner, executionOptions, colMyCnt, cntMyData);
+                ISparseArray sa = SparseArray.CreateWithPooling(owner, executionOptions, colMyCnt, cntMyData, null);
 
                 foreach (var kvp in precomputedMyExplosionsDictionary)
                 {

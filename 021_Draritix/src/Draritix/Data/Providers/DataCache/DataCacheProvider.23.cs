@@ -46,19 +46,19 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
             // Persist the change.
             ObjectDefinition metaDataObjectDefinition =
-                SupportMetaDataModelDataCacheDataCache(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
+                DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
                    .GetObjectDefinition(owner, executionOptions, true);
             // The field list is built from the settings table's own definition together with the
             // provider's current time.
             EntityFieldCollection updateFields =
-                GetUpdatedFields(
+                CreateEntityFieldCollection(
                       owner
                     , executionOptions
                     , sqlExecutionStep
                     , metaDataObjectDefinition.TableName
                     , metaDataObjectDefinition
                         .GetFields(owner, executionOptions, sqlExecutionStep)
-                    , GetNow(owner, executionOptions)
+                    , CC_METADATA_PRIMARY_KEY_FIELD_NAME
                 );
 
             // No criteria are added to this query. The update counts on the settings table holding
@@ -191,17 +191,17 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
             // Persist the change.
             ObjectDefinition metaDataObjectDefinition =
-                SupportMetaDataModelDataCacheDataCache(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
+                DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
                    .GetObjectDefinition(owner, executionOptions, true);
             EntityFieldCollection updateFields =
-                GetUpdatedFields(
+                CreateEntityFieldCollection(
                       owner
                     , executionOptions
                     , sqlExecutionStep
                     , metaDataObjectDefinition.TableName
                     , metaDataObjectDefinition
                         .GetFields(owner, executionOptions, sqlExecutionStep)
-                    , GetNow(owner, executionOptions)
+                    , CC_METADATA_PRIMARY_KEY_FIELD_NAME
                 );
 
             QueryObject updateQuery = new QueryObject();
@@ -322,17 +322,17 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
             // Persist the change.
             ObjectDefinition metaDataObjectDefinition =
-                SupportMetaDataModelDataCacheDataCache(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
+                DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
                    .GetObjectDefinition(owner, executionOptions, true);
             EntityFieldCollection updateFields =
-                GetUpdatedFields(
+                CreateEntityFieldCollection(
                       owner
                     , executionOptions
                     , sqlExecutionStep
                     , metaDataObjectDefinition.TableName
                     , metaDataObjectDefinition
                         .GetFields(owner, executionOptions, sqlExecutionStep)
-                    , GetNow(owner, executionOptions)
+                    , CC_METADATA_PRIMARY_KEY_FIELD_NAME
                 );
 
             QueryObject updateQuery = new QueryObject();
@@ -458,17 +458,17 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
             // Persist the change.
             ObjectDefinition metaDataObjectDefinition =
-                SupportMetaDataModelDataCacheDataCache(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
+                DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
                    .GetObjectDefinition(owner, executionOptions, true);
             EntityFieldCollection updateFields =
-                GetUpdatedFields(
+                CreateEntityFieldCollection(
                       owner
                     , executionOptions
                     , sqlExecutionStep
                     , metaDataObjectDefinition.TableName
                     , metaDataObjectDefinition
                         .GetFields(owner, executionOptions, sqlExecutionStep)
-                    , GetNow(owner, executionOptions)
+                    , CC_METADATA_PRIMARY_KEY_FIELD_NAME
                 );
 
             QueryObject updateQuery = new QueryObject();
@@ -588,17 +588,17 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
             // Persist the change.
             ObjectDefinition metaDataObjectDefinition =
-                SupportMetaDataModelDataCacheDataCache(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
+                DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
                    .GetObjectDefinition(owner, executionOptions, true);
             EntityFieldCollection updateFields =
-                GetUpdatedFields(
+                CreateEntityFieldCollection(
                       owner
                     , executionOptions
                     , sqlExecutionStep
                     , metaDataObjectDefinition.TableName
                     , metaDataObjectDefinition
                         .GetFields(owner, executionOptions, sqlExecutionStep)
-                    , GetNow(owner, executionOptions)
+                    , CC_METADATA_PRIMARY_KEY_FIELD_NAME
                 );
 
             QueryObject updateQuery = new QueryObject();
@@ -718,17 +718,17 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
             // Persist the change.
             ObjectDefinition metaDataObjectDefinition =
-                SupportMetaDataModelDataCacheDataCache(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
+                DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
                    .GetObjectDefinition(owner, executionOptions, true);
             EntityFieldCollection updateFields =
-                GetUpdatedFields(
+                CreateEntityFieldCollection(
                       owner
                     , executionOptions
                     , sqlExecutionStep
                     , metaDataObjectDefinition.TableName
                     , metaDataObjectDefinition
                         .GetFields(owner, executionOptions, sqlExecutionStep)
-                    , GetNow(owner, executionOptions)
+                    , CC_METADATA_PRIMARY_KEY_FIELD_NAME
                 );
 
             QueryObject updateQuery = new QueryObject();
@@ -848,17 +848,17 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
             // Persist the change.
             ObjectDefinition metaDataObjectDefinition =
-                SupportMetaDataModelDataCacheDataCache(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
+                DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
                    .GetObjectDefinition(owner, executionOptions, true);
             EntityFieldCollection updateFields =
-                GetUpdatedFields(
+                CreateEntityFieldCollection(
                       owner
                     , executionOptions
                     , sqlExecutionStep
                     , metaDataObjectDefinition.TableName
                     , metaDataObjectDefinition
                         .GetFields(owner, executionOptions, sqlExecutionStep)
-                    , GetNow(owner, executionOptions)
+                    , CC_METADATA_PRIMARY_KEY_FIELD_NAME
                 );
 
             QueryObject updateQuery = new QueryObject();
@@ -997,14 +997,14 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 SupportMetaDataModelDataCacheVersions(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
                    .GetObjectDefinition(owner, executionOptions, true);
             EntityFieldCollection updateFields =
-                GetUpdatedFields(
+                CreateEntityFieldCollection(
                       owner
                     , executionOptions
                     , sqlExecutionStep
                     , metaDataObjectDefinition.TableName
                     , metaDataObjectDefinition
                         .GetFields(owner, executionOptions, sqlExecutionStep)
-                    , GetNow(owner, executionOptions)
+                    , CC_METADATA_PRIMARY_KEY_FIELD_NAME
                 );
 
             QueryObject updateQuery = new QueryObject();
@@ -1141,19 +1141,19 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
             // Persist the change.
             ObjectDefinition metaDataObjectDefinition =
-                SupportMetaDataModelDataCacheDataCache(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
+                DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
                    .GetObjectDefinition(owner, executionOptions, true);
             // The field list is built from the settings table's own definition together with the
             // provider's current time.
             EntityFieldCollection updateFields =
-                GetUpdatedFields(
+                CreateEntityFieldCollection(
                       owner
                     , executionOptions
                     , sqlExecutionStep
                     , metaDataObjectDefinition.TableName
                     , metaDataObjectDefinition
                         .GetFields(owner, executionOptions, sqlExecutionStep)
-                    , GetNow(owner, executionOptions)
+                    , CC_METADATA_PRIMARY_KEY_FIELD_NAME
                 );
 
             QueryObject updateQuery = new QueryObject();

@@ -205,20 +205,20 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "The backing database provider '" + provider.Name + "' is not supported.");
     }
 
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedAtColumnName(), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was created (UTC).", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that created the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedAtColumnName(globalState, executionOptions), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was created (UTC).", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedByColumnName(globalState, executionOptions), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that created the record.", null);
     EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that created the record.", null);
     // As in the replication columns, session and transaction references default to the SQL string
     // literal '-'.
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetSessionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that created the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetTransactionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that created the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedAtColumnName(), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was last modified (UTC).", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that last modified the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetSessionCreatedColumnName(globalState, executionOptions), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that created the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetTransactionCreatedColumnName(globalState, executionOptions), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that created the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetModifiedAtColumnName(globalState, executionOptions), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was last modified (UTC).", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetModifiedByColumnName(globalState, executionOptions), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that last modified the record.", null);
     EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that last modified the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetSessionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that last modified the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetTransactionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that last modified the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetOrigSystemGroupColumnName(), "string", 240, null, null, true, null, null, context, null, "Non-unique reference to an original system from which this record was copied.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetOrigSystemReferenceColumnName(), "string", 240, null, null, true, null, null, context, null, "Unique reference to an original system from which this record was copied.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetSessionModifiedColumnName(globalState, executionOptions), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that last modified the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetTransactionModifiedColumnName(globalState, executionOptions), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that last modified the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetOrigSystemGroupColumnName(globalState, executionOptions), "string", 240, null, null, true, null, null, context, null, "Non-unique reference to an original system from which this record was copied.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetOrigSystemReferenceColumnName(globalState, executionOptions), "string", 240, null, null, true, null, null, context, null, "Unique reference to an original system from which this record was copied.", null);
   }
 
   /// <summary>
@@ -244,7 +244,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetCreatedAtColumnName(),
+        prefix + GetCreatedAtColumnName(globalState, executionOptions),
         "datetime",
         "datetime",
         null,
@@ -288,7 +288,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetCreatedByColumnName(),
+        prefix + GetCreatedByColumnName(globalState, executionOptions),
         "string",
         "varchar2",
         60,
@@ -376,7 +376,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetSessionCreatedColumnName(),
+        prefix + GetSessionCreatedColumnName(globalState, executionOptions),
         "string",
         "varchar2",
         240,
@@ -420,7 +420,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetTransactionCreatedColumnName(),
+        prefix + GetTransactionCreatedColumnName(globalState, executionOptions),
         "string",
         "varchar2",
         240,
@@ -464,7 +464,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetUpdatedAtColumnName(),
+        prefix + GetModifiedAtColumnName(globalState, executionOptions),
         "datetime",
         "datetime",
         null,
@@ -508,7 +508,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetUpdatedByColumnName(),
+        prefix + GetModifiedByColumnName(globalState, executionOptions),
         "string",
         "varchar2",
         60,
@@ -596,7 +596,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetSessionUpdatedColumnName(),
+        prefix + GetSessionModifiedColumnName(globalState, executionOptions),
         "string",
         "varchar2",
         240,
@@ -640,7 +640,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetTransactionUpdatedColumnName(),
+        prefix + GetTransactionModifiedColumnName(globalState, executionOptions),
         "string",
         "varchar2",
         240,
@@ -685,7 +685,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetOrigSystemGroupColumnName(),
+        prefix + GetOrigSystemGroupColumnName(globalState, executionOptions),
         "string",
         "varchar2",
         240,
@@ -729,7 +729,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetOrigSystemReferenceColumnName(),
+        prefix + GetOrigSystemReferenceColumnName(globalState, executionOptions),
         "string",
         "varchar2",
         240,

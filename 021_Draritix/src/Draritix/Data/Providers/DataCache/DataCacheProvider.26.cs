@@ -80,7 +80,7 @@ namespace Draritix.Data.Providers.DataCache
       // settings rows.
       QueryObject          filter             = new QueryObject();
 
-      var                  result             = provider.Fetch(pGlobalState, pOptions, sqlExecutionStep, fields, filter, null, true, false);
+      var                  result             = provider.Fetch(pGlobalState, pOptions, sqlExecutionStep, fields, filter, null, true, false, 0, false);
 
       PerformanceTracing(pGlobalState, pOptions, sqlExecutionStep, "count-metadata-get-version", 1);
 
@@ -219,7 +219,7 @@ namespace Draritix.Data.Providers.DataCache
     {
       // Minutes are converted to seconds with a floor of 1. For example, 5 minutes gives 300
       // seconds and 0 minutes gives 1 second.
-      Int32 minimumSeconds = Math.Max(this.EventLogPurgeIntervalMinutes * 60, 1);
+      Int32 minimumSeconds = Math.Max(this.PurgeIntervalEventLogEntriesMinutes * 60, 1);
 
       DateTime now = DateTime.UtcNow;
 
@@ -252,7 +252,7 @@ namespace Draritix.Data.Providers.DataCache
         {
           var provider = RequireBackingProvider(pGlobalState, pOptions, sqlExecutionStep);
 
-          DraritixTrace.WriteLine(pGlobalState, pOptions, $"Remove event log entries registered more than {EventLogDaysToKeep:N0} days ago.", "itgendci034", LoggingLevel.Warning);
+          DraritixTrace.WriteLine(pGlobalState, pOptions, $"Remove event log entries registered more than {RetentionEventLogEntriesDays:N0} days ago.", "itgendci034", LoggingLevel.Warning);
 
           // Taken after the lock is acquired, so the start time of the events logged below covers
           // only the delete.
@@ -265,12 +265,12 @@ namespace Draritix.Data.Providers.DataCache
           fields.Add(pGlobalState, pOptions, dateStarted);
 
           // At least one day is always kept: a setting of 0 or less is treated as 1.
-          DateTime threshold                 = now2.AddDays(-1 * Math.Max(EventLogDaysToKeep, 1)).Floor(TimeSpan.FromDays(1));
+          DateTime threshold                 = now2.AddDays(-1 * Math.Max(RetentionEventLogEntriesDays, 1)).Truncate(TimeSpan.FromDays(1));
 
           QueryObject query = new QueryObject();
-          query.AddFilter(pGlobalState, pOptions, dateStarted, CompareOperator.Lte, threshold);
+          query.AddFilter(pGlobalState, pOptions, dateStarted, CompareOperator.LessThanOrEqual, threshold);
           // Deletes in chunks of at least 100 rows; a setting of 20 still deletes 100 per call.
-          query.NumberOfRows = Math.Max(EventLogPurgeConcurrentNumberOfRows, 100);
+          query.NumberOfRows = Math.Max(EventLogEntriesDeletePageSizeRows, 100);
 
           ActionResultStatus result;
           Int64              rowsDelete;
@@ -358,7 +358,7 @@ namespace Draritix.Data.Providers.DataCache
     /// <param name="pPurgeAncientEvents">Whether to immediately purge ancient events.</param>
     private void FlushEvents(GlobalState pGlobalState, ExecutionOptions pOptions, SqlExecutionStep sqlExecutionStep, Boolean pForceEvaluation, Boolean pPurgeAncientEvents)
     {
-      AnsiSqlProviderBase provider = GetBackingDatabaseProvider(pGlobalState, pOptions);
+      AnsiSqlProviderBase provider = LookupBackingDatabaseProvider(pGlobalState, pOptions, null);
 
       // No meta data connection yet; cannot log.
       //
@@ -367,7 +367,7 @@ namespace Draritix.Data.Providers.DataCache
 
       // Optimistic locking to check whether it is the right time to log.
       //
-      if (!pForceEvaluation && pendingEventLogs.Count < EventLogMaximumNumberOfetEventsQueued && lastRegisterUtc != null && (DateTime.UtcNow - lastRegisterUtc.Value).TotalSeconds <= EventLogMaximumWaitSeconds)
+      if (!pForceEvaluation && pendingEventLogs.Count < EventLogMemoryCacheSize && lastRegisterUtc != null && (DateTime.UtcNow - lastRegisterUtc.Value).TotalSeconds <= EventLogMemoryCacheFlushIntervalSec)
 
       {
         return;

@@ -23,7 +23,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep sqlExecutionStep)
     {
         // The warning state is reset with the current UTC time floored to whole days.
-        this.ResetWarning(owner, executionOptions, sqlExecutionStep, DateTime.UtcNow.Floor(TimeSpan.FromDays(1)));
+        this.ResetWarning(owner, executionOptions, sqlExecutionStep, DateTime.UtcNow.Truncate(TimeSpan.FromDays(1)));
 
         // Timing starts after the warning reset, so the final trace does not include it.
         DateTime start = DateTime.UtcNow;
@@ -594,7 +594,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
             // Released in finally, so a throw from building the map or from a check cannot leave
             // the write lock held.
-            this.nhb.ExitWriteLock();
+            this.cacheLock.ExitWriteLock();
         }
 
         DraritixTrace.WriteLine(
@@ -638,7 +638,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 exceptions);
         }
 
-        this.RegisterEvents(owner, executionOptions, sqlExecutionStep, this.nfg, dcEventLogs);
+        this.RegisterEvents(owner, executionOptions, sqlExecutionStep, this.BackingDatabaseProvider, dcEventLogs);
 
         // When both kinds of overdue are present, one combined warning is raised instead of two
         // separate ones. Each message receives the count followed by the date noted for that kind.

@@ -118,7 +118,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
       StringBuilder columnNamesCsv = new StringBuilder(128);
 
       AnsiSqlProviderBase    singleRowProvider = RequireBackingProvider(owner, executionOptions, sqlExecutionStep);
-      EntityFieldCollection entityFieldCollection        = GetEntityFieldCollection(owner, executionOptions, sqlExecutionStep, NON_PERSISTENT_SINGLE_ROW_PROVIDER);
+      EntityFieldCollection entityFieldCollection        = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, NON_PERSISTENT_SINGLE_ROW_PROVIDER);
 
       // The key column comes back from Add and is used only for the filter below; the other
       // returned columns supply parameter names.
@@ -416,7 +416,7 @@ and    ( ( active_flag
             // TablePartitionVersions. Only versions whose pr_ is set and points to this partition
             // are visited. A stray active version that is not in 'R' is counted and logged
             // separately before it is inactivated.
-            lock (_tablePartitionVersionsLock)
+            lock (tablePartitionVersionLock)
             {
               foreach (DcTablePartitionVersion tablePartitionVersionInActivateVersion in
                        tablePartition.TablePartitionVersions.Where(
@@ -543,7 +543,7 @@ and    ( ( active_flag
 
         DcTablePartitionVersion[] tablePartitionVersionsToMakeInactive;
 
-        lock (_tablePartitionVersionsLock)
+        lock (tablePartitionVersionLock)
         {
           // The list is copied to an array under the lock so that the inactivation calls below run
           // without holding it. Versions are matched by Version number, not by reference.

@@ -116,7 +116,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         }
 
         // Counted only once the single-row update has been confirmed.
-        TraceCount(
+        IncreaseStatistic(
             pr,
             pv,
             sqlExecutionStep,
@@ -241,7 +241,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             );
         }
 
-        TraceCount(
+        IncreaseStatistic(
             pr,
             pv,
             sqlExecutionStep,

@@ -361,7 +361,7 @@ namespace Draritix.Data.Providers.DataCache
                         // checks. Inside it, locks are nested data container then table, data
                         // container then partition, and finally table partition version, each
                         // taken one at a time below the container lock.
-                        dataContainerReaderWriterLock.EnterReadLock();
+                        cacheLock.EnterReadLock();
 
                         try
                         {
@@ -371,7 +371,7 @@ namespace Draritix.Data.Providers.DataCache
 
                             maintainedObjects.AddRange(maintainedObjects);
 
-                            lock (dataContainerLock)
+                            lock (containerLock)
                             {
                                 lock (tableLock)
                                 {
@@ -397,7 +397,7 @@ namespace Draritix.Data.Providers.DataCache
                         }
                         finally
                         {
-                            dataContainerReaderWriterLock.ExitReadLock();
+                            cacheLock.ExitReadLock();
                         }
 
                         // The facts table alias in the partition view, built from the version ID;
@@ -605,7 +605,7 @@ namespace Draritix.Data.Providers.DataCache
                             BackingDatabaseProvider.GetEscapedIdentifier(
                                 owner, executionOptions,
                                 sqlExecutionStep,
-                                TablePartitionVersionTableName(),
+                                GetTablePartitionVersionsTableName(),
                                 true,
                                 false
                             );
@@ -614,7 +614,7 @@ namespace Draritix.Data.Providers.DataCache
                             BackingDatabaseProvider.GetEscapedIdentifier(
                                 owner, executionOptions,
                                 sqlExecutionStep,
-                                TablePartitionTableName(),
+                                GetTablePartitionsTableName(),
                                 true,
                                 false
                             );
@@ -842,7 +842,7 @@ namespace Draritix.Data.Providers.DataCache
                         if (!string.IsNullOrEmpty(viewName))
                         {
                             // The locks only guard reading the version counts for the trace below.
-                            lock (dataContainerLock)
+                            lock (containerLock)
                             {
                                 lock (tablePartitionVersionLock)
                                 {
@@ -1004,7 +1004,7 @@ namespace Draritix.Data.Providers.DataCache
                                 BackingDatabaseProvider.GetEscapedIdentifier(
                                     owner, executionOptions,
                                     sqlExecutionStep,
-                                    TablePartitionVersionTableName(),
+                                    GetTablePartitionVersionsTableName(),
                                     true,
                                     false
                                 );
@@ -1013,7 +1013,7 @@ namespace Draritix.Data.Providers.DataCache
                                 BackingDatabaseProvider.GetEscapedIdentifier(
                                     owner, executionOptions,
                                     sqlExecutionStep,
-                                    TablePartitionTableName(),
+                                    GetTablePartitionsTableName(),
                                     true,
                                     false
                                 );
@@ -1552,7 +1552,7 @@ namespace Draritix.Data.Providers.DataCache
                             // Metadata values are looked up once per batch and keyed by storage
                             // position. Every row in the batch gets the same values.
                             Dictionary<int, object> metaValues
-                                = parameterList2.NameValues.ToDictionarySafe(
+                                = parameterList2.GetNameValues(owner, executionOptions).ToDictionarySafe(
                                     owner,
                                     executionOptions,
                                     kvp => resultSetSql.Fields.GetPositionByColumnNameSafe(
@@ -1755,7 +1755,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                         if (missingAndNotAdded.Length > 0)
                                         {
-                                            var columnsString = missingAndNotAdded.Select(cf => $"'{cf.Name}'").JoinNull(", ");
+                                            var columnsString = StringifyFormat.JoinNull(", ", missingAndNotAdded.Select(cf => $"'{cf.Name}'"));
 
                                             DraritixTrace.WriteLine(
                                                 owner, executionOptions,
@@ -1816,7 +1816,7 @@ namespace Draritix.Data.Providers.DataCache
                                                     .Where(name => !factsMetaColumnNames.Contains(name))
                                                     .ToArray();
 
-                                            string superfluousColumnsString = superfluousColumnNames.JoinNull(", ");
+                                            string superfluousColumnsString = StringifyFormat.JoinNull(", ", superfluousColumnNames);
 
                                             if (superfluousColumnNames.Length > 0)
                                             {
@@ -1827,10 +1827,10 @@ namespace Draritix.Data.Providers.DataCache
                                             }
 
                                             var columnNames =
-                                                e.GetAllExceptionData("draritix-exception-sql-column-name", false, null);
+                                                e.GetAllExceptionData("draritix-exception-sql-column-name", false);
 
                                             var tableNames =
-                                                e.GetAllExceptionData("draritix-exception-sql-table-name", false, null);
+                                                e.GetAllExceptionData("draritix-exception-sql-table-name", false);
 
                                             var dbe = new DcEventLog(
                                                 owner,
@@ -2667,7 +2667,7 @@ namespace Draritix.Data.Providers.DataCache
 
                             if (fieldsInFetchedMissingFromOriginalTable.Length > 0)
                             {
-                                var columnsString = fieldsInFetchedMissingFromOriginalTable.Select(cf => $"'{cf.Name}'").JoinNull(",");
+                                var columnsString = StringifyFormat.JoinNull(",", fieldsInFetchedMissingFromOriginalTable.Select(cf => $"'{cf.Name}'"));
 
                                 DraritixTrace.WriteLine(
                                     owner,

@@ -23,7 +23,7 @@ public partial class
         // The cutoff is midnight UTC of the current day. Comparing it with lastPurgeDateUtc lets
         // only the first call of each UTC day purge. Example: calls at 09:00 and 17:00 on the same
         // day get the same cutoff, so the second call does nothing.
-        var droppableDateBeforeUtc = DateTime.UtcNow.Floor(TimeSpan.FromDays(1));
+        var droppableDateBeforeUtc = DateTime.UtcNow.Truncate(TimeSpan.FromDays(1));
 
         if (droppableDateBeforeUtc > lastPurgeDateUtc)
         {

@@ -744,7 +744,7 @@ namespace Draritix.Data.Providers.DataCache
                             providerOwner,
                             options,
                             CC_METADATA_ID_FIELD_NAME,
-                            CompareOperator.EqualsTo,
+                            CompareOperator.Equals,
                             dcTable.Id,
                             null,
                             LogicalOperator.And,

@@ -250,41 +250,41 @@ namespace Draritix.Data.Providers.DataCache
             (
               owner,
               executionOptions,
-              eventCode:
+              categoryCode:
               EventCodes.itgendch529,
 
-              logLine:
+              txt:
               $"Postpone drop of table partition version '{tablePartitionVersion.Label}' since it is still in active use.",
 
-              dataContainerId:
+              dcrId:
               tablePartitionVersion
                 .GetTablePartition()
                 .Table
                 .DataContainer.Id,
 
-              tableId:
+              tbeId:
               tablePartitionVersion
                 .GetTablePartition()
                 .Table
                 .Id,
 
-              tablePartitionVersionId:
+              tpnId:
               tablePartitionVersion.Id,
 
-              tablePartitionId:
+              tptId:
               tablePartitionVersion
                 .GetTablePartition()
                 .Id,
 
-              partitionId:
+              ptnId:
               tablePartitionVersion
                 .GetTablePartition()
                 .Partition.Id,
 
-              baseDate:
+              dateStarted:
               null,
 
-              tablePartitionVersionLabel:
+              tpnLabel:
               tablePartitionVersion
                 .Label
             );
@@ -477,14 +477,14 @@ namespace Draritix.Data.Providers.DataCache
               (
                 owner,
                 executionOptions,
-                eventCode: EventCodes.itgendch548,
-                logLine: $"Postpone drop of table partition version '{tablePartitionVersion.Label}' since it is still in active use within context '{contextHint}'.",
-                dataContainerId: tablePartitionVersion.GetTablePartition().Table.DataContainer.Id,
-                tableId: tablePartitionVersion.GetTablePartition().Table.Id,
-                tablePartitionVersionId: tablePartitionVersion.Id,
-                tablePartitionId: tablePartitionVersion.GetTablePartition().Id,
-                partitionId: tablePartitionVersion.GetTablePartition().Partition.Id,
-                tablePartitionVersionLabel: tablePartitionVersion.Label
+                categoryCode: EventCodes.itgendch548,
+                txt: $"Postpone drop of table partition version '{tablePartitionVersion.Label}' since it is still in active use within context '{contextHint}'.",
+                dcrId: tablePartitionVersion.GetTablePartition().Table.DataContainer.Id,
+                tbeId: tablePartitionVersion.GetTablePartition().Table.Id,
+                tpnId: tablePartitionVersion.Id,
+                tptId: tablePartitionVersion.GetTablePartition().Id,
+                ptnId: tablePartitionVersion.GetTablePartition().Partition.Id,
+                tpnLabel: tablePartitionVersion.Label
               )
               ;
 
@@ -553,8 +553,8 @@ namespace Draritix.Data.Providers.DataCache
             (
               owner,
               executionOptions,
-              eventCode: EventCodes.itgendch727,
-              logLine: $"Skipped remove of {countKnownEmptyFactsTables:N0} table partition versions and facts since the facts table does not yet exist according to the MD5 in context '{contextHint}'."
+              categoryCode: EventCodes.itgendch727,
+              txt: $"Skipped remove of {countKnownEmptyFactsTables:N0} table partition versions and facts since the facts table does not yet exist according to the MD5 in context '{contextHint}'."
             )
         )
         ;
@@ -934,7 +934,7 @@ namespace Draritix.Data.Providers.DataCache
             owner,
             executionOptions,
             metadataTablePartitionTableColumnDcrId,
-            CompareOperator.InSet,
+            CompareOperator.In,
             keys
           );
 
@@ -1050,21 +1050,21 @@ namespace Draritix.Data.Providers.DataCache
               (
                 owner,
                 executionOptions,
-                eventCode: EventCodes.itgendch546,
-                logLine: $"Batch #{batch} element {element:N0}; drop one of {tablePartitionVersions.Length:N0} table partition versions.",
-                dataContainerId: tablePartitionVersion.GetTablePartition().Table.DcrId,
-                tableId: tablePartitionVersion.GetTablePartition().Table.Id,
-                tablePartitionVersionId: tablePartitionVersion.Id,
-                tablePartitionId: tablePartitionVersion.GetTablePartition().Id,
-                partitionId: tablePartitionVersion.GetTablePartition().Partition.Id,
-                baseDate: DateTime.UtcNow,
-                stateFrom: $"{stateBefore}",
-                stateTo: $"{stateAfter}",
-                dataContainerLabel: tablePartitionVersion.GetTablePartition().Table.DataContainer.Label,
-                tableLabel: tablePartitionVersion.GetTablePartition().Table.Label,
-                tablePartitionVersionLabel: tablePartitionVersion.Label,
-                tablePartitionLabel: tablePartitionVersion.GetTablePartition().Label,
-                partitionValueString: tablePartitionVersion.GetTablePartition().Partition.Label
+                categoryCode: EventCodes.itgendch546,
+                txt: $"Batch #{batch} element {element:N0}; drop one of {tablePartitionVersions.Length:N0} table partition versions.",
+                dcrId: tablePartitionVersion.GetTablePartition().Table.DcrId,
+                tbeId: tablePartitionVersion.GetTablePartition().Table.Id,
+                tpnId: tablePartitionVersion.Id,
+                tptId: tablePartitionVersion.GetTablePartition().Id,
+                ptnId: tablePartitionVersion.GetTablePartition().Partition.Id,
+                dateStarted: DateTime.UtcNow,
+                value1: $"{stateBefore}",
+                value2: $"{stateAfter}",
+                dcrLabel: tablePartitionVersion.GetTablePartition().Table.DataContainer.Label,
+                tbeLabel: tablePartitionVersion.GetTablePartition().Table.Label,
+                tpnLabel: tablePartitionVersion.Label,
+                tptLabel: tablePartitionVersion.GetTablePartition().Label,
+                ptnLabel: tablePartitionVersion.GetTablePartition().Partition.Label
               )
               ;
 

@@ -252,7 +252,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               var acquireStopWatch = DateTime.UtcNow;
 
               var resultCreate = dataStore.EnsureTableExists(gs, eo, sqlExecutionStep, ensureTableTarget, tableFacts, operationCode);
-              ExecutionStepCounterIncrement(gs, eo, sqlExecutionStep, "count-facts-ensure-exists", 1);
+              IncreaseStatistic(gs, eo, sqlExecutionStep, "count-facts-ensure-exists", 1);
 
               // On failure this throws before the fingerprint is stored, so the next call compares
               // against the old value again and retries.
@@ -337,7 +337,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               var acquireStopWatch = DateTime.UtcNow;
 
               var resultCreate = dataStore.EnsureTableExists(gs, eo, sqlExecutionStep, ensureTableTarget, tableHistory, operationCode);
-              ExecutionStepCounterIncrement(gs, eo, sqlExecutionStep, "count-history-ensure-exists", 1);
+              IncreaseStatistic(gs, eo, sqlExecutionStep, "count-history-ensure-exists", 1);
 
               if(!resultCreate.IsSuccessState())
               {
@@ -405,7 +405,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             throw new DraritixSystemException(gs, eo, "itgendch723", $"Exactly one row should have updated been instead instead of {updateResult.Item2:N0}.");
           }
 
-          ExecutionStepCounterIncrement(gs, eo, sqlExecutionStep, "count-metadata-tables-set-fingerprint", 1);
+          IncreaseStatistic(gs, eo, sqlExecutionStep, "count-metadata-tables-set-fingerprint", 1);
 
           DraritixTrace.WriteLine(gs, eo, $"Verified structures of facts table '{table.FactsTableName}' and history table '{table.HistoryTableName}' in session since the facts or history table changed it's structure. Table lock duration {tableValidWaitMs:N0} ms.", "itgendci165", LoggingLevel.Debug, null, null, tableValidWaitMs);
         }

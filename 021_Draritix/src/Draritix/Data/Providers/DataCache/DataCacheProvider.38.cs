@@ -35,7 +35,7 @@ public partial class DataCacheProvider
         owner
       , executionOptions
       , $"Retrieve the at most first {10000:N0} rows of data to use as a sample set."
-      , relatedInformation:
+      , messageId:
           "itgendci169"
       , loggingLevel:
           LoggingLevel.Info
@@ -62,7 +62,7 @@ public partial class DataCacheProvider
           owner
         , executionOptions
         , $"The sample result set has NO rows (took {(sw2 - sw1).TotalMilliseconds:N0} ms). Statistics can not be used."
-        , relatedInformation:
+        , messageId:
             "itgendci170"
         , loggingLevel:
             LoggingLevel.Info
@@ -74,7 +74,7 @@ public partial class DataCacheProvider
           owner
         , executionOptions
         , $"The sample result set has {arrayedRows.Length:N0} rows to base statistics-based indexes upon (took {(sw2 - sw1).TotalMilliseconds:N0} ms)."
-        , relatedInformation:
+        , messageId:
             "itgendci171"
         , loggingLevel:
             LoggingLevel.Info
@@ -191,7 +191,7 @@ public partial class DataCacheProvider
           , tablePartitionVersion.Id
           , partitionVersion.Id
           , partitionVersion.Partition.Id
-          , outcome: tablePartitionVersion.Label
+          , tpnLabel: tablePartitionVersion.Label
         );
 
         RegisterEventLog(
@@ -237,7 +237,7 @@ public partial class DataCacheProvider
           owner
         , executionOptions
         , $"Do not try to remove data from facts table '{table.FactsTableName}' since the MD5 hash of the facts table is empty. This indicates that the facts table was never created or already deleted."
-        , relatedInformation:
+        , messageId:
             "itgendci173"
         , loggingLevel:
             LoggingLevel.Info
@@ -270,7 +270,7 @@ public partial class DataCacheProvider
       owner
     , executionOptions
     , $"A droppable date before '{droppableDateUtc}' (UTC) does not raise the need to drop the table partition version '{tablePartitionVersion.Label}'."
-    , relatedInformation:
+    , messageId:
         "itgendci174"
     , loggingLevel:
         LoggingLevel.Info

@@ -146,7 +146,7 @@ namespace Draritix.Data.Providers.DataCache
             // traced before it is used.
             if (ansiSqlProviderBase.IsPoolingConnections(owner, executionOptions))
             {
-                int? num2 = GetPooledSlotLimit(owner, executionOptions);
+                int? num2 = GetPooledSlotLimit(owner, executionOptions, sqlExecutionStep);
                 int num3 = LimitThreadsToPool(num, num2);
                 if (num3 != num)
                 {
@@ -223,7 +223,7 @@ namespace Draritix.Data.Providers.DataCache
                 // throw.
                 decimal[] array3 = enumerable.Select(version => version.Id).ToArray();
                 QueryObject keyCollection = new QueryObject();
-                keyCollection.AddFilter(owner, executionOptions, keyDatabaseColumn, CompareOperator.Exists, array3);
+                keyCollection.AddFilter(owner, executionOptions, keyDatabaseColumn, CompareOperator.In, array3);
                 ParameterList updateParameters = new ParameterList();
                 updateParameters.Add(owner, executionOptions, databaseColumn.Name, "string", 'D');
                 updateParameters.Add(owner, executionOptions, databaseColumn2.Name, "datetime", utcNow);

@@ -74,7 +74,7 @@ namespace Draritix.Data.Providers.DataCache {
                     $"Delete facts for {queueTablePartitionVersions.Count:N0} table partition versions in batches of initially {batchSize:N0} and at most {batchSizeMax:N0} table partition versions. Context: {context}.",
                     "itgendci469",
                     LoggingLevel.Debug,
-                    logFileLine: queueTablePartitionVersions.Count);
+                    quantity: queueTablePartitionVersions.Count);
             }
 
             while (queueTablePartitionVersions.Any() && !maximumDurationReached) {
@@ -122,11 +122,11 @@ namespace Draritix.Data.Providers.DataCache {
                     // The new size applies from the next batch on.
                     batchSize = newBatchSize;
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Increased batch size to {batchSize:N0} table partition versions. Context: {context}.", $"itgendci185", LoggingLevel.Debug, logFileLine: batchSize);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Increased batch size to {batchSize:N0} table partition versions. Context: {context}.", $"itgendci185", LoggingLevel.Debug, quantity: batchSize);
                 } else if (newBatchSize < batchSize) {
                     batchSize = newBatchSize;
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Reduced batch size to {batchSize:N0} table partition versions. Context: {context}.", $"itgendci186", LoggingLevel.Debug, logFileLine: batchSize);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Reduced batch size to {batchSize:N0} table partition versions. Context: {context}.", $"itgendci186", LoggingLevel.Debug, quantity: batchSize);
                 }
 
                 // Ok, now the maximum duration checks. Keep in mind the maxRuntimeDatabaseSec as well.

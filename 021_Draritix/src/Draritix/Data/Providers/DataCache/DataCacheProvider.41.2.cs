@@ -568,7 +568,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
     // Actions are collected first and run afterwards, so an unknown name throws before any action
     // has touched the database.
-    List<SpecialActionDefinition> specialActionDefinitions = [];
+    List<RepositoryAction> specialActionDefinitions = [];
 
     // Each recognized name maps to exactly one action. The string switch compares exactly and is
     // case-sensitive.
@@ -596,7 +596,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     }
 
     // Actions run in list order. An exception from one of them stops the ones after it.
-    foreach (SpecialActionDefinition specialActionDefinition in specialActionDefinitions)
+    foreach (RepositoryAction specialActionDefinition in specialActionDefinitions)
     {
       specialActionDefinition
         .Execute(

@@ -582,7 +582,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Metadata columns are added after the table's own columns and carry the same "V001" tag.
-        AmendCommonMetaDataColumns(
+        AddAuditColumnsWithSource(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -774,7 +774,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Metadata columns follow the table's own columns, in the same order as in the other
         // specifications.
-        AmendCommonMetaDataColumns(
+        AddAuditColumnsWithSource(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -852,7 +852,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             null,
             "V001");
 
-        AmendCommonMetaDataColumns(
+        AddAuditColumnsWithSource(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -946,7 +946,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "'N'",
             "V001");
 
-        AmendCommonMetaDataColumns(
+        AddAuditColumnsWithSource(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1066,7 +1066,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             null,
             "V001");
 
-        AmendCommonMetaDataColumns(
+        AddAuditColumnsWithSource(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1288,7 +1288,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "V001");
 
         // Metadata columns are added last, as in the other specifications.
-        AmendCommonMetaDataColumns(
+        AddAuditColumnsWithSource(
             owner,
             executionOptions,
             sqlExecutionStep,

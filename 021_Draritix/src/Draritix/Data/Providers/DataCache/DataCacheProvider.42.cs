@@ -89,7 +89,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         ExecutionOptions executionOptions
     )
     {
-        EnsureBackingDatabaseOpened(owner, executionOptions);
+        EnsureBackingDatabaseOpened(owner, executionOptions, null);
 
         // databaseLock serializes this fetch with AddIncomingMessageRows, which reads the same
         // table under the same lock.
@@ -102,7 +102,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 owner,
                 executionOptions,
                 null,
-                IncomingMessagesTableName,
+                GetIncomingMessagesTableName(),
                 null,
                 null,
                 out _,
@@ -125,7 +125,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         ExecutionOptions executionOptions
     )
     {
-        EnsureBackingDatabaseOpened(owner, executionOptions);
+        EnsureBackingDatabaseOpened(owner, executionOptions, null);
 
         {
             // This count of my incoming messages is fetched without taking databaseLock.
@@ -134,7 +134,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 owner,
                 executionOptions,
                 null,
-                MyIncomingMessagesTableName,
+                GetMyIncomingMessagesTableName(),
                 null,
                 null,
                 out _,
@@ -419,7 +419,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         else
         {
             resultSet = null;
-            status = ActionResultStatus.NotSupported;
+            status = ActionResultStatus.Incapable;
         }
 
         // Filtering happens here only when every filter is joined with AND. With any other
@@ -624,7 +624,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
         FetchRowsAndCount
         (clientState, executionOptions, sqlExecutionStep,
-        DataContainersTableName,
+        GetDataContainersTableName(),
         null,
         null,
         out var resultSet,
@@ -714,7 +714,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             FetchRowsAndCount
             (
                 clientState, executionOptions, sqlExecutionStep,
-                IncomingMessagesTableName,
+                GetIncomingMessagesTableName(),
                 null,
                 null,
                 out resultSet,

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading.Tasks;
 using Draritix.Basics;
 
 namespace Draritix.Data.Providers.DataCache
@@ -21,7 +22,7 @@ namespace Draritix.Data.Providers.DataCache
             CorrectConfigurationTablesWithEventModified();
 
             CorrectNkAtrDseData();
-            List<DataCacheProvider.BackingDatabaseSetting> settings;
+            List<DataCacheProvider.RepositoryAction> settings;
             // The direct cast throws InvalidCastException when the provider does not derive from
             // GenericProvider, before the unsupported-provider error below can be raised.
             string name = ((GenericProvider) backingDatabaseProvider).Name;
@@ -31,22 +32,22 @@ namespace Draritix.Data.Providers.DataCache
             switch (name)
             {
                 case "PostgreSql":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 case "SqlServer":
                     // SqlServer is the only engine that gets a setting applied after V24. The
                     // other engines get an empty list, and the loop below does nothing for them.
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>()
+                    settings = new List<DataCacheProvider.RepositoryAction>()
                     {
-                        new DataCacheProvider.BackingDatabaseSetting("sqlserverdisablelockescalation", false, null, null, null, null, null, null)
+                        new DataCacheProvider.RepositoryAction("sqlserverdisablelockescalation", false, null, null, null, null, null, null)
                     };
                     break;
                 case "Oracle":
                 case "OracleManaged":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 case "MySql":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 default:
                     // The corrections above have already run when this is thrown, so an unknown
@@ -59,7 +60,7 @@ namespace Draritix.Data.Providers.DataCache
                         "Provider of type '" + ((object) backingDatabaseProvider).GetType().FullName + "' is not supported.");
             }
             // Settings are executed one at a time in list order on the calling thread.
-            foreach (DataCacheProvider.BackingDatabaseSetting setting in settings)
+            foreach (DataCacheProvider.RepositoryAction setting in settings)
                 setting.Execute(owner, executionOptions, backingDatabaseProvider, this, sqlExecutionStep);
         }
 
@@ -88,7 +89,7 @@ namespace Draritix.Data.Providers.DataCache
 
             RemovePartitionColumnFromDataContainer();
 
-            List<DataCacheProvider.BackingDatabaseSetting> settings;
+            List<DataCacheProvider.RepositoryAction> settings;
             string name = ((GenericProvider) backingDatabaseProvider).Name;
             // Every list here is empty, so the switch only checks that the engine is one of the
             // four supported ones. Adding an engine means adding a case to every before and after
@@ -96,17 +97,17 @@ namespace Draritix.Data.Providers.DataCache
             switch (name)
             {
                 case "PostgreSql":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 case "SqlServer":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 case "Oracle":
                 case "OracleManaged":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 case "MySql":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 default:
                     // Nothing has been dropped or corrected by this point except the steps above,
@@ -117,7 +118,7 @@ namespace Draritix.Data.Providers.DataCache
                         "itgendch728",
                         "Provider of type '" + ((object) backingDatabaseProvider).GetType().FullName + "' is not supported.");
             }
-            foreach (DataCacheProvider.BackingDatabaseSetting setting in settings)
+            foreach (DataCacheProvider.RepositoryAction setting in settings)
                 setting.Execute(owner, executionOptions, backingDatabaseProvider, this, sqlExecutionStep);
         }
 
@@ -213,92 +214,94 @@ namespace Draritix.Data.Providers.DataCache
             this.AfterUpgradeV25(owner, executionOptions, backingDatabaseProvider, nonStandardizedPartitionCode, sqlExecutionStep);
         }
 
-        [Obfuscation(Feature = "renaming", Exclude = true)]
+        /// <summary>
+        /// This brings all twelve bookkeeping tables to the V25 definition, starting from whatever state
+        /// each table is in.
+        /// </summary>
         private void ActualUpgradeV25(GlobalState owner, ExecutionOptions executionOptions, AnsiSqlProviderBase backingDatabaseProvider, int parallelismDataModel, string nonStandardizedPartitionCode, SqlExecutionStep sqlExecutionStep)
         {
-            DraritixTrace.WriteLine(
-                owner,
-                executionOptions,
-                "Run actual upgrade.",
-                "itgendci317");
+          DraritixTrace.WriteLine(owner, executionOptions, "Run actual upgrade.", "itgendci317", LoggingLevel.Debug);
 
-            // Parallel.Invoke gives no order among these eleven steps. Any of them may run at the
-            // same time as any other, or before a step listed above it, so none may rely on
-            // another having finished. The call returns only when all of them have ended. If one
-            // throws, the ones already started still run to the end, and the errors come back
-            // together as one AggregateException. AfterUpgradeV25 is then skipped.
-            System.Threading.Tasks.Parallel.Invoke(
-                new System.Threading.Tasks.ParallelOptions()
-                {
-                    MaxDegreeOfParallelism = parallelismDataModel
-                },
-                () => this.EnsureDatabaseSetup(
-                    owner,
-                    executionOptions,
-                    backingDatabaseProvider,
-                    sqlExecutionStep,
-                    nonStandardizedPartitionCode),
-                () => this.EnsureDcOverviewTables(
-                    owner,
-                    executionOptions,
-                    backingDatabaseProvider,
-                    sqlExecutionStep,
-                    nonStandardizedPartitionCode),
-                () => this.EnsureDcOverviewTableStructure(
-                    owner,
-                    executionOptions,
-                    backingDatabaseProvider,
-                    sqlExecutionStep,
-                    nonStandardizedPartitionCode),
-                () => this.EnsureDcOverviewTableIndexes(
-                    owner,
-                    executionOptions,
-                    backingDatabaseProvider,
-                    sqlExecutionStep,
-                    nonStandardizedPartitionCode),
-                () => this.InsertIntoDcOverviewTableIfNecessary(
-                    owner,
-                    executionOptions,
-                    backingDatabaseProvider,
-                    sqlExecutionStep,
-                    nonStandardizedPartitionCode),
-                () => this.EnsureDcOverviewTablesUpdatedOverviews(
-                    owner,
-                    executionOptions,
-                    backingDatabaseProvider,
-                    sqlExecutionStep,
-                    nonStandardizedPartitionCode),
-                () => this.EnsureDcOverviewTablesDeletedOverviews(
-                    owner,
-                    executionOptions,
-                    backingDatabaseProvider,
-                    sqlExecutionStep,
-                    nonStandardizedPartitionCode),
-                () => this.EnsureDcOverviewTableData(
-                    owner,
-                    executionOptions,
-                    backingDatabaseProvider,
-                    sqlExecutionStep,
-                    nonStandardizedPartitionCode),
-                () => this.EnsureDcOverviewTableDataSql(
-                    owner,
-                    executionOptions,
-                    backingDatabaseProvider,
-                    sqlExecutionStep,
-                    nonStandardizedPartitionCode),
-                () => this.InsertIntoDcOverviewTableDataIfNecessary(
-                    owner,
-                    executionOptions,
-                    backingDatabaseProvider,
-                    sqlExecutionStep,
-                    nonStandardizedPartitionCode),
-                () => this.EnsureDcHashTables(
-                    owner,
-                    executionOptions,
-                    backingDatabaseProvider,
-                    sqlExecutionStep,
-                    nonStandardizedPartitionCode)
-            );
+          // Each of the twelve bookkeeping tables is ensured in its own task, with at most
+          // parallelismDataModel tasks running at once. No task may rely on another table in this list
+          // being present. If one task throws, the others still finish, and the caller then gets an
+          // AggregateException.
+          Parallel.Invoke(
+            new ParallelOptions { MaxDegreeOfParallelism = parallelismDataModel },
+            () =>
+            {
+              var tableSpecification = GetDcVersionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+
+              // Each table is ensured with a retry limit of 10.
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, tableSpecification, 10);
+            },
+            () =>
+            {
+              var tableSpecification = GetDcTablesTableSpecificationV25(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, tableSpecification, 10);
+            },
+            () =>
+            {
+              var tableSpecification = GetDcTablePartitionVersionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, tableSpecification, 10);
+            },
+            () =>
+            {
+              var tableSpecification = GetDcTablePartitionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, tableSpecification, 10);
+            },
+            () =>
+            {
+              var tableSpecification = GetDcSettingsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, tableSpecification, 10);
+            },
+            () =>
+            {
+              var tableSpecification = GetDcPartitionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, tableSpecification, 10);
+            },
+            () =>
+            {
+              var tableSpecification = GetDcMyIncomingMessagesTableSpecificationV25(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, tableSpecification, 10);
+            },
+            () =>
+            {
+              var tableSpecification = GetDcIncomingMessageStatisticsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, tableSpecification, 10);
+            },
+            () =>
+            {
+              var tableSpecification = GetDcIncomingMessagesTableSpecificationV25(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, tableSpecification, 10);
+            },
+            () =>
+            {
+              var tableSpecification = GetDcEventLogTableSpecificationV25(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, tableSpecification, 10);
+            },
+            () =>
+            {
+              var tableSpecification = GetDcDataContainersTableSpecificationV25(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, tableSpecification, 10);
+            },
+            () =>
+            {
+              var tableSpecification = GetDcSessionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, tableSpecification, 10);
+            }
+          );
         }
 
         [Obfuscation(Feature = "renaming", Exclude = true)]
@@ -313,22 +316,22 @@ namespace Draritix.Data.Providers.DataCache
             CorrectConfigurationTablesWithEventModified();
 
             CorrectNkAtrDseData();
-            List<DataCacheProvider.BackingDatabaseSetting> settings;
+            List<DataCacheProvider.RepositoryAction> settings;
             string name = ((GenericProvider) backingDatabaseProvider).Name;
             switch (name)
             {
                 case "PostgreSql":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 case "SqlServer":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 case "Oracle":
                 case "OracleManaged":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 case "MySql":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 default:
                     throw new DraritixSystemException(
@@ -337,7 +340,7 @@ namespace Draritix.Data.Providers.DataCache
                         "itgendch735",
                         "Provider of type '" + ((object) backingDatabaseProvider).GetType().FullName + "' is not supported.");
             }
-            foreach (DataCacheProvider.BackingDatabaseSetting setting in settings)
+            foreach (DataCacheProvider.RepositoryAction setting in settings)
                 setting.Execute(owner, executionOptions, backingDatabaseProvider, this, sqlExecutionStep);
         }
 
@@ -366,22 +369,22 @@ namespace Draritix.Data.Providers.DataCache
 
             RemovePartitionColumnFromDataContainer();
 
-            List<DataCacheProvider.BackingDatabaseSetting> settings;
+            List<DataCacheProvider.RepositoryAction> settings;
             string name = ((GenericProvider) backingDatabaseProvider).Name;
             switch (name)
             {
                 case "PostgreSql":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 case "SqlServer":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 case "Oracle":
                 case "OracleManaged":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 case "MySql":
-                    settings = new List<DataCacheProvider.BackingDatabaseSetting>();
+                    settings = new List<DataCacheProvider.RepositoryAction>();
                     break;
                 default:
                     throw new DraritixSystemException(
@@ -391,7 +394,7 @@ namespace Draritix.Data.Providers.DataCache
                         "Provider of type '" + ((object) backingDatabaseProvider).GetType().FullName + "' is not supported.");
             }
             // All lists are empty for V25, so nothing is executed here for any engine.
-            foreach (DataCacheProvider.BackingDatabaseSetting setting in settings)
+            foreach (DataCacheProvider.RepositoryAction setting in settings)
                 setting.Execute(owner, executionOptions, backingDatabaseProvider, this, sqlExecutionStep);
         }
 

@@ -80,7 +80,7 @@ namespace Draritix.Data.Providers.DataCache
             RemoveSessionPartitionsTransferredToPartitionsUnderV6();
             RemoveSessionTablesTransferredToTablesUnderV6();
 
-            List<Queryable_With_Parameter> queryablesInCorrectOrder;
+            List<RepositoryAction> queryablesInCorrectOrder;
 
             // The provider check comes after the removals above. With an unsupported provider they
             // have already run by the time the exception is thrown. Names are compared as exact,
@@ -88,20 +88,20 @@ namespace Draritix.Data.Providers.DataCache
             switch (backingDatabaseProvider.Name)
             {
                 case "PostgreSql":
-                    queryablesInCorrectOrder = new List<Queryable_With_Parameter>();
+                    queryablesInCorrectOrder = new List<RepositoryAction>();
                     break;
 
                 case "SqlServer":
-                    queryablesInCorrectOrder = new List<Queryable_With_Parameter>();
+                    queryablesInCorrectOrder = new List<RepositoryAction>();
                     break;
 
                 case "Oracle":
                 case "OracleManaged":
-                    queryablesInCorrectOrder = new List<Queryable_With_Parameter>();
+                    queryablesInCorrectOrder = new List<RepositoryAction>();
                     break;
 
                 case "MySql":
-                    queryablesInCorrectOrder = new List<Queryable_With_Parameter>();
+                    queryablesInCorrectOrder = new List<RepositoryAction>();
                     break;
 
                 default:
@@ -113,7 +113,7 @@ namespace Draritix.Data.Providers.DataCache
             // Queries run one at a time, in list order, on the calling thread. Nothing here
             // catches, so a failing query stops every query after it and its exception leaves the
             // method.
-            foreach (Queryable_With_Parameter query in queryablesInCorrectOrder)
+            foreach (RepositoryAction query in queryablesInCorrectOrder)
             {
                 query.Execute(owner, executionOptions, backingDatabaseProvider, this, sqlExecutionStep);
             }
@@ -154,25 +154,25 @@ namespace Draritix.Data.Providers.DataCache
 
             DropLegacyViewsUnderV6();
 
-            List<Queryable_With_Parameter> queryablesInCorrectOrder;
+            List<RepositoryAction> queryablesInCorrectOrder;
 
             switch (backingDatabaseProvider.Name)
             {
                 case "PostgreSql":
-                    queryablesInCorrectOrder = new List<Queryable_With_Parameter>();
+                    queryablesInCorrectOrder = new List<RepositoryAction>();
                     break;
 
                 case "SqlServer":
-                    queryablesInCorrectOrder = new List<Queryable_With_Parameter>();
+                    queryablesInCorrectOrder = new List<RepositoryAction>();
                     break;
 
                 case "Oracle":
                 case "OracleManaged":
-                    queryablesInCorrectOrder = new List<Queryable_With_Parameter>();
+                    queryablesInCorrectOrder = new List<RepositoryAction>();
                     break;
 
                 case "MySql":
-                    queryablesInCorrectOrder = new List<Queryable_With_Parameter>();
+                    queryablesInCorrectOrder = new List<RepositoryAction>();
                     break;
 
                 default:
@@ -181,7 +181,7 @@ namespace Draritix.Data.Providers.DataCache
                     throw new DraritixSystemException(owner, executionOptions, "itgendci206", $"Provider of type '{backingDatabaseProvider.GetType().FullName}' is not supported.");
             }
 
-            foreach (Queryable_With_Parameter query in queryablesInCorrectOrder)
+            foreach (RepositoryAction query in queryablesInCorrectOrder)
             {
                 query.Execute(owner, executionOptions, backingDatabaseProvider, this, sqlExecutionStep);
             }

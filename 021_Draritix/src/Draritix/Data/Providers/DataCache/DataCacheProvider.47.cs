@@ -16,38 +16,38 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 	/// </summary>
 	private TableSpecification BuildInboundMessageTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider)
 	{
-		String tableNameQualification = ImeTableQualification;
+		String tableNameQualification = GetIncomingMessagesTableName();
 		String tableNameOnly = "ime";
-		var result = TableSpecification(owner, executionOptions, sqlExecutionStep, tableNameQualification, tableNameOnly);
+		var result = CreateTableSpecification(owner, executionOptions, sqlExecutionStep, tableNameQualification, tableNameOnly);
 		// Holds the full URL including the query string, so a URL longer than 2000 characters does
 		// not fit.
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "receiving_url", "string", stringLength: 2000, description: "URL on which the request was received including query string.", sinceVersion: "V001");
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "receiving_url", "string", 2000, null, null, false, null, null, null, description: "URL on which the request was received including query string.");
 		// Up to 30 characters; per its description only 'WEBHOOK' is written today.
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "type", "string", stringLength: 30, description: "Currently always 'WEBHOOK'.", sinceVersion: "V001");
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "verb", "string", stringLength: 30, mayBeNull: true, description: "HTTP verb.", sinceVersion: "V001");
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "ip_address_external_sender", "string", stringLength: 240, deprecatedSinceVersion: null, defaultLiteral: null, sinceVersion: "V001", description: null, deprecationReason: null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "type", "string", 30, null, null, false, null, null, null, description: "Currently always 'WEBHOOK'.");
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "verb", "string", 30, null, null, false, null, null, null, description: "HTTP verb.");
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "ip_address_external_sender", "string", 240, null, null, false, null, null, null);
 		// Values must be stored in UTC, per the description, so local times must be converted
 		// before writing.
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_received", "datetime", description: "Receipt moment at Data Cache (UTC).", sinceVersion: "V001");
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "forwarded_flag", "char", stringLength: 1, description: "Whether it was processed.", sinceVersion: "V001");
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "action", "char", stringLength: 1, mayBeNull: true, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "object_entity", "string", stringLength: 240, mayBeNull: true, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "object_key", "string", stringLength: 240, mayBeNull: true, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "description", "string", stringLength: 240, mayBeNull: true, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "appl_client_id", "string", stringLength: 240, mayBeNull: true, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "provider_name", "string", stringLength: 240, mayBeNull: true, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "license_contract_code", "string", stringLength: 240, mayBeNull: true, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "object_url", "string", stringLength: 2000, mayBeNull: true, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "draretro", "string", stringLength: 240, mayBeNull: true, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "iuid", "string", stringLength: 240, mayBeNull: true, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_received", "datetime", null, null, null, false, null, null, null, description: "Receipt moment at Data Cache (UTC).");
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "forwarded_flag", "char", 1, null, null, false, null, null, null, description: "Whether it was processed.");
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "action", "char", 1, null, null, false, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "object_entity", "string", 240, null, null, false, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "object_key", "string", 240, null, null, false, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "description", "string", 240, null, null, false, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "appl_client_id", "string", 240, null, null, false, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "provider_name", "string", 240, null, null, false, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "license_contract_code", "string", 240, null, null, false, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "object_url", "string", 2000, null, null, false, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "draretro", "string", 240, null, null, false, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "iuid", "string", 240, null, null, false, null, null, null);
 		// The default is the SQL literal '?', so a row written without a session id stores a
 		// question mark rather than null.
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "session_id", "string", stringLength: 240, deprecatedSinceVersion: null, defaultLiteral: "'?'", sinceVersion: "V001", description: null, deprecationReason: null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "session_id", "string", 240, null, null, false, "'?'", null, null);
 		// data_container_id and appl_partition_c are declared not null, so every received message
 		// must carry both.
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "data_container_id", "string", stringLength: 100, mayBeNull: false, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "appl_partition_c", "string", stringLength: 240, mayBeNull: false, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_downloaded", "datetime", description: "Download information.", sinceVersion: "V001");
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "data_container_id", "string", 100, null, null, true, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "appl_partition_c", "string", 240, null, null, true, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_downloaded", "datetime", null, null, null, false, null, null, null, description: "Download information.");
 		// Audit columns carry the same V001 tag as the rest of this table.
 		AddAuditColumnsWithSource(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "V001");
 
@@ -59,13 +59,13 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 	/// </summary>
 	private TableSpecification BuildDataCacheRegistryTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider)
 	{
-		String tableNameQualification = DcrTableQualification;
+		String tableNameQualification = GetDataContainersTableName();
 		String tableNameOnly = "dcr";
-		var result = TableSpecification(owner, executionOptions, sqlExecutionStep, tableNameQualification, tableNameOnly);
+		var result = CreateTableSpecification(owner, executionOptions, sqlExecutionStep, tableNameQualification, tableNameOnly);
 		// A table_code is at most 5 characters and, through dcr_uk_2, unique.
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "table_code", "string", stringLength: 5, mayBeNull: false, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "name", "string", stringLength: 240, mayBeNull: false, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "description", "string", stringLength: 5, mayBeNull: true, sinceVersion: "V001", deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "table_code", "string", 5, null, null, true, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "name", "string", 240, null, null, true, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "description", "string", 5, null, null, false, null, null, null);
 		AddAuditColumnsWithSource(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "V001");
 		// Two separate unique keys mean that neither a name nor a table_code can appear on two
 		// rows, even when the other column differs.
@@ -171,10 +171,10 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 	private TableSpecification BuildForwardedMessageTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider)
 	{
 		var result = BuildSlotTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "table_full_qualified_name", "string", stringLength: 240, mayBeNull: true, sinceVersion: DataModelVersion10, deprecatedSinceVersion: null, defaultLiteral: null, description: "Fully qualified name of target table for message to be loaded into.", deprecationReason: null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "table_full_qualified_name", "string", 240, null, null, false, null, null, null, description: "Fully qualified name of target table for message to be loaded into.");
 		// Nullable because a row can exist before processing has finished; the value is a UTC
 		// moment.
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_forwarded", "datetime", mayBeNull: true, description: "Processing finished moment by Data Cache (UTC).", sinceVersion: DataModelVersion10);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_forwarded", "datetime", null, null, null, false, null, null, null, description: "Processing finished moment by Data Cache (UTC).");
 		// Non-unique, since many rows can share the same moment or have none yet.
 		result.Indexes.Add(new IndexSpecification(owner, executionOptions, $"{GetLocalIndexPrefix()}ime_n10", false, new string[] { "date_forwarded" }));
 
@@ -183,25 +183,25 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
 	private TableSpecification BuildMessageCategoryTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider)
 	{
-		String tableNameQualification = ImcTableQualification;
+		String tableNameQualification = GetIncomingMessageStatisticsTableName();
 		String tableNameOnly = "imc";
-		var result = TableSpecification(owner, executionOptions, sqlExecutionStep, tableNameQualification, tableNameOnly);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "provider_name", "string", stringLength: 240, mayBeNull: true, sinceVersion: DataModelVersion10, deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
+		var result = CreateTableSpecification(owner, executionOptions, sqlExecutionStep, tableNameQualification, tableNameOnly);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "provider_name", "string", 240, null, null, false, null, null, null);
 		// Unlike provider_name, data_container_id and appl_partition_c may not be null, so every
 		// category row must name both.
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "data_container_id", "string", stringLength: 100, mayBeNull: false, sinceVersion: DataModelVersion10, deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "appl_partition_c", "string", stringLength: 240, mayBeNull: false, sinceVersion: DataModelVersion10, deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "action", "char", stringLength: 1, mayBeNull: true, sinceVersion: DataModelVersion10, deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "object_entity", "string", stringLength: 240, mayBeNull: true, sinceVersion: DataModelVersion10, deprecatedSinceVersion: null, defaultLiteral: null, description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "subobject_entity", "string", stringLength: 240, mayBeNull: true, sinceVersion: DataModelVersion10, deprecatedSinceVersion: null, defaultLiteral: null, description: "Sub-object, such as line with header.", deprecationReason: null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "data_container_id", "string", 100, null, null, true, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "appl_partition_c", "string", 240, null, null, true, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "action", "char", 1, null, null, false, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "object_entity", "string", 240, null, null, false, null, null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "subobject_entity", "string", 240, null, null, false, null, null, null, description: "Sub-object, such as line with header.");
 		// Together with date_received_last this spans the receipt moments seen for the category;
 		// both are UTC.
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_received_first", "datetime", description: "Receipt moment at Customer Service (UTC).", sinceVersion: DataModelVersion10);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_received_last", "datetime", description: "Receipt moment at Customer Service (UTC).", sinceVersion: DataModelVersion10);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_received_first", "datetime", null, null, null, false, null, null, null, description: "Receipt moment at Customer Service (UTC).");
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "date_received_last", "datetime", null, null, null, false, null, null, null, description: "Receipt moment at Customer Service (UTC).");
 		// decimal(15,0) holds whole numbers only, so a count can reach at most
 		// 999,999,999,999,999.
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "cnt", "decimal", numberPrecision: 15, numberScale: 0, description: "Number of messages in this category.", sinceVersion: DataModelVersion10);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "download_cnt", "decimal", numberPrecision: 15, numberScale: 0, description: "Number of downloads in this category.", sinceVersion: DataModelVersion10);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "cnt", "decimal", null, 15, 0, false, null, null, null, description: "Number of messages in this category.");
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "download_cnt", "decimal", null, 15, 0, false, null, null, null, description: "Number of downloads in this category.");
 		AddAuditColumnsWithSource(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, DataModelVersion10);
 		// These three indexes are non-unique; uniqueness over the category columns only comes with
 		// imc_uk_1 in BuildMessageCategoryUniqueTable.
@@ -401,8 +401,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 		// defaultLiteral is SQL text, which is why the single quotes sit inside the C# string.
 		// Because the column is NOT NULL, a row written without this flag needs the 'Y' default to
 		// be valid.
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "index_facts_table_flag", "char", stringLength: 1, mayBeNull: false, sinceVersion: DataModelVersion11, deprecatedSinceVersion: null, defaultLiteral: "'Y'", description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "index_history_table_flag", "char", stringLength: 1, mayBeNull: false, sinceVersion: DataModelVersion11, deprecatedSinceVersion: null, defaultLiteral: "'Y'", description: null, deprecationReason: null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "index_facts_table_flag", "char", 1, null, null, true, "'Y'", null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "index_history_table_flag", "char", 1, null, null, true, "'Y'", null, null);
 		// lv_overall_view_name is not added in this method. The index relies on the specification
 		// from BuildContainerTable already defining that column, so removing it there breaks this
 		// index.
@@ -416,8 +416,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 		var result = BuildViewTable2(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 		// Same NOT NULL plus 'Y' default rule as in BuildViewFactsTable; unlike there, no index is
 		// added to this specification.
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "index_facts_tables_flag", "char", stringLength: 1, mayBeNull: false, sinceVersion: DataModelVersion11, deprecatedSinceVersion: null, defaultLiteral: "'Y'", description: null, deprecationReason: null);
-		ColumnSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "index_history_tables_flag", "char", stringLength: 1, mayBeNull: false, sinceVersion: DataModelVersion11, deprecatedSinceVersion: null, defaultLiteral: "'Y'", description: null, deprecationReason: null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "index_facts_tables_flag", "char", 1, null, null, true, "'Y'", null, null);
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "index_history_tables_flag", "char", 1, null, null, true, "'Y'", null, null);
 
 		return result;
 	}

@@ -470,7 +470,7 @@ namespace Draritix.Data.Providers.DataCache
                 , count1DistinctTableFreshnessesD
           );
 
-          InsertEventInTableCache(owner, executionOptions, sqlExecutionStep, curFinishedEventLogEntry, false);
+          RegisterEventLog(owner, executionOptions, sqlExecutionStep, curFinishedEventLogEntry, false);
 
           throw ErrorConstants.SimplifyAggregateExceptions(owner, executionOptions, allExceptions);
         }
@@ -497,7 +497,7 @@ namespace Draritix.Data.Providers.DataCache
               , count1DistinctTableFreshnessesD
         );
 
-        InsertEventInTableCache(owner, executionOptions, sqlExecutionStep, curFinishedEventLogEntry1, false);
+        RegisterEventLog(owner, executionOptions, sqlExecutionStep, curFinishedEventLogEntry1, false);
 
         var message2 = includeObsoleteOnly
             ? $"Copy: {countWithCopyLoading:N0}, trickle loading: {countWithTrickleLoading:N0}, smart sampling: {countWithSmartSampling:N0}, fallback to complete: {countUpdatedTableCountWithFallbackToCompleteCopy:N0}."
@@ -520,7 +520,7 @@ namespace Draritix.Data.Providers.DataCache
               , count1DistinctTableFreshnessesD
           );
 
-        InsertEventInTableCache(owner, executionOptions, sqlExecutionStep, curFinishedEventLogEntry2, false);
+        RegisterEventLog(owner, executionOptions, sqlExecutionStep, curFinishedEventLogEntry2, false);
 
         // Only updated partitions are counted here; no-action, failed and skipped groups are not
         // included.

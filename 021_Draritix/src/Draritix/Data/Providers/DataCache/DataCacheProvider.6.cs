@@ -45,9 +45,9 @@ public partial class DataCacheProvider
             SqlExecutionStep?               sqlExecutionStep,
             IProviderManager                manager,
             AnsiSqlProviderBase             backingDatabaseProvider,
-            bool                            needsInitialCreation,
-            bool                            needsUpgrade,
-            bool?                           sqlEngineVersionChanged)
+            bool                            needsInitialCreation = false,
+            bool                            needsUpgrade = false,
+            bool?                           sqlEngineVersionChanged = null)
     {
         DraritixTrace.WriteLine(owner, executionOptions, $"Check schema objects exist; allow auto-upgrade always: {AllowAutoUpgrade}, allow auto-upgrade once: {AutoUpgradeOnce}, needs initial creation: {needsInitialCreation}, needs upgrade: {needsUpgrade}, SQL engine version changed: {sqlEngineVersionChanged}.", "itgendci011");
 

@@ -40,7 +40,7 @@ namespace Draritix.Data.Providers.DataCache
         // This provider decides identifier escaping, the parameter prefix and the dialect, so
         // every SQL fragment below must come from the same instance.
         var htmlDataProvider =
-          GetApplicableImplementingProvider(owner, executionOptions, sqlExecutionStep);
+          LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
         var parameterList = new ParameterList();
 
         var tableDataEntityBehavior   = GetMetaTableDataEntityBehavior();
@@ -283,7 +283,7 @@ by     dcr.name
     /// <returns>Expression for the maximum date.</returns>
     private string GetMaximumDate(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
-      var connectorDb = GetApplicableImplementingProvider(owner, executionOptions, sqlExecutionStep);
+      var connectorDb = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
       string result;
 
       // Supported names are matched exactly. A new database type needs a case in each of the five
@@ -324,7 +324,7 @@ by     dcr.name
     /// <returns>Expression for the minimum date.</returns>
     private string GetMinimumDate(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
-      var connectorDb = GetApplicableImplementingProvider(owner, executionOptions, sqlExecutionStep);
+      var connectorDb = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
       string result;
 
       switch(connectorDb.Name)
@@ -362,7 +362,7 @@ by     dcr.name
     /// <returns>Expression for the empty GUID.</returns>
     private string GetEmptyGuid(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
-      var connectorDb = GetApplicableImplementingProvider(owner, executionOptions, sqlExecutionStep);
+      var connectorDb = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
       string result;
 
       switch(connectorDb.Name)
@@ -396,7 +396,7 @@ by     dcr.name
     /// <returns>Expression for false regarding its data type.</returns>
     private string GetFalse(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
-      var connectorDb = GetApplicableImplementingProvider(owner, executionOptions, sqlExecutionStep);
+      var connectorDb = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
       string result;
 
       switch(connectorDb.Name)
@@ -435,7 +435,7 @@ by     dcr.name
     {
       // These expressions are evaluated by the database server at execution time, so they use its
       // clock and time zone, not the application's.
-      var connectorDb = GetApplicableImplementingProvider(owner, executionOptions, sqlExecutionStep);
+      var connectorDb = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
       string result;
 
       switch(connectorDb.Name)
@@ -670,7 +670,7 @@ by     dcr.name
             null,
             null,
             averageTablePartitionSecondsPersistence);
-          CreateEventLog(owner, executionOptions, sqlExecutionStep, dcEventLogError, false);
+          RegisterEventLog(owner, executionOptions, sqlExecutionStep, dcEventLogError, false);
 
           throw ErrorConstants.SimplifyAggregateExceptions(owner, executionOptions, errors);
         }
@@ -702,7 +702,7 @@ by     dcr.name
             null,
             averageTablePartitionSecondsPersistence);
 
-        CreateEventLog(owner, executionOptions, sqlExecutionStep, dcEventLogSuccess, false);
+        RegisterEventLog(owner, executionOptions, sqlExecutionStep, dcEventLogSuccess, false);
 
         string testStatisticsDetails;
         string testStatisticsId;
@@ -729,7 +729,7 @@ by     dcr.name
             null,
             averageTablePartitionSecondsPersistence);
 
-        CreateEventLog(owner, executionOptions, sqlExecutionStep, dcEventLogStatistics, false);
+        RegisterEventLog(owner, executionOptions, sqlExecutionStep, dcEventLogStatistics, false);
       }
       catch (Exception ex)
       {

@@ -45,7 +45,7 @@ public partial class DataCacheProvider
       "itgendci049"
     );
 
-    AnsiSqlProviderBase ansiSqlProvider = GetAnsiSqlProvider(
+    AnsiSqlProviderBase ansiSqlProvider = LookupBackingDatabaseProvider(
       owner,
       executionOptions,
       sqlExecutionStep
@@ -68,7 +68,7 @@ public partial class DataCacheProvider
       owner,
       executionOptions,
       sqlExecutionStep,
-      incomingMessageTableName
+      GetIncomingMessagesTableName()
     );
 
     // Positions are assigned in the order of these calls, from 0 upward. The name lookups below
@@ -1335,7 +1335,7 @@ public partial class DataCacheProvider
       incomingMessageResultSet,
       ansiSqlProvider,
       null,
-      incomingMessageTableName,
+      GetIncomingMessagesTableName(),
       "repository"
     );
 
@@ -1434,7 +1434,7 @@ public partial class DataCacheProvider
       owner,
       executionOptions,
       sqlExecutionStep,
-      myIncomingMessageTableName
+      GetMyIncomingMessagesTableName()
     );
 
     myIncomingMessageFields.Add(
@@ -2117,7 +2117,7 @@ public partial class DataCacheProvider
       resultSet,
       ansiSqlProvider,
       null,
-      myIncomingMessageTableName,
+      GetMyIncomingMessagesTableName(),
       "repository"
     );
 

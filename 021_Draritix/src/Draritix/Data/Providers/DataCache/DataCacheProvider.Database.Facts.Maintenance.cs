@@ -187,7 +187,7 @@ public partial class DataCacheProvider
                 GetPartitionVersionIdColumnName(owner, executionOptions),
                 "decimal"
               ),
-              CompareOperator.INLIST,
+              CompareOperator.In,
               inClause
             );
 
@@ -557,7 +557,7 @@ public partial class DataCacheProvider
         // Names not found in the mapping stay as they are.
         if (filter.Field != null && obfuscatedColumnNames.TryGetFromUnobfuscated(owner, executionOptions, filter.Field.Name, out var updatedFilterName))
         {
-          filter.Field.SetName(owner, executionOptions, updatedFilterName);
+          filter.Field.SetName(owner, executionOptions, updatedFilterName, filter.Field.SourceAlias);
         }
 
         // Value and Value2 are renamed only when they are column references. Literal values are
@@ -565,13 +565,13 @@ public partial class DataCacheProvider
         if (filter.Value is DatabaseColumn databaseColumnValue &&
             obfuscatedColumnNames.TryGetFromUnobfuscated(owner, executionOptions, databaseColumnValue.Name, out var updatedFilterValueName))
         {
-          databaseColumnValue.SetName(owner, executionOptions, updatedFilterValueName);
+          databaseColumnValue.SetName(owner, executionOptions, updatedFilterValueName, databaseColumnValue.SourceAlias);
         }
 
         if (filter.Value2 is DatabaseColumn databaseColumnValue2 &&
             obfuscatedColumnNames.TryGetFromUnobfuscated(owner, executionOptions, databaseColumnValue2.Name, out var updatedFilterValue2Name))
         {
-          databaseColumnValue2.SetName(owner, executionOptions, updatedFilterValue2Name);
+          databaseColumnValue2.SetName(owner, executionOptions, updatedFilterValue2Name, databaseColumnValue2.SourceAlias);
         }
       }
     }

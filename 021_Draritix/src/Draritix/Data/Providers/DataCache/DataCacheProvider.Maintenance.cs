@@ -92,7 +92,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           {
             // Versions are looked up only under their own partition, so the same version number
             // can exist once per partition.
-            result = dcTable.TablePartitions.Where(ps => ps.PartitionId == partitionId).SelectMany(ps => ps.TablePartitionVersions.Where(pv => pv.Version == version)).FirstOrDefault();
+            result = dcTable.TablePartitions.Where(ps => ps.PtnId == partitionId).SelectMany(ps => ps.TablePartitionVersions.Where(pv => pv.Version == version)).FirstOrDefault();
           }
         }
 
@@ -314,7 +314,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         lock (nhf)
         {
           // Only TablePartitions is read here, so nhf alone is taken.
-          result = dcTable.TablePartitions.Where(ps => ps.PartitionId == partitionId).FirstOrDefault();
+          result = dcTable.TablePartitions.Where(ps => ps.PtnId == partitionId).FirstOrDefault();
         }
 
         if (result != null)

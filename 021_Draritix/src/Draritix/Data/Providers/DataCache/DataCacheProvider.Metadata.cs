@@ -213,7 +213,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                         );
 
                                                     var efc =
-                                                        GetEntityFieldCollection(
+                                                        CreateEntityFieldCollection(
                                                             owner,
                                                             executionOptions,
                                                             sqlExecutionStep,
@@ -255,7 +255,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                         );
 
                                                     var efc =
-                                                        GetEntityFieldCollection(
+                                                        CreateEntityFieldCollection(
                                                             owner,
                                                             executionOptions,
                                                             sqlExecutionStep,
@@ -296,7 +296,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                         );
 
                                                     var efc =
-                                                        GetEntityFieldCollection(
+                                                        CreateEntityFieldCollection(
                                                             owner,
                                                             executionOptions,
                                                             sqlExecutionStep,
@@ -665,7 +665,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                 );
 
                                             var efc =
-                                                GetEntityFieldCollection(
+                                                CreateEntityFieldCollection(
                                                     owner,
                                                     executionOptions,
                                                     sqlExecutionStep,
@@ -727,7 +727,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                 );
 
                                             var efc =
-                                                GetEntityFieldCollection(
+                                                CreateEntityFieldCollection(
                                                     owner,
                                                     executionOptions,
                                                     sqlExecutionStep,

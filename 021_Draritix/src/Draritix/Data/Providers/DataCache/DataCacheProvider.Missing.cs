@@ -1,7 +1,10 @@
 // Members and types of the data cache provider that its fragments use and no fragment declares, written from
 // their callers.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net;
 using System.Threading;
 
 using Draritix.Basics;
@@ -111,6 +114,82 @@ public partial class DataCacheProvider
     private bool AllowAutoUpgrade { get; set; }
     private bool AutoUpgradeOnce { get; set; }
 
+    // What the last successful EnsureBackingDatabaseOpened did (2.2.cs), set under its lock, and
+    // the session row it registered.
+    private bool BackingDatabaseProviderOpened;
+    private bool BackingDatabaseProviderOpenedIncludeEnsureDataModel;
+    private bool BackingDatabaseProviderOpenedLoadDefinitionsIntoMemory;
+    private readonly object BackingDatabaseProviderLock = new object();
+    private MasterAccessRepository? masterAccessRepository;
+
+    /// <summary>
+    /// Sets the backing provider; clearing it (13.cs, on close) makes the next EnsureBackingDatabaseOpened open afresh.
+    /// </summary>
+    private void SetBackingDatabaseProvider(GlobalState owner, ExecutionOptions? executionOptions, AnsiSqlProviderBase? provider)
+    {
+        BackingDatabaseProvider = provider;
+
+        if (provider == null)
+        {
+            BackingDatabaseProviderOpened = false;
+        }
+    }
+
+    // The retention settings of the repository (dc_settings: loaded by 12.cs, changed by 22.cs/23.cs);
+    // null stands for the default that 12.cs gives an empty column.
+    private decimal? SettingsSecondsBeforeObsolete;
+    private decimal? SettingsSecondsBeforeDroppable;
+    private long? SettingsSecondsRetentionForwardedIncomingMessages;
+    private decimal? SettingsSecondsMetadataIsDroppable;
+    private decimal SettingsSecondsBeforeObsoleteDefaulted => SettingsSecondsBeforeObsolete ?? 72000m;
+    private decimal SecondsBeforeDroppableDefaulted => SettingsSecondsBeforeDroppable ?? 28800m;
+    private long SecondsRetentionForwardedIncomingMessagesDefaulted => SettingsSecondsRetentionForwardedIncomingMessages ?? 691200L;
+    private decimal SecondsMetadataIsDroppableDefaulted => SettingsSecondsMetadataIsDroppable ?? 1296000m;
+
+    private void SetSettingsSecondsBeforeObsolete(GlobalState owner, ExecutionOptions executionOptions, decimal? seconds) => SettingsSecondsBeforeObsolete = seconds;
+    private void SetSettingsSecondsBeforeDroppable(GlobalState owner, ExecutionOptions executionOptions, decimal? seconds) => SettingsSecondsBeforeDroppable = seconds;
+    private void SetSettingsSecondsRetentionForwardedIncomingMessages(GlobalState owner, ExecutionOptions executionOptions, long? seconds) => SettingsSecondsRetentionForwardedIncomingMessages = seconds;
+    private void SetSettingsSecondsMetadataIsDroppable(GlobalState owner, ExecutionOptions executionOptions, decimal? seconds) => SettingsSecondsMetadataIsDroppable = seconds;
+
+    // The access token of the settings row (12.cs loads it; 5.cs falls back to it when no deviating token is given).
+    private string? Token;
+    private void SetToken(GlobalState owner, ExecutionOptions executionOptions, string? token) => Token = token;
+
+    // The flags the data model steps set (6.cs: schema ensured; 12.cs: definitions loaded), and the event
+    // log entries waiting in memory for RegisterEventLogEvent (21.2.cs) to write them, with the times of
+    // its last write and its last purges of old entries.
+    private bool schemaInitialized;
+    private bool dataModelLoaded;
+    private ConcurrentQueue<DcEventLog> _eventLogEvents = new ConcurrentQueue<DcEventLog>();
+    private readonly object _eventLogQueueLock = new object();
+    private readonly object _ancientCheck = new object();
+    private bool _ancientCheckingDataCacheEvents;
+    private DateTime? _lastEventLogPersistedUtc;
+    private DateTime _lastAncientDataCheckUtc;
+    private DateTime _lastAncientDataCheckWithResultUtc;
+    private string? EnvironmentId;
+    private readonly object repositoryInsertLock = new object();
+    private readonly object m_lockPartitionChange = new object();
+
+    // The key column of the repository tables, by which their rows are updated.
+    private const string CC_METADATA_PRIMARY_KEY_FIELD_NAME = "id";
+
+    /// <summary>
+    /// The fields of a repository table to update or insert through, keyed on the named column.
+    /// </summary>
+    private EntityFieldCollection CreateEntityFieldCollection(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string tableName, IEnumerable<DatabaseColumn> fields, string primaryKeyFieldName)
+    {
+        return new DynamicEntityFieldCollection(owner, executionOptions, tableName, fields, primaryKeyFieldName);
+    }
+
+    /// <summary>
+    /// An empty field list of a repository table; the caller adds the columns it reads or writes.
+    /// </summary>
+    private EntityFieldCollection CreateEntityFieldCollection(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string tableName)
+    {
+        return new DynamicEntityFieldCollection(owner, executionOptions, tableName);
+    }
+
     /// <summary>
     /// The data containers loaded from the repository, by lower-cased name; replaced whole while
     /// <see cref="cacheLock"/> is held for writing.
@@ -126,6 +205,12 @@ public partial class DataCacheProvider
     private readonly object containerLock = new object();
     private readonly object partitionLock = new object();
     private readonly object agjs = new object();
+    private readonly object agia = new object();
+    private readonly object upgradeLock = new object();
+    private readonly object _writeLock = new object();
+    private readonly object _criticalSectionFactsTablesMetadata = new object();
+    private readonly object _criticalSectionHistoryTablesMetadata = new object();
+    private readonly object _lockSynchronizeLocalQueueMetaData = new object();
 
     // The finger prints DetermineFingerPrint worked out, by cache key (36.cs); locked on itself.
     private readonly Dictionary<string, string> fingerPrintCache = new Dictionary<string, string>();
@@ -164,6 +249,43 @@ public partial class DataCacheProvider
     private string GetLocalIndexPrefix()
     {
         return (EnvironmentPrefixRepository ?? EnvironmentPrefixAll) + ApplicationPrefixRepository;
+    }
+
+    /// <summary>
+    /// The session table of the repository: the prefix and "ssn", which its indexes ssn_nk, ssn_n3...
+    /// share (DataCacheProvider.51.cs).
+    /// </summary>
+    private string RepositoryName => GetLocalIndexPrefix() + "ssn";
+
+    /// <summary>
+    /// Catalog and schema in which the repository tables were found in the backing database.
+    /// </summary>
+    private string? BackingCatalogName { get; set; }
+    private string? BackingSchemaName { get; set; }
+
+    private void SetBackingCatalogName(GlobalState owner, ExecutionOptions executionOptions, string? value) => BackingCatalogName = value;
+
+    private void SetBackingSchemaName(GlobalState owner, ExecutionOptions executionOptions, string? value) => BackingSchemaName = value;
+
+    /// <summary>
+    /// Reads the rows of a repository table that match <paramref name="whereCriteria"/>: the given fields, or all
+    /// columns when <paramref name="fields"/> is null; <paramref name="rowCount"/> is the number of rows read.
+    /// </summary>
+    private void Pluck(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string tableName, EntityFieldCollection fields, FilterGroup whereCriteria, out ResultSet resultSet, out long rowCount)
+    {
+        var queryObject = new QueryObject();
+        queryObject.AddFilterGroup(whereCriteria);
+
+        (_, resultSet, _) = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep).Fetch(owner, executionOptions, sqlExecutionStep, fields ?? CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, tableName), queryObject, null, false, false, 0, false);
+        rowCount = resultSet?.Data?.Count ?? 0;
+    }
+
+    /// <summary>
+    /// Traces a write to a repository table: the table and the columns written.
+    /// </summary>
+    private void TraceRepositoryWrite(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider, EntityFieldCollection fields, ParameterList writeParameters, string messageCode)
+    {
+        DraritixTrace.WriteLine(owner, executionOptions, $"Write to repository table '{fields.TableName}' through '{provider?.Name}': {string.Join(", ", writeParameters.GetNameValues(owner, executionOptions).Select(x => x.Key))}.", messageCode);
     }
 
     /// <summary>
@@ -277,4 +399,82 @@ internal sealed class FieldValueRecord
     /// </summary>
     [ObtaRelbaseColumnName("action")]
     public char ChangeType { get; set; }
+}
+
+/// <summary>
+/// The session row of the data cache repository: one per process that opens the backing database
+/// (DataCacheProvider.2.2.cs registers it and reads those of other processes to hard close stale ones).
+/// </summary>
+public class MasterAccessRepository
+{
+    private bool saved;
+
+    public MasterAccessRepository()
+    {
+    }
+
+    public MasterAccessRepository(GlobalState owner, ExecutionOptions executionOptions, string? sessionId)
+    {
+        NK = sessionId;
+    }
+
+    [ObtaRelbaseColumnName("code")]
+    public string? NK { get; set; }
+
+    [ObtaRelbaseColumnName("process_label")]
+    public string? processId { get; set; }
+
+    [ObtaRelbaseColumnName("machine_name")]
+    public string? machineName { get; set; }
+
+    [ObtaRelbaseColumnName("process_owner")]
+    public string? processOwner { get; set; }
+
+    [ObtaRelbaseColumnName("date_start")]
+    public DateTime? dateStart { get; set; }
+
+    public DateTime? dateEnd { get; set; }
+    public DateTime? dateLastHeartBeat { get; set; }
+    public decimal? countHeartBeat { get; set; }
+    public string? applicationName { get; set; }
+    public string? processFilename { get; set; }
+    public string? processArguments { get; set; }
+    public string? workingDirectory { get; set; }
+    public decimal? cpuTimeInSeconds { get; set; }
+    public string? licenseContractCode { get; set; }
+    public string? licenseKeyIdentifier { get; set; }
+    public IPAddress? ipAddressInternal { get; set; }
+    public IPAddress? ipAddressExternal { get; set; }
+    public string? draretro { get; set; }
+    public string? iuid { get; set; }
+    public string? poolIdentity { get; set; }
+    public string? computerManufacturer { get; set; }
+    public string? computerModel { get; set; }
+    public long? physicalMemoryInBytes { get; set; }
+    public int? physicalMemoryLoad { get; set; }
+
+    /// <summary>
+    /// Before the row is first written it counts as its own first heart beat.
+    /// </summary>
+    public void PreSave(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        if (!saved)
+        {
+            dateLastHeartBeat ??= dateStart ?? DateTime.UtcNow;
+            countHeartBeat ??= 0;
+        }
+    }
+
+    public void PostSave(bool isSaved)
+    {
+        saved = isSaved;
+    }
+
+    /// <summary>
+    /// The session in one line for messages: code, machine, process, owner and start.
+    /// </summary>
+    public string GetSummary()
+    {
+        return $"Session '{NK}' on '{machineName}', process ID {processId} of '{processOwner}', started {dateStart:u}.";
+    }
 }

@@ -43,27 +43,27 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           {
               // Within one action the calls run in sequence. EnsureDcEventLogV22 starts only after
               // EnsureDcDataContainersV22 has returned, and it does not run if that call throws.
-              EnsureDcDataContainersV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-              EnsureDcEventLogV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcDataContainersTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcEventLogTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcPartitionsV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-              EnsureDcTablePartitionsV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcPartitionsTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionsTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcTablePartitionVersionsV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-              EnsureDcTablesV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionVersionsTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablesTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcVersionsV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-              EnsureDcSettingsV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcVersionsTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcSettingsTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcIncomingMessagesV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessagesTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
@@ -71,11 +71,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           },
           () =>
           {
-              EnsureDcIncomingMessageStatisticsV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessageStatisticsTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcMyIncomingMessagesV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcMyIncomingMessagesTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           BeforeActualAndAfterTryEnsureDataFederationAndSecurityDefinitionsV22,
           () => EnsureDataModelV03Views(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode));
@@ -394,35 +394,35 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           { MaxDegreeOfParallelism = parallelismDataModel },
           () =>
           {
-              EnsureDcDataContainersV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-              EnsureDcEventLogV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcDataContainersTableSpecificationV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcEventLogTableSpecificationV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcPartitionsV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-              EnsureDcTablePartitionsV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcPartitionsTableSpecificationV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionsTableSpecificationV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcTablePartitionVersionsV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-              EnsureDcTablesV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionVersionsTableSpecificationV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablesTableSpecificationV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcVersionsV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-              EnsureDcSettingsV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcVersionsTableSpecificationV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcSettingsTableSpecificationV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcIncomingMessagesV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessagesTableSpecificationV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcIncomingMessageStatisticsV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessageStatisticsTableSpecificationV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcMyIncomingMessagesV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcMyIncomingMessagesTableSpecificationV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () => EnsureDataModelV03Views(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode));
     }
@@ -773,35 +773,35 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           { MaxDegreeOfParallelism = parallelismDataModel },
           () =>
           {
-              EnsureDcDataContainersV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-              EnsureDcEventLogV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcDataContainersTableSpecificationV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcEventLogTableSpecificationV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcPartitionsV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-              EnsureDcTablePartitionsV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcPartitionsTableSpecificationV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionsTableSpecificationV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcTablePartitionVersionsV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-              EnsureDcTablesV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionVersionsTableSpecificationV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablesTableSpecificationV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcVersionsV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-              EnsureDcSettingsV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcVersionsTableSpecificationV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcSettingsTableSpecificationV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcIncomingMessagesV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessagesTableSpecificationV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcIncomingMessageStatisticsV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessageStatisticsTableSpecificationV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
-              EnsureDcMyIncomingMessagesV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+              EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcMyIncomingMessagesTableSpecificationV24(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           });
     }
     #endregion Generation 24

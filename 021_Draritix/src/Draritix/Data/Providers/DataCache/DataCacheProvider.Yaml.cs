@@ -273,7 +273,7 @@ public partial class DataCacheProvider
         // The switch only accepts the provider names listed. Any other name throws here, before
         // any column is touched. Each branch yields a new empty list. An entry placed in a branch
         // runs only on that provider, and before the shared entries added below.
-        List<ColumnRemove> drops =
+        List<RepositoryAction> drops =
             backingDatabaseProvider.Name switch
             { 
                 "PostgreSql" =>
@@ -301,7 +301,7 @@ public partial class DataCacheProvider
 
         // Every shared entry uses the same first argument, the same false flag and the same
         // partition code. Entries differ only in table and column.
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -309,7 +309,7 @@ public partial class DataCacheProvider
                 "days_before_obsolete"
             ));
 
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -319,7 +319,7 @@ public partial class DataCacheProvider
 
         // The same column is removed from each of the three tables that list it, so the three
         // entries must be kept together when one changes.
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -327,7 +327,7 @@ public partial class DataCacheProvider
                 "seconds_before_obsolete"
             ));
 
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -338,7 +338,7 @@ public partial class DataCacheProvider
         // The time-based table loses five more columns than the other two tables: its days_*
         // columns, days_before_obsolete above and days_before_droppable here, plus
         // seconds_retention_forwarded_ime below.
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -346,7 +346,7 @@ public partial class DataCacheProvider
                 "days_before_droppable"
             ));
 
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -354,7 +354,7 @@ public partial class DataCacheProvider
                 "seconds_before_droppable"
             ));
 
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -362,7 +362,7 @@ public partial class DataCacheProvider
                 "seconds_before_droppable"
             ));
 
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -370,7 +370,7 @@ public partial class DataCacheProvider
                 "seconds_before_droppable"
             ));
 
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -378,7 +378,7 @@ public partial class DataCacheProvider
                 "seconds_retention_forwarded_ime"
             ));
 
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -386,7 +386,7 @@ public partial class DataCacheProvider
                 "seconds_metadata_is_droppable"
             ));
 
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -394,7 +394,7 @@ public partial class DataCacheProvider
                 "seconds_metadata_is_droppable"
             ));
 
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -403,7 +403,7 @@ public partial class DataCacheProvider
             ));
 
         // The four date_* columns exist in this list only for the with-details table.
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -411,7 +411,7 @@ public partial class DataCacheProvider
                 "date_copy_approach_activated"
             ));
 
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -419,7 +419,7 @@ public partial class DataCacheProvider
                 "date_smart_approach_activated"
             ));
 
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,
@@ -427,7 +427,7 @@ public partial class DataCacheProvider
                 "date_trickle_approach_activated"
             ));
 
-        drops.Add(new ColumnRemove(
+        drops.Add(new RepositoryAction(
                 "dropcolumnifexists",
                 false,
                 nonStandardizedPartitionCode,

@@ -203,7 +203,7 @@ namespace Draritix.Data.Providers.DataCache
                     if (activeVersion.ActiveFlag == 'N')
                     {
                         throw new DraritixSystemException(owner, executionOptions, "itgendch478",
-                            $"The version {activeVersion.Version:N0} signaled as last active version for table partition '{activeVersion.GetActivePartitionInPartitioningScheme().Label}' must be Active.",
+                            $"The version {activeVersion.Version:N0} signaled as last active version for table partition '{activeVersion.GetTablePartition().Label}' must be Active.",
                             $"Investigate why the version is inactive (state '{activeVersion.State}').");
                     }
                 }
@@ -333,7 +333,7 @@ namespace Draritix.Data.Providers.DataCache
                             logEvent.FreeField2 = null;
                             logEvent.FreeField3 = $"{versionToDelete}";
 
-                            WriteToEventLog(
+                            RegisterEventLog(
                                 owner, executionOptions, sqlExecutionStep,
                                 logEvent);
                         }
@@ -358,7 +358,7 @@ namespace Draritix.Data.Providers.DataCache
                             logEvent.FreeField2 = null;
                             logEvent.FreeField3 = $"{versionToDelete}";
 
-                            WriteToEventLog(
+                            RegisterEventLog(
                                 owner, executionOptions, sqlExecutionStep,
                                 logEvent);
                         }
@@ -616,7 +616,7 @@ namespace Draritix.Data.Providers.DataCache
                 endLogEvent.FreeField2 = null;
                 endLogEvent.FreeField3 = $"{versionToDelete}";
 
-                WriteToEventLog(
+                RegisterEventLog(
                     owner, executionOptions, sqlExecutionStep,
                     endLogEvent);
             }

@@ -91,12 +91,12 @@ namespace Draritix.Data.Providers.DataCache
         /// <summary>
         /// ID of the data container.
         /// </summary>
-        public decimal? DcrId { get; }
+        public decimal? DcrId { get; set; }
 
         /// <summary>
         /// ID of the table.
         /// </summary>
-        public decimal? TbeId { get; }
+        public decimal? TbeId { get; set; }
 
         /// <summary>
         /// ID of the table partition version.
@@ -116,22 +116,22 @@ namespace Draritix.Data.Providers.DataCache
         /// <summary>
         /// Moment the event started in UTC.
         /// </summary>
-        public DateTime DateStartedUtc { get; }
+        public DateTime DateStartedUtc { get; set; }
 
         /// <summary>
         /// Free field 1.
         /// </summary>
-        public string? FreeField1 { get; }
+        public string? FreeField1 { get; set; }
 
         /// <summary>
         /// Free field 2.
         /// </summary>
-        public string? FreeField2 { get; }
+        public string? FreeField2 { get; set; }
 
         /// <summary>
         /// Free field 3.
         /// </summary>
-        public string? FreeField3 { get; }
+        public string? FreeField3 { get; set; }
 
         /// <summary>
         /// Free field 4.
@@ -141,7 +141,7 @@ namespace Draritix.Data.Providers.DataCache
         /// <summary>
         /// Free field 5.
         /// </summary>
-        public string? FreeField5 { get; }
+        public string? FreeField5 { get; set; }
 
         /// <summary>
         /// Label of the data container.

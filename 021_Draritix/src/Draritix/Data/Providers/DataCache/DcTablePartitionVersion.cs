@@ -203,7 +203,7 @@ public class DcTablePartitionVersion
 
   public string StateDescription
   {
-    get => DataCacheProvider.GetTableStateFriendly(State);
+    get => DataCacheProvider.GetStateLabel(State);
   }
 
   /// <summary>
@@ -420,7 +420,7 @@ public class DcTablePartitionVersion
         );
       }
 
-      if (!DataUtility.IsBooleanChar(owner, executionOptions, ActiveFlag))
+      if (!DataUtility.IsBooleanChar(owner, executionOptions, ActiveFlag.ToString()))
       {
         throw new DraritixSystemException(
             owner
@@ -430,7 +430,7 @@ public class DcTablePartitionVersion
         );
       }
 
-      if (!DataUtility.IsBooleanChar(owner, executionOptions, StoredInCacheFlag))
+      if (!DataUtility.IsBooleanChar(owner, executionOptions, StoredInCacheFlag.ToString()))
       {
         throw new DraritixSystemException(
             owner
@@ -440,7 +440,7 @@ public class DcTablePartitionVersion
         );
       }
 
-      if (!DataUtility.IsBooleanChar(owner, executionOptions, CompressedInCacheFlag))
+      if (!DataUtility.IsBooleanChar(owner, executionOptions, CompressedInCacheFlag.ToString()))
       {
         throw new DraritixSystemException(
             owner
@@ -450,7 +450,7 @@ public class DcTablePartitionVersion
         );
       }
 
-      if (!DataUtility.IsBooleanChar(owner, executionOptions, EncryptedInCacheFlag))
+      if (!DataUtility.IsBooleanChar(owner, executionOptions, EncryptedInCacheFlag.ToString()))
       {
         throw new DraritixSystemException(
             owner
@@ -460,7 +460,7 @@ public class DcTablePartitionVersion
         );
       }
 
-      if (!DataUtility.IsBooleanChar(owner, executionOptions, StoredInDatabaseFlag))
+      if (!DataUtility.IsBooleanChar(owner, executionOptions, StoredInDatabaseFlag.ToString()))
       {
         throw new DraritixSystemException(
             owner

@@ -34,22 +34,22 @@ namespace Draritix.Data.Providers.DataCache
                 // nowhere.
                 if (dcTablePartitionVersion.ActiveFlag == 'N' && dcTablePartitionVersion.State != 'R')
                 {
-                    WriteCounter(gs, eo, sqlExecutionStep, "count-metadata-table-partition-versions-ready");
+                    IncreaseStatistic(gs, eo, sqlExecutionStep, "count-metadata-table-partition-versions-ready");
                 }
 
                 if (dcTablePartitionVersion.ActiveFlag == 'Y' && dcTablePartitionVersion.State != 'R')
                 {
-                    WriteCounter(gs, eo, sqlExecutionStep, "count-metadata-table-partition-versions-ready-already-active");
+                    IncreaseStatistic(gs, eo, sqlExecutionStep, "count-metadata-table-partition-versions-ready-already-active");
                 }
 
                 if (dcTablePartitionVersion.ActiveFlag == 'N' && dcTablePartitionVersion.State == 'R')
                 {
-                    WriteCounter(gs, eo, sqlExecutionStep, "count-metadata-table-partition-versions-ready-already-ready");
+                    IncreaseStatistic(gs, eo, sqlExecutionStep, "count-metadata-table-partition-versions-ready-already-ready");
                 }
 
                 if (dcTablePartitionVersion.ActiveFlag == 'Y' && dcTablePartitionVersion.State == 'R')
                 {
-                    WriteCounter(gs, eo, sqlExecutionStep, "count-metadata-table-partition-versions-ready-wrong-done");
+                    IncreaseStatistic(gs, eo, sqlExecutionStep, "count-metadata-table-partition-versions-ready-wrong-done");
                 }
             }
         }
@@ -88,7 +88,7 @@ namespace Draritix.Data.Providers.DataCache
             // event log below reads ids and labels from each level.
             dcTablePartitionVersion.Validate(gs, eo);
 
-            var dcTablePartition = dcTablePartitionVersion._TablePartition;
+            var dcTablePartition = dcTablePartitionVersion.TablePartition;
             dcTablePartition.Validate(gs, eo);
 
             var dcTable = dcTablePartition.Table;
@@ -173,7 +173,7 @@ namespace Draritix.Data.Providers.DataCache
                                                        $"The version last of exactly one table partition should have been updated instead of {cnt:N0} table partitions.");
             }
 
-            WriteCounter(gs, eo, sqlExecutionStep, "count-metadata-table-partitions-update-last-version");
+            IncreaseStatistic(gs, eo, sqlExecutionStep, "count-metadata-table-partitions-update-last-version");
         }
     }
 }

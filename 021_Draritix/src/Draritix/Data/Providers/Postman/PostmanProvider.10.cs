@@ -10,7 +10,6 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers.Http;
 using Newtonsoft.Json.Linq;
-using static Draritix.Basics.ExceptionExtensions;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,10 +1,7 @@
 using System.Data.Common;
 using System.Net.Http;
 using Draritix.Basics;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Providers.Abstractions;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Resources;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -272,11 +269,11 @@ public partial class PostmanProvider
         ObjectDefinition o19 = base.AddGenericEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mc, "Postman", "RequestHeaders", "table", "{res:fenladex_postman_request_headers}", null, null, null, false, false, null, null, null, null, null, null, null, false, true, false, false, false, null, null, "Request headers.", null, false);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o19, "item_parent_path", "string", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o19, "item_name", "string", true, null);
+        this.AddColumn(owner, executionOptions, sqlExecutionStep, o19, "key", "string", true, null);
+        this.AddColumn(owner, executionOptions, sqlExecutionStep, o19, "value", "string", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o19, "description_content", "string", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o19, "description_version", "string", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o19, "description_type", "string", true, null);
-        this.AddColumn(owner, executionOptions, sqlExecutionStep, o19, "key", "string", true, null);
-        this.AddColumn(owner, executionOptions, sqlExecutionStep, o19, "value", "string", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o19, "disabled", "boolean", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o19, "collection_path", "string", true, null);
 
@@ -298,11 +295,11 @@ public partial class PostmanProvider
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o21, "item_parent_path", "string", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o21, "item_name", "string", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o21, "response_id", "string", true, null);
+        this.AddColumn(owner, executionOptions, sqlExecutionStep, o21, "key", "string", true, null);
+        this.AddColumn(owner, executionOptions, sqlExecutionStep, o21, "value", "string", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o21, "description_content", "string", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o21, "description_version", "string", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o21, "description_type", "string", true, null);
-        this.AddColumn(owner, executionOptions, sqlExecutionStep, o21, "key", "string", true, null);
-        this.AddColumn(owner, executionOptions, sqlExecutionStep, o21, "value", "string", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o21, "disabled", "boolean", true, null);
         this.AddColumn(owner, executionOptions, sqlExecutionStep, o21, "collection_path", "string", true, null);
 

@@ -1,10 +1,4 @@
-using Draritix.Basics.Configuration;
-using Draritix.Data.Configuration;
-using Draritix.Data.Functions;
-using Draritix.Data.Modules;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Query;
-using Draritix.Data.Query.Operators.Output;
 using System.Collections.Generic;
 using System.Net.Http.Headers;
 
@@ -81,7 +75,7 @@ public partial class PostmanProvider : HttpBasedProvider
 
     private string[] tertiaryNames;
 
-    private Dictionary<string, (PostmanCollection, string, string)> collectionCache = new Dictionary<string, (PostmanCollection, string, string)>();
+    private Dictionary<string, (PostmanCollection collection, string, string)> collectionCache = new Dictionary<string, (PostmanCollection, string, string)>();
 
     protected override string MainCatalog => "Postman";
 

@@ -1,7 +1,6 @@
 using Draritix.Basics;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Wmi;
 using Microsoft.OData.Edm;
 using Microsoft.OData.Edm.Csdl;
 using Newtonsoft.Json;
@@ -279,9 +278,9 @@ public partial class PostmanProvider : HttpBasedProvider
       DraritixTrace.WriteLine(owner, executionOptions,
                                $"Processed {locationsProcessed.Count:N0} URLs, or files with extension '{FileNameSearchPattern}' from {directoryNames.Length:N0} directories.",
                                "itgenpmn005",
-                               context: Name,
-                               connectionAlias:DataContainerAlias,
-                               recordCountFetched: locationsProcessed.Count);
+                               providerName: Name,
+                               dataContainerAlias:DataContainerAlias,
+                               quantity: locationsProcessed.Count);
     }
 
 
@@ -313,7 +312,7 @@ public partial class PostmanProvider : HttpBasedProvider
                                     null               ,
                                     null               ,
                                     PredefinedCacheSettings.AllUserEnabledMax1DaySettings
-                                                          .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Raw, IsPublicDataSource),
+                                                          .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource),
                                     url,
                                     true               ,
                                     true               ,
@@ -378,9 +377,9 @@ public partial class PostmanProvider : HttpBasedProvider
       DraritixTrace.WriteLine(owner, executionOptions,
                                $"Processed {urls.Length:N0} URLs.",
                                "itgenpmn016",
-                               context: Name,
-                               connectionAlias:DataContainerAlias,
-                               recordCountFetched: locationsProcessed.Count);
+                               providerName: Name,
+                               dataContainerAlias:DataContainerAlias,
+                               quantity: locationsProcessed.Count);
     }
   }
 
@@ -451,7 +450,7 @@ public partial class PostmanProvider : HttpBasedProvider
                            new DatabaseColumn(owner          , executionOptions,
                                               0              , name,
                                               dotNetPropertyType, databasePropertyType,
-                                              isNullableDb: isNullable, comments: documentation));
+                                              nullable: isNullable, documentation: documentation));
   }
 
   public override ProviderAttributes GetProviderAttributes(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
@@ -470,8 +469,8 @@ public partial class PostmanProvider : HttpBasedProvider
                                                                         GetSourceDirectories                       ,
                                                                         SetSourceDirectories                       ,
                                                                         true, true, true,
-                                                                        valueKind: ProviderAttributeValueKind.MultipleValuesWhenStringSimpleSeparatedList,
-                                                                        defaultValueSortOrder: 10));
+                                                                        valueKind: ProviderAttributeValueKind.DirectoryList,
+                                                                        displayOrder: 10));
       result.Add(owner, executionOptions, new ProviderAttribute<String>(owner                                          , executionOptions, sqlExecutionStep, typeof(PostmanProvider), "extension",
                                                                         "{res:fenladex_postman_file_extension}"     ,
                                                                         "{res:fenladex_provider_attribute_postman_extension_description}",
@@ -480,7 +479,7 @@ public partial class PostmanProvider : HttpBasedProvider
                                                                         GetNameSearchPattern                       ,
                                                                         SetNameSearchPattern                       ,
                                                                         true, true, true,
-                                                                        defaultValueSortOrder: 20));
+                                                                        displayOrder: 20));
     }
 
     // The URL setting is always offered; its sort order 30 places it after directories (10) and
@@ -493,8 +492,8 @@ public partial class PostmanProvider : HttpBasedProvider
                                                                       GetDirectoryFilter                    ,
                                                                       SetDirectoryFilter                    ,
                                                                       true, true, true,
-                                                                      valueKind: ProviderAttributeValueKind.MultipleValuesWhenStringUrlList,
-                                                                      defaultValueSortOrder: 30));
+                                                                      valueKind: ProviderAttributeValueKind.UrlList,
+                                                                      displayOrder: 30));
 
     return result;
   }
@@ -538,9 +537,9 @@ public partial class PostmanProvider : HttpBasedProvider
 
   public override String? DefaultPassword => null;
 
-  public override Editability UserLogonCodeMode => Editability.OptionalWhenEmpty;
+  public override Editability UserLogonCodeMode => Editability.Auto;
 
-  public override Editability PasswordMode => Editability.OptionalWhenEmpty;
+  public override Editability PasswordMode => Editability.Auto;
 
   /// <summary>
   /// Fixed value, so every instance reports the same default connection ID; changing it changes the

@@ -1,3 +1,5 @@
+using Draritix.Data.Providers.Http;
+using Draritix.Data.Providers.OData;
 namespace Draritix.Data.Providers.Postman;
 
 public partial class PostmanProvider : HttpBasedProvider
@@ -131,7 +133,7 @@ public partial class PostmanProvider : HttpBasedProvider
 
     // Required table parameters are checked before the switch, so every Postman table is validated
     // before any collection file is touched.
-    CheckRequiredTableParameter(owner, executionOptions, objectDefinition, parameters);
+    GenericServiceDataProvider.CheckRequiredTableParameter(owner, executionOptions, objectDefinition, parameters);
 
     var schemaName = objectDefinition.SchemaName;
     var tableName  = objectDefinition.TableName;
@@ -147,7 +149,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "Collections":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     EnumerateCollections(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -155,7 +157,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "AuthProperties":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     EnumerateAuthSparseArrays(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -164,7 +166,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "Variables":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     GetSparseArrays(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -172,7 +174,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "ProtocolProfileBehaviors":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     GetProtocolProperties(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -180,7 +182,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "Events":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     EnumerateEvents(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -188,7 +190,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "EventExecs":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     EnumerateScriptExecLines(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -196,7 +198,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "ItemGroups":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     GetItemGroupRows(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -204,7 +206,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "ItemGroupAuthProperties":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     EnumerateAuthRows(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -212,7 +214,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "ItemGroupVariables":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     GetVariableRows(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -220,7 +222,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "ItemGroupProtocolProfileBehaviors":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields, EnumerateProtocolBehaviors(
                       owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters
                     )
@@ -230,7 +232,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "ItemGroupEvents":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     EnumerateEvents2(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -238,7 +240,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "ItemGroupEventExecs":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields, EnumerateScriptExecutions(
                       owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters
                     )
@@ -248,7 +250,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "Items":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     GetRequestRows(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -256,7 +258,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "ItemVariables":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     GetVariableRows2(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -264,7 +266,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "ItemProtocolProfileBehaviors":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields, GetProtocolBehaviorRows(
                       owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters
                     )
@@ -274,7 +276,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "ItemEvents":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     EnumerateEventRows(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -282,7 +284,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "ItemEventExecs":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields, EnumerateScriptRows(
                       owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters
                     )
@@ -292,7 +294,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "RequestAuthProperties":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     AuthAttributeRows(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -300,7 +302,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "RequestCertificateMatches":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields, CertificateMatchRows(
                       owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters
                     )
@@ -310,7 +312,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case "RequestHeaders":
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     HeaderRows(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -320,7 +322,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case ResponsesTableName:
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     GetResponseRows(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -328,7 +330,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case ResponseHeadersTableName:
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     GetHeaderRows(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -336,7 +338,7 @@ public partial class PostmanProvider : HttpBasedProvider
             case ResponseCookiesTableName:
               {
                 return
-                  (ActionResultStatus.Ok, CreateResultSet(
+                  (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
                     GetCookieRows(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
@@ -457,7 +459,7 @@ public partial class PostmanProvider : HttpBasedProvider
   )
   {
     // Succeeds with no partition list, consistent with the partition support flags being false.
-    return (ActionResultStatus.Ok, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
+    return (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
   }
 
   #endregion

@@ -1,10 +1,7 @@
 using System.Collections.Concurrent;
 
 using Draritix.Basics;
-using Draritix.Data.Governance;
-using Draritix.Data.Providers.Csv;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Postman.webagg;
 
 namespace Draritix.Data.Providers.Postman;
 

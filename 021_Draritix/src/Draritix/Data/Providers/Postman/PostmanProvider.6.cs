@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Draritix.Basics;
 using Draritix.Data.Providers.Http;
-using Draritix.SourceCode;
 using Newtonsoft.Json;
 
 namespace Draritix.Data.Providers.Postman;

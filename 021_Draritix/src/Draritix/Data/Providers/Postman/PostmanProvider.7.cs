@@ -1,6 +1,5 @@
 using Draritix.Basics;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Oas;
 using NJsonSchema;
 using NSwag;
 using System;

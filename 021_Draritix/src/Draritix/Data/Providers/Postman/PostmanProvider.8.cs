@@ -1,12 +1,7 @@
 using System.Collections.Generic;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Binding;
-using Draritix.Data.BindingSets;
-using Draritix.Data.Constants;
-using Draritix.Data.EntityClients;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Querying;
 
 namespace Draritix.Data.Providers.Postman
 {

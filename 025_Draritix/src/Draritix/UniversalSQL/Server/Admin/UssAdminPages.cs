@@ -162,7 +162,7 @@ public static class UssAdminPages
   /// <summary>
   /// Starts the counters of the administration pages, which has to happen before the server listens.
   /// </summary>
-  public static void UseUssAdminCounters(IApplicationBuilder app, Context context)
+  public static void UseUssAdminCounters(this IApplicationBuilder app, Context context)
   {
     // The history and the monitoring are activated before the counters are wired in, so the first
     // requests are counted. Current is set last, so that readers of it only see a started context.
@@ -176,7 +176,7 @@ public static class UssAdminPages
   /// <summary>
   /// Maps the administration pages, which has to happen after routing and authentication were set up.
   /// </summary>
-  public static void UseUssAdminPages(IApplicationBuilder app, Context context)
+  public static void UseUssAdminPages(this IApplicationBuilder app, Context context)
   {
     // Only paths under /admin get their own routing and authentication branch. Other requests
     // bypass this pipeline.
@@ -514,7 +514,7 @@ public static class UssAdminPages
     content.Append(Heading(help, UssAdminTexts.Capacity, UssAdminTexts.CapacityLead)).Append("<div class=\"cards\">");
     content.Append(context.Site.Chart("duration", UssAdminTexts.StatementDuration, "line", labels,
       [new ChartDataSet("p50", p50), new ChartDataSet("p95", p95)], duration, help: Noted(help, UssAdminTexts.StatementDuration, UssAdminTexts.StatementDurationHelp)));
-    content.Append(context.Site.Chart("bytes", UssAdminTexts.BytesInOut, "bar", labels, [AdminSite.Set(UssAdminTexts.Received, received), AdminSite.Set(UssAdminTexts.Sent, sent)],
+    content.Append(context.Site.Chart("bytes", UssAdminTexts.BytesInOut, "bar", labels, [AdminSite.Set(UssAdminTexts.Received, received), AdminSite.Set(UssAdminTexts.Sent, sent)], new(),
       help: Noted(help, UssAdminTexts.BytesInOut, UssAdminTexts.BytesInOutHelp)));
     content.Append("</div>");
 
@@ -746,7 +746,7 @@ public static class UssAdminPages
       Cancellations = connection.AttentionCount,
       Statements = [.. statements.Select(_s => new ConnectionStatementSnapshot
       {
-        StartUtc = _s.DateOccurredUtc, EndUtc = _s.EndUtc, Rows = _s.RowCount, Failed = _s.Failed, Statement = PersonalDataMasking.MaskStatement(owner, executionOptions, _s.Statement)
+        StartUtc = _s.DateOccurredUtc, EndUtc = _s.EndUtc, Rows = (ulong)_s.RowCount, Failed = _s.Failed, Statement = PersonalDataMasking.MaskStatement(owner, executionOptions, _s.Statement)
       })],
       Errors = [.. errors.Select(_e => new ConnectionErrorSnapshot
       {
@@ -846,7 +846,7 @@ public static class UssAdminPages
   /// The connections a gateway keeps open for every user, with what they cost to keep open.
   /// </summary>
   private static async Task<List<(string Key, TdsDataContext DataContext)>> DataContextRowsAsync(GlobalState owner, ExecutionOptions executionOptions)
-    => await TdsServerHelper.GetOpenDataContextsAsync(owner, executionOptions).ConfigureAwait(false);
+    => await TdsServerHelper.GetOpenDataContexts(owner, executionOptions).ConfigureAwait(false);
 
   /// <summary>
   /// The connections the gateway keeps open for every user, with what they cost to keep open.
@@ -975,7 +975,7 @@ public static class UssAdminPages
       Node = context.Site.NodeName,
       DataContexts = [.. contexts.Select(_r => new DataContextSnapshot
       {
-        Key = _r.Key, LastUsedUtc = _r.DataContext.LastUsedUtc, Transaction = _r.Transaction, Busy = _r.Busy, MetadataVersion = _r.DataContext.MetadataVersion
+        Key = _r.Key, LastUsedUtc = _r.DataContext.LastUsedUtc, Transaction = _r.Transaction, Busy = _r.Busy, MetadataVersion = (int)(_r.DataContext.MetadataVersion ?? 0)
       })]
     }, help));
 
@@ -989,7 +989,7 @@ public static class UssAdminPages
   /// </summary>
   private static AdminDataGuardFigures DataGuardFigures(ServerConfig config)
   {
-    (long calls, long plans, long statements, long failures, DateTime started) = ApiServer.ApiHelper.PeekStatistics();
+    (long calls, long plans, long statements, long failures, DateTime started) = AddressBlocking.ApiHelper.PeekStatistics();
 
     return new AdminDataGuardFigures(config.DataGuard?.ApiServer, calls, plans, statements, failures, started, "Server:CloudApi:ApiServer");
   }

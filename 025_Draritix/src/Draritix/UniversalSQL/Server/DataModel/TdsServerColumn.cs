@@ -56,6 +56,12 @@ public class TdsServerColumn
   /// </summary>
   public bool InPrimaryKey => Metadata?.Key ?? false;
 
+  /// <summary>
+  /// Whether the column is part of a foreign key; the helper's column information holds no such
+  /// mark, so no column is.
+  /// </summary>
+  public bool IsForeignKey => false;
+
   public static string GetUrn(GlobalState owner, ExecutionOptions executionOptions, string serverName, string databaseName, string schemaName, string tableName, string columnName, bool isView)
   {
     return $"{TdsServerDatabase.GetUrn(owner, executionOptions, serverName, databaseName)}/{(isView ? "View" : "Table")}[@Name='{tableName}' and @Schema='{schemaName}']/Column[@Name='{columnName}']";

@@ -273,7 +273,7 @@ namespace Draritix.UniversalSQL.Server.DataModel
 
 			// A table-valued result is requested for every type other than FN and FS; the return
 			// type is passed as null when no return parameter is set.
-			return ApiServer.SqlScriptWriter.BuildCreateFunction(owner, executionOptions, SchemaName, Name, parameters, !IsScalar, ReturnParameter?.Metadata.TypeInfo);
+			return AddressBlocking.SqlScriptWriter.BuildCreateFunction(owner, executionOptions, SchemaName, Name, parameters, !IsScalar, ReturnParameter?.Metadata.TypeInfo);
 		}
 
 		/// <summary>
@@ -418,7 +418,7 @@ namespace Draritix.UniversalSQL.Server.DataModel
 		{
 			get
 			{
-				return ApiServer.ServerDefaults.EnsureAtPrefix(Metadata.ColumnName);
+				return AddressBlocking.ServerDefaults.EnsureAtPrefix(Metadata.ColumnName);
 			}
 		}
 
@@ -450,7 +450,7 @@ namespace Draritix.UniversalSQL.Server.DataModel
 		/// </summary>
 		public static string GetUrn(GlobalState owner, ExecutionOptions executionOptions, string serverName, string databaseName, string schemaName, string functionName, string parameterName)
 		{
-			return $"Server[@Name='{serverName}']/Database[@Name='{databaseName}']/UserDefinedFunction[@Name='{functionName}' and @Schema='{schemaName}']/Param[@Name='{ApiServer.ServerDefaults.EnsureAtPrefix(parameterName)}']";
+			return $"Server[@Name='{serverName}']/Database[@Name='{databaseName}']/UserDefinedFunction[@Name='{functionName}' and @Schema='{schemaName}']/Param[@Name='{AddressBlocking.ServerDefaults.EnsureAtPrefix(parameterName)}']";
 		}
 
 		#endregion // Methods

@@ -90,45 +90,46 @@ public class TdsServerDatabase
 
   public bool IsSystemDatabase => Name == "master";
 
-  public async Task<Dictionary<string, TdsServerTable>> GetTables(GlobalState owner, ExecutionOptions executionOptions, ITdsServerHelper serverHelper)
-  {
-    if (tables == null)
-    {
-      tables = await Load(owner, executionOptions, serverHelper.GetTables(owner, executionOptions, null, Name)).ConfigureAwait(false);
-    }
+  /// <summary>
+  /// The URN of the distribution database of a parallel data warehouse; this server has none.
+  /// </summary>
+  public string? PdwDistributionDbOnUrn => null;
 
-    return Flatten(tables);
-  }
+  public async Task<Dictionary<string, TdsServerTable>> GetTables(GlobalState owner, ExecutionOptions executionOptions, ITdsServerHelper serverHelper)
+    => Flatten(await GetTables(owner, executionOptions, null, serverHelper).ConfigureAwait(false));
+
+  /// <summary>
+  /// The tables per schema, read once from the helper.
+  /// </summary>
+  public async Task<Dictionary<string, TdsServerSchema<TdsServerTable>>> GetTables(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, ITdsServerHelper serverHelper)
+    => tables ??= await Load(owner, executionOptions, serverHelper.GetTables(owner, executionOptions, sqlExecutionStep, Name)).ConfigureAwait(false);
 
   public async Task<Dictionary<string, TdsServerView>> GetViews(GlobalState owner, ExecutionOptions executionOptions, ITdsServerHelper serverHelper)
-  {
-    if (views == null)
-    {
-      views = await Load(owner, executionOptions, serverHelper.GetViews(owner, executionOptions, null, Name)).ConfigureAwait(false);
-    }
+    => Flatten(await GetViews(owner, executionOptions, null, serverHelper).ConfigureAwait(false));
 
-    return Flatten(views);
-  }
+  /// <summary>
+  /// The views per schema, read once from the helper.
+  /// </summary>
+  public async Task<Dictionary<string, TdsServerSchema<TdsServerView>>> GetViews(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, ITdsServerHelper serverHelper)
+    => views ??= await Load(owner, executionOptions, serverHelper.GetViews(owner, executionOptions, sqlExecutionStep, Name)).ConfigureAwait(false);
 
   public async Task<Dictionary<string, TdsServerFunction>> GetFunctions(GlobalState owner, ExecutionOptions executionOptions, ITdsServerHelper serverHelper)
-  {
-    if (functions == null)
-    {
-      functions = await Load(owner, executionOptions, serverHelper.GetFunctions(owner, executionOptions, null, Name)).ConfigureAwait(false);
-    }
+    => Flatten(await GetFunctions(owner, executionOptions, null, serverHelper).ConfigureAwait(false));
 
-    return Flatten(functions);
-  }
+  /// <summary>
+  /// The functions per schema, read once from the helper.
+  /// </summary>
+  public async Task<Dictionary<string, TdsServerSchema<TdsServerFunction>>> GetFunctions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, ITdsServerHelper serverHelper)
+    => functions ??= await Load(owner, executionOptions, serverHelper.GetFunctions(owner, executionOptions, sqlExecutionStep, Name)).ConfigureAwait(false);
 
   public async Task<Dictionary<string, TdsServerStoredProcedure>> GetProcedures(GlobalState owner, ExecutionOptions executionOptions, ITdsServerHelper serverHelper)
-  {
-    if (procedures == null)
-    {
-      procedures = await Load(owner, executionOptions, serverHelper.GetStoredProcedures(owner, executionOptions, null, Name)).ConfigureAwait(false);
-    }
+    => Flatten(await GetStoredProcedures(owner, executionOptions, null, serverHelper).ConfigureAwait(false));
 
-    return Flatten(procedures);
-  }
+  /// <summary>
+  /// The stored procedures per schema, read once from the helper.
+  /// </summary>
+  public async Task<Dictionary<string, TdsServerSchema<TdsServerStoredProcedure>>> GetStoredProcedures(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, ITdsServerHelper serverHelper)
+    => procedures ??= await Load(owner, executionOptions, serverHelper.GetStoredProcedures(owner, executionOptions, sqlExecutionStep, Name)).ConfigureAwait(false);
 
   /// <summary>
   /// The tables and views per schema.

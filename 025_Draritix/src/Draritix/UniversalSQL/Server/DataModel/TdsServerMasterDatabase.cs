@@ -853,8 +853,9 @@ public class TdsServerMasterDatabase : TdsServerDatabase
                                     z.type,
                                     z.isInformationViewOnly,
                                     z.isSystemView,
-                                    createTimeUtc: utcNow,
-                                    modifyTimeUtc: utcNow),
+                                    creationDateUtc: utcNow,
+                                    lastUpdateDateUtc: utcNow,
+                                    description: null),
                                 SqlUtility.ColumnNameComparer)));
         }
         catch (Exception e)

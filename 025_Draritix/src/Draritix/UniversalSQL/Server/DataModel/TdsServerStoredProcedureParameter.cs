@@ -87,7 +87,7 @@ public class TdsServerStoredProcedureParameter
   /// <summary>
   /// Name of the parameter.
   /// </summary>
-  public string Name => Metadata.ColumnName.CleanupEncodedColumnName();
+  public string Name => AddressBlocking.ServerDefaults.EnsureAtPrefix(Metadata.ColumnName);
 
   /// <summary>
   /// Meta data.
@@ -163,7 +163,7 @@ public class TdsServerStoredProcedureParameter
     string procedureName,
     string parameterName
     )
-    => $"Server[@Name='{serverName}']/Database[@Name='{databaseName}']/StoredProcedure[@Name='{procedureName}' and @Schema='{schemaName}']/Param[@Name='{parameterName.CleanUpUrn()}']";
+    => $"Server[@Name='{serverName}']/Database[@Name='{databaseName}']/StoredProcedure[@Name='{procedureName}' and @Schema='{schemaName}']/Param[@Name='{AddressBlocking.ServerDefaults.EnsureAtPrefix(parameterName)}']";
 
   #endregion URN
 }

@@ -48,6 +48,11 @@ public class TdsServerTable
 
   public IReadOnlyList<TdsServerForeignKey> ForeignKeys { get; } = [];
 
+  /// <summary>
+  /// No table of this server is replicated.
+  /// </summary>
+  public bool IsReplicated => false;
+
   public TdsServerDatabase? GetParent(GlobalState owner, ExecutionOptions executionOptions) => _parent;
 
   public void SetParent(GlobalState owner, ExecutionOptions executionOptions, TdsServerDatabase parent)

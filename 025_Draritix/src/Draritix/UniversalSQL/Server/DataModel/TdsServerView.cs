@@ -44,6 +44,26 @@ public class TdsServerView
   /// </summary>
   public string? SourceDefinition { get; init; }
 
+  /// <summary>
+  /// The owner shown for the view in the catalog: dbo, the owner of the schemas' objects.
+  /// </summary>
+  public string Owner => "dbo";
+
+  /// <summary>
+  /// The definition of the view: its create view statement where it has a public source.
+  /// </summary>
+  public string? GetDefinition(GlobalState owner, ExecutionOptions executionOptions) => SourceDefinition;
+
+  /// <summary>
+  /// Whether the schema name matches a SQL LIKE pattern (not case-sensitive, as the collation).
+  /// </summary>
+  public bool PdwIsSchemaNameLike(string pattern) => Draritix.Data.SqlUtility.MatchesValueLike(null, null, SchemaName, pattern, false);
+
+  /// <summary>
+  /// Whether the name matches a SQL LIKE pattern (not case-sensitive, as the collation).
+  /// </summary>
+  public bool PdwIsNameLike(string pattern) => Draritix.Data.SqlUtility.MatchesValueLike(null, null, Name, pattern, false);
+
   public TdsServerDatabase? GetParent(GlobalState owner, ExecutionOptions executionOptions) => _parent;
 
   public void SetParent(GlobalState owner, ExecutionOptions executionOptions, TdsServerDatabase parent)

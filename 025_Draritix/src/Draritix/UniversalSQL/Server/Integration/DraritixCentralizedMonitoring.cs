@@ -33,6 +33,11 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
   private ConcurrentDictionary<string, MonitoredRequestUpdate> _dictionaryMonitoredRequestUpdates = new ConcurrentDictionary<string, MonitoredRequestUpdate>();
   private int dictionaryAllocationCapacity = 32;
 
+  // What the sender did so far, for ClientSnapshot.
+  private long rounds, sentUpdates, droppedUpdates;
+  private DateTime? lastDeliveryUtc, lastFailureUtc;
+  private bool connected, stopped;
+
   DraritixCentralizedMonitoringOptions IDraritixCentralizedMonitoring.Options => options;
 
   static DraritixCentralizedMonitoring()
@@ -99,6 +104,30 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
           TaskContinuationOptions.OnlyOnFaulted
         );
     }
+  }
+
+  /// <summary>
+  /// The state of this client for the central monitoring page of a node: where it sends, whether
+  /// the last send worked, what is queued, and the updates sent and dropped so far.
+  /// </summary>
+  public CentralizedMonitoringClientState ClientSnapshot()
+  {
+    Uri.TryCreate(options.CentralizedMonitoringWebSocketUri, UriKind.Absolute, out var uri);
+
+    return new CentralizedMonitoringClientState(
+      options.NodeName,
+      false,
+      uri?.Authority ?? options.CentralizedMonitoringWebSocketUri,
+      connected,
+      options.RunIntervalMonitoringHandlerMs,
+      options.SessionRegistrationEnabled,
+      _dictionaryMonitoredRequestUpdates.Count,
+      Interlocked.Read(ref rounds),
+      Interlocked.Read(ref sentUpdates),
+      Interlocked.Read(ref droppedUpdates),
+      lastDeliveryUtc,
+      lastFailureUtc,
+      stopped);
   }
 
   private async Task RunMonitoringSender()
@@ -179,6 +208,8 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
           // Taking one snapshot of the values means the message split and the serialization work
           // on a fixed set, while producers write into the new buffer.
           var updates = swappedDictionaryMonitoredRequestUpdates.Values.ToArray();
+          var sentThisRound = 0;
+          Interlocked.Increment(ref rounds);
           
           try
           {
@@ -254,12 +285,15 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
                     .ConfigureAwait(false);
 
                   success = true;
+                  connected = true;
+                  sentThisRound += arrayOfUpdates.Length;
                 }
                 catch (Exception exception)
                 {
                   DraritixTrace.WriteLine(owner, executionOptions, 
                     $"Retry after sending request to centralized monitoring failed on run monitoring event: {exception}",
                     "itgentsr177", LoggingLevel.Warning, tag: LoggingTags.CentralizedMonitoringTags);
+                  connected = false;
 
                   // Stop the old receive loop first, then wait the restart delay before
                   // reconnecting, so a failing server is not hit in a tight loop.
@@ -301,6 +335,17 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
               $"Failed sending request to centralized monitoring on run monitoring event: {e}",
               "itgentsr178", LoggingLevel.Warning, tag: LoggingTags.CentralizedMonitoringTags);
           }
+
+          Interlocked.Add(ref sentUpdates, sentThisRound);
+          Interlocked.Add(ref droppedUpdates, updates.Length - sentThisRound);
+          if (sentThisRound == updates.Length)
+          {
+            lastDeliveryUtc = DateTime.UtcNow;
+          }
+          else
+          {
+            lastFailureUtc = DateTime.UtcNow;
+          }
         }
       }
       catch (Exception exception)
@@ -314,6 +359,8 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
         Error.HandleUnexpectedException(owner, executionOptions, null, null, exception);
       }
     }
+    stopped = true;
+
 
     DraritixTrace.WriteLine(owner, executionOptions,
       "The monitoring sender has ended since the host is stopping.", 
@@ -953,7 +1000,7 @@ public class DraritixCentralizedMonitoring : IDraritixCentralizedMonitoring
 
     // Long SQL is shortened in the middle to at most 10,000 characters, so both the start and the
     // end of the statement stay visible.
-    monitoredRequest.SqlStatement = sqlStatement?.TruncateMiddleWithEllipsis(dictionaryMonitoringMaxSqlLength);
+    monitoredRequest.SqlStatement = sqlStatement?.CutOutWithEllipsis(dictionaryMonitoringMaxSqlLength);
     monitoredRequest.SqlParameters = sqlParameters;
     monitoredRequest.TableFullQualifiedName = tableFullQualifiedName;
     monitoredRequest.NumberOfSelectedPartitions = numberOfPartitionsSelected;

@@ -139,7 +139,7 @@ internal static partial class SqlServerPreprocessor {
           table.SchemaName,
           table.Name,
           "BASE TABLE",
-          table.PrimaryKey);
+          table.PrimaryKeyField);
 
         yield return row;
       }

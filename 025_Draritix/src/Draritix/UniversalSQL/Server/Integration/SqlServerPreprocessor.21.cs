@@ -69,7 +69,7 @@ namespace Draritix.UniversalSQL.Server.Integration {
         in
                 from v
                in databases.Values
-               where isRequestingSystemDatabases || !v.IsSystemObject
+               where isRequestingSystemDatabases || !v.IsSystemDatabase
                select v
       ) {
         // Values are matched to the columns by position, so this array must follow the column

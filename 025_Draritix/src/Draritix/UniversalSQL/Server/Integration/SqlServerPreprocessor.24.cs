@@ -160,7 +160,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                                                      table.Name,               // Table_Name
                                                      column.Name,              // Column_Name
                                                      TdsDataModel.MapDataTypeToSystemName(owner, executionOptions, column.Metadata.TypeInfo.ColumnDataType), // Data_Type
-                                                     table.PrimaryKey,         // Primary_Key
+                                                     table.PrimaryKeyField,         // Primary_Key
                                                      column.Metadata.TypeInfo.LengthCharacters, // Character_Maximum_Length
                                                    });
         }

@@ -394,12 +394,11 @@ static partial class SqlServerPreprocessor
 
       // Lines here are joined with LF only, and the trailing LF is part of the match.
       case "with fs\nas\n(\n    select database_id, type, size * 8.0 / 1024 size\n    from sys.master_files\n)\nselect top 10\n    name,\n    (select sum(size) from fs where type = 0 and fs.database_id = db.database_id) DataFileSizeMB,\n    (select sum(size) from fs where type = 1 and fs.database_id = db.database_id) LogFileSizeMB\nfrom sys.databases db\nwhere database_id > 4\norder by DataFileSizeMB desc\n":
-        result = RunAzureDataStudioInitialQuery53(
+        result = GetDatabasesAsync(
+          tdsServerContext,
           owner,
           executionOptions,
-          sqlExecutionStep,
-          serverHelper,
-          tdsServerContext);
+          serverHelper);
 
         LogPreProcessorAction(
           owner,
@@ -414,12 +413,11 @@ static partial class SqlServerPreprocessor
         break;
 
       case "SELECT\ncfg.name AS [Name],\ncfg.configuration_id AS [Number],\ncfg.minimum AS [Minimum],\ncfg.maximum AS [Maximum],\ncfg.is_dynamic AS [Dynamic],\ncfg.is_advanced AS [Advanced],\ncfg.value AS [ConfigValue],\ncfg.value_in_use AS [RunValue],\ncfg.description AS [Description]\nFROM\nsys.configurations AS cfg":
-        result = RunAzureDataStudioInitialQuery54(
+        result = GetSpConfigureRecordsAsync(
+          tdsServerContext,
           owner,
           executionOptions,
-          sqlExecutionStep,
-          serverHelper,
-          tdsServerContext);
+          serverHelper);
 
         LogPreProcessorAction(
           owner,
@@ -494,12 +492,11 @@ static partial class SqlServerPreprocessor
         break;
 
       case @"select count(*) from fn_my_permissions(null,'DATABASE') where permission_name = 'SELECT'":
-        result = RunSumatraInitialQuery3(
+        result = HandleCurrentDatabase(
           owner,
           executionOptions,
-          sqlExecutionStep,
-          serverHelper,
-          tdsServerContext);
+          tdsServerContext,
+          serverHelper);
 
         LogPreProcessorAction(
           owner,
@@ -514,12 +511,11 @@ static partial class SqlServerPreprocessor
         break;
 
       case @"select distinct TABLE_SCHEMA from INFORMATION_SCHEMA.TABLES order by TABLE_SCHEMA":
-        result = RunSumatraInitialQuery4(
+        result = HandleDbSchemas(
           owner,
           executionOptions,
-          sqlExecutionStep,
-          serverHelper,
-          tdsServerContext);
+          tdsServerContext,
+          serverHelper);
 
         LogPreProcessorAction(
           owner,
@@ -556,12 +552,9 @@ static partial class SqlServerPreprocessor
         break;
 
       case @"select @@version; select serverproperty('EngineEdition'); select databasepropertyex(db_name(), 'Collation')":
-        result = RunSumatraInitialQuery5(
+        result = EmulateServerProperty(
           owner,
-          executionOptions,
-          sqlExecutionStep,
-          serverHelper,
-          tdsServerContext);
+          executionOptions);
 
         LogPreProcessorAction(
           owner,
@@ -582,12 +575,11 @@ static partial class SqlServerPreprocessor
         """
         SELECT KCU.TABLE_SCHEMA, KCU.TABLE_NAME, KCU.CONSTRAINT_NAME, KCU.COLUMN_NAME FROM INFORMATION_SCHEMA.TABLE_CONSTRAINTS TC INNER JOIN INFORMATION_SCHEMA.KEY_COLUMN_USAGE KCU ON TC.TABLE_CATALOG = KCU.TABLE_CATALOG AND TC.TABLE_SCHEMA = KCU.TABLE_SCHEMA AND TC.TABLE_NAME = KCU.TABLE_NAME AND TC.CONSTRAINT_NAME = KCU.CONSTRAINT_NAME WHERE TC.CONSTRAINT_TYPE = 'PRIMARY KEY' ORDER BY KCU.TABLE_SCHEMA, KCU.TABLE_NAME, KCU.CONSTRAINT_NAME, KCU.ORDINAL_POSITION
         """:
-        result = RunSumatraInitialQuery8(
+        result = PreProcessSpecificGetPrimaryColumnsUsageOfTable(
           owner,
           executionOptions,
-          sqlExecutionStep,
-          serverHelper,
-          tdsServerContext);
+          tdsServerContext,
+          serverHelper);
 
         LogPreProcessorAction(
           owner,
@@ -607,12 +599,11 @@ static partial class SqlServerPreprocessor
         """
         SELECT KCU1.TABLE_SCHEMA, KCU1.TABLE_NAME, KCU1.CONSTRAINT_NAME, KCU1.COLUMN_NAME, KCU2.TABLE_SCHEMA, KCU2.TABLE_NAME FROM INFORMATION_SCHEMA.REFERENTIAL_CONSTRAINTS RC JOIN INFORMATION_SCHEMA.KEY_COLUMN_USAGE KCU1 ON KCU1.CONSTRAINT_CATALOG = RC.CONSTRAINT_CATALOG AND KCU1.CONSTRAINT_SCHEMA = RC.CONSTRAINT_SCHEMA AND KCU1.CONSTRAINT_NAME = RC.CONSTRAINT_NAME JOIN INFORMATION_SCHEMA.KEY_COLUMN_USAGE KCU2 ON KCU2.CONSTRAINT_CATALOG = RC.UNIQUE_CONSTRAINT_CATALOG AND KCU2.CONSTRAINT_SCHEMA = RC.UNIQUE_CONSTRAINT_SCHEMA AND KCU2.CONSTRAINT_NAME = RC.UNIQUE_CONSTRAINT_NAME AND KCU2.ORDINAL_POSITION = KCU1.ORDINAL_POSITION ORDER BY KCU1.TABLE_SCHEMA, KCU1.TABLE_NAME, KCU1.CONSTRAINT_NAME, KCU2.ORDINAL_POSITION
         """:
-        result = RunSumatraInitialQuery9(
+        result = PreProcessSpecificGetForeignKeysOfTable(
           owner,
           executionOptions,
-          sqlExecutionStep,
-          serverHelper,
-          tdsServerContext);
+          tdsServerContext,
+          serverHelper);
 
         LogPreProcessorAction(
           owner,
@@ -632,12 +623,11 @@ static partial class SqlServerPreprocessor
         """
         select object_schema_name(c.id), object_name(c.id), c.name, value from sys.extended_properties p inner join syscolumns c on p.name = 'MS_Description' and p.minor_id = c.colid and p.major_id = c.id
         """:
-        result = RunSumatraInitialQuery11(
+        result = GetExecuteNonQueryResults(
           owner,
           executionOptions,
-          sqlExecutionStep,
-          serverHelper,
-          tdsServerContext);
+          tdsServerContext,
+          serverHelper);
 
         LogPreProcessorAction(
           owner,
@@ -664,13 +654,7 @@ static partial class SqlServerPreprocessor
           {
             var usedSchema = m1.Groups[1].Captures[0].Value;
 
-            result = RunSumatraInitialQuery6(
-                          owner,
-                          executionOptions,
-                          sqlExecutionStep,
-                          serverHelper,
-                          tdsServerContext,
-                          usedSchema);
+            result = ExecuteTablesSchema(tdsServerContext, executionOptions, owner, serverHelper, usedSchema);
 
             LogPreProcessorAction(
               owner,
@@ -711,13 +695,7 @@ static partial class SqlServerPreprocessor
                 usedColumnName));
             }
 
-            result = RunSumatraInitialQuery7(
-                          owner,
-                          executionOptions,
-                          sqlExecutionStep,
-                          serverHelper,
-                          tdsServerContext,
-                          listItems);
+            result = ExecuteTablesPrimaryKeysWithSchema(tdsServerContext, executionOptions, owner, serverHelper, listItems, sqlExecutionStep);
             
             LogPreProcessorAction(
               owner,
@@ -742,13 +720,7 @@ static partial class SqlServerPreprocessor
           {
             var usedSchemaName = m1.Groups[1].Captures[0].Value;
 
-            result = RunSumatraInitialQuery10(
-                          owner,
-                          executionOptions,
-                          sqlExecutionStep,
-                          serverHelper,
-                          tdsServerContext,
-                          usedSchemaName);
+            result = PreprocessCommandExtendedProperties(owner, executionOptions, serverHelper, tdsServerContext);
             
             LogPreProcessorAction(
               owner,

@@ -63,8 +63,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                     {
                         // The table value comes from the statement text, while schema and cataloog
                         // come from the RPC parameters.
-                        return RunSsmsRpcQuery18(owner, executionOptions, sqlExecutionStep, serverHelper,
-                            tdsServerContext, table, cataloog, schema);
+                        return GetDatabaseTables(owner, executionOptions, table, tdsServerContext, serverHelper);
                     }
                 }
 
@@ -108,13 +107,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                         // is treated as an error, not passed through.
                         if (!string.IsNullOrEmpty(table) && !string.IsNullOrEmpty(schema))
                         {
-                            return RunSumatraInitialRpcQuery1(owner, executionOptions,
-
-                                sqlExecutionStep,
-
-                                serverHelper,
-                                tdsServerContext,
-                                schema, table);
+                            return PreProcessSpecificGetTypesOfTableColumns(owner, executionOptions, tdsServerContext, serverHelper, table, schema, sqlExecutionStep);
                         }
 
                         // Reached only when the statement matched exactly but @table or @schema
@@ -733,10 +726,9 @@ where
 	and s.filter_definition is null
 ORDER BY [TYPE_SCHEMA], [TYPE], [NAME], [NAME2], [ParamOrColOrdinal]
 ";
-            // Only the SQL text is supplied to RunSumatraInitialQuery3. The arguments on either
-            // side of it are null.
-            return RunSumatraInitialQuery3(owner, executionOptions, sqlExecutionStep, serverHelper, tdsServerContext, null,
-                generatedSqlTextV110, null);
+            // The query is answered from the catalog of the current database for the given
+            // type, name and schema.
+            return EnumerateColumns(owner, executionOptions, sqlExecutionStep, serverHelper, tdsServerContext, type, name, schemaName);
         }
 
         private static IAsyncEnumerable<Token> RunSsmsRpcQuery25(
@@ -997,10 +989,9 @@ where
 ORDER BY [TYPE_SCHEMA], [TYPE], [NAME], [NAME2], [ParamOrColOrdinal]
 ";
 
-            // Only the SQL text is supplied to RunSumatraInitialQuery3. The arguments on either
-            // side of it are null.
-            return RunSumatraInitialQuery3(owner, executionOptions, sqlExecutionStep, serverHelper, tdsServerContext, null,
-                generatedSqlTextV110, null);
+            // The query is answered from the catalog of the current database for the given
+            // type, name and schema.
+            return GetColumnsTable(owner, executionOptions, sqlExecutionStep, serverHelper, tdsServerContext, type, name, schemaName, isSparse, isDroppedLedgerColumn, graphTypes);
         }
 
         private static async IAsyncEnumerable<Token> RunSsmsInitialQuery1(

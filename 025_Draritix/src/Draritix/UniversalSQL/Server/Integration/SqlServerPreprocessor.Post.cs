@@ -4,7 +4,6 @@ using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 using Microsoft.Data.Tools.TdsLib.Tokens.Row;
-using PrimaryExpressionCallSchemaOperationMethodParam = SqlExecutionParser.Visitors.ConvertedToFrom.QueryParts.PrimaryExpressionCallSchemaOperationMethodParam;
 
 namespace Draritix.UniversalSQL.Server.Integration;
 

@@ -447,7 +447,8 @@ namespace Draritix.UniversalSQL.Server.Integration
                         dataContainerConnectionInfo.ConnectionString,
                         true,
                         nonNullAllowConnectionPooling,
-                        dataContainerConnectionInfo.Alias);
+                        dataContainerConnectionInfo.Alias,
+                        null, Editability.ReadOnly, Editability.ReadOnly, null, null, null, null);
 
                     Credentials? dataContainerCredentials;
 
@@ -473,7 +474,9 @@ namespace Draritix.UniversalSQL.Server.Integration
                                 executionOptions,
                                 dataContainerConnectionInfo.AccessToken,
                                 OAuthTokenType.AccessToken,
-                                dataContainerConnectionInfo.TokenExpiresUtc));
+                                dataContainerConnectionInfo.TokenExpiresUtc,
+                                null, null, null, null),
+                            dataContainerConnectionInfo.DateCopyLastUpdatedUtc);
                     }
                     else
                     {
@@ -536,8 +539,8 @@ namespace Draritix.UniversalSQL.Server.Integration
                 null,
                 null,
                 1,
-                AuthenticationMode.CredentialsInInformationSchemaOrUriOrConnectionStringOrLogin,
-                AuthenticationMode.CredentialsInInformationSchemaOrUriOrConnectionStringOrLogin,
+                AuthenticationMode.Database,
+                AuthenticationMode.Database,
                 null,
                 false,
                 dataContainers,
@@ -586,7 +589,7 @@ namespace Draritix.UniversalSQL.Server.Integration
 
             // Abandoned opens are only traced, never recorded; neither the database nor the
             // container attempts are written.
-            if (ErrorConstants.IsAbandonedCallException(exception))
+            if (ErrorConstants.IsCancellationException(owner, executionOptions, exception))
             {
                 DraritixTrace.WriteLine(
                     owner,
@@ -680,7 +683,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                 {
                     // The provider may be null when no active provider has this alias, for example
                     // when the open failed before it was created.
-                    IDataProvider? provider           = manager.GetActiveProviderByConnectionAlias(owner, executionOptions, null, dataContainer.Alias);
+                    IDataProvider? provider           = manager.GetActiveProviderByConnectionAlias(owner, executionOptions, null, dataContainer.Alias, false);
                     PartyDatabaseDataContainerLogOnAttemptModel logOnAttemptModel = PartyDatabaseDataContainerModel.CreateLogOnAttempt(
                         owner,
                         executionOptions,

@@ -121,35 +121,13 @@ namespace Draritix.UniversalSQL.Server.Integration
         /// views, using one counter so ids stay unique and consecutive across both lists. With 3
         /// routines, the first view gets id 4.
         /// </summary>
-        async IAsyncEnumerable<TdsServerFunction> ITdsServerHelper.GetFunctions(
+        IAsyncEnumerable<TdsServerFunction> ITdsServerHelper.GetFunctions(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
             string databaseName)
         {
-            // All containers of kind "function" are loaded before anything is yielded. The first
-            // one's metadata only serves to locate the data dictionary provider, so an empty list
-            // yields no routines.
-            var tables = await GetDataContainers(owner, executionOptions,
-                    "function")
-                .ToListAsync(owner, executionOptions);
-
-            var procedures = GetRoutines(owner, executionOptions, sqlExecutionStep,
-                tables.FirstOrDefault()?.DataContainerMetadata,
-                false);
-
-            var objectCounter = 0;
-            foreach (var procedure in procedures)
-            {
-                yield return new TdsServerFunction(++objectCounter, procedure.OwnerName,
-                    procedure.ObjectName);
-            }
-
-            foreach (var table in tables.Where(f => f.TableType == "tablefunction" || f.TableType == "view"))
-            {
-                yield return new TdsServerFunction(++objectCounter, table.SchemaName,
-                    table.DataContainerName);
-            }
+            return GetFunctionsAsync(owner, executionOptions, sqlExecutionStep, databaseName);
         }
         
         /// <summary>

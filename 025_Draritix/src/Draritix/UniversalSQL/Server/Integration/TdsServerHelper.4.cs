@@ -73,9 +73,9 @@ namespace Draritix.UniversalSQL.Server.Integration
                             , tags: LoggingTags.UniversalSqlServerTags
                             );
 
-                DataContext dataContext = new(owner, executionOptions);
+                DataContext dataContext = new(owner, executionOptions, null);
 
-                dataContext.Error.Initialize(owner, executionOptions, SendCustomerServiceLoggingMessage, null, null, null, serverConfig.NodeName);
+                dataContext.Error.Initialize(owner, executionOptions, RegisterExceptionMessage, null, null, null, serverConfig.NodeName);
 
                 connectionManager = dataContext.GetConnectionManager(owner, executionOptions);
 
@@ -208,7 +208,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                             {
                                 foreach (var attribute in atts)
                                 {
-                                    provider.ProviderAttributes.SetOneSetting(owner, executionOptions,null,connectionManager,    attribute.Name, attribute.GetValue(), ProviderAttributeNewValueOrigin.DataContext, true);
+                                    provider.ProviderAttributes.SetOneSetting(owner, executionOptions,null,connectionManager,    attribute.Name, attribute.GetValue(), ProviderAttributeNewValueOrigin.LogOn, true);
                                 }
                             }
                         }
@@ -365,7 +365,7 @@ namespace Draritix.UniversalSQL.Server.Integration
             // numbered from 0 in the order they are yielded across all matching containers. A
             // mapped name that cannot be resolved to a table throws instead of yielding nothing.
             var matchesDraritix = ObjectNameMapper.
-                GetDraritixObjectNameFromMappedObjectName(owner, executionOptions, sqlExecutionStep, null, schemaName, tableName);
+                GetDraritixObjectNameFromMappedObjectName(owner, executionOptions, sqlExecutionStep, null, schemaName, tableName, null);
 
             string aliasDraritix    = matchesDraritix.Item1;
             string schemaDraritix   = matchesDraritix.Item2;
@@ -393,7 +393,7 @@ namespace Draritix.UniversalSQL.Server.Integration
             DatabaseMetadata databaseMetadata;
             if (activeDataProviderByDataContainerAlias != null)
             {
-                databaseMetadata = activeDataProviderByDataContainerAlias.GetDatabaseMetadata(owner, executionOptions, sqlExecutionStep).Item2;
+                databaseMetadata = new DatabaseMetadata { [databaseName] = activeDataProviderByDataContainerAlias.GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep) };
             }
             else
             {
@@ -405,7 +405,7 @@ namespace Draritix.UniversalSQL.Server.Integration
                 // Several containers can share the same name. Each one that holds the object adds
                 // its columns, so the ordinal keeps counting across them instead of starting
                 // again.
-                var dataContainerMetadatas = databaseMetadata.Values.Where(v => v.Name == databaseName);
+                var dataContainerMetadatas = databaseMetadata.Values.Where(v => v.TdsDatabaseName == databaseName);
                 foreach (var dataContainerMetadata in dataContainerMetadatas)
                 {
                     ObjectDefinition objectDefinition = dataContainerMetadata.GetObjectDefinitionByName

@@ -255,7 +255,7 @@ public abstract partial class TdsServerHelper: ITdsServerHelper
                         var tableFunctionParameters =
                             dmlObjectSpec.GetInputParameters(owner, executionOptions);
 
-                        foreach(var tableFunctionParameter in tableFunctionParameters??Array.Empty<TableFunctionParameter>())
+                        foreach(var tableFunctionParameter in tableFunctionParameters??new TableFunctionParameterList())
                         {
                             var columnHeaderInfo =
                                 CreateColumn(owner, executionOptions, tdsVersion, tableFunctionParameter);

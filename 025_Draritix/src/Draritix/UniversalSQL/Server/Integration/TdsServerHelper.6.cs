@@ -53,7 +53,7 @@ public abstract partial class TdsServerHelper
       foreach (DataContainerMetadata dataContainerMetadata in
                dbm
                  .Values
-                 .Where(c => c.Type is DataContainerMetadataType.Table or DataContainerMetadataType.View))
+                 .Where(c => c.ObjectDefinitions.Any(o => o.MapIsTable || o.TableType == KnownObjectType.View)))
       {
         // True when the container's definitions name at least two distinct non-empty catalogs;
         // Skip(1).Any() stops after the second one instead of counting them all. The name mapper
@@ -66,20 +66,21 @@ public abstract partial class TdsServerHelper
             .Skip(1)
             .Any();
 
-        // Keys and values are upper-cased and a null schema becomes an empty string, so foreign
-        // key lookups match regardless of case.
+        // The container's tables by upper-cased schema and name (a null schema becomes an empty
+        // string), so foreign key lookups match regardless of case; the values are the tables' own
+        // names, which GetForeignKeys reports as the referenced table.
         ILookup<(string schema, string table), (string column, string columnDataType)> columns =
           dataContainerMetadata
             .ObjectDefinitions
-            .Where(c => c.IsColumnDefinition)
+            .Where(c => c.MapIsTable)
             .ToLookup(
               c => ((c.SchemaName ?? string.Empty).ToUpperInvariant(), c.TableName.ToUpperInvariant()),
-              c => (c.ColumnName.ToUpperInvariant(), c.ColumnDataType?.ToUpperInvariant()));
+              c => (c.SchemaName, c.TableName));
 
         foreach (ObjectDefinition objectDefinition in
           dataContainerMetadata
             .ObjectDefinitions
-            .Where(c => c.ObjectType == DatabaseConfig.ObjectDefinitionTypeSystemTable))
+            .Where(c => c.MapIsTable))
         {
           (string schema, string table) = 
             ObjectNameMapper
@@ -162,9 +163,9 @@ public abstract partial class TdsServerHelper
     {
       TdsServerStoredProcedure storedProcedure = null;
 
-      foreach (DataContainerMetadata value in dbm.Values.Where(c => c.Type
-                                                  is DataContainerMetadataType.StoredProcedure
-                                                  or DataContainerMetadataType.ServiceProvider))
+      foreach (DataContainerMetadata value in dbm.Values.Where(c => c.OriginatingProvider
+                                                  is DataDictionaryProvider
+                                                  or { IsServiceProvider: true }))
       {
         // Package functions come only from containers with an originating provider, but the custom
         // definitions below are added for every container.

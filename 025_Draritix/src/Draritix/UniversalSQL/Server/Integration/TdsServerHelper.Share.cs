@@ -84,7 +84,7 @@ public abstract partial class TdsServerHelper
   {
     var result = new List<(string username, TdsDataContext tdsDataContext)>();
 
-    foreach (var dict in await ListCachedTdsDataContexts(owner, executionOptions).ConfigureAwait(false))
+    foreach (var dict in await GetAllDataContextCaches(owner, executionOptions).ConfigureAwait(false))
     {
       // Works on a snapshot because the cached dictionaries may change during the loop. Tasks
       // still running, faulted or cancelled are skipped, so the result may be empty.

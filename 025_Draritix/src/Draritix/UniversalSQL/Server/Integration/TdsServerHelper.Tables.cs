@@ -38,7 +38,7 @@ public abstract partial class TdsServerHelper
       foreach (var tableOrView in databaseMetadata.Values
                  .Where(
                    c => // exploitable object or table? Only exports 'TABLE' with Draritix datamodel, so filter on VIEW OR TABLE.
-                     c.ObjectType.EqualsByCiOr(PROVIDER_OBJECT_TYPES_BASE, ANALYSIS_OBJECT_TYPES_BASE)))
+                     c.ObjectDefinitions.Any(o => o.MapIsTable || o.TableType == KnownObjectType.View)))
       { // Might not be the most efficient approach, but quite fast anyway.
         // True only when at least two distinct non-empty catalog names occur. For example,
         // catalogs A, A, B give true, and A, A give false.
@@ -51,7 +51,7 @@ public abstract partial class TdsServerHelper
 
         // The predicate ignores c, so it keeps or drops all definitions of the entry at once.
         // Entries from an information schema provider yield nothing.
-        foreach (var objectDefinition in tableOrView.ObjectDefinitions.Where(c => ! tableOrView.OriginatingProvider.IsInformationSchema()))
+        foreach (var objectDefinition in tableOrView.ObjectDefinitions.Where(c => tableOrView.OriginatingProvider is not DataDictionaryProvider))
         {
           // The ordinal counts across all metadata entries, so yielded tables are numbered 0, 1,
           // 2, ... in enumeration order. The flag after the database name is true only for a
@@ -107,7 +107,7 @@ public abstract partial class TdsServerHelper
       foreach (var tableOrView in databaseMetadata.Values
                  .Where(
                    c => // exploitable object or table? Only exports 'TABLE' with Draritix datamodel, so filter on VIEW OR TABLE.
-                     c.ObjectType.EqualsByCiOr(PROVIDER_OBJECT_TYPES_BASE, ANALYSIS_OBJECT_TYPES_BASE)))
+                     c.ObjectDefinitions.Any(o => o.MapIsTable || o.TableType == KnownObjectType.View)))
       { // Might not be the most efficient approach, but quite fast anyway.
         var hasAduSupport =
           tableOrView.ObjectDefinitions
@@ -122,7 +122,7 @@ public abstract partial class TdsServerHelper
                    .ObjectDefinitions
                    .Where(
                      c => // exploitable object or table? Only exports 'TABLE' with Draritix datamodel, so filter on VIEW OR TABLE.
-                       c.ObjectType.EqualsByCiOr(PROVIDER_OBJECT_TYPES_BASE, ANALYSIS_OBJECT_TYPES_BASE)))
+                       c.TableType is KnownObjectType.View or KnownObjectType.BaseView or KnownObjectType.SystemView))
         {
           (string tableName, var tableInSchemaDefined) = ObjectNameMapper.GetMappedObjectNameFromDraritix(owner, executionOptions, sqlExecutionStep, hasAduSupport, objectDefinition);
 

@@ -340,10 +340,10 @@ public abstract partial class TdsServerHelper : ITdsServerHelper
         isNew = true;
 
         // The factory returns the creation as a task instead of awaiting it, so the cache stores
-        // the task itself. CreateDataContext runs on the thread pool.
+        // the task itself. GetNewDataContext runs on the thread pool.
         return Task.Run
           (
-          () => CreateDataContext(owner, executionOptions, userContext.ServerHostName, userContext.DatabaseServerName, userContext.RequestedDatabaseName, userContext.Username, userContext.LanguageCode)
+          () => GetNewDataContext(owner, executionOptions, userContext.DatabaseServerName, userContext.ServerHostName, userContext.Username, userContext.LanguageCode, userContext.RequestedDatabaseName)
           );
       },
       cacheTimeoutMilliseconds,
@@ -450,9 +450,8 @@ public abstract partial class TdsServerHelper : ITdsServerHelper
     }
 
     // One per session, check if any of them is used or idle timed out.
-    foreach (KeyValuePair<string, SessionVariables> sessionKvp in executionOptions.SessionVariablesListChecked)
+    foreach (TdsSessionVariables sessionVariables in UssStateHelper.DataContextSessions)
     {
-      var sessionVariables = sessionKvp.Value;
 
       var concurrentContextList = await GetDataContextCacheForSession(owner, executionOptions, sessionVariables, CancellationToken.None);
 
@@ -487,12 +486,11 @@ public abstract partial class TdsServerHelper : ITdsServerHelper
     }
 
     // One per session, check if any of them is used or idle timed out.
-    foreach (KeyValuePair<string, SessionVariables> sessionVariablesKvp in executionOptions.SessionVariablesListChecked)
+    foreach (TdsSessionVariables sessionVariables in UssStateHelper.DataContextSessions)
     {
-      var sessionVariables = sessionVariablesKvp.Value;
 
       // Sessions without an environment database are reported as "unresolved".
-      string environmentDatabase = sessionVariables.EnvironmentDatabase ?? "unresolved";
+      string environmentDatabase = sessionVariables.DatabaseServerName ?? "unresolved";
 
       var concurrentContextList = await GetDataContextCacheForSession(owner, executionOptions, sessionVariables, CancellationToken.None);
 
@@ -579,117 +577,6 @@ public abstract partial class TdsServerHelper : ITdsServerHelper
   }
 
   /// <summary>
-  /// Opens a new data context.
-  /// </summary>
-  /// <param name="owner">State of the calling system.</param>
-  /// <param name="executionOptions">Execution options to use.</param>
-  /// <param name="serverHostName">The server being connected to, the gateway.</param>
-  /// <param name="databaseServerName">Name of the database server.</param>
-  /// <param name="databaseName">Database name provided.</param>
-  /// <param name="usernameProvided">Username in the client.</param>
-  /// <param name="languageCode">Code of the language of the client.</param>
-  /// <returns>Task with the newly opened data context.</returns>
-  private async Task<TdsDataContext> CreateDataContext(
-    GlobalState owner,
-    ExecutionOptions executionOptions,
-    string serverHostName,
-    string databaseServerName,
-    string? databaseName,
-    string usernameProvided,
-    string languageCode
-    )
-  {
-    // Runs before the try block, so a name rejected here registers no log-on attempt.
-    string normalizedDatabaseServerName = NormalizeDatabaseServerName(owner, executionOptions, databaseServerName);
-
-    IProviderManager manager;
-    Exception? tryLoginException = null;
-
-    DateTime logOnAttemptUtc = DateTime.UtcNow;
-
-    try
-    {
-      // A null database name is passed as empty, which the default resolution turns into "master".
-      var databaseNameResolved = await ResolveDatabaseNameForLogon(owner, executionOptions, SqlExecutionStepManager.LastExecutionStepChecked, serverHostName, normalizedDatabaseServerName, databaseName ?? string.Empty);
-
-      manager = ProviderManagerFactory.GetProviderManagerFor(
-        owner,
-        executionOptions,
-        normalizedDatabaseServerName
-        );
-
-      var (serializableDatabase, credentialsContainer, databaseConnectionInfo, _) = await GetDatabase(owner, executionOptions, manager, serverHostName, normalizedDatabaseServerName, databaseNameResolved);
-
-      // "[dynamic]" skips the check. Otherwise the resolved database must match the requested name
-      // exactly; the string comparison is ordinal and case-sensitive.
-      if (databaseNameResolved != "[dynamic]" && databaseNameResolved != serializableDatabase.Name)
-      {
-        throw new DraritixSecurityException(
-          owner,
-          executionOptions,
-          "itgentsr105",
-          "Database resolution failure.",
-          $"Requested database '{databaseNameResolved}' does not match the resolved '{serializableDatabase.Name}'.");
-      }
-
-      executionOptions.SetVariableValue(owner, $"fenladex_user_{serverHostName}_{normalizedDatabaseServerName}_{serializableDatabase.Name}", usernameProvided);
-
-      // The key uses the name as given, not the resolved one. A null name becomes an empty segment
-      // in the key.
-      executionOptions.SetVariableValue(owner, $"fenladex_mapped_uss_database_{serverHostName}_{normalizedDatabaseServerName}_{databaseName}", serializableDatabase.Name);
-
-      // Deserialize database including functions, table valued functions, classes.
-      DataContext newDataContext = Microsoft.Data.Tools.TdsLib.TdsDataModel.DeserializeAdoNetSchema(owner, executionOptions, serializableDatabase);
-
-      ConnectionManager newConnectionManager = newDataContext.GetConnectionManager(owner, executionOptions);
-
-      newConnectionManager.LinkDatabase(owner, executionOptions, newDataContext, databaseConnectionInfo.Id, credentialsContainer, manager, newConnectionManager.GetPreferredCompilationMode(), true);
-
-      var additionalProviders = GetAdditionalProviders(owner, executionOptions);
-
-      if (additionalProviders != null)
-      {
-        foreach (var provider in additionalProviders)
-        {
-          // User does not know the internal plugins, e.g. PostgreSQL plugins.
-          newConnectionManager.ConnectProviderPluginAs(owner, executionOptions, provider.Key,
-            provider.Value, null, null, true);
-        }
-      }
-
-      var newConnect = new TdsDataContext(
-        usernameProvided,
-        languageCode,
-        serverHostName,
-        normalizedDatabaseServerName,
-        serializableDatabase.Name,
-        newDataContext);
-
-      return newConnect;
-    }
-    catch (Exception ex)
-    {
-      // Kept so the finally block can register a failed attempt before the rethrow.
-      tryLoginException = ex;
-
-      // The exception is still thrown.
-      throw;
-    }
-    finally
-    {
-      // The manager is fetched again because the try block may have thrown before assigning it.
-      // The log-on attempt is registered on both success and failure.
-      manager = ProviderManagerFactory.GetProviderManagerFor(owner, executionOptions, normalizedDatabaseServerName);
-
-      // Optimistic as we don't know the database yet (with holistic mode).
-      // Global as we don't know the shard of the user yet (with multi-shard mode).
-      await RegisterLogOnAttempt(owner, executionOptions, manager, new DatabaseConnectionInfo(), tryLoginException,
-        logOnAttemptUtc
-        ).ConfigureAwait(false);
-    }
-  }
-
-  /// <summary>
   /// Registers the log on attempt for analysis and billing afterwards.
   /// </summary>
   /// <param name="owner">State of the calling system.</param>
@@ -708,19 +595,8 @@ public abstract partial class TdsServerHelper : ITdsServerHelper
   /// <summary>
   /// Opens or reuses the user's data context and yields the columns in FieldList order.
   /// </summary>
-  async IAsyncEnumerable<TdsServerColumn> ITdsServerHelper.GetColumns(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string databaseName, string schemaName, string tableName)
-  {
-    var dataContextWrapper = await GetDataContext(owner, executionOptions, sqlExecutionStep);
-
-    var dataContext = dataContextWrapper.DataContext;
-
-    var rowType = dataContext.GetTable(owner, executionOptions, schemaName, tableName).RowType;
-
-    foreach (var column in rowType.FieldList)
-    {
-      yield return new TdsServerColumn(column.Name, column.Type.SqlTypeName(owner, executionOptions));
-    }
-  }
+  IAsyncEnumerable<TdsServerColumn> ITdsServerHelper.GetColumns(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string databaseName, string schemaName, string tableName)
+    => GetColumns(databaseName, owner, executionOptions, sqlExecutionStep, schemaName, tableName);
 
   /// <summary>
   /// Converts the data context field to the Tds information.

@@ -146,7 +146,7 @@ public abstract partial class TdsServerHelper : ITdsServerHelper
 
         // The database name is matched case-insensitively against DatabaseName, while GetDatabases
         // publishes TdsDatabaseName.
-        foreach (var databaseDescription in databaseMetadata.Values.Where(d => string.Equals(d.DatabaseName, databaseName, StringComparison.OrdinalIgnoreCase)))
+        foreach (var databaseDescription in databaseMetadata.Values.Where(d => string.Equals(d.TdsDatabaseName, databaseName, StringComparison.OrdinalIgnoreCase)))
         {
             var objectDefinition =
                 databaseDescription.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, null, objectKind, functionNameN);
@@ -159,7 +159,7 @@ public abstract partial class TdsServerHelper : ITdsServerHelper
             {
                 customFunction =
                     GetRoutines(owner, executionOptions, sqlExecutionStep, databaseDescription, false)
-                    .FirstOrDefault(d => string.Equals(d.DataObjectName, functionNameN, StringComparison.OrdinalIgnoreCase));
+                    .FirstOrDefault(d => string.Equals(d.Name, functionNameN, StringComparison.OrdinalIgnoreCase));
             }
             else
             {

@@ -58,7 +58,7 @@ namespace Draritix.UniversalSQL.Server.Logic;
 					page.Context,
 					userEmailAddress,
 					null,
-					config.LogLanguageDetection);
+					config.LogLanguageDetection, false);
 
 				// Detection may yield nothing; the hard fallback keeps the language code and
 				// direction lookup non-empty.
@@ -85,7 +85,7 @@ namespace Draritix.UniversalSQL.Server.Logic;
 				UserEmailAddress = userEmailAddress,
 				PoolIdentity = poolIdentity,
 				UserCompanyName = userCompanyName,
-				ApplicationVersion = assemblyInfo?.ProductVersion,
+				ApplicationVersion = assemblyInfo?.VersionLabel,
 				UseInspectlet = config.UseInspectlet,
 				UseCrispChat = config.UseCrispChat,
 				UseBrevo = config.UseBrevo,

@@ -182,14 +182,6 @@ public class ServerConnectionStatistics
   }
 
   /// <summary>
-  /// Records a stored procedure the client called.
-  /// </summary>
-  public void A(GlobalState owner, ExecutionOptions executionOptions, string procedureName)
-  {
-    RegisterStatement(owner, executionOptions, procedureName);
-  }
-
-  /// <summary>
   /// Counts a remote procedure call and records its statement.
   /// </summary>
   public void IncrementRemoteProcedureCalls(GlobalState owner, ExecutionOptions executionOptions, string statement)

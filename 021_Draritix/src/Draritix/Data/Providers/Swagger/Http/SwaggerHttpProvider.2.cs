@@ -447,7 +447,7 @@ public abstract partial class SwaggerHttpProvider
             ? scopeOverride // First override: run-time.
             : !string.IsNullOrEmpty(ScopeOverride)
               ? ScopeOverride // Class variable override.
-              : implicitGrantScheme.Scopes?.Keys.JoinNull(",");
+              : StringifyFormat.JoinNull(",", implicitGrantScheme.Scopes?.Keys);
 
           DraritixTrace.WriteLine(
             owner,
@@ -476,7 +476,7 @@ public abstract partial class SwaggerHttpProvider
 
         // Only the scheme's own scopes apply here; the run-time and class overrides used in the
         // code-grant branch are not consulted.
-        oAuthAuthEndpoint.Scope = originalImplicitGrantScheme.Scopes?.Keys.JoinNull(",");
+        oAuthAuthEndpoint.Scope = StringifyFormat.JoinNull(",", originalImplicitGrantScheme.Scopes?.Keys);
 
         DraritixTrace.WriteLine(
           owner,
@@ -506,7 +506,7 @@ public abstract partial class SwaggerHttpProvider
           executionOptions,
           automobileCashierGatewayOAuthScheme.AuthorizationUrl);
 
-        oAuthAuthEndpoint.Scope = automobileCashierGatewayOAuthScheme.Scopes?.Keys.JoinNull(",");
+        oAuthAuthEndpoint.Scope = StringifyFormat.JoinNull(",", automobileCashierGatewayOAuthScheme.Scopes?.Keys);
 
         DraritixTrace.WriteLine(
           owner,
@@ -519,8 +519,8 @@ public abstract partial class SwaggerHttpProvider
 
       // Every OAuth2 flow found is listed in the error, for example "Password, Application".
       var flowsEncountered =
-        oauth2SecuritySchemes.Select(
-          i => i.Flow.ToString()).JoinNull(", ");
+        StringifyFormat.JoinNull(", ", oauth2SecuritySchemes.Select(
+          i => i.Flow.ToString()));
 
       throw new DraritixSystemException(
         owner,

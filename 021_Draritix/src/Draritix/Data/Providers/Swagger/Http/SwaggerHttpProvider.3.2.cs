@@ -30,7 +30,7 @@ namespace Draritix.Data.Providers.Swagger.Http
           owner, executionOptions, sqlExecutionStep,
           DataContainer?.GetConnectionAttributes(owner, executionOptions, true, out var shouldReconnect));
 
-      SwaggerDataContainerMetadataUtility
+      App.Discretion.SwaggerSchemaImporter
         .RegisterDataContainerMetadataSwagger(
           owner, executionOptions, sqlExecutionStep, this, swaggerSpecifications, dataContainerMetadata);
     }
@@ -53,7 +53,7 @@ namespace Draritix.Data.Providers.Swagger.Http
     /// </summary>
     private static object CallSwaggerOperationPSqlFunction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, IQueryStatePerExecution queryStatePerExecution, Dictionary<string, object> arguments, IDataProvider callingProvider, object tag)
     {
-      if (tag is not SwaggerOperationDescription swaggerOperationDescription)
+      if (tag is not SwaggerOperationTag swaggerOperationDescription)
       {
         throw new DraritixSystemException(owner, executionOptions, "itgensgr172", "Invalid tag.");
       }

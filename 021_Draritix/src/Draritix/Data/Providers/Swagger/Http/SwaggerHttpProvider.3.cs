@@ -301,7 +301,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
         if (!string.IsNullOrEmpty(successResponse.Key) && successResponse.Value != null)
         {
             // ActualParameters is preferred, with Parameters as a fallback when it is null.
-            var declaredParameters = operation.Operation.ActualParameters ?? operation.Operation.Parameters;
+            var declaredParameters = (IEnumerable<NSwag.OpenApiParameter>)operation.Operation.ActualParameters ?? operation.Operation.Parameters;
 
             var hasContentTypeParameter =
                 declaredParameters != null &&

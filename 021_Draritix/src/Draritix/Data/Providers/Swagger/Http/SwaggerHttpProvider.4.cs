@@ -79,7 +79,7 @@ public abstract partial class SwaggerHttpProvider
                     foreach (
                         var _candidate
                         in
-                        FetchDataForPartition(
+                        base.FetchDataOnePartition(
                             owner,
                             executionOptions,
                             serviceUrl,
@@ -369,7 +369,7 @@ public abstract partial class SwaggerHttpProvider
                             "itgensgr134",
                             "Detected identical cache key values between two consecutive API calls.",
                             "Analyze the origin of the duplicate cache key values and make unique across a sequence of retrievals.",
-                            detailsEscapedHtml: previousCacheKey,
+                            parameter1: previousCacheKey,
                             partitionCode: partitionCode);
 
                         exception.Data.AddOrKeepUntyped(
@@ -442,7 +442,7 @@ public abstract partial class SwaggerHttpProvider
                                 HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(owner, executionOptions, IsPublicDataSource),
                                 HttpStatistics?.CacheKey,
                                 objectDefinition,
-                                partitionCode);
+                                partitionCode, callSafeNameOverrule);
 
                             var icex = new DraritixSystemException(
                                 owner,
@@ -450,7 +450,7 @@ public abstract partial class SwaggerHttpProvider
                                 "itgenoda336",
                                 $"Try again on receiving invalid JSON: try #{invalidJsonTries:N0}, maximum tries {HttpWorkerConfig.invalidJsonOnGetMaxTries:N0}.",
                                 innerException: e,
-                                detailsEscapedHtml: invalidJsonTries.ToString(),
+                                parameter1: invalidJsonTries.ToString(),
                                 partitionCode: partitionCode,
                                 tableName: objectDefinition.TableName);
 
@@ -467,7 +467,7 @@ public abstract partial class SwaggerHttpProvider
                                 owner,
                                 executionOptions,
                                 sqlExecutionStep,
-                                (int)(sleepInvalidJsonMs * (1.0 + NextTimeVariationOnExceptionFactor())),
+                                (int)(sleepInvalidJsonMs * (1.0 + HttpWorker.NextTimeVariationOnExceptionFactor())),
                                 "itgenoda789",
                                 "invalid json rate limit swagger http api",
                                 partitionCode,
@@ -513,7 +513,7 @@ public abstract partial class SwaggerHttpProvider
                                     HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(owner, executionOptions, IsPublicDataSource),
                                     HttpStatistics?.CacheKey,
                                     objectDefinition,
-                                    partitionCode);
+                                    partitionCode, callSafeNameOverrule);
                             }
 
                             e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-fetch-partition-service-url", serviceUrl, false);
@@ -553,7 +553,7 @@ public abstract partial class SwaggerHttpProvider
                             sqlExecutionStep,
                             resultToken,
                             HttpStatistics,
-                            basePath, 
+                            basePath == "[*]" ? null : basePath, // "[*]": the answer itself is the array of rows, as JsonProviderFromHttpBase reads it; the row walk takes the path within each element
                             allFieldTypes,
                             packingsRetrieved,
                             objectDefinition,
@@ -684,7 +684,7 @@ public abstract partial class SwaggerHttpProvider
                             executionOptions,
                             sqlExecutionStep,
                             objectDefinition,
-                            content: null,
+                            token: null,
                             filledArray,
                             fields,
                             additionalResultInformation,
@@ -722,7 +722,7 @@ public abstract partial class SwaggerHttpProvider
                         executionOptions,
                         sqlExecutionStep,
                         objectDefinition,
-                        content: null,
+                        token: null,
                         filledArray,
                         fields,
                         additionalResultInformation,
@@ -906,7 +906,7 @@ public abstract partial class SwaggerHttpProvider
                                 issue,
                                 issueDescription,
                                 messageNotIgnoreAndThrow,
-                                detailsEscapedHtml: swaggerObjectDefinition.TableName,
+                                parameter1: swaggerObjectDefinition.TableName,
                                 partitionCode: partitionCode);
 
                             // When the setting is on, the issue is only reported and enumeration

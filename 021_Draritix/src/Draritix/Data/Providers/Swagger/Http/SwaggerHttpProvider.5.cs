@@ -83,7 +83,7 @@ namespace Draritix.Data.Providers.Swagger.Http
 
       string method = null;
 
-      string requestSwaggerRequestRequestUrl = requestSwaggerRequest.RequestUrl(owner, executionOptions);
+      string requestSwaggerRequestRequestUrl = requestSwaggerRequest.DetermineChecksum(owner, executionOptions);
 
       string sessionBeginLine = null;
 
@@ -270,7 +270,7 @@ namespace Draritix.Data.Providers.Swagger.Http
               "itgensgr015",
               $"Unsupported HTTP method '{operation.Method}' on table '{fqn}'.",
               partitionCode: partitionCode,
-              objectSource: fqn);
+              tableName: fqn);
           }
 
           httpRequest.Method = method;
@@ -349,7 +349,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                   "itgensgr016",
                   $"Unsupported request content types '{targetContentTypesString}' on table '{fqn}'.",
                   partitionCode: partitionCode,
-                  objectSource: fqn);
+                  tableName: fqn);
               }
             }
             else if (requestSwaggerRequest.FormData.Count > 0)
@@ -512,7 +512,7 @@ namespace Draritix.Data.Providers.Swagger.Http
 
             if (!sleepExceptionBackoffMs.HasValue)
             {
-              sleepExceptionBackoffMs = (long) (initial * (1 + HttpBasedProvider.NextTimeVariationOnExceptionFactor()));
+              sleepExceptionBackoffMs = (long) (initial * (1 + HttpWorker.NextTimeVariationOnExceptionFactor()));
             }
             else if (sleepExceptionBackoffMs.Value < initial)
             {
@@ -933,7 +933,7 @@ namespace Draritix.Data.Providers.Swagger.Http
               // (int) cast drops fractions. sleepExceptionBackoffMs is shared by all error kinds
               // and by the OAuth path, so a larger delay left from an earlier failure is kept and
               // a smaller one is raised to this kind's initial value.
-              sleepExceptionBackoffMs = (int)(sleepExceptionBackoffOverruleInitialMs * (1 + HttpBasedProvider.NextTimeVariationOnExceptionFactor()));
+              sleepExceptionBackoffMs = (int)(sleepExceptionBackoffOverruleInitialMs * (1 + HttpWorker.NextTimeVariationOnExceptionFactor()));
             }
             else if (sleepExceptionBackoffMs.Value < sleepExceptionBackoffOverruleInitialMs)
             {
@@ -980,8 +980,8 @@ namespace Draritix.Data.Providers.Swagger.Http
                     code,
                     message,
                     innerException: exception,
-                    tryCounter: tryCounter.ToString(),
-                    messageId: messageId,
+                    parameter1: tryCounter.ToString(),
+                    uid: messageId,
                     partitionCode: partitionCode);
               }
               else
@@ -993,8 +993,8 @@ namespace Draritix.Data.Providers.Swagger.Http
                     code,
                     message,
                     innerException: exception,
-                    tryCounter: tryCounter.ToString(),
-                    messageId: messageId,
+                    parameter1: tryCounter.ToString(),
+                    uid: messageId,
                     partitionCode: partitionCode);
               }
 
@@ -1090,7 +1090,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                 messageCode,
                 Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_msg_par1").FormatSafe(DateTime.UtcNow),
                 Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_hint_par3").FormatSafe(tryCounter, durationS, Helpers.Translations.GetTranslation(owner, executionOptions, this.CommercialName)),
-                requestUrl: absoluteUrl,
+                url: absoluteUrl,
                 innerException: exception,
                 partitionCode: partitionCode);
             }

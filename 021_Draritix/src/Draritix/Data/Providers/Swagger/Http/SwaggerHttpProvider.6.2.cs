@@ -16,7 +16,7 @@ namespace Draritix.Data.Providers.Swagger.Http
       : JsonProviderFromHttpWithOAuthBase
       , ISwaggerProvider
     {
-      protected override (ActionResultStatus actionResultStatus, object[] functionInvokationResult) FetchAggregatesInternal(
+      protected override (ActionResultStatus status, object[] values) FetchAggregatesInternal(
         GlobalState owner
       , ExecutionOptions executionOptions
       , SqlExecutionStep sqlExecutionStep
@@ -70,7 +70,7 @@ namespace Draritix.Data.Providers.Swagger.Http
               // normal way.
               if (partitionsToCount.Length == 0)
               {
-                return (ActionResultStatus.Fail, null);
+                return (ActionResultStatus.Error, null);
               }
 
               OpenApiOperationDescription selectOperation
@@ -83,7 +83,7 @@ namespace Draritix.Data.Providers.Swagger.Http
               string callSafeName = $"{objectName}/count";
 
               (int pageSize, int answerLimit)
-                = GetAnswerLimits(owner, executionOptions, (ODataObjectDefinition)(ObjectDefinition)swaggerObjectDefinition);
+                = GetRowCountProbeSettings(owner, executionOptions, (ODataObjectDefinition)(ObjectDefinition)swaggerObjectDefinition);
 
               long maximumProbeRowCount = GetRowCountProbeMaximumOffset(owner, executionOptions, swaggerObjectDefinition);
 
@@ -206,7 +206,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                   , numberOfRows: partitionRequestCount
                   );
 
-                  return (ActionResultStatus.Fail, null);
+                  return (ActionResultStatus.Error, null);
                 }
 
                 totalRowCount += partitionRowCount.Value;
@@ -228,7 +228,7 @@ namespace Draritix.Data.Providers.Swagger.Http
               );
 
               // A one-element array, matching the single aggregate request.
-              return (ActionResultStatus.Success, [totalRowCount]);
+              return (ActionResultStatus.Successful, [totalRowCount]);
             }
             catch (Exception ex) when (ex is not OperationCanceledException)
             {
@@ -245,7 +245,7 @@ namespace Draritix.Data.Providers.Swagger.Http
               , connectivityName: this.Name
               );
 
-              return (ActionResultStatus.Fail, null);
+              return (ActionResultStatus.Error, null);
             }
           }
         }

@@ -10,7 +10,6 @@ using System.Text;
 using System.Text.Json;
 
 using Draritix.Basics;
-using Draritix.Business;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
 
@@ -65,7 +64,7 @@ namespace Draritix.Data.Providers.Swagger.Http
       #endregion Parameter validation
 
       var cache    = cacheSettings;
-      var url      = requestSwaggerRequest.Create(owner, executionOptions);
+      var url      = requestSwaggerRequest.DetermineChecksum(owner, executionOptions);
       var bodyHash = (string)null;
 
       // Computed once before any try, so both cache lookups, every retry and both cache stores use
@@ -206,7 +205,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                 throw new DraritixSystemException(owner, executionOptions, "itgensgr034"
                   , $"Unsupported HTTP method '{operation.Method}' on table '{fullTableName}'."
                   , partitionCode: partitionCode
-                  , webServiceObject: fullTableName);
+                  , tableName: fullTableName);
               }
 
               httpRequest.Method = method;
@@ -253,7 +252,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                     throw new DraritixSystemException(owner, executionOptions, "itgensgr035"
                       , $"No request content types on table '{fullTableName}'."
                       , partitionCode: partitionCode
-                      , webServiceObject: fullTableName);
+                      , tableName: fullTableName);
                   }
 
                   // When both form encoding and JSON are declared, form encoding is used. Entries
@@ -273,7 +272,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                     throw new DraritixSystemException(owner, executionOptions, "itgensgr159"
                       , $"Unsupported request content types '{requestContentTypesStr}' on table '{fullTableName}'."
                       , partitionCode: partitionCode
-                      , webServiceObject: fullTableName);
+                      , tableName: fullTableName);
                   }
                 }
                 else if (requestSwaggerRequest.FormData.Count > 0)
@@ -373,7 +372,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                   // The first delay gets a random variation so that parallel callers do not retry
                   // in step. The cast drops the fraction.
                   delayMs = (long)(oauthExceptionSleepInitialMs
-                            * (1 + HttpBasedProvider.NextTimeVariationOnExceptionFactor()));
+                            * (1 + HttpWorker.NextTimeVariationOnExceptionFactor()));
                 }
                 else if (delayMs.Value < oauthExceptionSleepInitialMs)
                 {
@@ -651,7 +650,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                 // until the int cast below.
                 if (!delayMs.HasValue)
                 {
-                  delayMs = sleepInitialMs * (1 + HttpBasedProvider.NextTimeVariationOnExceptionFactor());
+                  delayMs = sleepInitialMs * (1 + HttpWorker.NextTimeVariationOnExceptionFactor());
                 }
                 else if (delayMs.Value < sleepInitialMs)
                 {
@@ -682,15 +681,15 @@ namespace Draritix.Data.Providers.Swagger.Http
 
                   // isExplicitAttempt only decides which exception type is reported to the
                   // manager. The retry itself proceeds the same either way.
-                  var exceptionToReport = isExplicitAttempt
-                    ? new DraritixSystemException(owner, executionOptions, messageCode, descriptionError, operationTries: tries.ToString(), innerException: e, correlationid: messageId, partitionCode: partitionCode)
-                    : new DraritixSqlException(owner, executionOptions, messageCode, descriptionError, operationTries: tries.ToString(), innerException: e, correlationid: messageId, partitionCode: partitionCode);
+                  Exception exceptionToReport = isExplicitAttempt
+                    ? new DraritixSystemException(owner, executionOptions, messageCode, descriptionError, parameter1: tries.ToString(), innerException: e, uid: messageId, partitionCode: partitionCode)
+                    : new DraritixSqlException(owner, executionOptions, messageCode, descriptionError, parameter1: tries.ToString(), innerException: e, uid: messageId, partitionCode: partitionCode);
                   
                   DraritixTrace.WriteLine(owner, executionOptions, descriptionError, "itgensgr127", webServiceObject: fullTableName, partitionCode: partitionCode, correlationid: executionStatistics?.RemoteCorrelationIds);
 
                   // Reported with retry on connection loss disabled, because this loop does its
                   // own retrying.
-                  Manager.HandleUnexpectedException(owner, executionOptions, exception: exceptionToReport, allowRetryOnConnectionLoss: false, provider: this);
+                  Manager.HandleUnexpectedException(owner, executionOptions, null, exceptionToReport, originatingProvider: this);
 
                   // The delay is multiplied before sleeping, so even the first generic sleep is
                   // already grown. With an initial 1000 ms, a variation factor of 0.1 and a
@@ -737,7 +736,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                   
                   // The final error carries the try count and the overall duration in whole
                   // seconds, with the inner exception attached.
-                  throw new ValidationException(owner, executionOptions, messageCode, StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_msg_par1"), DateTime.UtcNow), StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_hint_par3"), tries, overallDurationSeconds, Draritix.Basics.Helpers.Translations.GetTranslation(owner, executionOptions, CommercialName)), innerException: e, webServiceUrl: originalExceptionAbsoluteUrl, partitionCode: partitionCode);
+                  throw new ValidationException(owner, executionOptions, messageCode, StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_msg_par1"), DateTime.UtcNow), StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_hint_par3"), tries, overallDurationSeconds, Draritix.Basics.Helpers.Translations.GetTranslation(owner, executionOptions, CommercialName)), innerException: e, url: originalExceptionAbsoluteUrl, partitionCode: partitionCode);
                 }
                 #endregion React on the retryable exception
               }

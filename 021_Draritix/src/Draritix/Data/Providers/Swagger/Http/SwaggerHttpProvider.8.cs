@@ -375,7 +375,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                         {
                             throw new DraritixSystemException(owner, executionOptions, "itgensgr202",
                                                                $"Can't determine type of .NET data type '{f.DotnetDataTypeChecked}'.",
-                                                               partitionWanted: partition?.Code, queryObjectName: fullQualifiedName);
+                                                               partitionCode: partition?.Code, tableName: fullQualifiedName);
                         }
 
                         allFieldTypes.AddSafe(owner, executionOptions, f.Name, (fieldType, null));
@@ -383,7 +383,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
 
                     if (parameters != null)
                     {
-                        Tree<string, object> parametersTree = SwaggerParameterTreeUtility.ParametersToTree(owner, executionOptions, sqlExecutionStep, this, fullQualifiedName, parameters, allFields, allFieldTypes);
+                        Tree<string, object> parametersTree = global::Discretion.ParameterTreeBuilder.ParametersToTree(owner, executionOptions, sqlExecutionStep, this, fullQualifiedName, parameters, allFields, allFieldTypes);
 
                         foreach (var swaggerObjectProperty in swaggerObjectProperties)
                         {
@@ -427,7 +427,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                     "itgensgr011",
                     StringifyFormat.FormatSafe(((ITranslator) Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sgr011_msg_par1"), fullQualifiedName),
                     StringifyFormat.FormatSafe(((ITranslator) Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sgr011_hint_par1"), string.Join(", ", requiredParameters.OrderBy(i => i))),
-                    partitionWanted: partition?.Code, queryObjectName: fullQualifiedName);
+                    partitionCode: partition?.Code, tableName: fullQualifiedName);
             }
 
             foreach (NSwag.OpenApiParameter parameter in parametersToSet)
@@ -467,7 +467,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                         StringifyFormat.FormatSafe(((ITranslator) Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sgr012_hint_par1"), c.Name),
                         null,
                         c.Name,
-                        partitionWanted: partition?.Code, queryObjectName: fullQualifiedName
+                        partitionCode: partition?.Code, tableName: fullQualifiedName
                         );
                 }
 
@@ -483,7 +483,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                 switch (c.Kind)
                 {
                     case NSwag.OpenApiParameterKind.Body:
-                        requestSwagger.Body.Add(owner, executionOptions, c.Name, value);
+                        requestSwagger.Body.Add(c.Name, value);
 
                         break;
                     case NSwag.OpenApiParameterKind.FormData:
@@ -515,7 +515,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                             owner, executionOptions,
                             "itgensgr013",
                                     $"Unsupported parameter kind '{c.Kind}' on parameter '{c.Name}' on '{fullQualifiedName}'.",
-                                    queryObjectName: fullQualifiedName, partitionWanted: partition?.Code
+                                    tableName: fullQualifiedName, partitionCode: partition?.Code
                                     );
                 }
             }
@@ -559,9 +559,9 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
         // has no entry under that name is it built from flat parameters.
         if (returnedObjectType == NJsonSchema.JsonObjectType.Object)
         {
-            if (parametersTree.TryGetValue(owner, executionOptions, swaggerObjectProperty.Name, out Tree<string, object> subTree))
+            if (parametersTree.TryGetValue(swaggerObjectProperty.Name, out Tree<string, object> subTree))
             {
-                requestSwagger.Body.Add(owner, executionOptions, swaggerObjectProperty.Name, subTree);
+                requestSwagger.Body.Add(swaggerObjectProperty.Name, subTree);
 
                 return;
             }
@@ -570,7 +570,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
 
             if (swaggerObjectInstance != null)
             {
-                requestSwagger.Body.Add(owner, executionOptions, swaggerObjectProperty.Name, swaggerObjectInstance);
+                requestSwagger.Body.Add(swaggerObjectProperty.Name, swaggerObjectInstance);
             }
             else
             {
@@ -645,7 +645,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                             arrayItems = sps.ToArray<object>();
                         }
 
-                        requestSwagger.Body.AddJsonSeparated(owner, executionOptions, parameterName, arrayItems);
+                        requestSwagger.Body.Add(parameterName, arrayItems);
                     }
                     else if (parameterValue is IEnumerable en)
                     {
@@ -670,7 +670,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                             arrayItems = en.Cast<object>().ToArray();
                         }
 
-                        requestSwagger.Body.AddJsonSeparated(owner, executionOptions, parameterName, arrayItems);
+                        requestSwagger.Body.Add(parameterName, arrayItems);
                     }
                 }
                 else
@@ -684,7 +684,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                                                                             parameterValue,
                                                                             fullQualifiedName, parameterName);
 
-                    requestSwagger.Body.AddJsonSeparated(owner, executionOptions, parameterName, parameterValueTyped);
+                    requestSwagger.Body.Add(parameterName, parameterValueTyped);
                 }
             }
         }
@@ -743,7 +743,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
 
                 if (subObject != null)
                 {
-                    result.Add(owner, executionOptions, swaggerObjectProperty2.Name, subObject);
+                    result.Add(swaggerObjectProperty2.Name, subObject);
                     anyData = true;
                 }
             }
@@ -774,11 +774,11 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                         // are copied as they are, and any other value becomes a one-item array.
                         object[] objects = (parameterValue is string ss) ? ss.Split(',') : (parameterValue as IEnumerable)?.Cast<object>().ToArray() ?? new object [] { parameterValue };
 
-                        result.AddJsonSeparated(owner, executionOptions, swaggerObjectProperty2.Name, objects);
+                        result.Add(swaggerObjectProperty2.Name, objects);
                     }
                     else
                     {
-                        result.AddJsonSeparated(owner, executionOptions, swaggerObjectProperty2.Name,
+                        result.Add(swaggerObjectProperty2.Name,
                                            SwaggerParameterTypeUtility.
                                                GetParameterValueOrDefault(owner, executionOptions,
                                                                           returnedObjectType,

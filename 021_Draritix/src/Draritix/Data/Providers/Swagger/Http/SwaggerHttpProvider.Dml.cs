@@ -20,7 +20,7 @@ public abstract partial class SwaggerHttpProvider
     /// equality on the primary key within one partition; any other shape throws before a request is
     /// sent.
     /// </summary>
-    protected override (ActionResultStatus RecordsStatus, long RecordsAffected) DeleteReturningMessage(
+    protected override (ActionResultStatus status, long affected) DeleteReturningMessage(
         GlobalState                 owner,
         ExecutionOptions?           executionOptions,
         SqlExecutionStep?           sqlExecutionStep,
@@ -207,7 +207,7 @@ public abstract partial class SwaggerHttpProvider
                             executionOptions,
                             objectDefinition));
 
-                var swaggerRequestToUse = swaggerRequest.Clone(owner, executionOptions);
+                var swaggerRequestToUse = swaggerRequest.Clone(owner, executionOptions, null);
 
                 PrepareSwaggerRequest(
                     owner,
@@ -227,7 +227,7 @@ public abstract partial class SwaggerHttpProvider
                     PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
                         owner,
                         executionOptions,
-                        CacheType.MemoryTemporarily,
+                        CacheType.Temporary,
                         IsPublicDataSource);
 
                 var urlToUse =
@@ -273,7 +273,7 @@ public abstract partial class SwaggerHttpProvider
 
             // Success always reports status Unknown and one affected record; no count is read from
             // the response.
-            return (ActionResultStatus.Unknown, 1);
+            return (ActionResultStatus.Successful, 1);
         }
         catch (Exception x)
         {
@@ -286,7 +286,8 @@ public abstract partial class SwaggerHttpProvider
                 x,
                 partitionCode,
                 objectDefinition,
-                queryObject);
+                queryObject,
+                null);
 
             x.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-delete-table-name", fullyQualifiedName);
             x.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-delete-table-pk", objectDefinition.PrimaryKeyField);

@@ -305,12 +305,12 @@ namespace Draritix.Data.Providers.Swagger.Http
                 true,
                 true,
                 true,
-                securityLevelDisplayValue: ShowSwaggerSpecificationUrlEntry
-                                            ? ProviderAttributeValueDisplaySecurityLevel.NONE
-                                            : ProviderAttributeValueDisplaySecurityLevel.CONNECT,
-                synonyms: new string[0],
-                sortOrder: 20,
-                categories: ProviderAttributeCategories.Advanced
+                valueDisplaySecurityLevel: ShowSwaggerSpecificationUrlEntry
+                                            ? ProviderAttributeValueDisplaySecurityLevel.Show
+                                            : ProviderAttributeValueDisplaySecurityLevel.Hide,
+                alternativeCodes: new string[0],
+                displayOrder: 20,
+                category: ProviderAttributeCategories.Advanced
                 ));
             #endregion swagger-specification-url
 
@@ -333,14 +333,13 @@ namespace Draritix.Data.Providers.Swagger.Http
                 true,
                 true,
                 true,
-                securityLevelDisplayValue: ShowSwaggerSpecificationFileEntry
-                                            ? ProviderAttributeValueDisplaySecurityLevel.NONE
-                                            : ProviderAttributeValueDisplaySecurityLevel.CONNECT,
-                synonyms: new string[0],
-                sortOrder: 25,
-                categories: ProviderAttributeCategories.Advanced,
-                inputIsFile: true,
-                integrationInputFileUsage: ProviderAttributeValueKind.INPUT_FILE
+                valueDisplaySecurityLevel: ShowSwaggerSpecificationFileEntry
+                                            ? ProviderAttributeValueDisplaySecurityLevel.Show
+                                            : ProviderAttributeValueDisplaySecurityLevel.Hide,
+                alternativeCodes: new string[0],
+                displayOrder: 25,
+                category: ProviderAttributeCategories.Advanced,
+                valueKind: ProviderAttributeValueKind.File
                 ));
             #endregion swagger-specification-file
 
@@ -355,13 +354,13 @@ namespace Draritix.Data.Providers.Swagger.Http
                 "{res:fenladex_pae_ignore_values_unknown_path}",
                 null,
                 (i, j, _sqlExecutionStep) => true,
-                (i,j,_sqlExecutionStep) => IgnorePathValues,
-                (i, j, _sqlExecutionStep, value) => IgnorePathValues = value,
+                (i,j,_sqlExecutionStep) => IgnoreValuesUnknownPath,
+                (i, j, _sqlExecutionStep, value) => IgnoreValuesUnknownPath = value,
                 true, true, true, true,
-                securityLevelDisplayValue: ProviderAttributeValueDisplaySecurityLevel.NONE,
-                synonyms: new string[0],
-                sortOrder: 30,
-                categories: ProviderAttributeCategories.Advanced));
+                valueDisplaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Show,
+                alternativeCodes: new string[0],
+                displayOrder: 30,
+                category: ProviderAttributeCategories.Advanced));
             #endregion ignore-values-unknown-path
 
             #region ignore-unknown-path-type
@@ -378,10 +377,10 @@ namespace Draritix.Data.Providers.Swagger.Http
                 (i,j,_sqlExecutionStep) => IgnoreUnknownPathType,
                 (i, j, _sqlExecutionStep, value) => IgnoreUnknownPathType = value,
                 true, true, true, true,
-                securityLevelDisplayValue: ProviderAttributeValueDisplaySecurityLevel.NONE,
-                synonyms: new string[0],
-                sortOrder: 40,
-                categories: ProviderAttributeCategories.Advanced));
+                valueDisplaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Show,
+                alternativeCodes: new string[0],
+                displayOrder: 40,
+                category: ProviderAttributeCategories.Advanced));
             #endregion ignore-unknown-path-type
 
             #region maximum-discovered-column-count
@@ -401,10 +400,10 @@ namespace Draritix.Data.Providers.Swagger.Http
                 (i,j,_sqlExecutionStep) => MaximumDiscoveredColumnCount,
                 (i, j, _sqlExecutionStep, value) => SetMaximumDiscoveredColumnCount(i, j, value),
                 true, true, true, true,
-                securityLevelDisplayValue: ProviderAttributeValueDisplaySecurityLevel.NONE,
-                sortOrder: 50,
-                synonyms: new string[] { "maximum-discovered-column-count" },
-                categories: ProviderAttributeCategories.Advanced));
+                valueDisplaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Show,
+                displayOrder: 50,
+                alternativeCodes: new string[] { "maximum-discovered-column-count" },
+                category: ProviderAttributeCategories.Advanced));
             #endregion maximum-discovered-column-count
 
             #region swagger-specification-mode-on-duplicate-rows
@@ -423,10 +422,10 @@ namespace Draritix.Data.Providers.Swagger.Http
                 GetDuplicateRowMode,
                 (i, j, _sqlExecutionStep, value) => SetDuplicateRowMode(i, j, value),
                 true, true, true, true,
-                securityLevelDisplayValue: ProviderAttributeValueDisplaySecurityLevel.NONE,
-                synonyms: new string[0],
-                sortOrder: 60,
-                categories: ProviderAttributeCategories.Advanced));
+                valueDisplaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Show,
+                alternativeCodes: new string[0],
+                displayOrder: 60,
+                category: ProviderAttributeCategories.Advanced));
             #endregion swagger-specification-mode-on-duplicate-rows
 
             #region swagger-specification-use-fallback-when-available
@@ -445,9 +444,9 @@ namespace Draritix.Data.Providers.Swagger.Http
                 GetSwaggerSpecificationAllowsFallback,
                 (i, j, _sqlExecutionStep, value) => SetSwaggerSpecificationAllowsFallback(i, j, value),
                 false, true, true, true,
-                securityLevelDisplayValue: ProviderAttributeValueDisplaySecurityLevel.NONE,
-                sortOrder: 70,
-                categories: ProviderAttributeCategories.Advanced));
+                valueDisplaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Show,
+                displayOrder: 70,
+                category: ProviderAttributeCategories.Advanced));
             #endregion swagger-specification-use-fallback-when-available
 
             return result;

@@ -34,7 +34,7 @@ public abstract partial class SwaggerHttpProvider
     {
         var httpWorkerConfig = HttpWorkerConfig;
 
-        var tableFunction = swaggerPSqlOperationTag.TableFunction
+        var tableFunction = swaggerPSqlOperationTag.PredefinedPackageFunction
                             ?? throw new DraritixSystemException(owner, executionOptions, "itgensgr183", "Missing function.")
                                 ;
 
@@ -68,7 +68,7 @@ public abstract partial class SwaggerHttpProvider
                     owner,
                     executionOptions,
                     "itgensgr185",
-                    owner.ToTranslator(executionOptions).Format("fenladex_sgr185_msg_par1", tableFunction.Name),
+                    StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sgr185_msg_par1"), tableFunction.Name),
                     partitionCode: partitionCode
                 );
             }
@@ -83,14 +83,14 @@ public abstract partial class SwaggerHttpProvider
                         owner,
                         executionOptions,
                         "itgensgr187",
-                        owner.ToTranslator(executionOptions).Format("fenladex_sgr187_msg_par2", argument.Key, tableFunction.Name),
+                        StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sgr187_msg_par2"), argument.Key, tableFunction.Name),
                         partitionCode: partitionCode
                     );
                 }
 
                 var rightValueConvertedToLeftValue = DataUtility.ConvertTo(owner, executionOptions, parameterDefinition.DotnetDataType, argument.Value, null, parameterDefinition.IsArray);
 
-                parameters.Add(owner, executionOptions, parameterDefinition.SourceDefaulted, parameterDefinition.DotnetDataType, rightValueConvertedToLeftValue, null);
+                parameters.Add(owner, executionOptions, parameterDefinition.SourceDefaulted, parameterDefinition.DotnetDataType, rightValueConvertedToLeftValue, false);
             }
         }
         else
@@ -108,8 +108,8 @@ public abstract partial class SwaggerHttpProvider
                     owner,
                     executionOptions,
                     "itgensgr186",
-                    owner.ToTranslator(executionOptions)
-                        .Format("fenladex_sgr186_msg_par2", tableFunction.Name, missingParameterNames.JoinNull(", ")),
+                    StringifyFormat.FormatSafe(
+                        Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sgr186_msg_par2"), tableFunction.Name, StringifyFormat.JoinNull(", ", missingParameterNames)),
                     partitionCode: partitionCode
                 );
             }
@@ -139,7 +139,9 @@ public abstract partial class SwaggerHttpProvider
                         tableFunctionParameter.DatabaseDataType,
                         null, null, null, null, null, null, null, null,
                         null, null, null, null, null, null, null, null,
-                        true
+                        true,
+                        null, false, null, null, null, null, false, false, null,
+                        false, false, false, false, false, false, false, false, false, false, false, false, null
                     )
                 );
             }
@@ -168,7 +170,7 @@ public abstract partial class SwaggerHttpProvider
         }
 
         var selectOperation    = swaggerPSqlOperationTag.Operation;
-        var selectOperationUrl = swaggerPSqlOperationTag.Url;
+        var selectOperationUrl = swaggerPSqlOperationTag.Operation.Path;
 
         try
         {
@@ -310,23 +312,23 @@ public abstract partial class SwaggerHttpProvider
             // wording differs for one declared type and for several.
             if (!producesJson && !producesBinaryDocument && !producesTextDocument && !producesCsvDocument && !producesXmlDocument && !producesImageDocument)
             {
-                var joinedProduces             = produces.JoinNull(", ");
-                var joinedAcceptableMimeTypesInPeriod = SupportedMimeTypesImplemented.JoinNull(", ");
+                var joinedProduces             = StringifyFormat.JoinNull(", ", produces);
+                var joinedAcceptableMimeTypesInPeriod = StringifyFormat.JoinNull(", ", SupportedMimeTypesImplemented);
 
                 string tag;
 
                 if (produces.Count == 1)
                 {
-                    tag = owner.ToTranslator(executionOptions).Format("fenladex_sgr045_hint1_par1", joinedProduces);
+                    tag = StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sgr045_hint1_par1"), joinedProduces);
                 }
                 else
                 {
-                    tag = owner.ToTranslator(executionOptions).Format("fenladex_sgr045_hint2_par1", joinedProduces);
+                    tag = StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sgr045_hint2_par1"), joinedProduces);
                 }
 
                 throw new ValidationException(
                     owner, executionOptions, "itgensgr175",
-                    owner.ToTranslator(executionOptions).Format("fenladex_sgr045_msg_par2", fullQualifiedName, joinedAcceptableMimeTypesInPeriod),
+                    StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sgr045_msg_par2"), fullQualifiedName, joinedAcceptableMimeTypesInPeriod),
                     tag,
                     partitionCode: partitionCode
                 );
@@ -431,7 +433,7 @@ public abstract partial class SwaggerHttpProvider
                     throw new DraritixSystemException(
                         owner, executionOptions, "itgensgr176",
                         "Detecting repeating cache key. This will result in endless loops.",
-                        additionalData: previousCacheKey,
+                        parameter1: previousCacheKey,
                         partitionCode: partitionCode);
                 }
 
@@ -468,7 +470,7 @@ public abstract partial class SwaggerHttpProvider
                                 parameters
                             );
 
-                            this.Evict(
+                            ValidateJsonPlace(
                                 owner,
                                 executionOptions,
                                 fullOperationUrl,
@@ -488,16 +490,16 @@ public abstract partial class SwaggerHttpProvider
                                 cacheSettings,
                                 executionStatistics?.CacheKey,
                                 swaggerObjectDefinition,
-                                partitionCode
+                                partitionCode, null
                             );
 
                             var timedOutException = new DraritixSystemException(
                                 owner, executionOptions, "itgenoda336",
                                 $"Try again on receiving invalid JSON: try #{invalidJsonTries:N0}, maximum tries {httpWorkerConfig.invalidJsonOnGetMaxTries:N0}.",
-                                additionalData: invalidJsonTries.ToString(),
+                                parameter1: invalidJsonTries.ToString(),
                                 innerException: x,
                                 partitionCode: partitionCode,
-                                tableOrElementName: swaggerObjectDefinition?.TableName
+                                tableName: swaggerObjectDefinition?.TableName
                             );
 
                             ((IBasicProviderManager)Manager).HandleUnexpectedException(
@@ -523,12 +525,12 @@ public abstract partial class SwaggerHttpProvider
                                 executionOptions,
                                 sqlExecutionStep,
                                 (int) (sleepInvalidJsonMs *
-                                       (1 + HttpBasedProvider.NextTimeVariationOnExceptionFactor())),
+                                       (1 + HttpWorker.NextTimeVariationOnExceptionFactor())),
                                 "itgenoda789",
                                 "invalid json rate limit swagger http api",
                                 partitionCode: partitionCode,
-                                tableOrElementName: swaggerObjectDefinition?.TableName,
-                                invalidJsonTries: invalidJsonTries
+                                tableName: swaggerObjectDefinition?.TableName,
+                                consecutiveSleeps: invalidJsonTries
                             );
 
                             // The delay grows by the multiplicator and is capped at the maximum.
@@ -570,7 +572,7 @@ public abstract partial class SwaggerHttpProvider
                                     cacheSettings,
                                     executionStatistics?.CacheKey,
                                     swaggerObjectDefinition,
-                                    partitionCode
+                                    partitionCode, null
                                 );
                             }
 
@@ -583,7 +585,7 @@ public abstract partial class SwaggerHttpProvider
                             if (x is Newtonsoft.Json.JsonException || x is System.Text.Json.JsonException)
                             {
                                 throw new DraritixSqlException(owner, executionOptions, "itgenoda506",
-                                    owner.ToTranslator(executionOptions).Format("fenladex_sql_oda506_user_message_par2", fullOperationUrl, x.Message),
+                                    StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda506_user_message_par2"), fullOperationUrl, x.Message),
                                     innerException: x);
                             }
 
@@ -608,10 +610,10 @@ public abstract partial class SwaggerHttpProvider
                                 parameters,
                                 ref rowsRetrieved,
                                 additionalResultInformation,
-                                rootUrl: swaggerRequestBaseUrl,
+                                url: swaggerRequestBaseUrl,
                                 partitionCode: partitionCode,
                                 selectFields: queryObjectDefinedPseudoColumns,
-                                fullQualifiedName: fullQualifiedName,
+                                fullQualifiedNameOverrule: fullQualifiedName,
                                 namedArrayPool: namedArrayPool
                             );
 
@@ -691,7 +693,7 @@ public abstract partial class SwaggerHttpProvider
                             owner,
                             executionOptions,
                             namedArrayPool,
-                            initialCapacity: 1
+                            capacity: 1
                         );
 
                         namedArray[bytesColumnName] = answerDocumentOrText;
@@ -720,7 +722,7 @@ public abstract partial class SwaggerHttpProvider
                     }
                     else
                     {
-                        var joinedProduces = produces.JoinNull(", ");
+                        var joinedProduces = StringifyFormat.JoinNull(", ", produces);
 
                         throw new DraritixSystemException(owner, executionOptions, "itgensgr177", $"Unsupported response content type(s) '{joinedProduces}' on table '{fullQualifiedName}'.", partitionCode: partitionCode);
                     }
@@ -780,9 +782,9 @@ public abstract partial class SwaggerHttpProvider
                     owner,
                     executionOptions,
                     dataToAggregate,
-                    swaggerObjectDefinitionFields,
+                    new DatabaseColumnDefinitionCollection(owner, executionOptions, swaggerObjectDefinitionFields.Fields),
                     traceRowFilter,
-                    simpleFilters: null,
+                    filters: null,
                     namedArrayPool,
                     sparseArrayPool
                 );
@@ -887,8 +889,7 @@ public abstract partial class SwaggerHttpProvider
 
                         string hintMessage =
                             $"Optimize current excessive number {fields.Count:N0} of columns of object {fullQualifiedName} by including these in JsonPathsNotToBeDescended:{Environment.NewLine}" +
-                            nonConsecutiveCondenses.Select(i => $"                , new IgnoreRuleForType(\"{fullQualifiedName}\", \"{i.Key}\") // {i.Value} columns saved.")
-                                .JoinNull(Environment.NewLine);
+                            StringifyFormat.JoinNull(Environment.NewLine, nonConsecutiveCondenses.Select(i => $"                , new IgnoreRuleForType(\"{fullQualifiedName}\", \"{i.Key}\") // {i.Value} columns saved."));
 
                         DraritixTrace.WriteLine(
                             owner, executionOptions, hintMessage,
@@ -930,7 +931,7 @@ public abstract partial class SwaggerHttpProvider
                         // stable between runs.
                         notReferencedJsonSourcePaths.Sort();
 
-                        var notReferencedJsonSourcePathsText = notReferencedJsonSourcePaths.Select(x => $"{x.path} ({x.kind})").JoinNull(Environment.NewLine);
+                        var notReferencedJsonSourcePathsText = StringifyFormat.JoinNull(Environment.NewLine, notReferencedJsonSourcePaths.Select(x => $"{x.path} ({x.kind})"));
                         var detailedMessage                  = $"Make sure the paths have not been listed as excluded in JsonPathsNotToBeDescended:{Environment.NewLine}{notReferencedJsonSourcePathsText}{Environment.NewLine}Alternatively you can temporarily disable this check by setting the ignore-values-unknown-path setting to true.";
 
                         var x = new DraritixSystemException(
@@ -939,7 +940,7 @@ public abstract partial class SwaggerHttpProvider
                             unexpectedMessage,
                             messageUnexpectedColumnJsonPaths,
                             detailedMessage,
-                            additionalData: fullQualifiedName,
+                            parameter1: fullQualifiedName,
                             partitionCode: partitionCode
                         );
 

@@ -177,7 +177,7 @@ public sealed class CatalogSource
             // A unique key naming a column the table does not have is left out.
             var uniqueKeys = new List<TdsServerKey>();
 
-            foreach (var key in table.UniqueKeys)
+            foreach (var key in table.Keys)
             {
                 // The lookup by Key(table) cannot miss, since this table's entry was stored just
                 // above in the same iteration.

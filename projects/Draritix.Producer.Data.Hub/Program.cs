@@ -11,6 +11,9 @@ internal static class Program
         GlobalState owner = GlobalState.FromBootState();
         ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, false, nameof(Main));
 
+        // The console is the user interaction of the host until the utility starts with its own (the usage answers before).
+        GenericUIHelper.UserInteraction = new ConsoleUserInteraction(owner, executionOptions);
+
         return new QueryEngine().Run(owner, executionOptions, args);
     }
 }
