@@ -520,8 +520,6 @@ public static partial class DraritixTrace
                                  object value5 = null,
                                  object value6 = null,
                                  object value9 = null,
-                                 object size = null, object modifierOrNull = null, object parentFullPath = null, object datastoreObjectName = null, object pathOrNull = null, object administrationIdOrNull = null, object maxLevel = null, object elementCountOrNull = null,
-                                 object connectivityName = null, object contentSize = null, object durationSpanMs = null, object functionGroup = null, object objectSchema = null, object tableOrElementName = null, object tries = null, object tryCounter = null,
                                  object propertyValues = null)
     {
         TraceLine line = new TraceLine(messageId);

@@ -105,7 +105,7 @@ internal static partial class SwaggerSchemaImporter
         "Reused the specification of " + specificationLength.ToString("N0") +
         " characters parsed earlier in this process.",
         "itgensgr291",
-        size: specificationLength
+        length: specificationLength
       );
 
       return openApiDocument;
@@ -327,7 +327,7 @@ internal static partial class SwaggerSchemaImporter
         " parses ran in this process; parsing it once more. " + exc.Message,
         "itgensgr579",
         loggingLevel: LoggingLevel.Warning,
-        size: openApiDocumentsSpecification.Length
+        length: openApiDocumentsSpecification.Length
       );
 
       // Only one retry is made; an exception from this second attempt propagates.

@@ -387,10 +387,10 @@ namespace App.Discretion
                         $"Breaking recursion on '{absoluteBaseJsonPath}' since meets JSON path level {maxDepth:N0}.",
                         "itgensgr220",
                         LoggingLevel.Debug,
-                        modifierOrNull: helper.Name,
-                        pathOrNull: absoluteBaseJsonPath,
-                        elementCountOrNull: maxDepth,
-                        administrationIdOrNull: helper.DataContainerAlias);
+                        providerName: helper.Name,
+                        path: absoluteBaseJsonPath,
+                        count: maxDepth,
+                        dataContainerAlias: helper.DataContainerAlias);
                 }
 
                 return; 
@@ -518,10 +518,10 @@ namespace App.Discretion
                         $"Breaking recursion on '{absoluteBaseJsonPath}' since meets JSON path level {maxDepth:N0}.",
                         "itgensgr223",
                         LoggingLevel.Warning,
-                        modifierOrNull: helper.Name,
-                        pathOrNull: absoluteBaseJsonPath,
-                        elementCountOrNull: maxDepth,
-                        administrationIdOrNull: helper.DataContainerAlias);
+                        providerName: helper.Name,
+                        path: absoluteBaseJsonPath,
+                        count: maxDepth,
+                        dataContainerAlias: helper.DataContainerAlias);
                 }
 
                 return; 
@@ -649,8 +649,8 @@ namespace App.Discretion
                                     $"Unable to retrieve operations from path '" + currentPath + "'.",
                                     "itgensgr095",
                                     LoggingLevel.Warning,
-                                    modifierOrNull: helper.Name,
-                                    administrationIdOrNull: helper.DataContainerAlias);
+                                    providerName: helper.Name,
+                                    dataContainerAlias: helper.DataContainerAlias);
                             }
                         }
 

@@ -58,7 +58,7 @@ namespace App.Discretion
                         state, executionOptions,
                         $"Breaking of retrieving parameters for '{objectName}'.",
                         "itgensgr289", global::Draritix.Basics.LoggingLevel.Warning, null,
-                        parentFullPath: parentFullPath, maxLevel: maxDepth, dataProviderName: provider.Name,
+                        path: parentFullPath, count: maxDepth, dataProviderName: provider.Name,
                         objectName: objectName, dataContainerAlias: provider.DataContainerAlias);
 
                     return;

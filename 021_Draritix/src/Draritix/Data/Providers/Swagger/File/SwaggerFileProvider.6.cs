@@ -47,7 +47,7 @@ namespace Draritix.Data.Providers.Swagger.File
                 DraritixTrace.WriteLine(
                     trace, options, $"Build every column of '{datastoreObjectName}' although the statement reads {columnsInUse.Count:N0} of them: duplicate records are recognised by the row built, which a narrowed row would change.", "itgensgr296",
                     LoggingLevel.Debug,
-                    datastoreObjectName: datastoreObjectName, rows: columnsInUse.Count);
+                    objectName: datastoreObjectName, rows: columnsInUse.Count);
 
                 return jsonWalkInfos;
             }
@@ -91,7 +91,7 @@ namespace Draritix.Data.Providers.Swagger.File
             DraritixTrace.WriteLine(
                 trace, options, $"Build {kept.Count:N0} of the {jsonWalkInfos.Count:N0} columns of '{datastoreObjectName}': the statement reads no more than those.", "itgensgr297",
                 LoggingLevel.Debug,
-                datastoreObjectName: datastoreObjectName, rows: kept.Count);
+                objectName: datastoreObjectName, rows: kept.Count);
 
             return kept;
         }

@@ -849,7 +849,7 @@ public abstract partial class SwaggerHttpProvider
                                 executionOptions,
                                 warning,
                                 "itgensgr100",
-                                objectSchema: fullQualifiedName,
+                                objectName: fullQualifiedName,
                                 partitionCode: partitionCode);
 
                             // Excess columns always fail the query; the trace above only records

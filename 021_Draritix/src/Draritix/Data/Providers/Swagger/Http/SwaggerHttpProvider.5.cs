@@ -495,7 +495,7 @@ namespace Draritix.Data.Providers.Swagger.Http
               LoggingLevel.Debug,
               objectSource: fqn,
               partitionCode: partitionCode,
-              tryCounter: tryCounter);
+              counter: tryCounter);
 
             retry = Reauthenticate(owner, executionOptions, sqlExecutionStep);
 
@@ -527,7 +527,7 @@ namespace Draritix.Data.Providers.Swagger.Http
               $"Sleep on OAuth unauthorized for {effectiveSleepMs:N0} ms.",
               "itgensgr103",
               LoggingLevel.Debug,
-              durationSpanMs: effectiveSleepMs,
+              durationMs: effectiveSleepMs,
               objectSource: fqn,
               partitionCode: partitionCode,
               correlationId: executionStatistics?.RemoteCorrelationIds);
@@ -853,7 +853,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                   $"A web timeout exception occurred (timeout {timeoutMs:N0} ms): {httpException.Message}.",
                   "itgensgr109",
                   LoggingLevel.Warning,
-                  durationSpanMs: timeoutMs,
+                  timeoutMs: timeoutMs,
                   objectSource: fqn,
                   partitionCode: partitionCode,
                   correlationId: executionStatistics?.RemoteCorrelationIds);
@@ -1028,7 +1028,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                 $"Sleep on OData get for {sleepExceptionBackoffMs:N0} ms.",
                 "itgensgr114",
                 LoggingLevel.Debug,
-                durationSpanMs: sleepExceptionBackoffMs,
+                durationMs: sleepExceptionBackoffMs,
                 objectSource: fqn,
                 partitionCode: partitionCode,
                 correlationId: executionStatistics?.RemoteCorrelationIds);

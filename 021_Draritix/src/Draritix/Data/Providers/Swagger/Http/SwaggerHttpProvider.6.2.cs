@@ -200,8 +200,8 @@ namespace Draritix.Data.Providers.Swagger.Http
                   , $"No count by probing offsets of '{objectName}' in partition '{partitionForCounting}': the answers did not add up after {partitionRequestCount:N0} requests, as when rows change while counting, or the rows go beyond the largest offset of {maximumProbeRowCount:N0}. The rows are read instead."
                   , "itgenagg099"
                   , LoggingLevel.Debug
-                  , functionGroup: objectName
-                  , connectivityName: this.Name
+                  , objectName: objectName
+                  , providerName: this.Name
                   , partitionCode: partitionForCounting
                   , numberOfRows: partitionRequestCount
                   );
@@ -222,8 +222,8 @@ namespace Draritix.Data.Providers.Swagger.Http
               , $"Counted {totalRowCount:N0} rows of '{objectName}' over {partitionsToCount.Length:N0} partition(s) by probing offsets in {totalRequestCount:N0} requests."
               , "itgenagg098"
               , LoggingLevel.Debug
-              , functionGroup: objectName
-              , connectivityName: this.Name
+              , objectName: objectName
+              , providerName: this.Name
               , numberOfRows: totalRowCount
               );
 
@@ -241,8 +241,8 @@ namespace Draritix.Data.Providers.Swagger.Http
               , $"No count by probing offsets of '{objectName}': the platform refused with '{ex.GetMessageCode(owner, executionOptions, "itgenagg099")}'. The rows are read instead."
               , "itgenagg099"
               , LoggingLevel.Debug
-              , functionGroup: objectName
-              , connectivityName: this.Name
+              , objectName: objectName
+              , providerName: this.Name
               );
 
               return (ActionResultStatus.Error, null);

@@ -353,7 +353,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                   && tries < HttpWorkerConfig.oauthExceptionMaxTries
                   && !oauthExceptionHandled)
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"OAuth Exception on GET; try to reauthenticate in try {tries:N0} out of {HttpWorkerConfig.oauthExceptionMaxTries:N0}.", "itgensgr050", webServiceObject: fullTableName, partitionCode: partitionCode, correlationid: executionStatistics?.RemoteCorrelationIds, tries: tries);
+                DraritixTrace.WriteLine(owner, executionOptions, $"OAuth Exception on GET; try to reauthenticate in try {tries:N0} out of {HttpWorkerConfig.oauthExceptionMaxTries:N0}.", "itgensgr050", webServiceObject: fullTableName, partitionCode: partitionCode, correlationid: executionStatistics?.RemoteCorrelationIds, counter: tries);
 
                 tryAgain = Reauthenticate(owner, executionOptions, sqlExecutionStep);
 

@@ -177,7 +177,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                         , $"Retrieved Open API specification from '{swaggerSourceSpecificationUrl}' dated '{swaggerDefinition.SwaggerSpecificationDownloadDateUtc}'. Specification is {openApiSpecification.Length:N0} characters."
                         , "itgensgr079"
                         , LoggingLevel.Debug
-                        , contentSize: openApiSpecification.Length
+                        , length: openApiSpecification.Length
                     );
 
                     DraritixTrace.WriteLine(
@@ -186,7 +186,7 @@ namespace Draritix.Data.Providers.Swagger.Http
                         , $"After cleaning the Open API specification {cleanedOpenApiSpecification.Length:N0} characters remained."
                         , "itgensgr080"
                         , LoggingLevel.Debug
-                        , contentSize: cleanedOpenApiSpecification.Length
+                        , length: cleanedOpenApiSpecification.Length
                     );
 
                     return swaggerDefinition;

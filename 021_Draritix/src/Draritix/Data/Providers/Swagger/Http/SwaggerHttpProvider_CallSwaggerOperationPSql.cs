@@ -895,7 +895,7 @@ public abstract partial class SwaggerHttpProvider
                             owner, executionOptions, hintMessage,
                             "itgensgr180",
                             LoggingLevel.Info,
-                            tableOrElementName: fullQualifiedName,
+                            tableName: fullQualifiedName,
                             partitionCode: partitionCode
                         );
 
