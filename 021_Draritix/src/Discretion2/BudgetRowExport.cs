@@ -72,7 +72,7 @@ internal static class BudgetRowExport
             if (sourceRow.TryGetValue("kps_id", out object? kpsIdValue) && kpsIdValue is decimal)
             {
                 decimal kpsId = (decimal)kpsIdValue;
-                if (costCentersById.TryGetValue(kpsId, out DummyReplicaRow? costCenterRow))
+                if (costCentersById.TryGetValue(kpsId, out DummyReplicaRow costCenterRow))
                 {
                     foreach (string columnName in targetColumns)
                     {

@@ -11,7 +11,7 @@ namespace Discretion2
       ExpressionEvaluator.Environment2 env,
       ExpressionEvaluator.PartRequest request = null)
     {
-      ExpressionEvaluator.ColumnDefinition source = new ExpressionEvaluator.ColumnDefinition () { Source = table };
+      ExpressionEvaluator.ColumnDefinition source = new ExpressionEvaluator.ColumnDefinition () { Table = table };
       string source1;
       ExpressionEvaluator.ColumnDefinition visited;
       // The && binds tighter than ||. This branch is taken for an inline scope, or for an alias
@@ -71,18 +71,18 @@ namespace Discretion2
         {
           string str3 = context.Replica.PrimaryKey (present);
           source.HasColumnNames = true;
-          source.IsBaseTable = true;
+          source.PrefixFirst = true;
           // The key prefix is the primary key up to its first underscore, for example "ABC_ID"
           // gives "ABC". It is empty when the table has no primary key.
-          source.KeyPrefix = str3?.Split ('_')[0] ?? string.Empty;
+          source.ColumnPrefix = str3?.Split ('_')[0] ?? string.Empty;
           string valUnterminated = match.Groups[1].Value;
           string[] array = System.Linq.Enumerable.ToArray<string> (System.Linq.Enumerable.Concat<string> ((System.Collections.Generic.IEnumerable<string>) new string[3]
           {
             "H_ID",
             "H_DATUM_START",
             "H_DATUM_EINDE"
-          }, (System.Collections.Generic.IEnumerable<string>) ReplicaTracking.GetTrackingKeys (valUnterminated, source.KeyPrefix)));
-          source.BaseColumnCount = context.Replica.Columns (present).Count;
+          }, (System.Collections.Generic.IEnumerable<string>) ReplicaTracking.GetTrackingKeys (valUnterminated, source.ColumnPrefix)));
+          source.ColumnCount = context.Replica.Columns (present).Count;
           // Base columns keep their positions, and BaseColumnCount marks where the extra columns
           // start. History and tracking columns already present in the base table are not added
           // again (compared case-insensitively).
@@ -100,12 +100,12 @@ namespace Discretion2
             dictionary1["H_DATUM_START"] = (object) new System.DateTime (1900, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
             dictionary1["H_DATUM_EINDE"] = (object) new System.DateTime (4712, 12, 31, 0, 0, 0, System.DateTimeKind.Utc);
             System.Collections.Generic.Dictionary<string,object> dictionary2 = dictionary1;
-            ReplicaTracking.AddTrackingValues (context, valUnterminated, source.KeyPrefix, dummyReplicaRow, dictionary2);
-            cas1.Add (new ExpressionEvaluator.RowSource () { ReplicaRow = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(dummyReplicaRow), Overrides = dictionary2 });
+            ReplicaTracking.AddTrackingValues (context, valUnterminated, source.ColumnPrefix, dummyReplicaRow, dictionary2);
+            cas1.Add (new ExpressionEvaluator.RowSource () { Row = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(dummyReplicaRow), Overrides = dictionary2 });
           }
           // Historic rows come after all current rows.
-          foreach ((Draritix.Data.Providers.Dummy.DummyReplicaRow row, System.Collections.Generic.Dictionary<string,object> props) in (System.Collections.Generic.IEnumerable<(Draritix.Data.Providers.Dummy.DummyReplicaRow, System.Collections.Generic.Dictionary<string,object>)>) ReplicaTracking.EnumerateProjectHistory (context, valUnterminated, source.KeyPrefix, dummyReplicaRowList))
-            cas1.Add (new ExpressionEvaluator.RowSource () { ReplicaRow = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(row), Overrides = props });
+          foreach ((Draritix.Data.Providers.Dummy.DummyReplicaRow row, System.Collections.Generic.Dictionary<string,object> props) in (System.Collections.Generic.IEnumerable<(Draritix.Data.Providers.Dummy.DummyReplicaRow, System.Collections.Generic.Dictionary<string,object>)>) ReplicaTracking.EnumerateProjectHistory (context, valUnterminated, source.ColumnPrefix, dummyReplicaRowList))
+            cas1.Add (new ExpressionEvaluator.RowSource () { Row = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(row), Overrides = props });
           source.Rows = cas1;
           state.Tables[source2] = source;
           return source;
@@ -116,7 +116,7 @@ namespace Discretion2
         // Push-down case: a request is present, the replica table exists but is empty, and the
         // name is not served by a registry. Rows are then produced from the view definition with
         // the request applied. The result depends on the request, so it is never cached.
-        if (request != null && !request.IsEmpty && context.Replica.RowCountOf != null && context.Replica.RowCountOf (str2) == 0 && !ExpressionEvaluator.IsRegisteredName (str2))
+        if (request != null && !request.IsEmpty && context.Replica.RowCountResolver != null && context.Replica.RowCountResolver (str2) == 0 && !ExpressionEvaluator.IsRegisteredName (str2))
         {
           ExpressionEvaluator visitor = Draritix.Data.Providers.Dummy.DummyEstateViewDefinitions.GetCompiledQuery (str2, context.Replica.DataFolders);
           if (visitor != null)
@@ -124,8 +124,8 @@ namespace Discretion2
             source.HasColumnNames = true;
             source.Columns = System.Linq.Enumerable.ToArray<string> ((System.Collections.Generic.IEnumerable<string>) context.Replica.Columns (str2));
             // Names ending in "_v" or "_r" are not treated as base tables.
-            source.IsBaseTable = !str2.EndsWith ("_v", System.StringComparison.OrdinalIgnoreCase) && !str2.EndsWith ("_r", System.StringComparison.OrdinalIgnoreCase);
-            source.KeyPrefix = context.Replica.PrimaryKey (str2)?.Split ('_')[0] ?? string.Empty;
+            source.PrefixFirst = !str2.EndsWith ("_v", System.StringComparison.OrdinalIgnoreCase) && !str2.EndsWith ("_r", System.StringComparison.OrdinalIgnoreCase);
+            source.ColumnPrefix = context.Replica.PrimaryKey (str2)?.Split ('_')[0] ?? string.Empty;
             System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>> customInstanceDefinitionModels1;
             try
             {
@@ -144,9 +144,9 @@ namespace Discretion2
         }
         source.HasColumnNames = true;
         source.Columns = System.Linq.Enumerable.ToArray<string> ((System.Collections.Generic.IEnumerable<string>) context.Replica.Columns (str2));
-        source.IsBaseTable = !str2.EndsWith ("_v", System.StringComparison.OrdinalIgnoreCase) && !str2.EndsWith ("_r", System.StringComparison.OrdinalIgnoreCase);
-        source.KeyPrefix = context.Replica.PrimaryKey (str2)?.Split ('_')[0] ?? string.Empty;
-        source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource> ((System.Collections.Generic.IEnumerable<Draritix.Data.Providers.Dummy.DummyReplicaRow>) context.Rows (str2), (System.Func<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource>) (bq => new ExpressionEvaluator.RowSource () { ReplicaRow = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(bq) })));
+        source.PrefixFirst = !str2.EndsWith ("_v", System.StringComparison.OrdinalIgnoreCase) && !str2.EndsWith ("_r", System.StringComparison.OrdinalIgnoreCase);
+        source.ColumnPrefix = context.Replica.PrimaryKey (str2)?.Split ('_')[0] ?? string.Empty;
+        source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource> ((System.Collections.Generic.IEnumerable<Draritix.Data.Providers.Dummy.DummyReplicaRow>) context.Rows (str2), (System.Func<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource>) (bq => new ExpressionEvaluator.RowSource () { Row = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(bq) })));
         // The whole table is cached even under a request, because these rows are never narrowed by
         // it.
         state.Tables[source2] = source;
@@ -163,8 +163,8 @@ namespace Discretion2
         {
           source.HasColumnNames = true;
           source.Columns = System.Linq.Enumerable.ToArray<string> ((System.Collections.Generic.IEnumerable<string>) context.Replica.Columns (str4));
-          source.KeyPrefix = match1.Groups[1].Value.ToUpperInvariant ();
-          source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource> ((System.Collections.Generic.IEnumerable<Draritix.Data.Providers.Dummy.DummyReplicaRow>) context.Rows (str4), (System.Func<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource>) (br => new ExpressionEvaluator.RowSource () { ReplicaRow = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(br) })));
+          source.ColumnPrefix = match1.Groups[1].Value.ToUpperInvariant ();
+          source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource> ((System.Collections.Generic.IEnumerable<Draritix.Data.Providers.Dummy.DummyReplicaRow>) context.Rows (str4), (System.Func<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource>) (br => new ExpressionEvaluator.RowSource () { Row = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(br) })));
           state.Tables[source2] = source;
           return source;
         }
@@ -231,7 +231,7 @@ namespace Discretion2
       // Column names come from the first row's keys, so all rows are expected to share that shape.
       // With no rows, the visible output names of the first block are used, so an empty result
       // still exposes its columns.
-      source.Columns = rows.Count > 0 ? System.Linq.Enumerable.ToArray<string> ((System.Collections.Generic.IEnumerable<string>) rows[0].Keys) : System.Linq.Enumerable.ToArray<string> (System.Linq.Enumerable.Select<ExpressionEvaluator.SelectColumn, string> (System.Linq.Enumerable.Where<ExpressionEvaluator.SelectColumn> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.SelectColumn>) visitor.Blocks[0].Columns, (System.Func<ExpressionEvaluator.SelectColumn, bool>) (column => !column.IsHidden)), (System.Func<ExpressionEvaluator.SelectColumn, string>) (column => column.OutputName)));
+      source.Columns = rows.Count > 0 ? System.Linq.Enumerable.ToArray<string> ((System.Collections.Generic.IEnumerable<string>) rows[0].Keys) : System.Linq.Enumerable.ToArray<string> (System.Linq.Enumerable.Select<ExpressionEvaluator.SelectColumn, string> (System.Linq.Enumerable.Where<ExpressionEvaluator.SelectColumn> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.SelectColumn>) visitor.Blocks[0].Columns, (System.Func<ExpressionEvaluator.SelectColumn, bool>) (column => !column.IsWildcard)), (System.Func<ExpressionEvaluator.SelectColumn, string>) (column => column.Label)));
       source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource> ((System.Collections.Generic.IEnumerable<System.Collections.Generic.Dictionary<string,object>>) rows, (System.Func<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource>) (row => new ExpressionEvaluator.RowSource () { Values = row })));
     }
 
@@ -334,14 +334,14 @@ namespace Discretion2
       execution.hierarchical = specification.RightSide != null || specification.LeftSide != null;
       // Per-stage placement is used only without hierarchy and without right or full joins.
       // Otherwise every condition waits until the whole join is built.
-      bool flag2 = !execution.hierarchical && !System.Linq.Enumerable.Any<ExpressionEvaluator.ColumnSource> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.ColumnSource>) specification.Sources, (System.Func<ExpressionEvaluator.ColumnSource, bool>) (bc => bc.Join == ExpressionEvaluator.JoinKind.Right || bc.Join == ExpressionEvaluator.JoinKind.Full));
+      bool flag2 = !execution.hierarchical && !System.Linq.Enumerable.Any<ExpressionEvaluator.ColumnSource> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.ColumnSource>) specification.Sources, (System.Func<ExpressionEvaluator.ColumnSource, bool>) (bc => bc.JoinType == ExpressionEvaluator.JoinKind.Right || bc.JoinType == ExpressionEvaluator.JoinKind.Full));
       System.Collections.Generic.List<ExpressionEvaluator.Expression2> cayList = new System.Collections.Generic.List<ExpressionEvaluator.Expression2> ();
       if (specification.Where != null)
         ExpressionEvaluator.CollectColumnReferences (specification.Where, cayList);
       if (request != null)
         cayList.AddRange ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.Expression2>) request.Expressions);
       // Without planning, this is an array of nulls with one entry per source.
-      execution.requests = flag2 ? this.PlanPartRequests (specification, cayList, order, execution.env) : new ExpressionEvaluator.PartRequest[specification.Sources.Count];
+      execution.requests = flag2 ? this.BuildSourceRequests (specification, cayList, order, execution.env) : new ExpressionEvaluator.PartRequest[specification.Sources.Count];
       execution.sources = System.Linq.Enumerable.ToArray<ExpressionEvaluator.ColumnDefinition> (System.Linq.Enumerable.Select<ExpressionEvaluator.ColumnSource, ExpressionEvaluator.ColumnDefinition> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.ColumnSource>) specification.Sources, new System.Func<ExpressionEvaluator.ColumnSource, int, ExpressionEvaluator.ColumnDefinition> (execution.CreateSource)));
       execution.env.Resolvers = execution.sources;
       execution.env.CurrentRow = new ExpressionEvaluator.RowSource[execution.sources.Length];
@@ -357,7 +357,7 @@ namespace Discretion2
         int a = flag2 ? ExpressionEvaluator.GetMaxStage (cay, execution.env) : -1;
         if (a >= 0)
         {
-          switch (execution.sources[a].Source.Join)
+          switch (execution.sources[a].Table.JoinType)
           {
             case ExpressionEvaluator.JoinKind.Inner:
             case ExpressionEvaluator.JoinKind.InnerAlternate:
@@ -497,7 +497,7 @@ namespace Discretion2
         resolver.row = execution.BuildRow (row1);
         // DISTINCT compares the display strings of all output values and keeps the first
         // occurrence. Ordering values are evaluated only for kept rows.
-        if (specification.IsDistinct && !stringSet.Add (string.Join ("\u0001", System.Linq.Enumerable.Select<object, string> ((System.Collections.Generic.IEnumerable<object>) resolver.row.Values, (System.Func<object, string>) ExpressionEvaluator.ToDisplayString))))
+        if (specification.Distinct && !stringSet.Add (string.Join ("\u0001", System.Linq.Enumerable.Select<object, string> ((System.Collections.Generic.IEnumerable<object>) resolver.row.Values, (System.Func<object, string>) ExpressionEvaluator.ToDisplayString))))
           continue;
         object[] objArray = order == null ? System.Array.Empty<object> () : System.Linq.Enumerable.ToArray<object> (System.Linq.Enumerable.Select<ExpressionEvaluator.Expression2, object> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.Expression2>) order, new System.Func<ExpressionEvaluator.Expression2, object> (resolver.ResolveValue)));
         valuesUnterminated1.Add ((resolver.row, objArray));

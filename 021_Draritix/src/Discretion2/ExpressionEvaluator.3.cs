@@ -25,7 +25,7 @@ namespace Discretion2
         internal void SetPushDownColumns(string[] columns)
         {
             // A null array gives an empty set, and names compare case-insensitively.
-            adto = new HashSet<string>(columns ?? Array.Empty<string>(), StringComparer.OrdinalIgnoreCase);
+            registeredNames = new HashSet<string>(columns ?? Array.Empty<string>(), StringComparer.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace Discretion2
             if (column.Source is AggregateExpression aggregate
                 && aggregate.Argument != null
                 && (string.Equals(aggregate.Name, "max", StringComparison.OrdinalIgnoreCase) || string.Equals(aggregate.Name, "min", StringComparison.OrdinalIgnoreCase))
-                && adto.Contains(column.adua))
+                && registeredNames.Contains(column.Label))
             {
                 return aggregate.Argument;
             }
@@ -49,15 +49,15 @@ namespace Discretion2
         {
             // Parts with adui entries, either side set, or right or full joins never get a pushed
             // filter.
-            if (part.adui.Count > 0
+            if (part.WindowFunctions.Count > 0
                 || part.RightSide != null
                 || part.LeftSide != null
-                || part.Sources.Any(source => source.adty == JoinKind.Right || source.adty == JoinKind.Full))
+                || part.Sources.Any(source => source.JoinType == JoinKind.Right || source.JoinType == JoinKind.Full))
             {
                 return false;
             }
 
-            bool isGrouped = part.aduf.Count > 0 || part.adug != null;
+            bool isGrouped = part.GroupBy.Count > 0 || part.GroupingSets != null;
 
             // An aggregate without grouping merges all rows, so filtering its input would change
             // the result.
@@ -75,21 +75,21 @@ namespace Discretion2
 
             // Values from ROWNUM or LEVEL depend on which rows reach this part, so no filter is
             // pushed when the output or adud uses them.
-            if (part.aduc.Any(column => column.Source != null && ReferencesRownumOrLevel(column.Source))
-                || part.adud != null && ReferencesRownumOrLevel(part.adud))
+            if (part.Columns.Any(column => column.Source != null && ReferencesRownumOrLevel(column.Source))
+                || part.Where != null && ReferencesRownumOrLevel(part.Where))
             {
                 return false;
             }
 
             if (isGrouped && !isAggregateArgument)
             {
-                List<List<Expression2>> groupingSets = part.adug;
+                List<List<Expression2>> groupingSets = part.GroupingSets;
 
                 // Without adug, aduf acts as the single grouping set.
                 if (groupingSets == null)
                 {
                     groupingSets = new List<List<Expression2>>();
-                    groupingSets.Add(part.aduf);
+                    groupingSets.Add(part.GroupBy);
                 }
 
                 // Every grouping set must contain the expression itself or all of its columns.
@@ -108,21 +108,21 @@ namespace Discretion2
             // rows returned. Each check rules out something that would reorder, merge, skip or
             // duplicate rows.
             if (query.Blocks.Count == 1
-                && query.adum.Count == 0
-                && !part.adue
-                && part.adui.Count == 0
+                && query.OrderBy.Count == 0
+                && !part.Distinct
+                && part.WindowFunctions.Count == 0
                 && !part.HasAggregate
-                && part.aduf.Count == 0
-                && part.adug == null
+                && part.GroupBy.Count == 0
+                && part.GroupingSets == null
                 && part.Offset == null
                 && part.RightSide == null
                 && part.LeftSide == null)
             {
-                if (!part.Sources.Any(source => source.adty == JoinKind.Right || source.adty == JoinKind.Full))
+                if (!part.Sources.Any(source => source.JoinType == JoinKind.Right || source.JoinType == JoinKind.Full))
                 {
-                    if (!part.aduc.Any(column => column.Source != null && ReferencesRownumOrLevel(column.Source)))
+                    if (!part.Columns.Any(column => column.Source != null && ReferencesRownumOrLevel(column.Source)))
                     {
-                        return part.adud == null || !ReferencesRownumOrLevel(part.adud);
+                        return part.Where == null || !ReferencesRownumOrLevel(part.Where);
                     }
                 }
             }
@@ -147,7 +147,7 @@ namespace Discretion2
             QueryPart part = context.query.Blocks[context.partIndex];
             context.prepared = new PreparedPart();
             // Output positions are counted from the first block.
-            context.width = context.query.Blocks[0].aduc.Count;
+            context.width = context.query.Blocks[0].Columns.Count;
 
             if (!context.query.Blocks.All(context.AllColumnsResolved))
             {
@@ -166,26 +166,26 @@ namespace Discretion2
 
                 if (positions.Count == 1)
                 {
-                    Expression2 expression = GetPushDownExpression(part.aduc[positions[0]]);
+                    Expression2 expression = GetPushDownExpression(part.Columns[positions[0]]);
 
                     // The third argument is true only when a max/min argument replaced the
                     // column's own source.
-                    if (expression != null && CanPushDownFilter(part, expression, !ReferenceEquals(expression, part.aduc[positions[0]].Source)))
+                    if (expression != null && CanPushDownFilter(part, expression, !ReferenceEquals(expression, part.Columns[positions[0]].Source)))
                     {
                         matcher.Preparer.prepared.Expressions.Add(new PushedFilter(expression, matcher.filter));
                     }
                 }
             }
 
-            if (context.request.Columns != null && context.query.Blocks.Count == 1 && !part.adue)
+            if (context.request.Columns != null && context.query.Blocks.Count == 1 && !part.Distinct)
             {
                 // Names must be distinct (case-insensitively) across all output positions.
                 // Otherwise the column list is not pushed.
-                if (part.aduc.Select(column => column.adua).Distinct(StringComparer.OrdinalIgnoreCase).Count() == context.width)
+                if (part.Columns.Select(column => column.Label).Distinct(StringComparer.OrdinalIgnoreCase).Count() == context.width)
                 {
                     HashSet<string> columnNames = new HashSet<string>(context.request.Columns, StringComparer.OrdinalIgnoreCase);
 
-                    foreach ((Expression2, bool) orderItem in context.query.adum)
+                    foreach ((Expression2, bool) orderItem in context.query.OrderBy)
                     {
                         Expression2 orderExpression = orderItem.Item1;
                         List<(ColumnReference, bool)> referenced = new List<(ColumnReference, bool)>();
@@ -261,7 +261,7 @@ namespace Discretion2
         /// </summary>
         private static bool TryCollectColumns(QueryDefinition query, List<(ColumnReference, bool)> columns, bool nested)
         {
-            foreach (QueryDefinition subquery in query.adun.Values)
+            foreach (QueryDefinition subquery in query.CommonTables.Values)
             {
                 if (!TryCollectColumns(subquery, columns, true))
                 {
@@ -273,18 +273,18 @@ namespace Discretion2
             {
                 if (part.RightSide != null
                     || part.LeftSide != null
-                    || part.aduk.Count > 0
-                    || part.aduc.Any(column => column.adub))
+                    || part.OrderBy.Count > 0
+                    || part.Columns.Any(column => column.IsWildcard))
                 {
                     return false;
                 }
 
-                IEnumerable<Expression2> expressions = part.aduc
+                IEnumerable<Expression2> expressions = part.Columns
                     .Select(column => column.Source)
-                    .Concat(new Expression2[] { part.adud, part.Offset })
-                    .Concat(part.aduf);
+                    .Concat(new Expression2[] { part.Where, part.Offset })
+                    .Concat(part.GroupBy);
 
-                IEnumerable<Expression2> groupingExpressions = part.adug?.SelectMany(set => set) ?? Enumerable.Empty<Expression2>();
+                IEnumerable<Expression2> groupingExpressions = part.GroupingSets?.SelectMany(set => set) ?? Enumerable.Empty<Expression2>();
 
                 foreach (Expression2 expression in expressions.Concat(groupingExpressions))
                 {
@@ -305,7 +305,7 @@ namespace Discretion2
                 }
             }
 
-            return query.adum.All(x => TryCollectColumns(x.Item1, columns, nested));
+            return query.OrderBy.All(x => TryCollectColumns(x.Item1, columns, nested));
         }
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace Discretion2
             {
                 foreach (Expression2 expression in order)
                 {
-                    query.adum.Add((expression, false));
+                    query.OrderBy.Add((expression, false));
                 }
             }
 
@@ -433,8 +433,8 @@ namespace Discretion2
                             // lets a value from a different source filter the joined source
                             // itself.
                             if (sourceIndex < 0
-                                || state.part.Sources[sourceIndex].adty == JoinKind.InnerAlternate
-                                || state.part.Sources[sourceIndex].adty == JoinKind.FullAlternate)
+                                || state.part.Sources[sourceIndex].JoinType == JoinKind.InnerAlternate
+                                || state.part.Sources[sourceIndex].JoinType == JoinKind.FullAlternate)
                             {
                                 changed |= state.known.TryAdd(QualifiedKey(to), (to.ColumnName, value.Item2));
                             }
@@ -540,9 +540,9 @@ namespace Discretion2
         /// </summary>
         private static IEnumerable<string> GetOutputColumnNames(QueryDefinition query)
         {
-            if (query.Blocks.Count != 0 && !query.Blocks[0].aduc.Any(column => column.adub))
+            if (query.Blocks.Count != 0 && !query.Blocks[0].Columns.Any(column => column.IsWildcard))
             {
-                return query.Blocks[0].aduc.Select(column => column.adua);
+                return query.Blocks[0].Columns.Select(column => column.Label);
             }
 
             return null;
@@ -585,9 +585,9 @@ namespace Discretion2
                 }
                 else
                 {
-                    string tableName = environment.adve.Replica.HasTable(source.Alias)
+                    string tableName = environment.Context.Replica.HasTable(source.Alias)
                         ? source.Alias
-                        : environment.adve.Replica.HasTable(source.Alias + "_v")
+                        : environment.Context.Replica.HasTable(source.Alias + "_v")
                             ? source.Alias + "_v"
                             : null;
 
@@ -596,14 +596,14 @@ namespace Discretion2
                         // The prefix is the primary key's text before its first underscore. With
                         // key "ab_id", the name "name" also matches column "ab_name". Without a
                         // key the prefix is empty, so "_name" is tried.
-                        string prefix = environment.adve.Replica.PrimaryKey(tableName)?.Split('_')[0] ?? string.Empty;
+                        string prefix = environment.Context.Replica.PrimaryKey(tableName)?.Split('_')[0] ?? string.Empty;
 
-                        return environment.adve.Replica.Columns(tableName).Any(column =>
+                        return environment.Context.Replica.Columns(tableName).Any(column =>
                             string.Equals(column, name, StringComparison.OrdinalIgnoreCase)
                             || string.Equals(column, prefix + "_" + name, StringComparison.OrdinalIgnoreCase));
                     }
 
-                    ExpressionEvaluator evaluator = DummyEstateViewDefinitions.GetCompiledQuery(source.Alias, environment.adve.Replica.DataFolders);
+                    ExpressionEvaluator evaluator = DummyEstateViewDefinitions.GetCompiledQuery(source.Alias, environment.Context.Replica.DataFolders);
                     columns = evaluator == null ? null : GetOutputColumnNames(evaluator.Definition);
                 }
             }
@@ -645,7 +645,7 @@ namespace Discretion2
 
         private static object BoxBoolean(bool value)
         {
-            return value ? adtr : adts;
+            return value ? boxedTrue : boxedFalse;
         }
 
         /// <summary>
@@ -686,7 +686,7 @@ namespace Discretion2
             {
                 expander.env.CurrentRow = tuple;
                 // advs is cleared before each tuple so nothing carries over from the previous one.
-                expander.env.advs = null;
+                expander.env.CurrentPath = null;
 
                 if (expander.part.LeftSide != null)
                 {
@@ -706,7 +706,7 @@ namespace Discretion2
             }
 
             expander.env.CurrentRow = previousRow;
-            expander.env.advs = null;
+            expander.env.CurrentPath = null;
 
             return expander.produced;
         }

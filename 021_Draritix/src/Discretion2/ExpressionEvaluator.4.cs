@@ -431,7 +431,7 @@ internal sealed partial class ExpressionEvaluator
         // one of the indexed sources.
         if (expression is PushedFilter pushed && pushed.Source is ColumnReference filtered)
         {
-            string alias = filtered.TableAlias ?? ResolveTableAlias(filtered, state.part, state.env);
+            string alias = filtered.TableAlias ?? FindSourceAlias(filtered, state.part, state.env);
 
             if (alias != null && state.index.ContainsKey(alias))
             {

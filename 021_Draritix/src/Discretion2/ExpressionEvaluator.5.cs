@@ -24,7 +24,7 @@ internal sealed partial class ExpressionEvaluator
         {
             // A cached null is returned as well, so a name this environment cannot bind is
             // searched for only once per environment.
-            if (env.BindingCache.TryGetValue(this, out var cached)) return cached;
+            if (env.Bindings.TryGetValue(this, out var cached)) return cached;
 
             ColumnBinding? binding = null;
 
@@ -34,7 +34,7 @@ internal sealed partial class ExpressionEvaluator
             {
                 // An unqualified reference may bind in any resolver. A qualified one only binds
                 // where the qualifier equals the resolver's table schema, ignoring case.
-                if (adwa == null || string.Equals(adwa, env.Resolvers[index].Table.Schema, StringComparison.OrdinalIgnoreCase))
+                if (tableAlias == null || string.Equals(tableAlias, env.Resolvers[index].Table.Schema, StringComparison.OrdinalIgnoreCase))
                 {
                     var name = env.Resolvers[index].ResolveColumn(ColumnName);
 
@@ -47,7 +47,7 @@ internal sealed partial class ExpressionEvaluator
                             Index = index,
                             Name = name,
                             Position = env.Resolvers[index].FindIndex(name),
-                            IsMaterialColumn = name.StartsWith("MAT_", StringComparison.OrdinalIgnoreCase),
+                            IsOuter = name.StartsWith("MAT_", StringComparison.OrdinalIgnoreCase),
                             IsKey = name.StartsWith("CIG_", StringComparison.OrdinalIgnoreCase)
                         };
                     }
@@ -55,7 +55,7 @@ internal sealed partial class ExpressionEvaluator
             }
 
             // Misses are stored as null too, so later calls skip the resolver search.
-            env.BindingCache[this] = binding;
+            env.Bindings[this] = binding;
 
             return binding;
         }
@@ -87,20 +87,20 @@ internal sealed partial class ExpressionEvaluator
 
             // The pseudo-columns apply only when the name is unqualified and no environment binds
             // it, so a real column named level or rownum takes precedence.
-            if (adwa == null)
+            if (tableAlias == null)
             {
                 // Without a Hierarchy, level falls through to the error below.
-                if (string.Equals(ColumnName, "level", StringComparison.OrdinalIgnoreCase) && env.Hierarchy != null)
-                    return (decimal)env.Hierarchy.Depth;
+                if (string.Equals(ColumnName, "level", StringComparison.OrdinalIgnoreCase) && env.CurrentPath != null)
+                    return (decimal)env.CurrentPath.Depth;
 
                 if (string.Equals(ColumnName, "rownum", StringComparison.OrdinalIgnoreCase)) return env.Total;
             }
 
             // A qualifier that names a table with column names yields null here instead of the
             // error.
-            if (adwa != null && env.Resolvers.Any(MatchesAlias)) return null;
+            if (tableAlias != null && env.Resolvers.Any(MatchesAlias)) return null;
 
-            throw new EvaluationException("Column '" + (adwa == null ? string.Empty : adwa + ".") + ColumnName + "' is not known.");
+            throw new EvaluationException("Column '" + (tableAlias == null ? string.Empty : tableAlias + ".") + ColumnName + "' is not known.");
         }
 
         private static object? EvaluateBinding(Environment2 env, ColumnBinding binding)
@@ -115,7 +115,7 @@ internal sealed partial class ExpressionEvaluator
 
             if (value != null) return value;
 
-            if (binding.IsMaterialColumn)
+            if (binding.IsOuter)
             {
                 // Strips the four-character prefix, so MAT_Foo looks up "mat.foo" and CIG_Bar
                 // looks up "cig.bar".
@@ -144,7 +144,7 @@ internal sealed partial class ExpressionEvaluator
                 .FirstOrDefault();
 
         private bool MatchesAlias(ColumnDefinition definition) =>
-            definition.HasColumnNames && string.Equals(definition.Table.Schema, adwa, StringComparison.OrdinalIgnoreCase);
+            definition.HasColumnNames && string.Equals(definition.Table.Schema, tableAlias, StringComparison.OrdinalIgnoreCase);
     }
 
     /// <summary>
@@ -258,24 +258,24 @@ internal sealed partial class ExpressionEvaluator
             // left is false.
             if (operatorSymbol == "and")
             {
-                if (l is bool && !(bool)l) return BoxedFalse;
+                if (l is bool && !(bool)l) return boxedFalse;
 
                 var r = right.EvaluateChecked(env);
-                if (r is bool && !(bool)r) return BoxedFalse;
+                if (r is bool && !(bool)r) return boxedFalse;
 
-                return (l is bool && (bool)l) && (r is bool && (bool)r) ? BoxedTrue : null;
+                return (l is bool && (bool)l) && (r is bool && (bool)r) ? boxedTrue : null;
             }
 
             // Three-valued or, mirroring and: the right side is not evaluated when the left is
             // true.
             if (operatorSymbol == "or")
             {
-                if (l is bool && (bool)l) return BoxedTrue;
+                if (l is bool && (bool)l) return boxedTrue;
 
                 var r = right.EvaluateChecked(env);
-                if (r is bool && (bool)r) return BoxedTrue;
+                if (r is bool && (bool)r) return boxedTrue;
 
-                return (l is bool && !(bool)l) && (r is bool && !(bool)r) ? BoxedFalse : null;
+                return (l is bool && !(bool)l) && (r is bool && !(bool)r) ? boxedFalse : null;
             }
 
             // All remaining operators evaluate both sides.
@@ -539,14 +539,14 @@ internal sealed partial class ExpressionEvaluator
         internal object? EvaluateGroup(Environment2 env, List<RowSource[]> tuples)
         {
             var r = env.CurrentRow;
-            var d = env.Visited;
+            var d = env.ExcludedKeys;
 
             var values = new List<(object? v, object?[] order)>(tuples.Count);
             object? separator = null;
 
             // Visited is cleared while tuples are evaluated. CurrentRow and Visited are restored
             // in the finally block, even when evaluation throws.
-            env.Visited = null;
+            env.ExcludedKeys = null;
 
             try
             {
@@ -559,7 +559,7 @@ internal sealed partial class ExpressionEvaluator
                         // Without an argument, each tuple adds a marker, so every row counts. With
                         // an argument, null values are skipped, so count(x) counts only non-null
                         // values.
-                        values.Add((CountMarker, Array.Empty<object>()));
+                        values.Add((boxedOne, Array.Empty<object>()));
                     }
                     else
                     {
@@ -577,7 +577,7 @@ internal sealed partial class ExpressionEvaluator
             finally
             {
                 env.CurrentRow = r;
-                env.Visited = d;
+                env.ExcludedKeys = d;
             }
 
             return ComputeAggregate(values, separator);

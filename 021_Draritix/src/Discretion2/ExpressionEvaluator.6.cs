@@ -562,7 +562,7 @@ namespace Discretion2
                     case "systimestamp":
                         // All four return the context's point in time, not the wall clock, so
                         // repeated calls agree within one context.
-                        return environment.Context.PointInTime;
+                        return environment.Context.StartedAt;
                     case "sys_context":
                         // The namespace argument is ignored; only the lower-cased parameter name
                         // is looked up.
@@ -592,7 +592,7 @@ namespace Discretion2
                     case "bubs_session.get_session_user_id":
                         return environment.Context.UserId;
                     case "bubs_session.get_point_in_time_not_null":
-                        return environment.Context.PointInTime;
+                        return environment.Context.StartedAt;
                     case "bubs_session.get_session_user_name":
                         return ColumnReference.ResolveUserName(environment);
                     case "bubs#gebruikers.has_user_function_flag":

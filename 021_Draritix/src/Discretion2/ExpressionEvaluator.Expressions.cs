@@ -22,7 +22,7 @@ namespace Discretion2
                 }
 
                 // Text hashes by ordinal rules.
-                return StringComparer.Ordinal.GetHashCode(adze ?? string.Empty);
+                return StringComparer.Ordinal.GetHashCode(text ?? string.Empty);
             }
         }
 
@@ -161,7 +161,7 @@ namespace Discretion2
 
                 try
                 {
-                    var converted = Draritix.Data.Providers.Dummy.DummyProvider.DataObjectToType(candidate, ConversionName, ConversionScale);
+                    var converted = Draritix.Data.Providers.Dummy.DummyProvider.ConvertValue(candidate, ConversionName);
 
                     // A null conversion result or a null filter value also passes.
                     return converted == null || Value == null || ValuesEqual(converted, Value);
@@ -448,7 +448,7 @@ namespace Discretion2
             /// when no grouping set is bound. Matching is by key text.
             /// </summary>
             internal override object Evaluate(Environment2 env)
-                => env.GroupingColumns != null && env.GroupingColumns.Contains(argument.Key) ? decimal.One : decimal.Zero;
+                => env.ExcludedKeys != null && env.ExcludedKeys.Contains(argument.Key) ? decimal.One : decimal.Zero;
         }
 
         private sealed class PriorExpression : Expression2
@@ -648,7 +648,7 @@ namespace Discretion2
                     {
                         // GroupingColumns is saved and restored around the aggregate's inputs, so
                         // evaluating them cannot change it for later rows.
-                        var groupingColumns = env.GroupingColumns;
+                        var groupingColumns = env.ExcludedKeys;
 
                         // An aggregate without an argument counts as 1 on every row, so no row is
                         // skipped as null. Only the first extra argument is kept.
@@ -656,7 +656,7 @@ namespace Discretion2
                         extraValues[index] = aggregate.ExtraArguments.Count > 0 ? aggregate.ExtraArguments[0].EvaluateChecked(env) : null;
                         aggregateOrderKeys[index] = aggregate.OrderKeys.Select(x => x.Item1.EvaluateChecked(env)).ToArray();
 
-                        env.GroupingColumns = groupingColumns;
+                        env.ExcludedKeys = groupingColumns;
                     }
                     else
                     {

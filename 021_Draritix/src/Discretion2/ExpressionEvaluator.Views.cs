@@ -17,7 +17,7 @@ sealed partial class ExpressionEvaluator
     Expression2 ParsePrimary()
     {
         string next = null;
-        string token = adth.NextToken();
+        string token = tokenizer.NextToken();
         if (token == null)
         {
             throw new EvaluationException("Unexpected end.");
@@ -32,13 +32,13 @@ sealed partial class ExpressionEvaluator
             {
                 QueryDefinition subQuery = this.ParseQuery(false);
                 this.ExpectKeyword(")");
-                return new LookupExpression(ExecutionPhase.Initial, subQuery);
+                return new LookupExpression(ExecutionPhase.Initial, subQuery, null, false);
             }
 
             Expression2 first = ParseExpression();
             // A comma after the first expression makes a tuple; otherwise the parentheses only
             // group.
-            if (adth.PeekToken() == ",")
+            if (tokenizer.PeekToken() == ",")
             {
                 List<Expression2> items = new List<Expression2> { first };
                 while (ConsumeKeyword(","))
@@ -81,19 +81,19 @@ sealed partial class ExpressionEvaluator
         {
             return this.ParseCase();
         }
-        else if (string.Equals(token, "cast", StringComparison.OrdinalIgnoreCase) && adth.PeekToken() == "(")
+        else if (string.Equals(token, "cast", StringComparison.OrdinalIgnoreCase) && tokenizer.PeekToken() == "(")
         {
-            adth.NextToken();
+            tokenizer.NextToken();
             Expression2 castOperand = ParseExpression();
             this.ExpectKeyword("as");
-            adth.NextToken();
+            tokenizer.NextToken();
             if (this.ConsumeKeyword("("))
             {
                 // Skips type arguments such as precision and scale; the cast returns its operand
                 // unchanged, so the target type has no effect.
                 do
                     ;
-                while (adth.NextToken() != ")");
+                while (tokenizer.NextToken() != ")");
             }
 
             this.ExpectKeyword(")");
@@ -105,9 +105,9 @@ sealed partial class ExpressionEvaluator
         }
 
         name = token.ToLowerInvariant();
-        if (adth.PeekToken() == "(")
+        if (tokenizer.PeekToken() == "(")
         {
-            adth.NextToken();
+            tokenizer.NextToken();
             string functionName = name;
 
             // EXISTS takes a subquery only when SELECT follows directly.
@@ -115,7 +115,7 @@ sealed partial class ExpressionEvaluator
             {
                 QueryDefinition subQuery = this.ParseQuery(false);
                 this.ExpectKeyword(")");
-                return new LookupExpression(ExecutionPhase.InitialAlternate, subQuery);
+                return new LookupExpression(ExecutionPhase.InitialAlternate, subQuery, null, false);
             }
             else if (functionName == "grouping")
             {
@@ -148,9 +148,9 @@ sealed partial class ExpressionEvaluator
                 Expression2 argument = null;
                 List<Expression2> extraArguments = new List<Expression2>();
                 // COUNT(*) style calls leave the argument null.
-                if (adth.PeekToken() == "*")
+                if (tokenizer.PeekToken() == "*")
                 {
-                    adth.NextToken();
+                    tokenizer.NextToken();
                 }
                 else
                 {
@@ -181,13 +181,13 @@ sealed partial class ExpressionEvaluator
 
                 // Only a non-windowed aggregate marks the block as aggregating; with OVER it is
                 // evaluated as a window instead.
-                adti.HasAggregate = true;
+                currentPart.HasAggregate = true;
                 return aggregate;
             }
-            else if (adtl.Contains(functionName))
+            else if (windowFunctionNames.Contains(functionName))
             {
                 List<Expression2> arguments = new List<Expression2>();
-                if (adth.PeekToken() != ")")
+                if (tokenizer.PeekToken() != ")")
                 {
                     do
                     {
@@ -209,7 +209,7 @@ sealed partial class ExpressionEvaluator
             {
                 List<Expression2> arguments = new List<Expression2>();
                 List<(string name, Expression2 value)> namedArguments = new List<(string, Expression2)>();
-                if (adth.PeekToken() != ")")
+                if (tokenizer.PeekToken() != ")")
                 {
                     do
                     {
@@ -256,9 +256,9 @@ sealed partial class ExpressionEvaluator
 
                 return new FunctionCall(functionName, arguments);
             }
-            else if (adth.PeekToken() == "+")
+            else if (tokenizer.PeekToken() == "+")
             {
-                adth.NextToken();
+                tokenizer.NextToken();
                 ExpectKeyword(")");
                 // A name followed by "(+)" becomes a column reference marked resolved, split once
                 // at the first dot into alias and column.
@@ -271,7 +271,7 @@ sealed partial class ExpressionEvaluator
             }
 
         }
-        else if (name == "prior" && (next = adth.PeekToken()) != null && next is not ("<>" or "<=" or "!=" or ">=" or "||" or ")" or "," or "<" or "=" or ">") && !reservedWords.Contains(next))
+        else if (name == "prior" && (next = tokenizer.PeekToken()) != null && next is not ("<>" or "<=" or "!=" or ">=" or "||" or ")" or "," or "<" or "=" or ">") && !reservedWords.Contains(next))
         {
             return new PriorExpression(ParseUnary());
         }
@@ -279,9 +279,9 @@ sealed partial class ExpressionEvaluator
         {
             return new ConnectByRootExpression(ParseUnary());
         }
-        else if (name is "date" or "timestamp" && (literal = adth.PeekToken()) != null && literal.StartsWith("'", StringComparison.Ordinal))
+        else if (name is "date" or "timestamp" && (literal = tokenizer.PeekToken()) != null && literal.StartsWith("'", StringComparison.Ordinal))
         {
-            adth.NextToken();
+            tokenizer.NextToken();
             // An unparseable date or timestamp literal becomes null instead of failing; parsed
             // values are treated as UTC.
             return new ExcludedExpression(DateTime.TryParse(literal.Substring(1, literal.Length - 2), CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out DateTime moment) ? moment : null);
@@ -343,9 +343,9 @@ sealed partial class ExpressionEvaluator
         if (this.PeekKeyword("rows") || this.PeekKeyword("range"))
         {
             int nesting = 0;
-            while (nesting != 0 || adth.PeekToken() != ")")
+            while (nesting != 0 || tokenizer.PeekToken() != ")")
             {
-                string token = adth.NextToken();
+                string token = tokenizer.NextToken();
                 if (token == null)
                 {
                     throw new EvaluationException("Unterminated over.");
@@ -369,7 +369,7 @@ sealed partial class ExpressionEvaluator
 
         ListExpression window = new ListExpression(name, aggregate, arguments, partitionBy, orderBy, following);
         // Windows are collected on the block so they can be evaluated after its rows are formed.
-        this.adti.WindowFunctions.Add(window);
+        this.currentPart.WindowFunctions.Add(window);
         return window;
     }
     Expression2 ParseCase()
@@ -443,13 +443,13 @@ sealed partial class ExpressionEvaluator
         {
             // ORDER BY is handed to the block only when there is a single block; that block then
             // returns the sort keys as the second item.
-            List<(Dictionary<string, object>, object[])> partRows = ExecutePart(query.Blocks[blockIndex], single ? query.OrderBy.Select((x) => x.Item1).ToList() : null, context, depth, tables, outer, cache, GetPartRequest(query, blockIndex, request));
+            List<(Dictionary<string, object>, object[])> partRows = ExecutePart(query.Blocks[blockIndex], single ? query.OrderBy.Select((x) => x.Item1).ToList() : null, context, depth, tables, outer, cache, PreparePushDown(query, blockIndex, request));
 
             if (blockIndex == 0)
             {
                 // With no rows from the first block, the names come from its visible columns so
                 // later blocks can still be mapped.
-                columnNames = partRows.Count > 0 ? partRows[0].Item1.Keys.ToArray() : query.Blocks[0].Columns.Where((x) => !x.IsHidden).Select((x) => x.OutputName).ToArray();
+                columnNames = partRows.Count > 0 ? partRows[0].Item1.Keys.ToArray() : query.Blocks[0].Columns.Where((x) => !x.IsWildcard).Select((x) => x.Label).ToArray();
                 rows = partRows;
                 continue;
             }

@@ -201,10 +201,10 @@ namespace Discretion2
 		{
 			ExpressionEvaluator sqlParser = new ExpressionEvaluator()
 			{
-				adth = new Tokenizer(text)
+				tokenizer = new Tokenizer(text)
 			};
 			sqlParser.Definition = sqlParser.ParseQuery(true);
-			string text2 = sqlParser.adth.PeekToken();
+			string text2 = sqlParser.tokenizer.PeekToken();
 			if (text2 != null && text2 != ";")
 			{
 				throw new EvaluationException("Not supported: '" + text2 + "'.");
@@ -214,10 +214,10 @@ namespace Discretion2
 
 		private bool ConsumeKeyword(string str)
 		{
-			string text = adth.PeekToken();
+			string text = tokenizer.PeekToken();
 			if (text != null && string.Equals(text, str, StringComparison.OrdinalIgnoreCase))
 			{
-				adth.NextToken();
+				tokenizer.NextToken();
 				return true;
 			}
 			return false;
@@ -227,18 +227,18 @@ namespace Discretion2
 		{
 			if (!ConsumeKeyword(str))
 			{
-				throw new EvaluationException($"Expected '{str}' but found '{adth.PeekToken()}'.");
+				throw new EvaluationException($"Expected '{str}' but found '{tokenizer.PeekToken()}'.");
 			}
 		}
 
 		private string ReadRequiredToken(string expected)
 		{
-			return adth.NextToken() ?? throw new EvaluationException("Expected " + expected + " but found the end of the text.");
+			return tokenizer.NextToken() ?? throw new EvaluationException("Expected " + expected + " but found the end of the text.");
 		}
 
 		private bool PeekKeyword(string str)
 		{
-			return string.Equals(adth.PeekToken(), str, StringComparison.OrdinalIgnoreCase);
+			return string.Equals(tokenizer.PeekToken(), str, StringComparison.OrdinalIgnoreCase);
 		}
 
 		private QueryDefinition ParseQuery(bool topLevel)
@@ -252,7 +252,7 @@ namespace Discretion2
 					ExpectKeyword("as");
 					ExpectKeyword("(");
 					// A repeated CTE name replaces the earlier definition.
-					query.CommonTableExpressions[text] = ParseQuery(false);
+					query.CommonTables[text] = ParseQuery(false);
 					ExpectKeyword(")");
 				}
 				while (ConsumeKeyword(","));
@@ -288,7 +288,7 @@ namespace Discretion2
 				List<(Expression2 A, bool B)> list = ParseOrderByItems();
 				if (flag)
 				{
-					query.Blocks[0].SiblingsOrderBy.AddRange(list);
+					query.Blocks[0].OrderBy.AddRange(list);
 				}
 				else
 				{
@@ -325,26 +325,26 @@ namespace Discretion2
 			bool flag = ConsumeKeyword("(");
 			// The enclosing part is saved here and restored before returning, so adti points back
 			// to it after a nested select.
-			QueryPart result = adti;
+			QueryPart result = currentPart;
 			QueryPart part = new QueryPart();
-			adti = part;
+			currentPart = part;
 			ExpectKeyword("select");
-			string text = adth.PeekToken();
+			string text = tokenizer.PeekToken();
 			if (text != null && text.StartsWith("/*", StringComparison.Ordinal))
 			{
 				throw new EvaluationException("hint");
 			}
 			// UNIQUE is treated as DISTINCT, and ALL is accepted and ignored.
-			part.IsDistinct = ConsumeKeyword("distinct") || ConsumeKeyword("unique");
+			part.Distinct = ConsumeKeyword("distinct") || ConsumeKeyword("unique");
 			ConsumeKeyword("all");
 			do
 			{
-				string text2 = adth.PeekToken();
+				string text2 = tokenizer.PeekToken();
 				// "t.*" gives a wildcard column labelled "t", and a bare * gives one with no
 				// label.
 				if (text2 == "*" || (text2 != null && text2.EndsWith(".*", StringComparison.Ordinal)))
 				{
-					adth.NextToken();
+					tokenizer.NextToken();
 					part.Columns.Add(new SelectColumn
 					{
 						IsWildcard = true,
@@ -353,7 +353,7 @@ namespace Discretion2
 					continue;
 				}
 				Expression2 expression = ParseExpression();
-				string text3 = adth.PeekToken();
+				string text3 = tokenizer.PeekToken();
 				string text4;
 				// The alias comes from AS, otherwise from a bare non-reserved identifier,
 				// otherwise from the referenced column name. Failing all of these it is COLUMNn,
@@ -379,7 +379,7 @@ namespace Discretion2
 				part.Columns.Add(new SelectColumn
 				{
 					Source = expression,
-					Alias = ((num >= 0) ? text4.Substring(num + 1) : text4)
+					Label = ((num >= 0) ? text4.Substring(num + 1) : text4)
 				});
 			}
 			while (ConsumeKeyword(","));
@@ -421,7 +421,7 @@ namespace Discretion2
 			{
 				ExpectKeyword(")");
 			}
-			adti = result;
+			currentPart = result;
 			return part;
 		}
 
@@ -499,7 +499,7 @@ namespace Discretion2
 			if (PeekKeyword("rollup") || PeekKeyword("cube"))
 			{
 				bool flag = PeekKeyword("cube");
-				adth.NextToken();
+				tokenizer.NextToken();
 				ExpectKeyword("(");
 				List<List<Expression2>> list = new List<List<Expression2>>();
 				do
@@ -541,9 +541,9 @@ namespace Discretion2
 		{
 			List<Expression2> list = new List<Expression2>();
 			// An empty "()" gives an empty set, which is the grand-total group.
-			if (adth.PeekToken() == "(")
+			if (tokenizer.PeekToken() == "(")
 			{
-				adth.NextToken();
+				tokenizer.NextToken();
 				if (!ConsumeKeyword(")"))
 				{
 					do
@@ -719,26 +719,26 @@ namespace Discretion2
 			{
 				JoinType = jt
 			};
-			if (adth.PeekToken() == "(")
+			if (tokenizer.PeekToken() == "(")
 			{
-				adth.NextToken();
+				tokenizer.NextToken();
 				fr.Scope = ParseQuery(false);
 				ExpectKeyword(")");
 			}
 			else
 			{
-				string text = adth.NextToken();
+				string text = tokenizer.NextToken();
 				if (text == null || reservedWords.Contains(text))
 				{
 					throw new EvaluationException("A source which is not a table.");
 				}
-				if (string.Equals(text, "table", StringComparison.OrdinalIgnoreCase) && adth.PeekToken() == "(")
+				if (string.Equals(text, "table", StringComparison.OrdinalIgnoreCase) && tokenizer.PeekToken() == "(")
 				{
-					adth.NextToken();
+					tokenizer.NextToken();
 					fr.Name = ReadRequiredToken("a function name").ToLowerInvariant();
 					if (ConsumeKeyword("("))
 					{
-						if (adth.PeekToken() != ")")
+						if (tokenizer.PeekToken() != ")")
 						{
 							do
 							{
@@ -756,7 +756,7 @@ namespace Discretion2
 				}
 			}
 			string text2 = fr.Alias ?? "sub";
-			string text3 = adth.PeekToken();
+			string text3 = tokenizer.PeekToken();
 			if (text3 != null && !reservedWords.Contains(text3) && text3 != "," && text3 != ";" && text3 != ")" && (char.IsLetter(text3[0]) || text3[0] == '_'))
 			{
 				text2 = ReadRequiredToken("an alias");
@@ -818,7 +818,7 @@ namespace Discretion2
 		private Expression2 ParsePredicate()
 		{
 			Expression2 cay = ParseConcatenation();
-			string text = adth.PeekToken();
+			string text = tokenizer.PeekToken();
 			bool flag;
 			switch (text)
 			{
@@ -837,7 +837,7 @@ namespace Discretion2
 			}
 			if (flag)
 			{
-				adth.NextToken();
+				tokenizer.NextToken();
 				return new BinaryExpression(text, cay, ParseConcatenation(), null);
 			}
 			if (ConsumeKeyword("is"))
@@ -849,7 +849,7 @@ namespace Discretion2
 			bool flag3 = false;
 			if (PeekKeyword("not"))
 			{
-				adth.NextToken();
+				tokenizer.NextToken();
 				flag3 = true;
 			}
 			if (ConsumeKeyword("like"))
@@ -911,9 +911,9 @@ namespace Discretion2
 		private Expression2 ParseConcatenation()
 		{
 			Expression2 cay = ParseAdditive();
-			while (adth.PeekToken() == "||")
+			while (tokenizer.PeekToken() == "||")
 			{
-				adth.NextToken();
+				tokenizer.NextToken();
 				cay = new BinaryExpression("||", cay, ParseAdditive(), null);
 			}
 			return cay;
@@ -923,7 +923,7 @@ namespace Discretion2
 		{
 			Expression2 cay = ParseMultiplicative();
 			string text;
-			while ((text = adth.PeekToken()) == "+" || text == "-")
+			while ((text = tokenizer.PeekToken()) == "+" || text == "-")
 			{
 				cay = new BinaryExpression(ReadRequiredToken("an operator"), cay, ParseMultiplicative(), null);
 			}
@@ -934,7 +934,7 @@ namespace Discretion2
 		{
 			Expression2 cay = ParseUnary();
 			string text;
-			while ((text = adth.PeekToken()) == "*" || text == "/")
+			while ((text = tokenizer.PeekToken()) == "*" || text == "/")
 			{
 				cay = new BinaryExpression(ReadRequiredToken("an operator"), cay, ParseUnary(), null);
 			}
@@ -943,15 +943,15 @@ namespace Discretion2
 
 		private Expression2 ParseUnary()
 		{
-			if (adth.PeekToken() == "-")
+			if (tokenizer.PeekToken() == "-")
 			{
-				adth.NextToken();
+				tokenizer.NextToken();
 				return new UnaryExpression("-", ParseUnary());
 			}
 			// A unary plus is dropped.
-			if (adth.PeekToken() == "+")
+			if (tokenizer.PeekToken() == "+")
 			{
-				adth.NextToken();
+				tokenizer.NextToken();
 				return ParseUnary();
 			}
 			return ParsePrimary();

@@ -78,7 +78,7 @@ namespace Discretion2
 
             void AddRow(object?[] row)
             {
-                resultSet.AddRow(row);
+                context.Add(resultSet, row);
             }
 
             // Project milestones take negative ids so they cannot collide with real task ids, and
@@ -518,6 +518,22 @@ namespace Discretion2
             #endregion
 
             return resultSet;
+        }
+
+        /// <summary>
+        /// The values of one gantt row, in the column order of the result set.
+        /// </summary>
+        private static object?[] CreateRow(params object?[] values)
+        {
+            return values;
+        }
+
+        /// <summary>
+        /// The translated label of a resource key, such as "bubs_project".
+        /// </summary>
+        private static string LabelFromTable(DummyReplicaContext context, string key)
+        {
+            return context.Translate("{res:" + key + "}");
         }
     }
 }

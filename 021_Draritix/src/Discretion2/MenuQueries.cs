@@ -110,7 +110,7 @@ internal static class MenuQueries
 
             // The module filter runs only after authorization, so a function must pass both. It
             // receives whatever mle_code holds, including null, which the OLA filter rejects.
-            if (!functionRows.TryGetValue(functionId, out DummyReplicaRow? functionRow)
+            if (!functionRows.TryGetValue(functionId, out DummyReplicaRow functionRow)
                 || !moduleFilter(functionRow.Text("mle_code")))
             {
                 continue;
@@ -185,7 +185,7 @@ internal static class MenuQueries
                 ("CODE", row.Text("rol_code")),
                 ("ROL_ID", roleKey),
                 ("ROL_CODE", row.Text("rol_code")),
-                ("ROL_OMSCHRIJVING", roleRows.TryGetValue(roleKey, out DummyReplicaRow? roleRow) ? roleRow.Text("rol_omschrijving") : null)
+                ("ROL_OMSCHRIJVING", roleRows.TryGetValue(roleKey, out DummyReplicaRow roleRow) ? roleRow.Text("rol_omschrijving") : null)
             );
         }
     }

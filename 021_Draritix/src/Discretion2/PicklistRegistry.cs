@@ -143,5 +143,26 @@ namespace Discretion2 {
     };
 
     private static readonly System.Lazy<System.Collections.Generic.Dictionary<string, PicklistDefinition>> definitionsByName = new System.Lazy<System.Collections.Generic.Dictionary<string, PicklistDefinition>>(() => definitions.ToDictionary(definition => definition.A, System.StringComparer.OrdinalIgnoreCase));
+
+    /// <summary>
+    /// The picklist with this name, ignoring case - or null when there is none.
+    /// </summary>
+    internal static PicklistDefinition Find(string name)
+    {
+      return definitionsByName.Value.TryGetValue(name, out PicklistDefinition definition) ? definition : null;
+    }
+
+    /// <summary>
+    /// Orders sort values as the replica's database does: ascending, with null after every value.
+    /// </summary>
+    internal static int A(decimal? left, decimal? right)
+    {
+      if (left == null || right == null)
+      {
+        return left == null ? (right == null ? 0 : 1) : -1;
+      }
+
+      return left.Value.CompareTo(right.Value);
+    }
   }
 }

@@ -95,7 +95,7 @@ namespace Discretion2
 
             internal HierarchyState WrapTuples(RowSource[] tuple) => new HierarchyState { CurrentRow = tuple };
 
-            internal string GetColumnName(SelectColumn column) => column.ColumnName;
+            internal string GetColumnName(SelectColumn column) => column.Label;
 
             internal string GetFilterName(ColumnFilter filter) => filter.ColumnName;
 
@@ -118,9 +118,9 @@ namespace Discretion2
             /// True only when there are exactly width columns, none of them an asterisk and all
             /// with an expression.
             /// </summary>
-            internal bool AllColumnsResolved(QueryPart part) => part.SelectColumns.Count == width && part.SelectColumns.All(column => !column.IsAsterisk && column.Source != null);
+            internal bool AllColumnsResolved(QueryPart part) => part.Columns.Count == width && part.Columns.All(column => !column.IsWildcard && column.Source != null);
 
-            internal string Describe() => $"prepare {string.Join(",", query.Blocks[partIndex].SelectColumns.Take(3).Select(column => column.ColumnName))}... filters={string.Join(",", request.Filters.Select(filter => filter.ColumnName))} terms={prepared.Expressions.Count} needed={prepared.ColumnNames?.Count.ToString(CultureInfo.InvariantCulture) ?? "all"} limit={prepared.RowLimit}";
+            internal string Describe() => $"prepare {string.Join(",", query.Blocks[partIndex].Columns.Take(3).Select(column => column.Label))}... filters={string.Join(",", request.Filters.Select(filter => filter.ColumnName))} terms={prepared.Expressions.Count} needed={prepared.ColumnNames?.Count.ToString(CultureInfo.InvariantCulture) ?? "all"} limit={prepared.RowLimit}";
         }
 
         private sealed class ColumnFilterMatcher
@@ -132,7 +132,7 @@ namespace Discretion2
             /// <summary>
             /// Always compares against the first block's columns, ignoring case.
             /// </summary>
-            internal bool MatchesColumn(int index) => string.Equals(Preparer.query.Blocks[0].SelectColumns[index].ColumnName, filter.ColumnName, StringComparison.OrdinalIgnoreCase);
+            internal bool MatchesColumn(int index) => string.Equals(Preparer.query.Blocks[0].Columns[index].Label, filter.ColumnName, StringComparison.OrdinalIgnoreCase);
         }
 
         private sealed class SourceBuildState
@@ -145,6 +145,11 @@ namespace Discretion2
 
             internal string Describe() => $"source {source.Schema} ({source.Alias ?? "sub"}) filters={string.Join(",", filters.Select(filter => filter.ColumnName))} columns={columns?.Count.ToString(CultureInfo.InvariantCulture) ?? "all"}";
         }
+
+        /// <summary>
+        /// Whether a path holds a copy of the tuple: the same row sources in the same places.
+        /// </summary>
+        private static bool ContainsOccurrence(List<RowSource[]> path, RowSource[] tuple) => path.Any(row => row.SequenceEqual(tuple));
 
         private sealed class HierarchyExpander
         {
@@ -202,7 +207,7 @@ namespace Discretion2
                         if (hit)
                         {
                             // The selector delegate is built once and reused for every candidate.
-                            var keys = part.OrderItems.Select(ValueSelector ??= new Func<(Expression2, bool), object>(EvaluateSelector)).ToArray();
+                            var keys = part.OrderBy.Select(ValueSelector ??= new Func<(Expression2, bool), object>(EvaluateSelector)).ToArray();
 
                             reachable.Add((candidate, keys));
                         }
@@ -211,11 +216,11 @@ namespace Discretion2
 
                 IEnumerable<(RowSource[], object[])> ordered = reachable;
 
-                if (part.OrderItems.Count > 0)
+                if (part.OrderBy.Count > 0)
                 {
                     IOrderedEnumerable<(RowSource[], object[])> optic = null;
 
-                    for (var s = 0; s < part.OrderItems.Count; s++)
+                    for (var s = 0; s < part.OrderBy.Count; s++)
                     {
                         var selector = new OrderKeySelector { index = s };
 
@@ -224,10 +229,10 @@ namespace Discretion2
                         // its index; a lambda capturing s would see the final value of s. The
                         // sorts are stable, so children with equal keys keep the order of tuples.
                         optic = optic == null
-                                    ? part.OrderItems[s].Item2
+                                    ? part.OrderBy[s].Item2
                                         ? reachable.OrderByDescending(selector.FirstDescendingKey, valueComparer)
                                         : reachable.OrderBy(selector.FirstAscendingKey, valueComparer)
-                                    : part.OrderItems[s].Item2
+                                    : part.OrderBy[s].Item2
                                         ? optic.ThenByDescending(selector.NextDescendingKey, valueComparer)
                                         : optic.ThenBy(selector.NextAscendingKey, valueComparer);
                     }
@@ -335,7 +340,7 @@ namespace Discretion2
 
                 var stageTerms = new List<Expression2>();
 
-                var sourceExpression = sources[s].Source.JoinExpression;
+                var sourceExpression = sources[s].Table.JoinExpression;
 
                 if (sourceExpression != null)
                 {
@@ -449,7 +454,7 @@ namespace Discretion2
                 for (var i = 1; i < state.count; i++)
                 {
                     state.stages[i] = GetStage(i);
-                    state.rightMatched[i] = sources[i].Source.JoinType == JoinKind.Full || sources[i].Source.JoinType == JoinKind.Right
+                    state.rightMatched[i] = sources[i].Table.JoinType == JoinKind.Full || sources[i].Table.JoinType == JoinKind.Right
                                                 ? new bool[sources[i].Rows.Count]
                                                 : null;
                 }
@@ -522,7 +527,7 @@ namespace Discretion2
                 }
 
                 var source           = joinState.stages[position];
-                var type             = sources[position].Source.JoinType;
+                var type             = sources[position].Table.JoinType;
                 var matchedRight     = joinState.rightMatched[position];
 
                 // Index hash lookup on the stage keys, or all admitted rows of the stage when there is no index hash.
@@ -617,9 +622,9 @@ namespace Discretion2
             {
                 var result = new Dictionary<string, object>(rowCapacity, StringComparer.OrdinalIgnoreCase);
 
-                foreach (var item in part.SelectColumns)
+                foreach (var item in part.Columns)
                 {
-                    if (item.IsAsterisk)
+                    if (item.IsWildcard)
                     {
                         // asterisk <identifier> “.” “*”
 
@@ -628,7 +633,7 @@ namespace Discretion2
                             // Without a label the asterisk expands every source; with one, it
                             // expands only sources whose Schema matches it, ignoring case.
                             if (item.Label == null || 
-                                string.Equals(item.Label, sources[s].Source.Schema, StringComparison.OrdinalIgnoreCase))
+                                string.Equals(item.Label, sources[s].Table.Schema, StringComparison.OrdinalIgnoreCase))
                             {
                                 foreach (var column in sources[s].Columns)
                                 {
@@ -641,11 +646,11 @@ namespace Discretion2
                         }
                     } 
                     else if (request?.ColumnNames == null ||
-                             request.ColumnNames.Contains(item.ColumnName))
+                             request.ColumnNames.Contains(item.Label))
                     {
                         // A repeated name gets the current entry count as a suffix: a second "id"
                         // in a row that already has 3 entries is stored as "id#3".
-                        var key    = !result.ContainsKey(item.ColumnName) ? item.ColumnName : $"{item.ColumnName}#{result.Count.ToString(CultureInfo.InvariantCulture)}";
+                        var key    = !result.ContainsKey(item.Label) ? item.Label : $"{item.Label}#{result.Count.ToString(CultureInfo.InvariantCulture)}";
                         var column = result;
                         var name   = key;
                         var term   = item.Source ?? throw new DraritixSystemException(env.Context.Replica.Owner, env.Context.Replica.ExecutionOptions, "itgendmy052", "Missing expression of the select item.", default, default, default, default, false, default, false);

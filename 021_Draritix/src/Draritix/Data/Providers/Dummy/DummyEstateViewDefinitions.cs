@@ -375,7 +375,7 @@ namespace Draritix.Data.Providers.Dummy
             {
                 ExpressionEvaluator run = ExpressionEvaluator.Parse(select);
 
-                run.SetDeterminedTables(determined);
+                run.SetPushDownColumns(determined);
 
                 return new CompiledView
                 {

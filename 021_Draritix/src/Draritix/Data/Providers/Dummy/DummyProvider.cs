@@ -34,7 +34,7 @@ public partial class DummyProvider
   /// return the value unchanged. Decimal and datetime turn unparseable strings into null, while
   /// int32, int64 and double let Convert throw.
   /// </summary>
-  private static object ConvertValue(object data, string targetType)
+  internal static object ConvertValue(object data, string targetType)
   {
     switch (targetType)
     {
