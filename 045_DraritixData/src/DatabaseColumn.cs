@@ -642,6 +642,16 @@ public class DatabaseColumn
     }
 
     /// <summary>
+    /// A copy of the column that does not allow null (the data cache's facts table columns).
+    /// </summary>
+    public DatabaseColumn NotNullable(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        DatabaseColumn result = Clone(owner, executionOptions);
+        result.Nullable = false;
+        return result;
+    }
+
+    /// <summary>
     /// A copy of the column at another position, with the same name and source alias.
     /// </summary>
     public DatabaseColumn Clone(GlobalState owner, ExecutionOptions executionOptions, int newPosition)

@@ -586,6 +586,25 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
 
   /// <inheritdoc/>
   /// <remarks>
+  /// A provider loads each table as itself unless it overrides this.
+  /// </remarks>
+  public virtual string GetDeviatingTableForTrickleLoading(GlobalState owner, ExecutionOptions executionOptions, string fullQualifiedName)
+  {
+    return null;
+  }
+
+  /// <inheritdoc/>
+  public virtual (ActionResultStatus, DatabaseMetadata) GetDatabaseMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  {
+    var result = new DatabaseMetadata();
+
+    result[DataContainerAliasNotNull] = GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
+
+    return (ActionResultStatus.Successful, result);
+  }
+
+  /// <inheritdoc/>
+  /// <remarks>
   /// Looks the object up in the metadata of the data container. The three texts, the main and action object names
   /// and the action type, are null.
   /// </remarks>
@@ -759,7 +778,7 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   }
 
   /// <inheritdoc/>
-  public virtual (ActionResultStatus ResultStatus, InsertResponse InsertResponse) InsertBulk(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection fields, ResultSet inputResultSet, long? maxBatchSizeRows, string partitionCode, int maxBatchRetryCount, int retryBatchIntervalMs, long retryMaxBatchAcceptableFailedRows)
+  public virtual (ActionResultStatus ResultStatus, InsertResponse InsertResponse) InsertBulk(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection fields, ResultSet inputResultSet, long? maxBatchSizeRows = null, string partitionCode = null, int maxBatchRetryCount = 0, int retryBatchIntervalMs = 1000, long retryMaxBatchAcceptableFailedRows = 0)
   {
     return (ActionResultStatus.Incapable, null);
   }

@@ -367,6 +367,17 @@ namespace BusinessData
         }
 
         /// <summary>
+        /// Before the session row is first written, its start counts as the last heart beat.
+        /// </summary>
+        public void PreSave(Basics.GlobalState globalParameter, Basics.ExecutionOptions logging)
+        {
+            if (!IsActive && LastHeartBeatDate == default)
+            {
+                LastHeartBeatDate = StartDate;
+            }
+        }
+
+        /// <summary>
         /// Gets whether the session is active.
         /// </summary>
         /// <value>

@@ -219,6 +219,16 @@ public interface IDataProvider : DrabeDexProvider, IBasicProviderInfo, IDmlProvi
     DataContainerMetadata GetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
 
     /// <summary>
+    /// Metadata of the data container as database metadata: the container's metadata under its alias.
+    /// </summary>
+    (ActionResultStatus, DatabaseMetadata) GetDatabaseMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
+
+    /// <summary>
+    /// The table whose changes are trickle-loaded in place of the named table; null when the table is loaded as itself.
+    /// </summary>
+    string GetDeviatingTableForTrickleLoading(GlobalState owner, ExecutionOptions executionOptions, string fullQualifiedName);
+
+    /// <summary>
     /// Metadata of the object with the (possibly partial) full qualified name.
     /// </summary>
     (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string fullyQualifiedName, bool raiseErrorIfNotFound);

@@ -119,7 +119,7 @@ public partial class DataCacheProvider
             // The cache path yields no status of its own, so success is recorded directly; the
             // status check below only has effect for the database path.
             oldDataFetchStatus = ActionResultStatus.Successful;
-            oldDataFecth = cachedDataFetchResult.ToYieldedResultSet(owner, executionOptions);
+            oldDataFecth = cachedDataFetchResult.ToYieldedResultSet(owner, executionOptions, Manager, this);
         }
         else if (BetaUseFactsInDatabase
             && currentlyActiveTablePartitionVersion.StoredInDatabaseFlag == 'Y')
@@ -131,8 +131,8 @@ public partial class DataCacheProvider
                 BackingDatabaseProvider!.FetchYieldUnfiltered(
                     owner, executionOptions,
                     sqlExecutionStep,
-                    GetTablePartitionEntityFields(owner, executionOptions, sqlExecutionStep, factsTableName),
-                    null, null);
+                    CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, factsTableName),
+                    null, null, false, false, 0, false);
 
             #endregion
 
@@ -241,12 +241,12 @@ public partial class DataCacheProvider
             tablePartition.DateTrickleFirstMessageUtc;
 
         EntityFieldCollection tablePartitionDataFields =
-            GetTablePartitionEntityFields(
+            CreateEntityFieldCollection(
                 owner, executionOptions,
                 sqlExecutionStep,
                 GetTablePartitionsTableName());
 
-        DatabaseColumn ttIdColumn = tablePartitionDataFields.Add(owner, executionOptions, GetIdColumn());
+        DatabaseColumn ttIdColumn = tablePartitionDataFields.Add(owner, executionOptions, PrimaryColumn(owner, executionOptions));
 
         DatabaseColumn dateTrickleFirstMessageColumn =
             tablePartitionDataFields.Add(
@@ -294,7 +294,7 @@ public partial class DataCacheProvider
             sqlExecutionStep,
             tablePartitionDataFields,
             filter,
-            parameters);
+            parameters, null);
 
         if (!status.IsSuccessState())
         {
@@ -646,12 +646,12 @@ public partial class DataCacheProvider
             #region Fields
 
             EntityFieldCollection tablePartitionSchemaFields =
-                GetTablePartitionEntityFields(
+                CreateEntityFieldCollection(
                     owner, executionOptions,
                     sqlExecutionStep,
                     GetTablePartitionVersionsTableName());
 
-            tablePartitionSchemaFields.Add(owner, executionOptions, nbm);
+            tablePartitionSchemaFields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "facts_table_name", "string"));
 
             #endregion
 
@@ -670,7 +670,7 @@ public partial class DataCacheProvider
                     owner, executionOptions,
                     sqlExecutionStep,
                     tablePartitionSchemaFields,
-                    fetchIncompleteTablePartitionVersionsFilter);
+                    fetchIncompleteTablePartitionVersionsFilter, null, false, false, 0, false);
 
             IncreaseStatistic(
                 owner, executionOptions,
@@ -801,7 +801,7 @@ public partial class DataCacheProvider
 
             // Runs in finally so queued event log records are flushed even when the purge throws
             // part way.
-            FlushEventLog(
+            FlushEvents(
                 owner, executionOptions,
                 sqlExecutionStep,
                 forceFlushEventLogs,

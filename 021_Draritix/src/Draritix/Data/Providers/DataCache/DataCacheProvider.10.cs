@@ -136,7 +136,7 @@ public partial class DataCacheProvider
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    $"select lv_overall_view_name from {dataCacheProvider.tableNameDcRepositoryOverall} where lv_overall_view_name is not null union all select lv_ptn_view_name from {dataCacheProvider.tableNameDcRepositoryPartition} where lv_ptn_view_name is not null"
+                    $"select lv_overall_view_name from {dataCacheProvider.GetTablesTableName()} where lv_overall_view_name is not null union all select lv_ptn_view_name from {dataCacheProvider.GetTablePartitionsTableName()} where lv_ptn_view_name is not null", null
                   );
 
               // With no result data nothing is dropped, and the action still reports success.
@@ -349,7 +349,7 @@ public partial class DataCacheProvider
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    stableCollectionSql
+                    stableCollectionSql, null
                   );
 
               if (tablesResult?.Data is not null)

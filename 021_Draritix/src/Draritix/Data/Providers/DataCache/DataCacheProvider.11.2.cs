@@ -124,7 +124,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         else
         {
             var haveRuntimeForAnotherPass =
-                PurgeTablePartitions(
+                DropTablePartitionVersions(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -229,7 +229,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             }
 
             countdpDropped +=
-                PurgeTablePartitions(
+                DropTablePartitionVersions(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -274,7 +274,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
             // Runs even when the purge throws, so queued messages are still drained. Only this
             // drain receives flushEventLog; the nested purge call does not get it.
-            DrainMessageQueue(owner, executionOptions, sqlExecutionStep, flushEventLog);
+            FlushEvents(owner, executionOptions, sqlExecutionStep, flushEventLog, true);
         }
     }
 
@@ -331,7 +331,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 .ToArray();
 
             countdpDropped +=
-                PurgeTablePartitions(
+                DropTablePartitionVersions(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -356,7 +356,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         finally
         {
             // Always drains with true, whatever flushEventLog was.
-            DrainMessageQueue(owner, executionOptions, sqlExecutionStep, true);
+            FlushEvents(owner, executionOptions, sqlExecutionStep, true, true);
         }
 
         return countdpDropped;
@@ -442,7 +442,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         }
         finally
         {
-            DrainMessageQueue(owner, executionOptions, sqlExecutionStep);
+            FlushEvents(owner, executionOptions, sqlExecutionStep, true, true);
         }
 
         return countdpMarkedForPurge;
@@ -522,7 +522,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             // This purge passes the current UTC time where the other purge callers pass null.
             countdpDropped +=
-                PurgeTablePartitions(
+                DropTablePartitionVersions(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -546,7 +546,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         }
         finally
         {
-            DrainMessageQueue(owner, executionOptions, sqlExecutionStep);
+            FlushEvents(owner, executionOptions, sqlExecutionStep, true, true);
         }
 
         return countdpDropped;
@@ -568,12 +568,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // A name with this prefix is decided here. When the pattern does not match, false is
         // returned without trying the second prefix.
-        if (tableName.StartsWith(FactTablePrefix()))
+        if (tableName.StartsWith(ApplicationPrefixFacts))
         {
             // The prefix must be followed by exactly five characters. For example, prefix plus
             // "12345" matches, while prefix plus "1234" or "123456" does not. The prefix is
             // inserted into the pattern as regex text.
-            if (Regex.IsMatch(tableName, $"^{FactTablePrefix()}.....$"))
+            if (Regex.IsMatch(tableName, $"^{ApplicationPrefixFacts}.....$"))
             {
                 return true;
             }
@@ -610,8 +610,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         
         // Matches the prefix followed by three five-character groups joined by underscores, such
         // as prefix plus "12345_12345_12345". Any other name falls back to the facts-table check.
-        if (tableName.StartsWith(FactTablePrefix())
-        && Regex.IsMatch(tableName, $"^{FactTablePrefix()}....._....._.....$"))
+        if (tableName.StartsWith(ApplicationPrefixFacts)
+        && Regex.IsMatch(tableName, $"^{ApplicationPrefixFacts}....._....._.....$"))
         {
             return true;
         }

@@ -43,7 +43,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     ObjectDefinition settingsDefinition =
                         DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, provider).GetObjectDefinition(owner, executionOptions, true);
 
-                    string tableNameSettings = GetStandardizedTableName(owner, executionOptions, sqlExecutionStep, settingsDefinition.TableName);
+                    string tableNameSettings = GetStandardizedTableNameSafe(owner, executionOptions, sqlExecutionStep, settingsDefinition.TableName);
 
                     DraritixTrace.WriteLine(
                         owner, executionOptions,
@@ -223,7 +223,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                     // The repository table is resolved to fix its catalog and schema, so later
                     // metadata retrievals need not search for it again.
-                    string tableNameBacking = GetStandardizedTableName(owner, executionOptions, sqlExecutionStep, RepositoryTableName);
+                    string tableNameBacking = GetStandardizedTableNameSafe(owner, executionOptions, sqlExecutionStep, RepositoryTableName);
 
                     DraritixTrace.WriteLine(
                         owner, executionOptions,
@@ -235,7 +235,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             owner, executionOptions, sqlExecutionStep,
                             tableNameBacking, true);
 
-                    AddSqlStepInformation(
+                    IncreaseStatistic(
                         owner, executionOptions, sqlExecutionStep,
                         "count-backing-object-metadata", 1);
 

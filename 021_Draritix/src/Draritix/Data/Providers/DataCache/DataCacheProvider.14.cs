@@ -52,7 +52,7 @@ namespace Draritix.Data.Providers.DataCache
                 DraritixTrace.WriteLine(owner, executionOptions, $"Refresh partition '{partitionCode}' or mode '{partitionMode}', for data container alias '{dataContainerAlias}'. Force to include obsolete only: {includeObsoleteOnly}.", "itgendch901");
 
                 ObsoleteTablePartition[] tablePartitions =
-                    SelectTablePartitions(
+                    GetTablePartitionVersionsToObsolete(
                         owner, executionOptions, sqlExecutionStep,
                         manager, includeObsoleteOnly, null, dataContainerAlias, partitionCode,
                         readyVersionMinimumFreshnessAgeMs);
@@ -134,7 +134,7 @@ namespace Draritix.Data.Providers.DataCache
 
                 // The purge limit is derived from the number of partition refreshes, not from the
                 // number that succeeded.
-                long countVersionsToBeDropped = AdjustCountVersionsToBeDropped(countTablePartitionRefreshes);
+                long countVersionsToBeDropped = calculateMaxDrop(countTablePartitionRefreshes);
 
                 // Purging happens before errors are raised, so it also runs after a partial
                 // failure.

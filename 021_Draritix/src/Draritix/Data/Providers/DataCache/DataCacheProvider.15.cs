@@ -28,7 +28,7 @@ namespace Draritix.Data.Providers.DataCache
             // Rows are grouped by partition name and only the first row of each group is used, so
             // duplicate rows for one partition are refreshed once, with that first row's ID,
             // version and strategy. An empty array makes the loop do nothing.
-            foreach (var tablePartition in obsoleteTablePartitions.GroupBy(partition => partition.PartitionName).Select(group => new { PartitionName = group.Key, DataContainerId = group.First().DataContainerId, VersionLastIssued = group.First().VersionLastIssued, TablePartitionId = group.First().TablePartitionId, DataContainerIdId = group.First().DataContainerIdId, PartitionId = group.First().PartitionId, TableName = group.First().TableName, TableId = group.First().TableId, UpdateStrategy = group.First().UpdateStrategy }))
+            foreach (var tablePartition in obsoleteTablePartitions.GroupBy(partition => partition.PartitionName).Select(group => new { PartitionName = group.Key, DataContainerId = group.First().DataContainerName, VersionLastIssued = group.First().LastIssuedVersion, TablePartitionId = group.First().TablePartitionId, DataContainerIdId = group.First().DataContainerKey, PartitionId = group.First().PartitionId, TableName = group.First().FullQualifiedTableName, TableId = group.First().TableEntityId, UpdateStrategy = group.First().UpdateStrategy }))
             {
                 // See if we can lay our hands on the provider
                 // The database container
@@ -221,7 +221,7 @@ namespace Draritix.Data.Providers.DataCache
 
                     string[] activePartitionCodes = providerAndMetadata.Item4;
 
-                    DbObjectDefinition tableDefinition = destinationMetadata.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, fullQualifiedName);
+                    ObjectDefinition tableDefinition = destinationMetadata.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, fullQualifiedName);
 
                     // When the table is missing from the container's metadata, the partition is
                     // logged and left uncounted.
@@ -242,7 +242,7 @@ namespace Draritix.Data.Providers.DataCache
                         // In Code mode only the partition whose name equals the requested code
                         // goes on, compared case-sensitively. All other partitions are skipped
                         // without being counted.
-                        if (partitionMode == SetPartitionMode.Code) //  CODE
+                        if (partitionMode == SetPartitionMode.SpecificList) //  CODE
                         {
                             if (partitionCode != partitionNameInTable)
                             {
@@ -368,7 +368,7 @@ namespace Draritix.Data.Providers.DataCache
                                     Basics.LoggingLevel.Error
                                 );
 
-                                Manager.HandleUnexpectedException(owner, executionOptions, Basics.ExtensionMethods.GetUid(ex), ex, owner: this);
+                                Manager.HandleUnexpectedException(owner, executionOptions, Basics.ExtensionMethods.GetUid(ex), ex, originatingProvider: this);
                                 allExceptions.Add(ex);
 
                                 // The out value cannot be relied on after the call threw, so it is

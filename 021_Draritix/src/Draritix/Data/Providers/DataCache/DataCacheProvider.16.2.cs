@@ -145,7 +145,7 @@ namespace Draritix.Data.Providers.DataCache
                             // keyed by its ids through tbe_id or dcr_id.
                             EntityFieldCollection fieldCollectionSubTablePartitionVersions =
                                 CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
-                                    GetMetadataTableNameDcTablePartitionVersions());
+                                    GetTablePartitionVersionsTableName());
 
                             fieldCollectionSubTablePartitionVersions.Add(owner, executionOptions, dcTableId);
 
@@ -166,7 +166,7 @@ namespace Draritix.Data.Providers.DataCache
                             {
                                 EntityFieldCollection fieldCollectionSubTablePartitions =
                                     CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
-                                        GetMetadataTableNameDcTablePartitions());
+                                        GetTablePartitionsTableName());
 
                                 fieldCollectionSubTablePartitions.Add(owner, executionOptions, dcTableId);
 
@@ -191,7 +191,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                     EntityFieldCollection fieldCollectionSubTables =
                                         CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
-                                            GetMetadataTableNameDcDataContainerTables());
+                                            GetTablesTableName());
 
                                     fieldCollectionSubTables.Add(owner, executionOptions, dcrId);
 
@@ -214,7 +214,7 @@ namespace Draritix.Data.Providers.DataCache
                                     {
                                         EntityFieldCollection fieldCollectionSubPartitions =
                                             CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
-                                                GetMetadataTableNameDcPartitions());
+                                                GetPartitionsTableName());
 
                                         fieldCollectionSubPartitions.Add(owner, executionOptions, dcrId);
 
@@ -239,7 +239,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                             EntityFieldCollection fieldCollectionDataContainers =
                                                 CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
-                                                    GetMetadataTableNameDcDataContainers());
+                                                    GetDataContainersTableName());
 
                                             fieldCollectionDataContainers.Add(owner, executionOptions, idColumn);
 
@@ -270,7 +270,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                             // In this method the manager entry is removed only
                                             // after the row count check passes.
-                                            _dataContainerManager
+                                            dataContainers
                                                 .Remove(dataContainerId);
 
                                             countDeletedDataContainers++;
@@ -322,7 +322,7 @@ namespace Draritix.Data.Providers.DataCache
             {
                 // This runs on success and failure alike, so each call that reaches the try is
                 // counted exactly once.
-                RegisterEventLog(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
+                IncrementStepCount(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
             }
 
             return countDeletedDataContainers;
@@ -524,7 +524,7 @@ namespace Draritix.Data.Providers.DataCache
                                     {
                                         EntityFieldCollection fieldCollectionSubTablePartitionVersions =
                                             CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
-                                                GetMetadataTableNameDcTablePartitionVersions());
+                                                GetTablePartitionVersionsTableName());
 
                                         fieldCollectionSubTablePartitionVersions.Add(owner, executionOptions, dcTableId);
 
@@ -548,7 +548,7 @@ namespace Draritix.Data.Providers.DataCache
                                     {
                                         EntityFieldCollection fieldCollectionSubTablePartitions =
                                             CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
-                                                GetMetadataTableNameDcTablePartitions());
+                                                GetTablePartitionsTableName());
 
                                         fieldCollectionSubTablePartitions.Add(owner, executionOptions, dcTableId);
 
@@ -574,7 +574,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                         EntityFieldCollection fieldCollectionSubTables =
                                             CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep,
-                                                GetMetadataTableNameDcDataContainerTables());
+                                                GetTablesTableName());
 
                                         fieldCollectionSubTables.Add(owner, executionOptions, idColumn);
 
@@ -648,7 +648,7 @@ namespace Draritix.Data.Providers.DataCache
             }
             finally
             {
-                RegisterEventLog(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
+                IncrementStepCount(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
             }
 
             return countDeletedTables;

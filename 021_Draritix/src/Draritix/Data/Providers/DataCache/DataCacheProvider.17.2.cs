@@ -151,16 +151,16 @@ namespace Draritix.Data.Providers.DataCache
                 {
                     // Takes every partition the table already has in the cache. The codes are
                     // copied under the lock so the parallel loop below works on a snapshot.
-                    case SetPartitionMode.MAINTAINED:
+                    case SetPartitionMode.All:
                         lock (m_lockPartitionChange)
                         {
-                            partitionCodes = dcTable.TablePartitions.Select(value => value.Partition.Code).ToArray();
+                            partitionCodes = dcTable.TablePartitions.Select(value => value.Partition.Name).ToArray();
                         }
 
                         break;
                     // The single code is used as given and is not checked against the table's
                     // cached partitions here.
-                    case SetPartitionMode.SPECIFIED:
+                    case SetPartitionMode.SpecificList:
                         if (!String.IsNullOrEmpty(partitionCode))
                         {
                             partitionCodes = new[] { partitionCode };
@@ -177,7 +177,7 @@ namespace Draritix.Data.Providers.DataCache
                     // The provider's selected partition codes are used. A failed lookup or a null
                     // selection raises itgendch505 with the provider properties attached. An empty
                     // selection gives an empty list, so nothing is updated and 0 is returned.
-                    case SetPartitionMode.SELECTED:
+                    case SetPartitionMode.Default:
                         var partitionsResult = dataProvider.GetPartitionsCached(owner, executionOptions, sqlExecutionStep, false, true);
 
                         if (partitionsResult.Item1.IsSuccessState() && partitionsResult.Item2 != null)
@@ -198,7 +198,7 @@ namespace Draritix.Data.Providers.DataCache
                                         ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch505_user_message_par1").FormatSafe(dataContainerId),
                                         ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch505_hint"));
 
-                            dataProvider.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, valiExc);
+                            dataProvider.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, null, valiExc);
 
                             throw valiExc;
                         }
@@ -208,7 +208,7 @@ namespace Draritix.Data.Providers.DataCache
                             // Keeps only the selected codes that the table already has partitions
                             // for in the cache. Intersect also removes duplicate codes, so each
                             // partition is handled once.
-                            partitionCodes = partitionCodes.Intersect(dcTable.TablePartitions.Select(value => value.Partition.Code)).ToArray();
+                            partitionCodes = partitionCodes.Intersect(dcTable.TablePartitions.Select(value => value.Partition.Name)).ToArray();
                         }
 
                         break;
@@ -266,7 +266,7 @@ namespace Draritix.Data.Providers.DataCache
                                 result++;
                             }
                         },
-                        ShufflePartitions);
+                        YieldedResultSet.Shuffle);
                 }
                 else
                 {

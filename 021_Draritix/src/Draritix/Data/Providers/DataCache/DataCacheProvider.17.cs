@@ -44,20 +44,20 @@ namespace Draritix.Data.Providers.DataCache
         }
 
         var database = RequireBackingProvider(owner, executionOptions, sqlExecutionStep);
-        var updateObject = GetObject(owner, executionOptions, sqlExecutionStep, database);
+        var updateObject = DC8C30E7_GetDcIncomingMessagesTableSpecification(owner, executionOptions, sqlExecutionStep, database);
 
         var tableDefinition = updateObject.GetObjectDefinition(owner, executionOptions, true);
 
         var columns = tableDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
 
         var entitiesWithRequiredFields =
-          GetBasicFieldEntityCollection(
+          CreateEntityFieldCollection(
             owner,
             executionOptions,
             sqlExecutionStep,
             tableDefinition.TableName,
             columns,
-            GetTableHasFixedFields(owner, executionOptions)
+            CC_METADATA_PRIMARY_KEY_FIELD_NAME
           );
 
         var queryObject = new QueryObject();
@@ -189,7 +189,7 @@ namespace Draritix.Data.Providers.DataCache
             // Caps each delete at one batch, which the loop's end condition depends on.
             queryObject.NumberOfRows = _MAXIMUM_SINGLE_RUN_DELETION_ROWS;
 
-            var fields = GetBasicFieldEntityCollection(owner, executionOptions, sqlExecutionStep, _METADATA_OBJECT_INCOMING_MESSAGES);
+            var fields = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetIncomingMessagesTableName());
 
             for (var passing = false; !passing;)
             {

@@ -217,12 +217,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        GetEntityFields(
+                        CreateEntityFieldCollection(
                             owner,
                             executionOptions,
                             sqlExecutionStep,
-                            CT_MetadataIncomingMessages),
-                        incomingMessages);
+                            GetIncomingMessagesTableName()),
+                        incomingMessages, null, false, false, 0, false);
             }
 
             // Counted right after the message read, so the count is taken even when a full copy
@@ -314,7 +314,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 usedCompleteCopyInsteadOfTrickleLoading =
                     true;
 
-                SetTrickleFirstMessageDate(
+                MemorizeTrickleDateFirstMessage(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -427,7 +427,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         ? 100
                         : ((decimal)incomingMessagesSetTable.Count * 100) / currentlyAssumedTableRows;
 
-                if (rowsChangedPercentage < TrickleLoadingRowChangePercentageThreshold)
+                if (rowsChangedPercentage < MaxPctTricklyLoading)
                 {
                     // A message for the topic as object uses ObjectKey; one where it matches only
                     // as subobject uses SubobjectKey. This matches the OR group of message
@@ -571,12 +571,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                     owner,
                                     executionOptions,
                                     sqlExecutionStep,
-                                    GetEntityFields(
+                                    CreateEntityFieldCollection(
                                         owner,
                                         executionOptions,
                                         sqlExecutionStep,
                                         factsTableName),
-                                    filtersOnPartitionWithChangedOrMaybeDeletedPrimaryKeys);
+                                    filtersOnPartitionWithChangedOrMaybeDeletedPrimaryKeys, null, false, false, 0, false);
                         }
                         else
                         {
@@ -694,7 +694,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                 partitionRestrictedExecutionOptions,
                                 sqlExecutionStep,
                                 new DynamicEntityFieldCollection(oldDataDeviatingSourceTableName),
-                                incrementalDataFetchOnLowerHigher);
+                                incrementalDataFetchOnLowerHigher, null, false, false, 0, false);
 
                         // A successful status with no result set is treated as a failure.
                         if (!incrementalFetch.Status.IsSuccessState() || incrementalFetch.ResultSet == null)
@@ -825,7 +825,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             YieldedResultSet? emptyResultSet =
                                 null;
 
-                            EnsureTableStructures(
+                            EnsureFactsTableExists(
                                 owner,
                                 executionOptions,
                                 sqlExecutionStep,
@@ -1006,7 +1006,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                         if (!trickleFirstMessageUtc.HasValue)
                         {
-                            SetTrickleFirstMessageDate(
+                            MemorizeTrickleDateFirstMessage(
                                 owner,
                                 executionOptions,
                                 sqlExecutionStep,

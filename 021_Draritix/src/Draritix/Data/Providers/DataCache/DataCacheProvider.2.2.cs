@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using BusinessData;
 using Draritix.Basics;
 using Draritix.Data.Providers.SqlServer;
 using static Draritix.Basics.Helpers;
@@ -544,34 +545,34 @@ namespace Draritix.Data.Providers.DataCache
 
                   // The session record is built only on the first open and kept in the field for
                   // the registration below.
-                  masterAccessRepository = new MasterAccessRepository(owner, executionOptions, sessionId)
+                  masterAccessRepository = new SessionHeartBeat(owner, executionOptions, sessionId)
                                            {
-                                             processOwner                 = backingDatabaseUserAtMachine,
-                                             machineName                  = backingDatabaseMachineName,
-                                             processId                    = DataUtility.ConvertToString(owner, executionOptions, BaseSystemHelper.GetCurrentProcessId(owner, executionOptions)),
-                                             applicationName              = Application.GetApplicationNameWithVersion(owner, executionOptions),
-                                             dateStart                    = now,
-                                             processFilename              = assemblyLocation,
-                                             processArguments             = applicationArguments,
-                                             workingDirectory             = directory,
-                                             licenseContractCode          = DraritixLicenseManager.GetCurrentLicenseContractCode(owner, executionOptions),
-                                             licenseKeyIdentifier         = DraritixLicenseManager.GetCurrentLicenseContractIdText(owner, executionOptions),
-                                             ipAddressInternal            = BaseSystemHelper.GetIpV6AddressUserInternal(owner, executionOptions, Manager),
-                                             ipAddressExternal            = BaseSystemHelper.GetIpV6AddressUserExternal(owner, executionOptions, Manager, draretro, iuid),
-                                             draretro                         = draretro,
-                                             iuid                         = iuid,
-                                             poolIdentity                 = Manager.GetPoolIdentity(owner, executionOptions),
-                                             computerManufacturer         = BaseSystemHelper.GetComputerSystemManufacturer(owner, executionOptions),
-                                             computerModel                = BaseSystemHelper.GetComputerSystemModel(owner, executionOptions),
-                                             physicalMemoryInBytes        = (long?)BaseSystemHelper.GetPhysicalMemoryInBytes(owner, executionOptions),
-                                             physicalMemoryLoad           = BaseSystemHelper.PhysicalMemoryLoad,
+                                             ProcessOwner                 = backingDatabaseUserAtMachine,
+                                             MachineName                  = backingDatabaseMachineName,
+                                             ProcessLabel                    = DataUtility.ConvertToString(owner, executionOptions, BaseSystemHelper.GetCurrentProcessId(owner, executionOptions)),
+                                             ApplicationName              = Application.GetApplicationNameWithVersion(owner, executionOptions),
+                                             StartDate                    = now,
+                                             ProcessFileName              = assemblyLocation,
+                                             ProcessArguments             = applicationArguments,
+                                             WorkingDirectory             = directory,
+                                             LicenseContractCode          = DraritixLicenseManager.GetCurrentLicenseContractCode(owner, executionOptions),
+                                             LicenseKeyIdentifier         = DraritixLicenseManager.GetCurrentLicenseContractIdText(owner, executionOptions),
+                                             InternalIpAddress            = BaseSystemHelper.GetIpV6AddressUserInternal(owner, executionOptions, Manager),
+                                             ExternalIpAddress            = BaseSystemHelper.GetIpV6AddressUserExternal(owner, executionOptions, Manager, draretro, iuid),
+                                             InstanceId                         = draretro,
+                                             InstallationUid                         = iuid,
+                                             PoolIdentity                 = Manager.GetPoolIdentity(owner, executionOptions),
+                                             ComputerManufacturer         = BaseSystemHelper.GetComputerSystemManufacturer(owner, executionOptions),
+                                             ComputerModel                = BaseSystemHelper.GetComputerSystemModel(owner, executionOptions),
+                                             PhysicalMemoryBytes        = (long?)BaseSystemHelper.GetPhysicalMemoryInBytes(owner, executionOptions),
+                                             PhysicalMemoryLoad           = BaseSystemHelper.PhysicalMemoryLoad,
                                            };
 
                   var currentProcess = Process.GetCurrentProcess();
 
                   // CPU time is truncated to whole seconds, so 12.9 s is stored as 12. An
                   // unavailable value gives 0.
-                  masterAccessRepository.cpuTimeInSeconds = (decimal)(int)(BaseSystemHelper.GetProcessTotalProcessorTime(owner, executionOptions, currentProcess)?.TotalSeconds ?? 0);
+                  masterAccessRepository.CpuTimeSeconds = (decimal)(int)(BaseSystemHelper.GetProcessTotalProcessorTime(owner, executionOptions, currentProcess)?.TotalSeconds ?? 0);
                 }
 
                 // Definitions load before the stale-session check, so they are loaded even when
@@ -599,9 +600,9 @@ namespace Draritix.Data.Providers.DataCache
                   // active-session error are skipped.
                   if (affectedCount != 0)             // Given it always writes this records on close -  unless unexpected close -, it is safe to skip the checks.
                   {
-                    var ends = measureResultSet.MapTo<MasterAccessRepository>(owner, executionOptions, sqlExecutionStep).ToList();
+                    var ends = measureResultSet.MapTo<SessionHeartBeat>(owner, executionOptions, sqlExecutionStep).ToList();
 
-                    var endsRemaining = new List<MasterAccessRepository>();
+                    var endsRemaining = new List<SessionHeartBeat>();
 
                     // Sessions started before this moment are hard closed whatever their process
                     // state. With an invalidation value of 12, a session started 13 hours ago is
@@ -612,7 +613,7 @@ namespace Draritix.Data.Providers.DataCache
                     {
                       var isStillActive = false;
 
-                      if (kvp.dateStart < cutOffAt)
+                      if (kvp.StartDate < cutOffAt)
                       {
                         // Too old; hard close.
                       }
@@ -621,7 +622,7 @@ namespace Draritix.Data.Providers.DataCache
                         // Only rows inside the time window reach this check. A row with our own
                         // session id that is older than the cutoff is hard closed instead of
                         // raising itgendci254.
-                        if (kvp.NK == sessionId)
+                        if (kvp.SessionCode == sessionId)
                         {
                           throw
                               new DraritixSqlException(owner, executionOptions, "itgendci254",
@@ -630,15 +631,15 @@ namespace Draritix.Data.Providers.DataCache
                                                                               "fenladex_sql_dci254_msg"),
                                                         null,
                                                         null,
-                                                        kvp.GetSummary());
+                                                        kvp.Description);
                         }
 
                         // Process liveness can only be checked for rows from this machine and this
                         // user, compared case-insensitively. Rows from any other machine or user
                         // are always treated as active and block the open.
-                        if (string.Equals(kvp.machineName, backingDatabaseMachineName, StringComparison.OrdinalIgnoreCase) && string.Equals(kvp.processOwner, backingDatabaseUserAtMachine, StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(kvp.MachineName, backingDatabaseMachineName, StringComparison.OrdinalIgnoreCase) && string.Equals(kvp.ProcessOwner, backingDatabaseUserAtMachine, StringComparison.OrdinalIgnoreCase))
                         {
-                          var processIdString = kvp.processId;
+                          var processIdString = kvp.ProcessLabel;
 
                           // An unparsable process id cannot be checked, so the session is treated
                           // as active.
@@ -724,7 +725,7 @@ namespace Draritix.Data.Providers.DataCache
                       }
                       else
                       {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Hard close local Data Cache session '{kvp.NK}' already exited as process ID {kvp.processId}.", "itgendci258");
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Hard close local Data Cache session '{kvp.SessionCode}' already exited as process ID {kvp.ProcessLabel}.", "itgendci258");
 
                         // Hard close means setting date_end to now on the row whose code equals
                         // the session id, compared case-sensitively.
@@ -734,7 +735,7 @@ namespace Draritix.Data.Providers.DataCache
                         var dateEndColumn = selectColumns.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_end", "datetime"));
 
                         var whereCriteria = new QueryObject();
-                        whereCriteria.AddFilter(owner, executionOptions, codeColumn, CompareOperator.EqualsCs, kvp.NK);
+                        whereCriteria.AddFilter(owner, executionOptions, codeColumn, CompareOperator.EqualsCs, kvp.SessionCode);
 
                         var writeParameters = new ParameterList();
                         writeParameters.Add(owner, executionOptions, dateEndColumn.Name, "datetime", DateTime.UtcNow);
@@ -765,10 +766,10 @@ namespace Draritix.Data.Providers.DataCache
                         var logEntry = new DcEventLog(owner, executionOptions, "itgendch794",
                                                       logMessage, null, null, null,
                                                       null, null, null,
-                                                      kvp.NK,
-                                                      kvp.machineName,
-                                                      kvp.processOwner,
-                                                      $"{kvp.dateStart}");
+                                                      kvp.SessionCode,
+                                                      kvp.MachineName,
+                                                      kvp.ProcessOwner,
+                                                      $"{kvp.StartDate}");
 
                         RegisterEventLog(owner, executionOptions, sqlExecutionStep, logEntry, false);
                       }
@@ -781,7 +782,7 @@ namespace Draritix.Data.Providers.DataCache
                     // itgendch787 with the count. Both hints include the invalidation hours.
                     if (countRemaining != 0)
                     {
-                      var idsLongRunning = StringifyFormat.JoinNull(", ", endsRemaining.Select(x => x.NK));
+                      var idsLongRunning = StringifyFormat.JoinNull(", ", endsRemaining.Select(x => x.SessionCode));
 
                       if (countRemaining == 1)
                       {
@@ -853,9 +854,9 @@ namespace Draritix.Data.Providers.DataCache
                   // Long values are cut to fit their columns: arguments to 2000 characters,
                   // filename and working directory to 240. For example, a 2500-character command
                   // line is stored as 2000. Null stays null.
-                  var processFilename        = masterAccessRepository.processFilename;
-                  var processArguments       = masterAccessRepository.processArguments;
-                  var processWorkingDirectory= masterAccessRepository.workingDirectory;
+                  var processFilename        = masterAccessRepository.ProcessFileName;
+                  var processArguments       = masterAccessRepository.ProcessArguments;
+                  var processWorkingDirectory= masterAccessRepository.WorkingDirectory;
 
                   if (processArguments?.Length > 2000)
                   {
@@ -872,30 +873,30 @@ namespace Draritix.Data.Providers.DataCache
 
                   var writeParameters = new ParameterList();
                   writeParameters.Add(owner, executionOptions, codeColumn.Name, "string", sessionId);
-                  writeParameters.Add(owner, executionOptions, dateLastHeartBeatColumn.Name, "datetime", masterAccessRepository.dateLastHeartBeat);
-                  writeParameters.Add(owner, executionOptions, countHeartBeatColumn.Name, "decimal", masterAccessRepository.countHeartBeat);
+                  writeParameters.Add(owner, executionOptions, dateLastHeartBeatColumn.Name, "datetime", masterAccessRepository.LastHeartBeatDate);
+                  writeParameters.Add(owner, executionOptions, countHeartBeatColumn.Name, "decimal", masterAccessRepository.HeartBeatCount);
                   // The process_label column receives the process id.
-                  writeParameters.Add(owner, executionOptions, processLabelColumn.Name, "string", masterAccessRepository.processId);
-                  writeParameters.Add(owner, executionOptions, machineNameColumn.Name, "string", masterAccessRepository.machineName);
-                  writeParameters.Add(owner, executionOptions, processOwnerColumn.Name, "string", masterAccessRepository.processOwner);
-                  writeParameters.Add(owner, executionOptions, applicationNameColumn.Name, "string", masterAccessRepository.applicationName);
-                  writeParameters.Add(owner, executionOptions, dateStartColumn.Name, "datetime", masterAccessRepository.dateStart);
-                  writeParameters.Add(owner, executionOptions, dateEndColumn.Name, "datetime", masterAccessRepository.dateEnd);
+                  writeParameters.Add(owner, executionOptions, processLabelColumn.Name, "string", masterAccessRepository.ProcessLabel);
+                  writeParameters.Add(owner, executionOptions, machineNameColumn.Name, "string", masterAccessRepository.MachineName);
+                  writeParameters.Add(owner, executionOptions, processOwnerColumn.Name, "string", masterAccessRepository.ProcessOwner);
+                  writeParameters.Add(owner, executionOptions, applicationNameColumn.Name, "string", masterAccessRepository.ApplicationName);
+                  writeParameters.Add(owner, executionOptions, dateStartColumn.Name, "datetime", masterAccessRepository.StartDate);
+                  writeParameters.Add(owner, executionOptions, dateEndColumn.Name, "datetime", masterAccessRepository.EndDate);
                   writeParameters.Add(owner, executionOptions, processFilenameColumn.Name, "string", processFilename);
                   writeParameters.Add(owner, executionOptions, processArgumentsColumn.Name, "string", processArguments);
                   writeParameters.Add(owner, executionOptions, workingDirectoryColumn.Name, "string", processWorkingDirectory);
-                  writeParameters.Add(owner, executionOptions, cpuTimeColumn.Name, "decimal", masterAccessRepository.cpuTimeInSeconds);
-                  writeParameters.Add(owner, executionOptions, licenseContractCodeColumn.Name, "string", masterAccessRepository.licenseContractCode);
-                  writeParameters.Add(owner, executionOptions, licenseKeyIdentifierColumn.Name, "string", masterAccessRepository.licenseKeyIdentifier);
-                  writeParameters.Add(owner, executionOptions, ipAddressInternalColumn.Name, "string", masterAccessRepository.ipAddressInternal?.GetDatabaseString());
-                  writeParameters.Add(owner, executionOptions, ipAddressExternalColumn.Name, "string", masterAccessRepository.ipAddressExternal?.GetDatabaseString());
-                  writeParameters.Add(owner, executionOptions, draretroColumn.Name, "string", masterAccessRepository.draretro);
-                  writeParameters.Add(owner, executionOptions, iuidColumn.Name, "string", masterAccessRepository.iuid);
-                  writeParameters.Add(owner, executionOptions, poolIdentityColumn.Name, "string", masterAccessRepository.poolIdentity);
-                  writeParameters.Add(owner, executionOptions, computerManufacturerColumn.Name, "string", masterAccessRepository.computerManufacturer);
-                  writeParameters.Add(owner, executionOptions, computerModelColumn.Name, "string", masterAccessRepository.computerModel);
-                  writeParameters.Add(owner, executionOptions, physicalMemoryBytesColumn.Name, "int64", masterAccessRepository.physicalMemoryInBytes);
-                  writeParameters.Add(owner, executionOptions, physicalMemoryLoadColumn.Name, "int32", masterAccessRepository.physicalMemoryLoad);
+                  writeParameters.Add(owner, executionOptions, cpuTimeColumn.Name, "decimal", masterAccessRepository.CpuTimeSeconds);
+                  writeParameters.Add(owner, executionOptions, licenseContractCodeColumn.Name, "string", masterAccessRepository.LicenseContractCode);
+                  writeParameters.Add(owner, executionOptions, licenseKeyIdentifierColumn.Name, "string", masterAccessRepository.LicenseKeyIdentifier);
+                  writeParameters.Add(owner, executionOptions, ipAddressInternalColumn.Name, "string", masterAccessRepository.InternalIpAddress?.GetDatabaseString());
+                  writeParameters.Add(owner, executionOptions, ipAddressExternalColumn.Name, "string", masterAccessRepository.ExternalIpAddress?.GetDatabaseString());
+                  writeParameters.Add(owner, executionOptions, draretroColumn.Name, "string", masterAccessRepository.InstanceId);
+                  writeParameters.Add(owner, executionOptions, iuidColumn.Name, "string", masterAccessRepository.InstallationUid);
+                  writeParameters.Add(owner, executionOptions, poolIdentityColumn.Name, "string", masterAccessRepository.PoolIdentity);
+                  writeParameters.Add(owner, executionOptions, computerManufacturerColumn.Name, "string", masterAccessRepository.ComputerManufacturer);
+                  writeParameters.Add(owner, executionOptions, computerModelColumn.Name, "string", masterAccessRepository.ComputerModel);
+                  writeParameters.Add(owner, executionOptions, physicalMemoryBytesColumn.Name, "int64", masterAccessRepository.PhysicalMemoryBytes);
+                  writeParameters.Add(owner, executionOptions, physicalMemoryLoadColumn.Name, "int32", masterAccessRepository.PhysicalMemoryLoad);
 
                   TraceRepositoryWrite(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, "itgendch781");
                   ValidateRepositoryWrite(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, false);
@@ -914,7 +915,7 @@ namespace Draritix.Data.Providers.DataCache
                                                     FormatSafe(actionResultStatus));
                   }
 
-                  masterAccessRepository.PostSave(true);
+                  masterAccessRepository.IsActive = true;
                 }
 
 

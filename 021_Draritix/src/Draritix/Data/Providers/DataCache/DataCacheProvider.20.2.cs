@@ -38,7 +38,7 @@ namespace Draritix.Data.Providers.DataCache
                 "itgendci024");
 
             var tableSpecificationsTable =
-                GetTableSpecificationsObjectDefinition(
+                DC791555_GetDcTablesTableSpecification(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -80,7 +80,7 @@ namespace Draritix.Data.Providers.DataCache
             // Partition bucket rows keep their contents; only the partition view checksum is set
             // to null, just as the three checksums on the table specifications were above.
             var tablePartitioningNowBucketsTable =
-                GetTablePartitioningNowBucketsObjectDefinition(
+                DC2A2A14_GetDcTablePartitionsTableSpecification(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -116,7 +116,7 @@ namespace Draritix.Data.Providers.DataCache
                 // Table partition views definition. Each row with a non-null lv_ptn_view_name
                 // contributes one view to drop.
                 var tablePartitioningNowBucketsObjectDefinition =
-                    GetTablePartitionViewsObjectDefinition(
+                    DC2A2A14_GetDcTablePartitionsTableSpecification(
                             owner,
                             executionOptions,
                             sqlExecutionStep,
@@ -134,7 +134,7 @@ namespace Draritix.Data.Providers.DataCache
                             sqlExecutionStep);
 
                 var tableName0 =
-                    GetBackingTableName(
+                    GetStandardizedTableNameSafe(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -209,7 +209,7 @@ namespace Draritix.Data.Providers.DataCache
                 // Overall view names come from table_specifications, the same table whose
                 // checksums were cleared above.
                 var tableSpecificationsObjectDefinition =
-                    GetTableSpecificationsObjectDefinition(
+                    DC791555_GetDcTablesTableSpecification(
                             owner,
                             executionOptions,
                             sqlExecutionStep,
@@ -227,7 +227,7 @@ namespace Draritix.Data.Providers.DataCache
                             sqlExecutionStep);
 
                 var tableName1 =
-                    GetBackingTableName(
+                    GetStandardizedTableNameSafe(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -479,7 +479,7 @@ namespace Draritix.Data.Providers.DataCache
             foreach (var step in groupedStatementInViews)
             {
                 var numberOfConcurrentThreads =
-                    DraritixLicenseManager.RunsOnDraritixDevelopmentWorkstation(owner, executionOptions)
+                    LicenseUtility.RunsOnDraritixDevelopmentWorkstation(owner, executionOptions)
                         ? 8
                         : 8;
 
@@ -950,7 +950,7 @@ namespace Draritix.Data.Providers.DataCache
                 "itgendci029");
 
             var repoDataSettingsObjectDefinition =
-                DC8E03CF_GetDcSettingsTableSpecification(
+                DC4DB61B_GetDcVersionsTableSpecification(
                         owner,
                         executionOptions,
                         sqlExecutionStep,

@@ -36,7 +36,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
     if (eventLogEntry.DateStartedUtc != null)
     {
-      TimeSpan elapsed = DateTime.UtcNow - eventLogEntry.DateStartedUtc.Value;
+      TimeSpan elapsed = DateTime.UtcNow - eventLogEntry.DateStartedUtc;
 
       elapsedMs = (long)elapsed.TotalMilliseconds;
     }
@@ -47,11 +47,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       $"Register Data Cache event: {eventLogEntry.ToString()}",
       eventLogEntry.CategoryCode,
       elapsedMilliseconds: elapsedMs,
-      freeField1: eventLogEntry.FreeField1,
-      freeField2: eventLogEntry.FreeField2,
-      freeField3: eventLogEntry.FreeField3,
-      freeField4: eventLogEntry.FreeField4,
-      freeField5: eventLogEntry.FreeField5
+      parameter1: eventLogEntry.FreeField1,
+      parameter2: eventLogEntry.FreeField2,
+      parameter3: eventLogEntry.FreeField3,
+      parameter4: eventLogEntry.FreeField4,
+      parameter5: eventLogEntry.FreeField5
     );
 
     lock (_eventLogQueueLock)
@@ -108,7 +108,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             DateTime deleteStartUtc = DateTime.UtcNow;
 
             var colDateStarted = new DatabaseColumn(owner, executionOptions, "date_started", "datetime");
-            var deleteEntities = GetDcEventLogEntities(owner, executionOptions, sqlExecutionStep, EventLogSchema);
+            var deleteEntities = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetEventLogTableName());
             deleteEntities.Add(owner, executionOptions, colDateStarted);
 
             // The cutoff is rounded down to a whole day and is at least one day back. For example,

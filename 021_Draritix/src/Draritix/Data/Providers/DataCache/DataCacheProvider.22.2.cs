@@ -342,7 +342,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             // Table metadata for the event log table. The bulk insert, the fallback single insert
             // and both error messages use it. Its values also become the result set's fields.
             var eventFlowEntityFields8391 =
-                MetadataFor(
+                CreateEntityFieldCollection(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -364,7 +364,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 new DatabaseColumnDefinitionCollection(
                     owner,
                     executionOptions,
-                    eventFlowEntityFields8391.Values
+                    eventFlowEntityFields8391.GetDatabaseColumnList()
                 );
 
             resultSet0092.Data =
@@ -717,7 +717,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         sqlExecutionStep,
                         eventFlowEntityFields8391,
                         resultSet0092,
-                        GetPassOnFrequency(),
+                        BackingBulkInsertPageSizeRows,
                         null
                     );
 
@@ -982,13 +982,13 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     ParameterList ticketParameters8391 =
                         parameters8391;
 
-                    (ActionResultStatus ticketActionResultStatus8391, long _) =
+                    (ActionResultStatus ticketActionResultStatus8391, _) =
                         backingDatabaseProvider.Insert(
                             owner,
                             executionOptions,
                             sqlExecutionStep,
                             eventFlowEntityFields8391,
-                            ticketParameters8391
+                            ticketParameters8391, null, null, null
                         );
 
                     IncreaseStatistic(
@@ -1046,11 +1046,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Runs after a successful insert and also when there were no events. It is skipped only
         // when the insert path threw.
-        if (sessionHeartBeat != null && sessionHeartBeat.IsDue())
+        if (masterAccessRepository != null && masterAccessRepository.IsDue())
         {
             // Refresh runs first, and the values written below are read from sessionHeartBeat
             // after it.
-            sessionHeartBeat.Refresh(owner, executionOptions);
+            masterAccessRepository.RegisterHeartBeat(owner, executionOptions);
 
             // Only the four columns needed here are defined. code serves only as the filter, and
             // the other three are the updated values.
@@ -1098,7 +1098,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 executionOptions,
                 codeColumn,
                 CompareOperator.Equals,
-                sessionHeartBeat.Code
+                masterAccessRepository.SessionCode
             );
 
             // Only the three heartbeat values are set here; the audit values are appended by
@@ -1110,7 +1110,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 executionOptions,
                 dateLastHeartBeatColumn.Name,
                 "datetime",
-                sessionHeartBeat.DateLastHeartBeat
+                masterAccessRepository.LastHeartBeatDate
             );
 
             heartBeatParameters.Add(
@@ -1118,7 +1118,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 executionOptions,
                 countHeartBeatColumn.Name,
                 "decimal",
-                sessionHeartBeat.CountHeartBeat
+                masterAccessRepository.HeartBeatCount
             );
 
             heartBeatParameters.Add(
@@ -1126,7 +1126,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 executionOptions,
                 cpuTimeSecColumn.Name,
                 "decimal",
-                sessionHeartBeat.CpuTimeSec
+                masterAccessRepository.CpuTimeSeconds
             );
 
             // Runs before AddAuditParameters, so it checks only the three heartbeat values and not

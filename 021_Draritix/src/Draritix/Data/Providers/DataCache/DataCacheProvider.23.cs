@@ -994,7 +994,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
             // Persist the change.
             ObjectDefinition metaDataObjectDefinition =
-                SupportMetaDataModelDataCacheVersions(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
+                DC4DB61B_GetDcVersionsTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)
                    .GetObjectDefinition(owner, executionOptions, true);
             EntityFieldCollection updateFields =
                 CreateEntityFieldCollection(

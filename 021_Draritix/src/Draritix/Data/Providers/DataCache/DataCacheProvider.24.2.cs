@@ -47,100 +47,6 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     }
   }
 
-  /// <summary>
-  /// Adds fourteen replication audit and origin columns to tableSpecification, in this fixed order,
-  /// with default expressions chosen per backing database. Throws when the provider is null or its
-  /// name is not one of the listed databases.
-  /// </summary>
-  private void AddReplicationAuditColumns(
-    GlobalState globalState,
-    ExecutionOptions executionOptions,
-    SqlExecutionStep sqlExecutionStep,
-    AnsiSqlProviderBase provider,
-    TableSpecification tableSpecification)
-  {
-    // Fails early, because the switch below reads provider.Name.
-    if (provider is null)
-    {
-      throw
-        new DraritixSystemException(
-          globalState,
-          executionOptions,
-          "itgendch068",
-          "Missing provider.");
-    }
-
-    string nowSql, utcNowSql, clientHostSql, userSql;
-
-    // The provider name must match one of these strings exactly. A new backing database needs a
-    // case here and in AddAuditColumns, or it fails with itgendch329.
-    switch (provider.Name)
-    {
-      case "PostgreSql":
-        nowSql = "now()";
-        utcNowSql = "( now() at time zone 'utc' )";
-        clientHostSql = "inet_client_addr()";
-        userSql = "current_user";
-
-        break;
-      case "SqlServer":
-        nowSql = "getdate()";
-        utcNowSql = "getutcdate()";
-        clientHostSql = "host_name()";
-        userSql = "suser_sname()";
-
-        break;
-      case "Oracle":
-      // Both Oracle provider names share the same SQL expressions.
-      case "OracleManaged":
-        nowSql = "sysdate";
-        utcNowSql = "sys_extract_utc(systimestamp)";
-        clientHostSql = "sys_context('userenv','host')";
-        userSql = "sys_context('userenv','os_user')";
-
-        break;
-      case "MySql":
-        // MySql supplies no SQL expressions, so every expression argument passed below is null for
-        // it.
-        nowSql = null;
-        utcNowSql = null;
-        clientHostSql = null;
-        userSql = null;
-
-        break;
-      default:
-        throw
-          new DraritixSystemException(
-            globalState,
-            executionOptions,
-            "itgendch329",
-            "The backing database provider '" + provider.Name + "' is not supported.");
-    }
-
-    // Replication columns are always added with a null context, while AddAuditColumns passes its
-    // caller's context through.
-    string context = null;
-
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCopiedAtColumnName(), "datetime", null, null, null, false, nowSql, utcNowSql, context, null, "Date at which the record was originally copied from the original system (UTC).", null);
-    // The copy version is decimal(15,0) with the literal default 1.
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCopyVersionColumnName(), "decimal", null, 15, 0, false, null, "1", context, null, "Number of versions the record was copied across since originally copied from the original system (UTC).", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCreatedAtColumnName(), "datetime", null, null, null, false, nowSql, utcNowSql, context, null, "Date at which the record was created (UTC).", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCreatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that created the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaCreatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that created the record.", null);
-    // The default is the quoted SQL literal '-'. Without the inner quotes the database would read
-    // a bare dash, not a string value.
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaSessionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that created the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaTransactionCreatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that created the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaUpdatedAtColumnName(), "datetime", null, null, null, false, nowSql, utcNowSql, context, null, "Date at which the record was last modified (UTC).", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaUpdatedByColumnName(), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that last modified the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaUpdatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that last modified the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaSessionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that last modified the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaTransactionUpdatedColumnName(), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that last modified the record.", null);
-    // Only the two origin-reference columns pass true for this flag, and both carry no default
-    // expressions.
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaOrigSystemGroupColumnName(), "string", 240, null, null, true, null, null, context, null, "Non-unique reference to an original system from which this record was copied.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetReplicaOrigSystemReferenceColumnName(), "string", 240, null, null, true, null, null, context, null, "Unique reference to an original system from which this record was copied.", null);
-  }
 
   /// <summary>
   /// Adds the twelve standard audit and origin columns under the caller's context. Every timestamp
@@ -205,16 +111,16 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             "The backing database provider '" + provider.Name + "' is not supported.");
     }
 
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedAtColumnName(globalState, executionOptions), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was created (UTC).", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetDateCreatedColumnName(globalState, executionOptions), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was created (UTC).", null);
     EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedByColumnName(globalState, executionOptions), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that created the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that created the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetCreatedAtColumnName(globalState, executionOptions), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that created the record.", null);
     // As in the replication columns, session and transaction references default to the SQL string
     // literal '-'.
     EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetSessionCreatedColumnName(globalState, executionOptions), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that created the record.", null);
     EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetTransactionCreatedColumnName(globalState, executionOptions), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that created the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetModifiedAtColumnName(globalState, executionOptions), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was last modified (UTC).", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetDateModifiedColumnName(globalState, executionOptions), "datetime", null, null, null, false, utcNowSql, utcNowSql, context, null, "Date at which the record was last modified (UTC).", null);
     EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetModifiedByColumnName(globalState, executionOptions), "string", 60, null, null, false, userSql, userSql, context, null, "Log on code of the user that last modified the record.", null);
-    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetUpdatedInColumnName(), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that last modified the record.", null);
+    EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetModifiedAtColumnName(globalState, executionOptions), "string", 60, null, null, false, clientHostSql, clientHostSql, context, null, "Name of the program that last modified the record.", null);
     EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetSessionModifiedColumnName(globalState, executionOptions), "string", 240, null, null, false, null, "'-'", context, null, "Reference to the session that last modified the record.", null);
     EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetTransactionModifiedColumnName(globalState, executionOptions), "string", 240, null, null, false, null, "'-'", context, null, "Unique reference to the transaction that last modified the record.", null);
     EnsureColumnExists(globalState, executionOptions, sqlExecutionStep, provider, tableSpecification, GetOrigSystemGroupColumnName(globalState, executionOptions), "string", 240, null, null, true, null, null, context, null, "Non-unique reference to an original system from which this record was copied.", null);
@@ -244,7 +150,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetCreatedAtColumnName(globalState, executionOptions),
+        prefix + GetDateCreatedColumnName(globalState, executionOptions),
         "datetime",
         "datetime",
         null,
@@ -332,7 +238,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetCreatedInColumnName(),
+        prefix + GetCreatedAtColumnName(globalState, executionOptions),
         "string",
         "varchar2",
         60,
@@ -464,7 +370,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetModifiedAtColumnName(globalState, executionOptions),
+        prefix + GetDateModifiedColumnName(globalState, executionOptions),
         "datetime",
         "datetime",
         null,
@@ -552,7 +458,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         globalState,
         executionOptions,
         position++,
-        prefix + GetUpdatedInColumnName(),
+        prefix + GetModifiedAtColumnName(globalState, executionOptions),
         "string",
         "varchar2",
         60,

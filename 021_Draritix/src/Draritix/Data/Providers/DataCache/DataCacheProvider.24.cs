@@ -230,11 +230,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         if (updateStrategyHasChanged)
         {
             EntityFieldCollection newEntityFields =
-                AddMissingColumns(
+                CreateEntityFieldCollection(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    tablePartitionEntityFields);
+                    GetTablePartitionsTableName());
 
             DatabaseColumn primaryColumn = newEntityFields.Add(owner, executionOptions, PrimaryColumn(owner, executionOptions));
 
@@ -264,7 +264,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 CompareOperator.Equals,
                 tablePartition.Id,
                 null,
-                LogicalOperator.NoChaining,
+                LogicalOperator.And,
                 EquationOperation.None);
 
             ParameterList newValueList = new ParameterList();

@@ -45,7 +45,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         var idColumnSpecification = tableSpecification.Columns.Where(v => v.Name == tableSpecification.PrimaryKeyFieldName).FirstOrDefault();
         if (idColumnSpecification == null)
         {
-            idColumnSpecification = new ColumnSpecification(owner, executionOptions, tableSpecification.PrimaryKeyFieldName, "decimal", null, null, 15, 0, false, null);
+            idColumnSpecification = new ColumnSpecification(owner, executionOptions, tableSpecification.PrimaryKeyFieldName, "decimal", null, null, 15, 0, false, null, null, null, null, null, null);
             tableSpecification.Columns.Add(idColumnSpecification);
         }
 

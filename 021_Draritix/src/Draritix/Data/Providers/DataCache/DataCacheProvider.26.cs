@@ -67,14 +67,14 @@ namespace Draritix.Data.Providers.DataCache
     {
       DraritixTrace.WriteLine(pGlobalState, pOptions, "Get version from database.", "itgendci029", LoggingLevel.Warning);
 
-      ObjectDefinition objectDefinition = GetObjectDefinitionBuilder(pGlobalState, pOptions, sqlExecutionStep, provider).GetObjectDefinition(pGlobalState, pOptions, true);
+      ObjectDefinition objectDefinition = DC4DB61B_GetDcVersionsTableSpecification(pGlobalState, pOptions, sqlExecutionStep, provider).GetObjectDefinition(pGlobalState, pOptions, true);
 
-      EntityFieldCollection fields            = GetDataCacheAdministrationFields(pGlobalState,
+      EntityFieldCollection fields            = CreateEntityFieldCollection(pGlobalState,
                                                                                  pOptions,
                                                                                  sqlExecutionStep,
                                                                                  objectDefinition.TableName,
                                                                                  objectDefinition.GetFields(pGlobalState, pOptions, sqlExecutionStep),
-                                                                                 GetGlobalSettingsDataCache(pGlobalState, pOptions));
+                                                                                 CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
       // An empty filter fetches every row, so the row count check below also catches duplicate
       // settings rows.
@@ -82,7 +82,7 @@ namespace Draritix.Data.Providers.DataCache
 
       var                  result             = provider.Fetch(pGlobalState, pOptions, sqlExecutionStep, fields, filter, null, true, false, 0, false);
 
-      PerformanceTracing(pGlobalState, pOptions, sqlExecutionStep, "count-metadata-get-version", 1);
+      IncreaseStatistic(pGlobalState, pOptions, sqlExecutionStep, "count-metadata-get-version", 1);
 
       if (!result.Item1.IsSuccessState() || result.Item2 == null)
       {
@@ -184,10 +184,10 @@ namespace Draritix.Data.Providers.DataCache
 
       // Elapsed milliseconds since the event started, or null when no start time is known.
       Double? diffMilliseconds = pDcEventLog.DateStartedUtc != null
-           ? (DateTime.UtcNow - pDcEventLog.DateStartedUtc.Value).TotalMilliseconds
+           ? (DateTime.UtcNow - pDcEventLog.DateStartedUtc).TotalMilliseconds
            : (Double?)null;
 
-      DraritixTrace.WriteLine(pGlobalState, pOptions, $"Register Data Cache event: {pDcEventLog}", pDcEventLog.CategoryCode, LoggingLevel.Warning, performanceMilliSeconds: diffMilliseconds, labelFreeField1: pDcEventLog.FreeField1, labelFreeField2: pDcEventLog.FreeField2, labelFreeField3: pDcEventLog.FreeField3, labelFreeField4: pDcEventLog.FreeField4, labelFreeField5: pDcEventLog.FreeField5);
+      DraritixTrace.WriteLine(pGlobalState, pOptions, $"Register Data Cache event: {pDcEventLog}", pDcEventLog.CategoryCode, LoggingLevel.Warning, durationMs: diffMilliseconds, parameter1: pDcEventLog.FreeField1, parameter2: pDcEventLog.FreeField2, parameter3: pDcEventLog.FreeField3, parameter4: pDcEventLog.FreeField4, parameter5: pDcEventLog.FreeField5);
 
       // FlushEvents swaps the queue reference under the same lock. Without it, an event could be
       // enqueued into a queue that has already been handed over for writing and would never be
@@ -259,7 +259,7 @@ namespace Draritix.Data.Providers.DataCache
           DateTime now2 = DateTime.UtcNow;
 
           DatabaseColumn     dateStarted     = new DatabaseColumn(pGlobalState, pOptions, "date_started", "datetime");
-          EntityFieldCollection fields       = AddMissingColumns(pGlobalState, pOptions, sqlExecutionStep, EventLogFields);
+          EntityFieldCollection fields       = CreateEntityFieldCollection(pGlobalState, pOptions, sqlExecutionStep, GetEventLogTableName());
 
           // date_started must be in the field set, since the filter and the threshold refer to it.
           fields.Add(pGlobalState, pOptions, dateStarted);
@@ -298,7 +298,7 @@ namespace Draritix.Data.Providers.DataCache
             throw;
           }
 
-          PerformanceTracing(pGlobalState, pOptions, sqlExecutionStep, "count-metadata-remove-ancient-event-log-entries", 1);
+          IncreaseStatistic(pGlobalState, pOptions, sqlExecutionStep, "count-metadata-remove-ancient-event-log-entries", 1);
 
           if (!result.IsSuccessState())
           {

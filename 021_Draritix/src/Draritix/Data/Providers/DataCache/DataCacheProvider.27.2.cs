@@ -120,11 +120,11 @@ public partial class DataCacheProvider :
         }
 
         var entityFieldCollection
-            = GetCacheMetadataTableEntityFields(
+            = CreateEntityFieldCollection(
                bs,
                executionOptions,
                sqlExecutionStep,
-               GetMetadataTableTablePartition()
+               GetTablePartitionsTableName()
                );
 
         var bbdp = LookupBackingDatabaseProvider(bs, executionOptions, sqlExecutionStep);

@@ -88,7 +88,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
           // The columns returned by Add are reused as filter and parameter names, so the select
           // and insert address the same columns.
-          EntityFieldCollection results = GetIncludedFieldsBackgroundOutput(owner, executionOptions, sqlExecutionStep);
+          EntityFieldCollection results = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetDataContainersTableName());
 
           results.Add(owner, executionOptions, CreateProviderField(owner, executionOptions));
 
@@ -154,9 +154,9 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
               parameters.Add(owner, executionOptions, fieldName.Name, "string", sourceDataContainerId);
               parameters.Add(owner, executionOptions, fieldTableCode.Name, "string", tableCode);
-              parameters.Add(owner, executionOptions, fieldDescription.Name, "string");
-              parameters.Add(owner, executionOptions, fieldViewPrefix.Name, "string");
-              parameters.Add(owner, executionOptions, fieldViewPostfix.Name, "string");
+              parameters.Add(owner, executionOptions, fieldDescription.Name, "string", null);
+              parameters.Add(owner, executionOptions, fieldViewPrefix.Name, "string", null);
+              parameters.Add(owner, executionOptions, fieldViewPostfix.Name, "string", null);
 
               EnsureColumnsAndAddStringParameter(
                 owner
@@ -348,7 +348,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       // runs before this block, so cacheLock is never held while waiting for partitionLock.
       lock (partitionLock)
       {
-        EntityFieldCollection metadataFields = GetIncludedFieldsBackgroundPartitionFetch(owner, executionOptions, sqlExecutionStep);
+        EntityFieldCollection metadataFields = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetPartitionsTableName());
 
         DatabaseColumn dcrId     = metadataFields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "dcr_id"    , "decimal", null, null));
         DatabaseColumn tableCode = metadataFields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "table_code", "string" , null, null));

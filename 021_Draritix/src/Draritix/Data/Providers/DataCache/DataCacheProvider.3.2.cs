@@ -41,11 +41,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         decimal? tablePartitionVersionMax = null;
         string dataContainerNameFirst = null;
 
-        this.LoadFromRepository(
+        this.Pluck(
             owner,
             executionOptions,
             sqlExecutionStep,
-            this.GetCatalogSql(),
+            GetDataContainersTableName(),
             null,
             null,
             out dataContainerResultSet,
@@ -77,11 +77,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             $"Data container map has {dataContainerMap.Count:N0} elements.",
            "itgendch839");
         
-        this.LoadFromRepository(
+        this.Pluck(
             owner,
             executionOptions,
             sqlExecutionStep,
-            this.GetPartitionSql(),
+            GetPartitionsTableName(),
             null,
             null,
             out dataContainerResultSet,
@@ -132,11 +132,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             $"Partition map has {partitionMap.Count:N0} elements.",
             "itgendch840");
 
-        this.LoadFromRepository(
+        this.Pluck(
             owner,
             executionOptions,
             sqlExecutionStep,
-            this.GetTableSql(),
+            GetTablesTableName(),
             null,
             null,
             out dataContainerResultSet,
@@ -162,11 +162,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             $"Table map has {tableMap.Count:N0} elements.",
             "itgendch841");
 
-        this.LoadFromRepository(
+        this.Pluck(
             owner,
             executionOptions,
             sqlExecutionStep,
-            this.GetTablePartitionSql(),
+            GetTablePartitionsTableName(),
             null,
             null,
             out dataContainerResultSet,
@@ -212,11 +212,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             CompareOperator.Equals,
             'D');
 
-        this.LoadFromRepository(
+        this.Pluck(
             owner,
             executionOptions,
             sqlExecutionStep,
-            this.GetTablePartitionVersionSql(),
+            GetTablePartitionVersionsTableName(),
             null,
             filterGroup, // Only D should be loaded to reduce memory footprint.
             out dataContainerResultSet,
@@ -548,7 +548,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         try
                         {
                             tablePartitionEvents =
-                                tablePartition.CheckConsistency(owner, executionOptions, this.Manager);
+                                tablePartition.CheckConsistency(owner, executionOptions);
                         }
                         catch (Exception exception)
                         {

@@ -37,7 +37,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
       // catch block below, which attaches context.
       tablePartitionVersion.Validate(owner, executionOptions);
 
-      DcTablePartition tablePartition = tablePartitionVersion.pr_;
+      DcTablePartition tablePartition = tablePartitionVersion.TablePartition;
       tablePartition.Validate(owner, executionOptions);
 
       DcTable         table           = tablePartition.Table;
@@ -118,11 +118,11 @@ public partial class DataCacheProvider: GenericServiceDataProvider
       StringBuilder columnNamesCsv = new StringBuilder(128);
 
       AnsiSqlProviderBase    singleRowProvider = RequireBackingProvider(owner, executionOptions, sqlExecutionStep);
-      EntityFieldCollection entityFieldCollection        = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, NON_PERSISTENT_SINGLE_ROW_PROVIDER);
+      EntityFieldCollection entityFieldCollection        = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetTablePartitionVersionsTableName());
 
       // The key column comes back from Add and is used only for the filter below; the other
       // returned columns supply parameter names.
-      DatabaseColumn       keyColumn            = entityFieldCollection.Add(owner, executionOptions, GetWhereClauseOnKeyForTablePartitionVersion(owner, executionOptions));
+      DatabaseColumn       keyColumn            = entityFieldCollection.Add(owner, executionOptions, CreateIdColumn(owner, executionOptions));
                            entityFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "tbe_id"                         , "decimal", null));
                            entityFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "ptn_id"                         , "decimal", null));
       DatabaseColumn       stateColumn          = entityFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "state"                          , "string" , null));
@@ -241,7 +241,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             // the keyed update below writes.
             DateTime inactivityDate             = previousActiveTimestampUtc.AddSeconds(300);
 
-            string identifier = singleRowProvider.GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, NON_PERSISTENT_SINGLE_ROW_PROVIDER, true);
+            string identifier = singleRowProvider.GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, GetTablePartitionVersionsTableName(), true);
 
             // One statement hands the ready role over for every version of this table and
             // partition. The target row gets active 'Y' and state 'R'; any other row that was
@@ -362,7 +362,7 @@ and    ( ( active_flag
             getTableAndPartition.Add(owner, executionOptions, LAST_PRECEDING_READY_RECORD_GUID_COLUMN_NAME(owner, executionOptions), "string" , "itgendch780");
 
             (ActionResultStatus actionResultStatus, long numberOfRowsLong) =
-            singleRowProvider.PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sqlStatementText, getTableAndPartition, NON_PERSISTENT_SINGLE_ROW_PROVIDER);
+            singleRowProvider.PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sqlStatementText, getTableAndPartition, GetTablePartitionVersionsTableName());
 
             // The counter is bumped before the status check, so it also counts failed switch
             // attempts.
@@ -421,8 +421,8 @@ and    ( ( active_flag
               foreach (DcTablePartitionVersion tablePartitionVersionInActivateVersion in
                        tablePartition.TablePartitionVersions.Where(
                          bt
-                           => bt.pr_ != null &&
-                              bt.pr_.Partition == partition))
+                           => bt.TablePartition != null &&
+                              bt.TablePartition.Partition == partition))
               {
                 if (tablePartitionVersionInActivateVersion == tablePartitionVersion)
                 {

@@ -84,7 +84,7 @@ public partial class DataCacheProvider
         }
 
       // When forced, the backing database is opened even without a configured connection string.
-      if (!IsBackingDatabaseOpened)
+      if (!BackingDatabaseProviderOpened)
       {
         if (force)
         {
@@ -162,7 +162,7 @@ public partial class DataCacheProvider
             executionOptions,
             sqlExecutionStep,
             dataContainerId,
-            tableFullQualifiedName: odNew.GetFullQualifiedName(bs, executionOptions, sqlExecutionStep),
+            fullQualifiedName: odNew.GetFullQualifiedName(bs, executionOptions, sqlExecutionStep),
             'O'
           );
 
@@ -272,7 +272,7 @@ public partial class DataCacheProvider
         new ParallelOptions { MaxDegreeOfParallelism = maxParallelRequests },
         (partitionData, state, index) =>
           MaintainTablePartitionVersionFactsOnePartition(bs, executionOptions, sqlExecutionStep, odNew, columns, partitionData, query, maxAgeMs, refreshOrigin),
-        ShufflePartitions,
+        YieldedResultSet.Shuffle,
         true,
         true
       );
@@ -353,14 +353,14 @@ public partial class DataCacheProvider
     // The purge runs at most once per UTC day. The current time is floored to midnight and
     // compared with nhj, so a call at 14:30 and another at 23:59 on the same day fall into the
     // same window and only the first one purges.
-    DateTime flooredUtcNow = ExtensionMethods.Floor(DateTime.UtcNow, TimeSpan.FromDays(1));
+    DateTime flooredUtcNow = DateTime.UtcNow.Truncate(TimeSpan.FromDays(1));
     
-    if (flooredUtcNow > nhj)
+    if (flooredUtcNow > lastPurgeDateUtc)
     {
       DraritixTrace.Write(
         owner,
         executionOptions,
-        $"Purge table partition versions that became obsolete between {nhj} and {flooredUtcNow}.",
+        $"Purge table partition versions that became obsolete between {lastPurgeDateUtc} and {flooredUtcNow}.",
         "itgendci271");
 
       int dropped = 0;
@@ -399,7 +399,7 @@ public partial class DataCacheProvider
             {
               tablePartitionVersionsObsolete 
                 = table.TablePartitions
-                  .SelectMany(p => p.TablePartitionVersions.Values)
+                  .SelectMany(p => p.TablePartitionVersions)
                   .ToArray();
             }
           }
@@ -423,7 +423,7 @@ public partial class DataCacheProvider
                 "itgendci102");
 
               tablePartitionVersionsObsolete =
-                tablePartitionVersionsObsolete.Take(additionalTablesToMaintain)
+                tablePartitionVersionsObsolete.Take((int)additionalTablesToMaintain)
                   .ToArray();
             }
             else
@@ -503,12 +503,12 @@ public partial class DataCacheProvider
                 string msg =
                     $"Deletion of obsolete facts failed from '{tablePartitionVersion.Label}' of table '{table.Label}': {e1}.";
 
-                DraritixSystemException ise = new DraritixSystemException( owner, executionOptions, "itgendch271", msg, dbgTopic: table.Label, innerException: e1);
+                DraritixSystemException ise = new DraritixSystemException( owner, executionOptions, "itgendch271", msg, tableName: table.Label, innerException: e1);
 
                 Guid uid = ise.GetUid();
 
                 DraritixTrace.WriteLine(owner, executionOptions, msg, "itgendci107");
-                ((IBasicProviderManager)Manager).HandleUnexpectedException(owner, executionOptions, uid, ise, logOnly: false, msgPostfix: null, wait: false, waitConsoleMessage: null, loggingLevel: LoggingLevel.Failure, timing: null, objectDefinition: null, queryObject: null, originatingProvider: this);
+                ((IBasicProviderManager)Manager).HandleUnexpectedException(owner, executionOptions, uid, ise, false, null, false, null, LoggingLevel.Failure, null, null, null, this);
               }
             }
           }
@@ -518,12 +518,12 @@ public partial class DataCacheProvider
       DraritixTrace.Write(
         owner,
         executionOptions,
-        $"Purging table partition versions that became obsolete between {nhj} and {flooredUtcNow} dropped {dropped:N0} table partition versions on {tablesAffected:N0} tables.",
+        $"Purging table partition versions that became obsolete between {lastPurgeDateUtc} and {flooredUtcNow} dropped {dropped:N0} table partition versions on {tablesAffected:N0} tables.",
         "itgendci270");
 
       // nhj advances only after every data container has been walked. An exception that escapes
       // the loop leaves it unchanged, so the next call retries the same window.
-      nhj = flooredUtcNow;
+      lastPurgeDateUtc = flooredUtcNow;
     }
   }
 
@@ -623,7 +623,7 @@ public partial class DataCacheProvider
   {
     try
     {
-      AnsiSqlProviderBase provider = DetermineSqlRenderProvider(bs, executionOptions, sqlExecutionStep);
+      AnsiSqlProviderBase provider = LookupBackingDatabaseProvider(bs, executionOptions, sqlExecutionStep);
 
       if (string.IsNullOrEmpty(viewName))
       {
@@ -636,10 +636,10 @@ public partial class DataCacheProvider
 
       // When a maximum length has been set, the stronger restriction is taken.
 
-      if (MaximumNameLength().HasValue)
+      if (MaximumLengthIdentifiers.HasValue)
       {
         // The stricter of the provider limit and the configured limit applies.
-        maximumNameLength = Math.Min(maximumNameLength, MaximumNameLength().Value);
+        maximumNameLength = Math.Min(maximumNameLength, MaximumLengthIdentifiers.Value);
       }
 
       // Casing is applied before the length check, so the length is measured on the cased name.

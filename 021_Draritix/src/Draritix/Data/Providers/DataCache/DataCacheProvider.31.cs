@@ -30,9 +30,9 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         var ps = RequireBackingProvider(pr, pv, sqlExecutionStep);
 
-        var pt = CreateEntityFieldCollection(pr, pv, sqlExecutionStep, nq_);
+        var pt = CreateEntityFieldCollection(pr, pv, sqlExecutionStep, GetTablePartitionsTableName());
 
-        var idColumn = pt.Add(pr, pv, c(pr, pv));
+        var idColumn = pt.Add(pr, pv, CreateIdColumn(pr, pv));
         var viewNameColumn = pt.Add(pr, pv, new DatabaseColumn(pr, pv, "lv_ptn_view_name", "string"));
         var viewMd5Column = pt.Add(pr, pv, new DatabaseColumn(pr, pv, "lv_ptn_view_md5", "string"));
 
@@ -142,7 +142,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         tpv.Validate(pr, pv);
 
         var qg = tpv
-            .pr_;
+            .TablePartition;
 
         qg.Validate(pr, pv);
         
@@ -161,9 +161,9 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         var pu = new QueryObject();
 
-        var pv_ = CreateEntityFieldCollection(pr, pv, sqlExecutionStep, np_);
+        var pv_ = CreateEntityFieldCollection(pr, pv, sqlExecutionStep, GetTablePartitionVersionsTableName());
 
-        var idColumn = pv_.Add(pr, pv, c(pr, pv));
+        var idColumn = pv_.Add(pr, pv, CreateIdColumn(pr, pv));
         var activeFlagColumn = pv_.Add(pr, pv, new DatabaseColumn(pr, pv, "active_flag", "char"));
 
         var jf = new ParameterList(1);
@@ -256,7 +256,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             pv,
             "itgendch273",
             StringifyFormat.FormatSafe(
-                ((ITranslator)Translations).GetTranslationOfKey(
+                ((ITranslator)Helpers.Translations).GetTranslationOfKey(
                     pr,
                     pv,
                     "fenladex_sql_dch273_user_message_par2"
@@ -264,14 +264,14 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                 tpv.Label,
                 tpv.State
             ),
-            tp: pt.DcrId,
-            t: pt.Id,
-            tptp: tpv.Id,
-            ptpt: qg.Id,
-            ptppt: qg.PtnId,
-            et: DateTime.UtcNow,
-            ele: $"{tpv.State}",
-            el: qg.Label
+            dcrId: pt.DcrId,
+            tbeId: pt.Id,
+            tpnId: tpv.Id,
+            tptId: qg.Id,
+            ptnId: qg.PtnId,
+            dateStarted: DateTime.UtcNow,
+            value1: $"{tpv.State}",
+            tptLabel: qg.Label
         );
 
         // The false argument is passed through to RegisterEventLog unchanged.
@@ -294,7 +294,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         tpv.Validate(pr, pv);
         
         var qg = tpv
-            .pr_;
+            .TablePartition;
 
         qg.Validate(pr, pv);
 

@@ -23,7 +23,7 @@ namespace Draritix.Data.Providers.DataCache
             try
             {
                 var adoProviderBase =
-                    GetSqlProviderBase(
+                    LookupBackingDatabaseProvider(
                         owner,
                         executionOptions,
                         sqlExecutionStep);
@@ -47,9 +47,9 @@ namespace Draritix.Data.Providers.DataCache
 
                 // The configured limit can only lower the provider's maximum, never raise it. For
                 // example, a provider maximum of 128 and a setting of 30 give 30.
-                if (MaximumFieldNameLength != null)
+                if (MaximumLengthIdentifiers != null)
                 {
-                    maximumIdentifierLength = Math.Min(maximumIdentifierLength, MaximumFieldNameLength.Value);
+                    maximumIdentifierLength = Math.Min(maximumIdentifierLength, MaximumLengthIdentifiers.Value);
                 }
 
                 var mappedF =
@@ -387,9 +387,9 @@ namespace Draritix.Data.Providers.DataCache
                     )
                     {
                         Partitions                        = partitions,
-                        RetrieveFromDiskCache             = UseDiskCache,
+                        RetrieveFromDiskCache             = DevelopmentUseHttpDiskCache,
                         RetrieveFromHttpMemoryCache       = false,
-                        StoreInDiskCache                  = UseDiskCache,
+                        StoreInDiskCache                  = DevelopmentUseHttpDiskCache,
                         StoreInHttpMemoryCache            = false
                     };
 

@@ -82,7 +82,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // The column structure of the source object; its count is checked against the limit
             // below.
-            DatabaseColumnDefinitionCollection fieldsTable = GetTableStructure(owner, executionOptions, sqlExecutionStep, objectDefinition, dataSourceProvider);
+            DatabaseColumnDefinitionCollection fieldsTable = GetObjectColumns(owner, executionOptions, sqlExecutionStep, objectDefinition, dataSourceProvider);
 
             int nrColumns = fieldsTable.Count;
 
@@ -98,7 +98,7 @@ namespace Draritix.Data.Providers.DataCache
                     Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch033_hint_par2").FormatSafe(1000, nrColumns));
             }
 
-            string sourcingFingerprint = GetSourcingFingerprint(owner, executionOptions, sqlExecutionStep, sourceDataContainerId, partitionCode, 30);
+            string sourcingFingerprint = DetermineFingerPrint(owner, executionOptions, sqlExecutionStep, sourceDataContainerId, partitionCode, 30);
 
             // The fingerprint is written into every stored row and passed with replacement data,
             // so an empty one stops processing before any state changes.
@@ -138,7 +138,7 @@ namespace Draritix.Data.Providers.DataCache
                     // copy. The seeding block later reads fetchFullDataSet.Value again, and
                     // Lazy<T> returns the same instance, so it sees these filtered rows as well.
                     // Moving or removing this step changes what gets stored.
-                    firstPartition.Data = FilterPartitionRows(firstPartition.Data);
+                    firstPartition.Data = PassThroughRows(firstPartition.Data);
 
                     fetchedPartitions = new[] { firstPartition };
                 }
@@ -194,7 +194,7 @@ namespace Draritix.Data.Providers.DataCache
             );
 
             // Facts table definition with every source column marked not nullable.
-            EntityFieldCollection entityFieldCollection = CreateFactTableDefinition(
+            EntityFieldCollection entityFieldCollection = BuildFactFields(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -577,7 +577,7 @@ namespace Draritix.Data.Providers.DataCache
 
                         // The combined name is standardized before use, and the stored view name
                         // and the event both use this standardized form.
-                        viewName = GetSafeIdentifierWithPrefixOfStandardized(
+                        viewName = DetermineViewRealName(
                             owner,
                             executionOptions,
                             sqlExecutionStep,
@@ -831,7 +831,7 @@ namespace Draritix.Data.Providers.DataCache
                     {
                         var startTime = DateTime.UtcNow;
 
-                        string viewName = GetSafeIdentifierWithPrefixOfStandardized(
+                        string viewName = DetermineViewRealName(
                             owner,
                             executionOptions,
                             sqlExecutionStep,
@@ -1278,13 +1278,13 @@ namespace Draritix.Data.Providers.DataCache
 
                 try
                 {
-                    bool     diskCachingRequested        = GetDiskCachingRequested();
-                    bool     indexEncryptionUsed         = GetIndexEncryption();
-                    bool     compressionUsedForDataCache = GetCompressionUseDataCache();
+                    bool     diskCachingRequested        = BetaStoreFactsOnDisk;
+                    bool     indexEncryptionUsed         = BetaEncryptFactsOnDisk;
+                    bool     compressionUsedForDataCache = BetaCompressFactsOnDisk;
 
                     string relativeCompleteFileName;
 
-                    if (GetDiskCachingRequested())
+                    if (BetaStoreFactsOnDisk)
                     {
                         // Files go under root, partition name or "default", environment ID, then
                         // the version's cache file name; for example root/default/env1/file.
@@ -1295,10 +1295,10 @@ namespace Draritix.Data.Providers.DataCache
 
                         relativeCompleteFileName =
                             Path.Combine(
-                                GetDiskCacheRootPath(),
+                                CacheFolderName,
                                 basePath,
                                 EnvironmentId,
-                                tablePartitionVersion.CacheFileName);
+                                tablePartitionVersion.GetCacheFileName(owner, executionOptions));
                     }
                     else
                     {
@@ -1433,7 +1433,7 @@ namespace Draritix.Data.Providers.DataCache
                     // With disk caching, all rows form a single batch because SaveFactsOnDisk is
                     // called once per batch with the same file name. Without disk caching, rows go
                     // to the database in groups sized by the rule below.
-                    if (GetDiskCachingRequested())
+                    if (BetaStoreFactsOnDisk)
                     {
                         splittedBatches =
                             new List<IEnumerable<ISparseArray>>
@@ -1454,11 +1454,11 @@ namespace Draritix.Data.Providers.DataCache
                         // 10,000 rows with the default give 4 batches of 2,500 rows.
                         long groupingSize;
 
-                        long? groupingCount = GetBatchInsertGroupingCount();
+                        long? groupingCount = FactsInsertPageSizeRows;
 
                         if (groupingCount != null)
                         {
-                            groupingSize = GetBatchInsertGroupingCount().Value;
+                            groupingSize = FactsInsertPageSizeRows.Value;
 
                             DraritixTrace.WriteLine(
                                 owner,
@@ -1576,7 +1576,7 @@ namespace Draritix.Data.Providers.DataCache
                                 {
                                     if (!row.IsCompressed)
                                     {
-                                        SharedResultSetObjects.CompressISparseArray(owner, executionOptions, sharedObjects, row);
+                                        SharedResultSetObjects.CompressISparseArray(owner, executionOptions, sqlExecutionStep, sharedObjects, row);
 
                                         overallRowNumberCompressed++;
                                     }
@@ -1585,7 +1585,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                     int wantedRowSize = metaValues.Count + row.UsedIndexesCount + 4;
 
-                                    ISparseArray wantedRow = new SparseArray(owner, executionOptions, wantedRowSize, nrColumnsStorage, false, row.IsCompressed);
+                                    ISparseArray wantedRow = SparseArray.CreateWithPooling(owner, executionOptions, wantedRowSize, nrColumnsStorage, false, row.IsCompressed, null);
 
                                     // Write order matters here: metadata values first, then source
                                     // values, then the four fixed columns. A later write to the
@@ -1690,7 +1690,7 @@ namespace Draritix.Data.Providers.DataCache
 
                             long rowCountOfThisBatch = resultSetSql.Data.Count;
 
-                            if (BatchInsert())
+                            if (BetaUseFactsInDatabase)
                             {
                                 if (rowCountOfThisBatch > 0)
                                 {
@@ -1708,7 +1708,7 @@ namespace Draritix.Data.Providers.DataCache
                                             entityFieldCollection /* Table definition */,
                                             resultSetSql,
                                             null,
-                                            partitionCode);
+                                            partitionCode, 0, 1000, 0);
 
                                         IncreaseStatistic(
                                             owner, executionOptions,
@@ -1741,7 +1741,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                         HashSet<string> columnNamesInTable = GetFieldsInTable(owner, executionOptions, sqlExecutionStep, table.FactsTableName, false);
 
-                                        var factsMetaColumnNames = GetFactsMetaColumnNames(owner, executionOptions, sqlExecutionStep);
+                                        var factsMetaColumnNames = GetFingerPrintSources(owner, executionOptions, sqlExecutionStep);
 
                                         // Facts definition columns that are not in the facts
                                         // table, with the facts metadata columns left out below.
@@ -2146,7 +2146,7 @@ namespace Draritix.Data.Providers.DataCache
                     tablePartitionVersion.StoredInCacheFlag                 = diskCachingRequested ? 'Y' : 'N';
                     tablePartitionVersion.CompressedInCacheFlag             = compressionUsedForDataCache ? 'Y' : 'N';
                     tablePartitionVersion.EncryptedInCacheFlag              = indexEncryptionUsed ? 'Y' : 'N';
-                    tablePartitionVersion.StoredInDatabaseFlag              = BatchInsert() ? 'Y' : 'N';
+                    tablePartitionVersion.StoredInDatabaseFlag              = BetaUseFactsInDatabase ? 'Y' : 'N';
 
                     // Only reached when every batch was processed. The version becomes 'R' with
                     // these statistics saved along with it.
@@ -2390,7 +2390,7 @@ namespace Draritix.Data.Providers.DataCache
                 if (tablePartitionVersion.State == 'R' && previousState == 'R')
                 {
                     EntityFieldCollection fieldCollection =
-                        GetTableStructure(
+                        CreateEntityFieldCollection(
                             owner,
                             executionOptions,
                             sqlExecutionStep,
@@ -2440,7 +2440,7 @@ namespace Draritix.Data.Providers.DataCache
 
                         foreach (FilterGroup subGroup in clone.FilterGroups)
                         {
-                            AddToNode(owner, executionOptions, sqlExecutionStep, subGroup, columnNameAnalyser);
+                            RestoreFilterGroupNames(owner, executionOptions, sqlExecutionStep, subGroup, columnNameAnalyser);
 
                             orGroup.AddFilterGroup(subGroup);
                         }
@@ -2460,9 +2460,9 @@ namespace Draritix.Data.Providers.DataCache
                         // Disk cache is preferred when facts file caching is on and this version
                         // was stored there. The database is used only otherwise, and only if the
                         // version was stored in it.
-                        if (GetUseFileCachingForFacts() && tablePartitionVersion.StoredInCacheFlag == 'Y')
+                        if (BetaUseFactsOnDisk && tablePartitionVersion.StoredInCacheFlag == 'Y')
                         {
-                            replacementDetails = LoadFromCachePartition(
+                            replacementDetails = ReadFactsFromDisk(
                                     owner,
                                     executionOptions,
                                     sqlExecutionStep,
@@ -2477,7 +2477,7 @@ namespace Draritix.Data.Providers.DataCache
                                     dataSourceProvider
                                 );
                         }
-                        else if (GetBatchInsert() && tablePartitionVersion.StoredInDatabaseFlag == 'Y')
+                        else if (BetaUseFactsInDatabase && tablePartitionVersion.StoredInDatabaseFlag == 'Y')
                         {
                             replacementDetails = BackingDatabaseProvider.FetchYieldUnfiltered(
                                 owner,
@@ -2637,9 +2637,9 @@ namespace Draritix.Data.Providers.DataCache
                             table.HistoryTableDefinitionMd5 = null;
                             table.IsTableStructureVerifiedInSession = false;
 
-                            InvalidateTableStructure(owner, executionOptions, sqlExecutionStep, table, entityFieldCollection, resultSetWithOnePatitioon, columnNameAnalyser);
+                            EnsureFactsTableExists(owner, executionOptions, sqlExecutionStep, table, entityFieldCollection, resultSetWithOnePatitioon, columnNameAnalyser);
 
-                            FlushPossiblyConflictingMetadata(owner, executionOptions, sqlExecutionStep, table.FactsTableName);
+                            RemoveTableFromCache(owner, executionOptions, sqlExecutionStep, table.FactsTableName);
 
                             string updatedViewNameProgressIfAny = null;
 

@@ -89,7 +89,7 @@ public partial class
                                                     candidate.Validate(owner,
                                                                        executionOptions);
 
-                                                    var candidateTablePartition = candidate.pr_;
+                                                    var candidateTablePartition = candidate.TablePartition;
 
                                                     candidateTablePartition.Validate(owner,
                                                                                      executionOptions);
@@ -228,7 +228,7 @@ public partial class
                         obsoleteVersion.Validate(owner,
                                                  executionOptions);
 
-                        var tablePartition = obsoleteVersion.pr_;
+                        var tablePartition = obsoleteVersion.TablePartition;
 
                         tablePartition.Validate(owner,
                                                 executionOptions);
@@ -283,7 +283,7 @@ public partial class
                                                                          executionOptions,
                                                                          "itgendch271",
                                                                          message,
-                                                                         table: table.Label,
+                                                                         tableName: table.Label,
                                                                          innerException: ex);
 
                             var uid = exception.GetUid();
@@ -456,10 +456,10 @@ public partial class
                                                                        executionOptions);
 
             // oi_ can only lower the provider's identifier limit, never raise it.
-            if (oi_ != null)
+            if (MaximumLengthIdentifiers != null)
             {
                 maximumLength = Math.Min(maximumLength,
-                                         oi_.Value);
+                                         MaximumLengthIdentifiers.Value);
             }
 
             // Casing is applied before the length check, so the checksum below is computed over

@@ -80,7 +80,7 @@ namespace Draritix.Data.Providers.DataCache
             {
                 bytesDecompressed =
                     CompressionUtility.DecompressBytes(
-                        bytesDecrypted);
+                        owner, executionOptions, bytesDecrypted);
             }
             else
             {
@@ -110,7 +110,7 @@ namespace Draritix.Data.Providers.DataCache
             foreach (ISparseArray cachedRow in cachedResultSet.Data)
             {
                 ISparseArray row =
-                    new SparseArray(owner, executionOptions, cachedRow.Capacity);
+                    SparseArray.CreateWithPooling(owner, executionOptions, cachedRow.Capacity, 0, null);
 
                 foreach (int position in cachedRow.GetUsedPositions())
                 {
@@ -170,7 +170,7 @@ namespace Draritix.Data.Providers.DataCache
                 {
                     bytesCompressed =
                         CompressionUtility.CompressBytes(
-                            jsonBytes, 5);
+                            owner, executionOptions, jsonBytes, 5);
                 }
                 else
                 {
@@ -203,7 +203,7 @@ namespace Draritix.Data.Providers.DataCache
 
                 // The .orig file holds the plain, uncompressed and unencrypted JSON next to the
                 // cache file.
-                if (DraritixLicenseManager.RunsOnDraritixDevelopmentWorkstation(owner, executionOptions))
+                if (LicenseUtility.RunsOnDraritixDevelopmentWorkstation(owner, executionOptions))
                 {
                     // For debugging purposes.
 
@@ -357,7 +357,7 @@ namespace Draritix.Data.Providers.DataCache
                 return definitionsCurrent;
             }
 
-            (ActionResultStatus result, DataContainerColumnMetadata metadata, _) =
+            (ActionResultStatus result, DataContainerColumnMetadata metadata, _, _, _) =
                 sourceDataProvider.GetObjectMetadata(
                     owner, executionOptions, sqlExecutionStep,
                     sourceTable.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), true);

@@ -492,8 +492,8 @@ namespace Draritix.Data.Providers.DataCache
                 }
 
                 // Both reading from and storing to the disk cache follow CachingInternalData.
-                var cachingInternalData = CachingInternalData;
-                var cachingStorageInternalData = CachingInternalData;
+                var cachingInternalData = DevelopmentUseHttpDiskCache;
+                var cachingStorageInternalData = DevelopmentUseHttpDiskCache;
 
                 // Skipping cache not needed because of the new Unfiltered approach.
                 var refreshOptions = executionOptions.Clone(owner, executionOptions, "GetResultSetForTablePartition");

@@ -69,7 +69,7 @@ namespace Draritix.Data.Providers.DataCache
                 = DateTime.UtcNow;
 
             AnsiSqlProviderBase backingProvider
-                = InstantiateBackingProvider(providerOwner, options, executionStep);
+                = LookupBackingDatabaseProvider(providerOwner, options, executionStep);
 
             // Locking on dcTable lets only one thread at a time build and apply the specifications
             // for the same table. Other threads wait here and then take the else branch at the
@@ -127,7 +127,7 @@ namespace Draritix.Data.Providers.DataCache
                         "-1",
                         null,
                         null,
-                        "Unique identification of a history record."
+                        "Unique identification of a history record.", null
                     ));
 
                     // Defaults for char columns are SQL literals and so carry their own quotes.
@@ -146,7 +146,7 @@ namespace Draritix.Data.Providers.DataCache
                         "'I'",
                         null,
                         null,
-                        "Event that triggered creation of a history record. I for Insert, U for update and D for delete."
+                        "Event that triggered creation of a history record. I for Insert, U for update and D for delete.", null
                     ));
 
                     // Start and end together give the validity range of a history record. A new
@@ -163,10 +163,10 @@ namespace Draritix.Data.Providers.DataCache
                         null,
                         false,
                         null,
-                        ZeroPointInTime_DateTime(providerOwner, options, executionStep),
+                        GetMinimumDate(providerOwner, options, executionStep),
                         null,
                         null,
-                        "Start of the UTC-time range at which the history record holds (UTC)."
+                        "Start of the UTC-time range at which the history record holds (UTC).", null
                     ));
 
                     // The end is exclusive: it holds the first second after the range, not the
@@ -182,10 +182,10 @@ namespace Draritix.Data.Providers.DataCache
                         null,
                         false,
                         null,
-                        Infinity_DateTime(providerOwner, options, executionStep),
+                        GetMaximumDate(providerOwner, options, executionStep),
                         null,
                         null,
-                        "First second after the UTC-time range at which the history record holds (UTC)."
+                        "First second after the UTC-time range at which the history record holds (UTC).", null
                     ));
 
                     // Defaults to 'N', meaning the record is not marked as matching the current
@@ -204,7 +204,7 @@ namespace Draritix.Data.Providers.DataCache
                         "'N'",
                         null,
                         null,
-                        "Indicator whether the history record matches the currently registered situation."
+                        "Indicator whether the history record matches the currently registered situation.", null
                     ));
 
                     // The owner column list is used for the "_s0" index on both tables. It is also
@@ -309,7 +309,7 @@ namespace Draritix.Data.Providers.DataCache
                                             break;
 
                                         case "guid":
-                                            defaultsTo = ZeroPointInTime_Guid(providerOwner, options, executionStep);
+                                            defaultsTo = GetEmptyGuid(providerOwner, options, executionStep);
                                             break;
 
                                         // Unsigned types default to 0 because -1 is outside their
@@ -321,11 +321,11 @@ namespace Draritix.Data.Providers.DataCache
                                             break;
 
                                         case "boolean":
-                                            defaultsTo = ZeroPointInTime_Boolean(providerOwner, options, executionStep);
+                                            defaultsTo = GetFalse(providerOwner, options, executionStep);
                                             break;
 
                                         case "datetime":
-                                            defaultsTo = MissingValue_DateTime(providerOwner, options, executionStep);
+                                            defaultsTo = GetMinimumDate(providerOwner, options, executionStep);
                                             break;
 
                                         case "string":
@@ -357,8 +357,8 @@ namespace Draritix.Data.Providers.DataCache
                                     databaseColumn.DotnetDataType,
                                     databaseColumn.DatabaseDataType,
                                     databaseColumn.MaximumLengthCharacters,
-                                    databaseColumn.Precision,
-                                    databaseColumn.Scale,
+                                    (short?)databaseColumn.Precision,
+                                    (short?)databaseColumn.Scale,
                                     nullable,
                                     null,
                                     defaultsTo,
@@ -390,7 +390,7 @@ namespace Draritix.Data.Providers.DataCache
                         // Comparing it with the stored one decides whether the table has to be
                         // created or changed.
                         string factsTableMd5WithColumns
-                            = factsTableSpecification.FingerPrintWithColumnsMd5;
+                            = factsTableSpecification.GetFingerPrintWithColumnsMd5(providerOwner, options);
 
                         // This is a snapshot of the stored fingerprint. It is used in the trace
                         // message when another thread replaces it in the meantime.
@@ -561,7 +561,7 @@ namespace Draritix.Data.Providers.DataCache
                     // Create history table.
                     {
                         string historyTableMd5WithColumns
-                            = historyTableSpecification.FingerPrintWithColumnsMd5;
+                            = historyTableSpecification.GetFingerPrintWithColumnsMd5(providerOwner, options);
 
                         // This is a snapshot of the stored history fingerprint, used in the trace
                         // when another thread moved it.
@@ -933,8 +933,7 @@ namespace Draritix.Data.Providers.DataCache
                     options,
                     Manager,
                     yieldedResultSetSample.Fields,
-                    sampleRows,
-                    null
+                    sampleRows
                 );
             }
             else

@@ -27,21 +27,21 @@ namespace Draritix.Data.Providers.DataCache
         HashSet<string> result = null;
 
         AnsiSqlProviderBase dbProvider
-          = GetRepositoryDbProvider(owner, executionOptions, sqlExecutionStep);
+          = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
 
         // Lock-free first lookup, so cache hits never wait on the lock; only a miss or a bypass
         // takes it.
         if (!allowFromCache
-          || !nhz
+          || !fieldNamesByTable
                 .TryGetValue(tableName, out result))
         {
-          lock (nia)
+          lock (cacheLock2)
           {
             // Checked again inside the lock so that callers who waited for the lock reuse the
             // entry another thread just stored instead of fetching the metadata a second time.
             // With allowFromCache false, the metadata is always fetched and the entry overwritten.
             if (!allowFromCache
-              || !nhz
+              || !fieldNamesByTable
                     .TryGetValue(tableName, out result))
             {
               //------------------------------------------------------------
@@ -52,7 +52,7 @@ namespace Draritix.Data.Providers.DataCache
 
                 DataContainerColumnMetadata cacheMetadata,
 
-                _
+                _, _, _
                 )
                 =
                 dbProvider
@@ -63,8 +63,8 @@ namespace Draritix.Data.Providers.DataCache
                     sqlExecutionStep,
                     new ObjectSpecification
                     (
-                      DataCacheMetadata.ContainerName,
-                      DataCacheMetadata.SchemaName,
+                      BackingCatalogName,
+                      BackingSchemaName,
                       tableName
                     ),
                     false
@@ -100,7 +100,7 @@ namespace Draritix.Data.Providers.DataCache
                     = fieldNames;
 
                   // Register in cache.
-                  nhz[tableName] = result;
+                  fieldNamesByTable[tableName] = result;
                 }
               }
             }
@@ -150,9 +150,9 @@ namespace Draritix.Data.Providers.DataCache
 
       // Uses the same lock as the cache fill, so the next field lookup fetches the metadata again.
       // Removing a name that is not cached changes nothing.
-      lock (nia)
+      lock (cacheLock2)
       {
-        nhz
+        fieldNamesByTable
           .Remove(tableName);
       }
     }
@@ -177,7 +177,7 @@ namespace Draritix.Data.Providers.DataCache
 
       // Marks the version with state 'O', without a log line of its own.
       SetTablePartitionVersionState(owner, executionOptions, sqlExecutionStep, eventCode, nullLogLine, tablePartitionVersion,
-        'O');
+        'O', null);
     }
 
     /// <summary>
@@ -353,7 +353,7 @@ namespace Draritix.Data.Providers.DataCache
 
           // State 'D' is set only after the facts delete has returned, so a failed delete leaves
           // the version in its earlier state.
-          SetTablePartitionVersionState(owner, executionOptions, sqlExecutionStep, stateEventCode, messageFacts, tablePartitionVersion, 'D');
+          SetTablePartitionVersionState(owner, executionOptions, sqlExecutionStep, stateEventCode, messageFacts, tablePartitionVersion, 'D', null);
 
           // Removed from the in-memory list only after the state change, so a failure in either
           // step keeps it listed.
@@ -543,7 +543,7 @@ namespace Draritix.Data.Providers.DataCache
         != 0
       )
       {
-        LogEvent
+        RegisterEventLog
         (
           owner,
           executionOptions,
@@ -699,11 +699,11 @@ namespace Draritix.Data.Providers.DataCache
     private int SetupHowManyConnectionParallel(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
       var dbProvider
-        = GetRepositoryDbProvider(owner, executionOptions, sqlExecutionStep);
+        = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
 
       // Used unchanged when connections are not pooled or the pool maximum is unknown.
       int parallelCalls
-        = GetDesiredMassDropParallelism();
+        = MaximumDeleteCountFactsParallel;
 
       // When using a connection pool, consider this.
       if (dbProvider
@@ -711,7 +711,7 @@ namespace Draritix.Data.Providers.DataCache
       {
         int?
           maxConnectionForPool
-            = GetConnectionPoolMax(owner, executionOptions);
+            = GetPooledSlotLimit(owner, executionOptions, sqlExecutionStep);
 
         if (maxConnectionForPool != null)
         {
@@ -791,7 +791,7 @@ namespace Draritix.Data.Providers.DataCache
 
       // Method to split long lists in manageable chunky.
       int elementsInBatch
-        = SetDropMetadataBatchSize();
+        = NumberTablePartitionVersionsPerGroupUpdate;
 
       DraritixTrace
         .WriteLine
@@ -827,7 +827,7 @@ namespace Draritix.Data.Providers.DataCache
 
         // So prepare for update.
         var metadataTablePartitionTableColumnSet
-          = PrepareMetadataTableTablePartitionSetDropped(owner, executionOptions, sqlExecutionStep, GetTablePartitionVersionMetadataTable());
+          = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetTablePartitionVersionsTableName());
 
         // The DcrId column is the filter key for the update; the other columns carry the new
         // values.

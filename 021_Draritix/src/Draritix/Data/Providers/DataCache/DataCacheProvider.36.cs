@@ -61,7 +61,7 @@ namespace Draritix.Data.Providers.DataCache
                     executionOptions,
                     diskCacheFileNamePath,
                     FileShare.Read,
-                    throwWhenMissing: false);
+                    ignoreError: true);
             }
             catch (Exception e)
             {
@@ -87,7 +87,7 @@ namespace Draritix.Data.Providers.DataCache
                     tablePartitionVersion.TablePartition?.Partition?.Name,
                     null,
                     null,
-                    tablePartitionVersion.TablePartition?.Table?.FullQualifiedName);
+                    tablePartitionVersion.TablePartition?.Table?.FullQualifiedName, null);
             }
 
             /*
@@ -250,7 +250,7 @@ namespace Draritix.Data.Providers.DataCache
                     tablePartitionVersion?.TablePartition?.Partition?.Name,
                     null,
                     null,
-                    tablePartitionVersion?.TablePartition?.Table?.FullQualifiedName
+                    tablePartitionVersion?.TablePartition?.Table?.FullQualifiedName, null
                 );
 
                 // Counts each DeleteFile call that returned without throwing.
@@ -271,12 +271,12 @@ namespace Draritix.Data.Providers.DataCache
                 executionOptions,
                 executionOptions.PoolIdentityId,
                 manualLabel,
-                ManagedFileTypes.ApplicationData,
+                ManagedFileTypes.DataCacheFacts,
                 new ManagedFileLifeCycle(
                     owner,
                     executionOptions,
                     "data-cache-facts", 
-                    ManagedFileLifeCycleTypes.ExplicitManaged)
+                    ManagedFileLifeCycleTypes.Permanent)
                 );
         }
 
@@ -599,18 +599,18 @@ namespace Draritix.Data.Providers.DataCache
                     executionOptions,
                     sqlExecutionStep,
                     fullQualifiedObjectName,
-                    schemawide: true);
+                    false);
 
-                if (!metadataForFact.status.IsSuccessState() || metadataForFact.metadataCollection == null)
+                if (!metadataForFact.Item1.IsSuccessState() || metadataForFact.Item2 == null)
                     throw new DraritixSystemException(
                         owner,
                         executionOptions,
                         "itgendch032",
-                        $"Could not fetch '{fullQualifiedObjectName}'. Invalid result status '{metadataForFact.status}'.");
+                        $"Could not fetch '{fullQualifiedObjectName}'. Invalid result status '{metadataForFact.Item1}'.");
 
                 // Only the first entry of the metadata collection is used. An empty collection
                 // yields a null Value, so resultFields stays null and itgendch034 is raised.
-                resultFields = metadataForFact.metadataCollection.FirstOrDefault().Value?.GetFields(owner, executionOptions, sqlExecutionStep);
+                resultFields = metadataForFact.Item2.FirstOrDefault().Value?.GetFields(owner, executionOptions, sqlExecutionStep);
 
                 if (resultFields == null || resultFields.Count == 0)
                     throw new DraritixSystemException(

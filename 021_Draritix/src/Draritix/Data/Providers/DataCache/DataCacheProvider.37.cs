@@ -67,10 +67,10 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         // Rows default to event 'I', and 67 defaults to 'N', meaning not matching the current
         // data.
         tableHistory.Columns.Add(new ColumnSpecification(gs, eo, EventTypeColumnName(gs, eo)                               , "char"      , null,    1, null, null, false, null, $"'I'"         , null, null, "Event that triggered creation of a history record. I for Insert, U for update and D for delete.", null));
-        tableHistory.Columns.Add(new ColumnSpecification(gs, eo, ValidTimeStartColumnName(gs, eo)                          , "datetime"  , null, null, null, null, false, null, CurrentTimestampExpression(gs, eo, sqlExecutionStep), null, null, $"Start of the UTC-time range at which the history record holds (UTC)."   , null));
+        tableHistory.Columns.Add(new ColumnSpecification(gs, eo, ValidTimeStartColumnName(gs, eo)                          , "datetime"  , null, null, null, null, false, null, GetCurrentTimestamp(gs, eo, sqlExecutionStep), null, null, $"Start of the UTC-time range at which the history record holds (UTC)."   , null));
         // A new history row stays open until the maximum date. Valid ranges are half-open, so the
         // end is the first moment after the range.
-        tableHistory.Columns.Add(new ColumnSpecification(gs, eo, ValidTimeEndColumnName(gs, eo)                            , "datetime"  , null, null, null, null, false, null, MaxDateLiteral(gs, eo, sqlExecutionStep), null, null, $"First second after the UTC-time range at which the history record holds (UTC).", null));
+        tableHistory.Columns.Add(new ColumnSpecification(gs, eo, ValidTimeEndColumnName(gs, eo)                            , "datetime"  , null, null, null, null, false, null, GetMaximumDate(gs, eo, sqlExecutionStep), null, null, $"First second after the UTC-time range at which the history record holds (UTC).", null));
         tableHistory.Columns.Add(new ColumnSpecification(gs, eo, MatchesCurrentColumnName(gs, eo)                          , "char"      , null,    1, null, null, false, null, $"'N'"         , null, null, $"Indicator whether the history record matches the currently registered situation.", null));
         
         var    concurrentAccessIndex    = new [] { AccessKeyColumnName(gs, eo) };
@@ -154,10 +154,10 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                   : databaseColumn.DotnetDataType switch
                     {
                       "int16" or "int32" or "int64" or "float" or "decimal" or "double" => "-1"
-                      ,"guid"                                                           => EmptyGuidLiteral(gs, eo, sqlExecutionStep)
+                      ,"guid"                                                           => GetEmptyGuid(gs, eo, sqlExecutionStep)
                       ,"uint16" or "uint32"    or "uint64"                              => "0"
-                      ,"boolean"                                                        => FalseLiteral(gs, eo, sqlExecutionStep)
-                      ,"datetime"                                                       => MinDateLiteral(gs, eo, sqlExecutionStep)
+                      ,"boolean"                                                        => GetFalse(gs, eo, sqlExecutionStep)
+                      ,"datetime"                                                       => GetMinimumDate(gs, eo, sqlExecutionStep)
                       ,"string" or "char"                                               => "'-'"
                       ,_ => null
                     };

@@ -39,7 +39,7 @@ public partial class DataCacheProvider
           "itgendci169"
       , loggingLevel:
           LoggingLevel.Info
-      , productionDuration:
+      , quantity:
           10000L
       );
 
@@ -51,7 +51,7 @@ public partial class DataCacheProvider
         yieldedResultSetSample
           .Data
           .SelectMany(x => x.Data.ToEnumerable())
-          .Take(10000L)
+          .Take(10000)
           .ToArray();
 
       var sw2 = DateTime.UtcNow;
@@ -78,7 +78,7 @@ public partial class DataCacheProvider
             "itgendci171"
         , loggingLevel:
             LoggingLevel.Info
-        , productionDuration:
+        , quantity:
             arrayedRows.Length
         );
 
@@ -199,7 +199,7 @@ public partial class DataCacheProvider
         , executionOptions
         , sqlExecutionStep
         , eventLog
-        , writeToDraritixTrace: false
+        , false
         );
 
         return;
@@ -223,7 +223,7 @@ public partial class DataCacheProvider
           , table
           , false
           , false
-          , @"drop table partition version"
+          , @"drop table partition version", null
           );
 
         outcomeMessage =

@@ -129,7 +129,7 @@ namespace Draritix.Data.Providers.DataCache
         {
             // A missing argument uses the provider default. Any value below 1, from either source,
             // becomes 32.
-            int num = parallelism ?? defaultParallelism;
+            int num = parallelism ?? MaximumRefreshCountServingParallel;
             if (num < 1)
             {
                 return 32;
@@ -141,7 +141,7 @@ namespace Draritix.Data.Providers.DataCache
         private int ComputeDeleteThreadCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         {
             AnsiSqlProviderBase ansiSqlProviderBase = RequireBackingProvider(owner, executionOptions, sqlExecutionStep);
-            int num = deleteThreadCount;
+            int num = MaximumDeleteCountFactsParallel;
             // The cap only applies when the backing provider pools connections. A changed value is
             // traced before it is used.
             if (ansiSqlProviderBase.IsPoolingConnections(owner, executionOptions))
@@ -201,7 +201,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // Versions are marked dropped in chunks of at most this many, using one UPDATE per
             // chunk. A failing chunk throws before later chunks run.
-            int num = dropStateBatchSize;
+            int num = NumberTablePartitionVersionsPerGroupUpdate;
             DraritixTrace.WriteLine(owner, executionOptions, $"Set table partition version state to dropped in batches of at most {num:N0} table partition versions.", "itgendci183", LoggingLevel.Debug, null, null, null, num);
             int num2 = 0;
             IEnumerable<DcTablePartitionVersion>[] array2 = array.GroupPer(owner, executionOptions, num).ToArray();
@@ -211,7 +211,7 @@ namespace Draritix.Data.Providers.DataCache
                 // version in that chunk.
                 DateTime utcNow = DateTime.UtcNow;
                 AnsiSqlProviderBase ansiSqlProviderBase = RequireBackingProvider(owner, executionOptions, sqlExecutionStep2);
-                EntityFieldCollection structure = GetTableStructure(owner, executionOptions, sqlExecutionStep2, tablePartitionVersionTableName);
+                EntityFieldCollection structure = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep2, GetTablePartitionVersionsTableName());
                 DatabaseColumn keyDatabaseColumn = structure.Add(owner, executionOptions, CreateIdColumn(owner, executionOptions));
                 DatabaseColumn databaseColumn = structure.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "state", "string"));
                 DatabaseColumn databaseColumn2 = structure.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_last_got_dropped", "datetime"));

@@ -48,12 +48,12 @@ namespace Draritix.Data.Providers.DataCache {
             var maximumDurationReached         = false;
             var tablePartitionVersionsDeleted = 0;
 
-            var entityFieldCollection = GetEntityFieldsForTable(owner, executionOptions, sqlExecutionStep, tableName);
+            var entityFieldCollection = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, tableName);
 
             // Start with 1 and double if successful.
             var batchSize = 1;
             // Of course, impose maximum; not good to wipe out your database ...
-            var batchSizeMax = BatchSizeMaximumTablePartitionVersions;
+            var batchSizeMax = NumberTablePartitionVersionsPerGroupDelete;
 
             // Queue collection of data being deleted.
             var queueTablePartitionVersions = new Queue<DcTablePartitionVersion>(tablePartitionVersions);

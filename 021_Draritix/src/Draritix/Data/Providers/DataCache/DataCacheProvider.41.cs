@@ -76,11 +76,11 @@ namespace Draritix.Data.Providers.DataCache
 
                 // Batch size precedence: the explicitly configured value first, then the
                 // connector's own limit, then 2,500 as the default.
-                if (maxRowsPerBatchedDelete != null)
+                if (FactsDeletePageSizeRows != null)
                 {
                     maxRowsBatchRow =
                         (long)
-                        maxRowsPerBatchedDelete;
+                        FactsDeletePageSizeRows;
 
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Use explicitly configured value of {maxRowsBatchRow:N0} as batch delete size.",
@@ -139,7 +139,7 @@ namespace Draritix.Data.Providers.DataCache
                 // 300-character average, the cap is 3,333 rows. An average of zero throws
                 // DivideByZeroException, which the catch block annotates and rethrows.
                 maxRowsSize =
-                    maxCharsPerBatchedDelete /
+                    FactsDeletePageSizeCharacters /
                     rowsSizeCharLastAvg;
 
                 // The lower of the two limits wins. With a batch size of 2,500 and a size cap of
@@ -154,7 +154,7 @@ namespace Draritix.Data.Providers.DataCache
                 else
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
-                        $"Restrict number of fact rows deleted per iteration from {maxRowsBatchRow:N0} to {maxRowsSize:N0} since each row is on average {rowsSizeCharLastAvg:N0} characters and the total delete volume per page is configured not exceed {maxCharsPerBatchedDelete:N0} characters.",
+                        $"Restrict number of fact rows deleted per iteration from {maxRowsBatchRow:N0} to {maxRowsSize:N0} since each row is on average {rowsSizeCharLastAvg:N0} characters and the total delete volume per page is configured not exceed {FactsDeletePageSizeCharacters:N0} characters.",
                         "itgendci191",
                         LoggingLevel.Debug);
 
@@ -752,7 +752,7 @@ namespace Draritix.Data.Providers.DataCache
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                         $"select facts_table_name from {tablesTableName} where facts_table_name is not null",
+                         $"select facts_table_name from {GetTablesTableName()} where facts_table_name is not null",
                         null
                     );
 
@@ -792,7 +792,7 @@ namespace Draritix.Data.Providers.DataCache
                                     owner,
                                     executionOptions,
                                     sqlExecutionStep,
-                                    factsTableName);
+                                    factsTableName, null);
                             }
                         },
                         null,

@@ -166,7 +166,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 executionOptions,
                 sqlExecutionStep,
                 entityFieldDefinitionsStg,
-                dataParameterValuesStg);
+                dataParameterValuesStg, null, null, null);
 
             if (!settingsFetch.Item1.IsSuccessState())
             {
@@ -253,7 +253,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 executionOptions,
                 sqlExecutionStep,
                 entityFieldDefinitionsVsn,
-                dataParameterValuesVsn);
+                dataParameterValuesVsn, null, null, null);
 
             if (!versionFetch.Item1.IsSuccessState())
             {

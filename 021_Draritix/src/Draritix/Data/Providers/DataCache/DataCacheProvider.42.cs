@@ -436,9 +436,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
             resultSet.Data =
                 SqlUtility
-                    .ClientSideFilterSparseArrays(owner, executionOptions, Manager, resultSet.Fields, resultSet.Data.ToAsyncEnumerable(), queryObject, default!)
-                    .ToEnumerable()
-                    .ToList();
+                    .ClientSideFilterResultSet(owner, executionOptions, Manager, resultSet, queryObject);
         }
 
         // The audit is completed on both the served and the NotSupported paths, with a null result
@@ -574,7 +572,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     out long recordsAffected,
     int count = 0)
     {
-        var fieldList = GetFieldList(owner, executionOptions, sqlExecutionStep, tableName);
+        var fieldList = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, tableName);
 
         var queryObject = new QueryObject();
 
@@ -598,7 +596,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // The audit is recorded before the status check, so failed backing fetches are audited
         // too.
-        CompleteBackingFetchTableAudit(owner, executionOptions, sqlExecutionStep, "count-backing-fetch-table", 1L);
+        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-backing-fetch-table", 1L);
 
         // A failed status or a missing result set aborts with an error. recordsAffected has
         // already been assigned at that point, but fetched has not.

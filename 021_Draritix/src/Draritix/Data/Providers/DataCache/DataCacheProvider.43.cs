@@ -20,7 +20,7 @@ public partial class DataCacheProvider
 
     // No sort and no filter are passed, so every row the fetch returns is copied.
     FetchRowsAndCount(gs, eo, sqlExecutionStep,
-      nt_, 
+      GetIncomingMessageStatisticsTableName(), 
       null, // SortExpression sort,
       null, // FilterGroup where,
       out source, 
@@ -90,7 +90,7 @@ public partial class DataCacheProvider
     ResultSet  source;
 
     FetchRowsAndCount(gs, eo, sqlExecutionStep,
-      nu_, 
+      GetMyIncomingMessagesTableName(), 
       null, // SortExpression sort,
       null, // FilterGroup where,
       out source, 
@@ -181,7 +181,7 @@ public partial class DataCacheProvider
     ResultSet  source;
 
     FetchRowsAndCount(gs, eo, sqlExecutionStep,
-      nm_, 
+      GetPartitionsTableName(), 
       null, // SortExpression sort,
       null, // FilterGroup where,
       out source, 
@@ -240,7 +240,7 @@ public partial class DataCacheProvider
     ResultSet  source;
 
     FetchRowsAndCount(gs, eo, sqlExecutionStep,
-      nl_, 
+      GetEventLogTableName(), 
       null, // SortExpression sort,
       null, // FilterGroup where,
       out source, 

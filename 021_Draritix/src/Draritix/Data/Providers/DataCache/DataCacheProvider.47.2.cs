@@ -261,7 +261,7 @@ namespace Draritix.Data.Providers.DataCache
             // V3 builds directly on V1 for this table.
             TableSpecification result = GetDcIncomingMessageStatisticsTableSpecificationV1(owner, executionOptions, sqlExecutionStep, provider);
 
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "date_occurred_server_local", "datetime", null, null, null, true, null, null, "V003", null, null, null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, result, "date_occurred_server_local", "datetime", null, null, null, true, null, null, "V003", null, null, null);
 
             // ime_n9 indexes the column added just above, so column and index arrive in the same
             // version.
@@ -281,7 +281,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // date_metadata_is_droppable is added together with the index on it below, so both
             // appear in V4.
-            Add(owner, executionOptions, sqlExecutionStep, provider, result, "date_metadata_is_droppable", "datetime", null, null, null, true, null, null, "V004", null, null, null);
+            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, result, "date_metadata_is_droppable", "datetime", null, null, null, true, null, null, "V004", null, null, null);
 
             result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_n3", false, ["date_metadata_is_droppable"]));
 

@@ -31,7 +31,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
     // The column list must name the field added above exactly ("guid"). Otherwise the index points
     // at a column the table spec does not contain.
-    IndexSpecification isGuid = new(owner, executionOptions, indexNamePrefix + "elg_n3", false, new List<string> { "guid" });
+    IndexSpecification isGuid = new(owner, executionOptions, GetLocalIndexPrefix() + "elg_n3", false, new List<string> { "guid" });
     result.Indexes.Add(isGuid);
 
     return result;

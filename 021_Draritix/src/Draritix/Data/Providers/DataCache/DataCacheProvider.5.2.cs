@@ -83,7 +83,7 @@ namespace Draritix.Data.Providers.DataCache
 
       // When called from RefreshTable, all versions already share one DataContainerId, so this
       // yields a single group.
-      var refreshTablePartitionVersionsPerDataContainerId = obsoleteTablePartitions.GroupBy(_ => _.DataContainerId).
+      var refreshTablePartitionVersionsPerDataContainerId = obsoleteTablePartitions.GroupBy(_ => _.DataContainerName).
                                                                                     Select
                                                                                     (
                                                                                        _ => new
@@ -109,12 +109,12 @@ namespace Draritix.Data.Providers.DataCache
         // GroupBy never yields an empty group, so index 0 always exists. Only the first version's
         // table name, row counts, partition name, freshness and strategy are used, and one
         // RefreshTablePartition call covers the whole group.
-        var refTableName                 = curPartitionRefreshObsoleteTablePartitions[0].TableName;
-        var refTableExpirySeconds        = curPartitionRefreshObsoleteTablePartitions[0].TableExpirySeconds;
-        var refTableFreshnessAgeMs       = curPartitionRefreshObsoleteTablePartitions[0].TableFreshnessAgeMs;
-        var refRowsInserted              = curPartitionRefreshObsoleteTablePartitions[0].RowsInserted;
-        var refRowsUpdated               = curPartitionRefreshObsoleteTablePartitions[0].RowsUpdated;
-        var refRowsDeleted               = curPartitionRefreshObsoleteTablePartitions[0].RowsDeleted;
+        var refTableName                 = curPartitionRefreshObsoleteTablePartitions[0].FullQualifiedTableName;
+        var refTableExpirySeconds        = curPartitionRefreshObsoleteTablePartitions[0].TablePartitionId;
+        var refTableFreshnessAgeMs       = curPartitionRefreshObsoleteTablePartitions[0].LastIssuedVersion;
+        var refRowsInserted              = curPartitionRefreshObsoleteTablePartitions[0].DataContainerKey;
+        var refRowsUpdated               = curPartitionRefreshObsoleteTablePartitions[0].PartitionId;
+        var refRowsDeleted               = curPartitionRefreshObsoleteTablePartitions[0].TableEntityId;
         var refPartitionName             = curPartitionRefreshObsoleteTablePartitions[0].PartitionName;
         var refPartitionFreshnessAgeMs   = curPartitionRefreshObsoleteTablePartitions[0].PartitionFreshnessAgeMs;
         var refUpdateStrategy            = curPartitionRefreshObsoleteTablePartitions[0].UpdateStrategy;
@@ -190,7 +190,7 @@ namespace Draritix.Data.Providers.DataCache
 
           DraritixTrace.WriteLine(owner, executionOptions, skipped2message);
         }
-        else if (partitionMode == SetPartitionMode.List &&
+        else if (partitionMode == SetPartitionMode.SpecificList &&
                  partitionCode != refPartitionName)
         {
           var skipped3message = $"Data container ID '{curPartitionRefreshDataContainerId}' on alias '{curProvider.DataContainerAlias}' for table '{curProviderCachedTableInParti.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}' and partition '{partitionCode}' not refreshed; the partition '{partitionCode}' is not included in the refresh statement.";
@@ -220,7 +220,7 @@ namespace Draritix.Data.Providers.DataCache
             // A null row count makes .Value throw InvalidOperationException inside this try, so
             // that partition is counted and reported as failed.
             if (RefreshTablePartition(owner, executionOptions, manager, refTableExpirySeconds, curPartitionRefreshDataContainerId, dataContainerAlias, refTableName,
-                                      refPartitionName, refTableFreshnessAgeMs, refUpdateStrategy, refRowsInserted!.Value, refRowsUpdated!.Value, refRowsDeleted!.Value, sqlExecutionStep,
+                                      refPartitionName, refTableFreshnessAgeMs, refUpdateStrategy, refRowsInserted, refRowsUpdated, refRowsDeleted, sqlExecutionStep,
                                       ref countWithCopyLoading, ref countWithSmartSampling, ref countWithTrickleLoading, out countVersions, out
                                         fallbackToCompleteCopy))
             {
@@ -326,7 +326,7 @@ namespace Draritix.Data.Providers.DataCache
       {
         DraritixTrace.WriteLine(owner, executionOptions, $"Refresh table '{fullTableName}' for partition '{partitionCode}' or mode '{partitionMode}', for data container alias '{dataContainerAlias}'. Force to include obsolete only: {includeObsoleteOnly}.", "itgendch879");
 
-        var refreshTablePartitionVersions = GetTablePartitionVersions(owner, executionOptions, sqlExecutionStep, manager, includeObsoleteOnly, fullTableName,  dataContainerAlias, partitionCode, readyVersionMinimumFreshnessAgeMs);
+        var refreshTablePartitionVersions = GetTablePartitionVersionsToObsolete(owner, executionOptions, sqlExecutionStep, manager, includeObsoleteOnly, fullTableName,  dataContainerAlias, partitionCode, readyVersionMinimumFreshnessAgeMs);
         
         // Nothing to refresh: no checkpoint is taken and no event log entry is written.
         if (refreshTablePartitionVersions == null ||
@@ -397,7 +397,7 @@ namespace Draritix.Data.Providers.DataCache
         // When parallelRefreshes is null, CountParallelTasks() sets the limit. A value of -1 means
         // no limit, and 0 or anything below -1 makes ParallelOptions throw
         // ArgumentOutOfRangeException.
-        var parallelOptions = new ParallelOptions { MaxDegreeOfParallelism = parallelRefreshes ?? CountParallelTasks() };
+        var parallelOptions = new ParallelOptions { MaxDegreeOfParallelism = parallelRefreshes ?? MaximumRefreshCountServingParallel };
 
         ParallelUtility.ForEachWithAggregatedExceptions
         (
@@ -422,16 +422,16 @@ namespace Draritix.Data.Providers.DataCache
                 allExceptions.Add(curException);
               }
             }
-          , ShufflePartitions
+          , YieldedResultSet.Shuffle
           , true
           , true
         );
 
         // The checkpoint runs once after all workers finish, and before the failure check below,
         // so it also runs when some partitions failed.
-        long? accumulatedDropOnlyAgedSeconds = GetMaximumDropOnlyAgedSeconds(countRefreshedTablePartitionVersions);
+        long? accumulatedDropOnlyAgedSeconds = calculateMaxDrop(countRefreshedTablePartitionVersions);
 
-        EnforceCheckpoint(owner, executionOptions, sqlExecutionStep, accumulatedDropOnlyAgedSeconds);
+        PurgeObsoletePartitionVersions(owner, executionOptions, sqlExecutionStep, accumulatedDropOnlyAgedSeconds);
 
         DraritixTrace.WriteLine(owner, executionOptions, $"On refresh table '{fullTableName}@{dataContainerAlias}' a total {countRefreshedTablePartitionVersions:N0} table partitions were refreshed on {countParallelRuns:N0} parallel runs. A total of {countWithCopyLoading:N0} versions were updated using copy loading, {countWithSmartSampling:N0} using smart sampling and {countWithTrickleLoading:N0} using trickle-loading. A maximum of {accumulatedDropOnlyAgedSeconds:N0} is dropped.", "itgendch880");
 

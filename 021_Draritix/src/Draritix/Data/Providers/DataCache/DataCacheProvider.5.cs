@@ -212,32 +212,32 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                 // The metadata provider holds the statistics table. Its DataContainerId is sent
                 // with each remote call as the status-message connection ID.
-                var metaProvider = GetMetaDataProvider(owner, executionOptions, sqlExecutionStep);
+                var metaProvider = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
 
-                var incomingWebhookEventSet = GetIncomingMessageStatisticsEntity(owner, executionOptions, sqlExecutionStep, metaProvider).GetObjectDefinition(owner, executionOptions, true);
+                var incomingWebhookEventSet = DCDE27B5_GetDcIncomingMessageStatisticsTableSpecification(owner, executionOptions, sqlExecutionStep, metaProvider).GetObjectDefinition(owner, executionOptions, true);
 
-                var incomingWebhookEventTable = GetTable(
+                var incomingWebhookEventTable = CreateEntityFieldCollection(
                            owner,
                            executionOptions,
                            sqlExecutionStep,
                            incomingWebhookEventSet.TableName,
                            incomingWebhookEventSet.GetFields(owner, executionOptions, sqlExecutionStep),
-                           getExpanders(owner, executionOptions)
+                           CC_METADATA_PRIMARY_KEY_FIELD_NAME
                        );
 
                 // The column handles are resolved once here. They are used both to read existing
                 // statistics by name and to place new rows by position during the merge.
-                var idColumn = incomingWebhookEventTable["id"];
-                var countColumn = incomingWebhookEventTable["cnt"];
-                var downloadCountColumn = incomingWebhookEventTable["download_cnt"];
-                var dateReceivedFirstColumn = incomingWebhookEventTable["date_received_first"];
-                var dateReceivedLastColumn = incomingWebhookEventTable["date_received_last"];
-                var providerNameColumn = incomingWebhookEventTable["provider_name"];
-                var dataContainerIdColumn = incomingWebhookEventTable["data_container_id"];
-                var partitionColumn = incomingWebhookEventTable["appl_partition_c"];
-                var entryColumn = incomingWebhookEventTable["action"];
-                var objectEntityColumn = incomingWebhookEventTable["object_entity"];
-                var subObjectEntityColumn = incomingWebhookEventTable["subobject_entity"];
+                var idColumn = incomingWebhookEventTable.GetField(owner, executionOptions, "id");
+                var countColumn = incomingWebhookEventTable.GetField(owner, executionOptions, "cnt");
+                var downloadCountColumn = incomingWebhookEventTable.GetField(owner, executionOptions, "download_cnt");
+                var dateReceivedFirstColumn = incomingWebhookEventTable.GetField(owner, executionOptions, "date_received_first");
+                var dateReceivedLastColumn = incomingWebhookEventTable.GetField(owner, executionOptions, "date_received_last");
+                var providerNameColumn = incomingWebhookEventTable.GetField(owner, executionOptions, "provider_name");
+                var dataContainerIdColumn = incomingWebhookEventTable.GetField(owner, executionOptions, "data_container_id");
+                var partitionColumn = incomingWebhookEventTable.GetField(owner, executionOptions, "appl_partition_c");
+                var entryColumn = incomingWebhookEventTable.GetField(owner, executionOptions, "action");
+                var objectEntityColumn = incomingWebhookEventTable.GetField(owner, executionOptions, "object_entity");
+                var subObjectEntityColumn = incomingWebhookEventTable.GetField(owner, executionOptions, "subobject_entity");
 
                 // Group statistics from every page collect here and are merged once in the finally
                 // block. Pages that were stored before a failure still reach the statistics table.
@@ -833,20 +833,20 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                             // The whole statistics table is fetched unfiltered. The merge assumes
                             // it stays small enough to hold in memory.
-                            var queryIncomingWebhookEvents = metaProvider.Fetch(owner, executionOptions, sqlExecutionStep, incomingWebhookEventTable);
+                            var queryIncomingWebhookEvents = metaProvider.Fetch(owner, executionOptions, sqlExecutionStep, incomingWebhookEventTable, new QueryObject(), null, false, false, 0, false);
 
                             IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-fetch-statistics");
 
                             // A missing result set is treated like a failed status, because the
                             // merge below cannot tell existing groups from new ones without it.
-                            if (queryIncomingWebhookEvents.Status.IsSuccessState() == false ||
-                                queryIncomingWebhookEvents.ResultSet == null)
+                            if (queryIncomingWebhookEvents.ResultStatus.IsSuccessState() == false ||
+                                queryIncomingWebhookEvents.Result == null)
                             {
                                 throw new DraritixSystemException(
                                     owner: owner,
                                     executionOptions: executionOptions,
                                     "itgendch303",
-                                    $"Invalid result status '{queryIncomingWebhookEvents.Status}' for retrieval of incoming message statistics."
+                                    $"Invalid result status '{queryIncomingWebhookEvents.ResultStatus}' for retrieval of incoming message statistics."
                                 );
                             }
 
@@ -854,17 +854,17 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                             // Columns are located by name in the result set, because the order of
                             // fetched fields is not assumed to match the table definition.
-                            var idPosition = queryIncomingWebhookEvents.ResultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, idColumn.Name);
-                            var countPosition = queryIncomingWebhookEvents.ResultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, countColumn.Name);
-                            var downloadCountPosition = queryIncomingWebhookEvents.ResultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, downloadCountColumn.Name);
-                            var providerNamePosition = queryIncomingWebhookEvents.ResultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, providerNameColumn.Name);
-                            var dataContainerIdPosition = queryIncomingWebhookEvents.ResultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, dataContainerIdColumn.Name);
-                            var partitionPosition = queryIncomingWebhookEvents.ResultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, partitionColumn.Name);
-                            var actionPosition = queryIncomingWebhookEvents.ResultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, entryColumn.Name);
-                            var objectEntityPosition = queryIncomingWebhookEvents.ResultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, objectEntityColumn.Name);
-                            var subObjectEntityPosition = queryIncomingWebhookEvents.ResultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, subObjectEntityColumn.Name);
-                            var dateReceivedFirstPosition = queryIncomingWebhookEvents.ResultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, dateReceivedFirstColumn.Name);
-                            var dateReceivedLastPosition = queryIncomingWebhookEvents.ResultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, dateReceivedLastColumn.Name);
+                            var idPosition = queryIncomingWebhookEvents.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, idColumn.Name);
+                            var countPosition = queryIncomingWebhookEvents.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, countColumn.Name);
+                            var downloadCountPosition = queryIncomingWebhookEvents.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, downloadCountColumn.Name);
+                            var providerNamePosition = queryIncomingWebhookEvents.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, providerNameColumn.Name);
+                            var dataContainerIdPosition = queryIncomingWebhookEvents.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, dataContainerIdColumn.Name);
+                            var partitionPosition = queryIncomingWebhookEvents.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, partitionColumn.Name);
+                            var actionPosition = queryIncomingWebhookEvents.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, entryColumn.Name);
+                            var objectEntityPosition = queryIncomingWebhookEvents.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, objectEntityColumn.Name);
+                            var subObjectEntityPosition = queryIncomingWebhookEvents.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, subObjectEntityColumn.Name);
+                            var dateReceivedFirstPosition = queryIncomingWebhookEvents.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, dateReceivedFirstColumn.Name);
+                            var dateReceivedLastPosition = queryIncomingWebhookEvents.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, dateReceivedLastColumn.Name);
 
                             // This map holds the stored statistics by group key. It decides
                             // whether a downloaded group updates an existing row or becomes a new
@@ -879,20 +879,20 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 #pragma warning restore FENLADEX0126
                                     owner,
                                     executionOptions,
-                                    $"Load {queryIncomingWebhookEvents.ResultSet.Data.Count:N0} incoming message statistics from database in memory.",
+                                    $"Load {queryIncomingWebhookEvents.Result.Data.Count:N0} incoming message statistics from database in memory.",
                                     "itgendch983",
                                     LoggingLevel.Debug,
                                     null,
                                     null,
                                     null,
-                                    (long)queryIncomingWebhookEvents.ResultSet.Data.Count
+                                    (long)queryIncomingWebhookEvents.Result.Data.Count
                                 );
 
                                 int newGroups = 0;
                                 int updatedGroups = 0;
-                                var alreadyExistingGroups = queryIncomingWebhookEvents.ResultSet.Data.Count;
+                                var alreadyExistingGroups = queryIncomingWebhookEvents.Result.Data.Count;
 
-                                foreach (var row in queryIncomingWebhookEvents.ResultSet.Data)
+                                foreach (var row in queryIncomingWebhookEvents.Result.Data)
                                 {
                                     var id = DataUtility.ConvertToDecimal(owner, executionOptions, row[idPosition]);
                                     // Null counts read as 0 and a null action reads as 'C', the
@@ -942,8 +942,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                     }
                                     else
                                     {
-                                        existingStatistics.DateReceivedFirstUtc = Min(existingStatistics.DateReceivedFirstUtc, dateReceivedFirstUtc ?? now);
-                                        existingStatistics.DateReceivedLastUtc = Max(existingStatistics.DateReceivedLastUtc, dateReceivedLastUtc ?? now);
+                                        existingStatistics.DateReceivedFirstUtc = LaterOf(existingStatistics.DateReceivedFirstUtc, dateReceivedFirstUtc ?? now);
+                                        existingStatistics.DateReceivedLastUtc = EarlierOf(existingStatistics.DateReceivedLastUtc, dateReceivedLastUtc ?? now);
 
                                         existingStatistics.Count += count;
                                         existingStatistics.DownloadCount += downloadCount;
@@ -1085,30 +1085,30 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                                     IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-update-statistics");
 
-                                    if (updatedResult.Status.IsSuccessState() == false)
+                                    if (updatedResult.ResultStatus.IsSuccessState() == false)
                                     {
                                         throw new DraritixSystemException(
                                             owner: owner,
                                             executionOptions: executionOptions,
                                             "itgendch305",
-                                            $"Invalid result status '{updatedResult.Status}' for update of incoming message statistics."
+                                            $"Invalid result status '{updatedResult.ResultStatus}' for update of incoming message statistics."
                                         );
                                     }
 
                                     // More than one row changed for a single Id is an error. Zero
                                     // rows changed is not rejected and adds nothing to
                                     // totalUpdated.
-                                    if (updatedResult.RowsUpdated > 1)
+                                    if (updatedResult.RowCount > 1)
                                     {
                                         throw new DraritixSystemException(
                                             owner: owner,
                                             executionOptions: executionOptions,
                                             "itgendch302",
-                                            $"Update of incoming message statistics changed unrealistic number of {updatedResult.RowsUpdated:N0} records."
+                                            $"Update of incoming message statistics changed unrealistic number of {updatedResult.RowCount:N0} records."
                                         );
                                     }
 
-                                    totalUpdated += updatedResult.RowsUpdated;
+                                    totalUpdated += updatedResult.RowCount;
                                 }
                                 else
                                 {
@@ -1215,7 +1215,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                                 // The result set uses every column of the statistics table, so
                                 // each row array is indexed by table column position.
-                                var columns = new DatabaseColumnDefinitionCollection(owner, executionOptions, incomingWebhookEventTable.Values);
+                                var columns = new DatabaseColumnDefinitionCollection(owner, executionOptions, incomingWebhookEventTable.GetDatabaseColumnList());
 
                                 var rs = new ResultSet(owner, executionOptions, Manager, "itgendci361")
                                 {
@@ -1270,16 +1270,16 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                     var tsLoad = DateTime.UtcNow;
                                     // The bulk insert writes in batches of _insertBulkBatchSize
                                     // rows. A failed status stops the merge with an error.
-                                    var insertBulkResult = metaProvider.InsertBulk(owner, executionOptions, sqlExecutionStep, incomingWebhookEventTable, rs, _insertBulkBatchSize);
+                                    var insertBulkResult = metaProvider.InsertBulk(owner, executionOptions, sqlExecutionStep, incomingWebhookEventTable, rs, BackingBulkInsertPageSizeRows);
                                     IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-incoming-messages-insert-bulk-statistics");
 
-                                    if (insertBulkResult.Status.IsSuccessState() == false)
+                                    if (insertBulkResult.ResultStatus.IsSuccessState() == false)
                                     {
                                         throw new DraritixSystemException(
                                             owner: owner,
                                             executionOptions: executionOptions,
                                             "itgendch373",
-                                            $"Result status for table '{incomingWebhookEventTable.GetFullQualifiedName(owner, executionOptions)}' must be successful, but it was '{insertBulkResult.Status}'."
+                                            $"Result status for table '{incomingWebhookEventTable.GetFullQualifiedName(owner, executionOptions)}' must be successful, but it was '{insertBulkResult.ResultStatus}'."
                                         );
                                     }
 
@@ -1287,7 +1287,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                                     // start_utc takes tsStart from the download phase, while the
                                     // duration measures only the bulk insert.
-                                    RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch374", $"Stored {insertBulkResult.Response.RowsInserted:N0} incoming message statistics in my local queue in database.", duration_millisecond: $"{tsElapsedStore:N0}", start_utc: tsStart, secondary_action: $"{insertBulkResult.Response.RowsInserted}"), false);
+                                    RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch374", $"Stored {insertBulkResult.InsertResponse.RowsInserted:N0} incoming message statistics in my local queue in database.", duration_millisecond: $"{tsElapsedStore:N0}", start_utc: tsStart, secondary_action: $"{insertBulkResult.InsertResponse.RowsInserted}"), false);
                                 }
                             }
                         }

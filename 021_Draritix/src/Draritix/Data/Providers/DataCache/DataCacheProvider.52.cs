@@ -34,7 +34,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         // owner, executionOptions, sqlExecutionStep and backingDatabaseProvider, so these must
         // bear concurrent use. The actions may run in any order. A step that depends on another
         // must stay inside the same action.
-        Parallel.Invoke(new ParallelOptions { MaxDegreeOfParallelism = maxDegreeOfParallelism }, [
+        Parallel.Invoke(new ParallelOptions { MaxDegreeOfParallelism = maxDegreeOfParallelism }, new System.Action[] {
 
             () =>
                 {
@@ -156,7 +156,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                 new RepositoryAction("sqlstatement", false, "{{dropviewprefix}} {{viewnameprefix}}warnings_r"                , null, null, null, null, null),
                                 new RepositoryAction("sqlstatement", false, "{{dropviewprefix}} {{viewnameprefix}}table_partition_versions_r", null, null, null, null, null),
                                 new RepositoryAction("sqlstatement", false, "{{dropindexprefix}} {{indexnameprefix}}tpn_uk_1"               , null, null, null, null, null),
-                                new RepositoryAction("sqlstatement", false, "alter table " + TablePartitionVersionsTableName + " drop column if exists facts_table_name", null, null, null, null, null),
+                                new RepositoryAction("sqlstatement", false, "alter table " + GetTablePartitionVersionsTableName() + " drop column if exists facts_table_name", null, null, null, null, null),
                             ];
                             break;
 
@@ -170,7 +170,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                 new RepositoryAction("sqlstatement", false, "{{dropviewprefix}} {{viewnameprefix}}warnings_r"                                                       , null, null, null, null, null),
                                 new RepositoryAction("sqlstatement", false, "{{dropviewprefix}} {{viewnameprefix}}table_partition_versions_r"                                       , null, null, null, null, null),
                                 new RepositoryAction("sqlstatement", false, "{{dropindexprefix}} {{indexnameprefix}}tpn_uk_1 on dc_table_partition_versions"                        , null, null, null, null, null),
-                                new RepositoryAction("sqlstatement", false, $"if exists(select 1 from sys.columns where name = N'facts_table_name' and object_id = object_id(N'{TablePartitionVersionsTableName}')) alter table {TablePartitionVersionsTableName} drop column facts_table_name", null, null, null, null, null),
+                                new RepositoryAction("sqlstatement", false, $"if exists(select 1 from sys.columns where name = N'facts_table_name' and object_id = object_id(N'{GetTablePartitionVersionsTableName()}')) alter table {GetTablePartitionVersionsTableName()} drop column facts_table_name", null, null, null, null, null),
                             ];
                             break;
 
@@ -182,21 +182,21 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                             // raised.
                             scripts =
                             [
-                                new RepositoryAction("sqlstatement", false, "begin execute immediate 'alter table " + TablePartitionVersionsTableName + " drop column facts_table_name'; exception when others then if sqlcode != -904 and sqlcode != -942 then raise; end if; end;", null, null, null, null, null),
+                                new RepositoryAction("sqlstatement", false, "begin execute immediate 'alter table " + GetTablePartitionVersionsTableName() + " drop column facts_table_name'; exception when others then if sqlcode != -904 and sqlcode != -942 then raise; end if; end;", null, null, null, null, null),
                             ];
                             break;
 
                         case "IbmDb2Udb":
                             scripts =
                             [
-                                new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, TablePartitionVersionsTableName, "facts_table_name", null, null, null),
+                                new RepositoryAction("dropcolumnifexists", false, nonStandardizedPartitionCode, GetTablePartitionVersionsTableName(), "facts_table_name", null, null, null),
                             ];
                             break;
 
                         case "MySql":
                             scripts =
                             [
-                                new RepositoryAction("sqlstatement", false, "alter table " + TablePartitionVersionsTableName + " drop column facts_table_name", null, null, null, null, null),
+                                new RepositoryAction("sqlstatement", false, "alter table " + GetTablePartitionVersionsTableName() + " drop column facts_table_name", null, null, null, null, null),
                             ];
                             break;
 
@@ -229,15 +229,15 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     // 'orders'.
                     backingDatabaseProvider.PassthroughSqlAction(
                                                                owner, executionOptions, sqlExecutionStep,
-                                                               $"update {TablesTableName} set facts_table_name = lower(concat('{FactsTablePrefix}', table_code)) where facts_table_name is null",
-                                                               null, TablesTableName);
+                                                               $"update {GetTablesTableName()} set facts_table_name = lower(concat('{ApplicationPrefixFacts}', table_code)) where facts_table_name is null",
+                                                               null, GetTablesTableName());
 
                     // The same backfill for the history table name, built from HistoryTablePrefix
                     // and table_code.
                     backingDatabaseProvider.PassthroughSqlAction(
                                                                owner, executionOptions, sqlExecutionStep,
-                                                               $"update {TablesTableName} set history_table_name = lower(concat('{HistoryTablePrefix}', table_code)) where history_table_name is null",
-                                                               null, TablesTableName);
+                                                               $"update {GetTablesTableName()} set history_table_name = lower(concat('{ApplicationPrefixHistory}', table_code)) where history_table_name is null",
+                                                               null, GetTablesTableName());
 
                     // Step three. The same columns become mandatory and get unique indexes
                     // tbe_uk_3 and tbe_uk_4. By now every row must hold both names, and no two
@@ -250,7 +250,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
                     return;
                 },
-        ]);
+        });
     }
 
     /// <summary>
@@ -302,7 +302,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
         AnsiSqlProviderBase backingDatabaseProvider)
     {
-        string tableName = WebhookInboxTableName;
+        string tableName = GetMyIncomingMessagesTableName();
         string alias     = "mie";
 
         // The alias mie also starts every index name below after PhysicalNamePrefix, for example
@@ -392,7 +392,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     private TableSpecification CreatePartitionVersionTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider)
     {
         TableSpecification table;
-        string tableName = TablePartitionVersionsTableName;
+        string tableName = GetTablePartitionVersionsTableName();
         string alias     = "tpn";
 
         table = CreateTableSpecification(owner, executionOptions, sqlExecutionStep, tableName, alias, null, null);

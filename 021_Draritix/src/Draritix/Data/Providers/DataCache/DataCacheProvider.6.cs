@@ -411,13 +411,13 @@ public partial class DataCacheProvider
                         {
                             // The object definition names the settings table whose fields, keys
                             // and audit columns the update below uses.
-                            var od = GetObjectDefinition(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+                            var od = DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
                             var objectDefinition = od.GetObjectDefinition(owner, executionOptions, true);
 
-                            var entityFieldCollection = ProcessFields
+                            var entityFieldCollection = CreateEntityFieldCollection
                                 (owner, executionOptions, sqlExecutionStep, objectDefinition.TableName
                                 , objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep)
-                                , CreateParameters(owner, executionOptions));
+                                , CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
                             var queryObject = new QueryObject();
 

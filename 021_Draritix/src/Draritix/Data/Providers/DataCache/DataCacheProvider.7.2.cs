@@ -43,11 +43,11 @@ namespace Draritix.Data.Providers.DataCache
           LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
         var parameterList = new ParameterList();
 
-        var tableDataEntityBehavior   = GetMetaTableDataEntityBehavior();
-        var tableDataContainer        = GetMetaTableDataContainer();
-        var tableTablePartitionCode   = GetMetaTableTablePartionCode();
-        var tableTablePartition       = GetMetaTableTablePartition();
-        var tableTablePartitionVersion= GetMetaTableTablePartionVersion();
+        var tableDataEntityBehavior   = GetTablesTableName();
+        var tableDataContainer        = GetDataContainersTableName();
+        var tableTablePartitionCode   = GetPartitionsTableName();
+        var tableTablePartition       = GetTablePartitionsTableName();
+        var tableTablePartitionVersion= GetTablePartitionVersionsTableName();
 
         var sbPassthroughSql = new StringBuilder(512);
 
@@ -246,7 +246,7 @@ by     dcr.name
           tableTablePartition,
           "GetObsoleteTablePartitionVersions");
 
-        Ping(owner, executionOptions, sqlExecutionStep,
+        IncreaseStatistic(owner, executionOptions, sqlExecutionStep,
           "count-metadata-obsolete-table-partition-versions", 1);
 
         // Any result state other than success aborts the refresh instead of being treated as an
@@ -509,9 +509,8 @@ by     dcr.name
 
         var obsoleteTablePartitionVersions =
           GetObsoleteTablePartitionVersions(owner, executionOptions, sqlExecutionStep,
-            manager,
             includeObsoleteOnly,
-            null, dataContainerAlias, null,
+            null, [dataContainerAlias], null,
             readyVersionMinimumFreshnessAgeMs);
 
         // With nothing to refresh, no event log is written. The finally block still pings.
@@ -550,7 +549,7 @@ by     dcr.name
 
         // Without an explicit value the provider default applies. ParallelOptions rejects 0, and
         // -1 means no limit.
-        var parallelism = parallelRefreshes ?? GetDefaultParallelRefreshes();
+        var parallelism = parallelRefreshes ?? MaximumRefreshCountServingParallel;
 
         ParallelUtility.ForEachWithAggregatedExceptions(owner, executionOptions, tableVersionPartitions,
           new ParallelOptions { MaxDegreeOfParallelism = parallelism },
@@ -612,7 +611,7 @@ by     dcr.name
               }
             }
           },
-          ShufflePartitions,
+          YieldedResultSet.Shuffle,
           true,
           true
         );
@@ -621,7 +620,7 @@ by     dcr.name
         // rows retrieved.
         var maxDropCount = calculateMaxDrop(totalRefreshedTablePartitionsCount);
 
-        Ping(
+        PurgeObsoletePartitionVersions(
           owner, executionOptions, sqlExecutionStep, new long?(maxDropCount));
 
         DraritixTrace.WriteLine(owner, executionOptions, $"On refresh data container alias '{dataContainerAlias}' a total {totalRefreshedTablePartitionsCount:N0} table partitions were refreshed on {parallelRunsCount:N0} parallel runs. {smartSamplingCount:N0} using smart sampling and {trickleLoadingCount:N0} using trickle-loading. A maximum of {maxDropCount:N0} is dropped.", "itgendch924");
@@ -755,7 +754,7 @@ by     dcr.name
       {
         // This runs on every exit, including the early return of 0 and rethrown exceptions, so the
         // flush always happens.
-        Ping(owner, executionOptions, sqlExecutionStep, forceFlushEventLogs, true);
+        FlushEvents(owner, executionOptions, sqlExecutionStep, forceFlushEventLogs, true);
       }
 
       // Only updated partitions are counted here. No-action and failed partitions are not
@@ -770,7 +769,7 @@ by     dcr.name
     /// <returns>Maximum number to drop.</returns>
     private long calculateMaxDrop(long numberOfPartitions)
     {
-      var maximumDropPercentage = GetMaximumDropPercentage();
+      var maximumDropPercentage = DropBacklogFactor;
       int multiplier;
 
       // A missing setting means 3, and values below 2 are raised to 2, so the multiplier is never

@@ -64,7 +64,7 @@ public partial class DataCacheProvider
 
     int position = 0;
 
-    var incomingMessageFields = GetIncomingMessageFields(
+    var incomingMessageFields = CreateEntityFieldCollection(
       owner,
       executionOptions,
       sqlExecutionStep,
@@ -447,7 +447,7 @@ public partial class DataCacheProvider
       = new(
         owner,
         executionOptions,
-        incomingMessageFields.Values
+        incomingMessageFields.GetDatabaseColumnList()
       );
 
     int positionAction = columns.GetPositionByColumnNameSafe(
@@ -945,7 +945,7 @@ public partial class DataCacheProvider
                       ))
                   {
                     if (fullQualifiedNamedTable.TablePartitions.Any(
-                          messageGroup.MatchesTablePartition
+                          messageGroup.IsApplicationPartitionTable
                         ))
                     {
                       providerTableNames.Add(table2);
@@ -1232,7 +1232,7 @@ public partial class DataCacheProvider
       "itgendci467"
     );
 
-    InsertMutableByStatement(
+    RegisterEventLog(
       owner,
       executionOptions,
       sqlExecutionStep,
@@ -1253,7 +1253,7 @@ public partial class DataCacheProvider
         $"{processedApplicationPartitions}",
         $"{processedDataContainerIds}"
       ),
-      resyncIfNeeded: false
+      false
     );
 
     // Rows and messages here cover only those stored with forwarded flag 'Y'.
@@ -1267,7 +1267,7 @@ public partial class DataCacheProvider
       "itgendci069"
     );
 
-    InsertMutableByStatement(
+    RegisterEventLog(
       owner,
       executionOptions,
       sqlExecutionStep,
@@ -1288,7 +1288,7 @@ public partial class DataCacheProvider
         $"{forwardedMessagesAcrossPartitions}",
         $"{forwardedMessagesAcrossDataContainers}"
       ),
-      resyncIfNeeded: false
+      false
     );
 
     // Rows and messages here cover only those stored with forwarded flag 'N'. They are the only
@@ -1303,7 +1303,7 @@ public partial class DataCacheProvider
       "itgendci070"
     );
 
-    InsertMutableByStatement(
+    RegisterEventLog(
       owner,
       executionOptions,
       sqlExecutionStep,
@@ -1324,7 +1324,7 @@ public partial class DataCacheProvider
         $"{nonForwardedMessagesAcrossPartitions}",
         $"{nonForwardedMessagesAcrossDataContainers}"
       ),
-      resyncIfNeeded: false
+      false
     );
 
     // Audit columns are filled on the rows before the insert, so they are part of what gets
@@ -1357,7 +1357,7 @@ public partial class DataCacheProvider
               sqlExecutionStep,
               incomingMessageFields,
               incomingMessageResultSet,
-              bulkInsertBatchSize
+              BackingBulkInsertPageSizeRows
             );
 
         IncreaseStatistic(
@@ -1383,7 +1383,7 @@ public partial class DataCacheProvider
 
       double elapsedMs = (DateTime.UtcNow - startDateTimeUtc2).TotalMilliseconds;
 
-      InsertMutableByStatement(
+      RegisterEventLog(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -1430,7 +1430,7 @@ public partial class DataCacheProvider
 
     int position3 = 0;
 
-    var myIncomingMessageFields = GetIncomingMessageFields(
+    var myIncomingMessageFields = CreateEntityFieldCollection(
       owner,
       executionOptions,
       sqlExecutionStep,
@@ -1793,7 +1793,7 @@ public partial class DataCacheProvider
       = new(
         owner,
         executionOptions,
-        myIncomingMessageFields.Values
+        myIncomingMessageFields.GetDatabaseColumnList()
       );
 
     resultSet.Fields = columns2;
@@ -2133,7 +2133,7 @@ public partial class DataCacheProvider
             sqlExecutionStep,
             myIncomingMessageFields,
             resultSet,
-            bulkInsertBatchSize
+            BackingBulkInsertPageSizeRows
           );
 
       IncreaseStatistic(
@@ -2157,7 +2157,7 @@ public partial class DataCacheProvider
       var rowsInsertedMyMessages = myInsertResponse.RowsInserted;
       double elapsedMsMyMessages = (DateTime.UtcNow - startDateTimeUtc3).TotalMilliseconds;
 
-      InsertMutableByStatement(
+      RegisterEventLog(
         owner,
         executionOptions,
         sqlExecutionStep,

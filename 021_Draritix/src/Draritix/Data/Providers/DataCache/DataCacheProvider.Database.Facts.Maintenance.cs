@@ -41,8 +41,8 @@ public partial class DataCacheProvider
       // state 'D'. A fact is orphaned when its version id is not in this list.
       string sqlVersions =
         $"select tpn.id{Environment.NewLine}" +
-        $"from   {T(T_TPN)} tpn{Environment.NewLine}" +
-        $"join   {T(T_TBE)} tbe{Environment.NewLine}" +
+        $"from   {GetTablePartitionVersionsTableName()} tpn{Environment.NewLine}" +
+        $"join   {GetTablesTableName()} tbe{Environment.NewLine}" +
         $"on     tbe.id = tpn.tbe_id{Environment.NewLine}" +
         $"and    tbe.facts_table_name = {provider.SqlPrefixParameter}f{Environment.NewLine}" +
         $"and    tpn.state != 'D'";
@@ -61,7 +61,7 @@ public partial class DataCacheProvider
       // else branch deletes every fact.
       var versionsToKeep = tupleQueryObject.Item2;
 
-      var fields = GetEntityFieldsOfFactsTable(owner, executionOptions, sqlExecutionStep, factsTableName);
+      var fields = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, factsTableName);
 
       // When this is the state, we have no table partition versions meta data without deletes in progress and
       // thus all facts for the table should go.
@@ -193,7 +193,7 @@ public partial class DataCacheProvider
 
             // Caps the rows per delete statement. DeleteDatabaseFacts repeats the delete until one
             // removes zero rows.
-            queryObject.NumberOfRows = DataCacheConstants.FETCH_ROW_LIMIT;
+            queryObject.NumberOfRows = OrphanedFactsDeletePageSizeRows;
 
             // Each group gets its own call, so maxRuntimeSec restarts per group and the whole
             // purge can run several times that limit. A group stopped by the limit does not stop
@@ -225,7 +225,7 @@ public partial class DataCacheProvider
         // none are left.
         QueryObject queryObject = new();
 
-        queryObject.NumberOfRows = DataCacheConstants.FETCH_ROW_LIMIT;
+        queryObject.NumberOfRows = OrphanedFactsDeletePageSizeRows;
 
         DeleteDatabaseFacts(
           owner,
@@ -389,7 +389,7 @@ public partial class DataCacheProvider
             // The table name in the message is empty when no table metadata was passed.
             throw new DraritixSystemException(owner, executionOptions, "itgendch533",
               $"Could not delete old table partition versions facts on '{dcTableNullable?.FullQualifiedName}' stored in database table '{tableName}'.",
-              ex);
+              innerException: ex);
           }
 
           var rowsAffected = result.Item2;

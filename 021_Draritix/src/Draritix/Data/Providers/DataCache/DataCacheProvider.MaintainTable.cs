@@ -67,7 +67,7 @@ public partial class DataCacheProvider
       // strings.
       var mutexNameTable = string.Intern($"tbe$table{tableName}");
 
-      var backingProvider = GetBackingProvider(owner, executionOptions, sqlExecutionStep);
+      var backingProvider = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
 
       // The per-table-name lock keeps two callers from both registering the same table. The nhd
       // lock is held only around dictionary reads and writes, so the backing store round trips
@@ -81,7 +81,7 @@ public partial class DataCacheProvider
 
         if (dcTable is null)
         {
-          var tableFieldCollection = EntityFieldCollection(owner, executionOptions, sqlExecutionStep, AttachedSpaceEffectiveId());
+          var tableFieldCollection = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetTablesTableName());
 
           var dcrIdDatabaseColumn                     = tableFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "dcr_id", "decimal"));
           var tableCodeDatabaseColumn                 = tableFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "table_code", "string"));
@@ -296,7 +296,7 @@ public partial class DataCacheProvider
               SqlExecutionDebugging(owner, executionOptions, sqlExecutionStep, backingProvider, tableFieldCollection, newDatabaseRowNew, false);
               var (insertStatus, _) = backingProvider.InsertReturnAffectedCount(owner, executionOptions,
                                                                                 sqlExecutionStep, tableFieldCollection,
-                                                                                newDatabaseRowNew);
+                                                                                newDatabaseRowNew, null, null, null);
 
               if (!insertStatus.IsSuccessState())
               {

@@ -109,7 +109,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // One field list drives the select, the insert and the mapping, so a column added here is
         // read, written and mapped together.
-        var fields = NewFields(owner, executionOptions, sqlExecutionStep, GetTablePartitionVersionsTableName());
+        var fields = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetTablePartitionVersionsTableName());
         var tgeIdField = fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "tbe_id", "decimal"));
         var ptnIdField = fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "ptn_id", "decimal"));
         var stateField = fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "state", "string"));
@@ -135,7 +135,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // The in-memory lookup can miss a row the store already holds, so the store is queried
         // before anything is inserted.
-        var (actionResult, tableStructuresDefinitionPartitionVersions, _) = BackingDatabaseProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null);
+        var (actionResult, tableStructuresDefinitionPartitionVersions, _) = BackingDatabaseProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null, false, false, 0, false);
 
         IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-select", 1);
 
@@ -168,12 +168,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           parameterList.Add(owner, executionOptions, activeFlagField.Name, "char", 'N');
           parameterList.Add(owner, executionOptions, refreshOriginField.Name, "char", refreshOrigin);
 
-          LogStatement(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, fields, parameterList, "itgendch774");
+          TraceRepositoryWrite(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, fields, parameterList, "itgendch774");
 
           // ReSharper disable once PossibleMultipleEnumeration
           LogValues(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, fields, parameterList, persistent: false);
 
-          var (actionResultForInsert, _, _) = BackingDatabaseProvider.InsertReturnAffectedCount(owner, executionOptions, sqlExecutionStep, fields, parameterList);
+          var (actionResultForInsert, _) = BackingDatabaseProvider.InsertReturnAffectedCount(owner, executionOptions, sqlExecutionStep, fields, parameterList, null, null, null);
 
           if (!actionResultForInsert.IsSuccessState())
           {
@@ -183,7 +183,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-insert", 1);
 
           // Retrieve the inserted.
-          var (actionResultRetrieve, tableStructuresDefinitionPartitionsAfterInsert, _) = BackingDatabaseProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null);
+          var (actionResultRetrieve, tableStructuresDefinitionPartitionsAfterInsert, _) = BackingDatabaseProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null, false, false, 0, false);
 
           IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partition-versions-select", 1);
 
@@ -198,7 +198,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         }
 
         // ReSharper disable once PossibleMultipleEnumeration
-        var tableStructuresDefinitionTablePartitionVersions = tableStructuresDefinitionPartitionVersions.MapTo<DcTablePartitionVersion>(owner, executionOptions, sqlExecutionStep, null, fields: fields).ToList();
+        var tableStructuresDefinitionTablePartitionVersions = tableStructuresDefinitionPartitionVersions.MapTo<DcTablePartitionVersion>(owner, executionOptions, sqlExecutionStep, null, sourceEntityFieldCollection: fields).ToList();
 
         if (tableStructuresDefinitionTablePartitionVersions == null)
         {
@@ -304,7 +304,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       var partitionId = dcPartition.Id;
 
       DcTablePartition result;
-      var dataCacheProvider = GetDefaultDataCacheProvider(owner, executionOptions, sqlExecutionStep);
+      var dataCacheProvider = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
 
       // Registrations of the same table and partition run one at a time, e.g. table 12, partition
       // 3 gives "tpn$table12$partition3". This lock is released before the caller takes its
@@ -325,7 +325,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         {
           DraritixTrace.WriteLine(owner, executionOptions, $"Register and create table partition of '{dcTable.FullQualifiedName}' for partition ID {partitionId:N0} ('{dcPartition.Name}').", "itgendci081");
 
-          var fields = NewFields(owner, executionOptions, sqlExecutionStep, GetTablePartitionsTableName());
+          var fields = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetTablePartitionsTableName());
           var tgeIdField = fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "tbe_id", "decimal"));
           var ptnIdField = fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "ptn_id", "decimal"));
           var seedingApproachField = fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "seeding_approach", "char"));
@@ -348,7 +348,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           query.AddFilter(owner, executionOptions, tgeIdField, CompareOperator.Equals, dcTable.Id);
           query.AddFilter(owner, executionOptions, ptnIdField, CompareOperator.Equals, partitionId);
 
-          var (actionResult, tableStructuresDefinitionPartitions, _) = dataCacheProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null);
+          var (actionResult, tableStructuresDefinitionPartitions, _) = dataCacheProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null, false, false, 0, false);
 
           IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-select", 1);
 
@@ -399,12 +399,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             parameterList.Add(owner, executionOptions, checkCountRowsMinimumValueField.Name, "decimal", dcTable.CheckCountRowsMinimumValue);
             parameterList.Add(owner, executionOptions, checkCountRowsMaximumValueField.Name, "decimal", dcTable.CheckCountRowsMaximumValue);
 
-            LogStatement(owner, executionOptions, sqlExecutionStep, dataCacheProvider, fields, parameterList, "itgendch775");
+            TraceRepositoryWrite(owner, executionOptions, sqlExecutionStep, dataCacheProvider, fields, parameterList, "itgendch775");
 
             // ReSharper disable once PossibleMultipleEnumeration
             LogValues(owner, executionOptions, sqlExecutionStep, dataCacheProvider, fields, parameterList, persistent: false);
 
-            var (actionResultForInsert, _, _) = dataCacheProvider.InsertReturnAffectedCount(owner, executionOptions, sqlExecutionStep, fields, parameterList, partitionName);
+            var (actionResultForInsert, _) = dataCacheProvider.InsertReturnAffectedCount(owner, executionOptions, sqlExecutionStep, fields, parameterList, partitionName, null, null);
 
             if (!actionResultForInsert.IsSuccessState())
             {
@@ -414,7 +414,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-insert", 1);
 
             // Retrieve the inserted.
-            var (actionResultRetrieve, tableStructuresDefinitionPartitionsAfterInsert, _) = dataCacheProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null);
+            var (actionResultRetrieve, tableStructuresDefinitionPartitionsAfterInsert, _) = dataCacheProvider.Fetch(owner, executionOptions, sqlExecutionStep, fields, query, null, false, false, 0, false);
 
             IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-metadata-table-partitions-select", 1);
 
@@ -427,7 +427,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           }
 
           // ReSharper disable once PossibleMultipleEnumeration
-          var tableStructuresDefinitionTablePartitions = tableStructuresDefinitionPartitions.MapTo<DcTablePartition>(owner, executionOptions, sqlExecutionStep, null, fields: fields).ToList();
+          var tableStructuresDefinitionTablePartitions = tableStructuresDefinitionPartitions.MapTo<DcTablePartition>(owner, executionOptions, sqlExecutionStep, null, sourceEntityFieldCollection: fields).ToList();
 
           if (tableStructuresDefinitionTablePartitions == null)
           {

@@ -178,7 +178,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                                     dataContainerTable,
                                                                     false,
                                                                     false,
-                                                                    "drop partition"
+                                                                    "drop partition", null
                                                                 );
 
                                                             factsDeletedCount += localFactVersionRowsDeleted;
@@ -217,7 +217,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                             owner,
                                                             executionOptions,
                                                             sqlExecutionStep,
-                                                            MetadataTableTablePartitionVersions
+                                                            GetTablePartitionVersionsTableName()
                                                         );
 
                                                     efc.Add(
@@ -259,7 +259,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                             owner,
                                                             executionOptions,
                                                             sqlExecutionStep,
-                                                            MetadataTableTablePartitions
+                                                            GetTablePartitionsTableName()
                                                         );
 
                                                     efc.Add(
@@ -300,7 +300,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                             owner,
                                                             executionOptions,
                                                             sqlExecutionStep,
-                                                            MetadataTablePartitions
+                                                            GetPartitionsTableName()
                                                         );
 
                                                     efc.Add(
@@ -614,7 +614,7 @@ namespace Draritix.Data.Providers.DataCache {
                                 // The locks are taken in the same order as in DropPartition:
                                 // containerLock, then partitionLock2.
                                 lock (partitionLock2) {
-                                    var dataContainerTablePartition = dataContainerTable.GetDcTablePartition(partitionCode);
+                                    var dataContainerTablePartition = dataContainerTable.GetTablePartitionForCaseSensitiveName(partitionCode);
 
                                     if (dataContainerTablePartition != null) {
                                         // If validation throws, nothing has been deleted yet.
@@ -635,7 +635,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                     dataContainerTable,
                                                     false,
                                                     false,
-                                                    "drop table partition"
+                                                    "drop table partition", null
                                                 );
 
                                             factsAffectedCount += localFactVersionRowsDeleted;
@@ -669,7 +669,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                     owner,
                                                     executionOptions,
                                                     sqlExecutionStep,
-                                                    MetadataTableTablePartitionVersions
+                                                    GetTablePartitionVersionsTableName()
                                                 );
 
                                             efc.Add(
@@ -731,7 +731,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                     owner,
                                                     executionOptions,
                                                     sqlExecutionStep,
-                                                    MetadataTableTablePartitions
+                                                    GetTablePartitionsTableName()
                                                 );
 
                                             efc.Add(

@@ -120,7 +120,7 @@ public partial class DataCacheProvider
     private bool BackingDatabaseProviderOpenedIncludeEnsureDataModel;
     private bool BackingDatabaseProviderOpenedLoadDefinitionsIntoMemory;
     private readonly object BackingDatabaseProviderLock = new object();
-    private MasterAccessRepository? masterAccessRepository;
+    private BusinessData.SessionHeartBeat? masterAccessRepository;
 
     /// <summary>
     /// Sets the backing provider; clearing it (13.cs, on close) makes the next EnsureBackingDatabaseOpened open afresh.
@@ -171,8 +171,31 @@ public partial class DataCacheProvider
     private readonly object repositoryInsertLock = new object();
     private readonly object m_lockPartitionChange = new object();
 
+    // The number of pooled connections, set by SetConnectionPoolSize (11.cs) once its licence check passed.
+    private int? connectionPoolSize;
+
+    // The number of event batches RegisterEvents (22.2.cs) wrote with a successful bulk insert.
+    private long registerEventsCallCount;
+
+    /// <summary>
+    /// The SQL engine version last used on the repository (the settings row, 12.cs) as a version; null when it has none
+    /// or it does not read as a version.
+    /// </summary>
+    private Version? GetSqlEngineVersionLastUsedAsVersion(GlobalState owner, ExecutionOptions executionOptions) => Version.TryParse(SqlEngineVersionLastUsed, out Version? version) ? version : null;
+
     // The key column of the repository tables, by which their rows are updated.
     private const string CC_METADATA_PRIMARY_KEY_FIELD_NAME = "id";
+
+    /// <summary>
+    /// The key column of a repository table (decimal, as EnsureTableExists adds it).
+    /// </summary>
+    private DatabaseColumn PrimaryColumn(GlobalState owner, ExecutionOptions executionOptions) => new DatabaseColumn(owner, executionOptions, CC_METADATA_PRIMARY_KEY_FIELD_NAME, "decimal");
+
+    /// <summary>
+    /// The span from the earlier of the two first dates to the later of the two last dates (5.cs widens a stored
+    /// span of received messages to cover a downloaded one).
+    /// </summary>
+    private static (DateTime, DateTime) GetMergedDateRange(DateTime first, DateTime last, DateTime otherFirst, DateTime otherLast) => (otherFirst < first ? otherFirst : first, otherLast > last ? otherLast : last);
 
     /// <summary>
     /// The fields of a repository table to update or insert through, keyed on the named column.
@@ -233,6 +256,9 @@ public partial class DataCacheProvider
     /// </summary>
     private DateTime? agiz;
 
+    // The monitor around that purge (17.cs): used only in a lock statement.
+    private readonly object agiy = new object();
+
     /// <summary>
     /// The smaller of two optional values; a missing value is left out, so only two missing values give null.
     /// </summary>
@@ -268,13 +294,16 @@ public partial class DataCacheProvider
     private void SetBackingSchemaName(GlobalState owner, ExecutionOptions executionOptions, string? value) => BackingSchemaName = value;
 
     /// <summary>
-    /// Reads the rows of a repository table that match <paramref name="whereCriteria"/>: the given fields, or all
+    /// Reads the rows of a repository table that match <paramref name="whereCriteria"/> (all rows when it is null): the given fields, or all
     /// columns when <paramref name="fields"/> is null; <paramref name="rowCount"/> is the number of rows read.
     /// </summary>
     private void Pluck(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string tableName, EntityFieldCollection fields, FilterGroup whereCriteria, out ResultSet resultSet, out long rowCount)
     {
         var queryObject = new QueryObject();
-        queryObject.AddFilterGroup(whereCriteria);
+        if (whereCriteria != null)
+        {
+            queryObject.AddFilterGroup(whereCriteria);
+        }
 
         (_, resultSet, _) = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep).Fetch(owner, executionOptions, sqlExecutionStep, fields ?? CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, tableName), queryObject, null, false, false, 0, false);
         rowCount = resultSet?.Data?.Count ?? 0;
@@ -399,82 +428,4 @@ internal sealed class FieldValueRecord
     /// </summary>
     [ObtaRelbaseColumnName("action")]
     public char ChangeType { get; set; }
-}
-
-/// <summary>
-/// The session row of the data cache repository: one per process that opens the backing database
-/// (DataCacheProvider.2.2.cs registers it and reads those of other processes to hard close stale ones).
-/// </summary>
-public class MasterAccessRepository
-{
-    private bool saved;
-
-    public MasterAccessRepository()
-    {
-    }
-
-    public MasterAccessRepository(GlobalState owner, ExecutionOptions executionOptions, string? sessionId)
-    {
-        NK = sessionId;
-    }
-
-    [ObtaRelbaseColumnName("code")]
-    public string? NK { get; set; }
-
-    [ObtaRelbaseColumnName("process_label")]
-    public string? processId { get; set; }
-
-    [ObtaRelbaseColumnName("machine_name")]
-    public string? machineName { get; set; }
-
-    [ObtaRelbaseColumnName("process_owner")]
-    public string? processOwner { get; set; }
-
-    [ObtaRelbaseColumnName("date_start")]
-    public DateTime? dateStart { get; set; }
-
-    public DateTime? dateEnd { get; set; }
-    public DateTime? dateLastHeartBeat { get; set; }
-    public decimal? countHeartBeat { get; set; }
-    public string? applicationName { get; set; }
-    public string? processFilename { get; set; }
-    public string? processArguments { get; set; }
-    public string? workingDirectory { get; set; }
-    public decimal? cpuTimeInSeconds { get; set; }
-    public string? licenseContractCode { get; set; }
-    public string? licenseKeyIdentifier { get; set; }
-    public IPAddress? ipAddressInternal { get; set; }
-    public IPAddress? ipAddressExternal { get; set; }
-    public string? draretro { get; set; }
-    public string? iuid { get; set; }
-    public string? poolIdentity { get; set; }
-    public string? computerManufacturer { get; set; }
-    public string? computerModel { get; set; }
-    public long? physicalMemoryInBytes { get; set; }
-    public int? physicalMemoryLoad { get; set; }
-
-    /// <summary>
-    /// Before the row is first written it counts as its own first heart beat.
-    /// </summary>
-    public void PreSave(GlobalState owner, ExecutionOptions executionOptions)
-    {
-        if (!saved)
-        {
-            dateLastHeartBeat ??= dateStart ?? DateTime.UtcNow;
-            countHeartBeat ??= 0;
-        }
-    }
-
-    public void PostSave(bool isSaved)
-    {
-        saved = isSaved;
-    }
-
-    /// <summary>
-    /// The session in one line for messages: code, machine, process, owner and start.
-    /// </summary>
-    public string GetSummary()
-    {
-        return $"Session '{NK}' on '{machineName}', process ID {processId} of '{processOwner}', started {dateStart:u}.";
-    }
 }

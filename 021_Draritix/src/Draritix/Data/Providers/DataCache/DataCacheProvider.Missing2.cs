@@ -1,6 +1,7 @@
 // Members of the data cache provider that the fragments numbered 30 and up use and no fragment declares,
 // written from their callers (the members that DataCacheProvider.Missing.cs does not hold).
 using System;
+using System.Collections.Generic;
 using Draritix.Basics;
 
 namespace Draritix.Data.Providers.DataCache;
@@ -97,6 +98,40 @@ public partial class DataCacheProvider
     private string GetTransactionModifiedColumnName(GlobalState owner, ExecutionOptions executionOptions) => "transaction_modified";
     private string GetOrigSystemGroupColumnName(GlobalState owner, ExecutionOptions executionOptions) => "orig_system_group";
     private string GetOrigSystemReferenceColumnName(GlobalState owner, ExecutionOptions executionOptions) => "orig_system_reference";
+
+    // The column names of the backing tables by table name: GetFieldsInTable (DataCacheProvider.36.2.cs) fills it and
+    // RemoveTableFromCache (DataCacheProvider.38.cs) drops a table from it; cacheLock2 guards the writes.
+    private readonly Dictionary<string, HashSet<string>> fieldNamesByTable = new Dictionary<string, HashSet<string>>();
+    private readonly object cacheLock2 = new object();
+
+    // The internal tables FetchInternal (DataCacheProvider.42.cs) serves: the tables its switch has a loader for.
+    private static readonly HashSet<string> agks = new HashSet<string>
+    {
+        "dc_data_containers", "dc_incoming_messages", "dc_ime_statistics", "dc_my_incoming_messages", "dc_partitions",
+        "dc_event_log", "dc_settings", "dc_repository_contents", "dc_tables", "dc_sessions",
+        "dc_table_partition_versions", "dc_table_partitions", "dc_warnings", "dc_warning_statistics",
+        "dc_fact_size_statistics", "dc_physical_statistics", "dc_versions", "dc_tpn_states"
+    };
+
+    // The characters GenerateRandomText (DataCacheProvider.42.cs) may produce: lower-case letters and digits.
+    private static readonly HashSet<char> allowedTextCharacters = new HashSet<char>("abcdefghijklmnopqrstuvwxyz0123456789");
+
+    /// <summary>
+    /// Running statistics of the facts deletes, beside FactsTablesEnsuredDurationMs (DataCacheProvider.34.cs):
+    /// rows, batches and milliseconds of the database deletes (DataCacheProvider.41.cs) and the number of
+    /// cache files deleted (DataCacheProvider.36.cs).
+    /// </summary>
+    public long FactRowsDeleteRowsCount { get; private set; }
+    public int FactRowsDeleteBatchesCount { get; private set; }
+    public double FactRowsDeleteDatabaseDurationMs { get; private set; }
+    public double FactRowsDeleteLockDurationMs { get; private set; }
+    public double FactRowsDeleteTotalDurationMs { get; private set; }
+    public int FactsDeleteCacheFilesCount { get; private set; }
+
+    /// <summary>
+    /// The key column of a repository table ("id", decimal), as the fragments filter their rows on it.
+    /// </summary>
+    private DatabaseColumn CreateIdColumn(GlobalState owner, ExecutionOptions executionOptions) => new DatabaseColumn(owner, executionOptions, CC_METADATA_PRIMARY_KEY_FIELD_NAME, "decimal");
 
     /// <summary>
     /// Sets the name of the backing database provider (the BackingProvider setting), as

@@ -173,7 +173,7 @@ public partial class DataCacheProvider
 
                     DraritixTrace.WriteLine(owner, executionOptions, $"Aggregating exception during obsolete partition refresh of table partition on '{fullQualifiedTableName}' on data container ID '{DataContainerId}' and partition '{partitionName}': {exception}.", "itgendch929", LoggingLevel.Warning);
                     
-                    Manager.HandleUnexpectedException(owner, executionOptions, exception.GetUid(), exception, false, provider: this);
+                    Manager.HandleUnexpectedException(owner, executionOptions, exception.GetUid(), exception, false, originatingProvider: this);
                     allExceptions.Add(exception);
 
                     // The out value is not definitely assigned when the call throws, and the check

@@ -258,7 +258,7 @@ namespace Draritix.Data.Providers.DataCache
                                                                               true,
                                                                               true,
                                                                               false,
-                                                                              ProviderAttributeValueDisplaySecurityLevel.Secret,
+                                                                              ProviderAttributeValueDisplaySecurityLevel.Obfuscate,
                                                                               new string[] { "connectionstring" }));
 
             // With the next entry: pool sizes are nullable and default to null, so they are only
@@ -717,7 +717,7 @@ namespace Draritix.Data.Providers.DataCache
                                                                               true,
                                                                               false,
                                                                               false,
-                                                                              ProviderAttributeValueKind.Folder));
+                                                                              ProviderAttributeValueKind.Directory));
 
             // Using the ODS and skipping client-side cacheable items both default to on.
             result.Add(owner, executionOptions, new ProviderAttribute<Boolean>(owner, executionOptions, sqlExecutionStep, typeof(DataCacheProvider), 

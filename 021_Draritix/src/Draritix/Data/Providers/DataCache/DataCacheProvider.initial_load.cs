@@ -82,7 +82,7 @@ public partial class DataCacheProvider
 
         var entityFieldCollection = new DynamicEntityFieldCollection(owner, executionOptions, fullQualifiedName, columns);
 
-        var dmlResult = provider.FetchYieldUnfiltered(owner, executionOptions, sqlExecutionStep, entityFieldCollection, queryObject, parameterList, false, false);
+        var dmlResult = provider.FetchYieldUnfiltered(owner, executionOptions, sqlExecutionStep, entityFieldCollection, queryObject, parameterList, false, false, 0, false);
 
         if (!dmlResult.Item1.IsSuccessState())
         {
@@ -99,7 +99,7 @@ public partial class DataCacheProvider
 
         var eventLog1 = new DcEventLog(owner, executionOptions, "itgendch109", StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch109_user_message_par2"), fullQualifiedName, exception));
 
-        AddEvent(owner, executionOptions, sqlExecutionStep, eventLog1, false);
+        RegisterEventLog(owner, executionOptions, sqlExecutionStep, eventLog1, false);
 
         // The failure is not rethrown here; InitialLoad raises all collected failures together
         // once every container is done.
@@ -141,7 +141,7 @@ public partial class DataCacheProvider
 
     EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
 
-    var tableInDb = GetTable(owner, executionOptions, sqlExecutionStep, sourceDataContainerId, dataSourceProvider, objectDefinition, false);
+    var tableInDb = MaintainTable(owner, executionOptions, sqlExecutionStep, sourceDataContainerId, dataSourceProvider, objectDefinition, false);
 
     DcTablePartitionVersion[] tableVersionsInDb;
 
@@ -153,7 +153,7 @@ public partial class DataCacheProvider
       lock (nhe)
       {
         tableVersionsInDb = tableInDb.TablePartitions
-          .SelectMany(itemInRs => itemInRs.Versions)
+          .SelectMany(itemInRs => itemInRs.TablePartitionVersions)
           .ToArray();
       }
     }
@@ -315,7 +315,7 @@ public partial class DataCacheProvider
         var partitionCodesBatch = chunk .Select(item => item.Item1)
           .ToArray();
 
-        var dcTablesForBatch = GetTablePartitionVersionsToObsoleteBatch(
+        var dcTablesForBatch = GetObsoleteTablePartitionVersions(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -336,7 +336,7 @@ public partial class DataCacheProvider
         }
         else
         {
-          var dcTablesForBatchNegatedObsolete = GetTablePartitionVersionsToObsoleteBatch(
+          var dcTablesForBatchNegatedObsolete = GetObsoleteTablePartitionVersions(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -383,7 +383,7 @@ public partial class DataCacheProvider
 
     ResetBackingDatabaseInformation(owner, executionOptions, sqlExecutionStep);
 
-    if (!IsBackingDatabaseOpened)
+    if (!BackingDatabaseProviderOpened)
     {
       DraritixTrace.WriteLine(owner, executionOptions, "Backing database already closed. Skip close.", "itgendch868");
 

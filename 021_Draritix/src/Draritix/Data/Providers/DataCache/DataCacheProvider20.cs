@@ -854,7 +854,7 @@ public partial class DataCacheProvider
     , /* allowMissing */ true
     , null
     , null
-    , version: bO
+    , bO
     );
 
     EnsureColumnExists(
@@ -871,7 +871,7 @@ public partial class DataCacheProvider
     , /* allowMissing */ false
     , @"'Y'"
     , null
-    , version: bO
+    , bO
     );
 
     EnsureColumnExists(
@@ -888,7 +888,7 @@ public partial class DataCacheProvider
     , /* allowMissing */ false
     , @"'N'"
     , null
-    , version: bO
+    , bO
     );
 
     return ts;
@@ -1594,7 +1594,7 @@ public partial class DataCacheProvider
     , /* allowMissing */ false
     , @"'Y'"
     , null
-    , version: bo
+    , bo
     );
 
     EnsureColumnExists(
@@ -1611,7 +1611,7 @@ public partial class DataCacheProvider
     , /* allowMissing */ false
     , @"'Y'"
     , null
-    , version: bo
+    , bo
     );
 
     return ts;

@@ -211,7 +211,7 @@ namespace Draritix.Data.Providers.DataCache
                 {
                     // Without an active version, the table partition is fetched here with no
                     // incoming data and created when missing.
-                    tablePartition = GetActiveTablePartition(
+                    tablePartition = MaintainTablePartition(
                         owner, executionOptions, sqlExecutionStep,
                         sourceDataContainerId, dataProvider, partitionCode,
                         objectDefinition, null, true,
@@ -444,7 +444,7 @@ namespace Draritix.Data.Providers.DataCache
                     // latter also passes the list of versions.
                     DcTablePartitionVersion[] versionsHigher =
                         GetTablePartitionVersions(owner, executionOptions, sqlExecutionStep,
-                            sourceDataContainerId, fullQualifiedName)
+                            sourceDataContainerId, fullQualifiedName, null)
                             .Where(o => o.Version >= versionToDelete)
                             .ToArray();
 
@@ -459,7 +459,7 @@ namespace Draritix.Data.Providers.DataCache
 
                     if (versionsHigher.Any())
                     {
-                        String versionList = StringifyFormat.JoinNull(", ", versionsHigher);
+                        String versionList = StringifyFormat.JoinNull(", ", versionsHigher.AsEnumerable());
 
                         throw new DraritixSystemException(owner, executionOptions, "itgendch657",
                             $@"There are {versionsHigher.Length:N0} table partition versions with a version number higher than or equal to the new upcoming version {versionToDelete:N0} in state 'Ready' for the table partition with data container '{sourceDataContainerId}', partition filter '{partitionFilter}' and table '{fullQualifiedName}'.",
@@ -649,7 +649,7 @@ namespace Draritix.Data.Providers.DataCache
             {
                 YieldedResultSet incomingData = null;
 
-                tablePartition = GetActiveTablePartition(
+                tablePartition = MaintainTablePartition(
                     owner, executionOptions, sqlExecutionStep,
                     dataContainerId, dataProvider, partitionCode,
                     objectDefinition, incomingData, createWhenMissing,
@@ -670,7 +670,7 @@ namespace Draritix.Data.Providers.DataCache
                         // version exists.
                         activeVersion = table.TablePartitions
                             .Where(tp => tp.PtnId == partitionId)
-                            .SelectMany(tp => tp.Versions)
+                            .SelectMany(tp => tp.TablePartitionVersions)
                             .FirstOrDefault();
                     }
                 }

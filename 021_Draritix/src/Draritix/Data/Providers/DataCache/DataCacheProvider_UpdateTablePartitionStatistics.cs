@@ -27,12 +27,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     // Do the real action.
     //
 
-    AnsiSqlProviderBase tableProvider = GetMetadataTableMetadataTablePartitionProvider(globalState_, executionOptions_, sqlExecutionStep_);
-    EntityFieldCollection tableFields = GetMetadataTableMetadataTablePartitionFields(globalState_, executionOptions_, sqlExecutionStep_, metadataTablePartitionFields);
+    AnsiSqlProviderBase tableProvider = LookupBackingDatabaseProvider(globalState_, executionOptions_, sqlExecutionStep_);
+    EntityFieldCollection tableFields = CreateEntityFieldCollection(globalState_, executionOptions_, sqlExecutionStep_, GetTablePartitionsTableName());
 
     // The identifier must be the first column added, because the update reads the key from the
     // first column; adding another column ahead of it would break the filter and the row match.
-    DatabaseColumn tableFieldIdentifier = tableFields.Add(globalState_, executionOptions_, GetIdentifierColumn(globalState_, executionOptions_));  // Key is added as first column for updates, hence passed as argument.
+    DatabaseColumn tableFieldIdentifier = tableFields.Add(globalState_, executionOptions_, CreateIdColumn(globalState_, executionOptions_));  // Key is added as first column for updates, hence passed as argument.
     tableFields.Add(globalState_, executionOptions_, new DatabaseColumn(globalState_, executionOptions_, "tbe_id", "decimal", null, null));
     tableFields.Add(globalState_, executionOptions_, new DatabaseColumn(globalState_, executionOptions_, "ptn_id", "decimal", null, null));
     DatabaseColumn tableFieldDateRowCountLastChange = tableFields.Add(globalState_, executionOptions_, new DatabaseColumn(globalState_, executionOptions_, "date_row_cnt_last_change", "datetime", null, null));
@@ -235,9 +235,9 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
     // The supporting-table fill steps run before the update and are given the same fields and
     // parameters.
-    ExecuteSupportingTableFill(globalState_, executionOptions_, sqlExecutionStep_, tableProvider, tableFields, parameterList, "itgendch778");
+    EnsureColumnsAndAddStringParameter(globalState_, executionOptions_, sqlExecutionStep_, tableProvider, tableFields, parameterList, "itgendch778");
 
-    ExecuteSupportingTableFillBatch(globalState_, executionOptions_, sqlExecutionStep_, tableProvider, tableFields, parameterList, true);
+    EnsureColumnsAndAddBoolParameter(globalState_, executionOptions_, sqlExecutionStep_, tableProvider, tableFields, parameterList, true);
 
     // A null result set is passed on purpose so the update returns no rows, only the status and
     // the count of rows changed.
@@ -274,7 +274,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
     // One partition statistics update is recorded for this execution step, and only after the
     // update has succeeded.
-    ExecutionStepResult(globalState_, executionOptions_, sqlExecutionStep_, "count-metadata-table-partition-update-statistics", 1L);
+    IncreaseStatistic(globalState_, executionOptions_, sqlExecutionStep_, "count-metadata-table-partition-update-statistics", 1L);
   }
 
   #endregion

@@ -3,6 +3,7 @@ namespace Draritix.Data.Providers.DataCache
     using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
+    using System.Linq;
 
     using Draritix.Basics;
 
@@ -59,6 +60,11 @@ namespace Draritix.Data.Providers.DataCache
         /// Pretty printer of label.
         /// </summary>
         public override string ToString() => Label;
+
+        /// <summary>
+        /// The table partitions of all tables of the data container.
+        /// </summary>
+        public IEnumerable<DcTablePartition> GetTablePartitions() => Tables.Values.SelectMany(table => table.TablePartitions);
 
         /// <summary>
         /// Checks that the tables and partitions of the data container refer back to it.

@@ -13,7 +13,7 @@ namespace Draritix.Data.Providers.DataCache
         private AnsiSqlProviderBase RequireBackingProvider(GlobalState gs, ExecutionOptions eo, SqlExecutionStep sqlExecutionStep)
         {
             // Throwing here lets callers use the result without their own null check.
-            var backingDatabaseProvider = GetBackingDatabaseProvider(gs, eo);
+            var backingDatabaseProvider = BackingDatabaseProvider;
 
             if (backingDatabaseProvider is null)
             {
@@ -61,7 +61,7 @@ namespace Draritix.Data.Providers.DataCache
                 throw new DraritixSystemException(gs, eo, "itgendch666", "Missing table partition version.");
             }
 
-            var fields = GetCrudFieldsResultset(gs, eo, sqlExecutionStep, tablePartitionTable);
+            var fields = CreateEntityFieldCollection(gs, eo, sqlExecutionStep, GetTablePartitionsTableName());
 
             var backingDatabaseProvider = RequireBackingProvider(gs, eo, sqlExecutionStep);
 
