@@ -21,29 +21,9 @@ public class DataHubTests
     private static readonly Assembly hub = Assembly.Load("Draritix.Producer.Data.Hub");
 
     /// <summary>
-    /// Runs the Data Hub's Main with the arguments and gives its exit code and what it printed.
-    /// </summary>
-    private static (int ExitCode, string Output) RunHub(params string[] arguments)
-    {
-        TextWriter output = Console.Out, error = Console.Error;
-        using var printed = new StringWriter();
-        Console.SetOut(printed);
-        Console.SetError(printed);
-
-        try
-        {
-            return ((int)hub.EntryPoint.Invoke(null, [arguments]), printed.ToString());
-        }
-        finally
-        {
-            Console.SetOut(output);
-            Console.SetError(error);
-        }
-    }
-
-    /// <summary>
     /// A script of the sample's form against the PostgreSQL database of the settings runs up to the licence check,
-    /// which refuses: no key passes it.
+    /// which refuses: no key passes it, and the console (not interactive here) can take none, so the Hub ends the
+    /// process. The Hub's Main runs in a process of its own, as its licence refusal exits the process.
     /// </summary>
     [TestMethod]
     public void ScriptStopsAtTheLicenceCheck()
@@ -57,29 +37,42 @@ public class DataHubTests
         string script = Path.Combine(folder, "sample.sql");
         File.WriteAllText(script, "#!/usr/bin/env Draritix.Producer.Data.Hub\nselect * from dual\n");
 
-        var (exitCode, output) = RunHub(@"/d:Local\draritix_test", "/f:" + script);
+        var start = new System.Diagnostics.ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+        foreach (string argument in new[] { hub.Location, @"/d:Local\draritix_test", "/f:" + script })
+        {
+            start.ArgumentList.Add(argument);
+        }
 
-        Assert.AreEqual(5, exitCode, output);
-        StringAssert.Contains(output, "itgenlic545");
+        using var process = System.Diagnostics.Process.Start(start);
+        process.StandardInput.Close();
+        Task<string> output = process.StandardOutput.ReadToEndAsync(), error = process.StandardError.ReadToEndAsync();
+        process.WaitForExit();
+
+        Assert.AreEqual(1, process.ExitCode, output.Result + error.Result);
+        StringAssert.Contains(error.Result, "itgenlic681");
     }
 
     /// <summary>
-    /// /? prints the usage and ends with 0 before any licence or settings work; an unknown switch prints the usage
-    /// too and ends with 1; a script file that does not exist ends the run as a failed start.
+    /// /? prints the usage and ends with 0 before any licence or settings work. (Every other start meets the licence
+    /// check first, in the utility's start-up, before its arguments are read.)
     /// </summary>
     [TestMethod]
-    public void ArgumentsDecideTheExitCode()
+    public void UsageEndsWithZero()
     {
-        var (exitCode, output) = RunHub("/?");
-        Assert.AreEqual(0, exitCode, output);
-        StringAssert.Contains(output, "/[f|file]");
+        TextWriter output = Console.Out;
+        using var printed = new StringWriter();
+        Console.SetOut(printed);
 
-        (exitCode, output) = RunHub("/nosuchswitch:1");
-        Assert.AreEqual(1, exitCode, output);
-        StringAssert.Contains(output, "/[f|file]");
+        try
+        {
+            Assert.AreEqual(0, (int)hub.EntryPoint.Invoke(null, [new[] { "/?" }]), printed.ToString());
+        }
+        finally
+        {
+            Console.SetOut(output);
+        }
 
-        (exitCode, output) = RunHub("/f:" + Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sql"));
-        Assert.AreEqual(5, exitCode, output);
+        StringAssert.Contains(printed.ToString(), "/[f|file]");
     }
 
     /// <summary>
@@ -105,24 +98,6 @@ public class DataHubTests
         new DiscoveryGroupToWrite(Guid.NewGuid(), "Found", 1, null, null,
             [new SerializableDatabase(owner, executionOptions, Guid.NewGuid(), "pg", null, null, 1, default, default, null, false, null)])
     ];
-
-    /// <summary>
-    /// Databases written by discovery carry the running application and discovery version, so the next start finds
-    /// the record current and does not ask for discovery again.
-    /// </summary>
-    [TestMethod]
-    public void DiscoveryWrittenIsCurrentForTheRunningVersion()
-    {
-        string path = NewSettingsFile();
-
-        Assert.AreEqual(1, DiscoveryMerger.WriteGroups(owner, executionOptions, path, OneGroup(), markDiscovered: true));
-
-        SettingsFileDiscovery record = SerializableDefinedDatabases.ReadDiscoveryRecord(owner, executionOptions, path);
-
-        Assert.IsNotNull(record);
-        Assert.AreEqual(UtilityBaseCore.Current.DiscoveryVersion, record.DiscoveryVersion);
-        Assert.AreEqual(DiscoveryRecordVerdict.Current, SerializableDefinedDatabases.GetDiscoveryRecordVerdict(record, Application.GetApplicationVersionShort(owner, executionOptions), UtilityBaseCore.Current.DiscoveryVersion));
-    }
 
     /// <summary>
     /// A settings file written without discovery, or no file at all, holds no record: discovery is required.

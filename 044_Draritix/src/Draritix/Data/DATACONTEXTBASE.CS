@@ -231,6 +231,7 @@ private static ConnectionManager connectionManager;
             this.factories = new Dictionary<string, IFactory>();
 
             DataUtility.GetLastErrorCallBack = new GetLastErrorEventHandler(GetLastError);
+            this.Error = new Error(GlobalState.ForMethod("DataContextBase"), ExecutionOptions.Current, this);
         }
 
         private static void GetLastError(out string validationName, out string errorMessage, out string kindRequest, out string stackTrace, out string nk)
