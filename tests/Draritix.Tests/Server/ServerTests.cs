@@ -1,0 +1,216 @@
+using System.Collections.Concurrent;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.UniversalSQL.Server;
+using Draritix.UniversalSQL.Server.Models.Configuration;
+using Draritix.UniversalSQL.Server.Statistics;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Hosting.Server.Features;
+using Microsoft.Data.SqlClient;
+using Microsoft.Extensions.Configuration;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Draritix.Tests.Server;
+
+/// <summary>
+/// The UniversalSQL Server's TDS listener, reached with SqlClient over loopback. RunServerAsync stops at the licence
+/// check (no key: itgenlic888), so the listener is built with the steps RunServerAsync takes after that check: the
+/// "Server" section bound into StaticContext.Config as ConfigureServices binds it, the helpers registered as
+/// ConfigureServices registers them, the local mode's published databases read from a settings file, and the
+/// listening socket handed to Startup's ServerInstance, whose accept loops serve each client through
+/// HandleServerConnection. Opening a database's connections needs a licence, which no key grants here.
+/// </summary>
+[TestClass]
+public class ServerTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(ServerTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(ServerTests));
+
+    // The address validation of a connection asks the maker's customer service, which is not reachable from here, and
+    // then refuses the connection (itgencsy047): the on-premises setting validates against the allowed addresses alone.
+    private const string ServerSection = """
+        { "Server": { "NodeName": "test", "HostName": "localhost", "TdsListenIpAddress": "127.0.0.1", "TdsListenIpPort": 0,
+          "IpValidation": { "UseCustomerService": false, "AllowedIpV6Addresses": [ "127.0.0.1" ] },
+          "Local": { "TdsUsers": { "List": [ { "LogOnCode": "draritix", "Password": "Draritix2026Local" } ] }, "AvailableDatabases": [ "Local\\sample" ] } } }
+        """;
+
+    private static int port;
+    private static CancellationTokenSource stop;
+
+    [ClassInitialize]
+    public static void StartListener(TestContext context)
+    {
+        if (!AssemblyInfo.IsInitialized)
+        {
+            // The program names itself at its start by its assembly: the server is the application here.
+            AssemblyInfo.SetApplicationAssembly(owner, executionOptions, typeof(Startup).Assembly);
+        }
+
+        new ConfigurationBuilder().AddJsonStream(new MemoryStream(Encoding.UTF8.GetBytes(ServerSection))).Build().GetSection("Server").Bind(StaticContext.Config);
+        typeof(Startup).GetMethod("RegisterDependencies", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, [owner, executionOptions, StaticContext.Config, false]);
+
+        string folder = Directory.CreateTempSubdirectory("draritix-server").FullName;
+        string settingsFile = Path.Combine(folder, "settings.json");
+        File.WriteAllText(settingsFile, """{ "groups": [ { "name": "Local", "databases": [ { "name": "sample", "dataContainers": [ { "alias": "dummy", "provider": "Dummy" } ] } ] } ] }""");
+        var settingsFiles = new SettingsFilesConfiguration();
+        settingsFiles.AddFolderSettingsFiles(owner, executionOptions, folder, [new SettingsFile(settingsFile, 0, false)]);
+
+        var manager = new ConnectionManager(owner, executionOptions);
+        manager.ReadSettingsFromFiles(owner, executionOptions, settingsFiles, false, false, true, false);
+        StaticContext.definedDatabases = manager.DefinedDatabases.DatabaseGroups.SelectMany(c => c.Databases).Where(c => StaticContext.Config.Local.AvailableDatabaseFullNames.Contains(c.FullName)).ToList();
+        StaticContext.statistics = new ServerConnectionStatisticsList(owner, executionOptions);
+
+        var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        socket.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+        socket.Listen(16);
+        port = ((IPEndPoint)socket.LocalEndPoint!).Port;
+        stop = new CancellationTokenSource();
+
+        object exitInfo = Nested("ExitContext", ("owner", owner), ("executionOptions", executionOptions), ("serverConfig", StaticContext.Config), ("isInteractive", false));
+        object server = Nested("ServerInstance", ("serverHostName", "localhost"), ("socket", socket), ("tokenSource", stop), ("packetSize", (ushort)4096), ("ExitInfo", exitInfo), ("runnerTasks", new ConcurrentDictionary<Guid, Task>()));
+        server.GetType().GetMethod("StartAcceptLoop", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(server, [0]);
+    }
+
+    [ClassCleanup]
+    public static void StopListener() => stop?.Cancel();
+
+    /// <summary>
+    /// An object of one of Startup's private classes with its fields set, as RunServerAsync builds it.
+    /// </summary>
+    private static object Nested(string typeName, params (string Field, object Value)[] fields)
+    {
+        object instance = Activator.CreateInstance(typeof(Startup).GetNestedType(typeName, BindingFlags.NonPublic)!)!;
+
+        foreach ((string field, object value) in fields)
+        {
+            instance.GetType().GetField(field)!.SetValue(instance, value);
+        }
+
+        return instance;
+    }
+
+    // Each connection first asks the unreachable customer service for the device's external address, and the first
+    // translation key the translation files lack asks it too: both take minutes, so the timeouts leave room for them.
+    private static SqlConnection Connect(string password = "Draritix2026Local")
+    {
+        var connection = new SqlConnection($"Server=127.0.0.1,{port};Database=sample;User ID=draritix;Password={password};Encrypt=false;TrustServerCertificate=true;Connect Timeout=1800");
+        connection.Open();
+
+        return connection;
+    }
+
+    private static SqlCommand Command(SqlConnection connection, string sql) => new(sql, connection) { CommandTimeout = 1800 };
+
+    /// <summary>
+    /// The configured user logs on. Every statement of the session first opens the database's connections, which needs
+    /// a licence that no key grants here: even a select that the server answers itself is refused.
+    /// </summary>
+    [TestMethod]
+    public void ConfiguredUserLogsOnAndItsStatementsAreRefusedWithoutLicence()
+    {
+        using SqlConnection connection = Connect();
+
+        Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
+        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => Command(connection, "select @@version; select serverproperty('EngineEdition'); select databasepropertyex(db_name(), 'Collation')").ExecuteReader()).Message, "itgenlic");
+    }
+
+    /// <summary>
+    /// A wrong password is refused at log-on.
+    /// </summary>
+    [TestMethod]
+    public void WrongPasswordIsRefused()
+    {
+        Assert.AreEqual(18456, Assert.ThrowsExactly<SqlException>(() => Connect("wrong")).Number);
+    }
+
+    /// <summary>
+    /// A configured rule rewrites a statement, and a rule it names on a match goes on with the rewritten text.
+    /// </summary>
+    [TestMethod]
+    public void RewriteRulesChangeTheStatement()
+    {
+        StaticContext.Config.QueryRewriteRules =
+        [
+            new QueryRewriteRule { Code = "a", SortingOrder = "1", RegexPattern = "old_orders", Replacement = "orders_2024", NextCodeOnMatch = "c" },
+            new QueryRewriteRule { Code = "b", SortingOrder = "2", RegexPattern = "orders", Replacement = "never" },
+            new QueryRewriteRule { Code = "c", SortingOrder = "3", RegexPattern = "_2024", Replacement = " o", ExitSuccess = true },
+        ];
+
+        (int applied, string sql, _) = AddressBlocking.QueryRewriter.QueryRewriting(owner, executionOptions, null, null, "select * from old_orders", false, null);
+
+        Assert.AreEqual(2, applied);
+        Assert.AreEqual("select * from orders o", sql);
+    }
+
+    /// <summary>
+    /// Log-ons from one address are admitted up to the limit of log-ons in progress; an ended log-on frees its place.
+    /// </summary>
+    [TestMethod]
+    public void LogOnsOfAnAddressAreAdmittedUpToTheirLimit()
+    {
+        var admission = new TdsLogOnAdmission(new LogOnLimitsConfig { BreakGlass = null, Customers = null, MaxLogOnsInProgressPerAddress = 1 });
+        DateTime now = DateTime.UtcNow;
+
+        admission.TryAdmit(owner, executionOptions, IPAddress.Loopback, null, now, out IDisposable first);
+        admission.TryAdmit(owner, executionOptions, IPAddress.Loopback, null, now, out IDisposable refused);
+        first.Dispose();
+        admission.TryAdmit(owner, executionOptions, IPAddress.Loopback, null, now, out IDisposable again);
+
+        Assert.IsNotNull(first);
+        Assert.IsNull(refused);
+        Assert.IsNotNull(again);
+    }
+}
+
+/// <summary>
+/// The server's web host, built as Program builds it, with the settings ConfigureServices demands in the appsettings.json
+/// of its content root. Configure builds the pipeline and then starts RunServerAsync, which stops at the licence check
+/// and asks the host to stop; the host is started and not stopped, as the stop of this host ends the process.
+/// </summary>
+[TestClass]
+public class ServerWebTests
+{
+    private static HttpClient client;
+
+    [ClassInitialize]
+    public static void StartHost(TestContext context)
+    {
+        string root = Directory.CreateTempSubdirectory("draritix-server-web").FullName;
+
+        foreach (string folder in new[] { "keys", "inc", "permanent", "user-http", "public-http", "wwwroot" })
+        {
+            Directory.CreateDirectory(Path.Combine(root, folder));
+        }
+
+        File.WriteAllText(Path.Combine(root, "wwwroot", "robots.txt"), "User-agent: *\nDisallow: /\n");
+        File.WriteAllText(Path.Combine(root, "appsettings.json"), $$"""
+            { "Server": { "NodeName": "test", "HostName": "localhost", "TdsListenIpAddress": "127.0.0.1", "TdsListenIpPort": 0, "CustomAntiForgery": true,
+              "KeyStorage": { "PersistentKeyStorageDirectory": "{{root}}/keys" }, "HeartbeatEndpoint": { "Enable": true },
+              "IncDataCacheRootDirectory": "{{root}}/inc", "PermanentDataCacheRootDirectory": "{{root}}/permanent",
+              "UserHttpDiskCacheRootDirectory": "{{root}}/user-http", "PublicHttpDiskCacheRootDirectory": "{{root}}/public-http",
+              "Local": { "TdsUsers": { "List": [ { "LogOnCode": "draritix", "Password": "Draritix2026Local" } ] }, "AvailableDatabases": [ "Local\\sample" ] } } }
+            """);
+
+        IWebHost host = Microsoft.AspNetCore.WebHost.CreateDefaultBuilder().UseContentRoot(root).UseUrls("http://127.0.0.1:0").UseStartup<Startup>().Build();
+        host.Start();
+
+        client = new HttpClient { BaseAddress = new Uri(host.ServerFeatures.Get<IServerAddressesFeature>()!.Addresses.Single()) };
+    }
+
+    /// <summary>
+    /// robots.txt comes from the web root and the heartbeat answers for the node.
+    /// </summary>
+    [TestMethod]
+    public async Task RobotsTxtAndHeartbeatAnswer()
+    {
+        Assert.AreEqual("User-agent: *\nDisallow: /\n", await client.GetStringAsync("/robots.txt"));
+
+        using HttpResponseMessage heartbeat = await client.GetAsync("/heartbeat");
+        StringAssert.Contains(await heartbeat.Content.ReadAsStringAsync(), "itgentte019");
+    }
+}
+
