@@ -40,4 +40,20 @@ public static class DraritixLicenseManager
     {
         return LicenseUtility.GetLicenseInfo(owner, executionOptions)?.IsTrialLicense ?? false;
     }
+
+    /// <summary>
+    /// Contract code of the licence in force; null when no licence has been validated.
+    /// </summary>
+    public static string? GetCurrentLicenseContractCode(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return LicenseUtility.GetLicenseInfo(owner, executionOptions)?.LicenseContractCode;
+    }
+
+    /// <summary>
+    /// Identifier of the licence in force (its ID as text); null when no licence has been validated.
+    /// </summary>
+    public static string? GetCurrentLicenseContractIdText(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return LicenseUtility.GetLicenseInfo(owner, executionOptions)?.Id;
+    }
 }

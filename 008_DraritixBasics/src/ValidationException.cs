@@ -576,6 +576,23 @@ namespace Draritix.Basics
 
         #endregion Serialization
 
+        /// <summary>
+        /// Adds the value under the key to the data of this exception, with the data the source exception carries;
+        /// returns this exception for the throw.
+        /// </summary>
+        public ValidationException Enrich(Exception source, GlobalState owner, ExecutionOptions executionOptions, string key, object value)
+        {
+            if (source != null && source != this)
+            {
+                foreach (System.Collections.DictionaryEntry entry in source.Data)
+                {
+                    Data.AddOrKeepUntyped(owner, executionOptions, entry.Key, entry.Value, false);
+                }
+            }
+            Data.AddOrKeepUntyped(owner, executionOptions, key, value, false);
+            return this;
+        }
+
         #region Properties
 
         /// <summary>

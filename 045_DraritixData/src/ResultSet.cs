@@ -385,4 +385,53 @@ public class ResultSet : IAuditable
 
         return result;
     }
+
+    /// <summary>
+    /// JSON of the fields and rows in which each field carries its data types and each row its values by field, so that
+    /// <see cref="FromJsonDataSet"/> gives the values back with the .NET types of their fields (the data-set JSON of an
+    /// export carries no types).
+    /// </summary>
+    public string ToJsonDataSet(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        var fields = new Newtonsoft.Json.Linq.JArray(Fields.Select(field => new Newtonsoft.Json.Linq.JObject { ["name"] = field.Name, ["dotnetDataType"] = field.DotnetDataType, ["databaseDataType"] = field.DatabaseDataType }));
+        var rows = new Newtonsoft.Json.Linq.JArray(Data.Select(row => new Newtonsoft.Json.Linq.JArray(Fields.Select(field => row == null || field.Position >= row.Length || row[field.Position] == null ? Newtonsoft.Json.Linq.JValue.CreateNull() : Newtonsoft.Json.Linq.JToken.FromObject(row[field.Position])))));
+
+        return new Newtonsoft.Json.Linq.JObject { ["fields"] = fields, ["rows"] = rows }.ToString(Newtonsoft.Json.Formatting.None);
+    }
+
+    /// <summary>
+    /// The result set that <see cref="ToJsonDataSet"/> wrote: its fields at their positions in the order written, each value
+    /// converted to the .NET type of its field. Null for empty JSON.
+    /// </summary>
+    public static ResultSet? FromJsonDataSet(GlobalState owner, ExecutionOptions executionOptions, string? json)
+    {
+        if (string.IsNullOrEmpty(json))
+        {
+            return null;
+        }
+
+        // Dates and decimals are read as the text and number they were written as, and converted by the field's type.
+        using var reader = new Newtonsoft.Json.JsonTextReader(new StringReader(json)) { DateParseHandling = Newtonsoft.Json.DateParseHandling.None, FloatParseHandling = Newtonsoft.Json.FloatParseHandling.Decimal };
+        var document = Newtonsoft.Json.Linq.JObject.Load(reader);
+
+        var fields = new DatabaseColumnDefinitionCollection();
+        var types = new List<Type>();
+
+        foreach (var field in (Newtonsoft.Json.Linq.JArray?)document["fields"] ?? new Newtonsoft.Json.Linq.JArray())
+        {
+            string? dotnetDataType = (string?)field["dotnetDataType"];
+            fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, fields.Count, (string?)field["name"], dotnetDataType, (string?)field["databaseDataType"]));
+            types.Add(string.IsNullOrEmpty(dotnetDataType) ? typeof(object) : DotnetDataType.GetType(owner, executionOptions, dotnetDataType, true));
+        }
+
+        var rows = new List<ISparseArray>();
+
+        foreach (var row in (Newtonsoft.Json.Linq.JArray?)document["rows"] ?? new Newtonsoft.Json.Linq.JArray())
+        {
+            var values = row.Select((value, position) => value.Type == Newtonsoft.Json.Linq.JTokenType.Null ? null : value.ToObject(types[position])).ToList();
+            rows.Add(SparseArray.CreateWithPooling(owner, executionOptions, (SparseArrayPool?)null, (IEnumerable<object>)values));
+        }
+
+        return new ResultSet(owner, executionOptions, null, fields, rows);
+    }
 }

@@ -417,6 +417,14 @@ public class SerializableDatabase : INotifyPropertyChanged
     public List<object>? Providers { get; set; }
 
     /// <summary>
+    /// The provider that opens this database inside its own open (a backing database), so that the connection is
+    /// released through it; not saved.
+    /// </summary>
+    [XmlIgnore]
+    [JsonIgnore]
+    public IDataProvider? MasterProvider { get; set; }
+
+    /// <summary>
     /// Tool tip of the database: its full name and description, and a line per data container with
     /// its alias and provider.
     /// </summary>

@@ -378,6 +378,14 @@ namespace BusinessData
         }
 
         /// <summary>
+        /// Whether the next heart beat is due: the interval has passed since the last one.
+        /// </summary>
+        public bool IsDue(int intervalSeconds)
+        {
+            return DateTime.UtcNow - LastHeartBeatDate >= TimeSpan.FromSeconds(intervalSeconds);
+        }
+
+        /// <summary>
         /// Gets whether the session is active.
         /// </summary>
         /// <value>

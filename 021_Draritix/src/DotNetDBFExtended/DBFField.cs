@@ -22,6 +22,23 @@ namespace DotNetDBFExtended
         public int FieldLength => fieldLength;
 
         /// <summary>
+        /// Name of the field: the bytes of the descriptor up to the first zero byte.
+        /// </summary>
+        public string Name
+        {
+            get
+            {
+                var end = Array.IndexOf(name, (byte)0);
+                return System.Text.Encoding.ASCII.GetString(name, 0, end < 0 ? name.Length : end).Trim();
+            }
+        }
+
+        /// <summary>
+        /// Type letter of the field, such as 'C' or 'N'.
+        /// </summary>
+        public char DataType => (char)dataType;
+
+        /// <summary>
         /// Reads the next field descriptor; null when the header's field list terminator is read.
         /// </summary>
         internal static DBFField Read(BinaryReader reader)

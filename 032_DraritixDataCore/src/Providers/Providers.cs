@@ -1,5 +1,6 @@
 using Draritix.Basics;
 using Draritix.Data.Core.Providers.Os;
+using Draritix.Data.Providers.AccountView;
 using Draritix.Data.Providers.Dummy;
 using Draritix.Data.Providers.IbmDb2;
 using Draritix.Data.Providers.Kdbx;
@@ -32,6 +33,7 @@ public static class Providers
     /// </summary>
     private static readonly Dictionary<string, Type> ProviderTypes = new Dictionary<string, Type>
     {
+        ["AccountView"] = typeof(AccountViewProvider),
         ["BigDataJson"] = typeof(SwaggerBigDataFileProvider),
         ["Dummy"] = typeof(DummyProvider),
         ["IbmDb2Udb"] = typeof(IbmDb2Provider),

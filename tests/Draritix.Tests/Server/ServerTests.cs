@@ -41,14 +41,19 @@ public class ServerTests
     private static int port;
     private static CancellationTokenSource stop;
 
-    [ClassInitialize]
-    public static void StartListener(TestContext context)
+    // The program names itself at its start by its assembly: the server is the application here.
+    internal static void NameTheApplication()
     {
         if (!AssemblyInfo.IsInitialized)
         {
-            // The program names itself at its start by its assembly: the server is the application here.
             AssemblyInfo.SetApplicationAssembly(owner, executionOptions, typeof(Startup).Assembly);
         }
+    }
+
+    [ClassInitialize]
+    public static void StartListener(TestContext context)
+    {
+        NameTheApplication();
 
         new ConfigurationBuilder().AddJsonStream(new MemoryStream(Encoding.UTF8.GetBytes(ServerSection))).Build().GetSection("Server").Bind(StaticContext.Config);
         typeof(Startup).GetMethod("RegisterDependencies", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, [owner, executionOptions, StaticContext.Config, false]);
@@ -126,6 +131,19 @@ public class ServerTests
     {
         Assert.AreEqual(18456, Assert.ThrowsExactly<SqlException>(() => Connect("wrong")).Number);
     }
+}
+
+/// <summary>
+/// The rules the listener applies to each client: statement rewriting and log-on admission (no listener needed).
+/// </summary>
+[TestClass]
+public class ServerRuleTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(ServerRuleTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(ServerRuleTests));
+
+    [ClassInitialize]
+    public static void NameTheServer(TestContext context) => ServerTests.NameTheApplication();
 
     /// <summary>
     /// A configured rule rewrites a statement, and a rule it names on a match goes on with the rewritten text.
@@ -189,6 +207,7 @@ public class ServerWebTests
         File.WriteAllText(Path.Combine(root, "wwwroot", "robots.txt"), "User-agent: *\nDisallow: /\n");
         File.WriteAllText(Path.Combine(root, "appsettings.json"), $$"""
             { "Server": { "NodeName": "test", "HostName": "localhost", "TdsListenIpAddress": "127.0.0.1", "TdsListenIpPort": 0, "CustomAntiForgery": true,
+              "IpValidation": { "UseCustomerService": false, "AllowedIpV6Addresses": [ "127.0.0.1" ] },
               "KeyStorage": { "PersistentKeyStorageDirectory": "{{root}}/keys" }, "HeartbeatEndpoint": { "Enable": true },
               "IncDataCacheRootDirectory": "{{root}}/inc", "PermanentDataCacheRootDirectory": "{{root}}/permanent",
               "UserHttpDiskCacheRootDirectory": "{{root}}/user-http", "PublicHttpDiskCacheRootDirectory": "{{root}}/public-http",

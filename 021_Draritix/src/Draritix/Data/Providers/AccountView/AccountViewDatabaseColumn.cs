@@ -61,7 +61,7 @@ namespace Draritix.Data.Providers.AccountView {
             , bool checkSpelling = false
             , bool canFilterServerSide = false
             , int minimumLengthCharacters = 0
-            , TextPadding minimumLengthPadding = TextPadding.NoPadding
+            , TextPadding minimumLengthPadding = TextPadding.None
             , string sourcePath = null
             , String origin = null
             , AccountViewGetValueDelegate getValue = null

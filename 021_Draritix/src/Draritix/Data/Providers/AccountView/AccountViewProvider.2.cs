@@ -37,7 +37,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
          , dataContainerMetadata
       );
 
-      var currentConfigSettings = Provider(owner, executionOptions);
+      var currentConfigSettings = AccountViewDefaultDataDictionary(owner, executionOptions);
 
       var dctFileFieldCollection = new DynamicEntityFieldCollection(owner, executionOptions, @"DCT_FILE");
 
@@ -92,7 +92,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
                .ToArray();
 
       // Only the first five names are logged, to keep the debug trace short.
-      var firstFiveDataContainerTables = JoinNull(", ", dataContainerTables.Take(5L));
+      var firstFiveDataContainerTables = JoinNull(", ", dataContainerTables.Take(5));
 
       DraritixTrace.WriteLine(
          owner
@@ -100,7 +100,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
          , $"Found {dataContainerTables.Length:N0} tables, such as: {firstFiveDataContainerTables}."
          , "itgenave043"
          , LoggingLevel.Debug
-         , resultCount : dataContainerTables.Length
+         , rowCount : dataContainerTables.Length
       );
 
       var dctFieldFieldCollection = new DynamicEntityFieldCollection(owner, executionOptions, @"DCT_FLD");
@@ -173,7 +173,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
          , $"Found {dataContainerFields.Length:N0} columns, including fields for the skipped virtual and non-active tables."
          , "itgenave037"
          , LoggingLevel.Debug
-         , resultCount: dataContainerFields.Length
+         , rowCount: dataContainerFields.Length
       );
 
       // This groups every DCT_FLD row by table name, including rows for the inactive and virtual
@@ -195,7 +195,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
          , $"{columnsPerTable.Count:N0} tables with were found across {dataContainerFields.Length:N0} columns, after filtering for the skipped virtual and non-active tables."
          , "itgenave051"
          , LoggingLevel.Debug
-         , resultCount: columnsPerTable.Count
+         , rowCount: columnsPerTable.Count
       );
 
       if (!columnsPerTable.TryGetValue("TRANSACT", out var transactFields))
@@ -287,7 +287,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
 
                // Inactive columns are registered only when exposeInvisibleColumns is set. They are
                // still counted above for the diagnostic data.
-               if (   exposeInvisibleColumns
+               if (   IncludeInactiveFields
                    || tableField.FLD_ACTIVE
                )
                {
@@ -343,7 +343,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
             if (fieldCount == 0)
             {
                var ex = 
-                  exposeInvisibleColumns
+                  IncludeInactiveFields
                      ? new DraritixSystemException(
                         owner
                         , executionOptions

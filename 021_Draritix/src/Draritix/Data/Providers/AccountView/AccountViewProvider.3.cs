@@ -5,9 +5,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.AccountView.Interpreter;
-using Draritix.Data.Providers.AccountView.Schema;
-using Draritix.Data.Providers.Extras;
 using static Draritix.Basics.StringifyFormat;
 
 namespace Draritix.Data.Providers.AccountView;
@@ -344,7 +341,7 @@ public partial class AccountViewProvider
                     $"Add field #{fieldAddCount:N0} ({catalogName}.{schemaName}.{tableName}.{fieldName}).",
                     TranslationKeyFenladex.FenladexAve040,
                     LoggingLevel.Debug,
-                    diagnosticCounter:fieldAddCount
+                    count:fieldAddCount
                 );
             }
 
@@ -537,7 +534,7 @@ public partial class AccountViewProvider
         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-accountview-include-inaccessible-db", GetIncludeInaccessibleDb(owner, executionOptions, sqlExecutionStep));
         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-accountview-include-inactive-fields", GetIncludeInactiveFields(owner, executionOptions, sqlExecutionStep));
         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-accountview-system-location-path", GetSystemLocationPath(owner, executionOptions, sqlExecutionStep));
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-accountview-search-directory-list", DatabaseSearchDirectoryFilter);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-accountview-search-directory-list", DatabaseSearchDirectoryList);
         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-accountview-ignore-memor-value-errors", MemoReaderErrorHandlingIgnoreMalformedMemoValue);
         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-accountview-max-memo-value-errors-table", MemoReadMaxFailuresPerTable);
         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-accountview-text-encoding-name", DatabaseTextEncodingDefaultEncodingName);

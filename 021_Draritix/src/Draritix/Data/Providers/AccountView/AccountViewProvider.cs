@@ -28,7 +28,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
             LoggingLevel.Debug
           );
 
-          string? databaseFolder = AccountViewDataDictionary(owner, executionOptions);
+          string? databaseFolder = SystemDatabasesLocationPath;
 
           // This is the fallback id, for example "AccountView/pc-" followed by the lower-case full
           // machine name, so it differs per computer.
@@ -103,7 +103,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
   /// <summary>
   ///   Closes the connection.
   /// </summary>
-  protected override void OnClose(
+  public override void Close(
     GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep? sqlExecutionStep
@@ -113,7 +113,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
     // Failures are logged as warnings and never propagate to the caller.
     try
     {
-      base.OnClose(owner, executionOptions, sqlExecutionStep);
+      base.Close(owner, executionOptions, sqlExecutionStep);
     }
     catch (Exception ex)
     {
@@ -170,7 +170,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
           "for AccountView partitions.",
           "itgenave027",
           LoggingLevel.Debug,
-          numericEntity1: partitionProviders.Count
+          count: partitionProviders.Count
         );
 
         foreach (KeyValuePair<string, FoxproProvider> partitionDataDictionary
@@ -192,7 +192,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
               $"{ex}",
               "itgenave028",
               LoggingLevel.Warning,
-              entity2: partitionCode
+              partitionCode: partitionCode
             );
           }
         }
@@ -250,7 +250,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
   /// <summary>
   ///   Returns the a list of partitions/databases available. 
   /// </summary>
-  public override (ActionResultStatus actionResultStatus, PartitionInfo? partitionInfo) GetPartitionsUncached(
+  public override (ActionResultStatus, PartitionInfo?) GetPartitionsUncached(
     GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep? sqlExecutionStep,
@@ -332,7 +332,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
           $"Found {resultTuple.resultSet.Data.Count:N0} rows in ADM_LIST.",
           "itgenave046",
           LoggingLevel.Debug,
-          numericEntity1: resultTuple.resultSet.Data.Count
+          count: resultTuple.resultSet.Data.Count
         );
 
         IEnumerable<ADM_LIST> rows =
@@ -389,7 +389,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
             if (!FileUtility.IsPathRooted(owner, executionOptions, row.ADM_DIR))
             {
               // Not an absolute path.
-              if (string.IsNullOrEmpty(systemTablesLocation))
+              if (string.IsNullOrEmpty(SystemDatabasesLocationPath))
                 throw new DraritixSystemException(
                   owner,
                   executionOptions,
@@ -399,7 +399,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
 
               databaseDirectory =
                 Path.Combine(
-                  systemTablesLocation,
+                  SystemDatabasesLocationPath,
                   row.ADM_DIR
                 );
             }
@@ -481,7 +481,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
 
             if (string.IsNullOrEmpty(databaseDirectory))
               directoryExists = false;
-            else if (_systemTablesLocationIsUnavailable)
+            else if (IgnoreInaccessibleDatabases)
               directoryExists = true;
             else
               directoryExists = Directory.Exists(databaseDirectory);
@@ -536,7 +536,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
                       owner,
                       executionOptions,
                       "AV_DATABASE_DIRECTORY_PATH",
-                      databaseDirectory!
+                      databaseDirectory!, false
                     )
                   ],
                   null, null, null,
@@ -582,7 +582,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
           copySelectedPartitionCodes
         );
         // Ok is returned even when rows were excluded or no partition was found.
-        actionResultStatus = ActionResultStatus.Ok;
+        actionResultStatus = ActionResultStatus.Successful;
 
         DraritixTrace.WriteLine(
           owner,
@@ -591,7 +591,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
           $"unusable partitions.",
           "itgenave036",
           LoggingLevel.Debug,
-          numericEntity1: partitionInfo.Partitions.Count
+          count: partitionInfo.Partitions.Count
         );
       }
     }

@@ -1,9 +1,5 @@
 using Draritix.Basics;
-using Draritix.Data.Entity;
 using Draritix.Data.Providers.Foxpro;
-using Draritix.Data.Providers.Interface;
-using Draritix.Pre.AccountView.Tables;
-using Draritix.Query.ObjectModel;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -58,7 +54,7 @@ namespace Draritix.Data.Providers.AccountView
                         , executionOptions
                         , "itgenacw033"
                         , "Missing requested object definition."
-                        , partition: partitionCode
+                        , partitionCode: partitionCode
                     );
                 }
 
@@ -69,7 +65,7 @@ namespace Draritix.Data.Providers.AccountView
                         , executionOptions
                         , "itgenacw037"
                         , "Missing Foxpro backing provider."
-                        , partition: partitionCode
+                        , partitionCode: partitionCode
                     );
                 }
 
@@ -134,8 +130,8 @@ namespace Draritix.Data.Providers.AccountView
                                     , executionOptions
                                     , i
                                         .DotnetDataTypeChecked
-                                )
-                            )
+                                , false)
+                            , null, null)
                         )
                     );
 
@@ -167,7 +163,7 @@ namespace Draritix.Data.Providers.AccountView
 
                     (ActionResultStatus status, ResultSet data, long rowsRead) result =
                         (
-                            ActionResultStatus.Unknown
+                            ActionResultStatus.Incapable
                             , null
                             , 0
                         );
@@ -194,7 +190,7 @@ namespace Draritix.Data.Providers.AccountView
                             // file yields no rows instead of failing the whole query.
                             result =
                                 (
-                                    ActionResultStatus.Success
+                                    ActionResultStatus.Successful
                                     , new ResultSet(
                                         owner
                                         , executionOptions
@@ -458,10 +454,10 @@ namespace Draritix.Data.Providers.AccountView
                                                         fieldName
                                                         , requestedObjectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
                                                     )
-                                                , currentVariable: sparseArray.GetLabel(owner, executionOptions)
+                                                , naturalKey: sparseArray.GetLabel(owner, executionOptions)
                                                     .CutOutWithEllipsis(256)
-                                                , originalException: e
-                                                , partition: partitionCode
+                                                , innerException: e
+                                                , partitionCode: partitionCode
                                             )
                                             ;
                                     }
@@ -480,10 +476,10 @@ namespace Draritix.Data.Providers.AccountView
                                                         fieldName
                                                         , requestedObjectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
                                                     )
-                                                , currentVariable: sparseArray.GetLabel(owner, executionOptions)
+                                                , naturalKey: sparseArray.GetLabel(owner, executionOptions)
                                                     .CutOutWithEllipsis(256)
-                                                , originalException: e
-                                                , partition: partitionCode
+                                                , innerException: e
+                                                , partitionCode: partitionCode
                                             )
                                             ;
                                     }
@@ -539,7 +535,7 @@ namespace Draritix.Data.Providers.AccountView
         /// <param name="pagingSteps">Steps of paginated results. Each paginated result contains PageSize records. If zero, then no paging is used.</param>
         /// <param name="fetchCount">Retrieve the number of records using separate queries.</param>
         /// <returns>Query result.</returns>
-        override protected (ActionResultStatus status, YieldedResultSet data)
+        override protected (ActionResultStatus status, YieldedResultSet result)
         FetchYieldUnfilteredInternal(
             GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
             EntityFieldCollection entityFields,
@@ -595,7 +591,7 @@ namespace Draritix.Data.Providers.AccountView
                             executionOptions,
                             "fenladex_sql_lic650_hint"
                         )
-                    , requiredLicense:qualifiedTableName
+                    , naturalKey:qualifiedTableName
                 );
             }
 
@@ -655,7 +651,7 @@ namespace Draritix.Data.Providers.AccountView
                     );
 
                 var fetchStatus = fetchResult.status;
-                var fetchData = fetchResult.data;
+                var fetchData = fetchResult.result;
 
                 // A missing or empty select list passes null as the column names.
                 var selectColumnNames = queryObject?.SelectFields != null && queryObject.SelectFields.Count > 0
@@ -667,7 +663,7 @@ namespace Draritix.Data.Providers.AccountView
                     .GetDatabaseColumnDefinitionByColumnNames(
                         owner
                         , executionOptions
-                        , selectColumnNames
+                        , selectColumnNames, false
                     );
 
                 // When no select list was given, the count in the message renders empty because
@@ -772,7 +768,7 @@ namespace Draritix.Data.Providers.AccountView
 
                 // The status is forced to success on both paths. A failed base fetch only means
                 // the per-partition readers built above are used instead.
-                fetchStatus = ActionResultStatus.Success;
+                fetchStatus = ActionResultStatus.Successful;
 
                 (int numberOfPartitionsAtOnce, var _) = GetMaximumNumberPartitionWorkers(
                     owner

@@ -79,7 +79,7 @@ public partial class DataCacheProvider
 
         #region Old fact data from best source.
 
-        ObfuscatedNames fieldObfuscationMap = GetObfuscatedNames(
+        ObfuscatedNames fieldObfuscationMap = CreateObfuscatedColumnNames(
             owner, executionOptions,
             sqlExecutionStep,
             objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep),
@@ -96,7 +96,7 @@ public partial class DataCacheProvider
         filter.AddFilter(
             owner, executionOptions,
             new DatabaseColumn(owner, executionOptions,
-                GetDataContainerIdFieldName(),
+                WantedFactDcTpnColumnName(),
                 "decimal"), CompareOperator.Equals,
             currentlyActiveTablePartitionVersion.Id);
 
@@ -109,7 +109,7 @@ public partial class DataCacheProvider
         if (BetaUseFactsOnDisk
             && currentlyActiveTablePartitionVersion.StoredInCacheFlag == 'Y')
         {
-            ResultSet cachedDataFetchResult = Fetch(
+            ResultSet cachedDataFetchResult = ReadFactsFromDisk(
                 owner, executionOptions,
                 sqlExecutionStep,
                 currentlyActiveTablePartitionVersion, currentlyActiveTablePartitionVersion.DataFileNamePath,
@@ -275,14 +275,14 @@ public partial class DataCacheProvider
 
         // The update runs through the memory-and-database helper first, is then validated against
         // the backing provider, and only then is written with a filter on the partition id.
-        ExecuteFieldUpdatesOnBothMemoryAndBackingDatabaseSafe(
+        EnsureColumnsAndAddStringParameter(
             owner, executionOptions,
             sqlExecutionStep,
             BackingDatabaseProvider,
             tablePartitionDataFields, parameters,
             "itgendch739");
 
-        ValidateFieldUpdates(
+        EnsureColumnsAndAddBoolParameter(
             owner, executionOptions,
             sqlExecutionStep,
             BackingDatabaseProvider,
@@ -415,7 +415,7 @@ public partial class DataCacheProvider
             .GetCallSafeTableName(
                 owner, executionOptions,
                 sqlExecutionStep,
-                new ObjectSpecification(PseudoSchemaInferredFromTable, PseudoCatalogInferredFromSchema, tableName),
+                new ObjectSpecification(BackingCatalogName, BackingSchemaName, tableName),
                 isTableCatalogNameSupported);
     }
     /// <summary>
@@ -434,7 +434,7 @@ public partial class DataCacheProvider
         // Same wrapping as above, but returns the provider's standardized identifier for
         // comparisons and lookups.
         return LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep)
-            .GetStandardizedIdentifier(owner, executionOptions, new ObjectSpecification(PseudoSchemaInferredFromTable, PseudoCatalogInferredFromSchema, tableName));
+            .GetStandardizedIdentifier(owner, executionOptions, tableName);
     }
 
     [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true)]

@@ -88,7 +88,7 @@ public partial class DataCacheProvider
                 // The raw Parameter1 is qualified by the data cache provider before it is sent to
                 // the backing database.
                 string sqlStatementExecuting =
-                  dataCacheProvider.CreatePredicateQualifiedSqlStatement(
+                  dataCacheProvider.MacroReplaceViewCreate(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -432,7 +432,7 @@ public partial class DataCacheProvider
             try
             {
               status =
-                dataCacheProvider.PurgeOrphans(
+                dataCacheProvider.PurgeOrphanedFactsTables(
                   owner,
                   executionOptions,
                   sqlExecutionStep,

@@ -77,7 +77,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             : null;
 
         var eventLogTlaId = tablePartitionVersions
-            .Select(tp => tp.TlaId)
+            .Select(tp => tp.TbeId)
             .Distinct()
             .ToArray();
 
@@ -86,7 +86,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             : null;
 
         var objIds = tablePartitionVersions
-            .Select(tp => tp.ObjId)
+            .Select(tp => tp.Id)
             .Distinct()
             .ToArray();
 
@@ -223,7 +223,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                             .TotalSeconds > RefreshTimeoutSec))
                             .Where(
                                 tpv =>
-                                    ndpTarget == null || tpv.NdpId == ndpTarget)
+                                    ndpTarget == null || tpv.Id == ndpTarget)
                             .ToArray();
                 }
             }
@@ -633,19 +633,19 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         if (lastDataModelVersionMigrated >= 1)
         {
             var hostnameRecord =
-                DataModel_V_c_data_container_hostname(owner, executionOptions, sqlExecutionStep, sqlProviderGeneric);
+                DC4DB61B_GetDcVersionsTableSpecification(owner, executionOptions, sqlExecutionStep, sqlProviderGeneric);
 
             var hostnameObjectDefinition =
                 hostnameRecord.GetObjectDefinition(owner, executionOptions, true);
 
             var tableDefinitionHostname =
-                ProvideTableDefinition(
+                CreateEntityFieldCollection(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     hostnameObjectDefinition!.TableName,
                     hostnameObjectDefinition.GetFields(owner, executionOptions, sqlExecutionStep),
-                    HostnameCanonicalized());
+                    CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
             var queryObjectHostname =
                 new QueryObject();
@@ -662,13 +662,13 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             // adds the purge updates.
             if (lastDataModelVersionMigrated >= 4)
             {
-                AddAutonomousTransactionMigrationUpdatesPostgreSql(owner, executionOptions, sqlExecutionStep, sqlProviderGeneric, tableDefinitionHostname, parametersDataModelVersion, true);
+                EnsureColumnsAndAddBoolParameter(owner, executionOptions, sqlExecutionStep, sqlProviderGeneric, tableDefinitionHostname, parametersDataModelVersion, true);
             }
 
             if (lastDataModelVersionMigrated >= 25)
             {
                 // Passes BackingDatabaseProvider as the provider here, not sqlProviderGeneric.
-                AddPurgeMigrationUpdatesPostgreSql(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, tableDefinitionHostname, parametersDataModelVersion, "itgendch742");
+                EnsureColumnsAndAddStringParameter(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, tableDefinitionHostname, parametersDataModelVersion, "itgendch742");
             }
 
             var countRecordsUpdated =
@@ -703,21 +703,21 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             DraritixTrace.WriteLine(owner, executionOptions, "Update registered SQL engine version to " + sqlEngineVersion + ".", "itgendch971");
 
             var parentRecord =
-                DataModel_V_c_data_container_parent(owner, executionOptions, sqlExecutionStep, sqlProviderGeneric);
+                DC8E03CF_GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, sqlProviderGeneric);
 
             var parentObjectDefinition =
                 parentRecord.GetObjectDefinition(owner, executionOptions, true);
 
             // Only fields that map to a named column take part in the update.
             var tableDefinition =
-                ProvideTableDefinition(
+                CreateEntityFieldCollection(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     parentObjectDefinition!.TableName,
                     parentObjectDefinition.GetFields(owner, executionOptions, sqlExecutionStep)
-                        .Where(f => f.Column?.ColumnName != null),
-                    HostnameCanonicalized());
+                        .Where(f => f.Name != null),
+                    CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
             var queryObject =
                 new QueryObject();
@@ -729,11 +729,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             var resultSet = (ResultSet?)null;
 
-            AddAutonomousTransactionMigrationUpdatesPostgreSql(owner, executionOptions, sqlExecutionStep, sqlProviderGeneric, tableDefinition, parameters, true);
+            EnsureColumnsAndAddBoolParameter(owner, executionOptions, sqlExecutionStep, sqlProviderGeneric, tableDefinition, parameters, true);
 
             if (lastDataModelVersionMigrated >= 25)
             {
-                AddPurgeMigrationUpdatesPostgreSql(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, tableDefinition, parameters, "itgendch743");
+                EnsureColumnsAndAddStringParameter(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, tableDefinition, parameters, "itgendch743");
             }
 
             var countRecordsUpdated =

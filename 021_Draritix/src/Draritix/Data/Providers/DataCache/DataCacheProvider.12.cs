@@ -223,7 +223,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                     // The repository table is resolved to fix its catalog and schema, so later
                     // metadata retrievals need not search for it again.
-                    string tableNameBacking = GetStandardizedTableNameSafe(owner, executionOptions, sqlExecutionStep, RepositoryTableName);
+                    string tableNameBacking = GetStandardizedTableNameSafe(owner, executionOptions, sqlExecutionStep, settingsDefinition.TableName);
 
                     DraritixTrace.WriteLine(
                         owner, executionOptions,

@@ -142,11 +142,11 @@ public partial class DataCacheProvider
     );
     
     BackingDatabaseConnectionStringAnonymized = null;
-    aghv = false;
+    schemaInitialized = false;
     dataModelLoaded = false;
     
-    SetMaximumCachedTableFullTextSearchSynchronizationCause(owner, rememberExecutionOptions, null);
-    SetMaximumCachedTableClearAllCacheCause(owner, rememberExecutionOptions, null);
+    backingDatabaseDescription = null;
+    backingDatabaseVersion = null;
   }
 
   /// <summary>
@@ -180,7 +180,7 @@ public partial class DataCacheProvider
         var dataSourceProvider = p.Value;
 
         // Computed for each container from the backing provider's limit, capped at 32.
-        var parallelismUsed = GetEffectiveParallelismOfInitialLoad(activeProvider!.GetMaximumNumberOfParallelNativeCallRequests(owner, executionOptions));
+        var parallelismUsed = GetEffectiveParallelismOfInitialLoad(activeProvider!.GetCurrentMaximumNumberOfParallelNativeCallRequests(owner, executionOptions));
 
         var dataContainerMetadataDictionary
           = dataSourceProvider
@@ -295,7 +295,7 @@ public partial class DataCacheProvider
     {
       // A table that is not client-side cacheable is skipped only when
       // WarnTableIsNotClientCacheable is set. Otherwise it continues to the checks below.
-      if (!objectDefinition.ClientSideCacheable && WarnTableIsNotClientCacheable)
+      if (!objectDefinition.ClientSideCacheable && DefaultSkipClientSideChacheable)
       {
         DraritixTrace.WriteLine(owner, executionOptions,
           $"Table '{fullQualifiedName}' on provider '{dataSourceProvider.Name}' is not client-side cacheable. Skipped for initial load.", "itgendch870");

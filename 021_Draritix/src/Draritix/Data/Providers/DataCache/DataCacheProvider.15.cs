@@ -84,12 +84,12 @@ namespace Draritix.Data.Providers.DataCache
                         string searchResultMessage = dataContainerIdInTable.GetSimilarAlternatives(
                             owner, executionOptions,
                             availableAtTypeStrings,
-                            searchWindowSize: 128,
-                            maximumNumberOfAlternatives: 8,
-                            caseInvariant: true,
-                            maximumLengthOfNonMatchingSegment: 75,
-                            includeQueryStatistics: true,
-                            includeDebuggingStatistics: true);
+                            maxLengthHints: 128,
+                            maxEntriesHints: 8,
+                            ignoreCase: true,
+                            maxAllowedKeepPercentage: 75,
+                            includeContaining: true,
+                            onNoneAddSome: true);
 
                         problemMessage =
                             "Can't find an active provider with data container ID '"

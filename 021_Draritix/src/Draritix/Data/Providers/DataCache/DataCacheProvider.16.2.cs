@@ -104,7 +104,7 @@ namespace Draritix.Data.Providers.DataCache
                                             $"Dropping facts table '{factsTableName}' of data container '{dataContainerId}'.", 
                                             "itgendch995");
 
-                                        ansiSqlProvider.DropTable(owner, executionOptions, sqlExecutionStep, DataCacheSchema, GetFactsTableName(), null, null, factsTableName);
+                                        ansiSqlProvider.DropTable(owner, executionOptions, sqlExecutionStep, Name, null, null, null, factsTableName);
                                         countDeletedFactsTables++;
                                         IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-facts-drop-data-container");
                                     }
@@ -117,7 +117,7 @@ namespace Draritix.Data.Providers.DataCache
                                             $"Dropping history table '{historyTableName}' of data container '{dataContainerId}'.", 
                                             "itgendch996");
 
-                                        ansiSqlProvider.DropTable(owner, executionOptions, sqlExecutionStep, DataCacheSchema, GetHistoryTableName(), null, null, historyTableName);
+                                        ansiSqlProvider.DropTable(owner, executionOptions, sqlExecutionStep, Name, null, null, null, historyTableName);
                                         countDeletedHistoryTables++;
                                         IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-history-drop-data-container");
                                     }
@@ -322,7 +322,7 @@ namespace Draritix.Data.Providers.DataCache
             {
                 // This runs on success and failure alike, so each call that reaches the try is
                 // counted exactly once.
-                IncrementStepCount(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
+                FlushEvents(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
             }
 
             return countDeletedDataContainers;
@@ -495,7 +495,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                         BackingDatabaseProvider.DropTable(
                                             owner, executionOptions, sqlExecutionStep, 
-                                            DataCacheSchema, GetFactsTableName(), null, null, tableName);
+                                            Name, null, null, null, tableName);
 
                                         IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-facts-drop-table");
                                     }
@@ -509,7 +509,7 @@ namespace Draritix.Data.Providers.DataCache
 
                                         BackingDatabaseProvider.DropTable(
                                             owner, executionOptions, sqlExecutionStep, 
-                                            DataCacheSchema, GetHistoryTableName(), null, null, tableName);
+                                            Name, null, null, null, tableName);
 
                                         IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-history-drop-table");
                                     }
@@ -648,7 +648,7 @@ namespace Draritix.Data.Providers.DataCache
             }
             finally
             {
-                IncrementStepCount(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
+                FlushEvents(owner, executionOptions, sqlExecutionStep, metricExecutionCounted, true);
             }
 
             return countDeletedTables;

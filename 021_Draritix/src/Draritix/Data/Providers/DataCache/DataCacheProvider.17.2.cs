@@ -228,43 +228,13 @@ namespace Draritix.Data.Providers.DataCache
                         partitionCodes,
                         new ParallelOptions
                         {
-                            MaxDegreeOfParallelism = GetParallelism(owner, executionOptions, sqlExecutionStep)
+                            MaxDegreeOfParallelism = MaximumRefreshCountServingParallel
                         },
                         (partitionCodeToAssign, state, partitionIndex) =>
                         {
-                            QueryObject tablePartitionQuery = new QueryObject();
-
-                            tablePartitionQuery.AddFilter(owner, executionOptions, DcField.TablePartition.Table, CompareOperator.Equals, dcTable.Id);
-                            tablePartitionQuery.AddFilter(owner, executionOptions, DcField.TablePartition.Partition, CompareOperator.Equals, partitionCodeToAssign,
-                                dataProvider: dataProvider);
-
-                            var queryResult = m_providerOptimized.Query(owner, executionOptions, sqlExecutionStep, DcField.DcFields[C_DC_SCHEMA_NAME][C_DC_TABLE_PARTITION_NAME], tablePartitionQuery);
-
-                            DcTablePartition deployTablePartition = null;
-
-                            // When several rows match, the last one read wins. When no row
-                            // matches, deployTablePartition stays null and is passed on like that.
-                            using (IDataReader reader = queryResult.Item2.GetReader())
-                                while (reader.MoveNext())
-                                {
-                                    deployTablePartition = new DcTablePartition(owner, executionOptions, sqlExecutionStep, reader, this, dataContainer);
-                                }
-
-                            // The partition to change comes from the provider's cached partitions,
-                            // looked up by code for each item.
-                            DcPartition handlingPartition = dataProvider.GetPartitionsCached(owner, executionOptions, sqlExecutionStep, false, false).Item2?.GetByCode(partitionCodeToAssign);
-
-                            if (handlingPartition != null)
-                            {
-                                SetPartitionSeedingApproach(owner, executionOptions, sqlExecutionStep,
-                                    handlingPartition,
-                                    deployTablePartition, seedingApproach, agreementCode);
-
-                                // Counts partitions handed to SetPartitionSeedingApproach, not
-                                // database rows. A code the provider's cached partitions do not
-                                // know is skipped and not counted.
-                                result++;
-                            }
+                            // Each partition is changed as SetTablePartitionSeedingApproach changes one
+                            // partition; the count is summed across the parallel workers.
+                            System.Threading.Interlocked.Add(ref result, SetTablePartitionSeedingApproach(owner, executionOptions, sqlExecutionStep, manager, fullTableName, partitionCodeToAssign, dataContainerAlias, seedingApproach, agreementCode));
                         },
                         YieldedResultSet.Shuffle);
                 }

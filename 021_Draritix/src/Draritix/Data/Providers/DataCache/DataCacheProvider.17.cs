@@ -187,7 +187,7 @@ namespace Draritix.Data.Providers.DataCache
             queryObject.AddFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "forwarded_flag", "char"), CompareOperator.Equals, 'Y');
             queryObject.AddFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_forwarded", "datetime"), CompareOperator.LessThan, metadata_forwarded_incoming_messages_can_be_deleted_before);
             // Caps each delete at one batch, which the loop's end condition depends on.
-            queryObject.NumberOfRows = _MAXIMUM_SINGLE_RUN_DELETION_ROWS;
+            queryObject.NumberOfRows = ForwardedIncomingMessagesDeletePageSizeRows;
 
             var fields = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetIncomingMessagesTableName());
 
@@ -265,7 +265,7 @@ namespace Draritix.Data.Providers.DataCache
 
                 passing = true;
               }
-              else if (status.Item2 < _MAXIMUM_SINGLE_RUN_DELETION_ROWS)
+              else if (status.Item2 < ForwardedIncomingMessagesDeletePageSizeRows)
               {
                 DraritixTrace.WriteLine(owner, executionOptions, $"Purge of old incoming messags finished since last batch contained less rows than expected, indicating no more rows left to purge.", "itgendch947", LoggingLevel.Warning);
 

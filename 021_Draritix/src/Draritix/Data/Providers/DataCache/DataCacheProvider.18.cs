@@ -472,7 +472,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     // outcome, but the new-columns branch resets it to null.
                     maxIncomingMessageId =
                         incomingMessagesSetTable
-                            .Select(bt => bt.Id)
+                            .Select(bt => (long)bt.Id)
                             .Max();
 
                     // Every message key converted to null, so there are no rows to replace. Unlike
@@ -519,7 +519,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             new DatabaseColumn(
                                 owner,
                                 executionOptions,
-                                GetPartitionTablePartitionIdColumnName(owner, executionOptions),
+                                WantedFactDcTpnColumnName(),
                                 "decimal"),
                             CompareOperator.Equals,
                             currentlyActiveTablePartitionVersion.Id);
@@ -1041,7 +1041,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     fetchFullYieldedDataSet = null;
                     if (incomingMessagesSetTable != null && incomingMessagesSetTable.Any())
                     {
-                        maxIncomingMessageId = incomingMessagesSetTable.Max(bt => bt.Id);
+                        maxIncomingMessageId = incomingMessagesSetTable.Max(bt => (long)bt.Id);
                     }
                     else
                     {

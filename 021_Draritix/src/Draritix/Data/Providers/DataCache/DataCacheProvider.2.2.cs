@@ -238,8 +238,8 @@ namespace Draritix.Data.Providers.DataCache
                                                             "Backing Database",
                                                             null,
                                                             1,
-                                                            AuthenticationMode.Impersonated,
-                                                            AuthenticationMode.Impersonated,
+                                                            AuthenticationMode.Default,
+                                                            AuthenticationMode.Default,
                                                             false,
                                                             true,
                                                             containers,
@@ -735,13 +735,13 @@ namespace Draritix.Data.Providers.DataCache
                         var dateEndColumn = selectColumns.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_end", "datetime"));
 
                         var whereCriteria = new QueryObject();
-                        whereCriteria.AddFilter(owner, executionOptions, codeColumn, CompareOperator.EqualsCs, kvp.SessionCode);
+                        whereCriteria.AddFilter(owner, executionOptions, codeColumn, CompareOperator.Equals, kvp.SessionCode);
 
                         var writeParameters = new ParameterList();
                         writeParameters.Add(owner, executionOptions, dateEndColumn.Name, "datetime", DateTime.UtcNow);
 
-                        TraceRepositoryWrite(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, "itgendch788");
-                        ValidateRepositoryWrite(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, true);
+                        EnsureColumnsAndAddStringParameter(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, "itgendch788");
+                        EnsureColumnsAndAddBoolParameter(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, true);
 
                         var (actionResultStatus, affectedRecordsCountUpdated) = BackingDatabaseProvider.Update(owner, executionOptions, sqlExecutionStep, selectColumns,
                                                                                                        whereCriteria, writeParameters, null);
@@ -898,8 +898,8 @@ namespace Draritix.Data.Providers.DataCache
                   writeParameters.Add(owner, executionOptions, physicalMemoryBytesColumn.Name, "int64", masterAccessRepository.PhysicalMemoryBytes);
                   writeParameters.Add(owner, executionOptions, physicalMemoryLoadColumn.Name, "int32", masterAccessRepository.PhysicalMemoryLoad);
 
-                  TraceRepositoryWrite(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, "itgendch781");
-                  ValidateRepositoryWrite(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, false);
+                  EnsureColumnsAndAddStringParameter(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, "itgendch781");
+                  EnsureColumnsAndAddBoolParameter(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, selectColumns, writeParameters, false);
 
                   // Only the status is checked; the affected-row count is discarded.
                   var (actionResultStatus, _) = BackingDatabaseProvider.InsertReturnAffectedCount(owner, executionOptions, sqlExecutionStep, selectColumns,

@@ -705,7 +705,7 @@ namespace Draritix.Data.Providers.DataCache
             sqlStatement =
                 sqlStatement
                     .Replace("{{viewnameprefix}}",
-                        GetViewNamePrefix());
+                        GetLocalIndexPrefix());
 
             sqlStatement =
                 sqlStatement

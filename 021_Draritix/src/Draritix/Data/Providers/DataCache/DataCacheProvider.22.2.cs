@@ -46,8 +46,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             // The empty-string fallback keeps these two from being null when they are cut to 60
             // characters. They go into the not-null columns named by CreatedByColumnName,
             // CreatedAtColumnName, ModifiedByColumnName and ModifiedAtColumnName.
-            string            result0092                    = ResultStringOf(                   owner, executionOptions, sqlExecutionStep) ?? string.Empty;
-            string            errorMessage0092              = ErrorMessageOf(                   owner, executionOptions, sqlExecutionStep) ?? string.Empty;
+            string            result0092                    = TryGetSqlUser(owner, executionOptions, sqlExecutionStep) ?? string.Empty;
+            string            errorMessage0092              = TryGetHostName(owner, executionOptions, sqlExecutionStep) ?? string.Empty;
 
             // createdSessionNumber falls back to empty when Manager.SessionId is null;
             // sessionNumberText has no fallback.
@@ -1046,7 +1046,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // Runs after a successful insert and also when there were no events. It is skipped only
         // when the insert path threw.
-        if (masterAccessRepository != null && masterAccessRepository.IsDue())
+        if (masterAccessRepository != null && masterAccessRepository.IsDue(EventLogMemoryCacheFlushIntervalSec))
         {
             // Refresh runs first, and the values written below are read from sessionHeartBeat
             // after it.
@@ -1131,7 +1131,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             // Runs before AddAuditParameters, so it checks only the three heartbeat values and not
             // the audit values added next.
-            CheckParameters(
+            EnsureColumnsAndAddStringParameter(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -1141,7 +1141,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 "itgendch793"
             );
 
-            AddAuditParameters(
+            EnsureColumnsAndAddBoolParameter(
                 owner,
                 executionOptions,
                 sqlExecutionStep,

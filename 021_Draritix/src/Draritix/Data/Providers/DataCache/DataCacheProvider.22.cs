@@ -830,7 +830,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         // Update the local object.
 
-        SetConnectionPoolSize(owner, executionOptions, seconds);
+        SetSettingsSecondsBeforeDroppable(owner, executionOptions, seconds);
 
         var ansiSqlProvider = RequireBackingProvider(owner, executionOptions, sqlExecutionStep);
 

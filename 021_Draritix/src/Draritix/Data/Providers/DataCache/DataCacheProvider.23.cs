@@ -310,7 +310,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // The token is validated after the database is opened and before anything is written, so
         // an invalid token causes no row update and no event.
-        ValidateToken(owner, executionOptions, token);
+        SetToken(owner, executionOptions, token);
 
         AnsiSqlProviderBase backingDatabaseProvider = RequireBackingProvider(
               owner

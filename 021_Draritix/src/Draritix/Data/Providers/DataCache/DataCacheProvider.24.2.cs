@@ -704,7 +704,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     // resolved above.
     TableSpecification result =
       new TableSpecification(
-        GetTableProviderName(),
+        Name,
         schemaName,
         tableName,
         null,

@@ -217,7 +217,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 sqlExecutionStep,
                 manager,
                 table.FullQualifiedName,
-                dataContainer.Name,
+                dataContainerAlias,
                 new [] { partition.Name },
                 agreementCode,
                 true);
@@ -390,7 +390,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 sqlExecutionStep,
                 manager,
                 table.FullQualifiedName,
-                dataContainer.Name,
+                dataContainerAlias,
                 new[] { partition.Name },
                 agreementCode,
                 false);

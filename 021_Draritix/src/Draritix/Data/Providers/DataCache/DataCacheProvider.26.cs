@@ -229,7 +229,7 @@ namespace Draritix.Data.Providers.DataCache
       // Returns only while both the complete and the partial interval are still running; either
       // one elapsing triggers a purge. This unlocked check is a fast path.
       if (lastPurgeUtc.AddSeconds(minimumSeconds) >= now &&
-          lastPartialPurgeUtc.AddSeconds(EventLogCompletePurgeIntervalSeconds) >= now)
+          lastPartialPurgeUtc.AddSeconds(MinimumAncientCheckRefreshIntervalSeconds) >= now)
         return;
 
       lock (purgeLock)
@@ -240,7 +240,7 @@ namespace Draritix.Data.Providers.DataCache
         // Checked again inside the lock because another thread may have purged while this one
         // waited.
         if (lastPurgeUtc.AddSeconds(minimumSeconds) >= now &&
-            lastPartialPurgeUtc.AddSeconds(EventLogCompletePurgeIntervalSeconds) >= now)
+            lastPartialPurgeUtc.AddSeconds(MinimumAncientCheckRefreshIntervalSeconds) >= now)
           return;
 
         // RegisterEventLog below calls FlushEvents with purging enabled, which re-enters this

@@ -129,7 +129,7 @@ public partial class DataCacheProvider :
 
         var bbdp = LookupBackingDatabaseProvider(bs, executionOptions, sqlExecutionStep);
 
-        entityFieldCollection.Add(bs, executionOptions, GetMetadataDatabaseActionRowVersionField());
+        entityFieldCollection.Add(bs, executionOptions, PrimaryColumn(bs, executionOptions));
 
         var tbe_id = entityFieldCollection.Add(bs, executionOptions, new DatabaseColumn(
               bs, executionOptions
@@ -164,7 +164,7 @@ public partial class DataCacheProvider :
         var parameterList = new ParameterList();
         parameterList.Add(bs, executionOptions, version_last.Name, "int32", tpv.Version);
 
-        IncrementProviderBackingDatabaseMetadataStatistic(
+        EnsureColumnsAndAddStringParameter(
                bs
            ,   executionOptions
            ,   sqlExecutionStep
@@ -174,7 +174,7 @@ public partial class DataCacheProvider :
            ,   "itgendch777"
            );
 
-        IncrementProviderBackingDatabaseMetadataStatistic(
+        EnsureColumnsAndAddBoolParameter(
                bs
            ,   executionOptions
            ,   sqlExecutionStep

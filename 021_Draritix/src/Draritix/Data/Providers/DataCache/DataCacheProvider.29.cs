@@ -90,7 +90,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           // and insert address the same columns.
           EntityFieldCollection results = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetDataContainersTableName());
 
-          results.Add(owner, executionOptions, CreateProviderField(owner, executionOptions));
+          results.Add(owner, executionOptions, PrimaryColumn(owner, executionOptions));
 
           DatabaseColumn fieldName = results.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "name", "string", null, null));
           DatabaseColumn fieldTableCode = results.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "table_code", "string", null, null));

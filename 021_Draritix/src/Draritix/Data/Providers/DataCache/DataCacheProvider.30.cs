@@ -308,12 +308,12 @@ set    active_flag
        then {sqlPrefixParameter}date_metadata_is_droppable
        else date_metadata_is_droppable
        end
-,      {LAST_PRECEDING_READY_COLUMN_NAME(owner, executionOptions)} = {sqlPrefixParameter}{LAST_PRECEDING_READY_COLUMN_NAME(owner, executionOptions)}
-,      {LAST_PRECEDING_READY_SQL_USER_COLUMN_NAME(owner, executionOptions)} = {sqlPrefixParameter}{LAST_PRECEDING_READY_SQL_USER_COLUMN_NAME(owner, executionOptions)}
+,      {GetDateModifiedColumnName(owner, executionOptions)} = {sqlPrefixParameter}{GetDateModifiedColumnName(owner, executionOptions)}
+,      {GetModifiedByColumnName(owner, executionOptions)} = {sqlPrefixParameter}{GetModifiedByColumnName(owner, executionOptions)}
 ,      {LAST_PRECEDING_READY_SESSION_COLUMN_NAME(owner, executionOptions)} = {sqlPrefixParameter}{LAST_PRECEDING_READY_SESSION_COLUMN_NAME(owner, executionOptions)}
-,      {LAST_PRECEDING_READY_USER_COLUMN_NAME(owner, executionOptions)} = {sqlPrefixParameter}{LAST_PRECEDING_READY_USER_COLUMN_NAME(owner, executionOptions)}
-,      {LAST_PRECEDING_READY_HOST_COLUMN_NAME(owner, executionOptions)} = {sqlPrefixParameter}{LAST_PRECEDING_READY_HOST_COLUMN_NAME(owner, executionOptions)}
-,      {LAST_PRECEDING_READY_RECORD_GUID_COLUMN_NAME(owner, executionOptions)} = {sqlPrefixParameter}{LAST_PRECEDING_READY_RECORD_GUID_COLUMN_NAME(owner, executionOptions)}
+,      {GetSessionModifiedColumnName(owner, executionOptions)} = {sqlPrefixParameter}{GetSessionModifiedColumnName(owner, executionOptions)}
+,      {GetModifiedAtColumnName(owner, executionOptions)} = {sqlPrefixParameter}{GetModifiedAtColumnName(owner, executionOptions)}
+,      {GetTransactionModifiedColumnName(owner, executionOptions)} = {sqlPrefixParameter}{GetTransactionModifiedColumnName(owner, executionOptions)}
 where  tbe_id = {sqlPrefixParameter}tbe_id
 and    ptn_id = {sqlPrefixParameter}ptn_id
 and    ( ( active_flag 
@@ -354,12 +354,12 @@ and    ( ( active_flag
             getTableAndPartition.Add(owner, executionOptions, "date_becomes_obsolete", "datetime", inactivityDate);
             getTableAndPartition.Add(owner, executionOptions, "date_becomes_droppable", "datetime", inactivityDate);
             getTableAndPartition.Add(owner, executionOptions, "date_metadata_is_droppable", "datetime", inactivityDate);
-            getTableAndPartition.Add(owner, executionOptions, LAST_PRECEDING_READY_COLUMN_NAME(owner, executionOptions), "datetime", previousActiveTimestampUtc);
-            getTableAndPartition.Add(owner, executionOptions, LAST_PRECEDING_READY_SQL_USER_COLUMN_NAME(owner, executionOptions), "string" , TryGetSqlUser(owner, executionOptions, sqlExecutionStep));
+            getTableAndPartition.Add(owner, executionOptions, GetDateModifiedColumnName(owner, executionOptions), "datetime", previousActiveTimestampUtc);
+            getTableAndPartition.Add(owner, executionOptions, GetModifiedByColumnName(owner, executionOptions), "string" , TryGetSqlUser(owner, executionOptions, sqlExecutionStep));
             getTableAndPartition.Add(owner, executionOptions, LAST_PRECEDING_READY_SESSION_COLUMN_NAME(owner, executionOptions), "string" , TryGetUserName(owner, executionOptions, sqlExecutionStep));
-            getTableAndPartition.Add(owner, executionOptions, LAST_PRECEDING_READY_USER_COLUMN_NAME(owner, executionOptions), "string" , ((IBasicProviderManager)Manager).SessionId);
-            getTableAndPartition.Add(owner, executionOptions, LAST_PRECEDING_READY_HOST_COLUMN_NAME(owner, executionOptions), "string" , hostName);
-            getTableAndPartition.Add(owner, executionOptions, LAST_PRECEDING_READY_RECORD_GUID_COLUMN_NAME(owner, executionOptions), "string" , "itgendch780");
+            getTableAndPartition.Add(owner, executionOptions, GetSessionModifiedColumnName(owner, executionOptions), "string" , ((IBasicProviderManager)Manager).SessionId);
+            getTableAndPartition.Add(owner, executionOptions, GetModifiedAtColumnName(owner, executionOptions), "string" , hostName);
+            getTableAndPartition.Add(owner, executionOptions, GetTransactionModifiedColumnName(owner, executionOptions), "string" , "itgendch780");
 
             (ActionResultStatus actionResultStatus, long numberOfRowsLong) =
             singleRowProvider.PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sqlStatementText, getTableAndPartition, GetTablePartitionVersionsTableName());

@@ -71,7 +71,7 @@ public partial class DataCacheProvider
       // The early return needs all three: not forced, not client-side cacheable, and client-side
       // caching wanted for the object. Otherwise processing continues.
       if (!force && !odNew.ClientSideCacheable)
-        if (ShouldUseClientSideCacheForObject())
+        if (DefaultSkipClientSideChacheable)
         {
           DraritixTrace.WriteLine(
             bs,
@@ -98,7 +98,7 @@ public partial class DataCacheProvider
           EnsureBackingDatabaseOpened(bs, executionOptions, sqlExecutionStep, true, true);
         }
         else
-        if (IsBackingDatabaseConnectionStringIndicatedForBackingStore())
+        if (!string.IsNullOrEmpty(BackingConnectionString))
         {
           DraritixTrace.WriteLine(
             bs,
@@ -123,7 +123,7 @@ public partial class DataCacheProvider
       }
 
       // Non-default parameter values bypass the cache entirely, and the uncached data is returned.
-      if (parameters != null && parameters.HasNonDefaultValues())
+      if (parameters != null && parameters.Any(parameter => !parameter.IsDefaultValue))
       {
         DraritixTrace.WriteLine
         (
@@ -188,13 +188,13 @@ public partial class DataCacheProvider
           const int timeoutMaterializationOldSeconds = 5 * 60;
 
           // Failed versions are purged with a runtime limit of 5 × 60 = 300 seconds.
-          long droppedFailedRetrieval = QueryFailedTablePartitionVersions(
+          long droppedFailedRetrieval = PurgeTablePartitions(
             bs,
             executionOptions,
             sqlExecutionStep,
             partition,
-            maxAge: null,
-            failedOnly: false,
+            null,
+            false,
             timeoutMaterializationOldSeconds 
           );
 
@@ -209,13 +209,14 @@ public partial class DataCacheProvider
           DcTablePartitionVersion[] partitionVersionToKeep = new[]   { tablePartitionVersions[0] };
 
           // This purge has no runtime limit.
-          long droppedRetrieval = QueryMaterializedTablePartitionVersions(
+          long droppedRetrieval = DropTablePartitionVersions(
             bs,
             executionOptions,
             sqlExecutionStep,
             partitionVersionToKeep,
-            maxAge: null,
-            refreshOrigin: "maintain"
+            null,
+            "maintain",
+            null
           );
           
           DraritixTrace.WriteLine(
@@ -232,13 +233,13 @@ public partial class DataCacheProvider
             
             const int timeoutMaterializationOldSeconds2 = 5 * 60;
 
-            long droppedOld = QueryMaterializedTablePartitionVersions(
+            long droppedOld = DropTablePartitionVersions(
               bs,
               executionOptions,
               sqlExecutionStep,
               tablePartitionVersions,
-              maxAge: null,
-              refreshOrigin: "maintain2",
+              null,
+              "maintain2",
               timeoutMaterializationOldSeconds2
             );
 
@@ -472,12 +473,12 @@ public partial class DataCacheProvider
                 if (!failedToDropTables.Contains(factsTableName))
                 {
                   
-                  DropTableWithDatabaseProtection(
+                  DropObsoletePartitionVersion(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
                     tablePartitionVersion,
-                    admittedDropUntilUtc: flooredUtcNow
+                    flooredUtcNow
                   );
                   
                   // Only successful drops are counted. Skipped and failed versions are not.

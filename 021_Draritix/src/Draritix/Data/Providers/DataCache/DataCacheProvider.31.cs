@@ -373,7 +373,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         // This column is created with u: true, while the tracking columns in EnsureMetadataColumns
         // use u: false.
-        if (!pt.ContainsField(pr, pv, n(pr, pv)))
+        if (!pt.ContainsField(pr, pv, GetTransactionModifiedColumnName(pr, pv)))
         {
             pt.Add(pr,
                 pv,
@@ -381,16 +381,16 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     pr,
                     pv,
                     pw++,
-                    n(pr, pv),
+                    GetTransactionModifiedColumnName(pr, pv),
                     "string",
-                    fw: 0,
-                    u: true));
+                    null,
+                    fetchByDefault: true));
         }
     }
     
     private void AddStringParameter(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, ParameterList pu, string value)
     {
-        pu.Add(pr, pv, n(pr, pv), "string", value);
+        pu.Add(pr, pv, GetTransactionModifiedColumnName(pr, pv), "string", value);
     }
     
     private void EnsureColumnsAndAddBoolParameter(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, EntityFieldCollection pt, ParameterList pu, bool ignoreInsertErrors)
@@ -405,7 +405,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     /// </summary>
     private void EnsureColumnsAndAddDecimalParameter(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, EntityFieldCollection pt, ParameterList pu, bool ignoreInsertErrors, decimal? pm)
     {
-        AddMissingColumns(pr, pv, sqlExecutionStep, pt);
+        EnsureMetadataColumns(pr, pv, sqlExecutionStep, pt);
 
         AddInsertionParameterss(pr, pv, sqlExecutionStep, ps, pu, ignoreInsertErrors, pm);
     }
@@ -420,7 +420,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     {
         int pw = pt.Count;
 
-        if (!pt.ContainsField(pr, pv, P(pr, pv)))
+        if (!pt.ContainsField(pr, pv, GetDateCreatedColumnName(pr, pv)))
         {
             pt.Add(pr,
                 pv,
@@ -428,13 +428,13 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     pr,
                     pv,
                     pw++,
-                    P(pr, pv),
+                    GetDateCreatedColumnName(pr, pv),
                     "datetime",
-                    fw: 0,
-                    u: false));
+                    null,
+                    fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, p(pr, pv)))
+        if (!pt.ContainsField(pr, pv, GetCreatedByColumnName(pr, pv)))
         {
             pt.Add(pr,
                 pv,
@@ -442,13 +442,13 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     pr,
                     pv,
                     pw++,
-                    p(pr, pv),
+                    GetCreatedByColumnName(pr, pv),
                     "string",
-                    fw: 0,
-                    u: false));
+                    null,
+                    fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, Q(pr, pv)))
+        if (!pt.ContainsField(pr, pv, GetCreatedAtColumnName(pr, pv)))
         {
             pt.Add(pr,
                 pv,
@@ -456,13 +456,13 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     pr,
                     pv,
                     pw++,
-                    Q(pr, pv),
+                    GetCreatedAtColumnName(pr, pv),
                     "string",
-                    fw: 0,
-                    u: false));
+                    null,
+                    fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, q(pr, pv)))
+        if (!pt.ContainsField(pr, pv, GetSessionCreatedColumnName(pr, pv)))
         {
             pt.Add(pr,
                 pv,
@@ -470,13 +470,13 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     pr,
                     pv,
                     pw++,
-                    q(pr, pv),
+                    GetSessionCreatedColumnName(pr, pv),
                     "string",
-                    fw: 0,
-                    u: false));
+                    null,
+                    fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, R(pr, pv)))
+        if (!pt.ContainsField(pr, pv, GetTransactionCreatedColumnName(pr, pv)))
         {
             pt.Add(pr,
                 pv,
@@ -484,13 +484,13 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     pr,
                     pv,
                     pw++,
-                    R(pr, pv),
+                    GetTransactionCreatedColumnName(pr, pv),
                     "string",
-                    fw: 0,
-                    u: false));
+                    null,
+                    fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, r(pr, pv)))
+        if (!pt.ContainsField(pr, pv, GetDateModifiedColumnName(pr, pv)))
         {
             pt.Add(pr,
                 pv,
@@ -498,13 +498,13 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     pr,
                     pv,
                     pw++,
-                    r(pr, pv),
+                    GetDateModifiedColumnName(pr, pv),
                     "datetime",
-                    fw: 0,
-                    u: false));
+                    null,
+                    fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, S(pr, pv)))
+        if (!pt.ContainsField(pr, pv, GetModifiedByColumnName(pr, pv)))
         {
             pt.Add(pr,
                 pv,
@@ -512,13 +512,13 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     pr,
                     pv,
                     pw++,
-                    S(pr, pv),
+                    GetModifiedByColumnName(pr, pv),
                     "string",
-                    fw: 0,
-                    u: false));
+                    null,
+                    fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, s(pr, pv)))
+        if (!pt.ContainsField(pr, pv, GetModifiedAtColumnName(pr, pv)))
         {
             pt.Add(pr,
                 pv,
@@ -526,13 +526,13 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     pr,
                     pv,
                     pw++,
-                    s(pr, pv),
+                    GetModifiedAtColumnName(pr, pv),
                     "string",
-                    fw: 0,
-                    u: false));
+                    null,
+                    fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, T(pr, pv)))
+        if (!pt.ContainsField(pr, pv, GetSessionModifiedColumnName(pr, pv)))
         {
             pt.Add(pr,
                 pv,
@@ -540,13 +540,13 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     pr,
                     pv,
                     pw++,
-                    T(pr, pv),
+                    GetSessionModifiedColumnName(pr, pv),
                     "string",
-                    fw: 0,
-                    u: false));
+                    null,
+                    fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, t(pr, pv)))
+        if (!pt.ContainsField(pr, pv, GetTransactionModifiedColumnName(pr, pv)))
         {
             pt.Add(pr,
                 pv,
@@ -554,10 +554,10 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                     pr,
                     pv,
                     pw++,
-                    t(pr, pv),
+                    GetTransactionModifiedColumnName(pr, pv),
                     "string",
-                    fw: 0,
-                    u: false));
+                    null,
+                    fetchByDefault: false));
         }
     }
 

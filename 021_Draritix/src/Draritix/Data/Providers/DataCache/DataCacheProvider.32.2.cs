@@ -274,7 +274,7 @@ namespace Draritix.Data.Providers.DataCache
                 return value;
             }
 
-            foreach (var instruction in nhq)
+            foreach (var instruction in nameReplacements)
             {
                 if(value.Contains(instruction.Key))
                 {
@@ -311,7 +311,7 @@ namespace Draritix.Data.Providers.DataCache
             Lazy<YieldedResultSet> partitionResultSet;
 
             var updateStrategy =
-                GetTablePartitionUpdateStrategy(
+                ParseUpdateStrategyCode(
                     owner,
                     executionOptions,
                     sqlExecutionStep,

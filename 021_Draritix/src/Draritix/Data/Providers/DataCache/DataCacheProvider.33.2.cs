@@ -183,7 +183,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // Maps each source column name to its facts column name. The view column lists, the
             // row position mapping and the replacement filters all depend on this same mapping.
-            var columnNameAnalyser = CalculateDatabaseColumnDefinitionCollectionOfResultSet(
+            var columnNameAnalyser = CreateObfuscatedColumnNames(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -212,13 +212,13 @@ namespace Draritix.Data.Providers.DataCache
                 // Seeding can't last longer than twelve hours.
 
                 bool retryPossible =
-                    !(tablePartitionVersion.ModifiedBy == UserId(owner, executionOptions, sqlExecutionStep) &&
-                      tablePartitionVersion.ModifiedAt == DeviceId(owner, executionOptions, sqlExecutionStep));
+                    !(tablePartitionVersion.ModifiedBy == TryGetSqlUser(owner, executionOptions, sqlExecutionStep) &&
+                      tablePartitionVersion.ModifiedAt == TryGetHostName(owner, executionOptions, sqlExecutionStep));
 
                 if (!retryPossible)
                 {
                     string prevStateReason =
-                        $"Reset the state to 'Prepared' since the last seed attempt came from the current user '{UserId(owner, executionOptions, sqlExecutionStep)}' and this device '{DeviceId(owner, executionOptions, sqlExecutionStep)}'.";
+                        $"Reset the state to 'Prepared' since the last seed attempt came from the current user '{TryGetSqlUser(owner, executionOptions, sqlExecutionStep)}' and this device '{TryGetHostName(owner, executionOptions, sqlExecutionStep)}'.";
                     
                     DraritixTrace.WriteLine(owner, executionOptions, prevStateReason, "itgendci116");
                     
@@ -243,7 +243,7 @@ namespace Draritix.Data.Providers.DataCache
                     if (maxPeriodExceeded)
                     {
                         string prevStateReason =
-                            $"Reset the state to 'Prepared' since the last seed attempt came from the current user '{UserId(owner, executionOptions, sqlExecutionStep)}' and this device '{DeviceId(owner, executionOptions, sqlExecutionStep)}'.";
+                            $"Reset the state to 'Prepared' since the last seed attempt came from the current user '{TryGetSqlUser(owner, executionOptions, sqlExecutionStep)}' and this device '{TryGetHostName(owner, executionOptions, sqlExecutionStep)}'.";
 
                         DraritixTrace.WriteLine(owner, executionOptions, prevStateReason, "itgendci117");
 
@@ -319,18 +319,18 @@ namespace Draritix.Data.Providers.DataCache
                     // These come last in every generated view.
                     Dictionary<string, string> metaFields = new Dictionary<string, string>
                     {
-                        { "dc$date_created", WantedFactDateCreatedColumnName() },
-                        { "dc$created_by", WantedFactCreatedByColumnName() },
-                        { "dc$created_at", WantedFactCreatedAtColumnName() },
-                        { "dc$session_created", WantedFactSessionCreatedColumnName() },
-                        { "dc$transaction_created", WantedFactTransactionCreatedColumnName() },
-                        { "dc$date_modified", WantedFactDateModifiedColumnName() },
-                        { "dc$modified_by", WantedFactModifiedByColumnName() },
-                        { "dc$modified_at", WantedFactModifiedAtColumnName() },
-                        { "dc$session_modified", WantedFactSessionModifiedColumnName() },
-                        { "dc$transaction_modified", WantedFactTransactionModifiedColumnName() },
-                        { "dc$orig_system_group", WantedFactOrigSystemGroupColumnName() },
-                        { "dc$orig_system_reference", WantedFactOrigSystemReferenceColumnName() },
+                        { "dc$date_created", GetDateCreatedColumnName(owner, executionOptions) },
+                        { "dc$created_by", GetCreatedByColumnName(owner, executionOptions) },
+                        { "dc$created_at", GetCreatedAtColumnName(owner, executionOptions) },
+                        { "dc$session_created", GetSessionCreatedColumnName(owner, executionOptions) },
+                        { "dc$transaction_created", GetTransactionCreatedColumnName(owner, executionOptions) },
+                        { "dc$date_modified", GetDateModifiedColumnName(owner, executionOptions) },
+                        { "dc$modified_by", GetModifiedByColumnName(owner, executionOptions) },
+                        { "dc$modified_at", GetModifiedAtColumnName(owner, executionOptions) },
+                        { "dc$session_modified", GetSessionModifiedColumnName(owner, executionOptions) },
+                        { "dc$transaction_modified", GetTransactionModifiedColumnName(owner, executionOptions) },
+                        { "dc$orig_system_group", GetOrigSystemGroupColumnName(owner, executionOptions) },
+                        { "dc$orig_system_reference", GetOrigSystemReferenceColumnName(owner, executionOptions) },
                         { "dc$sourcing_date", WantedFactSourcingDateColumnName() },
                         { "dc$sourcing_distance", WantedFactSourcingDistanceColumnName() }
                     };
@@ -347,7 +347,7 @@ namespace Draritix.Data.Providers.DataCache
                             { "dc$tpn_id", new Tuple<string, bool, bool>(WantedFactDcTpnColumnName(), true, true) },
                             { "dc$ptn_id", new Tuple<string, bool, bool>(WantedFactDcPtnColumnName(), true, true) },
                             { "dc$data_container_id", new Tuple<string, bool, bool>(BackingDatabaseProvider.ValueAsSqlValue(owner, executionOptions, tablePartitionVersion.GetTablePartition().Table.DataContainer.Name, "varchar2"), false, false) },
-                            { "dc$program", new Tuple<string, bool, bool>(WantedFactDcOriginColumnName(), false, false) },
+                            { "dc$program", new Tuple<string, bool, bool>(GetCreatedAtColumnName(owner, executionOptions), false, false) },
                             { "dc$fingerprint", new Tuple<string, bool, bool>(WantedFactDcFingerprintColumnName(), true, true) }
                         };
 
@@ -757,7 +757,7 @@ namespace Draritix.Data.Providers.DataCache
                                         tablePartitionVersion.Label
                                     );
 
-                                    LogEvent(
+                                    UpdateTablePartitionView(
                                         owner,
                                         executionOptions,
                                         sqlExecutionStep,
@@ -1131,7 +1131,7 @@ namespace Draritix.Data.Providers.DataCache
                                             tablePartitionVersion.GetTablePartition().Partition.Label
                                         );
 
-                                        LogEvent(
+                                        UpdateTable(
                                             owner,
                                             executionOptions,
                                             sqlExecutionStep,
@@ -1438,7 +1438,7 @@ namespace Draritix.Data.Providers.DataCache
                         splittedBatches =
                             new List<IEnumerable<ISparseArray>>
                             {
-                                partitionDataOn1P.Data
+                                partitionDataOn1P.Data.ToEnumerable()
                             };
 
                         DraritixTrace.WriteLine(
@@ -1493,7 +1493,7 @@ namespace Draritix.Data.Providers.DataCache
                         }
 
                         splittedBatches =
-                            partitionDataOn1P.Data.GroupPer(owner, executionOptions, groupingSize);
+                            partitionDataOn1P.Data.ToEnumerable().GroupPer(owner, executionOptions, (int)groupingSize);
                     }
 
                     long overallRowNumber           = 0;
@@ -1521,7 +1521,7 @@ namespace Draritix.Data.Providers.DataCache
 
                             var resultSetSql = new ResultSet(owner, executionOptions, Manager);
 
-                            resultSetSql.Fields = new DatabaseColumnDefinitionCollection(owner, executionOptions, entityFieldCollection.Values);
+                            resultSetSql.Fields = new DatabaseColumnDefinitionCollection(owner, executionOptions, entityFieldCollection.GetDatabaseColumnList());
 
                             int nrColumnsStorage = resultSetSql.Fields.Count;
 
@@ -1541,13 +1541,12 @@ namespace Draritix.Data.Providers.DataCache
                                             owner,
                                             executionOptions, 
                                             filteredFetchFullDataSetOn1P.Fields[p].Name
-                                        ),
-                                    true);
+                                        ));
                             }
 
                             ParameterList parameterList2 = new ParameterList();
 
-                            FillPrefetchedMetaData(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, parameterList2, false, null);
+                            AddInsertionParameterss(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, parameterList2, false);
 
                             // Metadata values are looked up once per batch and keyed by storage
                             // position. Every row in the batch gets the same values.
@@ -1558,8 +1557,7 @@ namespace Draritix.Data.Providers.DataCache
                                     kvp => resultSetSql.Fields.GetPositionByColumnNameSafe(
                                         owner,
                                         executionOptions,
-                                        columnNameAnalyser.GetFromUnobfuscated(owner, executionOptions, kvp.Key),
-                                        true),
+                                        columnNameAnalyser.GetFromUnobfuscated(owner, executionOptions, kvp.Key)),
                                     kvp => kvp.Value);
 
                             // One shared object set per batch. Rows that are not yet compressed
@@ -1748,7 +1746,7 @@ namespace Draritix.Data.Providers.DataCache
                                         // If any remain, the load cannot succeed as is, and the
                                         // version is set to 'O'.
                                         DatabaseColumn[]
-                                            fieldsInFetchedMissingFromOriginalTable = entityFieldCollection.Values.Where(cf => !columnNamesInTable.Contains(cf.Name)).ToArray();
+                                            fieldsInFetchedMissingFromOriginalTable = entityFieldCollection.GetDatabaseColumnList().Where(cf => !columnNamesInTable.Contains(cf.Name)).ToArray();
 
                                         DatabaseColumn[]
                                             missingAndNotAdded = fieldsInFetchedMissingFromOriginalTable.Where(cf => !factsMetaColumnNames.Contains(cf.Name)).ToArray();
@@ -2408,22 +2406,22 @@ namespace Draritix.Data.Providers.DataCache
                     var pseudoMetaFields = new DatabaseColumnDefinitionCollection(
                             owner,
                             executionOptions,
-                            fieldCollection.Values.Concat(new[]
+                            fieldCollection.GetDatabaseColumnList().Concat(new[]
                                 {
-                                    new DatabaseColumn(owner, executionOptions, fieldCollection.Count, WantedFactDcFingerprintColumnName(), "string")
+                                    new DatabaseColumn(owner, executionOptions, fieldCollection.Count, WantedFactDcFingerprintColumnName(), "string", null)
                                 })
                             );
 
                     fieldCollection.Add(
                         owner,
                         executionOptions,
-                        new DatabaseColumn(owner, executionOptions, fieldCollection.Count, WantedFactDcIdColumnName(), "decimal")
+                        new DatabaseColumn(owner, executionOptions, fieldCollection.Count, WantedFactDcIdColumnName(), "decimal", null)
                     );
 
                     fieldCollection.Add(
                         owner,
                         executionOptions,
-                        new DatabaseColumn(owner, executionOptions, fieldCollection.Count, WantedFactDcFingerprintColumnName(), "string")
+                        new DatabaseColumn(owner, executionOptions, fieldCollection.Count, WantedFactDcFingerprintColumnName(), "string", null)
                     );
 
                     // Works on a copy, so the caller's query object is left as it was.
@@ -2584,10 +2582,11 @@ namespace Draritix.Data.Providers.DataCache
                                 dataSourceProvider.Abbreviation,
                                 partitionCode,
                                 dataSourceProvider,
-                                this.ConvertResultSet(
+                                this.ValidateFingerprintAsync(
                                     owner,
                                     executionOptions,
                                     sqlExecutionStep,
+                                    executionOptions.GetSparseArrayObjectPool(),
                                     replacementDetails,
                                     sourcingFingerprint,
                                     tablePartitionVersion));

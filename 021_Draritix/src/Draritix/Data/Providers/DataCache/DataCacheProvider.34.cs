@@ -378,7 +378,7 @@ namespace Draritix.Data.Providers.DataCache
                     partitionCode,
                     objectDefinition.WebhookTopic,
                     null,
-                    DataLastRefreshWebHookIssuedDefaultVersion
+                    ForwardedIncomingMessageDeleteMaximumRuntimeSec
                 );
             }
 

@@ -96,7 +96,7 @@ namespace Draritix.Data.Providers.DataCache
                         executionStep,
                         dcTable.FactsTableName,
                         null,
-                        CC_PRIMARY_KEY_FIELD_NAME,
+                        WantedFactDcIdColumnName(),
                         dcTable.FullQualifiedName
                     );
 
@@ -211,14 +211,14 @@ namespace Draritix.Data.Providers.DataCache
                     // passed to AddIndexes for the sample-based indexes.
                     string[] CC_INDEX_S0_FIELDS = new[]
                     {
-                        CC_OWNER_FIELD_NAME
+                        WantedFactDcTpnColumnName()
                     };
 
                     // The statistics column name goes through the backing provider's identifier
                     // standardization, so the index refers to the name as the database stores it.
                     string[] asStatisticsIndexColumns = new[]
                     {
-                        backingProvider.GetStandardizedIdentifier(providerOwner, options, CC_STATISTICS, true)
+                        backingProvider.GetStandardizedIdentifier(providerOwner, options, WantedFactDcPtnColumnName(), true)
                     };
 
                     // The sample is read lazily and at most once. It is only pulled when a table
@@ -276,9 +276,9 @@ namespace Draritix.Data.Providers.DataCache
                             // Owner, primary key and statistics keep the nullability of their
                             // source in both tables, with no default. When the source does not
                             // say, they are nullable.
-                            if (databaseColumn.Name == CC_OWNER_FIELD_NAME ||
-                                databaseColumn.Name == CC_PRIMARY_KEY_FIELD_NAME ||
-                                databaseColumn.Name == CC_STATISTICS)
+                            if (databaseColumn.Name == WantedFactDcTpnColumnName() ||
+                                databaseColumn.Name == WantedFactDcIdColumnName() ||
+                                databaseColumn.Name == WantedFactDcPtnColumnName())
                             {
                                 nullable = databaseColumn.Nullable ?? true;
                             }
@@ -373,7 +373,7 @@ namespace Draritix.Data.Providers.DataCache
 
                     // The metadata table must exist before the metadata row can receive the new
                     // fingerprints further down.
-                    EnsureMetadataTableExists(
+                    AddStandardAuditColumns(
                       providerOwner,
                       options,
                       executionStep,
@@ -474,12 +474,12 @@ namespace Draritix.Data.Providers.DataCache
                                             providerOwner,
                                             options,
                                             executionStep,
-                                            XxTableObjectType,
+                                            mustUseTransaction,
                                             factsTableSpecification,
                                             traceLevel
                                         );
 
-                                    ProcessProviderSpecificData(
+                                    IncreaseStatistic(
                                         providerOwner,
                                         options,
                                         executionStep,
@@ -520,7 +520,7 @@ namespace Draritix.Data.Providers.DataCache
                                         "itgendci157"
                                     );
 
-                                    Visualizer_AddTable(
+                                    RemoveTableFromCache(
                                         providerOwner,
                                         options,
                                         executionStep,
@@ -633,12 +633,12 @@ namespace Draritix.Data.Providers.DataCache
                                             providerOwner,
                                             options,
                                             executionStep,
-                                            XxTableObjectType,
+                                            mustUseTransaction,
                                             historyTableSpecification,
                                             traceLevel
                                         );
 
-                                    ProcessProviderSpecificData(
+                                    IncreaseStatistic(
                                         providerOwner,
                                         options,
                                         executionStep,
@@ -676,7 +676,7 @@ namespace Draritix.Data.Providers.DataCache
                                         "itgendci162"
                                     );
 
-                                    Visualizer_AddTable(
+                                    RemoveTableFromCache(
                                         providerOwner,
                                         options,
                                         executionStep,
@@ -719,7 +719,7 @@ namespace Draritix.Data.Providers.DataCache
                         // The metadata table structure is read from the backing database, so the
                         // update uses its actual columns.
                         ObjectDefinition objectDefinition
-                            = Instantiate(
+                            = DC791555_GetDcTablesTableSpecification(
                                 providerOwner,
                                 options,
                                 executionStep,
@@ -743,7 +743,7 @@ namespace Draritix.Data.Providers.DataCache
                         queryObject.AddFilter(
                             providerOwner,
                             options,
-                            CC_METADATA_ID_FIELD_NAME,
+                            CreateIdColumn(providerOwner, options),
                             CompareOperator.Equals,
                             dcTable.Id,
                             null,
@@ -780,7 +780,7 @@ namespace Draritix.Data.Providers.DataCache
 
                         // The field collection and parameters are prepared and checked before the
                         // update is sent.
-                        Update_PreprocessAndVerify(
+                        EnsureColumnsAndAddBoolParameter(
                             providerOwner,
                             options,
                             executionStep,
@@ -821,7 +821,7 @@ namespace Draritix.Data.Providers.DataCache
                                $"Exactly one row should have updated been instead instead of {actionResultValue:N0}.");
                         }
 
-                        ProcessProviderSpecificData(
+                        IncreaseStatistic(
                               providerOwner,
                               options,
                               executionStep,
@@ -895,10 +895,10 @@ namespace Draritix.Data.Providers.DataCache
                 // The batches are flattened into one row sequence before the cap is applied. The
                 // limit therefore counts rows across all batches, not per batch.
                 ISparseArray[] sampleRows
-                    = ExtensionMethods
+                    = Enumerable
                         .Take(
-                            yieldedResultSetSample.Data.SelectMany(r => r),
-                            sampleSize
+                            yieldedResultSetSample.Data.SelectMany(r => r.Data.ToEnumerable()),
+                            (int)sampleSize
                         )
                         .ToArray();
 

@@ -837,7 +837,7 @@ namespace Draritix.Data.Providers.DataCache
               (
                 owner,
                 executionOptions,
-                GetDcrIdColumn()
+                CreateIdColumn(owner, executionOptions)
               )
               ;
 
@@ -976,7 +976,7 @@ namespace Draritix.Data.Providers.DataCache
 
         // Logged before the update runs, so the action appears in the log even when the update
         // then fails and throws.
-        LogMetadataAction
+        EnsureColumnsAndAddBoolParameter
         (
           owner,
           executionOptions,

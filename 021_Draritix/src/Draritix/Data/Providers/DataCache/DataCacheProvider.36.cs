@@ -16,24 +16,24 @@ namespace Draritix.Data.Providers.DataCache
             // the set holds it once.
             return new HashSet<string>
             {
-                DetermineMetadataVersionField(owner, executionOptions),
-                DetermineFilterValueCacheField(owner, executionOptions),
-                GetMetadataVersionFieldFactsInDiskCacheEncrypted(owner, executionOptions),
-                GetMetadataVersionFieldFactsInDbCache(owner, executionOptions),
-                GetMetadataVersionFieldFactsInDbCacheCompressed(owner, executionOptions),
-                GetMetadataVersionFieldFactsInDbCacheEncrypted(owner, executionOptions),
-                DetermineMetadataVersionFieldDiskCacheFlush(owner, executionOptions),
-                GetMetadataVersionFieldFactsInDbCacheTimeToLiveCheck(owner, executionOptions),
-                GetMetadataVersionFieldFactsSaveWhileWriting(owner, executionOptions),
-                GetMetadataVersionFieldSaveWhileWritingCount(owner, executionOptions),
-                GetMetadataVersionFieldFactsLoadBeforeReading(owner, executionOptions),
-                GetMetadataVersionFieldLoadBeforeReadingCount(owner, executionOptions),
-                GetMetadataVersionFieldFactsDiskCacheFlush(owner, executionOptions),
-                GetMetadataVersionFieldDiskCacheFlushCount(owner, executionOptions),
-                GetMetadataVersionFieldFactsDbCacheFlush(owner, executionOptions),
-                GetMetadataVersionFieldDbCacheFlushCount(owner, executionOptions),
-                GetMetadataVersionFieldFactsDeleteCacheFiles(owner, executionOptions),
-                DetermineMetadataVersionFieldDbCacheFlush(owner, executionOptions),
+                WantedFactDcIdColumnName(),
+                WantedFactDcFingerprintColumnName(),
+                GetDateCreatedColumnName(owner, executionOptions),
+                GetCreatedByColumnName(owner, executionOptions),
+                GetCreatedAtColumnName(owner, executionOptions),
+                GetSessionCreatedColumnName(owner, executionOptions),
+                WantedFactDcTpnColumnName(),
+                GetTransactionCreatedColumnName(owner, executionOptions),
+                GetDateModifiedColumnName(owner, executionOptions),
+                GetModifiedByColumnName(owner, executionOptions),
+                GetModifiedAtColumnName(owner, executionOptions),
+                GetSessionModifiedColumnName(owner, executionOptions),
+                GetTransactionModifiedColumnName(owner, executionOptions),
+                GetOrigSystemGroupColumnName(owner, executionOptions),
+                GetOrigSystemReferenceColumnName(owner, executionOptions),
+                WantedFactSourcingDateColumnName(),
+                WantedFactSourcingDistanceColumnName(),
+                WantedFactDcPtnColumnName(),
             };
         }
 
@@ -399,7 +399,7 @@ namespace Draritix.Data.Providers.DataCache
             // The reserved audit fields come first. The four columns below take the next positions
             // from auditFields.Count. For example, five reserved fields give positions 5, 6, 7 and
             // 8, so reordering the Add calls changes the column positions.
-            var auditFields = DetermineReservedAuditFields(owner, executionOptions, sqlExecutionStep, table.FactsTableName, baseFields, DetermineMetadataVersionField(owner, executionOptions));
+            var auditFields = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, table.FactsTableName, baseFields, WantedFactDcIdColumnName());
 
             /*
                 * Audit fields
@@ -411,7 +411,7 @@ namespace Draritix.Data.Providers.DataCache
                     owner,
                     executionOptions,
                     auditFields.Count,
-                    DetermineMetadataVersionField(owner, executionOptions),
+                    WantedFactDcIdColumnName(),
                     "decimal",
                     "number",
                     null,
@@ -453,7 +453,7 @@ namespace Draritix.Data.Providers.DataCache
                     owner,
                     executionOptions,
                     auditFields.Count,
-                    DetermineFilterValueCacheField(owner, executionOptions),
+                    WantedFactDcFingerprintColumnName(),
                     "string",
                     "varchar2",
                     30,
@@ -493,7 +493,7 @@ namespace Draritix.Data.Providers.DataCache
                     owner,
                     executionOptions,
                     auditFields.Count,
-                    DetermineMetadataVersionFieldDiskCacheFlush(owner, executionOptions),
+                    WantedFactDcTpnColumnName(),
                     "decimal",
                     "number",
                     null,
@@ -533,7 +533,7 @@ namespace Draritix.Data.Providers.DataCache
                     owner,
                     executionOptions,
                     auditFields.Count,
-                    DetermineMetadataVersionFieldDbCacheFlush(owner, executionOptions),
+                    WantedFactDcPtnColumnName(),
                     "decimal",
                     "number",
                     null,

@@ -93,20 +93,20 @@ namespace Draritix.Data.Providers.DataCache
                 int num2 = ComputeDeleteThreadCount(owner, executionOptions, sqlExecutionStep2);
                 // Versions sharing a group key are deleted together by one worker. The trace
                 // reports the number of groups as the number of facts tables.
-                IGrouping<string, DcTablePartitionVersion>[] array2 = list.GroupBy(DelegateCache.KeySelectors.SelectGroupKey).ToArray();
+                IGrouping<string, DcTablePartitionVersion>[] array2 = list.GroupBy(tpv => tpv.TablePartition.Table.FactsTableName).ToArray();
                 DraritixTrace.WriteLine(owner, executionOptions, $"Remove facts in parallel across {num2:N0} connections for {array2.Length} facts tables in context '{context}'.", "itgendci180", LoggingLevel.Debug, null, null, null, num2);
                 DropRequestState dropRequestState = new DropRequestState();
                 dropRequestState.owner = owner;
                 dropRequestState.executionOptions = executionOptions;
                 dropRequestState.maxRuntimeDatabaseSec = maxRuntimeDatabaseSec;
-                dropRequestState.dataCacheProvider = dataCacheProvider;
+                dropRequestState.cacheProvider = dataCacheProvider;
                 dropRequestState.sqlExecutionStep = sqlExecutionStep2;
                 dropRequestState.context = context;
                 dropRequestState.dateStartMethodUtc = dateStartMethodUtc;
                 // A thread count below 1 falls back to 8 workers. The call blocks until every
                 // group has been handled, so the in-memory removal below only runs after all
                 // deletes have finished.
-                ParallelUtility.ForEachBlocking(owner, executionOptions, array2, num2 >= 1 ? num2 : 8, dropRequestState.DeleteObsoletePartitions, DelegateCache.KeySelectors.SelectGroupWeight, true, true, true);
+                ParallelUtility.ForEachBlocking(owner, executionOptions, array2, num2 >= 1 ? num2 : 8, dropRequestState.DeleteObsoletePartitions, group => group.LongCount(), true, true, true);
                 // Dropped versions are detached from their partition's version collection only
                 // after the parallel delete returns. If that call throws, nothing is detached.
                 foreach (DcTablePartitionVersion item in list)

@@ -574,11 +574,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     // case-sensitive.
     switch (specialNameAsString)
     {
-      case br:
+      case RepositoryAction.DropRepositoryViewsCategory:
         specialActionDefinitions.Add(new("droprepositoryviews", true));
         break;
 
-      case bS:
+      case RepositoryAction.DropFactsViewsCategory:
         specialActionDefinitions.Add(new("dropfactsviews", true));
         break;
 
@@ -592,7 +592,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               specialNameAsString),
             StringifyFormat.FormatSafe(
               ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch544_hint_par1"),
-              br));
+              RepositoryAction.DropRepositoryViewsCategory));
     }
 
     // Actions run in list order. An exception from one of them stops the ones after it.
@@ -795,7 +795,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
       // The entity and its single parameter are logged before the update runs, so the log entry
       // exists even when the update then fails.
-      LogEntityWithFields(owner,
+      EnsureColumnsAndAddBoolParameter(owner,
           executionOptions,
           sqlExecutionStep,
           backingDatabaseProvider,

@@ -374,9 +374,7 @@ namespace Draritix.Data.Providers.DataCache
                             new DatabaseColumn(
                                 owner,
                                 executionOptions,
-                                TablePartitionVersionColumnId(
-                                    owner,
-                                    executionOptions),
+                                CC_METADATA_PRIMARY_KEY_FIELD_NAME,
                                 "decimal",
                                 null),
                             CompareOperator.In,

@@ -45,13 +45,13 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 {
                     // The same provider, execution step and partition code are shared by all
                     // concurrent calls.
-                    draritixTableDefinition.EnsureInstalled(
+                    EnsureTableExists(
                         owner,
                         executionOptions,
+                        sqlExecutionStep,
                         backingDatabaseProvider,
-                        databaseIsEmpty,
                         nonStandardizedPartitionCode,
-                        sqlExecutionStep);
+                        draritixTableDefinition);
                 }
                 catch (RetriableException exRetriable)
                 {
@@ -150,7 +150,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
             // Common metadata is added after the named columns and before the insert, so the
             // parameter list is complete when it is written.
-            AmendCommonMetaDataColumns(
+            EnsureColumnsAndAddBoolParameter(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -239,7 +239,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             // index vsn_uk_1 on dummy.
             SetColumnValue(owner, executionOptions, sqlExecutionStep, dataParameterValuesVsn, databaseColumnDefinitionsVsn, "dummy", "X");
 
-            AmendCommonMetaDataColumns(
+            EnsureColumnsAndAddBoolParameter(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -275,8 +275,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
         return new List<TableSpecification>
         {
-            InitializeView(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider),
-            InitializeTableDataError(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider),
+            BuildDataCacheRegistryTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider),
+            BuildInboundMessageTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider),
             InitializeTableDataCacheRequest(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider),
             InitializeTableLane(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider),
             InitializeTableLaneV1(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider),
@@ -298,7 +298,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
         TableSpecification tableSpecification;
 
-        String name = GetTableNameTpnWithDatabase();
+        String name = GetTablePartitionVersionsTableName();
 
         tableSpecification =
             CreateTableSpecification(
@@ -610,7 +610,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
         TableSpecification tableSpecification;
 
-        String name = GetTableNameTpeWithDatabase();
+        String name = GetTablesTableName();
 
         tableSpecification =
             CreateTableSpecification(
@@ -807,7 +807,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         TableSpecification tableSpecification;
 
-        String name = GetTableNameVsnWithDatabase();
+        String name = GetVersionsTableName();
 
         tableSpecification =
             CreateTableSpecification(
@@ -883,7 +883,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         TableSpecification tableSpecification;
 
-        String name = GetTableNameStgWithDatabase();
+        String name = GetSettingsTableName();
 
         tableSpecification =
             CreateTableSpecification(
@@ -972,7 +972,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
         TableSpecification tableSpecification;
 
-        String name = GetTableNamePtnWithDatabase();
+        String name = GetPartitionsTableName();
 
         tableSpecification =
             CreateTableSpecification(
@@ -1093,7 +1093,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
         TableSpecification tableSpecification;
 
-        String name = GetTableNameDegWithDatabase();
+        String name = GetEventLogTableName();
 
         tableSpecification =
             CreateTableSpecification(

@@ -307,7 +307,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 owner,
                 executionOptions,
                 sqlExecutionStep,
-                readOnly: !(internalTableName == "dc_repository_contents"),
+                !(internalTableName == "dc_repository_contents"),
                 !(internalTableName == "dc_repository_contents")
             );
 
@@ -631,29 +631,29 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         // Column positions are resolved once, by name, before the loop. This keeps the output
         // independent of the backing table's physical column order.
         var bookmark = resultSet.Fields.
-            GetPositionByColumnNameSafe(clientState, executionOptions, GetBookmarkName(clientState, executionOptions));
+            GetPositionByColumnNameSafe(clientState, executionOptions, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
         var name = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, "name");
         var description = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, "description");
         var tableCode = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, "table_code");
 
-        var serverApplicationType = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetServerApplicationTypeColumnName(clientState, executionOptions));
-        var serverApplicationVersion = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetServerApplicationVersionColumnName(clientState, executionOptions));
+        var serverApplicationType = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetDateCreatedColumnName(clientState, executionOptions));
+        var serverApplicationVersion = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetCreatedByColumnName(clientState, executionOptions));
 
-        var serverApplicationBase = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetServerApplicationBaseColumnName(clientState, executionOptions));
-        var applicationType = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetApplicationTypeColumnName(clientState, executionOptions));
+        var serverApplicationBase = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetCreatedAtColumnName(clientState, executionOptions));
+        var applicationType = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetSessionCreatedColumnName(clientState, executionOptions));
 
-        var clientApplicationType = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetClientApplicationTypeColumnName(clientState, executionOptions));
-        var clientApplicationVersion = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetClientApplicationVersionColumnName(clientState, executionOptions));
+        var clientApplicationType = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetTransactionCreatedColumnName(clientState, executionOptions));
+        var clientApplicationVersion = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetDateModifiedColumnName(clientState, executionOptions));
 
-        var dotnetProviderName = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetDotnetProviderNameColumnName(clientState, executionOptions));
-        var originProvider = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetOriginProviderColumnName(clientState, executionOptions));
+        var dotnetProviderName = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetModifiedByColumnName(clientState, executionOptions));
+        var originProvider = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetModifiedAtColumnName(clientState, executionOptions));
 
-        var applicationDatabase = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetApplicationDatabaseColumnName(clientState, executionOptions));
-        var environmentName = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetEnvironmentNameColumnName(clientState, executionOptions));
+        var applicationDatabase = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetSessionModifiedColumnName(clientState, executionOptions));
+        var environmentName = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetTransactionModifiedColumnName(clientState, executionOptions));
 
-        var languageLocaleIsoCode = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetLanguageLocaleIsoCodeColumnName(clientState, executionOptions));
-        var creationDateTime = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetCreationDateTimeColumnName(clientState, executionOptions));
+        var languageLocaleIsoCode = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetOrigSystemGroupColumnName(clientState, executionOptions));
+        var creationDateTime = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetOrigSystemReferenceColumnName(clientState, executionOptions));
 
         foreach (var row in resultSet.Data)
         {
@@ -721,7 +721,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         }
 
         var bookmark = resultSet.Fields.
-            GetPositionByColumnNameSafe(clientState, executionOptions, GetBookmarkName(clientState, executionOptions));
+            GetPositionByColumnNameSafe(clientState, executionOptions, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
 
         var receiving_url = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, "receiving_url");
         var type = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, "type");
@@ -760,23 +760,23 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         var dateOccurredServerLocal = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, "date_occurred_server_local");
 
-        var serverApplicationType = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetServerApplicationTypeColumnName(clientState, executionOptions));
-        var serverApplicationVersion = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetServerApplicationVersionColumnName(clientState, executionOptions));
+        var serverApplicationType = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetDateCreatedColumnName(clientState, executionOptions));
+        var serverApplicationVersion = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetCreatedByColumnName(clientState, executionOptions));
 
-        var serverApplicationBase = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetServerApplicationBaseColumnName(clientState, executionOptions));
-        var applicationType = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetApplicationTypeColumnName(clientState, executionOptions));
+        var serverApplicationBase = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetCreatedAtColumnName(clientState, executionOptions));
+        var applicationType = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetSessionCreatedColumnName(clientState, executionOptions));
 
-        var clientApplicationType = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetClientApplicationTypeColumnName(clientState, executionOptions));
-        var clientApplicationVersion = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetClientApplicationVersionColumnName(clientState, executionOptions));
+        var clientApplicationType = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetTransactionCreatedColumnName(clientState, executionOptions));
+        var clientApplicationVersion = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetDateModifiedColumnName(clientState, executionOptions));
 
-        var dotnetProviderName = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetDotnetProviderNameColumnName(clientState, executionOptions));
-        var originProvider = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetOriginProviderColumnName(clientState, executionOptions));
+        var dotnetProviderName = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetModifiedByColumnName(clientState, executionOptions));
+        var originProvider = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetModifiedAtColumnName(clientState, executionOptions));
 
-        var applicationDatabase = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetApplicationDatabaseColumnName(clientState, executionOptions));
-        var environmentName = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetEnvironmentNameColumnName(clientState, executionOptions));
+        var applicationDatabase = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetSessionModifiedColumnName(clientState, executionOptions));
+        var environmentName = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetTransactionModifiedColumnName(clientState, executionOptions));
 
-        var languageLocaleIsoCode = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetLanguageLocaleIsoCodeColumnName(clientState, executionOptions));
-        var creationDateTime = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetCreationDateTimeColumnName(clientState, executionOptions));
+        var languageLocaleIsoCode = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetOrigSystemGroupColumnName(clientState, executionOptions));
+        var creationDateTime = resultSet.Fields.GetPositionByColumnNameSafe(clientState, executionOptions, GetOrigSystemReferenceColumnName(clientState, executionOptions));
 
         foreach (var row in resultSet.Data)
         {

@@ -30,7 +30,7 @@ public partial class DataCacheProvider
   
     // Each position is resolved by column name, so the order of columns in the fetched result does
     // not affect the output layout. Only the order in the value list below does.
-    int pos_id                     = source.Fields.GetPositionByColumnNameSafe(gs, eo, C(gs, eo));
+    int pos_id                     = source.Fields.GetPositionByColumnNameSafe(gs, eo, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
     int pos_action                 = source.Fields.GetPositionByColumnNameSafe(gs, eo, "action");
     int pos_date_received_first    = source.Fields.GetPositionByColumnNameSafe(gs, eo, "date_received_first");
     int pos_date_received_last     = source.Fields.GetPositionByColumnNameSafe(gs, eo, "date_received_last");
@@ -41,18 +41,18 @@ public partial class DataCacheProvider
     int pos_subobject_entity       = source.Fields.GetPositionByColumnNameSafe(gs, eo, "subobject_entity");
     int pos_cnt                    = source.Fields.GetPositionByColumnNameSafe(gs, eo, "cnt");
     int pos_download_cnt           = source.Fields.GetPositionByColumnNameSafe(gs, eo, "download_cnt");
-    int pos_appl_reference_1       = source.Fields.GetPositionByColumnNameSafe(gs, eo, P(gs, eo));
-    int pos_appl_reference_2       = source.Fields.GetPositionByColumnNameSafe(gs, eo, p(gs, eo));
-    int pos_appl_reference_3       = source.Fields.GetPositionByColumnNameSafe(gs, eo, Q(gs, eo));
-    int pos_appl_reference_4       = source.Fields.GetPositionByColumnNameSafe(gs, eo, q(gs, eo));
-    int pos_appl_reference_5       = source.Fields.GetPositionByColumnNameSafe(gs, eo, R(gs, eo));
-    int pos_appl_reference_6       = source.Fields.GetPositionByColumnNameSafe(gs, eo, r(gs, eo));
-    int pos_appl_reference_7       = source.Fields.GetPositionByColumnNameSafe(gs, eo, S(gs, eo));
-    int pos_appl_reference_8       = source.Fields.GetPositionByColumnNameSafe(gs, eo, s(gs, eo));
-    int pos_appl_reference_9       = source.Fields.GetPositionByColumnNameSafe(gs, eo, T(gs, eo));
-    int pos_appl_reference_10      = source.Fields.GetPositionByColumnNameSafe(gs, eo, t(gs, eo));
-    int pos_appl_reference_11      = source.Fields.GetPositionByColumnNameSafe(gs, eo, U(gs, eo));
-    int pos_appl_reference_12      = source.Fields.GetPositionByColumnNameSafe(gs, eo, u(gs, eo));
+    int pos_appl_reference_1       = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetDateCreatedColumnName(gs, eo));
+    int pos_appl_reference_2       = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetCreatedByColumnName(gs, eo));
+    int pos_appl_reference_3       = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetCreatedAtColumnName(gs, eo));
+    int pos_appl_reference_4       = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetSessionCreatedColumnName(gs, eo));
+    int pos_appl_reference_5       = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetTransactionCreatedColumnName(gs, eo));
+    int pos_appl_reference_6       = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetDateModifiedColumnName(gs, eo));
+    int pos_appl_reference_7       = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetModifiedByColumnName(gs, eo));
+    int pos_appl_reference_8       = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetModifiedAtColumnName(gs, eo));
+    int pos_appl_reference_9       = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetSessionModifiedColumnName(gs, eo));
+    int pos_appl_reference_10      = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetTransactionModifiedColumnName(gs, eo));
+    int pos_appl_reference_11      = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetOrigSystemGroupColumnName(gs, eo));
+    int pos_appl_reference_12      = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetOrigSystemReferenceColumnName(gs, eo));
     
     // Positions are resolved once before the loop, so each row is copied by index only. When the
     // fetch returns no rows, nothing is added to the bag.
@@ -100,7 +100,7 @@ public partial class DataCacheProvider
   
     // The lookups run in the same order as the value list below, so the two can be compared line
     // by line when columns are added or removed.
-    int pos_id                         = source.Fields.GetPositionByColumnNameSafe(gs, eo, C(gs, eo));
+    int pos_id                         = source.Fields.GetPositionByColumnNameSafe(gs, eo, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
     int pos_receiving_url              = source.Fields.GetPositionByColumnNameSafe(gs, eo, "receiving_url");
     int pos_type                       = source.Fields.GetPositionByColumnNameSafe(gs, eo, "type");
     int pos_verb                       = source.Fields.GetPositionByColumnNameSafe(gs, eo, "verb");
@@ -129,18 +129,18 @@ public partial class DataCacheProvider
     int pos_cs_ref_key                 = source.Fields.GetPositionByColumnNameSafe(gs, eo, "cs_ref_key");
     int pos_cs_message_key             = source.Fields.GetPositionByColumnNameSafe(gs, eo, "cs_message_key");
     int pos_date_occurred_server_local = source.Fields.GetPositionByColumnNameSafe(gs, eo, "date_occurred_server_local");
-    int pos_appl_reference_1           = source.Fields.GetPositionByColumnNameSafe(gs, eo, P(gs, eo));
-    int pos_appl_reference_2           = source.Fields.GetPositionByColumnNameSafe(gs, eo, p(gs, eo));
-    int pos_appl_reference_3           = source.Fields.GetPositionByColumnNameSafe(gs, eo, Q(gs, eo));
-    int pos_appl_reference_4           = source.Fields.GetPositionByColumnNameSafe(gs, eo, q(gs, eo));
-    int pos_appl_reference_5           = source.Fields.GetPositionByColumnNameSafe(gs, eo, t(gs, eo));
-    int pos_appl_reference_6           = source.Fields.GetPositionByColumnNameSafe(gs, eo, r(gs, eo));
-    int pos_appl_reference_7           = source.Fields.GetPositionByColumnNameSafe(gs, eo, S(gs, eo));
-    int pos_appl_reference_8           = source.Fields.GetPositionByColumnNameSafe(gs, eo, s(gs, eo));
-    int pos_appl_reference_9           = source.Fields.GetPositionByColumnNameSafe(gs, eo, T(gs, eo));
-    int pos_appl_reference_10          = source.Fields.GetPositionByColumnNameSafe(gs, eo, t(gs, eo));
-    int pos_appl_reference_11          = source.Fields.GetPositionByColumnNameSafe(gs, eo, U(gs, eo));
-    int pos_appl_reference_12          = source.Fields.GetPositionByColumnNameSafe(gs, eo, u(gs, eo));
+    int pos_appl_reference_1           = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetDateCreatedColumnName(gs, eo));
+    int pos_appl_reference_2           = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetCreatedByColumnName(gs, eo));
+    int pos_appl_reference_3           = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetCreatedAtColumnName(gs, eo));
+    int pos_appl_reference_4           = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetSessionCreatedColumnName(gs, eo));
+    int pos_appl_reference_5           = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetTransactionCreatedColumnName(gs, eo));
+    int pos_appl_reference_6           = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetDateModifiedColumnName(gs, eo));
+    int pos_appl_reference_7           = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetModifiedByColumnName(gs, eo));
+    int pos_appl_reference_8           = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetModifiedAtColumnName(gs, eo));
+    int pos_appl_reference_9           = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetSessionModifiedColumnName(gs, eo));
+    int pos_appl_reference_10          = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetTransactionModifiedColumnName(gs, eo));
+    int pos_appl_reference_11          = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetOrigSystemGroupColumnName(gs, eo));
+    int pos_appl_reference_12          = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetOrigSystemReferenceColumnName(gs, eo));
     
     foreach (ISparseArray row in source.Data)
     {
@@ -189,24 +189,24 @@ public partial class DataCacheProvider
       0
       );
   
-    int pos_id = source.Fields.GetPositionByColumnNameSafe(gs, eo, C(gs, eo));
+    int pos_id = source.Fields.GetPositionByColumnNameSafe(gs, eo, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
     int pos_dcr_id = source.Fields.GetPositionByColumnNameSafe(gs, eo, "dcr_id");
     int pos_name   = source.Fields.GetPositionByColumnNameSafe(gs, eo, "name");
     int pos_description = source.Fields.GetPositionByColumnNameSafe(gs, eo, "description");
     int pos_table_code = source.Fields.GetPositionByColumnNameSafe(gs, eo, "table_code");
     int pos_view_code = source.Fields.GetPositionByColumnNameSafe(gs, eo, "view_code");
-    int pos_appl_reference_1 = source.Fields.GetPositionByColumnNameSafe(gs, eo, P(gs, eo));
-    int pos_appl_reference_2 = source.Fields.GetPositionByColumnNameSafe(gs, eo, p(gs, eo));
-    int pos_appl_reference_3 = source.Fields.GetPositionByColumnNameSafe(gs, eo, Q(gs, eo));
-    int pos_appl_reference_4 = source.Fields.GetPositionByColumnNameSafe(gs, eo, q(gs, eo));
-    int pos_appl_reference_5 = source.Fields.GetPositionByColumnNameSafe(gs, eo, R(gs, eo));
-    int pos_appl_reference_6 = source.Fields.GetPositionByColumnNameSafe(gs, eo, r(gs, eo));
-    int pos_appl_reference_7 = source.Fields.GetPositionByColumnNameSafe(gs, eo, S(gs, eo));
-    int pos_appl_reference_8 = source.Fields.GetPositionByColumnNameSafe(gs, eo, s(gs, eo));
-    int pos_appl_reference_9 = source.Fields.GetPositionByColumnNameSafe(gs, eo, T(gs, eo));
-    int pos_appl_reference_10 = source.Fields.GetPositionByColumnNameSafe(gs, eo, t(gs, eo));
-    int pos_appl_reference_11 = source.Fields.GetPositionByColumnNameSafe(gs, eo, U(gs, eo));
-    int pos_appl_reference_12 = source.Fields.GetPositionByColumnNameSafe(gs, eo, u(gs, eo));
+    int pos_appl_reference_1 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetDateCreatedColumnName(gs, eo));
+    int pos_appl_reference_2 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetCreatedByColumnName(gs, eo));
+    int pos_appl_reference_3 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetCreatedAtColumnName(gs, eo));
+    int pos_appl_reference_4 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetSessionCreatedColumnName(gs, eo));
+    int pos_appl_reference_5 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetTransactionCreatedColumnName(gs, eo));
+    int pos_appl_reference_6 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetDateModifiedColumnName(gs, eo));
+    int pos_appl_reference_7 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetModifiedByColumnName(gs, eo));
+    int pos_appl_reference_8 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetModifiedAtColumnName(gs, eo));
+    int pos_appl_reference_9 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetSessionModifiedColumnName(gs, eo));
+    int pos_appl_reference_10 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetTransactionModifiedColumnName(gs, eo));
+    int pos_appl_reference_11 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetOrigSystemGroupColumnName(gs, eo));
+    int pos_appl_reference_12 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetOrigSystemReferenceColumnName(gs, eo));
     
     foreach (ISparseArray row in source.Data)
     {
@@ -248,7 +248,7 @@ public partial class DataCacheProvider
       0
       );
   
-    int pos_id = source.Fields.GetPositionByColumnNameSafe(gs, eo, C(gs, eo));
+    int pos_id = source.Fields.GetPositionByColumnNameSafe(gs, eo, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
     int pos_txt = source.Fields.GetPositionByColumnNameSafe(gs, eo, "txt");
     int pos_dcr_id = source.Fields.GetPositionByColumnNameSafe(gs, eo, "dcr_id");
     int pos_tbe_id = source.Fields.GetPositionByColumnNameSafe(gs, eo, "tbe_id");
@@ -267,18 +267,18 @@ public partial class DataCacheProvider
     int pos_tpn_label = source.Fields.GetPositionByColumnNameSafe(gs, eo, "tpn_label");
     int pos_tpt_label = source.Fields.GetPositionByColumnNameSafe(gs, eo, "tpt_label");
     int pos_ptn_label = source.Fields.GetPositionByColumnNameSafe(gs, eo, "ptn_label");
-    int pos_appl_reference_1 = source.Fields.GetPositionByColumnNameSafe(gs, eo, P(gs, eo));
-    int pos_appl_reference_2 = source.Fields.GetPositionByColumnNameSafe(gs, eo, p(gs, eo));
-    int pos_appl_reference_3 = source.Fields.GetPositionByColumnNameSafe(gs, eo, Q(gs, eo));
-    int pos_appl_reference_4 = source.Fields.GetPositionByColumnNameSafe(gs, eo, q(gs, eo));
-    int pos_appl_reference_5 = source.Fields.GetPositionByColumnNameSafe(gs, eo, R(gs, eo));
-    int pos_appl_reference_6 = source.Fields.GetPositionByColumnNameSafe(gs, eo, r(gs, eo));
-    int pos_appl_reference_7 = source.Fields.GetPositionByColumnNameSafe(gs, eo, S(gs, eo));
-    int pos_appl_reference_8 = source.Fields.GetPositionByColumnNameSafe(gs, eo, s(gs, eo));
-    int pos_appl_reference_9 = source.Fields.GetPositionByColumnNameSafe(gs, eo, T(gs, eo));
-    int pos_appl_reference_10 = source.Fields.GetPositionByColumnNameSafe(gs, eo, t(gs, eo));
-    int pos_appl_reference_11 = source.Fields.GetPositionByColumnNameSafe(gs, eo, U(gs, eo));
-    int pos_appl_reference_12 = source.Fields.GetPositionByColumnNameSafe(gs, eo, u(gs, eo));
+    int pos_appl_reference_1 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetDateCreatedColumnName(gs, eo));
+    int pos_appl_reference_2 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetCreatedByColumnName(gs, eo));
+    int pos_appl_reference_3 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetCreatedAtColumnName(gs, eo));
+    int pos_appl_reference_4 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetSessionCreatedColumnName(gs, eo));
+    int pos_appl_reference_5 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetTransactionCreatedColumnName(gs, eo));
+    int pos_appl_reference_6 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetDateModifiedColumnName(gs, eo));
+    int pos_appl_reference_7 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetModifiedByColumnName(gs, eo));
+    int pos_appl_reference_8 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetModifiedAtColumnName(gs, eo));
+    int pos_appl_reference_9 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetSessionModifiedColumnName(gs, eo));
+    int pos_appl_reference_10 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetTransactionModifiedColumnName(gs, eo));
+    int pos_appl_reference_11 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetOrigSystemGroupColumnName(gs, eo));
+    int pos_appl_reference_12 = source.Fields.GetPositionByColumnNameSafe(gs, eo, GetOrigSystemReferenceColumnName(gs, eo));
     
     foreach (ISparseArray row in source.Data)
     {

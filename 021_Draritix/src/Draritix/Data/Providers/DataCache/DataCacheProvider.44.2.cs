@@ -23,7 +23,7 @@ namespace Draritix.Data.Providers.DataCache
             , AnsiSqlProviderBase backingDatabaseProvider
         )
         {
-            return CreateDataMapTableIndexesV13(
+            return BuildVersion13Table11(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -42,7 +42,7 @@ namespace Draritix.Data.Providers.DataCache
             , AnsiSqlProviderBase backingDatabaseProvider
         )
         {
-            return CreateMetadataResourcefldV13(
+            return BuildVersion13Table10(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -60,7 +60,7 @@ namespace Draritix.Data.Providers.DataCache
             , AnsiSqlProviderBase backingDatabaseProvider
         )
         {
-            return CreateMetadataResourceHasErrorsV13(
+            return BuildVersion13Table08(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -78,7 +78,7 @@ namespace Draritix.Data.Providers.DataCache
             , AnsiSqlProviderBase backingDatabaseProvider
         )
         {
-            return CreateMetadataResourceIsLockedV13(
+            return BuildVersion13Table07(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -96,7 +96,7 @@ namespace Draritix.Data.Providers.DataCache
             , AnsiSqlProviderBase backingDatabaseProvider
         )
         {
-            return CreateMetadataResourceMetadataGeneratedColumnsV13(
+            return BuildVersion13Table06(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -119,7 +119,7 @@ namespace Draritix.Data.Providers.DataCache
             // The base spec has to come first, because each later version is built as "previous
             // version plus additions". Skipping a link would silently drop that version's columns.
             TableSpecification table =
-                CreateDataViewsGenerationTableV13(
+                BuildDateTrickleTable(
                     owner
                     , executionOptions
                     , sqlExecutionStep
@@ -192,7 +192,7 @@ namespace Draritix.Data.Providers.DataCache
             , AnsiSqlProviderBase backingDatabaseProvider
         )
         {
-            return CreateDataViewsGenerationTableApiCallIsLockedV13(
+            return BuildVersion13Table03(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -212,7 +212,7 @@ namespace Draritix.Data.Providers.DataCache
         )
         {
             TableSpecification table =
-                CreateMetadataResourceMetadataV13(
+                BuildVersion12Table02(
                     owner
                     , executionOptions
                     , sqlExecutionStep
@@ -289,7 +289,7 @@ namespace Draritix.Data.Providers.DataCache
         )
         {
             TableSpecification table =
-                CreateMetadataResourceResourcesV13(
+                BuildVersion12Table05(
                     owner
                     , executionOptions
                     , sqlExecutionStep
@@ -382,7 +382,7 @@ namespace Draritix.Data.Providers.DataCache
             , AnsiSqlProviderBase backingDatabaseProvider
         )
         {
-            return CreateDataViewsGenerationTableStepsV13(
+            return BuildVersion13Table01(
                 owner
                 , executionOptions
                 , sqlExecutionStep
@@ -532,7 +532,7 @@ namespace Draritix.Data.Providers.DataCache
         )
         {
             TableSpecification table =
-                CreateMetadataViewsGenerationV13(
+                BuildVersion13Table12(
                     owner
                     , executionOptions
                     , sqlExecutionStep

@@ -26,7 +26,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // The table is read with a single call. All column positions below are resolved
             // against this result set's field list.
-            FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep, MD_DATA_CACHE_USERS_TABLE, null, null, out resultSet, out isPaginated, 0);
+            FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep, GetSettingsTableName(), null, null, out resultSet, out isPaginated, 0);
 
             // The code column and the audit columns further down are looked up by the names the
             // Get...ColumnName accessors return. The other columns use fixed literal names, so
@@ -233,7 +233,7 @@ namespace Draritix.Data.Providers.DataCache
 
 
         /// <summary>
-        /// Exports every table returned by FetchAllTablesRequested as a JSON data set. It adds one
+        /// Exports every table returned by GetCustomTableSpecifications as a JSON data set. It adds one
         /// five-value status row per table, whether that table's export succeeded or not. An empty
         /// table list adds no rows.
         /// </summary>
@@ -244,7 +244,7 @@ namespace Draritix.Data.Providers.DataCache
             // sparseArrays.
             var dataProvider = RequireBackingProvider(globalState, executionOptions, sqlExecutionStep);
             // Fetching all tables used.
-            var versions = FetchAllTablesRequested(globalState, executionOptions, sqlExecutionStep, dataProvider);
+            var versions = GetCustomTableSpecifications(globalState, executionOptions, sqlExecutionStep, dataProvider);
 
             foreach (var version in versions)
             {
@@ -268,7 +268,7 @@ namespace Draritix.Data.Providers.DataCache
 
                     var fetchTuple = dataProvider.Fetch(
                             globalState, executionOptions, sqlExecutionStep,
-                            GetEntityForIdFetch(globalState, executionOptions, sqlExecutionStep, tableName),
+                            CreateEntityFieldCollection(globalState, executionOptions, sqlExecutionStep, tableName),
                             queryObject,
                             null,
                             false, false, 0, false)
@@ -338,7 +338,7 @@ namespace Draritix.Data.Providers.DataCache
             long isPaginated;
             ResultSet resultSet;
 
-            FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep, MD_DATA_CACHE_REQUESTED_TABLE, null, null, out resultSet, out isPaginated, 0);
+            FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep, GetTablesTableName(), null, null, out resultSet, out isPaginated, 0);
 
             // As in LoadEnvironments, the code column and the audit columns are found by the names
             // the Get...ColumnName accessors return, while the registration-specific columns use

@@ -33,13 +33,13 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
         // All table names are resolved once before the switch, and the SQL Server and PostgreSQL
         // statements embed them as they are.
-        string partitionVersion = GetPartitionVersionTableName();
-        string tableVersion = GetTableVersionTableName();
-        string versionOverview = GetVersionOverviewTableName();
-        string segmentOverview = GetSegmentOverviewTableName();
-        string settingsOverview = GetSettingsOverviewTableName();
-        string dataContainerInfo = GetDataContainerInfoTableName();
-        string incomingMessage = GetIncomingMessageTableName();
+        string partitionVersion = GetIncomingMessagesTableName();
+        string tableVersion = GetMyIncomingMessagesTableName();
+        string versionOverview = GetSettingsTableName();
+        string segmentOverview = GetTablePartitionVersionsTableName();
+        string settingsOverview = GetTablePartitionsTableName();
+        string dataContainerInfo = GetVersionsTableName();
+        string incomingMessage = GetIncomingMessageStatisticsTableName();
 
         // The provider is cast to GenericProvider to read its Name, so a provider that does not
         // derive from it fails here with an InvalidCastException. The names are matched exactly
@@ -244,9 +244,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // The V18 definition is the V19 definition, so any change to the V19 specification also
-        // changes what V18 creates.
-        return GetDcDataContainersTableSpecificationV19(
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.48.cs/49.cs).
+        return GetLatestAliasTableSpec(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -263,8 +262,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // Delegates to V19, so both versions share one event log definition.
-        return GetDcEventLogTableSpecificationV19(
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.48.cs/49.cs).
+        return GetLatestGuidTableSpec(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -281,8 +280,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // Delegates to V19, so both versions share one incoming messages definition.
-        return GetDcIncomingMessagesTableSpecificationV19(
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.48.cs/49.cs).
+        return CreateAtTableSpecification(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -299,8 +298,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // Delegates to V19, so both versions share one statistics definition.
-        return GetDcIncomingMessageStatisticsTableSpecificationV19(
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.48.cs/49.cs).
+        return CreateAUTableSpecification(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -317,8 +316,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // Delegates to V19, so both versions share one definition.
-        return GetDcMyIncomingMessagesTableSpecificationV19(
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.48.cs/49.cs).
+        return CreateAuTableSpecification(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -335,8 +334,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // Delegates to V19, so both versions share one partitions definition.
-        return GetDcPartitionsTableSpecificationV19(
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.48.cs/49.cs).
+        return CreateAVTableSpecification(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -353,8 +352,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // Delegates to V19, so both versions share one definition.
-        return GetDcTablePartitionsTableSpecificationV19(
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.48.cs/49.cs).
+        return CreatePtnViewTableSpecification(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -371,8 +370,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // Delegates to V19, so both versions share one definition.
-        return GetDcTablePartitionVersionsTableSpecificationV19(
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.48.cs/49.cs).
+        return CreateAWTableSpecification(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -390,8 +389,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // Delegates to V19, so both versions share one tables definition.
-        return GetDcTablesTableSpecificationV19(
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.48.cs/49.cs).
+        return CreateAwTableSpecification(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -408,8 +407,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // Delegates to V19, so both versions share one settings definition.
-        return GetDcSettingsTableSpecificationV19(
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.48.cs/49.cs).
+        return CreateAXTableSpecification(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -426,8 +425,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // Delegates to V19, so both versions share one versions definition.
-        return GetDcVersionsTableSpecificationV19(
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.48.cs/49.cs).
+        return CreateAxTableSpecification(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -731,13 +730,13 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 throw new DraritixSystemException(owner, executionOptions, "itgendch503", $"Provider of type '{backingDatabaseProvider.GetType().FullName}' is not supported.");
         }
 
-        string partitionVersion = GetPartitionVersionTableName();
-        string tableVersion = GetTableVersionTableName();
-        string versionOverview = GetVersionOverviewTableName();
-        string segmentOverviewMostRecent = GetSegmentOverviewMostRecentTableName();
-        string settingsOverview = GetSettingsOverviewTableName();
-        string dataContainerInfo = GetDataContainerInfoTableName();
-        string incomingMessage = GetIncomingMessageTableName();
+        string partitionVersion = GetIncomingMessagesTableName();
+        string tableVersion = GetMyIncomingMessagesTableName();
+        string versionOverview = GetSettingsTableName();
+        string segmentOverviewMostRecent = GetTablePartitionVersionsTableName();
+        string settingsOverview = GetTablePartitionsTableName();
+        string dataContainerInfo = GetVersionsTableName();
+        string incomingMessage = GetIncomingMessageStatisticsTableName();
 
         // With the current empty lists, this loop executes nothing. Commands added to a case above
         // would run one at a time in list order.

@@ -26,12 +26,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
         long measuredElapsedMilliseconds;
         // All metadata rows are fetched in this one call before any output row is built.
-        FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep, SearchPartitionInfoMetadata, null, null, out var data, out measuredElapsedMilliseconds, 0);
+        FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep, GetTablePartitionVersionsTableName(), null, null, out var data, out measuredElapsedMilliseconds, 0);
 
         // Column positions are resolved once here rather than per row, so the loop below only
         // indexes by position. The order of these lookups does not matter; output column order
         // comes only from the argument order passed to CreateWithPooling.
-        var tableAlias = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetTableAliasLowercaseIdentifier(globalState, executionOptions));
+        var tableAlias = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
         var ptnIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, "ptn_id");
         var tbeIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, "tbe_id");
         var versionIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, "version");
@@ -65,19 +65,19 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         // From here on, column names come from helper methods instead of literals. These eleven
         // trailing columns are read the same way and emitted in the same order by all three
         // readers in this file.
-        var loadedByProcessIdIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetLoadedByProcessIdLowercaseIdentifier(globalState, executionOptions));
-        var processIdIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetProcessIdLowercaseIdentifier(globalState, executionOptions));
-        var parametersIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetParametersLowercaseIdentifier(globalState, executionOptions));
-        var statusInfoIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetStatusInfoLowercaseIdentifier(globalState, executionOptions));
-        var queryRewriteCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetQueryRewriteCountLowercaseIdentifier(globalState, executionOptions));
-        var destroyCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetDestroyCountLowercaseIdentifier(globalState, executionOptions));
-        var usagePercentageIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetUsagePercentageLowercaseIdentifier(globalState, executionOptions));
-        var createDurationMillisecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetCreateDurationMillisecondsLowercaseIdentifier(globalState, executionOptions));
+        var loadedByProcessIdIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetDateCreatedColumnName(globalState, executionOptions));
+        var processIdIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetCreatedByColumnName(globalState, executionOptions));
+        var parametersIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetCreatedAtColumnName(globalState, executionOptions));
+        var statusInfoIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetSessionCreatedColumnName(globalState, executionOptions));
+        var queryRewriteCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetTransactionCreatedColumnName(globalState, executionOptions));
+        var destroyCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetDateModifiedColumnName(globalState, executionOptions));
+        var usagePercentageIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetModifiedByColumnName(globalState, executionOptions));
+        var createDurationMillisecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetModifiedAtColumnName(globalState, executionOptions));
         var createDurationSecondsIndex =
-          data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetCreateDurationSecondsLowercaseIdentifier(globalState, executionOptions));
-        var loadDurationMillisecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetLoadDurationMillisecondsLowercaseIdentifier(globalState, executionOptions));
-        var loadDurationSecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetLoadDurationSecondsLowercaseIdentifier(globalState, executionOptions));
-        var hitCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetHitCountLowercaseIdentifier(globalState, executionOptions));
+          data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetSessionModifiedColumnName(globalState, executionOptions));
+        var loadDurationMillisecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetTransactionModifiedColumnName(globalState, executionOptions));
+        var loadDurationSecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetOrigSystemGroupColumnName(globalState, executionOptions));
+        var hitCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetOrigSystemReferenceColumnName(globalState, executionOptions));
 
         // An empty metadata result produces no rows and leaves resultList as it was.
         foreach (var row in data.Data)
@@ -172,9 +172,9 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         long measuredElapsedMilliseconds;
         // Unlike ReadCacheEntries, this reads the configured seeding_approach column rather than
         // seeding_approach_used, and it emits no state code or state labels.
-        FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep, GetPartitionViewMetadata, null, null, out var data, out measuredElapsedMilliseconds, 0);
+        FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep, GetTablePartitionsTableName(), null, null, out var data, out measuredElapsedMilliseconds, 0);
 
-        var tableAlias = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetTableAliasLowercaseIdentifier(globalState, executionOptions));
+        var tableAlias = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
         var ptnIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, "ptn_id");
         var tbeIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, "tbe_id");
         var lvPtnViewNameIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, "lv_ptn_view_name");
@@ -211,19 +211,19 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         var dateSmartActivatedIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, "date_smart_activated");
         var dateTrickleFirstMessageIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, "date_trickle_first_message");
         var dateRowCntLastChangeIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, "date_row_cnt_last_change");
-        var loadedByProcessIdIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetLoadedByProcessIdLowercaseIdentifier(globalState, executionOptions));
-        var processIdIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetProcessIdLowercaseIdentifier(globalState, executionOptions));
-        var parametersIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetParametersLowercaseIdentifier(globalState, executionOptions));
-        var statusInfoIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetStatusInfoLowercaseIdentifier(globalState, executionOptions));
-        var queryRewriteCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetQueryRewriteCountLowercaseIdentifier(globalState, executionOptions));
-        var destroyCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetDestroyCountLowercaseIdentifier(globalState, executionOptions));
-        var usagePercentageIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetUsagePercentageLowercaseIdentifier(globalState, executionOptions));
-        var createDurationMillisecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetCreateDurationMillisecondsLowercaseIdentifier(globalState, executionOptions));
+        var loadedByProcessIdIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetDateCreatedColumnName(globalState, executionOptions));
+        var processIdIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetCreatedByColumnName(globalState, executionOptions));
+        var parametersIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetCreatedAtColumnName(globalState, executionOptions));
+        var statusInfoIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetSessionCreatedColumnName(globalState, executionOptions));
+        var queryRewriteCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetTransactionCreatedColumnName(globalState, executionOptions));
+        var destroyCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetDateModifiedColumnName(globalState, executionOptions));
+        var usagePercentageIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetModifiedByColumnName(globalState, executionOptions));
+        var createDurationMillisecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetModifiedAtColumnName(globalState, executionOptions));
         var createDurationSecondsIndex =
-          data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetCreateDurationSecondsLowercaseIdentifier(globalState, executionOptions));
-        var loadDurationMillisecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetLoadDurationMillisecondsLowercaseIdentifier(globalState, executionOptions));
-        var loadDurationSecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetLoadDurationSecondsLowercaseIdentifier(globalState, executionOptions));
-        var hitCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetHitCountLowercaseIdentifier(globalState, executionOptions));
+          data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetSessionModifiedColumnName(globalState, executionOptions));
+        var loadDurationMillisecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetTransactionModifiedColumnName(globalState, executionOptions));
+        var loadDurationSecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetOrigSystemGroupColumnName(globalState, executionOptions));
+        var hitCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetOrigSystemReferenceColumnName(globalState, executionOptions));
 
         foreach (var row in data.Data)
         {
@@ -330,26 +330,26 @@ public partial class DataCacheProvider : GenericServiceDataProvider
       ConcurrentBag<ISparseArray> resultList)
     {
         long measuredElapsedMilliseconds;
-        FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep, GetVersionMetadata, null, null, out var data, out measuredElapsedMilliseconds, 0);
+        FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep, GetVersionsTableName(), null, null, out var data, out measuredElapsedMilliseconds, 0);
 
-        var tableAlias = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetTableAliasLowercaseIdentifier(globalState, executionOptions));
+        var tableAlias = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, CC_METADATA_PRIMARY_KEY_FIELD_NAME);
         var dataModelVersionIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, "data_model_version");
         // dummy is copied into the output like any other column and keeps its position directly
         // after data_model_version.
         var dummyIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, "dummy");
-        var loadedByProcessIdIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetLoadedByProcessIdLowercaseIdentifier(globalState, executionOptions));
-        var processIdIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetProcessIdLowercaseIdentifier(globalState, executionOptions));
-        var parametersIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetParametersLowercaseIdentifier(globalState, executionOptions));
-        var statusInfoIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetStatusInfoLowercaseIdentifier(globalState, executionOptions));
-        var queryRewriteCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetQueryRewriteCountLowercaseIdentifier(globalState, executionOptions));
-        var destroyCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetDestroyCountLowercaseIdentifier(globalState, executionOptions));
-        var usagePercentageIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetUsagePercentageLowercaseIdentifier(globalState, executionOptions));
-        var createDurationMillisecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetCreateDurationMillisecondsLowercaseIdentifier(globalState, executionOptions));
+        var loadedByProcessIdIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetDateCreatedColumnName(globalState, executionOptions));
+        var processIdIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetCreatedByColumnName(globalState, executionOptions));
+        var parametersIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetCreatedAtColumnName(globalState, executionOptions));
+        var statusInfoIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetSessionCreatedColumnName(globalState, executionOptions));
+        var queryRewriteCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetTransactionCreatedColumnName(globalState, executionOptions));
+        var destroyCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetDateModifiedColumnName(globalState, executionOptions));
+        var usagePercentageIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetModifiedByColumnName(globalState, executionOptions));
+        var createDurationMillisecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetModifiedAtColumnName(globalState, executionOptions));
         var createDurationSecondsIndex =
-          data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetCreateDurationSecondsLowercaseIdentifier(globalState, executionOptions));
-        var loadDurationMillisecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetLoadDurationMillisecondsLowercaseIdentifier(globalState, executionOptions));
-        var loadDurationSecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetLoadDurationSecondsLowercaseIdentifier(globalState, executionOptions));
-        var hitCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetHitCountLowercaseIdentifier(globalState, executionOptions));
+          data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetSessionModifiedColumnName(globalState, executionOptions));
+        var loadDurationMillisecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetTransactionModifiedColumnName(globalState, executionOptions));
+        var loadDurationSecondsIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetOrigSystemGroupColumnName(globalState, executionOptions));
+        var hitCountIndex = data.Fields.GetPositionByColumnNameSafe(globalState, executionOptions, GetOrigSystemReferenceColumnName(globalState, executionOptions));
 
         foreach (var row in data.Data)
         {

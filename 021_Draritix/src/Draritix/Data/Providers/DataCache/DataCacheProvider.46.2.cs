@@ -418,12 +418,12 @@ namespace Draritix.Data.Providers.DataCache
         [Obfuscation(Feature = "renaming", Exclude = true)]
         private TableSpecification GetDcSessionsTableSpecificationV25(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            var schemaSessions = GetOverviewSchemaName();
+            var schemaSessions = RepositoryName;
             // The index names below spell out "ssn" themselves instead of using this variable.
             // Renaming the table leaves them unchanged unless they are edited too.
             var tableSessions = "ssn";
 
-            var tableSpecification = AddOrModifyTable(owner, executionOptions, sqlExecutionStep, schemaSessions, tableSessions, null, null);
+            var tableSpecification = CreateTableSpecification(owner, executionOptions, sqlExecutionStep, schemaSessions, tableSessions, null, null);
 
             // The code column gets the unique index ssn_nk below, so a second session with the
             // same code is rejected by the database.
@@ -452,7 +452,7 @@ namespace Draritix.Data.Providers.DataCache
 
             // The table data is added after all columns are defined and before the indexes are
             // attached to the specification.
-            this.AddOrModifyData(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, bq);
+            this.AddAuditColumnsWithSource(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, bq);
 
             // ssn_nk is the only unique index, and it enforces one row per session code.
             tableSpecification.Indexes.Add(

@@ -47,7 +47,7 @@ namespace Draritix.Data.Providers.DataCache
             // The whole query result is read into resultSet before any output row is built. Each
             // query row then becomes exactly one output row.
             FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep,
-                messagesQuery,
+                GetLocalIndexPrefix() + "warnings_r",
                 null, null,
                 out resultSet, out messageTimeUsd, 0
             );
@@ -132,7 +132,7 @@ namespace Draritix.Data.Providers.DataCache
             // Same fetch pattern as the messages table, with only the query and the columns read
             // afterwards changing.
             FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep,
-                messageStatisticsQuery,
+                GetLocalIndexPrefix() + "warning_statistics_r",
                 null, null,
                 out resultSet, out messageTimeUsd, 0
             );
@@ -185,7 +185,7 @@ namespace Draritix.Data.Providers.DataCache
             long messageTimeUsd;
 
             FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep,
-                statisticsQuery,
+                GetLocalIndexPrefix() + "fact_size_statistics_r",
                 null, null,
                 out resultSet, out messageTimeUsd, 0
             );
@@ -265,7 +265,7 @@ namespace Draritix.Data.Providers.DataCache
             long messageTimeUsd;
 
             FetchRowsAndCount(globalState, executionOptions, sqlExecutionStep,
-                tableSpaceQuery,
+                GetLocalIndexPrefix() + "physical_statistics_r",
                 null, null,
                 out resultSet, out messageTimeUsd, 0
             );

@@ -259,7 +259,7 @@ namespace Draritix.Data.Providers.DataCache
         private TableSpecification GetDcIncomingMessageStatisticsTableSpecificationV3(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             // V3 builds directly on V1 for this table.
-            TableSpecification result = GetDcIncomingMessageStatisticsTableSpecificationV1(owner, executionOptions, sqlExecutionStep, provider);
+            TableSpecification result = BuildInboundMessageTable(owner, executionOptions, sqlExecutionStep, provider);
 
             EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, result, "date_occurred_server_local", "datetime", null, null, null, true, null, null, "V003", null, null, null);
 
@@ -268,99 +268,6 @@ namespace Draritix.Data.Providers.DataCache
             result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ime_n9", false, ["date_occurred_server_local"]));
 
             return result;
-        }
-
-        private TableSpecification GetDcPartitionsTableSpecificationV4(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcPartitionsTableSpecificationV3(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-        private TableSpecification GetDcSessionsTableSpecificationV4(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            TableSpecification result = GetDcSessionsTableSpecificationV3(owner, executionOptions, sqlExecutionStep, provider);
-
-            // date_metadata_is_droppable is added together with the index on it below, so both
-            // appear in V4.
-            EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, result, "date_metadata_is_droppable", "datetime", null, null, null, true, null, null, "V004", null, null, null);
-
-            result.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_n3", false, ["date_metadata_is_droppable"]));
-
-            return result;
-        }
-
-        private TableSpecification GetDcTablePartitionsTableSpecificationV4(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcTablePartitionsTableSpecificationV3(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-        private TableSpecification GetDcTablePartitionVersionsTableSpecificationV4(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcTablePartitionVersionsTableSpecificationV3(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-
-        private TableSpecification GetDcEventLogTableSpecificationV5(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            // V5 of the event log builds directly on V1.
-            return GetDcEventLogTableSpecificationV1(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-        private TableSpecification GetDcIncomingMessageStatisticsTableSpecificationV5(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            // V5 of the statistics table equals V3, including the date_occurred_server_local
-            // column and its index.
-            return GetDcIncomingMessageStatisticsTableSpecificationV3(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-        private TableSpecification GetDcPartitionsTableSpecificationV5(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcPartitionsTableSpecificationV4(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-        private TableSpecification GetDcSessionsTableSpecificationV5(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcSessionsTableSpecificationV4(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-        private TableSpecification GetDcTablePartitionsTableSpecificationV5(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcTablePartitionsTableSpecificationV4(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-        private TableSpecification GetDcTablePartitionVersionsTableSpecificationV5(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcTablePartitionVersionsTableSpecificationV4(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-        private TableSpecification GetDcTablesTableSpecificationV5(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcTablesTableSpecificationV4(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-        private TableSpecification GetDcSettingsTableSpecificationV5(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcSettingsTableSpecificationV4(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-        private TableSpecification GetDcVersionsTableSpecificationV5(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcVersionsTableSpecificationV4(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-
-        private TableSpecification GetDcEventLogTableSpecificationV6(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcEventLogTableSpecificationV5(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-        private TableSpecification GetDcTablePartitionVersionsTableSpecificationV6(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcTablePartitionVersionsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, provider);
-        }
-
-        private TableSpecification GetDcIncomingMessageStatisticsTableSpecificationV6(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
-        {
-            return GetDcIncomingMessageStatisticsTableSpecificationV5(owner, executionOptions, sqlExecutionStep, provider);
         }
     }
 }

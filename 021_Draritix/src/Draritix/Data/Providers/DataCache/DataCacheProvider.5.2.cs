@@ -116,7 +116,7 @@ namespace Draritix.Data.Providers.DataCache
         var refRowsUpdated               = curPartitionRefreshObsoleteTablePartitions[0].PartitionId;
         var refRowsDeleted               = curPartitionRefreshObsoleteTablePartitions[0].TableEntityId;
         var refPartitionName             = curPartitionRefreshObsoleteTablePartitions[0].PartitionName;
-        var refPartitionFreshnessAgeMs   = curPartitionRefreshObsoleteTablePartitions[0].PartitionFreshnessAgeMs;
+        var refPartitionFreshnessAgeMs   = curPartitionRefreshObsoleteTablePartitions[0].PartitionId;
         var refUpdateStrategy            = curPartitionRefreshObsoleteTablePartitions[0].UpdateStrategy;
 
         // Unspecified keeps each version's own strategy; any other value overrides it for every
@@ -139,24 +139,26 @@ namespace Draritix.Data.Providers.DataCache
                                                              curPartitionRefreshDataContainerId
                                                            , _ =>
                                                              {
-                                                               var dataProvider = manager.GetDataProviderByDataContainerKey(owner, executionOptions, dataContainerId: _, allowCached: true, maySkipObjectPreload: true, out var isSupportedVersion);
+                                                               var dataProvider = manager.GetActiveDataProviderByDataContainerId(owner, executionOptions, _);
+                                                               // The active provider of the container is the one its version is served by.
+                                                               var isSupportedVersion = true;
 
                                                                // A null, inactive or non-inventory provider is
                                                                // cached as well, with null metadata and partitions,
                                                                // so later groups for the same container do not look
                                                                // it up again.
                                                                if (dataProvider == null         ||
-                                                                   !((IDataProvider)dataProvider).IsActive ||
-                                                                   dataProvider is not IInventory inventory)
+                                                                   ((IDataProvider)dataProvider).ConnectionOpenedAtUtc == null ||
+                                                                   dataProvider is not IDataProvider inventory)
                                                                {
                                                                  return (dataProvider, isSupportedVersion, null, null, null);
                                                                }
 
                                                                var curDatabaseMetadata = inventory.
-                                                                                                   GetDatabaseMetadata  (owner, executionOptions, dataProvider.DataContainerAlias, true, true);
-                                                               var providerTablePartitions = curDatabaseMetadata.
-                                                                                                                 GetTablePartitionsByDataContainerKey(owner, executionOptions, _).
-                                                                                                                 ToArray();
+                                                                                                   GetDatabaseMetadata  (owner, executionOptions, sqlExecutionStep).Item2;
+                                                               var providerTablePartitions = inventory.
+                                                                                                                 GetPartitionsCached(owner, executionOptions, sqlExecutionStep).resultSet?.SelectedPartitionCodes.
+                                                                                                                 ToArray() ?? [];
 
                                                                return (dataProvider, isSupportedVersion, curDatabaseMetadata, providerTablePartitions, null);
                                                              }
@@ -305,7 +307,7 @@ namespace Draritix.Data.Providers.DataCache
       , long?             readyVersionMinimumFreshnessAgeMs
     )
     {
-      // Paired with ReleaseBackingDatabase in the finally block, so the early return, the normal
+      // Paired with FlushEvents in the finally block, so the early return, the normal
       // return and the aggregated throw all release it.
       EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
 
@@ -362,7 +364,7 @@ namespace Draritix.Data.Providers.DataCache
                     DataContainerId         = string.Empty
                   , TableExpirySeconds      = 0m
                   , PartitionName           = string.Empty
-                  , TableFreshnessAgeMs     = 0m
+                  , TableFreshnessAgeMs     = (decimal?)0m
                   , PartitionFreshnessAgeMs = 0m
                   }
                 }
@@ -380,11 +382,11 @@ namespace Draritix.Data.Providers.DataCache
                 (
                     _ => new
                          {
-                           _.DataContainerId
-                         , _.TableExpirySeconds
+                           DataContainerId = _.DataContainerName
+                         , TableExpirySeconds = _.TablePartitionId
                          , _.PartitionName
-                         , _.TableFreshnessAgeMs
-                         , _.PartitionFreshnessAgeMs
+                         , TableFreshnessAgeMs = _.LastIssuedVersion
+                         , PartitionFreshnessAgeMs = _.PartitionId
                          }
                   , tablePartitionVersionKeyComparer
                 ).
@@ -435,9 +437,9 @@ namespace Draritix.Data.Providers.DataCache
 
         DraritixTrace.WriteLine(owner, executionOptions, $"On refresh table '{fullTableName}@{dataContainerAlias}' a total {countRefreshedTablePartitionVersions:N0} table partitions were refreshed on {countParallelRuns:N0} parallel runs. A total of {countWithCopyLoading:N0} versions were updated using copy loading, {countWithSmartSampling:N0} using smart sampling and {countWithTrickleLoading:N0} using trickle-loading. A maximum of {accumulatedDropOnlyAgedSeconds:N0} is dropped.", "itgendch880");
 
-        var distinctTableFreshnesses = refreshTablePartitionVersions.Select(_ => _.TableFreshnessAgeMs).Distinct().ToArray();
-        var distinctDataFreshnesses  = refreshTablePartitionVersions.Select(_ => _.DataFreshnessAgeMs ).Distinct().ToArray();
-        var distinctDataVolumes      = refreshTablePartitionVersions.Select(_ => _.DataVolumeMb      ).Distinct().ToArray();
+        var distinctTableFreshnesses = refreshTablePartitionVersions.Select(_ => _.DataContainerKey).Distinct().ToArray();
+        var distinctDataFreshnesses  = refreshTablePartitionVersions.Select(_ => _.TableEntityId ).Distinct().ToArray();
+        var distinctDataVolumes      = refreshTablePartitionVersions.Select(_ => _.PartitionId      ).Distinct().ToArray();
 
         // A value goes into the event log only when every version agrees on it; otherwise null is
         // used. For example, table freshness ages of 60000 and 60000 give 60000, while 60000 and
@@ -528,7 +530,7 @@ namespace Draritix.Data.Providers.DataCache
       }
       finally
       {
-        ReleaseBackingDatabase(owner, executionOptions, sqlExecutionStep, everEnforceCheckPoint, true);
+        FlushEvents(owner, executionOptions, sqlExecutionStep, everEnforceCheckPoint, true);
       }
     }
   }

@@ -200,7 +200,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 }
                 else
                 {
-                    pageSize = _defaultPageSize;
+                    pageSize = MessageCountPerCustomerServiceRequest;
                 }
 
                 // The out values are set before the try block because the catch and finally blocks
@@ -336,25 +336,25 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             manager: Manager,
                             draretro: draretro,
                             iuid: iuid,
-                            identificationAgreementCode: agreementCodeIdentification,
-                            solutionID: licenseId,
-                            webToken: token,
-                            minimumMessageId: minimumId,
-                            maximumMessageId: maximumId,
-                            deleteMessages: true,
-                            removeAfterRemoteDelete: false,
+                            licenseContractCode: agreementCodeIdentification,
+                            licenseKeyIdentifier: licenseId,
+                            token: token,
+                            minimumId: minimumId,
+                            maximumId: maximumId,
+                            getMessages: true,
+                            deleteMessages: false,
                             maximumNumberOfRowsToRetrieve: pageSize,
-                            statusMessageVendorConnectionId: metaProvider.DataContainerId,
+                            backingDataContainerId: metaProvider.DataContainerId,
                             receivingUrl: receivingUrl,
                             action: action,
                             objectEntity: objectEntity,
-                            applicationClientId: applClientId,
+                            applClientId: applClientId,
                             providerName: providerName,
                             dataContainerId: dataContainerId,
-                            applicationPartition: applPartition,
-                            minimumReceivedUtc: minimumDateReceivedUtc,
-                            maximumReceivedUtc: maximumDateReceivedUtc,
-                            guiLanguage: guiLanguage
+                            applPartition: applPartition,
+                            minimumDateReceived: minimumDateReceivedUtc,
+                            maximumDateReceived: maximumDateReceivedUtc,
+                            guiLanguageCode: guiLanguage
                         );
 
                         // The batch number rises even for an empty page, so the trace and timing
@@ -487,7 +487,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             // The DcEventLog field names do not match their content here. The
                             // inserted-row and deleted-row fields carry the requested minimum and
                             // maximum ID, and the secondary action carries the delete flag.
-                            RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch061", id, duration_millisecond: $"{tsElapsed}", start_utc: tsStart, secondary_action: $"{deleteMessages}", number_of_rows_inserted: $"{minimumId}", number_of_rows_deleted: $"{maximumId}"), false);
+                            RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch061", id, value1: $"{tsElapsed}", dateStarted: tsStart, value2: $"{deleteMessages}", value3: $"{minimumId}", value4: $"{maximumId}"), false);
                         }
 
                         if (incomingMessages != null && incomingMessages.Any())
@@ -509,7 +509,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             RegisterDataReplicatorMessages(owner, executionOptions, sqlExecutionStep, sparseArrayPool, batchesDownloaded, incomingMessages);
                             tsElapsed = (DateTime.UtcNow - tsStart).TotalMilliseconds;
 
-                            RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch135", $"Download batch #{batchesDownloaded}: stored {incomingMessages.Count:N0} web hook events in database for identification license contract '{agreementCodeIdentification}', delete {deleteMessages}.", duration_millisecond: $"{tsElapsed:N0}", start_utc: tsStart, secondary_action: $"{deleteMessages}", number_of_rows_inserted: $"{currentMinimumIdRetrieved:N0}", number_of_rows_deleted: $"{currentMaximumIdRetrieved:N0}"), false);
+                            RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch135", $"Download batch #{batchesDownloaded}: stored {incomingMessages.Count:N0} web hook events in database for identification license contract '{agreementCodeIdentification}', delete {deleteMessages}.", value1: $"{tsElapsed:N0}", dateStarted: tsStart, value2: $"{deleteMessages}", value3: $"{currentMinimumIdRetrieved:N0}", value4: $"{currentMaximumIdRetrieved:N0}"), false);
 
                             // Remote removal is limited to the ID range of the page just stored
                             // and keeps the same filters. Messages inside that range that the
@@ -539,25 +539,25 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                         executionOptions
                                     ),
                                     iuid: iuid,
-                                    identificationAgreementCode: agreementCodeIdentification,
-                                    solutionID: licenseId,
-                                    webToken: token,
-                                    minimumMessageId: currentMinimumIdRetrieved,
-                                    maximumMessageId: currentMaximumIdRetrieved,
-                                    deleteMessages: false,
-                                    removeAfterRemoteDelete: true,
+                                    licenseContractCode: agreementCodeIdentification,
+                                    licenseKeyIdentifier: licenseId,
+                                    token: token,
+                                    minimumId: currentMinimumIdRetrieved,
+                                    maximumId: currentMaximumIdRetrieved,
+                                    getMessages: false,
+                                    deleteMessages: true,
                                     maximumNumberOfRowsToRetrieve: null,
-                                    statusMessageVendorConnectionId: metaProvider.DataContainerId,
+                                    backingDataContainerId: metaProvider.DataContainerId,
                                     receivingUrl: receivingUrl,
                                     action: action,
                                     objectEntity: objectEntity,
-                                    applicationClientId: applClientId,
+                                    applClientId: applClientId,
                                     providerName: providerName,
                                     dataContainerId: dataContainerId,
-                                    applicationPartition: applPartition,
-                                    minimumReceivedUtc: minimumDateReceivedUtc,
-                                    maximumReceivedUtc: maximumDateReceivedUtc,
-                                    guiLanguage: guiLanguage
+                                    applPartition: applPartition,
+                                    minimumDateReceived: minimumDateReceivedUtc,
+                                    maximumDateReceived: maximumDateReceivedUtc,
+                                    guiLanguageCode: guiLanguage
                                 );
                                 tsElapsed = (DateTime.UtcNow - tsStart).TotalMilliseconds;
 
@@ -649,7 +649,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                                     // Here the secondary action and inserted-row fields carry the
                                     // minimum and maximum ID of this page.
-                                    RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch063", id, duration_millisecond: $"{tsElapsed:N0}", start_utc: tsStart, secondary_action: $"{currentMinimumIdRetrieved:N0}", number_of_rows_inserted: $"{currentMaximumIdRetrieved:N0}"), false);
+                                    RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch063", id, value1: $"{tsElapsed:N0}", dateStarted: tsStart, value2: $"{currentMinimumIdRetrieved:N0}", value3: $"{currentMaximumIdRetrieved:N0}"), false);
                                 }
                             }
 
@@ -1077,9 +1077,9 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                                     // The parameters are validated before UpdateParameterList adds
                                     // its own columns, so only the four merged values are checked.
-                                    ValidateParameterList(owner, executionOptions, sqlExecutionStep, metaProvider, incomingWebhookEventTable, updateParameters, "itgendch744");
+                                    EnsureColumnsAndAddStringParameter(owner, executionOptions, sqlExecutionStep, metaProvider, incomingWebhookEventTable, updateParameters, "itgendch744");
 
-                                    UpdateParameterList(owner, executionOptions, sqlExecutionStep, metaProvider, incomingWebhookEventTable, updateParameters, true);
+                                    EnsureColumnsAndAddBoolParameter(owner, executionOptions, sqlExecutionStep, metaProvider, incomingWebhookEventTable, updateParameters, true);
 
                                     var updatedResult = metaProvider.Update(owner, executionOptions, sqlExecutionStep, incomingWebhookEventTable, queryObjectToRegister, updateParameters, unusedRsNoJoin);
 
@@ -1229,7 +1229,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                 // Column defaults such as audit or housekeeping values are taken
                                 // once from UpdateParameterList and then mapped from column name
                                 // to position for reuse in every row.
-                                UpdateParameterList(owner, executionOptions, sqlExecutionStep, metaProvider, parameters, false);
+                                EnsureColumnsAndAddBoolParameter(owner, executionOptions, sqlExecutionStep, metaProvider, incomingWebhookEventTable, parameters, false);
 
                                 var defaults = parameters.GetNameValues(owner, executionOptions).ToDictionarySafe(owner, executionOptions, bt => (columns.GetPositionByColumnNameSafe(owner, executionOptions, bt.Key)), bt => bt.Value);
 
@@ -1264,7 +1264,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                                 // Audit columns are completed on the whole result set before the
                                 // single bulk insert.
-                                Manager.CompleteAudit(owner, executionOptions, rs, metaProvider, null, _completeAuditMode, "repository");
+                                Manager.CompleteAudit(owner, executionOptions, rs, metaProvider, null, incomingWebhookEventTable.FullQualifiedName, "repository");
 
                                 {
                                     var tsLoad = DateTime.UtcNow;
@@ -1287,7 +1287,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
                                     // start_utc takes tsStart from the download phase, while the
                                     // duration measures only the bulk insert.
-                                    RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch374", $"Stored {insertBulkResult.InsertResponse.RowsInserted:N0} incoming message statistics in my local queue in database.", duration_millisecond: $"{tsElapsedStore:N0}", start_utc: tsStart, secondary_action: $"{insertBulkResult.InsertResponse.RowsInserted}"), false);
+                                    RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch374", $"Stored {insertBulkResult.InsertResponse.RowsInserted:N0} incoming message statistics in my local queue in database.", value1: $"{tsElapsedStore:N0}", dateStarted: tsStart, value2: $"{insertBulkResult.InsertResponse.RowsInserted}"), false);
                                 }
                             }
                         }

@@ -109,7 +109,7 @@ namespace Draritix.Data.Providers.DataCache
         /// </summary>
         private TableSpecification GetOccurredDateTableSpecification(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            TableSpecification tableSpecification = GetOccurredDateSourceTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
+            TableSpecification tableSpecification = GetDcIncomingMessagesTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
             // The fixed "V003" keeps this column's version stamp constant across releases. The V26
             // columns instead pass ReleaseVersion, which follows the current release.
             EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_occurred_server_local", "datetime", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, "V003", (string)null, (string)null, (string)null);
@@ -154,7 +154,7 @@ namespace Draritix.Data.Providers.DataCache
         /// </summary>
         private TableSpecification GetBaseTableSpecification(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            return GetBaseSourceTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
+            return GetDcSettingsTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace Draritix.Data.Providers.DataCache
         /// </summary>
         private TableSpecification GetMetadataDroppableTableSpecification(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            TableSpecification tableSpecification = GetMetadataDroppableSourceTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
+            TableSpecification tableSpecification = GetDcTablePartitionVersionsTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
             // The fixed "V004" ties the column's version stamp to model V4 regardless of the
             // current ReleaseVersion.
             EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_metadata_is_droppable", "datetime", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, "V004", (string)null, (string)null, (string)null);
@@ -178,7 +178,7 @@ namespace Draritix.Data.Providers.DataCache
         /// </summary>
         private TableSpecification GetLegacyTableSpecification(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            return GetLegacySourceTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
+            return GetDcVersionsTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
         }
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace Draritix.Data.Providers.DataCache
         /// </summary>
         private TableSpecification GetDataModelTableSpecification(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            return GetDataModelSourceTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
+            return GetDcEventLogTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
         }
 
         private void EnsureDataModelV5(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, AnsiSqlProviderBase backingDatabaseProvider, bool databaseIsEmpty, string nonStandardizedPartitionCode)
@@ -263,12 +263,12 @@ namespace Draritix.Data.Providers.DataCache
 
         private TableSpecification GetV5ReferenceTableSpecification(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            return GetV5ReferenceSourceTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
+            return GetDcPartitionsTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
         }
 
         private TableSpecification GetV5LinkTableSpecification(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            return GetV5LinkSourceTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
+            return GetDcTablePartitionsTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
         }
 
         private TableSpecification GetV5MetadataDroppableTableSpecification(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
@@ -278,7 +278,7 @@ namespace Draritix.Data.Providers.DataCache
 
         private TableSpecification GetV5AliasTableSpecification(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            return GetV5AliasSourceTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
+            return GetDcTablesTableSpecification(owner, executionOptions, sqlExecutionStep, provider);
         }
 
         /// <summary>

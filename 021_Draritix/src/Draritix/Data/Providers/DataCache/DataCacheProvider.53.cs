@@ -804,14 +804,14 @@ namespace Draritix.Data.Providers.DataCache {
     /// SetMaximumSleepAcquirePooledConnectionMs writes. Null is a possible value.
     /// </summary>
     private int? GetNumberSettingD(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep) {
-      return maximumSleepAcquirePooledConnectionMs;
+      return (int?)BackingMaximumSleepRequestPooledConnectionMs;
     }
 
     /// <summary>
     /// Stores the value as it is, including null and zero or negative numbers.
     /// </summary>
     private void SetMaximumSleepAcquirePooledConnectionMs(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int? value) {
-      maximumSleepAcquirePooledConnectionMs = value;
+      BackingMaximumSleepRequestPooledConnectionMs = value;
     }
 
     private string GetForcedViewColumnCasing(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep) {

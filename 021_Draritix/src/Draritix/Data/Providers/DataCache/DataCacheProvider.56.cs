@@ -65,7 +65,7 @@ namespace Draritix.Data.Providers.DataCache
 
             int columnRemoveCount           = 0;
 
-            var keyColumnNames = new[] { deduplicateKeyColumn(owner, executionOptions), fingerPrintColumn(owner, executionOptions) };
+            var keyColumnNames = new[] { WantedFactDcIdColumnName(), WantedFactDcFingerprintColumnName() };
 
             // Helper columns are counted only when they sit in the last two positions. Example:
             // fields [a, b, dedup, fp] give 2, [a, fp] give 1, and [fp, a] give 0.
@@ -82,7 +82,7 @@ namespace Draritix.Data.Providers.DataCache
             bool   firstRow                 = true;
             // Resolved before enumeration so a missing fingerprint column fails even when the
             // partition has no rows.
-            DatabaseColumn fingerPrintDatabaseColumnDefinition = resultSet.Fields.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, fingerPrintColumn(owner, executionOptions), true);
+            DatabaseColumn fingerPrintDatabaseColumnDefinition = resultSet.Fields.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, WantedFactDcFingerprintColumnName(), true);
             int            fingerPrintPosition;
 
             if (fingerPrintDatabaseColumnDefinition != null)
@@ -91,7 +91,7 @@ namespace Draritix.Data.Providers.DataCache
             }
             else
             {
-                throw new DraritixSystemException(owner, executionOptions, "itgendch398", $"Could not find field '{fingerPrintColumn(owner, executionOptions)}' in target data set.");
+                throw new DraritixSystemException(owner, executionOptions, "itgendch398", $"Could not find field '{WantedFactDcFingerprintColumnName()}' in target data set.");
             }
 
             await foreach (var one in resultSet.Data[0].Data.WithCancellation(cancellationToken).ConfigureAwait(false))
@@ -110,8 +110,8 @@ namespace Draritix.Data.Providers.DataCache
                     if (foundFingerPrint != expectedFingerprintMd5)
                     {
                         const string erc397        = "itgendch397";
-                        string       message       = "fenladex_sql_dch397_user_message_par3".GetTranslation(owner, executionOptions).FormatSafe(tablePartitionVersion.Label, foundFingerPrint, expectedFingerprintMd5);
-                        string       hint          = "fenladex_sql_dch397_hint".GetTranslation(owner, executionOptions);
+                        string       message       = Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch397_user_message_par3").FormatSafe(tablePartitionVersion.Label, foundFingerPrint, expectedFingerprintMd5);
+                        string       hint          = Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch397_hint");
 
                         // The finally block always throws, which replaces any exception raised
                         // while logging or changing state. The caller therefore always sees the
@@ -120,7 +120,7 @@ namespace Draritix.Data.Providers.DataCache
                         {
                             tablePartitionVersion.Validate(owner, executionOptions);
 
-                            DcTablePartition        tablePartition      = tablePartitionVersion.pr_;     
+                            DcTablePartition        tablePartition      = tablePartitionVersion.TablePartition;     
 
                             tablePartition.Validate(owner, executionOptions);
 
@@ -132,7 +132,7 @@ namespace Draritix.Data.Providers.DataCache
 
                             partition.Validate(owner, executionOptions);
 
-                            var dcEventLog = new DcEventLog(owner, executionOptions, erc397, message, dataContainerRevisionId: table.DcrId, tableId: table.Id, tablePartitionVersionId: tablePartitionVersion.Id, tablePartitionId: tablePartition.Id, partitionId: partition.Id, cacheValidationHash: tablePartitionVersion.Label);
+                            var dcEventLog = new DcEventLog(owner, executionOptions, erc397, message, dcrId: table.DcrId, tbeId: table.Id, tpnId: tablePartitionVersion.Id, tptId: tablePartition.Id, ptnId: partition.Id, tpnLabel: tablePartitionVersion.Label);
                             
                             // Possible corruption, so always log.
                             RegisterEventLog(owner, executionOptions, sqlExecutionStep, dcEventLog, false);
@@ -146,7 +146,8 @@ namespace Draritix.Data.Providers.DataCache
                                 erc397,
                                 message,
                                 tablePartitionVersion,
-                                'O'
+                                'O',
+                                null
                             );
 
                             LogFingerPrints(owner, executionOptions, sqlExecutionStep);
@@ -162,7 +163,7 @@ namespace Draritix.Data.Providers.DataCache
 
                             // Read again with null checks because the try block may have stopped
                             // before validating the partition, table or container.
-                            DcTablePartition tablePartition = tablePartitionVersion.pr_;
+                            DcTablePartition tablePartition = tablePartitionVersion.TablePartition;
 
                             if (tablePartition != null)
                             {

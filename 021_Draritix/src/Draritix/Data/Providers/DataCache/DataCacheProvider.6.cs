@@ -114,7 +114,7 @@ public partial class DataCacheProvider
 
                         // Settings are applied before any upgrade step, with no version argument.
                         // Intermediate versions get their own call inside the loop.
-                        SetProviderSettings(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+                        MigrateDataModelVersionPostgreSql(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, DataModelVersionInstalled);
 
                         var events = new ConcurrentQueue<DcEventLog>();
 
@@ -334,7 +334,7 @@ public partial class DataCacheProvider
                                 // path.
                                 if (DataModelVersionInstalled < 26)
                                 {
-                                    SetProviderSettings(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, DataModelVersionInstalled);
+                                    MigrateDataModelVersionPostgreSql(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, DataModelVersionInstalled);
                                 }
                             }
 
@@ -372,7 +372,7 @@ public partial class DataCacheProvider
                                 ForceFactsDdl
                                     (owner, executionOptions, sqlExecutionStep, events, backingDatabaseProvider);
 
-                                SetProviderSettings
+                                MigrateDataModelVersionPostgreSql
                                     (owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, DataModelVersionInstalled);
                             }
                         }
@@ -396,9 +396,9 @@ public partial class DataCacheProvider
                                 {
                                     var stripAttributeName = value;
 
-                                    SetAttributeValue
-                                        (owner, executionOptions, manager, backingDatabaseProvider, checkConsistency, stripAttributeName, sqlExecutionStep
-                                        , ca.GetValue(), null);
+                                    ProviderAttributes.SetOneSetting
+                                        (owner, executionOptions, sqlExecutionStep, manager, stripAttributeName
+                                        , ca.GetValue(), ProviderAttributeNewValueOrigin.ConnectionString, true);
                                 }
                             }
                         }
@@ -426,12 +426,12 @@ public partial class DataCacheProvider
                             // added below identify the row and record the change.
                             parameterList.Add(owner, executionOptions, "auto_upgrade_once_flag", "char", 'N');
 
-                            AddKeyParameters
+                            EnsureColumnsAndAddStringParameter
                                 (owner, executionOptions, sqlExecutionStep
                                 , backingDatabaseProvider, entityFieldCollection
                                 , parameterList, "itgendch770");
 
-                            AddAuditParameters
+                            EnsureColumnsAndAddBoolParameter
                                 (owner, executionOptions, sqlExecutionStep
                                 , backingDatabaseProvider, entityFieldCollection
                                 , parameterList, true);

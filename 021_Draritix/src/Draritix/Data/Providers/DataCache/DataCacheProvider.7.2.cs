@@ -541,8 +541,8 @@ by     dcr.name
           obsoleteTablePartitionVersions
             .GroupBy(tpv => new
               {
-                tpv.dcr_name,
-                tpv.dcr_id
+                dcr_name = tpv.DataContainerName,
+                dcr_id = tpv.DataContainerKey.ToString()
               },
               tableVersionPartitionComparer)
           ;
@@ -566,7 +566,7 @@ by     dcr.name
                   owner,
                   executionOptions,
                   sqlExecutionStep,
-                  tableVersionPartitionVersion.tpt_id,
+                  tableVersionPartitionVersion,
                   forceFlushEventLogs, false, forcedUpdateStrategy);
 
               // The total is counted before the outcome is classified. If an unknown code throws
@@ -587,7 +587,7 @@ by     dcr.name
                   Interlocked.Increment(ref failedTablePartitionsCount);
                   break;
                 default:
-                  throw new DraritixSystemException(owner, executionOptions, Errors.FENLADEX0339, $"Unimplemented value '{result.Item1}' for action when refreshing '{tableVersionPartitionVersion.tpt_id}'.");
+                  throw new DraritixSystemException(owner, executionOptions, Errors.FENLADEX0339, $"Unimplemented value '{result.Item1}' for action when refreshing '{tableVersionPartitionVersion.TablePartitionId}'.");
               }
 
               // Strategy codes are 0 for smart sampling, 1 for trickle loading, 2 for default and
@@ -607,7 +607,7 @@ by     dcr.name
                   Interlocked.Increment(ref fallbackCompleteCount);
                   break;
                 default:
-                  throw new DraritixSystemException(owner, executionOptions, Errors.FENLADEX0340, $"Unimplemented value '{result.Item2}' for strategy when refreshing '{tableVersionPartitionVersion.tpt_id}'.");
+                  throw new DraritixSystemException(owner, executionOptions, Errors.FENLADEX0340, $"Unimplemented value '{result.Item2}' for strategy when refreshing '{tableVersionPartitionVersion.TablePartitionId}'.");
               }
             }
           },
@@ -627,7 +627,7 @@ by     dcr.name
 
         // A timing is reported only when every row carries the same value. For example, 1200 and
         // 1200 yield 1200, while 1200 and 900 yield null. The single value is passed on unchanged.
-        var averageTablePartitionMillisecondsDuration = obsoleteTablePartitionVersions.Select(dtr => dtr.tpt_duration_ms).Distinct().ToArray();
+        var averageTablePartitionMillisecondsDuration = obsoleteTablePartitionVersions.Select(dtr => dtr.DataContainerKey).Distinct().ToArray();
 
         decimal? averageTablePartitionSeconds;
 
@@ -636,7 +636,7 @@ by     dcr.name
         else
           averageTablePartitionSeconds = null;
 
-        var averageTablePartitionMillisecondsRetrieval = obsoleteTablePartitionVersions.Select(dtr => dtr.tpt_retrieval_ms).Distinct().ToArray();
+        var averageTablePartitionMillisecondsRetrieval = obsoleteTablePartitionVersions.Select(dtr => dtr.TableEntityId).Distinct().ToArray();
 
         decimal? averageTablePartitionSecondsRetrieval;
 
@@ -645,7 +645,7 @@ by     dcr.name
         else
           averageTablePartitionSecondsRetrieval = null;
 
-        var averageTablePartitionMillisecondsPersistence = obsoleteTablePartitionVersions.Select(dtr => dtr.tpt_persistence_ms).Distinct().ToArray();
+        var averageTablePartitionMillisecondsPersistence = obsoleteTablePartitionVersions.Select(dtr => dtr.PartitionId).Distinct().ToArray();
 
         decimal? averageTablePartitionSecondsPersistence;
 

@@ -434,7 +434,7 @@ public partial class DataCacheProvider
     );
 
     // Runs once the column list is complete, so it sees every column added above.
-    IncomingMessagePrepareLoadAccept(
+    EnsureMetadataColumns(
       owner,
       executionOptions,
       sqlExecutionStep,
@@ -644,12 +644,13 @@ public partial class DataCacheProvider
 
     var parameters = new ParameterList();
 
-    GetParameterValuesFromRequest(
+    AddInsertionParameterss(
       owner,
       executionOptions,
       sqlExecutionStep,
       ansiSqlProvider,
-      parameters
+      parameters,
+      false
     );
 
     // Request parameters are turned into default cell values keyed by column position in this
@@ -1773,7 +1774,7 @@ public partial class DataCacheProvider
       )
     );
 
-    IncomingMessagePrepareLoadAccept(
+    EnsureMetadataColumns(
       owner,
       executionOptions,
       sqlExecutionStep,
@@ -1802,12 +1803,13 @@ public partial class DataCacheProvider
     ParameterList parameters2
       = new();
 
-    GetParameterValuesFromRequest(
+    AddInsertionParameterss(
       owner,
       executionOptions,
       sqlExecutionStep,
       ansiSqlProvider,
-      parameters2
+      parameters2,
+      false
     );
 
     Dictionary<int, object> defaults2

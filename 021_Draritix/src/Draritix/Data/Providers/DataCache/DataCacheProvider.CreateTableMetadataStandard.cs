@@ -24,7 +24,7 @@ public partial class DataCacheProvider
 		columnsForTable.Add(globalState, executionOptions,
 		new DatabaseColumn(globalState, executionOptions,
 		columnId++,
-		tableName + GetCreatedAtColumnName(globalState, executionOptions),
+		tableName + GetDateCreatedColumnName(globalState, executionOptions),
 		"datetime",
 		"datetime",
 		(int?)null, false,
@@ -97,7 +97,7 @@ public partial class DataCacheProvider
 		// The description marks the value as fixed after the record is created.
 		columnsForTable.Add(globalState, executionOptions, new DatabaseColumn(globalState, executionOptions,
 		columnId++,
-		tableName + GetCreatedInColumnName(globalState, executionOptions),
+		tableName + GetCreatedAtColumnName(globalState, executionOptions),
 		"string", "varchar2", 60, false,
 		"The code of the function in the modules table from within which the user created the record. This value will never change after creation of the record.",
 		null,
@@ -200,7 +200,7 @@ public partial class DataCacheProvider
 		// value is described as being in UTC and changing on every mutation, unlike created-at.
 		columnsForTable.Add(globalState, executionOptions, new DatabaseColumn(globalState, executionOptions,
 		columnId++,
-		tableName + GetUpdatedAtColumnName(globalState, executionOptions),
+		tableName + GetDateModifiedColumnName(globalState, executionOptions),
 		"datetime",
 		"datetime",
 		(int?)null, false, "The system time in UTC at which the record was last updated. This value will change for every mutation of the record.",
@@ -235,7 +235,7 @@ public partial class DataCacheProvider
 		// gives the user-modifiable description, which is looked up separately from the fixed
 		// English text.
 		columnsForTable.Add(globalState, executionOptions, new DatabaseColumn(globalState, executionOptions, columnId++,
-		tableName + GetUpdatedByColumnName(globalState, executionOptions),
+		tableName + GetModifiedByColumnName(globalState, executionOptions),
 		"string", "varchar2", 60, false,
 		"The name of the user in the users table whom last updated the record. This value will change for every update of the record.",
 		null,
@@ -268,7 +268,7 @@ public partial class DataCacheProvider
 
 		// This column mirrors created-in with length 60.
 		columnsForTable.Add(globalState, executionOptions, new DatabaseColumn(globalState, executionOptions, columnId++,
-		tableName + GetUpdatedInColumnName(globalState, executionOptions),
+		tableName + GetModifiedAtColumnName(globalState, executionOptions),
 		"string", "varchar2", 60, false,
 		"The code of the function in the modules table from within which the user last updated the record. This value will change for every mutation of the record.",
 		null,
@@ -301,7 +301,7 @@ public partial class DataCacheProvider
 
 		// This column mirrors session-created with length 240.
 		columnsForTable.Add(globalState, executionOptions, new DatabaseColumn(globalState, executionOptions, columnId++,
-		tableName + GetSessionUpdatedColumnName(globalState, executionOptions),
+		tableName + GetSessionModifiedColumnName(globalState, executionOptions),
 		"string", "varchar2", 240, false,
 		"The ID of the session which last updated the record.",
 		null,
@@ -335,7 +335,7 @@ public partial class DataCacheProvider
 		// This column mirrors transaction-created with length 240. It is the last of the audit
 		// pairs before the origin-system references.
 		columnsForTable.Add(globalState, executionOptions, new DatabaseColumn(globalState, executionOptions, columnId++,
-		tableName + GetTransactionUpdatedColumnName(globalState, executionOptions),
+		tableName + GetTransactionModifiedColumnName(globalState, executionOptions),
 		"string", "varchar2", 240, false,
 		"The ID of the transaction which last updated the record.",
 		null,

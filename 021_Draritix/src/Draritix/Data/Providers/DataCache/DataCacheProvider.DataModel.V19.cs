@@ -129,7 +129,7 @@ namespace Draritix.Data.Providers.DataCache
       // Touches only rows already flagged 'Y'. Once date_forwarded is set they no longer match, so
       // a repeated run updates nothing.
       var bugFixUpdateDateForwardedNow =
-        ParseSql(
+        MacroReplaceViewCreate(
           owner
           , executionOptions
           , sqlExecutionStep
@@ -152,7 +152,7 @@ namespace Draritix.Data.Providers.DataCache
       // flag 'N' and a table name is left alone. Changed rows leave the 'N' filter, so a repeated
       // run updates nothing.
       var bugFixUpdateOrphanedMessages =
-        ParseSql(
+        MacroReplaceViewCreate(
           owner
           , executionOptions
           , sqlExecutionStep
@@ -174,7 +174,7 @@ namespace Draritix.Data.Providers.DataCache
       // read before any instruction of this upgrade has run, including the alter and both data
       // fixes.
       upgradeInstructions.Add(
-        new RepositoryAction("purgeorphanedfacts", false, null, null, null, null, GetCurrentVersionNumber(owner, executionOptions, sqlExecutionStep), null)
+        new RepositoryAction("purgeorphanedfacts", false, null, null, null, null, DataModelVersionInstalled, null)
       );
 
       // Instructions run one at a time in list order: the column change, then the two data fixes,
@@ -598,7 +598,7 @@ namespace Draritix.Data.Providers.DataCache
         , () =>
           {
 
-            TableSpecification dataContainersTableSpecification = GetDcDataContainersTableSpecification(
+            TableSpecification dataContainersTableSpecification = BuildDataCacheRegistryTable(
               owner,
               executionOptions,
               sqlExecutionStep,
@@ -764,7 +764,7 @@ namespace Draritix.Data.Providers.DataCache
 
     private TableSpecification GetDcEventLogTableSpecification(Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider)
     {
-      var tableSpecification = GetDcEventLogBaseTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+      var tableSpecification = InitializeTableDataCacheRequest(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
       // Every index name is GetLocalIndexPrefix() plus a fixed suffix. Suffixes must therefore
       // stay distinct across all tables built here, which the per-table starts elg_, ime_, tpn_
@@ -789,7 +789,7 @@ namespace Draritix.Data.Providers.DataCache
 
     private TableSpecification GetDcIncomingMessagesTableSpecification(Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider)
     {
-      var tableSpecification = GetDcIncomingMessagesBaseTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+      var tableSpecification = BuildInboundMessageTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
       EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "message_key", "string", 240, null, null, true, null, null, "V002", null, "A unique ID of the message as presented by the sender.");
       EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "subobject_entity", "string", 240, null, null, true, null, null, "V002", null, "Sub-object, such as line with header.");
@@ -830,7 +830,7 @@ namespace Draritix.Data.Providers.DataCache
 
     private TableSpecification GetDcTablePartitionsTableSpecification(Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider)
     {
-      var tableSpecification = DefineTable(owner, executionOptions, sqlExecutionStep, GetTablePartitionsTableName(), "tpt", null, null);
+      var tableSpecification = CreateTableSpecification(owner, executionOptions, sqlExecutionStep, GetTablePartitionsTableName(), "tpt", null, null);
 
       EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "ptn_id", "decimal", null, 15, 0, false, null, null, "V002");
       EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "tbe_id", "decimal", null, 15, 0, false, null, null, "V002");
@@ -855,7 +855,7 @@ namespace Draritix.Data.Providers.DataCache
       EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_time_sec_first", "decimal", null, 15, 0, true, null, null, "V002");
       EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_time_sec_last", "decimal", null, 15, 0, true, null, null, "V002");
 
-      DefineStandardColumns(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "V002");
+      AddAuditColumnsWithSource(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "V002");
 
       // Unique on the pair, so a table has at most one row per partition. A second row for the
       // same ptn_id and tbe_id is rejected by the database.
@@ -867,7 +867,7 @@ namespace Draritix.Data.Providers.DataCache
 
     private TableSpecification GetDcTablePartitionVersionsTableSpecification(Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider)
     {
-      var tableSpecification = GetDcTablePartitionVersionsBaseTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
+      var tableSpecification = InitializeTablePartition(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
       EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_approach_used", "char", 1, null, null, false, null, "'C'", "V002");
       EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, tableSpecification, "seeding_parameter_used_1", "string", 2000, null, null, true, null, null, "V002");

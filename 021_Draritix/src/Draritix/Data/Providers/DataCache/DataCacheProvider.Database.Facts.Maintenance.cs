@@ -77,7 +77,7 @@ public partial class DataCacheProvider
 
         // Let's limit to ones where we already know their table partition version.
 
-        var columnFpv = GetPartitionVersionIdColumnName(owner, executionOptions);
+        var columnFpv = WantedFactDcTpnColumnName();
 
         string fullContextQualifiedName =
           provider.GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, factsTableName, true);
@@ -184,7 +184,7 @@ public partial class DataCacheProvider
               new DatabaseColumn(
                 owner,
                 executionOptions,
-                GetPartitionVersionIdColumnName(owner, executionOptions),
+                WantedFactDcTpnColumnName(),
                 "decimal"
               ),
               CompareOperator.In,
@@ -663,7 +663,7 @@ public partial class DataCacheProvider
 
     try
     {
-      return HandleOdsInternal(
+      return MaintainTablePartitionVersionFacts(
         owner,
         executionOptions,
         sqlExecutionStep,

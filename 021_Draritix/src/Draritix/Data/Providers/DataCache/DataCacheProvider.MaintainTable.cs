@@ -85,8 +85,8 @@ public partial class DataCacheProvider
 
           var dcrIdDatabaseColumn                     = tableFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "dcr_id", "decimal"));
           var tableCodeDatabaseColumn                 = tableFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "table_code", "string"));
-          var defaultTableNameOrPostfixDatabaseColumn = tableFieldCollection.Add(owner, executionOptions, nbm);
-          var ukTableNameDatabaseColumn               = tableFieldCollection.Add(owner, executionOptions, nbn);
+          var defaultTableNameOrPostfixDatabaseColumn = tableFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "facts_table_name", "string"));
+          var ukTableNameDatabaseColumn               = tableFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "history_table_name", "string"));
           var callSafeNameDatabaseColumn              = tableFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "call_safe_name", "string"));
 
           var logicalViewOverallViewActiveDatabaseColumn = tableFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "lv_overall_active_flag", "string"));
@@ -170,7 +170,7 @@ public partial class DataCacheProvider
 
               // The codes of all cached tables across all containers are passed in together with
               // the limit 100.
-              var randomTableCode = RandomString(owner, executionOptions, sqlExecutionStep, cacheCodes, 100);
+              var randomTableCode = GenerateUniqueRandomText(owner, executionOptions, sqlExecutionStep, cacheCodes, 100);
 
               DraritixTrace.WriteLine
               (
@@ -190,12 +190,12 @@ public partial class DataCacheProvider
 
               // The stored names are the prefix plus the table code, lowercased. For example, a
               // prefix "T_" with code "Ab12" gives "t_ab12".
-              var defaultTableNameOrPostfixCreated = TablePrefixGeneric() + randomTableCode;
+              var defaultTableNameOrPostfixCreated = ApplicationPrefixFacts + randomTableCode;
               defaultTableNameOrPostfixCreated = defaultTableNameOrPostfixCreated.ToLower();
               newDatabaseRowNew.Add(owner, executionOptions, defaultTableNameOrPostfixDatabaseColumn.Name, "string",
                                     defaultTableNameOrPostfixCreated);
 
-              var ukTableNameCreated = TablePrefixUk() + randomTableCode;
+              var ukTableNameCreated = ApplicationPrefixHistory + randomTableCode;
               ukTableNameCreated = ukTableNameCreated.ToLower();
               newDatabaseRowNew.Add(owner, executionOptions, ukTableNameDatabaseColumn.Name, "string",
                                     ukTableNameCreated);
@@ -251,7 +251,7 @@ public partial class DataCacheProvider
               expansionMap.AddSafe(owner, executionOptions, "{shortname}", objectDefinition.ShortName);
               expansionMap.AddSafe(owner, executionOptions, "{tablename}", objectDefinition.TableName);
               expansionMap.AddSafe(owner, executionOptions, "{sourceabbreviation}", dataSourceProvider.Abbreviation);
-              expansionMap.AddSafe(owner, executionOptions, "{environmentprefix}", EnvironmentPrefix());
+              expansionMap.AddSafe(owner, executionOptions, "{environmentprefix}", EnvironmentPrefixLogicalView ?? EnvironmentPrefixAll);
 
               int? overallViewNameCounter = null;
 
@@ -291,9 +291,9 @@ public partial class DataCacheProvider
                                     logicalViewPartitionViewNamePostfixDatabaseColumn.Name, "string",
                                     partitionViewPostfix);
 
-              SqlExecutionWeirdCast(owner, executionOptions, sqlExecutionStep, backingProvider, tableFieldCollection, newDatabaseRowNew, "itgendch773");
+              EnsureColumnsAndAddStringParameter(owner, executionOptions, sqlExecutionStep, backingProvider, tableFieldCollection, newDatabaseRowNew, "itgendch773");
 
-              SqlExecutionDebugging(owner, executionOptions, sqlExecutionStep, backingProvider, tableFieldCollection, newDatabaseRowNew, false);
+              EnsureColumnsAndAddBoolParameter(owner, executionOptions, sqlExecutionStep, backingProvider, tableFieldCollection, newDatabaseRowNew, false);
               var (insertStatus, _) = backingProvider.InsertReturnAffectedCount(owner, executionOptions,
                                                                                 sqlExecutionStep, tableFieldCollection,
                                                                                 newDatabaseRowNew, null, null, null);
@@ -393,9 +393,9 @@ public partial class DataCacheProvider
       // Column and structure maintenance run outside the lock, for both cached and newly
       // registered tables.
       var columnDefinitionObjects =
-        MaintainTableColumnDefinitions(owner, executionOptions, sqlExecutionStep, objectDefinition, dataSourceProvider);
+        GetObjectColumns(owner, executionOptions, sqlExecutionStep, objectDefinition, dataSourceProvider);
 
-      var callbackColumnMetadataMaintained = CreateColumnMetadataMaintainedCallback
+      var callbackColumnMetadataMaintained = CreateObfuscatedColumnNames
                                              (
                                               owner,
                                               executionOptions,
@@ -406,7 +406,7 @@ public partial class DataCacheProvider
                                               "d"
                                              );
 
-      var tableColumns = CastToMetadataColumns
+      var tableColumns = BuildFactFields
                          (
                           owner,
                           executionOptions,
@@ -415,7 +415,7 @@ public partial class DataCacheProvider
                           columnDefinitionObjects.Select(c => (DatabaseColumn)c)
                          );
 
-      MaintainTableStructure
+      EnsureFactsTableExists
       (
        owner,
        executionOptions,
@@ -518,7 +518,7 @@ public partial class DataCacheProvider
 
       // Truncation comes after lowercasing. Its helper is the one responsible for keeping the
       // counter suffix.
-      newValueLogicalViewOverallViewName = TruncateToMaxNameLengthHonouringCounter(owner, executionOptions, sqlExecutionStep, newValueLogicalViewOverallViewName);
+      newValueLogicalViewOverallViewName = DetermineViewRealName(owner, executionOptions, sqlExecutionStep, newValueLogicalViewOverallViewName);
     }
 
     return newValueLogicalViewOverallViewName;

@@ -168,10 +168,10 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           parameterList.Add(owner, executionOptions, activeFlagField.Name, "char", 'N');
           parameterList.Add(owner, executionOptions, refreshOriginField.Name, "char", refreshOrigin);
 
-          TraceRepositoryWrite(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, fields, parameterList, "itgendch774");
+          EnsureColumnsAndAddStringParameter(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, fields, parameterList, "itgendch774");
 
           // ReSharper disable once PossibleMultipleEnumeration
-          LogValues(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, fields, parameterList, persistent: false);
+          EnsureColumnsAndAddBoolParameter(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, fields, parameterList, false);
 
           var (actionResultForInsert, _) = BackingDatabaseProvider.InsertReturnAffectedCount(owner, executionOptions, sqlExecutionStep, fields, parameterList, null, null, null);
 
@@ -399,10 +399,10 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             parameterList.Add(owner, executionOptions, checkCountRowsMinimumValueField.Name, "decimal", dcTable.CheckCountRowsMinimumValue);
             parameterList.Add(owner, executionOptions, checkCountRowsMaximumValueField.Name, "decimal", dcTable.CheckCountRowsMaximumValue);
 
-            TraceRepositoryWrite(owner, executionOptions, sqlExecutionStep, dataCacheProvider, fields, parameterList, "itgendch775");
+            EnsureColumnsAndAddStringParameter(owner, executionOptions, sqlExecutionStep, dataCacheProvider, fields, parameterList, "itgendch775");
 
             // ReSharper disable once PossibleMultipleEnumeration
-            LogValues(owner, executionOptions, sqlExecutionStep, dataCacheProvider, fields, parameterList, persistent: false);
+            EnsureColumnsAndAddBoolParameter(owner, executionOptions, sqlExecutionStep, dataCacheProvider, fields, parameterList, false);
 
             var (actionResultForInsert, _) = dataCacheProvider.InsertReturnAffectedCount(owner, executionOptions, sqlExecutionStep, fields, parameterList, partitionName, null, null);
 

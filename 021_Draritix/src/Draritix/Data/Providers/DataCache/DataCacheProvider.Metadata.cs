@@ -333,7 +333,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                             executionOptions,
                                                             "itgendch467",
                                                             $"Deletion of the table '{partition.Label}' must remove exactly one record from the repository in the database, but {count:N0} rows were deleted",
-                                                                suggestion: "Please check consistency of the repository."
+                                                                "Please check consistency of the repository."
                                                         );
                                                     }
 
@@ -776,7 +776,7 @@ namespace Draritix.Data.Providers.DataCache {
                                                     executionOptions,
                                                     "itgendch468",
                                                     $"Deletion of the table partition '{dataContainerTablePartition.Label}' must remove exactly one record from the repository in the database, but {count:N0} rows were deleted",
-                                                    suggestion: "Please check consistency of the repository."
+                                                    "Please check consistency of the repository."
                                                 );
                                             }
 

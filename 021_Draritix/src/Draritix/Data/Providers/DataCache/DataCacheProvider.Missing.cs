@@ -160,6 +160,10 @@ public partial class DataCacheProvider
     // its last write and its last purges of old entries.
     private bool schemaInitialized;
     private bool dataModelLoaded;
+    // The description and version of the backing database kept beside those flags, cleared with them when the backing
+    // database is reset (CleanupBackingDatabaseInstanceParametersAfterUnexpectedError, 13.cs; ResetBackingDatabaseInformation).
+    private string? backingDatabaseDescription;
+    private string? backingDatabaseVersion;
     private ConcurrentQueue<DcEventLog> _eventLogEvents = new ConcurrentQueue<DcEventLog>();
     private readonly object _eventLogQueueLock = new object();
     private readonly object _ancientCheck = new object();
@@ -310,14 +314,6 @@ public partial class DataCacheProvider
     }
 
     /// <summary>
-    /// Traces a write to a repository table: the table and the columns written.
-    /// </summary>
-    private void TraceRepositoryWrite(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider, EntityFieldCollection fields, ParameterList writeParameters, string messageCode)
-    {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Write to repository table '{fields.TableName}' through '{provider?.Name}': {string.Join(", ", writeParameters.GetNameValues(owner, executionOptions).Select(x => x.Key))}.", messageCode);
-    }
-
-    /// <summary>
     /// Adds <paramref name="increment"/> to the statistic <paramref name="statisticCode"/> (such as
     /// "count-metadata-tables-change") in <see cref="Statistics"/>; a statistic starts at zero.
     /// </summary>
@@ -372,6 +368,169 @@ public partial class DataCacheProvider
     private void IncreaseStatistic(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string statisticCode, long increment = 1)
     {
         Statistics.AddOrUpdate(statisticCode, increment, (_, current) => current + increment);
+    }
+
+    // The repository defaults LoadDefinitionsFromDatabaseIntoMemory (DataCacheProvider.12.cs) applies without a settings row
+    // or value: the column defaults of the settings table (lv_overall_active_flag 'Y', lv_ptn_active_flag 'N' in
+    // ParameterizedTableSpecificationV20; index_facts_tables_flag and index_history_tables_flag 'Y' in DataCacheProvider.47.cs).
+    private const bool agit = true;
+    private const bool defaultPartitionViewActive = false;
+    private const bool agiv = true;
+    private const bool defaultIndexHistoryTables = true;
+
+    /// <summary>
+    /// Whether a table of the full qualified name is registered in the repository: a table of one of the data containers
+    /// loaded into memory (their tables are keyed by that name).
+    /// </summary>
+    private bool IsTableNameInRepository(string fullQualifiedName)
+    {
+        cacheLock.EnterReadLock();
+        try
+        {
+            return dataContainers.Values.Any(x => x.Tables.ContainsKey(fullQualifiedName));
+        }
+        finally
+        {
+            cacheLock.ExitReadLock();
+        }
+    }
+
+    /// <summary>
+    /// Whether a partition of the name is registered in the repository: a partition of one of the data containers loaded
+    /// into memory (their partitions are keyed by name).
+    /// </summary>
+    private bool IsPartitionNameInRepository(string partitionName)
+    {
+        cacheLock.EnterReadLock();
+        try
+        {
+            return dataContainers.Values.Any(x => x.Partitions.ContainsKey(partitionName));
+        }
+        finally
+        {
+            cacheLock.ExitReadLock();
+        }
+    }
+
+    // The interval after a purge of old event log entries that found rows before the next purge may run (21.2.cs, 26.cs),
+    // beside the purge interval setting: the event log flush interval, the loop the purge check runs in.
+    private int MinimumAncientCheckRefreshIntervalSeconds => EventLogMemoryCacheFlushIntervalSec;
+
+    internal partial class RepositoryAction
+    {
+        // The parallelism of the action's table loop (10.cs): the one given, else ParallelOptions' own default (-1, no limit).
+        private int EffectiveParallelism => parallelism ?? -1;
+    }
+
+    /// <summary>
+    /// The transaction reference of the event rows RegisterEvents (22.2.cs) writes: they belong to no transaction, so
+    /// the reference is the one the transaction columns default to ('-', DataCacheProvider.24.2.cs).
+    /// </summary>
+    private string? SessionNumberOf(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep) => "-";
+
+    /// <summary>
+    /// Switches the webhooks of a table on or off at its source: on the provider of the data container alias (else the
+    /// manager's active connection, as SetTablePartitionSeedingApproach resolves it), for the given partition codes (null:
+    /// all) and the table's webhook topic, under the licence contract code. A provider without webhooks changes nothing.
+    /// Returns the number of webhooks changed.
+    /// </summary>
+    public long ConfigureWebhooks(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, string fullTableName, string? dataContainerAlias, string[]? partitionCodes, string licenseContractCode, bool enableWebhooks)
+    {
+        var dataProvider = string.IsNullOrEmpty(dataContainerAlias)
+            ? manager.ActiveConnectionProvider
+            : manager.GetActiveProviderByConnectionAlias(owner, executionOptions, sqlExecutionStep, dataContainerAlias, true);
+
+        if (dataProvider is not GenericConnectionDataProvider connectionProvider)
+        {
+            DraritixTrace.WriteLine(owner, executionOptions, $"No webhooks to configure for table '{fullTableName}': its provider has none.");
+            return 0;
+        }
+
+        var (metadataStatus, metadata) = connectionProvider.GetDatabaseMetadata(owner, executionOptions, sqlExecutionStep);
+        var topic = metadataStatus.IsSuccessState() ? metadata?.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, fullTableName)?.WebhookTopic : null;
+
+        if (string.IsNullOrEmpty(topic))
+        {
+            DraritixTrace.WriteLine(owner, executionOptions, $"No webhooks to configure for table '{fullTableName}': it has no webhook topic.");
+            return 0;
+        }
+
+        var (status, count) = enableWebhooks
+            ? connectionProvider.EnableWebhooks(owner, executionOptions, sqlExecutionStep, partitionCodes, topic, licenseContractCode)
+            : connectionProvider.DisableWebhooks(owner, executionOptions, sqlExecutionStep, partitionCodes, topic, licenseContractCode);
+
+        DraritixTrace.WriteLine(owner, executionOptions, $"Webhooks of table '{fullTableName}' {(enableWebhooks ? "enabled" : "disabled")}: {count:N0}, status '{status}'.");
+
+        return status.IsSuccessState() ? count : 0;
+    }
+
+    // The column names longer than 26 characters that the repository's table specifications hold (the settings and data
+    // container columns of DataCacheProvider.Model.cs, 44.2.cs, DataCacheProvider20.cs): EnsureColumnExists (25.2.cs) lets them pass.
+    private static readonly HashSet<string> ngz = new HashSet<string> { "lv_overall_view_name_prefix", "lv_overall_view_name_postfix" };
+
+    // How long after its refresh finished a failed table partition version is purged (PurgeTablePartitions, 11.2.cs); no
+    // attribute carries it: the 600 seconds its comment gives.
+    public int RefreshTimeoutSec { get; set; } = 600;
+
+    /// <summary>
+    /// Traces how many message groups a downloaded page held and how many remain once groups of the same scope are
+    /// combined (DownloadDataReplicatorMessages, 5.cs).
+    /// </summary>
+    private void WriteTimingSensitiveEvent(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, List<DownloadGroupStatistics> groups, int combinedGroupCount)
+    {
+        DraritixTrace.WriteLine(owner, executionOptions, $"Combined {groups?.Count ?? 0:N0} downloaded message groups into {combinedGroupCount:N0} groups.");
+    }
+
+    /// <summary>
+    /// Counts one served request to change the seeding approach of a table (SetTableSeedingApproach, 17.2.cs) in
+    /// <see cref="Statistics"/>, keyed by the seeding approach.
+    /// </summary>
+    private void CountMetaDataServedRequest(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DcUpdateStrategy seedingApproach)
+    {
+        IncreaseStatistic(owner, executionOptions, sqlExecutionStep, $"count-metadata-served-request-{seedingApproach}".ToLowerInvariant());
+    }
+
+    // The full prefix of the facts tables: the environment prefix of the facts (else the one for all objects) and the application
+    // prefix of the facts, as GetLocalIndexPrefix builds the repository's (IsPartitionedFactsTable, 11.2.cs, tries it after the plain one).
+    private string table_f_facts_table_prefix() => (EnvironmentPrefixFacts ?? EnvironmentPrefixAll) + ApplicationPrefixFacts;
+
+    // The message codes Refresh (DataCacheProvider.7.2.cs) names by constant: each code is its name.
+    private static class Errors
+    {
+        public const string FENLADEX0339 = "fenladex0339";
+        public const string FENLADEX0340 = "fenladex0340";
+    }
+
+    /// <summary>
+    /// Refreshes one obsolete table partition for Refresh (DataCacheProvider.7.2.cs) through RefreshTablePartition, with
+    /// the row's IDs as RefreshTable (DataCacheProvider.5.2.cs) passes them per group, on the alias of the active provider
+    /// of its data container; then flushes the event log as FlushEvents does. Returns the outcome (0 no action, 1 updated,
+    /// -1 failed: reported to the manager) and the strategy used (0 smart sampling, 1 trickle loading, 2 default, 3 a
+    /// complete copy instead of trickle loading).
+    /// </summary>
+    private (int, int) RefreshObsoleteTablePartition(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, BusinessData.ObsoleteTablePartition obsoleteTablePartition, bool forceFlushEventLogs, bool purgeAncientEvents, DcUpdateStrategy forcedUpdateStrategy)
+    {
+        long countDefault = 0, countSmartSampling = 0, countTrickleLoading = 0;
+        var usedCompleteCopy = false;
+        var result = -1;
+        try
+        {
+            var alias = Manager.GetActiveDataProviderByDataContainerId(owner, executionOptions, obsoleteTablePartition.DataContainerName)?.DataContainerAlias;
+            var updateStrategy = forcedUpdateStrategy != DcUpdateStrategy.Unspecified ? forcedUpdateStrategy : obsoleteTablePartition.UpdateStrategy;
+            result = RefreshTablePartition(owner, executionOptions, Manager, obsoleteTablePartition.TablePartitionId, obsoleteTablePartition.DataContainerName, alias, obsoleteTablePartition.FullQualifiedTableName,
+                                           obsoleteTablePartition.PartitionName, obsoleteTablePartition.LastIssuedVersion, updateStrategy, obsoleteTablePartition.DataContainerKey, obsoleteTablePartition.PartitionId, obsoleteTablePartition.TableEntityId, sqlExecutionStep,
+                                           ref countDefault, ref countSmartSampling, ref countTrickleLoading, out _, out usedCompleteCopy) ? 1 : 0;
+        }
+        catch (Exception ex)
+        {
+            Manager.HandleUnexpectedException(owner, executionOptions, ex.GetUid(), ex);
+        }
+        finally
+        {
+            FlushEvents(owner, executionOptions, sqlExecutionStep, forceFlushEventLogs, purgeAncientEvents);
+        }
+
+        return (result, usedCompleteCopy ? 3 : countSmartSampling > 0 ? 0 : countTrickleLoading > 0 ? 1 : 2);
     }
 }
 

@@ -2,6 +2,7 @@
 // written from their callers (the members that DataCacheProvider.Missing.cs does not hold).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Draritix.Basics;
 
 namespace Draritix.Data.Providers.DataCache;
@@ -141,4 +142,93 @@ public partial class DataCacheProvider
     {
         BackingProvider = value;
     }
+
+    /// <summary>
+    /// Appends the audit values of a repository row write to its parameters, for the columns EnsureMetadataColumns
+    /// (DataCacheProvider.31.cs) adds: the modification's date, user, host and session on every write, and for an insert
+    /// (update false) the creation's as well, whose transaction is the code the string form put in the modification's
+    /// transaction column. The user is the database user the backing provider logs on as (the columns' default) and the
+    /// host this machine, the values DataCacheProvider.33.2.cs compares modified_by/modified_at with.
+    /// </summary>
+    private void AddInsertionParameterss(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider, ParameterList parameters, bool update)
+    {
+        DateTime now = DateTime.UtcNow;
+        string? user = TryGetSqlUser(owner, executionOptions, sqlExecutionStep)?.Truncate(60, "...");
+        string? host = TryGetHostName(owner, executionOptions, sqlExecutionStep)?.Truncate(60, "...");
+        string? session = ((IBasicProviderManager)Manager).SessionId?.Truncate(240, "...");
+
+        if (!update)
+        {
+            string transaction = parameters.FirstOrDefault(x => x.Name == GetTransactionModifiedColumnName(owner, executionOptions))?.Value as string ?? "-";
+            parameters.Add(owner, executionOptions, GetDateCreatedColumnName(owner, executionOptions), "datetime", now);
+            parameters.Add(owner, executionOptions, GetCreatedByColumnName(owner, executionOptions), "string", user);
+            parameters.Add(owner, executionOptions, GetCreatedAtColumnName(owner, executionOptions), "string", host);
+            parameters.Add(owner, executionOptions, GetSessionCreatedColumnName(owner, executionOptions), "string", session);
+            parameters.Add(owner, executionOptions, GetTransactionCreatedColumnName(owner, executionOptions), "string", transaction);
+        }
+
+        parameters.Add(owner, executionOptions, GetDateModifiedColumnName(owner, executionOptions), "datetime", now);
+        parameters.Add(owner, executionOptions, GetModifiedByColumnName(owner, executionOptions), "string", user);
+        parameters.Add(owner, executionOptions, GetModifiedAtColumnName(owner, executionOptions), "string", host);
+        parameters.Add(owner, executionOptions, GetSessionModifiedColumnName(owner, executionOptions), "string", session);
+    }
+
+    /// <summary>
+    /// The database user the backing database provider logs on as; null when no backing database is open.
+    /// </summary>
+    private string? TryGetSqlUser(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => BackingDatabaseProvider?.GetUserLogOnCode(owner, executionOptions);
+
+    /// <summary>
+    /// The user this process runs as, with its domain; null when it cannot be read.
+    /// </summary>
+    private string? TryGetUserName(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => DeviceInfoUtility.GetUserLogonCodeWithDomainWhenAccessible(owner, executionOptions);
+
+    /// <summary>
+    /// The full name of this machine (the client host of the backing database); null when it cannot be read.
+    /// </summary>
+    private string? TryGetHostName(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => DeviceInfoUtility.GetMachineNameFullWhenAccessible(owner, executionOptions);
+
+    // The labels of the table partition version states (GetStateLabel, DataCacheProvider.45.cs), named as
+    // SetTablePartitionVersionState (DataCacheProvider.30.cs) counts its transitions (count-tpn-to-...).
+    private static readonly Dictionary<char, string> agea = new Dictionary<char, string>
+    {
+        { 'I', "Initializing" }, { 'P', "Prepared" }, { 'S', "Seeding" }, { 'L', "Loading" },
+        { 'V', "View creation" }, { 'R', "Ready" }, { 'O', "Obsoleted" }, { 'D', "Dropped" }, { 'E', "Failed" }
+    };
+
+    // The labels of the seeding approach codes (GetSeedingApproachLabel, DataCacheProvider.45.cs), as DcTablePartition
+    // describes them: 'C' copy, 'T' trickle loading, 'S' smart sampling.
+    private static readonly Dictionary<char, string> seedingApproachNames = new Dictionary<char, string>
+    {
+        { 'C', "Copy" }, { 'T', "Trickle loading" }, { 'S', "Smart sampling" }
+    };
+
+    // The setters of DataCacheProvider.54.cs that hand their value on to an Apply/Set method: they store it.
+    private void ApplyProviderLabel(GlobalState owner, ExecutionOptions executionOptions, string value) => providerLabel = value;
+    private void ApplyOrdinalI(GlobalState owner, ExecutionOptions executionOptions, int value) => ordinalI = value;
+    private void ApplyFlagB(GlobalState owner, ExecutionOptions executionOptions, bool value) => flagB = value;
+    private void ApplyFlagC(GlobalState owner, ExecutionOptions executionOptions, bool value) => flagC = value;
+    private int? GetConnectionPoolSize(GlobalState owner, ExecutionOptions executionOptions) => connectionPoolSize;
+    private int? cacheSlotLimit;
+    private int? GetCacheSlotLimitValue(GlobalState owner, ExecutionOptions executionOptions) => cacheSlotLimit;
+    private void SetCacheSlotLimitValue(GlobalState owner, ExecutionOptions executionOptions, int? value) => cacheSlotLimit = value;
+
+    // The counters of MaintainTablePartitionVersionFacts (DataCacheProvider.31.2.cs): fetches that skipped the cache for
+    // parameters with non-default values (nhh) and fetches that went on to the cache (nhi).
+    private long nhh;
+    private long nhi;
+
+    // The state of CollectGarbage (DataCacheProvider.31.2.cs): its lock (nhn), the calls since the last forced collection
+    // (nhm), the moment of the last forced collection (nhl, UTC) and the number of calls (nhk).
+    private readonly object nhn = new object();
+    private int nhm;
+    private DateTime? nhl;
+    private long nhk;
+
+    // The settings of CollectGarbage, which no provider attribute carries: a forced collection runs at most once per
+    // minimum interval, when the physical memory load is above the trigger or every interval of partitions (10, as its
+    // comment counts them).
+    private int GarbageCollectorMinimumIntervalSec() => 60;
+    private int GarbageCollectMemoryLoadTriggerPercentage() => 80;
+    private int GarbageCollectIntervalPartitions() => 10;
 }

@@ -77,7 +77,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           {
               EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcMyIncomingMessagesTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
-          BeforeActualAndAfterTryEnsureDataFederationAndSecurityDefinitionsV22,
+          () => BeforeActualAndAfterTryEnsureDataFederationAndSecurityDefinitionsV22(),
           () => EnsureDataModelV03Views(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode));
     }
 
@@ -442,7 +442,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
         Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Run after upgrade. Typically remove data elements superfluous after upgrade.", "itgendci310");
 
-        string tablePartitionVersionsFullName = GetTablePartitionVersionsFullName();
+        string tablePartitionVersionsFullName = GetTablePartitionsTableName();
 
         // Only rows with version_last = -1 and a non-null ready_version_last change. For example,
         // version_last -1 with ready_version_last 12 becomes 17. A row with -1 and a null
@@ -450,7 +450,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         string updateStatementReadyVersionLast
             = $"update {tablePartitionVersionsFullName} set version_last = ready_version_last + 5 where version_last = -1 and ready_version_last is not null";
 
-        string tablesFullName = GetTablesFullName();
+        string tablesFullName = GetSettingsTableName();
 
         // A fresh GUID is checksummed, so every run of AfterUpgradeV23 yields a different value.
         // Substring(0, 30) throws ArgumentOutOfRangeException if the checksum is shorter than 30

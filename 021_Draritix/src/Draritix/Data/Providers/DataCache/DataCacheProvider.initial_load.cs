@@ -20,7 +20,7 @@ public partial class DataCacheProvider
       // A non-cacheable table is skipped only when the backing database is client-side only;
       // otherwise it is loaded anyway.
       if (!objectDefinition.ClientSideCacheable
-          && IsBackingDatabaseClientSideOnly())
+          && DefaultSkipClientSideChacheable)
       {
         DraritixTrace.WriteLine(owner, executionOptions, $"Table '{fullQualifiedName}' on provider '{provider.Name}' is not client-side cacheable. Skipped for initial load.", "itgendch870");
 
@@ -30,7 +30,7 @@ public partial class DataCacheProvider
       // No arguments are supplied, so table functions are skipped only when at least one parameter
       // is required. Functions whose parameters are all optional load like tables.
       if (objectDefinition.TableType == "tablefunction"
-        && objectDefinition.TableFunctionParameters.Where(parameter => !parameter.IsOptional).Any())
+        && objectDefinition.TableFunctionParameters.Where(parameter => parameter.IsPresenceRequired).Any())
       {
         DraritixTrace.WriteLine(owner, executionOptions, $"Table '{fullQualifiedName}' is a table function. Skipped for initial load.", "itgendch871");
 
@@ -89,7 +89,7 @@ public partial class DataCacheProvider
           throw new ValidationException(owner, executionOptions, "itgendch108", StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch108_user_message_par2"), provider.Name, dmlResult.Item1), null, null, fullQualifiedName);
         }
 
-        LoadAll(owner, executionOptions, sqlExecutionStep, provider, objectDefinition, queryObject, parameterList, dmlResult.Item2, index: 1, loadType: "L");
+        MaintainTablePartitionVersionFacts(owner, executionOptions, sqlExecutionStep, provider, objectDefinition, queryObject, parameterList, dmlResult.Item2, null, true, 1, "L");
       }
       catch (Exception exception)
       {
@@ -426,8 +426,8 @@ public partial class DataCacheProvider
 
     BackingDatabaseConnectionStringAnonymized = null;
 
-    nfh = false;
-    nfl = false;
+    schemaInitialized = false;
+    dataModelLoaded = false;
     backingDatabaseDescription = null;
     backingDatabaseVersion = null;
   }

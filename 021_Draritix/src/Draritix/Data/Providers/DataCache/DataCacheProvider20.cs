@@ -30,7 +30,7 @@ public partial class DataCacheProvider
   {
     // Starts from the standard V20 columns. The columns below are added on top of them.
     TableSpecification ts =
-      StandardTableSpecificationV20(
+      InitializeTableLaneV1(
         owner
       , executionOptions
       , sqlExecutionStep
@@ -71,7 +71,7 @@ public partial class DataCacheProvider
     , null
     , /* allowMissing */ true
     , null
-    , "'" + ExpiryCacheViewPrefix(provider) + "'"
+    , "'" + GetTableQualifierPrefix(provider) + "'"
     , "V002"
     );
 
@@ -106,7 +106,7 @@ public partial class DataCacheProvider
     , null
     , /* allowMissing */ true
     , null
-    , "'" + PartitionViewPrefix(provider) + "'"
+    , "'" + GetTablePartitionPrefix(provider) + "'"
     , "V002"
     );
 
@@ -245,218 +245,17 @@ public partial class DataCacheProvider
     // step's result does not belong in this call.
     Parallel.Invoke(
       new ParallelOptions { MaxDegreeOfParallelism = parallelismDataModel },
-      () =>
-      {
-        // The active flags on the partition table and the overall view table share one definition:
-        // required, one character, default 'N'.
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionTable
-        , "active_flag"
-        , "char"
-        , 1
-        , null
-        , null
-        , false
-        , "'N'"
-        , bO
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NameOverallViewTable
-        , "active_flag"
-        , "char"
-        , 1
-        , null
-        , null
-        , false
-        , "'N'"
-        , bO
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionTable
-        , "lv_active_flag"
-        , "char"
-        , 1
-        , null
-        , null
-        , false
-        , "'N'"
-        , bO
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NameOverallViewTable
-        , "lv_active_flag"
-        , "char"
-        , 1
-        , null
-        , null
-        , false
-        , "'N'"
-        , bO
-        );
-      },
-      () =>
-      {
-        // The same numeric column is added to both the overall view table and the partition table,
-        // required with default 0. These two steps pass VerisonDbActualCachedOptimized as version
-        // instead of bO.
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NameOverallViewTable
-        , "nr_of_partitions"
-        , "numeric"
-        , 10
-        , 0
-        , null
-        , false
-        , "0"
-        , VerisonDbActualCachedOptimized
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionTable
-        , "nr_of_partitions"
-        , "numeric"
-        , 10
-        , 0
-        , null
-        , false
-        , "0"
-        , VerisonDbActualCachedOptimized
-        );
-      },
-      () =>
-      {
-        // Non-unique and schema-qualified. active_flag leads, so lookups filtered on the flag and
-        // then on table name and partition code can use it.
-        CreateIndexIfMissing(
-          owner
-        , executionOptions
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName + ".dc_partitions_active_ix"
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionTable,
-          "active_flag, table_name, partition_code"
-        , /* unique flag*/ false
-        , sqlExecutionStep
-        );
-      },
-      () =>
-      {
-        // Counterpart of the partition index for the overall view table, on active_flag and
-        // table_name only.
-        CreateIndexIfMissing(
-          owner
-        , executionOptions
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName + ".dc_overall_views_active_ix"
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NameOverallViewTable,
-          "active_flag, table_name"
-        , /* unique flag*/ false
-        , sqlExecutionStep
-        );
-      },
-      () =>
-      {
-        // These three partition version columns match those added to the specification in
-        // GetDcTablePartitionVersionsTableSpecificationV20 by name, type and length. Keep both in
-        // step.
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionVersionsTable
-        , "data_file_name_path"
-        , "string"
-        , 500
-        , null
-        , null
-        , true
-        , null
-        , null
-        , bO
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionVersionsTable
-        , "stored_in_database_flag"
-        , "char"
-        , 1
-        , null
-        , null
-        , false
-        , "'Y'"
-        , bO
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionVersionsTable
-        , "stored_in_cache_flag"
-        , "char"
-        , 1
-        , null
-        , null
-        , false
-        , "'N'"
-        , bO
-        );
-      }
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcDataContainersTableSpecificationV20(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcEventLogTableSpecificationV20(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessagesTableSpecificationV20(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessageStatisticsTableSpecificationV20(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcMyIncomingMessagesTableSpecificationV20(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcPartitionsTableSpecificationV20(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionsTableSpecificationV20(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionVersionsTableSpecificationV20(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablesTableSpecificationV20(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcSettingsTableSpecificationV20(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcVersionsTableSpecificationV20(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider))
     );
   }
 
@@ -525,7 +324,7 @@ public partial class DataCacheProvider
     // also runs ActualFixBackingDatabaseV633 and leaves out FixOverallViewV576.
     ActualFixV797();
     ActualFixOverallViewSingleV198();
-    NameOverallView();
+    GetTablesTableName();
     ActualFixBackingDatabaseV633();
     ActualFixMyIncomingMessagesV641();
     ActualFixPartitionVersionsV1353();
@@ -570,7 +369,7 @@ public partial class DataCacheProvider
     // The returned name is the table targeted by the retention update below, so this call must
     // stay before that query is built.
     string repositoryOverallView =
-      NameOverallView();
+      GetTablesTableName();
 
     FixOverallViewV576();
 
@@ -636,7 +435,7 @@ public partial class DataCacheProvider
       new RepositoryAction(
         "sqlstatement"
       , /* isPartitioned */ false 
-      , UpdateSql(
+      , MacroReplaceViewCreate(
           owner
         , executionOptions
         , sqlExecutionStep
@@ -972,7 +771,7 @@ public partial class DataCacheProvider
     DraritixTrace.WriteLine(owner, executionOptions, "Ensure data model V21 is installed.", "itgendci300" );
 
 #pragma warning disable CS0162
-    // Same cap as in V20. ActualUpgradeV21 has ten steps, so an empty database can run them all at
+    // Same cap as in V20. ActualUpgradeV21 has eleven steps, so an empty database can run them all at
     // once, while a populated one runs at most 4 at a time.
     int parallelismDataModel =
       databaseIsEmpty
@@ -1030,208 +829,17 @@ public partial class DataCacheProvider
     // as one AggregateException, and no delegate may rely on another.
     Parallel.Invoke(
       new ParallelOptions { MaxDegreeOfParallelism = parallelismDataModel },
-      () =>
-      {
-        // Both cache flags on the partition versions table are required and default to 'Y'. They
-        // mirror the definitions added in GetDcTablePartitionVersionsTableSpecificationV21.
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionVersionsTable
-        , "compressed_in_cache_flag"
-        , "char"
-        , 1
-        , null
-        , null
-        , false
-        , "'Y'"
-        , version: bo
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionVersionsTable
-        , "encrypted_in_cache_flag"
-        , "char"
-        , 1
-        , null
-        , null
-        , false
-        , "'Y'"
-        , version: bo
-        );
-      },
-      () =>
-      {
-        // The four user name columns are added with the same definition, optional and up to 500
-        // characters, to both the overall view table and the partition table.
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NameOverallViewTable
-        , "inserted_by_user_name"
-        , "string"
-        , 500
-        , 0
-        , null
-        , /* allowsMissing */ true
-        , null
-        , null
-        , VerisonDbActualCachedOptimized
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NameOverallViewTable
-        , "last_updated_by_user_name"
-        , "string"
-        , 500
-        , 0
-        , null
-        , /* allowsMissing */ true
-        , null
-        , null
-        , VerisonDbActualCachedOptimized
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NameOverallViewTable
-        , "session_inserted_by_user_name"
-        , "string"
-        , 500
-        , 0
-        , null
-        , /* allowsMissing */ true
-        , null
-        , null
-        , VerisonDbActualCachedOptimized
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NameOverallViewTable
-        , "session_last_updated_by_user_name"
-        , "string"
-        , 500
-        , 0
-        , null
-        , /* allowsMissing */ true
-        , null
-        , null
-        , VerisonDbActualCachedOptimized
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionTable
-        , "inserted_by_user_name"
-        , "string"
-        , 500
-        , 0
-        , null
-        , /* allowsMissing */ true
-        , null
-        , null
-        , VerisonDbActualCachedOptimized
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionTable
-        , "last_updated_by_user_name"
-        , "string"
-        , 500
-        , 0
-        , null
-        , /* allowsMissing */ true
-        , null
-        , null
-        , VerisonDbActualCachedOptimized
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionTable
-        , "session_inserted_by_user_name"
-        , "string"
-        , 500
-        , 0
-        , null
-        , /* allowsMissing */ true
-        , null
-        , null
-        , VerisonDbActualCachedOptimized
-        );
-      },
-      () =>
-      {
-        CreateColumnIfMissingV09(
-          owner
-        , executionOptions
-        , sqlExecutionStep
-        , backingDatabaseProvider
-        , GlobalConstants.ProviderSchemaName
-        , GlobalConstants.NamePartitionTable
-        , "session_last_updated_by_user_name"
-        , "string"
-        , 500
-        , 0
-        , null
-        , /* allowsMissing */ true
-        , null
-        , null
-        , VerisonDbActualCachedOptimized
-        );
-      }
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcDataContainersTableSpecificationV21(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcEventLogTableSpecificationV21(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessagesTableSpecificationV21(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessageStatisticsTableSpecificationV21(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcMyIncomingMessagesTableSpecificationV21(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcPartitionsTableSpecificationV21(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionsTableSpecificationV21(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablePartitionVersionsTableSpecificationV21(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcTablesTableSpecificationV21(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcSettingsTableSpecificationV21(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider)),
+      () => EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcVersionsTableSpecificationV21(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider))
     );
   }
 
@@ -1296,7 +904,7 @@ public partial class DataCacheProvider
     // Same fixes in the same order as AfterUpgradeV20, run before the provider queries.
     ActualFixV797();
     ActualFixOverallViewSingleV198();
-    NameOverallView();
+    GetTablesTableName();
     ActualFixBackingDatabaseV633();
     ActualFixMyIncomingMessagesV641();
     ActualFixPartitionVersionsV1353();
@@ -1339,7 +947,7 @@ public partial class DataCacheProvider
 
     // The returned name is not used here. Unlike BeforeUpgradeV20, V21 appends no retention
     // update.
-    NameOverallView();
+    GetTablesTableName();
 
     FixOverallViewV576();
 

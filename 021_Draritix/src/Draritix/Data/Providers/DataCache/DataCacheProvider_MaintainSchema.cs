@@ -415,7 +415,7 @@ namespace Draritix.Data.Providers.DataCache
                         // ignoring case. SingleOrDefault throws when more than one partition
                         // matches.
                         PartitionData subset = yieldedResultSet.Data
-                            .Where(o => String.Equals(o.Labels[0].Value, partitionFilter, StringComparison.OrdinalIgnoreCase))
+                            .Where(o => String.Equals(o.PartitionCode, partitionFilter, StringComparison.OrdinalIgnoreCase))
                             .SingleOrDefault();
 
                         YieldedResultSet singlePartitionResultSet = new YieldedResultSet(owner, executionOptions, manager, yieldedResultSet.PageSize, yieldedResultSet.MaximumNumberOfParallelPartitions)
@@ -526,9 +526,9 @@ namespace Draritix.Data.Providers.DataCache
 
                         // Fills surrogate start dates that are still null. It counts as a change
                         // when any row was affected.
-                        surrogateStartStopDateChanged = UpdateSurrogateStartDateWhereIsNull(owner, executionOptions,
+                        surrogateStartStopDateChanged = PurgeForwardedMessages(owner, executionOptions,
                             sqlExecutionStep, fullQualifiedName, partitionCode, objectDefinition.WebhookTopic, 
-                            activePartition, GetMaintenanceTimeoutMilliSeconds()) != 0;
+                            activePartition, ForwardedIncomingMessageDeleteMaximumRuntimeSec) != 0;
                     }
                     else
                     {

@@ -30,6 +30,12 @@ namespace Draritix.Data.Providers.DataCache
         public string Name { get; set; } = null!;
 
         /// <summary>
+        /// Unique code of at most 5 characters of the data container (the table_code column of its table).
+        /// </summary>
+        [ObtaRelbaseColumnName("table_code")]
+        public string? TableCode { get; set; }
+
+        /// <summary>
         /// Prefix of the names of the logical overall views.
         /// </summary>
         [ObtaRelbaseColumnName("lv_overall_view_name_prefix")]

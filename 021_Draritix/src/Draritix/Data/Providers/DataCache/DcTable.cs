@@ -101,6 +101,11 @@ public class DcTable
     public List<DcTablePartition> TablePartitions => _partitions;
 
     /// <summary>
+    /// The versions of all table partitions of the table.
+    /// </summary>
+    public IEnumerable<DcTablePartitionVersion> TablePartitionVersions => _partitions.SelectMany(tablePartition => tablePartition.TablePartitionVersions);
+
+    /// <summary>
     /// Returns the last known average number characters (not bytes!) per row.
     /// </summary>
     public int AverageRowSizeCharsLast

@@ -452,5 +452,12 @@ namespace Draritix.Data.Providers.DataCache
                 throw new DraritixSystemException(owner, executionOptions, "itgendci394", "Partition not set.");
             }
         }
+
+        /// <summary>
+        /// Whether the code is one of the states of a table partition version, the states
+        /// DataCacheProvider.SetTablePartitionVersionState moves a version through: initializing, prepared,
+        /// seeding, loading, view creation, ready, obsolete, dropped and failed (the failed versions the purges select).
+        /// </summary>
+        public static bool IsValidState(char state) => "IPSLVRODE".IndexOf(state) >= 0;
     }
 }

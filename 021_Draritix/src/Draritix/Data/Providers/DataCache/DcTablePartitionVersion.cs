@@ -334,6 +334,12 @@ public class DcTablePartitionVersion
   }
 
   /// <summary>
+  /// The moment (UTC) the last refresh of the version finished: the last change of its row, the
+  /// minimum date when that is not known.
+  /// </summary>
+  public DateTime RefreshFinishDatetime => DateModifiedUtc ?? DateTime.MinValue;
+
+  /// <summary>
   /// Whole seconds from the start of seeding to activation. It is null when either date is missing
   /// or activation is earlier than seeding. The cast truncates, so 10:00:00 to 10:02:30.9 gives
   /// 150.

@@ -65,7 +65,7 @@ namespace Draritix.Data.Providers.DataCache
 
             var backingDatabaseProvider = RequireBackingProvider(gs, eo, sqlExecutionStep);
 
-            fields.Add(gs, eo, InheritanceFieldRowDefine(gs, eo));
+            fields.Add(gs, eo, PrimaryColumn(gs, eo));
 
             var tbe_id = fields.Add(gs, eo, new DatabaseColumn(gs, eo, "tbe_id", "decimal"));
             var ptn_id = fields.Add(gs, eo, new DatabaseColumn(gs, eo, "ptn_id", "decimal"));

@@ -242,6 +242,7 @@ public partial class SqlServerProvider
   /// <returns>Version of the database.</returns>
   protected override string GetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Connection connection)
   {
+    IsSqlAzure = IsAzureSqlServer(owner, executionOptions, sqlExecutionStep, connection);
     return DataBasicUtility.ConvertToString(owner, executionOptions,
       RetrieveSimpleScalar(
 

@@ -165,6 +165,11 @@ public partial class SqlServerProvider
     }
 
     /// <summary>
+    /// Whether the open database is an Azure SQL one (<see cref="IsAzureSqlServer"/>), read when the version is read at the open.
+    /// </summary>
+    public bool IsSqlAzure { get; private set; }
+
+    /// <summary>
     /// The user of the session, with the client address, the database version and the compatibility level as the session reports them.
     /// </summary>
     protected override UserInformation GetClientInfo(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Connection connection)
