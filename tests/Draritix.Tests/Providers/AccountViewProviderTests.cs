@@ -308,7 +308,7 @@ public class AccountViewProviderTests
                 new HashSet<int> { 1 });
 
             var provider = new FoxproProvider(owner, executionOptions, null) { DatabaseDirectory = folder };
-            ResultSet result = provider.Fetch(owner, executionOptions, null, new DynamicEntityFieldCollection(owner, executionOptions, "ITEMS"), null, null, false).resultSet;
+            ResultSet result = provider.Fetch(owner, executionOptions, null, new DynamicEntityFieldCollection(owner, executionOptions, "ITEMS"), null, null, false, false, 0, false).Result;
 
             Assert.AreEqual(2, result.Data.Count);
             CollectionAssert.AreEqual(new object[] { "A1", 2.5m, 0.125m, new DateTime(2026, 1, 31), new DateTime(2026, 1, 31, 13, 45, 10), true, -7, 12.3456m, 1.5d, "first note" },

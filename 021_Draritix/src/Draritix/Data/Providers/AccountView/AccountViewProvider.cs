@@ -290,7 +290,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
 
         QueryObject? dummyQueryObject = null;
 
-        var resultTuple =
+        (ActionResultStatus actionResultStatus, ResultSet resultSet, long) resultTuple =
           dataDictionary.Fetch(
             owner,
             executionOptions,
@@ -298,7 +298,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
             admEntities,
             dummyQueryObject,
             null,
-            false
+            false, false, 0, false
           );
 
         // A failed fetch is reported with a translated user message. A missing field list below is

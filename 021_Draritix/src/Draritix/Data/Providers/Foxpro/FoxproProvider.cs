@@ -140,14 +140,4 @@ public class FoxproProvider : GenericConnectionDataProvider
 
     return (ActionResultStatus.Successful, result, rows.Count);
   }
-
-  /// <summary>
-  /// Reads the records of the table that are not deleted, all at once.
-  /// </summary>
-  public (ActionResultStatus actionResultStatus, ResultSet resultSet) Fetch(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle)
-  {
-    var (status, result, _) = Fetch(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, false, 0, false);
-
-    return (status, result);
-  }
 }
