@@ -6,22 +6,26 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Draritix.Tests.AdoNet;
 
 /// <summary>
-/// The ADO.NET provider (041) is found through DbProviderFactories as its sample registers it. Its start
-/// runs the early compatibility checks, which need the maker's cloud to be reachable; it is not reachable
-/// from here, so the start refuses, and the factory is not handed out.
+/// The ADO.NET provider (041) is found through DbProviderFactories as its sample registers it. Its start runs the early
+/// compatibility checks, which reach the maker's cloud: the run's stand-in of the Customer Service answers them
+/// (stubs/CustomerService), so the factory is handed out. A connection's open then meets its licence check, which no
+/// key passes.
 /// </summary>
 [TestClass]
 public class AdoNetProviderTests
 {
     [TestMethod]
-    public void FactoryStartRefusesWhenTheCloudIsNotReachable()
+    public void FactoryStartsAndTheOpenIsRefusedByTheLicenceCheck()
     {
         // Registering reads the factory's Instance, which starts the provider.
-        Exception refused = Assert.Throws<Exception>(() =>
-        {
-            DbProviderFactories.RegisterFactory("Draritix.AdoNet", typeof(DraritixClientFactory));
-            DbProviderFactories.GetFactory("Draritix.AdoNet");
-        });
+        DbProviderFactories.RegisterFactory("Draritix.AdoNet", typeof(DraritixClientFactory));
+        DbConnection connection = DbProviderFactories.GetFactory("Draritix.AdoNet").CreateConnection();
+
+        Assert.IsInstanceOfType<DraritixConnection>(connection);
+
+        connection.ConnectionString = "provider=PostgreSql;Host=127.0.0.1;Port=5432;Username=draritix;Password=draritix";
+
+        Exception refused = Assert.Throws<Exception>(connection.Open);
 
         List<Exception> chain = [];
         for (Exception exception = refused; exception != null; exception = exception.InnerException)
@@ -29,6 +33,7 @@ public class AdoNetProviderTests
             chain.Add(exception);
         }
 
-        Assert.AreEqual("itgensuy025", chain.OfType<ValidationException>().First().MessageCode);
+        Assert.AreEqual("itgenlic106", chain.OfType<DraritixLicenceException>().First().MessageCode, refused.ToString());
+        Assert.AreEqual(System.Data.ConnectionState.Closed, connection.State);
     }
 }

@@ -110,6 +110,8 @@ namespace Draritix.Data
 
 						DependencyInjectionContainer.RegisterType<IScriptingHelper, DesktopScriptingHelper>(owner, executionOptions, tAssemblyNameOrPath);
 
+						DependencyInjectionContainer.RegisterType<ITranslationsHelper, SharedTranslationsHelper>(owner, executionOptions, tAssemblyNameOrPath, () => new SharedTranslationsHelper(owner, executionOptions));
+
 						_otherHelpersInitialized = true;
 					}
 				}
