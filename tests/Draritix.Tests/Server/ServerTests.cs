@@ -22,7 +22,8 @@ namespace Draritix.Tests.Server;
 /// "Server" section bound into StaticContext.Config as ConfigureServices binds it, the helpers registered as
 /// ConfigureServices registers them, the local mode's published databases read from a settings file, and the
 /// listening socket handed to Startup's ServerInstance, whose accept loops serve each client through
-/// HandleServerConnection. Opening a database's connections needs a licence, which no key grants here.
+/// HandleServerConnection. Opening a database's connections needs a licence, which no key grants here. The server's
+/// calls to the maker's Customer Service go to the run's stand-in (stubs/CustomerService).
 /// </summary>
 [TestClass]
 public class ServerTests
@@ -30,12 +31,11 @@ public class ServerTests
     private static readonly GlobalState owner = GlobalState.ForMethod(nameof(ServerTests));
     private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(ServerTests));
 
-    // The address validation of a connection asks the maker's customer service, which is not reachable from here, and
-    // then refuses the connection (itgencsy047): the on-premises setting validates against the allowed addresses alone.
+    // The on-premises setting validates the client's address against the allowed addresses alone.
     private const string ServerSection = """
         { "Server": { "NodeName": "test", "HostName": "localhost", "TdsListenIpAddress": "127.0.0.1", "TdsListenIpPort": 0,
           "IpValidation": { "UseCustomerService": false, "AllowedIpV6Addresses": [ "127.0.0.1" ] },
-          "Local": { "TdsUsers": { "List": [ { "LogOnCode": "draritix", "Password": "Draritix2026Local" } ] }, "AvailableDatabases": [ "Local\\sample" ] } } }
+          "Local": { "TdsUsers": { "List": [ { "LogOnCode": "draritix", "Password": "Draritix2026Local" } ] }, "AvailableDatabases": [ "Local\\draritix_test" ] } } }
         """;
 
     private static int port;
@@ -60,7 +60,7 @@ public class ServerTests
 
         string folder = Directory.CreateTempSubdirectory("draritix-server").FullName;
         string settingsFile = Path.Combine(folder, "settings.json");
-        File.WriteAllText(settingsFile, """{ "groups": [ { "name": "Local", "databases": [ { "name": "sample", "dataContainers": [ { "alias": "dummy", "provider": "Dummy" } ] } ] } ] }""");
+        File.WriteAllText(settingsFile, """{ "groups": [ { "name": "Local", "databases": [ { "name": "draritix_test", "dataContainers": [ { "alias": "pg", "provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable" } ] } ] } ] }""");
         var settingsFiles = new SettingsFilesConfiguration();
         settingsFiles.AddFolderSettingsFiles(owner, executionOptions, folder, [new SettingsFile(settingsFile, 0, false)]);
 
@@ -98,21 +98,20 @@ public class ServerTests
         return instance;
     }
 
-    // Each connection first asks the unreachable customer service for the device's external address, and the first
-    // translation key the translation files lack asks it too: both take minutes, so the timeouts leave room for them.
     private static SqlConnection Connect(string password = "Draritix2026Local")
     {
-        var connection = new SqlConnection($"Server=127.0.0.1,{port};Database=sample;User ID=draritix;Password={password};Encrypt=false;TrustServerCertificate=true;Connect Timeout=1800");
+        var connection = new SqlConnection($"Server=127.0.0.1,{port};Database=draritix_test;User ID=draritix;Password={password};Encrypt=false;TrustServerCertificate=true;Connect Timeout=120");
         connection.Open();
 
         return connection;
     }
 
-    private static SqlCommand Command(SqlConnection connection, string sql) => new(sql, connection) { CommandTimeout = 1800 };
+    private static SqlCommand Command(SqlConnection connection, string sql) => new(sql, connection) { CommandTimeout = 120 };
 
     /// <summary>
-    /// The configured user logs on. Every statement of the session first opens the database's connections, which needs
-    /// a licence that no key grants here: even a select that the server answers itself is refused.
+    /// The configured user logs on. Every request of the session first opens the database's connections, which needs a
+    /// licence that no key grants here (itgenlic545): a catalog query that tools send, which the server answers itself,
+    /// and a select on the PostgreSQL database are each refused with that check, and the session goes on.
     /// </summary>
     [TestMethod]
     public void ConfiguredUserLogsOnAndItsStatementsAreRefusedWithoutLicence()
@@ -120,7 +119,13 @@ public class ServerTests
         using SqlConnection connection = Connect();
 
         Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
-        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => Command(connection, "select @@version; select serverproperty('EngineEdition'); select databasepropertyex(db_name(), 'Collation')").ExecuteReader()).Message, "itgenlic");
+
+        foreach (string sql in new[] { "select name from sys.databases", "select * from pgmy_orders" })
+        {
+            StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => Command(connection, sql).ExecuteReader()).Message, "itgenlic545");
+        }
+
+        Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
     }
 
     /// <summary>

@@ -136,6 +136,15 @@ public partial class TdsServer : IServerConnection
       {
         await GetResultTokensAsync(owner, executionOptions, sqlExecutionStep, pool, tdsServerContext!, message.PacketType, (RawPayload)message.Payload, monitoring, null, cancellationToken).ConfigureAwait(false);
       }
+      catch (Exception exception) when (!cancellationToken.IsCancellationRequested)
+      {
+        // A request that fails outside the statement's own handling, such as the open of its data context, is
+        // answered as a failed statement is (error 49003, severity 16) and the session goes on.
+        var error = new ErrorToken(owner, executionOptions, 49003, 0, 16, exception.GetAllMessages(owner, executionOptions, false, null, true, true, true, true), ServerHostName, null, 1, null, exception);
+        HandleError(owner, executionOptions, null, error, exception);
+
+        await tokenStreamHandler.SendTokensAsync(owner, executionOptions, pool, new List<Token> { error, new DoneToken(DoneStatus.Error, 0, 0) }, ConnectionId, cancellationToken).ConfigureAwait(false);
+      }
       finally
       {
         sqlExecutionStep.End(owner, executionOptions, null, null, null, null, null, null);
