@@ -7,6 +7,7 @@ using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.MySql;
 using Draritix.Data.Providers.Odbc;
+using Draritix.Data.Providers.OpenArch;
 using Draritix.Data.Providers.Oracle;
 using Draritix.Data.Providers.PostgreSql;
 using Draritix.Data.Providers.Postman;
@@ -42,6 +43,7 @@ public static class Providers
         ["Mkg"] = typeof(MkgProvider),
         ["MySql"] = typeof(MySqlProvider),
         ["Odbc"] = typeof(OdbcProvider),
+        ["OpenArch"] = typeof(OpenArchProvider),
         ["PostgreSql"] = typeof(PostgreSqlProvider),
         ["Postman"] = typeof(PostmanProvider),
         ["Script"] = typeof(DraritixScriptProvider),

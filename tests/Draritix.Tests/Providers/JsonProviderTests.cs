@@ -90,7 +90,7 @@ public class JsonProviderTests
     /// Answers the requests on the listener one after the other with the JSON bodies given, until they are used or the
     /// listener is stopped; returns the request lines it received.
     /// </summary>
-    private static async Task<List<string>> Serve(TcpListener listener, params string[] bodies)
+    internal static async Task<List<string>> Serve(TcpListener listener, params string[] bodies)
     {
         List<string> requests = new List<string>();
 
@@ -144,7 +144,7 @@ public class JsonProviderTests
         return (LoopbackODataProvider)provider;
     }
 
-    private static (TcpListener Listener, int Port) Listen()
+    internal static (TcpListener Listener, int Port) Listen()
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();

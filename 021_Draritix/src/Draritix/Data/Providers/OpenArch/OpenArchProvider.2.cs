@@ -1563,7 +1563,7 @@ public partial class OpenArchProvider: JsonProviderFromHttpBase
             // a local literal. Other code in this partial class can therefore refer to the same
             // name. Changing the member renames this table function.
             string
-                objectName     = TranscriptionInventoryObjectName;
+                objectName     = tableTranscriptionInv;
      
             var parameterList =
                 new TableFunctionParameterList();

@@ -59,8 +59,8 @@ public partial class OpenArchProvider : JsonProviderFromHttpBase
                           "OPENARCH",
                           f.Item3,
                           new[] { f.Item4 },
-                          KeyGuarantee.Overlap,
-                          ForeignKeyKind.Logical,
+                          KeyGuarantee.Declared,
+                          ForeignKeyKind.Candidate,
                           "Not stated by the platform; found on the data of the live platform on 2026-10-31: " + f.Item5 + "."
                         )
                       );
@@ -76,8 +76,8 @@ public partial class OpenArchProvider : JsonProviderFromHttpBase
                        "OPENARCH",
                        f.Item3,
                        new[] { f.Item4 },
-                       KeyGuarantee.Overlap,
-                       ForeignKeyKind.Defined,
+                       KeyGuarantee.Declared,
+                       ForeignKeyKind.Textual,
                        f.Item5
                      )
                    );

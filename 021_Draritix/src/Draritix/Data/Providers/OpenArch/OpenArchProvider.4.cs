@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http.Headers;
 using System.Text;
-using Draritix.Data.Providers.Abstractions;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OpenArch.Errors;
 using Draritix.Basics;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -28,7 +26,7 @@ public partial class OpenArchProvider : JsonProviderFromHttpBase
     public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupPublicDataDefaultId;
 
     /// <inheritdoc />
-    public override string DiscoveryGroupName => T.fenladex_public_data;
+    public override string DiscoveryGroupName => "{res:fenladex_public_data}";
 
     /// <inheritdoc />
     public override Int32 DiscoveryGroupSortingOrder => 8000;
@@ -80,7 +78,7 @@ public partial class OpenArchProvider : JsonProviderFromHttpBase
 
 
     /// <inheritdoc />
-    public override String Description => T.fenladex_openarch_provider_description;
+    public override String Description => "{res:fenladex_openarch_provider_description}";
 
 
     /// <inheritdoc />
@@ -213,7 +211,7 @@ public partial class OpenArchProvider : JsonProviderFromHttpBase
 
 
     /// <inheritdoc />
-    protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
         DraritixTrace.WriteLine(
         owner,
@@ -467,16 +465,16 @@ public partial class OpenArchProvider : JsonProviderFromHttpBase
                             sbOperatorfilter.Append(string.Format(" between '{0}' and '{1}'", filter.Value , filter.Value2));
                             break;
 
-                        case CompareOperator.EqualTo:
+                        case CompareOperator.Equals:
                             sbOperatorfilter.Append(string.Format("='{0}'", filter.Value));
                             break;
 
-                        case CompareOperator.GreaterThan:
+                        case CompareOperator.MoreThan:
                             filtertype = "$where=";
                             sbOperatorfilter.Append(string.Format(">'{0}'", filter.Value));
                             break;
 
-                        case CompareOperator.GreaterThanOrEqual:
+                        case CompareOperator.MoreThanOrEqual:
                             filtertype = "$where=";
                             sbOperatorfilter.Append(string.Format(">='{0}'", filter.Value));
                             break;
@@ -486,22 +484,22 @@ public partial class OpenArchProvider : JsonProviderFromHttpBase
                             sbOperatorfilter.Append(string.Format(" in('{0}')", filter.Value));
                             break;
 
-                        case CompareOperator.IsLessThan:
+                        case CompareOperator.LessThan:
                             filtertype = "$where=";
                             sbOperatorfilter.Append(string.Format("<'{0}'", filter.Value));
                             break;
 
-                        case CompareOperator.IsLessThanOrEqualTo:
+                        case CompareOperator.LessThanOrEqual:
                             filtertype = "$where=";
                             sbOperatorfilter.Append(string.Format("<='{0}'", filter.Value));
                             break;
 
-                        case CompareOperator.LikeToTheFollowingText:
+                        case CompareOperator.Like:
                             filtertype = "$where=";
                             sbOperatorfilter.Append(string.Format(" like '{0}'", filter.Value));
                             break;
 
-                        case CompareOperator.NotEqualTo:
+                        case CompareOperator.NotEqual:
                             filtertype = "$where=";
                             sbOperatorfilter.Append(string.Format("!='{0}'", filter.Value));
                             break;
@@ -511,7 +509,7 @@ public partial class OpenArchProvider : JsonProviderFromHttpBase
                             sbOperatorfilter.Append(string.Format(" not in ('{0}')", filter.Value));
                             break;
 
-                        case CompareOperator.NotLikeToTheFollowingText:
+                        case CompareOperator.NotLike:
                             filtertype = "$where=";
                             sbOperatorfilter.Append(string.Format(" not like '{0}'", filter.Value));
                             break;
@@ -1127,7 +1125,7 @@ public partial class OpenArchProvider : JsonProviderFromHttpBase
         // with status Ok, whatever failWhenPartitionListNotAvailable says.
         return
         (
-            ActionResultStatus.Ok,
+            ActionResultStatus.Successful,
             new PartitionInfo(
                 owner,
                 executionOptions,

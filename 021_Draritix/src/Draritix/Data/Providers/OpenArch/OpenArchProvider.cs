@@ -27,16 +27,6 @@ public partial class OpenArchProvider: JsonProviderFromHttpBase
     private const string csArchiveCodeInternational = "OPENARCH";
 
     /// <summary>
-    ///     URL for calling the REST web services.
-    /// </summary>
-    internal const string ApiBaseUrl = "https://api.openarchieven.nl/1.1/";
-
-    /// <summary>
-    ///     URL for calling the older REST web services.
-    /// </summary>
-    internal const string LegacyApiBaseUrl = "https://api.openarch.nl/1.0/";
-
-    /// <summary>
     /// Rows per page; at 100, a result of 250 rows spans three pages, the last holding 50.
     /// </summary>
     private const int pageSize = 100;
