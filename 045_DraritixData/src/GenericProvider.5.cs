@@ -377,6 +377,8 @@ public abstract partial class GenericProvider
 
   public virtual int? DefaultSlotbasedRateLimitSlots => null;
 
+  public virtual int? DefaultSlotbasedRateLimitSlotsSpecification => DefaultSlotbasedRateLimitSlots;
+
   public virtual long DefaultPartitionSlotbasedRateLimitLengthMs => DefaultSlotbasedRateLimitLengthMs;
 
   /// <summary>
@@ -411,7 +413,7 @@ public abstract partial class GenericProvider
   {
     if (SlotbasedRateLimit == null && DefaultSlotbasedRateLimitSlots != null)
     {
-      SlotbasedRateLimit = new SlotbasedRateLimit(owner, executionOptions, SlotbasedRateLimitType.ProviderInstance, $"slots-{Name}", DefaultSlotbasedRateLimitLengthMs, DefaultSlotbasedRateLimitLengthSpecificationMs, DefaultSlotbasedRateLimitSlots, DefaultSlotbasedRateLimitSlots, null);
+      SlotbasedRateLimit = new SlotbasedRateLimit(owner, executionOptions, SlotbasedRateLimitType.ProviderInstance, $"slots-{Name}", DefaultSlotbasedRateLimitLengthMs, DefaultSlotbasedRateLimitLengthSpecificationMs, DefaultSlotbasedRateLimitSlots, DefaultSlotbasedRateLimitSlotsSpecification, null);
     }
   }
 

@@ -1,8 +1,6 @@
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Query.Parse;
 using System;
 using System.IO.Compression;
 using System.Linq;

@@ -3,14 +3,8 @@ using System.Data.Common;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.ProviderRuntime;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Http.Metadata;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Selector;
-using Draritix.Data.Universal.Server;
-using Draritix.Data.Universal.Server.Metadata;
-using Draritix.Templates.Liquid;
 
 namespace Draritix.Data.Providers.Moneybird;
 

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Web;
 using Newtonsoft.Json;
 using Draritix.Data.Providers.Properties;
-using Microsoft.Data.SqlClient;
 using Discretion;
 
 namespace Draritix.Data.Providers.Moneybird;

@@ -16,8 +16,6 @@ namespace Draritix.Data.Providers.Moneybird
 {
     public partial class MoneybirdProvider : Draritix.Data.Providers.OData.JsonProviderFromHttpWithOAuthBase, IFileManagementProvider, IConnectionDataProvider, IDataProvider, DrabeDexProvider, Draritix.Basics.IBasicProviderInfo, IDmlProvider, IFileManagementWebAddressProvider
     {
-        private bool usePersonalToken;
-
         internal static string Translate(GlobalState owner, ExecutionOptions executionOptions, string key, string defaultText)
         {
             return TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions, key, defaultText);
@@ -193,7 +191,7 @@ namespace Draritix.Data.Providers.Moneybird
         public override string DefaultUserLogonCode => null;
         public override string DefaultPassword => null;
         public override Editability UserLogonCodeMode => Editability.ReadOnly;
-        public override Editability PasswordMode => Editability.Required;
+        public override Editability PasswordMode => Editability.Auto;
         public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
         public override string DiscoveryGroupName => "{res:fenladex_business_apps}";
         public override int DiscoveryGroupSortingOrder => 3000;
@@ -253,7 +251,7 @@ namespace Draritix.Data.Providers.Moneybird
             return false;
         }
 
-        protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         {
             DraritixTrace.WriteLine(owner, executionOptions, "Configure URLs of Moneybird provider.", "itgenmbd001");
             // The default base URL is only set when none is configured, so an override is kept. It
@@ -265,7 +263,6 @@ namespace Draritix.Data.Providers.Moneybird
             base.CheckUrls(owner, executionOptions, sqlExecutionStep);
         }
 
-        private const string clientRedirectUrl = "https://clientredirect.example";
         
         internal IReadOnlyList<JsonObject> Administrations
         {
@@ -464,18 +461,10 @@ namespace Draritix.Data.Providers.Moneybird
         {
         }
 
-        private const string authorizationHeader = "Authorization";
-        private const string requestIdHeader = "x-request-id";
-        private const string usePersonalApiTokenOption = "use-personal-api-token";
         private readonly Dictionary<string, TableDescriptor> definitionsByName = new Dictionary<string, TableDescriptor>(StringComparer.OrdinalIgnoreCase);
         private readonly object lockObject = new object();
         private readonly ConcurrentDictionary<string, byte> seenNames = new ConcurrentDictionary<string, byte>(StringComparer.Ordinal);
         private readonly ConcurrentDictionary<(string Title, string Selected), string> idCache = new ConcurrentDictionary<(string Title, string Selected), string>();
-        private static long lastRequestTicks;
-        private static long nextAllowedTicks;
-        private static readonly object reviewLock = new object();
-        private static SlotbasedRateLimit primaryRateLimiter;
-        private static SlotbasedRateLimit secondaryRateLimiter;
 
         /// <summary>
         /// The procedure is only valid on a Moneybird connection, and its tag must carry the

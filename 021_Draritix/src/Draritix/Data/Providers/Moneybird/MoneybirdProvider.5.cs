@@ -209,7 +209,7 @@ namespace Draritix.Data.Providers.Moneybird
       /// <summary>
       /// The answer a url gives through the connection with the given method; the path of a write is remembered.
       /// </summary>
-      internal string SendRequest(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep, string method, string url, byte[]? body, string? contentType, bool isWrite, bool requireEncryption, CacheSettings cacheSettings, ObjectDefinition? objectDefinition, QueryObject? queryObject, ParameterList? parameters, string? partitionCode, out Basics.ExecutionStatistics? executionStatistics, string? logicalTablePart = null)
+      internal string SendRequest(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep, string method, string url, byte[]? body, string? contentType, bool isWrite, bool requireEncryption, CacheSettings cacheSettings, ObjectDefinition? objectDefinition, QueryObject? queryObject, ParameterList? parameters, string? partitionCode, out ExecutionStatistics? executionStatistics, string? logicalTablePart = null)
       {
          // A GET goes through GetInternal, which takes cacheSettings for retrieval. Every other
          // method goes through Post, with the method name passed on.
@@ -297,7 +297,7 @@ namespace Draritix.Data.Providers.Moneybird
       /// <summary>
       /// The answer a url gives through the connection with the given method, parsed as JSON; the statistics of the request are returned as well.
       /// </summary>
-      internal JsonNode? SendJsonRequestWithStatistics(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep, string method, string url, JsonNode? body, bool isWrite, bool requireEncryption, CacheSettings cacheSettings, ObjectDefinition? objectDefinition, QueryObject? queryObject, ParameterList? parameters, string? partitionCode, out Basics.ExecutionStatistics? executionStatistics, string? logicalTablePart = null)
+      internal JsonNode? SendJsonRequestWithStatistics(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep, string method, string url, JsonNode? body, bool isWrite, bool requireEncryption, CacheSettings cacheSettings, ObjectDefinition? objectDefinition, QueryObject? queryObject, ParameterList? parameters, string? partitionCode, out ExecutionStatistics? executionStatistics, string? logicalTablePart = null)
       {
          // The content type is sent only when there is a body, and the body is always UTF-8.
          var bodyAsBytes = body == null ? null : JsonNodeHelpers.ToUtf8Bytes(body);
@@ -741,7 +741,7 @@ namespace Draritix.Data.Providers.Moneybird
             ,partitionCodes.ToArray()
             );
 
-         return new ValueTuple<ActionResultStatus, PartitionInfo?>(ActionResultStatus.Success, partitionInfo);
+         return new ValueTuple<ActionResultStatus, PartitionInfo?>(ActionResultStatus.Successful, partitionInfo);
       }
  
       /// <summary>

@@ -274,7 +274,7 @@ public partial class MoneybirdProvider
           continue;
         }
 
-        if (r.CompareOperator == CompareOperator.EqualsToValue
+        if (r.CompareOperator == CompareOperator.Equals
             && k.ForwardedFilters != null
             && k.ForwardedFilters.Contains(s, StringComparer.OrdinalIgnoreCase))
         {
@@ -293,8 +293,8 @@ public partial class MoneybirdProvider
           (string.Equals(s, "updated_at", StringComparison.OrdinalIgnoreCase)
            || string.Equals(s, "created_at", StringComparison.OrdinalIgnoreCase))
           && r.Value is DateTime u
-          && (r.CompareOperator == CompareOperator.LargerThanValue
-              || r.CompareOperator == CompareOperator.LargerThanOrEqualsToValue))
+          && (r.CompareOperator == CompareOperator.MoreThan
+              || r.CompareOperator == CompareOperator.MoreThanOrEqual))
         {
           string v = s.ToLowerInvariant() == "updated_at"
             ? "updated_after"
@@ -309,7 +309,7 @@ public partial class MoneybirdProvider
 
           // The service's "after" filter is strict. Shifting an inclusive bound back one second
           // makes >= 10:00:00 become after 09:59:59. A strict bound is passed as it is.
-          DateTime w = r.CompareOperator == CompareOperator.LargerThanOrEqualsToValue
+          DateTime w = r.CompareOperator == CompareOperator.MoreThanOrEqual
             ? u.AddSeconds(-1)
             : u;
 
@@ -336,20 +336,20 @@ public partial class MoneybirdProvider
           // earliest, and an equality sets both bounds to that day.
           switch (r.CompareOperator)
           {
-            case CompareOperator.EqualsToValue:
+            case CompareOperator.Equals:
               p = y.Date;
               q = y.Date;
               break;
 
-            case CompareOperator.LargerThanValue:
-            case CompareOperator.LargerThanOrEqualsToValue:
+            case CompareOperator.MoreThan:
+            case CompareOperator.MoreThanOrEqual:
               p = p == null || y.Date > p
                 ? y.Date
                 : p;
               break;
 
-            case CompareOperator.SmallerThanValue:
-            case CompareOperator.SmallerThanOrEqualsToValue:
+            case CompareOperator.LessThan:
+            case CompareOperator.LessThanOrEqual:
               q = q == null || y.Date < q
                 ? y.Date
                 : q;
@@ -588,7 +588,7 @@ public partial class MoneybirdProvider
 
     foreach (var filter in queryObject.GetAllFilters())
     {
-      if (filter.CompareOperator == CompareOperator.EqualsToValue
+      if (filter.CompareOperator == CompareOperator.Equals
           && string.Equals(filter.Field?.Name, fieldName, StringComparison.OrdinalIgnoreCase))
       {
         return DataBasicUtility.ConvertToString(

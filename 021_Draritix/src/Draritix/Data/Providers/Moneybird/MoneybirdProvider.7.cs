@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Discretion;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;

@@ -1,7 +1,6 @@
 using System;
 using System.Text.Json.Nodes;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
 
 namespace Draritix.Data.Providers.Moneybird;

@@ -25,7 +25,7 @@ public partial class MoneybirdProvider
         {
             var singletonNode = SendNestedWrite(context, ListingMode.Unpaged);
 
-            return (ActionResultStatus.Success, new InsertResponse(
+            return (ActionResultStatus.Successful, new InsertResponse(
                 id: context.Relation.InsertCommand.HasValue ? GetIdFromNode(singletonNode) : null,
                 affectedRows: 1L,
                 identifiedBy: singletonNode == null ? null : JsonNodeHelpers.ToJsonText(singletonNode)));
@@ -44,7 +44,7 @@ public partial class MoneybirdProvider
 
         var created = context.SendRequest(method, context.BuildPath(path), createBody);
 
-        return (ActionResultStatus.Success, new InsertResponse(
+        return (ActionResultStatus.Successful, new InsertResponse(
             id: GetIdFromNode(created),
             affectedRows: 1L,
             identifiedBy: created == null ? null : JsonNodeHelpers.ToJsonText(created)));
@@ -63,7 +63,7 @@ public partial class MoneybirdProvider
         {
             SendNestedWrite(context, ListingMode.Paged);
 
-            return (ActionResultStatus.Success, 1L);
+            return (ActionResultStatus.Successful, 1L);
         }
 
         if (context.Relation.UpdateCommand is not (string method, string path, string rootProperty))
@@ -82,14 +82,14 @@ public partial class MoneybirdProvider
         // empty before the request is skipped; the update still reports one affected row.
         if (changedColumns.Count == 0 && updateBody.Count == 0)
         {
-            return (ActionResultStatus.Success, 1L);
+            return (ActionResultStatus.Successful, 1L);
         }
 
         updateBody[rootProperty] = changedColumns;
 
         context.SendRequest(method, context.BuildPath(context.ReplaceIdPlaceholder(path, "id")), updateBody);
 
-        return (ActionResultStatus.Success, 1L);
+        return (ActionResultStatus.Successful, 1L);
     }
 
     protected override (ActionResultStatus, long) DeleteReturningMessage(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, bool allowRetryOnConnectionLoss, string partitionCode)
@@ -105,7 +105,7 @@ public partial class MoneybirdProvider
         {
             SendNestedWrite(context, ListingMode.Streamed);
 
-            return (ActionResultStatus.Success, 1L);
+            return (ActionResultStatus.Successful, 1L);
         }
 
         if (context.Relation.DeleteCommand is not (string method, string path))
@@ -157,7 +157,7 @@ public partial class MoneybirdProvider
 
         // A kept resource still counts as one deleted row; only the trace line tells the two
         // outcomes apart.
-        return (ActionResultStatus.Success, 1L);
+        return (ActionResultStatus.Successful, 1L);
     }
 
     /// <summary>

@@ -1129,12 +1129,12 @@ public partial class PipedriveProvider
     /// <summary>
     ///   Configurability of UserLogonCode.
     /// </summary>
-    public override Editability UserLogonCodeMode => Editability.AlwaysHide;
+    public override Editability UserLogonCodeMode => Editability.Never;
 
     /// <summary>
     ///   Configurability of Password.
     /// </summary>
-    public override Editability PasswordMode => Editability.AlwaysShow;
+    public override Editability PasswordMode => Editability.Auto;
 
     /// <summary>
     /// Initial value of the <cref>ConnectionId</cref> property if the provider is instantiated without one.

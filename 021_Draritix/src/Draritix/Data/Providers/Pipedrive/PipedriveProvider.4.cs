@@ -190,7 +190,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
     /// <param name="owner">Context.</param>
     /// <param name="executionOptions">To control caching.</param>
     /// <param name="sqlExecutionStep">Step being executed.</param>
-    protected override void CheckUrls(GlobalState owner ,
+    public override void CheckUrls(GlobalState owner ,
                                       ExecutionOptions executionOptions,
                                       SqlExecutionStep sqlExecutionStep
     )
@@ -912,14 +912,14 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
     /// <param name="sqlExecutionStep">Step being executed.</param>
     /// <param name="failWhenPartitionListNotAvailable">Fail when the partition list is not available, e.g. when schema is file based.</param>
     /// <returns>Partition info.</returns>
-    public override (ActionResultStatus actionResult ,
-                     PartitionInfo partitionInfo ) GetPartitionsUncached(GlobalState owner
+    public override (ActionResultStatus,
+                     PartitionInfo) GetPartitionsUncached(GlobalState owner
                                                                        , ExecutionOptions executionOptions
                                                                        , SqlExecutionStep sqlExecutionStep
                                                                        , bool failWhenPartitionListNotAvailable)
     {
         // A single virtual partition without a code, matching SupportsPartitions being false.
-        return (ActionResultStatus.Ok,
+        return (ActionResultStatus.Successful,
                 new PartitionInfo(owner,
                                   executionOptions,
                                   Manager,

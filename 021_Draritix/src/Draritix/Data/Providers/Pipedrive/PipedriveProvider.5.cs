@@ -53,7 +53,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
             continue;
             }
 
-        if (filter.CompareOperator == CompareOperator.Equal
+        if (filter.CompareOperator == CompareOperator.Equals
             && endpoint.ForwardedFilters != null
             && endpoint.ForwardedFilters.Contains(columnName, StringComparer.OrdinalIgnoreCase)
             && usedParameters.Add(columnName))
@@ -77,7 +77,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
             // The lower bound is sent only for endpoints with paging and the upper bound only for
             // endpoints with filtering. A second bound of the same direction is not sent.
             if (endpoint.SupportsPaging
-                && (filter.CompareOperator == CompareOperator.GreaterOrEqual || filter.CompareOperator == CompareOperator.Greater)
+                && (filter.CompareOperator == CompareOperator.MoreThanOrEqual || filter.CompareOperator == CompareOperator.MoreThan)
                 && usedParameters.Add("updated_since"))
                 {
                 // A value of unspecified kind is read as UTC. Local and UTC values keep their
@@ -87,12 +87,12 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
                 }
 
             if (endpoint.SupportsFiltering
-                && (filter.CompareOperator == CompareOperator.Less || filter.CompareOperator == CompareOperator.LessOrEqual)
+                && (filter.CompareOperator == CompareOperator.LessThan || filter.CompareOperator == CompareOperator.LessThanOrEqual)
                 && usedParameters.Add("updated_until"))
                 {
                 // "<=" and "<" share one parameter that differs by one second. For example, "<=
                 // 10:00:00" is sent as 10:00:01 and "< 10:00:00" as 10:00:00.
-                DateTime updatedUntil = filter.CompareOperator == CompareOperator.LessOrEqual
+                DateTime updatedUntil = filter.CompareOperator == CompareOperator.LessThanOrEqual
                     ? updateTime.AddSeconds(1d)
                     : updateTime;
 
@@ -106,7 +106,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
 
         if (string.Equals(columnName, "id", StringComparison.OrdinalIgnoreCase)
             && endpoint.SupportsSorting
-            && filter.CompareOperator == CompareOperator.Equal
+            && filter.CompareOperator == CompareOperator.Equals
             && usedParameters.Add("ids"))
             {
             string? ids = FormatFilterValue(context.State, context.Options, filter.Value);
@@ -461,7 +461,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
 
     foreach (SimpleFilter filter in queryObject.GetAllFilters())
         {
-        if (filter.CompareOperator != CompareOperator.Equal)
+        if (filter.CompareOperator != CompareOperator.Equals)
             {
             continue;
             }
@@ -837,7 +837,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
 
     JsonNode? answer = context.SendRequest(insertMethod, context.BuildUrl(insertPath), payload);
 
-    return (ActionResultStatus.Success,
+    return (ActionResultStatus.Successful,
             new InsertResponse(context.Endpoint.Explode == "options" ? null : GetRecordId(answer),
                                1L,
                                answer == null ? null : JsonHelper.ToJsonText(answer)));
@@ -864,7 +864,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
     // An update with nothing to write sends no request and still reports one row.
     if (payload is JsonObject emptyPayload && emptyPayload.Count == 0)
         {
-        return (ActionResultStatus.Success, 1L);
+        return (ActionResultStatus.Successful, 1L);
         }
 
     if (payload is JsonObject objectPayload && HasNestedObjectValues(objectPayload))
@@ -874,7 +874,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
 
     context.SendRequest(updateMethod, context.BuildUrl(updatePath), payload);
 
-    return (ActionResultStatus.Success, 1L);
+    return (ActionResultStatus.Successful, 1L);
     }
 
   /// <summary>

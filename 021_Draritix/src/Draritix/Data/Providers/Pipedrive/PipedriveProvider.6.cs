@@ -71,7 +71,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase
 		}
 	}
 
-	protected override (ActionResultStatus ActionResultStatus, long RecordsAffected) DeleteReturningMessage(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, bool allowRetryOnConnectionLoss, string partitionCode)
+	protected override (ActionResultStatus status, long affected) DeleteReturningMessage(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, bool allowRetryOnConnectionLoss, string partitionCode)
 	{
 		EntityRequestContext context = CreateWriteContext(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, null);
 		if (context == null)
@@ -105,7 +105,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase
 		}
 		context.SendRequest(method, context.BuildUrl(urlTemplate), payload);
 		// One record is always reported as affected.
-		return (ActionResultStatus.NoError, 1L);
+		return (ActionResultStatus.Successful, 1L);
 	}
 
 	private static System.Text.Json.Nodes.JsonArray BuildOptionsArray(EntityRequestContext context, bool includeId)

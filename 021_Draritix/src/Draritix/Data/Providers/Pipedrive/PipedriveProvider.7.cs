@@ -6,11 +6,6 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData.Dmlify;
-using Draritix.Data.Providers.OData.Lexer.Literal;
-using Draritix.Data.Providers.OData.Lexer.Literal.Types;
-using Draritix.Data.Providers.OData.Meta;
-using Draritix.Data.Providers.OData.Rest;
 
 using App.Discretion;
 

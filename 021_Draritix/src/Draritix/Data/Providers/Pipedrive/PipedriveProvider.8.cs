@@ -5,10 +5,7 @@ using System.Text.Json.Nodes;
 
 using App.Discretion;
 using Draritix.Basics;
-using Draritix.Data.Platform;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Sql;
-using Draritix.Host;
 
 namespace Draritix.Data.Providers.Pipedrive
 {

@@ -7,14 +7,9 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.Json.Serialization;
 using Draritix.Basics;
-using Draritix.Data.Interfaces.OData;
-using Draritix.Data.Interfaces.SQL;
 using Draritix.Data.Providers.FileManagement;
-using Draritix.Data.Providers.HTTP;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Remote;
 using Microsoft.OData.Edm;
-using Draritix.Data.Providers.Pipedrive.Properties;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Security.Cryptography;
@@ -105,7 +100,6 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
     /// </summary>
     private const string UsePersonalApiTokenParameter = "use-personal-api-token";
     private const string ServerParameter = "server";
-    private const string ApiDomain = "api_domain";
 
     // Limit set by Pipedrive;
     private const int MaximumBatchSize = 2000;

@@ -2,12 +2,8 @@ using System.Globalization;
 using System.Net;
 using System.Text.Json.Nodes;
 
-using Draritix.Data.Adapters.SqlTree.CloudFileParsers;
-using Draritix.Data.Providers.DataModel.Tree;
 using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData.Query;
-using Draritix.Util;
 
 using Newtonsoft.Json.Linq;
 
@@ -18,8 +14,6 @@ using FileAccess = System.IO.FileAccess;
 using File = System.IO.File;
 using NetworkCredential = System.Net.NetworkCredential;
 using WebResponse = System.Net.WebResponse;
-using Directory = Draritix.Data.Providers.FileManagement.Directory;
-using Uri = Draritix.Util.Uri;
 using Path = System.IO.Path;
 
 namespace Draritix.Data.Providers.Pipedrive;
@@ -43,7 +37,7 @@ namespace Draritix.Data.Providers.Pipedrive;
 /// </para>
 /// </example>
 /// </remarks>
-public class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFileManagementProvider
+public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFileManagementProvider
   {
   private const string ProviderName = 
     "Pipedrive";
