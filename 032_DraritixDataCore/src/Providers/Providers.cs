@@ -4,6 +4,7 @@ using Draritix.Data.Providers.AccountView;
 using Draritix.Data.Providers.Dummy;
 using Draritix.Data.Providers.IbmDb2;
 using Draritix.Data.Providers.Kdbx;
+using Draritix.Data.Providers.LinkedIn;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.MySql;
 using Draritix.Data.Providers.Odbc;
@@ -40,6 +41,7 @@ public static class Providers
         ["IbmDb2Udb"] = typeof(IbmDb2Provider),
         ["InMemoryStorage"] = typeof(InMemoryStorageProvider),
         ["KeePass"] = typeof(KeePassProvider),
+        ["LinkedIn"] = typeof(LinkedInProvider),
         ["Mkg"] = typeof(MkgProvider),
         ["MySql"] = typeof(MySqlProvider),
         ["Odbc"] = typeof(OdbcProvider),

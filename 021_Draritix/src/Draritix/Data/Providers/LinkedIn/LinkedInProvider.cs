@@ -12,7 +12,7 @@ namespace Draritix.Data.Providers.LinkedIn
     /// <summary>
     /// LinkedIn provider.
     /// </summary>
-    public class LinkedInProvider : ODataWithOAuthProvider
+    public class LinkedInProvider : JsonProviderFromHttpWithOAuthBase
     {
         /// <summary>
         /// Trace and error keys. Each key is used at exactly one call site, so a log line or
@@ -64,7 +64,9 @@ namespace Draritix.Data.Providers.LinkedIn
             // format=json requests a JSON response.
             AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata,
                            mainCatalog, "People", "Me", "table", "{res:fenladex_linkedin_me}",
-                           relativeCollectionPath: "/people/~:(id," +
+                           metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: null, fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+                           staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+                           serviceUrl: "/people/~:(id," +
                                                        "first-name,last-name,maiden-name," +
                                                        "formatted-name," +
                                                        "phonetic-first-name,phonetic-last-name,formatted-phonetic-name" +
@@ -78,31 +80,34 @@ namespace Draritix.Data.Providers.LinkedIn
             // three fields registered for MyConnections below.
             AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata,
                            mainCatalog, "People", "MyConnections", "table", "{res:fenladex_linkedin_my_connections}",
-                           relativeCollectionPath: "/people/~/connections:(headline,first-name,last-name)?format=json");
+                           metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: null, fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+                           staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+                           serviceUrl: "/people/~/connections:(headline,first-name,last-name)?format=json");
 
             // The company is fixed in the path, so this table always reads the same company's
             // updates. count=10 limits each response to ten updates.
             AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata,
                            mainCatalog, "Companies", "VveCompanyUpdates", "table", "{res:fenladex_linkedin_company_updates}",
-                           relativeCollectionPath: "/companies/3306693/updates?count=10&format=json"
+                           metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: null, fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+                           staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+                           serviceUrl: "/companies/3306693/updates?count=10&format=json"
                            );
 
-            // AddField takes the table name before the catalog, the reverse of the order used by
-            // AddODataEntity above.
-            AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, "Me", "People", "headline", "string", true);
+            // AddField takes the catalog, schema and table in the order AddODataEntity above names them.
+            AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, "People", "Me", "headline", "string", true);
 
-            AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, "MyConnections", "People", "headline", "string", true);
-            AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, "MyConnections", "People", "firstname", "string", true);
-            AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, "MyConnections", "People", "lastname", "string", true);
+            AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, "People", "MyConnections", "headline", "string", true);
+            AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, "People", "MyConnections", "firstname", "string", true);
+            AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, "People", "MyConnections", "lastname", "string", true);
 
             AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog,
-                     "VveCompanyUpdates", "Companies", "isCommentable", "boolean", true);
+                     "Companies", "VveCompanyUpdates", "isCommentable", "boolean", true);
             AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog,
-                     "VveCompanyUpdates", "Companies", "isLikable", "boolean", true);
+                     "Companies", "VveCompanyUpdates", "isLikable", "boolean", true);
             AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog,
-                     "VveCompanyUpdates", "Companies", "isLiked", "boolean", true);
+                     "Companies", "VveCompanyUpdates", "isLiked", "boolean", true);
             AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog,
-                     "VveCompanyUpdates", "Companies", "numLikes", "int32", true);
+                     "Companies", "VveCompanyUpdates", "numLikes", "int32", true);
         }
 
         /// <summary>
@@ -157,7 +162,7 @@ namespace Draritix.Data.Providers.LinkedIn
         /// Gets the link to the vendor's middleware API.
         /// </summary>
         private readonly string _technicalDocumentationUrl = "https://developer.linkedin.com/";
-        public override string TechnicalDocumentationURL => _technicalDocumentationUrl;
+        public override string PlatformTechnicalDocumentationURL => _technicalDocumentationUrl;
 
         /// <summary>
         /// The logon code and password carry the OAuth client ID and secret (see the labels), so
@@ -169,10 +174,10 @@ namespace Draritix.Data.Providers.LinkedIn
         private readonly string _defaultPassword = null;
         public override string DefaultPassword => _defaultPassword;
 
-        private readonly Editability _userLogonCodeMode = Editability.Optional;
+        private readonly Editability _userLogonCodeMode = Editability.Auto;
         public override Editability UserLogonCodeMode => this._userLogonCodeMode;
 
-        private readonly Editability _passwordMode = Editability.Optional;
+        private readonly Editability _passwordMode = Editability.Auto;
         public override Editability PasswordMode => this._passwordMode;
 
         /// <summary>
@@ -241,13 +246,13 @@ namespace Draritix.Data.Providers.LinkedIn
         /// <summary>
         /// Configures the URLs of the REST API.
         /// </summary>
-        protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         {
             // ApiBaseUrl must be set before the base call so the base works with this URL.
             DraritixTrace.WriteLine(owner, executionOptions, "Configure URLs of LinkedIn provider.", FenladexLin015Key);
 
             // All relative collection paths and the data container ID are built on this base.
-            ApiBaseUrl = "https://api.linkedin.com/v1";
+            SetApiBaseUrl(owner, executionOptions, "https://api.linkedin.com/v1");
 
             base.CheckUrls(owner, executionOptions, sqlExecutionStep);
         }
@@ -282,9 +287,9 @@ namespace Draritix.Data.Providers.LinkedIn
         /// the thumbnail and exception data. If no profile comes back, open fails with an
         /// authentication error.
         /// </summary>
-        protected override void OnAfterOpenInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        protected override void OnAfterOpenInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string context)
         {
-            base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep);
+            base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep, context);
 
             DraritixTrace.WriteLine(owner, executionOptions, "Retrieve post login info on LinkedIn provider.", FenladexLin016Key);
 
@@ -293,23 +298,22 @@ namespace Draritix.Data.Providers.LinkedIn
 
             // Starts from the all-disabled cache preset, and refreshCache is true below, so each
             // open reads the profile from the API rather than from a cache.
-            CacheSettings cacheSettings = PredefinedCacheSettings.AllDisabledSettings.ClonePredefinedAndMerge(executionOptions, CacheType.Memory);
+            CacheSettings cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
             // Requests only the fields BasicProfile maps. Hyphenated selectors come back as
             // camelCase JSON keys, for example num-connections as numConnections, which match the
             // property names.
             BasicProfile basicProfileJson = GetAndDeserializeJson<BasicProfile>(
                 owner, executionOptions, sqlExecutionStep,
-                relativeCollectionPath: "/people/~:(id,num-connections,picture-url,headline,first-name,last-name,formatted-name,email-address,site-standard-profile-request,public-profile-url)?format=json",
+                relativeUrl: "/people/~:(id,num-connections,picture-url,headline,first-name,last-name,formatted-name,email-address,site-standard-profile-request,public-profile-url)?format=json",
                 objectDefinition:  null,
                 queryObject:       queryObject,
-                callSafeName:          null,
+                partitionCode:         null,
                 cacheSettings:         cacheSettings,
-                refreshCache:          true,
-                verboseTrace:          false,
+                allowRetryOnConnectionLoss: true,
+                preventRetryOnAuthenticationFailure: false,
                 parameters:            parameters,
-                executionStatistics: out _,
-                actualCursorType:      "Me");
+                executionStatistics: out _);
 
             if (basicProfileJson != null)
             {
@@ -344,13 +348,13 @@ namespace Draritix.Data.Providers.LinkedIn
 
                 // Built from the API base without its trailing slash, then '/' and the company ID,
                 // so a base ending in '/' still yields a single separator.
-                SetDataContainerId(owner, executionOptions, () => GetApiBaseUrlTrimSlash(owner, executionOptions) + @"/" + UserInformation?.CompanyId);
+                SetDataContainerId(owner, executionOptions, () => GetApiBaseUrlTrimSlash(owner, executionOptions, null) + @"/" + UserInformation?.CompanyId);
                 DraritixTrace.WriteLine(owner, executionOptions, "Data container ID is '" + DataContainerId + "'.", FenladexLin017Key);
             }
             else
             {
                 // A missing profile is treated as failed authentication.
-                throw CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, FenladexLin014Key);
+                throw CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, FenladexLin014Key, null, null, null, null, null, null);
             }
         }
 
@@ -395,7 +399,7 @@ namespace Draritix.Data.Providers.LinkedIn
         /// Handles GetCurrentUserThumbnail itself. Every other action goes to the base, and so does
         /// every action while the connection is not opened.
         /// </summary>
-        public override (ActionResultStatus actionResultStatus, ResultSet resultSet) ExecuteTable (GlobalState owner,
+        public override (ActionResultStatus, ResultSet) ExecuteTable (GlobalState owner,
                                                                                                    ExecutionOptions      executionOptions,
                                                                                                    SqlExecutionStep sqlExecutionStep,
                                                                                                    string action,
@@ -423,16 +427,16 @@ namespace Draritix.Data.Providers.LinkedIn
                 }
 
                 IList<ISparseArray> rows = new List<ISparseArray>(1);
-                ISparseArray thumbnailRow = new SparseArray(owner, executionOptions, 2);
-                thumbnailRow.Add("image/png");
+                ISparseArray thumbnailRow = new SparseArray();
+                thumbnailRow.Add(owner, executionOptions, "image/png");
                 // No image bytes are fetched; the row carries only the picture URL with a fixed
                 // mime type.
-                thumbnailRow.Add(null);
-                thumbnailRow.Add(BasicProfile.pictureUrl);
+                thumbnailRow.Add(owner, executionOptions, (object)null);
+                thumbnailRow.Add(owner, executionOptions, BasicProfile.pictureUrl);
                 rows.Add(thumbnailRow);
 
                 return (
-                           ActionResultStatus.Succeeded,
+                           ActionResultStatus.Successful,
                            new ResultSet(owner,
                                          executionOptions,
                                          Manager,
@@ -468,10 +472,10 @@ namespace Draritix.Data.Providers.LinkedIn
         /// <summary>
         /// Gets the partitions of this ODataProvider that is supporting a flat file structure.
         /// </summary>
-        protected override (ActionResultStatus successful, PartitionInfo partitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
+        public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
         {
             // No partitions.
-            return (ActionResultStatus.Succeeded, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
+            return (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
         }
         #endregion
         
@@ -487,9 +491,9 @@ namespace Draritix.Data.Providers.LinkedIn
         /// failure here is traced and stored on the same exception instead of being thrown, so
         /// enriching never replaces the original exception.
         /// </summary>
-        protected override void AddProviderPropertiesToException(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Exception ex)
+        protected override void AddProviderPropertiesToException(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ExecutionStatistics executionStatistics, Exception ex)
         {
-            base.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, ex);
+            base.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, executionStatistics, ex);
 
             try
             {
