@@ -258,6 +258,11 @@ public abstract partial class GenericProvider
   /// </summary>
   public string[] UserInitialPartitions { get; protected set; }
 
+  /// <summary>
+  /// Codes of the partitions the user selected; null when none were selected.
+  /// </summary>
+  public string[] SelectedPartitionCodes { get; set; }
+
   public virtual string GetPartitionsLabelSingular(GlobalState owner, ExecutionOptions executionOptions) => null;
 
   public virtual string GetPartitionsLabelPlural(GlobalState owner, ExecutionOptions executionOptions) => null;

@@ -7,6 +7,7 @@ using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.LinkedIn;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.MySql;
+using Draritix.Data.Providers.NmbrsRest;
 using Draritix.Data.Providers.Odbc;
 using Draritix.Data.Providers.OpenArch;
 using Draritix.Data.Providers.Oracle;
@@ -44,6 +45,7 @@ public static class Providers
         ["LinkedIn"] = typeof(LinkedInProvider),
         ["Mkg"] = typeof(MkgProvider),
         ["MySql"] = typeof(MySqlProvider),
+        ["NmbrsRest"] = typeof(NmbrsRestProvider),
         ["Odbc"] = typeof(OdbcProvider),
         ["OpenArch"] = typeof(OpenArchProvider),
         ["PostgreSql"] = typeof(PostgreSqlProvider),

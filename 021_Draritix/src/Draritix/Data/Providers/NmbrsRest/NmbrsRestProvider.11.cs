@@ -11,7 +11,6 @@ namespace Draritix.Data.Providers.NmbrsRest;
 /// Provider voor het raadplegen van Nmbrs REST.
 /// </summary>
 public partial class NmbrsRestProvider: JsonProviderFromHttpWithOAuthBase, IFileManagementProvider {
-    internal const string FirstProductCode = "40081";
 
 
     /// <summary>

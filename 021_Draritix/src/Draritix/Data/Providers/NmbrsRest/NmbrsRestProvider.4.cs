@@ -78,7 +78,7 @@ public partial class NmbrsRestProvider: JsonProviderFromHttpWithOAuthBase, IFile
       null,
       nmbrsRestTable.IsScoped,
       nmbrsRestTable.Filter,
-      ODataFieldSelectionMethod.NoSelectSupportAllReported,
+      ODataFieldSelectionMethod.NotAllowed,
       null,
       GenericProvider.STATIC_AVG_LATENCY_MS,
       GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
@@ -146,7 +146,7 @@ public partial class NmbrsRestProvider: JsonProviderFromHttpWithOAuthBase, IFile
     }
 
     // Only "binary" columns get a blob format; all others leave the format unset.
-    DataFormat? dataFormat = columnType == "binary" ? DataFormat.Blob : (DataFormat?)null;
+    DataFormat? dataFormat = columnType == "binary" ? DataFormat.Base64Decode : (DataFormat?)null;
 
     // Mapped columns pass their own name here and clear the flag below; unmapped columns pass null
     // and set it.

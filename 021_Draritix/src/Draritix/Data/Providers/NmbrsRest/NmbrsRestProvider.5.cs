@@ -117,7 +117,7 @@ public partial class NmbrsRestProvider
                     sqlType,
                     operationParameter.IsRequired && !operationParameter.IsCompanyPlaceholder,
                     null,
-                    displayText: operationParameter.IsCompanyPlaceholder ? "The company; the only company selected when absent." : operationParameter.Sample));
+                    documentation: operationParameter.IsCompanyPlaceholder ? "The company; the only company selected when absent." : operationParameter.Sample));
             }
 
             // The operation itself is passed as the tag, and InvokeProcedure takes it back from
@@ -315,10 +315,10 @@ public partial class NmbrsRestProvider
     public override string DefaultPassword => null;
 
     /// <inheritdoc />
-    public override Editability UserLogonCodeMode => Editability.InvisibleAndOfNoInterest;
+    public override Editability UserLogonCodeMode => Editability.Hidden;
 
     /// <inheritdoc />
-    public override Editability PasswordMode => Editability.InvisibleAndOfNoInterest;
+    public override Editability PasswordMode => Editability.Hidden;
 
     /// <inheritdoc />
     public override Guid DefaultConnectionId => new("8E3B5D20-4C71-4A9F-B6E2-1D0F7A3C9B54");
@@ -353,8 +353,10 @@ public partial class NmbrsRestProvider
     /// <inheritdoc />
     public override bool IsPublicDataSource => false;
 
-    /// <inheritdoc />
-    public override IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes => DiscretionTypes.DiscretionByColumn;
+    /// <summary>
+    /// None assessed: the table of the discretions of the Nmbrs REST columns (DiscretionTypes) is in no file.
+    /// </summary>
+    public override IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes => null;
 
     /// <inheritdoc />
     public override bool IsCommunityEdition => true;
@@ -374,7 +376,7 @@ public partial class NmbrsRestProvider
     /// <summary>
     /// Retrieves the translation of a key in the current language, with a default text.
     /// </summary>
-    internal static string GetTranslation(GlobalState owner, ExecutionOptions executionOptions, string key, string defaultText) => owner.GetTranslationOfKeyWithDefault(executionOptions, key, defaultText);
+    internal static string GetTranslation(GlobalState owner, ExecutionOptions executionOptions, string key, string defaultText) => TranslationsUtility.GetTranslationOfKeyWithDefault(owner, executionOptions, key, defaultText);
 
     /// <summary>
     /// The subscription key of the own application of Nmbrs, if provided.
@@ -407,12 +409,11 @@ public partial class NmbrsRestProvider
                 (_owner, _executionOptions, _sqlExecutionStep) => null,
                 GetApiToken,
                 SetApiToken,
-                isMandatory: true,
-                isVisible: true,
-                isSupportingInfo: true,
-                isConnectionString: true,
-                displaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Normal,
-                elrcDisplayOrderBandStart: ProviderAttributeCategories.Authentication.DisplayOrderBandStart + 10,
+                required: true,
+                allowSetFromLogOn: true,
+                allowSetFromConnectionString: true,
+                valueDisplaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Show,
+                displayOrder: ProviderAttributeCategories.Authentication.DisplayOrderBandStart + 10,
                 category: ProviderAttributeCategories.Authentication));
 
         // The default of 300 seconds matches the initial value of documentWaitMaxSeconds.
@@ -431,12 +432,11 @@ public partial class NmbrsRestProvider
                 (_owner, _executionOptions, _sqlExecutionStep) => 300,
                 GetMaxParallelRequests,
                 SetMaxParallelRequests,
-                isMandatory: true,
-                isVisible: true,
-                isSupportingInfo: true,
-                isConnectionString: false,
-                displaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.ForAdministrators,
-                elrcDisplayOrderBandStart: ProviderAttributeCategories.Behaviour.DisplayOrderBandStart + 10,
+                required: true,
+                allowSetFromLogOn: true,
+                allowSetFromConnectionString: false,
+                valueDisplaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Hide,
+                displayOrder: ProviderAttributeCategories.Behaviour.DisplayOrderBandStart + 10,
                 category: ProviderAttributeCategories.Behaviour));
 
         return pa;
@@ -492,13 +492,13 @@ public partial class NmbrsRestProvider
     }
 
     /// <inheritdoc />
-    protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
-        owner.WriteLine(executionOptions, "Configure URLs of Nmbrs REST provider.", "itgennrs001", LoggingLevel.Info);
+        DraritixTrace.WriteLine(owner, executionOptions, "Configure URLs of Nmbrs REST provider.", "itgennrs001", LoggingLevel.Info);
 
         // The default base URL is set before the base check, so the base check sees it. An
-        // explicit base URL is kept.
-        if (string.IsNullOrEmpty(ApiBaseUrl))
+        // explicit base URL is kept. (The base's URL: the constant ApiBaseUrl of this class hides it.)
+        if (string.IsNullOrEmpty(base.ApiBaseUrl))
         {
             SetApiBaseUrl(owner, executionOptions, "https://api.nmbrsapp.com");
         }
@@ -530,7 +530,7 @@ public partial class NmbrsRestProvider
         // The base log-on runs first; the user, debtors and companies are read only after it.
         base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep, context);
 
-        owner.WriteLine(executionOptions, "Retrieve the user, debtors and companies after the log-on on Nmbrs.", "itgennrs002", LoggingLevel.Info);
+        DraritixTrace.WriteLine(owner, executionOptions, "Retrieve the user, debtors and companies after the log-on on Nmbrs.", "itgennrs002", LoggingLevel.Info);
 
         var debtorCompanies = new List<(string DebtorId, string DebtorName, JsonObject Company)>();
         JsonObject userInformation;
@@ -540,7 +540,7 @@ public partial class NmbrsRestProvider
         // one. Cancellation passes through unchanged.
         try
         {
-            userInformation = GetJsonAnswer(owner, executionOptions, sqlExecutionStep, "/api/user/info", GetUserCacheSettings(owner, executionOptions), null, null, null, "DEFAULT", "user/info") as JsonObject;
+            userInformation = GetJsonAnswer(owner, executionOptions, sqlExecutionStep, "/api/user/info", GetCacheSettings(owner, executionOptions), null, null, null, "DEFAULT", "user/info") as JsonObject;
             // All pages of debtors are read in full before any companies are read, so the count
             // check and the loop below use one complete list.
             debtors = EnumeratePages(owner, executionOptions, sqlExecutionStep, "/api/debtors", null, null, "DEFAULT", "debtors", null, null).ToList();
@@ -570,7 +570,7 @@ public partial class NmbrsRestProvider
         // Companies keep their earlier values, because they are assigned only below.
         if (debtors.Count == 0)
         {
-            throw CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgennrs004");
+            throw CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgennrs004", null, null, null, null, null, null);
         }
 
         // These are replaced only after every read has succeeded and at least one debtor has been
@@ -606,7 +606,7 @@ public partial class NmbrsRestProvider
         // "nmbrsrest/<userId>/<fingerprint>".
         SetDataContainerId(owner, executionOptions, () => $"nmbrsrest/{userId}/{connectionFingerprint}");
 
-        owner.WriteLine(executionOptions, $"Nmbrs REST data container ID is '{DataContainerId}' with {debtors.Count:N0} debtors and {debtorCompanies.Count:N0} companies.", "itgennrs005", LoggingLevel.Info, countRecords: debtorCompanies.Count);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Nmbrs REST data container ID is '{DataContainerId}' with {debtors.Count:N0} debtors and {debtorCompanies.Count:N0} companies.", "itgennrs005", LoggingLevel.Info, quantity: debtorCompanies.Count);
     }
 
     /// <inheritdoc />
@@ -723,7 +723,7 @@ public partial class NmbrsRestProvider
             return rateLimiter ??= new SlotbasedRateLimit(
                 owner,
                 executionOptions,
-                SlotbasedRateLimitType.RequestsPerSlot,
+                SlotbasedRateLimitType.ProviderInstance,
                 "nmbrsrest-own-key",
                 60_000,
                 60_000,
@@ -741,7 +741,7 @@ public partial class NmbrsRestProvider
                 sharedRateLimiter ??= new SlotbasedRateLimit(
                     owner,
                     executionOptions,
-                    SlotbasedRateLimitType.RequestsPerSlot,
+                    SlotbasedRateLimitType.ProviderInstance,
                     "nmbrsrest-draritix-key",
                     60_000,
                     60_000,

@@ -36,7 +36,7 @@ public partial class NmbrsRestProvider
     ExecutionOptions executionOptions
   )
   {
-    return PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Default, IsPublicDataSource);
+    return PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
   }
 
   internal CacheSettings GetCacheSettings(
@@ -104,7 +104,7 @@ public partial class NmbrsRestProvider
       throw new ValidationException(owner, executionOptions, "itgennrs018",
         StringifyFormat.FormatSafe(GetTranslation(owner, executionOptions, "fenladex_nrs_answer_empty_par1",
           "Nmbrs answered {0} without content, which a read never does; the answer was lost in between. Try again."), url),
-        isUserError: true);
+        isRecoverable: true);
     }
 
     try
@@ -117,7 +117,7 @@ public partial class NmbrsRestProvider
         StringifyFormat.FormatSafe(GetTranslation(owner, executionOptions, "fenladex_nrs_answer_not_json_par2",
           "Nmbrs answered {0} with something that is no JSON, probably a page of a proxy in between ({1}). Try again."),
           url, ex.Message),
-        isUserError: true);
+        isRecoverable: true);
     }
   }
 
@@ -191,11 +191,11 @@ public partial class NmbrsRestProvider
         "Nmbrs refused the request: the calls per minute of the subscription key are spent. The request is tried again after a wait.");
       isTemporary = true;
       isExplicitSelfRecoverable = true;
-      if (RetryAfterUtility.TryParseRetryAfterHeader(owner, executionOptions, GetHeaderValue(responseHeaders, "Retry-After"), out int retryAfterSec))
+      if (RetryAfterUtility.GetRetryAfterMilliseconds(GetHeaderValue(responseHeaders, "Retry-After"), DateTime.UtcNow) is long retryAfterMs)
       {
         // Retry-After is capped at 65 seconds. For example, 120 gives 65000 ms and 5 gives 5000
         // ms.
-        backoffMs = Math.Min(retryAfterSec * 1000.0, 65000.0);
+        backoffMs = Math.Min(retryAfterMs, 65000.0);
       }
       else
       {
@@ -266,7 +266,7 @@ public partial class NmbrsRestProvider
     string message = $"{guidanceEn} Nmbrs: {detailText} (HTTP {httpStatusCode}{(nmbrsCode == null ? null : $", code {nmbrsCode}")}, X-Correlation-ID {correlationId ?? "-"})";
 
     OData4Error odataError = new OData4Error(owner, executionOptions, errorCode, message, null, null, null, occurredUtc: occurredUtc,
-      providerCode: Name, tableName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), sourceCode: partitionCode);
+      providerName: Name, objectName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), partitionCode: partitionCode);
 
     DraritixTrace.WriteLine(owner, executionOptions, $"Mapped Nmbrs HTTP {httpStatusCode} code {nmbrsCode} to {errorCode}, X-Correlation-ID {correlationId}.", "itgennrs014");
 
@@ -303,7 +303,7 @@ public partial class NmbrsRestProvider
 
   public override bool IsDataModelStatic => true;
 
-  public override (ActionResultStatus resultStatus, PartitionInfo partitionInfo) GetPartitionsUncached(
+  public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(
     GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep sqlExecutionStep,
@@ -315,7 +315,7 @@ public partial class NmbrsRestProvider
     if (!IsOpened)
     {
       DraritixTrace.WriteLine(owner, executionOptions, "Get partitions uncached not possible since provider not open.", "itgennrs017");
-      return (ActionResultStatus.Failed, null);
+      return (ActionResultStatus.Error, null);
     }
 
     // Companies without an id are skipped, so the lists may end up shorter than their capacity.
@@ -344,20 +344,19 @@ public partial class NmbrsRestProvider
         owner: owner,
         executionOptions: executionOptions,
         code: companyId,
-        canonicalCode: companyId,
+        shortName: null,
         name: displayName,
-        displayName: displayName,
-        isDefault: false,
-        isActive: selected,
-        isRegistered: true,
-        remark: displayName + " (" + companyId + ")"
+        description: displayName + " (" + companyId + ")",
+        allowWrite: true,
+        isSelected: selected,
+        isSelectedByDefault: false
       ));
       partitionCodes.Add(companyId);
     }
 
     // The codes array follows the same order as the partitions.
     PartitionInfo info = new PartitionInfo(owner, executionOptions, Manager, this, partitions, partitionCodes.ToArray());
-    return (ActionResultStatus.Performed, info);
+    return (ActionResultStatus.Successful, info);
   }
 
   /// <summary>
@@ -503,7 +502,7 @@ public partial class NmbrsRestProvider
 
       switch (filter.CompareOperator)
       {
-        case CompareOperator.Equal:
+        case CompareOperator.Equals:
         {
           int? equalValue = ParseNullableInt(owner, executionOptions, filter.Value);
           // An equality filter decides at once; any later filters on the field are not looked at.
@@ -543,11 +542,11 @@ public partial class NmbrsRestProvider
           upperBound = ParseNullableInt(owner, executionOptions, filter.Value2);
           break;
 
-        case CompareOperator.GreaterThanOrEqual:
+        case CompareOperator.MoreThanOrEqual:
           lowerBound = ParseNullableInt(owner, executionOptions, filter.Value);
           break;
 
-        case CompareOperator.GreaterThan:
+        case CompareOperator.MoreThan:
           // A strict bound is shifted by one, so > 5 becomes a lower bound of 6. A null value
           // stays null.
           lowerBound = ParseNullableInt(owner, executionOptions, filter.Value) + 1;
@@ -611,7 +610,7 @@ public partial class NmbrsRestProvider
     {
       // Only values already typed as DateTime count; the first matching filter wins, and for
       // Between that is its lower value.
-      if ((filter.CompareOperator == CompareOperator.GreaterThan || filter.CompareOperator == CompareOperator.GreaterThanOrEqual || filter.CompareOperator == CompareOperator.Between)
+      if ((filter.CompareOperator == CompareOperator.MoreThan || filter.CompareOperator == CompareOperator.MoreThanOrEqual || filter.CompareOperator == CompareOperator.Between)
           && string.Equals(filter.Field?.Name, fieldName, StringComparison.OrdinalIgnoreCase)
           && filter.Value is DateTime dateValue)
       {
@@ -648,7 +647,7 @@ public partial class NmbrsRestProvider
       throw new ValidationException(owner, executionOptions, "itgennrs034",
         StringifyFormat.FormatSafe(GetTranslation(owner, executionOptions, "fenladex_nrs_answer_no_page_par1",
           "Nmbrs answered {0} without the data and pagination of a page; the answer probably came from a proxy in between. Try again."), url),
-        isUserError: true);
+        isRecoverable: true);
     }
 
     return JsonDateHelpers.GetDataObjects(jsonContent);

@@ -44,7 +44,7 @@ namespace Draritix.Data.Providers.NmbrsRest
 
             // Only specs without a history property, whose target equals the base URL exactly
             // (ordinal), are counted this way.
-            EntityRequestSpec tableSpec = TableFunctions.FirstOrDefault(m => m.HistoryProperty == null && string.Equals(m.Target, baseUrl, StringComparison.Ordinal));
+            EntityRequestSpec tableSpec = schemaCache.Values.FirstOrDefault(m => m.HistoryProperty == null && string.Equals(m.Target, baseUrl, StringComparison.Ordinal));
 
             if (tableSpec == null || !tableSpec.IsPaged || (tableSpec.Kind != ApiScope.Value2 && tableSpec.Kind != ApiScope.Value0))
             {
@@ -327,7 +327,7 @@ namespace Draritix.Data.Providers.NmbrsRest
 
             isInitialized = true;
 
-            string responseContent = HttpWorker.Post(owner, executionOptions, sqlExecutionStep, this, "WRITE", url, null, bytes, null, GetServiceLocationChangeOptions(owner, executionOptions), objectDefinition, null, false, null, out ExecutionStatistics _, out ODataErrorProcessingInstructions _, "application/json", contentType, true, false, null, method, objectDefinition == null ? tableName : null, true, null, null);
+            string responseContent = HttpWorker.Post(owner, executionOptions, sqlExecutionStep, this, "WRITE", url, null, bytes, null, CacheSettingsCheapestPossible(owner, executionOptions), objectDefinition, null, false, null, out ExecutionStatistics _, out ODataErrorProcessingInstructions _, "application/json", contentType, true, false, null, method, objectDefinition == null ? tableName : null, true, null, null);
 
             // An empty or whitespace answer yields null. An insert then reports a null identifier
             // and null JSON.
@@ -420,7 +420,7 @@ namespace Draritix.Data.Providers.NmbrsRest
                 ?
                 dateTimeValue.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture)
                 :
-                DataBasicUtility.ConvertToString(owner, executionOptions, value, CultureInfo.InvariantCulture) ?? string.Empty;
+                DataBasicUtility.ConvertToString(owner, executionOptions, value) ?? string.Empty;
 
             if (parameterDefinition.Definition == ParameterLocation.Value1)
             {
@@ -468,12 +468,7 @@ namespace Draritix.Data.Providers.NmbrsRest
                     {
                         // Booleans are converted from the original value, not from the formatted
                         // text.
-                        if (DataBasicUtility.ConvertToBoolean(owner, executionOptions, value) is not bool parsed)
-                        {
-                            throw CreateInvalidValueException("boolean", ref context);
-                        }
-
-                        return JsonValue.Create(parsed);
+                        return JsonValue.Create(DataBasicUtility.ConvertToBoolean(owner, executionOptions, DataBasicUtility.ConvertToString(owner, executionOptions, value)));
                     }
                 case "date":
                 case "datetime":
@@ -631,7 +626,7 @@ namespace Draritix.Data.Providers.NmbrsRest
             Dictionary<string, object> values = MapColumnValues(owner, executionOptions, tableSpec, action, parameters.Where(m => m.Value != null && !(m.Value is string stringValue && stringValue.Length == 0)).Select(m => (m.Name, (object)m.Value)));
             JsonNode responseNode = BuildAndSendWrite(owner, executionOptions, sqlExecutionStep, operation, values, objectDefinition, tableSpec.Action);
 
-            return (ActionResultStatus.Ok, new InsertResponse(operation.AnswerProperty == null ? null : JsonDateHelpers.GetPropertyText(responseNode, operation.AnswerProperty), 1, responseNode?.ToJsonString()));
+            return (ActionResultStatus.Successful, new InsertResponse(operation.AnswerProperty == null ? null : JsonDateHelpers.GetPropertyText(responseNode, operation.AnswerProperty), 1, responseNode?.ToJsonString()));
         }
 
         /// <summary>
@@ -670,7 +665,7 @@ namespace Draritix.Data.Providers.NmbrsRest
 
             // One request is sent for the first equality on the key, and one row is always
             // reported.
-            return (ActionResultStatus.Ok, 1);
+            return (ActionResultStatus.Successful, 1);
         }
 
         /// <summary>
@@ -741,7 +736,7 @@ namespace Draritix.Data.Providers.NmbrsRest
 
             BuildAndSendWrite(owner, executionOptions, sqlExecutionStep, GetWriteOperation(owner, executionOptions, action), values, objectDefinition, tableSpec.Action);
 
-            return (ActionResultStatus.Ok, 1);
+            return (ActionResultStatus.Successful, 1);
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ public partial class NmbrsRestProvider : JsonProviderFromHttpWithOAuthBase, IFil
     /// Executes the action 'Insert Bulk'.
     /// </summary>
     /// <returns>Action result.</returns>
-    public override (ActionResultStatus status, InsertResponse response) InsertBulk(
+    public override (ActionResultStatus, InsertResponse) InsertBulk(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,
@@ -53,7 +53,7 @@ public partial class NmbrsRestProvider : JsonProviderFromHttpWithOAuthBase, IFil
           retryMaxBatchAcceptableFailedRows);
       }
 
-      ValidateObjectUse(owner, executionOptions, sqlExecutionStep, objectDefinition);
+      ValidateObjectUse(owner, executionOptions, sqlExecutionStep, objectDefinition, null);
 
       OperationDefinition batchDefinition = GetWriteOperation(owner, executionOptions, variableWageComponentsParameters.Projection);
 
@@ -69,7 +69,7 @@ public partial class NmbrsRestProvider : JsonProviderFromHttpWithOAuthBase, IFil
         // Null values are dropped here, so a null column counts as missing and can trigger the
         // error below.
         List<(string name, object value)> columnValues = inputColumns
-          .Select(column => (name: column.Name, value: row[column.Position].Object))
+          .Select(column => (name: column.Name, value: row[column.Position]))
           .Where(columnValue => columnValue.value != null)
           .ToList();
 
@@ -156,7 +156,7 @@ public partial class NmbrsRestProvider : JsonProviderFromHttpWithOAuthBase, IFil
         }
       }
 
-      return (ActionResultStatus.Finished, new InsertResponse(null, insertedRowCount, null));
+      return (ActionResultStatus.Successful, new InsertResponse(null, insertedRowCount, null));
     }
 
     /// <summary>

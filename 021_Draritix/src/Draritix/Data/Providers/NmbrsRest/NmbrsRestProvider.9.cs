@@ -63,7 +63,7 @@ public partial class NmbrsRestProvider : OData.JsonProviderFromHttpWithOAuthBase
         ExecutionOptions executionOptions,
         SqlExecutionStep? sqlExecutionStep)
     {
-        return DocumentWaitMaxSeconds2;
+        return documentWaitMaxSeconds;
     }
 
     /// <summary>
@@ -80,7 +80,7 @@ public partial class NmbrsRestProvider : OData.JsonProviderFromHttpWithOAuthBase
         int value)
     {
         // Values below 1 are raised to 1; for example, 0 or -5 both store 1.
-        DocumentWaitMaxSeconds2 = Math.Max(1, value);
+        documentWaitMaxSeconds = Math.Max(1, value);
     }
 
     #endregion Function implementations

@@ -3,20 +3,8 @@ using System.Collections.Concurrent;
 using System.Data.Odbc;
 using System.Net.Http;
 
-using Draritix.Data.DataDictionary;
-using Draritix.Data.Diagnostics;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Providers.Ado;
-using Draritix.Data.Providers.Dmp;
 using Draritix.Data.Providers.FileManagement;
-using Draritix.Data.Providers.JsonPath;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.ParsedStatement;
-using Draritix.Data.Providers.RateLimit;
-using Draritix.Data.Quality;
-using Draritix.Data.Querying;
-using Draritix.Data.Universal;
-using Draritix.Preferences;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
