@@ -11,9 +11,10 @@ namespace Draritix.Tests.Providers;
 /// <summary>
 /// The Nmbrs REST provider (021's SaaS families on the JSON base with OAuth): registered and instantiated by its name, it
 /// lists the tables of its request specifications and reads the rows of a company's table page by page from a loopback
-/// stand-in of the service, with the year of the filter in the request and the values of the request in the rows. The access
-/// token is the one a sign-in gives and the subscription key is set as the provider's setting. The fetch needs the licensed
-/// module DraritixSqlSelect, which no licence grants here: the rows are read behind that check, as the fetch reads a partition.
+/// stand-in of the service, with the year of the filter in the request, the values of the request in the rows and the times
+/// of the service (Dutch local time) in UTC. The access token is the one a sign-in gives and the subscription key is set as
+/// the provider's setting. The fetch needs the licensed module DraritixSqlSelect, which no licence grants here: the rows are
+/// read behind that check, as the fetch reads a partition.
 /// </summary>
 [TestClass]
 public class NmbrsRestProviderTests
@@ -63,12 +64,12 @@ public class NmbrsRestProviderTests
     }
 
     [TestMethod]
-    public async Task ListsItsTablesAndReadsTheSchedulesOfACompanyForTheYearPageByPage()
+    public async Task ListsItsTablesAndReadsTheSchedulesOfACompanyForTheYearPageByPageWithTheDutchTimesInUtc()
     {
         (TcpListener listener, int port) = JsonProviderTests.Listen();
         Task<List<string>> server = JsonProviderTests.Serve(listener,
-            """{"data":[{"scheduleNumber":1,"hours":{"monday":8,"friday":4}}],"pagination":{"totalPages":2}}""",
-            """{"data":[{"scheduleNumber":2,"hours":{"monday":6}}],"pagination":{"totalPages":2}}""");
+            """{"data":[{"scheduleNumber":1,"hours":{"monday":8,"friday":4},"createdAt":"2026-07-01T12:00:00"}],"pagination":{"totalPages":2}}""",
+            """{"data":[{"scheduleNumber":2,"hours":{"monday":6},"createdAt":"2026-01-05T12:00:00"}],"pagination":{"totalPages":2}}""");
         LoopbackNmbrsRestProvider provider = Open(port);
 
         Assert.IsTrue(new[] { "Debtors", "Companies", "Employees", "CompanySchedules", "PayrollRunEmployees" }
@@ -84,6 +85,7 @@ public class NmbrsRestProviderTests
         CollectionAssert.AreEqual(new object[] { 8m, 6m }, rows.Select(r => r["hours_monday"]).ToArray());
         CollectionAssert.AreEqual(new object[] { new Guid(Company), new Guid(Company) }, rows.Select(r => r["company_id"]).ToArray());
         CollectionAssert.AreEqual(new object[] { 2026, 2026 }, rows.Select(r => r["year"]).ToArray());
+        CollectionAssert.AreEqual(new object[] { new DateTime(2026, 7, 1, 10, 0, 0), new DateTime(2026, 1, 5, 11, 0, 0) }, rows.Select(r => r["created_at"]).ToArray());
         CollectionAssert.AreEqual(new[]
         {
             $"GET /api/companies/{Company}/schedules?pageNumber=1&pageSize=100&year=2026 HTTP/1.1",
