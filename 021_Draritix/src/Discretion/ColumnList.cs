@@ -12,10 +12,21 @@ internal sealed class ColumnList
 {
   internal List<ColumnListItem> Items { get; } = new List<ColumnListItem>();
 
-  internal bool IsCompanyScoped { get; init; }
+  internal bool IsCompanyScoped { get; set; }
 }
 
 /// <summary>
 /// A column of a <see cref="ColumnList"/>.
 /// </summary>
-internal sealed record ColumnListItem(string Column, bool Required);
+internal sealed class ColumnListItem
+{
+  internal ColumnListItem(string column, bool required)
+  {
+    Column   = column;
+    Required = required;
+  }
+
+  internal string Column { get; }
+
+  internal bool Required { get; }
+}
