@@ -338,7 +338,7 @@ public sealed class ConnectClient
                 "itgendrv059",
                 LoggingLevel.Debug,
                 $"Draritix Connect answered {(int)response.StatusCode} to {request.Method} {target}.",
-                elapsedMilliseconds: System.Diagnostics.Stopwatch.GetElapsedTime(started).TotalMilliseconds);
+                durationMs: System.Diagnostics.Stopwatch.GetElapsedTime(started).TotalMilliseconds);
 
             return response;
         }
@@ -350,7 +350,7 @@ public sealed class ConnectClient
                 "itgendrv060",
                 LoggingLevel.Error,
                 $"Draritix Connect did not answer {request.Method} {target}: {e.GetType().Name}: {e.Message}",
-                elapsedMilliseconds: System.Diagnostics.Stopwatch.GetElapsedTime(started).TotalMilliseconds);
+                durationMs: System.Diagnostics.Stopwatch.GetElapsedTime(started).TotalMilliseconds);
 
             // The failure is logged and rethrown unchanged; the caller still sees the original
             // exception.

@@ -120,7 +120,7 @@ public sealed class CredentialsServerClient
                              LoggingLevel.Warning,
                              $"Credentials Server did not answer {request.Method} {destination}: " +
                              $"{failure.GetType().Name}: {failure.Message}",
-                             elapsedMilliseconds: System.Diagnostics.Stopwatch.GetElapsedTime(started).
+                             durationMs: System.Diagnostics.Stopwatch.GetElapsedTime(started).
                                  TotalMilliseconds);
             throw;
         }

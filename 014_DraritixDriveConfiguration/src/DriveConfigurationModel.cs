@@ -2346,7 +2346,7 @@ public sealed class DriveConfigurationModel : INotifyPropertyChanged
 
     // Events without a state are shown but not written to the history, so they do not come back
     // after a restart.
-    if (sync.State != SyncState.None)
+    if (sync.State != SyncState.Idle)
     {
       History.Append(new HistoryRecord(occurred.ToUniversalTime(), sync.Path, sync.What, sync.State, sync.Size));
     }

@@ -9,4 +9,7 @@ public enum DriveLicenseBox
   Invalid = 0,
   Warning = 1,
   Valid = 2,
+
+  /// <summary>The agreement is not accepted yet, so the drive does not run.</summary>
+  Inactive = 3,
 }

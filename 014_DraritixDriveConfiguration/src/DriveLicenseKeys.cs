@@ -92,7 +92,7 @@ public static class DriveLicenseKeys
             var key = LicenseUtility.ExtractLicenseKeyFromText(owner, executionOptions, File.ReadAllText(keyPath));
             // An empty extracted key is treated like no file, so the candidate is never built with
             // an empty key.
-            return string.IsNullOrEmpty(key) ? null : new LicenceKeyCandidate(key, LicenceKeyOrigin.LicenceFile, keyPath);
+            return string.IsNullOrEmpty(key) ? null : new LicenceKeyCandidate(key, LicenceKeyOrigin.File, keyPath);
         }
         catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException || ex is ValidationException)
         {

@@ -123,8 +123,8 @@ namespace Draritix.Drive.Configuration
       _opts.GuiLanguage = DriveTexts.Current.LanguageCode;
 
       // An edition is offered only when the agreement holds at least one key for it.
-      state.ShowPublicData = HasAgreementKeys(LicenseEdition.Free_NonPooled);
-      state.ShowFree = HasAgreementKeys(LicenseEdition.Free_Pooled);
+      state.ShowPublicData = HasAgreementKeys(LicenseEdition.PublicData);
+      state.ShowFree = HasAgreementKeys(LicenseEdition.Free);
       state.ShowTrial = HasAgreementKeys(LicenseEdition.Trial);
 
       if (state.ShowTrial)
@@ -164,7 +164,7 @@ namespace Draritix.Drive.Configuration
           {
             // The origin detail is passed only for a key from the key file; other origins pass
             // null.
-            var licenseCheck = LicenseUtility.Validate(_gs, _opts, GetBasicProviderManager(), key.Key, keyFileName: null, isMachineFileBasedLicensing: true, environmentVariableName: key.Origin == LicenceKeyOrigin.KeyFile ? key.OriginDetail : null);
+            var licenseCheck = LicenseUtility.Validate(_gs, _opts, GetBasicProviderManager(), key.Key, prolongationKey: null, forceValidation: false, fileOrigin: key.Origin == LicenceKeyOrigin.File ? key.OriginDetail : null);
             if (!licenseCheck.IsValid)
             {
               DriveTrace.Write("itgendrv092", LoggingLevel.Warning, $"The key from {keySource} is not valid: {licenseCheck.Exception?.Message}");
@@ -178,7 +178,7 @@ namespace Draritix.Drive.Configuration
       }
 
       // The key in the environment variable overrides the file, and cannot be changed from this window; the key file itself can.
-      state.IsForcedByEnvironment = key?.Origin == LicenceKeyOrigin.EnvironmentVariable;
+      state.IsForcedByEnvironment = key?.Origin == LicenceKeyOrigin.Environment;
       var license = (LicenseInfo?)null;
       try
       {
@@ -234,8 +234,8 @@ namespace Draritix.Drive.Configuration
         ? LicenseUtility.GetIsCurrentLicenseExpiringSoon(_gs, _opts)
           || license?.IsTrialLicense == true
             ? DriveLicenseBox.Warning
-            : DriveLicenseBox.OK
-        : DriveLicenseBox.None;
+            : DriveLicenseBox.Valid
+        : DriveLicenseBox.Inactive;
 
       // The reason replaces the status text only while the agreement is not accepted, and is
       // applied last so nothing above overwrites it.
@@ -269,10 +269,10 @@ namespace Draritix.Drive.Configuration
         // Clear first so the list holds only English and Dutch when Collect runs again on a state.
         state.Languages.Clear();
         state.Languages.Add(
-          new DriveLicenseLanguage(DriveTexts.Current.Get("fenladex_drv_language_english"), LicenseLanguage.EN));
+          new DriveLicenseLanguage(DriveTexts.Current.Get("fenladex_drv_language_english"), LicenseLanguage.English));
 
         state.Languages.Add(
-          new DriveLicenseLanguage(DriveTexts.Current.Get("fenladex_drv_language_dutch"), LicenseLanguage.NL));
+          new DriveLicenseLanguage(DriveTexts.Current.Get("fenladex_drv_language_dutch"), LicenseLanguage.Dutch));
 
         // The conditions open in the preferred language, which is also the only one in which
         // CanAgree is true.
@@ -474,7 +474,7 @@ namespace Draritix.Drive.Configuration
 
     private void Activate(string key)
     {
-      var check = LicenseUtility.Validate(_gs, _opts, GetBasicProviderManager(), key, keyFileName: null, isMachineFileBasedLicensing: true, environmentVariableName: null);
+      var check = LicenseUtility.Validate(_gs, _opts, GetBasicProviderManager(), key, prolongationKey: null, forceValidation: false, fileOrigin: null);
 
       if (!check.IsValid)
       {
@@ -505,7 +505,7 @@ namespace Draritix.Drive.Configuration
       // such as the environment variable, still overrides it.
       var effective = DriveLicenseKeys.Choose(_gs, _opts, _keyPath);
 
-      if (effective != null && effective.Origin != LicenceKeyOrigin.KeyFile)
+      if (effective != null && effective.Origin != LicenceKeyOrigin.File)
       {
         throw new DriveLicenseUnavailableException(DriveTexts.Current.Format("fenladex_drv_license_environment_wins_par1", LicenceKeyResolver.Describe(effective)));
       }

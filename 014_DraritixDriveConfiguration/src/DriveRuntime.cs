@@ -40,7 +40,7 @@ namespace Draritix.Drive.Configuration
         {
             get
             {
-                return SerializableDefinedDatabases.AnyDiscoverySettingsFileExists(ge.Value.Item1, ge.Value.Item2);
+                return SerializableDefinedDatabases.SearchSettingsFilesInFolder(ge.Value.Item1, ge.Value.Item2, Draritix.Basics.Helpers.Environment.GetDatabasesFolder(ge.Value.Item1, ge.Value.Item2), null).Any(SerializableDefinedDatabases.IsDiscoveryFile);
             }
         }
 

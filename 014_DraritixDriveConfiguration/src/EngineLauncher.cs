@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.Json;
+using FileInfo = System.IO.FileInfo;
 
 namespace Draritix.Drive.Configuration;
 

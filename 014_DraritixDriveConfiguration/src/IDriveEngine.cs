@@ -22,7 +22,7 @@ public interface IDriveEngine
   bool IsRunning { get; }
 
   /// <summary>Starts the engine with the settings and, optionally, the password of an organization.</summary>
-  void Start(DriveSettings settings, string tokensPath, (string Organization, string Password)? password);
+  void Start(DriveSettings settings, string tokensPath, (string User, string Password)? password);
 
   /// <summary>Stops the engine.</summary>
   void Stop();

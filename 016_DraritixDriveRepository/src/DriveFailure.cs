@@ -17,13 +17,13 @@ public static class DriveFailure
     {
         // No executing assembly is passed, so the state and options are resolved without one.
         var (globalState, effectiveOptions) =
-            DriveTrace.Resolve(executingAssembly: null);
+            DriveTrace.Context(assembly: null);
 
         return new ValidationException(
-            globalState                : globalState,
+            owner                      : globalState,
             executionOptions           : effectiveOptions,
             messageCode                : messageCode,
-            message                    : message);
+            errorMessage               : message);
     }
 
     /// <summary>
@@ -35,12 +35,12 @@ public static class DriveFailure
         // Resolved in the same way as for Validation, so both kinds of exception carry the same
         // state and options.
         var (globalState, effectiveOptions) =
-            DriveTrace.Resolve(executingAssembly: null);
+            DriveTrace.Context(assembly: null);
 
         return new DraritixSystemException(
-            globalState                : globalState,
+            owner                      : globalState,
             executionOptions           : effectiveOptions,
-            messageCode                : messageCode,
-            message                    : message);
+            validationCode             : messageCode,
+            errorMessage               : message);
     }
 }

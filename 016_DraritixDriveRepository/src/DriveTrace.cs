@@ -3,6 +3,7 @@ namespace Draritix.Drive.Repository;
 using System.Diagnostics;
 using System.Reflection;
 using Draritix.Basics;
+using Draritix.Data;
 
 /// <summary>
 /// The per-process owner of the trace infrastructure: bound once to the server's one owner and execution options.
@@ -82,7 +83,7 @@ public static class DriveTrace
 
         try
         {
-            BaseSystemHelper.CleanupUnlocked(owner, options);
+            BaseSystemHelper.Cleanup(owner, options);
         }
         catch (Exception)
         {
@@ -203,7 +204,7 @@ public static class DriveTrace
                 loggingLevel,
                 durationMs: durationMs,
                 quantity: quantity,
-                logToCloud: LoggingTags.Apps);
+                tags: LoggingTags.Apps);
         }
         catch (Exception)
         {
@@ -229,7 +230,7 @@ public static class DriveTrace
                 $"Handled exception of type '{exception.GetType().Name}': {exception.Message} {consequence}",
                 messageCode,
                 LoggingLevel.Warning,
-                logToCloud: LoggingTags.ExceptionHandlingTags,
+                tags: LoggingTags.ExceptionHandlingTags,
                 stackTrace: exception.ToString());
         }
         catch (Exception)

@@ -105,7 +105,7 @@ public partial class LicenseWindow : Window
 
         // A critical state without a valid license shows the heading that asks the user to pick a
         // way to get a key.
-        var getStep = s.Box == DriveLicenseBox.Critical && !s.IsValidLicenseLoaded;
+        var getStep = s.Box == DriveLicenseBox.Invalid && !s.IsValidLicenseLoaded;
 
         StatusTitleText.Text = getStep ? Tr("fenladex_drv_license_needs_key") : null;
         StatusTitleText.IsVisible = !string.IsNullOrEmpty(StatusTitleText.Text);
@@ -117,8 +117,8 @@ public partial class LicenseWindow : Window
 
         // Good maps to the good colour and Inactive to the paused colour. Everything else gets the
         // attention colour. Only Good gets the done icon.
-        var boxColour = s.Box == DriveLicenseBox.Good ? "GoodBrush" : s.Box == DriveLicenseBox.Inactive ? "PausedBrush" : "AttentionBrush";
-        var boxIcon = s.Box == DriveLicenseBox.Good ? "IconDone" : "IconWarning";
+        var boxColour = s.Box == DriveLicenseBox.Valid ? "GoodBrush" : s.Box == DriveLicenseBox.Inactive ? "PausedBrush" : "AttentionBrush";
+        var boxIcon = s.Box == DriveLicenseBox.Valid ? "IconDone" : "IconWarning";
 
         StatusBox.BorderBrush = (IBrush) this.FindResource(boxColour);
         StatusIcon.Text = (string) this.FindResource(boxIcon);
@@ -584,7 +584,7 @@ public partial class LicenseWindow : Window
         catch (Exception ex)
         {
             state.StatusText = ex.Message;
-            state.Box = DriveLicenseBox.Critical;
+            state.Box = DriveLicenseBox.Invalid;
         }
         finally
         {

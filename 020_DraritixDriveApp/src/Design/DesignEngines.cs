@@ -46,7 +46,7 @@ public sealed class DesignEngine(
     public void Start(
         DriveSettings settings,
         string tokensPath,
-        (string UserName, string Password)? password)
+        (string User, string Password)? password)
     {
         // A second Start while running is ignored, so the settings and start time of the first run
         // stay in use.

@@ -5,6 +5,7 @@ using System.Threading;
 
 using Draritix.Basics;
 using Draritix.Drive.Repository;
+using DirectoryInfo = Draritix.Drive.Repository.DirectoryInfo;
 
 namespace DriveGatewayProxy
 {

@@ -14,6 +14,7 @@ using Draritix.Data;
 using Draritix.Drive.Repository;
 using Draritix.Producer;
 using Microsoft.Data.Sqlite;
+using ConnectionActivityColours = Draritix.Basics.ConnectionActivityColours;
 
 namespace Draritix.Drive.Repository.UniversalSql
 {
@@ -184,7 +185,7 @@ namespace Draritix.Drive.Repository.UniversalSql
                     $"Open the repository over {sources.Count:N0} database(s); changes are {(allowChanges ? "allowed" : "not allowed")}.",
                     (long)sources.Count);
 
-                DataContextBase producerContext = DataContext.GetCurrent(context, providerExecutionOptions);
+                DataContextBase producerContext = DataContextBase.GetCurrent(context, providerExecutionOptions);
 
                 var partitions = new List<(string Displayname, IFileManagementProvider Provider, IReadOnlySet<string> Excluded)>();
                 var usedAliases = new List<string>();
@@ -196,7 +197,7 @@ namespace Draritix.Drive.Repository.UniversalSql
                     // context; each further source gets a manager of its own. Because the
                     // dictionaries below are keyed by the source name, two sources with the same
                     // name leave only the last manager and tracker reachable.
-                    ConnectionManager manager = index == 0 ? producerContext.GetConnectionManager(context, providerExecutionOptions) : new ConnectionManager(context, providerExecutionOptions, producerContext);
+                    ConnectionManager manager = index == 0 ? producerContext.GetConnectionManager(context, providerExecutionOptions) : new ConnectionManager(context, providerExecutionOptions) { DataContext = producerContext };
 
                     connectionManagers[source.Name] = manager;
                     // The trackers attach before the database opens, so the opening calls are
@@ -571,7 +572,7 @@ namespace Draritix.Drive.Repository.UniversalSql
 
                 var database = new SerializableDatabase(
                     context, providerExecutionOptions, Guid.NewGuid(), driveDatabaseName, driveDatabaseName, driveDatabaseName,
-                    1, AuthenticationMode.None, AuthenticationMode.None, false, true, new List<DataContainer> { configuredContainer },
+                    1, AuthenticationMode.Default, AuthenticationMode.Default, false, true, new List<DataContainer> { configuredContainer },
                     null, null, null, null, null, false, null, null, null);
                 
                 // The existing groups are cleared, so this manager knows only the single drive
@@ -631,7 +632,11 @@ namespace Draritix.Drive.Repository.UniversalSql
 
             // The file is passed with its modification time. A false result means the file defines
             // no databases at all.
-            if (!manager.ReadSettings(context, providerExecutionOptions, File.ReadAllText(filePath), filePath, File.GetLastWriteTimeUtc(filePath), true))
+            var settingsFiles = new SettingsFilesConfiguration();
+            settingsFiles.AddFolderSettingsFiles(context, providerExecutionOptions, Path.GetDirectoryName(filePath) ?? ".", new[] { new SettingsFile(filePath, 1, false) });
+            manager.ReadSettingsFromFiles(context, providerExecutionOptions, settingsFiles, false, true, true, false);
+
+            if (manager.DefinedDatabases.NumberOfDefinedDatabases == 0)
             {
                 throw DriveFailure.Validation("itgendrv120", $"The settings file {filePath} of {source.DisplayName} defines no databases.");
             }

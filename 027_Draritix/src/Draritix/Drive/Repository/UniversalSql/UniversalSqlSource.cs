@@ -187,7 +187,14 @@ public sealed class UniversalSqlSource
                  ConnectionString ?? string.Empty,
                  true,
                  true,
-                 impersonationString
+                 impersonationString,
+                 null,
+                 Editability.Auto,
+                 Editability.Auto,
+                 null,
+                 null,
+                 null,
+                 null
                 );
         }
 
