@@ -17,7 +17,7 @@ public partial class AiAgentShield : UserControl
     InitializeComponent();
     // The designer previewer skips detection, so the badge stays hidden there as the markup
     // declares.
-    if (!Design.IsDesignMode)
+    if (!Avalonia.Controls.Design.IsDesignMode)
     {
       RefreshFromEnvironment();
     }

@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace Draritix.Drive.App
 {
-    public partial class App : Application
+    public partial class App : Avalonia.Application
     {
         /// <summary>
         /// Checks the license before anything else and ends the app when no accepted license is available;
@@ -149,7 +149,7 @@ namespace Draritix.Drive.App
                 // asking.
                 bool discover =
                     decision.Need == DiscoveryNeed.Run ||
-                    (decision.Need == DiscoveryNeed.Ask &&
+                    (decision.Need == DiscoveryNeed.AskThenRun &&
                      await QuestionWindow.AskAsync(DriveTexts.Current.Get("fenladex_drv_discover_again_question")));
 
                 if (discover)
@@ -191,7 +191,7 @@ namespace Draritix.Drive.App
         {
             try
             {
-                await model.RefreshDatabasesAsync();
+                await model.RefreshDatabasesAsync(System.Threading.CancellationToken.None);
             }
             catch (Exception exc) when
               (exc is ValidationException

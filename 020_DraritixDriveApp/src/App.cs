@@ -363,21 +363,15 @@ namespace Draritix.Drive.App
             open.Click += (_, _) => ShowMainWindow();
             var pause = new NativeMenuItem(configurationModel?.PauseText ?? DriveTexts.Current.Get("fenladex_drv_pause"));
             pause.Click += (_, _) => {
-                switch (configurationModel?.EngineState)
-                {
-                    // The pause item toggles by state: Starting or Sleeping pauses, Paused
-                    // resumes, and anything else starts the drive only if CanStart.
-                    case EngineState.Starting or EngineState.Sleeping: configurationModel?.PauseDrive(); break;
-                    case EngineState.Paused: configurationModel?.ResumeDrive(); break;
-                    default: if (configurationModel?.CanStart ?? false) { configurationModel?.StartDrive(); } break;
-                }
+                // The pause item toggles: a running drive pauses, and a paused one starts only if
+                // CanStart.
+                configurationModel?.TogglePause();
             };
             var quit = new NativeMenuItem(DriveTexts.Current.Get("fenladex_drv_quit_draritix_drive"));
             quit.Click += (_, _) => {
                 // quitRequested is set before Shutdown so windows closing during shutdown are not
                 // cancelled and hidden.
-                quitRequested = true;
-                configurationModel?.Shutdown();
+                Quit();
             };
             if (configurationModel != null)
             {
@@ -389,7 +383,7 @@ namespace Draritix.Drive.App
             if (configurationModel != null)
             {
                 // The license dialog assumes a main window exists when LicenseRequired is raised.
-                configurationModel.LicenseRequired += message => _ = new LicenseWindow(configurationModel, message).ShowDialog(desktopLifetime!.MainWindow!);
+                configurationModel.LicenseRequired += message => _ = LicenseWindow.ShowAsync(desktopLifetime!.MainWindow!, configurationModel, message);
             }
 
             if (configurationModel?.ConnectionActivity != null)

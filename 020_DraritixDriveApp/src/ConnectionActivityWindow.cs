@@ -12,6 +12,7 @@ using Avalonia.Styling;
 using Avalonia.Threading;
 
 using Draritix.Drive.Configuration;
+using Texts = Draritix.Drive.Configuration.DriveTextKeys;
 
 using System;
 using System.Collections;

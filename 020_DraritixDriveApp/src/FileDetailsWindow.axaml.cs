@@ -9,6 +9,8 @@ using Avalonia.Controls;
 using Avalonia.Interactivity;
 using Draritix.Drive.Configuration;
 using Draritix.Drive.Repository;
+using DirectoryInfo = System.IO.DirectoryInfo;
+using FileInfo = System.IO.FileInfo;
 
 namespace Draritix.Drive.App
 {
@@ -196,7 +198,7 @@ namespace Draritix.Drive.App
             // Any state other than InProgress and Done is described as failed.
             return T(state switch
             {
-                SyncState.InProgress => "fenladex_drv_busy",
+                SyncState.Busy => "fenladex_drv_busy",
                 SyncState.Done => "fenladex_drv_done",
                 _ => "fenladex_drv_failed"
             });

@@ -150,7 +150,7 @@ public partial class MainWindow : Window
     /// <summary>
     /// Reloads the cockpit.
     /// </summary>
-    private async void OnRefresh(object? sender, RoutedEventArgs e) => await RunBusyAsync(RunLoadAsync);
+    private async void OnRefresh(object? sender, RoutedEventArgs e) => await RefreshAsync();
 
     /// <summary>
     /// Puts the passed lines on the clipboard.

@@ -33,6 +33,11 @@ public partial class MainWindow : Window
         await RefreshAsync();
     }
 
+    /// <summary>
+    /// Reloads the cockpit: the databases the user may choose from.
+    /// </summary>
+    private Task RefreshAsync() => RunBusyAsync(() => Model.RefreshDatabasesAsync(System.Threading.CancellationToken.None));
+
     protected override async void OnKeyDown(KeyEventArgs e)
     {
         if (e.Key == Key.Enter)
