@@ -185,7 +185,7 @@ namespace Draritix.Drive.Repository.UniversalSql
                     $"Open the repository over {sources.Count:N0} database(s); changes are {(allowChanges ? "allowed" : "not allowed")}.",
                     (long)sources.Count);
 
-                DataContextBase producerContext = DataContextBase.GetCurrent(context, providerExecutionOptions);
+                DataContextBase producerContext = Draritix.Producer.Data.DataContext.Current;
 
                 var partitions = new List<(string Displayname, IFileManagementProvider Provider, IReadOnlySet<string> Excluded)>();
                 var usedAliases = new List<string>();
@@ -1181,25 +1181,25 @@ namespace Draritix.Drive.Repository.UniversalSql
         /// <summary>A database as saved by the configuration app.</summary>
         private sealed class SourceEntry
         {
-            [JsonPropertyName("Segment")]
+            [JsonPropertyName("segmentName")]
             public string? Segment { get; set; }
 
-            [JsonPropertyName("Name")]
+            [JsonPropertyName("dataSourceName")]
             public string? Name { get; set; }
 
-            [JsonPropertyName("Excluded")]
+            [JsonPropertyName("excludedTableFilter")]
             public List<string>? Excluded { get; set; }
 
-            [JsonPropertyName("Provider")]
+            [JsonPropertyName("driverName")]
             public string? Provider { get; set; }
 
-            [JsonPropertyName("ConnectionString")]
+            [JsonPropertyName("databaseConnectionString")]
             public string? ConnectionString { get; set; }
 
-            [JsonPropertyName("SettingsFile")]
+            [JsonPropertyName("settingsFileName")]
             public string? SettingsFile { get; set; }
 
-            [JsonPropertyName("DatabaseId")]
+            [JsonPropertyName("databaseId")]
             public string? DatabaseId { get; set; }
         }
 
