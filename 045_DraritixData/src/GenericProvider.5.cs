@@ -258,6 +258,29 @@ public abstract partial class GenericProvider
   /// </summary>
   public string[] UserInitialPartitions { get; protected set; }
 
+  /// <summary>
+  /// Codes of the partitions the user selected; null when none were selected.
+  /// </summary>
+  public string[] SelectedPartitionCodes { get; set; }
+
+  /// <summary>
+  /// Whether the licence allows the use of the partition of the data container by the application: only under a
+  /// present and valid licence. <paramref name="allowWrite"/> tells whether rows of the partition may be changed.
+  /// </summary>
+  public virtual bool IsPartitionUseLicensed(GlobalState owner, ExecutionOptions executionOptions, Application application, string dataContainerId, Partition partition, out bool allowWrite)
+  {
+    allowWrite = false;
+
+    if (!LicenseUtility.GetIsLicensePresent(owner, executionOptions) || !LicenseUtility.GetIsLicenseValid(owner, executionOptions))
+    {
+      return false;
+    }
+
+    allowWrite = partition.AllowWrite;
+
+    return true;
+  }
+
   public virtual string GetPartitionsLabelSingular(GlobalState owner, ExecutionOptions executionOptions) => null;
 
   public virtual string GetPartitionsLabelPlural(GlobalState owner, ExecutionOptions executionOptions) => null;

@@ -3,6 +3,7 @@ using Draritix.Data.Core.Providers.Os;
 using Draritix.Data.Providers.AccountView;
 using Draritix.Data.Providers.Dummy;
 using Draritix.Data.Providers.IbmDb2;
+using Draritix.Data.Providers.Inspectlet;
 using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.MySql;
@@ -38,6 +39,7 @@ public static class Providers
         ["Dummy"] = typeof(DummyProvider),
         ["IbmDb2Udb"] = typeof(IbmDb2Provider),
         ["InMemoryStorage"] = typeof(InMemoryStorageProvider),
+        ["Inspectlet"] = typeof(InspectletProvider),
         ["KeePass"] = typeof(KeePassProvider),
         ["Mkg"] = typeof(MkgProvider),
         ["MySql"] = typeof(MySqlProvider),

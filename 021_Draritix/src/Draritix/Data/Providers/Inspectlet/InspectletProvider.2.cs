@@ -8,10 +8,9 @@ using System.Text;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Observability;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Quantities;
 
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 using static Draritix.Basics.Helpers;
@@ -278,13 +277,9 @@ public class InspectletProvider
                 null,
                 null,
                 null,
-                isFilterable:
+                supportsFiltering:
                 true,
-                isSortable:
-                false,
-                canSelectWithoutFilter:
-                false,
-                descriptionTexts:
+                documentation:
                 "Every site registered on the Inspectlet account.");
 
         AddField(
@@ -303,8 +298,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The website's ID. It is also the partition code and the identifier by which the website is known everywhere else in Inspectlet.");
+            canFilterServerSide: true,
+            documentation: "The website's ID. It is also the partition code and the identifier by which the website is known everywhere else in Inspectlet.");
 
         AddField(
             owner,
@@ -322,8 +317,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The site's name.");
+            canFilterServerSide: true,
+            documentation: "The site's name.");
 
         AddField(
             owner,
@@ -337,12 +332,12 @@ public class InspectletProvider
             null,
             null,
             null,
-            DataFormat.Date,
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The date the website was created (UTC).");
+            null,
+            canFilterServerSide: true,
+            documentation: "The date the website was created (UTC).");
 
         #endregion
 
@@ -377,13 +372,9 @@ public class InspectletProvider
                 null,
                 null,
                 null,
-                isFilterable:
+                supportsFiltering:
                 true,
-                isSortable:
-                false,
-                canSelectWithoutFilter:
-                false,
-                descriptionTexts:
+                documentation:
                 "Session recordings of the selected websites, one row per recorded visit.");
 
         AddAllSessionColumns(owner, executionOptions, sqlExecutionStep, definitionSessions);
@@ -419,13 +410,9 @@ public class InspectletProvider
                 null,
                 null,
                 null,
-                isFilterable:
+                supportsFiltering:
                 true,
-                isSortable:
-                false,
-                canSelectWithoutFilter:
-                false,
-                descriptionTexts:
+                documentation:
                 "Tags on every session of the selected websites, one row per tag, each carrying the session it was recorded on.");
 
         // Tags carry no sid of their own; ExpandSessionChildren writes it onto each tag.
@@ -445,8 +432,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The session this tag belongs to. Inspectlet reports a tag as part of its session rather than with a session of its own, so the value is carried over from that session.");
+            canFilterServerSide: true,
+            documentation: "The session this tag belongs to. Inspectlet reports a tag as part of its session rather than with a session of its own, so the value is carried over from that session.");
 
         AddField(
             owner,
@@ -464,8 +451,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The tag name.");
+            canFilterServerSide: true,
+            documentation: "The tag name.");
 
         AddField(
             owner,
@@ -483,8 +470,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The tag value.");
+            canFilterServerSide: true,
+            documentation: "The tag value.");
 
         // This column is nullable because a tag may come without a time.
         AddField(
@@ -499,12 +486,12 @@ public class InspectletProvider
             null,
             null,
             null,
-            DataFormat.Date,
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "When the tag was recorded (UTC). A tag which Inspectlet records without a time of its own is reported as 1 January 1970.");
+            null,
+            canFilterServerSide: true,
+            documentation: "When the tag was recorded (UTC). A tag which Inspectlet records without a time of its own is reported as 1 January 1970.");
 
         // Only the five session columns that ExpandSessionChildren copies are declared here.
         // Adding a column to AddSessionColumns needs the matching copy there.
@@ -540,13 +527,9 @@ public class InspectletProvider
                 null,
                 null,
                 null,
-                isFilterable:
+                supportsFiltering:
                 true,
-                isSortable:
-                false,
-                canSelectWithoutFilter:
-                false,
-                descriptionTexts:
+                documentation:
                 "Pages viewed in every session of the selected websites, one row per page view, each carrying the session it was viewed in.");
 
         AddField(
@@ -565,8 +548,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The session this page view belongs to. Inspectlet reports a page as part of its session rather than with a session of its own, so the value is carried over from that session.");
+            canFilterServerSide: true,
+            documentation: "The session this page view belongs to. Inspectlet reports a page as part of its session rather than with a session of its own, so the value is carried over from that session.");
 
         AddField(
             owner,
@@ -584,8 +567,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The page view's own ID.");
+            canFilterServerSide: true,
+            documentation: "The page view's own ID.");
 
         AddField(
             owner,
@@ -599,12 +582,12 @@ public class InspectletProvider
             null,
             null,
             null,
-            DataFormat.Date,
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "When the page was opened (UTC).");
+            null,
+            canFilterServerSide: true,
+            documentation: "When the page was opened (UTC).");
 
         AddField(
             owner,
@@ -622,8 +605,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "Title of the page.");
+            canFilterServerSide: true,
+            documentation: "Title of the page.");
 
         AddField(
             owner,
@@ -641,8 +624,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "URL of the page.");
+            canFilterServerSide: true,
+            documentation: "URL of the page.");
 
         AddSessionColumns(owner, executionOptions, sqlExecutionStep, definitionSessionPages);
 
@@ -692,13 +675,9 @@ public class InspectletProvider
                 },
                 null,
                 null,
-                isFilterable:
+                supportsFiltering:
                 true,
-                isSortable:
-                false,
-                canSelectWithoutFilter:
-                false,
-                descriptionTexts:
+                documentation:
                 "One session recording, looked up by its session ID.");
 
         AddAllSessionColumns(owner, executionOptions, sqlExecutionStep, definitionSessionById);
@@ -749,13 +728,9 @@ public class InspectletProvider
                 },
                 null,
                 null,
-                isFilterable:
+                supportsFiltering:
                 true,
-                isSortable:
-                false,
-                canSelectWithoutFilter:
-                false,
-                descriptionTexts:
+                documentation:
                 "The tags of one session, looked up by its session ID. Reads that one session only, where SessionTags has to read every session of the website.");
 
         AddField(
@@ -774,8 +749,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The session this tag belongs to. Inspectlet reports a tag as part of its session rather than with a session of its own, so the value is carried over from that session.");
+            canFilterServerSide: true,
+            documentation: "The session this tag belongs to. Inspectlet reports a tag as part of its session rather than with a session of its own, so the value is carried over from that session.");
 
         AddField(
             owner,
@@ -793,8 +768,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The tag name.");
+            canFilterServerSide: true,
+            documentation: "The tag name.");
 
         AddField(
             owner,
@@ -812,8 +787,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The tag value.");
+            canFilterServerSide: true,
+            documentation: "The tag value.");
 
         AddField(
             owner,
@@ -827,12 +802,12 @@ public class InspectletProvider
             null,
             null,
             null,
-            DataFormat.Date,
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "When the tag was recorded (UTC). A tag which Inspectlet records without a time of its own is reported as 1 January 1970.");
+            null,
+            canFilterServerSide: true,
+            documentation: "When the tag was recorded (UTC). A tag which Inspectlet records without a time of its own is reported as 1 January 1970.");
 
         AddSessionColumns(owner, executionOptions, sqlExecutionStep, definitionSessionTagsBySessionId);
 
@@ -882,13 +857,9 @@ public class InspectletProvider
                 },
                 null,
                 null,
-                isFilterable:
+                supportsFiltering:
                 true,
-                isSortable:
-                false,
-                canSelectWithoutFilter:
-                false,
-                descriptionTexts:
+                documentation:
                 "The pages of one session, looked up by its session ID. Reads that one session only, where SessionPages has to read every session of the website.");
 
         AddField(
@@ -907,8 +878,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The session this page view belongs to. Inspectlet reports a page as part of its session rather than with a session of its own, so the value is carried over from that session.");
+            canFilterServerSide: true,
+            documentation: "The session this page view belongs to. Inspectlet reports a page as part of its session rather than with a session of its own, so the value is carried over from that session.");
 
         AddField(
             owner,
@@ -926,8 +897,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The page view's own ID.");
+            canFilterServerSide: true,
+            documentation: "The page view's own ID.");
 
         AddField(
             owner,
@@ -941,12 +912,12 @@ public class InspectletProvider
             null,
             null,
             null,
-            DataFormat.Date,
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "When the page was opened (UTC).");
+            null,
+            canFilterServerSide: true,
+            documentation: "When the page was opened (UTC).");
 
         AddField(
             owner,
@@ -964,8 +935,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "Title of the page.");
+            canFilterServerSide: true,
+            documentation: "Title of the page.");
 
         AddField(
             owner,
@@ -983,8 +954,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "URL of the page.");
+            canFilterServerSide: true,
+            documentation: "URL of the page.");
 
         AddSessionColumns(owner, executionOptions, sqlExecutionStep, definitionSessionPagesBySessionId);
 
@@ -1014,12 +985,12 @@ public class InspectletProvider
             null,
             null,
             "date_start_session",
-            DataFormat.Date,
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The start time (UTC) of the session this row belongs to, carried over from that session.");
+            null,
+            canFilterServerSide: true,
+            documentation: "The start time (UTC) of the session this row belongs to, carried over from that session.");
 
         AddField(
             owner,
@@ -1033,12 +1004,12 @@ public class InspectletProvider
             null,
             null,
             "date_end_session",
-            DataFormat.Date,
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The last recorded activity (UTC) of the session this row belongs to, carried over from that session.");
+            null,
+            canFilterServerSide: true,
+            documentation: "The last recorded activity (UTC) of the session this row belongs to, carried over from that session.");
 
         AddField(
             owner,
@@ -1056,8 +1027,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The total duration in seconds of the session this row belongs to, carried over from that session.");
+            canFilterServerSide: true,
+            documentation: "The total duration in seconds of the session this row belongs to, carried over from that session.");
 
         AddField(
             owner,
@@ -1075,8 +1046,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The visitor identifier of the session this row belongs to, carried over from that session.");
+            canFilterServerSide: true,
+            documentation: "The visitor identifier of the session this row belongs to, carried over from that session.");
 
         AddField(
             owner,
@@ -1094,8 +1065,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The IP address of the visitor of the session this row belongs to, carried over from that session.");
+            canFilterServerSide: true,
+            documentation: "The IP address of the visitor of the session this row belongs to, carried over from that session.");
     }
 
     /// <summary>
@@ -1124,8 +1095,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The session ID.");
+            canFilterServerSide: true,
+            documentation: "The session ID.");
 
         AddField(
             owner,
@@ -1143,8 +1114,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The website ID.");
+            canFilterServerSide: true,
+            documentation: "The website ID.");
 
         // Range filters on this column become the search's custom date range.
         AddField(
@@ -1159,12 +1130,12 @@ public class InspectletProvider
             null,
             null,
             "date_start_session",
-            DataFormat.Date,
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The session's start time (UTC), to fractions of a second.");
+            null,
+            canFilterServerSide: true,
+            documentation: "The session's start time (UTC), to fractions of a second.");
 
         AddField(
             owner,
@@ -1178,12 +1149,12 @@ public class InspectletProvider
             null,
             null,
             "date_end_session",
-            DataFormat.Date,
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The session's last recorded activity (UTC).");
+            null,
+            canFilterServerSide: true,
+            documentation: "The session's last recorded activity (UTC).");
 
         // Range filters on this column become sestime_start and sestime_end.
         AddField(
@@ -1202,8 +1173,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The total session duration in seconds.");
+            canFilterServerSide: true,
+            documentation: "The total session duration in seconds.");
 
         // Range filters on this column become seslength_start and seslength_end.
         AddField(
@@ -1222,8 +1193,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The total number of pages in this session.");
+            canFilterServerSide: true,
+            documentation: "The total number of pages in this session.");
 
         AddField(
             owner,
@@ -1241,8 +1212,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The identifier Inspectlet uses for the visitor, reported as text.");
+            canFilterServerSide: true,
+            documentation: "The identifier Inspectlet uses for the visitor, reported as text.");
 
         AddField(
             owner,
@@ -1260,8 +1231,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The visitor's IP address.");
+            canFilterServerSide: true,
+            documentation: "The visitor's IP address.");
 
         AddField(
             owner,
@@ -1279,8 +1250,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The visitor's browser's major family name.");
+            canFilterServerSide: true,
+            documentation: "The visitor's browser's major family name.");
 
         // 'referrer.source' reads the source from the nested referrer object. An equality filter
         // is sent as trafficsource.
@@ -1300,8 +1271,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The referring traffic source of this session, as free text.");
+            canFilterServerSide: true,
+            documentation: "The referring traffic source of this session, as free text.");
 
         AddField(
             owner,
@@ -1319,8 +1290,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The visitor's browser's complete user agent string.");
+            canFilterServerSide: true,
+            documentation: "The visitor's browser's complete user agent string.");
 
         // A filter enters the search only when its value is a boolean.
         AddField(
@@ -1339,8 +1310,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "Whether this is the first session from this visitor on this website.");
+            canFilterServerSide: true,
+            documentation: "Whether this is the first session from this visitor on this website.");
 
         // An equality filter goes to the search as showstarredonly, with the value unchanged.
         AddField(
@@ -1359,8 +1330,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "Whether this session recording is starred.");
+            canFilterServerSide: true,
+            documentation: "Whether this session recording is starred.");
 
         // A filter on this column is sent as the two-letter code found in CountryCodesByName.
         AddField(
@@ -1379,8 +1350,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The visitor's country, as its full English name rather than as an ISO code.");
+            canFilterServerSide: true,
+            documentation: "The visitor's country, as its full English name rather than as an ISO code.");
 
         // Filters here go to the search as startpage, with the operators is, notis, beginswith,
         // contains or patternmatch.
@@ -1400,8 +1371,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The URL of the first page in the session.");
+            canFilterServerSide: true,
+            documentation: "The URL of the first page in the session.");
 
         AddField(
             owner,
@@ -1419,8 +1390,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The URL of the last page in the session.");
+            canFilterServerSide: true,
+            documentation: "The URL of the last page in the session.");
 
         // An equality filter is sent as devices.
         AddField(
@@ -1439,8 +1410,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The type of device used during this visit (desktop/phone).");
+            canFilterServerSide: true,
+            documentation: "The type of device used during this visit (desktop/phone).");
 
         // An equality filter is sent as displayname.
         AddField(
@@ -1459,8 +1430,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The visitor's display name, as sent in when identifying the visitor from client-side JavaScript.");
+            canFilterServerSide: true,
+            documentation: "The visitor's display name, as sent in when identifying the visitor from client-side JavaScript.");
 
         AddField(
             owner,
@@ -1478,8 +1449,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The browser page width.");
+            canFilterServerSide: true,
+            documentation: "The browser page width.");
 
         AddField(
             owner,
@@ -1497,8 +1468,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "The browser page height.");
+            canFilterServerSide: true,
+            documentation: "The browser page height.");
 
         AddField(
             owner,
@@ -1516,8 +1487,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "Reported by Inspectlet without a documented meaning, and carried through as text.");
+            canFilterServerSide: true,
+            documentation: "Reported by Inspectlet without a documented meaning, and carried through as text.");
 
         AddField(
             owner,
@@ -1535,8 +1506,8 @@ public class InspectletProvider
             null,
             null,
             null,
-            isFilterableProperty: true,
-            descriptionTexts: "A guest-accessible, sharable URL to watch this session recording.");
+            canFilterServerSide: true,
+            documentation: "A guest-accessible, sharable URL to watch this session recording.");
     }
 
     #endregion
@@ -1549,7 +1520,7 @@ public class InspectletProvider
     /// <param name="owner">Owning object.</param>
     /// <param name="executionOptions">Execution parameters to retrieve any Draritix SQL Server environment variables.</param>
     /// <param name="sqlExecutionStep">Current execution step.</param>
-    protected override void CheckUrls(
+    public override void CheckUrls(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep)
@@ -1660,11 +1631,11 @@ public class InspectletProvider
                 owner,
                 executionOptions,
                 "itgenisl003",
-                ((ITranslator)Translations).GetTranslationOfKey(
+                ((ITranslator)Helpers.Translations).GetTranslationOfKey(
                     owner,
                     executionOptions,
                     "fenladex_sql_spe004_user_message"),
-                ((ITranslator)Translations).GetTranslationOfKey(
+                ((ITranslator)Helpers.Translations).GetTranslationOfKey(
                     owner,
                     executionOptions,
                     "fenladex_sql_spe004_hint"));
@@ -1676,11 +1647,11 @@ public class InspectletProvider
                 owner,
                 executionOptions,
                 "itgenisl004",
-                ((ITranslator)Translations).GetTranslationOfKey(
+                ((ITranslator)Helpers.Translations).GetTranslationOfKey(
                     owner,
                     executionOptions,
                     "fenladex_sql_spe005_user_message"),
-                ((ITranslator)Translations).GetTranslationOfKey(
+                ((ITranslator)Helpers.Translations).GetTranslationOfKey(
                     owner,
                     executionOptions,
                     "fenladex_sql_spe005_hint"));
@@ -1805,7 +1776,7 @@ public class InspectletProvider
                             .ClonePredefinedAndMerge(
                                 owner,
                                 executionOptions,
-                                CacheType.FullQueryRowCaching,
+                                CacheType.Temporary,
                                 IsPublicDataSource);
 
                     // The path is relative to the API base set in CheckUrls. It takes no
@@ -1823,8 +1794,8 @@ public class InspectletProvider
                             queryObject: queryObject,
                             partitionCode: null,
                             cacheSettings,
-                            isForDescription: true,
-                            isXml: false,
+                            allowRetryOnConnectionLoss: true,
+                            preventRetryOnAuthenticationFailure: false,
                             "application/json",
                             WebsitesEntityName);
 
@@ -1928,31 +1899,13 @@ public class InspectletProvider
                         executionOptions,
                         code,
                         code,
+                        label,
                         description: label,
-                        isLicensed: false,
+                        allowWrite: false,
                         isSelected: isSelectedPartition,
-                        isUserSelected: isUserSelectedPartition,
-                        label: label,
-                        partitionGroup: null,
-                        partitionGroupFirst: null,
-                        partitionGroupFirstLabel: null,
-                        partitionGroupFirstSorter: null,
-                        partitionGroupSecond: null,
-                        partitionGroupSecondLabel: null,
-                        partitionGroupSecondSorter: null,
-                        partitionGroupThird: null,
-                        partitionGroupThirdLabel: null,
-                        partitionGroupThirdSorter: null,
-                        partitionGroupFourth: null,
-                        partitionGroupFourthLabel: null,
-                        partitionGroupFourthSorter: null,
-                        partitionTags: null,
-                        partitionTagValueAsText: null,
-                        partitionStartDateAsText: null,
-                        partitionEndDateAsText: null,
-                        partitionInsertionDate: dateAdded,
-                        partitionUpdateDate: null,
-                        partitionUpgradeVersion: null);
+                        isSelectedByDefault: isUserSelectedPartition,
+                        forcedLabel: label,
+                        createdUtc: dateAdded);
 
                 // An unlicensed website is left out silently unless it is selected. A selected one
                 // makes the whole listing fail with a licence error that names it.
@@ -1976,12 +1929,12 @@ public class InspectletProvider
                         executionOptions,
                         "itgenisl006",
                         FormatSafe(
-                            ((ITranslator)Translations).GetTranslationOfKey(
+                            ((ITranslator)Helpers.Translations).GetTranslationOfKey(
                                 owner,
                                 executionOptions,
                                 "fenladex_sql_lic262_user_message_par1"),
                             package.Label),
-                        ((ITranslator)Translations).GetTranslationOfKey(
+                        ((ITranslator)Helpers.Translations).GetTranslationOfKey(
                             owner,
                             executionOptions,
                             "fenladex_sql_lic262_hint"));
@@ -2006,7 +1959,7 @@ public class InspectletProvider
 
             UserInitialPartitions = loggedOnPartitions;
 
-            status = ActionResultStatus.Succeeded;
+            status = ActionResultStatus.Successful;
         }
         else
         {
@@ -2018,7 +1971,7 @@ public class InspectletProvider
 
             partitionInformation = null;
 
-            status = ActionResultStatus.NotPossible;
+            status = ActionResultStatus.Incapable;
         }
 
         return new(status, partitionInformation);
@@ -2288,15 +2241,15 @@ public class InspectletProvider
                         "READ",
                         url,
                         null,
-                        requestParameters,
+                        EncodingUtility.Utf8NoBom.GetBytes(JsonConvert.SerializeObject(requestParameters)),
+                        null,
                         cacheSettings,
                         objectDefinition,
                         queryObject,
                         true,
+                        parameters,
                         out ExecutionStatistics statistics,
                         out _,
-                        true,
-                        false,
                         partitionCode,
                         null,
                         "application/json",
@@ -2638,7 +2591,7 @@ public class InspectletProvider
         bool withFilter)
     {
         // A count spends one call per website, whatever it counts.
-        return RowCountCost.AdditionalCall;
+        return RowCountCost.OneRequest;
     }
 
     /// <summary>
@@ -2663,7 +2616,7 @@ public class InspectletProvider
         // Null or empty input is answered with NotSupported.
         if (aggregateRequests == null || aggregateRequests.Length == 0)
         {
-            return new(ActionResultStatus.NotSupported, null);
+            return new(ActionResultStatus.Incapable, null);
         }
 
         string datasetName = entityFields.GetFullQualifiedName(owner, executionOptions);
@@ -2681,7 +2634,7 @@ public class InspectletProvider
                     $"No aggregate pushed to '{datasetName}': '{aggregateRequest}' is not answered by this platform - it has no server-side ordering to answer an extreme row with.",
                     "itgenagg019");
 
-                return new(ActionResultStatus.NotSupported, null);
+                return new(ActionResultStatus.Incapable, null);
             }
         }
 
@@ -2704,7 +2657,7 @@ public class InspectletProvider
             || definition.TableName != SessionsEntityName
             || string.IsNullOrEmpty(objectDefinition.ServiceUrlForSelect))
         {
-            return new(ActionResultStatus.NotSupported, null);
+            return new(ActionResultStatus.Incapable, null);
         }
 
         // A child-exists condition narrows the sessions counted; it is not pushed.
@@ -2716,7 +2669,7 @@ public class InspectletProvider
                 $"No aggregate pushed to '{datasetName}': a child-exists condition is present, which this method has not been measured against.",
                 "itgenagg020");
 
-            return new(ActionResultStatus.NotSupported, null);
+            return new(ActionResultStatus.Incapable, null);
         }
 
         // Every filter must be expressed in the search, otherwise the count would be too high.
@@ -2735,7 +2688,7 @@ public class InspectletProvider
                 $"No aggregate pushed to '{datasetName}': {untranslatableSelectionCount:N0} filter(s) could not be expressed for the platform, so it would answer over more rows than were asked for.",
                 "itgenagg003");
 
-            return new(ActionResultStatus.NotSupported, null);
+            return new(ActionResultStatus.Incapable, null);
         }
 
         string[]? selectedPartitions = queryObject == null
@@ -2755,7 +2708,7 @@ public class InspectletProvider
         // When there is no website to ask, the count is refused rather than answered with 0.
         if (partitionsToQuery.Length == 0)
         {
-            return new(ActionResultStatus.NotSupported, null);
+            return new(ActionResultStatus.Incapable, null);
         }
 
         CacheSettings cacheSettings =
@@ -2801,15 +2754,15 @@ public class InspectletProvider
                     "READ",
                     serviceUrl,
                     null,
-                    requestParameters,
+                    EncodingUtility.Utf8NoBom.GetBytes(JsonConvert.SerializeObject(requestParameters)),
+                    null,
                     cacheSettings,
                     objectDefinition,
                     queryObject,
                     true,
+                    parameters,
                     out var statistics,
                     out _,
-                    true,
-                    false,
                     partitionCodeNotNullable,
                     null,
                     "application/json",
@@ -2830,7 +2783,7 @@ public class InspectletProvider
                     $"No aggregate pushed to '{datasetName}': the platform answered a search request with no 'sessions_count'.",
                     "itgenagg021");
 
-                return new(ActionResultStatus.NotSupported, null);
+                return new(ActionResultStatus.Incapable, null);
             }
 
             // Logical IO counts the sessions actually transferred, 0 or 1, not the reported total.
@@ -2847,7 +2800,7 @@ public class InspectletProvider
             $"Pushed count(*) on '{datasetName}' to the platform's own 'sessions_count': {result:N0}.",
             "itgenagg008");
 
-        return new(ActionResultStatus.Succeeded, new object[] { result });
+        return new(ActionResultStatus.Successful, new object[] { result });
     }
 
     #endregion
@@ -3190,7 +3143,7 @@ public class InspectletProvider
     {
         get
         {
-            return Editability.Optional;
+            return Editability.Auto;
         }
     }
 
@@ -3201,7 +3154,7 @@ public class InspectletProvider
     {
         get
         {
-            return Editability.Optional;
+            return Editability.Auto;
         }
     }
 
@@ -3450,7 +3403,7 @@ public class InspectletProvider
 
         foreach (SimpleFilter atomicFilter in queryObject.GetAllFilters())
         {
-            GenericEntityField fieldObject = atomicFilter.Field;
+            DatabaseColumn fieldObject = atomicFilter.Field;
 
             if (fieldObject == null)
             {
@@ -3471,8 +3424,8 @@ public class InspectletProvider
             {
                 switch (atomicFilter.CompareOperator)
                 {
-                    case CompareOperator.Gt:
-                    case CompareOperator.Ge:
+                    case CompareOperator.MoreThan:
+                    case CompareOperator.MoreThanOrEqual:
                         // The value must be a DateTime. For any other type the conversion is given
                         // null.
                         rangeStart = rangeStart ?? DataUtility.ConvertToUnixEpoch(
@@ -3480,8 +3433,8 @@ public class InspectletProvider
                             executionOptions,
                             atomicFilter.Value as DateTime?);
                         break;
-                    case CompareOperator.Lt:
-                    case CompareOperator.Le:
+                    case CompareOperator.LessThan:
+                    case CompareOperator.LessThanOrEqual:
                         rangeEnd = rangeEnd ?? DataUtility.ConvertToUnixEpoch(
                             owner,
                             executionOptions,
@@ -3506,8 +3459,8 @@ public class InspectletProvider
             {
                 switch (atomicFilter.CompareOperator)
                 {
-                    case CompareOperator.Gt:
-                    case CompareOperator.Ge:
+                    case CompareOperator.MoreThan:
+                    case CompareOperator.MoreThanOrEqual:
                         // Bounds on the number of pages become seslength_start and seslength_end
                         // after the loop. A null value leaves the bound unset without counting the
                         // filter.
@@ -3515,8 +3468,8 @@ public class InspectletProvider
                             ? (long?)null
                             : Convert.ToInt64((object)atomicFilter.Value, CultureInfo.InvariantCulture));
                         break;
-                    case CompareOperator.Lt:
-                    case CompareOperator.Le:
+                    case CompareOperator.LessThan:
+                    case CompareOperator.LessThanOrEqual:
                         lengthEnd = lengthEnd ?? ((object)atomicFilter.Value == null
                             ? (long?)null
                             : Convert.ToInt64((object)atomicFilter.Value, CultureInfo.InvariantCulture));
@@ -3538,16 +3491,16 @@ public class InspectletProvider
             {
                 switch (atomicFilter.CompareOperator)
                 {
-                    case CompareOperator.Gt:
-                    case CompareOperator.Ge:
+                    case CompareOperator.MoreThan:
+                    case CompareOperator.MoreThanOrEqual:
                         // Bounds on the duration in seconds become sestime_start and sestime_end
                         // after the loop.
                         timeStart = timeStart ?? ((object)atomicFilter.Value == null
                             ? (long?)null
                             : Convert.ToInt64((object)atomicFilter.Value, CultureInfo.InvariantCulture));
                         break;
-                    case CompareOperator.Lt:
-                    case CompareOperator.Le:
+                    case CompareOperator.LessThan:
+                    case CompareOperator.LessThanOrEqual:
                         timeEnd = timeEnd ?? ((object)atomicFilter.Value == null
                             ? (long?)null
                             : Convert.ToInt64((object)atomicFilter.Value, CultureInfo.InvariantCulture));
@@ -3585,7 +3538,7 @@ public class InspectletProvider
                     case CompareOperator.Equals:
                         operatorValue = "is";
                         break;
-                    case CompareOperator.Exclam_Equals:
+                    case CompareOperator.NotEqual:
                         operatorValue = "notis";
                         break;
                     case CompareOperator.Like:
@@ -3829,7 +3782,7 @@ public class InspectletProvider
                 // Only the first conjunct of the form tag = value is sent. Other conjuncts are
                 // neither sent nor counted, which is why FetchAggregatesInternal refuses any
                 // child-exists condition.
-                foreach (GenericFilter filter in childExistsFilter.Conjuncts)
+                foreach (SimpleFilter filter in childExistsFilter.Conjuncts)
                 {
                     if (filter is SimpleFilter simpleFilter
                         && string.Equals(simpleFilter.Field?.Name, "tag", StringComparison.OrdinalIgnoreCase)
@@ -3856,7 +3809,7 @@ public class InspectletProvider
             {
                 // Only Equals and LIKE on url are taken. A != or NOT LIKE conjunct leaves
                 // searchOperator null and is passed over.
-                foreach (GenericFilter filter in childExistsFilter.Conjuncts)
+                foreach (SimpleFilter filter in childExistsFilter.Conjuncts)
                 {
                     if (filter is SimpleFilter simpleFilter
                         && string.Equals(simpleFilter.Field?.Name, "url", StringComparison.OrdinalIgnoreCase)
