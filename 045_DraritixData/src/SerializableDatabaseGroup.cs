@@ -59,6 +59,11 @@ public class SerializableDatabaseGroup
     /// </summary>
     public static readonly Guid GroupBusinessAppsDefaultId = new Guid("3f6b2a90-5c1d-4e87-b2a4-9d0e7c51f863");
 
+    /// <summary>
+    /// Identifier of the group of public data sources.
+    /// </summary>
+    public static readonly Guid GroupPublicDataDefaultId = new Guid("a4d27c0e-8b13-4f5a-96e2-51c7d3f08b49");
+
     private ObservableCollection<SerializableDatabase> databases;
 
     /// <summary>

@@ -7,6 +7,7 @@ using Draritix.Data.Providers.Inspectlet;
 using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.MySql;
+using Draritix.Data.Providers.Nasa;
 using Draritix.Data.Providers.Odbc;
 using Draritix.Data.Providers.Oracle;
 using Draritix.Data.Providers.PostgreSql;
@@ -43,6 +44,7 @@ public static class Providers
         ["KeePass"] = typeof(KeePassProvider),
         ["Mkg"] = typeof(MkgProvider),
         ["MySql"] = typeof(MySqlProvider),
+        ["Nasa"] = typeof(NasaProvider),
         ["Odbc"] = typeof(OdbcProvider),
         ["PostgreSql"] = typeof(PostgreSqlProvider),
         ["Postman"] = typeof(PostmanProvider),

@@ -183,7 +183,7 @@ public partial class NasaProvider : JsonProviderFromHttpBase
     public override bool IsInfluencerMaximumNumberOfJoins => true;
 
     /// <inheritdoc />
-    protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
         DraritixTrace.WriteLine(owner, executionOptions, "Configure URLs of NASA provider.", "itgennpr003");
 
@@ -215,11 +215,11 @@ public partial class NasaProvider : JsonProviderFromHttpBase
             // Computed only for the OData error label; it is not needed on the unmapped path.
             var fullQualifiedName = objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep); // Undefined during login.
 
-            Error error;
+            Errors.Error error;
             try
             {
                 error =
-                    JsonConvert.DeserializeObject<Error>(
+                    JsonConvert.DeserializeObject<Errors.Error>(
                         responseText,
                         BasicJsonUtility.DefaultJsonSerializerSettings);
             }
@@ -423,7 +423,7 @@ public partial class NasaProvider : JsonProviderFromHttpBase
     }
 
     /// <inheritdoc />
-    protected override (string urlQuery, string id) GetUpdateUrlFromFilter(
+    protected override (string serviceUrl, string primaryKeyValue) GetUpdateUrlFromFilter(
         GlobalState owner,
         ExecutionOptions executionOptions,
         ObjectDefinition objectDefinition,
@@ -480,7 +480,7 @@ public partial class NasaProvider : JsonProviderFromHttpBase
     #endregion
 
     /// <inheritdoc />
-    protected override (bool rowProcessingStopped, string nextLink) ReadDataFromJsonToken(
+    protected override (bool, string) ReadDataFromJsonToken(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,
@@ -547,11 +547,11 @@ public partial class NasaProvider : JsonProviderFromHttpBase
     public override bool IsDataModelStatic => true;
 
     /// <inheritdoc />
-    public override (ActionResultStatus actionResultStatus, PartitionInfo partitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
+    public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
     {
         return
             (
-                ActionResultStatus.Ok,
+                ActionResultStatus.Successful,
                 new PartitionInfo(
                     owner, executionOptions,
                     Manager,
