@@ -3,9 +3,11 @@ using Draritix.Data.Core.Providers.Os;
 using Draritix.Data.Providers.AccountView;
 using Draritix.Data.Providers.Dummy;
 using Draritix.Data.Providers.IbmDb2;
+using Draritix.Data.Providers.Inspectlet;
 using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.MySql;
+using Draritix.Data.Providers.Nasa;
 using Draritix.Data.Providers.Odbc;
 using Draritix.Data.Providers.OpenArch;
 using Draritix.Data.Providers.Oracle;
@@ -39,9 +41,11 @@ public static class Providers
         ["Dummy"] = typeof(DummyProvider),
         ["IbmDb2Udb"] = typeof(IbmDb2Provider),
         ["InMemoryStorage"] = typeof(InMemoryStorageProvider),
+        ["Inspectlet"] = typeof(InspectletProvider),
         ["KeePass"] = typeof(KeePassProvider),
         ["Mkg"] = typeof(MkgProvider),
         ["MySql"] = typeof(MySqlProvider),
+        ["Nasa"] = typeof(NasaProvider),
         ["Odbc"] = typeof(OdbcProvider),
         ["OpenArch"] = typeof(OpenArchProvider),
         ["PostgreSql"] = typeof(PostgreSqlProvider),
