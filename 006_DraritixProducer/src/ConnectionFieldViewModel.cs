@@ -327,10 +327,17 @@ public class ConnectionFieldViewModel : AsyncNotifyObject
             // The fixed-width parts make an ordinal string sort match the numeric order, for
             // example "0|005|0000000003|Host". The stack buffer is only the starting space, so a
             // longer label still formats.
+#if NETFRAMEWORK
+            // The polyfilled handler cannot start in a stack buffer on .NET Framework.
+            return string.Create(
+                CultureInfo.InvariantCulture,
+                $"{tier}|{major:D3}|{DisplayOrder:D10}|{Label}");
+#else
             return string.Create(
                 CultureInfo.InvariantCulture,
                 stackalloc char[64],
                 $"{tier}|{major:D3}|{DisplayOrder:D10}|{Label}");
+#endif
         }
     }
 

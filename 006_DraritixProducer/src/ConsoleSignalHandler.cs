@@ -105,10 +105,13 @@ public static class ConsoleSignalHandler
 
             Console.CancelKeyPress += OnConsoleCancelKeyPress;
 
+#if !NETFRAMEWORK
+            // .NET Framework has no POSIX signal registration: there only Ctrl+C and Ctrl+Break stop the run.
             RegisterPosixSignal(owner, executionOptions, PosixSignal.SIGINT);
             RegisterPosixSignal(owner, executionOptions, PosixSignal.SIGTERM);
             RegisterPosixSignal(owner, executionOptions, PosixSignal.SIGQUIT);
             RegisterPosixSignal(owner, executionOptions, PosixSignal.SIGHUP);
+#endif
 
             _installed = true;
 
@@ -134,6 +137,7 @@ public static class ConsoleSignalHandler
         }
     }
 
+#if !NETFRAMEWORK
     private static void RegisterPosixSignal(GlobalState owner, ExecutionOptions executionOptions, PosixSignal posixSignal)
     {
         try
@@ -158,6 +162,7 @@ public static class ConsoleSignalHandler
         }
     }
 
+#endif
     private static void OnConsoleCancelKeyPress(object sender, ConsoleCancelEventArgs eventArgs)
     {
         // Keep the process alive while the run stops.
@@ -174,6 +179,7 @@ public static class ConsoleSignalHandler
             "itgensig006");
     }
 
+#if !NETFRAMEWORK
     private static void HandleReceivedPosixSignal(PosixSignalContext posixSignalContext)
     {
         // Cancel the default termination; the run stops by itself or is
@@ -190,6 +196,7 @@ public static class ConsoleSignalHandler
             "itgensig002");
     }
 
+#endif
     private static void OnStopRequested(string signal, int exitCode, string reportingEventId)
     {
         GlobalState owner;

@@ -321,7 +321,12 @@ namespace Draritix.Producer
                 ConnectionStringAttributes connectionStringAttributes = new ConnectionStringAttributes(owner, executionOptions);
 
                 // DraritixProducer is the only provider registered here, under that name.
+#if NETFRAMEWORK
+                // The repository's provider is an Oracle provider, which the net48 target does not hold (no net48 driver).
+                Dictionary<string, Type> providers = new Dictionary<string, Type>();
+#else
                 Dictionary<string, Type> providers = new Dictionary<string, Type> { { "DraritixProducer", typeof(DraritixProducerDataProvider) } };
+#endif
 
                 // The connection manager is cast to IProviderManager. If it is not one, the cast
                 // throws, and the catch below reports the error instead of passing it on.

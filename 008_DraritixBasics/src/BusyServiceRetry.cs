@@ -23,7 +23,11 @@ public static class BusyServiceRetry
     /// <summary>
     /// Kept for readability; the helpers below compare against HttpStatusCode values directly.
     /// </summary>
+#if NETFRAMEWORK
+    private const HttpStatusCode StatusTooManyRequests = (HttpStatusCode)429; // .NET Framework does not name it
+#else
     private const HttpStatusCode StatusTooManyRequests = HttpStatusCode.TooManyRequests;
+#endif
 
     // ---------------------------------------------------------------------------
     // Public helpers
@@ -180,8 +184,12 @@ public static class BusyServiceRetry
         // headers.
         var clone = new HttpRequestMessage(request.Method, request.RequestUri)
         {
+#if NETFRAMEWORK
+            Version       = request.Version // .NET Framework has no version policy
+#else
             Version       = request.Version,
             VersionPolicy = request.VersionPolicy
+#endif
         };
 
         foreach (var header in request.Headers)

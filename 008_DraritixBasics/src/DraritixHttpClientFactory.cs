@@ -156,19 +156,30 @@ public static class DraritixHttpClientFactory
                 "No HTTP client settings were given.");
         }
 
+#if NETFRAMEWORK
+        // .NET Framework has no SocketsHttpHandler and no Brotli: its HttpClientHandler, without the pooled connections'
+        // lifetime and the connect timeout.
+        var handler = new HttpClientHandler
+        {
+            AutomaticDecompression = GetAutomaticDecompression() & ~DecompressionMethods.Brotli
+        };
+#else
         var handler = new SocketsHttpHandler
         {
             AutomaticDecompression = GetAutomaticDecompression(),
 
             PooledConnectionLifetime = POOLED_CONNECTION_LIFETIME
         };
+#endif
 
         LogDecompressionOnce(owner, executionOptions, handler.AutomaticDecompression);
 
+#if !NETFRAMEWORK
         if (settings.ConnectTimeout.HasValue)
         {
             handler.ConnectTimeout = settings.ConnectTimeout.Value;
         }
+#endif
 
         handler.AllowAutoRedirect = settings.AllowAutoRedirect;
 
@@ -198,7 +209,11 @@ public static class DraritixHttpClientFactory
             handler.MaxConnectionsPerServer = HttpHelper.RecommendedMinimumConnectionLimit;
         }
 
+#if NETFRAMEWORK
+        handler.SslProtocols = HttpHelper.EnabledSslProtocols;
+#else
         handler.SslOptions.EnabledSslProtocols = HttpHelper.EnabledSslProtocols;
+#endif
 
         return handler;
     }

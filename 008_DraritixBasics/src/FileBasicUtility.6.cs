@@ -801,9 +801,18 @@ public static partial class FileBasicUtility
         {
             FileSystemInfo info = Directory.Exists(path) ? new DirectoryInfo(path) : new FileInfo(path);
 
+#if NETFRAMEWORK
+            // .NET Framework cannot read a link's target: a link is taken as leading out of the root.
+            if ((info.Attributes & FileAttributes.ReparsePoint) != 0)
+#else
             if (info.LinkTarget != null)
+#endif
             {
+#if NETFRAMEWORK
+                string? target = null;
+#else
                 string? target = info.ResolveLinkTarget(true)?.FullName;
+#endif
 
                 if (target == null
                     || !(string.Equals(target, root, comparison) || target.StartsWith(root + Path.DirectorySeparatorChar, comparison)))

@@ -38,7 +38,11 @@ public static class RetryAfterUtility
         switch (responsePayload.StatusCode)
         {
             case HttpStatusCode.RequestTimeout:
+#if NETFRAMEWORK
+            case (HttpStatusCode)429: // TooManyRequests, which .NET Framework does not name
+#else
             case HttpStatusCode.TooManyRequests:
+#endif
             case HttpStatusCode.BadGateway:
             case HttpStatusCode.GatewayTimeout:
                 break;

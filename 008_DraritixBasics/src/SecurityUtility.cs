@@ -246,7 +246,12 @@ public static class SecurityUtility
         var aes = Aes.Create();
 
         aes.Key = LicenseUtility._routineKey;
+#if NETFRAMEWORK
+        // .NET Framework cannot slice an array by a range.
+        aes.IV = LicenseUtility._routineInitVector.AsSpan(0, aes.BlockSize / 8).ToArray();
+#else
         aes.IV = LicenseUtility._routineInitVector[..(aes.BlockSize / 8)];
+#endif
 
         return aes;
     }

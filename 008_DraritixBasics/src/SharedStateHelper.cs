@@ -82,7 +82,12 @@ public sealed class SharedStateHelper : IStateHelper
     /// </summary>
     public void Set<T>(GlobalState owner, ExecutionOptions executionOptions, string key, T value)
     {
+#if NETFRAMEWORK
+        // .NET Framework's Lazy has no constructor that takes the value itself.
+        values[key] = new Lazy<object?>(() => value);
+#else
         values[key] = new Lazy<object?>(value);
+#endif
     }
 
     /// <summary>

@@ -31,7 +31,12 @@ public static class StrongAsymmetricKey
         using AesGcm aes = new AesGcm(key, AesTuple.TagLength);
         aes.Encrypt(nonce, message, cipherText, tag);
 
+#if NETFRAMEWORK
+        // .NET Framework has no conversion of an array to an ArraySegment.
+        return new AesTuple(new ArraySegment<byte>(nonce), new ArraySegment<byte>(tag), new ArraySegment<byte>(cipherText));
+#else
         return new AesTuple(nonce, tag, cipherText);
+#endif
     }
 
     /// <summary>
@@ -39,7 +44,11 @@ public static class StrongAsymmetricKey
     /// </summary>
     /// <exception cref="ValidationException">When the message was not encrypted with the key, or was changed.</exception>
     public static byte[] DecryptAesLongMessageToBytes(GlobalState owner, ExecutionOptions executionOptions, AesTuple aesTuple, byte[] key)
+#if NETFRAMEWORK
+        => DecryptAesLongMessageToSegment(owner, executionOptions, new AesTuple(aesTuple.Nonce, aesTuple.Tag, new ArraySegment<byte>(aesTuple.CipherText.ToArray())), key, null, null).ToArray();
+#else
         => DecryptAesLongMessageToSegment(owner, executionOptions, new AesTuple(aesTuple.Nonce, aesTuple.Tag, aesTuple.CipherText.ToArray()), key, null, null).ToArray();
+#endif
 
     /// <summary>
     /// Decrypts the message with the key; the plain text is written over the cipher text.

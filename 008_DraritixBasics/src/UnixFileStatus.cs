@@ -134,7 +134,12 @@ public sealed class UnixFileStatus
     public uint                OwnerId               { get; private set; }
     public uint                GroupId               { get; private set; }
     public UnixFileType        FileType              { get; private set; }
+#if NETFRAMEWORK
+    // net48 has no UnixFileMode: the polyfill's is internal to this assembly.
+    internal UnixFileMode      Permissions           { get; private set; }
+#else
     public UnixFileMode        Permissions           { get; private set; }
+#endif
     public ulong               InodeNumber           { get; private set; }
     public ulong               Size                  { get; private set; }
     public ulong               Blocks                { get; private set; }

@@ -160,6 +160,13 @@ public abstract partial class GenericProvider
   public virtual bool SupportsSimpleFilterUpdate => false;
 
   public virtual bool SupportsSimpleFilterDelete => false;
+#if NETFRAMEWORK
+
+  /// <summary>
+  /// The default of IDmlProvider, which .NET Framework cannot hold in the interface: all or nothing.
+  /// </summary>
+  public virtual DmlBatchFailureMode InsertBulkFailureMode => DmlBatchFailureMode.Atomic;
+#endif
 
   /// <summary>
   /// Whether aggregations can be handed to the source.

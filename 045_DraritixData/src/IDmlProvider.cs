@@ -199,6 +199,14 @@ public interface IDmlProvider : IBasicProviderInfo
           );
 
 
+#if NETFRAMEWORK
+  // .NET Framework has no default interface members: there GenericProvider, which implements the interface, gives the defaults.
+  bool SupportsSimpleFilterUpdate { get; }
+
+  bool SupportsSimpleFilterDelete { get; }
+
+  DmlBatchFailureMode InsertBulkFailureMode { get; }
+#else
   /// <summary>
   /// Opt-in: provider can apply a simple flat AND WHERE clause directly in UPDATE. Default false.
   /// Providers returning true must override Update to extract conditions from queryObject.Where.
@@ -215,4 +223,5 @@ public interface IDmlProvider : IBasicProviderInfo
   /// Controls bulk-insert failure semantics. Defaults to Atomic, all or nothing.
   /// </summary>
   DmlBatchFailureMode InsertBulkFailureMode => DmlBatchFailureMode.Atomic;
+#endif
 }

@@ -1804,7 +1804,9 @@ internal class ParallelAsyncSelectManyEnumerator<TSource, TResult>: IAsyncEnumer
     /// The pooling builder reuses state machine boxes, so the returned ValueTask must be awaited
     /// once only.
     /// </summary>
+#if !NETFRAMEWORK
     [AsyncMethodBuilder (typeof (PoolingAsyncValueTaskMethodBuilder<>))]
+#endif
     private async ValueTask<bool> MoveNextCoreAsync ()
     {
         // Runs on the first call only. With no sources it returns false and start stays true, so

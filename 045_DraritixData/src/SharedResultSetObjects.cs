@@ -686,11 +686,21 @@ public class SharedResultSetObjects
       {
         // One hash lookup both finds and reserves the slot. The ref is valid only until the
         // dictionary is next modified, so it is read back right away.
+#if NETFRAMEWORK
+        // .NET Framework's dictionary gives no reference to a slot: a lookup and an add.
+        found = StringMd5ToStringDictionary.TryGetValue(valAsString, out var val);
+
+        if (!found)
+        {
+          val   = valAsString;
+          StringMd5ToStringDictionary.Add(valAsString, val);
+#else
         ref var val = ref CollectionsMarshal.GetValueRefOrAddDefault(StringMd5ToStringDictionary, valAsString, out found);
 
         if (!found)
         {
           val   = valAsString;
+#endif
           // Marks that the string is already stored, so EnsureStringPresence is not called a
           // second time.
           added = true;

@@ -95,7 +95,7 @@ public class CryptoLicense : IDisposable
     {
         var args = new GetLocalMachineCodeEventArgs
         {
-            MachineCode = SHA256.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))[..16]
+            MachineCode = SHA256.HashData(Encoding.UTF8.GetBytes(Environment.MachineName)).AsSpan(0, 16).ToArray()
         };
 
         OnGetLocalMachineCode?.Invoke(this, args);

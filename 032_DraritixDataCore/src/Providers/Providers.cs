@@ -7,7 +7,9 @@ using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.MySql;
 using Draritix.Data.Providers.Odbc;
+#if !NETFRAMEWORK
 using Draritix.Data.Providers.Oracle;
+#endif
 using Draritix.Data.Providers.PostgreSql;
 using Draritix.Data.Providers.Postman;
 using Draritix.Data.Providers.Script;
@@ -91,8 +93,10 @@ public static class Providers
         // modified by the additions below.
         var actualProvidersToLoad = providersToLoad ?? new Dictionary<string, Type>();
 
+#if !NETFRAMEWORK
         // The Oracle provider is always added, under the key OracleManaged.
         actualProvidersToLoad.AddSafe(owner, executionOptions, "OracleManaged", typeof(OracleCoreProvider));
+#endif
 
         foreach (KeyValuePair<string, Type> providerType in ProviderTypes)
         {

@@ -1,10 +1,14 @@
 using System;
 using Draritix.Basics;
 using System.Buffers.Binary;
+#if !NETFRAMEWORK
 using System.Runtime.Intrinsics;
 using System.Runtime.Intrinsics.X86;
+#endif
 using System.Security.Cryptography;
+#if !NETFRAMEWORK
 using Aes = System.Runtime.Intrinsics.X86.Aes;
+#endif
 
 namespace Draritix.Data.Kdbx;
 
@@ -23,10 +27,16 @@ public static class KdbxKeyTransformation
     /// The accelerated path needs both AES-NI and SSE2; otherwise the portable path gives the same
     /// bytes more slowly.
     /// </summary>
+#if NETFRAMEWORK
+    // .NET Framework has no hardware intrinsics: the portable path runs.
+    public static bool IsHardwareAccelerated => false;
+#else
     public static bool IsHardwareAccelerated => Aes.IsSupported && Sse2.IsSupported;
+#endif
 
     public static byte[] Transform(GlobalState owner, ExecutionOptions executionOptions, byte[] compositeKey, byte[] transformSeed, long rounds)
     {
+#if !NETFRAMEWORK
         if (IsHardwareAccelerated)
         {
             // Arguments are checked before the accelerated call because that path reads the key
@@ -35,6 +45,7 @@ public static class KdbxKeyTransformation
 
             return TransformAccelerated(compositeKey, transformSeed, rounds);
         }
+#endif
 
         return TransformPortable(owner, executionOptions, compositeKey, transformSeed, rounds);
     }
@@ -87,6 +98,7 @@ public static class KdbxKeyTransformation
         }
     }
 
+#if !NETFRAMEWORK
     private static byte[] TransformAccelerated(byte[] key, byte[] seed, long rounds)
     {
         // A 32-byte seed expands to 15 round keys, the AES-256 schedule of 14 rounds.
@@ -242,4 +254,5 @@ public static class KdbxKeyTransformation
 
         return encodingKey;
     }
+#endif
 }

@@ -336,6 +336,115 @@ internal abstract class ExecutableTreeOfRuleType<T> : QueryTree
         T                input);
 }
 
+#if NETFRAMEWORK
+// .NET Framework has no covariant return types. There QueryTree<T> and StatementTree<T> narrow the return type of
+// Prepare and OnPrepare by hiding the base's (new), and the two classes below seal the base's overrides and hand
+// them on to the narrowed ones, so a call through any base type still reaches the subclass's OnPrepare.
+
+/// <summary>
+/// Hands the base's Prepare and OnPrepare on to the ones of <see cref="QueryTree{T}"/>.
+/// </summary>
+internal abstract class QueryTreeOfRuleType<T> : ExecutableTreeOfRuleType<T>
+    where T : ParserRuleContext
+{
+    /// <inheritdoc />
+    protected QueryTreeOfRuleType(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExecutionEnvironment executionEnvironment, QueryPlanState queryPlanState)
+        : base(owner, executionOptions, sqlExecutionStep, manager, executionEnvironment, queryPlanState)
+    {
+    }
+
+    /// <inheritdoc />
+    public sealed override ExecutableTreeOfRuleType<T> Prepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input) => PrepareQuery(owner, executionOptions, sqlExecutionStep, input);
+
+    /// <inheritdoc />
+    protected sealed override ExecutableTreeOfRuleType<T> OnPrepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input) => OnPrepareQuery(owner, executionOptions, sqlExecutionStep, input);
+
+    private protected abstract QueryTree<T> PrepareQuery(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input);
+
+    private protected abstract QueryTree<T> OnPrepareQuery(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input);
+}
+
+/// <summary>
+/// Tree of a query or a data source, prepared from a parse tree of the rule <typeparamref name="T"/>.
+/// </summary>
+/// <typeparam name="T">Type of the parse tree context.</typeparam>
+internal abstract class QueryTree<T> : QueryTreeOfRuleType<T>
+    where T : ParserRuleContext
+{
+    /// <inheritdoc />
+    protected QueryTree(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExecutionEnvironment executionEnvironment, QueryPlanState queryPlanState)
+        : base(owner, executionOptions, sqlExecutionStep, manager, executionEnvironment, queryPlanState)
+    {
+    }
+
+    /// <inheritdoc />
+    public new virtual QueryTree<T> Prepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input)
+    {
+        Context = input;
+
+        return OnPrepare(owner, executionOptions, sqlExecutionStep, input);
+    }
+
+    /// <inheritdoc />
+    protected new abstract QueryTree<T> OnPrepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input);
+
+    private protected sealed override QueryTree<T> PrepareQuery(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input) => Prepare(owner, executionOptions, sqlExecutionStep, input);
+
+    private protected sealed override QueryTree<T> OnPrepareQuery(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input) => OnPrepare(owner, executionOptions, sqlExecutionStep, input);
+}
+
+/// <summary>
+/// Hands the Prepare and OnPrepare of <see cref="QueryTree{T}"/> on to the ones of <see cref="StatementTree{T}"/>.
+/// </summary>
+internal abstract class StatementTreeOfRuleType<T> : QueryTree<T>
+    where T : ParserRuleContext
+{
+    /// <inheritdoc />
+    protected StatementTreeOfRuleType(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExecutionEnvironment executionEnvironment, QueryPlanState queryPlanState)
+        : base(owner, executionOptions, sqlExecutionStep, manager, executionEnvironment, queryPlanState)
+    {
+    }
+
+    /// <inheritdoc />
+    public sealed override QueryTree<T> Prepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input) => PrepareStatement(owner, executionOptions, sqlExecutionStep, input);
+
+    /// <inheritdoc />
+    protected sealed override QueryTree<T> OnPrepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input) => OnPrepareStatement(owner, executionOptions, sqlExecutionStep, input);
+
+    private protected abstract StatementTree<T> PrepareStatement(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input);
+
+    private protected abstract StatementTree<T> OnPrepareStatement(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input);
+}
+
+/// <summary>
+/// Tree of a statement, prepared from a parse tree of the rule <typeparamref name="T"/>.
+/// </summary>
+/// <typeparam name="T">Type of the parse tree context.</typeparam>
+internal abstract class StatementTree<T> : StatementTreeOfRuleType<T>
+    where T : ParserRuleContext
+{
+    /// <inheritdoc />
+    protected StatementTree(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, ExecutionEnvironment executionEnvironment, QueryPlanState queryPlanState)
+        : base(owner, executionOptions, sqlExecutionStep, manager, executionEnvironment, queryPlanState)
+    {
+    }
+
+    /// <inheritdoc />
+    public new virtual StatementTree<T> Prepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input)
+    {
+        Context = input;
+
+        return OnPrepare(owner, executionOptions, sqlExecutionStep, input);
+    }
+
+    /// <inheritdoc />
+    protected new abstract StatementTree<T> OnPrepare(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input);
+
+    private protected sealed override StatementTree<T> PrepareStatement(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input) => Prepare(owner, executionOptions, sqlExecutionStep, input);
+
+    private protected sealed override StatementTree<T> OnPrepareStatement(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, T input) => OnPrepare(owner, executionOptions, sqlExecutionStep, input);
+}
+#else
 /// <summary>
 /// Tree of a query or a data source, prepared from a parse tree of the rule <typeparamref name="T"/>.
 /// </summary>
@@ -413,3 +522,4 @@ internal abstract class StatementTree<T> : QueryTree<T>
         SqlExecutionStep sqlExecutionStep,
         T                input);
 }
+#endif

@@ -959,7 +959,9 @@ public static class DbmsOs
         // shell.
         ProcessStartInfo startInfo = new ProcessStartInfo (executable, commandArguments)
                                      {
+#if !NETFRAMEWORK
                                          StandardInputEncoding = standardInputEncoding,
+#endif
                                          RedirectStandardInput = true,
                                          RedirectStandardOutput = true,
                                          RedirectStandardError = true,

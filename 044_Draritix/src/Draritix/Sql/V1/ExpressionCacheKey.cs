@@ -246,7 +246,12 @@ namespace Draritix.Sql.V1
         /// </summary>
         internal sealed class Serializer : ExpressionVisitor
         {
+#if NETFRAMEWORK
+            // .NET Framework has no tiered compilation, so no option to skip it.
+            private const MethodImplOptions AggressiveOptimization = 0;
+#else
             private const MethodImplOptions AggressiveOptimization = MethodImplOptions.AggressiveOptimization;
+#endif
             
             private byte[] _buffer = new byte[4096];
             

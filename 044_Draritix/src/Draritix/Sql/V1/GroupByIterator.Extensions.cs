@@ -38,7 +38,11 @@ internal static class AggregationExtensions
     /// counts once.
     /// </summary>
     private static TNumber? ProductOf<TNumber>(IEnumerable<TNumber?> values, bool distinct)
+#if NETFRAMEWORK
+        where TNumber : struct
+#else
         where TNumber : struct, INumber<TNumber>
+#endif
     {
         var present = values.Where(value => value.HasValue).Select(value => value!.Value);
 
@@ -51,11 +55,33 @@ internal static class AggregationExtensions
 
         foreach (var value in present)
         {
+#if NETFRAMEWORK
+            product = product.HasValue ? Multiplication<TNumber>.Multiply(product.Value, value) : value;
+#else
             product = product.HasValue ? product.Value * value : value;
+#endif
         }
 
         return product;
     }
+
+#if NETFRAMEWORK
+    /// <summary>
+    /// .NET Framework has no generic math: the multiplication of a number type, compiled once per type.
+    /// </summary>
+    private static class Multiplication<TNumber>
+    {
+        public static readonly Func<TNumber, TNumber, TNumber> Multiply = CompileMultiply();
+
+        private static Func<TNumber, TNumber, TNumber> CompileMultiply()
+        {
+            var left = System.Linq.Expressions.Expression.Parameter(typeof(TNumber));
+            var right = System.Linq.Expressions.Expression.Parameter(typeof(TNumber));
+
+            return System.Linq.Expressions.Expression.Lambda<Func<TNumber, TNumber, TNumber>>(System.Linq.Expressions.Expression.Multiply(left, right), left, right).Compile();
+        }
+    }
+#endif
 
     public static double? StandardDeviation<T>(this IEnumerable<T> source, Func<T, decimal?> selector, bool distinct) => source.Select(selector).StandardDeviation(distinct);
 

@@ -1312,7 +1312,11 @@ public class InternetFetchResult
                 result.BytesRetrievedBody = body.Length;
                 result.ResponseBlob = keepResponseBlob ? body : null;
                 result.ResponseString = keepResponseString ? ExtractString(owner, executionOptions, body) : null;
+#if NETFRAMEWORK
+                result.ResponseCookies = useCookies ? response.GetCookies(owner, executionOptions).Cast<Cookie>().ToList() : null;
+#else
                 result.ResponseCookies = useCookies ? response.GetCookies(owner, executionOptions).ToList() : null;
+#endif
                 result.CompleteHeaders(owner, executionOptions, response, manager);
                 result.IsSuccessful = true;
                 result.ExceptionMessageCode = null;

@@ -31,7 +31,11 @@ public static class PSqlSessionLockRegistry
     /// needs no explicit teardown.
     /// </summary>
     private static readonly ConditionalWeakTable<IProviderManager, RegistryState> registries
+#if NETFRAMEWORK
+        = new();
+#else
         = [];
+#endif
 
     private sealed class RegistryState
     {

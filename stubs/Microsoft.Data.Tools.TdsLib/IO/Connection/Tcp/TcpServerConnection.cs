@@ -19,7 +19,9 @@ namespace Microsoft.Data.Tools.TdsLib.IO.Connection.Tcp;
 public sealed class TcpServerConnection : IConnection
 {
     /// <summary>The ALPN protocol name of TDS 8.</summary>
+#if !NETFRAMEWORK
     public static readonly SslApplicationProtocol Tds80 = new SslApplicationProtocol("tds/8.0");
+#endif
 
     private readonly NetworkStream networkStream;
     private readonly X509Certificate2 certificate;
@@ -88,12 +90,17 @@ public sealed class TcpServerConnection : IConnection
         sslStream = new SslStream(wrapper, leaveInnerStreamOpen: true);
         // TLS 1.2: a TLS 1.3 server sends session tickets after the handshake, which a TDS 7.x
         // client would find in the middle of its packets.
+#if NETFRAMEWORK
+        // .NET Framework has no TLS authentication options: the same handshake through the older overload.
+        await sslStream.AuthenticateAsServerAsync(certificate, false, SslProtocols.Tls12, false).ConfigureAwait(false);
+#else
         await sslStream.AuthenticateAsServerAsync(new SslServerAuthenticationOptions
         {
             ServerCertificate = certificate,
             ClientCertificateRequired = false,
             EnabledSslProtocols = SslProtocols.Tls12,
         }).ConfigureAwait(false);
+#endif
         wrapper.HandshakeDone = true;
         stream = sslStream;
     }
@@ -103,6 +110,10 @@ public sealed class TcpServerConnection : IConnection
     {
         RequireCertificate(owner, executionOptions);
         sslStream = new SslStream(networkStream, leaveInnerStreamOpen: true);
+#if NETFRAMEWORK
+        // .NET Framework has no TLS authentication options and no ALPN: the handshake offers no application protocol.
+        await sslStream.AuthenticateAsServerAsync(certificate, false, SslProtocols.None, false).ConfigureAwait(false);
+#else
         await sslStream.AuthenticateAsServerAsync(new SslServerAuthenticationOptions
         {
             ServerCertificate = certificate,
@@ -110,6 +121,7 @@ public sealed class TcpServerConnection : IConnection
             EnabledSslProtocols = SslProtocols.None,
             ApplicationProtocols = new List<SslApplicationProtocol> { Tds80 },
         }).ConfigureAwait(false);
+#endif
         stream = sslStream;
     }
 
@@ -206,7 +218,12 @@ public sealed class TcpServerConnection : IConnection
             return await ReadAsync(buffer.AsMemory(offset, count), cancellationToken).ConfigureAwait(false);
         }
 
+#if NETFRAMEWORK
+        // .NET Framework's Stream has no Memory<byte> overloads to override.
+        public async ValueTask<int> ReadAsync(Memory<byte> buffer, CancellationToken cancellationToken = default)
+#else
         public override async ValueTask<int> ReadAsync(Memory<byte> buffer, CancellationToken cancellationToken = default)
+#endif
         {
             if (HandshakeDone)
             {
@@ -242,7 +259,11 @@ public sealed class TcpServerConnection : IConnection
             return WriteAsync(buffer.AsMemory(offset, count), cancellationToken).AsTask();
         }
 
+#if NETFRAMEWORK
+        public async ValueTask WriteAsync(ReadOnlyMemory<byte> buffer, CancellationToken cancellationToken = default)
+#else
         public override async ValueTask WriteAsync(ReadOnlyMemory<byte> buffer, CancellationToken cancellationToken = default)
+#endif
         {
             if (HandshakeDone)
             {

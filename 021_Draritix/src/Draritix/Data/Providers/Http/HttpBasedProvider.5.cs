@@ -524,7 +524,11 @@ public abstract partial class HttpBasedProvider : GenericConnectionDataProvider
                                         userFacingErrorCode               = "itgenoda491";
                                         break;
 
+#if NETFRAMEWORK
+                                    case (HttpStatusCode)429: // TooManyRequests, which .NET Framework does not name
+#else
                                     case HttpStatusCode.TooManyRequests:
+#endif
                                         isSystemError                     = false;
                                         maximumTriesForExceptions         = downloadErrorTooManyRequestsMaxTries;
                                         sleepMinMs                        = downloadErrorTooManyRequestsSleepInitialMs;
@@ -628,7 +632,11 @@ public abstract partial class HttpBasedProvider : GenericConnectionDataProvider
                                         userFacingErrorCode              = "itgenoda807";
                                         break;
 
+#if NETFRAMEWORK
+                                    case (HttpStatusCode)422: // UnprocessableEntity, which .NET Framework does not name
+#else
                                     case HttpStatusCode.UnprocessableEntity:
+#endif
                                         isSystemError = true;
 
                                         owner.WriteLine(

@@ -97,7 +97,11 @@ public static class HttpErrorClassifier
                                         return new HttpErrorClassification(HttpErrorFamily.Unauthorized, false, "itgenoda806");
                                 case HttpStatusCode.NotImplemented:
                                         return new HttpErrorClassification(HttpErrorFamily.NotImplemented, true, "itgenoda807");
+#if NETFRAMEWORK
+                                case (HttpStatusCode)422: // UnprocessableEntity, which .NET Framework does not name
+#else
                                 case HttpStatusCode.UnprocessableEntity:
+#endif
                                         return new HttpErrorClassification(HttpErrorFamily.UnprocessableEntity, true, "itgenoda808");
                                 case HttpStatusCode.NotFound:
                                         return new HttpErrorClassification(HttpErrorFamily.NotFound, true, "itgenoda869");

@@ -78,7 +78,12 @@ public static partial class HttpWorker
             using IDraritixHttpResponse response = await request.GetResponseAsync(owner, executionOptions).ConfigureAwait(false);
             using MemoryStream answer = new MemoryStream();
 
+#if NETFRAMEWORK
+            // .NET Framework's Stream is not asynchronously disposable.
+            using (Stream responseStream = response.GetResponseStream(owner, executionOptions))
+#else
             await using (Stream responseStream = response.GetResponseStream(owner, executionOptions))
+#endif
             {
                 await responseStream.CopyToAsync(answer, executionOptions.CancellationToken).ConfigureAwait(false);
             }

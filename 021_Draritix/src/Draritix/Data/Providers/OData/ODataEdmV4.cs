@@ -1274,7 +1274,12 @@ public static class ODataEdmV4
 
     private static IEdmEntityType EntityType(IEdmNavigationSource source)
     {
+#if NETFRAMEWORK
+        // Microsoft.OData.Edm 7 (the last with net48) has it as an extension method.
+        return source.EntityType();
+#else
         return source.EntityType;
+#endif
     }
 
     private static string EnsurePresent(GlobalState owner, ExecutionOptions? executionOptions,
