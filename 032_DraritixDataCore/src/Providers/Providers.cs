@@ -10,7 +10,9 @@ using Draritix.Data.Providers.MySql;
 using Draritix.Data.Providers.Nasa;
 using Draritix.Data.Providers.Odbc;
 using Draritix.Data.Providers.OpenArch;
+#if !NETFRAMEWORK
 using Draritix.Data.Providers.Oracle;
+#endif
 using Draritix.Data.Providers.PostgreSql;
 using Draritix.Data.Providers.Postman;
 using Draritix.Data.Providers.Script;
@@ -97,8 +99,10 @@ public static class Providers
         // modified by the additions below.
         var actualProvidersToLoad = providersToLoad ?? new Dictionary<string, Type>();
 
+#if !NETFRAMEWORK
         // The Oracle provider is always added, under the key OracleManaged.
         actualProvidersToLoad.AddSafe(owner, executionOptions, "OracleManaged", typeof(OracleCoreProvider));
+#endif
 
         foreach (KeyValuePair<string, Type> providerType in ProviderTypes)
         {
