@@ -119,7 +119,7 @@ public partial class ChunkedDiskCacheStream:
             "itgencdm003",
             tableName: _tableName,
             partitionCode: partitionCode,
-            bytesWritten: _config.ChunkSize);
+            quantity: _config.ChunkSize);
     }
 
     /// <summary>
@@ -900,6 +900,24 @@ public partial class ChunkedDiskCacheStream:
     /// Get the execution statistics of the last chunk read.
     /// </summary>
     public ExecutionStatistics? CurrentChunkExecutionStatistics { get; private set; }
+
+    /// <summary>
+    /// Traces the figures of the stream when it closes: its chunks and bytes, the time since it was
+    /// created, and the full garbage collections and collection pauses in that time.
+    /// </summary>
+    private void ReadStreamStatistics(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        DraritixTrace.WriteLine(
+            owner,
+            executionOptions,
+            $"Chunked disk cache stream ({_mode}) handled {_streamChunks:N0} chunks of {_streamBytes:N0} bytes in total; {GC.CollectionCount(2) - _gen2_collections_at_init:N0} generation 2 collections took {(GC.GetTotalPauseDuration() - _pause_duration_at_init).TotalMilliseconds:N0} ms of pauses.",
+            "itgencdm041",
+            LoggingLevel.Debug,
+            durationMs: (Stopwatch.GetTimestamp() - _stopwatchStarted) * 1000.0 / Stopwatch.Frequency,
+            quantity: _streamBytes,
+            tableName: _tableName,
+            partitionCode: _partitionCode);
+    }
 
     /// <summary>
     /// Fetches chunk _readChunkNumber and replaces the current buffer. Callers call it only once

@@ -20,7 +20,7 @@ public class ReadChunkData {
 
     public int Chunk { get; }
 
-    public Draritix.Basics.ExecutionStatistics ExecutionStatistics { get; set; }
+    public ExecutionStatistics ExecutionStatistics { get; set; }
 }
 
 public class WriteChunkData {

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Draritix.Basics;
 
-using Draritix.Data.Providers.Exact;
 
 namespace Draritix.Data.Providers.ExactOnline
 {

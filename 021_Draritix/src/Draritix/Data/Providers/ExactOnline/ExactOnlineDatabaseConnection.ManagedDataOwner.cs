@@ -2,9 +2,7 @@ namespace Draritix.Data.Providers.ExactOnline;
 
 using Basics;
 
-using Basics.Serialization;
 
-using Irm;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Bson;
@@ -13,7 +11,6 @@ using NSwag;
 
 using System;
 
-using ExceptionUtility = Basics.ExceptionUtility;
 using JsonException = Newtonsoft.Json.JsonException;
 using JsonReader = Newtonsoft.Json.JsonReader;
 using JsonSerializer = Newtonsoft.Json.JsonSerializer;

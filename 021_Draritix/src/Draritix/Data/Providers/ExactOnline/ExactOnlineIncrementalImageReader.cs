@@ -1490,16 +1490,16 @@ internal static class ExactOnlineIncrementalImageReader
         tableName: tableName,
         partitionCode: partitionCode,
         rows: Interlocked.Read(ref rowsParsed),
-        seconds: (Stopwatch.GetTimestamp() - startedTimestamp) / ticksPerMillisecond,
-        dr1: chunksRead,
-        dr2: bytesRead,
-        dr3: segments,
-        dr4: chunkReadTicks / ticksPerMillisecond,
-        dr5: Interlocked.Read(ref parseTicks) / ticksPerMillisecond,
-        dr6: slotWaitTicks / ticksPerMillisecond,
-        dr7: waitTicks / ticksPerMillisecond,
-        dr8: cpuNs / 1_000_000.0,
-        dr9: heapBytes
+        durationMs: (Stopwatch.GetTimestamp() - startedTimestamp) / ticksPerMillisecond,
+        parameter1: chunksRead,
+        parameter2: bytesRead,
+        parameter3: segments,
+        parameter4: chunkReadTicks / ticksPerMillisecond,
+        parameter5: Interlocked.Read(ref parseTicks) / ticksPerMillisecond,
+        parameter6: slotWaitTicks / ticksPerMillisecond,
+        parameter7: waitTicks / ticksPerMillisecond,
+        parameter8: cpuNs / 1_000_000.0,
+        parameter9: heapBytes
       );
 
       // These are disposed last, after the producer and every parse task have finished with them.

@@ -6,8 +6,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json.Serialization;
 
-using Draritix.Data.Base;
-using Draritix.Data.Base.Metadata;
 
 using Newtonsoft.Json;
 

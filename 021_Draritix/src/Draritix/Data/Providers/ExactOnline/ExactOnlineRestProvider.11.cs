@@ -7,7 +7,6 @@ using System.Reflection;
 using Discretion;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.QueryPlanners.Execution.Action;
 
 namespace Draritix.Data.Providers.ExactOnline
 {

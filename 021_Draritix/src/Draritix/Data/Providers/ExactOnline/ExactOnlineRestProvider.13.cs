@@ -1,6 +1,5 @@
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Draritix.Security;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;

@@ -21,11 +21,6 @@ namespace Draritix.Data.Providers.ExactOnline
     #region Metadata
 
     /// <summary>
-    /// Incremental entity types by full qualified name.
-    /// </summary>
-    private static readonly Dictionary<string, (string, int)> IncrementalEntityTypeIds;
-
-    /// <summary>
     /// Settings for loading ahead by table name.
     /// </summary>
     private static readonly Dictionary<string, (PreemptiveLoadPriority priority, double variability, bool relevantFields, PreemptiveLoadKind kind)> preloadSettingsByTable;

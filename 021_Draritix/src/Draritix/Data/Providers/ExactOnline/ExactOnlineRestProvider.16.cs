@@ -5,7 +5,6 @@ using System.Threading;
 using Draritix.Basics;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Primitives;
 using Newtonsoft.Json;
 using static Draritix.Basics.Helpers;
 using static Draritix.Basics.ExtensionMethods;

@@ -1,8 +1,6 @@
 using Discretion;
 using Draritix.Basics;
-using Draritix.Data.Plugin.DocumentManagement;
 using Draritix.Data.Providers.OData;
-using Draritix.Util;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Draritix.Basics;
-using Draritix.Data.Providers.Helpers;
 using Draritix.Data.Providers.OData;
 using JetBrains.Annotations;
 using Newtonsoft.Json;

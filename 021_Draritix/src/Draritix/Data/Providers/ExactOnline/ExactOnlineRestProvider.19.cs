@@ -1,18 +1,12 @@
 using System.Collections.Concurrent;
 using System.Reflection;
-using System.Utilities;
-using Draritix.Data.Providers.HttpClients;
 
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Resources;
-using Draritix.Data.Providers.Utilities;
 using Microsoft.OData.Edm;
-using Draritix.Data.Interfaces;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 using Draritix.Basics;
-using Draritix.Security;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

@@ -11,31 +11,12 @@ using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using Renci.SshNet;
-using Renci.SshNet.Sftp;
 
-using Draritix.Authentication;
 
 using Draritix.Basics;
 
-using Draritix.Connect.DependencyInjection;
 
-using Draritix.Data.ComponentModel;
-using Draritix.Data.Customer;
-using Draritix.Data.DataManipulationLanguage;
-using Draritix.Data.DataManipulationLanguage.Show;
-using Draritix.Data.DataManipulationLanguage.Show.Company;
-using Draritix.Data.DataManipulationLanguage.Show.Administrations;
-using Draritix.Data.Json;
-using Draritix.Data.Providers.ExactOnline.Utility;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData.V2WithOAuth;
-using Draritix.Data.Providers.SqlStatistics;
-using Draritix.DataSets.ExactOnline.Logging;
-using Draritix.DataSets.ExactOnline.Shared;
-using Draritix.DataSets.ExactOnline.Sys;
-using Draritix.Util;
-using Draritix.Data.Destiny.SqlExpressions;
 
 using Padi.Vies;
 

@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Providers.ExactOnline.Catalogs;
 using Draritix.Data.Providers.ExactOnline.Metadata.Columns;
 using Draritix.Data.Providers.OData;
 using Microsoft.OData.Edm;

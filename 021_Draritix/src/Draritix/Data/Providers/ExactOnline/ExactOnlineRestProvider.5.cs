@@ -13,16 +13,9 @@ using Microsoft.OData.Edm.Csdl;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Exceptions;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData.OAuth;
-using Draritix.Data.Rewrite.Environment;
-using Draritix.Data.Rewrite.Expressions;
-using Draritix.Data.Rewrite.Expressions.Generic;
-using Draritix.Data.Rewrite.Interpreter.Operands;
-using Draritix.Data.Interfaces;
 
 using Microsoft.Net.Http.Headers;
 

@@ -5,11 +5,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using Draritix.Basics;
-using Draritix.Data.Interfaces.Metadata;
-using Draritix.Data.Providers.ExactOnline.ODataModel;
-using Draritix.Data.Providers.Management;
 using Draritix.Data.Providers.OData;
-using Draritix.Persistence;
 using Newtonsoft.Json;
 
 namespace Draritix.Data.Providers.ExactOnline;

@@ -1,15 +1,11 @@
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData.Metadata;
-using Draritix.Data.Providers.OData.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Net.Mime;
 using System.Text.RegularExpressions;
-using Draritix.Basics.Data;
-using Draritix.Basics.Data.Util;
 using Newtonsoft.Json;
 using ArgumentAccess;
 

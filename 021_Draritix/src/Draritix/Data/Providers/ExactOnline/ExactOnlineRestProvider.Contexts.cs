@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using Discretion2;
 using Draritix.Basics;
-using Draritix.Data.Primitives;
 using static Draritix.Basics.Helpers;
 using static Draritix.Basics.StringifyFormat;
 

@@ -6,7 +6,6 @@ using System.Text;
 using System.Xml;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces.Extensions;
 
 using static Draritix.Basics.Helpers;
 

@@ -4,9 +4,7 @@ using System.Linq;
 using System.Text;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.Parameter;
 
-using Draritix.Interfaces;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

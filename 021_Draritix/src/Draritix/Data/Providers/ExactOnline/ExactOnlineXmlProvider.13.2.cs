@@ -7,11 +7,6 @@ using System.Text;
 using System.Web;
 using System.Xml;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Queryable;
-using Draritix.Data.Schema.Json;
-using Draritix.Data.Schema.Xml;
-using Draritix.Logging;
 using Newtonsoft.Json.Linq;
 
 namespace Draritix.Data.Providers.ExactOnline;

@@ -10,9 +10,6 @@ using System.Linq;
 using System.Text;
 
 using Draritix.Basics;
-using Draritix.Interfaces;
-using Draritix.Interfaces.ADO.Common;
-using Draritix.Utilities.TimeZones;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

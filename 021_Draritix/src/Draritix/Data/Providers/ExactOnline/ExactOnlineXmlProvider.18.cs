@@ -5,10 +5,7 @@ using System.Dynamic;
 using System.Linq;
 using System.Xml;
 using Draritix.Basics;
-using Draritix.Basics.Execution;
 using Draritix.Data.Providers;
-using Draritix.Data.Repositories.Database;
-using Draritix.Util;
 using Newtonsoft.Json;
 
 namespace Draritix.Data.Providers.ExactOnline;

@@ -1,4 +1,3 @@
-using Draritix.Xml.XmlProviders.XmlFromHttp;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

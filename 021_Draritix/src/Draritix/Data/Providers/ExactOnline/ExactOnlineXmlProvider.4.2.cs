@@ -7,7 +7,6 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml;
 using Draritix.Basics;
-using Draritix.Data.Language;
 using static Draritix.Basics.Helpers;
 
 namespace Draritix.Data.Providers.ExactOnline

@@ -2,15 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Draritix.Basics;
-using Draritix.Data.Providers.Handler;
-using Draritix.Database.Query.Basics;
-using Draritix.Database.Query.Planning;
-using Draritix.Database.Query.Utility;
-using Draritix.Query.Statement.Iterator;
-using Draritix.Query.Statement.Iterator.Option;
-using Draritix.Xml;
-using Draritix.Xml.Path.Nodes;
-using FenvaLia.Cloud.Puddle.Connectivity;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

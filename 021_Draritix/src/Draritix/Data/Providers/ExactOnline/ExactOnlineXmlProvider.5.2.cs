@@ -7,19 +7,8 @@ using System.Linq;
 using System.Xml.Serialization;
 using Draritix.Data;
 using Draritix.Data.Provider;
-using Draritix.Data.Provider.Database;
-using Draritix.Data.Provider.Database.Attribute;
-using Draritix.Data.Provider.Entity;
-using Draritix.Data.Provider.Entity.Action.Delete;
-using Draritix.Data.Provider.Entity.Action.Insert;
-using Draritix.Data.Provider.Entity.Action.Select;
-using Draritix.Data.Provider.Entity.Action.Update;
-using Draritix.Data.Provider.Model;
-using Draritix.Data.Provider.Model.Signature;
-using Draritix.Validation;
 using Microsoft.OData.Edm;
 using Draritix.Basics;
-using Draritix.Basics.Model;
 
 /// <summary>
 /// Provider for XML-based connections.

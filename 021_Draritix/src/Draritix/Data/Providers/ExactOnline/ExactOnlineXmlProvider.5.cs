@@ -1,21 +1,9 @@
 using System.Data.Common;
 
 using Draritix.Basics;
-using Draritix.Diagnostics;
-using Draritix.IO.Encoding;
-using Draritix.IO.Formats.StructuredByXml;
-using Draritix.IO.Http;
-using Draritix.Text;
-using Draritix.Collections.Generic;
-using Draritix.Collections;
-using Draritix.Cryptography;
-using Draritix.Process;
-using Draritix.Testing;
-using Draritix.Network;
 using Draritix.Data.Providers.ExactOnline;
 
 using Newtonsoft.Json;
-using Draritix.Text.Parse;
 using System.Security.Cryptography;
 
 namespace Draritix.Data.Providers.ExactOnline;

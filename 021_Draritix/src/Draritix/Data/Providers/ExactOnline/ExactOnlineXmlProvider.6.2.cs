@@ -6,7 +6,6 @@ using System.Xml;
 using System.Xml.Schema;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces.Providers;
 
 using static Draritix.Basics.Helpers;
 

@@ -6,10 +6,6 @@ using System.Net;
 using System.Text;
 using System.Xml;
 using Newtonsoft.Json.Linq;
-using Draritix.Data.Proxies;
-using Draritix.Data.SqlModel.QueryEnrichment;
-using Draritix.Data.SqlModel.QueryExecution;
-using Draritix.Data.Output;
 using Draritix.Basics;
 
 using JetBrains.Annotations;

@@ -1,13 +1,4 @@
-using Draritix.Authentication;
 using Draritix.Data;
-using Draritix.Data.ErrorHandling;
-using Draritix.Data.Providers.ExecutionPlan;
-using Draritix.Data.Providers.ExactOnline.Columns;
-using Draritix.Data.Providers.ExactOnline.Schema;
-using Draritix.Data.Providers.ExactOnline.Security;
-using Draritix.Data.Providers.Execution.Plan;
-using Draritix.Data.Providers.Execution.Plan.Resolver;
-using Draritix.Data.Providers.Execution.Plan.Steps;
 using System;
 using System.Collections.Concurrent;
 using System.Data.Common;

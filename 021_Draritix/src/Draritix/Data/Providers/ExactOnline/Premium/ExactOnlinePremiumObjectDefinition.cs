@@ -93,8 +93,6 @@ public class ExactOnlinePremiumObjectDefinition : ObjectDefinition
                                                      fullQualifiedName: fullQualifiedName,
                                                      technicalDocumentation: technicalDocumentation,
                                                      clientSideCacheable: clientSideCacheable,
-                                                     parentCatalogName: null,
-                                                     parentSchemaName: null,
                                                      resultCache: resultCache) 
   {
     // Both values are stored exactly as given, with no null checks, so either may be null

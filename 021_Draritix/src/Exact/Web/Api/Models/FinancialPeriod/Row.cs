@@ -4,7 +4,6 @@ namespace Exact.Web.Api.Models.FinancialPeriod
     using System;
     using System.Reflection;
 
-    using Draritix.Data.Providers.Exact.Models;
 
     /// <summary>
     /// One financial period. StartDate and EndDate are non-nullable, so a JSON null in either fails

@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using Exact.Web.Api.Json;
 using System;
-using Draritix.Data.Providers.Exact;
 #nullable enable
 namespace Exact.Web.Api.Models.HrmDivisionblocking {
 	/// <summary>

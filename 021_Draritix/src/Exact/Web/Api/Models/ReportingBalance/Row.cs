@@ -1,7 +1,6 @@
 namespace Exact.Web.Api.Models.ReportingBalance
 {
     using Newtonsoft.Json;
-    using Draritix.Data.Providers.Exact.Models;
     using System;
     using System.Reflection;
 

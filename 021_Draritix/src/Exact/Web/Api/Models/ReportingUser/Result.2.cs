@@ -3,7 +3,6 @@ namespace Exact.Web.Api.Models.ReportingUser
     using Newtonsoft.Json;
     using System.Reflection;
 
-    using Draritix.Data.Providers.Exact.Models;
 
     /// <summary>
     /// Each property carries both a Newtonsoft.Json and a System.Text.Json name, so either

@@ -2,10 +2,6 @@ using System;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Compare;
-using Draritix.Data.Diagnostics;
-using Draritix.Data.Merge;
-using Draritix.Data.Merge.JSON;
 using Draritix.Data.Providers.OData;
 
 using Newtonsoft.Json.Linq;

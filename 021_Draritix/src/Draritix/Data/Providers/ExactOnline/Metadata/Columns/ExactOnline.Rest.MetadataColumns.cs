@@ -1,31 +1,14 @@
 using Draritix.Basics;
-using Draritix.Data.OData.Server;
 using Draritix.Data.Providers;
-using Draritix.Data.Providers.Abstract;
 using Draritix.Data.Providers.ExactOnline;
-using Draritix.Data.Providers.Extensions;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData.MetadataComplex;
-using Draritix.Data.Selection;
-using Draritix.DuckDbLinq;
-using Draritix.Extensions.ODataClient;
-using Draritix.Json;
-using Draritix.Rest;
-using Draritix.Rest.OData.Json;
-using Draritix.Sql.Parser;
-using Draritix.Sql.Parser.Dml;
-using Draritix.Util;
-using Draritix.Util.Assembly;
-using Draritix.Util.Exceptions;
 using Newtonsoft.Json.Linq;
 using NSwag;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
-using System.Linq.Dynamic;
 using System.Reflection;
 using System.Text.Json;
-using static Draritix.Basics.Formatters.StringFormatter;
 
 namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns;
 

@@ -4,20 +4,17 @@ using System.Reflection;
 using Draritix.Data.Providers.OData;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Selection;
 using Draritix.Data.Providers.OAuth;
-using Draritix.Data.Providers.ExactOnline.Metadata.Connections;
 
 using NJsonSchema;
 using NSwag;
 using Elastic.Apm.Api;
-using Draritix.Extensibility.Connection;
 
 namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns;
 
 #nullable enable
 [Obfuscation(Exclude = true, ApplyToMembers = true, Feature = "all")]
-static internal class ExactOnlineRestMetadataColumns
+static internal partial class ExactOnlineRestMetadataColumns
 {
   [Obfuscation(Exclude = true)]
   public static void RegisterDataContainerMetadataColumnsGeneratedDocuments(

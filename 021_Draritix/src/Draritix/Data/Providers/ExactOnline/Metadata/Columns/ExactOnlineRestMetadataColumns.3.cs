@@ -7,7 +7,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns;
 /// Metadata columns for Exact Online REST provider.
 /// </summary>
 [System.Reflection.Obfuscation(Exclude = true, ApplyToMembers = true, Feature = "all")]
-static class ExactOnlineRestMetadataColumns
+static partial class ExactOnlineRestMetadataColumns
 {
     /// <summary>
     /// Registers the licence tables in the <paramref name="dataContainerMetadata"/>.

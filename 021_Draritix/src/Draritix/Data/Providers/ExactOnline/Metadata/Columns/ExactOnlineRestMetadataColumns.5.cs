@@ -4,7 +4,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
     /// Adds columns to objects received via API calls of the ExactOnline provider.
     /// </summary>
     [System.Reflection.Obfuscation(Exclude = true, ApplyToMembers = true, Feature = "all")]
-    static class ExactOnlineRestMetadataColumns
+    static partial class ExactOnlineRestMetadataColumns
     {
 /// <summary>
 /// Registers one table and its ten columns on dataContainerMetadata through the provider. owner,

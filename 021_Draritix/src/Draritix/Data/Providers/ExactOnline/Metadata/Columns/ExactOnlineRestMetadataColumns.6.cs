@@ -2,10 +2,8 @@ using System;
 using System.Reflection;
 
 using Draritix.Basics;
-using Draritix.Data.Functions;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.ExactOnline;
-using Draritix.Data.Providers.Functions;
 using Draritix.Data.Providers.OData;
 
 

@@ -9,18 +9,9 @@ using System.Reflection;
 using System.Web;
 #endif
 using Draritix.Basics;
-using Draritix.Client.SQL;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData.Extensions;
-using Draritix.Data.Providers.OData.OpenApi;
 using Draritix.Data;
-using Draritix.Data.Expressions;
 using Draritix.Data.Mapping;
-using Draritix.Data.Providers.SQL;
-using Draritix.Data.Providers.SQL.Metadata;
-using Draritix.Network;
-using Draritix.Persistence;
-using Draritix.Security;
 
 using NSwag;
 

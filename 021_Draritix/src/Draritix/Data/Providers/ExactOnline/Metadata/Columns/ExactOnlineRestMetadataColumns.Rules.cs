@@ -4,7 +4,6 @@ using System.Collections.Concurrent;
 using System.Reflection;
 
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Types.Xml.OData;
 
 
 
