@@ -4,21 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Draritix.Basics;
-using Draritix.Data.Cache;
-using Draritix.Data.Providers.ExactOnline.OpenApi;
-using Draritix.Data.Providers.ExactOnline.OpenApi.command;
-using Draritix.Data.Providers.ExactOnline.PM;
-using Draritix.Data.Providers.ExactOnline.PM.command;
-using Draritix.Data.Providers.ExactOnline.XML;
-using Draritix.Data.Providers.ExactOnline.XML.command;
-using Draritix.Data.Remote;
-using Draritix.Data.Universal;
-using Draritix.Logging;
-using Draritix.Providers.Sql;
-using Draritix.Sequences.ManagedProvider;
-using Draritix.Sequences.ManagedProvider.Extent;
-using Draritix.Sequences.ManagedProvider.Field;
-using Draritix.Util;
 #pragma warning disable CS1591
 
 namespace Draritix.Data.Providers.ExactOnline
@@ -57,20 +42,6 @@ namespace Draritix.Data.Providers.ExactOnline
       /// </summary>
       public void AfterReinitializeConnection(GlobalState owner, ExecutionOptions executionOptions)
       {
-      }
-
-      /// <summary>
-      ///   Indicates whether column filtering is supported.
-      /// </summary>
-      public bool SupportsColumnFiltering => false;
-
-      /// <summary>
-      ///   Indicator to hide empty columns in metadata overviews.
-      /// </summary>
-      protected bool HideEmptyColumns
-      {
-         get => kig;
-         set => kig = value;
       }
 
       /// <summary>
@@ -133,7 +104,7 @@ namespace Draritix.Data.Providers.ExactOnline
       /// <param name="callSafeNameOverrule">Overrule for call safety check.</param>
       public (ActionResultStatus status, long totalAffectedNumberOfRecords ) ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string callSafeNameOverrule = null)
       {
-         ActionResultStatus bestActionResultStatusSoFar     = ActionResultStatus.NOT_IMPLEMENTED;
+         ActionResultStatus bestActionResultStatusSoFar     = ActionResultStatus.Incapable;
          long               maximumAffectedNumberOfRecords  = -1;
          List<TargetResult> tryAllProvidersWithIndividualLog= new List<TargetResult>();
 
@@ -211,12 +182,12 @@ namespace Draritix.Data.Providers.ExactOnline
                   if (!String.IsNullOrEmpty(XmlProvider.UserInformation.UserLogOnCode))
                   {
                      scalarResult = XmlProvider.UserInformation.UserLogOnCode;
-                     resultStatus = ActionResultStatus.OK;
+                     resultStatus = ActionResultStatus.Successful;
                   }
                   else
                   {
                      scalarResult = null;
-                     resultStatus = ActionResultStatus.NOT_IMPLEMENTED;
+                     resultStatus = ActionResultStatus.Incapable;
                   }
                   break;
 
@@ -226,12 +197,12 @@ namespace Draritix.Data.Providers.ExactOnline
                   if (!String.IsNullOrEmpty(RestProvider.UserInformation?.FullName))
                   {
                      scalarResult = RestProvider.UserInformation?.FullName;
-                     resultStatus = ActionResultStatus.OK;
+                     resultStatus = ActionResultStatus.Successful;
                   }
                   else
                   {
                      scalarResult = null;
-                     resultStatus = ActionResultStatus.NOT_IMPLEMENTED;
+                     resultStatus = ActionResultStatus.Incapable;
                   }
                   break;
 
@@ -239,12 +210,12 @@ namespace Draritix.Data.Providers.ExactOnline
                   if (!String.IsNullOrEmpty(RestProvider.UserInformation?.EmailAddress))
                   {
                      scalarResult = RestProvider.UserInformation?.EmailAddress;
-                     resultStatus = ActionResultStatus.OK;
+                     resultStatus = ActionResultStatus.Successful;
                   }
                   else
                   {
                      scalarResult = null;
-                     resultStatus = ActionResultStatus.NOT_IMPLEMENTED;
+                     resultStatus = ActionResultStatus.Incapable;
                   }
                   break;
 
@@ -259,12 +230,12 @@ namespace Draritix.Data.Providers.ExactOnline
                      }
 
                      scalarResult = userLanguageCode;
-                     resultStatus = ActionResultStatus.OK;
+                     resultStatus = ActionResultStatus.Successful;
                   }
                   else
                   {
                      scalarResult = null;
-                     resultStatus = ActionResultStatus.NOT_IMPLEMENTED;
+                     resultStatus = ActionResultStatus.Incapable;
                   }
                   break;
 
@@ -272,18 +243,18 @@ namespace Draritix.Data.Providers.ExactOnline
                   if (!String.IsNullOrEmpty(RestProvider.DataContainerId))
                   {
                      scalarResult = RestProvider.DataContainerId;
-                     resultStatus = ActionResultStatus.OK;
+                     resultStatus = ActionResultStatus.Successful;
                   }
                   else
                   {
                      scalarResult = null;
-                     resultStatus = ActionResultStatus.NOT_IMPLEMENTED;
+                     resultStatus = ActionResultStatus.Incapable;
                   }
                   break;
 
                default:
                   scalarResult = null;
-                  resultStatus = ActionResultStatus.NOT_IMPLEMENTED;
+                  resultStatus = ActionResultStatus.Incapable;
                   break;
             }
          }
@@ -297,7 +268,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     );
 
             scalarResult = null;
-            resultStatus = ActionResultStatus.FAIL;
+            resultStatus = ActionResultStatus.Error;
          }
 
          return (resultStatus, scalarResult);
@@ -328,7 +299,7 @@ namespace Draritix.Data.Providers.ExactOnline
                   break;
 
                default:
-                  resultStatus = ActionResultStatus.NOT_IMPLEMENTED;
+                  resultStatus = ActionResultStatus.Incapable;
                   resultSet    = null;
                   break;
             }
@@ -343,7 +314,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                    , "itgeneor649"
                                     );
 
-            resultStatus = ActionResultStatus.FAIL;
+            resultStatus = ActionResultStatus.Error;
             resultSet    = null;
          }
 
@@ -489,7 +460,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // and aggregate paths give FAIL with a trace instead.
             resultSet            = null;
             totalNumberOfRecords = -1;
-            status               = ActionResultStatus.NOT_IMPLEMENTED;
+            status               = ActionResultStatus.Incapable;
          }
 
          return (status, resultSet, totalNumberOfRecords);
@@ -592,7 +563,7 @@ namespace Draritix.Data.Providers.ExactOnline
          else
          {
             resultSet = null;
-            status    = ActionResultStatus.NOT_IMPLEMENTED;
+            status    = ActionResultStatus.Incapable;
          }
 
          return (status, resultSet);
@@ -705,7 +676,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                    , "itgeneor650"
                                     );
 
-            status         = ActionResultStatus.FAIL;
+            status         = ActionResultStatus.Error;
             insertResponse = InsertResponse.ACTION_FAILED;
          }
 
@@ -778,7 +749,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     );
 
             insertResponse = InsertResponse.ACTION_FAILED;
-            status         = ActionResultStatus.FAIL;
+            status         = ActionResultStatus.Error;
          }
 
          return (status, insertResponse);
@@ -827,7 +798,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // no provider is called.
             if (inputResultSet.Data.Count == 0)
             {
-               status         = ActionResultStatus.OK;
+               status         = ActionResultStatus.Successful;
                insertResponse = new InsertResponse();
             }
             else
@@ -845,7 +816,7 @@ namespace Draritix.Data.Providers.ExactOnline
             DraritixTrace.WriteLine(owner, executionOptions, "Insert bulk not possible since provider not open.", "itgeneor652");
 
             insertResponse = InsertResponse.ACTION_FAILED;
-            status         = ActionResultStatus.FAIL;
+            status         = ActionResultStatus.Error;
          }
 
          return (status, insertResponse);
@@ -888,47 +859,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             // -1 marks an unknown affected count when the provider is closed, alongside FAIL.
             totalAffectedNumberOfRecords = -1;
-            status                       = ActionResultStatus.FAIL;
-         }
-
-         return (status, totalAffectedNumberOfRecords);
-      }
-
-      /// <summary>
-      ///   Delete the provided field and parameter values. For explanation of the parameters check
-      ///   <see cref="SqlProviderExtensions.TryDelete" />.
-      /// </summary>
-      /// <param name="owner">Current state.</param>
-      /// <param name="executionOptions"></param>
-      /// <param name="sqlExecutionStep">SQL execution step.</param>
-      /// <param name="entityFields">Sequence of entity fields to consider.</param>
-      /// <param name="whereQueryObject">Filter.</param>
-      public (ActionResultStatus status, long totalAffectedNumberOfRecords) Delete(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject whereQueryObject)
-      {
-         ActionResultStatus status;
-         long               totalAffectedNumberOfRecords;
-
-         if (IsOpened)
-         {
-            CombinedObjectDefinition objectDefinitionCombined = GetObjectMetadataForCall(owner, executionOptions, sqlExecutionStep, entityFields, out EntityFieldCollection entityFieldsMapper);
-
-            (status, totalAffectedNumberOfRecords) = GetProviderDml(owner, executionOptions, objectDefinitionCombined)
-                                                        .Delete(
-                                                                owner, executionOptions, sqlExecutionStep,
-                                                                entityFieldsMapper, whereQueryObject);
-         }
-         else
-         {
-            DraritixTrace.WriteLine(
-                                     owner
-                                   , executionOptions
-                                   , "Delete not possible since provider not open."
-                                   , "itgeneor654"
-                                    );
-
-            // -1 marks an unknown affected count when the provider is closed, alongside FAIL.
-            totalAffectedNumberOfRecords = -1;
-            status                       = ActionResultStatus.FAIL;
+            status                       = ActionResultStatus.Error;
          }
 
          return (status, totalAffectedNumberOfRecords);
@@ -969,7 +900,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                    , "itgeneor655"
                                     );
 
-            status          = ActionResultStatus.FAIL;
+            status          = ActionResultStatus.Error;
             // A closed provider returns -1 as a boxed long, not null, so callers must check the
             // status before using the value.
             aggregateResult = -1L;

@@ -297,7 +297,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     owner, 
                     executionOptions, 
                     new DatabaseColumn(owner, executionOptions, "division", "int32", "number"),
-                    CompareOperator.Equal,
+                    CompareOperator.Equals,
                     divisionNumber);
 
             queryObject.SelectFields = databaseColumns;

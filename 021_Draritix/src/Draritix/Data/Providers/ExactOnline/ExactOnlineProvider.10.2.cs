@@ -339,7 +339,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 Exception exception = null;
                 // Failure is the default so that a thrown exception is recorded with a failure
                 // status in the finally block.
-                ActionResultStatus resultStatus = ActionResultStatus.Failure;
+                ActionResultStatus resultStatus = ActionResultStatus.Error;
 
                 try
                 {
@@ -525,7 +525,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         result = null;
                         error = null;
-                        return (ActionResultStatus.Failure, result, error);
+                        return (ActionResultStatus.Error, result, error);
                     }
 
                     // The capacity is the number of registered containers, an upper bound for how
@@ -813,7 +813,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             sqlExecutionStep,
                             fullyQualifiedName
                         );
-                        resultStatus = ActionResultStatus.Failure;
+                        resultStatus = ActionResultStatus.Error;
                     }
                     else if (1 < result.Count)
                     {
@@ -844,7 +844,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     }
                     else
                     {
-                        resultStatus = ActionResultStatus.Success;
+                        resultStatus = ActionResultStatus.Successful;
                         error = null;
                     }
                 }
@@ -910,7 +910,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     systemError = null;
 
                     return (
-                        ActionResultStatus.Failure,
+                        ActionResultStatus.Error,
                         dataContainerColumnMetadata,
                         systemError
                     );
@@ -1013,7 +1013,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 );
                             }
 
-                            resultStatus = ActionResultStatus.Failure;
+                            resultStatus = ActionResultStatus.Error;
                         }
                         else if (1 < dataContainerColumnMetadata.Count)
                         {
@@ -1058,7 +1058,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         else
                         {
                             systemError = null;
-                            resultStatus = ActionResultStatus.Success;
+                            resultStatus = ActionResultStatus.Successful;
                         }
                     }
                     else
@@ -1137,7 +1137,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                     dataContainerColumnMetadata = null;
 
-                    resultStatus = ActionResultStatus.Failure;
+                    resultStatus = ActionResultStatus.Error;
                 }
             }
             else

@@ -7,15 +7,7 @@ using System.Reflection;
 using System.Text;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.ExactOnline.Exact.Metadata;
-using Draritix.Data.Providers.ExactOnline.Exact.System;
-using Draritix.Data.Providers.ExactOnline.GL;
-using Draritix.Data.Providers.ExactOnline.Mail;
-using Draritix.Data.Providers.ExactOnline.Utility;
 
-using Draritix.Data.Interfaces;
-using Draritix.Data.Verbs;
-using Draritix.SqlServerDataSource.Core;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -316,23 +308,6 @@ public partial class ExactOnlineProvider :
             );
 
             yield return rv;
-        }
-    }
-
-    /// <summary>
-    /// Data about the table functions, live, when parameters are supported.
-    /// </summary>
-    /// <returns>Sample rows to select from when peeking at table function parameters.</returns>
-    public IEnumerable<ISparseArray> GetSystemTableFunctionParametersLiveRows(
-        GlobalState           owner,
-        ExecutionOptions      executionOptions,
-        SqlExecutionStep      sqlExecutionStep)
-    {
-        // This is a lazy pass-through, so the parameters are only read as the caller enumerates.
-        foreach (var systemColumn
-                 in GetSystemTableFunctionParameters(owner, executionOptions, sqlExecutionStep))
-        {
-            yield return systemColumn;
         }
     }
 
@@ -1156,25 +1131,5 @@ public partial class ExactOnlineProvider :
     {
         // No provider-specific formatting is applied, so the result is always null.
         return null;
-    }
-
-    /// <summary>
-    /// Get provider specific complete representation (for example, including length) of the specified
-    /// database data type and/or associated column.
-    /// </summary>
-    /// <param name="owner">Owning Draritix.Data network.</param>
-    /// <param name="executionOptions">Execution options for the current execution.</param>
-    /// <param name="sqlExecutionStep">SQLExecution step when applicable.</param>
-    /// <param name="field">Field for which the data type must be retrieved.</param>
-    /// <returns>the provider specific data type of the table and column</returns>
-    public string GetDatabaseDataTypeComplete(
-        GlobalState       owner,
-        ExecutionOptions  executionOptions,
-        SqlExecutionStep  sqlExecutionStep,
-        DatabaseColumn    field)
-    {
-        // The data type representation is taken entirely from the REST provider.
-        return
-            RestProvider.GetDatabaseDataTypeComplete(owner, executionOptions, sqlExecutionStep, field);
     }
 }

@@ -9,20 +9,10 @@ using Exact.Web.Api;
 using Exact.Web.Api.Models;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.ExactOnline.BundledRequestsToAddRows;
-using Draritix.Data.Providers.ExactOnline.EdmConstruct;
-using Draritix.Data.ProviderSpecifications;
-using Draritix.Data.Statements.Preemptive;
-using Draritix.Graphical.Data.ExactOnline;
-using Draritix.Interface.Graphical.Data.ExactOnline.Actions;
-using Draritix.Persistence;
 using Microsoft.OData;
 using Microsoft.OData.Edm;
 using Microsoft.OData.Edm.Csdl;
 using Newtonsoft.Json;
-using Draritix.Basics.Authentication;
-using Draritix.Data.FlowSynchronization;
 using LogLevel = Draritix.Basics.LoggingLevel;
 using System.Net.Http;
 using Discretion2;
@@ -651,7 +641,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // Success gives way to any other status. For example, Success plus Warning gives
             // Warning.
             var nonExceptions = resultStatuses
-                .Where(ag => ag != ActionResultStatus.Success)
+                .Where(ag => ag != ActionResultStatus.Successful)
                 .ToList();
 
             if (nonExceptions.Count == 0)

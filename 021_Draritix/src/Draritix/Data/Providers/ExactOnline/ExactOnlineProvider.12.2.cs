@@ -1,11 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Core.ExecutionTree;
-using Draritix.Data.Core.ExecutionTree.Step;
-using Draritix.Data.Core.ExecutionTree.Step.Table;
-using Draritix.Data.Providers.ExactOnline.Rest;
-using Draritix.Data.Providers.ExactOnline.EdmSet;
-using Draritix.Data.Providers.ExactOnline.Xml;
-using Draritix.Data.Core.Attributes;
 
 namespace Draritix.Data.Providers.ExactOnline;
 
@@ -104,57 +97,6 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
   }
 
   /// <summary>
-  /// Externally defined information about this provider component.
-  /// </summary>
-  OAuthInformation ISupportsOAuth.GetOAuthInformation(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SerializableDatabase database, DataContainer dataContainer, string appId, string redirectUri, bool forRestOnly, bool forConfigurationOnly, out bool decryptionErrorsOccurred)
-  {
-    // Sign-in details come from the REST provider. The name is then overwritten so callers see
-    // this provider's name, not the REST one; a null result is returned as is.
-    OAuthInformation res = ((ISupportsOAuth)RestProvider).GetOAuthInformation(owner, executionOptions, sqlExecutionStep, database, dataContainer, appId, redirectUri, forRestOnly, forConfigurationOnly, out decryptionErrorsOccurred);
-
-    if (res != null)
-    {
-      res.ProviderName = Name;
-    }
-
-    return res;
-  }
-
-  /// <summary>
-  /// Identifier of the client in this system to be used for logging.
-  /// </summary>
-  string ISupportsOAuth.GetClientId(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
-  {
-    // Before a database and data container are set there is no client to report, so null is
-    // returned without calling the REST provider.
-    if (Database == null)
-    {
-      return null;
-    }
-
-    if (DataContainer == null)
-    {
-      return null;
-    }
-
-    bool decryptionErrorsOccurred;
-
-    // Only the client id is used. No app id or redirect URI is passed, the configuration-only flag
-    // is set, and the decryption error flag is discarded.
-    return ((ISupportsOAuth)RestProvider).GetOAuthInformation(owner, executionOptions, sqlExecutionStep, Database, DataContainer, null, null, false, true, out decryptionErrorsOccurred)?.ClientId;
-  }
-
-  /// <summary>
-  /// Invoke OAuth Token API.
-  /// </summary>
-  [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true)]
-  OAuthToken ISupportsOAuth.GetOAuthToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
-    SerializableDatabase database, DataContainer dataContainer, Credentials credentials, bool ignoreDecryptionErrors, out bool decryptionErrorsOccurred)
-  {
-    return ((ISupportsOAuth)RestProvider).GetOAuthToken(owner, executionOptions, sqlExecutionStep, database, dataContainer, credentials, ignoreDecryptionErrors, out decryptionErrorsOccurred);
-  }
-
-  /// <summary>
   /// Use the provided OAuth token for this data provider.
   /// </summary>
   bool ISupportsOAuth.UseOAuthToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SerializableDatabase database, DataContainer dataContainer)
@@ -162,24 +104,6 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
     // Always accepts the token; the tokens themselves are held by the REST provider and set
     // through SetOAuthToken.
     return true;
-  }
-
-  /// <summary>
-  /// Replace the stored OAuth tokens with the provided one.
-  /// </summary>
-  void ISupportsOAuth.SetOAuthToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, OAuthToken oauthToken)
-  {
-    // A null token clears both the access token and the refresh token on the REST provider instead
-    // of being passed on.
-    if (oauthToken != null)
-    {
-      RestProvider.SetOAuthToken(owner, executionOptions, sqlExecutionStep, oauthToken);
-    }
-    else
-    {
-      RestProvider.OAuthToken = null;
-      RestProvider.OAuthRefreshToken = null;
-    }
   }
 
   internal bool ConnectedToCustomerAccount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
@@ -203,15 +127,6 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
 
   private string DatabaseEncrypted()
   {
-    return DataContainerId;
-  }
-
-  /// <summary>
-  /// Anonymous connection string without secrets, but at least indicating the database context.
-  /// </summary>
-  public string GetAnonymizedCurrentConnectionString(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
-  {
-    // Do not leak too much information, but make available what is visible to admins.
     return DataContainerId;
   }
 
@@ -299,11 +214,6 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
   public bool IsSchemaUsedInFullQualifiedName
   {
     get { return RestProvider.IsSchemaUsedInFullQualifiedName; }
-  }
-
-  public HashSet<string> GetReservedWords(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
-  {
-    return RestProvider.GetReservedWords(owner, executionOptions, sqlExecutionStep);
   }
 
   public bool IsUsingCodeGrantFlow

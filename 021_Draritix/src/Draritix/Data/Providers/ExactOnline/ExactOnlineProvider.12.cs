@@ -81,9 +81,6 @@ namespace Draritix.Data.Providers.ExactOnline {
       }
     }
 
-    protected void OnAfterInitializeConnectionString() {
-    }
-
     public void Close(
       GlobalState owner,
       ExecutionOptions executionOptions,
@@ -181,11 +178,6 @@ namespace Draritix.Data.Providers.ExactOnline {
     }
 
 
-    public void AfterReinitializeConnection(GlobalState owner, ExecutionOptions executionOptions) {
-      // No work to do.
-    }
-
-
     public bool SupportsColumnFiltering {
       get {
         return false;
@@ -204,36 +196,6 @@ namespace Draritix.Data.Providers.ExactOnline {
       }
       set {
         isLoggedIn = value;
-      }
-    }
-
-    public ActionResultStatus BeginTransaction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) {
-      // All three providers always start a transaction, whatever each one returns.
-      var xmlResult       = XmlProvider    .BeginTransaction(owner, executionOptions, sqlExecutionStep);
-      var restResult      = RestProvider   .BeginTransaction(owner, executionOptions, sqlExecutionStep);
-      var premiumResult   = PremiumProvider.BeginTransaction(owner, executionOptions, sqlExecutionStep);
-
-      // Priority of the returned status: Rest if it succeeded, else Xml if it succeeded, else
-      // Premium's status, whether or not it succeeded.
-      if (!restResult.IsSuccessState()) {
-        return (!xmlResult.IsSuccessState() ? premiumResult : xmlResult);
-      }
-      else {
-        return restResult;
-      }
-    }
-
-    public ActionResultStatus EndTransaction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, TransactionCompletion transactionCompletion) {
-      var xmlResult     = XmlProvider      .EndTransaction(owner, executionOptions, sqlExecutionStep, transactionCompletion);
-      var restResult    = RestProvider     .EndTransaction(owner, executionOptions, sqlExecutionStep, transactionCompletion);
-      var premiumResult = PremiumProvider  .EndTransaction(owner, executionOptions, sqlExecutionStep, transactionCompletion);
-
-      // Same priority as BeginTransaction: Rest, then Xml, then Premium.
-      if (!restResult.IsSuccessState()) {
-        return (!xmlResult.IsSuccessState() ? premiumResult : xmlResult);
-      }
-      else {
-        return restResult;
       }
     }
 
@@ -320,7 +282,7 @@ namespace Draritix.Data.Providers.ExactOnline {
           case "GetCurrentUserLogonCode":
             if (!String.IsNullOrEmpty(Authenticator.GetUserLogOnCode(owner, executionOptions))) {
               resultScalar = Authenticator.GetUserLogOnCode(owner, executionOptions);
-              result = ActionResultStatus.Success;
+              result = ActionResultStatus.Successful;
             } else {
               resultScalar = null;
               result = ActionResultStatus.NoChange;
@@ -330,7 +292,7 @@ namespace Draritix.Data.Providers.ExactOnline {
           case "GetCurrentUserFullName":
             if (!String.IsNullOrEmpty(GetUserInformation(owner, executionOptions)?.FullName)) {
               resultScalar = GetUserInformation(owner, executionOptions)?.FullName;
-              result = ActionResultStatus.Success;
+              result = ActionResultStatus.Successful;
             } else {
               resultScalar = null;
               result = ActionResultStatus.NoChange;
@@ -340,7 +302,7 @@ namespace Draritix.Data.Providers.ExactOnline {
           case "GetCurrentUserEmailAddress":
             if (!String.IsNullOrEmpty(GetUserInformation(owner, executionOptions)?.EmailAddress)) {
               resultScalar = GetUserInformation(owner, executionOptions)?.EmailAddress;
-              result = ActionResultStatus.Success;
+              result = ActionResultStatus.Successful;
             } else {
               resultScalar = null;
               result = ActionResultStatus.NoChange;
@@ -358,7 +320,7 @@ namespace Draritix.Data.Providers.ExactOnline {
               }
 
               resultScalar = language;
-              result = ActionResultStatus.Success;
+              result = ActionResultStatus.Successful;
             } else {
               resultScalar = null;
               result = ActionResultStatus.NoChange;
@@ -369,7 +331,7 @@ namespace Draritix.Data.Providers.ExactOnline {
             // The data container id comes only from the Rest provider.
             if (!String.IsNullOrEmpty(RestProvider.DataContainerId)) {
               resultScalar = RestProvider.DataContainerId;
-              result = ActionResultStatus.Success;
+              result = ActionResultStatus.Successful;
             } else {
               resultScalar = null;
               result = ActionResultStatus.NoChange;
@@ -390,7 +352,7 @@ namespace Draritix.Data.Providers.ExactOnline {
           "itgeneor648");
 
         resultScalar = null;
-        result = ActionResultStatus.Failed;
+        result = ActionResultStatus.Error;
       }
 
       return (result,resultScalar);
@@ -437,7 +399,7 @@ namespace Draritix.Data.Providers.ExactOnline {
           "Execute table not possible since provider not open.",
           "itgeneor649");
 
-        actionResultStatus = ActionResultStatus.Failed;
+        actionResultStatus = ActionResultStatus.Error;
         resultSet = null;
       }
 

@@ -2,28 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Profiling;
-using Draritix.Data.Providers.DirectConnect.Providers.ExactOnline;
-using Draritix.Data.Providers.DirectConnect.Providers.General.Statements.Select;
-using Draritix.Data.Providers.Events;
-using Draritix.Data.Providers.Profiling;
-using Draritix.Data.Providers.ExactOnline.Providers.ExactOnline;
-using Draritix.Data.Providers.ExactOnline.Providers.General;
-using Draritix.Data.Providers.ExactOnline.Providers.General.Events;
-using Draritix.Data.Providers.ExactOnline.Providers.General.Utility;
-using Draritix.Data.Providers.ExactOnline.Providers.Profiling;
-using Draritix.Data.Providers.ExactOnline.Providers.Profiling.Events;
-using Draritix.Data.Providers.ExactOnline.Providers.REST;
-using Draritix.Data.Providers.ExactOnline.Providers.REST.Events;
-using Draritix.Data.Providers.ExactOnline.RestErrors;
-using Draritix.Data.Providers.ExactOnline.RestErrors.REST;
-using Draritix.Data.Querying;
-using Draritix.Data.Types;
-using Draritix.Definitions.SqlParsing;
-using Draritix.Properties;
-using Draritix.Providers.ExactOnline;
-using Draritix.Util;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -37,40 +15,6 @@ namespace Draritix.Data.Providers.ExactOnline
           ISupportsOAuth,
           IDocumentManagement
     {
-        /// <summary>
-        ///   Obtain all columns from system tables
-        /// </summary>
-        /// <param name="state">The global state of execution.</param>
-        /// <param name="executionOptions">Options to influence the execution.</param>
-        /// <param name="executionStep">Step to produce the enumerator.</param>
-        /// <returns>
-        ///   Columns live accessible by the REST and XML providers.
-        /// </returns>
-        public IEnumerable<ISparseArray> GetSystemColumnsLive(
-            GlobalState state,
-            ExecutionOptions executionOptions,
-            SqlExecutionStep executionStep)
-        {
-            // Unlike GetConnections, the Use flags are not consulted here: REST and XML are always
-            // queried. Each must be a GenericProvider or the cast throws InvalidCastException.
-            foreach (var row in ((GenericProvider)RestProvider).GetSystemColumnsLive(
-                state,
-                executionOptions,
-                executionStep))
-            {
-                yield return row;
-            }
-
-            // XML is queried only after every REST row has been consumed; a consumer that stops
-            // early never reaches it.
-            foreach (var row in ((GenericProvider)XmlProvider).GetSystemColumnsLive(
-                state,
-                executionOptions,
-                executionStep))
-            {
-                yield return row;
-            }
-        }
 
 
         /// <summary>
@@ -102,39 +46,6 @@ namespace Draritix.Data.Providers.ExactOnline
                 executionStep))
             {
                 yield return row;
-            }
-        }
-
-        /// <summary>
-        ///   Returns the sample SQL statements of all active providers.
-        /// </summary>
-        /// <returns>
-        ///   Sample SQL statements.
-        /// </returns>
-        public IEnumerable<string> GetSampleSqlStatements(
-            GlobalState state,
-            ExecutionOptions executionOptions,
-            SqlExecutionStep executionStep,
-            long? rowLimit)
-        {
-            // Enumerates GetConnections lazily, so the no-active-provider exception surfaces
-            // during this enumeration.
-            foreach (var connectMethod
-                in GetConnections(
-                        state,
-                        executionOptions))
-            {
-                // Each connection must also implement IDataProvider or this cast throws
-                // InvalidCastException.
-                foreach (var connectMethodText in ((IDataProvider)connectMethod)
-                    .GetSampleSqlStatements(
-                        state,
-                        executionOptions,
-                        executionStep,
-                        rowLimit))
-                {
-                    yield return connectMethodText;
-                }
             }
         }
 

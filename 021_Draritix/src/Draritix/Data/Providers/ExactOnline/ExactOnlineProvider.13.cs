@@ -128,7 +128,7 @@ public partial class ExactOnlineProvider
         );
 
         return
-            (ActionResultStatus.Failed, // Severe error
+            (ActionResultStatus.Error, // Severe error
                 InsertResponse.ACTION_FAILED
             );
     }
@@ -225,7 +225,7 @@ public partial class ExactOnlineProvider
 
         return
         (
-            ActionResultStatus.Failed, // Severe error
+            ActionResultStatus.Error, // Severe error
             InsertResponse.ACTION_FAILED
         );
     }
@@ -303,7 +303,7 @@ public partial class ExactOnlineProvider
             if (inputResultSet.Data.Count == 0)
             {
                 return
-                    (ActionResultStatus.Success,
+                    (ActionResultStatus.Successful,
                         new InsertResponse(null, 0, null)
                     );
             }
@@ -345,7 +345,7 @@ public partial class ExactOnlineProvider
 
         return
         (
-            ActionResultStatus.Failed, // Severe error
+            ActionResultStatus.Error, // Severe error
             InsertResponse.ACTION_FAILED
         );
     }
@@ -404,7 +404,7 @@ public partial class ExactOnlineProvider
         );
 
         return
-            (ActionResultStatus.Failed, // Severe error
+            (ActionResultStatus.Error, // Severe error
                 -1
             );
     }
@@ -457,7 +457,7 @@ public partial class ExactOnlineProvider
         );
 
         return
-            (ActionResultStatus.Failed, // Severe error
+            (ActionResultStatus.Error, // Severe error
                 -1
             );
     }
@@ -516,7 +516,7 @@ public partial class ExactOnlineProvider
         );
 
         return
-            (ActionResultStatus.Failed, // Severe error
+            (ActionResultStatus.Error, // Severe error
                 -1L
             );
     }
@@ -574,7 +574,7 @@ public partial class ExactOnlineProvider
         );
 
         return
-            (ActionResultStatus.Failed, // Severe error
+            (ActionResultStatus.Error, // Severe error
                 null
             );
     }
@@ -634,7 +634,7 @@ public partial class ExactOnlineProvider
         );
 
         return
-            (ActionResultStatus.Failed, // Severe error
+            (ActionResultStatus.Error, // Severe error
                 null
             );
     }
@@ -692,7 +692,7 @@ public partial class ExactOnlineProvider
         if (IsOpened)
         {
             long affectedCount = -1;
-            ActionResultStatus actionResultStatus = ActionResultStatus.MethodNotAvailable;
+            ActionResultStatus actionResultStatus = ActionResultStatus.Incapable;
             var subProviderResults = new List<SubProviderResult>();
 
             foreach (var subProvider in SelectProviders(owner, executionOptions, ref actionSql))
@@ -744,7 +744,7 @@ public partial class ExactOnlineProvider
         );
 
         return
-            (ActionResultStatus.Failed, // Severe error
+            (ActionResultStatus.Error, // Severe error
                 -1
             );
     }
@@ -771,7 +771,7 @@ public partial class ExactOnlineProvider
         if (IsOpened)
         {
             long affectedCount = -1;
-            ActionResultStatus actionResultStatus = ActionResultStatus.MethodNotAvailable;
+            ActionResultStatus actionResultStatus = ActionResultStatus.Incapable;
             var subProviderResults = new List<SubProviderResult>();
 
             foreach (var subProvider in SelectProviders(owner, executionOptions, ref actionSql))
@@ -824,7 +824,7 @@ public partial class ExactOnlineProvider
         );
 
         return
-            (ActionResultStatus.Failed, // Severe error
+            (ActionResultStatus.Error, // Severe error
                 -1
             );
     }
@@ -851,7 +851,7 @@ public partial class ExactOnlineProvider
         if (IsOpened)
         {
             object? result = null;
-            ActionResultStatus actionResultStatus = ActionResultStatus.MethodNotAvailable;
+            ActionResultStatus actionResultStatus = ActionResultStatus.Incapable;
             var subProviderResults = new List<SubProviderResult>();
 
             foreach (var subProvider in SelectProviders(
@@ -907,7 +907,7 @@ public partial class ExactOnlineProvider
         );
 
         return (
-            ActionResultStatus.Failed, // Severe error
+            ActionResultStatus.Error, // Severe error
             null
         );
     }
@@ -934,7 +934,7 @@ public partial class ExactOnlineProvider
         if (IsOpened)
         {
             object? result = null;
-            ActionResultStatus actionResultStatus = ActionResultStatus.MethodNotAvailable;
+            ActionResultStatus actionResultStatus = ActionResultStatus.Incapable;
             var subProviderResults = new List<SubProviderResult>();
 
             foreach (var subProvider in SelectProviders(
@@ -991,7 +991,7 @@ public partial class ExactOnlineProvider
         );
 
         return (
-            ActionResultStatus.Failed, // Severe error
+            ActionResultStatus.Error, // Severe error
             null
         );
     }

@@ -8,7 +8,6 @@ using System.Text.Json;
 using System.Threading.Tasks;
 
 using Draritix.Data;
-using Draritix.Data.Providers.Rest.SwaggerRest;
 
 using Draritix.Basics;
 
@@ -94,7 +93,7 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
 
               results = null;
               // Ok rather than a failure, so a closed provider does not fail the calling step.
-              resultStatus = ActionResultStatus.Ok;
+              resultStatus = ActionResultStatus.Successful;
             }
 
           // The pair is always returned, with no exception escaping from the sub-provider calls.
@@ -163,70 +162,7 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
               results = null;
               // A closed provider yields Ok with null results, the same as in the synchronous
               // variant.
-              resultStatus = ActionResultStatus.Ok;
-            }
-
-          return (resultStatus, results);
-        }
-
-      /// <summary>
-      /// Executes a pass-through SQL action returning a yielded table on the sub-providers.
-      ///
-      /// Only sub-providers which are open are considered for determining the result.
-      /// </summary>
-      /// <param name="owner">Owner of the connection requesting the execution.</param>
-      /// <param name="executionOptions">Execution options.</param>
-      /// <param name="sqlExecutionStep">SQL Step builders.</param>
-      /// <param name="actionSql">SQL of the action.</param>
-      /// <param name="parameters">Parameters to the action.</param>
-      /// <param name="callSafeNameOverrule">Overrule for the call safe name.</param>
-      /// <returns>Status and yielded result set of the action.</returns>
-      public (ActionResultStatus, YieldedResultSet) PassthroughSqlActionTableYield(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string actionSql, ParameterList parameters, string callSafeNameOverrule = null)
-        {
-          YieldedResultSet results = null;
-
-          ActionResultStatus resultStatus = ActionResultStatus.Undefined;
-
-          if (IsOpened)
-            {
-              // The yielded variants record their results as ProviderYieldedResultTuple, not
-              // SubProviderResult, but they go through the same aggregation.
-              var subProviderResults = new List<ProviderYieldedResultTuple> ();
-
-              // The SQL may be rewritten by selection, and the rewritten text is what reaches the
-              // sub-providers.
-              var subProviders = this.SelectProviders(owner, executionOptions, ref actionSql);
-
-              foreach (var subProvider in subProviders)
-                {
-                  Exception lastException = null;
-
-                  try
-                    {
-                      (resultStatus, results) = subProvider.PassthroughSqlActionTableYield(owner, executionOptions, sqlExecutionStep, actionSql, parameters, callSafeNameOverrule);
-                    }
-                  catch (Exception e)
-                    {
-                      lastException = ErrorConstants.SimplifyException(owner, executionOptions, e);
-                    }
-                  finally
-                    {
-                      // There is one entry per selected sub-provider, added even when the call
-                      // threw.
-                      subProviderResults.Add(new ProviderYieldedResultTuple(subProvider.Name, resultStatus, results, lastException));
-                    }
-                }
-
-              resultStatus = AggregateSubProviderStatus(owner, executionOptions, subProviderResults);
-            }
-          else
-            {
-              DraritixTrace.WriteLine(owner, executionOptions, "Pass-through SQL action not possible since provider not open.", "itgeneor659", LoggingLevel.Info);
-
-              results = null;
-              // Ok with a null yielded result set when not open. Callers must check for null
-              // before enumerating.
-              resultStatus = ActionResultStatus.Ok;
+              resultStatus = ActionResultStatus.Successful;
             }
 
           return (resultStatus, results);
@@ -283,7 +219,7 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
               DraritixTrace.WriteLine(owner, executionOptions, "Pass-through SQL action not possible since provider not open.", "itgeneor901", LoggingLevel.Info);
 
               results = null;
-              resultStatus = ActionResultStatus.Ok;
+              resultStatus = ActionResultStatus.Successful;
             }
 
           return (resultStatus, results);

@@ -1,26 +1,6 @@
-using Draritix.Cryptography;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Functions;
-using Draritix.Sql.SqlNodes;
-using Draritix.Sql.Statements;
-using Draritix.Sql.TDML;
-using Draritix.Rest;
-using Draritix.Data.Partitions;
 using Draritix.Data.Providers.ExactOnline;
-using Draritix.Data.Providers.Generic;
-using Draritix.Data.Draritix.Insights;
-using Draritix.Data.Providers.MySQL;
-using Draritix.Data.Providers.Xml;
-using Draritix.Data.Providers.OData.v3;
-using Draritix.Data.Providers.OData.v4;
 using Draritix.Data.Providers.Oracle;
-using Draritix.Data.Providers.PostgreSQL;
-using Draritix.Data.Providers.CheckVAT;
 using Draritix.Data.Providers.SqlServer;
-using Draritix.Data.Functions;
-using Draritix.Data.Parameters;
-using Draritix.Data.Attributes;
-using Draritix.Data.ObjectLoaders;
 using Microsoft.OData.Edm;
 using Microsoft.OData.Edm.Csdl;
 using System;
@@ -36,44 +16,14 @@ using System.Text.Json;
 using System.Transactions;
 using System.Web;
 using System.Xml;
-using Draritix.Data.Documents;
 using System.Net.Http;
 using Draritix.Basics;
 using System.Threading;
-using Draritix.Sql.Queries;
-using Draritix.Sql.DocumentProcessing;
-using Draritix.Data.ActiveDirectory;
-using Draritix.Data.Draritix.CardsGIS;
 using System.Data;
-using Draritix.Conversion;
-using Draritix.Basics.OAuth;
-using Draritix.Basics.Exceptions;
-using Draritix.Collections;
-using Draritix.Coordinates.Projections;
-using Draritix.Coordinates.Datums;
-using Draritix.Rest.Parts;
-using Draritix.Security;
-using Draritix.Sql.Parsing;
-using Draritix.Basics.Exceptions.Settings;
-using EdiFabric.Core.ModelValidation;
-using DecimalEx;
-using Draritix.Data.Draritix.RSSCloud;
-using Draritix.Misc;
-using Draritix.Data.Draritix.DocumentManagement;
 using Draritix.Sql;
-using Draritix.Reporting.VBA;
-using Draritix.Data.Providers.Excel;
-using Draritix.Data.Draritix.Base;
-using Draritix.Collections.Files;
 using System.ComponentModel.Design;
-using Draritix.Application.DocumentAnalysis;
 using Microsoft.Extensions.ObjectPool;
 using Draritix.Data.Connection.Exceptions;
-using Draritix.Server.Application;
-using Draritix.Rest.Files;
-using Draritix.Rest.Parms.Oauth20.Response;
-using Draritix.Application;
-using static Draritix.Data.ObjectLoaders.ObjectLoader;
 
 namespace Draritix.Data.Providers.ExactOnline;
 
@@ -96,18 +46,6 @@ public partial class ExactOnlineProvider
     IFileManagementProvider,
     IFileManagementWebAddressProvider
 {
-    DataContainerMetadata IDataProvider.GetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
-    {
-        EnsureMetadataLoaded(owner, executionOptions, sqlExecutionStep);
-
-        // Reached when EnsureMetadataLoaded ended without publishing a container.
-        if (dataContainerMetadata == null)
-        {
-            throw new DraritixSystemException(owner, executionOptions, "itgeneor765", "Could not retrieve generic metadata.");
-        }
-
-        return dataContainerMetadata;
-    }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     [MemberNotNull("combinedDataContainerMetadata")]
@@ -229,20 +167,6 @@ public partial class ExactOnlineProvider
     }
 
     /// <summary>
-    /// Sets Exact Online accountancy subscription.
-    /// </summary>
-    public void SetIsExactOnlineAccountancySubscription(GlobalState owner, ExecutionOptions executionOptions, bool value)
-    {
-        // The trace is written only on an actual change. Repeating the same value is silent.
-        if (value != supportsInserts)
-        {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Change Is Exact Online accountancy Subscription from {supportsInserts} to {value}.", "itgeneor539");
-
-            supportsInserts = value;
-        }
-    }
-
-    /// <summary>
     /// Retrieves Exact Online accountancy subscription.
     /// </summary>
     public bool GetIsExactOnlineAccountancySubscription(GlobalState owner, ExecutionOptions executionOptions)
@@ -251,37 +175,11 @@ public partial class ExactOnlineProvider
     }
 
     /// <summary>
-    /// Sets Exact Online premium subscription.
-    /// </summary>
-    public void SetIsExactOnlinePremiumSubscription(GlobalState owner, ExecutionOptions executionOptions, bool value)
-    {
-        if (value != supportsDeletes)
-        {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Change is Exact Online Premium Subscription from {supportsDeletes} to {value}.", "itgeneor689");
-
-            supportsDeletes = value;
-        }
-    }
-
-    /// <summary>
     /// Retrieves Exact Online premium subscription.
     /// </summary>
     public bool GetIsExactOnlinePremiumSubscription(GlobalState owner, ExecutionOptions executionOptions)
     {
         return supportsDeletes;
-    }
-
-    /// <summary>
-    /// Sets Exact Online App Developer subscription.
-    /// </summary>
-    public void SetIsExactOnlineAppDeveloperSubscription(GlobalState owner, ExecutionOptions executionOptions, bool value)
-    {
-        if (value != supportsBatching)
-        {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Change is Exact Online App Developer Subscription from {supportsBatching} to {value}.", "itgeneor701");
-
-            supportsBatching = value;
-        }
     }
 
     /// <summary>
@@ -861,209 +759,6 @@ public partial class ExactOnlineProvider
     }
 
     /// <summary>
-    /// Predefined code tables supported by this provider.
-    /// </summary>
-    public PredefinedDomains GetPredefinedCodeValueTables(
-        GlobalState owner,
-        ExecutionOptions executionOptions
-        )
-    {
-        if (predefinedDomains == null)
-        {
-            lock (candidateLock)
-            {
-                if (predefinedDomains == null)
-                {
-                    // Results are built in a local and published only when complete, so a thread
-                    // passing the unlocked null check never sees a half-filled set. The result is
-                    // cached for the lifetime of this instance.
-                    PredefinedDomains result = new PredefinedDomains();
-
-                    // Gather the collated.
-
-                    foreach (IConnectionDataProvider subProvider in EnumerateEnabledProviders(owner, executionOptions))
-                    {
-                        PredefinedDomains partial = subProvider.GetPredefinedCodeValueTables(
-                            owner,
-                            executionOptions);
-
-                        if (partial != null)
-                        {
-                            result.AddRange(
-                                owner,
-                                executionOptions,
-                                partial
-                                );
-
-                            // The first partial whose catalog name differs from the default sets
-                            // the catalog name. Later partials cannot replace it, because the
-                            // default check then fails. For example, partials named default, "A"
-                            // and "B" give "A".
-                            if (result.CatalogName == PredefinedDomains.DefaultCatalogName)
-                            {
-                                result.CatalogName = partial.CatalogName;
-                            }
-                        }
-                    }
-
-                    predefinedDomains = result;
-                }
-            }
-        }
-
-        return predefinedDomains;
-    }
-
-    /// <summary>
-    /// Maps a SQL filter into a table function call.
-    /// </summary>
-    public virtual SimpleFilterToTableFunctionParameterMapping GetFilterToTableFunctionParameterMapping(
-        GlobalState owner,
-        ExecutionOptions executionOptions,
-        SqlExecutionStep sqlExecutionStep)
-    {
-        // Double-checked so the lock is taken only until the first mapping exists. The mapping
-        // starts empty.
-        if (tableFunctionParameterMapping == null)
-        {
-            lock (documentLock)
-            {
-                if (tableFunctionParameterMapping == null)
-                {
-                    // Construct lazy.
-
-                    tableFunctionParameterMapping = new SimpleFilterToTableFunctionParameterMapping();
-                }
-            }
-        }
-
-        return tableFunctionParameterMapping;
-    }
-
-    /// <summary>
-    /// Predefined views supported by this connection specific to provider and specific of this data source.
-    /// </summary>
-    public PredefinedQueryDefinitions GetViews(
-        GlobalState owner,
-        ExecutionOptions executionOptions,
-        SqlExecutionStep sqlExecutionStep
-        )
-    {
-        if (predefinedQueryDefinitions == null)
-        {
-            lock (fileLock)
-            {
-                if (predefinedQueryDefinitions == null)
-                {
-                    // Only the REST and XML providers are consulted, in that order, and neither is
-                    // checked for null here, unlike the bulk-insert counters. Both must be present
-                    // when views are requested.
-                    PredefinedQueryDefinitions result = new PredefinedQueryDefinitions();
-
-                    // Gather the collated.
-
-                    result.AddRange(
-                        owner,
-                        executionOptions,
-                        RestProvider.GetViews(
-                            owner,
-                            executionOptions,
-                            sqlExecutionStep));
-
-                    result.AddRange(
-                        owner,
-                        executionOptions,
-                        XmlProvider.GetViews(
-                            owner,
-                            executionOptions,
-                            sqlExecutionStep));
-
-                    predefinedQueryDefinitions = result;
-                }
-            }
-        }
-
-        return predefinedQueryDefinitions;
-    }
-
-    /// <summary>
-    /// Predefined packages supported by this connection.
-    /// </summary>
-    public PredefinedPackages GetPsqlPackages(
-        GlobalState owner,
-        ExecutionOptions executionOptions,
-        SqlExecutionStep sqlExecutionStep
-        )
-    {
-        if (predefinedPackages == null)
-        {
-            lock (cacheLock)
-            {
-                if (predefinedPackages == null)
-                {
-                    // Construct lazy.
-                    predefinedPackages = new PredefinedPackages();
-
-                    // The generic packages must be added before excludedPackageNames is built;
-                    // otherwise nothing would be excluded.
-                    ProviderPSqlPackages.AddGenericProviderPackages(
-                        owner,
-                        executionOptions,
-                        predefinedPackages);
-
-                    // A snapshot of the generic package names taken before any sub provider is
-                    // merged. A sub-provider package with one of these names is skipped entirely,
-                    // so the generic packages are never altered by sub providers.
-                    HashSet<string> excludedPackageNames = new HashSet<string>(predefinedPackages.Keys);
-
-                    foreach (IConnectionDataProvider subProvider in EnumerateEnabledProviders(owner, executionOptions))
-                    {
-                        // Packages added by an earlier sub provider are not in the snapshot. When
-                        // a later sub provider offers the same name, it reaches the merge branch
-                        // below instead of being skipped.
-                        foreach (PredefinedPackage subPackage
-                        in subProvider.GetPsqlPackages(owner, executionOptions, sqlExecutionStep)
-                            .Where(u => !excludedPackageNames.Contains(u.Key))
-                            .Select(u => u.Value))
-                        {
-                            // The key is the package name. Same-named packages from different sub
-                            // providers, such as XML and REST, end up as one package whose
-                            // functions come from both.
-                            if (predefinedPackages.TryGetValue(
-                                subPackage.Name,
-                                out PredefinedPackage mainPackage))
-                            {
-                                // When multiple provider packages are construct (f.e. XML and REST),
-                                // than the function are added from both.
-
-                                foreach (PredefinedPackageFunction function in subPackage.Functions.Values)
-                                {
-                                    mainPackage.Functions.AddSafe(
-                                        owner,
-                                        executionOptions,
-                                        function.Name,
-                                        function);
-                                }
-                            }
-                            else
-                            {
-                                // Add package.
-
-                                predefinedPackages.Add(
-                                    owner,
-                                    executionOptions,
-                                    subPackage) ;
-                            }
-                        }
-                    }
-                }
-            }
-        }
-
-        return predefinedPackages;
-    }
-
-    /// <summary>
     /// Predefined native library routines supported by this connection.
     /// </summary>
     public NativeRoutines GetNativeRoutines(
@@ -1118,147 +813,5 @@ public partial class ExactOnlineProvider
     {
         // No source is available, so both the description and the source are null.
         return (null, null);
-    }
-
-    /// <summary>
-    /// Builds the merged catalogue by asking every enabled sub provider for its database metadata,
-    /// in the order EnumerateEnabledProviders yields them. A sub provider that fails does not stop
-    /// the others; its outcome is recorded and all outcomes are aggregated at the end.
-    /// </summary>
-    protected virtual CombinedDataContainerMetadata RegisterDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
-    {
-        CombinedDataContainerMetadata result = new CombinedDataContainerMetadata();
-
-        List<SubProviderResult> attemptResults = new List<SubProviderResult>();
-
-        // Important: the sequence determines the trail of metadata retrieval.
-
-        foreach (IConnectionDataProvider subProvider
-        in EnumerateEnabledProviders(owner, executionOptions))
-        {
-            Exception finalException = null;
-            // Starts as Failed so that a sub provider whose GetDatabaseMetadata throws is recorded
-            // as failed, not with a stale or default status.
-            ActionResultStatus actionResultStatus = ActionResultStatus.Failed;
-
-            try
-            {
-                (ActionResultStatus status, DatabaseMetadata databaseMetadata) = subProvider.GetDatabaseMetadata(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep);
-
-                actionResultStatus = status;
-
-                if (databaseMetadata == null)
-                {
-                    // Null metadata with a non-success status is accepted quietly: no objects are
-                    // added and no exception is recorded. Null together with a success status
-                    // contradicts itself and is raised here. It is caught below and recorded with
-                    // the status the provider returned.
-                    if (actionResultStatus.IsSuccessState())
-                    {
-                        // Not null, but also null.
-
-                        throw new DraritixSystemException(owner, executionOptions,
-                            "itgeneor365",
-                            $"Database metadata could not be determined for sub provider '{subProvider.Name}'.");
-                    }
-                }
-                else
-                {
-                    CombinedObjectDefinitionSource origin;
-
-                    // The origin is chosen by reference equality with the two known sub providers.
-                    // Any other enabled provider, including one that is neither of these two, is
-                    // tagged Premium.
-                    if (subProvider == XmlProvider)
-                    {
-                        origin = CombinedObjectDefinitionSource.Xml;
-                    }
-                    else if (subProvider == RestProvider)
-                    {
-                        origin = CombinedObjectDefinitionSource.Rest;
-                    }
-                    else
-                    {
-                        origin = CombinedObjectDefinitionSource.Premium;
-                    }
-
-                    result
-                        .AddRange(
-                            databaseMetadata
-                            .Values
-                            .SelectMany(u => u)
-                            .Select(
-                                u =>
-                                {
-                                    ObjectDefinition value = u.Value;
-
-                                    // This writes into the sub provider's own ObjectDefinition
-                                    // instance, so its CallSafeName is changed for that provider
-                                    // too, not only for the combined view.
-                                    value.CallSafeName = value.GetFullQualifiedName(
-                                        owner,
-                                        executionOptions,
-                                        sqlExecutionStep);
-
-                                    return new CombinedObjectDefinition(origin, value);
-                                }));
-                }
-            }
-            catch (Exception ee)
-            {
-                // The exception is swallowed here so the loop continues with the next sub
-                // provider. It only surfaces through the aggregated status below.
-                finalException = ErrorConstants.SimplifyException(owner, executionOptions, ee);
-            }
-            finally
-            {
-                // Runs on success, on failure and on the null-metadata path alike, so
-                // attemptResults always holds exactly one entry per enabled sub provider.
-                attemptResults.Add(
-                    new(subProvider.Name, actionResultStatus, null, finalException));
-            }
-        }
-
-        // Runs only after every sub provider has been tried, so partial results from the providers
-        // that succeeded are already in result.
-        AggregateSubProviderStatus(owner, executionOptions, attemptResults);
-
-        return result;
-    }
-
-    /// <summary>
-    /// Throws an error for an unknown table.
-    /// </summary>
-    [DoesNotReturn]
-    public void ThrowErrorForUnknownTable(
-        GlobalState owner,
-        ExecutionOptions executionOptions,
-        SqlExecutionStep sqlExecutionStep,
-        string fullyQualifiedName)
-    {
-        // The DoesNotReturn contract relies on the REST provider throwing here.
-        RestProvider.ThrowErrorForUnknownTable(
-            owner,
-            executionOptions, sqlExecutionStep,
-            fullyQualifiedName);
-    }
-
-    /// <summary>
-    /// Retrieves a nice exception for an unknown table.
-    /// </summary>
-    public (string messageId, string message, string hint) GetErrorForUnknownTable(
-        GlobalState owner,
-        ExecutionOptions executionOptions,
-        SqlExecutionStep sqlExecutionStep,
-        string fullyQualifiedName)
-    {
-        return RestProvider.GetErrorForUnknownTable(
-            owner,
-            executionOptions, sqlExecutionStep,
-            fullyQualifiedName,
-            true);
     }
 }

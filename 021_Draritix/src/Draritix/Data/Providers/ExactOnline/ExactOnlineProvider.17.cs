@@ -24,17 +24,11 @@ using System.Xml.Serialization;
 using Microsoft.Win32;
 
 using Draritix.Basics;
-using Draritix.Basics.SqlPatternMatching;
-using Draritix.Data.Diagnostics;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Encryption;
 using Draritix.Data.Providers.Rest;
-using Draritix.Data.Templates.Smtp;
 
 
 using Formatting = Newtonsoft.Json.Formatting;
 using Draritix.Data.Providers.ExactOnline;
-using Draritix.Data.Streaming;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -649,67 +643,6 @@ namespace Draritix.Data.Providers.ExactOnline
             }
         }
 
-        #endregion GetMailboxInformation
-
-        #endregion Annotations
-
-        #region Exception handling
-
-        #region AddProviderProperties
-
-        /// <summary>
-        /// Adds Exact-specific properties to the provided exception.
-        /// </summary>
-        /// <param name="owner">Owner of requests and child objects.</param>
-        /// <param name="executionOptions">How to execute, e.g. culture.</param>
-        /// <param name="ex">Exception to add properties to.</param>
-        public void AddProviderProperties(GlobalState owner, ExecutionOptions executionOptions, Exception ex)
-        {
-            // The subscription flag is evaluated again each time an exception is annotated.
-            ex
-                .AddOrKeepUntyped(owner, executionOptions,
-                                  "draritix-exactonline-license-includes-accountant",
-                                  GetIsExactOnlineAccountancySubscription(owner, executionOptions));
-        }
-
-        #endregion AddProviderProperties
-
-        #region IDataProvider
-
-        #region Supports(Function)
-
-        /// <summary>
-        /// Returns whether the function named in argument function is supported.
-        /// </summary>
-        /// <param name="owner">Owner of requests and child objects.</param>
-        /// <param name="executionOptions">How to execute, e.g. culture.</param>
-        /// <param name="sqlExecutionStep">Step in an execution plan this method belongs to.</param>
-        /// <param name="function">Function to check.</param>
-        /// <returns>Whether the function named in argument <pramref name="function"/> is supported.</returns>
-        public bool Supports(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string function)
-        {
-            // Every function name, including null or empty, is reported as unsupported.
-            return false;
-        }
-
-        #endregion Supports(Function)
-
-        #region GetFormat
-
-        /// <summary>
-        /// Returns the format of a function more well known as describe table.
-        /// </summary>
-        /// <param name="owner">Owner of requests and child objects.</param>
-        /// <param name="executionOptions">How to execute, e.g. culture.</param>
-        /// <param name="sqlExecutionStep">Step in an execution plan this method belongs to.</param>
-        /// <param name="function">Function to check.</param>
-        /// <param name="arguments">Arguments to use in case of overloading.</param>
-        /// <returns>Function according to FSharp type.</returns>
-        public string GetFormat(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep, string function, params object[] arguments)
-        {
-            return null;
-        }
-
         #endregion GetFormat
 
         #region GetDatabaseDataTypeComplete
@@ -1164,21 +1097,6 @@ namespace Draritix.Data.Providers.ExactOnline
         }
 
         /// <summary>
-        /// Gets whether to use an OAuth token (true) or not (false).
-        /// </summary>
-        /// <param name="owner">Owner of requests and child objects.</param>
-        /// <param name="executionOptions">How to execute, e.g. culture.</param>
-        /// <param name="sqlExecutionStep">Step in an execution plan this method belongs to.</param>
-        /// <param name="database">Database reference at the moment of activation.</param>
-        /// <param name="dataContainer">Container of data inside the provider -- the next basic tier in the 'Container/schema/table' hierarchy of the SQL language.</param>
-        /// <returns>Whether to use an OAuth token.</returns>
-        bool ISupportsOAuth.UseOAuthToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SerializableDatabase database, DataContainer dataContainer)
-        {
-            // Always true, whatever the database or container passed in.
-            return true;
-        }
-
-        /// <summary>
         /// Sets the OAuth token.
         /// </summary>
         /// <param name="u">Owner of requests and child objects.</param>
@@ -1273,18 +1191,6 @@ namespace Draritix.Data.Providers.ExactOnline
                 && RestProvider.CanSaveDocuments(owner, executionOptions);
         }
 
-        /// <summary>
-        /// Gets documents.
-        /// </summary>
-        /// <param name="owner">Owner of requests and child objects.</param>
-        /// <param name="executionOptions">How to execute, e.g. culture.</param>
-        /// <param name="sqlExecutionStep">Step in an execution plan this method belongs to.</param>
-        /// <returns>IDmsDocument.</returns>
-        public IEnumerable<IDmsDocument> GetDocuments(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
-        {
-            return RestProvider.GetDocuments(owner, executionOptions, sqlExecutionStep);
-        }
-
 
         /// <summary>
         /// Whether opening of templates is possible using the current (set of) providers.
@@ -1298,62 +1204,6 @@ namespace Draritix.Data.Providers.ExactOnline
                 LicenseUtility.IsModuleLicensed(owner, executionOptions, "AllowDmsOpenFile")
                 && RestProvider.CanOpenTemplates(owner, executionOptions);
         }
-
-        #endregion IDocumentManagement
-
-        #region SupportsNativeScalarRequests
-
-        /// <summary>
-        /// Whether the provider natively supports scalar requests with GetScalarValue(Owner, fieldIndex)
-        /// instead of GetScalarValue(Owner, index) which is much more costly in performance.
-        /// </summary>
-        public bool SupportsNativeScalarRequests => RestProvider.SupportsNativeScalarRequests;
-
-        #endregion SupportsNativeScalarRequests
-
-        #region slot-based rate limits
-
-        /// <summary>
-        /// Default number of slots to use to restrict the amount of active requests per time slot to prevent server overload.
-        /// Null when no rate limit is defined. Zero to stop all. 
-        /// </summary>
-        public int? DefaultSlotbasedRateLimitSlots => RestProvider.DefaultSlotbasedRateLimitSlots ?? 0;
-
-        /// <summary>
-        /// Gets the number of slots to use  to restrict the amount of active requests per time slot to prevent server overload.
-        /// Null when no rate limit is defined. Zero to stop all.
-        /// </summary>
-        public int? SlotbasedRateLimitSlots => RestProvider.SlotbasedRateLimitSlots ?? 0;
-
-        /// <summary>
-        /// Length in milliseconds of a time slot for earlier defined rate limiting.
-        /// Defaults to zero for no rate limit. Zero to stop all.
-        /// </summary>
-        public long DefaultSlotbasedRateLimitLengthMs => RestProvider.DefaultSlotbasedRateLimitLengthMs;
-
-        /// <summary>
-        /// Gets the length in milliseconds of a time slot for any defined rate limiting.
-        /// Defaults to zero for no rate limit. Zero to stop all.
-        /// </summary>
-        public long SlotbasedRateLimitLengthMs => RestProvider.SlotbasedRateLimitLengthMs;
-
-        #endregion slot-based rate limits
-
-        #region IsCatalogUsedInFullQualifiedName
-
-        /// <summary>
-        /// Whether the catalog is used for referring to objects using a fully qualified name.
-        /// </summary>
-        public bool IsCatalogUsedInFullQualifiedName => RestProvider.IsCatalogUsedInFullQualifiedName;
-
-        #endregion IsCatalogUsedInFullQualifiedName
-
-        #region IsSchemaUsedInFullQualifiedName
-
-        /// <summary>
-        /// Whether the schema is used for referring to objects using a fully qualified name.
-        /// </summary>
-        public bool IsSchemaUsedInFullQualifiedName => RestProvider.IsSchemaUsedInFullQualifiedName;
 
         #endregion IsSchemaUsedInFullQualifiedName
 
@@ -1391,27 +1241,6 @@ namespace Draritix.Data.Providers.ExactOnline
             return null;
         }
 
-        #endregion GetSqlVocabulary
-
-        /// <summary>
-        /// Whether this provider is using code grant flow.
-        /// </summary>
-        public bool IsUsingCodeGrantFlow => RestProvider.IsUsingCodeGrantFlow;
-
-        #region GetExactOnlineSessionTimeZoneOffsetSeconds
-
-        /// <summary>
-        /// Gets the time offset of the session towards UTC in seconds. Must be consistent across requests. Negative = offset west of the meridian (Z); positive = around the world (Z).
-        /// </summary>
-        /// <param name="owner">Owner of requests and child objects.</param>
-        /// <param name="executionOptions">How to execute, e.g. culture.</param>
-        /// <returns>UTC time offset in second. 0 when unknown.</returns>
-        public int GetSessionTimeUtcOffsetSeconds(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // Zero when there is no REST connection, which equals the value for UTC itself.
-            return RestProvider?.GetSessionTimeUtcOffsetSeconds(owner, executionOptions) ?? 0;
-        }
-
         /// <summary>
         /// Gets the users language code. Mostly <c>nl-NL</c> or <c>en</c>.
         /// </summary>
@@ -1423,66 +1252,6 @@ namespace Draritix.Data.Providers.ExactOnline
             // Falls back to "nl" both when there is no REST connection and when it reports no
             // language code.
             return RestProvider?.GetUserLanguageCode(owner, executionOptions) ?? "nl";
-        }
-
-        #endregion GetExactOnlineSessionTimeZoneOffsetSeconds
-
-        #endregion DrabeDexProvider interface implementation
-
-        #region IDocumentManagement
-
-        /// <summary>
-        /// Gets templates.
-        /// </summary>
-        /// <returns>IDmsTemplate.</returns>
-        public IEnumerable<IDmsTemplate> GetTemplates(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
-        {
-            return RestProvider.GetTemplates(owner, executionOptions, sqlExecutionStep);
-        }
-
-        /// <summary>
-        /// Gets the contents for document with provided identity.
-        /// </summary>
-        /// <param name="owner">Owner of requests and child objects.</param>
-        /// <param name="executionOptions">How to execute, e.g. culture.</param>
-        /// <param name="sqlExecutionStep">Step in an execution plan this method belongs to.</param>
-        /// <param name="id">Document identity</param>
-        /// <returns>Byte array with the contents</returns>
-        public byte[] GetDocumentContents(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep, Guid id)
-        {
-            return RestProvider.GetDocumentContents(owner, executionOptions, sqlExecutionStep, id);
-        }
-
-        #endregion IDocumentManagement
-
-        #region GetSqlIdentifierMaximumLength
-
-        /// <summary>
-        /// Gets the maximum length of identifiers that are accepted by the provider.
-        /// </summary>
-        /// <param name="owner">Owner of requests and child objects.</param>
-        /// <param name="executionOptions">How to execute, e.g. culture.</param>
-        /// <returns>Identifier maximum length in characters.</returns>
-        public int GetSqlIdentifierMaximumLength(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // A fixed limit of 240 characters, independent of the connection.
-            return 240;
-        }
-
-        #endregion GetSqlIdentifierMaximumLength
-
-        #region IsColumnIndexable
-
-        /// <summary>
-        /// Determines whether the provided column is indexable, e.g. part of the primary key or an index.
-        /// </summary>
-        /// <param name="owner">Owner of requests and child objects.</param>
-        /// <param name="executionOptions">How to execute, e.g. culture.</param>
-        /// <param name="databaseColumn">Column to query for.</param>
-        /// <returns><c>true</c> when indexable; <c>false</c> whenever there is no index with this column or indexes are unknown.</returns>
-        public bool IsColumnIndexable(GlobalState owner, ExecutionOptions executionOptions, DatabaseColumn databaseColumn)
-        {
-            return false;
         }
         #endregion IsColumnIndexable
     }

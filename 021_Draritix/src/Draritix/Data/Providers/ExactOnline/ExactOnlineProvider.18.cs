@@ -1,7 +1,6 @@
 namespace Draritix.Data.Providers.ExactOnline;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.Connection;
 using Microsoft.OData.Edm;
 using System;
 using System.Collections.Generic;
@@ -9,38 +8,6 @@ using System.Linq;
 
 public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider, ISupportsOAuth, IDocumentManagement, IPreemptiveLoadSource, IFileManagementProvider, IFileManagementWebAddressProvider
 {
-    public bool IsColumnIndexable(GlobalState owner, ExecutionOptions executionOptions, ColumnSpecification databaseColumn)
-    {
-        return false;
-    }
-
-    public (ActionResultStatus, long) EnableWebhooks(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string[] partitionCodeFilters, string topicNameFilter, string agreementCode)
-    {
-        // With the provider not opened, only a warning is logged, and the result is Incomplete
-        // with a count of 0.
-        if (IsOpened)
-        {
-            return RestProvider.EnableWebhooks(owner, executionOptions, sqlExecutionStep, partitionCodeFilters, topicNameFilter, agreementCode);
-        }
-        else
-        {
-            DraritixTrace.WriteLine(owner, executionOptions, "Enable webhooks not possible since provider not open.", "itgeneor663", LoggingLevel.Warning);
-            return (ActionResultStatus.Incomplete, 0);
-        }
-    }
-
-    public (ActionResultStatus, long) DisableWebhooks(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string[] partitionCodeFilter, string topicNameFilter, string agreementCode)
-    {
-        if (IsOpened)
-        {
-            return RestProvider.DisableWebhooks(owner, executionOptions, sqlExecutionStep, partitionCodeFilter, topicNameFilter, agreementCode);
-        }
-        else
-        {
-            DraritixTrace.WriteLine(owner, executionOptions, "Disable webhooks not possible since provider not open.", "itgeneor664", LoggingLevel.Warning);
-            return (ActionResultStatus.Incomplete, 0);
-        }
-    }
 
     public virtual string GetRemoteCorrelationIds(GlobalState owner, ExecutionOptions executionOptions, Dictionary<string, string> httpHeaders)
     {

@@ -142,7 +142,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 query.SelectFields = selectFields;
             }
             foreach (var (fieldName, compareOperator, value) in filters)
-                query.AddFilter(owner, executionOptions, fields[fieldName], compareOperator, value, null, LogicalOperator.AND, EquationOperation.None);
+                query.AddFilter(owner, executionOptions, fields[fieldName], compareOperator, value, null, LogicalOperator.And, EquationOperation.None);
             // Restricts the fetch to the one division.
             SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[]{division});
             var fetchResult = Fetch(owner, executionOptions, null, fields, query
@@ -194,7 +194,7 @@ namespace Draritix.Data.Providers.ExactOnline
             var fields = GetTableFields(owner, executionOptions, tableName);
             var parameters = BuildParameters(owner, executionOptions, values);
             var query = new QueryObject();
-            query.AddFilter(owner, executionOptions, fields["ID"], CompareOperator.Equals, id, null, LogicalOperator.AND, EquationOperation.None);
+            query.AddFilter(owner, executionOptions, fields["ID"], CompareOperator.Equals, id, null, LogicalOperator.And, EquationOperation.None);
             SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[] { division });
             // Zero changed rows, for example when no row has this id in the division, makes the
             // check throw.
@@ -210,7 +210,7 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             var fields = GetTableFields(owner, executionOptions, tableName);
             var query = new QueryObject();
-            query.AddFilter(owner, executionOptions, fields["ID"], CompareOperator.Equals, id, null, LogicalOperator.AND, EquationOperation.None);
+            query.AddFilter(owner, executionOptions, fields["ID"], CompareOperator.Equals, id, null, LogicalOperator.And, EquationOperation.None);
             SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[] { division });
             long changedRows = Delete(owner, executionOptions, null, fields, query).Item2;
             this.VerifyChangeAndResetCache(owner, executionOptions, changedRows, division, tableName);

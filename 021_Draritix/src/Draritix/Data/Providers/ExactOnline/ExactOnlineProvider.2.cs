@@ -1,18 +1,11 @@
 using System.Net.Http.Headers;
 
-using Draritix.Metadata.Parsing;
 using Draritix.Basics;
-using Draritix.Data.Configuration;
 using Draritix.Data.Providers.OData;
-using Draritix.Host;
 
-using Exact.Web.Api.Models.CustomerStatementOverview;
 using Exact.Web.Api.Models.FinancialPeriod;
-using Exact.Web.Api.Models.InstallationInfo;
 using Exact.Web.Api.Models.ReportingBalance;
-using Exact.Web.Api.Models.SubscriptionUserWithDivisions;
 using Exact.Web.Api.Models.SystemDivision;
-using Exact.Web.Api.Models.TimeTransaction;
 
 using Path = Exact.Web.Api.Models.CustomerStatementOverview.Path;
 

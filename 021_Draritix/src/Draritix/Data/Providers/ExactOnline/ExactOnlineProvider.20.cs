@@ -8,19 +8,7 @@ using System.Linq;
 using System.Web;
 
 using Draritix.Basics;
-using Draritix.Data.Expressions;
-using Draritix.Data.ExpressionEvaluation;
-using Draritix.Data.Functions;
-using Draritix.Data.Parsing;
-using Draritix.Data.Providers.Config;
-using Draritix.Data.Providers.Connector.Landing;
-using Draritix.Data.Providers.ExactOnline.Dimensions;
-using Draritix.Data.Providers.Secrets;
-using Draritix.Data.Querying;
-using Draritix.Data.Querying.Distribution;
 
-using Draritix.Util.Log;
-using Draritix.Util.String;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -426,14 +414,6 @@ public partial class ExactOnlineProvider
                 rawRowBuffer = value;
             }
         }
-    }
-
-    /// <summary>
-    /// Returns the same value as GetDataContainerKey: the container id serves as its key as well.
-    /// </summary>
-    private string GetDataContainerId()
-    {
-        return DataContainerId;
     }
 
     /// <summary>

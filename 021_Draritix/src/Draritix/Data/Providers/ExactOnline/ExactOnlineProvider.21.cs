@@ -12,28 +12,10 @@ using System.Linq.Expressions;
 using System.Numerics;
 using System.Text.Json;
 using Exact.Web.Api.Models;
-using Exact.Web.Api.Models.Bank;
-using Exact.Web.Api.Models.CRM;
-using Exact.Web.Api.Models.Hrm;
-using Exact.Web.Api.Models.Inventory;
-using Exact.Web.Api.Models.Project;
-using Exact.Web.Api.Models.Purchase;
-using Exact.Web.Api.Models.Read;
 using Draritix.Basics;
-using Draritix.Data.ExactOnlineXmlProviders;
-using Draritix.Data.ExactOnlineXmlProviders.Connection;
-using Draritix.Data.Providers.Helpers;
 using Microsoft.Extensions.ObjectPool;
-using Draritix.Data.ExactOnlineXmlProviders.Communication;
-using Draritix.Data.ExactOnlineXmlProviders.Definition;
-using Draritix.Data.ExactOnlineXmlProviders.Helpers;
-using Draritix.Data.ExactOnlineXmlProviders.Models.ExactOnline;
-using Draritix.Util;
 using Draritix.Data.Providers.FileManagement;
 using Microsoft.Data.SqlClient.DataClassification;
-using Draritix.Data.Providers.ActiveDirectory;
-using Draritix.Data.Providers.ExactOnline.definition;
-using Draritix.Data.Providers.ExactOnline.helpers;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

@@ -101,16 +101,6 @@ public partial class ExactOnlineProvider :
   }
 
   /// <summary>
-  /// Main category of the provider.
-  /// </summary>
-  public virtual string MainCategory => "Cloud";
-
-  /// <summary>
-  /// Name of the provider.
-  /// </summary>
-  public virtual string DisplayName => "Exact Online";
-
-  /// <summary>
   /// Stores the system divisions (different environments in lingua Exact).
   /// </summary>
   internal List<Exact.Web.Api.Models.SystemDivision.Row> SystemDivisions { get; set; } = null;
@@ -146,11 +136,6 @@ public partial class ExactOnlineProvider :
   public string SubscriptionCustomerCode { get; internal set; }
 
   /// <summary>
-  /// Owner identification of the subscription with which we are connected.
-  /// </summary>
-  public virtual string SubscriptionOwnerId => SubscriptionCustomerId.ToString();
-
-  /// <summary>
   /// Gets or sets the GUID.
   /// </summary>
   public Guid SubscriptionCustomerId { get; internal set; }
@@ -171,24 +156,6 @@ public partial class ExactOnlineProvider :
   /// Name of the Exact-column containing the parition identifier.
   /// </summary>
   public string PartitionCodeColumnName => ((GenericProvider)RestProvider).PartitionCodeColumnName;
-
-  /// <summary>
-  /// Provider to find REST data.
-  /// </summary>
-  [Obfuscation(Exclude = true, Feature = "renaming")]
-  public ExactOnlineRestProvider RestProvider { get; protected set; }
-
-  /// <summary>
-  /// XML provider.
-  /// </summary>
-  [Obfuscation(Exclude = true, Feature = "renaming")]
-  public ExactOnlineXmlProvider XmlProvider { get; protected set; }
-
-  /// <summary>
-  /// Premium provider.
-  /// </summary>
-  [Obfuscation(Exclude = true, Feature = "renaming")]
-  public ExactOnlinePremiumProvider PremiumProvider { get; protected set; }
 
   /// <summary>
   /// Lets the different specific providers return information about their interfaces, allowing
@@ -310,10 +277,6 @@ public partial class ExactOnlineProvider :
 
   private bool isInitialized;
 
-  private IProviderManager manager;
-
-  private ConnectionStringAttributes connectionStringAttributes;
-
   private bool isConnecting;
 
   private bool isConnected;
@@ -321,8 +284,6 @@ public partial class ExactOnlineProvider :
   private bool isDisconnecting;
 
   private bool isMetadataLoading;
-
-  private DataContainer dataContainer;
 
   private Lazy<CombinedDataContainerMetadata> lazyCombinedMetadata;
 
@@ -354,96 +315,11 @@ public partial class ExactOnlineProvider :
 
   private SerializableDatabase serializableDatabase;
 
-  private PredefinedDomains predefinedDomains;
-
   private SimpleFilterToTableFunctionParameterMapping simpleFilterMapping;
 
   private PredefinedQueryDefinitions predefinedQueryDefinitions;
 
-  private PredefinedPackages predefinedPackages;
-
-  private ExactOnlineGlAccounts glAccounts = new ExactOnlineGlAccounts();
-  private ExactOnlineAccountClassifications accountClassifications = new ExactOnlineAccountClassifications();
-  private ExactOnlineMailboxes mailboxes = new ExactOnlineMailboxes();
-  private ExactOnlineUsers users = new ExactOnlineUsers();
-
-  public ExactOnlineProvider(
-    GlobalState owner
-  , ExecutionOptions executionOptions
-  , SqlExecutionStep sqlExecutionStep
-  )
-  {
-    // Initialize runs before the three sub-providers are created, so they are still null while it
-    // runs. Any member that forwards to RestProvider, such as PageSize, UserInformation or
-    // DataContainerId, would throw a NullReferenceException if used from Initialize.
-    Initialize(owner, executionOptions, sqlExecutionStep);
-
-    // Each sub-provider receives this instance as its parent.
-    RestProvider = new ExactOnlineRestProvider(owner, executionOptions, sqlExecutionStep, this);
-    // The property is typed ExactOnlineXmlProvider, but it holds an EmbeddedXmlProvider instance.
-    XmlProvider = new EmbeddedXmlProvider(owner, executionOptions, sqlExecutionStep, this);
-    PremiumProvider = new ExactOnlinePremiumProvider(owner, executionOptions, sqlExecutionStep, this);
-  }
-
-  /// <summary>
-  /// Connection manager.
-  /// </summary>
-  public IProviderManager Manager
-  {
-    get
-    {
-      // This throws instead of returning null, so callers never see a missing manager as null.
-      if (manager == null)
-      {
-        var owner = GlobalState.ForProperty("Manager");
-        ExecutionOptions executionOptions = null;
-
-        throw new DraritixSystemException(owner, executionOptions, "itgeneor760", "Connection manager missing.");
-      }
-
-      return manager;
-    }
-  }
-
-  /// <summary>
-  /// Explicit interface access returns the same instance and so throws the same way when no manager
-  /// is set.
-  /// </summary>
-  IBasicProviderManager IBasicProviderInfo.Manager => Manager;
-
-  public ProviderAttributes ProviderAttributes { get; private set; } = new ProviderAttributes();
-
-  /// <summary>
-  /// Parameters in SQL text take this prefix, as in ":name".
-  /// </summary>
-  public char SqlPrefixParameter => ':';
-
-  /// <summary>
-  /// Every member that forwards through this cast requires RestProvider to derive from
-  /// GenericProvider. Otherwise the cast throws InvalidCastException.
-  /// </summary>
-  public virtual int PageSize => ((GenericProvider)RestProvider).PageSize;
-
   public string LastActionSql { get; private set; }
-
-  /// <summary>
-  /// Derived from the edition flags. Feature4 and Feature5 are always null.
-  /// </summary>
-  public virtual string Feature1 => isPremium ? "Exact Online Premium" : "Exact Online SaaS";
-
-  public virtual string Feature2 => isAccountancy ? "Accountancy" : "Entrepreneur";
-
-  public virtual string Feature3 => isDeveloper ? "Developer" : "End user";
-
-  public virtual string Feature4 => null;
-
-  public virtual string Feature5 => null;
-
-  public bool IsRemote => false;
-
-  public bool SupportsOrdering => true;
-
-  public bool IsServiceProvider => false;
 
   public string DataContainerId
   {
@@ -459,13 +335,6 @@ public partial class ExactOnlineProvider :
       ((GenericProvider)XmlProvider).SetDataContainerId(owner, executionOptions, () => value);
     }
   }
-
-  /// <summary>
-  /// Both flags reflect the REST sub-provider only.
-  /// </summary>
-  public bool IsDataContainerIdSet => ((GenericProvider)RestProvider).IsDataContainerIdSet;
-
-  public bool IsDataContainerIdSetting => ((GenericProvider)RestProvider).IsDataContainerIdSetting;
 
   public bool IdentifierNeedsEscaping(
     GlobalState owner
@@ -544,18 +413,6 @@ public partial class ExactOnlineProvider :
   , bool exceptionOnFail = true
   ) => ((GenericProvider)RestProvider).ValidatePartitionUse(owner, executionOptions, sqlExecutionStep, partitionCode, objectDefinition, queryObject, parameters, exceptionOnFail);
 
-  /// <summary>
-  /// 58 slots per 62040 ms is roughly one call every 1070 ms. The specification below is 60 per
-  /// 60000 ms, one call every 1000 ms, so the default stays slightly under the specified rate.
-  /// </summary>
-  public long? DefaultPartitionSlotbasedRateLimitSlots => 58L;
-
-  public long? DefaultPartitionSlotbasedRateLimitSlotsSpecification => 60L;
-
-  public long DefaultPartitionSlotbasedRateLimitLengthMs => 62040L;
-
-  public long DefaultPartitionSlotbasedRateLimitLengthSpecificationMs => 60000L;
-
   public int GetDefaultMaximumNumberOfParallelNativeCallRequests(
     GlobalState owner
   , ExecutionOptions executionOptions
@@ -594,14 +451,6 @@ public partial class ExactOnlineProvider :
 
     return result;
   }
-
-  public int? DefaultMaxParallelRequestsNoSpecificLimitDeveloper => ((GenericProvider)RestProvider).DefaultMaxParallelRequestsNoSpecificLimitDeveloper;
-
-  public int? DefaultMaxAvailablePartitionsNoSpecificLimitDeveloper => ((GenericProvider)RestProvider).DefaultMaxAvailablePartitionsNoSpecificLimitDeveloper;
-
-  public int DefaultMaxUsablePartitionsFreemiumProduct => ((GenericProvider)RestProvider).DefaultMaxUsablePartitionsFreemiumProduct;
-
-  public int DefaultMaxUsablePartitionsPaidProduct => ((GenericProvider)RestProvider).DefaultMaxUsablePartitionsPaidProduct;
 
   public int? DefaultMaxAvailablePartitionsPaidProduct => ((GenericProvider)RestProvider).DefaultMaxAvailablePartitionsPaidProduct;
 

@@ -6,7 +6,6 @@ using System.Web;
 using Exact.Web.Api.Models.CurrentMe;
 using Exact.Web.Api.Models.SystemDivision;
 using Draritix.Basics;
-using Draritix.Data.Merges;
 
 namespace Draritix.Data.Providers.ExactOnline
 {
@@ -15,27 +14,6 @@ namespace Draritix.Data.Providers.ExactOnline
     /// </summary>
     public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider, ISupportsOAuth, IDocumentManagement
     {
-        /// <summary>
-        /// Returns an empty collection instead of null when there is no REST provider.
-        /// </summary>
-        public PartitionCollection GetPartitionCollectionBootstrap(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return RestProvider?.GetPartitionCollectionBootstrap(owner, executionOptions) ?? new PartitionCollection();
-        }
-
-        public virtual IEnumerable<SlotbasedRateLimit> GetSlotBasedRateLimiters(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // Collects the limiters of every sub-provider in the order GetAllProviders returns
-            // them. The capacity of 4 is only an initial size.
-            var result = new List<SlotbasedRateLimit>(4);
-
-            foreach (var provider in GetAllProviders(owner, executionOptions))
-            {
-                result.AddRange(provider.GetSlotBasedRateLimiters(owner, executionOptions));
-            }
-
-            return result;
-        }
 
         /// <summary>
         /// A new list is built on every read, so changing it does not affect the sub-providers.

@@ -5,12 +5,8 @@ using System.Collections.Generic;
 using Discretion2;
 
 using Draritix.Data;
-using Draritix.Data.Configuration;
 using Draritix.Data.Providers.ExactOnline.Premium;
 using Draritix.Basics;
-using Draritix.Data.Providers.Exceptions;
-using Draritix.Data.ReadInstructions;
-using Draritix.Data.Sql;
 
 namespace Draritix.Data.Providers.ExactOnline
 {
@@ -20,7 +16,6 @@ namespace Draritix.Data.Providers.ExactOnline
     public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvider, DrabeDexProvider, Draritix.Basics.IBasicProviderInfo, IDmlProvider, ISupportsOAuth, IDocumentManagement, IPreemptiveLoadSource, IFileManagementProvider, IFileManagementWebAddressProvider
     {
         internal const string RateLimitMinutelyLimitHeader = "X-RateLimit-Minutely-Limit";
-        internal const string RateLimitMinutelyRemainingHeader = "X-RateLimit-Minutely-Remaining";
         private const int SixtyNineDays = 69;
         private const int LeapYearDays = 366;
         /// <summary>
@@ -31,20 +26,9 @@ namespace Draritix.Data.Providers.ExactOnline
         /// Holds the same 5,961,600 s as SixtyNineDaysSeconds.
         /// </summary>
         private const int SixtyNineDaysSecondsFallback = 5961600;
-        /// <summary>
-        /// 366 days × 86,400 s = 31,622,400 s. Keep in step with LeapYearDays.
-        /// </summary>
-        private const int LeapYearSeconds = 31622400;
         internal const int LargePageSize = 2800;
         internal const int SmallPageSize = 2600;
-
-        private EolAuthenticator authenticator;
-        private ExactOnlineRestProvider restProvider;
-        private ExactOnlineXmlProvider xmlProvider;
-        private ExactOnlinePremiumProvider premiumProvider;
-        private bool isConnected;
         private IProviderManager providerManager;
-        private ConnectionStringAttributes connectionStringAttributes;
 
         internal const long OneMinuteSeconds = 60L;
         internal const long MinutesPerHour = 60L;
@@ -52,41 +36,20 @@ namespace Draritix.Data.Providers.ExactOnline
         internal const int BatchSize = 5;
         internal const int ChunkSizeBytes = 32;
         internal const int ThreadCount = 8;
-
-        private SerializableDatabase serializableDatabase;
-        private DataContainer dataContainer;
         private bool isMetadataLoaded;
         private bool isSubscribed;
         private bool isReadOnly;
         private bool isLoggedIn;
-        private Lazy<CombinedDataContainerMetadata> lazyCombinedMetadata;
-        private CombinedDataContainerMetadata combinedMetadata;
-        private DataContainerMetadata dataContainerMetadata;
         private bool supportsPaging;
         private bool supportsFilters;
         private bool supportsUpdates;
         private bool supportsInserts;
         private bool supportsDeletes;
         private bool supportsBatching;
-        private PredefinedDomains predefinedDomains;
         private SimpleFilterToTableFunctionParameterMapping tableFunctionParameterMapping;
-        private PredefinedQueryDefinitions predefinedQueryDefinitions;
-        private PredefinedPackages predefinedPackages;
 
         internal const string DivisionSegment = "division";
         internal const string DivisionCodeColumn = "DIVISION";
-        internal const string DivisionNameColumn = "DIVISIONNAME";
-        internal const string DivisionLabelColumn = "DIVISIONLABEL";
-        internal const string DivisionShortNameColumn = "DIVISIONSHORTNAME";
-        internal const string DivisionOwnerCompanyGuidColumn = "DIVISIONOWNERCOMPANYGUID";
-        internal const string DivisionOwnerCompanyNameColumn = "DIVISIONOWNERCOMPANYNAME";
-        internal const string DivisionOwnerCompanyCodeColumn = "DIVISIONOWNERCOMPANYCODE";
-        internal const string DivisionCompanyNameColumn = "DIVISIONCOMPANYNAME";
-        internal const string DivisionCompanyRsinNumberColumn = "DIVISIONCOMPANYRSINNUMBER";
-        internal const string DivisionCompanyVatNumberColumn = "DIVISIONCOMPANYVATNUMBER";
-        internal const string DivisionCompanyWageTaxNumberColumn = "DIVISIONCOMPANYWAGETAXNUMBER";
-        internal const string DivisionCompanyCocNumberColumn = "DIVISIONCOMPANYCOCNUMBER";
-        internal const string DivisionCompanyIbanNumberColumn = "DIVISIONCOMPANYIBANNUMBER";
 
         private const string DocumentsEndpointName = "ExactOnlineREST.Documents.Documents";
         private const string DocumentsBulkEndpointName = "ExactOnlineREST.Documents.DocumentsBulk";
@@ -106,11 +69,6 @@ namespace Draritix.Data.Providers.ExactOnline
         private long totalBytesRead;
 
         private readonly Guid instanceId = Guid.NewGuid();
-
-        /// <summary>
-        /// Unique session object id of this provider.
-        /// </summary>
-        public Guid ObjectId { get { return instanceId; } }
 
         /// <summary>
         /// Query to execute when the provider is claimed for execution of queries.
@@ -168,11 +126,6 @@ namespace Draritix.Data.Providers.ExactOnline
         internal List<Exact.Web.Api.Models.CustomerCooperation.Row> CustomerCooperationRows { get; set; }
 
         /// <summary>
-        /// Division codes.
-        /// </summary>
-        internal List<String> DivisionCodes { get; set; }
-
-        /// <summary>
         /// Company codes.
         /// </summary>
         internal List<String> CompanyCodes { get; set; }
@@ -182,11 +135,6 @@ namespace Draritix.Data.Providers.ExactOnline
         /// Customer administrations by id.
         /// </summary>
         internal Dictionary<Guid, CustomerAdministration> ConnectionsById { get; set; }
-
-        /// <summary>
-        /// Code of the Exact Online customer.
-        /// </summary>
-        public String SubscriptionCustomerCode { get; internal set; }
 
         /// <summary>
         /// Globally unique id of the Exact Online subscription.
@@ -199,16 +147,6 @@ namespace Draritix.Data.Providers.ExactOnline
                 return SubscriptionCustomerId?.ToString();
             }
         }
-
-        /// <summary>
-        /// Primary key for the Exact Online subscription.
-        /// </summary>
-        public Guid? SubscriptionCustomerId { get; internal set; }
-
-        /// <summary>
-        /// Name of the Exact Online subscription.
-        /// </summary>
-        public String SubscriptionCustomerName { get; internal set; }
 
         /// <summary>
         /// Address line for the Exact Online subscription.
@@ -224,11 +162,6 @@ namespace Draritix.Data.Providers.ExactOnline
         /// Address line for the Exact Online subscription.
         /// </summary>
         public String SubscriptionCustomerAddressLine3 { get; internal set; }
-
-        /// <summary>
-        /// City for the Exact Online subscription.
-        /// </summary>
-        public String SubscriptionCustomerCity { get; internal set; }
 
         /// <summary>
         /// State for the Exact Online subscription.
@@ -265,26 +198,6 @@ namespace Draritix.Data.Providers.ExactOnline
         /// </summary>
         public String SubscriptionCustomerPostalCode { get; internal set; }
 
-        /// <summary>
-        /// CoC for the Exact Online subscription.
-        /// </summary>
-        public String SubscriptionCustomerChamberOfCommerceNumber { get; internal set; }
-
-        /// <summary>
-        /// Email address of the Exact Online subscriber.
-        /// </summary>
-        public String SubscriptionCustomerEmail { get; internal set; }
-
-        /// <summary>
-        /// Phone number attached to the Exact Online subscription.
-        /// </summary>
-        public String SubscriptionCustomerPhone { get; internal set; }
-
-        /// <summary>
-        /// Web site attached to the Exact Online subscription.
-        /// </summary>
-        public String SubscriptionCustomerWebsite { get; internal set; }
-
 
         /// <summary>
         /// Authenticator client specific instance for which explicit permissions have been requested.
@@ -320,11 +233,6 @@ namespace Draritix.Data.Providers.ExactOnline
             // Null signals that no redirect URL can be built for this client, not an empty URL.
             return null;
         }
-
-        /// <summary>
-        /// Provides the partition column name used by the provider.
-        /// </summary>
-        public string PartitionCodeColumnName => RestProvider.PartitionCodeColumnName;
 
 
         /// <summary>
@@ -472,8 +380,6 @@ namespace Draritix.Data.Providers.ExactOnline
             { 3000, "Budget" }
         };
 
-        private readonly object metadataLock = new Object();
-
         private readonly object candidateLock = new Object();
 
         private readonly object documentLock = new Object();
@@ -485,26 +391,6 @@ namespace Draritix.Data.Providers.ExactOnline
         private System.Collections.Generic.Dictionary<string, String> ObjectProviderNames = new Dictionary<String, String>(32);
 
         private System.Collections.Generic.Dictionary<IConnectionDataProvider, HashSet<String>> MissingObjectsByProvider = new Dictionary<IConnectionDataProvider, HashSet<String>>(2);
-
-        /// <summary>
-        /// Provider for retrieving specific GL account information.
-        /// </summary>
-        private ExactOnlineGlAccounts glAccounts = new ExactOnlineGlAccounts();
-
-        /// <summary>
-        /// Provider for retrieving specific account classification information.
-        /// </summary>
-        private ExactOnlineAccountClassifications accountClassifications = new ExactOnlineAccountClassifications();
-
-        /// <summary>
-        /// Provider for retrieving specific mailbox information.
-        /// </summary>
-        private ExactOnlineMailboxes mailboxes = new ExactOnlineMailboxes();
-
-        /// <summary>
-        /// Provider for retrieving specific user information.
-        /// </summary>
-        private ExactOnlineUsers users = new ExactOnlineUsers();
 
         /// <summary>
         /// Synchronizes events in the complete OAuth flow.
@@ -531,22 +417,6 @@ namespace Draritix.Data.Providers.ExactOnline
         private System.DateTime lastChangesCheck = System.DateTime.MinValue;
 
         /// <summary>
-        /// Creates the provider with its REST, XML and Premium sub providers.
-        /// </summary>
-        public ExactOnlineProvider(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep)
-        {
-            // State is reset before the sub providers exist. The REST, XML and Premium providers
-            // are created afterwards and each receives this instance.
-            ResetProviderState(owner, executionOptions, sqlExecutionStep);
-
-            // RestProvider must be set before any member that delegates to it is used, since most
-            // of the SQL and partition members below dereference it without a null check.
-            RestProvider = new ExactOnlineRestProvider(owner, executionOptions, sqlExecutionStep, this);
-            XmlProvider = new ExactOnlineXmlDriver(owner, executionOptions, sqlExecutionStep, this);
-            PremiumProvider = new ExactOnlinePremiumProvider(owner, executionOptions, sqlExecutionStep, this);
-        }
-
-        /// <summary>
         /// Connection manager of the provider.
         /// </summary>
         public IProviderManager Manager
@@ -567,15 +437,6 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 return providerManager;
             }
-        }
-
-        /// <summary>
-        /// Explicit interface implementation forwarding to Manager, so it throws in the same way
-        /// when no manager is set.
-        /// </summary>
-        Draritix.Basics.IBasicProviderManager Draritix.Basics.IBasicProviderInfo.Manager
-        {
-            get { return Manager; }
         }
 
         /// <summary>
@@ -604,11 +465,6 @@ namespace Draritix.Data.Providers.ExactOnline
             // Page size is taken from the REST provider, not from LargePageSize or SmallPageSize.
             get { return RestProvider.PageSize; }
         }
-
-        /// <summary>
-        /// SQL of the last action.
-        /// </summary>
-        public string LastActionSql { get; private set; }
 
         public virtual string Feature1
         {
@@ -683,11 +539,6 @@ namespace Draritix.Data.Providers.ExactOnline
             get { return false; }
         }
 
-        public string DataContainerId
-        {
-            get { return RestProvider.DataContainerId; }
-        }
-
         private void ApplyDataContainerId(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string value)
         {
             // Both sub providers receive the same value through a deferred delegate.
@@ -705,56 +556,6 @@ namespace Draritix.Data.Providers.ExactOnline
         public bool IsDataContainerIdSetting
         {
             get { return RestProvider.IsDataContainerIdSetting; }
-        }
-
-        public bool IdentifierNeedsEscaping(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, string identifier)
-        {
-            return RestProvider.IdentifierNeedsEscaping(owner, executionOptions, sqlExecutionStep, identifier);
-        }
-
-        public ICollection<char> GetLegalSqlCharacters(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
-        {
-            return RestProvider.GetLegalSqlCharacters(owner, executionOptions);
-        }
-
-        public ICollection<char> GetLegalSqlFirstCharacters(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
-        {
-            return RestProvider.GetLegalSqlFirstCharacters(owner, executionOptions);
-        }
-
-        public bool IsHiddenColumn(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string columnName)
-        {
-            return RestProvider.IsHiddenColumn(owner, executionOptions, columnName);
-        }
-
-        public string ValueAsSqlValue(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, object value, string columnDataType)
-        {
-            return RestProvider.ValueAsSqlValue(owner, executionOptions, value, columnDataType);
-        }
-
-        public string SqlCreateTableText(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, IEnumerable<DatabaseColumn> entityFields, ExportSettings exportSettings)
-        {
-            return RestProvider.SqlCreateTableText(owner, executionOptions, sqlExecutionStep, entityFields, exportSettings);
-        }
-
-        public string SqlInsertText(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, IEnumerable<DatabaseColumn> entityFields, List<ISparseArray> data, ExportSettings exportSettings, bool splitOften = true)
-        {
-            return RestProvider.SqlInsertText(owner, executionOptions, sqlExecutionStep, entityFields, data, exportSettings, true);
-        }
-
-        public string SqlSelectText(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, IEnumerable<DatabaseColumn> entityFields, ExportSettings exportSettings, bool splitOften = true)
-        {
-            return RestProvider.SqlSelectText(owner, executionOptions, sqlExecutionStep, entityFields, exportSettings, true);
-        }
-
-        public string GetEscapedIdentifier(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, string identifier, bool allowStandardize, bool identifierMightBeFqn)
-        {
-            return RestProvider.GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, identifier, allowStandardize, identifierMightBeFqn);
-        }
-
-        public Partition ValidatePartitionUse(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, string partitionCode, ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters, bool exceptionOnFail = true)
-        {
-            return RestProvider.ValidatePartitionUse(owner, executionOptions, sqlExecutionStep, partitionCode, objectDefinition, queryObject, parameters, exceptionOnFail);
         }
 
         public long? DefaultPartitionSlotbasedRateLimitSlots
@@ -841,31 +642,6 @@ namespace Draritix.Data.Providers.ExactOnline
         public long DefaultPartitionSlotbasedRateLimitLengthSpecificationMs
         {
             get { return 60000L; }
-        }
-
-        public int GetDefaultMaximumNumberOfParallelNativeCallRequests(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
-        {
-            // Starts from 32 and may only be lowered by the brand and licence checks that follow,
-            // never raised.
-            int result = 32;
-
-            int? brandMaxParallelRequests = ProductBrand.GetApplicationBrand(owner, executionOptions).MaxParallelRequests;
-
-            if (brandMaxParallelRequests.HasValue)
-            {
-                // A brand limit above 32 has no effect. A brand limit of 10 gives 10, and a value
-                // below 1 is passed through unchanged by Math.Min.
-                result = Math.Min(brandMaxParallelRequests.Value, result);
-            }
-
-            if (LicenseUtility.GetLicenseInfo(owner, executionOptions)?.IsFreemiumLicense ?? false)
-            {
-                // A freemium licence always ends at 1 or lower, whatever the brand allows. A
-                // missing licence info counts as not freemium.
-                result = Math.Min(1, result);
-            }
-
-            return result;
         }
 
         public int? DefaultMaxParallelRequestsNoSpecificLimitDeveloper

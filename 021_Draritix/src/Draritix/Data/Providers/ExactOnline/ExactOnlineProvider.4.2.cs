@@ -1,8 +1,4 @@
-using Draritix.Authentication.OAuth;
 using Draritix.Basics;
-using Draritix.Data.ADO;
-using Draritix.Data.Common;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers;
 using LogicNP.CryptoLicensing;
 

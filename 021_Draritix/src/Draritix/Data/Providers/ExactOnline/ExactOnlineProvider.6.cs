@@ -6,17 +6,11 @@ using System.Linq.Expressions;
 using System.Xml.Serialization;
 using Microsoft.Extensions.ObjectPool;
 using Draritix.Basics;
-using Draritix.Data.Providers.ExactOnline.ExactIntegrations;
 using Exact.Web.Api.Models.CurrentMe;
 using Exact.Web.Api.Models.SystemDivision;
-using Exact.Web.Api.Models.ExactLicenseChecks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Padi;
-using Draritix.Data.Api;
-using Draritix.Data.ExactOnline;
-using Draritix.Data.ExactOnline.Admin.Documents;
-using ODndRest.Entities;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

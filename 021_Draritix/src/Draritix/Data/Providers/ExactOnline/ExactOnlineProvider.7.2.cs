@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.Contract;
 using Newtonsoft.Json.Linq;
 using StringifyFormat = Draritix.Basics.StringifyFormat;
 using UserInformation=Draritix.Basics.UserInformation;
@@ -595,29 +594,6 @@ namespace Draritix.Data.Providers.ExactOnline
 
         protected void OnAfterInitializeConnectionString()
         {
-        }
-
-        /// <summary>
-        ///  Closes the connection represented by the provider to Exact Online.
-        /// </summary>
-        public void Close(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
-        {
-            // Each sub-provider is checked for null, so Close works even when only some of them
-            // were created.
-            if (XmlProvider      != null) XmlProvider.Close(owner, executionOptions, sqlExecutionStep);
-            if (RestProvider     != null) RestProvider.Close(owner, executionOptions, sqlExecutionStep);
-            if (PremiumProvider  != null) PremiumProvider.Close(owner, executionOptions, sqlExecutionStep);
-
-            // The connection cache is cleared before the open flags are dropped and the provider
-            // is unregistered. The object is then reset for a possible later reuse.
-            GetConnectionCache().Clear();
-
-            IsOpened      = false;
-            IsAfterOpened = false;
-
-            Manager.UnregisterAsActiveConnectionProvider(owner, executionOptions, this);
-
-            ResetObjectStateOnClose(owner, executionOptions, sqlExecutionStep);
         }
 
         private void ResetObjectStateOnClose(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)

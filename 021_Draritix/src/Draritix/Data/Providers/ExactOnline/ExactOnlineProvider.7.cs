@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Web;
 using Draritix.Basics;
-using Draritix.Data.ADO.Net;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

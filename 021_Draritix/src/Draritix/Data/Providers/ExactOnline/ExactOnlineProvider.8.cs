@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Exact.Web.Api.Models;
 
 namespace Draritix.Data.Providers.ExactOnline

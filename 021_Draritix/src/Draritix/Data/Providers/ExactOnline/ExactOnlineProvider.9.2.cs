@@ -26,46 +26,6 @@ namespace Draritix.Data.Providers.ExactOnline
         ISupportsOAuth,
         IDocumentManagement
     {
-        /// <summary>
-        /// Should the REST provider be used for data retrieval.
-        /// Requires a connection with REST services at
-        /// http://start.exactonline.nl.
-        /// </summary>
-        public bool UseRestProvider
-        {
-            // This flag is set only from within this class. It tells whether the REST connection
-            // takes part.
-            get => kim;
-            private set => kim = value;
-        }
-
-        /// <summary>
-        /// Should the XML provider be used for data retrieval.
-        /// Requires a connection as described in
-        /// https://support.exactonline.com/community/t5/api-integration/xml-api-connector/ta-p/591831.
-        /// </summary>
-        public bool UseXmlProvider
-        {
-            // This flag is set only from within this class. It tells whether the XML connection
-            // takes part.
-            get => kin;
-            private set => kin = value;
-        }
-
-        /// <summary>
-        /// Return username and division.
-        /// </summary>
-        public string GetUserLogOnCode(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // Only the REST connection is asked, also when only the XML provider is in use.
-            return RestProvider.GetUserLogOnCode(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Return the password for the parent connection provider.
-        /// </summary>
-        /// <returns>Connection password or <c>null</c> if not set.</returns>
-        public string Password => RestProvider.Password;
 
         public void SetIsExactOnlineAccountancySubscription(GlobalState owner, ExecutionOptions executionOptions, bool value)
         {
@@ -77,11 +37,6 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 kip = value;
             }
-        }
-
-        public bool GetIsExactOnlineAccountancySubscription(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return kip;
         }
 
         public void SetIsExactOnlinePremiumSubscription(GlobalState owner, ExecutionOptions executionOptions, bool value)
@@ -96,11 +51,6 @@ namespace Draritix.Data.Providers.ExactOnline
             }
         }
 
-        public bool GetIsExactOnlinePremiumSubscription(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return kiq;
-        }
-
         public void SetIsExactOnlineAppDeveloperSubscription(GlobalState owner, ExecutionOptions executionOptions, bool value)
         {
             // Trace and assign only on an actual change, so repeated sets with the same value
@@ -112,23 +62,6 @@ namespace Draritix.Data.Providers.ExactOnline
                 kir = value;
             }
         }
-
-        public bool GetIsExactOnlineAppDeveloperSubscription(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return kir;
-        }
-
-        public bool GetIsExactOnlineEntrepreneurSubscription(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // No separate flag is stored for this. Every non-accountancy subscription counts as
-            // entrepreneur.
-            return !GetIsExactOnlineAccountancySubscription(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Connection opened at which point in time in the Universal Time Coordinated (UTC).
-        /// </summary>
-        public DateTime? ConnectionOpenedAtUtc => RestProvider.ConnectionOpenedAtUtc;
 
         /// <summary>
         /// Gets the partitions used.
@@ -193,88 +126,6 @@ namespace Draritix.Data.Providers.ExactOnline
         }
 
         /// <summary>
-        /// Gets or sets the collection with selected partition codes.
-        /// </summary>
-        protected string[] SelectedPartitionCodes
-        {
-            // Union removes codes selected in both connections and keeps the REST codes first. A
-            // null selection on either side counts as empty, so the result is never null.
-            get =>
-                ExtensionMethods.EmptyIfNull(RestProvider.SelectedDivisions).Union(ExtensionMethods.EmptyIfNull(XmlProvider.SelectedDivisions))
-                    .ToArray();
-            set
-            {
-                // Both connections receive the same array, so a later get returns the union of
-                // identical selections.
-                RestProvider.SelectedDivisions = value;
-                XmlProvider.SelectedDivisions = value;
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the session altered data.
-        /// </summary>
-        /// <value>
-        /// The session changed rows.
-        /// </value>
-        public List<SessionChangedRow> SessionChangedRows =>
-            RestProvider.SessionChangedRows.Union(XmlProvider.SessionChangedRows).ToList();
-
-        /// <summary>
-        /// Gets the native call semaphore statistics.
-        /// </summary>
-        /// <param name="owner">Global state where active commands are administrated.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        /// <returns>Number of queries since last reset if available.</returns>
-        public decimal? GetNativeCallSemaphoreStatistics(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // The count comes from the REST connection alone. XML calls are not included.
-            return RestProvider.GetNativeCallSemaphoreStatistics(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Resets the native call semaphore statistics.
-        /// </summary>
-        /// <param name="owner">Global state where active commands are administrated.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        public void ResetNativeCallSemaphoreStatistics(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // Only the REST counter is reset, which matches the getter above.
-            RestProvider.ResetNativeCallSemaphoreStatistics(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Gets the maximum number of partition workers.
-        /// </summary>
-        /// <param name="owner">Global state where active commands are administrated.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        public (int, int) GetMaximumNumberPartitionWorkers(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // Worker limits come from the REST connection only.
-            return RestProvider.GetMaximumNumberPartitionWorkers(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Gets the maximum number parallel SQL.
-        /// </summary>
-        /// <param name="owner">Global state where active commands are administrated.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        public int? GetMaximumNumberOfParallelNativeCallRequests(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return RestProvider.GetMaximumNumberOfParallelNativeCallRequests(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Gets the current maximum number of parallel SQL calls allowed for a partition worker (and only that).
-        /// </summary>
-        /// <param name="owner">Global state where active commands are administrated.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        public int GetCurrentMaximumNumberOfParallelNativeCallRequests(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return RestProvider.GetCurrentMaximumNumberOfParallelNativeCallRequests(owner, executionOptions);
-        }
-
-        /// <summary>
         /// Gets the maximum number of usable partitions.
         /// </summary>
         /// <param name="owner">Global state where active commands are administrated.</param>
@@ -283,93 +134,6 @@ namespace Draritix.Data.Providers.ExactOnline
         public int? GetMaximumNumberOfUsablePartitions(GlobalState owner, ExecutionOptions executionOptions)
         {
             return RestProvider.GetMaximumNumberOfUsablePartitions(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Are string values compared in case-sensitive manner?
-        /// </summary>
-        public bool StringComparisonIsCaseSensitive => RestProvider.StringComparisonIsCaseSensitive;
-
-        /// <summary>
-        /// Are identifier names processed in case-sensitive manner?
-        /// </summary>
-        public bool IdentifierNameComparisonIsCaseSensitive => RestProvider.IdentifierNameComparisonIsCaseSensitive;
-
-        #region Transactioning.
-
-        /// <summary>
-        /// Gets the database version.
-        /// </summary>
-        /// <param name="owner">Owner of the activity.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        /// <returns>String with version.</returns>
-        public string GetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // Version information is read from and written to the REST connection only.
-            return RestProvider.GetDatabaseVersion(owner, executionOptions);
-        }
-
-        public void SetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions, string value)
-        {
-            RestProvider.SetDatabaseVersion(owner, executionOptions, value);
-        }
-
-        /// <summary>
-        /// Gets the database service tier.
-        /// </summary>
-        /// <returns>String with service tier.</returns>
-        public string DatabaseServiceTier => RestProvider.DatabaseServiceTier;
-
-        /// <summary>
-        /// Gets the database pricing tier.
-        /// </summary>
-        /// <returns>String with pricing tier.</returns>
-        public string DatabasePricingTier => RestProvider.DatabasePricingTier;
-
-        /// <summary>
-        /// Gets the database pool description.
-        /// </summary>
-        /// <returns>String with pool description.</returns>
-        public string DatabasePoolDescription => RestProvider.DatabasePoolDescription;
-
-        /// <summary>
-        /// Gets the database version.
-        /// </summary>
-        /// <param name="owner">Owner of the activity.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        /// <returns>String with number.</returns>
-        public string GetDatabaseVersionNumber(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return RestProvider.GetDatabaseVersionNumber(owner, executionOptions);
-        }
-
-        public void SetDatabaseVersionNumber(GlobalState owner, ExecutionOptions executionOptions, string value)
-        {
-            RestProvider.SetDatabaseVersionNumber(owner, executionOptions, value);
-        }
-
-        /// <summary>
-        /// Get the ID of the last transaction.
-        /// </summary>
-        /// <returns>ID of last transaction.</returns>
-        public long TransactionId => -1L;
-
-        /// <summary>
-        /// Get the ID of the last row change.
-        /// </summary>
-        /// <returns>ID of last row change.</returns>
-        public long RowChangeId => -1L;
-
-        #endregion // Transactioning.
-
-        /// <summary>
-        /// Should the premium provider be used for data retrieval?
-        /// </summary>
-        public bool UsePremiumProvider
-        {
-            // This flag is set only from within this class.
-            get => kio;
-            private set => kio = value;
         }
 
         public ActionResultStatus SetSelectedPartitions(
@@ -612,24 +376,6 @@ namespace Draritix.Data.Providers.ExactOnline
             return (ActionResultStatus.Error, null);
         }
 
-        /// <summary>
-        /// Get generic data container metadata for Exact Online.
-        ///
-        /// This method is in active use for all GenericProvider fetches of metadata.
-        /// </summary>
-        /// <param name="owner">Global state where active commands are administrated.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        /// <param name="sqlExecutionStep">Indicator whether metadata retrieval is still valid.</param>
-        /// <returns>Generic metadata.</returns>
-        public CombinedDataContainerMetadata GetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions,
-            SqlExecutionStep sqlExecutionStep)
-        {
-            EnsureCombinedDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
-
-            // After the ensure step this field is set, or an exception has been thrown.
-            return kij;
-        }
-
         DataContainerMetadata IDataProvider.GetDataContainerMetadata(
             GlobalState owner, ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep)
@@ -695,39 +441,6 @@ namespace Draritix.Data.Providers.ExactOnline
                 }
             }
         }
-
-        #region Trace.
-
-        /// <summary>
-        /// Gets the HTTP memory cache elements of the first available sub-provider.
-        /// </summary>
-        public IEnumerable<KeyValuePair<string, HttpResponseCacheObject>> HttpMemoryCacheElements =>
-            RestProvider != null ? RestProvider.HttpMemoryCacheElements :
-            XmlProvider != null ? XmlProvider.HttpMemoryCacheElements :
-            Enumerable.Empty<KeyValuePair<string, HttpResponseCacheObject>>();
-
-        #pragma warning disable 1591
-
-        /// <summary>
-        /// A missing sub-provider counts as zero. With REST at 3 and no XML provider, the total is
-        /// 3.
-        /// </summary>
-        public int BulkInsertCount => (RestProvider?.BulkInsertCount ?? 0)
-                                      + (XmlProvider?.BulkInsertCount ?? 0);
-
-        public int BulkInsertPageCount =>
-            (RestProvider?.BulkInsertPageCount ?? 0)
-            + (XmlProvider?.BulkInsertPageCount ?? 0);
-
-        public long BulkInsertRowCount => (RestProvider?.BulkInsertRowCount ?? 0)
-            + (XmlProvider?.BulkInsertRowCount ?? 0);
-
-        public long BulkInsertDurationTotalMs => (RestProvider?.BulkInsertDurationTotalMs ?? 0)
-            + (XmlProvider?.BulkInsertDurationTotalMs ?? 0);
-
-        public long BulkInsertDurationMaxMs =>
-            (RestProvider?.BulkInsertDurationMaxMs ?? 0)
-            + (XmlProvider?.BulkInsertDurationMaxMs ?? 0);
 
         /// <summary>
         /// The totals of both connections are added. For example, 120.5 ms and 30 ms give 150.5 ms.

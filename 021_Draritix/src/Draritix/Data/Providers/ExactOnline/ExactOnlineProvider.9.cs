@@ -8,8 +8,6 @@ using System.Text;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers.ExactOnline;
-using Draritix.Interfaces.Data;
-using Draritix.DataSystems.ExactOnline;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -2,87 +2,18 @@ using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics.Contracts;
 
 using Draritix.Basics;
-using Draritix.Basics.Constants;
-using Draritix.Data.Configuration;
 using Draritix.Data.Providers.OData;
-using Draritix.Metadata.Parsing;
 
 using Discretion2;
 
-using Exact.Web.Api.Models.Account;
-using Exact.Web.Api.Models.ActualRevenue;
-using Exact.Web.Api.Models.AgingPayablesList;
-using Exact.Web.Api.Models.AgingReceivablesList;
-using Exact.Web.Api.Models.Asset;
-using Exact.Web.Api.Models.BankCashTransaction;
-using Exact.Web.Api.Models.BankEntry;
-using Exact.Web.Api.Models.BudgetedRevenue;
-using Exact.Web.Api.Models.Contact;
-using Exact.Web.Api.Models.CostTransaction;
-using Exact.Web.Api.Models.CreditCardEntry;
-using Exact.Web.Api.Models.CustomerStatementOverview;
-using Exact.Web.Api.Models.Document;
-using Exact.Web.Api.Models.EntityField;
-using Exact.Web.Api.Models.ExchangeRate;
 using Exact.Web.Api.Models.FinancialPeriod;
-using Exact.Web.Api.Models.FinancialTeam;
-using Exact.Web.Api.Models.FinancialTransaction;
-using Exact.Web.Api.Models.GeneralJournalEntry;
-using Exact.Web.Api.Models.GLAccount;
-using Exact.Web.Api.Models.GLAccountBalanceSheet;
-using Exact.Web.Api.Models.GLAccountBudget;
-using Exact.Web.Api.Models.GLAccountCashFlow;
-using Exact.Web.Api.Models.GLAccountScheme;
-using Exact.Web.Api.Models.GLClassification;
-using Exact.Web.Api.Models.GLScheme;
-using Exact.Web.Api.Models.InstallationInfo;
-using Exact.Web.Api.Models.Invoice;
-using Exact.Web.Api.Models.Item;
-using Exact.Web.Api.Models.ItemGroup;
-using Exact.Web.Api.Models.ItemInventory;
-using Exact.Web.Api.Models.MovementOfFixedAssets;
-using Exact.Web.Api.Models.PaymentCondition;
-using Exact.Web.Api.Models.PaymentEntry;
-using Exact.Web.Api.Models.ProductionHours;
-using Exact.Web.Api.Models.ProductionOrderWorkplace;
-using Exact.Web.Api.Models.ProjectInvoicePerWeek;
-using Exact.Web.Api.Models.ProjectTimeMonthly;
-using Exact.Web.Api.Models.ProjectTimeWeekly;
-using Exact.Web.Api.Models.PurchaseEntry;
 using Exact.Web.Api.Models.ReportingBalance;
-using Exact.Web.Api.Models.SalesOrderHeaderDetail;
-using Exact.Web.Api.Models.StockCountLines;
-using Exact.Web.Api.Models.SubscriptionLicense;
-using Exact.Web.Api.Models.SubscriptionLicenseHistory;
-using Exact.Web.Api.Models.SubscriptionUser;
-using Exact.Web.Api.Models.SubscriptionUserRole;
-using Exact.Web.Api.Models.SubscriptionUserRoleDescription;
-using Exact.Web.Api.Models.SubscriptionUserStatus;
-using Exact.Web.Api.Models.SubscriptionUserWithDivisions;
 using Exact.Web.Api.Models.SystemDivision;
-using Exact.Web.Api.Models.SystemRole;
-using Exact.Web.Api.Models.SystemUser;
-using Exact.Web.Api.Models.SystemUserAuthorization;
-using Exact.Web.Api.Models.SystemUserRole;
-using Exact.Web.Api.Models.TimeTransaction;
-using Exact.Web.Api.Models.VatCode;
-using Exact.Web.Api.Models.VatType;
-using Exact.Web.Api.Models.WorkCenter;
-using Exact.Web.Api.Models.WorkOrder;
-using Exact.Web.Api.Models.WorkOrderHourHoursByPerson;
-using Exact.Web.Api.Models.WorkOrderOperation;
-using Exact.Web.Api.Models.WorkOrderPlanning;
-using Exact.Web.Api.Models.WorkOrderStatus;
-using Exact.Web.Api.Models.WorkPlace;
-using Exact.Web.Api.Models.YearEndClosingAccount;
 
 namespace Draritix.Data.Providers.ExactOnline;
 
 public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvider, DrabeDexProvider, Draritix.Basics.IBasicProviderInfo, IDmlProvider, ISupportsOAuth, IDocumentManagement, IPreemptiveLoadSource, IFileManagementProvider, IFileManagementWebAddressProvider
 {
-  #region Fields and constants
-  internal const string RateLimitMinutelyLimitHeader     = "X-RateLimit-Minutely-Limit";
-  internal const string RateLimitMinutelyRemainingHeader = "X-RateLimit-Minutely-Remaining";
 
   private const int LastLoginIntervalDaysDefault       = 69;
   private const int LastLoginIntervalDaysMaximum       = 366;
@@ -94,11 +25,6 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
   private bool?          optionalFlag;
   private ParameterList? connectionParameters;
   private string?        settingValue2;
-
-  internal const int LargePageSize = 2800;
-  internal const int SmallPageSize = 2600;
-
-  private EolAuthenticator?                                           authenticator;
   private List<Exact.Web.Api.Models.SystemDivision.Row>?              systemDivisions;
   private List<Exact.Web.Api.Models.CustomerCooperation.Row>?         customerCooperations;
   private List<string>?                                               divisionCodes;
@@ -122,60 +48,19 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
   private string?                                                     settingValue17;
   private string?                                                     settingValue18;
   private string?                                                     settingValue19;
-  private ExactOnlineRestProvider?                                    restProvider;
-  private ExactOnlineXmlProvider?                                     xmlProvider;
-  private Premium.ExactOnlinePremiumProvider?                         premiumProvider;
   private bool                                                        stateFlag1;
-  private IProviderManager?                                           providerManager;
-  private ConnectionStringAttributes?                                 connectionStringAttributes;
   private string?                                                     settingValue20;
-
-  internal const long OneMinuteSeconds = 60L;
-  internal const long MinutesPerHour   = 60L;
-  internal const int  TimeoutSeconds   = 180;
-  internal const int  BatchSize        = 5;
-  internal const int  ChunkSizeBytes   = 32;
-  internal const int  ThreadCount      = 8;
-
-  private SerializableDatabase?                          serializableDatabase;
-  private DataContainer?                                 dataContainer;
   private bool                                           stateFlag2;
   private bool                                           stateFlag3;
   private bool                                           stateFlag4;
   private bool                                           stateFlag5;
   private Lazy<CombinedDataContainerMetadata>?           combinedMetadataLazy;
-  private CombinedDataContainerMetadata?                 combinedMetadata;
-  private DataContainerMetadata?                         dataContainerMetadata;
   private bool                                           stateFlag6;
   private bool                                           stateFlag7;
   private bool                                           stateFlag8;
   private bool                                           stateFlag9;
   private bool                                           stateFlag10;
   private bool                                           stateFlag11;
-  private PredefinedDomains?                             predefinedDomains;
-  private SimpleFilterToTableFunctionParameterMapping?   simpleFilterMapping;
-  private PredefinedQueryDefinitions?                    predefinedQueryDefinitions;
-  private PredefinedPackages?                            predefinedPackages;
-
-  internal const string DivisionSegment                    = "division";
-  internal const string DivisionCodeColumn                 = "DIVISION";
-  internal const string DivisionNameColumn                 = "DIVISIONNAME";
-  internal const string DivisionLabelColumn                = "DIVISIONLABEL";
-  internal const string DivisionShortNameColumn            = "DIVISIONSHORTNAME";
-  internal const string DivisionOwnerCompanyGuidColumn     = "DIVISIONOWNERCOMPANYGUID";
-  internal const string DivisionOwnerCompanyNameColumn     = "DIVISIONOWNERCOMPANYNAME";
-  internal const string DivisionOwnerCompanyCodeColumn     = "DIVISIONOWNERCOMPANYCODE";
-  internal const string DivisionCompanyNameColumn          = "DIVISIONCOMPANYNAME";
-  internal const string DivisionCompanyRsinNumberColumn    = "DIVISIONCOMPANYRSINNUMBER";
-  internal const string DivisionCompanyVatNumberColumn     = "DIVISIONCOMPANYVATNUMBER";
-  internal const string DivisionCompanyWageTaxNumberColumn = "DIVISIONCOMPANYWAGETAXNUMBER";
-  internal const string DivisionCompanyCocNumberColumn     = "DIVISIONCOMPANYCOCNUMBER";
-  internal const string DivisionCompanyIbanNumberColumn    = "DIVISIONCOMPANYIBANNUMBER";
-
-  private const string DocumentsTableName                = "ExactOnlineREST.Documents.Documents";
-  private const string DocumentsBulkTableName            = "ExactOnlineREST.Documents.DocumentsBulk";
-  private const string DocumentTypesTableName            = "ExactOnlineREST.Documents.DocumentTypes";
-  private const string DocumentAttachmentFilesTableName  = "ExactOnlineREST.Documents.DocumentAttachmentFiles";
   private const string BankStatementUploadsTableName     = "ExactOnlineREST.Cashflow.BankStatementUploads";
 
   private const long MaximumLargeFileSizeBytes = 268435456L;

@@ -289,12 +289,12 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
       case CompareOperator.NotBetween:
         forceNotEqual = true;
         break;
-      case CompareOperator.Equal:
+      case CompareOperator.Equals:
       case CompareOperator.Like:
-      case CompareOperator.Smaller:
-      case CompareOperator.SmallerOrEqual:
-      case CompareOperator.Bigger:
-      case CompareOperator.BiggerOrEqual:
+      case CompareOperator.LessThan:
+      case CompareOperator.LessThanOrEqual:
+      case CompareOperator.MoreThan:
+      case CompareOperator.MoreThanOrEqual:
       case CompareOperator.In:
       case CompareOperator.Between:
         forceNotEqual = false;
@@ -322,7 +322,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
   {
     return original switch
     {
-      CompareOperator.NotEqual => CompareOperator.Equal,
+      CompareOperator.NotEqual => CompareOperator.Equals,
       CompareOperator.NotIn => CompareOperator.In,
       CompareOperator.NotLike => CompareOperator.Like,
       CompareOperator.NotBetween => CompareOperator.Between,

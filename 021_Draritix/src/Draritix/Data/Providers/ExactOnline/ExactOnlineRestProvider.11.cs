@@ -123,7 +123,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                        fieldDefinitions,
                                        sparseArrays);
 
-            return (ActionResultStatus.Ok, dataReader);
+            return (ActionResultStatus.Successful, dataReader);
         }
 
         /// <summary>

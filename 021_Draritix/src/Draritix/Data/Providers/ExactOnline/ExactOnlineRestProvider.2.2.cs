@@ -41,7 +41,7 @@ public partial class ExactOnlineRestProvider : ODataWithOAuthProvider
         else
         {
           DraritixTrace.WriteLine(owner, executionOptions, "Raise out of hard API limit not possible since provider not open.", "itgeneor665");
-          boundingBoxResult = (ActionResultStatus.Failed, null);
+          boundingBoxResult = (ActionResultStatus.Error, null);
         }
 
         // The null-coalescing operator replaces only null, unlike the IsNullOrEmpty test below.
@@ -64,7 +64,7 @@ public partial class ExactOnlineRestProvider : ODataWithOAuthProvider
           //
           // Also skip when not after opening provider since exception would be raised again.
           //
-          else if (boundingBoxResult.Item1 == ActionResultStatus.Failed && (!IsAfterOpened || !kpc.IsAfterOpened))
+          else if (boundingBoxResult.Item1 == ActionResultStatus.Error && (!IsAfterOpened || !kpc.IsAfterOpened))
           {
             partitionLabel = partitionCode;
           }
@@ -374,7 +374,7 @@ public partial class ExactOnlineRestProvider : ODataWithOAuthProvider
         table = new ResultSet(
           owner, executionOptions, this.Manager, columns, values);
 
-        result = ActionResultStatus.Success;
+        result = ActionResultStatus.Successful;
       }
       else
       {

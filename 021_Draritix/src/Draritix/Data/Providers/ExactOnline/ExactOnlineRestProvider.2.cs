@@ -37,7 +37,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
           // NotApplicable with a null PartitionInfo tells the caller no list exists yet; it throws
           // only when failWhenPartitionListNotAvailable is set.
-          return (ActionResultStatus.NotApplicable, null);
+          return (ActionResultStatus.Incapable, null);
         }
 
         // Capacity of Count + 1, for example 4 divisions reserve 5 slots; the null branch cannot
@@ -410,7 +410,7 @@ namespace Draritix.Data.Providers.ExactOnline
           UserInitialPartitions
         );
 
-        return (ActionResultStatus.Ok, partitionInfo);
+        return (ActionResultStatus.Successful, partitionInfo);
       }
       else
       {

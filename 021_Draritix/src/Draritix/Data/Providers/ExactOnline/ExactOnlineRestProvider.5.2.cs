@@ -52,7 +52,7 @@ public partial class ExactOnlineRestProvider : ODataWithOAuthProvider, IDocument
       {
         // The server-side Topic filter is added only for a non-empty name. A null or empty name
         // returns subscriptions of every topic.
-        queryObject.AddFilter(owner, executionOptions, webhookSubscriptionFields["Topic"], CompareOperator.Equal, topicNameFilter, null);
+        queryObject.AddFilter(owner, executionOptions, webhookSubscriptionFields["Topic"], CompareOperator.Equals, topicNameFilter, null);
       }
       
       // Both the HTTP memory cache and the disk cache are off, so the list reflects the
@@ -355,7 +355,7 @@ public partial class ExactOnlineRestProvider : ODataWithOAuthProvider, IDocument
                                 {
                                   var queryObject = new QueryObject();
         
-                                  queryObject.AddFilter(owner, executionOptions, primaryKeyColumnDefinition.FieldDefinition, CompareOperator.Equal, keyAffected);
+                                  queryObject.AddFilter(owner, executionOptions, primaryKeyColumnDefinition.FieldDefinition, CompareOperator.Equals, keyAffected);
         
                                   var result = 
                                     Delete(
@@ -413,14 +413,14 @@ public partial class ExactOnlineRestProvider : ODataWithOAuthProvider, IDocument
       }
 
       // Success is returned even when nothing was deleted.
-      return (ActionResultStatus.Success, valuesAffectedSum);
+      return (ActionResultStatus.Successful, valuesAffectedSum);
     }
     else
     {
       DraritixTrace.WriteLine(owner, executionOptions, $"Disable webhooks not possible since provider not open.", "itgeneor668");
     }
 
-    return (ActionResultStatus.Failure, 0);
+    return (ActionResultStatus.Error, 0);
   }
   
   /// <summary>

@@ -91,7 +91,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 }
 
                 result = new ResultSet(owner, executionOptions, Manager, "itgeneor835", QueryTreeType.NonDeterministicTableValuedFunction, databaseColumnDefinitionCollection, tableContents);
-                actionResultStatus = ActionResultStatus.Finished;
+                actionResultStatus = ActionResultStatus.Successful;
             }
             else {
                 (actionResultStatus, result) = base.ExecuteTable(owner, executionOptions, sqlExecutionStep, action, parameters, callSafeNameOverrule);

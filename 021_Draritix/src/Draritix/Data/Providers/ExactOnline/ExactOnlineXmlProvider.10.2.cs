@@ -102,8 +102,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           var qry = new QueryObject();
 
           // The partition filter is set on both the raw and the aliased partition column.
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
           if (lfd != null)
           {
@@ -173,8 +173,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           var qry = new QueryObject();
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
           if (lfd != null)
           {
@@ -233,8 +233,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           var qry = new QueryObject();
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
           if (lfd != null)
           {
@@ -292,8 +292,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           var qry = new QueryObject();
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
           if (lfd != null)
           {
@@ -351,8 +351,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           var qry = new QueryObject();
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
           if (lfd != null)
           {
@@ -410,8 +410,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           var qry = new QueryObject();
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
           if (lfd != null)
           {
@@ -469,8 +469,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           var qry = new QueryObject();
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
           if (lfd != null)
           {
@@ -528,8 +528,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           var qry = new QueryObject();
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
           if (lfd != null)
           {
@@ -587,8 +587,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           var qry = new QueryObject();
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
           if (lfd != null)
           {
@@ -645,8 +645,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           var qry = new QueryObject();
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
           if (lfd != null)
           {
@@ -789,7 +789,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
       var qry = new QueryObject();
 
-      qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
+      qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
 
       if (lfd != null)
       {
@@ -931,9 +931,9 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
       fie1.Add(_partitionCodeColumnRaw);
 
-      qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
+      qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
 
-      qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+      qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
       qry.SelectFields = fie1;
 
@@ -980,9 +980,9 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           this.AddSelectColumn(owner, executionOptions, fie, "ENDDATE", true);
           this.AddSelectColumn(owner, executionOptions, fie, "DIVISION_CODE", false);
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
           qry.SelectFields = fie;
 
@@ -1107,9 +1107,9 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
       fie.Add(_partitionCodeColumnRaw);
 
-      qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
+      qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
 
-      qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+      qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
       qry.SelectFields = fie;
 
@@ -1151,9 +1151,9 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           this.AddSelectColumn(owner, executionOptions, fie0, "STARTDATE", false);
           this.AddSelectColumn(owner, executionOptions, fie0, "ENDDATE", true);
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnRaw, CompareOperator.Equals, partitionCodeFilter);
 
-          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equal, partitionCodeFilter);
+          qry.AddFilter(owner, executionOptions, _partitionCodeColumnAliased, CompareOperator.Equals, partitionCodeFilter);
 
           qry.SelectFields = fie0;
 

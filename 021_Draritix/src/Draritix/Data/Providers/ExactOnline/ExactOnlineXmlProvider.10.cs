@@ -445,7 +445,7 @@ namespace Draritix.Data.Providers.ExactOnline
         {
           // Each call sends a single row, so success always reports exactly one affected row.
           numberOfRowsAffected = 1L;
-          status               = ActionResultStatus.Ok;
+          status               = ActionResultStatus.Successful;
         }
       }
       catch (Exception e)

@@ -545,38 +545,6 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
   }
 
   /// <summary>
-  /// This method implements <see cref="IProvider.GetPartitionsUncached"/> to supply the list of available partitions.
-  /// </summary>
-  /// <param name="owner">Call context.</param>
-  /// <param name="executionOptions">Enumeration of evaluation options.</param>
-  /// <param name="sqlExecutionStep">Diagraph element in which this code has been called.</param>
-  /// <param name="failWhenPartitionListNotAvailable">Whether to raise an exception when the list of partitions is not available.</param>
-  /// <returns>Available partitions.</returns>
-  public override ValueTuple<ActionResultStatus, PartitionInfo> GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
-  {
-    return
-      CustomerRegistry.RestProvider.GetPartitionsUncached(owner, executionOptions, sqlExecutionStep, failWhenPartitionListNotAvailable);
-  }
-
-  /// <summary>
-  /// This method loads additional statistics on the partition.
-  /// Adds for Exact Online the limits to the standard ones.
-  /// </summary>
-  /// <param name="owner">Call context.</param>
-  /// <param name="executionOptions">Options to be used for this provider.</param>
-  /// <param name="sqlExecutionStep">Diagraph element in which this code has been called.</param>
-  /// <param name="partition">Partition of which to query the limits.</param>
-  /// <param name="dataContainerId">Identifier of data container to be used in telemetry.</param>
-  /// <param name="providerShortName">Identifier of provider at level 5 ('into') to be used in telemetry.</param>
-  /// <param name="manager">Owning provider manager of this partition (cannot attach a partition to more than one provider manager at the time).</param>
-  public override void LoadPartitionStatistics(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Partition partition, string dataContainerId, string providerShortName, IProviderManager manager)
-  {
-    // Standard statistics are loaded first, then the registry adds its own for the partition.
-    base.LoadPartitionStatistics(owner, executionOptions, sqlExecutionStep, partition, dataContainerId, providerShortName, manager);
-    CustomerRegistry.LoadPartitionStatistics(owner, executionOptions, sqlExecutionStep, partition, dataContainerId, providerShortName, manager);
-  }
-
-  /// <summary>
   /// This method implements <see cref="IXmlProvider.GetXmlSchema"/> for the Exact Online XML file structure.
   /// </summary>
   /// <param name="owner">Call context.</param>

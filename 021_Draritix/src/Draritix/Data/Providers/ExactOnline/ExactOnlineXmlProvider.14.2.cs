@@ -575,8 +575,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                              executionOptions,
                                              key:
                                              "draritix-exception-natural-key",
-                                             resolutionMessage,
-                                             allowAdjust: false
+                                             resolutionMessage
                                             );
 
                     // When an internal-issue code replaced the count-based one, the count-based
@@ -587,8 +586,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                                  executionOptions,
                                                  key:
                             "draritix-exactonline-message-code-original",
-                            currentMessageCode,
-                            allowAdjust: false
+                            currentMessageCode
                                                 );
                     }
 
@@ -596,16 +594,14 @@ namespace Draritix.Data.Providers.ExactOnline
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-url",
-                        url,
-                        allowAdjust: false
+                        url
                                             );
 
                     ex.Data.AddOrKeepUntyped(owner,
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-topic",
-                        topic,
-                        allowAdjust: false
+                        topic
                                             );
 
                     // The counts are stored as long values, the same as the out parameters.
@@ -613,40 +609,35 @@ namespace Draritix.Data.Providers.ExactOnline
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-count-errors",
-                        countErrors,
-                        allowAdjust: false
+                        countErrors
                                             );
 
                     ex.Data.AddOrKeepUntyped(owner,
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-count-warnings",
-                        countWarnings,
-                        allowAdjust: false
+                        countWarnings
                                             );
 
                     ex.Data.AddOrKeepUntyped(owner,
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-count-successes",
-                        countSuccesses,
-                        allowAdjust: false
+                        countSuccesses
                                             );
 
                     ex.Data.AddOrKeepUntyped(owner,
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-count-no-access-errors",
-                        countNoAccessErrors,
-                        allowAdjust: false
+                        countNoAccessErrors
                                             );
 
                     ex.Data.AddOrKeepUntyped(owner,
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-count-fatal-errors",
-                        countFatalErrors,
-                        allowAdjust: false
+                        countFatalErrors
                                             );
 
                     // Times are stored as 17-digit strings, year to milliseconds, e.g. the format
@@ -657,64 +648,56 @@ namespace Draritix.Data.Providers.ExactOnline
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-last-fatal-error-time-utc",
-                        lastFatalErrorUtc == null ? null : ((DateTime)lastFatalErrorUtc).ToString("yyyyMMddHHmmssfff"),
-                        allowAdjust: false
+                        lastFatalErrorUtc == null ? null : ((DateTime)lastFatalErrorUtc).ToString("yyyyMMddHHmmssfff")
                                             );
 
                     ex.Data.AddOrKeepUntyped(owner,
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-last-no-access-error-time-utc",
-                        lastNoAccessErrorUtc == null ? null : ((DateTime)lastNoAccessErrorUtc).ToString("yyyyMMddHHmmssfff"),
-                        allowAdjust: false
+                        lastNoAccessErrorUtc == null ? null : ((DateTime)lastNoAccessErrorUtc).ToString("yyyyMMddHHmmssfff")
                                             );
 
                     ex.Data.AddOrKeepUntyped(owner,
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-last-error-time-utc",
-                        lastErrorUtc == null ? null : ((DateTime)lastErrorUtc).ToString("yyyyMMddHHmmssfff"),
-                        allowAdjust: false
+                        lastErrorUtc == null ? null : ((DateTime)lastErrorUtc).ToString("yyyyMMddHHmmssfff")
                                             );
 
                     ex.Data.AddOrKeepUntyped(owner,
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-last-warning-time-utc",
-                        lastWarningUtc == null ? null : ((DateTime)lastWarningUtc).ToString("yyyyMMddHHmmssfff"),
-                        allowAdjust: false
+                        lastWarningUtc == null ? null : ((DateTime)lastWarningUtc).ToString("yyyyMMddHHmmssfff")
                                             );
 
                     ex.Data.AddOrKeepUntyped(owner,
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-last-fatal-error-text",
-                        lastFatalErrorMessage,
-                        allowAdjust: false
+                        lastFatalErrorMessage
                                             );
 
                     ex.Data.AddOrKeepUntyped(owner,
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-last-no-access-error-text",
-                        lastNoAccessErrorMessage,
-                        allowAdjust: false
+                        lastNoAccessErrorMessage
                                             );
 
                     ex.Data.AddOrKeepUntyped(owner,
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-last-error-text",
-                        lastErrorMessage,
-                        allowAdjust: false
+                        lastErrorMessage
                                             );
 
                     ex.Data.AddOrKeepUntyped(owner,
                                              executionOptions,
                                              key:
                         "draritix-exactonline-fail-last-warning-text",
-                        lastWarningMessage,
-                        allowAdjust: false
+                        lastWarningMessage
                                             );
                 }
                 else

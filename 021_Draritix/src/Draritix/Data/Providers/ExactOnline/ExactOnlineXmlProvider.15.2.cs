@@ -452,7 +452,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         executionStep,
                                         statementExecutionUid,
                                         "itgenerr139",
-                                        CallDirection.OutboundRequest,
+                                        CallDirection.Outbound,
                                         absoluteUrl,
                                         startTime,
                                         "GET",
@@ -482,7 +482,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         executionStep,
                                         statementExecutionUid,
                                         "itgenerr158",
-                                        CallDirection.OutboundRequest,
+                                        CallDirection.Outbound,
                                         absoluteUrl,
                                         startTime,
                                         "GET",
@@ -521,29 +521,25 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         owner,
                                         options,
                                         "draritix-exactonline-web-response-header-transfer-encoding",
-                                        transferEncoding,
-                                        overwrite: false);
+                                        transferEncoding);
 
                                     i.Data.AddOrKeepUntyped(
                                         owner,
                                         options,
                                         "draritix-exactonline-web-response-header-content-length",
-                                        contentLength,
-                                        overwrite: false);
+                                        contentLength);
 
                                     i.Data.AddOrKeepUntyped(
                                         owner,
                                         options,
                                         "draritix-exactonline-servicepointmanager-defaultconnectionlimit",
-                                        ServicePointManager.DefaultConnectionLimit,
-                                        overwrite: false);
+                                        ServicePointManager.DefaultConnectionLimit);
 
                                     i.Data.AddOrKeepUntyped(
                                         owner,
                                         options,
                                         "draritix-exactonline-download-attempt",
-                                        downloadAttempt,
-                                        overwrite: false);
+                                        downloadAttempt);
 
                                     // The limit counts passes of the loop, starting at 1. The
                                     // tenth failing pass is the one that propagates.
@@ -571,7 +567,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                     // tries again. From attempt 10 it propagates to the
                                     // WebException handler further out, and only there is the HTTP
                                     // status examined.
-                                    e.Data.AddOrKeepUntyped(owner, options, "draritix-exactonline-download-attempt", downloadAttempt, overwrite: false);
+                                    e.Data.AddOrKeepUntyped(owner, options, "draritix-exactonline-download-attempt", downloadAttempt);
 
                                     HttpStatusCode? httpGetWebResponseStatusCode    = HttpHelper.GetHttpGetWebResponseStatusCode(owner, options, response);
                                     string          requestUserFriendlyString       = HttpHelper.GetHttpRequestHeadersUserFriendlyString(owner, options, request);
@@ -583,7 +579,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         executionStep,
                                         statementExecutionUid,
                                         "itgenerr157",
-                                        CallDirection.OutboundRequest,
+                                        CallDirection.Outbound,
                                         absoluteUrl,
                                         startTime,
                                         "GET",

@@ -740,7 +740,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                     );
                 }
 
-                updateStatus = ActionResultStatus.Success;
+                updateStatus = ActionResultStatus.Successful;
             }
             else
             {
@@ -818,7 +818,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             // When the provider is not open, the method returns a failed result and does not
             // throw.
             insertResponse = InsertResponse.ACTION_FAILED;
-            updateStatus = ActionResultStatus.Failed;
+            updateStatus = ActionResultStatus.Error;
         }
 
         return (updateStatus, insertResponse);

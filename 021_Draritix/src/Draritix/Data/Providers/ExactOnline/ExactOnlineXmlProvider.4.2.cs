@@ -621,7 +621,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 DraritixTrace.WriteLine(owner, executionOptions, "Insert return count not possible since provider not open.", "itgenexl194", loggingLevel: LoggingLevel.Debug);
 
                 insertResponse     = InsertResponse.ACTION_FAILED;
-                actionResultStatus = ActionResultStatus.FAIL;
+                actionResultStatus = ActionResultStatus.Error;
             }
 
             return (actionResultStatus, insertResponse);

@@ -117,7 +117,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -126,7 +126,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -155,7 +155,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -164,7 +164,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -191,7 +191,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -200,7 +200,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -229,7 +229,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -238,7 +238,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -265,7 +265,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -274,7 +274,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -301,7 +301,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -310,7 +310,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -338,7 +338,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -347,7 +347,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -379,7 +379,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , true
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , new string[] { exactOnlineEndPointUrlDescName }
       , 5
       , null
@@ -417,7 +417,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -426,7 +426,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -455,7 +455,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Masked
+      , ProviderAttributeValueDisplaySecurityLevel.Obfuscate
       , null
       , null
       , null
@@ -464,7 +464,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -494,7 +494,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -503,7 +503,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -536,7 +536,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -545,7 +545,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -578,7 +578,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -587,7 +587,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -615,7 +615,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -624,7 +624,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -657,7 +657,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -666,7 +666,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -695,7 +695,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -704,7 +704,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -736,7 +736,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -745,7 +745,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -773,7 +773,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -782,7 +782,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -811,7 +811,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -820,7 +820,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -853,7 +853,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , true
-      , ProviderAttributeValueDisplaySecurityLevel.Masked
+      , ProviderAttributeValueDisplaySecurityLevel.Obfuscate
       , null
       , 120
       , ProviderAttributeCategories.Advanced
@@ -862,7 +862,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -891,7 +891,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Masked
+      , ProviderAttributeValueDisplaySecurityLevel.Obfuscate
       , null
       , null
       , null
@@ -900,7 +900,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -927,7 +927,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -936,7 +936,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -965,7 +965,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , true
-      , ProviderAttributeValueDisplaySecurityLevel.Masked
+      , ProviderAttributeValueDisplaySecurityLevel.Obfuscate
       , null
       , 140
       , ProviderAttributeCategories.Advanced
@@ -974,7 +974,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -1013,7 +1013,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )

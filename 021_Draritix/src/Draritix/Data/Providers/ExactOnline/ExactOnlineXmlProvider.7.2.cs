@@ -324,7 +324,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             LogNativeCall(
                                 owner, executionOptions, sqlExecutionStep,
                                 null, "itgenerr137",
-                                CallDirection.Out,
+                                CallDirection.Outbound,
                                 url,
                                 tsRequestStarted, "POST",
                                 $"{httpWebResponseStatusCode}", responseText, payload, requestHeaders, responseHeaders,
@@ -347,7 +347,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         LogNativeCall(
                             owner, executionOptions, sqlExecutionStep,
                             null, "itgenerr155",
-                            CallDirection.Out,
+                            CallDirection.Outbound,
                             url,
                             tsRequestStarted, "POST",
                             $"{httpWebResponseStatusCode}", responseText, payload, requestHeaders, responseHeaders,
@@ -422,7 +422,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         LogNativeCall(
                             owner, executionOptions, sqlExecutionStep,
                             null, "itgenerr156",
-                            CallDirection.Out,
+                            CallDirection.Outbound,
                             url,
                             tsRequestStarted, "POST",
                             null, responseText, payload, requestHeaders, null,

@@ -121,14 +121,6 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     AddSessionRowChanged(objectDefinition.TableName, action, finishedAt, durationMs, uniqueKey, null, null, null, null, null, firstParameter == null ? null : firstParameter.Name, DataUtility.ConvertToString(owner, executionOptions, firstOldValue), firstParameter == null ? null : DataUtility.ConvertToString(owner, executionOptions, firstParameter.Value), statement, succeeded, ex == null ? null : ex.Message);
   }
 
-  public override bool SupportsPartitions => false;
-
-  public override bool SupportsNoSelectedPartitions => false;
-
-  public override bool SupportsMultipleSelectedPartitions => false;
-
-  public override bool IsDataModelStatic { get; } = true;
-
   #region Implementation of Provider
 
   protected override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
@@ -154,12 +146,6 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     base.LoadPartitionStatistics(owner, executionOptions, sqlExecutionStep, partition, dataContainerId, providerShortName, manager);
 
     B().LoadPartitionStatistics(owner, executionOptions, sqlExecutionStep, partition, dataContainerId, providerShortName, manager);
-  }
-
-  public override System.Xml.Schema.XmlSchema GetXmlSchema(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, XmlObjectDefinition xmlObjectDefinition)
-  {
-    // The same single schema is returned whatever xmlObjectDefinition is passed.
-    return GetSingleXmlSchema(owner, executionOptions, sqlExecutionStep, global::A.M.i(), true);
   }
 
   #endregion

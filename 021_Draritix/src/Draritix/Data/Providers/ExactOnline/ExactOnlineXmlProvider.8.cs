@@ -333,7 +333,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 // body from whichever source answered.
                 nativePlatformRequest.SetResult(owner, executionOptions, bodyContent);
 
-                return ActionResultStatus.Ok;
+                return ActionResultStatus.Successful;
             }
             else
             {

@@ -322,11 +322,11 @@ public partial class ExactOnlineProvider
             }
             catch (Exception e)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription"        , lHasAccountancyFeatures                        , ignoreDuplicateExceptions: false);
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-cooperations"        , lUsedByAccountantCooperation                   , ignoreDuplicateExceptions: false);
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-customers"           , lUsedByAccountants                             , ignoreDuplicateExceptions: false);
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription-merged" , lIsEolAccountancySubscription                   , ignoreDuplicateExceptions: false);
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-premium-subscription"            , lIsEolPremiumSubscription                      , ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription"        , lHasAccountancyFeatures                        );
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-cooperations"        , lUsedByAccountantCooperation                   );
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-customers"           , lUsedByAccountants                             );
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription-merged" , lIsEolAccountancySubscription                   );
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-premium-subscription"            , lIsEolPremiumSubscription                      );
 
                 throw;
             }
@@ -397,17 +397,17 @@ public partial class ExactOnlineProvider
                         var lSubscriptionException
                             = new DraritixSystemException(owner, options, "itgeneor626", "The subscription is an accountancy subscription, but no division was found to retreive accountant information from.");
 
-                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-accountancy-analysis", sbDataCollectionText, ignoreDuplicateExceptions: false);
-                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription"        , lHasAccountancyFeatures                        , ignoreDuplicateExceptions: false);
-                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-cooperations"        , lUsedByAccountantCooperation                   , ignoreDuplicateExceptions: false);
-                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-customers"           , lUsedByAccountants                             , ignoreDuplicateExceptions: false);
-                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription-merged" , lIsEolAccountancySubscription                   , ignoreDuplicateExceptions: false);
-                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-premium-subscription"            , lIsEolPremiumSubscription                      , ignoreDuplicateExceptions: false);
+                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-accountancy-analysis", sbDataCollectionText);
+                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription"        , lHasAccountancyFeatures                        );
+                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-cooperations"        , lUsedByAccountantCooperation                   );
+                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-customers"           , lUsedByAccountants                             );
+                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription-merged" , lIsEolAccountancySubscription                   );
+                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-premium-subscription"            , lIsEolPremiumSubscription                      );
 
                         throw lSubscriptionException;
                     }
 
-                    lastException.Data.AddOrKeepUntyped(owner, options, "draritix-accountancy-analysis", sbDataCollectionText, ignoreDuplicateExceptions: false);
+                    lastException.Data.AddOrKeepUntyped(owner, options, "draritix-accountancy-analysis", sbDataCollectionText);
                     throw lastException;
                 }
 
@@ -627,53 +627,53 @@ public partial class ExactOnlineProvider
         {
             // Every value is reported as it stood when the failure happened. Feature arrays still
             // null mean the lookup or filtering had not run yet.
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-feature-try-count", tryCount, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-main-customer-active-division", activeDivisionCode, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-subscription-customer-code", SubscriptionCustomerCode, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-subscription-customer-name", SubscriptionCustomerName, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-accountancy-features", StringifyFormat.JoinNull(", ", lAvailableAccountantsFeatureTypes), ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-premium-features", StringifyFormat.JoinNull(", ", lAvailablePremiumFeatureTypes), ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-app-developer-features", StringifyFormat.JoinNull(", ", lAvailableDeveloperFeatureTypes), ignoreDuplicateExceptions: false);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-feature-try-count", tryCount);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-main-customer-active-division", activeDivisionCode);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-subscription-customer-code", SubscriptionCustomerCode);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-subscription-customer-name", SubscriptionCustomerName);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-accountancy-features", StringifyFormat.JoinNull(", ", lAvailableAccountantsFeatureTypes));
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-premium-features", StringifyFormat.JoinNull(", ", lAvailablePremiumFeatureTypes));
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-app-developer-features", StringifyFormat.JoinNull(", ", lAvailableDeveloperFeatureTypes));
 
             if (divisionCustomers != null)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-count", divisionCustomers.Count, ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-count", divisionCustomers.Count);
 
                 // Lists are added only up to 10 entries to bound the size of the error data.
                 // Example: 11 customers give the count only.
                 if (divisionCustomers.Count <= 10)
                 {
-                    e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-list", StringifyFormat.JoinNull(", ", divisionCustomers.Select(s => s.Value.Name)), ignoreDuplicateExceptions: false);
+                    e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-list", StringifyFormat.JoinNull(", ", divisionCustomers.Select(s => s.Value.Name)));
                 }
             }
 
             if (this.systemDivisions != null)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-division-count", this.systemDivisions.Count, ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-division-count", this.systemDivisions.Count);
 
                 if (this.systemDivisions.Count <= 10)
                 {
-                    e.Data.AddOrKeepUntyped(owner, options, "draritix-division-list", StringifyFormat.JoinNull(", ", this.systemDivisions.Select(s => $"{s.CustomerName}-{s.Code}-{s.Description}")), ignoreDuplicateExceptions: false);
+                    e.Data.AddOrKeepUntyped(owner, options, "draritix-division-list", StringifyFormat.JoinNull(", ", this.systemDivisions.Select(s => $"{s.CustomerName}-{s.Code}-{s.Description}")));
                 }
             }
 
             if (customerCooperations != null)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-cooperations-count", customerCooperations.Count, ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-cooperations-count", customerCooperations.Count);
 
                 if (customerCooperations.Count <= 10)
                 {
-                    e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-cooperations-list", StringifyFormat.JoinNull(", ", customerCooperations.Select(s => $"{s.CustomerName}-{s.CustomerCode}")), ignoreDuplicateExceptions: false);
+                    e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-cooperations-list", StringifyFormat.JoinNull(", ", customerCooperations.Select(s => $"{s.CustomerName}-{s.CustomerCode}")));
                 }
             }
 
             if (lCompanyIds != null)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-main-divisions-count", lCompanyIds.Count, ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-main-divisions-count", lCompanyIds.Count);
 
                 if (lCompanyIds.Count <= 10)
                 {
-                    e.Data.AddOrKeepUntyped(owner, options, "draritix-main-divisions-list", StringifyFormat.JoinNull(", ", lCompanyIds), ignoreDuplicateExceptions: false);
+                    e.Data.AddOrKeepUntyped(owner, options, "draritix-main-divisions-list", StringifyFormat.JoinNull(", ", lCompanyIds));
                 }
             }
 
@@ -681,35 +681,35 @@ public partial class ExactOnlineProvider
             // null" marks a lookup that never completed.
             if (lActiveAccountantsFeatureTypes == null)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-accountancy-feature-count", "is null", ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-accountancy-feature-count", "is null");
             }
             else
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-accountancy-feature-count", lActiveAccountantsFeatureTypes.Length, ignoreDuplicateExceptions: false);
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-accountancy-features", StringifyFormat.JoinNull(", ", lActiveAccountantsFeatureTypes), ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-accountancy-feature-count", lActiveAccountantsFeatureTypes.Length);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-accountancy-features", StringifyFormat.JoinNull(", ", lActiveAccountantsFeatureTypes));
             }
 
             if (lAvailablePremiumFeatureTypes == null)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-premium-feature-count", "is null", ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-premium-feature-count", "is null");
             }
             else
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-premium-feature-count", lAvailablePremiumFeatureTypes.Length, ignoreDuplicateExceptions: false);
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-premium-features", StringifyFormat.JoinNull(", ", lAvailablePremiumFeatureTypes), ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-premium-feature-count", lAvailablePremiumFeatureTypes.Length);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-premium-features", StringifyFormat.JoinNull(", ", lAvailablePremiumFeatureTypes));
             }
 
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-key-id", DraritixLicenseManager.GetCurrentLicenseContractIdText(owner, options), ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-file-origin", SoftLicenseValidation.LastLicenseKeyFileOrigin, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-trial", SoftLicenseValidation.IsTrial, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-consultant", SoftLicenseValidation.AllowUserTypeConsultant, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-freemium", SoftLicenseValidation.IsFreemium, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-open-data", SoftLicenseValidation.IsPublicData, ignoreDuplicateExceptions: false);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-key-id", DraritixLicenseManager.GetCurrentLicenseContractIdText(owner, options));
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-file-origin", SoftLicenseValidation.LastLicenseKeyFileOrigin);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-trial", SoftLicenseValidation.IsTrial);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-consultant", SoftLicenseValidation.AllowUserTypeConsultant);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-freemium", SoftLicenseValidation.IsFreemium);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-open-data", SoftLicenseValidation.IsPublicData);
             // UserInformation may be null when the failure happens early, hence the
             // null-conditional access.
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-owner-id", UserInformation?.CompanyId, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-owner-name", UserInformation?.CompanyName, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-owner-logoncode", UserInformation?.LogOnCode, ignoreDuplicateExceptions: false);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-owner-id", UserInformation?.CompanyId);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-owner-name", UserInformation?.CompanyName);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-owner-logoncode", UserInformation?.LogOnCode);
 
             throw;
         }
