@@ -15,18 +15,18 @@ namespace Draritix.Data.Providers.ExactOnline
    {
       /// <summary>
       /// Swaps in a new lazy metadata loader. The XML object definitions are read on first access
-      /// to kii, not here. The owner, options and execution step of this call are captured and used
+      /// to combinedDataContainerMetadata, not here. The owner, options and execution step of this call are captured and used
       /// for that first access, even if it comes from a later call.
       /// </summary>
       private void CreateLazyMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
       {
-         // Cleared in the same step that replaces kii, so both are reset together.
-         kij = null;
+         // Cleared in the same step that replaces combinedDataContainerMetadata, so both are reset together.
+         activeDataContainerMetadata = null;
 
          // ExecutionAndPublication lets one thread run the loader while the others wait and share
          // its result. If the loader throws, Lazy keeps that exception and rethrows it on every
          // later access.
-         kii = new Lazy<CombinedDataContainerMetadata>(() =>
+         combinedDataContainerMetadata = new Lazy<CombinedDataContainerMetadata>(() =>
          {
             List<CombinedObjectDefinition> objectDefinitions = XmlProvider.GetAllObjectMetadata(owner, executionOptions, sqlExecutionStep, out int _);
             // Metadata comes from the XML provider's definitions plus

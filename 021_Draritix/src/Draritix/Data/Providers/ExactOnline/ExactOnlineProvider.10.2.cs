@@ -108,13 +108,13 @@ namespace Draritix.Data.Providers.ExactOnline
         )
         {
             // This is double-checked locking. The merged domains are built once per instance and
-            // stored in kis. Later calls return the same object whatever owner or options they
+            // stored in predefinedDomains. Later calls return the same object whatever owner or options they
             // pass.
-            if (kis == null)
+            if (predefinedDomains == null)
             {
-                lock (kit)
+                lock (domainsLock)
                 {
-                    if (kis == null)
+                    if (predefinedDomains == null)
                     {
                         PredefinedDomains result = new PredefinedDomains();
 
@@ -147,12 +147,12 @@ namespace Draritix.Data.Providers.ExactOnline
                             }
                         }
 
-                        kis = result;
+                        predefinedDomains = result;
                     }
                 }
             }
 
-            return kis;
+            return predefinedDomains;
         }
 
         /// <summary>
@@ -166,19 +166,19 @@ namespace Draritix.Data.Providers.ExactOnline
             )
         {
             // The mapping is created once and is always empty. The arguments are not used.
-            if (kiu == null)
+            if (simpleFilterMapping == null)
             {
-                lock (kiv)
+                lock (simpleFilterMappingLock)
                 {
-                    if (kiu == null)
+                    if (simpleFilterMapping == null)
                     {
-                        kiu =
+                        simpleFilterMapping =
                             new SimpleFilterToTableFunctionParameterMapping();
                     }
                 }
             }
 
-            return kiu;
+            return simpleFilterMapping;
         }
 
         /// <summary>
@@ -190,11 +190,11 @@ namespace Draritix.Data.Providers.ExactOnline
             SqlExecutionStep sqlExecutionStep
         )
         {
-            if (kiw == null)
+            if (predefinedQueries == null)
             {
-                lock (kix)
+                lock (queryDefinitionsLock)
                 {
-                    if (kiw == null)
+                    if (predefinedQueries == null)
                     {
                         // Views are gathered from the REST sub-provider first and then from the
                         // XML sub-provider.
@@ -221,12 +221,12 @@ namespace Draritix.Data.Providers.ExactOnline
                             )
                         );
 
-                        kiw = result;
+                        predefinedQueries = result;
                     }
                 }
             }
 
-            return kiw;
+            return predefinedQueries;
         }
 
         /// <summary>
@@ -238,21 +238,21 @@ namespace Draritix.Data.Providers.ExactOnline
             SqlExecutionStep sqlExecutionStep
         )
         {
-            if (kiy == null)
+            if (predefinedPackages == null)
             {
-                lock (kiz)
+                lock (packagesLock)
                 {
-                    if (kiy == null)
+                    if (predefinedPackages == null)
                     {
-                        kiy = new PredefinedPackages();
+                        predefinedPackages = new PredefinedPackages();
                         // Generic packages are added first and take precedence over packages from
                         // sub-providers.
-                        ProviderPSqlPackages.AddGenericProviderPackages(owner, executionOptions, kiy);
+                        ProviderPSqlPackages.AddGenericProviderPackages(owner, executionOptions, predefinedPackages);
 
                         // The names are captured before any sub-provider package is added. Only
                         // the generic names filter out sub-provider packages, and a sub-provider
                         // package with a generic name is dropped entirely.
-                        HashSet<string> ownPackageNameSet = new HashSet<string>(kiy.Keys);
+                        HashSet<string> ownPackageNameSet = new HashSet<string>(predefinedPackages.Keys);
 
                         var connections = GetPhysicalConnections(owner, executionOptions);
 
@@ -286,7 +286,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 // are merged. The functions of a later one are added to the
                                 // package registered first.
                                 if (
-                                    kiy.TryGetValue(
+                                    predefinedPackages.TryGetValue(
                                         p.Name,
                                         out PredefinedPackage
                                             predefinedExistingPackage
@@ -306,7 +306,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 }
                                 else
                                 {
-                                    kiy.Add(
+                                    predefinedPackages.Add(
                                         owner,
                                         executionOptions,
                                         p
@@ -318,7 +318,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 }
             }
 
-            return kiy;
+            return predefinedPackages;
         }
 
         protected virtual CombinedDataContainerMetadata RegisterDataContainerMetadata(
@@ -541,21 +541,21 @@ namespace Draritix.Data.Providers.ExactOnline
                     bool containsKey;
 
                     // A first lookup without the lock serves the common case where the owner of a
-                    // name is already known. The second lookup under the lock on kja sees entries
+                    // name is already known. The second lookup under the lock on fullQualifiedNameToProviderName sees entries
                     // added concurrently at the AddSafe call below. containsKey only records
                     // whether a preferred sub-provider is known for this exact name.
                     if (
-                        !kja.TryGetValue(
+                        !fullQualifiedNameToProviderName.TryGetValue(
                             fullyQualifiedName,
                             out string
                                 preferredProviderForFullyQualifiedName
                         )
                     )
                     {
-                        lock (kja)
+                        lock (fullQualifiedNameToProviderName)
                         {
                             if (
-                                !kja.TryGetValue(
+                                !fullQualifiedNameToProviderName.TryGetValue(
                                     fullyQualifiedName,
                                     out preferredProviderForFullyQualifiedName
                                 )
@@ -640,20 +640,20 @@ namespace Draritix.Data.Providers.ExactOnline
 
                     foreach (IConnectionDataProvider subProvider in relevantSubproviders)
                     {
-                        // kjb holds, per sub-provider, the names that sub-provider rejected with a
+                        // fullyQualifiedNamesRejected holds, per sub-provider, the names that sub-provider rejected with a
                         // ValidationException. The set is created lazily. The lookup is repeated
-                        // under the lock on kjb so that one set exists per sub-provider.
+                        // under the lock on fullyQualifiedNamesRejected so that one set exists per sub-provider.
                         if (
-                            !kjb.TryGetValue(
+                            !fullyQualifiedNamesRejected.TryGetValue(
                                 subProvider,
                                 out HashSet<string> notRegisteringTables
                             )
                         )
                         {
-                            lock (kjb)
+                            lock (fullyQualifiedNamesRejected)
                             {
                                 if (
-                                    !kjb
+                                    !fullyQualifiedNamesRejected
                                         .TryGetValue(
                                             subProvider,
                                             out notRegisteringTables
@@ -664,7 +664,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                         string
                                     >();
 
-                                    kjb
+                                    fullyQualifiedNamesRejected
                                         .AddOrKeep(
                                             owner,
                                             executionOptions,
@@ -708,22 +708,22 @@ namespace Draritix.Data.Providers.ExactOnline
                                 // ambiguity error below is thrown.
                                 if (
                                     !containsKey
-                                    && !kja.ContainsKey(
+                                    && !fullQualifiedNameToProviderName.ContainsKey(
                                         fullyQualifiedName
                                     )
                                 )
                                 {
                                     // The check is repeated under the lock so that two threads
-                                    // resolving the same name do not both add an entry to kja.
-                                    lock (kja)
+                                    // resolving the same name do not both add an entry to fullQualifiedNameToProviderName.
+                                    lock (fullQualifiedNameToProviderName)
                                     {
                                         if (
-                                            !kja.ContainsKey(
+                                            !fullQualifiedNameToProviderName.ContainsKey(
                                                 fullyQualifiedName
                                             )
                                         )
                                         {
-                                            kja.AddSafe(
+                                            fullQualifiedNameToProviderName.AddSafe(
                                                 owner,
                                                 executionOptions,
                                                 fullyQualifiedName,
@@ -917,7 +917,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 }
 
                 // Lookup here goes through the combined metadata, not through the remembered
-                // owners in kja. Zero matches means unknown, one match is resolved further, and
+                // owners in fullQualifiedNameToProviderName. Zero matches means unknown, one match is resolved further, and
                 // more than one is ambiguous.
                 CombinedObjectDefinition[] objectDefinitions =
                     combinedDataContainerMetadata.GetObjectDefinitionsByName(

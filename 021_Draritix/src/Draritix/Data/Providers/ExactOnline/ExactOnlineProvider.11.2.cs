@@ -466,7 +466,7 @@ public partial class ExactOnlineProvider :
             }
 
             return
-                kjq.GetGlAccountInformationById(
+                glAccounts.GetGlAccountInformationById(
                     owner,
                     executionOptions,
                     this,
@@ -617,7 +617,7 @@ public partial class ExactOnlineProvider :
                  && divisionCode != null)
             {
                 return
-                    kjr.GetAccountClassificationInformationById(
+                    accountClassifications.GetAccountClassificationInformationById(
                         owner,
                         executionOptions,
                         this,
@@ -1039,7 +1039,7 @@ public partial class ExactOnlineProvider :
             }
 
             return
-                kjs.GetMailboxInformationById(
+                mailboxes.GetMailboxInformationById(
                     owner,
                     executionOptions,
                     sqlExecutionStep,

@@ -344,8 +344,8 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
   /// </summary>
   public SerializableDatabase Database
   {
-    get { return khx; }
-    private set { khx = value; }
+    get { return database; }
+    private set { database = value; }
   }
 
   /// <summary>
@@ -353,8 +353,8 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
   /// </summary>
   public DataContainer DataContainer
   {
-    get { return khy; }
-    private set { khy = value; }
+    get { return dataContainer; }
+    private set { dataContainer = value; }
   }
 
   /// <summary>

@@ -601,11 +601,11 @@ namespace Draritix.Data.Providers.ExactOnline
             // The current-me entry is set to null explicitly, in addition to the Clear above.
             GetConnectionCache().SetCurrentMe(null);
 
-            // kjq, kjs and kjt get fresh empty instances, so nothing loaded during this connection
+            // glAccounts, mailboxes and users get fresh empty instances, so nothing loaded during this connection
             // survives a reopen.
-            kjq                            = new ExactOnlineGlAccounts();
-            kjs                            = new ExactOnlineMailboxes();
-            kjt                            = new ExactOnlineUsers();
+            glAccounts                            = new ExactOnlineGlAccounts();
+            mailboxes                            = new ExactOnlineMailboxes();
+            users                            = new ExactOnlineUsers();
 
             ResetSubProviderState(owner, executionOptions, sqlExecutionStep);
 

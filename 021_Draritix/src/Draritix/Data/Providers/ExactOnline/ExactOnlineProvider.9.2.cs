@@ -31,11 +31,11 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             // Trace and assign only on an actual change, so repeated sets with the same value
             // leave no trace lines.
-            if (value != kip)
+            if (value != isAccountancy)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Change Is Exact Online accountancy Subscription from {kip} to {value}.", "itgeneor539");
+                DraritixTrace.WriteLine(owner, executionOptions, $"Change Is Exact Online accountancy Subscription from {isAccountancy} to {value}.", "itgeneor539");
 
-                kip = value;
+                isAccountancy = value;
             }
         }
 
@@ -43,11 +43,11 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             // Trace and assign only on an actual change, so repeated sets with the same value
             // leave no trace lines.
-            if (value != kiq)
+            if (value != isPremium)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Change is Exact Online Premium Subscription from {kiq} to {value}.", "itgeneor689");
+                DraritixTrace.WriteLine(owner, executionOptions, $"Change is Exact Online Premium Subscription from {isPremium} to {value}.", "itgeneor689");
 
-                kiq = value;
+                isPremium = value;
             }
         }
 
@@ -55,11 +55,11 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             // Trace and assign only on an actual change, so repeated sets with the same value
             // leave no trace lines.
-            if (value != kir)
+            if (value != isDeveloper)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Change is Exact Online App Developer Subscription from {kir} to {value}.", "itgeneor701");
+                DraritixTrace.WriteLine(owner, executionOptions, $"Change is Exact Online App Developer Subscription from {isDeveloper} to {value}.", "itgeneor701");
 
-                kir = value;
+                isDeveloper = value;
             }
         }
 
@@ -384,12 +384,12 @@ namespace Draritix.Data.Providers.ExactOnline
 
             // The ensure step sets this public view together with the combined metadata. A null
             // here means the build did not complete.
-            if (kik == null)
+            if (dataContainerMetadata == null)
             {
                 throw new DraritixSystemException(owner, executionOptions, "itgeneor765", "Could not retrieve generic metadata.");
             }
 
-            return kik;
+            return dataContainerMetadata;
         }
 
         /// <summary>
@@ -405,13 +405,13 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             // The lock ensures that concurrent first calls build the combined and public metadata
             // once. Every later call finds the combined metadata set and leaves without work.
-            lock (kil)
+            lock (metadataLock)
             {
-                if (kij == null)
+                if (activeDataContainerMetadata == null)
                 {
                     // Without a metadata source nothing can be built, so this fails hard instead
                     // of leaving the combined metadata null.
-                    if (kii == null)
+                    if (combinedDataContainerMetadata == null)
                     {
                         throw new DraritixSystemException(owner, executionOptions, "itgeneor697", "Can't retrieve metadata.");
                     }
@@ -421,7 +421,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     // The lock is re-entrant, so that call gets in, sees the field already set and
                     // returns at once. If this assignment came after the call, the method would
                     // recurse without end.
-                    kij = kii.Value;
+                    activeDataContainerMetadata = combinedDataContainerMetadata.Value;
 
                     var combinedDataContainerMetadata =
                         GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
@@ -437,7 +437,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             combinedObjectDefinition.ObjectDefinition);
                     }
 
-                    kik = publicDataContainerMetadata;
+                    dataContainerMetadata = publicDataContainerMetadata;
                 }
             }
         }
