@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Draritix.Basics;
+using Draritix.Data.Providers.Http;
 
 namespace Draritix.Data;
 
@@ -33,6 +34,16 @@ public abstract class XmlProviderFromHttpBase : XmlProviderBase
     /// </summary>
     public virtual string GetApiBaseUrlTrimSlash(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition) =>
         string.IsNullOrEmpty(ApiBaseUrl) ? ApiBaseUrl : ApiBaseUrl.TrimEnd('/');
+
+    /// <summary>
+    /// Retry, timeout, cache and simulation settings of the requests, as its JSON twin's HTTP worker reads them.
+    /// </summary>
+    protected virtual HttpWorkerConfig HttpWorkerConfig { get; } = new HttpWorkerConfig();
+
+    /// <summary>
+    /// Varies the waits before retries, so parallel requests do not retry in step.
+    /// </summary>
+    protected readonly Random rndTimeVariationsOnException = new Random();
 
     /// <summary>
     /// Whether the service is reached with an OAuth token.

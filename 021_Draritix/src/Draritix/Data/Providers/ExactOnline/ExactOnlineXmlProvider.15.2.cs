@@ -20,7 +20,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     /// disk cache, then an HTTP GET. A failed HTTP attempt is retried until downloadAttempt reaches
     /// 10. An exception thrown outside the inner retry handlers leaves the method at once. The
     /// result is null, with zero counts and a null skip token, when a 403 is ignored through
-    /// IgnoreHttp403Errors.
+    /// HttpWorkerConfig.IgnoreHttp403Errors.
     /// </summary>
     private XmlDocument GetXmlFromUrl(
         GlobalState                 owner,
@@ -110,7 +110,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
         string                                 contentLength               = null;
         int                                    downloadAttempt             = 1;
         bool                                   retrievalFinished           = false;
-        CacheSettings                          cacheSettings               = GetCacheSettingsFromExecutionOptions(owner, options);
+        CacheSettings                          cacheSettings               = HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(owner, options, IsPublicDataSource);
 
         // Both variables live outside the loop and keep their values between attempts. A cache hit
         // replaces executionStatistics through its out parameter.
@@ -800,7 +800,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                             {
                                 case HttpStatusCode.InternalServerError:
                                 {
-                                    ignoreHttpError = IgnoreHttp500Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp500Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -843,7 +843,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.BadGateway:
                                 {
-                                    ignoreHttpError = IgnoreHttp502Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp502Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -885,7 +885,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.ServiceUnavailable:
                                 {
-                                    ignoreHttpError = IgnoreHttp503Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp503Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1071,7 +1071,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.TooManyRequests:
                                 {
-                                    ignoreHttpError = IgnoreHttp429Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp429Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1233,7 +1233,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.BadRequest:
                                 {
-                                    ignoreHttpError = IgnoreHttp400Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp400Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1263,7 +1263,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.UnprocessableEntity:
                                 {
-                                    ignoreHttpError = IgnoreHttp422Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp422Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1290,7 +1290,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.Forbidden:
                                 {
-                                    ignoreHttpError = IgnoreHttp403Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp403Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1375,7 +1375,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.NotFound:
                                 {
-                                    ignoreHttpError = IgnoreHttp404Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp404Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1402,7 +1402,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.PaymentRequired:
                                 {
-                                    ignoreHttpError = IgnoreHttp402Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp402Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1752,7 +1752,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                 returnUrl,
                                 "GET",
                                 null,
-                                compressionLevel:                     HttpMemoryCacheCompressionLevel,
+                                compressionLevel:                     HttpWorkerConfig.HttpMemoryCacheCompressionLevel,
 
                                 cacheId:                              cacheId,
                                 dataContainerId:                      DataContainerId,
@@ -1772,7 +1772,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                     }
 
                     // The disk copy honours the encryption and compression settings. Write
-                    // failures are governed by HttpDiskCacheIgnoreWriteErrors.
+                    // failures are governed by HttpWorkerConfig.HttpDiskCacheIgnoreWriteErrors.
                     if (hasCompletedWithoutError
                         && cacheSettings.StoreAnswerInDiskCache)
                     {
@@ -1785,7 +1785,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                             executionStatistics?.ReturnUrl,
                             "GET",
                             null,
-                            compressionLevel:                     HttpDiskCacheCompressionLevel,
+                            compressionLevel:                     HttpWorkerConfig.HttpDiskCacheCompressionLevel,
                             cacheId:                              cacheId,
                             dataContainerId:                      DataContainerId,
                             userLogOnCode:                        GetUserLogOnCode(owner, options),
@@ -1804,7 +1804,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                             httpResponseCacheDiskObject,
                             DataContainerId,
                             cacheSettings.RequireEncryption,
-                            HttpDiskCacheIgnoreWriteErrors,
+                            HttpWorkerConfig.HttpDiskCacheIgnoreWriteErrors,
                             cacheSettings.Compression,
                             synced:                   true,
                             partitionCode:            partitionCode,

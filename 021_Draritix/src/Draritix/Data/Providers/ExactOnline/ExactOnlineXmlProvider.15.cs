@@ -794,7 +794,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                   // A 401 uses the fixed OAuth retry settings instead of the classifier.
                   if (responsePayload?.StatusCode == HttpStatusCode.Unauthorized)
                   {
-                    retrySettings = new HttpRetrySettings(oauthExceptionMaxTries, oauthExceptionSleepInitialMs, oauthExceptionSleepMaxMs, oauthExceptionSleepMultiplicator);
+                    retrySettings = new HttpRetrySettings(HttpWorkerConfig.oauthExceptionMaxTries, HttpWorkerConfig.oauthExceptionSleepInitialMs, HttpWorkerConfig.oauthExceptionSleepMaxMs, HttpWorkerConfig.oauthExceptionSleepMultiplicator);
                     maxTries = retrySettings.MaxTries;
                   }
                   else

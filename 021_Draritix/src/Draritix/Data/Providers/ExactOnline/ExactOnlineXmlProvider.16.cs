@@ -288,9 +288,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private int GetDefaultInternetDownOnDownloadMaxTries(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      // This reads the default member, not internetDownOnDownloadMaxTries. The result is the same
+      // This reads the default member, not HttpWorkerConfig.internetDownOnDownloadMaxTries. The result is the same
       // before and after SetInternetDownOnDownloadMaxTries runs.
-      return DefaultInternetDownOnDownloadMaxTries;
+      return HttpWorkerConfig.DefaultInternetDownOnDownloadMaxTries;
     }
 
     /**
@@ -301,7 +301,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       // This returns whatever the setter last stored, including zero or a negative count, because
       // no check runs on the way in.
-      return internetDownOnDownloadMaxTries;
+      return HttpWorkerConfig.internetDownOnDownloadMaxTries;
     }
 
 
@@ -312,7 +312,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
     {
       // No bound is checked, so zero or a negative count is stored as given.
-      internetDownOnDownloadMaxTries = value;
+      HttpWorkerConfig.internetDownOnDownloadMaxTries = value;
     }
 
 
@@ -324,7 +324,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       // This reads the default member, not the current field, so
       // SetInternetDownOnDownloadSleepInitialMs never affects it.
-      return DefaultInternetDownOnDownloadSleepInitialMs;
+      return HttpWorkerConfig.DefaultInternetDownOnDownloadSleepInitialMs;
     }
 
     /**
@@ -333,7 +333,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetInternetDownOnDownloadSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return internetDownOnDownloadSleepInitialMs;
+      return HttpWorkerConfig.internetDownOnDownloadSleepInitialMs;
     }
 
 
@@ -343,9 +343,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private void SetInternetDownOnDownloadSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
     {
-      // This value is not compared with internetDownOnDownloadSleepMaxMs. An initial sleep larger
+      // This value is not compared with HttpWorkerConfig.internetDownOnDownloadSleepMaxMs. An initial sleep larger
       // than the maximum is accepted here.
-      internetDownOnDownloadSleepInitialMs = value;
+      HttpWorkerConfig.internetDownOnDownloadSleepInitialMs = value;
     }
 
     /**
@@ -355,7 +355,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
       // This reads the default member, so SetInternetDownOnDownloadSleepMaxMs never affects it.
-      return DefaultInternetDownOnDownloadSleepMaxMs;
+      return HttpWorkerConfig.DefaultInternetDownOnDownloadSleepMaxMs;
     }
 
     /**
@@ -364,7 +364,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetInternetDownOnDownloadSleepMaxMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return internetDownOnDownloadSleepMaxMs;
+      return HttpWorkerConfig.internetDownOnDownloadSleepMaxMs;
     }
 
     /**
@@ -375,7 +375,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       // This value is not compared with the initial sleep, and zero or a negative value is stored
       // as given.
-      internetDownOnDownloadSleepMaxMs = value;
+      HttpWorkerConfig.internetDownOnDownloadSleepMaxMs = value;
     }
 
     /**
@@ -386,7 +386,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       // This reads the default member, so SetInternetDownOnDownloadSleepMultiplicator never
       // affects it.
-      return DefaultInternetDownOnDownloadSleepMultiplicator;
+      return HttpWorkerConfig.DefaultInternetDownOnDownloadSleepMultiplicator;
     }
 
     /**
@@ -395,7 +395,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetInternetDownOnDownloadSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return internetDownOnDownloadSleepMultiplicator;
+      return HttpWorkerConfig.internetDownOnDownloadSleepMultiplicator;
     }
 
     /**
@@ -406,7 +406,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       // A double setting accepts zero, negative values, NaN and infinity. None of these is
       // rejected here.
-      internetDownOnDownloadSleepMultiplicator = value;
+      HttpWorkerConfig.internetDownOnDownloadSleepMultiplicator = value;
     }
 
   #endregion Internet failed connection settings
@@ -420,9 +420,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
       // Socket, IO, Web and Argument errors all take their default tries from
-      // DefaultErrorMaxTries. Changing that one member moves the default for all four error kinds
+      // HttpWorkerConfig.DefaultErrorMaxTries. Changing that one member moves the default for all four error kinds
       // at once.
-      return DefaultErrorMaxTries;
+      return HttpWorkerConfig.DefaultErrorMaxTries;
     }
 
     /**
@@ -431,7 +431,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private int GetDownloadErrorSocketExceptionMaxTries(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorSocketExceptionMaxTries;
+      return HttpWorkerConfig.downloadErrorSocketExceptionMaxTries;
     }
 
     /**
@@ -442,7 +442,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       // Each error kind keeps its own field. Setting socket tries leaves the IO, Web, Json and
       // Argument tries untouched.
-      downloadErrorSocketExceptionMaxTries = value;
+      HttpWorkerConfig.downloadErrorSocketExceptionMaxTries = value;
     }
 
 
@@ -452,9 +452,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDefaultDownloadErrorSocketExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      // Socket, IO, Web and Argument errors share DefaultErrorInitialSleepMs, so their default
+      // Socket, IO, Web and Argument errors share HttpWorkerConfig.DefaultErrorInitialSleepMs, so their default
       // initial sleep is always identical.
-      return DefaultErrorInitialSleepMs;
+      return HttpWorkerConfig.DefaultErrorInitialSleepMs;
     }
 
     /**
@@ -463,7 +463,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDownloadErrorSocketExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorSocketExceptionSleepInitialMs;
+      return HttpWorkerConfig.downloadErrorSocketExceptionSleepInitialMs;
     }
 
     /**
@@ -472,9 +472,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private void SetDownloadErrorSocketExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
     {
-      // This value is not compared with downloadErrorSocketExceptionSleepMaxMs, so an initial
+      // This value is not compared with HttpWorkerConfig.downloadErrorSocketExceptionSleepMaxMs, so an initial
       // sleep above the maximum is stored as given.
-      downloadErrorSocketExceptionSleepInitialMs = value;
+      HttpWorkerConfig.downloadErrorSocketExceptionSleepInitialMs = value;
     }
 
     /**
@@ -483,9 +483,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDefaultDownloadErrorSocketExceptionSleepMaxMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      // Socket, IO, Web and Argument errors share DefaultErrorMaximumSleepMs, so their default
+      // Socket, IO, Web and Argument errors share HttpWorkerConfig.DefaultErrorMaximumSleepMs, so their default
       // maximum sleep is always identical.
-      return DefaultErrorMaximumSleepMs;
+      return HttpWorkerConfig.DefaultErrorMaximumSleepMs;
     }
 
 
@@ -495,7 +495,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDownloadErrorSocketExceptionSleepMaxMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorSocketExceptionSleepMaxMs;
+      return HttpWorkerConfig.downloadErrorSocketExceptionSleepMaxMs;
     }
 
     /**
@@ -506,7 +506,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       // No check against the socket initial sleep happens here, and zero or a negative value is
       // accepted.
-      downloadErrorSocketExceptionSleepMaxMs = value;
+      HttpWorkerConfig.downloadErrorSocketExceptionSleepMaxMs = value;
     }
 
 
@@ -516,9 +516,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetDefaultDownloadErrorSocketExceptionSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      // Socket, IO, Web, Json and Argument errors share DefaultErrorMultiplicator as their default
+      // Socket, IO, Web, Json and Argument errors share HttpWorkerConfig.DefaultErrorMultiplicator as their default
       // multiplicator.
-      return DefaultErrorMultiplicator;
+      return HttpWorkerConfig.DefaultErrorMultiplicator;
     }
 
     /**
@@ -527,7 +527,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetDownloadErrorSocketExceptionSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorSocketExceptionSleepMultiplicator;
+      return HttpWorkerConfig.downloadErrorSocketExceptionSleepMultiplicator;
     }
 
     /**
@@ -537,7 +537,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
     {
       // Any double is stored, including zero, negative values and NaN.
-      downloadErrorSocketExceptionSleepMultiplicator = value;
+      HttpWorkerConfig.downloadErrorSocketExceptionSleepMultiplicator = value;
     }
 
   #endregion Socket exception settings
@@ -552,7 +552,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       // This is the same shared default as socket errors use, so the IO and socket defaults can
       // never differ.
-      return DefaultErrorMaxTries;
+      return HttpWorkerConfig.DefaultErrorMaxTries;
     }
 
     /**
@@ -561,7 +561,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private int GetDownloadErrorIoExceptionMaxTries(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorIoExceptionMaxTries;
+      return HttpWorkerConfig.downloadErrorIoExceptionMaxTries;
     }
 
     /**
@@ -571,7 +571,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
     {
       // No bound is checked, so zero or a negative count is stored as given.
-      downloadErrorIoExceptionMaxTries = value;
+      HttpWorkerConfig.downloadErrorIoExceptionMaxTries = value;
     }
 
 
@@ -581,7 +581,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDefaultDownloadErrorIoExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return DefaultErrorInitialSleepMs;
+      return HttpWorkerConfig.DefaultErrorInitialSleepMs;
     }
 
     /**
@@ -590,7 +590,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDownloadErrorIoExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorIoExceptionSleepInitialMs;
+      return HttpWorkerConfig.downloadErrorIoExceptionSleepInitialMs;
     }
 
     /**
@@ -599,9 +599,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private void SetDownloadErrorIoExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
     {
-      // This value is not compared with downloadErrorIoExceptionSleepMaxMs. An initial sleep above
+      // This value is not compared with HttpWorkerConfig.downloadErrorIoExceptionSleepMaxMs. An initial sleep above
       // the maximum is accepted.
-      downloadErrorIoExceptionSleepInitialMs = value;
+      HttpWorkerConfig.downloadErrorIoExceptionSleepInitialMs = value;
     }
 
     /**
@@ -610,7 +610,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDefaultDownloadErrorIoExceptionSleepMaxMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return DefaultErrorMaximumSleepMs;
+      return HttpWorkerConfig.DefaultErrorMaximumSleepMs;
     }
 
     /**
@@ -619,7 +619,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDownloadErrorIoExceptionSleepMaxMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorIoExceptionSleepMaxMs;
+      return HttpWorkerConfig.downloadErrorIoExceptionSleepMaxMs;
     }
 
     /**
@@ -629,7 +629,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
     {
       // No check against the IO initial sleep happens here.
-      downloadErrorIoExceptionSleepMaxMs = value;
+      HttpWorkerConfig.downloadErrorIoExceptionSleepMaxMs = value;
     }
 
 
@@ -639,7 +639,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetDefaultDownloadErrorIoExceptionSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return DefaultErrorMultiplicator;
+      return HttpWorkerConfig.DefaultErrorMultiplicator;
     }
 
     /**
@@ -648,7 +648,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetDownloadErrorIoExceptionSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorIoExceptionSleepMultiplicator;
+      return HttpWorkerConfig.downloadErrorIoExceptionSleepMultiplicator;
     }
 
     /**
@@ -658,7 +658,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
     {
       // Any double is stored, including zero, negative values and NaN.
-      downloadErrorIoExceptionSleepMultiplicator = value;
+      HttpWorkerConfig.downloadErrorIoExceptionSleepMultiplicator = value;
     }
 
   #endregion Input/output exception settings
@@ -672,7 +672,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
       // This is the same shared default as socket and IO errors use.
-      return DefaultErrorMaxTries;
+      return HttpWorkerConfig.DefaultErrorMaxTries;
     }
 
     /**
@@ -681,7 +681,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private int GetDownloadErrorWebExceptionMaxTries(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorWebExceptionMaxTries;
+      return HttpWorkerConfig.downloadErrorWebExceptionMaxTries;
     }
 
     /**
@@ -691,7 +691,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
     {
       // No bound is checked, so zero or a negative count is stored as given.
-      downloadErrorWebExceptionMaxTries = value;
+      HttpWorkerConfig.downloadErrorWebExceptionMaxTries = value;
     }
 
 
@@ -701,7 +701,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDefaultDownloadErrorWebExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return DefaultErrorInitialSleepMs;
+      return HttpWorkerConfig.DefaultErrorInitialSleepMs;
     }
 
     /**
@@ -710,7 +710,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDownloadErrorWebExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorWebExceptionSleepInitialMs;
+      return HttpWorkerConfig.downloadErrorWebExceptionSleepInitialMs;
     }
 
     /**
@@ -719,9 +719,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private void SetDownloadErrorWebExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
     {
-      // This value is not compared with downloadErrorWebExceptionSleepMaxMs. An initial sleep
+      // This value is not compared with HttpWorkerConfig.downloadErrorWebExceptionSleepMaxMs. An initial sleep
       // above the maximum is accepted.
-      downloadErrorWebExceptionSleepInitialMs = value;
+      HttpWorkerConfig.downloadErrorWebExceptionSleepInitialMs = value;
     }
 
     /**
@@ -730,7 +730,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDefaultDownloadErrorWebExceptionSleepMaxMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return DefaultErrorMaximumSleepMs;
+      return HttpWorkerConfig.DefaultErrorMaximumSleepMs;
     }
 
     /**
@@ -739,7 +739,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDownloadErrorWebExceptionSleepMaxMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorWebExceptionSleepMaxMs;
+      return HttpWorkerConfig.downloadErrorWebExceptionSleepMaxMs;
     }
 
     /**
@@ -749,7 +749,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
     {
       // No check against the Web initial sleep happens here.
-      downloadErrorWebExceptionSleepMaxMs = value;
+      HttpWorkerConfig.downloadErrorWebExceptionSleepMaxMs = value;
     }
 
 
@@ -759,7 +759,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetDefaultDownloadErrorWebExceptionSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return DefaultErrorMultiplicator;
+      return HttpWorkerConfig.DefaultErrorMultiplicator;
     }
 
     /**
@@ -768,7 +768,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetDownloadErrorWebExceptionSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorWebExceptionSleepMultiplicator;
+      return HttpWorkerConfig.downloadErrorWebExceptionSleepMultiplicator;
     }
 
     /**
@@ -778,7 +778,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
     {
       // Any double is stored, including zero, negative values and NaN.
-      downloadErrorWebExceptionSleepMultiplicator = value;
+      HttpWorkerConfig.downloadErrorWebExceptionSleepMultiplicator = value;
     }
 
   #endregion Web exception settings
@@ -791,7 +791,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private int GetDownloadErrorJsonExceptionMaxTries(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorJsonExceptionMaxTries;
+      return HttpWorkerConfig.downloadErrorJsonExceptionMaxTries;
     }
 
     /**
@@ -801,7 +801,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
     {
       // No bound is checked, so zero or a negative count is stored as given.
-      downloadErrorJsonExceptionMaxTries = value;
+      HttpWorkerConfig.downloadErrorJsonExceptionMaxTries = value;
     }
 
     /**
@@ -810,7 +810,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDownloadErrorJsonExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorJsonExceptionSleepInitialMs;
+      return HttpWorkerConfig.downloadErrorJsonExceptionSleepInitialMs;
     }
 
     /**
@@ -819,8 +819,8 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private void SetDownloadErrorJsonExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
     {
-      // This value is not compared with downloadErrorJsonExceptionSleepMaxMs.
-      downloadErrorJsonExceptionSleepInitialMs = value;
+      // This value is not compared with HttpWorkerConfig.downloadErrorJsonExceptionSleepMaxMs.
+      HttpWorkerConfig.downloadErrorJsonExceptionSleepInitialMs = value;
     }
 
     /**
@@ -829,7 +829,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDownloadErrorJsonExceptionSleepMaxMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorJsonExceptionSleepMaxMs;
+      return HttpWorkerConfig.downloadErrorJsonExceptionSleepMaxMs;
     }
 
     /**
@@ -839,7 +839,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
     {
       // No check against the Json initial sleep happens here.
-      downloadErrorJsonExceptionSleepMaxMs = value;
+      HttpWorkerConfig.downloadErrorJsonExceptionSleepMaxMs = value;
     }
 
     /**
@@ -848,8 +848,8 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetDefaultDownloadErrorJsonExceptionSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      // Json shares DefaultErrorMultiplicator with the socket, IO, Web and Argument errors.
-      return DefaultErrorMultiplicator;
+      // Json shares HttpWorkerConfig.DefaultErrorMultiplicator with the socket, IO, Web and Argument errors.
+      return HttpWorkerConfig.DefaultErrorMultiplicator;
     }
 
     /**
@@ -858,7 +858,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetDownloadErrorJsonExceptionSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorJsonExceptionSleepMultiplicator;
+      return HttpWorkerConfig.downloadErrorJsonExceptionSleepMultiplicator;
     }
 
     /**
@@ -868,7 +868,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
     {
       // Any double is stored, including zero, negative values and NaN.
-      downloadErrorJsonExceptionSleepMultiplicator = value;
+      HttpWorkerConfig.downloadErrorJsonExceptionSleepMultiplicator = value;
     }
 
   #endregion Json exception settings
@@ -882,7 +882,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
       // This is the same shared default as socket, IO and Web errors use.
-      return DefaultErrorMaxTries;
+      return HttpWorkerConfig.DefaultErrorMaxTries;
     }
 
     /**
@@ -891,7 +891,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private int GetDownloadErrorArgumentExceptionMaxTries(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorArgumentExceptionMaxTries;
+      return HttpWorkerConfig.downloadErrorArgumentExceptionMaxTries;
     }
 
     /**
@@ -901,7 +901,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
     {
       // No bound is checked, so zero or a negative count is stored as given.
-      downloadErrorArgumentExceptionMaxTries = value;
+      HttpWorkerConfig.downloadErrorArgumentExceptionMaxTries = value;
     }
 
 
@@ -911,7 +911,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDefaultDownloadErrorArgumentExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return DefaultErrorInitialSleepMs;
+      return HttpWorkerConfig.DefaultErrorInitialSleepMs;
     }
 
     /**
@@ -920,7 +920,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDownloadErrorArgumentExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorArgumentExceptionSleepInitialMs;
+      return HttpWorkerConfig.downloadErrorArgumentExceptionSleepInitialMs;
     }
 
     /**
@@ -929,8 +929,8 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private void SetDownloadErrorArgumentExceptionSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
     {
-      // This value is not compared with downloadErrorArgumentExceptionSleepMaxMs.
-      downloadErrorArgumentExceptionSleepInitialMs = value;
+      // This value is not compared with HttpWorkerConfig.downloadErrorArgumentExceptionSleepMaxMs.
+      HttpWorkerConfig.downloadErrorArgumentExceptionSleepInitialMs = value;
     }
 
 
@@ -940,7 +940,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDefaultDownloadErrorArgumentExceptionSleepMaxMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return DefaultErrorMaximumSleepMs;
+      return HttpWorkerConfig.DefaultErrorMaximumSleepMs;
     }
 
     /**
@@ -949,7 +949,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDownloadErrorArgumentExceptionSleepMaxMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorArgumentExceptionSleepMaxMs;
+      return HttpWorkerConfig.downloadErrorArgumentExceptionSleepMaxMs;
     }
 
 
@@ -960,7 +960,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
     {
       // No check against the Argument initial sleep happens here.
-      downloadErrorArgumentExceptionSleepMaxMs = value;
+      HttpWorkerConfig.downloadErrorArgumentExceptionSleepMaxMs = value;
     }
 
 
@@ -970,7 +970,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetDefaultDownloadErrorArgumentExceptionSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return DefaultErrorMultiplicator;
+      return HttpWorkerConfig.DefaultErrorMultiplicator;
     }
 
     /**
@@ -979,7 +979,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetDownloadErrorArgumentExceptionSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorArgumentExceptionSleepMultiplicator;
+      return HttpWorkerConfig.downloadErrorArgumentExceptionSleepMultiplicator;
     }
 
     /**
@@ -989,7 +989,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
     {
       // Any double is stored, including zero, negative values and NaN.
-      downloadErrorArgumentExceptionSleepMultiplicator = value;
+      HttpWorkerConfig.downloadErrorArgumentExceptionSleepMultiplicator = value;
     }
 
   #endregion Argument exception settings
@@ -1002,10 +1002,10 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private int GetDefaultDownloadErrorInternalServerErrorMaxTries(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      // HTTP 500 draws its tries from DefaultInternalServerErrorMaxTries rather than the shared
-      // DefaultErrorMaxTries. Its default can therefore differ from the socket, IO, Web and
+      // HTTP 500 draws its tries from HttpWorkerConfig.DefaultInternalServerErrorMaxTries rather than the shared
+      // HttpWorkerConfig.DefaultErrorMaxTries. Its default can therefore differ from the socket, IO, Web and
       // Argument defaults.
-      return DefaultInternalServerErrorMaxTries;
+      return HttpWorkerConfig.DefaultInternalServerErrorMaxTries;
     }
 
     /**
@@ -1014,7 +1014,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private int GetDownloadErrorInternalServerErrorMaxTries(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorInternalServerErrorMaxTries;
+      return HttpWorkerConfig.downloadErrorInternalServerErrorMaxTries;
     }
 
     /**
@@ -1024,7 +1024,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
     {
       // No bound is checked, so zero or a negative count is stored as given.
-      downloadErrorInternalServerErrorMaxTries = value;
+      HttpWorkerConfig.downloadErrorInternalServerErrorMaxTries = value;
     }
 
 
@@ -1034,9 +1034,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDefaultDownloadErrorInternalServerErrorSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      // The HTTP 500 initial sleep default comes from DefaultInternalErrorSleepInitialMs, not from
-      // the shared DefaultErrorInitialSleepMs.
-      return DefaultInternalErrorSleepInitialMs;
+      // The HTTP 500 initial sleep default comes from HttpWorkerConfig.DefaultInternalErrorSleepInitialMs, not from
+      // the shared HttpWorkerConfig.DefaultErrorInitialSleepMs.
+      return HttpWorkerConfig.DefaultInternalErrorSleepInitialMs;
     }
 
     /**
@@ -1045,7 +1045,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDownloadErrorInternalServerErrorSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorInternalServerErrorSleepInitialMs;
+      return HttpWorkerConfig.downloadErrorInternalServerErrorSleepInitialMs;
     }
 
     /**
@@ -1054,8 +1054,8 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private void SetDownloadErrorInternalServerErrorSleepInitialMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
     {
-      // This value is not compared with downloadErrorInternalServerErrorSleepMaxMs.
-      downloadErrorInternalServerErrorSleepInitialMs = value;
+      // This value is not compared with HttpWorkerConfig.downloadErrorInternalServerErrorSleepMaxMs.
+      HttpWorkerConfig.downloadErrorInternalServerErrorSleepInitialMs = value;
     }
 
     /**
@@ -1064,9 +1064,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDefaultDownloadErrorInternalServerErrorSleepMaxMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      // The HTTP 500 maximum sleep default comes from DefaultInternalErrorSleepMaxMs, separate
-      // from the shared DefaultErrorMaximumSleepMs.
-      return DefaultInternalErrorSleepMaxMs;
+      // The HTTP 500 maximum sleep default comes from HttpWorkerConfig.DefaultInternalErrorSleepMaxMs, separate
+      // from the shared HttpWorkerConfig.DefaultErrorMaximumSleepMs.
+      return HttpWorkerConfig.DefaultInternalErrorSleepMaxMs;
     }
 
     /**
@@ -1075,7 +1075,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private long GetDownloadErrorInternalServerErrorSleepMaxMs(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorInternalServerErrorSleepMaxMs;
+      return HttpWorkerConfig.downloadErrorInternalServerErrorSleepMaxMs;
     }
 
     /**
@@ -1085,7 +1085,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, long value)
     {
       // No check against the HTTP 500 initial sleep happens here.
-      downloadErrorInternalServerErrorSleepMaxMs = value;
+      HttpWorkerConfig.downloadErrorInternalServerErrorSleepMaxMs = value;
     }
 
 
@@ -1095,9 +1095,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetDefaultDownloadErrorInternalServerErrorSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      // The HTTP 500 multiplicator default comes from DefaultInternalErrorSleepMultiplicator,
-      // separate from the shared DefaultErrorMultiplicator.
-      return DefaultInternalErrorSleepMultiplicator;
+      // The HTTP 500 multiplicator default comes from HttpWorkerConfig.DefaultInternalErrorSleepMultiplicator,
+      // separate from the shared HttpWorkerConfig.DefaultErrorMultiplicator.
+      return HttpWorkerConfig.DefaultInternalErrorSleepMultiplicator;
     }
 
     /**
@@ -1106,7 +1106,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private double GetDownloadErrorInternalServerErrorSleepMultiplicator(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorInternalServerErrorSleepMultiplicator;
+      return HttpWorkerConfig.downloadErrorInternalServerErrorSleepMultiplicator;
     }
 
     /**
@@ -1116,7 +1116,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, double value)
     {
       // Any double is stored, including zero, negative values and NaN.
-      downloadErrorInternalServerErrorSleepMultiplicator = value;
+      HttpWorkerConfig.downloadErrorInternalServerErrorSleepMultiplicator = value;
     }
 
 
@@ -1126,9 +1126,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private int GetDefaultDownloadErrorServerUnavailableMaxTries(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      // Server-unavailable tries use DefaultDownloadErrorServerUnavailableMaxTries. This is
+      // Server-unavailable tries use HttpWorkerConfig.DefaultDownloadErrorServerUnavailableMaxTries. This is
       // distinct from both the shared error defaults and the HTTP 500 defaults.
-      return DefaultDownloadErrorServerUnavailableMaxTries;
+      return HttpWorkerConfig.DefaultDownloadErrorServerUnavailableMaxTries;
     }
 
     /**
@@ -1137,7 +1137,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private int GetDownloadErrorServerUnavailableMaxTries(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return downloadErrorServerUnavailableMaxTries;
+      return HttpWorkerConfig.downloadErrorServerUnavailableMaxTries;
     }
 
     /**
@@ -1147,7 +1147,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, int value)
     {
       // No bound is checked, so zero or a negative count is stored as given.
-      downloadErrorServerUnavailableMaxTries = value;
+      HttpWorkerConfig.downloadErrorServerUnavailableMaxTries = value;
     }
 
 
@@ -1158,8 +1158,8 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
       // The server-unavailable initial sleep default is its own member,
-      // DefaultDownloadErrorServerUnavailableSleepInitialMs.
-      return DefaultDownloadErrorServerUnavailableSleepInitialMs;
+      // HttpWorkerConfig.DefaultDownloadErrorServerUnavailableSleepInitialMs.
+      return HttpWorkerConfig.DefaultDownloadErrorServerUnavailableSleepInitialMs;
     }
 
   #endregion Http exception settings

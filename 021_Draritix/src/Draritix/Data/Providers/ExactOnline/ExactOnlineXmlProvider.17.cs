@@ -26,7 +26,7 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private long GetDownloadErrorServerUnavailableSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorServerUnavailableSleepInitialMs;
+        return HttpWorkerConfig.downloadErrorServerUnavailableSleepInitialMs;
     }
 
     /// <summary>
@@ -35,7 +35,7 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private void SetDownloadErrorServerUnavailableSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorServerUnavailableSleepInitialMs = value;
+        HttpWorkerConfig.downloadErrorServerUnavailableSleepInitialMs = value;
     }
 
     /// <summary>
@@ -46,17 +46,17 @@ public partial class ExactOnlineXmlProvider
     {
         // Server unavailable takes its longest pause and factor defaults from its own
         // DefaultDownloadErrorServerUnavailable constants, not from the shared ones.
-        return DefaultDownloadErrorServerUnavailableSleepMaxMs;
+        return HttpWorkerConfig.DefaultDownloadErrorServerUnavailableSleepMaxMs;
     }
 
     private long GetDownloadErrorServerUnavailableSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorServerUnavailableSleepMaxMs;
+        return HttpWorkerConfig.downloadErrorServerUnavailableSleepMaxMs;
     }
 
     private void SetDownloadErrorServerUnavailableSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorServerUnavailableSleepMaxMs = value;
+        HttpWorkerConfig.downloadErrorServerUnavailableSleepMaxMs = value;
     }
 
     /// <summary>
@@ -67,17 +67,17 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private double GetDefaultDownloadErrorServerUnavailableSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultDownloadErrorServerUnavailableSleepMultiplicator;
+        return HttpWorkerConfig.DefaultDownloadErrorServerUnavailableSleepMultiplicator;
     }
 
     private double GetDownloadErrorServerUnavailableSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorServerUnavailableSleepMultiplicator;
+        return HttpWorkerConfig.downloadErrorServerUnavailableSleepMultiplicator;
     }
 
     private void SetDownloadErrorServerUnavailableSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, double value)
     {
-        this.downloadErrorServerUnavailableSleepMultiplicator = value;
+        HttpWorkerConfig.downloadErrorServerUnavailableSleepMultiplicator = value;
     }
 
     /// <summary>
@@ -86,12 +86,12 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private int GetDownloadErrorBadGatewayMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorBadGatewayMaxTries;
+        return HttpWorkerConfig.downloadErrorBadGatewayMaxTries;
     }
 
     private void SetDownloadErrorBadGatewayMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, int value)
     {
-        this.downloadErrorBadGatewayMaxTries = value;
+        HttpWorkerConfig.downloadErrorBadGatewayMaxTries = value;
     }
 
     /// <summary>
@@ -102,49 +102,49 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private long GetDefaultDownloadErrorBadGatewaySleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorInitialSleepMs;
+        return HttpWorkerConfig.DefaultErrorInitialSleepMs;
     }
 
     private long GetDownloadErrorBadGatewaySleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorBadGatewaySleepInitialMs;
+        return HttpWorkerConfig.downloadErrorBadGatewaySleepInitialMs;
     }
 
     private void SetDownloadErrorBadGatewaySleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorBadGatewaySleepInitialMs = value;
+        HttpWorkerConfig.downloadErrorBadGatewaySleepInitialMs = value;
     }
 
     private long GetDefaultDownloadErrorBadGatewaySleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
         // The longest pause default for bad gateway comes from the same constant as for most other
         // kinds, so tuning it here alone would need a separate constant.
-        return DefaultErrorMaximumSleepMs;
+        return HttpWorkerConfig.DefaultErrorMaximumSleepMs;
     }
 
     private long GetDownloadErrorBadGatewaySleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorBadGatewaySleepMaxMs;
+        return HttpWorkerConfig.downloadErrorBadGatewaySleepMaxMs;
     }
 
     private void SetDownloadErrorBadGatewaySleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorBadGatewaySleepMaxMs = value;
+        HttpWorkerConfig.downloadErrorBadGatewaySleepMaxMs = value;
     }
 
     private double GetDefaultDownloadErrorBadGatewaySleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMultiplicator;
+        return HttpWorkerConfig.DefaultErrorMultiplicator;
     }
 
     private double GetDownloadErrorBadGatewaySleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorBadGatewaySleepMultiplicator;
+        return HttpWorkerConfig.downloadErrorBadGatewaySleepMultiplicator;
     }
 
     private void SetDownloadErrorBadGatewaySleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, double value)
     {
-        this.downloadErrorBadGatewaySleepMultiplicator = value;
+        HttpWorkerConfig.downloadErrorBadGatewaySleepMultiplicator = value;
     }
 
     /// <summary>
@@ -153,22 +153,22 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private int GetDefaultDownloadErrorBadRequestMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultHttpBadRequestMaximumTries;
+        return HttpWorkerConfig.DefaultHttpBadRequestMaximumTries;
     }
 
     private int GetDownloadErrorBadRequestMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorBadRequestMaxTries;
+        return HttpWorkerConfig.downloadErrorBadRequestMaxTries;
     }
 
     private void SetDownloadErrorBadRequestMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, int value)
     {
-        this.downloadErrorBadRequestMaxTries = value;
+        HttpWorkerConfig.downloadErrorBadRequestMaxTries = value;
     }
 
     private long GetDefaultDownloadErrorBadRequestSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultHttpBadRequestInitialSleepMs;
+        return HttpWorkerConfig.DefaultHttpBadRequestInitialSleepMs;
     }
 
     /// <summary>
@@ -177,44 +177,44 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private long GetDownloadErrorBadRequestSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorBadRequestSleepInitialMs;
+        return HttpWorkerConfig.downloadErrorBadRequestSleepInitialMs;
     }
 
     private void SetDownloadErrorBadRequestSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorBadRequestSleepInitialMs = value;
+        HttpWorkerConfig.downloadErrorBadRequestSleepInitialMs = value;
     }
 
     private long GetDefaultDownloadErrorBadRequestSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        // Bad request's longest pause default is separate from DefaultErrorMaximumSleepMs, so the
+        // Bad request's longest pause default is separate from HttpWorkerConfig.DefaultErrorMaximumSleepMs, so the
         // two can differ.
-        return DefaultHttpBadRequestMaximumSleepMs;
+        return HttpWorkerConfig.DefaultHttpBadRequestMaximumSleepMs;
     }
 
     private long GetDownloadErrorBadRequestSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorBadRequestSleepMaxMs;
+        return HttpWorkerConfig.downloadErrorBadRequestSleepMaxMs;
     }
 
     private void SetDownloadErrorBadRequestSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorBadRequestSleepMaxMs = value;
+        HttpWorkerConfig.downloadErrorBadRequestSleepMaxMs = value;
     }
 
     private double GetDefaultDownloadErrorBadRequestSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultHttpBadRequestMultiplicator;
+        return HttpWorkerConfig.DefaultHttpBadRequestMultiplicator;
     }
 
     private double GetDownloadErrorBadRequestSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorBadRequestSleepMultiplicator;
+        return HttpWorkerConfig.downloadErrorBadRequestSleepMultiplicator;
     }
 
     private void SetDownloadErrorBadRequestSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, double value)
     {
-        this.downloadErrorBadRequestSleepMultiplicator = value;
+        HttpWorkerConfig.downloadErrorBadRequestSleepMultiplicator = value;
     }
 
     /// <summary>
@@ -223,121 +223,121 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private int GetDownloadErrorUnprocessableEntityMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorUnprocessableEntityMaxTries;
+        return HttpWorkerConfig.downloadErrorUnprocessableEntityMaxTries;
     }
 
     private void SetDownloadErrorUnprocessableEntityMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, int value)
     {
-        this.downloadErrorUnprocessableEntityMaxTries = value;
+        HttpWorkerConfig.downloadErrorUnprocessableEntityMaxTries = value;
     }
 
     private long GetDefaultDownloadErrorUnprocessableEntitySleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorInitialSleepMs;
+        return HttpWorkerConfig.DefaultErrorInitialSleepMs;
     }
 
     private long GetDownloadErrorUnprocessableEntitySleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorUnprocessableEntitySleepInitialMs;
+        return HttpWorkerConfig.downloadErrorUnprocessableEntitySleepInitialMs;
     }
 
     private void SetDownloadErrorUnprocessableEntitySleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorUnprocessableEntitySleepInitialMs = value;
+        HttpWorkerConfig.downloadErrorUnprocessableEntitySleepInitialMs = value;
     }
 
     private long GetDefaultDownloadErrorUnprocessableEntitySleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMaximumSleepMs;
+        return HttpWorkerConfig.DefaultErrorMaximumSleepMs;
     }
 
     private long GetDownloadErrorUnprocessableEntitySleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorUnprocessableEntitySleepMaxMs;
+        return HttpWorkerConfig.downloadErrorUnprocessableEntitySleepMaxMs;
     }
 
     private void SetDownloadErrorUnprocessableEntitySleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorUnprocessableEntitySleepMaxMs = value;
+        HttpWorkerConfig.downloadErrorUnprocessableEntitySleepMaxMs = value;
     }
 
     private double GetDefaultDownloadErrorUnprocessableEntitySleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMultiplicator;
+        return HttpWorkerConfig.DefaultErrorMultiplicator;
     }
 
     private double GetDownloadErrorUnprocessableEntitySleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorUnprocessableEntitySleepMultiplicator;
+        return HttpWorkerConfig.downloadErrorUnprocessableEntitySleepMultiplicator;
     }
 
     private void SetDownloadErrorUnprocessableEntitySleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, double value)
     {
-        this.downloadErrorUnprocessableEntitySleepMultiplicator = value;
+        HttpWorkerConfig.downloadErrorUnprocessableEntitySleepMultiplicator = value;
     }
 
     /// <summary>
     /// Gateway timeout, network connect timeout, request timeout and the plain timeout all draw
-    /// their default try count from DefaultErrorMaxTries. A change there affects all four.
+    /// their default try count from HttpWorkerConfig.DefaultErrorMaxTries. A change there affects all four.
     /// </summary>
     private int GetDefaultDownloadErrorGatewayTimeoutMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMaxTries;
+        return HttpWorkerConfig.DefaultErrorMaxTries;
     }
 
     private int GetDownloadErrorGatewayTimeoutMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorGatewayTimeoutMaxTries;
+        return HttpWorkerConfig.downloadErrorGatewayTimeoutMaxTries;
     }
 
     private void SetDownloadErrorGatewayTimeoutMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, int value)
     {
-        this.downloadErrorGatewayTimeoutMaxTries = value;
+        HttpWorkerConfig.downloadErrorGatewayTimeoutMaxTries = value;
     }
 
     private long GetDefaultDownloadErrorGatewayTimeoutSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorInitialSleepMs;
+        return HttpWorkerConfig.DefaultErrorInitialSleepMs;
     }
 
     private long GetDownloadErrorGatewayTimeoutSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorGatewayTimeoutSleepInitialMs;
+        return HttpWorkerConfig.downloadErrorGatewayTimeoutSleepInitialMs;
     }
 
     private void SetDownloadErrorGatewayTimeoutSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorGatewayTimeoutSleepInitialMs = value;
+        HttpWorkerConfig.downloadErrorGatewayTimeoutSleepInitialMs = value;
     }
 
     private long GetDefaultDownloadErrorGatewayTimeoutSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMaximumSleepMs;
+        return HttpWorkerConfig.DefaultErrorMaximumSleepMs;
     }
 
     private long GetDownloadErrorGatewayTimeoutSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorGatewayTimeoutSleepMaxMs;
+        return HttpWorkerConfig.downloadErrorGatewayTimeoutSleepMaxMs;
     }
 
     private void SetDownloadErrorGatewayTimeoutSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorGatewayTimeoutSleepMaxMs = value;
+        HttpWorkerConfig.downloadErrorGatewayTimeoutSleepMaxMs = value;
     }
 
     private double GetDefaultDownloadErrorGatewayTimeoutSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMultiplicator;
+        return HttpWorkerConfig.DefaultErrorMultiplicator;
     }
 
     private double GetDownloadErrorGatewayTimeoutSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorGatewayTimeoutSleepMultiplicator;
+        return HttpWorkerConfig.downloadErrorGatewayTimeoutSleepMultiplicator;
     }
 
     private void SetDownloadErrorGatewayTimeoutSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, double value)
     {
-        this.downloadErrorGatewayTimeoutSleepMultiplicator = value;
+        HttpWorkerConfig.downloadErrorGatewayTimeoutSleepMultiplicator = value;
     }
 
     /// <summary>
@@ -346,7 +346,7 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private int GetDefaultDownloadError590MaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultHttp590MaximumTries;
+        return HttpWorkerConfig.DefaultHttp590MaximumTries;
     }
 
     /// <summary>
@@ -354,58 +354,58 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private int GetDownloadError590MaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadError590MaxTries;
+        return HttpWorkerConfig.downloadError590MaxTries;
     }
 
     private void SetDownloadError590MaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, int value)
     {
-        this.downloadError590MaxTries = value;
+        HttpWorkerConfig.downloadError590MaxTries = value;
     }
 
     private long GetDefaultDownloadError590SleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
         // The first pause default for 590 is independent of the other kinds' first pause defaults.
-        return DefaultHttp590InitialSleepMs;
+        return HttpWorkerConfig.DefaultHttp590InitialSleepMs;
     }
 
     private long GetDownloadError590SleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadError590SleepInitialMs;
+        return HttpWorkerConfig.downloadError590SleepInitialMs;
     }
 
     private void SetDownloadError590SleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadError590SleepInitialMs = value;
+        HttpWorkerConfig.downloadError590SleepInitialMs = value;
     }
 
     private long GetDefaultDownloadError590SleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultHttp590MaximumSleepMs;
+        return HttpWorkerConfig.DefaultHttp590MaximumSleepMs;
     }
 
     private long GetDownloadError590SleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadError590SleepMaxMs;
+        return HttpWorkerConfig.downloadError590SleepMaxMs;
     }
 
     private void SetDownloadError590SleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadError590SleepMaxMs = value;
+        HttpWorkerConfig.downloadError590SleepMaxMs = value;
     }
 
     private double GetDefaultDownloadError590SleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultHttp590Multiplicator;
+        return HttpWorkerConfig.DefaultHttp590Multiplicator;
     }
 
     private double GetDownloadError590SleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadError590SleepMultiplicator;
+        return HttpWorkerConfig.downloadError590SleepMultiplicator;
     }
 
     private void SetDownloadError590SleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, double value)
     {
-        this.downloadError590SleepMultiplicator = value;
+        HttpWorkerConfig.downloadError590SleepMultiplicator = value;
     }
 
     /// <summary>
@@ -414,62 +414,62 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private int GetDefaultDownloadErrorNetworkConnectTimeoutMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMaxTries;
+        return HttpWorkerConfig.DefaultErrorMaxTries;
     }
 
     private int GetDownloadErrorNetworkConnectTimeoutMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorNetworkConnectTimeoutMaxTries;
+        return HttpWorkerConfig.downloadErrorNetworkConnectTimeoutMaxTries;
     }
 
     private void SetDownloadErrorNetworkConnectTimeoutMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, int value)
     {
-        this.downloadErrorNetworkConnectTimeoutMaxTries = value;
+        HttpWorkerConfig.downloadErrorNetworkConnectTimeoutMaxTries = value;
     }
 
     private long GetDefaultDownloadErrorNetworkConnectTimeoutSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorInitialSleepMs;
+        return HttpWorkerConfig.DefaultErrorInitialSleepMs;
     }
 
     private long GetDownloadErrorNetworkConnectTimeoutSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorNetworkConnectTimeoutSleepInitialMs;
+        return HttpWorkerConfig.downloadErrorNetworkConnectTimeoutSleepInitialMs;
     }
 
     private void SetDownloadErrorNetworkConnectTimeoutSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorNetworkConnectTimeoutSleepInitialMs = value;
+        HttpWorkerConfig.downloadErrorNetworkConnectTimeoutSleepInitialMs = value;
     }
 
     private long GetDefaultDownloadErrorNetworkConnectTimeoutSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMaximumSleepMs;
+        return HttpWorkerConfig.DefaultErrorMaximumSleepMs;
     }
 
     private long GetDownloadErrorNetworkConnectTimeoutSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorNetworkConnectTimeoutSleepMaxMs;
+        return HttpWorkerConfig.downloadErrorNetworkConnectTimeoutSleepMaxMs;
     }
 
     private void SetDownloadErrorNetworkConnectTimeoutSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorNetworkConnectTimeoutSleepMaxMs = value;
+        HttpWorkerConfig.downloadErrorNetworkConnectTimeoutSleepMaxMs = value;
     }
 
     private double GetDefaultDownloadErrorNetworkConnectTimeoutSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMultiplicator;
+        return HttpWorkerConfig.DefaultErrorMultiplicator;
     }
 
     private double GetDownloadErrorNetworkConnectTimeoutSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorNetworkConnectTimeoutSleepMultiplicator;
+        return HttpWorkerConfig.downloadErrorNetworkConnectTimeoutSleepMultiplicator;
     }
 
     private void SetDownloadErrorNetworkConnectTimeoutSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, double value)
     {
-        this.downloadErrorNetworkConnectTimeoutSleepMultiplicator = value;
+        HttpWorkerConfig.downloadErrorNetworkConnectTimeoutSleepMultiplicator = value;
     }
 
     /// <summary>
@@ -478,67 +478,67 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private int GetDefaultDownloadErrorRequestTimeoutMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMaxTries;
+        return HttpWorkerConfig.DefaultErrorMaxTries;
     }
 
     private int GetDownloadErrorRequestTimeoutMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorRequestTimeoutMaxTries;
+        return HttpWorkerConfig.downloadErrorRequestTimeoutMaxTries;
     }
 
     private void SetDownloadErrorRequestTimeoutMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, int value)
     {
-        this.downloadErrorRequestTimeoutMaxTries = value;
+        HttpWorkerConfig.downloadErrorRequestTimeoutMaxTries = value;
     }
 
     private long GetDefaultDownloadErrorRequestTimeoutSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorInitialSleepMs;
+        return HttpWorkerConfig.DefaultErrorInitialSleepMs;
     }
 
     private long GetDownloadErrorRequestTimeoutSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorRequestTimeoutSleepInitialMs;
+        return HttpWorkerConfig.downloadErrorRequestTimeoutSleepInitialMs;
     }
 
     private void SetDownloadErrorRequestTimeoutSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorRequestTimeoutSleepInitialMs = value;
+        HttpWorkerConfig.downloadErrorRequestTimeoutSleepInitialMs = value;
     }
 
     private long GetDefaultDownloadErrorRequestTimeoutSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMaximumSleepMs;
+        return HttpWorkerConfig.DefaultErrorMaximumSleepMs;
     }
 
     private long GetDownloadErrorRequestTimeoutSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorRequestTimeoutSleepMaxMs;
+        return HttpWorkerConfig.downloadErrorRequestTimeoutSleepMaxMs;
     }
 
     private void SetDownloadErrorRequestTimeoutSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorRequestTimeoutSleepMaxMs = value;
+        HttpWorkerConfig.downloadErrorRequestTimeoutSleepMaxMs = value;
     }
 
     private double GetDefaultDownloadErrorRequestTimeoutSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMultiplicator;
+        return HttpWorkerConfig.DefaultErrorMultiplicator;
     }
 
     private double GetDownloadErrorRequestTimeoutSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorRequestTimeoutSleepMultiplicator;
+        return HttpWorkerConfig.downloadErrorRequestTimeoutSleepMultiplicator;
     }
 
     private void SetDownloadErrorRequestTimeoutSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, double value)
     {
-        this.downloadErrorRequestTimeoutSleepMultiplicator = value;
+        HttpWorkerConfig.downloadErrorRequestTimeoutSleepMultiplicator = value;
     }
 
     private int GetDefaultDownloadErrorTimeoutMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMaxTries;
+        return HttpWorkerConfig.DefaultErrorMaxTries;
     }
 
     /// <summary>
@@ -547,63 +547,63 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private int GetDownloadErrorTimeoutMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorTimeoutMaxTries;
+        return HttpWorkerConfig.downloadErrorTimeoutMaxTries;
     }
 
     private void SetDownloadErrorTimeoutMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, int value)
     {
-        this.downloadErrorTimeoutMaxTries = value;
+        HttpWorkerConfig.downloadErrorTimeoutMaxTries = value;
     }
 
     /// <summary>
     /// The plain timeout group has its own first and longest pause constants, but its factor still
-    /// comes from the shared DefaultErrorMultiplicator.
+    /// comes from the shared HttpWorkerConfig.DefaultErrorMultiplicator.
     /// </summary>
     private long GetDefaultDownloadErrorTimeoutSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorTimeoutInitialSleepMs;
+        return HttpWorkerConfig.DefaultErrorTimeoutInitialSleepMs;
     }
 
     private long GetDownloadErrorTimeoutSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorTimeoutSleepInitialMs;
+        return HttpWorkerConfig.downloadErrorTimeoutSleepInitialMs;
     }
 
     private void SetDownloadErrorTimeoutSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorTimeoutSleepInitialMs = value;
+        HttpWorkerConfig.downloadErrorTimeoutSleepInitialMs = value;
     }
 
     private long GetDefaultDownloadErrorTimeoutSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        // The plain timeout's longest pause default comes from DefaultErrorTimeoutMaximumSleepMs,
-        // not DefaultErrorMaximumSleepMs.
-        return DefaultErrorTimeoutMaximumSleepMs;
+        // The plain timeout's longest pause default comes from HttpWorkerConfig.DefaultErrorTimeoutMaximumSleepMs,
+        // not HttpWorkerConfig.DefaultErrorMaximumSleepMs.
+        return HttpWorkerConfig.DefaultErrorTimeoutMaximumSleepMs;
     }
 
     private long GetDownloadErrorTimeoutSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorTimeoutSleepMaxMs;
+        return HttpWorkerConfig.downloadErrorTimeoutSleepMaxMs;
     }
 
     private void SetDownloadErrorTimeoutSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorTimeoutSleepMaxMs = value;
+        HttpWorkerConfig.downloadErrorTimeoutSleepMaxMs = value;
     }
 
     private double GetDefaultDownloadErrorTimeoutSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMultiplicator;
+        return HttpWorkerConfig.DefaultErrorMultiplicator;
     }
 
     private double GetDownloadErrorTimeoutSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorTimeoutSleepMultiplicator;
+        return HttpWorkerConfig.downloadErrorTimeoutSleepMultiplicator;
     }
 
     private void SetDownloadErrorTimeoutSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, double value)
     {
-        this.downloadErrorTimeoutSleepMultiplicator = value;
+        HttpWorkerConfig.downloadErrorTimeoutSleepMultiplicator = value;
     }
 
     /// <summary>
@@ -612,57 +612,57 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private int GetDownloadErrorUnauthorizedMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorUnauthorizedMaxTries;
+        return HttpWorkerConfig.downloadErrorUnauthorizedMaxTries;
     }
 
     private void SetDownloadErrorUnauthorizedMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, int value)
     {
-        this.downloadErrorUnauthorizedMaxTries = value;
+        HttpWorkerConfig.downloadErrorUnauthorizedMaxTries = value;
     }
 
     private long GetDefaultDownloadErrorUnauthorizedSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorInitialSleepMs;
+        return HttpWorkerConfig.DefaultErrorInitialSleepMs;
     }
 
     private long GetDownloadErrorUnauthorizedSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorUnauthorizedSleepInitialMs;
+        return HttpWorkerConfig.downloadErrorUnauthorizedSleepInitialMs;
     }
 
     private void SetDownloadErrorUnauthorizedSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorUnauthorizedSleepInitialMs = value;
+        HttpWorkerConfig.downloadErrorUnauthorizedSleepInitialMs = value;
     }
 
     private long GetDefaultDownloadErrorUnauthorizedSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMaximumSleepMs;
+        return HttpWorkerConfig.DefaultErrorMaximumSleepMs;
     }
 
     private long GetDownloadErrorUnauthorizedSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorUnauthorizedSleepMaxMs;
+        return HttpWorkerConfig.downloadErrorUnauthorizedSleepMaxMs;
     }
 
     private void SetDownloadErrorUnauthorizedSleepMaxMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorUnauthorizedSleepMaxMs = value;
+        HttpWorkerConfig.downloadErrorUnauthorizedSleepMaxMs = value;
     }
 
     private double GetDefaultDownloadErrorUnauthorizedSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorMultiplicator;
+        return HttpWorkerConfig.DefaultErrorMultiplicator;
     }
 
     private double GetDownloadErrorUnauthorizedSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorUnauthorizedSleepMultiplicator;
+        return HttpWorkerConfig.downloadErrorUnauthorizedSleepMultiplicator;
     }
 
     private void SetDownloadErrorUnauthorizedSleepMultiplicator(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, double value)
     {
-        this.downloadErrorUnauthorizedSleepMultiplicator = value;
+        HttpWorkerConfig.downloadErrorUnauthorizedSleepMultiplicator = value;
     }
 
     /// <summary>
@@ -670,30 +670,30 @@ public partial class ExactOnlineXmlProvider
     /// </summary>
     private int GetDownloadErrorNotImplementedMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorNotImplementedMaxTries;
+        return HttpWorkerConfig.downloadErrorNotImplementedMaxTries;
     }
 
     private void SetDownloadErrorNotImplementedMaxTries(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, int value)
     {
-        this.downloadErrorNotImplementedMaxTries = value;
+        HttpWorkerConfig.downloadErrorNotImplementedMaxTries = value;
     }
 
     private long GetDefaultDownloadErrorNotImplementedSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return DefaultErrorInitialSleepMs;
+        return HttpWorkerConfig.DefaultErrorInitialSleepMs;
     }
 
     /// <summary>
     /// The not implemented first pause is held in its own field. Setting it leaves the shared
-    /// DefaultErrorInitialSleepMs default untouched.
+    /// HttpWorkerConfig.DefaultErrorInitialSleepMs default untouched.
     /// </summary>
     private long GetDownloadErrorNotImplementedSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step)
     {
-        return this.downloadErrorNotImplementedSleepInitialMs;
+        return HttpWorkerConfig.downloadErrorNotImplementedSleepInitialMs;
     }
 
     private void SetDownloadErrorNotImplementedSleepInitialMs(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep step, long value)
     {
-        this.downloadErrorNotImplementedSleepInitialMs = value;
+        HttpWorkerConfig.downloadErrorNotImplementedSleepInitialMs = value;
     }
 }

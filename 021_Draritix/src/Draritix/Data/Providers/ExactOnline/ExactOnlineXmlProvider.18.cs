@@ -14,215 +14,215 @@ public partial class ExactOnlineXmlProvider
     : XmlProviderFromHttpBase
 {
     /// <summary>
-    ///     Gets the default for <see cref="downloadErrorNotImplementedSleepMaxMs" />.
+    ///     Gets the default for <see cref="HttpWorkerConfig.downloadErrorNotImplementedSleepMaxMs" />.
     /// </summary>
-    private long GetDefaultDownloadErrorNotImplementedSleepMaxMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => DefaultErrorMaximumSleepMs;
+    private long GetDefaultDownloadErrorNotImplementedSleepMaxMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => HttpWorkerConfig.DefaultErrorMaximumSleepMs;
 
     /// <summary>
-    ///     Gets <see cref="downloadErrorNotImplementedSleepMaxMs" />.
+    ///     Gets <see cref="HttpWorkerConfig.downloadErrorNotImplementedSleepMaxMs" />.
     /// </summary>
     private long GetDownloadErrorNotImplementedSleepMaxMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) =>
-        downloadErrorNotImplementedSleepMaxMs;
+        HttpWorkerConfig.downloadErrorNotImplementedSleepMaxMs;
 
     /// <summary>
-    ///     Sets <see cref="downloadErrorNotImplementedSleepMaxMs" />.
+    ///     Sets <see cref="HttpWorkerConfig.downloadErrorNotImplementedSleepMaxMs" />.
     /// </summary>
     private void SetDownloadErrorNotImplementedSleepMaxMs(
         GlobalState _owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep executionStep,
         long value
-    ) => downloadErrorNotImplementedSleepMaxMs = value;
+    ) => HttpWorkerConfig.downloadErrorNotImplementedSleepMaxMs = value;
 
     /// <summary>
-    ///     Gets the default for <see cref="downloadErrorNotImplementedSleepMultiplicator" />.
+    ///     Gets the default for <see cref="HttpWorkerConfig.downloadErrorNotImplementedSleepMultiplicator" />.
     /// </summary>
-    private double GetDefaultDownloadErrorNotImplementedSleepMultiplicator(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => DefaultErrorMultiplicator;
+    private double GetDefaultDownloadErrorNotImplementedSleepMultiplicator(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => HttpWorkerConfig.DefaultErrorMultiplicator;
 
     /// <summary>
-    ///     Gets <see cref="downloadErrorNotImplementedSleepMultiplicator" />.
+    ///     Gets <see cref="HttpWorkerConfig.downloadErrorNotImplementedSleepMultiplicator" />.
     /// </summary>
     private double GetDownloadErrorNotImplementedSleepMultiplicator(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) =>
-        downloadErrorNotImplementedSleepMultiplicator;
+        HttpWorkerConfig.downloadErrorNotImplementedSleepMultiplicator;
 
     /// <summary>
-    ///     Sets <see cref="downloadErrorNotImplementedSleepMultiplicator" />.
+    ///     Sets <see cref="HttpWorkerConfig.downloadErrorNotImplementedSleepMultiplicator" />.
     /// </summary>
     private void SetDownloadErrorNotImplementedSleepMultiplicator(
         GlobalState _owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep executionStep,
         double value
-    ) => downloadErrorNotImplementedSleepMultiplicator = value;
+    ) => HttpWorkerConfig.downloadErrorNotImplementedSleepMultiplicator = value;
 
     /// <summary>
-    ///     Gets the default for <see cref="downloadErrorNotFoundMaxTries" />.
+    ///     Gets the default for <see cref="HttpWorkerConfig.downloadErrorNotFoundMaxTries" />.
     /// </summary>
-    private int GetDefaultDownloadErrorNotFoundMaxTries(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => DefaultNotFoundErrorMaxTries;
+    private int GetDefaultDownloadErrorNotFoundMaxTries(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => HttpWorkerConfig.DefaultNotFoundErrorMaxTries;
 
     /// <summary>
-    ///     Gets <see cref="downloadErrorNotFoundMaxTries" />.
+    ///     Gets <see cref="HttpWorkerConfig.downloadErrorNotFoundMaxTries" />.
     /// </summary>
-    private int GetDownloadErrorNotFoundMaxTries(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => downloadErrorNotFoundMaxTries;
+    private int GetDownloadErrorNotFoundMaxTries(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => HttpWorkerConfig.downloadErrorNotFoundMaxTries;
 
     /// <summary>
-    ///     Sets <see cref="downloadErrorNotFoundMaxTries" />.
+    ///     Sets <see cref="HttpWorkerConfig.downloadErrorNotFoundMaxTries" />.
     /// </summary>
     private void SetDownloadErrorNotFoundMaxTries(
         GlobalState _owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep executionStep,
         int value
-    ) => downloadErrorNotFoundMaxTries = value;
+    ) => HttpWorkerConfig.downloadErrorNotFoundMaxTries = value;
 
     /// <summary>
-    ///     Gets the default for <see cref="downloadErrorNotFoundSleepInitialMs" />.
+    ///     Gets the default for <see cref="HttpWorkerConfig.downloadErrorNotFoundSleepInitialMs" />.
     /// </summary>
-    private long GetDefaultDownloadErrorNotFoundSleepInitialMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => DefaultErrorInitialSleepMs;
+    private long GetDefaultDownloadErrorNotFoundSleepInitialMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => HttpWorkerConfig.DefaultErrorInitialSleepMs;
 
     /// <summary>
-    ///     Gets <see cref="downloadErrorNotFoundSleepInitialMs" />.
+    ///     Gets <see cref="HttpWorkerConfig.downloadErrorNotFoundSleepInitialMs" />.
     /// </summary>
-    private long GetDownloadErrorNotFoundSleepInitialMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => downloadErrorNotFoundSleepInitialMs;
+    private long GetDownloadErrorNotFoundSleepInitialMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => HttpWorkerConfig.downloadErrorNotFoundSleepInitialMs;
 
     /// <summary>
-    ///     Sets <see cref="downloadErrorNotFoundSleepInitialMs" />.
+    ///     Sets <see cref="HttpWorkerConfig.downloadErrorNotFoundSleepInitialMs" />.
     /// </summary>
     private void SetDownloadErrorNotFoundSleepInitialMs(
         GlobalState _owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep executionStep,
         long value
-    ) => downloadErrorNotFoundSleepInitialMs = value;
+    ) => HttpWorkerConfig.downloadErrorNotFoundSleepInitialMs = value;
 
     /// <summary>
-    ///     Gets the default for <see cref="downloadErrorNotFoundSleepMaxMs" />.
+    ///     Gets the default for <see cref="HttpWorkerConfig.downloadErrorNotFoundSleepMaxMs" />.
     /// </summary>
-    private long GetDefaultDownloadErrorNotFoundSleepMaxMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => DefaultErrorMaximumSleepMs;
+    private long GetDefaultDownloadErrorNotFoundSleepMaxMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => HttpWorkerConfig.DefaultErrorMaximumSleepMs;
 
     /// <summary>
-    ///     Gets <see cref="downloadErrorNotFoundSleepMaxMs" />.
+    ///     Gets <see cref="HttpWorkerConfig.downloadErrorNotFoundSleepMaxMs" />.
     /// </summary>
-    private long GetDownloadErrorNotFoundSleepMaxMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => downloadErrorNotFoundSleepMaxMs;
+    private long GetDownloadErrorNotFoundSleepMaxMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => HttpWorkerConfig.downloadErrorNotFoundSleepMaxMs;
 
     /// <summary>
-    ///     Sets <see cref="downloadErrorNotFoundSleepMaxMs" />.
+    ///     Sets <see cref="HttpWorkerConfig.downloadErrorNotFoundSleepMaxMs" />.
     /// </summary>
     private void SetDownloadErrorNotFoundSleepMaxMs(
         GlobalState _owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep executionStep,
         long value
-    ) => downloadErrorNotFoundSleepMaxMs = value;
+    ) => HttpWorkerConfig.downloadErrorNotFoundSleepMaxMs = value;
 
     /// <summary>
-    ///     Gets the default for <see cref="downloadErrorNotFoundSleepMultiplicator" />.
+    ///     Gets the default for <see cref="HttpWorkerConfig.downloadErrorNotFoundSleepMultiplicator" />.
     /// </summary>
-    private double GetDefaultDownloadErrorNotFoundSleepMultiplicator(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => DefaultErrorMultiplicator;
+    private double GetDefaultDownloadErrorNotFoundSleepMultiplicator(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) => HttpWorkerConfig.DefaultErrorMultiplicator;
 
     /// <summary>
-    ///     Gets <see cref="downloadErrorNotFoundSleepMultiplicator" />.
+    ///     Gets <see cref="HttpWorkerConfig.downloadErrorNotFoundSleepMultiplicator" />.
     /// </summary>
     private double GetDownloadErrorNotFoundSleepMultiplicator(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) =>
-        downloadErrorNotFoundSleepMultiplicator;
+        HttpWorkerConfig.downloadErrorNotFoundSleepMultiplicator;
 
     /// <summary>
-    ///     Sets <see cref="downloadErrorNotFoundSleepMultiplicator" />.
+    ///     Sets <see cref="HttpWorkerConfig.downloadErrorNotFoundSleepMultiplicator" />.
     /// </summary>
     private void SetDownloadErrorNotFoundSleepMultiplicator(
         GlobalState _owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep executionStep,
         double value
-    ) => downloadErrorNotFoundSleepMultiplicator = value;
+    ) => HttpWorkerConfig.downloadErrorNotFoundSleepMultiplicator = value;
 
     /// <summary>
-    ///     Gets the default for <see cref="downloadErrorTooManyRequestsMaxTries" />.
+    ///     Gets the default for <see cref="HttpWorkerConfig.downloadErrorTooManyRequestsMaxTries" />.
     /// </summary>
     private int GetDefaultDownloadErrorTooManyRequestsMaxTries(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) =>
-        DefaultTooManyRequestsErrorMaxTries;
+        HttpWorkerConfig.DefaultTooManyRequestsErrorMaxTries;
 
     /// <summary>
-    ///     Gets <see cref="downloadErrorTooManyRequestsMaxTries" />.
+    ///     Gets <see cref="HttpWorkerConfig.downloadErrorTooManyRequestsMaxTries" />.
     /// </summary>
     private int GetDownloadErrorTooManyRequestsMaxTries(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) =>
-        downloadErrorTooManyRequestsMaxTries;
+        HttpWorkerConfig.downloadErrorTooManyRequestsMaxTries;
 
     /// <summary>
-    ///     Sets <see cref="downloadErrorTooManyRequestsMaxTries" />.
+    ///     Sets <see cref="HttpWorkerConfig.downloadErrorTooManyRequestsMaxTries" />.
     /// </summary>
     private void SetDownloadErrorTooManyRequestsMaxTries(
         GlobalState _owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep executionStep,
         int value
-    ) => downloadErrorTooManyRequestsMaxTries = value;
+    ) => HttpWorkerConfig.downloadErrorTooManyRequestsMaxTries = value;
 
     /// <summary>
-    ///     Gets the default for <see cref="downloadErrorTooManyRequestsSleepInitialMs" />.
+    ///     Gets the default for <see cref="HttpWorkerConfig.downloadErrorTooManyRequestsSleepInitialMs" />.
     /// </summary>
     private long GetDefaultDownloadErrorTooManyRequestsSleepInitialMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) =>
-        DefaultTooManyRequestsErrorInitialSleepMs;
+        HttpWorkerConfig.DefaultTooManyRequestsErrorInitialSleepMs;
 
     /// <summary>
-    ///     Gets <see cref="downloadErrorTooManyRequestsSleepInitialMs" />.
+    ///     Gets <see cref="HttpWorkerConfig.downloadErrorTooManyRequestsSleepInitialMs" />.
     /// </summary>
     private long GetDownloadErrorTooManyRequestsSleepInitialMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) =>
-        downloadErrorTooManyRequestsSleepInitialMs;
+        HttpWorkerConfig.downloadErrorTooManyRequestsSleepInitialMs;
 
     /// <summary>
-    ///     Sets <see cref="downloadErrorTooManyRequestsSleepInitialMs" />.
+    ///     Sets <see cref="HttpWorkerConfig.downloadErrorTooManyRequestsSleepInitialMs" />.
     /// </summary>
     private void SetDownloadErrorTooManyRequestsSleepInitialMs(
         GlobalState _owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep executionStep,
         long value
-    ) => downloadErrorTooManyRequestsSleepInitialMs = value;
+    ) => HttpWorkerConfig.downloadErrorTooManyRequestsSleepInitialMs = value;
 
     /// <summary>
-    ///     Gets the default for <see cref="downloadErrorTooManyRequestsSleepMaxMs" />.
+    ///     Gets the default for <see cref="HttpWorkerConfig.downloadErrorTooManyRequestsSleepMaxMs" />.
     /// </summary>
     private long GetDefaultDownloadErrorTooManyRequestsSleepMaxMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) =>
-        DefaultTooManyRequestsErrorMaximumSleepMs;
+        HttpWorkerConfig.DefaultTooManyRequestsErrorMaximumSleepMs;
 
     /// <summary>
-    ///     Gets <see cref="downloadErrorTooManyRequestsSleepMaxMs" />.
+    ///     Gets <see cref="HttpWorkerConfig.downloadErrorTooManyRequestsSleepMaxMs" />.
     /// </summary>
     private long GetDownloadErrorTooManyRequestsSleepMaxMs(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) =>
-        downloadErrorTooManyRequestsSleepMaxMs;
+        HttpWorkerConfig.downloadErrorTooManyRequestsSleepMaxMs;
 
     /// <summary>
-    ///     Sets <see cref="downloadErrorTooManyRequestsSleepMaxMs" />.
+    ///     Sets <see cref="HttpWorkerConfig.downloadErrorTooManyRequestsSleepMaxMs" />.
     /// </summary>
     private void SetDownloadErrorTooManyRequestsSleepMaxMs(
         GlobalState _owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep executionStep,
         long value
-    ) => downloadErrorTooManyRequestsSleepMaxMs = value;
+    ) => HttpWorkerConfig.downloadErrorTooManyRequestsSleepMaxMs = value;
 
     /// <summary>
-    ///     Gets the default for <see cref="downloadErrorTooManyRequestsSleepMultiplicator" />.
+    ///     Gets the default for <see cref="HttpWorkerConfig.downloadErrorTooManyRequestsSleepMultiplicator" />.
     /// </summary>
     private double GetDefaultDownloadErrorTooManyRequestsSleepMultiplicator(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) =>
-        DefaultTooManyRequestsErrorSleepMultiplicator;
+        HttpWorkerConfig.DefaultTooManyRequestsErrorSleepMultiplicator;
 
     /// <summary>
-    ///     Gets <see cref="downloadErrorTooManyRequestsSleepMultiplicator" />.
+    ///     Gets <see cref="HttpWorkerConfig.downloadErrorTooManyRequestsSleepMultiplicator" />.
     /// </summary>
     private double GetDownloadErrorTooManyRequestsSleepMultiplicator(GlobalState _owner, ExecutionOptions executionOptions, SqlExecutionStep executionStep) =>
-        downloadErrorTooManyRequestsSleepMultiplicator;
+        HttpWorkerConfig.downloadErrorTooManyRequestsSleepMultiplicator;
 
     /// <summary>
-    ///     Sets <see cref="downloadErrorTooManyRequestsSleepMultiplicator" />.
+    ///     Sets <see cref="HttpWorkerConfig.downloadErrorTooManyRequestsSleepMultiplicator" />.
     /// </summary>
     private void SetDownloadErrorTooManyRequestsSleepMultiplicator(
         GlobalState _owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep executionStep,
         double value
-    ) => downloadErrorTooManyRequestsSleepMultiplicator = value;
+    ) => HttpWorkerConfig.downloadErrorTooManyRequestsSleepMultiplicator = value;
 
     /// <summary>
     ///     Gets <see cref="ApiBaseUrl" />.

@@ -55,7 +55,7 @@ namespace Draritix.Data.Providers.ExactOnline
             bool allowRetryOnConnectionLoss = true;
             string dataContainerIdOverrule = null;
 
-            CacheSettings cacheSettings = GetCacheSettingsFromExecutionOptions(owner, executionOptions);
+            CacheSettings cacheSettings = HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(owner, executionOptions, IsPublicDataSource);
 
             string mimeTypeOverrule = contentType;
 
@@ -201,7 +201,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     httpExecutionStatistics?.ReturnUrl ?? absoluteUrlDuringTry,
                                     "GET",
                                     null,
-                                    HttpMemoryCacheCompressionLevel,
+                                    HttpWorkerConfig.HttpMemoryCacheCompressionLevel,
                                     resultCacheId,
                                     dataContainerIdFallback,
                                     GetUserLogOnCode(owner, executionOptions),
@@ -235,7 +235,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     httpExecutionStatistics?.ReturnUrl ?? absoluteUrlDuringTry,
                                     "GET",
                                     null,
-                                    HttpDiskCacheCompressionLevel,
+                                    HttpWorkerConfig.HttpDiskCacheCompressionLevel,
                                     resultCacheId,
                                     dataContainerIdFallback,
                                     GetUserLogOnCode(owner, executionOptions),
@@ -254,7 +254,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 diskCacheObject,
                                 dataContainerIdFallback,
                                 cacheSettings.RequireEncryption,
-                                HttpDiskCacheIgnoreWriteErrors,
+                                HttpWorkerConfig.HttpDiskCacheIgnoreWriteErrors,
                                 cacheSettings.Compression,
                                 true,
                                 partitionCode,
@@ -288,7 +288,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-get-timeout-ms", currentHttpGetTimeoutMs);
                     }
 
-                    if (HttpGetTimeoutMaxOnRetryMs != DefaultHttpGetTimeoutMaxOnRetryMs)
+                    if (HttpGetTimeoutMaxOnRetryMs != HttpWorkerConfig.DefaultHttpGetTimeoutMaxOnRetryMs)
                     {
                         exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-get-timeout-max-ms", currentHttpTimeoutMaxOnRetryMs);
                     }
@@ -310,16 +310,16 @@ namespace Draritix.Data.Providers.ExactOnline
                     #region Recover from known exceptions.
 
                     // OAuth failures get their own retry budget only while the try count is below
-                    // oauthExceptionMaxTries. An OAuthException past that limit falls through to
+                    // HttpWorkerConfig.oauthExceptionMaxTries. An OAuthException past that limit falls through to
                     // the generic recovery classification below.
                     if (exception is OAuthException &&
-                        downloadTry < oauthExceptionMaxTries &&
+                        downloadTry < HttpWorkerConfig.oauthExceptionMaxTries &&
                         !preventRetryOnAuthenticationFailure)
                     {
                         DraritixTrace.WriteLine(
                             owner,
                             executionOptions,
-                            $"OAuth Exception on GET; try to reauthenticate in try {downloadTry:N0} out of {oauthExceptionMaxTries:N0}.",
+                            $"OAuth Exception on GET; try to reauthenticate in try {downloadTry:N0} out of {HttpWorkerConfig.oauthExceptionMaxTries:N0}.",
                             "itgenexl324",
                             null,
                             null,
@@ -345,9 +345,9 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         // The OAuth backoff settings are read once into locals for this retry
                         // step.
-                        long oauthExceptionSleepInitialMsLockalCopy = oauthExceptionSleepInitialMs;
-                        long oauthExceptionSleepMaxMsLockalCopy = oauthExceptionSleepMaxMs;
-                        double oauthExceptionSleepMultiplicatorLockalCopy = oauthExceptionSleepMultiplicator;
+                        long oauthExceptionSleepInitialMsLockalCopy = HttpWorkerConfig.oauthExceptionSleepInitialMs;
+                        long oauthExceptionSleepMaxMsLockalCopy = HttpWorkerConfig.oauthExceptionSleepMaxMs;
+                        double oauthExceptionSleepMultiplicatorLockalCopy = HttpWorkerConfig.oauthExceptionSleepMultiplicator;
 
                         // The first OAuth sleep falls between initial and twice initial. If
                         // another failure kind already set a value, that value is kept but raised
@@ -383,7 +383,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         }
 
                         continue;
-                    } // of if (exception is OAuthException && downloadTry < this.oauthExceptionMaxTries && !preventRetryOnAuthenticationFailure)
+                    } // of if (exception is OAuthException && downloadTry < HttpWorkerConfig.oauthExceptionMaxTries && !preventRetryOnAuthenticationFailure)
                     else
                     {
                         // The switch classifies recoverableException, which may differ from the
@@ -408,10 +408,10 @@ namespace Draritix.Data.Providers.ExactOnline
                                     DraritixTrace.WriteLine(owner, executionOptions, $"A socket exception occurred: {se.SocketErrorCode}.", "itgenexl325", null, null, null, null, LoggingLevel.Warning, null, Name, fullQualifiedObjectName, partitionCode, DataContainerAlias);
 
                                     rethrowAtMaximumTries = false;
-                                    triesMaximum = downloadErrorSocketExceptionMaxTries;
-                                    sleepTimeFactorMs = downloadErrorSocketExceptionSleepInitialMs;
-                                    sleepTimeFactorMaxMs = downloadErrorSocketExceptionSleepMaxMs;
-                                    growthMultiplicatorFactor = downloadErrorSocketExceptionSleepMultiplicator;
+                                    triesMaximum = HttpWorkerConfig.downloadErrorSocketExceptionMaxTries;
+                                    sleepTimeFactorMs = HttpWorkerConfig.downloadErrorSocketExceptionSleepInitialMs;
+                                    sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorSocketExceptionSleepMaxMs;
+                                    growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorSocketExceptionSleepMultiplicator;
                                     break;
 
                                 case System.IO.IOException _:
@@ -419,10 +419,10 @@ namespace Draritix.Data.Providers.ExactOnline
                                     DraritixTrace.WriteLine(owner, executionOptions, $"An I/O exception occurred: {exception.Message}.", "itgenexl326", null, null, null, null, LoggingLevel.Warning, null, Name, fullQualifiedObjectName, partitionCode, DataContainerAlias);
 
                                     rethrowAtMaximumTries = false;
-                                    triesMaximum = downloadErrorIoExceptionMaxTries;
-                                    sleepTimeFactorMs = downloadErrorIoExceptionSleepInitialMs;
-                                    sleepTimeFactorMaxMs = downloadErrorIoExceptionSleepMaxMs;
-                                    growthMultiplicatorFactor = downloadErrorIoExceptionSleepMultiplicator;
+                                    triesMaximum = HttpWorkerConfig.downloadErrorIoExceptionMaxTries;
+                                    sleepTimeFactorMs = HttpWorkerConfig.downloadErrorIoExceptionSleepInitialMs;
+                                    sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorIoExceptionSleepMaxMs;
+                                    growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorIoExceptionSleepMultiplicator;
                                     break;
 
                                 case ApiOverloadException aoe:
@@ -430,13 +430,13 @@ namespace Draritix.Data.Providers.ExactOnline
                                     DraritixTrace.WriteLine(owner, executionOptions, $"An API overload exception occurred: {exception.Message}.", "itgenhbr015", null, null, null, null, LoggingLevel.Warning, null, Name, fullQualifiedObjectName, partitionCode, DataContainerAlias);
 
                                     rethrowAtMaximumTries = false;
-                                    triesMaximum = downloadErrorTooManyRequestsMaxTries;
+                                    triesMaximum = HttpWorkerConfig.downloadErrorTooManyRequestsMaxTries;
                                     // The server-supplied backoff bounds can only lengthen the
                                     // waits. For example, configured 2000 ms and a server minimum
                                     // of 5000 ms start at 5000 ms.
-                                    sleepTimeFactorMs = Math.Max(downloadErrorTooManyRequestsSleepInitialMs, aoe.MinimumBackoffTimeMs);
-                                    sleepTimeFactorMaxMs = Math.Max(downloadErrorTooManyRequestsSleepMaxMs, aoe.MaximumBackoffTimeMs);
-                                    growthMultiplicatorFactor = downloadErrorTooManyRequestsSleepMultiplicator;
+                                    sleepTimeFactorMs = Math.Max(HttpWorkerConfig.downloadErrorTooManyRequestsSleepInitialMs, aoe.MinimumBackoffTimeMs);
+                                    sleepTimeFactorMaxMs = Math.Max(HttpWorkerConfig.downloadErrorTooManyRequestsSleepMaxMs, aoe.MaximumBackoffTimeMs);
+                                    growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorTooManyRequestsSleepMultiplicator;
                                     break;
 
                                 // This matches a WebException either directly or when wrapped in a
@@ -468,37 +468,37 @@ namespace Draritix.Data.Providers.ExactOnline
                                         case HttpStatusCode.InternalServerError:
 
                                             rethrowAtMaximumTries = false;
-                                            triesMaximum = downloadErrorInternalServerErrorMaxTries;
-                                            sleepTimeFactorMs = downloadErrorInternalServerErrorSleepInitialMs;
-                                            sleepTimeFactorMaxMs = downloadErrorInternalServerErrorSleepMaxMs;
-                                            growthMultiplicatorFactor = downloadErrorInternalServerErrorSleepMultiplicator;
+                                            triesMaximum = HttpWorkerConfig.downloadErrorInternalServerErrorMaxTries;
+                                            sleepTimeFactorMs = HttpWorkerConfig.downloadErrorInternalServerErrorSleepInitialMs;
+                                            sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorInternalServerErrorSleepMaxMs;
+                                            growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorInternalServerErrorSleepMultiplicator;
 
                                             break;
                                         case HttpStatusCode.ServiceUnavailable:
 
                                             rethrowAtMaximumTries = false;
-                                            triesMaximum = downloadErrorServerUnavailableMaxTries;
-                                            sleepTimeFactorMs = downloadErrorServerUnavailableSleepInitialMs;
-                                            sleepTimeFactorMaxMs = downloadErrorServerUnavailableSleepMaxMs;
-                                            growthMultiplicatorFactor = downloadErrorServerUnavailableSleepMultiplicator;
+                                            triesMaximum = HttpWorkerConfig.downloadErrorServerUnavailableMaxTries;
+                                            sleepTimeFactorMs = HttpWorkerConfig.downloadErrorServerUnavailableSleepInitialMs;
+                                            sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorServerUnavailableSleepMaxMs;
+                                            growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorServerUnavailableSleepMultiplicator;
 
                                             break;
                                         case HttpStatusCode.TooManyRequests:
 
                                             rethrowAtMaximumTries = false;
-                                            triesMaximum = downloadErrorTooManyRequestsMaxTries;
-                                            sleepTimeFactorMs = downloadErrorTooManyRequestsSleepInitialMs;
-                                            sleepTimeFactorMaxMs = downloadErrorTooManyRequestsSleepMaxMs;
-                                            growthMultiplicatorFactor = downloadErrorTooManyRequestsSleepMultiplicator;
+                                            triesMaximum = HttpWorkerConfig.downloadErrorTooManyRequestsMaxTries;
+                                            sleepTimeFactorMs = HttpWorkerConfig.downloadErrorTooManyRequestsSleepInitialMs;
+                                            sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorTooManyRequestsSleepMaxMs;
+                                            growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorTooManyRequestsSleepMultiplicator;
 
                                             break;
                                         case HttpStatusCode.BadGateway:
 
                                             rethrowAtMaximumTries = false;
-                                            triesMaximum = downloadErrorBadGatewayMaxTries;
-                                            sleepTimeFactorMs = downloadErrorBadGatewaySleepInitialMs;
-                                            sleepTimeFactorMaxMs = downloadErrorBadGatewaySleepMaxMs;
-                                            growthMultiplicatorFactor = downloadErrorBadGatewaySleepMultiplicator;
+                                            triesMaximum = HttpWorkerConfig.downloadErrorBadGatewayMaxTries;
+                                            sleepTimeFactorMs = HttpWorkerConfig.downloadErrorBadGatewaySleepInitialMs;
+                                            sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorBadGatewaySleepMaxMs;
+                                            growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorBadGatewaySleepMultiplicator;
 
                                             break;
 
@@ -509,50 +509,50 @@ namespace Draritix.Data.Providers.ExactOnline
                                         case (HttpStatusCode)522: // Connection timed out (Cloudflare)
 
                                             rethrowAtMaximumTries = false;
-                                            triesMaximum = downloadErrorGatewayTimeoutMaxTries;
-                                            sleepTimeFactorMs = downloadErrorGatewayTimeoutSleepInitialMs;
-                                            sleepTimeFactorMaxMs = downloadErrorGatewayTimeoutSleepMaxMs;
-                                            growthMultiplicatorFactor = downloadErrorGatewayTimeoutSleepMultiplicator;
+                                            triesMaximum = HttpWorkerConfig.downloadErrorGatewayTimeoutMaxTries;
+                                            sleepTimeFactorMs = HttpWorkerConfig.downloadErrorGatewayTimeoutSleepInitialMs;
+                                            sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorGatewayTimeoutSleepMaxMs;
+                                            growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorGatewayTimeoutSleepMultiplicator;
 
                                             break;
 
                                         case (HttpStatusCode)599: // Network connect timeout error
 
                                             rethrowAtMaximumTries = false;
-                                            triesMaximum = downloadErrorNetworkConnectTimeoutMaxTries;
-                                            sleepTimeFactorMs = downloadErrorNetworkConnectTimeoutSleepInitialMs;
-                                            sleepTimeFactorMaxMs = downloadErrorNetworkConnectTimeoutSleepMaxMs;
-                                            growthMultiplicatorFactor = downloadErrorNetworkConnectTimeoutSleepMultiplicator;
+                                            triesMaximum = HttpWorkerConfig.downloadErrorNetworkConnectTimeoutMaxTries;
+                                            sleepTimeFactorMs = HttpWorkerConfig.downloadErrorNetworkConnectTimeoutSleepInitialMs;
+                                            sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorNetworkConnectTimeoutSleepMaxMs;
+                                            growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorNetworkConnectTimeoutSleepMultiplicator;
 
                                             break;
 
                                         case (HttpStatusCode)590: // Network read timeout error
 
                                             rethrowAtMaximumTries = false;
-                                            triesMaximum = downloadError590MaxTries;
-                                            sleepTimeFactorMs = downloadError590SleepInitialMs;
-                                            sleepTimeFactorMaxMs = downloadError590SleepMaxMs;
-                                            growthMultiplicatorFactor = downloadError590SleepMultiplicator;
+                                            triesMaximum = HttpWorkerConfig.downloadError590MaxTries;
+                                            sleepTimeFactorMs = HttpWorkerConfig.downloadError590SleepInitialMs;
+                                            sleepTimeFactorMaxMs = HttpWorkerConfig.downloadError590SleepMaxMs;
+                                            growthMultiplicatorFactor = HttpWorkerConfig.downloadError590SleepMultiplicator;
 
                                             break;
 
                                         case HttpStatusCode.RequestTimeout:
 
                                             rethrowAtMaximumTries = false;
-                                            triesMaximum = downloadErrorRequestTimeoutMaxTries;
-                                            sleepTimeFactorMs = downloadErrorRequestTimeoutSleepInitialMs;
-                                            sleepTimeFactorMaxMs = downloadErrorRequestTimeoutSleepMaxMs;
-                                            growthMultiplicatorFactor = downloadErrorRequestTimeoutSleepMultiplicator;
+                                            triesMaximum = HttpWorkerConfig.downloadErrorRequestTimeoutMaxTries;
+                                            sleepTimeFactorMs = HttpWorkerConfig.downloadErrorRequestTimeoutSleepInitialMs;
+                                            sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorRequestTimeoutSleepMaxMs;
+                                            growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorRequestTimeoutSleepMultiplicator;
 
                                             break;
 
                                         case HttpStatusCode.Forbidden:
 
                                             rethrowAtMaximumTries = false;
-                                            triesMaximum = downloadErrorForbiddenMaxTries;
-                                            sleepTimeFactorMs = downloadErrorForbiddenSleepInitialMs;
-                                            sleepTimeFactorMaxMs = downloadErrorForbiddenSleepMaxMs;
-                                            growthMultiplicatorFactor = downloadErrorForbiddenSleepMultiplicator;
+                                            triesMaximum = HttpWorkerConfig.downloadErrorForbiddenMaxTries;
+                                            sleepTimeFactorMs = HttpWorkerConfig.downloadErrorForbiddenSleepInitialMs;
+                                            sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorForbiddenSleepMaxMs;
+                                            growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorForbiddenSleepMultiplicator;
 
                                             break;
 
@@ -561,10 +561,10 @@ namespace Draritix.Data.Providers.ExactOnline
                                             DraritixTrace.WriteLine(owner, executionOptions, $"A web exception occurred: {exception.Message}.", "itgenhbr016", null, null, null, null, LoggingLevel.Warning, null, Name, fullQualifiedObjectName, partitionCode, DataContainerAlias);
 
                                             rethrowAtMaximumTries = false;
-                                            triesMaximum = downloadErrorUnauthorizedMaxTries;
-                                            sleepTimeFactorMs = downloadErrorUnauthorizedSleepInitialMs;
-                                            sleepTimeFactorMaxMs = downloadErrorUnauthorizedSleepMaxMs;
-                                            growthMultiplicatorFactor = downloadErrorUnauthorizedSleepMultiplicator;
+                                            triesMaximum = HttpWorkerConfig.downloadErrorUnauthorizedMaxTries;
+                                            sleepTimeFactorMs = HttpWorkerConfig.downloadErrorUnauthorizedSleepInitialMs;
+                                            sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorUnauthorizedSleepMaxMs;
+                                            growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorUnauthorizedSleepMultiplicator;
 
                                             break;
 
@@ -576,10 +576,10 @@ namespace Draritix.Data.Providers.ExactOnline
                                             // maximum, and each failed try is reported as a system
                                             // exception.
                                             rethrowAtMaximumTries = true;
-                                            triesMaximum = downloadErrorNotImplementedMaxTries;
-                                            sleepTimeFactorMs = downloadErrorNotImplementedSleepInitialMs;
-                                            sleepTimeFactorMaxMs = downloadErrorNotImplementedSleepMaxMs;
-                                            growthMultiplicatorFactor = downloadErrorNotImplementedSleepMultiplicator;
+                                            triesMaximum = HttpWorkerConfig.downloadErrorNotImplementedMaxTries;
+                                            sleepTimeFactorMs = HttpWorkerConfig.downloadErrorNotImplementedSleepInitialMs;
+                                            sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorNotImplementedSleepMaxMs;
+                                            growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorNotImplementedSleepMultiplicator;
 
                                             break;
 
@@ -592,10 +592,10 @@ namespace Draritix.Data.Providers.ExactOnline
 
                                             DraritixTrace.WriteLine(owner, executionOptions, $"A web exception occurred: {exception.Message}.", "itgenhbr018", null, null, null, null, LoggingLevel.Warning, null, Name, fullQualifiedObjectName, partitionCode, DataContainerAlias);
 
-                                            triesMaximum = downloadErrorUnprocessableEntityMaxTries;
-                                            sleepTimeFactorMs = downloadErrorUnprocessableEntitySleepInitialMs;
-                                            sleepTimeFactorMaxMs = downloadErrorUnprocessableEntitySleepMaxMs;
-                                            growthMultiplicatorFactor = downloadErrorUnprocessableEntitySleepMultiplicator;
+                                            triesMaximum = HttpWorkerConfig.downloadErrorUnprocessableEntityMaxTries;
+                                            sleepTimeFactorMs = HttpWorkerConfig.downloadErrorUnprocessableEntitySleepInitialMs;
+                                            sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorUnprocessableEntitySleepMaxMs;
+                                            growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorUnprocessableEntitySleepMultiplicator;
 
                                             break;
 
@@ -611,11 +611,11 @@ namespace Draritix.Data.Providers.ExactOnline
                                             if (diffSeconds.TotalSeconds > 15) // Slow systems provide time-out behavior.
                                             {
                                                 rethrowAtMaximumTries = false;
-                                                triesMaximum = downloadErrorBadRequestMaxTries;
+                                                triesMaximum = HttpWorkerConfig.downloadErrorBadRequestMaxTries;
 
-                                                sleepTimeFactorMs = downloadErrorBadRequestSleepInitialMs;
-                                                sleepTimeFactorMaxMs = downloadErrorBadRequestSleepMaxMs;
-                                                growthMultiplicatorFactor = downloadErrorBadRequestSleepMultiplicator;
+                                                sleepTimeFactorMs = HttpWorkerConfig.downloadErrorBadRequestSleepInitialMs;
+                                                sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorBadRequestSleepMaxMs;
+                                                growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorBadRequestSleepMultiplicator;
                                             }
                                             else
                                             {
@@ -640,10 +640,10 @@ namespace Draritix.Data.Providers.ExactOnline
 
                                                     DraritixTrace.WriteLine(owner, executionOptions, $"A web timeout exception occurred (timeout {currentHttpGetTimeoutMs:N0} ms): {we?.Message}.", "itgenhbr019", null, null, null, currentHttpGetTimeoutMs, LoggingLevel.Warning, null, Name, fullQualifiedObjectName, partitionCode, DataContainerAlias);
 
-                                                    triesMaximum = downloadErrorTimeoutMaxTries;
-                                                    sleepTimeFactorMs = downloadErrorTimeoutSleepInitialMs;
-                                                    sleepTimeFactorMaxMs = downloadErrorTimeoutSleepMaxMs;
-                                                    growthMultiplicatorFactor = downloadErrorTimeoutSleepMultiplicator;
+                                                    triesMaximum = HttpWorkerConfig.downloadErrorTimeoutMaxTries;
+                                                    sleepTimeFactorMs = HttpWorkerConfig.downloadErrorTimeoutSleepInitialMs;
+                                                    sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorTimeoutSleepMaxMs;
+                                                    growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorTimeoutSleepMultiplicator;
 
                                                     break;
                                                 }
@@ -652,10 +652,10 @@ namespace Draritix.Data.Providers.ExactOnline
 
                                                 DraritixTrace.WriteLine(owner, executionOptions, $"A web exception occurred: {exception.Message}.", "itgenhbr020", null, null, null, null, LoggingLevel.Warning, null, Name, fullQualifiedObjectName, partitionCode, DataContainerAlias);
 
-                                                triesMaximum = downloadErrorWebExceptionMaxTries;
-                                                sleepTimeFactorMs = downloadErrorWebExceptionSleepInitialMs;
-                                                sleepTimeFactorMaxMs = downloadErrorWebExceptionSleepMaxMs;
-                                                growthMultiplicatorFactor = downloadErrorWebExceptionSleepMultiplicator;
+                                                triesMaximum = HttpWorkerConfig.downloadErrorWebExceptionMaxTries;
+                                                sleepTimeFactorMs = HttpWorkerConfig.downloadErrorWebExceptionSleepInitialMs;
+                                                sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorWebExceptionSleepMaxMs;
+                                                growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorWebExceptionSleepMultiplicator;
                                                 break;
                                             }
                                     } // of inner switch ( httpWebResponse?... )
@@ -672,10 +672,10 @@ namespace Draritix.Data.Providers.ExactOnline
                                         DraritixTrace.WriteLine(owner, executionOptions, $"A JSON exception occurred: {exception.Message}.", "itgenhbr021", null, null, null, null, LoggingLevel.Warning, null, Name, fullQualifiedObjectName, partitionCode, DataContainerAlias);
 
                                         rethrowAtMaximumTries = false;
-                                        triesMaximum = downloadErrorJsonExceptionMaxTries;
-                                        sleepTimeFactorMs = downloadErrorJsonExceptionSleepInitialMs;
-                                        sleepTimeFactorMaxMs = downloadErrorJsonExceptionSleepMaxMs;
-                                        growthMultiplicatorFactor = downloadErrorJsonExceptionSleepMultiplicator;
+                                        triesMaximum = HttpWorkerConfig.downloadErrorJsonExceptionMaxTries;
+                                        sleepTimeFactorMs = HttpWorkerConfig.downloadErrorJsonExceptionSleepInitialMs;
+                                        sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorJsonExceptionSleepMaxMs;
+                                        growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorJsonExceptionSleepMultiplicator;
                                         break;
                                     }
 
@@ -684,10 +684,10 @@ namespace Draritix.Data.Providers.ExactOnline
                                     DraritixTrace.WriteLine(owner, executionOptions, $"An other exception occurred of type '{realTypeName}': {exception.Message}.", "itgenhbr022", null, null, null, null, LoggingLevel.Warning, null, Name, fullQualifiedObjectName, partitionCode, DataContainerAlias);
 
                                     rethrowAtMaximumTries = true;
-                                    triesMaximum = downloadErrorOtherExceptionMaxTries;
-                                    sleepTimeFactorMs = downloadErrorOtherExceptionSleepInitialMs;
-                                    sleepTimeFactorMaxMs = downloadErrorOtherExceptionSleepMaxMs;
-                                    growthMultiplicatorFactor = downloadErrorOtherExceptionSleepMultiplicator;
+                                    triesMaximum = HttpWorkerConfig.downloadErrorOtherExceptionMaxTries;
+                                    sleepTimeFactorMs = HttpWorkerConfig.downloadErrorOtherExceptionSleepInitialMs;
+                                    sleepTimeFactorMaxMs = HttpWorkerConfig.downloadErrorOtherExceptionSleepMaxMs;
+                                    growthMultiplicatorFactor = HttpWorkerConfig.downloadErrorOtherExceptionSleepMultiplicator;
                                     break;
                             } // of switch ( recoverableException )
 

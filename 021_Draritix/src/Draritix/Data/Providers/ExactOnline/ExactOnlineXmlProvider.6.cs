@@ -287,14 +287,14 @@ namespace Draritix.Data.Providers.ExactOnline
                     bool isSelfOrInnerOAuthException = eInner.IsSelfOrInnerOAuthException();
 
                     // OAuth failures get their own budget, counted on the shared try counter. Once
-                    // triesCurrent reaches oauthExceptionMaxTries, the same exception falls
+                    // triesCurrent reaches HttpWorkerConfig.oauthExceptionMaxTries, the same exception falls
                     // through to the generic classification below.
                     if (isSelfOrInnerOAuthException &&
-                        triesCurrent < oauthExceptionMaxTries &&
+                        triesCurrent < HttpWorkerConfig.oauthExceptionMaxTries &&
                         !authenticationFailureOccured
                        )
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"OAuth Exception on GET; try to reauthenticate in try {triesCurrent:N0} out of {oauthExceptionMaxTries:N0}.", "itgenexl324", LoggingLevel.Info, operationNr: triesCurrent, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"OAuth Exception on GET; try to reauthenticate in try {triesCurrent:N0} out of {HttpWorkerConfig.oauthExceptionMaxTries:N0}.", "itgenexl324", LoggingLevel.Info, operationNr: triesCurrent, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
 
                         // The re-authentication can load the token from the configuration or request a new one from system of record.
                         // The latter cannot be done too often, so that is why we've sleep code below.
@@ -308,11 +308,11 @@ namespace Draritix.Data.Providers.ExactOnline
                         }
 
                         long 
-                            oauthExceptionSleepInitialMsToUse    = oauthExceptionSleepInitialMs,
-                            oauthExceptionSleepMaxMsToUse        = oauthExceptionSleepMaxMs;
+                            oauthExceptionSleepInitialMsToUse    = HttpWorkerConfig.oauthExceptionSleepInitialMs,
+                            oauthExceptionSleepMaxMsToUse        = HttpWorkerConfig.oauthExceptionSleepMaxMs;
                             
                         double 
-                            oauthExceptionSleepMultiplicatorToUse = oauthExceptionSleepMultiplicator;
+                            oauthExceptionSleepMultiplicatorToUse = HttpWorkerConfig.oauthExceptionSleepMultiplicator;
                     
                         // Handle this more tha others as it is an important one.
                         if (!sleepTimeNext.HasValue)
@@ -324,7 +324,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         {
                             // A wait left over from an earlier, shorter error kind is raised to
                             // the OAuth minimum, so an OAuth failure never waits less than
-                            // oauthExceptionSleepInitialMs.
+                            // HttpWorkerConfig.oauthExceptionSleepInitialMs.
                             sleepTimeNext = oauthExceptionSleepInitialMsToUse;
                         }
 

@@ -311,7 +311,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         }
 
                         // Whether a failed disk write is ignored comes from
-                        // HttpDiskCacheIgnoreWriteErrors in the worker config.
+                        // HttpWorkerConfig.HttpDiskCacheIgnoreWriteErrors in the worker config.
                         HttpWorker.MemorizeInHttpDiskCache(owner,
                                                            executionOptions,
                                                            sqlExecutionStep,
