@@ -91,6 +91,11 @@ public abstract class XmlProviderFromHttpBase : XmlProviderBase
     protected virtual string PartitionCodePostfixDocumentXpath => null;
 
     /// <summary>
+    /// Whether a derived provider reads its tables in the second form of its table list; nothing in the base reads it.
+    /// </summary>
+    protected virtual bool UseTablesV2 => false;
+
+    /// <summary>
     /// Log on using the credentials; true when the provider may be used.
     /// </summary>
     protected virtual bool Login(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Credentials credentials) => true;

@@ -119,10 +119,11 @@ namespace Draritix.Data.Providers.ExactOnline
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
+            ExecutionStatistics executionStatistics,
             Exception ex)
         {
             // The base class adds its properties first, then the row number held in lxy is added.
-            base.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, ex);
+            base.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, executionStatistics, ex);
 
             try
             {
