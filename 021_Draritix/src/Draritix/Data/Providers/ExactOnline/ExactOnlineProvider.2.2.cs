@@ -360,26 +360,12 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
   /// <summary>
   ///   Indicates whether the provider has been opened.
   /// </summary>
-  public bool IsOpened {
-    get {
-      return khz;
-    }
-    protected set {
-      khz = value;
-    }
-  }
+  public bool IsOpened { get; protected set; }
 
   /// <summary>
   ///   Indicates whether the provider AfterOpen function has been called.
   /// </summary>
-  public bool IsAfterOpened {
-    get {
-      return kia;
-    }
-    protected set {
-      kia = value;
-    }
-  }
+  public bool IsAfterOpened { get; protected set; }
 
   #endregion
 

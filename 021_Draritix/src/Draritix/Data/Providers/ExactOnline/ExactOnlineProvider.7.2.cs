@@ -314,7 +314,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // rebuilds it from scratch.
             if (_systemCustomers == null)
             {
-                lock (kif)
+                lock (customersLock)
                 {
                     if (_systemCustomers == null)
                     {

@@ -91,9 +91,9 @@ namespace Draritix.Data.Providers.ExactOnline
         /// </summary>
         private string ComputeMd5Hex(GlobalState owner, ExecutionOptions executionOptions, string value)
         {
-            if (lxx == null)
+            if (hashAlgorithm == null)
             {
-                lxx = MD5.Create();
+                hashAlgorithm = MD5.Create();
             }
 
             if (value == null)
@@ -107,9 +107,9 @@ namespace Draritix.Data.Providers.ExactOnline
 
             // One MD5 instance is reused across calls, and a hash algorithm instance keeps
             // internal state, so calls are serialized on it.
-            lock(lxx)
+            lock(hashAlgorithm)
             {
-                hash = lxx.ComputeHash(encodedBytes);
+                hash = hashAlgorithm.ComputeHash(encodedBytes);
             }
 
             return Encryption.ByteArrayToHex(owner, executionOptions, hash);
