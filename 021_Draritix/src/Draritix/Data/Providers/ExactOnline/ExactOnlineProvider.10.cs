@@ -220,7 +220,7 @@ public partial class ExactOnlineProvider :
         $"Retrieved all {result.Count:N0} customer cooperations using {notFromCacheCount:N0} fresh API calls and {fromCacheCount:N0} cached API calls.",
         "itgeneor788",
         LoggingLevel.Debug,
-        effort:     result.Count
+        parameter1:     result.Count
       );
     }
     else
@@ -230,7 +230,7 @@ public partial class ExactOnlineProvider :
         $"Retrieved only part of the customer cooperations: {result.Count:N0} using {notFromCacheCount:N0} fresh API calls and {fromCacheCount:N0} cached API calls due to the limit of {30} calls per effort.",
         "itgeneor789",
         LoggingLevel.Debug,
-        effort:     result.Count
+        parameter1:     result.Count
       );
     }
 

@@ -64,8 +64,8 @@ namespace Draritix.Data.Providers.ExactOnline
                     "itgeneor371",
                     LogLevel.Information,
                     userName: GetUserInformation(u, v)?.LogOnCode,
-                    databaseName: authorizationCode,
-                    extraObject3: pageNumber);
+                    dataContainerAlias: authorizationCode,
+                    parameter1: pageNumber);
 
                 SystemDivision.RootObject systemDivisions;
 
@@ -100,10 +100,10 @@ namespace Draritix.Data.Providers.ExactOnline
                                 "itgeneor547",
                                 LogLevel.Information,
                                 userName: GetUserInformation(u, v)?.LogOnCode,
-                                databaseName: authorizationCode,
-                                extraObject1: executionStatistics.FromDiskCache,
-                                extraObject2: executionStatistics.FromMemoryCache,
-                                extraObject3: pageNumber);
+                                dataContainerAlias: authorizationCode,
+                                parameter1: executionStatistics.FromDiskCache,
+                                parameter2: executionStatistics.FromMemoryCache,
+                                parameter3: pageNumber);
 
                             pageCountFresh++;
                         }
@@ -156,10 +156,10 @@ namespace Draritix.Data.Providers.ExactOnline
                                     "itgeneor548",
                                     loggingLevel,
                                     userName: GetUserInformation(u, v)?.LogOnCode,
-                                    databaseName: authorizationCode,
-                                    extraObject1: executionStatisticsTry2.FromDiskCache,
-                                    extraObject2: executionStatisticsTry2.FromMemoryCache,
-                                    extraObject3: pageNumber);
+                                    dataContainerAlias: authorizationCode,
+                                    parameter1: executionStatisticsTry2.FromDiskCache,
+                                    parameter2: executionStatisticsTry2.FromMemoryCache,
+                                    parameter3: pageNumber);
 
                                 pageCountFresh++;
                             }
@@ -225,9 +225,9 @@ namespace Draritix.Data.Providers.ExactOnline
                             "itgeneor732",
                             LoggingLevel.Info,
                             userName: GetUserInformation(u, v)?.LogOnCode,
-                            databaseName: authorizationCode,
-                            extraInt1: newCount,
-                            extraObject3: pageNumber);
+                            dataContainerAlias: authorizationCode,
+                            parameter1: newCount,
+                            parameter2: pageNumber);
                     }
                     else
                     {
@@ -238,9 +238,9 @@ namespace Draritix.Data.Providers.ExactOnline
                             "itgeneor530",
                             LoggingLevel.Info,
                             userName: GetUserInformation(u, v)?.LogOnCode,
-                            databaseName: authorizationCode,
-                            extraInt1: newCount,
-                            extraObject3: pageNumber);
+                            dataContainerAlias: authorizationCode,
+                            parameter1: newCount,
+                            parameter2: pageNumber);
                     }
 
                     // Collects duplicates for this page only. The page is fully processed first,
@@ -274,10 +274,10 @@ namespace Draritix.Data.Providers.ExactOnline
                                     "itgeneor531",
                                     LoggingLevel.Failure,
                                     userName: GetUserInformation(u, v)?.LogOnCode,
-                                    databaseName: authorizationCode,
-                                    extraInt1: result.Count,
-                                    extraObject1: row.Code,
-                                    extraObject2: row.Label);
+                                    dataContainerAlias: authorizationCode,
+                                    parameter1: result.Count,
+                                    parameter2: row.Code,
+                                    parameter3: row.Label);
 
                                 ignores.AddOrKeep(u, v, row.Code, row.Label);
                             }
@@ -342,7 +342,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         "itgeneor532",
                         LoggingLevel.Info,
                         userName: GetUserInformation(u, v)?.LogOnCode,
-                        databaseName: authorizationCode);
+                        dataContainerAlias: authorizationCode);
 
                     // Rows missing from an otherwise present response are treated as the end of
                     // the list, not as an error.
@@ -357,7 +357,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         "itgeneor533",
                         LoggingLevel.Info,
                         userName: GetUserInformation(u, v)?.LogOnCode,
-                        databaseName: authorizationCode);
+                        dataContainerAlias: authorizationCode);
 
                     relativeUri = null;
                 }
@@ -372,7 +372,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 $"Retrieved all {result.Count:N0} system division using {pageCountFresh:N0} fresh API calls and {pageCountFromCache:N0} cached API calls.",
                 "itgeneor790",
                 LoggingLevel.Info,
-                extraInt1: result.Count);
+                parameter1: result.Count);
 
             return result;
         }
@@ -511,7 +511,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             "itgeneor535",
                             LoggingLevel.Info,
                             userName: GetUserInformation(owner, executionOptions)?.LogOnCode,
-                            extraInt1: ConnectionsById.Count);
+                            parameter1: ConnectionsById.Count);
                     }
                 }
             }

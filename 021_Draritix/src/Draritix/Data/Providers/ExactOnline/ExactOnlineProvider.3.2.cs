@@ -514,7 +514,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     // division 123 gives { "123" }.
                     GetSettings().UserInitialPartitions = new[] { division };
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Active division of user '{GetUserLogOnCode(owner, executionOptions)}' is '{StringifyFormat.JoinNull(", ", GetSettings().UserInitialPartitions)}'.", "itgeneor367", div: division);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Active division of user '{GetUserLogOnCode(owner, executionOptions)}' is '{StringifyFormat.JoinNull(", ", GetSettings().UserInitialPartitions)}'.", "itgeneor367", parameter1: division);
 
                     if (GetSettings().UserInitialPartitions.Length == 0)
                     {

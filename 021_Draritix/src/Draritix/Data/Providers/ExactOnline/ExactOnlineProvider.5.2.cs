@@ -294,7 +294,7 @@ namespace Draritix.Data.Providers.ExactOnline
 					predefinedCacheSettings,
 					sqlTableNameOnError);
 
-				DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved complete list of {systemDivisionsMap.Count:N0} system divisions directly from Exact Online APIs.", "itgeneor541", null, cloudName, expectedCount: systemDivisionsMap.Count, divisionCode: divisionCode);
+				DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved complete list of {systemDivisionsMap.Count:N0} system divisions directly from Exact Online APIs.", "itgeneor541", null, cloudName, parameter1: systemDivisionsMap.Count, divisionCode: divisionCode);
 			}
 
 			var providedCount   = systemDivisionsMap.Values.Count;

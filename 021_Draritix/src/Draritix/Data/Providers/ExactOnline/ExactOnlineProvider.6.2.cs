@@ -241,7 +241,7 @@ namespace Draritix.Data.Providers.ExactOnline
           executionOptions,
           $"Retrieve customer cooperations page #{page:N0} from '{queryUrl}'.",
           "itgeneor526",
-          userId: UserInformation?.LogOnCode,
+          parameter1: UserInformation?.LogOnCode,
           divisionCode: systemDivision,
           data1: page
           );
@@ -285,7 +285,7 @@ namespace Draritix.Data.Providers.ExactOnline
             executionOptions,
             "No customer cooperation data was found.",
             "itgeneor529",
-            userId: UserInformation?.LogOnCode,
+            parameter1: UserInformation?.LogOnCode,
             divisionCode: systemDivision,
             data1: page
             );
@@ -321,7 +321,7 @@ namespace Draritix.Data.Providers.ExactOnline
               executionOptions,
               $"Register {rowsDone:N0} additional system divisions.",
               "itgeneor527",
-              userId: UserInformation?.LogOnCode,
+              parameter1: UserInformation?.LogOnCode,
               divisionCode: systemDivision,
               rows: rowsDone,
               data1: page
@@ -354,7 +354,7 @@ namespace Draritix.Data.Providers.ExactOnline
               executionOptions,
               "No customer cooperation data rows were found.",
               "itgeneor528",
-              userId: UserInformation?.LogOnCode,
+              parameter1: UserInformation?.LogOnCode,
               divisionCode: systemDivision,
               data1: page
               );

@@ -469,7 +469,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             null,
                             rowOffset,
                             partitionCode: partitionCode,
-                            systemObject: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+                            objectName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
 
                         nextServiceUrl = null;
                         hasMorePages = false;

@@ -56,7 +56,7 @@ public partial class ExactOnlineRestProvider
                         "itgeneor916",
                         tableName: tableName,
                         partitionCode: partitionCode,
-                        recordsRetrieved: rowCount
+                        quantity: rowCount
                     );
                 }
             }

@@ -239,7 +239,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         // is returned so the caller sends the original filter unchanged.
                         if (uniqueGuids.Count > maxDistinctValues)
                         {
-                            DraritixTrace.WriteLine(owner, executionOptions, $"Filter on '{siteMatcher.site.Descriptor.ColumnName}' of '{fullQualifiedName}' in division {partitionCode} sent as asked, since more than {maxDistinctValues:N0} rows of '{primaryKeyName}' qualify.", "itgeneor941", LoggingLevel.Debug, textField: siteMatcher.site.Descriptor.ColumnName, regarding: Name, fullQualifiedName: fullQualifiedName, partition: partitionCode);
+                            DraritixTrace.WriteLine(owner, executionOptions, $"Filter on '{siteMatcher.site.Descriptor.ColumnName}' of '{fullQualifiedName}' in division {partitionCode} sent as asked, since more than {maxDistinctValues:N0} rows of '{primaryKeyName}' qualify.", "itgeneor941", LoggingLevel.Debug, parameter1: siteMatcher.site.Descriptor.ColumnName, parameter2: Name, parameter3: fullQualifiedName, partition: partitionCode);
 
                             return null;
                         }

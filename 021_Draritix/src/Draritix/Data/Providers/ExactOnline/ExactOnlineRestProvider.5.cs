@@ -552,7 +552,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     null,
                     rowsRetrieved,
                     partitionCode: partitionCode,
-                    openCallSafeName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
+                    objectName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
                 );
                 // A non-empty end-of-set value is the link to the next page and signals that more
                 // pages follow.

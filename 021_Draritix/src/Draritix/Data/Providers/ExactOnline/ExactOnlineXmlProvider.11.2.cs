@@ -41,53 +41,53 @@ namespace Draritix.Data.Providers.ExactOnline
                     // at 10, this table's seven columns get ids 10 to 16 and idCounter leaves at
                     // 17.
                     result.AddField(owner, executionOptions, idCounter++, "SCHEME_CODE_ATTR", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_scheme_code}"
-                        , dataDescription: "Code of the reporting scheme."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_scheme_code}"
+                        , documentation: "Code of the reporting scheme."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "SCHEME_DESCRIPTION", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_scheme_description}"
-                        , dataDescription: "Description of the reporting scheme."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_scheme_description}"
+                        , documentation: "Description of the reporting scheme."
+                        , nullable: false
                     );
 
                     // A number with 2 total digits and 0 fraction digits holds whole values of at
                     // most two digits, so a depth of 100 or more does not fit this column. The
                     // same limit applies to every depth and distance column below.
                     result.AddField(owner, executionOptions, idCounter++, "CLASSIFICATION_DEPTH", "int32", "number", null, XmlTypeCode.Integer
-                        , columnSize: null
-                        , fractionDigitCount: 0
-                        , totalDigitCount: 2
-                        , description: "{res:fenladex_eol_depth}"
-                        , dataDescription: "Depth."
-                        , canBeNull: false
+                        , maxLength: null
+                        , scale: 0
+                        , precision: 2
+                        , labelSingular: "{res:fenladex_eol_depth}"
+                        , documentation: "Depth."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "CODE_ATTR", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_code}"
-                        , dataDescription: "Code of the classification."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_code}"
+                        , documentation: "Code of the classification."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "DESCRIPTION", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_description}"
-                        , dataDescription: "Description of the classification."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_description}"
+                        , documentation: "Description of the classification."
+                        , nullable: false
                     );
 
                     // Both parent columns may be null, so rows without a parent classification can
                     // be returned. All other columns of this table are required.
                     result.AddField(owner, executionOptions, idCounter++, "PARENT_CODE_ATTR", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_parent_code}"
-                        , dataDescription: "Code of the parent classification."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_parent_code}"
+                        , documentation: "Code of the parent classification."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "PARENT_DESCRIPTION", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_parent_description}"
-                        , dataDescription: "Description of the parent classification."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_parent_description}"
+                        , documentation: "Description of the parent classification."
+                        , nullable: true
                     );
 
                     return true;
@@ -97,60 +97,60 @@ namespace Draritix.Data.Providers.ExactOnline
                     result = new XmlDatabaseColumnDefinitionCollection(owner, executionOptions, null);
 
                     result.AddField(owner, executionOptions, idCounter++, "SCHEME_CODE_ATTR", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_scheme_code}"
-                        , dataDescription: "Code of the reporting scheme."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_scheme_code}"
+                        , documentation: "Code of the reporting scheme."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "CODE_ATTR", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_code}"
-                        , dataDescription: "Code of the classification."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_code}"
+                        , documentation: "Code of the classification."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "CLASSIFICATION_DEPTH", "int32", "number", null, XmlTypeCode.Integer
-                        , columnSize: null
-                        , fractionDigitCount: 0
-                        , totalDigitCount: 2
-                        , description: "{res:fenladex_eol_depth}"
-                        , dataDescription: "Depth."
-                        , canBeNull: false
+                        , maxLength: null
+                        , scale: 0
+                        , precision: 2
+                        , labelSingular: "{res:fenladex_eol_depth}"
+                        , documentation: "Depth."
+                        , nullable: false
                     );
 
                     // Every row pairs a classification with one of its member classifications, so
                     // the child columns are never null here.
                     result.AddField(owner, executionOptions, idCounter++, "CHILD_CODE_ATTR", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_child_code}"
-                        , dataDescription: "Child classification."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_child_code}"
+                        , documentation: "Child classification."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "CHILD_DEPTH", "int32", "number", null, XmlTypeCode.Integer
-                        , columnSize: null
-                        , fractionDigitCount: 0
-                        , totalDigitCount: 2
-                        , description: "{res:fenladex_eol_child_depth}"
-                        , dataDescription: "Child depth."
-                        , canBeNull: false
+                        , maxLength: null
+                        , scale: 0
+                        , precision: 2
+                        , labelSingular: "{res:fenladex_eol_child_depth}"
+                        , documentation: "Child depth."
+                        , nullable: false
                     );
 
                     // This holds a level count, limited to two digits like the depth columns it
                     // relates to.
                     result.AddField(owner, executionOptions, idCounter++, "DEPTH_DISTANCE", "int32", "number", null, XmlTypeCode.Integer
-                        , columnSize: null
-                        , fractionDigitCount: 0
-                        , totalDigitCount: 2
-                        , description: "{res:fenladex_eol_depth_distance}"
-                        , dataDescription: "Distance in levels."
-                        , canBeNull: false
+                        , maxLength: null
+                        , scale: 0
+                        , precision: 2
+                        , labelSingular: "{res:fenladex_eol_depth_distance}"
+                        , documentation: "Distance in levels."
+                        , nullable: false
                     );
 
                     // Booleans are exposed with the native type char rather than a numeric type.
                     // The same mapping is used for every flag column in this file.
                     result.AddField(owner, executionOptions, idCounter++, "DIRECT_CHILD", "boolean", "char", null, XmlTypeCode.Boolean
-                        , description: "{res:fenladex_eol_direct_child}"
-                        , dataDescription: "Is classification a direct child of master classification?"
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_direct_child}"
+                        , documentation: "Is classification a direct child of master classification?"
+                        , nullable: false
                     );
 
                     return true;
@@ -300,62 +300,62 @@ namespace Draritix.Data.Providers.ExactOnline
                     result = new XmlDatabaseColumnDefinitionCollection(owner, executionOptions, null);
 
                     result.AddField(owner, executionOptions, idCounter++, "SCHEME_CODE_ATTR", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_scheme_code}"
-                        , dataDescription: "Code of the reporting scheme."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_scheme_code}"
+                        , documentation: "Code of the reporting scheme."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "CODE_ATTR", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_code}"
-                        , dataDescription: "Code of the classification."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_code}"
+                        , documentation: "Code of the classification."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "DESCRIPTION", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_description}"
-                        , dataDescription: "Description of the classification."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_description}"
+                        , documentation: "Description of the classification."
+                        , nullable: false
                     );
 
                     // Unlike the depth columns, the group uses the native type int32 with no digit
                     // limit. Per its description, all GL accounts within one classification share
                     // the same number.
                     result.AddField(owner, executionOptions, idCounter++, "CLASSIFICATION_GROUP", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_group}"
-                        , dataDescription: "Classification group. All GL accounts within a classification have the same group number."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_group}"
+                        , documentation: "Classification group. All GL accounts within a classification have the same group number."
+                        , nullable: false
                     );
 
                     // The digit limits are the same as in the other tables. columnSize is not
                     // passed explicitly here, as it is in those tables.
                     result.AddField(owner, executionOptions, idCounter++, "CLASSIFICATION_DEPTH", "int32", "number", null, XmlTypeCode.Integer
-                        , fractionDigitCount: 0
-                        , totalDigitCount: 2
-                        , description: "{res:fenladex_eol_depth}"
-                        , dataDescription: "Depth."
-                        , canBeNull: false
+                        , scale: 0
+                        , precision: 2
+                        , maxLength: null, labelSingular: "{res:fenladex_eol_depth}"
+                        , documentation: "Depth."
+                        , nullable: false
                     );
 
                     // The account columns may be null, so a classification row can appear without
                     // any account attached.
                     result.AddField(owner, executionOptions, idCounter++, "GLACCOUNT_CODE_ATTR", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_gl_account_code}"
-                        , dataDescription: "General Ledger account code."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_gl_account_code}"
+                        , documentation: "General Ledger account code."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "GLACCOUNT_DESCRIPTION", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_gl_account_description}"
-                        , dataDescription: "General Ledger account description."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_gl_account_description}"
+                        , documentation: "General Ledger account description."
+                        , nullable: true
                     );
 
                     // columnSize 1 limits the balance type to a single character.
                     result.AddField(owner, executionOptions, idCounter++, "GLACCOUNT_BALANCE_TYPE", "string", "varchar2", null, XmlTypeCode.String
-                        , columnSize: 1
-                        , description: "{res:fenladex_eol_gl_account_balance_type}"
-                        , dataDescription: "General Ledger account balance type."
-                        , canBeNull: true
+                        , maxLength: 1
+                        , scale: null, precision: null, labelSingular: "{res:fenladex_eol_gl_account_balance_type}"
+                        , documentation: "General Ledger account balance type."
+                        , nullable: true
                     );
 
                     return true;
@@ -368,91 +368,91 @@ namespace Draritix.Data.Providers.ExactOnline
                     // column, which together with FRAGMENT_NUMBER ties each fragment to its topic
                     // row.
                     result.AddField(owner, executionOptions, idCounter++, "TRANSACTION_ID", "int64", "int64", null, XmlTypeCode.Long
-                        , description: "{res:fenladex_eol_transaction_id}"
-                        , dataDescription: "Incrementing ID of the transaction."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_transaction_id}"
+                        , documentation: "Incrementing ID of the transaction."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "TOPIC", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_topic}"
-                        , dataDescription: "Topic."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_topic}"
+                        , documentation: "Topic."
+                        , nullable: false
                     );
 
                     // In the topics table the topic, payload and division are required. In the
                     // fragments table topic and payload may be null.
                     result.AddField(owner, executionOptions, idCounter++, "PAYLOAD", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_payload}"
-                        , dataDescription: "Payload."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_payload}"
+                        , documentation: "Payload."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "DIVISION_CODE", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_division}"
-                        , dataDescription: "Division."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_division}"
+                        , documentation: "Division."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "ORIG_SYSTEM_REFERENCE", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_orig_system_reference}"
-                        , dataDescription: "Original system reference."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_orig_system_reference}"
+                        , documentation: "Original system reference."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "ORIG_SYSTEM_GROUP", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_orig_system_group}"
-                        , dataDescription: "Original system group."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_orig_system_group}"
+                        , documentation: "Original system group."
+                        , nullable: true
                     );
 
                     // All fragmentation settings are required, so every topic row must supply the
                     // flag, both size limits and both delays, even when fragmenting is off.
                     result.AddField(owner, executionOptions, idCounter++, "FRAGMENT_PAYLOAD_FLAG", "boolean", "char", null, XmlTypeCode.Boolean
-                        , description: "{res:fenladex_eol_fragment_payload}"
-                        , dataDescription: "Whether to fragment the payload when it exceeds the desired maximum size."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_fragment_payload}"
+                        , documentation: "Whether to fragment the payload when it exceeds the desired maximum size."
+                        , nullable: false
                     );
 
                     // There are two independent limits: one in characters and one in elements.
                     result.AddField(owner, executionOptions, idCounter++, "FRAGMENT_MAX_SIZE_CHARACTERS", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_fragment_max_size}"
-                        , dataDescription: "Maximum fragment size when fragmenting."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_fragment_max_size}"
+                        , documentation: "Maximum fragment size when fragmenting."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "FRAGMENT_MAX_SIZE_ELEMENTS", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_fragment_max_size_elements}"
-                        , dataDescription: "Maximum fragment size in elements when fragmenting."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_fragment_max_size_elements}"
+                        , documentation: "Maximum fragment size in elements when fragmenting."
+                        , nullable: false
                     );
 
                     // Delays are whole milliseconds in int32, applied once before and once after
                     // each fragment is loaded.
                     result.AddField(owner, executionOptions, idCounter++, "FRAGMENT_PRE_LOAD_DELAY_MS", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_fragment_pre_load_delay_ms}"
-                        , dataDescription: "Delay in milliseconds before a fragment is loaded."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_fragment_pre_load_delay_ms}"
+                        , documentation: "Delay in milliseconds before a fragment is loaded."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "FRAGMENT_POST_LOAD_DELAY_MS", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_fragment_post_load_delay_ms}"
-                        , dataDescription: "Delay in milliseconds after a fragment is loaded."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_fragment_post_load_delay_ms}"
+                        , documentation: "Delay in milliseconds after a fragment is loaded."
+                        , nullable: false
                     );
 
                     // Per its description, a dry run skips the actual load of the XML.
                     result.AddField(owner, executionOptions, idCounter++, "DRY_RUN", "boolean", "char", null, XmlTypeCode.Boolean
-                        , description: "{res:fenladex_eol_dry_run}"
-                        , dataDescription: "Whether to skip actual loading of the XML."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_dry_run}"
+                        , documentation: "Whether to skip actual loading of the XML."
+                        , nullable: false
                     );
 
                     // Per its description, the failure is raised only after every fragment of the
                     // message has been attempted, not at the first failing fragment.
                     result.AddField(owner, executionOptions, idCounter++, "FAIL_ON_ERROR", "boolean", "char", null, XmlTypeCode.Boolean
-                        , description: "{res:fenladex_eol_fail_on_error}"
-                        , dataDescription: "Whether to raise an exception at the end of loading all fragments of a XML message when an error occurs during loading any fragment in that XML message."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_fail_on_error}"
+                        , documentation: "Whether to raise an exception at the end of loading all fragments of a XML message when an error occurs during loading any fragment in that XML message."
+                        , nullable: false
                     );
 
                     return true;
@@ -462,134 +462,134 @@ namespace Draritix.Data.Providers.ExactOnline
                     result = new XmlDatabaseColumnDefinitionCollection(owner, executionOptions, null);
 
                     result.AddField(owner, executionOptions, idCounter++, "TRANSACTION_ID", "int64", "int64", null, XmlTypeCode.Long
-                        , description: "{res:fenladex_eol_transaction_id}"
-                        , dataDescription: "Incrementing ID of the transaction."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_transaction_id}"
+                        , documentation: "Incrementing ID of the transaction."
+                        , nullable: false
                     );
 
                     // The fragment number is int64 and required. Combined with TRANSACTION_ID it
                     // orders the fragments within one transaction.
                     result.AddField(owner, executionOptions, idCounter++, "FRAGMENT_NUMBER", "int64", "int64", null, XmlTypeCode.Long
-                        , description: "{res:fenladex_eol_fragment_number}"
-                        , dataDescription: "Number of fragment within transaction."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_fragment_number}"
+                        , documentation: "Number of fragment within transaction."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "TOPIC", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_topic}"
-                        , dataDescription: "Topic."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_topic}"
+                        , documentation: "Topic."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "PAYLOAD", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_payload}"
-                        , dataDescription: "Payload."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_payload}"
+                        , documentation: "Payload."
+                        , nullable: true
                     );
 
                     // Size metrics are nullable, unlike the outcome counters further down, which
                     // are always required.
                     result.AddField(owner, executionOptions, idCounter++, "PAYLOAD_NODE_COUNT", "int64", "int64", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_payload_node_count}"
-                        , dataDescription: "Payload number of topic nodes."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_payload_node_count}"
+                        , documentation: "Payload number of topic nodes."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "PAYLOAD_LENGTH", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_payload_length}"
-                        , dataDescription: "Payload length in characters."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_payload_length}"
+                        , documentation: "Payload length in characters."
+                        , nullable: true
                     );
 
                     // The success flag is required, while the result text and the error and
                     // warning text may be null.
                     result.AddField(owner, executionOptions, idCounter++, "SUCCESSFUL", "boolean", "char", null, XmlTypeCode.Boolean
-                        , description: "{res:fenladex_eol_successful}"
-                        , dataDescription: "Successful."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_successful}"
+                        , documentation: "Successful."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "RESULT", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_result}"
-                        , dataDescription: "Result."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_result}"
+                        , documentation: "Result."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "RESULT_ERRORS", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_result_errors}"
-                        , dataDescription: "Errors and warnings in result."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_result_errors}"
+                        , documentation: "Errors and warnings in result."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "DIVISION_CODE", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_division}"
-                        , dataDescription: "Division."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_division}"
+                        , documentation: "Division."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "ORIG_SYSTEM_REFERENCE", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_orig_system_reference}"
-                        , dataDescription: "Original system reference."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_orig_system_reference}"
+                        , documentation: "Original system reference."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "ORIG_SYSTEM_GROUP", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_orig_system_group}"
-                        , dataDescription: "Original system group."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_orig_system_group}"
+                        , documentation: "Original system group."
+                        , nullable: true
                     );
 
                     // Start and end are stored as UTC and are nullable, so a fragment whose upload
                     // has not started or finished can still be represented.
                     result.AddField(owner, executionOptions, idCounter++, "DATE_STARTED_UTC", "datetime", "datetime", null, XmlTypeCode.DateTime
-                        , description: "{res:fenladex_eol_date_started}"
-                        , dataDescription: "Date and time at which the upload started (UTC)."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_date_started}"
+                        , documentation: "Date and time at which the upload started (UTC)."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "DATE_ENDED_UTC", "datetime", "datetime", null, XmlTypeCode.DateTime
-                        , description: "{res:fenladex_eol_date_ended}"
-                        , dataDescription: "Date and time at which the upload ended (UTC)."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_date_ended}"
+                        , documentation: "Date and time at which the upload ended (UTC)."
+                        , nullable: true
                     );
 
                     // Holds the payload for a retry of the failed elements, or null.
                     result.AddField(owner, executionOptions, idCounter++, "PAYLOAD_RETRY_FAILED", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_payload_retry_failed}"
-                        , dataDescription: "Payload to retry to load the failed elements.."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_payload_retry_failed}"
+                        , documentation: "Payload to retry to load the failed elements.."
+                        , nullable: true
                     );
 
                     // Each outcome counter is int64 and required. Success, warning and the three
                     // error kinds are counted separately.
                     result.AddField(owner, executionOptions, idCounter++, "COUNT_SUCCESS", "int64", "int64", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_count_success}"
-                        , dataDescription: "Number of successful uploads."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_count_success}"
+                        , documentation: "Number of successful uploads."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "COUNT_WARNING", "int64", "int64", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_count_warning}"
-                        , dataDescription: "Number of uploads with a warning."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_count_warning}"
+                        , documentation: "Number of uploads with a warning."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "COUNT_NORMAL_ERROR", "int64", "int64", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_count_error}"
-                        , dataDescription: "Number of erroneous uploads."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_count_error}"
+                        , documentation: "Number of erroneous uploads."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "COUNT_NO_ACCESS_ERROR", "int64", "int64", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_count_no_access_error}"
-                        , dataDescription: "Number of no-access erroneous uploads."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_count_no_access_error}"
+                        , documentation: "Number of no-access erroneous uploads."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "COUNT_FATAL_ERROR", "int64", "int64", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_count_fatal_error}"
-                        , dataDescription: "Number of uploads with a fatal error."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_count_fatal_error}"
+                        , documentation: "Number of uploads with a fatal error."
+                        , nullable: false
                     );
 
                     return true;
@@ -601,87 +601,87 @@ namespace Draritix.Data.Providers.ExactOnline
                     // The guid is declared with XmlTypeCode.String, so it is carried as text at
                     // the XML level.
                     result.AddField(owner, executionOptions, idCounter++, "ID", "guid", "guid", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_id}"
-                        , dataDescription: "Incrementing ID of the transaction."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_id}"
+                        , documentation: "Incrementing ID of the transaction."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "CODE", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_code}"
-                        , dataDescription: "Code of customer in Exact Online division 1."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_code}"
+                        , documentation: "Code of customer in Exact Online division 1."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "NAME", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_name}"
-                        , dataDescription: "Name."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_name}"
+                        , documentation: "Name."
+                        , nullable: false
                     );
 
                     // The total division count is required, while the per-state counts below may
                     // be null.
                     result.AddField(owner, executionOptions, idCounter++, "DIVISION_CNT", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_number_of_divisions}"
-                        , dataDescription: "Number of divisions of the customer."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_number_of_divisions}"
+                        , documentation: "Number of divisions of the customer."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "DIVISION_CNT_INACTIVE", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_number_of_inactive_divisions}"
-                        , dataDescription: "Number of divisions of the customer."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_number_of_inactive_divisions}"
+                        , documentation: "Number of divisions of the customer."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "DIVISION_CNT_ACTIVE", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_number_of_active_divisions}"
-                        , dataDescription: "Number of divisions of the customer."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_number_of_active_divisions}"
+                        , documentation: "Number of divisions of the customer."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "DIVISION_CNT_ARCHIVED", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_number_of_archived_divisions}"
-                        , dataDescription: "Number of divisions of the customer."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_number_of_archived_divisions}"
+                        , documentation: "Number of divisions of the customer."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "DIVISION_CNT_MAIN", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_number_of_main_divisions}"
-                        , dataDescription: "Number of divisions of the customer."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_number_of_main_divisions}"
+                        , documentation: "Number of divisions of the customer."
+                        , nullable: true
                     );
 
                     // The first division code is an int32, while its description is a string. Both
                     // are required, unlike the first inactive, active and archived division
                     // columns.
                     result.AddField(owner, executionOptions, idCounter++, "DIVISION_FIRST_CODE", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_first_division_code}"
-                        , dataDescription: "Number of first division of the customer."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_first_division_code}"
+                        , documentation: "Number of first division of the customer."
+                        , nullable: false
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "DIVISION_FIRST_DESCRIPTION", "string", "varchar2", null, XmlTypeCode.String
-                        , description: "{res:fenladex_eol_first_division_description}"
-                        , dataDescription: "Name of first division of the customer."
-                        , canBeNull: false
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_first_division_description}"
+                        , documentation: "Name of first division of the customer."
+                        , nullable: false
                     );
 
                     // These may be null, since a customer need not have a division in each state.
                     result.AddField(owner, executionOptions, idCounter++, "DIVISION_FIRST_INACTIVE", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_first_inactive_division}"
-                        , dataDescription: "Number of first inactive division of the customer."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_first_inactive_division}"
+                        , documentation: "Number of first inactive division of the customer."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "DIVISION_FIRST_ACTIVE", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_first_active_division}"
-                        , dataDescription: "Number of first active division of the customer."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_first_active_division}"
+                        , documentation: "Number of first active division of the customer."
+                        , nullable: true
                     );
 
                     result.AddField(owner, executionOptions, idCounter++, "DIVISION_FIRST_ARCHIVED", "int32", "int32", null, XmlTypeCode.Integer
-                        , description: "{res:fenladex_eol_first_archived_division}"
-                        , dataDescription: "Number of first archived division of the customer."
-                        , canBeNull: true
+                        , maxLength: null, scale: null, precision: null, labelSingular: "{res:fenladex_eol_first_archived_division}"
+                        , documentation: "Number of first archived division of the customer."
+                        , nullable: true
                     );
 
                     return true;

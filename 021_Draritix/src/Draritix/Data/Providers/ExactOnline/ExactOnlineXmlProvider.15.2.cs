@@ -1080,8 +1080,8 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl129",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        partitionSlotbasedRateLimitSlots: DefaultPartitionSlotbasedRateLimitSlots,
-                                        partitionSlotbasedRateLimitLengthMs: DefaultPartitionSlotbasedRateLimitLengthMs,
+                                        quantity: DefaultPartitionSlotbasedRateLimitSlots,
+                                        timeoutMs: DefaultPartitionSlotbasedRateLimitLengthMs,
                                         loggingLevel: LoggingLevel.Debug
                                     );
 

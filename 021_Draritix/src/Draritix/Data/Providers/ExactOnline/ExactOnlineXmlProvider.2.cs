@@ -402,7 +402,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                 ,   $"There are {responseFragments.Count:N0} XML fragments to load."
                 ,   "itgenexl246"
                 ,   Basics.LoggingLevel.Debug
-                ,   rowsAffected: responseFragments.Count
+                ,   quantity: responseFragments.Count
                 );
 
                 insertResponse = new InsertResponse(null, 0, null);
@@ -478,7 +478,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         ,   $"Perform pre-load sleep of {fragmentPreLoadDelayInMs:N0} ms."
                                         ,   "itgenexl247"
                                         ,   Basics.LoggingLevel.Debug
-                                        ,   dbDuration: fragmentPreLoadDelayInMs
+                                        ,   durationMs: fragmentPreLoadDelayInMs
                                         );
 
                                         ThreadUtility.Sleep(
@@ -550,7 +550,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         ,   $"Perform post-load sleep of {fragmentPostLoadDelayInMs:N0} ms."
                                         ,   "itgenexl249"
                                         ,   Basics.LoggingLevel.Debug
-                                        ,   dbDuration: fragmentPostLoadDelayInMs
+                                        ,   durationMs: fragmentPostLoadDelayInMs
                                         );
 
                                         ThreadUtility.Sleep(

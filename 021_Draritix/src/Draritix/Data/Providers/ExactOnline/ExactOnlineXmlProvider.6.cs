@@ -294,7 +294,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         !authenticationFailureOccured
                        )
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"OAuth Exception on GET; try to reauthenticate in try {triesCurrent:N0} out of {HttpWorkerConfig.oauthExceptionMaxTries:N0}.", "itgenexl324", LoggingLevel.Info, operationNr: triesCurrent, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"OAuth Exception on GET; try to reauthenticate in try {triesCurrent:N0} out of {HttpWorkerConfig.oauthExceptionMaxTries:N0}.", "itgenexl324", LoggingLevel.Info, parameter1: triesCurrent, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
 
                         // The re-authentication can load the token from the configuration or request a new one from system of record.
                         // The latter cannot be done too often, so that is why we've sleep code below.
@@ -609,7 +609,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                         // so it covers transport-level timeouts that have no
                                         // usable HTTP status.
                                         forceRecoveryNoMaxTriesCheck = false;
-                                        DraritixTrace.WriteLine(owner, executionOptions, $"A web timeout exception occurred (timeout {timeoutMsToUse:N0} ms): {invanetiveHttpException?.Message}.", "itgenhbr019", LoggingLevel.Info, null, null, null, timeoutMsToUse, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias, durationInMs: timeoutMsToUse);
+                                        DraritixTrace.WriteLine(owner, executionOptions, $"A web timeout exception occurred (timeout {timeoutMsToUse:N0} ms): {invanetiveHttpException?.Message}.", "itgenhbr019", LoggingLevel.Info, null, null, null, timeoutMsToUse, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias, durationMs: timeoutMsToUse);
                                         exceptionMaxTries            = httpWorkerConfig.downloadErrorTimeoutMaxTries;
                                         exceptionSleepInitialMs      = httpWorkerConfig.downloadErrorTimeoutSleepInitialMs;
                                         exceptionSleepMaxMs          = httpWorkerConfig.downloadErrorTimeoutSleepMaxMs;

@@ -133,9 +133,9 @@ namespace Draritix.Data.Providers.ExactOnline
                     owner, executionOptions, sbOnePage.ToString(),
                     "itgenexl261",
                     provider: Name,
-                    databaseName: DataContainerAlias,
-                    containerTableName: containerTableName,
-                    partitionKeyValues: partitionCode);
+                    dataContainerAlias: DataContainerAlias,
+                    tableName: containerTableName,
+                    parameter1: partitionCode);
 
                 do
                 {
@@ -148,9 +148,9 @@ namespace Draritix.Data.Providers.ExactOnline
 
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Posting {payload.Length:N0} characters of XML to '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}', attempt {attempt:N0} starting at {tsRequestStarted} UTC.", "itgenexl262",
-                        numberOfUnits: attempt,
-                        partitionKeyValues: partitionCode,
-                        containerTableName: containerTableName);
+                        quantity: attempt,
+                        parameter1: partitionCode,
+                        tableName: containerTableName);
 
                     ValidateUrl(owner, executionOptions, url);
 
@@ -227,8 +227,8 @@ namespace Draritix.Data.Providers.ExactOnline
                                     DraritixTrace.WriteLine(
                                         owner, executionOptions,
                                         $"Could not read XML from the whole response stream due to an error. Status code was {httpWebResponse.StatusCode}.", "itgenexl263",
-                                        partitionKeyValues: partitionCode,
-                                        containerTableName: containerTableName,
+                                        parameter1: partitionCode,
+                                        tableName: containerTableName,
                                         loggingLevel: LoggingLevel.Warning);
 
                                     // The error is rethrown after logging. Unless it is a
@@ -298,14 +298,14 @@ namespace Draritix.Data.Providers.ExactOnline
                                 DraritixTrace.WriteLine(owner, executionOptions,
                                     $"HTTP request failed. Status code: {httpWebResponse.StatusCode} ({httpWebResponse.StatusDescription}). Response URI: {HttpHelper.AnonymizeUrl(owner, executionOptions, httpWebResponse.ResponseUri.AbsoluteUri)}. Below is the returned HTTP response:", "itgenexl264",
                                     LoggingLevel.Warning,
-                                    partitionKeyValues: partitionCode,
-                                    containerTableName: containerTableName);
+                                    parameter1: partitionCode,
+                                    tableName: containerTableName);
 
                                 DraritixTrace.WriteLine(
                                     owner, executionOptions, responseText, "itgenexl265",
                                     LoggingLevel.Warning,
-                                    partitionKeyValues: partitionCode,
-                                    containerTableName: containerTableName);
+                                    parameter1: partitionCode,
+                                    tableName: containerTableName);
 
                                 // doneUploading stays false on this path, so another attempt
                                 // follows with the same payload.
@@ -513,8 +513,8 @@ namespace Draritix.Data.Providers.ExactOnline
                             DraritixTrace.WriteLine(
                                 owner, executionOptions,
                                 message, "itgenexl267",
-                                partitionKeyValues: partitionCode,
-                                containerTableName: containerTableName,
+                                parameter1: partitionCode,
+                                tableName: containerTableName,
                                 durationMs: durationMs);
                         }
                         else if (durationMs > MaxDurationHttpRetrievalOnePageMsBeforeTrace)
@@ -523,8 +523,8 @@ namespace Draritix.Data.Providers.ExactOnline
                                 owner, executionOptions,
                                 $"Warning, {upDown} action on URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}' started at {tsRequestStarted} (UTC) took {durationMs:N0} ms which is more than normal maximum acceptable {MaxDurationHttpRetrievalOnePageMsBeforeTrace:N0} ms."
                                 , "itgenexl268",
-                                partitionKeyValues: partitionCode,
-                                containerTableName: containerTableName,
+                                parameter1: partitionCode,
+                                tableName: containerTableName,
                                 durationMs: durationMs);
                         }
                         else
@@ -532,16 +532,16 @@ namespace Draritix.Data.Providers.ExactOnline
                             DraritixTrace.WriteLine(
                                 owner, executionOptions,
                                 $"{upDown} action on URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}' took {durationMs:N0} ms.", "itgenexl269",
-                                partitionKeyValues: partitionCode,
-                                containerTableName: containerTableName,
+                                parameter1: partitionCode,
+                                tableName: containerTableName,
                                 durationMs: durationMs);
                         }
 
                         DraritixTrace.WriteLine(
                             owner, executionOptions,
                             $"Uploaded {countSuccesses + countWarnings + countNormalErrors + countNoAccessErrors + countFatalErrors:N0} rows to Exact Online: {countSuccesses:N0} success, {countWarnings:N0} warnings, {countNormalErrors:N0} normal errors, {countNoAccessErrors:N0} no-access errors, {countFatalErrors:N0} fatal errors.", "itgenexl270",
-                            partitionKeyValues: partitionCode,
-                            containerTableName: containerTableName);
+                            parameter1: partitionCode,
+                            tableName: containerTableName);
                     }
 
                     // attempt is also passed to GetHttpPostWebRequest, which lets the timeout grow

@@ -294,7 +294,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                 $"Acquire {Name} new token. The current OAuth token was set to expire at {accessToken.ExpiresUtc.Value.ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss'.'fffff")}. A pre-expiry limit was used of {numberOfSecondsBeforeRefresh:N0} seconds.",
                 "itgenexl342",
                 LoggingLevel.Debug,
-                otherTags: LoggingTags.OAuthTags,
+                tags: LoggingTags.OAuthTags,
                 providerName: Name,
                 dataContainerAlias: DataContainerAlias
               );
@@ -427,7 +427,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
               Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_exl033_user_message"));
           }
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Uploading document of {xmlDocument.Length:N0} characters for topic '{tag}'.", "itgenexl238", LoggingLevel.Debug, sizeInBytes: xmlDocument.Length);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Uploading document of {xmlDocument.Length:N0} characters for topic '{tag}'.", "itgenexl238", LoggingLevel.Debug, quantity: xmlDocument.Length);
 
           ObjectDefinition? objectDefinitionCandidate =
             null;
@@ -487,7 +487,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             {
               if (_ignoreFatalErrors)
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {errorCount:N0} fatal errors.", "itgenexl239", LoggingLevel.Warning, sizeInBytes: errorCount);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {errorCount:N0} fatal errors.", "itgenexl239", LoggingLevel.Warning, quantity: errorCount);
               }
               else
               {
@@ -499,7 +499,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             {
               if (_ignoreNoAccessErrors)
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {noAccessCount:N0} no-access errors.", "itgenexl240", LoggingLevel.Warning, sizeInBytes: noAccessCount);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {noAccessCount:N0} no-access errors.", "itgenexl240", LoggingLevel.Warning, quantity: noAccessCount);
               }
               else
               {
@@ -511,7 +511,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             {
               if (_ignoreNormalErrors)
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {normalErrorCount:N0} normal errors.", "itgenexl241", LoggingLevel.Warning, sizeInBytes: normalErrorCount);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {normalErrorCount:N0} normal errors.", "itgenexl241", LoggingLevel.Warning, quantity: normalErrorCount);
               }
               else
               {
@@ -523,7 +523,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             {
               if (_ignoreWarningsInActions)
               {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {warningCount:N0} warnings.", "itgenexl242", LoggingLevel.Debug, sizeInBytes: warningCount);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Ignore {warningCount:N0} warnings.", "itgenexl242", LoggingLevel.Debug, quantity: warningCount);
               }
               else
               {

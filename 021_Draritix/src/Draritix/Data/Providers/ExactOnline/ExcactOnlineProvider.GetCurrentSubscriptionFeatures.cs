@@ -89,7 +89,7 @@ public partial class ExactOnlineProvider
 
                     var lDivisionText = $"{lDivision}";
 
-                    DraritixTrace.WriteLine(owner, options, $"Try #{tryCount:N0}: an active division of company ID '{UserInformation.CompanyId}' of logon code '{UserInformation.LogOnCode}' is {lDivisionText}. User has (potentially) access to {divisionCount:N0} Exact Online subscriptions.", logCode: "itgeneor496", logonCode: UserInformation.LogOnCode, testDivisionCount: divisionCount, fromDivisionReferenceCode: lDivisionText);
+                    DraritixTrace.WriteLine(owner, options, $"Try #{tryCount:N0}: an active division of company ID '{UserInformation.CompanyId}' of logon code '{UserInformation.LogOnCode}' is {lDivisionText}. User has (potentially) access to {divisionCount:N0} Exact Online subscriptions.", logCode: "itgeneor496", logonCode: UserInformation.LogOnCode, quantity: divisionCount, parameter1: lDivisionText);
 
                     try
                     {
@@ -202,7 +202,7 @@ public partial class ExactOnlineProvider
             // the subscription as accountancy.
             if (lUsedByAccountants)
             {
-                DraritixTrace.WriteLine(owner, options, $"The Exact Online subscription is for accountancy use since there are {divisionCount:N0} customers attached.", logCode: "itgeneor497", logonCode: UserInformation.LogOnCode, testDivisionCount: divisionCount);
+                DraritixTrace.WriteLine(owner, options, $"The Exact Online subscription is for accountancy use since there are {divisionCount:N0} customers attached.", logCode: "itgeneor497", logonCode: UserInformation.LogOnCode, quantity: divisionCount);
 
                 lIsEolAccountancySubscription = true;
             }
@@ -357,7 +357,7 @@ public partial class ExactOnlineProvider
                             companyCustomer = lCustomerId;
 
                             DraritixTrace.WriteLine(owner, options, $"The division '{lDivisionCustomerText}' uses the accountant with ID '{companyCustomer}'.", logCode: "itgeneor509"
-                                , logonCode: UserInformation.LogOnCode, fromDivisionReferenceCode:lDivisionCustomerText);
+                                , logonCode: UserInformation.LogOnCode, parameter1:lDivisionCustomerText);
 
                             sbDataCollection.AppendSeparated($"{lDivisionCustomerText}: has accountant ID", ", ");
 
@@ -621,7 +621,7 @@ public partial class ExactOnlineProvider
 
             // This reads the field this.systemDivisions, not the local list traced above. If the
             // field is null, the count appears as an empty text.
-            DraritixTrace.WriteLine(owner, options, $"Found a total of {this.systemDivisions?.Count:N0} system divisions.", logCode: "itgeneor520", logonCode: UserInformation.LogOnCode, testDivisionCount: this.systemDivisions?.Count);
+            DraritixTrace.WriteLine(owner, options, $"Found a total of {this.systemDivisions?.Count:N0} system divisions.", logCode: "itgeneor520", logonCode: UserInformation.LogOnCode, quantity: this.systemDivisions?.Count);
         }
         catch (Exception e)
         {

@@ -449,7 +449,7 @@ public partial class OeiApiResponse
                         , $"Unknown Azure B2C error code '{ErrorCode}'."
                         , "itgenoey140"
                         , LoggingLevel.Warning
-                        , parameter15: ErrorCode
+                        , parameter1: ErrorCode
                         , tags: LoggingTags.OneExactIdentityTags
                     );
                     return "itgenoey002";
@@ -468,7 +468,7 @@ public partial class OeiApiResponse
                     , $"Unknown Azure B2C error code '{ErrorCode}'."
                     , "itgenoey141"
                     , LoggingLevel.Warning
-                    , parameter15: ErrorCode
+                    , parameter1: ErrorCode
                     , tags: LoggingTags.OneExactIdentityTags
                 );
                 return "itgenoey004";
@@ -484,7 +484,7 @@ public partial class OeiApiResponse
                 , $"Unknown Azure B2C error code '{ErrorCode}' on status {Status}."
                 , "itgenoey142"
                 , LoggingLevel.Warning
-                , parameter15: ErrorCode
+                , parameter1: ErrorCode
                 , tags: LoggingTags.OneExactIdentityTags
             );
             // Each fallback returns its own general code: itgenoey002 for an unknown code on 400,
