@@ -103,8 +103,8 @@ public partial class ExactOnlineProvider :
             throw new DraritixSystemException(
               userContext,
               executionOptions,
-              eventId: "itgeneor320",
-              systemMessage: $"Current download URL '{downloadAddress}' and next download URL '{nextUrlOnceDone}' can not be identical."
+              parameter1: "itgeneor320",
+              parameter2: $"Current download URL '{downloadAddress}' and next download URL '{nextUrlOnceDone}' can not be identical."
             );
           }
 

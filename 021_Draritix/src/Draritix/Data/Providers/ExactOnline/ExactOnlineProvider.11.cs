@@ -572,7 +572,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         translator.GetTranslationOfKey(u, v, "fenladex_sql_eor382_user_message_par1"),
                         customerCode),
                     translator.GetTranslationOfKey(u, v, "fenladex_sql_eor382_hint"),
-                    customerCode: customerCode);
+                    parameter1: customerCode);
             }
 
             return divisions;

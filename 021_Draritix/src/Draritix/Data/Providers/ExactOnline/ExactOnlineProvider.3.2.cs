@@ -74,7 +74,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         Helpers.Translations.GetTranslationOfKey(owner,
                             executionOptions, "fenladex_sql_lic470_user_message"),
                         innerException: null,
-                        licenseReference:
+                        naturalKey:
                         DraritixLicenseManager.GetCurrentLicenseNaturalKey(
                             owner, executionOptions));
 
@@ -462,7 +462,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         throw new DraritixSystemException(
                             owner, executionOptions, "itgenerr134",
                             $"The user '{bodyData.UserName}' has an invalid negative current division {bodyData.CurrentDivision:N0} when the API current/me is accessed.",
-                            "Please contact Exact Online support.", exceptionActorReference: bodyData.UserID.ToString());
+                            "Please contact Exact Online support.", parameter1: bodyData.UserID.ToString());
                     }
 
                     // Without a division customer ID the subscription customer cannot be set, so
@@ -472,7 +472,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         throw new DraritixSystemException(
                             owner, executionOptions, "itgenerr135",
                             $"The user '{bodyData.UserName}' has no customer associated with the current division {bodyData.CurrentDivision:N0} when the API current/me is accessed.",
-                            "Please contact Exact Online support.", exceptionActorReference: bodyData.UserID.ToString());
+                            "Please contact Exact Online support.", parameter1: bodyData.UserID.ToString());
                     }
 
                     SubscriptionCustomerId = bodyData.DivisionCustomerId.Value;

@@ -214,7 +214,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
               "itgenerr198",
               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_err198_msg_par1").FormatSafe(currentUserInfo.UserName),
               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_err198_hint"),
-              userID: currentUserInfo.UserID.ToString()
+              parameter1: currentUserInfo.UserID.ToString()
             );
         }
 
@@ -227,7 +227,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             "itgenerr134",
             Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_err134_msg_par2").FormatSafe(currentUserInfo.UserName, currentUserInfo.CurrentDivision),
             Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_err134_hint"),
-            userID: currentUserInfo.UserID.ToString()
+            parameter1: currentUserInfo.UserID.ToString()
             );
 
         if (!currentUserInfo.DivisionCustomerId.HasValue)
@@ -237,7 +237,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             "itgenerr135",
             Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_err135_msg_par2").FormatSafe(currentUserInfo.UserName, currentUserInfo.CurrentDivision),
             Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_err135_hint"),
-            userID: currentUserInfo.UserID.ToString()
+            parameter1: currentUserInfo.UserID.ToString()
             );
 
         // These values must be set before the data container ID is built. The outer handler

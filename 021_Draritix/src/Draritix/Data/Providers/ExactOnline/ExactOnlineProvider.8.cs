@@ -265,7 +265,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     ,   "itgenlic556"
                     ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic556_user_message")
                     ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic556_hint")
-                    ,   licenseKey:
+                    ,   naturalKey:
                         licenseInfo?.NaturalKey
                     );
                 }
@@ -290,7 +290,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     ,   "itgenlic838"
                     ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic838_user_message")
                     ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic838_hint")
-                    ,   licenseKey:
+                    ,   naturalKey:
                         licenseInfo?.NaturalKey
                     );
                 }
@@ -310,7 +310,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     ,   "itgenlic853"
                     ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic853_user_message")
                     ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic853_hint")
-                    ,   licenseKey:
+                    ,   naturalKey:
                         licenseInfo?.NaturalKey
                     );
                 }
@@ -596,7 +596,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 ,     owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic528_user_message_par2")
                                                        .FormatSafe(SubscriptionCustomerCode, SubscriptionCustomerName)
                                 ,     owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic528_hint")
-                                ,     licenseKey:
+                                ,     naturalKey:
                                       licenseInfo?.NaturalKey
                                 );
                             }
@@ -611,7 +611,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 ,     owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic238_user_message_par2")
                                                        .FormatSafe(SubscriptionCustomerCode, SubscriptionCustomerName)
                                 ,     owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic238_hint")
-                                ,     licenseKey:
+                                ,     naturalKey:
                                       licenseInfo?.NaturalKey
                                 );
                             }
@@ -698,7 +698,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             ,       owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic529_user_message_par3")
                                             .FormatSafe(SubscriptionCustomerName, SubscriptionCustomerCode, licenseInfo?.LicenseContractCode)
                             ,       owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic529_hint")
-                            ,       licenseKey:
+                            ,       naturalKey:
                                     licenseInfo?.NaturalKey
                                 );
                         }
@@ -751,7 +751,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             ,       owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic839_user_message_par3")
                                             .FormatSafe(SubscriptionCustomerName, SubscriptionCustomerCode, licenseInfo?.LicenseContractCode)
                             ,       owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic839_hint")
-                            ,       licenseKey:
+                            ,       naturalKey:
                                     licenseInfo?.NaturalKey
                                 );
                         }

@@ -174,7 +174,7 @@ namespace Draritix.Data.Providers.ExactOnline
               var exception = new ValidationException(owner, executionOptions, "itgeneor137",
                 Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor137_user_message_par7").FormatSafe(
                   topic, partitionCode, agreementCode, existing.GetCallbackUrl(), callbackUrl, existing.GetCreatorFullName(), existing.GetCreated())
-                , hint: Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor137_hint"));
+                , kindRequest: Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor137_hint"));
 
               // The details of the conflicting subscription are attached so callers can show or
               // handle it without querying again.

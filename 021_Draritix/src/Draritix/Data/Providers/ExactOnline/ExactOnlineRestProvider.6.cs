@@ -347,7 +347,7 @@ public partial class ExactOnlineRestProvider
                         executionOptions,
                         "itgeneor936",
                         $"Exact Online answered an error instead of data, although with a status of success: " + (error ?? errorJsonElement.ToString()),
-                        objectDefinitionName:
+                        tableName:
                             objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
                     );
             }
@@ -883,7 +883,7 @@ public partial class ExactOnlineRestProvider
                         "itgeneor816",
                         "The table " + tableFullQualifiedName + " has no entity type ID.",
                         "Please reach out to Exact Online Support to acquire the entity type ID.",
-                        objectDefinitionName: tableFullQualifiedName);
+                        tableName: tableFullQualifiedName);
                 }
 
                 // When a synchronization timestamp can be determined from the query or parameters,

@@ -47,7 +47,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             "itgenexl283",
                             $"The column '{columnName}' does not exist in the source list of columns.",
-                            cause: kne);
+                            innerException: kne);
                     }
 
                     XmlDatabaseColumnDefinition clone = sourceColumn.Clone(owner, executionOptions);

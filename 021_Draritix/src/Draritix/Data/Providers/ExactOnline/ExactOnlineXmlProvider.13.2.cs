@@ -247,7 +247,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 					executionOptions,
 					"itgenexl108",
 					"The server-side filters contain multiple entries for a number of names.",
-					description:
+					parameter1:
 					$"Please provide at most one server-side filter for: {list}."
 				);
 			}

@@ -955,7 +955,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                                 owner, options, exceptionMessageCode,
                                                 ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_eor647_user_message"),
                                                 ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_eor647_hint"),
-                                                additionalInformation:  akamaiError?.ErrorId,
+                                                parameter1:  akamaiError?.ErrorId,
                                                 innerException:         e);
 
                                         break;

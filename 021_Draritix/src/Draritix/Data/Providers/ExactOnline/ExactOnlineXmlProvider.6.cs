@@ -713,11 +713,11 @@ namespace Draritix.Data.Providers.ExactOnline
                             // next try.
                             if (forceRecoveryNoMaxTriesCheck)
                             {
-                                resultingException = new DraritixSystemException(owner, executionOptions, messageCode, errorMessageToUse, tryIndex: triesCurrent.ToString(), innerException: eInner, uuid7TrackReference: uuid7);
+                                resultingException = new DraritixSystemException(owner, executionOptions, messageCode, errorMessageToUse, parameter1: triesCurrent.ToString(), innerException: eInner, parameter2: uuid7);
                             }
                             else
                             {
-                                resultingException = new DraritixSqlException(owner, executionOptions, messageCode, errorMessageToUse, tryIndex: triesCurrent.ToString(), innerException: eInner, uuid7TrackReference: uuid7);
+                                resultingException = new DraritixSqlException(owner, executionOptions, messageCode, errorMessageToUse, parameter1: triesCurrent.ToString(), innerException: eInner, parameter2: uuid7);
                             }
 
                             DraritixTrace.WriteLine(owner, executionOptions, errorMessageToUse, "itgenhbr023", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
@@ -786,7 +786,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             throw new ValidationException(owner, executionOptions, messageCode,
                                 Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_msg_par1").FormatSafe(DateTime.UtcNow),
                                 Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_hint_par3").FormatSafe(triesCurrent, Math.Truncate(totalDuration.TotalSeconds), Helpers.Translations.GetTranslation(owner, executionOptions, CommercialName)),
-                                innerException: eInner, connectionName: absoluteUrl
+                                innerException: eInner, parameter1: absoluteUrl
                             );
                         }
 

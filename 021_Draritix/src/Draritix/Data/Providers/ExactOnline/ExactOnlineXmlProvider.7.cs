@@ -261,8 +261,8 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
           executionOptions,
           "itgenexl341",
           StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_oda044_msg_par1"), Translations.GetTranslation(owner, executionOptions, DisplayName)),
-          hint: Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_oda044_hint"),
-          resource: request.RequestUri?.ToString()
+          kindRequest: Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_oda044_hint"),
+          url: request.RequestUri?.ToString()
         );
       }
 
@@ -335,7 +335,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
           owner,
           executionOptions,
           "itgenexl343",
-          "The " + Name + " OAuth access token is not available for adding it to the HTTP request.", resource: request.RequestUri?.ToString()
+          "The " + Name + " OAuth access token is not available for adding it to the HTTP request.", url: request.RequestUri?.ToString()
         );
       }
 
@@ -346,7 +346,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
           executionOptions,
           "itgenexl344",
           "The " + Name + " OAuth access token is not available for adding it to the HTTP request.",
-          resource: request.RequestUri?.ToString())
+          url: request.RequestUri?.ToString())
         .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-expires-utc", accessToken.ExpiresUtc?.ToString("yyyyMMddHHmmssfff"))
         .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-redirect-uri", accessToken.RedirectUri)
         .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-type-description", accessToken.Type.Description)

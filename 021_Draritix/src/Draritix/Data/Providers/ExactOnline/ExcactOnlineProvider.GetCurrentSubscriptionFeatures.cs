@@ -138,21 +138,21 @@ public partial class ExactOnlineProvider
             // here but leaves the available list empty, which counts as having no such features.
             if (lActiveAccountantsFeatureTypes == null || !lActiveAccountantsFeatureTypes.Any())
             {
-                throw new DraritixLicenseException(owner, options, "itgenlic556", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic556_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic556_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                throw new DraritixLicenseException(owner, options, "itgenlic556", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic556_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic556_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
             }
 
             lAvailableAccountantsFeatureTypes = lActiveAccountantsFeatureTypes.Where(w => w > 0).ToArray();
 
             if (lActivePremiumFeatureTypes == null || !lActivePremiumFeatureTypes.Any())
             {
-                throw new DraritixLicenseException(owner, options, "itgenlic838", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic838_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic838_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                throw new DraritixLicenseException(owner, options, "itgenlic838", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic838_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic838_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
             }
 
             lAvailablePremiumFeatureTypes = lActivePremiumFeatureTypes.Where(w => w > 0).ToArray();
 
             if (lActiveDeveloperFeatureTypes == null || !lActiveDeveloperFeatureTypes.Any())
             {
-                throw new DraritixLicenseException(owner, options, "itgenlic853", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic853_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic853_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                throw new DraritixLicenseException(owner, options, "itgenlic853", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic853_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic853_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
             }
 
             lAvailableDeveloperFeatureTypes = lActiveDeveloperFeatureTypes.Where(w => w > 0).ToArray();
@@ -261,10 +261,10 @@ public partial class ExactOnlineProvider
                             // The par2 and par3 translations are filled by position. Here the code
                             // comes before the name, while 529 and 839 pass the name first, so the
                             // argument order must match each template.
-                            throw new DraritixLicenseException(owner, options, "itgenlic528", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic528_user_message_par2"), SubscriptionCustomerCode, SubscriptionCustomerName), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic528_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                            throw new DraritixLicenseException(owner, options, "itgenlic528", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic528_user_message_par2"), SubscriptionCustomerCode, SubscriptionCustomerName), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic528_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
                         }
 
-                        throw new DraritixLicenseException(owner, options, "itgenlic238", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic238_user_message_par2"), SubscriptionCustomerCode, SubscriptionCustomerName), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic238_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                        throw new DraritixLicenseException(owner, options, "itgenlic238", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic238_user_message_par2"), SubscriptionCustomerCode, SubscriptionCustomerName), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic238_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
                     }
 
                     DraritixTrace.WriteLine(owner, options, "License does not allow accountancy use, but no problem: the Exact Online subscription is for non-accountants.", logCode: "itgeneor501", logonCode: UserInformation.LogOnCode);
@@ -292,7 +292,7 @@ public partial class ExactOnlineProvider
                     {
                         DraritixTrace.WriteLine(owner, options, $"The Exact Online subscription is for entrepreneurs and not for accountants.", logCode: "itgeneor506", logonCode: UserInformation.LogOnCode);
 
-                        throw new DraritixLicenseException(owner, options, "itgenlic529", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic529_user_message_par3"), SubscriptionCustomerName, SubscriptionCustomerCode, DraritixLicenseManager.GetCurrentLicenseContractCode(owner, options, true, false)), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic529_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                        throw new DraritixLicenseException(owner, options, "itgenlic529", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic529_user_message_par3"), SubscriptionCustomerName, SubscriptionCustomerCode, DraritixLicenseManager.GetCurrentLicenseContractCode(owner, options, true, false)), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic529_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
                     }
 
                     DraritixTrace.WriteLine(owner, options, "Draritix license does cover not entrepreneur use, but no problem: the Exact Online subscription is for non-entrepreneurs.", logCode: "itgeneor507", logonCode: UserInformation.LogOnCode);
@@ -310,7 +310,7 @@ public partial class ExactOnlineProvider
                     {
                         DraritixTrace.WriteLine(owner, options, $"The Exact Online subscription is Premium.", logCode: "itgeneor692", logonCode: UserInformation.LogOnCode);
 
-                        throw new DraritixLicenseException(owner, options, "itgenlic839", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic839_user_message_par3"), SubscriptionCustomerName, SubscriptionCustomerCode, DraritixLicenseManager.GetCurrentLicenseContractCode(owner, options, true, false)), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic839_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                        throw new DraritixLicenseException(owner, options, "itgenlic839", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic839_user_message_par3"), SubscriptionCustomerName, SubscriptionCustomerCode, DraritixLicenseManager.GetCurrentLicenseContractCode(owner, options, true, false)), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic839_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
                     }
 
                     DraritixTrace.WriteLine(owner, options, "Draritix license does cover not Premium use, but no problem: the Exact Online subscription is non-Premium.", logCode: "itgeneor693", logonCode: UserInformation.LogOnCode);
