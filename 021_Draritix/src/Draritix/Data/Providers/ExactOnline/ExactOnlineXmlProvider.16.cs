@@ -18,7 +18,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       // The owner, options and step arguments are never read in any accessor of this class. Every
       // setting lives on this provider instance, so executions that share the instance also share
       // the settings.
-      return base.SimulateHttp500Errors;
+      return HttpWorkerConfig.SimulateHttp500Errors;
     }
 
 
@@ -27,7 +27,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       // Writing through base calls the base class member directly. If this class ever declared its
       // own SimulateHttp500Errors, both this setter and the getter above would still skip it.
-      base.SimulateHttp500Errors = value;
+      HttpWorkerConfig.SimulateHttp500Errors = value;
     }
 
     /**
@@ -36,12 +36,12 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private bool GetSimulateHttp502Errors(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp502Errors;
+      return HttpWorkerConfig.SimulateHttp502Errors;
     }
     private void SetSimulateHttp502Errors(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, bool value)
     {
-      base.SimulateHttp502Errors = value;
+      HttpWorkerConfig.SimulateHttp502Errors = value;
     }
     /**
      * Whether HTTP 503 ('service unavailable') is simulated sometimes.
@@ -49,13 +49,13 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private bool GetSimulateHttp503Errors(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp503Errors;
+      return HttpWorkerConfig.SimulateHttp503Errors;
     }
 
     private void SetSimulateHttp503Errors(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, bool value)
     {
-      base.SimulateHttp503Errors = value;
+      HttpWorkerConfig.SimulateHttp503Errors = value;
     }
     /**
      * Whether HTTP 504 ('gateway timeout') is simulated sometimes.
@@ -63,13 +63,13 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private bool GetSimulateHttp504Errors(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp504Errors;
+      return HttpWorkerConfig.SimulateHttp504Errors;
     }
 
     private void SetSimulateHttp504Errors(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, bool value)
     {
-      base.SimulateHttp504Errors = value;
+      HttpWorkerConfig.SimulateHttp504Errors = value;
     }
     /**
      * Whether HTTP 522 ('connection timed out') is simulated sometimes.
@@ -77,14 +77,14 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private bool GetSimulateHttp522Errors(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp522Errors;
+      return HttpWorkerConfig.SimulateHttp522Errors;
     }
 
 
     private void SetSimulateHttp522Errors(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, bool value)
     {
-      base.SimulateHttp522Errors = value;
+      HttpWorkerConfig.SimulateHttp522Errors = value;
     }
 
     /**
@@ -93,21 +93,21 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private bool GetSimulateHttp524Errors(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp524Errors;
+      return HttpWorkerConfig.SimulateHttp524Errors;
     }
 
 
     private void SetSimulateHttp524Errors(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, bool value)
     {
-      base.SimulateHttp524Errors = value;
+      HttpWorkerConfig.SimulateHttp524Errors = value;
     }
 
 
     private ushort GetSimulateHttp400Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp400Percentage;
+      return HttpWorkerConfig.SimulateHttp400Percentage;
     }
 
 
@@ -116,47 +116,47 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       // The value is passed on unchanged. ushort rules out negative values, but nothing here caps
       // it at 100, so anything from 0 to 65535 reaches the base property.
-      base.SimulateHttp400Percentage = value;
+      HttpWorkerConfig.SimulateHttp400Percentage = value;
     }
 
 
     private ushort GetSimulateHttp401Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp401Percentage;
+      return HttpWorkerConfig.SimulateHttp401Percentage;
     }
 
     private void SetSimulateHttp401Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
     {
-      base.SimulateHttp401Percentage = value;
+      HttpWorkerConfig.SimulateHttp401Percentage = value;
     }
 
 
     private ushort GetSimulateHttp403Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp403Percentage;
+      return HttpWorkerConfig.SimulateHttp403Percentage;
     }
 
 
     private void SetSimulateHttp403Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
     {
-      base.SimulateHttp403Percentage = value;
+      HttpWorkerConfig.SimulateHttp403Percentage = value;
     }
 
 
     private ushort GetSimulateHttp408Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp408Percentage;
+      return HttpWorkerConfig.SimulateHttp408Percentage;
     }
 
     private void SetSimulateHttp408Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
     {
-      base.SimulateHttp408Percentage = value;
+      HttpWorkerConfig.SimulateHttp408Percentage = value;
     }
 
     /**
@@ -165,14 +165,14 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private ushort GetSimulateHttp429Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp429Percentage;
+      return HttpWorkerConfig.SimulateHttp429Percentage;
     }
 
 
     private void SetSimulateHttp429Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
     {
-      base.SimulateHttp429Percentage = value;
+      HttpWorkerConfig.SimulateHttp429Percentage = value;
     }
 
 
@@ -182,7 +182,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private ushort GetSimulateHttp500Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp500Percentage;
+      return HttpWorkerConfig.SimulateHttp500Percentage;
     }
 
 
@@ -191,7 +191,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       // The percentage for HTTP 500 and the flag for HTTP 500 are separate base properties.
       // Setting one here never changes the other.
-      base.SimulateHttp500Percentage = value;
+      HttpWorkerConfig.SimulateHttp500Percentage = value;
     }
 
     /**
@@ -200,14 +200,14 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private ushort GetSimulateHttp502Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp502Percentage;
+      return HttpWorkerConfig.SimulateHttp502Percentage;
     }
 
 
     private void SetSimulateHttp502Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
     {
-      base.SimulateHttp502Percentage = value;
+      HttpWorkerConfig.SimulateHttp502Percentage = value;
     }
 
 
@@ -217,14 +217,14 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private ushort GetSimulateHttp503Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp503Percentage;
+      return HttpWorkerConfig.SimulateHttp503Percentage;
     }
 
 
     private void SetSimulateHttp503Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
     {
-      base.SimulateHttp503Percentage = value;
+      HttpWorkerConfig.SimulateHttp503Percentage = value;
     }
 
 
@@ -234,14 +234,14 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private ushort GetSimulateHttp504Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp504Percentage;
+      return HttpWorkerConfig.SimulateHttp504Percentage;
     }
 
 
     private void SetSimulateHttp504Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
     {
-      base.SimulateHttp504Percentage = value;
+      HttpWorkerConfig.SimulateHttp504Percentage = value;
     }
 
 
@@ -251,14 +251,14 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private ushort GetSimulateHttp522Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp522Percentage;
+      return HttpWorkerConfig.SimulateHttp522Percentage;
     }
 
 
     private void SetSimulateHttp522Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
     {
-      base.SimulateHttp522Percentage = value;
+      HttpWorkerConfig.SimulateHttp522Percentage = value;
     }
 
 
@@ -268,14 +268,14 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     private ushort GetSimulateHttp524Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses)
     {
-      return base.SimulateHttp524Percentage;
+      return HttpWorkerConfig.SimulateHttp524Percentage;
     }
 
 
     private void SetSimulateHttp524Percentage(
       Draritix.Basics.GlobalState _owner, Draritix.Basics.ExecutionOptions ueo, SqlExecutionStep ses, ushort value)
     {
-      base.SimulateHttp524Percentage = value;
+      HttpWorkerConfig.SimulateHttp524Percentage = value;
     }
 
   #endregion Http error response simulation settings
