@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 using Draritix.Basics;
@@ -10,6 +11,32 @@ namespace Draritix.Data;
 /// </summary>
 public static partial class XmlUtility
 {
+    /// <summary>
+    /// The character that separates the steps of an XPath, as GetXPathElements splits them.
+    /// </summary>
+    public static readonly char[] XML_PATH_SEPARATOR_CHAR_ARRAY = { '/' };
+
+    /// <summary>
+    /// The value of the column of that name in a row read with those columns, as <typeparamref name="T"/>; the default
+    /// of <typeparamref name="T"/> when the row holds no such column or no value in it.
+    /// </summary>
+    public static T GetFieldValueByName<T>(GlobalState owner, ExecutionOptions executionOptions, ISparseArray row, XmlDatabaseColumnDefinitionCollection fields, string name)
+    {
+        if (row == null || fields?.FieldsByName == null || !fields.FieldsByName.TryGetValue(name, out XmlDatabaseColumnDefinition field))
+        {
+            return default;
+        }
+
+        object value = row[field.Position];
+
+        if (value == null)
+        {
+            return default;
+        }
+
+        return value is T typed ? typed : (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), CultureInfo.InvariantCulture);
+    }
+
     /// <summary>
     /// The steps of an XPath such as "/xaf:auditfile/xaf:company/": "xaf:auditfile" and "xaf:company";
     /// null for a null or empty path.
