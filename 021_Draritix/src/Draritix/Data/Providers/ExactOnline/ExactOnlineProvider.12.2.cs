@@ -184,7 +184,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
   /// <summary>
   /// Hits to reserve from a limited pool based on time.
   /// </summary>
-  public int? SlotbasedRateLimitSlots
+  public long? SlotbasedRateLimitSlots
   {
     // Same rule as the default: null from the REST provider is reported as 0 slots.
     get { return RestProvider.SlotbasedRateLimitSlots ?? 0; }

@@ -724,24 +724,24 @@ public partial class ExactOnlineProvider
         }
     }
 
-    public double BulkInsertDurationTotalMs
+    public long BulkInsertDurationTotalMs
     {
         get
         {
-            return ((RestProvider == null) ? 0D : RestProvider.BulkInsertDurationTotalMs)
-            + ((XmlProvider == null) ? 0D : XmlProvider.BulkInsertDurationTotalMs);
+            return ((RestProvider == null) ? 0L : RestProvider.BulkInsertDurationTotalMs)
+            + ((XmlProvider == null) ? 0L : XmlProvider.BulkInsertDurationTotalMs);
         }
     }
 
-    public double BulkInsertDurationMaxMs
+    public long BulkInsertDurationMaxMs
     {
         get
         {
             // The maximum is taken, not the sum, because this is the longest single duration. For
             // example, REST at 120 ms and XML at 80 ms gives 120 ms.
             return Math.Max(
-                (RestProvider == null) ? 0D : RestProvider.BulkInsertDurationMaxMs,
-                (XmlProvider == null) ? 0D : XmlProvider.BulkInsertDurationMaxMs);
+                (RestProvider == null) ? 0L : RestProvider.BulkInsertDurationMaxMs,
+                (XmlProvider == null) ? 0L : XmlProvider.BulkInsertDurationMaxMs);
         }
     }
 

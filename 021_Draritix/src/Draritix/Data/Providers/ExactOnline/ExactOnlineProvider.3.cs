@@ -417,6 +417,11 @@ namespace Draritix.Data.Providers.ExactOnline
         private System.DateTime lastChangesCheck = System.DateTime.MinValue;
 
         /// <summary>
+        /// The connection manager as the basic provider information hands it out, as GenericProvider does.
+        /// </summary>
+        IBasicProviderManager IBasicProviderInfo.Manager => Manager;
+
+        /// <summary>
         /// Connection manager of the provider.
         /// </summary>
         public IProviderManager Manager
