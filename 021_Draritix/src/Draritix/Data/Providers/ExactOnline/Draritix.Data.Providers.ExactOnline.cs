@@ -114,7 +114,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
          // This uses GetTargetProviders rather than GetTargetProvidersForAction, so every provider
          // gets the action string exactly as passed in.
-         foreach (IConnectionDataProvider dataProvider in GetTargetProviders(owner, executionOptions))
+         foreach (IConnectionDataProvider dataProvider in GetConnections(owner, executionOptions))
          {
             Exception invocationException = null;
 
@@ -920,7 +920,7 @@ namespace Draritix.Data.Providers.ExactOnline
          // is case-sensitive, so "Use..." falls through to REST.
          if (action.StartsWith("use"))
          {
-            return GetTargetProviders(owner, executionOptions);
+            return GetConnections(owner, executionOptions);
          }
 
          if (!String.IsNullOrEmpty(action) && action.StartsWith("XML:"))

@@ -118,7 +118,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     {
                         PredefinedDomains result = new PredefinedDomains();
 
-                        var connections = GetPhysicalConnections(owner, executionOptions);
+                        var connections = GetConnections(owner, executionOptions);
 
                         foreach (IConnectionDataProvider provider in connections)
                         {
@@ -254,7 +254,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         // package with a generic name is dropped entirely.
                         HashSet<string> ownPackageNameSet = new HashSet<string>(predefinedPackages.Keys);
 
-                        var connections = GetPhysicalConnections(owner, executionOptions);
+                        var connections = GetConnections(owner, executionOptions);
 
                         foreach (
                             IConnectionDataProvider provider in connections
@@ -332,7 +332,7 @@ namespace Draritix.Data.Providers.ExactOnline
             var statusses =
                 new List<DataProviderBaseMetadataRegistrationResult>();
 
-            var connections = GetPhysicalConnections(owner, executionOptions);
+            var connections = GetConnections(owner, executionOptions);
 
             foreach (IConnectionDataProvider provider in connections)
             {
@@ -584,7 +584,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         // not among the current physical connections, this set is empty and the
                         // name is reported as unknown. Other sub-providers are not searched in
                         // that case.
-                        relevantSubproviders = GetPhysicalConnections(owner, executionOptions)
+                        relevantSubproviders = GetConnections(owner, executionOptions)
                             .Where(
                                 p =>
                                     string.Equals(
@@ -632,7 +632,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         // With no remembered owner and no recognised prefix, every physical
                         // connection is asked. Two answering sub-providers give more than one
                         // definition and so the ambiguity error.
-                        relevantSubproviders = GetPhysicalConnections(
+                        relevantSubproviders = GetConnections(
                             owner,
                             executionOptions
                         );

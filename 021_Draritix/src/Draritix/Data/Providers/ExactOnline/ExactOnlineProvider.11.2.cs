@@ -140,7 +140,7 @@ public partial class ExactOnlineProvider :
     {
         // The first child provider that returns a non-empty name wins, so the order of the
         // connection providers decides the result. An empty string counts the same as null.
-        foreach (var childDataProvider in GetConnectionDataProviders(owner, executionOptions))
+        foreach (var childDataProvider in GetConnections(owner, executionOptions))
         {
             var deviatingTable = childDataProvider.GetDeviatingTableForTrickleLoading(
                 owner,

@@ -50,6 +50,12 @@ namespace Draritix.Data.Providers.ExactOnline
         }
 
         /// <summary>
+        ///   The state of calls made where no caller's state is at hand (with no execution options), as the manager's
+        ///   getter makes one.
+        /// </summary>
+        private GlobalState DefaultGlobalState => GlobalState.ForProperty(nameof(DefaultGlobalState));
+
+        /// <summary>
         ///   Construct an enumerable list of providers active for this instance.
         /// </summary>
         /// <returns>

@@ -81,14 +81,14 @@ public partial class ExactOnlineProvider :
     // When no limited area comes back, as null or empty, there is no redirect URL and the method
     // returns null.
     var envAppLimited = EolLicenseConstraints.GetEnvAppLimitedArea(
-      kgi
+      DefaultGlobalState
     , null
     , RestProvider.ApiBaseUrl);
 
     if (!string.IsNullOrEmpty(envAppLimited))
     {
       return EolLicenseConstraints.GetOAuthRedirectUrl(
-        kgi
+        DefaultGlobalState
       , null
       , Manager
       , envAppLimited

@@ -24,7 +24,7 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 var result = new List<DatabaseMessage>();
 
-                foreach (var provider in GetAllProviders(kgi, null))
+                foreach (var provider in GetConnections(DefaultGlobalState, null))
                 {
                     result.AddRange(provider.DatabaseMessages);
                 }

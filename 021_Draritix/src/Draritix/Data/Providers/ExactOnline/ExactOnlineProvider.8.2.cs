@@ -39,7 +39,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 // actionSql is passed by ref, so every provider receives the text as
                 // GetTargetProviders leaves it.
-                foreach (IConnectionDataProvider provider in GetTargetProviders(owner, executionOptions, ref actionSql))
+                foreach (IConnectionDataProvider provider in GetTargetProvidersForAction(owner, executionOptions, ref actionSql))
                 {
                     Exception? exception = null;
 
@@ -99,7 +99,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 List<ProviderActionResult> executedWriters = new List<ProviderActionResult>();
 
-                foreach (IConnectionDataProvider provider in GetTargetProviders(owner, executionOptions, ref actionSql))
+                foreach (IConnectionDataProvider provider in GetTargetProvidersForAction(owner, executionOptions, ref actionSql))
                 {
                     Exception? exception = null;
 
@@ -156,7 +156,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 List<ProviderYieldedActionResult> executedWriters = new List<ProviderYieldedActionResult>();
 
-                foreach (IConnectionDataProvider provider in GetTargetProviders(owner, executionOptions, ref actionSql))
+                foreach (IConnectionDataProvider provider in GetTargetProvidersForAction(owner, executionOptions, ref actionSql))
                 {
                     Exception? exception = null;
 

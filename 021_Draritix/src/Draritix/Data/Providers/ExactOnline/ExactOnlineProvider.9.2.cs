@@ -76,7 +76,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 // The merge walks sub-providers in the order GetSubProviders returns them, with
                 // null execution options.
-                foreach (var dataProvider in GetSubProviders(kgi, null))
+                foreach (var dataProvider in GetConnections(DefaultGlobalState, null))
                 {
                     foreach (var referenceExecutionIdUsed in dataProvider.PartitionsUsedPerBillingIdAndReference)
                     {
@@ -146,7 +146,7 @@ namespace Draritix.Data.Providers.ExactOnline
             var result = ActionResultStatus.NoChanges;
             var exceptions = new List<SetSelectedPartitionsForProviderException>();
 
-            foreach (var connectionDataProvider in GetSubProviders(owner, executionOptions))
+            foreach (var connectionDataProvider in GetConnections(owner, executionOptions))
             {
                 Exception subException = null;
 
@@ -315,7 +315,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             // Sub-providers that return no metadata are skipped. The others are added in
             // sub-provider order.
-            foreach (var connectionDataProvider in GetSubProviders(owner, executionOptions))
+            foreach (var connectionDataProvider in GetConnections(owner, executionOptions))
             {
                 var databaseDerivedMetadata = connectionDataProvider.GetDatabaseDerivedMetadata(owner, executionOptions, sqlExecutionStep);
 
