@@ -7,15 +7,7 @@ using System.Reflection;
 using System.Text;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.ExactOnline.Exact.Metadata;
-using Draritix.Data.Providers.ExactOnline.Exact.System;
-using Draritix.Data.Providers.ExactOnline.GL;
-using Draritix.Data.Providers.ExactOnline.Mail;
-using Draritix.Data.Providers.ExactOnline.Utility;
 
-using Draritix.Data.Interfaces;
-using Draritix.Data.Verbs;
-using Draritix.SqlServerDataSource.Core;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -148,7 +140,7 @@ public partial class ExactOnlineProvider :
     {
         // The first child provider that returns a non-empty name wins, so the order of the
         // connection providers decides the result. An empty string counts the same as null.
-        foreach (var childDataProvider in GetConnectionDataProviders(owner, executionOptions))
+        foreach (var childDataProvider in GetConnections(owner, executionOptions))
         {
             var deviatingTable = childDataProvider.GetDeviatingTableForTrickleLoading(
                 owner,
@@ -319,23 +311,6 @@ public partial class ExactOnlineProvider :
         }
     }
 
-    /// <summary>
-    /// Data about the table functions, live, when parameters are supported.
-    /// </summary>
-    /// <returns>Sample rows to select from when peeking at table function parameters.</returns>
-    public IEnumerable<ISparseArray> GetSystemTableFunctionParametersLiveRows(
-        GlobalState           owner,
-        ExecutionOptions      executionOptions,
-        SqlExecutionStep      sqlExecutionStep)
-    {
-        // This is a lazy pass-through, so the parameters are only read as the caller enumerates.
-        foreach (var systemColumn
-                 in GetSystemTableFunctionParameters(owner, executionOptions, sqlExecutionStep))
-        {
-            yield return systemColumn;
-        }
-    }
-
     internal void ResetDataContainerMetadataAndFireEvent(
         GlobalState       owner,
         ExecutionOptions  executionOptions,
@@ -491,7 +466,7 @@ public partial class ExactOnlineProvider :
             }
 
             return
-                kjq.GetGlAccountInformationById(
+                glAccounts.GetGlAccountInformationById(
                     owner,
                     executionOptions,
                     this,
@@ -642,7 +617,7 @@ public partial class ExactOnlineProvider :
                  && divisionCode != null)
             {
                 return
-                    kjr.GetAccountClassificationInformationById(
+                    accountClassifications.GetAccountClassificationInformationById(
                         owner,
                         executionOptions,
                         this,
@@ -1064,7 +1039,7 @@ public partial class ExactOnlineProvider :
             }
 
             return
-                kjs.GetMailboxInformationById(
+                mailboxes.GetMailboxInformationById(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
@@ -1156,25 +1131,5 @@ public partial class ExactOnlineProvider :
     {
         // No provider-specific formatting is applied, so the result is always null.
         return null;
-    }
-
-    /// <summary>
-    /// Get provider specific complete representation (for example, including length) of the specified
-    /// database data type and/or associated column.
-    /// </summary>
-    /// <param name="owner">Owning Draritix.Data network.</param>
-    /// <param name="executionOptions">Execution options for the current execution.</param>
-    /// <param name="sqlExecutionStep">SQLExecution step when applicable.</param>
-    /// <param name="field">Field for which the data type must be retrieved.</param>
-    /// <returns>the provider specific data type of the table and column</returns>
-    public string GetDatabaseDataTypeComplete(
-        GlobalState       owner,
-        ExecutionOptions  executionOptions,
-        SqlExecutionStep  sqlExecutionStep,
-        DatabaseColumn    field)
-    {
-        // The data type representation is taken entirely from the REST provider.
-        return
-            RestProvider.GetDatabaseDataTypeComplete(owner, executionOptions, sqlExecutionStep, field);
     }
 }

@@ -147,101 +147,6 @@ namespace Draritix.Data.Providers.ExactOnline
 			}
 		}
 
-		[Obfuscation(Feature = "renaming", Exclude = true)]
-		private List<Exact.Web.Api.Models.SystemDivision.Row> GetSystemDivisions(GlobalState owner,
-			ExecutionOptions executionOptions,
-			SqlExecutionStep sqlExecutionStep,
-			ObjectDefinition objectDefinition,
-			string preferredDivisionCode,
-			CacheSettings metadataCacheSettingsForced)
-		{
-			try {
-				// Double-checked lock: the list is built once per provider instance, so the
-				// preferred code and forced cache settings of the first caller decide it and later
-				// arguments are ignored.
-				if (_systemDivisions == null) {
-					lock (kid) {
-						if (_systemDivisions == null) {
-							// Codes are tried in this order, the preferred one last; the first
-							// call that returns a list wins.
-							IEnumerable<string>
-								divisionCodes = new[] { "1", "25370", "241070" };
-
-							if (!string.IsNullOrEmpty(preferredDivisionCode))
-							{
-								divisionCodes = divisionCodes.Concat(preferredDivisionCode);
-							}
-
-							Exception lastException = null;
-							List<Exact.Web.Api.Models.SystemDivision.Row> systemDivisionsIntermediate = null;
-
-							foreach (var divisionCode in divisionCodes)
-							{
-								try
-								{
-									systemDivisionsIntermediate =
-										GetSystemDivisions(owner,
-										                   executionOptions,
-										                   sqlExecutionStep,
-										                   divisionCode,
-										                   metadataCacheSettingsForced);
-								}
-								catch (Exception exception)
-								{
-									// A failing code is logged and the next one tried; only the
-									// last exception is rethrown when none succeed.
-									DraritixTrace.WriteLine(owner, executionOptions, $"Retrieval of system divisions through partition failed: {exception}",
-										"itgeneor550", divisionCode: divisionCode);
-									lastException = exception;
-								}
-
-								if (systemDivisionsIntermediate != null)
-								{
-									break;
-								}
-							}
-
-							if (systemDivisionsIntermediate == null)
-							{
-								if (lastException != null)
-								{
-									throw lastException;
-								}
-
-								throw new DraritixSqlException(owner, executionOptions, "itgeneor561",
-									Translations.GetTranslationOfKey(owner, executionOptions,
-										"fenladex_sql_eor561_msg"));
-							}
-
-							// Sorted by code as strings, so "10" comes before "9".
-							_systemDivisions = systemDivisionsIntermediate.OrderBy(d => d.Code).ToList();
-						}
-					}
-				}
-
-				// Runs on every call, including when the cached list is reused.
-				SparseArraySharedObjects.RegisterCommonObjects(owner,
-				                                               executionOptions,
-				                                               _systemDivisions.SelectMany(d =>
-					                                               new object[]
-					                                               {
-						                                               d.Code,
-						                                               d.ID.ToString()
-					                                               }));
-
-				return _systemDivisions;
-		}
-			catch (Exception e)
-			{
-				e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exact-get-system-divisions-table-name",
-				                  objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
-				e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exact-get-system-divisions-division-code",
-				                  preferredDivisionCode);
-
-				throw;
-			}
-		}
-
 		/// <summary>
 		/// Fetches all divisions through one division, checks the count against the fetched list,
 		/// logs status totals and returns the active ones.
@@ -389,7 +294,7 @@ namespace Draritix.Data.Providers.ExactOnline
 					predefinedCacheSettings,
 					sqlTableNameOnError);
 
-				DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved complete list of {systemDivisionsMap.Count:N0} system divisions directly from Exact Online APIs.", "itgeneor541", null, cloudName, expectedCount: systemDivisionsMap.Count, divisionCode: divisionCode);
+				DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved complete list of {systemDivisionsMap.Count:N0} system divisions directly from Exact Online APIs.", "itgeneor541", null, cloudName, parameter1: systemDivisionsMap.Count, divisionCode: divisionCode);
 			}
 
 			var providedCount   = systemDivisionsMap.Values.Count;

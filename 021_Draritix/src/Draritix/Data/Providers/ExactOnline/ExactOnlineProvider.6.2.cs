@@ -209,161 +209,6 @@ namespace Draritix.Data.Providers.ExactOnline
       }
     }
 
-    /// <summary>
-    /// Gets the Customer cooperations defined in this provider.
-    /// </summary>
-    /// <param name="owner">The owning statement.</param>
-    /// <param name="executionOptions">Options for the execution.</param>
-    /// <param name="sqlExecutionStep">The active SQL execution step for a message and for cancellation purposes.</param>
-    /// <param name="divisionCode">The current partition.</param>
-    /// <returns>The customer cooperations.</returns>
-    [Obfuscation(Feature = "renaming", Exclude = true)]
-    private List<Exact.Web.Api.Models.CustomerCooperation.Row> GetCustomerCooperations(
-      GlobalState owner,
-      ExecutionOptions executionOptions,
-      SqlExecutionStep sqlExecutionStep,
-      string divisionCode
-      )
-    {
-      // Double-checked locking on kie, so only the first caller loads the rows. Later calls return
-      // the cached list whatever divisionCode they pass.
-      if (mCustomerCooperationsRows == null)
-      {
-        lock (kie)
-        {
-          if (mCustomerCooperationsRows == null)
-          {
-            long rowsRetrieved = 0;
-
-            // Cooperations are cached for up to 30 days, unless the execution options override
-            // this.
-            CacheSettings cacheSettings = PredefinedCacheSettings.AllEnabledMax30DaysSettings.ClonePredefinedAndMerge(executionOptions, CacheType.Desired);
-
-            Dictionary<Guid, Exact.Web.Api.Models.CustomerCooperation.Row> rows = GetCustomerCooperations(
-              owner,
-              executionOptions,
-              sqlExecutionStep,
-              divisionCode,
-              cacheSettings,
-              ref rowsRetrieved
-              );
-
-            // Rows are keyed by Id, so duplicate Ids across pages collapse into a single entry.
-            mCustomerCooperationsRows = rows.Values.ToList();
-
-            DraritixTrace.WriteLine(
-              owner,
-              executionOptions,
-              $"Found a total of {mCustomerCooperationsRows.Count:N0} customer cooperations.",
-              "itgeneor523",
-              userId: UserInformation?.LogOnCode,
-              divisionCode: divisionCode,
-              rows: mCustomerCooperationsRows.Count
-              );
-
-            // HashSets drop duplicate owners and divisions that come from several cooperations.
-            HashSet<string> subscriptionOwners = new HashSet<string>();
-            HashSet<string> divisions = new HashSet<string>();
-
-            int actingOnType = 0;
-            int cooperatingWithType = 0;
-            int unexpectedType = 0;
-
-            foreach (var cooperation in rows.Values)
-            {
-              switch (cooperation.TypeHID)
-              {
-                // The description of this type is taken as a subscription owner as-is. Empty or
-                // null descriptions are skipped.
-                case 10407:
-                  actingOnType++;
-                  string subscriptionOwnerDescription = cooperation.Description;
-
-                  if (!string.IsNullOrEmpty(subscriptionOwnerDescription))
-                  {
-                    subscriptionOwners.AddOrKeep(
-                      owner,
-                      executionOptions,
-                      subscriptionOwnerDescription);
-                  }
-
-                  break;
-
-                // For this type, the description is expected in the form shown below. Descriptions
-                // without " (" add nothing to either set.
-                case 10408:
-                  cooperatingWithType++;
-                  string divisionDescription = cooperation.Description;
-
-                  if (!string.IsNullOrEmpty(divisionDescription))
-                  {
-                    // CompanyName (3007/94971#)
-                    int openingParenthesisIndex = divisionDescription.IndexOf(" (");
-                    if (openingParenthesisIndex != -1)
-                    {
-                      // Takes the text between " (" and the final character, dropping that last
-                      // character whatever it is. For "Acme (12/34)" (length 12, " (" at index 4)
-                      // this starts at 6 with length 12 - 1 - 4 - 2 = 5, giving "12/34", while the
-                      // prefix becomes "Acme".
-                      var substring = divisionDescription.Substring(openingParenthesisIndex + 2, divisionDescription.Length - 1 - openingParenthesisIndex - 2);
-
-                      if (!string.IsNullOrEmpty(substring))
-                      {
-                        subscriptionOwners.AddOrKeep(owner, executionOptions, substring);
-                      }
-
-                      // The text before " (" goes to divisions, and the text inside the
-                      // parentheses goes to subscriptionOwners.
-                      var divisionCodeInCompanyName = divisionDescription.Substring(0, openingParenthesisIndex);
-
-                      if (!string.IsNullOrEmpty(divisionCodeInCompanyName))
-                      {
-                        divisions.AddOrKeep(owner, executionOptions, divisionCodeInCompanyName);
-                      }
-                    }
-                  }
-                  break;
-
-                // Other types are only counted, for the trace at 310.
-                default:
-                  unexpectedType++;
-                  break;
-              }
-            }
-
-            mDivisions = divisions.ToList();
-
-            DraritixTrace.WriteLine(
-              owner,
-              executionOptions,
-              $"Found {mDivisions.Count:N0} divisions in customer cooperations ({actingOnType:N0}/{cooperatingWithType:N0}/{unexpectedType:N0}).",
-              "itgeneor524",
-              userId: UserInformation?.LogOnCode,
-              divisionCode: divisionCode,
-              rows: mDivisions.Count,
-              data1: actingOnType,
-              data2: cooperatingWithType,
-              data3: unexpectedType
-              );
-
-            mSubscriptionOwners = subscriptionOwners.ToList();
-
-            DraritixTrace.WriteLine(
-              owner,
-              executionOptions,
-              $"Found {mSubscriptionOwners.Count:N0} subscription owners in customer cooperations.",
-              "itgeneor525",
-              userId: UserInformation?.LogOnCode,
-              divisionCode: divisionCode,
-              rows: mSubscriptionOwners.Count
-              );
-          }
-        }
-      }
-
-      return mCustomerCooperationsRows;
-    }
-
     private Dictionary<Guid, Exact.Web.Api.Models.CustomerCooperation.Row> GetCustomerCooperations(
       GlobalState owner,
       ExecutionOptions executionOptions,
@@ -396,7 +241,7 @@ namespace Draritix.Data.Providers.ExactOnline
           executionOptions,
           $"Retrieve customer cooperations page #{page:N0} from '{queryUrl}'.",
           "itgeneor526",
-          userId: UserInformation?.LogOnCode,
+          parameter1: UserInformation?.LogOnCode,
           divisionCode: systemDivision,
           data1: page
           );
@@ -440,7 +285,7 @@ namespace Draritix.Data.Providers.ExactOnline
             executionOptions,
             "No customer cooperation data was found.",
             "itgeneor529",
-            userId: UserInformation?.LogOnCode,
+            parameter1: UserInformation?.LogOnCode,
             divisionCode: systemDivision,
             data1: page
             );
@@ -476,7 +321,7 @@ namespace Draritix.Data.Providers.ExactOnline
               executionOptions,
               $"Register {rowsDone:N0} additional system divisions.",
               "itgeneor527",
-              userId: UserInformation?.LogOnCode,
+              parameter1: UserInformation?.LogOnCode,
               divisionCode: systemDivision,
               rows: rowsDone,
               data1: page
@@ -509,7 +354,7 @@ namespace Draritix.Data.Providers.ExactOnline
               executionOptions,
               "No customer cooperation data rows were found.",
               "itgeneor528",
-              userId: UserInformation?.LogOnCode,
+              parameter1: UserInformation?.LogOnCode,
               divisionCode: systemDivision,
               data1: page
               );

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Exact.Web.Api.Models;
 
 namespace Draritix.Data.Providers.ExactOnline
@@ -266,7 +265,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     ,   "itgenlic556"
                     ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic556_user_message")
                     ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic556_hint")
-                    ,   licenseKey:
+                    ,   naturalKey:
                         licenseInfo?.NaturalKey
                     );
                 }
@@ -291,7 +290,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     ,   "itgenlic838"
                     ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic838_user_message")
                     ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic838_hint")
-                    ,   licenseKey:
+                    ,   naturalKey:
                         licenseInfo?.NaturalKey
                     );
                 }
@@ -311,7 +310,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     ,   "itgenlic853"
                     ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic853_user_message")
                     ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic853_hint")
-                    ,   licenseKey:
+                    ,   naturalKey:
                         licenseInfo?.NaturalKey
                     );
                 }
@@ -597,7 +596,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 ,     owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic528_user_message_par2")
                                                        .FormatSafe(SubscriptionCustomerCode, SubscriptionCustomerName)
                                 ,     owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic528_hint")
-                                ,     licenseKey:
+                                ,     naturalKey:
                                       licenseInfo?.NaturalKey
                                 );
                             }
@@ -612,7 +611,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 ,     owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic238_user_message_par2")
                                                        .FormatSafe(SubscriptionCustomerCode, SubscriptionCustomerName)
                                 ,     owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic238_hint")
-                                ,     licenseKey:
+                                ,     naturalKey:
                                       licenseInfo?.NaturalKey
                                 );
                             }
@@ -699,7 +698,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             ,       owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic529_user_message_par3")
                                             .FormatSafe(SubscriptionCustomerName, SubscriptionCustomerCode, licenseInfo?.LicenseContractCode)
                             ,       owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic529_hint")
-                            ,       licenseKey:
+                            ,       naturalKey:
                                     licenseInfo?.NaturalKey
                                 );
                         }
@@ -752,7 +751,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             ,       owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic839_user_message_par3")
                                             .FormatSafe(SubscriptionCustomerName, SubscriptionCustomerCode, licenseInfo?.LicenseContractCode)
                             ,       owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic839_hint")
-                            ,       licenseKey:
+                            ,       naturalKey:
                                     licenseInfo?.NaturalKey
                                 );
                         }

@@ -26,109 +26,42 @@ namespace Draritix.Data.Providers.ExactOnline
         ISupportsOAuth,
         IDocumentManagement
     {
-        /// <summary>
-        /// Should the REST provider be used for data retrieval.
-        /// Requires a connection with REST services at
-        /// http://start.exactonline.nl.
-        /// </summary>
-        public bool UseRestProvider
-        {
-            // This flag is set only from within this class. It tells whether the REST connection
-            // takes part.
-            get => kim;
-            private set => kim = value;
-        }
-
-        /// <summary>
-        /// Should the XML provider be used for data retrieval.
-        /// Requires a connection as described in
-        /// https://support.exactonline.com/community/t5/api-integration/xml-api-connector/ta-p/591831.
-        /// </summary>
-        public bool UseXmlProvider
-        {
-            // This flag is set only from within this class. It tells whether the XML connection
-            // takes part.
-            get => kin;
-            private set => kin = value;
-        }
-
-        /// <summary>
-        /// Return username and division.
-        /// </summary>
-        public string GetUserLogOnCode(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // Only the REST connection is asked, also when only the XML provider is in use.
-            return RestProvider.GetUserLogOnCode(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Return the password for the parent connection provider.
-        /// </summary>
-        /// <returns>Connection password or <c>null</c> if not set.</returns>
-        public string Password => RestProvider.Password;
 
         public void SetIsExactOnlineAccountancySubscription(GlobalState owner, ExecutionOptions executionOptions, bool value)
         {
             // Trace and assign only on an actual change, so repeated sets with the same value
             // leave no trace lines.
-            if (value != kip)
+            if (value != isAccountancy)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Change Is Exact Online accountancy Subscription from {kip} to {value}.", "itgeneor539");
+                DraritixTrace.WriteLine(owner, executionOptions, $"Change Is Exact Online accountancy Subscription from {isAccountancy} to {value}.", "itgeneor539");
 
-                kip = value;
+                isAccountancy = value;
             }
-        }
-
-        public bool GetIsExactOnlineAccountancySubscription(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return kip;
         }
 
         public void SetIsExactOnlinePremiumSubscription(GlobalState owner, ExecutionOptions executionOptions, bool value)
         {
             // Trace and assign only on an actual change, so repeated sets with the same value
             // leave no trace lines.
-            if (value != kiq)
+            if (value != isPremium)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Change is Exact Online Premium Subscription from {kiq} to {value}.", "itgeneor689");
+                DraritixTrace.WriteLine(owner, executionOptions, $"Change is Exact Online Premium Subscription from {isPremium} to {value}.", "itgeneor689");
 
-                kiq = value;
+                isPremium = value;
             }
-        }
-
-        public bool GetIsExactOnlinePremiumSubscription(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return kiq;
         }
 
         public void SetIsExactOnlineAppDeveloperSubscription(GlobalState owner, ExecutionOptions executionOptions, bool value)
         {
             // Trace and assign only on an actual change, so repeated sets with the same value
             // leave no trace lines.
-            if (value != kir)
+            if (value != isDeveloper)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Change is Exact Online App Developer Subscription from {kir} to {value}.", "itgeneor701");
+                DraritixTrace.WriteLine(owner, executionOptions, $"Change is Exact Online App Developer Subscription from {isDeveloper} to {value}.", "itgeneor701");
 
-                kir = value;
+                isDeveloper = value;
             }
         }
-
-        public bool GetIsExactOnlineAppDeveloperSubscription(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return kir;
-        }
-
-        public bool GetIsExactOnlineEntrepreneurSubscription(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // No separate flag is stored for this. Every non-accountancy subscription counts as
-            // entrepreneur.
-            return !GetIsExactOnlineAccountancySubscription(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Connection opened at which point in time in the Universal Time Coordinated (UTC).
-        /// </summary>
-        public DateTime? ConnectionOpenedAtUtc => RestProvider.ConnectionOpenedAtUtc;
 
         /// <summary>
         /// Gets the partitions used.
@@ -143,7 +76,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 // The merge walks sub-providers in the order GetSubProviders returns them, with
                 // null execution options.
-                foreach (var dataProvider in GetSubProviders(kgi, null))
+                foreach (var dataProvider in GetConnections(DefaultGlobalState, null))
                 {
                     foreach (var referenceExecutionIdUsed in dataProvider.PartitionsUsedPerBillingIdAndReference)
                     {
@@ -193,88 +126,6 @@ namespace Draritix.Data.Providers.ExactOnline
         }
 
         /// <summary>
-        /// Gets or sets the collection with selected partition codes.
-        /// </summary>
-        protected string[] SelectedPartitionCodes
-        {
-            // Union removes codes selected in both connections and keeps the REST codes first. A
-            // null selection on either side counts as empty, so the result is never null.
-            get =>
-                ExtensionMethods.EmptyIfNull(RestProvider.SelectedDivisions).Union(ExtensionMethods.EmptyIfNull(XmlProvider.SelectedDivisions))
-                    .ToArray();
-            set
-            {
-                // Both connections receive the same array, so a later get returns the union of
-                // identical selections.
-                RestProvider.SelectedDivisions = value;
-                XmlProvider.SelectedDivisions = value;
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the session altered data.
-        /// </summary>
-        /// <value>
-        /// The session changed rows.
-        /// </value>
-        public List<SessionChangedRow> SessionChangedRows =>
-            RestProvider.SessionChangedRows.Union(XmlProvider.SessionChangedRows).ToList();
-
-        /// <summary>
-        /// Gets the native call semaphore statistics.
-        /// </summary>
-        /// <param name="owner">Global state where active commands are administrated.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        /// <returns>Number of queries since last reset if available.</returns>
-        public decimal? GetNativeCallSemaphoreStatistics(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // The count comes from the REST connection alone. XML calls are not included.
-            return RestProvider.GetNativeCallSemaphoreStatistics(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Resets the native call semaphore statistics.
-        /// </summary>
-        /// <param name="owner">Global state where active commands are administrated.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        public void ResetNativeCallSemaphoreStatistics(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // Only the REST counter is reset, which matches the getter above.
-            RestProvider.ResetNativeCallSemaphoreStatistics(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Gets the maximum number of partition workers.
-        /// </summary>
-        /// <param name="owner">Global state where active commands are administrated.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        public (int, int) GetMaximumNumberPartitionWorkers(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // Worker limits come from the REST connection only.
-            return RestProvider.GetMaximumNumberPartitionWorkers(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Gets the maximum number parallel SQL.
-        /// </summary>
-        /// <param name="owner">Global state where active commands are administrated.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        public int? GetMaximumNumberOfParallelNativeCallRequests(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return RestProvider.GetMaximumNumberOfParallelNativeCallRequests(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Gets the current maximum number of parallel SQL calls allowed for a partition worker (and only that).
-        /// </summary>
-        /// <param name="owner">Global state where active commands are administrated.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        public int GetCurrentMaximumNumberOfParallelNativeCallRequests(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return RestProvider.GetCurrentMaximumNumberOfParallelNativeCallRequests(owner, executionOptions);
-        }
-
-        /// <summary>
         /// Gets the maximum number of usable partitions.
         /// </summary>
         /// <param name="owner">Global state where active commands are administrated.</param>
@@ -283,93 +134,6 @@ namespace Draritix.Data.Providers.ExactOnline
         public int? GetMaximumNumberOfUsablePartitions(GlobalState owner, ExecutionOptions executionOptions)
         {
             return RestProvider.GetMaximumNumberOfUsablePartitions(owner, executionOptions);
-        }
-
-        /// <summary>
-        /// Are string values compared in case-sensitive manner?
-        /// </summary>
-        public bool StringComparisonIsCaseSensitive => RestProvider.StringComparisonIsCaseSensitive;
-
-        /// <summary>
-        /// Are identifier names processed in case-sensitive manner?
-        /// </summary>
-        public bool IdentifierNameComparisonIsCaseSensitive => RestProvider.IdentifierNameComparisonIsCaseSensitive;
-
-        #region Transactioning.
-
-        /// <summary>
-        /// Gets the database version.
-        /// </summary>
-        /// <param name="owner">Owner of the activity.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        /// <returns>String with version.</returns>
-        public string GetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // Version information is read from and written to the REST connection only.
-            return RestProvider.GetDatabaseVersion(owner, executionOptions);
-        }
-
-        public void SetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions, string value)
-        {
-            RestProvider.SetDatabaseVersion(owner, executionOptions, value);
-        }
-
-        /// <summary>
-        /// Gets the database service tier.
-        /// </summary>
-        /// <returns>String with service tier.</returns>
-        public string DatabaseServiceTier => RestProvider.DatabaseServiceTier;
-
-        /// <summary>
-        /// Gets the database pricing tier.
-        /// </summary>
-        /// <returns>String with pricing tier.</returns>
-        public string DatabasePricingTier => RestProvider.DatabasePricingTier;
-
-        /// <summary>
-        /// Gets the database pool description.
-        /// </summary>
-        /// <returns>String with pool description.</returns>
-        public string DatabasePoolDescription => RestProvider.DatabasePoolDescription;
-
-        /// <summary>
-        /// Gets the database version.
-        /// </summary>
-        /// <param name="owner">Owner of the activity.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        /// <returns>String with number.</returns>
-        public string GetDatabaseVersionNumber(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return RestProvider.GetDatabaseVersionNumber(owner, executionOptions);
-        }
-
-        public void SetDatabaseVersionNumber(GlobalState owner, ExecutionOptions executionOptions, string value)
-        {
-            RestProvider.SetDatabaseVersionNumber(owner, executionOptions, value);
-        }
-
-        /// <summary>
-        /// Get the ID of the last transaction.
-        /// </summary>
-        /// <returns>ID of last transaction.</returns>
-        public long TransactionId => -1L;
-
-        /// <summary>
-        /// Get the ID of the last row change.
-        /// </summary>
-        /// <returns>ID of last row change.</returns>
-        public long RowChangeId => -1L;
-
-        #endregion // Transactioning.
-
-        /// <summary>
-        /// Should the premium provider be used for data retrieval?
-        /// </summary>
-        public bool UsePremiumProvider
-        {
-            // This flag is set only from within this class.
-            get => kio;
-            private set => kio = value;
         }
 
         public ActionResultStatus SetSelectedPartitions(
@@ -382,7 +146,7 @@ namespace Draritix.Data.Providers.ExactOnline
             var result = ActionResultStatus.NoChanges;
             var exceptions = new List<SetSelectedPartitionsForProviderException>();
 
-            foreach (var connectionDataProvider in GetSubProviders(owner, executionOptions))
+            foreach (var connectionDataProvider in GetConnections(owner, executionOptions))
             {
                 Exception subException = null;
 
@@ -551,7 +315,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             // Sub-providers that return no metadata are skipped. The others are added in
             // sub-provider order.
-            foreach (var connectionDataProvider in GetSubProviders(owner, executionOptions))
+            foreach (var connectionDataProvider in GetConnections(owner, executionOptions))
             {
                 var databaseDerivedMetadata = connectionDataProvider.GetDatabaseDerivedMetadata(owner, executionOptions, sqlExecutionStep);
 
@@ -612,24 +376,6 @@ namespace Draritix.Data.Providers.ExactOnline
             return (ActionResultStatus.Error, null);
         }
 
-        /// <summary>
-        /// Get generic data container metadata for Exact Online.
-        ///
-        /// This method is in active use for all GenericProvider fetches of metadata.
-        /// </summary>
-        /// <param name="owner">Global state where active commands are administrated.</param>
-        /// <param name="executionOptions">Execution options.</param>
-        /// <param name="sqlExecutionStep">Indicator whether metadata retrieval is still valid.</param>
-        /// <returns>Generic metadata.</returns>
-        public CombinedDataContainerMetadata GetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions,
-            SqlExecutionStep sqlExecutionStep)
-        {
-            EnsureCombinedDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
-
-            // After the ensure step this field is set, or an exception has been thrown.
-            return kij;
-        }
-
         DataContainerMetadata IDataProvider.GetDataContainerMetadata(
             GlobalState owner, ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep)
@@ -638,12 +384,12 @@ namespace Draritix.Data.Providers.ExactOnline
 
             // The ensure step sets this public view together with the combined metadata. A null
             // here means the build did not complete.
-            if (kik == null)
+            if (dataContainerMetadata == null)
             {
                 throw new DraritixSystemException(owner, executionOptions, "itgeneor765", "Could not retrieve generic metadata.");
             }
 
-            return kik;
+            return dataContainerMetadata;
         }
 
         /// <summary>
@@ -659,13 +405,13 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             // The lock ensures that concurrent first calls build the combined and public metadata
             // once. Every later call finds the combined metadata set and leaves without work.
-            lock (kil)
+            lock (metadataLock)
             {
-                if (kij == null)
+                if (activeDataContainerMetadata == null)
                 {
                     // Without a metadata source nothing can be built, so this fails hard instead
                     // of leaving the combined metadata null.
-                    if (kii == null)
+                    if (combinedDataContainerMetadata == null)
                     {
                         throw new DraritixSystemException(owner, executionOptions, "itgeneor697", "Can't retrieve metadata.");
                     }
@@ -675,7 +421,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     // The lock is re-entrant, so that call gets in, sees the field already set and
                     // returns at once. If this assignment came after the call, the method would
                     // recurse without end.
-                    kij = kii.Value;
+                    activeDataContainerMetadata = combinedDataContainerMetadata.Value;
 
                     var combinedDataContainerMetadata =
                         GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
@@ -691,43 +437,10 @@ namespace Draritix.Data.Providers.ExactOnline
                             combinedObjectDefinition.ObjectDefinition);
                     }
 
-                    kik = publicDataContainerMetadata;
+                    dataContainerMetadata = publicDataContainerMetadata;
                 }
             }
         }
-
-        #region Trace.
-
-        /// <summary>
-        /// Gets the HTTP memory cache elements of the first available sub-provider.
-        /// </summary>
-        public IEnumerable<KeyValuePair<string, HttpResponseCacheObject>> HttpMemoryCacheElements =>
-            RestProvider != null ? RestProvider.HttpMemoryCacheElements :
-            XmlProvider != null ? XmlProvider.HttpMemoryCacheElements :
-            Enumerable.Empty<KeyValuePair<string, HttpResponseCacheObject>>();
-
-        #pragma warning disable 1591
-
-        /// <summary>
-        /// A missing sub-provider counts as zero. With REST at 3 and no XML provider, the total is
-        /// 3.
-        /// </summary>
-        public int BulkInsertCount => (RestProvider?.BulkInsertCount ?? 0)
-                                      + (XmlProvider?.BulkInsertCount ?? 0);
-
-        public int BulkInsertPageCount =>
-            (RestProvider?.BulkInsertPageCount ?? 0)
-            + (XmlProvider?.BulkInsertPageCount ?? 0);
-
-        public long BulkInsertRowCount => (RestProvider?.BulkInsertRowCount ?? 0)
-            + (XmlProvider?.BulkInsertRowCount ?? 0);
-
-        public long BulkInsertDurationTotalMs => (RestProvider?.BulkInsertDurationTotalMs ?? 0)
-            + (XmlProvider?.BulkInsertDurationTotalMs ?? 0);
-
-        public long BulkInsertDurationMaxMs =>
-            (RestProvider?.BulkInsertDurationMaxMs ?? 0)
-            + (XmlProvider?.BulkInsertDurationMaxMs ?? 0);
 
         /// <summary>
         /// The totals of both connections are added. For example, 120.5 ms and 30 ms give 150.5 ms.

@@ -6,7 +6,6 @@ using System.Text;
 using System.Xml;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces.Extensions;
 
 using static Draritix.Basics.Helpers;
 
@@ -446,7 +445,7 @@ namespace Draritix.Data.Providers.ExactOnline
         {
           // Each call sends a single row, so success always reports exactly one affected row.
           numberOfRowsAffected = 1L;
-          status               = ActionResultStatus.Ok;
+          status               = ActionResultStatus.Successful;
         }
       }
       catch (Exception e)

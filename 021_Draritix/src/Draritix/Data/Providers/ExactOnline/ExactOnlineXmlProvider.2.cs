@@ -402,7 +402,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                 ,   $"There are {responseFragments.Count:N0} XML fragments to load."
                 ,   "itgenexl246"
                 ,   Basics.LoggingLevel.Debug
-                ,   rowsAffected: responseFragments.Count
+                ,   quantity: responseFragments.Count
                 );
 
                 insertResponse = new InsertResponse(null, 0, null);
@@ -478,7 +478,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         ,   $"Perform pre-load sleep of {fragmentPreLoadDelayInMs:N0} ms."
                                         ,   "itgenexl247"
                                         ,   Basics.LoggingLevel.Debug
-                                        ,   dbDuration: fragmentPreLoadDelayInMs
+                                        ,   durationMs: fragmentPreLoadDelayInMs
                                         );
 
                                         ThreadUtility.Sleep(
@@ -550,7 +550,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         ,   $"Perform post-load sleep of {fragmentPostLoadDelayInMs:N0} ms."
                                         ,   "itgenexl249"
                                         ,   Basics.LoggingLevel.Debug
-                                        ,   dbDuration: fragmentPostLoadDelayInMs
+                                        ,   durationMs: fragmentPostLoadDelayInMs
                                         );
 
                                         ThreadUtility.Sleep(
@@ -740,7 +740,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                     );
                 }
 
-                updateStatus = ActionResultStatus.Success;
+                updateStatus = ActionResultStatus.Successful;
             }
             else
             {
@@ -818,7 +818,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             // When the provider is not open, the method returns a failed result and does not
             // throw.
             insertResponse = InsertResponse.ACTION_FAILED;
-            updateStatus = ActionResultStatus.Failed;
+            updateStatus = ActionResultStatus.Error;
         }
 
         return (updateStatus, insertResponse);

@@ -1,21 +1,9 @@
 using System.Data.Common;
 
 using Draritix.Basics;
-using Draritix.Diagnostics;
-using Draritix.IO.Encoding;
-using Draritix.IO.Formats.StructuredByXml;
-using Draritix.IO.Http;
-using Draritix.Text;
-using Draritix.Collections.Generic;
-using Draritix.Collections;
-using Draritix.Cryptography;
-using Draritix.Process;
-using Draritix.Testing;
-using Draritix.Network;
 using Draritix.Data.Providers.ExactOnline;
 
 using Newtonsoft.Json;
-using Draritix.Text.Parse;
 using System.Security.Cryptography;
 
 namespace Draritix.Data.Providers.ExactOnline;
@@ -129,7 +117,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -138,7 +126,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -167,7 +155,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -176,7 +164,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -203,7 +191,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -212,7 +200,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -241,7 +229,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -250,7 +238,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -277,7 +265,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -286,7 +274,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -313,7 +301,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -322,7 +310,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -350,7 +338,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -359,7 +347,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -391,7 +379,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , true
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , new string[] { exactOnlineEndPointUrlDescName }
       , 5
       , null
@@ -429,7 +417,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -438,7 +426,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -467,7 +455,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Masked
+      , ProviderAttributeValueDisplaySecurityLevel.Obfuscate
       , null
       , null
       , null
@@ -476,7 +464,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -506,7 +494,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -515,7 +503,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -548,7 +536,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -557,7 +545,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -590,7 +578,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -599,7 +587,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -627,7 +615,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -636,7 +624,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -669,7 +657,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -678,7 +666,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -707,7 +695,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -716,7 +704,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -748,7 +736,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -757,7 +745,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -785,7 +773,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -794,7 +782,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -823,7 +811,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -832,7 +820,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -865,7 +853,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , true
-      , ProviderAttributeValueDisplaySecurityLevel.Masked
+      , ProviderAttributeValueDisplaySecurityLevel.Obfuscate
       , null
       , 120
       , ProviderAttributeCategories.Advanced
@@ -874,7 +862,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -903,7 +891,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Masked
+      , ProviderAttributeValueDisplaySecurityLevel.Obfuscate
       , null
       , null
       , null
@@ -912,7 +900,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -939,7 +927,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Normal
+      , ProviderAttributeValueDisplaySecurityLevel.Show
       , null
       , null
       , null
@@ -948,7 +936,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -977,7 +965,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , true
-      , ProviderAttributeValueDisplaySecurityLevel.Masked
+      , ProviderAttributeValueDisplaySecurityLevel.Obfuscate
       , null
       , 140
       , ProviderAttributeCategories.Advanced
@@ -986,7 +974,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )
@@ -1025,7 +1013,7 @@ public partial class ExactOnlineXmlProvider
       , false
       , false
       , false
-      , ProviderAttributeValueKind.Default
+      , ProviderAttributeValueKind.Text
       , null
       , false
       )

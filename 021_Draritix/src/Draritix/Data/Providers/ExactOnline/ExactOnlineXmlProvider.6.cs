@@ -2,9 +2,6 @@ using Draritix.Basics;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
 using Draritix.Data.Providers.ExactOnline;
-using Draritix.Data.Providers.WebUtils;
-using Draritix.Host;
-using Draritix.Interfaces.BiBO;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Concurrent;
@@ -290,14 +287,14 @@ namespace Draritix.Data.Providers.ExactOnline
                     bool isSelfOrInnerOAuthException = eInner.IsSelfOrInnerOAuthException();
 
                     // OAuth failures get their own budget, counted on the shared try counter. Once
-                    // triesCurrent reaches oauthExceptionMaxTries, the same exception falls
+                    // triesCurrent reaches HttpWorkerConfig.oauthExceptionMaxTries, the same exception falls
                     // through to the generic classification below.
                     if (isSelfOrInnerOAuthException &&
-                        triesCurrent < oauthExceptionMaxTries &&
+                        triesCurrent < HttpWorkerConfig.oauthExceptionMaxTries &&
                         !authenticationFailureOccured
                        )
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"OAuth Exception on GET; try to reauthenticate in try {triesCurrent:N0} out of {oauthExceptionMaxTries:N0}.", "itgenexl324", LoggingLevel.Info, operationNr: triesCurrent, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"OAuth Exception on GET; try to reauthenticate in try {triesCurrent:N0} out of {HttpWorkerConfig.oauthExceptionMaxTries:N0}.", "itgenexl324", LoggingLevel.Info, parameter1: triesCurrent, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
 
                         // The re-authentication can load the token from the configuration or request a new one from system of record.
                         // The latter cannot be done too often, so that is why we've sleep code below.
@@ -311,11 +308,11 @@ namespace Draritix.Data.Providers.ExactOnline
                         }
 
                         long 
-                            oauthExceptionSleepInitialMsToUse    = oauthExceptionSleepInitialMs,
-                            oauthExceptionSleepMaxMsToUse        = oauthExceptionSleepMaxMs;
+                            oauthExceptionSleepInitialMsToUse    = HttpWorkerConfig.oauthExceptionSleepInitialMs,
+                            oauthExceptionSleepMaxMsToUse        = HttpWorkerConfig.oauthExceptionSleepMaxMs;
                             
                         double 
-                            oauthExceptionSleepMultiplicatorToUse = oauthExceptionSleepMultiplicator;
+                            oauthExceptionSleepMultiplicatorToUse = HttpWorkerConfig.oauthExceptionSleepMultiplicator;
                     
                         // Handle this more tha others as it is an important one.
                         if (!sleepTimeNext.HasValue)
@@ -327,7 +324,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         {
                             // A wait left over from an earlier, shorter error kind is raised to
                             // the OAuth minimum, so an OAuth failure never waits less than
-                            // oauthExceptionSleepInitialMs.
+                            // HttpWorkerConfig.oauthExceptionSleepInitialMs.
                             sleepTimeNext = oauthExceptionSleepInitialMsToUse;
                         }
 
@@ -612,7 +609,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                         // so it covers transport-level timeouts that have no
                                         // usable HTTP status.
                                         forceRecoveryNoMaxTriesCheck = false;
-                                        DraritixTrace.WriteLine(owner, executionOptions, $"A web timeout exception occurred (timeout {timeoutMsToUse:N0} ms): {invanetiveHttpException?.Message}.", "itgenhbr019", LoggingLevel.Info, null, null, null, timeoutMsToUse, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias, durationInMs: timeoutMsToUse);
+                                        DraritixTrace.WriteLine(owner, executionOptions, $"A web timeout exception occurred (timeout {timeoutMsToUse:N0} ms): {invanetiveHttpException?.Message}.", "itgenhbr019", LoggingLevel.Info, null, null, null, timeoutMsToUse, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias, durationMs: timeoutMsToUse);
                                         exceptionMaxTries            = httpWorkerConfig.downloadErrorTimeoutMaxTries;
                                         exceptionSleepInitialMs      = httpWorkerConfig.downloadErrorTimeoutSleepInitialMs;
                                         exceptionSleepMaxMs          = httpWorkerConfig.downloadErrorTimeoutSleepMaxMs;
@@ -716,11 +713,11 @@ namespace Draritix.Data.Providers.ExactOnline
                             // next try.
                             if (forceRecoveryNoMaxTriesCheck)
                             {
-                                resultingException = new DraritixSystemException(owner, executionOptions, messageCode, errorMessageToUse, tryIndex: triesCurrent.ToString(), innerException: eInner, uuid7TrackReference: uuid7);
+                                resultingException = new DraritixSystemException(owner, executionOptions, messageCode, errorMessageToUse, parameter1: triesCurrent.ToString(), innerException: eInner, parameter2: uuid7);
                             }
                             else
                             {
-                                resultingException = new DraritixSqlException(owner, executionOptions, messageCode, errorMessageToUse, tryIndex: triesCurrent.ToString(), innerException: eInner, uuid7TrackReference: uuid7);
+                                resultingException = new DraritixSqlException(owner, executionOptions, messageCode, errorMessageToUse, parameter1: triesCurrent.ToString(), innerException: eInner, parameter2: uuid7);
                             }
 
                             DraritixTrace.WriteLine(owner, executionOptions, errorMessageToUse, "itgenhbr023", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
@@ -789,7 +786,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             throw new ValidationException(owner, executionOptions, messageCode,
                                 Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_msg_par1").FormatSafe(DateTime.UtcNow),
                                 Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odata_crash_hint_par3").FormatSafe(triesCurrent, Math.Truncate(totalDuration.TotalSeconds), Helpers.Translations.GetTranslation(owner, executionOptions, CommercialName)),
-                                innerException: eInner, connectionName: absoluteUrl
+                                innerException: eInner, parameter1: absoluteUrl
                             );
                         }
 
