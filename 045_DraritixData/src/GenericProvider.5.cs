@@ -160,6 +160,13 @@ public abstract partial class GenericProvider
   public virtual bool SupportsSimpleFilterUpdate => false;
 
   public virtual bool SupportsSimpleFilterDelete => false;
+#if NETFRAMEWORK
+
+  /// <summary>
+  /// The default of IDmlProvider, which .NET Framework cannot hold in the interface: all or nothing.
+  /// </summary>
+  public virtual DmlBatchFailureMode InsertBulkFailureMode => DmlBatchFailureMode.Atomic;
+#endif
 
   /// <summary>
   /// Whether aggregations can be handed to the source.
@@ -257,6 +264,29 @@ public abstract partial class GenericProvider
   /// Partitions selected when the connection was opened; null for all.
   /// </summary>
   public string[] UserInitialPartitions { get; protected set; }
+
+  /// <summary>
+  /// Codes of the partitions the user selected; null when none were selected.
+  /// </summary>
+  public string[] SelectedPartitionCodes { get; set; }
+
+  /// <summary>
+  /// Whether the licence allows the use of the partition of the data container by the application: only under a
+  /// present and valid licence. <paramref name="allowWrite"/> tells whether rows of the partition may be changed.
+  /// </summary>
+  public virtual bool IsPartitionUseLicensed(GlobalState owner, ExecutionOptions executionOptions, Application application, string dataContainerId, Partition partition, out bool allowWrite)
+  {
+    allowWrite = false;
+
+    if (!LicenseUtility.GetIsLicensePresent(owner, executionOptions) || !LicenseUtility.GetIsLicenseValid(owner, executionOptions))
+    {
+      return false;
+    }
+
+    allowWrite = partition.AllowWrite;
+
+    return true;
+  }
 
   public virtual string GetPartitionsLabelSingular(GlobalState owner, ExecutionOptions executionOptions) => null;
 
@@ -377,6 +407,8 @@ public abstract partial class GenericProvider
 
   public virtual int? DefaultSlotbasedRateLimitSlots => null;
 
+  public virtual int? DefaultSlotbasedRateLimitSlotsSpecification => DefaultSlotbasedRateLimitSlots;
+
   public virtual long DefaultPartitionSlotbasedRateLimitLengthMs => DefaultSlotbasedRateLimitLengthMs;
 
   /// <summary>
@@ -411,7 +443,7 @@ public abstract partial class GenericProvider
   {
     if (SlotbasedRateLimit == null && DefaultSlotbasedRateLimitSlots != null)
     {
-      SlotbasedRateLimit = new SlotbasedRateLimit(owner, executionOptions, SlotbasedRateLimitType.ProviderInstance, $"slots-{Name}", DefaultSlotbasedRateLimitLengthMs, DefaultSlotbasedRateLimitLengthSpecificationMs, DefaultSlotbasedRateLimitSlots, DefaultSlotbasedRateLimitSlots, null);
+      SlotbasedRateLimit = new SlotbasedRateLimit(owner, executionOptions, SlotbasedRateLimitType.ProviderInstance, $"slots-{Name}", DefaultSlotbasedRateLimitLengthMs, DefaultSlotbasedRateLimitLengthSpecificationMs, DefaultSlotbasedRateLimitSlots, DefaultSlotbasedRateLimitSlotsSpecification, null);
     }
   }
 

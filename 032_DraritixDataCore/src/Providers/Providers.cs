@@ -3,11 +3,16 @@ using Draritix.Data.Core.Providers.Os;
 using Draritix.Data.Providers.AccountView;
 using Draritix.Data.Providers.Dummy;
 using Draritix.Data.Providers.IbmDb2;
+using Draritix.Data.Providers.Inspectlet;
 using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.MySql;
+using Draritix.Data.Providers.Nasa;
 using Draritix.Data.Providers.Odbc;
+using Draritix.Data.Providers.OpenArch;
+#if !NETFRAMEWORK
 using Draritix.Data.Providers.Oracle;
+#endif
 using Draritix.Data.Providers.PostgreSql;
 using Draritix.Data.Providers.Postman;
 using Draritix.Data.Providers.Script;
@@ -38,10 +43,13 @@ public static class Providers
         ["Dummy"] = typeof(DummyProvider),
         ["IbmDb2Udb"] = typeof(IbmDb2Provider),
         ["InMemoryStorage"] = typeof(InMemoryStorageProvider),
+        ["Inspectlet"] = typeof(InspectletProvider),
         ["KeePass"] = typeof(KeePassProvider),
         ["Mkg"] = typeof(MkgProvider),
         ["MySql"] = typeof(MySqlProvider),
+        ["Nasa"] = typeof(NasaProvider),
         ["Odbc"] = typeof(OdbcProvider),
+        ["OpenArch"] = typeof(OpenArchProvider),
         ["PostgreSql"] = typeof(PostgreSqlProvider),
         ["Postman"] = typeof(PostmanProvider),
         ["Script"] = typeof(DraritixScriptProvider),
@@ -91,8 +99,10 @@ public static class Providers
         // modified by the additions below.
         var actualProvidersToLoad = providersToLoad ?? new Dictionary<string, Type>();
 
+#if !NETFRAMEWORK
         // The Oracle provider is always added, under the key OracleManaged.
         actualProvidersToLoad.AddSafe(owner, executionOptions, "OracleManaged", typeof(OracleCoreProvider));
+#endif
 
         foreach (KeyValuePair<string, Type> providerType in ProviderTypes)
         {

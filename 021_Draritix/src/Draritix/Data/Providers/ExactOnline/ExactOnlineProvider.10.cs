@@ -1,7 +1,6 @@
 using Exact.Web.Api.Models.CustomerCooperation;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 
 using System;
 using System.Collections.Generic;
@@ -21,185 +20,6 @@ public partial class ExactOnlineProvider :
   IFileManagementProvider,
   IFileManagementWebAddressProvider
 {
-  private List<Row> GetCustomerCooperations(
-
-    GlobalState                               owner,
-    ExecutionOptions                          executionOptions,
-    SqlExecutionStep                          sqlExecutionStep,
-    string                                    divisionCode)
-  {
-    // The lists are filled once per connection. Later calls return the first result whatever
-    // divisionCode they pass.
-    if (CustomerCooperationRows == null)
-    {
-      lock (lockObject)
-      {
-        // This is checked again under the lock because another thread may have filled the rows
-        // while this one waited.
-        if (CustomerCooperationRows == null)
-        {
-          var effort = 0L;
-          // The predefined settings are cloned before merging, and the public flag is forced to
-          // match this data source.
-          var cacheSettingsForPredefinidedUserEnabled = PredefinedCacheSettings.
-              AllUserEnabledMax30DaysSettings.ClonePredefinedAndMerge(
-                owner, executionOptions,
-                forcedOverruleIsPublic: IsPublicDataSource
-              );
-
-          var idToCustomerCooperationMap =
-              FetchCustomerCooperationPages(
-                owner, executionOptions, sqlExecutionStep, divisionCode,
-                cacheSettingsForPredefinidedUserEnabled, ref effort
-              );
-
-          // The rows come from a map keyed on Id, so each cooperation appears once.
-          CustomerCooperationRows = idToCustomerCooperationMap.Values.ToList();
-
-          var userInformation = GetUserInformation(owner, executionOptions);
-
-          DraritixTrace.WriteLine(
-            owner, executionOptions,
-            $"Found a total of {CustomerCooperationRows.Count:N0} customer cooperations.",
-            "itgeneor523",
-            LoggingLevel.Debug,
-            logOnCode:      userInformation?.LogOnCode,
-            divisionCode:   divisionCode,
-            effort:         CustomerCooperationRows.Count
-          );
-
-          var divisionIds = new HashSet<string>();
-          var resellerIds = new HashSet<string>();
-
-          var otherTypeCount       = 0;
-          var resellerTypeCount    = 0;
-          var customerTypeCount    = 0;
-
-          foreach (var customerCooperation in idToCustomerCooperationMap.Values)
-          {
-            // Only types 10407 and 10408 feed the code sets. All other types are only counted.
-            switch (customerCooperation.TypeHID)
-            {
-              case 10407:
-                customerTypeCount++;
-
-                // For type 10407 the whole description is taken as a subscription owner code.
-                var customerDi = customerCooperation.Description;
-
-                if (!string.IsNullOrEmpty(customerDi))
-                {
-                  resellerIds.AddOrKeep(owner, executionOptions, customerDi);
-                }
-
-                break;
-
-              case 10408:
-                resellerTypeCount++;
-
-                var di = customerCooperation.Description;
-
-                if (!string.IsNullOrEmpty(di))
-                {
-                  // A 10408 description is read as "division (owner)", split at the first " (".
-                  // For example, "Acme (Beta)" has " (" at index 4, so the owner starts at 6 and
-                  // runs for 11 - 1 - 6 = 4 characters, giving "Beta". The division is "Acme".
-                  var indexOfOwner = di.IndexOf(" (");
-
-                  if (indexOfOwner != -1)
-                  {
-                    var ownerStartExcl        = indexOfOwner + 2;
-                    // The -1 drops the last character, which is expected to be the closing
-                    // parenthesis.
-                    var ownerLengthIncl       = di.Length - 1 - ownerStartExcl;
-
-                    var div                   = di.Substring(ownerStartExcl, ownerLengthIncl);
-
-                    if (!string.IsNullOrEmpty(div))
-                    {
-                      resellerIds.AddOrKeep(owner, executionOptions, div);
-                    }
-
-                    var divisionLengthExcl    = indexOfOwner;
-
-                    var division              = di.Substring(0, divisionLengthExcl);
-
-                    if (!string.IsNullOrEmpty(division))
-                    {
-                      divisionIds.AddOrKeep(owner, executionOptions, division);
-                    }
-                  }
-                  else
-                  {
-                    DraritixTrace.WriteLine(
-                      owner, executionOptions,
-                      "There is no description on 10408 customer cooperation '" + customerCooperation.Description + "'.",
-                      "itgeneor856",
-                      LoggingLevel.Warning
-                    );
-                  }
-                }
-
-                break;
-
-              default:
-                otherTypeCount++;
-                break;
-            }
-          }
-
-          DivisionCodes = divisionIds.ToList();
-
-          DraritixTrace.WriteLine(
-            owner, executionOptions,
-            $"Found {DivisionCodes.Count:N0} different divisions in customer cooperations ({customerTypeCount:N0}/{resellerTypeCount:N0}/{otherTypeCount:N0}) of {DataContainerId}.",
-            "itgeneor524",
-            LoggingLevel.Debug,
-            null,
-            userInformation?.LogOnCode,
-            null,
-            DivisionCodes.Count,
-            null,
-            null,
-            null,
-            divisionCode,
-            null,
-            null,
-            customerTypeCount,
-            resellerTypeCount,
-            otherTypeCount
-          );
-
-          CompanyCodes = resellerIds.ToList();
-
-          DraritixTrace.WriteLine(
-            owner, executionOptions,
-            $"Found {CompanyCodes.Count:N0} different subscription owners in customer cooperations of {DataContainerId}.",
-            "itgeneor525",
-            LoggingLevel.Debug,
-            logOnCode:      userInformation?.LogOnCode,
-            divisionCode:   divisionCode,
-            effort:         CompanyCodes.Count
-          );
-
-          // The union is used only for the logged count. An owner that is also a division is
-          // counted once.
-          var companies = CompanyCodes.Union(DivisionCodes).ToHashSet();
-
-          DraritixTrace.WriteLine(
-            owner, executionOptions,
-            $"Found {companies.Count:N0} different company names in customer cooperations of {DataContainerId}.",
-            "itgeneor857",
-            LoggingLevel.Debug,
-            logOnCode:      userInformation?.LogOnCode,
-            divisionCode:   divisionCode,
-            effort:         companies.Count
-          );
-        }
-      }
-    }
-
-    return CustomerCooperationRows;
-  }
 
   private Dictionary<Guid, Row> FetchCustomerCooperationPages(
 
@@ -283,8 +103,8 @@ public partial class ExactOnlineProvider :
             throw new DraritixSystemException(
               userContext,
               executionOptions,
-              eventId: "itgeneor320",
-              systemMessage: $"Current download URL '{downloadAddress}' and next download URL '{nextUrlOnceDone}' can not be identical."
+              parameter1: "itgeneor320",
+              parameter2: $"Current download URL '{downloadAddress}' and next download URL '{nextUrlOnceDone}' can not be identical."
             );
           }
 
@@ -400,7 +220,7 @@ public partial class ExactOnlineProvider :
         $"Retrieved all {result.Count:N0} customer cooperations using {notFromCacheCount:N0} fresh API calls and {fromCacheCount:N0} cached API calls.",
         "itgeneor788",
         LoggingLevel.Debug,
-        effort:     result.Count
+        parameter1:     result.Count
       );
     }
     else
@@ -410,7 +230,7 @@ public partial class ExactOnlineProvider :
         $"Retrieved only part of the customer cooperations: {result.Count:N0} using {notFromCacheCount:N0} fresh API calls and {fromCacheCount:N0} cached API calls due to the limit of {30} calls per effort.",
         "itgeneor789",
         LoggingLevel.Debug,
-        effort:     result.Count
+        parameter1:     result.Count
       );
     }
 

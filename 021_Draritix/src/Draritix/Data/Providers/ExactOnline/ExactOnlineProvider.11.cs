@@ -9,20 +9,10 @@ using Exact.Web.Api;
 using Exact.Web.Api.Models;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.ExactOnline.BundledRequestsToAddRows;
-using Draritix.Data.Providers.ExactOnline.EdmConstruct;
-using Draritix.Data.ProviderSpecifications;
-using Draritix.Data.Statements.Preemptive;
-using Draritix.Graphical.Data.ExactOnline;
-using Draritix.Interface.Graphical.Data.ExactOnline.Actions;
-using Draritix.Persistence;
 using Microsoft.OData;
 using Microsoft.OData.Edm;
 using Microsoft.OData.Edm.Csdl;
 using Newtonsoft.Json;
-using Draritix.Basics.Authentication;
-using Draritix.Data.FlowSynchronization;
 using LogLevel = Draritix.Basics.LoggingLevel;
 using System.Net.Http;
 using Discretion2;
@@ -74,8 +64,8 @@ namespace Draritix.Data.Providers.ExactOnline
                     "itgeneor371",
                     LogLevel.Information,
                     userName: GetUserInformation(u, v)?.LogOnCode,
-                    databaseName: authorizationCode,
-                    extraObject3: pageNumber);
+                    dataContainerAlias: authorizationCode,
+                    parameter1: pageNumber);
 
                 SystemDivision.RootObject systemDivisions;
 
@@ -110,10 +100,10 @@ namespace Draritix.Data.Providers.ExactOnline
                                 "itgeneor547",
                                 LogLevel.Information,
                                 userName: GetUserInformation(u, v)?.LogOnCode,
-                                databaseName: authorizationCode,
-                                extraObject1: executionStatistics.FromDiskCache,
-                                extraObject2: executionStatistics.FromMemoryCache,
-                                extraObject3: pageNumber);
+                                dataContainerAlias: authorizationCode,
+                                parameter1: executionStatistics.FromDiskCache,
+                                parameter2: executionStatistics.FromMemoryCache,
+                                parameter3: pageNumber);
 
                             pageCountFresh++;
                         }
@@ -166,10 +156,10 @@ namespace Draritix.Data.Providers.ExactOnline
                                     "itgeneor548",
                                     loggingLevel,
                                     userName: GetUserInformation(u, v)?.LogOnCode,
-                                    databaseName: authorizationCode,
-                                    extraObject1: executionStatisticsTry2.FromDiskCache,
-                                    extraObject2: executionStatisticsTry2.FromMemoryCache,
-                                    extraObject3: pageNumber);
+                                    dataContainerAlias: authorizationCode,
+                                    parameter1: executionStatisticsTry2.FromDiskCache,
+                                    parameter2: executionStatisticsTry2.FromMemoryCache,
+                                    parameter3: pageNumber);
 
                                 pageCountFresh++;
                             }
@@ -235,9 +225,9 @@ namespace Draritix.Data.Providers.ExactOnline
                             "itgeneor732",
                             LoggingLevel.Info,
                             userName: GetUserInformation(u, v)?.LogOnCode,
-                            databaseName: authorizationCode,
-                            extraInt1: newCount,
-                            extraObject3: pageNumber);
+                            dataContainerAlias: authorizationCode,
+                            parameter1: newCount,
+                            parameter2: pageNumber);
                     }
                     else
                     {
@@ -248,9 +238,9 @@ namespace Draritix.Data.Providers.ExactOnline
                             "itgeneor530",
                             LoggingLevel.Info,
                             userName: GetUserInformation(u, v)?.LogOnCode,
-                            databaseName: authorizationCode,
-                            extraInt1: newCount,
-                            extraObject3: pageNumber);
+                            dataContainerAlias: authorizationCode,
+                            parameter1: newCount,
+                            parameter2: pageNumber);
                     }
 
                     // Collects duplicates for this page only. The page is fully processed first,
@@ -284,10 +274,10 @@ namespace Draritix.Data.Providers.ExactOnline
                                     "itgeneor531",
                                     LoggingLevel.Failure,
                                     userName: GetUserInformation(u, v)?.LogOnCode,
-                                    databaseName: authorizationCode,
-                                    extraInt1: result.Count,
-                                    extraObject1: row.Code,
-                                    extraObject2: row.Label);
+                                    dataContainerAlias: authorizationCode,
+                                    parameter1: result.Count,
+                                    parameter2: row.Code,
+                                    parameter3: row.Label);
 
                                 ignores.AddOrKeep(u, v, row.Code, row.Label);
                             }
@@ -352,7 +342,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         "itgeneor532",
                         LoggingLevel.Info,
                         userName: GetUserInformation(u, v)?.LogOnCode,
-                        databaseName: authorizationCode);
+                        dataContainerAlias: authorizationCode);
 
                     // Rows missing from an otherwise present response are treated as the end of
                     // the list, not as an error.
@@ -367,7 +357,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         "itgeneor533",
                         LoggingLevel.Info,
                         userName: GetUserInformation(u, v)?.LogOnCode,
-                        databaseName: authorizationCode);
+                        dataContainerAlias: authorizationCode);
 
                     relativeUri = null;
                 }
@@ -382,7 +372,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 $"Retrieved all {result.Count:N0} system division using {pageCountFresh:N0} fresh API calls and {pageCountFromCache:N0} cached API calls.",
                 "itgeneor790",
                 LoggingLevel.Info,
-                extraInt1: result.Count);
+                parameter1: result.Count);
 
             return result;
         }
@@ -521,7 +511,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             "itgeneor535",
                             LoggingLevel.Info,
                             userName: GetUserInformation(owner, executionOptions)?.LogOnCode,
-                            extraInt1: ConnectionsById.Count);
+                            parameter1: ConnectionsById.Count);
                     }
                 }
             }
@@ -582,7 +572,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         translator.GetTranslationOfKey(u, v, "fenladex_sql_eor382_user_message_par1"),
                         customerCode),
                     translator.GetTranslationOfKey(u, v, "fenladex_sql_eor382_hint"),
-                    customerCode: customerCode);
+                    parameter1: customerCode);
             }
 
             return divisions;
@@ -651,7 +641,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // Success gives way to any other status. For example, Success plus Warning gives
             // Warning.
             var nonExceptions = resultStatuses
-                .Where(ag => ag != ActionResultStatus.Success)
+                .Where(ag => ag != ActionResultStatus.Successful)
                 .ToList();
 
             if (nonExceptions.Count == 0)

@@ -6,7 +6,6 @@ using System.Web;
 using Exact.Web.Api.Models.CurrentMe;
 using Exact.Web.Api.Models.SystemDivision;
 using Draritix.Basics;
-using Draritix.Data.Merges;
 
 namespace Draritix.Data.Providers.ExactOnline
 {
@@ -15,27 +14,6 @@ namespace Draritix.Data.Providers.ExactOnline
     /// </summary>
     public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider, ISupportsOAuth, IDocumentManagement
     {
-        /// <summary>
-        /// Returns an empty collection instead of null when there is no REST provider.
-        /// </summary>
-        public PartitionCollection GetPartitionCollectionBootstrap(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return RestProvider?.GetPartitionCollectionBootstrap(owner, executionOptions) ?? new PartitionCollection();
-        }
-
-        public virtual IEnumerable<SlotbasedRateLimit> GetSlotBasedRateLimiters(GlobalState owner, ExecutionOptions executionOptions)
-        {
-            // Collects the limiters of every sub-provider in the order GetAllProviders returns
-            // them. The capacity of 4 is only an initial size.
-            var result = new List<SlotbasedRateLimit>(4);
-
-            foreach (var provider in GetAllProviders(owner, executionOptions))
-            {
-                result.AddRange(provider.GetSlotBasedRateLimiters(owner, executionOptions));
-            }
-
-            return result;
-        }
 
         /// <summary>
         /// A new list is built on every read, so changing it does not affect the sub-providers.
@@ -46,7 +24,7 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 var result = new List<DatabaseMessage>();
 
-                foreach (var provider in GetAllProviders(kgi, null))
+                foreach (var provider in GetConnections(DefaultGlobalState, null))
                 {
                     result.AddRange(provider.DatabaseMessages);
                 }
@@ -96,7 +74,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         Helpers.Translations.GetTranslationOfKey(owner,
                             executionOptions, "fenladex_sql_lic470_user_message"),
                         innerException: null,
-                        licenseReference:
+                        naturalKey:
                         DraritixLicenseManager.GetCurrentLicenseNaturalKey(
                             owner, executionOptions));
 
@@ -484,7 +462,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         throw new DraritixSystemException(
                             owner, executionOptions, "itgenerr134",
                             $"The user '{bodyData.UserName}' has an invalid negative current division {bodyData.CurrentDivision:N0} when the API current/me is accessed.",
-                            "Please contact Exact Online support.", exceptionActorReference: bodyData.UserID.ToString());
+                            "Please contact Exact Online support.", parameter1: bodyData.UserID.ToString());
                     }
 
                     // Without a division customer ID the subscription customer cannot be set, so
@@ -494,7 +472,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         throw new DraritixSystemException(
                             owner, executionOptions, "itgenerr135",
                             $"The user '{bodyData.UserName}' has no customer associated with the current division {bodyData.CurrentDivision:N0} when the API current/me is accessed.",
-                            "Please contact Exact Online support.", exceptionActorReference: bodyData.UserID.ToString());
+                            "Please contact Exact Online support.", parameter1: bodyData.UserID.ToString());
                     }
 
                     SubscriptionCustomerId = bodyData.DivisionCustomerId.Value;
@@ -536,7 +514,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     // division 123 gives { "123" }.
                     GetSettings().UserInitialPartitions = new[] { division };
 
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Active division of user '{GetUserLogOnCode(owner, executionOptions)}' is '{StringifyFormat.JoinNull(", ", GetSettings().UserInitialPartitions)}'.", "itgeneor367", div: division);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Active division of user '{GetUserLogOnCode(owner, executionOptions)}' is '{StringifyFormat.JoinNull(", ", GetSettings().UserInitialPartitions)}'.", "itgeneor367", parameter1: division);
 
                     if (GetSettings().UserInitialPartitions.Length == 0)
                     {

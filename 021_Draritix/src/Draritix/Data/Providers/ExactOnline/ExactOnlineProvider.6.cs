@@ -6,17 +6,11 @@ using System.Linq.Expressions;
 using System.Xml.Serialization;
 using Microsoft.Extensions.ObjectPool;
 using Draritix.Basics;
-using Draritix.Data.Providers.ExactOnline.ExactIntegrations;
 using Exact.Web.Api.Models.CurrentMe;
 using Exact.Web.Api.Models.SystemDivision;
-using Exact.Web.Api.Models.ExactLicenseChecks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Padi;
-using Draritix.Data.Api;
-using Draritix.Data.ExactOnline;
-using Draritix.Data.ExactOnline.Admin.Documents;
-using ODndRest.Entities;
 
 namespace Draritix.Data.Providers.ExactOnline;
 
@@ -220,7 +214,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
               "itgenerr198",
               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_err198_msg_par1").FormatSafe(currentUserInfo.UserName),
               Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_err198_hint"),
-              userID: currentUserInfo.UserID.ToString()
+              parameter1: currentUserInfo.UserID.ToString()
             );
         }
 
@@ -233,7 +227,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             "itgenerr134",
             Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_err134_msg_par2").FormatSafe(currentUserInfo.UserName, currentUserInfo.CurrentDivision),
             Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_err134_hint"),
-            userID: currentUserInfo.UserID.ToString()
+            parameter1: currentUserInfo.UserID.ToString()
             );
 
         if (!currentUserInfo.DivisionCustomerId.HasValue)
@@ -243,7 +237,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             "itgenerr135",
             Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_err135_msg_par2").FormatSafe(currentUserInfo.UserName, currentUserInfo.CurrentDivision),
             Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_err135_hint"),
-            userID: currentUserInfo.UserID.ToString()
+            parameter1: currentUserInfo.UserID.ToString()
             );
 
         // These values must be set before the data container ID is built. The outer handler

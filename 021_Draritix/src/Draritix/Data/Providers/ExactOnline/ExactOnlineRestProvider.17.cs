@@ -1,8 +1,6 @@
 using Discretion;
 using Draritix.Basics;
-using Draritix.Data.Plugin.DocumentManagement;
 using Draritix.Data.Providers.OData;
-using Draritix.Util;
 
 namespace Draritix.Data.Providers.ExactOnline;
 
@@ -58,7 +56,7 @@ public partial class ExactOnlineRestProvider
                         "itgeneor916",
                         tableName: tableName,
                         partitionCode: partitionCode,
-                        recordsRetrieved: rowCount
+                        quantity: rowCount
                     );
                 }
             }

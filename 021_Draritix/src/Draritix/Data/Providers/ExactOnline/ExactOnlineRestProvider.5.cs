@@ -13,16 +13,9 @@ using Microsoft.OData.Edm.Csdl;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Exceptions;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData.OAuth;
-using Draritix.Data.Rewrite.Environment;
-using Draritix.Data.Rewrite.Expressions;
-using Draritix.Data.Rewrite.Expressions.Generic;
-using Draritix.Data.Rewrite.Interpreter.Operands;
-using Draritix.Data.Interfaces;
 
 using Microsoft.Net.Http.Headers;
 
@@ -98,7 +91,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 }
 
                 result = new ResultSet(owner, executionOptions, Manager, "itgeneor835", QueryTreeType.NonDeterministicTableValuedFunction, databaseColumnDefinitionCollection, tableContents);
-                actionResultStatus = ActionResultStatus.Finished;
+                actionResultStatus = ActionResultStatus.Successful;
             }
             else {
                 (actionResultStatus, result) = base.ExecuteTable(owner, executionOptions, sqlExecutionStep, action, parameters, callSafeNameOverrule);
@@ -559,7 +552,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     null,
                     rowsRetrieved,
                     partitionCode: partitionCode,
-                    openCallSafeName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
+                    objectName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
                 );
                 // A non-empty end-of-set value is the link to the next page and signals that more
                 // pages follow.

@@ -20,7 +20,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     /// disk cache, then an HTTP GET. A failed HTTP attempt is retried until downloadAttempt reaches
     /// 10. An exception thrown outside the inner retry handlers leaves the method at once. The
     /// result is null, with zero counts and a null skip token, when a 403 is ignored through
-    /// IgnoreHttp403Errors.
+    /// HttpWorkerConfig.IgnoreHttp403Errors.
     /// </summary>
     private XmlDocument GetXmlFromUrl(
         GlobalState                 owner,
@@ -110,7 +110,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
         string                                 contentLength               = null;
         int                                    downloadAttempt             = 1;
         bool                                   retrievalFinished           = false;
-        CacheSettings                          cacheSettings               = GetCacheSettingsFromExecutionOptions(owner, options);
+        CacheSettings                          cacheSettings               = HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(owner, options, IsPublicDataSource);
 
         // Both variables live outside the loop and keep their values between attempts. A cache hit
         // replaces executionStatistics through its out parameter.
@@ -452,7 +452,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         executionStep,
                                         statementExecutionUid,
                                         "itgenerr139",
-                                        CallDirection.OutboundRequest,
+                                        CallDirection.Outbound,
                                         absoluteUrl,
                                         startTime,
                                         "GET",
@@ -482,7 +482,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         executionStep,
                                         statementExecutionUid,
                                         "itgenerr158",
-                                        CallDirection.OutboundRequest,
+                                        CallDirection.Outbound,
                                         absoluteUrl,
                                         startTime,
                                         "GET",
@@ -521,29 +521,25 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         owner,
                                         options,
                                         "draritix-exactonline-web-response-header-transfer-encoding",
-                                        transferEncoding,
-                                        overwrite: false);
+                                        transferEncoding);
 
                                     i.Data.AddOrKeepUntyped(
                                         owner,
                                         options,
                                         "draritix-exactonline-web-response-header-content-length",
-                                        contentLength,
-                                        overwrite: false);
+                                        contentLength);
 
                                     i.Data.AddOrKeepUntyped(
                                         owner,
                                         options,
                                         "draritix-exactonline-servicepointmanager-defaultconnectionlimit",
-                                        ServicePointManager.DefaultConnectionLimit,
-                                        overwrite: false);
+                                        ServicePointManager.DefaultConnectionLimit);
 
                                     i.Data.AddOrKeepUntyped(
                                         owner,
                                         options,
                                         "draritix-exactonline-download-attempt",
-                                        downloadAttempt,
-                                        overwrite: false);
+                                        downloadAttempt);
 
                                     // The limit counts passes of the loop, starting at 1. The
                                     // tenth failing pass is the one that propagates.
@@ -571,7 +567,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                     // tries again. From attempt 10 it propagates to the
                                     // WebException handler further out, and only there is the HTTP
                                     // status examined.
-                                    e.Data.AddOrKeepUntyped(owner, options, "draritix-exactonline-download-attempt", downloadAttempt, overwrite: false);
+                                    e.Data.AddOrKeepUntyped(owner, options, "draritix-exactonline-download-attempt", downloadAttempt);
 
                                     HttpStatusCode? httpGetWebResponseStatusCode    = HttpHelper.GetHttpGetWebResponseStatusCode(owner, options, response);
                                     string          requestUserFriendlyString       = HttpHelper.GetHttpRequestHeadersUserFriendlyString(owner, options, request);
@@ -583,7 +579,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         executionStep,
                                         statementExecutionUid,
                                         "itgenerr157",
-                                        CallDirection.OutboundRequest,
+                                        CallDirection.Outbound,
                                         absoluteUrl,
                                         startTime,
                                         "GET",
@@ -804,7 +800,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                             {
                                 case HttpStatusCode.InternalServerError:
                                 {
-                                    ignoreHttpError = IgnoreHttp500Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp500Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -847,7 +843,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.BadGateway:
                                 {
-                                    ignoreHttpError = IgnoreHttp502Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp502Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -889,7 +885,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.ServiceUnavailable:
                                 {
-                                    ignoreHttpError = IgnoreHttp503Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp503Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -959,7 +955,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                                 owner, options, exceptionMessageCode,
                                                 ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_eor647_user_message"),
                                                 ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_eor647_hint"),
-                                                additionalInformation:  akamaiError?.ErrorId,
+                                                parameter1:  akamaiError?.ErrorId,
                                                 innerException:         e);
 
                                         break;
@@ -1075,7 +1071,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.TooManyRequests:
                                 {
-                                    ignoreHttpError = IgnoreHttp429Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp429Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1084,8 +1080,8 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         "itgenexl129",
                                         naturalKey: naturalKey,
                                         partitionCode: partitionCode,
-                                        partitionSlotbasedRateLimitSlots: DefaultPartitionSlotbasedRateLimitSlots,
-                                        partitionSlotbasedRateLimitLengthMs: DefaultPartitionSlotbasedRateLimitLengthMs,
+                                        quantity: DefaultPartitionSlotbasedRateLimitSlots,
+                                        timeoutMs: DefaultPartitionSlotbasedRateLimitLengthMs,
                                         loggingLevel: LoggingLevel.Debug
                                     );
 
@@ -1237,7 +1233,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.BadRequest:
                                 {
-                                    ignoreHttpError = IgnoreHttp400Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp400Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1267,7 +1263,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.UnprocessableEntity:
                                 {
-                                    ignoreHttpError = IgnoreHttp422Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp422Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1294,7 +1290,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.Forbidden:
                                 {
-                                    ignoreHttpError = IgnoreHttp403Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp403Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1379,7 +1375,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.NotFound:
                                 {
-                                    ignoreHttpError = IgnoreHttp404Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp404Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1406,7 +1402,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 case HttpStatusCode.PaymentRequired:
                                 {
-                                    ignoreHttpError = IgnoreHttp402Errors;
+                                    ignoreHttpError = HttpWorkerConfig.IgnoreHttp402Errors;
 
                                     DraritixTrace.WriteLine(
                                         owner,
@@ -1756,7 +1752,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                 returnUrl,
                                 "GET",
                                 null,
-                                compressionLevel:                     HttpMemoryCacheCompressionLevel,
+                                compressionLevel:                     HttpWorkerConfig.HttpMemoryCacheCompressionLevel,
 
                                 cacheId:                              cacheId,
                                 dataContainerId:                      DataContainerId,
@@ -1776,7 +1772,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                     }
 
                     // The disk copy honours the encryption and compression settings. Write
-                    // failures are governed by HttpDiskCacheIgnoreWriteErrors.
+                    // failures are governed by HttpWorkerConfig.HttpDiskCacheIgnoreWriteErrors.
                     if (hasCompletedWithoutError
                         && cacheSettings.StoreAnswerInDiskCache)
                     {
@@ -1789,7 +1785,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                             executionStatistics?.ReturnUrl,
                             "GET",
                             null,
-                            compressionLevel:                     HttpDiskCacheCompressionLevel,
+                            compressionLevel:                     HttpWorkerConfig.HttpDiskCacheCompressionLevel,
                             cacheId:                              cacheId,
                             dataContainerId:                      DataContainerId,
                             userLogOnCode:                        GetUserLogOnCode(owner, options),
@@ -1808,7 +1804,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                             httpResponseCacheDiskObject,
                             DataContainerId,
                             cacheSettings.RequireEncryption,
-                            HttpDiskCacheIgnoreWriteErrors,
+                            HttpWorkerConfig.HttpDiskCacheIgnoreWriteErrors,
                             cacheSettings.Compression,
                             synced:                   true,
                             partitionCode:            partitionCode,

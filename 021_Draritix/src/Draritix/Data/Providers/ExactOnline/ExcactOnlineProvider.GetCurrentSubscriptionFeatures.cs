@@ -89,7 +89,7 @@ public partial class ExactOnlineProvider
 
                     var lDivisionText = $"{lDivision}";
 
-                    DraritixTrace.WriteLine(owner, options, $"Try #{tryCount:N0}: an active division of company ID '{UserInformation.CompanyId}' of logon code '{UserInformation.LogOnCode}' is {lDivisionText}. User has (potentially) access to {divisionCount:N0} Exact Online subscriptions.", logCode: "itgeneor496", logonCode: UserInformation.LogOnCode, testDivisionCount: divisionCount, fromDivisionReferenceCode: lDivisionText);
+                    DraritixTrace.WriteLine(owner, options, $"Try #{tryCount:N0}: an active division of company ID '{UserInformation.CompanyId}' of logon code '{UserInformation.LogOnCode}' is {lDivisionText}. User has (potentially) access to {divisionCount:N0} Exact Online subscriptions.", logCode: "itgeneor496", logonCode: UserInformation.LogOnCode, quantity: divisionCount, parameter1: lDivisionText);
 
                     try
                     {
@@ -138,21 +138,21 @@ public partial class ExactOnlineProvider
             // here but leaves the available list empty, which counts as having no such features.
             if (lActiveAccountantsFeatureTypes == null || !lActiveAccountantsFeatureTypes.Any())
             {
-                throw new DraritixLicenseException(owner, options, "itgenlic556", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic556_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic556_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                throw new DraritixLicenseException(owner, options, "itgenlic556", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic556_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic556_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
             }
 
             lAvailableAccountantsFeatureTypes = lActiveAccountantsFeatureTypes.Where(w => w > 0).ToArray();
 
             if (lActivePremiumFeatureTypes == null || !lActivePremiumFeatureTypes.Any())
             {
-                throw new DraritixLicenseException(owner, options, "itgenlic838", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic838_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic838_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                throw new DraritixLicenseException(owner, options, "itgenlic838", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic838_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic838_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
             }
 
             lAvailablePremiumFeatureTypes = lActivePremiumFeatureTypes.Where(w => w > 0).ToArray();
 
             if (lActiveDeveloperFeatureTypes == null || !lActiveDeveloperFeatureTypes.Any())
             {
-                throw new DraritixLicenseException(owner, options, "itgenlic853", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic853_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic853_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                throw new DraritixLicenseException(owner, options, "itgenlic853", ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic853_user_message"), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic853_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
             }
 
             lAvailableDeveloperFeatureTypes = lActiveDeveloperFeatureTypes.Where(w => w > 0).ToArray();
@@ -202,7 +202,7 @@ public partial class ExactOnlineProvider
             // the subscription as accountancy.
             if (lUsedByAccountants)
             {
-                DraritixTrace.WriteLine(owner, options, $"The Exact Online subscription is for accountancy use since there are {divisionCount:N0} customers attached.", logCode: "itgeneor497", logonCode: UserInformation.LogOnCode, testDivisionCount: divisionCount);
+                DraritixTrace.WriteLine(owner, options, $"The Exact Online subscription is for accountancy use since there are {divisionCount:N0} customers attached.", logCode: "itgeneor497", logonCode: UserInformation.LogOnCode, quantity: divisionCount);
 
                 lIsEolAccountancySubscription = true;
             }
@@ -261,10 +261,10 @@ public partial class ExactOnlineProvider
                             // The par2 and par3 translations are filled by position. Here the code
                             // comes before the name, while 529 and 839 pass the name first, so the
                             // argument order must match each template.
-                            throw new DraritixLicenseException(owner, options, "itgenlic528", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic528_user_message_par2"), SubscriptionCustomerCode, SubscriptionCustomerName), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic528_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                            throw new DraritixLicenseException(owner, options, "itgenlic528", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic528_user_message_par2"), SubscriptionCustomerCode, SubscriptionCustomerName), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic528_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
                         }
 
-                        throw new DraritixLicenseException(owner, options, "itgenlic238", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic238_user_message_par2"), SubscriptionCustomerCode, SubscriptionCustomerName), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic238_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                        throw new DraritixLicenseException(owner, options, "itgenlic238", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic238_user_message_par2"), SubscriptionCustomerCode, SubscriptionCustomerName), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic238_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
                     }
 
                     DraritixTrace.WriteLine(owner, options, "License does not allow accountancy use, but no problem: the Exact Online subscription is for non-accountants.", logCode: "itgeneor501", logonCode: UserInformation.LogOnCode);
@@ -292,7 +292,7 @@ public partial class ExactOnlineProvider
                     {
                         DraritixTrace.WriteLine(owner, options, $"The Exact Online subscription is for entrepreneurs and not for accountants.", logCode: "itgeneor506", logonCode: UserInformation.LogOnCode);
 
-                        throw new DraritixLicenseException(owner, options, "itgenlic529", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic529_user_message_par3"), SubscriptionCustomerName, SubscriptionCustomerCode, DraritixLicenseManager.GetCurrentLicenseContractCode(owner, options, true, false)), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic529_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                        throw new DraritixLicenseException(owner, options, "itgenlic529", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic529_user_message_par3"), SubscriptionCustomerName, SubscriptionCustomerCode, DraritixLicenseManager.GetCurrentLicenseContractCode(owner, options, true, false)), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic529_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
                     }
 
                     DraritixTrace.WriteLine(owner, options, "Draritix license does cover not entrepreneur use, but no problem: the Exact Online subscription is for non-entrepreneurs.", logCode: "itgeneor507", logonCode: UserInformation.LogOnCode);
@@ -310,7 +310,7 @@ public partial class ExactOnlineProvider
                     {
                         DraritixTrace.WriteLine(owner, options, $"The Exact Online subscription is Premium.", logCode: "itgeneor692", logonCode: UserInformation.LogOnCode);
 
-                        throw new DraritixLicenseException(owner, options, "itgenlic839", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic839_user_message_par3"), SubscriptionCustomerName, SubscriptionCustomerCode, DraritixLicenseManager.GetCurrentLicenseContractCode(owner, options, true, false)), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic839_hint"), licenseKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
+                        throw new DraritixLicenseException(owner, options, "itgenlic839", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic839_user_message_par3"), SubscriptionCustomerName, SubscriptionCustomerCode, DraritixLicenseManager.GetCurrentLicenseContractCode(owner, options, true, false)), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, options, "fenladex_sql_lic839_hint"), naturalKey: DraritixLicenseManager.GetCurrentLicenseNaturalKey(owner, options));
                     }
 
                     DraritixTrace.WriteLine(owner, options, "Draritix license does cover not Premium use, but no problem: the Exact Online subscription is non-Premium.", logCode: "itgeneor693", logonCode: UserInformation.LogOnCode);
@@ -322,11 +322,11 @@ public partial class ExactOnlineProvider
             }
             catch (Exception e)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription"        , lHasAccountancyFeatures                        , ignoreDuplicateExceptions: false);
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-cooperations"        , lUsedByAccountantCooperation                   , ignoreDuplicateExceptions: false);
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-customers"           , lUsedByAccountants                             , ignoreDuplicateExceptions: false);
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription-merged" , lIsEolAccountancySubscription                   , ignoreDuplicateExceptions: false);
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-premium-subscription"            , lIsEolPremiumSubscription                      , ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription"        , lHasAccountancyFeatures                        );
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-cooperations"        , lUsedByAccountantCooperation                   );
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-customers"           , lUsedByAccountants                             );
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription-merged" , lIsEolAccountancySubscription                   );
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-premium-subscription"            , lIsEolPremiumSubscription                      );
 
                 throw;
             }
@@ -357,7 +357,7 @@ public partial class ExactOnlineProvider
                             companyCustomer = lCustomerId;
 
                             DraritixTrace.WriteLine(owner, options, $"The division '{lDivisionCustomerText}' uses the accountant with ID '{companyCustomer}'.", logCode: "itgeneor509"
-                                , logonCode: UserInformation.LogOnCode, fromDivisionReferenceCode:lDivisionCustomerText);
+                                , logonCode: UserInformation.LogOnCode, parameter1:lDivisionCustomerText);
 
                             sbDataCollection.AppendSeparated($"{lDivisionCustomerText}: has accountant ID", ", ");
 
@@ -397,17 +397,17 @@ public partial class ExactOnlineProvider
                         var lSubscriptionException
                             = new DraritixSystemException(owner, options, "itgeneor626", "The subscription is an accountancy subscription, but no division was found to retreive accountant information from.");
 
-                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-accountancy-analysis", sbDataCollectionText, ignoreDuplicateExceptions: false);
-                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription"        , lHasAccountancyFeatures                        , ignoreDuplicateExceptions: false);
-                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-cooperations"        , lUsedByAccountantCooperation                   , ignoreDuplicateExceptions: false);
-                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-customers"           , lUsedByAccountants                             , ignoreDuplicateExceptions: false);
-                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription-merged" , lIsEolAccountancySubscription                   , ignoreDuplicateExceptions: false);
-                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-premium-subscription"            , lIsEolPremiumSubscription                      , ignoreDuplicateExceptions: false);
+                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-accountancy-analysis", sbDataCollectionText);
+                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription"        , lHasAccountancyFeatures                        );
+                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-cooperations"        , lUsedByAccountantCooperation                   );
+                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-customers"           , lUsedByAccountants                             );
+                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-accountancy-subscription-merged" , lIsEolAccountancySubscription                   );
+                        lSubscriptionException.Data.AddOrKeepUntyped(owner, options, "draritix-is-eol-premium-subscription"            , lIsEolPremiumSubscription                      );
 
                         throw lSubscriptionException;
                     }
 
-                    lastException.Data.AddOrKeepUntyped(owner, options, "draritix-accountancy-analysis", sbDataCollectionText, ignoreDuplicateExceptions: false);
+                    lastException.Data.AddOrKeepUntyped(owner, options, "draritix-accountancy-analysis", sbDataCollectionText);
                     throw lastException;
                 }
 
@@ -621,59 +621,59 @@ public partial class ExactOnlineProvider
 
             // This reads the field this.systemDivisions, not the local list traced above. If the
             // field is null, the count appears as an empty text.
-            DraritixTrace.WriteLine(owner, options, $"Found a total of {this.systemDivisions?.Count:N0} system divisions.", logCode: "itgeneor520", logonCode: UserInformation.LogOnCode, testDivisionCount: this.systemDivisions?.Count);
+            DraritixTrace.WriteLine(owner, options, $"Found a total of {this.systemDivisions?.Count:N0} system divisions.", logCode: "itgeneor520", logonCode: UserInformation.LogOnCode, quantity: this.systemDivisions?.Count);
         }
         catch (Exception e)
         {
             // Every value is reported as it stood when the failure happened. Feature arrays still
             // null mean the lookup or filtering had not run yet.
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-feature-try-count", tryCount, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-main-customer-active-division", activeDivisionCode, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-subscription-customer-code", SubscriptionCustomerCode, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-subscription-customer-name", SubscriptionCustomerName, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-accountancy-features", StringifyFormat.JoinNull(", ", lAvailableAccountantsFeatureTypes), ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-premium-features", StringifyFormat.JoinNull(", ", lAvailablePremiumFeatureTypes), ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-app-developer-features", StringifyFormat.JoinNull(", ", lAvailableDeveloperFeatureTypes), ignoreDuplicateExceptions: false);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-feature-try-count", tryCount);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-main-customer-active-division", activeDivisionCode);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-subscription-customer-code", SubscriptionCustomerCode);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-subscription-customer-name", SubscriptionCustomerName);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-accountancy-features", StringifyFormat.JoinNull(", ", lAvailableAccountantsFeatureTypes));
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-premium-features", StringifyFormat.JoinNull(", ", lAvailablePremiumFeatureTypes));
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-app-developer-features", StringifyFormat.JoinNull(", ", lAvailableDeveloperFeatureTypes));
 
             if (divisionCustomers != null)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-count", divisionCustomers.Count, ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-count", divisionCustomers.Count);
 
                 // Lists are added only up to 10 entries to bound the size of the error data.
                 // Example: 11 customers give the count only.
                 if (divisionCustomers.Count <= 10)
                 {
-                    e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-list", StringifyFormat.JoinNull(", ", divisionCustomers.Select(s => s.Value.Name)), ignoreDuplicateExceptions: false);
+                    e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-list", StringifyFormat.JoinNull(", ", divisionCustomers.Select(s => s.Value.Name)));
                 }
             }
 
             if (this.systemDivisions != null)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-division-count", this.systemDivisions.Count, ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-division-count", this.systemDivisions.Count);
 
                 if (this.systemDivisions.Count <= 10)
                 {
-                    e.Data.AddOrKeepUntyped(owner, options, "draritix-division-list", StringifyFormat.JoinNull(", ", this.systemDivisions.Select(s => $"{s.CustomerName}-{s.Code}-{s.Description}")), ignoreDuplicateExceptions: false);
+                    e.Data.AddOrKeepUntyped(owner, options, "draritix-division-list", StringifyFormat.JoinNull(", ", this.systemDivisions.Select(s => $"{s.CustomerName}-{s.Code}-{s.Description}")));
                 }
             }
 
             if (customerCooperations != null)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-cooperations-count", customerCooperations.Count, ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-cooperations-count", customerCooperations.Count);
 
                 if (customerCooperations.Count <= 10)
                 {
-                    e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-cooperations-list", StringifyFormat.JoinNull(", ", customerCooperations.Select(s => $"{s.CustomerName}-{s.CustomerCode}")), ignoreDuplicateExceptions: false);
+                    e.Data.AddOrKeepUntyped(owner, options, "draritix-customer-cooperations-list", StringifyFormat.JoinNull(", ", customerCooperations.Select(s => $"{s.CustomerName}-{s.CustomerCode}")));
                 }
             }
 
             if (lCompanyIds != null)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-main-divisions-count", lCompanyIds.Count, ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-main-divisions-count", lCompanyIds.Count);
 
                 if (lCompanyIds.Count <= 10)
                 {
-                    e.Data.AddOrKeepUntyped(owner, options, "draritix-main-divisions-list", StringifyFormat.JoinNull(", ", lCompanyIds), ignoreDuplicateExceptions: false);
+                    e.Data.AddOrKeepUntyped(owner, options, "draritix-main-divisions-list", StringifyFormat.JoinNull(", ", lCompanyIds));
                 }
             }
 
@@ -681,35 +681,35 @@ public partial class ExactOnlineProvider
             // null" marks a lookup that never completed.
             if (lActiveAccountantsFeatureTypes == null)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-accountancy-feature-count", "is null", ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-accountancy-feature-count", "is null");
             }
             else
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-accountancy-feature-count", lActiveAccountantsFeatureTypes.Length, ignoreDuplicateExceptions: false);
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-accountancy-features", StringifyFormat.JoinNull(", ", lActiveAccountantsFeatureTypes), ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-accountancy-feature-count", lActiveAccountantsFeatureTypes.Length);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-accountancy-features", StringifyFormat.JoinNull(", ", lActiveAccountantsFeatureTypes));
             }
 
             if (lAvailablePremiumFeatureTypes == null)
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-premium-feature-count", "is null", ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-premium-feature-count", "is null");
             }
             else
             {
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-premium-feature-count", lAvailablePremiumFeatureTypes.Length, ignoreDuplicateExceptions: false);
-                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-premium-features", StringifyFormat.JoinNull(", ", lAvailablePremiumFeatureTypes), ignoreDuplicateExceptions: false);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-premium-feature-count", lAvailablePremiumFeatureTypes.Length);
+                e.Data.AddOrKeepUntyped(owner, options, "draritix-eol-premium-features", StringifyFormat.JoinNull(", ", lAvailablePremiumFeatureTypes));
             }
 
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-key-id", DraritixLicenseManager.GetCurrentLicenseContractIdText(owner, options), ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-file-origin", SoftLicenseValidation.LastLicenseKeyFileOrigin, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-trial", SoftLicenseValidation.IsTrial, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-consultant", SoftLicenseValidation.AllowUserTypeConsultant, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-freemium", SoftLicenseValidation.IsFreemium, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-open-data", SoftLicenseValidation.IsPublicData, ignoreDuplicateExceptions: false);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-key-id", DraritixLicenseManager.GetCurrentLicenseContractIdText(owner, options));
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-file-origin", SoftLicenseValidation.LastLicenseKeyFileOrigin);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-trial", SoftLicenseValidation.IsTrial);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-consultant", SoftLicenseValidation.AllowUserTypeConsultant);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-freemium", SoftLicenseValidation.IsFreemium);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-mode-open-data", SoftLicenseValidation.IsPublicData);
             // UserInformation may be null when the failure happens early, hence the
             // null-conditional access.
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-owner-id", UserInformation?.CompanyId, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-owner-name", UserInformation?.CompanyName, ignoreDuplicateExceptions: false);
-            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-owner-logoncode", UserInformation?.LogOnCode, ignoreDuplicateExceptions: false);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-owner-id", UserInformation?.CompanyId);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-owner-name", UserInformation?.CompanyName);
+            e.Data.AddOrKeepUntyped(owner, options, "draritix-license-owner-logoncode", UserInformation?.LogOnCode);
 
             throw;
         }
