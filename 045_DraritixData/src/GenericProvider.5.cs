@@ -160,6 +160,13 @@ public abstract partial class GenericProvider
   public virtual bool SupportsSimpleFilterUpdate => false;
 
   public virtual bool SupportsSimpleFilterDelete => false;
+#if NETFRAMEWORK
+
+  /// <summary>
+  /// The default of IDmlProvider, which .NET Framework cannot hold in the interface: all or nothing.
+  /// </summary>
+  public virtual DmlBatchFailureMode InsertBulkFailureMode => DmlBatchFailureMode.Atomic;
+#endif
 
   /// <summary>
   /// Whether aggregations can be handed to the source.
@@ -262,6 +269,24 @@ public abstract partial class GenericProvider
   /// Codes of the partitions the user selected; null when none were selected.
   /// </summary>
   public string[] SelectedPartitionCodes { get; set; }
+
+  /// <summary>
+  /// Whether the licence allows the use of the partition of the data container by the application: only under a
+  /// present and valid licence. <paramref name="allowWrite"/> tells whether rows of the partition may be changed.
+  /// </summary>
+  public virtual bool IsPartitionUseLicensed(GlobalState owner, ExecutionOptions executionOptions, Application application, string dataContainerId, Partition partition, out bool allowWrite)
+  {
+    allowWrite = false;
+
+    if (!LicenseUtility.GetIsLicensePresent(owner, executionOptions) || !LicenseUtility.GetIsLicenseValid(owner, executionOptions))
+    {
+      return false;
+    }
+
+    allowWrite = partition.AllowWrite;
+
+    return true;
+  }
 
   public virtual string GetPartitionsLabelSingular(GlobalState owner, ExecutionOptions executionOptions) => null;
 

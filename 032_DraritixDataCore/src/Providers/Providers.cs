@@ -3,14 +3,18 @@ using Draritix.Data.Core.Providers.Os;
 using Draritix.Data.Providers.AccountView;
 using Draritix.Data.Providers.Dummy;
 using Draritix.Data.Providers.IbmDb2;
+using Draritix.Data.Providers.Inspectlet;
 using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.LinkedIn;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.MySql;
+using Draritix.Data.Providers.Nasa;
 using Draritix.Data.Providers.NmbrsRest;
 using Draritix.Data.Providers.Odbc;
 using Draritix.Data.Providers.OpenArch;
+#if !NETFRAMEWORK
 using Draritix.Data.Providers.Oracle;
+#endif
 using Draritix.Data.Providers.PostgreSql;
 using Draritix.Data.Providers.Postman;
 using Draritix.Data.Providers.Script;
@@ -41,10 +45,12 @@ public static class Providers
         ["Dummy"] = typeof(DummyProvider),
         ["IbmDb2Udb"] = typeof(IbmDb2Provider),
         ["InMemoryStorage"] = typeof(InMemoryStorageProvider),
+        ["Inspectlet"] = typeof(InspectletProvider),
         ["KeePass"] = typeof(KeePassProvider),
         ["LinkedIn"] = typeof(LinkedInProvider),
         ["Mkg"] = typeof(MkgProvider),
         ["MySql"] = typeof(MySqlProvider),
+        ["Nasa"] = typeof(NasaProvider),
         ["NmbrsRest"] = typeof(NmbrsRestProvider),
         ["Odbc"] = typeof(OdbcProvider),
         ["OpenArch"] = typeof(OpenArchProvider),
@@ -97,8 +103,10 @@ public static class Providers
         // modified by the additions below.
         var actualProvidersToLoad = providersToLoad ?? new Dictionary<string, Type>();
 
+#if !NETFRAMEWORK
         // The Oracle provider is always added, under the key OracleManaged.
         actualProvidersToLoad.AddSafe(owner, executionOptions, "OracleManaged", typeof(OracleCoreProvider));
+#endif
 
         foreach (KeyValuePair<string, Type> providerType in ProviderTypes)
         {

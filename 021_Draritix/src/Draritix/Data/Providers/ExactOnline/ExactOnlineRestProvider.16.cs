@@ -5,7 +5,6 @@ using System.Threading;
 using Draritix.Basics;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Primitives;
 using Newtonsoft.Json;
 using static Draritix.Basics.Helpers;
 using static Draritix.Basics.ExtensionMethods;
@@ -470,7 +469,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             null,
                             rowOffset,
                             partitionCode: partitionCode,
-                            systemObject: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+                            objectName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
 
                         nextServiceUrl = null;
                         hasMorePages = false;

@@ -47,7 +47,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             "itgenexl283",
                             $"The column '{columnName}' does not exist in the source list of columns.",
-                            cause: kne);
+                            innerException: kne);
                     }
 
                     XmlDatabaseColumnDefinition clone = sourceColumn.Clone(owner, executionOptions);
@@ -91,9 +91,9 @@ namespace Draritix.Data.Providers.ExactOnline
         /// </summary>
         private string ComputeMd5Hex(GlobalState owner, ExecutionOptions executionOptions, string value)
         {
-            if (lxx == null)
+            if (hashAlgorithm == null)
             {
-                lxx = MD5.Create();
+                hashAlgorithm = MD5.Create();
             }
 
             if (value == null)
@@ -107,9 +107,9 @@ namespace Draritix.Data.Providers.ExactOnline
 
             // One MD5 instance is reused across calls, and a hash algorithm instance keeps
             // internal state, so calls are serialized on it.
-            lock(lxx)
+            lock(hashAlgorithm)
             {
-                hash = lxx.ComputeHash(encodedBytes);
+                hash = hashAlgorithm.ComputeHash(encodedBytes);
             }
 
             return Encryption.ByteArrayToHex(owner, executionOptions, hash);
@@ -119,10 +119,11 @@ namespace Draritix.Data.Providers.ExactOnline
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
+            ExecutionStatistics executionStatistics,
             Exception ex)
         {
             // The base class adds its properties first, then the row number held in lxy is added.
-            base.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, ex);
+            base.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, executionStatistics, ex);
 
             try
             {

@@ -7,7 +7,6 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml;
 using Draritix.Basics;
-using Draritix.Data.Language;
 using static Draritix.Basics.Helpers;
 
 namespace Draritix.Data.Providers.ExactOnline
@@ -622,7 +621,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 DraritixTrace.WriteLine(owner, executionOptions, "Insert return count not possible since provider not open.", "itgenexl194", loggingLevel: LoggingLevel.Debug);
 
                 insertResponse     = InsertResponse.ACTION_FAILED;
-                actionResultStatus = ActionResultStatus.FAIL;
+                actionResultStatus = ActionResultStatus.Error;
             }
 
             return (actionResultStatus, insertResponse);
