@@ -5,9 +5,11 @@ using Draritix.Data.Providers.Dummy;
 using Draritix.Data.Providers.IbmDb2;
 using Draritix.Data.Providers.Inspectlet;
 using Draritix.Data.Providers.Kdbx;
+using Draritix.Data.Providers.LinkedIn;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.MySql;
 using Draritix.Data.Providers.Nasa;
+using Draritix.Data.Providers.NmbrsRest;
 using Draritix.Data.Providers.Odbc;
 using Draritix.Data.Providers.OpenArch;
 #if !NETFRAMEWORK
@@ -45,9 +47,11 @@ public static class Providers
         ["InMemoryStorage"] = typeof(InMemoryStorageProvider),
         ["Inspectlet"] = typeof(InspectletProvider),
         ["KeePass"] = typeof(KeePassProvider),
+        ["LinkedIn"] = typeof(LinkedInProvider),
         ["Mkg"] = typeof(MkgProvider),
         ["MySql"] = typeof(MySqlProvider),
         ["Nasa"] = typeof(NasaProvider),
+        ["NmbrsRest"] = typeof(NmbrsRestProvider),
         ["Odbc"] = typeof(OdbcProvider),
         ["OpenArch"] = typeof(OpenArchProvider),
         ["PostgreSql"] = typeof(PostgreSqlProvider),
