@@ -4,6 +4,7 @@ using System.Linq;
 
 using Draritix.Basics;
 using Draritix.Data;
+using Draritix.Data.Providers.DataCache;
 
 namespace Draritix.Sql.V1;
 
@@ -68,37 +69,37 @@ internal partial class DdlStatementTree
             // Settings changes always report exactly one changed row, whatever the provider did.
             case DdlSubActions.AlterPersistentCacheSetFreshSeconds:
                 dataCacheProvider!.ChangeSettingsSecondsBeforeObsoleteInDatabase(owner, executionOptions, sqlExecutionStep,
-                    persistentCacheFreshSeconds);
+                    persistentCacheFreshSeconds, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetRecycleBinSeconds:
                 dataCacheProvider!.ChangeSettingsSecondsBeforeDroppableInDatabase(owner, executionOptions, sqlExecutionStep,
-                    persistentCacheRecycleBinSeconds);
+                    persistentCacheRecycleBinSeconds, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetRetentionForwardedIncomingMessagesSeconds:
                 dataCacheProvider!.ChangeSettingsSecondsRetentionForwardedIncomingMessagesInDatabase(owner, executionOptions, sqlExecutionStep,
-                    persistentCacheRetentionForwardedIncomingMessagesSeconds);
+                    persistentCacheRetentionForwardedIncomingMessagesSeconds, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetMetadataRecycleBinSeconds:
                 dataCacheProvider!.ChangeSettingsSecondsMetadataIsDroppableInDatabase(owner, executionOptions, sqlExecutionStep,
-                    persistentCacheMetadataRecycleBinSeconds);
+                    persistentCacheMetadataRecycleBinSeconds, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetToken:
                 dataCacheProvider!.ChangeSettingsTokenInDatabase(owner, executionOptions, sqlExecutionStep,
-                    persistentCache);
+                    persistentCache, true);
                 changedRows = 1;
                 break;
 
             // Takes no value from the statement; it only switches the allowance on.
             case DdlSubActions.AlterPersistentCacheSetAutoUpgradeOnce:
-                dataCacheProvider!.ChangeSettingsAllowAutoUpgradeOnce(owner, executionOptions, sqlExecutionStep);
+                dataCacheProvider!.ChangeSettingsAllowAutoUpgradeOnce(owner, executionOptions, sqlExecutionStep, true);
                 changedRows = 1;
                 break;
 
@@ -106,61 +107,61 @@ internal partial class DdlStatementTree
             // false above.
             case DdlSubActions.AlterPersistentCacheSetDataModelVersion:
                 dataCacheProvider!.ChangeVersionsDataModelVersion(owner, executionOptions, sqlExecutionStep,
-                    dataModelVersion);
+                    dataModelVersion, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetOverallViewNamePrefix:
                 dataCacheProvider!.ChangeSettingsOverallViewNamePrefixInDatabase(owner, executionOptions, sqlExecutionStep,
-                    overallViewNamePrefix);
+                    overallViewNamePrefix, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetOverallViewNamePostfix:
                 dataCacheProvider!.ChangeSettingsOverallViewNamePostfixInDatabase(owner, executionOptions, sqlExecutionStep,
-                    overallViewNamePostfix);
+                    overallViewNamePostfix, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetPartitionViewNamePrefix:
                 dataCacheProvider!.ChangeSettingsPartitionViewNamePrefixInDatabase(owner, executionOptions, sqlExecutionStep,
-                    partitionViewNamePrefix);
+                    partitionViewNamePrefix, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetPartitionViewNamePostfix:
                 dataCacheProvider!.ChangeSettingsPartitionViewNamePostfixInDatabase(owner, executionOptions, sqlExecutionStep,
-                    partitionViewNamePostfix);
+                    partitionViewNamePostfix, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetMaintainOverallView:
                 dataCacheProvider!.ChangeSettingsMaintainOverallViewInDatabase(owner, executionOptions, sqlExecutionStep,
-                    maintainOverallView);
+                    maintainOverallView == true, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetIndexFactsTables:
                 dataCacheProvider!.ChangeSettingsDefaultIndexFactsTablesFlagInDatabase(owner, executionOptions, sqlExecutionStep,
-                    indexFactsTables);
+                    indexFactsTables == true, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetIndexHistoryTables:
                 dataCacheProvider!.ChangeSettingsDefaultIndexHistoryTablesFlagInDatabase(owner, executionOptions, sqlExecutionStep,
-                    indexHistoryTables);
+                    indexHistoryTables == true, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetMaintainPartitionView:
                 dataCacheProvider!.ChangeSettingsMaintainPartitionViewInDatabase(owner, executionOptions, sqlExecutionStep,
-                    maintainPartitionView);
+                    maintainPartitionView == true, true);
                 changedRows = 1;
                 break;
 
             case DdlSubActions.AlterPersistentCacheSetLoadMyMessages:
                 dataCacheProvider!.ChangeSettingsLoadMyMessagesInDatabase(owner, executionOptions, sqlExecutionStep,
-                    loadMyMessages);
+                    loadMyMessages == true, true);
                 changedRows = 1;
                 break;
 
@@ -197,7 +198,7 @@ internal partial class DdlStatementTree
 
                         dataCacheProvider!.ChangeTableOptionLogicalOverallViewActiveFlag(owner, executionOptions, sqlExecutionStep,
                             dataProvider.DataContainerId, dataProvider, objectDefinition,
-                            overallViewActiveFlag);
+                            overallViewActiveFlag, true);
                         changedRows = 1;
                         break;
 
@@ -206,7 +207,7 @@ internal partial class DdlStatementTree
 
                         dataCacheProvider!.ChangeTableOptionLogicalPartitionViewActiveFlag(owner, executionOptions, sqlExecutionStep,
                             dataProvider.DataContainerId, dataProvider, objectDefinition,
-                            partitionViewActiveFlag);
+                            partitionViewActiveFlag, true);
                         changedRows = 1;
                         break;
 
@@ -215,7 +216,7 @@ internal partial class DdlStatementTree
 
                         dataCacheProvider!.ChangeTableOptionIndexFactsTableFlag(owner, executionOptions, sqlExecutionStep,
                             dataProvider.DataContainerId, dataProvider, objectDefinition,
-                            indexFactsTable);
+                            indexFactsTable, true);
                         changedRows = 1;
                         break;
 
@@ -224,7 +225,7 @@ internal partial class DdlStatementTree
 
                         dataCacheProvider!.ChangeTableOptionIndexHistoryTableFlag(owner, executionOptions, sqlExecutionStep,
                             dataProvider.DataContainerId, dataProvider, objectDefinition,
-                            indexHistoryTable);
+                            indexHistoryTable, true);
                         changedRows = 1;
                         break;
 
@@ -236,7 +237,7 @@ internal partial class DdlStatementTree
 
                         dataCacheProvider!.ChangeTableOptionLogicalOverallViewName(owner, executionOptions, sqlExecutionStep,
                             dataProvider.DataContainerId, dataProvider, objectDefinition,
-                            logicalOverallViewName);
+                            logicalOverallViewName, true);
                         changedRows = 1;
                         break;
 
@@ -246,7 +247,7 @@ internal partial class DdlStatementTree
 
                         dataCacheProvider!.ChangeTableOptionLogicalPartitionViewPrefix(owner, executionOptions, sqlExecutionStep,
                             dataProvider.DataContainerId, dataProvider, objectDefinition,
-                            logicalPartitionViewPrefix);
+                            logicalPartitionViewPrefix, true);
                         changedRows = 1;
                         break;
 
@@ -256,7 +257,7 @@ internal partial class DdlStatementTree
 
                         dataCacheProvider!.ChangeTableOptionLogicalPartitionViewPostfix(owner, executionOptions, sqlExecutionStep,
                             dataProvider.DataContainerId, dataProvider, objectDefinition,
-                            logicalPartitionViewPostfix);
+                            logicalPartitionViewPostfix, true);
                         changedRows = 1;
                         break;
 
@@ -486,13 +487,13 @@ internal partial class DdlStatementTree
                             executionOptions,
                             sqlExecutionStep,
                             dataContainerDataCacheId,
-                            overallViewNamePrefix);
+                            overallViewNamePrefix, true);
                         break;
                     case DdlSubActions.AlterPersistentCacheSetDataContainerOptionsLogicalOverallViewNamePostfix:
                         changedRows = dataCacheProvider!.ChangeDataContainerOptionLogicalOverallViewPostfix(owner,
                             executionOptions, sqlExecutionStep,
                             dataContainerDataCacheId,
-                            overallViewNamePostfix);
+                            overallViewNamePostfix, true);
                         break;
 
                     default:

@@ -195,6 +195,7 @@ internal partial class DdlStatementTree
                        DdlActions.CreateTable => CreateTable(_owner, _executionOptions, _sqlExecutionStep, _queryStatePerExecution, _sparseArrayPool, _pSqlVariableRow, _oldNewTriggerFields, _oldTriggerRow, _newTriggerRow, _sourceTriggerFields, _sourceTriggerRow, parameters, expressionParser),
                        DdlActions.DropTable => ExecuteCommandWithTableLockAsync(_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, _queryStatePerExecution, DropTable),
                        DdlActions.CreateIndex or DdlActions.DropIndex => ExecuteIndexStatementAsync(_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, _queryStatePerExecution),
+                       DdlActions.AlterPersistentCache => EvaluateCacheAlter(_owner, _executionOptions, _sqlExecutionStep, _queryStatePerExecution, _sparseArrayPool),
                        _ => ExecuteAlter(_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, _queryStatePerExecution, _pSqlVariableRow, expressionParser)
                    });
     }

@@ -716,11 +716,11 @@ public partial class DataCacheProvider
 
             #endregion
 
-            // Only tables accepted by ProcessGenericServiceTableNameAsFacts become drop
+            // Only tables accepted by IsPartitionedTable become drop
             // candidates; other tables in the backing schema are never touched here.
             var distinctCompleteFactsTablesResult = databaseMetadata.Values
                     .SelectMany(databaseSchema => databaseSchema.ObjectDefinitions)
-                    .Where(ProcessGenericServiceTableNameAsFacts); /* DCH-611: Do not purge everything in the data caching system schema, just the internal administration fact tables. */
+                    .Where(IsPartitionedTable); /* DCH-611: Do not purge everything in the data caching system schema, just the internal administration fact tables. */
 
             #region Drop tables not in the list of incomplete fact tables.
 

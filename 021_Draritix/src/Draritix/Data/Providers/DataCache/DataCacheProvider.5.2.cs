@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Security.Principal;
 using System.Threading;
 using System.Threading.Tasks;
-using Draritix.Data.Providers.Oracle;
 using Draritix.Data.Providers.SqlServer;
 
 using Draritix.Basics;

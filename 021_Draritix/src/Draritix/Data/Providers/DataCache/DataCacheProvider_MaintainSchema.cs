@@ -537,10 +537,6 @@ namespace Draritix.Data.Providers.DataCache
                         surrogateStartStopDateChanged = false;
                     }
 
-                    // truncate newly perceived intervals.
-
-                    MaintainIntervalOpenings(owner, executionOptions, sqlExecutionStep);
-
                     //  Maintain statistics.
                     
                     int changeCode =
