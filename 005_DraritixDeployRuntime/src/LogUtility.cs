@@ -13,6 +13,7 @@ namespace Draritix.Deploy.Runtime
     using System.Threading;
 
     using WixSharp;
+    using File = System.IO.File;
 
     /// <summary>
     /// Tracing for installation using Draritix.Deploy.

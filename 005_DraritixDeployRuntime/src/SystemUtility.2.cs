@@ -27,12 +27,7 @@ namespace Draritix.Deploy.Runtime
 
     public static partial class SystemUtility
     {
-        [DllImport("ntdll.dll", SetLastError = true)]
-        [SecurityCritical]
-        internal static extern NTSTATUS RtlGetVersion(ref OSVERSIONINFOEX versionInformation);
-
-        [DllImport("advapi32.dll", CharSet = CharSet.Auto, SetLastError = true)]
-        internal static extern bool ConvertSidToStringSid(IntPtr pSID, [In, Out, MarshalAs(UnmanagedType.LPTStr)] ref string textualSid);
+        // RtlGetVersion and ConvertSidToStringSid: declared in SystemUtility.cs (repeats here).
 
         /// <summary>
         /// Runs a WQL query and returns the live result collection, which the caller must dispose.
@@ -316,7 +311,7 @@ namespace Draritix.Deploy.Runtime
         /// Uses the 64-bit tick count, which does not wrap after about 49.7 days as the 32-bit one
         /// does.
         /// </summary>
-        public static TimeSpan UpTime => TimeSpan.FromMilliseconds(Kernel.GetTickCount64());
+        public static TimeSpan UpTime => TimeSpan.FromMilliseconds(NativeMethods.GetTickCount64());
 
         public static ulong? PhysicalMemoryInBytes
         {
@@ -330,8 +325,8 @@ namespace Draritix.Deploy.Runtime
                         {
                             try
                             {
-                                Kernel.MEMORYSTATUSEX ms = new Kernel.MEMORYSTATUSEX();
-                                if (Kernel.GlobalMemoryStatusEx(ms))
+                                NativeMethods.MemoryStatusEx ms = new NativeMethods.MemoryStatusEx();
+                                if (NativeMethods.GlobalMemoryStatusEx(ms))
                                 {
                                     pb = ms.ullTotalPhys;
                                 }
