@@ -988,7 +988,7 @@ namespace Draritix.Deploy.Runtime
         /// <param name="ignoreError">if set to <c>true</c> no exception on errors retrieving the value.</param>
         /// <param name="sessionState">Session state.</param>
         /// <returns>The string value or null.</returns>
-        public static string? GetMsiSessionProperty2Value(SessionState? sessionState, string name, bool ignoreError)
+        public static string? GetMsiSessionProperty2Value(SessionState? sessionState, string name, bool ignoreError = false)
         {
             try
             {
