@@ -65,11 +65,20 @@ namespace Draritix.Deploy.Runtime
     }
 
     /// <summary>
-    /// The display languages of the Basics by their codes.
+    /// The display languages of the Basics by their codes, with the translation keys of their names.
     /// </summary>
-    internal static class KnownLanguages
+    public static class KnownLanguages
     {
-        internal static string[] DisplayLanguages => Draritix.Basics.KnownLanguages.DisplayLanguages.Keys.ToArray();
+        public static string[] DisplayLanguages => Draritix.Basics.KnownLanguages.DisplayLanguages.Keys.ToArray();
+
+        /// <summary>
+        /// The translation key of a language's name: fenladex_msi_ and its English name ("nl" gives fenladex_msi_dutch).
+        /// </summary>
+        public static string GetResourceCode(SessionState sessionState, string languageCode)
+        {
+            string englishName = System.Globalization.CultureInfo.GetCultureInfo(languageCode).EnglishName;
+            return "fenladex_msi_" + englishName.Split(' ')[0].ToLowerInvariant();
+        }
     }
 
     /// <summary>

@@ -15,7 +15,7 @@ namespace Draritix.Deploy.Runtime
         /// </summary>
         public static void LogMessage(SessionState sessionState, StaticValues staticValues, LoggingLevel level, string userName,
             OfficeUserInformation officeUserInformation, List<DiscoveredEmailAddress> discoveredEmailAddresses,
-            string applicationName, string applicationVersion, object applicationBuild, string draretro, string messageCode,
+            string applicationName, string applicationVersion, int applicationBuild, string draretro, string messageCode,
             string text, Dictionary<string, object> data)
         {
             LogUtility.LogLine(sessionState, text, messageCode);

@@ -21,13 +21,6 @@ namespace Draritix.Deploy.Runtime
         {
         }
 
-        public DeployException(SessionState sessionState, string messageCode, string message, string hint, string helpLink, string reference, Exception innerException)
-            : this(sessionState, messageCode, message, hint, innerException)
-        {
-            HelpLink = helpLink;
-            Reference = reference;
-        }
-
         public DeployException(SessionState sessionState, string messageCode, string message, string hint, Exception innerException)
             : base(message, innerException)
         {
@@ -42,8 +35,6 @@ namespace Draritix.Deploy.Runtime
         public string MessageCode { get; }
 
         public string Hint { get; }
-
-        public string Reference { get; }
 
         public override string ToString() => $"{MessageCode}: {base.ToString()}";
     }

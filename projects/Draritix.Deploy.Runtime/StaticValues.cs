@@ -16,7 +16,7 @@ namespace Draritix.Deploy.Runtime
 
         public string ProductNameWithoutMarks { get; set; }
         public string ProductVersion { get; set; }
-        public string ProductBuild { get; set; }
+        public int? ProductBuild { get; set; }
         public string ManufacturerName { get; set; }
         public string InstallFolder { get; set; }
         public string NonElevatedUserName { get; set; }
@@ -102,7 +102,7 @@ namespace Draritix.Deploy.Runtime
             {
                 ProductNameWithoutMarks = Read(sessionState, SessionPropertyNames.BUILD_PRODUCTNAMEWITHOUTMARKS),
                 ProductVersion = Read(sessionState, SessionPropertyNames.BUILD_VERSION3ELEMENTS),
-                ProductBuild = Read(sessionState, SessionPropertyNames.BUILD_NUMBER),
+                ProductBuild = int.TryParse(Read(sessionState, SessionPropertyNames.BUILD_NUMBER), out int build) ? build : null,
                 ManufacturerName = Read(sessionState, SessionPropertyNames.BUILD_MANUFACTURERCOMPANYNAME),
                 InstallFolder = Read(sessionState, SessionPropertyNames.INSTALL_INSTALLDIR),
                 NonElevatedUserName = Read(sessionState, SessionPropertyNames.INSTALL_USER_NON_ELEVATED),
@@ -183,8 +183,8 @@ namespace Draritix.Deploy.Runtime
         public string GetProductVersionDefaulted(SessionState sessionState)
             => ProductVersion ?? Read(sessionState, SessionPropertyNames.BUILD_VERSION3ELEMENTS) ?? "0.0.0";
 
-        public string GetProductBuildDefaulted(SessionState sessionState)
-            => ProductBuild ?? Read(sessionState, SessionPropertyNames.BUILD_NUMBER) ?? "0";
+        public int GetProductBuildDefaulted(SessionState sessionState)
+            => ProductBuild ?? (int.TryParse(Read(sessionState, SessionPropertyNames.BUILD_NUMBER), out int build) ? build : 0);
 
         public string GetManufacturerNameDefaulted(SessionState sessionState)
             => ManufacturerName ?? Read(sessionState, SessionPropertyNames.BUILD_MANUFACTURERCOMPANYNAME) ?? "Draritix Software B.V.";

@@ -63,6 +63,11 @@ namespace Microsoft.Deployment.WindowsInstaller
     public class Database
     {
         public SummaryInfo SummaryInfo { get; } = new SummaryInfo();
+
+        /// <summary>
+        /// The binaries of the installer (its Binary table), by name.
+        /// </summary>
+        public Dictionary<string, byte[]> Binaries { get; } = new Dictionary<string, byte[]>();
     }
 
     public class SummaryInfo

@@ -130,7 +130,7 @@ namespace App.Installer
                     }
                     else
                     {
-                        throw new DeployException(sessionState, "itgenmsi871", "The version '" + value + "' does not consist of four digits separated by decimal points or a SemVer 2.0 version specification.", null, null, null, null, false, null, false, null, null);
+                        throw new DeployException(sessionState, "itgenmsi871", "The version '" + value + "' does not consist of four digits separated by decimal points or a SemVer 2.0 version specification.");
                     }
                 }
             }
@@ -154,7 +154,7 @@ namespace App.Installer
                         ProductInfo info = ProductInfo.GetCurrentInstance(sessionState);
                         if (info == null)
                         {
-                            throw new DeployException(sessionState, "itgenmsi870", "Cannot determine product since the top-level assembly is not defined.", null, null, null, null, false, null, false, null, null);
+                            throw new DeployException(sessionState, "itgenmsi870", "Cannot determine product since the top-level assembly is not defined.");
                         }
 
                         ProductInfo.productName = info.GetProduct();

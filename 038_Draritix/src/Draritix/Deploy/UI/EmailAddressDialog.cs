@@ -158,7 +158,7 @@ namespace Draritix.Deploy.UI
             // language-change handler.
             languageComboBox.SelectionChangeCommitted += languageComboBox_SelectionChangeCommitted;
 
-            BannerImageLoader.ApplyBannerOrFallback(SessionState, StaticValues, BannerKind.Dialog, BannerFallback.Default, image, WixDI.GetResourceBitmap(SessionState, STANDARD_DIALOG_BITMAP_NAME));
+            BannerImageLoader.ApplyBannerOrFallback(SessionState, StaticValues, BannerImageKind.Dialog, WelcomeDlgStep.step0email, image, WixDI.GetResourceBitmap(SessionState, STANDARD_DIALOG_BITMAP_NAME));
 
             // Next stays disabled until the field is valid. TextChanged keeps this up to date
             // afterwards.

@@ -146,7 +146,7 @@ namespace Draritix.Deploy.UI
                 StaticValues.DecorateLogData(SessionState, logData);
                 logData.Add("shell-log", WixDI.LogFilePath);
 
-                BannerImageLoader.ApplyBannerOrFallback(SessionState, StaticValues, BannerDialogKind.Exit, BannerFallbackMode.Default, image, WixDI.GetResourceBitmap(SessionState, STANDARD_DIALOG_BITMAP_NAME));
+                BannerImageLoader.ApplyBannerOrFallback(SessionState, StaticValues, BannerImageKind.Dialog, WelcomeDlgStep.step5exit, image, WixDI.GetResourceBitmap(SessionState, STANDARD_DIALOG_BITMAP_NAME));
 
                 if (WixDI.UserInterrupted)
                 {

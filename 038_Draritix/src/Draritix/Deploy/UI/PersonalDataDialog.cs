@@ -364,8 +364,8 @@ public partial class PersonalDataDialog : DraritixManagedForm
         BannerImageLoader.ApplyBannerOrFallback(
             SessionState
             , StaticValues
-            , ImagePosition.Left
-            , ImageVerticalAlignment.Top
+            , BannerImageKind.Dialog
+            , WelcomeDlgStep.step2personaldata
             , image
             , WixDI.GetResourceBitmap(SessionState, STANDARD_DIALOG_BITMAP_NAME)
         );

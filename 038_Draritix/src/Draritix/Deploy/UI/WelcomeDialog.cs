@@ -322,8 +322,8 @@ namespace Draritix.Deploy.UI
 			BannerImageLoader.ApplyBannerOrFallback(
 				base.SessionState,
 				StaticValues,
-				BannerLayout.Enabled,
-				BannerResources.Low,
+				BannerImageKind.Dialog,
+				WelcomeDlgStep.step1welcome,
 				this.image,
 				image);
 
