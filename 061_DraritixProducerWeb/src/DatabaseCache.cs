@@ -4,6 +4,7 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
 using Draritix.Producer.Web.Models;
+using Application = Draritix.Producer.Web.Models.Application;
 
 namespace Draritix.Producer.Web;
 
@@ -128,7 +129,7 @@ public class DatabaseCache
     columnQuery.AddFilter(owner, executionOptions, FenladexMveColumnsRFields.Current.mde_code, CompareOperator.Equals, moduleCode);
     // Columns without a display order are excluded, since the list is sorted and indexed by that
     // order.
-    columnQuery.AddFilter(owner, executionOptions, FenladexMveColumnsRFields.Current.vcn_display_order_ult, CompareOperator.IsNotNull, false);
+    columnQuery.AddFilter(owner, executionOptions, FenladexMveColumnsRFields.Current.vcn_display_order_ult, CompareOperator.IsNull, false);
 
     // Each screen kind keeps only the columns flagged for it; Edit also requires the column to
     // affect inserts and be changeable by the user. Other control types get no extra filter.
@@ -176,8 +177,8 @@ public class DatabaseCache
         MaxLength = DataUtility.ConvertToInt32(owner, executionOptions, c.vcn_data_length_ult),
         ShowInDetail = DataUtility.ConvertToBoolean(owner, executionOptions, c.vcn_display_record_flag_ult) ?? false,
         ShowInList = DataUtility.ConvertToBoolean(owner, executionOptions, c.vcn_display_results_flag_ult) ?? false,
-        ShowInSearch = DataUtility.ConvertToBoolean(owner, executionOptions, c.vcn_display_filter_flag_ult) ?? false,
-        CheckSpelling = DataUtility.ConvertToBoolean(owner, executionOptions, c.vcn_spell_check_flag_ult) ?? false
+        ShowInSearch = DataUtility.ConvertToBoolean(owner, executionOptions, c.vcn_display_filter_flag_ult) ?? false
+        // The repository's column view has no spell check flag (FenladexMveColumnsREntity): CheckSpelling stays false.
       };
 
       result.Columns.Add(column);

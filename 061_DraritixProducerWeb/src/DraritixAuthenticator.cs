@@ -165,13 +165,15 @@ namespace Draritix.Producer.Web
               DateTime.UtcNow.AddYears(1),
               clientId,
               clientSecret,
-              authorizationUrl
+              authorizationUrl,
+              null
             );
 
           Credentials oAuthCredentials = new Credentials(
             owner,
             executionOptions,
-            token
+            token,
+            null
           );
 
           CredentialsContainer credentials = new CredentialsContainer();
@@ -277,7 +279,7 @@ namespace Draritix.Producer.Web
             }
           }
 
-          string draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+          string draretro = Draritix.Basics.DraretroUtility.GetDraretro(owner, executionOptions);
 
           string iuid = IuidUtility.GetIuid(
             owner,
@@ -341,7 +343,7 @@ namespace Draritix.Producer.Web
             "itgenlic117",
             message,
             null,
-            ex
+            innerException: ex
           );
 
           allowLogonActionException.SetNaturalKey(owner, executionOptions, userLogonCode);
@@ -421,7 +423,7 @@ namespace Draritix.Producer.Web
         try
         {
           Credentials credentials =
-            new Credentials(owner, executionOptions, userLogOnCode, password);
+            new Credentials(owner, executionOptions, userLogOnCode, password, null);
 
           CredentialsContainer container = new CredentialsContainer();
           container.Add(owner, executionOptions, null, credentials);
@@ -443,7 +445,7 @@ namespace Draritix.Producer.Web
             userDescription = userLogOnCode;
           }
           
-          string draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+          string draretro = Draritix.Basics.DraretroUtility.GetDraretro(owner, executionOptions);
 
           string iuid = IuidUtility.GetIuid(
             owner,
@@ -473,7 +475,7 @@ namespace Draritix.Producer.Web
           loginMessage.Append(" using ");
           loginMessage.Append(DataContext.Current.ConnectionManager.ActiveConnectionProvider.Name);
           loginMessage.Append(". Connection '");
-          loginMessage.Append(DataContext.Current.ConnectionManager.ActiveDatabaseLabel);
+          loginMessage.Append(DataContext.Current.ConnectionManager.GetActiveDatabaseLabel(owner, executionOptions));
           loginMessage.Append("', URL '");
           // Only the first 60 characters of the request URL go into the trace, with "..." added
           // when it is cut.
@@ -525,7 +527,7 @@ namespace Draritix.Producer.Web
                                                                                     "itgenlic117",
                                                                                     message,
                                                                                     null,
-                                                                                    e));
+                                                                                    innerException: e));
 
           throw;
         }
@@ -1619,7 +1621,7 @@ namespace Draritix.Producer.Web
         GlobalState owner = GlobalState.FromAspNetFramework(Draritix.Basics.Helpers.State.SessionId, nameof(SessionId));
         ExecutionOptions executionOptions = null;
 
-        string draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+        string draretro = Draritix.Basics.DraretroUtility.GetDraretro(owner, executionOptions);
 
         string iuid = IuidUtility.GetIuid(
             owner,

@@ -1269,7 +1269,7 @@ namespace Draritix.Producer.Web
             return !string.IsNullOrEmpty(field.DisplayControl) ? $"displaycontrol-{field.DisplayControl}" : "displaycontrol-unknown";
         }
 
-        public static string ToDisplayControlCssName(DatabaseColumn field)
+        public static string ToDisplayControlCssName(this DatabaseColumn field)
         {
             Trace.Assert(field != null, "Field cannot be null!");
             if (field == null)

@@ -560,7 +560,7 @@ namespace Draritix.Producer.Web.Controllers
                     int index = 0;
                     Dictionary<int, string> fetchPositions = new Dictionary<int, string>();
 
-                    EntityFieldCollection entityFieldCollection = new DynamicEntityFieldCollection(model.Layout.ViewName, model.Layout.PrimaryKeyField);
+                    EntityFieldCollection entityFieldCollection = new DynamicEntityFieldCollection(owner, executionOptions, model.Layout.ViewName, new DatabaseColumn[0], model.Layout.PrimaryKeyField);
 
                     bool primaryKeyFieldSelected = false;
                     bool naturalKeyFieldSelected = false;
@@ -629,10 +629,10 @@ namespace Draritix.Producer.Web.Controllers
                                     switch (operatorSymbol)
                                     {
                                         case Between:
-                                            op = CompareOperator.BetweenAnd;
+                                            op = CompareOperator.Between;
                                             break;
                                         case NotBetween:
-                                            op = CompareOperator.NotBetweenAnd;
+                                            op = CompareOperator.NotBetween;
                                             break;
                                         default:
                                             throw new DraritixSystemException(owner, executionOptions, "itgengcr004", "Unknown operator '" + operatorSymbol + "' for two value parameters.");
@@ -662,13 +662,13 @@ namespace Draritix.Producer.Web.Controllers
                                                 op = CompareOperator.Equals;
                                                 break;
                                             case NotEqualTo:
-                                                op = CompareOperator.NotEqualTo;
+                                                op = CompareOperator.NotEqual;
                                                 break;
                                             case GreaterThan:
-                                                op = CompareOperator.GreaterThan;
+                                                op = CompareOperator.MoreThan;
                                                 break;
                                             case GreaterThanOrEqual:
-                                                op = CompareOperator.GreaterThanOrEqual;
+                                                op = CompareOperator.MoreThanOrEqual;
                                                 break;
                                             case LessThan:
                                                 op = CompareOperator.LessThan;
@@ -935,7 +935,7 @@ namespace Draritix.Producer.Web.Controllers
                     // also relations are needed to do cross link navigation.
                     foreach (var relation in model.Layout.Relations)
                     {
-                        if (relation.Direction == GenericRelationDirection.Parent)
+                        if (relation.Direction == RelationDirection.ManyToOne)
                         {
                             fetchPositions.AddOrKeep(owner, executionOptions, index++, relation.Source.FieldName);
                         }
@@ -1287,13 +1287,13 @@ namespace Draritix.Producer.Web.Controllers
                 {
                     int index = 0;
                     Dictionary<int, string> fetchPositions = new Dictionary<int, string>();
-                    EntityFieldCollection entityFieldCollection = new DynamicEntityFieldCollection(model.Layout.ViewName, model.Layout.PrimaryKeyField);
+                    EntityFieldCollection entityFieldCollection = new DynamicEntityFieldCollection(owner, executionOptions, model.Layout.ViewName, new DatabaseColumn[0], model.Layout.PrimaryKeyField);
                     foreach (var column in model.Layout.Columns)
                     {
                         if (column.DisplayControl != "file")
                         {
                             fetchPositions.AddSafe(owner, executionOptions, index, column.Name);
-                            entityFieldCollection.Add(owner, executionOptions, column.Name, new DatabaseColumn(owner, executionOptions, index++, name: column.Name, dotnetDataType: column.DotnetDataType));
+                            entityFieldCollection.Add(owner, executionOptions, column.Name, new DatabaseColumn(owner, executionOptions, index++, name: column.Name, dotnetDataType: column.DotnetDataType, databaseDataType: null));
                         }
                     }
 
@@ -1303,7 +1303,7 @@ namespace Draritix.Producer.Web.Controllers
                         pkColumn = entityFieldCollection.GetField(owner, executionOptions, model.Layout.PrimaryKeyField);
                         if (pkColumn == null)
                         {
-                            pkColumn = new DatabaseColumn(owner, executionOptions, index, name: model.Layout.PrimaryKeyField);
+                            pkColumn = new DatabaseColumn(owner, executionOptions, index, name: model.Layout.PrimaryKeyField, dotnetDataType: null, databaseDataType: null);
                             fetchPositions.AddSafe(owner, executionOptions, index, model.Layout.PrimaryKeyField);
                             index++;
                             entityFieldCollection.Add(owner, executionOptions, model.Layout.PrimaryKeyField, pkColumn);
@@ -1317,7 +1317,7 @@ namespace Draritix.Producer.Web.Controllers
                     if (model.Layout.NaturalKeyField != null && entityFieldCollection.GetField(owner, executionOptions, model.Layout.NaturalKeyField) == null)
                     {
                         fetchPositions.AddSafe(owner, executionOptions, index, model.Layout.NaturalKeyField);
-                        entityFieldCollection.Add(owner, executionOptions, model.Layout.NaturalKeyField, new DatabaseColumn(owner, executionOptions, index++, name: model.Layout.NaturalKeyField));
+                        entityFieldCollection.Add(owner, executionOptions, model.Layout.NaturalKeyField, new DatabaseColumn(owner, executionOptions, index++, name: model.Layout.NaturalKeyField, dotnetDataType: null, databaseDataType: null));
                     }
 
                     // also relations are needed to do cross link navigation. 
@@ -1326,7 +1326,7 @@ namespace Draritix.Producer.Web.Controllers
                         if (entityFieldCollection.GetField(owner, executionOptions, relation.Source.FieldName) == null)
                         {
                             fetchPositions.AddSafe(owner, executionOptions, index, relation.Source.FieldName);
-                            entityFieldCollection.Add(owner, executionOptions, relation.Source.FieldName, new DatabaseColumn(owner, executionOptions, index++, name: relation.Source.FieldName));
+                            entityFieldCollection.Add(owner, executionOptions, relation.Source.FieldName, new DatabaseColumn(owner, executionOptions, index++, name: relation.Source.FieldName, dotnetDataType: null, databaseDataType: null));
                         }
                     }
 
@@ -1522,7 +1522,7 @@ namespace Draritix.Producer.Web.Controllers
             try
             {
                 var httpRequestMessageIpAddress = Draritix.Web.WebServerUtility.GetHttpRequestMessageIpV6Address(owner, executionOptions, DataContext.Current.ConnectionManager, HttpContext.Request);
-                Draritix.Basics.BaseSystemHelper.SetIpAddressUserExternal(owner, executionOptions, DataContext.Current.ConnectionManager, httpRequestMessageIpAddress);
+                executionOptions.GuiExternalIpV6Address = httpRequestMessageIpAddress;
 
                 var webApplicationSetting = HttpApplicationBase.WebApplicationSetting;
                 if (webApplicationSetting != null)

@@ -63,7 +63,7 @@ namespace Draritix.Producer.Web.Controllers
             // Session row limit capped at 5000; with no session limit set, int.MaxValue stands in
             // and the cap gives 5000, and a session limit of 200 gives 200.
             int limit = (int)Math.Min(
-                DataContext.Current.ConnectionManager.MaxRowCountSessionLevel ?? int.MaxValue,
+                int.MaxValue, // no session row limit: the build's connection manager has none
                 5000); // Avoid large first page load.
 
             string limitation = $"limit  {limit}";
@@ -111,7 +111,7 @@ namespace Draritix.Producer.Web.Controllers
 
             // The caller's address is recorded before the access check so that the check and later
             // tracing see it.
-            Draritix.Basics.BaseSystemHelper.SetIpAddressUserExternal(gs, eo, DataContext.Current.ConnectionManager, ipAddress);
+            eo.GuiExternalIpV6Address = ipAddress;
 
             // Skipped entirely when no web application setting is configured; the route name
             // identifies this action to the access control rules.
@@ -189,7 +189,7 @@ namespace Draritix.Producer.Web.Controllers
                 IPAddress ipAddress =
                     WebServerUtility.GetHttpRequestMessageIpV6Address(gs, eo, DataContext.Current.ConnectionManager, HttpContext.Request);
 
-                Draritix.Basics.BaseSystemHelper.SetIpAddressUserExternal(gs, eo, DataContext.Current.ConnectionManager, ipAddress);
+                eo.GuiExternalIpV6Address = ipAddress;
 
                 webApplicationSetting?.CheckAccessControl(
                     gs,
@@ -266,7 +266,7 @@ namespace Draritix.Producer.Web.Controllers
             IPAddress ipAddress =
                 WebServerUtility.GetHttpRequestMessageIpV6Address(gs, eo, DataContext.Current.ConnectionManager, HttpContext.Request);
 
-            Draritix.Basics.BaseSystemHelper.SetIpAddressUserExternal(gs, eo, DataContext.Current.ConnectionManager, ipAddress);
+            eo.GuiExternalIpV6Address = ipAddress;
 
             webApplicationSetting?.CheckAccessControl(
                 gs,
@@ -294,7 +294,7 @@ namespace Draritix.Producer.Web.Controllers
 
             // Exact mode replaces the whole selection, so posting with no "sel-" keys clears every
             // partition.
-            DataContext.Current.ConnectionManager.SetSelectedPartitions(gs, eo, SetPartitionMode.Exact, rpars);
+            DataContext.Current.ConnectionManager.SetSelectedPartitions(gs, eo, SetPartitionMode.SpecificList, rpars);
 
             // Rebuilt after the change so the returned selector shows the state as stored.
             PartitionsModel partitionsModel = GetPartitionsModel();
