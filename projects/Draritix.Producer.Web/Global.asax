@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Draritix.Producer.Web.MvcApplication" Language="C#" %>
