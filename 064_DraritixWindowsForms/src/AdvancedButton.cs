@@ -54,7 +54,7 @@ namespace Draritix.Windows.Forms
         /// </summary>
         private bool ConnectionManager_StatusChange(object sender, StatusChangeEventArgs e)
         {
-            if (e.EventType == StatusChangeEventType.DataContextChanged)
+            if (e.EventType == EventType.LanguageChanged)
             {
                 // BeginInvoke moves the text change onto the owning interface thread without
                 // blocking the thread that raised the event.

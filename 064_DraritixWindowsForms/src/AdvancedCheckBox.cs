@@ -54,7 +54,7 @@ namespace Draritix.Windows.Forms
         /// </summary>
         private bool ConnectionManager_StatusChange(object sender, StatusChangeEventArgs e)
         {
-            if (e.EventType == StatusChangeEventType.DataContextChanged)
+            if (e.EventType == EventType.LanguageChanged)
             {
                 // Control text may only be changed on the interface thread, so calls from other
                 // threads are queued with BeginInvoke.

@@ -54,7 +54,7 @@ namespace Draritix.Windows.Forms
         /// </summary>
         private bool ConnectionManager_StatusChange(object sender, StatusChangeEventArgs e)
         {
-            if (e.EventType == StatusChangeEventType.DataContextChanged)
+            if (e.EventType == EventType.LanguageChanged)
             {
                 // The provider may raise the event on a worker thread. The title bar text must be
                 // set on the form's own thread.

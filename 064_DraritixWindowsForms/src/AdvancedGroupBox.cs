@@ -54,7 +54,7 @@ namespace Draritix.Windows.Forms
         /// </summary>
         private bool ConnectionManager_StatusChange(object sender, StatusChangeEventArgs e)
         {
-            if (e.EventType == StatusChangeEventType.DataContextChanged)
+            if (e.EventType == EventType.LanguageChanged)
             {
                 // The event may be raised off the interface thread, and Windows Forms requires
                 // control text to be set on the thread that owns the handle.

@@ -40,7 +40,7 @@ namespace Draritix.Windows.Forms
 
         private bool ConnectionManager_StatusChange(object sender, StatusChangeEventArgs e)
         {
-            if (e.EventType == StatusChangeEventType.GroupRetrieval)
+            if (e.EventType == EventType.LanguageChanged)
             {
                 // The status change can arrive off the UI thread, so the reset is marshalled with
                 // BeginInvoke.

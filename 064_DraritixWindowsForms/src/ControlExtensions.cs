@@ -66,7 +66,7 @@ namespace Draritix.Windows.Forms
         /// <returns>Value <c>true</c> to handle the execution, <c>false</c> otherwise.</returns>
         private static bool ConnectionManager_StatusChange(object sender, StatusChangeEventArgs e)
         {
-            if (e.EventType == StatusChangeEventType.DataContextChanged)
+            if (e.EventType == EventType.LanguageChanged)
             {
                 // The stored control's thread decides whether the text must be marshalled with
                 // BeginInvoke.
