@@ -408,7 +408,7 @@ namespace Infragistics.Win.UltraWinToolTip
     /// <summary>Gives controls tool tips through a standard ToolTip: the title and the text of each control's info.</summary>
     public class UltraToolTipManager : Component
     {
-        private readonly ToolTip toolTip = new ToolTip();
+        private readonly System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
         private readonly Dictionary<Control, UltraToolTipInfo> infos = new Dictionary<Control, UltraToolTipInfo>();
 
         public UltraToolTipManager() { }

@@ -41,7 +41,7 @@ namespace Infragistics.Win.UltraWinGrid
     }
     public enum FileLimitBehaviour { ThrowException, TruncateData }
     public enum DefaultableInteger { Default }
-    public enum GridExportFileFormat { PDF, XPS }
+    public enum SpecialRowSeparator { None = 0, FilterRow = 1, TemplateAddRow = 2, FixedRows = 4, SummaryRow = 8, All = 15 }
 
     public class InitializeLayoutEventArgs : EventArgs
     {

@@ -378,3 +378,42 @@ namespace Infragistics.Win
     public class EditorWithText : EmbeddableEditorBase { }
     public class EditorWithCombo : EmbeddableEditorBase { }
 }
+
+namespace Infragistics.Win
+{
+    /// <summary>A tool tip window over a control, shown and hidden by the program (on a standard ToolTip).</summary>
+    public class ToolTip : IDisposable
+    {
+        private readonly Control control;
+        private readonly System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
+
+        public ToolTip(Control control) { this.control = control; }
+
+        public string ToolTipText { get; set; }
+        public string ToolTipTitle { get; set; }
+        public ToolTipTextStyle ToolTipTextStyle { get; set; }
+        public ToolTipDisplayStyle DisplayStyle { get; set; }
+        public int TopMargin { get; set; }
+        public int LeftMargin { get; set; }
+        public int RightMargin { get; set; }
+        public int BottomMargin { get; set; }
+        public bool IsVisible { get; private set; }
+
+        public void Show() => Show(control.PointToClient(Cursor.Position));
+
+        public void Show(Point location)
+        {
+            toolTip.ToolTipTitle = ToolTipTitle ?? "";
+            toolTip.Show(ToolTipText ?? "", control, location);
+            IsVisible = true;
+        }
+
+        public void Hide()
+        {
+            toolTip.Hide(control);
+            IsVisible = false;
+        }
+
+        public void Dispose() => toolTip.Dispose();
+    }
+}
