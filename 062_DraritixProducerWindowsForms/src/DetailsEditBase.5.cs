@@ -20,7 +20,7 @@ namespace Draritix.Producer.Windows.Forms
     /// <typeparam name="R">The Relations type.</typeparam>
     public abstract partial class DetailsEditBase<C, E, F, EF, R> : UserControl, IDataSourceEntity<C, E, F, EF, R>, IDocument, IDetailsEditBase, IGenericUIComponent
         where C : EntityCollectionBase<E>
-        where E : EntityBase, new()
+        where E : EntityBase
         where F : FactoryBase<E, C, EF, R>, new()
         where R : RelationCollection
         where EF : EntityFieldCollection

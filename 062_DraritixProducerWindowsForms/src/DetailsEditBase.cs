@@ -27,7 +27,7 @@ namespace Draritix.Producer.Windows.Forms
             IDetailsEditBase,
             IGenericUIComponent
             where C : EntityCollectionBase<E>
-            where E : EntityBase, new()
+            where E : EntityBase
             where F : FactoryBase<E, C, EF, R>, new()
             where EF : EntityFieldCollection
             where R : RelationCollection
@@ -425,7 +425,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 // A new blank record. Because entity is not null, the Item getter will not fetch
                 // anything for it.
-                this.entity = new E();
+                this.entity = new F().CreateEntity(null, null, null);
                 this.dataItem = null;
                 this.relation = null;
 
@@ -658,7 +658,7 @@ namespace Draritix.Producer.Windows.Forms
                 // returns null, the next access fetches again.
                 if (this.entity == null)
                 {
-                    this.entity = new E();
+                    this.entity = new F().CreateEntity(null, null, null);
                     if (dataItem != null)
                     {
                         Trace.WriteLine("Refreshing entity of ");

@@ -14,7 +14,7 @@ namespace Draritix.Producer.Windows.Forms
     public class DetailsEditBaseForm<C, E, F, EF, R, DB> : Form, IDataSourceEntity<C, E, F, EF, R>, IDocumentManager, IDetailsEditBaseForm,
         IGenericUIComponent
         where C : Draritix.Data.EntityCollectionBase<E>
-        where E : Draritix.Data.EntityBase, new()
+        where E : Draritix.Data.EntityBase
         where F : Draritix.Data.FactoryBase<E, C, EF, R>, new()
         where EF : Draritix.Data.EntityFieldCollection
         where R : Draritix.Data.RelationCollection

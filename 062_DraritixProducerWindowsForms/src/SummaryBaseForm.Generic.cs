@@ -16,7 +16,7 @@ namespace Draritix.Producer.Windows.Forms
 	/// </summary>
 	public class SummaryBaseForm<C, E, F, EF, R, SB> : Form, IDataSourceEntity<C, E, F, EF, R>, IGenericUIComponent, ISummaryBaseForm, IDocumentManager
 		where C : EntityCollectionBase<E>
-		where E : EntityBase, new()
+		where E : EntityBase
 		where F : FactoryBase<E, C, EF, R>, new()
 		where EF : EntityFieldCollection
 		where R : RelationCollection
