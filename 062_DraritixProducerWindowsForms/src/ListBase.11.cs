@@ -9,26 +9,26 @@ namespace Draritix.Producer.Windows.Forms
     /// <summary>
     /// List for multiple rows.
     /// </summary>
-    /// <typeparam name="EL">Entity-list type.</typeparam>
-    /// <typeparam name="E">Entity type.</typeparam>
-    /// <typeparam name="F">Factory.</typeparam>
+    /// <typeparam name="T0">Entity-list type.</typeparam>
+    /// <typeparam name="T1">Entity type.</typeparam>
+    /// <typeparam name="T2">Factory.</typeparam>
     /// <typeparam name="R">Relation collection.</typeparam>
     /// <typeparam name="EF">Entity fields collection.</typeparam>
     /// <typeparam name="EI">Entity info.</typeparam>
-    public abstract partial class ListBase<EL, E, F, EF, R, EI> :
+    public abstract partial class ListBase<T0, T1, T2, EF, R, EI> :
         AdvancedControl,
-        IDataSourceCollection<EL, E, F, EF, R>,
+        IDataSourceCollection<T0, T1, T2, EF, R>,
         IGenericUIComponent,
         IEventHandlerHelper,
         IDocument,
         IListBase,
         IChangeFunctionSource
-        where EL : EntityCollectionBase<E>, new()
-        where E : EntityBase
-        where F : FactoryBase<E, EL, EF, R>, new()
+        where T0 : EntityCollectionBase<T1>, new()
+        where T1 : EntityBase
+        where T2 : FactoryBase<T1, T0, EF, R>, new()
         where EF : EntityFieldCollection
         where R : RelationCollection
-        where EI : EntityInformation<E>, new()
+        where EI : EntityInformation<T1>, new()
     {
         /// <summary>
         /// Raise the title of the document has changed event.
@@ -158,7 +158,7 @@ namespace Draritix.Producer.Windows.Forms
                             {
                                 // A local copy per iteration gives each click handler its own
                                 // entity to capture.
-                                E version = row;
+                                T1 version = row;
 
                                 // The menu text is the natural key of the similar row, so rows
                                 // with equal natural keys appear as identical entries.

@@ -19,32 +19,32 @@ namespace Draritix.Producer.Windows.Forms
    using Draritix.Producer.Data;
    using Draritix.Producer.Windows.Forms.Properties;
 
-   public abstract partial class ListBase<L, E, F, EF, R, EI> : AdvancedControl, IDataSourceCollection<L, E, F, EF, R>, IGenericUIComponent, IEventHandlerHelper, IDocument, IListBase, IChangeFunctionSource
-      where L :
-         EntityCollectionBase<E>, new()
-      where E :
+   public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl, IDataSourceCollection<T0, T1, T2, EF, R>, IGenericUIComponent, IEventHandlerHelper, IDocument, IListBase, IChangeFunctionSource
+      where T0 :
+         EntityCollectionBase<T1>, new()
+      where T1 :
          EntityBase
-      where F :
-         FactoryBase<E, L, EF, R>, new()
+      where T2 :
+         FactoryBase<T1, T0, EF, R>, new()
       where EF:
          EntityFieldCollection
       where R :
          RelationCollection
       where EI :
-         EntityInformation<E>, new()
+         EntityInformation<T1>, new()
    {
       /// <summary>
       /// Returns true only when at least one handler ran and every handler that ran left
       /// PreserveOriginalAction false; with no handlers the result is false. The second handler's
       /// result is combined with AND, so either handler can veto.
       /// </summary>
-      private bool OnItemSelected(E item)
+      private bool OnItemSelected(T1 item)
       {
          bool? preserveOriginalAction = null;
 
          if (dkq != null)
          {
-            var args = new ItemSelectedEventArgs<E>(item);
+            var args = new ItemSelectedEventArgs<T1>(item);
             dkq(this, args);
             // The typed handler's answer is stored negated; a null here means this handler did not
             // run.
@@ -393,7 +393,7 @@ namespace Draritix.Producer.Windows.Forms
 
       void IListBase.SetDataSource(IEntityCollection l, object dataItem2)
       {
-         SetDataSource((L)l, dataItem2);
+         SetDataSource((T0)l, dataItem2);
       }
 
       /// <summary>
