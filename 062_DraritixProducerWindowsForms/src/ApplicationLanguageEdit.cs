@@ -152,7 +152,7 @@ namespace Draritix.Producer.Windows.Forms
          #endregion
          #endregion
 
-        private static Draritix.Data.FilterObject lge_code_GetFilterObject(object sender, Draritix.Windows.Forms.GetFilterObjectEventArgs e)
+        private static Draritix.Data.FilterObject lge_code_GetFilterObject(object sender, GetFilterObjectEventArgs e)
         {
             Draritix.Data.FilterObject result = new Draritix.Data.FilterObject();
 
