@@ -11,7 +11,7 @@ namespace Draritix.Producer.Windows.Forms
     /// <summary>
     /// Form object for the details edit screens.
     /// </summary>
-    public class DetailsEditBaseForm<C, E, F, EF, R, DB> : Form, IDataSourceEntity<C, E, F, EF, R>, IDocumentManager, IDetailsEditBaseForm,
+    public partial class DetailsEditBaseForm<C, E, F, EF, R, DB> : Form, IDataSourceEntity<C, E, F, EF, R>, IDocumentManager, IDetailsEditBaseForm,
         IGenericUIComponent
         where C : Draritix.Data.EntityCollectionBase<E>
         where E : Draritix.Data.EntityBase

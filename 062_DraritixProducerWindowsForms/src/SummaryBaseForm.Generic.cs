@@ -14,7 +14,7 @@ namespace Draritix.Producer.Windows.Forms
 	/// Hosts a summary control of type SB in a tool strip container and acts as its document
 	/// manager; SB must match the entity types C, E, F, EF and R.
 	/// </summary>
-	public class SummaryBaseForm<C, E, F, EF, R, SB> : Form, IDataSourceEntity<C, E, F, EF, R>, IGenericUIComponent, ISummaryBaseForm, IDocumentManager
+	public partial class SummaryBaseForm<C, E, F, EF, R, SB> : Form, IDataSourceEntity<C, E, F, EF, R>, IGenericUIComponent, ISummaryBaseForm, IDocumentManager
 		where C : EntityCollectionBase<E>
 		where E : EntityBase
 		where F : FactoryBase<E, C, EF, R>, new()
