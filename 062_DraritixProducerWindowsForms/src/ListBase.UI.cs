@@ -271,12 +271,6 @@ namespace Draritix.Producer.Windows.Forms
         public bool PreventAddToolbars { get; set; }
 
         /// <summary>
-        /// Control for smaller usages when some window layout functionality must be prevented.
-        /// </summary>
-        [DefaultValue(false)]
-        public bool PreventPaging { get; set; }
-
-        /// <summary>
         /// Additional controls for the toolstrips. May be used by specific implementations, like via XML.
         /// </summary>
         public ToolStripButtonCollection CustomToolStripButtons

@@ -119,7 +119,6 @@ namespace Draritix.Producer.Windows.Forms
         private ListBox namedSqlList;
         private ToolStripDropDown popup;
         private ToolStripControlHost host;
-        private IContainer components;
         private UltraDataSource ultraDataSource1;
         private ToolStripContainer toolStripContainer1;
         private ToolStripContainer resultsToolStripContainer;

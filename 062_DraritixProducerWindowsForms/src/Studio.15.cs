@@ -580,12 +580,6 @@ namespace Draritix.Producer.Windows.Forms
             get { return statusStripSCP; }
         }
 
-        public ToolStripPanel BottomToolStripPanel
-        {
-            // No bottom tool strip panel is provided; callers get null.
-            get { return null; }
-        }
-
         #endregion
     }
 }
