@@ -20,7 +20,7 @@ namespace Draritix.Producer.Windows.Forms
     /// <summary>
     /// Details Base control
     /// </summary>
-    public abstract class DetailsBase<T0, T1, T2, EF, R, EI>
+    public abstract partial class DetailsBase<T0, T1, T2, EF, R, EI>
         : AdvancedControl
         , IDataSourceEntity<T0, T1, T2, EF, R>
         , IGenericUIComponent

@@ -26,7 +26,7 @@ namespace Draritix.Producer.Windows.Forms
     /// <typeparam name="EF">Entity Field Collection Class Type</typeparam>
     /// <typeparam name="R">Relation Collection Class Type</typeparam>
     /// <typeparam name="EI">Entity Information Class Type</typeparam>
-    public abstract class PropertyGridBase<T0, T1, T2, EF, R, EI> : AdvancedControl, IDocument, IPropertyGridBase, IGenericUIComponent, IEventHandlerHelper, IReadOnlyControlFromEntity<T1>
+    public abstract partial class PropertyGridBase<T0, T1, T2, EF, R, EI> : AdvancedControl, IDocument, IPropertyGridBase, IGenericUIComponent, IEventHandlerHelper, IReadOnlyControlFromEntity<T1>
         where T0 : EntityCollectionBase<T1>, new()
         where T1 : EntityBase
         where T2 : FactoryBase<T1, T0, EF, R>, new()
