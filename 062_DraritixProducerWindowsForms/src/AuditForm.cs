@@ -192,6 +192,8 @@ namespace Draritix.Producer.Windows.Forms
             get { return this.toolStripContainer1.LeftToolStripPanel; }
         }
 
+        public void RefreshContent(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions) => RefreshContent(); // the form that IDocumentManager calls
+
         public void RefreshContent()
         {
             // This form has no content that can be reloaded, so callers must not request a

@@ -139,6 +139,8 @@ namespace Draritix.Producer.Windows.Forms
 	    get { return toolStripContainer1.LeftToolStripPanel; }
 	}
 
+	public void RefreshContent(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions) => RefreshContent(); // the form that IDocumentManager calls
+
 	public void RefreshContent()
 	{
 	    throw new System.NotImplementedException();

@@ -390,6 +390,8 @@ namespace Draritix.Producer.Windows.Forms
             }
         }
 
+        public void RefreshContent(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions) => RefreshContent(); // the form that IDocumentManager calls
+
         public void RefreshContent()
         {
         }

@@ -199,6 +199,8 @@ namespace Draritix.Producer.Windows.Forms
 
         #region ISearchBaseForm Members
 
+        public void RefreshContent(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions) => RefreshContent(); // the form that IDocumentManager calls
+
         /// <summary>
         /// Rebinds with the values stored by the last SetDataSource. The one-time sizing in Bind is
         /// not repeated.

@@ -16,6 +16,8 @@ namespace Draritix.Producer.Windows.Forms
             get { return null; }
         }
 
+        public void RefreshContent(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions) => RefreshContent(); // the form that IDocumentManager calls
+
         public void RefreshContent()
         {
         }
