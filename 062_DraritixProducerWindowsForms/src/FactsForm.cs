@@ -1409,7 +1409,7 @@ namespace Draritix.Producer.Windows.Forms
             base.Dispose(disposing);
             }
 
-        private System.Collections.IContainer components = null;
+        private System.ComponentModel.IContainer components = null;
         private ToolStripContainer toolStripContainer;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel;
         private UltraGrid factsGrid;

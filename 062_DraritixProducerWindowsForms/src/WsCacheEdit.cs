@@ -16,7 +16,7 @@
       /// Detail screen for one cached web service call; every field is shown read-only, so the
       /// screen never writes back to the cache.
       /// </summary>
-      public class WsCacheEdit : Draritix.Windows.Forms.DetailsEditBase<
+      public class WsCacheEdit : DetailsEditBase<
                        Draritix.Producer.Data.FenladexWsCacheVCollection, 
                        Draritix.Producer.Data.FenladexWsCacheVEntity, 
                        Draritix.Producer.Data.FenladexWsCacheVFactory, 

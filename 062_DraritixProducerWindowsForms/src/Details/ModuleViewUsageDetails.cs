@@ -14,7 +14,7 @@ namespace Draritix.Producer.Windows.Forms.Details {
   /// <summary>
   /// Summary description for ModuleViewUsageDetails.
   /// </summary>
-  public class ModuleViewUsageDetails : Draritix.Producer.Windows.Forms.Details.DetailsBase<FenladexModuleViewUsagesVCollection, FenladexModuleViewUsagesVEntity, FenladexModuleViewUsagesVFactory, FenladexModuleViewUsagesVFields, FenladexModuleViewUsagesVRelations>
+  public class ModuleViewUsageDetails : DetailsBase<FenladexModuleViewUsagesVCollection, FenladexModuleViewUsagesVEntity, FenladexModuleViewUsagesVFactory, FenladexModuleViewUsagesVFields, FenladexModuleViewUsagesVRelations>
   {
     private static DetailsCellDefinitionCollection cellDefinitions;
 

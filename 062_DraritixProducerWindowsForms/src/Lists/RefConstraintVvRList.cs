@@ -7,7 +7,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
   using Draritix.Windows.Forms;
   using Lookups;
 
-  public class RefConstraintVvRList : ListBase<FenladexRefConstraintsVCollection, FenladexRefConstraintsVEntity, FenladexRefConstraintsVFactory, FenladexRefConstraintsVFields, FenladexRefConstraintsVRelations>, IDataSourceEntityToCollection<FenladexApplicationsVCollection, FenladexApplicationsVEntity, FenladexApplicationsVFactory, FenladexApplicationsVFields, FenladexApplicationsVRelations>, Draritix.Windows.Forms.IGenericUIComponent
+  public class RefConstraintVvRList : ListBase<FenladexRefConstraintsVCollection, FenladexRefConstraintsVEntity, FenladexRefConstraintsVFactory, FenladexRefConstraintsVFields, FenladexRefConstraintsVRelations>, IDataSourceEntityToCollection<FenladexApplicationsVCollection, FenladexApplicationsVEntity, FenladexApplicationsVFactory, FenladexApplicationsVFields, FenladexApplicationsVRelations>, IGenericUIComponent
   {
     /// <summary>
     /// Shared by all instances and handed to the base constructor, so it must be filled before any
