@@ -307,6 +307,7 @@ AddEditFormCustomDataSource(editForm, false, SelectedRow);
     IEntityCollection IListBase.SelectedRows
     {
       get { return SelectedRows; }
+      set { SelectedRows = (C)value; }
     }
 
     /// <summary>

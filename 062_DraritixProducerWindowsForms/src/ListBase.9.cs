@@ -389,6 +389,7 @@ namespace Draritix.Producer.Windows.Forms
       IEntityCollection IListBase.SelectedRows
       {
          get { return SelectedRows; }
+         set { SelectedRows = (T0)value; }
       }
 
       void IListBase.SetDataSource(IEntityCollection l, object dataItem2)

@@ -22,5 +22,7 @@ namespace Draritix.Producer.Windows.Forms
         public string FunctionCode => Function;
 
         public void RefreshContent(GlobalState owner, ExecutionOptions executionOptions) => RefreshContent();
+
+        void IEventHandlerHelper.RegisterEventHandler(Action add, Action remove) => RegisterEventHandler(add, remove);
     }
 }
