@@ -148,8 +148,8 @@ namespace Infragistics.Win.UltraWinGrid
                 }
                 else if (dataSource != null)
                 {
-                    IList list = ListBindingHelper.GetList(dataSource, dataMember) as IList ?? (ListBindingHelper.GetList(dataSource, dataMember) as IEnumerable)?.Cast<object>().ToList();
-                    foreach (PropertyDescriptor property in ListBindingHelper.GetListItemProperties(dataSource, dataMember, null))
+                    IEnumerable list = BoundList();
+                    foreach (PropertyDescriptor property in ItemProperties(list))
                         newColumns |= Bind(band, property.Name, property.PropertyType, property);
                     if (list != null)
                         foreach (object item in list)
@@ -172,6 +172,28 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         private List<UltraGridRow> allRows = new List<UltraGridRow>();
+
+        /// <summary>The list that the data source and data member stand for (a list source's list, a data set's table).</summary>
+        private IEnumerable BoundList()
+        {
+            object source = dataSource is IListSource listSource ? listSource.GetList() : dataSource;
+            if (dataSource is DataSet dataSet && !string.IsNullOrEmpty(dataMember) && dataSet.Tables.Contains(dataMember))
+                source = dataSet.Tables[dataMember].DefaultView;
+            return source as IEnumerable ?? new[] { source };
+        }
+
+        /// <summary>The properties of the list's items: those of a typed list, else those of its item type.</summary>
+        private static PropertyDescriptorCollection ItemProperties(IEnumerable list)
+        {
+            if (list is ITypedList typed)
+                return typed.GetItemProperties(null);
+            Type itemType = list.GetType().GetInterfaces().Concat(new[] { list.GetType() })
+                .Where(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(IEnumerable<>))
+                .Select(t => t.GetGenericArguments()[0]).FirstOrDefault();
+            if (itemType == null || itemType == typeof(object))
+                itemType = list.Cast<object>().FirstOrDefault()?.GetType();
+            return itemType == null ? new PropertyDescriptorCollection(new PropertyDescriptor[0]) : TypeDescriptor.GetProperties(itemType);
+        }
 
         private static bool Bind(UltraGridBand band, string key, Type type, PropertyDescriptor property)
         {
@@ -544,7 +566,7 @@ namespace Infragistics.Win.UltraWinGrid
         {
             if (dataSource is UltraDataSource uds)
                 uds.Rows.Add();
-            else if (ListBindingHelper.GetList(dataSource, dataMember) is IBindingList list && list.AllowNew)
+            else if (BoundList() is IBindingList list && list.AllowNew)
                 list.AddNew();
             else
                 return null;
@@ -609,7 +631,7 @@ namespace Infragistics.Win.UltraWinGrid
             BeforeRowsDeleted?.Invoke(this, args);
             if (args.Cancel)
                 return false;
-            var list = ListBindingHelper.GetList(dataSource, dataMember) as IList;
+            var list = BoundList() as IList;
             foreach (var row in rows.OrderByDescending(r => r.ListIndex))
             {
                 if (dataSource is UltraDataSource uds)
