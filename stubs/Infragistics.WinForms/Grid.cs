@@ -877,5 +877,29 @@ namespace Infragistics.Win.UltraWinGrid
         internal RowScrollRegion(UltraGrid grid) { this.grid = grid; }
 
         public void ScrollRowIntoView(UltraGridRow row) => grid.ScrollIntoView(row);
+
+        /// <summary>The first row shown at the top of the grid.</summary>
+        public UltraGridRow FirstRow
+        {
+            get => grid.FirstShownRow;
+            set => grid.ScrollIntoView(value);
+        }
+    }
+
+    [Flags]
+    public enum UltraGridState : long { Row = 1, Cell = 2, InEdit = 4, FirstRow = 8, LastRow = 16 }
+
+    /// <summary>Which grid actions the keys may run in which states: every action is allowed, except moving past the ends.</summary>
+    public class GridKeyActionMappings
+    {
+        public bool IsActionAllowed(UltraGridAction action, long state)
+        {
+            var current = (UltraGridState)state;
+            if (action == UltraGridAction.PrevRowByBand && (current & UltraGridState.FirstRow) != 0)
+                return false;
+            if ((action == UltraGridAction.NextRowByBand || action == UltraGridAction.NextRowInGridByPage) && (current & UltraGridState.LastRow) != 0)
+                return false;
+            return true;
+        }
     }
 }

@@ -120,6 +120,36 @@ namespace Infragistics.Win.UltraWinGrid
 
         public void ResetDisplayLayout() { }
 
+        /// <summary>Reads the rows of the data source again.</summary>
+        public void DataBind() => Rebind();
+
+        /// <summary>Commits the edit of the active cell to the bound list.</summary>
+        public void UpdateData() => view.EndEdit();
+
+        public void SuspendRowSynchronization() => BeginUpdate();
+
+        public void ResumeRowSynchronization() => EndUpdate();
+
+        public ColScrollRegion ActiveColScrollRegion { get; } = new ColScrollRegion();
+
+        /// <summary>The grid's state as flags, for the key action mappings.</summary>
+        public UltraGridState CurrentState
+        {
+            get
+            {
+                UltraGridState state = 0;
+                if (ActiveRow != null) state |= UltraGridState.Row;
+                if (ActiveCell != null) state |= UltraGridState.Cell;
+                if (view.IsCurrentCellInEditMode) state |= UltraGridState.InEdit;
+                int index = ActiveRow == null ? -1 : shown.IndexOf(ActiveRow);
+                if (index == 0) state |= UltraGridState.FirstRow;
+                if (index >= 0 && index == shown.Count - 1) state |= UltraGridState.LastRow;
+                return state;
+            }
+        }
+
+        public GridKeyActionMappings KeyActionMappings { get; } = new GridKeyActionMappings();
+
         public void BeginUpdate() => updating++;
 
         public void EndUpdate()
@@ -552,6 +582,15 @@ namespace Infragistics.Win.UltraWinGrid
             int index = shown.IndexOf(row);
             if (index >= 0)
                 view.InvalidateRow(index);
+        }
+
+        internal UltraGridRow FirstShownRow
+        {
+            get
+            {
+                int index = view.FirstDisplayedScrollingRowIndex;
+                return index >= 0 && index < shown.Count ? shown[index] : null;
+            }
         }
 
         internal void ScrollIntoView(UltraGridRow row)
