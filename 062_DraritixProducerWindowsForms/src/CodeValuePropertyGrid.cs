@@ -24,7 +24,7 @@ namespace Draritix.Producer.Windows.Forms
     /// </summary>
     static CodeValuePropertyGrid()
     {
-      cellDefinitions = new Draritix.Windows.Forms.PropertyCategoryDefinitionCollection();
+      cellDefinitions = new PropertyCategoryDefinitionCollection();
 
       var propertyCategoryDefinitionFENLADEX_GENERAL = cellDefinitions.Add("FENLADEX_GENERAL", Draritix.Producer.Data.DataContext.Current.TranslationKeys.fenladex_general);
 
@@ -42,7 +42,7 @@ namespace Draritix.Producer.Windows.Forms
     /// <summary>
     /// The (default) cell definitions for this collection.
     /// </summary>
-    private static Draritix.Windows.Forms.PropertyCategoryDefinitionCollection cellDefinitions;
+    private static PropertyCategoryDefinitionCollection cellDefinitions;
 
     /// <summary>
     /// Initializes a new instance of the 'CodeValuePropertyGrid' class.

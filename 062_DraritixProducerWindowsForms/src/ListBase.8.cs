@@ -17,7 +17,7 @@ using Draritix.Producer.Base;
 using Draritix.Producer.Data;
 using Draritix.Producer.ExecutionContext;
 using Draritix.Producer.UserInterface;
-using Draritix.Producer.Windows.Forms.Extensions;
+using static Draritix.Producer.Windows.Forms.Extensions;
 
 namespace Draritix.Producer.Windows.Forms
 {

@@ -9,7 +9,7 @@ using Draritix.Configuration;
 using Draritix.Producer.Data;
 using Draritix.Producer.Windows.Forms.Dialogs;
 using Draritix.Producer.Windows.Forms.Properties;
-using Draritix.Producer.Windows.Forms.Plugin;
+using static Draritix.Producer.Windows.Forms.Plugin;
 using Draritix.Windows.Forms;
 
 

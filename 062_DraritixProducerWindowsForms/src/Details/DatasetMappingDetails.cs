@@ -76,7 +76,7 @@ namespace Draritix.Producer.Windows.Forms.Details
 		/// <summary>
 		/// Instantiates a new summary form in which all instances of these details can be managed.
 		/// </summary>
-		protected override Summary.ISummaryBaseForm CreateSummaryForm()
+		protected override ISummaryBaseForm CreateSummaryForm()
 		{
 			return new Forms.DatasetMappingSummaryForm();
 		}
