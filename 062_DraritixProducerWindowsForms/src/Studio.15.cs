@@ -9,7 +9,7 @@ using Draritix.Configuration;
 using Draritix.Producer.Data;
 using Draritix.Producer.Windows.Forms.Dialogs;
 using Draritix.Producer.Windows.Forms.Properties;
-using Draritix.Producer.Windows.Forms.Plugin;
+using static Draritix.Producer.Windows.Forms.Plugin;
 using Draritix.Windows.Forms;
 
 
@@ -578,12 +578,6 @@ namespace Draritix.Producer.Windows.Forms
         public StatusStrip StatusStrip
         {
             get { return statusStripSCP; }
-        }
-
-        public ToolStripPanel BottomToolStripPanel
-        {
-            // No bottom tool strip panel is provided; callers get null.
-            get { return null; }
         }
 
         #endregion
