@@ -1,0 +1,78 @@
+// Compile-only stand-in for the Fluent.Ribbon library (WPF), which no registry serves: the window, commands, ribbon,
+// buttons and message box that the Authenticator calls, on the plain WPF controls. WPF does not run here.
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("urn:fluent-ribbon", "Fluent")]
+
+namespace Fluent;
+
+/// <summary>A control with a header (a button's caption).</summary>
+public interface IHeaderedControl
+{
+    object Header { get; set; }
+}
+
+/// <summary>The window that hosts a ribbon: a WPF window with its window commands beside the title.</summary>
+public class RibbonWindow : Window
+{
+    public static readonly DependencyProperty WindowCommandsProperty =
+        DependencyProperty.Register(nameof(WindowCommands), typeof(WindowCommands), typeof(RibbonWindow));
+
+    public WindowCommands WindowCommands
+    {
+        get => (WindowCommands)GetValue(WindowCommandsProperty);
+        set => SetValue(WindowCommandsProperty, value);
+    }
+}
+
+/// <summary>The commands of a window's title bar.</summary>
+public class WindowCommands : ItemsControl
+{
+    /// <summary>The host of the command items.</summary>
+    public ItemsControl ItemsControl => this;
+}
+
+/// <summary>The ribbon: its tabs are the items of a tab control.</summary>
+public class Ribbon : TabControl
+{
+    public event SelectionChangedEventHandler SelectedTabChanged
+    {
+        add => SelectionChanged += value;
+        remove => SelectionChanged -= value;
+    }
+}
+
+/// <summary>A button with a header.</summary>
+public class Button : System.Windows.Controls.Button, IHeaderedControl
+{
+    public object Header
+    {
+        get => Content;
+        set => Content = value;
+    }
+}
+
+/// <summary>A button that opens a drop-down popup.</summary>
+public class DropDownButton : Button
+{
+    public Popup DropDownPopup { get; } = new Popup();
+
+    public event EventHandler DropDownOpened;
+
+    protected override void OnClick()
+    {
+        base.OnClick();
+        DropDownPopup.IsOpen = true;
+        DropDownOpened?.Invoke(this, EventArgs.Empty);
+    }
+}
+
+/// <summary>The message box in the ribbon's style: the WPF message box.</summary>
+public static class MessageBox
+{
+    public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon) =>
+        System.Windows.MessageBox.Show(messageBoxText, caption, button, icon);
+}
