@@ -46,9 +46,9 @@ namespace Draritix.Basics
         public static MyInfoResponse GetMyInfo(GlobalState owner, ExecutionOptions executionOptions,
                                                IBasicProviderManager manager,
                                                string draretro, string iuid, string dataContainerId,
-                                               bool allowFromCache,
-                                               Int32? maxTries, Int32? tryIntervalSec,
-                                               bool ignoreApplicationResolveErrors)
+                                               bool allowFromCache = false,
+                                               Int32? maxTries = null, Int32? tryIntervalSec = null,
+                                               bool ignoreApplicationResolveErrors = false)
         {
             if (String.IsNullOrEmpty(draretro))
             {

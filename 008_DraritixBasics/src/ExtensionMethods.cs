@@ -174,6 +174,27 @@ public static class ExtensionMethods
     }
 
     /// <summary>
+    /// The text with at most <paramref name="maxCount"/> of the leading characters that are among
+    /// <paramref name="trimChars"/> taken off; null for null.
+    /// </summary>
+    public static string TrimStartMax(this string text, int maxCount, params char[] trimChars)
+    {
+        if (text == null)
+        {
+            return null;
+        }
+
+        int start = 0;
+
+        while (start < maxCount && start < text.Length && Array.IndexOf(trimChars, text[start]) >= 0)
+        {
+            start++;
+        }
+
+        return text.Substring(start);
+    }
+
+    /// <summary>
     /// Cuts out the middle of a text longer than <paramref name="maxLength"/>, putting
     /// <paramref name="ellipsis"/> in its place, so that the result is exactly
     /// <paramref name="maxLength"/> long. An odd character left goes to the end part.

@@ -310,4 +310,21 @@ public static class SecurityUtility
 
         return encrypted == null ? null : Convert.ToBase64String(encrypted);
     }
+
+    /// <summary>
+    /// A short hash (four hexadecimal digits of the SHA-256 of the text) that stands in for personal information, such
+    /// as a name, so that it can no longer be traced back; with <paramref name="ignoreCase"/> the text is hashed in
+    /// lower case. Null for null.
+    /// </summary>
+    public static string HashPersonalInformation(GlobalState owner, ExecutionOptions executionOptions, string text, bool ignoreCase)
+    {
+        if (text == null)
+        {
+            return null;
+        }
+
+        byte[] hash = System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(ignoreCase ? text.ToLowerInvariant() : text));
+
+        return Convert.ToHexString(hash).Substring(0, 4);
+    }
 }

@@ -188,7 +188,7 @@ namespace Draritix.Authenticator
             Process.Start(new ProcessStartInfo(Url) { UseShellExecute = true });
         }
         
-        public static AccountExportViewModel FromSerializableAccount(GlobalState owner, ExecutionOptions executionOptions, SerializableTotpAccount account, IApplicationIntegration app, IWindowHelperReceiver windowHelper)
+        public static AccountExportViewModel FromSerializableAccount(GlobalState owner, ExecutionOptions executionOptions, SerializableTotpAccount account, IApplicationIntegration app, IWindowHelperReceiver windowHelper = null)
         {
             var urlEncodedUsername = HttpHelper.UrlEncode(owner, executionOptions, account.Username, false);
             var urlEncodedSecret   = HttpHelper.UrlEncode(owner, executionOptions, account.TotpSecret, false);
@@ -197,7 +197,7 @@ namespace Draritix.Authenticator
             var uri = $"otpauth://totp/Draritix%3a{urlEncodedUsername}?secret={urlEncodedSecret}&issuer={urlEncodedIssuer}";
 
             var qrCode = Utility.ConvertBitmapToBitmapImage(
-                new QRCode(
+                new QRCoder.QRCode(
                     new QRCoder.QRCodeGenerator().
                         CreateQrCode(uri, QRCodeGenerator.ECCLevel.Default)).GetGraphic(20));
 
@@ -254,8 +254,8 @@ namespace Draritix.Authenticator
                         ManagedFilesUtility.RegisterFileAction(
                             _owner,
                             _executionOptions,
-                            ManagedFileStoreAction.Create,
-                            ManagedFileTypes.ExportFile,
+                            ManagedFileStoreAction.Write,
+                            ManagedFileTypes.Exports,
                             "itgenaev002",
                             path,
                             sizeOfTargetFile,

@@ -124,7 +124,7 @@ namespace Draritix.Authenticator
                 DraritixTrace.WriteLine(globalState
                                         , executionOptions
                                         , "Reading the command line or showing the usage failed with: {0}"
-                                                                              .FormatString(ex)
+                                                                              .FormatSafe(ex)
                                         , "itgenapp124"
                                         , logLevel: LoggingLevel.Failure
                                         , tags: LoggingTags.ExceptionHandlingTags);
@@ -349,7 +349,7 @@ namespace Draritix.Authenticator
                             DraritixTrace.WriteLine(globalState
                                                     , executionOptions
                                                     , "Process {0} runs the same installation. Bring it forward and leave."
-                                                                                         .FormatString(existingProcess.Id)
+                                                                                         .FormatSafe(existingProcess.Id)
                                                     , "itgenapp126"
                                                     , logLevel: LoggingLevel.Info
                                                     );
@@ -364,7 +364,7 @@ namespace Draritix.Authenticator
                         DraritixTrace.WriteLine(globalState
                                                 , executionOptions
                                                 , "Process {0} runs the same installation without a visible window. Continue as a second instance."
-                                                                                     .FormatString(existingProcess.Id)
+                                                                                     .FormatSafe(existingProcess.Id)
                                                 , "itgenapp127"
                                                 , logLevel: LoggingLevel.Info
                                                 );
@@ -431,7 +431,7 @@ namespace Draritix.Authenticator
                                                   , licenseKey
                                                   , null
                                                   , false
-                                                  , knownSource: sourceLicense);
+                                                  , fileNameOrigin: sourceLicense);
                 }
                 catch (Exception ex)
                 {
@@ -521,7 +521,7 @@ namespace Draritix.Authenticator
 
             context = DataContext.GetCurrent(globalState, executionOptions);
 
-            compatibilityExceptions = PlatformSystemUtility.GetEarlyCompatibilityChecksResults(globalState, executionOptions, context.GetConnectionManager(globalState, executionOptions));
+            compatibilityExceptions = Draritix.Data.Core.PlatformSystemUtility.GetEarlyCompatibilityChecksResults(globalState, executionOptions, context.GetConnectionManager(globalState, executionOptions));
 
             // Only fatal compatibility results are passed on; non-fatal ones are dropped here.
             if (compatibilityExceptions != null && compatibilityExceptions.Any())
@@ -577,7 +577,7 @@ namespace Draritix.Authenticator
                 DraritixTrace.WriteLine(globalState
                                         , executionOptions
                                         , "Showing that Draritix Authenticator has ended failed with: {0}. Refuse to start without showing it."
-                                                                             .FormatString(ex)
+                                                                             .FormatSafe(ex)
                                         , "itgenaeo002"
                                         , logLevel: LoggingLevel.Warning
                                         , tags: LoggingTags.ExceptionHandlingTags);
@@ -607,7 +607,7 @@ namespace Draritix.Authenticator
                 DraritixTrace.WriteLine(globalState
                                         , executionOptions
                                         , "Showing that only exporting accounts is left failed with: {0}. Continue without it."
-                                                                             .FormatString(ex)
+                                                                             .FormatSafe(ex)
                                         , "itgenaeo002"
                                         , logLevel: LoggingLevel.Warning
                                         , tags: LoggingTags.ExceptionHandlingTags);
@@ -654,7 +654,7 @@ namespace Draritix.Authenticator
                 DraritixTrace.WriteLine(globalState
                                         , executionOptions
                                         , "Showing or recording the notice about the end of Draritix Authenticator failed with: {0}. Continue without it."
-                                                                             .FormatString(ex)
+                                                                             .FormatSafe(ex)
                                         , "itgenaeo004"
                                         , logLevel: LoggingLevel.Warning
                                         , tags: LoggingTags.ExceptionHandlingTags);
@@ -686,7 +686,7 @@ namespace Draritix.Authenticator
         {
             // The connection manager is looked up through the nullable current context because the
             // context may not exist when start-up failed early.
-            BaseSystemHelper.Exit(GlobalState
+            BaseSystemHelper.Exit<Exception>(GlobalState
                                   , ExecutionOptions
                                   , e.ApplicationExitCode
                                   , null
@@ -772,7 +772,7 @@ namespace Draritix.Authenticator
                 DraritixTrace.WriteLine(owner
                                         , executionOptions
                                         , "Reading the executable of process {0} failed with: {1}. Continue as if it runs another executable."
-                                          .FormatString(process.Id, ex)
+                                          .FormatSafe(process.Id, ex)
                                         , "itgenapp128"
                                         , logLevel: LoggingLevel.Warning
                                         , tags: LoggingTags.ExceptionHandlingTags
@@ -802,7 +802,7 @@ namespace Draritix.Authenticator
             DraritixTrace.WriteLine(owner
                                     , executionOptions
                                     , "Unexpected exceptions during boot: {0}"
-                                               .FormatString(ex)
+                                               .FormatSafe(ex)
                                     , "itgenapp006"
                                     , logLevel: LoggingLevel.Failure);
 
@@ -827,7 +827,7 @@ namespace Draritix.Authenticator
                 DraritixTrace.WriteLine(owner
                                         , executionOptions
                                         , "Reporting the start-up problem to Draritix Support failed with: {0}. Continue without reporting it."
-                                                                              .FormatString(reportException)
+                                                                              .FormatSafe(reportException)
                                         , "itgenapp120"
                                         , logLevel: LoggingLevel.Warning
                                         , tags: LoggingTags.ExceptionHandlingTags);
@@ -865,7 +865,7 @@ namespace Draritix.Authenticator
                     DraritixTrace.WriteLine(owner
                                             , executionOptions
                                             , "Showing the styled message box for the start-up problem failed with: {0}. Fall back to the plain message box."
-                                                                                  .FormatString(styleException)
+                                                                                  .FormatSafe(styleException)
                                             , "itgenapp121"
                                             , logLevel: LoggingLevel.Warning
                                             , tags: LoggingTags.ExceptionHandlingTags);

@@ -11,6 +11,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Draritix.Basics;
 using Draritix.Data;
+using DraretroUtility = Draritix.Basics.DraretroUtility;
 using ZXing;
 using ZXing.Windows.Compatibility;
 using Utility = Draritix.Authenticator.Utility;

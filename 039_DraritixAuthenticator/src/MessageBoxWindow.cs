@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using LoggingLevel = Draritix.Basics.LoggingLevel;
 
 namespace Draritix.Authenticator;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 
 namespace Draritix.Authenticator
 {

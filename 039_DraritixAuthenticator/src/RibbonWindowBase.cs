@@ -12,6 +12,7 @@ using System.Windows.Threading;
 using Fluent;
 using Draritix.Basics;
 using MessageBox = Fluent.MessageBox;
+using Application = System.Windows.Application;
 
 namespace Draritix.Authenticator
 {
@@ -252,7 +253,7 @@ namespace Draritix.Authenticator
 
         protected virtual void OnLoaded(RoutedEventArgs e)
         {
-            this.SetFocusOnFirstInputElement();
+            this.SetFocusOnFirstInputElement<FrameworkElement>();
         }
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)

@@ -14,6 +14,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
 using WindowInterop;
+using Application = System.Windows.Application;
 
 namespace Draritix.Authenticator
 {
@@ -227,38 +228,38 @@ namespace Draritix.Authenticator
             var artifactsSubstitute =
                 new (string Text, Uri TargetUri)[]
                 {
-                    new
+                    
                     (
                         Text: ApplicationIntegration.GetTranslation(owner, executionOptions, "fenladex_auth_infotextrot_use_exact_online_with_excel"),
                         TargetUri: new("https://vendor.example/?utm_source=Authenticator#control")
                     ),
 
-                    new
+                    
                     (
                         Text: ApplicationIntegration.GetTranslation(owner, executionOptions, "fenladex_auth_infotextrot_whenever_you_leave_your_pc"),
                         TargetUri: null
                     ),
-                    new
+                    
                     (
                         Text: ApplicationIntegration.GetTranslation(owner, executionOptions, "fenladex_auth_infotextrot_create_document_using_data"),
                         TargetUri: new("https://vendor.example/?utm_source=Authenticator#composition")
                     ),
-                    new
+                    
                     (
                         Text: ApplicationIntegration.GetTranslation(owner, executionOptions, "fenladex_auth_infotextrot_what_is_the_maximum_distance"),
                         TargetUri: null
                     ),
-                    new
+                    
                     (
                         Text: ApplicationIntegration.GetTranslation(owner, executionOptions, "fenladex_auth_infotextrot_replicate_thousands_of_eol_companies"),
                         TargetUri: new("https://vendor.example/?utm_source=Authenticator#datareplicator")
                     ),
-                    new
+                    
                     (
                         Text: ApplicationIntegration.GetTranslation(owner, executionOptions, "fenladex_auth_infotextrot_generate_totp_passwords_on"),
                         TargetUri: null
                     ),
-                    new
+                    
                     (
                         Text: ApplicationIntegration.GetTranslation(owner, executionOptions, "fenladex_auth_infotextrot_make_your_accounts_untraceable"),
                         TargetUri: null
@@ -421,7 +422,7 @@ namespace Draritix.Authenticator
                         owner, executionOptions,
                         $"Retrieved {userMessages.Messages.Count:N0} user messages for event '{applicationEvent}'.",
                         "itgenaty011",
-                        rowCounter: userMessages.Messages.Count,
+                        quantity: userMessages.Messages.Count,
                         level: LoggingLevel.Debug);
 
                     // Since false sorts before true, non-fatal messages are shown first and fatal
@@ -539,7 +540,7 @@ namespace Draritix.Authenticator
                         owner, executionOptions,
                         $"Application will be closed with message code '{fatalCode}': {fatalMessageText} {fatalMessage.KindRequest}",
                         "itgenaty013",
-                        objectIdentification: fatalMessage.NaturalKey,
+                        naturalKey: fatalMessage.NaturalKey,
                         level: LoggingLevel.Error
                         );
 

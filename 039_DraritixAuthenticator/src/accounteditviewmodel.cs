@@ -289,7 +289,7 @@ namespace Draritix.Authenticator {
         /// Accepts only links whose host part is "totp"; any other type throws ValidationException.
         /// A malformed string makes the Uri constructor throw before that check is reached.
         /// </summary>
-        public static AccountEditViewModel FromOtpAuthLink(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string otpAuthLink, IApplicationIntegration app, IWindowHelperReceiver windowHelper) {
+        public static AccountEditViewModel FromOtpAuthLink(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string otpAuthLink, IApplicationIntegration app, IWindowHelperReceiver windowHelper = null) {
             System.Uri uri = new System.Uri(otpAuthLink);
             string type = uri.Host;
             if (type != "totp") {
@@ -312,9 +312,9 @@ namespace Draritix.Authenticator {
                 username = null;
             }
             System.Collections.Generic.Dictionary<string, string> parameters = Draritix.Basics.HttpHelper.ParseQueryStringToDictionary(owner, executionOptions, uri.Query);
-            string secret = Draritix.Data.ExtensionMethods.TryGetValueOrDefault<string, string>(parameters, "secret");
-            string algorithm = Draritix.Data.ExtensionMethods.TryGetValueOrDefault<string, string>(parameters, "algorithm");
-            string issuer = Draritix.Data.ExtensionMethods.TryGetValueOrDefault<string, string>(parameters, "issuer");
+            string secret = Draritix.Basics.ExtensionMethods.TryGetValueOrDefault<string, string>(parameters, "secret");
+            string algorithm = Draritix.Basics.ExtensionMethods.TryGetValueOrDefault<string, string>(parameters, "algorithm");
+            string issuer = Draritix.Basics.ExtensionMethods.TryGetValueOrDefault<string, string>(parameters, "issuer");
             // The issuer query parameter takes precedence; the label prefix is used only when it
             // is missing or empty.
             if (string.IsNullOrEmpty(issuer)) {
@@ -338,7 +338,7 @@ namespace Draritix.Authenticator {
             // kept as OriginalUrl, and Id is null, so the account is handled as new.
             return new AccountEditViewModel(owner, executionOptions, app, new WindowHelperProxy(windowHelper), null, username, issuer, secret, period.GetValueOrDefault(30), digits.GetValueOrDefault(6), default(System.Nullable<System.DateTime>), algorithm ?? "SHA1", System.DateTime.UtcNow, System.DateTime.UtcNow, System.DateTime.UtcNow, otpAuthLink);
         }
-        public static AccountEditViewModel FromSerializableAccount(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Data.SerializableTotpAccount account, IApplicationIntegration app, IWindowHelperReceiver windowHelper) {
+        public static AccountEditViewModel FromSerializableAccount(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Data.SerializableTotpAccount account, IApplicationIntegration app, IWindowHelperReceiver windowHelper = null) {
             return new AccountEditViewModel(owner, executionOptions, app, new WindowHelperProxy(windowHelper), account.Id, account.Username, account.Issuer, account.TotpSecret, account.GenerationInterval, account.PasswordLength, account.StartOfEpoch, account.Algorithm, account.LastUsedDateUtc, account.LastModifiedDateUtc, account.RegistrationDateUtc, account.OriginalUrl);
         }
         public Draritix.Data.SerializableTotpAccount ToSerializableAccount() {

@@ -39,7 +39,7 @@ public static class ThreadUtility
     /// <summary>
     /// Delay and register the time slept.
     /// </summary>
-    public static async Task<double> Delay(GlobalState owner, ExecutionOptions? executionOptions, SqlExecutionStep? sqlExecutionStep, double milliSeconds, string? messageCodeOrigin, string? descriptionOrigin, string? partitionCode, string tableName, int consecutiveSleeps, string?[]? tags)
+    public static async Task<double> Delay(GlobalState owner, ExecutionOptions? executionOptions, SqlExecutionStep? sqlExecutionStep, double milliSeconds, string? messageCodeOrigin, string? descriptionOrigin, string? partitionCode, string tableName, int consecutiveSleeps, string?[]? tags = null)
     {
         var (actualSleepInMilliSeconds, start, end) = await ThreadBasicUtility.Delay(owner, executionOptions, milliSeconds, CancellationToken.None, messageCodeOrigin, descriptionOrigin, partitionCode, tableName, consecutiveSleeps, tags).ConfigureAwait(false);
 

@@ -1,4 +1,5 @@
 using Draritix.Basics;
+using Draritix.Data.Windows.Messages;
 
 namespace Draritix.Data.Windows.DependencyInjection
 {

@@ -226,5 +226,7 @@ namespace Draritix.Data.Windows.Messages
     public const string itgenwmr011 = "itgenwmr011";
     public const string itgenwmr012 = "itgenwmr012";
     public const string itgenwmr013 = "itgenwmr013";
+    public const string itgenhpr001 = "itgenhpr001";
+    public const string itgenhpr002 = "itgenhpr002";
   }
 }

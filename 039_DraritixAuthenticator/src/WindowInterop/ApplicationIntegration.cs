@@ -5,6 +5,7 @@ using System.Windows.Media;
 using Draritix.Authenticator;
 using Draritix.Basics;
 using Draritix.Data;
+using DraretroUtility = Draritix.Basics.DraretroUtility;
 
 using Newtonsoft.Json;
 
@@ -123,7 +124,7 @@ internal class ApplicationIntegration
                                 // The raw JSON is attached to the exception, shortened by the
                                 // cut-out helper, before rethrowing, so the outer handler's log
                                 // shows what failed to parse.
-                                exc.Data.AddOrKeepUntyped(globalState, executionOptions, "draritix-authenticator-settings-json", serialized?.CutOutWithEllipsis(), false);
+                                exc.Data.AddOrKeepUntyped(globalState, executionOptions, "draritix-authenticator-settings-json", serialized?.CutOutWithEllipsis(512), false);
                                 throw;
                             }
                         }
@@ -395,7 +396,7 @@ internal class ApplicationIntegration
         var applicationNameWithoutVersion = ApplicationName;
         var applicationVersion = ApplicationVersion(owner, executionOptions);
 
-        var sessionId = mgr is null ? ConnectionManager.GetDefaultProcessSessionId(owner, executionOptions) : mgr?.SessionId;
+        var sessionId = mgr is null ? CustomerServiceClientUtility.DefaultSessionId : mgr?.SessionId;
 
         // A message is refused without a session ID, so this throws synchronously instead of
         // returning a failed task.

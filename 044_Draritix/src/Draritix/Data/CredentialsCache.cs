@@ -119,10 +119,130 @@ public class CredentialsCache
             {
                 NumberOfGroups = keychain.Entries.Select(entry => entry.GroupName ?? string.Empty).Distinct(StringComparer.OrdinalIgnoreCase).Count(),
                 NumberOfDatabases = keychain.Entries.Select(entry => (entry.GroupName ?? string.Empty) + "\\" + entry.DatabaseName).Distinct(StringComparer.OrdinalIgnoreCase).Count(),
-                NumberOfTotpSecrets = 0,
+                NumberOfTotpSecrets = keychain.TotpAccounts.Count,
                 NumberOfRefreshTokens = keychain.Entries.Count(entry => entry.TokenType == OAuthTokenType.RefreshToken.Description && entry.EncryptedToken != null)
             };
         }
+    }
+
+    /// <summary>
+    /// The TOTP accounts of the keychain (the Authenticator's), their secrets decrypted.
+    /// </summary>
+    public SerializableTotpAccounts GetTotpAccounts(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        lock (keychain)
+        {
+            var result = new SerializableTotpAccounts();
+            result.Accounts.AddRange(keychain.TotpAccounts.Select(entry => entry.ToAccount(owner, executionOptions)));
+            return result;
+        }
+    }
+
+    /// <summary>
+    /// Whether an account with the same secret, user name and issuer is in the keychain; the entries found, each with
+    /// its registration as its creation time (local), in <paramref name="existingEntries"/>.
+    /// </summary>
+    public bool IsTotpAccountRegistered(GlobalState owner, ExecutionOptions executionOptions, SerializableTotpAccount account, out List<Kdbx.Entry> existingEntries)
+    {
+        lock (keychain)
+        {
+            existingEntries = keychain.TotpAccounts
+                .Select(entry => (Entry: entry, Account: entry.ToAccount(owner, executionOptions)))
+                .Where(pair => string.Equals(pair.Account.TotpSecret, account.TotpSecret, StringComparison.OrdinalIgnoreCase)
+                               && string.Equals(pair.Account.Username ?? string.Empty, account.Username ?? string.Empty, StringComparison.Ordinal)
+                               && string.Equals(pair.Account.Issuer ?? string.Empty, account.Issuer ?? string.Empty, StringComparison.Ordinal))
+                .Select(pair => new Kdbx.Entry
+                {
+                    UUID = pair.Account.Id,
+                    Times = new Kdbx.Times
+                    {
+                        CreationTime = pair.Account.RegistrationDateUtc.ToLocalTime(),
+                        LastModificationTime = pair.Account.LastModifiedDateUtc.ToLocalTime(),
+                        LastAccessTime = pair.Account.LastUsedDateUtc.ToLocalTime()
+                    }
+                })
+                .ToList();
+
+            return existingEntries.Count > 0;
+        }
+    }
+
+    /// <summary>
+    /// Adds the account to the keychain and saves it; an account without an id is given one (on the account itself).
+    /// </summary>
+    public void AddTotpAccount(GlobalState owner, ExecutionOptions executionOptions, SerializableTotpAccount account)
+    {
+        lock (keychain)
+        {
+            if (string.IsNullOrEmpty(account.Id))
+            {
+                account.Id = Guid.NewGuid().ToString();
+            }
+
+            keychain.TotpAccounts.Add(TotpEntry.From(owner, executionOptions, account));
+            Save(owner, executionOptions);
+        }
+    }
+
+    /// <summary>
+    /// Replaces the account of the same id and saves the keychain, its modification now.
+    /// </summary>
+    public void EditTotpAccount(GlobalState owner, ExecutionOptions executionOptions, SerializableTotpAccount account)
+    {
+        lock (keychain)
+        {
+            int index = FindTotpAccount(owner, executionOptions, account.Id);
+            account.LastModifiedDateUtc = DateTime.UtcNow;
+            keychain.TotpAccounts[index] = TotpEntry.From(owner, executionOptions, account);
+            Save(owner, executionOptions);
+        }
+    }
+
+    /// <summary>
+    /// Removes the account of the same id from the keychain and saves it; an id that is not there changes nothing.
+    /// </summary>
+    public void DeleteTotpAccount(GlobalState owner, ExecutionOptions executionOptions, SerializableTotpAccount account)
+    {
+        lock (keychain)
+        {
+            if (keychain.TotpAccounts.RemoveAll(entry => entry.Id == account.Id) > 0)
+            {
+                Save(owner, executionOptions);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The account of the id; with <paramref name="updateUsage"/> it is marked as used now and the keychain saved.
+    /// </summary>
+    public SerializableTotpAccount IncrementAccountUsage(GlobalState owner, ExecutionOptions executionOptions, string id, bool updateUsage)
+    {
+        lock (keychain)
+        {
+            int index = FindTotpAccount(owner, executionOptions, id);
+            SerializableTotpAccount account = keychain.TotpAccounts[index].ToAccount(owner, executionOptions);
+
+            if (updateUsage)
+            {
+                account.LastUsedDateUtc = DateTime.UtcNow;
+                keychain.TotpAccounts[index].LastUsedDateUtc = account.LastUsedDateUtc;
+                Save(owner, executionOptions);
+            }
+
+            return account;
+        }
+    }
+
+    private int FindTotpAccount(GlobalState owner, ExecutionOptions executionOptions, string id)
+    {
+        int index = keychain.TotpAccounts.FindIndex(entry => entry.Id == id);
+
+        if (index < 0)
+        {
+            throw new ValidationException(owner, executionOptions, "itgencrc005", $"There is no TOTP account with id '{id}' in the keychain.", "Add the account first.");
+        }
+
+        return index;
     }
 
     /// <summary>
@@ -301,6 +421,57 @@ public class CredentialsCache
         public string ExportPasswordSalt { get; set; }
 
         public string ExportPasswordHash { get; set; }
+
+        public List<TotpEntry> TotpAccounts { get; set; } = new();
+    }
+
+    /// <summary>
+    /// A TOTP account of the Authenticator, its secret encrypted with the fixed key.
+    /// </summary>
+    private sealed class TotpEntry
+    {
+        public string Id { get; set; }
+
+        public string Username { get; set; }
+
+        public string Issuer { get; set; }
+
+        public byte[] EncryptedTotpSecret { get; set; }
+
+        public string Algorithm { get; set; }
+
+        public int GenerationInterval { get; set; }
+
+        public int PasswordLength { get; set; }
+
+        public DateTime? StartOfEpoch { get; set; }
+
+        public DateTime LastUsedDateUtc { get; set; }
+
+        public DateTime LastModifiedDateUtc { get; set; }
+
+        public DateTime RegistrationDateUtc { get; set; }
+
+        public string OriginalUrl { get; set; }
+
+        public static TotpEntry From(GlobalState owner, ExecutionOptions executionOptions, SerializableTotpAccount account) => new()
+        {
+            Id = account.Id,
+            Username = account.Username,
+            Issuer = account.Issuer,
+            EncryptedTotpSecret = SecurityUtility.EncryptPasswordFixedKey(owner, executionOptions, account.TotpSecret),
+            Algorithm = account.Algorithm,
+            GenerationInterval = account.GenerationInterval,
+            PasswordLength = account.PasswordLength,
+            StartOfEpoch = account.StartOfEpoch,
+            LastUsedDateUtc = account.LastUsedDateUtc,
+            LastModifiedDateUtc = account.LastModifiedDateUtc,
+            RegistrationDateUtc = account.RegistrationDateUtc,
+            OriginalUrl = account.OriginalUrl
+        };
+
+        public SerializableTotpAccount ToAccount(GlobalState owner, ExecutionOptions executionOptions) =>
+            new(Id, Username, Issuer, SecurityUtility.DecryptPasswordFixedKey(owner, executionOptions, EncryptedTotpSecret, true, Id), GenerationInterval, PasswordLength, StartOfEpoch, Algorithm, LastUsedDateUtc, LastModifiedDateUtc, RegistrationDateUtc, OriginalUrl);
     }
 
     /// <summary>

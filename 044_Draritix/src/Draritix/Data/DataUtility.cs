@@ -1385,6 +1385,22 @@ public static partial class DataUtility
     private const string Base32Alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ234567";
 
     /// <summary>
+    /// Whether the character is one of Base32 of RFC 4648 (the letters A to Z in either case and the digits 2 to 7).
+    /// </summary>
+    public static bool IsValidBase32Character(char c)
+    {
+        return Base32Alphabet.IndexOf(char.ToUpperInvariant(c)) >= 0;
+    }
+
+    /// <summary>
+    /// The number of bits that a Base32 text holds (five a character), ignoring padding, spaces and dashes.
+    /// </summary>
+    public static int GetBitCountFromBase32String(GlobalState owner, ExecutionOptions executionOptions, string text)
+    {
+        return text == null ? 0 : text.Count(IsValidBase32Character) * 5;
+    }
+
+    /// <summary>
     /// The bytes in Base32 of RFC 4648, without padding.
     /// </summary>
     public static string ToBase32String(GlobalState owner, ExecutionOptions executionOptions, byte[] bytes)
