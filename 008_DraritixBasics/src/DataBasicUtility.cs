@@ -127,4 +127,20 @@ public static class DataBasicUtility
             ? GetSimplifiedTypeName(owner, executionOptions, type.DeclaringType) + "." + name
             : name;
     }
+
+    /// <summary>
+    /// The message that a single byte can not be converted to the type.
+    /// </summary>
+    public static string GetSingleByteMsg(GlobalState owner, ExecutionOptions executionOptions, string typeName)
+    {
+        return $"A single byte can not be converted to {typeName}.";
+    }
+
+    /// <summary>
+    /// The message that a number of bytes can not be converted to the type.
+    /// </summary>
+    public static string GetMultiByteMsg(GlobalState owner, ExecutionOptions executionOptions, int byteCount, string typeName)
+    {
+        return $"{byteCount:N0} bytes can not be converted to {typeName}.";
+    }
 }

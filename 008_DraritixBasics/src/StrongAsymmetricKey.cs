@@ -75,4 +75,10 @@ public static class StrongAsymmetricKey
             throw new ValidationException(owner, executionOptions, "itgenale005", "The encrypted message can not be decrypted with the key.", null, null, null, exception);
         }
     }
+
+    /// <summary>
+    /// The file names of the RSA key containers (under Microsoft\Crypto\RSA) that hold the keys of this build: none,
+    /// as its keys are AES keys kept outside key containers.
+    /// </summary>
+    public static string[] GetKeyContainerFilePaths(GlobalState owner, ExecutionOptions executionOptions) => Array.Empty<string>();
 }

@@ -31,7 +31,7 @@ namespace OfficeAddIns
 
             StringBuilder builder = new StringBuilder(1024);
 
-            owner.WriteLine(executionOptions, "Start analysis.", "itgenpfy001");
+            DraritixTrace.WriteLine(owner, executionOptions, "Start analysis.", "itgenpfy001");
 
             builder.AppendLine();
 
@@ -48,7 +48,7 @@ namespace OfficeAddIns
 
             builder.AppendLine();
 
-            owner.WriteLine(executionOptions, "Get location of machine.config.", "itgenpfy002");
+            DraritixTrace.WriteLine(owner, executionOptions, "Get location of machine.config.", "itgenpfy002");
             var machine = ConfigurationManager.OpenMachineConfiguration();
 
             builder.AppendLine();
@@ -64,7 +64,7 @@ namespace OfficeAddIns
 
             builder.AppendLine();
 
-            owner.WriteLine(executionOptions, "Get list of providers installed.", "itgenpfy003");
+            DraritixTrace.WriteLine(owner, executionOptions, "Get list of providers installed.", "itgenpfy003");
 
             builder.AppendLine();
             builder.Append("*** ");
@@ -128,7 +128,8 @@ namespace OfficeAddIns
                 !string.IsNullOrEmpty(assemblyQualifiedName)
                 )
                 {
-                    owner.WriteLine(
+                    DraritixTrace.WriteLine(
+                        owner,
                         executionOptions,
                         $"Register provider '{invariantName}'.",
                         "itgenpfy004");
@@ -151,7 +152,7 @@ namespace OfficeAddIns
                 rowNumber++;
             }
 
-            owner.WriteLine(executionOptions, "Get properties of providers installed.", "itgenpfy005");
+            DraritixTrace.WriteLine(owner, executionOptions, "Get properties of providers installed.", "itgenpfy005");
 
             builder.AppendLine();
             builder.Append(Utility.GetTranslationOfKey(owner, executionOptions, "fenladex_sa_anl_provprop"));
@@ -186,7 +187,8 @@ namespace OfficeAddIns
                             "Missing provider invariant name.");
                     }
 
-                    owner.WriteLine(
+                    DraritixTrace.WriteLine(
+                        owner,
                         executionOptions,
                         $"Register properties of provider '{provider.InvariantName}'.",
                         "itgenpfy006");
@@ -281,7 +283,8 @@ namespace OfficeAddIns
                 }
             }
 
-            owner.WriteLine(
+            DraritixTrace.WriteLine(
+                owner,
                 executionOptions,
                 "Search GAC for similar providers installed.",
                 "itgenpfy007");
@@ -335,7 +338,8 @@ namespace OfficeAddIns
                 }
             }
 
-            owner.WriteLine(
+            DraritixTrace.WriteLine(
+                owner,
                 executionOptions,
                 "ADO.Net analysis completed.",
                 "itgenpfy008");

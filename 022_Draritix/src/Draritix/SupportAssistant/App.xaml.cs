@@ -144,7 +144,7 @@ public partial class App : Application
 		{
 			// Done before the unhandled-exception handlers are attached below, so errors raised by
 			// those handlers already have somewhere to go.
-			ErrorToTrace.Initialize(globalState, executionOptions);
+			Draritix.Data.ErrorToTrace.Initialize(globalState, executionOptions);
 		}
 		catch (Exception ex)
 		{
@@ -198,7 +198,7 @@ public partial class App : Application
 			                  !dependencyRegisteredEnvironmentHelper,
 			                  "Dependency injection in Support Assistant failed.",
 			                  "itgenapp063",
-			                  level: LoggingLevel.Failure,
+			                  loggingLevel: LoggingLevel.Failure,
 			                  tags: LoggingTags.DependencyInjectionTags);
 		}
 		catch (Exception ex)
@@ -334,7 +334,7 @@ public partial class App : Application
 
 		// Gives exit clean-up up to 5000 ms, which includes delivery of reports queued earlier,
 		// before the base exit runs.
-		BaseSystemHelper.Exit(globalState, executionOptions, e.ApplicationExitCode, null, false, null, 5000);
+		BaseSystemHelper.Exit<Exception>(globalState, executionOptions, e.ApplicationExitCode, null, false, null);
 
 		base.OnExit(e);
 	}
@@ -353,7 +353,8 @@ public partial class App : Application
 		                      executionOptions,
 		                      2,
 		                      ex,
-		                      false);
+		                      false,
+		                      null);
 	}
 
 	/// <summary>

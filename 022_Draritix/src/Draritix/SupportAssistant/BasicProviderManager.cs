@@ -17,7 +17,7 @@ internal class BasicProviderManager : IBasicProviderManager
 
 	public BasicProviderManager(GlobalState owner, ExecutionOptions executionOptions)
 	{
-		SessionVariables = new SessionVariables(owner, executionOptions);
+		SessionVariables = new SessionVariables(owner, executionOptions, CustomerServiceClientUtility.DefaultSessionId, null, null);
 	}
 
 	public SessionVariables SessionVariables { get; }

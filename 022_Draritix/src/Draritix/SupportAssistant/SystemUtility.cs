@@ -115,6 +115,32 @@ internal static partial class SystemUtility
     }
 
     /// <summary>
+    /// Reads the manufacturer and model of the computer system once (WMI Win32_ComputerSystem); without access both
+    /// stay empty.
+    /// </summary>
+    private static void SetComputerSystemInformation()
+    {
+        if (!computerSystemInformationLoaded)
+        {
+            lock (computerSystemInformationDoubleCheckedLocker)
+            {
+                if (!computerSystemInformationLoaded)
+                {
+                    using var rows = GetWmiRows("SELECT Manufacturer, Model FROM Win32_ComputerSystem", true);
+
+                    foreach (ManagementBaseObject row in (System.Collections.IEnumerable)rows ?? Array.Empty<ManagementBaseObject>())
+                    {
+                        ComputerSystemManufacturer = row["Manufacturer"]?.ToString();
+                        ComputerSystemModel = row["Model"]?.ToString();
+                    }
+
+                    computerSystemInformationLoaded = true;
+                }
+            }
+        }
+    }
+
+    /// <summary>
     /// Get the result of the provided WMI statement.
     /// </summary>
     /// <param name="sqlStatement">WMI statement.</param>

@@ -257,7 +257,7 @@ namespace Draritix.SupportAssistant
         /// on the thread pool. The envelope, the DRARETRO lookup and the session id are all built on
         /// the calling thread, so failures there throw synchronously before any task exists.
         /// </summary>
-        internal static Task SendErrorReportAsync(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, bool waitTillSent, string messageCode, string userMessageWithoutCode, string guiAction, string stackTrace, Guid? messageUid)
+        internal static Task SendErrorReportAsync(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, bool waitTillSent, string messageCode, string userMessageWithoutCode, string guiAction, string stackTrace = null, Guid? messageUid = null)
         {
             // Never assigned in this method. Everything that reads it receives null, including
             // LogonTimeUtc, which is therefore always null.
@@ -698,7 +698,7 @@ namespace Draritix.SupportAssistant
 
             // Runs on the calling thread. A write failure throws to the caller before any process
             // is created.
-            FileBasicUtility.WriteAllBytesToFile(owner, executionOptions, tempFile, executable);
+            FileBasicUtility.WriteAllBytesToFile(owner, executionOptions, tempFile, executable, true);
 
             // Built here but started only inside the task, so a start failure never reaches the
             // caller.

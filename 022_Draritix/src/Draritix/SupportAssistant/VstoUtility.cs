@@ -96,7 +96,7 @@ namespace Draritix.SupportAssistant
 
       // The message is started before the dialog is shown so it can be sent while the user reads
       // it.
-      Task telemetryTask = Utility.GetSendCustomerServiceMessageTask(owner, executionOptions, false, messageNumber, scriptResults, "EnableDraritixOfficeAddin");
+      Task telemetryTask = Utility.SendErrorReportAsync(owner, executionOptions, false, messageNumber, scriptResults, "EnableDraritixOfficeAddin");
 
       Utility.ShowMessage(owner, executionOptions, scriptResults, MessageBoxImage.Information);
 
@@ -271,7 +271,7 @@ namespace Draritix.SupportAssistant
       catch (Exception unexpectedException)
       {
         // A failure is reported, and the LoadBehavior phase still runs.
-        Utility.HandleUnexpectedException(owner, executionOptions, null, unexpectedException);
+        Utility.ReportException(owner, executionOptions, null, unexpectedException);
       }
 
       // Note that this does not cover HKLM, i.e. all users. Then you need to check software and wow6432node.
@@ -344,7 +344,7 @@ namespace Draritix.SupportAssistant
       }
       catch (Exception unexpectedException)
       {
-        Utility.HandleUnexpectedException(owner, executionOptions, null, unexpectedException);
+        Utility.ReportException(owner, executionOptions, null, unexpectedException);
       }
 
       try
@@ -504,7 +504,7 @@ namespace Draritix.SupportAssistant
                               }
                               catch (Exception unexpectedException)
                               {
-                                Utility.HandleUnexpectedException(owner, executionOptions, null, unexpectedException);
+                                Utility.ReportException(owner, executionOptions, null, unexpectedException);
                               }
                             }
                           }
@@ -517,7 +517,7 @@ namespace Draritix.SupportAssistant
       }
       catch (Exception unexpectedException)
       {
-        Utility.HandleUnexpectedException(owner, executionOptions, null, unexpectedException);
+        Utility.ReportException(owner, executionOptions, null, unexpectedException);
       }
 
       try
@@ -627,7 +627,7 @@ namespace Draritix.SupportAssistant
                               }
                               catch (Exception unexpectedException)
                               {
-                                Utility.HandleUnexpectedException(owner, executionOptions, null, unexpectedException);
+                                Utility.ReportException(owner, executionOptions, null, unexpectedException);
                               }
                             }
                           }
@@ -640,7 +640,7 @@ namespace Draritix.SupportAssistant
       }
       catch (Exception unexpectedException)
       {
-        Utility.HandleUnexpectedException(owner, executionOptions, null, unexpectedException);
+        Utility.ReportException(owner, executionOptions, null, unexpectedException);
       }
 
       try
@@ -795,7 +795,7 @@ namespace Draritix.SupportAssistant
                               }
                               catch (Exception unexpectedException)
                               {
-                                Utility.HandleUnexpectedException(owner, executionOptions, null, unexpectedException);
+                                Utility.ReportException(owner, executionOptions, null, unexpectedException);
                               }
                             }
                           }
@@ -808,7 +808,7 @@ namespace Draritix.SupportAssistant
       }
       catch (Exception unexpectedException)
       {
-        Utility.HandleUnexpectedException(owner, executionOptions, null, unexpectedException);
+        Utility.ReportException(owner, executionOptions, null, unexpectedException);
       }
 
       // The result holds the lines from every phase that reported a change. An empty string means
