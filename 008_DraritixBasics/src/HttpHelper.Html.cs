@@ -33,9 +33,6 @@ public static partial class HttpHelper
     private static DateTime? Parse(string value, params string[] formats) =>
         string.IsNullOrEmpty(value) ? null : DateTime.ParseExact(value, formats, CultureInfo.InvariantCulture, DateTimeStyles.NoCurrentDateDefault);
 
-    /// <summary>The URI of a text, absolute or relative as the kind allows.</summary>
-    public static Uri ConstructUri(GlobalState owner, ExecutionOptions executionOptions, string uri, UriKind uriKind) => new Uri(uri, uriKind);
-
     /// <summary>The parameters of the query of a URI by name (the last value of a repeated name); empty for no URI.</summary>
     public static Dictionary<string, string> ExtractUrlParametersFromUrl(GlobalState owner, ExecutionOptions executionOptions, Uri uri)
     {
