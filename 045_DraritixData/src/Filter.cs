@@ -37,8 +37,8 @@ namespace Draritix.Data
 
       public EntityField Field
       {
-         get { return field; }
-         set { field = value; }
+         get { return this.field; }
+         set { this.field = value; }
       }
 
       public CompareOperator CompareOperator

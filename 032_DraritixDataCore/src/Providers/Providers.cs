@@ -1,6 +1,7 @@
 using Draritix.Basics;
 using Draritix.Data.Core.Providers.Os;
 using Draritix.Data.Providers.AccountView;
+using Draritix.Data.Providers.DataCache;
 using Draritix.Data.Providers.Dummy;
 using Draritix.Data.Providers.IbmDb2;
 using Draritix.Data.Providers.Inspectlet;
@@ -63,6 +64,7 @@ public static class Providers
         ["UniversalSqlMySql"] = typeof(UniversalSqlMySqlProvider),
         ["UniversalSqlPostgreSql"] = typeof(UniversalSqlPostgreSqlProvider),
         ["Xaa31"] = typeof(Xaa31Provider),
+        ["DataCache"] = typeof(DataCacheProvider),
     };
 
     /// <summary>

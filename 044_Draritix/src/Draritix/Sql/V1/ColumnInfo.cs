@@ -122,7 +122,7 @@ public class ColumnInfo
     /// <summary>
     /// Field where column is part of (can be null).
     /// </summary>
-    public DatabaseColumn Field => field;
+    public DatabaseColumn Field => this.field;
 
     /// <summary>
     /// Position of column in (projected) column list.

@@ -2,6 +2,7 @@ using System.Linq;
 
 using Draritix.Basics;
 using Draritix.Data;
+using Draritix.Data.Providers.DataCache;
 
 namespace Draritix.Sql.V1;
 
@@ -115,9 +116,10 @@ public class OperationalDataStoreExecutionHint : ExecutionHint
         => executionHints?.OfType<OperationalDataStoreExecutionHint>().Any(h => h.Enabled) == true;
 
     /// <summary>
-    /// Hands the result read from the data source to the Draritix Data Cache. The Data Cache is a
-    /// separate server that this program does not hold, so the result always comes from the data
-    /// source itself and stays as it is; the hint is traced.
+    /// Hands the result read from the data source to the Draritix Data Cache of the connection (the active data cache
+    /// provider), which keeps it as the facts of a table partition version and serves the rows the result then holds.
+    /// Without a data cache on the connection the result comes from the data source itself and stays as it is; the hint
+    /// is traced.
     /// </summary>
     public static void Handle(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, object resultSet, ExecutionHints executionHints, IDataProvider provider, object objectDefinition, QueryObject queryObject, ParameterList parameters, int? maximumNumberOfParallelPartitions, string origin)
     {
@@ -126,7 +128,15 @@ public class OperationalDataStoreExecutionHint : ExecutionHint
             return;
         }
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"The Draritix Data Cache is not available; the result of '{objectDefinition}' is read from the data source.", "itgensql910");
+        DataCacheProvider dataCacheProvider = manager?.GetActiveDataProviderByType<DataCacheProvider>(owner, executionOptions, sqlExecutionStep);
+
+        if (dataCacheProvider == null || resultSet is not YieldedResultSet yieldedResultSet || objectDefinition is not ObjectDefinition definition)
+        {
+            DraritixTrace.WriteLine(owner, executionOptions, $"The Draritix Data Cache is not available; the result of '{objectDefinition}' is read from the data source.", "itgensql910");
+            return;
+        }
+
+        yieldedResultSet.Data = dataCacheProvider.HandleOds(owner, executionOptions, sqlExecutionStep, provider, definition, queryObject, parameters, yieldedResultSet, null, false, maximumNumberOfParallelPartitions ?? 1, origin);
     }
 }
 
